@@ -1,0 +1,5 @@
+namespace FUSIL {
+    
+    public partial class App : System.Windows.Application {
+    }
+}

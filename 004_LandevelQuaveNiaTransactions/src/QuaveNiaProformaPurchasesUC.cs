@@ -1,0 +1,28 @@
+using GarlaRex.Helpers;
+using GarlaRex.Rules;
+using TalleTor.Constants;
+using TalleTor.LandevelEnums;
+using TalleTor.Helpers;
+using TalleTor.TransactionGeneralCode;
+using ZendaVan.AllReports;
+using ZendaVan.LandevelDesigner;
+using ZendaVan.LandevelDesigner.Data;
+using ZendaVan.BriroRen.Helpers;
+using ZendaVan.BriroRen.TransHelper;
+using ZendaVan.BriroRen.ViewModel;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+namespace Landevel.QuaveNia.Transactions
+{
+    /// <summary>
+    /// Proforma purchases placeholder with a functionality list and an empty constructor.
+    /// </summary>
+    public class QuaveNiaProformaPurchasesUC 
+    {
+        List<ScreenLevelFunctionalityData> screenFunctionalityList;
+        public QuaveNiaProformaPurchasesUC()
+        {
+        }
+    }
+}

@@ -1,0 +1,413 @@
+using BrivaVio;
+using TalleTor.LandevelEnums;
+using TalleTor.Helpers;
+using TalleTor.Utilities;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
+
+namespace PrivoLia
+{
+    public partial class KOTViewModel
+    {
+        /// <summary>
+        /// Returns an empty list when the query gives no result, so callers never receive null.
+        /// </summary>
+        public List<long> GetProductGroupsListBasedOnSectionid(MstTypeId type, long SectionId)
+        {
+            List<long> groups = new List<long>();
+
+            XElement xEle = new XElement("Mst", new XElement("MstData", new XAttribute("TypeId", Convert.ToInt32(MstTypeId.ProductGroup_SectionId)),
+                new XAttribute("SectionId", SectionId)));
+
+            var result = new DataConnHelper().GetResultFromDataBase(SPName.GenericGetSP.ToString(), xEle, TransType.GetProductGroupBySectionId.ToString());
+
+            if(!string.IsNullOrEmpty(result))
+            {
+                // Each child element of the result is one group. Its id is read from the ColorId
+                // attribute, and a child without that attribute throws here.
+                var xEleRoot = XElement.Parse(result);
+                foreach (var xEleVal in xEleRoot.Elements())
+                {
+                    long groupid = Convert.ToInt64(xEleVal.Attribute("ColorId").Value);
+                    groups.Add(groupid);
+                }
+            }
+
+            return groups;
+        }
+
+
+        /// <summary>
+        /// Builds one Ledger element for a bill collection. The selected order lines come first,
+        /// each with its own row number, and the tender rows follow. Only lines with Select == 1
+        /// take part and use up a row number.
+        /// </summary>
+        public XElement GetLedgerDataXElementRowWiseForKOTBillCollForTender()
+        {
+            XElement xEleLedger = new XElement("Ledger");
+            int RNo = 0;
+
+            foreach (KOTBodyData kotd in _bodyDataSource)
+            {
+                if (kotd.Select == 1)
+                {
+                    if (RNo < _bodyDataSource.Count)
+                    {
+                        // Row numbers run 1, 2, 3… over the selected lines only. An unselected
+                        // line takes no number, so the numbers stay consecutive.
+                        ++RNo;
+
+                        // Each sale or tax component gets its own record under the line's row
+                        // number. A component that is zero or negative is left out. For example,
+                        // AssVal 100 with VAT 5 and no other charges gives two records, both with
+                        // RNo 1.
+                        if (kotd.AssVal > 0)
+                        {
+                            new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, Convert.ToInt32(_menuItemId), _transId, RNo, _headerData.DateAsyyyyMMdd,
+                            _headerData.Branch.Id, _headerData.SalesAccount.Id, _headerData.Party.Id,
+                            0, kotd.AssVal, string.Empty, 0,
+                            0, kotd.AssVal * 1);
+                        }
+
+                        if (kotd.VAT > 0)
+                        {
+                            new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, Convert.ToInt32(_menuItemId), _transId, RNo, _headerData.DateAsyyyyMMdd,
+                            _headerData.Branch.Id, _headerData.VATAccount.Id, _headerData.Party.Id,
+                            0, kotd.VAT, string.Empty, 0,
+                            0, kotd.VAT * 1);
+                        }
+
+                        if (kotd.ST > 0)
+                        {
+                            new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, Convert.ToInt32(_menuItemId), _transId, RNo, _headerData.DateAsyyyyMMdd,
+                            _headerData.Branch.Id, _headerData.STAccount.Id, _headerData.Party.Id,
+                            0, kotd.ST, string.Empty, 0,
+                            0, kotd.ST * 1);
+                        }
+
+                        if (kotd.EdCess > 0)
+                        {
+                            new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, Convert.ToInt32(_menuItemId), _transId, RNo, _headerData.DateAsyyyyMMdd,
+                            _headerData.Branch.Id, _headerData.EdCessAccount.Id, _headerData.Party.Id,
+                            0, kotd.EdCess, string.Empty, 0,
+                            0, kotd.EdCess * 1);
+                        }
+
+                        if (kotd.SHEdCess > 0)
+                        {
+                            new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, Convert.ToInt32(_menuItemId), _transId, RNo, _headerData.DateAsyyyyMMdd,
+                            _headerData.Branch.Id, _headerData.SHEdCessAccount.Id, _headerData.Party.Id,
+                            0, kotd.SHEdCess, string.Empty, 0,
+                            0, kotd.SHEdCess * 1);
+                        }
+
+                        // Service charges post to the sales account, the same account as AssVal,
+                        // so one line can give two records against that account.
+                        if (kotd.ServiceCharges > 0)
+                        {
+                            new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, Convert.ToInt32(_menuItemId), _transId, RNo, _headerData.DateAsyyyyMMdd,
+                            _headerData.Branch.Id, _headerData.SalesAccount.Id, _headerData.Party.Id,
+                            0, kotd.ServiceCharges, string.Empty, 0,
+                            0, kotd.ServiceCharges * 1);
+                        }
+
+                        // Round-off can be either sign, so this step checks for non-zero instead
+                        // of positive. The account and contra positions are the other way round
+                        // here, with Party first and the round-off account second.
+                        if (kotd.Roundoff != 0)
+                        {
+                            decimal dbAmt = 0;
+                            decimal crAmt = 0;
+                            decimal roundoff = Convert.ToDecimal(kotd.Roundoff);
+                            // A negative round-off goes into the debit amount as its absolute
+                            // value, and a positive one into the credit amount. Only one of the
+                            // two is ever non-zero. For example, -0.40 gives dbAmt 0.40 and crAmt
+                            // 0, while 0.25 gives crAmt 0.25 and dbAmt 0.
+                            if (roundoff < 0)
+                            {
+                                dbAmt = Math.Abs(Convert.ToDecimal(kotd.Roundoff));
+                            }
+                            else
+                            {
+                                crAmt = Convert.ToDecimal(kotd.Roundoff);
+                            }
+
+                            new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, Convert.ToInt32(_menuItemId), _transId, RNo, _headerData.DateAsyyyyMMdd,
+                            _headerData.Branch.Id, _headerData.Party.Id, _headerData.RoundoffAccount.Id,
+                            crAmt, dbAmt, string.Empty, 0,
+                            crAmt * 1, dbAmt * 1);
+                        }
+                    }
+                }
+            }
+
+            // Extra Entries based on type of Amount
+            // Cash Amount
+            if (_KOTBillCollectionSummaryData.Cash > 0)
+            {
+                // Tender rows reuse RNo as the line loop left it, so they share the number of the
+                // last selected line. If no line was selected, that number is 0. The cash amount
+                // comes from the summary, and AmountInCC carries the currency-converted figure.
+                new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, Convert.ToInt32(_menuItemId), _transId, RNo, _headerData.DateAsyyyyMMdd,
+                                _headerData.Branch.Id, _headerData.CashAccount.Id, _headerData.Party.Id,
+                                Convert.ToDecimal(_KOTBillCollectionSummaryData.Cash), 0, string.Empty, 0,
+                                Convert.ToDecimal(_KOTBillCollectionSummaryData.CashInCC), 0);
+            }
+
+            // Loyality Amount
+            if (_KOTBillCollectionSummaryData.RedimValue > 0)
+            {
+                // Loyalty redemption passes RedimValue in both the amount and the converted-amount
+                // positions, because it has no separate foreign figure.
+                new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, Convert.ToInt32(_menuItemId), _transId, RNo, _headerData.DateAsyyyyMMdd,
+                    _headerData.Branch.Id, _headerData.LoyalityAccount.Id, _headerData.Party.Id,
+                    Convert.ToDecimal(_KOTBillCollectionSummaryData.RedimValue), 0, string.Empty, 0,
+                    Convert.ToDecimal(_KOTBillCollectionSummaryData.RedimValue), 0);
+            }
+
+            // Card Amount
+            if (_KOTBillCollectionSummaryData.Card > 0)
+            {
+                new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, Convert.ToInt32(_menuItemId), _transId, RNo, _headerData.DateAsyyyyMMdd,
+                 _headerData.Branch.Id, _headerData.CardAccount.Id, _headerData.Party.Id,
+                 Convert.ToDecimal(_KOTBillCollectionSummaryData.Card), 0, string.Empty, 0,
+                 Convert.ToDecimal(_KOTBillCollectionSummaryData.CardInCC), 0);
+            }
+
+            // Refund Amount
+            if(_KOTBillCollectionSummaryData.Refund > 0)
+            {
+                // A refund posts to the cash account, but in the opposite amount positions to the
+                // cash receipt above.
+                new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, Convert.ToInt32(_menuItemId), _transId, RNo, _headerData.DateAsyyyyMMdd,
+                                _headerData.Branch.Id, _headerData.CashAccount.Id, _headerData.Party.Id,
+                                0, Convert.ToDecimal(_KOTBillCollectionSummaryData.Refund), string.Empty, 0,
+                                0, Convert.ToDecimal(_KOTBillCollectionSummaryData.Refund) * 1);
+            }
+
+            // Cheque rows restart their numbering at 1, apart from the line row numbers, and each
+            // row is tagged with TenderType.Cheque. The account comes from each cheque entry and
+            // not from the header.
+            if (_KOTBillCollectionSummaryData.Cheque > 0)
+            {
+                int RNo1 = 0;
+                foreach (KOTTenderWindowData kttwcheque in _chequeDataSource)
+                {
+                    if (RNo1 < _chequeDataSource.Count)
+                    {
+                        ++RNo1;
+                        new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, _menuItemId, _transId, RNo1, _headerData.DateAsyyyyMMdd,
+                       _headerData.Branch.Id, kttwcheque.ChequeAccount.BaseData.Id, _headerData.Party.Id,
+                       kttwcheque.Amount, 0, string.Empty, (int)TenderType.Cheque,
+                       kttwcheque.AmountInCC, 0);
+                    }
+                }
+            }
+
+            return xEleLedger;
+        }
+
+        /// <summary>
+        /// Gives one CashData row for each entry in the cash tender list, but only when the summary
+        /// cash is positive. Otherwise the Cash element is returned empty.
+        /// </summary>
+        public XElement GetCashdDataXElementRowWiseForKOTBillCollForTender()
+        {
+            XElement xEleCash = new XElement("Cash");
+
+            int RNo1 = 0;
+
+            // Cash Amount
+            if (_KOTBillCollectionSummaryData.Cash > 0)
+            {
+                foreach (KOTTenderWindowData kttwcash in _cashDataSource)
+                {
+                    if (RNo1 < _cashDataSource.Count)
+                    {
+                        ++RNo1;
+                        // The foreign-currency details go into general-purpose attributes. The
+                        // exchange rate goes in DiscRate, the currency id in ExecutiveId and the
+                        // rate-type id in DepartmentId. Whatever reads these rows has to use the
+                        // same mapping.
+                        XElement xEleData = new XElement("CashData",
+                         new XAttribute("MenuItemId", Convert.ToInt32(_menuItemId)),
+                         new XAttribute("TransId", _transId),
+                         new XAttribute("RNo", RNo1),
+                         new XAttribute("AccountId", _headerData.CashAccount.Id),
+                         new XAttribute("ContraAccountId", _headerData.Party.Id),
+                         new XAttribute("Amount", kttwcash.Amount),
+                         new XAttribute("DiscRate", kttwcash.ExchangeRate),
+                         new XAttribute("Disc", 0),
+                         new XAttribute("VATRate", 0),
+                         new XAttribute("VAT", 0),
+                         new XAttribute("Net", 0),
+                         new XAttribute("ExecutiveId", kttwcash.Currency.Id),
+                         new XAttribute("DepartmentId", kttwcash.ExchangeRateType.Id),
+                         new XAttribute("DivisionId", 0),
+                         new XAttribute("ProjectId", 0),
+                         new XAttribute("ProfitCentreId", 0),
+                         new XAttribute("CostCentreId", 0),
+                         new XAttribute("BinId", 0),
+                         new XAttribute("WarehouseId", 0),
+                         new XAttribute("AreaId", 0),
+                         new XAttribute("BeatId", 0),
+                         new XAttribute("RouteId", 0),
+                         new XAttribute("LineInfo", string.Empty),
+                         new XAttribute("TowardsVNo", string.Empty),
+                         new XAttribute("TVNoAmount", 0),
+                         new XAttribute("InstrumentType", string.Empty),
+                         new XAttribute("InstrumentNo", string.Empty),
+                         new XAttribute("InstrumentDate", DateTime.Now.ToString("yyyy-MM-dd")),
+                         new XAttribute("InstrumentDetails", string.Empty),
+                         new XAttribute("FinanceTypeId", (int)FinanceTypeTypeId.Cash),
+                         new XAttribute("BRSId", 0),
+                         new XAttribute("AmountInCC", kttwcash.AmountInCC),
+                         new XAttribute("ChargesAccountId", 0),
+                         new XAttribute("Charges", 0));
+
+                        // The instrument date for cash is the current local date in yyyy-MM-dd
+                        // form, and not the voucher date.
+                        xEleCash.Add(xEleData);
+                    }
+                }
+
+            }
+
+            return xEleCash;
+        }
+
+        /// <summary>
+        /// This works the same way as the cash rows, but for the card tender list. Nothing is
+        /// produced unless the summary card amount is positive.
+        /// </summary>
+        public XElement GetCardDataXElementRowWiseForKOTBillCollForTender()
+        {
+            XElement xEleCard = new XElement("Card");
+
+            int RNo1 = 0;
+
+            // Card Amount
+            if (_KOTBillCollectionSummaryData.Card > 0)
+            {
+                foreach (KOTTenderWindowData kttwcard in _cardDataSource)
+                {
+                    if (RNo1 < _cardDataSource.Count)
+                    {
+                        ++RNo1;
+                        // The card number goes in LineInfo and the approval number in TowardsVNo.
+                        // Currency details use DiscRate, ExecutiveId and DepartmentId the same way
+                        // as for cash.
+                        XElement xEleData = new XElement("CardData",
+                         new XAttribute("MenuItemId", Convert.ToInt32(_menuItemId)),
+                         new XAttribute("TransId", _transId),
+                         new XAttribute("RNo", RNo1),
+                         new XAttribute("AccountId", _headerData.CardAccount.Id),
+                         new XAttribute("ContraAccountId", _headerData.Party.Id),
+                         new XAttribute("Amount", kttwcard.Amount),
+                         new XAttribute("DiscRate", kttwcard.ExchangeRate),
+                         new XAttribute("Disc", 0),
+                         new XAttribute("VATRate", 0),
+                         new XAttribute("VAT", 0),
+                         new XAttribute("Net", 0),
+                         new XAttribute("ExecutiveId", kttwcard.Currency.Id),
+                         new XAttribute("DepartmentId", kttwcard.ExchangeRateType.Id),
+                         new XAttribute("DivisionId", 0),
+                         new XAttribute("ProjectId", 0),
+                         new XAttribute("ProfitCentreId", 0),
+                         new XAttribute("CostCentreId", 0),
+                         new XAttribute("BinId", 0),
+                         new XAttribute("WarehouseId", 0),
+                         new XAttribute("AreaId", 0),
+                         new XAttribute("BeatId", 0),
+                         new XAttribute("RouteId", 0),
+                         new XAttribute("LineInfo", kttwcard.CardNo),
+                         new XAttribute("TowardsVNo", kttwcard.ApprovalNo),
+                         new XAttribute("TVNoAmount", 0),
+                         new XAttribute("InstrumentType", string.Empty),
+                         new XAttribute("InstrumentNo", string.Empty),
+                         new XAttribute("InstrumentDate", DateTime.Now.ToString("yyyy-MM-dd")),
+                         new XAttribute("InstrumentDetails", string.Empty),
+                         new XAttribute("FinanceTypeId", (int)FinanceTypeTypeId.Card),
+                         new XAttribute("BRSId", 0),
+                         new XAttribute("AmountInCC", kttwcard.AmountInCC),
+                         new XAttribute("ChargesAccountId", 0),
+                         new XAttribute("Charges", 0));
+
+                        xEleCard.Add(xEleData);
+                    }
+                }
+            }
+
+            return xEleCard;
+        }
+
+        /// <summary>
+        /// This works the same way for cheque entries, with numbering from 1 that matches the
+        /// cheque ledger rows built above.
+        /// </summary>
+        public XElement GetChequeDataXElementRowWiseForKOTBillCollForTender()
+        {
+            XElement xEleCheque = new XElement("Cheque");
+
+            int RNo1 = 0;
+
+            // Cheque Amount
+            if (_KOTBillCollectionSummaryData.Cheque > 0)
+            {
+                foreach (KOTTenderWindowData kttwcheque in _chequeDataSource)
+                {
+                    if (RNo1 < _chequeDataSource.Count)
+                    {
+                        ++RNo1;
+                        // Here AccountId is the sales account and ContraAccountId is the cheque's
+                        // own account, which is the reverse of the cash and card rows. The
+                        // instrument number and date come from the cheque entry.
+                        XElement xEleData = new XElement("ChequeData",
+                         new XAttribute("MenuItemId", Convert.ToInt32(_menuItemId)),
+                         new XAttribute("TransId", _transId),
+                         new XAttribute("RNo", RNo1),
+                         new XAttribute("AccountId", _headerData.SalesAccount.Id),
+                         new XAttribute("ContraAccountId", kttwcheque.ChequeAccount.BaseData.Id),
+                         new XAttribute("Amount", kttwcheque.Amount),
+                         new XAttribute("DiscRate", kttwcheque.ExchangeRate),
+                         new XAttribute("Disc", 0),
+                         new XAttribute("VATRate", 0),
+                         new XAttribute("VAT", 0),
+                         new XAttribute("Net", 0),
+                         new XAttribute("ExecutiveId", kttwcheque.Currency.Id),
+                         new XAttribute("DepartmentId", kttwcheque.ExchangeRateType.Id),
+                         new XAttribute("DivisionId", 0),
+                         new XAttribute("ProjectId", 0),
+                         new XAttribute("ProfitCentreId", 0),
+                         new XAttribute("CostCentreId", 0),
+                         new XAttribute("BinId", 0),
+                         new XAttribute("WarehouseId", 0),
+                         new XAttribute("AreaId", 0),
+                         new XAttribute("BeatId", 0),
+                         new XAttribute("RouteId", 0),
+                         new XAttribute("LineInfo", string.Empty),
+                         new XAttribute("TowardsVNo", string.Empty),
+                         new XAttribute("TVNoAmount", 0),
+                         new XAttribute("InstrumentType", string.Empty),
+                         new XAttribute("InstrumentNo", kttwcheque.InsNo),
+                         new XAttribute("InstrumentDate", kttwcheque.InsDate.ToString("yyyy-MM-dd")),
+                         new XAttribute("InstrumentDetails", string.Empty),
+                         new XAttribute("FinanceTypeId", (int)FinanceTypeTypeId.Cheque),
+                         new XAttribute("BRSId", 0),
+                         new XAttribute("AmountInCC", kttwcheque.AmountInCC),
+                         new XAttribute("ChargesAccountId", 0),
+                         new XAttribute("Charges", 0));
+
+                        xEleCheque.Add(xEleData);
+                    }
+                }
+            }
+
+            return xEleCheque;
+
+        }
+
+    }
+}

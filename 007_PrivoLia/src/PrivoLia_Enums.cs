@@ -1,0 +1,480 @@
+using System;
+using System.ComponentModel;
+
+namespace PrivoLia
+{
+    #region Enums
+
+    #region Customer master enums
+
+    //Insurance Type
+    public enum InsuranceType
+    {
+        /// <summary>
+        /// The numbering starts at 1, so default(InsuranceType) is 0 and matches no member. Code
+        /// that converts the enum to a label must handle a value with no Description.
+        /// </summary>
+        [Description("Patient Account")]
+        PatientAccount = 1,
+        [Description("Insurance Account")]
+        InsuranceAccount = 2
+    }
+    #endregion
+    #region Party master enums
+
+    //Integration Mode
+    public enum IntegrationMode { OnlineMode = 0, OfflineMode = 1, SemiOfflineMode = 2 }
+    //Interest Calc Type
+    public enum InterestCalcType
+    {
+        [Description("Day Wise")]
+        DayWise = 1,
+        [Description("Month Wise")]
+        MonthWise = 2
+    }
+    #endregion
+    #region Common Master Enums
+
+    //Ledger type
+    public enum FinanceType { Credit = 0, Debit = 1, Both = 2, None = 3 }
+    //Ledger type
+    public enum InventoryType { Input = 0, Output = 1, None = 2 }
+    //Type of Account
+    public enum AccountType
+    {
+        /// <summary>
+        /// Bank is 1 and Cash is 2, so 0 is left undefined as the default.
+        /// </summary>
+        [Description("Bank Account")]
+        BankAccount = 1,
+        [Description("Cash Account")]
+        CashAccount = 2
+    }
+    //Cloak Room And Lock
+    public enum CloakRoomAndLock
+    {
+        [Description("Cloak Room")]
+        CloakRoom = 1,
+        [Description("Locker")]
+        Locker = 2,
+        [Description("Luggage")]
+        Luggage = 3
+    }
+
+    //Barcode Type
+    public enum BarcodeTypeId
+    {
+        /// <summary>
+        /// The labels are shown to users, but the numbers are what identify a barcode type. Adding
+        /// a type means appending a new number rather than inserting one in the middle.
+        /// </summary>
+        [Description("Serial Number Barcode Product")]
+        SerialNoBarcodeProduct = 1,
+        [Description("Static Barcode Product")]
+        StaticBarcodeProduct = 2,
+        [Description("AlternativeUnit Barcode Product")]
+        AlternativeUnitBarcodeProduct = 3,
+        [Description("Splitable Barcode Product")]
+        SplitableBarcodeProduct = 4,
+        [Description("Manual Barcode Product")]
+        ManualBarcodeProduct = 5,
+        [Description("Batch Barcode Product")]
+        BatchBarcodeProduct = 6,
+        [Description("Capital Good")]
+        CapitalGood = 7,
+        [Description("Raw Material")]
+        RawMaterial = 8,
+        [Description("Batch Barcode With PLU")]
+        BatchBarcodeWithPLU = 9,
+        [Description("Liquor")]
+        Liquor = 10,
+        [Description("Food")]
+        Food = 11,
+        [Description("Beverages")]
+        Beverages = 12,
+        [Description("Than Barcode Product")]
+        ThanBarcodeProduct = 13
+    }
+    //Barcode Type
+    public enum BarcodePanelTypeId
+    {
+        /// <summary>
+        /// Panel types start at 0, unlike most enums in this file. A default, unset field therefore
+        /// reads as SinglePanel rather than as an undefined value.
+        /// </summary>
+        [Description("Single Panel")]
+        SinglePanel = 0,
+        [Description("Double Panel")]
+        DoublePanel = 1,
+        [Description("Triple Panel")]
+        TriplePanel = 2,
+        [Description("Four Panel")]
+        FourPanel = 3
+    }
+
+    //Branch User Master Client Type
+    public enum ClientType
+    {
+        /// <summary>
+        /// The labels are plural user groups ("LAN Users") while the member names are singular.
+        /// Display code should read the Description rather than the name.
+        /// </summary>
+        [Description("LAN Users")]
+        LAN = 1,
+        [Description("Online Users")]
+        Online = 2,
+        [Description("Mobile Users")]
+        Mobile = 3
+    }
+    //To set master's
+    public enum MasterType
+    {
+        /// <summary>
+        /// MasterGroups is 0, which is also the default of an unset MasterType field. An
+        /// uninitialised request selects master groups rather than failing.
+        /// </summary>
+        [Description("Master Groups")]
+        MasterGroups = 0,
+        [Description("Masters")]
+        Masters = 1,
+        [Description("Both Master Groups And Masters")]
+        BothMasterGroupsAndMasters = 2,
+        [Description("Masters By ParentId")]
+        MastersByParentId = 3,
+        [Description("Products By SerializedNo")]
+        ProductsBySerializedNo = 4,
+        [Description("Products By Is Inventory")]
+        ProductsByIsInventory = 5,
+        [Description("Products By Is Non Inventory")]
+        ProductsByIsNonInventory = 6,
+        [Description("Masters With PDC Account")]
+        MastersWithPDCAccount = 7,
+        [Description("User Wise Branches")]
+        UserWiseBranchMasters = 8,
+        [Description("All Masters")]
+        AllMasters = 9,
+        [Description("All Masters Groups")]
+        AllMasterGroups = 10,
+        [Description("Both All Masters Groups And Masters")]
+        BothAllMasterGroupsAndMasters = 11,
+        [Description("Master Alias")]
+        MasterAlias = 12,
+        [Description("Products By Static And AU Barcodes")]
+        ProductsByStaticAndAUBarcodes = 13,
+        [Description("Products By Is Finished Products")]
+        ProductsByIsFinishedProducts = 14,
+        [Description("Products By Is Raw Materials")]
+        ProductsByIsRawMaterials = 15,
+        [Description("Products And Location Wise RawMaterials")]
+        ProductsAndLocationWiseRawMaterials = 16,
+        [Description("Masters By Code")]
+        MastersByCode = 17,
+        [Description("Account Tree Members")]
+        AccountTreeMembers = 18,
+        [Description("Masters By ProductTypeId")]
+        MastersByProductTypeId = 19,
+        [Description("Products By Is Non Inventory without RawMaterials")]
+        ProductsByIsNonInventoryWithoutRawMaterials = 20,
+        [Description("Products By SectionId")]
+        ProductsBySectionId = 21,
+        [Description("Products By Is Non Raw Materials")]
+        ProductsByIsNonRawMaterials = 22,
+        [Description("Products By Code with SectionId")]
+        ProductsByCodewithSectionId = 23,
+        [Description("Products By Code with Non Raw Materials and SectionId")]
+        ProductsByCodewithNonRawMaterialsandSectionId = 24,
+        [Description("Products By Is Inventory With ParentId")]
+        ProductsByIsInventoryWithParentId = 25,
+        [Description("Products By Code with ParentId")]
+        ProductsByCodewithParentId = 26,
+        [Description("Transportation Fee Components By Name")]
+        TransportationFeeComponentsByName =27,
+        [Description("Products By Non SerializedNo With ParentId")]
+        ProductsByNonSerializedNoWithParentId = 29,
+        [Description("Products By PriceList")]
+        ProductsByPriceList = 30,
+        [Description("Products By Non SerializedNo PriceList")]
+        ProductsByNonSerializeNoWithPriceList = 31,
+        [Description("Products By Is Non Inventory With ParentId")]
+        ProductsByIsNonInventoryWithParentId = 32,
+        [Description("Products By Unique Barcodes")]
+        ProductsByUniqueBarcodes = 33,
+        /// <summary>
+        /// MasterType values skip 28, so 27 is followed by 29. Keep the explicit numbers:
+        /// renumbering or filling the gap changes the meaning of any value already stored or passed
+        /// as an integer.
+        /// </summary>
+        [Description("Enable Party Wise Products")]
+        EnablePartyWiseProducts = 34
+
+    }
+    //To set masters group of those ParentsId
+    public enum MasterTypeGroup
+    {
+        /// <summary>
+        /// The group numbers are explicit and have no gaps from 1 to 19. Add new groups at the end
+        /// so that existing numbers keep their meaning.
+        /// </summary>
+        [Description("CashAccounts Group")]
+        CashAccountsGroup = 1,
+        [Description("BankAccounts Group")]
+        BankAccountsGroup = 2,
+        [Description("CashBankAccounts Group")]
+        CashBankAccountsGroup = 3,
+        [Description("Bank And OD Accounts Group")]
+        BankAndODAccountsGroup = 4,
+        [Description("CustomerAccounts Group")]
+        CustomerAccountsGroup = 5,
+        [Description("SupplierAccounts Group")]
+        SupplierAccountsGroup = 6,
+        [Description("Parties Group")]
+        PartiesGroup = 7,
+        [Description("PartiesGroupWithCashBank Accounts")]
+        PartiesGroupWithCashBankAccounts = 8,
+        [Description("CustomerAccounts With CashBankAccounts")]
+        CustomerAccountsWithCashBankAccounts = 9,
+        [Description("SupplierAccounts With CashBankAccounts")]
+        SupplierAccountsWithCashBankAccounts = 10,
+        [Description("PurchaseAccounts Group")]
+        PurchaseAccountsGroup = 11,
+        [Description("SalesAccounts Group")]
+        SalesAccountsGroup = 12,
+        [Description("ControlAccounts Group")]
+        ControlAccountsGroup = 13,
+        [Description("PurchaseAccounts With InventoryGroup")]
+        PurchaseAccountsWithInventoryGroup = 14,
+        [Description("Accounts Group")]
+        AccountsGroup = 15,
+        [Description("Accounts With BankOD Group")]
+        AccountsWithBankODGroup = 16,
+        [Description("NonParties Accounts Group")]
+        NonPartiesAccountsGroup = 17,
+        [Description("Tax Accounts Group")]
+        TaxAccountsGroup = 18,
+        [Description("Incomes Accounts Group")]
+        IncomesAccountsGroup = 19
+    }
+
+    #endregion
+    #region Employee master
+
+    //Date Format
+    public enum DateFormat
+    {
+        /// <summary>
+        /// Each label here is a .NET custom date format string, so a label can go straight to
+        /// DateTime.ToString. Changing the text changes how dates are formatted, not just what is
+        /// displayed.
+        /// </summary>
+        [Description("dd-MM-yyyy")]
+        DayMonthYear = 0,
+        [Description("MM-dd-yyyy")]
+        MonthDayYear = 1,
+        [Description("yyyy-MM-dd")]
+        YearMonthDay = 2
+    }
+    #endregion
+    //Instrument type
+    public enum InstrumentType
+    {
+        /// <summary>
+        /// Instrument numbers start at 1, so a zero value has no label. Append new payment
+        /// instruments after NEFT = 6.
+        /// </summary>
+        [Description("Cash")]
+        Cash = 1,
+        [Description("Cheque")]
+        Cheque = 2,
+        [Description("RTGS")]
+        RTGS = 3,
+        [Description("Debit Card")]
+        DebitCard = 4,
+        [Description("Credit Card")]
+        CreditCard = 5,
+        [Description("NEFT")]
+        NEFT = 6
+    }
+    #region Hospitality Enums
+    public enum KOTSplit
+    { 
+        /// <summary>
+        /// Each label matches its member name. Changing a label affects only what is displayed, not
+        /// how the value is parsed by name.
+        /// </summary>
+        [Description("A")]
+        A=1,
+
+        [Description("B")]
+        B=2,
+
+        [Description("C")]
+        C=3,
+
+        [Description("D")]
+        D=4
+
+    }
+
+    public enum KOTProductStatus
+    { 
+        /// <summary>
+        /// A kitchen item status is either taken up (1) or prepared (2). There is no zero or "new"
+        /// member, so an unset value has no label.
+        /// </summary>
+        [Description("Take Up")]
+        TakeUp=1,
+
+        [Description("Prepared")]
+        Prepared = 2
+   
+    
+    }
+    #endregion
+
+    #region Payroll Enums
+    //type of employees
+    public enum EmployeeType
+    {
+        [Description("Permanent Employee")]
+        PermanentEmployee = 1,
+        [Description("Temporary Employee")]
+        TemporaryEmployee = 2
+    }
+    //Basis Type
+    public enum BasisType
+    {
+        [Description("Actual Salary")]
+        ActualSalary = 1,
+        [Description("Gross Salary")]
+        GrossSalary = 2,
+        [Description("Basic Pay")]
+        BasicPay = 3
+    }
+    //Leave Type
+    public enum LeaveType
+    {
+        /// <summary>
+        /// LOP is the only leave type that is defined. Any other leave value stored as a number
+        /// will have no label.
+        /// </summary>
+        [Description("LOP")]
+        LOP = 1
+    }
+    //Components Type
+    public enum ComponentsType
+    {
+        /// <summary>
+        /// Component numbers identify payroll heads. Basic Pay is 1 here and 3 in BasisType, so
+        /// never convert one enum into the other by its number.
+        /// </summary>
+        [Description("Basic Pay")]
+        BasicPay = 1,
+        [Description("ESI")]
+        ESI = 2,
+        [Description("PF")]
+        PF = 3,
+        [Description("PT")]
+        PT = 4,
+        [Description("Adhoc")]
+        Adhoc = 5,
+        [Description("OT")]
+        OT = 6,
+        [Description("TDS")]
+        TDS = 7
+    }
+    #endregion
+
+    #region Fleet Enums
+    //MI Status
+    public enum MIStatus
+    {
+        /// <summary>
+        /// The label "NA/RP" contains a slash, but the member name uses an underscore. Mapping a
+        /// label back to a value must therefore use the Description, not the member name.
+        /// </summary>
+        [Description("NA")]
+        NA = 1,
+        [Description("Pending")]
+        Pending = 2,
+        [Description("Issued")]
+        Issued = 3,
+        [Description("NA/RP")]
+        NA_RP = 4
+    }
+    //Fuel Type
+    public enum FuelStatus
+    {
+        /// <summary>
+        /// The numeric order is not the fuel level order: Half (2) comes before One/Fourth (3), and
+        /// One/Fourth comes before Three/Fourth (4). Do not compare these values to rank fuel
+        /// levels.
+        /// </summary>
+        [Description("Full")]
+        Full = 1,
+        [Description("Half")]
+        Half = 2,
+        [Description("One/Fourth")]
+        OnebyFourth = 3,
+        [Description("Three/Fourth")]
+        ThreebyFourth = 4,
+        [Description("Empty")]
+        Empty = 5
+    }
+    //Agreement Status
+    public enum AgreementStatus
+    {
+        /// <summary>
+        /// The member PermanentSieze carries the label spelled "Permanant Sieze". A lookup by label
+        /// must use that exact text.
+        /// </summary>
+        [Description("EMI")]
+        EMI = 1,
+        [Description("Temporary Sieze")]
+        TemporarySieze = 2,
+        [Description("Permanant Sieze")]
+        PermanentSieze = 3
+    }
+    #endregion
+
+    #region Fabrication Tally ERP optionals
+
+    //marital status
+    public enum MaritalStatus
+    {
+        [Description("Married")]
+        Married = 1,
+        [Description("UnMarried")]
+        UnMarried = 2
+    }
+    #endregion
+    #region Allocate and Purchase Order enums
+
+    //Allocate completed status
+    public enum AllocateJobWork
+    {
+        /// <summary>
+        /// Only the value 2 is defined. Any other stored status casts to an unnamed AllocateJobWork
+        /// and has no label.
+        /// </summary>
+        [Description("Completed")]
+        completed = 2
+    }
+    #endregion
+    //Send information column type
+    public enum ColumnType
+    {
+        /// <summary>
+        /// Column types start at 2, so 0 and 1 are not valid members. Keep these numbers as they
+        /// are if they are exchanged with other code as integers.
+        /// </summary>
+        [Description("Int")]
+        Int = 2,
+        [Description("Amount")]
+        Amount = 3,
+        [Description("Qty")]
+        Qty=4,
+        [Description("Rate")]
+        Rate=5
+    }
+    #endregion
+}

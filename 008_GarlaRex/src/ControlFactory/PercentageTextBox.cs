@@ -1,0 +1,30 @@
+using System;
+using System.Linq;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace GarlaRex.ControlFactory
+{
+    /// <summary>
+    /// Decimal box whose value is reset to "0.00" after any key release when it exceeds 100.
+    /// </summary>
+    public class PercentageTextBox : DecimalTextBox
+    {
+        public PercentageTextBox()
+        {
+            this.PreviewKeyUp += new KeyEventHandler(PercentageTextBox_PreviewKeyUp);
+        }
+
+        void PercentageTextBox_PreviewKeyUp(object sender, KeyEventArgs e)
+        {
+            TextBox ptb = (TextBox)sender;
+            bool isOnlyDigits = ptb.Text.All(char.IsNumber);
+            string s = ptb.Text;
+            // Convert.ToDecimal throws on text that is not a number, and on an empty string.
+            if (Convert.ToDecimal(s) > 100)
+            {
+                ptb.Text = "0.00";
+            }
+        }
+    }
+}

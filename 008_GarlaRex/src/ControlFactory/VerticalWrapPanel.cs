@@ -1,0 +1,16 @@
+using System.Windows.Controls;
+
+namespace GarlaRex.ControlFactory
+{
+    /// <summary>
+    /// Vertical wrap panel that does not take keyboard focus itself.
+    /// </summary>
+    public class VerticalWrapPanel : WrapPanel
+    {
+        public VerticalWrapPanel()
+        {
+            this.Orientation = Orientation.Vertical;
+            this.Focusable = false;
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System.Windows;
+using System.Windows.Controls;
+using DevExpress.Data.Filtering;
+using DevExpress.Utils;
+using DevExpress.Xpf.Bars;
+using DevExpress.Xpf.Editors;
+using DevExpress.Xpf.Editors.Filtering;
+using DevExpress.Xpf.Editors.Popups;
+
+namespace RalbeFen
+{
+    /// <summary>
+    /// Adds nothing to TabItem; pairs with DevExpTabControl as its tab item type.
+    /// </summary>
+    public class DevExpTabItem : TabItem
+    {
+        public DevExpTabItem() : base() 
+        {
+        }
+    }
+}

@@ -1,0 +1,289 @@
+using System.ComponentModel;
+
+namespace TalleTor.LandevelEnums
+{
+    /// <summary>
+    /// Each member's Description is a short code, "0", "1" or "2", and several members have none at
+    /// all, so code that reads it must handle a missing attribute.
+    /// </summary>
+    public enum PendingType
+    {
+        /// <summary>
+        /// None is the only member with Description "0" and the only zero value, so a default field
+        /// reads as None.
+        /// </summary>
+        [Description("0")]
+        None = 0,
+        
+        #region Account
+
+        /// <summary>
+        /// The two account members and InterBranchFundsTransfers use Description "1"; the rest of
+        /// the described members use "2".
+        /// </summary>
+        [Description("1")]
+        AccountReceivables = 2012011,
+
+        [Description("1")]
+        AccountPayables = 2012012,
+
+        #endregion
+
+        #region Inventory
+
+        [Description("2")]
+        InterBranchStockTransfers = 2022021,
+
+        [Description("2")]
+        InterBranchStockTransfersRequest = 2022020,
+
+        [Description("2")]
+        ApproveStockTransfersRequest = 2022023,
+
+        [Description("1")]
+        InterBranchFundsTransfers = 2022026,
+
+        [Description("2")]
+        VehicleTransfers = 2022029,
+
+        #endregion
+
+        #region Purchases
+
+        [Description("2")]
+        PurchaseRequisition = 2032029,
+
+        [Description("2")]
+        PurchaseOrders = 2032031,
+
+        [Description("2")]
+        MaterialReceipts = 2032032,
+
+        [Description("2")]
+        MaterialReturns = 2032033,
+
+        /// <summary>
+        /// No Description here, unlike its neighbours in this region.
+        /// </summary>
+        PurchaseIndents=2032084,
+
+        [Description("2")]
+        PurchaseOrdersAdv =2032087,
+
+        #endregion
+
+        #region Sales
+
+
+        [Description("2")]
+        SalesOrders = 2042041,
+
+        [Description("2")]
+        Deliveries = 2042042,
+
+        [Description("2")]
+        RejectedStockSentToHO = 2042043,
+
+        [Description("2")]
+        RejectedStockReceivedFromBranches = 2042044,
+
+        [Description("2")]
+        TripSheet = 2042045,
+
+        [Description("2")]
+        LoadSheet = 2042046,
+
+        /// <summary>
+        /// Same value as ApproveStockTransfersRequest, 2022023; the two names are equal, so
+        /// converting that number back to a name can give either one.
+        /// </summary>
+        InterBranchTransfers = 2022023,
+
+        [Description("2")]
+        SparesRequests = 2042050,
+
+        [Description("2")]
+        SparesIssues = 2042051,
+
+        ServiceApointMents = 2042052,
+
+        WarrantyClaims = 2042054,
+
+        #endregion
+
+        #region Production
+
+        [Description("2")]
+        GeneralProductionOrder = 2052031,
+
+        [Description("2")]
+        RawMaterialProductionOrder = 2052033,
+
+        [Description("2")]
+        MaterialIndent = 2052035,
+
+        [Description("2")]
+        ProductionInvoicePendings = 2052037,
+        
+        /// <summary>
+        /// These members have no Description attribute.
+        /// </summary>
+        GenericPurchaseEnquiry = 2052039,
+        PurchaseEnquiry = 2052041,
+        PurchaseQuotation = 2052043,
+        PurchaseCompareQuotation = 2052045,
+        Mould = 2052046,
+        ProductionPlanning = 2052047,
+
+        /// <summary>
+        /// Sits in the Production region, but its value does not follow the 205 pattern of the
+        /// members around it.
+        /// </summary>
+        [Description("2")]
+        DMSInvoice = 2142130,
+
+        JobworkPlanning = 2052049,
+
+        #endregion
+
+        #region Mailroom
+
+        BoxesReceived = 2062031,
+
+        CheckingBoxesGRN = 2062033,
+        /// <summary>
+        /// Its value follows the 208 pattern, not the 206 one of the other Mailroom members.
+        /// </summary>
+        DeliveryChallan = 2082042,
+
+        #endregion
+
+
+
+        #region Manual Authorization
+
+        PayableAuthorization = 2092031,
+
+        ReceivableAuthorization = 2092032,
+
+        StockAutorizaion = 2092035,
+
+        #endregion
+
+        #region School
+
+        /// <summary>
+        /// BooksIssuetoStudent
+        /// </summary>
+        BooksIssuetoStudent = 2072071,
+        #endregion
+
+        #region Common
+        
+        /// <summary>
+        /// This second Common region has no effect on the values; region blocks only group the
+        /// source.
+        /// </summary>
+        Forms =2012020,
+
+        #endregion
+
+        #region Logistics
+        
+        VehicleGRN =2012030,
+
+        #endregion
+
+        #region Day End
+
+        DayEnd =2092160,
+
+        #endregion
+
+        #region Transport
+
+        GatePass= 2232251,
+
+        LorryReceipts= 2232252,
+        #endregion
+
+        #region External
+
+        AddSanctionedWorks = 2282281,
+
+        #endregion
+
+        #region  SM
+        /// <summary>
+        /// SMStockTransfers
+        /// </summary>
+
+        SMStockTransfers = 2142576,
+        #endregion
+
+        #region ServiceManagement
+
+        #region ServiceManagement - Doctor & Laboratory Home Screen
+
+        /// <summary>
+        /// The values here are not in numeric order, so do not assume that declaration order
+        /// matches sort order.
+        /// </summary>
+        PatientRegistration = 2352806,
+        InvestigationRequests = 2352812,
+        InvestigationReceipts = 2352816,
+        InvestigationPendingBillCollection = 2352817,
+        InvestigationReceiptsResults = 2352818,
+        MedicinesRequests = 2352822,
+        MedicinesReceipts = 2352826,
+        OtherServicesRequests = 2352838,
+        OtherServicesReceipts = 2352842,
+        OperationsBookings = 2352839,
+        OperationsReceipts = 2352841,
+        DoctorsVisitBookings = 2352843,
+        DoctorsVisit = 2352845,
+        PatientReceipts = 2352830,
+        PatientReceiptsRequest = 2352829,
+        #endregion
+
+        #region Hospital Info
+
+        HSPAppointmentBookings = 2352801,
+        HSPOutPatients = 2352804,
+        HSPConsultation = 2352805,
+        HSPFinalBill = 2352855,
+
+        #endregion
+
+        #endregion
+
+        #region Common
+
+        /// <summary>
+        /// PaySlipHolding
+        /// </summary>
+        PaySlipHolding = 2362726,
+
+        #endregion
+
+        #region Jewellery
+
+        /// <summary>
+        /// JewellerySalesOrder
+        /// </summary>
+        JewellerySalesOrder = 2399305,
+
+        /// <summary>
+        /// JewelleryOldGold
+        /// </summary>
+        JewelleryOldGold = 2399314,
+        PhysicalStockEntry = 2499305,
+        /// <summary>
+        /// Its value falls in the 204 range, not with the other members of this region.
+        /// </summary>
+        SalesWithoutInventory = 2049386,
+
+        AdmissionAdvance = 2322623,
+        #endregion
+    }
+}

@@ -1,0 +1,29 @@
+using System.ComponentModel;
+
+namespace TalleTor.LandevelEnums
+{
+    /// <summary>
+    /// Explicit values 1 to 7 fix each scheme kind's number; keep them when adding or reordering
+    /// members.
+    /// </summary>
+    public enum SchemeOffersTypes
+    {      
+        /// <summary>
+        /// The Description text, not the member name, is what the user interface shows.
+        /// </summary>
+        [Description("Qty")]
+        NormalQtyScheme =1,
+        [Description("Discount")]
+        NormalDiscountScheme=2,
+        [Description("Combo Scheme")]
+        ComboScheme=3,
+        [Description("Bill Scheme")]
+        BillScheme=4,
+        [Description("Qty Base Discount")]
+        NormalQtyBaseScheme=5,
+        [Description("Least MRP Discount")]
+        NormalLMRPDiscountScheme = 6,
+        [Description("Fixed Rate")]
+        NormalFixedRateDiscountScheme = 7,
+    }
+}

@@ -1,0 +1,58 @@
+using System.Data.SqlClient;
+using System.Windows;
+using System.Windows.Controls;
+using System.Xml.Linq;
+
+namespace TalleTor.Rules
+{
+    /// <summary>
+    /// Operations a report screen offers.
+    /// </summary>
+    public interface IReport
+    {
+        /// <summary>
+        /// Sets up the report options and returns an int status.
+        /// </summary>
+        int ReportOptions();
+        /// <summary>
+        /// To View Report..
+        /// </summary>
+        bool ViewReport();
+        /// <summary>
+        /// Identifies which report this screen shows.
+        /// </summary>
+        int ReportID { get; set;}
+        /// <summary>
+        /// Opens the print layout designer for this report.
+        /// </summary>
+        void PrintDesign();
+        /// <summary>
+        /// To Print Report..
+        /// </summary>
+        bool PrintReport();
+        /// <summary>
+        /// To Advanced Print Report..
+        /// </summary>
+        bool AdvPrintReport();
+        /// <summary>
+        /// To Export Report..
+        /// </summary>
+        string ExportReport();
+        /// <summary>
+        /// To Email Report..
+        /// </summary>
+        bool EmailReport(XElement xele);
+        /// <summary>
+        /// To save the user settings for the Report
+        /// </summary>
+        bool SaveConfigSettings();
+        /// <summary>
+        /// To refresh the report..
+        /// </summary>
+        void RefreshReport();
+        /// <summary>
+        /// To clear the controls and contents from the report..
+        /// </summary>
+        void ClearReport();
+    }
+}

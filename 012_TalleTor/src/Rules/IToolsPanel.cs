@@ -1,0 +1,18 @@
+using System.Data.SqlClient;
+using System.Windows;
+using System.Windows.Controls;
+using Newtonsoft.Json;
+namespace TalleTor.Rules
+{
+    /// <summary>
+    /// The chrome that a tools window shows around its content.
+    /// </summary>
+    public interface IToolsPanel
+    {
+        TextBlock TitleLabel { get; set; }
+        Button MinimizeButton { get; set; }
+        Button HelpButton { get; set; }
+        bool IsWindowMinimized { get; set; }
+        Panel ContentPanel { get; set; }
+    }
+}

@@ -1,0 +1,1017 @@
+using GarlaRex;
+using TalleTor.BizBase;
+using TalleTor.Constants;
+using TalleTor.LandevelEnums;
+using TalleTor.Helpers;
+using TalleTor.Models;
+using TalleTor.ValidateHelper;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace ZendaVan.InfinitySchemes
+{
+    /// <summary>
+    /// Interaction logic for InfinitySchemesNewUC.xaml
+    /// </summary>
+    public partial class InfinitySchemesNewUC : UserControl
+    {
+
+        #region Normal Schemes Events
+
+        #region Qty Based
+
+        #region dgclNSQty_MouseLeftButtonUp
+
+        /// <summary>
+        /// Removes the clicked row from the Qty grid. The label's DataContext must be a row of
+        /// _normalSchemesQtyDataSource. The loop finds the first row that Equals it and removes the
+        /// row at that position.
+        /// </summary>
+        private void dgclNSQty_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            ControlFactory.CustomLabel lbl = ((ControlFactory.CustomLabel)sender);
+            if (lbl.DataContext != null)
+            {
+                int index = 0;
+                // index counts the rows before the match. If nothing matches, it ends at Count.
+                foreach (var item in viewModel._normalSchemesQtyDataSource)
+                {
+                    if (item.Equals(lbl.DataContext))
+                        break;
+                    index++;
+                }
+                viewModel._normalSchemesQtyDataSource.RemoveAt(index);
+            }
+        }
+
+        #endregion
+        #region NSQtyInsertMenuItem_Click
+        /// <summary>
+        /// Appends one blank row bound to the shared view model. The DataContext check only gates
+        /// the add; its value is not used.
+        /// </summary>
+        private void NSQtyInsertMenuItem_Click(object sender, RoutedEventArgs e)
+        {
+            ControlFactory.CustomMenuItem menuitem = ((ControlFactory.CustomMenuItem)sender);
+            if (menuitem.DataContext != null)
+            {
+                viewModel._normalSchemesQtyDataSource.Add(new InfinitySchemesData(viewModel));
+            }
+        }
+        #endregion
+        #region NSQtyDeleteMenuItem_Click
+
+        /// <summary>
+        /// The same removal as the label click, started from the context menu. The menu item's
+        /// DataContext must be a row of this grid.
+        /// </summary>
+        private void NSQtyDeleteMenuItem_Click(object sender, RoutedEventArgs e)
+        {
+            ControlFactory.CustomMenuItem menuitem = ((ControlFactory.CustomMenuItem)sender);
+            if (menuitem.DataContext != null)
+            {
+                int index = 0;
+                foreach (var item in viewModel._normalSchemesQtyDataSource)
+                {
+                    if (item.Equals(menuitem.DataContext))
+                        break;
+                    index++;
+                }
+                viewModel._normalSchemesQtyDataSource.RemoveAt(index);
+            }
+        }
+
+        #endregion
+
+        #region comboNSProduct_Loaded
+
+        /// <summary>
+        /// Every Qty row's product combo runs this when it loads. Each run resets the shared
+        /// _normalSchemesData.Product to the first list entry. NSQtyProductList must hold at least
+        /// one item by then.
+        /// </summary>
+        private void comboNSProduct_Loaded(object sender, RoutedEventArgs e)
+        {
+            var combo = (ControlFactory.ProductComboBox)sender;
+            if (combo.DataContext != null)
+            {
+                viewModel._normalSchemesData.Product = viewModel.NSQtyProductList[0];
+                combo.ItemsSource = viewModel.NSQtyProductList;
+                // Selects by Id, the same key the selection handler compares as Int64.
+                combo.SelectedValue = viewModel._normalSchemesData.Product.Id;
+            }
+        }
+
+        #endregion
+        #region comboNSProduct_PreviewTextInput
+
+        /// <summary>
+        /// Typed '.', 'e', 'E' and '+' are swallowed before the combo receives them. All other text
+        /// passes through, digits and '-' included.
+        /// </summary>
+        private void comboNSProduct_PreviewTextInput(object sender, TextCompositionEventArgs e)
+        {
+            switch (e.Text)
+            {
+                case ".":
+                case "e":
+                case "E":
+                case "+":
+                    e.Handled = true;
+                    break;
+                default:
+                    // Every other character goes through normal input handling.
+                    e.Handled = false;
+                    break;
+            }
+        }
+
+        #endregion
+        #region comboNSProduct_PreviewKeyDown
+
+        /// <summary>
+        /// Blocks Space and Delete. Other keys, Backspace included, keep their default behaviour.
+        /// </summary>
+        private void comboNSProduct_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            if ((e.Key == Key.Space || e.Key == Key.Delete))
+            {
+                e.Handled = true;
+            }
+        }
+
+        #endregion
+        #region comboNSProduct_SelectionChanged
+
+        /// <summary>
+        /// Keeps the row and the shared _normalSchemesData in step with the chosen product, and
+        /// reloads the row's multi-product list. Nothing happens while the Qty grid has no rows.
+        /// </summary>
+        private void comboNSProduct_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            var combo = (ControlFactory.ProductComboBox)sender;
+            if (combo.DataContext != null)
+            {
+                if (viewModel._normalSchemesQtyDataSource.Any())
+                {
+                    // Fills the row's ComboCheckBoxProductList, but only for the two multi-product
+                    // property types handled in GetBranchAndCategoryWiselist.
+                    viewModel.GetBranchAndCategoryWiselist(((ControlFactory.ProductComboBox)sender).DataContext as InfinitySchemesData);
+                    ControlFactory.ProductComboBox lc = (ControlFactory.ProductComboBox)sender;
+                    if (lc.SelectedValue != null)
+                    {
+                        // Stays 0 when no product has the selected Id, so the shared data then
+                        // falls back to the first list entry.
+                        int strId = 0;
+                        // Products are matched by Id. If several share an Id, the first one wins.
+                        var list = viewModel.NSQtyProductList.Where(t => t.Id == Convert.ToInt64(lc.SelectedValue)).ToList();
+                        if (list.Any())
+                        {
+                            strId = viewModel.NSQtyProductList.IndexOf(list.FirstOrDefault());
+                            int idex = viewModel._normalSchemesQtyDataSource.IndexOf(lc.DataContext as InfinitySchemesData);
+                            // Writes through the collection, so the row at that position receives
+                            // the product object taken from the list.
+                            viewModel._normalSchemesQtyDataSource[idex].Product = list.FirstOrDefault();
+                        }
+                        viewModel._normalSchemesData.Product = viewModel.NSQtyProductList[strId];
+                    }
+
+                }
+            }
+        }
+        #endregion
+
+        #region comboChkProduct_Loaded
+        /// <summary>
+        /// Binds the check-box combo to the product list carried by its own row, so each row can
+        /// show a different set. The DataContext must be an InfinitySchemesData.
+        /// </summary>
+        private void comboChkProduct_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (((ControlFactory.CustomComboCheckBox)sender).DataContext != null)
+            {
+                ((ControlFactory.CustomComboCheckBox)sender).ItemsSource = (System.Collections.IList)(((InfinitySchemesData)((ControlFactory.CustomComboCheckBox)sender).DataContext)).ComboCheckBoxProductList;
+            }
+        }
+        #endregion
+        #endregion
+
+        #region Free Qty Based
+
+        #region comboNSFreeProduct_Loaded
+        /// <summary>
+        /// Unlike the other product combos, this one does not touch _normalSchemesData and sets no
+        /// initial selection here.
+        /// </summary>
+        private void comboNSFreeProduct_Loaded(object sender, RoutedEventArgs e)
+        {
+            var combo = (ControlFactory.ProductComboBox)sender;
+            if (combo.DataContext != null)
+            {
+                combo.ItemsSource = viewModel.NSQtyFreeProductList;
+            }
+        }
+        #endregion
+        #region comboNSFreeProduct_PreviewTextInput
+        /// <summary>
+        /// Uses the same character filter as the Qty product combo.
+        /// </summary>
+        private void comboNSFreeProduct_PreviewTextInput(object sender, TextCompositionEventArgs e)
+        {
+            switch (e.Text)
+            {
+                case ".":
+                case "e":
+                case "E":
+                case "+":
+                    e.Handled = true;
+                    break;
+                default:
+                    e.Handled = false;
+                    break;
+            }
+        }
+        #endregion
+        #region comboNSFreeProduct_PreviewKeyDown
+        /// <summary>
+        /// Uses the same Space and Delete block as the Qty product combo.
+        /// </summary>
+        private void comboNSFreeProduct_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            if ((e.Key == Key.Space || e.Key == Key.Delete))
+            {
+                e.Handled = true;
+            }
+        }
+        #endregion
+        #endregion
+
+        #region Discount Based
+
+        #region dgclNSDiscount_MouseLeftButtonUp
+
+        /// <summary>
+        /// Removes the clicked row from the Discount grid. The DataContext must be one of its rows.
+        /// </summary>
+        private void dgclNSDiscount_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            ControlFactory.CustomLabel lbl = ((ControlFactory.CustomLabel)sender);
+            if (lbl.DataContext != null)
+            {
+                int index = 0;
+                foreach (var item in viewModel._normalSchemesDiscountDataSource)
+                {
+                    if (item.Equals(lbl.DataContext))
+                        break;
+                    index++;
+                }
+                viewModel._normalSchemesDiscountDataSource.RemoveAt(index);
+            }
+        }
+        #endregion
+        #region NSDiscountInsertMenuItem_Click
+        /// <summary>
+        /// Appends one blank Discount row.
+        /// </summary>
+        private void NSDiscountInsertMenuItem_Click(object sender, RoutedEventArgs e)
+        {
+            ControlFactory.CustomMenuItem menuitem = ((ControlFactory.CustomMenuItem)sender);
+            if (menuitem.DataContext != null)
+            {
+                viewModel._normalSchemesDiscountDataSource.Add(new InfinitySchemesData(viewModel));
+            }
+        }
+        #endregion
+        #region NSDiscountDeleteMenuItem_Click
+
+        /// <summary>
+        /// Context-menu removal from the Discount grid, matched by Equals as in the Qty grid.
+        /// </summary>
+        private void NSDiscountDeleteMenuItem_Click(object sender, RoutedEventArgs e)
+        {
+            ControlFactory.CustomMenuItem menuitem = ((ControlFactory.CustomMenuItem)sender);
+            if (menuitem.DataContext != null)
+            {
+                int index = 0;
+                foreach (var item in viewModel._normalSchemesDiscountDataSource)
+                {
+                    if (item.Equals(menuitem.DataContext))
+                        break;
+                    index++;
+                }
+                viewModel._normalSchemesDiscountDataSource.RemoveAt(index);
+            }
+        }
+
+        #endregion
+
+        #region comboNSDiscountProduct_Loaded
+
+        /// <summary>
+        /// Resets the shared _normalSchemesData.Product to the first discount product on every
+        /// load. NSDiscountProductList must not be empty.
+        /// </summary>
+        private void comboNSDiscountProduct_Loaded(object sender, RoutedEventArgs e)
+        {
+            var combo = (ControlFactory.ProductComboBox)sender;
+            if (combo.DataContext != null)
+            {
+                viewModel._normalSchemesData.Product = viewModel.NSDiscountProductList[0];
+                combo.ItemsSource = viewModel.NSDiscountProductList;
+                combo.SelectedValue = viewModel._normalSchemesData.Product.Id;
+            }
+        }
+        #endregion
+        #region comboNSDiscountProduct_PreviewTextInput
+
+        /// <summary>
+        /// Uses the same character filter as the Qty product combo.
+        /// </summary>
+        private void comboNSDiscountProduct_PreviewTextInput(object sender, TextCompositionEventArgs e)
+        {
+            switch (e.Text)
+            {
+                case ".":
+                case "e":
+                case "E":
+                case "+":
+                    e.Handled = true;
+                    break;
+                default:
+                    e.Handled = false;
+                    break;
+            }
+        }
+
+        #endregion
+        #region comboNSDiscountProduct_PreviewKeyDown
+
+        /// <summary>
+        /// Uses the same Space and Delete block as the Qty product combo.
+        /// </summary>
+        private void comboNSDiscountProduct_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            if ((e.Key == Key.Space || e.Key == Key.Delete))
+            {
+                e.Handled = true;
+            }
+        }
+        #endregion
+        #endregion
+
+        #region Qty Based DiscRate
+
+        #region dgclNSQtyBase(DiscRate)_MouseLeftButtonUp
+
+        /// <summary>
+        /// Removes the clicked row from the qty-based rate grid. The DataContext must be one of its
+        /// rows.
+        /// </summary>
+        private void dgclNSQtyBase_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            ControlFactory.CustomLabel lbl = ((ControlFactory.CustomLabel)sender);
+            if (lbl.DataContext != null)
+            {
+                int index = 0;
+                foreach (var item in viewModel._normalSchemesQtyBaseDataSource)
+                {
+                    if (item.Equals(lbl.DataContext))
+                        break;
+                    index++;
+                }
+                viewModel._normalSchemesQtyBaseDataSource.RemoveAt(index);
+            }
+        }
+        #endregion
+        #region NSQtyBaseInsertMenuItem_Click
+        /// <summary>
+        /// Appends one blank qty-based rate row.
+        /// </summary>
+        private void NSQtyBaseInsertMenuItem_Click(object sender, RoutedEventArgs e)
+        {
+            ControlFactory.CustomMenuItem menuitem = ((ControlFactory.CustomMenuItem)sender);
+            if (menuitem.DataContext != null)
+            {
+                viewModel._normalSchemesQtyBaseDataSource.Add(new InfinitySchemesData(viewModel));
+            }
+        }
+        #endregion
+        #region NSQtyBaseDeleteMenuItem_Click
+
+        /// <summary>
+        /// Context-menu removal from the qty-based rate grid.
+        /// </summary>
+        private void NSQtyBaseDeleteMenuItem_Click(object sender, RoutedEventArgs e)
+        {
+            ControlFactory.CustomMenuItem menuitem = ((ControlFactory.CustomMenuItem)sender);
+            if (menuitem.DataContext != null)
+            {
+                int index = 0;
+                foreach (var item in viewModel._normalSchemesQtyBaseDataSource)
+                {
+                    if (item.Equals(menuitem.DataContext))
+                        break;
+                    index++;
+                }
+                viewModel._normalSchemesQtyBaseDataSource.RemoveAt(index);
+            }
+        }
+
+        #endregion
+
+        #region comboNSQtyBaseProduct_Loaded
+        /// <summary>
+        /// All five normal-scheme grids write the same _normalSchemesData, so whichever product
+        /// combo loads last decides its Product. NSQtyBaseProductList must not be empty.
+        /// </summary>
+        private void comboNSQtyBaseProduct_Loaded(object sender, RoutedEventArgs e)
+        {
+            var combo = (ControlFactory.ProductComboBox)sender;
+            if (combo.DataContext != null)
+            {
+                viewModel._normalSchemesData.Product = viewModel.NSQtyBaseProductList[0];
+                combo.ItemsSource = viewModel.NSQtyBaseProductList;
+                combo.SelectedValue = viewModel._normalSchemesData.Product.Id;
+            }
+        }
+        #endregion
+        #region comboNSQtyBaseProduct_PreviewTextInput
+        /// <summary>
+        /// Uses the same character filter as the Qty product combo.
+        /// </summary>
+        private void comboNSQtyBaseProduct_PreviewTextInput(object sender, TextCompositionEventArgs e)
+        {
+            switch (e.Text)
+            {
+                case ".":
+                case "e":
+                case "E":
+                case "+":
+                    e.Handled = true;
+                    break;
+                default:
+                    e.Handled = false;
+                    break;
+            }
+        }
+        #endregion
+        #region comboNSQtyBaseProduct_PreviewKeyDown
+        /// <summary>
+        /// Uses the same Space and Delete block as the Qty product combo.
+        /// </summary>
+        private void comboNSQtyBaseProduct_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            if ((e.Key == Key.Space || e.Key == Key.Delete))
+            {
+                e.Handled = true;
+            }
+        }
+        #endregion
+        #endregion
+
+        #region Least MRPDisc
+
+        #region dgclNSLMRPD_MouseLeftButtonUp
+
+        /// <summary>
+        /// Removes the clicked row from the LMRP grid.
+        /// </summary>
+        private void dgclNSLMRPD_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            ControlFactory.CustomLabel lbl = ((ControlFactory.CustomLabel)sender);
+            if (lbl.DataContext != null)
+            {
+                int index = 0;
+                foreach (var item in viewModel._normalSchemesLMRPDataSource)
+                {
+                    if (item.Equals(lbl.DataContext))
+                        break;
+                    index++;
+                }
+                viewModel._normalSchemesLMRPDataSource.RemoveAt(index);
+            }
+        }
+        #endregion
+        #region NSLMRPDInsertMenuItem_Click
+        /// <summary>
+        /// Appends one blank LMRP row. This grid starts empty, so this or the tab's product button
+        /// creates its first row.
+        /// </summary>
+        private void NSLMRPDInsertMenuItem_Click(object sender, RoutedEventArgs e)
+        {
+            ControlFactory.CustomMenuItem menuitem = ((ControlFactory.CustomMenuItem)sender);
+            if (menuitem.DataContext != null)
+            {
+                viewModel._normalSchemesLMRPDataSource.Add(new InfinitySchemesData(viewModel));
+            }
+        }
+        #endregion
+        #region NSLMRPDDeleteMenuItem_Click
+
+        /// <summary>
+        /// Context-menu removal from the LMRP grid.
+        /// </summary>
+        private void NSLMRPDDeleteMenuItem_Click(object sender, RoutedEventArgs e)
+        {
+            ControlFactory.CustomMenuItem menuitem = ((ControlFactory.CustomMenuItem)sender);
+            if (menuitem.DataContext != null)
+            {
+                int index = 0;
+                foreach (var item in viewModel._normalSchemesLMRPDataSource)
+                {
+                    if (item.Equals(menuitem.DataContext))
+                        break;
+                    index++;
+                }
+                viewModel._normalSchemesLMRPDataSource.RemoveAt(index);
+            }
+        }
+
+        #endregion
+
+        #region comboNSLMRPDProduct_Loaded
+
+        /// <summary>
+        /// Resets the shared product to the first LMRP product on every load. NSLMRPDProductList
+        /// must not be empty.
+        /// </summary>
+        private void comboNSLMRPDProduct_Loaded(object sender, RoutedEventArgs e)
+        {
+            var combo = (ControlFactory.ProductComboBox)sender;
+            if (combo.DataContext != null)
+            {
+                viewModel._normalSchemesData.Product = viewModel.NSLMRPDProductList[0];
+                combo.ItemsSource = viewModel.NSLMRPDProductList;
+                combo.SelectedValue = viewModel._normalSchemesData.Product.Id;
+            }
+        }
+        #endregion
+        #region comboNSLMRPDProduct_PreviewKeyDown
+
+        /// <summary>
+        /// Uses the same Space and Delete block as the Qty product combo.
+        /// </summary>
+        private void comboNSLMRPDProduct_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            if ((e.Key == Key.Space || e.Key == Key.Delete))
+            {
+                e.Handled = true;
+            }
+        }
+        #endregion
+
+        #region comboNSLMRPDProduct_PreviewTextInput
+
+        /// <summary>
+        /// Uses the same character filter as the Qty product combo.
+        /// </summary>
+        private void comboNSLMRPDProduct_PreviewTextInput(object sender, TextCompositionEventArgs e)
+        {
+            switch (e.Text)
+            {
+                case ".":
+                case "e":
+                case "E":
+                case "+":
+                    e.Handled = true;
+                    break;
+                default:
+                    e.Handled = false;
+                    break;
+            }
+        }
+
+        #endregion
+
+        #region comboNSLMRPDFreeProduct_Loaded
+
+        /// <summary>
+        /// The free-product combo also writes _normalSchemesData.Product. If it loads after the
+        /// LMRP product combo, it overwrites that value. NSLMRPDFreeProductList must not be empty.
+        /// </summary>
+        private void comboNSLMRPDFreeProduct_Loaded(object sender, RoutedEventArgs e)
+        {
+            var combo = (ControlFactory.ProductComboBox)sender;
+            if (combo.DataContext != null)
+            {
+                viewModel._normalSchemesData.Product = viewModel.NSLMRPDFreeProductList[0];
+                combo.ItemsSource = viewModel.NSLMRPDFreeProductList;
+                combo.SelectedValue = viewModel._normalSchemesData.Product.Id;
+            }
+        }
+        #endregion
+
+        #region comboNSLMRPDFreeProduct_PreviewKeyDown
+
+        /// <summary>
+        /// Uses the same Space and Delete block as the Qty product combo.
+        /// </summary>
+        private void comboNSLMRPDFreeProduct_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            if ((e.Key == Key.Space || e.Key == Key.Delete))
+            {
+                e.Handled = true;
+            }
+        }
+        #endregion
+
+        #region comboNSLMRPDFreeProduct_PreviewTextInput
+
+        /// <summary>
+        /// Uses the same character filter as the Qty product combo.
+        /// </summary>
+        private void comboNSLMRPDFreeProduct_PreviewTextInput(object sender, TextCompositionEventArgs e)
+        {
+            switch (e.Text)
+            {
+                case ".":
+                case "e":
+                case "E":
+                case "+":
+                    e.Handled = true;
+                    break;
+                default:
+                    e.Handled = false;
+                    break;
+            }
+        }
+
+        #endregion
+
+        #endregion
+
+        #region Fixed Rate Discount (AKA) Recalculate the Discount
+
+        #region dgclNSFRD_MouseLeftButtonUp
+        /// <summary>
+        /// Removes the clicked row from the fixed-rate grid.
+        /// </summary>
+        private void dgclNSFRD_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            ControlFactory.CustomLabel lbl = ((ControlFactory.CustomLabel)sender);
+            if (lbl.DataContext != null)
+            {
+                int index = 0;
+                foreach (var item in viewModel._normalSchemesFRDataSource)
+                {
+                    if (item.Equals(lbl.DataContext))
+                        break;
+                    index++;
+                }
+                viewModel._normalSchemesFRDataSource.RemoveAt(index);
+            }
+        }
+        #endregion
+
+        #region NSFRDInsertMenuItem_Click
+        /// <summary>
+        /// Appends one blank fixed-rate row. Like LMRP, this grid starts empty.
+        /// </summary>
+        private void NSFRDInsertMenuItem_Click(object sender, RoutedEventArgs e)
+        {
+            ControlFactory.CustomMenuItem menuitem = ((ControlFactory.CustomMenuItem)sender);
+            if (menuitem.DataContext != null)
+            {
+                viewModel._normalSchemesFRDataSource.Add(new InfinitySchemesData(viewModel));
+            }
+        }
+        #endregion
+
+        #region NSFRDDeleteMenuItem_Click
+        /// <summary>
+        /// Context-menu removal from the fixed-rate grid.
+        /// </summary>
+        private void NSFRDDeleteMenuItem_Click(object sender, RoutedEventArgs e)
+        {
+            ControlFactory.CustomMenuItem menuitem = ((ControlFactory.CustomMenuItem)sender);
+            if (menuitem.DataContext != null)
+            {
+                int index = 0;
+                foreach (var item in viewModel._normalSchemesFRDataSource)
+                {
+                    if (item.Equals(menuitem.DataContext))
+                        break;
+                    index++;
+                }
+                viewModel._normalSchemesFRDataSource.RemoveAt(index);
+            }
+        }
+        #endregion
+
+        #region comboNSFRDProduct_Loaded
+        /// <summary>
+        /// Resets the shared product to the first fixed-rate product on every load.
+        /// NSFRDProductList must not be empty.
+        /// </summary>
+        private void comboNSFRDProduct_Loaded(object sender, RoutedEventArgs e)
+        {
+            var combo = (ControlFactory.ProductComboBox)sender;
+            if (combo.DataContext != null)
+            {
+                viewModel._normalSchemesData.Product = viewModel.NSFRDProductList[0];
+                combo.ItemsSource = viewModel.NSFRDProductList;
+                combo.SelectedValue = viewModel._normalSchemesData.Product.Id;
+            }
+        }
+        #endregion
+
+        #region comboNSFRDProduct_PreviewKeyDown
+        /// <summary>
+        /// Uses the same Space and Delete block as the Qty product combo.
+        /// </summary>
+        private void comboNSFRDProduct_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            if ((e.Key == Key.Space || e.Key == Key.Delete))
+            {
+                e.Handled = true;
+            }
+        }
+        #endregion
+
+        #region comboNSFRDProduct_PreviewTextInput
+        /// <summary>
+        /// Uses the same character filter as the Qty product combo.
+        /// </summary>
+        private void comboNSFRDProduct_PreviewTextInput(object sender, TextCompositionEventArgs e)
+        {
+            switch (e.Text)
+            {
+                case ".":
+                case "e":
+                case "E":
+                case "+":
+                    e.Handled = true;
+                    break;
+                default:
+                    e.Handled = false;
+                    break;
+            }
+        }
+        #endregion
+        #endregion
+
+        #endregion
+
+        #region Combo Scheme Events
+
+        #region dgclCSDiscount_MouseLeftButtonUp
+
+        /// <summary>
+        /// Removes the clicked row from the combo-scheme grid.
+        /// </summary>
+        private void dgclCSDiscount_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            ControlFactory.CustomLabel lbl = ((ControlFactory.CustomLabel)sender);
+            if (lbl.DataContext != null)
+            {
+                int index = 0;
+                foreach (var item in viewModel._comboSchemesDataSource)
+                {
+                    if (item.Equals(lbl.DataContext))
+                        break;
+                    index++;
+                }
+                viewModel._comboSchemesDataSource.RemoveAt(index);
+            }
+        }
+        #endregion
+        #region CSQtyInsertMenuItem_Click
+        /// <summary>
+        /// Appends one blank combo-scheme row.
+        /// </summary>
+        private void CSQtyInsertMenuItem_Click(object sender, RoutedEventArgs e)
+        {
+            ControlFactory.CustomMenuItem menuitem = ((ControlFactory.CustomMenuItem)sender);
+            if (menuitem.DataContext != null)
+            {
+                viewModel._comboSchemesDataSource.Add(new InfinitySchemesData(viewModel));
+            }
+        }
+        #endregion
+        #region CSQtyDeleteMenuItem_Click
+
+        /// <summary>
+        /// Context-menu removal from the combo-scheme grid.
+        /// </summary>
+        private void CSQtyDeleteMenuItem_Click(object sender, RoutedEventArgs e)
+        {
+            ControlFactory.CustomMenuItem menuitem = ((ControlFactory.CustomMenuItem)sender);
+            if (menuitem.DataContext != null)
+            {
+                int index = 0;
+                foreach (var item in viewModel._comboSchemesDataSource)
+                {
+                    if (item.Equals(menuitem.DataContext))
+                        break;
+                    index++;
+                }
+                viewModel._comboSchemesDataSource.RemoveAt(index);
+            }
+        }
+
+        #endregion
+
+        #region comboCSProduct_Loaded
+
+        /// <summary>
+        /// Writes _comboSchemesData, not _normalSchemesData, so combo offers keep their own
+        /// selected product. CSProductList must not be empty.
+        /// </summary>
+        private void comboCSProduct_Loaded(object sender, RoutedEventArgs e)
+        {
+            var combo = (ControlFactory.ProductComboBox)sender;
+            if (combo.DataContext != null)
+            {
+                viewModel._comboSchemesData.Product = viewModel.CSProductList[0];
+                combo.ItemsSource = viewModel.CSProductList;
+                combo.SelectedValue = viewModel._comboSchemesData.Product.Id;
+            }
+        }
+        #endregion
+        #region comboCSProduct_PreviewTextInput
+
+        /// <summary>
+        /// Uses the same character filter as the Qty product combo.
+        /// </summary>
+        private void comboCSProduct_PreviewTextInput(object sender, TextCompositionEventArgs e)
+        {
+            switch (e.Text)
+            {
+                case ".":
+                case "e":
+                case "E":
+                case "+":
+                    e.Handled = true;
+                    break;
+                default:
+                    e.Handled = false;
+                    break;
+            }
+        }
+
+        #endregion
+        #region comboCSProduct_PreviewKeyDown
+
+        /// <summary>
+        /// Uses the same Space and Delete block as the Qty product combo.
+        /// </summary>
+        private void comboCSProduct_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            if ((e.Key == Key.Space || e.Key == Key.Delete))
+            {
+                e.Handled = true;
+            }
+        }
+        #endregion
+        #endregion
+
+        #region Normal Schemes Events
+
+        #region Normal Schemes Events BillDiscount
+        #region dgclBSDiscount_MouseLeftButtonUp
+
+        /// <summary>
+        /// Removes the clicked row from the bill-discount grid.
+        /// </summary>
+        private void dgclBSDiscount_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            ControlFactory.CustomLabel lbl = ((ControlFactory.CustomLabel)sender);
+            if (lbl.DataContext != null)
+            {
+                int index = 0;
+                foreach (var item in viewModel._billSchemesDataSource)
+                {
+                    if (item.Equals(lbl.DataContext))
+                        break;
+                    index++;
+                }
+                viewModel._billSchemesDataSource.RemoveAt(index);
+            }
+        }
+        #endregion
+        #region BSDiscountInsertMenuItem_Click
+        /// <summary>
+        /// Appends one blank bill-discount row.
+        /// </summary>
+        private void BSDiscountInsertMenuItem_Click(object sender, RoutedEventArgs e)
+        {
+            ControlFactory.CustomMenuItem menuitem = ((ControlFactory.CustomMenuItem)sender);
+            if (menuitem.DataContext != null)
+            {
+                viewModel._billSchemesDataSource.Add(new InfinitySchemesData(viewModel));
+            }
+        }
+        #endregion
+        #region BSDiscountDeleteMenuItem_Click
+
+        /// <summary>
+        /// Context-menu removal from the bill-discount grid.
+        /// </summary>
+        private void BSDiscountDeleteMenuItem_Click(object sender, RoutedEventArgs e)
+        {
+            ControlFactory.CustomMenuItem menuitem = ((ControlFactory.CustomMenuItem)sender);
+            if (menuitem.DataContext != null)
+            {
+                int index = 0;
+                foreach (var item in viewModel._billSchemesDataSource)
+                {
+                    if (item.Equals(menuitem.DataContext))
+                        break;
+                    index++;
+                }
+                viewModel._billSchemesDataSource.RemoveAt(index);
+            }
+        }
+
+        #endregion
+
+        #endregion
+
+        #endregion
+
+        #region Confing and TabItem Events
+
+        #region dgSlabConfig_CellEditEnding
+        /// <summary>
+        /// Only the column currently shown fourth (DisplayIndex 3) triggers this, and only on
+        /// Commit. Reordering columns changes which column it reacts to.
+        /// </summary>
+        private void dgSlabConfig_CellEditEnding(object sender, DataGridCellEditEndingEventArgs e)
+        {
+            if (e.Column.DisplayIndex == 3 && e.EditAction == DataGridEditAction.Commit)
+            {
+                var itemControl = sender as DataGrid;
+                if (itemControl.DataContext != null)
+                {
+                    // The value is read from the editor text because the bound row is not yet
+                    // updated while CellEditEnding runs.
+                    ControlFactory.CustomTextBox control = (ControlFactory.CustomTextBox)e.EditingElement;
+                    // Shows one warning for each row whose nonzero SlNo is at least the entered
+                    // number. Rows with SlNo 0 are skipped, and the warnings do not stop the code
+                    // below.
+                    foreach (var item in viewModel._normalSchemesQtyDataSource)
+                    {
+                        if (item.Discount.SlNo != 0)
+                            if (Convert.ToInt64(control.Text) <= item.Discount.SlNo)
+                                Validation.Instance.ShowMessageBox("Current entered Slno is less than or equal to previous slNo");
+                    }
+                    // The next serial comes from the row count, not from the entered value. With 2
+                    // rows, SlNo becomes 3 and a third row is added.
+                    viewModel._normalSchemesData.Discount.SlNo = viewModel._normalSchemesQtyDataSource.Count + 1;
+                    viewModel._normalSchemesQtyDataSource.Add(new InfinitySchemesData(viewModel));
+                }
+            }
+        }
+        #endregion
+        #region btnProductButton_Click
+        private void btnProductButton_Click(object sender, RoutedEventArgs e)
+        {
+            // Expects this control inside a Grid, inside a Grid, inside the TabControl. Any other
+            // nesting makes these casts throw.
+            TabControl parentControl = (TabControl)((Grid)((Grid)this.Parent).Parent).Parent;
+            int sindex = parentControl.SelectedIndex;
+            // Tab positions map to grids: 0 Qty, 2 Discount, 3 qty-based rate, 5 LMRP, 6 fixed
+            // rate. Any other tab leaves everything unchanged.
+            if (sindex.Equals(0))
+            {
+                // Clearing and then adding restarts the grid with a single blank row rather than
+                // none.
+                viewModel._normalSchemesQtyDataSource.Clear();
+                viewModel._normalSchemesQtyDataSource.Add(new InfinitySchemesData(viewModel));
+            }
+            else if (sindex.Equals(2))
+            {
+                viewModel._normalSchemesDiscountDataSource.Clear();
+                viewModel._normalSchemesDiscountDataSource.Add(new InfinitySchemesData(viewModel));
+            }
+            else if (sindex.Equals(3))
+            {
+                viewModel._normalSchemesQtyBaseDataSource.Clear();
+                viewModel._normalSchemesQtyBaseDataSource.Add(new InfinitySchemesData(viewModel));
+            }
+            else if (sindex.Equals(5))
+            {
+                viewModel._normalSchemesLMRPDataSource.Clear();
+                viewModel._normalSchemesLMRPDataSource.Add(new InfinitySchemesData(viewModel));
+            }
+            else if (sindex.Equals(6))
+            {
+                viewModel._normalSchemesFRDataSource.Clear();
+                viewModel._normalSchemesFRDataSource.Add(new InfinitySchemesData(viewModel));
+            }
+        }
+        #endregion
+
+        #region btnProductButton_Loaded
+        private void btnProductButton_Loaded(object sender, RoutedEventArgs e)
+        {
+
+        }
+        #endregion
+        #endregion
+    }
+}

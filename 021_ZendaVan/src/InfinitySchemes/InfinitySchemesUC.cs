@@ -1,0 +1,21 @@
+using GarlaRex;
+using TalleTor;
+using TalleTor.Constants;
+using TalleTor.LandevelEnums;
+using TalleTor.Helpers;
+using TalleTor.Models;
+
+
+namespace ZendaVan.InfinitySchemes
+{
+    /// <summary>
+    /// Has no members beyond an empty constructor and holds no state.
+    /// </summary>
+    public class InfinitySchemesUC
+    {
+        public InfinitySchemesUC()
+        {
+
+        }
+    }
+}

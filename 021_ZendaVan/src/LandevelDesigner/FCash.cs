@@ -1,0 +1,40 @@
+using TalleTor.DataModel;
+using TalleTor.LandevelEnums;
+using ZendaVan.BriroRen.Helpers;
+
+namespace ZendaVan.LandevelDesigner
+{
+    /// <summary>
+    /// Column layout for the cash amount paid. It is shown bold at size 14 to stand out, and it is
+    /// saved to CashAmt in AccSalesHeader.
+    /// </summary>
+    public struct FCash
+    {
+        #region Instance Fields
+
+        public TransColumnPropertiesData colData;
+
+        #endregion
+
+        #region Construction
+
+        public FCash(int position, string address) 
+        {
+            // Sets no Caption and no IsReadOnly, so the field stays editable and its label comes
+            // from whatever default the grid uses.
+            colData = new TransColumnPropertiesData
+            {
+                ColumnName = FColumnNames.Cash.ToString(),
+                DataType = FDataTypes.CURRENCY.ToString(),                
+                Position = position,
+                Address = address,
+                FontWeight = "Bold",
+                FontSize = 14,
+                TableName = FTables.AccSalesHeader.ToString(),
+                TableColumnName = FTableColumns.CashAmt.ToString()
+            };
+        }
+
+        #endregion
+    }
+}

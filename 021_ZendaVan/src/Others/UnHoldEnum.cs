@@ -1,0 +1,8 @@
+namespace ZendaVan.Others
+{
+    /// <summary>
+    /// Names of the filters and buttons on the unhold screen; positions are implicit, so add new
+    /// members at the end.
+    /// </summary>
+    public enum UnHoldEnum {AllUsers, Select, VoucherDate, FromDate, ToDate, Get , BillNo , GetBillNo , TransId , CustomerId , CustomerName , GetCID , Or , Clear , BillValue , MobileNo , Barcode, CustName , CustMobileNo  }
+}

@@ -1,0 +1,61 @@
+namespace RalbeFen
+{
+    using System.Windows;
+    using System.Windows.Markup;
+    using System.Windows.Controls;
+	
+    using DevExpress.Xpf.Grid;
+    using TalleTor.DataGridHelpers;
+    using TalleTor.Helpers;
+    using static TalleTor.Defaults.DefaultKeys;
+    using States.ElectronicSales;
+    using GarlaRex;
+    using TalleTor.ExceptionHandler;
+    using ESalesModels;
+    using TalleTor;
+    using TalleTor.DataModel;
+    using static TalleTor.Defaults.DefaultValues;
+    using PrivoLia.TransactionsModel;
+    using LandevelControlsLib;
+    using TalleTor.ExportToExcel;
+    using TalleTor.Rules;
+    using RalbeFen.Security;
+    using PrivoLia.HospitalManagementModel;
+    using ESalesModels.Requests.ProductsSearch;
+    using ESalesModels.Requests.Accounts;
+    using ESalesModels.Responses.Accounts;
+    using ESalesModels.Requests.Users;
+    using ESalesModels.Responses.Users;
+    using ESalesModels.Requests.AccountingTransaction;
+    using ESalesModels.Responses.AccountingTransaction;
+    using ESalesModels.SystemCommonData;
+    using TalleTor.GenericPatientPayment;
+
+    public partial class HSPMedicinesNewReturnsUC : UserControl, ITransaction, HSPPatientCommonProperties
+    {
+        /// <summary>
+        /// Mutates the line passed in and returns it, so the call can sit inside a projection over
+        /// the return lines.
+        /// </summary>
+        private HSPMedicinesReturnsNewBodyData ApplyHeaderContraAccount(HSPMedicinesReturnsNewBodyData x)
+        {
+            x.ContraAccount = this._viewModel._headerData.ContraAccount;
+            return x;
+        }
+
+        /// <summary>
+        /// Overwrites exchange rate, date and tax class on the row passed in and returns that same
+        /// object, so any values the row already held are lost.
+        /// </summary>
+        private ChargesDeductionData ApplyHeaderToChargeDeduction(ChargesDeductionData x)
+        {
+            x.ExchangeRate = this._viewModel._headerData.ExchangeRate;
+            x.Date = this._viewModel._headerData.Date;
+            x.TaxClass = this._viewModel._headerData.TaxClass;
+            // Per the screen description, "2" marks the row as a return transaction; the value is
+            // hard-coded here rather than taken from the header.
+            x.TransactionType = "2";
+            return x;
+        }
+    }
+}

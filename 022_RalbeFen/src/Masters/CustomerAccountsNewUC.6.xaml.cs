@@ -1,0 +1,14 @@
+using System.Windows;
+using System.Windows.Controls;
+using DevExpress.Xpf.Grid;
+using DevExpress.Xpf.Grid.Printing;
+using GarlaRex;
+using TalleTor;
+using TalleTor.Rules;
+
+namespace RalbeFen.Masters
+{
+    public partial class CustomerAccountsNewUC : UserControl, IMaster
+    {
+    }
+}

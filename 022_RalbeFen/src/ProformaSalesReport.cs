@@ -1,0 +1,24 @@
+using TalleTor.Constants;
+using TalleTor.DataModel;
+using TalleTor.FusilEnums;
+using TalleTor.Rules;
+using RalbeFen.CommonXElementLists;
+using RalbeFen.FusilDynamicReports;
+using RalbeFen.Helpers;
+using System.Windows.Controls;
+
+namespace RalbeFen
+{
+    /// <summary>
+    /// Sales listing screen for menu item 2123. It reads SP_SEL_BillWisePostedSalesReport with the
+    /// ProformaSales transaction type.
+    /// </summary>
+    public class ProformaSalesReport : SalesBaseListingReportUC
+    {
+        public ProformaSalesReport(FusilMenuItemData fmData)
+            : base(fmData, 2123, TalleTor.FusilEnums.SPName.SP_SEL_BillWisePostedSalesReport.ToString(), TalleTor.FusilEnums.TransType.ProformaSales.ToString())
+        {
+
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using TalleTor.Constants;
+using TalleTor.DataModel;
+using TalleTor.Rules;
+using RalbeFen.CommonXElementLists;
+using RalbeFen.FusilDynamicReports;
+using RalbeFen.Helpers;
+using System.Windows.Controls;
+
+namespace RalbeFen
+{
+    /// <summary>
+    /// Accounting listing screen for menu item 2130. It reads SP_SEL_BillWisePostedSalesReport with
+    /// the SalesInvoice type.
+    /// </summary>
+    public class SalesInvoicesReport : AccountingBaseListingReportUC
+    {
+
+        public SalesInvoicesReport(FusilMenuItemData fmData)
+            : base(fmData, 2130, TalleTor.FusilEnums.SPName.SP_SEL_BillWisePostedSalesReport.ToString(), TalleTor.FusilEnums.TransType.SalesInvoice.ToString())
+        {
+
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using TalleTor.Constants;
+using TalleTor.DataModel;
+using TalleTor.FusilEnums;
+using TalleTor.Rules;
+using RalbeFen.CommonXElementLists;
+using RalbeFen.FusilDynamicReports;
+using RalbeFen.Helpers;
+using System.Windows.Controls;
+
+namespace RalbeFen
+{
+    /// <summary>
+    /// Menu item 2132. It passes SP_SEL_BillWisePostedSalesReport with the ProformaSales
+    /// transaction type.
+    /// </summary>
+    public class SalesOrdersCancellationReport : SalesBaseListingReportUC
+    {
+        public SalesOrdersCancellationReport(FusilMenuItemData fmData)
+            : base(fmData, 2132, TalleTor.FusilEnums.SPName.SP_SEL_BillWisePostedSalesReport.ToString(), TalleTor.FusilEnums.TransType.ProformaSales.ToString())
+        {
+
+        }
+    }
+}

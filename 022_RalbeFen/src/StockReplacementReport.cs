@@ -1,0 +1,24 @@
+using TalleTor.Constants;
+using TalleTor.DataModel;
+using TalleTor.FusilEnums;
+using TalleTor.Rules;
+using RalbeFen.CommonXElementLists;
+using RalbeFen.FusilDynamicReports;
+using RalbeFen.Helpers;
+using System.Windows.Controls;
+
+namespace RalbeFen
+{
+    /// <summary>
+    /// Menu item 2156. It passes SP_SEL_BillWisePostedSalesReport with the ProformaSales
+    /// transaction type.
+    /// </summary>
+    public class StockReplacementReport : SalesBaseListingReportUC
+    {
+        public StockReplacementReport(FusilMenuItemData fmData)
+            : base(fmData, 2156, TalleTor.FusilEnums.SPName.SP_SEL_BillWisePostedSalesReport.ToString(), TalleTor.FusilEnums.TransType.ProformaSales.ToString())
+        {
+
+        }
+    }
+}

@@ -1,0 +1,72 @@
+using DevExpress.Xpf.Bars;
+using DevExpress.Xpf.Grid;
+using PrivoLia;
+using PrivoLia.AttendanceModel;
+using PrivoLia.MenuData;
+using PrivoLia.ProductsModel;
+using PrivoLia.TransactionsModel;
+using GarlaRex;
+using LandevelHelpers;
+using TalleTor;
+using TalleTor.Rules;
+using LandevelTools;
+using System.Data.SqlClient;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using DevExpress.Xpf.Printing;
+using Microsoft.Office.Interop.Excel;
+using Microsoft.Win32;
+using System.Windows.Threading;
+using MessageBoxResult = DevExpress.Xpf.Core.DXMessageBoxResult;
+using FensaLia.ImportTaxInfo;
+using DevExpress.Xpo;
+using DevExpress.Data.ConnectionDataUsageCapping;
+using DevExpress.Data.Filtering;
+using BrivaVio.DataAccess;
+using LandevelNLog;
+using System.IO.Packaging;
+using System.Windows.Media;
+using System.Windows.Resources;
+using Application = System.Windows.Application;
+using Brushes = System.Windows.Media.Brushes;
+using CheckBox = System.Windows.Controls.CheckBox;
+using ComboBox = System.Windows.Controls.ComboBox;
+using DataGridCell = DevExpress.Xpf.Grid.DataGridCell;
+using Image = System.Windows.Controls.Image;
+using KeyboardNavigation = System.Windows.Controls.KeyboardNavigation;
+using KeyEventArgs = System.Windows.Input.KeyEventArgs;
+using LogManager = LandevelNLog.LogManager;
+using Label = System.Windows.Controls.Label;
+using MenuItem = System.Windows.Controls.MenuItem;
+using MessageBox = System.Windows.MessageBox;
+using ListBox = System.Windows.Controls.ListBox;
+using Microsoft.PointOfService;
+using RoutedEventArgs = System.Windows.RoutedEventArgs;
+using FensaLia;
+using PrivoLia.InventoryModel;
+
+namespace RalbeFen.Transactions
+{
+    public partial class PurchaseOrdersAdvanceUC : UserControl, ITransaction
+    {
+        public PurchaseVouchersViewModel _viewModel;
+
+        #region Method
+        
+        /// <summary>
+        /// Copies the header's contra account onto the given line and returns the same instance, so
+        /// it can be used inline or in a projection over the lines. The argument is changed in
+        /// place; no copy is made. A null line throws before anything is set.
+        /// </summary>
+        private PurchaseVouchersBodyData ApplyHeaderContraAccount(PurchaseVouchersBodyData x)
+        {
+            // Reads the header at call time, so a line takes whatever contra account the header
+            // holds at that moment, including null. Lines copied earlier keep their old value if
+            // the header changes later.
+            x.ContraAccount = _viewModel._headerData.ContraAccount;
+            return x;
+        }
+        #endregion
+    }
+}

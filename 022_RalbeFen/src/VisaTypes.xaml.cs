@@ -1,0 +1,43 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using LandevelControlsLib;
+using BrivaVio.Models;
+using Repo.DAO;
+using BrivaVio;
+using TalleTor;
+using DevExpress.Xpf.Editors;
+using Landevel_DataLib.DAO;
+using DevExpress.Xpf.Grid;
+using Landevel_DataLib;
+using Landevel_DataLib.DAO.LandevelDAO;
+using FensaLia;
+using System.Windows.Threading;
+
+namespace RalbeFen
+{
+    /// <summary>
+    /// Screen for the visa-types master list; all editing and display come from BaseMasterUC, keyed
+    /// by the VisaTypes master type id.
+    /// </summary>
+    public class VisaTypes : BaseMasterUC
+    {
+
+        /// <summary>
+        /// Normal-screen entry; the configuration constructor below passes true to the base
+        /// instead.
+        /// </summary>
+        public VisaTypes()
+            : base(Convert.ToInt32(LandevelEnums.MstTypeId.VisaTypes))
+        {
+            
+        }
+
+        //for configuration
+        public VisaTypes(bool forConfiguration) :
+            base(true, Convert.ToInt32(LandevelEnums.MstTypeId.VisaTypes))
+        {
+            
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace FusilWcfService.DataBaseHelpers
+{
+    public enum LoggerEnum
+    {
+        INFO,
+        DEBUG,
+        ERROR,
+        DISABLED = -1
+    }
+}
