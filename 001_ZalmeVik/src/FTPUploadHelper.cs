@@ -34,7 +34,7 @@ namespace ZalmeVik
             FTPSettingsData ftpSettingsData = new FTPSettingsData();
             try
             {
-                 ftpSettingsData.FTPIP = "203.0.113.10";
+                 ftpSettingsData.FTPIP = System.Configuration.ConfigurationManager.AppSettings["FTPIP"] ?? "203.0.113.10";
                  ftpSettingsData.FTPProtNo = 2000;
                  ftpSettingsData.FTPUser = "FTP_USER_PLACEHOLDER";
                  ftpSettingsData.FTPPWD = "FTP_PASSWORD_PLACEHOLDER";

@@ -131,9 +131,10 @@ namespace FilesUpdater
         {
             try
             {
-                string ResourceURL = "ftp://203.0.113.10:2016" + "/";
+                string ftpIP = System.Configuration.ConfigurationManager.AppSettings["FTPIP"] ?? "203.0.113.10";
+                string ResourceURL = "ftp://" + ftpIP + ":2016" + "/";
 
-                FtpWebRequest reqFTP = (FtpWebRequest)WebRequest.Create("ftp://203.0.113.10:2016");
+                FtpWebRequest reqFTP = (FtpWebRequest)WebRequest.Create("ftp://" + ftpIP + ":2016");
                 reqFTP.Credentials = new NetworkCredential("<ftp-user>", "<ftp-password>");
                 reqFTP.Method = WebRequestMethods.Ftp.ListDirectory;
                 FtpWebResponse rsp = (FtpWebResponse)reqFTP.GetResponse();
