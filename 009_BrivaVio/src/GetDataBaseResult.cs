@@ -1,4 +1,4 @@
-using BrivaVio.ServiceReference1;
+using DorriRio.ServiceReference1;
 using System;
 using System.Collections.Generic;
 using System.Configuration;

@@ -9,11 +9,11 @@ namespace BrivaVio
     /// </summary>
     public class ServiceHelperForAddress
     {
-        public BrivaVio.ServiceReference2.ServerServicesClient _client;
+        public DorriRio.ServiceReference1.ServerServicesClient _client;
 
         public ServiceHelperForAddress()
         {
-            this._client = new BrivaVio.ServiceReference2.ServerServicesClient("BasicHttpBinding_IServerServices", "http://orders.example/ServerServices.svc");
+            this._client = new DorriRio.ServiceReference1.ServerServicesClient("BasicHttpBinding_IServerServices", "http://orders.example/ServerServices.svc");
         }
 
         public string GetServiceIPAddress()

@@ -15,5 +15,14 @@ namespace FusilWcfService
 
         [OperationContract]
         DataTable CommonList(string spName, XElement parameter, string transType);
+
+        [OperationContract]
+        string ExecuteSQLQuery(string query);
+
+        [OperationContract]
+        string GetResultByXML(XElement inputXEle, string query);
+
+        [OperationContract]
+        DataTable GetReportsResult(string query);
     }
 }

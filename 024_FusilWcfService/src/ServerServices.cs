@@ -78,6 +78,66 @@ namespace FusilWcfService
             return DT1;
         }
 
+        public string ExecuteSQLQuery(string query)
+        {
+            string LogginEnum = ConfigurationManager.AppSettings["Logging"];
+
+            ServerLogging.WriteToLog(LoggerEnum.INFO, "ExecuteSQLQuery", LogginEnum);
+            ServerLogging.WriteToLog(LoggerEnum.DEBUG, " Query:" + query, LogginEnum);
+
+            string result = string.Empty;
+            try
+            {
+                result = new SqlUtility().DoDBQuery(query, null);
+            }
+            catch (Exception ex)
+            {
+                ServerLogging.WriteToLog(LoggerEnum.ERROR, ex.Message, LogginEnum);
+                result = ex.Message;
+            }
+            return result;
+        }
+
+        public string GetResultByXML(XElement inputXEle, string query)
+        {
+            string LogginEnum = ConfigurationManager.AppSettings["Logging"];
+
+            ServerLogging.WriteToLog(LoggerEnum.INFO, "GetResultByXML", LogginEnum);
+            ServerLogging.WriteToLog(LoggerEnum.DEBUG, " Query:" + query + " \n Parameter :" + inputXEle.ToString(), LogginEnum);
+
+            string result = string.Empty;
+            try
+            {
+                result = new SqlUtility().DoDBQuery(query, inputXEle);
+            }
+            catch (Exception ex)
+            {
+                ServerLogging.WriteToLog(LoggerEnum.ERROR, ex.Message, LogginEnum);
+                result = ex.Message;
+            }
+            return result;
+        }
+
+        public DataTable GetReportsResult(string query)
+        {
+            string LogginEnum = ConfigurationManager.AppSettings["Logging"];
+
+            ServerLogging.WriteToLog(LoggerEnum.INFO, "GetReportsResult", LogginEnum);
+            ServerLogging.WriteToLog(LoggerEnum.DEBUG, " Query:" + query, LogginEnum);
+
+            DataTable DT1;
+            try
+            {
+                DT1 = new SqlUtility().DoDBQueryForReports(query);
+            }
+            catch (Exception ex)
+            {
+                ServerLogging.WriteToLog(LoggerEnum.ERROR, ex.Message, LogginEnum);
+                DT1 = new DataTable("FusilDataTable");
+            }
+            return DT1;
+        }
+
        
         #endregion
     }

@@ -130,6 +130,31 @@ namespace FusilWcfService.DataBaseHelpers
             return returnValue;
         }
 
+        /// <summary>
+        /// Runs the caller's SQL text, with the XML as @input when given, and joins the first
+        /// column of every row, as DoDBOperation does for a stored procedure.
+        /// </summary>
+        public string DoDBQuery(string query, XElement input)
+        {
+            SqlCommand objCmd = new SqlCommand(query);
+            if (input != null)
+            {
+                objCmd.Parameters.Add("@input", SqlDbType.Xml);
+                objCmd.Parameters["@input"].Value = input.ToString();
+            }
+            objCmd.CommandTimeout = 0;
+
+            return CallingSqlServer(objCmd);
+        }
+
+        public DataTable DoDBQueryForReports(string query)
+        {
+            SqlCommand objCmd = new SqlCommand(query);
+            objCmd.CommandTimeout = 0;
+
+            return CallingSqlServerForReports(objCmd);
+        }
+
         private SqlCommand GetSQLCommandWithParameters(string spName, XElement input, string transType)
         {
             SqlCommand objCmd = new SqlCommand();

@@ -79,5 +79,58 @@ namespace DorriRio.ServiceReference1 {
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IServerServices/GetLandevelIpAddress", ReplyAction="http://tempuri.org/IServerServices/GetLandevelIpAddressResponse")]
         string GetLandevelIpAddress(string fileName);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IServerServices/ExecuteSQLQuery", ReplyAction="http://tempuri.org/IServerServices/ExecuteSQLQueryResponse")]
+        string ExecuteSQLQuery(string query);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IServerServices/GetResultByXML", ReplyAction="http://tempuri.org/IServerServices/GetResultByXMLResponse")]
+        string GetResultByXML(System.Xml.Linq.XElement inputXEle, string query);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IServerServices/GetReportsResult", ReplyAction="http://tempuri.org/IServerServices/GetReportsResultResponse")]
+        System.Data.DataTable GetReportsResult(string query);
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    public class ServerServicesClient : System.ServiceModel.ClientBase<DorriRio.ServiceReference1.IServerServices>, DorriRio.ServiceReference1.IServerServices {
+        
+        public ServerServicesClient() {
+        }
+        
+        public ServerServicesClient(string endpointConfigurationName, string remoteAddress) : 
+                base(endpointConfigurationName, remoteAddress) {
+        }
+        
+        public ServerServicesClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
+                base(binding, remoteAddress) {
+        }
+        
+        public string CommonMst(string spName, System.Xml.Linq.XElement parameter, string transType) {
+            return base.Channel.CommonMst(spName, parameter, transType);
+        }
+        
+        public string CommonMstForSync(string spName, System.Xml.Linq.XElement parameter, string transType) {
+            return base.Channel.CommonMstForSync(spName, parameter, transType);
+        }
+        
+        public System.Data.DataTable CommonList(string spName, System.Xml.Linq.XElement parameter, string transType) {
+            return base.Channel.CommonList(spName, parameter, transType);
+        }
+        
+        public string GetLandevelIpAddress(string fileName) {
+            return base.Channel.GetLandevelIpAddress(fileName);
+        }
+        
+        public string ExecuteSQLQuery(string query) {
+            return base.Channel.ExecuteSQLQuery(query);
+        }
+        
+        public string GetResultByXML(System.Xml.Linq.XElement inputXEle, string query) {
+            return base.Channel.GetResultByXML(inputXEle, query);
+        }
+        
+        public System.Data.DataTable GetReportsResult(string query) {
+            return base.Channel.GetReportsResult(query);
+        }
     }
 }
