@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DataBaseService;
 using System.Data.SqlClient;
 using License;
 

@@ -9,7 +9,7 @@ namespace DorriRio
     /// one twice inserts the rows again or fails on any key the table enforces, so call each one
     /// only against an empty table.
     /// </summary>
-    public class DefaultValuesInsertion
+    public partial class DefaultValuesInsertion
     {
         /// <summary>
         /// Nothing to initialise, because every method builds its script from literals alone.

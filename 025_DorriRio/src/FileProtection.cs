@@ -72,7 +72,7 @@ namespace DorriRio {
         LicenseActivated = 4,
 
         [System.ComponentModel.Description("Fusil System")]
-        FusilSystem = 5,
+        LandevelSystem = 5,
 
         [System.ComponentModel.Description("License Deactivated")]
         LicenseDeactivated = 6,

@@ -457,5 +457,17 @@ namespace DorriRio
             Query += Get270VersionSubTablesScript2();
             return Query;
         }
+        /// <summary>
+        /// The two parts of the release 2.70 table changes are not among these files, so both
+        /// fragments are empty.
+        /// </summary>
+        private string Get270VersionSubTablesScript1()
+        {
+            return string.Empty;
+        }
+        private string Get270VersionSubTablesScript2()
+        {
+            return string.Empty;
+        }
     }
 }

@@ -589,5 +589,12 @@ namespace DorriRio
 
             return script;
         }
+        /// <summary>
+        /// The table changes of release 4.55 are not among these files, so its fragment is empty.
+        /// </summary>
+        public string Get455VersionSubTablesScript()
+        {
+            return string.Empty;
+        }
     }
 }

@@ -12,6 +12,182 @@ namespace DorriRio
 {
     public partial class TablesScript
     {
+        /// <summary>
+        /// Appends the table changes of release versionNo to script; a release without table
+        /// changes leaves it as it is.
+        /// </summary>
+        public string GetTablesScript(int versionNo, string script)
+        {
+            TableScriptHelper tableScriptHelper = new TableScriptHelper();
+            switch (versionNo)
+            {
+                case 465:
+                    script = tableScriptHelper.Get465VersionTableScript(script);
+                    break;
+                case 463:
+                    script = tableScriptHelper.Get463VersionTableScript(script);
+                    break;
+                case 462:
+                    script = tableScriptHelper.Get462VersionTableScript(script);
+                    break;
+                case 461:
+                    script = tableScriptHelper.Get461VersionTableScript(script);
+                    break;
+                case 460:
+                    script = tableScriptHelper.Get460VersionTableScript(script);
+                    break;
+                case 456:
+                    script = tableScriptHelper.Get456VersionTableScript(script);
+                    break;
+                case 455:
+                    script = tableScriptHelper.Get455VersionTableScript(script);
+                    break;
+                case 436:
+                    script = tableScriptHelper.Get436VersionTableScript(script);
+                    break;
+                case 433:
+                    script = tableScriptHelper.Get433VersionTableScript(script);
+                    break;
+                case 430:
+                    script = tableScriptHelper.Get430VersionTableScript(script);
+                    break;
+                case 423:
+                    script = tableScriptHelper.Get423VersionTableScript(script);
+                    break;
+                case 406:
+                    script = tableScriptHelper.Get406VersionTableScript(script);
+                    break;
+                case 400:
+                    script = tableScriptHelper.Get400VersionTableScript(script);
+                    break;
+                case 395:
+                    script = tableScriptHelper.Get395VersionTableScript(script);
+                    break;
+                case 384:
+                    script = tableScriptHelper.Get384VersionTableScript(script);
+                    break;
+                case 381:
+                    script = tableScriptHelper.Get381VersionTableScript(script);
+                    break;
+                case 373:
+                    script = tableScriptHelper.Get373VersionTableScript(script);
+                    break;
+                case 357:
+                    script = tableScriptHelper.Get357VersionTableScript(script);
+                    break;
+                case 354:
+                    script = tableScriptHelper.Get354VersionTableScript(script);
+                    break;
+                case 353:
+                    script = tableScriptHelper.Get353VersionTableScript(script);
+                    break;
+                case 350:
+                    script = tableScriptHelper.Get350VersionTableScript(script);
+                    break;
+                case 348:
+                    script = tableScriptHelper.Get348VersionTableScript(script);
+                    break;
+                case 343:
+                    script = tableScriptHelper.Get343VersionTableScript(script);
+                    break;
+                case 336:
+                    script = tableScriptHelper.Get336VersionTableScript(script);
+                    break;
+                case 330:
+                    script = tableScriptHelper.Get330VersionTableScript(script);
+                    break;
+                case 328:
+                    script = tableScriptHelper.Get328VersionTableScript(script);
+                    break;
+                case 326:
+                    script = tableScriptHelper.Get326VersionTableScript(script);
+                    break;
+                case 319:
+                    script = tableScriptHelper.Get319VersionTableScript(script);
+                    break;
+                case 318:
+                    script = tableScriptHelper.Get318VersionTableScript(script);
+                    break;
+                case 316:
+                    script = tableScriptHelper.Get316VersionTableScript(script);
+                    break;
+                case 286:
+                    script = tableScriptHelper.Get286VersionTableScript(script);
+                    break;
+                case 282:
+                    script = tableScriptHelper.Get282VersionTableScript(script);
+                    break;
+                case 272:
+                    script = tableScriptHelper.Get272VersionTableScript(script);
+                    break;
+                case 270:
+                    script = script + Environment.NewLine + tableScriptHelper.Get270VersionSubTablesScript();
+                    break;
+            }
+            return script;
+        }
+        /// <summary>
+        /// Appends the value updates of release versionNo to script; oldVersionNoForLocal is the
+        /// first release being applied.
+        /// </summary>
+        public string GetTableValuesUpdationScript(int versionNo, string script, int oldVersionNoForLocal)
+        {
+            switch (versionNo)
+            {
+                case 395:
+                    script = this.Get395VersionTableValuesUpdationScript(script, oldVersionNoForLocal);
+                    break;
+                case 329:
+                    script = this.Get329VersionTableValuesUpdationScript(script);
+                    break;
+                case 251:
+                    script = this.Get251VersionTableValuesUpdationScript(script);
+                    break;
+                case 250:
+                    script = this.Get250VersionTableValuesUpdationScript(script);
+                    break;
+                case 249:
+                    script = this.Get249VersionTableValuesUpdationScript(script);
+                    break;
+                case 232:
+                    script = this.Get232VersionTableValuesUpdationScript(script);
+                    break;
+                case 229:
+                    script = this.Get229VersionTableValuesUpdationScript(script);
+                    break;
+                case 228:
+                    script = this.Get228VersionTableValuesUpdationScript(script);
+                    break;
+                case 227:
+                    script = this.Get227VersionTableValuesUpdationScript(script);
+                    break;
+                case 219:
+                    script = this.Get219VersionTableValuesUpdationScript(script);
+                    break;
+                case 216:
+                    script = this.Get216VersionTableValuesUpdationScript(script);
+                    break;
+                case 212:
+                    script = this.Get212VersionTableValuesUpdationScript(script);
+                    break;
+                case 209:
+                    script = this.Get209VersionTableValuesUpdationScript(script);
+                    break;
+                case 186:
+                    script = this.Get186VersionTableValuesUpdationScript(script);
+                    break;
+                case 185:
+                    script = this.Get185VersionTableValuesUpdationScript(script);
+                    break;
+                case 173:
+                    script = this.Get173VersionTableValuesUpdationScript(script);
+                    break;
+                case 151:
+                    script = this.Get151VersionTableValuesUpdationScript(script);
+                    break;
+            }
+            return script;
+        }
         private string Get329VersionTableValuesUpdationScript(string script)
         {
             string sqlvarchar329 = 
