@@ -13,6 +13,7 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using ControlFactory;
+using ZalmeVik;
 using License;
 using System.Reflection;
 

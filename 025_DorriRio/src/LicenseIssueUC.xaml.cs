@@ -1,6 +1,4 @@
-using Courier.Helper;
 using ControlFactory;
-using KeyGenerator;
 using License;
 using Microsoft.Win32;
 using DorriRio.CustomControls;
@@ -940,7 +938,7 @@ namespace DorriRio
             _authorizedData.ReleaseNo = currentRelease.Major.ToString() + "." + currentRelease.Minor.ToString();
             XElement xele = new XElement("Client", new XElement("ClientData",
                                       new XAttribute("BranchId", _authorizedData.BranchId),
-                                      new XAttribute("ClientId", _authorizedData.ClientId),
+                                      new XAttribute("ClientId", _authorizedData.ClientId1),
                                       new XAttribute("MachineId", _authorizedData.MachineId),
                                       new XAttribute("DataBaseId", _authorizedData.DBId),
                                       new XAttribute("Module", _authorizedData.Module.Id),

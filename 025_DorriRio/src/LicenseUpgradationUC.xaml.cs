@@ -757,7 +757,7 @@ namespace DorriRio
             XElement xele = new XElement("Client",
                                    new XElement("ClientData",
                                    new XAttribute("BranchId", _authorizedData.BranchId),
-                                   new XAttribute("ClientId", _authorizedData.ClientId),
+                                   new XAttribute("ClientId", _authorizedData.ClientId1),
                                    new XAttribute("MachineId", _authorizedData.MachineId),
                                    new XAttribute("DataBaseId", _authorizedData.DBId),
                                    new XAttribute("Module", _authorizedData.Module.Id),

@@ -6,7 +6,6 @@ using System.Net.Http;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
-using UpdationProcess;
 
 namespace DorriRio
 {

@@ -18,12 +18,12 @@ using System.Xml.Linq;
 
 namespace DorriRio
 {
-    public class ReleaseUpdationProcess
+    public class ReleaseUpdationHelper
     {
         SetupHelper sh;
-        private string connectionString = string.Empty;
-        private string serverName = string.Empty;
-        private string databaseName = string.Empty;
+        public string connectionString = string.Empty;
+        public string serverName = string.Empty;
+        public string databaseName = string.Empty;
         private string currentReleaseNo = string.Empty;
         private string result = string.Empty;
         private string lMode = string.Empty;
@@ -31,10 +31,70 @@ namespace DorriRio
         public SetUpData _headerData;
 
 
-        public ReleaseUpdationProcess()
+        public ReleaseUpdationHelper()
         {
             sh = new SetupHelper();
             _headerData = GetCurrentDetails();
+        }
+
+        public void MajorReleaseUpdation()
+        {
+            ReleaseLocationCheckandReleaseUpdation();
+        }
+
+        public void MinorReleaseUpdation()
+        {
+            ReleaseLocationCheckandMinorReleaseUpdation();
+        }
+
+        /// <summary>
+        /// False when the database, once known, is at a later release than this program, whose
+        /// scripts only go forward.
+        /// </summary>
+        public bool VerifyRelNoInBothDataBaseAndSourceCode()
+        {
+            if (string.IsNullOrEmpty(connectionString)) return true;
+            int minorRelNum;
+            return GetLCurrentVersion(out minorRelNum) <= Assembly.GetExecutingAssembly().GetName().Version.Major;
+        }
+
+        /// <summary>
+        /// False when LandevelDataInsert.sql is there without the menu or the MstType values that
+        /// the updation takes from it.
+        /// </summary>
+        public bool VerifyRelNoInBothDataBaseAndInsertFile()
+        {
+            if (!File.Exists(AppDomain.CurrentDomain.BaseDirectory + "LandevelDataInsert.sql")) return true;
+            return !string.IsNullOrEmpty(GetMenuDefaultValuesFromFile()) && !string.IsNullOrEmpty(GetMstTypeDefaultValuesFromFile());
+        }
+
+        /// <summary>
+        /// Reads the company's database from the config and tells whether its licence holds for
+        /// this machine: the licence key must be the licence cipher's key of the system code
+        /// joined with the database id, module and user counts. A refused cipher is no licence.
+        /// </summary>
+        public async Task<bool> ValidationForReleaseUpdationAutorization(bool isEncryption)
+        {
+            await GetDataBaseName();
+            string table = isEncryption ? "dbo.ECRSecurityAuthorization" : "dbo.SecurityAuthorization where Status=1";
+            string response = sh.GetResult(connectionString, " Select DB_ID() as DataBaseId,AuthorizedKey,Module,LANUsers,OnlineUsers,MobileUsers from " + table + Environment.NewLine +
+                                                             " For XML RAW('ClientData')");
+            if (string.IsNullOrEmpty(response)) return false;
+            XElement clientData = XElement.Parse(response);
+            if (clientData.Attribute("AuthorizedKey") == null) return false;
+            TripleDESCryptorHelper alg = new TripleDESCryptorHelper();
+            try
+            {
+                Func<string, string> value = name => clientData.Attribute(name) == null ? string.Empty
+                    : isEncryption ? alg.Decrypt(clientData.Attribute(name).Value) : clientData.Attribute(name).Value;
+                string combinationCode = _headerData.SystemCode + clientData.Attribute("DataBaseId").Value + value("Module") +
+                                         value("LANUsers") + value("OnlineUsers") + value("MobileUsers");
+                return value("AuthorizedKey") == alg.Encrypt(combinationCode, true);
+            }
+            catch (UnauthorizedAccessException)
+            {
+                return false;
+            }
         }
 
         private SetUpData GetCurrentDetails()
