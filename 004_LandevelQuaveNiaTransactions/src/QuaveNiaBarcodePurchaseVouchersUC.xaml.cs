@@ -332,7 +332,7 @@ namespace Landevel.QuaveNia.Transactions
             BFD bodyBfd = _fdh.GetBFD(FTabs.BodyDtl.ToString(), _configData);
             List<CommonMstData> listOfCommonMstData = this.GetSizesBySequence(fromSizeId, toSizeId);
 
-            using (LandevelDesigner.FBarcodeAddProductsUC barcodeProductAddView = new LandevelDesigner.FBarcodeAddProductsUC(this._configData._headerData, qty, listOfCommonMstData, bodyBfd.bodyColsList))
+            using (ZendaVan.FusilDesigner.FBarcodeAddProductsUC barcodeProductAddView = new ZendaVan.FusilDesigner.FBarcodeAddProductsUC(this._configData._headerData, qty, listOfCommonMstData, bodyBfd.bodyColsList))
             {
                 if (barcodeProductAddView.cwin.OKClicked)
                 {

@@ -78,10 +78,10 @@ namespace Landevel.QuaveNia.Transactions
                     System.Data.DataTable dt = new GetDataBaseResultHelper().GetDataTableByQuery(Query);
                     if (dt != null && dt.Rows.Count > 0)
                     {
-                        var dataList1 = new System.Collections.Generic.List<TalleTor.Constants.CommonMstData>();
+                        var dataList1 = new System.Collections.Generic.List<PrivoLia.CommonMstData>();
                         for (int r = 0; r < dt.Rows.Count; r++)
                         {
-                            var data = new TalleTor.Constants.CommonMstData(Convert.ToInt64(dt.Rows[r]["MstId"]), dt.Rows[r]["Name"].ToString());
+                            var data = new PrivoLia.CommonMstData(Convert.ToInt64(dt.Rows[r]["MstId"]), dt.Rows[r]["Name"].ToString());
                             data.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeGroups.Products);
                             dataList1.Add(data);
                         }

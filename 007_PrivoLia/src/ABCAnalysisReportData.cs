@@ -130,8 +130,8 @@ namespace PrivoLia
             }
         }
 
-        private TalleTor.Constants.CommonMstData branch = new TalleTor.Constants.CommonMstData();
-        public TalleTor.Constants.CommonMstData Branch
+        private PrivoLia.CommonMstData branch = new PrivoLia.CommonMstData();
+        public PrivoLia.CommonMstData Branch
         {
             get { return branch; }
             set
@@ -325,7 +325,7 @@ namespace PrivoLia
                     if (propertyName.Equals("Branch"))
                     {
                         if (null == Branch)
-                            Branch = new TalleTor.Constants.CommonMstData();
+                            Branch = new PrivoLia.CommonMstData();
                     }
                     else if (propertyName.Equals("RangeA"))
                     {

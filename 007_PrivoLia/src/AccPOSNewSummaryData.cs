@@ -43,7 +43,7 @@ namespace PrivoLia
         /// <summary>
         /// Starts non-null because the rounding code reads its Name without a null check.
         /// </summary>
-        private TalleTor.Constants.MstType roundoffType = new TalleTor.Constants.MstType();
+        private PrivoLia.MstType roundoffType = new PrivoLia.MstType();
         private decimal inclGross = 0;
         private decimal mrpAmount = 0;
         private decimal totalValue = 0;
@@ -482,7 +482,7 @@ namespace PrivoLia
                 FirePropertyChanged("InclGross", false);
             }
         }
-        public TalleTor.Constants.MstType RoundoffType
+        public PrivoLia.MstType RoundoffType
         {
             get { return roundoffType; }
             set { roundoffType = value; FirePropertyChanged("RoundoffType", true); }
@@ -982,7 +982,7 @@ namespace PrivoLia
                 // replacement re-enters this branch once more.
                 if (RoundoffType == null)
                 {
-                    RoundoffType = new TalleTor.Constants.MstType();
+                    RoundoffType = new PrivoLia.MstType();
                 }
                 if (RoundoffType != null)
                 {

@@ -363,7 +363,7 @@ namespace PrivoLia
                 }
 
                 long roundoffAccountId = 0;
-                TalleTor.Constants.GeneralSettingsRoundoffSettingsData roundoffSettings = TalleTor.Constants.LoginUserSession._getGeneralSettingsData;
+                PrivoLia.GeneralSettingsRoundoffSettingsData roundoffSettings = TalleTor.Constants.LoginUserSession._getGeneralSettingsData;
                 if (roundoffSettings.DoNotPostToSaleAccount == 1)
                 {
                     roundoffAccountId = roundoffSettings.SalesRoundoffAccount.BaseData.Id;
@@ -379,7 +379,7 @@ namespace PrivoLia
             if (this._summaryData.Charges != decimal.Zero || this._summaryData.Deductions != decimal.Zero)
             {
                 int chargesRowNo = 0;
-                foreach (TalleTor.DataModel.ChargesDeductionData chargesDeduction in this._chargesDeductionDataSource)
+                foreach (PrivoLia.TransactionsModel.ChargesDeductionData chargesDeduction in this._chargesDeductionDataSource)
                 {
                     chargesRowNo++;
                     if (chargesRowNo < this._chargesDeductionDataSource.Count)

@@ -82,7 +82,7 @@ namespace PrivoLia
 
         public string DateAsddMMyyyy => date.ToString("dd-MM-yyyy");
 
-        public TalleTor.Constants.CommonMstData Branch
+        public PrivoLia.CommonMstData Branch
         {
             get => branch;
             set
@@ -92,7 +92,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData Location
+        public PrivoLia.CommonMstData Location
         {
             get => location;
             set
@@ -102,7 +102,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData StorageBin
+        public PrivoLia.CommonMstData StorageBin
         {
             get => storageBin;
             set
@@ -111,7 +111,7 @@ namespace PrivoLia
                 FirePropertyChanges("StorageBin");
             }
         }
-        public TalleTor.Constants.CommonMstData WastageBin
+        public PrivoLia.CommonMstData WastageBin
         {
             get => wastageBin;
             set
@@ -121,7 +121,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData Currency
+        public PrivoLia.CommonMstData Currency
         {
             get => currency;
             set
@@ -141,7 +141,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData Product
+        public PrivoLia.CommonMstData Product
         {
             get => product;
             set
@@ -171,7 +171,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData VoucherType
+        public PrivoLia.CommonMstData VoucherType
         {
             get => voucherType;
             set
@@ -181,7 +181,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData Executive
+        public PrivoLia.CommonMstData Executive
         {
             get => executive;
             set
@@ -191,7 +191,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData CostCentre
+        public PrivoLia.CommonMstData CostCentre
         {
             get => costCentre;
             set
@@ -277,21 +277,21 @@ namespace PrivoLia
 
         private string lastVNo = string.Empty;
         private System.DateTime date = System.DateTime.Now;
-        private TalleTor.Constants.CommonMstData branch = new TalleTor.Constants.CommonMstData();
-        private TalleTor.Constants.CommonMstData location = new TalleTor.Constants.CommonMstData();
-        private TalleTor.Constants.CommonMstData storageBin = new TalleTor.Constants.CommonMstData();
-        private TalleTor.Constants.CommonMstData wastageBin = new TalleTor.Constants.CommonMstData();
-        private TalleTor.Constants.CommonMstData currency = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData branch = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData location = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData storageBin = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData wastageBin = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData currency = new PrivoLia.CommonMstData();
         /// <summary>
         /// A rate of 1 leaves amounts unchanged until a currency-specific rate is set.
         /// </summary>
         private decimal exchangeRate = 1;
-        private TalleTor.Constants.CommonMstData product = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData product = new PrivoLia.CommonMstData();
         private decimal qty = 0;
         private decimal wastageQty = 0;
-        private TalleTor.Constants.CommonMstData voucherType = new TalleTor.Constants.CommonMstData();
-        private TalleTor.Constants.CommonMstData executive = new TalleTor.Constants.CommonMstData();
-        private TalleTor.Constants.CommonMstData costCentre = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData voucherType = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData executive = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData costCentre = new PrivoLia.CommonMstData();
         private string refBillNo = string.Empty;
         /// <summary>
         /// Reference bill date defaults to the local clock, not the server date used for Date.
@@ -326,63 +326,63 @@ namespace PrivoLia
                     {
                         if (Branch == null)
                         {
-                            Branch = new TalleTor.Constants.CommonMstData();
+                            Branch = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "Location")
                     {
                         if (Location == null)
                         {
-                            Location = new TalleTor.Constants.CommonMstData();
+                            Location = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "StorageBin")
                     {
                         if (StorageBin == null)
                         {
-                            StorageBin = new TalleTor.Constants.CommonMstData();
+                            StorageBin = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "WastageBin")
                     {
                         if (WastageBin == null)
                         {
-                            WastageBin = new TalleTor.Constants.CommonMstData();
+                            WastageBin = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "Currency")
                     {
                         if (Currency == null)
                         {
-                            Currency = new TalleTor.Constants.CommonMstData();
+                            Currency = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "Product")
                     {
                         if (Product == null)
                         {
-                            Product = new TalleTor.Constants.CommonMstData();
+                            Product = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "VoucherType")
                     {
                         if (VoucherType == null)
                         {
-                            VoucherType = new TalleTor.Constants.CommonMstData();
+                            VoucherType = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "Executive")
                     {
                         if (Executive == null)
                         {
-                            Executive = new TalleTor.Constants.CommonMstData();
+                            Executive = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "CostCentre")
                     {
                         if (CostCentre == null)
                         {
-                            CostCentre = new TalleTor.Constants.CommonMstData();
+                            CostCentre = new PrivoLia.CommonMstData();
                         }
                     }
                 }
@@ -398,8 +398,8 @@ namespace PrivoLia
     public class AccPackagingBodyData : System.ComponentModel.INotifyPropertyChanged
     {
 
-        private TalleTor.Constants.CommonMstData product = new TalleTor.Constants.CommonMstData();
-        private TalleTor.Constants.CommonMstData unit = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData product = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData unit = new PrivoLia.CommonMstData();
         private string code = string.Empty;
         private string description = string.Empty;
         private string hSN = string.Empty;
@@ -432,14 +432,14 @@ namespace PrivoLia
 
         private AccPackagingViewModel _viewModel;
 
-        private TalleTor.Helpers.MasterPropertiesHelper _mph;
+        private PrivoLia.MasterPropertiesHelper _mph;
 
         /// <summary>
         /// The view model is stored as passed and used on every Qty change of a non-footer row.
         /// </summary>
         public AccPackagingBodyData(AccPackagingViewModel viewModel) 
         {
-            _mph = new TalleTor.Helpers.MasterPropertiesHelper();
+            _mph = new PrivoLia.MasterPropertiesHelper();
             _viewModel = viewModel;
         }
 
@@ -453,7 +453,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData Product
+        public PrivoLia.CommonMstData Product
         {
             get => product;
             set
@@ -462,7 +462,7 @@ namespace PrivoLia
                 FirePropertyChanged("Product");
             }
         }
-        public TalleTor.Constants.CommonMstData Unit
+        public PrivoLia.CommonMstData Unit
         {
             get => unit;
             set
@@ -684,7 +684,7 @@ namespace PrivoLia
                         // record, and it raises Product a second time.
                         if (Product == null)
                         {
-                            Product = new TalleTor.Constants.CommonMstData();
+                            Product = new PrivoLia.CommonMstData();
                         }
 
                         if (Product != null)
@@ -699,7 +699,7 @@ namespace PrivoLia
                             // The base unit lookup result must be non-null. Its BaseUnit and HSN
                             // overwrite any Unit or HSN set earlier, so assign Product before a
                             // non-default Unit.
-                            TalleTor.DataModel.MstBaseUnitData mstBaseUnitData = this._mph.GetMstBaseUnitDataByGivenId(Product.Id);
+                            PrivoLia.MstBaseUnitData mstBaseUnitData = this._mph.GetMstBaseUnitDataByGivenId(Product.Id);
 
                             Unit = mstBaseUnitData.BaseUnit;
 
@@ -712,7 +712,7 @@ namespace PrivoLia
                         // once more.
                         if (Unit == null)
                         {
-                            Unit = new TalleTor.Constants.CommonMstData();
+                            Unit = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName.Equals("Qty"))

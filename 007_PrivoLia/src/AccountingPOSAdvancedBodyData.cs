@@ -1460,7 +1460,7 @@ namespace PrivoLia
                         // A serial-numbered line counts as one item whatever its quantity.
                         // Otherwise Convert.ToInt32 rounds half to even: 2.5 gives 2 and 3.5 gives
                         // 4.
-                        if (_baseUnitData != null && _baseUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(TalleTor.LandevelEnums.BarcodeTypeId.Serial)) && Qty > 0)
+                        if (_baseUnitData != null && _baseUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.Serial)) && Qty > 0)
                         {
                             NoOfItems = 1;
                         }
@@ -1752,7 +1752,7 @@ namespace PrivoLia
 
                 if (headerPriceListId > 0)
                 {
-                    List<TalleTor.DataModel.ItemRatesData> _productRatesData = new List<TalleTor.DataModel.ItemRatesData>();
+                    List<PrivoLia.ItemRatesData> _productRatesData = new List<PrivoLia.ItemRatesData>();
                     _productRatesData = _mph.GetMstRatesDataByGivenId(Product.Id);
 
                     if (_productRatesData.Count > 0)
@@ -1808,7 +1808,7 @@ namespace PrivoLia
 
             if (taxClass.Id > 0)
             {
-                List<TalleTor.DataModel.ItemTaxesData> _productTaxesData = _mph.GetMstTaxesDataByGivenId(Product.Id);
+                List<PrivoLia.ItemTaxesData> _productTaxesData = _mph.GetMstTaxesDataByGivenId(Product.Id);
                 if (_productTaxesData != null && _productTaxesData.Count > 0)
                 {
                     SetProductTaxes(headerDate, taxClass, _productTaxesData);
@@ -1848,7 +1848,7 @@ namespace PrivoLia
             }
         }
 
-        private void SetProductTaxes(DateTime headerDate, CommonMstData taxClass, List<TalleTor.DataModel.ItemTaxesData> taxesDataSource)
+        private void SetProductTaxes(DateTime headerDate, CommonMstData taxClass, List<PrivoLia.ItemTaxesData> taxesDataSource)
         {
             // This picks the newest row for the header tax class that is effective on or before
             // the header date. Its TaxRates id must match an entry in the session tax rate list,
@@ -1937,7 +1937,7 @@ namespace PrivoLia
         /// gets an empty record. Each assignment fires the SalesAccount branch, which reloads the
         /// tax rates.
         /// </summary>
-        public void SetSalesAccountWhenProductChanged(TalleTor.DataModel.ItemPreferencesData preferencesData)
+        public void SetSalesAccountWhenProductChanged(PrivoLia.ItemPreferencesData preferencesData)
         {
             var salesAccountList = new List<CommonMstData>();
             if (salesAccountList != null && salesAccountList.Count > 0)

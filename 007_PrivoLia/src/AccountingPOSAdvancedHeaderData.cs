@@ -26,7 +26,7 @@ namespace PrivoLia
         /// Used for every lookup from the masters by id: addresses, registration, bank and
         /// preferences.
         /// </summary>
-        private TalleTor.Helpers.MasterPropertiesHelper _mph;
+        private PrivoLia.MasterPropertiesHelper _mph;
 
         /// <summary>
         /// Used for exchange-rate lookups. GetCurrencyProperties creates its own helper instead.
@@ -39,7 +39,7 @@ namespace PrivoLia
         /// </summary>
         private DateTime date = DateTime.Now;
 
-        private TalleTor.Constants.CommonMstData branch = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData branch = new PrivoLia.CommonMstData();
 
         private string branchAddress1 = string.Empty;
         private string branchAddress2 = string.Empty;
@@ -77,9 +77,9 @@ namespace PrivoLia
         private string branchCENo = string.Empty;
         private string branchCEDivision = string.Empty;
 
-        private TalleTor.Constants.CommonMstData location = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData location = new PrivoLia.CommonMstData();
 
-        private TalleTor.Constants.CommonMstData party = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData party = new PrivoLia.CommonMstData();
 
         private string partyName = string.Empty;
         private string partyAddress1 = string.Empty;
@@ -100,19 +100,19 @@ namespace PrivoLia
         private string partyCENo = string.Empty;
         private string partyCEDivision = string.Empty;
 
-        private TalleTor.Constants.CommonMstData salesAccount = new TalleTor.Constants.CommonMstData();
-        private TalleTor.Constants.CommonMstData vatAccount = new TalleTor.Constants.CommonMstData();
-        private TalleTor.Constants.CommonMstData cstAccount = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData salesAccount = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData vatAccount = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData cstAccount = new PrivoLia.CommonMstData();
 
-        private TalleTor.Constants.CommonMstData roundoffAccount = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData roundoffAccount = new PrivoLia.CommonMstData();
 
-        private TalleTor.Constants.CommonMstData cashAccount = new TalleTor.Constants.CommonMstData();
-        private TalleTor.Constants.CommonMstData cardAccount = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData cashAccount = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData cardAccount = new PrivoLia.CommonMstData();
 
-        private TalleTor.Constants.CommonMstData taxClass = new TalleTor.Constants.CommonMstData();
-        private TalleTor.Constants.CommonMstData priceList = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData taxClass = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData priceList = new PrivoLia.CommonMstData();
 
-        private TalleTor.Constants.CommonMstData executive = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData executive = new PrivoLia.CommonMstData();
 
         private string remarks = string.Empty;
 
@@ -125,11 +125,11 @@ namespace PrivoLia
         private int voucherNo = 0;
         private string voucherSeries = string.Empty;
 
-        private TalleTor.Constants.CommonMstData currency = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData currency = new PrivoLia.CommonMstData();
 
-        private TalleTor.Constants.CommonMstData storageBin = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData storageBin = new PrivoLia.CommonMstData();
 
-        private TalleTor.Constants.CommonMstData voucherType = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData voucherType = new PrivoLia.CommonMstData();
 
         private string invDate = string.Empty;
 
@@ -151,16 +151,16 @@ namespace PrivoLia
         /// lookup.
         /// </summary>
         private decimal exchangeRate = 1;
-        private TalleTor.Constants.CommonMstData exchangeRateType = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData exchangeRateType = new PrivoLia.CommonMstData();
 
         private string currencySymbol = string.Empty;
         private string currencyCountry = string.Empty;
 
         private string lrNo = string.Empty;
 
-        private TalleTor.Constants.CommonMstData couponAccount = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData couponAccount = new PrivoLia.CommonMstData();
 
-        private TalleTor.Constants.CommonMstData division = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData division = new PrivoLia.CommonMstData();
 
         /// <summary>
         /// Compared against StorageBin.Id to decide whether pending quantities are added to the
@@ -180,7 +180,7 @@ namespace PrivoLia
 
         private decimal productRate = 0.00M;
         private decimal productNet = 0.00M;
-        private TalleTor.Constants.CommonMstData product = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData product = new PrivoLia.CommonMstData();
 
         private string imagePath = String.Empty;
 
@@ -193,7 +193,7 @@ namespace PrivoLia
         private decimal qty = 0.00M;
         private decimal availableQty = 0.00M;
 
-        private TalleTor.Constants.CommonMstData loyalityAccount = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData loyalityAccount = new PrivoLia.CommonMstData();
 
         private string customer = string.Empty;
 
@@ -237,19 +237,19 @@ namespace PrivoLia
 
         private string customerDescription = string.Empty;
 
-        private TalleTor.Constants.CommonMstData customerPriceList = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData customerPriceList = new PrivoLia.CommonMstData();
 
-        private TalleTor.Constants.CommonMstData customerTransporter = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData customerTransporter = new PrivoLia.CommonMstData();
 
-        private TalleTor.Constants.CommonMstData priceListForConfiguration = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData priceListForConfiguration = new PrivoLia.CommonMstData();
 
-        private TalleTor.Constants.CommonMstData partyForConfiguration = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData partyForConfiguration = new PrivoLia.CommonMstData();
 
         private string partyCode = string.Empty;
 
         private string partyDescription = string.Empty;
 
-        private TalleTor.Constants.CommonMstData partyTransporter = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData partyTransporter = new PrivoLia.CommonMstData();
 
         private string splitableBarcode = String.Empty;
 
@@ -267,11 +267,11 @@ namespace PrivoLia
 
         private string driver = string.Empty;
 
-        private TalleTor.Constants.CommonMstData agent = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData agent = new PrivoLia.CommonMstData();
 
-        private TalleTor.Constants.CommonMstData transporter = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData transporter = new PrivoLia.CommonMstData();
 
-        private TalleTor.Constants.CommonMstData shortDesc = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData shortDesc = new PrivoLia.CommonMstData();
 
         private string branchState = string.Empty;
 
@@ -298,7 +298,7 @@ namespace PrivoLia
         public AccountingPOSAdvancedHeaderData(AccountingPOSAdvancedViewModel viewModel)
         {
             _viewModel = viewModel;
-            _mph = new TalleTor.Helpers.MasterPropertiesHelper();
+            _mph = new PrivoLia.MasterPropertiesHelper();
             lh = new TalleTor.Helpers.ListHelper();
         }
 
@@ -333,7 +333,7 @@ namespace PrivoLia
                         // therefore see two notifications for a single null assignment.
                         if (PriceList == null)
                         {
-                            PriceList = new TalleTor.Constants.CommonMstData();
+                            PriceList = new PrivoLia.CommonMstData();
                         }
 
                         // Line tax rates are recomputed only for a real tax class (Id > 0) and
@@ -449,7 +449,7 @@ namespace PrivoLia
                             // rely on these properties never staying null after a setter call.
                             if (Executive == null)
                             {
-                                Executive = new TalleTor.Constants.CommonMstData();
+                                Executive = new PrivoLia.CommonMstData();
                             }
                         }
                         else
@@ -459,7 +459,7 @@ namespace PrivoLia
                             {
                                 if (LoyalityAccount == null)
                                 {
-                                    LoyalityAccount = new TalleTor.Constants.CommonMstData();
+                                    LoyalityAccount = new PrivoLia.CommonMstData();
                                 }
                             }
                             else
@@ -472,7 +472,7 @@ namespace PrivoLia
                                     {
                                         if (CouponAccount == null)
                                         {
-                                            CouponAccount = new TalleTor.Constants.CommonMstData();
+                                            CouponAccount = new PrivoLia.CommonMstData();
                                         }
                                     }
                                     else
@@ -481,7 +481,7 @@ namespace PrivoLia
                                         {
                                             if (ShortDesc == null)
                                             {
-                                                ShortDesc = new TalleTor.Constants.CommonMstData();
+                                                ShortDesc = new PrivoLia.CommonMstData();
                                             }
                                         }
                                         else
@@ -494,7 +494,7 @@ namespace PrivoLia
 
                                                     if (TaxClass == null)
                                                     {
-                                                        TaxClass = new TalleTor.Constants.CommonMstData();
+                                                        TaxClass = new PrivoLia.CommonMstData();
                                                     }
 
                                                     if (TaxClass != null)
@@ -514,7 +514,7 @@ namespace PrivoLia
 
                                                     if (Branch == null)
                                                     {
-                                                        Branch = new TalleTor.Constants.CommonMstData();
+                                                        Branch = new PrivoLia.CommonMstData();
                                                     }
 
                                                     if (Branch != null)
@@ -530,11 +530,11 @@ namespace PrivoLia
                                                     // the branch was just reset to an empty instance.
                                                     // Each returned object is read without a null check
                                                     // by the Set... methods that follow.
-                                                    TalleTor.DataModel.AccountAddressData data = _mph.GetMstAddressDataByGivenId(Branch.Id);
+                                                    PrivoLia.AccountAddressData data = _mph.GetMstAddressDataByGivenId(Branch.Id);
 
-                                                    TalleTor.DataModel.AccountRegistrationInfoData registrationInfoData = _mph.GetMstRegistrationInfoDataByGivenId(Branch.Id);
+                                                    PrivoLia.AccountRegistrationInfoData registrationInfoData = _mph.GetMstRegistrationInfoDataByGivenId(Branch.Id);
 
-                                                    TalleTor.DataModel.AccountBankInfoData bankInfoData = _mph.GetMstBankInfoDataByGivenId(Branch.Id);
+                                                    PrivoLia.AccountBankInfoData bankInfoData = _mph.GetMstBankInfoDataByGivenId(Branch.Id);
 
                                                     // Registration, bank and address data are copied in
                                                     // that order. Every single assignment raises its own
@@ -560,7 +560,7 @@ namespace PrivoLia
 
                                                     if (Location == null)
                                                     {
-                                                        Location = new TalleTor.Constants.CommonMstData();
+                                                        Location = new PrivoLia.CommonMstData();
                                                     }
 
                                                     if (Location != null)
@@ -578,7 +578,7 @@ namespace PrivoLia
 
                                                     if (StorageBin == null)
                                                     {
-                                                        StorageBin = new TalleTor.Constants.CommonMstData();
+                                                        StorageBin = new PrivoLia.CommonMstData();
                                                     }
 
                                                     // The balance refresh runs on every storage-bin
@@ -593,7 +593,7 @@ namespace PrivoLia
 
                                                     if (CSTAccount == null)
                                                     {
-                                                        CSTAccount = new TalleTor.Constants.CommonMstData();
+                                                        CSTAccount = new PrivoLia.CommonMstData();
 
                                                     }
 
@@ -603,24 +603,24 @@ namespace PrivoLia
 
                                                     if (Party == null)
                                                     {
-                                                        Party = new TalleTor.Constants.CommonMstData();
+                                                        Party = new PrivoLia.CommonMstData();
                                                     }
 
                                                     // The preferences are fetched first because both
                                                     // GetPartyWiseCurrencies and PartyTransporter below
                                                     // depend on them. The object returned is
                                                     // dereferenced without a null check.
-                                                    TalleTor.DataModel.AccountPreferencesData partyPreferencesData = _mph.GetMstAccountPreferencesDataByGivenId(Party.Id);
+                                                    PrivoLia.AccountPreferencesData partyPreferencesData = _mph.GetMstAccountPreferencesDataByGivenId(Party.Id);
 
                                                     if(TalleTor.Constants.LoginUserOptions.EnablePartyWiseDiscStructuresInSales)
                                                     {
                                                     }
 
-                                                    TalleTor.DataModel.AccountAddressData data = _mph.GetMstAddressDataByGivenId(Party.Id);
+                                                    PrivoLia.AccountAddressData data = _mph.GetMstAddressDataByGivenId(Party.Id);
 
-                                                    TalleTor.DataModel.AccountAddressData deliveryData = _mph.GetMstDeliveryAddressDataByGivenId(Party.Id);
+                                                    PrivoLia.AccountAddressData deliveryData = _mph.GetMstDeliveryAddressDataByGivenId(Party.Id);
 
-                                                    TalleTor.DataModel.AccountRegistrationInfoData registrationInfoData = _mph.GetMstRegistrationInfoDataByGivenId(Party.Id);
+                                                    PrivoLia.AccountRegistrationInfoData registrationInfoData = _mph.GetMstRegistrationInfoDataByGivenId(Party.Id);
 
                                                     // PartyName comes from the Party object. The rest of
                                                     // the address fields come from the address master
@@ -688,7 +688,7 @@ namespace PrivoLia
                                                 {
                                                     if (SalesAccount == null)
                                                     {
-                                                        SalesAccount = new TalleTor.Constants.CommonMstData();
+                                                        SalesAccount = new PrivoLia.CommonMstData();
                                                     }
                                                     // The round-off account is reset from the login
                                                     // session whenever the sales account changes, before
@@ -712,7 +712,7 @@ namespace PrivoLia
 
                                                     if (VATAccount == null)
                                                     {
-                                                        VATAccount = new TalleTor.Constants.CommonMstData();
+                                                        VATAccount = new PrivoLia.CommonMstData();
                                                     }
 
                                                 }
@@ -721,7 +721,7 @@ namespace PrivoLia
 
                                                     if (VoucherType == null)
                                                     {
-                                                        VoucherType = new TalleTor.Constants.CommonMstData();
+                                                        VoucherType = new PrivoLia.CommonMstData();
                                                     }
 
                                                 }
@@ -730,7 +730,7 @@ namespace PrivoLia
 
                                                     if (RoundoffAccount == null)
                                                     {
-                                                        RoundoffAccount = new TalleTor.Constants.CommonMstData();
+                                                        RoundoffAccount = new PrivoLia.CommonMstData();
                                                     }
 
 
@@ -740,7 +740,7 @@ namespace PrivoLia
 
                                                     if (CashAccount == null)
                                                     {
-                                                        CashAccount = new TalleTor.Constants.CommonMstData();
+                                                        CashAccount = new PrivoLia.CommonMstData();
                                                     }
 
                                                 }
@@ -749,7 +749,7 @@ namespace PrivoLia
 
                                                     if (CardAccount == null)
                                                     {
-                                                        CardAccount = new TalleTor.Constants.CommonMstData();
+                                                        CardAccount = new PrivoLia.CommonMstData();
                                                     }
 
                                                 }
@@ -758,7 +758,7 @@ namespace PrivoLia
 
                                                     if (Agent == null)
                                                     {
-                                                        Agent = new TalleTor.Constants.CommonMstData();
+                                                        Agent = new PrivoLia.CommonMstData();
                                                     }
 
                                                 }
@@ -767,7 +767,7 @@ namespace PrivoLia
 
                                                     if (Transporter == null)
                                                     {
-                                                        Transporter = new TalleTor.Constants.CommonMstData();
+                                                        Transporter = new PrivoLia.CommonMstData();
                                                     }
 
                                                 }
@@ -780,7 +780,7 @@ namespace PrivoLia
                                                         {
                                                             if (Division == null)
                                                             {
-                                                                Division = new TalleTor.Constants.CommonMstData();
+                                                                Division = new PrivoLia.CommonMstData();
                                                             }
 
                                                         }
@@ -788,7 +788,7 @@ namespace PrivoLia
                                                         {
                                                             if (ExchangeRateType == null)
                                                             {
-                                                                ExchangeRateType = new TalleTor.Constants.CommonMstData();
+                                                                ExchangeRateType = new PrivoLia.CommonMstData();
                                                             }
 
                                                             // A new rate type re-reads the rate for the current
@@ -801,7 +801,7 @@ namespace PrivoLia
 
                                                             if (Currency == null)
                                                             {
-                                                                Currency = new TalleTor.Constants.CommonMstData();
+                                                                Currency = new PrivoLia.CommonMstData();
                                                             }
 
                                                             // The rate is re-read before the symbol and country
@@ -825,7 +825,7 @@ namespace PrivoLia
 
                                                             if (CustomerPriceList == null)
                                                             {
-                                                                CustomerPriceList = new TalleTor.Constants.CommonMstData();
+                                                                CustomerPriceList = new PrivoLia.CommonMstData();
                                                             }
 
                                                         }
@@ -834,7 +834,7 @@ namespace PrivoLia
 
                                                             if (CustomerTransporter == null)
                                                             {
-                                                                CustomerTransporter = new TalleTor.Constants.CommonMstData();
+                                                                CustomerTransporter = new PrivoLia.CommonMstData();
                                                             }
 
 
@@ -844,7 +844,7 @@ namespace PrivoLia
 
                                                             if (PriceListForConfiguration == null)
                                                             {
-                                                                PriceListForConfiguration = new TalleTor.Constants.CommonMstData();
+                                                                PriceListForConfiguration = new PrivoLia.CommonMstData();
                                                             }
 
                                                         }
@@ -853,7 +853,7 @@ namespace PrivoLia
 
                                                             if (PartyForConfiguration == null)
                                                             {
-                                                                PartyForConfiguration = new TalleTor.Constants.CommonMstData();
+                                                                PartyForConfiguration = new PrivoLia.CommonMstData();
                                                             }
 
                                                         }
@@ -923,7 +923,7 @@ namespace PrivoLia
         /// Sets the branch registration info data.
         /// </summary>
         /// <param name="registrationInfoData">The registration information data.</param>
-        private void SetBranchRegistrationInfoData(TalleTor.DataModel.AccountRegistrationInfoData registrationInfoData)
+        private void SetBranchRegistrationInfoData(PrivoLia.AccountRegistrationInfoData registrationInfoData)
         {
             // registrationInfoData must be non-null. Each assignment raises its own notification.
             this.BranchPAN = registrationInfoData.PAN;
@@ -943,7 +943,7 @@ namespace PrivoLia
         /// Sets the branch bank information data.
         /// </summary>
         /// <param name="bankInfoData">The bank information data.</param>
-        private void SetBranchBankInfoData(TalleTor.DataModel.AccountBankInfoData bankInfoData)
+        private void SetBranchBankInfoData(PrivoLia.AccountBankInfoData bankInfoData)
         {
             // bankInfoData must be non-null. The three account slots are copied as a set, so slots
             // that are empty in the master overwrite any earlier values here.
@@ -968,7 +968,7 @@ namespace PrivoLia
         /// Sets the branch address data.
         /// </summary>
         /// <param name="addressData">The address data.</param>
-        private void SetBranchAddressData(TalleTor.DataModel.AccountAddressData addressData)
+        private void SetBranchAddressData(PrivoLia.AccountAddressData addressData)
         {
 
             // addressData must be non-null. Every field is overwritten, including with empty
@@ -1000,7 +1000,7 @@ namespace PrivoLia
         /// Sets the party address data.
         /// </summary>
         /// <param name="addressData">The address data.</param>
-        private void SetPartyAddressData(TalleTor.DataModel.AccountAddressData addressData)
+        private void SetPartyAddressData(PrivoLia.AccountAddressData addressData)
         {
             // addressData must be non-null, and Party must be set before this runs.
             this.PartyName = Party.Name;
@@ -1025,7 +1025,7 @@ namespace PrivoLia
         /// Sets the party registration information.
         /// </summary>
         /// <param name="registrationInfoData">The registration information data.</param>
-        private void SetPartyRegistrationInfoData(TalleTor.DataModel.AccountRegistrationInfoData registrationInfoData)
+        private void SetPartyRegistrationInfoData(PrivoLia.AccountRegistrationInfoData registrationInfoData)
         {
             // registrationInfoData must be non-null. Each assignment raises its own notification.
             this.PartyPAN = registrationInfoData.PAN;
@@ -1067,7 +1067,7 @@ namespace PrivoLia
         /// Public, and also called from the Party branch. The argument is dereferenced only when
         /// the option is on and the header's party id is above zero.
         /// </summary>
-        public void GetPartyWiseCurrencies(TalleTor.DataModel.AccountPreferencesData accountPreferencesdata)
+        public void GetPartyWiseCurrencies(PrivoLia.AccountPreferencesData accountPreferencesdata)
         {
             if (TalleTor.Constants.LoginUserOptions.EnablePartyWiseCurrencies)
             {
@@ -1194,7 +1194,7 @@ namespace PrivoLia
         /// <value>
         /// The party transporter.
         /// </value>
-        public TalleTor.Constants.CommonMstData PartyTransporter
+        public PrivoLia.CommonMstData PartyTransporter
         {
             get
             {
@@ -1290,7 +1290,7 @@ namespace PrivoLia
         /// <summary>
         /// Gets or sets the customer price list.
         /// </summary>
-        public TalleTor.Constants.CommonMstData CustomerPriceList
+        public PrivoLia.CommonMstData CustomerPriceList
         {
             get
             {
@@ -1319,7 +1319,7 @@ namespace PrivoLia
         /// <value>
         /// The customer transporter.
         /// </value>
-        public TalleTor.Constants.CommonMstData CustomerTransporter
+        public PrivoLia.CommonMstData CustomerTransporter
         {
             get
             {
@@ -1338,7 +1338,7 @@ namespace PrivoLia
         /// <summary>
         /// Gets or sets the price list for configuration.
         /// </summary>
-        public TalleTor.Constants.CommonMstData PriceListForConfiguration
+        public PrivoLia.CommonMstData PriceListForConfiguration
         {
             get
             {
@@ -1359,7 +1359,7 @@ namespace PrivoLia
         /// <summary>
         /// Gets or sets the party for configuration.
         /// </summary>
-        public TalleTor.Constants.CommonMstData PartyForConfiguration
+        public PrivoLia.CommonMstData PartyForConfiguration
         {
             get
             {
@@ -1817,7 +1817,7 @@ namespace PrivoLia
         /// <value>
         /// The loyality account.
         /// </value>
-        public TalleTor.Constants.CommonMstData LoyalityAccount
+        public PrivoLia.CommonMstData LoyalityAccount
         {
             get
             {
@@ -2049,7 +2049,7 @@ namespace PrivoLia
         /// <summary>
         /// Gets or sets the product.
         /// </summary>
-        public TalleTor.Constants.CommonMstData Product
+        public PrivoLia.CommonMstData Product
         {
             get
             {
@@ -2232,7 +2232,7 @@ namespace PrivoLia
         /// <value>
         /// The division.
         /// </value>
-        public TalleTor.Constants.CommonMstData Division
+        public PrivoLia.CommonMstData Division
         {
             get
             {
@@ -2251,7 +2251,7 @@ namespace PrivoLia
         /// <value>
         /// The coupon account.
         /// </value>
-        public TalleTor.Constants.CommonMstData CouponAccount
+        public PrivoLia.CommonMstData CouponAccount
         {
             get
             {
@@ -2461,7 +2461,7 @@ namespace PrivoLia
         /// <summary>
         /// Gets or sets the agent.
         /// </summary>
-        public TalleTor.Constants.CommonMstData Agent
+        public PrivoLia.CommonMstData Agent
         {
             get
             {
@@ -2485,7 +2485,7 @@ namespace PrivoLia
         /// <summary>
         /// Gets or sets the transporter.
         /// </summary>
-        public TalleTor.Constants.CommonMstData Transporter
+        public PrivoLia.CommonMstData Transporter
         {
             get
             {
@@ -2569,7 +2569,7 @@ namespace PrivoLia
         /// <summary>
         /// Gets or sets the type of the exchange rate.
         /// </summary>
-        public TalleTor.Constants.CommonMstData ExchangeRateType
+        public PrivoLia.CommonMstData ExchangeRateType
         {
             get
             {
@@ -2622,7 +2622,7 @@ namespace PrivoLia
         /// <summary>
         /// Gets or sets the type of the voucher.
         /// </summary>
-        public TalleTor.Constants.CommonMstData VoucherType
+        public PrivoLia.CommonMstData VoucherType
         {
             get
             {
@@ -2696,7 +2696,7 @@ namespace PrivoLia
         /// <summary>
         /// Gets or sets the executive.
         /// </summary>
-        public TalleTor.Constants.CommonMstData Executive
+        public PrivoLia.CommonMstData Executive
         {
             get
             {
@@ -3151,7 +3151,7 @@ namespace PrivoLia
         /// <value>
         /// The storage bin.
         /// </value>
-        public TalleTor.Constants.CommonMstData StorageBin
+        public PrivoLia.CommonMstData StorageBin
         {
             get
             {
@@ -3174,7 +3174,7 @@ namespace PrivoLia
         /// <summary>
         /// Gets or sets the currency.
         /// </summary>
-        public TalleTor.Constants.CommonMstData Currency
+        public PrivoLia.CommonMstData Currency
         {
             get
             {
@@ -3389,7 +3389,7 @@ namespace PrivoLia
         /// <summary>
         /// Gets or sets the branch.
         /// </summary>
-        public TalleTor.Constants.CommonMstData Branch
+        public PrivoLia.CommonMstData Branch
         {
             get
             {
@@ -3843,7 +3843,7 @@ namespace PrivoLia
         /// <summary>
         /// Gets or sets the location.
         /// </summary>
-        public TalleTor.Constants.CommonMstData Location
+        public PrivoLia.CommonMstData Location
         {
             get { return location; }
             set
@@ -3865,7 +3865,7 @@ namespace PrivoLia
         /// <summary>
         /// Gets or sets the party.
         /// </summary>
-        public TalleTor.Constants.CommonMstData Party
+        public PrivoLia.CommonMstData Party
         {
             get
             {
@@ -4356,7 +4356,7 @@ namespace PrivoLia
         /// <summary>
         /// Gets or sets the sales account.
         /// </summary>
-        public TalleTor.Constants.CommonMstData SalesAccount
+        public PrivoLia.CommonMstData SalesAccount
         {
             get
             {
@@ -4381,7 +4381,7 @@ namespace PrivoLia
         /// <summary>
         /// Gets or sets the VAT account.
         /// </summary>
-        public TalleTor.Constants.CommonMstData VATAccount
+        public PrivoLia.CommonMstData VATAccount
         {
             get
             {
@@ -4405,7 +4405,7 @@ namespace PrivoLia
         /// <summary>
         /// Gets or sets the CST account.
         /// </summary>
-        public TalleTor.Constants.CommonMstData CSTAccount
+        public PrivoLia.CommonMstData CSTAccount
         {
             get
             {
@@ -4432,7 +4432,7 @@ namespace PrivoLia
         /// <value>
         /// The roundoff account.
         /// </value>
-        public TalleTor.Constants.CommonMstData RoundoffAccount
+        public PrivoLia.CommonMstData RoundoffAccount
         {
             get
             {
@@ -4459,7 +4459,7 @@ namespace PrivoLia
         /// <value>
         /// The cash account.
         /// </value>
-        public TalleTor.Constants.CommonMstData CashAccount
+        public PrivoLia.CommonMstData CashAccount
         {
             get
             {
@@ -4486,7 +4486,7 @@ namespace PrivoLia
         /// <value>
         /// The card account.
         /// </value>
-        public TalleTor.Constants.CommonMstData CardAccount
+        public PrivoLia.CommonMstData CardAccount
         {
             get
             {
@@ -4510,7 +4510,7 @@ namespace PrivoLia
         /// <summary>
         /// Gets or sets the tax class.
         /// </summary>
-        public TalleTor.Constants.CommonMstData TaxClass
+        public PrivoLia.CommonMstData TaxClass
         {
             get
             {
@@ -4537,7 +4537,7 @@ namespace PrivoLia
         /// <value>
         /// The price list.
         /// </value>
-        public TalleTor.Constants.CommonMstData PriceList
+        public PrivoLia.CommonMstData PriceList
         {
             get
             {
@@ -4611,7 +4611,7 @@ namespace PrivoLia
         /// <value>
         /// The short desc.
         /// </value>
-        public TalleTor.Constants.CommonMstData ShortDesc
+        public PrivoLia.CommonMstData ShortDesc
         {
             get
             {

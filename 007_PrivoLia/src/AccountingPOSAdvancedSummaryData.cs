@@ -1,6 +1,6 @@
 using BrivaVio;
 using TalleTor;
-using TalleTor.LogHelper;
+using TalleTor.Helpers.LogHelper;
 using System;
 using System.ComponentModel;
 using System.Data.SqlClient;
@@ -323,8 +323,8 @@ namespace PrivoLia
         /// <summary>
         /// Starts non-null because the rounding step reads RoundoffType.Name without a null check.
         /// </summary>
-        private Constants.MstType roundoffType = new Constants.MstType();
-        public Constants.MstType RoundoffType
+        private PrivoLia.MstType roundoffType = new PrivoLia.MstType();
+        public PrivoLia.MstType RoundoffType
         {
             get { return roundoffType; }
             set
@@ -941,7 +941,7 @@ namespace PrivoLia
                         // branch, so rounding runs once for the nested call and again below.
                         if (this.RoundoffType == null)
                         {
-                            this.RoundoffType = new Constants.MstType();
+                            this.RoundoffType = new PrivoLia.MstType();
                         }
 
                         if (this.RoundoffType != null)

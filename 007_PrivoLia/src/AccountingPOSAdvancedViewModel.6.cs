@@ -265,7 +265,7 @@ namespace PrivoLia
                     // Barcodes of this type can repeat the same product over several lines. The
                     // quantities are summed across all lines of the product, in base units, so the
                     // balance is tested against the whole demand rather than a single line.
-                    if (data.IsSerialNoProduct.Equals(Convert.ToInt32(TalleTor.LandevelEnums.BarcodeTypeId.HMBarcodeNoSerialNo)))
+                    if (data.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.HMBarcodeNoSerialNo)))
                     {
                         qty = _bodyDataSource.Where(x => x.Product.Id.Equals(data.Product.Id)).Sum(x => x.QtyInBase);
                         pendingRaisedQty = _bodyDataSource.Where(x => x.Product.Id.Equals(data.Product.Id)).Sum(x => x.PendingRaisedQty);

@@ -60,7 +60,7 @@ namespace PrivoLia
         /// Starts as an empty instance so the roundoff calculation can read Name before a type is
         /// chosen. Any name that matches no known mode rounds to the nearest rupee.
         /// </summary>
-        private TalleTor.Constants.MstType roundoffType = new TalleTor.Constants.MstType();
+        private PrivoLia.MstType roundoffType = new PrivoLia.MstType();
 
         private decimal availbleLoyalityPoints = new decimal(0);
         private decimal redimLoyalityPoints = new decimal(0);
@@ -836,7 +836,7 @@ namespace PrivoLia
                 FirePropertyChanged("AvailableLoyalityPoints");
             }
         }
-        public TalleTor.Constants.MstType RoundoffType
+        public PrivoLia.MstType RoundoffType
         {
             get
             {
@@ -1773,7 +1773,7 @@ namespace PrivoLia
                             // again with the same result.
                             if (RoundoffType == null)
                             {
-                                RoundoffType = new TalleTor.Constants.MstType();
+                                RoundoffType = new PrivoLia.MstType();
                             }
                             if (RoundoffType != null)
                             {

@@ -11,8 +11,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
-using MstTypeId = TalleTor.LandevelEnums.MstTypeId;
-using MenuItemId = TalleTor.LandevelEnums.MenuItemId;
 
 namespace PrivoLia
 {

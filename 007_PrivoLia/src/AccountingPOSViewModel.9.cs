@@ -338,7 +338,7 @@ namespace PrivoLia
         /// bill-level lines take their date and party from filterList[0]. Receipts come from the
         /// rows' Net, not from the summary.
         /// </summary>
-        public XElement GetLedgerDataXElementRowWiseForImporting(List<AccountingPOSBodyData> filterList, List<TalleTor.DataModel.ChargesDeductionData> chargesDeductionsValidList, List<AccountingExchangeData> accountingExchangeList)
+        public XElement GetLedgerDataXElementRowWiseForImporting(List<AccountingPOSBodyData> filterList, List<PrivoLia.TransactionsModel.ChargesDeductionData> chargesDeductionsValidList, List<AccountingExchangeData> accountingExchangeList)
         {
             XElement element = new XElement("Ledger");
 

@@ -437,7 +437,7 @@ namespace PrivoLia
                                         if (_serialElemets.Name.ToString() == "RMAData")
                                         {
 
-                                            TalleTor.DataModel.RMAData rMAData = new TalleTor.DataModel.RMAData();
+                                            PrivoLia.TransactionsModel.RMAData rMAData = new PrivoLia.TransactionsModel.RMAData();
 
                                             // Barcode is required on each RMAData element. The
                                             // other attributes are optional.

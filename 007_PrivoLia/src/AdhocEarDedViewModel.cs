@@ -57,9 +57,9 @@ namespace PrivoLia
             // The footer grid shows this one object, so UpdateFooterData changes the visible
             // totals without replacing the collection.
             _footerDataSource.Add(_footerData);
-            EmployeeList = lh.GetCommonMstDataList(TalleTor.FusilEnums.MstTypeId.EMPLOYEE);
-            PayComponentsList = lh.GetCommonMstDataList(TalleTor.FusilEnums.MstTypeId.PAYCOMPONENTS);
-            PayLocationList = lh.GetCommonMstDataList(TalleTor.FusilEnums.MstTypeId.PAYLOCATION);
+            EmployeeList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.EMPLOYEE);
+            PayComponentsList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.PAYCOMPONENTS);
+            PayLocationList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.PAYLOCATION);
         }
 
         public void AddNewRowToTheDataGridWithHeaderMstValues()

@@ -31,7 +31,7 @@ namespace PrivoLia
         private string remarks = string.Empty;
         private TalleTor.Constants.LandevelMenuItemData menuItemData = new TalleTor.Constants.LandevelMenuItemData();
 
-        private TalleTor.Constants.CommonMstData branch = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData branch = new PrivoLia.CommonMstData();
         private decimal deletionValue = 0.0M;
 
         private string product = string.Empty;
@@ -39,7 +39,7 @@ namespace PrivoLia
         private decimal totalQty = 0.0M;
         private decimal balanceQty = 0.0M;
 
-        private TalleTor.Constants.CommonMstData productType = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData productType = new PrivoLia.CommonMstData();
         private long productId = 0;
         private decimal qty = 0.0M;
         private long branchId = 0;
@@ -213,7 +213,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData Branch
+        public PrivoLia.CommonMstData Branch
         {
             get { return branch; }
             set
@@ -271,7 +271,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData ProductType
+        public PrivoLia.CommonMstData ProductType
         {
             get { return productType; }
             set
@@ -431,12 +431,12 @@ namespace PrivoLia
                                 // Assigning through the property fires a second "Branch" event.
                                 // The new object is not null, so it stops after one round. The
                                 // same holds for ProductType.
-                                if (Branch == null) { Branch = new TalleTor.Constants.CommonMstData(); }
+                                if (Branch == null) { Branch = new PrivoLia.CommonMstData(); }
                                 break;
                             }
                         case "ProductType":
                             {
-                                if (ProductType == null) { ProductType = new TalleTor.Constants.CommonMstData(); }
+                                if (ProductType == null) { ProductType = new PrivoLia.CommonMstData(); }
                                 break;
                             }
                         case "ReducedQty":

@@ -304,8 +304,8 @@ namespace PrivoLia
             }
         }
 
-        private TalleTor.Constants.MstType roundoffType = new TalleTor.Constants.MstType();
-        public TalleTor.Constants.MstType RoundoffType
+        private PrivoLia.MstType roundoffType = new PrivoLia.MstType();
+        public PrivoLia.MstType RoundoffType
         {
             get { return roundoffType; }
             set

@@ -20,7 +20,7 @@ namespace PrivoLia
 		ListHelper lh;
 		MasterPropertiesHelper _mph;
 
-		public ObservableCollection<TalleTor.DataModel.ChargesDeductionData> _chargesDeductionDataSource;
+		public ObservableCollection<PrivoLia.TransactionsModel.ChargesDeductionData> _chargesDeductionDataSource;
 		public ObservableCollection<AccountingExchangeData> _exchangebodyDataSource;
 
 		#endregion Data Sources
@@ -30,9 +30,9 @@ namespace PrivoLia
 		public int _menuItemId = 0;
 		public bool _newCard = false;
 
-		public TalleTor.Constants.CommonMstData _configurationParty = new TalleTor.Constants.CommonMstData();
+		public PrivoLia.CommonMstData _configurationParty = new PrivoLia.CommonMstData();
 
-		public List<TalleTor.Constants.MstType> roundoffTypeList = new List<TalleTor.Constants.MstType>();
+		public List<PrivoLia.MstType> roundoffTypeList = new List<PrivoLia.MstType>();
 
 		public long _cvEditedPendingId = 0;
 
@@ -47,7 +47,7 @@ namespace PrivoLia
 
 			_headerData = new AdvancedPOSHeaderData(this);
 			_loyalityPointsDefData = new LoyalityPointsData();
-			_chargesDeductionDataSource = new ObservableCollection<TalleTor.DataModel.ChargesDeductionData>();
+			_chargesDeductionDataSource = new ObservableCollection<PrivoLia.TransactionsModel.ChargesDeductionData>();
 			_exchangebodyDataSource = new ObservableCollection<AccountingExchangeData>();
 
 			_bodyDataSource = new ObservableCollection<AdvancedPOSBodyData>();
@@ -61,7 +61,7 @@ namespace PrivoLia
 
 		public void SetRoundoffAccountByLoginUserSession()
 		{
-			TalleTor.Constants.GeneralSettingsRoundoffSettingsData d = TalleTor.Constants.LoginUserSession._getGeneralSettingsData;
+			PrivoLia.GeneralSettingsRoundoffSettingsData d = TalleTor.Constants.LoginUserSession._getGeneralSettingsData;
 			// When DoNotPostToSaleAccount is 1, round-off posts to its own configured account.
 			// Otherwise round-off is booked to the sales account. The value read at call time
 			// wins, so a later change to SalesAccount is picked up only on the next call.
@@ -184,13 +184,13 @@ namespace PrivoLia
 			}
 			else
 			{
-				TalleTor.DataModel.MstBaseUnitData mbu = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(productId);
+				PrivoLia.MstBaseUnitData mbu = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(productId);
 				// When barcode-wise rates are on, barcoded product types (non-serial, expiry,
 				// batch) return false and all other types return true. When the option is off, the
 				// result is always true.
-				if(mbu.IsSerialNoProduct.Equals((long) TalleTor.LandevelEnums.BarcodeTypeId.NonSerial)
-					|| mbu.IsSerialNoProduct.Equals((long) TalleTor.LandevelEnums.BarcodeTypeId.ExpiryProduct)
-					|| mbu.IsSerialNoProduct.Equals((long) TalleTor.LandevelEnums.BarcodeTypeId.BatchProduct))
+				if(mbu.IsSerialNoProduct.Equals((long) PrivoLia.BarcodeTypeId.NonSerial)
+					|| mbu.IsSerialNoProduct.Equals((long) PrivoLia.BarcodeTypeId.ExpiryProduct)
+					|| mbu.IsSerialNoProduct.Equals((long) PrivoLia.BarcodeTypeId.BatchProduct))
 				{
 					return false;
 				}
@@ -222,9 +222,9 @@ namespace PrivoLia
 						//Set Qty
 						decimal issQty = 0, accQty = 0;
 						if(TalleTor.Constants.LoginUserOptions.EnableRMA &&
-							(rowData.IsSerialNoProduct.Equals((long) TalleTor.LandevelEnums.BarcodeTypeId.NonSerial)
-								|| rowData.IsSerialNoProduct.Equals((long) TalleTor.LandevelEnums.BarcodeTypeId.ExpiryProduct)
-								|| rowData.IsSerialNoProduct.Equals((long) TalleTor.LandevelEnums.BarcodeTypeId.BatchProduct)))
+							(rowData.IsSerialNoProduct.Equals((long) PrivoLia.BarcodeTypeId.NonSerial)
+								|| rowData.IsSerialNoProduct.Equals((long) PrivoLia.BarcodeTypeId.ExpiryProduct)
+								|| rowData.IsSerialNoProduct.Equals((long) PrivoLia.BarcodeTypeId.BatchProduct)))
 						{
 							accQty = rowData.Qty;
 							issQty = rowData.PendingRaisedQty;
@@ -384,7 +384,7 @@ namespace PrivoLia
 			_chargesDeductionDataSource.Clear();
 			// Charges always start with one blank row. The charges writers skip the last row, so
 			// this row is never saved.
-			_chargesDeductionDataSource.Add(new TalleTor.DataModel.ChargesDeductionData(_headerData.Date, 1, _headerData.TaxClass, "2"));
+			_chargesDeductionDataSource.Add(new PrivoLia.TransactionsModel.ChargesDeductionData(_headerData.Date, 1, _headerData.TaxClass, "2"));
 		}
 
 		#region GetXmlData
@@ -809,7 +809,7 @@ namespace PrivoLia
 			if(_summaryData.Charges != 0 || _summaryData.Deductions != 0)
 			{
 				int _cdRno = 0;
-				foreach(TalleTor.DataModel.ChargesDeductionData row in this._chargesDeductionDataSource)
+				foreach(PrivoLia.TransactionsModel.ChargesDeductionData row in this._chargesDeductionDataSource)
 				{
 					_cdRno = _cdRno + 1;
 					// The charges list always ends in a blank row (ClearingChargesDeductionsValues
@@ -957,14 +957,14 @@ namespace PrivoLia
 			return xStockValuation;
 		}
 
-		public XElement GetChargesDeductionXElement(int menuItemId, long transId, List<TalleTor.DataModel.ChargesDeductionData> _chargesDeductionDataSource)
+		public XElement GetChargesDeductionXElement(int menuItemId, long transId, List<PrivoLia.TransactionsModel.ChargesDeductionData> _chargesDeductionDataSource)
 		{
 			XElement xChargesDeduction = new XElement("ChargesDeduction");
 
 			if(_chargesDeductionDataSource != null && _chargesDeductionDataSource.Count > 0)
 			{
 				int _rno = 0;
-				foreach(TalleTor.DataModel.ChargesDeductionData row in _chargesDeductionDataSource)
+				foreach(PrivoLia.TransactionsModel.ChargesDeductionData row in _chargesDeductionDataSource)
 				{
 					_rno = _rno + 1;
 					// As in the ledger, the last charges row is the blank entry row and is not
@@ -1257,10 +1257,10 @@ namespace PrivoLia
 				// GetSchemeProductsBarcodeSalesDataXElementRowWise.
 				if(row.RefProductRNo < 1)
 				{
-					TalleTor.DataModel.MstBaseUnitData mbu = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(row.Product.Id);
-					if(mbu.IsSerialNoProduct.Equals((long) TalleTor.LandevelEnums.BarcodeTypeId.NonSerial)
-					   || mbu.IsSerialNoProduct.Equals((long) TalleTor.LandevelEnums.BarcodeTypeId.ExpiryProduct)
-					   || mbu.IsSerialNoProduct.Equals((long) TalleTor.LandevelEnums.BarcodeTypeId.BatchProduct))
+					PrivoLia.MstBaseUnitData mbu = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(row.Product.Id);
+					if(mbu.IsSerialNoProduct.Equals((long) PrivoLia.BarcodeTypeId.NonSerial)
+					   || mbu.IsSerialNoProduct.Equals((long) PrivoLia.BarcodeTypeId.ExpiryProduct)
+					   || mbu.IsSerialNoProduct.Equals((long) PrivoLia.BarcodeTypeId.BatchProduct))
 					{
 						XElement xBarcodeTransactions =
 							 _vdh.GetAccountingBarcodesXelementData(_menuItemId, _transId,
@@ -1289,10 +1289,10 @@ namespace PrivoLia
 			{
 				if(row.RefProductRNo > 0)
 				{
-					TalleTor.DataModel.MstBaseUnitData mbu = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(row.Product.Id);
-					if(mbu.IsSerialNoProduct.Equals((long) TalleTor.LandevelEnums.BarcodeTypeId.NonSerial)
-					   || mbu.IsSerialNoProduct.Equals((long) TalleTor.LandevelEnums.BarcodeTypeId.ExpiryProduct)
-					   || mbu.IsSerialNoProduct.Equals((long) TalleTor.LandevelEnums.BarcodeTypeId.BatchProduct))
+					PrivoLia.MstBaseUnitData mbu = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(row.Product.Id);
+					if(mbu.IsSerialNoProduct.Equals((long) PrivoLia.BarcodeTypeId.NonSerial)
+					   || mbu.IsSerialNoProduct.Equals((long) PrivoLia.BarcodeTypeId.ExpiryProduct)
+					   || mbu.IsSerialNoProduct.Equals((long) PrivoLia.BarcodeTypeId.BatchProduct))
 					{
 						XElement xBarcodeTransactions =
 							 _vdh.GetAccountingBarcodesXelementData(_menuItemId, _transId,
@@ -1322,14 +1322,14 @@ namespace PrivoLia
 			foreach(AccountingExchangeData row in _exchangebodyDataSource)
 			{
 				_rno = _rno + 1;
-				TalleTor.DataModel.MstBaseUnitData mbu = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(row.Product.Id);
+				PrivoLia.MstBaseUnitData mbu = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(row.Product.Id);
 				// The exchange writer checks mbu for null, while the sale writers do not. The
 				// quantity goes to the opposite quantity argument from sales because these items
 				// are coming back in.
 				if(mbu != null &&
-					(mbu.IsSerialNoProduct.Equals((long) TalleTor.LandevelEnums.BarcodeTypeId.NonSerial)
-					|| mbu.IsSerialNoProduct.Equals((long) TalleTor.LandevelEnums.BarcodeTypeId.ExpiryProduct)
-					|| mbu.IsSerialNoProduct.Equals((long) TalleTor.LandevelEnums.BarcodeTypeId.BatchProduct)))
+					(mbu.IsSerialNoProduct.Equals((long) PrivoLia.BarcodeTypeId.NonSerial)
+					|| mbu.IsSerialNoProduct.Equals((long) PrivoLia.BarcodeTypeId.ExpiryProduct)
+					|| mbu.IsSerialNoProduct.Equals((long) PrivoLia.BarcodeTypeId.BatchProduct)))
 				{
 					_trno = _trno + 1;
 					XElement xBarcodeTransactions =
@@ -1751,9 +1751,9 @@ namespace PrivoLia
 					if(notCopyVNo)
 					{
 						if(TalleTor.Constants.LoginUserOptions.EnableRMA &&
-							(_bodyData.IsSerialNoProduct.Equals((long) TalleTor.LandevelEnums.BarcodeTypeId.NonSerial)
-								|| _bodyData.IsSerialNoProduct.Equals((long) TalleTor.LandevelEnums.BarcodeTypeId.ExpiryProduct)
-								|| _bodyData.IsSerialNoProduct.Equals((long) TalleTor.LandevelEnums.BarcodeTypeId.BatchProduct)))
+							(_bodyData.IsSerialNoProduct.Equals((long) PrivoLia.BarcodeTypeId.NonSerial)
+								|| _bodyData.IsSerialNoProduct.Equals((long) PrivoLia.BarcodeTypeId.ExpiryProduct)
+								|| _bodyData.IsSerialNoProduct.Equals((long) PrivoLia.BarcodeTypeId.BatchProduct)))
 						{
 							_bodyData.PendingRaisedQty = _bodyData.Qty;
 						}
@@ -1997,11 +1997,11 @@ namespace PrivoLia
 					// Each saved charge/deduction row is rebuilt with the same constructor
 					// arguments as the blank row, so it starts with the current voucher date and
 					// tax class before its account and amounts are set.
-					TalleTor.DataModel.ChargesDeductionData ChargesDeductionRow = new TalleTor.DataModel.ChargesDeductionData(_headerData.Date, 1, _headerData.TaxClass, "2");
+					PrivoLia.TransactionsModel.ChargesDeductionData ChargesDeductionRow = new PrivoLia.TransactionsModel.ChargesDeductionData(_headerData.Date, 1, _headerData.TaxClass, "2");
 					ChargesDeductionRow.Account = lh.GetMasterDataFromDataBaseUsingMstId(rowXElement.Attribute("AccountId").Value);
 					ChargesDeductionRow.Charges = Convert.ToDecimal(rowXElement.Attribute("Charges").Value);
 					ChargesDeductionRow.Deductions = Convert.ToDecimal(rowXElement.Attribute("Deductions").Value);
-					List<TalleTor.Constants.CommonMstData> el = TalleTor.Constants.LoginUserSession._LoginMstDataList.Where(x => x.Id.Equals(Convert.ToInt64(rowXElement.Attribute("ExecutiveId").Value))).ToList();
+					List<PrivoLia.CommonMstData> el = TalleTor.Constants.LoginUserSession._LoginMstDataList.Where(x => x.Id.Equals(Convert.ToInt64(rowXElement.Attribute("ExecutiveId").Value))).ToList();
 					if(el != null && el.Count > 0)
 					{
 						ChargesDeductionRow.Executive = el[0];
@@ -2013,7 +2013,7 @@ namespace PrivoLia
 			// A blank trailing row is always appended after the saved rows. The writers skip the
 			// last row (they stop at Count - 1), so it is never saved, and removing it would drop
 			// a real charge row on the next save.
-			_chargesDeductionDataSource.Add(new TalleTor.DataModel.ChargesDeductionData(_headerData.Date, 1, _headerData.TaxClass, "2"));
+			_chargesDeductionDataSource.Add(new PrivoLia.TransactionsModel.ChargesDeductionData(_headerData.Date, 1, _headerData.TaxClass, "2"));
 		}
 
 		private void ChargesDeductionsCollectionFillingProcess(XElement headerXEle)
@@ -2028,7 +2028,7 @@ namespace PrivoLia
 					{
 						_summaryData.BillDiscRate = Convert.ToDecimal(rowXElement.Attribute("BillDiscRate").Value);
 					}
-					List<TalleTor.Constants.MstType> roundoffType = roundoffTypeList.Where(x => x.Id.Equals(Convert.ToInt64(rowXElement.Attribute("RoundoffTypeId").Value))).ToList();
+					List<PrivoLia.MstType> roundoffType = roundoffTypeList.Where(x => x.Id.Equals(Convert.ToInt64(rowXElement.Attribute("RoundoffTypeId").Value))).ToList();
 					if(roundoffType != null && roundoffType.Count > 0)
 					{
 						_summaryData.RoundoffType = roundoffType[0];

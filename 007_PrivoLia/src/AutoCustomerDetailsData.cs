@@ -19,8 +19,8 @@ namespace PrivoLia
         /// Replaced with an empty instance if later set to null, but only while a handler is
         /// attached (see FirePropertyChanged).
         /// </summary>
-        private TalleTor.Constants.PartyMstData customer =
-            new TalleTor.Constants.PartyMstData();
+        private PrivoLia.PartyMstData customer =
+            new PrivoLia.PartyMstData();
 
         private string mobileNo = string.Empty;
 
@@ -63,30 +63,30 @@ namespace PrivoLia
 
         private string address2 = string.Empty;
 
-        private TalleTor.Constants.CommonMstData model = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData model = new PrivoLia.CommonMstData();
 
         private decimal billValue = 0;
 
-        private TalleTor.Constants.PartyMstData branch =
-            new TalleTor.Constants.PartyMstData();
+        private PrivoLia.PartyMstData branch =
+            new PrivoLia.PartyMstData();
 
-        private TalleTor.Constants.CommonMstData location = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData location = new PrivoLia.CommonMstData();
 
         /// <summary>
         /// Executive and VoucherType are not in the null-replacement list, so assigning null leaves
         /// them null.
         /// </summary>
-        private TalleTor.Constants.CommonMstData executive = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData executive = new PrivoLia.CommonMstData();
 
-        private TalleTor.Constants.CommonMstData voucherType = 
-            new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData voucherType = 
+            new PrivoLia.CommonMstData();
 
         private string remarks = string.Empty;
 
         public AutoCustomerDetailsData()
         { }
 
-        public TalleTor.Constants.PartyMstData Branch
+        public PrivoLia.PartyMstData Branch
         {
             get { return branch; }
             set
@@ -96,7 +96,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData Location
+        public PrivoLia.CommonMstData Location
         {
             get { return location; }
             set
@@ -116,7 +116,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData Model
+        public PrivoLia.CommonMstData Model
         {
             get { return model; }
             set
@@ -206,7 +206,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.PartyMstData Customer
+        public PrivoLia.PartyMstData Customer
         {
             get { return customer; }
             set
@@ -295,7 +295,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData Executive
+        public PrivoLia.CommonMstData Executive
         {
             get { return executive; }
             set
@@ -305,7 +305,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData VoucherType
+        public PrivoLia.CommonMstData VoucherType
         {
             get { return voucherType; }
             set
@@ -375,22 +375,22 @@ namespace PrivoLia
                     if(propertyName.Equals("Branch"))
                     {
                         if(null==Branch)
-                            Branch = new TalleTor.Constants.PartyMstData();
+                            Branch = new PrivoLia.PartyMstData();
                     }
                     else if(propertyName.Equals("Location"))
                     {
                         if(null==Location)
-                            Location = new TalleTor.Constants.CommonMstData();
+                            Location = new PrivoLia.CommonMstData();
                     }
                     else if(propertyName.Equals("Model"))
                     {
                         if(null==Model)
-                            Model = new TalleTor.Constants.CommonMstData();
+                            Model = new PrivoLia.CommonMstData();
                     }
                     else if(propertyName.Equals("Customer"))
                     {
                         if(null==Customer)
-                           Customer = new TalleTor.Constants.PartyMstData(); 
+                           Customer = new PrivoLia.PartyMstData(); 
                     }
                 }
             }

@@ -398,8 +398,8 @@ namespace PrivoLia
         /// <summary>
         /// Starts non-null so that rounding can read Name before any type is chosen.
         /// </summary>
-        private TalleTor.Constants.MstType roundoffType = new TalleTor.Constants.MstType();
-        public TalleTor.Constants.MstType RoundoffType
+        private PrivoLia.MstType roundoffType = new PrivoLia.MstType();
+        public PrivoLia.MstType RoundoffType
         {
             get { return roundoffType; }
             set
@@ -631,7 +631,7 @@ namespace PrivoLia
                         // non-null value and rounds again.
                         if (roundoffType == null)
                         {
-                            RoundoffType = new TalleTor.Constants.MstType();
+                            RoundoffType = new PrivoLia.MstType();
                         }
 
                         // RoundoffCalculationUsingRoundoffType reads roundoffType.Name without a

@@ -62,7 +62,7 @@ namespace PrivoLia
 
         private void AssignDataToComboBoxItemsSourceList()
         {
-            BranchList = lh.GetTop50PartyMstDataList(FusilEnums.MstTypeId.Branch);
+            BranchList = lh.GetTop50PartyMstDataList(TalleTor.LandevelEnums.MstTypeId.Branch);
 
             // Bank account choices come from the BankODAssetsAccountsGroup type group rather than
             // a single master type.

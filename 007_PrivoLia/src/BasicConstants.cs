@@ -33,7 +33,7 @@ namespace PrivoLia
             }
         }
 
-        public Constants.CommonMstData DocumentType
+        public PrivoLia.CommonMstData DocumentType
         {
             get { return documentType; }
             set
@@ -58,7 +58,7 @@ namespace PrivoLia
         /// chosen. The repair in FirePropertyChanged restores this blank entry if a listener sees a
         /// null assigned.
         /// </summary>
-        private Constants.CommonMstData documentType = new Constants.CommonMstData();
+        private PrivoLia.CommonMstData documentType = new PrivoLia.CommonMstData();
         private string imagePath = String.Empty;
         /// <summary>
         /// Treated as a flag. Only 0 and 1 come out of the normalising below, and then only when a
@@ -88,7 +88,7 @@ namespace PrivoLia
                         // carrying the blank entry.
                         if (DocumentType == null)
                         {
-                            DocumentType = new Constants.CommonMstData();
+                            DocumentType = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "Select")
@@ -117,7 +117,7 @@ namespace PrivoLia
     {
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public Constants.CommonMstData Group
+        public PrivoLia.CommonMstData Group
         {
             get { return group; }
             set
@@ -307,7 +307,7 @@ namespace PrivoLia
             }
         }
 
-        public Constants.CommonMstData AcademicYear
+        public PrivoLia.CommonMstData AcademicYear
         {
             get { return academicYear; }
             set
@@ -317,7 +317,7 @@ namespace PrivoLia
             }
         }
 
-        public Constants.CommonMstData OptionalSub
+        public PrivoLia.CommonMstData OptionalSub
         {
             get { return optionalSub; }
             set
@@ -347,7 +347,7 @@ namespace PrivoLia
             }
         }
 
-        public Constants.CommonMstData BranchForConfig
+        public PrivoLia.CommonMstData BranchForConfig
         {
             get { return branchForConfig; }
             set
@@ -357,7 +357,7 @@ namespace PrivoLia
             }
         }
 
-        public Constants.CommonMstData IncomeAccountForConfig
+        public PrivoLia.CommonMstData IncomeAccountForConfig
         {
             get { return incomeAccountForConfig; }
             set
@@ -367,7 +367,7 @@ namespace PrivoLia
             }
         }
 
-        public Constants.CommonMstData CashAccountForConfig
+        public PrivoLia.CommonMstData CashAccountForConfig
         {
             get { return cashAccountForConfig; }
             set
@@ -377,7 +377,7 @@ namespace PrivoLia
             }
         }
 
-        public Constants.CommonMstData CardAccountForConfig
+        public PrivoLia.CommonMstData CardAccountForConfig
         {
             get { return cardAccountForConfig; }
             set
@@ -605,7 +605,7 @@ namespace PrivoLia
             }
         }
 
-        public Constants.CommonMstData Gender
+        public PrivoLia.CommonMstData Gender
         {
             get { return gender; }
             set
@@ -755,7 +755,7 @@ namespace PrivoLia
             }
         }
 
-        public Constants.CommonMstData Caste
+        public PrivoLia.CommonMstData Caste
         {
             get { return caste; }
             set
@@ -915,7 +915,7 @@ namespace PrivoLia
             }
         }
 
-        public Constants.CommonMstData IncomeAccount
+        public PrivoLia.CommonMstData IncomeAccount
         {
             get { return incomeAccount; }
             set
@@ -925,7 +925,7 @@ namespace PrivoLia
             }
         }
 
-        public Constants.CommonMstData CashAccount
+        public PrivoLia.CommonMstData CashAccount
         {
             get { return cashAccount; }
             set
@@ -935,7 +935,7 @@ namespace PrivoLia
             }
         }
 
-        public Constants.CommonMstData CardAccount
+        public PrivoLia.CommonMstData CardAccount
         {
             get { return cardAccount; }
             set
@@ -955,7 +955,7 @@ namespace PrivoLia
             }
         }
 
-        public Constants.CommonMstData Branch
+        public PrivoLia.CommonMstData Branch
         {
             get { return branch; }
             set
@@ -1035,12 +1035,12 @@ namespace PrivoLia
         /// The selection fields start as new CommonMstData instances, so bound selectors begin on a
         /// blank entry rather than null.
         /// </summary>
-        private Constants.CommonMstData branch = new Constants.CommonMstData();
+        private PrivoLia.CommonMstData branch = new PrivoLia.CommonMstData();
         private string remarks = String.Empty;
         private int byCard = 0;
         private int age = 0;
-        private Constants.CommonMstData gender = new Constants.CommonMstData();
-        private Constants.CommonMstData caste = new Constants.CommonMstData();
+        private PrivoLia.CommonMstData gender = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData caste = new PrivoLia.CommonMstData();
         private string father = String.Empty;
         private string guardian = String.Empty;
         private string mother = String.Empty;
@@ -1072,19 +1072,19 @@ namespace PrivoLia
         private decimal marksObtained = 0;
         private decimal marksPercentage = 0;
         private string grade = String.Empty;
-        private Constants.CommonMstData incomeAccount = new Constants.CommonMstData();
-        private Constants.CommonMstData cashAccount = new Constants.CommonMstData();
-        private Constants.CommonMstData cardAccount = new Constants.CommonMstData();
+        private PrivoLia.CommonMstData incomeAccount = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData cashAccount = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData cardAccount = new PrivoLia.CommonMstData();
         private decimal registrationFee = 0;
         private string lastVNo = String.Empty;
         /// <summary>
         /// The ...ForConfig selections start blank like the others but are never repaired, so a
         /// null assigned to them stays null.
         /// </summary>
-        private Constants.CommonMstData branchForConfig = new Constants.CommonMstData();
-        private Constants.CommonMstData incomeAccountForConfig = new Constants.CommonMstData();
-        private Constants.CommonMstData cashAccountForConfig = new Constants.CommonMstData();
-        private Constants.CommonMstData cardAccountForConfig = new Constants.CommonMstData();
+        private PrivoLia.CommonMstData branchForConfig = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData incomeAccountForConfig = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData cashAccountForConfig = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData cardAccountForConfig = new PrivoLia.CommonMstData();
         private decimal regFeeForConfig = 0;
         private int byCardForConfig = 0;
         private string voucherSeries = String.Empty;
@@ -1097,8 +1097,8 @@ namespace PrivoLia
         /// AcademicYear and OptionalSub both start blank. Only OptionalSub is repaired again after
         /// a null assignment.
         /// </summary>
-        private Constants.CommonMstData optionalSub = new Constants.CommonMstData();
-        private Constants.CommonMstData academicYear = new Constants.CommonMstData();
+        private PrivoLia.CommonMstData optionalSub = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData academicYear = new PrivoLia.CommonMstData();
         private string aadharCardNo = String.Empty;
         private string studentmobileNo = String.Empty;
         private string fathermobileNo = String.Empty;
@@ -1121,7 +1121,7 @@ namespace PrivoLia
         /// Group starts blank and is reset to a blank entry when a null is assigned while someone
         /// listens.
         /// </summary>
-        private Constants.CommonMstData group = new Constants.CommonMstData();
+        private PrivoLia.CommonMstData group = new PrivoLia.CommonMstData();
         private string martialStatus = String.Empty;
         private string annualIncome = String.Empty;
         private string testHTNo = String.Empty;
@@ -1157,7 +1157,7 @@ namespace PrivoLia
                         // they read Gender again.
                         if ( gender == null )
                         {
-                            gender = new Constants.CommonMstData();
+                            gender = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "Branch")
@@ -1168,49 +1168,49 @@ namespace PrivoLia
                         // the value is no longer null.
                         if ( Branch == null )
                         {
-                            Branch = new Constants.CommonMstData();
+                            Branch = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "Group")
                     {
                         if ( Group == null )
                         {
-                            Group = new Constants.CommonMstData();
+                            Group = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "Caste")
                     {
                         if ( Caste == null )
                         {
-                            Caste = new Constants.CommonMstData();
+                            Caste = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "OptionalSub")
                     {
                         if ( OptionalSub == null )
                         {
-                            OptionalSub = new Constants.CommonMstData();
+                            OptionalSub = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "IncomeAccount")
                     {
                         if ( IncomeAccount == null )
                         {
-                            IncomeAccount = new Constants.CommonMstData();
+                            IncomeAccount = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "CashAccount")
                     {
                         if ( CashAccount == null )
                         {
-                            CashAccount = new Constants.CommonMstData();
+                            CashAccount = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "CardAccount")
                     {
                         if ( CardAccount == null )
                         {
-                            CardAccount = new Constants.CommonMstData();
+                            CardAccount = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "DOB")

@@ -23,7 +23,7 @@ public class CashReceiptsSummaryData : INotifyPropertyChanged
         get { return footerPendingId; }
         set { footerPendingId = value; this.FirePropertyChanges("FooterPendingId"); }
     }
-    public TalleTor.Constants.MstType RoundoffType
+    public PrivoLia.MstType RoundoffType
     {
         get { return roundoffType; }
         set { roundoffType = value; this.FirePropertyChanges("RoundoffType"); }
@@ -176,7 +176,7 @@ public class CashReceiptsSummaryData : INotifyPropertyChanged
     private SQL.Decimal st = 0;
     private SQL.Decimal cst = 0;
     private SQL.Decimal cess = 0;
-    private TalleTor.Constants.MstType roundoffType = new TalleTor.Constants.MstType();
+    private PrivoLia.MstType roundoffType = new PrivoLia.MstType();
     private SQL.Decimal roundoff = 0;
     private SQL.Decimal billValue = 0;
     private long footerPendingIdForAuth = 0L;
@@ -199,7 +199,7 @@ public class CashReceiptsSummaryData : INotifyPropertyChanged
                 else if(propertyName == "RoundoffType")
                 {
                     if (this.RoundoffType == null)
-                        this.RoundoffType = new TalleTor.Constants.MstType();
+                        this.RoundoffType = new PrivoLia.MstType();
                     if (this.RoundoffType != null)
                         this.RoundoffCalculationUsingRoundoffType();
                 }

@@ -106,7 +106,7 @@ namespace PrivoLia
         private decimal deductions = 0;
         private decimal charges =0;  
 
-        private TalleTor.Constants.CommonMstData hCompany = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData hCompany = new PrivoLia.CommonMstData();
         private string companyAddress1 = string.Empty;
         private int menuItemId = 0;
          

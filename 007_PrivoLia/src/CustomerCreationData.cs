@@ -34,7 +34,7 @@ namespace PrivoLia
         /// <summary>
         /// Group
         /// </summary>
-        public Constants.MstType Group
+        public PrivoLia.MstType Group
         {
             set { group = value; }
             get { return group; }
@@ -61,13 +61,13 @@ namespace PrivoLia
         /// <summary>
         /// The setter accepts null and raises no change notification.
         /// </summary>
-        public Constants.CommonMstData PriceList
+        public PrivoLia.CommonMstData PriceList
         {
             set { priceList = value; }
             get { return priceList; }
         }
 
-        public Constants.CommonMstData Transporter
+        public PrivoLia.CommonMstData Transporter
         {
             set { transporter = value; }
             get { return transporter; }
@@ -96,14 +96,14 @@ namespace PrivoLia
                         if (PriceList == null)
                         {
                             // Assigning through the setter raises no second notification.
-                            PriceList = new Constants.CommonMstData();
+                            PriceList = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "Transporter")
                     {
                         if (Transporter == null)
                         {
-                            Transporter = new Constants.CommonMstData();
+                            Transporter = new PrivoLia.CommonMstData();
                         }
                     }
                 }
@@ -123,7 +123,7 @@ namespace PrivoLia
         /// <summary>
         /// group
         /// </summary>
-        private Constants.MstType group = new Constants.MstType();
+        private PrivoLia.MstType group = new PrivoLia.MstType();
 
         /// <summary>
         /// code
@@ -138,11 +138,11 @@ namespace PrivoLia
         /// <summary>
         /// priceList
         /// </summary>
-        private Constants.CommonMstData priceList = new Constants.CommonMstData();
+        private PrivoLia.CommonMstData priceList = new PrivoLia.CommonMstData();
 
         /// <summary>
         /// transporter
         /// </summary>
-        private Constants.CommonMstData transporter = new Constants.CommonMstData();
+        private PrivoLia.CommonMstData transporter = new PrivoLia.CommonMstData();
     }
 }

@@ -39,7 +39,7 @@ namespace PrivoLia
             CustomerGroupList = new List<MstType>();
             // Gender choices are loaded once, when the view model is constructed; the other
             // pick-lists start empty and are filled by callers.
-            GenderList = lh.GetCommonMstDataList(TalleTor.FusilEnums.MstTypeId.GenderMst);
+            GenderList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.GenderMst);
             MartialStatusList = GetMartialStatusList();
         }
 

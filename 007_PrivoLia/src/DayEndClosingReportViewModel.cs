@@ -18,8 +18,8 @@ namespace PrivoLia
 
         public DayEndClosingReportData _summaryData;
         public List<DayEndClosingReportData> _reportDataSource, _summaryDataSource;
-        public List<TalleTor.Constants.CommonMstData> BranchList;
-        public List<TalleTor.Constants.CommonMstData> CashAccountList = new List<TalleTor.Constants.CommonMstData>();
+        public List<PrivoLia.CommonMstData> BranchList;
+        public List<PrivoLia.CommonMstData> CashAccountList = new List<PrivoLia.CommonMstData>();
 
         private ListHelper lh;
         public List<ReportSelectionCommonMstData> ComboCheckBoxBranchList, ComboCheckBoxAccountList;
@@ -35,11 +35,11 @@ namespace PrivoLia
             _summaryDataSource.Add(_summaryData);
             // Only the first 50 cash accounts from the database are loaded, so selecting "All"
             // sends at most those 50 ids, not every cash account.
-            CashAccountList = lh.GetTop50MastersFromDataBase(new MstTypeGroup().CashAccountsGroup, TalleTor.FusilEnums.MasterType.EXPENSES);
+            CashAccountList = lh.GetTop50MastersFromDataBase(new MstTypeGroup().CashAccountsGroup, TalleTor.LandevelEnums.MasterType.EXPENSES);
             ComboCheckBoxAccountList = new List<ReportSelectionCommonMstData>();
             // Starts empty and must be filled by the caller before GetComboCheckBoxBranchList is
             // called. Otherwise the list holds only "All" and selecting it emits no branches.
-            BranchList = new List<TalleTor.Constants.CommonMstData>();
+            BranchList = new List<PrivoLia.CommonMstData>();
         }
         /// <summary>
         /// Entry 0 is always the "All" placeholder with id 0. The filter methods rely on that
@@ -223,7 +223,7 @@ namespace PrivoLia
             XElement X_Options = new XElement("Options",
                 new XAttribute("FromDate", _summaryData.FromDateAsyyyyMMdd),
                 new XAttribute("ToDate", _summaryData.ToDateAsyyyyMMdd),
-                new XAttribute("MenuItemId", Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.CashVoucher)));
+                new XAttribute("MenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.CashVoucher)));
 
             List<ReportSelectionCommonMstData> checkedList = ComboCheckBoxBranchList.Where(x => x.Selected).ToList();
             // With no branch checked, Options carries only dates, the menu item and any account

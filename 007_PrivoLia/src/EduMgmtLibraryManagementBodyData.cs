@@ -11,7 +11,7 @@ namespace PrivoLia
     public class EduMgmtLibraryManagementBodyData : System.ComponentModel.INotifyPropertyChanged
     {
         private EduMgmtLibraryManagementViewModel _viewModel;
-        private TalleTor.Helpers.MasterPropertiesHelper _mph;
+        private PrivoLia.MasterPropertiesHelper _mph;
 
         /// <summary>
         /// The empty delegate keeps the event non-null even with no subscribers.
@@ -25,7 +25,7 @@ namespace PrivoLia
         public EduMgmtLibraryManagementBodyData(EduMgmtLibraryManagementViewModel viewModel)
         {
             _viewModel = viewModel;
-            _mph = new TalleTor.Helpers.MasterPropertiesHelper();
+            _mph = new PrivoLia.MasterPropertiesHelper();
         }
 
         /// <summary>
@@ -61,21 +61,21 @@ namespace PrivoLia
                         // re-enters with the same name, finds the value non-null, and stops.
                         if (BaseUnit == null)
                         {
-                            BaseUnit = new TalleTor.Constants.CommonMstData();
+                            BaseUnit = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "FromLocation")
                     {
                         if (FromLocation == null)
                         {
-                            FromLocation = new TalleTor.Constants.CommonMstData();
+                            FromLocation = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "ToLocation")
                     {
                         if (ToLocation == null)
                         {
-                            ToLocation = new TalleTor.Constants.CommonMstData();
+                            ToLocation = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName.Equals("StorageBin"))
@@ -84,7 +84,7 @@ namespace PrivoLia
                         // an empty bin of Id 0, which skips the balance refresh.
                         if (StorageBin == null)
                         {
-                            StorageBin = new TalleTor.Constants.CommonMstData();
+                            StorageBin = new PrivoLia.CommonMstData();
                         }
                         else if (StorageBin != null)
                         {
@@ -123,42 +123,42 @@ namespace PrivoLia
                     {
                         if (ToStorageBin == null)
                         {
-                            ToStorageBin = new TalleTor.Constants.CommonMstData();
+                            ToStorageBin = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "Executive")
                     {
                         if (Executive == null)
                         {
-                            Executive = new TalleTor.Constants.CommonMstData();
+                            Executive = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "VoucherType")
                     {
                         if (VoucherType == null)
                         {
-                            VoucherType = new TalleTor.Constants.CommonMstData();
+                            VoucherType = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName.Equals("Party"))
                     {
                         if (Party == null)
                         {
-                            Party = new TalleTor.Constants.CommonMstData();
+                            Party = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "Agent")
                     {
                         if (Agent == null)
                         {
-                            Agent = new TalleTor.Constants.CommonMstData();
+                            Agent = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "Transporter")
                     {
                         if (Transporter == null)
                         {
-                            Transporter = new TalleTor.Constants.CommonMstData();
+                            Transporter = new PrivoLia.CommonMstData();
                         }
                     }
 
@@ -166,35 +166,35 @@ namespace PrivoLia
                     {
                         if (Color == null)
                         {
-                            Color = new TalleTor.Constants.CommonMstData();
+                            Color = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "Size")
                     {
                         if (Size == null)
                         {
-                            Size = new TalleTor.Constants.CommonMstData();
+                            Size = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "Brand")
                     {
                         if (Brand == null)
                         {
-                            Brand = new TalleTor.Constants.CommonMstData();
+                            Brand = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "Category")
                     {
                         if (Category == null)
                         {
-                            Category = new TalleTor.Constants.CommonMstData();
+                            Category = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "SubCategory")
                     {
                         if (SubCategory == null)
                         {
-                            SubCategory = new TalleTor.Constants.CommonMstData();
+                            SubCategory = new PrivoLia.CommonMstData();
                         }
                     }
 
@@ -206,13 +206,13 @@ namespace PrivoLia
                         // QtyInBase.
                         if (Product == null)
                         {
-                            Product = new TalleTor.Constants.CommonMstData();
+                            Product = new PrivoLia.CommonMstData();
                         }
                         // Both lookups run with Product.Id before anything else, even for an empty
                         // product with Id 0. The code after this uses their results without a null
                         // check.
-                        TalleTor.DataModel.ItemPreferencesData itemPreferencesData = _mph.GetMstPreferencesDataByGivenId(Product.Id);
-                        TalleTor.DataModel.MstBaseUnitData mstBaseUnitData = _mph.GetMstBaseUnitDataByGivenId(Product.Id);
+                        PrivoLia.ItemPreferencesData itemPreferencesData = _mph.GetMstPreferencesDataByGivenId(Product.Id);
+                        PrivoLia.MstBaseUnitData mstBaseUnitData = _mph.GetMstBaseUnitDataByGivenId(Product.Id);
                         if (Product != null)
                         {
                             if (FromLocation != null && FromLocation.Id > 0)
@@ -252,7 +252,7 @@ namespace PrivoLia
                         }
                         else
                         {
-                            Unit = new TalleTor.Constants.CommonMstData();
+                            Unit = new PrivoLia.CommonMstData();
                             CF = 0;
                             Qty = 0;
                         }
@@ -264,11 +264,11 @@ namespace PrivoLia
                     {
                         if (Unit == null)
                         {
-                            Unit = new TalleTor.Constants.CommonMstData();
+                            Unit = new PrivoLia.CommonMstData();
                         }
                         // Product must be non-null here. The null replacement above this line only
                         // covers Unit.
-                        TalleTor.DataModel.MstBaseUnitData mstBaseUnitData = _mph.GetMstBaseUnitDataByGivenId(Product.Id);
+                        PrivoLia.MstBaseUnitData mstBaseUnitData = _mph.GetMstBaseUnitDataByGivenId(Product.Id);
                         // When the chosen unit is the base unit, the factor is 1. Otherwise the
                         // item's alternative units are scanned, and the first one whose unit Id
                         // matches supplies CF. If none matches, CF keeps its previous value.
@@ -278,8 +278,8 @@ namespace PrivoLia
                         }
                         else
                         {
-                            System.Collections.Generic.List<TalleTor.DataModel.ItemAlternativeUnitsData> itemAlternativeUnitsDataList = _mph.GetMstAlternativeUnitsDataListByGivenId(Product.Id);
-                            foreach (TalleTor.DataModel.ItemAlternativeUnitsData items in itemAlternativeUnitsDataList)
+                            System.Collections.Generic.List<PrivoLia.ItemAlternativeUnitsData> itemAlternativeUnitsDataList = _mph.GetMstAlternativeUnitsDataListByGivenId(Product.Id);
+                            foreach (PrivoLia.ItemAlternativeUnitsData items in itemAlternativeUnitsDataList)
                             {
                                 if (items.AlternativeUnit.Id == Unit.Id)
                                 {
@@ -300,7 +300,7 @@ namespace PrivoLia
         /// </summary>
         private void SetProductAttributes()
         {
-            TalleTor.DataModel.ItemAttributesData attrubutes = _mph.GetMstAttributesDataByGivenId(Product.Id);
+            PrivoLia.ItemAttributesData attrubutes = _mph.GetMstAttributesDataByGivenId(Product.Id);
             ProductGroup = product.Group.Name;
             ProductBrand = attrubutes.Brand.Name;
             ProductCategory = attrubutes.Category.Name;
@@ -316,7 +316,7 @@ namespace PrivoLia
         /// 0 when any Id is zero or negative, when the product has no balance data, or when no
         /// record matches all three keys. givenProduct must be non-null.
         /// </summary>
-        public decimal GetBalanceByBranchAndLocation(long branchId, long locationId, long storageBinId, TalleTor.Constants.CommonMstData givenProduct)
+        public decimal GetBalanceByBranchAndLocation(long branchId, long locationId, long storageBinId, PrivoLia.CommonMstData givenProduct)
         {
             if (givenProduct.Id > 0 && storageBinId > 0 && branchId > 0 && locationId > 0)
             {
@@ -339,8 +339,8 @@ namespace PrivoLia
             return 0;
         }
 
-        private TalleTor.Constants.CommonMstData product = new TalleTor.Constants.CommonMstData();
-        public TalleTor.Constants.CommonMstData Product
+        private PrivoLia.CommonMstData product = new PrivoLia.CommonMstData();
+        public PrivoLia.CommonMstData Product
         {
             get { return product; }
             set
@@ -450,8 +450,8 @@ namespace PrivoLia
             }
         }
 
-        private TalleTor.Constants.CommonMstData executive = new TalleTor.Constants.CommonMstData();
-        public TalleTor.Constants.CommonMstData Executive
+        private PrivoLia.CommonMstData executive = new PrivoLia.CommonMstData();
+        public PrivoLia.CommonMstData Executive
         {
             get { return executive; }
             set
@@ -460,8 +460,8 @@ namespace PrivoLia
                 FirePropertyChanged("Executive");
             }
         }
-        private TalleTor.Constants.CommonMstData baseUnit = new TalleTor.Constants.CommonMstData();
-        public TalleTor.Constants.CommonMstData BaseUnit
+        private PrivoLia.CommonMstData baseUnit = new PrivoLia.CommonMstData();
+        public PrivoLia.CommonMstData BaseUnit
         {
             get { return baseUnit; }
             set
@@ -471,8 +471,8 @@ namespace PrivoLia
             }
         }
 
-        private TalleTor.Constants.CommonMstData unit = new TalleTor.Constants.CommonMstData();
-        public TalleTor.Constants.CommonMstData Unit
+        private PrivoLia.CommonMstData unit = new PrivoLia.CommonMstData();
+        public PrivoLia.CommonMstData Unit
         {
             get { return unit; }
             set
@@ -483,8 +483,8 @@ namespace PrivoLia
                 FirePropertyChanged("Unit");
             }
         }
-        private TalleTor.Constants.CommonMstData storageBin = new TalleTor.Constants.CommonMstData();
-        public TalleTor.Constants.CommonMstData StorageBin
+        private PrivoLia.CommonMstData storageBin = new PrivoLia.CommonMstData();
+        public PrivoLia.CommonMstData StorageBin
         {
             get { return storageBin; }
             set
@@ -493,8 +493,8 @@ namespace PrivoLia
                 FirePropertyChanged("StorageBin");
             }
         }
-        private TalleTor.Constants.CommonMstData fromLocation = new TalleTor.Constants.CommonMstData();
-        public TalleTor.Constants.CommonMstData FromLocation
+        private PrivoLia.CommonMstData fromLocation = new PrivoLia.CommonMstData();
+        public PrivoLia.CommonMstData FromLocation
         {
             get { return fromLocation; }
             set
@@ -504,8 +504,8 @@ namespace PrivoLia
             }
         }
 
-        private TalleTor.Constants.CommonMstData toLocation = new TalleTor.Constants.CommonMstData();
-        public TalleTor.Constants.CommonMstData ToLocation
+        private PrivoLia.CommonMstData toLocation = new PrivoLia.CommonMstData();
+        public PrivoLia.CommonMstData ToLocation
         {
             get { return toLocation; }
             set
@@ -515,8 +515,8 @@ namespace PrivoLia
             }
         }
 
-        private TalleTor.Constants.CommonMstData toStorageBin = new TalleTor.Constants.CommonMstData();
-        public TalleTor.Constants.CommonMstData ToStorageBin
+        private PrivoLia.CommonMstData toStorageBin = new PrivoLia.CommonMstData();
+        public PrivoLia.CommonMstData ToStorageBin
         {
             get { return toStorageBin; }
             set
@@ -526,8 +526,8 @@ namespace PrivoLia
             }
         }
 
-        private TalleTor.Constants.CommonMstData transitBin = new TalleTor.Constants.CommonMstData();
-        public TalleTor.Constants.CommonMstData TransitBin
+        private PrivoLia.CommonMstData transitBin = new PrivoLia.CommonMstData();
+        public PrivoLia.CommonMstData TransitBin
         {
             get { return transitBin; }
             set
@@ -570,8 +570,8 @@ namespace PrivoLia
             }
         }
 
-        private TalleTor.Constants.CommonMstData voucherType = new TalleTor.Constants.CommonMstData();
-        public TalleTor.Constants.CommonMstData VoucherType
+        private PrivoLia.CommonMstData voucherType = new PrivoLia.CommonMstData();
+        public PrivoLia.CommonMstData VoucherType
         {
             get { return voucherType; }
             set
@@ -653,8 +653,8 @@ namespace PrivoLia
             }
         }
 
-        private TalleTor.Constants.CommonMstData party = new TalleTor.Constants.CommonMstData();
-        public TalleTor.Constants.CommonMstData Party
+        private PrivoLia.CommonMstData party = new PrivoLia.CommonMstData();
+        public PrivoLia.CommonMstData Party
         {
             get { return party; }
             set
@@ -663,8 +663,8 @@ namespace PrivoLia
                 FirePropertyChanged("Party");
             }
         }
-        private TalleTor.Constants.CommonMstData agent = new TalleTor.Constants.CommonMstData();
-        public TalleTor.Constants.CommonMstData Agent
+        private PrivoLia.CommonMstData agent = new PrivoLia.CommonMstData();
+        public PrivoLia.CommonMstData Agent
         {
             get { return agent; }
             set
@@ -673,8 +673,8 @@ namespace PrivoLia
                 FirePropertyChanged("Agent");
             }
         }
-        private TalleTor.Constants.CommonMstData transporter = new TalleTor.Constants.CommonMstData();
-        public TalleTor.Constants.CommonMstData Transporter
+        private PrivoLia.CommonMstData transporter = new PrivoLia.CommonMstData();
+        public PrivoLia.CommonMstData Transporter
         {
             get { return transporter; }
             set
@@ -718,8 +718,8 @@ namespace PrivoLia
             }
         }
 
-        private TalleTor.Constants.CommonMstData color = new TalleTor.Constants.CommonMstData();
-        public TalleTor.Constants.CommonMstData Color
+        private PrivoLia.CommonMstData color = new PrivoLia.CommonMstData();
+        public PrivoLia.CommonMstData Color
         {
             get { return color; }
             set
@@ -728,8 +728,8 @@ namespace PrivoLia
                 FirePropertyChanged("Color");
             }
         }
-        private TalleTor.Constants.CommonMstData size = new TalleTor.Constants.CommonMstData();
-        public TalleTor.Constants.CommonMstData Size
+        private PrivoLia.CommonMstData size = new PrivoLia.CommonMstData();
+        public PrivoLia.CommonMstData Size
         {
             get { return size; }
             set
@@ -739,8 +739,8 @@ namespace PrivoLia
             }
         }
 
-        private TalleTor.Constants.CommonMstData brand = new TalleTor.Constants.CommonMstData();
-        public TalleTor.Constants.CommonMstData Brand
+        private PrivoLia.CommonMstData brand = new PrivoLia.CommonMstData();
+        public PrivoLia.CommonMstData Brand
         {
             get { return brand; }
             set
@@ -749,8 +749,8 @@ namespace PrivoLia
                 FirePropertyChanged("Brand");
             }
         }
-        private TalleTor.Constants.CommonMstData category = new TalleTor.Constants.CommonMstData();
-        public TalleTor.Constants.CommonMstData Category
+        private PrivoLia.CommonMstData category = new PrivoLia.CommonMstData();
+        public PrivoLia.CommonMstData Category
         {
             get { return category; }
             set
@@ -759,8 +759,8 @@ namespace PrivoLia
                 FirePropertyChanged("Category");
             }
         }
-        private TalleTor.Constants.CommonMstData subCategory = new TalleTor.Constants.CommonMstData();
-        public TalleTor.Constants.CommonMstData SubCategory
+        private PrivoLia.CommonMstData subCategory = new PrivoLia.CommonMstData();
+        public PrivoLia.CommonMstData SubCategory
         {
             get { return subCategory; }
             set

@@ -32,19 +32,19 @@ namespace PrivoLia
                         {
                             // A PT component gets a row with only the component and type set, so
                             // its entitlement and amount stay at the row's defaults here.
-                            if (payXEle.Attribute("IsBasicPay") != null && payXEle.Attribute("IsBasicPay").Value.Equals(((int)TalleTor.FusilEnums.ComponentsType.PT).ToString()))
+                            if (payXEle.Attribute("IsBasicPay") != null && payXEle.Attribute("IsBasicPay").Value.Equals(((int)PrivoLia.ComponentsType.PT).ToString()))
                             {
                                 PrivoLia.PayStructureComponentsData _tds_row = new PrivoLia.PayStructureComponentsData();
                                 _tds_row.DeductionPayComponent = lh.GetCommonMstDataByGivenList(payXEle.Attribute("PayComponentId").Value, PayComponentList);
-                                _tds_row.IsBasicPay = Convert.ToInt32(TalleTor.FusilEnums.ComponentsType.PT);
+                                _tds_row.IsBasicPay = Convert.ToInt32(PrivoLia.ComponentsType.PT);
 
                                 data1.GeneratePaySilpDeductionsDataSource.Add(_tds_row);
                             }
-                            else if (payXEle.Attribute("IsBasicPay") != null && payXEle.Attribute("IsBasicPay").Value.Equals(((int)TalleTor.FusilEnums.ComponentsType.TDS).ToString()))
+                            else if (payXEle.Attribute("IsBasicPay") != null && payXEle.Attribute("IsBasicPay").Value.Equals(((int)PrivoLia.ComponentsType.TDS).ToString()))
                             {
                                 PrivoLia.PayStructureComponentsData _tds_row = new PrivoLia.PayStructureComponentsData();
                                 _tds_row.DeductionPayComponent = lh.GetCommonMstDataByGivenList(payXEle.Attribute("PayComponentId").Value, PayComponentList);
-                                _tds_row.IsBasicPay = Convert.ToInt32(TalleTor.FusilEnums.ComponentsType.TDS);
+                                _tds_row.IsBasicPay = Convert.ToInt32(PrivoLia.ComponentsType.TDS);
 
                                 // The TDS row takes its value from data1.TDSAmount rather than the
                                 // element's Amount, so TDSAmount must be set before this runs.
@@ -183,7 +183,7 @@ namespace PrivoLia
                                     // For PF when data1.NoneedPF is set, a zero-amount row is
                                     // added only if the component passed eligibility. The ESI
                                     // branch below adds its zero row regardless of isAllow.
-                                    if (payXEle.Attribute("IsBasicPay").Value.Equals(((int)TalleTor.FusilEnums.ComponentsType.PF).ToString()) && data1.NoneedPF)
+                                    if (payXEle.Attribute("IsBasicPay").Value.Equals(((int)PrivoLia.ComponentsType.PF).ToString()) && data1.NoneedPF)
                                     {
                                         if (isAllow)
                                         {
@@ -194,7 +194,7 @@ namespace PrivoLia
                                             data1.GeneratePaySilpDeductionsDataSource.Add(_frmla_row_pf);
                                         }
                                     }
-                                    else if (payXEle.Attribute("IsBasicPay").Value.Equals(((int)TalleTor.FusilEnums.ComponentsType.ESI).ToString()) && data1.NoneedESI)
+                                    else if (payXEle.Attribute("IsBasicPay").Value.Equals(((int)PrivoLia.ComponentsType.ESI).ToString()) && data1.NoneedESI)
                                     {
                                         PrivoLia.PayStructureComponentsData _frmla_row_esi = new PrivoLia.PayStructureComponentsData();
                                         _frmla_row_esi.DeductionPayComponent = lh.GetCommonMstDataByGivenList(payXEle.Attribute("PayComponentId").Value, PayComponentList);
@@ -325,11 +325,11 @@ namespace PrivoLia
                         if (payXEle.Attribute("BasisId").Value.Equals("1"))
                         {
                             // The TDS value comes from data1.TDSAmount, as on the deduction side.
-                            if (payXEle.Attribute("IsBasicPay") != null && payXEle.Attribute("IsBasicPay").Value.Equals(((int)TalleTor.FusilEnums.ComponentsType.TDS).ToString()))
+                            if (payXEle.Attribute("IsBasicPay") != null && payXEle.Attribute("IsBasicPay").Value.Equals(((int)PrivoLia.ComponentsType.TDS).ToString()))
                             {
                                 PrivoLia.PayStructureComponentsData _tds_row = new PrivoLia.PayStructureComponentsData();
                                 _tds_row.EmplrPayComponent = lh.GetCommonMstDataByGivenList(payXEle.Attribute("PayComponentId").Value, PayComponentList);
-                                _tds_row.IsBasicPay = Convert.ToInt32(TalleTor.FusilEnums.ComponentsType.TDS);
+                                _tds_row.IsBasicPay = Convert.ToInt32(PrivoLia.ComponentsType.TDS);
 
                                 _tds_row.EmplrEntitlement = data1.TDSAmount; //actual amount from salary defn
                                 _tds_row.EmplrEarnings = data1.TDSAmount; // for now earnings will support the exact amount.
@@ -441,7 +441,7 @@ namespace PrivoLia
 
                                     // A PF exemption adds a zero row only when the component is
                                     // eligible. An ESI exemption adds one unconditionally.
-                                    if (payXEle.Attribute("IsBasicPay").Value.Equals(((int)TalleTor.FusilEnums.ComponentsType.PF).ToString()) && data1.NoneedPF)
+                                    if (payXEle.Attribute("IsBasicPay").Value.Equals(((int)PrivoLia.ComponentsType.PF).ToString()) && data1.NoneedPF)
                                     {
                                         if (isAllow)
                                         {
@@ -452,7 +452,7 @@ namespace PrivoLia
                                             data1.EmplrPayStructureComponentsDataSource.Add(_frmla_row_pf);
                                         }
                                     }
-                                    else if (payXEle.Attribute("IsBasicPay").Value.Equals(((int)TalleTor.FusilEnums.ComponentsType.ESI).ToString()) && data1.NoneedESI)
+                                    else if (payXEle.Attribute("IsBasicPay").Value.Equals(((int)PrivoLia.ComponentsType.ESI).ToString()) && data1.NoneedESI)
                                     {
                                         PrivoLia.PayStructureComponentsData _frmla_row_esi = new PrivoLia.PayStructureComponentsData();
                                         _frmla_row_esi.EmplrPayComponent = lh.GetCommonMstDataByGivenList(payXEle.Attribute("PayComponentId").Value, PayComponentList);

@@ -19,7 +19,7 @@ namespace PrivoLia
         /// footer update.
         /// </summary>
         public HospitalManagementModel.HSPFinalBillViewModel _finalBillViewModel;
-        TalleTor.Helpers.MasterPropertiesHelper _mph;
+        PrivoLia.MasterPropertiesHelper _mph;
         CommonMstData medicines = new CommonMstData();
         decimal net = 0;
         decimal discRate = 0;

@@ -814,7 +814,7 @@ namespace PrivoLia
                         {
                             // A new helper is created for each change, and the lookup runs on
                             // every Doctor assignment, including the empty replacement.
-                            var ad = new TalleTor.Helpers.MasterPropertiesHelper().GetMstAddressDataByGivenId(Doctor.Id);
+                            var ad = new PrivoLia.MasterPropertiesHelper().GetMstAddressDataByGivenId(Doctor.Id);
                             if (ad != null)
                             {
                                 // If there is no address record or AltEmail is empty, the footer

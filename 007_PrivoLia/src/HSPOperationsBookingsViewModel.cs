@@ -15,7 +15,7 @@ namespace PrivoLia
         TalleTor.Helpers.DataConnHelper dch;
         TalleTor.Helpers.ListHelper lh;
         public TalleTor.Helpers.BarcodesValidationHelper bvh;
-        public TalleTor.Constants.CommonMstData BaseData;
+        public PrivoLia.CommonMstData BaseData;
 
         public HSPOperationsBookingsHeaderData _headerData;
         public System.Collections.ObjectModel.ObservableCollection<HSPOperationsBookingsHeaderData> _headerDataSource;
@@ -29,20 +29,20 @@ namespace PrivoLia
         public System.Collections.ObjectModel.ObservableCollection<HSPOperationsBookingsSummaryData> _operationsfooterDataSource;
 
         public System.Collections.ObjectModel.ObservableCollection<HospitalManagementModel.DoctorsSpecializationMstData> _doctorDataSource;
-        public System.Collections.Generic.List<TalleTor.Constants.MstType> GroupList { get; set; }
-        public System.Collections.Generic.List<TalleTor.Constants.CommonMstData> BranchList;
-        public System.Collections.Generic.List<TalleTor.Constants.CommonMstData> PriceListList;
-        public System.Collections.Generic.List<TalleTor.Constants.CommonMstData> CardAccountList;
-        public System.Collections.Generic.List<TalleTor.Constants.CommonMstData> CashAccountList;
-        public System.Collections.Generic.List<TalleTor.Constants.CommonMstData> SalesAccountList;
-        public System.Collections.Generic.List<TalleTor.Constants.CommonMstData> PatientAccountList;
-        public System.Collections.Generic.List<TalleTor.Constants.CommonMstData> OperationsList;
-        public System.Collections.Generic.List<TalleTor.Constants.CommonMstData> DoctorsList;
-        public System.Collections.Generic.List<TalleTor.Constants.CommonMstData> RefDoctorsList;
-        public System.Collections.Generic.List<TalleTor.Constants.CommonMstData> MedicinesList;
-        public System.Collections.Generic.List<TalleTor.Constants.CommonMstData> InsuranceList;
-        public System.Collections.Generic.List<TalleTor.Constants.CommonMstData> ReferAndDoctorList;
-        public System.Collections.Generic.List<TalleTor.Constants.CommonMstData> InsuranceAccountList;
+        public System.Collections.Generic.List<PrivoLia.MstType> GroupList { get; set; }
+        public System.Collections.Generic.List<PrivoLia.CommonMstData> BranchList;
+        public System.Collections.Generic.List<PrivoLia.CommonMstData> PriceListList;
+        public System.Collections.Generic.List<PrivoLia.CommonMstData> CardAccountList;
+        public System.Collections.Generic.List<PrivoLia.CommonMstData> CashAccountList;
+        public System.Collections.Generic.List<PrivoLia.CommonMstData> SalesAccountList;
+        public System.Collections.Generic.List<PrivoLia.CommonMstData> PatientAccountList;
+        public System.Collections.Generic.List<PrivoLia.CommonMstData> OperationsList;
+        public System.Collections.Generic.List<PrivoLia.CommonMstData> DoctorsList;
+        public System.Collections.Generic.List<PrivoLia.CommonMstData> RefDoctorsList;
+        public System.Collections.Generic.List<PrivoLia.CommonMstData> MedicinesList;
+        public System.Collections.Generic.List<PrivoLia.CommonMstData> InsuranceList;
+        public System.Collections.Generic.List<PrivoLia.CommonMstData> ReferAndDoctorList;
+        public System.Collections.Generic.List<PrivoLia.CommonMstData> InsuranceAccountList;
 
         /// <summary>
         /// Running pending number. Each pending-record builder adds one to it before writing, so
@@ -57,7 +57,7 @@ namespace PrivoLia
         public long _transId = 0;
         public int _menuItemId = 0;
 
-        public System.Collections.Generic.List<TalleTor.Constants.MstType> roundoffTypeList = new System.Collections.Generic.List<TalleTor.Constants.MstType>();
+        public System.Collections.Generic.List<PrivoLia.MstType> roundoffTypeList = new System.Collections.Generic.List<PrivoLia.MstType>();
 
         /// <summary>
         /// The grid and summary collections are each seeded with one blank object here. The
@@ -70,25 +70,25 @@ namespace PrivoLia
             dch = new TalleTor.Helpers.DataConnHelper();
             lh = new TalleTor.Helpers.ListHelper();
             bvh = new TalleTor.Helpers.BarcodesValidationHelper();
-            BaseData = new TalleTor.Constants.CommonMstData();
+            BaseData = new PrivoLia.CommonMstData();
 
-            GroupList = new System.Collections.Generic.List<TalleTor.Constants.MstType>();
-            BranchList = new System.Collections.Generic.List<TalleTor.Constants.CommonMstData>();
-            PriceListList = new System.Collections.Generic.List<TalleTor.Constants.CommonMstData>();
-            CardAccountList = new System.Collections.Generic.List<TalleTor.Constants.CommonMstData>();
-            CashAccountList = new System.Collections.Generic.List<TalleTor.Constants.CommonMstData>();
-            SalesAccountList = new System.Collections.Generic.List<TalleTor.Constants.CommonMstData>();
-            PatientAccountList = new System.Collections.Generic.List<TalleTor.Constants.CommonMstData>();
-            MedicinesList = new System.Collections.Generic.List<TalleTor.Constants.CommonMstData>();
-            InsuranceList = new System.Collections.Generic.List<TalleTor.Constants.CommonMstData>();
-            InsuranceAccountList = new System.Collections.Generic.List<TalleTor.Constants.CommonMstData>();
-            ReferAndDoctorList = new System.Collections.Generic.List<TalleTor.Constants.CommonMstData>();
+            GroupList = new System.Collections.Generic.List<PrivoLia.MstType>();
+            BranchList = new System.Collections.Generic.List<PrivoLia.CommonMstData>();
+            PriceListList = new System.Collections.Generic.List<PrivoLia.CommonMstData>();
+            CardAccountList = new System.Collections.Generic.List<PrivoLia.CommonMstData>();
+            CashAccountList = new System.Collections.Generic.List<PrivoLia.CommonMstData>();
+            SalesAccountList = new System.Collections.Generic.List<PrivoLia.CommonMstData>();
+            PatientAccountList = new System.Collections.Generic.List<PrivoLia.CommonMstData>();
+            MedicinesList = new System.Collections.Generic.List<PrivoLia.CommonMstData>();
+            InsuranceList = new System.Collections.Generic.List<PrivoLia.CommonMstData>();
+            InsuranceAccountList = new System.Collections.Generic.List<PrivoLia.CommonMstData>();
+            ReferAndDoctorList = new System.Collections.Generic.List<PrivoLia.CommonMstData>();
             // Services come from the common master table, while referring and treating doctors
             // come from a top-50 lookup. Rows loaded back are matched only against these lists.
             OperationsList = lh.GetCommonMstDataList((int)TalleTor.LandevelEnums.MstTypeId.Services);
             ReferAndDoctorList = lh.GetTop50MastersFromDataBase(new PrivoLia.MstTypeGroup().DoctorsGroup, TalleTor.LandevelEnums.MasterType.Debit);
-            DoctorsList = new System.Collections.Generic.List<TalleTor.Constants.CommonMstData>();
-            RefDoctorsList = new System.Collections.Generic.List<TalleTor.Constants.CommonMstData>();
+            DoctorsList = new System.Collections.Generic.List<PrivoLia.CommonMstData>();
+            RefDoctorsList = new System.Collections.Generic.List<PrivoLia.CommonMstData>();
 
             _headerData = new HSPOperationsBookingsHeaderData(this);
             _headerDataSource = new System.Collections.ObjectModel.ObservableCollection<HSPOperationsBookingsHeaderData>();
@@ -146,7 +146,7 @@ namespace PrivoLia
         public bool SetRateAndMRPByChangeOfProductOrUnit(long ServiceId)
         {
             if (!TalleTor.Constants.LoginUserOptions.EnableBarcodeWiseRates) { return true; }
-            TalleTor.DataModel.MstBaseUnitData baseUnitdata = new TalleTor.Helpers.MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(ServiceId);
+            PrivoLia.MstBaseUnitData baseUnitdata = new PrivoLia.MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(ServiceId);
 
             if (bvh.ValidationForAllBarcodeTypes(baseUnitdata.IsSerialNoProduct))
             {
@@ -1206,28 +1206,28 @@ namespace PrivoLia
                     _headerData.Date = DateTime.Now;
                 }
 
-                TalleTor.Constants.CommonMstData bData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("BranchId").Value);
+                PrivoLia.CommonMstData bData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("BranchId").Value);
                 _headerData.Branch = lh.ValidateWithGivenIdAndList(bData, BranchList);
 
-                TalleTor.Constants.CommonMstData dData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("DepartmentId").Value);
+                PrivoLia.CommonMstData dData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("DepartmentId").Value);
                 _headerData.Doctor = lh.ValidateWithGivenIdAndList(dData, DoctorsList);
 
-                TalleTor.Constants.CommonMstData rData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("AreaId").Value);
+                PrivoLia.CommonMstData rData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("AreaId").Value);
                 _headerData.ReferenceDoctor = lh.ValidateWithGivenIdAndList(rData, RefDoctorsList);
 
-                TalleTor.Constants.CommonMstData pData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("PriceListId").Value);
+                PrivoLia.CommonMstData pData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("PriceListId").Value);
                 _headerData.PriceList = lh.ValidateWithGivenIdAndList(pData, PriceListList);
 
-                TalleTor.Constants.CommonMstData aData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("AgentId").Value);
+                PrivoLia.CommonMstData aData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("AgentId").Value);
                 _headerData.Insurance = lh.ValidateWithGivenIdAndList(aData, InsuranceList);
 
-                TalleTor.Constants.CommonMstData tData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("TransporterId").Value);
+                PrivoLia.CommonMstData tData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("TransporterId").Value);
                 _headerData.InsuranceAccount = lh.ValidateWithGivenIdAndList(tData, InsuranceAccountList);
 
-                TalleTor.Constants.CommonMstData cData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("AccountId").Value);
+                PrivoLia.CommonMstData cData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("AccountId").Value);
                 _headerData.PatientAccount = lh.ValidateWithGivenIdAndList(cData, PatientAccountList);
 
-                TalleTor.Constants.CommonMstData coData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("ContraAccountId").Value);
+                PrivoLia.CommonMstData coData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("ContraAccountId").Value);
                 _headerData.SalesAccount = lh.ValidateWithGivenIdAndList(coData, SalesAccountList);
 
                 // Sets the Id on the existing BaseData object and does not replace the object.
@@ -1266,14 +1266,14 @@ namespace PrivoLia
                     _headerData.Date = DateTime.Now;
                 }
 
-                TalleTor.Constants.CommonMstData bData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("BranchId").Value);
+                PrivoLia.CommonMstData bData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("BranchId").Value);
                 _headerData.Branch = lh.ValidateWithGivenIdAndList(bData, BranchList);
 
-                TalleTor.Constants.CommonMstData dData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("DepartmentId").Value);
+                PrivoLia.CommonMstData dData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("DepartmentId").Value);
                 _headerData.Doctor = lh.ValidateWithGivenIdAndList(dData, DoctorsList);
 
 
-                TalleTor.Constants.CommonMstData rData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("AreaId").Value);
+                PrivoLia.CommonMstData rData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("AreaId").Value);
                 _headerData.ReferenceDoctor = lh.ValidateWithGivenIdAndList(rData, RefDoctorsList);
 
                 _headerData.RefBillNo = hXEle.Attribute("RefBillNo").Value;
@@ -1315,12 +1315,12 @@ namespace PrivoLia
                 {
                     HSPOperationsBookingsBodyData data = new HSPOperationsBookingsBodyData(this);
 
-                    TalleTor.Constants.CommonMstData aData = lh.GetMasterDataFromDataBaseUsingMstId(bXEle.Attribute("ProductId").Value);
+                    PrivoLia.CommonMstData aData = lh.GetMasterDataFromDataBaseUsingMstId(bXEle.Attribute("ProductId").Value);
                     data.Operations = lh.ValidateWithGivenIdAndList(aData, OperationsList);
                     data.Code = data.Operations.Code;
                     data.Description = data.Operations.Description;
 
-                    TalleTor.Constants.CommonMstData dData = lh.GetMasterDataFromDataBaseUsingMstId(bXEle.Attribute("AreaId").Value);
+                    PrivoLia.CommonMstData dData = lh.GetMasterDataFromDataBaseUsingMstId(bXEle.Attribute("AreaId").Value);
                     data.Doctor = lh.ValidateWithGivenIdAndList(dData, ReferAndDoctorList);
 
                     // PendingId also becomes AgainstRNo, so the row keeps its link to the pending
@@ -1362,7 +1362,7 @@ namespace PrivoLia
                 if (bXEle.Name.ToString() == "DoctorsData")
                 {
                     HospitalManagementModel.DoctorsSpecializationMstData data = new HospitalManagementModel.DoctorsSpecializationMstData();
-                    TalleTor.Constants.CommonMstData aData = lh.GetMasterDataFromDataBaseUsingMstId(bXEle.Attribute("MstId").Value);
+                    PrivoLia.CommonMstData aData = lh.GetMasterDataFromDataBaseUsingMstId(bXEle.Attribute("MstId").Value);
                     data.Doctor = lh.ValidateWithGivenIdAndList(aData, DoctorsList);
                     data.Narration = bXEle.Attribute("AdmissionNo").Value;
                     data.Narration1 = bXEle.Attribute("RollNo").Value;
@@ -1386,10 +1386,10 @@ namespace PrivoLia
 
 
 
-                TalleTor.Constants.CommonMstData aData = lh.GetMasterDataFromDataBaseUsingMstId(bXEle.Attribute("CashAccountId").Value);
+                PrivoLia.CommonMstData aData = lh.GetMasterDataFromDataBaseUsingMstId(bXEle.Attribute("CashAccountId").Value);
                 _headerData.CashAccount = lh.ValidateWithGivenIdAndList(aData, CashAccountList);
 
-                TalleTor.Constants.CommonMstData cData = lh.GetMasterDataFromDataBaseUsingMstId(bXEle.Attribute("CardAccountId").Value);
+                PrivoLia.CommonMstData cData = lh.GetMasterDataFromDataBaseUsingMstId(bXEle.Attribute("CardAccountId").Value);
                 _headerData.CardAccount = lh.ValidateWithGivenIdAndList(cData, CardAccountList);
 
                 _operationsfooterData.TotalAmount = Convert.ToDecimal(bXEle.Attribute("BillValue").Value);
@@ -1421,10 +1421,10 @@ namespace PrivoLia
                     HSPOperationsBookingsHeaderData ABData = new HSPOperationsBookingsHeaderData();
 
 
-                    TalleTor.Constants.CommonMstData bData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("BranchId").Value);
+                    PrivoLia.CommonMstData bData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("BranchId").Value);
                     _headerData.Branch = lh.ValidateWithGivenIdAndList(bData, BranchList);
 
-                    TalleTor.Constants.CommonMstData dData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("DepartmentId").Value);
+                    PrivoLia.CommonMstData dData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("DepartmentId").Value);
                     _headerData.Doctor = lh.ValidateWithGivenIdAndList(dData, DoctorsList);
 
                     ABData.RefDoctor = hXEle.Attribute("Driver").Value;
@@ -1471,25 +1471,25 @@ namespace PrivoLia
                 }
                 if (hXEle.Attribute("DueDate") != null) { _headerData.NextVisitDate = Convert.ToDateTime(hXEle.Attribute("DueDate").Value); }
 
-                TalleTor.Constants.CommonMstData bData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("BranchId").Value);
+                PrivoLia.CommonMstData bData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("BranchId").Value);
                 _headerData.Branch = lh.ValidateWithGivenIdAndList(bData, BranchList);
 
-                TalleTor.Constants.CommonMstData dData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("DepartmentId").Value);
+                PrivoLia.CommonMstData dData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("DepartmentId").Value);
                 _headerData.Doctor = lh.ValidateWithGivenIdAndList(dData, DoctorsList);
 
-                TalleTor.Constants.CommonMstData coData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("ContraAccountId").Value);
+                PrivoLia.CommonMstData coData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("ContraAccountId").Value);
                 _headerData.SalesAccount = lh.ValidateWithGivenIdAndList(coData, SalesAccountList);
 
-                TalleTor.Constants.CommonMstData aData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("AgentId").Value);
+                PrivoLia.CommonMstData aData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("AgentId").Value);
                 _headerData.Insurance = lh.ValidateWithGivenIdAndList(aData, InsuranceList);
 
-                TalleTor.Constants.CommonMstData tData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("TransporterId").Value);
+                PrivoLia.CommonMstData tData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("TransporterId").Value);
                 _headerData.InsuranceAccount = lh.ValidateWithGivenIdAndList(tData, InsuranceAccountList);
 
-                TalleTor.Constants.CommonMstData cData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("AccountId").Value);
+                PrivoLia.CommonMstData cData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("AccountId").Value);
                 _headerData.PatientAccount = lh.ValidateWithGivenIdAndList(cData, PatientAccountList);
 
-                TalleTor.Constants.CommonMstData rData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("AreaId").Value);
+                PrivoLia.CommonMstData rData = lh.GetMasterDataFromDataBaseUsingMstId(hXEle.Attribute("AreaId").Value);
                 _headerData.ReferenceDoctor = lh.ValidateWithGivenIdAndList(rData, RefDoctorsList);
 
                 _headerData.RefBillNo = hXEle.Attribute("RefBillNo").Value;
@@ -1517,10 +1517,10 @@ namespace PrivoLia
 
              
 
-                TalleTor.Constants.CommonMstData aData = lh.GetMasterDataFromDataBaseUsingMstId(bXEle.Attribute("CashAccountId").Value);
+                PrivoLia.CommonMstData aData = lh.GetMasterDataFromDataBaseUsingMstId(bXEle.Attribute("CashAccountId").Value);
                 _headerData.CashAccount = lh.ValidateWithGivenIdAndList(aData, CashAccountList);
 
-                TalleTor.Constants.CommonMstData cData = lh.GetMasterDataFromDataBaseUsingMstId(bXEle.Attribute("CardAccountId").Value);
+                PrivoLia.CommonMstData cData = lh.GetMasterDataFromDataBaseUsingMstId(bXEle.Attribute("CardAccountId").Value);
                 _headerData.CardAccount = lh.ValidateWithGivenIdAndList(cData, CardAccountList);
                 _operationsfooterData.TotalAmount = Convert.ToDecimal(bXEle.Attribute("BillValue").Value);
                 _operationsfooterData.Cash = Convert.ToDecimal(bXEle.Attribute("Cash").Value);
@@ -1552,7 +1552,7 @@ namespace PrivoLia
                 {
                     HSPOperationsBookingsBodyData data = new HSPOperationsBookingsBodyData();
 
-                    TalleTor.Constants.CommonMstData aData = lh.GetMasterDataFromDataBaseUsingMstId(bXEle.Attribute("ProductId").Value);
+                    PrivoLia.CommonMstData aData = lh.GetMasterDataFromDataBaseUsingMstId(bXEle.Attribute("ProductId").Value);
                     data.Medicines = lh.ValidateWithGivenIdAndList(aData, MedicinesList);
 
                     data.MedicineQty = Convert.ToDecimal(bXEle.Attribute("Qty").Value);
@@ -1594,8 +1594,8 @@ namespace PrivoLia
                 if (bXEle.Attribute("PendingVNoDate") != null) { _data.PendingDate = bXEle.Attribute("PendingVNoDate").Value; }
               
                 // The service id is matched against the operations list but stored in Medicines.
-                if (bXEle.Attribute("ProductId") != null) { TalleTor.Constants.CommonMstData aData = lh.GetMasterDataFromDataBaseUsingMstId(bXEle.Attribute("ProductId").Value); _data.Medicines = lh.ValidateWithGivenIdAndList(aData, OperationsList); }
-                if (bXEle.Attribute("DepartmentId") != null) { TalleTor.Constants.CommonMstData dData = lh.GetMasterDataFromDataBaseUsingMstId(bXEle.Attribute("DepartmentId").Value); _data.Doctor = lh.ValidateWithGivenIdAndList(dData, DoctorsList); }
+                if (bXEle.Attribute("ProductId") != null) { PrivoLia.CommonMstData aData = lh.GetMasterDataFromDataBaseUsingMstId(bXEle.Attribute("ProductId").Value); _data.Medicines = lh.ValidateWithGivenIdAndList(aData, OperationsList); }
+                if (bXEle.Attribute("DepartmentId") != null) { PrivoLia.CommonMstData dData = lh.GetMasterDataFromDataBaseUsingMstId(bXEle.Attribute("DepartmentId").Value); _data.Doctor = lh.ValidateWithGivenIdAndList(dData, DoctorsList); }
                 if (bXEle.Attribute("Date1") != null) { _data.VisitDate = Convert.ToDateTime(bXEle.Attribute("Date1").Value); }
                 if (bXEle.Attribute("StyleNo") != null) { _data.VisitTime = bXEle.Attribute("StyleNo").Value; }
                 if (bXEle.Attribute("Qty") != null) { _data.MedicineQty = Convert.ToDecimal(bXEle.Attribute("Qty").Value); }

@@ -26,7 +26,7 @@ namespace PrivoLia
         /// Read by its Name in RoundoffCalculationUsingRoundoffType, so it must not be null when
         /// GrossMinusDisc changes.
         /// </summary>
-        Constants.MstType roundoffType = new Constants.MstType();
+        PrivoLia.MstType roundoffType = new PrivoLia.MstType();
 
         decimal roundoff = decimal.Zero, totalValue = decimal.Zero, gross = decimal.Zero,
             grossMinusDisc = decimal.Zero;
@@ -204,7 +204,7 @@ namespace PrivoLia
             }
         }
 
-        public Constants.MstType RoundoffType
+        public PrivoLia.MstType RoundoffType
         {
             get
             {

@@ -69,19 +69,19 @@ namespace PrivoLia
         /// <summary>
         /// branch
         /// </summary>
-        Constants.CommonMstData branch = new Constants.CommonMstData();
+        PrivoLia.CommonMstData branch = new PrivoLia.CommonMstData();
         /// <summary>
         /// prce list
         /// </summary>
-        Constants.CommonMstData priceList = new Constants.CommonMstData();
+        PrivoLia.CommonMstData priceList = new PrivoLia.CommonMstData();
         /// <summary>
         /// sales account
         /// </summary>
-        Constants.CommonMstData salesAccount = new Constants.CommonMstData();
+        PrivoLia.CommonMstData salesAccount = new PrivoLia.CommonMstData();
         /// <summary>
         /// patient account
         /// </summary>
-        Constants.CommonMstData patientAccount = new Constants.CommonMstData();
+        PrivoLia.CommonMstData patientAccount = new PrivoLia.CommonMstData();
         /// <summary>
         /// lr date
         /// </summary>
@@ -93,23 +93,23 @@ namespace PrivoLia
         /// <summary>
         /// room
         /// </summary>
-        Constants.CommonMstData room = new Constants.CommonMstData();
+        PrivoLia.CommonMstData room = new PrivoLia.CommonMstData();
         /// <summary>
         /// room type
         /// </summary>
-        Constants.CommonMstData roomType = new Constants.CommonMstData();
+        PrivoLia.CommonMstData roomType = new PrivoLia.CommonMstData();
         /// <summary>
         /// cash account
         /// </summary>
-        Constants.CommonMstData cashAccount = new Constants.CommonMstData();
+        PrivoLia.CommonMstData cashAccount = new PrivoLia.CommonMstData();
         /// <summary>
         /// card account
         /// </summary>
-        Constants.CommonMstData cardAccount = new Constants.CommonMstData();
+        PrivoLia.CommonMstData cardAccount = new PrivoLia.CommonMstData();
         /// <summary>
         /// charges
         /// </summary>
-        Constants.CommonMstData charges = new Constants.CommonMstData();
+        PrivoLia.CommonMstData charges = new PrivoLia.CommonMstData();
         /// <summary>
         /// amount
         /// </summary>
@@ -125,15 +125,15 @@ namespace PrivoLia
         /// <summary>
         /// account
         /// </summary>
-        Constants.CommonMstData account = new Constants.CommonMstData();
+        PrivoLia.CommonMstData account = new PrivoLia.CommonMstData();
         /// <summary>
         /// insurance
         /// </summary>
-        Constants.CommonMstData insurance = new Constants.CommonMstData();
+        PrivoLia.CommonMstData insurance = new PrivoLia.CommonMstData();
         /// <summary>
         /// insurance account
         /// </summary>
-        Constants.CommonMstData insuranceAccount = new Constants.CommonMstData();
+        PrivoLia.CommonMstData insuranceAccount = new PrivoLia.CommonMstData();
 
         /// <summary>
         /// RNo
@@ -171,7 +171,7 @@ namespace PrivoLia
         /// <summary>
         /// Insurance
         /// </summary>
-        public Constants.CommonMstData Insurance
+        public PrivoLia.CommonMstData Insurance
         {
             get { return insurance; }
             // Null is replaced by an empty CommonMstData, but only while a PropertyChanged handler
@@ -182,7 +182,7 @@ namespace PrivoLia
         /// <summary>
         /// Gets or sets insuranceAccount
         /// </summary>
-        public Constants.CommonMstData InsuranceAccount
+        public PrivoLia.CommonMstData InsuranceAccount
         {
             get { return insuranceAccount; }
             // Gets the same null replacement as Insurance.
@@ -204,7 +204,7 @@ namespace PrivoLia
         /// <summary>
         /// Account
         /// </summary>
-        public Constants.CommonMstData Account
+        public PrivoLia.CommonMstData Account
         {
             get { return account; }
             // When a handler is attached, null becomes an empty CommonMstData after a first
@@ -226,7 +226,7 @@ namespace PrivoLia
         /// <summary>
         /// Gets or sets CardAccount
         /// </summary>
-        public Constants.CommonMstData CardAccount
+        public PrivoLia.CommonMstData CardAccount
         {
             get { return cardAccount; }
             // Cash, card, sales and patient account selections all get the same null replacement.
@@ -238,7 +238,7 @@ namespace PrivoLia
         /// <summary>
         /// Gets or sets CashAccount
         /// </summary>
-        public Constants.CommonMstData CashAccount
+        public PrivoLia.CommonMstData CashAccount
         {
             get { return cashAccount; }
             set { cashAccount = value; FirePropertyChanged("CashAccount"); }
@@ -248,7 +248,7 @@ namespace PrivoLia
         /// <summary>
         /// Gets or sets SalesAccount
         /// </summary>
-        public Constants.CommonMstData SalesAccount
+        public PrivoLia.CommonMstData SalesAccount
         {
             get { return salesAccount; }
             set { salesAccount = value; FirePropertyChanged("SalesAccount"); }
@@ -258,7 +258,7 @@ namespace PrivoLia
         /// <summary>
         /// patient account
         /// </summary>
-        public Constants.CommonMstData PatientAccount
+        public PrivoLia.CommonMstData PatientAccount
         {
             get { return patientAccount; }
             set { patientAccount = value; FirePropertyChanged("PatientAccount"); }
@@ -304,7 +304,7 @@ namespace PrivoLia
         /// <summary>
         /// room
         /// </summary>
-        public Constants.CommonMstData Room
+        public PrivoLia.CommonMstData Room
         {
             get { return room; }
             // Room and RoomType also get the null replacement.
@@ -315,7 +315,7 @@ namespace PrivoLia
         /// <summary>
         /// room type
         /// </summary>
-        public Constants.CommonMstData RoomType
+        public PrivoLia.CommonMstData RoomType
         {
             get { return roomType; }
             set { roomType = value; FirePropertyChanged("RoomType"); }
@@ -325,7 +325,7 @@ namespace PrivoLia
         /// <summary>
         /// price list
         /// </summary>
-        public Constants.CommonMstData PriceList
+        public PrivoLia.CommonMstData PriceList
         {
             get { return priceList; }
             // PriceList is not in the null guard, so a null assigned here stays null.
@@ -369,7 +369,7 @@ namespace PrivoLia
         /// <summary>
         /// Gets or sets Branch
         /// </summary>
-        public Constants.CommonMstData Branch
+        public PrivoLia.CommonMstData Branch
         {
             get
             {
@@ -551,7 +551,7 @@ namespace PrivoLia
         /// <summary>
         /// charges
         /// </summary>
-        public Constants.CommonMstData Charges
+        public PrivoLia.CommonMstData Charges
         {
             get { return charges; }
             // Charges, like PriceList, keeps a null.
@@ -637,70 +637,70 @@ namespace PrivoLia
                         {
                             // Re-enters this method through the setter. The new instance is not
                             // null, so the recursion ends after one level.
-                            Branch = new Constants.CommonMstData();
+                            Branch = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "CashAccount")
                     {
                         if (CashAccount == null)
                         {
-                            CashAccount = new Constants.CommonMstData();
+                            CashAccount = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "CardAccount")
                     {
                         if (CardAccount == null)
                         {
-                            CardAccount = new Constants.CommonMstData();
+                            CardAccount = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "SalesAccount")
                     {
                         if (SalesAccount == null)
                         {
-                            SalesAccount = new Constants.CommonMstData();
+                            SalesAccount = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "PatientAccount")
                     {
                         if (PatientAccount == null)
                         {
-                            PatientAccount = new Constants.CommonMstData();
+                            PatientAccount = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "RoomType")
                     {
                         if (RoomType == null)
                         {
-                            RoomType = new Constants.CommonMstData();
+                            RoomType = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "Room")
                     {
                         if (Room == null)
                         {
-                            Room = new Constants.CommonMstData();
+                            Room = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "Account")
                     {
                         if (Account == null)
                         {
-                            Account = new Constants.CommonMstData();
+                            Account = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "Insurance")
                     {
                         if (Insurance == null)
                         {
-                            Insurance = new Constants.CommonMstData();
+                            Insurance = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "InsuranceAccount")
                     {
                         if (InsuranceAccount == null)
                         {
-                            InsuranceAccount = new Constants.CommonMstData();
+                            InsuranceAccount = new PrivoLia.CommonMstData();
                         }
                     }
                 }

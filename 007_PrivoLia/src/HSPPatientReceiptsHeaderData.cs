@@ -26,7 +26,7 @@ namespace PrivoLia
         /// <summary>
         /// account
         /// </summary>
-        Constants.CommonMstData account = new Constants.CommonMstData();
+        PrivoLia.CommonMstData account = new PrivoLia.CommonMstData();
         /// <summary>
         /// amount
         /// </summary>
@@ -234,7 +234,7 @@ namespace PrivoLia
         /// <summary>
         /// Account
         /// </summary>
-        public Constants.CommonMstData Account
+        public PrivoLia.CommonMstData Account
         {
             get { return account; }
             // Null is replaced by an empty CommonMstData after a first notification carrying null.
@@ -332,7 +332,7 @@ namespace PrivoLia
                     {
                         if (Account == null)
                         {
-                            Account = new Constants.CommonMstData();
+                            Account = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "Amount")

@@ -49,10 +49,10 @@ namespace PrivoLia
         /// </summary>
         public void FillMasterDataByLoginSession()
         {
-            PriceList = lh.GetCommonMstDataList(TalleTor.FusilEnums.MstTypeId.PriceList);
-            GenderList = lh.GetCommonMstDataList(TalleTor.FusilEnums.MstTypeId.Gender);
-            ReferedByList = lh.GetCommonMstDataList(TalleTor.FusilEnums.MstTypeId.ReferedBy);
-            TechnicianList = lh.GetCommonMstDataList(TalleTor.FusilEnums.MstTypeId.Technician);
+            PriceList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.PriceList);
+            GenderList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Gender);
+            ReferedByList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.ReferedBy);
+            TechnicianList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Technician);
         }
 
         public XElement GetHeaderDataXElement()

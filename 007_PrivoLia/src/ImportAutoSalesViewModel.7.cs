@@ -153,7 +153,7 @@ namespace PrivoLia
         {
             XElement xele = new XElement("Pending");
 
-            TalleTor.Constants.PartyMstData partyMstDataObj = lh.GetPartyMstData(_headerData.Party.BaseData.Id);
+            PrivoLia.PartyMstData partyMstDataObj = lh.GetPartyMstData(_headerData.Party.BaseData.Id);
 
             if (!(partyMstDataObj.BaseData.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.DEBTOR_OTHERS)))
                 && !(partyMstDataObj.BaseData.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.DEBTOR_CUSTOMERS))))

@@ -44,22 +44,22 @@ namespace PrivoLia
         int send = 0, received = 0;
 
         //Product
-        TalleTor.Constants.CommonMstData product = new TalleTor.Constants.CommonMstData();
+        PrivoLia.CommonMstData product = new PrivoLia.CommonMstData();
         string description = string.Empty;
         string productGroup = string.Empty, productBrand = string.Empty, productCategory = string.Empty, productSubCategory = string.Empty, productType = string.Empty, productSubType = string.Empty, productStyle = string.Empty, productVariant = string.Empty, imagePath = string.Empty;
 
         //Executive
-        TalleTor.Constants.CommonMstData executive = new TalleTor.Constants.CommonMstData();
+        PrivoLia.CommonMstData executive = new PrivoLia.CommonMstData();
 
 
         //Claim
-        TalleTor.Constants.CommonMstData claim = new TalleTor.Constants.CommonMstData();
+        PrivoLia.CommonMstData claim = new PrivoLia.CommonMstData();
         
         //IssueType
-        TalleTor.Constants.CommonMstData issueType = new TalleTor.Constants.CommonMstData();
+        PrivoLia.CommonMstData issueType = new PrivoLia.CommonMstData();
         
         //ContraAccount
-        TalleTor.Constants.CommonMstData contraAccount = new TalleTor.Constants.CommonMstData();
+        PrivoLia.CommonMstData contraAccount = new PrivoLia.CommonMstData();
 
         string barcode = string.Empty;
         decimal balance = 0;
@@ -74,10 +74,10 @@ namespace PrivoLia
         decimal lcAssVal = 0, lcNet = 0, inclLCGross = 0, inclLCRate = 0, lcDiscRate = 0, lcDisc = 0, inclLCDisc = 0;
 
         //Unit
-        TalleTor.Constants.CommonMstData unit = new TalleTor.Constants.CommonMstData();
+        PrivoLia.CommonMstData unit = new PrivoLia.CommonMstData();
 
         //Party
-        TalleTor.Constants.PartyMstData party = new TalleTor.Constants.PartyMstData();
+        PrivoLia.PartyMstData party = new PrivoLia.PartyMstData();
         #endregion
 
         #region Constructor
@@ -98,7 +98,7 @@ namespace PrivoLia
         #region Properties
 
 
-        public TalleTor.Constants.PartyMstData Party
+        public PrivoLia.PartyMstData Party
         {
             get
             {
@@ -111,7 +111,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData Unit
+        public PrivoLia.CommonMstData Unit
         {
             get
             {
@@ -496,7 +496,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData Executive
+        public PrivoLia.CommonMstData Executive
         {
             get
             {
@@ -509,7 +509,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData IssueType
+        public PrivoLia.CommonMstData IssueType
         {
             get
             {
@@ -522,7 +522,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData Claim
+        public PrivoLia.CommonMstData Claim
         {
             get
             {
@@ -535,7 +535,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData Product
+        public PrivoLia.CommonMstData Product
         {
             get
             {
@@ -948,7 +948,7 @@ namespace PrivoLia
         }
 
 
-        public TalleTor.Constants.CommonMstData ContraAccount
+        public PrivoLia.CommonMstData ContraAccount
         {
             get
             {
@@ -1150,7 +1150,7 @@ namespace PrivoLia
                         {
                             // Assigning an empty record re-enters this method and runs the product
                             // update for it; the outer call then runs it a second time.
-                            Product = new TalleTor.Constants.CommonMstData();
+                            Product = new PrivoLia.CommonMstData();
                         }
                         if (Product != null)
                         {
@@ -1256,7 +1256,7 @@ namespace PrivoLia
                         {
                             // Null ContraAccount, IssueType, Claim and Party are replaced by empty
                             // records, so their members can be read without a null check.
-                            ContraAccount = new TalleTor.Constants.CommonMstData();
+                            ContraAccount = new PrivoLia.CommonMstData();
                         }
                       
                     }
@@ -1264,7 +1264,7 @@ namespace PrivoLia
                     {
                         if (IssueType == null)
                         {
-                            IssueType = new TalleTor.Constants.CommonMstData();
+                            IssueType = new PrivoLia.CommonMstData();
                         }
                         if (IssueType != null)
                         {
@@ -1279,14 +1279,14 @@ namespace PrivoLia
                     {
                         if (Claim == null)
                         {
-                            Claim = new TalleTor.Constants.CommonMstData();
+                            Claim = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName.Equals("Party"))
                     {
                         if(Party == null)
                         {
-                            Party = new TalleTor.Constants.PartyMstData();
+                            Party = new PrivoLia.PartyMstData();
                         }
                     }
                     
@@ -1717,7 +1717,7 @@ namespace PrivoLia
 
             // The base-unit record is dereferenced below without a check, so it must exist for the
             // product.
-            TalleTor.DataModel.MstBaseUnitData baseUnitData = _mph.GetMstBaseUnitDataByGivenId(Product.Id);
+            PrivoLia.MstBaseUnitData baseUnitData = _mph.GetMstBaseUnitDataByGivenId(Product.Id);
             ImagePath = _mph.GetMstPhotoDataByGivenId(Product.Id);
 
             Unit = baseUnitData.BaseUnit;
@@ -1752,7 +1752,7 @@ namespace PrivoLia
         }
 
 
-        public decimal GetBalanceByBranchAndLocation(long branchId, long locationId, long storageBinId, TalleTor.Constants.CommonMstData givenProduct)
+        public decimal GetBalanceByBranchAndLocation(long branchId, long locationId, long storageBinId, PrivoLia.CommonMstData givenProduct)
         {
             // Returns 0 unless the product, storage bin, branch and location ids are all positive
             // and a balance row matches all three location ids. With several matching rows, the
@@ -1794,12 +1794,12 @@ namespace PrivoLia
         /// </summary>
         public void UpdateCategoryWiseServiceExecutiveRevenueManagementByProductChange()
         {
-            TalleTor.DataModel.ItemAttributesData productAttributesData = _mph.GetMstAttributesDataByGivenId(Product.Id);
+            PrivoLia.ItemAttributesData productAttributesData = _mph.GetMstAttributesDataByGivenId(Product.Id);
 
             if (productAttributesData != null)
             {
                     long categoryId = productAttributesData.Category.Id;
-                    TalleTor.Constants.CommonMstData selectedCategory = new TalleTor.Constants.CommonMstData();
+                    PrivoLia.CommonMstData selectedCategory = new PrivoLia.CommonMstData();
 
                     // The first of ServiceExecutive1 to 5 whose ParentId equals the product
                     // category and whose Id is positive becomes the executive. If none matches,
@@ -1846,11 +1846,11 @@ namespace PrivoLia
             // Tax rates follow the header date and tax class as they stand when the product is
             // set.
             DateTime headerDate = _viewModel._headerData.Date;
-            TalleTor.Constants.CommonMstData headerTOC = _viewModel._headerData.TaxClass;
+            PrivoLia.CommonMstData headerTOC = _viewModel._headerData.TaxClass;
 
 
 
-            List<TalleTor.DataModel.ItemTaxesData> productTaxDataList = _mph.GetMstTaxesDataByGivenId(Product.Id);
+            List<PrivoLia.ItemTaxesData> productTaxDataList = _mph.GetMstTaxesDataByGivenId(Product.Id);
 
             if (productTaxDataList != null)
             {
@@ -1860,7 +1860,7 @@ namespace PrivoLia
                     // date makes taxList[0] the latest rate in force on that date for the header
                     // tax class. Later-dated entries are ignored.
                     var searchedTaxListByEffectiveDateAndTOC = productTaxDataList.OrderByDescending(vd => vd.EffectiveFrom).Where(vd => vd.EffectiveFrom <= headerDate).Where(vd => vd.TaxClass.Id.Equals(headerTOC.Id));
-                    List<TalleTor.DataModel.ItemTaxesData> taxList = searchedTaxListByEffectiveDateAndTOC.ToList();
+                    List<PrivoLia.ItemTaxesData> taxList = searchedTaxListByEffectiveDateAndTOC.ToList();
                     if (taxList != null)
                     {
                         if (taxList.Count > 0)
@@ -2010,7 +2010,7 @@ namespace PrivoLia
             DateTime headerDate = _viewModel._headerData.Date;
             long headerPriceListId = _viewModel._headerData.PriceList.Id;
 
-            List<TalleTor.DataModel.ItemRatesData> productRateDataList = new List<TalleTor.DataModel.ItemRatesData>();
+            List<PrivoLia.ItemRatesData> productRateDataList = new List<PrivoLia.ItemRatesData>();
             
             // With DoNotFetchRatesFromProductMst set, the list stays empty, so Rate, DiscRate and
             // LabourChargesRate are all zeroed.
@@ -2029,7 +2029,7 @@ namespace PrivoLia
                     var searchedRateListByEffectiveDateAndPriceList = productRateDataList.OrderByDescending(vd => vd.EffectiveFrom).Where(vd => vd.EffectiveFrom <= headerDate).Where(vd => vd.PriceList.Id.Equals(headerPriceListId));
                     var searchedRateListByEffectiveDateAndPriceListAndProduct = searchedRateListByEffectiveDateAndPriceList.Where(vd =>  vd.Unit.Id.Equals(Unit.Id));
 
-                    List<TalleTor.DataModel.ItemRatesData> rateList = searchedRateListByEffectiveDateAndPriceListAndProduct.ToList();
+                    List<PrivoLia.ItemRatesData> rateList = searchedRateListByEffectiveDateAndPriceListAndProduct.ToList();
                     if (rateList.Count > 0)
                     {
                         // Rate is assigned before DiscRate, so the recalculation it triggers still
@@ -2075,7 +2075,7 @@ namespace PrivoLia
 
         public void SetSalesAccountWhenProductChanged()
         {
-            TalleTor.DataModel.ItemPreferencesData prefData = _mph.GetMstPreferencesDataByGivenId(Product.Id);
+            PrivoLia.ItemPreferencesData prefData = _mph.GetMstPreferencesDataByGivenId(Product.Id);
             if (prefData != null)
             {
                 // Only contra accounts whose id equals the product's preferred sales account are
@@ -2087,7 +2087,7 @@ namespace PrivoLia
                 {
                     if (list.Count > 0)
                     {
-                        foreach (TalleTor.Constants.CommonMstData ld in list)
+                        foreach (PrivoLia.CommonMstData ld in list)
                         {
                             if (ld.Id > 0)
                             {
@@ -2106,7 +2106,7 @@ namespace PrivoLia
                                 else
                                 {
                                     ContraAccount = null;
-                                    ContraAccount = new TalleTor.Constants.CommonMstData();
+                                    ContraAccount = new PrivoLia.CommonMstData();
                                 }
                             }
                         }
@@ -2120,7 +2120,7 @@ namespace PrivoLia
                         else
                         {
                             ContraAccount = null;
-                            ContraAccount = new TalleTor.Constants.CommonMstData();
+                            ContraAccount = new PrivoLia.CommonMstData();
                         }
                     }
 
@@ -2134,7 +2134,7 @@ namespace PrivoLia
         {
             // attrData is dereferenced without a check, so every product needs an attribute record
             // with Brand, Category, Type, SubType, Style and Variant set.
-            TalleTor.DataModel.ItemAttributesData attrData = _mph.GetMstAttributesDataByGivenId(Product.Id);
+            PrivoLia.ItemAttributesData attrData = _mph.GetMstAttributesDataByGivenId(Product.Id);
 
             ProductGroup = product.Group.Name;
 

@@ -26,7 +26,7 @@ namespace PrivoLia
         /// </summary>
         DateTime date = DateTime.Now;
         DateTime refBillDate = DateTime.Now;
-        TalleTor.Constants.CommonMstData branch = new TalleTor.Constants.CommonMstData();
+        PrivoLia.CommonMstData branch = new PrivoLia.CommonMstData();
         string branchAddress1 = string.Empty;
         string branchAddress2 = string.Empty;
         string branchCity = string.Empty;
@@ -43,22 +43,22 @@ namespace PrivoLia
         string branchLicenceNo = string.Empty;
         string branchCENo = string.Empty;
         string branchCEDivision = string.Empty;
-        TalleTor.Constants.CommonMstData toBranch = new TalleTor.Constants.CommonMstData();
-        TalleTor.Constants.CommonMstData location = new TalleTor.Constants.CommonMstData();
-        TalleTor.Constants.CommonMstData toLocation = new TalleTor.Constants.CommonMstData();
-        TalleTor.Constants.CommonMstData priceList = new TalleTor.Constants.CommonMstData();
-        TalleTor.Constants.CommonMstData voucherType = new TalleTor.Constants.CommonMstData();
-        TalleTor.Constants.CommonMstData executive = new TalleTor.Constants.CommonMstData();
+        PrivoLia.CommonMstData toBranch = new PrivoLia.CommonMstData();
+        PrivoLia.CommonMstData location = new PrivoLia.CommonMstData();
+        PrivoLia.CommonMstData toLocation = new PrivoLia.CommonMstData();
+        PrivoLia.CommonMstData priceList = new PrivoLia.CommonMstData();
+        PrivoLia.CommonMstData voucherType = new PrivoLia.CommonMstData();
+        PrivoLia.CommonMstData executive = new PrivoLia.CommonMstData();
         string refBillNo = string.Empty;
         string remarks = string.Empty;
         string broker = string.Empty;
         string waybill = string.Empty;
         string vehicle = string.Empty;
         string driver = string.Empty;
-        TalleTor.Constants.CommonMstData currency = new TalleTor.Constants.CommonMstData();
-        TalleTor.Constants.CommonMstData exchangeRateType = new TalleTor.Constants.CommonMstData();
-        TalleTor.Constants.CommonMstData storageBin = new TalleTor.Constants.CommonMstData();
-        TalleTor.Constants.CommonMstData toStorageBin = new TalleTor.Constants.CommonMstData();
+        PrivoLia.CommonMstData currency = new PrivoLia.CommonMstData();
+        PrivoLia.CommonMstData exchangeRateType = new PrivoLia.CommonMstData();
+        PrivoLia.CommonMstData storageBin = new PrivoLia.CommonMstData();
+        PrivoLia.CommonMstData toStorageBin = new PrivoLia.CommonMstData();
         /// <summary>
         /// The exchange rate starts at one, so amounts are unchanged until a currency or rate-type
         /// change replaces it.
@@ -67,15 +67,15 @@ namespace PrivoLia
         int manualVoucher = 0;
         int import = 0;
         string lastVNo = string.Empty;
-        TalleTor.Constants.CommonMstData costCentre = new TalleTor.Constants.CommonMstData();
-        TalleTor.Constants.CommonMstData product = new TalleTor.Constants.CommonMstData();
+        PrivoLia.CommonMstData costCentre = new PrivoLia.CommonMstData();
+        PrivoLia.CommonMstData product = new PrivoLia.CommonMstData();
         string serialNo = string.Empty;
         string transactedUser = string.Empty;
         int getBarcodePurchaseRate = 0;
-        TalleTor.Constants.CommonMstData agent = new TalleTor.Constants.CommonMstData();
-        TalleTor.Constants.CommonMstData transporter = new TalleTor.Constants.CommonMstData();
-        TalleTor.Constants.CommonMstData division = new TalleTor.Constants.CommonMstData();
-        TalleTor.Constants.CommonMstData reason = new TalleTor.Constants.CommonMstData();
+        PrivoLia.CommonMstData agent = new PrivoLia.CommonMstData();
+        PrivoLia.CommonMstData transporter = new PrivoLia.CommonMstData();
+        PrivoLia.CommonMstData division = new PrivoLia.CommonMstData();
+        PrivoLia.CommonMstData reason = new PrivoLia.CommonMstData();
         string lrNo = string.Empty;
         DateTime lrDate = DateTime.Now;
         bool mvs = false;
@@ -110,7 +110,7 @@ namespace PrivoLia
         /// </summary>
         public string VoucherSeriesNo { get; set; }
 
-        public TalleTor.Constants.CommonMstData Reason
+        public PrivoLia.CommonMstData Reason
         {
             get { return reason; }
             set
@@ -121,7 +121,7 @@ namespace PrivoLia
         }
 
 
-        public TalleTor.Constants.CommonMstData Division
+        public PrivoLia.CommonMstData Division
         {
             get { return division; }
             set
@@ -132,7 +132,7 @@ namespace PrivoLia
         }
 
 
-        public TalleTor.Constants.CommonMstData Agent
+        public PrivoLia.CommonMstData Agent
         {
             get { return agent; }
             set
@@ -143,7 +143,7 @@ namespace PrivoLia
         }
 
 
-        public TalleTor.Constants.CommonMstData Transporter
+        public PrivoLia.CommonMstData Transporter
         {
             get { return transporter; }
             set
@@ -208,7 +208,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData Product
+        public PrivoLia.CommonMstData Product
         {
             get { return product; }
             set
@@ -228,7 +228,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData CostCentre
+        public PrivoLia.CommonMstData CostCentre
         {
             get { return costCentre; }
             set
@@ -271,7 +271,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData StorageBin
+        public PrivoLia.CommonMstData StorageBin
         {
             get { return storageBin; }
             set
@@ -281,7 +281,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData ToStorageBin
+        public PrivoLia.CommonMstData ToStorageBin
         {
             get { return toStorageBin; }
             set
@@ -301,7 +301,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData Currency
+        public PrivoLia.CommonMstData Currency
         {
             get { return currency; }
             set
@@ -312,7 +312,7 @@ namespace PrivoLia
         }
 
 
-        public TalleTor.Constants.CommonMstData ExchangeRateType
+        public PrivoLia.CommonMstData ExchangeRateType
         {
             get { return exchangeRateType; }
             set
@@ -405,7 +405,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData Branch
+        public PrivoLia.CommonMstData Branch
         {
             get { return branch; }
             set
@@ -416,7 +416,7 @@ namespace PrivoLia
         }
 
 
-        public TalleTor.Constants.CommonMstData Location
+        public PrivoLia.CommonMstData Location
         {
             get { return location; }
             set
@@ -426,7 +426,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData ToBranch
+        public PrivoLia.CommonMstData ToBranch
         {
             get { return toBranch; }
             set
@@ -598,7 +598,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData ToLocation
+        public PrivoLia.CommonMstData ToLocation
         {
             get { return toLocation; }
             set
@@ -608,7 +608,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData PriceList
+        public PrivoLia.CommonMstData PriceList
         {
             get { return priceList; }
             set
@@ -618,7 +618,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData VoucherType
+        public PrivoLia.CommonMstData VoucherType
         {
             get { return voucherType; }
             set
@@ -628,7 +628,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData Executive
+        public PrivoLia.CommonMstData Executive
         {
             get { return executive; }
             set
@@ -703,7 +703,7 @@ namespace PrivoLia
                         // for id 0. This call then runs them a second time.
                         if (Branch == null)
                         {                            
-                            Branch = new TalleTor.Constants.CommonMstData();
+                            Branch = new PrivoLia.CommonMstData();
                         }
 
                         if (Branch != null)
@@ -726,7 +726,7 @@ namespace PrivoLia
                     {
                         if (Location == null)
                         {
-                            Location = new TalleTor.Constants.CommonMstData();
+                            Location = new PrivoLia.CommonMstData();
                         }
 
                         // A location is not kept without a branch. A Location with an id under a
@@ -752,7 +752,7 @@ namespace PrivoLia
                     {
                         if (ToBranch == null)
                         {                            
-                            ToBranch = new TalleTor.Constants.CommonMstData();
+                            ToBranch = new PrivoLia.CommonMstData();
                         }
 
                         // ToBranch fills the same address and registration fields as Branch. Those
@@ -768,7 +768,7 @@ namespace PrivoLia
                     {
                         if (ToLocation == null)
                         {
-                            ToLocation = new TalleTor.Constants.CommonMstData();
+                            ToLocation = new PrivoLia.CommonMstData();
                         }
 
                         // Same rule as for Location: a ToLocation with an id is cleared while
@@ -787,7 +787,7 @@ namespace PrivoLia
                     {
                         if (PriceList == null)
                         {                            
-                            PriceList = new TalleTor.Constants.CommonMstData();
+                            PriceList = new PrivoLia.CommonMstData();
                         }
 
                         // A date or price-list change re-rates every line that has a product.
@@ -809,7 +809,7 @@ namespace PrivoLia
                     {
                         if (VoucherType == null)
                         {
-                            VoucherType = new TalleTor.Constants.CommonMstData();
+                            VoucherType = new PrivoLia.CommonMstData();
                         }                       
                     }
 
@@ -817,7 +817,7 @@ namespace PrivoLia
                     {
                         if (Executive == null)
                         {
-                            Executive = new TalleTor.Constants.CommonMstData();
+                            Executive = new PrivoLia.CommonMstData();
                         }
                     }
 
@@ -825,7 +825,7 @@ namespace PrivoLia
                     {
                         if (CostCentre == null)
                         {
-                            CostCentre = new TalleTor.Constants.CommonMstData();
+                            CostCentre = new PrivoLia.CommonMstData();
                         }
                     }
 
@@ -833,7 +833,7 @@ namespace PrivoLia
                     {
                         if (Agent == null)
                         {
-                            Agent = new TalleTor.Constants.CommonMstData();
+                            Agent = new PrivoLia.CommonMstData();
                         }
                     }
 
@@ -841,7 +841,7 @@ namespace PrivoLia
                     {
                         if (Transporter == null)
                         {
-                            Transporter = new TalleTor.Constants.CommonMstData();
+                            Transporter = new PrivoLia.CommonMstData();
                         }
                     }
 
@@ -849,7 +849,7 @@ namespace PrivoLia
                     {
                         if (Division == null)
                         {
-                            Division = new TalleTor.Constants.CommonMstData();
+                            Division = new PrivoLia.CommonMstData();
                         }
                     }
 
@@ -857,7 +857,7 @@ namespace PrivoLia
                     {
                         if (Reason == null)
                         {
-                            Reason = new TalleTor.Constants.CommonMstData();
+                            Reason = new PrivoLia.CommonMstData();
                         }
                     }
 
@@ -865,7 +865,7 @@ namespace PrivoLia
                     {
                         if (Currency == null)
                         {
-                            Currency = new TalleTor.Constants.CommonMstData();
+                            Currency = new PrivoLia.CommonMstData();
                         }
 
                         // The rate is looked up for the current currency, rate type and date. When
@@ -879,7 +879,7 @@ namespace PrivoLia
                     {
                         if (ExchangeRateType == null)
                         {
-                            ExchangeRateType = new TalleTor.Constants.CommonMstData();
+                            ExchangeRateType = new PrivoLia.CommonMstData();
                         }
 
                         // Same lookup as for Currency. When no currency has been chosen, its id is
@@ -891,7 +891,7 @@ namespace PrivoLia
                     {
                         if (StorageBin == null)
                         {
-                            StorageBin = new TalleTor.Constants.CommonMstData();
+                            StorageBin = new PrivoLia.CommonMstData();
                         }
 
                         // A bin with an id is cleared while Location has id 0, the same way a
@@ -914,7 +914,7 @@ namespace PrivoLia
                     {
                         if (ToStorageBin == null)
                         {
-                            ToStorageBin = new TalleTor.Constants.CommonMstData();
+                            ToStorageBin = new PrivoLia.CommonMstData();
                         }
 
                         // A destination bin with an id is cleared while ToLocation has id 0.

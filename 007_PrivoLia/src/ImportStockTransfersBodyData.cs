@@ -26,7 +26,7 @@ namespace PrivoLia
     {
         private ImportStockTransfersViewModel _viewModel;
 
-        private Helpers.MasterPropertiesHelper _mph;
+        private PrivoLia.MasterPropertiesHelper _mph;
         private Helpers.ListHelper lh;
         private Helpers.DataConnHelper dch;
 
@@ -38,7 +38,7 @@ namespace PrivoLia
         {
             this._viewModel = viewModel;
 
-            _mph = new Helpers.MasterPropertiesHelper();
+            _mph = new PrivoLia.MasterPropertiesHelper();
             lh = new Helpers.ListHelper();
             dch = new Helpers.DataConnHelper();
         }

@@ -118,8 +118,8 @@ namespace PrivoLia
         {
             try
             {
-                CurrencyList = lh.GetCommonMstDataList(TalleTor.FusilEnums.MstTypeId.Currency);
-                ExchangeRateTypeList = lh.GetCommonMstDataList(TalleTor.FusilEnums.MstTypeId.ExchangeRateType);
+                CurrencyList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Currency);
+                ExchangeRateTypeList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.ExchangeRateType);
 
                 // Created empty rather than loaded, because their contents depend on a branch or
                 // location chosen later.
@@ -127,32 +127,32 @@ namespace PrivoLia
                 LocationList = new List<CommonMstData>();
                 ToLocationList = new List<CommonMstData>();
 
-                VoucherTypeList = lh.GetCommonMstDataList(TalleTor.FusilEnums.MstTypeId.VoucherType);
-                PriceListList = lh.GetCommonMstDataList(TalleTor.FusilEnums.MstTypeId.PriceListType);
-                ExecutiveList = lh.GetCommonMstDataList(TalleTor.FusilEnums.MstTypeId.Executive);
-                UnitList = lh.GetCommonMstDataList(TalleTor.FusilEnums.MstTypeId.Unit);
-                SizeList = lh.GetCommonMstDataList(TalleTor.FusilEnums.MstTypeId.WSSize);
-                ColorList = lh.GetCommonMstDataList(TalleTor.FusilEnums.MstTypeId.Colour);
+                VoucherTypeList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.VoucherType);
+                PriceListList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.PriceListType);
+                ExecutiveList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Executive);
+                UnitList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Unit);
+                SizeList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.WSSize);
+                ColorList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Colour);
 
                 BranchList = new List<CommonMstData>();
                 ProductList = new List<CommonMstData>();
                 ToStorageBinList = new List<CommonMstData>();
-                CostCentresList = lh.GetCommonMstDataList(TalleTor.FusilEnums.MstTypeId.CostCentre);
+                CostCentresList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.CostCentre);
                 WSProductList = new List<CommonMstData>();
 
                 // for vehicle Trading 
-                AgentList = lh.GetCommonMstDataList(TalleTor.FusilEnums.MstTypeId.Agent);
-                TransporterList = lh.GetCommonMstDataList(TalleTor.FusilEnums.MstTypeId.Transporter);
-                DivisionList = lh.GetCommonMstDataList(TalleTor.FusilEnums.MstTypeId.Division);
+                AgentList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Agent);
+                TransporterList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Transporter);
+                DivisionList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Division);
                 // ReasonList is loaded from the Project master type. HeaderFillingValues and the
                 // header XML both map Reason to the ProjectId attribute.
-                ReasonList = lh.GetCommonMstDataList(TalleTor.FusilEnums.MstTypeId.Project);
-                VehicleTypeList = lh.GetCommonMstDataList(TalleTor.FusilEnums.MstTypeId.VehicleType);
+                ReasonList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Project);
+                VehicleTypeList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.VehicleType);
                 // Unlike the other lists, Make holds PartyMstData taken from the top 50 Customer
                 // parties. The VT product XML writes Make.BaseData.Id into BeatId, and
                 // BodyFillingValues reads it back from there.
-                MakeList = lh.GetTop50PartyMstDataList(TalleTor.FusilEnums.MstTypeId.Customer);
-                VehicleModelList = lh.GetCommonMstDataList(TalleTor.FusilEnums.MstTypeId.Product_VehicleModel);
+                MakeList = lh.GetTop50PartyMstDataList(TalleTor.LandevelEnums.MstTypeId.Customer);
+                VehicleModelList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Product_VehicleModel);
             }
             catch (Exception ex)
             {
@@ -1214,7 +1214,7 @@ namespace PrivoLia
                     // When both Product and ProductId are present, the name lookup runs last and
                     // wins.
                     if (xele.Attribute("Product") != null)
-                        product = lh.GetMasterDataFromDataBaseUsingName(xele.Attribute("Product").Value, Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.ItemMaster));
+                        product = lh.GetMasterDataFromDataBaseUsingName(xele.Attribute("Product").Value, Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.ItemMaster));
 
                     if (xele.Attribute("UnitId") != null)
                         unit = lh.GetCommonMstData(xele.Attribute("UnitId").Value);
@@ -1386,7 +1386,7 @@ namespace PrivoLia
         /// </summary>
         public void AddProductDatatoDataGrid()
         {
-            MstBaseUnitData productMstBaseUnitData = new TalleTor.Helpers.MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(_headerData.Product.Id);
+            MstBaseUnitData productMstBaseUnitData = new PrivoLia.MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(_headerData.Product.Id);
             List<ImportStockTransfersBodyData> filterList = _bodyDataSource.Where(x => x.Product.Id.Equals(_headerData.Product.Id) && x.Unit.Id.Equals(productMstBaseUnitData.BaseUnit.Id)).ToList();
 
             if (filterList != null && filterList.Count > 0)

@@ -23,7 +23,7 @@ namespace PrivoLia
                 // only lines 1 and 3 are barcoded, slNo is 1 and 2 while barcodeSlNo is 1 and 3.
                 barcodeSlNo = barcodeSlNo + 1;
                 // The base unit is looked up for every line, even ones the check below then skips.
-                TalleTor.DataModel.MstBaseUnitData _mstBaseUnitData = new TalleTor.Helpers.MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(singlePurchaseData.Product.Id);
+                PrivoLia.MstBaseUnitData _mstBaseUnitData = new PrivoLia.MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(singlePurchaseData.Product.Id);
                 if (!string.IsNullOrEmpty(singlePurchaseData.LineInfo) && bvh.ValidationForAllBarcodeTypes(_mstBaseUnitData.IsSerialNoProduct))
                 {
                     slNo += 1;

@@ -193,9 +193,9 @@ namespace PrivoLia
             BalanceAmount = NetInSummary - PaymentsDone;
             // Agent, employee and liability parties get no opening pending record. Only other
             // party types receive a bill to settle later.
-            if (!filterList[0].Party.TypeId.Equals(Convert.ToInt32(LandevelEnums.MstTypeId.Agent))
-                && !filterList[0].Party.TypeId.Equals(Convert.ToInt32(LandevelEnums.MstTypeId.Employee))
-                && !filterList[0].Party.TypeId.Equals(Convert.ToInt32(LandevelEnums.MstTypeId.Liability)))
+            if (!filterList[0].Party.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Agent))
+                && !filterList[0].Party.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Employee))
+                && !filterList[0].Party.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Liability)))
             {
                 // _pendingId is kept on the instance and grows once per bill that gets a pending
                 // record. Ids stay unique across successive calls only if the same instance is
@@ -357,7 +357,7 @@ namespace PrivoLia
             {
                 // This choice overwrites _headerData.RoundoffAccount, so the header keeps the
                 // chosen account after this call.
-                TalleTor.Constants.GeneralSettingsRoundoffSettingsData data = TalleTor.Constants.LoginUserSession._getGeneralSettingsData;
+                PrivoLia.GeneralSettingsRoundoffSettingsData data = TalleTor.Constants.LoginUserSession._getGeneralSettingsData;
 
                 if (data.DoNotPostToPurchaseAccount == 1)
                 {

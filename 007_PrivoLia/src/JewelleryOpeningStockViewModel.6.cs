@@ -6,7 +6,7 @@ namespace PrivoLia
     public partial class JewelleryOpeningStockViewModel
     {
         public System.Xml.Linq.XElement GetLedgerDataXElementRowWiseForPurchaseReturnsForImport(System.Collections.Generic.List<JewelleryOpeningStockBodyData> filterList
-            , System.Collections.Generic.List<TalleTor.DataModel.ChargesDeductionData> chargesDeductionsValidList
+            , System.Collections.Generic.List<PrivoLia.TransactionsModel.ChargesDeductionData> chargesDeductionsValidList
             , System.Collections.Generic.List<PrivoLia.TransactionsModel.PaymentsData> paymentsValidList)
         {
             System.Xml.Linq.XElement ledgerData = new System.Xml.Linq.XElement("Ledger");
@@ -210,7 +210,7 @@ namespace PrivoLia
             if (totalNetAmount != decimal.Zero)
             {
                 // Set RoundOff 
-                TalleTor.Constants.GeneralSettingsRoundoffSettingsData roundoffData = TalleTor.Constants.LoginUserSession._getGeneralSettingsData;
+                PrivoLia.GeneralSettingsRoundoffSettingsData roundoffData = TalleTor.Constants.LoginUserSession._getGeneralSettingsData;
                 // A flag of 1 sends the round-off to the purchase round-off account from the
                 // general settings. Any other value posts it to the first line's contra account.
                 // The chosen account is stored on the header as well as used below.
@@ -259,7 +259,7 @@ namespace PrivoLia
                 _footerData.Deductions != 0.00M)
             {
                 sno = 0;
-                foreach (TalleTor.DataModel.ChargesDeductionData data in chargesDeductionsValidList)
+                foreach (PrivoLia.TransactionsModel.ChargesDeductionData data in chargesDeductionsValidList)
                 {
                     sno++;
                     //VAT
@@ -534,14 +534,14 @@ namespace PrivoLia
                         // The production-return menu uses its own body filler. Every body fill is
                         // followed by a footer refresh, so the footer totals reflect the rows just
                         // loaded.
-                        if (_menuItemId == Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.PRODUCTION_RETURN))
+                        if (_menuItemId == Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.PRODUCTION_RETURN))
                         {
-                            BodyFillingValuesForPR(dataDivisionEle, CostCentreDataXEle, requiredClear, TalleTor.FusilEnums.PendingType.NONE);
+                            BodyFillingValuesForPR(dataDivisionEle, CostCentreDataXEle, requiredClear, TalleTor.LandevelEnums.PendingType.NONE);
                             UpdateFooterData();
                         }
                         else
                         {
-                            BodyFillingValues(dataDivisionEle, CostCentreDataXEle, requiredClear, TalleTor.FusilEnums.PendingType.NONE, true);
+                            BodyFillingValues(dataDivisionEle, CostCentreDataXEle, requiredClear, TalleTor.LandevelEnums.PendingType.NONE, true);
                             UpdateFooterData();
                         }
                     }
@@ -620,7 +620,7 @@ namespace PrivoLia
                     //Body
                     else if (dataDivisionEle.Name.ToString() == "Products")
                     {
-                        BodyFillingValues(dataDivisionEle, CostCentreDataXEle, requiredClear, TalleTor.FusilEnums.PendingType.NONE, true);
+                        BodyFillingValues(dataDivisionEle, CostCentreDataXEle, requiredClear, TalleTor.LandevelEnums.PendingType.NONE, true);
                         UpdateFooterData();
                     }
 
@@ -697,10 +697,10 @@ namespace PrivoLia
                     _transId = 0L;
                     _headerData.Date = DateTime.Now;
                 }
-                TalleTor.Constants.CommonMstData branchData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("BranchId").Value);
+                PrivoLia.CommonMstData branchData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("BranchId").Value);
                 _headerData.Branch = lh.ValidateWithGivenIdAndList(branchData, BranchList);
                 _headerData.Location = lh.GetCommonMstData(ele.Attribute("LocationId").Value);
-                TalleTor.Constants.CommonMstData partyData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("AccountId").Value);
+                PrivoLia.CommonMstData partyData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("AccountId").Value);
                 _headerData.Party = lh.ValidateWithGivenIdAndList(partyData, PartyList);
 
                 _headerData.DueDate = Convert.ToDateTime(ele.Attribute("DueDate").Value);
@@ -713,7 +713,7 @@ namespace PrivoLia
                 // the current contra account is kept.
                 if (contraAccountId > 0)
                 {
-                    TalleTor.Constants.CommonMstData contraAccountData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("ContraAccountId").Value);
+                    PrivoLia.CommonMstData contraAccountData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("ContraAccountId").Value);
                     _headerData.ContraAccount = lh.ValidateWithGivenIdAndList(contraAccountData, ContraAccountList);
                 }
                 if (ele.Attribute("BinId") != null)
@@ -725,19 +725,19 @@ namespace PrivoLia
                 if (ele.Attribute("BeatId") != null) ;
                 if (ele.Attribute("ServiceTaxAccountId") != null)
                 {
-                    TalleTor.Constants.CommonMstData STAccountData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("ServiceTaxAccountId").Value);
+                    PrivoLia.CommonMstData STAccountData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("ServiceTaxAccountId").Value);
                 }
                 if (ele.Attribute("VATAccountId") != null)
                 {
-                    TalleTor.Constants.CommonMstData VATAccountData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("VATAccountId").Value);
+                    PrivoLia.CommonMstData VATAccountData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("VATAccountId").Value);
                 }
                 if (ele.Attribute("CSTAccountId") != null)
                 {
-                    TalleTor.Constants.CommonMstData CSTAccountData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("CSTAccountId").Value);
+                    PrivoLia.CommonMstData CSTAccountData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("CSTAccountId").Value);
                 }
                 if (ele.Attribute("RoundoffAccountId") != null)
                 {
-                    TalleTor.Constants.CommonMstData roundoffData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("RoundoffAccountId").Value);
+                    PrivoLia.CommonMstData roundoffData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("RoundoffAccountId").Value);
                 }
                 if (ele.Attribute("TaxClassId") != null)
                 {
@@ -807,14 +807,14 @@ namespace PrivoLia
                     _transId = 0L;
                     _headerData.Date = DateTime.Now;
                 }
-                TalleTor.Constants.CommonMstData branchData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("BranchId").Value);
+                PrivoLia.CommonMstData branchData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("BranchId").Value);
                 _headerData.Branch = lh.ValidateWithGivenIdAndList(branchData, BranchList);
                 _headerData.Location = lh.GetCommonMstData(ele.Attribute("LocationId").Value);
-                TalleTor.Constants.CommonMstData accountData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("AccountId").Value);
+                PrivoLia.CommonMstData accountData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("AccountId").Value);
                 _headerData.Account = lh.ValidateWithGivenIdAndList(accountData, AccountList);
                 // Account and Party are both resolved from the same AccountId attribute, each
                 // checked against its own list.
-                TalleTor.Constants.CommonMstData partyData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("AccountId").Value);
+                PrivoLia.CommonMstData partyData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("AccountId").Value);
                 _headerData.Party = lh.ValidateWithGivenIdAndList(partyData, PartyList);
 
                 _headerData.DueDate = Convert.ToDateTime(ele.Attribute("DueDate").Value);
@@ -825,7 +825,7 @@ namespace PrivoLia
                 }
                 if (contraAccountId > 0)
                 {
-                    TalleTor.Constants.CommonMstData contraAccountData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("ContraAccountId").Value);
+                    PrivoLia.CommonMstData contraAccountData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("ContraAccountId").Value);
                     _headerData.ContraAccount = lh.ValidateWithGivenIdAndList(contraAccountData, ContraAccountList);
                 }
                 if (ele.Attribute("BinId") != null)
@@ -839,22 +839,22 @@ namespace PrivoLia
                 if (ele.Attribute("BeatId") != null) ;
                 if (ele.Attribute("ServiceTaxAccountId") != null)
                 {
-                    TalleTor.Constants.CommonMstData STAccountData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("ServiceTaxAccountId").Value);
+                    PrivoLia.CommonMstData STAccountData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("ServiceTaxAccountId").Value);
                     _headerData.STAccount = lh.ValidateWithGivenIdAndList(STAccountData, TaxClassList);
                 }
                 if (ele.Attribute("VATAccountId") != null)
                 {
-                    TalleTor.Constants.CommonMstData VATAccountData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("VATAccountId").Value);
+                    PrivoLia.CommonMstData VATAccountData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("VATAccountId").Value);
                     _headerData.VATAccount = lh.ValidateWithGivenIdAndList(VATAccountData, TaxClassList);
                 }
                 if (ele.Attribute("CSTAccountId") != null)
                 {
-                    TalleTor.Constants.CommonMstData CSTAccountData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("CSTAccountId").Value);
+                    PrivoLia.CommonMstData CSTAccountData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("CSTAccountId").Value);
                     _headerData.CSTAccount = lh.ValidateWithGivenIdAndList(CSTAccountData, TaxClassList);
                 }
                 if (ele.Attribute("RoundoffAccountId") != null)
                 {
-                    TalleTor.Constants.CommonMstData roundoffData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("RoundoffAccountId").Value);
+                    PrivoLia.CommonMstData roundoffData = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute("RoundoffAccountId").Value);
                 }
                 if (ele.Attribute("TaxClassId") != null)
                 {

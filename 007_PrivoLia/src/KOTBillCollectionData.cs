@@ -1030,7 +1030,7 @@ namespace PrivoLia
 
                 // Liquor lines take the liquor rate only when it is above zero. With LQDiscRate at
                 // 0, they fall back to the general DiscRate.
-                if (row.IsSerialNoProduct.Equals(Convert.ToInt64(TalleTor.LandevelEnums.BarcodeTypeId.Liquor)) && LQDiscRate > 0)
+                if (row.IsSerialNoProduct.Equals(Convert.ToInt64(PrivoLia.BarcodeTypeId.Liquor)) && LQDiscRate > 0)
                     row.DiscRate = LQDiscRate;
                 else
                     row.DiscRate = DiscRate;
@@ -1039,7 +1039,7 @@ namespace PrivoLia
             {
                 foreach (var row in this._viewModel._kotSummaryBodyDataSource)
                 {
-                    if (row.IsSerialNoProduct.Equals(Convert.ToInt64(TalleTor.LandevelEnums.BarcodeTypeId.Liquor)) && LQDiscRate > 0)
+                    if (row.IsSerialNoProduct.Equals(Convert.ToInt64(PrivoLia.BarcodeTypeId.Liquor)) && LQDiscRate > 0)
                         row.DiscRate = LQDiscRate;
                     else
                         row.DiscRate = DiscRate;
@@ -1049,7 +1049,7 @@ namespace PrivoLia
             {
                 foreach (var row in this._viewModel._kotSplitBodyDataSource)
                 {
-                    if (row.IsSerialNoProduct.Equals(Convert.ToInt64(TalleTor.LandevelEnums.BarcodeTypeId.Liquor)) && LQDiscRate > 0)
+                    if (row.IsSerialNoProduct.Equals(Convert.ToInt64(PrivoLia.BarcodeTypeId.Liquor)) && LQDiscRate > 0)
                         row.DiscRate = LQDiscRate;
                     else
                         row.DiscRate = DiscRate;

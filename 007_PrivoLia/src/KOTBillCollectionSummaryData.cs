@@ -28,8 +28,8 @@ namespace PrivoLia
         private decimal refund = 0;
         private string instrumentNo = string.Empty;
         private string instrumentDetails = string.Empty;
-        private TalleTor.Constants.CommonMstData room = new TalleTor.Constants.CommonMstData();
-        private TalleTor.Constants.PartyMstData incomeAccount = new TalleTor.Constants.PartyMstData();
+        private PrivoLia.CommonMstData room = new PrivoLia.CommonMstData();
+        private PrivoLia.PartyMstData incomeAccount = new PrivoLia.PartyMstData();
         private int assignBillToRoom = 0;
         private decimal qty = 0;
         private decimal gross=0;
@@ -390,7 +390,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.PartyMstData IncomeAccount
+        public PrivoLia.PartyMstData IncomeAccount
         {
             get { return incomeAccount; }
             set
@@ -400,7 +400,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData Room
+        public PrivoLia.CommonMstData Room
         {
             get { return room; }
             set

@@ -1380,7 +1380,7 @@ namespace PrivoLia
         {
             var headerDate  = _viewModel._headerData.Date;
             var headerPriceListId = _viewModel._headerData.PriceList.Id;
-            List<TalleTor.DataModel.ItemRatesData> tempRateList = new List<TalleTor.DataModel.ItemRatesData>();
+            List<PrivoLia.ItemRatesData> tempRateList = new List<PrivoLia.ItemRatesData>();
             tempRateList = _mph.GetMstRatesDataByGivenId(Product.Id);
             if (tempRateList.Count > 0)
             {

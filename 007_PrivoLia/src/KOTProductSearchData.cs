@@ -17,7 +17,7 @@ namespace PrivoLia
     public class KOTProductSearchData : INotifyPropertyChanged
     {
         private KOTViewModel _viewModel;
-        private TalleTor.Helpers.MasterPropertiesHelper _mph;
+        private PrivoLia.MasterPropertiesHelper _mph;
 
         #region Public Properties
         private decimal qty = 0;

@@ -66,7 +66,7 @@ namespace PrivoLia
 		{
 			XElement roomServicesHeaderEle = new XElement("RoomServicesHeader");
 			XElement roomServicesHeaderDataEle = new XElement("RoomServicesHeaderData",
-				new XAttribute("MenuItemId", Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.RoomServices)),
+				new XAttribute("MenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.RoomServices)),
 				new XAttribute("TransId", data.ServiceTransId),
 				new XAttribute("RoomId", _KOTBillCollectionSummaryData.Room.Id),
 				new XAttribute("CustomerName", _serviceHeaderData.Name),
@@ -97,7 +97,7 @@ namespace PrivoLia
 					if (item.HasAttributes)
 					{
 						XElement productsDataEle = new XElement("ProductsData",
-							new XAttribute("MenuItemId", Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.RoomServices)),
+							new XAttribute("MenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.RoomServices)),
 							new XAttribute("TransId", data.ServiceTransId),
 							new XAttribute("RNo", RNo),
 							new XAttribute("PendingId", "0"),
@@ -322,7 +322,7 @@ namespace PrivoLia
 		public XElement GetRoomCollectionXElement(KOTBodyData data)
 		{
 			XElement roomCollectionEle = new XElement("RoomCollection", new XElement("RoomCollectionData",
-				new XAttribute("MenuItemId", Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.RoomServices)),
+				new XAttribute("MenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.RoomServices)),
 				new XAttribute("TransId", data.ServiceTransId),
 				new XAttribute("RNo", 1),
 				new XAttribute("RoomId", _KOTBillCollectionSummaryData.Room.Id),
@@ -399,7 +399,7 @@ namespace PrivoLia
 					new XAttribute("TransId", _transId),
 					new XAttribute("PendingId", _pendingId),
 					new XAttribute("RNo", 1),
-					new XAttribute("PendingTypeId", Convert.ToInt32(TalleTor.FusilEnums.PendingType.AmtMstReceivable)),
+					new XAttribute("PendingTypeId", Convert.ToInt32(TalleTor.LandevelEnums.PendingType.AmtMstReceivable)),
 					new XAttribute("PendingBranchId", _headerData.Branch.Id),
 					new XAttribute("PendingBaseId", _headerData.Party.Id),
 					new XAttribute("PendingItemId", 0),

@@ -27,8 +27,8 @@ namespace PrivoLia
         /// Room and IncomeAccount start as empty instances, so neither is null after construction.
         /// FirePropertyChanged governs what happens when null is assigned later.
         /// </summary>
-        private TalleTor.Constants.CommonMstData room = new TalleTor.Constants.CommonMstData();
-        private TalleTor.Constants.PartyMstData incomeAccount = new TalleTor.Constants.PartyMstData();
+        private PrivoLia.CommonMstData room = new PrivoLia.CommonMstData();
+        private PrivoLia.PartyMstData incomeAccount = new PrivoLia.PartyMstData();
        
         private int assignBillToRoom = 0;
         /// <summary>
@@ -388,7 +388,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.PartyMstData IncomeAccount
+        public PrivoLia.PartyMstData IncomeAccount
         {
             get { return incomeAccount; }
             set
@@ -398,7 +398,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData Room
+        public PrivoLia.CommonMstData Room
         {
             get { return room; }
             set
@@ -499,7 +499,7 @@ namespace PrivoLia
                         {
                             // Assigning through the property re-enters this method with "Room".
                             // The recursion ends at once because Room is no longer null.
-                            Room = new TalleTor.Constants.CommonMstData();
+                            Room = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName.Equals("IncomeAccount"))

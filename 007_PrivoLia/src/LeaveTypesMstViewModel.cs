@@ -11,7 +11,7 @@ namespace PrivoLia
     {
     
         public LeaveTypesMstData _leaveTypesMstData;
-        public List<TalleTor.Constants.MstType> GroupList { get; set; }
+        public List<PrivoLia.MstType> GroupList { get; set; }
         ListHelper lh;
         public List<string> PaidOrUnPaidList = new List<string>();     
         public List<CommonMstData> UnitList = new List<CommonMstData>();

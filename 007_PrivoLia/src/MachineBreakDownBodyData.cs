@@ -8,7 +8,7 @@ namespace PrivoLia
     /// </summary>
     public class MachineBreakDownBodyData : System.ComponentModel.INotifyPropertyChanged
     {
-        public TalleTor.Constants.CommonMstData Machine
+        public PrivoLia.CommonMstData Machine
         {
             get { return machine; }
             set
@@ -120,7 +120,7 @@ namespace PrivoLia
         private string fromTime = string.Empty;
         private string toTime = string.Empty;
         private string totTime = string.Empty;
-        private TalleTor.Constants.CommonMstData machine = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData machine = new PrivoLia.CommonMstData();
         private string shift = string.Empty;
         private string breakDown = string.Empty;
         private string rootCase = string.Empty;
@@ -146,7 +146,7 @@ namespace PrivoLia
                     {
                         if (Machine == null)
                         {
-                            Machine = new TalleTor.Constants.CommonMstData();
+                            Machine = new PrivoLia.CommonMstData();
                         }
                     }
                     else if(propertyName == "FromTime" || propertyName == "ToTime")

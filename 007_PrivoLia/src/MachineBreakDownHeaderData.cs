@@ -41,7 +41,7 @@ namespace PrivoLia
             }
         }
         
-        public TalleTor.Constants.CommonMstData Branch
+        public PrivoLia.CommonMstData Branch
         {
             get { return branch; }
             set
@@ -51,7 +51,7 @@ namespace PrivoLia
             }
         }
 
-        public TalleTor.Constants.CommonMstData Agent
+        public PrivoLia.CommonMstData Agent
         {
             get { return agent; }
             set
@@ -60,7 +60,7 @@ namespace PrivoLia
                 FirePropertyChanges("Agent");
             }
         }
-        public TalleTor.Constants.CommonMstData Transporter
+        public PrivoLia.CommonMstData Transporter
         {
             get { return transporter; }
             set
@@ -141,7 +141,7 @@ namespace PrivoLia
                 FirePropertyChanges("RefBillDate");
             }
         }
-        public TalleTor.Constants.CommonMstData PriceList
+        public PrivoLia.CommonMstData PriceList
         {
             get { return priceList; }
             set
@@ -150,7 +150,7 @@ namespace PrivoLia
                 FirePropertyChanges("PriceList");
             }
         }
-        public TalleTor.Constants.CommonMstData VoucherType
+        public PrivoLia.CommonMstData VoucherType
         {
             get { return voucherType; }
             set
@@ -159,7 +159,7 @@ namespace PrivoLia
                 FirePropertyChanges("VoucherType");
             }
         }
-        public TalleTor.Constants.CommonMstData Executive
+        public PrivoLia.CommonMstData Executive
         {
             get { return executive; }
             set
@@ -269,8 +269,8 @@ namespace PrivoLia
         /// part.
         /// </summary>
         private System.DateTime date = System.DateTime.Now;
-        private TalleTor.Constants.CommonMstData agent = new TalleTor.Constants.CommonMstData();
-        private TalleTor.Constants.CommonMstData transporter = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData agent = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData transporter = new PrivoLia.CommonMstData();
         private string lrNo = string.Empty;
         private System.DateTime lrDate = System.DateTime.Now;
         private string broker = string.Empty;
@@ -297,15 +297,15 @@ namespace PrivoLia
         /// </summary>
         public MachineBreakDownHeaderData()
         {
-            branch = new TalleTor.Constants.CommonMstData();
-            priceList = new TalleTor.Constants.CommonMstData();
-            voucherType = new TalleTor.Constants.CommonMstData();
-            executive = new TalleTor.Constants.CommonMstData();
+            branch = new PrivoLia.CommonMstData();
+            priceList = new PrivoLia.CommonMstData();
+            voucherType = new PrivoLia.CommonMstData();
+            executive = new PrivoLia.CommonMstData();
         }
-        private TalleTor.Constants.CommonMstData branch;
-        private TalleTor.Constants.CommonMstData priceList;
-        private TalleTor.Constants.CommonMstData voucherType;
-        private TalleTor.Constants.CommonMstData executive;
+        private PrivoLia.CommonMstData branch;
+        private PrivoLia.CommonMstData priceList;
+        private PrivoLia.CommonMstData voucherType;
+        private PrivoLia.CommonMstData executive;
         /// <summary>
         /// After raising the event, a null Branch, PriceList, Executive, Agent, Transporter or
         /// VoucherType is replaced by an empty record, so bindings to their members never meet
@@ -323,42 +323,42 @@ namespace PrivoLia
                     {
                         if (Branch == null)
                         {
-                            Branch = new TalleTor.Constants.CommonMstData();
+                            Branch = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "PriceList")
                     {
                         if (PriceList == null)
                         {
-                            PriceList = new TalleTor.Constants.CommonMstData();
+                            PriceList = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "Executive")
                     {
                         if (Executive == null)
                         {
-                            Executive = new TalleTor.Constants.CommonMstData();
+                            Executive = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "Agent")
                     {
                         if (Agent == null)
                         {
-                            Agent = new TalleTor.Constants.CommonMstData();
+                            Agent = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "Transporter")
                     {
                         if (Transporter == null)
                         {
-                            Transporter = new TalleTor.Constants.CommonMstData();
+                            Transporter = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "VoucherType")
                     {
                         if (VoucherType == null)
                         {
-                            VoucherType = new TalleTor.Constants.CommonMstData();
+                            VoucherType = new PrivoLia.CommonMstData();
                         }
                     }
                 }

@@ -7,9 +7,9 @@ namespace PrivoLia
     /// </summary>
     public class TaxClassMstData : System.ComponentModel.INotifyPropertyChanged
     {
-        private TalleTor.Constants.CommonMstData baseData;
-        private TalleTor.Constants.MstType groupData = new TalleTor.Constants.MstType();
-        private TalleTor.Constants.MstType taxType = new TalleTor.Constants.MstType();
+        private PrivoLia.CommonMstData baseData;
+        private PrivoLia.MstType groupData = new PrivoLia.MstType();
+        private PrivoLia.MstType taxType = new PrivoLia.MstType();
         /// <summary>
         /// All rates start at zero, and nothing in this class limits their range or sign.
         /// </summary>
@@ -19,8 +19,8 @@ namespace PrivoLia
         /// Every account starts as an empty PartyMstData, so none is null on a new instance. A null
         /// assigned later is replaced only when a handler is attached.
         /// </summary>
-        private TalleTor.Constants.PartyMstData customsDutyAccountForPurchase = new TalleTor.Constants.PartyMstData(), bedAccountForPurchase = new TalleTor.Constants.PartyMstData(), serviceTaxAccountForPurchase = new TalleTor.Constants.PartyMstData(), edCessAccountForPurchase = new TalleTor.Constants.PartyMstData(), shedCessAccountForPurchase = new TalleTor.Constants.PartyMstData(), vatAccountForPurchase = new TalleTor.Constants.PartyMstData(), cstAccountForPurchase = new TalleTor.Constants.PartyMstData(), addlDutyAccountForPurchase = new TalleTor.Constants.PartyMstData();
-        private TalleTor.Constants.PartyMstData customsDutyAccountForSales = new TalleTor.Constants.PartyMstData(), bedAccountForSales = new TalleTor.Constants.PartyMstData(), serviceTaxAccountForSales = new TalleTor.Constants.PartyMstData(), edCessAccountForSales = new TalleTor.Constants.PartyMstData(), shedCessAccountForSales = new TalleTor.Constants.PartyMstData(), vatAccountForSales = new TalleTor.Constants.PartyMstData(), cstAccountForSales = new TalleTor.Constants.PartyMstData(), addlDutyAccountForSales = new TalleTor.Constants.PartyMstData();
+        private PrivoLia.PartyMstData customsDutyAccountForPurchase = new PrivoLia.PartyMstData(), bedAccountForPurchase = new PrivoLia.PartyMstData(), serviceTaxAccountForPurchase = new PrivoLia.PartyMstData(), edCessAccountForPurchase = new PrivoLia.PartyMstData(), shedCessAccountForPurchase = new PrivoLia.PartyMstData(), vatAccountForPurchase = new PrivoLia.PartyMstData(), cstAccountForPurchase = new PrivoLia.PartyMstData(), addlDutyAccountForPurchase = new PrivoLia.PartyMstData();
+        private PrivoLia.PartyMstData customsDutyAccountForSales = new PrivoLia.PartyMstData(), bedAccountForSales = new PrivoLia.PartyMstData(), serviceTaxAccountForSales = new PrivoLia.PartyMstData(), edCessAccountForSales = new PrivoLia.PartyMstData(), shedCessAccountForSales = new PrivoLia.PartyMstData(), vatAccountForSales = new PrivoLia.PartyMstData(), cstAccountForSales = new PrivoLia.PartyMstData(), addlDutyAccountForSales = new PrivoLia.PartyMstData();
         private int addToCost = 0;
         private bool onMRP = false;
         /// <summary>
@@ -28,9 +28,9 @@ namespace PrivoLia
         /// collection, even with null, is therefore not seen by existing bindings. Only changes
         /// inside the collection are reported, through its own events.
         /// </summary>
-        public System.Collections.ObjectModel.ObservableCollection<TalleTor.DataModel.TaxClassGstData> gstDataSource = new System.Collections.ObjectModel.ObservableCollection<TalleTor.DataModel.TaxClassGstData>();
+        public System.Collections.ObjectModel.ObservableCollection<PrivoLia.TaxClassGstData> gstDataSource = new System.Collections.ObjectModel.ObservableCollection<PrivoLia.TaxClassGstData>();
 
-        public System.Collections.ObjectModel.ObservableCollection<TalleTor.DataModel.TaxClassGstData> GSTDataSource
+        public System.Collections.ObjectModel.ObservableCollection<PrivoLia.TaxClassGstData> GSTDataSource
         {
             get { return gstDataSource; }
             set { gstDataSource = value; }
@@ -48,18 +48,18 @@ namespace PrivoLia
             set { addToCost = value; FirePropertyChanged("AddToCost"); }
         }
 
-        public TalleTor.Constants.CommonMstData BaseData
+        public PrivoLia.CommonMstData BaseData
         {
             get { return baseData; }
             set { baseData = value; FirePropertyChanged("BaseData"); }
         }
 
-        public TalleTor.Constants.MstType TaxType
+        public PrivoLia.MstType TaxType
         {
             get { return taxType; }
             set { taxType = value; FirePropertyChanged("TaxType"); }
         }
-        public TalleTor.Constants.MstType GroupData
+        public PrivoLia.MstType GroupData
         {
             get { return groupData; }
             set { groupData = value; FirePropertyChanged("GroupData"); }
@@ -114,82 +114,82 @@ namespace PrivoLia
             get { return doesNotPostToSalesAccount; }
             set { doesNotPostToSalesAccount = value; FirePropertyChanged("DoesNotPostToSalesAccount"); }
         }
-        public TalleTor.Constants.PartyMstData CustomsDutyAccountForPurchase
+        public PrivoLia.PartyMstData CustomsDutyAccountForPurchase
         {
             get { return customsDutyAccountForPurchase; }
             set { customsDutyAccountForPurchase = value; FirePropertyChanged("CustomsDutyAccountForPurchase"); }
         }
-        public TalleTor.Constants.PartyMstData BEDAccountForPurchase
+        public PrivoLia.PartyMstData BEDAccountForPurchase
         {
             get { return bedAccountForPurchase; }
             set { bedAccountForPurchase = value; FirePropertyChanged("BEDAccountForPurchase"); }
         }
-        public TalleTor.Constants.PartyMstData ServiceTaxAccountForPurchase
+        public PrivoLia.PartyMstData ServiceTaxAccountForPurchase
         {
             get { return serviceTaxAccountForPurchase; }
             set { serviceTaxAccountForPurchase = value; FirePropertyChanged("ServiceTaxAccountForPurchase"); }
         }
-        public TalleTor.Constants.PartyMstData EdCessAccountForPurchase
+        public PrivoLia.PartyMstData EdCessAccountForPurchase
         {
             get { return edCessAccountForPurchase; }
             set { edCessAccountForPurchase = value; FirePropertyChanged("EdCessAccountForPurchase"); }
         }
-        public TalleTor.Constants.PartyMstData SHEdCessAccountForPurchase
+        public PrivoLia.PartyMstData SHEdCessAccountForPurchase
         {
             get { return shedCessAccountForPurchase; }
             set { shedCessAccountForPurchase = value; FirePropertyChanged("SHEdCessAccountForPurchase"); }
         }
-        public TalleTor.Constants.PartyMstData VATAccountForPurchase
+        public PrivoLia.PartyMstData VATAccountForPurchase
         {
             get { return vatAccountForPurchase; }
             set { vatAccountForPurchase = value; FirePropertyChanged("VATAccountForPurchase"); }
         }
-        public TalleTor.Constants.PartyMstData CSTAccountForPurchase
+        public PrivoLia.PartyMstData CSTAccountForPurchase
         {
             get { return cstAccountForPurchase; }
             set { cstAccountForPurchase = value; FirePropertyChanged("CSTAccountForPurchase"); }
         }
-        public TalleTor.Constants.PartyMstData AddlDutyAccountForPurchase
+        public PrivoLia.PartyMstData AddlDutyAccountForPurchase
         {
             get { return addlDutyAccountForPurchase; }
             set { addlDutyAccountForPurchase = value; FirePropertyChanged("AddlDutyAccountForPurchase"); }
         }
-        public TalleTor.Constants.PartyMstData CustomsDutyAccountForSales
+        public PrivoLia.PartyMstData CustomsDutyAccountForSales
         {
             get { return customsDutyAccountForSales; }
             set { customsDutyAccountForSales = value; FirePropertyChanged("CustomsDutyAccountForSales"); }
         }
-        public TalleTor.Constants.PartyMstData BEDAccountForSales
+        public PrivoLia.PartyMstData BEDAccountForSales
         {
             get { return bedAccountForSales; }
             set { bedAccountForSales = value; FirePropertyChanged("BEDAccountForSales"); }
         }
-        public TalleTor.Constants.PartyMstData ServiceTaxAccountForSales
+        public PrivoLia.PartyMstData ServiceTaxAccountForSales
         {
             get { return serviceTaxAccountForSales; }
             set { serviceTaxAccountForSales = value; FirePropertyChanged("ServiceTaxAccountForSales"); }
         }
-        public TalleTor.Constants.PartyMstData EdCessAccountForSales
+        public PrivoLia.PartyMstData EdCessAccountForSales
         {
             get { return edCessAccountForSales; }
             set { edCessAccountForSales = value; FirePropertyChanged("EdCessAccountForSales"); }
         }
-        public TalleTor.Constants.PartyMstData SHEdCessAccountForSales
+        public PrivoLia.PartyMstData SHEdCessAccountForSales
         {
             get { return shedCessAccountForSales; }
             set { shedCessAccountForSales = value; FirePropertyChanged("SHEdCessAccountForSales"); }
         }
-        public TalleTor.Constants.PartyMstData VATAccountForSales
+        public PrivoLia.PartyMstData VATAccountForSales
         {
             get { return vatAccountForSales; }
             set { vatAccountForSales = value; FirePropertyChanged("VATAccountForSales"); }
         }
-        public TalleTor.Constants.PartyMstData CSTAccountForSales
+        public PrivoLia.PartyMstData CSTAccountForSales
         {
             get { return cstAccountForSales; }
             set { cstAccountForSales = value; FirePropertyChanged("CSTAccountForSales"); }
         }
-        public TalleTor.Constants.PartyMstData AddlDutyAccountForSales
+        public PrivoLia.PartyMstData AddlDutyAccountForSales
         {
             get { return addlDutyAccountForSales; }
             set { addlDutyAccountForSales = value; FirePropertyChanged("AddlDutyAccountForSales"); }
@@ -200,14 +200,14 @@ namespace PrivoLia
         /// </summary>
         public TaxClassMstData()
         {
-            baseData = new TalleTor.Constants.CommonMstData();
+            baseData = new PrivoLia.CommonMstData();
         }
         /// <summary>
         /// The id and name go only into BaseData, and every other member keeps its field default.
         /// </summary>
         public TaxClassMstData(long id, string name)
         {
-            baseData = new TalleTor.Constants.CommonMstData(id, name);
+            baseData = new PrivoLia.CommonMstData(id, name);
         }
 
         #region NotifyChanges
@@ -231,75 +231,75 @@ namespace PrivoLia
                     // so a null BaseData is kept as assigned.
                     if (propertyName == "TaxType")
                     {
-                        if (TaxType == null) TaxType = new TalleTor.Constants.MstType();
+                        if (TaxType == null) TaxType = new PrivoLia.MstType();
                     }
                     else if (propertyName == "GroupData")
                     {
-                        if (GroupData == null) GroupData = new TalleTor.Constants.MstType();
+                        if (GroupData == null) GroupData = new PrivoLia.MstType();
                     }
                     else if (propertyName == "CustomsDutyAccountForPurchase")
                     {
-                        if (CustomsDutyAccountForPurchase == null) CustomsDutyAccountForPurchase = new TalleTor.Constants.PartyMstData();
+                        if (CustomsDutyAccountForPurchase == null) CustomsDutyAccountForPurchase = new PrivoLia.PartyMstData();
                     }
                     else if (propertyName == "BEDAccountForPurchase")
                     {
-                        if (BEDAccountForPurchase == null) BEDAccountForPurchase = new TalleTor.Constants.PartyMstData();
+                        if (BEDAccountForPurchase == null) BEDAccountForPurchase = new PrivoLia.PartyMstData();
                     }
                     else if (propertyName == "AddlDutyAccountForPurchase")
                     {
-                        if (AddlDutyAccountForPurchase == null) AddlDutyAccountForPurchase = new TalleTor.Constants.PartyMstData();
+                        if (AddlDutyAccountForPurchase == null) AddlDutyAccountForPurchase = new PrivoLia.PartyMstData();
                     }
                     else if (propertyName == "ServiceTaxAccountForPurchase")
                     {
-                        if (ServiceTaxAccountForPurchase == null) ServiceTaxAccountForPurchase = new TalleTor.Constants.PartyMstData();
+                        if (ServiceTaxAccountForPurchase == null) ServiceTaxAccountForPurchase = new PrivoLia.PartyMstData();
                     }
                     else if (propertyName == "EdCessAccountForPurchase")
                     {
-                        if (EdCessAccountForPurchase == null) EdCessAccountForPurchase = new TalleTor.Constants.PartyMstData();
+                        if (EdCessAccountForPurchase == null) EdCessAccountForPurchase = new PrivoLia.PartyMstData();
                     }
                     else if (propertyName == "SHEdCessAccountForPurchase")
                     {
-                        if (SHEdCessAccountForPurchase == null) SHEdCessAccountForPurchase = new TalleTor.Constants.PartyMstData();
+                        if (SHEdCessAccountForPurchase == null) SHEdCessAccountForPurchase = new PrivoLia.PartyMstData();
                     }
                     else if (propertyName == "VATAccountForPurchase")
                     {
-                        if (VATAccountForPurchase == null) VATAccountForPurchase = new TalleTor.Constants.PartyMstData();
+                        if (VATAccountForPurchase == null) VATAccountForPurchase = new PrivoLia.PartyMstData();
                     }
                     else if (propertyName == "CSTAccountForPurchase")
                     {
-                        if (CSTAccountForPurchase == null) CSTAccountForPurchase = new TalleTor.Constants.PartyMstData();
+                        if (CSTAccountForPurchase == null) CSTAccountForPurchase = new PrivoLia.PartyMstData();
                     }
                     else if (propertyName == "CustomsDutyAccountForSales")
                     {
-                        if (CustomsDutyAccountForSales == null) CustomsDutyAccountForSales = new TalleTor.Constants.PartyMstData();
+                        if (CustomsDutyAccountForSales == null) CustomsDutyAccountForSales = new PrivoLia.PartyMstData();
                     }
                     else if (propertyName == "AddlDutyAccountForSales")
                     {
-                        if (AddlDutyAccountForSales == null) AddlDutyAccountForSales = new TalleTor.Constants.PartyMstData();
+                        if (AddlDutyAccountForSales == null) AddlDutyAccountForSales = new PrivoLia.PartyMstData();
                     }
                     else if (propertyName == "BEDAccountForSales")
                     {
-                        if (BEDAccountForSales == null) BEDAccountForSales = new TalleTor.Constants.PartyMstData();
+                        if (BEDAccountForSales == null) BEDAccountForSales = new PrivoLia.PartyMstData();
                     }
                     else if (propertyName == "ServiceTaxAccountForSales")
                     {
-                        if (ServiceTaxAccountForSales == null) ServiceTaxAccountForSales = new TalleTor.Constants.PartyMstData();
+                        if (ServiceTaxAccountForSales == null) ServiceTaxAccountForSales = new PrivoLia.PartyMstData();
                     }
                     else if (propertyName == "EdCessAccountForSales")
                     {
-                        if (EdCessAccountForSales == null) EdCessAccountForSales = new TalleTor.Constants.PartyMstData();
+                        if (EdCessAccountForSales == null) EdCessAccountForSales = new PrivoLia.PartyMstData();
                     }
                     else if (propertyName == "SHEdCessAccountForSales")
                     {
-                        if (SHEdCessAccountForSales == null) SHEdCessAccountForSales = new TalleTor.Constants.PartyMstData();
+                        if (SHEdCessAccountForSales == null) SHEdCessAccountForSales = new PrivoLia.PartyMstData();
                     }
                     else if (propertyName == "VATAccountForSales")
                     {
-                        if (VATAccountForSales == null) VATAccountForSales = new TalleTor.Constants.PartyMstData();
+                        if (VATAccountForSales == null) VATAccountForSales = new PrivoLia.PartyMstData();
                     }
                     else if (propertyName == "CSTAccountForSales")
                     {
-                        if (CSTAccountForSales == null) CSTAccountForSales = new TalleTor.Constants.PartyMstData();
+                        if (CSTAccountForSales == null) CSTAccountForSales = new PrivoLia.PartyMstData();
                     }
                 }
             }
@@ -317,15 +317,15 @@ namespace PrivoLia
     /// </summary>
     public class UserMstData : System.ComponentModel.INotifyPropertyChanged
     {
-        private TalleTor.Constants.CommonMstData baseData;
+        private PrivoLia.CommonMstData baseData;
         private string password = string.Empty;
         /// <summary>
         /// UserRole starts empty, but unlike BaseData, a null assigned to it later is never
         /// replaced.
         /// </summary>
-        private TalleTor.Constants.CommonMstData userRole = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData userRole = new PrivoLia.CommonMstData();
         private string voucherSeriesText = string.Empty;
-        private System.Collections.ObjectModel.ObservableCollection<TalleTor.DataModel.UserRoleApplicableBranchesData> appBranchesDataSource = new System.Collections.ObjectModel.ObservableCollection<TalleTor.DataModel.UserRoleApplicableBranchesData>();
+        private System.Collections.ObjectModel.ObservableCollection<PrivoLia.UserRoleApplicableBranchesData> appBranchesDataSource = new System.Collections.ObjectModel.ObservableCollection<PrivoLia.UserRoleApplicableBranchesData>();
         private int userCodeId = 0;
         private decimal maxDiscountRate = decimal.Zero;
 
@@ -345,12 +345,12 @@ namespace PrivoLia
             get { return voucherSeriesText; }
             set { voucherSeriesText = value; FirePropertyChanged("VoucherSeriesText"); }
         }
-        public TalleTor.Constants.CommonMstData UserRole
+        public PrivoLia.CommonMstData UserRole
         {
             get { return userRole; }
             set { userRole = value; FirePropertyChanged("UserRole"); }
         }
-        public TalleTor.Constants.CommonMstData BaseData
+        public PrivoLia.CommonMstData BaseData
         {
             get { return baseData; }
             set { baseData = value; FirePropertyChanged("BaseData"); }
@@ -366,7 +366,7 @@ namespace PrivoLia
         /// The setter raises no PropertyChanged, so a new collection assigned here is not picked up
         /// by existing bindings. A null value is stored as given.
         /// </summary>
-        public System.Collections.ObjectModel.ObservableCollection<TalleTor.DataModel.UserRoleApplicableBranchesData> AppBranchesDataSource
+        public System.Collections.ObjectModel.ObservableCollection<PrivoLia.UserRoleApplicableBranchesData> AppBranchesDataSource
         {
             get { return appBranchesDataSource; }
             set { appBranchesDataSource = value; }
@@ -387,7 +387,7 @@ namespace PrivoLia
                     PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
                     if (propertyName == "BaseData")
                     {
-                        if (BaseData == null) BaseData = new TalleTor.Constants.CommonMstData();
+                        if (BaseData == null) BaseData = new PrivoLia.CommonMstData();
                     }
                     else if (propertyName.Equals("MaxDiscountRate"))
                     {
@@ -406,7 +406,7 @@ namespace PrivoLia
 
         public UserMstData()
         {
-            baseData = new TalleTor.Constants.CommonMstData();
+            baseData = new PrivoLia.CommonMstData();
         }
         /// <summary>
         /// The id and name go only into BaseData. The password, voucher series text and branch list
@@ -414,7 +414,7 @@ namespace PrivoLia
         /// </summary>
         public UserMstData(long id, string name)
         {
-            baseData = new TalleTor.Constants.CommonMstData(id, name);
+            baseData = new PrivoLia.CommonMstData(id, name);
         }
 
         #region INotifyPropertyChanged Members

@@ -96,9 +96,9 @@ namespace PrivoLia
             }
         }
 
-        private TalleTor.Constants.CommonMstData unUsedMaster =
-            new TalleTor.Constants.CommonMstData();
-        public TalleTor.Constants.CommonMstData UnUsedMaster
+        private PrivoLia.CommonMstData unUsedMaster =
+            new PrivoLia.CommonMstData();
+        public PrivoLia.CommonMstData UnUsedMaster
         {
             get { return unUsedMaster; }
             set

@@ -281,7 +281,7 @@ namespace PrivoLia
         /// A new CommonMstData is created for every instance, so BaseData is not null unless a
         /// caller sets it to null.
         /// </summary>
-        public TalleTor.Constants.CommonMstData BaseData { get; set; } = new TalleTor.Constants.CommonMstData();
+        public PrivoLia.CommonMstData BaseData { get; set; } = new PrivoLia.CommonMstData();
         /// <summary>
         /// TaxTypeId is a plain field with no initializer, so it stays at zero until a caller
         /// assigns it.

@@ -242,7 +242,7 @@ namespace PrivoLia
                             // boxed enum always returns false, which would leave IsMB at 0 even
                             // for IMEI products.
                             if (mstBaseUnit.IsSerialNoProduct.Equals(Convert.ToInt64
-                    (TalleTor.LandevelEnums.BarcodeTypeId.IMEI)))
+                    (PrivoLia.BarcodeTypeId.IMEI)))
                                 IsMB = 1;
                             else
                                 IsMB = 0;

@@ -1562,9 +1562,9 @@ namespace PrivoLia
                         // All three lookups are keyed on Branch.Id. The Set methods read fields
                         // from each result directly, so every lookup must return an object, even
                         // for an Id that matches nothing.
-                        TalleTor.DataModel.AccountAddressData addressData = _mph.GetMstAddressDataByGivenId(Branch.Id);
-                        TalleTor.DataModel.AccountRegistrationInfoData registrationInfoData = _mph.GetMstRegistrationInfoDataByGivenId(Branch.Id);
-                        TalleTor.DataModel.AccountBankInfoData bankInfoData = _mph.GetMstBankInfoDataByGivenId(Branch.Id);
+                        PrivoLia.AccountAddressData addressData = _mph.GetMstAddressDataByGivenId(Branch.Id);
+                        PrivoLia.AccountRegistrationInfoData registrationInfoData = _mph.GetMstRegistrationInfoDataByGivenId(Branch.Id);
+                        PrivoLia.AccountBankInfoData bankInfoData = _mph.GetMstBankInfoDataByGivenId(Branch.Id);
                         // Each Set call assigns through the public properties, so every branch
                         // field raises its own change notification.
                         SetBranchAddressData(addressData);
@@ -1600,10 +1600,10 @@ namespace PrivoLia
                         // Each lookup uses Party.Id, and each result is dereferenced without a
                         // null check in the methods called below. The delivery address record is
                         // fetched but not applied to any field here.
-                        TalleTor.DataModel.AccountPreferencesData accountPreferencesdata = _mph.GetMstAccountPreferencesDataByGivenId(Party.Id);
-                        TalleTor.DataModel.AccountAddressData addressData = _mph.GetMstAddressDataByGivenId(Party.Id);
-                        TalleTor.DataModel.AccountAddressData DeliveryAddressData = _mph.GetMstDeliveryAddressDataByGivenId(Party.Id);
-                        TalleTor.DataModel.AccountRegistrationInfoData registrationInfoData = _mph.GetMstRegistrationInfoDataByGivenId(Party.Id);
+                        PrivoLia.AccountPreferencesData accountPreferencesdata = _mph.GetMstAccountPreferencesDataByGivenId(Party.Id);
+                        PrivoLia.AccountAddressData addressData = _mph.GetMstAddressDataByGivenId(Party.Id);
+                        PrivoLia.AccountAddressData DeliveryAddressData = _mph.GetMstDeliveryAddressDataByGivenId(Party.Id);
+                        PrivoLia.AccountRegistrationInfoData registrationInfoData = _mph.GetMstRegistrationInfoDataByGivenId(Party.Id);
                         // The address and registration details are copied before the currency
                         // step. Any currency change then triggers its own exchange rate lookup
                         // through the Currency branch.
@@ -1703,7 +1703,7 @@ namespace PrivoLia
         /// Party-prefixed fields are both filled from the same party and address record. They hold
         /// matching values right after a party change.
         /// </summary>
-        private void SetPartyAddressData(TalleTor.DataModel.AccountAddressData addressData)
+        private void SetPartyAddressData(PrivoLia.AccountAddressData addressData)
         {
             Customer = Party.Name;
             MobileNo = addressData.MobileNo;
@@ -1734,7 +1734,7 @@ namespace PrivoLia
         /// Every registration number is overwritten, including with whatever empty values the
         /// lookup returns for a party without them.
         /// </summary>
-        private void SetPartyRegistrationInfoData(TalleTor.DataModel.AccountRegistrationInfoData registrationInfoData)
+        private void SetPartyRegistrationInfoData(PrivoLia.AccountRegistrationInfoData registrationInfoData)
         {
             PartyPAN = registrationInfoData.PAN;
             PartyTIN = registrationInfoData.TIN;
@@ -1749,7 +1749,7 @@ namespace PrivoLia
         /// Overwrites all branch registration fields from the lookup result. Nothing is kept from
         /// the previous branch.
         /// </summary>
-        private void SetBranchRegistrationInfoData(TalleTor.DataModel.AccountRegistrationInfoData registrationInfoData)
+        private void SetBranchRegistrationInfoData(PrivoLia.AccountRegistrationInfoData registrationInfoData)
         {
             BranchPAN = registrationInfoData.PAN;
             BranchTIN = registrationInfoData.TIN;
@@ -1764,7 +1764,7 @@ namespace PrivoLia
         /// Copies three account, bank and branch-detail slots. Slot numbers are kept as they are in
         /// the lookup result.
         /// </summary>
-        private void SetBranchBankInfoData(TalleTor.DataModel.AccountBankInfoData bankInfoData)
+        private void SetBranchBankInfoData(PrivoLia.AccountBankInfoData bankInfoData)
         {
             BranchAccountNo1 = bankInfoData.AccountNo1;
             BranchAccountNo2 = bankInfoData.AccountNo2;
@@ -1781,7 +1781,7 @@ namespace PrivoLia
         /// All branch address fields are replaced together, so values from a previously chosen
         /// branch never survive a branch change.
         /// </summary>
-        private void SetBranchAddressData(TalleTor.DataModel.AccountAddressData addressData)
+        private void SetBranchAddressData(PrivoLia.AccountAddressData addressData)
         {
             BranchAddress1 = addressData.Address1;
             BranchAddress2 = addressData.Address2;
@@ -1802,7 +1802,7 @@ namespace PrivoLia
         /// Sets the party's preferred currency when party-wise currencies are enabled
         /// </summary>
         /// <param name="accountPreferencesdata"></param>
-        public void GetPartyWiseCurrencies(TalleTor.DataModel.AccountPreferencesData accountPreferencesdata)
+        public void GetPartyWiseCurrencies(PrivoLia.AccountPreferencesData accountPreferencesdata)
         {
             // The party's preferred currency is applied only when the login option is on, a party
             // with an Id above zero is chosen, and the preference holds a currency with an Id

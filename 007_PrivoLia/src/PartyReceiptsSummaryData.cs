@@ -23,7 +23,7 @@ namespace PrivoLia
         /// <summary>
         /// Starts as an empty instance, so readers need no null check before anything is assigned.
         /// </summary>
-        Constants.MstType roundoffType = new Constants.MstType();
+        PrivoLia.MstType roundoffType = new PrivoLia.MstType();
         decimal roundoff = 0;
         decimal totalAmount = 0;
 
@@ -60,7 +60,7 @@ namespace PrivoLia
                     {
                         if(RoundoffType == null)
                         {
-                            RoundoffType = new Constants.MstType();
+                            RoundoffType = new PrivoLia.MstType();
                         }
                     }
                 }
@@ -218,7 +218,7 @@ namespace PrivoLia
         /// Reading this after any set never returns null, because FirePropertyChanges swaps a null
         /// for a new instance.
         /// </summary>
-        public Constants.MstType RoundoffType
+        public PrivoLia.MstType RoundoffType
         {
             get { return roundoffType; }
             set

@@ -4,7 +4,6 @@ using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Utility;
-using MstType = TalleTor.Constants.MstType;
 
 namespace PrivoLia
 {

@@ -814,13 +814,13 @@ namespace PrivoLia {
             return 0;
         }
 
-        private void SetBranchAddressData(TalleTor.DataModel.AccountAddressData addressData) {
+        private void SetBranchAddressData(PrivoLia.AccountAddressData addressData) {
             this.FromBranchAddress1 = addressData.Address1;
             this.FromBranchAddress2 = addressData.Address2;
             this.FromBranchAddress3 = addressData.Address3;
         }
 
-        private void SetToBranchAddressAndRegistrationInfo(TalleTor.DataModel.AccountAddressData addressData) {
+        private void SetToBranchAddressAndRegistrationInfo(PrivoLia.AccountAddressData addressData) {
             this.ToBranchAddress1 = addressData.Address1;
             this.ToBranchAddress2 = addressData.Address2;
             this.ToBranchAddress3 = addressData.Address3;

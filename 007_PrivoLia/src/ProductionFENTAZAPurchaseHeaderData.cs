@@ -90,7 +90,7 @@ namespace PrivoLia
        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged = delegate { };
         private ProductionFENTAZAPurchaseViewModel _viewModel;
       
-        TalleTor.Helpers.MasterPropertiesHelper _mph;
+        PrivoLia.MasterPropertiesHelper _mph;
         ListHelper lh;
         /// <summary>
         /// The view model is stored, not checked. Most cases in FirePropertyChanges dereference it
@@ -100,7 +100,7 @@ namespace PrivoLia
         {
             lh = new ListHelper();
             _viewModel = viewModel;
-            _mph = new TalleTor.Helpers.MasterPropertiesHelper();
+            _mph = new PrivoLia.MasterPropertiesHelper();
             branch = new CommonMstData();
             location = new CommonMstData();
             party = new CommonMstData();

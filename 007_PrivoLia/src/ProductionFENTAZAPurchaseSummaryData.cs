@@ -24,7 +24,7 @@ namespace PrivoLia
         private decimal net = 0;
         private decimal charges = 0;
         private decimal deductions = 0;
-        private TalleTor.Constants.MstType roundoffType = new TalleTor.Constants.MstType();
+        private PrivoLia.MstType roundoffType = new PrivoLia.MstType();
         private decimal roundoff = 0;
         private decimal billDiscRate = 0;
         private decimal billDisc = 0;
@@ -104,7 +104,7 @@ namespace PrivoLia
         public decimal AssValInCC { get => assValInCC; set { assValInCC = value; FirePropertyChanges("AssValInCC"); } }
         public decimal Charges { get => charges; set { charges = value; FirePropertyChanges("Charges"); } }
         public decimal Deductions { get => deductions; set { deductions = value; FirePropertyChanges("Deductions"); } }
-        public TalleTor.Constants.MstType RoundoffType { get => roundoffType; set { roundoffType = value; FirePropertyChanges("RoundoffType"); } }
+        public PrivoLia.MstType RoundoffType { get => roundoffType; set { roundoffType = value; FirePropertyChanges("RoundoffType"); } }
         public decimal BillDiscRate { get => billDiscRate; set { billDiscRate = value; FirePropertyChanges("BillDiscRate"); } }
         public decimal BillDisc { get => billDisc; set { billDisc = value; FirePropertyChanges("BillDisc"); } }
         public decimal Payments { get => payments; set { payments = value; FirePropertyChanges("Payments"); } }
@@ -208,7 +208,7 @@ namespace PrivoLia
                 // Assigning a replacement raises this notice again, so the calculation then runs
                 // once inside that nested call and once more here.
                 if (RoundoffType == null)
-                    RoundoffType = new TalleTor.Constants.MstType();
+                    RoundoffType = new PrivoLia.MstType();
 
                 if (RoundoffType != null)
                 {

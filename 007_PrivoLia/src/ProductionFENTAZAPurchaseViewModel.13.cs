@@ -74,7 +74,7 @@ namespace PrivoLia
         {
             var xElementPendingBalance = new XElement("Pending");
 
-            if (_headerData.Party.TypeId.Equals(Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.Cash)) == false && _headerData.Party.TypeId.Equals(Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.BankPaymentGateWayAccount)) == false)
+            if (_headerData.Party.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Cash)) == false && _headerData.Party.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.BankPaymentGateWayAccount)) == false)
             {
                 // The pending id is shared instance state and grows by one per row written.
                 // Calling this more than once for one save therefore yields distinct ids.
@@ -84,7 +84,7 @@ namespace PrivoLia
                         new XAttribute("MenuItemId", _menuItemId),
                         new XAttribute("TransId", _transId),
                         new XAttribute("RNo", 1),
-                        new XAttribute("PendingTypeId", Convert.ToInt32(TalleTor.FusilEnums.PendingType.PurchaseInvoices)),
+                        new XAttribute("PendingTypeId", Convert.ToInt32(TalleTor.LandevelEnums.PendingType.PurchaseInvoices)),
                         new XAttribute("PendingBranchId", _headerData.Branch.Id),
                         new XAttribute("PendingBaseId", _headerData.Party.Id),
                         new XAttribute("PendingItemId", 0),
@@ -308,7 +308,7 @@ namespace PrivoLia
             foreach (var item in filterList)
             {
                 i = i + 1;
-                if (!item.PendingTypeId.Equals(Convert.ToInt32(TalleTor.FusilEnums.PendingType.RequirementDocumentPlan)))
+                if (!item.PendingTypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.PendingType.RequirementDocumentPlan)))
                 {
                     // Received quantity is in base units and is valued at gross.
                     var xElementStockLedgerData = new VoucherDataHelper().GetStockLedgerDataXElement(_menuItemId, _transId, i, item.DateAsString, _headerData.Branch.Id, _headerData.Location.Id, item.Product.Id, item.QtyInBase, item.Gross, 0,0,item.Size.Id,item.Color.Id, _headerData.StorageBin.Id, 0, string.Empty, 0);
@@ -365,7 +365,7 @@ namespace PrivoLia
         {
             var xElementPendingBalance = new XElement("Pending");
 
-            if (_headerData.Party.TypeId.Equals(Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.Cash)) == false && _headerData.Party.TypeId.Equals(Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.BankPaymentGateWayAccount)) == false)
+            if (_headerData.Party.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Cash)) == false && _headerData.Party.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.BankPaymentGateWayAccount)) == false)
             {
                 this._pendingId = this._pendingId + 1;
                 var xElementData = new XElement("PendingData",
@@ -373,7 +373,7 @@ namespace PrivoLia
                         new XAttribute("PendingId", _pendingId),
                         new XAttribute("TransId", _transId),
                         new XAttribute("RNo", 1),
-                        new XAttribute("PendingTypeId", Convert.ToInt32(TalleTor.FusilEnums.PendingType.PurchaseReturns)),
+                        new XAttribute("PendingTypeId", Convert.ToInt32(TalleTor.LandevelEnums.PendingType.PurchaseReturns)),
                         new XAttribute("PendingBranchId", _headerData.Branch.Id),
                         new XAttribute("PendingBaseId", filterList[0].Party.Id),
                         new XAttribute("PendingItemId", 0),

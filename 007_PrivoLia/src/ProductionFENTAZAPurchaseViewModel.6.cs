@@ -222,7 +222,7 @@ namespace PrivoLia
         /// per serial, so qty 5 becomes five lines of 1. RMA products and non-unique products keep
         /// the row quantity, for example 5.
         /// </summary>
-        public decimal GetRMAQty(int isUnique, decimal qty, Constants.CommonMstData product)
+        public decimal GetRMAQty(int isUnique, decimal qty, PrivoLia.CommonMstData product)
         {
             // isUnique is compared with exactly 1. Any other value keeps the full quantity.
             if (isUnique.Equals(1))

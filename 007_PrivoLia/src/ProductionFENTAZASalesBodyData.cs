@@ -1678,7 +1678,7 @@ namespace PrivoLia
                 // Rows are rebuilt from the size set on the order screen, and on the sales voucher
                 // only while it is not being filled for edit. When a sales voucher is edited, the
                 // branch below rescales the existing pending rows instead.
-                if ((_viewModel._menuItemId == Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.ProductionFENTAZAOrder)) || (_viewModel._menuItemId == Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.ProductionFENTAZASalesVoucher) && !_viewModel._editModeFilling))
+                if ((_viewModel._menuItemId == Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.ProductionFENTAZAOrder)) || (_viewModel._menuItemId == Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.ProductionFENTAZASalesVoucher) && !_viewModel._editModeFilling))
                 {
                     if (SizeSet != null && SizeSet.Id > 0)
                     {
@@ -1710,7 +1710,7 @@ namespace PrivoLia
                         }
                     }
                 }
-                else if (_viewModel._menuItemId == Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.ProductionFENTAZASalesVoucher))
+                else if (_viewModel._menuItemId == Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.ProductionFENTAZASalesVoucher))
                 {
                     if (noofPacks <= pendingBalancePacks)
                     {

@@ -8,7 +8,7 @@ namespace PrivoLia
     /// </summary>
     public class ProductionFENTAZAStagesExecutionBodyData : System.ComponentModel.INotifyPropertyChanged
     {
-        public TalleTor.Constants.CommonMstData StorageBin
+        public PrivoLia.CommonMstData StorageBin
         {
             get { return storageBin; }
             set
@@ -26,7 +26,7 @@ namespace PrivoLia
                 FirePropertyChanged("CurrentScreenMenuItemId");
             }
         }
-        public TalleTor.Constants.CommonMstData Executive
+        public PrivoLia.CommonMstData Executive
         {
             get { return executive; }
             set
@@ -56,7 +56,7 @@ namespace PrivoLia
                 FirePropertyChanged("IsStatusEnabled");
             }
         }
-        public TalleTor.Constants.CommonMstData Product
+        public PrivoLia.CommonMstData Product
         {
             get { return product; }
             set
@@ -65,7 +65,7 @@ namespace PrivoLia
                 FirePropertyChanged("Product");
             }
         }
-        public TalleTor.Constants.CommonMstData SizeSet
+        public PrivoLia.CommonMstData SizeSet
         {
             get { return sizeSet; }
             set
@@ -86,7 +86,7 @@ namespace PrivoLia
                 FirePropertyChanged("RejectedQty");
             }
         }
-        public TalleTor.Constants.MstType Issued
+        public PrivoLia.MstType Issued
         {
             get
             {
@@ -149,7 +149,7 @@ namespace PrivoLia
                 FirePropertyChanged("Index");
             }
         }
-        public TalleTor.Constants.CommonMstData Stage
+        public PrivoLia.CommonMstData Stage
         {
             get
             {
@@ -186,7 +186,7 @@ namespace PrivoLia
             }
         }
 
-        private TalleTor.Constants.CommonMstData stage = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData stage = new PrivoLia.CommonMstData();
         private int sequence = 0;
         private string index = string.Empty;
         private int status = 0;
@@ -197,20 +197,20 @@ namespace PrivoLia
         /// Issued is of type MstType, not CommonMstData like the other lookups, so its empty
         /// default is a different type.
         /// </summary>
-        private TalleTor.Constants.MstType issued = new TalleTor.Constants.MstType();
+        private PrivoLia.MstType issued = new PrivoLia.MstType();
         private decimal rejectedQty = 0;
         /// <summary>
         /// Public field, not a property. Replacing the list or changing its contents raises no
         /// notification.
         /// </summary>
         public List<ProductsSizeWiseQtyData> SizesDataSource = new List<ProductsSizeWiseQtyData>();
-        private TalleTor.Constants.CommonMstData sizeSet = new TalleTor.Constants.CommonMstData();
-        private TalleTor.Constants.CommonMstData product = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData sizeSet = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData product = new PrivoLia.CommonMstData();
         private bool isStatusEnabled = false;
         private string planningVNo = string.Empty;
-        private TalleTor.Constants.CommonMstData executive = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData executive = new PrivoLia.CommonMstData();
         private int currentScreenMenuItemId = 0;
-        private TalleTor.Constants.CommonMstData storageBin = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData storageBin = new PrivoLia.CommonMstData();
 
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
         /// <summary>
@@ -232,28 +232,28 @@ namespace PrivoLia
                         {
                             // Assigning through the property re-enters this method once; the
                             // second pass finds a non-null value and stops.
-                            Stage = new TalleTor.Constants.CommonMstData();
+                            Stage = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "Issued")
                     {
                         if (Issued == null)
                         {
-                            Issued = new TalleTor.Constants.MstType();
+                            Issued = new PrivoLia.MstType();
                         }
                     }
                     else if (propertyName == "Executive")
                     {
                         if (Executive == null)
                         {
-                            Executive = new TalleTor.Constants.CommonMstData();
+                            Executive = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "StorageBin")
                     {
                         if (StorageBin == null)
                         {
-                            StorageBin = new TalleTor.Constants.CommonMstData();
+                            StorageBin = new PrivoLia.CommonMstData();
                         }
                     }
                 }

@@ -11,7 +11,7 @@ namespace PrivoLia
     /// </summary>
     public class ProductsSizeWiseQtyData :  System.ComponentModel.INotifyPropertyChanged
     {
-        public TalleTor.Constants.CommonMstData Size
+        public PrivoLia.CommonMstData Size
         {
             get { return size; }
             set
@@ -66,7 +66,7 @@ namespace PrivoLia
                 FirePropertyChanged("PendingId");
             }
         }
-        public TalleTor.Constants.CommonMstData Product
+        public PrivoLia.CommonMstData Product
         {
             get { return product; }
             set
@@ -183,13 +183,13 @@ namespace PrivoLia
             }
         }
 
-        private TalleTor.Constants.CommonMstData size = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData size = new PrivoLia.CommonMstData();
         private decimal qty = 0;
         private decimal totalQty = 0;
         private decimal pendingQty = 0;
         private decimal pendingBalQty = 0;
         private long pendingId = 0;
-        private TalleTor.Constants.CommonMstData product = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData product = new PrivoLia.CommonMstData();
         private List<ProductionFENTAZABarcodesData> barcodesDataList = new List<ProductionFENTAZABarcodesData>();
         /// <summary>
         /// Public field rather than a property, so changes to it raise no notification.
@@ -215,7 +215,7 @@ namespace PrivoLia
 
         private ProductsSizeWiseQtyViewModel _viewModel;
 
-        public TalleTor.Constants.CommonMstData Color
+        public PrivoLia.CommonMstData Color
         {
             get { return color; }
             set
@@ -224,7 +224,7 @@ namespace PrivoLia
                 FirePropertyChanged("Color");
             }
         }
-        private TalleTor.Constants.CommonMstData color = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData color = new PrivoLia.CommonMstData();
         public decimal AllocatedQty
         {
             get { return allocatedQty; }
@@ -374,7 +374,7 @@ namespace PrivoLia
                         // sees a non-null Size and stops.
                         if(Size == null)
                         {
-                            Size = new TalleTor.Constants.CommonMstData();
+                            Size = new PrivoLia.CommonMstData();
                         }
                     }
                     else if(propertyName == "Qty")

@@ -9,7 +9,7 @@ namespace PrivoLia
     /// </summary>
     public class ProductsSizeWiseQtyFooterData : System.ComponentModel.INotifyPropertyChanged
     {
-        public TalleTor.Constants.CommonMstData Size
+        public PrivoLia.CommonMstData Size
         {
             get { return size; }
             set
@@ -68,7 +68,7 @@ namespace PrivoLia
                 FirePropertyChanged("PendingId");
             }
         }
-        public TalleTor.Constants.CommonMstData Product
+        public PrivoLia.CommonMstData Product
         {
             get { return product; }
             set
@@ -184,13 +184,13 @@ namespace PrivoLia
             }
         }
 
-        private TalleTor.Constants.CommonMstData size = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData size = new PrivoLia.CommonMstData();
         private decimal qty = 0;
         private decimal totalQty = 0;
         private decimal pendingQty = 0;
         private decimal pendingBalQty = 0;
         private long pendingId = 0;
-        private TalleTor.Constants.CommonMstData product = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData product = new PrivoLia.CommonMstData();
         private List<ProductionFENTAZABarcodesData> barcodesDataList = new List<ProductionFENTAZABarcodesData>();
         /// <summary>
         /// Public field, so changes to it raise no notification.
@@ -205,7 +205,7 @@ namespace PrivoLia
         private string barcode = string.Empty;
         private decimal rejectedQty = 0;
 
-        public TalleTor.Constants.CommonMstData Color
+        public PrivoLia.CommonMstData Color
         {
             get { return color; }
             set
@@ -214,7 +214,7 @@ namespace PrivoLia
                 FirePropertyChanged("Color");
             }
         }
-        private TalleTor.Constants.CommonMstData color = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData color = new PrivoLia.CommonMstData();
 
         public decimal AllocatedQty
         {
@@ -305,21 +305,21 @@ namespace PrivoLia
                         {
                             // Assigning through the property calls this method again; with the
                             // value now non-null, the second pass does nothing further.
-                            Size = new TalleTor.Constants.CommonMstData();
+                            Size = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "Product")
                     {
                         if (Product == null)
                         {
-                            Product = new TalleTor.Constants.CommonMstData();
+                            Product = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName == "Color")
                     {
                         if (Color == null)
                         {
-                            Color = new TalleTor.Constants.CommonMstData();
+                            Color = new PrivoLia.CommonMstData();
                         }
                     }
                 }

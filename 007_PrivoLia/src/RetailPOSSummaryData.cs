@@ -304,14 +304,14 @@ namespace PrivoLia
             }
         }
 
-        private TalleTor.Constants.MstType roundoffType = new TalleTor.Constants.MstType(); 
-        public TalleTor.Constants.MstType RoundoffType
+        private PrivoLia.MstType roundoffType = new PrivoLia.MstType(); 
+        public PrivoLia.MstType RoundoffType
         {
             set
             {
                 // A null value is replaced by a fresh MstType, so RoundoffType itself is never
                 // null and the rounding code reads its Name without a check.
-                roundoffType = value != null ? value : new TalleTor.Constants.MstType();
+                roundoffType = value != null ? value : new PrivoLia.MstType();
                 FirePropertyChanged("RoundoffType", true);
             }
             get

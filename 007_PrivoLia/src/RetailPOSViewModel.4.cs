@@ -6,7 +6,7 @@ using TalleTor.Core;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 
-using DL = TalleTor.Constants.CommonMstData.MasterListTypes;
+using DL = PrivoLia.CommonMstData.MasterListTypes;
 using TalleTor.Classes;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;

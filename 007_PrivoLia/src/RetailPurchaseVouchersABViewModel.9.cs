@@ -219,9 +219,9 @@ namespace PrivoLia
 
                     // Single, serial number and IMEI barcodes are checked line by line, because
                     // each line stands for its own barcoded unit.
-                    if (data.IsSerialNoProduct.Equals(Convert.ToInt64(TalleTor.FusilEnums.BarcodeTypeId.Single)) ||
-                        data.IsSerialNoProduct.Equals(Convert.ToInt64(TalleTor.FusilEnums.BarcodeTypeId.Serialnumber)) ||
-                        data.IsSerialNoProduct.Equals(Convert.ToInt64(TalleTor.FusilEnums.BarcodeTypeId.IMEI)))
+                    if (data.IsSerialNoProduct.Equals(Convert.ToInt64(PrivoLia.BarcodeTypeId.Single)) ||
+                        data.IsSerialNoProduct.Equals(Convert.ToInt64(PrivoLia.BarcodeTypeId.Serialnumber)) ||
+                        data.IsSerialNoProduct.Equals(Convert.ToInt64(PrivoLia.BarcodeTypeId.IMEI)))
                     {
                         totalQty = data.Qty;
                         alreadyRaisedQty = data.PendingRaisedQty;
@@ -286,9 +286,9 @@ namespace PrivoLia
                     decimal alreadyRaisedQty = 0;
                     decimal totalQty = 0;
 
-                    if (data.IsSerialNoProduct.Equals(Convert.ToInt64(TalleTor.FusilEnums.BarcodeTypeId.Single)) ||
-                        data.IsSerialNoProduct.Equals(Convert.ToInt64(TalleTor.FusilEnums.BarcodeTypeId.Serialnumber)) ||
-                        data.IsSerialNoProduct.Equals(Convert.ToInt64(TalleTor.FusilEnums.BarcodeTypeId.IMEI)))
+                    if (data.IsSerialNoProduct.Equals(Convert.ToInt64(PrivoLia.BarcodeTypeId.Single)) ||
+                        data.IsSerialNoProduct.Equals(Convert.ToInt64(PrivoLia.BarcodeTypeId.Serialnumber)) ||
+                        data.IsSerialNoProduct.Equals(Convert.ToInt64(PrivoLia.BarcodeTypeId.IMEI)))
                     {
                         totalQty = data.Qty;
                         alreadyRaisedQty = data.PendingRaisedQty;

@@ -31,7 +31,7 @@ namespace PrivoLia
         public ObservableCollection<RetailPurchaseVouchersBodyData> _editedRetailPurchaseVouchersProductBodyDataSource;
         public ObservableCollection<RPVDetailsData> _editSummaryDataSource;
         public ObservableCollection<RPVDetailsData> _editedBodyDataSource;
-        public ObservableCollection<TalleTor.DataModel.ChargesDeductionData> _chargesDeductionDataSource;
+        public ObservableCollection<PrivoLia.TransactionsModel.ChargesDeductionData> _chargesDeductionDataSource;
         public ObservableCollection<TransactionsModel.PaymentsData> _paymentsDataSource;
 
         public long _pendingId;
@@ -69,7 +69,7 @@ namespace PrivoLia
         public List<SizeSetMstDataNew> SizeSetListNew;
         public List<CommonMstData> SizeList;
       
-        public List<TalleTor.DataModel.BarcodePolicyMstData> BarcodePolicyDataList = new List<TalleTor.DataModel.BarcodePolicyMstData>();
+        public List<PrivoLia.BarcodePolicyMstData> BarcodePolicyDataList = new List<PrivoLia.BarcodePolicyMstData>();
         public List<MstType> roundoffTypeList = new List<MstType>();
         public Dictionary<string, string> bCodeSpecificationList;
         public bool isPartyEnabled = false;
@@ -105,7 +105,7 @@ namespace PrivoLia
             _debodyDataSource = new ObservableCollection<RPVDetailsData>();
             _summaryDataSource = new ObservableCollection<RPVDetailsData>();
             _editSummaryDataSource = new ObservableCollection<RPVDetailsData>();
-            _chargesDeductionDataSource = new ObservableCollection<TalleTor.DataModel.ChargesDeductionData>();
+            _chargesDeductionDataSource = new ObservableCollection<PrivoLia.TransactionsModel.ChargesDeductionData>();
             _paymentsDataSource = new ObservableCollection<TransactionsModel.PaymentsData>();
             beforeEditingList = new List<RetailPurchaseVouchersBodyData>();
             beforeEditingListForBST = new List<RetailPurchaseVouchersABBodyData>();

@@ -66,7 +66,7 @@ namespace PrivoLia
         /// <summary>
         /// Starts with an instance so roundoff never reads Name from null before a type is chosen.
         /// </summary>
-        private global::TalleTor.Constants.MstType roundoffType = new global::TalleTor.Constants.MstType();
+        private PrivoLia.MstType roundoffType = new PrivoLia.MstType();
         /// <summary>
         /// Supplies the rows, exchange rows, schemes and loyalty definition that most handlers
         /// read, and they assume it is set.

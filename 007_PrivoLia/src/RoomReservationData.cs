@@ -1759,7 +1759,7 @@ namespace PrivoLia
             decimal complimentaryAmount;
             complimentaryAmount = 0;
             XElement reqParams = new XElement("Mst", new XElement("MstData", new XAttribute("MstId", roomPlanningId)));
-            string result = new DataConnHelper().GetResultFromDataBase(TalleTor.FusilEnums.SPName.GetAllDataForMasters.ToString(), reqParams, TalleTor.FusilEnums.TransType.RoomPlanningMasterById.ToString());
+            string result = new DataConnHelper().GetResultFromDataBase(TalleTor.LandevelEnums.SPName.GetAllDataForMasters.ToString(), reqParams, TalleTor.LandevelEnums.TransType.RoomPlanningMasterById.ToString());
             if (!string.IsNullOrEmpty(result))
             {
                 XElement root = XElement.Parse(result);

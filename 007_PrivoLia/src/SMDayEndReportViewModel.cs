@@ -32,13 +32,13 @@ namespace PrivoLia
         private ListHelper lh;
         private TrailVersionHelper tvh;
 
-        public List<TalleTor.DataModel.ReportSelectionCommonMstData> ComboCheckBoxBranchList;
-        public List<TalleTor.DataModel.ReportSelectionCommonMstData> ComboCheckBoxAccountList;
+        public List<PrivoLia.ReportsModel.ReportSelectionCommonMstData> ComboCheckBoxBranchList;
+        public List<PrivoLia.ReportsModel.ReportSelectionCommonMstData> ComboCheckBoxAccountList;
 
         public List<CommonMstData> ProductsListOnlyInventorys;
         public List<CommonMstData> UserList;
 
-        public List<TalleTor.DataModel.ReportSelectionCommonMstData> ComboCheckBoxUsersList;
+        public List<PrivoLia.ReportsModel.ReportSelectionCommonMstData> ComboCheckBoxUsersList;
         #region Constructor
         public SMDayEndReportViewModel()
         {
@@ -54,13 +54,13 @@ namespace PrivoLia
             // Cash accounts and inventory products are loaded once here. The account filters below
             // fall back to this list when nothing is ticked.
             CashAccountList = lh.GetTop50MastersFromDataBase(new MstTypeGroup().CashAccountsGroup, LandevelEnums.MasterType.Account);
-            ComboCheckBoxAccountList = new List<TalleTor.DataModel.ReportSelectionCommonMstData>();
+            ComboCheckBoxAccountList = new List<PrivoLia.ReportsModel.ReportSelectionCommonMstData>();
             BranchList = new List<CommonMstData>();
             ProductsListOnlyInventorys = lh.GetTop50MastersFromDataBase(TalleTor.LandevelEnums.MstTypeId.ProductsRawMatsInventory, TalleTor.LandevelEnums.MasterType.Product);
             // UserList depends on the login session, so the session must be set before this view
             // model is created.
             UserList = GetUserList();
-            ComboCheckBoxUsersList = new List<TalleTor.DataModel.ReportSelectionCommonMstData>();
+            ComboCheckBoxUsersList = new List<PrivoLia.ReportsModel.ReportSelectionCommonMstData>();
            
         }
         public List<CommonMstData> GetUserList()
@@ -85,12 +85,12 @@ namespace PrivoLia
         /// Builds a fresh combo list from UserList each call, so earlier Selected flags are not
         /// carried over.
         /// </summary>
-        public List<TalleTor.DataModel.ReportSelectionCommonMstData> GetComboCheckBoxUsersList()
+        public List<PrivoLia.ReportsModel.ReportSelectionCommonMstData> GetComboCheckBoxUsersList()
         {
-            List<TalleTor.DataModel.ReportSelectionCommonMstData> list = new List<TalleTor.DataModel.ReportSelectionCommonMstData>();
+            List<PrivoLia.ReportsModel.ReportSelectionCommonMstData> list = new List<PrivoLia.ReportsModel.ReportSelectionCommonMstData>();
             foreach (CommonMstData u in UserList)
             {
-                var b = new TalleTor.DataModel.ReportSelectionCommonMstData(u.Id, u.Name);
+                var b = new PrivoLia.ReportsModel.ReportSelectionCommonMstData(u.Id, u.Name);
                 b.TypeId = u.TypeId;
                 b.GroupId = u.GroupId;
                 list.Add(b);
@@ -98,12 +98,12 @@ namespace PrivoLia
             return list;
         }
 
-        public List<TalleTor.DataModel.ReportSelectionCommonMstData> GetComboCheckBoxAccountList()
+        public List<PrivoLia.ReportsModel.ReportSelectionCommonMstData> GetComboCheckBoxAccountList()
         {
-            List<TalleTor.DataModel.ReportSelectionCommonMstData> list = new List<TalleTor.DataModel.ReportSelectionCommonMstData>();
+            List<PrivoLia.ReportsModel.ReportSelectionCommonMstData> list = new List<PrivoLia.ReportsModel.ReportSelectionCommonMstData>();
             foreach (CommonMstData u in CashAccountList)
             {
-                var b = new TalleTor.DataModel.ReportSelectionCommonMstData(u.Id, u.Name);
+                var b = new PrivoLia.ReportsModel.ReportSelectionCommonMstData(u.Id, u.Name);
                 b.TypeId = u.TypeId;
                 b.GroupId = u.GroupId;
                 list.Add(b);
@@ -114,12 +114,12 @@ namespace PrivoLia
         /// Unlike the user and account lists, branch entries copy only Id and Name, leaving TypeId
         /// and GroupId at their defaults.
         /// </summary>
-        public List<TalleTor.DataModel.ReportSelectionCommonMstData> GetComboCheckBoxBranchList()
+        public List<PrivoLia.ReportsModel.ReportSelectionCommonMstData> GetComboCheckBoxBranchList()
         {
-            List<TalleTor.DataModel.ReportSelectionCommonMstData> list = new List<TalleTor.DataModel.ReportSelectionCommonMstData>();
+            List<PrivoLia.ReportsModel.ReportSelectionCommonMstData> list = new List<PrivoLia.ReportsModel.ReportSelectionCommonMstData>();
             foreach (CommonMstData u in BranchList)
             {
-                var b = new TalleTor.DataModel.ReportSelectionCommonMstData(u.Id, u.Name);
+                var b = new PrivoLia.ReportsModel.ReportSelectionCommonMstData(u.Id, u.Name);
                 list.Add(b);
             }
             return list;
@@ -171,7 +171,7 @@ namespace PrivoLia
             // ComboCheckBoxBranchList is not set by the constructor and must be assigned before
             // this call, or Where throws. If nothing is ticked, every branch in BranchList is sent
             // instead. For example, no ticks and three branches give three BranchesData elements.
-            List<TalleTor.DataModel.ReportSelectionCommonMstData> SelectedItemsList1 = ComboCheckBoxBranchList.Where(x => x.Selected == true).ToList();
+            List<PrivoLia.ReportsModel.ReportSelectionCommonMstData> SelectedItemsList1 = ComboCheckBoxBranchList.Where(x => x.Selected == true).ToList();
             if (SelectedItemsList1 != null && SelectedItemsList1.Count > 0)
             {
                 foreach (CommonMstData u in SelectedItemsList1)
@@ -194,7 +194,7 @@ namespace PrivoLia
 
             // ComboCheckBoxAccountList starts empty, so until it is filled the request always
             // carries every account from CashAccountList as loaded in the constructor.
-            List<TalleTor.DataModel.ReportSelectionCommonMstData> SelectedItemsList3 = ComboCheckBoxAccountList.Where(x => x.Selected == true).ToList();
+            List<PrivoLia.ReportsModel.ReportSelectionCommonMstData> SelectedItemsList3 = ComboCheckBoxAccountList.Where(x => x.Selected == true).ToList();
             if (SelectedItemsList3 != null && SelectedItemsList3.Count > 0)
             {
                 foreach (CommonMstData u in SelectedItemsList3)
@@ -230,7 +230,7 @@ namespace PrivoLia
 
             // Same fallback rule as the opening-balance request. An empty selection means all
             // branches, and below, all cash accounts.
-            List<TalleTor.DataModel.ReportSelectionCommonMstData> SelectedItemsList1 = ComboCheckBoxBranchList.Where(x => x.Selected == true).ToList();
+            List<PrivoLia.ReportsModel.ReportSelectionCommonMstData> SelectedItemsList1 = ComboCheckBoxBranchList.Where(x => x.Selected == true).ToList();
             if (SelectedItemsList1 != null && SelectedItemsList1.Count > 0)
             {
                 foreach (CommonMstData u in SelectedItemsList1)
@@ -251,7 +251,7 @@ namespace PrivoLia
                 }
             }
 
-            List<TalleTor.DataModel.ReportSelectionCommonMstData> SelectedItemsList3 = ComboCheckBoxAccountList.Where(x => x.Selected == true).ToList();
+            List<PrivoLia.ReportsModel.ReportSelectionCommonMstData> SelectedItemsList3 = ComboCheckBoxAccountList.Where(x => x.Selected == true).ToList();
             if (SelectedItemsList3 != null && SelectedItemsList3.Count > 0)
             {
                 foreach (CommonMstData u in SelectedItemsList3)
@@ -281,7 +281,7 @@ namespace PrivoLia
             XElement ReportDataXEle = new XElement("UserData",
               new XAttribute("Date", _summaryData.FromDateAsyyyyMMdd));
            
-            List<TalleTor.DataModel.ReportSelectionCommonMstData> SelectedItemsList1 = ComboCheckBoxBranchList.Where(x => x.Selected == true).ToList();
+            List<PrivoLia.ReportsModel.ReportSelectionCommonMstData> SelectedItemsList1 = ComboCheckBoxBranchList.Where(x => x.Selected == true).ToList();
             // With no branch ticked, UserData carries only the Date attribute and no Options
             // element, unlike the other builders, which then fall back to all branches.
             if (SelectedItemsList1 != null && SelectedItemsList1.Count > 0)

@@ -29,7 +29,7 @@ namespace PrivoLia
         decimal billValue = default;
         decimal charges = default;
         decimal deductions = default;
-        Constants.MstType roundoffType = new Constants.MstType();
+        PrivoLia.MstType roundoffType = new PrivoLia.MstType();
         decimal disc1 = default;
         decimal disc2 = default;
         decimal fixedDisc = default;
@@ -149,7 +149,7 @@ namespace PrivoLia
 
 
 
-        public Constants.MstType RoundoffType
+        public PrivoLia.MstType RoundoffType
         {
             get
             {

@@ -654,7 +654,7 @@ namespace PrivoLia
                             {
                                 MstBaseUnitData baseUnitData = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(Product.Id);
 
-                                if (baseUnitData != null && baseUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(TalleTor.LandevelEnums.BarcodeTypeId.STATIC)))
+                                if (baseUnitData != null && baseUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.STATIC)))
                                 {
                                     IsItemPrice = 1;
                                 }

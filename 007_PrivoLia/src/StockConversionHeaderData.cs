@@ -233,7 +233,7 @@ namespace PrivoLia
 
         #region construction
         private StockConversionViewModel _viewModel;
-        private TalleTor.Helpers.MasterPropertiesHelper _mph;
+        private PrivoLia.MasterPropertiesHelper _mph;
         /// <summary>
         /// The view model must not be null: the price list and storage bin handlers read its input
         /// and output row lists. The server date replaces the local clock value set at the field.
@@ -241,7 +241,7 @@ namespace PrivoLia
         public StockConversionHeaderData(StockConversionViewModel viewModel)
         {
             _viewModel = viewModel;
-            _mph = new TalleTor.Helpers.MasterPropertiesHelper();
+            _mph = new PrivoLia.MasterPropertiesHelper();
             Date = new TalleTor.Helpers.ListHelper().GetServerDate();
         }
         #endregion

@@ -35,7 +35,7 @@ namespace PrivoLia
             BranchList = new List<CommonMstData>();
             ComboCheckBoxBranchList = new List<ReportSelectionCommonMstData>();
             // All the voucher elements built here carry this menu item id.
-            _stbMenuItemId = Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.StockTransferBranch);
+            _stbMenuItemId = Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.StockTransferBranch);
             TransitBinList = new List<CommonMstData>();
             SupplierAccountList = new List<CommonMstData>();
         }
@@ -609,7 +609,7 @@ namespace PrivoLia
         /// </summary>
         private List<CommonMstData> GetTransitBinsList(long branchId, long locationId)
         {
-            List<TalleTor.Constants.CommonMstData> list = new List<TalleTor.Constants.CommonMstData>();
+            List<PrivoLia.CommonMstData> list = new List<PrivoLia.CommonMstData>();
             if (branchId > 0 && locationId > 0)
             {
                 XElement xElement = new XElement("Location", new XElement("LocationData", new XAttribute("LocationId", locationId)));

@@ -26,42 +26,42 @@ namespace PrivoLia
         public void InputMenuXELementPreparation(XElement optionsXEle)
         {
             optionsXEle.Add(new XElement("InputMenuData",
-                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.iMwsPurchaseInput))));
+                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.iMwsPurchaseInput))));
             optionsXEle.Add(new XElement("InputMenuData",
-                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.iMWsPurchaseReturnInput))));
+                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.iMWsPurchaseReturnInput))));
             optionsXEle.Add(new XElement("InputMenuData",
-                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.iMWsDCInwInput))));
+                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.iMWsDCInwInput))));
             optionsXEle.Add(new XElement("InputMenuData",
-                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.iMWsDRCPurchaseInput))));
+                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.iMWsDRCPurchaseInput))));
             optionsXEle.Add(new XElement("InputMenuData",
-                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.iMwsTransferInInput))));
+                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.iMwsTransferInInput))));
             optionsXEle.Add(new XElement("InputMenuData",
-                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.iMwsTransferInRetInput))));
+                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.iMwsTransferInRetInput))));
             optionsXEle.Add(new XElement("InputMenuData",
-                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.iMWsAdvStockInInput))));
+                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.iMWsAdvStockInInput))));
 
             //WholeSale
             optionsXEle.Add(new XElement("InputMenuData",
-                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.iMwrSRetInput))));
+                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.iMwrSRetInput))));
             optionsXEle.Add(new XElement("InputMenuData",
-                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.iMwrSaleInput))));
+                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.iMwrSaleInput))));
             optionsXEle.Add(new XElement("InputMenuData",
-                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.iMwrDCSaleInput))));
+                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.iMwrDCSaleInput))));
             optionsXEle.Add(new XElement("InputMenuData",
-                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.iMwrDRcSaleInput))));
+                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.iMwrDRcSaleInput))));
             optionsXEle.Add(new XElement("InputMenuData",
-                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.iMwrTransferOutInput))));
+                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.iMwrTransferOutInput))));
             optionsXEle.Add(new XElement("InputMenuData",
-                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.iMwrTransferOutRetInput))));
+                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.iMwrTransferOutRetInput))));
             optionsXEle.Add(new XElement("InputMenuData",
-                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.iMwrAdvStockOutInput))));
+                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.iMwrAdvStockOutInput))));
 
             optionsXEle.Add(new XElement("InputMenuData",
-                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.iMOsTransferOutInput))));
+                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.iMOsTransferOutInput))));
             optionsXEle.Add(new XElement("InputMenuData",
-                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.iMOsTransferOutRetInput))));
+                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.iMOsTransferOutRetInput))));
             optionsXEle.Add(new XElement("InputMenuData",
-                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.iMOsAdvStockOutInput))));
+                     new XAttribute("MenuId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.iMOsAdvStockOutInput))));
 
         }
 

@@ -1,4 +1,4 @@
-using TalleTor.LogHelper;
+using TalleTor.Helpers.LogHelper;
 using System;
 using System.ComponentModel;
 using System.Data.SqlClient;

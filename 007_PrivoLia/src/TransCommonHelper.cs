@@ -171,7 +171,7 @@ namespace PrivoLia
         /// </summary>
         public bool IsValidAgainstInv(XElement input)
         {
-            var result = new DataConnHelper().GetResultFromDataBase(TalleTor.FusilEnums.SPName.spFusilRecordCountByHandle.ToString(), input, TalleTor.FusilEnums.TransType.UHIR.ToString());
+            var result = new DataConnHelper().GetResultFromDataBase(TalleTor.LandevelEnums.SPName.spFusilRecordCountByHandle.ToString(), input, TalleTor.LandevelEnums.TransType.UHIR.ToString());
             if (!string.IsNullOrEmpty(result))
             {
                 if (result == "1")

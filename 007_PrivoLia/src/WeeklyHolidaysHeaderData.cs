@@ -18,11 +18,11 @@ namespace PrivoLia
         /// <summary>
         /// Starts as an empty record so bindings read a non-null year before anything is assigned.
         /// </summary>
-        TalleTor.Constants.CommonMstData academicYear=new TalleTor.Constants.CommonMstData();
+        PrivoLia.CommonMstData academicYear=new PrivoLia.CommonMstData();
         /// <summary>
         /// Academic Year
         /// </summary>
-        public TalleTor.Constants.CommonMstData AcademicYear
+        public PrivoLia.CommonMstData AcademicYear
         {
             get
             {
@@ -195,7 +195,7 @@ namespace PrivoLia
                         {
                             // Assigning through the property raises "AcademicYear" a second time.
                             // The recursion stops because the new value is not null.
-                            AcademicYear = new TalleTor.Constants.CommonMstData();
+                            AcademicYear = new PrivoLia.CommonMstData();
                         }
                     }
 

@@ -73,7 +73,7 @@ namespace PelsaRex.Transactions
          }
          else
          {
-            new CustomMessageBox(TalleTor.FusilEnums.MessageType.Information, "Mismatch of Qty and Barcodes.").ShowDialog();
+            new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Information, "Mismatch of Qty and Barcodes.").ShowDialog();
             return false;
          }
       }
@@ -201,7 +201,7 @@ namespace PelsaRex.Transactions
                return true;
             }
             else
-               new CustomMessageBox(TalleTor.FusilEnums.MessageType.Warning, "Please check the entered values.").ShowDialog();
+               new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Please check the entered values.").ShowDialog();
          }
 
          return false;
@@ -281,7 +281,7 @@ namespace PelsaRex.Transactions
                   return true;
                }
                else
-                  new CustomMessageBox(TalleTor.FusilEnums.MessageType.Warning, "Please check the entered values.").ShowDialog();
+                  new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Please check the entered values.").ShowDialog();
             }
          }
 

@@ -90,7 +90,7 @@ namespace PelsaRex.Transactions
       {
         // Shown only when the quantity/barcode check fails; ValidTransaction then returns false
         // and nothing is saved.
-        new GarlaRex.ControlFactory.CustomMessageBox(TalleTor.FusilEnums.MessageType.Info, "Mismatch of Qty and Barcodes.").ShowDialog();
+        new GarlaRex.ControlFactory.CustomMessageBox(TalleTor.LandevelEnums.MessageType.Info, "Mismatch of Qty and Barcodes.").ShowDialog();
         return false;
       }
     }
@@ -139,7 +139,7 @@ namespace PelsaRex.Transactions
           return true;
         }
         else
-          new GarlaRex.ControlFactory.CustomMessageBox(TalleTor.FusilEnums.MessageType.Error, "Please check the entered values.").ShowDialog();
+          new GarlaRex.ControlFactory.CustomMessageBox(TalleTor.LandevelEnums.MessageType.Error, "Please check the entered values.").ShowDialog();
       }
       return false;
     }
@@ -227,7 +227,7 @@ namespace PelsaRex.Transactions
             return true;
           }
           else
-            new GarlaRex.ControlFactory.CustomMessageBox(TalleTor.FusilEnums.MessageType.Error, "Please check the entered values.").ShowDialog();
+            new GarlaRex.ControlFactory.CustomMessageBox(TalleTor.LandevelEnums.MessageType.Error, "Please check the entered values.").ShowDialog();
         }
       }
       return false;
@@ -279,7 +279,7 @@ namespace PelsaRex.Transactions
           return deleteHelper.DeleteMechanism(this, ComputeDeleteColumns, _configData, _viewModel._transId, deleteWin.VoucherSeries, deleteWin.VoucherNo, FMData, _configData._headerData.GetStringTValue(FCols.VoucherNo.ToString()).ToString(), screenFunctionalityList,stk, showWindow);
         }
         else
-          new GarlaRex.ControlFactory.CustomMessageBox(TalleTor.FusilEnums.MessageType.Info, "Barcodes executed. you can not delete the transaction.").ShowDialog();
+          new GarlaRex.ControlFactory.CustomMessageBox(TalleTor.LandevelEnums.MessageType.Info, "Barcodes executed. you can not delete the transaction.").ShowDialog();
       }
       return 0;//return for Escape
     }

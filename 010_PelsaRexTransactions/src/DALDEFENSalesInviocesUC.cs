@@ -499,7 +499,7 @@ namespace PelsaRex.Transactions
             // The bills adjustment window lists only pending credit notes. It is disposed as soon
             // as the using block ends.
             int filter = Convert.ToInt32(PendingType.CreditNote);
-            using (ZendaVan.LandevelDesigner.FBillsAdjustments transRow = new ZendaVan.LandevelDesigner.FBillsAdjustments(_configData._headerData, filter))
+            using (ZendaVan.FusilDesigner.FBillsAdjustments transRow = new ZendaVan.FusilDesigner.FBillsAdjustments(_configData._headerData, filter))
             {
 
             }

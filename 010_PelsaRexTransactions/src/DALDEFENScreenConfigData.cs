@@ -91,8 +91,8 @@ namespace PelsaRex.Transactions
                 case (int)Tabs.BrandAmount:
                     // The brand amount columns are built from a data source that is filled first.
                     var dataSource = new ZendaVan.BriroRen.TransHelper.FScreenConfigData().BANewDesingAndFillingProcess();
-                    configData = new ZendaVan.LandevelDesigner.FBADesign().GetBACols(dataSource);
-                    configData.screenFunctionalityList = new ZendaVan.LandevelDesigner.FBADesign().GetFunctionality(configData);
+                    configData = new ZendaVan.FusilDesigner.FBADesign().GetBACols(dataSource);
+                    configData.screenFunctionalityList = new ZendaVan.FusilDesigner.FBADesign().GetFunctionality(configData);
                     screenSettingsApplied = true;
                     break;
                 case (int)Tabs.Exchange:

@@ -88,7 +88,7 @@ namespace PelsaRex.Transactions
       }
       else
       {
-        new GarlaRex.ControlFactory.CustomMessageBox(TalleTor.FusilEnums.MessageType.Info, "Mismatch of Qty and Barcodes.").ShowDialog();
+        new GarlaRex.ControlFactory.CustomMessageBox(TalleTor.LandevelEnums.MessageType.Info, "Mismatch of Qty and Barcodes.").ShowDialog();
         return false;
       }
     }
@@ -137,7 +137,7 @@ namespace PelsaRex.Transactions
           return true;
         }
         else
-          new GarlaRex.ControlFactory.CustomMessageBox(TalleTor.FusilEnums.MessageType.Error, "Please check the entered values.").ShowDialog();
+          new GarlaRex.ControlFactory.CustomMessageBox(TalleTor.LandevelEnums.MessageType.Error, "Please check the entered values.").ShowDialog();
       }
       return false;
     }
@@ -221,7 +221,7 @@ namespace PelsaRex.Transactions
             return true;
           }
           else
-            new GarlaRex.ControlFactory.CustomMessageBox(TalleTor.FusilEnums.MessageType.Error, "Please check the entered values.").ShowDialog();
+            new GarlaRex.ControlFactory.CustomMessageBox(TalleTor.LandevelEnums.MessageType.Error, "Please check the entered values.").ShowDialog();
         }
       }
       return false;

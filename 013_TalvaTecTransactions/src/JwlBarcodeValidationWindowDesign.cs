@@ -56,7 +56,7 @@ namespace TalvaTec.Transactions
 
             // The product column is read-only, visible and 150 wide.
             _bodyData.bodyColsList.Add(new JwlProductId(i++, _bodyData.address, true, false, 150).colData);
-            _bodyData.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIBarcodes(i++, _bodyData.address).colData);
+            _bodyData.bodyColsList.Add(new ZendaVan.FusilDesigner.FIBarcodes(i++, _bodyData.address).colData);
 
             configData.BfdList.Add(_bodyData);
 

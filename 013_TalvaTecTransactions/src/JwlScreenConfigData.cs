@@ -104,9 +104,9 @@ namespace TalvaTec.Transactions
                     // Bank columns are built from a list that another helper fills first; the cast
                     // expects it to be a List of TransColumnPropertiesData.
                     var bankData = (List<TalleTor.DataModel.TransColumnPropertiesData>)_bDsPro.BANewDesingAndFillingProcess();
-                    ZendaVan.LandevelDesigner.FBADesign _bADsPro = new ZendaVan.LandevelDesigner.FBADesign();
+                    ZendaVan.FusilDesigner.FBADesign _bADsPro = new ZendaVan.FusilDesigner.FBADesign();
                     configData = _bADsPro.GetBACols(bankData);
-                    _bADsPro = new ZendaVan.LandevelDesigner.FBADesign();
+                    _bADsPro = new ZendaVan.FusilDesigner.FBADesign();
                     configData.screenFunctionalityList = _bADsPro.GetFunctionality(configData);
                     Process = true;
                     break;

@@ -6,7 +6,7 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelQueries;
 using TalleTor.Helpers;
-using TalleTor.TransHelper;
+using ZendaVan.BriroRen.TransHelper.TransHelper;
 using TalvaTec.Transactions;
 using ZendaVan.LandevelDesigner;
 using ZendaVan.BriroRen;

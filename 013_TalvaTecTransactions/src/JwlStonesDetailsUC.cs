@@ -5,7 +5,7 @@ using TalleTor;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.LandevelQueries;
-using TalleTor.TransHelper;
+using ZendaVan.BriroRen.TransHelper.TransHelper;
 using ZendaVan.LandevelDesigner;
 using ZendaVan.BriroRen;
 using ZendaVan.BriroRen.Helpers;

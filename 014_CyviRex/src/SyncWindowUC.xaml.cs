@@ -21,7 +21,7 @@ namespace CyviRex
         TalleTor.Helpers.DataConnHelper dch;
         MSGHelper msh;
         Boolean isPopUp;
-        TalleTor.Helpers.ModeHelper mh = new TalleTor.Helpers.ModeHelper();
+        PrivoLia.Helpers.ModeHelper mh = new PrivoLia.Helpers.ModeHelper();
 
         public SyncWindowUC()
         {
@@ -80,7 +80,7 @@ namespace CyviRex
         /// </summary>
         private Boolean GetDataBaseExists()
         {
-            string LocalDriveName = new TalleTor.Helpers.TrailVersionHelper().GetFilePathWithoutFileName();
+            string LocalDriveName = new PrivoLia.TrailVersionHelper().GetFilePathWithoutFileName();
             DirectoryInfo di = new DirectoryInfo(LocalDriveName);
             if (!di.Exists)
             {
@@ -228,7 +228,7 @@ namespace CyviRex
                 XElement xResult = XElement.Parse(result);
                 xe.Add(xResult.Elements());
             }
-            string ClientDetailsFilePath = new TalleTor.Helpers.TrailVersionHelper().GetFilePath("BranchDetails.xml");
+            string ClientDetailsFilePath = new PrivoLia.TrailVersionHelper().GetFilePath("BranchDetails.xml");
             xe.Save(ClientDetailsFilePath);
         }
 

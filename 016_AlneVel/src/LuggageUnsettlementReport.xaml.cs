@@ -43,7 +43,7 @@ namespace AlneVel
 
         List<string> keysList;
         List<string> valuesList;
-        List<TalleTor.DataModel.ReportConfigConditionsData> conditionsList;
+        List<PrivoLia.ReportConfigConditionsData> conditionsList;
         XElement FormulaEle;
         List<XElement> userRequiredColumnsList;
 
@@ -65,7 +65,7 @@ namespace AlneVel
             keysList = new List<string>();
             msh = new MSGHelper();
             valuesList = new List<string>();
-            conditionsList = new List<TalleTor.DataModel.ReportConfigConditionsData>();
+            conditionsList = new List<PrivoLia.ReportConfigConditionsData>();
 
             // The user's required columns must be loaded before ApplyingConfiguration, which
             // merges them into the grid columns.

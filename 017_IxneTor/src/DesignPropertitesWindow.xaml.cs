@@ -89,7 +89,7 @@ namespace IxneTor
             foreach (PrintMethods printMethod in Enum.GetValues(typeof(PrintMethods)))
             {
                 var value = Convert.ToInt32(printMethod);
-                var method = new TalleTor.Constants.MstType(value, PrintLibHelper.GetEnumDescription(printMethod));
+                var method = new PrivoLia.MstType(value, PrintLibHelper.GetEnumDescription(printMethod));
                 printMethods.Add(method.Name);
             }
 
@@ -214,7 +214,7 @@ namespace IxneTor
                     foreach (PrintMethods printMethod in Enum.GetValues(typeof(PrintMethods)))
                     {
                         var value = Convert.ToInt32(printMethod);
-                        var method = new TalleTor.Constants.MstType(value, PrintLibHelper.GetEnumDescription(printMethod));
+                        var method = new PrivoLia.MstType(value, PrintLibHelper.GetEnumDescription(printMethod));
 
                         if (data.PrintMethod.Equals(method.Name))
                         {
@@ -275,7 +275,7 @@ namespace IxneTor
 
                 if (value.Equals((int)PrintMethods.HardCopy))
                 {
-                    var method = new TalleTor.Constants.MstType(value, PrintLibHelper.GetEnumDescription(printMethod));
+                    var method = new PrivoLia.MstType(value, PrintLibHelper.GetEnumDescription(printMethod));
                     _designPropData.PrintMethod = method.Name;
                     break;
                 }

@@ -73,7 +73,7 @@ namespace ValdaVio
             foreach (PrintMethods printMethods in Enum.GetValues(typeof(PrintMethods)))
             {
                 int printMethodCode = Convert.ToInt32(printMethods);
-                TalleTor.Constants.MstType mstType = new TalleTor.Constants.MstType(printMethodCode, PrintLibHelper.GetEnumDescription(printMethods));
+                PrivoLia.MstType mstType = new PrivoLia.MstType(printMethodCode, PrintLibHelper.GetEnumDescription(printMethods));
                 list.Add(mstType.Name);
             }
             return list;
@@ -184,7 +184,7 @@ namespace ValdaVio
                     foreach (PrintMethods printMethods in Enum.GetValues(typeof(PrintMethods)))
                     {
                         int printMethodCode = Convert.ToInt32(printMethods);
-                        TalleTor.Constants.MstType mstType = new TalleTor.Constants.MstType(printMethodCode, PrintLibHelper.GetEnumDescription(printMethods));
+                        PrivoLia.MstType mstType = new PrivoLia.MstType(printMethodCode, PrintLibHelper.GetEnumDescription(printMethods));
                         if (data.PrintMethod.Equals(mstType.Name))
                         {
                             _designPropData.PrintMethod = mstType.Name;
@@ -232,7 +232,7 @@ namespace ValdaVio
             {
                 if (i.Equals(0))
                 {
-                    TalleTor.Constants.MstType mstType = new TalleTor.Constants.MstType(i, PrintLibHelper.GetEnumDescription((PrintMethods)i));
+                    PrivoLia.MstType mstType = new PrivoLia.MstType(i, PrintLibHelper.GetEnumDescription((PrintMethods)i));
                     _designPropData.PrintMethod = mstType.Name;
                     break;
                 }

@@ -267,8 +267,8 @@ namespace ZensaTro.Transactions
 
             rowData.AssignKeyValue(FCols.Qty.ToString(), 1);
 
-            List<TalleTor.Constants.CommonMstData> commonDatasource = new List<TalleTor.Constants.CommonMstData>();
-            TalleTor.Constants.CommonMstData comData = new TalleTor.Constants.CommonMstData();
+            List<PrivoLia.CommonMstData> commonDatasource = new List<PrivoLia.CommonMstData>();
+            PrivoLia.CommonMstData comData = new PrivoLia.CommonMstData();
             comData.Id = Convert.ToInt64(productId);
             comData.Name = productCode;
             commonDatasource.Add(comData);
@@ -331,8 +331,8 @@ namespace ZensaTro.Transactions
                     {
                         new SMTransHelper().CalculatePCost(rowData, rowData.GetDecimalTValue(FCols.Rate.ToString()), rowData.GetDecimalTValue(SMColsNames.PDiscPerQty.ToString()), configData);
                     }
-                    List<TalleTor.Constants.CommonMstData> commonDatasource = new List<TalleTor.Constants.CommonMstData>();
-                    TalleTor.Constants.CommonMstData comData = new TalleTor.Constants.CommonMstData();
+                    List<PrivoLia.CommonMstData> commonDatasource = new List<PrivoLia.CommonMstData>();
+                    PrivoLia.CommonMstData comData = new PrivoLia.CommonMstData();
                     comData.Id = rowData.GetIntTValue(FCols.BarcodeId.ToString());
                     comData.Name = rowData.GetStringTValue(FCols.Barcodes.ToString());
                     commonDatasource.Add(comData);

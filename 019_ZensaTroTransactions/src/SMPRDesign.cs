@@ -128,8 +128,8 @@ namespace ZensaTro.Transactions
             configData.HeaderColsList.Add(new SMAgainstInvNoFill(++l, gb4.address).colData);//Against Inv No Bulk Fill
             configData.HeaderColsList.Add(new SMProductOutBarcode(++l, gb4.address).colData);//Search Barcode
             configData.HeaderColsList.Add(new ZendaVan.LandevelDesigner.FHeaderProduct(++l, gb4.address).colData);//Product
-            configData.HeaderColsList.Add(new ZendaVan.LandevelDesigner.FIWOPQty(++l, gb4.address).colData);//Qty
-            configData.HeaderColsList.Add(new ZendaVan.LandevelDesigner.FIWOPRate(++l, gb4.address).colData);//Rate
+            configData.HeaderColsList.Add(new ZendaVan.FusilDesigner.FIWOPQty(++l, gb4.address).colData);//Qty
+            configData.HeaderColsList.Add(new ZendaVan.FusilDesigner.FIWOPRate(++l, gb4.address).colData);//Rate
             configData.HeaderColsList.Add(new SMPRAdd(++l, gb4.address).colData);//Add
             // The groups are registered as gb1, gb3, gb2, gb4, not in creation order;
             // Functionality reads HfdList[0] as the screen-level address, so gb1 (TabOne) must
@@ -155,7 +155,7 @@ namespace ZensaTro.Transactions
             // address.
             gb5._menuItemsList = new CustomMenuItem[2] { modifyMenuItem, deleteMenuItem };
             int m = 0;
-            gb5.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIProduct(++m, gb5.address).colData);//Product
+            gb5.bodyColsList.Add(new ZendaVan.FusilDesigner.FIProduct(++m, gb5.address).colData);//Product
             gb5.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIBrand(++m, gb5.address, true, true).colData);//Brand
             gb5.bodyColsList.Add(new ZendaVan.LandevelDesigner.FICategory(++m, gb5.address, true, true).colData);//Category
             gb5.bodyColsList.Add(new ZendaVan.LandevelDesigner.FISubCategory(++m, gb5.address, true, true).colData);//Sub Category
@@ -163,26 +163,26 @@ namespace ZensaTro.Transactions
             gb5.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIColour(++m, gb5.address, true, true).colData);//Colour
             gb5.bodyColsList.Add(new ZendaVan.LandevelDesigner.FISize(++m, gb5.address, true, true).colData);//Size
             gb5.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIPartNo(++m, gb5.address, true, true).colData);//Part No.
-            gb5.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIQty(++m, gb5.address).colData);//Qty
-            gb5.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIRate(++m, gb5.address).colData);//Rate
-            gb5.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIMRP(++m, gb5.address).colData);//MRP
-            gb5.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIMRPAmount(++m, gb5.address).colData);//MRP Amount
+            gb5.bodyColsList.Add(new ZendaVan.FusilDesigner.FIQty(++m, gb5.address).colData);//Qty
+            gb5.bodyColsList.Add(new ZendaVan.FusilDesigner.FIRate(++m, gb5.address).colData);//Rate
+            gb5.bodyColsList.Add(new ZendaVan.FusilDesigner.FIMRP(++m, gb5.address).colData);//MRP
+            gb5.bodyColsList.Add(new ZendaVan.FusilDesigner.FIMRPAmount(++m, gb5.address).colData);//MRP Amount
             // RSP is the one value column built with false as its extra argument.
-            gb5.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIRSP(++m, gb5.address, false).colData);//RSP
-            gb5.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIGross(++m, gb5.address).colData);//Gross Amount
-            gb5.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIDiscRate(++m, gb5.address).colData);//Disc %
-            gb5.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIDisc(++m, gb5.address).colData);//Disc
-            gb5.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIGMD(++m, gb5.address).colData);//Gross Minus Discount
-            gb5.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIAV(++m, gb5.address).colData);//Add Value Charges
-            gb5.bodyColsList.Add(new ZendaVan.LandevelDesigner.FICGSTRate(++m, gb5.address).colData);//CGST %
-            gb5.bodyColsList.Add(new ZendaVan.LandevelDesigner.FICGST(++m, gb5.address).colData);//CGST
-            gb5.bodyColsList.Add(new ZendaVan.LandevelDesigner.FISGSTRate(++m, gb5.address).colData);//SGST %
-            gb5.bodyColsList.Add(new ZendaVan.LandevelDesigner.FISGST(++m, gb5.address).colData);//SGST
+            gb5.bodyColsList.Add(new ZendaVan.FusilDesigner.FIRSP(++m, gb5.address, false).colData);//RSP
+            gb5.bodyColsList.Add(new ZendaVan.FusilDesigner.FIGross(++m, gb5.address).colData);//Gross Amount
+            gb5.bodyColsList.Add(new ZendaVan.FusilDesigner.FIDiscRate(++m, gb5.address).colData);//Disc %
+            gb5.bodyColsList.Add(new ZendaVan.FusilDesigner.FIDisc(++m, gb5.address).colData);//Disc
+            gb5.bodyColsList.Add(new ZendaVan.FusilDesigner.FIGMD(++m, gb5.address).colData);//Gross Minus Discount
+            gb5.bodyColsList.Add(new ZendaVan.FusilDesigner.FIAV(++m, gb5.address).colData);//Add Value Charges
+            gb5.bodyColsList.Add(new ZendaVan.FusilDesigner.FICGSTRate(++m, gb5.address).colData);//CGST %
+            gb5.bodyColsList.Add(new ZendaVan.FusilDesigner.FICGST(++m, gb5.address).colData);//CGST
+            gb5.bodyColsList.Add(new ZendaVan.FusilDesigner.FISGSTRate(++m, gb5.address).colData);//SGST %
+            gb5.bodyColsList.Add(new ZendaVan.FusilDesigner.FISGST(++m, gb5.address).colData);//SGST
             gb5.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIGSTRate(++m, gb5.address).colData);//GST%
             gb5.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIGST(++m, gb5.address).colData);//GST
-            gb5.bodyColsList.Add(new ZendaVan.LandevelDesigner.FINet(++m, gb5.address).colData);//Net
-            gb5.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIBarcodes(++m, gb5.address).colData);//Barcodes
-            gb5.bodyColsList.Add(new ZendaVan.LandevelDesigner.FINarration(++m, gb5.address).colData);//Narration
+            gb5.bodyColsList.Add(new ZendaVan.FusilDesigner.FINet(++m, gb5.address).colData);//Net
+            gb5.bodyColsList.Add(new ZendaVan.FusilDesigner.FIBarcodes(++m, gb5.address).colData);//Barcodes
+            gb5.bodyColsList.Add(new ZendaVan.FusilDesigner.FINarration(++m, gb5.address).colData);//Narration
             configData.BfdList.Add(gb5);
             return configData;
         }

@@ -106,7 +106,7 @@ namespace ZensaTro.Transactions
             // and the add button that pushes the entry into the body grid.
             configData.HeaderColsList.Add(new SMProductOutBarcode(++pg, productGrp.address).colData);
             configData.HeaderColsList.Add(new ZendaVan.LandevelDesigner.FHeaderProduct(++pg, productGrp.address).colData);
-            configData.HeaderColsList.Add(new ZendaVan.LandevelDesigner.FIWOPQty(++pg, productGrp.address).colData);
+            configData.HeaderColsList.Add(new ZendaVan.FusilDesigner.FIWOPQty(++pg, productGrp.address).colData);
             configData.HeaderColsList.Add(new SMOutAdd(++pg, productGrp.address).colData);
 
             // Groups are registered in the order TH, FH, PG, which is assumed to be the order they
@@ -136,7 +136,7 @@ namespace ZensaTro.Transactions
             int t11 = 0;
             // The grid columns are numbered 1 to 31 in this order. Inserting a column shifts the
             // position of every column after it.
-            t1.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIProduct(++t11, t1.address).colData);
+            t1.bodyColsList.Add(new ZendaVan.FusilDesigner.FIProduct(++t11, t1.address).colData);
             // The two true flags on the product attribute columns, brand through design number,
             // are passed the same way for each of them.
             t1.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIBrand(++t11, t1.address, true, true).colData);
@@ -153,24 +153,24 @@ namespace ZensaTro.Transactions
             t1.bodyColsList.Add(new ZendaVan.LandevelDesigner.FPendingVNo(++t11, t1.address).colData);
             t1.bodyColsList.Add(new ZendaVan.LandevelDesigner.FPendingQty(++t11, t1.address).colData);
             t1.bodyColsList.Add(new ZendaVan.LandevelDesigner.FPendingBalanceQty(++t11, t1.address).colData);
-            t1.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIQty(++t11, t1.address).colData);
-            t1.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIRate(++t11, t1.address).colData);
-            t1.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIGross(++t11, t1.address).colData);
-            t1.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIMRP(++t11, t1.address).colData);
-            t1.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIMRPAmount(++t11, t1.address).colData);
-            t1.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIDiscRate(++t11, t1.address).colData);
-            t1.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIDisc(++t11, t1.address).colData);
-            t1.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIGMD(++t11, t1.address).colData);
-            t1.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIAV(++t11, t1.address).colData);
-            t1.bodyColsList.Add(new ZendaVan.LandevelDesigner.FICGSTRate(++t11, t1.address).colData);
-            t1.bodyColsList.Add(new ZendaVan.LandevelDesigner.FICGST(++t11, t1.address).colData);
-            t1.bodyColsList.Add(new ZendaVan.LandevelDesigner.FISGSTRate(++t11, t1.address).colData);
-            t1.bodyColsList.Add(new ZendaVan.LandevelDesigner.FISGST(++t11, t1.address).colData);
-            t1.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIIGSTRate(++t11, t1.address).colData);
-            t1.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIIGST(++t11, t1.address).colData);
-            t1.bodyColsList.Add(new ZendaVan.LandevelDesigner.FINet(++t11, t1.address).colData);
-            t1.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIBarcodes(++t11, t1.address).colData);
-            t1.bodyColsList.Add(new ZendaVan.LandevelDesigner.FINarration(++t11, t1.address).colData);
+            t1.bodyColsList.Add(new ZendaVan.FusilDesigner.FIQty(++t11, t1.address).colData);
+            t1.bodyColsList.Add(new ZendaVan.FusilDesigner.FIRate(++t11, t1.address).colData);
+            t1.bodyColsList.Add(new ZendaVan.FusilDesigner.FIGross(++t11, t1.address).colData);
+            t1.bodyColsList.Add(new ZendaVan.FusilDesigner.FIMRP(++t11, t1.address).colData);
+            t1.bodyColsList.Add(new ZendaVan.FusilDesigner.FIMRPAmount(++t11, t1.address).colData);
+            t1.bodyColsList.Add(new ZendaVan.FusilDesigner.FIDiscRate(++t11, t1.address).colData);
+            t1.bodyColsList.Add(new ZendaVan.FusilDesigner.FIDisc(++t11, t1.address).colData);
+            t1.bodyColsList.Add(new ZendaVan.FusilDesigner.FIGMD(++t11, t1.address).colData);
+            t1.bodyColsList.Add(new ZendaVan.FusilDesigner.FIAV(++t11, t1.address).colData);
+            t1.bodyColsList.Add(new ZendaVan.FusilDesigner.FICGSTRate(++t11, t1.address).colData);
+            t1.bodyColsList.Add(new ZendaVan.FusilDesigner.FICGST(++t11, t1.address).colData);
+            t1.bodyColsList.Add(new ZendaVan.FusilDesigner.FISGSTRate(++t11, t1.address).colData);
+            t1.bodyColsList.Add(new ZendaVan.FusilDesigner.FISGST(++t11, t1.address).colData);
+            t1.bodyColsList.Add(new ZendaVan.FusilDesigner.FIIGSTRate(++t11, t1.address).colData);
+            t1.bodyColsList.Add(new ZendaVan.FusilDesigner.FIIGST(++t11, t1.address).colData);
+            t1.bodyColsList.Add(new ZendaVan.FusilDesigner.FINet(++t11, t1.address).colData);
+            t1.bodyColsList.Add(new ZendaVan.FusilDesigner.FIBarcodes(++t11, t1.address).colData);
+            t1.bodyColsList.Add(new ZendaVan.FusilDesigner.FINarration(++t11, t1.address).colData);
 
             configData.BfdList.Add(t1);
             return configData;

@@ -74,7 +74,7 @@ namespace ZensaTro.Transactions
 
             // Body columns run 0 to 10 in this order. Inserting one shifts the positions of every
             // column after it.
-            fdh.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIProduct(fdh.bodyColsList.Count(), fdh.address).colData);
+            fdh.bodyColsList.Add(new ZendaVan.FusilDesigner.FIProduct(fdh.bodyColsList.Count(), fdh.address).colData);
             fdh.bodyColsList.Add(new SMCode(fdh.bodyColsList.Count(), fdh.address, true, false).colData);
             fdh.bodyColsList.Add(new SMEAN(fdh.bodyColsList.Count(), fdh.address, true, false).colData);
             fdh.bodyColsList.Add(new SMPLU(fdh.bodyColsList.Count(), fdh.address, true, false).colData);
@@ -84,7 +84,7 @@ namespace ZensaTro.Transactions
             fdh.bodyColsList.Add(new SMRSPDiscRate(fdh.bodyColsList.Count(), fdh.address, true, true).colData);
             fdh.bodyColsList.Add(new SMWSP(fdh.bodyColsList.Count(), fdh.address, true, true).colData);
             fdh.bodyColsList.Add(new SMSPAvlQty(fdh.bodyColsList.Count(), fdh.address, true).colData);
-            fdh.bodyColsList.Add(new ZendaVan.LandevelDesigner.FIQty(fdh.bodyColsList.Count(), fdh.address).colData);
+            fdh.bodyColsList.Add(new ZendaVan.FusilDesigner.FIQty(fdh.bodyColsList.Count(), fdh.address).colData);
 
 
 

@@ -263,7 +263,7 @@ namespace ZensaTro.Transactions
 
         TransColumnPropertiesData SplitableProduct(int position, string address)
         {
-            TransColumnPropertiesData colData = new TransColumnPropertiesData { ColumnName = FCols.po_ProductId.ToString(), DataType = FDataTypes.SptblProduct.ToString(), MstTypeGroup = new TalleTor.Constants.MstType { Id = Convert.ToInt64(MstTypeGroups.Products) }, Width = 200, Position = position, Address = address, IsReadOnly = true, Caption = "Product" };
+            TransColumnPropertiesData colData = new TransColumnPropertiesData { ColumnName = FCols.po_ProductId.ToString(), DataType = FDataTypes.SptblProduct.ToString(), MstTypeGroup = new PrivoLia.MstType { Id = Convert.ToInt64(MstTypeGroups.Products) }, Width = 200, Position = position, Address = address, IsReadOnly = true, Caption = "Product" };
             return colData;
         }
 

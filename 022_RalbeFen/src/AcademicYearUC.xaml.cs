@@ -196,15 +196,15 @@ namespace RalbeFen
             return acTermsDataList;
         }
 
-        private List<TalleTor.Constants.MstType> GetGroupList()
+        private List<PrivoLia.MstType> GetGroupList()
         {
-            List<TalleTor.Constants.MstType> groupList = new List<TalleTor.Constants.MstType>();
+            List<PrivoLia.MstType> groupList = new List<PrivoLia.MstType>();
             // GroupId 1 marks an entry as a group and 0 marks a plain master. The whole control
             // branches on these two values.
             var groups = eduMngtMstTreeViewItemList.Where(x => x.AcademicYearMstData.BaseData.GroupId == 1).ToList();
             foreach (EducationManagementTreeViewItem treeItem in groups)
             {
-                TalleTor.Constants.MstType type = new TalleTor.Constants.MstType();
+                PrivoLia.MstType type = new PrivoLia.MstType();
                 type.Id = treeItem.AcademicYearMstData.BaseData.Id;
                 type.Name = treeItem.AcademicYearMstData.BaseData.Name;
                 groupList.Add(type);

@@ -185,7 +185,7 @@ namespace RalbeFen
             // either name.
             pdo.Add(new PrintingDataObjects { Name = "Body1", Obj = new AccPOSNewBodyData(_viewModel) });
             //For ChargesDeductions.
-            pdo.Add(new PrintingDataObjects { Name = "Charges Deductions", Obj = new TalleTor.DataModel.ChargesDeductionData(_viewModel._headerData.Date, _viewModel._headerData.ExchangeRate, _viewModel._headerData.TaxClass, "2") });
+            pdo.Add(new PrintingDataObjects { Name = "Charges Deductions", Obj = new PrivoLia.TransactionsModel.ChargesDeductionData(_viewModel._headerData.Date, _viewModel._headerData.ExchangeRate, _viewModel._headerData.TaxClass, "2") });
 
             //For Excahnge Body Data.
             pdo.Add(new PrintingDataObjects { Name = "Exchange", Obj = new AccountingExchangeData() });

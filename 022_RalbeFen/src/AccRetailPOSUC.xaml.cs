@@ -12,7 +12,7 @@ using TalleTor.Helpers;
 using ZendaVan.ApprovalAuthorization;
 using ZendaVan.Configuration;
 using ZendaVan.Products;
-using ZendaVan.Search;
+using ZendaVan.LandevelDesigner.Search;
 using RalbeFen.Helpers;
 using System;
 using System.Collections.Generic;

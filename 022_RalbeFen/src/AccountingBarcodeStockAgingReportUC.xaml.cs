@@ -833,7 +833,7 @@ namespace RalbeFen
         /// </summary>
         private void btnChart_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            ch.ChartProcess(_fmData, ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList()), dynamicReport.dgReport, _viewModel._summaryData, GetColumnXElementList(), FormulaEle, new TalleTor.DataModel.DynamicRetailPurchaseVouchersReportData());
+            ch.ChartProcess(_fmData, ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList()), dynamicReport.dgReport, _viewModel._summaryData, GetColumnXElementList(), FormulaEle, new PrivoLia.DynamicRetailPurchaseVouchersReportData());
         }
 
         /// <summary>

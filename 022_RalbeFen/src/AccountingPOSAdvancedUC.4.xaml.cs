@@ -43,7 +43,7 @@ namespace RalbeFen
                     new XAttribute("MenuItemId", menuItemId),
                     new XAttribute("VS", voucherSeries_Edit),
                     new XAttribute("VN", voucherNo_Edit),
-                    new XAttribute("POSReturnMenuItemId", System.Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.ACCT_POS_ADV_RETURN))
+                    new XAttribute("POSReturnMenuItemId", System.Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.ACCT_POS_ADV_RETURN))
                     )
                );
             string result = dch.GetResultFromDataBase(FusilEnums.SPName.SP_UI_CS_TRANSACTION_DATASET_SELECT.ToString(), xelement, FusilEnums.TransType.TRNSTYP_ACCT_POS_ADV.ToString());
@@ -380,7 +380,7 @@ namespace RalbeFen
             XElement xel = new XElement("Voucher",
                                 new XElement("VoucherData",
                                     new XAttribute("MenuItemId", menuItemId),
-                                    new XAttribute("ReturnMenuItemId", System.Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.ACCT_POS_ADV_RETURN)),
+                                    new XAttribute("ReturnMenuItemId", System.Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.ACCT_POS_ADV_RETURN)),
                                     new XAttribute("VoucherNo", voucherSeriesNoWithChar)
                                     )
                                );
@@ -433,7 +433,7 @@ namespace RalbeFen
                 if (_viewModel._headerData.OnHold == 0)
                 {
                     _viewModel._headerData.VoucherSeries = new VoucherHelper().GetAdvancedVoucherSeries(menuItemId, _viewModel._headerData.Date, _viewModel._headerData.Branch.VoucherSeriesText, _viewModel._headerData.Party.VoucherSeriesText, _viewModel._headerData.Executive.VoucherSeriesText, _viewModel._headerData.VoucherType.VoucherSeriesText, String.Empty, String.Empty, _viewModel._headerData.ManualVoucher, _voucherSeries);
-                    SMHoldedTransactionsData holdData = new HoldHelper().SMHoldedVoucherProcess(System.Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.ACCT_POS_ADV_HOLD_TRANSACTION), _viewModel._headerData.VoucherSeries, _viewModel._headerData.VoucherNo, _viewModel);
+                    SMHoldedTransactionsData holdData = new HoldHelper().SMHoldedVoucherProcess(System.Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.ACCT_POS_ADV_HOLD_TRANSACTION), _viewModel._headerData.VoucherSeries, _viewModel._headerData.VoucherNo, _viewModel);
                     if (holdData.saveClicked)
                     {
                         _viewModel._headerData.VoucherSeries = holdData.VoucherSeries;
@@ -565,8 +565,8 @@ namespace RalbeFen
             _viewModel._headerData.TransactedUser = LoginUserSession._userName;
             // The series is computed with the hold menu item id rather than this screen's id, and
             // stored in _voucherSeries.
-            _voucherSeries = new VoucherHelper().GetAdvancedVoucherSeries(System.Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.ACCT_POS_ADV_HOLD_TRANSACTION), _viewModel._headerData.Date, _viewModel._headerData.Branch.VoucherSeriesText, _viewModel._headerData.Party.VoucherSeriesText, _viewModel._headerData.Executive.VoucherSeriesText, _viewModel._headerData.VoucherType.VoucherSeriesText, String.Empty, String.Empty, _viewModel._headerData.ManualVoucher, _voucherSeries);
-            XElement Voucher = ch.GetAdvancedVoucherDataXElement(System.Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.ACCT_POS_ADV_HOLD_TRANSACTION), _viewModel._headerData.VoucherSeries, _viewModel._headerData.VoucherNo, editedVoucherNo, editMode, _viewModel._transId, 1);
+            _voucherSeries = new VoucherHelper().GetAdvancedVoucherSeries(System.Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.ACCT_POS_ADV_HOLD_TRANSACTION), _viewModel._headerData.Date, _viewModel._headerData.Branch.VoucherSeriesText, _viewModel._headerData.Party.VoucherSeriesText, _viewModel._headerData.Executive.VoucherSeriesText, _viewModel._headerData.VoucherType.VoucherSeriesText, String.Empty, String.Empty, _viewModel._headerData.ManualVoucher, _voucherSeries);
+            XElement Voucher = ch.GetAdvancedVoucherDataXElement(System.Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.ACCT_POS_ADV_HOLD_TRANSACTION), _viewModel._headerData.VoucherSeries, _viewModel._headerData.VoucherNo, editedVoucherNo, editMode, _viewModel._transId, 1);
             XElement Header = _viewModel.GetHeaderDataXElementForHoldTransaction();
             XElement Products = _viewModel.GetProductsDataXElementRowWiseForHoldTransaction();
             Trans.Add(Voucher, Header, Products);
@@ -646,7 +646,7 @@ namespace RalbeFen
 
         private void GetONHoldTransactions()
         {
-            SMHoldedTransactionsData holdData = new HoldHelper().SMOnHoldedVoucherProcess(System.Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.ACCT_POS_ADV_HOLD_TRANSACTION), _viewModel._headerData.VoucherSeries, _viewModel._headerData.VoucherNo, _viewModel);
+            SMHoldedTransactionsData holdData = new HoldHelper().SMOnHoldedVoucherProcess(System.Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.ACCT_POS_ADV_HOLD_TRANSACTION), _viewModel._headerData.VoucherSeries, _viewModel._headerData.VoucherNo, _viewModel);
             if (_viewModel._headerData.StorageBin != null)
                 _viewModel._headerData.StorageBin = _viewModel._headerData.StorageBin;
             _viewModel.UpdateSummaryData();
@@ -695,7 +695,7 @@ namespace RalbeFen
 
         private void btnCVFunctionality()
         {
-            SMCreditVoucherWindowUC _SMCreditVoucherWindow = new SMCreditVoucherWindowUC((System.Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.ACCT_POS_ADV_RETURN)), _viewModel._summaryData.PendingId.ToString(), _viewModel._summaryData.CreditVoucherNo, _viewModel._summaryData.CreditVoucherAmount, editMode);
+            SMCreditVoucherWindowUC _SMCreditVoucherWindow = new SMCreditVoucherWindowUC((System.Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.ACCT_POS_ADV_RETURN)), _viewModel._summaryData.PendingId.ToString(), _viewModel._summaryData.CreditVoucherNo, _viewModel._summaryData.CreditVoucherAmount, editMode);
             if (_SMCreditVoucherWindow._cwin.OKClicked)
             {
                 // A credit voucher amount of zero or less clears the pending id, the voucher

@@ -52,7 +52,7 @@ namespace RalbeFen
         /// Stamps one charge or deduction line with the header's exchange rate, date and tax class,
         /// and changes the argument in place. Any values already on the line are overwritten.
         /// </summary>
-        private TalleTor.DataModel.ChargesDeductionData ApplyHeaderToCharge(TalleTor.DataModel.ChargesDeductionData x)
+        private PrivoLia.TransactionsModel.ChargesDeductionData ApplyHeaderToCharge(PrivoLia.TransactionsModel.ChargesDeductionData x)
         {
             x.ExchangeRate = _viewModel._headerData.ExchangeRate;
             x.Date = _viewModel._headerData.Date;

@@ -39,7 +39,7 @@ namespace RalbeFen
             InitializeComponent();
 
             ch = new ConfigurationHelper();        
-            masterTypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.Area);
+            masterTypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Area);
             _viewModel = new AreaMstViewModel();
             tvh = new TrailVersionHelper();
             dch = new DataConnHelper();

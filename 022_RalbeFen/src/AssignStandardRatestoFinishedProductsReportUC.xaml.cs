@@ -41,7 +41,7 @@ namespace RalbeFen
         ConfigurationHelper ch;
         XElement FormulaEle;
         List<string> keysList, valuesList;
-        List<TalleTor.DataModel.ReportConfigConditionsData> conditionsList;
+        List<PrivoLia.ReportConfigConditionsData> conditionsList;
         XElement configColumnsListXEle;
         ReportConfigGroupByHelper gbh;
         TrailVersionHelper tvh;
@@ -65,7 +65,7 @@ namespace RalbeFen
 
             keysList = new List<string>();
             valuesList = new List<string>();
-            conditionsList = new List<TalleTor.DataModel.ReportConfigConditionsData>();
+            conditionsList = new List<PrivoLia.ReportConfigConditionsData>();
             ch = new ConfigurationHelper();
             gbh = new ReportConfigGroupByHelper();
             msh = default(MSGHelper);
@@ -287,7 +287,7 @@ namespace RalbeFen
             // built-in columns to decide which columns are visible.
             if (classList != null && classList.Count > 0)
             {
-                List<TalleTor.DataModel.ReportColumnsData> lstReportcolumns = ch.GetVisibleColumnsListAndFormXElement(configColumnsListXEle, GetColumnXElementList());
+                List<PrivoLia.ReportColumnsData> lstReportcolumns = ch.GetVisibleColumnsListAndFormXElement(configColumnsListXEle, GetColumnXElementList());
                 ss = pnewh.PrintProcessForReports(_viewModel._summaryData, classList, _viewModel._summaryData, true, lstReportcolumns,spOptions);
             }
             else { msh.MessageBox(MessageType.Error, "Please Select Body."); }

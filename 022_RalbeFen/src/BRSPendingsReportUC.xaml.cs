@@ -53,7 +53,7 @@ namespace RalbeFen
             this._fmData = fmData;
             this._menuItemId = _fmData.MenuItemId;
 			dch = new TalleTor.Helpers.DataConnHelper();
-			tvh = new TalleTor.Helpers.TrailVersionHelper();
+			tvh = new PrivoLia.TrailVersionHelper();
 			userRequiredColumnsList = ch.GetUserRequiredColumnsList(_fmData);
 
 			ApplyingConfiguration();

@@ -242,7 +242,7 @@ namespace RalbeFen
             if (filterList != null && filterList.Count > 0)
             {
                 string count = filterList.Count().ToString();
-                if (msh.MessageBox(TalleTor.FusilEnums.MessageType.Question, "Do you want to Update " + count + " Rows ?", "Yes", "No"))
+                if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.Question, "Do you want to Update " + count + " Rows ?", "Yes", "No"))
                 {
                     // The order matters here. New rates are written first, then their history,
                     // then the unique barcode data is merged, so the merge sees the updated rates.
@@ -255,7 +255,7 @@ namespace RalbeFen
                     //Here Combinning the Same Unique Barcodes Data into One Total Unique Barcode.
                     ubh.CombiningTheUniqueBarcodeData(filterList);
 
-                    msh.MessageBox(TalleTor.FusilEnums.MessageType.Question, "Data Updated Sucessfully.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Question, "Data Updated Sucessfully.");
                     // The grid and the imported list are emptied after saving, so a second update
                     // needs a fresh import.
                     ClearAllControls();
@@ -287,7 +287,7 @@ namespace RalbeFen
             }
             catch (Exception ex)
             {
-                msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, ex.Message);
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, ex.Message);
             }
         }
 
@@ -395,7 +395,7 @@ namespace RalbeFen
             }
             catch (Exception ex)
             {
-                msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, ex.Message);
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, ex.Message);
             }
         }
 

@@ -252,7 +252,7 @@ namespace RalbeFen
             }
             else
             {
-                msh.MessageBox(FusilEnums.MessageType.Information, "Please select atleast one Voucher No.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please select atleast one Voucher No.");
             }
         }
 

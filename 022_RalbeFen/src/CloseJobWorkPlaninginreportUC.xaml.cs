@@ -30,7 +30,7 @@ namespace RalbeFen
         List<ReportConfigConditionsData> conditionsList = null;
         XElement configColumnsListXEle = null;
         GarlaRex.Helpers.ReportConfigGroupByHelper gbh = null;
-        TalleTor.Helpers.TrailVersionHelper tvh;
+        PrivoLia.TrailVersionHelper tvh;
         List<XElement> userRequiredColumnsList;
         TalleTor.Helpers.DataConnHelper dch = null;
         GarlaRex.MSGHelper msh;
@@ -44,7 +44,7 @@ namespace RalbeFen
             _fmData = fmData;
             _menuItemId = _fmData.MenuItemId;
             dch = new TalleTor.Helpers.DataConnHelper();
-            tvh = new TalleTor.Helpers.TrailVersionHelper();
+            tvh = new PrivoLia.TrailVersionHelper();
             _viewModel = new PurchaseListingReportViewModel();
             classList = new List<PurchaseListingReportData>();
             filterDict = new Dictionary<string, string>();
@@ -343,7 +343,7 @@ namespace RalbeFen
             {
                 // Visible columns are resolved from the saved layout, falling back to the built-in
                 // one, so the print matches what the grid shows.
-                List<TalleTor.DataModel.ReportColumnsData> visibleColumnsList = ch.GetVisibleColumnsListAndFormXElement(configColumnsListXEle, GetColumnXElementList());
+                List<PrivoLia.ReportColumnsData> visibleColumnsList = ch.GetVisibleColumnsListAndFormXElement(configColumnsListXEle, GetColumnXElementList());
                 flag = pc.PrintProcessForReports(_viewModel._summaryData, classList, _viewModel._summaryData, true, visibleColumnsList, spOptions);
             }
             else

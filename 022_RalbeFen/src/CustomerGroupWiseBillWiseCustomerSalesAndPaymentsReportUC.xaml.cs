@@ -35,7 +35,7 @@ namespace RalbeFen
         XElement configColumnsListXEle;
         XElement colorsColumnXEle = new XElement("ColumnsData");
         ReportConfigGroupByHelper gbh;
-        TalleTor.Helpers.TrailVersionHelper tvh;
+        PrivoLia.TrailVersionHelper tvh;
         List<XElement> userRequiredColumnsList;
         List<ReportSelectionCommonMstData> CustomerGroupList;
         DataConnHelper dch;
@@ -49,7 +49,7 @@ namespace RalbeFen
             _fmData = fmData;
             dch = new DataConnHelper();
             _menuItemId = _fmData.MenuItemId;
-            tvh = new TalleTor.Helpers.TrailVersionHelper();
+            tvh = new PrivoLia.TrailVersionHelper();
             _viewModel = new CustomerGroupWiseSalesAgeingReportViewModel();
             classList = new List<CustomerGroupWiseSalesAgeingReportData>();
             filterDict = new Dictionary<string, string>();

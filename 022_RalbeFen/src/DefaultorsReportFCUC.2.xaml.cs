@@ -16,7 +16,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
-using M = TalleTor.FusilEnums.MstTypeId;
+using M = TalleTor.LandevelEnums.MstTypeId;
 
 namespace RalbeFen
 {

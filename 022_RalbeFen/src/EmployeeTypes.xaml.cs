@@ -18,7 +18,7 @@ namespace RalbeFen
         /// edits.
         /// </summary>
         public EmployeeTypes()
-            : base(Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.EmployeeTypes))
+            : base(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.EmployeeTypes))
         {
 
         }
@@ -28,7 +28,7 @@ namespace RalbeFen
         /// is the only difference from the parameterless constructor.
         /// </summary>
         public EmployeeTypes(bool forConfiguration)
-            : base(true, Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.EmployeeTypes))
+            : base(true, Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.EmployeeTypes))
         {
 
         }

@@ -472,7 +472,7 @@ namespace RalbeFen
                 // contains the selected item.
                 if (selectedItem.EmployeeMstData.BaseData.GroupId == 1)
                 {
-                    List<TalleTor.Constants.MstType> groupList = _viewModel.GroupList.Where(x => x.Id.Equals(selectedItem.EmployeeMstData.BaseData.ParentId)).ToList();
+                    List<PrivoLia.MstType> groupList = _viewModel.GroupList.Where(x => x.Id.Equals(selectedItem.EmployeeMstData.BaseData.ParentId)).ToList();
                     if (groupList.Count > 0)
                     {
                         _viewModel._employeeMstData.GroupData = groupList[0];
@@ -481,7 +481,7 @@ namespace RalbeFen
                 else
                 {
                     long parentId = selectedItem.EmployeeMstData.BaseData.ParentId;
-                    List<TalleTor.Constants.MstType> groupList = _viewModel.GroupList.Where(x => x.Id.Equals(parentId)).ToList();
+                    List<PrivoLia.MstType> groupList = _viewModel.GroupList.Where(x => x.Id.Equals(parentId)).ToList();
                     if (groupList.Count > 0)
                     {
                         _viewModel._employeeMstData.GroupData = groupList[0];
@@ -510,7 +510,7 @@ namespace RalbeFen
                 {
                     // In edit mode, the window opens with an empty MstType and the selected item's
                     // data. It is modal, so OKClicked is set when the constructor returns.
-                    CommonGroupMasterUC groupMasterWin = new CommonGroupMasterUC(masterTypeId, _viewModel.GroupList, editMode, new TalleTor.Constants.MstType(), item.EmployeeMstData.BaseData);
+                    CommonGroupMasterUC groupMasterWin = new CommonGroupMasterUC(masterTypeId, _viewModel.GroupList, editMode, new PrivoLia.MstType(), item.EmployeeMstData.BaseData);
                     if (groupMasterWin.win.OKClicked)
                     {
                         if (groupMasterWin.isSaveOrUpdate)
@@ -531,7 +531,7 @@ namespace RalbeFen
 
 
                             // Updating Base HO PR_ MSt Data In List
-                            List<TalleTor.Constants.CommonMstData> isLoginSessionMst = TalleTor.Constants.LoginUserSession._LoginMstDataList.Where(x => x.Id.Equals(item.EmployeeMstData.BaseData.Id)).ToList();
+                            List<PrivoLia.CommonMstData> isLoginSessionMst = TalleTor.Constants.LoginUserSession._LoginMstDataList.Where(x => x.Id.Equals(item.EmployeeMstData.BaseData.Id)).ToList();
                             if (isLoginSessionMst != null && isLoginSessionMst.Count > 0)
                             {
                                 // The session list entry is replaced rather than edited, so it now
@@ -555,7 +555,7 @@ namespace RalbeFen
             }
             else
             {
-                TalleTor.Constants.CommonMstData groupMstData = new TalleTor.Constants.CommonMstData();
+                PrivoLia.CommonMstData groupMstData = new PrivoLia.CommonMstData();
                 if (masterTreeView.SelectedItem != null)
                 {
                     PayRollYearMstTreeViewItem item = (PayRollYearMstTreeViewItem)masterTreeView.SelectedItem;
@@ -563,7 +563,7 @@ namespace RalbeFen
                     // group in GroupList.
                     groupMstData.Group = new TalleTor.Helpers.ListHelper().GetMstTypeDataByGivenList(item.EmployeeMstData.BaseData.Id, _viewModel.GroupList);
                 }
-                CommonGroupMasterUC groupMasterWin = new CommonGroupMasterUC(masterTypeId, _viewModel.GroupList, editMode, groupMstData.Group, new TalleTor.Constants.CommonMstData());
+                CommonGroupMasterUC groupMasterWin = new CommonGroupMasterUC(masterTypeId, _viewModel.GroupList, editMode, groupMstData.Group, new PrivoLia.CommonMstData());
                 if (groupMasterWin.win.OKClicked)
                 {
                     if (groupMasterWin.isSaveOrUpdate)
@@ -605,7 +605,7 @@ namespace RalbeFen
                             masterTreeView.Items.Add(treeItem);
                         }
 
-                        TalleTor.Constants.MstType mstType = new TalleTor.Constants.MstType();
+                        PrivoLia.MstType mstType = new PrivoLia.MstType();
                         mstType.Id = groupMasterWin._commonMstData.Id;
                         mstType.Name = groupMasterWin._commonMstData.Name;
                         // The new entry is also added to GroupList, so it can be chosen as a group
@@ -663,7 +663,7 @@ namespace RalbeFen
         private void dgclReorderRNo_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             this.dgEducationalInformation.SelectionUnit = DataGridSelectionUnit.FullRow;
-            this.dgEducationalInformation.SelectedItem = this.dgEducationalInformation.CurrentCell.Item as TalleTor.Constants.GeneralSettingsRoundoffSettingsData;
+            this.dgEducationalInformation.SelectedItem = this.dgEducationalInformation.CurrentCell.Item as PrivoLia.GeneralSettingsRoundoffSettingsData;
         }
 
         private void DataGridRNo_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)

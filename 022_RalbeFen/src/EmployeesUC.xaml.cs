@@ -771,7 +771,7 @@ namespace RalbeFen
                     new XAttribute("TypeId", MasterTypeId)
                 ));
 
-                string result = dch.GetResultFromDataBase(TalleTor.FusilEnums.SPName.sp_empmst_SELECT.ToString(), inputData, TalleTor.FusilEnums.TransType.TT_SELECT.ToString());
+                string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.sp_empmst_SELECT.ToString(), inputData, TalleTor.LandevelEnums.TransType.TT_SELECT.ToString());
 
                 // An empty or null result yields an empty list rather than an error. Non-empty
                 // text must be well-formed XML, or Parse throws.

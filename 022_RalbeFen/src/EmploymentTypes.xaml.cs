@@ -17,7 +17,7 @@ namespace RalbeFen
         /// The enum member's numeric value tells the base control which master list to maintain.
         /// </summary>
         public EmploymentTypes()
-            : base(Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.EmploymentTypes))
+            : base(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.EmploymentTypes))
         {
 
         }
@@ -27,7 +27,7 @@ namespace RalbeFen
         /// overload sets that base flag.
         /// </summary>
         public EmploymentTypes(bool forConfiguration)
-            : base(true, Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.EmploymentTypes))
+            : base(true, Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.EmploymentTypes))
         {
 
         }

@@ -26,7 +26,7 @@ namespace RalbeFen
         GeneratePaySlipViewModel _viewModel;
         private int voucherNo;
         private string _voucherSeries = string.Empty;
-        private TalleTor.Helpers.TrailVersionHelper tvh;
+        private PrivoLia.TrailVersionHelper tvh;
         private GarlaRex.Helpers.ConfigurationHelper ch;
         bool editMode = false;
         private TalleTor.Helpers.ListHelper lh;
@@ -187,7 +187,7 @@ namespace RalbeFen
         /// </summary>
         private void PrepareConstructorObjects()
         {
-            tvh = new TalleTor.Helpers.TrailVersionHelper();
+            tvh = new PrivoLia.TrailVersionHelper();
             ch = new GarlaRex.Helpers.ConfigurationHelper();
             lh = new TalleTor.Helpers.ListHelper();
             msh = new GarlaRex.MSGHelper();

@@ -56,7 +56,7 @@ namespace RalbeFen
 
         string editedVoucherSeries;
 
-        TalleTor.Helpers.TrailVersionHelper tvh;
+        PrivoLia.TrailVersionHelper tvh;
 
         ConfigurationHelper ch;
 
@@ -92,7 +92,7 @@ namespace RalbeFen
 
         private void PrepareConstructorObjects()
         {
-            tvh = new TalleTor.Helpers.TrailVersionHelper();
+            tvh = new PrivoLia.TrailVersionHelper();
 
             ch = new ConfigurationHelper();
 

@@ -54,7 +54,7 @@ namespace RalbeFen
         public void RMAButtonClickProcess()
         {
             PrivoLia.HospitalManagementModel.MedicinesOpeningStockBodyData medicinesOpeningStockBodyData = this.dgBody.CurrentCell.Item as PrivoLia.HospitalManagementModel.MedicinesOpeningStockBodyData;
-            TalleTor.DataModel.MstBaseUnitData mstBaseUnitDataByGivenId = (medicinesOpeningStockBodyData != null && medicinesOpeningStockBodyData.Product != null) ? new TalleTor.Helpers.MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(medicinesOpeningStockBodyData.Product.Id) : null;
+            PrivoLia.MstBaseUnitData mstBaseUnitDataByGivenId = (medicinesOpeningStockBodyData != null && medicinesOpeningStockBodyData.Product != null) ? new PrivoLia.MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(medicinesOpeningStockBodyData.Product.Id) : null;
             // The RMA dialog opens only for manual-barcode lines whose product is serial/manual
             // type, or batch type with IsUnique 0. mstBaseUnitDataByGivenId is read only after the
             // null checks on the row and product have passed.
@@ -107,9 +107,9 @@ namespace RalbeFen
                     // Each entered serial goes into the row as a new RMAData object, so later
                     // edits in the dialog do not touch the saved rows.
                     data.RMADataSource.Clear();
-                    foreach (TalleTor.DataModel.RMAData rmadata in this.uc._dataSource)
+                    foreach (PrivoLia.TransactionsModel.RMAData rmadata in this.uc._dataSource)
                     {
-                        TalleTor.DataModel.RMAData item = new TalleTor.DataModel.RMAData
+                        PrivoLia.TransactionsModel.RMAData item = new PrivoLia.TransactionsModel.RMAData
                         {
                             SerialNo = rmadata.SerialNo,
                             VoucherNo = rmadata.VoucherNo,
@@ -130,9 +130,9 @@ namespace RalbeFen
                 else if (data.IsUnique == 0 && this.uc._dataSource.Count == 1)
                 {
                     data.RMADataSource.Clear();
-                    foreach (TalleTor.DataModel.RMAData rmadata2 in this.uc._dataSource)
+                    foreach (PrivoLia.TransactionsModel.RMAData rmadata2 in this.uc._dataSource)
                     {
-                        TalleTor.DataModel.RMAData item2 = new TalleTor.DataModel.RMAData
+                        PrivoLia.TransactionsModel.RMAData item2 = new PrivoLia.TransactionsModel.RMAData
                         {
                             SerialNo = rmadata2.SerialNo,
                             VoucherNo = rmadata2.VoucherNo,
@@ -151,7 +151,7 @@ namespace RalbeFen
                     // On a mismatch the dialog stays open and the row's earlier serials, held in
                     // the temp list, are added back.
                     this.msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Qty doesn't Match.");
-                    foreach (TalleTor.DataModel.RMAData item3 in this.uc._tempRowRMADataSource)
+                    foreach (PrivoLia.TransactionsModel.RMAData item3 in this.uc._tempRowRMADataSource)
                     {
                         data.RMADataSource.Add(item3);
                     }
@@ -161,7 +161,7 @@ namespace RalbeFen
             {
                 // On Cancel the earlier serials are restored from the temp list, so the row looks
                 // as it did before the dialog opened.
-                foreach (TalleTor.DataModel.RMAData item4 in this.uc._tempRowRMADataSource)
+                foreach (PrivoLia.TransactionsModel.RMAData item4 in this.uc._tempRowRMADataSource)
                 {
                     data.RMADataSource.Add(item4);
                 }
@@ -173,7 +173,7 @@ namespace RalbeFen
             {
                 int num = 0;
                 data.LineInfo = string.Empty;
-                foreach (TalleTor.DataModel.RMAData rmadata3 in data.RMADataSource)
+                foreach (PrivoLia.TransactionsModel.RMAData rmadata3 in data.RMADataSource)
                 {
                     num++;
                     if (num < data.RMADataSource.Count)
@@ -326,7 +326,7 @@ namespace RalbeFen
         }
         private void comboWSProduct_Loaded(object sender, RoutedEventArgs e)
         {
-            List<TalleTor.Constants.CommonMstData> list = new List<TalleTor.Constants.CommonMstData>();
+            List<PrivoLia.CommonMstData> list = new List<PrivoLia.CommonMstData>();
             list = this._viewModel.WSProductList;
             this.comboWSProduct.ItemsSource = list;
         }
@@ -493,7 +493,7 @@ namespace RalbeFen
                     bodyDataClass.RMADataSource.Clear();
                     foreach (PrivoLia.ProductDetailsBodyData productDetailsBodyData in bodyList)
                     {
-                        TalleTor.DataModel.RMAData item = new RMAData
+                        PrivoLia.TransactionsModel.RMAData item = new RMAData
                         {
                             SerialNo = productDetailsBodyData.Barcode
                         };
@@ -501,7 +501,7 @@ namespace RalbeFen
                     }
                     bodyDataClass.LineInfo = string.Empty;
                     int num = 0;
-                    foreach (TalleTor.DataModel.RMAData rmadata in bodyDataClass.RMADataSource)
+                    foreach (PrivoLia.TransactionsModel.RMAData rmadata in bodyDataClass.RMADataSource)
                     {
                         num++;
                         if (num < bodyDataClass.RMADataSource.Count)
@@ -554,7 +554,7 @@ namespace RalbeFen
                     PrivoLia.HospitalManagementModel.MedicinesOpeningStockBodyData medicinesOpeningStockBodyData = comboBox.DataContext as PrivoLia.HospitalManagementModel.MedicinesOpeningStockBodyData;
                     if (medicinesOpeningStockBodyData != null)
                     {
-                        List<TalleTor.Constants.CommonMstData> mastersList = new List<TalleTor.Constants.CommonMstData>();
+                        List<PrivoLia.CommonMstData> mastersList = new List<PrivoLia.CommonMstData>();
                         // An empty row gets the top 50 products preloaded. These are non-inventory
                         // products when DNIP is 1, otherwise raw materials.
                         if (medicinesOpeningStockBodyData.Product.Id.Equals(0L))

@@ -78,7 +78,7 @@ namespace RalbeFen
                                 // The barcode type is read from the product master, not from the
                                 // row, so the locking follows the current product setup.
                                 MstBaseUnitData mstbu = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(data.Product.Id);
-                                if (mstbu != null && (mstbu.IsSerialNoProduct != Convert.ToInt32(TalleTor.LandevelEnums.BarcodeTypeId.ManualBarcode5) && mstbu.IsSerialNoProduct != Convert.ToInt32(TalleTor.LandevelEnums.BarcodeTypeId.NoBarcode1) && mstbu.IsSerialNoProduct != Convert.ToInt32(TalleTor.LandevelEnums.BarcodeTypeId.BatchBarcode6) && mstbu.IsSerialNoProduct != Convert.ToInt32(TalleTor.LandevelEnums.BarcodeTypeId.ServiceItemBarcode13) && mstbu.IsSerialNoProduct != Convert.ToInt32(TalleTor.LandevelEnums.BarcodeTypeId.CodeWiseScheme9)))
+                                if (mstbu != null && (mstbu.IsSerialNoProduct != Convert.ToInt32(PrivoLia.BarcodeTypeId.ManualBarcode5) && mstbu.IsSerialNoProduct != Convert.ToInt32(PrivoLia.BarcodeTypeId.NoBarcode1) && mstbu.IsSerialNoProduct != Convert.ToInt32(PrivoLia.BarcodeTypeId.BatchBarcode6) && mstbu.IsSerialNoProduct != Convert.ToInt32(PrivoLia.BarcodeTypeId.ServiceItemBarcode13) && mstbu.IsSerialNoProduct != Convert.ToInt32(PrivoLia.BarcodeTypeId.CodeWiseScheme9)))
                                 {
                                     // LoadContent builds a new combo box from the template that is
                                     // never shown. The lasting effect is that Size and Colour on

@@ -30,7 +30,7 @@ namespace RalbeFen
         long storageBinId = 0;
         bool isPOSWithFinancialPosting = true;
         public ObservableCollection<HSPMedicinesSalesExchangeBodyData> _bodyDataSource;
-        public List<TalleTor.Constants.CommonMstData> UnitList = new List<TalleTor.Constants.CommonMstData>();
+        public List<PrivoLia.CommonMstData> UnitList = new List<PrivoLia.CommonMstData>();
         private ListHelper lh;
         MSGHelper msh;
         private DateTime dt1 = new DateTime();
@@ -143,7 +143,7 @@ namespace RalbeFen
                 {
                     if (md.Product.Id > 0)
                     {
-                        UnitList = new List<TalleTor.Constants.CommonMstData>();
+                        UnitList = new List<PrivoLia.CommonMstData>();
                         MasterPropertiesHelper mph = new MasterPropertiesHelper();
                         MstBaseUnitData baseUnitData = mph.GetMstBaseUnitDataByGivenId(md.Product.Id);
                         List<ItemAlternativeUnitsData> m_AltUnitDataList = mph.GetMstAlternativeUnitsDataListByGivenId(md.Product.Id);
@@ -832,7 +832,7 @@ namespace RalbeFen
         /// Returns the balance of the first balance row for this bin. It returns 0 when the product
         /// id or bin id is not positive, or when no row matches.
         /// </summary>
-        public decimal GetBalanceByBranchAndLocation(long storageBinId, TalleTor.Constants.CommonMstData givenProduct)
+        public decimal GetBalanceByBranchAndLocation(long storageBinId, PrivoLia.CommonMstData givenProduct)
         {
             if (givenProduct.Id > 0 && storageBinId > 0)
             {

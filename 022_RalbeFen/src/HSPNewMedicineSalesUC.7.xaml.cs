@@ -149,7 +149,7 @@ namespace RalbeFen
                                 {
                                     if (PData != null && PData.Id > 0)
                                     {
-                                        TalleTor.DataModel.MstBaseUnitData bunit = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(PData.Id);
+                                        PrivoLia.MstBaseUnitData bunit = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(PData.Id);
                                         // A line with no resolvable unit falls back to the
                                         // product's base unit.
                                         if (unitdata.Id.Equals((long)0))
@@ -396,7 +396,7 @@ namespace RalbeFen
                                 {
                                     if (PData != null && PData.Id > 0)
                                     {
-                                        TalleTor.DataModel.MstBaseUnitData bunit = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(PData.Id);
+                                        PrivoLia.MstBaseUnitData bunit = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(PData.Id);
                                         if (unitdata.Id.Equals((long)0))
                                             unitdata = bunit.BaseUnit;
 

@@ -26,7 +26,7 @@ namespace RalbeFen
         XElement FormulaEle;
         List<string> keysList;
         List<string> valuesList;
-        List<TalleTor.DataModel.ReportConfigConditionsData> conditionsList;
+        List<PrivoLia.ReportConfigConditionsData> conditionsList;
         XElement configColumnsListXEle = null;
         GarlaRex.Helpers.ReportConfigGroupByHelper gbh;
         List<XElement> userRequiredColumnsList;
@@ -46,7 +46,7 @@ namespace RalbeFen
             spOptions.DataContext = _viewModel._summaryData;
             keysList = new List<string>();
             valuesList = new List<string>();
-            this.conditionsList = new List<TalleTor.DataModel.ReportConfigConditionsData>();
+            this.conditionsList = new List<PrivoLia.ReportConfigConditionsData>();
             this.ch = new GarlaRex.Helpers.ConfigurationHelper();
             this.gbh = new GarlaRex.Helpers.ReportConfigGroupByHelper();
             this.msh = new GarlaRex.MSGHelper();
@@ -168,8 +168,8 @@ namespace RalbeFen
             // told which date is missing.
             if (!string.IsNullOrEmpty(_viewModel._summaryData.FromDateAsyyyyMMdd) && !string.IsNullOrEmpty(_viewModel._summaryData.ToDateAsyyyyMMdd))
             {
-                XElement reportFilterIElement = _viewModel.GetReportFilterXElement((int)TalleTor.FusilEnums.MenuItemId.Patient, _viewModel._summaryData.FromDateAsyyyyMMdd, _viewModel._summaryData.ToDateAsyyyyMMdd);
-                string dataResult = dch.GetResultFromDataBase(TalleTor.FusilEnums.SPName.usp_Get_HSPPatientRecieptsRequestCancellationsReport.ToString(), reportFilterIElement, TalleTor.FusilEnums.TransType.HospitalReports.ToString());
+                XElement reportFilterIElement = _viewModel.GetReportFilterXElement((int)TalleTor.LandevelEnums.MenuItemId.Patient, _viewModel._summaryData.FromDateAsyyyyMMdd, _viewModel._summaryData.ToDateAsyyyyMMdd);
+                string dataResult = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.usp_Get_HSPPatientRecieptsRequestCancellationsReport.ToString(), reportFilterIElement, TalleTor.LandevelEnums.TransType.HospitalReports.ToString());
 
                 // An empty result from the stored procedure resets the view model and clears the
                 // grid instead of parsing.
@@ -237,16 +237,16 @@ namespace RalbeFen
                 // To is missing.
                 if (!dpFromDate.SelectedDate.HasValue && !dpToDate.SelectedDate.HasValue)
                 {
-                    msh.MessageBox(TalleTor.FusilEnums.MessageType.Information, "Please Select From Date and To Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please Select From Date and To Date.");
                     
                 }
                 else if(dpFromDate.SelectedDate.HasValue)
                 {
-                    msh.MessageBox(TalleTor.FusilEnums.MessageType.Information, "Please Select To Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please Select To Date.");
                 }
                 else
                 {
-                    msh.MessageBox(TalleTor.FusilEnums.MessageType.Information, "Please Select From Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please Select From Date.");
                 }
                 
             }

@@ -258,16 +258,16 @@ namespace RalbeFen
         /// This method is used to get GroupList
         /// </summary>
         /// <returns></returns>
-        private List<TalleTor.Constants.MstType> GetGroupList()
+        private List<PrivoLia.MstType> GetGroupList()
         {
-            List<TalleTor.Constants.MstType> tempLIst = new List<TalleTor.Constants.MstType>();
+            List<PrivoLia.MstType> tempLIst = new List<PrivoLia.MstType>();
 
             // GroupId 1 marks group records. Only these appear as choices in the Group combo.
             List<HotelSectionTreeViewItem> tempList = mstTreeViewItemList.Where(x => x.BaseData.GroupId == 1).ToList();
-            TalleTor.Constants.MstType type;
+            PrivoLia.MstType type;
             foreach (HotelSectionTreeViewItem attr in tempList)
             {
-                type = new TalleTor.Constants.MstType();
+                type = new PrivoLia.MstType();
 
                 type.Id = attr.BaseData.Id;
                 type.Name = attr.BaseData.Name;
@@ -1146,7 +1146,7 @@ namespace RalbeFen
                 comboGroup.SelectedIndex = -1;
                 if (selectedItem.BaseData.GroupId == 1)
                 {
-                    List<TalleTor.Constants.MstType> tempList = _viewModel.GroupList.Where(x => x.Id.Equals(selectedItem.BaseData.ParentId)).ToList();
+                    List<PrivoLia.MstType> tempList = _viewModel.GroupList.Where(x => x.Id.Equals(selectedItem.BaseData.ParentId)).ToList();
 
                     if (tempList.Count > 0)
                     {
@@ -1157,7 +1157,7 @@ namespace RalbeFen
                 else
                 {
                     long parentId = selectedItem.BaseData.ParentId;
-                    List<TalleTor.Constants.MstType> tempList = _viewModel.GroupList.Where(x => x.Id.Equals(parentId)).ToList();
+                    List<PrivoLia.MstType> tempList = _viewModel.GroupList.Where(x => x.Id.Equals(parentId)).ToList();
 
                     if (tempList.Count > 0)
                     {
@@ -1448,7 +1448,7 @@ namespace RalbeFen
                     if (item.BaseData.GroupId == 1)
                     {
                         item.FontWeight = FontWeights.Bold;
-                        TalleTor.Constants.MstType group = new TalleTor.Constants.MstType();
+                        PrivoLia.MstType group = new PrivoLia.MstType();
                         group.Id = mstId;
                         group.Name = item.BaseData.Name;
                         _viewModel.GroupList.Add(group);
@@ -1818,7 +1818,7 @@ namespace RalbeFen
                 HotelSectionTreeViewItem renameItem = masterTreeView.SelectedItem as HotelSectionTreeViewItem;
                 if (renameItem != null)
                 {
-                    CommonGroupMasterUC renameWindow = new CommonGroupMasterUC(masterTypeId, _viewModel.GroupList, editMode, new TalleTor.Constants.MstType(), renameItem.BaseData);
+                    CommonGroupMasterUC renameWindow = new CommonGroupMasterUC(masterTypeId, _viewModel.GroupList, editMode, new PrivoLia.MstType(), renameItem.BaseData);
                     if (renameWindow.win.OKClicked)
                     {
                         if (renameWindow.isSaveOrUpdate)
@@ -1852,7 +1852,7 @@ namespace RalbeFen
             else
             {
                 // Creating Group
-                TalleTor.Constants.CommonMstData commonData = new TalleTor.Constants.CommonMstData();
+                PrivoLia.CommonMstData commonData = new PrivoLia.CommonMstData();
                 if (masterTreeView.SelectedItem != null)
                 {
                     HotelSectionTreeViewItem selectedItem = (HotelSectionTreeViewItem)masterTreeView.SelectedItem;
@@ -1896,7 +1896,7 @@ namespace RalbeFen
                             masterTreeView.Items.Add(groupItem);
                         }
 
-                        TalleTor.Constants.MstType group = new TalleTor.Constants.MstType();
+                        PrivoLia.MstType group = new PrivoLia.MstType();
                         group.Id = createWindow._commonMstData.Id;
                         group.Name = createWindow._commonMstData.Name;
                         _viewModel.GroupList.Add(group);

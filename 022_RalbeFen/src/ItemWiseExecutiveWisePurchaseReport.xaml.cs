@@ -36,7 +36,7 @@ namespace RalbeFen
 
         List<string> keysList;
         List<string> valuesList;
-        List<TalleTor.DataModel.ReportConfigConditionsData> conditionsList;
+        List<PrivoLia.ReportConfigConditionsData> conditionsList;
         XElement configColumnsListXEle;
         MSGHelper msh;
         ReportConfigGroupByHelper gbh;
@@ -68,7 +68,7 @@ namespace RalbeFen
             keysList = new List<string>();
             valuesList = new List<string>();
             msh = new MSGHelper();
-            conditionsList = new List<TalleTor.DataModel.ReportConfigConditionsData>();
+            conditionsList = new List<PrivoLia.ReportConfigConditionsData>();
 
             comboExecutive.ItemsSource = _viewModel.ExecutiveList;
 

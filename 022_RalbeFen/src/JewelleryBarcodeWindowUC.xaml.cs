@@ -250,7 +250,7 @@ namespace RalbeFen
                     jed.ExpiryDate = Convert.ToDateTime(xele.Attribute("Date1").Value);
                 // Product must be resolved before this line, because its Id is used for the unit
                 // lookup and its Description further down.
-                MstBaseUnitData mbDataFromDB = new TalleTor.Helpers.MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(jed.Product.Id);
+                MstBaseUnitData mbDataFromDB = new PrivoLia.MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(jed.Product.Id);
                 if (mbDataFromDB != null)
                 {
                     jed.Unit = mbDataFromDB.BaseUnit;

@@ -566,7 +566,7 @@ namespace RalbeFen
                     if (_viewModel._bodyDataSource.Count > 1)
                     {
                         JewelleryOpeningStockBodyData bd = dgBody.CurrentCell.Item as JewelleryOpeningStockBodyData;
-                        bool result = msh.MessageBox(TalleTor.FusilEnums.MessageType.Information, "Are you sure, want to delete the Row?", "Yes", "No");
+                        bool result = msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Are you sure, want to delete the Row?", "Yes", "No");
                         if (result)
                         {
                             _viewModel._bodyDataSource.Remove(bd);
@@ -576,7 +576,7 @@ namespace RalbeFen
                             // Footer totals are recalculated after a deletion, so they match the
                             // remaining lines.
                             _viewModel.UpdateFooterData();
-                            msh.MessageBox(TalleTor.FusilEnums.MessageType.Information, "Row deleted successfully.");
+                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Row deleted successfully.");
                         }
                     }
                     // Selection goes back to cell mode whether or not anything was deleted.
@@ -627,7 +627,7 @@ namespace RalbeFen
             {
                 // Any failure here is shown to the user and is not rethrown, so the row edit still
                 // completes.
-                msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, ex.Message);
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, ex.Message);
             }
         }
 

@@ -400,7 +400,7 @@ namespace RalbeFen
             cwin.Width = 500;
             cwin.Height = 400;
             // Rows that come from opening stock cannot change their serial number in the dialog.
-            if (data.PendingTypeId == Convert.ToInt32(TalleTor.FusilEnums.PendingType.OpeningStockPendingTypeId))
+            if (data.PendingTypeId == Convert.ToInt32(TalleTor.LandevelEnums.PendingType.OpeningStockPendingTypeId))
                 buc.comboSerialNo.IsEnabled = false;
             cwin.ShowDialog();
             // The row is read again from the current cell after the dialog closes, so the rest of

@@ -103,7 +103,7 @@ namespace RalbeFen
             _viewModel._chargesDeductionDataSource.Clear();
             ChargesDeductionsUC local = GetChargesDeductionsUC();
             var skr = ih.GetDataFromExcel(fileName, range, local.dgBody, new ChargesDeductionData(_viewModel._headerData.Date, _viewModel._headerData.ExchangeRate,
-                       _viewModel._headerData.TaxClass, "2"), new object[] { DateTime.Now, 0m, new TalleTor.Constants.CommonMstData(), string.Empty }, sheetName).Cast<ChargesDeductionData>().ToList();
+                       _viewModel._headerData.TaxClass, "2"), new object[] { DateTime.Now, 0m, new PrivoLia.CommonMstData(), string.Empty }, sheetName).Cast<ChargesDeductionData>().ToList();
             if (skr != null && skr.Count > 0)
             {
                 // ToList forces the lazy Select to run. This overwrites each imported row's date,

@@ -323,10 +323,10 @@ namespace RalbeFen
                     SalesInvoicesBodyData row = cb.DataContext as SalesInvoicesBodyData;
                     if (row != null)
                     {
-                        List<TalleTor.Constants.CommonMstData> topList = new List<TalleTor.Constants.CommonMstData>();
+                        List<PrivoLia.CommonMstData> topList = new List<PrivoLia.CommonMstData>();
                         if (row.ProductAlias.Id == 0)
                         {
-                            topList = lh.GetTop50MastersFromDataBase(TalleTor.FusilEnums.MstTypeId.MstAllTypesProducts, TalleTor.FusilEnums.MasterType.MstProductAlias);
+                            topList = lh.GetTop50MastersFromDataBase(TalleTor.LandevelEnums.MstTypeId.MstAllTypesProducts, TalleTor.LandevelEnums.MasterType.MstProductAlias);
                         }
 
                         ch.GetMastersListInMasterLoadedEventForAllTypes(cb, row.ProductAlias, _viewModel.ProductAliasList, topList);
@@ -361,14 +361,14 @@ namespace RalbeFen
                     JewellerySalesInvoicesBodyData row = cb.DataContext as JewellerySalesInvoicesBodyData;
                     if (row != null)
                     {
-                        List<TalleTor.Constants.CommonMstData> topList = new List<TalleTor.Constants.CommonMstData>();
+                        List<PrivoLia.CommonMstData> topList = new List<PrivoLia.CommonMstData>();
                         if (row.Product.Id == 0 && LoginUserOptions.EnablePartyWiseProducts == false)
                         {
-                            topList = lh.GetTop50MastersFromDataBase(TalleTor.FusilEnums.MstTypeId.MstAllTypesProducts, TalleTor.FusilEnums.MasterType.MstProduct);
+                            topList = lh.GetTop50MastersFromDataBase(TalleTor.LandevelEnums.MstTypeId.MstAllTypesProducts, TalleTor.LandevelEnums.MasterType.MstProduct);
                         }
                         else if (LoginUserOptions.EnablePartyWiseProducts == true)
                         {
-                            topList = lh.GetTop50MastersFromDataBaseBasedOnParty(TalleTor.FusilEnums.MstTypeId.MstAllTypesProducts, TalleTor.FusilEnums.MasterType.LedgerAllComboData, _viewModel._headerData.Party);
+                            topList = lh.GetTop50MastersFromDataBaseBasedOnParty(TalleTor.LandevelEnums.MstTypeId.MstAllTypesProducts, TalleTor.LandevelEnums.MasterType.LedgerAllComboData, _viewModel._headerData.Party);
                         }
 
                         ch.GetMastersListInMasterLoadedEventForAllTypes(cb, row.Product, _viewModel.ProductList, topList);
@@ -381,9 +381,9 @@ namespace RalbeFen
             // With party-wise products the header party id filters the search. Without it, the
             // reserved None id is used and no filter is applied.
             if (LoginUserOptions.EnablePartyWiseProducts)
-                ch.MasterComboBoxPreviewTextInputNewForAuto(TalleTor.FusilEnums.MstTypeId.MstAllTypesProducts, sender as ComboBox, e, _viewModel.ProductList, MasterType.LedgerAllComboData, _viewModel._headerData.Party.Id);
+                ch.MasterComboBoxPreviewTextInputNewForAuto(TalleTor.LandevelEnums.MstTypeId.MstAllTypesProducts, sender as ComboBox, e, _viewModel.ProductList, MasterType.LedgerAllComboData, _viewModel._headerData.Party.Id);
             else
-                ch.MasterComboBoxPreviewTextInputNewForAuto(TalleTor.FusilEnums.MstTypeId.MstAllTypesProducts, sender as ComboBox, e, _viewModel.ProductList, MasterType.MstProduct, (long)GarlaRex.Constants.ReservedMstIds.None);
+                ch.MasterComboBoxPreviewTextInputNewForAuto(TalleTor.LandevelEnums.MstTypeId.MstAllTypesProducts, sender as ComboBox, e, _viewModel.ProductList, MasterType.MstProduct, (long)GarlaRex.Constants.ReservedMstIds.None);
         }
         private void comboProduct_KeyDown(object sender, KeyEventArgs e)
         {
@@ -396,9 +396,9 @@ namespace RalbeFen
         private void comboProduct_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             if (LoginUserOptions.EnablePartyWiseProducts)
-                ch.ComboMastersPreviewKeyDownForAuto(TalleTor.FusilEnums.MstTypeId.MstAllTypesProducts, sender as ComboBox, e, _viewModel.ProductList, MasterType.LedgerAllComboData, _viewModel._headerData.Party.Id);
+                ch.ComboMastersPreviewKeyDownForAuto(TalleTor.LandevelEnums.MstTypeId.MstAllTypesProducts, sender as ComboBox, e, _viewModel.ProductList, MasterType.LedgerAllComboData, _viewModel._headerData.Party.Id);
             else
-                ch.ComboMastersPreviewKeyDownForAuto(TalleTor.FusilEnums.MstTypeId.MstAllTypesProducts, sender as ComboBox, e, _viewModel.ProductList, MasterType.MstProduct, (long)GarlaRex.Constants.ReservedMstIds.None);
+                ch.ComboMastersPreviewKeyDownForAuto(TalleTor.LandevelEnums.MstTypeId.MstAllTypesProducts, sender as ComboBox, e, _viewModel.ProductList, MasterType.MstProduct, (long)GarlaRex.Constants.ReservedMstIds.None);
         }
         private void comboProduct_PreviewKeyUp(object sender, KeyEventArgs e)
         {
@@ -421,10 +421,10 @@ namespace RalbeFen
                     SalesInvoicesBodyData row = cb.DataContext as SalesInvoicesBodyData;
                     if (row != null)
                     {
-                        List<TalleTor.Constants.CommonMstData> topList = new List<TalleTor.Constants.CommonMstData>();
+                        List<PrivoLia.CommonMstData> topList = new List<PrivoLia.CommonMstData>();
                         if (row.ContraAccount.Id == 0)
                         {
-                            topList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(TalleTor.FusilEnums.MstTypeId.MstSalesAccount, TalleTor.FusilEnums.MasterType.MstAccount, _viewModel._headerData.Branch);
+                            topList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(TalleTor.LandevelEnums.MstTypeId.MstSalesAccount, TalleTor.LandevelEnums.MasterType.MstAccount, _viewModel._headerData.Branch);
                         }
 
                         ch.GetMastersListInMasterLoadedEventForAllTypes(cb, row.ContraAccount, _viewModel.ContraAccountList, topList);

@@ -96,7 +96,7 @@ namespace RalbeFen
                 // points rule is fetched. The list is replaced later in
                 // AssignComboBoxesItemsSource only if that runs after this line; here it already
                 // ran before, so this list is the one that stays.
-                _viewModel.LoyalityAccountList = lh.GetTop50MastersFromDataBase(new MstTypeGroup().AccountsGroup, TalleTor.FusilEnums.MasterType.master);
+                _viewModel.LoyalityAccountList = lh.GetTop50MastersFromDataBase(new MstTypeGroup().AccountsGroup, TalleTor.LandevelEnums.MasterType.master);
                 GetCustomerLoyalityPointsDef();
             }
 
@@ -186,12 +186,12 @@ namespace RalbeFen
             if (LoginUserOptions.EnableBranchWiseFinancialAccounts)
             {
                    if (LoginUserOptions.ShowOnlyCustomersInSales)
-                        _viewModel.PartyList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().CustomerAccountsWithCashBankODAccounts, TalleTor.FusilEnums.MasterType.master, _viewModel._headerData.Branch);
+                        _viewModel.PartyList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().CustomerAccountsWithCashBankODAccounts, TalleTor.LandevelEnums.MasterType.master, _viewModel._headerData.Branch);
                    else
-                        _viewModel.PartyList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, TalleTor.FusilEnums.MasterType.master, _viewModel._headerData.Branch);
+                        _viewModel.PartyList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, TalleTor.LandevelEnums.MasterType.master, _viewModel._headerData.Branch);
 
                    comboParty.ItemsSource = _viewModel.PartyList;
-                   _viewModel.ContraAccountList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().PartiesGroup, TalleTor.FusilEnums.MasterType.master, _viewModel._headerData.Branch);
+                   _viewModel.ContraAccountList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().PartiesGroup, TalleTor.LandevelEnums.MasterType.master, _viewModel._headerData.Branch);
                    comboContraAccount.ItemsSource = _viewModel.ContraAccountList;
                    
             }
@@ -247,7 +247,7 @@ namespace RalbeFen
                     {
                         JewellerySalesInvoicesBodyData targetObj = dgBody.CurrentCell.Item as JewellerySalesInvoicesBodyData;
 
-                        if (msh.MessageBox(TalleTor.FusilEnums.MessageType.confirmation, "Are you sure, want to delete the Row?", "Yes", "No"))
+                        if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.confirmation, "Are you sure, want to delete the Row?", "Yes", "No"))
                         {
                             _viewModel._bodyDataSource.Remove(targetObj);
                             // Row headers hold 1-based numbers set when rows load, so they are
@@ -256,7 +256,7 @@ namespace RalbeFen
                             // Totals are recalculated after the removal so the footer no longer
                             // includes the deleted line.
                             _viewModel.UpdateFooterData();
-                            msh.MessageBox(TalleTor.FusilEnums.MessageType.confirmation, "Row deleted successfully.");
+                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.confirmation, "Row deleted successfully.");
                         }
 
                     }
@@ -389,24 +389,24 @@ namespace RalbeFen
         #region Assigning comboboxes ItemsSource
         private void AssignComboBoxesItemsSource()
         {
-            _viewModel.BranchList = lh.GetTop50MastersFromDataBase(TalleTor.FusilEnums.MstTypeId.branch, TalleTor.FusilEnums.MasterType.mst_type);
+            _viewModel.BranchList = lh.GetTop50MastersFromDataBase(TalleTor.LandevelEnums.MstTypeId.branch, TalleTor.LandevelEnums.MasterType.mst_type);
             comboBranch.ItemsSource = _viewModel.BranchList;
 
             if (LoginUserOptions.ShowOnlyCustomersInSales)
-                _viewModel.PartyList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().CustomerAccountsWithCashBankODAccounts, TalleTor.FusilEnums.MasterType.master, _viewModel._headerData.Branch);
+                _viewModel.PartyList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().CustomerAccountsWithCashBankODAccounts, TalleTor.LandevelEnums.MasterType.master, _viewModel._headerData.Branch);
             else
-                _viewModel.PartyList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, TalleTor.FusilEnums.MasterType.master, _viewModel._headerData.Branch);
+                _viewModel.PartyList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, TalleTor.LandevelEnums.MasterType.master, _viewModel._headerData.Branch);
 
             if (LoginUserOptions.EnableMasterAlias)
             {
                 if (LoginUserOptions.ShowOnlyCustomersInSales)
-                    _viewModel.PartyAliasList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().CustomerAccountsWithCashBankODAccounts, TalleTor.FusilEnums.MasterType.alias, _viewModel._headerData.Branch);
+                    _viewModel.PartyAliasList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().CustomerAccountsWithCashBankODAccounts, TalleTor.LandevelEnums.MasterType.alias, _viewModel._headerData.Branch);
                 else
-                    _viewModel.PartyAliasList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, TalleTor.FusilEnums.MasterType.alias, _viewModel._headerData.Branch);
+                    _viewModel.PartyAliasList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, TalleTor.LandevelEnums.MasterType.alias, _viewModel._headerData.Branch);
                 comboPartyAlias.ItemsSource = _viewModel.PartyAliasList;
             }
             comboParty.ItemsSource = _viewModel.PartyList;
-            _viewModel.ContraAccountList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(TalleTor.FusilEnums.MstTypeId.cash_party_bank, TalleTor.FusilEnums.MasterType.master, _viewModel._headerData.Branch);
+            _viewModel.ContraAccountList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(TalleTor.LandevelEnums.MstTypeId.cash_party_bank, TalleTor.LandevelEnums.MasterType.master, _viewModel._headerData.Branch);
             comboContraAccount.ItemsSource = _viewModel.ContraAccountList;
             
             comboTaxClass.ItemsSource = _viewModel.TaxClassList;
@@ -434,7 +434,7 @@ namespace RalbeFen
 
 
 
-            _viewModel.LoyalityAccountList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().AccountsGroup, TalleTor.FusilEnums.MasterType.master, _viewModel._headerData.Branch);
+            _viewModel.LoyalityAccountList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().AccountsGroup, TalleTor.LandevelEnums.MasterType.master, _viewModel._headerData.Branch);
             comboLoyalityAccount.ItemsSource = _viewModel.LoyalityAccountList;
             comboOldGoldAccount.ItemsSource = _viewModel.OldGoldAccountList;
 
@@ -457,7 +457,7 @@ namespace RalbeFen
             }
             else
             {
-                _viewModel.StorageBinList = new List<TalleTor.Constants.CommonMstData>();
+                _viewModel.StorageBinList = new List<PrivoLia.CommonMstData>();
             }
             comboStorageBin.ItemsSource = _viewModel.StorageBinList;
         }
@@ -466,25 +466,25 @@ namespace RalbeFen
 
         void SetMstTypeIdsToCustomComboBoxForMasterWindowOpen()
         {
-            comboBranch.TypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.branch);
-            comboParty.TypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.party);
-            comboStorageBin.TypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.storage_bin);
-            comboContraAccount.TypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.cash_party_bank);
+            comboBranch.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.branch);
+            comboParty.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.party);
+            comboStorageBin.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.storage_bin);
+            comboContraAccount.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.cash_party_bank);
 
-            comboTaxClass.TypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.tax_class);
-            comboPriceList.TypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.price_list);
-            comboLocation.TypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.branch_location);
-            comboVoucherType.TypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.voucher_type);
-            comboExecutive.TypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.executive);
-            comboDivision.TypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.division);
-            comboAgent.TypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.agent);
-            comboTransporter.TypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.transporter);
-            comboCurrency.TypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.currency);
-            comboExchangeRateType.TypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.exchange_rate_type);
+            comboTaxClass.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.tax_class);
+            comboPriceList.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.price_list);
+            comboLocation.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.branch_location);
+            comboVoucherType.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.voucher_type);
+            comboExecutive.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.executive);
+            comboDivision.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.division);
+            comboAgent.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.agent);
+            comboTransporter.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.transporter);
+            comboCurrency.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.currency);
+            comboExchangeRateType.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.exchange_rate_type);
             
-            dgComboExecutive.TypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.executive);
+            dgComboExecutive.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.executive);
 
-            comboCostCentre.TypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.cost_centre);
+            comboCostCentre.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.cost_centre);
         }
 
 
@@ -492,25 +492,25 @@ namespace RalbeFen
         {
             lblBranch.TypeId = (int)FusilEnums.MbClassTypeId.Branches;
             if (LoginUserOptions.ShowOnlyCustomersInSales)
-                lblParty.TypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.party);
+                lblParty.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.party);
             else
                 lblParty.TypeId = (int)FusilEnums.MbClassTypeId.Parties;
-            lblContraAccount.TypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.cash_party_bank);
+            lblContraAccount.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.cash_party_bank);
 
-            lblTaxClass.TypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.tax_class);
-            lblPriceList.TypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.price_list);
+            lblTaxClass.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.tax_class);
+            lblPriceList.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.price_list);
             lblLocation.TypeId = (int)FusilEnums.MbClassTypeId.SubBranches;
             lblStorageBin.TypeId = (int)FusilEnums.MbClassTypeId.StorageBins;
-            lblVoucherType.TypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.voucher_type);
-            lblExecutive.TypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.executive);
-            lblDivision.TypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.division);
-            lblAgent.TypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.agent);
-            lblTransporter.TypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.transporter);
-            lblCurrency.TypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.currency);
-            lblExchangeRateType.TypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.exchange_rate_type);
+            lblVoucherType.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.voucher_type);
+            lblExecutive.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.executive);
+            lblDivision.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.division);
+            lblAgent.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.agent);
+            lblTransporter.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.transporter);
+            lblCurrency.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.currency);
+            lblExchangeRateType.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.exchange_rate_type);
 
             lblRoundoffType.TypeId = (int)FusilEnums.MbClassTypeId.Roundoff;
-            lblCostCentre.TypeId = Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.cost_centre);
+            lblCostCentre.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.cost_centre);
             lblLoyalityAccount.TypeId = (int)FusilEnums.MbClassTypeId.Accounts;
             lblOldGoldAccount.TypeId = (int)FusilEnums.MbClassTypeId.Accounts;
 
@@ -524,7 +524,7 @@ namespace RalbeFen
             System.Xml.Linq.XElement xEle =
                 new System.Xml.Linq.XElement("Data",
                 new System.Xml.Linq.XAttribute("Date", _viewModel._headerData.DateAsyyyyMMdd));
-            string strData = dch.GetResultFromDataBase(TalleTor.FusilEnums.SPName.sp_check_point_definition.ToString(), xEle, TalleTor.FusilEnums.TransType.add_transaction.ToString());
+            string strData = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.sp_check_point_definition.ToString(), xEle, TalleTor.LandevelEnums.TransType.add_transaction.ToString());
             if (!string.IsNullOrEmpty(strData))
             {
                 System.Xml.Linq.XElement xResult = System.Xml.Linq.XElement.Parse(strData);

@@ -114,7 +114,7 @@ namespace RalbeFen
                             {
                                 // The empty entry row is included in the loop, so data.Product
                                 // must be non-null here, or this throws. The loop has no catch.
-                                TalleTor.DataModel.MstBaseUnitData baseUnitData = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(data.Product.Id);
+                                PrivoLia.MstBaseUnitData baseUnitData = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(data.Product.Id);
                                 if (_viewModel.bvh.ValidationForAllBarcodeTypes(baseUnitData.IsSerialNoProduct))
                                 {
                                     cell.IsEnabled = false;
@@ -235,7 +235,7 @@ namespace RalbeFen
                             balQty = 1;
                             if (product.Id > 0)
                             {
-                                TalleTor.DataModel.MstBaseUnitData baseUnitData = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(product.Id);
+                                PrivoLia.MstBaseUnitData baseUnitData = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(product.Id);
                                 // When the XML names no unit, the product's base unit is used, so
                                 // the duplicate search below matches rows stored in that unit.
                                 if (unit.Id == 0)

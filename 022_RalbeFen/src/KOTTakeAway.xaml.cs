@@ -259,7 +259,7 @@ namespace RalbeFen
                 _viewModel._headerData.Date = Convert.ToDateTime(XEle.Attribute("Date").Value);
                 if (XEle.Attribute("BranchId") != null)
                 {
-                    TalleTor.Constants.CommonMstData branchResult = lh.GetMasterDataFromDataBaseUsingMstId(XEle.Attribute("BranchId").Value);
+                    PrivoLia.CommonMstData branchResult = lh.GetMasterDataFromDataBaseUsingMstId(XEle.Attribute("BranchId").Value);
                     _viewModel._headerData.Branch = lh.ValidateWithGivenIdAndList(branchResult, _viewModel.BranchList);
                 }
                 if (XEle.Attribute("LocationId") != null)
@@ -276,22 +276,22 @@ namespace RalbeFen
                 }
                 if (XEle.Attribute("ServiceTaxAccountId") != null)
                 {
-                    TalleTor.Constants.CommonMstData STAccountResult = lh.GetMasterDataFromDataBaseUsingMstId(XEle.Attribute("ServiceTaxAccountId").Value);
+                    PrivoLia.CommonMstData STAccountResult = lh.GetMasterDataFromDataBaseUsingMstId(XEle.Attribute("ServiceTaxAccountId").Value);
                     _viewModel._headerData.STAccount = lh.ValidateWithGivenIdAndList(STAccountResult, _viewModel.STAccountList);
                 }
                 if (XEle.Attribute("VATAccountId") != null)
                 {
-                    TalleTor.Constants.CommonMstData VATAccResult = lh.GetMasterDataFromDataBaseUsingMstId(XEle.Attribute("VATAccountId").Value);
+                    PrivoLia.CommonMstData VATAccResult = lh.GetMasterDataFromDataBaseUsingMstId(XEle.Attribute("VATAccountId").Value);
                     _viewModel._headerData.VATAccount = lh.ValidateWithGivenIdAndList(VATAccResult, _viewModel.VATAccountList);
                 }
                 if (XEle.Attribute("EdCessAccountId") != null)
                 {
-                    TalleTor.Constants.CommonMstData EdCessAccountResult = lh.GetMasterDataFromDataBaseUsingMstId(XEle.Attribute("EdCessAccountId").Value);
+                    PrivoLia.CommonMstData EdCessAccountResult = lh.GetMasterDataFromDataBaseUsingMstId(XEle.Attribute("EdCessAccountId").Value);
                     _viewModel._headerData.EdCessAccount = lh.ValidateWithGivenIdAndList(EdCessAccountResult, _viewModel.EdCessAccountList);
                 }
                 if (XEle.Attribute("SHEdCessAccountId") != null)
                 {
-                    TalleTor.Constants.CommonMstData SHEdCessAccountResult = lh.GetMasterDataFromDataBaseUsingMstId(XEle.Attribute("SHEdCessAccountId").Value);
+                    PrivoLia.CommonMstData SHEdCessAccountResult = lh.GetMasterDataFromDataBaseUsingMstId(XEle.Attribute("SHEdCessAccountId").Value);
                     _viewModel._headerData.SHEdCessAccount = lh.ValidateWithGivenIdAndList(SHEdCessAccountResult, _viewModel.SHEdCessAccountList);
                 }
                 if (XEle.Attribute("TaxClassId") != null)
@@ -300,19 +300,19 @@ namespace RalbeFen
                 }
                 if (XEle.Attribute("RoundoffAccountId") != null)
                 {
-                    TalleTor.Constants.CommonMstData RoundOffAccountResult = lh.GetMasterDataFromDataBaseUsingMstId(XEle.Attribute("RoundoffAccountId").Value);
+                    PrivoLia.CommonMstData RoundOffAccountResult = lh.GetMasterDataFromDataBaseUsingMstId(XEle.Attribute("RoundoffAccountId").Value);
                     _viewModel._headerData.RoundoffAccount = lh.ValidateWithGivenIdAndList(RoundOffAccountResult, _viewModel.RoundoffAccountList);
                 }
                 if (XEle.Attribute("ContraAccountId") != null)
                 {
-                    TalleTor.Constants.CommonMstData ContraAccResult = lh.GetMasterDataFromDataBaseUsingMstId(XEle.Attribute("ContraAccountId").Value);
+                    PrivoLia.CommonMstData ContraAccResult = lh.GetMasterDataFromDataBaseUsingMstId(XEle.Attribute("ContraAccountId").Value);
                     // ContraAccountId is loaded into SalesAccount and matched against
                     // SalesAccountList, not against a contra account list.
                     _viewModel._headerData.SalesAccount = lh.ValidateWithGivenIdAndList(ContraAccResult, _viewModel.SalesAccountList);
                 }
                 if (XEle.Attribute("AccountId") != null)
                 {
-                    TalleTor.Constants.CommonMstData AccountResult = lh.GetMasterDataFromDataBaseUsingMstId(XEle.Attribute("AccountId").Value);
+                    PrivoLia.CommonMstData AccountResult = lh.GetMasterDataFromDataBaseUsingMstId(XEle.Attribute("AccountId").Value);
                     _viewModel._headerData.Party = lh.ValidateWithGivenIdAndList(AccountResult, _viewModel.PartyList);
                 }
                 _viewModel._headerData.Remarks = XEle.Attribute("Remarks").Value;
@@ -488,13 +488,13 @@ namespace RalbeFen
                     _viewModel._summaryData.RedimValue = Convert.ToDecimal(XEle.Attribute("RedimValue").Value);
                 // Cash, card and loyalty account ids, plus Card and Cash, are required on each
                 // collection row; a missing one stops the fill.
-                TalleTor.Constants.CommonMstData CashAccResult = lh.GetMasterDataFromDataBaseUsingMstId(XEle.Attribute("CashAccountId").Value);
+                PrivoLia.CommonMstData CashAccResult = lh.GetMasterDataFromDataBaseUsingMstId(XEle.Attribute("CashAccountId").Value);
                 _viewModel._headerData.CashAccount = lh.ValidateWithGivenIdAndList(CashAccResult, _viewModel.CashAccountList);
 
-                TalleTor.Constants.CommonMstData CardAccResult = lh.GetMasterDataFromDataBaseUsingMstId(XEle.Attribute("CardAccountId").Value);
+                PrivoLia.CommonMstData CardAccResult = lh.GetMasterDataFromDataBaseUsingMstId(XEle.Attribute("CardAccountId").Value);
                 _viewModel._headerData.CardAccount = lh.ValidateWithGivenIdAndList(CardAccResult, _viewModel.CardAccountList);
 
-                TalleTor.Constants.CommonMstData LoyalityAccResult = lh.GetMasterDataFromDataBaseUsingMstId(XEle.Attribute("LoyalityAccId").Value);
+                PrivoLia.CommonMstData LoyalityAccResult = lh.GetMasterDataFromDataBaseUsingMstId(XEle.Attribute("LoyalityAccId").Value);
                 _viewModel._headerData.LoyalityAccount = lh.ValidateWithGivenIdAndList(LoyalityAccResult, _viewModel.LoyalityAccountList);
             }
         }

@@ -49,7 +49,7 @@ namespace RalbeFen
            
             // The tree is read from the database only when server validation is on. Otherwise the
             // list stays empty, and so do the tree and the group combo.
-            if (new TalleTor.Helpers.ModeHelper().GetServerValidation())
+            if (new PrivoLia.Helpers.ModeHelper().GetServerValidation())
             {
                 this.mstTreeViewItemList = GetMstTreeViewItemList();
             }
@@ -330,7 +330,7 @@ namespace RalbeFen
             // Two separate elements are built, so the trail file write and the database call do
             // not share one XElement instance.
             XElement prepeareWriteVersionData = this._viewModel.PrepareXelementData();
-            new TalleTor.Helpers.TrailVersionHelper().SavingProcessPayRoll(prepeareWriteVersionData, "LeaveTypesEncash.xml");
+            new PrivoLia.TrailVersionHelper().SavingProcessPayRoll(prepeareWriteVersionData, "LeaveTypesEncash.xml");
             string status = dch.GetResultFromDataBase(SPName.SpCodeFusMsSpPayRollMst.ToString(), prepareData, TransType.NewSaveMasterData.ToString());
             long mstId;
             // Success means the procedure returned a positive id as text. Any other reply leaves

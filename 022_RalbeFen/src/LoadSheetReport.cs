@@ -15,7 +15,7 @@ namespace RalbeFen
     public class LoadSheetReport : SalesBaseListingReportUC
     {
         public LoadSheetReport(FusilMenuItemData fmData)
-            : base(fmData, 2127, TalleTor.FusilEnums.SPName.SP_SEL_BillWisePostedSalesReport.ToString(), TalleTor.FusilEnums.TransType.LoadSheetSalesProductwiseandProductGroupWise.ToString())
+            : base(fmData, 2127, TalleTor.LandevelEnums.SPName.SP_SEL_BillWisePostedSalesReport.ToString(), TalleTor.LandevelEnums.TransType.LoadSheetSalesProductwiseandProductGroupWise.ToString())
         {
 
         }

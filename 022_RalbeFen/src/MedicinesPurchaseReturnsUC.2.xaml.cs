@@ -125,7 +125,7 @@ namespace RalbeFen
                                     }
                                     else
                                     {
-                                        msh.MessageBox(TalleTor.FusilEnums.MessageType.Information, "Already Scanned or Qty exceeded.");
+                                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Already Scanned or Qty exceeded.");
                                     }
                                 }
                             }
@@ -141,7 +141,7 @@ namespace RalbeFen
                 }
                 else
                 {
-                    msh.MessageBox(TalleTor.FusilEnums.MessageType.Information, "Please select the Bin.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please select the Bin.");
                     comboStorageBin.Focus();
                 }
             }
@@ -184,17 +184,17 @@ namespace RalbeFen
                         }
                         else
                         {
-                            msh.MessageBox(TalleTor.FusilEnums.MessageType.Information, "Invalid Voucher Number.");
+                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Invalid Voucher Number.");
                         }
                     }
                     catch
                     {
-                        msh.MessageBox(TalleTor.FusilEnums.MessageType.Information, "Invalid Voucher Number.");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Invalid Voucher Number.");
                     }
                 }
                 else
                 {
-                    msh.MessageBox(TalleTor.FusilEnums.MessageType.Information, "Invalid Voucher Series.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Invalid Voucher Series.");
                 }
             }
         }
@@ -224,7 +224,7 @@ namespace RalbeFen
             }
             catch (Exception ex)
             {
-                msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, ex.Message);
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, ex.Message);
             }
         }
 

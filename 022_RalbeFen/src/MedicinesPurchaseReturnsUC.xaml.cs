@@ -19,7 +19,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Linq;
-using TrailVersionHelper = TalleTor.Helpers.TrailVersionHelper;
 
 namespace RalbeFen
 {

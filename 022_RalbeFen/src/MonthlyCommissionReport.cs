@@ -16,7 +16,7 @@ namespace RalbeFen
     public class MonthlyCommissionReport : AccountingBaseListingReportUC
     {
         public MonthlyCommissionReport(FusilMenuItemData fmData)
-            : base(fmData, 2161, TalleTor.FusilEnums.SPName.SP_SEL_MonthlyCommission.ToString(), TalleTor.FusilEnums.TransType.MonthlyCommission.ToString())
+            : base(fmData, 2161, TalleTor.LandevelEnums.SPName.SP_SEL_MonthlyCommission.ToString(), TalleTor.LandevelEnums.TransType.MonthlyCommission.ToString())
         {
 
         }

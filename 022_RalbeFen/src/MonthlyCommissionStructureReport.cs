@@ -16,7 +16,7 @@ namespace RalbeFen
     public class MonthlyCommissionStructureReport :  AccountingBaseListingReportUC                                            
     {
         public MonthlyCommissionStructureReport(FusilMenuItemData fmData)
-            : base(fmData, 2161, TalleTor.FusilEnums.SPName.SP_SEL_MonthlyCommissionStructure.ToString(), TalleTor.FusilEnums.TransType.MonthlyCommissionStructure.ToString())
+            : base(fmData, 2161, TalleTor.LandevelEnums.SPName.SP_SEL_MonthlyCommissionStructure.ToString(), TalleTor.LandevelEnums.TransType.MonthlyCommissionStructure.ToString())
         {
 
         }

@@ -125,7 +125,7 @@ namespace RalbeFen
                         {
                             OldGoldDetailsBodyData oldGoldDetailsBodyData = dgBody.CurrentCell.Item as OldGoldDetailsBodyData;
 
-                            if (msh.MessageBox(TalleTor.FusilEnums.MessageType.Question, "Are you sure, want to delete the Row?", "Yes", "No"))
+                            if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.Question, "Are you sure, want to delete the Row?", "Yes", "No"))
                             {
                                 _viewModel._oldGoldDataSource.Remove(oldGoldDetailsBodyData);
                                 // RowAddingProcess runs before footer totals are recalculated.
@@ -137,7 +137,7 @@ namespace RalbeFen
                                 // Row headers are set only in LoadingRow, so the rows that follow
                                 // a removed row must be renumbered.
                                 DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._oldGoldDataSource.Count);
-                                msh.MessageBox(TalleTor.FusilEnums.MessageType.Information, "Row deleted successfully.");
+                                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Row deleted successfully.");
                             }
                         }
                     }
@@ -258,7 +258,7 @@ namespace RalbeFen
                 {
                     OldGoldDetailsBodyData oldGoldDetailsBodyData = dgBody.CurrentCell.Item as OldGoldDetailsBodyData;
 
-                    if (msh.MessageBox(TalleTor.FusilEnums.MessageType.Question, "Are you sure, want to delete the Row?", "Yes", "No"))
+                    if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.Question, "Are you sure, want to delete the Row?", "Yes", "No"))
                     {
                         _viewModel._oldGoldDataSource.Remove(oldGoldDetailsBodyData);
                         _viewModel.RowAddingProcess();
@@ -266,7 +266,7 @@ namespace RalbeFen
 
                         DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._oldGoldDataSource.Count);
 
-                        msh.MessageBox(TalleTor.FusilEnums.MessageType.Information, "Row deleted successfully.");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Row deleted successfully.");
                     }
                 }
             }
@@ -288,7 +288,7 @@ namespace RalbeFen
                 {
                     OldGoldDetailsBodyData oldGoldDetailsBodyData = dgBody.CurrentCell.Item as OldGoldDetailsBodyData;
 
-                    if (msh.MessageBox(TalleTor.FusilEnums.MessageType.Question, "Are you sure, Want To Insert the Row?", "Yes", "No"))
+                    if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.Question, "Are you sure, Want To Insert the Row?", "Yes", "No"))
                     {
 
                         OldGoldDetailsBodyData oldGoldDataSource = new OldGoldDetailsBodyData(_viewModel);
@@ -296,7 +296,7 @@ namespace RalbeFen
                         _viewModel._oldGoldDataSource.Insert(_viewModel._oldGoldDataSource.IndexOf(oldGoldDetailsBodyData), oldGoldDataSource);
 
                         DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._oldGoldDataSource.Count);
-                        msh.MessageBox(TalleTor.FusilEnums.MessageType.Information, "Row Inserted successfully.");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Row Inserted successfully.");
                     }
                 }
             }

@@ -32,7 +32,7 @@ namespace RalbeFen
         List<Dev_3.ReportConfigConditionsData> conditionsList;
         XElement configColumnsListXEle;
         ReportConfigGroupByHelper gbh;
-        TalleTor.Helpers.TrailVersionHelper tvh;
+        PrivoLia.TrailVersionHelper tvh;
        
         List<XElement> userRequiredColumnsList;
         TalleTor.Helpers.DataConnHelper dch;
@@ -46,7 +46,7 @@ namespace RalbeFen
 
             _menuItemId = _fmData.MenuItemId;
             dch = new TalleTor.Helpers.DataConnHelper();
-            tvh = new TalleTor.Helpers.TrailVersionHelper();
+            tvh = new PrivoLia.TrailVersionHelper();
             _viewModel = new ProductionProductionReportViewModel();
             this.Loaded += new RoutedEventHandler(ProductionFENTAZAMaterialIssuesToProductionReport_Loaded);
             classList = new List<ProductionProductionReportData>();

@@ -50,7 +50,7 @@ namespace RalbeFen
             _fmData = fmData;
             _menuItemId = _fmData.MenuItemId;
             dch = new DataConnHelper();
-            tvh = new TalleTor.Helpers.TrailVersionHelper();
+            tvh = new PrivoLia.TrailVersionHelper();
 
             _viewModel = new ProductionFENTAZAPendingMaterialReceiptsReportViewModel();
             classList = new List<ProductionFENTAZAPendingMaterialReceiptsReportData>();

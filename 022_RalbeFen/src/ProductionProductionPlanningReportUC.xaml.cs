@@ -37,7 +37,7 @@ namespace RalbeFen
         XElement FormulaEle;
         List<string> keysList;
         List<string> valuesList;
-        List<TalleTor.DataModel.ReportConfigConditionsData> conditionsList;
+        List<PrivoLia.ReportConfigConditionsData> conditionsList;
         XElement configColumnsListXEle = null;
         GarlaRex.Helpers.ReportConfigGroupByHelper gbh;
 

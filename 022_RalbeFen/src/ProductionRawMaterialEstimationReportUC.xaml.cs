@@ -408,7 +408,7 @@ Convert.ToInt32(MstTypeId.Unit).ToString() + @"'/><Column RNo='9' Binding='RawCF
             list = ch.FilteredListForPrinting(this.dynamicReport.dgReport, _viewModel._summaryData, GetColumnXElementList(), FormulaEle);
             if (list != null && list.Count > 0)
             {
-                List<TalleTor.DataModel.ReportColumnsData> _visibleSelectedColumnsList = ch.GetVisibleColumnsListAndFormXElement(configColumnsListXEle, GetColumnXElementList());
+                List<PrivoLia.ReportColumnsData> _visibleSelectedColumnsList = ch.GetVisibleColumnsListAndFormXElement(configColumnsListXEle, GetColumnXElementList());
                 result = printDesignHelper.PrintProcessForReports(_viewModel._summaryData, (IEnumerable<object>)list, _viewModel._summaryData, true, _visibleSelectedColumnsList, spOptions);
             }
             else

@@ -369,7 +369,7 @@ namespace RalbeFen
             }
             else
             {
-                msh.MessageBox(TalleTor.FusilEnums.MessageType.Information, "Please Select Body.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please Select Body.");
             }
 
             return IsPrinted;
@@ -388,7 +388,7 @@ namespace RalbeFen
             }
             else
             {
-                msh.MessageBox(TalleTor.FusilEnums.MessageType.Information, "No Data Found to Export.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "No Data Found to Export.");
                 return string.Empty;
             }
         }
@@ -499,7 +499,7 @@ namespace RalbeFen
                 }
                 else
                 {
-                    msh.MessageBox(TalleTor.FusilEnums.MessageType.Information, "Please Select Product.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please Select Product.");
                 }
             }
             else
@@ -508,15 +508,15 @@ namespace RalbeFen
                 // pickers' own state.
                 if (!dpFromDate.SelectedDate.HasValue && !dpToDate.SelectedDate.HasValue)
                 {
-                    msh.MessageBox(TalleTor.FusilEnums.MessageType.Information, "Please Select From Date and To Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please Select From Date and To Date.");
                 }
                 else if (dpFromDate.SelectedDate.HasValue)
                 {
-                    msh.MessageBox(TalleTor.FusilEnums.MessageType.Information, "Please Select To Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please Select To Date.");
                 }
                 else
                 {
-                    msh.MessageBox(TalleTor.FusilEnums.MessageType.Information, "Please Select From Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please Select From Date.");
                 }
             }
         }

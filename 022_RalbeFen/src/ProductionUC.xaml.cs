@@ -131,14 +131,14 @@ namespace RalbeFen
                     if (_productionDataSource.Count > 1)
                     {
                         ProductionData cpd = (dgBody as DataGrid).CurrentCell.Item as ProductionData;
-                        if (msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, "Are you sure, want to delete the Row?", "Yes", "No") == true)
+                        if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Are you sure, want to delete the Row?", "Yes", "No") == true)
                         {
                             _productionDataSource.Remove(cpd);
                             // Row headers are set only in LoadingRow, so remaining rows need
                             // renumbering after a removal; the count passed is the one after
                             // removal.
                             DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody as DataGrid, _productionDataSource.Count);
-                            msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, "Row deleted successfully.");
+                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Row deleted successfully.");
                         }
                     }
                     (dgBody as DataGrid).SelectionUnit = DataGridSelectionUnit.CellOrRowHeader;
@@ -181,11 +181,11 @@ namespace RalbeFen
             if (_productionDataSource.Count > 1)
             {
                 ProductionData cpd = (dgBody as DataGrid).CurrentCell.Item as ProductionData;
-                if (msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, "Are you sure, want to delete the Row?", "Yes", "No") == true)
+                if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Are you sure, want to delete the Row?", "Yes", "No") == true)
                 {
                     _productionDataSource.Remove(cpd);
                     DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody as DataGrid, _productionDataSource.Count);
-                    msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, "Row deleted successfully.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Row deleted successfully.");
                 }
             }
             (dgBody as DataGrid).SelectionUnit = DataGridSelectionUnit.CellOrRowHeader;
@@ -233,7 +233,7 @@ namespace RalbeFen
                     // selection.
                     if (_dataTrxJobOrderUC.ProductsGroupMstType.Id == 0)
                     {
-                        _values = lh.GetTop50GroupList(TalleTor.FusilEnums.MstTypeId.Production);
+                        _values = lh.GetTop50GroupList(TalleTor.LandevelEnums.MstTypeId.Production);
                     }
                     ch.GetProductsGroupListInGroupLoadedEvent(cmbBox, _dataTrxJobOrderUC.ProductsGroupMstType, ProductGroupList, _values);
                 }
@@ -241,7 +241,7 @@ namespace RalbeFen
         }
         private void comboProductsGroup_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            ch.MasterComboBoxPreviewTextInputNew(TalleTor.FusilEnums.MstTypeId.Production, sender as ComboBox, e, ProductGroupList, TalleTor.FusilEnums.MasterType.ProductsGroup);
+            ch.MasterComboBoxPreviewTextInputNew(TalleTor.LandevelEnums.MstTypeId.Production, sender as ComboBox, e, ProductGroupList, TalleTor.LandevelEnums.MasterType.ProductsGroup);
         }
 
         private void comboProductsGroup_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
@@ -269,7 +269,7 @@ namespace RalbeFen
 
         private void comboProductsGroup_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            ch.ComboProduct_PreviewKeyDown(TalleTor.FusilEnums.MstTypeId.Production, sender as ComboBox, e, ProductGroupList, TalleTor.FusilEnums.MasterType.ProductsGroup);
+            ch.ComboProduct_PreviewKeyDown(TalleTor.LandevelEnums.MstTypeId.Production, sender as ComboBox, e, ProductGroupList, TalleTor.LandevelEnums.MasterType.ProductsGroup);
         }
         #endregion
 
@@ -289,13 +289,13 @@ namespace RalbeFen
                     // product yet.
                     if (_dataTrxJobOrderUC.ProductsGroupMstType.Id > 0)
                     {
-                        _values = lh.GetTop50MastersFromDataBaseBasedOnParentId(TalleTor.FusilEnums.MstTypeId.Production, TalleTor.FusilEnums.MasterType.GroupHasProduct, _dataTrxJobOrderUC.ProductsGroupMstType.Id.ToString());
+                        _values = lh.GetTop50MastersFromDataBaseBasedOnParentId(TalleTor.LandevelEnums.MstTypeId.Production, TalleTor.LandevelEnums.MasterType.GroupHasProduct, _dataTrxJobOrderUC.ProductsGroupMstType.Id.ToString());
                     }
                     else
                     {
                         if (_dataTrxJobOrderUC.Product.Id == 0)
                         {
-                            _values = lh.GetTop50MastersFromDataBase(TalleTor.FusilEnums.MstTypeId.Production, TalleTor.FusilEnums.MasterType.Products);
+                            _values = lh.GetTop50MastersFromDataBase(TalleTor.LandevelEnums.MstTypeId.Production, TalleTor.LandevelEnums.MasterType.Products);
                         }
                     }
                     ch.GetMastersListInMasterLoadedEventForAllTypes(cmbBox, _dataTrxJobOrderUC.Product, ProductList, _values);
@@ -312,11 +312,11 @@ namespace RalbeFen
                 // when a group is set, all products otherwise.
                 if (_dataTrxJobOrderUC.ProductsGroupMstType.Id > 0)
                 {
-                    ch.MasterComboBoxPreviewTextInputNew(TalleTor.FusilEnums.MstTypeId.Production, sender as ComboBox, e, GroupBasedProductList, TalleTor.FusilEnums.MasterType.GroupHasProduct, _dataTrxJobOrderUC.ProductsGroupMstType.Id);
+                    ch.MasterComboBoxPreviewTextInputNew(TalleTor.LandevelEnums.MstTypeId.Production, sender as ComboBox, e, GroupBasedProductList, TalleTor.LandevelEnums.MasterType.GroupHasProduct, _dataTrxJobOrderUC.ProductsGroupMstType.Id);
                 }
                 else
                 {
-                    ch.MasterComboBoxPreviewTextInputNew(TalleTor.FusilEnums.MstTypeId.Production, sender as ComboBox, e, ProductList, TalleTor.FusilEnums.MasterType.Products);
+                    ch.MasterComboBoxPreviewTextInputNew(TalleTor.LandevelEnums.MstTypeId.Production, sender as ComboBox, e, ProductList, TalleTor.LandevelEnums.MasterType.Products);
                 }
             }
         }
@@ -355,7 +355,7 @@ namespace RalbeFen
         }
         private void comboProduct_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            ch.ComboProduct_PreviewKeyDown(TalleTor.FusilEnums.MstTypeId.Production, sender as ComboBox, e, ProductGroupList, TalleTor.FusilEnums.MasterType.ProductsGroup);
+            ch.ComboProduct_PreviewKeyDown(TalleTor.LandevelEnums.MstTypeId.Production, sender as ComboBox, e, ProductGroupList, TalleTor.LandevelEnums.MasterType.ProductsGroup);
         }
         #endregion
 
@@ -395,11 +395,11 @@ namespace RalbeFen
         }
         private void comboGrade_PreviewTextInput(object sender, TextCompositionEventArgs e)
         { 
-            ch.MasterComboBoxPreviewTextInputNew(TalleTor.FusilEnums.MstTypeId.EntryForItmForDgvLkp, sender as ComboBox, e, GradeList, TalleTor.FusilEnums.MasterType.Products);
+            ch.MasterComboBoxPreviewTextInputNew(TalleTor.LandevelEnums.MstTypeId.EntryForItmForDgvLkp, sender as ComboBox, e, GradeList, TalleTor.LandevelEnums.MasterType.Products);
         }
         private void comboGrade_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            ch.ComboMastersPreviewKeyDown(TalleTor.FusilEnums.MstTypeId.EntryForItmForDgvLkp, sender as ComboBox, e, GradeList, TalleTor.FusilEnums.MasterType.Products);
+            ch.ComboMastersPreviewKeyDown(TalleTor.LandevelEnums.MstTypeId.EntryForItmForDgvLkp, sender as ComboBox, e, GradeList, TalleTor.LandevelEnums.MasterType.Products);
         }  
         #endregion         
     }

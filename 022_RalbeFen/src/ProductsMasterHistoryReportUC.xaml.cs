@@ -47,7 +47,7 @@ namespace RalbeFen
         // Applying Config Colors 
         System.Xml.Linq.XElement colorsColumnXEle = new System.Xml.Linq.XElement("ColumnsData");
         #endregion
-        TalleTor.Helpers.TrailVersionHelper tvh;
+        PrivoLia.TrailVersionHelper tvh;
 
         List<XElement> userRequiredColumnsList;
 

@@ -16,7 +16,7 @@ namespace RalbeFen
     public class ProformaSalesReport : SalesBaseListingReportUC
     {
         public ProformaSalesReport(FusilMenuItemData fmData)
-            : base(fmData, 2123, TalleTor.FusilEnums.SPName.SP_SEL_BillWisePostedSalesReport.ToString(), TalleTor.FusilEnums.TransType.ProformaSales.ToString())
+            : base(fmData, 2123, TalleTor.LandevelEnums.SPName.SP_SEL_BillWisePostedSalesReport.ToString(), TalleTor.LandevelEnums.TransType.ProformaSales.ToString())
         {
 
         }

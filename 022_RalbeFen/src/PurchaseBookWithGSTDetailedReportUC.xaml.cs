@@ -37,7 +37,7 @@ namespace RalbeFen
         List<ReportConfigConditionsData> conditionsList;
         XElement configColumnsListXEle;
         GarlaRex.Helpers.ReportConfigGroupByHelper gbh;
-        TalleTor.Helpers.TrailVersionHelper tvh;
+        PrivoLia.TrailVersionHelper tvh;
         List<XElement> userRequiredColumnsList;
         TalleTor.Helpers.DataConnHelper dch;
         XElement colorsColumnXEle = new XElement("ColumnsData");

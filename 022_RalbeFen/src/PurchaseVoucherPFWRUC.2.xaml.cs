@@ -695,7 +695,7 @@ namespace RalbeFen
                     ProductionFENTAZAPurchaseBodyData data = comboBox.DataContext as ProductionFENTAZAPurchaseBodyData;
                     if (data != null)
                     {
-                        List<TalleTor.Constants.CommonMstData> resultSecond = new List<TalleTor.Constants.CommonMstData>();
+                        List<PrivoLia.CommonMstData> resultSecond = new List<PrivoLia.CommonMstData>();
                         // When a location is chosen, the top 50 products and raw materials for
                         // that location are listed. With no location and no product chosen yet,
                         // the top 50 product masters are listed instead.

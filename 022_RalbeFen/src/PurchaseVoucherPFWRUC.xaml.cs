@@ -92,14 +92,14 @@ namespace RalbeFen
 
             // The serial-number checks apply only when RMA is enabled and the product uses the
             // SNO128, SNO39 or RNO barcode type. Every other product passes.
-            if (LoginUserOptions.EnableRMA && (product.IsSerialNoProduct.Equals((int)(TalleTor.LandevelEnums.BarcodeTypeId.SNO128)) || product.IsSerialNoProduct.Equals((int)(TalleTor.LandevelEnums.BarcodeTypeId.SNO39)) || product.IsSerialNoProduct.Equals((int)(TalleTor.LandevelEnums.BarcodeTypeId.RNO))))
+            if (LoginUserOptions.EnableRMA && (product.IsSerialNoProduct.Equals((int)(PrivoLia.BarcodeTypeId.SNO128)) || product.IsSerialNoProduct.Equals((int)(PrivoLia.BarcodeTypeId.SNO39)) || product.IsSerialNoProduct.Equals((int)(PrivoLia.BarcodeTypeId.RNO))))
             {
-                if ((product.IsSerialNoProduct.Equals((int)(TalleTor.LandevelEnums.BarcodeTypeId.SNO128)) || product.IsSerialNoProduct.Equals((int)(TalleTor.LandevelEnums.BarcodeTypeId.SNO39)) || product.IsSerialNoProduct.Equals((int)(TalleTor.LandevelEnums.BarcodeTypeId.RNO))) && manualBarcode.Equals(1))
+                if ((product.IsSerialNoProduct.Equals((int)(PrivoLia.BarcodeTypeId.SNO128)) || product.IsSerialNoProduct.Equals((int)(PrivoLia.BarcodeTypeId.SNO39)) || product.IsSerialNoProduct.Equals((int)(PrivoLia.BarcodeTypeId.RNO))) && manualBarcode.Equals(1))
                 {
                     // A manual barcode on a unique SNO39 or SNO128 product needs exactly one
                     // serial entry per unit. For example, a quantity of 3 needs 3 RMA rows. In
                     // every other manual case, exactly one entry is needed.
-                    if ((product.IsSerialNoProduct.Equals((int)(TalleTor.LandevelEnums.BarcodeTypeId.SNO39)) || product.IsSerialNoProduct.Equals((int)(TalleTor.LandevelEnums.BarcodeTypeId.SNO128))) && isUnique.Equals(1))
+                    if ((product.IsSerialNoProduct.Equals((int)(PrivoLia.BarcodeTypeId.SNO39)) || product.IsSerialNoProduct.Equals((int)(PrivoLia.BarcodeTypeId.SNO128))) && isUnique.Equals(1))
                     {
                         if (qty == rmaDataSourceCount)
                         {
@@ -125,7 +125,7 @@ namespace RalbeFen
                 else
                 {
                     // Without a manual barcode, only SNO39 products are rejected.
-                    if (product.IsSerialNoProduct.Equals((int)(TalleTor.LandevelEnums.BarcodeTypeId.SNO39)) && manualBarcode.Equals(0))
+                    if (product.IsSerialNoProduct.Equals((int)(PrivoLia.BarcodeTypeId.SNO39)) && manualBarcode.Equals(0))
                     {
                         return false;
                     }
@@ -228,7 +228,7 @@ namespace RalbeFen
             {
                 foreach (var transChild in _viewModel._bodyDataSource)
                 {
-                    ItemPreferencesData PreferencesData = new TalleTor.Helpers.MasterPropertiesHelper().GetMstPreferencesDataByGivenId(transChild.Product.Id);
+                    ItemPreferencesData PreferencesData = new PrivoLia.MasterPropertiesHelper().GetMstPreferencesDataByGivenId(transChild.Product.Id);
                     transChild.SetPurchaseAccountWhenProductChanged(PreferencesData);
                 }
             }
@@ -236,7 +236,7 @@ namespace RalbeFen
             {
                 foreach (var transChild in _viewModel._bodyDataSource)
                 {
-                    ItemPreferencesData PreferencesData = new TalleTor.Helpers.MasterPropertiesHelper().GetMstPreferencesDataByGivenId(transChild.Product.Id);
+                    ItemPreferencesData PreferencesData = new PrivoLia.MasterPropertiesHelper().GetMstPreferencesDataByGivenId(transChild.Product.Id);
                     transChild.SetPurchaseAccountWhenProductChanged(PreferencesData);
                 }
             }

@@ -33,7 +33,7 @@ namespace RalbeFen
         {
             if (dataXEle != null)
             {
-                TalleTor.Constants.CommonMstData product = new CommonMstData();
+                PrivoLia.CommonMstData product = new CommonMstData();
                 if (dataXEle.Attribute("ProductId") != null)
                 {
                     #region Product

@@ -268,7 +268,7 @@ namespace RalbeFen
             {
                 if (_viewModel._headerData.Items != null && _viewModel._headerData.Items.Id > 0)
                 {
-                    var baseUnit = new TalleTor.Helpers.MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(_viewModel._headerData.Items.Id);
+                    var baseUnit = new PrivoLia.MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(_viewModel._headerData.Items.Id);
 
                     // Barcode-tracked products, serial, serial-batch and weight-batch products,
                     // and item-wise SM rates go through the barcode scan path, so the matching
@@ -308,10 +308,10 @@ namespace RalbeFen
 
                 if (Product != null && Product.Id > 0)
                 {
-                    var baseUnit = new TalleTor.Helpers.MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(Product.Id);
+                    var baseUnit = new PrivoLia.MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(Product.Id);
                     // An existing row matches only on product and base unit, so picking the same
                     // product again raises that row's quantity.
-                    var obj = _viewModel._bodyDataSource.Where(i => i.Product.Id.Equals(Product.Id) && i.Unit.Id.Equals(new TalleTor.Helpers.MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(Product.Id).BaseUnit.Id)).ToList();
+                    var obj = _viewModel._bodyDataSource.Where(i => i.Product.Id.Equals(Product.Id) && i.Unit.Id.Equals(new PrivoLia.MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(Product.Id).BaseUnit.Id)).ToList();
                     if (obj != null && obj.Count > 0)
                     {
                         bool isFreeProductsAvailable = false;

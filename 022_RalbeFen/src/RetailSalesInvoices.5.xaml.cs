@@ -155,13 +155,13 @@ namespace RalbeFen
                         // reach the criteria dispatch.
                         if (schemeData.Attribute("QtyBased") != null && schemeData.Attribute("QtyBased").Value == "1")
                         {
-                            data.SchemeType = new TalleTor.Constants.MstType((Int64)TalleTor.LandevelEnums.SchemeType.QtyBased, TalleTor.Constants.LoginUserSession.GetEnumDescription(TalleTor.LandevelEnums.SchemeType.QtyBased));
+                            data.SchemeType = new PrivoLia.MstType((Int64)TalleTor.LandevelEnums.SchemeType.QtyBased, TalleTor.Constants.LoginUserSession.GetEnumDescription(TalleTor.LandevelEnums.SchemeType.QtyBased));
                         }
                         else if (schemeData.Attribute("ValueBased") != null && schemeData.Attribute("ValueBased").Value == "1")
                         {
                             if (schemeData.Attribute("BodyWiseScheme") != null && schemeData.Attribute("BodyWiseScheme").Value == "1")
                             {
-                                data.SchemeType = new TalleTor.Constants.MstType((Int64)TalleTor.LandevelEnums.SchemeType.BodyWiseScheme, TalleTor.Constants.LoginUserSession.GetEnumDescription(TalleTor.LandevelEnums.SchemeType.BodyWiseScheme));
+                                data.SchemeType = new PrivoLia.MstType((Int64)TalleTor.LandevelEnums.SchemeType.BodyWiseScheme, TalleTor.Constants.LoginUserSession.GetEnumDescription(TalleTor.LandevelEnums.SchemeType.BodyWiseScheme));
                                 // ApplicableCriteria must be exactly "Product", "Product Brand" or
                                 // "Product Category". Any other value sets SchemeType but applies
                                 // no discount.

@@ -442,12 +442,12 @@ namespace RalbeFen
                     }
                     else
                     {
-                        msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, "From Room CheckOut Save Validation Failed");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "From Room CheckOut Save Validation Failed");
                     }
                 }
                 else
                 {
-                    msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, "To Room CheckIn Save Validation Failed");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "To Room CheckIn Save Validation Failed");
                 }
 
 

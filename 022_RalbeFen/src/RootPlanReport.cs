@@ -13,7 +13,7 @@ namespace RalbeFen
     public class RootPlanReport : SalesBaseListingReportUC
     {
         public RootPlanReport(FusilMenuItemData fmData)
-            : base(fmData, 2154, TalleTor.FusilEnums.SPName.SP_SEL_RootPlanReport.ToString(), TalleTor.FusilEnums.TransType.RootPlan.ToString())
+            : base(fmData, 2154, TalleTor.LandevelEnums.SPName.SP_SEL_RootPlanReport.ToString(), TalleTor.LandevelEnums.TransType.RootPlan.ToString())
         {
 
         }

@@ -322,7 +322,7 @@ namespace RalbeFen
 
                         // Sent as an insert. Success is signalled by an empty result, unlike the
                         // clash check, which expects "0".
-                        string resultStr = dch.GetResultFromDataBase(TalleTor.FusilEnums.SPName.InOrUp_SMBarcodeModification.ToString(), dataEle, TransType.Insert.ToString());
+                        string resultStr = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.InOrUp_SMBarcodeModification.ToString(), dataEle, TransType.Insert.ToString());
 
                         if (string.IsNullOrEmpty(resultStr))
                         {
@@ -481,7 +481,7 @@ namespace RalbeFen
                         dataEle.Add(rowEle);
                     }
 
-                    string resultStr = dch.GetResultFromDataBase(TalleTor.FusilEnums.SPName.SelAny_GetBarcodeDetails.ToString(), dataEle, TransType.Update.ToString());
+                    string resultStr = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.SelAny_GetBarcodeDetails.ToString(), dataEle, TransType.Update.ToString());
 
                     if (!string.IsNullOrEmpty(resultStr))
                     {

@@ -168,12 +168,12 @@ namespace RalbeFen
 
                 // An empty result means no such voucher; the prompt reopens and the method returns
                 // false.
-                msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, "Please enter valid Voucher No");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Please enter valid Voucher No");
                 ReprintTransaction();
             }
             catch (Exception msg)
             {
-                msh.MessageBox(TalleTor.FusilEnums.MessageType.Exception, msg.Message);
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Exception, msg.Message);
             }
 
             return false;
@@ -224,7 +224,7 @@ namespace RalbeFen
                         else
                         {
                             string voucherSeriesWithCharacter = vsnd.GetVoucherSeriesNoWithCharacter(editVoucherSeries, editVoucherNo);
-                            msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, "Transaction '" + voucherSeriesWithCharacter + "' is Cancelled");
+                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Transaction '" + voucherSeriesWithCharacter + "' is Cancelled");
                         }
                     }
                     else
@@ -236,7 +236,7 @@ namespace RalbeFen
                 else
                 {
                     string voucherSeriesWithCharacter = vsnd.GetVoucherSeriesNoWithCharacter(Orginal_Voucherseries, Orginal_Voucherno);
-                    msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, "Transaction '" + voucherSeriesWithCharacter + "' can not be edited");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Transaction '" + voucherSeriesWithCharacter + "' can not be edited");
                 }
             }
             else
@@ -265,7 +265,7 @@ namespace RalbeFen
             }
             catch (Exception msg)
             {
-                 msh.MessageBox(TalleTor.FusilEnums.MessageType.Exception, msg.Message);
+                 msh.MessageBox(TalleTor.LandevelEnums.MessageType.Exception, msg.Message);
             }            
         }
 
@@ -317,7 +317,7 @@ namespace RalbeFen
             }
             else
             {
-                msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, "Please enter valid Voucher No.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Please enter valid Voucher No.");
                 editMode = false;
             }
 
@@ -435,7 +435,7 @@ namespace RalbeFen
                 }
                 else
                 {
-                    msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, "Salesprice should be less then MRP.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Salesprice should be less then MRP.");
                     // On failure the modify window is reopened for the same selected row, so the
                     // user re-enters values instead of losing them. The outer call then receives
                     // false and does not apply the rejected values.
@@ -511,8 +511,8 @@ namespace RalbeFen
             // from a normal save. It is only reset if no exception escapes.
             _viewModel.isRestore = true;
 
-            string GRdataList = dch.GetResultFromDataBase(TalleTor.FusilEnums.SPName.spGetRestoreData.ToString(), new XElement("Empty"),
-                TalleTor.FusilEnums.TransType.Select.ToString());
+            string GRdataList = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.spGetRestoreData.ToString(), new XElement("Empty"),
+                TalleTor.LandevelEnums.TransType.Select.ToString());
             if (!string.IsNullOrEmpty(GRdataList))
             {
 
@@ -527,8 +527,8 @@ namespace RalbeFen
                     XElement editXelement = new XElement("Voucher");
                     editXelement.Add(item);
 
-                    string data = dch.GetResultFromDataBase(TalleTor.FusilEnums.SPName.spTVouchers.ToString(),
-                        editXelement, TalleTor.FusilEnums.TransType.Select.ToString());
+                    string data = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.spTVouchers.ToString(),
+                        editXelement, TalleTor.LandevelEnums.TransType.Select.ToString());
                     if (!string.IsNullOrEmpty(data))
                     {
                         ClearingTheTransactionValues();
@@ -545,15 +545,15 @@ namespace RalbeFen
                         XElement xElementForLedgerAndStockTransaction = GetXElementForRestoring();
 
                         //20-01-2017 After Restore Rest XML Result is => <Trans></Trans>
-                        string _result = dch.GetResultFromDataBase(TalleTor.FusilEnums.SPName.spTVouchers.ToString(),
-                        xElementForLedgerAndStockTransaction, TalleTor.FusilEnums.TransType.Insert.ToString());
+                        string _result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.spTVouchers.ToString(),
+                        xElementForLedgerAndStockTransaction, TalleTor.LandevelEnums.TransType.Insert.ToString());
 
                     }
                 }
                 RefreshTransaction();
                 // The success message is shown whenever the list was non-empty, even if some
                 // vouchers were skipped. No message appears for an empty list.
-                msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, "Restored Successfully.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Restored Successfully.");
             }
             _viewModel.isRestore = false;
         }
@@ -634,7 +634,7 @@ namespace RalbeFen
                 }
                 else
                 {
-                    msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, "Salesprice should be less then MRP.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Salesprice should be less then MRP.");
                     return false;
                 }
             }
@@ -788,7 +788,7 @@ namespace RalbeFen
             }
             catch (Exception msg)
             {
-                 msh.MessageBox(TalleTor.FusilEnums.MessageType.Exception, msg.Message);
+                 msh.MessageBox(TalleTor.LandevelEnums.MessageType.Exception, msg.Message);
             }
         }
 

@@ -356,7 +356,7 @@ namespace RalbeFen {
                         int index = 0;
                         if (data.Color != null)
                         {
-                            List<TalleTor.Constants.CommonMstData> templist = _viewModel.ColorList.Where(x => x.Id.Equals(data.Color.Id)).ToList();
+                            List<PrivoLia.CommonMstData> templist = _viewModel.ColorList.Where(x => x.Id.Equals(data.Color.Id)).ToList();
                             if (templist != null && templist.Count > 0)
                             {
                                 index = _viewModel.ColorList.IndexOf(templist[0]);
@@ -398,7 +398,7 @@ namespace RalbeFen {
                         int index = 0;
                         if (data.SizeSet != null)
                         {
-                            List<TalleTor.Constants.CommonMstData> templist = _viewModel.SizeSetList.Where(x => x.Id.Equals(data.SizeSet.Id)).ToList();
+                            List<PrivoLia.CommonMstData> templist = _viewModel.SizeSetList.Where(x => x.Id.Equals(data.SizeSet.Id)).ToList();
                             if (templist != null && templist.Count > 0)
                             {
                                 index = _viewModel.SizeSetList.IndexOf(templist[0]);
@@ -431,10 +431,10 @@ namespace RalbeFen {
                 {
                     if (data.Product != null && data.Product.Id > 0)
                     {
-                        data.SizeSet = new TalleTor.Constants.CommonMstData();
+                        data.SizeSet = new PrivoLia.CommonMstData();
                         _viewModel.SizeSetList = GetSizeSetListBasedOnProductId(data.Product.Id);
 
-                        data.Color = new TalleTor.Constants.CommonMstData();
+                        data.Color = new PrivoLia.CommonMstData();
                         _viewModel.ColorList = GetColorsListBasedOnProductId(data.Product.Id);
 
                     }
@@ -443,14 +443,14 @@ namespace RalbeFen {
                     System.Windows.Controls.ComboBox cboCOlorFTR = this.dgtmpSizeSet.CellEditingTemplate.LoadContent() as System.Windows.Controls.ComboBox;
                     if (cboCOlorFTR != null)
                     {
-                        data.SizeSet = new TalleTor.Constants.CommonMstData();
+                        data.SizeSet = new PrivoLia.CommonMstData();
                         cboCOlorFTR.ItemsSource = null;
                         cboCOlorFTR.ItemsSource = _viewModel.SizeSetList;
                     }
                     System.Windows.Controls.ComboBox cboSizeSetFTR = this.dgtmpColor.CellEditingTemplate.LoadContent() as System.Windows.Controls.ComboBox;
                     if (cboSizeSetFTR != null)
                     {
-                        data.Color = new TalleTor.Constants.CommonMstData();
+                        data.Color = new PrivoLia.CommonMstData();
                         cboSizeSetFTR.ItemsSource = null;
                         cboSizeSetFTR.ItemsSource = _viewModel.SizeSetList;
                     }
@@ -534,9 +534,9 @@ namespace RalbeFen {
         /// Asks the StdStepWise procedure for the product's colours under the BOM type. An empty
         /// result gives an empty list.
         /// </summary>
-        private List<TalleTor.Constants.CommonMstData> GetColorsListBasedOnProductId(long productId)
+        private List<PrivoLia.CommonMstData> GetColorsListBasedOnProductId(long productId)
         {
-            List<TalleTor.Constants.CommonMstData> colorList = new List<TalleTor.Constants.CommonMstData>();
+            List<PrivoLia.CommonMstData> colorList = new List<PrivoLia.CommonMstData>();
             System.Xml.Linq.XElement xEle = new System.Xml.Linq.XElement("ProductsData", new System.Xml.Linq.XAttribute("ProductId", productId), 
                 new System.Xml.Linq.XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.BOM)));
             string result = new TalleTor.Helpers.DataConnHelper().GetResultFromDataBase(TalleTor.LandevelEnums.SPName.StdStepWise.ToString(), xEle,
@@ -549,7 +549,7 @@ namespace RalbeFen {
                     // Only result elements that carry a ColorId attribute become entries.
                     if (el.Attribute("ColorId") != null)
                     {
-                        TalleTor.Constants.CommonMstData data = new TalleTor.Constants.CommonMstData();
+                        PrivoLia.CommonMstData data = new PrivoLia.CommonMstData();
                         data = lh.GetCommonMstData(el.Attribute("ColorId").Value);
                         colorList.Add(data);
                     }
@@ -562,9 +562,9 @@ namespace RalbeFen {
         /// Asks for the product's size sets in the same way. Only elements with a SizeSetId
         /// attribute are used.
         /// </summary>
-        private List<TalleTor.Constants.CommonMstData> GetSizeSetListBasedOnProductId(long productId)
+        private List<PrivoLia.CommonMstData> GetSizeSetListBasedOnProductId(long productId)
         {
-            List<TalleTor.Constants.CommonMstData> sizsetList = new List<TalleTor.Constants.CommonMstData>();
+            List<PrivoLia.CommonMstData> sizsetList = new List<PrivoLia.CommonMstData>();
             System.Xml.Linq.XElement xEle = new System.Xml.Linq.XElement("ProductsData", new System.Xml.Linq.XAttribute("ProductId", productId), 
                 new System.Xml.Linq.XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.BOM)));
             string result = new TalleTor.Helpers.DataConnHelper().GetResultFromDataBase(TalleTor.LandevelEnums.SPName.StdStepWise.ToString(), xEle,
@@ -576,7 +576,7 @@ namespace RalbeFen {
                 {
                     if (el.Attribute("SizeSetId") != null)
                     {
-                        TalleTor.Constants.CommonMstData data = new TalleTor.Constants.CommonMstData();
+                        PrivoLia.CommonMstData data = new PrivoLia.CommonMstData();
                         data = lh.GetCommonMstData(el.Attribute("SizeSetId").Value);
                         sizsetList.Add(data);
                     }

@@ -185,7 +185,7 @@ namespace RalbeFen
             printObjectsList.Add(new PrintingDataObjects { Name = "Sales Invoices", Obj = new PrivoLia.ProductionFENTAZASalesBodyData(this._viewModel) });
             printObjectsList.Add(new PrintingDataObjects { Name = "Body1", Obj = new PrivoLia.ProductionFENTAZASalesBodyData(this._viewModel) });
             // The literal "2" is passed as it stands to ChargesDeductionData.
-            printObjectsList.Add(new PrintingDataObjects { Name = "Charges Deductions", Obj = new TalleTor.DataModel.ChargesDeductionData(_viewModel._headerData.Date, _viewModel._headerData.ExchangeRate, _viewModel._headerData.TaxClass, "2") });
+            printObjectsList.Add(new PrintingDataObjects { Name = "Charges Deductions", Obj = new PrivoLia.TransactionsModel.ChargesDeductionData(_viewModel._headerData.Date, _viewModel._headerData.ExchangeRate, _viewModel._headerData.TaxClass, "2") });
             printObjectsList.Add(new PrintingDataObjects { Name = "Payments", Obj = new PaymentsData() });
             printObjectsList.Add(new PrintingDataObjects { Name = "Bills Adjustments", Obj = new PrivoLia.BillsAdjustmentsData(new PrivoLia.BillsAdjustmentsViewModel()) });
 

@@ -16,7 +16,7 @@ namespace RalbeFen
     {
 
         public SalesInvoicesReport(FusilMenuItemData fmData)
-            : base(fmData, 2130, TalleTor.FusilEnums.SPName.SP_SEL_BillWisePostedSalesReport.ToString(), TalleTor.FusilEnums.TransType.SalesInvoice.ToString())
+            : base(fmData, 2130, TalleTor.LandevelEnums.SPName.SP_SEL_BillWisePostedSalesReport.ToString(), TalleTor.LandevelEnums.TransType.SalesInvoice.ToString())
         {
 
         }

@@ -15,7 +15,7 @@ namespace RalbeFen
     public class SalesMISReport : AccountingBaseListingReportUC
     {
         public SalesMISReport(FusilMenuItemData fmData)
-            : base(fmData, 2126, TalleTor.FusilEnums.SPName.SP_SEL_BillWiseSalesMISReport.ToString(), TalleTor.FusilEnums.TransType.SalesMIS.ToString())
+            : base(fmData, 2126, TalleTor.LandevelEnums.SPName.SP_SEL_BillWiseSalesMISReport.ToString(), TalleTor.LandevelEnums.TransType.SalesMIS.ToString())
         {
 
         }

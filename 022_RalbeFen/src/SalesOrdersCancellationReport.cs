@@ -16,7 +16,7 @@ namespace RalbeFen
     public class SalesOrdersCancellationReport : SalesBaseListingReportUC
     {
         public SalesOrdersCancellationReport(FusilMenuItemData fmData)
-            : base(fmData, 2132, TalleTor.FusilEnums.SPName.SP_SEL_BillWisePostedSalesReport.ToString(), TalleTor.FusilEnums.TransType.ProformaSales.ToString())
+            : base(fmData, 2132, TalleTor.LandevelEnums.SPName.SP_SEL_BillWisePostedSalesReport.ToString(), TalleTor.LandevelEnums.TransType.ProformaSales.ToString())
         {
 
         }

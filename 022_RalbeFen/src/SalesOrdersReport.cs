@@ -16,7 +16,7 @@ namespace RalbeFen
     public class SalesOrdersReport : SalesBaseListingReportUC
     {
         public SalesOrdersReport(FusilMenuItemData fmData)
-            : base(fmData, 2126, TalleTor.FusilEnums.SPName.SP_SEL_SalesOrderDetails.ToString(), TalleTor.FusilEnums.TransType.SalesOrder.ToString())
+            : base(fmData, 2126, TalleTor.LandevelEnums.SPName.SP_SEL_SalesOrderDetails.ToString(), TalleTor.LandevelEnums.TransType.SalesOrder.ToString())
         {
 
         }

@@ -91,37 +91,37 @@ namespace RalbeFen
                                         }
                                         else
                                         {
-                                            msh.MessageBox(TalleTor.FusilEnums.MessageType.Message, "Bill value should be greater than or equal to adjustments amount.");
+                                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.Message, "Bill value should be greater than or equal to adjustments amount.");
                                         }
                                     }
                                     else
                                     {
-                                        msh.MessageBox(TalleTor.FusilEnums.MessageType.Message, "Same Ref Bill Number exists for the party \nplease give another Ref Bill Number.");
+                                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Message, "Same Ref Bill Number exists for the party \nplease give another Ref Bill Number.");
                                     }
                                 }
                                 else
                                 {
-                                    msh.MessageBox(TalleTor.FusilEnums.MessageType.Message, "Bill Value should be greater than zero.");
+                                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Message, "Bill Value should be greater than zero.");
                                 }
                             }
                             else
                             {
-                                msh.MessageBox(TalleTor.FusilEnums.MessageType.Message, "Please enter the required fields in Body.");
+                                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Message, "Please enter the required fields in Body.");
                             }
                         }
                         else
                         {
-                            msh.MessageBox(TalleTor.FusilEnums.MessageType.Message, "Please enter the required fields in Body.");
+                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.Message, "Please enter the required fields in Body.");
                         }
                     }
                     else
                     {
-                        msh.MessageBox(TalleTor.FusilEnums.MessageType.Message, "Please enter the required fields in Header.");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Message, "Please enter the required fields in Header.");
                     }
                 }
                 else
                 {
-                    msh.MessageBox(TalleTor.FusilEnums.MessageType.Message, "Please enter the required fields in Header.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Message, "Please enter the required fields in Header.");
                 }
                 return false;
             }
@@ -264,7 +264,7 @@ namespace RalbeFen
                                 // Rows that already have a product pass an empty list.
                                 if (_bodyData.Product.Id == 0)
                                 {
-                                    _top50 = lh.GetTop50MastersFromDataBase(TalleTor.FusilEnums.MstTypeId.ProductAccounts, TalleTor.FusilEnums.MasterType.Common);
+                                    _top50 = lh.GetTop50MastersFromDataBase(TalleTor.LandevelEnums.MstTypeId.ProductAccounts, TalleTor.LandevelEnums.MasterType.Common);
                                 }
                                 ch.GetMastersListInMasterLoadedEventForAllTypes(ComboBox, _bodyData.Product, _viewModel.ProductList, _top50);
                             }
@@ -278,7 +278,7 @@ namespace RalbeFen
 
             private void comboProduct_PreviewTextInput(object sender, TextCompositionEventArgs e)
             {
-                ch.MasterComboBoxPreviewTextInputNew(TalleTor.FusilEnums.MstTypeId.ProductAccounts, sender as ComboBox, e, _viewModel.ProductList, TalleTor.FusilEnums.MasterType.Common);
+                ch.MasterComboBoxPreviewTextInputNew(TalleTor.LandevelEnums.MstTypeId.ProductAccounts, sender as ComboBox, e, _viewModel.ProductList, TalleTor.LandevelEnums.MasterType.Common);
             }
 
             private void comboProduct_KeyDown(object sender, KeyEventArgs e)
@@ -324,11 +324,11 @@ namespace RalbeFen
                 // header branch.
                 if (LoginUserOptions.ShowOnlyCustomersInSales)
                 {
-                    ch.comboCommonMstPreviewTextInput(new MstTypeGroup().CustomerAccountsWithCashBankODAccounts, sender as ComboBox, e, _viewModel.PartyList, TalleTor.FusilEnums.MasterType.Common, _viewModel._headerData.Branch);
+                    ch.comboCommonMstPreviewTextInput(new MstTypeGroup().CustomerAccountsWithCashBankODAccounts, sender as ComboBox, e, _viewModel.PartyList, TalleTor.LandevelEnums.MasterType.Common, _viewModel._headerData.Branch);
                 }
                 else
                 {
-                    ch.comboCommonMstPreviewTextInput(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, sender as ComboBox, e, _viewModel.PartyList, TalleTor.FusilEnums.MasterType.Common, _viewModel._headerData.Branch);
+                    ch.comboCommonMstPreviewTextInput(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, sender as ComboBox, e, _viewModel.PartyList, TalleTor.LandevelEnums.MasterType.Common, _viewModel._headerData.Branch);
                 }
             }
 
@@ -363,7 +363,7 @@ namespace RalbeFen
                 // The dialog keeps reopening until valid input is given or it is cancelled.
                 if ((deleteVoucherNo > 0) && (!string.IsNullOrEmpty(deleteVoucherSeries)))
                 {
-                    int type = ch.TransactionsDeletionProcess(_fmData, deleteVoucherSeries, deleteVoucherNo, TalleTor.FusilEnums.SPName.SalesReturnsProductionFinishedWithRetail.ToString());
+                    int type = ch.TransactionsDeletionProcess(_fmData, deleteVoucherSeries, deleteVoucherNo, TalleTor.LandevelEnums.SPName.SalesReturnsProductionFinishedWithRetail.ToString());
                     // A result of 3 from the deletion process reopens the dialog for another
                     // attempt. Any other result refreshes the screen.
                     if (type == 3)
@@ -392,7 +392,7 @@ namespace RalbeFen
                 if (_viewModel._bodyDataSource.Count > 1)
                 {
                     ProductionFENTAZASalesBodyData _Current = dgBody.CurrentCell.Item as ProductionFENTAZASalesBodyData;
-                    if (msh.MessageBox(TalleTor.FusilEnums.MessageType.Message, "Are you sure, Want To Insert the Row?", "Yes", "No"))
+                    if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.Message, "Are you sure, Want To Insert the Row?", "Yes", "No"))
                     {
                         ProductionFENTAZASalesBodyData _tempBodyData = new ProductionFENTAZASalesBodyData(_viewModel);
                         // The new row inherits the contra account and executive from the header,
@@ -402,7 +402,7 @@ namespace RalbeFen
                         _viewModel._bodyDataSource.Insert(_viewModel._bodyDataSource.IndexOf(_Current), _tempBodyData);
                         // Serial numbers in the row headers are renumbered after the insert.
                         GarlaRex.Helpers.DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._bodyDataSource.Count);
-                        msh.MessageBox(TalleTor.FusilEnums.MessageType.Message, "Row Inserted successfully.");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Message, "Row Inserted successfully.");
                     }
                 }
             }
@@ -427,7 +427,7 @@ namespace RalbeFen
                         {
                             // Pending items are requested as debtor advances for this branch,
                             // party and currency.
-                            XElement baInputs = new VoucherDataHelper().BillsAdjustmentInputsXElement(_viewModel._headerData.Branch, _viewModel._headerData.Party, TalleTor.FusilEnums.PendingType.Debtors_Advance, _viewModel._headerData.Currency, false);
+                            XElement baInputs = new VoucherDataHelper().BillsAdjustmentInputsXElement(_viewModel._headerData.Branch, _viewModel._headerData.Party, TalleTor.LandevelEnums.PendingType.Debtors_Advance, _viewModel._headerData.Currency, false);
                             // The amount offered for adjustment is the current balance plus what
                             // is already adjusted, that is the full bill amount available. For
                             // example, a balance of 400 with 600 adjusted offers 1000.
@@ -452,17 +452,17 @@ namespace RalbeFen
                         }
                         else
                         {
-                            msh.MessageBox(TalleTor.FusilEnums.MessageType.Message, "Please Select Currency.");
+                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.Message, "Please Select Currency.");
                         }
                     }
                     else
                     {
-                        msh.MessageBox(TalleTor.FusilEnums.MessageType.Message, "Please Select Party.");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Message, "Please Select Party.");
                     }
                 }
                 else
                 {
-                    msh.MessageBox(TalleTor.FusilEnums.MessageType.Message, "Please Select Branch.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Message, "Please Select Branch.");
                 }
                 
             }
@@ -545,7 +545,7 @@ namespace RalbeFen
                 {
                     // Any Interop or parsing error is shown as an error message, and the current
                     // body is left as the import last set it.
-                    msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, ex.Message);
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, ex.Message);
                 }
             }
 
@@ -580,7 +580,7 @@ namespace RalbeFen
 
             public int GenerateStatementOfTransaction()
             {
-                ch.GenerateStatementOfRequiredTransaction(TalleTor.FusilEnums.MenuItemId.SalesReturnsProductionFinishedWithRetailStatement, _fmData);
+                ch.GenerateStatementOfRequiredTransaction(TalleTor.LandevelEnums.MenuItemId.SalesReturnsProductionFinishedWithRetailStatement, _fmData);
                 return 1;
             }
 
@@ -645,17 +645,17 @@ namespace RalbeFen
                             }
                             else
                             {
-                                msh.MessageBox(TalleTor.FusilEnums.MessageType.Message, "Invalid Voucher Number.");
+                                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Message, "Invalid Voucher Number.");
                             }
                         }
                         catch
                         {
-                            msh.MessageBox(TalleTor.FusilEnums.MessageType.Message, "Invalid Voucher Number.");
+                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.Message, "Invalid Voucher Number.");
                         }
                     }
                     else
                     {
-                        msh.MessageBox(TalleTor.FusilEnums.MessageType.Message, "Invalid Voucher Series.");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Message, "Invalid Voucher Series.");
                     }
                 }
             }
@@ -687,7 +687,7 @@ namespace RalbeFen
                 {
                     // Parse errors, and errors from missing required attributes while filling, end
                     // up here as an error message.
-                    msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, ex.Message);
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, ex.Message);
                 }
             }
 
@@ -699,9 +699,9 @@ namespace RalbeFen
             {
                 string xml = string.Empty;
 
-                XElement xEle = new XElement("Voucher", new XElement("VoucherData", new XAttribute("MenuItemId", Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.SalesProductionFinishedWithRetail)), new XAttribute("SRMenuItemId", Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.SalesReturnsProductionFinishedWithRetail)), new XAttribute("VS", vs), new XAttribute("VN", vno)));
+                XElement xEle = new XElement("Voucher", new XElement("VoucherData", new XAttribute("MenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.SalesProductionFinishedWithRetail)), new XAttribute("SRMenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.SalesReturnsProductionFinishedWithRetail)), new XAttribute("VS", vs), new XAttribute("VN", vno)));
 
-                xml = dch.GetResultFromDataBase(TalleTor.FusilEnums.SPName.CommonInvNoDataFillForSorR.ToString(), xEle, TalleTor.FusilEnums.TransType.Invoice.ToString());
+                xml = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.CommonInvNoDataFillForSorR.ToString(), xEle, TalleTor.LandevelEnums.TransType.Invoice.ToString());
 
                 return xml;
             }

@@ -56,14 +56,14 @@ namespace RalbeFen
                         // Consignment masters and Internal reads Product masters. A null or any
                         // other type falls back to FreeProduct.
                         if (_viewModel._normalSchemesData.SchemePropertyType != null
-                            && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.FusilEnums.SchemeOffersPropertyTypes.External)))
+                            && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.LandevelEnums.SchemeOffersPropertyTypes.External)))
                         {
                             filteredProductList = lh.GetTop50MastersFromDataBase(
                                                   FusilEnums.MstTypeId.Consignment,
                                                   FusilEnums.MasterType.Auto);
                         }
                         else if (_viewModel._normalSchemesData.SchemePropertyType != null
-                            && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.FusilEnums.SchemeOffersPropertyTypes.Internal)))
+                            && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.LandevelEnums.SchemeOffersPropertyTypes.Internal)))
                         {
                             filteredProductList = lh.GetTop50MastersFromDataBase(
                                             FusilEnums.MstTypeId.Product,
@@ -94,7 +94,7 @@ namespace RalbeFen
             // (External to Consignment, Internal to Product, otherwise FreeProduct). Keep the
             // three handlers in step when adding a property type.
             if (_viewModel._normalSchemesData.SchemePropertyType != null
-                && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.FusilEnums.SchemeOffersPropertyTypes.External)))
+                && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.LandevelEnums.SchemeOffersPropertyTypes.External)))
             {
                 ch.ComboMastersPreviewKeyDownForAuto(
                                 FusilEnums.MstTypeId.Consignment,
@@ -102,7 +102,7 @@ namespace RalbeFen
                                 FusilEnums.MasterType.Auto, 0);
             }
             else if (_viewModel._normalSchemesData.SchemePropertyType != null
-                && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.FusilEnums.SchemeOffersPropertyTypes.Internal)))
+                && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.LandevelEnums.SchemeOffersPropertyTypes.Internal)))
             {
                 ch.ComboMastersPreviewKeyDownForAuto(
                                 FusilEnums.MstTypeId.Product,
@@ -123,7 +123,7 @@ namespace RalbeFen
             // Typed text looks up the same master type that the Loaded and PreviewKeyDown handlers
             // use for the current scheme property type.
             if (_viewModel._normalSchemesData.SchemePropertyType != null
-                && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.FusilEnums.SchemeOffersPropertyTypes.External)))
+                && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.LandevelEnums.SchemeOffersPropertyTypes.External)))
             {
                 ch.MasterComboBoxPreviewTextInputNewForAuto(
                                 FusilEnums.MstTypeId.Consignment,
@@ -131,7 +131,7 @@ namespace RalbeFen
                                 FusilEnums.MasterType.Auto, 0);
             }
             else if (_viewModel._normalSchemesData.SchemePropertyType != null
-                 && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.FusilEnums.SchemeOffersPropertyTypes.Internal)))
+                 && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.LandevelEnums.SchemeOffersPropertyTypes.Internal)))
             {
                 ch.MasterComboBoxPreviewTextInputNewForAuto(
                                 FusilEnums.MstTypeId.Product,

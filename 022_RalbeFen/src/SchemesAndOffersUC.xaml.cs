@@ -338,7 +338,7 @@ namespace RalbeFen
         private void GetNormalQtySchemeBody()
         {
             // A null SchemePropertyType falls through to the product layout.
-            if (_viewModel._normalSchemesData.SchemePropertyType != null && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.FusilEnums.SchemeOffersPropertyTypes.Allproducts)))
+            if (_viewModel._normalSchemesData.SchemePropertyType != null && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.LandevelEnums.SchemeOffersPropertyTypes.Allproducts)))
             {
                 dgtmpNSChkProduct.Visibility = System.Windows.Visibility.Visible;
                 dgtcNSBarcode.Visibility = System.Windows.Visibility.Collapsed;
@@ -349,7 +349,7 @@ namespace RalbeFen
                 dgcbxNSSameProduct.Header = "Same Brand";
                 dgtmpNSFreeProduct.Header = "Free Brand";
             }
-            else if (_viewModel._normalSchemesData.SchemePropertyType != null && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.FusilEnums.SchemeOffersPropertyTypes.AllCategories)))
+            else if (_viewModel._normalSchemesData.SchemePropertyType != null && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.LandevelEnums.SchemeOffersPropertyTypes.AllCategories)))
             {
                 dgtmpNSChkProduct.Visibility = System.Windows.Visibility.Visible;
                 dgtcNSBarcode.Visibility = System.Windows.Visibility.Collapsed;
@@ -392,14 +392,14 @@ namespace RalbeFen
         /// </summary>
         private void GetNormalDiscountSchemeBody()
         {
-            if (_viewModel._normalSchemesData.SchemePropertyType != null && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.FusilEnums.SchemeOffersPropertyTypes.Allproducts)))
+            if (_viewModel._normalSchemesData.SchemePropertyType != null && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.LandevelEnums.SchemeOffersPropertyTypes.Allproducts)))
             {
                 dgtmpNSDiscountChkProduct.Visibility = System.Windows.Visibility.Visible;
                 dgtcNSDSBarcode.Visibility = System.Windows.Visibility.Collapsed;
                 dgtcNSDSSRate.Visibility = System.Windows.Visibility.Collapsed;
                 dgtmpNSDiscountProduct.Header = "Brand";
             }
-            else if (_viewModel._normalSchemesData.SchemePropertyType != null && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.FusilEnums.SchemeOffersPropertyTypes.AllCategories)))
+            else if (_viewModel._normalSchemesData.SchemePropertyType != null && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.LandevelEnums.SchemeOffersPropertyTypes.AllCategories)))
             {
                 dgtmpNSDiscountChkProduct.Visibility = System.Windows.Visibility.Visible;
                 dgtcNSDSBarcode.Visibility = System.Windows.Visibility.Collapsed;
@@ -434,14 +434,14 @@ namespace RalbeFen
         /// </summary>
         private void GetNormalQtyBaseSchemeBody()
         {
-            if (_viewModel._normalSchemesData.SchemePropertyType != null && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.FusilEnums.SchemeOffersPropertyTypes.Allproducts)))
+            if (_viewModel._normalSchemesData.SchemePropertyType != null && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.LandevelEnums.SchemeOffersPropertyTypes.Allproducts)))
             {
                 dgtmpNSQtyBaseChkProduct.Visibility = System.Windows.Visibility.Visible;
                 dgtcNSQbBarcode.Visibility = System.Windows.Visibility.Collapsed;
                 dgtcNSQbSRate.Visibility = System.Windows.Visibility.Collapsed;
                 dgtmpNSQtyBaseProduct.Header = "Brand";
             }
-            else if (_viewModel._normalSchemesData.SchemePropertyType != null && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.FusilEnums.SchemeOffersPropertyTypes.AllCategories)))
+            else if (_viewModel._normalSchemesData.SchemePropertyType != null && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.LandevelEnums.SchemeOffersPropertyTypes.AllCategories)))
             {
                 dgtmpNSQtyBaseChkProduct.Visibility = System.Windows.Visibility.Visible;
                 dgtcNSQbBarcode.Visibility = System.Windows.Visibility.Collapsed;
@@ -477,14 +477,14 @@ namespace RalbeFen
         /// </summary>
         private void GetNormalLMRPDSchemeBody()
         {
-            if (_viewModel._normalSchemesData.SchemePropertyType != null && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.FusilEnums.SchemeOffersPropertyTypes.Allproducts)))
+            if (_viewModel._normalSchemesData.SchemePropertyType != null && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.LandevelEnums.SchemeOffersPropertyTypes.Allproducts)))
             {
                 dgtmpNSLMRPDChkProduct.Visibility = System.Windows.Visibility.Visible;
                 dgtcNSMRPBarcode.Visibility = System.Windows.Visibility.Collapsed;
                 dgtcNSMRPSRate.Visibility = System.Windows.Visibility.Collapsed;
                 dgtmpNSLMRPDProduct.Header = "Brand";
             }
-            else if (_viewModel._normalSchemesData.SchemePropertyType != null && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.FusilEnums.SchemeOffersPropertyTypes.AllCategories)))
+            else if (_viewModel._normalSchemesData.SchemePropertyType != null && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.LandevelEnums.SchemeOffersPropertyTypes.AllCategories)))
             {
                 dgtmpNSLMRPDChkProduct.Visibility = System.Windows.Visibility.Visible;
                 dgtcNSMRPBarcode.Visibility = System.Windows.Visibility.Collapsed;
@@ -518,14 +518,14 @@ namespace RalbeFen
         /// </summary>
         private void GetNormalFRDSchemeBody()
         {
-            if (_viewModel._normalSchemesData.SchemePropertyType != null && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.FusilEnums.SchemeOffersPropertyTypes.Allproducts)))
+            if (_viewModel._normalSchemesData.SchemePropertyType != null && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.LandevelEnums.SchemeOffersPropertyTypes.Allproducts)))
             {
                 dgtcNSFRDChkProduct.Visibility = System.Windows.Visibility.Visible;
                 dgtcNSBVBarcode.Visibility = System.Windows.Visibility.Collapsed;
                 dgtcNSBVSRate.Visibility = System.Windows.Visibility.Collapsed;
                 dgtmpNSFRDProduct.Header = "Brand";
             }
-            else if (_viewModel._normalSchemesData.SchemePropertyType != null && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.FusilEnums.SchemeOffersPropertyTypes.AllCategories)))
+            else if (_viewModel._normalSchemesData.SchemePropertyType != null && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.LandevelEnums.SchemeOffersPropertyTypes.AllCategories)))
             {
                 dgtcNSFRDChkProduct.Visibility = System.Windows.Visibility.Visible;
                 dgtcNSBVBarcode.Visibility = System.Windows.Visibility.Collapsed;

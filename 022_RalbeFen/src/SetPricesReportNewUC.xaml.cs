@@ -35,7 +35,7 @@ namespace RalbeFen {
         List<string> keysList;
         List<string> valuesList;
         MSGHelper msh;
-        List<TalleTor.DataModel.ReportConfigConditionsData> conditionsList;
+        List<PrivoLia.ReportConfigConditionsData> conditionsList;
         XElement configColumnsListXEle;
         XElement colorsColumnXEle = new XElement("ColumnsData");
         ReportConfigGroupByHelper gbh;
@@ -50,7 +50,7 @@ namespace RalbeFen {
             keysList = new List<string>();
             valuesList = new List<string>();
             msh = new MSGHelper();
-            conditionsList = new List<TalleTor.DataModel.ReportConfigConditionsData>();
+            conditionsList = new List<PrivoLia.ReportConfigConditionsData>();
             ch = new ConfigurationHelper();
             gbh = new ReportConfigGroupByHelper();
             userRequiredColumnsList = ch.GetUserRequiredColumnsList(_fmData);
@@ -140,8 +140,8 @@ namespace RalbeFen {
             if (!string.IsNullOrEmpty(_viewModel._summaryData.FromDateAsyyyyMMdd) && !string.IsNullOrEmpty(_viewModel._summaryData.ToDateAsyyyyMMdd)) {
                 // The filter carries the dates in yyyyMMdd form, together with this report's menu
                 // id.
-                XElement xeleDate = _viewModel.GetReportFilterXElement(Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.SetPricesReport), _viewModel._summaryData.FromDateAsyyyyMMdd, _viewModel._summaryData.ToDateAsyyyyMMdd);
-                string strData = dch.GetResultFromDataBase(TalleTor.FusilEnums.SPName.FR_RPT_AllReportsCommon.ToString(), xeleDate, TalleTor.FusilEnums.TransType.SetPricesReport.ToString());
+                XElement xeleDate = _viewModel.GetReportFilterXElement(Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.SetPricesReport), _viewModel._summaryData.FromDateAsyyyyMMdd, _viewModel._summaryData.ToDateAsyyyyMMdd);
+                string strData = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.FR_RPT_AllReportsCommon.ToString(), xeleDate, TalleTor.LandevelEnums.TransType.SetPricesReport.ToString());
                 if (!string.IsNullOrEmpty(strData)) {
                     // The stored procedure returns XML text, which is parsed into rows with the
                     // formula element applied.

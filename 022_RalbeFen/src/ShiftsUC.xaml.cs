@@ -89,7 +89,7 @@ namespace RalbeFen
 
         void ApplyComboBoxesItemsSoure()
         {
-            _viewModel.AttendanceTypeList = ch.GetMastersListUsingMasterTypeId(TalleTor.FusilEnums.MstTypeId.AttendanceType);
+            _viewModel.AttendanceTypeList = ch.GetMastersListUsingMasterTypeId(TalleTor.LandevelEnums.MstTypeId.AttendanceType);
             comboAttendanceType.ItemsSource = _viewModel.AttendanceTypeList;
             comboHolidayPayInfoAttendanceType.ItemsSource = _viewModel.AttendanceTypeList;
             comboOvertimeAttendanceType.ItemsSource = _viewModel.AttendanceTypeList;

@@ -139,11 +139,11 @@ namespace RalbeFen
                 {
                     XElement xel = new XElement("Barcodes",
                                     new XElement("BarcodeData",
-                                    new XAttribute("MRMenuItemId", Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.ProductionFENTAZA)),
+                                    new XAttribute("MRMenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.ProductionFENTAZA)),
                                     new XAttribute("PendingId", bodyData.PendingId),
                                     new XAttribute("ProductId", bodyData.Product.Id),
                                     new XAttribute("SizeId", bodyData.Size.Id)));
-                    string inItemsDatawithBarCodes = dch.GetResultFromDataBase(TalleTor.FusilEnums.SPName.GetPFWRTransBarcodes.ToString(), xel, TalleTor.FusilEnums.TransType.GetProductionFENTAZABarcode.ToString());
+                    string inItemsDatawithBarCodes = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.GetPFWRTransBarcodes.ToString(), xel, TalleTor.LandevelEnums.TransType.GetProductionFENTAZABarcode.ToString());
                     // A null or empty result leaves the line's barcodes and LineInfo unchanged.
                     if (!string.IsNullOrEmpty(inItemsDatawithBarCodes))
                     {
@@ -227,7 +227,7 @@ namespace RalbeFen
                 {
                     if (barcode.BalanceQty < barcode.Qty)
                     {
-                        msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, "Qty should be less than or equal to Balance Qty.");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Qty should be less than or equal to Balance Qty.");
                         return;
                     }
                 }
@@ -253,7 +253,7 @@ namespace RalbeFen
                 }
                 else
                 {
-                    msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, "Sum of Qty of all barcodes should be equal to totalQty.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Sum of Qty of all barcodes should be equal to totalQty.");
                 }
             }
         }
@@ -279,7 +279,7 @@ namespace RalbeFen
                         {
                             // MenuItemId is set before the window is built, because the window
                             // receives this line.
-                            data.MenuItemId = Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.StockTransferToBranch);
+                            data.MenuItemId = Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.StockTransferToBranch);
 
                             uc = new ProductsSizeWiseQtyWindow(null, null, null, data, null);
 
@@ -318,17 +318,17 @@ namespace RalbeFen
                             }
                             else
                             {
-                                msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, "No sizes are assigned to selected size set.");
+                                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "No sizes are assigned to selected size set.");
                             }
                         }
                         else
                         {
-                            msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, "Qty should be greater than zero.");
+                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Qty should be greater than zero.");
                         }
                     }
                     else
                     {
-                        msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, "Please Select Size Set.");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Please Select Size Set.");
                     }
                 }
             }
@@ -351,7 +351,7 @@ namespace RalbeFen
                     if (pData.PendingBalQty < pData.Qty && pData.PendingId > 0)
                     {
                         AreSizeQtyLessThenOrEqualToBalQty = false;
-                        msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, "Qty shoul not be greater than Pending Bal Qty.");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Qty shoul not be greater than Pending Bal Qty.");
                         break;
                     }
                     else
@@ -396,7 +396,7 @@ namespace RalbeFen
                     }
                     else
                     {
-                        msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, "Sum of qty of all sizes should be equal to totalQty.");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Sum of qty of all sizes should be equal to totalQty.");
                     }
                 }
             }
@@ -562,7 +562,7 @@ namespace RalbeFen
                     }
                     else
                     {
-                        msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, "Transaction '" + netw.VoucherSeries + " " + netw.VoucherNo.ToString() + "' Already Cancelled");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Transaction '" + netw.VoucherSeries + " " + netw.VoucherNo.ToString() + "' Already Cancelled");
                     }
                 }
                 else
@@ -578,7 +578,7 @@ namespace RalbeFen
             // Invalid input goes back to the prompt.
             if (cancelVoucherNo > 0 && !string.IsNullOrEmpty(cancelVoucherSeries))
             {
-                int cancelStatus = ch.TransactionsCancellationProcess(_fmData, cancelVoucherSeries, cancelVoucherNo, TalleTor.FusilEnums.SPName.SPInventoryFENTAZA.ToString());
+                int cancelStatus = ch.TransactionsCancellationProcess(_fmData, cancelVoucherSeries, cancelVoucherNo, TalleTor.LandevelEnums.SPName.SPInventoryFENTAZA.ToString());
                 // Status 3 restarts the voucher prompt. Status 1 records the cancellation. Any
                 // other status ends the process with no further action.
                 if (cancelStatus == 3)
@@ -592,7 +592,7 @@ namespace RalbeFen
                     // returned.
                     if (xele != null)
                     {
-                        ch.GetCancelVoucherDataInsertionAndVoucherStatusUpdation(xele, TalleTor.FusilEnums.SPName.SPInventoryFENTAZA.ToString(), TalleTor.FusilEnums.TransType.CancelVoucher.ToString(),_fmData);
+                        ch.GetCancelVoucherDataInsertionAndVoucherStatusUpdation(xele, TalleTor.LandevelEnums.SPName.SPInventoryFENTAZA.ToString(), TalleTor.LandevelEnums.TransType.CancelVoucher.ToString(),_fmData);
                     }
                 }
             }

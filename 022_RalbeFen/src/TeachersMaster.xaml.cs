@@ -65,7 +65,7 @@ namespace RalbeFen
             msh = new MSGHelper();
             mch = new MstConfigHelper();
 
-            masterTypeId = Convert.ToInt32(LandevelEnums.MstTypeId.TeachersMst);
+            masterTypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.TeachersMst);
             _viewModel = new TeachersMasterViewModel();
             // masterTypeId is assigned first because the MasterTypeId property reads it.
             _viewModel._teachersMstData.BaseData.TypeId = MasterTypeId;
@@ -299,7 +299,7 @@ namespace RalbeFen
                                             new XElement("MstData",
                                                 new XAttribute("TypeId", MasterTypeId)));
 
-                string assemblyListString = dch.GetResultFromDataBase(LandevelEnums.SPName.CommonMst.ToString(), xEle, LandevelEnums.TransType.Master_FetchList.ToString());
+                string assemblyListString = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.CommonMst.ToString(), xEle, LandevelEnums.TransType.Master_FetchList.ToString());
 
                 if (!string.IsNullOrEmpty(assemblyListString))
                 {
@@ -559,16 +559,16 @@ namespace RalbeFen
         {
             List<CommonMstData> commonMstList = new List<CommonMstData>();
             XElement xEle = new XElement("Mst",
-                                        new XElement("MstData", new XAttribute("TypeId", Convert.ToInt32(LandevelEnums.MstTypeId.AcademicYearMst))),
-                                        new XElement("MstData", new XAttribute("TypeId", Convert.ToInt32(LandevelEnums.MstTypeId.CasteMst))),
-                                        new XElement("MstData", new XAttribute("TypeId", Convert.ToInt32(LandevelEnums.MstTypeId.GenderMst))),
-                                        new XElement("MstData", new XAttribute("TypeId", Convert.ToInt32(LandevelEnums.MstTypeId.DocuTypeMst))),
-                                        new XElement("MstData", new XAttribute("TypeId", Convert.ToInt32(LandevelEnums.MstTypeId.StdClassMst))));
+                                        new XElement("MstData", new XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.AcademicYearMst))),
+                                        new XElement("MstData", new XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.CasteMst))),
+                                        new XElement("MstData", new XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.GenderMst))),
+                                        new XElement("MstData", new XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.DocuTypeMst))),
+                                        new XElement("MstData", new XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.StdClassMst))));
             commonMstList = ch.GetMastersListUsingDifferntMasterTypeIds(xEle);
-            _viewModel.AcademicYearList = commonMstList.Where(x => x.TypeId.Equals(Convert.ToInt32(LandevelEnums.MstTypeId.AcademicYearMst))).ToList();
-            _viewModel.CasteList = commonMstList.Where(x => x.TypeId.Equals(Convert.ToInt32(LandevelEnums.MstTypeId.CasteMst))).ToList();
-            _viewModel.GenderList = commonMstList.Where(x => x.TypeId.Equals(Convert.ToInt32(LandevelEnums.MstTypeId.GenderMst))).ToList();
-            _viewModel.DocumentsList = commonMstList.Where(x => x.TypeId.Equals(Convert.ToInt32(LandevelEnums.MstTypeId.DocuTypeMst))).ToList();
+            _viewModel.AcademicYearList = commonMstList.Where(x => x.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.AcademicYearMst))).ToList();
+            _viewModel.CasteList = commonMstList.Where(x => x.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.CasteMst))).ToList();
+            _viewModel.GenderList = commonMstList.Where(x => x.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.GenderMst))).ToList();
+            _viewModel.DocumentsList = commonMstList.Where(x => x.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.DocuTypeMst))).ToList();
 
             dgComboAcademicYear.ItemsSource = _viewModel.AcademicYearList;
             comboGender.ItemsSource = _viewModel.GenderList;
@@ -1392,7 +1392,7 @@ namespace RalbeFen
 
             XElement xEle = _viewModel.TeachersMstXElementData(stdInfoDataIsValid);
 
-            string result = dch.GetResultFromDataBase(LandevelEnums.SPName.CommonMst.ToString(), xEle, LandevelEnums.TransType.Diamond_MstInsert.ToString());
+            string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.CommonMst.ToString(), xEle, LandevelEnums.TransType.Diamond_MstInsert.ToString());
             Int64 affectedRow;
             // The result is read as a row id. A value above zero is the new master id. Zero
             // triggers a fetch of the id. Anything unparsable or negative is reported as invalid
@@ -1522,7 +1522,7 @@ namespace RalbeFen
             {
                 // Each returned element overwrites affectedRow, so the last MstId in the reply
                 // wins. Nothing is added to the tree on this path.
-                string message = dch.GetResultFromDataBase(LandevelEnums.SPName.Master.ToString(), xEle, LandevelEnums.TransType.Master_FetchIdAfterInsert.ToString());
+                string message = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Master.ToString(), xEle, LandevelEnums.TransType.Master_FetchIdAfterInsert.ToString());
                 if (!string.IsNullOrEmpty(message))
                 {
                     XElement msgXEle = XElement.Parse(message);
@@ -1562,7 +1562,7 @@ namespace RalbeFen
 
                 XElement xEle = _viewModel.TeachersMstXElementData(stdInfoDataIsValid);
 
-                string updatedResultStatus = dch.GetResultFromDataBase(LandevelEnums.SPName.CommonMst.ToString(), xEle, LandevelEnums.TransType.Diamond_MstUpdate.ToString());
+                string updatedResultStatus = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.CommonMst.ToString(), xEle, LandevelEnums.TransType.Diamond_MstUpdate.ToString());
                 if (string.IsNullOrEmpty(updatedResultStatus))
                 {
                     TreeItem.Header = _viewModel._teachersMstData.BaseData.Name.Trim();
@@ -1771,7 +1771,7 @@ namespace RalbeFen
                                             new XElement("MstData",
                                                         new XAttribute("TypeId", MasterTypeId)));
 
-                string result = dch.GetResultFromDataBase(LandevelEnums.SPName.Master.ToString(), xEle, LandevelEnums.TransType.GetInactiveMastersList.ToString());
+                string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Master.ToString(), xEle, LandevelEnums.TransType.GetInactiveMastersList.ToString());
 
                 if (!string.IsNullOrEmpty(result))
                 {
@@ -1789,7 +1789,7 @@ namespace RalbeFen
                             MstTreeHelper mh = new MstTreeHelper();
                             XElement mstsXEle = mh.GetXElementByBaseMstTreeViewItemList(inactiveMasterList);
 
-                            string eqpResult = dch.GetResultFromDataBase(LandevelEnums.SPName.Master.ToString(), mstsXEle, LandevelEnums.TransType.ShowInactiveMastersListForInactiveTrueMst.ToString());
+                            string eqpResult = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Master.ToString(), mstsXEle, LandevelEnums.TransType.ShowInactiveMastersListForInactiveTrueMst.ToString());
 
                             if (string.IsNullOrEmpty(eqpResult))
                             {
@@ -2118,7 +2118,7 @@ namespace RalbeFen
                                                 new XAttribute("MstId", mstId),
                                                 new XAttribute("Name", newName)));
 
-            return dch.GetResultFromDataBase(LandevelEnums.SPName.Master.ToString(), rEle, LandevelEnums.TransType.MstRenameUpdate.ToString());
+            return dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Master.ToString(), rEle, LandevelEnums.TransType.MstRenameUpdate.ToString());
         }
 
         private void InactivationProcess(EducationManagementTreeViewItem selectedItem)
@@ -2130,7 +2130,7 @@ namespace RalbeFen
                                             new XElement("MstData",
                                                 new XAttribute("MstId", mstId)));
 
-                string result = dch.GetResultFromDataBase(LandevelEnums.SPName.Master.ToString(), xEle, LandevelEnums.TransType.MstInactiveTrueUpdate.ToString());
+                string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Master.ToString(), xEle, LandevelEnums.TransType.MstInactiveTrueUpdate.ToString());
 
                 // An empty reply from the database means success. Only then are the local flag,
                 // group list and tree updated.
@@ -2304,7 +2304,7 @@ namespace RalbeFen
                                                                 new XAttribute("MstId", mstId),
                                                                 new XAttribute("ParentId", newParentTreeItem._teachersMstData.BaseData.Id)));
 
-                string result = dch.GetResultFromDataBase(LandevelEnums.SPName.Master.ToString(), changedMstParenXEle, LandevelEnums.TransType.MstParentUpdate.ToString());
+                string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Master.ToString(), changedMstParenXEle, LandevelEnums.TransType.MstParentUpdate.ToString());
 
                 if (string.IsNullOrEmpty(result))
                 {
@@ -2746,7 +2746,7 @@ namespace RalbeFen
                 // The combo's item list is set only when its row is a SubjectData.
                 if (context != null)
                 {
-                    cb.ItemsSource = lh.GetCommonMstDataList(LandevelEnums.MstTypeId.SubjecOptionalsMst);
+                    cb.ItemsSource = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.SubjecOptionalsMst);
                 }
             }
         }
@@ -2804,7 +2804,7 @@ namespace RalbeFen
                 PreviousEducationInfoData context = cb.DataContext as PreviousEducationInfoData;
                 if (context != null)
                 {
-                    cb.ItemsSource = lh.GetCommonMstDataList(LandevelEnums.MstTypeId.StdClassMst);
+                    cb.ItemsSource = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.StdClassMst);
                 }
             }
         }

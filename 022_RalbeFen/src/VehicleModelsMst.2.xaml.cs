@@ -124,7 +124,7 @@ namespace RalbeFen
             // the last row examined, because each row overwrites it.
             if (!CanAddRatesNewRow())
             {
-                _viewModel._vehicleModelMstData.RatesDataSource.Add(new TalleTor.DataModel.ProductRatesData());
+                _viewModel._vehicleModelMstData.RatesDataSource.Add(new PrivoLia.ProductRatesData());
 
                 DataGridHelper.DataGridRowEditEnding_SettingFocusToTheFirstCellOfTheNewRow(dg, e);
             }
@@ -147,7 +147,7 @@ namespace RalbeFen
 
                 // Rows count as duplicates when the date part of EffectiveFrom and the PriceList
                 // Id both match. The time of day is ignored.
-                List<TalleTor.DataModel.ProductRatesData> foundPriceListWithSameEffectiveFrom = _viewModel._vehicleModelMstData.RatesDataSource.Where
+                List<PrivoLia.ProductRatesData> foundPriceListWithSameEffectiveFrom = _viewModel._vehicleModelMstData.RatesDataSource.Where
                     (x => x.EffectiveFrom.Date.Equals(ratesData.EffectiveFrom.Date) && x.PriceList.Id.Equals(ratesData.PriceList.Id)).ToList();
                 // In import mode MasterName is also part of the key. Rows for different imported
                 // masters may then share a price list and date.
@@ -268,7 +268,7 @@ namespace RalbeFen
             }
             else
             {
-                TalleTor.DataModel.ProductTaxesData mstTaxes = dgTaxes.CurrentCell.Item as TalleTor.DataModel.ProductTaxesData;
+                PrivoLia.ProductTaxesData mstTaxes = dgTaxes.CurrentCell.Item as PrivoLia.ProductTaxesData;
                 DataGridHelper.DataGridPreviewKeyDown_ProcessForLastCellTabKeyBehaviour(dgTaxes, e);
 
                 // Any other key returns selection to cell mode after the last-cell Tab handling
@@ -293,7 +293,7 @@ namespace RalbeFen
             // A blank tax row is appended only when the last row checked came out valid.
             if (!VerifytheProductTaxes())
             {
-                _viewModel._vehicleModelMstData.TaxesDataSource.Add(new TalleTor.DataModel.ProductTaxesData());
+                _viewModel._vehicleModelMstData.TaxesDataSource.Add(new PrivoLia.ProductTaxesData());
                 DataGridHelper.DataGridRowEditEnding_SettingFocusToTheFirstCellOfTheNewRow(dg, e);
             }
 
@@ -308,7 +308,7 @@ namespace RalbeFen
             {
                 // Taxes use the same duplicate key as rates, with TaxClass Id in place of
                 // PriceList Id. In import mode MasterName is added to the key as well.
-                List<TalleTor.DataModel.ProductTaxesData> foundTaxClassWithSameEffectiveFrom = _viewModel._vehicleModelMstData.TaxesDataSource.Where
+                List<PrivoLia.ProductTaxesData> foundTaxClassWithSameEffectiveFrom = _viewModel._vehicleModelMstData.TaxesDataSource.Where
                     (x => x.EffectiveFrom.Date.Equals(taxesData.EffectiveFrom.Date) && x.TaxClass.Id.Equals(taxesData.TaxClass.Id)).ToList();
                 if (_viewModel._vehicleModelMstData.Import == 1)
                     foundTaxClassWithSameEffectiveFrom = _viewModel._vehicleModelMstData.TaxesDataSource.Where

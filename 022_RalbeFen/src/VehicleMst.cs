@@ -62,9 +62,9 @@ namespace RalbeFen
             tabItemList.Add(imageTabItem);
             return tabItemList;
         }
-        public List<TalleTor.Constants.CommonMstData> GetVehicleTypeList()
+        public List<PrivoLia.CommonMstData> GetVehicleTypeList()
         {
-            List<TalleTor.Constants.CommonMstData> vehicleTypeList = new List<TalleTor.Constants.CommonMstData>();
+            List<PrivoLia.CommonMstData> vehicleTypeList = new List<PrivoLia.CommonMstData>();
             // The request is <Mst><MstData TypeId="..."/></Mst>, asking for every common master of
             // the vehicle-type kind.
             XElement xEle = new XElement("Mst", new XElement("MstData", new XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.VehicleType))));
@@ -408,16 +408,16 @@ namespace RalbeFen
         /// Get GroupList
         /// </summary>
         /// <returns> List of masterTypes </returns>
-        private List<TalleTor.Constants.MstType> GetGroupList()
+        private List<PrivoLia.MstType> GetGroupList()
         {
-            List<TalleTor.Constants.MstType> parentList = new List<TalleTor.Constants.MstType>();
+            List<PrivoLia.MstType> parentList = new List<PrivoLia.MstType>();
             // Only GroupId 1 counts as a group here, while the tree makes any nonzero GroupId
             // bold.
             List<ControlFactory.MstTreeViewItems.VehicleMstTreeViewItem> treeViewItemsList = (from x in _vehicleMstTreeViewItemList where x.VehicleMstData.BaseData.GroupId == 1 select x).ToList();
 
             parentList.AddRange(
                 from x in treeViewItemsList
-                select new TalleTor.Constants.MstType()
+                select new PrivoLia.MstType()
                 {
                     Id = x.VehicleMstData.BaseData.Id,
                     Name = x.VehicleMstData.BaseData.Name,

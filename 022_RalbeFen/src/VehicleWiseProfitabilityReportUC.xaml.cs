@@ -38,7 +38,7 @@ namespace RalbeFen
         List<string> keysList;
         List<string> valuesList;
         List<XElement> userRequiredColumnsList;
-        List<TalleTor.DataModel.ReportConfigConditionsData> conditionsList;
+        List<PrivoLia.ReportConfigConditionsData> conditionsList;
 
         #endregion Variable Declarations
 
@@ -61,7 +61,7 @@ namespace RalbeFen
             gbh = new ReportConfigGroupByHelper();
             keysList = new List<string>();
             valuesList = new List<string>();
-            conditionsList = new List<TalleTor.DataModel.ReportConfigConditionsData>();
+            conditionsList = new List<PrivoLia.ReportConfigConditionsData>();
             userRequiredColumnsList = ch.GetUserRequiredColumnsList(_fmData);
 
             ApplyingConfiguration();

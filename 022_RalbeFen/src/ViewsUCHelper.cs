@@ -1269,24 +1269,24 @@ namespace RalbeFen
                     // The type of Tag decides which screen opens. A CommonMstData or a string
                     // array opens the data entry screen, and anything else, including null, opens
                     // the group screen.
-                    if (userMenuItemData.Tag is TalleTor.Constants.CommonMstData || userMenuItemData.Tag is string[])
+                    if (userMenuItemData.Tag is PrivoLia.CommonMstData || userMenuItemData.Tag is string[])
                         return new AddSanctionedWorksUC(userMenuItemData);
                     return new ASWGroupsUC(userMenuItemData);
                 case 2283:
                     // This follows the same Tag rule as 2282. A null or other-typed Tag opens the
                     // budget types screen.
-                    if (userMenuItemData.Tag is TalleTor.Constants.CommonMstData || userMenuItemData.Tag is string[])
+                    if (userMenuItemData.Tag is PrivoLia.CommonMstData || userMenuItemData.Tag is string[])
                         return new ExpenditureUC(userMenuItemData);
                     return new BudgetTypesUC(userMenuItemData);
                 case 2285:
                     // This is the same Tag test. Ids 2283, 2285 and 2286 all fall back to the
                     // budget types screen.
-                    if (userMenuItemData.Tag is TalleTor.Constants.CommonMstData || userMenuItemData.Tag is string[])
+                    if (userMenuItemData.Tag is PrivoLia.CommonMstData || userMenuItemData.Tag is string[])
                         return new CloseSanctionedWorkUC(userMenuItemData);
                     return new BudgetTypesUC(userMenuItemData);
                 case 2286:
                     // This is the same Tag test again, falling back to the budget types screen.
-                    if (userMenuItemData.Tag is TalleTor.Constants.CommonMstData || userMenuItemData.Tag is string[])
+                    if (userMenuItemData.Tag is PrivoLia.CommonMstData || userMenuItemData.Tag is string[])
                         return new RefundExpenditureNewUC(userMenuItemData);
                     return new BudgetTypesUC(userMenuItemData);
                 case 2000102:

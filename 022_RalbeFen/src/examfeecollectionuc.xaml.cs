@@ -32,7 +32,7 @@ namespace RalbeFen
         private int editedVoucherNo = 0;
         private string editedVoucherSeries = string.Empty;
         private bool editMode = false;
-        private TalleTor.Helpers.TrailVersionHelper tvh;
+        private PrivoLia.TrailVersionHelper tvh;
         private GarlaRex.Helpers.ConfigurationHelper ch;
         private TalleTor.Helpers.ListHelper lh;
         private MSGHelper msh;
@@ -101,7 +101,7 @@ namespace RalbeFen
         }
         private void PrepareConstructorObjects()
         {
-            tvh = new TalleTor.Helpers.TrailVersionHelper();
+            tvh = new PrivoLia.TrailVersionHelper();
             ch = new GarlaRex.Helpers.ConfigurationHelper();
             userRequiredBodyDict = new Dictionary<string, string>();
             lh = new TalleTor.Helpers.ListHelper();

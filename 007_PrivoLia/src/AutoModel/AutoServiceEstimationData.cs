@@ -49,11 +49,11 @@ namespace PrivoLia.AutoModel {
         
         private int nextServiceKms = 0;
         
-        private TalleTor.Constants.CommonMstData executive = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData executive = new PrivoLia.CommonMstData();
         
-        private TalleTor.Constants.CommonMstData voucherType = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData voucherType = new PrivoLia.CommonMstData();
         
-        private TalleTor.Constants.CommonMstData priceList = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData priceList = new PrivoLia.CommonMstData();
         
         private CommonMstData taxClass = new CommonMstData();
         
@@ -217,7 +217,7 @@ namespace PrivoLia.AutoModel {
         #endregion
 
         #region Properties
-        public TalleTor.Constants.PartyMstData Branch
+        public PrivoLia.PartyMstData Branch
         {
             get
             {
@@ -247,7 +247,7 @@ namespace PrivoLia.AutoModel {
         #endregion
 
         #region Properties
-        public TalleTor.Constants.CommonMstData VoucherType
+        public PrivoLia.CommonMstData VoucherType
         {
             get
             {
@@ -262,7 +262,7 @@ namespace PrivoLia.AutoModel {
         #endregion
 
         #region Properties
-        public TalleTor.Constants.CommonMstData Executive
+        public PrivoLia.CommonMstData Executive
         {
             get
             {
@@ -277,7 +277,7 @@ namespace PrivoLia.AutoModel {
         #endregion
 
         #region Properties
-        public TalleTor.Constants.CommonMstData PriceList
+        public PrivoLia.CommonMstData PriceList
         {
             get
             {

@@ -21,11 +21,11 @@ namespace PrivoLia.CloakRoomAndLockerModel
         public int ReturnMenuId(bool isDelivery) {
             if (isDelivery)
             {
-                return Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.CloakRoom);
+                return Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.CloakRoom);
             }
             else
             {
-                return Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.CloakRoomBooking);
+                return Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.CloakRoomBooking);
             }
 
         }
@@ -46,9 +46,9 @@ namespace PrivoLia.CloakRoomAndLockerModel
             // Both branches call the same procedure with the same element; only the transaction
             // type passed differs, so any menu id other than CloakRoomBooking is treated as
             // delivery.
-            if (menuItemid == Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.CloakRoomBooking))
+            if (menuItemid == Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.CloakRoomBooking))
             {
-                _result = dch.GetResultFromDataBase(TalleTor.FusilEnums.SPName.USP_GetVNForCloakOrLocker.ToString(), xe, TalleTor.FusilEnums.TransType.CloakRoomBooking.ToString());
+                _result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_GetVNForCloakOrLocker.ToString(), xe, TalleTor.LandevelEnums.TransType.CloakRoomBooking.ToString());
 
                 if (!string.IsNullOrEmpty(_result))
                 {
@@ -58,7 +58,7 @@ namespace PrivoLia.CloakRoomAndLockerModel
             }
             else
             {
-                _result = dch.GetResultFromDataBase(TalleTor.FusilEnums.SPName.USP_GetVNForCloakOrLocker.ToString(), xe, TalleTor.FusilEnums.TransType.CloakRoomDelivery.ToString());
+                _result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_GetVNForCloakOrLocker.ToString(), xe, TalleTor.LandevelEnums.TransType.CloakRoomDelivery.ToString());
 
                 if (!string.IsNullOrEmpty(_result))
                 {

@@ -56,14 +56,14 @@ namespace PrivoLia.CloakRoomAndLockerModel
         public XElement GetReportFilterXElement()
         {
             XElement xe = new XElement("ReportData",
-                new XAttribute("MenuItemId", Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.CloakRoomBooking)),
+                new XAttribute("MenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.CloakRoomBooking)),
                 new XAttribute("FromDate", _summaryData.FromDateAsyyyyMMdd),
                 new XAttribute("ToDate", _summaryData.ToDateAsyyyyMMdd),
                 new XAttribute("UserId", LoginUserSession._userId)
             );
 
             xe.Add(new XElement("OptionsData",
-                new XAttribute("MenuItemId", Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.CloakRoom))));
+                new XAttribute("MenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.CloakRoom))));
 
             return xe;
         }

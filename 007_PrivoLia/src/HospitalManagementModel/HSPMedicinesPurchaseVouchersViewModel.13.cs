@@ -53,7 +53,7 @@ namespace PrivoLia.HospitalManagementModel
                         bodyData.Location = _headerData.Location;
                     }
 
-                    TalleTor.DataModel.ItemAttributesData mstAttributeData = _mph.GetMstAttributesDataByGivenId(bodyData.Product.Id);
+                    PrivoLia.ItemAttributesData mstAttributeData = _mph.GetMstAttributesDataByGivenId(bodyData.Product.Id);
                     bodyData.ProCategory = mstAttributeData.Category;
 
                     if (dataXele.Attribute("Narration3") != null) bodyData.ConsignmentNo = dataXele.Attribute("Narration3").Value;
@@ -259,7 +259,7 @@ namespace PrivoLia.HospitalManagementModel
                         {
                             foreach (XElement rmaXEle in dataXele.Elements())
                             {
-                                TalleTor.DataModel.RMAData rmaData = new TalleTor.DataModel.RMAData();
+                                PrivoLia.TransactionsModel.RMAData rmaData = new PrivoLia.TransactionsModel.RMAData();
                                 rmaData.SerialNo = rmaXEle.Attribute("SerialNo").Value;
                                 if (rmaXEle.Attribute("VoucherNo") != null) rmaData.VoucherNo = rmaXEle.Attribute("VoucherNo").Value;
                                 if (rmaXEle.Attribute("Date") != null) rmaData.Date = rmaXEle.Attribute("Date").Value;
@@ -334,7 +334,7 @@ namespace PrivoLia.HospitalManagementModel
             {
                 if (dataXele.Name.ToString() == "ChargesDeductionsData")
                 {
-                    TalleTor.DataModel.ChargesDeductionData chargesDeductionData = new TalleTor.DataModel.ChargesDeductionData(_headerData.Date, _headerData.ExchangeRate, _headerData.TaxClass, "1");
+                    PrivoLia.TransactionsModel.ChargesDeductionData chargesDeductionData = new PrivoLia.TransactionsModel.ChargesDeductionData(_headerData.Date, _headerData.ExchangeRate, _headerData.TaxClass, "1");
                     chargesDeductionData.Account = lh.GetMasterDataFromDataBaseUsingMstId(dataXele.Attribute("AccountId").Value);
                     // The SHEdCess attribute is loaded into Percentage.
                     if (dataXele.Attribute("SHEdCess") != null) chargesDeductionData.Percentage = Convert.ToDecimal(dataXele.Attribute("SHEdCess").Value);
@@ -355,7 +355,7 @@ namespace PrivoLia.HospitalManagementModel
                     _chargesDeductionDataSource.Add(chargesDeductionData);
                 }
             }
-            _chargesDeductionDataSource.Add(new TalleTor.DataModel.ChargesDeductionData(_headerData.Date, _headerData.ExchangeRate, _headerData.TaxClass, "1"));
+            _chargesDeductionDataSource.Add(new PrivoLia.TransactionsModel.ChargesDeductionData(_headerData.Date, _headerData.ExchangeRate, _headerData.TaxClass, "1"));
         }
 
         /// <summary>

@@ -77,7 +77,7 @@ namespace PrivoLia.HospitalManagementModel
                     {
                         bdData.Location = _headerData.Location;
                     }
-                    TalleTor.DataModel.ItemAttributesData iad = _mph.GetMstAttributesDataByGivenId(bdData.Product.Id);
+                    PrivoLia.ItemAttributesData iad = _mph.GetMstAttributesDataByGivenId(bdData.Product.Id);
                     bdData.ProCategory = iad.Category;
 
                     if (xEle.Attribute("Narration3") != null)

@@ -85,7 +85,7 @@ namespace PrivoLia.HospitalManagementModel
             if (LoginUserOptions.DoNotAllowExpiryStockForSales)
             {
                 DateTime crntDate = lh.GetServerDate();
-                MstBaseUnitData bdss = new TalleTor.Helpers.MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(productId);
+                MstBaseUnitData bdss = new PrivoLia.MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(productId);
 
                 if (bvh.ValidationForAllBarcodeTypes(bdss.IsSerialNoProduct))
                 {

@@ -631,7 +631,7 @@ namespace PrivoLia.HospitalManagementModel
                 DateTime expiryDate = Convert.ToDateTime(xEle.Attribute("ExpiryDate").Value);
                 DateTime serverDate = lh.GetServerDate();
                 MstBaseUnitData b = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(Convert.ToInt64(xEle.Attribute("ProductId").Value));
-                if (!b.IsSerialNoProduct.Equals((long)Convert.ToInt32(TalleTor.LandevelEnums.BarcodeTypeId.SerialNo)))
+                if (!b.IsSerialNoProduct.Equals((long)Convert.ToInt32(PrivoLia.BarcodeTypeId.SerialNo)))
                 {
                     if (expiryDate.Date < serverDate.Date)
                     {

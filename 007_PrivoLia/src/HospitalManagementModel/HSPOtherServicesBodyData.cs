@@ -42,7 +42,7 @@ namespace PrivoLia.HospitalManagementModel
 
         #region Properties
         private string remarks = string.Empty;
-        private CommonMstData services = new TalleTor.Constants.CommonMstData();
+        private CommonMstData services = new PrivoLia.CommonMstData();
         private int rNo = 0;
         private int pendingTypeId = 0;
         private decimal amount = 0;

@@ -13,7 +13,7 @@ namespace PrivoLia.HospitalManagementModel
     public class HSPPatientsCommonWindowViewModel
     {
         ListHelper lh;
-        public TalleTor.Constants.MstType groupData;
+        public PrivoLia.MstType groupData;
         public HSPPatientBasicInfoData BasicInfoMstData;
         public HSPPatientsCommonWindowViewModel()
         {

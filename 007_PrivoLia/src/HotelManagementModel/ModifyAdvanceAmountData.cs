@@ -234,8 +234,8 @@ namespace PrivoLia.HotelManagementModel
         /// Room, RoomType, RoomTypes, OccupancyType or RoomPlanning. So they stay non-null while
         /// notifications run.
         /// </summary>
-        private TalleTor.Constants.CommonMstData room = new CommonMstData();
-        private TalleTor.DataModel.HotelRoomTypesMstData roomType = new HotelRoomTypesMstData();
+        private PrivoLia.CommonMstData room = new CommonMstData();
+        private PrivoLia.HotelRoomTypesMstData roomType = new HotelRoomTypesMstData();
         private decimal discRate = 0, disc = 0, guestCharge = 0, totalAmount = 0, advancePaid = 0,
        discPerDay = 0, roomRentPerDay = 0, stRate = 0,
        st = 0, luxuryTax = 0, luxuryTaxRate = 0,
@@ -252,15 +252,15 @@ namespace PrivoLia.HotelManagementModel
         private decimal cash = 0;
         private decimal card = 0, advance = 0;
         public string TaxesResult = string.Empty;
-        private TalleTor.Constants.CommonMstData roomTypes = new CommonMstData();
+        private PrivoLia.CommonMstData roomTypes = new CommonMstData();
         public long VATAccountId = 0;
         public long rciTransId = 0;
         private string roomCheckInSeries = string.Empty;
         private int roomCheckInVoucherNo = 0;
         private int send = 0;
         private int select = 0;
-        private TalleTor.Constants.CommonMstData occupancyType = new CommonMstData();
-        private TalleTor.Constants.CommonMstData roomPlanning = new CommonMstData();
+        private PrivoLia.CommonMstData occupancyType = new CommonMstData();
+        private PrivoLia.CommonMstData roomPlanning = new CommonMstData();
         private decimal complimentaryAmount = 0;
         private int extraPersons = 0;
         private int extraBeds = 0;
@@ -356,7 +356,7 @@ namespace PrivoLia.HotelManagementModel
         }
 
 
-        public TalleTor.Constants.CommonMstData OccupancyType
+        public PrivoLia.CommonMstData OccupancyType
         {
             get { return occupancyType; }
             set
@@ -367,7 +367,7 @@ namespace PrivoLia.HotelManagementModel
         }
 
 
-        public TalleTor.Constants.CommonMstData RoomPlanning
+        public PrivoLia.CommonMstData RoomPlanning
         {
             get { return roomPlanning; }
             set
@@ -421,7 +421,7 @@ namespace PrivoLia.HotelManagementModel
             }
         }
 
-        public TalleTor.Constants.CommonMstData RoomTypes
+        public PrivoLia.CommonMstData RoomTypes
         {
             get { return roomTypes; }
             set
@@ -645,7 +645,7 @@ namespace PrivoLia.HotelManagementModel
         }
 
 
-        public TalleTor.Constants.CommonMstData Room
+        public PrivoLia.CommonMstData Room
         {
             get { return room; }
             set
@@ -655,7 +655,7 @@ namespace PrivoLia.HotelManagementModel
             }
         }
 
-        public TalleTor.DataModel.HotelRoomTypesMstData RoomType
+        public PrivoLia.HotelRoomTypesMstData RoomType
         {
             get { return roomType; }
             set

@@ -1364,7 +1364,7 @@ namespace PrivoLia.JewelleryModel
                                 // product's base unit has the batch barcode type; otherwise it is
                                 // based on RawWeight. This relies on Product never being null,
                                 // which the Product case below keeps true.
-                                if (LoginUserOptions.CalculateWastageOnQtyForBatchBarcode && productBaseUnit.IsSerialNoProduct.Equals((long)TalleTor.LandevelEnums.BarcodeTypeId.Batch))
+                                if (LoginUserOptions.CalculateWastageOnQtyForBatchBarcode && productBaseUnit.IsSerialNoProduct.Equals((long)PrivoLia.BarcodeTypeId.Batch))
                                 {
                                     // WastageGrams is assigned before the totals because its own
                                     // case updates WastageAmount, which the TotalAmount line
@@ -1411,7 +1411,7 @@ namespace PrivoLia.JewelleryModel
                                 if (Qty > 0)
                                 {
                                     var productBaseUnit = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(Product.Id);
-                                    if (LoginUserOptions.CalculateWastageOnQtyForBatchBarcode && productBaseUnit.IsSerialNoProduct.Equals((long)TalleTor.LandevelEnums.BarcodeTypeId.Batch))
+                                    if (LoginUserOptions.CalculateWastageOnQtyForBatchBarcode && productBaseUnit.IsSerialNoProduct.Equals((long)PrivoLia.BarcodeTypeId.Batch))
                                     {
                                         WastageGrams = Qty / 100 * WastagePercentage;
                                     }

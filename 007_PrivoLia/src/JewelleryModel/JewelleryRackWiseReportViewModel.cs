@@ -23,7 +23,7 @@ namespace PrivoLia.JewelleryModel
 
             // The rack list is loaded once, on construction; later rack changes are not picked up
             // by this instance.
-            RackList = lh.GetCommonMstDataList(TalleTor.FusilEnums.MstTypeId.RackMst);
+            RackList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.RackMst);
         }
 
         #endregion Constructor

@@ -2844,7 +2844,7 @@ namespace PrivoLia.JewelleryModel
                         // refreshed only after every row has it, so the totals use the new class.
                         if (_viewModel._chargesDeductionDataSource != null)
                         {
-                            List<TalleTor.DataModel.ChargesDeductionData> chargeDeductionDataCollection = _viewModel._chargesDeductionDataSource.Select(x =>
+                            List<PrivoLia.TransactionsModel.ChargesDeductionData> chargeDeductionDataCollection = _viewModel._chargesDeductionDataSource.Select(x =>
                             {
                                 x.TaxClass = TaxClass;
                                 return x;
@@ -2874,7 +2874,7 @@ namespace PrivoLia.JewelleryModel
                         ExchangeRate = lh.GetExchangeRate(Currency.Id, ExchangeRateType.Id, Date);
                         if (_viewModel._chargesDeductionDataSource != null)
                         {
-                            List<TalleTor.DataModel.ChargesDeductionData> chargeDeductionDataCollection = _viewModel._chargesDeductionDataSource.Select(x =>
+                            List<PrivoLia.TransactionsModel.ChargesDeductionData> chargeDeductionDataCollection = _viewModel._chargesDeductionDataSource.Select(x =>
                             {
                                 // Each charge row carries the header date, and the summary is
                                 // refreshed only after all rows have it.
@@ -3011,7 +3011,7 @@ namespace PrivoLia.JewelleryModel
                         // must both exist once a positive rate is set.
                         if (ExchangeRate > 0)
                         {
-                            List<TalleTor.DataModel.ChargesDeductionData> chargesCollection = _viewModel._chargesDeductionDataSource.
+                            List<PrivoLia.TransactionsModel.ChargesDeductionData> chargesCollection = _viewModel._chargesDeductionDataSource.
                                 Select(x =>
                             {
                                 x.ExchangeRate = ExchangeRate;
@@ -3021,14 +3021,14 @@ namespace PrivoLia.JewelleryModel
                             // Deductions and payment Amount are raised again on rows with a
                             // positive value. Anything derived from those amounts is then
                             // re-evaluated at the new rate. Rows at zero are skipped.
-                            List<TalleTor.DataModel.ChargesDeductionData> chargesAmtCollection = _viewModel._chargesDeductionDataSource.Where(x => x.Charges > 0).
+                            List<PrivoLia.TransactionsModel.ChargesDeductionData> chargesAmtCollection = _viewModel._chargesDeductionDataSource.Where(x => x.Charges > 0).
                                 Select(y =>
                                 {
                                     y.FirePropertyChanged("Charges");
                                     return y;
                                 }).ToList();
 
-                            List<TalleTor.DataModel.ChargesDeductionData> deductionsAmtCollection = _viewModel._chargesDeductionDataSource.Where(x => x.Deductions > 0).
+                            List<PrivoLia.TransactionsModel.ChargesDeductionData> deductionsAmtCollection = _viewModel._chargesDeductionDataSource.Where(x => x.Deductions > 0).
                                 Select(y =>
                                 {
                                     y.FirePropertyChanged("Deductions");

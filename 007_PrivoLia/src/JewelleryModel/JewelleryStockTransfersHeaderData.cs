@@ -108,7 +108,7 @@ namespace PrivoLia.JewelleryModel
         private CommonMstData costCentre = new CommonMstData();
         private CommonMstData product = new CommonMstData();
         private string serialNo = string.Empty;
-        TalleTor.Helpers.MasterPropertiesHelper _mph;
+        PrivoLia.MasterPropertiesHelper _mph;
         /// <summary>
         /// Transacted User
         /// </summary>
@@ -1560,7 +1560,7 @@ namespace PrivoLia.JewelleryModel
         {
             lh = new TalleTor.Helpers.ListHelper();
             _viewModel = viewModel;
-            _mph = new TalleTor.Helpers.MasterPropertiesHelper();
+            _mph = new PrivoLia.MasterPropertiesHelper();
             // Writes the field, not the property. The date from lh.GetServerDate() replaces the
             // DateTime.Now default without raising "Date" and without the line rate refresh that a
             // Date change triggers.
@@ -1772,7 +1772,7 @@ namespace PrivoLia.JewelleryModel
         /// Copies the looked-up address onto the From... fields, overwriting each with the lookup's
         /// value. addressData must not be null, since its members are read directly.
         /// </summary>
-        private void SetBranchAddressData(TalleTor.DataModel.AccountAddressData addressData)
+        private void SetBranchAddressData(PrivoLia.AccountAddressData addressData)
         {
             this.FromBranchAddress1 = addressData.Address1;
             this.FromBranchAddress2 = addressData.Address2;
@@ -1795,7 +1795,7 @@ namespace PrivoLia.JewelleryModel
         /// Copies the looked-up registration numbers onto the From... fields. registrationInfoData
         /// must not be null.
         /// </summary>
-        private void SetBranchRegistrationInfoData(TalleTor.DataModel.AccountRegistrationInfoData registrationInfoData)
+        private void SetBranchRegistrationInfoData(PrivoLia.AccountRegistrationInfoData registrationInfoData)
         {
             this.FromBranchPAN = registrationInfoData.PAN;
             this.FromBranchTIN = registrationInfoData.TIN;
@@ -1810,7 +1810,7 @@ namespace PrivoLia.JewelleryModel
         /// Copies up to three bank accounts onto the From... fields; BranchDetails1 to 3 of the
         /// lookup fill FromBranchDetails1 to 3. bankInfoData must not be null.
         /// </summary>
-        private void SetBranchBankInfoData(TalleTor.DataModel.AccountBankInfoData bankInfoData)
+        private void SetBranchBankInfoData(PrivoLia.AccountBankInfoData bankInfoData)
         {
             this.FromBranchAccountNo1 = bankInfoData.AccountNo1;
             this.FromBranchAccountNo2 = bankInfoData.AccountNo2;
@@ -1826,7 +1826,7 @@ namespace PrivoLia.JewelleryModel
         /// <summary>
         /// Destination counterpart of SetBranchAddressData; addressData must not be null.
         /// </summary>
-        private void SetToBranchAddressData(TalleTor.DataModel.AccountAddressData addressData)
+        private void SetToBranchAddressData(PrivoLia.AccountAddressData addressData)
         {
             this.ToBranchAddress1 = addressData.Address1;
             this.ToBranchAddress2 = addressData.Address2;
@@ -1848,7 +1848,7 @@ namespace PrivoLia.JewelleryModel
         /// Destination counterpart of SetBranchRegistrationInfoData; registrationInfoData must not
         /// be null.
         /// </summary>
-        private void SetToBranchRegistrationInfoData(TalleTor.DataModel.AccountRegistrationInfoData registrationInfoData)
+        private void SetToBranchRegistrationInfoData(PrivoLia.AccountRegistrationInfoData registrationInfoData)
         {
             this.ToBranchPAN = registrationInfoData.PAN;
             this.ToBranchTIN = registrationInfoData.TIN;
@@ -1863,7 +1863,7 @@ namespace PrivoLia.JewelleryModel
         /// Destination counterpart of SetBranchBankInfoData; BranchDetails1 to 3 fill
         /// ToBranchDetails1 to 3. bankInfoData must not be null.
         /// </summary>
-        private void SetToBranchBankInfoData(TalleTor.DataModel.AccountBankInfoData bankInfoData)
+        private void SetToBranchBankInfoData(PrivoLia.AccountBankInfoData bankInfoData)
         {
             this.ToBranchAccountNo1 = bankInfoData.AccountNo1;
             this.ToBranchAccountNo2 = bankInfoData.AccountNo2;

@@ -11,7 +11,7 @@ namespace PrivoLia.MastersModel
     /// </summary>
     public class GradeMstHeaderData : INotifyPropertyChanged
     {
-        public TalleTor.Constants.CommonMstData BaseData
+        public PrivoLia.CommonMstData BaseData
         {
             get
             {

@@ -1433,7 +1433,7 @@ namespace PrivoLia.ProductionFENTAZAModel
             _viewModel = viewModel;
             // This helper serves every master-data lookup for the row: product preferences, units,
             // rates, attributes, taxes and balances.
-            _mph = new TalleTor.Helpers.MasterPropertiesHelper();
+            _mph = new PrivoLia.MasterPropertiesHelper();
         }
 
         /// <summary>

@@ -122,7 +122,7 @@ namespace PrivoLia.ProductionFENTAZAModel
                             // conversion factor. For example, a Qty of 5 with a CF of 12 gives a
                             // QtyInBase of 60.
                             m_prodFENTAZAInterBranchBodyData.QtyInBase = (m_prodFENTAZAInterBranchBodyData.Qty) * m_prodFENTAZAInterBranchBodyData.CF;
-                            MstBaseUnitData m_mstBaseUnitData = new TalleTor.Helpers.MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(m_prodFENTAZAInterBranchBodyData.Product.Id);
+                            MstBaseUnitData m_mstBaseUnitData = new PrivoLia.MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(m_prodFENTAZAInterBranchBodyData.Product.Id);
                             m_prodFENTAZAInterBranchBodyData.BaseUnit = m_mstBaseUnitData.BaseUnit;
 
                             m_prodFENTAZAInterBranchBodyData.Rate = Convert.ToDecimal(subParentxELe.Attribute("Rate").Value);
@@ -267,7 +267,7 @@ namespace PrivoLia.ProductionFENTAZAModel
 
                                                 m_prodFENTAZAInterBranchBodyData.Qty = m_prodFENTAZAInterBranchBodyData.PendingBalanceQty;
                                                 m_prodFENTAZAInterBranchBodyData.QtyInBase = (m_prodFENTAZAInterBranchBodyData.Qty) * m_prodFENTAZAInterBranchBodyData.CF;
-                                                MstBaseUnitData m_mstBaseUnitData = new TalleTor.Helpers.MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(m_prodFENTAZAInterBranchBodyData.Product.Id);
+                                                MstBaseUnitData m_mstBaseUnitData = new PrivoLia.MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(m_prodFENTAZAInterBranchBodyData.Product.Id);
                                                 m_prodFENTAZAInterBranchBodyData.BaseUnit = m_mstBaseUnitData.BaseUnit;
 
                                                 m_prodFENTAZAInterBranchBodyData.Rate = Convert.ToDecimal(prodWiseSizesEle[0].Attribute("Rate").Value);
@@ -439,7 +439,7 @@ namespace PrivoLia.ProductionFENTAZAModel
 
                                                 m_prodFENTAZAInterBranchBodyData.Qty = m_prodFENTAZAInterBranchBodyData.PendingBalanceQty;
                                                 m_prodFENTAZAInterBranchBodyData.QtyInBase = (m_prodFENTAZAInterBranchBodyData.Qty) * m_prodFENTAZAInterBranchBodyData.CF;
-                                                MstBaseUnitData m_mstBaseUnitData = new TalleTor.Helpers.MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(m_prodFENTAZAInterBranchBodyData.Product.Id);
+                                                MstBaseUnitData m_mstBaseUnitData = new PrivoLia.MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(m_prodFENTAZAInterBranchBodyData.Product.Id);
                                                 m_prodFENTAZAInterBranchBodyData.BaseUnit = m_mstBaseUnitData.BaseUnit;
 
                                                 m_prodFENTAZAInterBranchBodyData.Rate = Convert.ToDecimal(beatWiseSizesEle[0].Attribute("Rate").Value);

@@ -26,29 +26,29 @@ namespace PrivoLia.ProductionFENTAZAModel
         TrailVersionHelper tvH;
         public int _menuItemId;
         public ObservableCollection<ProductionFENTAZAInterBranchSummaryData> _footerDataSource;
-        public List<Constants.CommonMstData> BranchList = new List<Constants.CommonMstData>();
-        public List<Constants.CommonMstData> ToBranchList = new List<Constants.CommonMstData>();
-        public List<Constants.CommonMstData> ExecutiveList = new List<Constants.CommonMstData>();
-        public List<Constants.CommonMstData> ContraAccountList = new List<Constants.CommonMstData>();
-        public List<Constants.CommonMstData> PriceList = new List<Constants.CommonMstData>();
-        public List<Constants.CommonMstData> TaxClassList = new List<Constants.CommonMstData>();
-        public List<Constants.CommonMstData> TransactionCurrencyList = new List<Constants.CommonMstData>();
-        public List<Constants.CommonMstData> ExchangeRateTypeList = new List<Constants.CommonMstData>();
-        public List<Constants.CommonMstData> LocationList = new List<Constants.CommonMstData>();
-        public List<Constants.CommonMstData> StorageBinList = new List<Constants.CommonMstData>();
-        public List<Constants.CommonMstData> TransitBinList = new List<Constants.CommonMstData>();
-        public List<Constants.CommonMstData> ProductList = new List<Constants.CommonMstData>();
-        public List<Constants.CommonMstData> WSProductList = new List<Constants.CommonMstData>();
-        public List<Constants.CommonMstData> AccountList = new List<Constants.CommonMstData>();
-        public List<Constants.CommonMstData> PartyList = new List<Constants.CommonMstData>();
-        public List<Constants.CommonMstData> AgentList = new List<Constants.CommonMstData>();
-        public List<Constants.CommonMstData> TransporterList = new List<Constants.CommonMstData>();
-        public List<Constants.CommonMstData> VoucherTypeList = new List<Constants.CommonMstData>();
-        public List<Constants.CommonMstData> CostCenterList = new List<Constants.CommonMstData>();
-        public List<Constants.CommonMstData> DivisionList = new List<Constants.CommonMstData>();
-        public List<Constants.CommonMstData> ColorList = new List<Constants.CommonMstData>();
-        public List<Constants.CommonMstData> SizeList = new List<Constants.CommonMstData>();
-        public List<Constants.CommonMstData> SizeSetList = new List<Constants.CommonMstData>();
+        public List<PrivoLia.CommonMstData> BranchList = new List<PrivoLia.CommonMstData>();
+        public List<PrivoLia.CommonMstData> ToBranchList = new List<PrivoLia.CommonMstData>();
+        public List<PrivoLia.CommonMstData> ExecutiveList = new List<PrivoLia.CommonMstData>();
+        public List<PrivoLia.CommonMstData> ContraAccountList = new List<PrivoLia.CommonMstData>();
+        public List<PrivoLia.CommonMstData> PriceList = new List<PrivoLia.CommonMstData>();
+        public List<PrivoLia.CommonMstData> TaxClassList = new List<PrivoLia.CommonMstData>();
+        public List<PrivoLia.CommonMstData> TransactionCurrencyList = new List<PrivoLia.CommonMstData>();
+        public List<PrivoLia.CommonMstData> ExchangeRateTypeList = new List<PrivoLia.CommonMstData>();
+        public List<PrivoLia.CommonMstData> LocationList = new List<PrivoLia.CommonMstData>();
+        public List<PrivoLia.CommonMstData> StorageBinList = new List<PrivoLia.CommonMstData>();
+        public List<PrivoLia.CommonMstData> TransitBinList = new List<PrivoLia.CommonMstData>();
+        public List<PrivoLia.CommonMstData> ProductList = new List<PrivoLia.CommonMstData>();
+        public List<PrivoLia.CommonMstData> WSProductList = new List<PrivoLia.CommonMstData>();
+        public List<PrivoLia.CommonMstData> AccountList = new List<PrivoLia.CommonMstData>();
+        public List<PrivoLia.CommonMstData> PartyList = new List<PrivoLia.CommonMstData>();
+        public List<PrivoLia.CommonMstData> AgentList = new List<PrivoLia.CommonMstData>();
+        public List<PrivoLia.CommonMstData> TransporterList = new List<PrivoLia.CommonMstData>();
+        public List<PrivoLia.CommonMstData> VoucherTypeList = new List<PrivoLia.CommonMstData>();
+        public List<PrivoLia.CommonMstData> CostCenterList = new List<PrivoLia.CommonMstData>();
+        public List<PrivoLia.CommonMstData> DivisionList = new List<PrivoLia.CommonMstData>();
+        public List<PrivoLia.CommonMstData> ColorList = new List<PrivoLia.CommonMstData>();
+        public List<PrivoLia.CommonMstData> SizeList = new List<PrivoLia.CommonMstData>();
+        public List<PrivoLia.CommonMstData> SizeSetList = new List<PrivoLia.CommonMstData>();
         /// <summary>
         /// Holds rows as they were before editing. It starts empty.
         /// </summary>
@@ -81,19 +81,19 @@ namespace PrivoLia.ProductionFENTAZAModel
         /// </summary>
         public void AssignList()
         {
-            ToBranchList = new List<Constants.CommonMstData>();
+            ToBranchList = new List<PrivoLia.CommonMstData>();
             ExecutiveList = lh.GetCommonMstDataList(MstTypeId.ExecutiveMst);
-            ContraAccountList = new List<Constants.CommonMstData>();
+            ContraAccountList = new List<PrivoLia.CommonMstData>();
             PriceList = lh.GetCommonMstDataList(MstTypeId.PriceListMst);
             TaxClassList = lh.GetCommonMstDataList(MstTypeId.TaxClassMst);
             TransactionCurrencyList = lh.GetCommonMstDataList(MstTypeId.CurrencyMst);
             ExchangeRateTypeList = lh.GetCommonMstDataList(MstTypeId.ExchangeRateTypeMst);
             CostCenterList = lh.GetCommonMstDataList(MstTypeId.CostCenterMst);
             DivisionList = lh.GetCommonMstDataList(MstTypeId.DivisionMst);
-            LocationList = new List<Constants.CommonMstData>();
-            StorageBinList = new List<Constants.CommonMstData>();
-            ProductList = new List<Constants.CommonMstData>();
-            WSProductList = new List<Constants.CommonMstData>();
+            LocationList = new List<PrivoLia.CommonMstData>();
+            StorageBinList = new List<PrivoLia.CommonMstData>();
+            ProductList = new List<PrivoLia.CommonMstData>();
+            WSProductList = new List<PrivoLia.CommonMstData>();
             SizeSetList = lh.GetCommonMstDataList(MstTypeId.SizeSetMst);
         }
         /// <summary>

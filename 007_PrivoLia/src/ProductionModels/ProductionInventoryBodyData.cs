@@ -784,12 +784,12 @@ namespace PrivoLia.ProductionModels
                             }
                             // UnitWeight is taken here, but TotalWeight is only recalculated in
                             // the Qty/Rate branch.
-                            TalleTor.DataModel.MstBaseUnitData baseUnitData = _mph.GetMstBaseUnitDataByGivenId(Product.Id);
+                            PrivoLia.MstBaseUnitData baseUnitData = _mph.GetMstBaseUnitDataByGivenId(Product.Id);
                             ImagePath = _mph.GetMstPhotoDataByGivenId(Product.Id);
                             UnitWeight =
                            baseUnitData.Weight;
                             SetProductAttributes();
-                            TalleTor.DataModel.ItemPreferencesData data = _mph.GetMstPreferencesDataByGivenId(Product.Id);
+                            PrivoLia.ItemPreferencesData data = _mph.GetMstPreferencesDataByGivenId(Product.Id);
                             // A sales unit with a positive Id takes priority over the base unit.
                             if (data.SalesUnit.Id > 0)
                             {

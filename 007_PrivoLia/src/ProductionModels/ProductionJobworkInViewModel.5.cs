@@ -10,7 +10,7 @@ namespace PrivoLia.ProductionModels
 {
     public partial class ProductionJobworkInViewModel
     {
-        public void InvoicePendingBodyFillingValues(XElement productsXEle, bool ClearingRequired, TalleTor.FusilEnums.PendingType pendingType, bool fromPendingsbtn)
+        public void InvoicePendingBodyFillingValues(XElement productsXEle, bool ClearingRequired, TalleTor.LandevelEnums.PendingType pendingType, bool fromPendingsbtn)
         {
 
             // When ClearingRequired is false, the last row is removed before new rows are
@@ -85,23 +85,23 @@ namespace PrivoLia.ProductionModels
             }
         }
 
-        private XElement GetPendingOrdersList(string voucherNo, TalleTor.FusilEnums.PendingType pendingType)
+        private XElement GetPendingOrdersList(string voucherNo, TalleTor.LandevelEnums.PendingType pendingType)
         {
 
             XElement xEle = null;
             // Only purchase-order pendings are fetched; any other pending type returns null
             // without a database call.
-            if (pendingType.Equals(TalleTor.FusilEnums.PendingType.Purchase_Order))
+            if (pendingType.Equals(TalleTor.LandevelEnums.PendingType.Purchase_Order))
             {
                 XElement cmdEle = new XElement("Voucher");
                 XElement cmdEleVoucherNo = new XElement("VoucherData",
                    new XAttribute("VoucherNo", voucherNo),
-                    new XAttribute("MenuItemId", (Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.PurchaseOrder))));
+                    new XAttribute("MenuItemId", (Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.PurchaseOrder))));
 
                 cmdEle.Add(cmdEleVoucherNo);
 
                 DataConnHelper dataConnHelper = new DataConnHelper();
-                string receivedFromServer = dataConnHelper.GetResultFromDataBase(TalleTor.FusilEnums.SPName.master_GetPendingPO.ToString(), cmdEle, TalleTor.FusilEnums.TransType.NonTransaction.ToString());
+                string receivedFromServer = dataConnHelper.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.master_GetPendingPO.ToString(), cmdEle, TalleTor.LandevelEnums.TransType.NonTransaction.ToString());
 
                 // An empty or null server response yields null rather than an empty element. A
                 // non-empty response that is not well-formed XML makes XElement.Parse throw.
@@ -120,7 +120,7 @@ namespace PrivoLia.ProductionModels
 
         }
 
-        public void BodyFillingValuesForClosePO(XElement productsXEle, bool ClearingRequired, TalleTor.FusilEnums.PendingType pendingType)
+        public void BodyFillingValuesForClosePO(XElement productsXEle, bool ClearingRequired, TalleTor.LandevelEnums.PendingType pendingType)
         {
             // As with the pending grid, a non-clearing call drops the last row first, so
             // _bodyDataSource must not be empty here.
@@ -316,7 +316,7 @@ namespace PrivoLia.ProductionModels
 
             // This block must stay after the body sums above. For production planning it replaces
             // the pending totals with sums from the BOM grid.
-            if (_menuItemId == Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.ProductionPlanning))
+            if (_menuItemId == Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.ProductionPlanning))
             {
                 _summaryData.PendingQty = _bodyDataSourceForBOMProducts.Sum(x => x.PendingQty);
                 _summaryData.PendingBalanceQty = _bodyDataSourceForBOMProducts.Sum(x => x.PendingBalanceQty);
@@ -505,7 +505,7 @@ namespace PrivoLia.ProductionModels
                     {
                         // For production planning the Products section is skipped, and totals come
                         // from BOMProducts instead.
-                        if (_menuItemId != Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.ProductionPlanning))
+                        if (_menuItemId != Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.ProductionPlanning))
                         {
                             BodyFillingValues(paramEle, requiredClear, 0, false);
                             UpdateFooterData();

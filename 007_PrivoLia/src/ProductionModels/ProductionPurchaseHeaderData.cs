@@ -30,7 +30,7 @@ namespace PrivoLia.ProductionModels
         /// Source of the master lookups: address, delivery address, registration, account and item
         /// preferences, and the account balance.
         /// </summary>
-        private TalleTor.Helpers.MasterPropertiesHelper _mph;
+        private PrivoLia.MasterPropertiesHelper _mph;
         private CommonMstData branch;
         private CommonMstData location;
         private CommonMstData party;
@@ -58,7 +58,7 @@ namespace PrivoLia.ProductionModels
         public ProductionPurchaseHeaderData(ProductionPurchaseViewModel viewModel)
         {
             _viewModel = viewModel;
-            _mph = new TalleTor.Helpers.MasterPropertiesHelper();
+            _mph = new PrivoLia.MasterPropertiesHelper();
             branch = new CommonMstData(); location = new CommonMstData(); party = new CommonMstData(); contraAccount = new CommonMstData();
             vatAccount = new CommonMstData(); roundoffAccount = new CommonMstData(); taxType = new CommonMstData(); priceList = new CommonMstData();
             voucherType = new CommonMstData(); executive = new CommonMstData(); product = new CommonMstData(); unit = new CommonMstData(); toBranch = new CommonMstData(); fromBranch = new CommonMstData();

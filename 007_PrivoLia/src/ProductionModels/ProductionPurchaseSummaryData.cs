@@ -25,7 +25,7 @@ namespace PrivoLia.ProductionModels
         /// Starts with a non-null type so that rounding can read its Name before any type is
         /// chosen.
         /// </summary>
-        TalleTor.Constants.MstType roundoffType = new Constants.MstType();
+        PrivoLia.MstType roundoffType = new PrivoLia.MstType();
         decimal roundoff = 0, billDiscRate = 0, billDisc = 0, billValue = 0, adjusted = 0, payments = 0, balance = 0, tdsAmounttoDeduct = 0, afterTDS = 0, totalQty = 0, acceptedQty = 0,
             rejectedQty = 0, addlDisc = 0, addlDiscRate = 0, edm = 0, avForED = 0, totalExcise = 0, avForVAT = 0, totalTaxes = 0, lWAC = 0, lWC = 0, landedCost = 0, landedCostPerUnit = 0,
             pendingQty = 0, pvPendingSetOffQty = 0, invQtyDisc = 0, recQtyDisc = 0, qtyDisc = 0, invMouQtrlyDisc = 0, recMouQtrlyDisc = 0, mouQtrlyDisc = 0, invMouYearlyDisc = 0,
@@ -707,7 +707,7 @@ namespace PrivoLia.ProductionModels
         /// An assigned null reaches listeners first, and the change handler then replaces it with a
         /// new MstType.
         /// </summary>
-        public TalleTor.Constants.MstType RoundoffType
+        public PrivoLia.MstType RoundoffType
         {
             set
             {
@@ -1213,7 +1213,7 @@ namespace PrivoLia.ProductionModels
                         // the rounding runs there. Control then returns here and the check below
                         // runs it once more. The rounding reads RoundoffType.Name, so it must
                         // never receive null.
-                        if(RoundoffType == null) RoundoffType = new Constants.MstType();
+                        if(RoundoffType == null) RoundoffType = new PrivoLia.MstType();
                         if(RoundoffType != null)
                         {
                             RoundoffCalculationUsingRoundoffType();

@@ -656,7 +656,7 @@ namespace PrivoLia.ProductionModels
                     rNo++;
                     // Skipping these rows does not stop the counter, which leaves gaps in RNo
                     // rather than renumbering.
-                    if (!(listItem.PendingTypeId == Convert.ToInt32(TalleTor.FusilEnums.PendingType.Products)))
+                    if (!(listItem.PendingTypeId == Convert.ToInt32(TalleTor.LandevelEnums.PendingType.Products)))
                     {
                         XElement stockLedgerDataRow = new VoucherDataHelper().GetStockLedgerDataXElementForProduction(this._menuItemId, this._transId, rNo, this._headerData.DateAsString, this._headerData.Branch.Id, this._headerData.Location.Id, listItem.Product.Id, listItem.QtyInBase, listItem.Gross, 0, 0, listItem.Grade.Id, listItem.Color.Id, this._headerData.StorageBin.Id, 0, string.Empty, 0);
                         stockLedgerDataXElement.Add(stockLedgerDataRow);
@@ -681,7 +681,7 @@ namespace PrivoLia.ProductionModels
                 if (rNo < this._bodyDataSource.Count - 1)
                 {
                     rNo++;
-                    if (!(listItem.PendingTypeId == Convert.ToInt32(TalleTor.FusilEnums.PendingType.Products)))
+                    if (!(listItem.PendingTypeId == Convert.ToInt32(TalleTor.LandevelEnums.PendingType.Products)))
                     {
                         // Accepted Only
                         XElement stockLedgerDataRow = new VoucherDataHelper().GetStockLedgerDataXElementForProduction(this._menuItemId, this._transId, rNo, this._headerData.DateAsString, this._headerData.Branch.Id, this._headerData.Location.Id, listItem.Product.Id, listItem.AcceptedQty, listItem.Gross, 0, 0, listItem.Grade.Id, listItem.Color.Id, this._headerData.AcceptedBin.Id, 0, string.Empty, 0);

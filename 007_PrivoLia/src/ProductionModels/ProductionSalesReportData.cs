@@ -3407,19 +3407,19 @@ namespace PrivoLia.ProductionModels
                     {
                         // The fully qualified name is the same CommonMstData type brought in by
                         // the using directive at the top of the file.
-                        this.PriceListList = new TalleTor.Constants.CommonMstData();
+                        this.PriceListList = new PrivoLia.CommonMstData();
                     }
                     else if (this.PMPriceListList == null)
                     {
-                        this.PMPriceListList = new TalleTor.Constants.CommonMstData();
+                        this.PMPriceListList = new PrivoLia.CommonMstData();
                     }
                     else if (this.TaxClassList == null)
                     {
-                        this.TaxClassList = new TalleTor.Constants.CommonMstData();
+                        this.TaxClassList = new PrivoLia.CommonMstData();
                     }
                     else if (this.ProductsGroup == null)
                     {
-                        this.ProductsGroup = new TalleTor.Constants.CommonMstData();
+                        this.ProductsGroup = new PrivoLia.CommonMstData();
                     }
                 }
             }

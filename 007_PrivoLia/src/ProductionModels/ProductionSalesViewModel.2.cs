@@ -17,7 +17,7 @@ namespace PrivoLia.ProductionModels
         public XElement GetPendingBalanceDataXElement()
         {
             XElement PendingRootElement = new XElement("Pending");
-            TalleTor.Constants.CommonMstData pb = lh.GetMasterDataFromDataBaseUsingMstId(_headerData.Party.Id.ToString());
+            PrivoLia.CommonMstData pb = lh.GetMasterDataFromDataBaseUsingMstId(_headerData.Party.Id.ToString());
             // Cash and bank parties never get a pending balance; only other party types carry an
             // open amount.
             if (!pb.TypeId.Equals(Convert.ToInt32(MstTypeId.CASH_ACCOUNT)) && !pb.TypeId.Equals(Convert.ToInt32(MstTypeId.BANK_ACCOUNT)))
@@ -152,7 +152,7 @@ namespace PrivoLia.ProductionModels
         public XElement GetPendingBalanceDataXElementForSalesReturns()
         {
             XElement PendingRootElement = new XElement("Pending");
-            TalleTor.Constants.CommonMstData pb = lh.GetMasterDataFromDataBaseUsingMstId(_headerData.Party.Id.ToString());
+            PrivoLia.CommonMstData pb = lh.GetMasterDataFromDataBaseUsingMstId(_headerData.Party.Id.ToString());
             if (!pb.TypeId.Equals(Convert.ToInt32(MstTypeId.CASH_ACCOUNT)) && !pb.TypeId.Equals(Convert.ToInt32(MstTypeId.BANK_ACCOUNT)))
             {
                 if (_footerData.Balance != 0)
@@ -190,7 +190,7 @@ namespace PrivoLia.ProductionModels
         /// Builds one quantity pending entry per body row with the given type, keyed to the product
         /// and its base quantity.
         /// </summary>
-        public XElement GetPendingDataXElement(TalleTor.FusilEnums.PendingType pendingType)
+        public XElement GetPendingDataXElement(TalleTor.LandevelEnums.PendingType pendingType)
         {
             XElement PendingRootElement = new XElement("Pending");
             int rNo = 0;
@@ -219,7 +219,7 @@ namespace PrivoLia.ProductionModels
             return PendingRootElement;
         }
 
-        public XElement GetPendingDataXElementBySIPendingData(TalleTor.FusilEnums.PendingType pendingType)
+        public XElement GetPendingDataXElementBySIPendingData(TalleTor.LandevelEnums.PendingType pendingType)
         {
             XElement PendingRootElement = new XElement("Pending");
             int rNo = 0;

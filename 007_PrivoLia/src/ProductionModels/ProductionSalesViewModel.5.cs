@@ -154,7 +154,7 @@ namespace PrivoLia.ProductionModels
             decimal _rOff = _net - _bill;
             _pendingValue = _net - receiptsTotal;
 
-            Constants.CommonMstData _data = lh.GetMasterDataFromDataBaseUsingMstId(_headerData.Party.Id.ToString());
+            PrivoLia.CommonMstData _data = lh.GetMasterDataFromDataBaseUsingMstId(_headerData.Party.Id.ToString());
             // Director accounts and buyer accounts never get a pending balance entry. For every
             // other party type, the entry is made only when the footer balance is non-zero.
             if (!_data.TypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.DirectorsAC)) && !_data.TypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.Buyers)))
@@ -419,7 +419,7 @@ namespace PrivoLia.ProductionModels
                 if (_round != 0)
                 {
                     long _roundOffAccountId = 0;
-                    Constants.GeneralSettingsRoundoffSettingsData _roundoffSettings = Constants.LoginUserSession._getGeneralSettingsData;
+                    PrivoLia.GeneralSettingsRoundoffSettingsData _roundoffSettings = Constants.LoginUserSession._getGeneralSettingsData;
                     // Round-off goes to the configured sales round-off account only when
                     // DoNotPostToSaleAccount is 1. Otherwise it goes to the first row's contra
                     // account.

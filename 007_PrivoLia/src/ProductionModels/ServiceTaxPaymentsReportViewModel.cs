@@ -33,7 +33,7 @@ namespace PrivoLia.ProductionModels
         public List<ServiceTaxPaymentsReportData> _summaryDataSource;
 
         TalleTor.Helpers.ListHelper lh;
-        TalleTor.Helpers.TrailVersionHelper tvh;
+        PrivoLia.TrailVersionHelper tvh;
 
         public List<string> YearsList;
         public List<string> PeriodList = new List<string>();
@@ -44,7 +44,7 @@ namespace PrivoLia.ProductionModels
         public ServiceTaxPaymentsReportViewModel()
         {
             lh = new TalleTor.Helpers.ListHelper();
-            tvh = new TalleTor.Helpers.TrailVersionHelper();
+            tvh = new PrivoLia.TrailVersionHelper();
 
             _summaryData = new ServiceTaxPaymentsReportData();
             _reportDataSource = new List<ServiceTaxPaymentsReportData>();

@@ -14,16 +14,16 @@ namespace PrivoLia.ReportsModel
         public List<RetailDayWiseSalesSummaryReportData> _reportDataSource;
         public List<RetailDayWiseSalesSummaryReportData> _summaryDataSource;
         TalleTor.Helpers.VoucherDataHelper voucherDataHelper;
-        public List<TalleTor.Constants.PartyMstData> PartyList;
-        public List<TalleTor.Constants.PartyMstData> BranchList;
+        public List<PrivoLia.PartyMstData> PartyList;
+        public List<PrivoLia.PartyMstData> BranchList;
         TalleTor.Helpers.ListHelper lh;
-        TalleTor.Helpers.TrailVersionHelper tvh;
-        public List<TalleTor.DataModel.ReportSelectionCommonMstData> ComboCheckBoxBranchList;
+        PrivoLia.TrailVersionHelper tvh;
+        public List<PrivoLia.ReportsModel.ReportSelectionCommonMstData> ComboCheckBoxBranchList;
 
         public RetailDayWiseSalesSummaryReportDataViewModel()
         {
             lh = new TalleTor.Helpers.ListHelper();
-            tvh = new TalleTor.Helpers.TrailVersionHelper();
+            tvh = new PrivoLia.TrailVersionHelper();
             _summaryData = new RetailDayWiseSalesSummaryReportData();
             _reportDataSource = new List<RetailDayWiseSalesSummaryReportData>();
             _summaryDataSource = new List<RetailDayWiseSalesSummaryReportData>();
@@ -32,7 +32,7 @@ namespace PrivoLia.ReportsModel
             _summaryDataSource.Add(_summaryData);
             voucherDataHelper = new TalleTor.Helpers.VoucherDataHelper();
 
-            BranchList = new List<TalleTor.Constants.PartyMstData>();
+            BranchList = new List<PrivoLia.PartyMstData>();
         }
 
         public XElement GetReportFilterXElement(int menuItemId, string fromDate, string toDate)

@@ -72,7 +72,7 @@ namespace PrivoLia.ReportsModel
         /// Party starts as its own new instance, so reading its members on a fresh row does not
         /// meet null.
         /// </summary>
-        private TalleTor.Constants.CommonMstData party = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData party = new PrivoLia.CommonMstData();
         private DateTime ddate = DateTime.Now;
         /// <summary>
         /// Written as 0.0m, this keeps one digit of decimal scale. CF prints "0.0" until assigned,
@@ -238,7 +238,7 @@ namespace PrivoLia.ReportsModel
                         // sits inside the subscriber check, so with no handler attached a null
                         // Party is left as it is.
                         if (Party == null)
-                            Party = new TalleTor.Constants.CommonMstData();
+                            Party = new PrivoLia.CommonMstData();
                     }
                     
                 }
@@ -764,7 +764,7 @@ namespace PrivoLia.ReportsModel
         /// Accepts null and stores it as given, without notification. The null replacement in
         /// FireProperyChanged never runs from this setter.
         /// </summary>
-        public TalleTor.Constants.CommonMstData Party
+        public PrivoLia.CommonMstData Party
         {
             get {return party ; }
             set {party = value; }

@@ -10,8 +10,8 @@ namespace PrivoLia.TransactionsModel
     /// </summary>
     public class JewellerySearchPanelData : INotifyPropertyChanged
     {
-        private Constants.CommonMstData product = new Constants.CommonMstData();
-        public Constants.CommonMstData Product {
+        private PrivoLia.CommonMstData product = new PrivoLia.CommonMstData();
+        public PrivoLia.CommonMstData Product {
             get
             {
                 return product;
@@ -23,8 +23,8 @@ namespace PrivoLia.TransactionsModel
             }
         }
 
-        private Constants.CommonMstData rack = new Constants.CommonMstData();
-        public Constants.CommonMstData Rack {
+        private PrivoLia.CommonMstData rack = new PrivoLia.CommonMstData();
+        public PrivoLia.CommonMstData Rack {
             get
             {
                 return rack;
@@ -62,8 +62,8 @@ namespace PrivoLia.TransactionsModel
             }
         }
 
-        private Constants.CommonMstData bin = new Constants.CommonMstData();
-        public Constants.CommonMstData Bin {
+        private PrivoLia.CommonMstData bin = new PrivoLia.CommonMstData();
+        public PrivoLia.CommonMstData Bin {
             get
             {
                 return bin;
@@ -75,8 +75,8 @@ namespace PrivoLia.TransactionsModel
             }
         }
 
-        private Constants.CommonMstData priceList = new Constants.CommonMstData();
-        public Constants.CommonMstData PriceList {
+        private PrivoLia.CommonMstData priceList = new PrivoLia.CommonMstData();
+        public PrivoLia.CommonMstData PriceList {
             get
             {
                 return priceList;
@@ -113,14 +113,14 @@ namespace PrivoLia.TransactionsModel
                         // value, so the recursion stops after one extra round.
                         if (Product == null)
                         {
-                            Product = new Constants.CommonMstData();
+                            Product = new PrivoLia.CommonMstData();
                         }
                     }
                     else if (propertyName.Equals("Rack"))
                     {
                         if (Rack == null)
                         {
-                            Rack = new Constants.CommonMstData();
+                            Rack = new PrivoLia.CommonMstData();
                         }
                     }
                 }

@@ -1016,7 +1016,7 @@ namespace PrivoLia.TransactionsModel
         public void AddNewRowToTheDataGridWithHeaderMstValues()
         {
             OpeningStockAdvanceBodyData data = new OpeningStockAdvanceBodyData(this);
-            TalleTor.Constants.CommonMstData executive = _headerData.Executive;
+            PrivoLia.CommonMstData executive = _headerData.Executive;
             data.Executive = executive;
             _bodyDataSource.Add(data);
         }
@@ -1027,7 +1027,7 @@ namespace PrivoLia.TransactionsModel
         public void DependencyDataBindingProcess()
         {
             OpeningStockAdvanceBodyData data = new OpeningStockAdvanceBodyData(this);
-            TalleTor.Constants.CommonMstData executive = _headerData.Executive;
+            PrivoLia.CommonMstData executive = _headerData.Executive;
             data.Executive = executive;
             data.Executive.Name = executive.Name;
             _bodyDataSource.Add(data);

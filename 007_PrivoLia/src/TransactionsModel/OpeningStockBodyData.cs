@@ -1440,12 +1440,12 @@ namespace PrivoLia.TransactionsModel
                                 // duplicate barcodes are disallowed. Batch types, like any other
                                 // type, get neither. Each assignment raises its handler, which
                                 // replaces the RMA rows and clears LineInfo.
-                                if (productMstBaseUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(TalleTor.LandevelEnums.BarcodeTypeId.IMEI)))
+                                if (productMstBaseUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.IMEI)))
                                 {
                                     this.ManualBarcode = 0;
                                     this.IsUnique = 1;
                                 }
-                                else if (productMstBaseUnitData.IsSerialNoProduct.Equals((int)TalleTor.LandevelEnums.BarcodeTypeId.Manual))
+                                else if (productMstBaseUnitData.IsSerialNoProduct.Equals((int)PrivoLia.BarcodeTypeId.Manual))
                                 {
                                     if (LoginUserOptions.DoNotAllowDuplicateBarcode)
                                     {

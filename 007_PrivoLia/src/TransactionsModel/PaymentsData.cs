@@ -13,17 +13,17 @@ namespace PrivoLia.TransactionsModel
 		/// ChargesInCC come out as 0.
 		/// </summary>
 		private decimal exchangeRate = 0;
-		private TalleTor.Constants.CommonMstData account = new TalleTor.Constants.CommonMstData();
+		private PrivoLia.CommonMstData account = new PrivoLia.CommonMstData();
 		private decimal amount = 0;
 		private string instrumentType = string.Empty;
 		private string instrumentNo = string.Empty;
 		private System.DateTime instrumentDate = System.DateTime.Now;
 		private string instrumentDetails = string.Empty;
-		private TalleTor.Constants.CommonMstData executive = new TalleTor.Constants.CommonMstData();
+		private PrivoLia.CommonMstData executive = new PrivoLia.CommonMstData();
 		private string lineInfo = string.Empty;
 		private System.DateTime date = System.DateTime.Now;
 		private System.DateTime refBillDate = System.DateTime.Now;
-		private TalleTor.Constants.CommonMstData voucherType = new TalleTor.Constants.CommonMstData();
+		private PrivoLia.CommonMstData voucherType = new PrivoLia.CommonMstData();
 		private string lrNo = string.Empty;
 		private System.DateTime lrDate = System.DateTime.Now;
 		private string broker = string.Empty;
@@ -31,18 +31,18 @@ namespace PrivoLia.TransactionsModel
 		private string vehicle = string.Empty;
 		private string driver = string.Empty;
 		private string remarks = string.Empty;
-		private TalleTor.Constants.PartyMstData party = new TalleTor.Constants.PartyMstData();
-		private TalleTor.Constants.CommonMstData agent = new TalleTor.Constants.CommonMstData();
-		private TalleTor.Constants.CommonMstData transporter = new TalleTor.Constants.CommonMstData();
+		private PrivoLia.PartyMstData party = new PrivoLia.PartyMstData();
+		private PrivoLia.CommonMstData agent = new PrivoLia.CommonMstData();
+		private PrivoLia.CommonMstData transporter = new PrivoLia.CommonMstData();
 		private string refBillNo = string.Empty;
 		private System.DateTime dueDate = System.DateTime.Now;
 		private string narration1 = string.Empty;
-		private TalleTor.Constants.CommonMstData chargesAccount = new TalleTor.Constants.CommonMstData();
+		private PrivoLia.CommonMstData chargesAccount = new PrivoLia.CommonMstData();
 		private decimal charges = 0;
-		private TalleTor.Constants.PartyMstData branch = new TalleTor.Constants.PartyMstData();
-		private TalleTor.Constants.PartyMstData iBAccount = new TalleTor.Constants.PartyMstData();
-		private TalleTor.Constants.CommonMstData division = new TalleTor.Constants.CommonMstData();
-		private TalleTor.Constants.CommonMstData costCentre = new TalleTor.Constants.CommonMstData();
+		private PrivoLia.PartyMstData branch = new PrivoLia.PartyMstData();
+		private PrivoLia.PartyMstData iBAccount = new PrivoLia.PartyMstData();
+		private PrivoLia.CommonMstData division = new PrivoLia.CommonMstData();
+		private PrivoLia.CommonMstData costCentre = new PrivoLia.CommonMstData();
 		private string accountGroup = string.Empty;
 		private decimal accountBalance = 0;
 		private decimal amountInCC = 0;
@@ -76,7 +76,7 @@ namespace PrivoLia.TransactionsModel
 				FirePropertyChanged("AccountBalance");
 			}
 		}
-		public TalleTor.Constants.CommonMstData CostCentre
+		public PrivoLia.CommonMstData CostCentre
 		{
 			get
 			{
@@ -88,7 +88,7 @@ namespace PrivoLia.TransactionsModel
 				FirePropertyChanged("CostCentre");
 			}
 		}
-		public TalleTor.Constants.CommonMstData Division
+		public PrivoLia.CommonMstData Division
 		{
 			get
 			{
@@ -100,7 +100,7 @@ namespace PrivoLia.TransactionsModel
 				FirePropertyChanged("Division");
 			}
 		}
-		public TalleTor.Constants.PartyMstData IBAccount
+		public PrivoLia.PartyMstData IBAccount
 		{
 			get
 			{
@@ -112,7 +112,7 @@ namespace PrivoLia.TransactionsModel
 				FirePropertyChanged("IBAccount");
 			}
 		}
-		public TalleTor.Constants.PartyMstData Branch
+		public PrivoLia.PartyMstData Branch
 		{
 			get
 			{
@@ -124,7 +124,7 @@ namespace PrivoLia.TransactionsModel
 				FirePropertyChanged("Branch");
 			}
 		}
-		public TalleTor.Constants.CommonMstData ChargesAccount
+		public PrivoLia.CommonMstData ChargesAccount
 		{
 			get
 			{
@@ -256,7 +256,7 @@ namespace PrivoLia.TransactionsModel
 				FirePropertyChanged("LRNo");
 			}
 		}
-		public TalleTor.Constants.CommonMstData VoucherType
+		public PrivoLia.CommonMstData VoucherType
 		{
 			get
 			{
@@ -318,7 +318,7 @@ namespace PrivoLia.TransactionsModel
 				FirePropertyChanged("RefBillNo");
 			}
 		}
-		public TalleTor.Constants.PartyMstData Party
+		public PrivoLia.PartyMstData Party
 		{
 			get
 			{
@@ -330,7 +330,7 @@ namespace PrivoLia.TransactionsModel
 				FirePropertyChanged("Party");
 			}
 		}
-		public TalleTor.Constants.CommonMstData Agent
+		public PrivoLia.CommonMstData Agent
 		{
 			get
 			{
@@ -342,7 +342,7 @@ namespace PrivoLia.TransactionsModel
 				FirePropertyChanged("Agent");
 			}
 		}
-		public TalleTor.Constants.CommonMstData Transporter
+		public PrivoLia.CommonMstData Transporter
 		{
 			get
 			{
@@ -396,7 +396,7 @@ namespace PrivoLia.TransactionsModel
 		/// Plain auto-property. Changes raise no notification, so bound views do not see them.
 		/// </summary>
 		public int RNo { get; set; }
-		public TalleTor.Constants.CommonMstData Account
+		public PrivoLia.CommonMstData Account
 		{
 			get
 			{
@@ -503,7 +503,7 @@ namespace PrivoLia.TransactionsModel
 				FirePropertyChanged("InstrumentDetails");
 			}
 		}
-		public TalleTor.Constants.CommonMstData Executive
+		public PrivoLia.CommonMstData Executive
 		{
 			get
 			{
@@ -571,7 +571,7 @@ namespace PrivoLia.TransactionsModel
 						// then takes the Id branch below. Listeners get two notices for one null
 						// assignment.
 						if (Account == null)
-							Account = new TalleTor.Constants.CommonMstData();
+							Account = new PrivoLia.CommonMstData();
 						// An Id above 0 marks a chosen record; 0 or less clears group and balance.
 						// Group must be non-null here, since its Name is read without a check.
 						if (Account.Id > 0)
@@ -581,7 +581,7 @@ namespace PrivoLia.TransactionsModel
 							// keeps the value from the previous account.
 							if (TalleTor.Constants.LoginUserOptions.ShowAccountBalancesInFinanceModule)
 							{
-								AccountBalance = new TalleTor.Helpers.MasterPropertiesHelper().GetAccountBalanceData(Account.Id);
+								AccountBalance = new PrivoLia.MasterPropertiesHelper().GetAccountBalanceData(Account.Id);
 							}
 						}
 						else
@@ -596,7 +596,7 @@ namespace PrivoLia.TransactionsModel
 						// the notice a second time. The same holds for the other reference
 						// properties below.
 						if (Executive == null)
-							Executive = new TalleTor.Constants.CommonMstData();
+							Executive = new PrivoLia.CommonMstData();
 					}
 					else if (propertyName == "Amount")
 					{
@@ -613,32 +613,32 @@ namespace PrivoLia.TransactionsModel
 					else if (propertyName == "VoucherType")
 					{
 						if (VoucherType == null)
-							VoucherType = new TalleTor.Constants.CommonMstData();
+							VoucherType = new PrivoLia.CommonMstData();
 					}
 					else if (propertyName.Equals("Party"))
 					{
 						if (Party == null)
-							Party = new TalleTor.Constants.PartyMstData();
+							Party = new PrivoLia.PartyMstData();
 					}
 					else if (propertyName == "Agent")
 					{
 						if (Agent == null)
-							Agent = new TalleTor.Constants.CommonMstData();
+							Agent = new PrivoLia.CommonMstData();
 					}
 					else if (propertyName == "Transporter")
 					{
 						if (Transporter == null)
-							Transporter = new TalleTor.Constants.CommonMstData();
+							Transporter = new PrivoLia.CommonMstData();
 					}
 					else if (propertyName == "Branch")
 					{
 						if (Branch == null)
-							Branch = new TalleTor.Constants.PartyMstData();
+							Branch = new PrivoLia.PartyMstData();
 					}
 					else if (propertyName == "ChargesAccount")
 					{
 						if (ChargesAccount == null)
-							ChargesAccount = new TalleTor.Constants.CommonMstData();
+							ChargesAccount = new PrivoLia.CommonMstData();
 					}
 					else if (propertyName == "Charges")
 					{
@@ -651,17 +651,17 @@ namespace PrivoLia.TransactionsModel
 					else if (propertyName == "IBAccount")
 					{
 						if (IBAccount == null)
-							IBAccount = new TalleTor.Constants.PartyMstData();
+							IBAccount = new PrivoLia.PartyMstData();
 					}
 					else if (propertyName == "Division")
 					{
 						if (Division == null)
-							Division = new TalleTor.Constants.CommonMstData();
+							Division = new PrivoLia.CommonMstData();
 					}
 					else if (propertyName == "CostCentre")
 					{
 						if (CostCentre == null)
-							CostCentre = new TalleTor.Constants.CommonMstData();
+							CostCentre = new PrivoLia.CommonMstData();
 					}
 				}
 		}

@@ -8,12 +8,12 @@ namespace PrivoLia.TransactionsModel
 	public class PhysicalStockEntryBodyData : System.ComponentModel.INotifyPropertyChanged
 	{
 		private PhysicalStockEntryViewModel _viewModel;
-		private TalleTor.Constants.CommonMstData product = new TalleTor.Constants.CommonMstData();
-		private TalleTor.Constants.CommonMstData color = new TalleTor.Constants.CommonMstData();
-		private TalleTor.Constants.CommonMstData size = new TalleTor.Constants.CommonMstData();
-		private TalleTor.Constants.CommonMstData unit = new TalleTor.Constants.CommonMstData();
-		private TalleTor.Constants.CommonMstData brand = new TalleTor.Constants.CommonMstData();
-		private TalleTor.Constants.CommonMstData category = new TalleTor.Constants.CommonMstData();
+		private PrivoLia.CommonMstData product = new PrivoLia.CommonMstData();
+		private PrivoLia.CommonMstData color = new PrivoLia.CommonMstData();
+		private PrivoLia.CommonMstData size = new PrivoLia.CommonMstData();
+		private PrivoLia.CommonMstData unit = new PrivoLia.CommonMstData();
+		private PrivoLia.CommonMstData brand = new PrivoLia.CommonMstData();
+		private PrivoLia.CommonMstData category = new PrivoLia.CommonMstData();
 		/// <summary>
 		/// Starts at 0 without a notice, so a new line adds nothing to the summary until Qty is
 		/// assigned.
@@ -22,7 +22,7 @@ namespace PrivoLia.TransactionsModel
 		private string lineInfo = string.Empty;
 		private string barcodeNumber = string.Empty;
 		private int referenceRNo = 0;
-		private TalleTor.Constants.CommonMstData subCategory = new TalleTor.Constants.CommonMstData();
+		private PrivoLia.CommonMstData subCategory = new PrivoLia.CommonMstData();
 		private string partNo2 = string.Empty;
 		private string consignmentNo = string.Empty;
         private decimal prate = 0;
@@ -32,11 +32,11 @@ namespace PrivoLia.TransactionsModel
         /// Held as free text; nothing here parses or validates it as a date.
         /// </summary>
         private string expiryDate = string.Empty;
-        private TalleTor.Constants.CommonMstData type = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData type = new PrivoLia.CommonMstData();
 
         private decimal availableQty = 0;
 
-        private TalleTor.Constants.CommonMstData rack = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData rack = new PrivoLia.CommonMstData();
         private string styleNo = string.Empty;
         private string hSN = string.Empty;
 
@@ -56,12 +56,12 @@ namespace PrivoLia.TransactionsModel
 
         private decimal gross = 0;
 
-        private TalleTor.Constants.CommonMstData executive = new TalleTor.Constants.CommonMstData();
-        private TalleTor.Constants.CommonMstData storageBin = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData executive = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData storageBin = new PrivoLia.CommonMstData();
 
-        private TalleTor.Constants.CommonMstData subType = new TalleTor.Constants.CommonMstData();
-        private TalleTor.Constants.CommonMstData style = new TalleTor.Constants.CommonMstData();
-        private TalleTor.Constants.CommonMstData variant = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData subType = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData style = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData variant = new PrivoLia.CommonMstData();
 
         private decimal marginRate = 0;
         private decimal sDiscRate = 0;
@@ -70,9 +70,9 @@ namespace PrivoLia.TransactionsModel
         private decimal qtyInBase = 0;
 
         private System.DateTime date = System.DateTime.Now;
-        private TalleTor.Constants.CommonMstData account = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData account = new PrivoLia.CommonMstData();
         private string remarks = string.Empty;
-        private TalleTor.Constants.CommonMstData party = new TalleTor.Constants.CommonMstData();
+        private PrivoLia.CommonMstData party = new PrivoLia.CommonMstData();
 
 		/// <summary>
 		/// Same empty default handler as in PaymentsData, keeping the delegate non-null without
@@ -80,9 +80,9 @@ namespace PrivoLia.TransactionsModel
 		/// </summary>
 		public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged = (c, g) => { };
 
-        private TalleTor.Helpers.MasterPropertiesHelper _mph;
+        private PrivoLia.MasterPropertiesHelper _mph;
 
-        public TalleTor.Constants.CommonMstData StorageBin
+        public PrivoLia.CommonMstData StorageBin
 		{
 			get
 			{
@@ -94,7 +94,7 @@ namespace PrivoLia.TransactionsModel
 				FirePropertyChanged("StorageBin");
 			}
 		}
-		public TalleTor.Constants.CommonMstData Executive
+		public PrivoLia.CommonMstData Executive
 		{
 			get
 			{
@@ -263,7 +263,7 @@ namespace PrivoLia.TransactionsModel
 			}
 		}
 
-		public TalleTor.Constants.CommonMstData Rack
+		public PrivoLia.CommonMstData Rack
 		{
 			get
 			{
@@ -289,7 +289,7 @@ namespace PrivoLia.TransactionsModel
 			}
 		}
 
-		public TalleTor.Constants.CommonMstData Type
+		public PrivoLia.CommonMstData Type
 		{
 			get
 			{
@@ -302,7 +302,7 @@ namespace PrivoLia.TransactionsModel
 			}
 		}
 
-		public TalleTor.Constants.CommonMstData SubType
+		public PrivoLia.CommonMstData SubType
 		{
 			get
 			{
@@ -315,7 +315,7 @@ namespace PrivoLia.TransactionsModel
 			}
 		}
 
-		public TalleTor.Constants.CommonMstData Style
+		public PrivoLia.CommonMstData Style
 		{
 			get
 			{
@@ -328,7 +328,7 @@ namespace PrivoLia.TransactionsModel
 			}
 		}
 
-		public TalleTor.Constants.CommonMstData Variant
+		public PrivoLia.CommonMstData Variant
 		{
 			get
 			{
@@ -415,7 +415,7 @@ namespace PrivoLia.TransactionsModel
             }
         }
 
-		public TalleTor.Constants.CommonMstData Size
+		public PrivoLia.CommonMstData Size
 		{
 			get
 			{
@@ -454,7 +454,7 @@ namespace PrivoLia.TransactionsModel
 			}
 		}
 
-		public TalleTor.Constants.CommonMstData SubCategory
+		public PrivoLia.CommonMstData SubCategory
 		{
 			get
 			{
@@ -496,7 +496,7 @@ namespace PrivoLia.TransactionsModel
 			}
 		}
 
-		public TalleTor.Constants.CommonMstData Product
+		public PrivoLia.CommonMstData Product
 		{
 			get
 			{
@@ -508,7 +508,7 @@ namespace PrivoLia.TransactionsModel
 				FirePropertyChanged("Product");
 			}
 		}
-		public TalleTor.Constants.CommonMstData Brand
+		public PrivoLia.CommonMstData Brand
 		{
 			get
 			{
@@ -520,7 +520,7 @@ namespace PrivoLia.TransactionsModel
 				FirePropertyChanged("Brand");
 			}
 		}
-		public TalleTor.Constants.CommonMstData Category
+		public PrivoLia.CommonMstData Category
 		{
 			get
 			{
@@ -533,7 +533,7 @@ namespace PrivoLia.TransactionsModel
 			}
 		}
 
-		public TalleTor.Constants.CommonMstData Color
+		public PrivoLia.CommonMstData Color
 		{
 			get
 			{
@@ -546,7 +546,7 @@ namespace PrivoLia.TransactionsModel
 			}
 		}
 
-		public TalleTor.Constants.CommonMstData Unit
+		public PrivoLia.CommonMstData Unit
 		{
 			get
 			{
@@ -646,7 +646,7 @@ namespace PrivoLia.TransactionsModel
 			}
 		}
 
-		public TalleTor.Constants.CommonMstData Account
+		public PrivoLia.CommonMstData Account
 		{
 			get
 			{
@@ -672,7 +672,7 @@ namespace PrivoLia.TransactionsModel
 			}
 		}
 
-		public TalleTor.Constants.CommonMstData Party
+		public PrivoLia.CommonMstData Party
 		{
 			get
 			{
@@ -694,7 +694,7 @@ namespace PrivoLia.TransactionsModel
         public PhysicalStockEntryBodyData(PhysicalStockEntryViewModel viewModel)
         {
             this._viewModel = viewModel;
-            _mph = new TalleTor.Helpers.MasterPropertiesHelper();
+            _mph = new PrivoLia.MasterPropertiesHelper();
             sample = new System.Collections.ObjectModel.ObservableCollection<PhysicalStockEntryBodyData>();
         }
 

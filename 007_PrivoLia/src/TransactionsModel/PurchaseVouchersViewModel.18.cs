@@ -293,7 +293,7 @@ namespace PrivoLia.TransactionsModel
         /// bill discount, round-off, charges and deductions, and payments. The argument before the
         /// two CC amounts is 0 for row lines, 1 for charges and deductions, and 2 for payments.
         /// </summary>
-        public XElement GetLedgerDataXElementRowWiseForImportSave(List<PurchaseVouchersBodyData> filterList, List<TalleTor.DataModel.ChargesDeductionData> chargesDeductionsValidList, List<PaymentsData> paymentsValidList)
+        public XElement GetLedgerDataXElementRowWiseForImportSave(List<PurchaseVouchersBodyData> filterList, List<PrivoLia.TransactionsModel.ChargesDeductionData> chargesDeductionsValidList, List<PaymentsData> paymentsValidList)
         {
             XElement newLedgerDataElement = new XElement("Ledger");
 

@@ -60,10 +60,10 @@ namespace PrivoLia.TransactionsModel
                     // same Id, so the list holds no duplicate Ids.
                     if (_bodyData.ProductsGroupMstType != null)
                     {
-                        TalleTor.Constants.MstType _mstTypeData = new TalleTor.Constants.MstType();
+                        PrivoLia.MstType _mstTypeData = new PrivoLia.MstType();
                         _mstTypeData.Id = _bodyData.Product.ParentId;
                         _mstTypeData.Name = _bodyData.Product.Group.Name;
-                        List<TalleTor.Constants.MstType> mstType = new List<TalleTor.Constants.MstType>();
+                        List<PrivoLia.MstType> mstType = new List<PrivoLia.MstType>();
                         mstType = ProductGroupList.Where(x => x.Id.Equals(_mstTypeData.Id)).ToList();
                         if (mstType != null && mstType.Count == 0)
                         {

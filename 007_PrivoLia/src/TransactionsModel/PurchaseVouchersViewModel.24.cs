@@ -42,7 +42,7 @@ namespace PrivoLia.TransactionsModel
                     decimal EdCessRate = 0;
                     // For IGST tax types the EdCess columns carry the Cess rate and amount. For
                     // other tax types they carry the row's own EdCess values.
-                    if (UDT.taxTypeId.Equals(Convert.ToInt32(TalleTor.FusilEnums.TaxType.InputIGST)) || UDT.taxTypeId.Equals(Convert.ToInt32(TalleTor.FusilEnums.TaxType.OutputIGST)))
+                    if (UDT.taxTypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.TaxType.InputIGST)) || UDT.taxTypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.TaxType.OutputIGST)))
                     {
                         EdCessRate = UDT.CessRate;
                         EdCess = UDT.Cess;
@@ -281,7 +281,7 @@ namespace PrivoLia.TransactionsModel
             if (_footerData.Charges != 0 || _footerData.Deductions != 0)
             {
                 int j = 0;
-                foreach (TalleTor.DataModel.ChargesDeductionData UDC in _chargesDeductionDataSource)
+                foreach (PrivoLia.TransactionsModel.ChargesDeductionData UDC in _chargesDeductionDataSource)
                 {
                     j++;
                     if (j < _chargesDeductionDataSource.Count)
@@ -390,7 +390,7 @@ namespace PrivoLia.TransactionsModel
                     // A rejection-out line that is linked to a pending document is recorded as an
                     // outward movement from the transit bin. It still gets one of the two
                     // storage-bin rows below, so such a line produces two stock rows.
-                    if (UDS.PendingTypeId == Convert.ToInt32(TalleTor.FusilEnums.PendingType.RejectionOut) && UDS.PendingId > 0)
+                    if (UDS.PendingTypeId == Convert.ToInt32(TalleTor.LandevelEnums.PendingType.RejectionOut) && UDS.PendingId > 0)
                     {
                         // Outward quantity is base quantity plus free quantity. Outward value is
                         // the assessable value, and the company-currency figure is that value
@@ -399,7 +399,7 @@ namespace PrivoLia.TransactionsModel
                         _xleStockValuation.Add(xeleStockValData);
                     }
 
-                    if (UDS.PendingTypeId == Convert.ToInt32(TalleTor.FusilEnums.PendingType.RevisedDebitNoteSQDoc))
+                    if (UDS.PendingTypeId == Convert.ToInt32(TalleTor.LandevelEnums.PendingType.RevisedDebitNoteSQDoc))
                     {
                         // The increase per unit is the current assessable value per quantity minus
                         // the value held in PAVPQty. For example, 12.50 - 10.00 = 2.50 per unit,
@@ -487,7 +487,7 @@ namespace PrivoLia.TransactionsModel
                     }
                     else if (edtXle.Name.ToString() == "Products")
                     {
-                        BodyFillingValuesForRPV(edtXle, acceptedRejectedInfoXel, requiredClear, TalleTor.FusilEnums.PendingType.None);
+                        BodyFillingValuesForRPV(edtXle, acceptedRejectedInfoXel, requiredClear, TalleTor.LandevelEnums.PendingType.None);
                         // Footer totals are recomputed right after the product rows load, so
                         // sections that come later see current totals.
                         UpdateFooterData();

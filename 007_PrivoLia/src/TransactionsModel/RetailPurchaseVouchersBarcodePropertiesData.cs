@@ -22,8 +22,8 @@ namespace PrivoLia.TransactionsModel
         /// GetAssessableValue and SetTaxRates all dereference it.
         /// </summary>
         private RetailPurchaseVouchersViewModel _viewModel;
-        private Helpers.MasterPropertiesHelper _mph;
-        public Constants.CommonMstData Type
+        private PrivoLia.MasterPropertiesHelper _mph;
+        public PrivoLia.CommonMstData Type
         {
             get { return type; }
             set
@@ -33,7 +33,7 @@ namespace PrivoLia.TransactionsModel
             }
         }
 
-        public Constants.CommonMstData SubType
+        public PrivoLia.CommonMstData SubType
         {
             get { return subType; }
             set
@@ -43,7 +43,7 @@ namespace PrivoLia.TransactionsModel
             }
         }
 
-        public Constants.CommonMstData Style
+        public PrivoLia.CommonMstData Style
         {
             get { return style; }
             set
@@ -52,7 +52,7 @@ namespace PrivoLia.TransactionsModel
                 FirePropertyChanges("Style");
             }
         }
-        public Constants.CommonMstData Variant
+        public PrivoLia.CommonMstData Variant
         {
             get { return variant; }
             set
@@ -82,7 +82,7 @@ namespace PrivoLia.TransactionsModel
             }
         }
 
-        public Constants.CommonMstData Rack
+        public PrivoLia.CommonMstData Rack
         {
             get { return rack; }
             set
@@ -91,7 +91,7 @@ namespace PrivoLia.TransactionsModel
                 FirePropertyChanges("Rack");
             }
         }
-        public Constants.CommonMstData Brand
+        public PrivoLia.CommonMstData Brand
         {
             get { return brand; }
             set
@@ -101,7 +101,7 @@ namespace PrivoLia.TransactionsModel
             }
         }
 
-        public Constants.CommonMstData Category
+        public PrivoLia.CommonMstData Category
         {
             get { return category; }
             set
@@ -111,7 +111,7 @@ namespace PrivoLia.TransactionsModel
             }
         }
 
-        public Constants.CommonMstData SubCategory
+        public PrivoLia.CommonMstData SubCategory
         {
             get { return subCategory; }
             set
@@ -121,7 +121,7 @@ namespace PrivoLia.TransactionsModel
             }
         }
 
-        public Constants.CommonMstData Color
+        public PrivoLia.CommonMstData Color
         {
             get { return color; }
             set
@@ -131,7 +131,7 @@ namespace PrivoLia.TransactionsModel
             }
         }
 
-        public Constants.CommonMstData Size
+        public PrivoLia.CommonMstData Size
         {
             get { return size; }
             set
@@ -234,7 +234,7 @@ namespace PrivoLia.TransactionsModel
             }
         }
 
-        public Constants.CommonMstData CShortDesc
+        public PrivoLia.CommonMstData CShortDesc
         {
             get { return cShortDesc; }
             set
@@ -273,7 +273,7 @@ namespace PrivoLia.TransactionsModel
             }
         }
 
-        public Constants.CommonMstData Product
+        public PrivoLia.CommonMstData Product
         {
             get { return product; }
             set
@@ -284,7 +284,7 @@ namespace PrivoLia.TransactionsModel
         }
 
 
-        public Constants.CommonMstData Unit
+        public PrivoLia.CommonMstData Unit
         {
             get { return unit; }
             set
@@ -577,7 +577,7 @@ namespace PrivoLia.TransactionsModel
             }
         }
 
-        public Constants.CommonMstData Month
+        public PrivoLia.CommonMstData Month
         {
             get { return month; }
             set
@@ -586,7 +586,7 @@ namespace PrivoLia.TransactionsModel
                 FirePropertyChanges("Month");
             }
         }
-        public Constants.CommonMstData Year
+        public PrivoLia.CommonMstData Year
         {
             get { return year; }
             set
@@ -654,16 +654,16 @@ namespace PrivoLia.TransactionsModel
         private decimal disc2 = 0;
         private decimal gross = 0;
         private decimal net = 0;
-        private Constants.CommonMstData product = new Constants.CommonMstData();
-        private Constants.CommonMstData unit = new Constants.CommonMstData();
+        private PrivoLia.CommonMstData product = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData unit = new PrivoLia.CommonMstData();
         private int isSerialNoProduct = 0;
         private bool btnNewClicked = false;
         private string skuCode = string.Empty;
         private string shortDesc = string.Empty;
-        private Constants.CommonMstData cShortDesc = new Constants.CommonMstData();
+        private PrivoLia.CommonMstData cShortDesc = new PrivoLia.CommonMstData();
         private string longDesc = string.Empty;
-        private Constants.CommonMstData month = new Constants.CommonMstData();
-        private Constants.CommonMstData year = new Constants.CommonMstData();
+        private PrivoLia.CommonMstData month = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData year = new PrivoLia.CommonMstData();
         private decimal availQty = 0;
         private decimal stRate = 0;
         private decimal st = 0;
@@ -690,23 +690,23 @@ namespace PrivoLia.TransactionsModel
         public long SHEdCessAccountId = 0;
         public long BEDAccountId = 0;
         public long CessAccountId = 0;
-        private Constants.CommonMstData color = new Constants.CommonMstData();
-        private Constants.CommonMstData size = new Constants.CommonMstData();
-        private Constants.CommonMstData brand = new Constants.CommonMstData();
-        private Constants.CommonMstData category = new Constants.CommonMstData();
-        private Constants.CommonMstData subCategory = new Constants.CommonMstData();
-        private Constants.CommonMstData type = new Constants.CommonMstData();
-        private Constants.CommonMstData subType = new Constants.CommonMstData();
-        private Constants.CommonMstData style = new Constants.CommonMstData();
-        private Constants.CommonMstData variant = new Constants.CommonMstData();
-        private Constants.CommonMstData rack = new Constants.CommonMstData();
+        private PrivoLia.CommonMstData color = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData size = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData brand = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData category = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData subCategory = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData type = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData subType = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData style = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData variant = new PrivoLia.CommonMstData();
+        private PrivoLia.CommonMstData rack = new PrivoLia.CommonMstData();
         private string styleNo = string.Empty;
         private int uPLUG = 0;
         public event PropertyChangedEventHandler PropertyChanged = delegate { };
         public RetailPurchaseVouchersBarcodePropertiesData(RetailPurchaseVouchersViewModel viewModel)
         {
             _viewModel = viewModel;
-            _mph = new Helpers.MasterPropertiesHelper();
+            _mph = new PrivoLia.MasterPropertiesHelper();
         }
         /// <summary>
         /// This flag is true only while one of the cash discount branches is running.
@@ -733,7 +733,7 @@ namespace PrivoLia.TransactionsModel
                         // reads Product.Id and Product.ParentId.
                         if (Product == null)
                         {
-                            this.Product = new Constants.CommonMstData();
+                            this.Product = new PrivoLia.CommonMstData();
                         }
                     }
                     if (propertyName == "BasicCost")
@@ -914,7 +914,7 @@ namespace PrivoLia.TransactionsModel
                         // this method and sets the expiry, and the call below sets it again.
                         if (this.Month == null)
                         {
-                            this.Month = new Constants.CommonMstData();
+                            this.Month = new PrivoLia.CommonMstData();
                         }
                         SetExpiryDateByMonthAndYear();
                     }
@@ -922,7 +922,7 @@ namespace PrivoLia.TransactionsModel
                     {
                         if (this.Year == null)
                         {
-                            this.Year = new Constants.CommonMstData();
+                            this.Year = new PrivoLia.CommonMstData();
                         }
                         SetExpiryDateByMonthAndYear();
                     }
@@ -931,7 +931,7 @@ namespace PrivoLia.TransactionsModel
                         // A null value is replaced with an empty record so that readers of
                         // CShortDesc never see null.
                         if (CShortDesc == null)
-                            CShortDesc = new Constants.CommonMstData();
+                            CShortDesc = new PrivoLia.CommonMstData();
                     }
                     else if (propertyName == "MarginPercentage")
                     {
@@ -1011,7 +1011,7 @@ namespace PrivoLia.TransactionsModel
         public void SetTaxRates()
         {
             DateTime headerDate = this._viewModel._headerData.Date;
-            Constants.CommonMstData taxClass = this._viewModel._headerData.TaxClass;
+            PrivoLia.CommonMstData taxClass = this._viewModel._headerData.TaxClass;
             if (taxClass.Id > 0)
             {
                 List<ItemTaxesData> taxesDataSource = _mph.GetMstTaxesDataByGivenId(this.Product.Id);
@@ -1051,7 +1051,7 @@ namespace PrivoLia.TransactionsModel
                 this.CessRate = 0;
             }
         }
-        private void SetProductTaxes(DateTime headerDate, Constants.CommonMstData taxClass, List<ItemTaxesData> taxesDataSource)
+        private void SetProductTaxes(DateTime headerDate, PrivoLia.CommonMstData taxClass, List<ItemTaxesData> taxesDataSource)
         {
             // Entries are kept when they take effect on or before the voucher date and match the
             // header tax class. They are ordered newest first, so the first entry is the one in

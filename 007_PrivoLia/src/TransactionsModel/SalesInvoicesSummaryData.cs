@@ -25,7 +25,7 @@ namespace PrivoLia.TransactionsModel
         /// Starts as an empty MstType rather than null, because the roundoff calculation reads
         /// RoundoffType.Name without a null check.
         /// </summary>
-        long footerPendingId = 0, footerpendingidforauth = 0; Constants.MstType roundoffType = new Constants.MstType();
+        long footerPendingId = 0, footerpendingidforauth = 0; PrivoLia.MstType roundoffType = new PrivoLia.MstType();
 
         decimal discInCC = 0, vatInCC = 0, netInCC = 0, gmdInCC = 0, assValInCC = 0, totalWeight = 0, unitWeight = 0, inclGross = 0, inclDisc = 0, addlDiscBase = 0, inclAddlDiscBase = 0,
             inclAddlDisc = 0, totalDisc = 0, inclTotalDisc = 0, roundoff = 0, finalAssVal = 0, finalVAT = 0;
@@ -489,7 +489,7 @@ namespace PrivoLia.TransactionsModel
                 FirePropertyChanged("Deductions");
             }
         }
-        public Constants.MstType RoundoffType
+        public PrivoLia.MstType RoundoffType
         {
             get { return roundoffType; }
             set
@@ -632,7 +632,7 @@ namespace PrivoLia.TransactionsModel
                         // as well as from the block below.
                         if (RoundoffType == null)
                         {
-                            RoundoffType = new Constants.MstType();
+                            RoundoffType = new PrivoLia.MstType();
                         }
                         if (RoundoffType != null)
                         {

@@ -52,7 +52,7 @@ namespace PrivoLia.TransactionsModel
                         // For CST_CENVAT and Cess_CENVAT tax types the Cess rate and amount are
                         // sent in the EdCess attributes. Every other tax type sends EdCessRate and
                         // EdCess, so the back end only ever receives one of the two pairs.
-                        if (item.taxTypeId.Equals(Convert.ToInt32(TalleTor.FusilEnums.TaxType.CST_CENVAT)) || item.taxTypeId.Equals(Convert.ToInt32(TalleTor.FusilEnums.TaxType.Cess_CENVAT)))
+                        if (item.taxTypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.TaxType.CST_CENVAT)) || item.taxTypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.TaxType.Cess_CENVAT)))
                         {
                             taxRate = item.CessRate; taxValue = item.Cess;
                         }
@@ -147,7 +147,7 @@ namespace PrivoLia.TransactionsModel
             {
                 rNo += 1; item.RNo = rNo;
                 decimal taxValue = 0; decimal taxRate = 0;
-                if (item.taxTypeId.Equals(Convert.ToInt32(TalleTor.FusilEnums.TaxType.CST_CENVAT)) || item.taxTypeId.Equals(Convert.ToInt32(TalleTor.FusilEnums.TaxType.Cess_CENVAT)))
+                if (item.taxTypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.TaxType.CST_CENVAT)) || item.taxTypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.TaxType.Cess_CENVAT)))
                 {
                     taxRate = item.CessRate; taxValue = item.Cess;
                 }

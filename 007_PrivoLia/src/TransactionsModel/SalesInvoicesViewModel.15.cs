@@ -17,7 +17,7 @@ namespace PrivoLia.TransactionsModel
         {
             XElement xelement = new XElement("Pending");
 
-            TalleTor.Constants.PartyMstData partyMstData = lh.GetPartyMstData(_headerData.Party.Id);
+            PrivoLia.PartyMstData partyMstData = lh.GetPartyMstData(_headerData.Party.Id);
             // A receivable pending row is written only when the party's type is none of Creditor,
             // Debtor or Expenses. For those three types the returned "Pending" element has no
             // children.
@@ -237,7 +237,7 @@ namespace PrivoLia.TransactionsModel
 
             if (roundoffAmount != Decimal.Zero)
             {
-                TalleTor.Constants.GeneralSettingsRoundoffSettingsData _roundoffSettingsData = TalleTor.Constants.LoginUserSession._getGeneralSettingsData;
+                PrivoLia.GeneralSettingsRoundoffSettingsData _roundoffSettingsData = TalleTor.Constants.LoginUserSession._getGeneralSettingsData;
 
                 // A setting of 1 sends round-off to the dedicated sales round-off account. Any
                 // other value sends it to the first line's contra account. The chosen account is
@@ -476,7 +476,7 @@ namespace PrivoLia.TransactionsModel
                             // The contra account is loaded from the database by id and then
                             // checked against ContraAccountList. The other master fields are
                             // looked up only in their own lists.
-                            TalleTor.Constants.CommonMstData data = lh.GetMasterDataFromDataBaseUsingMstId(row[0].Attribute("ContraAccountId").Value);
+                            PrivoLia.CommonMstData data = lh.GetMasterDataFromDataBaseUsingMstId(row[0].Attribute("ContraAccountId").Value);
                             _headerData.ContraAccount = lh.ValidateWithGivenIdAndList(data, ContraAccountList);
                         }
 

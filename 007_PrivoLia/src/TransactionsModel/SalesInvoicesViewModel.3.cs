@@ -235,7 +235,7 @@ namespace PrivoLia.TransactionsModel
         public XElement GetPendingBalanceDataXElement()
         {
             var pendingContainer = new XElement("Pending");
-            TalleTor.Constants.PartyMstData partyMstData = lh.GetPartyMstData(_headerData.Party.Id);
+            PrivoLia.PartyMstData partyMstData = lh.GetPartyMstData(_headerData.Party.Id);
             // Border, counter and estate parties carry no running balance, so no pending entry is
             // written for them and the Pending element comes back empty.
             if (!partyMstData.BaseData.TypeId.Equals(Convert.ToInt32(LandevelEnums.MstTypeId.BORDER))
@@ -317,7 +317,7 @@ namespace PrivoLia.TransactionsModel
             var pendingContainer = new XElement("Pending");
             // Looks up the party master data to find its type. Both balance methods look it up
             // again on every call.
-            TalleTor.Constants.PartyMstData partyMstData = lh.GetPartyMstData(_headerData.Party.Id);
+            PrivoLia.PartyMstData partyMstData = lh.GetPartyMstData(_headerData.Party.Id);
             if (!partyMstData.BaseData.TypeId.Equals(Convert.ToInt32(LandevelEnums.MstTypeId.BORDER))
                 && !partyMstData.BaseData.TypeId.Equals(Convert.ToInt32(LandevelEnums.MstTypeId.COUNTER))
                 && !partyMstData.BaseData.TypeId.Equals(Convert.ToInt32(LandevelEnums.MstTypeId.ESTATE)))

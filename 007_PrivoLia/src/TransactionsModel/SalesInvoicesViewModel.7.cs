@@ -32,9 +32,9 @@ namespace PrivoLia.TransactionsModel
                 if (RefRowNo < _bodyDataSource.Count)
                 {
                     RefRowNo++;
-                    TalleTor.Helpers.MasterPropertiesHelper rdh = new TalleTor.Helpers.MasterPropertiesHelper();
+                    PrivoLia.MasterPropertiesHelper rdh = new PrivoLia.MasterPropertiesHelper();
 
-                    TalleTor.DataModel.MstBaseUnitData data = rdh.GetMstBaseUnitDataByGivenId(item.Product.Id);
+                    PrivoLia.MstBaseUnitData data = rdh.GetMstBaseUnitDataByGivenId(item.Product.Id);
 
                     if (bvh.ValidationForAllBarcodeTypes(data.IsSerialNoProduct))
                     {
@@ -72,9 +72,9 @@ namespace PrivoLia.TransactionsModel
                 if (RefRowNo < _bodyDataSource.Count)
                 {
                     RefRowNo++;
-                    TalleTor.Helpers.MasterPropertiesHelper rdh = new TalleTor.Helpers.MasterPropertiesHelper();
+                    PrivoLia.MasterPropertiesHelper rdh = new PrivoLia.MasterPropertiesHelper();
 
-                    TalleTor.DataModel.MstBaseUnitData data = rdh.GetMstBaseUnitDataByGivenId(item.Product.Id);
+                    PrivoLia.MstBaseUnitData data = rdh.GetMstBaseUnitDataByGivenId(item.Product.Id);
 
                     if (bvh.ValidationForAllBarcodeTypes(data.IsSerialNoProduct))
                     {
@@ -141,9 +141,9 @@ namespace PrivoLia.TransactionsModel
                 {
                     RNo++;
 
-                    TalleTor.Helpers.MasterPropertiesHelper rdh = new TalleTor.Helpers.MasterPropertiesHelper();
+                    PrivoLia.MasterPropertiesHelper rdh = new PrivoLia.MasterPropertiesHelper();
 
-                    TalleTor.DataModel.MstBaseUnitData data = rdh.GetMstBaseUnitDataByGivenId(item.Product.Id);
+                    PrivoLia.MstBaseUnitData data = rdh.GetMstBaseUnitDataByGivenId(item.Product.Id);
 
                     // The serial number (LineInfo) goes onto the ledger row only when the RMA
                     // option is on and the product passes the barcode-type check. Otherwise the
@@ -367,9 +367,9 @@ namespace PrivoLia.TransactionsModel
                     // RNo restarts at 1 for every body row, so serial numbering is local to its
                     // RefRowNo.
                     int RNo = 0;
-                    if (item.PendingTypeId != Convert.ToInt32(TalleTor.FusilEnums.PendingType.ProductServiceBased))
+                    if (item.PendingTypeId != Convert.ToInt32(TalleTor.LandevelEnums.PendingType.ProductServiceBased))
                     {
-                        foreach (TalleTor.DataModel.RMAData item2 in item.RMADataSource)
+                        foreach (PrivoLia.TransactionsModel.RMAData item2 in item.RMADataSource)
                         {
                             RNo++;
                             XElement Record = new XElement("ProductRMAData",
@@ -406,7 +406,7 @@ namespace PrivoLia.TransactionsModel
                     {
                         RefRowNo++;
                         int RNo = 0;
-                        foreach (TalleTor.DataModel.RMAData item2 in item.RMADataSource)
+                        foreach (PrivoLia.TransactionsModel.RMAData item2 in item.RMADataSource)
                         {
                             RNo++;
                             XElement Record = new XElement("ProductRMAData",
@@ -451,9 +451,9 @@ namespace PrivoLia.TransactionsModel
                         // RefRowNo is advanced before the barcode check, so rows that fail it
                         // still use up a reference number.
                         RefRowNo++;
-                        TalleTor.Helpers.MasterPropertiesHelper rdh = new TalleTor.Helpers.MasterPropertiesHelper();
+                        PrivoLia.MasterPropertiesHelper rdh = new PrivoLia.MasterPropertiesHelper();
 
-                        TalleTor.DataModel.MstBaseUnitData data = rdh.GetMstBaseUnitDataByGivenId(item.Product.Id);
+                        PrivoLia.MstBaseUnitData data = rdh.GetMstBaseUnitDataByGivenId(item.Product.Id);
 
                         if (bvh.ValidationForAllBarcodeTypes(data.IsSerialNoProduct))
                         {
@@ -465,13 +465,13 @@ namespace PrivoLia.TransactionsModel
                     else
                     {
                         RefRowNo++;
-                        TalleTor.Helpers.MasterPropertiesHelper rdh = new TalleTor.Helpers.MasterPropertiesHelper();
+                        PrivoLia.MasterPropertiesHelper rdh = new PrivoLia.MasterPropertiesHelper();
 
-                        TalleTor.DataModel.MstBaseUnitData data = rdh.GetMstBaseUnitDataByGivenId(item.Product.Id);
+                        PrivoLia.MstBaseUnitData data = rdh.GetMstBaseUnitDataByGivenId(item.Product.Id);
 
                         if (bvh.ValidationForAllBarcodeTypes(data.IsSerialNoProduct))
                         {
-                            foreach (TalleTor.DataModel.RMAData item2 in item.RMADataSource)
+                            foreach (PrivoLia.TransactionsModel.RMAData item2 in item.RMADataSource)
                             {
                                 RNo++;
                                 // The serial from RMADataSource replaces LineInfo, the quantity
@@ -507,9 +507,9 @@ namespace PrivoLia.TransactionsModel
                 if (RefRowNo < _bodyDataSource.Count)
                 {
                     RefRowNo++;
-                    TalleTor.Helpers.MasterPropertiesHelper rdh = new TalleTor.Helpers.MasterPropertiesHelper();
+                    PrivoLia.MasterPropertiesHelper rdh = new PrivoLia.MasterPropertiesHelper();
 
-                    TalleTor.DataModel.MstBaseUnitData data = rdh.GetMstBaseUnitDataByGivenId(item.Product.Id);
+                    PrivoLia.MstBaseUnitData data = rdh.GetMstBaseUnitDataByGivenId(item.Product.Id);
 
                     if (bvh.ValidationForAllBarcodeTypes(data.IsSerialNoProduct))
                     {
@@ -527,7 +527,7 @@ namespace PrivoLia.TransactionsModel
                             else
                                 displayQty = item.Qty;
 
-                            foreach (TalleTor.DataModel.RMAData item2 in item.RMADataSource)
+                            foreach (PrivoLia.TransactionsModel.RMAData item2 in item.RMADataSource)
                             {
                                 RNo++;
 
@@ -550,11 +550,11 @@ namespace PrivoLia.TransactionsModel
         /// whole row quantity is used. Non-unique items always use qty, so a row of 5 non-unique
         /// units returns 5.
         /// </summary>
-        public decimal GetRMAQty(int isUnique, decimal qty, TalleTor.Constants.CommonMstData product)
+        public decimal GetRMAQty(int isUnique, decimal qty, PrivoLia.CommonMstData product)
         {
             if (isUnique.Equals(1))
             {
-                TalleTor.DataModel.MstBaseUnitData data1 = new TalleTor.Helpers.MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(product.Id);
+                PrivoLia.MstBaseUnitData data1 = new PrivoLia.MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(product.Id);
 
                 if (bvh.ValidationForBatchBarcodeTypes(data1.IsSerialNoProduct))
                     return qty;
@@ -584,9 +584,9 @@ namespace PrivoLia.TransactionsModel
                 if (item.Qty > 0)
                 {
                     RefRowNo++;
-                    TalleTor.Helpers.MasterPropertiesHelper rdh = new TalleTor.Helpers.MasterPropertiesHelper();
+                    PrivoLia.MasterPropertiesHelper rdh = new PrivoLia.MasterPropertiesHelper();
 
-                    TalleTor.DataModel.MstBaseUnitData data = rdh.GetMstBaseUnitDataByGivenId(item.Product.Id);
+                    PrivoLia.MstBaseUnitData data = rdh.GetMstBaseUnitDataByGivenId(item.Product.Id);
 
                     if (bvh.ValidationForAllBarcodeTypes(data.IsSerialNoProduct))
                     {
@@ -618,9 +618,9 @@ namespace PrivoLia.TransactionsModel
                 if (item.Qty > 0)
                 {
                     RefRowNo++;
-                    TalleTor.Helpers.MasterPropertiesHelper rdh = new TalleTor.Helpers.MasterPropertiesHelper();
+                    PrivoLia.MasterPropertiesHelper rdh = new PrivoLia.MasterPropertiesHelper();
 
-                    TalleTor.DataModel.MstBaseUnitData data = rdh.GetMstBaseUnitDataByGivenId(item.Product.Id);
+                    PrivoLia.MstBaseUnitData data = rdh.GetMstBaseUnitDataByGivenId(item.Product.Id);
 
                     if (bvh.ValidationForAllBarcodeTypes(data.IsSerialNoProduct))
                     {
@@ -649,13 +649,13 @@ namespace PrivoLia.TransactionsModel
                 if (RefRowNo < _bodyDataSource.Count)
                 {
                     RefRowNo++;
-                    TalleTor.Helpers.MasterPropertiesHelper rdh = new TalleTor.Helpers.MasterPropertiesHelper();
+                    PrivoLia.MasterPropertiesHelper rdh = new PrivoLia.MasterPropertiesHelper();
 
-                    TalleTor.DataModel.MstBaseUnitData data = rdh.GetMstBaseUnitDataByGivenId(item.Product.Id);
+                    PrivoLia.MstBaseUnitData data = rdh.GetMstBaseUnitDataByGivenId(item.Product.Id);
 
                     if (bvh.ValidationForAllBarcodeTypes(data.IsSerialNoProduct))
                     {
-                        foreach (TalleTor.DataModel.RMAData item2 in item.RMADataSource)
+                        foreach (PrivoLia.TransactionsModel.RMAData item2 in item.RMADataSource)
                         {
                             XElement Record = vdh.GetBarcodeAttributesXelementData(item2.SerialNo, _headerData.Party.Id, item.Brand.Id, item.Category.Id, item.SubCategory.Id,
                                                                  item.ConsignmentNo, item.PartNo2, item.RatioWithVAT, item.RatioWithoutVAT, item.Currency.Id, item.ExchangeRate, item.ExpiryDateAsString,

@@ -1464,7 +1464,7 @@ namespace PrivoLia.TransactionsModel
                                 tempQty += productsList[0].PendingRaisedQty;
                             // Only serial-batch products may go past the scanned quantity. Any
                             // other product is refused once its row reaches the limit.
-                            if (!mstBaseUnitData.IsSerialNoProduct.Equals((long)TalleTor.LandevelEnums.BarcodeTypeId.SerialbatchNo) && productsList[0].Qty >= tempQty)
+                            if (!mstBaseUnitData.IsSerialNoProduct.Equals((long)PrivoLia.BarcodeTypeId.SerialbatchNo) && productsList[0].Qty >= tempQty)
                             {
                                 DataLibCustomMessageBox customMessageBox = new DataLibCustomMessageBox(MessageType.Error, "Already scanned or Qty exceeded.");
                                 customMessageBox.ShowDialog();
@@ -1651,7 +1651,7 @@ namespace PrivoLia.TransactionsModel
                             if (editMode)
                                 tempQty += productsList[0].PendingRaisedQty;
                             MstBaseUnitData tempMstBaseUnitData = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(productsList[0].Product.Id);
-                            if (!tempMstBaseUnitData.IsSerialNoProduct.Equals((long)TalleTor.LandevelEnums.BarcodeTypeId.SerialbatchNo) &&  productsList[0].Qty >= tempQty)
+                            if (!tempMstBaseUnitData.IsSerialNoProduct.Equals((long)PrivoLia.BarcodeTypeId.SerialbatchNo) &&  productsList[0].Qty >= tempQty)
                             {
                                 DataLibCustomMessageBox customMessageBox = new DataLibCustomMessageBox(MessageType.Error, "Already scanned or Qty exceeded.");
                                 customMessageBox.ShowDialog();

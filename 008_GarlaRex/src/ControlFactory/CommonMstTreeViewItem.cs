@@ -13,8 +13,8 @@ namespace GarlaRex.ControlFactory
     /// </summary>
     public class CommonMstTreeViewItem : LandevelMstTreeViewItem, INotifyPropertyChanged
     {
-        private TalleTor.Constants.CommonMstData baseData;
-        public TalleTor.Constants.CommonMstData BaseData
+        private PrivoLia.CommonMstData baseData;
+        public PrivoLia.CommonMstData BaseData
         {
             get { return baseData; }
             set
@@ -26,7 +26,7 @@ namespace GarlaRex.ControlFactory
 
         public CommonMstTreeViewItem(long masterId, string masterName)
         {
-            baseData = new TalleTor.Constants.CommonMstData(masterId, masterName);
+            baseData = new PrivoLia.CommonMstData(masterId, masterName);
             // Header is copied from masterName only here, so replacing BaseData later does not
             // change the label.
             this.Header = masterName;

@@ -1415,7 +1415,7 @@ namespace GarlaRex.ControlFactory
         {
             if (AdvancePaidData != null)
             {
-                if (AdvancePaidData.MenuItemId == Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.RoomAllocation))
+                if (AdvancePaidData.MenuItemId == Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.RoomAllocation))
                 {
                 }
             }

@@ -250,7 +250,7 @@ namespace GarlaRex.ControlFactory
         /// </summary>
         private List<CommonMstData> GetUserRolesList()
         {
-            List<CommonMstData> list = LoginUserSession._LoginMstDataList.Where(x => x.TypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.M9902)) && x.GroupId != 1 && x.Inactive != 1).ToList();
+            List<CommonMstData> list = LoginUserSession._LoginMstDataList.Where(x => x.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.M9902)) && x.GroupId != 1 && x.Inactive != 1).ToList();
             if (LoginUserSession._userId == 1 || LoginUserSession._userRoleId == 2)
             {
                 CommonMstData model = new CommonMstData(1, "Administrators");
@@ -284,10 +284,10 @@ namespace GarlaRex.ControlFactory
                     xmlVouchr = DynamicGetXElementForReportLayoutWithListDataSource();
                 }
                 
-                string outValue = dch.GetResultFromDataBase(FusilEnums.SPName.SpConfigurationSaveProcedure.ToString(), xmlVouchr, FusilEnums.TransType.ReportConfigurationSaveForExisting.ToString());
+                string outValue = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.SpConfigurationSaveProcedure.ToString(), xmlVouchr, TalleTor.LandevelEnums.TransType.ReportConfigurationSaveForExisting.ToString());
                 if (string.IsNullOrEmpty(outValue))
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Information, "Configuration saved successfully.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Configuration saved successfully.");
                     oldFormatReport = false;
                     // While the report combo is enabled, the grid is unbound and bodyDataSource
                     // now refers to the view model's collection.
@@ -435,7 +435,7 @@ namespace GarlaRex.ControlFactory
                 }
                 else
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Information, "Body Shold not be empty.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Body Shold not be empty.");
                 }
             }
             return false;
@@ -454,13 +454,13 @@ namespace GarlaRex.ControlFactory
                 }
                 else
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Information, "Please Select User Role.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please Select User Role.");
                     comboUserRole.Focus();
                 }
             }
             else
             {
-                msh.MessageBox(FusilEnums.MessageType.Information, "Please Select Report.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please Select Report.");
                 comboReport.Focus();
             }
             return false;
@@ -522,8 +522,8 @@ namespace GarlaRex.ControlFactory
                 XElement xmlDocument = new XElement("ReportConfiguration", new XElement("ReportConfigurationData",
                                     new XAttribute("MenuItemId", reportId),
                                     new XAttribute("UserRoleId", userRoleId)));
-                string outValue = dch.GetResultFromDataBase(FusilEnums.SPName.SpConfigurationGetProcedure.ToString(), xmlDocument,
-                      FusilEnums.TransType.ReportConfigurationGetForConfiguration.ToString());
+                string outValue = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.SpConfigurationGetProcedure.ToString(), xmlDocument,
+                      TalleTor.LandevelEnums.TransType.ReportConfigurationGetForConfiguration.ToString());
 
                 if (!string.IsNullOrEmpty(outValue))
                 {
@@ -955,11 +955,11 @@ namespace GarlaRex.ControlFactory
         public int SaveReportLayout(DataGrid dg, int reportId)
         {
             XElement xmlVouchr = GetXElementForReportLayout(dg, reportId);
-            string outValue = dch.GetResultFromDataBase(FusilEnums.SPName.SpConfigurationSaveProcedure.ToString(), xmlVouchr, FusilEnums.TransType.ReportConfigurationSaveForExisting.ToString());
+            string outValue = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.SpConfigurationSaveProcedure.ToString(), xmlVouchr, TalleTor.LandevelEnums.TransType.ReportConfigurationSaveForExisting.ToString());
 
             if (string.IsNullOrEmpty(outValue))
             {
-                msh.MessageBox(FusilEnums.MessageType.Information, "Report Layout Saved Successfully.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Report Layout Saved Successfully.");
             }
 
             return 1;
@@ -1364,7 +1364,7 @@ namespace GarlaRex.ControlFactory
             else
             {
                 // Reached only when ColumnNameForLable found all seven FormulaN names stored.
-                msh.MessageBox(FusilEnums.MessageType.Information,"User can add 7 Formula Columns only.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information,"User can add 7 Formula Columns only.");
                 txtFormulaCaptionAdd.Text = string.Empty;
                 txtFormulaAdd.Text = string.Empty;
             }
@@ -2339,8 +2339,8 @@ namespace GarlaRex.ControlFactory
             XElement xmlDocument = new XElement("ReportConfiguration", new XElement("ReportConfigurationData",
                                 new XAttribute("MenuItemId", headerData.Report.MenuItemId),
                                 new XAttribute("UserRoleId", LoginUserSession._userRoleId)));
-            outValue = dch.GetResultFromDataBase(FusilEnums.SPName.SpConfigurationGetProcedure.ToString(), xmlDocument,
-                  FusilEnums.TransType.ReportConfigurationGetForConfiguration.ToString());
+            outValue = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.SpConfigurationGetProcedure.ToString(), xmlDocument,
+                  TalleTor.LandevelEnums.TransType.ReportConfigurationGetForConfiguration.ToString());
 
             if (!string.IsNullOrEmpty(outValue))
             {
@@ -2645,8 +2645,8 @@ namespace GarlaRex.ControlFactory
             XElement xmlDocument = new XElement("ReportConfiguration", new XElement("ReportConfigurationData",
                                 new XAttribute("MenuItemId", reportId),
                                 new XAttribute("UserRoleId", userRoleId)));
-            string outValue = dch.GetResultFromDataBase(FusilEnums.SPName.SpConfigurationGetProcedure.ToString(), xmlDocument,
-                  FusilEnums.TransType.ReportConfigurationGetForConfiguration.ToString());
+            string outValue = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.SpConfigurationGetProcedure.ToString(), xmlDocument,
+                  TalleTor.LandevelEnums.TransType.ReportConfigurationGetForConfiguration.ToString());
 
             if (!string.IsNullOrEmpty(outValue))
             {
@@ -2830,11 +2830,11 @@ namespace GarlaRex.ControlFactory
         {
             XElement xmlDocument = new XElement("Columns",
                 new XAttribute("MenuItemId", headerData.Report.MenuItemId));
-            string outValue = dch.GetResultFromDataBase(FusilEnums.SPName.SpConfigurationSaveProcedure.ToString(), xmlDocument,
-                FusilEnums.TransType.ReportConfigurationClearUserAddedColumns.ToString());
+            string outValue = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.SpConfigurationSaveProcedure.ToString(), xmlDocument,
+                TalleTor.LandevelEnums.TransType.ReportConfigurationClearUserAddedColumns.ToString());
             if (string.IsNullOrEmpty(outValue))
             {
-                msh.MessageBox(FusilEnums.MessageType.Information, "User Added columns cleared successfully.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "User Added columns cleared successfully.");
             }
         }
 
@@ -2867,7 +2867,7 @@ namespace GarlaRex.ControlFactory
                                                         x.MenuItemName.Equals(menuName)).ToList();
                             if (nameCheck.Count > 0)
                             {
-                                msh.MessageBox(FusilEnums.MessageType.Information, "Given Name Exists Please Select Another Name");
+                                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Given Name Exists Please Select Another Name");
                             }
                             else
                             {
@@ -2889,8 +2889,8 @@ namespace GarlaRex.ControlFactory
 
                                 if (xmlDocument != null)
                                 {
-                                    string outValue1 = dch.GetResultFromDataBase(FusilEnums.SPName.SpConfigurationSaveProcedure.ToString(), xmlDocument,
-                      FusilEnums.TransType.MenuItemNewGenerationSave.ToString());
+                                    string outValue1 = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.SpConfigurationSaveProcedure.ToString(), xmlDocument,
+                      TalleTor.LandevelEnums.TransType.MenuItemNewGenerationSave.ToString());
                                     
                                     if (!string.IsNullOrEmpty(outValue1))
                                     {
@@ -2905,11 +2905,11 @@ namespace GarlaRex.ControlFactory
                                         XElement configXEle = GetXElementForNewReportGeneration(userApplicationMenuItemId, cWin.keysList, cWin.valuesList, cWin._conditionsDataSource);
                                         if (configXEle != null)
                                         {
-                                            string outValue2 = dch.GetResultFromDataBase(FusilEnums.SPName.SpConfigurationSaveProcedure.ToString(),
-                                                configXEle, FusilEnums.TransType.ReportConfigurationSaveForExisting.ToString());
+                                            string outValue2 = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.SpConfigurationSaveProcedure.ToString(),
+                                                configXEle, TalleTor.LandevelEnums.TransType.ReportConfigurationSaveForExisting.ToString());
                                             if (string.IsNullOrEmpty(outValue2))
                                             {
-                                                msh.MessageBox(FusilEnums.MessageType.Information, "Configuration saved successfully.");
+                                                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Configuration saved successfully.");
                                                 bodyDataSource.Clear();
                                                 spFormulaAdd.Visibility = Visibility.Collapsed;
                                                 txtFormulaAdd.Text = string.Empty;
@@ -2927,7 +2927,7 @@ namespace GarlaRex.ControlFactory
                         }
                         else
                         {
-                            msh.MessageBox(FusilEnums.MessageType.Information, "Please enter Name.");
+                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please enter Name.");
                             // Calls this handler again, which reopens the dialog.
                             btnSaveAs_Click(sender, e);
                         }
@@ -2936,13 +2936,13 @@ namespace GarlaRex.ControlFactory
                 }
                 else
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Information, "Please Select Report.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please Select Report.");
                 }
             }
             catch (Exception ex)
             {
                 // The full exception text is shown, including the stack trace.
-                msh.MessageBox(FusilEnums.MessageType.Error, ex.ToString());
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, ex.ToString());
             }
         }
 
@@ -2968,7 +2968,7 @@ namespace GarlaRex.ControlFactory
             }
             catch (Exception ex)
             {
-                msh.MessageBox(FusilEnums.MessageType.Error, ex.ToString());
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, ex.ToString());
             }
         }
 
@@ -3106,7 +3106,7 @@ namespace GarlaRex.ControlFactory
                             }
                             else
                             {
-                                msh.MessageBox(FusilEnums.MessageType.Information, "Invalid Report Configuration.");
+                                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Invalid Report Configuration.");
                             }
                         }
                     }
@@ -3138,12 +3138,12 @@ namespace GarlaRex.ControlFactory
                         if (xele != null)
                         {
                             xele.Save(dlg.FileName);
-                            msh.MessageBox(FusilEnums.MessageType.Information, "Report Configuration Exported Successfully.");
+                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Report Configuration Exported Successfully.");
                         }
                     }
                     else
                     {
-                        msh.MessageBox(FusilEnums.MessageType.Information, "File Name already exists.");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "File Name already exists.");
                     }
                 }
             }

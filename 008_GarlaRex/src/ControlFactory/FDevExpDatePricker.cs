@@ -60,7 +60,7 @@ namespace GarlaRex.ControlFactory
             // culture untouched.
             CultureInfo cultureinfo = CultureInfo.CreateSpecificCulture(CultureInfo.CurrentCulture.Name);
             
-            string _culturalFormat = LoginUserSession.GetEnumDescription(TalleTor.LandevelEnums.DateFormat.DMY);
+            string _culturalFormat = LoginUserSession.GetEnumDescription(PrivoLia.DateFormat.DMY);
             // Dates are typed and shown in the day-month-year pattern whatever the machine's
             // regional setting.
             cultureinfo.DateTimeFormat.ShortDatePattern = _culturalFormat;

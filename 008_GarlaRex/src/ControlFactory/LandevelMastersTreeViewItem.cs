@@ -13,8 +13,8 @@ namespace GarlaRex.ControlFactory
         /// Starts as a default record so the constructor can fill in Id and Name without replacing
         /// it.
         /// </summary>
-        private TalleTor.Constants.CommonMstData baseData = new TalleTor.Constants.CommonMstData();
-        public TalleTor.Constants.CommonMstData BaseData
+        private PrivoLia.CommonMstData baseData = new PrivoLia.CommonMstData();
+        public PrivoLia.CommonMstData BaseData
         {
             get { return baseData; }
             set

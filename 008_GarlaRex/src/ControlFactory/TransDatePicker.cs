@@ -67,7 +67,7 @@ namespace GarlaRex.ControlFactory
             // Changes the culture of the whole calling thread, not just this control, so every
             // date shown on that thread uses the short pattern read from the enum.
             CultureInfo ci = CultureInfo.CreateSpecificCulture(CultureInfo.CurrentCulture.Name);
-            string dateformats = LoginUserSession.GetEnumDescription(TalleTor.LandevelEnums.DateFormat.YYYY_MM_DD);
+            string dateformats = LoginUserSession.GetEnumDescription(PrivoLia.DateFormat.YYYY_MM_DD);
             ci.DateTimeFormat.ShortDatePattern = dateformats;
             Thread.CurrentThread.CurrentCulture = ci;
            

@@ -62,7 +62,7 @@ namespace GarlaRex.ControlFactory
             // Sets the culture for the whole thread, so dates shown elsewhere on this thread also
             // use this short pattern.
             CultureInfo ci = CultureInfo.CreateSpecificCulture(CultureInfo.CurrentCulture.Name);
-            string dateformats = LoginUserSession.GetEnumDescription(TalleTor.LandevelEnums.DateFormat.YYYY_MM_DD);
+            string dateformats = LoginUserSession.GetEnumDescription(PrivoLia.DateFormat.YYYY_MM_DD);
             ci.DateTimeFormat.ShortDatePattern = dateformats;
             Thread.CurrentThread.CurrentCulture = ci;
 

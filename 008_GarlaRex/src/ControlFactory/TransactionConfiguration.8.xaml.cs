@@ -38,9 +38,9 @@ namespace GarlaRex.ControlFactory
                     {
                         // The three lists are shared fields. They are reset here so that bins from
                         // an earlier choice cannot make a stale bin row look valid.
-                        locationsList = new List<TalleTor.Constants.CommonMstData>();
-                        storageBinsList = new List<TalleTor.Constants.CommonMstData>();
-                        transitBinsList = new List<TalleTor.Constants.CommonMstData>();
+                        locationsList = new List<PrivoLia.CommonMstData>();
+                        storageBinsList = new List<PrivoLia.CommonMstData>();
+                        transitBinsList = new List<PrivoLia.CommonMstData>();
                         locationsList = ch.GetLocationsListToARequiredBranch(bodyData.CommonMst.Id);
 
                         // Rows of type 8 are checked against the locations of the newly chosen
@@ -51,7 +51,7 @@ namespace GarlaRex.ControlFactory
                         {
                             foreach (TransactionConfigurationBodyData headerData2 in headerData)
                             {
-                                List<TalleTor.Constants.CommonMstData> tempLocationsList = locationsList.Where(x => x.Id.Equals(headerData2.CommonMst.Id)).ToList();
+                                List<PrivoLia.CommonMstData> tempLocationsList = locationsList.Where(x => x.Id.Equals(headerData2.CommonMst.Id)).ToList();
                                 // Where() never returns null, so only the Count test matters. No
                                 // match means the location does not belong to the new choice.
                                 if (tempLocationsList != null && tempLocationsList.Count == 0)
@@ -60,10 +60,10 @@ namespace GarlaRex.ControlFactory
                                     // null. The later passes read CommonMst.Id on every row, and a
                                     // null here would make them throw.
                                     headerData2.CommonMst = null;
-                                    headerData2.CommonMst = new TalleTor.Constants.CommonMstData();
+                                    headerData2.CommonMst = new PrivoLia.CommonMstData();
                                     // The row's dropdown items are emptied too, so the old
                                     // location cannot be picked again without reloading.
-                                    headerData2.CommonMstList = new List<TalleTor.Constants.CommonMstData>();
+                                    headerData2.CommonMstList = new List<PrivoLia.CommonMstData>();
                                 }
                                 else
                                 {
@@ -84,12 +84,12 @@ namespace GarlaRex.ControlFactory
                         {
                             foreach (TransactionConfigurationBodyData headerData2 in headerData1)
                             {
-                                List<TalleTor.Constants.CommonMstData> tempStorageBinsList = storageBinsList.Where(x => x.Id.Equals(headerData2.CommonMst.Id)).ToList();
+                                List<PrivoLia.CommonMstData> tempStorageBinsList = storageBinsList.Where(x => x.Id.Equals(headerData2.CommonMst.Id)).ToList();
                                 if (tempStorageBinsList != null && tempStorageBinsList.Count == 0)
                                 {
                                     headerData2.CommonMst = null;
-                                    headerData2.CommonMst = new TalleTor.Constants.CommonMstData();
-                                    headerData2.CommonMstList = new List<TalleTor.Constants.CommonMstData>();
+                                    headerData2.CommonMst = new PrivoLia.CommonMstData();
+                                    headerData2.CommonMstList = new List<PrivoLia.CommonMstData>();
                                 }
                             }
                         }
@@ -102,12 +102,12 @@ namespace GarlaRex.ControlFactory
                         {
                             foreach (TransactionConfigurationBodyData headerData3 in transitHeaderData)
                             {
-                                List<TalleTor.Constants.CommonMstData> tempTransitBinsList = transitBinsList.Where(x => x.Id.Equals(headerData3.CommonMst.Id)).ToList();
+                                List<PrivoLia.CommonMstData> tempTransitBinsList = transitBinsList.Where(x => x.Id.Equals(headerData3.CommonMst.Id)).ToList();
                                 if (tempTransitBinsList != null && tempTransitBinsList.Count == 0)
                                 {
                                     headerData3.CommonMst = null;
-                                    headerData3.CommonMst = new TalleTor.Constants.CommonMstData();
-                                    headerData3.CommonMstList = new List<TalleTor.Constants.CommonMstData>();
+                                    headerData3.CommonMst = new PrivoLia.CommonMstData();
+                                    headerData3.CommonMstList = new List<PrivoLia.CommonMstData>();
                                 }
                             }
                         }
@@ -121,8 +121,8 @@ namespace GarlaRex.ControlFactory
                     // 8 are left as they are.
                     if (bodyData.CommonMst != null && bodyData.CommonMst.Id > 0)
                     {
-                        storageBinsList = new List<TalleTor.Constants.CommonMstData>();
-                        transitBinsList = new List<TalleTor.Constants.CommonMstData>();
+                        storageBinsList = new List<PrivoLia.CommonMstData>();
+                        transitBinsList = new List<PrivoLia.CommonMstData>();
 
                         // Both lists are rebuilt from this single location, so the type 9 and type
                         // 16 checks below compare against just this row's bins.
@@ -134,12 +134,12 @@ namespace GarlaRex.ControlFactory
                         {
                             foreach (TransactionConfigurationBodyData headerData2 in headerData1)
                             {
-                                List<TalleTor.Constants.CommonMstData> tempStorageBinsList = storageBinsList.Where(x => x.Id.Equals(headerData2.CommonMst.Id)).ToList();
+                                List<PrivoLia.CommonMstData> tempStorageBinsList = storageBinsList.Where(x => x.Id.Equals(headerData2.CommonMst.Id)).ToList();
                                 if (tempStorageBinsList != null && tempStorageBinsList.Count == 0)
                                 {
                                     headerData2.CommonMst = null;
-                                    headerData2.CommonMst = new TalleTor.Constants.CommonMstData();
-                                    headerData2.CommonMstList = new List<TalleTor.Constants.CommonMstData>();
+                                    headerData2.CommonMst = new PrivoLia.CommonMstData();
+                                    headerData2.CommonMstList = new List<PrivoLia.CommonMstData>();
                                 }
                             }
                         }
@@ -149,12 +149,12 @@ namespace GarlaRex.ControlFactory
                         {
                             foreach (TransactionConfigurationBodyData headerData2 in headerData)
                             {
-                                List<TalleTor.Constants.CommonMstData> tempTransitBinsList = transitBinsList.Where(x => x.Id.Equals(headerData2.CommonMst.Id)).ToList();
+                                List<PrivoLia.CommonMstData> tempTransitBinsList = transitBinsList.Where(x => x.Id.Equals(headerData2.CommonMst.Id)).ToList();
                                 if (tempTransitBinsList != null && tempTransitBinsList.Count == 0)
                                 {
                                     headerData2.CommonMst = null;
-                                    headerData2.CommonMst = new TalleTor.Constants.CommonMstData();
-                                    headerData2.CommonMstList = new List<TalleTor.Constants.CommonMstData>();
+                                    headerData2.CommonMst = new PrivoLia.CommonMstData();
+                                    headerData2.CommonMstList = new List<PrivoLia.CommonMstData>();
                                 }
                             }
                         }
@@ -169,8 +169,8 @@ namespace GarlaRex.ControlFactory
                     // disturbed.
                     if (bodyData.CommonMst != null && bodyData.CommonMst.Id > 0)
                     {
-                        toLocationsList = new List<TalleTor.Constants.CommonMstData>();
-                        toStorageBinsList = new List<TalleTor.Constants.CommonMstData>();
+                        toLocationsList = new List<PrivoLia.CommonMstData>();
+                        toStorageBinsList = new List<PrivoLia.CommonMstData>();
                         toLocationsList = ch.GetLocationsListToARequiredBranch(bodyData.CommonMst.Id);
 
                         // As on the "from" side, a kept type 20 row loads toStorageBinsList, and
@@ -181,12 +181,12 @@ namespace GarlaRex.ControlFactory
                         {
                             foreach (TransactionConfigurationBodyData headerData2 in headerData)
                             {
-                                List<TalleTor.Constants.CommonMstData> temptoLocationsList = toLocationsList.Where(x => x.Id.Equals(headerData2.CommonMst.Id)).ToList();
+                                List<PrivoLia.CommonMstData> temptoLocationsList = toLocationsList.Where(x => x.Id.Equals(headerData2.CommonMst.Id)).ToList();
                                 if (temptoLocationsList != null && temptoLocationsList.Count == 0)
                                 {
                                     headerData2.CommonMst = null;
-                                    headerData2.CommonMst = new TalleTor.Constants.CommonMstData();
-                                    headerData2.CommonMstList = new List<TalleTor.Constants.CommonMstData>();
+                                    headerData2.CommonMst = new PrivoLia.CommonMstData();
+                                    headerData2.CommonMstList = new List<PrivoLia.CommonMstData>();
                                 }
                                 else
                                 {
@@ -200,12 +200,12 @@ namespace GarlaRex.ControlFactory
                         {
                             foreach (TransactionConfigurationBodyData headerData2 in headerData1)
                             {
-                                List<TalleTor.Constants.CommonMstData> tempStorageBinsList = toStorageBinsList.Where(x => x.Id.Equals(headerData2.CommonMst.Id)).ToList();
+                                List<PrivoLia.CommonMstData> tempStorageBinsList = toStorageBinsList.Where(x => x.Id.Equals(headerData2.CommonMst.Id)).ToList();
                                 if (tempStorageBinsList != null && tempStorageBinsList.Count == 0)
                                 {
                                     headerData2.CommonMst = null;
-                                    headerData2.CommonMst = new TalleTor.Constants.CommonMstData();
-                                    headerData2.CommonMstList = new List<TalleTor.Constants.CommonMstData>();
+                                    headerData2.CommonMst = new PrivoLia.CommonMstData();
+                                    headerData2.CommonMstList = new List<PrivoLia.CommonMstData>();
                                 }
                             }
                         }
@@ -219,7 +219,7 @@ namespace GarlaRex.ControlFactory
                     {
                         // Only type 21 rows are checked here. transitBinsList is refreshed from
                         // this location, but no transit row is cleared in this branch.
-                        toStorageBinsList = new List<TalleTor.Constants.CommonMstData>();
+                        toStorageBinsList = new List<PrivoLia.CommonMstData>();
                         toStorageBinsList = ch.GetStorageBinsListToARequiredBranchAndLocation(bodyData.CommonMst.Id);
                         transitBinsList = ch.GetOnlyTransitBins(bodyData.CommonMst.Id);
 
@@ -228,12 +228,12 @@ namespace GarlaRex.ControlFactory
                         {
                             foreach (TransactionConfigurationBodyData headerData2 in headerData)
                             {
-                                List<TalleTor.Constants.CommonMstData> temptoStorageBinsList = toStorageBinsList.Where(x => x.Id.Equals(headerData2.CommonMst.Id)).ToList();
+                                List<PrivoLia.CommonMstData> temptoStorageBinsList = toStorageBinsList.Where(x => x.Id.Equals(headerData2.CommonMst.Id)).ToList();
                                 if (temptoStorageBinsList != null && temptoStorageBinsList.Count == 0)
                                 {
                                     headerData2.CommonMst = null;
-                                    headerData2.CommonMst = new TalleTor.Constants.CommonMstData();
-                                    headerData2.CommonMstList = new List<TalleTor.Constants.CommonMstData>();
+                                    headerData2.CommonMst = new PrivoLia.CommonMstData();
+                                    headerData2.CommonMstList = new List<PrivoLia.CommonMstData>();
                                 }
                             }
                         }

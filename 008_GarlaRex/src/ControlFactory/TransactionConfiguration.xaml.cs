@@ -309,7 +309,7 @@ namespace GarlaRex.ControlFactory
                         {
                             // Accounts, bank, branch and godown defaults are stored as master ids
                             // and are loaded from the database.
-                            if (new MstTypeGroup().AccountsGroup.Contains(headerData.TypeId) || headerData.TypeId == Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.BankAc) || headerData.TypeId == (int)LandevelEnums.MstTypeId.BankName|| headerData.TypeId == (int)LandevelEnums.MstTypeId.BranchMst  || headerData.TypeId == (int)LandevelEnums.MstTypeId.Godown)
+                            if (new MstTypeGroup().AccountsGroup.Contains(headerData.TypeId) || headerData.TypeId == Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.BankAc) || headerData.TypeId == (int)TalleTor.LandevelEnums.MstTypeId.BankName|| headerData.TypeId == (int)TalleTor.LandevelEnums.MstTypeId.BranchMst  || headerData.TypeId == (int)TalleTor.LandevelEnums.MstTypeId.Godown)
                             {
                                 headerData.CommonMst = lh.GetMasterDataFromDataBaseUsingMstId(xee.Attribute("DefaultValue").Value);
                             }
@@ -398,7 +398,7 @@ namespace GarlaRex.ControlFactory
                         {
                             // This list also includes ExpenseCategory, which is loaded from the
                             // database here.
-                            if (new MstTypeGroup().AccountsGroup.Contains(headerData.TypeId) || headerData.TypeId == Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.BankAc) || headerData.TypeId == (int)LandevelEnums.MstTypeId.BankName  || headerData.TypeId == (int)LandevelEnums.MstTypeId.BranchMst || headerData.TypeId == (int)LandevelEnums.MstTypeId.Godown || headerData.TypeId == (int)LandevelEnums.MstTypeId.ExpenseCategory)
+                            if (new MstTypeGroup().AccountsGroup.Contains(headerData.TypeId) || headerData.TypeId == Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.BankAc) || headerData.TypeId == (int)TalleTor.LandevelEnums.MstTypeId.BankName  || headerData.TypeId == (int)TalleTor.LandevelEnums.MstTypeId.BranchMst || headerData.TypeId == (int)TalleTor.LandevelEnums.MstTypeId.Godown || headerData.TypeId == (int)TalleTor.LandevelEnums.MstTypeId.ExpenseCategory)
                             {
                                 headerData.CommonMst = lh.GetMasterDataFromDataBaseUsingMstId(xee.Attribute("DefaultValue").Value);
                             }

@@ -794,7 +794,7 @@ namespace GarlaRex.FIMasters
                             {
                                 source = source.Remove(source.Length - 1).ToString();
                             }
-                            List<TalleTor.Constants.CommonMstData> _res = GetMstListByName(columnData, source);
+                            List<PrivoLia.CommonMstData> _res = GetMstListByName(columnData, source);
                             if (_res != null)
                                 cb.ItemsSource = _res;
                             if (_res.Count > 0)

@@ -358,7 +358,7 @@ namespace GarlaRex.FIMasters
         /// A missing member or any value that is not a CommonMstData yields a new empty
         /// CommonMstData, never null.
         /// </summary>
-        public TalleTor.Constants.CommonMstData GetCommonMstDataResultOfMember(string binding)
+        public PrivoLia.CommonMstData GetCommonMstDataResultOfMember(string binding)
         {
             object data = "";
             this._MyDict.TryGetValue(binding, out data);

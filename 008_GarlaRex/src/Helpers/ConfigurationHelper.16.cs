@@ -150,7 +150,7 @@ namespace GarlaRex.Helpers
         /// keystroke replaces that tail. The list type decides the source: party lists filter in
         /// memory, while MstType and CommonMstData lists are queried again from the database.
         /// </summary>
-        public void PartyComboBoxPreviewTextInputForGroupFiltering(List<int> typeIdList, ComboBox senderCB, TextCompositionEventArgs e, IEnumerable<object> objList, TalleTor.FusilEnums.MasterType masterType)
+        public void PartyComboBoxPreviewTextInputForGroupFiltering(List<int> typeIdList, ComboBox senderCB, TextCompositionEventArgs e, IEnumerable<object> objList, TalleTor.LandevelEnums.MasterType masterType)
         {
             try
             {
@@ -478,7 +478,7 @@ namespace GarlaRex.Helpers
         /// deletion, refilters against it and restores the caret. The event is marked handled so
         /// the TextBox does not delete a second character.
         /// </summary>
-        public void ComboMastersPreviewKeyDownForGroup(List<int> typeIdList, ComboBox senderCB, KeyEventArgs e, IEnumerable<object> objList, TalleTor.FusilEnums.MasterType masterType, Int64 parentId)
+        public void ComboMastersPreviewKeyDownForGroup(List<int> typeIdList, ComboBox senderCB, KeyEventArgs e, IEnumerable<object> objList, TalleTor.LandevelEnums.MasterType masterType, Int64 parentId)
         {
             try
             {

@@ -244,7 +244,7 @@ namespace GarlaRex.Helpers
         /// <summary>
         /// Wraps a single type id in a list for the list-based overload.
         /// </summary>
-        private void PartyComboBoxPreviewTextInputNew(LandevelEnums.MstTypeId mstType, ComboBox senderCB, TextCompositionEventArgs e, IEnumerable<object> objList, LandevelEnums.MasterType masterType)
+        private void PartyComboBoxPreviewTextInputNew(TalleTor.LandevelEnums.MstTypeId mstType, ComboBox senderCB, TextCompositionEventArgs e, IEnumerable<object> objList, LandevelEnums.MasterType masterType)
         {
             List<int> mstTypeIdList = new List<int>();
             mstTypeIdList.Add(Convert.ToInt32(mstType));
@@ -254,7 +254,7 @@ namespace GarlaRex.Helpers
         /// <summary>
         /// Wraps a single type id in a list for the branch-wise list-based overload.
         /// </summary>
-        private void PartyComboBoxPreviewTextInputForBranchWise(LandevelEnums.MstTypeId mstType, ComboBox senderCB, TextCompositionEventArgs e, IEnumerable<object> objList, LandevelEnums.MasterType masterType, CommonMstData branch)
+        private void PartyComboBoxPreviewTextInputForBranchWise(TalleTor.LandevelEnums.MstTypeId mstType, ComboBox senderCB, TextCompositionEventArgs e, IEnumerable<object> objList, LandevelEnums.MasterType masterType, CommonMstData branch)
         {
             List<int> mstTypeIdList = new List<int>();
             mstTypeIdList.Add(Convert.ToInt32(mstType));

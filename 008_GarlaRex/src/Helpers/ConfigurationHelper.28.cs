@@ -82,9 +82,9 @@ namespace GarlaRex.Helpers
                         }
                     }
                 }
-                else if (objList as List<TalleTor.Constants.CommonMstData> != null)
+                else if (objList as List<PrivoLia.CommonMstData> != null)
                 {
-                    CommonMstData commonData = obj as TalleTor.Constants.CommonMstData;
+                    CommonMstData commonData = obj as PrivoLia.CommonMstData;
                     if (commonData != null && !string.IsNullOrEmpty(commonData.Name))
                     {
                         List<CommonMstData> productsToReset = (from x in (objList as List<CommonMstData>) where x.Id.Equals(commonData.Id) select x).ToList();
@@ -140,9 +140,9 @@ namespace GarlaRex.Helpers
                 }
                 else
                 {
-                    if (objList as List<TalleTor.Constants.PartyMstData> != null)
+                    if (objList as List<PrivoLia.PartyMstData> != null)
                     {
-                        PartyMstData partyData = obj as TalleTor.Constants.PartyMstData;
+                        PartyMstData partyData = obj as PrivoLia.PartyMstData;
                         if (partyData != null && !string.IsNullOrEmpty(partyData.BaseData.Name))
                         {
                             List<PartyMstData> productsToReset = (from x in (objList as List<PartyMstData>) where x.BaseData.Id.Equals(partyData.BaseData.Id) select x).ToList();
@@ -197,7 +197,7 @@ namespace GarlaRex.Helpers
                     // source list that is a List<MstType>, this block also runs on it.
                     if (objList as List<MstType> != null)
                     {
-                        MstType mstTypeData = obj as TalleTor.Constants.MstType;
+                        MstType mstTypeData = obj as PrivoLia.MstType;
                         if (mstTypeData != null && !string.IsNullOrEmpty(mstTypeData.Name))
                         {
                             List<MstType> productsToReset = (from x in (objList as List<MstType>) where x.Id.Equals(mstTypeData.Id) select x).ToList();

@@ -15,7 +15,7 @@ namespace GarlaRex.Helpers
         /// List&lt;CommonMstData&gt;, ItemsSource is left unchanged. Any exception is swallowed, so
         /// the key press is then neither filtered nor marked handled.
         /// </summary>
-        public void ComboBoxPreviewTextInputForBranchWiseForEducation(TalleTor.LandevelEnums.MstTypeId mstType, System.Windows.Controls.ComboBox senderCB, System.Windows.Input.TextCompositionEventArgs e, IEnumerable<Object> objList, TalleTor.LandevelEnums.MasterType masterType, TalleTor.Constants.CommonMstData branch)
+        public void ComboBoxPreviewTextInputForBranchWiseForEducation(TalleTor.LandevelEnums.MstTypeId mstType, System.Windows.Controls.ComboBox senderCB, System.Windows.Input.TextCompositionEventArgs e, IEnumerable<Object> objList, TalleTor.LandevelEnums.MasterType masterType, PrivoLia.CommonMstData branch)
         {
             try
             {

@@ -17,8 +17,8 @@ namespace GarlaRex.Helpers
         /// reloads ItemsSource from the master lookup, filtered by price list and parent ids,
         /// rewrites the text and caret itself, and then opens the dropdown.
         /// </summary>
-        public void MasterComboBoxPreviewTextInputNewForProductsBasedOnPriceList(TalleTor.FusilEnums.MstTypeId mstType, ComboBox senderCB, TextCompositionEventArgs e, IEnumerable<object> objList,
-               TalleTor.FusilEnums.MasterType productType, long priceListId, List<long> parentIdList)
+        public void MasterComboBoxPreviewTextInputNewForProductsBasedOnPriceList(TalleTor.LandevelEnums.MstTypeId mstType, ComboBox senderCB, TextCompositionEventArgs e, IEnumerable<object> objList,
+               TalleTor.LandevelEnums.MasterType productType, long priceListId, List<long> parentIdList)
         {
             // Any exception is swallowed. Whatever ItemsSource, text and Handled state were
             // reached before the throw stay as they are.
@@ -63,7 +63,7 @@ namespace GarlaRex.Helpers
                                 // Vouchers are filtered again on VoucherSeriesText by prefix,
                                 // ignoring case in the current culture, and cut to 50 entries.
                                 // ToList runs before Take, so the full match list is built first.
-                                if (productType.Equals(TalleTor.FusilEnums.MasterType.Voucher))
+                                if (productType.Equals(TalleTor.LandevelEnums.MasterType.Voucher))
                                     senderCB.ItemsSource = filteredData.Where(x => x.VoucherSeriesText.StartsWith(str, StringComparison.CurrentCultureIgnoreCase)).ToList().Take(50);
                                 else
                                     senderCB.ItemsSource = filteredData as IEnumerable<CommonMstData>;
@@ -125,7 +125,7 @@ namespace GarlaRex.Helpers
                                         filteredData = GetMstDataListByCommonMstDataFormatByPriceList(mstType, productType, filterText + e.Text + "%", priceListId, parentIdList);
                                     }
                                     objList = filteredData as List<CommonMstData>;
-                                    if (productType.Equals(TalleTor.FusilEnums.MasterType.Voucher))
+                                    if (productType.Equals(TalleTor.LandevelEnums.MasterType.Voucher))
                                         senderCB.ItemsSource = filteredData.Where(x => x.VoucherSeriesText.StartsWith(filterText + e.Text, StringComparison.CurrentCultureIgnoreCase)).ToList().Take(50);
                                     else
                                         senderCB.ItemsSource = filteredData as IEnumerable<CommonMstData>;
@@ -221,7 +221,7 @@ namespace GarlaRex.Helpers
                                         filteredData = GetMstDataListByCommonMstDataFormatByPriceList(mstType, productType, existText + e.Text + "%", priceListId, parentIdList);
                                     }
                                     objList = filteredData as List<CommonMstData>;
-                                    if (productType.Equals(TalleTor.FusilEnums.MasterType.Voucher))
+                                    if (productType.Equals(TalleTor.LandevelEnums.MasterType.Voucher))
                                         senderCB.ItemsSource = filteredData.Where(x => x.VoucherSeriesText.StartsWith(existText + e.Text, StringComparison.CurrentCultureIgnoreCase)).ToList().Take(50);
                                     else
                                         senderCB.ItemsSource = filteredData as IEnumerable<CommonMstData>;
@@ -286,7 +286,7 @@ namespace GarlaRex.Helpers
         /// matching type is used. If objList is none of these, ItemsSource is not replaced.
         /// </summary>
         public void PartyComboBoxPreviewTextInputNewForAuto(List<int> typeIdList, ComboBox senderCB, TextCompositionEventArgs e, IEnumerable<object> objList,
-               TalleTor.FusilEnums.MasterType masterType)
+               TalleTor.LandevelEnums.MasterType masterType)
         {
             try
             {
@@ -349,7 +349,7 @@ namespace GarlaRex.Helpers
                                 objList = filteredData as List<CommonMstData>;
                                 // Vouchers are cut to the first 50 whose series text starts with
                                 // the typed text, ignoring case.
-                                if (masterType.Equals(TalleTor.FusilEnums.MasterType.Voucher))
+                                if (masterType.Equals(TalleTor.LandevelEnums.MasterType.Voucher))
                                     senderCB.ItemsSource = filteredData.Where(x => x.VoucherSeriesText.StartsWith(str, StringComparison.CurrentCultureIgnoreCase)).ToList().Take(50);
                                 else
                                     senderCB.ItemsSource = filteredData as IEnumerable<CommonMstData>;
@@ -424,7 +424,7 @@ namespace GarlaRex.Helpers
                                         filteredData = GetItemMstDataListByCommonMstDataFormat(typeIdList, masterType, filterText + e.Text + "%", 0);
                                     }
                                     objList = filteredData as List<CommonMstData>;
-                                    if (masterType.Equals(TalleTor.FusilEnums.MasterType.Voucher))
+                                    if (masterType.Equals(TalleTor.LandevelEnums.MasterType.Voucher))
                                         senderCB.ItemsSource = filteredData.Where(x => x.VoucherSeriesText.StartsWith(filterText + e.Text, StringComparison.CurrentCultureIgnoreCase)).ToList().Take(50);
                                     else
                                         senderCB.ItemsSource = filteredData as IEnumerable<CommonMstData>;
@@ -543,7 +543,7 @@ namespace GarlaRex.Helpers
                                         filteredData = GetItemMstDataListByCommonMstDataFormat(typeIdList, masterType, existText + e.Text + "%", 0);
                                     }
                                     objList = filteredData as List<CommonMstData>;
-                                    if (masterType.Equals(TalleTor.FusilEnums.MasterType.Voucher))
+                                    if (masterType.Equals(TalleTor.LandevelEnums.MasterType.Voucher))
                                         senderCB.ItemsSource = filteredData.Where(x => x.VoucherSeriesText.StartsWith(existText + e.Text, StringComparison.CurrentCultureIgnoreCase)).ToList().Take(50);
                                     else
                                         senderCB.ItemsSource = filteredData as IEnumerable<CommonMstData>;
@@ -604,7 +604,7 @@ namespace GarlaRex.Helpers
         /// items for the type ids and parent ids, and reopens the dropdown. All other keys pass
         /// through untouched.
         /// </summary>
-        public void ComboMastersPreviewKeyDownForAuto(List<int> typeIdList, ComboBox senderCB, KeyEventArgs e, TalleTor.FusilEnums.MasterType masterType, List<long> parentIdList)
+        public void ComboMastersPreviewKeyDownForAuto(List<int> typeIdList, ComboBox senderCB, KeyEventArgs e, TalleTor.LandevelEnums.MasterType masterType, List<long> parentIdList)
         {
             try
             {
@@ -654,7 +654,7 @@ namespace GarlaRex.Helpers
                             objList = filteredData as List<CommonMstData>;
                             // Voucher results are again reduced to 50 prefix matches on series
                             // text.
-                            if (masterType.Equals(TalleTor.FusilEnums.MasterType.Voucher))
+                            if (masterType.Equals(TalleTor.LandevelEnums.MasterType.Voucher))
                                 senderCB.ItemsSource = filteredData.Where(x => x.VoucherSeriesText.StartsWith(str, StringComparison.CurrentCultureIgnoreCase)).ToList().Take(50);
                             else
                                 senderCB.ItemsSource = filteredData as IEnumerable<CommonMstData>;

@@ -57,11 +57,11 @@ namespace GarlaRex.Helpers
                             Text = Text.Remove(Text.Length - 1).ToString();
                         }
 
-                        var partyObj = objList as List<TalleTor.Constants.PartyMstData>;
+                        var partyObj = objList as List<PrivoLia.PartyMstData>;
                         if (partyObj != null)
                         {
-                            partyObj = new List<TalleTor.Constants.PartyMstData>();
-                            List<TalleTor.Constants.PartyMstData> filteredList = new List<TalleTor.Constants.PartyMstData>();
+                            partyObj = new List<PrivoLia.PartyMstData>();
+                            List<PrivoLia.PartyMstData> filteredList = new List<PrivoLia.PartyMstData>();
                             // With advanced filtering, the text is sent as a SQL-style substring
                             // pattern ("%Acm%"). Otherwise it is sent as a prefix pattern
                             // ("Acm%").
@@ -81,10 +81,10 @@ namespace GarlaRex.Helpers
                         else
                         {
                          
-                            var mstTypeObj = objList as List<TalleTor.Constants.MstType>;
+                            var mstTypeObj = objList as List<PrivoLia.MstType>;
                             if (mstTypeObj != null)
                             {
-                                List<TalleTor.Constants.MstType> filteredList = new List<TalleTor.Constants.MstType>();
+                                List<PrivoLia.MstType> filteredList = new List<PrivoLia.MstType>();
                                 if (LoginUserOptions.AdvMasterFiltering)
                                 {
                                     filteredList = GetItemMstDataListByMstTypeDataFormat(typeIdList, masterType, "%" + Text + "%", 0);
@@ -99,10 +99,10 @@ namespace GarlaRex.Helpers
                             else
                             {
 
-                                var commonMstDataObj = objList as List<TalleTor.Constants.CommonMstData>;
+                                var commonMstDataObj = objList as List<PrivoLia.CommonMstData>;
                                 if (commonMstDataObj != null)
                                 {
-                                    List<TalleTor.Constants.CommonMstData> filteredList = new List<TalleTor.Constants.CommonMstData>();
+                                    List<PrivoLia.CommonMstData> filteredList = new List<PrivoLia.CommonMstData>();
                                     if (LoginUserOptions.AdvMasterFiltering)
                                     {
                                         filteredList = GetItemMstDataListByCommonMstDataFormat(typeIdList, masterType,"%"+ Text+"%", parentId);
@@ -213,10 +213,10 @@ namespace GarlaRex.Helpers
                             Text = Text.Remove(Text.Length - 1).ToString();
                         }
 
-                        var Obj = objList as List<TalleTor.Constants.CommonMstData>;
+                        var Obj = objList as List<PrivoLia.CommonMstData>;
                         if (Obj != null)
                         {
-                            List<TalleTor.Constants.CommonMstData> filteredList = new List<TalleTor.Constants.CommonMstData>();
+                            List<PrivoLia.CommonMstData> filteredList = new List<PrivoLia.CommonMstData>();
                             if (LoginUserOptions.AdvMasterFiltering)
                             {
                                 // Advanced mode is a case-insensitive substring match on Name
@@ -297,11 +297,11 @@ namespace GarlaRex.Helpers
                             Text = Text.Remove(Text.Length - 1).ToString();
                         }
 
-                        var partyObj = objList as List<TalleTor.Constants.PartyMstData>;
+                        var partyObj = objList as List<PrivoLia.PartyMstData>;
                         if (partyObj != null)
                         {
-                            partyObj = new List<TalleTor.Constants.PartyMstData>();
-                            List<TalleTor.Constants.PartyMstData> filteredList = new List<TalleTor.Constants.PartyMstData>();
+                            partyObj = new List<PrivoLia.PartyMstData>();
+                            List<PrivoLia.PartyMstData> filteredList = new List<PrivoLia.PartyMstData>();
                             // The combo ends up bound to a new empty list, so party lists show no
                             // matches here.
                             partyObj = filteredList;
@@ -310,20 +310,20 @@ namespace GarlaRex.Helpers
                         else
                         {
                          
-                            var mstTypeObj = objList as List<TalleTor.Constants.MstType>;
+                            var mstTypeObj = objList as List<PrivoLia.MstType>;
                             if (mstTypeObj != null)
                             {
-                                List<TalleTor.Constants.MstType> filteredList = new List<TalleTor.Constants.MstType>();
+                                List<PrivoLia.MstType> filteredList = new List<PrivoLia.MstType>();
                                 mstTypeObj = filteredList;
                                  senderCB.ItemsSource = mstTypeObj;
                             }
                             else
                             {
 
-                                var commonMstDataObj = objList as List<TalleTor.Constants.CommonMstData>;
+                                var commonMstDataObj = objList as List<PrivoLia.CommonMstData>;
                                 if (commonMstDataObj != null)
                                 {
-                                    List<TalleTor.Constants.CommonMstData> filteredList = new List<TalleTor.Constants.CommonMstData>();
+                                    List<PrivoLia.CommonMstData> filteredList = new List<PrivoLia.CommonMstData>();
                        
                                     if (LoginUserOptions.AdvMasterFiltering)
                                     {
@@ -413,10 +413,10 @@ namespace GarlaRex.Helpers
                             Text = Text.Remove(Text.Length - 1).ToString();
                         }
 
-                        var commonMstDataObj = objList as List<TalleTor.Constants.CommonMstData>;
+                        var commonMstDataObj = objList as List<PrivoLia.CommonMstData>;
                         if (commonMstDataObj != null)
                         {
-                            List<TalleTor.Constants.CommonMstData> filteredList = new List<TalleTor.Constants.CommonMstData>();
+                            List<PrivoLia.CommonMstData> filteredList = new List<PrivoLia.CommonMstData>();
                             if (LoginUserOptions.AdvMasterFiltering)
                             {
                                 // The branch id limits the lookup, and the pattern follows the
@@ -488,11 +488,11 @@ namespace GarlaRex.Helpers
                             Text = Text.Remove(Text.Length - 1).ToString();
                         }
 
-                        var partyObj = objList as List<TalleTor.Constants.PartyMstData>;
+                        var partyObj = objList as List<PrivoLia.PartyMstData>;
                         if (partyObj != null)
                         {
-                            partyObj = new List<TalleTor.Constants.PartyMstData>();
-                            List<TalleTor.Constants.PartyMstData> filteredList = new List<TalleTor.Constants.PartyMstData>();
+                            partyObj = new List<PrivoLia.PartyMstData>();
+                            List<PrivoLia.PartyMstData> filteredList = new List<PrivoLia.PartyMstData>();
 
                             if (LoginUserOptions.AdvMasterFiltering)
                             {
@@ -507,10 +507,10 @@ namespace GarlaRex.Helpers
                         }
                         else
                         {
-                            var mstTypeObj = objList as List<TalleTor.Constants.MstType>;
+                            var mstTypeObj = objList as List<PrivoLia.MstType>;
                             if (mstTypeObj != null)
                             {
-                                List<TalleTor.Constants.MstType> filteredList = new List<TalleTor.Constants.MstType>();
+                                List<PrivoLia.MstType> filteredList = new List<PrivoLia.MstType>();
                                 if (LoginUserOptions.AdvMasterFiltering)
                                 {
                                     filteredList = GetItemMstDataListByMstTypeDataFormat(typeIdList, masterType, "%" + Text + "%", 0);
@@ -524,10 +524,10 @@ namespace GarlaRex.Helpers
                             }
                             else
                             {
-                                var commonMstDataObj = objList as List<TalleTor.Constants.CommonMstData>;
+                                var commonMstDataObj = objList as List<PrivoLia.CommonMstData>;
                                 if (commonMstDataObj != null)
                                 {
-                                    List<TalleTor.Constants.CommonMstData> filteredList = new List<TalleTor.Constants.CommonMstData>();
+                                    List<PrivoLia.CommonMstData> filteredList = new List<PrivoLia.CommonMstData>();
                                     if (LoginUserOptions.AdvMasterFiltering)
                                     {
                                         filteredList = GetItemMstDataListByCommonMstDataFormat(typeIdList, masterType, "%" + Text + "%", parentId);
@@ -632,10 +632,10 @@ namespace GarlaRex.Helpers
                             Text = Text.Remove(Text.Length - 1).ToString();
                         }
 
-                        var partyObj = objList as List<TalleTor.Constants.CommonMstData>;
+                        var partyObj = objList as List<PrivoLia.CommonMstData>;
                         if (partyObj != null)
                         {
-                            List<TalleTor.Constants.CommonMstData> filteredList = new List<TalleTor.Constants.CommonMstData>();
+                            List<PrivoLia.CommonMstData> filteredList = new List<PrivoLia.CommonMstData>();
                             if (LoginUserOptions.AdvMasterFiltering)
                             {
                                 // priceListId and parentIdList are passed unchanged in both filter
@@ -701,14 +701,14 @@ namespace GarlaRex.Helpers
                         // The index is kept before the text is rewritten and set again afterwards,
                         // so the selected row survives the text change.
                         idx = senrcb.SelectedIndex;
-                        var partyObj = senrcb.SelectedValue as TalleTor.Constants.PartyMstData;
+                        var partyObj = senrcb.SelectedValue as PrivoLia.PartyMstData;
                         if (partyObj != null)
                         {
                             Text = partyObj.BaseData.Name;
                         }
                         else
                         {
-                            var commonMstDataObj = senrcb.SelectedValue as TalleTor.Constants.CommonMstData;
+                            var commonMstDataObj = senrcb.SelectedValue as PrivoLia.CommonMstData;
                             if (commonMstDataObj != null)
                             {
                                 Text = commonMstDataObj.Name;
@@ -743,7 +743,7 @@ namespace GarlaRex.Helpers
         /// The branch-wise path is chosen only when branch-wise financial accounts are enabled, and
         /// only that path receives the branch.
         /// </summary>
-        public void comboCommonMstPreviewTextInputForAuto(TalleTor.LandevelEnums.MstTypeId mstType, ComboBox senderCB, TextCompositionEventArgs e, IEnumerable<Object> objList, TalleTor.LandevelEnums.MasterType masterType, TalleTor.Constants.CommonMstData branch)
+        public void comboCommonMstPreviewTextInputForAuto(TalleTor.LandevelEnums.MstTypeId mstType, ComboBox senderCB, TextCompositionEventArgs e, IEnumerable<Object> objList, TalleTor.LandevelEnums.MasterType masterType, PrivoLia.CommonMstData branch)
         {
             if (LoginUserOptions.EnableBranchWiseFinancialAccounts)
             {
@@ -770,7 +770,7 @@ namespace GarlaRex.Helpers
         /// Wraps the single type id in a list and hands the branch through to the branch-wise
         /// overload.
         /// </summary>
-        public void PartyComboBoxPreviewTextInputForBranchWiseForAuto(TalleTor.LandevelEnums.MstTypeId mstType, ComboBox senderCB, TextCompositionEventArgs e, IEnumerable<Object> objList, TalleTor.LandevelEnums.MasterType masterType,TalleTor.Constants.CommonMstData branch)
+        public void PartyComboBoxPreviewTextInputForBranchWiseForAuto(TalleTor.LandevelEnums.MstTypeId mstType, ComboBox senderCB, TextCompositionEventArgs e, IEnumerable<Object> objList, TalleTor.LandevelEnums.MasterType masterType,PrivoLia.CommonMstData branch)
         {
             List<Int32> typeIdList = new List<Int32>();
             typeIdList.Add(Convert.ToInt32(mstType));

@@ -160,7 +160,7 @@ namespace GarlaRex.Helpers
                             {
                                 // Matching is done on BaseData.Id, so DefaultValue must be a
                                 // numeric Id. Only the first match is assigned.
-                                List<TalleTor.DataModel.BarcodePolicyMstData> dataList = barCodePolicyMstDataList.Where(x => x.BaseData.Id.Equals(Convert.ToInt64(dataXEle.Attribute("DefaultValue").Value))).ToList();
+                                List<PrivoLia.BarcodePolicyMstData> dataList = barCodePolicyMstDataList.Where(x => x.BaseData.Id.Equals(Convert.ToInt64(dataXEle.Attribute("DefaultValue").Value))).ToList();
 
                                 if (dataList != null && dataList.Count > 0)
                                 {

@@ -13,9 +13,9 @@ namespace GarlaRex.Helpers
         /// Asks the bin list procedure for bins of one location, filtered by the bin type sent in
         /// the request, and resolves each returned MstId to its full master record one at a time.
         /// </summary>
-        public List<TalleTor.Constants.CommonMstData> GetOnlyDamagedBins(long locationId)
+        public List<PrivoLia.CommonMstData> GetOnlyDamagedBins(long locationId)
         {
-            var list = new List<TalleTor.Constants.CommonMstData>();
+            var list = new List<PrivoLia.CommonMstData>();
 
             // A location Id of zero or below skips the database call and returns an empty list.
             if (locationId > 0)
@@ -55,9 +55,9 @@ namespace GarlaRex.Helpers
         /// Same flow as the damaged bin lookup but with no bin type in the request, so every
         /// storage bin of the location comes back.
         /// </summary>
-        public List<TalleTor.Constants.CommonMstData> GetAllStorageBins(long locationId)
+        public List<PrivoLia.CommonMstData> GetAllStorageBins(long locationId)
         {
-            var list = new List<TalleTor.Constants.CommonMstData>();
+            var list = new List<PrivoLia.CommonMstData>();
 
             if (locationId > 0)
             {
@@ -89,9 +89,9 @@ namespace GarlaRex.Helpers
         /// Collects the reply rows first and resolves them afterwards. An empty reply leaves the
         /// row list empty, so the loop simply adds nothing.
         /// </summary>
-        public List<TalleTor.Constants.CommonMstData> GetStorageBinListNormalAndTransit(long locationId)
+        public List<PrivoLia.CommonMstData> GetStorageBinListNormalAndTransit(long locationId)
         {
-            var list = new List<TalleTor.Constants.CommonMstData>();
+            var list = new List<PrivoLia.CommonMstData>();
 
             if (locationId > 0)
             {
@@ -134,11 +134,11 @@ namespace GarlaRex.Helpers
         /// accounts on, the list is filtered by the given branch. Otherwise the branch is ignored
         /// and the first fifty masters of the type are loaded.
         /// </summary>
-        public List<TalleTor.Constants.CommonMstData> GetPartyListWithCashAndBankAccountsBasedOnBranch(
+        public List<PrivoLia.CommonMstData> GetPartyListWithCashAndBankAccountsBasedOnBranch(
             TalleTor.LandevelEnums.MstTypeId mstType, 
-            TalleTor.LandevelEnums.MasterType masterType, TalleTor.Constants.CommonMstData branch)
+            TalleTor.LandevelEnums.MasterType masterType, PrivoLia.CommonMstData branch)
         {
-            var list = new List<TalleTor.Constants.CommonMstData>();
+            var list = new List<PrivoLia.CommonMstData>();
 
             if (TalleTor.Constants.LoginUserOptions.EnableBranchWiseFinancialAccounts)
             {
@@ -155,11 +155,11 @@ namespace GarlaRex.Helpers
         /// Same choice as the single-type overload, for several master types at once. In the
         /// fallback case the top fifty are fetched for the whole type list in one call.
         /// </summary>
-        public List<TalleTor.Constants.CommonMstData> GetPartyListWithCashAndBankAccountsBasedOnBranch(
+        public List<PrivoLia.CommonMstData> GetPartyListWithCashAndBankAccountsBasedOnBranch(
           List<int> mstTypeList,
-          TalleTor.LandevelEnums.MasterType masterType, TalleTor.Constants.CommonMstData branch)
+          TalleTor.LandevelEnums.MasterType masterType, PrivoLia.CommonMstData branch)
         {
-            var list = new List<TalleTor.Constants.CommonMstData>();
+            var list = new List<PrivoLia.CommonMstData>();
 
             if (TalleTor.Constants.LoginUserOptions.EnableBranchWiseFinancialAccounts)
             {
@@ -179,11 +179,11 @@ namespace GarlaRex.Helpers
         /// positive or the reload finds no positive Id, and in those cases the combo is left as it
         /// was.
         /// </summary>
-        public TalleTor.Constants.CommonMstData ComboBoxSelectionChangedPartyAlias(ComboBox combo, TalleTor.Constants.CommonMstData data, List<TalleTor.Constants.CommonMstData> list, bool isPartyAlias)
+        public PrivoLia.CommonMstData ComboBoxSelectionChangedPartyAlias(ComboBox combo, PrivoLia.CommonMstData data, List<PrivoLia.CommonMstData> list, bool isPartyAlias)
         {
             if (data != null && data.Id > 0)
             {
-                var dataResult = new TalleTor.Constants.CommonMstData();
+                var dataResult = new PrivoLia.CommonMstData();
 
                 if (isPartyAlias)
                     dataResult = lh.GetMasterAliasDataFromDataBaseUsingMstId(data.Id.ToString());
@@ -218,7 +218,7 @@ namespace GarlaRex.Helpers
         /// caller's own list and that same list instance is returned, so the caller's list grows by
         /// one. A null or non-positive Id leaves the list untouched.
         /// </summary>
-        public List<TalleTor.Constants.CommonMstData> ValidateWithGivenIdAndList(TalleTor.Constants.CommonMstData data, List<TalleTor.Constants.CommonMstData> list)
+        public List<PrivoLia.CommonMstData> ValidateWithGivenIdAndList(PrivoLia.CommonMstData data, List<PrivoLia.CommonMstData> list)
         {
             if (data != null && data.Id > 0)
             {
@@ -243,11 +243,11 @@ namespace GarlaRex.Helpers
         /// concatenated. Two types can therefore give up to a hundred entries, and a party found
         /// under both types appears twice.
         /// </summary>
-        public List<TalleTor.Constants.PartyMstData> GetPartyListWithCashAndBankAccountsBasedOnBranchInPartyMst(
+        public List<PrivoLia.PartyMstData> GetPartyListWithCashAndBankAccountsBasedOnBranchInPartyMst(
          List<int> mstTypeList,
-         TalleTor.LandevelEnums.MasterType masterType, TalleTor.Constants.CommonMstData branch)
+         TalleTor.LandevelEnums.MasterType masterType, PrivoLia.CommonMstData branch)
         {
-            var list = new List<TalleTor.Constants.PartyMstData>();
+            var list = new List<PrivoLia.PartyMstData>();
 
             if (TalleTor.Constants.LoginUserOptions.EnableBranchWiseFinancialAccounts)
             {
@@ -270,19 +270,19 @@ namespace GarlaRex.Helpers
         /// Returns nothing without a positive brand Id. The product filter always asks for
         /// available items, whatever product type is passed in.
         /// </summary>
-        private List<TalleTor.Constants.CommonMstData> GetItemMstDataListByCommonMstDataFormatBasedOnBrand(
+        private List<PrivoLia.CommonMstData> GetItemMstDataListByCommonMstDataFormatBasedOnBrand(
             TalleTor.LandevelEnums.MstTypeId mstType,
             TalleTor.LandevelEnums.MasterType productType,
             string text,
             long brandId)
         {
-            List<TalleTor.Constants.CommonMstData> list = new List<TalleTor.Constants.CommonMstData>();
+            List<PrivoLia.CommonMstData> list = new List<PrivoLia.CommonMstData>();
 
             if (brandId > 0)
             {
                 XElement xEle = new XElement(
                  "ProductsData",
-                       new XAttribute(TalleTor.LandevelEnums.DbAttributes.BarcodeTypeId, Convert.ToInt32(TalleTor.LandevelEnums.BarcodeTypeId.AvailableItems)),
+                       new XAttribute(TalleTor.LandevelEnums.DbAttributes.BarcodeTypeId, Convert.ToInt32(PrivoLia.BarcodeTypeId.AvailableItems)),
                        new XAttribute(TalleTor.LandevelEnums.DbAttributes.TypeId, Convert.ToInt32(mstType)),
                        new XAttribute(TalleTor.LandevelEnums.DbAttributes.Name, text),
                        new XAttribute(TalleTor.LandevelEnums.DbAttributes.BrandId, brandId));
@@ -314,9 +314,9 @@ namespace GarlaRex.Helpers
         /// other product types get every master of the type. The parent Id is not part of the
         /// request.
         /// </summary>
-        private List<TalleTor.Constants.CommonMstData> GetItemMstDataListByCommonMstDataFormat(TalleTor.LandevelEnums.MstTypeId mstType, TalleTor.LandevelEnums.MasterType productType, string p, long parentId, long locationId)
+        private List<PrivoLia.CommonMstData> GetItemMstDataListByCommonMstDataFormat(TalleTor.LandevelEnums.MstTypeId mstType, TalleTor.LandevelEnums.MasterType productType, string p, long parentId, long locationId)
         {
-            List<TalleTor.Constants.CommonMstData> list = new List<TalleTor.Constants.CommonMstData>();
+            List<PrivoLia.CommonMstData> list = new List<PrivoLia.CommonMstData>();
             string result = string.Empty;
 
             XElement xEle = new XElement(
@@ -330,7 +330,7 @@ namespace GarlaRex.Helpers
             if (TalleTor.LandevelEnums.MasterType.CommonProductList == productType)
             {
                 XElement xEle1 = new XElement("BarcodeData");
-                xEle1.Add(new XAttribute(TalleTor.LandevelEnums.DbAttributes.BarcodeTypeId, Convert.ToInt32(TalleTor.LandevelEnums.BarcodeTypeId.AvailableItems)));
+                xEle1.Add(new XAttribute(TalleTor.LandevelEnums.DbAttributes.BarcodeTypeId, Convert.ToInt32(PrivoLia.BarcodeTypeId.AvailableItems)));
 
                 xEle.Add(xEle1);
             }
@@ -413,7 +413,7 @@ namespace GarlaRex.Helpers
         /// <summary>
         /// Wraps a single master type in a one-item list so the list overload does the work.
         /// </summary>
-        private List<TalleTor.Constants.MstType> GetItemMstDataListByMstTypeDataFormat(TalleTor.LandevelEnums.MstTypeId mstType, TalleTor.LandevelEnums.MasterType productType, string text, long parentId)
+        private List<PrivoLia.MstType> GetItemMstDataListByMstTypeDataFormat(TalleTor.LandevelEnums.MstTypeId mstType, TalleTor.LandevelEnums.MasterType productType, string text, long parentId)
         {
             var list = new List<int>();
             list.Add(Convert.ToInt32(mstType));
@@ -422,9 +422,9 @@ namespace GarlaRex.Helpers
 
             return listData;
         }
-        private List<TalleTor.Constants.MstType> GetItemMstDataListByMstTypeDataFormat(List<int> mstTypeList, TalleTor.LandevelEnums.MasterType productType, string text, long parentId)
+        private List<PrivoLia.MstType> GetItemMstDataListByMstTypeDataFormat(List<int> mstTypeList, TalleTor.LandevelEnums.MasterType productType, string text, long parentId)
         {
-            var list = new List<TalleTor.Constants.MstType>();
+            var list = new List<PrivoLia.MstType>();
             list = lh.GetCommonMasterListInMstTypeDataFormat(mstTypeList, productType, text);
             return list;
         }
@@ -433,7 +433,7 @@ namespace GarlaRex.Helpers
         /// The parent Id list is cast to object so the call goes to the public overload that takes
         /// object. Without the cast the call would bind to a different overload or fail to compile.
         /// </summary>
-        private List<TalleTor.Constants.CommonMstData> GetItemMstDataListByCommonMstDataFormat(TalleTor.LandevelEnums.MstTypeId mstType, TalleTor.LandevelEnums.MasterType productType, string text, List<long> parentsIdList)
+        private List<PrivoLia.CommonMstData> GetItemMstDataListByCommonMstDataFormat(TalleTor.LandevelEnums.MstTypeId mstType, TalleTor.LandevelEnums.MasterType productType, string text, List<long> parentsIdList)
         {
             var list = new List<int>();
             list.Add(Convert.ToInt32(mstType));
@@ -443,9 +443,9 @@ namespace GarlaRex.Helpers
             return listData;
         }
 
-        public List<TalleTor.Constants.CommonMstData> GetItemMstDataListByCommonMstDataFormat(List<int> mstTypeList, TalleTor.LandevelEnums.MasterType productType, string text, object parentsIdList)
+        public List<PrivoLia.CommonMstData> GetItemMstDataListByCommonMstDataFormat(List<int> mstTypeList, TalleTor.LandevelEnums.MasterType productType, string text, object parentsIdList)
         {
-            var list = new List<TalleTor.Constants.CommonMstData>();
+            var list = new List<PrivoLia.CommonMstData>();
             list = lh.GetCommonMasterListByParentIdInCommonMstDataFormat(mstTypeList, productType, text, parentsIdList);
             return list;
         }
@@ -454,7 +454,7 @@ namespace GarlaRex.Helpers
         /// Here the long parent Id binds to the private list overload taking a long, not the object
         /// one above.
         /// </summary>
-        private List<TalleTor.Constants.CommonMstData> GetItemMstDataListByCommonMstDataFormat(TalleTor.LandevelEnums.MstTypeId mstType, TalleTor.LandevelEnums.MasterType productType, string text, long parentId)
+        private List<PrivoLia.CommonMstData> GetItemMstDataListByCommonMstDataFormat(TalleTor.LandevelEnums.MstTypeId mstType, TalleTor.LandevelEnums.MasterType productType, string text, long parentId)
         {
             var list = new List<int>();
             list.Add(Convert.ToInt32(mstType));
@@ -464,19 +464,19 @@ namespace GarlaRex.Helpers
             return listData;
         }
 
-        private List<TalleTor.Constants.CommonMstData> GetMstDataListByCommonMstDataFormatByPriceList(TalleTor.LandevelEnums.MstTypeId mstType, TalleTor.LandevelEnums.MasterType productType, string text, long priceListId, List<long> parentIdList)
+        private List<PrivoLia.CommonMstData> GetMstDataListByCommonMstDataFormatByPriceList(TalleTor.LandevelEnums.MstTypeId mstType, TalleTor.LandevelEnums.MasterType productType, string text, long priceListId, List<long> parentIdList)
         {
             var list = lh.GetProductCommonMasterListInCommonMstDataFormatByPriceList(Convert.ToInt32(mstType), productType, text, priceListId, parentIdList);
             return list;
         }
-        private List<TalleTor.Constants.CommonMstData> GetMstDataListByCommonMstDataFormatByParty(TalleTor.LandevelEnums.MstTypeId mstType, TalleTor.LandevelEnums.MasterType productType, string text, long priceListId, List<long> parentIdList)
+        private List<PrivoLia.CommonMstData> GetMstDataListByCommonMstDataFormatByParty(TalleTor.LandevelEnums.MstTypeId mstType, TalleTor.LandevelEnums.MasterType productType, string text, long priceListId, List<long> parentIdList)
         {
             var list = lh.GetProductCommonMasterListInCommonMstDataFormatByParty(Convert.ToInt32(mstType), productType, text, priceListId, parentIdList);
             return list;
         }
-        private List<TalleTor.Constants.CommonMstData> GetItemMstDataListByCommonMstDataFormat(List<int> mstTypeList, TalleTor.LandevelEnums.MasterType productType, string text, long parentId)
+        private List<PrivoLia.CommonMstData> GetItemMstDataListByCommonMstDataFormat(List<int> mstTypeList, TalleTor.LandevelEnums.MasterType productType, string text, long parentId)
         {
-            var list = new List<TalleTor.Constants.CommonMstData>();
+            var list = new List<PrivoLia.CommonMstData>();
             list = lh.GetCommonMasterListInCommonMstDataFormat(mstTypeList, productType, text, parentId);
             return list;
         }
@@ -489,7 +489,7 @@ namespace GarlaRex.Helpers
         /// These education lookups pass one master type, despite the parameter name, together with
         /// the branch, class and academic year filters.
         /// </summary>
-        private List<TalleTor.Constants.CommonMstData> GetItemMstDataListByCommonMstDataFormatForBranchAndClassWiseForEducation(
+        private List<PrivoLia.CommonMstData> GetItemMstDataListByCommonMstDataFormatForBranchAndClassWiseForEducation(
             TalleTor.LandevelEnums.MstTypeId mstTypeList,
             TalleTor.LandevelEnums.MasterType productType,
             string text,
@@ -497,7 +497,7 @@ namespace GarlaRex.Helpers
             long classId,
             long academicYearId)
         {
-            var list = new List<TalleTor.Constants.CommonMstData>();
+            var list = new List<PrivoLia.CommonMstData>();
 
             list = lh.GetCommonMasterListInCommonMstDataFormatForBranchAndClassWiseForEducation(
                 mstTypeList, productType, text, branchId, classId, academicYearId);
@@ -505,13 +505,13 @@ namespace GarlaRex.Helpers
             return list;
         }
 
-        private List<TalleTor.Constants.CommonMstData> GetItemMstDataListByCommonMstDataFormatForBranchWiseForEducation(
+        private List<PrivoLia.CommonMstData> GetItemMstDataListByCommonMstDataFormatForBranchWiseForEducation(
             TalleTor.LandevelEnums.MstTypeId mstTypeList,
             TalleTor.LandevelEnums.MasterType productType,
             string text,
             long branchId)
         {
-            var list = new List<TalleTor.Constants.CommonMstData>();
+            var list = new List<PrivoLia.CommonMstData>();
 
             list = lh.GetCommonMasterListInCommonMstDataFormatForBranchWiseForEducation(
                 mstTypeList, productType, text, branchId);
@@ -519,12 +519,12 @@ namespace GarlaRex.Helpers
             return list;
         }
 
-        private List<TalleTor.Constants.CommonMstData> GetItemMstDataListByCommonMstDataFormatForBranchWise(
+        private List<PrivoLia.CommonMstData> GetItemMstDataListByCommonMstDataFormatForBranchWise(
             List<int> mstTypeList,
             TalleTor.LandevelEnums.MasterType productType,
             string text, long parentId, long branchId)
         {
-            var list = new List<TalleTor.Constants.CommonMstData>();
+            var list = new List<PrivoLia.CommonMstData>();
 
             list = lh.GetCommonMasterListInCommonMstDataFormatForBranchWise(
                 mstTypeList, productType, text, parentId, branchId);
@@ -532,9 +532,9 @@ namespace GarlaRex.Helpers
             return list;
         }
 
-        private List<TalleTor.Constants.CommonMstData> GetMstDataListByCommonMstDataFormatForBranchAndClassWiseForEducation(TalleTor.LandevelEnums.MstTypeId mstTypeList, TalleTor.LandevelEnums.MasterType productType, string text, long branchId, long classId, long academicYearId)
+        private List<PrivoLia.CommonMstData> GetMstDataListByCommonMstDataFormatForBranchAndClassWiseForEducation(TalleTor.LandevelEnums.MstTypeId mstTypeList, TalleTor.LandevelEnums.MasterType productType, string text, long branchId, long classId, long academicYearId)
         {
-            var list = new List<TalleTor.Constants.CommonMstData>();
+            var list = new List<PrivoLia.CommonMstData>();
 
             list = lh.GetCommonMasterListInCommonMstDataFormatForBranchAndClassWiseForEducation(
                 mstTypeList, productType, text, branchId, classId, academicYearId);
@@ -542,9 +542,9 @@ namespace GarlaRex.Helpers
             return list;
         }
 
-        private List<TalleTor.Constants.CommonMstData> GetMstDataListByCommonMstDataFormatForBranchWiseForEducation(TalleTor.LandevelEnums.MstTypeId mstTypeList, TalleTor.LandevelEnums.MasterType productType, string text, long branchId)
+        private List<PrivoLia.CommonMstData> GetMstDataListByCommonMstDataFormatForBranchWiseForEducation(TalleTor.LandevelEnums.MstTypeId mstTypeList, TalleTor.LandevelEnums.MasterType productType, string text, long branchId)
         {
-            var list = new List<TalleTor.Constants.CommonMstData>();
+            var list = new List<PrivoLia.CommonMstData>();
 
             list = lh.GetCommonMasterListInCommonMstDataFormatForBranchWiseForEducation(
                 mstTypeList, productType, text, branchId);
@@ -554,9 +554,9 @@ namespace GarlaRex.Helpers
         #endregion
 
         #region Customer Search
-        private List<TalleTor.Constants.CommonMstData> GetCommonMstListLoadingFromPartiesForSearch(string text, TalleTor.LandevelEnums.MstTypeId typeId)
+        private List<PrivoLia.CommonMstData> GetCommonMstListLoadingFromPartiesForSearch(string text, TalleTor.LandevelEnums.MstTypeId typeId)
         {
-            var list = new List<TalleTor.Constants.CommonMstData>();
+            var list = new List<PrivoLia.CommonMstData>();
 
             try
             {
@@ -595,9 +595,9 @@ namespace GarlaRex.Helpers
 
             return list;
         }
-        private List<TalleTor.Constants.PartyMstData> UserWiseBranchListLoadingForSearch(string text)
+        private List<PrivoLia.PartyMstData> UserWiseBranchListLoadingForSearch(string text)
         {
-            var list = new List<TalleTor.Constants.PartyMstData>();
+            var list = new List<PrivoLia.PartyMstData>();
 
             try
             {
@@ -634,9 +634,9 @@ namespace GarlaRex.Helpers
         /// Searches parties of one type by name prefix. Failures and empty replies both give an
         /// empty list.
         /// </summary>
-        public List<TalleTor.Constants.PartyMstData> PartyListLoadingForSearch(string text, TalleTor.LandevelEnums.MstTypeId typeId)
+        public List<PrivoLia.PartyMstData> PartyListLoadingForSearch(string text, TalleTor.LandevelEnums.MstTypeId typeId)
         {
-            var list = new List<TalleTor.Constants.PartyMstData>();
+            var list = new List<PrivoLia.PartyMstData>();
 
             try
             {
@@ -669,9 +669,9 @@ namespace GarlaRex.Helpers
             return list;
         }
 
-        public List<TalleTor.Constants.PartyMstData> PartyListLoadingForSearch(string text, List<int> typeList)
+        public List<PrivoLia.PartyMstData> PartyListLoadingForSearch(string text, List<int> typeList)
         {
-            var list = new List<TalleTor.Constants.PartyMstData>();
+            var list = new List<PrivoLia.PartyMstData>();
 
             try
             {
@@ -717,9 +717,9 @@ namespace GarlaRex.Helpers
         /// MstId, and reloads without a positive Id, are skipped rather than failing the whole
         /// list.
         /// </summary>
-        public List<TalleTor.Constants.CommonMstData> GetPayLocationsBasedOnBranchId(long branchId)
+        public List<PrivoLia.CommonMstData> GetPayLocationsBasedOnBranchId(long branchId)
         {
-            var list = new List<TalleTor.Constants.CommonMstData>();
+            var list = new List<PrivoLia.CommonMstData>();
 
             if (branchId > 0)
             {
@@ -757,9 +757,9 @@ namespace GarlaRex.Helpers
         /// Rows without it are skipped, and a non-positive pay location Id returns an empty list
         /// without a call.
         /// </summary>
-        public List<TalleTor.Constants.CommonMstData> GetEmployeesListBasedOnPayLocationId(long payLocationId)
+        public List<PrivoLia.CommonMstData> GetEmployeesListBasedOnPayLocationId(long payLocationId)
         {
-            var list = new List<TalleTor.Constants.CommonMstData>();
+            var list = new List<PrivoLia.CommonMstData>();
 
             if (payLocationId > 0)
             {

@@ -621,7 +621,7 @@ namespace GarlaRex.Helpers
                 resultMsg = dch.GetResultFromDataBase(spName, xElement, TalleTor.LandevelEnums.TransType.RetriveVoucherDataForDelete.ToString());
                 // commonMstData starts as a fresh instance, so its Id is 0 unless a contra account
                 // is found below.
-                TalleTor.Constants.CommonMstData commonMstData = new TalleTor.Constants.CommonMstData();
+                PrivoLia.CommonMstData commonMstData = new PrivoLia.CommonMstData();
                 if (!string.IsNullOrEmpty(resultMsg))
                 {
                     XElement transXEle = XElement.Parse(resultMsg);

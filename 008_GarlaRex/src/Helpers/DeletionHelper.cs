@@ -225,7 +225,7 @@ namespace GarlaRex.Helpers
                 // deletion never fails because of logging.
                 if (!string.IsNullOrEmpty(editResult))
                 {
-                    TalleTor.Helpers.TrailVersionHelper _trailDetails = new TalleTor.Helpers.TrailVersionHelper();
+                    PrivoLia.TrailVersionHelper _trailDetails = new PrivoLia.TrailVersionHelper();
                     XElement editData = XElement.Parse(editResult);
                     XElement DeletionRes = _trailDetails.GetXElementDataByGivenTableNameInBaseDirectory("TransactionsDeletionLog.xml");
                     // The log is appended to the existing root, or a TransactionsDeletion root is

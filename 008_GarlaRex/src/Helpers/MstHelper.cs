@@ -105,7 +105,7 @@ namespace GarlaRex.Helpers
         /// <summary>
         /// Only baseData.Id is sent along with the new name. No other field of baseData is used.
         /// </summary>
-        public string RenameDataProcess(string newName, TalleTor.Constants.CommonMstData baseData)
+        public string RenameDataProcess(string newName, PrivoLia.CommonMstData baseData)
         {
             XElement data = new XElement("Mst",
                                           new XElement("MstData",
@@ -464,14 +464,14 @@ namespace GarlaRex.Helpers
             return data;
         }
 
-        private XElement PrepareParentXelement(List<TalleTor.DataModel.SectionSelectionCommonMstData> parentIdList, string str)
+        private XElement PrepareParentXelement(List<PrivoLia.SectionSelectionCommonMstData> parentIdList, string str)
         {
             XElement data = new XElement("Mst", new XAttribute("Name", str));
-            foreach (TalleTor.DataModel.SectionSelectionCommonMstData item in parentIdList)
+            foreach (PrivoLia.SectionSelectionCommonMstData item in parentIdList)
             {
                 // Each item is cast to CommonMstData to get its Id, so it must be that type at
                 // runtime or the cast throws.
-                XElement innerData = new XElement("MstData", new XAttribute("MstId", ((TalleTor.Constants.CommonMstData)item).Id));
+                XElement innerData = new XElement("MstData", new XAttribute("MstId", ((PrivoLia.CommonMstData)item).Id));
                 data.Add(innerData);
             }
             return data;
@@ -487,7 +487,7 @@ namespace GarlaRex.Helpers
         {
             // Without a non-empty selection list, the lookup falls back to listing by typeId and
             // name.
-            List<TalleTor.DataModel.SectionSelectionCommonMstData> parentIdList = parentsId as List<TalleTor.DataModel.SectionSelectionCommonMstData>;
+            List<PrivoLia.SectionSelectionCommonMstData> parentIdList = parentsId as List<PrivoLia.SectionSelectionCommonMstData>;
             if (parentIdList != null && parentIdList.Count > 0)
             {
                 XElement data = PrepareParentXelement(parentIdList, str);

@@ -222,13 +222,13 @@ namespace GarlaRex.Helpers
                 Type t = prop.PropertyType;
                 if (t.Name == "CommonMstData")
                 {
-                    var subPropVal = (TalleTor.Constants.CommonMstData)prop.GetValue(obj, null);
+                    var subPropVal = (PrivoLia.CommonMstData)prop.GetValue(obj, null);
                     if (subPropVal != null)
                         return subPropVal.Name;
                 }
                 else if (t.Name == "PartyMstData")
                 {
-                    var subPropVal = (TalleTor.Constants.PartyMstData)prop.GetValue(obj, null);
+                    var subPropVal = (PrivoLia.PartyMstData)prop.GetValue(obj, null);
                     if (subPropVal != null)
                         return subPropVal.BaseData.Name;
                 }
@@ -262,13 +262,13 @@ namespace GarlaRex.Helpers
                 Type t = prop.PropertyType;
                 if (t.Name == "CommonMstData")
                 {
-                    var subPropVal = (TalleTor.Constants.CommonMstData)prop.GetValue(obj, null);
+                    var subPropVal = (PrivoLia.CommonMstData)prop.GetValue(obj, null);
                     if (subPropVal != null)
                         return subPropVal.Name;
                 }
                 else if (t.Name == "PartyMstData")
                 {
-                    var subPropVal = (TalleTor.Constants.PartyMstData)prop.GetValue(obj, null);
+                    var subPropVal = (PrivoLia.PartyMstData)prop.GetValue(obj, null);
                     if (subPropVal != null)
                         return subPropVal.BaseData.Name;
                 }

@@ -24,7 +24,7 @@ namespace GarlaRex.UserReports
     {
         #region Variables And Declarations
 
-        public TalleTor.DataModel.ReportConfigurationHeaderData headerData;
+        public PrivoLia.ReportConfigurationHeaderData headerData;
         public List<LandevelMenuItemData> headerReportsList;
         public List<CommonMstData> headerUserslist;
 

@@ -205,12 +205,12 @@ namespace TalleTor.Constants
         {
             try
             {
-                var intToEnum = Enum.ToObject(typeof(FusilEnums.Module), value);
+                var intToEnum = Enum.ToObject(typeof(TalleTor.LandevelEnums.Module), value);
                 if (intToEnum != null)
                 {
                     // Enum.GetName returns null for an undefined value, so GetField throws and the
                     // catch above turns that into an empty string.
-                    FieldInfo field = Enum.ToObject(typeof(FusilEnums.Module), value).GetType().GetField(Enum.GetName(typeof(FusilEnums.Module), intToEnum));
+                    FieldInfo field = Enum.ToObject(typeof(TalleTor.LandevelEnums.Module), value).GetType().GetField(Enum.GetName(typeof(TalleTor.LandevelEnums.Module), intToEnum));
                     if (field != null)
                     {
                         DescriptionAttribute[] attributes = (DescriptionAttribute[])field.GetCustomAttributes(typeof(DescriptionAttribute), false);

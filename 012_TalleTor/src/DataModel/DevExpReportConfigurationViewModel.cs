@@ -22,7 +22,7 @@ namespace TalleTor.DataModel {
         }
 
         public List<CommonMstData> GetUsersRoleList() {
-            var userdata = LoginUserSession._LoginMstDataList.Where(x => x.TypeId.Equals(Convert.ToInt32(LandevelEnums.MstTypeId.UserRoles))).ToList();
+            var userdata = LoginUserSession._LoginMstDataList.Where(x => x.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.UserRoles))).ToList();
             var admin = new CommonMstData(1, "Administrators");
             // Administrators, with id 1, is always listed first, ahead of the session's roles.
             userdata.Insert(0, admin);

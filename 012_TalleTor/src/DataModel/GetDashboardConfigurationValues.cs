@@ -121,7 +121,7 @@ namespace TalleTor.DataModel
                                                 }
                                                 else
                                                 {
-                                                    periodTypeId = Convert.ToInt64(FusilEnums.PeriodType.AsAtDate);
+                                                    periodTypeId = Convert.ToInt64(TalleTor.LandevelEnums.PeriodType.AsAtDate);
                                                 }
 
                                                 // Keys are matched case-sensitively and must be
@@ -291,7 +291,7 @@ namespace TalleTor.DataModel
             if (periodTypeId > 0)
                 d.PeriodType.Id = periodTypeId;
             else
-                d.PeriodType.Id = Convert.ToInt64(FusilEnums.PeriodType.AsAtDate);
+                d.PeriodType.Id = Convert.ToInt64(TalleTor.LandevelEnums.PeriodType.AsAtDate);
             LoginUserSession._dashBoardConfigDataList.Add(d);
         }
 
@@ -309,12 +309,12 @@ namespace TalleTor.DataModel
             string fromDate = LoginUserSession._defaultDate.ToString("yyyy-MM-dd");
             string toDate = DateTime.Now.ToString("yyyy-MM-dd");
 
-            if (periodTypeId == Convert.ToInt64(FusilEnums.PeriodType.CurrentDate))
+            if (periodTypeId == Convert.ToInt64(TalleTor.LandevelEnums.PeriodType.CurrentDate))
             {
                 fromDate = DateTime.Now.ToString("yyyy-MM-dd");
                 toDate = DateTime.Now.ToString("yyyy-MM-dd");
             }
-            else if (periodTypeId == Convert.ToInt64(FusilEnums.PeriodType.CurrentMonth))
+            else if (periodTypeId == Convert.ToInt64(TalleTor.LandevelEnums.PeriodType.CurrentMonth))
             {
                 DateTime date = DateTime.Today;
                 fromDate = new DateTime(date.Year, date.Month, 1).ToString("yyyy-MM-dd");
@@ -322,7 +322,7 @@ namespace TalleTor.DataModel
                 // so future-dated documents in the month are included.
                 toDate = new DateTime(date.Year, date.Month, DateTime.DaysInMonth(date.Year, date.Month)).ToString("yyyy-MM-dd");
             }
-            else if (periodTypeId == Convert.ToInt64(FusilEnums.PeriodType.CurrentWeek))
+            else if (periodTypeId == Convert.ToInt64(TalleTor.LandevelEnums.PeriodType.CurrentWeek))
             {
                 DateTime date = DateTime.Today;
                 DateTime weekStart = DateTime.Today;
@@ -332,7 +332,7 @@ namespace TalleTor.DataModel
                 fromDate = weekStart.ToString("yyyy-MM-dd");
                 toDate = DateTime.Now.ToString("yyyy-MM-dd");
             }
-            else if (periodTypeId == Convert.ToInt64(FusilEnums.PeriodType.CurrentYear))
+            else if (periodTypeId == Convert.ToInt64(TalleTor.LandevelEnums.PeriodType.CurrentYear))
             {
                 int year = DateTime.Now.Year;
                 fromDate = year.ToString() + "-01-01";
@@ -369,18 +369,18 @@ namespace TalleTor.DataModel
             string fromDate = LoginUserSession._defaultDate.ToString("yyyy-MM-dd");
             string toDate = DateTime.Now.ToString("yyyy-MM-dd");
 
-            if (periodTypeId == Convert.ToInt64(FusilEnums.PeriodType.CurrentDate))
+            if (periodTypeId == Convert.ToInt64(TalleTor.LandevelEnums.PeriodType.CurrentDate))
             {
                 fromDate = DateTime.Now.ToString("yyyy-MM-dd");
                 toDate = DateTime.Now.ToString("yyyy-MM-dd");
             }
-            else if (periodTypeId == Convert.ToInt64(FusilEnums.PeriodType.CurrentMonth))
+            else if (periodTypeId == Convert.ToInt64(TalleTor.LandevelEnums.PeriodType.CurrentMonth))
             {
                 DateTime date = DateTime.Today;
                 fromDate = new DateTime(date.Year, date.Month, 1).ToString("yyyy-MM-dd");
                 toDate = new DateTime(date.Year, date.Month, DateTime.DaysInMonth(date.Year, date.Month)).ToString("yyyy-MM-dd");
             }
-            else if (periodTypeId == Convert.ToInt64(FusilEnums.PeriodType.CurrentWeek))
+            else if (periodTypeId == Convert.ToInt64(TalleTor.LandevelEnums.PeriodType.CurrentWeek))
             {
                 DateTime date = DateTime.Today;
                 DateTime weekStart = DateTime.Today;
@@ -388,7 +388,7 @@ namespace TalleTor.DataModel
                 fromDate = weekStart.ToString("yyyy-MM-dd");
                 toDate = DateTime.Now.ToString("yyyy-MM-dd");
             }
-            else if (periodTypeId == Convert.ToInt64(FusilEnums.PeriodType.CurrentYear))
+            else if (periodTypeId == Convert.ToInt64(TalleTor.LandevelEnums.PeriodType.CurrentYear))
             {
                 int year = DateTime.Now.Year;
                 fromDate = year.ToString() + "-01-01";
@@ -441,7 +441,7 @@ namespace TalleTor.DataModel
                     if (periodTypeId > 0)
                         dcb.PeriodType.Id = periodTypeId;
                     else
-                        dcb.PeriodType.Id = Convert.ToInt64(FusilEnums.PeriodType.AsAtDate);
+                        dcb.PeriodType.Id = Convert.ToInt64(TalleTor.LandevelEnums.PeriodType.AsAtDate);
                     LoginUserSession._dashBoardConfigDataList.Add(dcb);
                 }
             }
@@ -473,7 +473,7 @@ namespace TalleTor.DataModel
                     if (periodTypeId > 0)
                         dcb.PeriodType.Id = periodTypeId;
                     else
-                        dcb.PeriodType.Id = Convert.ToInt64(FusilEnums.PeriodType.AsAtDate);
+                        dcb.PeriodType.Id = Convert.ToInt64(TalleTor.LandevelEnums.PeriodType.AsAtDate);
                     LoginUserSession._dashBoardConfigDataList.Add(dcb);
                 }
             }
@@ -541,18 +541,18 @@ namespace TalleTor.DataModel
         {
             string fromDate = LoginUserSession._defaultDate.ToString("yyyy-MM-dd");
             string toDate = DateTime.Now.ToString("yyyy-MM-dd");
-            if (periodTypeId == Convert.ToInt64(FusilEnums.PeriodType.CurrentDate))
+            if (periodTypeId == Convert.ToInt64(TalleTor.LandevelEnums.PeriodType.CurrentDate))
             {
                 fromDate = DateTime.Now.ToString("yyyy-MM-dd");
                 toDate = DateTime.Now.ToString("yyyy-MM-dd");
             }
-            else if (periodTypeId == Convert.ToInt64(FusilEnums.PeriodType.CurrentMonth))
+            else if (periodTypeId == Convert.ToInt64(TalleTor.LandevelEnums.PeriodType.CurrentMonth))
             {
                 DateTime date = DateTime.Today;
                 fromDate = new DateTime(date.Year, date.Month, 1).ToString("yyyy-MM-dd");
                 toDate = new DateTime(date.Year, date.Month, DateTime.DaysInMonth(date.Year, date.Month)).ToString("yyyy-MM-dd");
             }
-            else if (periodTypeId == Convert.ToInt64(FusilEnums.PeriodType.CurrentWeek))
+            else if (periodTypeId == Convert.ToInt64(TalleTor.LandevelEnums.PeriodType.CurrentWeek))
             {
                 DateTime date = DateTime.Today;
                 DateTime weekStart = DateTime.Today;
@@ -560,7 +560,7 @@ namespace TalleTor.DataModel
                 fromDate = weekStart.ToString("yyyy-MM-dd");
                 toDate = DateTime.Now.ToString("yyyy-MM-dd");
             }
-            else if (periodTypeId == Convert.ToInt64(FusilEnums.PeriodType.CurrentYear))
+            else if (periodTypeId == Convert.ToInt64(TalleTor.LandevelEnums.PeriodType.CurrentYear))
             {
                 int year = DateTime.Now.Year;
                 fromDate = year.ToString() + "-01-01";
@@ -599,18 +599,18 @@ namespace TalleTor.DataModel
             string fromDate = LoginUserSession._defaultDate.ToString("yyyy-MM-dd");
             string toDate = DateTime.Now.ToString("yyyy-MM-dd");
 
-            if (periodTypeId == Convert.ToInt64(FusilEnums.PeriodType.CurrentDate))
+            if (periodTypeId == Convert.ToInt64(TalleTor.LandevelEnums.PeriodType.CurrentDate))
             {
                 fromDate = DateTime.Now.ToString("yyyy-MM-dd");
                 toDate = DateTime.Now.ToString("yyyy-MM-dd");
             }
-            else if (periodTypeId == Convert.ToInt64(FusilEnums.PeriodType.CurrentMonth))
+            else if (periodTypeId == Convert.ToInt64(TalleTor.LandevelEnums.PeriodType.CurrentMonth))
             {
                 DateTime date = DateTime.Today;
                 fromDate = new DateTime(date.Year, date.Month, 1).ToString("yyyy-MM-dd");
                 toDate = new DateTime(date.Year, date.Month, DateTime.DaysInMonth(date.Year, date.Month)).ToString("yyyy-MM-dd");
             }
-            else if (periodTypeId == Convert.ToInt64(FusilEnums.PeriodType.CurrentWeek))
+            else if (periodTypeId == Convert.ToInt64(TalleTor.LandevelEnums.PeriodType.CurrentWeek))
             {
                 DateTime date = DateTime.Today;
                 DateTime weekStart = DateTime.Today;
@@ -618,7 +618,7 @@ namespace TalleTor.DataModel
                 fromDate = weekStart.ToString("yyyy-MM-dd");
                 toDate = DateTime.Now.ToString("yyyy-MM-dd");
             }
-            else if (periodTypeId == Convert.ToInt64(FusilEnums.PeriodType.CurrentYear))
+            else if (periodTypeId == Convert.ToInt64(TalleTor.LandevelEnums.PeriodType.CurrentYear))
             {
                 int year = DateTime.Now.Year;
                 fromDate = year.ToString() + "-01-01";
@@ -656,18 +656,18 @@ namespace TalleTor.DataModel
             string fromDate = LoginUserSession._defaultDate.ToString("yyyy-MM-dd");
             string toDate = DateTime.Now.ToString("yyyy-MM-dd");
 
-            if (periodTypeId == Convert.ToInt64(FusilEnums.PeriodType.CurrentDate))
+            if (periodTypeId == Convert.ToInt64(TalleTor.LandevelEnums.PeriodType.CurrentDate))
             {
                 fromDate = DateTime.Now.ToString("yyyy-MM-dd");
                 toDate = DateTime.Now.ToString("yyyy-MM-dd");
             }
-            else if (periodTypeId == Convert.ToInt64(FusilEnums.PeriodType.CurrentMonth))
+            else if (periodTypeId == Convert.ToInt64(TalleTor.LandevelEnums.PeriodType.CurrentMonth))
             {
                 DateTime date = DateTime.Today;
                 fromDate = new DateTime(date.Year, date.Month, 1).ToString("yyyy-MM-dd");
                 toDate = new DateTime(date.Year, date.Month, DateTime.DaysInMonth(date.Year, date.Month)).ToString("yyyy-MM-dd");
             }
-            else if (periodTypeId == Convert.ToInt64(FusilEnums.PeriodType.CurrentWeek))
+            else if (periodTypeId == Convert.ToInt64(TalleTor.LandevelEnums.PeriodType.CurrentWeek))
             {
                 DateTime date = DateTime.Today;
                 DateTime weekStart = DateTime.Today;
@@ -675,7 +675,7 @@ namespace TalleTor.DataModel
                 fromDate = weekStart.ToString("yyyy-MM-dd");
                 toDate = DateTime.Now.ToString("yyyy-MM-dd");
             }
-            else if (periodTypeId == Convert.ToInt64(FusilEnums.PeriodType.CurrentYear))
+            else if (periodTypeId == Convert.ToInt64(TalleTor.LandevelEnums.PeriodType.CurrentYear))
             {
                 int year = DateTime.Now.Year;
                 fromDate = year.ToString() + "-01-01";
@@ -708,18 +708,18 @@ namespace TalleTor.DataModel
             string fromDate = LoginUserSession._defaultDate.ToString("yyyy-MM-dd");
             string toDate = DateTime.Now.ToString("yyyy-MM-dd");
 
-            if (periodTypeId == Convert.ToInt64(FusilEnums.PeriodType.CurrentDate))
+            if (periodTypeId == Convert.ToInt64(TalleTor.LandevelEnums.PeriodType.CurrentDate))
             {
                 fromDate = DateTime.Now.ToString("yyyy-MM-dd");
                 toDate = DateTime.Now.ToString("yyyy-MM-dd");
             }
-            else if (periodTypeId == Convert.ToInt64(FusilEnums.PeriodType.CurrentMonth))
+            else if (periodTypeId == Convert.ToInt64(TalleTor.LandevelEnums.PeriodType.CurrentMonth))
             {
                 DateTime date = DateTime.Today;
                 fromDate = new DateTime(date.Year, date.Month, 1).ToString("yyyy-MM-dd");
                 toDate = new DateTime(date.Year, date.Month, DateTime.DaysInMonth(date.Year, date.Month)).ToString("yyyy-MM-dd");
             }
-            else if (periodTypeId == Convert.ToInt64(FusilEnums.PeriodType.CurrentWeek))
+            else if (periodTypeId == Convert.ToInt64(TalleTor.LandevelEnums.PeriodType.CurrentWeek))
             {
                 DateTime date = DateTime.Today;
                 DateTime weekStart = DateTime.Today;
@@ -727,7 +727,7 @@ namespace TalleTor.DataModel
                 fromDate = weekStart.ToString("yyyy-MM-dd");
                 toDate = DateTime.Now.ToString("yyyy-MM-dd");
             }
-            else if (periodTypeId == Convert.ToInt64(FusilEnums.PeriodType.CurrentYear))
+            else if (periodTypeId == Convert.ToInt64(TalleTor.LandevelEnums.PeriodType.CurrentYear))
             {
                 int year = DateTime.Now.Year;
                 fromDate = year.ToString() + "-01-01";

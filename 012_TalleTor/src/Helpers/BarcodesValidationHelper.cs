@@ -9,10 +9,10 @@ namespace TalleTor.Helpers
 
         public bool ValidationForAllBarcodeTypes(Int64 IsSerialNoProduct)
         {
-            if ((IsSerialNoProduct.Equals(Convert.ToInt32(FusilEnums.BarcodeTypeId.SerialNoBarcodeProduct)) ||
-            IsSerialNoProduct.Equals(Convert.ToInt32(FusilEnums.BarcodeTypeId.ManualBarcodeProduct)) ||
-            IsSerialNoProduct.Equals(Convert.ToInt32(FusilEnums.BarcodeTypeId.BatchBarcodeProduct)) ||
-            IsSerialNoProduct.Equals(Convert.ToInt32(FusilEnums.BarcodeTypeId.BatchBarcodeWithPLU))) || IsSerialNoProduct.Equals(Convert.ToInt32(FusilEnums.BarcodeTypeId.ThanBarcodeProduct)))
+            if ((IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.SerialNoBarcodeProduct)) ||
+            IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.ManualBarcodeProduct)) ||
+            IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.BatchBarcodeProduct)) ||
+            IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.BatchBarcodeWithPLU))) || IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.ThanBarcodeProduct)))
                 return true;
             else
                 return false;
@@ -20,10 +20,10 @@ namespace TalleTor.Helpers
 
         public bool ValidationForSerialAndBatchBarcodeTypes(Int64 IsSerialNoProduct)
         {
-            if ((IsSerialNoProduct.Equals(Convert.ToInt32(FusilEnums.BarcodeTypeId.SerialNoBarcodeProduct)) ||
+            if ((IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.SerialNoBarcodeProduct)) ||
 
-            IsSerialNoProduct.Equals(Convert.ToInt32(FusilEnums.BarcodeTypeId.BatchBarcodeProduct)) ||
-            IsSerialNoProduct.Equals(Convert.ToInt32(FusilEnums.BarcodeTypeId.BatchBarcodeWithPLU))) || IsSerialNoProduct.Equals(Convert.ToInt32(FusilEnums.BarcodeTypeId.ThanBarcodeProduct)))
+            IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.BatchBarcodeProduct)) ||
+            IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.BatchBarcodeWithPLU))) || IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.ThanBarcodeProduct)))
                 return true;
             else
                 return false;
@@ -31,8 +31,8 @@ namespace TalleTor.Helpers
         public bool ValidationForBatchBarcodeTypes(Int64 IsSerialNoProduct)
         {
             if ((
-            IsSerialNoProduct.Equals(Convert.ToInt32(FusilEnums.BarcodeTypeId.BatchBarcodeProduct)) ||
-            IsSerialNoProduct.Equals(Convert.ToInt32(FusilEnums.BarcodeTypeId.BatchBarcodeWithPLU))) || IsSerialNoProduct.Equals(Convert.ToInt32(FusilEnums.BarcodeTypeId.ThanBarcodeProduct)))
+            IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.BatchBarcodeProduct)) ||
+            IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.BatchBarcodeWithPLU))) || IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.ThanBarcodeProduct)))
                 return true;
             else
                 return false;
@@ -41,10 +41,10 @@ namespace TalleTor.Helpers
         {
             if ((
 
-            IsSerialNoProduct.Equals(Convert.ToInt32(FusilEnums.BarcodeTypeId.BatchBarcodeProduct)) ||
-            IsSerialNoProduct.Equals(Convert.ToInt32(FusilEnums.BarcodeTypeId.BatchBarcodeWithPLU)) || IsSerialNoProduct.Equals(Convert.ToInt32(FusilEnums.BarcodeTypeId.ThanBarcodeProduct))) ||
+            IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.BatchBarcodeProduct)) ||
+            IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.BatchBarcodeWithPLU)) || IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.ThanBarcodeProduct))) ||
 
-            IsSerialNoProduct.Equals(Convert.ToInt32(FusilEnums.BarcodeTypeId.ManualBarcodeProduct)))
+            IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.ManualBarcodeProduct)))
                 return true;
             else
                 return false;
@@ -53,9 +53,9 @@ namespace TalleTor.Helpers
         public bool ValidationForSerialAndManualBarcodeTypes(Int64 IsSerialNoProduct)
         {
             if (
-            IsSerialNoProduct.Equals(Convert.ToInt32(FusilEnums.BarcodeTypeId.SerialNoBarcodeProduct)) ||
+            IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.SerialNoBarcodeProduct)) ||
 
-            IsSerialNoProduct.Equals(Convert.ToInt32(FusilEnums.BarcodeTypeId.ManualBarcodeProduct)))
+            IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.ManualBarcodeProduct)))
                 return true;
             else
                 return false;

@@ -238,9 +238,9 @@ namespace TalleTor.Helpers
             string optionName = string.Empty;
             foreach (XElement OptionDataXEle in optionsDataXEle.Elements())
             {
-                if (OptionDataXEle.Attribute(FusilEnums.InputKeys.OptionName.ToString()) != null)
+                if (OptionDataXEle.Attribute(TalleTor.FusilEnums.InputKeys.OptionName.ToString()) != null)
                 {
-                    optionName = OptionDataXEle.Attribute(FusilEnums.InputKeys.OptionName.ToString()).Value;
+                    optionName = OptionDataXEle.Attribute(TalleTor.FusilEnums.InputKeys.OptionName.ToString()).Value;
                 }
                 if (!string.IsNullOrEmpty(optionName))
                 {
@@ -290,10 +290,10 @@ namespace TalleTor.Helpers
           
             if(isUserIdMissing & isPasswordMissing)
             {
-                XElement inputXel = new XElement(FusilEnums.InputKeys.CloudData.ToString(),
-                   new XAttribute(FusilEnums.InputKeys.InstanceName.ToString(), serverName),
-                   new XAttribute(FusilEnums.InputKeys.DatabaseName.ToString(), initialCat));
-                string result = await new TalleTor.Helpers.DataConnHelper().GetXMLResultFromClientAuthDB(FusilEnums.SPName.USP_CheckSubReleaseUpdate.ToString(), inputXel, FusilEnums.TransType.GetCloudCredentials.ToString());
+                XElement inputXel = new XElement(TalleTor.FusilEnums.InputKeys.CloudData.ToString(),
+                   new XAttribute(TalleTor.FusilEnums.InputKeys.InstanceName.ToString(), serverName),
+                   new XAttribute(TalleTor.FusilEnums.InputKeys.DatabaseName.ToString(), initialCat));
+                string result = await new TalleTor.Helpers.DataConnHelper().GetXMLResultFromClientAuthDB(TalleTor.LandevelEnums.SPName.USP_CheckSubReleaseUpdate.ToString(), inputXel, TalleTor.LandevelEnums.TransType.GetCloudCredentials.ToString());
                 if(!string.IsNullOrEmpty(result))
                 {
                     XElement dataXEle = XElement.Parse(result);
@@ -302,8 +302,8 @@ namespace TalleTor.Helpers
                         details.isCloud = true;
                         foreach (XElement CloudDataXEle in dataXEle.Elements())
                         {
-                            string userid = CloudDataXEle.Attribute(FusilEnums.InputKeys.UserId.ToString()).Value;
-                            string password = CloudDataXEle.Attribute(FusilEnums.InputKeys.Password.ToString()).Value;
+                            string userid = CloudDataXEle.Attribute(TalleTor.FusilEnums.InputKeys.UserId.ToString()).Value;
+                            string password = CloudDataXEle.Attribute(TalleTor.FusilEnums.InputKeys.Password.ToString()).Value;
 
                             SqlConnectionStringBuilder cloudBuilder = new SqlConnectionStringBuilder();
                             cloudBuilder.Password = password;

@@ -32,7 +32,7 @@ namespace TalleTor.Helpers
                                             "ParentId",
                                             parentId)));
 
-                string getResult = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_AccMstSearchWithPropBasedonParentId.ToString(),
+                string getResult = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_AccMstSearchWithPropBasedonParentId.ToString(),
                                     rootEle,
                                     LandevelEnums.TransType.GetTop50AccountsListWitPropertiesBasedonParentId.ToString());
 
@@ -94,7 +94,7 @@ namespace TalleTor.Helpers
                 XElement grpIdEle = new XElement("MstGroupData", new XAttribute("GroupId", 0));
                 rootEle.Add(grpIdEle);
 
-                string getResult = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_AccountMstSearch.ToString(), rootEle,
+                string getResult = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_AccountMstSearch.ToString(), rootEle,
                                     LandevelEnums.TransType.GetTop50AccountsListWitPropertiesBasedonParentIdTypeIdGroupId.ToString());
 
                 if (!string.IsNullOrEmpty(getResult))
@@ -137,7 +137,7 @@ namespace TalleTor.Helpers
                     rootEle.Add(parentIdEle);
                 }
 
-                string getResult = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_AccMstSearchWithPropBasedonParentId.ToString(), rootEle,
+                string getResult = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_AccMstSearchWithPropBasedonParentId.ToString(), rootEle,
                                      LandevelEnums.TransType.GetTop50AccountsListWitPropertiesBasedonParentId.ToString());
 
                 if (!string.IsNullOrEmpty(getResult))
@@ -179,7 +179,7 @@ namespace TalleTor.Helpers
                     rootEle.Add(parentIdEle);
                 }
 
-                string getResult = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_MstConfigHelper.ToString(), rootEle,
+                string getResult = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_MstConfigHelper.ToString(), rootEle,
                                     LandevelEnums.TransType.GetTop50MasterBasedOnGroupsWithOutProperties.ToString());
 
                 if (!string.IsNullOrEmpty(getResult))
@@ -224,7 +224,7 @@ namespace TalleTor.Helpers
                     XElement parentIdEle = new XElement("MstData", new XAttribute("ParentId", id));
                     rootEle.Add(parentIdEle);
                 }
-                 string getResult = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_ProductMstGroupWiseFiltering.ToString(), rootEle, LandevelEnums.TransType.GetMstWithProperties.ToString());
+                 string getResult = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_ProductMstGroupWiseFiltering.ToString(), rootEle, LandevelEnums.TransType.GetMstWithProperties.ToString());
                 if (!string.IsNullOrEmpty(getResult))
                 {
                     XElement mstEle = XElement.Parse(getResult);
@@ -250,7 +250,7 @@ namespace TalleTor.Helpers
         /// </summary>
         /// <param name="mstType">mstType</param>
         /// <returns>List of ItemMstData</returns>
-        public List<ItemMstData> GetTop50ProductMastersFromDataBase(LandevelEnums.MstTypeId mstType, LandevelEnums.MasterType productsType)
+        public List<ItemMstData> GetTop50ProductMastersFromDataBase(TalleTor.LandevelEnums.MstTypeId mstType, LandevelEnums.MasterType productsType)
         {
             List<ItemMstData> prdMstData = new List<ItemMstData>();
             // When products are loaded on demand this skips the database entirely and returns an
@@ -279,7 +279,7 @@ namespace TalleTor.Helpers
                 // the three top-50 product lookups send the same request to different procedures.
                 XElement rootEle = GetInputXElementForTop50Masters(mstTypeList, Convert.ToInt32(productsType));
 
-                string getResult = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_ProductMstListWithPro.ToString(), rootEle, 
+                string getResult = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_ProductMstListWithPro.ToString(), rootEle, 
                 LandevelEnums.TransType.GetTop50ProductMstListWithProperties.ToString());
                 if (!string.IsNullOrEmpty(getResult))
                 {
@@ -306,7 +306,7 @@ namespace TalleTor.Helpers
         /// <param name="mstType"></param>
         /// <param name="productsType"></param>
         /// <returns></returns>
-        public List<ItemMstData> GetTop50ItemMstListBySerializedNo(LandevelEnums.MstTypeId mstType, LandevelEnums.MasterType productsType)
+        public List<ItemMstData> GetTop50ItemMstListBySerializedNo(TalleTor.LandevelEnums.MstTypeId mstType, LandevelEnums.MasterType productsType)
         {
             List<ItemMstData> prdMstData = new List<ItemMstData>();
             // Same on-demand rule as GetTop50ProductMastersFromDataBase: with GetProductsOnDemand
@@ -333,7 +333,7 @@ namespace TalleTor.Helpers
             {
                 XElement rootEle = GetInputXElementForTop50Masters(mstTypeList, Convert.ToInt32(productsType));
 
-                string getResult = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_Top50ProductMstBySerializedNos.ToString(), rootEle, 
+                string getResult = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_Top50ProductMstBySerializedNos.ToString(), rootEle, 
                     LandevelEnums.TransType.GetTop50ProductMstListBySerializedNos.ToString());
                 if (!string.IsNullOrEmpty(getResult))
                 {
@@ -360,7 +360,7 @@ namespace TalleTor.Helpers
         /// <param name="mstType"></param>
         /// <param name="productsType"></param>
         /// <returns></returns>
-        public List<ItemMstData> GetTop50ItemMstListByIsInventory(LandevelEnums.MstTypeId mstType, LandevelEnums.MasterType productsType)
+        public List<ItemMstData> GetTop50ItemMstListByIsInventory(TalleTor.LandevelEnums.MstTypeId mstType, LandevelEnums.MasterType productsType)
         {
             List<ItemMstData> prdMstData = new List<ItemMstData>();
             // Same on-demand rule: the database is only queried when products are not loaded on
@@ -387,7 +387,7 @@ namespace TalleTor.Helpers
             {
                 XElement rootEle = GetInputXElementForTop50Masters(mstTypeList, Convert.ToInt32(productsType));
 
-                string getResult = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_Top50ProductMstByIsInventory.ToString(), rootEle, 
+                string getResult = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_Top50ProductMstByIsInventory.ToString(), rootEle, 
                     LandevelEnums.TransType.GetTop50ProductMstListByIsInventory.ToString());
                 if (!string.IsNullOrEmpty(getResult))
                 {
@@ -414,7 +414,7 @@ namespace TalleTor.Helpers
         /// </summary>
         /// <param name="mstType">mstType</param>
         /// <returns>List of PartyMstData</returns>
-        public List<PartyMstData> GetPartyMstListWithProperties(LandevelEnums.MstTypeId mstType, LandevelEnums.MasterType productsType, string name)
+        public List<PartyMstData> GetPartyMstListWithProperties(TalleTor.LandevelEnums.MstTypeId mstType, LandevelEnums.MasterType productsType, string name)
         {            
             // Creating the Instance of List for Master Type(s)
             List<int> mstTypeList = new List<int>();
@@ -445,7 +445,7 @@ namespace TalleTor.Helpers
                 // just like the other party lookups, and any failure gives an empty list.
                 XElement rootEle = GetXElementForProductsWithParentIds(mstTypeList, Convert.ToInt32(masterType), name, parentIdList);
 
-                getResult = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_AccountMstSearchWithProperties.ToString(), rootEle,
+                getResult = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_AccountMstSearchWithProperties.ToString(), rootEle,
                                                       LandevelEnums.TransType.GetAccountsListByParentIdByNameSearch.ToString());
 
                 if (!string.IsNullOrEmpty(getResult))
@@ -490,7 +490,7 @@ namespace TalleTor.Helpers
                 else
                 {
                     XElement rootEle = GetXElementForMastersSerachByGivenAttributes(mstTypeList, Convert.ToInt32(productsType), name);
-                    getResult = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_AccountMstListWithPro.ToString(), rootEle, LandevelEnums.TransType.GetAccountsListWitProperties.ToString());
+                    getResult = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_AccountMstListWithPro.ToString(), rootEle, LandevelEnums.TransType.GetAccountsListWitProperties.ToString());
                 }
 
                 if (!string.IsNullOrEmpty(getResult))
@@ -557,7 +557,7 @@ namespace TalleTor.Helpers
                 else
                 {
                     XElement rootEle = GetXElementForMastersSerachByGivenAttributes(mstTypeList, Convert.ToInt32(productsType), name);
-                    getResult = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_PartyMstSearch.ToString(), rootEle,
+                    getResult = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_PartyMstSearch.ToString(), rootEle,
                         LandevelEnums.TransType.GetPartyMstAccountsByInputText.ToString());
                 }
 
@@ -611,11 +611,11 @@ namespace TalleTor.Helpers
             // to those assigned to this user.
             XElement rootEle = new XElement("Mst",
                                 new XElement("MstData",
-                                    new XAttribute("TypeId", Convert.ToInt32(LandevelEnums.MstTypeId.Branches)),
+                                    new XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Branches)),
                                     new XAttribute("UserId", LoginUserSession._userId),
                                     new XAttribute("Name", name)));
 
-            string getResult = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_AccountMst.ToString(), rootEle,
+            string getResult = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_AccountMst.ToString(), rootEle,
                 LandevelEnums.TransType.GetUserWiseBranchesListForSearch.ToString());
             return getResult;
         }
@@ -630,11 +630,11 @@ namespace TalleTor.Helpers
             // Same input as the non-finance branch lookup; only the procedure differs.
             XElement rootEle = new XElement("Mst",
                                 new XElement("MstData",
-                                    new XAttribute("TypeId", Convert.ToInt32(LandevelEnums.MstTypeId.Branches)),
+                                    new XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Branches)),
                                     new XAttribute("UserId", LoginUserSession._userId),
                                     new XAttribute("Name", name)));
 
-            string getResult = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_TR_Fin_GetBranchListData.ToString(), rootEle,
+            string getResult = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_TR_Fin_GetBranchListData.ToString(), rootEle,
                 LandevelEnums.TransType.GetUserWiseBranchesListForSearch.ToString());
             return getResult;
         }
@@ -650,11 +650,11 @@ namespace TalleTor.Helpers
             // returns branches without properties.
             XElement rootEle = new XElement("Mst",
                                 new XElement("MstData",
-                                    new XAttribute("TypeId", Convert.ToInt32(LandevelEnums.MstTypeId.Branches)),
+                                    new XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Branches)),
                                     new XAttribute("UserId", LoginUserSession._userId),
                                     new XAttribute("Name", name)));
 
-            string getResult = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_UserWiseBranchesListWithoutPro.ToString(), rootEle,
+            string getResult = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_UserWiseBranchesListWithoutPro.ToString(), rootEle,
                 LandevelEnums.TransType.GetUserWiseBranchesListForSearchWithoutProperties.ToString());
             return getResult;
         }
@@ -673,7 +673,7 @@ namespace TalleTor.Helpers
                 // An empty Mst root is sent because the PDC account lookup takes no filters.
                 XElement rootEle = new XElement("Mst");
 
-                string getResult = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_PDCAccount.ToString(), rootEle, LandevelEnums.TransType.GetPDCAccountData.ToString());
+                string getResult = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_PDCAccount.ToString(), rootEle, LandevelEnums.TransType.GetPDCAccountData.ToString());
 
                 if (!string.IsNullOrEmpty(getResult))
                 {
@@ -716,7 +716,7 @@ namespace TalleTor.Helpers
             {
                 XElement rootEle = new XElement("Mst", new XAttribute("MstId", mstId));
 
-                string getResult = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_Production.ToString(), rootEle, LandevelEnums.TransType.GetMstDataUsingFinishProductId.ToString());
+                string getResult = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_Production.ToString(), rootEle, LandevelEnums.TransType.GetMstDataUsingFinishProductId.ToString());
                 if (!string.IsNullOrEmpty(getResult))
                 {
                     XElement mstEle = XElement.Parse(getResult);
@@ -750,7 +750,7 @@ namespace TalleTor.Helpers
             {
                 XElement rootEle = new XElement("Mst", new XAttribute("MstId", mstId));
 
-                string getResult = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_MstDataUsingMstId.ToString(), rootEle, LandevelEnums.TransType.GetMstDataUsingMstId.ToString());
+                string getResult = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_MstDataUsingMstId.ToString(), rootEle, LandevelEnums.TransType.GetMstDataUsingMstId.ToString());
                 if (!string.IsNullOrEmpty(getResult))
                 {
                     XElement mstEle = XElement.Parse(getResult);
@@ -784,7 +784,7 @@ namespace TalleTor.Helpers
             {
                 XElement rootEle = new XElement("Mst", new XAttribute("MstId", mstId));
 
-                string getResult = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_MstDataUsingMstId.ToString(), rootEle, LandevelEnums.TransType.GetMstDataUsingMstIdWithVST.ToString());
+                string getResult = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_MstDataUsingMstId.ToString(), rootEle, LandevelEnums.TransType.GetMstDataUsingMstIdWithVST.ToString());
                 if (!string.IsNullOrEmpty(getResult))
                 {
                     XElement mstEle = XElement.Parse(getResult);
@@ -818,7 +818,7 @@ namespace TalleTor.Helpers
             {
                 XElement rootEle = new XElement("Mst", new XAttribute("Name", name));
 
-                string getResult = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_Tools.ToString(), rootEle, LandevelEnums.TransType.GetMstDataUsingName.ToString());
+                string getResult = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_Tools.ToString(), rootEle, LandevelEnums.TransType.GetMstDataUsingName.ToString());
                 if (!string.IsNullOrEmpty(getResult))
                 {
                     XElement mstEle = XElement.Parse(getResult);
@@ -854,9 +854,9 @@ namespace TalleTor.Helpers
                 // belongs to.
                 XElement rootEle = new XElement("Mst",
                     new XAttribute("Code", code),
-                    new XAttribute("TypeId", Convert.ToInt32(LandevelEnums.MstTypeId.Employees)));
+                    new XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Employees)));
 
-                string getResult = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_PayrollPeriodicAttendence.ToString(), rootEle, LandevelEnums.TransType.GetMstDataUsingCode.ToString());
+                string getResult = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_PayrollPeriodicAttendence.ToString(), rootEle, LandevelEnums.TransType.GetMstDataUsingCode.ToString());
                 if (!string.IsNullOrEmpty(getResult))
                 {
                     XElement mstEle = XElement.Parse(getResult);

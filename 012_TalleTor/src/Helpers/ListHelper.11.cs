@@ -17,7 +17,7 @@ namespace TalleTor.Helpers
         /// CommonMstData when nothing matches or any step throws, so callers must check Id rather
         /// than null.
         /// </summary>
-        public Constants.CommonMstData GetMasterDataFromDataBaseUsingName(string name, int typeId)
+        public PrivoLia.CommonMstData GetMasterDataFromDataBaseUsingName(string name, int typeId)
         {
             TrailVersionHelper tHelper = new TrailVersionHelper();
             CommonMstData retData = new CommonMstData();
@@ -206,7 +206,7 @@ namespace TalleTor.Helpers
         /// Reads alias data for one master id; the id goes to the database as text, unchecked, and
         /// an empty record is returned on no match or on any error.
         /// </summary>
-        public Constants.CommonMstData GetMasterAliasDataFromDataBaseUsingMstId(string mstId)
+        public PrivoLia.CommonMstData GetMasterAliasDataFromDataBaseUsingMstId(string mstId)
         {
             TrailVersionHelper tHelper = new TrailVersionHelper();
             CommonMstData retData = new CommonMstData();
@@ -409,7 +409,7 @@ namespace TalleTor.Helpers
         /// and returned, and after that the already stored instance is returned instead. Null data
         /// or an Id of zero or below is returned as is, and the list is left unchanged.
         /// </summary>
-        public Constants.CommonMstData ValidateWithGivenIdAndList(Constants.CommonMstData data, List<CommonMstData> list)
+        public PrivoLia.CommonMstData ValidateWithGivenIdAndList(PrivoLia.CommonMstData data, List<CommonMstData> list)
         {
             if (data != null && data.Id > 0)
             {
@@ -425,7 +425,7 @@ namespace TalleTor.Helpers
         /// <summary>
         /// Same dedupe keyed on BaseData.Id; data with a null BaseData throws here.
         /// </summary>
-        public Constants.PartyMstData ValidateWithGivenIdAndList(Constants.PartyMstData data, List<PartyMstData> list)
+        public PrivoLia.PartyMstData ValidateWithGivenIdAndList(PrivoLia.PartyMstData data, List<PartyMstData> list)
         {
             if (data != null && data.BaseData.Id > 0)
             {
@@ -441,7 +441,7 @@ namespace TalleTor.Helpers
         /// <summary>
         /// Same dedupe for master types.
         /// </summary>
-        public Constants.MstType ValidateWithGivenIdAndList(Constants.MstType data, List<MstType> list)
+        public PrivoLia.MstType ValidateWithGivenIdAndList(PrivoLia.MstType data, List<MstType> list)
         {
             if (data != null && data.Id > 0)
             {
@@ -458,7 +458,7 @@ namespace TalleTor.Helpers
         /// Looks up the room's type id and resolves it; with a room id of zero or below, or no
         /// reply, an empty record is returned.
         /// </summary>
-        public Constants.CommonMstData GetRoomTypeOfSelectedRoom(long roomId)
+        public PrivoLia.CommonMstData GetRoomTypeOfSelectedRoom(long roomId)
         {
             CommonMstData retData = new CommonMstData();
             if (roomId > 0)
@@ -712,9 +712,9 @@ namespace TalleTor.Helpers
         /// Brand ids of zero or below return an empty list without calling the database. The
         /// request filter uses the raw material barcode type together with the products type.
         /// </summary>
-        public List<Constants.CommonMstData> GetTop50FinishedProductsFromDataBaseBasedOnBrand(long brandId)
+        public List<PrivoLia.CommonMstData> GetTop50FinishedProductsFromDataBaseBasedOnBrand(long brandId)
         {
-            List<Constants.CommonMstData> retData = new List<CommonMstData>();
+            List<PrivoLia.CommonMstData> retData = new List<CommonMstData>();
             if (brandId > 0)
             {
 

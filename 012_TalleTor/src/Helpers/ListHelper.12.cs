@@ -116,7 +116,7 @@ namespace TalleTor.Helpers
             try
             {
                 XElement inputxEle = new XElement("Mst", new XAttribute("PayModeId", payModeId), new XAttribute("BranchId", branchId));
-                string outputXml = dch.GetResultFromDataBase(SPName.USP_ImportVehiclePurchase.ToString(), inputxEle, FusilEnums.TransType.GetMstIdUsingPayModeAndBranchId.ToString());
+                string outputXml = dch.GetResultFromDataBase(SPName.USP_ImportVehiclePurchase.ToString(), inputxEle, TalleTor.LandevelEnums.TransType.GetMstIdUsingPayModeAndBranchId.ToString());
                 if (!string.IsNullOrEmpty(outputXml))
                 {
                     XElement outputXele = XElement.Parse(outputXml);
@@ -190,7 +190,7 @@ namespace TalleTor.Helpers
             try
             {
                 XElement inputxEle = new XElement("Mst", new XAttribute("BranchId", branchId));
-                string outputXml = dch.GetResultFromDataBase(SPName.USP_ImportVehiclePurchase.ToString(), inputxEle, FusilEnums.TransType.GetSalesAccountIdUsingPayModeAndBranchId.ToString());
+                string outputXml = dch.GetResultFromDataBase(SPName.USP_ImportVehiclePurchase.ToString(), inputxEle, TalleTor.LandevelEnums.TransType.GetSalesAccountIdUsingPayModeAndBranchId.ToString());
                 if (!string.IsNullOrEmpty(outputXml))
                 {
                     XElement outputXele = XElement.Parse(outputXml);
@@ -215,7 +215,7 @@ namespace TalleTor.Helpers
             try
             {
                 XElement inputxEle = new XElement("Mst", new XAttribute("BranchId", branchId));
-                string outputXml = dch.GetResultFromDataBase(SPName.USP_ImportVehiclePurchase.ToString(), inputxEle, FusilEnums.TransType.GetSalesAccountIdUsingPayModeAndBranchId.ToString());
+                string outputXml = dch.GetResultFromDataBase(SPName.USP_ImportVehiclePurchase.ToString(), inputxEle, TalleTor.LandevelEnums.TransType.GetSalesAccountIdUsingPayModeAndBranchId.ToString());
                 if (!string.IsNullOrEmpty(outputXml))
                 {
                     XElement outputXele = XElement.Parse(outputXml);
@@ -238,7 +238,7 @@ namespace TalleTor.Helpers
             try
             {
                 XElement inputxEle = new XElement("Mst", new XAttribute("BranchId", branchId));
-                string outputXml = dch.GetResultFromDataBase(SPName.USP_ImportVehiclePurchase.ToString(), inputxEle, FusilEnums.TransType.GetSalesAccountIdUsingPayModeAndBranchId.ToString());
+                string outputXml = dch.GetResultFromDataBase(SPName.USP_ImportVehiclePurchase.ToString(), inputxEle, TalleTor.LandevelEnums.TransType.GetSalesAccountIdUsingPayModeAndBranchId.ToString());
                 if (!string.IsNullOrEmpty(outputXml))
                 {
                     XElement outputXele = XElement.Parse(outputXml);
@@ -266,7 +266,7 @@ namespace TalleTor.Helpers
             if (branchId > 0)
             {
                 XElement inputxEle = new XElement("Mst", new XElement("MstData", new XAttribute("BranchId", branchId), new XAttribute("TypeId", Convert.ToInt32(MstTypeId.EduMgmtStudents))));
-                string outputXml = dch.GetResultFromDataBase(SPName.USP_EduMgmtExamFeeCollection.ToString(), inputxEle, FusilEnums.TransType.GetStudentsFilterList.ToString());
+                string outputXml = dch.GetResultFromDataBase(SPName.USP_EduMgmtExamFeeCollection.ToString(), inputxEle, TalleTor.LandevelEnums.TransType.GetStudentsFilterList.ToString());
                 if (!string.IsNullOrEmpty(outputXml))
                 {
                     XElement outputXele = XElement.Parse(outputXml);
@@ -285,7 +285,7 @@ namespace TalleTor.Helpers
             if (StudentId > 0 && academicId > 0)
             {
                 XElement inputxEle = new XElement("Mst", new XElement("MstData", new XAttribute("StudentId", StudentId), new XAttribute("AcademicYearId", academicId)));
-                string outputXml = dch.GetResultFromDataBase(SPName.USP_EduMgmtExamFeeCollection.ToString(), inputxEle, FusilEnums.TransType.GetStudentsFilterClassList.ToString());
+                string outputXml = dch.GetResultFromDataBase(SPName.USP_EduMgmtExamFeeCollection.ToString(), inputxEle, TalleTor.LandevelEnums.TransType.GetStudentsFilterClassList.ToString());
                 if (!string.IsNullOrEmpty(outputXml))
                 {
                     XElement outputXele = XElement.Parse(outputXml);
@@ -321,7 +321,7 @@ namespace TalleTor.Helpers
             if (branchId > 0)
             {
                 XElement inputxEle = new XElement("Mst", new XElement("MstData", new XAttribute("BranchId", branchId), new XAttribute("TypeId", Convert.ToInt32(MstTypeId.EduMgmtClasses))));
-                string outputXml = dch.GetResultFromDataBase(SPName.USP_ClassMst.ToString(), inputxEle, FusilEnums.TransType.GetClassesListBasedOnBranchId.ToString());
+                string outputXml = dch.GetResultFromDataBase(SPName.USP_ClassMst.ToString(), inputxEle, TalleTor.LandevelEnums.TransType.GetClassesListBasedOnBranchId.ToString());
                 if (!string.IsNullOrEmpty(outputXml))
                 {
                     XElement dataXele = XElement.Parse(outputXml);
@@ -345,7 +345,7 @@ namespace TalleTor.Helpers
             decimal complimentaryAmount = 0;
             XElement inputxEle = new XElement("Mst", new XElement("MstData", new XAttribute("MstId", roomPlanningId)));
             DataConnHelper dch = new DataConnHelper();
-            string outputXml = dch.GetResultFromDataBase(SPName.USP_RoomPlanningMst.ToString(), inputxEle, FusilEnums.TransType.GetComplimentaryAmountByRoomPlanningMst.ToString());
+            string outputXml = dch.GetResultFromDataBase(SPName.USP_RoomPlanningMst.ToString(), inputxEle, TalleTor.LandevelEnums.TransType.GetComplimentaryAmountByRoomPlanningMst.ToString());
             if (!string.IsNullOrEmpty(outputXml))
             {
                 XElement outputXele = XElement.Parse(outputXml);
@@ -369,7 +369,7 @@ namespace TalleTor.Helpers
             decimal Charges = 0;
             XElement inputxEle = new XElement("RoomServices", new XAttribute("ExtraPersons", extraPersons));
             DataConnHelper dch = new DataConnHelper();
-            string outputXml = dch.GetResultFromDataBase(SPName.USP_RoomReservation.ToString(), inputxEle, FusilEnums.TransType.GetHotelSettingsFromGeneralSettings.ToString());
+            string outputXml = dch.GetResultFromDataBase(SPName.USP_RoomReservation.ToString(), inputxEle, TalleTor.LandevelEnums.TransType.GetHotelSettingsFromGeneralSettings.ToString());
             if (!string.IsNullOrEmpty(outputXml))
             {
                 XElement outputXele = XElement.Parse(outputXml);
@@ -435,7 +435,7 @@ namespace TalleTor.Helpers
             CommonMstData cMData = new CommonMstData();
             XElement inputxEle = new XElement("ChitFunds", new XAttribute("Account", 0));
             DataConnHelper dch = new DataConnHelper();
-            string outputXml = dch.GetResultFromDataBase(SPName.USP_ChitFundAuction.ToString(), inputxEle, FusilEnums.TransType.GetChitFundsSettingsFromGeneralSettings.ToString());
+            string outputXml = dch.GetResultFromDataBase(SPName.USP_ChitFundAuction.ToString(), inputxEle, TalleTor.LandevelEnums.TransType.GetChitFundsSettingsFromGeneralSettings.ToString());
             if (!string.IsNullOrEmpty(outputXml))
             {
                 XElement outputXele = XElement.Parse(outputXml);
@@ -461,7 +461,7 @@ namespace TalleTor.Helpers
         {
             List<CommonMstData> rTList = new List<CommonMstData>();
             XElement inputxEle = new XElement("Mst", new XElement("MstData", new XAttribute("TypeId", Convert.ToInt32(MstTypeId.HotelRooms))));
-            string outputXml = dch.GetResultFromDataBase(SPName.USP_RoomCheckIn.ToString(), inputxEle, FusilEnums.TransType.GetAllRooms.ToString());
+            string outputXml = dch.GetResultFromDataBase(SPName.USP_RoomCheckIn.ToString(), inputxEle, TalleTor.LandevelEnums.TransType.GetAllRooms.ToString());
             if (!string.IsNullOrEmpty(outputXml))
             {
                 XElement dataXele = XElement.Parse(outputXml);
@@ -520,7 +520,7 @@ namespace TalleTor.Helpers
             if (LoginUserOptions.SetServerDateAsDate)
             {
                 XElement inputxEle = new XElement("ServerDate");
-                string outputXml = dch.GetResultFromDataBase(SPName.USP_ServerDateAndTime.ToString(), inputxEle, FusilEnums.TransType.GetServerDate.ToString());
+                string outputXml = dch.GetResultFromDataBase(SPName.USP_ServerDateAndTime.ToString(), inputxEle, TalleTor.LandevelEnums.TransType.GetServerDate.ToString());
                 if (!string.IsNullOrEmpty(outputXml))
                 {
                     XElement outputXele = XElement.Parse(outputXml);
@@ -547,7 +547,7 @@ namespace TalleTor.Helpers
             if (LoginUserOptions.SetServerDateAsDate)
             {
                 XElement inputxEle = new XElement("ServerDate");
-                string outputXml = dch.GetResultFromDataBase(SPName.USP_ServerDateAndTime.ToString(), inputxEle, FusilEnums.TransType.GetServerTime.ToString());
+                string outputXml = dch.GetResultFromDataBase(SPName.USP_ServerDateAndTime.ToString(), inputxEle, TalleTor.LandevelEnums.TransType.GetServerTime.ToString());
                 if (!string.IsNullOrEmpty(outputXml))
                 {
                     serverTime = string.Format("{0:HH:mm}", Convert.ToDateTime(outputXml));
@@ -565,7 +565,7 @@ namespace TalleTor.Helpers
             if (LoginUserOptions.SetServerDateAsDate)
             {
                 XElement inputxEle = new XElement("ServerDate");
-                string outputXml = dch.GetResultFromDataBase(SPName.USP_ServerDateAndTime.ToString(), inputxEle, FusilEnums.TransType.GetServerTime.ToString());
+                string outputXml = dch.GetResultFromDataBase(SPName.USP_ServerDateAndTime.ToString(), inputxEle, TalleTor.LandevelEnums.TransType.GetServerTime.ToString());
                 if (!string.IsNullOrEmpty(outputXml))
                 {
                     serverTime = string.Format("{0:HH:mm:ss}", Convert.ToDateTime(outputXml));
@@ -583,7 +583,7 @@ namespace TalleTor.Helpers
         {
             string PreferedNIProduct = string.Empty;
             XElement inputxEle = new XElement("Prefered", new XAttribute("NonInv", ""));
-            string outputXml = dch.GetResultFromDataBase(SPName.USP_GetPreferedNIProduct.ToString(), inputxEle, FusilEnums.TransType.GetPreferedNIProductData.ToString());
+            string outputXml = dch.GetResultFromDataBase(SPName.USP_GetPreferedNIProduct.ToString(), inputxEle, TalleTor.LandevelEnums.TransType.GetPreferedNIProductData.ToString());
             if (!string.IsNullOrEmpty(outputXml))
             {
                 XElement outputXele = XElement.Parse(outputXml);
@@ -607,7 +607,7 @@ namespace TalleTor.Helpers
         {
             int Grace = 0;
             XElement inputxEle = new XElement("RoomType", new XElement("RoomTypeData", new XAttribute("RoomTypeId", roomTypeId)));
-            string outputXml = dch.GetResultFromDataBase(SPName.USP_RoomCheckOut.ToString(), inputxEle, FusilEnums.TransType.GetGraceBasedOnRoomType.ToString());
+            string outputXml = dch.GetResultFromDataBase(SPName.USP_RoomCheckOut.ToString(), inputxEle, TalleTor.LandevelEnums.TransType.GetGraceBasedOnRoomType.ToString());
             if (!string.IsNullOrEmpty(outputXml))
             {
                 XElement outputXele = XElement.Parse(outputXml);
@@ -629,7 +629,7 @@ namespace TalleTor.Helpers
         {
             List<int> ticketNoList = new List<int>();
             XElement inputxEle = new XElement("Data");
-            string outputXml = dch.GetResultFromDataBase(SPName.USP_ChitFundsImport.ToString(), inputxEle, FusilEnums.TransType.GetAllTicketNos.ToString());
+            string outputXml = dch.GetResultFromDataBase(SPName.USP_ChitFundsImport.ToString(), inputxEle, TalleTor.LandevelEnums.TransType.GetAllTicketNos.ToString());
             if (!string.IsNullOrEmpty(outputXml))
             {
                 XElement outputXele = XElement.Parse(outputXml);

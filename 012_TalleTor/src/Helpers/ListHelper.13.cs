@@ -24,7 +24,7 @@ namespace TalleTor.Helpers
             XElement xml_data = new XElement("Empty");
             XElement xmlData = new XElement("OptionsData", new XAttribute("TransId", transId));
 
-            string result = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_ChitFundsImport.ToString(), xmlData, LandevelEnums.TransType.GetDeletedVoucherData.ToString());
+            string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_ChitFundsImport.ToString(), xmlData, LandevelEnums.TransType.GetDeletedVoucherData.ToString());
             if (!string.IsNullOrEmpty(result))
             {
                 xml_data = XElement.Parse(result);
@@ -43,7 +43,7 @@ namespace TalleTor.Helpers
                                             new XElement("VoucherData",
                                                 new XAttribute("TransId", transId)));
 
-            string result = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_ChitFundsImport.ToString(), xmlData, LandevelEnums.TransType.GetVoucherNoByTransId.ToString());
+            string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_ChitFundsImport.ToString(), xmlData, LandevelEnums.TransType.GetVoucherNoByTransId.ToString());
             if (!string.IsNullOrEmpty(result))
             {
                 voucherNo = result;
@@ -63,7 +63,7 @@ namespace TalleTor.Helpers
             XElement xml = new XElement("Mst",
                                         new XAttribute("MstId", partyId));
 
-            string result = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_CustomerAccountMst.ToString(), xml, LandevelEnums.TransType.GetPartyAgentsData.ToString());
+            string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_CustomerAccountMst.ToString(), xml, LandevelEnums.TransType.GetPartyAgentsData.ToString());
             if (!string.IsNullOrEmpty(result))
             {
                 XElement xe = XElement.Parse(result);
@@ -345,12 +345,12 @@ namespace TalleTor.Helpers
         /// </summary>
         public string GetAccountTypeEnumDescriptionByGivenId(int value)
         {
-            Object maritalStatus = Enum.ToObject(typeof(LandevelEnums.AccountType), value);
+            Object maritalStatus = Enum.ToObject(typeof(PrivoLia.AccountType), value);
             try
             {
                 if (maritalStatus != null)
                 {
-                    FieldInfo fi = Enum.ToObject(typeof(LandevelEnums.AccountType), value).GetType().GetField(Enum.GetName(typeof(LandevelEnums.AccountType), maritalStatus));
+                    FieldInfo fi = Enum.ToObject(typeof(PrivoLia.AccountType), value).GetType().GetField(Enum.GetName(typeof(PrivoLia.AccountType), maritalStatus));
                     if (fi != null)
                     {
                         DescriptionAttribute[] attributes = (DescriptionAttribute[])fi.GetCustomAttributes(typeof(DescriptionAttribute), false);
@@ -512,10 +512,10 @@ namespace TalleTor.Helpers
             {
                 try
                 {
-                    Object barcodeType = Enum.ToObject(typeof(LandevelEnums.BarcodeTypeId), bId);
+                    Object barcodeType = Enum.ToObject(typeof(PrivoLia.BarcodeTypeId), bId);
                     if (barcodeType != null)
                     {
-                        FieldInfo fi = barcodeType.GetType().GetField(Enum.GetName(typeof(LandevelEnums.BarcodeTypeId), barcodeType));
+                        FieldInfo fi = barcodeType.GetType().GetField(Enum.GetName(typeof(PrivoLia.BarcodeTypeId), barcodeType));
                         if (fi != null)
                         {
                             DescriptionAttribute[] attributes = (DescriptionAttribute[])fi.GetCustomAttributes(typeof(DescriptionAttribute), false);
@@ -545,7 +545,7 @@ namespace TalleTor.Helpers
             DateTime dateTime = DateTime.Now;
             XElement xmlData = new XElement("ServerDate");
 
-            string result = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_ServerDateAndTime.ToString(), xmlData, LandevelEnums.TransType.GetServerDate.ToString());
+            string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_ServerDateAndTime.ToString(), xmlData, LandevelEnums.TransType.GetServerDate.ToString());
             if (!string.IsNullOrEmpty(result))
             {
                 XElement xe = XElement.Parse(result);
@@ -562,7 +562,7 @@ namespace TalleTor.Helpers
             return dateTime;
         }
 
-        public List<PartyMstData> GetTotalPartyMstDataList(LandevelEnums.MstTypeId type)
+        public List<PartyMstData> GetTotalPartyMstDataList(TalleTor.LandevelEnums.MstTypeId type)
         {
             List<PartyMstData> list = new List<PartyMstData>();
 
@@ -570,7 +570,7 @@ namespace TalleTor.Helpers
                                             new XElement("PartyMstData",
                                                 new XAttribute("TypeId", Convert.ToInt32(type))));
 
-            string result = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_WA_Tools.ToString(), xmlData, LandevelEnums.TransType.GetTotalPartyMstDataList.ToString());
+            string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_WA_Tools.ToString(), xmlData, LandevelEnums.TransType.GetTotalPartyMstDataList.ToString());
             if (!string.IsNullOrEmpty(result))
             {
                 XElement xe = XElement.Parse(result);
@@ -648,7 +648,7 @@ namespace TalleTor.Helpers
                     XElement xmlData = GetXElementForMastersSerachByGivenAttributesForParty(mstType, Convert.ToInt32(masterType),
                                 name, partyId, parentIdList);
                     if (parentIdList != null && parentIdList.Count > 0)
-                        result = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_IC_ProdMstByParentIdByParty.ToString(),
+                        result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_IC_ProdMstByParentIdByParty.ToString(),
                                    xmlData, LandevelEnums.TransType.GetProductListByParentIdAndPartyId.ToString());
                     break;
             }

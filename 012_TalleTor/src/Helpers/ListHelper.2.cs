@@ -242,25 +242,25 @@ namespace TalleTor.Helpers
         /// EffectiveFrom, TaxClassId and TaxRateId are all required; ids that are not in the
         /// session cache give empty CommonMstData values.
         /// </summary>
-        public DataModel.ProductTaxesData GetTaxesData(XElement dataXEle)
+        public PrivoLia.ProductTaxesData GetTaxesData(XElement dataXEle)
         {
-            DataModel.ProductTaxesData data = new DataModel.ProductTaxesData();
+            PrivoLia.ProductTaxesData data = new PrivoLia.ProductTaxesData();
             data.EffectiveFrom = Convert.ToDateTime(dataXEle.Attribute("EffectiveFrom").Value);
             data.TaxClass = GetCommonMstData(dataXEle.Attribute("TaxClassId").Value);
             data.TaxRate = GetCommonMstData(dataXEle.Attribute("TaxRateId").Value);
             return data;
         }
 
-        public DataModel.ApplicableVoucherTypeData GetApplicableVoucherTypesData(XElement dataXEle)
+        public PrivoLia.ApplicableVoucherTypeData GetApplicableVoucherTypesData(XElement dataXEle)
         {
-            DataModel.ApplicableVoucherTypeData data = new DataModel.ApplicableVoucherTypeData();
+            PrivoLia.ApplicableVoucherTypeData data = new PrivoLia.ApplicableVoucherTypeData();
             data.VoucherType = GetCommonMstData(dataXEle.Attribute("VoucherTypeId").Value);
             return data;
         }
 
-        public DataModel.AccountsMstApplicableBranchesData GetApplicableBranchesData(XElement dataXEle)
+        public PrivoLia.AccountsMstApplicableBranchesData GetApplicableBranchesData(XElement dataXEle)
         {
-            DataModel.AccountsMstApplicableBranchesData data = new DataModel.AccountsMstApplicableBranchesData();
+            PrivoLia.AccountsMstApplicableBranchesData data = new PrivoLia.AccountsMstApplicableBranchesData();
             // Both branch attributes are optional, so a branch entry may carry only an id, only a
             // name, or neither.
             if (dataXEle.Attribute("BranchId") != null)

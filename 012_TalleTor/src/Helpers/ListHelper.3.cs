@@ -339,12 +339,12 @@ namespace TalleTor.Helpers
                     // when branch-wise accounts are on.
                     if (branch.Id > 0)
                     {
-                        XElement xEle = GetXElementForMastersSerachByGivenAttributesForBranchWise(mstTypeList, Convert.ToInt32(FusilEnums.MasterType.Masters),
+                        XElement xEle = GetXElementForMastersSerachByGivenAttributesForBranchWise(mstTypeList, Convert.ToInt32(TalleTor.LandevelEnums.MasterType.Masters),
                                        name, branch.Id);
                         // The stored procedure name and transaction type are passed as enum names
                         // via ToString, so renaming those enum members changes the request.
-                        string responseData = dch.GetResultFromDataBase(FusilEnums.SPName.USP_IC_ProdCmnMstListForBranchWise.ToString(), xEle,
-                            FusilEnums.TransType.GetCommonMstListForBranchWise.ToString());
+                        string responseData = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_IC_ProdCmnMstListForBranchWise.ToString(), xEle,
+                            TalleTor.LandevelEnums.TransType.GetCommonMstListForBranchWise.ToString());
                         if (!string.IsNullOrEmpty(responseData))
                         {
                             XElement xEleResp = cmh.ConvertStringToXElement(responseData);
@@ -414,10 +414,10 @@ namespace TalleTor.Helpers
                         // builder as the list-of-types overload can be used.
                         List<int> mstTypeList = new List<int>();
                         mstTypeList.Add(mstType);
-                        XElement xEle = GetXElementForMastersSerachByGivenAttributesForBranchWise(mstTypeList, Convert.ToInt32(FusilEnums.MasterType.Masters),
+                        XElement xEle = GetXElementForMastersSerachByGivenAttributesForBranchWise(mstTypeList, Convert.ToInt32(TalleTor.LandevelEnums.MasterType.Masters),
                                        name, branch.Id);
-                        string responseData = dch.GetResultFromDataBase(FusilEnums.SPName.USP_IC_ProdCmnMstListForBranchWise.ToString(), xEle,
-                            FusilEnums.TransType.GetCommonMstListForBranchWise.ToString());
+                        string responseData = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_IC_ProdCmnMstListForBranchWise.ToString(), xEle,
+                            TalleTor.LandevelEnums.TransType.GetCommonMstListForBranchWise.ToString());
                         if (!string.IsNullOrEmpty(responseData))
                         {
                             XElement xEleResp = cmh.ConvertStringToXElement(responseData);
@@ -566,24 +566,24 @@ namespace TalleTor.Helpers
                 // stored procedure receives all four as separate rows under a single Login root.
                 XElement xEle = new XElement("Login");
 
-                XElement xEleData = new XElement("LoginData", new XAttribute("BarcodeTypeId", Convert.ToInt32(FusilEnums.BarcodeTypeId.SerialNoBarcodeProduct)),
-                  new XAttribute("TypeId", Convert.ToInt32(FusilEnums.MstTypeId.Products)));
+                XElement xEleData = new XElement("LoginData", new XAttribute("BarcodeTypeId", Convert.ToInt32(PrivoLia.BarcodeTypeId.SerialNoBarcodeProduct)),
+                  new XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Products)));
 
-                XElement xEleData1 = new XElement("LoginData", new XAttribute("BarcodeTypeId", Convert.ToInt32(FusilEnums.BarcodeTypeId.ManualBarcodeProduct)),
-                  new XAttribute("TypeId", Convert.ToInt32(FusilEnums.MstTypeId.Products)));
+                XElement xEleData1 = new XElement("LoginData", new XAttribute("BarcodeTypeId", Convert.ToInt32(PrivoLia.BarcodeTypeId.ManualBarcodeProduct)),
+                  new XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Products)));
 
-                XElement xEleData2 = new XElement("LoginData", new XAttribute("BarcodeTypeId", Convert.ToInt32(FusilEnums.BarcodeTypeId.BatchBarcodeProduct)),
-                 new XAttribute("TypeId", Convert.ToInt32(FusilEnums.MstTypeId.Products)));
+                XElement xEleData2 = new XElement("LoginData", new XAttribute("BarcodeTypeId", Convert.ToInt32(PrivoLia.BarcodeTypeId.BatchBarcodeProduct)),
+                 new XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Products)));
 
-                XElement xEleData3 = new XElement("LoginData", new XAttribute("BarcodeTypeId", Convert.ToInt32(FusilEnums.BarcodeTypeId.ThanBarcodeProduct)),
-                 new XAttribute("TypeId", Convert.ToInt32(FusilEnums.MstTypeId.Products)));
+                XElement xEleData3 = new XElement("LoginData", new XAttribute("BarcodeTypeId", Convert.ToInt32(PrivoLia.BarcodeTypeId.ThanBarcodeProduct)),
+                 new XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Products)));
 
                 xEle.Add(xEleData, xEleData1, xEleData2, xEleData3);
                 // This creates its own DataConnHelper rather than using the dch member used by the
                 // branch-wise lookups.
                 DataConnHelper dch = new DataConnHelper();
-                string responseData = dch.GetResultFromDataBase(FusilEnums.SPName.USP_ProductMst.ToString(), xEle,
-                    FusilEnums.TransType.GetWithOutSerialNoProductList.ToString());
+                string responseData = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_ProductMst.ToString(), xEle,
+                    TalleTor.LandevelEnums.TransType.GetWithOutSerialNoProductList.ToString());
                 if (!string.IsNullOrEmpty(responseData))
                 {
                     XElement xEleResponse = cmh.ConvertStringToXElement(responseData);

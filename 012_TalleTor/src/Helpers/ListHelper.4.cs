@@ -39,18 +39,18 @@ namespace TalleTor.Helpers
 
                 XElement inputXEle = new XElement("Login",
                         new XElement("LoginData",
-                            new XAttribute("BarcodeTypeId", Convert.ToInt32(LandevelEnums.BarcodeTypeId.SerialNoBarcodeProduct)),
-                            new XAttribute("TypeId", Convert.ToInt32(LandevelEnums.MstTypeId.Products))),
+                            new XAttribute("BarcodeTypeId", Convert.ToInt32(PrivoLia.BarcodeTypeId.SerialNoBarcodeProduct)),
+                            new XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Products))),
                         new XElement("LoginData",
-                            new XAttribute("BarcodeTypeId", Convert.ToInt32(LandevelEnums.BarcodeTypeId.ManualBarcodeProduct)),
-                            new XAttribute("TypeId", Convert.ToInt32(LandevelEnums.MstTypeId.Products))),
+                            new XAttribute("BarcodeTypeId", Convert.ToInt32(PrivoLia.BarcodeTypeId.ManualBarcodeProduct)),
+                            new XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Products))),
                         new XElement("LoginData",
-                            new XAttribute("BarcodeTypeId", Convert.ToInt32(LandevelEnums.BarcodeTypeId.BatchBarcodeProduct)),
-                            new XAttribute("TypeId", Convert.ToInt32(LandevelEnums.MstTypeId.Products))),
+                            new XAttribute("BarcodeTypeId", Convert.ToInt32(PrivoLia.BarcodeTypeId.BatchBarcodeProduct)),
+                            new XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Products))),
                         inputInventory,
                         new XElement("LoginData",
-                            new XAttribute("BarcodeTypeId", Convert.ToInt32(LandevelEnums.BarcodeTypeId.ThanBarcodeProduct)),
-                            new XAttribute("TypeId", Convert.ToInt32(LandevelEnums.MstTypeId.Products))));
+                            new XAttribute("BarcodeTypeId", Convert.ToInt32(PrivoLia.BarcodeTypeId.ThanBarcodeProduct)),
+                            new XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Products))));
 
                 // The IsNonInventory=1 element goes in only when non-inventory products are not
                 // wanted. So the request carries both 0 and 1 entries in that case, and only the 0
@@ -61,7 +61,7 @@ namespace TalleTor.Helpers
                 // A new DataConnHelper is created here, while other methods use the shared dch
                 // field. Both go through GetResultFromDataBase with the procedure and transaction
                 // names taken from their enum names.
-                string result = new DataConnHelper().GetResultFromDataBase(LandevelEnums.SPName.USP_SerialNoProductList.ToString(),
+                string result = new DataConnHelper().GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_SerialNoProductList.ToString(),
                         inputXEle, LandevelEnums.TransType.GetWithOutSerialNoProductListWithoutProperties.ToString());
                 if (!string.IsNullOrEmpty(result))
                 {
@@ -97,16 +97,16 @@ namespace TalleTor.Helpers
                 // TypeId sits once on the Login root rather than on each LoginData element. The
                 // price-list procedure is given this layout, so keep it when adding barcode types.
                 XElement inputXEle = new XElement("Login",
-                        new XAttribute("TypeId", Convert.ToInt32(LandevelEnums.MstTypeId.Products)),
+                        new XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Products)),
                         new XElement("LoginData",
-                            new XAttribute("BarcodeTypeId", Convert.ToInt32(LandevelEnums.BarcodeTypeId.SerialNoBarcodeProduct))),
+                            new XAttribute("BarcodeTypeId", Convert.ToInt32(PrivoLia.BarcodeTypeId.SerialNoBarcodeProduct))),
                         new XElement("LoginData",
-                            new XAttribute("BarcodeTypeId", Convert.ToInt32(LandevelEnums.BarcodeTypeId.ManualBarcodeProduct))),
+                            new XAttribute("BarcodeTypeId", Convert.ToInt32(PrivoLia.BarcodeTypeId.ManualBarcodeProduct))),
                         new XElement("LoginData",
-                            new XAttribute("BarcodeTypeId", Convert.ToInt32(LandevelEnums.BarcodeTypeId.BatchBarcodeProduct))),
+                            new XAttribute("BarcodeTypeId", Convert.ToInt32(PrivoLia.BarcodeTypeId.BatchBarcodeProduct))),
                         inputInventory,
                         new XElement("LoginData",
-                            new XAttribute("BarcodeTypeId", Convert.ToInt32(LandevelEnums.BarcodeTypeId.ThanBarcodeProduct))));
+                            new XAttribute("BarcodeTypeId", Convert.ToInt32(PrivoLia.BarcodeTypeId.ThanBarcodeProduct))));
 
                 if (!isNonInventroy)
                     inputXEle.Add(excludeNonInventory);
@@ -117,7 +117,7 @@ namespace TalleTor.Helpers
 
                 inputXEle.Add(inputXElement);
 
-                string result = new DataConnHelper().GetResultFromDataBase(LandevelEnums.SPName.USP_IC_WOSerialNoProdMstByPriceList.ToString(),
+                string result = new DataConnHelper().GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_IC_WOSerialNoProdMstByPriceList.ToString(),
                         inputXEle, LandevelEnums.TransType.GetWithOutSerialNoProductListBasedOnPriceList.ToString());
                 if (!string.IsNullOrEmpty(result))
                 {
@@ -147,20 +147,20 @@ namespace TalleTor.Helpers
             {
                 XElement inputXEle = new XElement("Login",
                         new XElement("LoginData",
-                            new XAttribute("BarcodeTypeId", Convert.ToInt32(LandevelEnums.BarcodeTypeId.SerialNoBarcodeProduct)),
-                            new XAttribute("TypeId", Convert.ToInt32(LandevelEnums.MstTypeId.Products))),
+                            new XAttribute("BarcodeTypeId", Convert.ToInt32(PrivoLia.BarcodeTypeId.SerialNoBarcodeProduct)),
+                            new XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Products))),
                         new XElement("LoginData",
-                            new XAttribute("BarcodeTypeId", Convert.ToInt32(LandevelEnums.BarcodeTypeId.ManualBarcodeProduct)),
-                            new XAttribute("TypeId", Convert.ToInt32(LandevelEnums.MstTypeId.Products))),
+                            new XAttribute("BarcodeTypeId", Convert.ToInt32(PrivoLia.BarcodeTypeId.ManualBarcodeProduct)),
+                            new XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Products))),
                         new XElement("LoginData",
-                            new XAttribute("BarcodeTypeId", Convert.ToInt32(LandevelEnums.BarcodeTypeId.BatchBarcodeProduct)),
-                            new XAttribute("TypeId", Convert.ToInt32(LandevelEnums.MstTypeId.Products))),
+                            new XAttribute("BarcodeTypeId", Convert.ToInt32(PrivoLia.BarcodeTypeId.BatchBarcodeProduct)),
+                            new XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Products))),
                         new XElement("LoginData",
-                            new XAttribute("BarcodeTypeId", Convert.ToInt32(LandevelEnums.BarcodeTypeId.ThanBarcodeProduct)),
-                            new XAttribute("TypeId", Convert.ToInt32(LandevelEnums.MstTypeId.Products))),
+                            new XAttribute("BarcodeTypeId", Convert.ToInt32(PrivoLia.BarcodeTypeId.ThanBarcodeProduct)),
+                            new XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Products))),
                         new XElement("InventoryData", new XAttribute("IsNonInventory", 0)));
 
-                string result = new DataConnHelper().GetResultFromDataBase(LandevelEnums.SPName.USP_SerialNoProductList.ToString(),
+                string result = new DataConnHelper().GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_SerialNoProductList.ToString(),
                         inputXEle, LandevelEnums.TransType.GetWithOutSerialNoProductListWithoutProperties.ToString());
                 if (!string.IsNullOrEmpty(result))
                 {
@@ -186,13 +186,13 @@ namespace TalleTor.Helpers
         {
             List<CommonMstData> baseDatas = new List<CommonMstData>();
             XElement inputXEle = new XElement("Login",
-                new XAttribute("TypeId", Convert.ToInt32(LandevelEnums.MstTypeId.Products)),
+                new XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Products)),
                 new XElement("LoginData",
-                    new XAttribute("BarcodeTypeId", Convert.ToInt32(LandevelEnums.BarcodeTypeId.StaticBarcodeProduct))),
+                    new XAttribute("BarcodeTypeId", Convert.ToInt32(PrivoLia.BarcodeTypeId.StaticBarcodeProduct))),
                 new XElement("LoginData",
-                    new XAttribute("BarcodeTypeId", Convert.ToInt32(LandevelEnums.BarcodeTypeId.AlternativeUnitBarcodeProduct))));
+                    new XAttribute("BarcodeTypeId", Convert.ToInt32(PrivoLia.BarcodeTypeId.AlternativeUnitBarcodeProduct))));
 
-            string result = new DataConnHelper().GetResultFromDataBase(LandevelEnums.SPName.USP_IC_StaticAndAltBarcodeProdList.ToString(),
+            string result = new DataConnHelper().GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_IC_StaticAndAltBarcodeProdList.ToString(),
                     inputXEle, LandevelEnums.TransType.GetStaticAndAlternativeBarcodeProductList.ToString());
             if (!string.IsNullOrEmpty(result))
             {
@@ -218,19 +218,19 @@ namespace TalleTor.Helpers
         {
             List<CommonMstData> baseDatas = new List<CommonMstData>();
             XElement inputXEle = new XElement("Login",
-                new XAttribute("TypeId", Convert.ToInt32(LandevelEnums.MstTypeId.Products)),
+                new XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Products)),
                 new XElement("LoginData",
-                    new XAttribute("BarcodeTypeId", Convert.ToInt32(LandevelEnums.BarcodeTypeId.ManualBarcodeProduct))),
+                    new XAttribute("BarcodeTypeId", Convert.ToInt32(PrivoLia.BarcodeTypeId.ManualBarcodeProduct))),
                 new XElement("LoginData",
-                    new XAttribute("BarcodeTypeId", Convert.ToInt32(LandevelEnums.BarcodeTypeId.SerialNoBarcodeProduct))),
+                    new XAttribute("BarcodeTypeId", Convert.ToInt32(PrivoLia.BarcodeTypeId.SerialNoBarcodeProduct))),
                 new XElement("LoginData",
-                    new XAttribute("BarcodeTypeId", Convert.ToInt32(LandevelEnums.BarcodeTypeId.BatchBarcodeProduct))),
+                    new XAttribute("BarcodeTypeId", Convert.ToInt32(PrivoLia.BarcodeTypeId.BatchBarcodeProduct))),
                 new XElement("LoginData",
-                   new XAttribute("BarcodeTypeId", Convert.ToInt32(LandevelEnums.BarcodeTypeId.BatchBarcodeWithPLU))),
+                   new XAttribute("BarcodeTypeId", Convert.ToInt32(PrivoLia.BarcodeTypeId.BatchBarcodeWithPLU))),
                 new XElement("LoginData",
-                    new XAttribute("BarcodeTypeId", Convert.ToInt32(LandevelEnums.BarcodeTypeId.ThanBarcodeProduct))));
+                    new XAttribute("BarcodeTypeId", Convert.ToInt32(PrivoLia.BarcodeTypeId.ThanBarcodeProduct))));
 
-            string result = new DataConnHelper().GetResultFromDataBase(LandevelEnums.SPName.USP_IC_StaticAndAltBarcodeProdList.ToString(),
+            string result = new DataConnHelper().GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_IC_StaticAndAltBarcodeProdList.ToString(),
                     inputXEle, LandevelEnums.TransType.GetStaticAndAlternativeBarcodeProductList.ToString());
             if (!string.IsNullOrEmpty(result))
             {
@@ -333,7 +333,7 @@ namespace TalleTor.Helpers
                 new XElement("MstData",
                     new XAttribute("MstId", id)));
 
-            string result = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_PendingStocks.ToString(), mastXEle, LandevelEnums.TransType.GetSelectdProductData.ToString());
+            string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_PendingStocks.ToString(), mastXEle, LandevelEnums.TransType.GetSelectdProductData.ToString());
             if (!string.IsNullOrEmpty(result))
             {
                 inputXEle = cmh.ConvertStringToXElement(result);
@@ -357,7 +357,7 @@ namespace TalleTor.Helpers
                 new XElement("MstData",
                     new XAttribute("MstId", id)));
 
-            string result = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_PendingStocks.ToString(), mastXEle, LandevelEnums.TransType.GetSelectdProductData.ToString());
+            string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_PendingStocks.ToString(), mastXEle, LandevelEnums.TransType.GetSelectdProductData.ToString());
             if (!string.IsNullOrEmpty(result))
             {
                 inputXEle = cmh.ConvertStringToXElement(result);
@@ -421,7 +421,7 @@ namespace TalleTor.Helpers
             List<ItemMstData> itemMstDatas = new List<ItemMstData>();
             XElement inputXEle = new XElement("Mst",
                                                 new XElement("MstData",
-                                                    new XAttribute("TypeId", Convert.ToInt32(LandevelEnums.MstTypeId.Products)),
+                                                    new XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Products)),
                                                     new XAttribute("Name", name)));
             XElement outputXEle = GetProductXEle(inputXEle);
             if (outputXEle != null)
@@ -444,7 +444,7 @@ namespace TalleTor.Helpers
         /// </summary>
         private XElement GetProductXEle(XElement inputXEle)
         {
-            string result = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_ProductMst.ToString(), inputXEle, LandevelEnums.TransType.GetProductsListSearch.ToString());
+            string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_ProductMst.ToString(), inputXEle, LandevelEnums.TransType.GetProductsListSearch.ToString());
             if (!string.IsNullOrEmpty(result))
             {
                 return XElement.Parse(result);
@@ -454,7 +454,7 @@ namespace TalleTor.Helpers
 
         private XElement GetProductGroupXEle(XElement inputXEle)
         {
-            string result = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_ProductMst.ToString(), inputXEle, LandevelEnums.TransType.GetProductGroupsListSearch.ToString());
+            string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_ProductMst.ToString(), inputXEle, LandevelEnums.TransType.GetProductGroupsListSearch.ToString());
             if (!string.IsNullOrEmpty(result))
             {
                 return XElement.Parse(result);
@@ -496,7 +496,7 @@ namespace TalleTor.Helpers
                                                 new XElement("MstData",
                                                     new XAttribute("TypeId", typeId),
                                                     new XAttribute("Name", name)));
-            string result = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_ProductMst.ToString(), inputXEle, LandevelEnums.TransType.GetAllProductMastersListForSearch.ToString());
+            string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_ProductMst.ToString(), inputXEle, LandevelEnums.TransType.GetAllProductMastersListForSearch.ToString());
             if (!string.IsNullOrEmpty(result))
             {
                 XElement outputXEle = cmh.ConvertStringToXElement(result);
@@ -524,7 +524,7 @@ namespace TalleTor.Helpers
                                                     new XAttribute("TypeId", typeId),
                                                     new XAttribute("Name", name),
                                                     new XAttribute("ParentId", parentId)));
-            string result = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_ProductMst.ToString(), inputXEle, LandevelEnums.TransType.GetProductListForSearchBasedOnGroup.ToString());
+            string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_ProductMst.ToString(), inputXEle, LandevelEnums.TransType.GetProductListForSearchBasedOnGroup.ToString());
             if (!string.IsNullOrEmpty(result))
             {
                 XElement outputXEle = cmh.ConvertStringToXElement(result);
@@ -551,7 +551,7 @@ namespace TalleTor.Helpers
                                                 new XElement("MstData",
                                                     new XAttribute("TypeId", typeId),
                                                     new XAttribute("ParentId", parentId)));
-            string result = dch.GetResultFromDataBase(LandevelEnums.SPName.USP_ProductMst.ToString(), inputXEle, LandevelEnums.TransType.GetTop50ProductsBasedOnGroups.ToString());
+            string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_ProductMst.ToString(), inputXEle, LandevelEnums.TransType.GetTop50ProductsBasedOnGroups.ToString());
             if (!string.IsNullOrEmpty(result))
             {
                 XElement outputXEle = cmh.ConvertStringToXElement(result);

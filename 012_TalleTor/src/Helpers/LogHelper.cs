@@ -43,7 +43,7 @@ namespace TalleTor.Helpers
                             new XAttribute("Status", userLogId),
                             new XAttribute("ShiftId", LoginUserSession._loginShiftIdGeneral));
                     xml_data.Add(xe);
-                    string result = new DataConnHelper().GetResultFromDataBase(LandevelEnums.SPName.USP_UserLog.ToString(), xml_data, LandevelEnums.TransType.InsertUserLogData.ToString());
+                    string result = new DataConnHelper().GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_UserLog.ToString(), xml_data, LandevelEnums.TransType.InsertUserLogData.ToString());
                 }
             }
             catch
@@ -69,7 +69,7 @@ namespace TalleTor.Helpers
                             new XAttribute("MACAddress", GetMACAddress()),
                             new XAttribute("UserName", userName));
                     xml_data.Add(xe);
-                    string result = new DataConnHelper().GetResultFromDataBase(LandevelEnums.SPName.USP_UserLog.ToString(), xml_data, LandevelEnums.TransType.CheckAndInsertUserLogData.ToString());
+                    string result = new DataConnHelper().GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_UserLog.ToString(), xml_data, LandevelEnums.TransType.CheckAndInsertUserLogData.ToString());
                 }
             }
             catch

@@ -90,7 +90,7 @@ namespace TalleTor.SettingsModel
         public List<string> GetIntegrationModeList()
         {
             List<string> integrationModeListList = new List<string>();
-            foreach (Enum entry in Enum.GetValues(typeof(TalleTor.FusilEnums.IntegrationMode)))
+            foreach (Enum entry in Enum.GetValues(typeof(TalleTor.LandevelEnums.IntegrationMode)))
             {
                 integrationModeListList.Add(entry.ToString());
             }
@@ -110,26 +110,26 @@ namespace TalleTor.SettingsModel
 
         public XElement GetPreferencesInputXElementForSave()
         {
-            XElement tranXEle = new XElement(FusilEnums.InputKeys.PreferencesData.ToString(),
-                   new XElement(FusilEnums.InputKeys.Preferences.ToString(),
-               new XAttribute(FusilEnums.InputKeys.MenuItemId.ToString(), _menuItemId),
-               new XAttribute(FusilEnums.InputKeys.TransId.ToString(), _menuItemId),
-               new XAttribute(FusilEnums.InputKeys.UserId.ToString(), _preferData.User.Id),
-               new XAttribute(FusilEnums.InputKeys.DateFormat.ToString(), _preferData.DateFormat),
-               new XAttribute(FusilEnums.InputKeys.QtyDecimalPlaces.ToString(), _preferData.QtyDecimalPlaces),
-               new XAttribute(FusilEnums.InputKeys.RateDecimalPlaces.ToString(), _preferData.RateDecimalPlaces),
-               new XAttribute(FusilEnums.InputKeys.AmountDecimalPlaces.ToString(), _preferData.AmountDecimalPlaces),
-               new XAttribute(FusilEnums.InputKeys.IntegrationMode.ToString(), _preferData.IntegrationMode),
-               new XAttribute(FusilEnums.InputKeys.AmountFormat.ToString(), _preferData.AmountFormat)
+            XElement tranXEle = new XElement(TalleTor.FusilEnums.InputKeys.PreferencesData.ToString(),
+                   new XElement(TalleTor.FusilEnums.InputKeys.Preferences.ToString(),
+               new XAttribute(TalleTor.FusilEnums.InputKeys.MenuItemId.ToString(), _menuItemId),
+               new XAttribute(TalleTor.FusilEnums.InputKeys.TransId.ToString(), _menuItemId),
+               new XAttribute(TalleTor.FusilEnums.InputKeys.UserId.ToString(), _preferData.User.Id),
+               new XAttribute(TalleTor.FusilEnums.InputKeys.DateFormat.ToString(), _preferData.DateFormat),
+               new XAttribute(TalleTor.FusilEnums.InputKeys.QtyDecimalPlaces.ToString(), _preferData.QtyDecimalPlaces),
+               new XAttribute(TalleTor.FusilEnums.InputKeys.RateDecimalPlaces.ToString(), _preferData.RateDecimalPlaces),
+               new XAttribute(TalleTor.FusilEnums.InputKeys.AmountDecimalPlaces.ToString(), _preferData.AmountDecimalPlaces),
+               new XAttribute(TalleTor.FusilEnums.InputKeys.IntegrationMode.ToString(), _preferData.IntegrationMode),
+               new XAttribute(TalleTor.FusilEnums.InputKeys.AmountFormat.ToString(), _preferData.AmountFormat)
                    ));
             return tranXEle;
         }
                
         public XElement GetFilterXElementForPreferences()
         {
-            XElement tranXEle = new XElement(FusilEnums.InputKeys.PreferencesData.ToString(),
-                   new XElement(FusilEnums.InputKeys.Preferences.ToString(),
-               new XAttribute(FusilEnums.InputKeys.UserId.ToString(), _preferData.User.Id)));
+            XElement tranXEle = new XElement(TalleTor.FusilEnums.InputKeys.PreferencesData.ToString(),
+                   new XElement(TalleTor.FusilEnums.InputKeys.Preferences.ToString(),
+               new XAttribute(TalleTor.FusilEnums.InputKeys.UserId.ToString(), _preferData.User.Id)));
             return tranXEle;
         }
 
@@ -137,27 +137,27 @@ namespace TalleTor.SettingsModel
         {
             foreach (XElement PreferencesDataXEle in preferencesDataXEle.Elements())
             {
-                _preferData.DateFormat = PreferencesDataXEle.Attribute(FusilEnums.InputKeys.DateFormat.ToString()).Value;
-                _preferData.QtyDecimalPlaces = PreferencesDataXEle.Attribute(FusilEnums.InputKeys.QtyDecimalPlaces.ToString()).Value;
-                _preferData.RateDecimalPlaces = PreferencesDataXEle.Attribute(FusilEnums.InputKeys.RateDecimalPlaces.ToString()).Value;
-                _preferData.AmountDecimalPlaces = PreferencesDataXEle.Attribute(FusilEnums.InputKeys.AmountDecimalPlaces.ToString()).Value;
-                if (PreferencesDataXEle.Attribute(FusilEnums.InputKeys.IntegrationMode.ToString()) != null)
+                _preferData.DateFormat = PreferencesDataXEle.Attribute(TalleTor.FusilEnums.InputKeys.DateFormat.ToString()).Value;
+                _preferData.QtyDecimalPlaces = PreferencesDataXEle.Attribute(TalleTor.FusilEnums.InputKeys.QtyDecimalPlaces.ToString()).Value;
+                _preferData.RateDecimalPlaces = PreferencesDataXEle.Attribute(TalleTor.FusilEnums.InputKeys.RateDecimalPlaces.ToString()).Value;
+                _preferData.AmountDecimalPlaces = PreferencesDataXEle.Attribute(TalleTor.FusilEnums.InputKeys.AmountDecimalPlaces.ToString()).Value;
+                if (PreferencesDataXEle.Attribute(TalleTor.FusilEnums.InputKeys.IntegrationMode.ToString()) != null)
                 {
-                    _preferData.IntegrationMode = PreferencesDataXEle.Attribute(FusilEnums.InputKeys.IntegrationMode.ToString()).Value;
+                    _preferData.IntegrationMode = PreferencesDataXEle.Attribute(TalleTor.FusilEnums.InputKeys.IntegrationMode.ToString()).Value;
                 }
 
-                if (PreferencesDataXEle.Attribute(FusilEnums.InputKeys.AmountFormat.ToString()) != null)
+                if (PreferencesDataXEle.Attribute(TalleTor.FusilEnums.InputKeys.AmountFormat.ToString()) != null)
                 {
-                    _preferData.AmountFormat = PreferencesDataXEle.Attribute(FusilEnums.InputKeys.AmountFormat.ToString()).Value;
+                    _preferData.AmountFormat = PreferencesDataXEle.Attribute(TalleTor.FusilEnums.InputKeys.AmountFormat.ToString()).Value;
                 }
             }
         }
 
-        public List<Constants.CommonMstData> GetUserList()
+        public List<PrivoLia.CommonMstData> GetUserList()
         {
-            List<Constants.CommonMstData> userList = Constants.LoginUserSession._LoginMstDataList.Where(x => x.TypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.Users))).ToList();
+            List<PrivoLia.CommonMstData> userList = Constants.LoginUserSession._LoginMstDataList.Where(x => x.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Users))).ToList();
 
-            Constants.CommonMstData userData = new Constants.CommonMstData(1, "Administrator");
+            PrivoLia.CommonMstData userData = new PrivoLia.CommonMstData(1, "Administrator");
 
             userList.Insert(0, userData);
             return userList;

@@ -66,7 +66,7 @@ namespace CalneRio.FinMgmtModel
         {
             // Branch and account lists hold at most the top 50 entries per type, so an older saved
             // id may be missing here and will not resolve when an edit is loaded.
-            BranchList = lh.GetTop50PartyMstDataList((int)LandevelEnums.MstTypeId.Branch);
+            BranchList = lh.GetTop50PartyMstDataList((int)TalleTor.LandevelEnums.MstTypeId.Branch);
             //AccountsGroup
             foreach (int item in new LandevelMstTypeGroup().AccountsGroup)
             {
@@ -88,8 +88,8 @@ namespace CalneRio.FinMgmtModel
 
             // Only active finance types and executives whose GroupId is not 1 are offered, so a
             // saved id outside this filter will not resolve when an edit is loaded.
-            FinanceTypeList = LandevelLoginUserSession._LoginMstDataList.Where(x => x.TypeId.Equals((int)LandevelEnums.MstTypeId.FinanceOption) && x.GroupId != 1 && x.Inactive != 1).ToList();
-            ExecutiveList = LandevelLoginUserSession._LoginMstDataList.Where(x => x.TypeId.Equals((int)LandevelEnums.MstTypeId.Executive) && x.GroupId != 1 && x.Inactive != 1).ToList();
+            FinanceTypeList = LandevelLoginUserSession._LoginMstDataList.Where(x => x.TypeId.Equals((int)TalleTor.LandevelEnums.MstTypeId.FinanceOption) && x.GroupId != 1 && x.Inactive != 1).ToList();
+            ExecutiveList = LandevelLoginUserSession._LoginMstDataList.Where(x => x.TypeId.Equals((int)TalleTor.LandevelEnums.MstTypeId.Executive) && x.GroupId != 1 && x.Inactive != 1).ToList();
         }
         #endregion
 

@@ -20,15 +20,15 @@ namespace CalneRio.FinMgmtModel
         /// The accounts and the payment method start as empty PartyMstData instances rather than
         /// null, so bindings to their members work on a new record. The setters still accept null.
         /// </summary>
-        private TalleTor.Constants.PartyMstData chargesAccount = new TalleTor.Constants.PartyMstData();
+        private PrivoLia.PartyMstData chargesAccount = new PrivoLia.PartyMstData();
         private decimal closureCharges = 0;
         private int lateDays = 0;
         private decimal lateChargesRate = 0;
         private decimal lateCharges = 0;
         private decimal penalties = 0;
         private decimal totalAmountDue = 0;
-        private TalleTor.Constants.PartyMstData paymentMethod = new TalleTor.Constants.PartyMstData();
-        private TalleTor.Constants.PartyMstData paymentAccount = new TalleTor.Constants.PartyMstData();
+        private PrivoLia.PartyMstData paymentMethod = new PrivoLia.PartyMstData();
+        private PrivoLia.PartyMstData paymentAccount = new PrivoLia.PartyMstData();
         private decimal amountPaid = 0;
         private string instrumentNo = string.Empty;
         private DateTime instrumentDate = DateTime.Now;
@@ -68,7 +68,7 @@ namespace CalneRio.FinMgmtModel
             }
         }
 
-        public TalleTor.Constants.PartyMstData ChargesAccount
+        public PrivoLia.PartyMstData ChargesAccount
         {
             get { return chargesAccount; }
             set
@@ -146,7 +146,7 @@ namespace CalneRio.FinMgmtModel
                 FirePropertyChanged("TotalAmountDue");
             }
         }
-        public TalleTor.Constants.PartyMstData PaymentMethod
+        public PrivoLia.PartyMstData PaymentMethod
         {
             get { return paymentMethod; }
             set
@@ -155,7 +155,7 @@ namespace CalneRio.FinMgmtModel
                 FirePropertyChanged("PaymentMethod");
             }
         }
-        public TalleTor.Constants.PartyMstData PaymentAccount
+        public PrivoLia.PartyMstData PaymentAccount
         {
             get { return paymentAccount; }
             set

@@ -29,7 +29,7 @@ namespace ZendaVan.BriroRen
         List<string> columnTypeList;
         private ZendaVan.BriroRen.Helpers.UserTransHelper _th;
         private List<FunctionData> funNamesList;
-        private List<TalleTor.Constants.MstType> mstTypeGroupList;
+        private List<PrivoLia.MstType> mstTypeGroupList;
         private List<FToolMstData> treelist;
         private ListViewItem editLvitem;
         private List<string> dataTypeList;
@@ -45,7 +45,7 @@ namespace ZendaVan.BriroRen
             // code and does not bind to it.
             this.wpheader.DataContext = _headerData;
             _th = new Helpers.UserTransHelper();
-            treelist = new List<ZendaVan.BriroRen.Tool.FToolMstData>();
+            treelist = new List<ZendaVan.RenreZaldefen.Tool.FToolMstData>();
            
             // The list has to be loaded before any combos are set up, because treelist is the
             // source that btnFind_Click filters.
@@ -88,9 +88,9 @@ namespace ZendaVan.BriroRen
             return eventTypeList;
         }
 
-        private List<TalleTor.Constants.MstType> GetMstTypeGroupList()
+        private List<PrivoLia.MstType> GetMstTypeGroupList()
         {
-            var list = new List<TalleTor.Constants.MstType>();
+            var list = new List<PrivoLia.MstType>();
             // Distinct keeps a group from showing twice when the source table holds repeated
             // id/name pairs.
             string query = @" select distinct MstTypeGroupId, MstTypeGroupName from dbo." + FTables.MstTypeGroups.ToString();
@@ -102,7 +102,7 @@ namespace ZendaVan.BriroRen
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    TalleTor.Constants.MstType data = new TalleTor.Constants.MstType();
+                    PrivoLia.MstType data = new PrivoLia.MstType();
                     data.Id = Convert.ToInt32(Convert.ToInt32(dt.Rows[i]["MstTypeGroupId"]));
                     data.Name = dt.Rows[i]["MstTypeGroupName"].ToString();
                     list.Add(data);                    

@@ -272,7 +272,7 @@ namespace ZendaVan.BriroRen
              var val = new GetDataBaseResultHelper().GetResultFromDB(query);
             if (!string.IsNullOrEmpty(val))
             {
-                _msgh.MessageBox(TalleTor.FusilEnums.MessageType.ERROR, "Stored Procedure Name Already Existed.");
+                _msgh.MessageBox(TalleTor.LandevelEnums.MessageType.ERROR, "Stored Procedure Name Already Existed.");
                 return false;
             }
             else return true;

@@ -569,8 +569,8 @@ namespace ZendaVan.BriroRen
             }
         }
 
-        private Tool.FToolMstData fillingQueryId = new Tool.FToolMstData();
-        public Tool.FToolMstData FillingQueryId
+        private ZendaVan.RenreZaldefen.Tool.FToolMstData fillingQueryId = new ZendaVan.RenreZaldefen.Tool.FToolMstData();
+        public ZendaVan.RenreZaldefen.Tool.FToolMstData FillingQueryId
         {
             get { return fillingQueryId; }
             set
@@ -580,8 +580,8 @@ namespace ZendaVan.BriroRen
             }
         }
 
-        private Tool.FToolMstData pendingSetoffPosting = new Tool.FToolMstData();
-        public Tool.FToolMstData PendingSetoffPosting
+        private ZendaVan.RenreZaldefen.Tool.FToolMstData pendingSetoffPosting = new ZendaVan.RenreZaldefen.Tool.FToolMstData();
+        public ZendaVan.RenreZaldefen.Tool.FToolMstData PendingSetoffPosting
         {
             get { return pendingSetoffPosting; }
             set
@@ -591,8 +591,8 @@ namespace ZendaVan.BriroRen
             }
         }
 
-        private Tool.FToolMstData pendingType = new Tool.FToolMstData();
-        public Tool.FToolMstData PendingType
+        private ZendaVan.RenreZaldefen.Tool.FToolMstData pendingType = new ZendaVan.RenreZaldefen.Tool.FToolMstData();
+        public ZendaVan.RenreZaldefen.Tool.FToolMstData PendingType
         {
             get { return pendingType; }
             set
@@ -602,8 +602,8 @@ namespace ZendaVan.BriroRen
             }
         }
 
-        private Tool.FToolMstData column = new Tool.FToolMstData();
-        public Tool.FToolMstData Column
+        private ZendaVan.RenreZaldefen.Tool.FToolMstData column = new ZendaVan.RenreZaldefen.Tool.FToolMstData();
+        public ZendaVan.RenreZaldefen.Tool.FToolMstData Column
         {
             get { return column; }
             set
@@ -765,28 +765,28 @@ namespace ZendaVan.BriroRen
                     {
                         if (Column == null)
                         {
-                            Column = new Tool.FToolMstData();
+                            Column = new ZendaVan.RenreZaldefen.Tool.FToolMstData();
                         }
                     }
                     else if (propertyName.Equals("PendingType"))
                     {
                         if (PendingType == null)
                         {
-                            PendingType = new Tool.FToolMstData();
+                            PendingType = new ZendaVan.RenreZaldefen.Tool.FToolMstData();
                         }
                     }
                     else if (propertyName.Equals("FillingQueryId"))
                     {
                         if (FillingQueryId == null)
                         {
-                            FillingQueryId = new Tool.FToolMstData();
+                            FillingQueryId = new ZendaVan.RenreZaldefen.Tool.FToolMstData();
                         }
                     }
                     else if (propertyName.Equals("PendingSetoffPosting"))
                     {
                         if (PendingSetoffPosting == null)
                         {
-                            PendingSetoffPosting = new Tool.FToolMstData();
+                            PendingSetoffPosting = new ZendaVan.RenreZaldefen.Tool.FToolMstData();
                         }
                     }
                     else if (propertyName.Equals("PendingCategory"))

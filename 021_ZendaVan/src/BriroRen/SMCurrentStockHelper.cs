@@ -699,7 +699,7 @@ namespace ZendaVan.BriroRen
             var fq = new ZendaVan.FusilDesigner.GetFusilQueiresHelper();
             // The enum member name is used as the lookup key, so renaming that member changes
             // which stored query is fetched.
-            query = fq.GetFusilQueriesData(TalleTor.FusilEnums.CYRARELQueriesEnum.SMPurchaseRatesWisePLUUpdation.ToString(), menuItemId);
+            query = fq.GetFusilQueriesData(TalleTor.LandevelEnums.CYRARELQueriesEnum.SMPurchaseRatesWisePLUUpdation.ToString(), menuItemId);
             queryData = this.ReplaceValuesForQuery(query, transId, menuItemId, userId, headerData);
             return queryData;
         }

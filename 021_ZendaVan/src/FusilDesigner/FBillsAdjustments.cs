@@ -429,7 +429,7 @@ namespace ZendaVan.FusilDesigner
         public void GetConfigData(object sender)
         {
             FConfigHelper cnh = new FConfigHelper();
-            if (cnh.AssignSubWindowConfiguration(TalleTor.FusilEnums.FOtherTabs.BillsAdjustments, _configData, this))
+            if (cnh.AssignSubWindowConfiguration(TalleTor.LandevelEnums.FOtherTabs.BillsAdjustments, _configData, this))
             {
                 cwin.Close();
                 new FBillsAdjustments(_rowData, _pendingType);

@@ -157,7 +157,7 @@ namespace ZendaVan.FusilDesigner
         public void GetConfigData(object sender)
         {
             FConfigHelper cnh = new FConfigHelper();
-            if (cnh.AssignSubWindowConfiguration(TalleTor.FusilEnums.FOtherTabs.BuyBack, _configData, this))
+            if (cnh.AssignSubWindowConfiguration(TalleTor.LandevelEnums.FOtherTabs.BuyBack, _configData, this))
             {
                 cwin.Close();
                 new FBuyBack(_rowData);

@@ -148,7 +148,7 @@ namespace ZendaVan.FusilDesigner
                 {
                     if(this.message!=null && !string.IsNullOrEmpty(message))
                     {
-                        new CustomMessageBox(TalleTor.FusilEnums.MessageType.OK, message).ShowDialog();
+                        new CustomMessageBox(TalleTor.LandevelEnums.MessageType.OK, message).ShowDialog();
                         new FusilDesignerHelper().HeaderClearProcess(configData);
                         new FusilDesignerHelper().BodyClearProcess(configData);
                     }

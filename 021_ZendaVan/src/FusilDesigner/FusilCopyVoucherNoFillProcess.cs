@@ -27,7 +27,7 @@ namespace ZendaVan.FusilDesigner
             }
             else
             {
-                new CustomMessageBox(TalleTor.FusilEnums.MessageType.OK, "Please enter valid Voucher No.").ShowDialog();
+                new CustomMessageBox(TalleTor.LandevelEnums.MessageType.OK, "Please enter valid Voucher No.").ShowDialog();
                 return 0;
             }
         }

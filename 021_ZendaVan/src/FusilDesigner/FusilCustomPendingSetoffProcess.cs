@@ -232,7 +232,7 @@ namespace ZendaVan.FusilDesigner
                         }
                     }
                     else
-                        new CustomMessageBox(TalleTor.FusilEnums.MessageType.OK, "Please Select Atleast one row.").ShowDialog();
+                        new CustomMessageBox(TalleTor.LandevelEnums.MessageType.OK, "Please Select Atleast one row.").ShowDialog();
 
 
                 }

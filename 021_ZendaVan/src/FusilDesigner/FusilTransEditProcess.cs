@@ -46,7 +46,7 @@ namespace ZendaVan.FusilDesigner
                     transId = transHelpers.VoucherTransIdGetting(editTransWindow.VoucherSeries, editTransWindow.VoucherNo, fmData.MenuItemId);
                     if (transId <= 0)
                     {
-                        CustomMessageBox cMsgBox = new CustomMessageBox(TalleTor.FusilEnums.MessageType.Info, "Please enter valid Voucher No.");
+                        CustomMessageBox cMsgBox = new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Info, "Please enter valid Voucher No.");
                         cMsgBox.ShowDialog();
                         editTransWindow = EditTransactionProcess(fmData, configData, baseTrans, out transId, showWindow);
                     }
@@ -161,15 +161,15 @@ namespace ZendaVan.FusilDesigner
                     {
                         case "Inventory":
 
-                            CustomMessageBox customMessageBox = new CustomMessageBox(TalleTor.FusilEnums.MessageType.Info, "Given voucher Pendings executed '"+ vsno+ "' \n you can not access Inventory values.");
+                            CustomMessageBox customMessageBox = new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Info, "Given voucher Pendings executed '"+ vsno+ "' \n you can not access Inventory values.");
                             customMessageBox.ShowDialog();
                             break;
                         case "Financial":
-                            customMessageBox = new CustomMessageBox(TalleTor.FusilEnums.MessageType.Info, "Given voucher Pendings executed '" + vsno + "' \n you can not access Financial values.");
+                            customMessageBox = new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Info, "Given voucher Pendings executed '" + vsno + "' \n you can not access Financial values.");
                             customMessageBox.ShowDialog();  
                             break;
                         case "InventoryFinancial":
-                            customMessageBox = new CustomMessageBox(TalleTor.FusilEnums.MessageType.Info, "Given voucher Pendings executed '"+ vsno + "' \n you can not access Inventory and Financial values.");
+                            customMessageBox = new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Info, "Given voucher Pendings executed '"+ vsno + "' \n you can not access Inventory and Financial values.");
                             customMessageBox.ShowDialog();
                             break;
                     }
@@ -185,7 +185,7 @@ namespace ZendaVan.FusilDesigner
         private string GetPendingNatureByPendingTypeId(int pendingTypeId,int menuItemId)
         {
             string prtid = string.Empty;
-            TalleTor.FusilEnums.PendingType getPendingType = (TalleTor.FusilEnums.PendingType)pendingTypeId;
+            TalleTor.LandevelEnums.PendingType getPendingType = (TalleTor.LandevelEnums.PendingType)pendingTypeId;
             string result = LoginUserSession.GetEnumDescription(getPendingType);
             if (! string.IsNullOrEmpty(result))
             {
@@ -193,13 +193,13 @@ namespace ZendaVan.FusilDesigner
                 switch (result)
                 {
                     case "1":
-                        prtid = TalleTor.FusilEnums.EditCatogery.Inventory.ToString();
+                        prtid = TalleTor.LandevelEnums.EditCatogery.Inventory.ToString();
                         break;
                     case "2":
-                        prtid = TalleTor.FusilEnums.EditCatogery.Financial.ToString();
+                        prtid = TalleTor.LandevelEnums.EditCatogery.Financial.ToString();
                         break;
                     case "3":
-                        prtid = TalleTor.FusilEnums.EditCatogery.InventoryFinancial.ToString();
+                        prtid = TalleTor.LandevelEnums.EditCatogery.InventoryFinancial.ToString();
                         break;
                 }
             }
@@ -221,10 +221,10 @@ namespace ZendaVan.FusilDesigner
                 switch (databaseresult)
                 {
                     case "1":
-                        result = TalleTor.FusilEnums.EditCatogery.Inventory.ToString();
+                        result = TalleTor.LandevelEnums.EditCatogery.Inventory.ToString();
                         break;
                     case "2":
-                        result = TalleTor.FusilEnums.EditCatogery.Financial.ToString();
+                        result = TalleTor.LandevelEnums.EditCatogery.Financial.ToString();
                         break;
                 }
 
@@ -257,9 +257,9 @@ namespace ZendaVan.FusilDesigner
             if(dt!=null && dt.Rows.Count>0)
             {
                 string voucherSeriesNo = dt.Rows[0]["VSNo"].ToString();
-                CustomMessageBox customMessageBox = new CustomMessageBox(TalleTor.FusilEnums.MessageType.Info, "Given voucher executed in aginest voucher '" + voucherSeriesNo + "' \n you can not access inventory and financial values.");
+                CustomMessageBox customMessageBox = new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Info, "Given voucher executed in aginest voucher '" + voucherSeriesNo + "' \n you can not access inventory and financial values.");
                 customMessageBox.ShowDialog();
-                editPosibilities = TalleTor.FusilEnums.EditCatogery.InventoryFinancial.ToString();
+                editPosibilities = TalleTor.LandevelEnums.EditCatogery.InventoryFinancial.ToString();
             }
             return true;
         }
@@ -322,8 +322,8 @@ namespace ZendaVan.FusilDesigner
             Dictionary<string, object> dict = new Dictionary<string, object>();
             dict.Add(FColumnNames.MenuItemId.ToString(), fmData.MenuItemId);
             dict.Add(FColumnNames.TransId.ToString(), transId);
-            dict.Add(FColumnNames.VS.ToString(), pqh.GetStringValueForPosting(headerData.GetStringTValue(TalleTor.FusilEnums.FCols.VoucherSeriesNo.ToString())));
-            dict.Add(FColumnNames.VN.ToString(), headerData.GetIntTValue(TalleTor.FusilEnums.FCols.VoucherNo.ToString()));
+            dict.Add(FColumnNames.VS.ToString(), pqh.GetStringValueForPosting(headerData.GetStringTValue(TalleTor.LandevelEnums.FCols.VoucherSeriesNo.ToString())));
+            dict.Add(FColumnNames.VN.ToString(), headerData.GetIntTValue(TalleTor.LandevelEnums.FCols.VoucherNo.ToString()));
             dict.Add(FColumnNames.UserId.ToString(), LoginUserSession._userId);
             dict.Add(FColumnNames.EditedDate.ToString(), pqh.GetStringValueForPosting(currentDate));
             dict.Add(FColumnNames.EditedTime.ToString(), pqh.GetStringValueForPosting(currentTime));
@@ -1070,9 +1070,9 @@ namespace ZendaVan.FusilDesigner
         {
             StringBuilder build = new StringBuilder();
             BFD bfd = _fdh.GetBFD(FTabs.B1.ToString(), configData);
-            List<TransColumnPropertiesData> hList = configData.HeaderColsList.Where(x => x.DataType.Equals(TalleTor.FusilEnums.FDataTypes.ObservableCollection.ToString())
+            List<TransColumnPropertiesData> hList = configData.HeaderColsList.Where(x => x.DataType.Equals(TalleTor.LandevelEnums.FDataTypes.ObservableCollection.ToString())
                                                                 && x.OtherTabId > 0).ToList();
-            List<TransColumnPropertiesData> bList = bfd.bodyColsList.Where(x => x.DataType.Equals(TalleTor.FusilEnums.FDataTypes.ObservableCollection.ToString())
+            List<TransColumnPropertiesData> bList = bfd.bodyColsList.Where(x => x.DataType.Equals(TalleTor.LandevelEnums.FDataTypes.ObservableCollection.ToString())
                                                                && x.OtherTabId > 0).ToList();
             if (hList != null && hList.Count() > 0)
             {

@@ -215,7 +215,7 @@ namespace ZendaVan.InfinitySchemes
             {
                 ColumnName = SColNames.Product.ToString(),
                 DataType = FDataTypes.ComboBoxProduct.ToString(),
-                MstTypeGroup = new TalleTor.Constants.MstType() { Id = Convert.ToInt64(MstTypeGroups.SchemeOffers), Name = MstTypeGroups.SchemeOffers.ToString() },
+                MstTypeGroup = new PrivoLia.MstType() { Id = Convert.ToInt64(MstTypeGroups.SchemeOffers), Name = MstTypeGroups.SchemeOffers.ToString() },
                 Caption = "Product",
                 Position = position,
                 Address = address,
@@ -309,7 +309,7 @@ namespace ZendaVan.InfinitySchemes
             {
                 ColumnName = SColNames.FreeProduct.ToString(),
                 DataType = FDataTypes.ComboBoxProduct.ToString(),
-                MstTypeGroup = new TalleTor.Constants.MstType() { Id = Convert.ToInt64(MstTypeGroups.SchemeOffers), Name = MstTypeGroups.SchemeOffers.ToString() },
+                MstTypeGroup = new PrivoLia.MstType() { Id = Convert.ToInt64(MstTypeGroups.SchemeOffers), Name = MstTypeGroups.SchemeOffers.ToString() },
                 Caption = "Free Product",
                 Position = position,
                 Address = address,

@@ -28,7 +28,7 @@ namespace ZendaVan.LandevelDesigner
                 ColumnName = FColumnNames.CardAccount.ToString(),
                 DataType = FDataTypes.ACCOUNT.ToString(),
                 Caption = "Card A/C",
-                MstTypeGroup = new TalleTor.Constants.MstType
+                MstTypeGroup = new PrivoLia.MstType
                 {
                     Id = Convert.ToInt64(MstTypeGroups.BANKSACCOUNT)
                     ,

@@ -28,7 +28,7 @@ namespace ZendaVan.LandevelDesigner
                 ColumnName = FColumnNames.CashAccount.ToString(),
                 DataType = FDataTypes.ACCOUNT.ToString(),
                 Caption = "Cash A/C",
-                MstTypeGroup = new TalleTor.Constants.MstType
+                MstTypeGroup = new PrivoLia.MstType
                 {
                     Id = Convert.ToInt64(MstTypeGroups.CASHACCOUNTSALES)
                     , Name = MstTypeGroups.CASHACCOUNTSALESRETURN.ToString()

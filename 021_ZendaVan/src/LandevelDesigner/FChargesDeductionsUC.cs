@@ -47,7 +47,7 @@ namespace ZendaVan.LandevelDesigner
             _configData.screenFunctionalityList.AddRange(fDesign.GetFunctionality(_configData, transactionType));
 
             //commom method execution
-            _configData = new ZendaVan.BriroRen.Helpers.FApplyScreenConfigHelper().ApplyConfiguration(Convert.ToInt32(LandevelEnums.FOtherTabs.Charges_Deductions), TalleTor.Constants.LoginUserSession._userRoleId, _configData);
+            _configData = new ZendaVan.LandevelDesigner.FApplyScreenConfigHelper().ApplyConfiguration(Convert.ToInt32(LandevelEnums.FOtherTabs.Charges_Deductions), TalleTor.Constants.LoginUserSession._userRoleId, _configData);
             mainGrid = _dh.BodyDesignProcess(_configData, mainGrid);
 
             

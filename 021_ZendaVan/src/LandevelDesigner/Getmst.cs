@@ -90,7 +90,7 @@ namespace ZendaVan.LandevelDesigner
                 DataType = TalleTor.LandevelEnums.FDataTypes.MstTypeSearch.ToString(),
                 IsRequired = true,
                 IsReadOnly = isreadOnly,
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(TalleTor.LandevelEnums.MstTypeGroups.Branch)
                 },
@@ -119,7 +119,7 @@ namespace ZendaVan.LandevelDesigner
                 DataType = TalleTor.LandevelEnums.FDataTypes.MstType.ToString(),
                 Caption = "To Branch",
                 IsRequired = true,
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(TalleTor.LandevelEnums.MstTypeGroups.BranchWithoutAll)
                 },
@@ -168,7 +168,7 @@ namespace ZendaVan.LandevelDesigner
                 IsRequired = isRequred,
                 IsReadOnly = isReadonly,
                 Caption = "Party",
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = typeId
                 },
@@ -198,7 +198,7 @@ namespace ZendaVan.LandevelDesigner
                 ColumnName = TalleTor.LandevelEnums.FCols.CGSTAccId.ToString(),
                 DataType = TalleTor.LandevelEnums.FDataTypes.MstTypeSearch.ToString(),
                 Caption = "CGST A/C",
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(TalleTor.LandevelEnums.MstTypeGroups.TaxAccounts)
                 },
@@ -224,7 +224,7 @@ namespace ZendaVan.LandevelDesigner
                 ColumnName = TalleTor.LandevelEnums.FCols.SGSTAccId.ToString(),
                 DataType = TalleTor.LandevelEnums.FDataTypes.MstTypeSearch.ToString(),
                 Caption = "SGST A/C",
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(TalleTor.LandevelEnums.MstTypeGroups.TaxAccounts)
                 },
@@ -251,7 +251,7 @@ namespace ZendaVan.LandevelDesigner
                 ColumnName = TalleTor.LandevelEnums.FCols.IGSTAccId.ToString(),
                 DataType = TalleTor.LandevelEnums.FDataTypes.MstTypeSearch.ToString(),
                 Caption = "IGST A/C",
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(TalleTor.LandevelEnums.MstTypeGroups.TaxAccounts)
                 },
@@ -280,7 +280,7 @@ namespace ZendaVan.LandevelDesigner
                 ColumnName = TalleTor.LandevelEnums.FCols.RoundoffAccId.ToString(),
                 DataType = TalleTor.LandevelEnums.FDataTypes.MstTypeSearch.ToString(),
                 Caption = "Roundoff A/C",
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(TalleTor.LandevelEnums.MstTypeGroups.ExpenseAccount)
                 },
@@ -326,7 +326,7 @@ namespace ZendaVan.LandevelDesigner
                 ColumnName = TalleTor.LandevelEnums.FCols.TaxClassId.ToString(),
                 DataType = TalleTor.LandevelEnums.FDataTypes.MstType.ToString(),
                 Caption = "Tax Class",
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(TalleTor.LandevelEnums.MstTypeGroups.TaxClass)
                 },
@@ -354,7 +354,7 @@ namespace ZendaVan.LandevelDesigner
                 ColumnName = TalleTor.LandevelEnums.FCols.VoucherTypeId.ToString(),
                 DataType = TalleTor.LandevelEnums.FDataTypes.MstType.ToString(),
                 Caption = "Voucher Type",
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(TalleTor.LandevelEnums.MstTypeGroups.VoucherType)
                 },
@@ -379,7 +379,7 @@ namespace ZendaVan.LandevelDesigner
                 ColumnName = TalleTor.LandevelEnums.FCols.ExecutiveId.ToString(),
                 Caption = "Executive",
                 DataType = TalleTor.LandevelEnums.FDataTypes.MstType.ToString(),
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(TalleTor.LandevelEnums.MstTypeGroups.Executive)
                 },
@@ -470,7 +470,7 @@ namespace ZendaVan.LandevelDesigner
                 DataType = TalleTor.LandevelEnums.FDataTypes.MstType.ToString(),
                 TableName = FTables.FSecHeader.ToString(),
                 TableColumnName = FTableColumns.RoundoffTypeId.ToString(),
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(TalleTor.LandevelEnums.FMstTypeId.RoundoffType)
                 },
@@ -544,7 +544,7 @@ namespace ZendaVan.LandevelDesigner
             {
                 ColumnName = TalleTor.LandevelEnums.FCols.ProductAliasId.ToString(),
                 DataType = TalleTor.LandevelEnums.FDataTypes.MstTypeSearch.ToString(),
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(TalleTor.LandevelEnums.MstTypeGroups.Product),
                     Name = TalleTor.LandevelEnums.MstTypeGroups.Product.ToString()
@@ -578,7 +578,7 @@ namespace ZendaVan.LandevelDesigner
             {
                 ColumnName = TalleTor.LandevelEnums.FCols.ProductId.ToString(),
                 DataType = TalleTor.LandevelEnums.FDataTypes.MstTypeSearch.ToString(),
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(TalleTor.LandevelEnums.MstTypeGroups.Product)
                 },
@@ -606,7 +606,7 @@ namespace ZendaVan.LandevelDesigner
                 ColumnName = TalleTor.LandevelEnums.FCols.BrandId.ToString(),
                 DataType = TalleTor.LandevelEnums.FDataTypes.MstType.ToString(),
                 Caption = "Brand",
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(TalleTor.LandevelEnums.MstTypeGroups.ProductBrand)
                 },
@@ -632,7 +632,7 @@ namespace ZendaVan.LandevelDesigner
                 ColumnName = TalleTor.LandevelEnums.FCols.CategoryId.ToString(),
                 DataType = TalleTor.LandevelEnums.FDataTypes.MstType.ToString(),
                 Caption = "Category",
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(TalleTor.LandevelEnums.MstTypeGroups.ProductCategory)
                 },
@@ -658,7 +658,7 @@ namespace ZendaVan.LandevelDesigner
                 ColumnName = TalleTor.LandevelEnums.FCols.SubCategoryId.ToString(),
                 DataType = TalleTor.LandevelEnums.FDataTypes.MstType.ToString(),
                 Caption = "Sub Category",
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(TalleTor.LandevelEnums.MstTypeGroups.ProductSubCategory)
                 },
@@ -684,7 +684,7 @@ namespace ZendaVan.LandevelDesigner
                 ColumnName = TalleTor.LandevelEnums.FCols.TypeId.ToString(),
                 DataType = TalleTor.LandevelEnums.FDataTypes.MstType.ToString(),
                 Caption = "Type",
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(TalleTor.LandevelEnums.MstTypeGroups.ProductType)
                 },
@@ -710,7 +710,7 @@ namespace ZendaVan.LandevelDesigner
                 ColumnName = TalleTor.LandevelEnums.FCols.SizeId.ToString(),
                 DataType = TalleTor.LandevelEnums.FDataTypes.MstType.ToString(),
                 Caption = "Size",
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(TalleTor.LandevelEnums.MstTypeGroups.ProductSize)
                 },
@@ -736,7 +736,7 @@ namespace ZendaVan.LandevelDesigner
                 ColumnName = TalleTor.LandevelEnums.FCols.ColourId.ToString(),
                 DataType = TalleTor.LandevelEnums.FDataTypes.MstType.ToString(),
                 Caption = "Colour",
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(TalleTor.LandevelEnums.MstTypeGroups.ProductColour)
                 },
@@ -830,7 +830,7 @@ namespace ZendaVan.LandevelDesigner
             {
                 ColumnName = TalleTor.LandevelEnums.FCols.ProductAliasId.ToString(),
                 DataType = TalleTor.LandevelEnums.FDataTypes.MstTypeSearch.ToString(),
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(TalleTor.LandevelEnums.MstTypeGroups.Product),
                     Name = TalleTor.LandevelEnums.MstTypeGroups.Product.ToString()
@@ -858,7 +858,7 @@ namespace ZendaVan.LandevelDesigner
             {
                 ColumnName = TalleTor.LandevelEnums.FCols.ProductCode.ToString(),
                 DataType = TalleTor.LandevelEnums.FDataTypes.String.ToString(),
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(TalleTor.LandevelEnums.MstTypeGroups.Product),
                     Name = TalleTor.LandevelEnums.MstTypeGroups.Product.ToString()
@@ -908,7 +908,7 @@ namespace ZendaVan.LandevelDesigner
             {
                 ColumnName = TalleTor.LandevelEnums.FCols.ProductId.ToString(),
                 DataType = TalleTor.LandevelEnums.FDataTypes.MstTypeSearch.ToString(),
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(TalleTor.LandevelEnums.MstTypeGroups.Product)
                 },
@@ -1026,7 +1026,7 @@ namespace ZendaVan.LandevelDesigner
                 ColumnName = FColumnNames.Branch.ToString(),
                 DataType = TalleTor.LandevelEnums.FDataTypes.MstTypeSearch.ToString(),
                 IsRequired = true,
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(TalleTor.LandevelEnums.MstTypeGroups.Branch)
                 },
@@ -1050,7 +1050,7 @@ namespace ZendaVan.LandevelDesigner
                 ColumnName = FColumnNames.Location.ToString(),
                 DataType = TalleTor.LandevelEnums.FDataTypes.MstType.ToString(),
                 IsRequired = true,
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(TalleTor.LandevelEnums.MstTypeGroups.Location)
                 },
@@ -1076,7 +1076,7 @@ namespace ZendaVan.LandevelDesigner
                 ColumnName = FColumnNames.StorageBin.ToString(),
                 DataType = TalleTor.LandevelEnums.FDataTypes.MstType.ToString(),
                 IsRequired = true,
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(TalleTor.LandevelEnums.MstTypeGroups.StorageBin)
                 },

@@ -28,7 +28,7 @@ namespace ZendaVan.LandevelDesigner
                 ColumnName = FColumnNames.RRPPriceList.ToString(),
                 DataType = FDataTypes.PLCCODE.ToString(),
                 Caption = "RRP PriceList",
-                MstTypeGroup = new TalleTor.Constants.MstType
+                MstTypeGroup = new PrivoLia.MstType
                 {
                     Id = Convert.ToInt64(MstTypeGroups.RRPPRICELISTSALES)
                 },

@@ -141,7 +141,7 @@ namespace ZendaVan.LandevelDesigner
                 TableName = BriroRen.Helpers.FTables.FAccounts.ToString(),
                 TableColumnName = BriroRen.Helpers.FTableColumns.AccountId.ToString(),
                 Width = 200,
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(TalleTor.LandevelEnums.MstTypeGroups.BankCashAccounts),
                     Name = TalleTor.LandevelEnums.MstTypeGroups.BankCashAccounts.ToString()

@@ -15,7 +15,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using MD = TalleTor.Constants.GeneralSettingsRoundoffSettingsData;
+using MD = PrivoLia.GeneralSettingsRoundoffSettingsData;
 using TalleTor.CommonMethods;
 using TalleTor.LandevelEnums;
 using GarlaRex.UC;

@@ -23,7 +23,7 @@ namespace ZendaVan.Settings
     /// </summary>
     public partial class PrintBarcodeUC : UserControl
     {
-        public List<TalleTor.Constants.CommonMstData> PriceListList = new List<TalleTor.Constants.CommonMstData>();
+        public List<PrivoLia.CommonMstData> PriceListList = new List<PrivoLia.CommonMstData>();
 
         public PrintBarcodeData _headerData;
         public ObservableCollection<PrintBarcodeData> _bodyDataSource;
@@ -36,7 +36,7 @@ namespace ZendaVan.Settings
         private ConfigurationHelper ch;
         private int _menuItemId;
         Dictionary<string, string> userRequiredBodyDict;
-        private List<TalleTor.Constants.CommonMstData> ProductList;
+        private List<PrivoLia.CommonMstData> ProductList;
 
         public PrintBarcodeUC(LandevelMenuItemData fmData)
         {
@@ -253,8 +253,8 @@ namespace ZendaVan.Settings
 
         private void comboProduct_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            List<TalleTor.Constants.CommonMstData> SelectedUnitList = new List<TalleTor.Constants.CommonMstData>();
-            List<TalleTor.Constants.CommonMstData> UnitList = new List<TalleTor.Constants.CommonMstData>();
+            List<PrivoLia.CommonMstData> SelectedUnitList = new List<PrivoLia.CommonMstData>();
+            List<PrivoLia.CommonMstData> UnitList = new List<PrivoLia.CommonMstData>();
 
 
             MasterPropertiesHelper ph = new MasterPropertiesHelper();
@@ -273,7 +273,7 @@ namespace ZendaVan.Settings
                 {
                     foreach (ItemAlternativeUnitsData proAltUnitsData in productAlterUnitsData)
                     {
-                        List<TalleTor.Constants.CommonMstData> result = SelectedUnitList.Where(x => x.Id.Equals(proAltUnitsData.AlternativeUnit.Id)).ToList();
+                        List<PrivoLia.CommonMstData> result = SelectedUnitList.Where(x => x.Id.Equals(proAltUnitsData.AlternativeUnit.Id)).ToList();
 
                         if (result != null && result.Count == 0)
                             UnitList.Add(proAltUnitsData.AlternativeUnit);

@@ -85,7 +85,7 @@ namespace RalbeFen.FusilDynamicReports
             // The option panel binds to the summary data, which holds the dates that
             // GetReportValuesWhenViewClick reads as yyyyMMdd strings.
             this.spOptions.DataContext = _viewModel._summaryData;
-            this.dynamicReport.dgReport.TransactionId = TalleTor.FusilEnums.MenuItemId.DayEndReport;
+            this.dynamicReport.dgReport.TransactionId = TalleTor.LandevelEnums.MenuItemId.DayEndReport;
             Loaded += DayEndReportUC_Loaded;
             dynamicReport.Tag = _fmData;
             // Tag is set after ApplyingConfigurations, so it holds the "Columns" element filled
@@ -243,8 +243,8 @@ namespace RalbeFen.FusilDynamicReports
                     // The stored procedure receives the POS and POS returns menu item ids with the
                     // date range. The branch and account ids are added as child elements.
                     XElement optionsAttribEle = new XElement("Options",
-                             new XAttribute("POSMenuItemId", Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.POS)),
-                             new XAttribute("POSReturnsMenuItemId", Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.POSReturns)),
+                             new XAttribute("POSMenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.POS)),
+                             new XAttribute("POSReturnsMenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.POSReturns)),
                              new XAttribute("FromDate", this._viewModel._summaryData.FromDateAsyyyyMMdd),
                              new XAttribute("ToDate", this._viewModel._summaryData.ToDateAsyyyyMMdd));
                     // When the first entry of the branch list is checked, every branch in
@@ -299,7 +299,7 @@ namespace RalbeFen.FusilDynamicReports
                     }
 
                     spParameters.Add(optionsAttribEle);
-                    string dsReportData = this.dch.GetResultFromDataBase(TalleTor.FusilEnums.SPName.SMS_webSp_RptDayEnd.ToString(), spParameters, TalleTor.FusilEnums.TransType.ReportData.ToString());
+                    string dsReportData = this.dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.SMS_webSp_RptDayEnd.ToString(), spParameters, TalleTor.LandevelEnums.TransType.ReportData.ToString());
                     // An empty result resets the date, branch and account selections as well as
                     // the grid, through ClearReportData.
                     if (!string.IsNullOrEmpty(dsReportData))
@@ -350,15 +350,15 @@ namespace RalbeFen.FusilDynamicReports
             }
             else if (!dpFromDate.SelectedDate.HasValue && !dpToDate.SelectedDate.HasValue)
             {
-                msh.MessageBox(TalleTor.FusilEnums.MessageType.Message, "Please Select From Date and To Date.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Message, "Please Select From Date and To Date.");
             }
             else if (dpFromDate.SelectedDate.HasValue)
             {
-                msh.MessageBox(TalleTor.FusilEnums.MessageType.Message, "Please Select To Date.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Message, "Please Select To Date.");
             }
             else
             {
-                msh.MessageBox(TalleTor.FusilEnums.MessageType.Message, "Please Select From Date.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Message, "Please Select From Date.");
             }
         }
 

@@ -446,11 +446,11 @@ namespace RalbeFen.FusilDynamicReports
                 _viewModel._summaryData.Account != null && _viewModel._summaryData.Account.Id > 0)
             {
                 XElement MasterEle = new XElement("ReportData");
-                if (_fmData.MenuItemId == Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.EmployeeLedger) || _fmData.BaseMenuItemId == Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.EmployeeLedger))
+                if (_fmData.MenuItemId == Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.EmployeeLedger) || _fmData.BaseMenuItemId == Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.EmployeeLedger))
                 {
                     MasterEle = _viewModel.GetReportFilterXElement(_viewModel._summaryData.Account.Id,_viewModel._summaryData.FromDateAsyyyyMMdd, _viewModel._summaryData.ToDateAsyyyyMMdd,1);
                 }
-                else if (_fmData.MenuItemId == Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.EmployeeLoanLedger) || _fmData.BaseMenuItemId == Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.EmployeeLoanLedger))
+                else if (_fmData.MenuItemId == Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.EmployeeLoanLedger) || _fmData.BaseMenuItemId == Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.EmployeeLoanLedger))
                 {
                     MasterEle = _viewModel.GetReportFilterXElement(_viewModel._summaryData.Account.Id, _viewModel._summaryData.FromDateAsyyyyMMdd, _viewModel._summaryData.ToDateAsyyyyMMdd,2);
                 }

@@ -32,7 +32,7 @@ namespace RalbeFen.FusilDynamicReports
         private List<ReportConfigConditionsData> conditionsList;
         private System.Xml.Linq.XElement configColumnsListXEle;
         private GarlaRex.Helpers.ReportConfigGroupByHelper gbh;
-        private TalleTor.Helpers.TrailVersionHelper tvh;
+        private PrivoLia.TrailVersionHelper tvh;
         private GarlaRex.MSGHelper msh;
         private System.Xml.Linq.XElement colorsColumnXEle = new System.Xml.Linq.XElement("ColumnsData");
         private List<System.Xml.Linq.XElement> userRequiredColumnsList;
@@ -44,7 +44,7 @@ namespace RalbeFen.FusilDynamicReports
             _menuItemId = _fmData.MenuItemId;
             dch = new TalleTor.Helpers.DataConnHelper();
             msh = new GarlaRex.MSGHelper();
-            tvh = new TalleTor.Helpers.TrailVersionHelper();
+            tvh = new PrivoLia.TrailVersionHelper();
             _viewModel = new PurchaseListingReportViewModel();
             classList = new List<PurchaseListingReportData>();
             filterDict = new Dictionary<string, string>();
@@ -179,10 +179,10 @@ namespace RalbeFen.FusilDynamicReports
                                 "<Column RNo='3' Binding='VoucherNo' ColumnName='Voucher No' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' />" +
                                 "<Column RNo='4' Binding='UserName' ColumnName='User' Caption='' DataType='Text' Width='100' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/>" +
                                 "<Column RNo='5' Binding='Time' ColumnName='Time' Caption='' DataType='Text' Width='100' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/>" +
-                                "<Column RNo='6' Binding='Branch' ColumnName='Branch' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='0'  TypeId ='" + Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.Branch).ToString() + "' />" +
-                                "<Column RNo='7' Binding='BranchZone' ColumnName='Branch Zone' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'  TypeId ='" + Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.BranchZone).ToString() + "' />" +
-                                "<Column RNo='8' Binding='Currency' ColumnName='Trans Currency' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'  TypeId ='" + Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.Currency).ToString() + "'  />" +
-                                "<Column RNo='9' Binding='ExchangeRateType' ColumnName='Exchange Rate Type' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'   TypeId ='" + Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.ExchangeRateType).ToString() + "'  />" +
+                                "<Column RNo='6' Binding='Branch' ColumnName='Branch' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='0'  TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Branch).ToString() + "' />" +
+                                "<Column RNo='7' Binding='BranchZone' ColumnName='Branch Zone' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'  TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.BranchZone).ToString() + "' />" +
+                                "<Column RNo='8' Binding='Currency' ColumnName='Trans Currency' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'  TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Currency).ToString() + "'  />" +
+                                "<Column RNo='9' Binding='ExchangeRateType' ColumnName='Exchange Rate Type' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'   TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.ExchangeRateType).ToString() + "'  />" +
                                 "<Column RNo='10' Binding='ExchangeRate' ColumnName='Exchange Rate' Caption='' DataType='Amount' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' />" +
                                 "<Column RNo='11' Binding='Remarks' ColumnName='Remarks' Caption='' DataType='Text' Width='100' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' />" +
                                 "<Column RNo='12' Binding='Product' ColumnName='Product' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='1'/>" +
@@ -192,13 +192,13 @@ namespace RalbeFen.FusilDynamicReports
                                 "<Column RNo='16' Binding='ProductHSN' ColumnName='HSN' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/>" +
                                 "<Column RNo='17' Binding='Qty' ColumnName='Qty' Caption='' DataType='Qty' Width='150' IsHidden='0' Total='1' GroupSum='1' GroupCount='0' TotalSum='1' TotalCount='0' PivotType='3' />" +
                                 "<Column RNo='18' Binding='DueDate' ColumnName='Due Date' Caption='' DataType='Date' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' />" +
-                                "<Column RNo='19' Binding='Reason' ColumnName='Reason' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'   TypeId ='" + Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.RejectionReason).ToString() + "'  />" +
+                                "<Column RNo='19' Binding='Reason' ColumnName='Reason' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'   TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.RejectionReason).ToString() + "'  />" +
                                 "<Column RNo='20' Binding='LineInfo' ColumnName='Narration' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' />" +
-                                "<Column RNo='21' Binding='Executive' ColumnName='Executive' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'   TypeId ='" + Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.Executive).ToString() + "'  />" +
+                                "<Column RNo='21' Binding='Executive' ColumnName='Executive' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'   TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Executive).ToString() + "'  />" +
                                 "<Column RNo='22' Binding='RefBillNo' ColumnName='Ref Bill No' Caption='' DataType='Text' Width='100' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' />" +
                                 "<Column RNo='23' Binding='RefBillDate' ColumnName='Ref Bill Date' Caption='' DataType='Text' Width='100' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' />" +
-                                "<Column RNo='24' Binding='BaseUnit' ColumnName='Base Unit' Caption='' DataType='Text' Width='100' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'  TypeId ='" + Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.Unit).ToString() + "' />" +
-                                "<Column RNo='25' Binding='Unit' ColumnName='Unit' Caption='' DataType='Text' Width='100' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'  TypeId ='" + Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.Unit).ToString() + "'  />" +
+                                "<Column RNo='24' Binding='BaseUnit' ColumnName='Base Unit' Caption='' DataType='Text' Width='100' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'  TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Unit).ToString() + "' />" +
+                                "<Column RNo='25' Binding='Unit' ColumnName='Unit' Caption='' DataType='Text' Width='100' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'  TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Unit).ToString() + "'  />" +
                                 "<Column RNo='26' Binding='CF' ColumnName='CF' Caption='' DataType='Qty' Width='100' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' />" +
                                 "<Column RNo='27' Binding='QtyInBase' ColumnName='Qty In Base' Caption='' DataType='Qty' Width='100' IsHidden='1' Total='0' GroupSum='1' GroupCount='0' TotalSum='1' TotalCount='0' PivotType='2' /> " +
                                 "<Column RNo='28' Binding='TransactionStatus' ColumnName='Voucher Status' Caption='' DataType='Text' Width='100' IsHidden='1'  Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0'  PivotType='2'/> " +
@@ -216,10 +216,10 @@ namespace RalbeFen.FusilDynamicReports
             // prompt is shown instead.
             if (!string.IsNullOrEmpty(_viewModel._summaryData.FromDateAsyyyyMMdd) && !string.IsNullOrEmpty(_viewModel._summaryData.ToDateAsyyyyMMdd))
             {
-                System.Xml.Linq.XElement xele = _viewModel.GetReportFilterXElement((int)TalleTor.FusilEnums.MenuItemId.PurchaseRequisitionCancellationListingReport, _viewModel._summaryData.FromDateAsyyyyMMdd, _viewModel._summaryData.ToDateAsyyyyMMdd);
+                System.Xml.Linq.XElement xele = _viewModel.GetReportFilterXElement((int)TalleTor.LandevelEnums.MenuItemId.PurchaseRequisitionCancellationListingReport, _viewModel._summaryData.FromDateAsyyyyMMdd, _viewModel._summaryData.ToDateAsyyyyMMdd);
                 // The procedure is shared with other purchase listings, and the TransType argument
                 // narrows it to requisition cancellations.
-                List<PurchaseListingReportData> list = dch.GetReportDataList(TalleTor.FusilEnums.SPName.Proc_PurchaseGSTListingReport.ToString(), xele, TalleTor.FusilEnums.TransType.PurchaseRequisitionCancellation.ToString(), new PurchaseListingReportData()).Cast<PurchaseListingReportData>().ToList();
+                List<PurchaseListingReportData> list = dch.GetReportDataList(TalleTor.LandevelEnums.SPName.Proc_PurchaseGSTListingReport.ToString(), xele, TalleTor.LandevelEnums.TransType.PurchaseRequisitionCancellation.ToString(), new PurchaseListingReportData()).Cast<PurchaseListingReportData>().ToList();
                 if (list != null && list.Count > 0)
                 {
                     // Rows are changed in place. For example, Gross 100 at ExchangeRate 3.5 gives
@@ -284,15 +284,15 @@ namespace RalbeFen.FusilDynamicReports
                 // must be the missing one; otherwise From is.
                 if (!dpFromDate.SelectedDate.HasValue && !dpToDate.SelectedDate.HasValue)
                 {
-                    msh.MessageBox(TalleTor.FusilEnums.MessageType.Information, "Please Select From Date and To Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please Select From Date and To Date.");
                 }
                 else if (dpFromDate.SelectedDate.HasValue)
                 {
-                    msh.MessageBox(TalleTor.FusilEnums.MessageType.Information, "Please Select To Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please Select To Date.");
                 }
                 else
                 {
-                    msh.MessageBox(TalleTor.FusilEnums.MessageType.Information, "Please Select From Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please Select From Date.");
                 }
             }
         }

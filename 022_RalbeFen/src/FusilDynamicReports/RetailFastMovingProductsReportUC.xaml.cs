@@ -31,7 +31,7 @@ namespace RalbeFen.FusilDynamicReports
         XElement colorsColumnXEle = new XElement("ColumnsData");
         List<string> keysList;
         List<string> valuesList;
-        List<TalleTor.DataModel.ReportConfigConditionsData> conditionsList;
+        List<PrivoLia.ReportConfigConditionsData> conditionsList;
         XElement configColumnsListXEle;
         ReportConfigGroupByHelper gbh;
         GarlaRex.MSGHelper msh;
@@ -46,7 +46,7 @@ namespace RalbeFen.FusilDynamicReports
             filterDict = new Dictionary<string, string>();
             keysList = new List<string>();
             valuesList = new List<string>();
-            conditionsList = new List<TalleTor.DataModel.ReportConfigConditionsData>();
+            conditionsList = new List<PrivoLia.ReportConfigConditionsData>();
             ch = new ConfigurationHelper();
             gbh = new ReportConfigGroupByHelper();
             msh = new GarlaRex.MSGHelper();

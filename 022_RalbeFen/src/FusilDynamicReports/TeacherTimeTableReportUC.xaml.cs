@@ -148,7 +148,7 @@ namespace RalbeFen.FusilDynamicReports
         void GetNoofPeriodsList()
         {
             XElement rXElement = new XElement(TalleTor.FusilEnums.CommonXml.Trans.ToString());
-            var result = dch.GetResultFromDataBase(TalleTor.FusilEnums.SPName.USP_EdumGetSchedulingReportData.ToString(), rXElement, TalleTor.FusilEnums.TransType.EdumNoOfPeriodsList.ToString());
+            var result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_EdumGetSchedulingReportData.ToString(), rXElement, TalleTor.LandevelEnums.TransType.EdumNoOfPeriodsList.ToString());
             if (!string.IsNullOrEmpty(result))
             {
                 var xele = XElement.Parse(result);
@@ -240,12 +240,12 @@ namespace RalbeFen.FusilDynamicReports
             // Reads the selected teacher's Id, so a teacher must be chosen before View is clicked.
             XElement paginginutXele = new XElement(TalleTor.FusilEnums.CommonXml.ReportData.ToString(),
                                       new XElement(TalleTor.FusilEnums.CommonXml.Options.ToString(),
-                                      new XAttribute(TalleTor.FusilEnums.CommonXml.MenuItemId.ToString(), Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.TeacherTimeTable)),
+                                      new XAttribute(TalleTor.FusilEnums.CommonXml.MenuItemId.ToString(), Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.TeacherTimeTable)),
                                       new XAttribute(TalleTor.FusilEnums.CommonXml.TeacherId.ToString(), _viewModel._summaryData.Teacher.Id)));
 
-            var rResult1 = dch.GetResultFromDataBase(TalleTor.FusilEnums.SPName.USP_EdumGetReport.ToString(),
+            var rResult1 = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_EdumGetReport.ToString(),
                                                     paginginutXele,
-                                                    TalleTor.FusilEnums.TransType.GetTeacherTimeTable.ToString());
+                                                    TalleTor.LandevelEnums.TransType.GetTeacherTimeTable.ToString());
             if (!string.IsNullOrEmpty(rResult1))
             {
                 // Rebuilds the six weekday rows so values from the previous teacher do not linger.
@@ -303,7 +303,7 @@ namespace RalbeFen.FusilDynamicReports
             }
             else
             {
-                msh.MessageBox(TalleTor.FusilEnums.MessageType.InformationMessage, "Please Select Body.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.InformationMessage, "Please Select Body.");
             }
             return pResult;
         }

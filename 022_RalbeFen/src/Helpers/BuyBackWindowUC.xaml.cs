@@ -43,10 +43,10 @@ namespace RalbeFen.Helpers
             dgBody.ItemsSource = _bbDataSource;
             dgBody.LoadingRow += dgBuyBack_LoadingRow;
             dgBody.RowEditEnding += dgBuyBack_RowEditEnding;
-            SizeList = lh.GetCommonMstDataList(TalleTor.FusilEnums.MstTypeId.Size);
-            ColourList = lh.GetCommonMstDataList(TalleTor.FusilEnums.MstTypeId.Colour);
-            BrandList = lh.GetCommonMstDataList(TalleTor.FusilEnums.MstTypeId.Brand);
-            CatList = lh.GetCommonMstDataList(TalleTor.FusilEnums.MstTypeId.Category);
+            SizeList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Size);
+            ColourList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Colour);
+            BrandList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Brand);
+            CatList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Category);
             dgtcColour.ItemsSource = ColourList;
             dgtcSize.ItemsSource = SizeList;
             dgtcBrand.ItemsSource = BrandList;

@@ -100,7 +100,7 @@ namespace RalbeFen.Helpers
             //Urdata node
             XElement xelement = GetFilterXElementForMenuItemType(1);
             DataConnHelper dataConnHelper = new DataConnHelper();
-            string urResults = dataConnHelper.GetResultFromDataBase(TalleTor.FusilEnums.SPName.spTrans.ToString(), xelement, TalleTor.FusilEnums.TransType.SELECT_USERRIGHTSSETTINGSDATA.ToString());
+            string urResults = dataConnHelper.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.spTrans.ToString(), xelement, TalleTor.LandevelEnums.TransType.SELECT_USERRIGHTSSETTINGSDATA.ToString());
             if (!string.IsNullOrEmpty(urResults))
             {
                 XElement xUrResults = XElement.Parse(urResults);

@@ -175,9 +175,9 @@ namespace RalbeFen.Helpers
 
                 // A unique product gets one row per serial, unless its barcode type is lot, batch
                 // or weight. Those three types fall through to the single-row branch below.
-                if (_isUnique.Equals(1) && !mstBaseUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(TalleTor.LandevelEnums.BarcodeTypeId.Lot_No))
-                    && !mstBaseUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(TalleTor.LandevelEnums.BarcodeTypeId.Batch_No))
-                    && !mstBaseUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(TalleTor.LandevelEnums.BarcodeTypeId.Weight_No)))
+                if (_isUnique.Equals(1) && !mstBaseUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.Lot_No))
+                    && !mstBaseUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.Batch_No))
+                    && !mstBaseUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.Weight_No)))
                 {
                     SerialNoAddedToDataGrid();
                 }

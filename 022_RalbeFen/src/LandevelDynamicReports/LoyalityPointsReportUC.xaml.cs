@@ -31,7 +31,7 @@ namespace RalbeFen.LandevelDynamicReports
         XElement FormulaEle;
         List<string> keysList;
         List<string> valuesList;
-        List<TalleTor.DataModel.ReportConfigConditionsData> conditionsList;
+        List<PrivoLia.ReportConfigConditionsData> conditionsList;
         XElement configColumnsListXEle = null;
         XElement colorsColumnXEle = new XElement("ColumnsData");
         TrailVersionHelper tvh = new TrailVersionHelper();
@@ -54,7 +54,7 @@ namespace RalbeFen.LandevelDynamicReports
             _transactionId = (int)LandevelEnums.MenuItemId.LoyalityPointsReport;
             keysList = new List<string>();
             valuesList = new List<string>();
-            conditionsList = new List<TalleTor.DataModel.ReportConfigConditionsData>();
+            conditionsList = new List<PrivoLia.ReportConfigConditionsData>();
             // This must run before ApplyingConfiguration, which merges these columns into the
             // grid.
             userRequiredColumnsList = ch.GetUserRequiredColumnsList(_fmData);

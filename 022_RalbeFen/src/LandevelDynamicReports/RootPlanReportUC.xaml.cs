@@ -196,7 +196,7 @@ namespace RalbeFen.LandevelDynamicReports
                 "<Column RNo='1' Binding='VoucherNo' ColumnName='Voucher No' Caption='' DataType='Text' Width='100' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/>" +
                 "<Column RNo='2' Binding='UserName' ColumnName='User' Caption='' DataType='Text' Width='100' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/>" +
                 "<Column RNo='3' Binding='Time' ColumnName='Time' Caption='' DataType='Text' Width='100' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/>" +
-                "<Column RNo='4' Binding='Branch' ColumnName='Branch' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0'  GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='0' TypeId ='" + Convert.ToInt32(LandevelEnums.MstTypeId.Branch) + "' />" +
+                "<Column RNo='4' Binding='Branch' ColumnName='Branch' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0'  GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='0' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Branch) + "' />" +
                 "<Column RNo='5' Binding='FreeUnit' ColumnName='From Date' Caption='' DataType='Date' Width='100' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/>" +
                 "<Column RNo='6' Binding='FreeCF' ColumnName='To Date' Caption='' DataType='Date' Width='100' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0'  PivotType='2'/>" +
                 "<Column RNo='7' Binding='VS' ColumnName='Invoice No' Caption='' DataType='Text' Width='100' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/>" +
@@ -221,9 +221,9 @@ namespace RalbeFen.LandevelDynamicReports
             // present. Otherwise a message names the missing date.
             if (!string.IsNullOrEmpty(_viewModel._summaryData.FromDateAsyyyyMMdd) && !string.IsNullOrEmpty(_viewModel._summaryData.ToDateAsyyyyMMdd))
             {
-                XElement reportFilterParams = _viewModel.GetReportFilterXElement((int)LandevelEnums.MenuItemId.RootPlanAnalysis, _viewModel._summaryData.FromDateAsyyyyMMdd, _viewModel._summaryData.ToDateAsyyyyMMdd);
+                XElement reportFilterParams = _viewModel.GetReportFilterXElement((int)TalleTor.LandevelEnums.MenuItemId.RootPlanAnalysis, _viewModel._summaryData.FromDateAsyyyyMMdd, _viewModel._summaryData.ToDateAsyyyyMMdd);
 
-                List<SalesListingReportData> _reportDataList = dch.GetReportDataList(LandevelEnums.SPName.Report_Sp.ToString(), reportFilterParams, LandevelEnums.TransType.FetchListRootPlanReport.ToString(), new SalesListingReportData()).Cast<SalesListingReportData>().ToList();
+                List<SalesListingReportData> _reportDataList = dch.GetReportDataList(TalleTor.LandevelEnums.SPName.Report_Sp.ToString(), reportFilterParams, LandevelEnums.TransType.FetchListRootPlanReport.ToString(), new SalesListingReportData()).Cast<SalesListingReportData>().ToList();
                 if (_reportDataList != null && _reportDataList.Count > 0)
                 {
                     // Order matters: rows are filtered by conditions first, then grouped, then

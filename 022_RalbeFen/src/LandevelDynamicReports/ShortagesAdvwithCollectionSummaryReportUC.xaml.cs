@@ -49,7 +49,7 @@ namespace RalbeFen.LandevelDynamicReports
             _fmData = fmData;
             // The report id is fixed to the FENTAZA002 menu item whatever the menu item passed in,
             // while _menuItemId comes from fmData and is what printing and e-mail use.
-            reportId = Convert.ToInt32(LandevelEnums.MenuItemId.FENTAZA002);
+            reportId = Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.FENTAZA002);
             dch = new DataConnHelper();
             _menuItemId = _fmData.MenuItemId;
             tvh = new TrailVersionHelper();
@@ -217,15 +217,15 @@ namespace RalbeFen.LandevelDynamicReports
                 new XElement("Options",
                                 new XAttribute("UserId", LoginUserSession._userId),
                                 new XAttribute("UserRoleId", LoginUserSession._userRoleId),
-                                new XAttribute("ReturnMenuItemId", Convert.ToInt32(LandevelEnums.MenuItemId.FENTAZA008_DYNAMIC)),
+                                new XAttribute("ReturnMenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.FENTAZA008_DYNAMIC)),
                                 new XAttribute("FromDate", fromDate),
                                 new XAttribute("ToDate", toDate))
                             );
 
             // Both MenuData entries are always sent, in this order, along with the
             // ReturnMenuItemId in Options.
-            xele.Add(new XElement("MenuData", (new XAttribute("MenuItemId", Convert.ToInt32(LandevelEnums.MenuItemId.MWS042)))));
-            xele.Add(new XElement("MenuData", (new XAttribute("MenuItemId", Convert.ToInt32(LandevelEnums.MenuItemId.FENTAZA002)))));
+            xele.Add(new XElement("MenuData", (new XAttribute("MenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.MWS042)))));
+            xele.Add(new XElement("MenuData", (new XAttribute("MenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.FENTAZA002)))));
             // An empty branch list sends no BranchData elements at all.
             foreach (PartyMstData pmd in _viewModel.BranchList)
             {
@@ -250,7 +250,7 @@ namespace RalbeFen.LandevelDynamicReports
                 _viewModel.BranchList = new ConfigurationHelper().GetBranchesListBranchWise();
                 // The picker string forms of the dates are sent, not DateTime values.
                 XElement xele = GetReportFilterXElement(dpFromDate.SeleDateAsStr, dpToDate.SeleDateAsStr);
-                classList = dch.GetReportDataList(LandevelEnums.SPName.FENTAZA002.ToString(), xele, LandevelEnums.TransType.FENTAZA002.ToString(), new FentazaSalesCollectionReportData()).Cast<FentazaSalesCollectionReportData>().ToList();
+                classList = dch.GetReportDataList(TalleTor.LandevelEnums.SPName.FENTAZA002.ToString(), xele, LandevelEnums.TransType.FENTAZA002.ToString(), new FentazaSalesCollectionReportData()).Cast<FentazaSalesCollectionReportData>().ToList();
                 if (classList != null && classList.Count > 0)
                 {
                     // Conditions filter the raw rows first, so grouping and formulas only see rows

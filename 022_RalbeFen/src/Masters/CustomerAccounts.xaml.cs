@@ -27,8 +27,6 @@ using System.Windows.Controls;
 using System.Xml.Linq;
 using RalbeFen.Helpers;
 using Constants = TalleTor.Constants;
-using MstType = TalleTor.Constants.MstType;
-using MstTypeId = TalleTor.LandevelEnums.MstTypeId;
 
 namespace RalbeFen.Masters
 {

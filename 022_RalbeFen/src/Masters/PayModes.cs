@@ -7,11 +7,11 @@ namespace RalbeFen.Masters
     /// </summary>
     public class PayModes : BaseMasterUC
     {
-        public PayModes() : base(Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.PayModes))
+        public PayModes() : base(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.PayModes))
         {
         }
 
-        public PayModes(bool forConfiguration) : base(true, Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.PayModes))
+        public PayModes(bool forConfiguration) : base(true, Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.PayModes))
         {
         }
 

@@ -537,7 +537,7 @@ namespace RalbeFen.Masters
             comboProduct.ItemsSource = null;
             // The selection is reset while ItemsSource is null, so the combo does not try to match
             // the old value against the list.
-            _masterCreationData.Product = new TalleTor.Constants.CommonMstData();
+            _masterCreationData.Product = new PrivoLia.CommonMstData();
             comboProduct.ItemsSource = _viewModel.ProductList;
             ClearBody();
         }

@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using PrivoLia;
 using RalbeFen.UserControls;
-using TalleTor.LogHelper;
+using TalleTor.Helpers.LogHelper;
 
 namespace RalbeFen.Masters
 {

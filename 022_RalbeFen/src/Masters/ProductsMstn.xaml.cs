@@ -67,10 +67,10 @@ namespace RalbeFen.Masters
                         // the added entry.
                         if (parentData.BaseData.Id > 0)
                         {
-                            System.Collections.Generic.List<TalleTor.Constants.MstType> currentEntryGroup = _viewModel.GroupList.Where(x => x.Id.Equals(parentData.BaseData.Id)).ToList();
+                            System.Collections.Generic.List<PrivoLia.MstType> currentEntryGroup = _viewModel.GroupList.Where(x => x.Id.Equals(parentData.BaseData.Id)).ToList();
                             if (currentEntryGroup != null && currentEntryGroup.Count == 0)
                             {
-                                TalleTor.Constants.MstType mstTypeData = new TalleTor.Constants.MstType(parentData.BaseData.Id, parentData.BaseData.Name);
+                                PrivoLia.MstType mstTypeData = new PrivoLia.MstType(parentData.BaseData.Id, parentData.BaseData.Name);
                                 _viewModel.GroupList.Add(mstTypeData);
                             }
                             comboGroup.ItemsSource = null;
@@ -174,10 +174,10 @@ namespace RalbeFen.Masters
                             TalleTor.DataModel.ItemMstData parentData = lh.GetProductMstItemMstDataById(rootNode.Attribute("ParentId").Value);
                             if (parentData.BaseData.Id > 0)
                             {
-                                System.Collections.Generic.List<TalleTor.Constants.MstType> currentEntryGroup = _viewModel.GroupList.Where(x => x.Id.Equals(parentData.BaseData.Id)).ToList();
+                                System.Collections.Generic.List<PrivoLia.MstType> currentEntryGroup = _viewModel.GroupList.Where(x => x.Id.Equals(parentData.BaseData.Id)).ToList();
                                 if (currentEntryGroup != null && currentEntryGroup.Count == 0)
                                 {
-                                    TalleTor.Constants.MstType mstTypeData = new TalleTor.Constants.MstType(parentData.BaseData.Id, parentData.BaseData.Name);
+                                    PrivoLia.MstType mstTypeData = new PrivoLia.MstType(parentData.BaseData.Id, parentData.BaseData.Name);
                                     _viewModel.GroupList.Add(mstTypeData);
                                 }
                                 comboGroup.ItemsSource = null;
@@ -226,15 +226,15 @@ namespace RalbeFen.Masters
             System.Xml.Linq.XElement rateDataImportNode = xele;
             foreach (System.Xml.Linq.XElement rateXEle in rateDataImportNode.Elements())
             {
-                TalleTor.DataModel.ProductRatesData rateData = new TalleTor.DataModel.ProductRatesData();
+                PrivoLia.ProductRatesData rateData = new PrivoLia.ProductRatesData();
                 rateData.MstId = System.Convert.ToInt64(rateXEle.Attribute("MstId").Value);
-                System.Collections.Generic.List<TalleTor.Constants.CommonMstData> masterData = new System.Collections.Generic.List<TalleTor.Constants.CommonMstData>();
+                System.Collections.Generic.List<PrivoLia.CommonMstData> masterData = new System.Collections.Generic.List<PrivoLia.CommonMstData>();
                 // PriceListId is matched against the session's cached master data. When no entry
                 // matches, PriceList keeps its default value.
                 masterData = TalleTor.Constants.LoginUserSession._LoginMstDataList.Where(x => x.Id.Equals(System.Convert.ToInt64(rateXEle.Attribute("PriceListId").Value))).ToList();
                 if (masterData != null && masterData.Count > 0) rateData.PriceList = masterData[0];
                 rateData.EffectiveFrom = System.Convert.ToDateTime(rateXEle.Attribute("EffectiveFrom").Value);
-                masterData = new System.Collections.Generic.List<TalleTor.Constants.CommonMstData>();
+                masterData = new System.Collections.Generic.List<PrivoLia.CommonMstData>();
                 // UnitId is resolved the same way, so a unit missing from the session cache leaves
                 // Unit at its default.
                 masterData = TalleTor.Constants.LoginUserSession._LoginMstDataList.Where(x => x.Id.Equals(System.Convert.ToInt64(rateXEle.Attribute("UnitId").Value))).ToList();
@@ -262,7 +262,7 @@ namespace RalbeFen.Masters
             // An empty rate row is always appended after the loaded rows, including when the Rates
             // element has no children. The grid therefore always ends with one blank row where a
             // new rate can be entered.
-            _viewModel._itemMstData.RatesDataSource.Add(new TalleTor.DataModel.ProductRatesData());
+            _viewModel._itemMstData.RatesDataSource.Add(new PrivoLia.ProductRatesData());
         }
 
         private void GetItemTaxesData(System.Xml.Linq.XElement xele)
@@ -270,7 +270,7 @@ namespace RalbeFen.Masters
             System.Xml.Linq.XElement taxDataImportNode = xele;
             foreach (System.Xml.Linq.XElement taxXEle in taxDataImportNode.Elements())
             {
-                TalleTor.DataModel.ProductTaxesData taxData = new TalleTor.DataModel.ProductTaxesData();
+                PrivoLia.ProductTaxesData taxData = new PrivoLia.ProductTaxesData();
                 taxData.MstId = System.Convert.ToInt64(taxXEle.Attribute("MstId").Value);
                 taxData.EffectiveFrom = System.Convert.ToDateTime(taxXEle.Attribute("EffectiveFrom").Value);
                 taxData.TaxClass = lh.GetCommonMstData(taxXEle.Attribute("TaxClassId").Value);
@@ -279,7 +279,7 @@ namespace RalbeFen.Masters
             }
             // An empty row is added at the end so the taxes grid always shows a blank line for a
             // new entry, even when no taxes were loaded.
-            _viewModel._itemMstData.TaxesDataSource.Add(new TalleTor.DataModel.ProductTaxesData());
+            _viewModel._itemMstData.TaxesDataSource.Add(new PrivoLia.ProductTaxesData());
         }
 
         private void GetItemBaseUnitId(System.Xml.Linq.XElement xele)
@@ -289,7 +289,7 @@ namespace RalbeFen.Masters
             // last one wins.
             foreach (System.Xml.Linq.XElement baseUnitXEle in baseUnitDataImportNode.Elements())
             {
-                TalleTor.Constants.CommonMstData mstData = lh.GetMasterDataFromDataBaseUsingMstId(baseUnitXEle.Attribute("BaseUnitId").Value);
+                PrivoLia.CommonMstData mstData = lh.GetMasterDataFromDataBaseUsingMstId(baseUnitXEle.Attribute("BaseUnitId").Value);
                 _viewModel._itemMstData.BaseUnit = lh.ValidateWithGivenIdAndList(mstData, _viewModel.BaseUnitList);
                 // IsNonInventory is stored as an integer flag. It goes through ToInt32 first
                 // because Convert.ToBoolean on the string "1" would throw; any non-zero number
@@ -340,9 +340,9 @@ namespace RalbeFen.Masters
             System.Xml.Linq.XElement alternativeUnitsImportNode = xele;
             foreach (System.Xml.Linq.XElement alternativeUnitsXEle in alternativeUnitsImportNode.Elements())
             {
-                TalleTor.DataModel.ProductAlternativeUnitsData alternativeUnitData = new TalleTor.DataModel.ProductAlternativeUnitsData();
+                PrivoLia.ProductAlternativeUnitsData alternativeUnitData = new PrivoLia.ProductAlternativeUnitsData();
                 alternativeUnitData.MstId = System.Convert.ToInt64(alternativeUnitsXEle.Attribute("MstId").Value);
-                System.Collections.Generic.List<TalleTor.Constants.CommonMstData> data = new System.Collections.Generic.List<TalleTor.Constants.CommonMstData>();
+                System.Collections.Generic.List<PrivoLia.CommonMstData> data = new System.Collections.Generic.List<PrivoLia.CommonMstData>();
                 // An alternative unit id that is not in the session master list leaves
                 // AlternativeUnit at its default, while ConversionFactor is still read.
                 data = TalleTor.Constants.LoginUserSession._LoginMstDataList.Where(x => x.Id.Equals(System.Convert.ToInt64(alternativeUnitsXEle.Attribute("AlternativeUnitId").Value))).ToList();
@@ -356,12 +356,12 @@ namespace RalbeFen.Masters
             }
             // An empty row is appended after the loaded alternative units. The grid always ends in
             // a blank row, even when the element has no children.
-            _viewModel._itemMstData.AlternativeUnitsDataSource.Add(new TalleTor.DataModel.ProductAlternativeUnitsData());
+            _viewModel._itemMstData.AlternativeUnitsDataSource.Add(new PrivoLia.ProductAlternativeUnitsData());
         }
 
         private void GetItemPreferencesData(System.Xml.Linq.XElement xele)
         {
-            TalleTor.DataModel.ItemPreferencesData papData = new TalleTor.DataModel.ItemPreferencesData();
+            PrivoLia.ItemPreferencesData papData = new PrivoLia.ItemPreferencesData();
             System.Xml.Linq.XElement preferencesImportNode = xele;
             // Each child element overwrites the same PreferencesData fields, so when several
             // children are present only the last one's values remain.
@@ -487,7 +487,7 @@ namespace RalbeFen.Masters
             System.Xml.Linq.XElement exportNode = xele;
             foreach (System.Xml.Linq.XElement exportXEle in exportNode.Elements())
             {
-                TalleTor.DataModel.ProductReorderData reOrder = new TalleTor.DataModel.ProductReorderData();
+                PrivoLia.ProductReorderData reOrder = new PrivoLia.ProductReorderData();
                 reOrder.Branch = lh.GetPartyMstData(System.Convert.ToInt64(exportXEle.Attribute("BranchId").Value));
                 reOrder.Location = lh.GetCommonMstData(System.Convert.ToInt64(exportXEle.Attribute("LocationId").Value));
                 reOrder.ReorderLevel = System.Convert.ToDecimal(exportXEle.Attribute("ReorderLevel").Value);
@@ -497,7 +497,7 @@ namespace RalbeFen.Masters
             }
             // An empty row is appended so the reorder grid always offers a blank line for a new
             // branch and location level.
-            _viewModel._itemMstData.ReorderDataSource.Add(new TalleTor.DataModel.ProductReorderData());
+            _viewModel._itemMstData.ReorderDataSource.Add(new PrivoLia.ProductReorderData());
         }
 
         private void GetIngredientsData(System.Xml.Linq.XElement xele)
@@ -505,7 +505,7 @@ namespace RalbeFen.Masters
             System.Xml.Linq.XElement exportNode = xele;
             foreach (System.Xml.Linq.XElement exportXEle in exportNode.Elements())
             {
-                TalleTor.DataModel.ItemIngradientsData ingradient = new TalleTor.DataModel.ItemIngradientsData();
+                PrivoLia.ItemIngradientsData ingradient = new PrivoLia.ItemIngradientsData();
                 if (exportXEle.Attribute("MstId") != null)
                     ingradient.MstId = System.Convert.ToInt64(exportXEle.Attribute("MstId").Value);
                 if (exportXEle.Attribute("RawMaterialId") != null)
@@ -513,7 +513,7 @@ namespace RalbeFen.Masters
                 // This line reads ingradient.Ingradient.Id even when the RawMaterialId attribute
                 // was absent, so whatever value the new ItemIngradientsData holds in Ingradient is
                 // used as-is.
-                TalleTor.DataModel.MstBaseUnitData baseUnit = new TalleTor.Helpers.MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(ingradient.Ingradient.Id);
+                PrivoLia.MstBaseUnitData baseUnit = new PrivoLia.MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(ingradient.Ingradient.Id);
                 ingradient.RawUnit = baseUnit.BaseUnit;
                 if (exportXEle.Attribute("Qty") != null)
                     ingradient.Qty = System.Convert.ToDecimal(exportXEle.Attribute("Qty").Value);
@@ -540,7 +540,7 @@ namespace RalbeFen.Masters
             }
             // An empty row is appended so the ingredient grid always ends with a blank line for a
             // new raw material.
-            _viewModel._itemMstData.IngradientDataSource.Add(new TalleTor.DataModel.ItemIngradientsData());
+            _viewModel._itemMstData.IngradientDataSource.Add(new PrivoLia.ItemIngradientsData());
         }
     }
 }

@@ -245,7 +245,7 @@ namespace RalbeFen.Masters
                         // A one-based row counter. It tells the real slab rows apart from the
                         // trailing blank row.
                         int _vice = 0;
-                        foreach (TalleTor.DataModel.TaxClassGstData _maplabchar in _viewModel._gstDataSource)
+                        foreach (PrivoLia.TaxClassGstData _maplabchar in _viewModel._gstDataSource)
                         {
                             _vice = _vice + 1;
                             #region More than 1 Rows then _vice <= _viewModel._gstDataSource.Count - 1
@@ -300,7 +300,7 @@ namespace RalbeFen.Masters
                     if (igstRatesErrorCount <=0)
                     {
                         int _vice = 0;
-                        foreach (TalleTor.DataModel.TaxClassGstData _maplabchar in _viewModel._gstDataSource)
+                        foreach (PrivoLia.TaxClassGstData _maplabchar in _viewModel._gstDataSource)
                         {
                             _vice = _vice + 1;
                             #region More than 1 Rows then _vice <= _viewModel._gstDataSource.Count - 1
@@ -361,7 +361,7 @@ namespace RalbeFen.Masters
                 TaxClassMstTreeViewItem tviSelected = masterTreeView.SelectedItem as TaxClassMstTreeViewItem;
                 if (tviSelected != null)
                 {
-                    var _group = new GarlaRex.Masters.CommonGroupMasterUC(masterTypeId, _viewModel.GroupList, editMode, new TalleTor.Constants.MstType(), tviSelected.TaxClassMstData.BaseData);
+                    var _group = new GarlaRex.Masters.CommonGroupMasterUC(masterTypeId, _viewModel.GroupList, editMode, new PrivoLia.MstType(), tviSelected.TaxClassMstData.BaseData);
                     if (_group.win.OKClicked)
                     {
 
@@ -546,7 +546,7 @@ namespace RalbeFen.Masters
                 if (_viewModel._gstDataSource != null && _viewModel._gstDataSource.Count > 0)
                 {
                     int _vice = 0;
-                    foreach (TalleTor.DataModel.TaxClassGstData _e_maplab in _viewModel._gstDataSource)
+                    foreach (PrivoLia.TaxClassGstData _e_maplab in _viewModel._gstDataSource)
                     {
                         _vice = _vice + 1;
                         if (_vice < _viewModel._gstDataSource.Count)

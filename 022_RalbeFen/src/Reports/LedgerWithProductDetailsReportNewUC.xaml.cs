@@ -36,7 +36,7 @@ namespace RalbeFen.Reports
         MSGHelper msh;
         List<string> keysList = null;
         List<string> valuesList = null;
-        List<TalleTor.DataModel.ReportConfigConditionsData> conditionsList = null;
+        List<PrivoLia.ReportConfigConditionsData> conditionsList = null;
         XElement configColumnsListXEle = null;
         ReportConfigGroupByHelper gbh;
         XElement colorsColumnXEle = new XElement("ColumnsData");

@@ -252,7 +252,7 @@ namespace RalbeFen.Reports
                 // culture, together with the logged-in user.
                 var _options = new XElement("ReportData", new XElement("Options", new XAttribute("AsAt", dpAsAt.SelectedDate.Value.ToString("yyyy-MM-dd")), new XAttribute("UserId", LoginUserSession._userId)));
 
-                var list = dch.GetReportDataList(TalleTor.FusilEnums.SPName.uspFilCustomerBalancesReport.ToString(), _options, TalleTor.FusilEnums.TransType.CB.ToString(), new BalancesAllReportData()).Cast<BalancesAllReportData>().ToList();
+                var list = dch.GetReportDataList(TalleTor.LandevelEnums.SPName.uspFilCustomerBalancesReport.ToString(), _options, TalleTor.LandevelEnums.TransType.CB.ToString(), new BalancesAllReportData()).Cast<BalancesAllReportData>().ToList();
                 if (list != null && list.Count > 0)
                 {
                     // Conditions filter rows before grouping, so grouping totals only count rows
@@ -300,7 +300,7 @@ namespace RalbeFen.Reports
             }
             else
             {
-                msh.MessageBox(TalleTor.FusilEnums.MessageType.Warning, "Please Select AsAt Date.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Please Select AsAt Date.");
             }
         }
 

@@ -32,9 +32,9 @@ namespace RalbeFen.Reports
         public List<CommonMstData> SizeList;
         ListHelper lh;
         TrailVersionHelper tvh;
-        public List<TalleTor.DataModel.ReportSelectionCommonMstData> ComboCheckBoxBranchList;
-        public List<TalleTor.DataModel.ReportSelectionCommonMstData> ComboCheckBoxLocationList;
-        public List<TalleTor.DataModel.ReportSelectionCommonMstData> ComboCheckBoxStorageBinhList;
+        public List<PrivoLia.ReportsModel.ReportSelectionCommonMstData> ComboCheckBoxBranchList;
+        public List<PrivoLia.ReportsModel.ReportSelectionCommonMstData> ComboCheckBoxLocationList;
+        public List<PrivoLia.ReportsModel.ReportSelectionCommonMstData> ComboCheckBoxStorageBinhList;
         #endregion Decalrations
         #region Constructors
         public StockLedgerViewModel()
@@ -51,7 +51,7 @@ namespace RalbeFen.Reports
             BranchList = new List<CommonMstData>();
             LocationList = new List<CommonMstData>();
             StorageBinList = new List<CommonMstData>();
-            ComboCheckBoxBranchList = new List<TalleTor.DataModel.ReportSelectionCommonMstData>();
+            ComboCheckBoxBranchList = new List<PrivoLia.ReportsModel.ReportSelectionCommonMstData>();
             
             var productTypeList = new List<int>();
             productTypeList.Add(Convert.ToInt32(MstTypeId.MstProduct));
@@ -361,18 +361,18 @@ namespace RalbeFen.Reports
         /// Get Branch Selection List And Fill The Location List
         /// </summary>
         /// <returns></returns>
-        public List<TalleTor.DataModel.ReportSelectionCommonMstData> GetComboCheckBoxBranchList()
+        public List<PrivoLia.ReportsModel.ReportSelectionCommonMstData> GetComboCheckBoxBranchList()
         {
             // Rebuilds LocationList from scratch each call, so call this before
             // GetComboCheckBoxLocationList to get matching locations.
             LocationList = new List<CommonMstData>();
-            var comboCheckBoxList = new List<TalleTor.DataModel.ReportSelectionCommonMstData>();
+            var comboCheckBoxList = new List<PrivoLia.ReportsModel.ReportSelectionCommonMstData>();
             // Entry 0 labelled "All" always comes first, even when BranchList is empty.
-            comboCheckBoxList.Add(new TalleTor.DataModel.ReportSelectionCommonMstData(0, "All"));
+            comboCheckBoxList.Add(new PrivoLia.ReportsModel.ReportSelectionCommonMstData(0, "All"));
 
             foreach (var item in BranchList)
             {
-                TalleTor.DataModel.ReportSelectionCommonMstData data = new TalleTor.DataModel.ReportSelectionCommonMstData(item.Id, item.Name);
+                PrivoLia.ReportsModel.ReportSelectionCommonMstData data = new PrivoLia.ReportsModel.ReportSelectionCommonMstData(item.Id, item.Name);
                 comboCheckBoxList.Add(data);                
                 // Collects the locations of every branch into one list; the same location can
                 // appear more than once.
@@ -384,16 +384,16 @@ namespace RalbeFen.Reports
         /// Get Location Selection List And Fill The Storage Bin List
         /// </summary>
         /// <returns></returns>
-        public List<TalleTor.DataModel.ReportSelectionCommonMstData> GetComboCheckBoxLocationList()
+        public List<PrivoLia.ReportsModel.ReportSelectionCommonMstData> GetComboCheckBoxLocationList()
         {
             // Rebuilds StorageBinList each call, so call this before
             // GetComboCheckBoxStorageBinList.
             StorageBinList = new List<CommonMstData>();
-            var comboCheckBoxList = new List<TalleTor.DataModel.ReportSelectionCommonMstData>();
-            comboCheckBoxList.Add(new TalleTor.DataModel.ReportSelectionCommonMstData(0, "All"));
+            var comboCheckBoxList = new List<PrivoLia.ReportsModel.ReportSelectionCommonMstData>();
+            comboCheckBoxList.Add(new PrivoLia.ReportsModel.ReportSelectionCommonMstData(0, "All"));
             foreach (var item in LocationList)
             {
-                TalleTor.DataModel.ReportSelectionCommonMstData data = new TalleTor.DataModel.ReportSelectionCommonMstData(item.Id, item.Name);
+                PrivoLia.ReportsModel.ReportSelectionCommonMstData data = new PrivoLia.ReportsModel.ReportSelectionCommonMstData(item.Id, item.Name);
                 comboCheckBoxList.Add(data);
                 // Storage bins are looked up by location id only.
                 StorageBinList.AddRange(new GarlaRex.Helpers.ConfigurationHelper().GetStorageBinsListToARequiredBranchAndLocation(item.Id));
@@ -404,15 +404,15 @@ namespace RalbeFen.Reports
         /// Get Storage Bin Selection List
         /// </summary>
         /// <returns></returns>
-        public List<TalleTor.DataModel.ReportSelectionCommonMstData> GetComboCheckBoxStorageBinList()
+        public List<PrivoLia.ReportsModel.ReportSelectionCommonMstData> GetComboCheckBoxStorageBinList()
         {
-            var comboCheckBoxList = new List<TalleTor.DataModel.ReportSelectionCommonMstData>();
+            var comboCheckBoxList = new List<PrivoLia.ReportsModel.ReportSelectionCommonMstData>();
             // Uses whatever StorageBinList holds at the time; it is empty until the location list
             // has been built.
-            comboCheckBoxList.Add(new TalleTor.DataModel.ReportSelectionCommonMstData(0, "All"));
+            comboCheckBoxList.Add(new PrivoLia.ReportsModel.ReportSelectionCommonMstData(0, "All"));
             foreach (var item in StorageBinList)
             {
-                TalleTor.DataModel.ReportSelectionCommonMstData data = new TalleTor.DataModel.ReportSelectionCommonMstData(item.Id, item.Name);
+                PrivoLia.ReportsModel.ReportSelectionCommonMstData data = new PrivoLia.ReportsModel.ReportSelectionCommonMstData(item.Id, item.Name);
                 comboCheckBoxList.Add(data);
             }
             return comboCheckBoxList;

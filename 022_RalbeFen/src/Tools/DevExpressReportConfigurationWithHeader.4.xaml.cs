@@ -14,7 +14,6 @@ using TalleTor.Helpers;
 using GarlaRex.ControlFactory;
 using LandevelControlsLib;
 using PrivoLia;
-using MstTypeId = TalleTor.LandevelEnums.MstTypeId;
 
 namespace RalbeFen.Tools
 {

@@ -32,87 +32,87 @@ namespace RalbeFen.Tools
                     // Table_LkUpCommon.
                     if (headerDataToBind.TypeId == 1)//Accounts List
                     {
-                        ch.comboCommonMstPreviewTextInput(new MstTypeGroup().AccountsGroup, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.FusilEnums.MasterType.Accounts);
+                        ch.comboCommonMstPreviewTextInput(new MstTypeGroup().AccountsGroup, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.LandevelEnums.MasterType.Accounts);
                     }
                     else if (headerDataToBind.TypeId == 2)//Parties List
                     {
-                        ch.comboCommonMstPreviewTextInput(new MstTypeGroup().PartiesGroup, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.FusilEnums.MasterType.Accounts);
+                        ch.comboCommonMstPreviewTextInput(new MstTypeGroup().PartiesGroup, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.LandevelEnums.MasterType.Accounts);
                     }
                     else if (headerDataToBind.TypeId == 3)//Parties and Income Accounts List
                     {
-                        ch.comboCommonMstPreviewTextInput(new MstTypeGroup().NonPartiesAccountsGroup, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.FusilEnums.MasterType.Accounts);
+                        ch.comboCommonMstPreviewTextInput(new MstTypeGroup().NonPartiesAccountsGroup, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.LandevelEnums.MasterType.Accounts);
                     }
                     else if (headerDataToBind.TypeId == 4)//Tax and Charges List
                     {
-                        ch.comboCommonMstPreviewTextInput(new MstTypeGroup().TaxAccountsGroup, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.FusilEnums.MasterType.Accounts);
+                        ch.comboCommonMstPreviewTextInput(new MstTypeGroup().TaxAccountsGroup, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.LandevelEnums.MasterType.Accounts);
                     }
                     else if (headerDataToBind.TypeId == 5)//Parties, Cash and Bank List
                     {
-                        ch.comboCommonMstPreviewTextInput(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.FusilEnums.MasterType.Accounts);
+                        ch.comboCommonMstPreviewTextInput(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.LandevelEnums.MasterType.Accounts);
                     }
                     else if (headerDataToBind.TypeId == 6)//Cash, Bank and OD List
                     {
-                        ch.comboCommonMstPreviewTextInput(new MstTypeGroup().CashBankODAccountsGroup, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.FusilEnums.MasterType.Accounts);
+                        ch.comboCommonMstPreviewTextInput(new MstTypeGroup().CashBankODAccountsGroup, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.LandevelEnums.MasterType.Accounts);
                     }
                     else if (headerDataToBind.TypeId == 7)//Branches List
                     {
                         // Branches are searched in the Locations master, and TypeId 19 below
                         // searches the same Branches type in the Warehouses master. The master
                         // type, not the type id, tells the two apart.
-                        ch.comboCommonMstPreviewTextInput(TalleTor.FusilEnums.MstTypeId.Branches, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.FusilEnums.MasterType.Locations);
+                        ch.comboCommonMstPreviewTextInput(TalleTor.LandevelEnums.MstTypeId.Branches, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.LandevelEnums.MasterType.Locations);
                     }
                     else if (headerDataToBind.TypeId == 11)//Incomes List
                     {
-                        ch.comboCommonMstPreviewTextInput(new MstTypeGroup().IncomesAccountsGroup, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.FusilEnums.MasterType.Accounts);
+                        ch.comboCommonMstPreviewTextInput(new MstTypeGroup().IncomesAccountsGroup, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.LandevelEnums.MasterType.Accounts);
                     }
                     else if (headerDataToBind.TypeId == 17)//Branch List
                     {
                         // TypeIds 17 and 18 pass no master type, unlike the other list searches.
-                        ch.comboCommonMstPreviewTextInput(TalleTor.FusilEnums.MstTypeId.Branch, sender as ComboBox, e, headerDataToBind.CommonMstList);
+                        ch.comboCommonMstPreviewTextInput(TalleTor.LandevelEnums.MstTypeId.Branch, sender as ComboBox, e, headerDataToBind.CommonMstList);
                     }
                     else if (headerDataToBind.TypeId == 18)//Location List
                     {
-                        ch.comboCommonMstPreviewTextInput(TalleTor.FusilEnums.MstTypeId.Location, sender as ComboBox, e, headerDataToBind.CommonMstList);
+                        ch.comboCommonMstPreviewTextInput(TalleTor.LandevelEnums.MstTypeId.Location, sender as ComboBox, e, headerDataToBind.CommonMstList);
                     }
                     else if (headerDataToBind.TypeId == 19)//From Locations List
                     {
-                        ch.comboCommonMstPreviewTextInput(TalleTor.FusilEnums.MstTypeId.Branches, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.FusilEnums.MasterType.Warehouses);
+                        ch.comboCommonMstPreviewTextInput(TalleTor.LandevelEnums.MstTypeId.Branches, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.LandevelEnums.MasterType.Warehouses);
                     }
                     else if (headerDataToBind.TypeId == 22)//AC, CB Accounts
                     {
-                        ch.comboCommonMstPreviewTextInput(new MstTypeGroup().CustomerAccountsWithCashBankODAccounts, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.FusilEnums.MasterType.Accounts);
+                        ch.comboCommonMstPreviewTextInput(new MstTypeGroup().CustomerAccountsWithCashBankODAccounts, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.LandevelEnums.MasterType.Accounts);
                     }
                     else if (headerDataToBind.TypeId == 23)//Suppliers
                     {
-                        ch.comboCommonMstPreviewTextInput(new MstTypeGroup().SupplierAccountsWithCashBankODAccounts, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.FusilEnums.MasterType.Accounts);
+                        ch.comboCommonMstPreviewTextInput(new MstTypeGroup().SupplierAccountsWithCashBankODAccounts, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.LandevelEnums.MasterType.Accounts);
                     }
                     else if (headerDataToBind.TypeId == 24)//CB-OD-CardPos List
                     {
-                        ch.comboCommonMstPreviewTextInput(new MstTypeGroup().BankODAssetsAccountsGroup, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.FusilEnums.MasterType.Accounts);
+                        ch.comboCommonMstPreviewTextInput(new MstTypeGroup().BankODAssetsAccountsGroup, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.LandevelEnums.MasterType.Accounts);
                     }
                     else if (headerDataToBind.TypeId == 25)//Control
                     {
-                        ch.comboCommonMstPreviewTextInput(new MstTypeGroup().ControlAccountsGroup, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.FusilEnums.MasterType.Accounts);
+                        ch.comboCommonMstPreviewTextInput(new MstTypeGroup().ControlAccountsGroup, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.LandevelEnums.MasterType.Accounts);
                     }
                     else if (headerDataToBind.TypeId == 26)//Purchase
                     {
-                        ch.comboCommonMstPreviewTextInput(new MstTypeGroup().PurchaseAccountsWithInventoryGroup, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.FusilEnums.MasterType.Accounts);
+                        ch.comboCommonMstPreviewTextInput(new MstTypeGroup().PurchaseAccountsWithInventoryGroup, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.LandevelEnums.MasterType.Accounts);
                     }
                     else if (headerDataToBind.TypeId == 41)//Students
                     {
                         // Students are searched in the Items master.
-                        ch.comboCommonMstPreviewTextInput(new MstTypeGroup().StudentsGroup, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.FusilEnums.MasterType.Items);
+                        ch.comboCommonMstPreviewTextInput(new MstTypeGroup().StudentsGroup, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.LandevelEnums.MasterType.Items);
                     }
                     else if (headerDataToBind.TypeId == 60)//Stock Item - Locations List
                     {
-                        ch.comboCommonMstPreviewTextInput(TalleTor.FusilEnums.MstTypeId.Stk_Item, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.FusilEnums.MasterType.Items);
+                        ch.comboCommonMstPreviewTextInput(TalleTor.LandevelEnums.MstTypeId.Stk_Item, sender as ComboBox, e, headerDataToBind.CommonMstList, TalleTor.LandevelEnums.MasterType.Items);
                     }
-                    else if (headerDataToBind.TypeId < Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.Table_LkUpCommon))
+                    else if (headerDataToBind.TypeId < Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Table_LkUpCommon))
                     {
-                        TalleTor.FusilEnums.MstTypeId typeId = TalleTor.FusilEnums.MstTypeId._NA;
+                        TalleTor.LandevelEnums.MstTypeId typeId = TalleTor.LandevelEnums.MstTypeId._NA;
                         // The loop stops at the first member whose value matches, so if two
                         // members share a value, the one earlier in Enum.GetValues order wins.
-                        foreach (TalleTor.FusilEnums.MstTypeId typeVal in Enum.GetValues(typeof(TalleTor.FusilEnums.MstTypeId)))
+                        foreach (TalleTor.LandevelEnums.MstTypeId typeVal in Enum.GetValues(typeof(TalleTor.LandevelEnums.MstTypeId)))
                         {
                             if (Convert.ToInt32(typeVal) == headerDataToBind.TypeId)
                             {
@@ -122,7 +122,7 @@ namespace RalbeFen.Tools
                         }
                         ch.CustomerAccountsCommonMstFields_PreviewTextInput(cmbCACBDefault, e, headerDataToBind.CommonMstList, typeId);
                     }
-                    else if (headerDataToBind.TypeId == Convert.ToInt32(TalleTor.FusilEnums.MstTypeId.Stk_Item))
+                    else if (headerDataToBind.TypeId == Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Stk_Item))
                     {
                     }
                 }

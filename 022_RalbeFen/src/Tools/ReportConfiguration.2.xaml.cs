@@ -52,8 +52,8 @@ namespace RalbeFen.Tools
 
             // The layout is looked up by menu item and the logged-in user's role. An empty result
             // falls through to the default columns in xEliment.
-            result = dch.GetResultFromDataBase(TalleTor.FusilEnums.SPName.usp_FUSIL_get_Fusil_Report_Layout.ToString(),
-                                               root, TalleTor.FusilEnums.TransType.GetReportLayout.ToString());
+            result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.usp_FUSIL_get_Fusil_Report_Layout.ToString(),
+                                               root, TalleTor.LandevelEnums.TransType.GetReportLayout.ToString());
 
             if (!string.IsNullOrEmpty(result))
             {

@@ -25,7 +25,7 @@ namespace RalbeFen.Tools
         /// </summary>
         private void BindingDataGridWithHeaderXEleUnmatchedDefaultValues(XElement xElement, List<GarlaRex.ControlFactory.CustomLabel> list)
         {
-            ObservableCollection<TalleTor.DataModel.TransactionConfigurationBodyData> ds = new ObservableCollection<TalleTor.DataModel.TransactionConfigurationBodyData>();
+            ObservableCollection<PrivoLia.TransactionConfigurationBodyData> ds = new ObservableCollection<PrivoLia.TransactionConfigurationBodyData>();
             List<string> existingList = new List<string>();
             foreach (XElement xel in xElement.Elements())
             {
@@ -35,7 +35,7 @@ namespace RalbeFen.Tools
                     {
                         // headerData is a field, not a local, so after the loop it still refers to
                         // the last saved field that was read.
-                        headerData = new TalleTor.DataModel.TransactionConfigurationBodyData();
+                        headerData = new PrivoLia.TransactionConfigurationBodyData();
                         headerData.ColumnName = dxee.Attribute("ColumnName").Value;
                         headerData.TypeId = Convert.ToInt32(dxee.Attribute("TypeId").Value);
                         headerData.Caption = dxee.Attribute("Caption").Value;
@@ -78,10 +78,10 @@ namespace RalbeFen.Tools
                             {
                                 // Branch defaults match on BaseData.Id; when no branch matches,
                                 // CommonMst is left unchanged rather than cleared.
-                                List<TalleTor.Constants.PartyMstData> branchesList = new ConfigurationHelper().GetBranchesListBranchWise();
+                                List<PrivoLia.PartyMstData> branchesList = new ConfigurationHelper().GetBranchesListBranchWise();
                                 if (branchesList != null && branchesList.Count > 0)
                                 {
-                                    List<TalleTor.Constants.PartyMstData> lstbrnches = branchesList.Where(x => x.BaseData.Id.Equals(Convert.ToInt64(dxee.Attribute("DefaultValue").Value))).ToList();
+                                    List<PrivoLia.PartyMstData> lstbrnches = branchesList.Where(x => x.BaseData.Id.Equals(Convert.ToInt64(dxee.Attribute("DefaultValue").Value))).ToList();
                                     if (lstbrnches != null && lstbrnches.Count > 0)
                                     {
                                         headerData.CommonMst = lstbrnches[0].BaseData;
@@ -149,7 +149,7 @@ namespace RalbeFen.Tools
                             {
                                 // Any other TypeId is matched by numeric id against the session's
                                 // login master list; no match leaves CommonMst unchanged.
-                                List<TalleTor.Constants.CommonMstData> customerDataList = LoginUserSession._LoginMstDataList.Where(x => x.Id.Equals(Convert.ToInt64(dxee.Attribute("DefaultValue").Value))).ToList();
+                                List<PrivoLia.CommonMstData> customerDataList = LoginUserSession._LoginMstDataList.Where(x => x.Id.Equals(Convert.ToInt64(dxee.Attribute("DefaultValue").Value))).ToList();
                                 if (customerDataList.Count > 0)
                                 {
                                     headerData.CommonMst = customerDataList[0];
@@ -186,13 +186,13 @@ namespace RalbeFen.Tools
                 // copy the label's Height into Height and DesignHeight, so a fractional height is
                 // rounded by Convert.ToInt32.
                 if (name.ConfigTypeId == 6 || name.ConfigTypeId == 7)
-                { ds.Add(new TalleTor.DataModel.TransactionConfigurationBodyData() { ConfigTypeId = name.ConfigTypeId, ColumnName = name.Text, RNoPosition = name.RNoPosition, TypeId = name.TypeId, IsHidden = true, Height = Convert.ToInt32(name.Height), DesignHeight = Convert.ToInt32(name.Height) }); }
+                { ds.Add(new PrivoLia.TransactionConfigurationBodyData() { ConfigTypeId = name.ConfigTypeId, ColumnName = name.Text, RNoPosition = name.RNoPosition, TypeId = name.TypeId, IsHidden = true, Height = Convert.ToInt32(name.Height), DesignHeight = Convert.ToInt32(name.Height) }); }
                 else
-                    ds.Add(new TalleTor.DataModel.TransactionConfigurationBodyData() { ColumnName = name.Text, TypeId = name.TypeId, ConfigTypeId = name.ConfigTypeId, RNoPosition = name.RNoPosition, Height = Convert.ToInt32(name.Height), DesignHeight = Convert.ToInt32(name.Height) });
+                    ds.Add(new PrivoLia.TransactionConfigurationBodyData() { ColumnName = name.Text, TypeId = name.TypeId, ConfigTypeId = name.ConfigTypeId, RNoPosition = name.RNoPosition, Height = Convert.ToInt32(name.Height), DesignHeight = Convert.ToInt32(name.Height) });
             }
             // OrderBy is stable, so rows sharing an RNoPosition keep their order: saved rows
             // first, then added labels.
-            screenConfigHeaderDataSource = new ObservableCollection<TalleTor.DataModel.TransactionConfigurationBodyData>(ds.OrderBy(x => x.RNoPosition));
+            screenConfigHeaderDataSource = new ObservableCollection<PrivoLia.TransactionConfigurationBodyData>(ds.OrderBy(x => x.RNoPosition));
             dgHeaderConfig.ItemsSource = screenConfigHeaderDataSource;
         }
     }

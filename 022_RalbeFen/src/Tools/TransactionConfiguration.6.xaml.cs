@@ -13,7 +13,6 @@ using GarlaRex.ControlFactory;
 using PrivoLia;
 using System.Windows.Markup;
 using GarlaRex.Helpers;
-using MstTypeId = TalleTor.LandevelEnums.MstTypeId;
 using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen.Tools

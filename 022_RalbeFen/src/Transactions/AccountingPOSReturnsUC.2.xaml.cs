@@ -698,18 +698,18 @@ namespace RalbeFen.Transactions
                         }
                         else
                         {
-                            msh.MessageBox(TalleTor.FusilEnums.MessageType.Warning, "Please enter the required fields in Articles.");
+                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Please enter the required fields in Articles.");
                         }
                     }
                     else
                     {
-                        msh.MessageBox(TalleTor.FusilEnums.MessageType.Warning, "Please enter the required fields in Articles."); 
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Please enter the required fields in Articles."); 
                         comboArticle.Focus();
                     }
                 }
                 else
                 {
-                    msh.MessageBox(TalleTor.FusilEnums.MessageType.Warning, "Please Select Product."); 
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Please Select Product."); 
                     comboArticle.Focus();
                 }
         }

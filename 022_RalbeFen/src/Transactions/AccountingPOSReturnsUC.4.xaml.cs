@@ -229,7 +229,7 @@ namespace RalbeFen.Transactions
 
             if (lstResults != null && lstResults.Count == 0)
             {
-                TalleTor.Constants.CommonMstData Product = new ListHelper().GetMasterDataFromDataBaseUsingMstId(accountingExchangeData.Product.Id.ToString());
+                PrivoLia.CommonMstData Product = new ListHelper().GetMasterDataFromDataBaseUsingMstId(accountingExchangeData.Product.Id.ToString());
 
                 PrivoLia.AccountingPOSBodyData accountingPOSBodyData = new PrivoLia.AccountingPOSBodyData(_viewModel);
 

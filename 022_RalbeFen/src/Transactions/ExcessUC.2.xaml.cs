@@ -74,8 +74,8 @@ namespace RalbeFen.Transactions
                             )
                         );
                 String response_xml = string.Empty;
-                response_xml = dch.GetResultFromDataBase(TalleTor.FusilEnums.SPName.usp_soft_GetAccVoucherData.ToString(),
-                                    xRoot, TalleTor.FusilEnums.TransType.GetAccVData.ToString());
+                response_xml = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.usp_soft_GetAccVoucherData.ToString(),
+                                    xRoot, TalleTor.LandevelEnums.TransType.GetAccVData.ToString());
 
                 if (!string.IsNullOrEmpty(response_xml))
                 {
@@ -297,7 +297,7 @@ namespace RalbeFen.Transactions
         {
             if (cancelVoucherNo > 0 && !string.IsNullOrEmpty(cancelVoucherSeries))
             {
-                int flag = ch.TransactionsCancellationProcess(this._fmData, cancelVoucherSeries, cancelVoucherNo, TalleTor.FusilEnums.SPName.usp_soft_VoucherCancellation.ToString());
+                int flag = ch.TransactionsCancellationProcess(this._fmData, cancelVoucherSeries, cancelVoucherNo, TalleTor.LandevelEnums.SPName.usp_soft_VoucherCancellation.ToString());
                 // Result 3 reopens the cancel prompt. Result 1 writes the cancelled voucher data
                 // and updates the voucher status. Any other result does nothing more.
                 if (flag == 3)
@@ -309,7 +309,7 @@ namespace RalbeFen.Transactions
                     XElement xRoot = ch.GetCancelledXelementForUpdate(this._fmData, cancelVoucherSeries, cancelVoucherNo);
                     if (xRoot != null)
                     {
-                        ch.GetCancelVoucherDataInsertionAndVoucherStatusUpdation(xRoot, TalleTor.FusilEnums.SPName.usp_soft_GetAccVoucherData.ToString(), TalleTor.FusilEnums.TransType.CancelVData.ToString(), this._fmData);
+                        ch.GetCancelVoucherDataInsertionAndVoucherStatusUpdation(xRoot, TalleTor.LandevelEnums.SPName.usp_soft_GetAccVoucherData.ToString(), TalleTor.LandevelEnums.TransType.CancelVData.ToString(), this._fmData);
                     }
                 }
             }

@@ -242,7 +242,7 @@ namespace RalbeFen.Transactions
             {
                 // The empty list is replaced on the next line; only the non-serial product list is
                 // kept.
-                _viewModel.WSProductList = new List<TalleTor.Constants.CommonMstData>();
+                _viewModel.WSProductList = new List<PrivoLia.CommonMstData>();
                 _viewModel.WSProductList = lh.GetWithOutSerialNoProductListCommonMstFormat(false);
             }
             if ((Boolean)TalleTor.Constants.LoginUserOptions.EnableMasterAlias)

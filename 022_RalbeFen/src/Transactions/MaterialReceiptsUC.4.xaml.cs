@@ -236,7 +236,7 @@ namespace RalbeFen.Transactions
             {
                 if (item.Product.Id > 0 && item.Qty > 0)
                 {
-                    TalleTor.DataModel.MstBaseUnitData productData = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(item.Product.Id);
+                    PrivoLia.MstBaseUnitData productData = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(item.Product.Id);
                     // Barcode rules apply only with RMA enabled and a barcode-tracked product. Any
                     // other product only needs a quantity.
                     if (LoginUserOptions.EnableRMA && _viewModel.bvh.ValidationForAllBarcodeTypes(productData.IsSerialNoProduct))
@@ -272,7 +272,7 @@ namespace RalbeFen.Transactions
                         else
                         {
                             // A serial-lot product with no manual barcode blocks the new row.
-                            if (productData.IsSerialNoProduct.Equals((long)TalleTor.LandevelEnums.BarcodeTypeId.SERIALLOT) && item.ManualBarcode.Equals((int)TalleTor.LandevelEnums.ManualBarcodeGValue.N))
+                            if (productData.IsSerialNoProduct.Equals((long)PrivoLia.BarcodeTypeId.SERIALLOT) && item.ManualBarcode.Equals((int)TalleTor.LandevelEnums.ManualBarcodeGValue.N))
                             {
                                 return false;
                             }
@@ -563,21 +563,21 @@ namespace RalbeFen.Transactions
         /// </summary>
         private bool ModifyOkClickValid(PurchaseVouchersBodyData data)
         {
-            TalleTor.DataModel.MstBaseUnitData prevProductdata = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(data.Product.Id);
-            TalleTor.DataModel.MstBaseUnitData selProductdata = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(editModifyUC._headerData.Product.Id);
+            PrivoLia.MstBaseUnitData prevProductdata = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(data.Product.Id);
+            PrivoLia.MstBaseUnitData selProductdata = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(editModifyUC._headerData.Product.Id);
 
             if (editModifyUC._headerData.AddNewRowInModify == (int)TalleTor.LandevelEnums.Qty.One)
             {
                 if (editModifyUC._headerData.Qty > 0)
                 {
-                    if (selProductdata != null && selProductdata.IsSerialNoProduct.Equals((long)TalleTor.LandevelEnums.BarcodeTypeId.NONSERIAL))
+                    if (selProductdata != null && selProductdata.IsSerialNoProduct.Equals((long)PrivoLia.BarcodeTypeId.NONSERIAL))
                     {
                         return true;
                     }
 
                     if (editModifyUC._headerData.RMADataSource.Count > 0)
                     {
-                        if (selProductdata.IsSerialNoProduct.Equals((long)TalleTor.LandevelEnums.BarcodeTypeId.SERIALLOT) && editModifyUC._headerData.IsUnique == (int)TalleTor.LandevelEnums.LandevelBarcodeVType.Serial)
+                        if (selProductdata.IsSerialNoProduct.Equals((long)PrivoLia.BarcodeTypeId.SERIALLOT) && editModifyUC._headerData.IsUnique == (int)TalleTor.LandevelEnums.LandevelBarcodeVType.Serial)
                         {
                             // When adding a new row, sold barcodes do not count toward the
                             // quantity. When changing the existing row, every barcode counts.
@@ -603,14 +603,14 @@ namespace RalbeFen.Transactions
             {
                 if (editModifyUC._headerData.Qty > 0)
                 {
-                    if (selProductdata.IsSerialNoProduct.Equals((long)TalleTor.LandevelEnums.BarcodeTypeId.NONSERIAL))
+                    if (selProductdata.IsSerialNoProduct.Equals((long)PrivoLia.BarcodeTypeId.NONSERIAL))
                     {
                         return true;
                     }
 
                     if (editModifyUC._headerData.RMADataSource.Count > 0)
                     {
-                        if (selProductdata.IsSerialNoProduct.Equals((long)TalleTor.LandevelEnums.BarcodeTypeId.SERIALLOT) && editModifyUC._headerData.IsUnique == (int)TalleTor.LandevelEnums.LandevelBarcodeVType.Serial)
+                        if (selProductdata.IsSerialNoProduct.Equals((long)PrivoLia.BarcodeTypeId.SERIALLOT) && editModifyUC._headerData.IsUnique == (int)TalleTor.LandevelEnums.LandevelBarcodeVType.Serial)
                         {
                             if (editModifyUC._headerData.RMADataSource != null && editModifyUC._headerData.Qty == editModifyUC._headerData.RMADataSource.Count)
                             {

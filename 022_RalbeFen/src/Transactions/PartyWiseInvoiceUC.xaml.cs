@@ -224,12 +224,12 @@ namespace RalbeFen.Transactions
             {
                 menuItemId = _sifmData.MenuItemId;
 
-                ObservableCollection<TalleTor.DataModel.PrintingDataObjects> totalPODList = new ObservableCollection<TalleTor.DataModel.PrintingDataObjects>();
-                totalPODList.Add(new TalleTor.DataModel.PrintingDataObjects() { Name = "Body1", ObjList = filterList });
-                totalPODList.Add(new TalleTor.DataModel.PrintingDataObjects() { Name = "Sales Invoices", ObjList = filterList });
-                totalPODList.Add(new TalleTor.DataModel.PrintingDataObjects() { Name = "Charges Deductions", ObjList = _viewModel._chargesDeductionDataSource });
-                totalPODList.Add(new TalleTor.DataModel.PrintingDataObjects() { Name = "Payments", ObjList = _viewModel._paymentsDataSource });
-                totalPODList.Add(new TalleTor.DataModel.PrintingDataObjects() { Name = "Bills Adjustments", ObjList = _viewModel._billsAdjustmentsDataSource });
+                ObservableCollection<PrivoLia.PrintingDataObjects> totalPODList = new ObservableCollection<PrivoLia.PrintingDataObjects>();
+                totalPODList.Add(new PrivoLia.PrintingDataObjects() { Name = "Body1", ObjList = filterList });
+                totalPODList.Add(new PrivoLia.PrintingDataObjects() { Name = "Sales Invoices", ObjList = filterList });
+                totalPODList.Add(new PrivoLia.PrintingDataObjects() { Name = "Charges Deductions", ObjList = _viewModel._chargesDeductionDataSource });
+                totalPODList.Add(new PrivoLia.PrintingDataObjects() { Name = "Payments", ObjList = _viewModel._paymentsDataSource });
+                totalPODList.Add(new PrivoLia.PrintingDataObjects() { Name = "Bills Adjustments", ObjList = _viewModel._billsAdjustmentsDataSource });
 
                 NewPrintHelper OBLEVIKPrintHelper = new NewPrintHelper(menuItemId);
 

@@ -238,7 +238,7 @@ namespace RalbeFen.Transactions
                     var data = cmb.DataContext as PurchaseVouchersBodyData;
                     if (data != null)
                     {
-                        List<TalleTor.Constants.CommonMstData> cashBank = new List<TalleTor.Constants.CommonMstData>();
+                        List<PrivoLia.CommonMstData> cashBank = new List<PrivoLia.CommonMstData>();
                         // The branch's cash and bank accounts are added to the party list only
                         // while the row has no contra account chosen yet.
                         if (data.ContraAccount.Id == 0)

@@ -589,13 +589,13 @@ namespace RalbeFen.Transactions
                     if (_viewModel._bodyDataSource.Count > 1)
                     {
                         PurchaseVouchersBodyData data = dgBody.CurrentCell.Item as PurchaseVouchersBodyData;
-                        if (msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, "Are you sure, want to delete the Row?", "Yes", "No"))
+                        if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Are you sure, want to delete the Row?", "Yes", "No"))
                         {
                             _viewModel._bodyDataSource.Remove(data);
                             DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._bodyDataSource.Count);
                             _viewModel.UpdateFooterData();
 
-                            msh.MessageBox(TalleTor.FusilEnums.MessageType.Error, "Row deleted successfully.");
+                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Row deleted successfully.");
                         }
                     }
                     dgBody.SelectionUnit = DataGridSelectionUnit.CellOrRowHeader;

@@ -32,7 +32,7 @@ namespace RalbeFen.Transactions
         /// <summary>
         /// A null Name throws here.
         /// </summary>
-        private bool IsPartyState(TalleTor.Constants.CommonMstData x) => x.Name.Equals(_viewModel._headerData.PartyState);
+        private bool IsPartyState(PrivoLia.CommonMstData x) => x.Name.Equals(_viewModel._headerData.PartyState);
 
     }
 }

@@ -103,7 +103,7 @@ namespace RalbeFen.Transactions
             }
             else
             {
-                _viewModel.StorageBinList = new List<TalleTor.Constants.CommonMstData>();
+                _viewModel.StorageBinList = new List<PrivoLia.CommonMstData>();
             }
 
             comboStorageBin.ItemsSource = _viewModel.StorageBinList;
@@ -119,7 +119,7 @@ namespace RalbeFen.Transactions
             }
             else
             {
-                _viewModel.LocationList = new List<TalleTor.Constants.CommonMstData>();
+                _viewModel.LocationList = new List<PrivoLia.CommonMstData>();
             }
 
             comboLocation.ItemsSource = _viewModel.LocationList;
@@ -1246,7 +1246,7 @@ namespace RalbeFen.Transactions
         private void ManuVoucherProcess()
         {
             _voucherSeries = new VoucherHelper().GetAdvancedVoucherSeries(_fmData.MenuItemId, _viewModel._headerData.Date, _viewModel._headerData.Branch.VoucherSeriesText, string.Empty, _viewModel._headerData.Executive.VoucherSeriesText, string.Empty, string.Empty, string.Empty, 0, String.Empty);
-            TalleTor.DataModel.ManualVoucherNoData manvchr = ch.ManualVoucherProcess(_fmData, _voucherSeries, _viewModel._headerData.VoucherNo);
+            PrivoLia.ManualVoucherNoData manvchr = ch.ManualVoucherProcess(_fmData, _voucherSeries, _viewModel._headerData.VoucherNo);
             if (manvchr.saveClicked || manvchr.printClicked)
             {
                 _viewModel._headerData.VoucherNo = manvchr.VoucherNo;

@@ -122,7 +122,7 @@ namespace WelvoNo.BarcodePrinting
             }
             else
             {
-                msh.MessageBox(TalleTor.FusilEnums.MessageType.Information, "Please select atleast one Barcode Type.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please select atleast one Barcode Type.");
             }
 
         }

@@ -47,7 +47,7 @@ namespace WelvoNo.Transactions
             _dh = new FusilTransDesigner(this);
             mainGrid = new CustomGrid();
             _configData = new CYRARELExchangeDesign().GetCYRARELExchangeCols();
-            _configData = new FApplyScreenConfigHelper().ApplyConfiguration(Convert.ToInt32(TalleTor.FusilEnums.FOtherTabs.Exchange), LoginUserSession._userRoleId, _configData);
+            _configData = new FApplyScreenConfigHelper().ApplyConfiguration(Convert.ToInt32(TalleTor.LandevelEnums.FOtherTabs.Exchange), LoginUserSession._userRoleId, _configData);
 
             _dh.GetHeaderDesignProcess(_configData, mainGrid);
             mainGridPanel = _oth.MainGridProcess(mainGrid);
@@ -185,11 +185,11 @@ namespace WelvoNo.Transactions
 
             new CYRARELExchangeDesign().GetExchangeBFD(_configData);
 
-            _configData = new FApplyScreenConfigHelper().ApplyConfiguration(Convert.ToInt32(TalleTor.FusilEnums.FOtherTabs.Exchange), LoginUserSession._userRoleId, _configData);
+            _configData = new FApplyScreenConfigHelper().ApplyConfiguration(Convert.ToInt32(TalleTor.LandevelEnums.FOtherTabs.Exchange), LoginUserSession._userRoleId, _configData);
 
             mainGrid = _dh.BodyDesignProcess(_configData, mainGrid);
 
-            q = new GetFusilQueiresHelper().GetFusilQueriesData(TalleTor.FusilEnums.CYRARELQueriesEnum.ExchangeGetByOldBillTransId.ToString(), TalleTor.FusilEnums.MenuItemId.CYRARELSales.GetHashCode());
+            q = new GetFusilQueiresHelper().GetFusilQueriesData(TalleTor.LandevelEnums.CYRARELQueriesEnum.ExchangeGetByOldBillTransId.ToString(), TalleTor.LandevelEnums.MenuItemId.CYRARELSales.GetHashCode());
             DataTable dt = new GetFusilQueiresHelper().ReplaceValuesAndExecuteQuery(q, rowData, null);
 
             if (dt != null && dt.Rows.Count > 0)
@@ -215,7 +215,7 @@ namespace WelvoNo.Transactions
             }
             else
             {
-                new CustomMessageBox(TalleTor.FusilEnums.MessageType.Error, "Branch required.").ShowDialog();
+                new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Error, "Branch required.").ShowDialog();
                 return false;
             }
         }
@@ -245,7 +245,7 @@ namespace WelvoNo.Transactions
                                     " join dbo.FCustomerMst c on a.CustomerId = c.CustomerId " + Environment.NewLine +
                                     " where a.CustomerId IN(" + customerid.ToString() + ") " + Environment.NewLine +
                                     " and b.BranchId = " + _branchId.ToString() + Environment.NewLine +
-                                    " and  dbo.GetTransMenuId(a.TransId) = " + TalleTor.FusilEnums.MenuItemId.CYRARELSales.GetHashCode().ToString() + Environment.NewLine +
+                                    " and  dbo.GetTransMenuId(a.TransId) = " + TalleTor.LandevelEnums.MenuItemId.CYRARELSales.GetHashCode().ToString() + Environment.NewLine +
                                     " and a.TransId Not IN(Select LinkedId from dbo.FLinkedData)  and DATEDIFF(Day,  b.Date, GETDATE())<= " + LoginUserSession._getGeneralSettingsData.ExchangeDays.ToString();
                 DataTable dt = new GetDataBaseResultHelper().GetDataTableByQuery(q);
                 if (dt != null && dt.Rows.Count > 0)
@@ -254,7 +254,7 @@ namespace WelvoNo.Transactions
                 }
                 else
                 {
-                    new CustomMessageBox(TalleTor.FusilEnums.MessageType.Error, "No bills found to this Id.").ShowDialog();
+                    new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Error, "No bills found to this Id.").ShowDialog();
                 }
             }
             else if (!string.IsNullOrEmpty(_configData._headerData.GetStringTValue(UnHoldEnum.CustomerName.ToString())))
@@ -271,7 +271,7 @@ namespace WelvoNo.Transactions
                                     " join dbo.FCustomerMst c on a.CustomerId = c.CustomerId " + Environment.NewLine +
                                     " where c.Name like ('" + _configData._headerData.GetStringTValue(UnHoldEnum.CustomerName.ToString()).Replace("'", "''") + "') " + Environment.NewLine +
                                     " and b.BranchId = " + _branchId.ToString() + Environment.NewLine +
-                                    " and dbo.GetTransMenuId(a.TransId) = " + TalleTor.FusilEnums.MenuItemId.CYRARELSales.GetHashCode().ToString() + Environment.NewLine +
+                                    " and dbo.GetTransMenuId(a.TransId) = " + TalleTor.LandevelEnums.MenuItemId.CYRARELSales.GetHashCode().ToString() + Environment.NewLine +
                                     " and a.TransId Not IN(Select LinkedId from dbo.FLinkedData)  and DATEDIFF(Day,  b.Date, GETDATE())<= " + LoginUserSession._getGeneralSettingsData.ExchangeDays.ToString();
                 DataTable dt = new GetDataBaseResultHelper().GetDataTableByQuery(q);
                 if (dt != null && dt.Rows.Count > 0)
@@ -280,7 +280,7 @@ namespace WelvoNo.Transactions
                 }
                 else
                 {
-                    new CustomMessageBox(TalleTor.FusilEnums.MessageType.Error, "No bills found to this name").ShowDialog();
+                    new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Error, "No bills found to this name").ShowDialog();
                 }
             }
             else if (!string.IsNullOrEmpty(_configData._headerData.GetStringTValue(UnHoldEnum.MobileNo.ToString())))
@@ -297,7 +297,7 @@ namespace WelvoNo.Transactions
                                     " join dbo.FCustomerMst c on a.CustomerId = c.CustomerId " + Environment.NewLine +
                                     " where c.MobileNo like ('" + _configData._headerData.GetStringTValue(UnHoldEnum.MobileNo.ToString()).Replace("'", "''") + "') " + Environment.NewLine +
                                     " and b.BranchId = " + _branchId.ToString() + Environment.NewLine +
-                                    " and dbo.GetTransMenuId(a.TransId) = " + TalleTor.FusilEnums.MenuItemId.CYRARELSales.GetHashCode().ToString() + Environment.NewLine +
+                                    " and dbo.GetTransMenuId(a.TransId) = " + TalleTor.LandevelEnums.MenuItemId.CYRARELSales.GetHashCode().ToString() + Environment.NewLine +
                                     " and a.TransId Not IN(Select LinkedId from dbo.FLinkedData) and DATEDIFF(Day,  b.Date, GETDATE())<= " + LoginUserSession._getGeneralSettingsData.ExchangeDays.ToString();
                 DataTable dt = new GetDataBaseResultHelper().GetDataTableByQuery(q);
                 if (dt != null && dt.Rows.Count > 0)
@@ -306,12 +306,12 @@ namespace WelvoNo.Transactions
                 }
                 else
                 {
-                    new CustomMessageBox(TalleTor.FusilEnums.MessageType.Error, "No bills found to this Mobile No.").ShowDialog();
+                    new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Error, "No bills found to this Mobile No.").ShowDialog();
                 }
             }
             else
             {
-                new CustomMessageBox(TalleTor.FusilEnums.MessageType.Error, "Please enter customer id or customer name.").ShowDialog();
+                new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Error, "Please enter customer id or customer name.").ShowDialog();
             }
         }
 
@@ -349,7 +349,7 @@ namespace WelvoNo.Transactions
                 }
                 else
                 {
-                    new CustomMessageBox(TalleTor.FusilEnums.MessageType.Error, "Invalid voucher no.").ShowDialog();
+                    new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Error, "Invalid voucher no.").ShowDialog();
                 }
             }
             else if (!string.IsNullOrEmpty(_configData._headerData.GetStringTValue(UnHoldEnum.Barcode.ToString())))
@@ -385,12 +385,12 @@ namespace WelvoNo.Transactions
                 }
                 else
                 {
-                    new CustomMessageBox(TalleTor.FusilEnums.MessageType.Error, "Invalid Barcode.").ShowDialog();
+                    new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Error, "Invalid Barcode.").ShowDialog();
                 }
             }
             else
             {
-                new CustomMessageBox(TalleTor.FusilEnums.MessageType.Error, "Please enter voucher no or Barcode.").ShowDialog();
+                new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Error, "Please enter voucher no or Barcode.").ShowDialog();
             }
         }
 
@@ -431,7 +431,7 @@ namespace WelvoNo.Transactions
                 }
                 else
                 {
-                    new CustomMessageBox(TalleTor.FusilEnums.MessageType.Error, "No bills found in this date range.").ShowDialog();
+                    new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Error, "No bills found in this date range.").ShowDialog();
                 }
             }
         }
@@ -447,7 +447,7 @@ namespace WelvoNo.Transactions
                 return true;
             else
             {
-                new CustomMessageBox(TalleTor.FusilEnums.MessageType.Error, "From Date Exceeded.").ShowDialog();
+                new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Error, "From Date Exceeded.").ShowDialog();
                 return false;
             }
         }

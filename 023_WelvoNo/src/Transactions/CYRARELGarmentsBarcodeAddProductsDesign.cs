@@ -300,7 +300,7 @@ namespace WelvoNo.Transactions
                     IsRequired = true,
                     Width = 60,
                     Caption = "Qty",
-                    CommonMst = new TalleTor.Constants.CommonMstData() { Name = "1" },
+                    CommonMst = new PrivoLia.CommonMstData() { Name = "1" },
                 };
             }
         }

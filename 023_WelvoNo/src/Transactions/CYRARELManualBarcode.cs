@@ -14,12 +14,12 @@ namespace WelvoNo.Transactions
             // must match what the grid parses.
             this.colData = new TalleTor.DataModel.TransColumnPropertiesData
             {
-                ColumnName = TalleTor.FusilEnums.FCols.ManualBarcode.ToString(),
-                DataType = TalleTor.FusilEnums.FDataTypes.DTString.ToString(),
+                ColumnName = TalleTor.LandevelEnums.FCols.ManualBarcode.ToString(),
+                DataType = TalleTor.LandevelEnums.FDataTypes.DTString.ToString(),
                 Position = position,
                 Address = address,
                 Width = 60,
-                EditCatogery = TalleTor.FusilEnums.EditCatogery.Button.ToString(),
+                EditCatogery = TalleTor.LandevelEnums.EditCatogery.Button.ToString(),
 
                 DoNotEnableHeaderCheckBox = true,
                 IsHidden = true,

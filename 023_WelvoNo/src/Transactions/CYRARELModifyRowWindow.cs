@@ -32,7 +32,7 @@ namespace WelvoNo.Transactions
         CustomGrid mainGrid;
         CustomGrid mainGridPanel;
         string _currentCellValue;
-        TalleTor.FusilEnums.FOtherTabs _otEnum;
+        TalleTor.LandevelEnums.FOtherTabs _otEnum;
         FusilTransDesigner _dh;
         private BFD _mainbfd;
 

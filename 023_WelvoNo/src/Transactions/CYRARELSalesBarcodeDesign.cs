@@ -27,16 +27,16 @@ namespace WelvoNo.Transactions
         FControlfac.FTransDynamicData _rowData;
         ExtControl.FCustomLabel serialNolbl = null;
         public ExtControl.FICustomWindow cwin;
-        public List<TalleTor.Constants.CommonMstData> barcodesList;
-        List<TalleTor.Constants.CommonMstData> combobarcodeslist;
+        public List<PrivoLia.CommonMstData> barcodesList;
+        List<PrivoLia.CommonMstData> combobarcodeslist;
         string _qtyName;
         long _productId;
         long _binId;
-        List<TalleTor.Constants.CommonMstData> _existedBarcodesList;
+        List<PrivoLia.CommonMstData> _existedBarcodesList;
         Helper.FIDevExpHelper _dexph = new Helper.FIDevExpHelper();
 
         int _isSerialNoProduct = 0;
-        public CYRARELSalesBarcodeDesign(FControlfac.FTransDynamicData rowData, long productId, List<TalleTor.Constants.CommonMstData> existedBarcodesList, long binId, string qtyName) {
+        public CYRARELSalesBarcodeDesign(FControlfac.FTransDynamicData rowData, long productId, List<PrivoLia.CommonMstData> existedBarcodesList, long binId, string qtyName) {
             _rowData = rowData;
             _isSerialNoProduct = _rowData.GetIntTValue(FE.FCols.IsSerialNo.ToString());
             _productId = productId;
@@ -49,7 +49,7 @@ namespace WelvoNo.Transactions
             _configData = new FToolLib.FApplyScreenConfigHelper().ApplyConfiguration((int)FE.FOtherTabs.TransBarcodeDesign, TalleTor.Constants.LoginUserSession._userRoleId, _configData);
             // MainGridProcess uses _dh, so _dh must be assigned before it runs.
             _dh = new FToolLib.FusilTransDesigner(this);
-            barcodesList = new List<TalleTor.Constants.CommonMstData>();
+            barcodesList = new List<PrivoLia.CommonMstData>();
             MainGridProcess();
             var headerDefinationfield = (_configData._headerData).GetValue(FE.FCols.Barcode.ToString());
             combobarcodeslist = AssignBarcodeComboValues(productId, existedBarcodesList, binId);
@@ -91,14 +91,14 @@ namespace WelvoNo.Transactions
         private void cwin_Loaded(object sender, RoutedEventArgs e) {
             new ZendaVan.BriroRen.TransHelper.FControlsFocusHelper().ScreenOpenFirstControlGotFocus(_configData);
         }
-        private List<TalleTor.Constants.CommonMstData> AssignBarcodeComboValues(long productId, List<TalleTor.Constants.CommonMstData> existedBarcodesList, long binId) {
-            List<TalleTor.Constants.CommonMstData> list = new List<TalleTor.Constants.CommonMstData>();
+        private List<PrivoLia.CommonMstData> AssignBarcodeComboValues(long productId, List<PrivoLia.CommonMstData> existedBarcodesList, long binId) {
+            List<PrivoLia.CommonMstData> list = new List<PrivoLia.CommonMstData>();
             string strQry = "select * from dbo." + ZendaVan.BriroRen.Helpers.FTables.BarcodeStock.ToString() + " a Join dbo.FBarcodeMst b on a.BarcodeId = b.BarcodeId " +
                     " Where b.ProductId = " + productId.ToString() + " and a.BinId = " + binId.ToString();
             var data = new TalleTor.Helpers.GetDataBaseResultHelper().GetDataTableByQuery(strQry);
             if (data != null && data.Rows.Count > 0) {
                 for (int i = 0; i < data.Rows.Count; i++) {
-                    TalleTor.Constants.CommonMstData temp = new TalleTor.Constants.CommonMstData();
+                    PrivoLia.CommonMstData temp = new PrivoLia.CommonMstData();
                     // The casts assume BarcodeId is a bigint column and Barcode a non-null string
                     // column; any other type or a null throws here.
                     temp.Id = (long)data.Rows[i]["BarcodeId"];
@@ -158,12 +158,12 @@ namespace WelvoNo.Transactions
             int rowCount = _dexph.GetRowsCountOfBody(bfd);
             // Lines whose PendingID holds the numeric value of SerialNumberPending skip the count
             // check, so OK is accepted with any number of rows.
-            if (!_rowData.GetStringTValue(FusilEnums.FCols.PendingID.ToString()).Equals(Convert.ToInt64(FusilEnums.PendingType.SerialNumberPending).ToString())) {
+            if (!_rowData.GetStringTValue(TalleTor.LandevelEnums.FCols.PendingID.ToString()).Equals(Convert.ToInt64(TalleTor.LandevelEnums.PendingType.SerialNumberPending).ToString())) {
                 // Types 1 and 4 need at least one row per unit of quantity: a quantity of 3 with 2
                 // rows is refused.
                 if (_isSerialNoProduct.Equals(1) || _isSerialNoProduct.Equals(4)) {
                     if (rowCount < _rowData.GetDecimalTValue(_qtyName)) {
-                        new ExtControl.CustomMessageBox(FusilEnums.MessageType.Warning, "Add Remaining Serail No's of Qty.").ShowDialog();
+                        new ExtControl.CustomMessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Add Remaining Serail No's of Qty.").ShowDialog();
                         return false;
                     }
                     else {
@@ -175,7 +175,7 @@ namespace WelvoNo.Transactions
                         return true;
                     }
                     else {
-                        new ExtControl.CustomMessageBox(FusilEnums.MessageType.Warning, "Add Remaining Serail No's of Qty.").ShowDialog();
+                        new ExtControl.CustomMessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Add Remaining Serail No's of Qty.").ShowDialog();
                         return false;
                     }
                 }
@@ -185,7 +185,7 @@ namespace WelvoNo.Transactions
 
         }
         private void GetExistingData(FControlfac.FTransDynamicData rowData) {
-            List<TalleTor.Constants.CommonMstData> commonMstDatas = _dexph.GetBarcodeList(rowData);
+            List<PrivoLia.CommonMstData> commonMstDatas = _dexph.GetBarcodeList(rowData);
             if (commonMstDatas.Count() > 0) {
                 var bfd1 = new TalleTor.FusilDesigner.FusilDesignerHelper().GetBFD(FTABS.FTabs.ItemDetails.ToString(), _configData);
                 for (int i = 0; i < commonMstDatas.Count(); i++) {
@@ -273,7 +273,7 @@ namespace WelvoNo.Transactions
         }
         private void AddButtonClickProcess() {
             if(Validation())
-                BarcodeAddingProcess(_rowData.GetIntTValue(FusilEnums.FCols.IsSerialNo.ToString()));
+                BarcodeAddingProcess(_rowData.GetIntTValue(TalleTor.LandevelEnums.FCols.IsSerialNo.ToString()));
         }
         private bool BarcodeAddingProcess(int barcodeType) {
             var bfd = new TalleTor.FusilDesigner.FusilDesignerHelper().GetBFD(FTABS.FTabs.ItemDetails.ToString(), _configData);
@@ -295,7 +295,7 @@ namespace WelvoNo.Transactions
                     GetNoOfItemsQty(serialNolbl);
             }
             else {
-                new ExtControl.CustomMessageBox(FusilEnums.MessageType.Warning, "All Barcodes Added").ShowDialog();
+                new ExtControl.CustomMessageBox(TalleTor.LandevelEnums.MessageType.Warning, "All Barcodes Added").ShowDialog();
                 GetSerialNoFocus();
                 // The header barcode is cleared so the refused choice doesn't stay selected.
                 _configData._headerData.AssignKeyValue(FE.FCols.Barcode.ToString(), null);
@@ -324,7 +324,7 @@ namespace WelvoNo.Transactions
                 return true;
             }
             else {
-                new ExtControl.CustomMessageBox(FusilEnums.MessageType.Warning, "Serial Number should not be Empty.").ShowDialog();
+                new ExtControl.CustomMessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Serial Number should not be Empty.").ShowDialog();
                 GetSerialNoFocus();
                 return false;
             }
@@ -342,11 +342,11 @@ namespace WelvoNo.Transactions
                     _dexph.AddItemsToSource(bfd, fTransDynamicData);
                     // The picked barcode leaves the combo list so it can't be offered again; row
                     // deletion in MenuItemClick puts it back.
-                    combobarcodeslist.Remove(fTransDynamicData.GetCMDTValue(FusilEnums.FCols.Barcode.ToString()));
+                    combobarcodeslist.Remove(fTransDynamicData.GetCMDTValue(TalleTor.LandevelEnums.FCols.Barcode.ToString()));
                     GetSerialNoFocus();
                 }
                 else {
-                    new ExtControl.CustomMessageBox(FusilEnums.MessageType.Warning, "Barcode Already Exists").ShowDialog();
+                    new ExtControl.CustomMessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Barcode Already Exists").ShowDialog();
                     GetSerialNoFocus();
                 }
             }

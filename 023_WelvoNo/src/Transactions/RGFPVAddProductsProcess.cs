@@ -44,7 +44,7 @@ namespace WelvoNo.Transactions
                 var toSizeId = configData._headerData.GetCMDTValue(CYRARELColNames.ToSize.ToString()).Id;
                 if (toSizeId > 0)
                 {
-                     var addQty= configData._headerData.GetDecimalTValue(FusilEnums.FCols.GarmentsQty.ToString());
+                     var addQty= configData._headerData.GetDecimalTValue(TalleTor.LandevelEnums.FCols.GarmentsQty.ToString());
                         // A quantity of zero or less is rejected; fractional values above zero are
                         // accepted even though the message says one.
                         if (addQty> 0)
@@ -53,7 +53,7 @@ namespace WelvoNo.Transactions
                         }
                         else
                         {
-                            var win = new CustomMessageBox(TalleTor.FusilEnums.MessageType.OK, "Qty should not be less than One.");
+                            var win = new CustomMessageBox(TalleTor.LandevelEnums.MessageType.OK, "Qty should not be less than One.");
                             win.ShowDialog();
                         }
                         
@@ -61,13 +61,13 @@ namespace WelvoNo.Transactions
                 }
                 else
                 {
-                    var win = new CustomMessageBox(TalleTor.FusilEnums.MessageType.OK, "Please select To Size.");
+                    var win = new CustomMessageBox(TalleTor.LandevelEnums.MessageType.OK, "Please select To Size.");
                     win.ShowDialog();
                 }
             }
             else
             {
-                var win = new CustomMessageBox(TalleTor.FusilEnums.MessageType.OK, "Please select From Size.");
+                var win = new CustomMessageBox(TalleTor.LandevelEnums.MessageType.OK, "Please select From Size.");
                 win.ShowDialog();
             }
 
@@ -132,8 +132,8 @@ namespace WelvoNo.Transactions
                                                     // The dialog row's Qty is replaced by the per-size
                                                     // quantity, while all other shared keys are copied
                                                     // unchanged.
-                                                    if (keyvalues.Key.Equals(FusilEnums.FCols.Qty.ToString()))
-                                                        addRowData.AssignKeyValue(FusilEnums.FCols.Qty.ToString(), QtyValue);
+                                                    if (keyvalues.Key.Equals(TalleTor.LandevelEnums.FCols.Qty.ToString()))
+                                                        addRowData.AssignKeyValue(TalleTor.LandevelEnums.FCols.Qty.ToString(), QtyValue);
                                                     else
                                                     {
                                                        
@@ -144,7 +144,7 @@ namespace WelvoNo.Transactions
                                             // Size is set after the copy loop so that it holds the
                                             // matched size and is not overwritten by a Size value
                                             // from the dialog row.
-                                            addRowData.AssignKeyValue(FusilEnums.FCols.Size.ToString(),sizeData[0]);
+                                            addRowData.AssignKeyValue(TalleTor.LandevelEnums.FCols.Size.ToString(),sizeData[0]);
                                             new CYRARELCalculationHelper().CYRARELCalculations(addRowData, configData._headerData, false, true, true, false);
                                             new FIDevExpHelper().AddItemsToSource(bfd, addRowData);
                                         }
@@ -166,7 +166,7 @@ namespace WelvoNo.Transactions
                 }
             }
             // get The Sizes based on sequence
-            public List<TalleTor.Constants.CommonMstData> GetSizesBySequence(long fromSizeId, long toSizeId)
+            public List<PrivoLia.CommonMstData> GetSizesBySequence(long fromSizeId, long toSizeId)
         {
             var sizeList = new List<CommonMstData>();
             // Size ids are concatenated into the SQL text; they are long values, so only digits
@@ -204,11 +204,11 @@ namespace WelvoNo.Transactions
         {
 
             // A product must be selected with a positive id before anything is added.
-            if (configData._headerData.GetCMDTValue(FusilEnums.FCols.Garments.ToString()) != null && configData._headerData.GetCMDTValue(FusilEnums.FCols.Garments.ToString()).Id > 0)
+            if (configData._headerData.GetCMDTValue(TalleTor.LandevelEnums.FCols.Garments.ToString()) != null && configData._headerData.GetCMDTValue(TalleTor.LandevelEnums.FCols.Garments.ToString()).Id > 0)
             {
                 // Garments groups 1, 6 and 13 open the group dialog; every other group value adds
                 // a single line directly.
-                switch (configData._headerData.GetIntTValue(FusilEnums.FCols.GarmentsGroup.ToString()))
+                switch (configData._headerData.GetIntTValue(TalleTor.LandevelEnums.FCols.GarmentsGroup.ToString()))
                 {
                     case 1: AddingGarmentsProductsToBody(configData); break;
                     case 6: AddingGarmentsProductsToBody(configData); break;
@@ -220,7 +220,7 @@ namespace WelvoNo.Transactions
                 }
             }
             else
-            { var win = new CustomMessageBox(TalleTor.FusilEnums.MessageType.OK, "Please select Product"); win.ShowDialog(); }
+            { var win = new CustomMessageBox(TalleTor.LandevelEnums.MessageType.OK, "Please select Product"); win.ShowDialog(); }
         }
 
         private void NormalProductsAdding(FTransDynamicData rowData, FTransFeaturesData configData)
@@ -242,12 +242,12 @@ namespace WelvoNo.Transactions
                 {
                     // A repeat is an existing line with the same product id and exactly the same
                     // rate; the same product at another rate gets its own line.
-                    var repeatList = bodyDataList.Where(x => ((x.GetCMDTValue(TalleTor.FusilEnums.FCols.Product.ToString()).Id.Equals(rowData.GetCMDTValue(FusilEnums.FCols.Garments.ToString()).Id) && (x.GetDecimalTValue(FusilEnums.FCols.Rate.ToString()).Equals(rowData.GetDecimalTValue(FusilEnums.FCols.GarmentsRate.ToString())))))).ToList();
+                    var repeatList = bodyDataList.Where(x => ((x.GetCMDTValue(TalleTor.LandevelEnums.FCols.Product.ToString()).Id.Equals(rowData.GetCMDTValue(TalleTor.LandevelEnums.FCols.Garments.ToString()).Id) && (x.GetDecimalTValue(TalleTor.LandevelEnums.FCols.Rate.ToString()).Equals(rowData.GetDecimalTValue(TalleTor.LandevelEnums.FCols.GarmentsRate.ToString())))))).ToList();
                     if (repeatList != null && repeatList.Count()>0)
                     {
                         // Only the first matching line is increased, by the header's GarmentsQty,
                         // e.g. an existing 5 plus 3 gives 8.
-                        repeatList[0].AssignKeyValue(TalleTor.FusilEnums.FCols.Qty.ToString(), (repeatList[0].GetDecimalTValue(TalleTor.FusilEnums.FCols.Qty.ToString()) + rowData.GetDecimalTValue(TalleTor.FusilEnums.FCols.GarmentsQty.ToString())));
+                        repeatList[0].AssignKeyValue(TalleTor.LandevelEnums.FCols.Qty.ToString(), (repeatList[0].GetDecimalTValue(TalleTor.LandevelEnums.FCols.Qty.ToString()) + rowData.GetDecimalTValue(TalleTor.LandevelEnums.FCols.GarmentsQty.ToString())));
                         CYRARELCalculationHelper calHelper = new CYRARELCalculationHelper();
                         // Totals are recalculated for the merged line before the body summary is
                         // refreshed.
@@ -279,18 +279,18 @@ namespace WelvoNo.Transactions
 
         private FTransDynamicData AddProducts(FTransDynamicData rowData, int refRno, FTransDynamicData bodyData, FTransFeaturesData configData)
         {
-            bodyData.AssignKeyValue(FusilEnums.FCols.Product.ToString(), rowData.GetCMDTValue(FusilEnums.FCols.Garments.ToString()));
+            bodyData.AssignKeyValue(TalleTor.LandevelEnums.FCols.Product.ToString(), rowData.GetCMDTValue(TalleTor.LandevelEnums.FCols.Garments.ToString()));
             // WarehouseFrom and GarmentsGroup are stored on the line as CMDT members built from
             // the header's integer values.
-            bodyData.AddMemberToDict(FusilEnums.FCols.WarehouseFrom.ToString(), FusilEnums.FDataTypes.CMDT.ToString(), rowData.GetIntTValue(FusilEnums.FCols.WarehouseFrom.ToString()));
-            bodyData.AddMemberToDict(FusilEnums.FCols.GarmentsGroup.ToString(), FusilEnums.FDataTypes.CMDT.ToString(), rowData.GetIntTValue(FusilEnums.FCols.GarmentsGroup.ToString()));
-            bodyData.AssignKeyValue(FusilEnums.FCols.Qty.ToString(), rowData.GetDecimalTValue(FusilEnums.FCols.GarmentsQty.ToString()));
-            bodyData.AssignKeyValue(FusilEnums.FCols.CFactor.ToString(), rowData.GetDecimalTValue(FusilEnums.FCols.GarmentsCFactor.ToString()));
-            bodyData.AssignKeyValue(FusilEnums.FCols.Rate.ToString(), rowData.GetDecimalTValue(FusilEnums.FCols.GarmentsRate.ToString()));
-            bodyData.AssignKeyValue(FusilEnums.FCols.Mrp.ToString(), rowData.GetDecimalTValue(FusilEnums.FCols.GarmentsMrp.ToString()));
+            bodyData.AddMemberToDict(TalleTor.LandevelEnums.FCols.WarehouseFrom.ToString(), TalleTor.LandevelEnums.FDataTypes.CMDT.ToString(), rowData.GetIntTValue(TalleTor.LandevelEnums.FCols.WarehouseFrom.ToString()));
+            bodyData.AddMemberToDict(TalleTor.LandevelEnums.FCols.GarmentsGroup.ToString(), TalleTor.LandevelEnums.FDataTypes.CMDT.ToString(), rowData.GetIntTValue(TalleTor.LandevelEnums.FCols.GarmentsGroup.ToString()));
+            bodyData.AssignKeyValue(TalleTor.LandevelEnums.FCols.Qty.ToString(), rowData.GetDecimalTValue(TalleTor.LandevelEnums.FCols.GarmentsQty.ToString()));
+            bodyData.AssignKeyValue(TalleTor.LandevelEnums.FCols.CFactor.ToString(), rowData.GetDecimalTValue(TalleTor.LandevelEnums.FCols.GarmentsCFactor.ToString()));
+            bodyData.AssignKeyValue(TalleTor.LandevelEnums.FCols.Rate.ToString(), rowData.GetDecimalTValue(TalleTor.LandevelEnums.FCols.GarmentsRate.ToString()));
+            bodyData.AssignKeyValue(TalleTor.LandevelEnums.FCols.Mrp.ToString(), rowData.GetDecimalTValue(TalleTor.LandevelEnums.FCols.GarmentsMrp.ToString()));
             // A rate of zero or less calls the calculation with its first flag set to true; a
             // positive rate calls it with that flag false.
-            if (rowData.GetDecimalTValue(FusilEnums.FCols.GarmentsRate.ToString()) > 0)
+            if (rowData.GetDecimalTValue(TalleTor.LandevelEnums.FCols.GarmentsRate.ToString()) > 0)
             {
                 new CYRARELCalculationHelper().CYRARELCalculations(bodyData, configData._headerData, false, true, true, false);
             }
@@ -338,16 +338,16 @@ namespace WelvoNo.Transactions
                                     }
                                     // UnitConvertFact and DiscMargin are added as extra members,
                                     // since the default body dictionary may not include them.
-                                    defData.AddMemberToDict(FusilEnums.FCols.UnitConvertFact.ToString(), FusilEnums.FDataTypes.I.ToString(), list[i].GetTValue(FusilEnums.FCols.UnitConvertFact.ToString()));
-                                    defData.AddMemberToDict(FusilEnums.FCols.DiscMargin.ToString(), FusilEnums.FDataTypes.Dec.ToString(), list[i].GetTValue(FusilEnums.FCols.DiscMargin.ToString()));
+                                    defData.AddMemberToDict(TalleTor.LandevelEnums.FCols.UnitConvertFact.ToString(), TalleTor.LandevelEnums.FDataTypes.I.ToString(), list[i].GetTValue(TalleTor.LandevelEnums.FCols.UnitConvertFact.ToString()));
+                                    defData.AddMemberToDict(TalleTor.LandevelEnums.FCols.DiscMargin.ToString(), TalleTor.LandevelEnums.FDataTypes.Dec.ToString(), list[i].GetTValue(TalleTor.LandevelEnums.FCols.DiscMargin.ToString()));
 
                                     // Line totals are calculated first, then the discount per
                                     // quantity from Qty and PDisc, then the cost from Rate and
                                     // that per-quantity discount; the cost step reads the value
                                     // the step before it writes.
                                     new CYRARELCalculationHelper().CYRARELCalculations(defData, configData._headerData, false, true, true, false);
-                                    new CYRARELTransHelper().CalculatePDiscPerQty(defData, defData.GetDecimalTValue(FusilEnums.FCols.Qty.ToString()), defData.GetDecimalTValue(FusilEnums.FCols.PDisc.ToString()));
-                                    new CYRARELTransHelper().CalculatePCost(defData, defData.GetDecimalTValue(TalleTor.FusilEnums.FCols.Rate.ToString()), defData.GetDecimalTValue(CYRARELColNames.PDiscPerQty.ToString()),configData);
+                                    new CYRARELTransHelper().CalculatePDiscPerQty(defData, defData.GetDecimalTValue(TalleTor.LandevelEnums.FCols.Qty.ToString()), defData.GetDecimalTValue(TalleTor.LandevelEnums.FCols.PDisc.ToString()));
+                                    new CYRARELTransHelper().CalculatePCost(defData, defData.GetDecimalTValue(TalleTor.LandevelEnums.FCols.Rate.ToString()), defData.GetDecimalTValue(CYRARELColNames.PDiscPerQty.ToString()),configData);
 
                                     fi.AddItemsToSource(bfd, defData);
                                 }

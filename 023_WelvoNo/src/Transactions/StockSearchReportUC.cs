@@ -146,7 +146,7 @@ namespace WelvoNo.Transactions
                 return true;
             else
             {
-                CustomMessageBox mBox = new CustomMessageBox(TalleTor.FusilEnums.MessageType.Error, "Please select atleast one Attribute.");
+                CustomMessageBox mBox = new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Error, "Please select atleast one Attribute.");
                 mBox.ShowDialog();
                 return false;
             }

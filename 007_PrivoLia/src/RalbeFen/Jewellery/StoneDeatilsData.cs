@@ -12,7 +12,7 @@ namespace RalbeFen.Jewellery
 
         private CommonMstData stone = new CommonMstData();
 
-        public TalleTor.Constants.CommonMstData Product
+        public PrivoLia.CommonMstData Product
         {
             get { return product; }
             set

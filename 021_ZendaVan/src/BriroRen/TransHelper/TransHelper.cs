@@ -397,7 +397,7 @@ namespace ZendaVan.BriroRen.TransHelper
                 }
                 else
                 {
-                    CustomMessageBox _cus = new CustomMessageBox(TalleTor.FusilEnums.MessageType.Information, "Please enter valid Voucher No.");
+                    CustomMessageBox _cus = new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please enter valid Voucher No.");
                     _cus.ShowDialog();
                     return ReprintTransactionProcess(fmData, configData);
                 }
@@ -426,7 +426,7 @@ namespace ZendaVan.BriroRen.TransHelper
                     }
                     else
                     {
-                        CustomMessageBox _cus = new CustomMessageBox(TalleTor.FusilEnums.MessageType.Information, "Please enter valid Voucher No.");
+                        CustomMessageBox _cus = new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please enter valid Voucher No.");
                         _cus.ShowDialog();
                         return ReprintTransactionProcess(fmData, configData, baseTrans, showWindow);
                     }

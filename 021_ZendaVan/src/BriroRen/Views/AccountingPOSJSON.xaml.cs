@@ -562,9 +562,9 @@ namespace ZendaVan.BriroRen.Views
         private string UpdateCompositeBarcodeDataRowWiseInDataBase(TalleTor.DataModel.TransDynamicData rowData, int refRno, int cRNo, long transId)
         {
             StringBuilder query = new StringBuilder();
-            if (rowData.GetObjectResultOfMember(FColumnNames.BarcodesList.ToString()) != null && rowData.GetObjectResultOfMember(FColumnNames.BarcodesList.ToString()) is List<TalleTor.Constants.CommonMstData>)
+            if (rowData.GetObjectResultOfMember(FColumnNames.BarcodesList.ToString()) != null && rowData.GetObjectResultOfMember(FColumnNames.BarcodesList.ToString()) is List<PrivoLia.CommonMstData>)
             {
-                List<TalleTor.Constants.CommonMstData> barcodeList = rowData.GetObjectResultOfMember(FColumnNames.BarcodesList.ToString()) as List<TalleTor.Constants.CommonMstData>;
+                List<PrivoLia.CommonMstData> barcodeList = rowData.GetObjectResultOfMember(FColumnNames.BarcodesList.ToString()) as List<PrivoLia.CommonMstData>;
                 if (barcodeList != null && barcodeList.Count > 0)
                 {
                     for (int i = 0; i < barcodeList.Count(); i++)
@@ -1940,10 +1940,10 @@ namespace ZendaVan.BriroRen.Views
                                         bfd.dgBody._bodyDataSource[j].AssignKeyValue(FColumnNames.Barcodes.ToString(), bfd.dgBody._bodyDataSource[j].GetStringResultOfMember(FColumnNames.Barcodes.ToString()) + "," + win._daldefenBodyDataSource[i].GetStringResultOfMember(FColumnNames.Barcodes.ToString()));
 
                                         // Added on 15-07-2021
-                                        List<TalleTor.Constants.CommonMstData> l1 = win._daldefenBodyDataSource[i].GetObjectResultOfMember(FColumnNames.BarcodesList.ToString()) as List<TalleTor.Constants.CommonMstData>;
-                                        if (bfd.dgBody._bodyDataSource[j].GetObjectResultOfMember(FColumnNames.BarcodesList.ToString()) != null && bfd.dgBody._bodyDataSource[j].GetObjectResultOfMember(FColumnNames.BarcodesList.ToString()) is List<TalleTor.Constants.CommonMstData>)
+                                        List<PrivoLia.CommonMstData> l1 = win._daldefenBodyDataSource[i].GetObjectResultOfMember(FColumnNames.BarcodesList.ToString()) as List<PrivoLia.CommonMstData>;
+                                        if (bfd.dgBody._bodyDataSource[j].GetObjectResultOfMember(FColumnNames.BarcodesList.ToString()) != null && bfd.dgBody._bodyDataSource[j].GetObjectResultOfMember(FColumnNames.BarcodesList.ToString()) is List<PrivoLia.CommonMstData>)
                                         {
-                                            List<TalleTor.Constants.CommonMstData> l = bfd.dgBody._bodyDataSource[j].GetObjectResultOfMember(FColumnNames.BarcodesList.ToString()) as List<TalleTor.Constants.CommonMstData>;
+                                            List<PrivoLia.CommonMstData> l = bfd.dgBody._bodyDataSource[j].GetObjectResultOfMember(FColumnNames.BarcodesList.ToString()) as List<PrivoLia.CommonMstData>;
                                             l.AddRange(l1);
                                             bfd.dgBody._bodyDataSource[j].AssignKeyValue(FColumnNames.BarcodesList.ToString(), l);
                                         }
@@ -2034,8 +2034,8 @@ namespace ZendaVan.BriroRen.Views
                             daldefenBodyFeatures.dgBody._bodyDataSource[i].AssignKeyValue(FColumnNames.Barcodes.ToString(), list1[0].GetStringResultOfMember(FColumnNames.Barcodes.ToString()));
 
                             // Added on 15-07-2021
-                            List<TalleTor.Constants.CommonMstData> l1 = list1[0].GetObjectResultOfMember(FColumnNames.BarcodesList.ToString()) as List<TalleTor.Constants.CommonMstData>;
-                            if (daldefenBodyFeatures.dgBody._bodyDataSource[i].GetObjectResultOfMember(FColumnNames.BarcodesList.ToString()) != null && daldefenBodyFeatures.dgBody._bodyDataSource[i].GetObjectResultOfMember(FColumnNames.BarcodesList.ToString()) is List<TalleTor.Constants.CommonMstData>)
+                            List<PrivoLia.CommonMstData> l1 = list1[0].GetObjectResultOfMember(FColumnNames.BarcodesList.ToString()) as List<PrivoLia.CommonMstData>;
+                            if (daldefenBodyFeatures.dgBody._bodyDataSource[i].GetObjectResultOfMember(FColumnNames.BarcodesList.ToString()) != null && daldefenBodyFeatures.dgBody._bodyDataSource[i].GetObjectResultOfMember(FColumnNames.BarcodesList.ToString()) is List<PrivoLia.CommonMstData>)
                             {
                                 // The new list is assigned only when the part already held a
                                 // barcode list.

@@ -151,7 +151,7 @@ namespace ZendaVan.BriroRen.Views
                   ,Caption="BB A/C"
                   ,IsHidden=true
                   ,DataType = FDataTypes.XmlAccount.ToString()
-                  ,MstTypeGroup=new TalleTor.Constants.MstType{ Id=Convert.ToInt64(MstTypeId.BuyBackAccType)}
+                  ,MstTypeGroup=new PrivoLia.MstType{ Id=Convert.ToInt64(MstTypeId.BuyBackAccType)}
                   ,TableName = FTables .DALDEFENSalesHeader.ToString()
                   ,TableColumnName = FTableColumns.BuyBackAccId.ToString()
                   ,Position = ++position
@@ -214,7 +214,7 @@ namespace ZendaVan.BriroRen.Views
                   ,Caption="Roundoff Type"
                   ,TableName = FTables .DALDEFENHeader.ToString()
                   ,TableColumnName = FTableColumns.RoundoffTypeId.ToString()
-                  ,MstTypeGroup=new TalleTor.Constants.MstType{ Id=Convert.ToInt64(FMstTypeId.TransRoundoffType)}
+                  ,MstTypeGroup=new PrivoLia.MstType{ Id=Convert.ToInt64(FMstTypeId.TransRoundoffType)}
                   ,Position = position
                   ,Address = address}
             ,

@@ -102,7 +102,7 @@ namespace ZendaVan.BriroRen.Views
                 ColumnName = FColumnNames.Branch.ToString(),
                 DataType = FDataTypes.ComboBox.ToString(),
                 IsRequired = true,
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id =  Convert.ToInt64(MstTypeGroups.Branch)
                 },
@@ -119,7 +119,7 @@ namespace ZendaVan.BriroRen.Views
                 ColumnName = FColumnNames.Location.ToString(),
                 DataType = FDataTypes.ComboBox.ToString(),
                 IsRequired = true,
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(MstTypeGroups.Location)
                 },
@@ -135,7 +135,7 @@ namespace ZendaVan.BriroRen.Views
                 ColumnName = FColumnNames.StorageBin.ToString(),
                 DataType = FDataTypes.ComboBox.ToString(),
                 IsRequired = true,
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(MstTypeGroups.Bin)
                 },
@@ -152,7 +152,7 @@ namespace ZendaVan.BriroRen.Views
                 ColumnName = FColumnNames.Party.ToString(),
                 DataType = FDataTypes.WindowSelection.ToString(),
                 IsRequired = true,
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                      Id = Convert.ToInt64(MstTypeGroups.Account)
                 },
@@ -169,7 +169,7 @@ namespace ZendaVan.BriroRen.Views
                 ColumnName = FColumnNames.PurchaseAccount.ToString(),
                 DataType = FDataTypes.WindowSelection.ToString(),
                 IsRequired = true,
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id =  Convert.ToInt64(MstTypeGroups.PurchaseAccounts)
                 },
@@ -185,7 +185,7 @@ namespace ZendaVan.BriroRen.Views
             {
                 ColumnName = FColumnNames.TaxClass.ToString(),
                 DataType = FDataTypes.ComboBox.ToString(),
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(MstTypeGroups.TaxClassification)
                 },
@@ -202,7 +202,7 @@ namespace ZendaVan.BriroRen.Views
             {
                 ColumnName = FColumnNames.PriceList.ToString(),
                 DataType = FDataTypes.ComboBox.ToString(),
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(MstTypeGroups.SalesMethod)
                 },
@@ -219,7 +219,7 @@ namespace ZendaVan.BriroRen.Views
             {
                 ColumnName = FColumnNames.VoucherType.ToString(),
                 DataType = FDataTypes.ComboBox.ToString(),
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(MstTypeGroups.VoucherType)
                 },
@@ -235,7 +235,7 @@ namespace ZendaVan.BriroRen.Views
             {
                 ColumnName = FColumnNames.Executive.ToString(),
                 DataType = FDataTypes.ComboBox.ToString(),
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(MstTypeGroups.Executive)
                 },
@@ -297,7 +297,7 @@ namespace ZendaVan.BriroRen.Views
                 ColumnName = FColumnNames.RoundoffType.ToString(),
                 DataType = FDataTypes.ComboBox.ToString(),
                 Caption = "Roundoff Type",
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(FMstTypeId.SchemeMethods)
                 },
@@ -388,7 +388,7 @@ namespace ZendaVan.BriroRen.Views
                 DisplayMemberPath = "Code",
                 DataType = FDataTypes.WindowSelection.ToString(),
                 Caption = "Product Alias",
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt32(MstTypeId.Product),
                 },
@@ -405,7 +405,7 @@ namespace ZendaVan.BriroRen.Views
                 ColumnName = FColumnNames.Product.ToString(),
                 DataType = FDataTypes.WindowSelection.ToString(),
                 Caption = "Product",
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt32(MstTypeGroups.Product),
                 },
@@ -420,7 +420,7 @@ namespace ZendaVan.BriroRen.Views
             {
                 ColumnName = FColumnNames.Qty.ToString(),
                 DataType = FDataTypes.Numeric.ToString(),
-                CommonMst = new TalleTor.Constants.CommonMstData() { Name = "1" },
+                CommonMst = new PrivoLia.CommonMstData() { Name = "1" },
                 IsHidden = false,
                 Width = 60,
                 Position = _bodyTabFeaturesDatas.headerColsList.Count() + 1,
@@ -504,7 +504,7 @@ namespace ZendaVan.BriroRen.Views
                     TableName = FTables.FProducts.ToString(),
                     TableColumnName = FTableColumns.ProductId.ToString(),
                     IsRequired = true,
-                    MstTypeGroup = new TalleTor.Constants.MstType()
+                    MstTypeGroup = new PrivoLia.MstType()
                     {
                         Id = Convert.ToInt64(MstTypeGroups.Product)
                     },

@@ -99,7 +99,7 @@ namespace ZendaVan.BriroRen.Views
             h1.headerColsList.Add(new TransColumnPropertiesData()
             {
                 ColumnName = FDMSColumnNames.MenuItemId.ToString(),
-                CommonMst = new CommonMstData() { Name = Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.Products).ToString() },
+                CommonMst = new CommonMstData() { Name = Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.Products).ToString() },
                 DataType = FDataTypes.Int.ToString(),
                 IsHidden = true,
                 TableName = FDMSTables.Header.ToString(),
@@ -398,7 +398,7 @@ namespace ZendaVan.BriroRen.Views
             b0.bodyColsList.Add(new TransColumnPropertiesData()
             {
                 ColumnName = FDMSColumnNames.MenuItemId.ToString(),
-                CommonMst = new CommonMstData() { Name = Convert.ToInt32(TalleTor.FusilEnums.MenuItemId.Products).ToString() },
+                CommonMst = new CommonMstData() { Name = Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.Products).ToString() },
                 DataType = FDataTypes.Int.ToString(),
                 IsHidden = true,
                 TableName = FDMSTables.Products.ToString(),
@@ -414,7 +414,7 @@ namespace ZendaVan.BriroRen.Views
                 TableName = FDMSTables.Products.ToString(),
                 TableColumnName = FTableColumns.ProductId.ToString(),
                 IsRequired = true,
-                MstTypeGroup = new MstType() { Id = Convert.ToInt64(TalleTor.FusilEnums.MstTypeGroups.Products) },
+                MstTypeGroup = new MstType() { Id = Convert.ToInt64(TalleTor.LandevelEnums.MstTypeGroups.Products) },
                 Width = 200,
                 Position = b0.bodyColsList.Count() + 1,
                 Address = b0.address

@@ -203,7 +203,7 @@ namespace ZendaVan.FIMasters.Views
                 ColumnName = "Group",
                 DataType = "ComboGroup",
                 Caption = "Group",
-                MstTypeGroup = new TalleTor.Constants.MstType { Id = typeId },
+                MstTypeGroup = new PrivoLia.MstType { Id = typeId },
                 TableName = "Mst",
                 TableColumnName = "ParentId",
                 Position = position,

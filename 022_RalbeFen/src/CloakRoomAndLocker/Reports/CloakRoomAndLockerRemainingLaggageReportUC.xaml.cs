@@ -361,7 +361,7 @@ namespace RalbeFen.CloakRoomAndLocker.Reports
                 }
 
                 //To type
-                foreach (var l1 in Enum.GetValues(typeof(TalleTor.LandevelEnums.CloakRoomAndLock)).Cast<CloakRoomAndLock>())
+                foreach (var l1 in Enum.GetValues(typeof(PrivoLia.CloakRoomAndLock)).Cast<CloakRoomAndLock>())
                 {
                     if (Convert.ToInt32(l1) == item.VoucherTypeId)
                     {

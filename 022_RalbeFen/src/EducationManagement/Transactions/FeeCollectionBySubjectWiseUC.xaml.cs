@@ -120,7 +120,7 @@ namespace RalbeFen.EducationManagement.Transactions
 
         private void ApplyingComboBoxesItemssource()
         {
-            List<TalleTor.Constants.CommonMstData> masterList = new List<TalleTor.Constants.CommonMstData>();
+            List<PrivoLia.CommonMstData> masterList = new List<PrivoLia.CommonMstData>();
             XElement comboXEle = new XElement(
                                     new XElement("Mst",
                                         new XElement("MstData", new XAttribute("TypeId", Convert.ToInt32(MstTypeId.__1624__Edu_AcademicYears))),
@@ -1271,8 +1271,8 @@ namespace RalbeFen.EducationManagement.Transactions
         {
             bool retVal = false;
             int count = 0;
-            List<TalleTor.DataModel.PrintOptionsData> selectedList = new List<TalleTor.DataModel.PrintOptionsData>();
-            ObservableCollection<TalleTor.DataModel.PrintOptionsData> printOptionsDataSource = new ObservableCollection<TalleTor.DataModel.PrintOptionsData>();
+            List<PrivoLia.TransactionsModel.PrintOptionsData> selectedList = new List<PrivoLia.TransactionsModel.PrintOptionsData>();
+            ObservableCollection<PrivoLia.TransactionsModel.PrintOptionsData> printOptionsDataSource = new ObservableCollection<PrivoLia.TransactionsModel.PrintOptionsData>();
             foreach (EduMgmtFeeCollectionBodyData data in _viewModel._feeCollectionBodyDataSource)
             {
                 if (data.AmountPaid > 0)
@@ -1325,8 +1325,8 @@ namespace RalbeFen.EducationManagement.Transactions
             // number and form their own group, which the paid filter below drops when nothing was
             // paid.
             List<int> voucherNoList = _viewModel._feeCollectionBodyDataSource.Select(x => x.VoucherNo).Distinct().ToList();
-            List<TalleTor.DataModel.PrintOptionsData> selectedList = new List<TalleTor.DataModel.PrintOptionsData>();
-            ObservableCollection<TalleTor.DataModel.PrintOptionsData> printOptionsDataSource = new ObservableCollection<TalleTor.DataModel.PrintOptionsData>();
+            List<PrivoLia.TransactionsModel.PrintOptionsData> selectedList = new List<PrivoLia.TransactionsModel.PrintOptionsData>();
+            ObservableCollection<PrivoLia.TransactionsModel.PrintOptionsData> printOptionsDataSource = new ObservableCollection<PrivoLia.TransactionsModel.PrintOptionsData>();
             int count = 0;
             if (voucherNoList != null && voucherNoList.Count > 0)
             {
@@ -2549,7 +2549,7 @@ namespace RalbeFen.EducationManagement.Transactions
                 EduMgmtFeeCollectionBodyData data = combo.DataContext as EduMgmtFeeCollectionBodyData;
                 if (data != null)
                 {
-                    List<TalleTor.Constants.CommonMstData> top20List = new List<CommonMstData>();
+                    List<PrivoLia.CommonMstData> top20List = new List<CommonMstData>();
                     // The top list is loaded only for a row with no component yet.
                     if (data.FeeComponent.Id == 0)
                     {

@@ -73,7 +73,7 @@ namespace ZendaVan.BriroRen.Views.Designs
                 ColumnName = FColumnNames.Branch.ToString(),
                 DataType = FDataTypes.Long.ToString(),
                 IsRequired = true,
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(MstTypeGroups.Branch)
                 },
@@ -89,7 +89,7 @@ namespace ZendaVan.BriroRen.Views.Designs
                 ColumnName = FColumnNames.Location.ToString(),
                 DataType = FDataTypes.Long.ToString(),
                 IsRequired = true,
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(MstTypeGroups.Location)
                 },
@@ -103,7 +103,7 @@ namespace ZendaVan.BriroRen.Views.Designs
                 ColumnName = FColumnNames.StorageBin.ToString(),
                 DataType = FDataTypes.Long.ToString(),
                 IsRequired = true,
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(MstTypeGroups.StorageBin)
                 },
@@ -120,7 +120,7 @@ namespace ZendaVan.BriroRen.Views.Designs
                 ColumnName = FColumnNames.ToBranch.ToString(),
                 DataType = FDataTypes.Long.ToString(),
                 IsRequired = true,
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(MstTypeGroups.Branch)
                 },
@@ -132,7 +132,7 @@ namespace ZendaVan.BriroRen.Views.Designs
                 ColumnName = FColumnNames.ToLocation.ToString(),
                 DataType = FDataTypes.Long.ToString(),
                 IsRequired = true,
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(MstTypeGroups.Location)
                 },
@@ -147,7 +147,7 @@ namespace ZendaVan.BriroRen.Views.Designs
                 ColumnName = FColumnNames.ToStorageBin.ToString(),
                 DataType = FDataTypes.Long.ToString(),
                 IsRequired = true,
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(MstTypeGroups.StorageBin)
                 },
@@ -162,7 +162,7 @@ namespace ZendaVan.BriroRen.Views.Designs
                 ColumnName = FColumnNames.Party.ToString(),
                 DataType = FDataTypes.Account.ToString(),
                 IsHidden = true,
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(MstTypeGroups.Account)
                 },
@@ -178,7 +178,7 @@ namespace ZendaVan.BriroRen.Views.Designs
                 ColumnName = FColumnNames.SalesAccount.ToString(),
                 DataType = FDataTypes.Account.ToString(),
                 IsRequired = true,
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(MstTypeGroups.SalesAccount)
                 },
@@ -192,7 +192,7 @@ namespace ZendaVan.BriroRen.Views.Designs
             {
                 ColumnName = FColumnNames.TaxClass.ToString(),
                 DataType = FDataTypes.Long.ToString(),
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(MstTypeGroups.TaxClass)
                 },
@@ -206,7 +206,7 @@ namespace ZendaVan.BriroRen.Views.Designs
             {
                 ColumnName = FColumnNames.PriceList.ToString(),
                 DataType = FDataTypes.Long.ToString(),
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(MstTypeGroups.PriceList)
                 },
@@ -222,7 +222,7 @@ namespace ZendaVan.BriroRen.Views.Designs
             {
                 ColumnName = FColumnNames.VoucherType.ToString(),
                 DataType = FDataTypes.Long.ToString(),
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(MstTypeGroups.VoucherTypeGroup)
                 },
@@ -236,7 +236,7 @@ namespace ZendaVan.BriroRen.Views.Designs
             {
                 ColumnName = FColumnNames.Executive.ToString(),
                 DataType = FDataTypes.Long.ToString(),
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(MstTypeGroups.Executives)
                 },
@@ -305,7 +305,7 @@ namespace ZendaVan.BriroRen.Views.Designs
                 DisplayMemberPath = "Code",
                 DataType = FDataTypes.Account.ToString(),
                 Caption = "Product Alias",
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt32(MstTypeId.DaldefenAttribute)
                 },
@@ -319,7 +319,7 @@ namespace ZendaVan.BriroRen.Views.Designs
                 ColumnName = FColumnNames.Product.ToString(),
                 DataType = FDataTypes.Account.ToString(),
                 Caption = "Product",
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt32(MstTypeGroups.Product)
                 },
@@ -333,7 +333,7 @@ namespace ZendaVan.BriroRen.Views.Designs
             {
                 ColumnName = FColumnNames.Qty.ToString(),
                 DataType = FDataTypes.Quantity.ToString(),
-                CommonMst = new TalleTor.Constants.CommonMstData()
+                CommonMst = new PrivoLia.CommonMstData()
                 {
                     Name="1"
                 },
@@ -408,7 +408,7 @@ namespace ZendaVan.BriroRen.Views.Designs
                 TableName = FTables.FProducts.ToString(),
                 TableColumnName = FTableColumns.ProductId.ToString(),
                 IsRequired = true,
-                MstTypeGroup = new TalleTor.Constants.MstType()
+                MstTypeGroup = new PrivoLia.MstType()
                 {
                     Id = Convert.ToInt64(MstTypeGroups.Product)
                 },
