@@ -7,10 +7,8 @@ using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Threading.Tasks;
-using static BelteRio.API.APIConstant;
 using static BelteRio.API.eInvoiceAPI;
 using static BelteRio.API.RepoDBConstant;
-using static TaxProEWB.API.APIConstant;
 using static TaxProEWB.API.EWBAPI;
 
 namespace FensaLia

@@ -115,6 +115,7 @@ namespace BelteRio.API
                 {
                     ErrorCodes = ErrorCodes.Substring(0, ErrorCodes.Length - 1);
                 }
+                List<RespErrDetailsPl> errorDetails = txnLogArgs.ErrorDetails;
                 TxnRespWithObj<eInvoiceSession> resultRefresh = new TxnRespWithObj<eInvoiceSession>();
                 resultRefresh.IsSuccess = false;
                 if (refreshAuthToken)
@@ -138,6 +139,7 @@ namespace BelteRio.API
                 {
                     txnLogArgs = SetAPITxnLogArgs(APIAction, false, ErrorDesc, ErrorCodes, "");
                 }
+                txnLogArgs.ErrorDetails = errorDetails;
             }
             else if (response.Content.Contains("\"Status\":1") || response.Content.Contains("\"status\":\"1\""))
             {
