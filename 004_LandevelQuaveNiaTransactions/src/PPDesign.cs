@@ -6,7 +6,6 @@ using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
-using TalleTor.GlobalObj;
 using ZendaVan.LandevelDesigner;
 using ZendaVan.BriroRen.Helpers;
 

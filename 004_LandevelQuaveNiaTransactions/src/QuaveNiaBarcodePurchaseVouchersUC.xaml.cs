@@ -7,7 +7,6 @@ using LandevelEnums = TalleTor.LandevelEnums;
 using LandevelDesigner = ZendaVan.LandevelDesigner;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.Extensions;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor.LandevelDesigner;

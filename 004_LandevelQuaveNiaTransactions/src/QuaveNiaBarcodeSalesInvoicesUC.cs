@@ -12,7 +12,6 @@ using System.Windows.Input;
 using System.Text;
 using GarlaRex.Masters;
 using ZendaVan.FusilDesigner;
-using TalleTor.FusilDesigner;
 using ZendaVan.BriroRen;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.TransHelper;
@@ -21,7 +20,6 @@ using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using ZendaVan.BriroRen.Import;
-using ZendaVan.FusilDesigner.FusilOtherTabs;
 using GarlaRex.Helpers;
 
 namespace Landevel.QuaveNia.Transactions

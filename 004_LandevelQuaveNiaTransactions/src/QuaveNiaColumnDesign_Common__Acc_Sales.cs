@@ -4,13 +4,11 @@ using GarlaRex.Rules;
 using GarlaRex.Rules.BFDValidations;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
-using ZendaVan.BriroRen.DataAccess;
 using ZendaVan.BriroRen.Helpers;
 using GarlaRex.Helpers;
 using TalleTor.Constants;
 using ZendaVan.BriroRen.TransHelper;
 using System.Windows;
-using ZendaVan.BriroRen.TransValidationHelpers;
 
 
 namespace Landevel.QuaveNia.Transactions

@@ -1,6 +1,5 @@
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
-using TalleTor.MasterList;
 using GarlaRex.ControlFactory;
 using GarlaRex.ControlFactoryHelper;
 using GarlaRex.Rules;

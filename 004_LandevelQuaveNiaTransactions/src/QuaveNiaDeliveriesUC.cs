@@ -12,7 +12,6 @@ using TalleTor.LandevelDesigner;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.LandevelDesigner;
 using TalleTor.Helpers;
-using TalleTor.Transaction;
 
 namespace Landevel.QuaveNia.Transactions
 {

@@ -7,7 +7,6 @@ using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using ZendaVan.FusilDesigner;
-using ZendaVan.FusilDesigns.QuaveNia;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,7 +4,6 @@ using GarlaRex.BaseFD;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor.Constants;
-using ZendaVan.AppTrans.FormElements;
 using ZendaVan.BriroRen.Helpers;
 using System;
 using System.Collections.Generic;
@@ -14,13 +13,9 @@ using System.Windows.Controls;
 
 using TalleTor;
 using System.Windows;
-using ZendaVan.Common;
 using System.Windows.Input;
 
-using ZendaVan.AppTrans.TransactionLvl;
-using ZendaVan.FormElements.ControlMgr;
 using ZendaVan.LandevelDesigner;
-using ZendaVan.AppTrans.FormElements;
 using GarlaRex.ControlFactory;
 using TalleTor.LandevelEnums;
 using GarlaRex.DataGridFD;

@@ -11,7 +11,6 @@ using TalleTor.LandevelDesigner;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.LandevelDesigner;
 using TalleTor.Helpers;
-using TalleTor.Transaction;
 using System;
 
 namespace Landevel.QuaveNia.Transactions

@@ -12,7 +12,6 @@ using TalleTor.LandevelDesigner;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.LandevelDesigner;
 using TalleTor.Helpers;
-using TalleTor.Transaction;
 using System.Windows.Controls.Primitives;
 
 namespace Landevel.QuaveNia.Transactions

@@ -5,7 +5,6 @@ using TalleTor.DataModel;
 using TalleTor.Constants;
 using ZendaVan.FusilDesigner;
 using TalleTor.Helpers;
-using ZendaVan.FusilDesigns.QuaveNia;
 using TalleTor.FusilEnums;
 using ZendaVan.BriroRen.Helpers;
 using System;

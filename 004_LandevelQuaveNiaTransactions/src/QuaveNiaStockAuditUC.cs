@@ -6,7 +6,6 @@ using TalleTor.DataModel;
 using TalleTor.LandevelDesigner;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using ZendaVan.AccAdhoc.Transactions;
 using ZendaVan.LandevelDesigner;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.Import;

@@ -9,7 +9,6 @@ using System.Linq;
 #region ininiative Namespaces
 using TalleTor;
 using TalleTor.DataModel;
-using TalleTor.LandevelEnums.ClassFormulaEnums;
 using ZendaVan;
 using ZendaVan.DataModel;
 using ZendaVan.LandevelDesigner;

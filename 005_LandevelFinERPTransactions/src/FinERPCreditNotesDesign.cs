@@ -16,7 +16,6 @@ using GarlaRex.PaneFactory;
 
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
-using ZendaVan.AdhocControls;
 using ZendaVan.BriroRen.Helpers;
 
 

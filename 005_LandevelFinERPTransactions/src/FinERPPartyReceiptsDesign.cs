@@ -3,7 +3,6 @@ using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor;
 using TalleTor.DataModel;
-using TalleTor.LandevelMisc;
 using ZendaVan.BriroRen.Helpers;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using TalleTor.DataModel;
-using TalleTor.DataModel.MasterData;
 using TalleTor.Helpers;
 using ZendaVan.BriroRen.Helpers;
 

@@ -1,7 +1,6 @@
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
-using TalleTor.ForControls;
 using System;
 using System.Linq;
 using System.Windows;

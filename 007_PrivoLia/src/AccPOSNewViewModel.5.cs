@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Xml.Linq;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.Reporting;
 using LoginUserSession = TalleTor.Constants.LoginUserSession;
 using VoucherTrackers = TalleTor.Constants.VoucherTrackers;
 using System.Windows;

@@ -6,18 +6,8 @@ using TalleTor.Constants;
 using System.Xml.Linq;
 using TalleTor.Helpers;
 using TalleTor.DataModel;
-using TalleTor.LandevelLocalization;
-using TalleTor.LandevelCommonOperations;
 using TalleTor;
-using PrivoLia.LandevelDataAccessLayer.Transaction.TransactionInterfaces;
-using PrivoLia.LandevelDataAccessLayer.Transaction.TransactionDAL;
 using TalleTor.LandevelEnums;
-using PrivoLia.LandevelDataAccessLayer.MasterDAL.CommonInterfaces;
-using PrivoLia.LandevelDataAccessLayer.MasterDAL.CommonDAL;
-using PrivoLia.Interfaces.PurchaseInterfaces;
-using PrivoLia.DataLayer.Transaction.TransactionDAL.PurchaseDAL;
-using PrivoLia.LandevelDataAccessLayer.Transaction.TransactionDAL.POSDAL;
-using PrivoLia.LandevelDataAccessLayer.Transaction.TransactionInterfaces.POSInterfaces;
 
 namespace PrivoLia
 {

@@ -15,7 +15,6 @@ using TalleTor.DataModel;
 using static TalleTor.LandevelEnums;
 using PrivoLia;
 using static TalleTor.UtilityClass;
-using TalleTor.Helpers.ValidationHelpers;
 using static PrivoLia.TransactionsModel;
 using System.Security.Cryptography.X509Certificates;
 namespace PrivoLia

@@ -8,7 +8,6 @@ using System.Windows;
 
 // Local Namespace
 using TalleTor;
-using TalleTor.Base;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;

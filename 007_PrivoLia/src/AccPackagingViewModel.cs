@@ -1,7 +1,6 @@
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.Wrappers;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,6 +1,5 @@
 using BrivaVio;
 using TalleTor;
-using TalleTor.Helpers.LogHelper;
 using System;
 using System.ComponentModel;
 using System.Data.SqlClient;

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Xml.Linq;
-using PrivoLia.GSCommonLib;
 
 namespace PrivoLia
 {

@@ -2,10 +2,8 @@
 
 using BrivaVio;
 using TalleTor;
-using TalleTor.AbstractClasses;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.Extensions;
 using TalleTor.Helpers;
 using System;
 using System.Windows;

@@ -1,6 +1,5 @@
 using TalleTor;
 using TalleTor.DataModel;
-using TalleTor.DataModelLandevelDB;
 using TalleTor.Helpers;
 using System;
 using System.Collections.Generic;

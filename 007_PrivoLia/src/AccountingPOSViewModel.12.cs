@@ -8,7 +8,6 @@ using System.Xml.Linq;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using System.Windows;
-using TalleTor.Helpers.AccountingPOS;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 

@@ -8,7 +8,6 @@ using System.Linq;
 using System.Xml.XPath;
 using System.Collections.Generic;
 using System.ComponentModel;
-using PrivoLia.MasterDataModel;
 
 namespace PrivoLia
 {

@@ -1,9 +1,5 @@
-using PrivoLia.BusinessLogic.Helper;
-using PrivoLia.BusinessLogic.ViewModel;
-using PrivoLia.OfflineTransactionServiceRef;
 using BrivaVio.POSEnums;
 using TalleTor;
-using TalleTor.ClaxMacro;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;

@@ -1,9 +1,7 @@
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.EntityFrameworkDataManager;
 using TalleTor.Helpers;
-using TalleTor.ViewModels;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

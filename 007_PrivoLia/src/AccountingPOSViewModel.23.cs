@@ -2,7 +2,6 @@ using BrivaVio;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.DataModel.Sales;
 using TalleTor.Helpers;
 using Newtonsoft.Json;
 using System;

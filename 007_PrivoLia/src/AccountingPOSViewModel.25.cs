@@ -1,7 +1,5 @@
-using PrivoLia.DTO;
 using PrivoLia.Helpers;
 using TalleTor;
-using TalleTor.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

@@ -2,7 +2,6 @@ using PrivoLia.Helpers;
 using PrivoLia.TransactionsModel;
 using BrivaVio;
 using TalleTor;
-using TalleTor.GenericDelegates;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

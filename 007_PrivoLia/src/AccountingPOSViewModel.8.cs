@@ -2,8 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Xml.Linq;
 using System.Collections.Generic;
-using TalleTor.CommonMethodsHelper;
-using TalleTor.UIComponents;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.LandevelEnums;

@@ -3,7 +3,6 @@ using System.Linq;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using System.Xml.Linq;
-using TalleTor.Data;
 using System.Data;
 using TalleTor.DataModel;
 

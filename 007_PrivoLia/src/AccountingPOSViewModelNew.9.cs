@@ -11,10 +11,8 @@ using System.Windows;
 using TalleTor.DataModel;
 using TalleTor.Constants;
 using PrivoLia.TransactionsModel;
-using PrivoLia.PosDataViewModels;
 using System.ComponentModel;
 using TalleTor.Helpers;
-using PrivoLia.BillCalculations;
 
 namespace PrivoLia
 {

@@ -5,7 +5,6 @@ using System.Xml.Linq;
 using System.Linq;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
-using PrivoLia.Transactions;
 using PrivoLia.TransactionsModel;
 using TalleTor.Helpers;
 using TalleTor.DataModel;

@@ -8,10 +8,8 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using TalleTor.Constants;
 using System.Xml.Linq;
-using TalleTor.Converters;
 using TalleTor.Helpers;
 using TalleTor.DataModel;
-using TalleTor.BriviRix;
 using Newtonsoft.Json;
 
 namespace PrivoLia

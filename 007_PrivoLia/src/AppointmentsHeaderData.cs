@@ -1,4 +1,3 @@
-using TalleTor.HelperFunctions;
 using System;
 using System.ComponentModel;
 using TalleTor.Constants;

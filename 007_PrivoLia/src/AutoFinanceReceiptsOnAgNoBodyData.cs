@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System;
-using PrivoLia.FinMgmtModel.Utility;
 
 namespace PrivoLia
 {

@@ -1,8 +1,6 @@
 using BrivaVio;
 using TalleTor.Constants;
-using TalleTor.Data;
 using TalleTor.DataModel;
-using TalleTor.DataModel.BaseModel;
 using TalleTor.Helpers;
 using System;
 using System.Collections.Generic;

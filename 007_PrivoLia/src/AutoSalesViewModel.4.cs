@@ -1,13 +1,9 @@
-using PrivoLia.Transaction;
 using PrivoLia.TransactionsModel;
 using BrivaVio;
-using TalleTor.CollectionHelperClasses;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.StockMapByBatch;
-using TalleTor.StockMaps;
 using Masters;
 using Newtonsoft.Json;
 using System;

@@ -1,5 +1,4 @@
 using TalleTor;
-using TalleTor.Validations;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -7,7 +7,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using System.Xml.Linq;
 using PrivoLia.TransactionsModel;
-using PrivoLia.MasterModel;
 
 
 namespace PrivoLia

@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Xml.Linq;
 
 using PrivoLia;
-using PrivoLia.DataAccess.Sqlite;
 using System.Windows.Controls;
 
 using FusilEnums = TalleTor.FusilEnums;
@@ -19,7 +18,6 @@ using LHelper = TalleTor.Helpers;
 
 using SqliteAccess = PrivoLia.SqliteAccess;
 
-using PrivoLia.Data;
 using TalleTor.Constants;
 
 namespace PrivoLia

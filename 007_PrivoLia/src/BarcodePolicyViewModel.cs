@@ -7,7 +7,6 @@ using System.Xml.Linq;
 using TalleTor.Helpers;
 using TalleTor.DataModel;
 using TalleTor.Constants;
-using TalleTor.XIRQueries;
 
 namespace PrivoLia
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using TalleTor.Constants;
 using System.Xml.Linq;
-using TalleTor.XIRQueries;
 using TalleTor.Helpers;
 
 namespace PrivoLia

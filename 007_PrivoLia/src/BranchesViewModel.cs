@@ -1,6 +1,5 @@
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
-using TalleTor.Interfaces;
 using TalleTor.Helpers;
 using BrivaVio.SlaveClasses;
 using System;

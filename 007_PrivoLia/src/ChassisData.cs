@@ -1,7 +1,5 @@
 using TalleTor;
 using TalleTor.DataModel;
-using TalleTor.DataSource;
-using TalleTor.SQLConfig;
 using Newtonsoft.Json;
 using System;
 using System.ComponentModel;

@@ -4,7 +4,6 @@ using System.Xml.Linq;
 using TalleTor.Helpers;
 using TalleTor.Constants;
 using System.ComponentModel;
-using TalleTor.Interfaces;
 using System.Windows;
 
 namespace PrivoLia

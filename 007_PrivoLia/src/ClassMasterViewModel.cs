@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Xml.Linq;
-using PrivoLia.EducationManagementModel;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;

@@ -1,13 +1,5 @@
-using PrivoLia.CLI;
 using TalleTor;
 using TalleTor.Constants;
-using TalleTor.Converter;
-using TalleTor.Cryptography;
-using TalleTor.FileOperations;
-using TalleTor.Images;
-using TalleTor.TypeConversion;
-using TalleTor.Validation;
-using TalleTor.XmlExtension;
 using System.Collections.Generic;
 using System.Windows.Controls;
 using System.Xml.Linq;

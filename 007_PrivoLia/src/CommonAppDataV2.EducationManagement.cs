@@ -1,13 +1,6 @@
-using TalleTor.AccountHelper;
-using TalleTor.ConversionHelper;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.DateTimeHelper;
 using TalleTor.Helpers;
-using TalleTor.Inventory;
-using TalleTor.MathHelper;
-using TalleTor.ProductHelper;
-using TalleTor.UserPreference;
 using BrivaVio.ViewModels.Transactions;
 using System;
 using System.Collections.Generic;

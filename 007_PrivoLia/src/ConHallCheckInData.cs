@@ -1,7 +1,6 @@
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.Models;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

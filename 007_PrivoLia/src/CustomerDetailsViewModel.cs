@@ -1,5 +1,4 @@
 using TalleTor.Helpers;
-using TalleTor.Helpers.LandevelEnums;
 using BrivaVio;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.XmlAndJsonHelper;
 using System;
 using System.Collections.Generic;
 using System.Data;

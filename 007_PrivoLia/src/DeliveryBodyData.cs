@@ -1,5 +1,4 @@
 using TalleTor.Constants;
-using TalleTor.Helper;
 using System;
 using System.ComponentModel;
 

@@ -1,5 +1,4 @@
 using TalleTor;
-using TalleTor.DataSource;
 using System;
 using System.ComponentModel;
 

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using TalleTor.Providers;
 using TalleTor;
 using TalleTor.Constants;
                 

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using TalleTor.Helpers;
-using TalleTor.Utilities;
 using System.Reflection;
 using BrivaVio.Utilities;
 using static TalleTor.FusilEnums;

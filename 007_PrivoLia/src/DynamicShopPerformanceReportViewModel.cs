@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using TalleTor.ViewModel;
 using System.Xml.Linq;
 using System.Reflection;
 using TalleTor.Helpers;

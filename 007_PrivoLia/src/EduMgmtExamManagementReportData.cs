@@ -1,7 +1,6 @@
 using TalleTor.Constants;
 using System;
 using System.ComponentModel;
-using TalleTor.DataHelper;
 using Newtonsoft.Json;
 
 namespace PrivoLia

@@ -5,7 +5,6 @@ using System.Xml.Linq;
 using BrivaVio;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.ValidationHelper;
 using Newtonsoft.Json;
 
 namespace PrivoLia

@@ -1,4 +1,3 @@
-using PrivoLia.EducationManagementModel;
 using PrivoLia.TransactionsModel;
 using BrivaVio.CommonMethods;
 using TalleTor.Constants;

@@ -1,4 +1,3 @@
-using TalleTor.Community;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Xml.Linq;
 using Newtonsoft.Json;
 using TalleTor.DataModel;
-using TalleTor.ViewModels;
 using TalleTor.Constants;
 
 namespace PrivoLia

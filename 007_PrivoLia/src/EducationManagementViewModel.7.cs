@@ -6,7 +6,6 @@ using System;
 using System.Linq;
 using System.Xml.Linq;
 using System.Collections.Generic;
-using TalleTor.ViewModel;
 using PrivoLia.TransactionsModel;
 
 namespace PrivoLia

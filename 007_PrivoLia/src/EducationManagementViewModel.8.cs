@@ -1,6 +1,5 @@
 using BrivaVio;
 using TalleTor;
-using TalleTor.ConnManager;
 using TalleTor.Constants;
 using System.Collections.Generic;
 using System.Windows;

@@ -4,15 +4,7 @@ using System.Linq;
 using System.Xml.Linq;
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using TalleTor.Presentation;
-using TalleTor.Presentation.Components;
-using TalleTor.Presentation.Components.ShowMessageFormControl;
-using TalleTor.Reports;
-using TalleTor.Reports.Grid.CanvasPanel;
-using TalleTor.Scripts.JScript;
 using System.Windows.Controls;
-using PrivoLia.Implementation;
-using PrivoLia.Presentation.Components;
 using System.Windows;
 
 namespace PrivoLia

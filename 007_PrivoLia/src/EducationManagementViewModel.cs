@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows;
 using TalleTor.LandevelEnums;
 using System.Xml.Linq;
-using PrivoLia.EducationManagementModel;
 using TalleTor;
 using PrivoLia.TransactionsModel;
 

@@ -7,7 +7,6 @@ using TalleTor.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Xml.Linq;
-using TalleTor.Utility;
 
 namespace PrivoLia
 {

@@ -7,7 +7,6 @@ using BrivaVio.DataRepoLib;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.DataModel;
-using TalleTor.FusilMessages;
 
 using BrivaVio.DataRepoLib.FusilTableRepo;
 using TalleTor.FusilEnums;

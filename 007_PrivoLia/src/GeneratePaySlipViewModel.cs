@@ -1,5 +1,4 @@
 using TalleTor.Constants;
-using TalleTor.Enums;
 using TalleTor.Helpers;
 using BrivaVio;
 using TalleTor;

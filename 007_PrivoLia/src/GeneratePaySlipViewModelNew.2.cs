@@ -5,8 +5,6 @@ using Newtonsoft.Json;
 using TalleTor.Constants;
 using TalleTor;
 using System.Windows;
-using TalleTor.IUGeneric;
-using TalleTor.CommonData;
 namespace PrivoLia
 {
     public partial class GeneratePaySlipViewModelNew

@@ -12,7 +12,6 @@ using System.Linq;
 using System.Xml.Linq;
 using BrivaVio.Model;
 using BrivaVio.Repository.SystemFormat;
-using TalleTor.Services;
 using Newtonsoft.Json;
 using System.Windows;
 using BrivaVio.Data;
@@ -27,7 +26,6 @@ using System.Windows.Documents;
 using BrivaVio.Common;
 using System.Data.OleDb;
 using BrivaVio.Repository.Common;
-using TalleTor.Models;
 using BrivaVio.Repository.PointOfSale;
 using BrivaVio.DataBasic;
 

@@ -1,9 +1,6 @@
 using PrivoLia.PayRollModel;
 using BrivaVio;
-using TalleTor.Configration;
 using TalleTor.Constants;
-using TalleTor.Encryption;
-using TalleTor.LandevelConstants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using Newtonsoft.Json;

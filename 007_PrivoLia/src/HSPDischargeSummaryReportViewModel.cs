@@ -1,9 +1,6 @@
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
-using TalleTor.LandevelHelper;
 using TalleTor.Helpers;
-using TalleTor.ResourceHelpers;
-using TalleTor.WebServices;
 using System;
 using System.Collections.Generic;
 using System.Reflection;

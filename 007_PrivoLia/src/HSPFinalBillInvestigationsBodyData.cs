@@ -1,6 +1,5 @@
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using TalleTor.Managers;
 using System;
 using System.ComponentModel;
 using BrivaVio.Managers;

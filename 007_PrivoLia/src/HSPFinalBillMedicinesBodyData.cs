@@ -1,6 +1,5 @@
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using TalleTor.Managers;
 using System.ComponentModel;
 using System;
 using BrivaVio.Managers;

@@ -1,7 +1,6 @@
 using PrivoLia.MastersModel;
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using TalleTor.MasterTypesList;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

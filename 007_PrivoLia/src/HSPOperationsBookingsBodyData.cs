@@ -4,7 +4,6 @@ using System.Linq;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.PatternCodingSystem;
 
 namespace PrivoLia
 {

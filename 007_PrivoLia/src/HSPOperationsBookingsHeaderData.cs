@@ -4,9 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using TalleTor.Constants;
 using System.Data;
-using TalleTor.CoreSettings;
-using TalleTor.PatternCodingSystem;
-using TalleTor.MessageBoxExpress;
 using PrivoLia.HospitalManagementModel;
 namespace PrivoLia
 {

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using PrivoLia.HospitalManagementModel;
-using TalleTor.QueryResources;
 using System.Windows;
 
 

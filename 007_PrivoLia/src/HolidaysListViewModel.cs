@@ -2,7 +2,6 @@ using BrivaVio.Constatnts;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TalleTor.Logging;
 using Json = Newtonsoft.Json;
 using System.Xml.Linq;
 using TalleTor.Helpers;

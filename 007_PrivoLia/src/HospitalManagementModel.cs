@@ -2,8 +2,6 @@
 #pragma warning disable CS0661 // Type defines operator == or operator != but does not override Object.GetHashCode()
 
 using Connection;
-using PrivoLia.CommonBusiness;
-using PrivoLia.HospitalManagementComponents;
 using PrivoLia.MastersModel;
 using BrivaVio.BusinessMaster;
 using BrivaVio.Controllers;

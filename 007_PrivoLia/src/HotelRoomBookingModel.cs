@@ -2,7 +2,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using BrivaVio.Services;
-using TalleTor.ViewModel;
 using System.ComponentModel;
 using System;
 using System.Windows;

@@ -1,9 +1,7 @@
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.LandevelData;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,14 +1,11 @@
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.LandevelData;
 using TalleTor.Helpers;
-using TalleTor.Utility;
 using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
-using TalleTor.LandevelData;
 using TalleTor.LandevelEnums;
 
 namespace PrivoLia

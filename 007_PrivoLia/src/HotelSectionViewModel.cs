@@ -1,6 +1,5 @@
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.LandevelData;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using System;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using TalleTor;
-using TalleTor.Command;
 
 namespace PrivoLia
 {

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using Newtonsoft.Json;
-using TalleTor.DataAccess;
 using TalleTor;
 using TalleTor.DataModel;
 

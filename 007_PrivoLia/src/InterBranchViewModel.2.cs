@@ -3,7 +3,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.ViewModelData;
 using System;
 using System.Linq;
 using System.Xml.Linq;

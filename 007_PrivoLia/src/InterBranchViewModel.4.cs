@@ -3,7 +3,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
-using TalleTor.UserControls;
 using System;
 using System.Collections.Generic;
 using System.Linq;

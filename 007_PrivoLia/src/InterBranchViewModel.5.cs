@@ -6,7 +6,6 @@ using BrivaVio;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.DataModel;
-using TalleTor.ViewModels;
 using System.Windows.Controls;
 using BrivaVio.InventoryData;
 

@@ -15,11 +15,7 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.Model;
-using TalleTor.Validation;
-using TalleTor.ViewModel;
 
-using PrivoLia.MstTransaction;
 using PrivoLia.TransactionsModel;
 
 namespace PrivoLia

@@ -3,8 +3,6 @@ using BrivaVio;
 using BrivaVio.Entities;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.DataMapper;
-using TalleTor.Ultilities;
 using TalleTor.Helpers;
 using TalleTor.FusilEnums;
 using System;

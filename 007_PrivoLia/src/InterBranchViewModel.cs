@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Xml.Linq;
-using PrivoLia.MenuViewModels;
 using TalleTor.Helpers;
 using PrivoLia.TransactionsModel;
 using System.Data;

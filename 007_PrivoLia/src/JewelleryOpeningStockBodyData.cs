@@ -9,7 +9,6 @@ using TalleTor.Helpers;
 using TalleTor.DataModel;
 using TalleTor;
 using TalleTor.LandevelEnums;
-using TalleTor.Enumerations;
 using RalbeFen.Jewellery;
 
 namespace PrivoLia

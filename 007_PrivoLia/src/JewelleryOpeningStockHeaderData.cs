@@ -1,6 +1,5 @@
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using TalleTor.Logging;
 using System;
 using System.Linq;
 using System.Windows;

@@ -5,7 +5,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.Validations;
 using RalbeFen;
 using RalbeFen.Jewellery;
 using RalbeFen.ProgressPanel;

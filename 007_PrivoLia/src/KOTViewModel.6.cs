@@ -1,7 +1,6 @@
 using BrivaVio;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,4 @@
 using TalleTor;
-using TalleTor.Components;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using System;

@@ -6,7 +6,6 @@ using TalleTor.Helpers;
 using TalleTor.DataModel;
 using TalleTor.Constants;
 
-using TalleTor.Security;
 using TalleTor.FusilEnums;
 
 

@@ -1,7 +1,5 @@
-using TalleTor.ClassERModel;
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using TalleTor.XMLHelpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;

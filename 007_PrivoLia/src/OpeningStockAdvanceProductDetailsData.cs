@@ -3,7 +3,6 @@ using System;
 using TalleTor.Constants;
 using System.ComponentModel;
 using BrivaVio.IData;
-using TalleTor.IData;
 
 namespace PrivoLia
 {

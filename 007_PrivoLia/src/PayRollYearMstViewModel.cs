@@ -3,7 +3,6 @@ using System.Xml.Linq;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.Utility;
 
 namespace PrivoLia
 {

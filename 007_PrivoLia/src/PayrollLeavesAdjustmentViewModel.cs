@@ -1,9 +1,6 @@
 using BrivaVio;
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using TalleTor.Models;
-using TalleTor.Repository;
-using TalleTor.UiControls;
 using PrivoLia;
 using System;
 using System.Collections.Generic;
@@ -13,8 +10,6 @@ using System.Windows.Controls;
 using System.Xml.Linq;
 using System.Runtime.CompilerServices;
 using static TalleTor.LandevelEnums;
-using TalleTor.Enumarations;
-using TalleTor.DomainEntity;
 
 namespace PrivoLia
 {

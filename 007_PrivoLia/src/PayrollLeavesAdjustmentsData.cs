@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using TalleTor.Constants;
-using TalleTor.Utilities.Logger;
 using TalleTor.Helpers;
 using TalleTor.DataModel;
 using BrivaVio.DataModel.Constants;

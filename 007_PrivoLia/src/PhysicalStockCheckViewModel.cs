@@ -9,7 +9,6 @@ using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.LandevelEnums;
 using BrivaVio.DataHelpers;
-using TalleTor.ReferenceTransactionsData;
 
 namespace PrivoLia
 {

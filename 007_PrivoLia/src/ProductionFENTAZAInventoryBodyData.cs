@@ -1,13 +1,10 @@
 using TalleTor;
 using TalleTor.Helpers;
 using TalleTor.Constants;
-using TalleTor.LandevelBugLog;
 using TalleTor.DataModel;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using TalleTor.LandevelModels.ReadFromXML;
-using TalleTor.LandevelModels.InsertToXML;
 using Newtonsoft.Json;
 using System.Xml.Linq;
 using System.Linq;

@@ -1,11 +1,9 @@
 using PrivoLia.TransactionsModel;
 using BrivaVio.DbDataContext;
 using TalleTor;
-using TalleTor.ASPChecker;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
-using TalleTor.FusilExceptions;
 using TalleTor.Helpers;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

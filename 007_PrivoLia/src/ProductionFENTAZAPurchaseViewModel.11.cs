@@ -3,7 +3,6 @@ using BrivaVio.Repositories;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
-using TalleTor.FusilExceptions;
 using TalleTor.Helpers;
 using Newtonsoft.Json;
 using System;

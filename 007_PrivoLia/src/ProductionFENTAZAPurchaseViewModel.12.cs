@@ -1,6 +1,5 @@
 using PrivoLia;
 using TalleTor;
-using TalleTor.Converters;
 using TalleTor.Helpers;
 using System;
 using System.Collections.Generic;

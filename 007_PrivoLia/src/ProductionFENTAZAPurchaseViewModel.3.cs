@@ -4,7 +4,6 @@ using System.Xml.Linq;
 using TalleTor;
 using TalleTor.Constants;
 using System.Collections.ObjectModel;
-using TalleTor.ValidationNotifications;
 using TalleTor.FusilEnums;
 
 namespace PrivoLia

@@ -1,5 +1,4 @@
 using BrivaVio.DataAccessLayer;
-using TalleTor.CommonLibs;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using System;

@@ -7,9 +7,6 @@ namespace PrivoLia
     using TalleTor.Constants;
     using TalleTor.LandevelEnums;
     using TalleTor.Helpers;
-    using TalleTor.HelperWindows;
-    using TalleTor.ModuleUserControls;
-    using TalleTor.StcokUpdateLibrary;
 
     using System;
     using System.Collections.Generic;
@@ -19,11 +16,9 @@ namespace PrivoLia
     using System.Windows.Controls;
     using System.Xml.Linq;
 
-    using TalleTor.ModuleWindows;
     using AccountsCommonLibrary;
 
     using PrivoLia.TransactionsModel;
-    using TalleTor.SearchHelper;
     using BrivaVio.StoreProcedures;
     using BrivaVio.EFCommonModels;
     using System.Windows.Threading;

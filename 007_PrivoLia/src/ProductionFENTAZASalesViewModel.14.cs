@@ -2,7 +2,6 @@ using PrivoLia.TransactionsModel;
 using BrivaVio;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.Features;
 using TalleTor.Helpers;
 using System;
 using System.Collections.Generic;

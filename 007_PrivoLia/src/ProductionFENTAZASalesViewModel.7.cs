@@ -13,7 +13,6 @@ using TalleTor;
 using BrivaVio.AccountingModel;
 using TalleTor.DataModel;
 using System.Collections.ObjectModel;
-using TalleTor.UserControls;
 using PrivoLia.TransactionsModel;
 
 namespace PrivoLia

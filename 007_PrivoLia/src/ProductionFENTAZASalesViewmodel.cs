@@ -8,16 +8,7 @@ using TalleTor.Constants;
 using System.Xml.Linq;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.DatabaseLogic.DBLogic;
-using TalleTor.DatabaseLogic.TransHolding;
-using TalleTor.DatabaseLogic.MST_DBlogic;
-using TalleTor.DataModel.DatabaseOperations.DataModel;
 using System.Linq.Expressions;
-using TalleTor.DataModel.DatabaseOperations.DataModel.QueryConstructor;
-using TalleTor.DataModel.DatabaseOperations.DataModel.QueryDataModel;
-using TalleTor.DataModel.DatabaseOperations.DataModel.QueryDataModel.SelectQueryDataModel;
-using TalleTor.DataModel.DatabaseOperations.DataModel.QueryDataModel.CustomQueriesModel;
-using TalleTor.DataModel.DatabaseOperations.DataModel.QueryDataModel.CustomQueriesModel.ParentQueryBlockModel;
 
 namespace PrivoLia
 {

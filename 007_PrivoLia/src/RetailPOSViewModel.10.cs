@@ -1,4 +1,3 @@
-using PrivoLia.POS;
 using System;
 
 using PrivoLia.TransactionsModel;

@@ -2,7 +2,6 @@ using BrivaVio.POJOs;
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
-using TalleTor.UserDefinedClasses;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using System;

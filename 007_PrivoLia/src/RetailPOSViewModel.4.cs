@@ -1,13 +1,10 @@
 using BrivaVio.DataModel;
 using BrivaVio.ServiceCenter;
-using TalleTor.Common;
 using TalleTor.Constants;
-using TalleTor.Core;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 
 using DL = PrivoLia.CommonMstData.MasterListTypes;
-using TalleTor.Classes;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System;
@@ -19,7 +16,6 @@ using U = TalleTor.Helpers.Utilities;
 using PrivoLia;
 using System.Windows.Threading;
 using TalleTor.LandevelEnums;
-using TalleTor.AppSettings;
 
 
 namespace PrivoLia

@@ -8,7 +8,6 @@ using System.Linq;
 using TalleTor.LandevelEnums;
 using TalleTor.Constants;
 using static TalleTor.Constants.LoginUserSession;
-using TalleTor.ViewModel;
 
 namespace PrivoLia
 {

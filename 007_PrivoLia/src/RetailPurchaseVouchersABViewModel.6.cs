@@ -2,8 +2,6 @@ using PrivoLia.TransactionsModel;
 using BrivaVio;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.DataModel.Customer;
-using TalleTor.DataModel.Transactions;
 using TalleTor.Helpers;
 using System;
 using System.Collections.Generic;

@@ -8,7 +8,6 @@ using System.Xml.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Data;
-using PrivoLia.DataModels;
 using TalleTor.Helpers;
 
 

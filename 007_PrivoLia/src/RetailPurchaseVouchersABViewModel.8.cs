@@ -1,13 +1,10 @@
-using PrivoLia.PrintReportModel;
 using PrivoLia.RetailModel;
-using PrivoLia.RetailModel.PrintReportModel;
 using PrivoLia.TransactionsModel;
 using BrivaVio;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
-using TalleTor.LandevelResources;
 using TalleTor.Helpers;
 using System;
 using System.Linq;

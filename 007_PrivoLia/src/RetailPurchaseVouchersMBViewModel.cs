@@ -10,10 +10,6 @@ namespace PrivoLia
     using System.Drawing;
     using System.IO;
 
-    using PrivoLia.Customers;
-    using PrivoLia.Suppliers;
-    using PrivoLia.Properties;
-    using PrivoLia.LandevelLedgers;
     using TalleTor.Constants;
     using TalleTor.DataModel;
     using TalleTor.Helpers;

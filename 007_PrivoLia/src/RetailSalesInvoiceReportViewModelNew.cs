@@ -4,7 +4,6 @@ using System.Linq;
 using TalleTor.Constants;
 using System.Xml.Linq;
 using TalleTor.Helpers;
-using TalleTor.Classes;
 using BrivaVio.Classes;
 using BrivaVio.Constants;
 namespace PrivoLia

@@ -1,4 +1,3 @@
-using PrivoLia.Properties;
 using BrivaVio;
 using TalleTor;
 using TalleTor.Constants;

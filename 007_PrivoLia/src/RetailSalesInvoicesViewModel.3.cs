@@ -17,8 +17,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Drawing.Printing;
 using System.Windows.Threading;
-using PrivoLia.ErrorHandling;
-using PrivoLia.Laboratory;
 
 namespace PrivoLia
 {

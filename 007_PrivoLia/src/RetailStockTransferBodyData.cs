@@ -1,8 +1,6 @@
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.DL;
 using TalleTor.Helpers;
-using TalleTor.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;

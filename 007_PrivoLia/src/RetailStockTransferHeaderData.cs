@@ -1,7 +1,6 @@
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.Invocation;
 using System;
 using System.ComponentModel;
 using System.Linq;

@@ -1,4 +1,3 @@
-using PrivoLia.Common;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using CUR.BrivaVio;

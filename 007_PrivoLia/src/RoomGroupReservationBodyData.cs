@@ -1,9 +1,6 @@
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.DbTasks;
 using TalleTor.Helpers;
-using TalleTor.Tasks;
-using TalleTor.Voucher;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -2,7 +2,6 @@ using System.Data.SqlTypes;
 using System.ComponentModel;
 
 using TalleTor;
-using TalleTor.HelperManager;
 using TalleTor.Constants;
 using BrivaVio.Entity;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using TalleTor.Helpers;
 using System.Xml.Linq;
-using TalleTor.Interfaces;
 using System.Windows;
 using TalleTor.Constants;
 using System.Windows.Documents;

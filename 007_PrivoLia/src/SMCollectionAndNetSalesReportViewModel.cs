@@ -1,7 +1,5 @@
-using PrivoLia.Utils;
 using BrivaVio;
 using BrivaVio.Models;
-using TalleTor.CommonUtils;
 using TalleTor.Constants;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using PrivoLia.TransactionsModel;
 using TalleTor.Helpers;
 using TalleTor.LandevelEnums;
 using TalleTor.DataModel;
-using TalleTor.ConfigModel;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -11,12 +11,10 @@ using Newtonsoft.Json;
 using TalleTor;
 using TalleTor.Helpers;
 using TalleTor.DataModel;
-using TalleTor.DataModel.LanguageModel;
 using TalleTor.Constants;
 using System.ComponentModel;
 using static TalleTor.LandevelEnums;
 
-using PrivoLia.RepositoryModel;
 
 
 namespace PrivoLia

@@ -1,7 +1,5 @@
-using TalleTor.ControlHelper;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.ExceptionHandlers;
 using TalleTor.Helpers;
 using System;
 using System.ComponentModel;

@@ -11,9 +11,7 @@ using TalleTor.Helpers;
 using TalleTor.Constants;
 using BrivaVio.DBHelpers.LinqToSql.DMLHelpers;
 using TalleTor.LandevelEnums;
-using TalleTor.BindingItemData;
 using PrivoLia.TransactionsModel;
-using PrivoLia.BusinessLogic;
 
 namespace PrivoLia
 {

@@ -9,7 +9,6 @@ using System.Collections.ObjectModel;
 using TalleTor.Helpers;
 using TalleTor.DataModel;
 using TalleTor.Constants;
-using TalleTor.Cryptography;
 using TalleTor.LandevelEnums;
 using BrivaVio.LandevelOpenCommonDataSetTableAdapters;
 

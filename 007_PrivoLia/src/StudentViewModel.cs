@@ -1,4 +1,3 @@
-using PrivoLia.EducationManagementModel;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using System;

@@ -1,4 +1,3 @@
-using TalleTor.Helpers.LogHelper;
 using System;
 using System.ComponentModel;
 using System.Data.SqlClient;

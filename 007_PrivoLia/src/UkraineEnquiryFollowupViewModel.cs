@@ -1,6 +1,5 @@
 using TalleTor;
 using TalleTor.Constants;
-using TalleTor.Functions;
 using TalleTor.Helpers;
 using System;
 using System.Collections.Generic;

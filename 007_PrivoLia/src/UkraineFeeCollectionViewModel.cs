@@ -1,7 +1,6 @@
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.UtilHelpers;
 using BrivaVio;
 using BrivaVio.Models.Master;
 using BrivaVio.Models.Transactions;

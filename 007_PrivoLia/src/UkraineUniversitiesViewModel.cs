@@ -1,6 +1,5 @@
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
-using TalleTor.Globals;
 using TalleTor.Helpers;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using BrivaVio.Queries;
 using TalleTor.Constants;
-using TalleTor.CommonList;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using System;

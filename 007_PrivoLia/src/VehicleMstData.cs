@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using PrivoLia.FinMgmtModel.Utility;
 using System.Collections.ObjectModel;
 
 namespace PrivoLia

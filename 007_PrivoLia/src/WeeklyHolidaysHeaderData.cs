@@ -1,7 +1,6 @@
 using BrivaVio.CommonMst;
 using BrivaVio.DB;
 using TalleTor.Constants;
-using TalleTor.DB;
 using System;
 using System.ComponentModel;
 using static TalleTor.DB.ExceptionHandlingFramework;

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Windows;
 using BrivaVio;
-using TalleTor.HelperApp;
 using TalleTor.Constants;
 
 namespace PrivoLia

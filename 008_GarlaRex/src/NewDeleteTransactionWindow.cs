@@ -6,7 +6,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.Language;
 using IxneTor.Factory.Transaction;
 using ValdaVio.Factory.Transaction;
 using System;

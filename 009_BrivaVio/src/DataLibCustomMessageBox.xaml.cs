@@ -100,6 +100,7 @@ namespace BrivaVio
         Message,
         Confirm,
        Error,
+        Warning,
     }
 
 

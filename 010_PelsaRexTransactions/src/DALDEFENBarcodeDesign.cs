@@ -15,7 +15,6 @@ namespace PelsaRex.Transactions
 
     using TalleTor.Constants;
     using TalleTor.DataModel;
-    using TalleTor.FusilDesigner;
     using TalleTor.FusilEnums;
     using TalleTor.Helpers;
 

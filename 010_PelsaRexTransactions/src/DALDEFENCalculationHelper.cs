@@ -6,7 +6,6 @@ using TalleTor.LandevelDesigner;
 using TalleTor.LandevelEnums;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.TransHelper;
-using TalleTor.LandevelExceptionHanlder;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

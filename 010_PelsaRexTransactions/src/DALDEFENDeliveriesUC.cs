@@ -6,7 +6,6 @@ using PelsaRex.Designers;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using ZendaVan.FusilDesigner;
-using ZendaVan.FusilLib;
 using ZendaVan.BriroRen;
 using ZendaVan.BriroRen.Helpers;
 using System.Collections.Generic;

@@ -9,7 +9,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using ZendaVan.LandevelDesigner;
 using ZendaVan.LandevelDesigner.LandevelOtherTabs;
-using ZendaVan.LandevelDesigner.Transactions;
 using ZendaVan.BriroRen;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.Import;

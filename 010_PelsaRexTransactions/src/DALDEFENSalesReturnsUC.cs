@@ -11,9 +11,7 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using ZendaVan.FControlFactoryAdhoc;
 using ZendaVan.LandevelDesigner;
-using ZendaVan.LandevelTools;
 using ZendaVan.BriroRen;
 using ZendaVan.BriroRen.Helpers;
 

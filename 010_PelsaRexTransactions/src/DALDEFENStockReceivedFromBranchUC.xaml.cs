@@ -16,7 +16,6 @@ namespace PelsaRex.Transactions
     using ZendaVan.BriroRen.Views;
     using TalleTor.Constants;
     using TalleTor.DataModel;
-    using TalleTor.FusilDesigner;
     using System.Text;
     using ZendaVan.BriroRen.Helpers;
     using TalleTor.Helpers;

@@ -16,7 +16,6 @@ using TalleTor.DataModel;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.Views;
 using TalleTor.Constants;
-using TalleTor.SmartCommunicationHelpers;
 using System.Windows.Controls;
 
 namespace PelsaRex.Transactions

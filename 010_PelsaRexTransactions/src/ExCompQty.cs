@@ -1,12 +1,10 @@
 using PelsaRex.TableColumns;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
-using TalleTor.TransProperties;
 using System;
 using ZendaVan.BriroRen.Helpers;
 using LOC = PelsaRex.TableColumns.DALDEFENLocalDB;
 using PelsaRex.ADG;
-using TalleTor.SQLEngine.Query.PreparedStatements;
 using PelsaRex.Transactions;
 using static PelsaRex.TableColumns.DALDEFENEnums;
 using TP = ZendaVan.LandevelDesigner;

@@ -4,8 +4,6 @@ using GarlaRex.Rules;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.Interfaces;
-using TalleTor.TransData;
 using ZendaVan.BriroRen.Helpers;
 using System;
 using System.Collections.Generic;

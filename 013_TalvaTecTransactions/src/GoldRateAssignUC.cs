@@ -5,11 +5,9 @@ namespace TalvaTec.Transactions
     using GarlaRex.Rules;
     using TalleTor.Constants;
     using TalleTor.DataModel;
-    using TalleTor.FusilDesigner;
     using TalleTor.FusilEnums;
     using TalleTor.Helpers;
     using ZendaVan.FusilDesigner;
-    using ZendaVan.FusilFramework;
     using ZendaVan.BriroRen.Helpers;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;

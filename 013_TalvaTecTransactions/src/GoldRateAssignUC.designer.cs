@@ -6,7 +6,6 @@ using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using ZendaVan.FusilDesigner;
-using ZendaVan.FusilFramework;
 using ZendaVan.BriroRen.Helpers;
 using System;
 using System.Collections.Generic;

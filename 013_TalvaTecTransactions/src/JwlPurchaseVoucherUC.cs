@@ -7,7 +7,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using ZendaVan.BriroRen.TransHelper.TransHelper;
 using TalvaTec.Transactions;
 using TalvaTec.UserControls;
 using ZendaVan.LandevelDesigner;

@@ -5,7 +5,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using ZendaVan.FusilDesigner;
-using ZendaVan.SystemManagement;
 using ZendaVan.BriroRen.Helpers;
 using System;
 using System.Collections.Generic;
@@ -70,7 +69,7 @@ namespace TalvaTec.Transactions
     public class JwlOGCVDesign
     {
         private GarlaRex.Rules.IFContextMenu _icontextMenu;
-        private TalleTor.Constants.FusilMenuItemData _fmData;
+        private TalleTor.Constants.LandevelMenuItemData _fmData;
 
         /// <summary>
         /// Accepts any host object. Without a FusilBaseTrans the menu data falls back to an empty

@@ -4,8 +4,6 @@ using GarlaRex.Rules;
 using TalleTor;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
-using TalleTor.LandevelQueries;
-using ZendaVan.BriroRen.TransHelper.TransHelper;
 using ZendaVan.LandevelDesigner;
 using ZendaVan.BriroRen;
 using ZendaVan.BriroRen.Helpers;

@@ -10,7 +10,6 @@ using TalleTor.Rules;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
-using TalleTor.Logger;
 using CalneRio;
 using AlneVel.Helpers;
 using System.Windows;

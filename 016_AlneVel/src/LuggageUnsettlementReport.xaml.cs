@@ -8,13 +8,10 @@ using System.Windows.Documents;
 using System.Data;
 using System.Xml.Linq;
 using ControlBasics.DayCollection;
-using TalleTor.ProjectBasics;
 using CalneRio;
 using GarlaRex;
 using GarlaRex.Helpers;
 using TalleTor.Helpers;
-using TalleTor.ProjectBasics.Cls;
-using TalleTor.ProjectBasics.Cls.GridCommonHelpers;
 using TalleTor.Rules;
 using GarlaRex.ControlFactory;
 

@@ -1,4 +1,3 @@
-using TalleTor.PrintPropertiesIColWindow;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows;
 using TalleTor.DataModel;
 using TalleTor;
-using TalleTor.FeathersSave;
 
 namespace IxneTor
 {

@@ -29,7 +29,6 @@ namespace IxneTor
     using System.Printing;
     using IxneTor.Common;
     using TalleTor.Helpers;
-    using TalleTor.Common;
     using System.Data.SqlClient;
     using TalleTor.DataModel;
 

@@ -1,4 +1,3 @@
-using TalleTor.CommonObjects;
 using TalleTor.DataModel;
 using System;
 using System.Collections.Generic;

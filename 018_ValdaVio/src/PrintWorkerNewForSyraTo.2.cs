@@ -1,4 +1,3 @@
-using TalleTor.BussinessObjects;
 using TalleTor.DataModel;
 using PdfSharp;
 using PdfSharp.Drawing;

@@ -1,5 +1,4 @@
 using TalleTor;
-using TalleTor.Helper;
 using InvoiceDesignerLib;
 using InvoiceDesignerLib.Helpers;
 using PdfSharp.Xps;

@@ -9,13 +9,10 @@ using GarlaRex.Rules;
 using GarlaRex.Helpers;
 using GarlaRex.Collections;
 using TalleTor;
-using TalleTor.FusilDesigner;
 using TalleTor.FusilEnums;
 using TalleTor.Constants;
 using ZendaVan;
-using ZendaVan.Forms.PopupAdhocEntry;
 using ZendaVan.BriroRen.Helpers;
-using ZendaVan.Shared.ViewModels;
 using GarlaRex.Definitions;
 
 namespace ZensaTro.Transactions

@@ -6,14 +6,10 @@ using System.Collections.Generic;
 using GarlaRex.Rules;
 using TalleTor;
 using TalleTor.LandevelEnums;
-using TalleTor.LandevelDataAccess;
 using TalleTor.LandevelDesigner;
 using GarlaRex.EntitiyModel;
-using TalleTor.LandevelDapperDataAccess;
 using ZendaVan.BriroRen.Helpers;
-using TalleTor.Caching;
 using GarlaRex.Helpers;
-using ZendaVan.Core;
 using TalleTor.Helpers;
 using GarlaRex.MasterControls.Configs;
 

@@ -13,8 +13,6 @@ using ZendaVan.BriroRen.Helpers;
 using ZendaVan.FusilDesigner;
 using GarlaRex.Helpers;
 using TalleTor.DataModel;
-using TalleTor.Calculations;
-using TalleTor.FusilDesigner;
 using System.Data;
 
 namespace ZensaTro.Transactions

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using GarlaRex.ControlFactory;
-using TalleTor.FusilDesigner;
 using TalleTor.DataModel;
 using ZendaVan.BriroRen.Tool;
 using TalleTor;

@@ -6,7 +6,6 @@ using TalleTor.DataModel;
 using GarlaRex.Rules;
 using GarlaRex.ControlFactory;
 using System.Windows;
-using ZendaVan.Global;
 using ZendaVan.FusilDesigner;
 using ZendaVan.Others;
 

@@ -8,7 +8,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using ZendaVan.LandevelDesigner;
 using ZendaVan.BriroRen;
-using ZendaVan.BriroRen.DataBase.DataShares;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.TransHelper;
 using System;

@@ -5,7 +5,6 @@ using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.FusilDesigner;
 using TalleTor.FusilEnums;
 using ZendaVan.FusilDesigner;
 using ZendaVan.BriroRen.Helpers;

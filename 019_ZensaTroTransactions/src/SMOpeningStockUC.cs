@@ -8,7 +8,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.Transactions;
 using ZendaVan.LandevelDesigner;
 using ZendaVan.BriroRen;
 using System;

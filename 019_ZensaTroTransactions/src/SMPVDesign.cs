@@ -4,7 +4,6 @@ using GarlaRex.Rules;
 using TalleTor;
 using TalleTor.Constants;
 using ZendaVan.LandevelDesigner;
-using ZendaVan.Imports.BarcodeControl;
 using ZendaVan.BriroRen;
 using ZendaVan.BriroRen.Helpers;
 using System;
@@ -13,7 +12,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using ZensaTro;
-using ZendaVan.TransProcess.Helpers;
 
 namespace ZensaTro.Transactions
 {

@@ -14,25 +14,13 @@ using GarlaRex.Rules;
 using GarlaRex.DataModel;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.DataModel.SM;
-using TalleTor.FusilDesigner;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
-using TalleTor.Others;
 using ZendaVan.Others;
 using ZendaVan.BriroRen;
 using ZendaVan.BriroRen.Helpers;
-using ZendaVan.VC;
-using ZendaVan.VC.VM;
-using TalleTor.FusilDesigner.ProductBarcodeDesignerFolder;
 using ZendaVan.FusilDesigner;
-using ZendaVan.Reports.AdvancedReportHelpers;
-using ZendaVan.Reports;
-using ZendaVan.Reports.AdvancedReports;
-using ZendaVan.TransTypes;
-using ZendaVan.FusilDesigner.ProductBarcodeDesignerFolder;
 using System.Data.SqlClient;
-using TalleTor.DataModel.FDA;
 
 namespace ZensaTro.Transactions
 {

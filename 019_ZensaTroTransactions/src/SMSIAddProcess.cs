@@ -7,7 +7,6 @@ using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor.Constants;
-using TalleTor.DataTranspher;
 using TalleTor.LandevelDesigner;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;

@@ -9,8 +9,6 @@ using TalleTor.Constants;
 using ZendaVan.LandevelDesigner;
 using GarlaRex.ControlFactory;
 using TalleTor.LandevelEnums;
-using ZendaVan.Features;
-using TalleTor.Misc;
 using ZendaVan.BriroRen.Helpers;
 
 

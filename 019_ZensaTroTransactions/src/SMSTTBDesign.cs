@@ -3,7 +3,6 @@ using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using TalleTor.Transactions;
 using ZendaVan.LandevelDesigner;
 using System;
 using System.Collections.Generic;

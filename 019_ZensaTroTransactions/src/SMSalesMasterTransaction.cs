@@ -3,7 +3,6 @@ using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.DataModel.ScreenConfigDataModel;
 using TalleTor.LandevelDesigner;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
@@ -21,13 +20,11 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using ZendaVan.LandevelDesigner.LandevelProgressBar;
 using System.Windows.Controls.Primitives;
 using System.Collections.ObjectModel;
 using System.Data.SqlClient;
 using ZendaVan.BriroRen.Import;
 using GarlaRex.Templates;
-using ZendaVan.LandevelDesigner.LandevelOtherTabs.PartyCreation;
 
 namespace ZensaTro.Transactions
 {

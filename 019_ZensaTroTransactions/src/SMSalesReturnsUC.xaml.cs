@@ -4,7 +4,6 @@ using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.Database;
 using TalleTor.LandevelDesigner;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;

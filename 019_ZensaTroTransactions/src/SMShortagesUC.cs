@@ -6,7 +6,6 @@ using GarlaRex.Rules;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using TalleTor.Transactions;
 using ZendaVan.LandevelDesigner;
 using ZendaVan.BriroRen;
 using System.Collections.Generic;

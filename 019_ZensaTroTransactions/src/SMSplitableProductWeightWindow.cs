@@ -5,7 +5,6 @@ using TalleTor.LandevelEnums;
 using ZensaTro.Enums;
 using ZendaVan;
 using ZendaVan.LandevelDesigner;
-using ZendaVan.PortHelpers;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.Tool;
 using ZendaVan.BriroRen.TransHelper;

@@ -2,7 +2,6 @@ using DevExpress.Xpf.Grid;
 using PrivoLia;
 using GarlaRex.ControlFactory;
 using TalleTor;
-using TalleTor.Messager;
 using TalleTor.Rules;
 using System.Windows;
 using System.Windows.Controls;

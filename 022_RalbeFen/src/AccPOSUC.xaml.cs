@@ -3,7 +3,6 @@ using GarlaRex.CommonComboBoxClasses;
 using GarlaRex.Helpers;
 using LandevelControlsLib;
 using PrivoLia;
-using PrivoLia.LandevelDataModels;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;

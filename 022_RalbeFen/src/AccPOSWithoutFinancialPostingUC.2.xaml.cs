@@ -3,7 +3,6 @@ using PrivoLia.TransactionsModel;
 using GarlaRex;
 using GarlaRex.Helpers;
 using TalleTor.Constants;
-using TalleTor.Data;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;

@@ -19,12 +19,10 @@ using RalbeFen.Transactions;
 using System.Xml.Linq;
 using RalbeFen.Transactions.SearchAdvanceUC;
 using System.Runtime.CompilerServices;
-using TalleTor.Data;
 using TalleTor;
 using GarlaRex.Helpers;
 using TalleTor.FusilEnums;
 using TalleTor.DataModel;
-using TalleTor.Functions;
 using System.Data;
 using System.Windows.Controls.Primitives;
 

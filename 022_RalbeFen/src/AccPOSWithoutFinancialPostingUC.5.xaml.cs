@@ -13,7 +13,6 @@ namespace RalbeFen
     using LandevelControlsLib;
 
     using TalleTor;
-    using TalleTor.Migration;
     using TalleTor.Rules;
 
     using ValdaVio;

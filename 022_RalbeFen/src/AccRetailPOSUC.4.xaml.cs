@@ -5,10 +5,8 @@ using GarlaRex.ControlFactory;
 using GarlaRex.ControlFactory.Data;
 using GarlaRex.ControlFactory.Helpers;
 using GarlaRex.Helpers;
-using PrivoLia.LightWeights;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.LightWeights;
 using RalbeFen.Helpers;
 using System;
 using System.Collections.Generic;
@@ -19,7 +17,6 @@ using PrivoLia.TransactionsModel;
 using TalleTor.DataModel;
 using TalleTor.Constants;
 using System.Windows.Controls;
-using TalleTor.XMLHelpers;
 
 namespace RalbeFen
 {

@@ -11,7 +11,6 @@ namespace RalbeFen
     using LandevelControlsLib;
     using FensaLia;
     using TalleTor;
-    using TalleTor.ViewModels;
     using ValdaVio;
     using ValdaVio.Util;
     using RalbeFen.WinModels;

@@ -14,7 +14,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
-using TalleTor.Validation;
 using ValdaVio;
 using FenlaTra;
 using ZendaVan;

@@ -1,5 +1,4 @@
 using PrivoLia;
-using PrivoLia.DataCollections;
 using GarlaRex.ControlFactory;
 using TalleTor.Constants;
 using GarlaRex.ExtendedModels;
@@ -15,7 +14,6 @@ using System.Windows.Controls;
 using System.Xml.Linq;
 using System.Windows.Media;
 using GarlaRex.ViewModels;
-using TalleTor.Webservices.Models;
 using ValdaVio;
 using System.Diagnostics;
 using TalleTor.DataModel;
@@ -341,7 +339,7 @@ namespace RalbeFen
                     // or used.
                     if (ValidationForSuperMarketOutputQtyEditAndDelete(deleteVoucherSeries, deleteVoucherNo, "delete"))
                     {
-                        TalleTor.Constants.FusilMenuItemData result = new TalleTor.Constants.FusilMenuItemData();
+                        TalleTor.Constants.LandevelMenuItemData result = new TalleTor.Constants.LandevelMenuItemData();
                         result.MenuItemId = menuItemId;
 
                         int deletionResult = ch.TransactionsDeletionProcessForAccounting(result, deleteVoucherSeries, deleteVoucherNo, FusilEnums.SPName.SP_UI_CS_TRANSACTION_DATASET_SELECT.ToString());

@@ -10,7 +10,6 @@ using DevExpress.Xpf.Grid;
 using System.Data.Common;
 using FenlaTra;
 using LandevelControlsLib;
-using PrivoLia.ClassExtensions;
 using static RalbeFen.POS.POSClasses;
 using CF = GarlaRex.ControlFactory;
 

@@ -10,7 +10,6 @@ using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio.Printing;
-using ZendaVan.FileImport;
 using RalbeFen;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using TalleTor.Validations;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,7 +20,6 @@ using DevExpress.Xpf.Grid;
 using GarlaRex.Reports;
 using System.Xml.Linq;
 using System.Collections.ObjectModel;
-using TalleTor.DataModal;
 
 namespace RalbeFen
 {

@@ -12,7 +12,6 @@ using PrivoLia;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using PrivoLia.ClassTemplates;
 using GarlaRex;
 using TalleTor;
 using GarlaRex.ControlFactory;
@@ -21,7 +20,6 @@ using TalleTor.Rules;
 using RalbeFen.Transactions;
 using TalleTor.LandevelEnums;
 using System.Collections.ObjectModel;
-using TalleTor.Print;
 using ValdaVio;
 
 namespace RalbeFen

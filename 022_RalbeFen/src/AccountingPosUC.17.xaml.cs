@@ -10,11 +10,8 @@ using TalleTor.Rules;
 using PrivoLia;
 using System.Data;
 using TalleTor;
-using TalleTor.Settings;
 using PrinterSettings = System.Drawing.Printing.PrinterSettings;
 using System.Windows.Documents;
-using TalleTor.Misc;
-using TalleTor.Print;
 using FenlaTra.MiscFunctions;
 using ValdaVio.POSPrint;
 using TalleTor.LandevelEnums;
@@ -24,7 +21,6 @@ using RalbeFen.LandevelDynamicReports;
 using BrivaVio.Helpers;
 using FenlaTra.Printing;
 using System.Xml.Linq;
-using PrivoLia.Helpers.ToolsandProcesses;
 using RalbeFen.InventoryManufacturingWpF;
 
 namespace RalbeFen

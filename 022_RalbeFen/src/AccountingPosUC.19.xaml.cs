@@ -6,13 +6,9 @@ using DevExpress.XtraPrinting;
 using LandevelAccountingModule;
 using PrivoLia;
 using PrivoLia.Constants;
-using PrivoLia.Data_Base_Settings;
-using PrivoLia.IndentSettings;
 using GarlaRex;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.HelperClasses;
-using TalleTor.Migrate;
 using TalleTor.Rules;
 using System.Net.Http;
 using System.Windows;
@@ -28,7 +24,6 @@ using BrivaVio;
 using BrivaVio.AccountingPOS;
 using BrivaVio.AccountingPOSTempData;
 using BrivaVio.AdmissionData;
-using TalleTor.ExcelModels;
 using MWK;
 
 namespace RalbeFen

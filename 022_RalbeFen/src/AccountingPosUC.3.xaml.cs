@@ -4,12 +4,8 @@ using DevExpress.Xpf.Editors.Popups;
 using DevExpress.Xpf.Grid;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.DataObjects;
-using TalleTor.EmailFunctions;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.MasterDetails;
-using TalleTor.Methods;
 using TalleTor.Rules;
 using System;
 using System.Collections.Generic;
@@ -24,7 +20,6 @@ using GarlaRex;
 using GarlaRex.ControlFactory;
 using PrivoLia.TransactionsModel;
 using ValdaVio;
-using TalleTor.Report;
 
 namespace RalbeFen
 {

@@ -24,7 +24,6 @@ namespace RalbeFen
     using System.Windows.Controls.Primitives;
     using System.Windows.Threading;
     using TalleTor.DataModel;
-    using TalleTor.Interface;
     using TalleTor.Constants;
     using FensaLia;
     using System.Net.Http;
@@ -34,7 +33,6 @@ namespace RalbeFen
     using Newtonsoft.Json.Linq;
     using System.Security.Policy;
     using LandevelGspModel;
-    using PrivoLia.Interface;
 
     /// <summary>
     /// Interaction logic for AccountingPosUC.xaml

@@ -9,11 +9,7 @@ namespace RalbeFen
     using TalleTor.Helpers;
     using TalleTor.Rules;
     using ZendaVan;
-    using ZendaVan.AccountLedgers;
     using ZendaVan.Configuration;
-    using ZendaVan.InternalWindows;
-    using ZendaVan.MiscFunctions;
-    using ZendaVan.SubGroupMaster;
     using RalbeFen.Helpers;
     using Microsoft.CSharp.RuntimeBinder;
     using Newtonsoft.Json;

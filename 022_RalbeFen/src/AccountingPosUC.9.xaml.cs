@@ -16,13 +16,10 @@ using BrivaVio;
 using ValdaVio;
 using GarlaRex.ControlFactory;
 using System.Windows.Documents;
-using PrivoLia.Services;
-using PrivoLia.Services.Interfaces;
 using Newtonsoft.Json;
 using System.Net.Http.Headers;
 using System.Net.Http;
 
-using ZendaVan.Helpers;
 using ZendaVan;
 using PrivoLia.TransactionsModel;
 using RalbeFen.FusilDynamicReports;

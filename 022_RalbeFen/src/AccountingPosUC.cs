@@ -4,8 +4,6 @@ using GarlaRex.ControlFactory;
 using GarlaRex.ControlFactory.CustomControls;
 using LandevelControlsLib;
 using TalleTor;
-using TalleTor.Accounting;
-using TalleTor.CID;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
@@ -22,7 +20,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Linq;
 using System.Xml.Linq;
-using TalleTor.ImageProduct;
 using ImageProduct.GarmentsProductImage;
 using BrivaVio.EcommerceAPIClasses;
 

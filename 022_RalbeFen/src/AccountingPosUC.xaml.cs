@@ -10,7 +10,6 @@ using BrivaVio.Datasets;
 using BrivaVio.Properties;
 using TalleTor;
 using TalleTor.Constants;
-using TalleTor.Extentions;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;

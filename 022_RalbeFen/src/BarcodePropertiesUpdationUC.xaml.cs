@@ -32,7 +32,7 @@ namespace RalbeFen
     {
         #region Private Variables
 
-        private TalleTor.Constants.FusilMenuItemData _fmData;
+        private TalleTor.Constants.LandevelMenuItemData _fmData;
         private int _menuItemId;
         private PrivoLia.DynamicRetailPurchaseVouchersReportViewModel _viewModel;
         private Dictionary<string, string> filterDict = new Dictionary<string, string>();
@@ -58,7 +58,7 @@ namespace RalbeFen
 
         #region Constructor
 
-        public BarcodePropertiesUpdationUC(TalleTor.Constants.FusilMenuItemData fmData)
+        public BarcodePropertiesUpdationUC(TalleTor.Constants.LandevelMenuItemData fmData)
         {
             InitializeComponent();
             _fmData = fmData;

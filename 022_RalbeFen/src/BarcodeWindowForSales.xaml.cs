@@ -26,7 +26,6 @@ using FensaLia;
 using Newtonsoft.Json;
 using System.Net.Http;
 using Newtonsoft.Json.Linq;
-using TalleTor.ValidationObjects;
 using GarlaRex;
 
 namespace RalbeFen

@@ -2,7 +2,6 @@ using DevExpress.Xpf.Grid;
 using PrivoLia.ReportsModel;
 using GarlaRex.Helpers;
 using TalleTor;
-using TalleTor.ClientWrapper;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;

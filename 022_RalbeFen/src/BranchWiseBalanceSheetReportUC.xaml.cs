@@ -26,7 +26,6 @@ using ValdaVio;
 using GarlaRex.Helpers;
 using PrivoLia;
 using Microsoft.Win32;
-using ZendaVan.Modules;
 using DevExpress.Data;
 using TalleTor;
 using DevExpress.Xpf.Bars;

@@ -7,9 +7,7 @@ using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Rules;
 
-using TalleTor.Converters;
 using ValdaVio.Reports.ReportViewModel;
-using ZendaVan.File;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Data;

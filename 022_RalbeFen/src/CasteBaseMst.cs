@@ -2,7 +2,6 @@ using BrivaVio.ViewsModel;
 using System;
 using System.Windows;
 
-using TalleTor.Params;
 using TalleTor;
 using LandevelControlsLib.Enum;
 using BrivaVio;

@@ -10,10 +10,8 @@ namespace RalbeFen
     using TalleTor.Constants;
     using TalleTor.Helpers;
     using TalleTor.Rules;
-    using TalleTor.ValidationRules;
     using ValdaVio;
     using FenlaTra;
-    using ZendaVan.SekureStorage;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel.Design;

@@ -25,8 +25,6 @@ using FensaLia;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using TalleTor.HelperServices;
-using TalleTor.Messager;
 using TalleTor.Rules;
 
 using ValdaVio;

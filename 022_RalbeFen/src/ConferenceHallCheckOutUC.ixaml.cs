@@ -4,7 +4,6 @@ using BrivaVio;
 using FusilEngine;
 using FensaLia;
 using TalleTor;
-using TalleTor.Interfaces;
 using TalleTor.Rules;
 using ValdaVio.SalesPrint;
 using SalesViews;

@@ -15,7 +15,6 @@ using TalleTor.Constants;
 using TalleTor.Rules;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.ViewModels;
 using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;

@@ -8,7 +8,6 @@ using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using TalleTor.SetUpModel;
 using RalbeFen.Helpers;
 using System;
 using System.Collections.Generic;

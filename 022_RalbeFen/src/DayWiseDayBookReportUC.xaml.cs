@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Xml.Linq;
 using System.Data;
 
-using TalleTor.Ops;
 using TalleTor.Helpers;
 using GarlaRex;
 using GarlaRex.ControlFactory;

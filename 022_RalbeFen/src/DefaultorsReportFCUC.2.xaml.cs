@@ -8,7 +8,6 @@ using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using TalleTor.SMS;
 using ValdaVio.WPFReports;
 using System;
 using System.Collections.Generic;

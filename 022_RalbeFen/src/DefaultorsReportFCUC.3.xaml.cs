@@ -11,11 +11,8 @@ using GarlaRex.Helpers;
 using GarlaRex.ViewModels;
 using TalleTor;
 using TalleTor.DataModel;
-using TalleTor.DataStructures.MBrighter;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.NavigationHelpers;
-using TalleTor.ReportInterfaces;
 using TalleTor.Rules;
 using ZendaVan;
 

@@ -6,11 +6,9 @@ using System.Xml.Linq;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using TalleTor.Constants;
-using TalleTor.DataInterface;
 using TalleTor.DataModel;
 using TalleTor.Rules;
 using ValdaVio;
-using ZendaVan.Export;
 using PrivoLia;
 using DevExpress.Xpf.Grid;
 

@@ -1,5 +1,4 @@
 using PrivoLia;
-using PrivoLia.ProgressiveModel;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;
@@ -11,7 +10,6 @@ using FensaLia.EInvoices;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
-using TalleTor.LandevelExceptions;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;

@@ -12,7 +12,6 @@ using GarlaRex.Operations;
 using GarlaRex.ViewModels;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.Enums;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 

@@ -15,12 +15,8 @@ namespace RalbeFen
     using System.Collections.ObjectModel;
 
     using PrivoLia;
-    using TalleTor.UIHelpers;
     using TalleTor.DataModel;
-    using TalleTor.XmlDataModel;
-    using TalleTor.DataModel.GeneralSettings;
     using GarlaRex;
-    using PrivoLia.Core;
     using DevExpress.Xpf.Grid;
     using System.Data;
     using RalbeFen.ReportConfiguration;

@@ -13,7 +13,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
-using TalleTor.Extensions;
 using System.Windows.Input;
 
 

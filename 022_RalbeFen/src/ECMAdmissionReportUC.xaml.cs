@@ -5,7 +5,6 @@ using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.Constants;
-using TalleTor.DataAccessLayer;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;

@@ -4,7 +4,6 @@ using GarlaRex.UserReports;
 using FensaLia;
 using TalleTor;
 using TalleTor.Constants;
-using TalleTor.CustomAttributes;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.Rules;

@@ -1,7 +1,5 @@
 using DevExpress.Xpf.Grid;
 using GarlaRex;
-using TalleTor.Controls;
-using TalleTor.Providers;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -10,7 +10,6 @@ using PrivoLia;
 using TalleTor;
 using GarlaRex;
 using TalleTor.Constants;
-using TalleTor.Anims;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;

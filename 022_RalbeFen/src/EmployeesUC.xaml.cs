@@ -1,11 +1,9 @@
 using DevExpress.Xpf.Grid;
 using PrivoLia;
-using PrivoLia.SyncWork;
 using GarlaRex;
 using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.Rules;
-using TalleTor.Security;
 using FusilTransAndDBOperations;
 using FusilViewHelper;
 using System;

@@ -9,7 +9,6 @@ using FusilGSP;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.Extensions;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
@@ -24,9 +23,6 @@ using System.Windows;
 using System.Windows.Controls;
 using GarlaRex.ControlFactory.Taxation;
 using GarlaRex.MSTHelpers;
-using ZendaVan.BLL;
-using ZendaVan.GSPHelpers.Helpers;
-using TalleTor.Vouchers;
 
 namespace RalbeFen
 {

@@ -1,16 +1,10 @@
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
-using PrivoLia.AccountModel;
-using PrivoLia.CommonModel;
-using PrivoLia.DataModel;
-using PrivoLia.EntryModel;
 using PrivoLia.PayRollModel;
 using GarlaRex.ControlFactory;
-using TalleTor.CommonBaseModel;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.MstDataFetch;
 using TalleTor.Rules;
 using RalbeFen.fUsers;
 using System;

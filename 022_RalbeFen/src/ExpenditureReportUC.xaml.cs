@@ -19,7 +19,6 @@ using GarlaRex;
 
 using DevExpress.Xpf.Grid;
 using RalbeFen.Helpers;
-using PrivoLia.LookupClasses;
 
 
 namespace RalbeFen

@@ -13,7 +13,6 @@ using GarlaRex.Helpers;
 using TalleTor.Rules;
 using TalleTor.DataModel;
 using PrivoLia;
-using PrivoLia.DataModel;
 using TalleTor.Constants;
 using Landevel.Common.Commands;
 using System.Windows.Documents;

@@ -7,7 +7,6 @@ using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using TalleTor.ValidationHelper;
 using ValdaVio;
 using RalbeFen.Helpers;
 using System;

@@ -14,7 +14,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
-using TalleTor.Master;
 using TalleTor.Rules;
 using ValdaVio;
 using Microsoft.Office.Interop.Excel;
@@ -42,7 +41,6 @@ using PrivoLia.TransactionsModel;
 using RalbeFen.Tools;
 using ValdaVio.ViewModel;
 using DevExpress.XtraPrinting.Native;
-using PrivoLia.AccountsModel;
 
 namespace RalbeFen
 {

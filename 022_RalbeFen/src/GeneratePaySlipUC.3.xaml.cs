@@ -4,10 +4,8 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
-using PrivoLia.Common;
 using PrivoLia;
 using TalleTor.Constants;
-using TalleTor.Extensions;
 using RalbeFen.CommonUserControls;
 using TalleTor.Rules;
 using TalleTor;
@@ -17,7 +15,6 @@ using GarlaRex.Controller;
 using GarlaRex.ControlFactory;
 using DevExpress.Xpf.Grid.Native;
 using PrivoLia.PayRollModel;
-using PrivoLia.Resources;
 
 
 

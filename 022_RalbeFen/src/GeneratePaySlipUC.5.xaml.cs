@@ -1,16 +1,9 @@
 using PrivoLia;
-using PrivoLia.ViewModelLayers;
 using GarlaRex;
 using FensaLia;
 using TalleTor;
-using TalleTor.AccountControlDALs;
-using TalleTor.AccountControlVMs;
-using TalleTor.ClassLibrary;
-using TalleTor.Fusil_Custom_Controls;
-using TalleTor.FusilPrintProvider;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using TalleTor.VLayers;
 using ValdaVio;
 using FenlaTra.SyncClient;
 using FenlaTra.SyncHelper;

@@ -22,7 +22,7 @@ namespace RalbeFen
 {
     public partial class GeneratePaySlipUC : UserControl, TalleTor.Rules.ITransaction
     {
-        private TalleTor.Constants.FusilMenuItemData _fmData = null;
+        private TalleTor.Constants.LandevelMenuItemData _fmData = null;
         GeneratePaySlipViewModel _viewModel;
         private int voucherNo;
         private string _voucherSeries = string.Empty;
@@ -42,14 +42,14 @@ namespace RalbeFen
         private List<int> AdvanceAccountsGroup;
         bool atEditMode = false;
 
-        public GeneratePaySlipUC(TalleTor.Constants.FusilMenuItemData fmData)
+        public GeneratePaySlipUC(TalleTor.Constants.LandevelMenuItemData fmData)
         {
             InitializeComponent();
             _fmData = fmData;
             PrepareConstructorObjects();
         }
 
-        public GeneratePaySlipUC(TalleTor.Constants.FusilMenuItemData fmData, long employee, long payStructure, int year, int month)
+        public GeneratePaySlipUC(TalleTor.Constants.LandevelMenuItemData fmData, long employee, long payStructure, int year, int month)
         {
             InitializeComponent();
             _fmData = fmData;
@@ -62,7 +62,7 @@ namespace RalbeFen
         /// and pay structure by Id. If any match is missing, that combo stays unset and the body is
         /// not filled.
         /// </summary>
-        private void AssignEmployeeData(TalleTor.Constants.FusilMenuItemData fmData, long employee, long payStructure, int year, int month)
+        private void AssignEmployeeData(TalleTor.Constants.LandevelMenuItemData fmData, long employee, long payStructure, int year, int month)
         {
             // With no branches nothing is selected, so the screen opens as an ordinary empty
             // entry.

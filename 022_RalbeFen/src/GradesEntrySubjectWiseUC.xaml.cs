@@ -40,7 +40,7 @@ namespace RalbeFen
         public int TransID { get; set; }
 
         public string TransName { get; set; }
-        TalleTor.Constants.FusilMenuItemData _fmData;
+        TalleTor.Constants.LandevelMenuItemData _fmData;
 
 
         EducationManagementViewModel _viewModel;
@@ -71,7 +71,7 @@ namespace RalbeFen
         VoucherSeriesNoDisplayHelper vsd;
         #endregion
 
-        public GradesEntrySubjectWiseUC(TalleTor.Constants.FusilMenuItemData fmData)
+        public GradesEntrySubjectWiseUC(TalleTor.Constants.LandevelMenuItemData fmData)
         {
             InitializeComponent();
             _fmData = fmData;

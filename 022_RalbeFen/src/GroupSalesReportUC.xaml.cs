@@ -1,5 +1,4 @@
 using DevExpress.Xpf.Grid;
-using PrivoLia.FusilModel;
 using PrivoLia.ReportsModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;

@@ -5,7 +5,6 @@ using GarlaRex.Helpers;
 using GarlaRex.Tools;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.DataModel.DynamicReports;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;

@@ -2,7 +2,6 @@ using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using TalleTor.Helpers;
-using PrivoLia.FinanceModel;
 using PrivoLia.HospitalManagementModel;
 using System.Collections.Generic;
 using System.Windows;

@@ -9,7 +9,6 @@ using GarlaRex;
 using GarlaRex.ControlFactory;
 using BrivaVio;
 using TalleTor;
-using TalleTor.Outputs;
 using TalleTor.Rules;
 using ZendaVan;
 

@@ -8,12 +8,10 @@ using System.Windows.Media;
 using PrivoLia;
 using BrivaVio;
 using BrivaVio.Transactions;
-using TalleTor.General;
 using TalleTor.Constants;
 using GarlaRex.Resources;
 using System.Collections;
 using TalleTor.Rules;
-using TalleTor.Messages;
 using FensaLia;
 
 

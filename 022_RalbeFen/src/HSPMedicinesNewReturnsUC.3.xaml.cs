@@ -8,8 +8,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.IHelpers;
-using TalleTor.Properties;
 using TalleTor.Rules;
 using RalbeFen.Helpers;
 using Microsoft.Win32;

@@ -19,9 +19,7 @@ using PrivoLia;
 using RalbeFen.Helpers;
 using RalbeFen.Hsp;
 using RalbeFen.Lists;
-using TalleTor.DataTransferModel;
 using RalbeFen.Constants;
-using ZendaVan.Helper;
 using ZendaVan.Configuration;
 
 namespace RalbeFen

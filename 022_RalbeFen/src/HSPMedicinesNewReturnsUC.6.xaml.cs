@@ -5,19 +5,16 @@ namespace RalbeFen
     using System.Windows.Controls;
 	
     using DevExpress.Xpf.Grid;
-    using TalleTor.DataGridHelpers;
     using TalleTor.Helpers;
     using static TalleTor.Defaults.DefaultKeys;
     using States.ElectronicSales;
     using GarlaRex;
-    using TalleTor.ExceptionHandler;
     using ESalesModels;
     using TalleTor;
     using TalleTor.DataModel;
     using static TalleTor.Defaults.DefaultValues;
     using PrivoLia.TransactionsModel;
     using LandevelControlsLib;
-    using TalleTor.ExportToExcel;
     using TalleTor.Rules;
     using RalbeFen.Security;
     using PrivoLia.HospitalManagementModel;
@@ -29,7 +26,6 @@ namespace RalbeFen
     using ESalesModels.Requests.AccountingTransaction;
     using ESalesModels.Responses.AccountingTransaction;
     using ESalesModels.SystemCommonData;
-    using TalleTor.GenericPatientPayment;
 
     public partial class HSPMedicinesNewReturnsUC : UserControl, ITransaction, HSPPatientCommonProperties
     {

@@ -15,7 +15,6 @@ using TalleTor.Rules;
 using ValdaVio;
 using FenlaTra;
 using ZendaVan;
-using ZendaVan.ExportTools;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -16,12 +16,9 @@ using Microsoft.Win32;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.DataServices;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.Receipts;
 using TalleTor.Rules;
-using TalleTor.Validations;
 
 using GarlaRex;
 using GarlaRex.ControlFactory;

@@ -8,24 +8,13 @@ using System.IO.Compression;
 
 
 using TalleTor;
-using TalleTor.Data;
-using TalleTor.Config;
-using TalleTor.Voucher;
 using TalleTor.Rules;
-using TalleTor.Widgets;
-using PrivoLia.ACC;
-using PrivoLia.BLL;
-using PrivoLia.DAL.TableEntity;
-using PrivoLia.DTO;
-using PrivoLia.Voucher;
 using RalbeFen.util;
 
 using LandevelControlsLib;
 using GarlaRex.ControlFactory;
 using RalbeFen.editwindow;
 
-using PrivoLia.DAL.BaseEntity;
-using PrivoLia.ETO;
 
 using DevExpress.Xpf.Editors;
 

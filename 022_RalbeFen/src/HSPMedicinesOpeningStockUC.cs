@@ -7,7 +7,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
-using TalleTor.GridModel;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using System;

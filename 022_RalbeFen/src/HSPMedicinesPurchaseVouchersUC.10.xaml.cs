@@ -22,7 +22,6 @@ using System.Xml.Linq;
 using System.Data;
 using RalbeFen.Helpers;
 using BrivaVio.POCO.PurchaseModel;
-using PrivoLia.ProductSizeDetailsModel;
 using ZendaVan.Configuration;
 #endregion
 

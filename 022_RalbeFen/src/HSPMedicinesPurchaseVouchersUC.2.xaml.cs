@@ -22,7 +22,6 @@ using TalleTor.Rules;
 using System.Windows.Controls.Primitives;
 using DevExpress.Xpf.Core;
 using PrivoLia;
-using TalleTor.Values;
 using PrivoLia.HospitalManagementModel;
 using FensaLia.GSPLib;
 using DataRow = System.Data.DataRow;

@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using DevExpress.Xpf.Data;
-using PrivoLia.AccountingModel;
 using PrivoLia.HospitalManagementModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;

@@ -4,10 +4,8 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using PrivoLia;
-using TalleTor.Control_Properties;
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using TalleTor.Services;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Rules;
@@ -17,7 +15,6 @@ using System.Xml.Linq;
 using TalleTor;
 using PrivoLia.HospitalManagementModel;
 using PrivoLia.TransactionsModel;
-using PrivoLia.TransactionsView_ViewModel;
 using HelperDataModel = TalleTor.DataModel;
 
 namespace RalbeFen

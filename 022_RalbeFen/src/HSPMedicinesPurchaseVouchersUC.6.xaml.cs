@@ -29,7 +29,6 @@ using TalleTor;
 using TalleTor.LandevelEnums;
 using TalleTor.Rules;
 using TalleTor.Constants;
-using TalleTor.Classes;
 using TalleTor.Helpers;
 using TalleTor.DataModel;
 

@@ -1,11 +1,7 @@
 namespace RalbeFen
 {
     using DevExpress.Xpf.Grid;
-    using PrivoLia.BaseModel;
-    using PrivoLia.CompanyInformationModel;
-    using PrivoLia.CustomerSupplierHeadingModel;
     using PrivoLia.HospitalManagementModel;
-    using PrivoLia.ManageUsersModel;
     using PrivoLia.TransactionsModel;
     using GarlaRex;
     using GarlaRex.Helpers;
@@ -13,10 +9,8 @@ namespace RalbeFen
     using TalleTor;
     using TalleTor.Constants;
     using TalleTor.DataModel;
-    using TalleTor.DataModel.TransList;
     using TalleTor.LandevelEnums;
     using TalleTor.Helpers;
-    using TalleTor.Resource;
     using TalleTor.Rules;
     using ZendaVan;
     using RalbeFen.BASE;

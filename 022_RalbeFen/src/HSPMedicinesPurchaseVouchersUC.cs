@@ -15,7 +15,6 @@ using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.LandevelEnums;
 using TalleTor.Rules;
-using TalleTor.Exceptions;
 using GarlaRex;
 using System.Windows.Input;
 using TalleTor;

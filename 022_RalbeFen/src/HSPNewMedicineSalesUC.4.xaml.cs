@@ -11,28 +11,18 @@ using System.Windows.Media;
 using TalleTor.Constants;
 using System.Collections.ObjectModel;
 using System.Xml.Linq;
-using ZendaVan.InOutClasses;
 using TalleTor.DataModel;
-using TalleTor.LandevelExceptions;
 using TalleTor.Helpers;
 using PrivoLia;
 using ValdaVio.LandevelPrint;
 using ValdaVio.LandevelReports;
 using GarlaRex;
 using FensaLia;
-using PrivoLia.BasicDataModel;
-using PrivoLia.CommonMstModel;
-using PrivoLia.LandevelAccounts;
-using PrivoLia.MstModel;
-using PrivoLia.MstMultiModel;
-using PrivoLia.TransModel;
 using GarlaRex.ControlFactory;
-using PrivoLia.BarcodeModel;
 using TalleTor.Rules;
 using TalleTor.LandevelEnums;
 
 using Newtonsoft.Json;
-using TalleTor.ErrorLogEntities;
 using PrivoLia.HospitalManagementModel;
 
 namespace RalbeFen

@@ -19,7 +19,6 @@ using TalleTor.Constants;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using TalleTor.Serializer;
 using RalbeFen.Helpers;
 using Microsoft.Win32;
 using System.Drawing;
@@ -28,14 +27,12 @@ using System.Windows.Markup;
 using Newtonsoft.Json;
 using System.Text.RegularExpressions;
 using TalleTor.DataModel;
-using TalleTor.Gsp;
 using RalbeFen.Transactions;
 using System.Security.Cryptography;
 using System.Runtime.Remoting.Messaging;
 using System.Windows.Automation.Peers;
 using DevExpress.Xpf.Grid;
 using FensaLia;
-using TalleTor.Sync;
 using FenlaTra;
 
 namespace RalbeFen

@@ -17,7 +17,7 @@ namespace RalbeFen
     /// </summary>
     public partial class HSPPatientRecieptsRequestCancellationsReportUC : UserControl, TalleTor.Rules.IReport
     {
-        TalleTor.Constants.FusilMenuItemData _fmData;
+        TalleTor.Constants.LandevelMenuItemData _fmData;
         int _menuItemId;
         PrivoLia.HSPPatientReceiptsReportViewModel _viewModel;
         List<PrivoLia.HSPPatientReceiptsReportData> classList;
@@ -32,7 +32,7 @@ namespace RalbeFen
         List<XElement> userRequiredColumnsList;
         TalleTor.Helpers.DataConnHelper dch;
         GarlaRex.MSGHelper msh;
-        public HSPPatientRecieptsRequestCancellationsReportUC(TalleTor.Constants.FusilMenuItemData fmData)
+        public HSPPatientRecieptsRequestCancellationsReportUC(TalleTor.Constants.LandevelMenuItemData fmData)
         {
             InitializeComponent();
             this._fmData = fmData;

@@ -5,7 +5,6 @@ using GarlaRex.Helpers;
 using FensaLia.QuerysQL;
 using FensaLia.SPHelpers;
 using TalleTor;
-using TalleTor.CommonFunctionalities;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;

@@ -9,14 +9,10 @@ using System.Xml.Linq;
 using TalleTor.LandevelEnums;
 using TalleTor.Constants;
 using PrivoLia;
-using TalleTor.Xml;
-using TalleTor.Services;
 using TalleTor.Helpers;
-using TalleTor.Communication;
 using BrivaVio;
 using LandevelControlsLib.Search;
 using LandevelControlsLib.Common;
-using TalleTor.SQLOperations;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 

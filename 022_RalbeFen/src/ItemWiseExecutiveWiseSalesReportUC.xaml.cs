@@ -11,12 +11,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using Newtonsoft.Json;
-using PrivoLia.TransModel;
 using static TalleTor.LandevelEnums;
 using static TalleTor.Helpers.JsonSerializeMethods;
 using TalleTor.Helpers;
 using RalbeFen.Helpers;
-using PrivoLia.MstModel;
 using RalbeFen.MstViews;
 using static TalleTor.Constants.LoginUserOptions;
 

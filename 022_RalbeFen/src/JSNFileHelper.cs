@@ -2,7 +2,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.TransferRelated;
 using RalbeFen.viewUI.Classes;
 using RalbeFen.viewUI.ViewModel;
 using System;

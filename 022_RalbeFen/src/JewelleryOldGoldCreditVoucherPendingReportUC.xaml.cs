@@ -8,7 +8,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using TalleTor.ValidationRules;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 #region USING NAMESPACES
-using PrivoLia.UserLog;
 using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;

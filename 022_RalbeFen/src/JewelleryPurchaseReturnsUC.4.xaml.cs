@@ -8,7 +8,6 @@ using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using TalleTor.Settings;
 using ZendaVan.Configuration;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using GarlaRex.Helpers;
 using FusilControlsLib.ViewModels;
 using TalleTor;
 using TalleTor.Constants;
-using TalleTor.DataGridHelper;
 using RalbeFen.Accounts;
 using RalbeFen.Transactions;
 using System.Linq;

@@ -13,7 +13,6 @@ using System.Windows.Media;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
-using TalleTor.LandevelIO;
 using TalleTor;
 using TalleTor.Helpers;
 

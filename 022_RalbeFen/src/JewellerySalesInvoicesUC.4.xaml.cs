@@ -2,7 +2,6 @@ using PrivoLia.JewelleryModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using PrivoLia.TransactionModel;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;

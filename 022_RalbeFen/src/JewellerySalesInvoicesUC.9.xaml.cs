@@ -5,14 +5,10 @@ using PrivoLia.JewelleryModel;
 using BrivaVio;
 using TalleTor;
 using TalleTor.Constants;
-using TalleTor.HelperModels;
-using TalleTor.Interfaces.AccountsTransactions;
 using TalleTor.Rules;
 using FenlaTra;
 using System;
 using System.Windows.Controls;
-using TalleTor.HelperModels.Refund;
-using TalleTor.InterfaceRule.ERPTransactionDoc;
 
 
 namespace RalbeFen

@@ -7,7 +7,6 @@ using System.Windows.Input;
 using System.Xml.Linq;
 using PrivoLia;
 using PrivoLia.JewelleryModel;
-using PrivoLia.SVCHelper;
 using GarlaRex;
 using GarlaRex.Helpers;
 using FusilControlsLib;

@@ -23,7 +23,6 @@ using System.Windows.Markup;
 using Microsoft.Win32;
 using ValdaVio;
 using ValdaVio.Reports;
-using TalleTor.MessageException;
 using RalbeFen.Windows;
 using TalleTor.DataModel;
 using System.Data;

@@ -19,7 +19,6 @@ using System.Windows.Controls;
 using TalleTor.Rules;
 using DevExpress.Xpf.Core;
 using TalleTor.Rules;
-using TalleTor.Utilities;
 
 
 namespace RalbeFen

@@ -24,7 +24,6 @@ using FusilReports.Helpers;
 using RalbeFen.Helpers;
 using Microsoft.Win32;
 using FusilGenerateBarcode;
-using TalleTor.InteropForms;
 using FusilBL.Helpers;
 using ReportHelper = FusilReports.Helpers.ReportHelper;
 

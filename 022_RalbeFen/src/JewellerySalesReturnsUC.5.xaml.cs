@@ -1,6 +1,5 @@
 using PrivoLia;
 using PrivoLia.JewelleryModel;
-using PrivoLia.NotMapped;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Factories;

@@ -2,7 +2,6 @@ using DevExpress.Xpf.Grid;
 using PrivoLia;
 using GarlaRex.ControlFactory;
 using TalleTor;
-using TalleTor.ErrorStatus;
 using TalleTor.Rules;
 using ZendaVan;
 using System.Windows;

@@ -23,10 +23,6 @@ using System.Xml.Linq;
 using GarlaRex;
 using System.Data;
 using Newtonsoft.Json;
-using PrivoLia.TransactionModels;
-using TalleTor.Models;
-using TalleTor.MastersModel;
-using PrivoLia.ReportFiltersModel;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Ribbon;
 #endregion

@@ -7,18 +7,12 @@ using FenlaTra;
 using System.Windows.Threading;
 using LandevelSharedAppLib.DomainLogic;
 using DevExpress.Xpf.Grid;
-using TalleTor.Classes;
 using TalleTor;
 using PrivoLia;
-using PrivoLia.CommonVariables;
-using TalleTor.ClientForm;
-using TalleTor.ERP;
 using Newtonsoft.Json;
 using N = Newtonsoft.Json;
 using TalleTor.Rules;
-using TalleTor.Service;
 using FensaLia;
-using TalleTor.DomainLogic;
 
 namespace RalbeFen
 {

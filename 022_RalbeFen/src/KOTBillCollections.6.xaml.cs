@@ -1,12 +1,6 @@
 using DevExpress.Xpf.Grid;
 using TalleTor;
-using TalleTor.Network;
-using TalleTor.Objects;
-using TalleTor.Parameters;
-using TalleTor.Printing;
 using TalleTor.Rules;
-using TalleTor.Tables;
-using TalleTor.Validation;
 using FusilModels;
 using System;
 using System.Windows;

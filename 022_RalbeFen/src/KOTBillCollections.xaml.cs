@@ -14,11 +14,9 @@ using FensaLia.Printing;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using TalleTor.Printing;
 using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen;
-using TalleTor.Extensions;
 
 namespace RalbeFen
 {

@@ -1,4 +1,3 @@
-using PrivoLia.SqlRelated;
 using GarlaRex.ControlFactory;
 using TalleTor;
 using TalleTor.Rules;

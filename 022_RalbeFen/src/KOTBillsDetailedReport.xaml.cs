@@ -6,7 +6,6 @@ using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.DataModels.Common;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;

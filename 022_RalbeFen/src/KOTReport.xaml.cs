@@ -18,7 +18,6 @@ using ValdaVio.Functions;
 using GarlaRex.Helpers;
 using GarlaRex.ControlFactory;
 using FensaLia;
-using ZendaVan.Constants;
 using FenlaTra.Helpers;
 using FenlaTra.DataMigration;
 using TalleTor.Constants;

@@ -13,7 +13,6 @@ using GarlaRex.Helpers;
 using FensaLia.DataModel;
 using TalleTor;
 using TalleTor.Constants;
-using TalleTor.Constants.Lists;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;

@@ -1,12 +1,8 @@
 using GarlaRex.ControlFactory;
-using TalleTor.ExtensionClasses;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Linq.Expressions;
-using TalleTor.GeneralHelpers;
-using TalleTor.CommonControlFunctions;
-using TalleTor.DatabaseCommands;
 using FusilProperties.ProUM;
 using FusilProperties.ProBN;
 using FusilInitializers.InitVoucher;
@@ -17,10 +13,7 @@ using FusilProperties.ProGN;
 using FusilInitializers.InitCommon;
 using FusilDataOperations.VoucherOperations;
 using FusilProperties.ProVM;
-using TalleTor.ErrorCheckers;
 using FensaLia.Rules;
-using TalleTor.CommonVoucherFunctions;
-using TalleTor.FusilSession;
 using FusilInitializers.InitMH;
 using FusilProperties.ProMH;
 using FusilProperties.ProCS;
@@ -28,9 +21,7 @@ using FusilDataOperations.CommonFunctions;
 using FusilProperties.ProCN;
 using FusilInitializers.InitVM;
 using ValdaVio.Scriptable;
-using TalleTor.Printing;
 using FusilProperties.ProDF;
-using TalleTor.DataExchange;
 using System.Windows.Threading;
 
 namespace RalbeFen

@@ -1,11 +1,9 @@
 using PrivoLia;
-using PrivoLia.Functions;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using BrivaVio;
 using BrivaVio.Functions;
 using TalleTor;
-using TalleTor.InterPriceRule;
 using TalleTor.Rules;
 using System;
 using System.Data;

@@ -12,7 +12,6 @@ namespace RalbeFen
     using TalleTor.Rules;
     using ValdaVio;
     using ZendaVan;
-    using ZendaVan.Helpers;
     using System;
     using System.Collections.Generic;
     using System.Data;

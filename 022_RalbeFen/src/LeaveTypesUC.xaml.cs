@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Xml.Linq;
 
 using PrivoLia;
-using PrivoLia.PayRollYearMst;
 using GarlaRex;
 using GarlaRex.Constants;
 using GarlaRex.ControlFactory;
@@ -17,7 +16,6 @@ using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.LandevelEnums;
 using TalleTor.Constants;
-using TalleTor.HelperModules;
 using TalleTor.Rules;
 #endregion
 

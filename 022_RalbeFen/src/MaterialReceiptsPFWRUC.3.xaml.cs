@@ -1,9 +1,6 @@
 using DevExpress.Data;
 using DevExpress.Xpf.Grid;
 using PrivoLia;
-using PrivoLia.BindingModel;
-using PrivoLia.Helper;
-using PrivoLia.ModelInterface;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
 using FensaLia;

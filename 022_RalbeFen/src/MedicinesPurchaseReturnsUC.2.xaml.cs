@@ -1,9 +1,6 @@
 namespace RalbeFen
 {
-    using PrivoLia.AccountingModel;
     using PrivoLia.HospitalManagementModel;
-    using PrivoLia.OrderModel;
-    using PrivoLia.ProductModel;
     using PrivoLia.TransactionsModel;
     using GarlaRex;
     using GarlaRex.Helpers;
@@ -17,14 +14,12 @@ namespace RalbeFen
     using TalleTor.Helpers;
     using TalleTor.FusilEnums;
     using TalleTor.Rules;
-    using PrivoLia.ConfigurationModel;
     using System.Data;
     using System;
     using System.Xml.Linq;
     using TalleTor.Constants;
     using DevExpress.Xpf.Printing;
     using DevExpress.Xpf.Core;
-    using PrivoLia.MenuItem;
     using TalleTor;
     using ValdaVio.Print;
     using RalbeFenHelper;

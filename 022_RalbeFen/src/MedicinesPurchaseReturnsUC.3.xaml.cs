@@ -5,7 +5,6 @@ using TalleTor;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using TalleTor.TransactionsAccounting;
 using RalbeFen.PopUps;
 using Microsoft.Office.Interop.Excel;
 using Microsoft.Win32;
@@ -13,7 +12,6 @@ using System.Windows;
 using System.Windows.Controls;
 
 using GarlaRex;
-using TalleTor.PopUps;
 using LandevelMain;
 using System.Net.Http.Headers;
 using System.Net.Http;

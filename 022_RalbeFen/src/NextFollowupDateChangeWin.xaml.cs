@@ -7,7 +7,6 @@ using System.Windows.Documents;
 using System.ComponentModel;
 using DevExpress.Xpf.Grid;
 using GarlaRex.ControlFactory;
-using TalleTor.LandevelClasses.LandevelObjectClass;
 using TalleTor.Helpers;
 using TalleTor.Constants;
 using GarlaRex;

@@ -9,7 +9,6 @@ using PrivoLia;
 using TalleTor;
 using TalleTor.Rules;
 using RalbeFen.Helpers;
-using ZendaVan.Helpers;
 using TalleTor.Helpers;
 using TalleTor.LandevelEnums;
 using TalleTor.Constants;

@@ -11,7 +11,6 @@ using System.Windows.Input;
 using System.Xml.Linq;
 using BrivaVio;
 using GarlaRex.ControlFactory;
-using TalleTor.AppManager;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;

@@ -8,7 +8,6 @@ using System.Xml.Linq;
 using PrivoLia;
 using GarlaRex.Helpers;
 using TalleTor.Constants;
-using TalleTor.Exceptions;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;

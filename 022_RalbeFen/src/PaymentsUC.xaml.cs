@@ -1,6 +1,4 @@
 using PrivoLia;
-using PrivoLia.ControlHelpers;
-using PrivoLia.MasterModel;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;

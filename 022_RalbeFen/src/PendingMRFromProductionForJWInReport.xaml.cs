@@ -6,8 +6,6 @@ using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.Data_Converts;
-using TalleTor.Factory;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;

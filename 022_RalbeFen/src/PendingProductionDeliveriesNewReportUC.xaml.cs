@@ -1,6 +1,4 @@
-using PrivoLia.InventoryModels;
 using PrivoLia.ProductionModels;
-using PrivoLia.VouType_Interfaces;
 using GarlaRex;
 using GarlaRex.Helpers;
 using TalleTor.Constants;
@@ -11,8 +9,6 @@ using TalleTor.Rules;
 using ValdaVio;
 using ValdaVio.AdvPrintDesigner;
 using FenlaTra.Data;
-using ZendaVan.Landevel_Tools;
-using ZendaVan.PrintDesigner;
 using RalbeFen.LandevelDynamicReports.Village.Inventory.Godown;
 using RalbeFen.Helpers;
 using System;

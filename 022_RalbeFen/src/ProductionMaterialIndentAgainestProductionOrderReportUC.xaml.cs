@@ -1,4 +1,3 @@
-using PrivoLia.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,7 +7,6 @@ using System.Windows.Data;
 using System.Windows.Documents;
 using System.Xml.Linq;
 using TalleTor.Helpers;
-using TalleTor.Local;
 
 using System.Data;
 using TalleTor.Rules;
@@ -17,9 +15,6 @@ using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using GarlaRex;
 using GarlaRex.Helpers;
-using PrivoLia.Models.Miscellaneous;
-using PrivoLia.ViewModels.DynamicReports;
-using PrivoLia.ViewModels.StaticReports;
 using ValdaVio;
 using DevExpress.Xpf.Printing;
 using System.Windows.Xps;

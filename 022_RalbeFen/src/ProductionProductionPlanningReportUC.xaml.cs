@@ -1,5 +1,4 @@
 using DevExpress.Xpf.Grid;
-using PrivoLia.CommonModels;
 using PrivoLia.Constants;
 using PrivoLia.ProductionModels;
 using GarlaRex;
@@ -28,7 +27,7 @@ namespace RalbeFen
     public partial class ProductionProductionPlanningReportUC : UserControl, IReport
     {
         public int ReportID { get; set; }
-        TalleTor.Constants.FusilMenuItemData _fmData;
+        TalleTor.Constants.LandevelMenuItemData _fmData;
         int _menuItemId;
         ProductionProductionReportViewModel _viewModel;
         Dictionary<String, String> filterDict;
@@ -45,7 +44,7 @@ namespace RalbeFen
         List<XElement> userRequiredColumnsList;
         DataConnHelper dch;
         MSGHelper msh;
-        public ProductionProductionPlanningReportUC(TalleTor.Constants.FusilMenuItemData fmData)
+        public ProductionProductionPlanningReportUC(TalleTor.Constants.LandevelMenuItemData fmData)
         {
             InitializeComponent();
             _fmData = fmData;

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using TalleTor.Constants;
 using RalbeFen.Views;
 using PrivoLia;
-using PrivoLia.MasterModel;
 using System.Xml.Linq;
 using TalleTor.Helpers;
 using TalleTor.FusilEnums;
@@ -24,7 +23,7 @@ namespace RalbeFen
     public partial class PurchaseBookWithGSTDetailedReportUC : UserControl, TalleTor.Rules.IReport
     {
         #region Fileds
-        TalleTor.Constants.FusilMenuItemData _fmData;
+        TalleTor.Constants.LandevelMenuItemData _fmData;
         int _menuItemId;
         PrivoLia.SalesBookWithTaxesDetailedReportViewModel _viewModel;
         Dictionary<string, string> filterDict;
@@ -47,7 +46,7 @@ namespace RalbeFen
         /// <summary> 
         /// Constructor for PurchaseBookWithGSTDetailedReportUC. 
         /// </summary> 
-        public PurchaseBookWithGSTDetailedReportUC(TalleTor.Constants.FusilMenuItemData fmData)
+        public PurchaseBookWithGSTDetailedReportUC(TalleTor.Constants.LandevelMenuItemData fmData)
         {
             InitializeComponent();
             #region 

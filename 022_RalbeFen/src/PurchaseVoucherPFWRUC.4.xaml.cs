@@ -8,7 +8,6 @@ using BrivaVio;
 using FensaLia.Modules;
 using TalleTor;
 using TalleTor.DataModel;
-using TalleTor.DTOs;
 using TalleTor.LandevelEnums;
 using TalleTor.Rules;
 using ZendaVan;

@@ -1,6 +1,4 @@
 using PrivoLia;
-using PrivoLia.Common.DataModel;
-using PrivoLia.TransactionEntities;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
 using GarlaRex.Controllers;
@@ -9,8 +7,6 @@ using GarlaRex.TransactionHelpers;
 using GarlaRex.TransactionsUserControl;
 using LandevelControlsLib;
 using LandevelControlsLib.TransactionUserControls.InputHelpers;
-using TalleTor.Classes;
-using TalleTor.Common.DataModel;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;

@@ -12,7 +12,6 @@ using System.Windows.Threading;
 using System.Xml.Linq;
 using DevExpress.Xpf.Core;
 using PrivoLia;
-using PrivoLia.ViewModels;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
@@ -25,7 +24,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using ValdaVio.Helpers;
-using ZendaVan.FPrint;
 
 namespace RalbeFen
 {

@@ -13,7 +13,6 @@ using System.Xml.Linq;
 using TalleTor.Helpers;
 using FensaLia.TransactionsModel;
 using RalbeFen.ClosingProcess;
-using PrivoLia.ClosingProcess;
 using ValdaVio;
 using PrivoLia.TransactionsModel;
 using TalleTor.DataModel;

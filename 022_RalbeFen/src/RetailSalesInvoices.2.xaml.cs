@@ -7,7 +7,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
-using TalleTor.ReportsHelpers;
 using TalleTor.Rules;
 using ValdaVio;
 using System;
@@ -19,7 +18,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using DevExpress.Xpf.Grid;
 using RalbeFen.Helpers;
-using TalleTor.Helpers.ValidationHelpers;
 using static RalbeFen.Helpers.ConfigHelperForTrans;
 
 namespace RalbeFen

@@ -42,7 +42,6 @@ namespace RalbeFen
     #endregion
 
     #region Tools
-    using ZendaVan.OpenAPI;
     #endregion
 
     #region Views

@@ -7,7 +7,6 @@ using System.Data;
 using System.Xml.Linq;
 
 using TalleTor;
-using TalleTor.Ctrl;
 using TalleTor.Rules;
 using TalleTor.Helpers;
 using TalleTor.Constants;

@@ -9,7 +9,6 @@ using TalleTor;
 using TalleTor.LandevelEnums;
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using TalleTor.ToolsUsers;
 using TalleTor.DataModel;
 using PrivoLia;
 using System.Xml.Linq;

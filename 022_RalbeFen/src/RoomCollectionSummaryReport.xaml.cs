@@ -13,7 +13,6 @@ using RalbeFen.Helpers;
 using TalleTor.Helpers;
 using TalleTor;
 using PrivoLia;
-using PrivoLia.Modules.HMSV3;
 using GarlaRex;
 using GarlaRex.Helpers;
 using ValdaVio;

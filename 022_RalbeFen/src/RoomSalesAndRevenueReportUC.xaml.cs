@@ -7,7 +7,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.ReportDataModel;
 using TalleTor.Rules;
 using ValdaVio;
 using System;

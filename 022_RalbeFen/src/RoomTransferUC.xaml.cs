@@ -10,8 +10,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
-using TalleTor.Interfaces;
-using TalleTor.PrinterHelpers;
 using TalleTor.Rules;
 using ValdaVio.Constants;
 using ValdaVio.PrintingDataclasses;

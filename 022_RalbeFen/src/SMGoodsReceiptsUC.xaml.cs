@@ -9,7 +9,6 @@ using GarlaRex.Helpers;
 using DevExpress.Xpf.Grid;
 using PrivoLia;
 using TalleTor.Constants;
-using TalleTor.Converters;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;

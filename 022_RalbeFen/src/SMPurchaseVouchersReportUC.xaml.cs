@@ -6,7 +6,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.Message;
 using TalleTor.Rules;
 using RalbeFen.Helpers;
 using System;

@@ -8,7 +8,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
-using TalleTor.Interfaces;
 using ValdaVio;
 using Microsoft.Office.Interop.Excel;
 using System;

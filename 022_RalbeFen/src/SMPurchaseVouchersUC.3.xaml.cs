@@ -21,15 +21,12 @@ using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.Exceptions;
 using TalleTor.Helpers;
-using TalleTor.Interfaces;
 using ValdaVio;
 using ValdaVio.FusilPrinting;
 using ValdaVio.Printers;
 using FenlaTra;
 using DevExpress.Xpf.Grid;
-using TalleTor.Models.DataModels;
 using System.Windows.Documents;
 
 #endregion

@@ -5,7 +5,6 @@ using RalbeFen.Helpers;
     using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using TalleTor.XeleData;
 using PrivoLia;
 using System;
 using System.Collections.Generic;

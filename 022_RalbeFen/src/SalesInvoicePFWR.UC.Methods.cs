@@ -11,15 +11,11 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid.TreeList;
 using DevExpress.Xpf.Editors.Helpers;
-using PrivoLia.SerialNumber;
-using PrivoLia.Barcodes;
 
 using TalleTor.Rules;
 using TalleTor.Constants;
-using TalleTor.ExtensionMethods;
 using System.Collections.ObjectModel;
 using System.Xml.Linq;
-using TalleTor.Naming;
 using TalleTor.Helpers;
 using ZendaVan;
 using GarlaRex.Helpers;

@@ -16,10 +16,8 @@ using System.Windows.Media;
 using TalleTor.Rules;
 using TalleTor.LandevelEnums;
 using GarlaRex;
-using PrivoLia.AppData;
 using ValdaVio;
 using FenlaTra;
-using TalleTor.Helpers.DataGridHelpers;
 
 namespace RalbeFen
 {

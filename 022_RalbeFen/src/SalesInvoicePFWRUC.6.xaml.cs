@@ -1,14 +1,7 @@
 using PrivoLia;
 using GarlaRex.ControlFactory;
 using TalleTor;
-using TalleTor.Config;
-using TalleTor.Converter;
-using TalleTor.Helper;
 using TalleTor.Rules;
-using TalleTor.Templates;
-using TalleTor.Templates.Masters;
-using TalleTor.Templates.Transactions;
-using TalleTor.Web;
 using ValdaVio;
 using ZendaVan;
 using FusilViewModelLib.Masters;

@@ -10,7 +10,6 @@ using FusilAccountsViewModel;
 using TalleTor;
 using System.Xml.Linq;
 using TalleTor.Constants;
-using TalleTor.DataSynchronization;
 using TalleTor.Rules;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;

@@ -10,13 +10,11 @@ using System.Windows;
 using System.Xml.Linq;
 using TalleTor.Constants;
 using PrivoLia;
-using PrivoLia.PurchasingModel;
 using TalleTor.Helpers;
 using RalbeFen.UtilityUCModels;
 using TalleTor.LandevelEnums;
 using System.Windows.Controls;
 using TalleTor.DataModel;
-using TalleTor.DataBase;
 using ZendaVan;
 
 namespace RalbeFen

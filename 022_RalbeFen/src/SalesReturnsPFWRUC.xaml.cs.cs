@@ -3,10 +3,7 @@
 using GarlaRex.ControlFactory;
 using LandevelControlsLib.Controls;
 using TalleTor;
-using TalleTor.CalculationCloseTypes;
 using TalleTor.Rules;
-using TalleTor.RuleTypes;
-using TalleTor.Utilities;
 using LandevelServices;
 using RalbeFen.AccountsView;
 using RalbeFen.CommonViews;

@@ -3,7 +3,6 @@ using DevExpress.Xpf.Grid;
 using PrivoLia;
 using PrivoLia.SchemesAndOffers;
 using TalleTor.Helpers;
-using TalleTor.GeneralConst;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,7 +3,6 @@ using PrivoLia;
 using BrivaVio.RESTClients;
 using FensaLia;
 using TalleTor;
-using TalleTor.Managers;
 using FenlaTra;
 using FusilTransLib;
 using FusilTransLib.AccountTransactions;
@@ -15,7 +14,6 @@ using System.Windows.Input;
 using System.Data.SqlClient;
 using System.IO.Compression;
 using System.Xml.Serialization;
-using TalleTor.Printing;
 using GarlaRex.ControlFactory;
 using ValdaVio.SimpleFlowDocuments;
 

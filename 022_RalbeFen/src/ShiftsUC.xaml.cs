@@ -12,7 +12,6 @@ using TalleTor.Constants;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using TalleTor.Rules.Configuration;
 using System;
 using System.Collections.Generic;
 using System.Data;

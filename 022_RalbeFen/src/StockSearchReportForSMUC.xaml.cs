@@ -5,7 +5,6 @@ using GarlaRex.ControlFactory;
 using GarlaRex.DataModel;
 using GarlaRex.Helpers;
 using FensaLia;
-using TalleTor.Common;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;

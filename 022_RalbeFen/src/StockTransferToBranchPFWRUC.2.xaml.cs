@@ -11,8 +11,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.JSONClasses.PlaceOrders;
-using TalleTor.PrintModels;
 using TalleTor.Rules;
 using Microsoft.Win32;
 using Newtonsoft.Json;

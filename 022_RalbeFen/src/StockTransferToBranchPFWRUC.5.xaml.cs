@@ -3,18 +3,12 @@ namespace RalbeFen
     #region Using directives
 
     using PrivoLia;
-    using PrivoLia.Common;
     using GarlaRex;
     using GarlaRex.ControlFactory;
     using FensaLia;
     using FensaLia.DataBase;
     using TalleTor;
-    using TalleTor.Account;
-    using TalleTor.AppInfo;
-    using TalleTor.Item;
-    using TalleTor.Query;
     using TalleTor.Rules;
-    using TalleTor.Reports;
     using ValdaVio;
     using ValdaVio.FormatGenerator;
     using FenlaTra;

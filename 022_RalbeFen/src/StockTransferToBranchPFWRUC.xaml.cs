@@ -8,8 +8,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
-using TalleTor.MenuNavigaion;
-using TalleTor.PrintHelper;
 using TalleTor.Rules;
 using RalbeFen.Helpers;
 using System;
@@ -38,7 +36,7 @@ namespace RalbeFen
             InitializeComponent();
             SettingMstTypeIdsToCustomLabelsForConfiguration();
         }
-        public StockTransferToBranchPFWRUC(TalleTor.Constants.FusilMenuItemData fmData)
+        public StockTransferToBranchPFWRUC(TalleTor.Constants.LandevelMenuItemData fmData)
         {
             InitializeComponent();
             _fmData = fmData;
@@ -345,7 +343,7 @@ namespace RalbeFen
 
         #region Private Members
         private PrivoLia.ProductionFENTAZAModel.ProductionFENTAZAInterBranchViewModel _viewModel;
-        private TalleTor.Constants.FusilMenuItemData _fmData;
+        private TalleTor.Constants.LandevelMenuItemData _fmData;
         private TrailVersionHelper tvH;
         private ListHelper lh;
         private DataConnHelper dch;

@@ -14,8 +14,6 @@ using TalleTor;
 using GarlaRex;
 using LandevelTools;
 using PrivoLia;
-using TalleTor.Controls;
-using TalleTor.Collections;
 using TalleTor.Rules;
 using LandevelValidators;
 using LandevelConstantDefinations;

@@ -6,9 +6,7 @@ namespace RalbeFen
     using GarlaRex.Rules;
     using TalleTor;
     using TalleTor.Constants;
-    using TalleTor.DataExportHelpers;
     using TalleTor.Helpers;
-    using TalleTor.PrintHelper;
     using TalleTor.Rules;
     using RalbeFen.ControlFactory;
     using RalbeFen.Helpers;

@@ -14,8 +14,6 @@ using DevExpress.Xpf.Editors;
 
 using Microsoft.Win32;    
 
-using PrivoLia.ViewModel;
-using PrivoLia.EducationManagementModel;
 using PrivoLia;
 
 using GarlaRex.ControlFactory;
@@ -27,8 +25,6 @@ using FensaLia.GeneralSP;
 
 using TalleTor.LandevelEnums;
 using TalleTor.Constants;
-using TalleTor.DataConvertor;
-using TalleTor.LandevelChainOfResponsibility;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 

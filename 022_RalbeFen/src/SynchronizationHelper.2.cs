@@ -11,7 +11,6 @@ using GarlaRex.Files.Helpers;
 using GarlaRex.Controls.XPF;
 using Encoding = System.Text.Encoding;
 using System.Net.NetworkInformation;
-using TalleTor.ConversionHelpers;
 using TalleTor.Helpers;
 using TalleTor.FusilEnums;
 using ZendaVan;

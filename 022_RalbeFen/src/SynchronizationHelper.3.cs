@@ -11,9 +11,7 @@ using ZendaVan;
 using RalbeFen.POSTillViews;
 using TalleTor;
 using TalleTor.LandevelEnums;
-using PrivoLia.POS;
 using PrivoLia;
-using PrivoLia.Report;
 using RalbeFen.POSViews;
 namespace RalbeFen
 {

@@ -6,8 +6,6 @@ using BrivaVio;
 using TalleTor.Helpers;
 using System.Windows;
 using TalleTor.FusilEnums;
-using TalleTor.FusilConstants;
-using TalleTor.FusilXmlObjects;
 using PrivoLia;
 using System.IO;
 

@@ -4,7 +4,6 @@ using GarlaRex;
 using GarlaRex.Helpers;
 using GarlaRex.ControlFactory;
 using TalleTor;
-using TalleTor.Commons;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Rules;

@@ -5,7 +5,6 @@ using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.Factory;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;

@@ -19,7 +19,6 @@ using GarlaRex.Helpers;
 using GarlaRex.ControlFactory;
 using GarlaRex.Masters;
 using TalleTor.Rules;
-using PrivoLia.EducationManagementModel;
 using RalbeFen.Helpers;
 using LandevelEnums = TalleTor.LandevelEnums;
 using Constants = TalleTor.Constants;

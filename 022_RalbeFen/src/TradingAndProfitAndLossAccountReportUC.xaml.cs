@@ -1,7 +1,5 @@
 using DevExpress.Xpf.Grid;
 using PrivoLia;
-using PrivoLia.GSPDataModel;
-using PrivoLia.LocalReportsModel;
 using PrivoLia.ReportsModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;

@@ -30,7 +30,7 @@ namespace RalbeFen
 
         #region CreateObject's ...
 
-        TalleTor.Constants.FusilMenuItemData _fmData = new TalleTor.Constants.FusilMenuItemData();
+        TalleTor.Constants.LandevelMenuItemData _fmData = new TalleTor.Constants.LandevelMenuItemData();
         int _menuItemId = 0;
         SalesPartyWiseReportsViewModel _viewModel;
         Dictionary<string, string> filterDict;
@@ -55,7 +55,7 @@ namespace RalbeFen
 
         #region ViewReport
 
-        public TreeViewProductGroupWiseSalesSummaryReportUC(TalleTor.Constants.FusilMenuItemData fmData)
+        public TreeViewProductGroupWiseSalesSummaryReportUC(TalleTor.Constants.LandevelMenuItemData fmData)
         {
             InitializeComponent();
             _fmData = fmData;

@@ -4,12 +4,8 @@ using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using TalleTor.Constants;
-using TalleTor.Conversion;
 using TalleTor.DataModel;
-using TalleTor.DTO.Schema;
 using TalleTor.Helpers;
-using TalleTor.MessageBoxHelpers;
-using TalleTor.OtherHelpers;
 using TalleTor.Rules;
 using System;
 using System.Collections.Generic;
@@ -25,7 +21,6 @@ using ValdaVio;
 using TalleTor.FusilEnums;
 using RalbeFen.Helpers;
 using static TalleTor.Logger.Logger;
-using TalleTor.Logger;
 using GarlaRex.Search;
 
 namespace RalbeFen

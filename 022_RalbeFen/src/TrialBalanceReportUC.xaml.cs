@@ -1,6 +1,5 @@
 using DevExpress.Data;
 using DevExpress.Xpf.Grid;
-using PrivoLia.OtherModel;
 using PrivoLia.ReportsModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;

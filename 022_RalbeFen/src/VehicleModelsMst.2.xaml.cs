@@ -4,7 +4,6 @@ using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using GarlaRex.MstTreeViewItems;
 using FusilControlsLib.Helpers;
-using TalleTor.DataModelMst;
 using TalleTor.FusilEnums;
 using TalleTor.Rules;
 using RalbeFen.ControlFactory.MstTreeViewItems;

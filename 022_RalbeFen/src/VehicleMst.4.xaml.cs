@@ -15,8 +15,6 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio.Reporting.Vouchers;
 using FenlaTra;
-using ZendaVan.Analytics;
-using ZendaVan.BackUp;
 using RalbeFen.ControlFactory.MstTreeViewItems;
 using RalbeFen.Helpers;
 using Microsoft.Win32;

@@ -18,8 +18,6 @@ using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using BrivaVio.DataProvider;
-using ZendaVan.Classes;
-using ZendaVan.Windows;
 using System.Windows.Input.StylusPlugIns;
 using DevExpress.Xpf.Grid;
 using TalleTor.LandevelEnums;

@@ -10,7 +10,6 @@ using GarlaRex;
 using TalleTor.DataModel;
 using PrivoLia;
 using TalleTor.Helpers;
-using TalleTor.Interface;
 using TalleTor.Rules;
 using DevExpress.Xpf.Editors.DataPager;
 using ZendaVan;
@@ -19,17 +18,12 @@ using WinSys = System.Windows;
 using Microsoft.Win32;
 using FusilControlsLib;
 using RalbeFen.Helpers;
-using TalleTor.Printing;
 using Microsoft.Office.Interop.Excel;
 using System.Diagnostics;
-using PrivoLia.Enums;
 using PrivoLia.TransactionsModel;
-using PrivoLia.Common;
 using Microsoft.CSharp.RuntimeBinder;
-using PrivoLia.TransactionStatus;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using TalleTor.Models;
 
 namespace RalbeFen
 {

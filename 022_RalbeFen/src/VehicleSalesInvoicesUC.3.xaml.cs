@@ -4,7 +4,6 @@ using FusilControlsLib;
 using FusilControlsLib.DataGridControls;
 using BrivaVio;
 using TalleTor;
-using TalleTor.ControlTableClasses;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;

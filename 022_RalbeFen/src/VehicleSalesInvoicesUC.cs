@@ -14,8 +14,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
-using TalleTor.Helpers.Masters;
-using TalleTor.Helpers.StockHelpers;
 using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen.Helpers;

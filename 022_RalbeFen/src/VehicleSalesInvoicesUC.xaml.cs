@@ -19,7 +19,6 @@ using TalleTor.FusilEnums;
 using GarlaRex.Helpers;
 
 using TalleTor;
-using TalleTor.MstManagement;
 using TalleTor.Rules;
 
 using ServicesContracts;
@@ -28,17 +27,11 @@ using ServicesProvider;
 using PrivoLia;
 using FusilCommonData = PrivoLia.CommonData;
 using FusilProperties = TalleTor.Properties;
-using PrivoLia.MstManagement;
-using PrivoLia.PartiesModel;
-using PrivoLia.GoodsModel;
 using PrivoLia.TransactionsModel;
 using RalbeFen.AutoModule;
 using TalleTor.Helpers;
 using TalleTor.DataModel;
-using TalleTor.Validation;
 using GarlaRex.Keyboard;
-using PrivoLia.InventoryModel;
-using PrivoLia.Transaction;
 using DevExpress.Xpf.Grid;
 using System.Reflection;
 using System.Data;

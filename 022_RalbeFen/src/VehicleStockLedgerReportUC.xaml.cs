@@ -2,7 +2,6 @@ using DevExpress.Xpf.Grid;
 using PrivoLia.AutoModel;
 using GarlaRex.Helpers;
 using TalleTor.Constants;
-using TalleTor.DataAccessUtilities;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;

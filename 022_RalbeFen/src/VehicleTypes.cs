@@ -6,8 +6,6 @@ using LandevelDataServiceHandler;
 using TalleTor;
 using GarlaRex.Helpers;
 using Newtonsoft.Json.Linq;
-using PrivoLia.DataService_MstTran;
-using PrivoLia.DataService_Acct;
 using ZendaVan;
 
 namespace RalbeFen

@@ -1,5 +1,4 @@
 using PrivoLia;
-using PrivoLia.EducationManagementModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;

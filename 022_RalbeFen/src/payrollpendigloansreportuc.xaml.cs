@@ -6,23 +6,18 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Documents;
 using PrivoLia.PayRollModel;
-using TalleTor.XmlExtensions;
 using GarlaRex.Helpers;
 
-using TalleTor.TransModel;
 using System.Xml.Linq;
 
-using PrivoLia.ErrorLogModel;
 using System.Data;
 using System.Data.SqlClient;
 using System.Configuration;
 using System.Data.Common;
 
-using TalleTor.Extensions;
 using GarlaRex;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using TalleTor.ModelHelper;
 using TalleTor.DataModel;
 using GarlaRex.ControlFactory;
 
@@ -35,7 +30,7 @@ namespace RalbeFen
     {
         #region Decalaration
 
-        TalleTor.Constants.FusilMenuItemData _fmData = null;
+        TalleTor.Constants.LandevelMenuItemData _fmData = null;
         int _menuItemId = 0;
         PrivoLia.PayRollModel.PayRollLoansReportViewModel _viewModel = null;
 
@@ -68,7 +63,7 @@ namespace RalbeFen
 
         #region Constructor
 
-        public PayRollPendigLoansReportUC(TalleTor.Constants.FusilMenuItemData fmData)
+        public PayRollPendigLoansReportUC(TalleTor.Constants.LandevelMenuItemData fmData)
         {
             InitializeComponent();
 

@@ -4,7 +4,6 @@ using System.Xml.Linq;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
-using TalleTor.Utilities;
 using PrivoLia.ReportsModel;
 
 namespace PrivoLia.AutoModel

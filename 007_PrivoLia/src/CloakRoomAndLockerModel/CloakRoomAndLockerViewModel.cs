@@ -5,10 +5,8 @@ using System.Linq;
 using System.Xml.Linq;
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using TalleTor.CommonUserControls_Selection;
 using Landevel.CommonUserControls;
 using TalleTor.LandevelEnums;
-using TalleTor.Encryption;
 
 namespace PrivoLia.CloakRoomAndLockerModel
 {

@@ -1,6 +1,4 @@
-using TalleTor.Enums;
 using TalleTor.Helpers;
-using TalleTor.ExtensionsHelper;
 
 using System;
 using System.Linq;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Xml.Linq;
-using PrivoLia.BackupLib;
 using TalleTor.Helpers;
 using BrivaVio.MappingFiles;
 using TalleTor.Constants;

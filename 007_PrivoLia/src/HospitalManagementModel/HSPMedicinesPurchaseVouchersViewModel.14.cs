@@ -8,12 +8,9 @@ using System.Linq;
 using System.Xml.Linq;
 using System.Collections.Generic;
 
-using PrivoLia.PrintModel;
 using TalleTor.DataModel;
-using TalleTor.ExceptionHelper;
 using TalleTor.Helpers;
 using PrivoLia.TransactionsModel;
-using TalleTor.ApplicationWarnings;
 
 #endregion
 

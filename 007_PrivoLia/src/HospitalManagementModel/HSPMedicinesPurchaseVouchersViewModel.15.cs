@@ -2,11 +2,8 @@
 
 using System;
 using System.Xml.Linq;
-using PrivoLia.AccountsFinanceModel;
-using PrivoLia.InventoryManagerModel;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
-using TalleTor.Settings;
 using Newtonsoft.Json;
 
 #endregion

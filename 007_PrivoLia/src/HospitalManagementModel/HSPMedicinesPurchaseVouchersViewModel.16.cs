@@ -10,8 +10,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.XMLOperations;
-using TalleTor.Printing;
 
 namespace PrivoLia.HospitalManagementModel
 {

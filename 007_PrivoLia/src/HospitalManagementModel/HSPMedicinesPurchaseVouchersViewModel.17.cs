@@ -1,16 +1,11 @@
-using PrivoLia.CommonModel;
-using PrivoLia.CommonModel.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.Xml.Linq;
 using BrivaVio.Helpers;
-using TalleTor.Ext;
-using TalleTor.Object;
 using TalleTor.Constants;
 using Newtonsoft.Json.Linq;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.LandevelMessages;
 using Newtonsoft.Json;
 
 namespace PrivoLia.HospitalManagementModel

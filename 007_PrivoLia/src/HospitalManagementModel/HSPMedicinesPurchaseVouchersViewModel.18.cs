@@ -1,11 +1,9 @@
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using TalleTor.ViewModelHelper;
 using System;
 using System.Linq;
 using System.Xml.Linq;
-using PrivoLia.InventoryModel;
 using PrivoLia.TransactionsModel;
 using System.Collections.Generic;
 using TalleTor.DataModel;

@@ -2,7 +2,6 @@
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.UserControls;
 using PrivoLia.TransactionsModel;
 using System;
 using System.Collections.ObjectModel;
@@ -13,10 +12,6 @@ using System.Linq;
 using BrivaVio.BLL;
 using BrivaVio.Models;
 using BrivaVio.Constants;
-using TalleTor.Audittrails;
-using PrivoLia.BreakagesProdSaleAndPurchaseReturnsModel;
-using PrivoLia.DistributionModel;
-using TalleTor.Managers.BLL;
 
 #endregion USING DIRECTIVES
 

@@ -1,8 +1,6 @@
 using TalleTor;
 using TalleTor.DataModel;
-using TalleTor.Extensions;
 using TalleTor.Helpers;
-using PrivoLia.InvoicesModel;
 using PrivoLia.TransactionsModel;
 using BrivaVio;
 using System;

@@ -1,4 +1,3 @@
-using PrivoLia.MaterialManagementModel;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;

@@ -6,7 +6,6 @@ using System.Xml.Linq;
 using TalleTor;
 using TalleTor.Helpers;
 using TalleTor.Constants;
-using TalleTor.Interfaces;
 using TalleTor.DataModel;
 using BrivaVio;
 

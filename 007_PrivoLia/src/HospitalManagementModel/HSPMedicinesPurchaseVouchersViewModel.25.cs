@@ -5,15 +5,11 @@ using TalleTor.DataModel;
 using System.Xml.Linq;
 using TalleTor.Helpers;
 using System.Windows.Controls;
-using TalleTor.WPFMessageDialogControl;
 using BrivaVio.LandevelDataModel;
 using System.Windows.Media;
 using BrivaVio.LandevelDataModel.Repository;
-using TalleTor.ModelData;
 using TalleTor.Constants;
-using TalleTor.LandevelConnection;
 using TalleTor.LandevelEnums;
-using TalleTor.ReportMaster;
 
 namespace PrivoLia.HospitalManagementModel
 {

@@ -3,11 +3,9 @@ using System.Xml.Linq;
 using TalleTor.Constants;
 using System.Xml.XPath;
 using Newtonsoft.Json;
-using TalleTor.Data;
 using TalleTor;
 using System.Windows;
 using System.Windows.Threading;
-using TalleTor.UserMessages;
 
 namespace PrivoLia.HospitalManagementModel
 {

@@ -5,13 +5,11 @@ using TalleTor;
 using System.Xml.Linq;
 using System.Drawing.Imaging;
 using static TalleTor.LandevelEnums;
-using PrivoLia.MobileModel;
 using Newtonsoft.Json;
 using System.Windows;
 using System.Windows.Media;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using PrivoLia.SecurityModel;
 
 namespace PrivoLia.HospitalManagementModel
 {

@@ -14,7 +14,6 @@ using System.Windows;
 using System.IO;
 using TalleTor;
 using System.Drawing.Printing;
-using PrivoLia.Commonness;
 
 namespace PrivoLia.HospitalManagementModel
 {

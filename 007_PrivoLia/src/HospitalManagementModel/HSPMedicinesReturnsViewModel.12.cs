@@ -10,8 +10,6 @@ using PrivoLia.TransactionsModel;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.Messages;
-using TalleTor.MiscClasses;
 
 namespace PrivoLia.HospitalManagementModel
 {

@@ -1,15 +1,10 @@
-using PrivoLia.CommonData;
 using PrivoLia.TransactionsModel;
-using PrivoLia.UtilityData;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using System.Windows.Controls;
-using PrivoLia.SearchModel;
 using TalleTor.Constants;
-using PrivoLia.SaveModel;
-using PrivoLia.UtilityModel;
 using BrivaVio.LandevelDbDataSetTableAdapters;
 using Newtonsoft.Json;
 namespace PrivoLia.HospitalManagementModel

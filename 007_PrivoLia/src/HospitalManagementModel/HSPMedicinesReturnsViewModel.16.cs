@@ -1,14 +1,8 @@
 using Landevel.BalconySale;
-using PrivoLia.HospitalManagementModel.HospitalData;
-using PrivoLia.PurchaseModel;
-using PrivoLia.PurchaseModel.PurchaseDataModel;
-using PrivoLia.SaleModel;
-using PrivoLia.StockModel;
 using PrivoLia.TransactionsModel;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.View;
 using System;
 using System.Data;
 using System.Linq;

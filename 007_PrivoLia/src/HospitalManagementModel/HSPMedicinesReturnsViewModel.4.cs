@@ -3,8 +3,6 @@ using BrivaVio.Helpers;
 using TalleTor;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.InterFaceModel;
-using TalleTor.Validators;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -4,16 +4,10 @@ using System.Linq;
 using System.Xml.Linq;
 using PrivoLia.TransactionsModel;
 using TalleTor.Constants;
-using TalleTor.Managers;
 using TalleTor.Helpers;
-using PrivoLia.LandevelCommonModel;
 using BrivaVio.MasterTablesMgr;
 using BrivaVio.TransactionTablesMgr;
-using PrivoLia.TransactionsModel.QueryModels;
 using TalleTor.DataModel;
-using PrivoLia.ClientModel.StockModel;
-using PrivoLia.ClientModel.Kits.Hospital;
-using PrivoLia.ClientModel.Stereotyping;
 using System.Data;
 using LandevelClient.Distribution;
 

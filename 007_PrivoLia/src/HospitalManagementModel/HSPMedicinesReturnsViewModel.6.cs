@@ -7,9 +7,7 @@ using System.Linq;
 using TalleTor.Helpers;
 using TalleTor.Constants;
 using System.Collections.ObjectModel;
-using PrivoLia.RulesCalculators;
 using TalleTor.LandevelEnums;
-using TalleTor.DataConnection;
 using TalleTor.DataModel;
 using PrivoLia.TransactionsModel;
 

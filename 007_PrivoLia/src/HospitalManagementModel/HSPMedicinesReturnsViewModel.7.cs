@@ -1,15 +1,8 @@
 using PrivoLia.TransactionsModel;
 using TalleTor.Constants;
-using TalleTor.DataEntryCache;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.NumericTextBoxes;
-using TalleTor.PrintReport;
-using TalleTor.TemplateSettings;
-using TalleTor.TransactionModels;
-using TalleTor.TransactionsData;
-using TalleTor.TransactionsModel;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -4,7 +4,6 @@ using PrivoLia.Helpers;
 using PrivoLia.TransactionsModel;
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using TalleTor.XMLProcess;
 using TalleTor;
 using System.Windows;
 

@@ -6,11 +6,8 @@ using TalleTor;
 using TalleTor.Constants;
 using BrivaVio.Collections;
 using BrivaVio.Repositories;
-using TalleTor.LandevelCtrl;
 using System.Data.SqlClient;
 using System.Windows;
-using TalleTor.ModelViewModelCommon;
-using TalleTor.XmlModel;
 
 
 

@@ -2,11 +2,8 @@ using System;
 using System.Linq;
 using System.Xml.Linq;
 using TalleTor;
-using TalleTor.API;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.DataModel.Account;
-using TalleTor.DataModel.Settings;
 using TalleTor.Helpers;
 
 namespace PrivoLia.HospitalManagementModel

@@ -1,4 +1,3 @@
-using PrivoLia.DataModel;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;

@@ -1,11 +1,9 @@
 using System;
 using System.Linq;
 using System.ComponentModel;
-using PrivoLia.DataModel;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.Constants.MessageConstants;
 
 namespace PrivoLia.HospitalManagementModel
 {

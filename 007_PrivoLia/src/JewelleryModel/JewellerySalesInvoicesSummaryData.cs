@@ -1,7 +1,6 @@
 using BrivaVio.JewelleryServices;
 using TalleTor;
 using TalleTor.Constants;
-using TalleTor.Interfaces;
 using System;
 
 namespace PrivoLia.JewelleryModel

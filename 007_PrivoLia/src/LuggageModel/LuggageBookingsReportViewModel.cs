@@ -9,7 +9,6 @@ namespace PrivoLia.LuggageModel
     using TalleTor.Constants;
     using TalleTor.LandevelEnums;
     using TalleTor.Helpers;
-    using TalleTor.Models;
 
 
     #endregion

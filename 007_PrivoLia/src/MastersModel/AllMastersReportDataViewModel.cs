@@ -6,7 +6,6 @@ namespace PrivoLia.MastersModel {
     using TalleTor.Helpers;
     using System.Windows;
     using System.Xml.Linq;
-    using TalleTor.Controls;
 
     /// <summary>
     /// Builds the filter XML for the masters report and loads the price list masters when the view

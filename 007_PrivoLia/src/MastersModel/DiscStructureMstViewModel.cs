@@ -3,7 +3,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.ResourceDictionary;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

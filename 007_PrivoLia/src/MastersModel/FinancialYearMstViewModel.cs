@@ -1,9 +1,7 @@
-using PrivoLia.FinancialReportModel;
 using BrivaVio.ClassLibrary;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.ResourceDictionary;
 using System;
 using System.Collections.Generic;
 using System.Xml.Linq;

@@ -7,7 +7,6 @@ using System.Xml.Linq;
 using TalleTor.Helpers;
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
-using TalleTor.ConstantsNames;
 
 namespace PrivoLia.MastersModel
 {

@@ -16,7 +16,6 @@ namespace PrivoLia.MastersModel
     using TalleTor.Constants;
     using TalleTor.Helpers;
     using TalleTor.LandevelEnums;
-    using TalleTor.LandevelExceptions;
     using PrivoLia.RetailModel.Masters;
 
     #endregion

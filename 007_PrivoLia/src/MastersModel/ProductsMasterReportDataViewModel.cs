@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Xml.Linq;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
-using TalleTor.LocalProps;
 using TalleTor.Helpers;
 
 namespace PrivoLia.MastersModel

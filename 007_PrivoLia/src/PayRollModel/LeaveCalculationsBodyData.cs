@@ -1,4 +1,3 @@
-using PrivoLia.Leaves;
 using TalleTor.Constants;
 using LandevelLibraries.LandevelHelpr;
 using System;

@@ -1,6 +1,5 @@
 namespace PrivoLia.PayRollModel {
     using TalleTor;
-    using TalleTor.Controls;
     using TalleTor.DataModel;
     using TalleTor.Helpers;
     using System;

@@ -1,4 +1,3 @@
-using PrivoLia.ReceiptsAndIssues;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -1,4 +1,3 @@
-using PrivoLia.BaseClassLib;
 using BrivaVio.ContextClasses;
 using TalleTor.Constants;
 using TalleTor.DataModel;

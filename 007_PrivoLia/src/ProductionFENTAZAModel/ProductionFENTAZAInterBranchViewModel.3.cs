@@ -1,7 +1,6 @@
 using BrivaVio.Queries;
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using TalleTor.ManagementInfo;
 using System;
 using System.Linq;
 using System.Windows;

@@ -1,5 +1,4 @@
 using PrivoLia.TransactionsModel;
-using PrivoLia.TransactionsViewModel;
 using BrivaVio.Reports;
 using TalleTor.Constants;
 using TalleTor.DataModel;

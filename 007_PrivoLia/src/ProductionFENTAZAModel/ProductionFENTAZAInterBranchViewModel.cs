@@ -7,7 +7,6 @@ using TalleTor.Helpers;
 using System.Windows;
 using TalleTor.LandevelEnums;
 using PrivoLia.TransactionsModel;
-using PrivoLia.MasterTableAdapters.SalesTableAdapters;
 
 namespace PrivoLia.ProductionFENTAZAModel
 {

@@ -1,13 +1,6 @@
 using System;
 using PrivoLia;
-using PrivoLia.Masters;
-using PrivoLia.TransactionModels;
 using System.Xml.Linq;
-using PrivoLia.Extensions;
-using PrivoLia.Validations;
-using TalleTor.ModernUI.Dialogs;
-using TalleTor.ProductionSupport;
-using TalleTor.Supports;
 
 namespace PrivoLia.ProductionModels
 {

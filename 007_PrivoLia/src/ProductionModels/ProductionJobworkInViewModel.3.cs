@@ -4,7 +4,6 @@ using System;
 using System.Linq;
 using System.Xml.Linq;
 using static TalleTor.LandevelEnums;
-using PrivoLia.DataManager;
 
 namespace PrivoLia.ProductionModels
 {

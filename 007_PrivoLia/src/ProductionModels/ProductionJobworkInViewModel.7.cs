@@ -6,7 +6,6 @@ using System.Linq;
 using System.Xml.Linq;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.LandevelDataSet.MasterDataSetTableAdapters;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 

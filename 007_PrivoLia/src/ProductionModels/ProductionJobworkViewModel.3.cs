@@ -1,9 +1,7 @@
-using PrivoLia.SalesModels;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.ViewModelHelpers;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
-using TalleTor.EntityData.ProductionData;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.DataModel;

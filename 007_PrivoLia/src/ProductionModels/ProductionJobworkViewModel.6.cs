@@ -1,8 +1,6 @@
 using BrivaVio.DataModel;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.VoucherEnums;
-using TalleTor.XMLConstants;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -11,13 +9,6 @@ using System.Linq;
 using System.Windows;
 using System.Xml.Linq;
 using TalleTor.Constants;
-using TalleTor.ViewModelCommand;
-using PrivoLia.Default;
-using PrivoLia.Vouchers;
-using TalleTor.PopUP;
-using PrivoLia.ViewModels;
-using PrivoLia.Help;
-using TalleTor.HelpModels;
 
 namespace PrivoLia.ProductionModels
 {

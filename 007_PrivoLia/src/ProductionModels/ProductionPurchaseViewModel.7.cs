@@ -1,5 +1,3 @@
-using PrivoLia.CommonModels;
-using PrivoLia.MasterModel;
 using PrivoLia.TransactionsModel;
 using TalleTor.Constants;
 using TalleTor.Helpers;
@@ -7,7 +5,6 @@ using System;
 using System.Xml.Linq;
 using TalleTor.DataModel;
 using System.Windows.Controls;
-using TalleTor.BaseModels;
 
 namespace PrivoLia.ProductionModels
 {

@@ -9,8 +9,6 @@ using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using System.Windows;
-using TalleTor.ViewModel;
-using PrivoLia.InventoryModel;
 using PrivoLia.TransactionsModel;
 namespace PrivoLia.ProductionModels
 {

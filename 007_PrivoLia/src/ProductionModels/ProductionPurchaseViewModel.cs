@@ -6,12 +6,10 @@ using System.Linq;
 using BrivaVio.Models;
 using TalleTor.Helpers;
 using TalleTor.Constants;
-using TalleTor.DataAccess;
 using TalleTor.LandevelEnums;
 using System.Windows;
 using TalleTor.DataModel;
 using PrivoLia.TransactionsModel;
-using TalleTor.SessionModels;
 
 namespace PrivoLia.ProductionModels
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using PrivoLia.Common;
 using System.Xml.Linq;
 
 namespace PrivoLia.ProductionModels

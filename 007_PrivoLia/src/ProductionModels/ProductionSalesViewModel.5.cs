@@ -1,10 +1,6 @@
-using PrivoLia.DataModel;
 using PrivoLia.TransactionsModel;
-using PrivoLia.ReportModels;
-using PrivoLia.WindowsModels;
 using TalleTor;
 using TalleTor.DataModel;
-using TalleTor.GeneratorModels;
 using TalleTor.Helpers;
 using System;
 using System.Collections.Generic;

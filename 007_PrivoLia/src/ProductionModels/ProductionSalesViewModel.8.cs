@@ -3,17 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data.SqlClient;
 using System.Xml.Linq;
-using TalleTor.LandevelStatic;
-using TalleTor.LandevelAppConfig;
 using TalleTor.Constants;
-using TalleTor.LandevelHelperClasses;
-using TalleTor.DataBaseConnections;
 using TalleTor.Helpers;
 using System.Windows.Controls;
 using System.Windows.Media;
 using TalleTor.LandevelEnums;
-using PrivoLia.CommonModels;
-using PrivoLia.CommonClasses;
 using System.Windows;
 
 namespace PrivoLia.ProductionModels

@@ -1,7 +1,3 @@
-using PrivoLia.LandevelException;
-using PrivoLia.NotificationServicesHelper;
-using PrivoLia.SalesModel;
-using PrivoLia.StockModel;
 using PrivoLia.TransactionsModel;
 using BrivaVio.LandevelData;
 using TalleTor;

@@ -1,4 +1,3 @@
-using PrivoLia.TransactionsHelper;
 using PrivoLia.TransactionsModel;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -7,10 +7,6 @@ using System.Net.NetworkInformation;
 using System.Data.SqlClient;
 using System.Drawing.Imaging;
 using TalleTor.Helpers;
-using TalleTor.Extensions;
-using TalleTor.Models;
-using TalleTor.Models.Campaigns;
-using TalleTor.Models.Production;
 using Models = TalleTor.Models;
 using Models2 = TalleTor.Models.Production;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Linq;
-using TalleTor.Common;
 using TalleTor.Constants;
 using PrivoLia;
 using TalleTor.Helpers;

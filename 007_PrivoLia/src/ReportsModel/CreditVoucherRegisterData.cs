@@ -1,7 +1,4 @@
 using TalleTor.Constants;
-using TalleTor.Customizations.Extensions;
-using TalleTor.DataAccess;
-using TalleTor.Transactions;
 using System;
 using System.ComponentModel;
 

@@ -6,7 +6,6 @@ using TalleTor.Helpers;
 using System.Linq;
 using System.Reflection;
 using System.Xml.Linq;
-using TalleTor.Containers;
 using System.Collections.Generic;
 using System;
 

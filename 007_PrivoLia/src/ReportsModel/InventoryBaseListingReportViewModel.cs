@@ -4,9 +4,6 @@ using TalleTor.Helpers;
 using System.Collections.Generic;
 using System.Xml.Linq;
 using TalleTor.Constants;
-using TalleTor.Reports;
-using TalleTor.Common;
-using TalleTor.Reports.Logic.ExcelFileReportsHelper;
 
 namespace PrivoLia.ReportsModel
 {

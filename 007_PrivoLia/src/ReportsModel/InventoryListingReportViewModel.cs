@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Xml.Linq;
 using System.Xml.XPath;
 using BrivaVio.Models;
-using TalleTor.ClassMaps;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;

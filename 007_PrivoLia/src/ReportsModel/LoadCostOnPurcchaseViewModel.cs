@@ -1,8 +1,6 @@
-using PrivoLia.Mst.Models;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.Models;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;

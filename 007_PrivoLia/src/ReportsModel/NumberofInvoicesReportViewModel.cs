@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using TalleTor.Helpers;
-using TalleTor.Reports.Logic.ExcelFileReportsHelper;
 using TalleTor;
 using TalleTor.DataModel;
 using TalleTor.Constants;

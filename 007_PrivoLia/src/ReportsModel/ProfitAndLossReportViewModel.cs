@@ -2,7 +2,6 @@ using BrivaVio;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.DTO;
 using TalleTor.Helpers;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using TalleTor;
 using System.Xml.Linq;
-using TalleTor.ReportsHelper;
 using static TalleTor.LandevelEnums;
 
 namespace PrivoLia.ReportsModel

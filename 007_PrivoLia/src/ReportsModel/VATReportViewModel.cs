@@ -15,8 +15,6 @@ using BrivaVio.Transactions.QueryModel;
 using System.Data.SqlClient;
 using Newtonsoft.Json;
 using System.Reflection;
-using PrivoLia.JsonManager;
-using PrivoLia.UIModelHelper;
 using BrivaVio.LoginModule.UIModel;
 using TalleTor.Helpers;
 using TalleTor;

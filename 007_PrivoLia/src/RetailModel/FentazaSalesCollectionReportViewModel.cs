@@ -1,8 +1,6 @@
 using BrivaVio.CommonService;
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using TalleTor.Report;
-using TalleTor.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,11 +1,8 @@
 using System;
 using BrivaVio.View;
 using System.ComponentModel;
-using TalleTor.Interface;
 using BrivaVio.POCO;
 using TalleTor.Constants;
-using PrivoLia.IMasterModel;
-using PrivoLia.MasterModel;
 
 namespace PrivoLia.TransactionsModel
 {

@@ -2,7 +2,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
-using TalleTor.PropertyData;
 using System;
 using System.Collections.Generic;
 using System.Linq;

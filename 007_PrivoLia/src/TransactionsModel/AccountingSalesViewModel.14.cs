@@ -6,7 +6,6 @@ using TalleTor.Helpers;
 using TalleTor.DataModel;
 using BrivaVio.DataModel;
 using TalleTor.LandevelEnums;
-using TalleTor.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;

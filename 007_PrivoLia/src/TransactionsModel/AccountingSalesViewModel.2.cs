@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using PrivoLia.Helpers;
 using TalleTor;
-using TalleTor.DataAccessLayer;
 using TalleTor.DataModel;
 using System.Xml.Linq;
 using System.Data.SqlClient;
@@ -15,7 +14,6 @@ using System.IO.Packaging;
 using System.Windows.Ink;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using PrivoLia.Properties;
 
 namespace PrivoLia.TransactionsModel
 {

@@ -1,4 +1,3 @@
-using PrivoLia.InventoryModel;
 using PrivoLia.TransactionsModel;
 using BrivaVio.SchemaModel;
 using TalleTor.Constants;

@@ -1,11 +1,8 @@
-using PrivoLia.CommonModel;
 using BrivaVio;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.Misc;
-using TalleTor.Validations;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

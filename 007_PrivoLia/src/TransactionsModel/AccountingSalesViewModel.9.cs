@@ -1,4 +1,3 @@
-using TalleTor.Common;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;

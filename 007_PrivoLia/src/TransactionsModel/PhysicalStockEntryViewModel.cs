@@ -1,10 +1,8 @@
 using BrivaVio;
 using TalleTor;
-using TalleTor.ApplicationDataModel;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.ServerData.Controllers;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -2,10 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using PrivoLia.MasterModel;
 using TalleTor.Constants;
-using PrivoLia.AccountingModel;
-using TalleTor.Enumerations;
 using System.Windows;
 
 namespace PrivoLia.TransactionsModel

@@ -3,9 +3,6 @@
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.Logs;
-using TalleTor.MastersModel;
-using TalleTor.XMLGeneratorService;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;

@@ -1,11 +1,9 @@
 using BrivaVio.LandevelLogWriterNameSpace;
 using TalleTor;
-using TalleTor.Config;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;

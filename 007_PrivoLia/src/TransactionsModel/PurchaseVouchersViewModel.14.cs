@@ -4,11 +4,7 @@ using System.Linq;
 
 using System.Xml.Serialization;
 using TalleTor.Helpers;
-using TalleTor.Interfaces;
 using TalleTor.DataModel;
-using TalleTor.MenuManagement.BaseData;
-using TalleTor.MenuManagement.Transactions;
-using TalleTor.BaseData;
 
 
 using System.Xml.Linq;

@@ -2,7 +2,6 @@ using BrivaVio;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.ValidationHelpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;

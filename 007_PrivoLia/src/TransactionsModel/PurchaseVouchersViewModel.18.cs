@@ -1,11 +1,8 @@
-using PrivoLia.Helpers.Constants;
 
 using TalleTor;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.ViewModel;
 
-using PrivoLia.SyncPosting;
 
 using System;
 using System.Collections.Generic;

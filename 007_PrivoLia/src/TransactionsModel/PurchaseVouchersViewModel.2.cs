@@ -6,15 +6,12 @@ using System.Xml.Linq;
 
 
 using TalleTor;
-using TalleTor.Classes;
-using TalleTor.Commands;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.DataModel;
 
 using BrivaVio.Classes;
 using BrivaVio.Common;
-using PrivoLia.Model;
 using BrivaVio;
 
 using Newtonsoft.Json;

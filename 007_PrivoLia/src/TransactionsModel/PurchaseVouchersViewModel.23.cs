@@ -1,17 +1,9 @@
-using PrivoLia.Transactions;
-using PrivoLia.TransactionsView;
 using BrivaVio;
 using BrivaVio.CommonDataHelpers;
 using TalleTor;
-using TalleTor.ButtonPanel;
 using TalleTor.Constants;
-using TalleTor.Controls;
 using TalleTor.DataModel;
-using TalleTor.Factory;
 using TalleTor.Helpers;
-using TalleTor.Notifications;
-using TalleTor.UserControls;
-using TalleTor.ValidationRules;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using System;

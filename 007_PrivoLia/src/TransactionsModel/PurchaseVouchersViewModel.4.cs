@@ -7,8 +7,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 
-using PrivoLia.DataAccess;
-using PrivoLia.DataAccess.MainData;
 #endregion
 
 namespace PrivoLia.TransactionsModel

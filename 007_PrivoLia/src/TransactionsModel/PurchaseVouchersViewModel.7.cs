@@ -1,18 +1,11 @@
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
 using TalleTor.DataModel;
-using TalleTor.Alerts;
-using TalleTor.FusilSystemModel;
-using TalleTor.Checking;
-using TalleTor.Assignment;
-using TalleTor.Conversions;
-using TalleTor.Parser;
 using TalleTor.Helpers;
 using System;
 using System.Linq;
 using System.Collections.ObjectModel;
 using System.Xml.Linq;
-using TalleTor.Calculations;
 
 namespace PrivoLia.TransactionsModel
 {

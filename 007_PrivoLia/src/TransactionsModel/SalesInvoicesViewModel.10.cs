@@ -3,7 +3,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.ViewModelBase;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -7,17 +7,12 @@ using System.Data;
 using System.Data.SqlClient;
 
 using TalleTor;
-using TalleTor.UIHelpers;
 using BrivaVio.DataReaderHelpers;
-using PrivoLia.DataHelpers;
-using TalleTor.CommonHelpers;
-using TalleTor.CommonHelpers.ValidationHelpers;
 using BrivaVio;
 using BrivaVio.DataHelper;
 using BrivaVio.DataOperations;
 using BrivaVio.DataObject;
 using BrivaVio.DataReader;
-using PrivoLia.CommonDataSource;
 using System.Drawing;
 using System.Drawing.Imaging;
 

@@ -11,11 +11,8 @@ using System.Data.SqlClient;
 using BrivaVio.ConnectionFactory;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
-using TalleTor.XElementPropertyValues;
 using System.Xml.Linq;
-using TalleTor.FusilHelpers;
 using System.Windows.Forms;
-using PrivoLia.PropertyHelpers;
 using TalleTor.Constants;
 
 namespace PrivoLia.TransactionsModel

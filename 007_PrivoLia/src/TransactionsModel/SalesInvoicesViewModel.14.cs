@@ -1,11 +1,6 @@
-using PrivoLia.ExchangeRates;
-using PrivoLia.OffDC;
-using PrivoLia.StockTransfers;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.Models;
-using TalleTor.StringsUI;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

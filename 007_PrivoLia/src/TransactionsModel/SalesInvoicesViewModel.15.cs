@@ -1,7 +1,6 @@
 using BrivaVio.Constants;
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using TalleTor.RatesCalculations;
 using System;
 using System.Collections.Generic;
 using System.Linq;

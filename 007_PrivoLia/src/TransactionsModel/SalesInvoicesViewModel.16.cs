@@ -1,15 +1,9 @@
-using PrivoLia.MaterialTransfer;
-using PrivoLia.Popups;
-using PrivoLia.ProductViewModel;
 using BrivaVio;
 using TalleTor;
-using TalleTor.Behaviors;
-using TalleTor.CommonService;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.Service;
 using System;
 using System.Collections.Generic;
 using System.IO.Ports;

@@ -1,13 +1,10 @@
 using TalleTor;
-using TalleTor.PrintLogic;
-using TalleTor.TransactionsLogic;
 using System;
 using System.Linq;
 using System.Windows.Controls;
 using System.Windows;
 using System.Runtime.CompilerServices;
 using System.Xml.Linq;
-using TalleTor.HoldLogic;
 
 namespace PrivoLia.TransactionsModel
 {

@@ -1,7 +1,3 @@
-using PrivoLia.MasterModel;
-using PrivoLia.RemoteConnectivity;
-using PrivoLia.TransactionsData;
-using PrivoLia.TransactionsView;
 using BrivaVio.PosReferenceDataSetTableAdapters;
 using TalleTor.Constants;
 using TalleTor.Helpers;

@@ -1,7 +1,4 @@
-using TalleTor.DateTimeHelpers;
 using TalleTor.Constants;
-using TalleTor.GeneratorHelpers;
-using TalleTor.StateHelpers;
 using TalleTor.Helpers;
 using System;
 using System.Xml.Linq;

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using BrivaVio.ClassFiles;
-using TalleTor.CalculationEngine;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;

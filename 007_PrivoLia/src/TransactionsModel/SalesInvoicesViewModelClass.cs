@@ -4,7 +4,6 @@ using System.Linq;
 using BrivaVio.LandevelDataSetTableAdapters;
 using BrivaVio.LandevelDataSetService;
 using System.Data;
-using TalleTor.Authentication;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.DataModel;

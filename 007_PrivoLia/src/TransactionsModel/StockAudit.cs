@@ -1,24 +1,8 @@
 using System;
 using System.ComponentModel;
-using TalleTor.Escape;
-using TalleTor.Conversions;
-using TalleTor.UserData;
 using TalleTor.Constants;
-using TalleTor.FormControls;
-using PrivoLia.ControlViewModel;
-using TalleTor.ObjectComparison;
-using TalleTor.XMLHandling;
-using PrivoLia.CommonModel;
-using PrivoLia.CommonViewModel;
-using PrivoLia.CommonModel.ReportModel;
-using TalleTor.Validate;
 using System.Windows;
 using TalleTor.DataModel;
-using TalleTor.Converters;
-using TalleTor.UtilityData;
-using TalleTor.Collections;
-using TalleTor.Printing;
-using PrivoLia.TransactionViewModels;
 
 namespace PrivoLia.TransactionsModel
 {

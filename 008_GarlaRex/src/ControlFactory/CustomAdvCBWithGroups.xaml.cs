@@ -9,7 +9,6 @@ using GarlaRex.Helpers;
 using System.Linq;
 using TalleTor.LandevelEnums;
 using GarlaRex.Validations;
-using TalleTor.Transactions;
 using TalleTor.Helpers;
 
 namespace GarlaRex.ControlFactory

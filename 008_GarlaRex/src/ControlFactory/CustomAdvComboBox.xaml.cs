@@ -8,7 +8,6 @@ using TalleTor.Constants;
 using GarlaRex.Helpers;
 using TalleTor.LandevelEnums;
 using GarlaRex.Validations;
-using TalleTor.Transactions;
 using TalleTor.Helpers;
 
 namespace GarlaRex.ControlFactory

@@ -10,7 +10,6 @@ using TalleTor.Constants;
 using System.Windows.Resources;
 using System.Windows.Interop;
 using System.Windows.Threading;
-using TalleTor.Data;
 using GarlaRex.Helpers;
 using TalleTor;
 

@@ -3,7 +3,6 @@ using GarlaRex.Helpers;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
-using TalleTor.ResourceHelper;
 using ValdaVio;
 using System;
 using System.Collections;

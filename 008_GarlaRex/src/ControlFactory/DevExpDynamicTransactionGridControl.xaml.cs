@@ -25,7 +25,6 @@ using System.Windows.Media.Effects;
 using TalleTor.Helpers;
 using System.Windows.Threading;
 using TalleTor.FusilEnums;
-using TalleTor.FusilEntities;
 using Ionic.Zip;
 using System.Net.Http;
 using DevExpress.Xpf.Editors.Settings;

@@ -8,9 +8,7 @@ using GarlaRex.Helpers;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.LogException;
 using TalleTor.LandevelDesigner;
-using TalleTor.LandevelReports;
 
 namespace GarlaRex.ControlFactory
 {

@@ -14,9 +14,7 @@ using TalleTor.DataModel;
 using System.Xml.Linq;
 using TalleTor;
 using System.Windows.Markup;
-using TalleTor.Models;
 using DevExpress.Xpf.Grid.Hierarchy;
-using TalleTor.Models.PrintModels;
 
 namespace GarlaRex.ControlFactory
 {

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using DevExpress.Xpf.Editors;
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using TalleTor.LogException;
 using TalleTor.LandevelDesigner;
 using System.Windows.Media;
 

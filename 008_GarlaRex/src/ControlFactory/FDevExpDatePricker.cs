@@ -4,14 +4,12 @@ using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Editors.Settings;
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using TalleTor.LogException;
 using TalleTor.LandevelDesigner;
 using System;
 using System.Windows.Media;
 using System.Globalization;
 using TalleTor;
 using TalleTor.DataModel;
-using TalleTor.ViewModelData;
 
 namespace GarlaRex.ControlFactory
 {

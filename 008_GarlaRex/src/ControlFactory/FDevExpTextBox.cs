@@ -4,7 +4,6 @@ using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Editors.Settings;
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using TalleTor.LogException;
 using TalleTor.LandevelDesigner;
 using System.Windows.Media;
 

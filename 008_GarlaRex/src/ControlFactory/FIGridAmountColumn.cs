@@ -2,7 +2,6 @@ using System.Windows;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Editors.Settings;
 using System.Globalization;
-using TalleTor.CustomGlobalization.Converter;
 using TalleTor;
 using TalleTor.Helpers;
 using TalleTor.DataModel;

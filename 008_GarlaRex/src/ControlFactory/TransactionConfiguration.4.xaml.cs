@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
-using TalleTor.UIData;
 using TalleTor;
 using TalleTor.DataModel;
 using DevExpress.Xpf.Grid;

@@ -13,12 +13,8 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
-using TalleTor.Business;
-using TalleTor.DataAccess;
 using DevExpress.Xpf.Editors;
-using TalleTor.DataMapper;
 using DevExpress.Xpf.Core;
-using TalleTor.XMLParser;
 using TalleTor;
 
 
@@ -31,8 +27,6 @@ using TalleTor.DataModel;
 using System.Collections.ObjectModel;
 using TalleTor.Constants;
 using System.Data;
-using TalleTor.Business;
-using TalleTor.DataAccess;
 
 
 namespace GarlaRex.ControlFactory

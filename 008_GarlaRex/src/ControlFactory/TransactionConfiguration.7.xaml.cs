@@ -2,8 +2,6 @@ using GarlaRex.Helpers;
 using BrivaVio;
 using TalleTor;
 using TalleTor.DataModel;
-using TalleTor.ViewModel;
-using TalleTor.VoucherDataModel;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

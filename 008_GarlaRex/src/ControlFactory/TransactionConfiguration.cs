@@ -25,13 +25,10 @@ namespace GarlaRex.ControlFactory
     using BrivaVio.BusinessLogic.Administration;
     using BrivaVio.BusinessLogic.Transactions;
     using BrivaVio.DataModel;
-    using TalleTor.BusinessLogic;
     using TalleTor.Constants;
     using TalleTor.DataModel;
     using TalleTor.LandevelEnums;
     using TalleTor.Helpers;
-    using TalleTor.DataGridColumns;
-    using TalleTor.Validation;
     using ValdaVio;
     using ErrorEventArgs = System.ComponentModel.ErrorEventArgs;
 

@@ -11,7 +11,6 @@ using System.Windows.Interop;
 using System.Xml.Linq;
 using TalleTor.DataModel;
 using TalleTor;
-using TalleTor.CommonBaseClasses;
 using GarlaRex.Helpers;
 using System.Runtime.CompilerServices;
 using BribeVo;

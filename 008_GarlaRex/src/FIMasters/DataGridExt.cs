@@ -1,6 +1,5 @@
 using GarlaRex.ControlFactory;
 using TalleTor.DataModel;
-using TalleTor.DataModelLib;
 using System;
 using System.Collections.Generic;
 using System.Data;

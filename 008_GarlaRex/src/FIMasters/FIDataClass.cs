@@ -8,7 +8,6 @@ using System.Windows.Documents;
 using GarlaRex.FUIData;
 using GarlaRex.ControlFactory;
 using TalleTor;
-using TalleTor.WCFHelpers;
 using TalleTor.DataModel;
 using TalleTor.Constants;
 

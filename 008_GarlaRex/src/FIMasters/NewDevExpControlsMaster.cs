@@ -1,7 +1,6 @@
 using DevExpress.Xpf.Core;
 using GarlaRex.Helpers;
 using TalleTor.DataModel;
-using TalleTor.DataModelLib;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -19,7 +19,6 @@ using TalleTor;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Constants;
-using TalleTor.QueryRef;
 using GarlaRex.ControlFactory;
 using ValdaVio.LandevelReport.XtraReportViewer;
 using DevExpress.Xpf.Grid.LookUp;

@@ -22,11 +22,7 @@ namespace GarlaRex.Helpers
     using DevExpress.Data.Filtering;
     using DevExpress.Xpf.Editors.Helpers;
     using TalleTor.FusilEnums;
-    using TalleTor.NumberConversion;
-    using TalleTor.xmlCommon.xsd;
-    using TalleTor.SessionClasses;
     using IxneTor.Common;
-    using TalleTor.ModuleSettings;
 
     using Res = GarlaRex.FusilResources.UserControlFactoryTransResource;
     using System.Windows.Controls.Primitives;

@@ -3,8 +3,6 @@ using DevExpress.Xpf.Charts;
 using GarlaRex.ControlFactory;
 using BrivaVio;
 using TalleTor.Constants;
-using TalleTor.ControlHelper;
-using TalleTor.EnumControls;
 using TalleTor.Helpers;
 using System;
 using System.Collections.Generic;

@@ -13,7 +13,6 @@ using System.Windows.Data;
 using TalleTor.Constants;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
-using TalleTor.Enums;
 using System.IO;
 using System.Net.Http;
 using System.Net.Http.Headers;

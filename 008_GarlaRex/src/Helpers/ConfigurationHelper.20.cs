@@ -15,7 +15,6 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using TalleTor.ExportHelpers;
 using IxneTor.Print;
 using TalleTor.LandevelEnums;
 using System.Windows.Data;

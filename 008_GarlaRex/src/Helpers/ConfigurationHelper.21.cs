@@ -12,7 +12,6 @@ using System.Reflection;
 using System.Windows.Input;
 using TalleTor.LandevelEnums;
 using System.Collections;
-using TalleTor.DAL;
 using DevExpress.Xpf.Editors.Filtering;
 using DevExpress.Data.Filtering.Serializing;
 using DevExpress.Data.Filtering;

@@ -1,8 +1,6 @@
 using TalleTor.Constants;
-using TalleTor.Enums;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
-using TalleTor.Logic;
 using System;
 using System.Collections.Generic;
 using System.Linq;

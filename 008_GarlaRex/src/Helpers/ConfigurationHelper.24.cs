@@ -3,17 +3,9 @@ using DevExpress.Xpf.Grid;
 using GarlaRex.Controls;
 using GarlaRex.Model;
 using GarlaRex.UserControlViews;
-using TalleTor.Access.Common;
-using TalleTor.Access.Transaction;
-using TalleTor.Access.Unit;
-using TalleTor.ApplicationObjects;
 using TalleTor.Constants;
-using TalleTor.CoreObjects;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
-using TalleTor.LandevelException;
-using TalleTor.HelperObjects;
-using TalleTor.ReportObjects;
 using ProductionModule.Account;
 using System;
 using System.Collections.Generic;
@@ -25,7 +17,6 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Threading;
 using System.Windows.Input;
-using TalleTor.UnitObject;
 
 namespace GarlaRex.Helpers
 {

@@ -1,7 +1,6 @@
 using DevExpress.Xpf.Grid;
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using TalleTor.ViewModel;
 using System;
 using System.Xml.Linq;
 using System.Collections;

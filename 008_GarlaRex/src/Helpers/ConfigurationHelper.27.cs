@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using TalleTor.LandevelEnums;
-using TalleTor.Repositories;
 using System.Windows;
 
 namespace GarlaRex.Helpers

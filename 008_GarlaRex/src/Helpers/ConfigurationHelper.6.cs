@@ -12,7 +12,6 @@ using System.Xml.Linq;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.DataModel;
-using TalleTor.ScriptHelpers;
 using TalleTor.LandevelEnums;
 using ViewModelClassLib.ViewModelClasses;
 using PrintClassLib.Helpers;

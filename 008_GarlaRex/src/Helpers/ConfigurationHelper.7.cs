@@ -14,7 +14,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
-using TalleTor.List;
 using ValdaVio.Features;
 using ValdaVio.Template.Format1;
 using DevExpress.Data.Access;

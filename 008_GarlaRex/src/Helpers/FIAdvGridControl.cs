@@ -13,7 +13,6 @@ using GarlaRex.ControlFactory;
 using GarlaRex.Rules;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.Enums;
 using TalleTor.LandevelEnums;
 using BrivaVio.AppSettings;
 using System.Data;

@@ -5,7 +5,6 @@ using System.Windows;
 using GarlaRex.Interface;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.FusilDesigner;
 using TalleTor.Helpers;
 using System.Windows.Controls;
 using TalleTor;

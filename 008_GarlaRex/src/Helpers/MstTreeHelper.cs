@@ -76,7 +76,7 @@ namespace GarlaRex.Helpers
     #region MVHelper
     public class MVHelper
     {
-        public PrivoLia.ManualVoucherNoData ManualVoucherProcess(TalleTor.Constants.FusilMenuItemData fmData, string vs,int vno)
+        public PrivoLia.ManualVoucherNoData ManualVoucherProcess(TalleTor.Constants.LandevelMenuItemData fmData, string vs,int vno)
         {
             ManualVoucherUC mv = new ManualVoucherUC("Manual Voucher", fmData, vs, vno);
             // ShowDialog blocks until the window closes, so _data is read only after the user has

@@ -1,7 +1,6 @@
 using GarlaRex.ControlFactory;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.DataModel.SalesDelivery;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using System;

@@ -10,7 +10,6 @@ using System.Windows.Input;
 using GarlaRex.FIMasters;
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using TalleTor.Models;
 using GarlaRex.Helpers;
 
 namespace GarlaRex.Rules

@@ -1,9 +1,7 @@
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using TalleTor;
-using TalleTor.Code_Helpers;
 using TalleTor.Constants;
-using TalleTor.DataAccessObject;
 using TalleTor.Helpers;
 using System;
 using System.Collections.Generic;

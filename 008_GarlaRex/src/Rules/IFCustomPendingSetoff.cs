@@ -2,7 +2,6 @@ using BrivaVio;
 using BrivaVio.Models;
 using BrivaVio.Services;
 using TalleTor;
-using TalleTor.DependencyObjectHelpers;
 using System.Linq.Expressions;
 
 namespace GarlaRex.Rules

@@ -8,7 +8,6 @@ using GarlaRex.ControlFactory;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.LandevelReader;
 using System.Xml.Linq;
 using System.Windows.Data;
 using DevExpress.Xpf.Editors;

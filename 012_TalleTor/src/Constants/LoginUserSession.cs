@@ -7,6 +7,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
 using System.Xml.Linq;
+using TalleTor.LandevelEnums;
 
 namespace TalleTor.Constants
 {

@@ -1,5 +1,4 @@
 using BrivaVio;
-using TalleTor.PseudoObjects;
 using System;
 
 namespace TalleTor.DataModel

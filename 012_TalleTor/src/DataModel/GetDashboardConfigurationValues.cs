@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Xml.Linq;
+using TalleTor.LandevelEnums;
 
 namespace TalleTor.DataModel
 {

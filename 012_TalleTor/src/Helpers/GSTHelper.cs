@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using TalleTor.FusilEnums;
 using TalleTor.DataModel;
+using TalleTor.LandevelEnums;
 namespace TalleTor.Helpers
 {
     public class GSTHelper

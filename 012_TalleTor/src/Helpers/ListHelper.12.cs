@@ -8,9 +8,9 @@ using System.Windows.Controls;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using Newtonsoft.Json.Linq;
-using TalleTor.JsonModel;
 using BrivaVio;
-using static TalleTor.FusilEnums;
+using TalleTor.LandevelEnums;
+using TalleTor.FusilEnums;
 
 namespace TalleTor.Helpers
 {

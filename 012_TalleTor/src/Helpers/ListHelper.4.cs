@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Xml.Linq;
 using System.Net.NetworkInformation;
 using BrivaVio.DataModel;
-using TalleTor.Exceptions;
 using System.Windows;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.DataContract;
 using System.Net.Http;
 using Newtonsoft.Json;
 

@@ -2,7 +2,6 @@ using BrivaVio.LandevelEnum;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
-using TalleTor.UIHelpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;

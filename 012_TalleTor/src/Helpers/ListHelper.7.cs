@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Xml.Linq;
+using TalleTor.LandevelEnums;
 
 namespace TalleTor.Helpers
 {

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
 using System.Xml.Linq;
+using TalleTor.LandevelEnums;
 
 namespace TalleTor.Helpers
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Xml.Linq;
 using TalleTor.Constants;
 using System.Windows;
-using TalleTor.Models;
 using TalleTor.LandevelEnums;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using System.Windows;
+using TalleTor.LandevelEnums;
 
 namespace TalleTor.Helpers
 {

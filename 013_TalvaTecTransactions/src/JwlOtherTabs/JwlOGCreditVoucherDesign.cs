@@ -13,7 +13,6 @@ using GarlaRex.Rules;
 using GarlaRex.ControlFactory;
 using TalleTor;
 using TalleTor.DataModel;
-using TalleTor.DbModel;
 using TalleTor.Helpers;
 
 using System.Windows;

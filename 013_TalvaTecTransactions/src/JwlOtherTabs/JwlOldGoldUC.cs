@@ -13,7 +13,6 @@ using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.Tool;
 using ZendaVan.BriroRen.TransHelper;
 using TalleTor.Constants;
-using ZendaVan.BriroRen.TGetSqlHelpers;
 using GarlaRex.ControlFactory;
 using GarlaRex.Rules;
 using GarlaRex.Helpers;

@@ -6,12 +6,10 @@ using GarlaRex.ControlFactory;
 using ZendaVan.LandevelDesigner;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.Tool;
-using ZendaVan.BriroRen.Trans;
 using GarlaRex.Rules;
 using GarlaRex.Helpers;
 using TalvaTec.Transactions.InfinityJwlColumns;
 using TalleTor.Constants;
-using ZendaVan.BriroRen.TGetSqlHelpers;
 using BribeVo.BarcodePrint;
 
 

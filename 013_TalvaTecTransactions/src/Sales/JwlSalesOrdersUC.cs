@@ -11,24 +11,16 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelDesigner;
 using TalleTor.Helpers;
-using TalleTor.Extensions;
 using TalleTor;
 using System.Windows.Media.Animation;
 using GarlaRex.Converters;
 using GarlaRex.ViewModel;
 using GarlaRex;
 using ZendaVan.Others;
-using ZendaVan.TransMaster.ViewModel;
 using ZendaVan.BriroRen.Helpers;
-using TalleTor.BarcodeLbl;
-using ZendaVan.TransMaster;
 using ZendaVan.LandevelDesigner;
-using TalleTor.PickListHelper;
 using BribeVo.Helpers;
-using ZendaVan.NotificationAdhoc;
 using TalleTor.LandevelEnums;
-using TalleTor.Print;
-using TalleTor.Dtos;
 using ZendaVan.BriroRen;
 
 namespace TalvaTec.Transactions.Sales

@@ -14,7 +14,6 @@ using ZendaVan.LandevelDesigner;
 using ZendaVan.Others;
 using ZendaVan.BriroRen;
 using ZendaVan.BriroRen.Helpers;
-using ZendaVan.TransMaster;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,7 +1,5 @@
 using GarlaRex.ControlFactory;
-using TalleTor.LandevelConstants;
 using TalleTor.Helpers;
-using TalleTor.WCFConnection;
 using CyviRex.CommonScreens.ChildScreens;
 using RalbeFen.Dashboard;
 using RalbeFen.Helpers;

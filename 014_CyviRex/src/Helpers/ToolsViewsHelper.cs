@@ -1,6 +1,5 @@
 using GarlaRex.ControlFactory;
 using TalleTor.Constants;
-using TalleTor.LandevelConstants;
 using System.Windows.Controls;
 
 namespace CyviRex.Helpers

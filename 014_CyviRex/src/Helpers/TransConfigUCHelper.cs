@@ -1,5 +1,4 @@
 using GarlaRex.ControlFactory;
-using TalleTor.LandevelConstants;
 using System.Windows.Controls;
 
 namespace CyviRex.Helpers

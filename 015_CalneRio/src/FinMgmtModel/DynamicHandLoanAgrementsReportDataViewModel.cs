@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime;
 using System.Xml.Linq;
-using TalleTor.Common;
 using TalleTor.Helpers;
 using System.Reflection;
 

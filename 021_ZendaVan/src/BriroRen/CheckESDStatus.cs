@@ -5,7 +5,6 @@ using System.Linq;
 using ZendaVan.BriroRen.Helpers;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.FusilDesigner;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor.FusilEnums;

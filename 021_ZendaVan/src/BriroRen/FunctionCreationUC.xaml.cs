@@ -10,7 +10,6 @@ using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.TransHelper;
 using TalleTor.DataModel;
 using ZendaVan.BriroRen.Tool;
-using ZendaVan.BriroRen.UserControlHelper;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using Newtonsoft.Json;

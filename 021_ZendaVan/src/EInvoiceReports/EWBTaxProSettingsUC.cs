@@ -22,8 +22,6 @@ using TalleTor.Constants;
 using GarlaRex.ControlFactory;
 
 using ZendaVan.LandevelDesigner;
-using ZendaVan.LandevelPrinters;
-using ZendaVan.LandevelOperators;
 using ZendaVan.BriroRen.Helpers;
 using GarlaRex;
 

@@ -2,7 +2,6 @@ using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor.DataModel;
-using TalleTor.FusilDesigner;
 using TalleTor.FusilEnums;
 using ZendaVan.BriroRen.Helpers;
 using System;

@@ -3,7 +3,6 @@ using GarlaRex.Helpers;
 using GarlaRex.Masters;
 using GarlaRex.Rules;
 using TalleTor.Constants;
-using TalleTor.FusilDesigner;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;

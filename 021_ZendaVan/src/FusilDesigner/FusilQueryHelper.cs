@@ -2,7 +2,6 @@ using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.FusilDesigner;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using ZendaVan.BriroRen.Helpers;

@@ -6,7 +6,6 @@ using GarlaRex.UserReports;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.FusilDesigner;
 using TalleTor.Helpers;
 using ZendaVan.BriroRen;
 using ZendaVan.BriroRen.Helpers;

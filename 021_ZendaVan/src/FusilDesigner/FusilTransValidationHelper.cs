@@ -3,7 +3,6 @@ using GarlaRex.Rules;
 using BrivaVio;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.FusilDesigner;
 using System.Linq;
 using System.Collections.Generic;
 using System;

@@ -17,7 +17,6 @@ using FensaLia.FusilGSPSupport;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.FusilDesigner;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 

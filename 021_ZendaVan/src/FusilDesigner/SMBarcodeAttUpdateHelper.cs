@@ -1,15 +1,10 @@
 using GarlaRex.Fusil_Queries;
 using GarlaRex.UserReports;
-using TalleTor.AppEnums;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.Data_Access;
-using TalleTor.FusilAppHelpers;
 using TalleTor.FusilEnums;
-using ZendaVan.NonFusilControl;
 using ZendaVan.BriroRen;
 using ZendaVan.BriroRen.Helpers;
-using ZendaVan.BriroRen.Helpers.Query;
 using System.Collections.Generic;
 using System.Windows;
 namespace ZendaVan.FusilDesigner

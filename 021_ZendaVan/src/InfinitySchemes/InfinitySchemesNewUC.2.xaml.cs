@@ -10,7 +10,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using TalleTor.Common;
 using TalleTor.LandevelEnums;
 using System.Xml.Linq;
 

@@ -3,7 +3,6 @@ using TalleTor.Constants;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using ZendaVan.Configuration;
-using ZendaVan.InfinitySchemes.SchemesSubwindows;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,10 +1,7 @@
 using GarlaRex;
-using TalleTor.BizBase;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.Models;
-using TalleTor.ValidateHelper;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,7 +3,6 @@ using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using BrivaVio.CF;
 using TalleTor;
-using TalleTor.AppCore;
 using System;
 using System.Collections.Generic;
 using System.Linq;

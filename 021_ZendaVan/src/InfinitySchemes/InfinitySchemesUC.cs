@@ -3,7 +3,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.Models;
 
 
 namespace ZendaVan.InfinitySchemes

@@ -4,8 +4,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.Models;
-using TalleTor.Wrapper;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -12,13 +12,9 @@ using TalleTor.Constants;
 using System.Windows.Threading;
 using TalleTor.Helpers;
 using BrivaVio.Helpers;
-using ZendaVan.MastersAndTransactions.Helpers;
 using ValdaVio;
-using ZendaVan.BriroRen.Filters;
-using TalleTor.EnumHelpers;
 using System.Windows.Interop;
 using ZendaVan.LandevelDesigner;
-using ZendaVan.BriroRen.Configurations;
 using ZendaVan.BriroRen.Models;
 
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.CommonFTools;
 using TalleTor.LandevelDesigner;
 using TalleTor.LandevelEnums;
 using GarlaRex.Rules;

@@ -12,7 +12,6 @@ using GarlaRex.Rules;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.TransHelper;
 using ZendaVan.BriroRen.Tool;
-using ZendaVan.MasterForms;
 
 using System.Windows;
 using System.Windows.Controls;

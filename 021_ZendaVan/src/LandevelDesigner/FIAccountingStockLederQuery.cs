@@ -1,7 +1,5 @@
 using GarlaRex.Helpers;
 using TalleTor.LandevelEnums;
-using TalleTor.LandevelHelperModels;
-using TalleTor.SQLHelpers;
 using ZendaVan.BriroRen.Helpers;
 using System;
 using System.Collections.Generic;

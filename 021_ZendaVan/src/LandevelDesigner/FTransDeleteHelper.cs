@@ -8,7 +8,6 @@ using TalleTor.DataModel;
 using TalleTor.LandevelDesigner;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.YearDataModel;
 using ZendaVan.BriroRen.Helpers;
 using System;
 using System.Collections.Generic;

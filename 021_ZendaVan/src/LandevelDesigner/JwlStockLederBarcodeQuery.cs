@@ -4,8 +4,6 @@ using TalleTor.Constants;
 using TalleTor.LandevelDesigner;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using ZendaVan.LedgerAccounts;
-using ZendaVan.BriroRen.Constants;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.TransHelper;
 using System;

@@ -4,7 +4,6 @@ using GarlaRex.Rules;
 using TalleTor.DataModel;
 using TalleTor.LandevelDesigner;
 using TalleTor.Helpers;
-using TalleTor.RuleService;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.Import;
 using Newtonsoft.Json;

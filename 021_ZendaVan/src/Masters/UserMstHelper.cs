@@ -8,10 +8,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.Constants;
 using System.Data;
 using TalleTor.Helpers;
-using TalleTor.DataModel.Transaction;
-using TalleTor.Helpers.UIHelpers;
-using TalleTor.Helpers.ControlsHelpers;
-using TalleTor.Helpers.CommonHelpers;
 
 using ZendaVan.BriroRen.Helpers;
 namespace ZendaVan.Masters

@@ -3,7 +3,6 @@ using System.Linq;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
-using TalleTor.FusilDesigner;
 using TalleTor.FusilEnums;
 using ZendaVan.FusilDesigner;
 using ZendaVan.BriroRen.Helpers;

@@ -20,7 +20,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
-using TalleTor.Logs;
 
 namespace ZendaVan.Security
 {

@@ -10,7 +10,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Effects;
 using System.Xml.Linq;
-using ZendaVan.Configs;
 using TalleTor.FusilEnums;
 using GarlaRex.Helpers;
 using TalleTor.Constants;
@@ -19,8 +18,6 @@ using DataModel = TalleTor.DataModel;
 using GarlaRex.MiscHelpers;
 using TalleTor.Helpers;
 using GarlaRex;
-using TalleTor.BusinessModels;
-using TalleTor.Common;
 using System.Net.NetworkInformation;
 
 namespace ZendaVan.Security {

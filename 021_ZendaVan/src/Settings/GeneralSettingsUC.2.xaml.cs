@@ -4,10 +4,6 @@ using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.Services;
-using TalleTor.SQLQueriesServices;
-using ZendaVan.CommonUC;
-using ZendaVan.POS;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -16,7 +12,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using MD = PrivoLia.GeneralSettingsRoundoffSettingsData;
-using TalleTor.CommonMethods;
 using TalleTor.LandevelEnums;
 using GarlaRex.UC;
 #endregion

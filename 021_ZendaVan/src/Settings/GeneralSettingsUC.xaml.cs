@@ -8,7 +8,6 @@ using System.Xml.Linq;
 
 using GarlaRex;
 using GarlaRex.Helpers;
-using TalleTor.Globals;
 using TalleTor.Helpers;
 using GarlaRex.ControlFactory;
 

@@ -14,7 +14,6 @@ using TalleTor.DataModel;
 using TalleTor.Helpers;
 using System.Xml.Linq;
 using System.Windows.Documents;
-using TalleTor.Helpers.MasterSaving;
 
 namespace ZendaVan.Settings
 {

@@ -1,5 +1,4 @@
 using TalleTor.Helpers;
-using ZendaVan.Masters.MyApp;
 using System;
 using System.Collections.Generic;
 using System.Data;

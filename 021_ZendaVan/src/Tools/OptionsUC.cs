@@ -1,6 +1,5 @@
 using GarlaRex.WindowFactory;
 using TalleTor.LandevelEnums;
-using ZendaVan.BriroRen.Base.FRules;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.Views;
 using System;

@@ -7,7 +7,6 @@ using System.Windows;
 using GarlaRex.Helpers;
 using TalleTor.LandevelEnums;
 using GarlaRex.ControlFactory;
-using TalleTor.Templates;
 using TalleTor.Constants;
 using TalleTor.Rules;
 using ZendaVan.BriroRen.Helpers;

@@ -6,7 +6,6 @@ using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using ZendaVan.BriroRen.Helpers;
-using ZendaVan.BriroRen.Services;
 using ZendaVan.BriroRen.TransHelper;
 using ZendaVan.BriroRen.Views;
 using System;

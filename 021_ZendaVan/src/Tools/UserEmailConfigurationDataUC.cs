@@ -4,8 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using TalleTor.ComponentsProps;
-using TalleTor.Enums;
 using BrivaVio.ImportCsvImplementation;
 using BrivaVio;
 using System.Data;

@@ -4,7 +4,6 @@ using GarlaRex.Rules;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.LandevelDesigner;
-using TalleTor.LandevelDesignerModels;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using ZendaVan.BriroRen.Helpers;

@@ -2,7 +2,6 @@ using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor.Constants;
 using TalleTor.LandevelDesigner;
-using TalleTor.LandevelDesignerModels;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using ZendaVan.BriroRen.Helpers;

@@ -8,7 +8,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.Parameters;
 using TalleTor.Rules;
 using RalbeFen.Tools;
 using System;

@@ -9,7 +9,6 @@ using BrivaVio;
 using FenlaTra;
 using ValdaVio.Module;
 using DevExpress.Xpf.Core;
-using TalleTor.MasterList;
 using TalleTor;
 using TalleTor.Rules;
 using ValdaVio.AutoModule;

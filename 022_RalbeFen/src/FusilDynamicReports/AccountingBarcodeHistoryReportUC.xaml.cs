@@ -19,7 +19,6 @@ using System.Windows.Controls;
 using System.Xml.Linq;
 using DevExpress.Xpf.Printing;
 using DevExpress.XtraPrinting;
-using TalleTor.Print;
 using GarlaRex;
 
 namespace RalbeFen.FusilDynamicReports

@@ -29,7 +29,7 @@ namespace RalbeFen.FusilDynamicReports
     {
         #region "Varibales"
 
-        private TalleTor.Constants.FusilMenuItemData _fmData;
+        private TalleTor.Constants.LandevelMenuItemData _fmData;
         private int _menuItemId;
         SMDayEndReportViewModel _viewModel;
         string type = string.Empty;
@@ -51,7 +51,7 @@ namespace RalbeFen.FusilDynamicReports
         #endregion "Varibales"
         #region "Constructor"
 
-        public DayEndReportUC(TalleTor.Constants.FusilMenuItemData fmData)
+        public DayEndReportUC(TalleTor.Constants.LandevelMenuItemData fmData)
         {
             this.InitializeComponent();
             this.InitializeComponent();

@@ -4,7 +4,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
-using TalleTor.MessageProcessor;
 using TalleTor.Rules;
 using RalbeFen.Helpers;
 using System;

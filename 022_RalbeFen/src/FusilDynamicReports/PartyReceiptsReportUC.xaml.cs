@@ -16,7 +16,6 @@ using GarlaRex.Helpers;
 using PrivoLia;
 using ValdaVio;
 using RalbeFen.Helpers;
-using ZendaVan.Constants;
 using ZendaVan.DataModel;
 using DevExpress.Export;
 using GarlaRex;

@@ -14,7 +14,6 @@ using RalbeFen.Helpers;
 
 using PrivoLia;
 using PrivoLia.Constants;
-using PrivoLia.MasterData;
 
 using BrivaVio;
 using BrivaVio.StubData;
@@ -26,9 +25,6 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 
 using ZendaVan;
-using ZendaVan.EntityMapings;
-using ZendaVan.EntityMapings.AutoServiceModule;
-using ZendaVan.Executers;
 
 using System.Xml.Linq;
 using GarlaRex.Helpers;

@@ -17,7 +17,6 @@ using TalleTor.Helpers;
 using System.Xml.Linq;
 using TalleTor.Rules;
 using ValdaVio;
-using TalleTor.Models;
 using PrivoLia.ProductionModels;
 
 namespace RalbeFen.FusilDynamicReports

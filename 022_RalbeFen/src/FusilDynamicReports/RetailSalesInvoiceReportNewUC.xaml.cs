@@ -11,7 +11,6 @@ using BrivaVio.DAL;
 using BrivaVio.RetailDAL;
 using TalleTor;
 using TalleTor.Constants;
-using TalleTor.CommonHelpers;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.Rules;

@@ -10,7 +10,6 @@ using System.Windows.Input;
 using GarlaRex.ControlFactory;
 using TalleTor.Constants;
 using TalleTor.Rules;
-using TalleTor.Masters;
 using System.Data;
 using GarlaRex.Helpers;
 using TalleTor.Helpers;

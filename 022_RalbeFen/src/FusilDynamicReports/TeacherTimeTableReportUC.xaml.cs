@@ -30,7 +30,7 @@ namespace RalbeFen.FusilDynamicReports
     /// </summary>
     public partial class TeacherTimeTableReportUC : UserControl, IReport
     {
-        TalleTor.Constants.FusilMenuItemData _fmData;
+        TalleTor.Constants.LandevelMenuItemData _fmData;
         int _menuItemId;
         EduMgmtSchedulingViewModel _viewModel;
         Dictionary<string, string> filterDict;
@@ -44,7 +44,7 @@ namespace RalbeFen.FusilDynamicReports
         MSGHelper msh;
         List<XElement> noofPeriodsXeleList;
         public int ReportID { get; set; }
-        public TeacherTimeTableReportUC(TalleTor.Constants.FusilMenuItemData fmData)
+        public TeacherTimeTableReportUC(TalleTor.Constants.LandevelMenuItemData fmData)
         {
             InitializeComponent();
             _fmData = fmData;

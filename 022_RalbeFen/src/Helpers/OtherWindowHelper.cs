@@ -2,7 +2,6 @@ using GarlaRex;
 using GarlaRex.CSF;
 using FensaLia.DataContracts;
 using TalleTor.Constants;
-using TalleTor.DataContracts;
 using TalleTor.DataModel;
 using FenlaTra.DataAccess;
 using FenlaTra.Urpi;
@@ -17,7 +16,7 @@ namespace RalbeFen.Helpers
 {
     public class OtherWindowHelper
     {
-        public bool ProductUCWindow(TalleTor.Constants.FusilMenuItemData fmData, long mstId)
+        public bool ProductUCWindow(TalleTor.Constants.LandevelMenuItemData fmData, long mstId)
         {
             ProductCreationUC productUC = new ProductCreationUC(fmData);
             TalleTor.DataModel.UserRightsTransactionsData urData = GetUserRightsData(fmData.MenuItemId);

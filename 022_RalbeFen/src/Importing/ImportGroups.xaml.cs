@@ -4,7 +4,6 @@ using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.Enums;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;

@@ -6,7 +6,6 @@ using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.Constants;
-using TalleTor.Converters;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;

@@ -14,7 +14,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.ObjectModel;
 using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen.Helpers;

@@ -7,7 +7,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.QueryHelpers;
 using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen.Helpers;

@@ -1,7 +1,6 @@
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Rules;
-using PrivoLia.HelperModel;
 using System;
 using System.Windows;
 using System.Windows.Controls;

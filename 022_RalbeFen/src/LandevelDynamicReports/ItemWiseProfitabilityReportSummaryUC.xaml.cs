@@ -15,16 +15,13 @@ using System.Windows.Controls;
 using DevExpress.Xpf.Grid;
 using System.Xml.Linq;
 using DevExpress.XtraPrinting;
-using TalleTor.Tools.Helpers;
 using System.Windows.Input;
 using TalleTor.Helpers;
 using TalleTor;
 using DevExpress.XtraPrinting.Preview;
 using DevExpress.Xpf.Editors.Menu;
-using TalleTor.Tools.LandevelForms;
 using DevExpress.Xpf.LayoutControl;
 using System.Reflection;
-using TalleTor.Tools.ChartViewer;
 using Landevel.Tools.Helpers;
 using Tools.Base.Helpers;
 

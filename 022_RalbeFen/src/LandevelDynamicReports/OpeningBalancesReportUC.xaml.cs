@@ -8,7 +8,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using TalleTor.SyncHelperLib;
 using ValdaVio;
 using RalbeFen.Helpers;
 using RalbeFen.Transactions;

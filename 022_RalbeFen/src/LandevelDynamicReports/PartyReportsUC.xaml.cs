@@ -1,13 +1,11 @@
 using PrivoLia;
 using FensaLia;
 using TalleTor;
-using TalleTor.AppCache;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using TalleTor.Validations;
 using ValdaVio;
 using System;
 using System.Collections.Generic;

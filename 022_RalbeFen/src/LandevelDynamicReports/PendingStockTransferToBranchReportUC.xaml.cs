@@ -8,7 +8,6 @@ using FensaLia;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.Entity.ReportsModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;

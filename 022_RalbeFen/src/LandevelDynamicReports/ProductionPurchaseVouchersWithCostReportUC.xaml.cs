@@ -10,24 +10,18 @@ using System.Text.RegularExpressions;
 using TalleTor.Constants;
 using TalleTor.Rules;
 using TalleTor.Helpers;
-using TalleTor.VoucherClasses.Purchase;
 using RalbeFen.DynamicUtilityForms;
 using TalleTor.LandevelEnums;
-using PrivoLia.Utility_Classes.Purchase;
-using PrivoLia.Utility_ViewModels.Purchase;
 using GarlaRex;
 using GarlaRex.Helpers;
 using System.Data;
 using GarlaRex.ControlFactory;
 using RalbeFen.Helpers;
-using TalleTor.Messages;
 using TalleTor.DataModel;
 using GarlaRex.Tools;
 using ValdaVio;
 using ValdaVio.PrintModels;
-using TalleTor.Security;
 using FenlaTra.ViewModels;
-using PrivoLia.SettingsModels.Header;
 using PrivoLia.ProductionModels;
 
 namespace RalbeFen.LandevelDynamicReports

@@ -22,7 +22,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Input;
-using ZendaVan.ConfigureSettingsHelpers;
 using FenlaTra.SyncHelpers;
 using FenlaTra.RestSync.DataFetching;
 using FenlaTra.RestSync.DataSubmitting;

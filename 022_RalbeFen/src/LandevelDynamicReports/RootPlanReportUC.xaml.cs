@@ -4,7 +4,6 @@ using GarlaRex;
 using GarlaRex.Helpers;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.LandevelDynamicReports.Sales.Rules;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using RalbeFen.Helpers;

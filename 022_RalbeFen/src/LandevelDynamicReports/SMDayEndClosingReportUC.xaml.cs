@@ -2,8 +2,6 @@ using DevExpress.Xpf.Core.ConditionalFormatting;
 using DevExpress.Xpf.Grid;
 using PrivoLia;
 using PrivoLia.Constants;
-using PrivoLia.DataModel;
-using PrivoLia.LandevelEnums;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;

@@ -6,7 +6,6 @@ using LandevelDashBoardReports.Helpers;
 using LandevelExport.SpreadsheetHelpers;
 using TalleTor;
 using TalleTor.Constants;
-using TalleTor.Comparer;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;

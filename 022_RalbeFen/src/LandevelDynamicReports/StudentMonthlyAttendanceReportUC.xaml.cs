@@ -9,7 +9,6 @@ using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using TalleTor.ViewModal;
 using ValdaVio.Helpers;
 using RalbeFen.Helpers;
 using System;

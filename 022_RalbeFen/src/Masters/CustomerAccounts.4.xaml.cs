@@ -4,7 +4,6 @@ using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.Constants;
-using TalleTor.DataConfiguration.ViewModels;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;

@@ -6,8 +6,6 @@ using System.Windows.Input;
 using System.Windows.Controls;
 using TalleTor;
 using TalleTor.FusilEnums;
-using TalleTor.Entities;
-using TalleTor.Masters;
 using TalleTor.Rules;
 using RalbeFen.Masters.Selectors;
 using DevExpress.Xpf.Grid;

@@ -12,7 +12,6 @@ using LandevelDataContext.DataContext.Extended.InventoryMstExModels;
 using LandevelDataContext.DataContext.InventoryMst.ViewModels;
 using TalleTor;
 using TalleTor.Helpers;
-using TalleTor.Interfaces;
 using TalleTor.Rules;
 using RalbeFen.ControlFactory;
 using RalbeFen.SecurityAndPreferencesForms;

@@ -5,11 +5,9 @@ using GarlaRex.Helpers;
 
 using TalleTor;
 using TalleTor.Constants;
-using TalleTor.Controls;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.Masters;
 using TalleTor.Rules;
 
 using RalbeFen.ControlFactory;

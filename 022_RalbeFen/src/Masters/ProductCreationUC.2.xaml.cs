@@ -7,7 +7,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using ZendaVan.AddressUtility;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

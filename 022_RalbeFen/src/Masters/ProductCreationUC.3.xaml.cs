@@ -4,7 +4,6 @@ using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using GarlaRex.Transactions.SerivceCenter;
 using TalleTor.Constants;
-using TalleTor.ControlHelper;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;

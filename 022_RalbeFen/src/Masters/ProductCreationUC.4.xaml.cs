@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using PrivoLia;
 using RalbeFen.UserControls;
-using TalleTor.Helpers.LogHelper;
 
 namespace RalbeFen.Masters
 {

@@ -2,8 +2,6 @@ using System;
 using System.Linq.Expressions;
 using TalleTor;
 using TalleTor.FusilEnums;
-using TalleTor.Entities;
-using TalleTor.Masters;
 using TalleTor.Rules;
 using DevExpress.Xpf.Grid;
 

@@ -15,7 +15,6 @@ using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using TalleTor.ValidationRules;
 
 using PrivoLia;
 

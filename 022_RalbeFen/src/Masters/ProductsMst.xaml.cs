@@ -23,7 +23,6 @@ using System.Text.RegularExpressions;
 using System.Windows.Media.Effects;
 using RalbeFen.NonVisualComponents;
 using FensaLia;
-using TalleTor.Utilities;
 
 
 namespace RalbeFen.Masters

@@ -9,7 +9,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using GarlaRex;
-using TalleTor.Security;
 using TalleTor.Rules;
 using FenlaTra.Controllers;
 using FenlaTra.SyncSync;

@@ -3,8 +3,6 @@ using System.Linq.Expressions;
 using System.Windows.Controls;
 using TalleTor;
 using TalleTor.FusilEnums;
-using TalleTor.Entities;
-using TalleTor.Masters;
 using TalleTor.Rules;
 using DevExpress.Xpf.Grid;
 

@@ -1,10 +1,7 @@
-using PrivoLia.Base;
-using PrivoLia.DataAccess;
 using GarlaRex;
 using BrivaVio.DataBase;
 using BrivaVio.DataBase.FnSpecific;
 using TalleTor;
-using TalleTor.Interface;
 using ValdaVio.DataSet;
 using ZendaVan;
 using RalbeFen.ControlTemplates;

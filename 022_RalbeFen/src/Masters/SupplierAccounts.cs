@@ -4,8 +4,6 @@ using LandevelModels;
 using LandevelGSPCore;
 using TalleTor;
 using PrivoLia;
-using TalleTor.Enums;
-using TalleTor.FileUtils;
 
 namespace RalbeFen.Masters
 {

@@ -1,12 +1,9 @@
 using PrivoLia.MastersModel;
-using PrivoLia.MastersValidation;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using TalleTor.Constants;
-using TalleTor.Constants.StockPosting;
 using TalleTor.DataModel;
-using TalleTor.Extensions;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;

@@ -6,7 +6,6 @@ using GarlaRex.ValidationLogic;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
-using TalleTor.LinqToXML;
 using TalleTor.Rules;
 using RalbeFen.ControlFactory.MstTreeViewItems;
 using RalbeFen.MstData.TreeViewMstData;

@@ -1,9 +1,7 @@
 using LandevelCommonBOLib;
 using PrivoLia;
-using PrivoLia.Extensions;
 using LandevelCommonBOLib.Masters;
 using LandevelCommonBOLib.Utilities.BE;
-using TalleTor.BusinessLogic;
 using TalleTor.Rules;
 using System.Windows;
 using System.Windows.Controls;

@@ -11,12 +11,10 @@ using TalleTor.LandevelEnums;
 using GarlaRex;
 using GarlaRex.Helpers;
 using PrivoLia;
-using PrivoLia.CommonModels;
 using TalleTor.Rules;
 using PrivoLia.ProductionModels;
 using TalleTor.Helpers;
 using ValdaVio;
-using TalleTor.DataHelpers;
 using RalbeFen.Tools;
 
 namespace RalbeFen.Production

@@ -6,7 +6,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.Notifications;
 using TalleTor.Rules;
 using ValdaVio;
 using ValdaVio.GenericPrint;

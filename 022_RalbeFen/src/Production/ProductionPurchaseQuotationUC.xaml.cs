@@ -1,6 +1,5 @@
 using DevExpress.Xpf.Grid;
 using PrivoLia;
-using PrivoLia.Models;
 using PrivoLia.ProductionModels;
 using GarlaRex;
 using GarlaRex.ControlFactory;

@@ -5,7 +5,6 @@ using DevExpress.Xpf.Grid;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.Entities;
 using RalbeFen.Helpers;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ namespace RalbeFen.Reports
 {
     using DevExpress.Xpf.Grid;
     using PrivoLia;
-    using PrivoLia.BLL;
     using PrivoLia.ReportsModel;
     using GarlaRex;
     using GarlaRex.Controllers;
@@ -25,12 +24,10 @@ namespace RalbeFen.Reports
     using System.Windows.Input;
     using System.Windows.Media;
     using System.Xml.Linq;
-    using TalleTor.Controllers;
     using System.Windows.Data;
     using DevExpress.Xpf.Editors.Settings;
     using DevExpress.Xpf.Grid.Printing;
     using DevExpress.Xpf.Editors;
-    using PrivoLia.AtlanticData;
 
     public partial class FI_BalanceSheetSummaryReportUC : UserControl, IReport
     {

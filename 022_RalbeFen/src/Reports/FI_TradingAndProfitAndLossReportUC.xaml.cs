@@ -1,6 +1,5 @@
 using DevExpress.Xpf.Grid;
 using PrivoLia;
-using PrivoLia.AppGSPModel.ApplyingMechanism;
 using PrivoLia.ReportsModel;
 using GarlaRex;
 using GarlaRex.Helpers;
@@ -9,7 +8,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.LogWriter;
 using TalleTor.Rules;
 using ValdaVio;
 using ValdaVio.PrintMechanism.SourceCreators;

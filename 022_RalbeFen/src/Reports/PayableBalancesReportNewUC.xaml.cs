@@ -6,7 +6,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
-using TalleTor.Interface;
 using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen.Helpers;

@@ -1,5 +1,4 @@
 using DevExpress.Data;
-using PrivoLia.DTO;
 using PrivoLia.ReportsModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;

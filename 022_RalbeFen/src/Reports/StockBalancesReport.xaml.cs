@@ -1,4 +1,3 @@
-using PrivoLia.PrintModel;
 using PrivoLia.ReportsModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;

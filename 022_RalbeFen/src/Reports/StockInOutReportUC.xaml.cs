@@ -9,7 +9,6 @@ using TalleTor.Rules;
 using RalbeFen.Helpers;
 using TalleTor.LandevelEnums;
 using ValdaVio;
-using PrivoLia.DataModels.MasterData;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,7 +17,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Documents;
 using System.Xml.Linq;
-using PrivoLia.DataModels;
 
 namespace RalbeFen.Reports
 {

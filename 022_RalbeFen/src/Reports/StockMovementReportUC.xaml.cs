@@ -11,15 +11,12 @@ using DevExpress.Xpf.Grid;
 using GarlaRex;
 using GarlaRex.Helpers;
 using RalbeFen.Helpers;
-using PrivoLia.HelperModels;
 using PrivoLia.ReportsModel;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.PrintHelper;
 using PrivoLia.Helpers;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
-using TalleTor.Controls;
 using TalleTor.Rules;
 using ValdaVio;
 

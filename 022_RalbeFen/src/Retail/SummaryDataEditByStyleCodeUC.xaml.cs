@@ -15,7 +15,6 @@ using GarlaRex;
 using GarlaRex.ControlFactory;
 using System.Collections.ObjectModel;
 using RalbeFen.Account;
-using PrivoLia.EditableModals;
 
 namespace RalbeFen.Retail
 {

@@ -10,8 +10,6 @@ using DevExpress.Xpf.Core;
 using TalleTor.DataModel;
 using GarlaRex.ControlFactory;
 using TalleTor.Constants;
-using TalleTor.UtilityFunctions;
-using TalleTor.Connection;
 using TalleTor.LandevelEnums;
 using GarlaRex;
 

@@ -7,8 +7,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.Resources;
-using TalleTor.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -5,14 +5,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using FensaLia.CommonGSP;
-using PrivoLia.CommonClass.CommonMethods;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using System.Collections.ObjectModel;
 using System.Xml.Linq;
 using GarlaRex.ControlFactory;
 using TalleTor.Constants;
-using TalleTor.ReqConstants;
 using RalbeFen.MessageBox;
 namespace RalbeFen.Tools
 {

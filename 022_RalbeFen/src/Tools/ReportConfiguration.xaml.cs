@@ -14,7 +14,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
-using TalleTor.ViewModel;
 using ValdaVio;
 using ZendaVan;
 using RalbeFen.Users;

@@ -9,7 +9,6 @@ using GarlaRex.ControlFactory;
 using TalleTor.Helpers;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using ZendaVan.Tools.ProcessData;
 using System.Collections.ObjectModel;
 using System.Windows.Controls;
 using System.Windows;

@@ -5,7 +5,6 @@ using GarlaRex.ErrorHelper;
 using GarlaRex.GridResources;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.Enums;
 using TalleTor.LandevelEnums;
 using LandevelToolsViewModel;
 using System;

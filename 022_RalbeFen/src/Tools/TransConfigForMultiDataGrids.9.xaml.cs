@@ -10,7 +10,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using ZendaVan.Tools;
-using ZendaVan.Tools.Configurations;
 using RalbeFen.Helpers;
 using RalbeFen.Restrictions;
 using Microsoft.Practices.Prism.Events;

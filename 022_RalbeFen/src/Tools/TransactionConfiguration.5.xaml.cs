@@ -10,7 +10,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.ModelData;
 using ZendaVan;
 using RalbeFen.Helpers;
 using RalbeFen.ViewModel.Mst;

@@ -7,7 +7,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
-using TalleTor.InputModels;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

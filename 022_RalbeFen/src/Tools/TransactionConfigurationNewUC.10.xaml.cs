@@ -9,8 +9,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.ListData;
-using ZendaVan.Data.TransactionConfig;
 using System;
 using System.Collections.Generic;
 using System.Linq;

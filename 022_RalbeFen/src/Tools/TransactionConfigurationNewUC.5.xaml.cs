@@ -8,10 +8,6 @@ using TalleTor.DataModel;
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
-using TalleTor.LoggerHelper;
-using TalleTor.Permissions;
-using TalleTor.Tools;
-using TalleTor.ValidationsHelpers;
 using RalbeFen_Collection.Factories.Views.DataConnection;
 using System.Windows.Controls.Primitives;
 using GarlaRex.ControlFactory;
@@ -21,9 +17,6 @@ using GarlaRex.Messages;
 using GarlaRex.Helpers;
 using System.ComponentModel;
 using Fusil.Security;
-using TalleTor.WebAPIHelper;
-using TalleTor.Helpers.JSONConversion.Json;
-using TalleTor.Helpers.JSONConversion;
 
 namespace RalbeFen.Tools
 {

@@ -15,8 +15,6 @@ using GarlaRex.ControlFactory;
 using RalbeFen.Helpers;
 using TalleTor.Constants;
 using PrivoLia;
-using TalleTor.Handlers;
-using TalleTor.Services;
 
 namespace RalbeFen.Tools
 {

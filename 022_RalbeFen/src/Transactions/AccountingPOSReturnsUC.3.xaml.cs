@@ -4,7 +4,6 @@ using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.Constants;
-using TalleTor.Data;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.Rules;

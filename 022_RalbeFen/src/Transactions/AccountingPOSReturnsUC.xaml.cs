@@ -9,7 +9,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.Packages;
 using TalleTor.Rules;
 using FenlaTra.DentalClinic.Model;
 using FenlaTra.DentalClinic.Service;

@@ -1,5 +1,4 @@
 using PrivoLia;
-using PrivoLia.MasterModel;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;

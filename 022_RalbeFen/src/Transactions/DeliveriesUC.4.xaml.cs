@@ -20,9 +20,6 @@ namespace RalbeFen.Transactions
     using System.Windows.Input;
     using System.Xml.Linq;
     using TalleTor.Rules;
-    using PrivoLia.Common;
-    using TalleTor.InventoryModel;
-    using TalleTor.SmallHelpers;
     using GarlaRex.DataGridColumns;
     using LandevelData.TransactionContracts;
     public partial class DeliveriesUC : UserControl, ITransaction, ITransEInv

@@ -18,7 +18,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
-using TalleTor.VATHelperClass;
 using ValdaVio;
 using FenlaTra.Helpers;
 using ZendaVan;

@@ -23,7 +23,6 @@ using GarlaRex.Helpers;
 using GarlaRex.ControlFactory;
 using RalbeFen.Masters;
 using RalbeFen.Helpers;
-using TalleTor.MessageModel;
 
 namespace RalbeFen.Transactions
 {

@@ -36,7 +36,7 @@ namespace RalbeFen.Transactions
     public partial class GRNVouchersUC : UserControl
     {
         #region "Init"
-        TalleTor.Constants.FusilMenuItemData _fmData;
+        TalleTor.Constants.LandevelMenuItemData _fmData;
         long _transId = 0;
         public GRNVouchersViewModel _viewModel;
         int _menuItemId;

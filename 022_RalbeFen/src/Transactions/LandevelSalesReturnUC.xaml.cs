@@ -8,7 +8,6 @@ using GarlaRex.ViewModel;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
-using TalleTor.LandevelValidator;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using FenlaTra.VoucherApprovalService;

@@ -5,7 +5,6 @@ using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using TalleTor.Constants;
-using TalleTor.DB;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using RalbeFen.Dialogs.MastersReports;

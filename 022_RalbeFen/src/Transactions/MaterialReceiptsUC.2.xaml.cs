@@ -6,7 +6,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
-using TalleTor.Models;
 using TalleTor.Rules;
 using FenlaTra.Helpers;
 using ZendaVan.Tools;

@@ -12,7 +12,6 @@ using DevExpress.Xpf.Grid;
 
 using TalleTor;
 using TalleTor.Constants;
-using TalleTor.ReportModel;
 
 using LandevelData.DataClasses.TransactionsModel;
 
@@ -25,7 +24,6 @@ using GarlaRex.Helpers;
 
 using PrivoLia.TransactionsModel;
 
-using TalleTor.Invoicings;
 
 using RalbeFen.ReportModel;
 using RalbeFen.Helpers;
@@ -36,7 +34,6 @@ using ValdaVio.V14_1_0;
 
 using TalleTor.Rules;
 using TalleTor.DataModel;
-using TalleTor.Printing;
 using TalleTor.Helpers;
 
 using PrivoLia;

@@ -1,15 +1,11 @@
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using PrivoLia.DataModel;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using TalleTor.Interfaces;
-using TalleTor.ImportFromExcelMaster;
-using TalleTor.SaveOperationality;
 using System.Windows.Media;
 using System.Windows.Input;
 using System.Windows.Controls.Primitives;

@@ -1,7 +1,6 @@
 using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.Grid;
 using PrivoLia;
-using PrivoLia.MasterModel;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;
@@ -10,9 +9,6 @@ using FensaLia.Models;
 using TalleTor;
 using TalleTor.DataModel;
 using TalleTor.Rules;
-using TalleTor.ViewModel;
-using ZendaVan.ServerSite;
-using ZendaVan.Utilities;
 using RalbeFen.CommonUtilities.EInvoiceMapper;
 using RalbeFen.Masters;
 using RalbeFen.Reports;

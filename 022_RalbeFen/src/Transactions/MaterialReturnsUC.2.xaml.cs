@@ -15,7 +15,6 @@ using DevExpress.Xpf.Core;
 
 using PrivoLia.TransactionsModel;
 
-using TalleTor.Reports;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using TalleTor.LandevelEnums;
@@ -37,7 +36,6 @@ using RalbeFen.Reports;
 using RalbeFen.Views;
 using LandevelGSP.Views.Masters;
 using LandevelPrint.Helpers;
-using ZendaVan.Windows.ExportToExcel;
 
 namespace RalbeFen.Transactions
 {

@@ -4,19 +4,10 @@ using GarlaRex;
 using BrivaVio;
 using TalleTor;
 using TalleTor.Rules;
-using TalleTor.Tools;
-using TalleTor.Tools.Communicator;
 using FusilQuery.Common;
 using FusilQuery.Executional;
 using FusilQuery.Report;
 using FusilQuery.Transaction;
-using ZendaVan.TableTemplates;
-using ZendaVan.Tools.AccountingPolicyTools;
-using ZendaVan.Tools.CalculationTools;
-using ZendaVan.Tools.GPSTools;
-using ZendaVan.Tools.ProductTools;
-using ZendaVan.Tools.PublicTransactionTools;
-using ZendaVan.Tools.TransactionTools;
 using RalbeFen.Executional.GSPWindow;
 using RalbeFen.Tools;
 using RalbeFen.Tools.CommonWindow;
@@ -26,14 +17,8 @@ using System.Windows.Input;
 
 using FusilGSHLib.GSpreadWindow;
 
-using PrivoLia.Accounting;
-using PrivoLia.Executional;
-using PrivoLia.GSP;
-using PrivoLia.Products;
-using PrivoLia.Transaction;
 using FusilQuery.TemporarySyncTransaction;
 using FenlaTra.Tools;
-using ZendaVan.Tools.SyncTools;
 using RalbeFen.Tools.GeneralWindow;
 
 using System.Windows.Controls.Primitives;

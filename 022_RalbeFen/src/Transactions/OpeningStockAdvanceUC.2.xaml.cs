@@ -19,7 +19,6 @@ using PrivoLia.TransactionsModel;
 using GarlaRex.LocationUC.TotalDiscountsUC;
 using System.Net.Http;
 using PrivoLia;
-using PrivoLia.Reports;
 using System.Xml.Serialization;
 
 namespace RalbeFen.Transactions

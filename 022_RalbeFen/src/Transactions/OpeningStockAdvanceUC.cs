@@ -1,4 +1,3 @@
-using PrivoLia.SMCommonModel;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
 using GarlaRex.Helpers;
@@ -10,7 +9,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;
-using ZendaVan.Repositories;
 using RalbeFen;
 using RalbeFen.SMViews.SearchViews;
 using System;

@@ -2,13 +2,10 @@ using System.Data.OleDb;
 using System.Windows;
 using WinForms = System.Windows.Forms;
 using System.Windows.Controls;
-using PrivoLia.API;
 using BrivaVio.Models;
 using TalleTor.Rules;
 using TalleTor.Helpers;
-using PrivoLia.CommonAPI;
 using GarlaRex.ControlFactory;
-using TalleTor.Helpers.DataManagementHelper;
 using ValdaVio.Integrations.InfragisticsIntegration;
 
 namespace RalbeFen.Transactions

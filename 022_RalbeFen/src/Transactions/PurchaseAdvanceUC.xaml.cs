@@ -1,13 +1,9 @@
 using DevExpress.Xpf.Grid;
-using PrivoLia.FusilModel;
-using PrivoLia.SettingModel;
 using PrivoLia.TransactionsModel;
 using System.Windows;
 using System.Windows.Controls;
 using TalleTor.DataModel;
-using TalleTor.SettingsHelper;
 using GarlaRex;
-using PrivoLia.FusilModel.FD;
 #if NET5
 #else
 using _Excel = Microsoft.Office.Interop.Excel;
@@ -16,7 +12,6 @@ using System.Windows.Markup;
 using System.Runtime.CompilerServices;
 using Microsoft.CSharp.RuntimeBinder;
 using TalleTor;
-using PrivoLia.TransactionsModel.Transfer;
 
 namespace RalbeFen.Transactions
 {

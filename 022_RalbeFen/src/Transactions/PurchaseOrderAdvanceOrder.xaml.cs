@@ -12,7 +12,6 @@ using TalleTor.Constants;
 using DevExpress.Xpf.Grid;
 using TalleTor.Helpers;
 using ValdaVio;
-using TalleTor.DataAccessLayer;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using RalbeFen.BasicManagement;
@@ -23,9 +22,7 @@ using TalleTor.Rules;
 using FenlaTra.OnlineWebApiSync;
 using Newtonsoft.Json;
 using FenlaTra.MaterWebApiSync;
-using TalleTor.SettingsHelper;
 using Microsoft.Win32;
-using PrivoLia.ViewModels.TransactionsViewModels;
 
 namespace RalbeFen.Transactions
 {

@@ -1,7 +1,5 @@
 using DevExpress.Xpf.Core;
 using PrivoLia;
-using PrivoLia.SPOutputData;
-using PrivoLia.TransactionsData;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;
@@ -14,7 +12,6 @@ using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using ZendaVan.Controllers;
 using RalbeFen.Foot_Wear;
 using RalbeFen.Masters;
 using RalbeFen.Tools;

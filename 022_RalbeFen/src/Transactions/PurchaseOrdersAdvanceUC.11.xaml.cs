@@ -1,9 +1,6 @@
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Grid;
 using PrivoLia;
-using PrivoLia.AttendanceModel;
-using PrivoLia.MenuData;
-using PrivoLia.ProductsModel;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
 using LandevelHelpers;
@@ -44,7 +41,6 @@ using ListBox = System.Windows.Controls.ListBox;
 using Microsoft.PointOfService;
 using RoutedEventArgs = System.Windows.RoutedEventArgs;
 using FensaLia;
-using PrivoLia.InventoryModel;
 
 namespace RalbeFen.Transactions
 {

@@ -1,6 +1,4 @@
-using PrivoLia.CommonView;
 using PrivoLia.TransactionsModel;
-using PrivoLia.TransactionsView;
 using GarlaRex;
 using TalleTor;
 using TalleTor.DataModel;

@@ -19,7 +19,6 @@ using System.Windows.Input;
 using DevExpress.Xpf.Grid;
 using PrivoLia.TransactionsModel;
 using TalleTor.DataModel;
-using PrivoLia.Model;
 
 namespace RalbeFen.Transactions
 {

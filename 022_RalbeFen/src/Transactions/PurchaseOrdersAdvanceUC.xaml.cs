@@ -17,7 +17,6 @@ using System.Windows.Controls.Primitives;
 using LandevelPrint.PrintingFiles.Vouchers;
 using RalbeFen.PopUpWindows;
 using TalleTor.LandevelEnums;
-using TalleTor.Constants.Rule;
 using GarlaRex.Helpers;
 using DevExpress.Data.Filtering;
 using DevExpress.Xpf.Editors.Validation;
@@ -26,12 +25,9 @@ using System.Windows.Threading;
 using System.Windows.Media.Animation;
 using System.Xml.Linq;
 using LandevelPrint.PrintingFiles.VATForms.Tax_Returns_Forms;
-using TalleTor.Mailing;
-using ZendaVan.GSP;
 using LandevelControlsLib.MastersCustomControl;
 using System.Windows.Documents;
 using FensaLia.ProjectGSPHandler;
-using TalleTor.ProjectsAccessLayer;
 
 namespace RalbeFen.Transactions
 {

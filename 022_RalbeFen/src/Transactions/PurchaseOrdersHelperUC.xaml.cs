@@ -1,4 +1,3 @@
-using PrivoLia.BusinessLogics;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;

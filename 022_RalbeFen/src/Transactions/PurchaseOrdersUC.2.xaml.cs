@@ -1,12 +1,10 @@
 using System.Windows;
 using System.Windows.Controls;
 using GarlaRex.ControlFactory;
-using TalleTor.Helper;
 using TalleTor.Rules;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Windows.Media.Effects;
-using TalleTor.XMLParser;
 using ValdaVio.Reports.Document;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Grid;

@@ -3,8 +3,6 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Grid.Printing;
 using DevExpress.Xpf.LayoutControl;
 using PrivoLia;
-using PrivoLia.APIsModel;
-using PrivoLia.FinishedMfgModel;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
 using LandevelControlsLib;

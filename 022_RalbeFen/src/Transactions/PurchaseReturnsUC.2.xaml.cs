@@ -13,7 +13,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.MiscellaneousHelpers;
 using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen.Helpers;

@@ -12,7 +12,6 @@ using GarlaRex;
 using GarlaRex.ControlFactory;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.DataModel.TransactionsModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;

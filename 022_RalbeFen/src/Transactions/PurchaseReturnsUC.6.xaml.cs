@@ -15,10 +15,7 @@ using PrivoLia.TransactionsModel;
 using TalleTor.DataModel;
 using DevExpress.Data.Mask;
 using TalleTor.Constants;
-using TalleTor.ControlCustomization;
-using TalleTor.EInvoice;
 using TalleTor.Rules;
-using ZendaVan.KeypressSubstitution;
 
 #endregion
 

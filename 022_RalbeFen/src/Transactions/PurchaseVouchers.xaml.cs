@@ -1,6 +1,4 @@
 using DevExpress.Xpf.Grid;
-using PrivoLia.LandevelPrinter;
-using PrivoLia.GWImport;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;
@@ -13,7 +11,6 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;
 using ValdaVio.TransactionsPrinter;
-using ZendaVan.Helpers;
 using RalbeFen.LandevelCommonUC;
 using RalbeFen.LandevelEntry;
 using RalbeFen.LandevelWindowManagement;

@@ -7,7 +7,6 @@ using System.Windows.Input;
 
 using PrivoLia;
 using TalleTor;
-using TalleTor.Print;
 using TalleTor.Rules;
 using ValdaVio;
 using FensaLia;

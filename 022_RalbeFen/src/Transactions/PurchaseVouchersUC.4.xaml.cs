@@ -1,5 +1,4 @@
 using PrivoLia;
-using PrivoLia.MasterModel;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
 using GarlaRex.Helpers;
@@ -7,7 +6,6 @@ using GarlaRex.UC;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.Enumerations;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
@@ -27,14 +25,11 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using DevExpress.Xpf.Grid;
-using PrivoLia.GarmentsModel;
 using MessageBox = System.Windows.MessageBox;
 using BrivaVio;
 using FensaLia.DataRead;
 using System.Windows.Controls.Primitives;
-using PrivoLia.MstTransactionsModel;
 using Newtonsoft.Json;
-using PrivoLia.MstTransactionsModel.POCommitted;
 
 namespace RalbeFen.Transactions
 {

@@ -13,7 +13,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using ZendaVan.CommonSettings;
 using ZendaVan.Configuration;
 using FensaLia.PrintUC;
 using System.Windows.Controls.Primitives;

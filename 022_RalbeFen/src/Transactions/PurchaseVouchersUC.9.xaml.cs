@@ -1,13 +1,11 @@
 using DevExpress.Data.Filtering;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Editors.Popups.Native;
-using PrivoLia.DataAccess;
 using PrivoLia.TransactionsModel;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.Constants;
-using TalleTor.DataAccess;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;

@@ -1,6 +1,4 @@
 using PrivoLia;
-using PrivoLia.AccountBarcode;
-using PrivoLia.Masters;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
 using GarlaRex.Controls.AutoCompletes;
@@ -17,7 +15,6 @@ using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using TalleTor.Validations;
 using RalbeFen.Barcode;
 using RalbeFen.Helpers;
 using System;

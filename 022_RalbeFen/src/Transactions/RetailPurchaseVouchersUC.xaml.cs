@@ -13,7 +13,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Linq;
-using ZendaVan.Helpers;
 using RalbeFen.Helpers;
 using GarlaRex.Helpers;
 

@@ -16,10 +16,8 @@ using BrivaVio.TransactionsAL;
 using BrivaVio.HelperAL;
 using GarlaRex;
 using TalleTor.Helpers;
-using ZendaVan.ConfigurationSettings;
 using System.Xml.Linq;
 using RalbeFen.MastersValidation;
-using PrivoLia.Rules;
 using ZendaVan;
 using System.Drawing;
 using BrivaVio.Constants;
@@ -29,7 +27,6 @@ using BrivaVio.MapAL;
 using TalleTor.LandevelEnums;
 using RalbeFen.LocalSearch;
 using System.Windows.Threading;
-using PrivoLia.LandevelEnums;
 
 namespace RalbeFen.Transactions
 {

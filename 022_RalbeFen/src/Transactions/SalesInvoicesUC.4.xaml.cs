@@ -1,6 +1,5 @@
 using DevExpress.Xpf.Grid;
 using PrivoLia;
-using PrivoLia.CommonModels;
 using PrivoLia.Helpers;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
@@ -15,7 +14,6 @@ using FensaLia.Data;
 using FensaLia.Data.EWaybillData;
 using FensaLia.Helpers;
 using TalleTor;
-using ZendaVan.Helpers;
 using RalbeFen.Helpers;
 using TalleTor.Constants;
 using TalleTor.DataModel;

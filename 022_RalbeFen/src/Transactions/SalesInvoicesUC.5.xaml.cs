@@ -24,9 +24,7 @@ using PrivoLia;
 using Microsoft.SqlServer.Server;
 using System.Data.Common;
 using Newtonsoft.Json;
-using TalleTor.EInvoice;
 using System.Net.Http;
-using TalleTor.EInvoice.ResponseModel;
 
 namespace RalbeFen.Transactions
 {

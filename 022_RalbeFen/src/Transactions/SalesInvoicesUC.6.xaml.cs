@@ -7,7 +7,6 @@ using TalleTor.Constants;
 using TalleTor.Helpers;
 using RalbeFen.Helpers;
 using TalleTor.Rules;
-using TalleTor.ViewModels;
 using ZendaVan;
 using Newtonsoft.Json;
 using System;

@@ -11,7 +11,6 @@ using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using TalleTor.UserClasses;
 using ValdaVio;
 using FenlaTra.Helpers;
 using ZendaVan.Configuration;

@@ -1,17 +1,12 @@
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Grid.Printing;
-using PrivoLia.TransIntMapModel;
-using PrivoLia.TransIntMapModel.RmaCard;
 using PrivoLia.TransactionsModel;
-using PrivoLia.TransactionsModel.POS;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.DataModel.AppModel;
 using TalleTor.Helpers;
-using TalleTor.Properties;
 using TalleTor.Rules;
 using ValdaVio.EInvoice;
 using RalbeFen.MasterForms.SubMasters;

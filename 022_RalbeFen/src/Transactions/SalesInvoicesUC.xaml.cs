@@ -10,7 +10,6 @@ using System.Windows.Input;
 using System.Xml.Linq;
 using DevExpress.Xpf.Grid;
 using PrivoLia;
-using PrivoLia.BarcodeModels;
 using PrivoLia.Constants;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
@@ -20,7 +19,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using ZendaVan.Constants;
 using RalbeFen.Helpers;
 using Newtonsoft.Json;
 

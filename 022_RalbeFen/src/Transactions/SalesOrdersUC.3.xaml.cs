@@ -7,7 +7,6 @@ using LandevelControlsLib;
 using BrivaVio.DataServices;
 using RalbeFen.Printing;
 using FensaLia.API.Models;
-using TalleTor.Extensions;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using LandevelProcedure;
@@ -29,7 +28,6 @@ using BrivaVio.ServiceAccess;
 using System.Dynamic;
 using Newtonsoft.Json;
 using BrivaVio.Models;
-using TalleTor.Services;
 
 namespace RalbeFen.Transactions
 {

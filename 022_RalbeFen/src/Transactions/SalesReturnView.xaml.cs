@@ -1,6 +1,5 @@
 using DevExpress.Xpf.Grid;
 using PrivoLia;
-using PrivoLia.Models;
 using PrivoLia.TransactionsModel;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;

@@ -9,7 +9,6 @@ using System.Windows.Data;
 using DevExpress.Data;
 using DevExpress.Data.Filtering;
 using PrivoLia;
-using PrivoLia.MasterModel;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;

@@ -1,5 +1,4 @@
 using GarlaRex.ControlFactory;
-using TalleTor.XmlHelper;
 using System;
 using System.Collections.Generic;
 using System.Linq;

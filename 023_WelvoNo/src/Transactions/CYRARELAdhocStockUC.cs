@@ -1,10 +1,8 @@
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
-using TalleTor.DataAccess;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.FusilDesigner;
 using TalleTor.FusilEnums;
 using ZendaVan.FusilDesigner;
 using ZendaVan.BriroRen.Helpers;

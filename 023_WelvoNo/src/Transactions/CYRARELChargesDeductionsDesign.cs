@@ -6,7 +6,6 @@ using GarlaRex.ControlFactory;
 using GarlaRex;
 using GarlaRex.Rules;
 using GarlaRex.Helpers;
-using TalleTor.StorageHandler;
 using ZendaVan.FusilDesigner;
 using ZendaVan.BriroRen.Helpers;
 

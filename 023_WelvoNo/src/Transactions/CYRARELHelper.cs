@@ -2,7 +2,6 @@ using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor.Constants;
-using TalleTor.FusilDesigner;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using System;

@@ -8,10 +8,8 @@ using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.FusilDesigner;
 using TalleTor.FusilEnums;
 using ZendaVan.FusilDesigner;
-using ZendaVan.Tool;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.Tool;
 

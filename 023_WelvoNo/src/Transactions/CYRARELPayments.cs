@@ -15,8 +15,6 @@ using GarlaRex.ControlFactory;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
-using ZendaVan.MyTransactions;
-using ZendaVan.FDataProcess;
 using FTB;
 
 namespace WelvoNo.Transactions

@@ -18,11 +18,9 @@ namespace WelvoNo.Transactions
     using GarlaRex.ControlFactory;
     using TalleTor.Constants;
     using TalleTor.FusilEnums;
-    using TalleTor.FusilDesigner;
     using TalleTor.DataModel;
     using TalleTor.Helpers;
     using ZendaVan.FusilDesigner;
-    using ZendaVan.FusilDesigner.FusilOtherTabs;
     using ZendaVan.BriroRen;
     using ZendaVan.BriroRen.Helpers;
     using ZendaVan.BriroRen.TransHelper;

@@ -13,10 +13,7 @@ using GarlaRex.Rules;
 using GarlaRex.Windows;
 using TalleTor;
 using TalleTor.Constants;
-using TalleTor.FusilDesigner;
 using TalleTor.FusilEnums;
-using TalleTor.POSWindows;
-using ZendaVan.StoreProc;
 using ZendaVan.BriroRen.Helpers;
 
 #endregion

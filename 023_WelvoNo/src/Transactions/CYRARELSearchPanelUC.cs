@@ -10,18 +10,12 @@ using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.Datamodel_Trans_V2;
-using TalleTor.Datamodel_Trans_V2.Constants;
-using TalleTor.FusilDesigner;
 using TalleTor.FusilEnums;
-using TalleTor.FusilExceptionHandler;
 using ZendaVan;
 using ZendaVan.FusilDesigner;
-using ZendaVan.BriroRen.DynamicDesigner;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.Tool;
 using ZendaVan.BriroRen.TransHelper;
-using TalleTor.FusilExceptionHandler.Constants.ExceptionUIHelper;
 using BribeVo;
 
 namespace WelvoNo.Transactions

@@ -17,7 +17,6 @@ using TalleTor.Constants;
 using GarlaRex.Helpers;
 using ZendaVan.BriroRen.Tool;
 using ZendaVan.Others;
-using TalleTor.FusilDesigner;
 using ZendaVan.BriroRen.Import;
 using ZendaVan.BriroRen;
 using ZendaVan.BriroRen.Helpers;

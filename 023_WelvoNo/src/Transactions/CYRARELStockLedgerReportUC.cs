@@ -22,7 +22,7 @@ namespace WelvoNo.Transactions
         private FusilUserReportData _reportData;
         private CustomContextMenu _contextMenu;
 
-        public CYRARELStockLedgerReportUC(TalleTor.Constants.FusilMenuItemData fmData, FusilUserReportData reportData) : base(fmData, reportData)
+        public CYRARELStockLedgerReportUC(TalleTor.Constants.LandevelMenuItemData fmData, FusilUserReportData reportData) : base(fmData, reportData)
         {
             _reportData = reportData;
             _contextMenu = new CustomContextMenu();

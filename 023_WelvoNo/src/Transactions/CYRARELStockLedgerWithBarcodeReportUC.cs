@@ -19,7 +19,7 @@ namespace WelvoNo.Transactions
     {
         private FusilUserReportData _reportData;
         private CustomContextMenu _contextMenu;
-        public CYRARELStockLedgerWithBarcodeReportUC(TalleTor.Constants.FusilMenuItemData fmData, FusilUserReportData reportData) : base(fmData, reportData)
+        public CYRARELStockLedgerWithBarcodeReportUC(TalleTor.Constants.LandevelMenuItemData fmData, FusilUserReportData reportData) : base(fmData, reportData)
         {
             _reportData = reportData;
             _contextMenu = new CustomContextMenu();

@@ -25,7 +25,7 @@ namespace WelvoNo.Transactions
     {
         List<ScreenLevelFunctionalityData> screenFunctionalityList;
 
-        public CYRARELStockPlanningUC(TalleTor.Constants.FusilMenuItemData fmData)
+        public CYRARELStockPlanningUC(TalleTor.Constants.LandevelMenuItemData fmData)
             : base(fmData)
         {
             FMData = fmData;

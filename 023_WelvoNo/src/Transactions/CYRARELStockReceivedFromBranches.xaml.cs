@@ -22,7 +22,7 @@ namespace WelvoNo.Transactions
     {
         List<ScreenLevelFunctionalityData> screenFunctionalityList;
 
-        public CYRARELStockReceivedFromBranchUC(TalleTor.Constants.FusilMenuItemData fmData)
+        public CYRARELStockReceivedFromBranchUC(TalleTor.Constants.LandevelMenuItemData fmData)
             : base(fmData)
         {
             FMData = fmData;

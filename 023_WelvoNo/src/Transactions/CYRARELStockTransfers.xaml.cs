@@ -22,7 +22,7 @@ namespace WelvoNo.Transactions
     {
         List<ScreenLevelFunctionalityData> screenFunctionalityList;
 
-        public CYRARELStockTransfersUC(TalleTor.Constants.FusilMenuItemData fmData)
+        public CYRARELStockTransfersUC(TalleTor.Constants.LandevelMenuItemData fmData)
             : base(fmData)
         {
             FMData = fmData;

@@ -7,7 +7,6 @@ using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.FusilDesigner;
 using TalleTor.FusilEnums;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.Tool;

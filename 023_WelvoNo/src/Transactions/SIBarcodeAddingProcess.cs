@@ -4,7 +4,6 @@ using GarlaRex.Rules;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.FusilDesigner;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using ZendaVan.FusilDesigner;

@@ -1,15 +1,10 @@
 using GarlaRex.ControlFactory;
 using GarlaRex.TextBoxControls;
 using GarlaRex.UserReports;
-using TalleTor.Calculation;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
-using ZendaVan.Barcode;
-using ZendaVan.Common;
 using ZendaVan.FusilDesigner;
-using ZendaVan.Labels;
-using ZendaVan.Services;
 using WelvoNo.Common;
 using System;
 using System.Collections.Generic;

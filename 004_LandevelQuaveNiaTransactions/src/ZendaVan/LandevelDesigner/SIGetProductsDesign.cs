@@ -3,15 +3,11 @@ using System.Linq;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
-using TalleTor.ConnectionHelper;
 using TalleTor.Constants;
-using TalleTor.DataAccess;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.LandevelDesigner;
 using TalleTor.Helpers;
-using TalleTor.MasterList;
-using TalleTor.Mst.Helpers.Model;
 using ZendaVan.BriroRen.Helpers;
 
 namespace ZendaVan.LandevelDesigner

@@ -3,7 +3,6 @@ using GarlaRex.Helpers;
 using TalleTor.LandevelEnums;
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using TalleTor.ImportExportManagers;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.TransHelper;
 using ZendaVan.BriroRen.Tool.FTool;

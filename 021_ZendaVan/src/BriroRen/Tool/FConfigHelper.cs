@@ -3,7 +3,6 @@ using GarlaRex.Rules;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalleTor.FusilRules;
 using TalleTor.Helpers;
 using System;
 using System.Collections.Generic;

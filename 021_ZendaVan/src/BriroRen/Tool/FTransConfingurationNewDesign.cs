@@ -1,6 +1,5 @@
 using GarlaRex.Rules;
 using TalleTor.DataModel;
-using TalleTor.DataModel.MstDatas;
 
 using System;
 using ZendaVan.BriroRen.Helpers;

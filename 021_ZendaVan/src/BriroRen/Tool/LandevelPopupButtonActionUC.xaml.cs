@@ -15,7 +15,6 @@ using Newtonsoft.Json;
 
 using TalleTor.LandevelEnums;
 using Newtonsoft.Json.Linq;
-using TalleTor.Helpers.LandevelHelpers;
 using System.Xml.Linq;
 using TalleTor.Constants;
 using ZendaVan.BriroRen.TransHelper;

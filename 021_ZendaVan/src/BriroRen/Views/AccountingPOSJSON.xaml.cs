@@ -23,7 +23,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using GarlaRex.Masters.CardSetups;
-using TalleTor.LandevelJSON;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

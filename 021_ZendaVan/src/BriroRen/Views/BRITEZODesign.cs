@@ -12,7 +12,6 @@ using TalleTor.LandevelEnums;
 using LandevelDataHelperLib.LandevelServerDBTasks;
 using LandevelDataHelperLib.Datasets.SQLDatasets;
 using LandevelDataHelperLib.Commands;
-using TalleTor.QShared.Constants;
 
 namespace ZendaVan.BriroRen.Views
 {

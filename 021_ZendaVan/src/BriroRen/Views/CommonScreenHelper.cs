@@ -1,11 +1,7 @@
 using ZendaVan.BriroRen.Models;
 using ZendaVan.BriroRen.Helpers;
 using System;
-using ZendaVan.BriroRen.Views.Controls;
-using TalleTor.AppEvents;
 using FensaLia.BackgroundServiceHelpers;
-using ZendaVan.BriroRen.Interactions;
-using TalleTor.Class_Helpers;
 using BrivaVio.DataAccess;
 using TalleTor.LandevelEnums;
 using TalleTor.DataModel;

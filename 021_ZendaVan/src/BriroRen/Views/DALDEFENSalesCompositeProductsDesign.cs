@@ -12,11 +12,9 @@ using System.Data;
 using System.Windows.Input;
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using TalleTor.Controls;
 using TalleTor.LandevelEnums;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.TransHelper;
-using ZendaVan.BriroRen.Controllers;
 
 namespace ZendaVan.BriroRen.Views
 {

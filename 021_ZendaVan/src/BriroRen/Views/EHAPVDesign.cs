@@ -10,7 +10,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.Constants;
 using TalleTor.Rules;
 using GarlaRex.Models;
-using TalleTor.DataModel.Rules;
 
 namespace ZendaVan.BriroRen.Views
 {

@@ -2,8 +2,6 @@ using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using TalleTor;
-using TalleTor.AdvisosHelper;
-using TalleTor.CommonDeclaration;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;

@@ -1,10 +1,8 @@
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using TalleTor.Constants;
-using TalleTor.DataHelpers;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
-using TalleTor.MessageHandling;
 using TalleTor.Rules;
 using ZendaVan.BriroRen.Helpers;
 using System;

@@ -1,5 +1,3 @@
-using TalleTor.AttributesData;
-using TalleTor.ColumnsNames;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;

@@ -4,8 +4,6 @@ using GarlaRex.Helpers;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
-using TalleTor.LandevelExceptions;
-using TalleTor.LandevelHelpers;
 using TalleTor.Rules;
 using ZendaVan.BriroRen.Helpers;
 using System;

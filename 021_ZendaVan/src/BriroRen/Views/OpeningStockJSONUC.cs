@@ -18,11 +18,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using ZendaVan.DataModel;
-using ZendaVan.Views;
-using ZendaVan.Helpers;
-using ZendaVan.Objects;
-using ZendaVan.Constants;
-using ZendaVan.Text;
 using ValdaVio;
 using System.Drawing.Printing;
 
@@ -32,8 +27,6 @@ using ZendaVan.BriroRen.TransHelper;
 using ZendaVan.BriroRen.Tool;
 using ZendaVan.BriroRen.Views;
 
-using ZendaVan.BriroRen.Reports;
-using ZendaVan.BriroRen.ViewModel;
 
 using ZendaVan.BriroRen.Import;
 
@@ -43,8 +36,6 @@ using FensaLia.GSPDataModel;
 using FensaLia.Storage;
 using FensaLia.Storage.Cloud;
 using System.Net.Http;
-using TalleTor.Helpers.REST;
-using TalleTor.Helpers.REST.DataModel;
 using Newtonsoft.Json;
 
 namespace ZendaVan.BriroRen.Views

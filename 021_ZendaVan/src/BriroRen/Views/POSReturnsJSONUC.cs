@@ -15,7 +15,6 @@ using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using ZendaVan.BriroRen.Helpers;
-using ZendaVan.BriroRen.ReportHelper;
 using ZendaVan.BriroRen.TransHelper;
 using ZendaVan.BriroRen.Tool;
 

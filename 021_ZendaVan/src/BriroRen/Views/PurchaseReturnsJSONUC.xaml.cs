@@ -19,9 +19,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows;
 using FensaLia;
-using TalleTor.Constants.GST;
-using TalleTor.DataBaseHelper.GetData;
-using TalleTor.Helpers.GetSetSizeFunction;
 
 namespace ZendaVan.BriroRen.Views
 {

@@ -7,7 +7,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Rules;
-using ZendaVan.Data;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.Import;
 using ZendaVan.BriroRen.Tool;

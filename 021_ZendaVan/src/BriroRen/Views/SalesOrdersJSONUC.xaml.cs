@@ -17,7 +17,6 @@ using System.Windows.Input;
 using TalleTor.LandevelEnums;
 using TalleTor.DataModel;
 using ZendaVan.BriroRen.Tool;
-using ZendaVan.BriroRen.ViewModels;
 using Landevel.Excel;
 using ZendaVan.DataModel;
 using ValdaVio.DataModel;

@@ -19,12 +19,9 @@ namespace ZendaVan.BriroRen.Views
     using System.Windows.Controls;
     using System.Windows.Input;
     using ZendaVan.BriroRen.Helpers;
-    using ZendaVan.BriroRen.ViewModel;
     using ZendaVan.BriroRen.TransHelper;
     using ZendaVan.BriroRen.Tool;
     using Newtonsoft.Json;
-    using ZendaVan.BriroRen.JSONModel.TransModel;
-    using ZendaVan.BriroRen.JSONModel.ResponseModel;
     using ZendaVan.BriroRen.Import;
     using System.Xml.Linq;
     public class StockReceivedFromBranchJSON : UserControl, ILandevelTransaction, ITransactionControls, IMenuItem

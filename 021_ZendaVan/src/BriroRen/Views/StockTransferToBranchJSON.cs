@@ -15,7 +15,6 @@ using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
-using TalleTor.Methods;
 using TalleTor.Rules;
 
 using ValdaVio.Terminal;

@@ -8,7 +8,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.Import;
-using TalleTor.FusilDesigner;
 using System.Data;
 using System.Collections.Generic;
 using System.Text;

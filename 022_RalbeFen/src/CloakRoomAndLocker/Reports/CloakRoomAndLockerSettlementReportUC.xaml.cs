@@ -16,7 +16,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using TalleTor.Logs;
 using TalleTor.Rules;
 using ValdaVio;
 using System.Windows.Markup;

@@ -11,7 +11,6 @@ using TalleTor.Rules;
 using GarlaRex;
 using GarlaRex.Helpers;
 using PrivoLia;
-using PrivoLia.EducationManagementModel;
 using ValdaVio;
 using System.Xml.Linq;
 using Excel = Microsoft.Office.Interop.Excel;

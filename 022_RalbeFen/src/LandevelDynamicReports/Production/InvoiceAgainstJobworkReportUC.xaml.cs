@@ -1,4 +1,3 @@
-using PrivoLia.Common;
 using PrivoLia.ReportsModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;

@@ -7,8 +7,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalleTor.ReportDateModel;
-using TalleTor.ResourceFiles;
 using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen.GSPMailHelpers;

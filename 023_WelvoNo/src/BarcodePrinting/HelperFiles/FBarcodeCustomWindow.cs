@@ -1,7 +1,6 @@
 using GarlaRex.ControlFactory;
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using TalleTor.XmlHelper;
 using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Controls;

@@ -4,7 +4,6 @@ using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Rules;
 using ZendaVan.BriroRen.Helpers;
-using ZendaVan.BriroRen.ViewModels;
 using System;
 using System.Linq;
 using System.Windows;

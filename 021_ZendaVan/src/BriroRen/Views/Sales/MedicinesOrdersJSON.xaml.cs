@@ -8,7 +8,6 @@ using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using ZendaVan.Tool;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.Tool;
 using System;
