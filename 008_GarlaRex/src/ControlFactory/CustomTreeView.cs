@@ -1,0 +1,11 @@
+using System.Windows.Controls;
+
+namespace GarlaRex.ControlFactory
+{
+    /// <summary>
+    /// Tree view of the master screens.
+    /// </summary>
+    public class CustomTreeView : TreeView
+    {
+    }
+}
