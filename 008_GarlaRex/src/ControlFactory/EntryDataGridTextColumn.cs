@@ -1,5 +1,8 @@
 using System.ComponentModel;
+using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Media;
 
 namespace GarlaRex.ControlFactory
 {
@@ -16,6 +19,8 @@ namespace GarlaRex.ControlFactory
         private string buttonContent = "C";
         private bool popupOpen = false;
         private string bindingMember = string.Empty;
+        private Brush backgroundColor;
+        private string format;
 
         public string ColumnType { get; set; } = string.Empty;
         public string DataType { get; set; } = string.Empty;
@@ -27,6 +32,51 @@ namespace GarlaRex.ControlFactory
         public int ConfigTypeId { get; set; }
         public int TypeId { get; set; }
         public object Tag { get; set; }
+        public string Name { get; set; }
+        public string XMLColumnName { get; set; }
+
+        /// <summary>
+        /// Background of the column's cells.
+        /// </summary>
+        public Brush BackgroundColor
+        {
+            get { return backgroundColor; }
+            set
+            {
+                backgroundColor = value;
+                Style cellStyle = new Style(typeof(DataGridCell));
+                cellStyle.Setters.Add(new Setter(Control.BackgroundProperty, value));
+                CellStyle = cellStyle;
+            }
+        }
+
+        /// <summary>
+        /// Format of the shown value (e.g. "0.00"), applied to the column's binding.
+        /// </summary>
+        public string Format
+        {
+            get { return format; }
+            set { format = value; ApplyFormat(); }
+        }
+
+        public string StringFormat
+        {
+            get { return Format; }
+            set { Format = value; }
+        }
+
+        protected override void OnBindingChanged(BindingBase oldBinding, BindingBase newBinding)
+        {
+            base.OnBindingChanged(oldBinding, newBinding);
+            ApplyFormat();
+        }
+
+        private void ApplyFormat()
+        {
+            Binding binding = Binding as Binding;
+            if (binding != null && !string.IsNullOrEmpty(format))
+                binding.StringFormat = format;
+        }
 
         public int ColumnTypeId
         {
@@ -93,6 +143,7 @@ namespace GarlaRex.ControlFactory
         public int ComboTypeId { get; set; }
         public string GroupId { get; set; } = string.Empty;
         public string TypeIds { get; set; } = string.Empty;
+        public string Name { get; set; }
 
         /// <summary>
         /// Whether the user can sort the grid by this column.
