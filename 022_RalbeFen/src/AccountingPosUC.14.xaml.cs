@@ -16,7 +16,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using ControlFactory;
+using GarlaRex.ControlFactory;
 using DevExpress.Xpf.Grid;
 using GarlaRex.Reports;
 using System.Xml.Linq;

@@ -12,7 +12,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Media;
-using static GarlaRex.ControlFactory;
+using GarlaRex.ControlFactory;
 
 namespace RalbeFen
 {

@@ -15,6 +15,7 @@ using System.Xml.Linq;
 using ValdaVio;
 using Dev_3 = TalleTor.DataModel;
 using TalleTor.Rules;
+using GarlaRex;
 
 namespace RalbeFen
 {

@@ -64,7 +64,7 @@ namespace GarlaRex.ControlFactory
         {
             if (sender != null)
             {
-                GarlaRex.CustomButton buttonSender = sender as GarlaRex.CustomButton;
+                CustomButton buttonSender = sender as CustomButton;
                 if (buttonSender != null)
                 {
                     if (buttonClickEvent != null)
@@ -75,7 +75,7 @@ namespace GarlaRex.ControlFactory
 
         private FrameworkElementFactory GetFrameWorkFactory()
         {
-            FrameworkElementFactory btnCcy = new FrameworkElementFactory(typeof(GarlaRex.CustomButton));
+            FrameworkElementFactory btnCcy = new FrameworkElementFactory(typeof(CustomButton));
             return btnCcy;
         }
     }

@@ -11,7 +11,7 @@ using System.Windows.Media;
 using GarlaRex.ControlFactory;
 using DevExpress.Xpf.Printing;
 using ValdaVio.Helpers;
-using VoucherSeriesNoDisplayHelper = GarlaRex.Helpers.VoucherSeriesNoDisplayHelper;
+using VoucherSeriesNoDisplayHelper = GarlaRex.VoucherSeriesNoDisplayHelper;
 
 namespace GarlaRex.Helpers
 {

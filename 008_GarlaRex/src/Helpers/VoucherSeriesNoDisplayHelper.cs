@@ -1,6 +1,7 @@
 using System.Windows.Controls;
+using GarlaRex.Helpers;
 
-namespace GarlaRex.Helpers
+namespace GarlaRex
 {
     /// <summary>
     /// A voucher number as the screens show it: the series and the number joined by a space

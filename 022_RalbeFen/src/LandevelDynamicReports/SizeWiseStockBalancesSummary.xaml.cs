@@ -20,6 +20,7 @@ using Microsoft.Win32;
 using System.Xml.Linq;
 using System.ComponentModel;
 using DevExpress.Xpf.Grid;
+using GarlaRex;
 
 namespace RalbeFen.LandevelDynamicReports
 {

@@ -19,6 +19,7 @@ using ValdaVio;
 using ValdaVio.ReportModel;
 using TalleTor.Rules;
 using ZendaVan.Constants; 
+using GarlaRex;
 
 namespace RalbeFen.Transactions
 {

@@ -16,7 +16,7 @@ using SELRABEX.Helpers;
 using SELRABEX.Business.Data;
 using DevExpress.Xpf.Editors;
 using SELRABEX.Rules;
-using ControlFactory;
+using GarlaRex.ControlFactory;
 using SELRABEX.Controls;
 using System.Windows.Threading;
 using Landevel.Helpers;

@@ -32,6 +32,7 @@ using LandevelControlsLib.MastersCustomControl;
 using System.Windows.Documents;
 using FensaLia.ProjectGSPHandler;
 using TalleTor.ProjectsAccessLayer;
+using GarlaRex;
 
 namespace RalbeFen.Transactions
 {

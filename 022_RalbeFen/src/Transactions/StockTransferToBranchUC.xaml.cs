@@ -13,6 +13,7 @@ using Microsoft.Win32;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
+using GarlaRex;
 
 namespace RalbeFen.Transactions {
     /// <summary>
