@@ -18,6 +18,8 @@ using System.Windows.Input;
 using ValdaVio;
 using ValdaVio.ReportModel;
 using TalleTor.Rules;
+using ZendaVan.Constants; 
+using GarlaRex;
 
 namespace RalbeFen.Transactions
 {

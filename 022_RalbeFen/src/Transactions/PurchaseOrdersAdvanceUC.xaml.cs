@@ -28,6 +28,8 @@ using LandevelPrint.PrintingFiles.VATForms.Tax_Returns_Forms;
 using LandevelControlsLib.MastersCustomControl;
 using System.Windows.Documents;
 using FensaLia.ProjectGSPHandler;
+using TalleTor.ProjectsAccessLayer;
+using GarlaRex;
 
 namespace RalbeFen.Transactions
 {

@@ -11,6 +11,7 @@ using Microsoft.Win32;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
+using GarlaRex;
 
 namespace RalbeFen.Transactions {
     /// <summary>
