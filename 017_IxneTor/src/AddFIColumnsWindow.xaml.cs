@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System;
 using TalleTor;
 using Microsoft.Win32;
+using ValdaVio.Helper;
 
 namespace IxneTor
 {   

@@ -8,6 +8,8 @@ using System.Collections.Generic;
 using System.Windows.Interop;
 using System.Drawing; 
 using IxneTor;
+using ValdaVio.Helper;
+using IxneTor.Barcodes;
 
 namespace IxneTor
 {

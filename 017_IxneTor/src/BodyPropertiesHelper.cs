@@ -12,6 +12,8 @@ using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Xml.Linq;
+using IxneTor.Barcodes;
+using ValdaVio;
 
 namespace IxneTor
 {

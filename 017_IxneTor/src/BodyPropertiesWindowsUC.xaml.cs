@@ -1,4 +1,3 @@
-using TalleTor.PrintPropertiesIColWindow;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
+using ValdaVio.Helper;
 
 namespace IxneTor
 {
@@ -535,9 +535,9 @@ namespace IxneTor
             // Turning on group-wise subtotals clears plain subtotals and every selected key,
             // because the two modes exclude each other. Unchecking each key box also raises
             // cb_Unchecked.
-            if (_data.GroupWiseSubTotals == true)
+            if (_data.GroupWiseSubTotals == 1)
             {
-                _data.SubTotal = false;
+                _data.SubTotal = 0;
                 foreach (CheckBox item in keycblist)
                 {
                     item.IsChecked = false;
@@ -551,14 +551,14 @@ namespace IxneTor
         {
             // Plain subtotals and group-wise subtotals cannot both be on. The "Print only
             // subtotals" option is offered only while subtotals are on.
-            _data.GroupWiseSubTotals = false;
+            _data.GroupWiseSubTotals = 0;
             chbxPrintOnlySubTotals.IsEnabled = true;
         }
 
         private void chbxSubTotals_Unchecked(object sender, RoutedEventArgs e)
         {
             // Clears PrintOnlySubTotals so that a disabled box cannot keep a stale true value.
-            _data.PrintOnlySubTotals = false;
+            _data.PrintOnlySubTotals = 0;
             chbxPrintOnlySubTotals.IsEnabled = false;
         }
 
@@ -620,7 +620,7 @@ namespace IxneTor
         {
             // Multiple printers applies only with product type wise printing, so the flag is reset
             // together with the disable.
-            _data.MultiplePrinters = false;
+            _data.MultiplePrinters = 0;
             chbxMultiplePrinters.IsEnabled = false;
         }
     }

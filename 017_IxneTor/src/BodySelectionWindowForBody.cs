@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Controls;
 using TalleTor.DataModel;
 using System.Windows;
+using ValdaVio.Helper;
 
 namespace IxneTor
 {

@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using System.Windows;
 using TalleTor.DataModel;
 using TalleTor;
-using TalleTor.FeathersSave;
+using ValdaVio.Helper;
 
 namespace IxneTor
 {

@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using TalleTor;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
+using ValdaVio.Helper;
 
 namespace IxneTor
 {

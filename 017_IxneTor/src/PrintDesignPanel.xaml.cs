@@ -6,8 +6,6 @@ using System.Linq;
 namespace IxneTor
 {
     using System.Windows;
-    using IxneTor.Helpers;
-    using IxneTor.BodyPropertiesHelp;
     using System.Xml.Linq;
     using System.Windows.Controls;
     using System.Windows.Data;
@@ -18,8 +16,6 @@ namespace IxneTor
     using System.IO;
     using System.Windows.Media.Imaging;
     using System.Xml.Schema;
-    using Landevel.Library.LandevelDesigner.Base.Print;
-    using Landevel.Library.LandevelDesigner.Base;
     using TalleTor;
     using TalleTor.LandevelDesigner;
     using TalleTor.LandevelEnums;
@@ -27,9 +23,7 @@ namespace IxneTor
     using System.Windows.Xps;
     using System.Windows.Xps.Serialization;
     using System.Printing;
-    using IxneTor.Common;
     using TalleTor.Helpers;
-    using TalleTor.Common;
     using System.Data.SqlClient;
     using TalleTor.DataModel;
 

@@ -11,6 +11,7 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using System.Windows.Documents;
+using ValdaVio.Helper;
 
 namespace IxneTor
 {

@@ -1,4 +1,4 @@
-using InvoiceDesignerLib.Helpers;
+using IxneTor;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
