@@ -1,10 +1,10 @@
-using TalleTor.CommonObjects;
 using TalleTor.DataModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Xml.Linq;
+using IxneTor;
 
 namespace ValdaVio
 {

@@ -7,9 +7,8 @@ using System.Xml.Linq;
 using System.Data;
 using System.Windows;
 using System.Windows.Media;
-using LandevelLegayPrintNameSpace;
-using LandevelHelper;
 using System.Printing;
+using IxneTor;
 
 namespace ValdaVio
 {

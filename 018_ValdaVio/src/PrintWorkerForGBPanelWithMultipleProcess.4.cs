@@ -8,11 +8,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using TalleTor;
-using ValdaVio.CalculateSubTotalHelper;
 using ValdaVio.Helper;
-using InvoiceDesigner.PrintPreviewHelper;
-using InvoiceDesignerLib.Helpers;
 using System.Xml.Linq;
+using IxneTor;
 
 #endregion
 

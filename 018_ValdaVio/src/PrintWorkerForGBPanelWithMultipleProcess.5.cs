@@ -14,6 +14,7 @@ using PdfSharp.Xps.XpsModel;
 using System.Drawing.Printing;
 using System.Xml.Linq;
 using System.IO;
+using IxneTor;
 namespace ValdaVio
 {
     public partial class PrintWorkerForGBPanelWithMultipleProcess

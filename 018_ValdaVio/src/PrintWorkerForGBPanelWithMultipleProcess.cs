@@ -1,13 +1,7 @@
 using TalleTor;
-using ValdaVio.ExportToPDF;
 using ValdaVio.Helper;
-using InvoiceDesignerLib.GlobalMember;
-using InvoiceDesignerLib.Helpers;
-using InvoiceDesignerLib.Pages;
-using InvoiceDesignerLib.PrintHelpers;
 using PdfSharp.Xps;
 using PdfSharp.Xps.XpsModel;
-using SatProLib;
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -21,7 +15,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Threading;
 using System.Xml.Linq;
-using System.Xps.Packaging;
+using IxneTor;
 
 namespace ValdaVio
 {
@@ -29,7 +23,7 @@ namespace ValdaVio
     /// Holds the per-job print state as instance fields, so each document being printed needs its
     /// own instance to keep page totals, copies and page lists separate.
     /// </summary>
-    public class PrintWorkerForGBPanelWithMultipleProcess
+    public partial class PrintWorkerForGBPanelWithMultipleProcess
     {
         public System.Xml.Linq.XElement companyInfoXEle;
         private XElement footerBackUpXEle;       //for Price Tag

@@ -1,4 +1,3 @@
-using TalleTor.BussinessObjects;
 using TalleTor.DataModel;
 using PdfSharp;
 using PdfSharp.Drawing;
@@ -11,6 +10,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
+using IxneTor;
 
 namespace ValdaVio
 {

@@ -1,4 +1,3 @@
-using InvoiceDesignerLib.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,6 +6,7 @@ using System.Windows.Media;
 using System.Windows.Controls;
 using System.Windows;
 using System.Drawing.Imaging;
+using IxneTor;
 
 namespace ValdaVio
 {

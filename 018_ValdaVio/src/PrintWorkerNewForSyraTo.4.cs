@@ -1,4 +1,3 @@
-using InvoiceDesignerLib.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -7,6 +6,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
+using IxneTor;
 
 namespace ValdaVio
 {

@@ -8,7 +8,7 @@ using System.Windows.Media;
 using System.Xml.Linq;
 using ValdaVio.Helper;
 
-using InvoiceDesignerLib.Helpers;
+using IxneTor;
 
 namespace ValdaVio
 {

@@ -8,11 +8,11 @@ using System.Xml.Linq;
 using System.Windows.Media;
 using System.Windows.Threading;
 using System.Windows.Media.Effects;
-using ValdaVio.images;
 using TalleTor;
 using System.Windows.Xps;
 using System.IO.Packaging;
 using System.Windows.Xps.Packaging;
+using IxneTor;
 
 namespace ValdaVio
 {

@@ -1,10 +1,10 @@
 using ValdaVio.Helper;
-using InvoiceDesignerLib.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Media;
 using System.Xml.Linq;
+using IxneTor;
 
 namespace ValdaVio
 {

@@ -1,9 +1,5 @@
 using TalleTor;
-using TalleTor.Helper;
-using InvoiceDesignerLib;
-using InvoiceDesignerLib.Helpers;
 using PdfSharp.Xps;
-using PresentationFramework_NetAuto.WindowsPresentation;
 using System;
 using System.Collections.Generic;
 using System.Xml;
@@ -18,6 +14,7 @@ using PdfSharp.Xps.XpsModel;
 using System.Windows.Xps.Packaging;
 using ValdaVio.Helper;
 using System.Media;
+using IxneTor;
 
 namespace ValdaVio
 {
