@@ -3,6 +3,7 @@ using System.Windows.Controls;
 using System.Windows;
 using TalleTor.DataModel;
 using TalleTor;
+using ValdaVio.Helper;
 
 namespace IxneTor
 {

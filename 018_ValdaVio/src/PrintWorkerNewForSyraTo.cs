@@ -2,7 +2,6 @@ using TalleTor;
 using InvoiceDesignerLib;
 using InvoiceDesignerLib.Helpers;
 using PdfSharp.Xps;
-using PresentationFramework_NetAuto.WindowsPresentation;
 using System;
 using System.Collections.Generic;
 using System.Xml;
@@ -17,6 +16,7 @@ using PdfSharp.Xps.XpsModel;
 using System.Windows.Xps.Packaging;
 using ValdaVio.Helper;
 using System.Media;
+using IxneTor;
 
 namespace ValdaVio
 {
