@@ -18,7 +18,6 @@ using System.Windows.Input;
 using ValdaVio;
 using ValdaVio.ReportModel;
 using TalleTor.Rules;
-using ZendaVan.Constants; 
 using GarlaRex;
 
 namespace RalbeFen.Transactions

@@ -28,7 +28,6 @@ using LandevelPrint.PrintingFiles.VATForms.Tax_Returns_Forms;
 using LandevelControlsLib.MastersCustomControl;
 using System.Windows.Documents;
 using FensaLia.ProjectGSPHandler;
-using TalleTor.ProjectsAccessLayer;
 using GarlaRex;
 
 namespace RalbeFen.Transactions
