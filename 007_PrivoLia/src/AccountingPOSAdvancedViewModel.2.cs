@@ -15,17 +15,8 @@ namespace PrivoLia
     /// settings, and turns them into the XML blocks saved with the bill. The fields must all be set
     /// before any Get method is called. Only the coupon list is checked for null.
     /// </summary>
-    public class AccountingPOSAdvancedViewModel
+    public partial class AccountingPOSAdvancedViewModel
     {
-        public AccountingPOSAdvancedHeaderData _headerData;
-        public AccountingPOSAdvancedSummaryData _summaryData;
-        public ObservableCollection<AccountingPOSAdvancedBodyData> _bodyDataSource;
-        public ObservableCollection<SMChargesAndDeductionsData> _chargesDeductionDataSource;
-        public ObservableCollection<SMPOSExchangeData> _exchangebodyDataSource;
-        public LoyalityPointsData _loyalityPointsDefData;
-        public List<SMCouponWindowData> _couponsDataSource;
-        public long _transId;
-        public int _menuItemId;
 
         /// <summary>
         /// Builds the Ledger block. Sale rows put their amounts in the first amount slot. Cash,

@@ -11,21 +11,11 @@ using TalleTor.DataModel;
 
 namespace PrivoLia
 {
-    public class AccountingPOSViewModel
+    public partial class AccountingPOSViewModel
     {        
-        public AccountingPOSHeaderData _headerData;
-        public ObservableCollection<AccountingPOSBodyData> _bodyDataSource;
-        public List<CouponsBodyData> _couponsDataSource;
-        public AccountingPOSSummaryData _summaryData;
-        public ObservableCollection<BillsAdjustmentsData> _billsAdjustmentsDataSource;
-        public int _menuItemId;
-        public LoyalityPointsData _loyalityPointsDefData;
         MasterPropertiesHelper _mph = new MasterPropertiesHelper();
         public BarcodesValidationHelper bvh = new BarcodesValidationHelper();
-        public ObservableCollection<GiftVouchersIssueHeaderData> _giftVouchersDataSource;
 
-        public long _transId;
-        public long _pendingId;
 
         public XElement GetExchangeXElementDataForImporting(List<AccountingExchangeData> accountingExchangeList)
         {

@@ -10,31 +10,9 @@ using System.Xml.Linq;
 
 namespace PrivoLia
 {
-    public class AccountingPOSViewModel
+    public partial class AccountingPOSViewModel
     {
-        public AccountingPOSArticlesData _articlesData;
-        public AccountingPOSHeaderData _headerData;
-        public AccountingPOSSummaryData _summaryData;
-        public int _baseMenuItemId, _menuItemId;
-        public List<CommonMstData> ExecutiveList;
-        public List<CommonMstData> VoucherTypeList;
-        public List<CommonMstData> AgentList;
-        public List<CommonMstData> TransporterList;
-        public List<CommonMstData> BranchList;
-        public List<CommonMstData> LocationList;
-        public List<CommonMstData> StorageBinList;       
-        public List<CommonMstData> PartyList;
-        public List<CommonMstData> SalesAccountList;
-        public List<CommonMstData> ExSalesAccountList;
-        public List<CommonMstData> CashAccountList;
-        public List<CommonMstData> PriceListList;
-        public List<CommonMstData> TaxClassList;
-        public List<CommonMstData> SchemesList;
         ListHelper lh = new ListHelper();
-        public List<CommonMstData> DiscStructureList;
-        public List<CommonMstData> DivisionList;
-        public List<BarcodePolicyMstData> BarCodePolicyList;
-        public long _dayEndTransId;
 
         /// <summary>
         /// Copies the header fields of a saved voucher into _headerData, _summaryData,

@@ -11,24 +11,9 @@ namespace PrivoLia
     /// _transId must all be set before any Get method is called. Otherwise the header lookups or
     /// the loops fail.
     /// </summary>
-    public class AccountingPOSViewModel
+    public partial class AccountingPOSViewModel
     {
-        /// <summary>
-        /// Location, StorageBin and, for barcode stock, Division are read from here for every line.
-        /// Each line gets the same header value.
-        /// </summary>
-        public AccountingPOSHeaderData _headerData;
-        public ObservableCollection<AccountingPOSBodyData> _bodyDataSource;
 
-        /// <summary>
-        /// Written as MenuItemId on every product and copy-voucher row.
-        /// </summary>
-        public int _menuItemId;
-        public ObservableCollection<MultipleCopyVNoBodyData> _copyVNoDataSource;
-        /// <summary>
-        /// Stamped on every generated row, so all lines of one save share the same TransId.
-        /// </summary>
-        public long _transId;
 
         /// <summary>
         /// Builds one ProductsData element per body row under a single Products root. Fixed zeros

@@ -11,18 +11,9 @@ using PrivoLia.TransactionsModel;
 
 namespace PrivoLia
 {
-    public class AccountingPOSViewModel
+    public partial class AccountingPOSViewModel
     {
-        public AccountingPOSHeaderData _headerData;
-        public ObservableCollection<AccountingPOSBodyData> _bodyDataSource;
-        public AccountingPOSSummaryData _summaryData;
-        public ObservableCollection<AccountingExchangeData> _exchangebodyDataSource;
-        public ObservableCollection<BillsAdjustmentsData> _billsAdjustmentsDataSource;
-        public int _menuItemId;
-        public BarcodesValidationHelper bvh;
         public ObservableCollection<AccountingCreditVoucherData> _creditVoucherDataSource;
-        public long _transId;
-        public long _pendingId;
 
         /// <summary>
         /// Sales Products Xelement For POS Returns Against Invocie

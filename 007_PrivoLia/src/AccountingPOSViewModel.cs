@@ -37,7 +37,6 @@ namespace PrivoLia
         public List<CommonMstData> ExecutiveList, HeaderExecutiveList, VoucherTypeList, AgentList, TransporterList, ColorList, SizeList, BranchList, LocationList, StorageBinList,
                                         PartyList, SalesAccountList, ExSalesAccountList, CashAccountList, CardAccountList,UPIAccountList, LoyalityAccountList, CouponsAccountList, 
                                         TaxTypeList, PriceListList, ProductList, TaxClassList, SchemesList, UnitList,WSProductList,ItemsList;
-        ListHelper lh;
         DataConnHelper dch;
 
         public List<BarcodePolicyMstData> BarCodePolicyList = new List<BarcodePolicyMstData>();
@@ -58,14 +57,11 @@ namespace PrivoLia
 
         public List<CommonMstData> DiscStructureList;
         public List<MstType> SchemeTypeList;
-        MasterPropertiesHelper _mph;
 
         public List<CommonMstData> CurrencyList = new List<CommonMstData>();
         public List<CommonMstData> ExchangeRateTypeList = new List<CommonMstData>();
 
         public MultipleCopyVNoBodyData _copyVnoData;
-
-        public ObservableCollection<SData> _creditVoucherDataSource;
 
         public ObservableCollection<MultipleCopyVNoBodyData> _copyVNoDataSource;
         public ObservableCollection<GiftVouchersIssueHeaderData> _giftVouchersDataSource;
@@ -75,7 +71,6 @@ namespace PrivoLia
         public long _pendingId = 0;
         public List<CommonMstData> DivisionList = new List<CommonMstData>();
         
-        public BarcodesValidationHelper bvh;
         public List<AccountingPOSBodyData> PrintableBCList = new List<AccountingPOSBodyData>();
         private long _userId;
         private string _vs;

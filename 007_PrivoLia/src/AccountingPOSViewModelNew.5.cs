@@ -14,52 +14,16 @@ namespace PrivoLia
     /// <summary>
     /// This class is used to store data for Accounting POS Handler Multiple Layout
     /// </summary>
-    public class AccountingPOSViewModelNew
+    public partial class AccountingPOSViewModelNew
     {
-        /// <summary>
-        /// It holds Header Data
-        /// </summary>
-        public AccountingPOSHeaderDataNew _headerData;
 
-        /// <summary>
-        /// It holds the Body Data
-        /// </summary>
-        public ObservableCollection<AccountingPOSBodyDataNew> _bodyDataSource;
 
-        /// <summary>
-        /// It holds Charges/Deductions Data
-        /// </summary>
-        public ObservableCollection<ChargesDeductionData> _chargesDeductionDataSource;
 
-        /// <summary>
-        /// It holds Coupons Data
-        /// </summary>
-        public List<CouponsBodyData> _couponsDataSource;
 
-        /// <summary>
-        /// It holds the Summary Data
-        /// </summary>
-        public AccountingPOSSummaryDataNew _summaryData;
 
-        /// <summary>
-        /// It holds Exchange Body Data
-        /// </summary>
-        public ObservableCollection<AccountingExchangeData> _exchangebodyDataSource;
 
-        /// <summary>
-        /// Menu Item ID
-        /// </summary>
-        public int _menuItemId;
 
-        /// <summary>
-        /// Gift Vouchers Data Source
-        /// </summary>
-        public ObservableCollection<GiftVouchersIssueHeaderData> _giftVouchersDataSource;
 
-        /// <summary>
-        /// Transaction Id
-        /// </summary>
-        public long _transId;
 
         /// <summary>
         /// Get Ledger Instances with underlying structural data(Dynamic Ledger Instances)

@@ -24,24 +24,12 @@ namespace PrivoLia
 
         #region BoundProperties
 
-        public AccountingPOSHeaderDataNew _headerData;
 
-        public ObservableCollection<AccountingPOSBodyDataNew> _bodyDataSource;
 
-        public ObservableCollection<ChargesDeductionData> _chargesDeductionDataSource;
 
-        public List<CouponsBodyData> _couponsDataSource;
 
-        public AccountingPOSSummaryDataNew _summaryData;
 
-        public ObservableCollection<AccountingExchangeData> _exchangebodyDataSource;
-        public BillsAdjustmentsData _billsAdjustmentsHeaderData;
-        public ObservableCollection<BillsAdjustmentsData> _billsAdjustmentsDataSource;
-        public int _menuItemId;
 
-        public List<CommonMstData> CashAccountList;
-        public List<CommonMstData> CardAccountList;
-        public List<CommonMstData> CouponsAccountList;
         #endregion //BoundProperties
 
 
@@ -51,18 +39,13 @@ namespace PrivoLia
         public BarcodesValidationHelper bvh = new BarcodesValidationHelper();
         #endregion //Derived Properties and LocalVariables
 
-        public ObservableCollection<AccountingCreditVoucherData> _creditVoucherDataSource;
-        public ObservableCollection<MultipleCopyVNoBodyData> _copyVNoDataSource;
-        public ObservableCollection<GiftVouchersIssueHeaderData> _giftVouchersDataSource;
 
 
-        public long _transId = 0;
 
         #endregion //Variable Declerations
 
         #region CollectionFillingProcess
 
-        public List<MstType> roundoffTypeList;
      
         /// <summary>
         /// Copies the saved bill header into _headerData and _summaryData. Every child element is

@@ -38,7 +38,6 @@ namespace PrivoLia
 
         public List<string> _userDefinedRequiredList = new List<string>();
 
-        ListHelper lh;
         ObservableCollection<AccountingPOSBodyDataNew> _tempDataSource;
         public List<AccountingPOSBodyDataNew> beforeEditingList;
         public List<AccountingExchangeData> beforeEditingExchangeList;
@@ -52,7 +51,6 @@ namespace PrivoLia
         public List<MstType> SchemeTypeList;
         public List<XElement> ResultBillwiseApplicableSchemeList = new List<XElement>();
         MasterPropertiesHelper _mph;
-        public BarcodesValidationHelper bvh;
         public MultipleCopyVNoBodyData _copyVnoData;
         public ObservableCollection<AccountingCreditVoucherData> _creditVoucherDataSource;
         public ObservableCollection<MultipleCopyVNoBodyData> _copyVNoDataSource;

@@ -12,7 +12,7 @@ using PrivoLia.MasterModel;
 
 namespace PrivoLia
 {
-    public class AutoSalesViewModel
+    public partial class AutoSalesViewModel
     {
         public int _menuItemId;
         public long _pendingId = 0;

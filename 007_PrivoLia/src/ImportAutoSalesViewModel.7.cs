@@ -7,21 +7,14 @@ using System.Xml.Linq;
 
 namespace PrivoLia
 {
-    public class ImportAutoSalesViewModel
+    public partial class ImportAutoSalesViewModel
     {
         #region Variables
-        public int _menuItemId;
-        public long _transId;
 
-        public ImportAutoSalesHeaderData _headerData;
-        public ObservableCollection<ImportAutoSalesBodyData> _bodyDataSource;
 
-        public ImportAutoSalesSummaryData _footerData;
-        public ObservableCollection<ImportAutoSalesSummaryData> _footerDataSource;
 
         TalleTor.Helpers.ListHelper lh = new TalleTor.Helpers.ListHelper();
 
-        public long _pendingId = 0;
         #endregion
 
         #region Get

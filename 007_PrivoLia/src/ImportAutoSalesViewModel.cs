@@ -76,7 +76,6 @@ namespace PrivoLia
           public long _editedMstId = 0;
           int _masterTypeId = 0;
 
-          ListHelper lh;
           VoucherDataHelper vdh;
           /// <summary>
           /// Created in the constructor; the stock methods below create their own VoucherDataHelper

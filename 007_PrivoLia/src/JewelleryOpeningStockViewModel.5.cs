@@ -11,15 +11,8 @@ using Constants = TalleTor.Constants;
 
 namespace PrivoLia
 {
-    public class JewelleryOpeningStockViewModel
+    public partial class JewelleryOpeningStockViewModel
     {
-        public JewelleryOpeningStockHeaderData _headerData;
-        public JewelleryOpeningStockSummaryData _footerData;
-        public int _menuItemId;
-        public long _transId;
-        public ObservableCollection<ChargesDeductionData> _chargesDeductionDataSource;
-        public ObservableCollection<TransactionsModel.PaymentsData> _paymentsDataSource;
-        public long _pendingId;
 
         public XElement GetProductsDataXElementRowWiseForImportSave(List<JewelleryOpeningStockBodyData> filterList)
         {

@@ -13,22 +13,11 @@ namespace PrivoLia
     /// Builds the XML fragments saved with a purchase document. Each builder returns one wrapper
     /// element and reads the header, body, footer and adjustment data held on this instance.
     /// </summary>
-    public class ProductionFENTAZAPurchaseViewModel
+    public partial class ProductionFENTAZAPurchaseViewModel
     {
         #region Members
 
-        public ProductionFENTAZAPurchaseHeaderData _headerData;
-        public ObservableCollection<ProductionFENTAZAPurchaseBodyData> _bodyDataSource;
-        public ProductionFENTAZAPurchaseSummaryData _footerData;
-        public ObservableCollection<BillsAdjustmentsData> _billsAdjustmentsDataSource;
 
-        public int _menuItemId;
-        public long _transId;
-        /// <summary>
-        /// Running counter for new pending ids. Every builder that creates PendingData increases
-        /// it, so it must be set before the first of them is called.
-        /// </summary>
-        public long _pendingId;
         #endregion
 
         #region Methods

@@ -11,13 +11,6 @@ namespace PrivoLia
 {
     public partial class ProductionFENTAZAPurchaseViewModel
     {
-        public ProductionFENTAZAPurchaseHeaderData _headerData ;
-        public ObservableCollection<ProductionFENTAZAPurchaseBodyData> _bodyDataSource;
-        public ProductionFENTAZAPurchaseSummaryData _footerData ;
-        public ObservableCollection<ChargesDeductionData> _chargesDeductionDataSource;
-        public ObservableCollection<TransactionsModel.OtherCostsData> _otherCostsDataSource;
-        public ObservableCollection<BillsAdjustmentsData> _billsAdjustmentsDataSource;
-        public ObservableCollection<TransactionsModel.PaymentsData> _paymentsDataSource;
 
         #region ChargesDeductions
         private void ChargesDeductionsFillingValues(XElement headerXEle)

@@ -20,27 +20,12 @@ namespace PrivoLia
     public partial class ProductionFENTAZASalesViewModel
     {
         #region Public Data Members
-        public ProductionFENTAZASalesHeaderData _headerData;
-        public ObservableCollection<ProductionFENTAZASalesBodyData> _bodyDataSource;
-        public ProductionFENTAZASalesSummaryData _footerData;
-        public int _menuItemId;
-        public long _transId;
 
         public List<CommonMstData> TaxClassList = new List<CommonMstData>();
-        public List<CommonMstData> ContraAccountList = new List<CommonMstData>();
-        public List<CommonMstData> VoucherTypeList = new List<CommonMstData>();
-        public List<CommonMstData> PriceListList = new List<CommonMstData>();
-        public List<CommonMstData> LocationList = new List<CommonMstData>();
-        public List<CommonMstData> AgentList = new List<CommonMstData>();
-        public List<CommonMstData> TransporterList = new List<CommonMstData>();
-        public List<CommonMstData> ExecutiveList = new List<CommonMstData>();
-        public List<CommonMstData> StorageBinList = new List<CommonMstData>();
-        public List<CommonMstData> ExchangeRateTypeList = new List<CommonMstData>();
         #endregion
 
         #region Public Methods
 
-        private ListHelper lh = new ListHelper();
 
         /// <summary>
         /// Builds the accounting ledger XML for an imported sales invoice. Each body row can add up

@@ -13,15 +13,8 @@ namespace PrivoLia
     /// <summary>
     /// View model class for mapping Sales Invoice Entry Screen View Model Data manually/IPTM/IPTD/Sales From Existing
     /// </summary>
-    public class ProductionFENTAZASalesViewModel
+    public partial class ProductionFENTAZASalesViewModel
     {
-        public ProductionFENTAZASalesHeaderData _headerData;
-        public ObservableCollection<ProductionFENTAZASalesBodyData> _bodyDataSource;
-        public ProductionFENTAZASalesSummaryData _footerData;
-        public ObservableCollection<ChargesDeductionData> _chargesDeductionDataSource;
-        public ObservableCollection<PaymentsData> _paymentsDataSource;
-        public int _menuItemId;
-        public long _transId;
 
         /// <summary>
         /// Get Ledger Data XElement Row Wise For Sales Returns

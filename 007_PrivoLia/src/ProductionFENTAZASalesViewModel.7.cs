@@ -18,18 +18,9 @@ using PrivoLia.TransactionsModel;
 
 namespace PrivoLia
 {
-    public class ProductionFENTAZASalesViewModel
+    public partial class ProductionFENTAZASalesViewModel
     {
-        public ProductionFENTAZASalesHeaderData _headerData;
-        public ObservableCollection<ProductionFENTAZASalesBodyData> _bodyDataSource;
-        public ProductionFENTAZASalesSummaryData _footerData;
-        public DocumentAttachment _documentAttachmentsData;
-        public ObservableCollection<PaymentsData> _paymentsDataSource;
-        public ObservableCollection<BillsAdjustmentsData> _billsAdjustmentsDataSource;
-        public int _menuItemId;
-        public long _transId;
         VoucherDataHelper vdh = new VoucherDataHelper();
-        public long _pendingId;
 
         public XElement GetSummaryDataXElement()
         {

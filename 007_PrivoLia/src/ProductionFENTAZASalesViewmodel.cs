@@ -45,10 +45,8 @@ namespace PrivoLia
         public bool _editModeFilling = false;
         public int _menuItemId;
         public long _transId;
-        public List<CommonMstData> TaxClassList;
         public List<CommonMstData> DiscStructureList;
         TrailVersionHelper tvH;
-        VoucherDataHelper vdh;
         public List<string> validBarcodesList;
         public List<CommonMstData> CostCentresList;
         //Master DataSource

@@ -9,19 +9,8 @@ using System.Xml.Linq;
 
 namespace PrivoLia
 {
-    public class RetailPOSViewModel
+    public partial class RetailPOSViewModel
     {
-        public int _menuItemId = 0;
-        public RetailPOSHeaderData _headerData = null;
-        public ObservableCollection<RetailPOSBodyData> _bodyDataSource = null;
-        public RetailPOSSummaryData _summaryData = null;
-        public LoyalityPointsData _loyalityPointsDefData = null;
-        public List<CouponsBodyData> _couponsDataSource;
-        public List<RetailPOSCardWindowData> _cardsDataSource;
-        public ObservableCollection<AccountingExchangeData> _exchangebodyDataSource = null;
-		public ObservableCollection<GiftVouchersIssueHeaderData> _giftVouchersDataSource = null;
-        public ObservableCollection<ChargesDeductionData> _chargesDeductionDataSource = null;
-        public long _transId = 0;
 
         #region Ledger
         /// <summary>

@@ -17,62 +17,18 @@ namespace PrivoLia
     /// method reads the public fields directly, so those fields must be filled before the method is
     /// called.
     /// </summary>
-    public class RetailPOSViewModel
+    public partial class RetailPOSViewModel
     {
-        /// <summary>
-        /// MenuItemId declaration
-        /// </summary>
-        public int _menuItemId;
 
-        /// <summary>
-        /// BarcodesValidationHelper declaration
-        /// </summary>
-        public BarcodesValidationHelper bvh;
 
-        /// <summary>
-        /// _headerData
-        /// </summary>
-        public RetailPOSHeaderData _headerData;
 
-        /// <summary>
-        /// _bodyDataSource
-        /// </summary>
-        public ObservableCollection<RetailPOSBodyData> _bodyDataSource;
 
-        /// <summary>
-        /// _summaryData
-        /// </summary>
-        public RetailPOSSummaryData _summaryData;
 
-        /// <summary>
-        /// _couponsDataSource
-        /// </summary>
-        public List<CouponsBodyData> _couponsDataSource;
 
-        /// <summary>
-        /// _cardsDataSource
-        /// </summary>
-        public List<RetailPOSCardWindowData> _cardsDataSource;
 
-        /// <summary>
-        /// _exchangebodyDataSource
-        /// </summary>
-        public ObservableCollection<AccountingExchangeData> _exchangebodyDataSource;
 
-        /// <summary>  
-        /// For scanning barcode copying barcode to _copyVNoDataSource
-        /// </summary> 
-        public ObservableCollection<MultipleCopyVNoBodyData> _copyVNoDataSource;
 
-        /// <summary>
-        /// GiftVouchers
-        /// </summary>
-        public ObservableCollection<GiftVouchersIssueHeaderData> _giftVouchersDataSource;
 
-        /// <summary>
-        /// TransId
-        /// </summary>
-        public long _transId;
 
         /// <summary>  
         /// Get RedemptionLoyalityPointsXElement Data To XML For SQl Server..

@@ -12,17 +12,8 @@ using TalleTor.Helpers;
 
 namespace PrivoLia
 {
-    public class RetailPurchaseVouchersABViewModel
+    public partial class RetailPurchaseVouchersABViewModel
     {
-        public int _menuItemId;
-        public long _transId;
-        public RetailPurchaseVouchersABHeaderData _headerData;
-        public RPVSummaryData _footerData;
-        public ObservableCollection<RetailPurchaseVouchersABBodyData> _bodyDataSource;
-        public ObservableCollection<RPVDetailsData> _debodyDataSource;
-        public ObservableCollection<RetailPurchaseVouchersBodyData> _retailPurchaseVouchersProductsBodyDataSource;
-        public ObservableCollection<PaymentsData> _paymentsDataSource;
-        public long _pendingId;
 
         //Image Saving
         public XElement GetImageXElementForRetail(RetailPurchaseVouchersBodyData data)

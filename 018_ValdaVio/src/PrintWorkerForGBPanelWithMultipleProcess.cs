@@ -29,7 +29,7 @@ namespace ValdaVio
     /// Holds the per-job print state as instance fields, so each document being printed needs its
     /// own instance to keep page totals, copies and page lists separate.
     /// </summary>
-    public class PrintWorkerForGBPanelWithMultipleProcess
+    public partial class PrintWorkerForGBPanelWithMultipleProcess
     {
         public System.Xml.Linq.XElement companyInfoXEle;
         private XElement footerBackUpXEle;       //for Price Tag

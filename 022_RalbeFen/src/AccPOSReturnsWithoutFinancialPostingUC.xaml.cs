@@ -26,32 +26,6 @@ namespace RalbeFen
     public partial class AccPOSReturnsWithoutFinancialPostingUC : UserControl, ITransaction
     {
         #region Event Handles
-        private void miDelete_Click(object sender, RoutedEventArgs e)
-        {
-
-            if (_viewModel._bodyDataSource.Count > 0)
-            {
-                // get the current cell item
-                AccountingPOSBodyData miPOS = dgBody.CurrentCell.Item as AccountingPOSBodyData;
-                if (msh.MessageBox(MessageType.Information, "Are you sure, want to delete the Row?", checkCancel: true))
-                {
-                    _viewModel._bodyDataSource.Remove(miPOS);
-                    // The deleted row is recorded in beforeEditingList after it leaves the grid,
-                    // so later processing can still see it.
-                    _viewModel.beforeEditingList.Add(miPOS);
-                    // Row header numbers are renumbered to match the shorter list.
-                    DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._bodyDataSource.Count);
-                    msh.MessageBox(MessageType.Information, "Row deleted successfully");
-                    _viewModel.UpdateSummaryData();
-                    // BillValue has to be set after UpdateSummaryData, because it copies the
-                    // freshly recomputed Net.
-                    _viewModel._summaryData.BillValue = _viewModel._summaryData.Net;
-                }
-
-            }
-            // The selection unit is restored whether or not a row was deleted.
-            dgBody.SelectionUnit = DataGridSelectionUnit.CellOrRowHeader;
-        }
         private void miEdit_Click(object sender, RoutedEventArgs e)
         {
             if (_viewModel._bodyDataSource.Count > 0)

@@ -34,10 +34,6 @@ namespace RalbeFen
     {
         #region Events
 
-        private void btnSearchPanel_Click(object sender, RoutedEventArgs e)
-        {
-            SearchPanel();
-        }
 
         /// <summary>
         /// Invokes search panel
@@ -201,10 +197,6 @@ namespace RalbeFen
             }
         }
 
-        private void btnCopyVNoFill_Click(object sender, RoutedEventArgs e)
-        {
-            ValidCopyVNo();
-        }
 
         /// <summary>
         /// Validates copy voucher no
@@ -308,30 +300,10 @@ namespace RalbeFen
             }
         }
 
-        private void comboArticle_PreviewKeyUp(object sender, KeyEventArgs e)
-        {
-            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
-        }
 
-        private void comboParty_PreviewKeyUp(object sender, KeyEventArgs e)
-        {
-            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
-        }
 
-        private void comboSalesAccount_PreviewKeyUp(object sender, KeyEventArgs e)
-        {
-            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
-        }
 
-        private void comboCashAccount_PreviewKeyUp(object sender, KeyEventArgs e)
-        {
-            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
-        }
 
-        private void comboCardAccount_PreviewKeyUp(object sender, KeyEventArgs e)
-        {
-            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
-        }
 
         private void comboLoyalityAccount_PreviewKeyDown(object sender, KeyEventArgs e)
         {
@@ -339,10 +311,6 @@ namespace RalbeFen
             ch.comboCommonMstPreviewKeyDownForAuto(new MstTypeGroup().AccountsGroup, sender as ComboBox, e, _viewModel.LoyalityAccountList, MasterType.Accounts, _viewModel._headerData.Branch);
         }
 
-        private void comboLoyalityAccount_PreviewKeyUp(object sender, KeyEventArgs e)
-        {
-            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
-        }
 
         /// <summary>
         /// Popups sales rate modification
@@ -371,15 +339,7 @@ namespace RalbeFen
             }
         }
 
-        private void chbxChangeSaleRate_Loaded(object sender, RoutedEventArgs e)
-        {
-            (sender as CustomButton).Focus();
-        }
 
-        private void btnAdd_Click(object sender, RoutedEventArgs e)
-        {
-            AddingProductsDataToBody(true);
-        }
 
         /// <summary>
         /// Procedures to adding products in grid and calculations
@@ -569,10 +529,6 @@ namespace RalbeFen
 
         }
 
-        private void btnScheme_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
 
         private void btnLR_Click(object sender, RoutedEventArgs e)
         {

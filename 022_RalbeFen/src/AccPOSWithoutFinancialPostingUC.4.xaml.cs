@@ -65,16 +65,6 @@ namespace RalbeFen
         #region Body Events
 
         #region Article Column Events
-        /// <summary>
-        /// The article, size, quantity, rate, discount, executive, card and cash handlers in this
-        /// region pass the sender cast to the editor type it is expected to be. If a handler is
-        /// wired to a different control type, the helper receives null.
-        /// </summary>
-        private void comboArticle_KeyDown(object sender, KeyEventArgs e)
-        {
-            // Here the sender is cast to ComboBoxEdit.
-            _BodyEventsHelper.ArticleColumnEntryDetails_KeyDown(sender as ComboBoxEdit, e);
-        }
         private void comboArticle_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             _BodyEventsHelper.ArticleColumnEntryDetails_PreviewInput(sender as ComboBoxEdit, e);
@@ -144,10 +134,6 @@ namespace RalbeFen
         #endregion
 
         #region Executive
-        private void comboExecutive_KeyDown(object sender, KeyEventArgs e)
-        {
-            _BodyEventsHelper.ExecutiveColumnEntryDetails_KeyDown(sender as ComboBoxEdit, e);
-        }
         #endregion
 
         #region ML
@@ -327,10 +313,6 @@ namespace RalbeFen
             _HeaderEventsHelper.LoyalityAccountColumnEntryDetails_PreviewTextInput(sender as ComboBoxEdit, e);
         }
 
-        private void comboLoyalityAccount_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            _HeaderEventsHelper.LoyalityAccountColumnEntryDetails_PreviewKeyDown(sender as ComboBoxEdit, e);
-        }
 
         private void comboLoyalityAccount_PreviewKeyUp(object sender, KeyEventArgs e)
         {
@@ -436,15 +418,7 @@ namespace RalbeFen
             _ExchangeBHEventsHelper.btnExchangeAdd_Click();
         }
 
-        private void btnLR_Click(object sender, RoutedEventArgs e)
-        {
-            _ExchangeBHEventsHelper.btnLR_Click();
-        }
 
-        private void btnLCI_Click(object sender, RoutedEventArgs e)
-        {
-            _ExchangeBHEventsHelper.btnLCI_Click();
-        }
 
         private void btnBH_Click(object sender, RoutedEventArgs e)
         {

@@ -46,11 +46,6 @@ namespace RalbeFen
             DeleteRowFromDetail();
         }
 
-        private void chbxChangeSaleRate_Click(object sender, RoutedEventArgs e)
-        {
-            // Delegates to the parameterless overload that holds the rate-change logic.
-            chbxChangeSaleRate_Click();
-        }
 
         private void chbxChangeSaleRate_Loaded(object sender, RoutedEventArgs e)
         {

@@ -189,20 +189,8 @@ namespace RalbeFen
             (sender as CustomButton).Focus();
         }
 
-        private void comboArticle_PreviewKeyUp(object sender, KeyEventArgs e)
-        {
-            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
-        }
 
-        private void comboLoyalityAccount_PreviewKeyUp(object sender, KeyEventArgs e)
-        {
-            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
-        }
 
-        private void comboCouponAccount_PreviewKeyUp(object sender, KeyEventArgs e)
-        {
-            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
-        }
 
         #endregion
         private void btnAdd_Click(object sender, RoutedEventArgs e)

@@ -284,10 +284,6 @@ namespace RalbeFen
             }
         }
 
-        private void chbxIsComplementary_Checked(object sender, RoutedEventArgs e)
-        {
-            Complementary();
-        }
 
         /// <summary>
         /// Sets every line's discount rate to 100 and locks both discount columns while the
@@ -324,15 +320,7 @@ namespace RalbeFen
             }
         }
 
-        private void chbxIsComplementary_Unchecked(object sender, RoutedEventArgs e)
-        {
-            Complementary();
-        }
 
-        private void btnBillsAdjustment_Click(object sender, RoutedEventArgs e)
-        {
-            DoBillsAdjustmentProcess();
-        }
 
         /// <summary>
         /// Opens pending-bill adjustment against the party. Branch, party and currency must all be
@@ -405,21 +393,6 @@ namespace RalbeFen
             }
         }
 
-        private void btnMPCVNo_Click(object sender, RoutedEventArgs e)
-        {
-          MultipleCopyVouchersWindowUC window = new MultipleCopyVouchersWindowUC(_fmData.MenuItemId, editMode, _viewModel._copyVNoDataSource);
-            window.txtCopyVoucher.Focus();
-            window._cwin.ShowDialog();
-            if (window._cwin.OKClicked)
-            {
-                // An empty selection leaves the earlier copy list and grid as they are.
-                if (window._bodyDataSource != null && window._bodyDataSource.Count > 0)
-                {
-                    _viewModel._copyVNoDataSource = window._bodyDataSource;
-                    GetMultipleCopyVNoDataByTransId();
-                }
-            }
-        }
 
         private void GetMultipleCopyVNoDataByTransId()
         {
@@ -457,15 +430,7 @@ namespace RalbeFen
             }
         }
 
-        private void chbxFM_Checked(object sender, RoutedEventArgs e)
-        {
-            BodyFMFilling();
-        }
 
-        private void chbxFM_Unchecked(object sender, RoutedEventArgs e)
-        {
-            BodyFMFilling();
-        }
 
         private void BodyFMFilling()
         {
@@ -495,10 +460,6 @@ namespace RalbeFen
             (sender as CheckBox).Focus();
         }
 
-        private void btnGV_Click(object sender, RoutedEventArgs e)
-        {
-            GiftVouchersCliskProcess();
-        }
 
         private void GiftVouchersCliskProcess()
         {
@@ -718,9 +679,5 @@ namespace RalbeFen
             comboItems.ItemsSource = CMDList;
         }
 
-        private void comboItems_PreviewKeyUp(object sender, System.Windows.Input.KeyEventArgs e)
-        {
-            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e); ;
-        }
     }
 }

@@ -577,20 +577,8 @@ namespace RalbeFen
             }
         }
 
-        private void comboExSalesAccount_PreviewKeyUp(object sender, KeyEventArgs e)
-        {
-            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
-        }
 
-        private void btnPendingOrders_Click(object sender, RoutedEventArgs e)
-        {
-            DoPendingsProcess(PendingType.SalesOrders, Convert.ToInt32(MenuItemId.PendingSalesOrdersDetails));
-        }
 
-        private void btnPendingDeliveries_Click(object sender, RoutedEventArgs e)
-        {
-            DoPendingsProcess(PendingType.SalesDeliveryNote, Convert.ToInt32(MenuItemId.PendingSalesDeliveryNoteDetails));
-        }
 
         /// <summary>
         /// Branch, party and currency must all be chosen, in that order. Each missing one shows a

@@ -65,15 +65,7 @@ namespace RalbeFen
             }
         }
 
-        private void chbxDFCV_Checked(object sender, RoutedEventArgs e)
-        {
-            _viewModel._headerData.DFCV = true;
-        }
 
-        private void chbxDFCV_Unchecked(object sender, RoutedEventArgs e)
-        {
-            _viewModel._headerData.DFCV = false;
-        }
 
         private void txtDiscPercentage_KeyDown(object sender, KeyEventArgs e)
         {

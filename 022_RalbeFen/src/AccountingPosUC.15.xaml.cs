@@ -35,7 +35,7 @@ namespace RalbeFen
 
         DataConnHelper dch = new DataConnHelper();
 
-        MSGHelper msh; private bool editMode = false;
+        MSGHelper msh;
 
         #endregion
 

@@ -156,74 +156,15 @@ namespace RalbeFen
         #endregion
 
         #region CheckBox Checked & UnChecked
-        /// <summary>
-        /// The card number panel is shared by card and UPI, so turning either one off clears the
-        /// number and hides the panel.
-        /// </summary>
-        private void chbxCard_Checked(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                this.spLCardNo.Visibility = Visibility.Visible;
-                this.wpCollection.WrapOrder();
-            }
-            catch (Exception ex)
-            {
-                ApplicationHelper.ExceptionHandling(ex, GetType().Name + ": " + System.Reflection.MethodBase.GetCurrentMethod().Name);
-            }
-        }
 
-        private void chbxCard_Unchecked(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                this.txtLCardNo.Clear();
-                this.spLCardNo.Visibility = Visibility.Collapsed;
-                this.wpCollection.WrapOrder();
-            }
-            catch (Exception ex)
-            {
-                ApplicationHelper.ExceptionHandling(ex, GetType().Name + ": " + System.Reflection.MethodBase.GetCurrentMethod().Name);
-            }
-        }
 
-        private void chbxUPI_Checked(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                this.spLCardNo.Visibility = Visibility.Visible;
-                this.wpCollection.WrapOrder();
-            }
-            catch (Exception ex)
-            {
-                ApplicationHelper.ExceptionHandling(ex, GetType().Name + ": " + System.Reflection.MethodBase.GetCurrentMethod().Name);
-            }
-        }
 
-        private void chbxUPI_Unchecked(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                this.txtLCardNo.Clear();
-                this.spLCardNo.Visibility = Visibility.Collapsed;
-                this.wpCollection.WrapOrder();
-            }
-            catch (Exception ex)
-            {
-                ApplicationHelper.ExceptionHandling(ex, GetType().Name + ": " + System.Reflection.MethodBase.GetCurrentMethod().Name);
-            }
-        }
 
         private void chbxCreditBill_Checked(object sender, RoutedEventArgs e) => SetPartyCaption();
 
         private void chbxCreditBill_Unchecked(object sender, RoutedEventArgs e) => SetPartyCaption();
 
-        /// <summary>
-        /// Import switches the command parameter between the import and normal POS transactions.
-        /// </summary>
-        private void chbxImport_Checked(object sender, RoutedEventArgs e) => SetITransCommandParameter = Transaction.ImpPOS;
 
-        private void chbxImport_Unchecked(object sender, RoutedEventArgs e) => SetITransCommandParameter = Transaction.POS;
 
         /// <summary>
         /// Complementary bills change the transaction key that the rest of the screen reads.
@@ -430,24 +371,7 @@ namespace RalbeFen
             this.comboExecutive.IsDropDownOpen = true;
         }
 
-        /// <summary>
-        /// Article search matches the typed text anywhere in the Display column.
-        /// </summary>
-        private void comboArticle_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            DataView source = colProductArticle.ItemsSource as DataView;
-            source.RowFilter = string.Format("Display like '%{0}%'", EscapeLikeValue(e.Text));
-            this.comboArticle.ItemsSource = source;
-            this.comboArticle.IsDropDownOpen = true;
-        }
 
-        private void comboArticle_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            DataView source = this.colProductArticle.ItemsSource as DataView;
-            source.RowFilter = null;
-            this.comboArticle.ItemsSource = source;
-            this.comboArticle.IsDropDownOpen = true;
-        }
 
         /// <summary>
         /// Enter is skipped so that confirming a choice does not clear the filter and reopen the
@@ -516,29 +440,7 @@ namespace RalbeFen
             this.comboBranch.IsDropDownOpen = true;
         }
 
-        private void comboCashAccount_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            if ((this.comboCashAccount.ItemsSource as DataView) == null)
-            {
-                this.colCashAccount.ItemsSource = CacheHelper.CashAccounts().DefaultView;
-            }
-            DataView source = this.comboCashAccount.ItemsSource as DataView;
-            source.RowFilter = string.Format("Description LIKE '%{0}%'", EscapeLikeValue(e.Text));
-            this.comboCashAccount.ItemsSource = source;
-            this.comboCashAccount.IsDropDownOpen = true;
-        }
 
-        private void comboCashAccount_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            if ((this.comboCashAccount.ItemsSource as DataView) == null)
-            {
-                this.colCashAccount.ItemsSource = CacheHelper.CashAccounts().DefaultView;
-            }
-            DataView source = this.comboCashAccount.ItemsSource as DataView;
-            source.RowFilter = null;
-            this.comboCashAccount.ItemsSource = source;
-            this.comboCashAccount.IsDropDownOpen = true;
-        }
 
         private void comboCashAccount_PreviewKeyUp(object sender, KeyEventArgs e)
         {
@@ -555,31 +457,7 @@ namespace RalbeFen
             this.comboCashAccount.IsDropDownOpen = true;
         }
 
-        private void comboCardAccount_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            if ((this.comboCardAccount.ItemsSource as DataView) == null)
-            {
-                this.colCardAccount.ItemsSource = CacheHelper.CardAccounts().DefaultView;
-            }
-            DataView source = this.comboCardAccount.ItemsSource as DataView;
-            // Card, UPI, loyalty and coupon account searches match on AccountCode only, while cash
-            // accounts match on Description.
-            source.RowFilter = string.Format("AccountCode LIKE '%{0}%'", EscapeLikeValue(e.Text));
-            this.comboCardAccount.ItemsSource = source;
-            this.comboCardAccount.IsDropDownOpen = true;
-        }
 
-        private void comboCardAccount_PreviewKeyDown(object sender, KeyEventArgs e) 
-        {
-            if ((this.comboCardAccount.ItemsSource as DataView) == null)
-            {
-                this.colCardAccount.ItemsSource = CacheHelper.CardAccounts().DefaultView;
-            }
-            DataView source = this.comboCardAccount.ItemsSource as DataView;
-            source.RowFilter = null;
-            this.comboCardAccount.ItemsSource = source;
-            this.comboCardAccount.IsDropDownOpen = true;
-        }
 
         private void comboCardAccount_PreviewKeyUp(object sender, KeyEventArgs e) 
         {
@@ -596,22 +474,7 @@ namespace RalbeFen
             this.comboCardAccount.IsDropDownOpen = true;
         }
 
-        private void comboItems_PreviewTextInput(object sender, TextCompositionEventArgs e) 
-        {
-            DataView source = this.comboItems.ItemsSource as DataView;
-            // Item search matches either Code or Description.
-            source.RowFilter = string.Format("Code LIKE '%{0}%' or Description LIKE '%{0}%'", EscapeLikeValue(e.Text));
-            this.comboItems.ItemsSource = source;
-            this.comboItems.IsDropDownOpen = true;
-        }
 
-        private void comboItems_PreviewKeyDown(object sender, KeyEventArgs e) 
-        {
-            DataView source = this.comboItems.ItemsSource as DataView;
-            source.RowFilter = null;
-            this.comboItems.ItemsSource = source;
-            this.comboItems.IsDropDownOpen = true;
-        }
 
         private void comboItems_PreviewKeyUp(object sender, KeyEventArgs e) 
         {
@@ -624,29 +487,7 @@ namespace RalbeFen
             this.comboItems.IsDropDownOpen = true;
         }
 
-        private void comboLoyalityAccount_PreviewTextInput(object sender, TextCompositionEventArgs e) 
-        {
-            if ((this.comboLoyalityAccount.ItemsSource as DataView) == null)
-            {
-                this.colLoyalityAccount.ItemsSource = CacheHelper.LoyalityAccounts().DefaultView;
-            }
-            DataView source = this.comboLoyalityAccount.ItemsSource as DataView;
-            source.RowFilter = string.Format("AccountCode LIKE '%{0}%'", EscapeLikeValue(e.Text));
-            this.comboLoyalityAccount.ItemsSource = source;
-            this.comboLoyalityAccount.IsDropDownOpen = true;
-        }
 
-        private void comboLoyalityAccount_PreviewKeyDown(object sender, KeyEventArgs e) 
-        {
-            if ((this.comboLoyalityAccount.ItemsSource as DataView) == null)
-            {
-                this.colLoyalityAccount.ItemsSource = CacheHelper.LoyalityAccounts().DefaultView;
-            }
-            DataView source = this.comboLoyalityAccount.ItemsSource as DataView;
-            source.RowFilter = null;
-            this.comboLoyalityAccount.ItemsSource = source;
-            this.comboLoyalityAccount.IsDropDownOpen = true;
-        }
 
         private void comboLoyalityAccount_PreviewKeyUp(object sender, KeyEventArgs e) 
         {
@@ -663,29 +504,7 @@ namespace RalbeFen
             this.comboLoyalityAccount.IsDropDownOpen = true;
         }
 
-        private void comboCouponAccount_PreviewTextInput(object sender, TextCompositionEventArgs e) 
-        {
-            if ((this.comboCouponAccount.ItemsSource as DataView) == null)
-            {
-                this.colCouponAccount.ItemsSource = CacheHelper.CouponAccounts().DefaultView;
-            }
-            DataView source = this.comboCouponAccount.ItemsSource as DataView;
-            source.RowFilter = string.Format("AccountCode LIKE '%{0}%'", EscapeLikeValue(e.Text));
-            this.comboCouponAccount.ItemsSource = source;
-            this.comboCouponAccount.IsDropDownOpen = true;
-        }
 
-        private void comboCouponAccount_PreviewKeyDown(object sender, KeyEventArgs e) 
-        {
-            if ((this.comboCouponAccount.ItemsSource as DataView) == null)
-            {
-                this.colCouponAccount.ItemsSource = CacheHelper.CouponAccounts().DefaultView;
-            }
-            DataView source = this.comboCouponAccount.ItemsSource as DataView;
-            source.RowFilter = null;
-            this.comboCouponAccount.ItemsSource = source;
-            this.comboCouponAccount.IsDropDownOpen = true;
-        }
 
         private void comboCouponAccount_PreviewKeyUp(object sender, KeyEventArgs e) 
         {
@@ -713,29 +532,7 @@ namespace RalbeFen
             this.comboExecutive.IsDropDownOpen = true;
         }
 
-        private void comboExSalesAccount_PreviewTextInput(object sender, TextCompositionEventArgs e) 
-        {
-            if ((this.comboExSalesAccount.ItemsSource as DataView) == null)
-            {
-                this.colExSalesAccount.ItemsSource = CacheHelper.ExSalesAccounts().DefaultView;
-            }
-            DataView source = this.comboExSalesAccount.ItemsSource as DataView;
-            source.RowFilter = string.Format("AccountCode LIKE '%{0}%' or Description LIKE '%{0}%'", EscapeLikeValue(e.Text));
-            this.comboExSalesAccount.ItemsSource = source;
-            this.comboExSalesAccount.IsDropDownOpen = true;
-        }
 
-        private void comboExSalesAccount_PreviewKeyDown(object sender, KeyEventArgs e) 
-        {
-            if ((this.comboExSalesAccount.ItemsSource as DataView) == null)
-            {
-                this.colExSalesAccount.ItemsSource = CacheHelper.ExSalesAccounts().DefaultView;
-            }
-            DataView source = this.comboExSalesAccount.ItemsSource as DataView;
-            source.RowFilter = null;
-            this.comboExSalesAccount.ItemsSource = source;
-            this.comboExSalesAccount.IsDropDownOpen = true;
-        }
 
         private void comboExSalesAccount_PreviewKeyUp(object sender, KeyEventArgs e) 
         {
@@ -752,21 +549,7 @@ namespace RalbeFen
             this.comboExSalesAccount.IsDropDownOpen = true;
         }
 
-        private void comboParty_PreviewTextInput(object sender, TextCompositionEventArgs e) 
-        {
-            DataView source = this.colParty.ItemsSource as DataView;
-            source.RowFilter = string.Format("AccountDescription LIKE '%{0}%'", EscapeLikeValue(e.Text));
-            this.comboParty.ItemsSource = source;
-            this.comboParty.IsDropDownOpen = true;
-        }
 
-        private void comboParty_PreviewKeyDown(object sender, KeyEventArgs e) 
-        {
-            DataView source = this.colParty.ItemsSource as DataView;
-            source.RowFilter = null;
-            this.comboParty.ItemsSource = source;
-            this.comboParty.IsDropDownOpen = true;
-        }
 
         private void comboParty_PreviewKeyUp(object sender, KeyEventArgs e) 
         {
@@ -779,21 +562,7 @@ namespace RalbeFen
             this.comboParty.IsDropDownOpen = true;
         }
 
-        private void comboSalesAccount_PreviewTextInput(object sender, TextCompositionEventArgs e) 
-        {
-            DataView source = this.comboSalesAccount.ItemsSource as DataView;
-            source.RowFilter = string.Format("AccountCode LIKE '%{0}%' or Description LIKE '%{0}%'", EscapeLikeValue(e.Text));
-            this.comboSalesAccount.ItemsSource = source;
-            this.comboSalesAccount.IsDropDownOpen = true;
-        }
 
-        private void comboSalesAccount_PreviewKeyDown(object sender, KeyEventArgs e) 
-        {
-            DataView source = this.comboSalesAccount.ItemsSource as DataView;
-            source.RowFilter = null;
-            this.comboSalesAccount.ItemsSource = source;
-            this.comboSalesAccount.IsDropDownOpen = true;
-        }
 
         private void comboSalesAccount_PreviewKeyUp(object sender, KeyEventArgs e) 
         {
@@ -804,29 +573,7 @@ namespace RalbeFen
             this.comboSalesAccount.IsDropDownOpen = true;
         }
 
-        private void comboUPIAccount_PreviewTextInput(object sender, TextCompositionEventArgs e) 
-        {
-            if ((this.comboUPIAccount.ItemsSource as DataView) == null)
-            {
-                this.colUPIAccount.ItemsSource = CacheHelper.UPIAccounts().DefaultView;
-            }
-            DataView source = this.comboUPIAccount.ItemsSource as DataView;
-            source.RowFilter = string.Format("AccountCode LIKE '%{0}%'", EscapeLikeValue(e.Text));
-            this.comboUPIAccount.ItemsSource = source;
-            this.comboUPIAccount.IsDropDownOpen = true;
-        }
 
-        private void comboUPIAccount_PreviewKeyDown(object sender, KeyEventArgs e) 
-        {
-            if ((this.comboUPIAccount.ItemsSource as DataView) == null)
-            {
-                this.colUPIAccount.ItemsSource = CacheHelper.UPIAccounts().DefaultView;
-            }
-            DataView source = this.comboUPIAccount.ItemsSource as DataView;
-            source.RowFilter = null;
-            this.comboUPIAccount.ItemsSource = source;
-            this.comboUPIAccount.IsDropDownOpen = true;
-        }
 
         private void comboUPIAccount_PreviewKeyUp(object sender, KeyEventArgs e) 
         {
@@ -843,19 +590,7 @@ namespace RalbeFen
             this.comboUPIAccount.IsDropDownOpen = true;
         }
 
-        /// <summary>
-        /// Gives the combo keyboard focus as soon as it loads, so scanning or typing can start
-        /// without a click.
-        /// </summary>
-        private void comboItems_Loaded(object sender, RoutedEventArgs e) 
-        {
-            ((ComboBox)sender).Focus();
-        }
 
-        private void comboArticle_Loaded(object sender, RoutedEventArgs e)
-        {
-            ((ComboBox)sender).Focus();
-        }
 
         #endregion
 
@@ -1395,29 +1130,6 @@ namespace RalbeFen
         #endregion
 
         #region Barcode & SplitableBarcode
-        /// <summary>
-        /// Tab or Enter adds the scanned code. Blank text and codes shorter than 6 characters are
-        /// ignored without a message.
-        /// </summary>
-        private void txtBarcode_KeyDown(object sender, KeyEventArgs e)
-        {
-            if (e.Key == Key.Tab || e.Key == Key.Enter)
-            {
-                if (this.txtBarcode.Text.Trim().Length == 0)
-                {
-                    return;
-                }
-                if (this.txtBarcode.Text.Length < 6)
-                {
-                    return;
-                }
-               
-                ((Label)this.dgBody.Resources["IsFromScan"]).Content = true;
-                // IsFromScan is set before the product is added so the row is handled as a scanned
-                // entry.
-                this.setProductInDataGrid(this.txtBarcode.Text);
-            }
-        }
         #endregion
 
         #region MultipleDeliveries
@@ -1852,37 +1564,7 @@ namespace RalbeFen
             }
         }
 
-        /// <summary>
-        /// Schemes can be toggled only when the body shows a Qty column. Turning them on applies
-        /// them to the current rows straight away; turning them off does not undo rows that have
-        /// already been changed.
-        /// </summary>
-        private void btnApplyAdvSchemes_Click(object sender, RoutedEventArgs e) 
-        {
-            if (ConvertHelper.NullToString(this.dgBody.ColumnStatusString(GetCheckColumns())).Contains("Qty"))
-            {
-                if (this.lblApplyAdvSchemes.Content.ToString().Equals(ControlFactory.ButtonNames.SchemeOn.ToString()))
-                {
-                    MessageBox.Show("Apply Advance Schemes is " + ControlFactory.ButtonNames.SchemeOff.ToString(), Application.Current.Resources["AppCaption"].ToString(), MessageBoxButton.OK, MessageBoxImage.Information);
-                    this.lblApplyAdvSchemes.Content = ControlFactory.ButtonNames.SchemeOff;
-                }
-                else
-                {
-                    MessageBox.Show("Apply Advance Schemes is " + ControlFactory.ButtonNames.SchemeOn.ToString(), Application.Current.Resources["AppCaption"].ToString(), MessageBoxButton.OK, MessageBoxImage.Information);
-                    this.lblApplyAdvSchemes.Content = ControlFactory.ButtonNames.SchemeOn;
 
-                    this.ApplySchemesToDetails();
-                }
-            }
-        }
-
-        private void btnChargesDeductions_Click(object sender, RoutedEventArgs e) 
-        {
-            if (ConvertHelper.NullToString(this.dgBody.ColumnStatusString(GetCheckColumns())).Contains("Qty"))
-            {
-                ChargesAndDeductionEdit();
-            }
-        }
 
         private void btnCreditVouchers_Click(object sender, RoutedEventArgs e)
         {
@@ -1897,43 +1579,6 @@ namespace RalbeFen
                 this.ExchnageEdit();      
         }
 
-        /// <summary>
-        /// Holding is refused while any row has an item greater than zero (null counts as zero).
-        /// Otherwise the bill is held, accepted in the freezer, both views step back one record,
-        /// and the panels are reset.
-        /// </summary>
-        private void btnHold_Click(object sender, RoutedEventArgs e) 
-        {
-            if ((ConvertHelper.NullToInt32(((DataTable)dgBody.ItemsSource).Select("isnull(item,0) >0" )
-                                     .Select(x => x[ColumnHeadersField.Item.ToString()]).Distinct().Count())) > 0)
-            {
-                             ((DataTable)dgBody.ItemsSource).Select("isnull(item,0) >0")
-                                     .Select(x => x[ColumnHeadersField.Item.ToString()]).Distinct().ToArray();
-
-                MessageBox.Show("Oops....Whatever you have done was it successfull...?", Application.Current.Resources["AppCaption"].ToString(), MessageBoxButton.OK, MessageBoxImage.Information);
-                return;
-            }
-            else  
-
-             if (ConvertHelper.NullToString(this.dgBody.ColumnStatusString(GetCheckColumns())) != null)
-            {
-                this.spHold.Visibility = Visibility.Visible;
-                POS dataObject = this.DataContext as POS;
-                dataObject.Hold();
-                // Hold and Accept run before the views are moved, so the moves act on the state
-                // after the hold.
-                dataObject.InvoiceFreezer.Accept();
-                ((ICollectionView)dataObject.BindingVariable.Tables[ColumnHeaders.Collection]).MoveCurrentToPrevious();
-                ((ICollectionView)dataObject.BindingVariable.Tables[ColumnHeaders.Header]).MoveCurrentToPrevious();
-                this.RefundPopupExecute();
-                this.panelFmBulkDel.Value = new UIPanelValue(ControlFactory.Panel.FmBulkDel.ToString());
-                this.panelOpSales.Value = new UIPanelValue(ControlFactory.Panel.OpSales.ToString());
-                this.panelOpSalesDet.Value = new UIPanelValue(ControlFactory.Panel.OpSalesDet.ToString());
-                // Focus returns to the barcode box so the next bill can be scanned at once.
-                this.txtBarcode.Focus();
-                this.spHold.Visibility = Visibility.Collapsed;
-            }
-        }
         #endregion
        
         #region Update HorizontalStackPanel Config

@@ -387,22 +387,7 @@ namespace RalbeFen
             }
         }
 
-        private void comboBranch_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            ch.comboCommonMstPreviewTextInput(
-                MstTypeId.Branches, sender as ComboBox, e,
-                _viewModel.BranchList,
-                MasterType.OnlyMaster);
-        }
 
-        private void comboBranch_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            ch.ComboMastersPreviewKeyDown(
-                    MstTypeId.Branches, sender as ComboBox, e,
-                    _viewModel.BranchList,
-                    MasterType.OnlyMaster, 0
-                    );
-        }
 
         private void comboBranch_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
@@ -659,10 +644,6 @@ namespace RalbeFen
             }
         }
 
-        private void comboParty_PreviewKeyUp(object sender, KeyEventArgs e)
-        {
-            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
-        }
 
         private void comboSalesAccount_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
@@ -757,10 +738,6 @@ namespace RalbeFen
             }
         }
 
-        private void comboSalesAccount_PreviewKeyUp(object sender, KeyEventArgs e)
-        {
-            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
-        }
 
         private void comboCashAccount_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {

@@ -70,13 +70,6 @@ namespace RalbeFen
             }
         }
 
-        /// <summary>
-        /// This event handles PreviewKeyUp for CashAccount field master in text box 
-        /// </summary>
-        private void comboCashAccount_PreviewKeyUp(object sender, KeyEventArgs e)
-        {
-            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
-        }
 
         #endregion comboCashAccount PreviewKeyDown, PreviewKeyUp event
 
@@ -126,13 +119,6 @@ namespace RalbeFen
             }
         }
 
-        /// <summary>
-        /// This event handles PreviewKeyUp for CardAccount field master in text box 
-        /// </summary>
-        private void comboCardAccount_PreviewKeyUp(object sender, KeyEventArgs e)
-        {
-            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
-        }
 
         #endregion comboCardAccount PreviewKeyDown,PreviewTextInput, PreviewKeyUp event
 
@@ -178,13 +164,6 @@ namespace RalbeFen
             }
         }
 
-        /// <summary>
-        /// This event handles PreviewKeyUp for UPIAccount field master in text box 
-        /// </summary>
-        private void comboUPIAccount_PreviewKeyUp(object sender, KeyEventArgs e)
-        {
-            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
-        }
 
         #endregion comboUPIAccount PreviewKeyDown,PreviewTextInput, PreviewKeyUp event
 
@@ -404,10 +383,6 @@ namespace RalbeFen
             generateSampleFile.GenerateSampleFileForTransactionsWithTabsAccountingPOS(grdList, "POS Sample File");
         }
 
-        private void btnBrowse_Click(object sender, RoutedEventArgs e)
-        {
-            ImportFromExcelProcess();
-        }
 
         /// <summary>
         /// To Get Exchanging UC

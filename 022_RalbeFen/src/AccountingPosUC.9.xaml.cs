@@ -403,10 +403,6 @@ namespace RalbeFen
 
         #region Branch-Wise Search Panel
 
-        private void btnSearchPanelBranch_Click(object sender, RoutedEventArgs e)
-        {
-            BranchWiseSearchPanelProcess();
-        }
 
         void BranchWiseSearchPanelProcess()
         {
@@ -449,10 +445,6 @@ namespace RalbeFen
         }
 
 
-        private void btnCreditVouchers_Click(object sender, RoutedEventArgs e)
-        {
-            MultpleCreditVouchersBtnClickProcess();
-        }
 
         private void MultpleCreditVouchersBtnClickProcess()
         {
@@ -537,10 +529,6 @@ namespace RalbeFen
             return false;
         }
 
-        private void btnExchange_Click(object sender, RoutedEventArgs e)
-        {
-            ExchangeMethod();
-        }
 
         public void ExchangeMethod()
         {

@@ -29,15 +29,6 @@ namespace RalbeFen
     public partial class AccPOSReturnsWithoutFinancialPostingUC : UserControl, ITransaction
     {
 
-        private void miEdit_Click(object sender, RoutedEventArgs e)
-        {
-            // With no row selected, Edit does nothing and shows no message.
-            if (dgRNo.SelectedItem != null)
-            {
-                var poSelectedItem = (POSReturnsWithoutFinancialPostingGetIndexViewModel) dgRNo.SelectedItem;
-                LoadDataGrid(poSelectedItem.No.ToString());
-            }
-        }
 
         private void miDelete_Click(object sender, RoutedEventArgs e)
         {

@@ -458,28 +458,9 @@ namespace RalbeFen
         #region Events
         #region Component Events
 
-        /// <summary>
-        /// The event is left unhandled when it comes from a list item. Typed text then still
-        /// reaches the combo box's own text search.
-        /// </summary>
-        private void comboCashAccount_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            if (e.Source is ComboBoxItem)
-                e.Handled = false;
-        }
 
-        private void comboCardAccount_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            if (e.Source is ComboBoxItem)
-                e.Handled = false;
-        }
 
         #endregion
-        private void comboBranch_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            if (e.Source is ComboBoxItem)
-                e.Handled = false;
-        }
         #endregion
     }
 }

@@ -456,13 +456,6 @@ namespace RalbeFen
             this._viewModel._summaryData.Cash = 0;
          }
 
-        private void chbxCard_Unchecked(object sender, RoutedEventArgs e)
-        {
-            // Unchecking moves the whole outstanding balance back to cash and zeroes card, so cash
-            // and card never both hold part of it.
-            this._viewModel._summaryData.Cash = this._viewModel._summaryData.FinalBillAmount - this._viewModel._summaryData.PaidAmount;
-            this._viewModel._summaryData.Card = 0;
-        }
     
         private void btnRCOverView_Click_2(object sender, RoutedEventArgs e)
         {

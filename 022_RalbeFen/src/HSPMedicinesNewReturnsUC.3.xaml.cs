@@ -173,10 +173,6 @@ namespace RalbeFen
         {
             ch.ComboMastersPreviewKeyUPForAuto(sender as System.Windows.Controls.ComboBox, e);
         }
-        private void comboContraAccount_PreviewKeyUp(object sender, System.Windows.Input.KeyEventArgs e)
-        {
-            ch.ComboMastersPreviewKeyUPForAuto(sender as System.Windows.Controls.ComboBox, e);
-        }
         private void dgBody_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
             if (e.Key == Key.Delete)

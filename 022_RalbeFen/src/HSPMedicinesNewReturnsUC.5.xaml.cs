@@ -467,29 +467,9 @@ namespace RalbeFen
         bool cbAgainstInvNoHasChecked = false;
         #region Controls Event
         #region Common Controls Events
-        private void chbxImport_Checked(object sender, RoutedEventArgs e)
-        {
-            ShowImportTab();
-        }
 
-        private void chbxImport_Unchecked(object sender, RoutedEventArgs e)
-        {
-            HideImportTab();
-        }
 
-        /// <summary>
-        /// Both handlers compute the same expression from the current checkbox state, so either
-        /// event leaves AgainstInvoice equal to the unchecked state.
-        /// </summary>
-        private void cbAgainstInvNo_Checked(object sender, RoutedEventArgs e)
-        {
-            AgainstInvoice = !ControlFactory.ReturnBool(cbAgainstInvNo.IsChecked);
-        }
 
-        private void cbAgainstInvNo_Unchecked(object sender, RoutedEventArgs e)
-        {
-            AgainstInvoice = !ControlFactory.ReturnBool(cbAgainstInvNo.IsChecked);
-        }
         #endregion
         #region Footer Grid Events
 
@@ -500,36 +480,8 @@ namespace RalbeFen
         #endregion
 
         #region Combo Box Events
-        private void comboBranch_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            ObjQlikview.ProgressiveSearch(e, comboBranch, dtBranch, DBTables.LgnMst.BranchTable.Branch, DBTables.LgnMst.BranchTable.Id);
-        }
 
-        /// <summary>
-        /// Searches by ledger name and selects by id. Whether the text came from a search is
-        /// recorded in IsAccountTextSelected, which the contra and cash key-up handlers check.
-        /// </summary>
-        private void comboParty_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            ObjQlikview.ProgressiveSearch(e, comboParty, dtParty, DBTables.LedMas.LedgerTable.LedgerName, DBTables.LedMas.LedgerTable.Id);
-            IsAccountTextSelected = comboParty.IsTextSearch;
-        }
-        private void comboParty_PreviewKeyUp(object sender, KeyEventArgs e)
-        {
-            if (!comboParty.CancelChange)
-            {
-                FillPartyDetail();
-            }
-        }
 
-        /// <summary>
-        /// Contra and party alias search the full ledger table, while cash searches only the cash
-        /// table.
-        /// </summary>
-        private void comboContraAccount_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            ObjQlikview.ProgressiveSearch(e, comboContraAccount, dtLedger, DBTables.LedMas.LedgerTable.LedgerName, DBTables.LedMas.LedgerTable.Id);
-        }
 
         /// <summary>
         /// Runs only when the party text came from a search and the change was not cancelled. The
@@ -559,19 +511,11 @@ namespace RalbeFen
                 AccountWiseTrail(comboCashAccount, txtContraAccountBalance, lblContraAccountBalance);
             }
         }
-        private void comboPartyAlias_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            ObjQlikview.ProgressiveSearch(e, comboPartyAlias, dtLedger, DBTables.LedMas.LedgerTable.LedgerName, DBTables.LedMas.LedgerTable.Id);
-        }
 
         #endregion
 
         #region Control Barcode
 
-        private void comboWSProduct_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            ObjQlikview.ProgressiveSearch(e, comboWSProduct, wdtProduct, ProductDescription, DBTables.INVMessage.ProductTable.Id);
-        }
         #endregion
         BackgroundWorker DiscWorker;
         /// <summary>

@@ -140,10 +140,6 @@ namespace RalbeFen
         #endregion
 
         #region Button Add and Button Barcode Code
-        private void btnAdd_Click(object sender, RoutedEventArgs e)
-        {
-            SetSerialNoDataorProductDatatoDataGridByClickingAddButton();
-        }
 
         //Add Product Details to the DataGrid on Pressing the Add Button
         private void SetSerialNoDataorProductDatatoDataGridByClickingAddButton()
@@ -197,28 +193,7 @@ namespace RalbeFen
         #endregion
 
         #region Barcode, Enter SerialNo Button Click and TextBox Enter, Lost Focus Event Code
-        //Move to New Voucher Number after Clicking Barcode Button
-        private void btnBarcode_Click(object sender, RoutedEventArgs e)
-        {
-            // The flag is set only while the save runs, so code that checks it during the save can
-            // tell a barcode-generation save from a normal one; it is cleared afterwards.
-            isBarcodeGenerate = true;
-            TransactionWindow tw = new TransactionWindow(_fmData.MenuItemCaption, this);
-            tw.btnSave_Click(sender, e);
-            isBarcodeGenerate = false;
-        }
 
-        //Add Product Details to the DataGrid On Pressing Enter in the Textbox
-        private void txtBarcode_KeyDown(object sender, KeyEventArgs e)
-        {
-            if (e.Key == System.Windows.Input.Key.Return)
-            {
-                BarcodeAddingProcess();
-                // Duplicate products are checked after every Enter scan, but not when the Add
-                // button is used.
-                _viewModel.DoNotAllowDuplicateProducts();
-            }
-        }
 
         private void BarcodeAddingProcess()
         {

@@ -212,37 +212,8 @@ namespace RalbeFen
             { }
             return content;
         }
-        private void comboWSMProduct_KeyDown(object sender, KeyEventArgs e)
-        {
-            if (e.Key == Key.Return)
-            {
-                // Enter only adds a line when a product with a positive Id is picked. Otherwise
-                // the user is prompted and focus stays on the picker.
-                if (_viewModel._headerData.MProduct != null && _viewModel._headerData.MProduct.Id > 0)
-                {
-                    BarcodeProductAddedtoBody();
-                }
-                else
-                {
-                    msh.MessageBox(MessageType.Message, "Please enter the Product.");
-                    comboWSMProduct.Focus();
-                }
-            }
-        }
-        private void comboWSMProduct_Loaded(object sender, RoutedEventArgs e)
-        {
-            LoadedForWSMProductComboBox();
-        }
 
-        private void comboWSMProduct_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            PreviewTextInputForWSMProdcutCB(sender, e);
-        }
 
-        private void comboWSMProduct_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            PreviewKeyDownForWSMProductCB(sender, e);
-        }
 
         private void comboWSMProduct_PreviewKeyUp(object sender, KeyEventArgs e)
         {

@@ -42,10 +42,6 @@ namespace RalbeFen
 
         #region Buttons Click Events
 
-        private void btnChargesDeductions_Click(object sender, RoutedEventArgs e)
-        {
-            DbHelper.ViewChargesAndDeductions(txtCharges, transactionType);
-        }
 
         private void btnPay_Click(object sender, RoutedEventArgs e)
         {
@@ -155,41 +151,11 @@ namespace RalbeFen
             DbHelper.DependentInvokeAndAutoSelect((CustomComboBox)sender, (DataTable)bindCurrentCompanyTable, (TextCompositionEventArgs)e, QueryStringConstants.BRANCH);
         }
 
-        private void comboBranch_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            DbHelper.RemoveSelectedItemOnKeyDown((CustomComboBox)sender, (KeyEventArgs)e);
-        }
-        private void comboPartyAlias_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            DbHelper.DependentInvokeAndAutoSelect(comboPartyAlias, null, e);
-        }
 
-        private void comboPartyAlias_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            DbHelper.RemoveSelectedItemOnKeyDown((CustomComboBox)sender, (KeyEventArgs)e);
-        }
 
-        private void comboPartyAliasCode_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            DbHelper.DependentInvokeAndAutoSelect(comboPartyAliasCode, null, e);
-        }
 
-        private void comboPartyAliasCode_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            DbHelper.RemoveSelectedItemOnKeyDown((CustomComboBox)sender, (KeyEventArgs)e);
-        }
 
-        private void comboParty_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            // The party combo matches against the cost centre table, using the column name held in
-            // the text of venDT_ColName.
-            DbHelper.DependentInvokeAndAutoSelect((CustomComboBox)sender, (DataTable)bindCostCentre, (TextCompositionEventArgs)e, venDT_ColName.Text);
-        }
 
-        private void comboParty_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            DbHelper.RemoveSelectedItemOnKeyDown((CustomComboBox)sender, (KeyEventArgs)e);
-        }
 
         private void comboParty_PreviewKeyUp(object sender, KeyEventArgs e)
         {
@@ -200,15 +166,7 @@ namespace RalbeFen
             cmboxCheck = (CustomComboBox)sender;
         }
 
-        private void comboContraAccount_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            DbHelper.DependentInvokeAndAutoSelect((CustomComboBox)sender, (DataTable)bindAccount, (TextCompositionEventArgs)e, Ledger);
-        }
 
-        private void comboContraAccount_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            DbHelper.RemoveSelectedItemOnKeyDown((CustomComboBox)sender, (KeyEventArgs)e);
-        }
 
         private void comboContraAccount_PreviewKeyUp(object sender, KeyEventArgs e)
         {
@@ -217,15 +175,7 @@ namespace RalbeFen
             cmboxCheck = (CustomComboBox)sender;
         }
 
-        private void comboProduct_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            DbHelper.DependentInvokeAndAutoSelect((CustomComboBox)sender, (DataTable)bindProduct, (TextCompositionEventArgs)e, D_Item);
-        }
 
-        private void comboProduct_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            DbHelper.RemoveSelectedItemOnKeyDown((CustomComboBox)sender, (KeyEventArgs)e);
-        }
 
         #endregion
 
@@ -244,15 +194,7 @@ namespace RalbeFen
 
         public ListCollectionView lcvWS { get; set; }
 
-        private void comboWSProduct_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            DbHelper.DependentInvokeAndAutoSelect((CustomComboBox)sender, (DataTable)bindWSProduct, (TextCompositionEventArgs)e, spW_Code.Text);
-        }
 
-        private void comboWSProduct_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            DbHelper.RemoveSelectedItemOnKeyDown((CustomComboBox)sender, (KeyEventArgs)e);
-        }
 
         private void comboWSProduct_PreviewKeyUp(object sender, KeyEventArgs e)
         {
@@ -272,10 +214,6 @@ namespace RalbeFen
         }
 
 
-        private void comboWSMProduct_PreviewKeyUp(object sender, KeyEventArgs e)
-        {
-            if (lcvWS != null) lcvWS.Filter = WSFilter;
-        }
 
 
 
@@ -286,15 +224,7 @@ namespace RalbeFen
 
         #region Form Level CheckBox Events
 
-        private void chbxImport_Checked(object sender, RoutedEventArgs e)
-        {
-            DbHelper.AccountReverseChargeSetControlProperties();
-        }
 
-        private void chbxImport_Unchecked(object sender, RoutedEventArgs e)
-        {
-            DbHelper.AccountReverseChargeSetControlProperties();
-        }
 
         private void chbxNonInventory_Checked(object sender, RoutedEventArgs e)
         {
@@ -307,23 +237,8 @@ namespace RalbeFen
             DbHelper.SetNonInventoryControlProperties();
         }
 
-        private void chbxNonInventory_Unchecked(object sender, RoutedEventArgs e)
-        {
-            btnPendingOrders.IsEnabled = true;
 
-            // Clearing the flag brings back the regular purchase barcode query.
-            CurrentBalanceFlag = false;
 
-            DbHelper.SetNonInventoryControlProperties();
-        }
-
-        private void chbxBSD_Checked(object sender, RoutedEventArgs e)
-        {
-        }
-
-        private void chbxBSD_Unchecked(object sender, RoutedEventArgs e)
-        {
-        }
 
         #endregion
 
@@ -367,15 +282,7 @@ namespace RalbeFen
             DbHelper.ViewPendingOrders(this, TransactionExtensions.GetPurchaseOrderVID());
         }
 
-        private void btnPendingReceipts_Click(object sender, RoutedEventArgs e)
-        {
-            DbHelper.ViewPendingReceipts(this);
-        }
 
-        private void btnPendingOrdersAdv_Click(object sender, RoutedEventArgs e)
-        {
-            DbHelper.ViewAdvPendingOrders(this, TransactionExtensions.GetPurchaseOrderVID());
-        }
 
         #endregion
 
@@ -397,31 +304,13 @@ namespace RalbeFen
 
         #region Summary Buttons Click Events
 
-        private void btnUpdate_Click(object sender, RoutedEventArgs e)
-        {
-            TransactionExtensions.BalanceAndAdditionalDiscUpdate(txtBillDiscRate, this, false);
-        }
 
-        private void btnDiscUpdate_Click(object sender, RoutedEventArgs e)
-        {
-            TransactionExtensions.CalculationAndColumnValueUpdate(txtBillDiscRate, this, false);
-        }
 
         #endregion
 
         #region Serial_No fill button click events
 
-        private void btnConsignmentNoFill_Click(object sender, RoutedEventArgs e)
-        {
-            // Fills the consignment number down the body grid. The two numeric arguments are
-            // passed on as given.
-            TransactionExtensions.SerialNumberFill(dgtcConsignmentNo.Header.ToString(), txtConsignmentNo.Text, "Consignment No", dgBody, 10, 50);
-        }
 
-        private void btnExpiryDateFill_Click(object sender, RoutedEventArgs e)
-        {
-            TransactionExtensions.SerialNumberFill(dgtcExpiryDate.Header.ToString(), dpExpiryDate.Text, "Expiry Date", dgBody, 49, 10);
-        }
 
         #endregion
 
@@ -715,10 +604,6 @@ namespace RalbeFen
             }
         }
 
-        private void comboWSProduct_Loaded(object sender, RoutedEventArgs e)
-        {
-            TransactionExtensions.ComboBoxWSLoad((CustomComboBox)sender, txtWSSelectionCode, bindWSProduct);
-        }
 
         private void comboWSMProduct_Loaded(object sender, RoutedEventArgs e)
         {
@@ -791,11 +676,6 @@ namespace RalbeFen
 
         #region BSDButton
 
-        private void btnGSF_Click(object sender, RoutedEventArgs e)
-        {
-            // The footer dialog returns the updated value, which replaces bsd.
-            bsd = GiveSeatFooter.ViewTransactionFooter(bsd);
-        }
 
         #endregion
 

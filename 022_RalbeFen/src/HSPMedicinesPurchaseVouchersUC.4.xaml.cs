@@ -637,11 +637,6 @@ namespace RalbeFen
             editMode = false;
         }
 
-        private void txtCreditDays_GotFocus(object sender, RoutedEventArgs e)
-        {
-            txtCreditDays.Focus();
-            txtCreditDays.SelectAll();
-        }
 
         /// <summary>
         /// A zero costing exchange rate is replaced by 1 so conversions never multiply to zero.

@@ -494,10 +494,6 @@ namespace RalbeFen
         #region Branch
 
 
-        private void comboBranch_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            ch.comboCommonMstPreviewTextInput(MstTypeId.Transaction, sender as ComboBox, e, _viewModel.BranchList, MasterType.Common);
-        }
         #endregion
         #region PartyAccounts
         private void comboParty_PreviewKeyDown(object sender, KeyEventArgs e)
@@ -666,15 +662,7 @@ namespace RalbeFen
             }
         }
         #endregion
-        private void comboParty_PreviewKeyUp(object sender, KeyEventArgs e)
-        {
-            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
-        }
 
-        private void comboContraAccount_PreviewKeyUp(object sender, KeyEventArgs e)
-        {
-            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
-        }
         #endregion
     }
 }

@@ -103,18 +103,7 @@ namespace RalbeFen
         }
 
 
-        private void comboWSProduct_PreviewKeyUp(object sender, KeyEventArgs e)
-        {
-            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
-        }
 
-        private void comboWSProduct_KeyDown(object sender, KeyEventArgs e)
-        {
-            if (e.Key == Key.Return)
-            {
-                ProductAddedToBodyByEnteringProduct();
-            }
-        }
 
         /// <summary>
         /// Used To Get Product According  Input Product
@@ -345,11 +334,6 @@ namespace RalbeFen
 
 
         #region  This button is used to fill data of Pending Orders Purchases
-        private void btnPendingOrders_Click(object sender, RoutedEventArgs e)
-        {
-            DoPendingsProcess(PendingType.PendingOrdersPurchases, Convert.ToInt32(MenuItemId.HSPMedicinesPurchaseOrders));
-
-        }
         #endregion
 
         #region  This button is used to fill data of Pending Material Receipts
@@ -620,10 +604,6 @@ namespace RalbeFen
         #endregion
 
         #region This button is used to open billsAdjustments window
-        private void btnBillsAdjustment_Click(object sender, RoutedEventArgs e)
-        {
-            DoBillsAdjustmentProcess();
-        }
 
         private void DoBillsAdjustmentProcess()
         {
@@ -673,17 +653,9 @@ namespace RalbeFen
             }
         }
 
-        private void btnAllocatedCosts_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
         #endregion
 
         #region This button is used to open charges and tax deductions window
-        private void btnPay_Click(object sender, RoutedEventArgs e)
-        {
-            DoPaymentsProcess();
-        }
         private void DoPaymentsProcess()
         {
             PaymentsUC pc = new PaymentsUC(_viewModel._headerData.ExchangeRate);

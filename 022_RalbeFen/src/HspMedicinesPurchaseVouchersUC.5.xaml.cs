@@ -59,10 +59,6 @@ namespace RalbeFen
 
         #region Document Attachment
 
-        private void btnDocumentAttchment_Click(object sender, RoutedEventArgs e)
-        {
-            _viewModel._documentAttachmentsData = new ConfigHelperForTrans().GetDocumentAttachmentData(_viewModel._documentAttachmentsData);
-        }
 
         #endregion Document  Attachment
 
@@ -130,18 +126,11 @@ namespace RalbeFen
 
         #region Browse
 
-        private void btnBrowse_Click(object sender, RoutedEventArgs e)
-        {
-            ImportFromExcelProcess();
-        }
 
         #endregion Browse
 
         #region Imports
 
-        private void btnImportsCosts_Click(object sender, RoutedEventArgs e)
-        {
-        }
 
         #endregion Imports
 
@@ -349,14 +338,6 @@ namespace RalbeFen
 
         #region NonInventory
 
-        private void chbxNonInventory_Checked(object sender, RoutedEventArgs e)
-        {
-            var checkBox = sender as CheckBox;
-            if (checkBox != null)
-            {
-                GetPreferedNIProduct();
-            }
-        }
 
         /// <summary>
         /// The preferred non-inventory product ID comes from general settings as a string. Nothing

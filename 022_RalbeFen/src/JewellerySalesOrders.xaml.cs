@@ -143,10 +143,6 @@ namespace RalbeFen
         {
             ch.ComboMastersPreviewKeyDown(MstTypeId.MstBranch, sender as ComboBox, e, _viewModel.BranchList, MasterType.Branch, (long)GarlaRex.Constants.ReservedMstIds.None);
         }
-        private void dpDeliveryDate_Loaded(object sender, RoutedEventArgs e)
-        {
-            (sender as TransDefaultDatePicker).Focus();
-        }
         private void comboContraAccount_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             ch.comboCommonMstPreviewTextInputForAuto(MstTypeId.MstSalesAccount, sender as ComboBox, e, _viewModel.ContraAccountList, MasterType.MstAccount, _viewModel._headerData.Branch);
@@ -291,19 +287,10 @@ namespace RalbeFen
             dgBody.SelectionUnit = DataGridSelectionUnit.CellOrRowHeader;
             dgBody.Focus();
         }
-        private void DataGridRNo_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
-        {
-            dgBody.SelectionUnit = DataGridSelectionUnit.FullRow;
-            dgBody.SelectedItem = dgBody.CurrentCell.Item as SalesInvoicesBodyData;
-        }
         #endregion
 
         #region Body
         #region Unit
-        private void dgComboUnit_Loaded(object sender, RoutedEventArgs e)
-        {
-            ch.UnitLoadingProcessForCommonMstData(sender);
-        }
         #endregion
 
         #region ProductAlias
@@ -431,14 +418,6 @@ namespace RalbeFen
                     }
                 }
             }
-        }
-        private void dgComboSalesAcc_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            ch.comboCommonMstPreviewTextInput(MstTypeId.MstSalesAccount, sender as ComboBox, e, _viewModel.ContraAccountList, MasterType.MstAccount, _viewModel._headerData.Branch);
-        }
-        private void dgComboSalesAcc_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            ch.comboCommonMstPreviewKeyDown(MstTypeId.MstSalesAccount, sender as ComboBox, e, _viewModel.ContraAccountList, MasterType.MstAccount, _viewModel._headerData.Branch);
         }
         #endregion
         #region Loyalty Account

@@ -44,21 +44,8 @@ namespace RalbeFen
         }
 
         #endregion
-        private void dgComboSalesAcc_Loaded(object sender, RoutedEventArgs e)
-        {
-            var combo = sender as GarlaRex.ControlFactory.ProductComboBox;
-
-            if (combo != null)
-            {
-                
-            }
-        }
         #region Event Handlers
 
-        void JewellerySalesOrdersUC_Loaded(object sender, RoutedEventArgs e)
-        {
-
-        }
 
 
 		private void dpDeliveryDate_Loaded(object sender, RoutedEventArgs e)
@@ -324,55 +311,13 @@ namespace RalbeFen
 		#endregion
 
         #region Combo Box
-        private void comboProduct_Loaded(object sender, RoutedEventArgs e)
-        {
-            
-        }
 
-        private void comboProduct_KeyDown(object sender, KeyEventArgs e)
-        {
-            
-        }
-        private void comboProduct_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            
-        }
-        private void comboProduct_PreviewKeyUp(object sender, KeyEventArgs e)
-        {
-            
-
-
-
-            #region Open Product Creation
-            
-            #endregion
-        }
-        private void comboProduct_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            
-        }
         #endregion
         #endregion
         #region Grid Context Menu
-        /// <summary>
-        /// used to delete the selected product from grid
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void miDelete_Click(object sender, RoutedEventArgs e)
-        {
-            
-        }
 
 
-        private void miDeleteInValidRows_Click(object sender, RoutedEventArgs e)
-        {
-        }
 
-        private void miInsertRow_Click(object sender, RoutedEventArgs e)
-        {
-            
-        }
         #endregion
         #endregion
         private void btnDA_Click(object sender, RoutedEventArgs e)

@@ -316,14 +316,6 @@ namespace RalbeFen
                 _viewModel._KOTBillCollectionSummaryData.Cash = _viewModel._KOTBillCollectionSummaryData.BillValue - _viewModel._KOTBillCollectionSummaryData.RedimValue;
             }
         }
-        private void chbxByCard_Checked(object sender, RoutedEventArgs e)
-        {
-            CalcCashAndCard();
-        }
-        private void chbxByCard_Unchecked(object sender, RoutedEventArgs e)
-        {
-            CalcCashAndCard();
-        }
         /// <summary>
         /// Opens the customer form without blocking the screen. Saving is handled in btnOk_Click.
         /// </summary>

@@ -32,10 +32,6 @@ namespace RalbeFen
         public KOTViewModel _viewModel;
 
         int editedVoucherNo;
-        bool editMode = false;
-        bool fromTag = false;
-        bool splitVisible = false;
-        bool isreprint = false;
 
         ConfigurationHelper ch = new ConfigurationHelper();
         DataConnHelper dch = new DataConnHelper();

@@ -521,10 +521,6 @@ namespace RalbeFen
 
         #region Delete Row
 
-        private void miDelete_Click(object sender, RoutedEventArgs e)
-        {
-            DeleteRowProcess();
-        }
 
         private void DeleteRowProcess()
         {

@@ -74,16 +74,6 @@ namespace RalbeFen
             }
         }
 
-        private void dgRNo_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
-        {
-            dgBody.SelectionUnit = DataGridSelectionUnit.FullRow;
-            RetailPOSBodyData invdata = dgBody.CurrentCell.Item as RetailPOSBodyData;
-            if (invdata != null)
-            {
-                dgBody.SelectedItem = invdata;
-                SetLastProductData(invdata);
-            }
-        }
 
         private void btnTender_Click(object sender, RoutedEventArgs e)
         {

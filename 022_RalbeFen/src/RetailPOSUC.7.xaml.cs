@@ -25,23 +25,6 @@ namespace RalbeFen
         }
         #endregion
 
-        /// <summary>
-        /// Retail prices are applied before wholesale prices.
-        /// </summary>
-        private void btnAmEnd_Click(object sender, RoutedEventArgs e) {
-            // retail Customer
-            PO_SOFT.CustomerDiscountPrice();
-            // wholesale Customer
-            PO_SOFT2.CustomerDiscountPrice();
-        }
 
-        private void miDelete_Click(object sender, RoutedEventArgs e) {
-            DataRowView drv = dgVTcode.SelectedItem as DataRowView;
-            // The selected item must be a DataRowView; with no selection, nothing is asked and
-            // nothing is deleted.
-            if (drv != null && Msg.AskQuestion(language.GetMessage(108, FmLogin.lngFlag))) {
-                TVC.delDataRow(drv);
-            }
-        }
     }
 }

@@ -125,17 +125,6 @@ namespace RalbeFen
             SalesReturnsPFWRUCRules.Instance.CalculateTotals();
         }
 
-        private void miInsertRow_Click(object sender, RoutedEventArgs e)
-        {
-            ReportDataGrid reportDataGrid = (ReportDataGrid)ControlMgr.ActiveCustomControl;
-            // The menu item's Tag holds the row count to add; a Tag that does not parse as an
-            // integer throws here.
-            ControlObjMgr.ActiveCDG.FillRows(int.Parse(((CustomMenuItem) e.OriginalSource).Tag.ToString()));
-
-            // The first four characters of the grid's string form are cut off to build the
-            // message, so that string must be at least four characters long.
-            _baseMessaging.Write("Added new " + reportDataGrid.ToString().Substring(4) + " rows.");
-        }
 
         #endregion
         

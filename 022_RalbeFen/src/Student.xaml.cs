@@ -339,10 +339,6 @@ namespace RalbeFen
             }
         }
 
-        private void PreEduDeleteMenuItem_Click(object sender, RoutedEventArgs e)
-        {
-            DeletePreEduInfoDataGridRowData();
-        }
 
         private void DeletePreEduInfoDataGridRowData()
         {
@@ -527,10 +523,6 @@ namespace RalbeFen
             dgOtherActivities.Focus();
         }
 
-        private void OtherActivitiesDeleteMenuItem_Click(object sender, RoutedEventArgs e)
-        {
-            DeleteOtherActivitiesInfoDataGridRowData();
-        }
 
         private void dgOtherActivities_RowEditEnding(object sender, DataGridRowEditEndingEventArgs e)
         {

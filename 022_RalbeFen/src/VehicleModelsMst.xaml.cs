@@ -29,7 +29,6 @@ namespace RalbeFen
     public partial class VehicleModelsMst : UserControl, IMaster
     {
         private int masterTypeId;
-        public int MasterTypeId { get; set; }
 
         public VehicleModelMstViewModel _viewModel;
         public List<VehicleMstTreeViewItem> vehicleModelMstTreeViewItemList;

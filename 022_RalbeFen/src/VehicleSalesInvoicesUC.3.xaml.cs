@@ -318,15 +318,7 @@ namespace RalbeFen
 
         }
 
-        private void chbxImport_Checked(object sender, RoutedEventArgs e)
-        {
 
-        }
-
-        private void chbxImport_Unchecked(object sender, RoutedEventArgs e)
-        {
-
-        }
 
         private void chbxINT_Checked(object sender, RoutedEventArgs e)
         {
@@ -338,20 +330,8 @@ namespace RalbeFen
 
         }
 
-        private void btnBrowseMF_Click(object sender, RoutedEventArgs e)
-        {
 
-        }
 
-        private void btnGSF_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
-
-        private void btnBrowse_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
 
         private void comboBranch_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {

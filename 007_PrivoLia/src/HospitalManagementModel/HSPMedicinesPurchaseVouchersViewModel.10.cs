@@ -18,22 +18,12 @@ namespace PrivoLia.HospitalManagementModel
     /// plus the lookup lists used to resolve stored ids. lh and the lists must be set before any
     /// filling method runs.
     /// </summary>
-    public class HSPMedicinesPurchaseVouchersViewModel
+    public partial class HSPMedicinesPurchaseVouchersViewModel
     {
-        public MedicinesPurchaseVouchersHeaderData _headerData;
-        public OtherCostsData _otherCostsHeaderData;
-        public ChargesDeductionData _chargesDeductionHeaderData;
 
-        public long _transId;
-        public ListHelper lh;
 
-        public List<CommonMstData> BranchList;
-        public List<CommonMstData> ToBranchList;
         
-        public List<CommonMstData> PartyList;
-        public List<CommonMstData> ContraAccountList;
 
-        public List<BarcodePolicyMstData> BarCodePolicyList;
 
         /// <summary>
         /// Copies header attributes from each child of headerXEle into _headerData. Optional

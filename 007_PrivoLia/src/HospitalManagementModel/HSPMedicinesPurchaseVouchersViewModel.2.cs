@@ -22,21 +22,10 @@ using TalleTor.Managers.BLL;
 
 namespace PrivoLia.HospitalManagementModel
 {
-    public class HSPMedicinesPurchaseVouchersViewModel
+    public partial class HSPMedicinesPurchaseVouchersViewModel
     {
-        public MedicinesPurchaseVouchersHeaderData _headerData;
-        public ObservableCollection<MedicinesPurchaseVouchersBodyData> _bodyDataSource;
-        public MedicinesPurchaseVouchersSummaryData _footerData;
-        public ObservableCollection<OtherCostsData> _otherCostsDataSource;
-        public ObservableCollection<AllocatedCostData> _allocatedCostsDataSource;
-        public ObservableCollection<ImportCostData> _importCostsDataSource;
-        public AllocatedCostsSummaryData _allocatedCostsSummaryData;
 
-        public Int32 _menuItemId;
-        public Int64 _transId;
 
-        MasterPropertiesHelper _mph;
-        public BarcodesValidationHelper bvh;
         // Methods
 
 

@@ -17,18 +17,10 @@ namespace PrivoLia.HospitalManagementModel
     /// Builds the XML row sets for posting a medicine purchase or purchase-return voucher. Callers
     /// fill the public fields first, and every method reads them without checking for null.
     /// </summary>
-    public class HSPMedicinesPurchaseVouchersViewModel
+    public partial class HSPMedicinesPurchaseVouchersViewModel
     {
         #region Main Data Sources
 
-        public MedicinesPurchaseVouchersHeaderData _headerData;
-        public ObservableCollection<MedicinesPurchaseVouchersBodyData> _bodyDataSource;
-        public MedicinesPurchaseVouchersSummaryData _footerData;
-        public ObservableCollection<ChargesDeductionData> _chargesDeductionDataSource;
-        public ObservableCollection<PaymentsData> _paymentsDataSource;
-        public ObservableCollection<ImportCostData> _importCostsDataSource;
-        public int _menuItemId;
-        public long _transId;
         #endregion
 
         #region Function To Get LedgerData XML & XElement

@@ -18,7 +18,7 @@ using PrivoLia.TransactionsModel;
 
 namespace PrivoLia.HospitalManagementModel
 {
-    public class HSPMedicinesPurchaseVouchersViewModel
+    public partial class HSPMedicinesPurchaseVouchersViewModel
     {
         private DataConnHelper dch;
         public MedicinesPurchaseVouchersHeaderData _headerData;

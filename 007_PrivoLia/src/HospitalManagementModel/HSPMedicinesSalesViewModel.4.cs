@@ -11,23 +11,11 @@ using System.Xml.Linq;
 
 namespace PrivoLia.HospitalManagementModel
 {
-    public class HSPMedicinesSalesViewModel
+    public partial class HSPMedicinesSalesViewModel
     {
-        public HSPMedicinesSalesHeaderData _headerData;
-        public ObservableCollection<HSPMedicinesSalesBodyData> _bodyDataSource;
-        public MedicinesSummaryData _footerData;
-        public ObservableCollection<BillsAdjustmentsData> _billsAdjustmentsDataSource;
 
-        public int _menuItemId;
-        public long _transId;
         DataConnHelper dch = new DataConnHelper();
         public BarcodesValidationHelper bvh = new BarcodesValidationHelper();
-        public List<CommonMstData> BranchList;
-        public List<CommonMstData> PartyList;
-        public List<CommonMstData> ContraAccountList;
-        public List<CommonMstData> AgentList;
-        public List<CommonMstData> CashBillAccountsList;
-        ListHelper lh = new ListHelper();
 
         #region Barcode
 

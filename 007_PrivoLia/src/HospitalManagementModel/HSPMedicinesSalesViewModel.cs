@@ -43,10 +43,8 @@ namespace PrivoLia.HospitalManagementModel
         public List<string> validBarcodesList;
         public List<CommonMstData> CostCentresList;
 
-        DataConnHelper dch;
         VoucherDataHelper vdh;
 
-        public BarcodesValidationHelper bvh;
 
         public ObservableCollection<MultipleCopyVNoBodyData> _copyVNoDataSource;
 

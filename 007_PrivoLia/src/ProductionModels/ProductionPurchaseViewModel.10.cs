@@ -11,14 +11,8 @@ namespace PrivoLia.ProductionModels
     /// never assigns, so all of them must be set before any Update method runs. A null source makes
     /// Sum throw ArgumentNullException.
     /// </summary>
-    public class ProductionPurchaseViewModel
+    public partial class ProductionPurchaseViewModel
     {
-        public ObservableCollection<ProductioPurchaseBodyData> _bodyDataSource;
-        public ProductionPurchaseSummaryData _footerData;
-        public ObservableCollection<TaxableChargesData> _taxableChargesDataSource;
-        public ObservableCollection<OtherCostsData> _otherCostsDataSource;
-        public ObservableCollection<BillsAdjustmentsData> _billsAdjustmentsDataSource;
-        public ObservableCollection<PaymentsData> _paymentsDataSource;
 
         /// <summary>
         /// Recomputes the line-item part of the footer from scratch by overwriting each field, so

@@ -12,16 +12,9 @@ namespace PrivoLia.ProductionModels
     /// from the header, body lines, footer totals and bill adjustments. Each method returns its own
     /// root element, and the methods share the running _pendingId counter.
     /// </summary>
-    public class ProductionPurchaseViewModel
+    public partial class ProductionPurchaseViewModel
     {
-        public ProductionPurchaseHeaderData _headerData;
 
-        public ObservableCollection<ProductioPurchaseBodyData> _bodyDataSource;
-        public ProductionPurchaseSummaryData _footerData;
-        public ObservableCollection<BillsAdjustmentsData> _billsAdjustmentsDataSource;
-        public int _menuItemId;
-        public long _transId;
-        public long _pendingId;
         TalleTor.Helpers.ListHelper lh = new TalleTor.Helpers.ListHelper();
 
         /// <summary>

@@ -15,7 +15,7 @@ using TalleTor.SessionModels;
 
 namespace PrivoLia.ProductionModels
 {
-    public class ProductionPurchaseViewModel
+    public partial class ProductionPurchaseViewModel
     {
         #region MASTER LIST OBJECTS
         public List<CommonMstData> BranchList = new List<CommonMstData>();
@@ -79,7 +79,6 @@ namespace PrivoLia.ProductionModels
         public int _menuItemId;
         public long _transId;
         public long _pendingId;
-        ListHelper lh;
         TrailVersionHelper tvH;
         public List<string> InstrumentTypesList;
         MasterPropertiesHelper _mph;

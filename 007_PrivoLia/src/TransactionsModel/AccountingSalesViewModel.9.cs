@@ -16,20 +16,10 @@ namespace PrivoLia.TransactionsModel
     /// line items in _bodyDataSource. Every row carries _menuItemId and _transId, so both must be
     /// set before any method is called.
     /// </summary>
-    public class AccountingSalesViewModel
+    public partial class AccountingSalesViewModel
     {
 
-        public AccountingSalesHeaderData _headerData;
-        public ObservableCollection<AccountingSalesBodyData> _bodyDataSource;
-        public int _menuItemId;
-        public Int64 _transId;
        
-        /// <summary>
-        /// Decides whether barcode rows are written at all. It must be assigned before any barcode
-        /// method runs, because it is dereferenced on every line that is not free of charge.
-        /// </summary>
-        public BarcodesValidationHelper bvh;
-        public ObservableCollection<MultipleCopyVNoBodyData> _copyVNoDataSource;
 
         /// <summary>
         /// Writes one barcode row per line, using LineInfo as the barcode text. Free-of-charge

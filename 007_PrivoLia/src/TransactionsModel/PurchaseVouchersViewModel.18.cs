@@ -35,15 +35,8 @@ using TalleTor.Constants;
 
 namespace PrivoLia.TransactionsModel
 {
-    public class PurchaseVouchersViewModel
+    public partial class PurchaseVouchersViewModel
     {
-        public PurchaseVouchersHeaderData _headerData;
-        public PurchaseVouchersSummaryData _footerData;
-        public ObservableCollection<ChargesDeductionData> _chargesDeductionDataSource;
-        public ObservableCollection<PaymentsData> _paymentsDataSource;
-        public int _menuItemId;
-        public Int64 _transId;
-        public long _pendingId;
 
         #region GetDataXElementForImportSave
 

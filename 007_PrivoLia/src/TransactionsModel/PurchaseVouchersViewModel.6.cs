@@ -7,13 +7,8 @@ using System.Linq;
 
 namespace PrivoLia.TransactionsModel
 {
-    public class PurchaseVouchersViewModel
+    public partial class PurchaseVouchersViewModel
     {
-        public PurchaseVouchersHeaderData _headerData;
-        public ObservableCollection<PurchaseVouchersBodyData> _bodyDataSource;
-        public PurchaseVouchersSummaryData _footerData;
-        public Int32 _menuItemId;
-        public Int64 _transId;
 
         /// <summary>
         /// Builds one ProductsData element per body row, skipping the last, with per-row

@@ -22,17 +22,9 @@ namespace PrivoLia.TransactionsModel
     /// payments and import-cost fields first; every builder reads them and none of them checks for
     /// null.
     /// </summary>
-    public class PurchaseVouchersViewModel
+    public partial class PurchaseVouchersViewModel
     {
-        public PurchaseVouchersHeaderData _headerData;
-        public ObservableCollection<PurchaseVouchersBodyData> _bodyDataSource;
-        public PurchaseVouchersSummaryData _footerData;
-        public ObservableCollection<ChargesDeductionData> _chargesDeductionDataSource;
-        public ObservableCollection<PaymentsData> _paymentsDataSource;
-        public ObservableCollection<ImportCostData> _importCostsDataSource;
 
-        public int _menuItemId;
-        public long _transId;
 
         public XElement GetLedgerDataXElementRowWise()
         {

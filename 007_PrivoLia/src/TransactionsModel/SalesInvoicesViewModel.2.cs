@@ -15,14 +15,8 @@ using System.Xml.Linq;
 
 namespace PrivoLia.TransactionsModel
 {
-    public class SalesInvoicesViewModel
+    public partial class SalesInvoicesViewModel
     {
-        public SalesInvoicesHeaderData _headerData;
-        public System.Collections.ObjectModel.ObservableCollection<SalesInvoicesBodyData> _bodyDataSource;
-        public SalesInvoicesSummaryData _footerData;
-        public int _menuItemId;
-        public long _transId;
-        public BarcodesValidationHelper bvh;
         public bool DoBodyTransactionValidationForLoadSheet()
         {
             bool isValidated = false;

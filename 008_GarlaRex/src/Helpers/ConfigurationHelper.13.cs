@@ -27,11 +27,8 @@ using TalleTor.DataModel;
 
 namespace GarlaRex.Helpers
 {
-    public class ConfigurationHelper
+    public partial class ConfigurationHelper
     {
-        private MSGHelper msh;
-        private TalleTor.Helpers.ListHelper lh = new TalleTor.Helpers.ListHelper();
-        private bool focusApplied;
 
         /// <summary>
         /// Moves focus to the first focusable field of an entry or report header. It returns

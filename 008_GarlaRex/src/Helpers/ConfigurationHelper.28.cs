@@ -12,7 +12,6 @@ namespace GarlaRex.Helpers
 {
     public partial class ConfigurationHelper
     {
-        ListHelper lh;
         public void GetMastersListInMasterLoadedEventForAllTypes(ComboBox cb, Object obj, IEnumerable<object> objList, IEnumerable<object> comboBoxesItemsSourcesObjList)
         {
             try

@@ -50,18 +50,6 @@ namespace ZendaVan.InfinitySchemes
 
         #endregion
         #region NSQtyInsertMenuItem_Click
-        /// <summary>
-        /// Appends one blank row bound to the shared view model. The DataContext check only gates
-        /// the add; its value is not used.
-        /// </summary>
-        private void NSQtyInsertMenuItem_Click(object sender, RoutedEventArgs e)
-        {
-            ControlFactory.CustomMenuItem menuitem = ((ControlFactory.CustomMenuItem)sender);
-            if (menuitem.DataContext != null)
-            {
-                viewModel._normalSchemesQtyDataSource.Add(new InfinitySchemesData(viewModel));
-            }
-        }
         #endregion
         #region NSQtyDeleteMenuItem_Click
 
@@ -109,40 +97,10 @@ namespace ZendaVan.InfinitySchemes
         #endregion
         #region comboNSProduct_PreviewTextInput
 
-        /// <summary>
-        /// Typed '.', 'e', 'E' and '+' are swallowed before the combo receives them. All other text
-        /// passes through, digits and '-' included.
-        /// </summary>
-        private void comboNSProduct_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            switch (e.Text)
-            {
-                case ".":
-                case "e":
-                case "E":
-                case "+":
-                    e.Handled = true;
-                    break;
-                default:
-                    // Every other character goes through normal input handling.
-                    e.Handled = false;
-                    break;
-            }
-        }
 
         #endregion
         #region comboNSProduct_PreviewKeyDown
 
-        /// <summary>
-        /// Blocks Space and Delete. Other keys, Backspace included, keep their default behaviour.
-        /// </summary>
-        private void comboNSProduct_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            if ((e.Key == Key.Space || e.Key == Key.Delete))
-            {
-                e.Handled = true;
-            }
-        }
 
         #endregion
         #region comboNSProduct_SelectionChanged
@@ -203,50 +161,10 @@ namespace ZendaVan.InfinitySchemes
         #region Free Qty Based
 
         #region comboNSFreeProduct_Loaded
-        /// <summary>
-        /// Unlike the other product combos, this one does not touch _normalSchemesData and sets no
-        /// initial selection here.
-        /// </summary>
-        private void comboNSFreeProduct_Loaded(object sender, RoutedEventArgs e)
-        {
-            var combo = (ControlFactory.ProductComboBox)sender;
-            if (combo.DataContext != null)
-            {
-                combo.ItemsSource = viewModel.NSQtyFreeProductList;
-            }
-        }
         #endregion
         #region comboNSFreeProduct_PreviewTextInput
-        /// <summary>
-        /// Uses the same character filter as the Qty product combo.
-        /// </summary>
-        private void comboNSFreeProduct_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            switch (e.Text)
-            {
-                case ".":
-                case "e":
-                case "E":
-                case "+":
-                    e.Handled = true;
-                    break;
-                default:
-                    e.Handled = false;
-                    break;
-            }
-        }
         #endregion
         #region comboNSFreeProduct_PreviewKeyDown
-        /// <summary>
-        /// Uses the same Space and Delete block as the Qty product combo.
-        /// </summary>
-        private void comboNSFreeProduct_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            if ((e.Key == Key.Space || e.Key == Key.Delete))
-            {
-                e.Handled = true;
-            }
-        }
         #endregion
         #endregion
 
@@ -274,17 +192,6 @@ namespace ZendaVan.InfinitySchemes
         }
         #endregion
         #region NSDiscountInsertMenuItem_Click
-        /// <summary>
-        /// Appends one blank Discount row.
-        /// </summary>
-        private void NSDiscountInsertMenuItem_Click(object sender, RoutedEventArgs e)
-        {
-            ControlFactory.CustomMenuItem menuitem = ((ControlFactory.CustomMenuItem)sender);
-            if (menuitem.DataContext != null)
-            {
-                viewModel._normalSchemesDiscountDataSource.Add(new InfinitySchemesData(viewModel));
-            }
-        }
         #endregion
         #region NSDiscountDeleteMenuItem_Click
 
@@ -311,55 +218,13 @@ namespace ZendaVan.InfinitySchemes
 
         #region comboNSDiscountProduct_Loaded
 
-        /// <summary>
-        /// Resets the shared _normalSchemesData.Product to the first discount product on every
-        /// load. NSDiscountProductList must not be empty.
-        /// </summary>
-        private void comboNSDiscountProduct_Loaded(object sender, RoutedEventArgs e)
-        {
-            var combo = (ControlFactory.ProductComboBox)sender;
-            if (combo.DataContext != null)
-            {
-                viewModel._normalSchemesData.Product = viewModel.NSDiscountProductList[0];
-                combo.ItemsSource = viewModel.NSDiscountProductList;
-                combo.SelectedValue = viewModel._normalSchemesData.Product.Id;
-            }
-        }
         #endregion
         #region comboNSDiscountProduct_PreviewTextInput
 
-        /// <summary>
-        /// Uses the same character filter as the Qty product combo.
-        /// </summary>
-        private void comboNSDiscountProduct_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            switch (e.Text)
-            {
-                case ".":
-                case "e":
-                case "E":
-                case "+":
-                    e.Handled = true;
-                    break;
-                default:
-                    e.Handled = false;
-                    break;
-            }
-        }
 
         #endregion
         #region comboNSDiscountProduct_PreviewKeyDown
 
-        /// <summary>
-        /// Uses the same Space and Delete block as the Qty product combo.
-        /// </summary>
-        private void comboNSDiscountProduct_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            if ((e.Key == Key.Space || e.Key == Key.Delete))
-            {
-                e.Handled = true;
-            }
-        }
         #endregion
         #endregion
 
@@ -388,17 +253,6 @@ namespace ZendaVan.InfinitySchemes
         }
         #endregion
         #region NSQtyBaseInsertMenuItem_Click
-        /// <summary>
-        /// Appends one blank qty-based rate row.
-        /// </summary>
-        private void NSQtyBaseInsertMenuItem_Click(object sender, RoutedEventArgs e)
-        {
-            ControlFactory.CustomMenuItem menuitem = ((ControlFactory.CustomMenuItem)sender);
-            if (menuitem.DataContext != null)
-            {
-                viewModel._normalSchemesQtyBaseDataSource.Add(new InfinitySchemesData(viewModel));
-            }
-        }
         #endregion
         #region NSQtyBaseDeleteMenuItem_Click
 
@@ -424,52 +278,10 @@ namespace ZendaVan.InfinitySchemes
         #endregion
 
         #region comboNSQtyBaseProduct_Loaded
-        /// <summary>
-        /// All five normal-scheme grids write the same _normalSchemesData, so whichever product
-        /// combo loads last decides its Product. NSQtyBaseProductList must not be empty.
-        /// </summary>
-        private void comboNSQtyBaseProduct_Loaded(object sender, RoutedEventArgs e)
-        {
-            var combo = (ControlFactory.ProductComboBox)sender;
-            if (combo.DataContext != null)
-            {
-                viewModel._normalSchemesData.Product = viewModel.NSQtyBaseProductList[0];
-                combo.ItemsSource = viewModel.NSQtyBaseProductList;
-                combo.SelectedValue = viewModel._normalSchemesData.Product.Id;
-            }
-        }
         #endregion
         #region comboNSQtyBaseProduct_PreviewTextInput
-        /// <summary>
-        /// Uses the same character filter as the Qty product combo.
-        /// </summary>
-        private void comboNSQtyBaseProduct_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            switch (e.Text)
-            {
-                case ".":
-                case "e":
-                case "E":
-                case "+":
-                    e.Handled = true;
-                    break;
-                default:
-                    e.Handled = false;
-                    break;
-            }
-        }
         #endregion
         #region comboNSQtyBaseProduct_PreviewKeyDown
-        /// <summary>
-        /// Uses the same Space and Delete block as the Qty product combo.
-        /// </summary>
-        private void comboNSQtyBaseProduct_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            if ((e.Key == Key.Space || e.Key == Key.Delete))
-            {
-                e.Handled = true;
-            }
-        }
         #endregion
         #endregion
 
@@ -535,55 +347,13 @@ namespace ZendaVan.InfinitySchemes
 
         #region comboNSLMRPDProduct_Loaded
 
-        /// <summary>
-        /// Resets the shared product to the first LMRP product on every load. NSLMRPDProductList
-        /// must not be empty.
-        /// </summary>
-        private void comboNSLMRPDProduct_Loaded(object sender, RoutedEventArgs e)
-        {
-            var combo = (ControlFactory.ProductComboBox)sender;
-            if (combo.DataContext != null)
-            {
-                viewModel._normalSchemesData.Product = viewModel.NSLMRPDProductList[0];
-                combo.ItemsSource = viewModel.NSLMRPDProductList;
-                combo.SelectedValue = viewModel._normalSchemesData.Product.Id;
-            }
-        }
         #endregion
         #region comboNSLMRPDProduct_PreviewKeyDown
 
-        /// <summary>
-        /// Uses the same Space and Delete block as the Qty product combo.
-        /// </summary>
-        private void comboNSLMRPDProduct_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            if ((e.Key == Key.Space || e.Key == Key.Delete))
-            {
-                e.Handled = true;
-            }
-        }
         #endregion
 
         #region comboNSLMRPDProduct_PreviewTextInput
 
-        /// <summary>
-        /// Uses the same character filter as the Qty product combo.
-        /// </summary>
-        private void comboNSLMRPDProduct_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            switch (e.Text)
-            {
-                case ".":
-                case "e":
-                case "E":
-                case "+":
-                    e.Handled = true;
-                    break;
-                default:
-                    e.Handled = false;
-                    break;
-            }
-        }
 
         #endregion
 
@@ -703,54 +473,12 @@ namespace ZendaVan.InfinitySchemes
         #endregion
 
         #region comboNSFRDProduct_Loaded
-        /// <summary>
-        /// Resets the shared product to the first fixed-rate product on every load.
-        /// NSFRDProductList must not be empty.
-        /// </summary>
-        private void comboNSFRDProduct_Loaded(object sender, RoutedEventArgs e)
-        {
-            var combo = (ControlFactory.ProductComboBox)sender;
-            if (combo.DataContext != null)
-            {
-                viewModel._normalSchemesData.Product = viewModel.NSFRDProductList[0];
-                combo.ItemsSource = viewModel.NSFRDProductList;
-                combo.SelectedValue = viewModel._normalSchemesData.Product.Id;
-            }
-        }
         #endregion
 
         #region comboNSFRDProduct_PreviewKeyDown
-        /// <summary>
-        /// Uses the same Space and Delete block as the Qty product combo.
-        /// </summary>
-        private void comboNSFRDProduct_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            if ((e.Key == Key.Space || e.Key == Key.Delete))
-            {
-                e.Handled = true;
-            }
-        }
         #endregion
 
         #region comboNSFRDProduct_PreviewTextInput
-        /// <summary>
-        /// Uses the same character filter as the Qty product combo.
-        /// </summary>
-        private void comboNSFRDProduct_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            switch (e.Text)
-            {
-                case ".":
-                case "e":
-                case "E":
-                case "+":
-                    e.Handled = true;
-                    break;
-                default:
-                    e.Handled = false;
-                    break;
-            }
-        }
         #endregion
         #endregion
 
@@ -780,17 +508,6 @@ namespace ZendaVan.InfinitySchemes
         }
         #endregion
         #region CSQtyInsertMenuItem_Click
-        /// <summary>
-        /// Appends one blank combo-scheme row.
-        /// </summary>
-        private void CSQtyInsertMenuItem_Click(object sender, RoutedEventArgs e)
-        {
-            ControlFactory.CustomMenuItem menuitem = ((ControlFactory.CustomMenuItem)sender);
-            if (menuitem.DataContext != null)
-            {
-                viewModel._comboSchemesDataSource.Add(new InfinitySchemesData(viewModel));
-            }
-        }
         #endregion
         #region CSQtyDeleteMenuItem_Click
 
@@ -817,55 +534,13 @@ namespace ZendaVan.InfinitySchemes
 
         #region comboCSProduct_Loaded
 
-        /// <summary>
-        /// Writes _comboSchemesData, not _normalSchemesData, so combo offers keep their own
-        /// selected product. CSProductList must not be empty.
-        /// </summary>
-        private void comboCSProduct_Loaded(object sender, RoutedEventArgs e)
-        {
-            var combo = (ControlFactory.ProductComboBox)sender;
-            if (combo.DataContext != null)
-            {
-                viewModel._comboSchemesData.Product = viewModel.CSProductList[0];
-                combo.ItemsSource = viewModel.CSProductList;
-                combo.SelectedValue = viewModel._comboSchemesData.Product.Id;
-            }
-        }
         #endregion
         #region comboCSProduct_PreviewTextInput
 
-        /// <summary>
-        /// Uses the same character filter as the Qty product combo.
-        /// </summary>
-        private void comboCSProduct_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            switch (e.Text)
-            {
-                case ".":
-                case "e":
-                case "E":
-                case "+":
-                    e.Handled = true;
-                    break;
-                default:
-                    e.Handled = false;
-                    break;
-            }
-        }
 
         #endregion
         #region comboCSProduct_PreviewKeyDown
 
-        /// <summary>
-        /// Uses the same Space and Delete block as the Qty product combo.
-        /// </summary>
-        private void comboCSProduct_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            if ((e.Key == Key.Space || e.Key == Key.Delete))
-            {
-                e.Handled = true;
-            }
-        }
         #endregion
         #endregion
 
@@ -894,17 +569,6 @@ namespace ZendaVan.InfinitySchemes
         }
         #endregion
         #region BSDiscountInsertMenuItem_Click
-        /// <summary>
-        /// Appends one blank bill-discount row.
-        /// </summary>
-        private void BSDiscountInsertMenuItem_Click(object sender, RoutedEventArgs e)
-        {
-            ControlFactory.CustomMenuItem menuitem = ((ControlFactory.CustomMenuItem)sender);
-            if (menuitem.DataContext != null)
-            {
-                viewModel._billSchemesDataSource.Add(new InfinitySchemesData(viewModel));
-            }
-        }
         #endregion
         #region BSDiscountDeleteMenuItem_Click
 

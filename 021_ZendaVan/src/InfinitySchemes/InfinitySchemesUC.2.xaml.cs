@@ -38,20 +38,7 @@ namespace ZendaVan.InfinitySchemes
                 ch.MasterComboBoxPreviewTextInputNewForAuto(LandevelEnums.MstTypeId.ItemMasterItemAndService, (sender as ComboBox), e, _viewModel.NSFRDProductList, LandevelEnums.MasterType.Product);
         }
 
-        //Grid DataRow
-        private void dgclNSQty_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
-        {
-            // Full-row selection lets the clicked row become SelectedItem, which the insert and
-            // delete menu items depend on.
-            dgNSQty.SelectionUnit = DataGridSelectionUnit.FullRow;
-            dgNSQty.SelectedItem = dgNSQty.CurrentCell.Item as InfinitySchemesData;
-        }
 
-        //Delete MenuItem Click
-        private void NSQtyDeleteMenuItem_Click(object sender, RoutedEventArgs e)
-        {
-            DeleteNSQtyDataGridRowData();
-        }
 
         //Grid Row Insert
         private void NSQtyInsertMenuItem_Click(object sender, RoutedEventArgs e)
@@ -139,12 +126,6 @@ namespace ZendaVan.InfinitySchemes
 
         #region Normal Scheme Discount GridViewEvents
 
-        //Grid DataRow
-        private void dgclNSDiscount_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
-        {
-            dgNSDiscount.SelectionUnit = DataGridSelectionUnit.FullRow;
-            dgNSDiscount.SelectedItem = dgNSDiscount.CurrentCell.Item as InfinitySchemesData;
-        }
 
         //Grid Row Insert
         private void NSDiscountInsertMenuItem_Click(object sender, RoutedEventArgs e)
@@ -169,11 +150,6 @@ namespace ZendaVan.InfinitySchemes
             }
         }
 
-        //Delete MenuItem Click
-        private void NSDiscountDeleteMenuItem_Click(object sender, RoutedEventArgs e)
-        {
-            DeleteNSDiscountDataGridRowData();
-        }
 
         //Delete a Row
         private void DeleteNSDiscountDataGridRowData()
@@ -224,12 +200,6 @@ namespace ZendaVan.InfinitySchemes
 
         #region Normal Scheme Qty Base GridViewEvents
 
-        //Grid DataRow
-        private void dgclNSQtyBase_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
-        {
-            dgNSQtyBase.SelectionUnit = DataGridSelectionUnit.FullRow;
-            dgNSQtyBase.SelectedItem = dgNSQtyBase.CurrentCell.Item as InfinitySchemesData;
-        }
 
         //Grid Row Insert
         private void NSQtyBaseInsertMenuItem_Click(object sender, RoutedEventArgs e)
@@ -253,11 +223,6 @@ namespace ZendaVan.InfinitySchemes
             }
         }
 
-        //Delete MenuItem Click
-        private void NSQtyBaseDeleteMenuItem_Click(object sender, RoutedEventArgs e)
-        {
-            DeleteNSQtyBaseDiscountDataGridRowData();
-        }
 
         //Delete a Row
         private void DeleteNSQtyBaseDiscountDataGridRowData()
@@ -306,12 +271,6 @@ namespace ZendaVan.InfinitySchemes
 
         #region Bill Scheme GridViewEvents
 
-        //Grid DataRow
-        private void dgclBSDiscount_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
-        {
-            dgBSDiscount.SelectionUnit = DataGridSelectionUnit.FullRow;
-            dgBSDiscount.SelectedItem = dgBSDiscount.CurrentCell.Item as InfinitySchemesData;
-        }
 
         //Grid Row Insert
         private void BSDiscountInsertMenuItem_Click(object sender, RoutedEventArgs e)
@@ -335,11 +294,6 @@ namespace ZendaVan.InfinitySchemes
             }
         }
 
-        //Delete MenuItem Click
-        private void BSDiscountDeleteMenuItem_Click(object sender, RoutedEventArgs e)
-        {
-            DeleteBSDiscountDataGridRowData();
-        }
 
         //Delete a Row
         private void DeleteBSDiscountDataGridRowData()
@@ -388,12 +342,6 @@ namespace ZendaVan.InfinitySchemes
 
         #region Combo Scheme GridViewEvents
 
-        //Grid DataRow
-        private void dgclCSDiscount_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
-        {
-            dgCSDiscount.SelectionUnit = DataGridSelectionUnit.FullRow;
-            dgCSDiscount.SelectedItem = dgCSDiscount.CurrentCell.Item as InfinitySchemesData;
-        }
 
         //Insert MenuItem Click
         private void CSQtyInsertMenuItem_Click(object sender, RoutedEventArgs e)
@@ -416,11 +364,6 @@ namespace ZendaVan.InfinitySchemes
             }
         }
 
-        //Delete MenuItem Click
-        private void CSQtyDeleteMenuItem_Click(object sender, RoutedEventArgs e)
-        {
-            DeleteCSDiscountDataGridRowData();
-        }
 
         //Delete a Row
         private void DeleteCSDiscountDataGridRowData()
@@ -470,24 +413,8 @@ namespace ZendaVan.InfinitySchemes
 
         #region Normal Scheme LMRP GridViewEvents
 
-        //Grid DataRow
-        private void dgclNSLMRPD_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
-        {
-            dgNSLMRPD.SelectionUnit = DataGridSelectionUnit.FullRow;
-            dgNSLMRPD.SelectedItem = dgNSLMRPD.CurrentCell.Item as InfinitySchemesData;
-        }
 
-        //Insert MenuItem Click
-        private void NSLMRPDInsertMenuItem_Click(object sender, RoutedEventArgs e)
-        {
-            InsertNSLMRPDDataGridRowData();
-        }
 
-        //Delete MenuItem Click
-        private void NSLMRPDDeleteMenuItem_Click(object sender, RoutedEventArgs e)
-        {
-            DeleteNSLMRPDDataGridRowData();
-        }
 
         //Grid Row Insert
         private void InsertNSLMRPDDataGridRowData()
@@ -558,24 +485,8 @@ namespace ZendaVan.InfinitySchemes
 
         #region Normal Scheme FR GridViewEvents
 
-        //Grid DataRow
-        private void dgclNSFRD_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
-        {
-            dgNSFRD.SelectionUnit = DataGridSelectionUnit.FullRow;
-            dgNSFRD.SelectedItem = dgNSFRD.CurrentCell.Item as InfinitySchemesData;
-        }
 
-        //Insert MenuItem Click
-        private void NSFRDInsertMenuItem_Click(object sender, RoutedEventArgs e)
-        {
-            InsertNSFRDDataGridRowData();
-        }
 
-        //Delete MenuItem Click
-        private void NSFRDDeleteMenuItem_Click(object sender, RoutedEventArgs e)
-        {
-            DeleteNSFRDDataGridRowData();
-        }
 
         //Grid Row Insert
         private void InsertNSFRDDataGridRowData()

@@ -19,34 +19,6 @@ namespace ZendaVan.InfinitySchemes
     {
         #region NS ProductId
         /// <summary>
-        /// Branch and category lists load only for a real product. A sender that is not a ComboBox,
-        /// a missing DataContext, a null Product, or an Id of 0 or less returns without calling the
-        /// view model. Clearing the selection therefore leaves the earlier branch and category
-        /// lists in place.
-        /// </summary>
-        private void comboNSProduct_SelectionChanged(object sender, SelectionChangedEventArgs e)
-        {
-            var cmbProduct = sender as ComboBox;
-            if (cmbProduct != null)
-            {
-                // Keeps keyboard focus on the picker that raised the change before the view model
-                // is called.
-                cmbProduct.Focus();
-                InfinitySchemesData tempDoc = cmbProduct.DataContext as InfinitySchemesData;
-                if (tempDoc != null)
-                {
-                    if (tempDoc.Product != null)
-                    {
-                        if (tempDoc.Product.Id > 0)
-                        {
-                            _viewModel.GetBranchAndCategoryWiselist(tempDoc);
-                        }
-                        
-                    }
-                }
-            }
-        }
-        /// <summary>
         /// Typed text is passed to the helper with NSQtyProductList, the list this picker works
         /// with. The branch order must match the key handler below.
         /// </summary>

@@ -14,7 +14,7 @@ namespace ZendaVan.Others
     /// Builds the column layout and ledger posting rules for the import-costs grid. As a struct it
     /// is copied by value; the only field is the context-menu reference taken at construction.
     /// </summary>
-    public struct ImportCostsUCDesign
+    public partial struct ImportCostsUCDesign
     {
         IFContextMenu _iContextMenu;
         public ImportCostsUCDesign(object iContextMenu)

@@ -11,56 +11,11 @@ namespace ZendaVan.Others
     /// <summary>
     /// Supplies the column layout and the screen functions for the import costs sub-window.
     /// </summary>
-    public struct ImportCostsUCDesign
+    public partial struct ImportCostsUCDesign
     {
         ImportCostsUC _parent;
 
-        public ImportCostsUCDesign(object parent)
-        {
-            // The parent stays null when the argument is not an ImportCostsUC, including when the
-            // default constructor is used.
-            _parent = parent as ImportCostsUC;
-        }
 
-        public FTransFeaturesData GetStandardColumns()
-        {
-            var trans = new FTransFeaturesData();
-
-            #region #. Header
-            // The header tab holds no columns and only carries the "Import Costs" group box title.
-            var HFD1 = new HFD();
-            HFD1.MaxHeaderHeight = 200;
-            HFD1.GridLength = 100;
-            HFD1.GBName = "Import Costs";            
-
-            HFD1.address = FTabs.H1.ToString();
-
-            HFD1.RowDefinitions = 0;
-            HFD1.ColumnDefinitions = 0;
-
-            trans.HfdList.Add(HFD1);
-            #endregion
-
-            #region #. Body
-            var BFD1 = new BFD();
-            BFD1.address = FTabs.B1.ToString();
-
-            BFD1.RowDefinitions = 0;
-            BFD1.ColumnDefinitions = 0;
-
-            #region #. BFD1 Columns
-            // Positions follow the order of adding: SNo 0, Ledger 1, Amount 2.
-            trans.BodyColsList.Add(GetSNo(trans.BodyColsList.Count(), BFD1.address));
-            trans.BodyColsList.Add(GetLedgerName(trans.BodyColsList.Count(), BFD1.address));
-            trans.BodyColsList.Add(GetAmount(trans.BodyColsList.Count(), BFD1.address));
-            #endregion
-
-            trans.BfdList.Add(BFD1);
-
-            #endregion
-
-            return trans;
-        }
 
         private TransColumnPropertiesData GetSNo(int position, string address)
         {
@@ -104,26 +59,5 @@ namespace ZendaVan.Others
             return iTC;
         }
 
-        /// <summary>
-        /// Registers a Sum update on the Amount column so the amounts are totalled into fields.
-        /// </summary>
-        public List<GarlaRex.Helpers.ScreenLevelFunctionalityData> GetFunctionality()
-        {
-            var funcList = new List<GarlaRex.Helpers.ScreenLevelFunctionalityData>();
-            // This first instance is replaced straight away, and only the second one is added.
-            GarlaRex.Helpers.ScreenLevelFunctionalityData funcData = new GarlaRex.Helpers.ScreenLevelFunctionalityData();
-
-            funcData = new GarlaRex.Helpers.ScreenLevelFunctionalityData();
-            funcData.EnumValue = FCols.Amount.ToString();
-            funcData.RANK = 100;
-            funcData.UniqueId = TalleTor.Constants.UIConstants.GenerateUniqueId().ToString();
-            funcData.FunctionName = FusilFunctionEnums.Sum.ToString();
-            funcData.FunctionType = GarlaRex.Helpers.ControlFunctionType.Update.ToString();
-            funcData.ConnectTo = GarlaRex.Helpers.ConnectToEnum.Fields;
-            funcData.TransactionType = GarlaRex.Helpers.TransactionTypeEnum.All;
-            funcList.Add(funcData);
-
-            return funcList;
-        }
     }
 }

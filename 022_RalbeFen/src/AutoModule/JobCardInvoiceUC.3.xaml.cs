@@ -23,13 +23,6 @@ namespace RalbeFen.AutoModule
     public partial class JobCardInvoiceUC : UserControl, ITransaction
     {
         #region Rules
-        private void comboProduct_Loaded(object sender, RoutedEventArgs e)
-        {
-            // FusilRuleProxy.Rules is read into a local once, so the null check and the call use
-            // the same instance; when no rules are set the event passes through unhandled.
-            var proxy = FusilRuleProxy.Rules;
-            if (proxy != null) proxy.InvUnit_ComboProductLoaded(sender, e);
-        }
 
         private void comboProduct_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {

@@ -54,8 +54,5 @@ namespace RalbeFen.Masters
             }
         }        
         #endregion
-        private void dgclStoresRNo_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
-        {
-        }
     }
 }

@@ -48,11 +48,6 @@ namespace RalbeFen.Masters
         }
 
 
-        private void DeleteStoresMenuItem_Click(object sender, RoutedEventArgs e)
-        {
-
-            DeleteStoresDataGridRowData();
-        }
 
         private void DeleteStoresDataGridRowData()
         {

@@ -289,11 +289,6 @@ namespace RalbeFen.Masters
             return _enabled;
         }
 
-        private void dgclReorderRNo_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
-        {
-            dgReorder.SelectionUnit = DataGridSelectionUnit.FullRow;
-            dgReorder.SelectedItem = dgReorder.CurrentCell.Item as ProductReorderData;
-        }
 
         private void dgReorder_PreviewMouseWheel(object sender, MouseWheelEventArgs e)
         {
@@ -504,11 +499,6 @@ namespace RalbeFen.Masters
 
         #region Adhoc Cost Events
 
-        private void dgclAdhocCost_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
-        {
-            dgAdhocCost.SelectionUnit = DataGridSelectionUnit.FullRow;
-            dgAdhocCost.SelectedItem = dgAdhocCost.CurrentCell.Item as ItemAdhocCostData;
-        }
 
         private void dgAdhocCost_PreviewMouseWheel(object sender, MouseWheelEventArgs e)
         {
@@ -524,11 +514,6 @@ namespace RalbeFen.Masters
         {
             svdgIngradients.ScrollToVerticalOffset(svdgIngradients.VerticalOffset - e.Delta);
             dgIngradients.Focus();
-        }
-        private void dgclIngradients_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
-        {
-            dgIngradients.SelectionUnit = DataGridSelectionUnit.FullRow;
-            dgIngradients.SelectedItem = dgIngradients.CurrentCell.Item as ItemIngradientsData;
         }
 
         #endregion

@@ -109,12 +109,6 @@ namespace RalbeFen.Masters
 
         #endregion
         #region ALTERNATE UNITS GRID EVENTS
-        private void dgclAlternativeUnits_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
-        {
-            Label rNo = (sender as GarlaRex.ControlFactory.CustomLabel);
-            gridAlternateUnits.View.FocusedRowHandle = Convert.ToInt32(rNo.Content) - 1;
-            gridAlternateUnits.Focus();
-        }
         #endregion
 
         #region REORDER GRID EVENTS

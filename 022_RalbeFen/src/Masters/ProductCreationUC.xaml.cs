@@ -423,16 +423,6 @@ namespace RalbeFen.Masters
             return hasError;
         }
 
-        /// <summary>
-        /// Select Taxes row
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void dgclTaxesRNo_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
-        {
-            dgTaxes.SelectionUnit = DataGridSelectionUnit.FullRow;
-            dgTaxes.SelectedItem = dgTaxes.CurrentCell.Item as ProductTaxesData;
-        }
 
         private void dgTaxes_PreviewMouseWheel(object sender, MouseWheelEventArgs e)
         {

@@ -314,11 +314,6 @@ namespace RalbeFen.Masters
             return abortExecution;
         }
 
-        private void dgclReorderRNo_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
-        {
-            dgTaxes.SelectionUnit = DataGridSelectionUnit.FullRow;
-            dgTaxes.SelectedItem = dgReorder.CurrentCell.Item as ProductTaxesData;
-        }
 
         private void dgReorder_PreviewMouseWheel(object sender, MouseWheelEventArgs e)
         {

@@ -437,11 +437,6 @@ namespace RalbeFen.Masters
             this.dgIngradients.Focus();
         }
 
-        private void dgclIngradients_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
-        {
-            dgIngradients.SelectionUnit = DataGridSelectionUnit.FullRow;
-            dgIngradients.SelectedItem = dgIngradients.CurrentCell.Item as ItemIngradientsData;
-        }
 
         #region DataGridMenuMethods
         private void DeleteIngradientsMenuItem_Click(object sender, RoutedEventArgs e)

@@ -396,18 +396,6 @@ namespace RalbeFen.Masters
             return flag;
         }
         /// <summary>
-        /// Mouse left button up event to select Row by Mouse point on DataGrid RNo
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void DataGridRNo_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
-        {
-            // Clicking the row-number column switches to full-row selection. That is the state in
-            // which the Delete key removes a row.
-            dgRates.SelectionUnit = DataGridSelectionUnit.FullRow;
-            dgRates.SelectedItem = dgRates.CurrentCell.Item as ProductRatesData;
-        }
-        /// <summary>
         /// to get Mouse wheel scrolldown event for dgRates datagrid with scrollviwer synchronously
         /// </summary>
         /// <param name="sender"></param>
@@ -691,16 +679,6 @@ namespace RalbeFen.Masters
             return flag;
         }
         /// <summary>
-        /// Mouse left Event for Taxes dataGrid RNo
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void dgclTaxesRNo_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
-        {
-            dgTaxes.SelectionUnit = DataGridSelectionUnit.FullRow;
-            dgTaxes.SelectedItem = dgTaxes.CurrentCell.Item as ProductTaxesData;
-        }
-        /// <summary>
         /// to get Mouse wheel scrolldown event for dgTaxes datagrid with scrollviwer synchronously
         /// </summary>
         /// <param name="sender"></param>
@@ -761,16 +739,6 @@ namespace RalbeFen.Masters
         }
         #endregion Product Taxes DataGrid Events
         #region Product Alternative Units DataGrid Events
-        /// <summary>
-        /// dgclAlternativeUnits datagrid CloumnHeader or Row Mouse Click Process
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void dgclAlternativeUnits_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
-        {
-            dgAlternativeUnits.SelectionUnit = DataGridSelectionUnit.FullRow;
-            dgAlternativeUnits.SelectedItem = dgAlternativeUnits.CurrentCell.Item as ProductAlternativeUnitsData;
-        }
         /// <summary>
         /// Preview Key Down Event on dgAlternativeUnits for Delete Operation and  To control Cells navigation as well as Last Cell shift to tabbing
         /// </summary>

@@ -210,23 +210,6 @@ namespace RalbeFen.Transactions
             }
         }
 
-        private void comboProduct_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            // DNIP = 1 searches the fiscal product master, and any other value searches accounts.
-            // This matches the source used in comboProduct_Loaded.
-            if (_viewModel._headerData.DNIP == 1)
-                ch.MasterComboBoxPreviewTextInputNewForAuto(MstTypeId.Product, sender as ComboBox, e, _viewModel.ProductList, MasterType.FiscalMst, 0);
-            else
-                ch.MasterComboBoxPreviewTextInputNewForAuto(MstTypeId.Product, sender as ComboBox, e, _viewModel.ProductList, MasterType.Accounts, 0);
-        }
-        private void comboProduct_KeyDown(object sender, KeyEventArgs e)
-        {
-
-            if (e.Key == Key.LeftCtrl || e.Key == Key.RightCtrl)
-            {
-            }
-            int selTabIndex = (sender as ComboBox).TabIndex;
-        }
         private void comboProduct_KeyUp(object sender, KeyEventArgs e)
         {
         }
@@ -519,15 +502,7 @@ namespace RalbeFen.Transactions
 
         #region Product RMA
 
-        private void btnRMA_Click(object sender, RoutedEventArgs e)
-        {
-            this.RMAButtonClickProcess();
-        }
 
-        private void btnRMA_Loaded(object sender, RoutedEventArgs e)
-        {
-            (sender as System.Windows.Controls.Button).Focus();
-        }
         public void RMAButtonClickProcess()
         {
             var obj = dgBody.CurrentCell;
@@ -711,10 +686,6 @@ namespace RalbeFen.Transactions
             }
         }
         #region Product BSD
-        private void btnBSD_Click(object sender, RoutedEventArgs e)
-        {
-            this.BSDButtonClickProcess();
-        }
         public void BSDButtonClickProcess()
         {
             var obj = dgBody.CurrentCell;

@@ -124,13 +124,6 @@ namespace RalbeFen.Transactions
             // The stock check runs on every Enter press, with a null event argument.
             combo_LostFocus_w_OStock(sender, null);
         }
-        private async void comboProduct_Loaded(object sender, RoutedEventArgs e)
-        {
-            // Products are bound only in user mode and only while productt2 is empty.
-            if (AppMode != 0 || productt2.Count() != 0)
-                return;
-            comboProduct.ItemsSource = productt2;
-        }
         private void comboProduct_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             ComboBox combo = sender as ComboBox;
@@ -158,25 +151,6 @@ namespace RalbeFen.Transactions
             }
             // Every key other than Return or Tab also reaches this line and clears read-only.
             comboProduct.IsReadOnly = false;
-        }
-        private void comboProduct_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            if (RowIndex < 0)
-                return;
-            ComboBox comboBox = sender as ComboBox;
-            // Tab with a selection adds a row and moves focus to Save. Enter with a selection only
-            // adds a row. Nothing happens without a selection.
-            if (e.Key == Key.Tab && comboBox.SelectedIndex >= 0)
-            {
-                gridView.AddNewRow();
-                btnSave.Focus();
-            }
-            else
-            {
-                if (e.Key != Key.Return || comboBox.SelectedIndex < 0)
-                    return;
-                gridView.AddNewRow();
-            }
         }
         private void comboProduct_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
@@ -335,18 +309,6 @@ namespace RalbeFen.Transactions
                     break;
             }
         }
-        private async void dgComboType_Loaded(object sender, RoutedEventArgs e)
-        {
-            if (AppMode != 0 || productType != null)
-                return;
-            (sender as ComboBox).ItemsSource = productType;
-        }
-        private void dgComboType_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            ComboBox combo = sender as ComboBox;
-            combo.IsDropDownOpen = true;
-            combo.Items.Filter = (i => ((ProductType)i).Name.ToLower().StartsWith(combo.Text.ToLower()));
-        }
         private void dgComboType_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             if (RowIndex < 0 || !btnEdit.IsEnabled)
@@ -378,12 +340,6 @@ namespace RalbeFen.Transactions
                     cell3.SetIsInEditMode(true);
                     break;
             }
-        }
-        private async void dgComboSubType_Loaded(object sender, RoutedEventArgs e)
-        {
-            if (AppMode != 0 || productSubType != null)
-                return;
-            (sender as ComboBox).ItemsSource = productSubType;
         }
         private void dgComboSubType_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
@@ -423,12 +379,6 @@ namespace RalbeFen.Transactions
                     break;
             }
         }
-        private async void dgComboStyle_Loaded(object sender, RoutedEventArgs e)
-        {
-            if (AppMode != 0)
-                return;
-            (sender as ComboBox).ItemsSource = productStyle;
-        }
         private void dgComboStyle_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             ComboBox combo = sender as ComboBox;
@@ -466,12 +416,6 @@ namespace RalbeFen.Transactions
                     cell3.SetIsInEditMode(true);
                     break;
             }
-        }
-        private async void dgComboVariant_Loaded(object sender, RoutedEventArgs e)
-        {
-            if (AppMode != 0 || productVariant != null)
-                return;
-            (sender as ComboBox).ItemsSource = productVariant;
         }
         private void dgComboVariant_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
@@ -808,59 +752,6 @@ namespace RalbeFen.Transactions
 
 
 
-        /// <summary>
-        /// Deletion needs a current row, editing enabled, a focused row and a Yes answer.
-        /// </summary>
-        private void miDelete_Click(object sender, RoutedEventArgs e)
-        {
-            if (RowIndex < 0 || !this.btnEdit.IsEnabled || dataGrid.View.FocusedRow == null)
-                return;
-            ApplicationMBox aMbox = new ApplicationMBox(ApplicationResources.WTDEL, ApplicationResources.WTDEL2, ApplicationResources.TDIALOG, MessageBoxButton.YesNo, MBoxImg.WARNING);
-            // Closing the dialog, or any answer other than Yes, cancels the deletion.
-            if (aMbox.ShowDialog() == false || !aMbox.MBoxYesClicked)
-                return;
-            try
-            {
-                // A row that is still being added is removed by RowIndex. A saved row is removed
-                // by the focused row handle.
-                if (isAddNew)
-                    gridView.DeleteRow(RowIndex);
-                else
-                    gridView.DeleteRow(dataGrid.View.FocusedRowHandle);
-
-                // The view, the items, the total summary and the control are all refreshed so the
-                // totals reflect the removed row.
-                gridView.RefreshData();
-                dataGrid.Items.Refresh();
-                dataGrid.View.GridControl.UpdateTotalSummary();
-                dataGrid.View.GridControl.RefreshData();
-                // After deletion, focus returns to the brand column at the same index, which now
-                // holds the row that followed the deleted one.
-                dataGrid.View.FocusedColumn = dataGrid.Columns[13];
-                dataGrid.View.FocusedRowHandle = RowIndex;
-                // Any exception, including an index past the end after the last row is deleted, is
-                // swallowed, and the grid is left as it stands.
-                dataGrid.View.ScrollIntoView(dataGrid.Items[RowIndex]);
-
-            }
-            catch
-            { }
-
-        }
-        /// <summary>
-        /// Inserting needs a current row and editing enabled. Any failure to add a row is ignored.
-        /// </summary>
-        private void miInsertRow_Click(object sender, RoutedEventArgs e)
-        {
-            if (RowIndex < 0 || btnEdit.IsEnabled == false)
-                return;
-            try
-            {
-                gridView.AddNewRow();
-            }
-            catch
-            { }
-        }
 
 
     }

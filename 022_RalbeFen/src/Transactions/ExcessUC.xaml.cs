@@ -31,24 +31,6 @@ namespace RalbeFen.Transactions
     {
         #region ComboBased Functionality
 
-        private void comboProduct_SelectionChanged(object sender, SelectionChangedEventArgs e)
-        {
-            if (LoginUserOptions.EnableRMA)
-            {
-                if ((dgColor.Visibility == Visibility.Visible || dgSize.Visibility == Visibility.Visible) && (!dgColor.IsReadOnly || !dgSize.IsReadOnly))
-                {
-                    ComboBox combo = sender as ComboBox;
-                    if (combo != null)
-                    {
-                        OpeningStockBodyData data = combo.DataContext as OpeningStockBodyData;
-                        if (data != null)
-                        {
-                            DisableColorAndSizeFieldsBasedOnProductBarcodeType(data);
-                        }
-                    }
-                }
-            }
-        }
 
         void DisableColorAndSizeFieldsBasedOnProductBarcodeType(OpeningStockBodyData data)
         {
@@ -601,11 +583,6 @@ namespace RalbeFen.Transactions
 
         #region DataGridRowHeader
 
-        private void DataGridRNo_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
-        {
-            dgBody.SelectionUnit = DataGridSelectionUnit.FullRow;
-            dgBody.SelectedItem = (dgBody.CurrentCell.Item as OpeningStockBodyData);
-        }
 
         private void miDelete_Click(object sender, RoutedEventArgs e)
         {
@@ -718,10 +695,6 @@ namespace RalbeFen.Transactions
             ch.MasterComboBoxPreviewTextInputNew(MstTypeId.SubCategory, sender as ComboBox, e, _viewModel.SubCategoryList, MasterType.AccountLedger, 0);
         }
 
-        private void dgComboType_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            ch.ComboProduct_PreviewKeyDown(MstTypeId.Type, sender as ComboBox, e, _viewModel.TypeList, MasterType.AccountLedger, 0);
-        }
 
         #endregion
 
@@ -749,15 +722,7 @@ namespace RalbeFen.Transactions
             }
         }
 
-        private void dgComboSubType_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            ch.MasterComboBoxPreviewTextInputNew(MstTypeId.SubType, sender as ComboBox, e, _viewModel.SubTypeList, MasterType.AccountLedger, 0);
-        }
 
-        private void dgComboSubType_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            ch.ComboProduct_PreviewKeyDown(MstTypeId.SubType, sender as ComboBox, e, _viewModel.SubTypeList, MasterType.AccountLedger, 0);
-        }
 
         #endregion
 
@@ -785,15 +750,7 @@ namespace RalbeFen.Transactions
             }
         }
 
-        private void dgComboStyle_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            ch.MasterComboBoxPreviewTextInputNew(MstTypeId.Style, sender as ComboBox, e, _viewModel.StyleList, MasterType.AccountLedger, 0);
-        }
 
-        private void dgComboStyle_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            ch.ComboProduct_PreviewKeyDown(MstTypeId.Style, sender as ComboBox, e, _viewModel.StyleList, MasterType.AccountLedger, 0);
-        }
 
         private void dgComboVariant_Loaded(object sender, RoutedEventArgs e)
         {

@@ -49,15 +49,7 @@ namespace RalbeFen.Transactions
             }
         }
 
-        private void DataGridRNo_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
-        {
-            AllowEditDataGrid = true;
-        }
 
-        private void DataGridRNo_MouseRightButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
-        {
-            AllowEditDataGrid = true;
-        }
 
         private void dgComboUnit_Loaded(object sender, RoutedEventArgs e)
         {
@@ -110,35 +102,10 @@ namespace RalbeFen.Transactions
             WPFHelper.SetComboItems<ProductBrandViews>((ComboBox)sender, objSource, new TreeViewColumns() { { "FNameHy", "FTopPcode" } }, Input.Types[FormCode].ProductSetting.GridAutoComplete);
         }
 
-        private void dgComboCategory_Loaded(object sender, RoutedEventArgs e)
-        {
-            dynamic objSource = Input.Types[FormCode].ProductSetting.ShowGrid ? Input.ProductCategory.Trees : (object)Input.ProductCategory.Values;
-            WPFHelper.SetComboItems<GroupViews>((ComboBox)sender, objSource, new TreeViewColumns() { { "FNameHy", "FTopPcode" } }, Input.Types[FormCode].ProductSetting.GridAutoComplete);
-        }
 
-        private void dgComboSubCategory_Loaded(object sender, RoutedEventArgs e)
-        {
-            dynamic objSource = Input.Types[FormCode].ProductSetting.ShowGrid ? Input.ProductSubCategory.Trees : (object)Input.ProductSubCategory.Values;
-            WPFHelper.SetComboItems<GroupViews>((ComboBox)sender, objSource, new TreeViewColumns() { { "FNameHy", "FTopPcode" } }, Input.Types[FormCode].ProductSetting.GridAutoComplete);
-        }
 
-        private void dgComboType_Loaded(object sender, RoutedEventArgs e)
-        {
-            dynamic objSource = Input.Types[FormCode].ProductSetting.ShowGrid ? Input.ProductType.Trees : (object)Input.ProductType.Values;
-            WPFHelper.SetComboItems<GroupViews>((ComboBox)sender, objSource, new TreeViewColumns() { { "FNameHy", "FTopPcode" } }, Input.Types[FormCode].ProductSetting.GridAutoComplete);
-        }
 
-        private void dgComboSubType_Loaded(object sender, RoutedEventArgs e)
-        {
-            dynamic objSource = Input.Types[FormCode].ProductSetting.ShowGrid ? Input.ProductSubType.Trees : (object)Input.ProductSubType.Values;
-            WPFHelper.SetComboItems<GroupViews>((ComboBox)sender, objSource, new TreeViewColumns() { { "FNameHy", "FTopPcode" } }, Input.Types[FormCode].ProductSetting.GridAutoComplete);
-        }
 
-        private void dgComboStyle_Loaded(object sender, RoutedEventArgs e)
-        {
-            dynamic objSource = Input.Types[FormCode].ProductSetting.ShowGrid ? Input.ProductStyle.StyleTreeViews : (object)Input.ProductStyle.Values;
-            WPFHelper.SetComboItems<ProductStyleViews>((ComboBox)sender, objSource, new TreeViewColumns() { { "FNameHy", "FTopPcode" } }, Input.Types[FormCode].ProductSetting.GridAutoComplete);
-        }
 
         private void dgComboVariant_Loaded(object sender, RoutedEventArgs e)
         {
@@ -195,20 +162,6 @@ namespace RalbeFen.Transactions
             lstModels = new List<object>() { new ProductBrandViews(), new GroupViews(), new GroupViews(), new GroupViews(), new GroupViews(), new ProductStyleViews(), new ProductVariantViews(), new ProductColorViews(), new ProductSizeViews(), new ProductRackViews() }; ;
         }
 
-        /// <summary>
-        /// Index 0 is never removed, and rows whose product is flagged as sold stay, so stock that
-        /// has already moved is not dropped from the voucher.
-        /// </summary>
-        private void miDelete_Click(object sender, RoutedEventArgs e)
-        {
-            dgReceipts.CommitEditing();
-
-            if (intRowSelectedIndex > 0 && !Input.solo.Rows[intRowSelectedIndex].Product.ViewSoldMessage)
-            {
-                if (dgReceipts.RemoveRowByDataContext(Input.solo.Rows[intRowSelectedIndex]))
-                    this.CalculateTotal();
-            }
-        }
 
         /// <summary>
         /// Saves the voucher. Blank or zero-quantity rows are dropped before accounts are filled in

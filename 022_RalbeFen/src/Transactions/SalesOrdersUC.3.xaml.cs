@@ -174,10 +174,6 @@ namespace RalbeFen.Transactions
         #endregion
         #region Product
         #region Page Load
-        private void dpDeliveryDate_Loaded(object sender, RoutedEventArgs e)
-        {
-            (sender as DatePicker).Text = null;
-        }
         //Seting ComboBox for Product
         private void comboProduct_Loaded(object sender, RoutedEventArgs e)
         {
