@@ -68,13 +68,6 @@ namespace RalbeFen
             }
         }
 
-        /// <summary>
-        /// This event handles PreviewKeyUp for CashAccount field master in text box 
-        /// </summary>
-        private void comboCashAccount_PreviewKeyUp(object sender, KeyEventArgs e)
-        {
-            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
-        }
 
         #endregion comboCashAccount PreviewKeyDown, PreviewKeyUp event
 
@@ -124,13 +117,6 @@ namespace RalbeFen
             }
         }
 
-        /// <summary>
-        /// This event handles PreviewKeyUp for CardAccount field master in text box 
-        /// </summary>
-        private void comboCardAccount_PreviewKeyUp(object sender, KeyEventArgs e)
-        {
-            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
-        }
 
         #endregion comboCardAccount PreviewKeyDown,PreviewTextInput, PreviewKeyUp event
 
@@ -176,13 +162,6 @@ namespace RalbeFen
             }
         }
 
-        /// <summary>
-        /// This event handles PreviewKeyUp for UPIAccount field master in text box 
-        /// </summary>
-        private void comboUPIAccount_PreviewKeyUp(object sender, KeyEventArgs e)
-        {
-            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
-        }
 
         #endregion comboUPIAccount PreviewKeyDown,PreviewTextInput, PreviewKeyUp event
 
@@ -402,10 +381,6 @@ namespace RalbeFen
             generateSampleFile.GenerateSampleFileForTransactionsWithTabsAccountingPOS(grdList, "POS Sample File");
         }
 
-        private void btnBrowse_Click(object sender, RoutedEventArgs e)
-        {
-            ImportFromExcelProcess();
-        }
 
         /// <summary>
         /// To Get Exchanging UC

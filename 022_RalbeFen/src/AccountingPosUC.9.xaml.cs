@@ -400,10 +400,6 @@ namespace RalbeFen
 
         #region Branch-Wise Search Panel
 
-        private void btnSearchPanelBranch_Click(object sender, RoutedEventArgs e)
-        {
-            BranchWiseSearchPanelProcess();
-        }
 
         void BranchWiseSearchPanelProcess()
         {
@@ -446,10 +442,6 @@ namespace RalbeFen
         }
 
 
-        private void btnCreditVouchers_Click(object sender, RoutedEventArgs e)
-        {
-            MultpleCreditVouchersBtnClickProcess();
-        }
 
         private void MultpleCreditVouchersBtnClickProcess()
         {
@@ -534,10 +526,6 @@ namespace RalbeFen
             return false;
         }
 
-        private void btnExchange_Click(object sender, RoutedEventArgs e)
-        {
-            ExchangeMethod();
-        }
 
         public void ExchangeMethod()
         {

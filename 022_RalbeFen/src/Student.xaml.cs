@@ -335,10 +335,6 @@ namespace RalbeFen
             }
         }
 
-        private void PreEduDeleteMenuItem_Click(object sender, RoutedEventArgs e)
-        {
-            DeletePreEduInfoDataGridRowData();
-        }
 
         private void DeletePreEduInfoDataGridRowData()
         {
@@ -523,10 +519,6 @@ namespace RalbeFen
             dgOtherActivities.Focus();
         }
 
-        private void OtherActivitiesDeleteMenuItem_Click(object sender, RoutedEventArgs e)
-        {
-            DeleteOtherActivitiesInfoDataGridRowData();
-        }
 
         private void dgOtherActivities_RowEditEnding(object sender, DataGridRowEditEndingEventArgs e)
         {

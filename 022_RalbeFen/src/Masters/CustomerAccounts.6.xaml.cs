@@ -52,8 +52,5 @@ namespace RalbeFen.Masters
             }
         }        
         #endregion
-        private void dgclStoresRNo_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
-        {
-        }
     }
 }
