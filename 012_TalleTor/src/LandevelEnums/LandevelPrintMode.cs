@@ -7,6 +7,13 @@ namespace TalleTor.LandevelEnums
     {
         RollPrint,
         LaserPrint,
-        DraftPrint1
+        DraftPrint1,
+        // Print designer modes: Auto is a new design's default, Orientation is left out of the
+        // mode list for multiple bodies or headers, Print is saved when no mode was chosen and
+        // Export is the mode a design is exported in.
+        Auto,
+        Orientation,
+        Print,
+        Export
     }
 }
