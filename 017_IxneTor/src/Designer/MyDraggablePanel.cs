@@ -1,19 +1,20 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using System.Windows.Media;
 
 namespace IxneTor
 {
     /// <summary>
-    /// A grid that the user drags across the design canvas with the left mouse button. The move
-    /// sets Canvas.Left and Canvas.Top, which is where the designer reads an item's place from.
+    /// A grid that the user drags across the design canvas with the left mouse button. Labels and
+    /// group boxes (DraggableLabel) are placed by their MyControlProperties, so the drag moves
+    /// their Left and Top (in characters, 7.2 pixels each, in DraftPrint mode); images and bodies
+    /// are placed on the canvas, so the drag moves their Canvas.Left and Canvas.Top.
     /// </summary>
     public class MyDraggablePanel : Grid
     {
-        private bool _isDragging;
-        private Point _startPoint;
-        private double _startLeft;
-        private double _startTop;
+        private Canvas _canvas;
+        private Point _lastPoint;
 
         public MyDraggablePanel()
         {
@@ -24,34 +25,51 @@ namespace IxneTor
         protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
         {
             base.OnMouseLeftButtonDown(e);
-            UIElement canvas = this.Parent as Canvas;
-            if (canvas == null)
+            if (e.ClickCount > 1)
                 return;
-            _isDragging = true;
-            _startPoint = e.GetPosition(canvas);
-            _startLeft = double.IsNaN(Canvas.GetLeft(this)) ? 0 : Canvas.GetLeft(this);
-            _startTop = double.IsNaN(Canvas.GetTop(this)) ? 0 : Canvas.GetTop(this);
+            DependencyObject parent = VisualTreeHelper.GetParent(this);
+            while (parent != null && !(parent is Canvas))
+                parent = VisualTreeHelper.GetParent(parent);
+            _canvas = parent as Canvas;
+            if (_canvas == null)
+                return;
+            _lastPoint = e.GetPosition(_canvas);
             this.CaptureMouse();
+            // The innermost panel takes the drag, not the group box around it.
+            e.Handled = true;
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
         {
             base.OnMouseMove(e);
-            Canvas canvas = this.Parent as Canvas;
-            if (!_isDragging || canvas == null)
+            if (_canvas == null || !this.IsMouseCaptured)
                 return;
-            Point current = e.GetPosition(canvas);
-            Canvas.SetLeft(this, _startLeft + current.X - _startPoint.X);
-            Canvas.SetTop(this, _startTop + current.Y - _startPoint.Y);
+            Point current = e.GetPosition(_canvas);
+            MoveBy(current.X - _lastPoint.X, current.Y - _lastPoint.Y);
+            _lastPoint = current;
         }
 
         protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
         {
             base.OnMouseLeftButtonUp(e);
-            if (_isDragging)
-            {
-                _isDragging = false;
+            if (this.IsMouseCaptured)
                 this.ReleaseMouseCapture();
+            _canvas = null;
+        }
+
+        private void MoveBy(double dx, double dy)
+        {
+            MyControlProperties properties = this is DraggableLabel ? this.DataContext as MyControlProperties : null;
+            if (properties != null)
+            {
+                properties.Left += properties.PrintMode == "DraftPrint" ? dx / 7.2 : dx;
+                properties.Top += dy;
+            }
+            else
+            {
+                double left = Canvas.GetLeft(this), top = Canvas.GetTop(this);
+                Canvas.SetLeft(this, (double.IsNaN(left) ? 0 : left) + dx);
+                Canvas.SetTop(this, (double.IsNaN(top) ? 0 : top) + dy);
             }
         }
     }

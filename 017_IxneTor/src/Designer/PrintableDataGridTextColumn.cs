@@ -5,7 +5,7 @@ namespace IxneTor
 {
     /// <summary>
     /// A body column of the design grid. Its header is the TextBlock lbl: lbl.Name holds the
-    /// column's name and lbl.Text shows its caption (bound to the column data, so a caption edited
+    /// column's control name and lbl.Text shows its caption (bound to the column data, so a caption edited
     /// in the properties window shows at once). The header carries the context menu with
     /// "Properties" and "Remove"; the menu's Tag is the column, which the handlers read back.
     /// </summary>
@@ -23,8 +23,11 @@ namespace IxneTor
                 _columnPropertiesData.Caption = _columnPropertiesData.Name;
 
             lbl = new TextBlock();
-            if (!string.IsNullOrEmpty(_columnPropertiesData.Name))
-                lbl.Name = _columnPropertiesData.Name;
+            // A formula column's name is its formula; its header takes the formula's unique
+            // control name (FormulaName) instead, which is saved as the column's Title.
+            string headerName = _columnPropertiesData.IsFormula ? _columnPropertiesData.FormulaName : _columnPropertiesData.Name;
+            if (!string.IsNullOrEmpty(headerName))
+                lbl.Name = headerName;
             Binding captionBinding = new Binding("Caption");
             captionBinding.Source = _columnPropertiesData;
             lbl.SetBinding(TextBlock.TextProperty, captionBinding);
