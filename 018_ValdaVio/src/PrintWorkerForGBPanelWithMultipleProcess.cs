@@ -1,7 +1,5 @@
 using TalleTor;
 using ValdaVio.Helper;
-using PdfSharp.Xps;
-using PdfSharp.Xps.XpsModel;
 using System;
 using System.Collections;
 using System.Collections.Concurrent;

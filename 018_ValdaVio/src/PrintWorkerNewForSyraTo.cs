@@ -1,7 +1,4 @@
 using TalleTor;
-using InvoiceDesignerLib;
-using InvoiceDesignerLib.Helpers;
-using PdfSharp.Xps;
 using System;
 using System.Collections.Generic;
 using System.Xml;
@@ -12,7 +9,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Printing;
 using System.Windows.Xps;
-using PdfSharp.Xps.XpsModel;
 using System.Windows.Xps.Packaging;
 using ValdaVio.Helper;
 using System.Media;
