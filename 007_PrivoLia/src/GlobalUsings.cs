@@ -3,7 +3,9 @@
 global using AccountRegistrationInfoData = PrivoLia.AccountRegistrationInfoData;
 global using AccountType = PrivoLia.AccountType;
 global using AccountingCreditVoucherData = PrivoLia.TransactionsModel.AccountingCreditVoucherData;
+global using AdvancedDefaultVoucherSeriesConfigurationData = PrivoLia.SettingsModel.AdvancedDefaultVoucherSeriesConfigurationData;
 global using AdvancedVoucherSeriesConfigurationData = PrivoLia.SettingsModel.AdvancedVoucherSeriesConfigurationData;
+global using AdvancedVoucherSeriesConfigurationHeaderData = PrivoLia.SettingsModel.AdvancedVoucherSeriesConfigurationHeaderData;
 global using AgreementStatus = PrivoLia.AgreementStatus;
 global using BarcodeConfigurationData = PrivoLia.BarcodeConfigurationData;
 global using BarcodePanelTypeId = PrivoLia.BarcodePanelTypeId;
