@@ -3,7 +3,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Input;
 using System.Collections.Generic;
-using LandevelEnums = TalleTor.LandevelEnums;
 using LandevelDesigner = ZendaVan.LandevelDesigner;
 using TalleTor.Constants;
 using TalleTor.DataModel;

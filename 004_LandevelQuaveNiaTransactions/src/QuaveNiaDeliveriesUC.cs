@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Input;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
-using LandevelEnums = TalleTor.LandevelEnums;
 using TalleTor.Constants;
 using GarlaRex.ControlFactory;
 using TalleTor.LandevelDesigner;

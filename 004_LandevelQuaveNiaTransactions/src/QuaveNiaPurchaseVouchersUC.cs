@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Input;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
-using LandevelEnums = TalleTor.LandevelEnums;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using GarlaRex.ControlFactory;

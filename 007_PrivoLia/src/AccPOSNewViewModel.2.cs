@@ -24,8 +24,8 @@ namespace PrivoLia
 
                     decimal cess = 0m;
                     decimal cessRate = 0m;
-                    if (acctPosNewData.taxTypeId.Equals(Convert.ToInt32(FusilEnums.TaxType.GST))
-                        || acctPosNewData.taxTypeId.Equals(Convert.ToInt32(FusilEnums.TaxType.IGST)))
+                    if (acctPosNewData.taxTypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.TaxType.GST))
+                        || acctPosNewData.taxTypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.TaxType.IGST)))
                     {
                         cessRate = acctPosNewData.CessRate;
                         cess = acctPosNewData.Cess;
@@ -146,7 +146,7 @@ namespace PrivoLia
                     new XAttribute("TransId", this._transId),
                     new XAttribute("PendingId", pendingId),
                     new XAttribute("RNo", 1),
-                    new XAttribute("PendingTypeId", Convert.ToInt32(FusilEnums.PendingType.SalesBill)),
+                    new XAttribute("PendingTypeId", Convert.ToInt32(TalleTor.LandevelEnums.PendingType.SalesBill)),
                     new XAttribute("PendingBranchId", this._headerData.Branch.Id),
                     new XAttribute("PendingBaseId", this._headerData.Party.Id),
                     new XAttribute("PendingItemId", 0),
@@ -190,8 +190,8 @@ namespace PrivoLia
             foreach (AccPOSNewBodyData bodyData in this._bodyDataSource)
             {
                 bool isSetoffRow = bodyData.PendingTypeId > 0
-                    && !bodyData.PendingTypeId.Equals(Convert.ToInt32(FusilEnums.PendingType.SalesQuotation))
-                    && !bodyData.PendingTypeId.Equals(Convert.ToInt32(FusilEnums.PendingType.SalesOrder))
+                    && !bodyData.PendingTypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.PendingType.SalesQuotation))
+                    && !bodyData.PendingTypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.PendingType.SalesOrder))
                     && bodyData.QtyInBase > decimal.Zero;
 
                 if (isSetoffRow)
@@ -320,9 +320,9 @@ namespace PrivoLia
             if (this._summaryData.Cash > decimal.Zero)
             {
                 decimal cashInCC = this._summaryData.Cash * this._headerData.ExchangeRate;
-                if (this._headerData.Party.TypeId != Convert.ToInt32(FusilEnums.MstTypeId.Bank)
-                    && this._headerData.Party.TypeId != Convert.ToInt32(FusilEnums.MstTypeId.Card)
-                    && this._headerData.Party.TypeId != Convert.ToInt32(FusilEnums.MstTypeId.Cash))
+                if (this._headerData.Party.TypeId != Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Bank)
+                    && this._headerData.Party.TypeId != Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Card)
+                    && this._headerData.Party.TypeId != Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Cash))
                 {
                     new VoucherDataHelper().AddLedgerDataXElement(ledgerXElement, this._menuItemId, this._transId, 0, this._headerData.DateAsString, this._headerData.Branch.Id, this._headerData.Party.Id, this._headerData.CashAccount.Id, decimal.Zero, this._summaryData.Cash, string.Empty, 0, decimal.Zero, cashInCC);
                 }
@@ -331,9 +331,9 @@ namespace PrivoLia
             if (this._summaryData.Card > decimal.Zero)
             {
                 decimal cardInCC = this._summaryData.Card * this._headerData.ExchangeRate;
-                if (this._headerData.Party.TypeId != Convert.ToInt32(FusilEnums.MstTypeId.Bank)
-                    && this._headerData.Party.TypeId != Convert.ToInt32(FusilEnums.MstTypeId.Card)
-                    && this._headerData.Party.TypeId != Convert.ToInt32(FusilEnums.MstTypeId.Cash))
+                if (this._headerData.Party.TypeId != Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Bank)
+                    && this._headerData.Party.TypeId != Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Card)
+                    && this._headerData.Party.TypeId != Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Cash))
                 {
                     new VoucherDataHelper().AddLedgerDataXElement(ledgerXElement, this._menuItemId, this._transId, 0, this._headerData.DateAsString, this._headerData.Branch.Id, this._headerData.Party.Id, this._headerData.CardAccount.Id, decimal.Zero, this._summaryData.Card, string.Empty, 0, decimal.Zero, cardInCC);
                 }
@@ -466,7 +466,7 @@ namespace PrivoLia
                 if (rNo < this._bodyDataSource.Count)
                 {
                     rNo++;
-                    if (bodyData.PendingTypeId != Convert.ToInt32(FusilEnums.PendingType.DeliveryNote))
+                    if (bodyData.PendingTypeId != Convert.ToInt32(TalleTor.LandevelEnums.PendingType.DeliveryNote))
                     {
                         XElement stockLedgerDataXElement = new VoucherDataHelper().GetStockLedgerDataXElement(this._menuItemId, this._transId, rNo, this._headerData.DateAsString, this._headerData.Branch.Id, this._headerData.Location.Id, bodyData.Product.Id, decimal.Zero, decimal.Zero, bodyData.QtyInBase, bodyData.AssVal, bodyData.Size.Id, bodyData.Color.Id, this._headerData.StorageBin.Id, 0L, string.Empty, 0);
                         stockLedgerXElement.Add(stockLedgerDataXElement);
@@ -503,7 +503,7 @@ namespace PrivoLia
                 if (rNo < this._bodyDataSource.Count)
                 {
                     rNo++;
-                    if (bodyData.PendingTypeId != Convert.ToInt32(FusilEnums.PendingType.DeliveryNote))
+                    if (bodyData.PendingTypeId != Convert.ToInt32(TalleTor.LandevelEnums.PendingType.DeliveryNote))
                     {
                         XElement stockValuationDataXElement = new VoucherDataHelper().GetStockValuationDataXElement(this._menuItemId, this._transId, rNo, this._headerData.DateAsString, this._headerData.StorageBin.Id, bodyData.Product.Id, decimal.Zero, decimal.Zero, decimal.Zero, bodyData.QtyInBase, bodyData.AssVal, bodyData.AssVal * this._headerData.ExchangeRate, this._headerData.Currency.Id, this._headerData.ExchangeRate, 0);
                         stockValuationXElement.Add(stockValuationDataXElement);

@@ -20,17 +20,17 @@ namespace PrivoLia
         /// Only sales orders are looked up. Any other pending type, or an empty database result,
         /// returns null.
         /// </summary>
-        public XElement GetPendingOrdersList(string voucherNo, FusilEnums.PendingType pendingType)
+        public XElement GetPendingOrdersList(string voucherNo, TalleTor.LandevelEnums.PendingType pendingType)
         {
             XElement pendingOrderList = null;
-            if (pendingType.Equals(FusilEnums.PendingType.SalesOrder))
+            if (pendingType.Equals(TalleTor.LandevelEnums.PendingType.SalesOrder))
             {
                 XElement xVouchersInformation = new XElement("Voucher");
                 XElement xVoucherData = new XElement("VoucherData",
                     new XAttribute("VoucherNo", voucherNo),
-                    new XAttribute("MenuItemId", Convert.ToInt32(FusilEnums.MenuItemId.Invoice_V)));
+                    new XAttribute("MenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.Invoice_V)));
                 xVouchersInformation.Add(xVoucherData);
-                string result = dch.GetResultFromDataBase(FusilEnums.SPName.mFu_GetSalesOrderForConversion.ToString(), xVouchersInformation, FusilEnums.TransType.Query.ToString());
+                string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.mFu_GetSalesOrderForConversion.ToString(), xVouchersInformation, TalleTor.LandevelEnums.TransType.Query.ToString());
                 if (!string.IsNullOrEmpty(result))
                 {
                     pendingOrderList = XElement.Parse(result);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using TalleTor.DataModel;
-using BrivaVio.DataLogic;
 using TalleTor.Helpers;
 using TalleTor;
 
@@ -53,7 +52,7 @@ namespace PrivoLia
                         new XAttribute("TransId", _transId),
                         new XAttribute("RNo", 1),
                         new XAttribute("PendingId", _pendingId),
-                        new XAttribute("PendingTypeId", Convert.ToInt32(FusilEnums.PendingType.RetailPOSReturnPending)),
+                        new XAttribute("PendingTypeId", Convert.ToInt32(TalleTor.LandevelEnums.PendingType.RetailPOSReturnPending)),
                         new XAttribute("PendingBranchId", _headerData.Branch.Id),
                         new XAttribute("PendingBaseId", _headerData.Party.Id),
                         new XAttribute("PendingItemId", 0),
@@ -429,7 +428,7 @@ namespace PrivoLia
                 // Skips the cash posting when the party's type is customer, supplier or others.
                 // For those three types no cash line is written, and only the product, tax and
                 // other postings go to the party.
-                if (_headerData.Party.TypeId != Convert.ToInt32(FusilEnums.MstTypeId.LedgersCustomerAndProspect) && _headerData.Party.TypeId != Convert.ToInt32(FusilEnums.MstTypeId.LedgersSupplierAndSubContractor) && _headerData.Party.TypeId != Convert.ToInt32(FusilEnums.MstTypeId.LedgersOthers))
+                if (_headerData.Party.TypeId != Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.LedgersCustomerAndProspect) && _headerData.Party.TypeId != Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.LedgersSupplierAndSubContractor) && _headerData.Party.TypeId != Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.LedgersOthers))
                     new VoucherDataHelper().AddLedgerDataXElement(ledger, _menuItemId, _transId, 0, filterList[0].DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, _headerData.CashAccount.Id
                      , 0, _RoundOffNet, string.Empty, 0, 0, _cashAmount);
             }

@@ -1,4 +1,3 @@
-using BrivaVio.DataModel;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;

@@ -25,7 +25,7 @@ namespace PrivoLia
         /// the current culture, and a malformed value throws FormatException and stops the load
         /// part way through.
         /// </summary>
-        public void BodyFillingValues(XElement productsXEle, XElement acceptedRejectedXele, bool clearingRequired ,FusilEnums.PendingType pendingType)
+        public void BodyFillingValues(XElement productsXEle, XElement acceptedRejectedXele, bool clearingRequired ,TalleTor.LandevelEnums.PendingType pendingType)
         {
             if (clearingRequired)
             {
@@ -82,7 +82,7 @@ namespace PrivoLia
                         // product gets 24 and any other product gets 2.
                         if (
                             posAdvancedBodyData.IsSerialNoProduct.Equals(
-                                Convert.ToInt32(FusilEnums.BarcodeTypeId.SERIALNO)))
+                                Convert.ToInt32(PrivoLia.BarcodeTypeId.SERIALNO)))
                         {
                             posAdvancedBodyData.PendingRaisedQty = posAdvancedBodyData.QtyInBase;
                         }

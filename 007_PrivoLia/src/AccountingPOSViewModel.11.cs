@@ -6,7 +6,6 @@ using System.Collections.ObjectModel;
 using System.Xml.Linq;
 using TalleTor.Helpers;
 using TalleTor.FusilEnums;
-using BrivaVio.DataModel.Constants;
 using TalleTor.DataModel;
 
 namespace PrivoLia

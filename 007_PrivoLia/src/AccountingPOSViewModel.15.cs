@@ -1,4 +1,3 @@
-using BrivaVio.POSEnums;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -1,5 +1,4 @@
 using System;
-using BrivaVio.DataModel;
 using System.Xml.Linq;
 using System.Linq;
 using TalleTor.Constants;

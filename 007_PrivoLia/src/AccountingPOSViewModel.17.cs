@@ -356,7 +356,7 @@ namespace PrivoLia
                                         // For barcode-type products, the last serial read becomes
                                         // the row barcode.
                                         MstBaseUnitData mstBaseUnitData = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(body.Product.Id);
-                                        if (mstBaseUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.BarCode))) body.Barcode = rmaData.SerialNo;
+                                        if (mstBaseUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.BarCode))) body.Barcode = rmaData.SerialNo;
                                     }
                                 }
                             }

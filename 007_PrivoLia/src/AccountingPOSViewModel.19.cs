@@ -8,7 +8,6 @@ using BrivaVio;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using BrivaVio.CommonClasses;
 using PrivoLia.TransactionsModel;
 using PrivoLia.Constants;
 using System.Collections.Generic;

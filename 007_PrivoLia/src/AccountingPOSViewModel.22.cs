@@ -1,4 +1,3 @@
-using BrivaVio.Data;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.Helpers;
@@ -78,7 +77,7 @@ namespace PrivoLia
                         // Only the first matching branch runs. Import is checked through
                         // IsValidMenu, while Import_Invoice needs an exact MenuItemId match, and
                         // every other row falls to the else branch.
-                        if (LoginUserOptions.EnableRMA && LoginUserOptions.EnableTransactionLevelProductAttributes && rowXElement.Attribute("MenuItemId") != null && new VoucherDataHelper().IsValidMenu(Convert.ToInt32(FusilEnums.MenuItemId.Import),Convert.ToInt32(rowXElement.Attribute("MenuItemId").Value)))
+                        if (LoginUserOptions.EnableRMA && LoginUserOptions.EnableTransactionLevelProductAttributes && rowXElement.Attribute("MenuItemId") != null && new VoucherDataHelper().IsValidMenu(Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.Import),Convert.ToInt32(rowXElement.Attribute("MenuItemId").Value)))
                         {
                             if (rowXElement.Attribute("FreeQty") != null)
                             {
@@ -97,7 +96,7 @@ namespace PrivoLia
                             }
                             // The bill discount is taken from BED only on Purchase_CNote screens,
                             // and only when the summary applies a total bill discount.
-                            if (rowXElement.Attribute("BED") != null && _menuItemId == Convert.ToInt32(FusilEnums.MenuItemId.Purchase_CNote))
+                            if (rowXElement.Attribute("BED") != null && _menuItemId == Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.Purchase_CNote))
                             {
                                 if (_summaryData.ApplyTotalBillDisc != 0)
                                     data.BillDisc = Convert.ToDecimal(rowXElement.Attribute("BED").Value);
@@ -117,7 +116,7 @@ namespace PrivoLia
                             
                             
                         }
-                        else if (LoginUserOptions.EnableRMA && rowXElement.Attribute("MenuItemId") != null && Convert.ToInt32(rowXElement.Attribute("MenuItemId").Value) == Convert.ToInt32(FusilEnums.MenuItemId.Import_Invoice))
+                        else if (LoginUserOptions.EnableRMA && rowXElement.Attribute("MenuItemId") != null && Convert.ToInt32(rowXElement.Attribute("MenuItemId").Value) == Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.Import_Invoice))
                         {
                             if (rowXElement.Attribute("CustomsDuty") != null)
                             {
@@ -350,7 +349,7 @@ namespace PrivoLia
                         {
                             // Consignment tax types keep this value as CessRate, and every other
                             // tax type keeps it as EdCessRate.
-                            if (data.taxTypeId.Equals(Convert.ToInt32(FusilEnums.TaxType.Consignment)) || data.taxTypeId.Equals(Convert.ToInt32(FusilEnums.TaxType.Consignment_Returnable)))
+                            if (data.taxTypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.TaxType.Consignment)) || data.taxTypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.TaxType.Consignment_Returnable)))
                                 data.CessRate = Convert.ToDecimal(rowXElement.Attribute("EdCessRate").Value);
                             else
                                 data.EdCessRate = Convert.ToDecimal(rowXElement.Attribute("EdCessRate").Value);
@@ -385,7 +384,7 @@ namespace PrivoLia
                                             // serial number of each RMA entry in turn, so the last
                                             // entry's serial number stays.
                                             var bData = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(data.Product.Id);
-                                            if (bData.IsSerialNoProduct.Equals((long)FusilEnums.BarcodeTypeId.SerialNoProduct)) data.Barcode = orgData.SerialNo;
+                                            if (bData.IsSerialNoProduct.Equals((long)PrivoLia.BarcodeTypeId.SerialNoProduct)) data.Barcode = orgData.SerialNo;
                                         }
                                     }
                                 }

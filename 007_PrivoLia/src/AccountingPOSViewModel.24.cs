@@ -1,5 +1,4 @@
 using PrivoLia.Helpers;
-using BrivaVio.Models;
 using TalleTor;
 using Jalvizo.Common.Library.Helpers;
 using Newtonsoft.Json;

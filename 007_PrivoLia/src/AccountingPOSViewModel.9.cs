@@ -125,7 +125,7 @@ namespace PrivoLia
             if (_summaryData.Cash > 0)
             {
                 decimal _creditInCC = _summaryData.Cash * _headerData.ExchangeRate;
-                if (_headerData.Party.TypeId != Convert.ToInt32(FusilEnums.MstTypeId.Account_Loyalty) && _headerData.Party.TypeId != Convert.ToInt32(FusilEnums.MstTypeId.Account_GiftVoucher) && _headerData.Party.TypeId != Convert.ToInt32(FusilEnums.MstTypeId.Account_Return))
+                if (_headerData.Party.TypeId != Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Account_Loyalty) && _headerData.Party.TypeId != Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Account_GiftVoucher) && _headerData.Party.TypeId != Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Account_Return))
                 {
                     new VoucherDataHelper().AddLedgerDataXElement(element, _menuItemId, _transId, 0, _headerData.DateAsString, _headerData.Branch.Id, _headerData.Party.Id, _headerData.CashAccount.Id, 0, _summaryData.Cash, string.Empty, 0, 0, _creditInCC);
                 }
@@ -133,7 +133,7 @@ namespace PrivoLia
             if (_summaryData.Card > 0)
             {
                 decimal _debitInCC = _summaryData.Card * _headerData.ExchangeRate;
-                if (_headerData.Party.TypeId != Convert.ToInt32(FusilEnums.MstTypeId.Account_Loyalty) && _headerData.Party.TypeId != Convert.ToInt32(FusilEnums.MstTypeId.Account_GiftVoucher) && _headerData.Party.TypeId != Convert.ToInt32(FusilEnums.MstTypeId.Account_Return))
+                if (_headerData.Party.TypeId != Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Account_Loyalty) && _headerData.Party.TypeId != Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Account_GiftVoucher) && _headerData.Party.TypeId != Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Account_Return))
                 {
                     new VoucherDataHelper().AddLedgerDataXElement(element, _menuItemId, _transId, 0, _headerData.DateAsString, _headerData.Branch.Id, _headerData.Party.Id, _headerData.CardAccount.Id, 0, _summaryData.Card, string.Empty, 0, 0, _debitInCC);
                 }
@@ -141,7 +141,7 @@ namespace PrivoLia
             if (_summaryData.UPI > 0)
             {
                 decimal _debitInCC = _summaryData.UPI * _headerData.ExchangeRate;
-                if (_headerData.Party.TypeId != Convert.ToInt32(FusilEnums.MstTypeId.Account_Loyalty) && _headerData.Party.TypeId != Convert.ToInt32(FusilEnums.MstTypeId.Account_GiftVoucher) && _headerData.Party.TypeId != Convert.ToInt32(FusilEnums.MstTypeId.Account_Return))
+                if (_headerData.Party.TypeId != Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Account_Loyalty) && _headerData.Party.TypeId != Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Account_GiftVoucher) && _headerData.Party.TypeId != Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Account_Return))
                 {
                     new VoucherDataHelper().AddLedgerDataXElement(element, _menuItemId, _transId, 0, _headerData.DateAsString, _headerData.Branch.Id, _headerData.Party.Id, _headerData.UPIAccount.Id, 0, _summaryData.UPI, string.Empty, 0, 0, _debitInCC);
                 }
@@ -430,7 +430,7 @@ namespace PrivoLia
             if (_credit > 0)
             {
                 decimal _creditInCC = _credit * _headerData.ExchangeRate;
-                if (_headerData.Party.TypeId != Convert.ToInt32(FusilEnums.MstTypeId.Account_Loyalty) && _headerData.Party.TypeId != Convert.ToInt32(FusilEnums.MstTypeId.Account_GiftVoucher) && _headerData.Party.TypeId != Convert.ToInt32(FusilEnums.MstTypeId.Account_Return))
+                if (_headerData.Party.TypeId != Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Account_Loyalty) && _headerData.Party.TypeId != Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Account_GiftVoucher) && _headerData.Party.TypeId != Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Account_Return))
                 {
                     long _cashAccount = _headerData.CashAccount.Id;
 

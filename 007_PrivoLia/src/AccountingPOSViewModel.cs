@@ -198,7 +198,7 @@ namespace PrivoLia
                     // ProductId is read first and a Product name, when present, overrides it; the
                     // same precedence holds for UnitId and Unit.
                     if (xele.Attribute("ProductId") != null) currentProduct = lh.GetMasterDataFromDataBaseUsingMstId(xele.Attribute("ProductId").Value);
-                    if (xele.Attribute("Product") != null) currentProduct = lh.GetMasterDataFromDataBaseUsingName(xele.Attribute("Product").Value, Convert.ToInt32(FusilEnums.MstTypeId.Product));
+                    if (xele.Attribute("Product") != null) currentProduct = lh.GetMasterDataFromDataBaseUsingName(xele.Attribute("Product").Value, Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Product));
 
                     if (xele.Attribute("UnitId") != null) currentUnit = lh.GetCommonMstData(xele.Attribute("UnitId").Value);
                     if (xele.Attribute("Unit") != null) currentUnit = lh.GetCommonMstDataByMstName(xele.Attribute("Unit").Value);
@@ -231,7 +231,7 @@ namespace PrivoLia
                             // For products that are not serial-barcoded, a scan is refused once
                             // the row's quantity has reached the incoming Qty; serial-barcoded
                             // products always fall through to the increment branch.
-                            if (!unitsFactorsNew.IsSerialNoProduct.Equals(Convert.ToInt64(FusilEnums.BarcodeTypeId.SerialBarcode)) && isUnitExist[0].Qty >= qty)
+                            if (!unitsFactorsNew.IsSerialNoProduct.Equals(Convert.ToInt64(PrivoLia.BarcodeTypeId.SerialBarcode)) && isUnitExist[0].Qty >= qty)
                             {
                                 DataLibCustomMessageBox existingImp = new DataLibCustomMessageBox(MessageType.Info, "Already scanned or Qty exceeded.");
                                 existingImp.ShowDialog();
@@ -413,7 +413,7 @@ namespace PrivoLia
         public List<MstType> GetSchemeTypeList()
         {
             List<MstType> _list = new List<MstType>();
-            foreach (FusilEnums.SchemeType p in Enum.GetValues(typeof(FusilEnums.SchemeType)))
+            foreach (TalleTor.LandevelEnums.SchemeType p in Enum.GetValues(typeof(TalleTor.LandevelEnums.SchemeType)))
             {
                 int mstTypeId = Convert.ToInt32(p);
                 MstType mst_Type = new MstType(mstTypeId, LoginUserSession.GetEnumDescription(p));

@@ -458,7 +458,7 @@ namespace PrivoLia
                                             // ends up as the serial number of the last RMAData
                                             // element read.
                                             MstBaseUnitData mstBaseUnitData = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(_bodyData.Product.Id);
-                                            if (mstBaseUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.SerialNo)))
+                                            if (mstBaseUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.SerialNo)))
                                                 _bodyData.Barcode = rMAData.SerialNo;
 
                                         }

@@ -3,7 +3,6 @@
 using System;
 using System.ComponentModel;
 using BrivaVio;
-using BrivaVio.Accounting.Shift;
 using TalleTor.Constants;
 
 namespace PrivoLia

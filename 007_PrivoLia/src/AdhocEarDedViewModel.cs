@@ -10,7 +10,6 @@ using TalleTor;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using Newtonsoft.Json;
-using BrivaVio.UnitsData;
 
 
 namespace PrivoLia

@@ -1,4 +1,3 @@
-using BrivaVio.ServicesOrders;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;

@@ -6,7 +6,6 @@ using System.Xml.Linq;
 using TalleTor.Constants;
 using BrivaVio;
 using Newtonsoft.Json;
-using BrivaVio.DataTransferObjects;
 
 namespace PrivoLia
 {

@@ -175,7 +175,7 @@ namespace PrivoLia
         /// This builds one pending entry per row for the given pending type. The entries are
         /// numbered from 1 within this element and take fresh ids from the shared counter.
         /// </summary>
-        public XElement GetPendingDataXElementForImportSave(FusilEnums.PendingType pendingType
+        public XElement GetPendingDataXElementForImportSave(TalleTor.LandevelEnums.PendingType pendingType
                                                             , List<AutoSalesBodyData> filterList
                                                             )
         {
@@ -300,8 +300,8 @@ namespace PrivoLia
             XElement _pending = new XElement("Pending");
             // The outstanding-invoice entry is skipped when the header party's type id is Supplier
             // or Weaver. In that case an empty Pending element is returned.
-            if (_headerData.Party.BaseData.TypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.Supplier)) == false
-                && _headerData.Party.BaseData.TypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.Weaver)) == false
+            if (_headerData.Party.BaseData.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Supplier)) == false
+                && _headerData.Party.BaseData.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Weaver)) == false
                 )
             {
                 // This is the unrounded Net sum, so it can differ from the BillValue written in
@@ -316,7 +316,7 @@ namespace PrivoLia
                                                     , new XAttribute("MenuItemId", _menuItemId)
                                                     , new XAttribute("TransId", _transId)
                                                     , new XAttribute("RNo", 1)
-                                                    , new XAttribute("PendingTypeId", Convert.ToInt32(FusilEnums.PendingType.OutstandingInvoices))
+                                                    , new XAttribute("PendingTypeId", Convert.ToInt32(TalleTor.LandevelEnums.PendingType.OutstandingInvoices))
                                                     , new XAttribute("PendingBranchId", _headerData.Branch.BaseData.Id)
                                                     , new XAttribute("PendingBaseId", _headerData.Party.BaseData.Id)
                                                     , new XAttribute("PendingItemId", 0)

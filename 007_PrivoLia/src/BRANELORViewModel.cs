@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Xml.Linq;
-using BrivaVio.DataServiceHelpers;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.DataModel;

@@ -8,7 +8,6 @@ using System.Xml.Linq;
 using PrivoLia;
 using System.Windows.Controls;
 
-using FusilEnums = TalleTor.FusilEnums;
 
 
 using TalleTor;

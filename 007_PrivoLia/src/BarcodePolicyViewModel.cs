@@ -1,5 +1,3 @@
-using BrivaVio.DataModel;
-using BrivaVio.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;

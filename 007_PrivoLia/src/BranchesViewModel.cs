@@ -1,7 +1,6 @@
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
-using BrivaVio.SlaveClasses;
 using System;
 using System.Collections.Generic;
 using System.Linq;

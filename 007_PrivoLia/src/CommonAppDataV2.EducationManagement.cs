@@ -1,7 +1,6 @@
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using BrivaVio.ViewModels.Transactions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

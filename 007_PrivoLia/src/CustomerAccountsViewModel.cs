@@ -48,25 +48,25 @@ namespace PrivoLia
             GroupList = new List<MstType>();
             
             ProductList = new List<CommonMstData>();
-            ProductList = lh.GetTop50MastersFromDataBase(FusilEnums.MstTypeId.Products, FusilEnums.MasterType.Master);
-            ReferedByCustomersList = lh.GetTop50MastersFromDataBase(FusilEnums.MstTypeId.ReferredByCustomers, FusilEnums.MasterType.Master);
-            PriceListList = lh.GetCommonMstDataList(FusilEnums.MstTypeId.PriceList);
-            AgentList = lh.GetCommonMstDataList(FusilEnums.MstTypeId.Agent);
-            TransporterList = lh.GetCommonMstDataList(FusilEnums.MstTypeId.Transporter);
-            ExecutiveList = lh.GetCommonMstDataList(FusilEnums.MstTypeId.Executive);
-            GenderList = lh.GetCommonMstDataList(FusilEnums.MstTypeId.Gender);
-            VoucherTypeList = lh.GetCommonMstDataList(FusilEnums.MstTypeId.VoucherType);
-            DiscStructueList = lh.GetCommonMstDataList(FusilEnums.MstTypeId.DiscStructure);
-            CurrencyList = lh.GetCommonMstDataList(FusilEnums.MstTypeId.Currency);
+            ProductList = lh.GetTop50MastersFromDataBase(TalleTor.LandevelEnums.MstTypeId.Products, TalleTor.LandevelEnums.MasterType.Master);
+            ReferedByCustomersList = lh.GetTop50MastersFromDataBase(TalleTor.LandevelEnums.MstTypeId.ReferredByCustomers, TalleTor.LandevelEnums.MasterType.Master);
+            PriceListList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.PriceList);
+            AgentList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Agent);
+            TransporterList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Transporter);
+            ExecutiveList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Executive);
+            GenderList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Gender);
+            VoucherTypeList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.VoucherType);
+            DiscStructueList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.DiscStructure);
+            CurrencyList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Currency);
             _applicableVoucherTypeData = new ApplicableVoucherTypeData();
             _partyMstData.ApplicableVoucherTypeDataSource.Add(_applicableVoucherTypeData);
             _partyMstData.StoresDataSource.Add(new CustomerAccountsStoresData());
             _partyMstData.ProductsDataSource.Add(new CustomerAccountsProductsData());
             MartialStatusList = GetMartialStatusList();
-            ModelList = lh.GetCommonMstDataList(FusilEnums.MstTypeId.Models);
-            ColorList = lh.GetCommonMstDataList(FusilEnums.MstTypeId.Color);
-            VariantList = lh.GetCommonMstDataList(FusilEnums.MstTypeId.Variant);
-            TaxClassList = lh.GetCommonMstDataList(FusilEnums.MstTypeId.TaxClass);
+            ModelList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Models);
+            ColorList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Color);
+            VariantList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Variant);
+            TaxClassList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.TaxClass);
             StatesList = LoginUserSession._StatesList;
             GstRegTypeList = GetGSTRegType();
         }
@@ -86,7 +86,7 @@ namespace PrivoLia
         private List<CommonMstData> GetGSTRegType()
         {
             List<CommonMstData> items = new List<CommonMstData>();
-            foreach (FusilEnums.GSTRegTypeId accountType in Enum.GetValues(typeof(FusilEnums.GSTRegTypeId)))
+            foreach (TalleTor.LandevelEnums.GSTRegTypeId accountType in Enum.GetValues(typeof(TalleTor.LandevelEnums.GSTRegTypeId)))
             {
                 int intAccountType = (int)accountType;
                 var item = new CommonMstData(intAccountType, LoginUserSession.GetEnumDescription(accountType));

@@ -40,7 +40,7 @@ namespace PrivoLia
                new XElement("Options",
                     new XAttribute("FromDate", fromDate),
                     new XAttribute("ToDate", toDate),
-                    new XAttribute("MenuItemId", Convert.ToInt32(FusilEnums.MenuItemId.ExporterSalesReport))));
+                    new XAttribute("MenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.ExporterSalesReport))));
             return xele;
         }
 
@@ -50,8 +50,8 @@ namespace PrivoLia
                new XElement("Options",
                     new XAttribute("FromDate", fromDate),
                     new XAttribute("ToDate", toDate),
-                    new XAttribute("MenuItemId", Convert.ToInt32(FusilEnums.MenuItemId.ExporterSalesReport)),
-                    new XAttribute("PendingTypeId", Convert.ToInt32(FusilEnums.PendingType.POPending))));
+                    new XAttribute("MenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.ExporterSalesReport)),
+                    new XAttribute("PendingTypeId", Convert.ToInt32(TalleTor.LandevelEnums.PendingType.POPending))));
             return xele;
         }
 

@@ -140,6 +140,11 @@ namespace PrivoLia
     /// </summary>
     public class MstType : INotifyPropertyChanged
     {
+        /// <summary>
+        /// Attribute names of a master row in the XML that the database returns.
+        /// </summary>
+        public enum Attributes { MstId, Name, Code, Description, GroupId, Inactive, ParentId, ParentName, RoleId, TypeId, TypeName, VoucherSeriesText }
+
         #region Variables Declaration
 
         private long id;

@@ -1,4 +1,3 @@
-using BrivaVio.Report;
 using TalleTor.Helpers;
 using System.Collections.Generic;
 using System.Xml.Linq;

@@ -8,7 +8,6 @@ using System.Data;
 using System.Linq;
 using System.Xml.Linq;
 using System.IO;
-using BrivaVio.Helpers;
 using System.Reflection;
 using Newtonsoft.Json;
 

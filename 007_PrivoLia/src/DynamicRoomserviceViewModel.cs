@@ -1,14 +1,10 @@
-using BrivaVio.Data;
-using BrivaVio.Data.Converters;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using TalleTor.Helpers;
 using System.Reflection;
-using BrivaVio.Utilities;
 using static TalleTor.FusilEnums;
-using BrivaVio.Model;
 using TalleTor;
 using static TalleTor.Helpers.FusilData;
 
@@ -16,7 +12,6 @@ using System.Windows.Data;
 using System.IO;
 
 using System.Resources;
-using BrivaVio.Common;
 using static TalleTor.Helpers.FusilLogSettings;
 
 namespace PrivoLia

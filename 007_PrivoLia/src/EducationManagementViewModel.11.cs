@@ -1,6 +1,5 @@
 namespace PrivoLia
 {
-    using BrivaVio.DataModel;
     using System;
     using System.Collections.Generic;
     using System.Data.SqlClient;

@@ -1,5 +1,4 @@
 using PrivoLia.TransactionsModel;
-using BrivaVio.CommonMethods;
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;

@@ -1,6 +1,5 @@
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using BrivaVio.Utilities;
 using TalleTor.DataModel;
 using System;
 using System.Linq;

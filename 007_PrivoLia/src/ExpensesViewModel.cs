@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using System.Linq;
-using BrivaVio.DataBaseFunctionLayer.MasterFunction;
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;

@@ -86,21 +86,21 @@ namespace PrivoLia
         /// </summary>
         public bool IsGSTTaxTypeId(TaxRatesData ratesData)
         {
-            if (ratesData.TaxTypeId != Convert.ToInt32(FusilEnums.TaxType.CGST_SGST_UTGST)) // GST
+            if (ratesData.TaxTypeId != Convert.ToInt32(TalleTor.LandevelEnums.TaxType.CGST_SGST_UTGST)) // GST
                 return false;
             return true;
         }
         
         public bool IsIGSTTaxType(TaxRatesData ratesData)
         {
-            if (ratesData.TaxTypeId == Convert.ToInt32(FusilEnums.TaxType.IGST)) //IGST
+            if (ratesData.TaxTypeId == Convert.ToInt32(TalleTor.LandevelEnums.TaxType.IGST)) //IGST
                 return true;
             return false;
         }
 
         public bool IsVATWHTTaxType(TaxRatesData ratesData)
         {
-            if (ratesData.TaxTypeId == Convert.ToInt32(FusilEnums.TaxType.WHTVAT)) //VATWHTFORIMPORTEDPURCHASE
+            if (ratesData.TaxTypeId == Convert.ToInt32(TalleTor.LandevelEnums.TaxType.WHTVAT)) //VATWHTFORIMPORTEDPURCHASE
                 return true;
             return false;
         }

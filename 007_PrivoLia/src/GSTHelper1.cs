@@ -1,14 +1,12 @@
 using System;
 using System.Linq;
 
-using BrivaVio.DataRepoLib;
 
 
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.DataModel;
 
-using BrivaVio.DataRepoLib.FusilTableRepo;
 using TalleTor.FusilEnums;
 
 namespace PrivoLia

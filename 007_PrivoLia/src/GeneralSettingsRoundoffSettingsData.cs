@@ -20,6 +20,7 @@ namespace PrivoLia
         /// Defaults to 30 days until a loaded setting replaces it.
         /// </summary>
         private int exchangeDays = 30;
+        private bool isAllBranches = false;
         private PartyMstData pdcAccount = new PartyMstData();
         private PartyMstData chitFundsAccount = new PartyMstData();
         private int printOriginalCopyByReprintForAdministrator = 0;
@@ -181,6 +182,7 @@ namespace PrivoLia
         public PartyMstData PDCAccount { get { return pdcAccount; } set { pdcAccount = value; FirePropertyChanges("PDCAccount"); } }
         public PartyMstData ChitFundsAccount { get { return chitFundsAccount; } set { chitFundsAccount = value; FirePropertyChanges("ChitFundsAccount"); } }
         public int ExchangeDays { get { return exchangeDays; } set { exchangeDays = value; FirePropertyChanges("ExchangeDays"); } }
+        public bool ISAllBranches { get { return isAllBranches; } set { isAllBranches = value; FirePropertyChanges("ISAllBranches"); } }
         public PartyMstData SalesRoundoffAccount { get { return salesRoundoffAccount; } set { salesRoundoffAccount = value; FirePropertyChanges("SalesRoundoffAccount"); } }
         public PartyMstData PurchaseRoundoffAccount { get { return purchaseRoundoffAccount; } set { purchaseRoundoffAccount = value; FirePropertyChanges("PurchaseRoundoffAccount"); } }
         public int DoNotPostToSaleAccount { get { return doNotPostToSaleAccount; } set { doNotPostToSaleAccount = value; FirePropertyChanges("DoNotPostToSaleAccount"); } }

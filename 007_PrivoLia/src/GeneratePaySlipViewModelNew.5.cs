@@ -1,5 +1,4 @@
 using PrivoLia.PayRollModel;
-using BrivaVio.EdmxClasses;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using System;

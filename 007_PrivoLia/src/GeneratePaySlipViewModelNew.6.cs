@@ -10,24 +10,16 @@ using System.ComponentModel;
 using System.Linq;
 
 using System.Xml.Linq;
-using BrivaVio.Model;
-using BrivaVio.Repository.SystemFormat;
 using Newtonsoft.Json;
 using System.Windows;
-using BrivaVio.Data;
 using TalleTor;
 using System.Data;
 using Newtonsoft.Json.Linq;
 using System.Windows.Controls.Primitives;
 using System.Windows.Controls;
 using Microsoft.Win32;
-using BrivaVio.Repository.Finance;
 using System.Windows.Documents;
-using BrivaVio.Common;
 using System.Data.OleDb;
-using BrivaVio.Repository.Common;
-using BrivaVio.Repository.PointOfSale;
-using BrivaVio.DataBasic;
 
 namespace PrivoLia
 {

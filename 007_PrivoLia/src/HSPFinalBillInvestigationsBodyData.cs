@@ -2,7 +2,6 @@ using TalleTor.Constants;
 using TalleTor.Helpers;
 using System;
 using System.ComponentModel;
-using BrivaVio.Managers;
 
 namespace PrivoLia
 {

@@ -2,7 +2,6 @@ using TalleTor.Constants;
 using TalleTor.Helpers;
 using System.ComponentModel;
 using System;
-using BrivaVio.Managers;
 
 namespace PrivoLia
 {

@@ -1,4 +1,3 @@
-using BrivaVio.Constatnts;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,7 +6,6 @@ using System.Xml.Linq;
 using TalleTor.Helpers;
 using System.Windows;
 using TalleTor.Constants;
-using BrivaVio.Business_Logics.Masters;
 
 
 namespace PrivoLia

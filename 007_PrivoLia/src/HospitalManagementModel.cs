@@ -3,10 +3,6 @@
 
 using Connection;
 using PrivoLia.MastersModel;
-using BrivaVio.BusinessMaster;
-using BrivaVio.Controllers;
-using BrivaVio.Models;
-using BrivaVio.Wrappers;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using Newtonsoft.Json;

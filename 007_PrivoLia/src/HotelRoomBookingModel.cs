@@ -1,7 +1,6 @@
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using BrivaVio.Services;
 using System.ComponentModel;
 using System;
 using System.Windows;

@@ -6,7 +6,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using BrivaVio.DataDBConnections;
 
 namespace PrivoLia
 {

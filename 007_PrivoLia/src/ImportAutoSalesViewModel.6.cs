@@ -10,7 +10,6 @@ using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Media;
 
-using BrivaVio.SalesData;
 
 
 namespace PrivoLia
@@ -129,7 +128,7 @@ namespace PrivoLia
 
             // A pending balance row is created only when the party is neither a Debtor nor a
             // Creditor type. For those two types the Pending element is returned empty.
-            if (!party.BaseData.TypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.Debtor)) && !party.BaseData.TypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.Creditor)))
+            if (!party.BaseData.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Debtor)) && !party.BaseData.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Creditor)))
             {
 
                 // _pendingId is a running counter kept on the view model. It is advanced before
@@ -143,7 +142,7 @@ namespace PrivoLia
                                         new XAttribute("TransId", _transId),
                                         new XAttribute("PendingId", _pendingId),
                                         new XAttribute("RNo", 1),
-                                        new XAttribute("PendingTypeId", Convert.ToInt32(FusilEnums.PendingType.ReferenceType1)),
+                                        new XAttribute("PendingTypeId", Convert.ToInt32(TalleTor.LandevelEnums.PendingType.ReferenceType1)),
                                         new XAttribute("PendingBranchId", _headerData.Branch.BaseData.Id),
                                         new XAttribute("PendingBaseId", filterList[0].Party.BaseData.Id),
                                         new XAttribute("PendingItemId", 0),

@@ -1,10 +1,8 @@
-using BrivaVio.CostCenter;
 using System;
 using System.Collections.Generic;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using BrivaVio.Constants;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;

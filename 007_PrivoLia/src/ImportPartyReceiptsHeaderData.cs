@@ -1,4 +1,3 @@
-using BrivaVio.DataClasses;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using System;

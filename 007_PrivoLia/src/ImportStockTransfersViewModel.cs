@@ -558,8 +558,8 @@ namespace PrivoLia
                 // Reads item.Product.Id, so every row, the last one included, must have a Product
                 // object.
                 MstBaseUnitData productUnitData = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(item.Product.Id);
-                if (productUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(FusilEnums.BarcodeTypeId.Barcode)) || productUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(FusilEnums.BarcodeTypeId.WarrantyCardNo))
-                   || productUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(FusilEnums.BarcodeTypeId.ChassisNo)))
+                if (productUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.Barcode)) || productUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.WarrantyCardNo))
+                   || productUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.ChassisNo)))
                 {
                     XElement branchDataXEle = new XElement("ProductsBarcodeData",
                                                new XAttribute("MenuItemId", _menuItemId),
@@ -1244,7 +1244,7 @@ namespace PrivoLia
                             // For products whose type is not SerialNo, a repeat scan is refused
                             // once the existing Qty has reached the supplied Qty. Otherwise the
                             // existing row grows by one.
-                            if (!productUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(FusilEnums.BarcodeTypeId.SerialNo)) && (filterList[0].Qty >= qty))
+                            if (!productUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.SerialNo)) && (filterList[0].Qty >= qty))
                             {
                                 BrivaVio.DataLibCustomMessageBox cmb = new BrivaVio.DataLibCustomMessageBox(BrivaVio.MessageType.Error, "Already scanned or Qty exceeded.");
                                 cmb.ShowDialog();
@@ -1253,8 +1253,8 @@ namespace PrivoLia
                             {
                                 filterList[0].Qty = filterList[0].Qty + 1;
                                 //rates assigning.......
-                                if (LoginUserOptions.EnableBarcodeWiseRates && (productUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(FusilEnums.BarcodeTypeId.Barcode)) || productUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(FusilEnums.BarcodeTypeId.WarrantyCardNo))
-                               || productUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(FusilEnums.BarcodeTypeId.ChassisNo))))
+                                if (LoginUserOptions.EnableBarcodeWiseRates && (productUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.Barcode)) || productUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.WarrantyCardNo))
+                               || productUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.ChassisNo))))
                                 {
                                     if (xele.Attribute("PRate") != null)
                                         item.Rate = Convert.ToDecimal(xele.Attribute("PRate").Value);
@@ -1316,9 +1316,9 @@ namespace PrivoLia
                             // With barcode-wise rates on and a barcode, warranty card or chassis
                             // product, the rate comes from the scanned PRate. Otherwise it comes
                             // from the rate master.
-                            if (LoginUserOptions.EnableBarcodeWiseRates && (productUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(FusilEnums.BarcodeTypeId.Barcode))
-                                || productUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(FusilEnums.BarcodeTypeId.WarrantyCardNo))
-                                || productUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(FusilEnums.BarcodeTypeId.ChassisNo))))
+                            if (LoginUserOptions.EnableBarcodeWiseRates && (productUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.Barcode))
+                                || productUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.WarrantyCardNo))
+                                || productUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.ChassisNo))))
                             {
                                 if (xele.Attribute("PRate") != null)
                                     item.Rate = Convert.ToDecimal(xele.Attribute("PRate").Value);

@@ -1,4 +1,3 @@
-using BrivaVio.EntityModel;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -7,7 +7,6 @@ using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.DataModel;
 using System.Windows.Controls;
-using BrivaVio.InventoryData;
 
 namespace PrivoLia
 {

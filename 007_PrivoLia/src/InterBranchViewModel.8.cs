@@ -171,7 +171,7 @@ namespace PrivoLia
                             // matching line whose Qty has already reached the scanned quantity is
                             // refused. Example: limit 3, line at 3 shows the warning, line at 2
                             // goes to 3.
-                            if (!(mst.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.Serial))) && chk[0].Qty >= qty)
+                            if (!(mst.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.Serial))) && chk[0].Qty >= qty)
                             {
                                 DataLibCustomMessageBox dataLibCmsg = new DataLibCustomMessageBox(MessageType.Warning, "Already scanned or Qty exceeded.");
                                 dataLibCmsg.ShowDialog();

@@ -1,6 +1,5 @@
 using TalleTor;
 using BrivaVio;
-using BrivaVio.Entities;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;

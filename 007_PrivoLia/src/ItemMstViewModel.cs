@@ -1,4 +1,3 @@
-using BrivaVio.Models;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;

@@ -75,7 +75,7 @@ namespace PrivoLia
                             // other products a repeat is refused once the line already holds the
                             // limit, e.g. Qty 3 with a balance of 3 shows the error and Qty stays
                             // 3.
-                            if (!mbu.IsSerialNoProduct.Equals((long)Convert.ToInt32(FusilEnums.BarcodeTypeId.SerialNo)) && !mbu.IsSerialNoProduct.Equals((long)Convert.ToInt32(FusilEnums.BarcodeTypeId.PurityTag)) && thisIsAlreadyInDatagrid[0].Qty >= balance)
+                            if (!mbu.IsSerialNoProduct.Equals((long)Convert.ToInt32(PrivoLia.BarcodeTypeId.SerialNo)) && !mbu.IsSerialNoProduct.Equals((long)Convert.ToInt32(PrivoLia.BarcodeTypeId.PurityTag)) && thisIsAlreadyInDatagrid[0].Qty >= balance)
                             {
                                 DataLibCustomMessageBox _dlcmb = new DataLibCustomMessageBox(MessageType.Error, "Already scanned or Qty exceeded.");
                                 _dlcmb.ShowDialog();
@@ -134,7 +134,7 @@ namespace PrivoLia
 
                             // The Rate goes into Gold only on the jewellery purchase voucher menu.
                             // On other menus Gold keeps what the user entered.
-                            if (xele.Attribute("Rate") != null && _menuItemId == Convert.ToInt32(FusilEnums.MenuItemId.JewelleryPurchaseVoucher))
+                            if (xele.Attribute("Rate") != null && _menuItemId == Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.JewelleryPurchaseVoucher))
                             {
                                 currentLine.Gold = Convert.ToDecimal(xele.Attribute("Rate").Value);
                             }
@@ -242,7 +242,7 @@ namespace PrivoLia
                                 // A repeat is refused only when negative stock is disallowed.
                                 // Example: Qty 2, balance 3 gives 2 + 1 >= 3, so it is refused,
                                 // while Qty 1 is allowed to become 2.
-                                if (!mbu.IsSerialNoProduct.Equals((long)Convert.ToInt32(FusilEnums.BarcodeTypeId.SerialNo)) && !mbu.IsSerialNoProduct.Equals((long)Convert.ToInt32(FusilEnums.BarcodeTypeId.PurityTag)) && (thisIsAlreadyInDatagrid[0].Qty + inc) >= balance && LoginUserOptions.DoNotAllowNegativeStock)
+                                if (!mbu.IsSerialNoProduct.Equals((long)Convert.ToInt32(PrivoLia.BarcodeTypeId.SerialNo)) && !mbu.IsSerialNoProduct.Equals((long)Convert.ToInt32(PrivoLia.BarcodeTypeId.PurityTag)) && (thisIsAlreadyInDatagrid[0].Qty + inc) >= balance && LoginUserOptions.DoNotAllowNegativeStock)
                                 {
                                     DataLibCustomMessageBox _dlcmb = new DataLibCustomMessageBox(MessageType.Error, "Already scanned or Qty exceeded.");
                                     _dlcmb.ShowDialog();
@@ -375,9 +375,9 @@ namespace PrivoLia
                 new XElement("StoneDetailsData", new XAttribute("BarcodeString", no)));
                 // Both the purchase invoice and opening stock menu ids are sent, so stones
                 // recorded under either menu are found.
-                xele.Add(new XElement("MenuData", new XAttribute("MenuItemId", Convert.ToInt32(FusilEnums.MenuItemId.JewelleryPurchaseInvoice))));
-                xele.Add(new XElement("MenuData", new XAttribute("MenuItemId", Convert.ToInt32(FusilEnums.MenuItemId.JewelleryOpeningStock))));
-                string barcodexml = dch.GetResultFromDataBase(FusilEnums.SPName.GetStoneDetails.ToString(), xele, FusilEnums.TransType.Save.ToString());
+                xele.Add(new XElement("MenuData", new XAttribute("MenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.JewelleryPurchaseInvoice))));
+                xele.Add(new XElement("MenuData", new XAttribute("MenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.JewelleryOpeningStock))));
+                string barcodexml = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.GetStoneDetails.ToString(), xele, TalleTor.LandevelEnums.TransType.Save.ToString());
                 if (!string.IsNullOrEmpty(barcodexml))
                 {
                     XElement xe1 = XElement.Parse(barcodexml);

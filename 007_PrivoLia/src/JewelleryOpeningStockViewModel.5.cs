@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Xml.Linq;
-using LandevelEnums = TalleTor.LandevelEnums;
 using Constants = TalleTor.Constants;
 
 namespace PrivoLia

@@ -939,12 +939,12 @@ namespace PrivoLia
             if (!string.IsNullOrEmpty(this.JobcardNo))
             {
                 System.Xml.Linq.XElement tmpXML = new System.Xml.Linq.XElement("JBData",
-                    new System.Xml.Linq.XAttribute("MenuItemId", Convert.ToInt32(FusilEnums.MenuItemId.JobCardInvoice)),
+                    new System.Xml.Linq.XAttribute("MenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.JobCardInvoice)),
                     new System.Xml.Linq.XAttribute("JobCardNo", this._viewModel._headerData.JobcardNo));
                 // Sends a JBData element carrying the menu item id and the jobcard number, under
                 // SPName.SIMasters with transaction type JBDate, and expects the date back as
                 // text.
-                string tmpStr = new DataConnHelper().GetResultFromDataBase(FusilEnums.SPName.SIMasters.ToString(), tmpXML, FusilEnums.TransType.JBDate.ToString());
+                string tmpStr = new DataConnHelper().GetResultFromDataBase(TalleTor.LandevelEnums.SPName.SIMasters.ToString(), tmpXML, TalleTor.LandevelEnums.TransType.JBDate.ToString());
                 if (!string.IsNullOrEmpty(tmpStr))
                 {
                     // Convert.ToDateTime parses with the current culture. A non-empty string it

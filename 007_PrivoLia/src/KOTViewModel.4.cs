@@ -6,9 +6,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Xml.Linq;
 using BrivaVio;
-using BrivaVio.Helpers;
 using System.Windows.Controls;
-using BrivaVio.DataModels;
 using TalleTor.Helpers;
 
 namespace PrivoLia

@@ -13,7 +13,6 @@ using TalleTor.Helpers;
 using TalleTor.LandevelEnums;
 using TalleTor.DataModel;
 using TalleTor;
-using BrivaVio.NewLandevelWSReference;
 using BrivaVio;
 
 namespace PrivoLia

@@ -46,8 +46,8 @@ namespace PrivoLia
         private void AssignDataToComboBoxItemsSourceList()
         {
             //Assign List To View
-            CostCentresList = lh.GetCommonMstDataList(FusilEnums.MstTypeId.CostCentre);
-            DivisionList = lh.GetCommonMstDataList(FusilEnums.MstTypeId.Division);
+            CostCentresList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.CostCentre);
+            DivisionList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Division);
         }
 
 
@@ -62,7 +62,7 @@ namespace PrivoLia
                             new XElement("ReportData",
                                 new XAttribute("Month", Month),
                                 new XAttribute("Year", Year),
-                                new XAttribute("MenuItemId", Convert.ToInt32(FusilEnums.MenuItemId.PRStatusReport))
+                                new XAttribute("MenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.PRStatusReport))
                                 ));
             return xmlData;
         }

@@ -2,7 +2,6 @@ using TalleTor.Helpers;
 using System;
 using TalleTor.Constants;
 using System.ComponentModel;
-using BrivaVio.IData;
 
 namespace PrivoLia
 {

@@ -1,4 +1,3 @@
-using BrivaVio.MstForms;
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;

@@ -1,5 +1,4 @@
 using TalleTor.Constants;
-using BrivaVio.Data.MasterData;
 using TalleTor.Helpers;
 using System.Collections.Generic;
 using System.Xml.Linq;

@@ -1,7 +1,5 @@
 using TalleTor.Constants;
-using BrivaVio.Data.MasterData;
 using TalleTor.Helpers;
-using BrivaVio.Data.MasterData.Parties;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -38,12 +38,12 @@ namespace PrivoLia
 
 			// Branches load only the top 50 party records, so a branch outside that set cannot be
 			// selected from this list.
-			this._branchList = this.lh.GetTop50PartyMstDataList(FusilEnums.MstTypeId.Parties);
-			this._payLocationTypeList = this.lh.GetCommonMstDataList(FusilEnums.MstTypeId.PayLocationType);
+			this._branchList = this.lh.GetTop50PartyMstDataList(TalleTor.LandevelEnums.MstTypeId.Parties);
+			this._payLocationTypeList = this.lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.PayLocationType);
 			// Replaces the initialised list with a new empty one; nothing fills business types
 			// here.
 			this._businessTypeList = new List<CommonMstData>();
-			this._holidaysList = this.lh.GetCommonMstDataList(FusilEnums.MstTypeId.Holiday);
+			this._holidaysList = this.lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Holiday);
 		}
 		#region [ClearingValues]
 		/// <summary>

@@ -1,4 +1,3 @@
-using BrivaVio.FusilData;
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;

@@ -3,10 +3,8 @@ using System.ComponentModel;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.DataModel;
-using BrivaVio.DataModel.Constants;
 using System.ComponentModel.Design;
 using System.Windows;
-using BrivaVio.Helpers;
 
 namespace PrivoLia
 {

@@ -8,7 +8,6 @@ using TalleTor.DataModel;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.LandevelEnums;
-using BrivaVio.DataHelpers;
 
 namespace PrivoLia
 {

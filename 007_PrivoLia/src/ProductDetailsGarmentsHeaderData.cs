@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using BrivaVio;
-using BrivaVio.DataLookUp;
 using System.Collections.Generic;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -90,12 +90,12 @@ namespace PrivoLia
                                 // Serial products get unique automatic barcodes. Manual products
                                 // take typed barcodes, unique only when the login options disallow
                                 // duplicates. The duplicate type and any other type get neither.
-                                if (baseUnitData.IsSerialNoProduct.Equals((long)FusilEnums.BarcodeTypeId.serial))
+                                if (baseUnitData.IsSerialNoProduct.Equals((long)PrivoLia.BarcodeTypeId.serial))
                                 {
                                     ManualBarcode = 0;
                                     IsUnique = 1;
                                 }
-                                else if (baseUnitData.IsSerialNoProduct.Equals((long)FusilEnums.BarcodeTypeId.manual))
+                                else if (baseUnitData.IsSerialNoProduct.Equals((long)PrivoLia.BarcodeTypeId.manual))
                                 {
                                     if (LoginUserOptions.DoNotAllowDuplicateBarcode)
                                     {
@@ -108,7 +108,7 @@ namespace PrivoLia
                                         IsUnique = 0;
                                     }
                                 }
-                                else if (baseUnitData.IsSerialNoProduct.Equals((long)FusilEnums.BarcodeTypeId.duplicate))
+                                else if (baseUnitData.IsSerialNoProduct.Equals((long)PrivoLia.BarcodeTypeId.duplicate))
                                 {
                                     ManualBarcode = 0;
                                     IsUnique = 0;
@@ -412,7 +412,7 @@ namespace PrivoLia
                         // RMA cash purchase menu, PRate is left as it is.
                         if (LoginUserOptions.EnableRMA)
                         {
-                            if (!_viewModel._menuItemId.Equals((int)FusilEnums.MenuItemId.PRODUCTION_CASH_PURCHASE_RMA))
+                            if (!_viewModel._menuItemId.Equals((int)TalleTor.LandevelEnums.MenuItemId.PRODUCTION_CASH_PURCHASE_RMA))
                             {
                                 PRate = Rate;
                             }
@@ -452,7 +452,7 @@ namespace PrivoLia
                     else if (propertyName.Equals("PRate"))
                     {
                         // On the RMA cash purchase menu, a PRate change drives nothing.
-                        if (_viewModel._menuItemId.Equals((int)FusilEnums.MenuItemId.PRODUCTION_CASH_PURCHASE_RMA)) { }
+                        if (_viewModel._menuItemId.Equals((int)TalleTor.LandevelEnums.MenuItemId.PRODUCTION_CASH_PURCHASE_RMA)) { }
                         else
                         {
                             // Setting RatioWithVAT already runs SetSalesRate through its own
@@ -466,7 +466,7 @@ namespace PrivoLia
                     else if (propertyName.Equals("ProfitPerc") || propertyName.Equals("RatioWithVAT"))
                     {
 
-                        if (_viewModel._menuItemId.Equals((int)FusilEnums.MenuItemId.PRODUCTION_CASH_PURCHASE_RMA)) { }
+                        if (_viewModel._menuItemId.Equals((int)TalleTor.LandevelEnums.MenuItemId.PRODUCTION_CASH_PURCHASE_RMA)) { }
                         else
                         {
                             SetSalesRate();
@@ -1277,7 +1277,7 @@ namespace PrivoLia
         {
             if (PendingQty > 0 && PendingId > 0)
             {
-                if (PendingTypeId.Equals((int)FusilEnums.PendingType.ImportBalQty))
+                if (PendingTypeId.Equals((int)TalleTor.LandevelEnums.PendingType.ImportBalQty))
                 {
                     if (pendingBalanceQty > 0)
                     {

@@ -1,5 +1,4 @@
 using PrivoLia.TransactionsModel;
-using BrivaVio.DbDataContext;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

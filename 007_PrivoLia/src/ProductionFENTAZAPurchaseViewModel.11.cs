@@ -1,5 +1,4 @@
 using PrivoLia.TransactionsModel;
-using BrivaVio.Repositories;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;

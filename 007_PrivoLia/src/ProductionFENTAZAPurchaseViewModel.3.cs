@@ -228,7 +228,7 @@ namespace PrivoLia
         /// Writes one pending row per body row, leaving out the last one. The value is the row's
         /// base quantity, and the to-branch is the header's FromBranch.
         /// </summary>
-        public XElement GetPendingDataXElementForMR(FusilEnums.PendingType pendingType)
+        public XElement GetPendingDataXElementForMR(TalleTor.LandevelEnums.PendingType pendingType)
         {
             XElement pendingXEle = new XElement("Pending");
             int bodyDataCount = 0;
@@ -269,7 +269,7 @@ namespace PrivoLia
 
             // Cash and bank parties never get an open-bill entry, because the balance is settled
             // on the spot.
-            if (!this._headerData.Party.TypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.CashInHand)) && !this._headerData.Party.TypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.BankAccounts)))
+            if (!this._headerData.Party.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.CashInHand)) && !this._headerData.Party.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.BankAccounts)))
             {
                 // A zero balance leaves nothing open, so the Pending element is returned empty.
                 if (!this._footerData.Balance.Equals(0))
@@ -281,11 +281,11 @@ namespace PrivoLia
                     // gives a receivable entry of 250.
                     if (this._footerData.Balance > 0)
                     {
-                        pendingType = Convert.ToInt32(FusilEnums.PendingType.PayablePendingBills);
+                        pendingType = Convert.ToInt32(TalleTor.LandevelEnums.PendingType.PayablePendingBills);
                     }
                     else
                     {
-                        pendingType = Convert.ToInt32(FusilEnums.PendingType.ReceivablePendingBills);
+                        pendingType = Convert.ToInt32(TalleTor.LandevelEnums.PendingType.ReceivablePendingBills);
                     }
 
                     this._pendingId += 1;
@@ -312,7 +312,7 @@ namespace PrivoLia
         {
             XElement pendingXEle = new XElement("Pending");
 
-            if (!this._headerData.Party.TypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.CashInHand)) && !this._headerData.Party.TypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.BankAccounts)))
+            if (!this._headerData.Party.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.CashInHand)) && !this._headerData.Party.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.BankAccounts)))
             {
                 if (!this._footerData.Balance.Equals(0))
                 {
@@ -322,11 +322,11 @@ namespace PrivoLia
                     // returns, a positive balance becomes receivable and a negative one payable.
                     if (this._footerData.Balance > 0)
                     {
-                        pendingType = Convert.ToInt32(FusilEnums.PendingType.ReceivablePendingBills);
+                        pendingType = Convert.ToInt32(TalleTor.LandevelEnums.PendingType.ReceivablePendingBills);
                     }
                     else
                     {
-                        pendingType = Convert.ToInt32(FusilEnums.PendingType.PayablePendingBills);
+                        pendingType = Convert.ToInt32(TalleTor.LandevelEnums.PendingType.PayablePendingBills);
                     }
 
                     this._pendingId += 1;
@@ -353,7 +353,7 @@ namespace PrivoLia
         /// Writes pending rows for material returns with the to-branch fixed at 0. Rows that
         /// already carry a pending id are left out.
         /// </summary>
-        public XElement GetPendingDataXElementForMaterialReturns(FusilEnums.PendingType pendingType)
+        public XElement GetPendingDataXElementForMaterialReturns(TalleTor.LandevelEnums.PendingType pendingType)
         {
             XElement pendingXEle = new XElement("Pending");
             int bodyDataCount = 0;
@@ -392,7 +392,7 @@ namespace PrivoLia
         /// Same row set as GetPendingDataXElementForMR, but RNo is the running count instead of the
         /// row's own RNo.
         /// </summary>
-        public XElement GetPendingDataXElement(FusilEnums.PendingType pendingType)
+        public XElement GetPendingDataXElement(TalleTor.LandevelEnums.PendingType pendingType)
         {
             XElement pendingXEle = new XElement("Pending");
             int bodyDataCount = 0;
@@ -420,7 +420,7 @@ namespace PrivoLia
 
             return pendingXEle;
         }
-        public XElement GetPendingDataXElementForRSRB(FusilEnums.PendingType pendingType)
+        public XElement GetPendingDataXElementForRSRB(TalleTor.LandevelEnums.PendingType pendingType)
         {
             XElement pendingXEle = new XElement("Pending");
             int bodyDataCount = 0;
@@ -454,7 +454,7 @@ namespace PrivoLia
         /// <summary>
         /// Same as GetPendingDataXElement, except the to-branch comes from the header's ToBranch.
         /// </summary>
-        public XElement GetPendingDataXElementForRSHO(FusilEnums.PendingType pendingType)
+        public XElement GetPendingDataXElementForRSHO(TalleTor.LandevelEnums.PendingType pendingType)
         {
             XElement pendingXEle = new XElement("Pending");
             int bodyDataCount = 0;

@@ -4,7 +4,6 @@ namespace PrivoLia
     using System.Linq;
     using System.Xml.Linq;
     using BrivaVio;
-    using BrivaVio.FEInfo;
     using TalleTor.DataModel;
 
     /// <summary>

@@ -10,7 +10,6 @@ using System.Xml.Schema;
 using System.Data.SqlTypes;
 using System.Windows.Threading;
 using BrivaVio;
-using BrivaVio.DataAccess;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor;

@@ -1,6 +1,3 @@
-using BrivaVio.Configuration.GridConfig;
-using BrivaVio.Constants;
-using BrivaVio.UIDataModel;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;

@@ -1,4 +1,3 @@
-using BrivaVio.DataAccessLayer;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using System;

@@ -659,12 +659,12 @@ namespace PrivoLia
                                     // The serial number checks run only when RMA is enabled and
                                     // the product's barcode type is SN, SNStrict or PartialEntry;
                                     // every other product skips straight to the assignment below.
-                                    if (LoginUserOptions.EnableRMA == true && (myData.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.SN)) || myData.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.SNStrict)) || myData.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.PartialEntry))))
+                                    if (LoginUserOptions.EnableRMA == true && (myData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.SN)) || myData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.SNStrict)) || myData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.PartialEntry))))
                                     {
                                         // SN and SNStrict products marked unique need one RMA
                                         // entry per unit, so a quantity of 5 needs exactly 5 RMA
                                         // rows; a quantity of 5 with 4 rows fails.
-                                        if ((myData.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.SN)) || myData.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.SNStrict))) && item.IsUnique.Equals(1))
+                                        if ((myData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.SN)) || myData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.SNStrict))) && item.IsUnique.Equals(1))
                                         {
                                             if (item.Qty == item.RMADataSource.Count)
                                             {

@@ -19,8 +19,6 @@ namespace PrivoLia
     using AccountsCommonLibrary;
 
     using PrivoLia.TransactionsModel;
-    using BrivaVio.StoreProcedures;
-    using BrivaVio.EFCommonModels;
     using System.Windows.Threading;
 
     public partial class ProductionFENTAZASalesViewModel

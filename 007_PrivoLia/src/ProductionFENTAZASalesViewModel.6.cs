@@ -1023,9 +1023,9 @@ namespace PrivoLia
                             // case an empty string is passed, and all other arguments are
                             // identical.
                             if (LoginUserOptions.EnableRMA &&
-                                (_mstBaseUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.BB)) ||
-                                _mstBaseUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.BMBC)) ||
-                                _mstBaseUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.MBBC))))
+                                (_mstBaseUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.BB)) ||
+                                _mstBaseUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.BMBC)) ||
+                                _mstBaseUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.MBBC))))
                             {
                                 XElement _stockXElement = new VoucherDataHelper().GetStockLedgerDataXElement(_menuItemId, _transId, _childSNo,
                                     _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Location.Id,

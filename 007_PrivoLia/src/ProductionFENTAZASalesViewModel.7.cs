@@ -1,16 +1,13 @@
-using BrivaVio.CommonModels;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using TalleTor.Helpers;
-using BrivaVio.ReferenceModels;
 using System.Windows.Media;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Effects;
 using TalleTor;
-using BrivaVio.AccountingModel;
 using TalleTor.DataModel;
 using System.Collections.ObjectModel;
 using PrivoLia.TransactionsModel;
@@ -209,7 +206,7 @@ namespace PrivoLia
                 // product's barcode type is serial number, combination or revised barcode.
                 MstBaseUnitData CheckProduct = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(bodyData.Product.Id);
 
-                if (CheckProduct.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.SERIALNO)) || CheckProduct.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.COMBINATION)) || CheckProduct.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.REVISEDBARCODE)))
+                if (CheckProduct.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.SERIALNO)) || CheckProduct.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.COMBINATION)) || CheckProduct.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.REVISEDBARCODE)))
                 {
                     XElement EleBodyData = new XElement("ProductsBarcodeData",
                                        new XAttribute("MenuItemId", _menuItemId), new XAttribute("TransId", _transId),
@@ -245,7 +242,7 @@ namespace PrivoLia
 
                 MstBaseUnitData CheckProduct = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(bodyData.Product.Id);
 
-                if (CheckProduct.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.SERIALNO)) || CheckProduct.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.COMBINATION)) || CheckProduct.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.REVISEDBARCODE)))
+                if (CheckProduct.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.SERIALNO)) || CheckProduct.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.COMBINATION)) || CheckProduct.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.REVISEDBARCODE)))
                 {
                     XElement xEleData = vDH.GetAccountingBarcodesXelementData(_menuItemId, _transId, rNo, rNo,
                                             _headerData.Branch.Id, _headerData.Location.Id, _headerData.StorageBin.Id, bodyData.LineInfo, bodyData.Product.Id,
@@ -470,7 +467,7 @@ namespace PrivoLia
                                 // The product master is looked up again for every allocation that
                                 // has barcodes, not once per body row.
                                 MstBaseUnitData CheckProduct = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(bodyData.Product.Id);
-                                if (CheckProduct.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.SERIALNO)) || CheckProduct.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.COMBINATION)) || CheckProduct.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.REVISEDBARCODE)))
+                                if (CheckProduct.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.SERIALNO)) || CheckProduct.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.COMBINATION)) || CheckProduct.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.REVISEDBARCODE)))
                                 {
                                     foreach (ProductionFENTAZABarcodesData barcodesData in balancesData.BarcodesDataList)
                                     {

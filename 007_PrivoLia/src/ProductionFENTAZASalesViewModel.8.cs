@@ -4,7 +4,6 @@ using System.Linq;
 using TalleTor.Helpers;
 using TalleTor.Constants;
 using System.Xml.Linq;
-using BrivaVio.MasterModel;
 using System.Net.NetworkInformation;
 using TalleTor.DataModel;
 using PrivoLia.TransactionsModel;

@@ -10,7 +10,7 @@ namespace PrivoLia
 {
     public partial class ProductionFENTAZASalesViewModel
     {
-        public void BodyFillingValues(XElement productsXEle,XElement acceptedRejectedXele,bool ClearingRequired,FusilEnums.PendingType pendingType)
+        public void BodyFillingValues(XElement productsXEle,XElement acceptedRejectedXele,bool ClearingRequired,TalleTor.LandevelEnums.PendingType pendingType)
         {
             // When not clearing, the trailing empty entry row added by the last load is dropped so
             // it does not end up between old and new lines. An empty body would make RemoveAt(-1)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BrivaVio.Data;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using System.ComponentModel;

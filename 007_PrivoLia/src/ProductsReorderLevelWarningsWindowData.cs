@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using BrivaVio;
-using BrivaVio.DataLookUp;
 using TalleTor.Constants;
 
 namespace PrivoLia

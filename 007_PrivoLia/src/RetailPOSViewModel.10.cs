@@ -8,7 +8,6 @@ using System.Xml.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using TalleTor.Helpers;
-using BrivaVio.Helpers.Global;
 using System.Windows.Media;
 using BrivaVio;
 

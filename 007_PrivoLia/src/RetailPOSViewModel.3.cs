@@ -1,4 +1,3 @@
-using BrivaVio.POJOs;
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;

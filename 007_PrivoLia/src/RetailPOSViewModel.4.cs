@@ -1,5 +1,3 @@
-using BrivaVio.DataModel;
-using BrivaVio.ServiceCenter;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;

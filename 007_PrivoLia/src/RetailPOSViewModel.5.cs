@@ -1,7 +1,5 @@
 #region Using
 using PrivoLia.TransactionsModel;
-using BrivaVio.Table;
-using BrivaVio.Table.Master;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;

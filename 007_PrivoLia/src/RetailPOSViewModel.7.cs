@@ -103,7 +103,7 @@ namespace PrivoLia
             {
                 decimal AmountInLC = (_summaryData.Cash * _headerData.ExchangeRate);
                 //parties of these types get no separate ledger posting
-                if (_headerData.Party.TypeId != (int)FusilEnums.MstTypeId.MstPartyBuyerTypes && _headerData.Party.TypeId != (int)FusilEnums.MstTypeId.MstPartySundryCreditorTypes && _headerData.Party.TypeId != (int)FusilEnums.MstTypeId.MstPartySundryDebtorTypes)
+                if (_headerData.Party.TypeId != (int)TalleTor.LandevelEnums.MstTypeId.MstPartyBuyerTypes && _headerData.Party.TypeId != (int)TalleTor.LandevelEnums.MstTypeId.MstPartySundryCreditorTypes && _headerData.Party.TypeId != (int)TalleTor.LandevelEnums.MstTypeId.MstPartySundryDebtorTypes)
                     new VoucherDataHelper().AddLedgerDataXElement(ledgers, _menuItemId, _transId, 0, _headerData.DateAsString, _headerData.Branch.Id, _headerData.Party.Id, _headerData.CashAccount.Id, 0, _summaryData.Cash, "", 0, 0, AmountInLC);
             }
             //Card
@@ -128,7 +128,7 @@ namespace PrivoLia
                 {
                     decimal AmountInLC = (_summaryData.Card * _headerData.ExchangeRate);
                     //parties of these types get no separate ledger posting
-                    if (_headerData.Party.TypeId != (int)FusilEnums.MstTypeId.MstPartyBuyerTypes && _headerData.Party.TypeId != (int)FusilEnums.MstTypeId.MstPartySundryCreditorTypes && _headerData.Party.TypeId != (int)FusilEnums.MstTypeId.MstPartySundryDebtorTypes)
+                    if (_headerData.Party.TypeId != (int)TalleTor.LandevelEnums.MstTypeId.MstPartyBuyerTypes && _headerData.Party.TypeId != (int)TalleTor.LandevelEnums.MstTypeId.MstPartySundryCreditorTypes && _headerData.Party.TypeId != (int)TalleTor.LandevelEnums.MstTypeId.MstPartySundryDebtorTypes)
                         new VoucherDataHelper().AddLedgerDataXElement(ledgers, _menuItemId, _transId, 0, _headerData.DateAsString, _headerData.Branch.Id, _headerData.Party.Id, _headerData.CardAccount.Id, 0, _summaryData.Card, "", 0, 0, AmountInLC);
                 }
             }

@@ -4,8 +4,6 @@ using System.Linq;
 using TalleTor.Constants;
 using System.Xml.Linq;
 using TalleTor.Helpers;
-using BrivaVio.Classes;
-using BrivaVio.Constants;
 namespace PrivoLia
 {
     public class RetailSalesInvoiceReportViewModelNew

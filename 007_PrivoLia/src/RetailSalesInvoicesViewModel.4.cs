@@ -543,7 +543,7 @@ namespace PrivoLia
                         new XAttribute("TransId", _transId),
                         new XAttribute("RNo", 1),
                         new XAttribute("PendingId", _pendingId),
-                        new XAttribute("PendingTypeId", Convert.ToInt32(FusilEnums.PendingType.SalesBill)),
+                        new XAttribute("PendingTypeId", Convert.ToInt32(TalleTor.LandevelEnums.PendingType.SalesBill)),
                         new XAttribute("PendingBranchId", _headerData.Branch.BaseData.Id),
                         new XAttribute("PendingBaseId", _headerData.Party.BaseData.Id),
                         new XAttribute("PendingItemId", 0),

@@ -3,7 +3,6 @@ using System.ComponentModel;
 
 using TalleTor;
 using TalleTor.Constants;
-using BrivaVio.Entity;
 
 namespace PrivoLia
 {

@@ -6,7 +6,6 @@ using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
-using BrivaVio.DataHelpers;
 
 namespace PrivoLia
 {

@@ -1,5 +1,4 @@
 using BrivaVio;
-using BrivaVio.Models;
 using TalleTor.Constants;
 using System;
 using System.Collections.Generic;

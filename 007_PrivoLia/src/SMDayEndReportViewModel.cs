@@ -10,7 +10,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.Constants;
 
 
-using BrivaVio.BLL;
 
 namespace PrivoLia
 {

@@ -9,7 +9,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Xml.Linq;
 using Newtonsoft.Json;
-using BrivaVio.DataContent;
 
 
 

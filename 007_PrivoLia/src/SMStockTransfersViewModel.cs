@@ -9,7 +9,6 @@ using System.Windows;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.Constants;
-using BrivaVio.DBHelpers.LinqToSql.DMLHelpers;
 using TalleTor.LandevelEnums;
 using PrivoLia.TransactionsModel;
 

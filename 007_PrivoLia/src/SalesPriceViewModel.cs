@@ -10,7 +10,6 @@ using TalleTor.Helpers;
 using TalleTor.DataModel;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
-using BrivaVio.LandevelOpenCommonDataSetTableAdapters;
 
 #endregion
 
@@ -105,26 +104,26 @@ namespace PrivoLia
                 // Exactly one data element is produced. Fields the layout needs but prices don't
                 // use are written as 0 or an empty string.
                 XElement checkInXEle = new XElement("ChitFundPaymentsData",
-                                new XAttribute(LandevelEnums.Attributes.MenuItemId.ToString(), Convert.ToInt32(MenuItemId.RatesMaster)),
-                                new XAttribute(LandevelEnums.Attributes.TransId.ToString(), _transId),
-                                new XAttribute(LandevelEnums.Attributes.Date.ToString(), _headerData.DateAsString),
-                                new XAttribute(LandevelEnums.Attributes.BranchId.ToString(), _headerData.Product.Id),
-                                new XAttribute(LandevelEnums.Attributes.ChitName.ToString(), string.Empty),
-                                new XAttribute(LandevelEnums.Attributes.TicketNo.ToString(), 0),
-                                new XAttribute(LandevelEnums.Attributes.AuctionNo.ToString(), 0),
-                                new XAttribute(LandevelEnums.Attributes.IC.ToString(), _headerData.MarkUp),
-                                new XAttribute(LandevelEnums.Attributes.BankCharges.ToString(), _headerData.MarkDown),
-                                new XAttribute(LandevelEnums.Attributes.AuctionPenality.ToString(), _headerData.NewMinRate),
-                                new XAttribute(LandevelEnums.Attributes.InstDues.ToString(), _headerData.NewMaxRate),
-                                new XAttribute(LandevelEnums.Attributes.LCR.ToString(), _headerData.NewSRate),
-                                new XAttribute(LandevelEnums.Attributes.Payment.ToString(), _headerData.NewSDiscRate),
-                                new XAttribute(LandevelEnums.Attributes.PaymentId.ToString(), 0),
-                                new XAttribute(LandevelEnums.Attributes.InstrumentNo.ToString(), string.Empty),
-                                new XAttribute(LandevelEnums.Attributes.InstrumentDetails.ToString(), string.Empty),
-                                new XAttribute(LandevelEnums.Attributes.InstrumentDate.ToString(), _headerData.EffectiveFrom),
-                                new XAttribute(LandevelEnums.Attributes.Balance.ToString(), 0),
-                                new XAttribute(LandevelEnums.Attributes.AuctionAmount.ToString(), 0),
-                                new XAttribute(LandevelEnums.Attributes.ChitNameId.ToString(), 0)
+                                new XAttribute(PrivoLia.Attributes.MenuItemId.ToString(), Convert.ToInt32(MenuItemId.RatesMaster)),
+                                new XAttribute(PrivoLia.Attributes.TransId.ToString(), _transId),
+                                new XAttribute(PrivoLia.Attributes.Date.ToString(), _headerData.DateAsString),
+                                new XAttribute(PrivoLia.Attributes.BranchId.ToString(), _headerData.Product.Id),
+                                new XAttribute(PrivoLia.Attributes.ChitName.ToString(), string.Empty),
+                                new XAttribute(PrivoLia.Attributes.TicketNo.ToString(), 0),
+                                new XAttribute(PrivoLia.Attributes.AuctionNo.ToString(), 0),
+                                new XAttribute(PrivoLia.Attributes.IC.ToString(), _headerData.MarkUp),
+                                new XAttribute(PrivoLia.Attributes.BankCharges.ToString(), _headerData.MarkDown),
+                                new XAttribute(PrivoLia.Attributes.AuctionPenality.ToString(), _headerData.NewMinRate),
+                                new XAttribute(PrivoLia.Attributes.InstDues.ToString(), _headerData.NewMaxRate),
+                                new XAttribute(PrivoLia.Attributes.LCR.ToString(), _headerData.NewSRate),
+                                new XAttribute(PrivoLia.Attributes.Payment.ToString(), _headerData.NewSDiscRate),
+                                new XAttribute(PrivoLia.Attributes.PaymentId.ToString(), 0),
+                                new XAttribute(PrivoLia.Attributes.InstrumentNo.ToString(), string.Empty),
+                                new XAttribute(PrivoLia.Attributes.InstrumentDetails.ToString(), string.Empty),
+                                new XAttribute(PrivoLia.Attributes.InstrumentDate.ToString(), _headerData.EffectiveFrom),
+                                new XAttribute(PrivoLia.Attributes.Balance.ToString(), 0),
+                                new XAttribute(PrivoLia.Attributes.AuctionAmount.ToString(), 0),
+                                new XAttribute(PrivoLia.Attributes.ChitNameId.ToString(), 0)
                                );
                 checkInsXEle.Add(checkInXEle);
             
@@ -198,8 +197,8 @@ namespace PrivoLia
                 i++;
                 XElement checkInXEle = new XElement("RoomCheckInData",
 
-                               new XAttribute(LandevelEnums.Attributes.MenuItemId.ToString(), Convert.ToInt32(MenuItemId.RatesMaster)),
-                               new XAttribute(LandevelEnums.Attributes.TransId.ToString(), _transId),
+                               new XAttribute(PrivoLia.Attributes.MenuItemId.ToString(), Convert.ToInt32(MenuItemId.RatesMaster)),
+                               new XAttribute(PrivoLia.Attributes.TransId.ToString(), _transId),
                                 new XAttribute(Attributes.Date.ToString(), _headerData.DateAsString),
 
                                 new XAttribute(Attributes.BranchId.ToString(), _headerData.Branch.Id),
@@ -308,11 +307,11 @@ namespace PrivoLia
             {
                 foreach (var ele in element.Elements())
                 {
-                    if (ele.Name.ToString() == LandevelEnums.Attributes.Header.ToString())
+                    if (ele.Name.ToString() == PrivoLia.Attributes.Header.ToString())
                     {
                         HeaderFillingValues(ele, true);
                     }
-                    else if (ele.Name.ToString() == LandevelEnums.Attributes.Products.ToString())
+                    else if (ele.Name.ToString() == PrivoLia.Attributes.Products.ToString())
                     {
                         if (requiredClear)
                         {
@@ -337,8 +336,8 @@ namespace PrivoLia
             {
                 if (editMode)
                 {
-                    _transId = Convert.ToInt64(ele.Attribute(LandevelEnums.Attributes.TransId.ToString()).Value);
-                    _headerData.Date = Convert.ToDateTime(ele.Attribute(LandevelEnums.Attributes.Date.ToString()).Value);
+                    _transId = Convert.ToInt64(ele.Attribute(PrivoLia.Attributes.TransId.ToString()).Value);
+                    _headerData.Date = Convert.ToDateTime(ele.Attribute(PrivoLia.Attributes.Date.ToString()).Value);
                 }
                 else
                 {
@@ -350,7 +349,7 @@ namespace PrivoLia
                                 
                 // BranchId holds the product id (see GetChitFundsXElement). The product is
                 // resolved from ProductList, so that list must be filled before loading.
-                CommonMstData cmd = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute(LandevelEnums.Attributes.BranchId.ToString()).Value);
+                CommonMstData cmd = lh.GetMasterDataFromDataBaseUsingMstId(ele.Attribute(PrivoLia.Attributes.BranchId.ToString()).Value);
                 _headerData.Product = lh.GetCommonMstDataByGivenList(cmd.Id, ProductList);
 
                 if (ele.Attribute(Attributes.InstrumentDate.ToString()) != null)

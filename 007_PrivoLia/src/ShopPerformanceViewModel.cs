@@ -1,4 +1,3 @@
-using BrivaVio.LandevelCompositeClasses.LandevelBranch;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;

@@ -414,12 +414,12 @@ namespace PrivoLia
                     if (LoginUserOptions.EnableRMA)
                     {
                         RMADataSource.Clear();
-                        if (pi.IsSerialNoProduct.Equals((long)(int)FusilEnums.BarcodeTypeId.SI))
+                        if (pi.IsSerialNoProduct.Equals((long)(int)PrivoLia.BarcodeTypeId.SI))
                         {
                             ManualBarcode = 0;
                             IsUnique = 1;
                         }
-                        else if (pi.IsSerialNoProduct.Equals((long)(int)FusilEnums.BarcodeTypeId.SM))
+                        else if (pi.IsSerialNoProduct.Equals((long)(int)PrivoLia.BarcodeTypeId.SM))
                         {
                             if (LoginUserOptions.DoNotAllowDuplicateBarcode)
                             {

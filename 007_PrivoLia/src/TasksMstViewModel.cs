@@ -1,4 +1,3 @@
-using BrivaVio.InXmlManager;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;

@@ -2,8 +2,6 @@ using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using BrivaVio;
-using BrivaVio.Models.Master;
-using BrivaVio.Models.Transactions;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

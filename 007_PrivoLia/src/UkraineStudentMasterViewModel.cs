@@ -5,7 +5,6 @@ using Fr = TalleTor.FormatHelper;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using BrivaVio;
-using BrivaVio.DataClasses;
 using TalleTor.LandevelEnums;
 using System.Windows;
 

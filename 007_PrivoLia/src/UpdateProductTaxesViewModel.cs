@@ -1,4 +1,3 @@
-using BrivaVio.BusinessLogic;
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
@@ -59,15 +58,15 @@ namespace PrivoLia
             lh = new ListHelper();
 
             //Properties
-            _menuItemId = Convert.ToInt32(FusilEnums.MenuItemId.Import_Products_Taxes);
+            _menuItemId = Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.Import_Products_Taxes);
             // These two ids are fixed for the instance and repeated on every TaxesData element.
-            _masterTypeId = Convert.ToInt32(FusilEnums.MstTypeId.Upload_Product_Tax);
+            _masterTypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Upload_Product_Tax);
 
             //Objects
             _importProductTaxesData = new UpdateProductTaxesData();
             //Reference Collections
-            TaxClassList = lh.GetCommonMstDataList(FusilEnums.MstTypeId.Tax_Class);
-            TaxRateList = lh.GetCommonMstDataList(FusilEnums.MstTypeId.Tax_Rate);
+            TaxClassList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Tax_Class);
+            TaxRateList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Tax_Rate);
 
             _importProductTaxesDataSource = new ObservableCollection<UpdateProductTaxesData>();
             // The list starts with one empty row, so the grid opens with an editable line.

@@ -1,5 +1,3 @@
-using BrivaVio.CommonMst;
-using BrivaVio.DB;
 using TalleTor.Constants;
 using System;
 using System.ComponentModel;

@@ -133,7 +133,7 @@ namespace PelsaRex.Transactions
                             }
                             else
                             {
-                                new CustomMessageBox(FusilEnums.MessageType.Error, "Mismatch of Qty and Barcodes.").ShowDialog();
+                                new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Error, "Mismatch of Qty and Barcodes.").ShowDialog();
                             }
                         }
                     }
@@ -329,7 +329,7 @@ namespace PelsaRex.Transactions
                                 value = refHelper.VoucherTransIdGetting(voucherDetails[0],serialNo, _fmData.MenuItemId);
                                 if (value == 0)
                                 {
-                                    new CustomMessageBox(FusilEnums.MessageType.Error, "Invalid Bill Number.").ShowDialog();
+                                    new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Error, "Invalid Bill Number.").ShowDialog();
                                 }
                                 else
                                 {
@@ -341,40 +341,40 @@ namespace PelsaRex.Transactions
                                         if(VerifyTransactionNonInventoryPosting(value).Equals(0))
                                         {
                                             value = 0;
-                                            new CustomMessageBox(FusilEnums.MessageType.Error, "Credit sales or without inventory sales can't be exchanged.").ShowDialog();
+                                            new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Error, "Credit sales or without inventory sales can't be exchanged.").ShowDialog();
                                         }
                                     }
                                     else
                                     {
                                         value = 0;
-                                        new CustomMessageBox(FusilEnums.MessageType.Error, "Exchange already completed for this bill.").ShowDialog();
+                                        new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Error, "Exchange already completed for this bill.").ShowDialog();
                                     }
                                 }
                                 
                             }
                             else
                             {
-                                new CustomMessageBox(FusilEnums.MessageType.Error, "Invalid Voucher Number.").ShowDialog();
+                                new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Error, "Invalid Voucher Number.").ShowDialog();
                             }
                         }
                         catch
                         {
-                            new CustomMessageBox(FusilEnums.MessageType.Error, "Invalid Bill Number.").ShowDialog();
+                            new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Error, "Invalid Bill Number.").ShowDialog();
                         }
                     }
                     else
                     {
-                        new CustomMessageBox(FusilEnums.MessageType.Error, "Invalid Voucher Series.").ShowDialog();
+                        new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Error, "Invalid Voucher Series.").ShowDialog();
                     }
                 }
                 else
                 {
-                    new CustomMessageBox(FusilEnums.MessageType.Error, "Invalid Bill Number.").ShowDialog();
+                    new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Error, "Invalid Bill Number.").ShowDialog();
                 }
             }
             else
             {
-                new CustomMessageBox(FusilEnums.MessageType.Error, "Please Enter Bill Number.").ShowDialog();
+                new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Error, "Please Enter Bill Number.").ShowDialog();
             }
             return value;
         }        
@@ -432,16 +432,16 @@ namespace PelsaRex.Transactions
                         }
                     }
                     else
-                        new CustomMessageBox(FusilEnums.MessageType.Error, "Qty should not be less than One.").ShowDialog();
+                        new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Error, "Qty should not be less than One.").ShowDialog();
                 }
                 else
                 {
-                    new CustomMessageBox(FusilEnums.MessageType.Error, "Product Should not be empty.").ShowDialog();
+                    new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Error, "Product Should not be empty.").ShowDialog();
                 }
             }
             else
             {
-                new CustomMessageBox(FusilEnums.MessageType.Error, "This is not a barcode product.").ShowDialog();
+                new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Error, "This is not a barcode product.").ShowDialog();
             }
         }
 

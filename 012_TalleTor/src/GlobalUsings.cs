@@ -26,3 +26,5 @@ global using RoundoffTypeForSetPrices = TalleTor.LandevelEnums.RoundoffTypeForSe
 global using SPName = TalleTor.LandevelEnums.SPName;
 global using SaleType = TalleTor.LandevelEnums.SaleType;
 global using UnitRateTypeModifierList = TalleTor.LandevelEnums.UnitRateTypeModifierList;
+global using FusilEnums = TalleTor.FusilEnums;
+global using LandevelEnums = TalleTor.LandevelEnums;

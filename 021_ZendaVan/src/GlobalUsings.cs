@@ -6,3 +6,4 @@ global using FToolMstData = ZendaVan.RenreZaldefen.Tool.FToolMstData;
 global using JwlBarcodePolicyData = ZendaVan.FusilDesigner.JwlBarcodePolicyData;
 global using PrepareQueryHelper = ZendaVan.BriroRen.TransHelper.PrepareQueryHelper;
 global using TypeOfInterface = ZendaVan.FusilDesigner.TypeOfInterface;
+global using UserRightsTransactionsData = ZendaVan.DataModel.UserRightsTransactionsData;

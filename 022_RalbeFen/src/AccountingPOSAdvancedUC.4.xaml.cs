@@ -44,7 +44,7 @@ namespace RalbeFen
                     new XAttribute("POSReturnMenuItemId", System.Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.ACCT_POS_ADV_RETURN))
                     )
                );
-            string result = dch.GetResultFromDataBase(FusilEnums.SPName.SP_UI_CS_TRANSACTION_DATASET_SELECT.ToString(), xelement, FusilEnums.TransType.TRNSTYP_ACCT_POS_ADV.ToString());
+            string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.SP_UI_CS_TRANSACTION_DATASET_SELECT.ToString(), xelement, TalleTor.LandevelEnums.TransType.TRNSTYP_ACCT_POS_ADV.ToString());
             // An empty result means no bill was found. In that case the screen is left as it was
             // and edit mode is switched off.
             if (!string.IsNullOrEmpty(result))
@@ -80,7 +80,7 @@ namespace RalbeFen
             }
             else
             {
-                this.msh.MessageBox(FusilEnums.MessageType.Critical_Warning, "Please enter valid Voucher No.");
+                this.msh.MessageBox(TalleTor.LandevelEnums.MessageType.Critical_Warning, "Please enter valid Voucher No.");
                 editMode = false;
             }
             return result;
@@ -107,7 +107,7 @@ namespace RalbeFen
         /// </summary>
         public bool Reposting()
         {
-            if (msh.MessageBox(FusilEnums.MessageType.Critical_Warning, "Do you want to Repost the Transaction", "Yes", "No"))
+            if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.Critical_Warning, "Do you want to Repost the Transaction", "Yes", "No"))
             {
                 return true;
             }
@@ -261,7 +261,7 @@ namespace RalbeFen
                     new XAttribute("VN", voucherNo_Reprint)
                     )
                 );
-                string result = dch.GetResultFromDataBase(FusilEnums.SPName.SP_UI_CS_TRANSACTION_DATASET_SELECT.ToString(), xelement, FusilEnums.TransType.TRNSTYP_ACCT_POS_ADV.ToString());
+                string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.SP_UI_CS_TRANSACTION_DATASET_SELECT.ToString(), xelement, TalleTor.LandevelEnums.TransType.TRNSTYP_ACCT_POS_ADV.ToString());
                 if (!String.IsNullOrEmpty(result))
                 {
                     // Rows are cleared before the saved bill is filled in. Printing then works
@@ -275,13 +275,13 @@ namespace RalbeFen
                 {
                     // When the bill is not found, a warning is shown and the reprint dialog opens
                     // again. Any exception is reported as a message, and false is returned.
-                    msh.MessageBox(FusilEnums.MessageType.Critical_Warning, "Please enter valid Voucher No");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Critical_Warning, "Please enter valid Voucher No");
                     ReprintTransaction();
                 }
             }
             catch (Exception ex)
             {
-                msh.MessageBox(FusilEnums.MessageType.Check_Warning, ex.Message);
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Check_Warning, ex.Message);
             }
             return false;
         }
@@ -342,7 +342,7 @@ namespace RalbeFen
                         TalleTor.Constants.LandevelMenuItemData result = new TalleTor.Constants.LandevelMenuItemData();
                         result.MenuItemId = menuItemId;
 
-                        int deletionResult = ch.TransactionsDeletionProcessForAccounting(result, deleteVoucherSeries, deleteVoucherNo, FusilEnums.SPName.SP_UI_CS_TRANSACTION_DATASET_SELECT.ToString());
+                        int deletionResult = ch.TransactionsDeletionProcessForAccounting(result, deleteVoucherSeries, deleteVoucherNo, TalleTor.LandevelEnums.SPName.SP_UI_CS_TRANSACTION_DATASET_SELECT.ToString());
                         // A deletion result of 3 reopens the delete dialog. Any other value
                         // refreshes the screen.
                         if (deletionResult == 3)
@@ -382,12 +382,12 @@ namespace RalbeFen
                                     new XAttribute("VoucherNo", voucherSeriesNoWithChar)
                                     )
                                );
-            string Result = dch.GetResultFromDataBase(FusilEnums.SPName.SP_UI_CS_TRANSACTION_DATASET_SELECT.ToString(), xel, FusilEnums.TransType.TRNSTYP_VALIDATION_FOR_POS_ADV_EDIT_OR_DELETE.ToString());
+            string Result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.SP_UI_CS_TRANSACTION_DATASET_SELECT.ToString(), xel, TalleTor.LandevelEnums.TransType.TRNSTYP_VALIDATION_FOR_POS_ADV_EDIT_OR_DELETE.ToString());
             if (!string.IsNullOrEmpty(Result))
             {
                 if (Result == "1")
                 {
-                    this.msh.MessageBox(FusilEnums.MessageType.Critical_Warning, "You can't " + delOredit + " this transaction " + voucherSeriesNoWithChar + " because some of the products were sold or used.");
+                    this.msh.MessageBox(TalleTor.LandevelEnums.MessageType.Critical_Warning, "You can't " + delOredit + " this transaction " + voucherSeriesNoWithChar + " because some of the products were sold or used.");
                     return false;
                 }
                 else
@@ -403,7 +403,7 @@ namespace RalbeFen
             // straight away.
             if (_viewModel._bodyDataSource != null && _viewModel._bodyDataSource.Count > 0)
             {
-                if (msh.MessageBox(FusilEnums.MessageType.Critical_Warning, "Entered data will be lost.Do you want to refresh ?.", "Yes", "No"))
+                if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.Critical_Warning, "Entered data will be lost.Do you want to refresh ?.", "Yes", "No"))
                 {
                     RefreshTransaction();
                 }
@@ -495,7 +495,7 @@ namespace RalbeFen
                 }
                 else
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Critical_Warning, "Body Should Contain Atleast One Row.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Critical_Warning, "Body Should Contain Atleast One Row.");
                 }
             }
         }
@@ -517,18 +517,18 @@ namespace RalbeFen
                     _viewModel._transId = ch.GetTransIdForARequiredBranchAndUserId(_viewModel._headerData.Branch.Id) + 1;
 
                     XElement xel = GetXElementForSaveForHoldedTransaction();
-                    string dchResult = dch.GetResultFromDataBase(FusilEnums.SPName.SP_UI_CS_TRANSACTION_DATASET_SELECT.ToString(), xel, FusilEnums.TransType.TRNSTYP_ACCT_POS_ADV_HOLD_TRANSACTION.ToString());
+                    string dchResult = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.SP_UI_CS_TRANSACTION_DATASET_SELECT.ToString(), xel, TalleTor.LandevelEnums.TransType.TRNSTYP_ACCT_POS_ADV_HOLD_TRANSACTION.ToString());
                     // The field voucherNo is overwritten with the parsed response. A non-numeric
                     // response or a value of zero counts as failure.
                     result = Int32.TryParse(dchResult, out voucherNo);
                     if (result && voucherNo > 0)
                     {
                         string voucherSeriesNoWithChar = vdh.GetVoucherSeriesNoWithCharacter(_viewModel._headerData.VoucherSeries, _viewModel._headerData.VoucherNo);
-                        msh.MessageBox(FusilEnums.MessageType.Critical_Warning, "Transaction saved successfully with VoucherNo " + voucherSeriesNoWithChar);
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Critical_Warning, "Transaction saved successfully with VoucherNo " + voucherSeriesNoWithChar);
                     }
                     else
                     {
-                        msh.MessageBox(FusilEnums.MessageType.Check_Warning, "Please check the entered values.");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Check_Warning, "Please check the entered values.");
                     }
                 }
                 else
@@ -536,17 +536,17 @@ namespace RalbeFen
                     _viewModel._transId = _viewModel._headerData.HoldedAgainstTransId;
 
                     XElement xel = GetXElementForSaveForHoldedTransaction();
-                    string holdResult = dch.GetResultFromDataBase(FusilEnums.SPName.SP_UI_CS_TRANSACTION_DATASET_SELECT.ToString(), xel, FusilEnums.TransType.TRNSTYP_ACCT_POS_ADV_HOLD_TRANSACTION_EDIT.ToString());
+                    string holdResult = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.SP_UI_CS_TRANSACTION_DATASET_SELECT.ToString(), xel, TalleTor.LandevelEnums.TransType.TRNSTYP_ACCT_POS_ADV_HOLD_TRANSACTION_EDIT.ToString());
                     // For an edit, an empty response means success. Any returned text is treated
                     // as an error.
                     if (string.IsNullOrEmpty(holdResult))
                     {
                         string voucherSeriesNoWithChar = vdh.GetVoucherSeriesNoWithCharacter(_viewModel._headerData.VoucherSeries, _viewModel._headerData.VoucherNo);
-                        msh.MessageBox(FusilEnums.MessageType.Critical_Warning, "Transaction updated successfully with VoucherNo " + voucherSeriesNoWithChar);
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Critical_Warning, "Transaction updated successfully with VoucherNo " + voucherSeriesNoWithChar);
                     }
                     else
                     {
-                        msh.MessageBox(FusilEnums.MessageType.Check_Warning, "Please check the entered values.");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Check_Warning, "Please check the entered values.");
                     }
                 }
             }
@@ -594,32 +594,32 @@ namespace RalbeFen
                                 }
                                 else
                                 {
-                                    msh.MessageBox(FusilEnums.MessageType.Critical_Warning, "Please Remove Exchanged Items.");
+                                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Critical_Warning, "Please Remove Exchanged Items.");
                                 }
                             }
                             else
                             {
-                                msh.MessageBox(FusilEnums.MessageType.Critical_Warning, "Credit Voucher Amount and Exchange Amount Should be Zero.");
+                                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Critical_Warning, "Credit Voucher Amount and Exchange Amount Should be Zero.");
                             }
                         }
                         else
                         {
-                            msh.MessageBox(FusilEnums.MessageType.Critical_Warning, "Please enter required fields in Body.");
+                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.Critical_Warning, "Please enter required fields in Body.");
                         }
                     }
                     else
                     {
-                        msh.MessageBox(FusilEnums.MessageType.Critical_Warning, "Please enter required fields in Body or fix the errors in Body");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Critical_Warning, "Please enter required fields in Body or fix the errors in Body");
                     }
                 }
                 else
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Critical_Warning, "Please enter the required Fields in Header.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Critical_Warning, "Please enter the required Fields in Header.");
                 }
             }
             else
             {
-                msh.MessageBox(FusilEnums.MessageType.Critical_Warning, "Please enter the required Fields in Header.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Critical_Warning, "Please enter the required Fields in Header.");
             }
             return false;
         }

@@ -38,27 +38,27 @@ namespace RalbeFen
 
                             "<Column RNo='6' Binding='Branch' ColumnName='From Branch' Caption='' DataType='Text' " +
                             "Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='0' " +
-                            "TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.BranchMst)  + "' />" +
+                            "TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.BranchMst)  + "' />" +
 
                             "<Column RNo='7' Binding='FromLocation' ColumnName='From Location' Caption='' DataType='Text' " +
                             "Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' " +
-                            "TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.LocationMST) + "' />" +
+                            "TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.LocationMST) + "' />" +
 
                             "<Column RNo='8' Binding='StorageBin' ColumnName='Storage Bin' Caption='' DataType='Text' " +
                             "Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' " +
-                            "TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.StorageBinMst) + "'/>" +
+                            "TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.StorageBinMst) + "'/>" +
 
                             "<Column RNo='9' Binding='ToBranch' ColumnName='To Branch' Caption='' DataType='Text' " +
                             "Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' " +
-                            "TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.BranchMst) + "'  />" +
+                            "TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.BranchMst) + "'  />" +
 
                             "<Column RNo='10' Binding='ToLocation' ColumnName='To Location' Caption='' DataType='Text' " +
                             "Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' " +
-                            "TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.LocationMST) + "'/>" +
+                            "TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.LocationMST) + "'/>" +
 
                             "<Column RNo='11' Binding='ToStorageBin' ColumnName='To Storage Bin' Caption='' DataType='Text' " +
                             "Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' " +
-                            "TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.StorageBinMst) + "'/>" +
+                            "TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.StorageBinMst) + "'/>" +
 
                             "<Column RNo='12' Binding='Remarks' ColumnName='Remarks' Caption='' DataType='Text' " +
                             "Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' />" +
@@ -107,15 +107,15 @@ namespace RalbeFen
 
                             "<Column RNo='27' Binding='Executive' ColumnName='Executive' Caption='' DataType='Text' " +
                             "Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' " +
-                            "TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.ExecutiveMst) + "' />" +
+                            "TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.ExecutiveMst) + "' />" +
 
                             "<Column RNo='28' Binding='RCostCentre' ColumnName='RCost Centre' Caption='' DataType='Text' " +
                             "Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' " +
-                            "TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.CostCentreMst) + "' />" +
+                            "TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.CostCentreMst) + "' />" +
 
                              "<Column RNo='29' Binding='CostCentre' ColumnName='Cost Centre' Caption='' DataType='Text' " +
                             "Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' " +
-                            "TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.CostCentreMst) + "' />" +
+                            "TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.CostCentreMst) + "' />" +
 
                             "<Column RNo='30' Binding='LineInfo' ColumnName='Narration' Caption='' DataType='Text' " +
                             "Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' />" +
@@ -131,11 +131,11 @@ namespace RalbeFen
 
                             "<Column RNo='34' Binding='PriceList' ColumnName='Price List' Caption='' DataType='Text' " +
                             "Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' " +
-                            "TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.PriceListMst) + "'/>" +
+                            "TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.PriceListMst) + "'/>" +
 
                             "<Column RNo='35' Binding='VoucherType' ColumnName='Voucher Type' Caption='' DataType='Text' " +
                             "Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' " +
-                            "TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.VoucherTypeMst) + "'/>" +
+                            "TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.VoucherTypeMst) + "'/>" +
 
                             "<Column RNo='36' Binding='RefBillNo' ColumnName='Ref Bill No' Caption='' DataType='Text' " +
                             "Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' />" +
@@ -157,11 +157,11 @@ namespace RalbeFen
 
                              "<Column RNo='38' Binding='Color' ColumnName='Color' Caption='' DataType='Text' " +
                              "Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' " +
-                             "TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.ColorMST) + "'/>" +
+                             "TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.ColorMST) + "'/>" +
 
                              "<Column RNo='39' Binding='Size' ColumnName='Size' Caption='' DataType='Text' " +
                              "Width='100' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' " +
-                             "TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.SizeMST) + "'/>" +
+                             "TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.SizeMST) + "'/>" +
 
                               "<Column RNo='40' Binding='Rack' ColumnName='Rack' Caption='' DataType='Text' " +
                               "Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/> " +
@@ -171,7 +171,7 @@ namespace RalbeFen
 
                              "<Column RNo='42' Binding='Unit' ColumnName='Unit' Caption='' DataType='Text' " +
                              "Width='100' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' " +
-                             "TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.UnitMST) + "'/>" +
+                             "TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.UnitMST) + "'/>" +
 
                              "<Column RNo='43' Binding='CF' ColumnName='CF' Caption='' DataType='Qty' " +
                              "Width='100' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' />" +
@@ -281,37 +281,37 @@ namespace RalbeFen
 
                           "<Column RNo='6' Binding='Branch' ColumnName='Branch' Caption='' DataType='Text' " +
                           "Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='0' " +
-                          "TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.BranchMst) + "' />" +
+                          "TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.BranchMst) + "' />" +
 
                           "<Column RNo='7' Binding='BranchZone' ColumnName='Branch Zone' Caption='' DataType='Text' " +
                           "Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' " +
-                           "TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.BranchZoneMst) + "' />" +
+                           "TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.BranchZoneMst) + "' />" +
 
                           "<Column RNo='8' Binding='Currency' ColumnName='Trans Currency' Caption='' DataType='Text' " +
                           "Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' " +
-                          "TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.Currency) + "' />" +
+                          "TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Currency) + "' />" +
 
                           "<Column RNo='9' Binding='ExchangeRateType' ColumnName='Exchange Rate Type' Caption='' DataType='Text' " +
                           "Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' " +
-                          "TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.ExchangeRate) + "' />" +
+                          "TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.ExchangeRate) + "' />" +
 
                           "<Column RNo='10' Binding='ExchangeRate' ColumnName='Exchange Rate' Caption='' DataType='Rate' " +
                           "Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' />" +
 
                           "<Column RNo='11' Binding='ToBranch' ColumnName='To Branch' Caption='' DataType='Text' " +
                           "Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' " +
-                          "TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.BranchMst) + "'  />" +
+                          "TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.BranchMst) + "'  />" +
 
                           "<Column RNo='12' Binding='ToBranchZone' ColumnName='To Branch Zone' Caption='' DataType='Text' " +
                           "Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' />" +
 
                           "<Column RNo='13' Binding='TaxClass' ColumnName='TaxClass' Caption='' DataType='Text' " +
                           "Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' " +
-                           "TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.TaxClass) + "' />" +
+                           "TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.TaxClass) + "' />" +
 
                           "<Column RNo='14' Binding='PriceList' ColumnName='PriceList' Caption='' DataType='Text' " +
                           "Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' " +
-                          "TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.PriceListMst) + "' />" +
+                          "TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.PriceListMst) + "' />" +
 
                           "<Column RNo='15' Binding='RefBillNo' ColumnName='Ref Bill No' Caption='' DataType='Text' " +
                           "Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' />" +
@@ -354,15 +354,15 @@ namespace RalbeFen
 
                          "<Column RNo='28' Binding='RCostCentre' ColumnName='RCost Centre' Caption='' DataType='Text' " +
                          "Width='200' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' " +
-                         "TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.CostCentreMst) + "' />" +
+                         "TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.CostCentreMst) + "' />" +
 
                          "<Column RNo='29' Binding='BaseUnit' ColumnName='BaseUnit' Caption='' DataType='Text' " +
                          "Width='100' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' " +
-                         "TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.UnitMST) + "' />" +
+                         "TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.UnitMST) + "' />" +
 
                          "<Column RNo='30' Binding='Unit' ColumnName='Unit' Caption='' DataType='Text' " +
                          "Width='100' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' " +
-                         "TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.UnitMST) + "' />" +
+                         "TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.UnitMST) + "' />" +
 
                           "<Column RNo='31' Binding='ExpiryDate' ColumnName='Expiry Date' Caption='' DataType='Date' " +
                          "Width='100' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='0' />" +
@@ -402,7 +402,7 @@ namespace RalbeFen
 
                          "<Column RNo='42' Binding='Executive' ColumnName='Executive' Caption='' DataType='Text' " +
                          "Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' " +
-                         "TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.ExecutiveMst) + "' />" +
+                         "TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.ExecutiveMst) + "' />" +
 
                         "<Column RNo='43' Binding='LineInfo' ColumnName='Narration' Caption='' DataType='Text' " +
                         "Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' />" +

@@ -236,7 +236,7 @@ namespace RalbeFen
                 // The stored procedure runs only when ShowExempted is 0; for any other value
                 // result stays empty and the report is cleared.
                 if (_viewModel._data.ShowExempted == 0)
-                    result = dch.GetResultFromDataBase(FusilEnums.SPName.CSTReport.ToString(), filterXEle, FusilEnums.TransType.CSTReport.ToString());
+                    result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.CSTReport.ToString(), filterXEle, TalleTor.LandevelEnums.TransType.CSTReport.ToString());
                 if (!string.IsNullOrEmpty(result))
                 {
                     XElement resultXEle = XElement.Parse(result);
@@ -281,15 +281,15 @@ namespace RalbeFen
             {
                 if (!dpFromDate.SelectedDate.HasValue && !dpToDate.SelectedDate.HasValue)
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Information, "Please Select From Date and To Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please Select From Date and To Date.");
                 }
                 else if (dpFromDate.SelectedDate.HasValue)
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Information, "Please Select To Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please Select To Date.");
                 }
                 else
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Information, "Please Select From Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please Select From Date.");
                 }
             }
         }

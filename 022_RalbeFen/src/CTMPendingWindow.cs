@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using GarlaRex;
 using TalleTor.Constants;
-using FusilEnums = TalleTor.FusilEnums;
 using TalleTor.DataModel;
 using PrivoLia;
 

@@ -10,13 +10,13 @@ namespace RalbeFen
         /// <summary>
         /// Picks the document-type master list by its type code.
         /// </summary>
-        public DocumentType() : base(Convert.ToInt32(FusilEnums.MstTypeId.DocumentType)) { }
+        public DocumentType() : base(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.DocumentType)) { }
 
         /// <summary>
         /// The forConfiguration value is never read; any call to this overload passes true to the
         /// base, so DocumentType(false) still gets the configuration mode.
         /// </summary>
-        public DocumentType(bool forConfiguration) : base(true, Convert.ToInt32(FusilEnums.MstTypeId.DocumentType))
+        public DocumentType(bool forConfiguration) : base(true, Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.DocumentType))
         {
 
         }
@@ -24,12 +24,12 @@ namespace RalbeFen
 
     public class ExamsBaseMst : BaseMasterUC
     {
-        public ExamsBaseMst() : base(Convert.ToInt32(FusilEnums.MstTypeId.ExamsBaseMst)) { }        
+        public ExamsBaseMst() : base(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.ExamsBaseMst)) { }        
     }
 
     // Exam types
     public class ExamTypesBaseMst : BaseMasterUC
     {
-        public ExamTypesBaseMst() : base(Convert.ToInt32(FusilEnums.MstTypeId.ExamTypesBaseMst)) { }        
+        public ExamTypesBaseMst() : base(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.ExamTypesBaseMst)) { }        
     }    
 }

@@ -189,10 +189,10 @@ namespace RalbeFen
             // the branch below tells the user which date is missing.
             if (!string.IsNullOrEmpty(_viewModel._summaryData.FromDateAsyyyyMMdd) && !string.IsNullOrEmpty(_viewModel._summaryData.ToDateAsyyyyMMdd))
             {
-                XElement reportFilterXele = _viewModel.GetReportFilterXElement(Convert.ToInt32(FusilEnums.MenuItemId.CloseJobWorkPlanninginreport), _viewModel._summaryData.FromDateAsyyyyMMdd, _viewModel._summaryData.ToDateAsyyyyMMdd);
+                XElement reportFilterXele = _viewModel.GetReportFilterXElement(Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.CloseJobWorkPlanninginreport), _viewModel._summaryData.FromDateAsyyyyMMdd, _viewModel._summaryData.ToDateAsyyyyMMdd);
                 string xele = string.Empty;
-                List<PurchaseListingReportData> reportData = dch.GetReportDataList(FusilEnums.SPName.p_rpt_LoadListingReport.ToString(), reportFilterXele,
-                    FusilEnums.TransType.PurchaseListingReport.ToString(),
+                List<PurchaseListingReportData> reportData = dch.GetReportDataList(TalleTor.LandevelEnums.SPName.p_rpt_LoadListingReport.ToString(), reportFilterXele,
+                    TalleTor.LandevelEnums.TransType.PurchaseListingReport.ToString(),
                     new PurchaseListingReportData()).Cast<PurchaseListingReportData>().ToList();
                 if (reportData != null && reportData.Count > 0)
                 {
@@ -269,15 +269,15 @@ namespace RalbeFen
             {
                 if (!dpFromDate.SelectedDate.HasValue && !dpToDate.SelectedDate.HasValue)
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Warning, "Please Select From Date and To Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Please Select From Date and To Date.");
                 }
                 else if (dpFromDate.SelectedDate.HasValue)
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Warning, "Please Select To Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Please Select To Date.");
                 }
                 else
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Warning, "Please Select From Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Please Select From Date.");
                 }
             }
         }
@@ -293,13 +293,13 @@ namespace RalbeFen
                 "<ReportConfigurationData> " +
                     "<StandardColumns><Column RNo='0' Binding='Date' ColumnName='Date' Caption='' DataType='Date' Width='100' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='0' />" +
                             "<Column RNo='1' Binding='VoucherNo' ColumnName='Voucher No' Caption='' DataType='Text' Width='100' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' />" +
-                            "<Column RNo='2' Binding='Branch' ColumnName='Branch' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0'  GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='0' TypeId ='" + (int)FusilEnums.MstTypeId.Branch + "' />" +
-                            "<Column RNo='3' Binding='Currency' ColumnName='Trans Currency' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + (int)FusilEnums.MstTypeId.Currency + "' />" +
-                            "<Column RNo='4' Binding='ExchangeRateType' ColumnName='Exchange Rate Type' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + (int)FusilEnums.MstTypeId.ExchangeRateType + "' />" +
+                            "<Column RNo='2' Binding='Branch' ColumnName='Branch' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0'  GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='0' TypeId ='" + (int)TalleTor.LandevelEnums.MstTypeId.Branch + "' />" +
+                            "<Column RNo='3' Binding='Currency' ColumnName='Trans Currency' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + (int)TalleTor.LandevelEnums.MstTypeId.Currency + "' />" +
+                            "<Column RNo='4' Binding='ExchangeRateType' ColumnName='Exchange Rate Type' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + (int)TalleTor.LandevelEnums.MstTypeId.ExchangeRateType + "' />" +
                             "<Column RNo='5' Binding='ExchangeRate' ColumnName='Exchange Rate' Caption='' DataType='Amount' Width='120' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' />" +
-                            "<Column RNo='6' Binding='Party' ColumnName='Party' Caption='' DataType='Text' Width='100' IsHidden='0' Total='0'  GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + (int)FusilEnums.MstTypeId.Ledger + "'/>" +
-                            "<Column RNo='7' Binding='VoucherType' ColumnName='Voucher Type' Caption='' DataType='Text' Width='100' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + (int)FusilEnums.MstTypeId.ChallanType + "'/>" +
-                            "<Column RNo='8' Binding='Executive' ColumnName='Executive' Caption='' DataType='Text' Width='100' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + (int)FusilEnums.MstTypeId.Executive + "' />" +
+                            "<Column RNo='6' Binding='Party' ColumnName='Party' Caption='' DataType='Text' Width='100' IsHidden='0' Total='0'  GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + (int)TalleTor.LandevelEnums.MstTypeId.Ledger + "'/>" +
+                            "<Column RNo='7' Binding='VoucherType' ColumnName='Voucher Type' Caption='' DataType='Text' Width='100' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + (int)TalleTor.LandevelEnums.MstTypeId.ChallanType + "'/>" +
+                            "<Column RNo='8' Binding='Executive' ColumnName='Executive' Caption='' DataType='Text' Width='100' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + (int)TalleTor.LandevelEnums.MstTypeId.Executive + "' />" +
                             "<Column RNo='9' Binding='RefBillNo' ColumnName='Ref Bill No' Caption='' DataType='Text' Width='100' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/>" +
                             "<Column RNo='10' Binding='RefBillDate' ColumnName='Ref Bill Date' Caption='' DataType='Date' Width='100' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/>" +
                             "<Column RNo='11' Binding='Remarks' ColumnName='Remarks' Caption='' DataType='Text' Width='100' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/>" +
@@ -309,7 +309,7 @@ namespace RalbeFen
                             "<Column RNo='15' Binding='PendingQty' ColumnName='SetOff Qty' Caption='' DataType='Qty' Width='150' IsHidden='0' Total='1' GroupSum='1' GroupCount='0' TotalSum='1' TotalCount='0' PivotType='3' />" +
                             "<Column RNo='16' Binding='AgainestVoucherNo' ColumnName='P V No' Caption='' DataType='Text' Width='100' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/>" +
                             "<Column RNo='17' Binding='AgainestVoucherDate' ColumnName='P V Date' Caption='' DataType='Date' Width='100' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='0'/>" +
-                            "<Column RNo='18' Binding='Unit' ColumnName='Unit' Caption='' DataType='Text' Width='100' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + (int)FusilEnums.MstTypeId.UOM + "' />" +
+                            "<Column RNo='18' Binding='Unit' ColumnName='Unit' Caption='' DataType='Text' Width='100' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + (int)TalleTor.LandevelEnums.MstTypeId.UOM + "' />" +
                             "<Column RNo='19' Binding='LineInfo' ColumnName='Narration' Caption='' DataType='Text' Width='100' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/>" +
                     "</StandardColumns></ReportConfigurationData>  ";
             return XElement.Parse(xmlString);
@@ -348,7 +348,7 @@ namespace RalbeFen
             }
             else
             {
-                msh.MessageBox(FusilEnums.MessageType.Warning, "Please Select Body.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Please Select Body.");
             }
             return flag;
         }

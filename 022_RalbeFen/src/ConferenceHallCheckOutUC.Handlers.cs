@@ -143,12 +143,12 @@ namespace RalbeFen
         {
             XElement xEleForRoomType = new XElement(FusilEnums.MstXmlTags.RoomType.ToString(),
                                             new XElement(FusilEnums.MstXmlTags.RoomTypeData.ToString(),
-                                                new XAttribute(FusilEnums.Attributes.RoomTypeId.ToString(), data.RoomType.Id)));
-            string graceData = dch.GetResultFromDataBase(FusilEnums.SPName.zSP_Hall_Sync_Dropdown_Operations.ToString(), xEleForRoomType, FusilEnums.TransType.ConHallRoomTypeGrace.ToString());
+                                                new XAttribute(PrivoLia.Attributes.RoomTypeId.ToString(), data.RoomType.Id)));
+            string graceData = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.zSP_Hall_Sync_Dropdown_Operations.ToString(), xEleForRoomType, TalleTor.LandevelEnums.TransType.ConHallRoomTypeGrace.ToString());
             if (!string.IsNullOrEmpty(graceData))
             {
                 XElement graceEle = XElement.Parse(graceData);
-                List<int> lstgrace = graceEle.Elements(FusilEnums.MstXmlTags.RoomData.ToString()).Select(x => Convert.ToInt32(x.Attribute(FusilEnums.Attributes.Grace.ToString()).Value)).ToList();
+                List<int> lstgrace = graceEle.Elements(FusilEnums.MstXmlTags.RoomData.ToString()).Select(x => Convert.ToInt32(x.Attribute(PrivoLia.Attributes.Grace.ToString()).Value)).ToList();
                 if (lstgrace != null && lstgrace.Count > 0)
                 {
                     data.Grace = lstgrace[0];
@@ -408,10 +408,10 @@ namespace RalbeFen
 
         private void SettingMstTypeIdsToCustomLabelsForConfiguration()
         {
-            lblBranch.TypeId = Convert.ToInt32(FusilEnums.MstTypeId.Companies);
-            lblExecutive.TypeId = Convert.ToInt32(FusilEnums.MstTypeId.Employees);
-            lblCashAccount.TypeId = Convert.ToInt32(FusilEnums.MstTypeId.CashBank);
-            lblCardAccount.TypeId = Convert.ToInt32(FusilEnums.MstTypeId.CardGateways);
+            lblBranch.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Companies);
+            lblExecutive.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Employees);
+            lblCashAccount.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.CashBank);
+            lblCardAccount.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.CardGateways);
             lblCustomerAccount.TypeId = 2;
             lblRoundoffType.TypeId = 10;
         }
@@ -427,12 +427,12 @@ namespace RalbeFen
             {
                 XElement xEleForRoomType = new XElement(FusilEnums.MstXmlTags.RoomType.ToString(),
                                                         new XElement(FusilEnums.MstXmlTags.RoomTypeData.ToString(),
-                                                            new XAttribute(FusilEnums.Attributes.RoomTypeId.ToString(), data.RoomType.Id)));
-                string graceData = dch.GetResultFromDataBase(FusilEnums.SPName.zSP_Hall_Sync_Dropdown_Operations.ToString(), xEleForRoomType, FusilEnums.TransType.ConHallRoomTypeGrace.ToString());
+                                                            new XAttribute(PrivoLia.Attributes.RoomTypeId.ToString(), data.RoomType.Id)));
+                string graceData = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.zSP_Hall_Sync_Dropdown_Operations.ToString(), xEleForRoomType, TalleTor.LandevelEnums.TransType.ConHallRoomTypeGrace.ToString());
                 if (!string.IsNullOrEmpty(graceData))
                 {
                     XElement graceEle = XElement.Parse(graceData);
-                    List<int> lstgrace = graceEle.Elements(FusilEnums.MstXmlTags.RoomData.ToString()).Select(x => Convert.ToInt32(x.Attribute(FusilEnums.Attributes.Grace.ToString()).Value)).ToList();
+                    List<int> lstgrace = graceEle.Elements(FusilEnums.MstXmlTags.RoomData.ToString()).Select(x => Convert.ToInt32(x.Attribute(PrivoLia.Attributes.Grace.ToString()).Value)).ToList();
                     if (lstgrace != null && lstgrace.Count > 0)
                     {
                         data.Grace = lstgrace[0];
@@ -444,12 +444,12 @@ namespace RalbeFen
         {
             XElement xEleForRoomType = new XElement(FusilEnums.MstXmlTags.RoomType.ToString(),
                                             new XElement(FusilEnums.MstXmlTags.RoomTypeData.ToString(),
-                                                new XAttribute(FusilEnums.Attributes.RoomTypeId.ToString(), data.RoomType.Id)));
-            string graceData = dch.GetResultFromDataBase(FusilEnums.SPName.zSP_Hall_Sync_Dropdown_Operations.ToString(), xEleForRoomType, FusilEnums.TransType.ConHallRoomTypeGrace.ToString());
+                                                new XAttribute(PrivoLia.Attributes.RoomTypeId.ToString(), data.RoomType.Id)));
+            string graceData = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.zSP_Hall_Sync_Dropdown_Operations.ToString(), xEleForRoomType, TalleTor.LandevelEnums.TransType.ConHallRoomTypeGrace.ToString());
             if (!string.IsNullOrEmpty(graceData))
             {
                 XElement graceEle = XElement.Parse(graceData);
-                List<int> lstgrace = graceEle.Elements(FusilEnums.MstXmlTags.RoomData.ToString()).Select(x => Convert.ToInt32(x.Attribute(FusilEnums.Attributes.Grace.ToString()).Value)).ToList();
+                List<int> lstgrace = graceEle.Elements(FusilEnums.MstXmlTags.RoomData.ToString()).Select(x => Convert.ToInt32(x.Attribute(PrivoLia.Attributes.Grace.ToString()).Value)).ToList();
                 if (lstgrace != null && lstgrace.Count > 0)
                 {
                     data.Grace = lstgrace[0];
@@ -551,9 +551,9 @@ namespace RalbeFen
             _viewModel._roomAndTransIdList = new Dictionary<long, long>();
             XElement rootXele = new XElement(FusilEnums.MstXmlTags.Mst.ToString(),
                                    new XElement(FusilEnums.MstXmlTags.MstData.ToString(),
-                                       new XAttribute(FusilEnums.Attributes.MenuItemId.ToString(), Convert.ToInt32(FusilEnums.MenuItemId.ConferenceCheckInUC))));
+                                       new XAttribute(PrivoLia.Attributes.MenuItemId.ToString(), Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.ConferenceCheckInUC))));
 
-            string result = dch.GetResultFromDataBase(FusilEnums.SPName.zSP_CommonMst_Ops.ToString(), rootXele, FusilEnums.TransType.zMst_ConHall_CheckInRoomsList.ToString());
+            string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.zSP_CommonMst_Ops.ToString(), rootXele, TalleTor.LandevelEnums.TransType.zMst_ConHall_CheckInRoomsList.ToString());
             // If the query returns nothing, the map stays empty, but the previous _roomsList is
             // kept and re-sorted rather than cleared.
             if (!string.IsNullOrEmpty(result))
@@ -612,7 +612,7 @@ namespace RalbeFen
                     }
                     else
                     {
-                        msh.MessageBox(FusilEnums.MessageType.Stop, "You Can Split The Previous Amount b/w Cash And Card But Cant Change Total Paid Value");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Stop, "You Can Split The Previous Amount b/w Cash And Card But Cant Change Total Paid Value");
                     }
                 }
 
@@ -662,11 +662,11 @@ namespace RalbeFen
                 if (OnSaveRoomCheckoutValidation() == 0)
                 {
                     XElement xEle = GetXElementForSave();
-                    resultString = dch.GetResultFromDataBase(FusilEnums.SPName.zSP_Hall_Sync_Dropdown_Operations.ToString(), xEle, FusilEnums.TransType.ConHallRoomCheckOut.ToString());
+                    resultString = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.zSP_Hall_Sync_Dropdown_Operations.ToString(), xEle, TalleTor.LandevelEnums.TransType.ConHallRoomCheckOut.ToString());
                 }
                 else
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Stop, "Already Room '" + _viewModel._headerData.Room.Name + "' Checkedout Or status changed.\nPlease select another Room.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Stop, "Already Room '" + _viewModel._headerData.Room.Name + "' Checkedout Or status changed.\nPlease select another Room.");
                 }
                 // When the status check fails, resultString stays empty and the parse fails, so
                 // the "check the entered values" message follows the room message as well.
@@ -679,7 +679,7 @@ namespace RalbeFen
                     UpdateRoomStatusTables();
                     isValid = true;
                     _viewModel._summaryData.LastVNo = vsd.GetVoucherSeriesNoWithCharacter(_voucherSeries, voucherNo);
-                    msh.MessageBox(FusilEnums.MessageType.Stop, "Transaction saved successfully with VoucherNo " + _viewModel._summaryData.LastVNo);
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Stop, "Transaction saved successfully with VoucherNo " + _viewModel._summaryData.LastVNo);
                     if (sendSMS)
                         new SMSHelper().SMSProcess(_fmData, _viewModel._headerData, null);
                     vsd.VoucherSeriesDisplay(_viewModel._summaryData.LastVNo, 0);
@@ -688,7 +688,7 @@ namespace RalbeFen
                 }
                 else
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Stop, "Please check the entered values.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Stop, "Please check the entered values.");
                 }
             }
             return isValid;

@@ -26,7 +26,7 @@ namespace RalbeFen
         /// names, so renaming those enum members changes the strings passed.
         /// </summary>
         public ECMStudentMasterReport(FusilMenuItemData fmData)
-            : base(fmData, (int)FusilEnums.MenuItemId.ECMStudentMasterReport, FusilEnums.SPName.spx_Report_Get_StudentMaster.ToString(), FusilEnums.TransType.StudentMasterReport.ToString())
+            : base(fmData, (int)TalleTor.LandevelEnums.MenuItemId.ECMStudentMasterReport, TalleTor.LandevelEnums.SPName.spx_Report_Get_StudentMaster.ToString(), TalleTor.LandevelEnums.TransType.StudentMasterReport.ToString())
         {
         }
     }

@@ -45,7 +45,7 @@ namespace RalbeFen
 
             msh = new MSGHelper();
 
-            masterTypeId = Convert.ToInt32(FusilEnums.MstTypeId.Employee);
+            masterTypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Employee);
 
             _viewModel = new EmployeesMasterViewModel();
             // Only the General tab is bound to the master data, through the BaseData and GroupData
@@ -361,7 +361,7 @@ namespace RalbeFen
                         }
                         else if (!(_viewModel._employeeMasterData.GroupData.Id > 0))
                         {
-                            msh.MessageBox(FusilEnums.MessageType.Information, "Select Group");
+                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Select Group");
                             comboGroup.Focus();
                             return false;
                         }
@@ -371,23 +371,23 @@ namespace RalbeFen
                 {
                     if (string.IsNullOrEmpty(_viewModel._employeeMasterData.BaseData.Name))
                     {
-                        msh.MessageBox(FusilEnums.MessageType.Information, "Name Should not be Empty.");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Name Should not be Empty.");
                         txtName.Focus();
                     }
                     else if (string.IsNullOrEmpty(_viewModel._employeeMasterData.BaseData.Name))
                     {
-                        msh.MessageBox(FusilEnums.MessageType.Information, "Name Should not be Empty.");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Name Should not be Empty.");
                         txtName.Focus();
                     }
                     else
                     {
-                        msh.MessageBox(FusilEnums.MessageType.Information, "Branch Should not be Empty.");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Branch Should not be Empty.");
                     }
                 }
             }
             catch (Exception ex)
             {
-                msh.MessageBox(FusilEnums.MessageType.Error, ex.Message);
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, ex.Message);
             }
             return false;
         }
@@ -424,7 +424,7 @@ namespace RalbeFen
 
         public bool SaveConfiguration()
         {
-            msh.MessageBox(FusilEnums.MessageType.Information, "Work In Progress.");
+            msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Work In Progress.");
             return true;
         }
 
@@ -450,7 +450,7 @@ namespace RalbeFen
                         }
                         else
                         {
-                            msh.MessageBox(FusilEnums.MessageType.Information, "Select Group");
+                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Select Group");
                             comboGroup.Focus();
                             return false;
                         }
@@ -468,14 +468,14 @@ namespace RalbeFen
                 {
                     if (string.IsNullOrEmpty(_viewModel._employeeMasterData.BaseData.Name.Trim()))
                     {
-                        msh.MessageBox(FusilEnums.MessageType.Information, "Name Should not be Empty.");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Name Should not be Empty.");
                         txtName.Focus();
                     }
                 }
             }
             catch (Exception ex)
             {
-                msh.MessageBox(FusilEnums.MessageType.Error, ex.Message);
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, ex.Message);
             }
             return false;
         }
@@ -610,11 +610,11 @@ namespace RalbeFen
 
             if (isMaster)
             {
-                msh.MessageBox(FusilEnums.MessageType.Information, "Master Created Successfully.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Master Created Successfully.");
             }
             else
             {
-                msh.MessageBox(FusilEnums.MessageType.Information, "Group Created Successfully.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Group Created Successfully.");
             }
 
             // Deselects the new item, and ClearAllControls then resets the form for the next
@@ -674,7 +674,7 @@ namespace RalbeFen
                 {
                     // When nothing matches, the old selection is cleared, so no stale item looks
                     // like a result.
-                    msh.MessageBox(FusilEnums.MessageType.Information, "No matching names were found.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "No matching names were found.");
                     if (masterTreeView.SelectedItem != null)
                     {
                         BaseMstTreeViewItem selectedItem = (BaseMstTreeViewItem)masterTreeView.SelectedItem;
@@ -684,7 +684,7 @@ namespace RalbeFen
             }
             else
             {
-                msh.MessageBox(FusilEnums.MessageType.Information, "Enter the Text.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Enter the Text.");
                 if (masterTreeView.SelectedItem != null)
                 {
                     BaseMstTreeViewItem selectedItem = (BaseMstTreeViewItem)masterTreeView.SelectedItem;

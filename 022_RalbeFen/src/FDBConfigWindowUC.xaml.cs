@@ -52,8 +52,8 @@ namespace RalbeFen
             this.dgPOSPayment.ItemsSource = _posPaymentsDataSource;
             this.dgPittyExpenses.ItemsSource = _pittyExpensesDataSource;
 
-            this.CustomerAccountsList = this.lh.GetTop50MastersFromDataBase(new MstTypeGroup().CustomerAccountsGroup, FusilEnums.MasterType.SingleMaster);
-            this.CashAccountsList = this.lh.GetTop50MastersFromDataBase(new MstTypeGroup().CashAccountsGroup, FusilEnums.MasterType.SingleMaster);
+            this.CustomerAccountsList = this.lh.GetTop50MastersFromDataBase(new MstTypeGroup().CustomerAccountsGroup, TalleTor.LandevelEnums.MasterType.SingleMaster);
+            this.CashAccountsList = this.lh.GetTop50MastersFromDataBase(new MstTypeGroup().CashAccountsGroup, TalleTor.LandevelEnums.MasterType.SingleMaster);
 
             this.dgPOSPayment.LoadingRow += dgPOSPayment_LoadingRow;
             this.dgPOSPayment.RowEditEnding += dgPOSPayment_RowEditEnding;
@@ -68,7 +68,7 @@ namespace RalbeFen
         void ApplyConfiguration()
         {
             XElement xele = new XElement("Empty");
-            var data = dch.GetResultFromDataBase(FusilEnums.SPName.sproc_SingleColumnForAll.ToString(), xele, FusilEnums.TransType._FDBCONFIG_ROW0_.ToString());
+            var data = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.sproc_SingleColumnForAll.ToString(), xele, TalleTor.LandevelEnums.TransType._FDBCONFIG_ROW0_.ToString());
 
             // An empty result leaves the single blank starter row in each grid.
             if (!string.IsNullOrEmpty(data))
@@ -403,13 +403,13 @@ namespace RalbeFen
             {
                 FDBConfigWindowData fDBCWD = this.dgPittyExpenses.CurrentCell.Item as FDBConfigWindowData;
 
-                if (this.msh.MessageBox(FusilEnums.MessageType.Show, "Are you sure, want to delete the Row?", "Yes", "No"))
+                if (this.msh.MessageBox(TalleTor.LandevelEnums.MessageType.Show, "Are you sure, want to delete the Row?", "Yes", "No"))
                 {
                     this._pittyExpensesDataSource.Remove(fDBCWD);
                     // The removed row's header would otherwise keep stale numbering, so the
                     // headers are renumbered for the new count.
                     DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(this.dgPittyExpenses, this._pittyExpensesDataSource.Count);
-                    this.msh.MessageBox(FusilEnums.MessageType.Show, "Row deleted successfully.");
+                    this.msh.MessageBox(TalleTor.LandevelEnums.MessageType.Show, "Row deleted successfully.");
 
                 }
 
@@ -456,11 +456,11 @@ namespace RalbeFen
             {
                 FDBConfigWindowData fDBCWD = this.dgPOSPayment.CurrentCell.Item as FDBConfigWindowData;
 
-                if (this.msh.MessageBox(FusilEnums.MessageType.Show, "Are you sure, want to delete the Row?", "Yes", "No"))
+                if (this.msh.MessageBox(TalleTor.LandevelEnums.MessageType.Show, "Are you sure, want to delete the Row?", "Yes", "No"))
                 {
                     this._posPaymentsDataSource.Remove(fDBCWD);
                     DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(this.dgPOSPayment, this._posPaymentsDataSource.Count);
-                    this.msh.MessageBox(FusilEnums.MessageType.Show, "Row deleted successfully.");
+                    this.msh.MessageBox(TalleTor.LandevelEnums.MessageType.Show, "Row deleted successfully.");
 
                 }
 
@@ -488,7 +488,7 @@ namespace RalbeFen
                     // chosen (Id 0). Rows that already have an account pass an empty extra list.
                     if (fDBCWD.CustomerAccount.Id == 0)
                     {
-                        _singleMastersList = this.lh.GetTop50MastersFromDataBase(new MstTypeGroup().CustomerAccountsGroup, FusilEnums.MasterType.SingleMaster);
+                        _singleMastersList = this.lh.GetTop50MastersFromDataBase(new MstTypeGroup().CustomerAccountsGroup, TalleTor.LandevelEnums.MasterType.SingleMaster);
                     }
                     this.ch.GetMastersListInMasterLoadedEventForAllTypes(cbo, fDBCWD.CustomerAccount, this.CustomerAccountsList, _singleMastersList);
                 }
@@ -514,7 +514,7 @@ namespace RalbeFen
                     // Other rows pass an empty list.
                     if (fDBCWD.CashAccount.Id == 0)
                     {
-                        _singleMastersList = this.lh.GetTop50MastersFromDataBase(new MstTypeGroup().CashAccountsGroup, FusilEnums.MasterType.SingleMaster);
+                        _singleMastersList = this.lh.GetTop50MastersFromDataBase(new MstTypeGroup().CashAccountsGroup, TalleTor.LandevelEnums.MasterType.SingleMaster);
                     }
                     this.ch.GetMastersListInMasterLoadedEventForAllTypes(cbo, fDBCWD.CashAccount, this.CashAccountsList, _singleMastersList);
                 }

@@ -36,14 +36,14 @@ namespace RalbeFen
             {
                 if (_viewModel._generatePaySlipData.EmployeeName != null && _viewModel._generatePaySlipData.EmployeeName.Id > 0 && _viewModel._generatePaySlipData.Year != null && _viewModel._generatePaySlipData.Year.Id > 0 && _viewModel._generatePaySlipData.Month != null && _viewModel._generatePaySlipData.Month.Id > 0)
                 {
-                    XElement getDataXele = _viewModel.GetPandingAmountOfSelectedMonth(Convert.ToInt32(FusilEnums.MenuItemId.LOANCUM));
+                    XElement getDataXele = _viewModel.GetPandingAmountOfSelectedMonth(Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.LOANCUM));
                     string result = string.Empty;
                     // Edit mode reads through the filter procedure with the edit trans type so an
                     // existing slip's saved rows are returned instead of fresh pending ones.
                     if (editMode)
-                        result = dch.GetResultFromDataBase(FusilEnums.SPName.Fusil_uspFUIF_GetFilterDataForControls.ToString(), getDataXele, FusilEnums.TransType.LOANCUMEDIT.ToString());
+                        result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Fusil_uspFUIF_GetFilterDataForControls.ToString(), getDataXele, TalleTor.LandevelEnums.TransType.LOANCUMEDIT.ToString());
                     else
-                        result = dch.GetResultFromDataBase(FusilEnums.SPName.Fusil_uspFUIF_GetDataForControls.ToString(), getDataXele, FusilEnums.TransType.LOANCUM.ToString());
+                        result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Fusil_uspFUIF_GetDataForControls.ToString(), getDataXele, TalleTor.LandevelEnums.TransType.LOANCUM.ToString());
                     if (!string.IsNullOrEmpty(result))
                     {
                         XElement dataXele = XElement.Parse(result);
@@ -87,7 +87,7 @@ namespace RalbeFen
             if (xele.Attribute("EmployeeId") == null && xele.Attribute("MonthId") == null && xele.Attribute("Year") == null)
                 xele.Add(new XAttribute("EmployeeId", _viewModel._generatePaySlipData.EmployeeName.Id), new XAttribute("MonthId", _viewModel._generatePaySlipData.Month.Id), new XAttribute("Year", _viewModel._generatePaySlipData.Year.Id));
 
-            string result = dch.GetResultFromDataBase(FusilEnums.SPName.Fusil_PAR_GetPendingDataOnLoans.ToString(), xele, FusilEnums.TransType.LOANSDATAFORSALARYPROCESS.ToString());
+            string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Fusil_PAR_GetPendingDataOnLoans.ToString(), xele, TalleTor.LandevelEnums.TransType.LOANSDATAFORSALARYPROCESS.ToString());
 
             if (!string.IsNullOrEmpty(result))
             {
@@ -128,7 +128,7 @@ namespace RalbeFen
             if (xele.Attribute("EmployeeId") == null && xele.Attribute("MonthId") == null && xele.Attribute("Year") == null)
                 xele.Add(new XAttribute("EmployeeId", _viewModel._generatePaySlipData.EmployeeName.Id), new XAttribute("MonthId", _viewModel._generatePaySlipData.Month.Id), new XAttribute("Year", _viewModel._generatePaySlipData.Year.Id));
 
-            string result = dch.GetResultFromDataBase(FusilEnums.SPName.Fusil_PAR_GetPendingDataOnLoans.ToString(), xele, FusilEnums.TransType.LOANSDATAFORSALARYPROCESS.ToString());
+            string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Fusil_PAR_GetPendingDataOnLoans.ToString(), xele, TalleTor.LandevelEnums.TransType.LOANSDATAFORSALARYPROCESS.ToString());
 
             if (!string.IsNullOrEmpty(result))
             {
@@ -214,12 +214,12 @@ namespace RalbeFen
             {
                 var getDataXEle = new XElement("EmployeeInfo",
                        new XAttribute("Date", _viewModel._generatePaySlipData.Date.ToString("yyyy-MM-dd")),
-                       new XAttribute("MenuItemId", Convert.ToInt32(FusilEnums.MstTypeId.EMPLOYEE)),
+                       new XAttribute("MenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.EMPLOYEE)),
                        new XAttribute("Month", _viewModel._generatePaySlipData.Month.Id),
                        new XAttribute("EmployeeId", _viewModel._generatePaySlipData.EmployeeName.Id),
                        new XAttribute("PayDate", GetPaySlipGenerateDate().ToString("yyyy-MM-dd")));
 
-                string result = new DataConnHelper().GetResultFromDataBase(FusilEnums.SPName.Fusil_uspFUIF_GetDataForControls.ToString(), getDataXEle, FusilEnums.TransType.BASICDETAILSFROMEMPLOYEE.ToString());
+                string result = new DataConnHelper().GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Fusil_uspFUIF_GetDataForControls.ToString(), getDataXEle, TalleTor.LandevelEnums.TransType.BASICDETAILSFROMEMPLOYEE.ToString());
                 if (!string.IsNullOrEmpty(result))
                 {
                     XElement dataXEle = XElement.Parse(result);
@@ -309,12 +309,12 @@ namespace RalbeFen
                 {
 
                     var getDataXEle = new XElement("EmployeeInfo",
-                           new XAttribute("MenuItemId", Convert.ToInt32(FusilEnums.MenuItemId.EXCEPTIONSALARYCALCULATION)),
+                           new XAttribute("MenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.EXCEPTIONSALARYCALCULATION)),
                            new XAttribute("EmployeeId", _viewModel._generatePaySlipData.EmployeeName.Id),
                            new XAttribute("Year", _viewModel._generatePaySlipData.Date.Year),
                            new XAttribute("MonthId", _viewModel._generatePaySlipData.Month.Id));
 
-                    string result = new DataConnHelper().GetResultFromDataBase(FusilEnums.SPName.Fusil_PAR_GetDataOnOverTimeSalaryCalculation.ToString(), getDataXEle, FusilEnums.TransType.WORKINGDAYSFROMUPLOADDAYSATTENDANCE.ToString());
+                    string result = new DataConnHelper().GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Fusil_PAR_GetDataOnOverTimeSalaryCalculation.ToString(), getDataXEle, TalleTor.LandevelEnums.TransType.WORKINGDAYSFROMUPLOADDAYSATTENDANCE.ToString());
                     if (!string.IsNullOrEmpty(result))
                     {
                     
@@ -326,7 +326,7 @@ namespace RalbeFen
                     // The same request element is sent twice with a different trans type: first
                     // for working days, then for NADays. Each value is kept only when its result
                     // is non-empty.
-                    string result1 = new DataConnHelper().GetResultFromDataBase(FusilEnums.SPName.Fusil_PAR_GetDataOnOverTimeSalaryCalculation.ToString(), getDataXEle, FusilEnums.TransType.NODAYSFROMUPLOADDAYSATTENDANCE.ToString());
+                    string result1 = new DataConnHelper().GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Fusil_PAR_GetDataOnOverTimeSalaryCalculation.ToString(), getDataXEle, TalleTor.LandevelEnums.TransType.NODAYSFROMUPLOADDAYSATTENDANCE.ToString());
                     if (!string.IsNullOrEmpty(result1))
                     {
 
@@ -472,8 +472,8 @@ namespace RalbeFen
         private List<CommonMstData> GetPayStructureList()
         {
             List<CommonMstData> _PayStructure = new List<CommonMstData>();
-            XElement xEle = new XElement("Mst", new XElement("MstData", new XAttribute("TypeId", Convert.ToInt32(FusilEnums.MstTypeId.PAYSTRUCTURE))));
-            string result = new DataConnHelper().GetResultFromDataBase(FusilEnums.SPName.Fusil_uspFUIF_GetDataFromMstTable.ToString(), xEle, FusilEnums.TransType.FILTERDATAFROMMST.ToString());
+            XElement xEle = new XElement("Mst", new XElement("MstData", new XAttribute("TypeId", Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.PAYSTRUCTURE))));
+            string result = new DataConnHelper().GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Fusil_uspFUIF_GetDataFromMstTable.ToString(), xEle, TalleTor.LandevelEnums.TransType.FILTERDATAFROMMST.ToString());
             if (!string.IsNullOrEmpty(result))
             {
                 XElement xMstEle = XElement.Parse(result);

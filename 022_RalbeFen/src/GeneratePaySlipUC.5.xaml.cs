@@ -43,21 +43,21 @@ namespace RalbeFen
                         if (payXEle.Attribute("BasisId").Value.Equals("1"))
                         {
                             //This is for Basic Pay Components Formula
-                            if (payXEle.Attribute("IsBasicPay") != null && payXEle.Attribute("IsBasicPay").Value.Equals(Convert.ToInt32(FusilEnums.ComponentsType.Professional_Pursuit).ToString()))
+                            if (payXEle.Attribute("IsBasicPay") != null && payXEle.Attribute("IsBasicPay").Value.Equals(Convert.ToInt32(PrivoLia.ComponentsType.Professional_Pursuit).ToString()))
                             {
                                 // Professional pursuit lines are added with no amount set here, so
                                 // the entitlement and amount stay at whatever the constructor
                                 // gives them.
                                 PayStructureComponentsData data = new PayStructureComponentsData(_viewModel);
                                 data.DeductionPayComponent = lh.GetCommonMstDataByGivenList(payXEle.Attribute("PayComponentId").Value, _viewModel.PayComponentList);
-                                data.IsBasicPay = Convert.ToInt32(FusilEnums.ComponentsType.Professional_Pursuit);
+                                data.IsBasicPay = Convert.ToInt32(PrivoLia.ComponentsType.Professional_Pursuit);
                                 _viewModel._generatePaySilpDeductionsDataSource.Add(data);
                             }
-                            else if (payXEle.Attribute("IsBasicPay") != null && payXEle.Attribute("IsBasicPay").Value.Equals(Convert.ToInt32(FusilEnums.ComponentsType.EmployeeIT).ToString()))
+                            else if (payXEle.Attribute("IsBasicPay") != null && payXEle.Attribute("IsBasicPay").Value.Equals(Convert.ToInt32(PrivoLia.ComponentsType.EmployeeIT).ToString()))
                             {
                                 PayStructureComponentsData data = new PayStructureComponentsData(_viewModel);
                                 data.DeductionPayComponent = lh.GetCommonMstDataByGivenList(payXEle.Attribute("PayComponentId").Value, _viewModel.PayComponentList);
-                                data.IsBasicPay = Convert.ToInt32(FusilEnums.ComponentsType.EmployeeIT);
+                                data.IsBasicPay = Convert.ToInt32(PrivoLia.ComponentsType.EmployeeIT);
                                 // The income-tax line takes TDSAmount as both entitlement and
                                 // amount, so TDSAmount must already be computed before this method
                                 // runs.
@@ -185,7 +185,7 @@ namespace RalbeFen
                                 // When the employee needs no PF, the PF line is kept with a zero
                                 // amount, and only if the range matched. DeductionEntitlement is
                                 // left unset.
-                                if (payXEle.Attribute("IsBasicPay").Value.Equals(Convert.ToInt32(FusilEnums.ComponentsType.Provident_Fund).ToString()) && _viewModel._generatePaySlipData.NoneedPF)
+                                if (payXEle.Attribute("IsBasicPay").Value.Equals(Convert.ToInt32(PrivoLia.ComponentsType.Provident_Fund).ToString()) && _viewModel._generatePaySlipData.NoneedPF)
                                 {
                                     //PF
                                     if (boolBasisRel)
@@ -198,7 +198,7 @@ namespace RalbeFen
                                         _viewModel._generatePaySilpDeductionsDataSource.Add(data);
                                     }
                                 }
-                                else if (payXEle.Attribute("IsBasicPay").Value.Equals(Convert.ToInt32(FusilEnums.ComponentsType.Employee_State_Insurance).ToString()) && _viewModel._generatePaySlipData.NoneedESI)
+                                else if (payXEle.Attribute("IsBasicPay").Value.Equals(Convert.ToInt32(PrivoLia.ComponentsType.Employee_State_Insurance).ToString()) && _viewModel._generatePaySlipData.NoneedESI)
                                 {
                                     //ESI
                                     PayStructureComponentsData data = new PayStructureComponentsData(_viewModel);
@@ -327,11 +327,11 @@ namespace RalbeFen
                         {
                             // For employer lines, only the income-tax component is special-cased.
                             // Professional pursuit falls through to the fixed-amount branch.
-                            if (payXEle.Attribute("IsBasicPay") != null && payXEle.Attribute("IsBasicPay").Value.Equals(Convert.ToInt32(FusilEnums.ComponentsType.EmployeeIT).ToString()))
+                            if (payXEle.Attribute("IsBasicPay") != null && payXEle.Attribute("IsBasicPay").Value.Equals(Convert.ToInt32(PrivoLia.ComponentsType.EmployeeIT).ToString()))
                             {
                                 PayStructureComponentsData data = new PayStructureComponentsData(_viewModel);
                                 data.EmplrPayComponent = lh.GetCommonMstDataByGivenList(payXEle.Attribute("PayComponentId").Value, _viewModel.PayComponentList);
-                                data.IsBasicPay = Convert.ToInt32(FusilEnums.ComponentsType.EmployeeIT);
+                                data.IsBasicPay = Convert.ToInt32(PrivoLia.ComponentsType.EmployeeIT);
                                 data.EmplrEntitlement = _viewModel._generatePaySlipData.TDSAmount;
                                 data.EmplrEarnings = _viewModel._generatePaySlipData.TDSAmount;
                                 _viewModel._emplrPayStructureComponentsDataSource.Add(data);
@@ -436,7 +436,7 @@ namespace RalbeFen
                                 }
                                 // With no PF needed, a zero employer PF row is added only when the
                                 // range matched.
-                                if (payXEle.Attribute("IsBasicPay").Value.Equals(Convert.ToInt32(FusilEnums.ComponentsType.Provident_Fund).ToString()) && _viewModel._generatePaySlipData.NoneedPF)
+                                if (payXEle.Attribute("IsBasicPay").Value.Equals(Convert.ToInt32(PrivoLia.ComponentsType.Provident_Fund).ToString()) && _viewModel._generatePaySlipData.NoneedPF)
                                 {
                                     //PF
                                     if (boolBasisRel)
@@ -447,7 +447,7 @@ namespace RalbeFen
                                         _viewModel._emplrPayStructureComponentsDataSource.Add(data);
                                     }
                                 }
-                                else if (payXEle.Attribute("IsBasicPay").Value.Equals(Convert.ToInt32(FusilEnums.ComponentsType.Employee_State_Insurance).ToString()) && _viewModel._generatePaySlipData.NoneedESI)
+                                else if (payXEle.Attribute("IsBasicPay").Value.Equals(Convert.ToInt32(PrivoLia.ComponentsType.Employee_State_Insurance).ToString()) && _viewModel._generatePaySlipData.NoneedESI)
                                 {
                                     // With no ESI needed, a zero employer ESI row is always added,
                                     // with no range check.

@@ -151,48 +151,48 @@ namespace RalbeFen
             XElement filterXElement = new XElement("Mst",
                 new XElement("MstData",
                     new XAttribute("TypeId",
-                    Convert.ToInt32(FusilEnums.MstTypeId.AcademicYear))),
+                    Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.AcademicYear))),
                 new XElement("MstData",
                     new XAttribute("TypeId",
-                    Convert.ToInt32(FusilEnums.MstTypeId.Genders))),
+                    Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Genders))),
                 new XElement("MstData",
                     new XAttribute("TypeId",
-                    Convert.ToInt32(FusilEnums.MstTypeId.StudentSections))),
+                    Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.StudentSections))),
                 new XElement("MstData",
                     new XAttribute("TypeId",
-                    Convert.ToInt32(FusilEnums.MstTypeId.Exams))),
+                    Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Exams))),
                 new XElement("MstData",
                     new XAttribute("TypeId",
-                    Convert.ToInt32(FusilEnums.MstTypeId.Students))),
+                    Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Students))),
                 new XElement("MstData",
                     new XAttribute("TypeId",
-                    Convert.ToInt32(FusilEnums.MstTypeId.ExamTypes))),
+                    Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.ExamTypes))),
                 new XElement("MstData",
                     new XAttribute("TypeId",
-                    Convert.ToInt32(FusilEnums.MstTypeId.Subjects))),
+                    Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Subjects))),
                 new XElement("MstData",
                     new XAttribute("TypeId",
-                    Convert.ToInt32(FusilEnums.MstTypeId.Teachers))),
+                    Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Teachers))),
                 new XElement("MstData",
                     new XAttribute("TypeId",
-                    Convert.ToInt32(FusilEnums.MstTypeId.MarksGrade))),
+                    Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.MarksGrade))),
                 new XElement("MstData",
                     new XAttribute("TypeId",
-                    Convert.ToInt32(FusilEnums.MstTypeId.StudentClass)))
+                    Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.StudentClass)))
                     );
 
             // Lists split out here but not bound, such as Students and Grades, are kept for
             // lookups by id.
             mstList = ch.GetMastersListUsingDifferntMasterTypeIds(filterXElement);
-            _viewModel.AcademicYearList = mstList.Where(x => x.TypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.AcademicYear))).ToList();
-            _viewModel.SectionList = mstList.Where(x => x.TypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.StudentSections))).ToList();
-            _viewModel.ClassList = mstList.Where(x => x.TypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.StudentClass))).ToList();
-            _viewModel.TeachersList = mstList.Where(x => x.TypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.Teachers))).ToList();
-            _viewModel.StudentList = mstList.Where(x => x.TypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.Students))).ToList();
-            _viewModel.ExamTypesList = mstList.Where(x => x.TypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.ExamTypes))).ToList();
-            _viewModel.ExamsList = mstList.Where(x => x.TypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.Exams))).ToList();
-            _viewModel.GradeList = mstList.Where(x => x.TypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.MarksGrade))).ToList();
-            _viewModel.SubjectsList = mstList.Where(x => x.TypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.Subjects))).ToList();
+            _viewModel.AcademicYearList = mstList.Where(x => x.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.AcademicYear))).ToList();
+            _viewModel.SectionList = mstList.Where(x => x.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.StudentSections))).ToList();
+            _viewModel.ClassList = mstList.Where(x => x.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.StudentClass))).ToList();
+            _viewModel.TeachersList = mstList.Where(x => x.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Teachers))).ToList();
+            _viewModel.StudentList = mstList.Where(x => x.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Students))).ToList();
+            _viewModel.ExamTypesList = mstList.Where(x => x.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.ExamTypes))).ToList();
+            _viewModel.ExamsList = mstList.Where(x => x.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Exams))).ToList();
+            _viewModel.GradeList = mstList.Where(x => x.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.MarksGrade))).ToList();
+            _viewModel.SubjectsList = mstList.Where(x => x.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Subjects))).ToList();
 
             _viewModel.BranchList = ch.GetBranchesListBranchWise(); 
            
@@ -236,15 +236,15 @@ namespace RalbeFen
         private void SettingMstTypeIdsToCustomLabelsForConfiguration()
         {
             lblBranch.TypeId = 7;
-            lblAcademicYear.TypeId = Convert.ToInt32(FusilEnums.MstTypeId.AcademicYear);
-            lblClass.TypeId = Convert.ToInt32(FusilEnums.MstTypeId.StudentClass);
-            lblSection.TypeId = Convert.ToInt32(FusilEnums.MstTypeId.StudentSections);
-            lblSubject.TypeId = Convert.ToInt32(FusilEnums.MstTypeId.Subjects);
-            lblTeacher.TypeId = Convert.ToInt32(FusilEnums.MstTypeId.Teachers);
-            lblExam.TypeId = Convert.ToInt32(FusilEnums.MstTypeId.Exams);
-            lblExamType.TypeId = Convert.ToInt32(FusilEnums.MstTypeId.ExamTypes);
-            lblExecutive.TypeId = Convert.ToInt32(FusilEnums.MstTypeId.Executives);
-            lblVoucherType.TypeId = Convert.ToInt32(FusilEnums.MstTypeId.VoucherTypes);
+            lblAcademicYear.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.AcademicYear);
+            lblClass.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.StudentClass);
+            lblSection.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.StudentSections);
+            lblSubject.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Subjects);
+            lblTeacher.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Teachers);
+            lblExam.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Exams);
+            lblExamType.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.ExamTypes);
+            lblExecutive.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Executives);
+            lblVoucherType.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.VoucherTypes);
         }
 
         /// <summary>
@@ -258,7 +258,7 @@ namespace RalbeFen
                     new XAttribute("MenuItemId", _fmData.MenuItemId),
                     new XAttribute("UserRoleId", LoginUserSession._userRoleId)));
 
-            string result = dch.GetResultFromDataBase(FusilEnums.SPName.TransactionConfigurationsSelect.ToString(), filterXEle, FusilEnums.TransType.TransactionConfigurationAccordingToUserRoleId.ToString());
+            string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.TransactionConfigurationsSelect.ToString(), filterXEle, TalleTor.LandevelEnums.TransType.TransactionConfigurationAccordingToUserRoleId.ToString());
 
             if (!string.IsNullOrEmpty(result))
             {
@@ -392,7 +392,7 @@ namespace RalbeFen
 
         public int GenerateStatementOfTransaction()
         {
-            ch.GenerateStatementOfRequiredTransaction(FusilEnums.MenuItemId.EducationManagementSA, _fmData);
+            ch.GenerateStatementOfRequiredTransaction(TalleTor.LandevelEnums.MenuItemId.EducationManagementSA, _fmData);
 
             return 1;
         }
@@ -516,7 +516,7 @@ namespace RalbeFen
                     {
                         vsd.VoucherSeriesDisplay(_viewModel._headerData.LastVNo, 0);
 
-                        msh.MessageBox(FusilEnums.MessageType.OKOnly, "Transactions saved successfully.");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.OKOnly, "Transactions saved successfully.");
                     }
                 }
             }
@@ -540,7 +540,7 @@ namespace RalbeFen
                 // subject for any listed student. Any other value lets the save go ahead.
                 if (marksExist == 0)
                 {
-                    msh.MessageBox(FusilEnums.MessageType.OKOnly, "Some Subjects Marks Already Exists.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.OKOnly, "Some Subjects Marks Already Exists.");
                 }
                 else
                 {
@@ -550,8 +550,8 @@ namespace RalbeFen
 
                     XElement filterXEle = GetXElementForSave();
 
-                    string result = dch.GetResultFromDataBase(FusilEnums.SPName.TransactionsSave.ToString(),
-                        filterXEle, FusilEnums.TransType.Save.ToString());
+                    string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.TransactionsSave.ToString(),
+                        filterXEle, TalleTor.LandevelEnums.TransType.Save.ToString());
 
                     // The save procedure returns the new voucher number as text. Text that is not
                     // a number, or a number of 0 or less, is treated as a failed save.
@@ -561,7 +561,7 @@ namespace RalbeFen
                     {
                         _viewModel._headerData.LastVNo = vsd.GetVoucherSeriesNoWithCharacter(_voucherSeries, voucherNo);
 
-                        msh.MessageBox(FusilEnums.MessageType.OKOnly, "Transaction saved successfully with VoucherNo " + _viewModel._headerData.LastVNo);
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.OKOnly, "Transaction saved successfully with VoucherNo " + _viewModel._headerData.LastVNo);
 
                         vsd.VoucherSeriesDisplay(_viewModel._headerData.LastVNo, 0);
 
@@ -573,7 +573,7 @@ namespace RalbeFen
                     }
                     else
                     {
-                        msh.MessageBox(FusilEnums.MessageType.AlertWithOk, "Please check the entered values.");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.AlertWithOk, "Please check the entered values.");
                     }
                 }
             }
@@ -598,7 +598,7 @@ namespace RalbeFen
 
             XElement filterXElement = CheckExistenceDataXEle();
 
-            string existance = dch.GetResultFromDataBase(FusilEnums.SPName.MarksEntrySubjectWiseSelect.ToString(), filterXElement, FusilEnums.TransType.MarksExistance.ToString());
+            string existance = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.MarksEntrySubjectWiseSelect.ToString(), filterXElement, TalleTor.LandevelEnums.TransType.MarksExistance.ToString());
 
             result = Convert.ToInt32(existance);
 
@@ -650,7 +650,7 @@ namespace RalbeFen
                 return ImportBodyValidation() ? true : false;
             }
 
-            msh.MessageBox(FusilEnums.MessageType.OKOnly,headerMessage);
+            msh.MessageBox(TalleTor.LandevelEnums.MessageType.OKOnly,headerMessage);
 
             return false;
         }
@@ -676,14 +676,14 @@ namespace RalbeFen
                         }
                         else
                         {
-                            msh.MessageBox(FusilEnums.MessageType.OKOnly, "Please enter required fields in body.");
+                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.OKOnly, "Please enter required fields in body.");
 
                             return false;
                         }
                     }
                     else
                     {
-                        msh.MessageBox(FusilEnums.MessageType.OKOnly, "Please enter required fields in body.");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.OKOnly, "Please enter required fields in body.");
 
                         return false;
                     }
@@ -691,7 +691,7 @@ namespace RalbeFen
             }
             else
             {
-                msh.MessageBox(FusilEnums.MessageType.OKOnly, "Please enter at least one row in body.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.OKOnly, "Please enter at least one row in body.");
 
                 return false;
             }
@@ -795,8 +795,8 @@ namespace RalbeFen
 
             XElement filterXEle = GetXElementForSave(filterList);
 
-            string result = dch.GetResultFromDataBase(FusilEnums.SPName.TransactionsSave.ToString(),
-                filterXEle, FusilEnums.TransType.Save.ToString());
+            string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.TransactionsSave.ToString(),
+                filterXEle, TalleTor.LandevelEnums.TransType.Save.ToString());
 
             success = int.TryParse(result, out voucherNo);
 
@@ -810,7 +810,7 @@ namespace RalbeFen
             }
             else
             {
-                msh.MessageBox(FusilEnums.MessageType.AlertWithOk, "Please check the entered values.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.AlertWithOk, "Please check the entered values.");
             }
 
             return success;
@@ -862,8 +862,8 @@ namespace RalbeFen
             {
                 XElement filterXEle = GetXElementForSave();
 
-                string result = dch.GetResultFromDataBase(FusilEnums.SPName.TransactionsSave.ToString(),
-                    filterXEle, FusilEnums.TransType.Update.ToString());
+                string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.TransactionsSave.ToString(),
+                    filterXEle, TalleTor.LandevelEnums.TransType.Update.ToString());
 
                 if (string.IsNullOrEmpty(result))
                 {
@@ -884,7 +884,7 @@ namespace RalbeFen
 
                     string editedVoucherSeriesNo = vsd.GetVoucherSeriesNoWithCharacter(_voucherSeries, editedVoucherNo);
 
-                    msh.MessageBox(FusilEnums.MessageType.OKOnly, "Transaction '" + editedVoucherSeriesNo + "' updated successfully.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.OKOnly, "Transaction '" + editedVoucherSeriesNo + "' updated successfully.");
                 }
             }
 
@@ -931,8 +931,8 @@ namespace RalbeFen
                            new XAttribute("VS", voucherSeries_Edit),
                            new XAttribute("VN", voucherNo_Edit)));
 
-                string result = dch.GetResultFromDataBase(FusilEnums.SPName.TransactionsSave.ToString(),
-                    filterXEle, FusilEnums.TransType.GetTransForEdit.ToString());
+                string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.TransactionsSave.ToString(),
+                    filterXEle, TalleTor.LandevelEnums.TransType.GetTransForEdit.ToString());
 
                 if (!string.IsNullOrEmpty(result))
                 {
@@ -968,7 +968,7 @@ namespace RalbeFen
                 {
                     // An empty result means no voucher matches. The dialog reopens through
                     // EditTransaction, and this recursion ends when the user cancels.
-                    msh.MessageBox(FusilEnums.MessageType.OKOnly, "Please enter valid Voucher No.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.OKOnly, "Please enter valid Voucher No.");
 
                     editMode = false;
 
@@ -977,7 +977,7 @@ namespace RalbeFen
             }
             catch (Exception ex)
             {
-                msh.MessageBox(FusilEnums.MessageType.AlertWithOk, ex.Message);
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.AlertWithOk, ex.Message);
             }
         }
 
@@ -1100,8 +1100,8 @@ namespace RalbeFen
                            new XAttribute("VS", voucherSeries_Reprint),
                            new XAttribute("VN", voucherNo_Reprint)));
 
-                string result = dch.GetResultFromDataBase(FusilEnums.SPName.TransactionsSave.ToString(),
-                    filterXEle, FusilEnums.TransType.GetTransForEdit.ToString());
+                string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.TransactionsSave.ToString(),
+                    filterXEle, TalleTor.LandevelEnums.TransType.GetTransForEdit.ToString());
 
                 if (!string.IsNullOrEmpty(result))
                 {
@@ -1127,14 +1127,14 @@ namespace RalbeFen
                 }
                 else
                 {
-                    msh.MessageBox(FusilEnums.MessageType.OKOnly, "Please enter valid Voucher No.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.OKOnly, "Please enter valid Voucher No.");
 
                     ReprintTransaction();
                 }
             }
             catch (Exception ex)
             {
-                msh.MessageBox(FusilEnums.MessageType.AlertWithOk, ex.Message);
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.AlertWithOk, ex.Message);
             }
 
             return false;
@@ -1170,13 +1170,13 @@ namespace RalbeFen
                         {
                             const string voucherMessageCaption = "All Marks Obtained Should not be Empty.";
 
-                            msh.MessageBox(FusilEnums.MessageType.OKOnly, voucherMessageCaption);
+                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.OKOnly, voucherMessageCaption);
                         }
                     }
                     else
                     {
                         const string voucherMessageCaption = "Body Should not be Empty.";
-                        msh.MessageBox(FusilEnums.MessageType.OKOnly, voucherMessageCaption);
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.OKOnly, voucherMessageCaption);
                     }
 
                 }
@@ -1243,7 +1243,7 @@ namespace RalbeFen
             {
                 if (netw.VoucherNo > 0 && !string.IsNullOrEmpty(netw.VoucherSeries))
                 {
-                    int deleteResult = ch.TransactionsDeletionProcess(_fmData, netw.VoucherSeries, netw.VoucherNo, FusilEnums.SPName.TransactionsSave.ToString());
+                    int deleteResult = ch.TransactionsDeletionProcess(_fmData, netw.VoucherSeries, netw.VoucherNo, TalleTor.LandevelEnums.SPName.TransactionsSave.ToString());
                     
                     if (deleteResult == 3)
                     {
@@ -1393,7 +1393,7 @@ namespace RalbeFen
             }
             catch (Exception ex)
             {
-                msh.MessageBox(FusilEnums.MessageType.AlertWithOk, ex.Message);
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.AlertWithOk, ex.Message);
             }
         }
 
@@ -1411,7 +1411,7 @@ namespace RalbeFen
             object[] inputValues = { new EducationManagementViewModel(_fmData.MenuItemId) };
 
             List<object> valuesFromEXcel = ih.GetDataFromExcelBranchWise(fileName, range,
-                    dgBody, new EducationManagementBodyData(_viewModel), inputValues, sheetName, _viewModel._headerData.Branch.BaseData, new MstTypeGroup().PartiesGroupWithCashBankODAccounts, Convert.ToInt32(FusilEnums.MstTypeId.ChartOfAccounts));
+                    dgBody, new EducationManagementBodyData(_viewModel), inputValues, sheetName, _viewModel._headerData.Branch.BaseData, new MstTypeGroup().PartiesGroupWithCashBankODAccounts, Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.ChartOfAccounts));
             importList = valuesFromEXcel.Cast<EducationManagementBodyData>().ToList();
 
             if (importList != null && importList.Count > 0)
@@ -1447,8 +1447,8 @@ namespace RalbeFen
                             new XAttribute("ExamId", item.Exam.Id),
                             new XAttribute("SectionId", item.Section.Id)));
 
-                    string resultMinMaxMarksXEle = dch.GetResultFromDataBase(FusilEnums.SPName.TransactionsSave.ToString(),
-                            filterXElement, FusilEnums.TransType.MaxMarks.ToString());
+                    string resultMinMaxMarksXEle = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.TransactionsSave.ToString(),
+                            filterXElement, TalleTor.LandevelEnums.TransType.MaxMarks.ToString());
 
                     if (!string.IsNullOrEmpty(resultMinMaxMarksXEle))
                     {
@@ -1491,8 +1491,8 @@ namespace RalbeFen
                         new XAttribute("ExamId", _viewModel._headerData.Exam.Id),
                         new XAttribute("SectionId", _viewModel._headerData.Section.Id)));
 
-                string resultStudentXEle = dch.GetResultFromDataBase(FusilEnums.SPName.TransactionsSave.ToString(),
-                        filterXElement, FusilEnums.TransType.GetStudent.ToString());
+                string resultStudentXEle = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.TransactionsSave.ToString(),
+                        filterXElement, TalleTor.LandevelEnums.TransType.GetStudent.ToString());
 
                 // The procedure returns nothing when no students remain to enter, which is why an
                 // empty result is reported as marks already posted.
@@ -1525,11 +1525,11 @@ namespace RalbeFen
                 }
                 else
                 {
-                    msh.MessageBox(FusilEnums.MessageType.OKOnly, "Marks Already Posted.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.OKOnly, "Marks Already Posted.");
                 }
 
-                string resultMinMaxMarksXEle = dch.GetResultFromDataBase(FusilEnums.SPName.TransactionsSave.ToString(),
-                        filterXElement, FusilEnums.TransType.MaxMarks.ToString());
+                string resultMinMaxMarksXEle = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.TransactionsSave.ToString(),
+                        filterXElement, TalleTor.LandevelEnums.TransType.MaxMarks.ToString());
 
                 if (!string.IsNullOrEmpty(resultMinMaxMarksXEle))
                 {
@@ -1553,7 +1553,7 @@ namespace RalbeFen
             }
             else
             {
-                msh.MessageBox(FusilEnums.MessageType.OKOnly, "Please Enter Required Fields");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.OKOnly, "Please Enter Required Fields");
             }
         }
 
@@ -1584,8 +1584,8 @@ namespace RalbeFen
                     new XAttribute("ExamTypeId", _viewModel._headerData.ExamType.Id),
                     new XAttribute("ExamId", _viewModel._headerData.Exam.Id)));
 
-            string examDateOfSelectedSubject = dch.GetResultFromDataBase(FusilEnums.SPName.TransactionsSave.ToString(),
-                   filterXElement, FusilEnums.TransType.ExamDateOfSelecedPeriod.ToString());
+            string examDateOfSelectedSubject = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.TransactionsSave.ToString(),
+                   filterXElement, TalleTor.LandevelEnums.TransType.ExamDateOfSelecedPeriod.ToString());
 
             if (!string.IsNullOrEmpty(examDateOfSelectedSubject))
             {
@@ -1601,8 +1601,8 @@ namespace RalbeFen
 
         private void GetAlreadyMarksEnteredStudents(XElement filterXElement)
         {
-            string resultStudentXEle = dch.GetResultFromDataBase(FusilEnums.SPName.TransactionsSave.ToString(),
-                   filterXElement, FusilEnums.TransType.ExistingStudents.ToString());
+            string resultStudentXEle = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.TransactionsSave.ToString(),
+                   filterXElement, TalleTor.LandevelEnums.TransType.ExistingStudents.ToString());
 
             if (!string.IsNullOrEmpty(resultStudentXEle))
             {
@@ -1616,8 +1616,8 @@ namespace RalbeFen
                     _viewModel._subwiseExistingDataSource.Add(data);
                 }
             }
-            string resultExistingmarksXEle = dch.GetResultFromDataBase(FusilEnums.SPName.TransactionsSave.ToString(),
-                   filterXElement, FusilEnums.TransType.ExistingMarks.ToString());
+            string resultExistingmarksXEle = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.TransactionsSave.ToString(),
+                   filterXElement, TalleTor.LandevelEnums.TransType.ExistingMarks.ToString());
             if (!string.IsNullOrEmpty(resultExistingmarksXEle))
             {
                 XElement resultExistingMarksEX = XElement.Parse(resultExistingmarksXEle);
@@ -1661,8 +1661,8 @@ namespace RalbeFen
                     new XElement("MstData",
                         new XAttribute("MstId", _viewModel._headerData.Exam.Id)));
 
-                string resultExam = dch.GetResultFromDataBase(FusilEnums.SPName.TransactionsSave.ToString(),
-                       filterEX, FusilEnums.TransType.ExamSelectionChanged.ToString());
+                string resultExam = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.TransactionsSave.ToString(),
+                       filterEX, TalleTor.LandevelEnums.TransType.ExamSelectionChanged.ToString());
 
                 if (!string.IsNullOrEmpty(resultExam))
                 {
@@ -1681,7 +1681,7 @@ namespace RalbeFen
                             catch (Exception ex)
                             {
 
-                                msh.MessageBox(FusilEnums.MessageType.AlertWithOk, ex.Message);
+                                msh.MessageBox(TalleTor.LandevelEnums.MessageType.AlertWithOk, ex.Message);
                             }
 
                         }
@@ -1762,8 +1762,8 @@ namespace RalbeFen
                     new XAttribute("AcademicYearId", _viewModel._headerData.AcademicYear.Id),
                     new XAttribute("ClassId", _viewModel._headerData.Class.Id)));
 
-            string resultSubjects = dch.GetResultFromDataBase(FusilEnums.SPName.StudentManagementSelect.ToString(),
-                   filterXElement, FusilEnums.TransType.Subjects.ToString());
+            string resultSubjects = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.StudentManagementSelect.ToString(),
+                   filterXElement, TalleTor.LandevelEnums.TransType.Subjects.ToString());
 
             if (!string.IsNullOrEmpty(resultSubjects))
             {
@@ -1787,8 +1787,8 @@ namespace RalbeFen
                     new XAttribute("AcademicYearId", _viewModel._headerData.AcademicYear.Id),
                     new XAttribute("ClassId", _viewModel._headerData.Class.Id)));
 
-            string resultExams = dch.GetResultFromDataBase(FusilEnums.SPName.StudentManagementSelect.ToString(),
-                   filterXElement, FusilEnums.TransType.ExmasOfClassAndAcademicYear.ToString());
+            string resultExams = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.StudentManagementSelect.ToString(),
+                   filterXElement, TalleTor.LandevelEnums.TransType.ExmasOfClassAndAcademicYear.ToString());
 
             if (!string.IsNullOrEmpty(resultExams))
             {
@@ -1955,13 +1955,13 @@ namespace RalbeFen
             {
                 EducationManagementBodyData selCurrentRowData = dgBody.CurrentCell.Item as EducationManagementBodyData;
 
-                if (msh.MessageBox(FusilEnums.MessageType.OKOnly, "Are you sure, want to delete the Row?", "Yes", "No"))
+                if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.OKOnly, "Are you sure, want to delete the Row?", "Yes", "No"))
                 {
                     _viewModel._bodyDataSource.Remove(selCurrentRowData);
 
                     DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._bodyDataSource.Count);
 
-                    msh.MessageBox(FusilEnums.MessageType.OKOnly, "Row deleted successfully.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.OKOnly, "Row deleted successfully.");
                 }
             }
 
@@ -2179,8 +2179,8 @@ namespace RalbeFen
                     new XAttribute("SectionId", _viewModel._headerData.Section.Id)));
 
 
-                selectedGrad = dch.GetResultFromDataBase(FusilEnums.SPName.TransactionsSave.ToString(),
-                      pers, FusilEnums.TransType.GetGradeByPercentage.ToString());
+                selectedGrad = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.TransactionsSave.ToString(),
+                      pers, TalleTor.LandevelEnums.TransType.GetGradeByPercentage.ToString());
             }
             else
             {
@@ -2190,8 +2190,8 @@ namespace RalbeFen
                     new XAttribute("ClassId", data.Class.Id),
                     new XAttribute("SectionId", data.Section.Id)));
 
-                selectedGrad = dch.GetResultFromDataBase(FusilEnums.SPName.TransactionsSave.ToString(),
-                      persImport, FusilEnums.TransType.GetGradeByPercentage.ToString());
+                selectedGrad = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.TransactionsSave.ToString(),
+                      persImport, TalleTor.LandevelEnums.TransType.GetGradeByPercentage.ToString());
             }
 
             if (!string.IsNullOrEmpty(selectedGrad))

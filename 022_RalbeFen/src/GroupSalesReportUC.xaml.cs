@@ -20,7 +20,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml;
 using System.Xml.Linq;
-using FusilEnums = TalleTor.FusilEnums;
 
 namespace RalbeFen
 {

@@ -222,8 +222,8 @@ namespace RalbeFen
             // pickers.
             if (!string.IsNullOrEmpty(_viewModel._summaryData.FromDateAsyyyyMMdd) && !string.IsNullOrEmpty(_viewModel._summaryData.ToDateAsyyyyMMdd))
             {
-                XElement DataXML = _viewModel.GetReportFilterXElementforAdmittedPatientsReport(Convert.ToInt32(FusilEnums.MenuItemId.AdmissionRegister), Convert.ToInt32(FusilEnums.MenuItemId.Room__Bed), Convert.ToInt32(FusilEnums.MenuItemId.OutPatient), _viewModel._summaryData.FromDateAsyyyyMMdd, _viewModel._summaryData.ToDateAsyyyyMMdd);
-                string result = dch.GetResultFromDataBase(FusilEnums.SPName.HMInPatientsReport.ToString(), DataXML, FusilEnums.TransType.Report.ToString());
+                XElement DataXML = _viewModel.GetReportFilterXElementforAdmittedPatientsReport(Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.AdmissionRegister), Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.Room__Bed), Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.OutPatient), _viewModel._summaryData.FromDateAsyyyyMMdd, _viewModel._summaryData.ToDateAsyyyyMMdd);
+                string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.HMInPatientsReport.ToString(), DataXML, TalleTor.LandevelEnums.TransType.Report.ToString());
                 if (!string.IsNullOrEmpty(result))
                 {
                     XElement DataList = XElement.Parse(result);
@@ -293,15 +293,15 @@ namespace RalbeFen
                 // has a value, only the To date can be missing.
                 if (!this.dpFromDate.SelectedDate.HasValue && !this.dpToDate.SelectedDate.HasValue)
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Warning, "Please Select From Date and To Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Please Select From Date and To Date.");
                 }
                 else if (this.dpFromDate.SelectedDate.HasValue)
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Warning, "Please Select To Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Please Select To Date.");
                 }
                 else
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Warning, "Please Select From Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Please Select From Date.");
                 }
             }
         }

@@ -97,7 +97,7 @@ namespace RalbeFen
             // replaces the view model and must rebind the controls.
             spOptions.DataContext = _viewModel._summaryData;
 
-            this.dynamicReport.dgReport.TransactionId = FusilEnums.MenuItemId.HotelDayEndCollectionReport;
+            this.dynamicReport.dgReport.TransactionId = TalleTor.LandevelEnums.MenuItemId.HotelDayEndCollectionReport;
             this.dynamicReport.Tag = _fmData;
 
             // This is set after ApplyingConfiguration, which replaces colorsColumnXEle, so Tag
@@ -279,19 +279,19 @@ namespace RalbeFen
                 // whichever single date is still empty.
                 if (dpFromDate.SelectedDate == null && dpToDate.SelectedDate == null)
                 {
-                    this.msh.MessageBox(FusilEnums.MessageType.Warning, "Please Select From Date and To Date.");
+                    this.msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Please Select From Date and To Date.");
                 }
                 else if (_viewModel._summaryData.CashAccount==null || _viewModel._summaryData.CashAccount.Id==0)
                 {
-                    this.msh.MessageBox(FusilEnums.MessageType.Warning, "Please Select Cash Account."); 
+                    this.msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Please Select Cash Account."); 
                 }
                 else if (dpFromDate.SelectedDate != null)
                 {
-                    this.msh.MessageBox(FusilEnums.MessageType.Warning, "Please Select To Date.");
+                    this.msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Please Select To Date.");
                 }
                 else
                 {
-                    this.msh.MessageBox(FusilEnums.MessageType.Warning, "Please Select From Date.");
+                    this.msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Please Select From Date.");
                 }
             }
         }
@@ -322,7 +322,7 @@ namespace RalbeFen
             // Refunds and check-out bills pass true to the same request builder, while check-in
             // advances pass false.
             XElement xmlResultsEle = this._viewModel.GetXElementForDayEndCollection(true);
-            string xmlFromDb = dch.GetResultFromDataBase(FusilEnums.SPName.SQLFusil_Sp_SelectDataDynamicallyFromMultipleTables.ToString(), xmlResultsEle, FusilEnums.TransType.HotelDayEndCollection_Refund_Data.ToString());
+            string xmlFromDb = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.SQLFusil_Sp_SelectDataDynamicallyFromMultipleTables.ToString(), xmlResultsEle, TalleTor.LandevelEnums.TransType.HotelDayEndCollection_Refund_Data.ToString());
             // A section heading is added only when the query returns text, so empty sections
             // vanish from the report entirely.
             if (!string.IsNullOrEmpty(xmlFromDb))
@@ -338,7 +338,7 @@ namespace RalbeFen
         private void GetCheckOutBillsData()
         {
             XElement xmlResultsEle = this._viewModel.GetXElementForDayEndCollection(true);
-            string xmlFromDb = dch.GetResultFromDataBase(FusilEnums.SPName.SQLFusil_Sp_SelectDataDynamicallyFromMultipleTables.ToString(), xmlResultsEle, FusilEnums.TransType.HotelDayEndCollection_CheckOutBills_Data.ToString());
+            string xmlFromDb = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.SQLFusil_Sp_SelectDataDynamicallyFromMultipleTables.ToString(), xmlResultsEle, TalleTor.LandevelEnums.TransType.HotelDayEndCollection_CheckOutBills_Data.ToString());
             if (!string.IsNullOrEmpty(xmlFromDb))
             {
                 HotelDayEndCollectionReportData rd = new HotelDayEndCollectionReportData();
@@ -352,7 +352,7 @@ namespace RalbeFen
         private void GetCheckInAdvanceData()
         {
             XElement xmlResultsEle = this._viewModel.GetXElementForDayEndCollection(false);
-            string xmlFromDb = dch.GetResultFromDataBase(FusilEnums.SPName.SQLFusil_Sp_SelectDataDynamicallyFromMultipleTables.ToString(), xmlResultsEle, FusilEnums.TransType.HotelDayEndCollection_CheckInAdvance_Data.ToString());
+            string xmlFromDb = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.SQLFusil_Sp_SelectDataDynamicallyFromMultipleTables.ToString(), xmlResultsEle, TalleTor.LandevelEnums.TransType.HotelDayEndCollection_CheckInAdvance_Data.ToString());
             if (!string.IsNullOrEmpty(xmlFromDb))
             {
                 HotelDayEndCollectionReportData rd = new HotelDayEndCollectionReportData();
@@ -374,7 +374,7 @@ namespace RalbeFen
             rd.IsBold = true;
 
             XElement xmlResultsEle = this._viewModel.GetXElementForOpeningBalance();
-            string openingBalance = dch.GetResultFromDataBase(FusilEnums.SPName.SQLFusil_Sp_SelectDataDynamicallyFromMultipleTables.ToString(), xmlResultsEle, FusilEnums.TransType.SelectPaymentReceiptTransations.ToString());
+            string openingBalance = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.SQLFusil_Sp_SelectDataDynamicallyFromMultipleTables.ToString(), xmlResultsEle, TalleTor.LandevelEnums.TransType.SelectPaymentReceiptTransations.ToString());
             // A result that does not parse leaves the amount at zero, and zero is shown as "0.00".
             if (!string.IsNullOrEmpty(openingBalance))
             {
@@ -390,8 +390,8 @@ namespace RalbeFen
         {
             // Expenditure and Other Collection use the same query and differ only in the menu item
             // id passed, Payment or Receipt.
-            XElement xmlResultsEle = this._viewModel.GetXElementForCashPayments(Convert.ToInt32(FusilEnums.MenuItemId.Payment));
-            string xmlFromDb = dch.GetResultFromDataBase(FusilEnums.SPName.SQLFusil_Sp_SelectDataDynamicallyFromMultipleTables.ToString(), xmlResultsEle, FusilEnums.TransType.DayEndData.ToString());
+            XElement xmlResultsEle = this._viewModel.GetXElementForCashPayments(Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.Payment));
+            string xmlFromDb = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.SQLFusil_Sp_SelectDataDynamicallyFromMultipleTables.ToString(), xmlResultsEle, TalleTor.LandevelEnums.TransType.DayEndData.ToString());
             if (!string.IsNullOrEmpty(xmlFromDb))
             {
                 HotelDayEndCollectionReportData rd = new HotelDayEndCollectionReportData();
@@ -404,8 +404,8 @@ namespace RalbeFen
         }
         private void GetCashReceiptsData()
         {
-            XElement xmlResultsEle = this._viewModel.GetXElementForCashPayments(Convert.ToInt32(FusilEnums.MenuItemId.Receipt));
-            string xmlFromDb = dch.GetResultFromDataBase(FusilEnums.SPName.SQLFusil_Sp_SelectDataDynamicallyFromMultipleTables.ToString(), xmlResultsEle, FusilEnums.TransType.DayEndData.ToString());
+            XElement xmlResultsEle = this._viewModel.GetXElementForCashPayments(Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.Receipt));
+            string xmlFromDb = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.SQLFusil_Sp_SelectDataDynamicallyFromMultipleTables.ToString(), xmlResultsEle, TalleTor.LandevelEnums.TransType.DayEndData.ToString());
             if (!string.IsNullOrEmpty(xmlFromDb))
             {
                 HotelDayEndCollectionReportData rd = new HotelDayEndCollectionReportData();
@@ -494,7 +494,7 @@ namespace RalbeFen
             decimal amount = filterList.Where(x=>(x.Particulars == "Opening Balance" || x.SettleMode == "Cash") || x.SettleMode=="Credit").Sum(x => Convert.ToDecimal(x.AmountAsString));
             // Receipts and card amounts are queried again here instead of being read from the rows
             // already loaded.
-            decimal receiptsAmount = GetAmount(Convert.ToInt32(FusilEnums.MenuItemId.Receipt));
+            decimal receiptsAmount = GetAmount(Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.Receipt));
             decimal cardAccountAmount = GetAmount(0);
             rd.Amount = amount + receiptsAmount + cardAccountAmount;
             rd.AmountAsString = rd.Amount.ToString("0.00");
@@ -530,7 +530,7 @@ namespace RalbeFen
             HotelDayEndCollectionReportData rd3 = new HotelDayEndCollectionReportData();
             rd3.Particulars = "Expenditure";
             rd3.IsBold = true;
-            rd3.Amount = GetAmount(Convert.ToInt32(FusilEnums.MenuItemId.Payment));
+            rd3.Amount = GetAmount(Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.Payment));
             decimal paymentAmount = rd3.Amount;
             rd3.SettleMode = paymentAmount.ToString("0.00");
             filterList.Add(rd3);
@@ -563,12 +563,12 @@ namespace RalbeFen
             if(menuitemid>0)
             {
                 XElement xmlResultsEle = this._viewModel.GetXElementForCashPayments(menuitemid);
-                xmlFromDb = dch.GetResultFromDataBase(FusilEnums.SPName.SQLFusil_Sp_SelectDataDynamicallyFromMultipleTables.ToString(), xmlResultsEle, FusilEnums.TransType.DayEndData.ToString());
+                xmlFromDb = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.SQLFusil_Sp_SelectDataDynamicallyFromMultipleTables.ToString(), xmlResultsEle, TalleTor.LandevelEnums.TransType.DayEndData.ToString());
             }
             else
             {
                 XElement xmlResultsEle = this._viewModel.GetXElementForCardAccount();
-                xmlFromDb = dch.GetResultFromDataBase(FusilEnums.SPName.SQLFusil_Sp_SelectDataDynamicallyFromMultipleTables.ToString(), xmlResultsEle, FusilEnums.TransType.HotelDayEndCollection_CardAccount_Data.ToString());
+                xmlFromDb = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.SQLFusil_Sp_SelectDataDynamicallyFromMultipleTables.ToString(), xmlResultsEle, TalleTor.LandevelEnums.TransType.HotelDayEndCollection_CardAccount_Data.ToString());
             }
             if (!string.IsNullOrEmpty(xmlFromDb))
             {
@@ -592,7 +592,7 @@ namespace RalbeFen
         {
 
             XElement xmlResultsEle = this._viewModel.GetXElementForCardAccount();
-            string xmlFromDb = dch.GetResultFromDataBase(FusilEnums.SPName.SQLFusil_Sp_SelectDataDynamicallyFromMultipleTables.ToString(), xmlResultsEle, FusilEnums.TransType.HotelDayEndCollection_CardAccount_Data.ToString());
+            string xmlFromDb = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.SQLFusil_Sp_SelectDataDynamicallyFromMultipleTables.ToString(), xmlResultsEle, TalleTor.LandevelEnums.TransType.HotelDayEndCollection_CardAccount_Data.ToString());
             if (!string.IsNullOrEmpty(xmlFromDb))
             {
                 XElement results = XElement.Parse(xmlFromDb);

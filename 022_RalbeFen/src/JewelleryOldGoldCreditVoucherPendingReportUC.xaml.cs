@@ -208,23 +208,23 @@ namespace RalbeFen
                     <Column RNo='7' Binding='UserName' ColumnName='User' Caption='' DataType='Text' Width='100' IsHidden='1'
                         Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/><Column RNo='8' Binding='Time' ColumnName='Time' Caption='' DataType='Text' Width='100' IsHidden='1'
                         Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/><Column RNo='9' Binding='Branch' ColumnName='Branch' Caption='' DataType='Text' Width='150' IsHidden='0' 
-                        Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='0' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.Branch).ToString() + @"'/>
+                        Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='0' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Branch).ToString() + @"'/>
                     <Column RNo='10' Binding='BranchZone' ColumnName='Branch Zone' Caption='' DataType='Text' Width='150' IsHidden='1'
                         Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'
-                        TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.BranchZone).ToString() + @"'/>
+                        TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.BranchZone).ToString() + @"'/>
                     <Column RNo='11' Binding='Currency' ColumnName='Trans Currency' Caption='' DataType='Text' Width='150' IsHidden='1'
                         Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'
-                        TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.Currency).ToString() + @"' /><Column RNo='12' Binding='ExchangeRateType' ColumnName='Exchange Rate Type' Caption='' DataType='Text' Width='150' IsHidden='1'
+                        TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Currency).ToString() + @"' /><Column RNo='12' Binding='ExchangeRateType' ColumnName='Exchange Rate Type' Caption='' DataType='Text' Width='150' IsHidden='1'
                         Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'
-                        TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.ExchangeRateType).ToString() + @"'/><Column RNo='13' Binding='ExchangeRate' ColumnName='Exchange Rate' Caption='' DataType='Rate' Width='150' IsHidden='1'
+                        TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.ExchangeRateType).ToString() + @"'/><Column RNo='13' Binding='ExchangeRate' ColumnName='Exchange Rate' Caption='' DataType='Rate' Width='150' IsHidden='1'
                         Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' /><Column RNo='14' Binding='TransactionStatus' ColumnName='Voucher Status' Caption='' DataType='Text' Width='100' IsHidden='1'
                         Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0'  PivotType='2'/>
                     <Column RNo='15' Binding='Location' ColumnName='Location' Caption='' DataType='Text' Width='150' IsHidden='0' 
                         Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'
-                        TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.Location).ToString() + @"'/>
+                        TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Location).ToString() + @"'/>
                     <Column RNo='16' Binding='StorageBin' ColumnName='Storage Bin' Caption='' DataType='Text' Width='150' IsHidden='0'  
                         Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' 
-                        TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.StorageBin).ToString() + @"'/><Column RNo='17' Binding='Account' ColumnName='Account' Caption='' DataType='Text' Width='150' IsHidden='1' 
+                        TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.StorageBin).ToString() + @"'/><Column RNo='17' Binding='Account' ColumnName='Account' Caption='' DataType='Text' Width='150' IsHidden='1' 
                         Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/><Column RNo='18' Binding='Customer' ColumnName='Customer' Caption='' DataType='Text' Width='150' IsHidden='1' 
                         Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/><Column RNo='19' Binding='MobileNo' ColumnName='MobileNo' Caption='' DataType='Text' Width='150' IsHidden='1' 
                         Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/><Column RNo='20' Binding='Email' ColumnName='Email' Caption='' DataType='Text' Width='150' IsHidden='1' 
@@ -233,10 +233,10 @@ namespace RalbeFen
                         Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/><Column RNo='23' Binding='Address3' ColumnName='Address3' Caption='' DataType='Text' Width='150' IsHidden='1' 
                         Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/><Column RNo='24' Binding='ContraAccount' ColumnName='Supplier' Caption='' DataType='Text' Width='150' IsHidden='1' 
                         Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/><Column RNo='25' Binding='PriceList' ColumnName='Price List' Caption='' DataType='Text' Width='150' IsHidden='1' 
-                        Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.PriceList).ToString() + @"'/><Column RNo='26' Binding='CostCenter' ColumnName='Cost Centre' Caption='' DataType='Text' Width='150' IsHidden='1' 
-                        Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.CostCenter).ToString() + @"' /><Column RNo='27' Binding='Executive' ColumnName='Executive' Caption='' DataType='Text' Width='150' IsHidden='0' 
-                        Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.Executive).ToString() + @"' /><Column RNo='28' Binding='VoucherType' ColumnName='Voucher Type' Caption='' DataType='Text' Width='150' IsHidden='1' 
-                        Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.VoucherType).ToString() + @"'/><Column RNo='29' Binding='Broker' ColumnName='Broker' Caption='' DataType='Text' Width='150' IsHidden='1' 
+                        Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.PriceList).ToString() + @"'/><Column RNo='26' Binding='CostCenter' ColumnName='Cost Centre' Caption='' DataType='Text' Width='150' IsHidden='1' 
+                        Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.CostCenter).ToString() + @"' /><Column RNo='27' Binding='Executive' ColumnName='Executive' Caption='' DataType='Text' Width='150' IsHidden='0' 
+                        Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Executive).ToString() + @"' /><Column RNo='28' Binding='VoucherType' ColumnName='Voucher Type' Caption='' DataType='Text' Width='150' IsHidden='1' 
+                        Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.VoucherType).ToString() + @"'/><Column RNo='29' Binding='Broker' ColumnName='Broker' Caption='' DataType='Text' Width='150' IsHidden='1' 
                         Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' /><Column RNo='30' Binding='Waybill' ColumnName='Waybill' Caption='' DataType='Text' Width='150' IsHidden='1' 
                         Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' /><Column RNo='31' Binding='Vehicle' ColumnName='Vehicle' Caption='' DataType='Text' Width='150' IsHidden='1' 
                         Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' /><Column RNo='32' Binding='Driver' ColumnName='Driver' Caption='' DataType='Text' Width='150' IsHidden='1' 
@@ -249,7 +249,7 @@ namespace RalbeFen
                         Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' /><Column RNo='37' Binding='Remarks' ColumnName='Remarks' Caption='' DataType='Text' Width='150' IsHidden='0' 
                         Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' />
                     <Column RNo='38' Binding='Product' ColumnName='Product' Caption='' DataType='Text' Width='200' IsHidden='0' 
-                        Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='1' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.Product).ToString() + @"'/><Column RNo='39' Binding='ProductGroup' ColumnName='Product Group' Caption='' DataType='Text' Width='200' IsHidden='1' 
+                        Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='1' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Product).ToString() + @"'/><Column RNo='39' Binding='ProductGroup' ColumnName='Product Group' Caption='' DataType='Text' Width='200' IsHidden='1' 
                         Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' /><Column RNo='40' Binding='ProductCode' ColumnName='Product Code' Caption='' DataType='Text' Width='200' IsHidden='1' 
                         Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0'  PivotType='2'/><Column RNo='41' Binding='ProductDescription' ColumnName='Product Description' Caption='' DataType='Text' Width='200' IsHidden='1' 
                         Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0'  PivotType='2'/><Column RNo='42' Binding='ProductHSN' ColumnName='HSN' Caption='' DataType='Text' Width='150' IsHidden='1' 
@@ -302,9 +302,9 @@ namespace RalbeFen
             {
                 // The filter carries this report's menu item id and the two yyyyMMdd dates. The
                 // same menu item id is used for the stone detail lookup.
-                XElement filterXele = _viewModel.GetReportFilterXElement(Convert.ToInt32(FusilEnums.MenuItemId.JewelleryOldGoldCreditVoucherPending), _viewModel._summaryData.FromDateAsyyyyMMdd, _viewModel._summaryData.ToDateAsyyyyMMdd);
-                var creditVoucherData = dch.GetReportDataList(FusilEnums.SPName.GetJewelleryReportData.ToString(),
-                    filterXele, FusilEnums.TransType.JewelleryOldGoldCreditVoucherPending.ToString(), new JewelleryListingReportData()).Cast<JewelleryListingReportData>().ToList();
+                XElement filterXele = _viewModel.GetReportFilterXElement(Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.JewelleryOldGoldCreditVoucherPending), _viewModel._summaryData.FromDateAsyyyyMMdd, _viewModel._summaryData.ToDateAsyyyyMMdd);
+                var creditVoucherData = dch.GetReportDataList(TalleTor.LandevelEnums.SPName.GetJewelleryReportData.ToString(),
+                    filterXele, TalleTor.LandevelEnums.TransType.JewelleryOldGoldCreditVoucherPending.ToString(), new JewelleryListingReportData()).Cast<JewelleryListingReportData>().ToList();
                 // A null or empty result clears the grid and classList instead of showing stale
                 // rows.
                 if (creditVoucherData != null && creditVoucherData.Count > 0)
@@ -369,15 +369,15 @@ namespace RalbeFen
                 // Otherwise only From is missing.
                 if (!dpFromDate.SelectedDate.HasValue && !dpToDate.SelectedDate.HasValue)
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Error, "Please Select From Date and To Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Please Select From Date and To Date.");
                 }
                 else if (dpFromDate.SelectedDate.HasValue)
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Error, "Please Select To Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Please Select To Date.");
                 }
                 else
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Error, "Please Select From Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Please Select From Date.");
                 }
             }
         }
@@ -508,9 +508,9 @@ namespace RalbeFen
                     // shows nothing.
                     if (rowData.TransId > 0 && rowData.RNo > 0)
                     {
-                        XElement filterXEle = _viewModel.GetStoneDeatilsDataXElement(Convert.ToInt32(FusilEnums.MenuItemId.JewelleryOldGoldCreditVoucherPending), rowData.TransId, rowData.RNo);
+                        XElement filterXEle = _viewModel.GetStoneDeatilsDataXElement(Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.JewelleryOldGoldCreditVoucherPending), rowData.TransId, rowData.RNo);
                         // The result is XML text. An empty string skips the dialog entirely.
-                        string stDatalist = (dch.GetResultFromDataBase(FusilEnums.SPName.GetJewelleryReportData.ToString(), filterXEle, FusilEnums.TransType.JewelleryWriteOffGoldStoneDeatils.ToString()).ToString());
+                        string stDatalist = (dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.GetJewelleryReportData.ToString(), filterXEle, TalleTor.LandevelEnums.TransType.JewelleryWriteOffGoldStoneDeatils.ToString()).ToString());
 
                         if (!string.IsNullOrEmpty(stDatalist))
                         {

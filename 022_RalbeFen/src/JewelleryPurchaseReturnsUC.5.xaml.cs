@@ -26,11 +26,11 @@ namespace RalbeFen
         {
             if (LoginUserOptions.EnableSM)
             {
-                ch.ComboMastersPreviewKeyDownForAuto(FusilEnums.MstTypeId.WSProduct, sender as ComboBox, e, _viewModel.WSProductList, FusilEnums.MasterType.SalesProducts);
+                ch.ComboMastersPreviewKeyDownForAuto(TalleTor.LandevelEnums.MstTypeId.WSProduct, sender as ComboBox, e, _viewModel.WSProductList, TalleTor.LandevelEnums.MasterType.SalesProducts);
             }
             else
             {
-                ch.ComboMastersPreviewKeyDownForAuto(FusilEnums.MstTypeId.WSProduct, sender as ComboBox, e, _viewModel.WSProductList, FusilEnums.MasterType.PurchasesProducts);
+                ch.ComboMastersPreviewKeyDownForAuto(TalleTor.LandevelEnums.MstTypeId.WSProduct, sender as ComboBox, e, _viewModel.WSProductList, TalleTor.LandevelEnums.MasterType.PurchasesProducts);
             }
         }
         

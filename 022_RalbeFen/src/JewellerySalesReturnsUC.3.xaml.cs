@@ -147,7 +147,7 @@ namespace RalbeFen
             }
         }
 
-        public void BodyFillingValues(XElement productsXEle, bool ClearingRequired, FusilEnums.PendingType pendingType, bool fillQty)
+        public void BodyFillingValues(XElement productsXEle, bool ClearingRequired, TalleTor.LandevelEnums.PendingType pendingType, bool fillQty)
         {
             if (ClearingRequired)
             {
@@ -427,8 +427,8 @@ namespace RalbeFen
                         // For the two GST composition tax types, the stored EdCessRate value is
                         // treated as the cess rate. For every other tax type it stays an education
                         // cess rate.
-                        if (jsiData.taxTypeId.Equals(Convert.ToInt32(FusilEnums.TaxType.GSTWithCompositionNotLiableForTax)) ||
-                            jsiData.taxTypeId.Equals(Convert.ToInt32(FusilEnums.TaxType.GSTWithCompositionLiableForTax)))
+                        if (jsiData.taxTypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.TaxType.GSTWithCompositionNotLiableForTax)) ||
+                            jsiData.taxTypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.TaxType.GSTWithCompositionLiableForTax)))
                             jsiData.CessRate = Convert.ToDecimal(xele.Attribute("EdCessRate").Value);
                         else
                             jsiData.EdCessRate = Convert.ToDecimal(xele.Attribute("EdCessRate").Value);
@@ -607,17 +607,17 @@ namespace RalbeFen
                         }
                         else
                         {
-                            msh.MessageBox(FusilEnums.MessageType.Info, "Invalid Voucher Number.");
+                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.Info, "Invalid Voucher Number.");
                         }
                     }
                     catch
                     {
-                        msh.MessageBox(FusilEnums.MessageType.Info, "Invalid Voucher Number.");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Info, "Invalid Voucher Number.");
                     }
                 }
                 else
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Info, "Invalid Voucher Series.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Info, "Invalid Voucher Series.");
                 }
             }
         }
@@ -640,7 +640,7 @@ namespace RalbeFen
                     {
                         if (!editMode)
                         {
-                            if (!msh.MessageBox(FusilEnums.MessageType.Info, "Do you want to clear the data?", "Yes", "No"))
+                            if (!msh.MessageBox(TalleTor.LandevelEnums.MessageType.Info, "Do you want to clear the data?", "Yes", "No"))
                             {
                                 ClearingRequired = false;
                             }
@@ -661,7 +661,7 @@ namespace RalbeFen
             }
             catch (Exception ex)
             {
-                msh.MessageBox(FusilEnums.MessageType.Error, ex.Message);
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, ex.Message);
             }
         }
 

@@ -9,7 +9,7 @@ namespace RalbeFen
     public class JobWorks : BaseMasterUC
     {
         public JobWorks()
-            : base(Convert.ToInt32(FusilEnums.MstTypeId.JobWorks))
+            : base(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.JobWorks))
         {
 
         }
@@ -18,7 +18,7 @@ namespace RalbeFen
         /// Selects the base configuration-mode constructor, with the same job-work master type id.
         /// </summary>
         public JobWorks(bool forConfiguration)
-            : base(true, Convert.ToInt32(FusilEnums.MstTypeId.JobWorks))
+            : base(true, Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.JobWorks))
         {
 
         }

@@ -40,34 +40,34 @@ namespace RalbeFen
                 {
                     PartyMstData tableObj = new PartyMstData();
 
-                    tableObj.BaseData.Id = Convert.ToInt64(ele.Attribute(LandevelEnums.PartyMstData.MstId.ToString()).Value);
-                    tableObj.BaseData.Name = ele.Attribute(LandevelEnums.PartyMstData.Name.ToString()).Value;
-                    tableObj.BaseData.TypeId = Convert.ToInt32(ele.Attribute(LandevelEnums.PartyMstData.TypeId.ToString()).Value);
-                    tableObj.BaseData.Code = ele.Attribute(LandevelEnums.PartyMstData.Code.ToString()).Value;
-                    tableObj.BaseData.Description = ele.Attribute(LandevelEnums.PartyMstData.Description.ToString()).Value;
-                    tableObj.BaseData.Inactive = Convert.ToInt32(ele.Attribute(LandevelEnums.PartyMstData.Inactive.ToString()).Value);
+                    tableObj.BaseData.Id = Convert.ToInt64(ele.Attribute(PrivoLia.PartyMstData.MstId.ToString()).Value);
+                    tableObj.BaseData.Name = ele.Attribute(PrivoLia.PartyMstData.Name.ToString()).Value;
+                    tableObj.BaseData.TypeId = Convert.ToInt32(ele.Attribute(PrivoLia.PartyMstData.TypeId.ToString()).Value);
+                    tableObj.BaseData.Code = ele.Attribute(PrivoLia.PartyMstData.Code.ToString()).Value;
+                    tableObj.BaseData.Description = ele.Attribute(PrivoLia.PartyMstData.Description.ToString()).Value;
+                    tableObj.BaseData.Inactive = Convert.ToInt32(ele.Attribute(PrivoLia.PartyMstData.Inactive.ToString()).Value);
 
                     // PriceListId and TemporaryTable are optional. All the other attributes must
                     // be present, or the read throws.
-                    if (ele.Attribute(LandevelEnums.PartyMstData.PriceListId.ToString()) != null)
+                    if (ele.Attribute(PrivoLia.PartyMstData.PriceListId.ToString()) != null)
                     {
-                        tableObj.PreferencesData.PriceList = lh.GetCommonMstData(ele.Attribute(LandevelEnums.PartyMstData.PriceListId.ToString()).Value);
+                        tableObj.PreferencesData.PriceList = lh.GetCommonMstData(ele.Attribute(PrivoLia.PartyMstData.PriceListId.ToString()).Value);
                     }
-                    if (ele.Attribute(LandevelEnums.PartyMstData.TemporaryTable.ToString()) != null)
+                    if (ele.Attribute(PrivoLia.PartyMstData.TemporaryTable.ToString()) != null)
                     {
-                        tableObj.PreferencesData.DueDays = Convert.ToInt32(ele.Attribute(LandevelEnums.PartyMstData.TemporaryTable.ToString()).Value);
+                        tableObj.PreferencesData.DueDays = Convert.ToInt32(ele.Attribute(PrivoLia.PartyMstData.TemporaryTable.ToString()).Value);
                     }
                     // A nonzero TemporaryTable value is stored in DueDays. For those tables only,
                     // a positive DivisionId is added to the name and kept as Transporter.RoleId.
                     // For example, "T" with DivisionId 3 becomes "T 3".
                     if (tableObj.PreferencesData.DueDays != 0)
                     {
-                        if (ele.Attribute(LandevelEnums.PartyMstData.DivisionId.ToString()) != null)
+                        if (ele.Attribute(PrivoLia.PartyMstData.DivisionId.ToString()) != null)
                         {
-                            if (Convert.ToInt32(ele.Attribute(LandevelEnums.PartyMstData.DivisionId.ToString()).Value) > 0)
+                            if (Convert.ToInt32(ele.Attribute(PrivoLia.PartyMstData.DivisionId.ToString()).Value) > 0)
                             {
-                                tableObj.BaseData.Name = tableObj.BaseData.Name + " " + ele.Attribute(LandevelEnums.PartyMstData.DivisionId.ToString()).Value;
-                                tableObj.PreferencesData.Transporter.RoleId = Convert.ToInt32(ele.Attribute(LandevelEnums.PartyMstData.DivisionId.ToString()).Value);
+                                tableObj.BaseData.Name = tableObj.BaseData.Name + " " + ele.Attribute(PrivoLia.PartyMstData.DivisionId.ToString()).Value;
+                                tableObj.PreferencesData.Transporter.RoleId = Convert.ToInt32(ele.Attribute(PrivoLia.PartyMstData.DivisionId.ToString()).Value);
                             }
                         }
                     }

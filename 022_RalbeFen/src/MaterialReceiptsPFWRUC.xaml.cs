@@ -78,13 +78,13 @@ namespace RalbeFen
         private bool IsValidRMAData(ItemMstData product, int manualBarcode, int isUnique, decimal qty, int rmaDataSourceCount)
         {
             bool retVal = false;
-            if ((LoginUserOptions.EnableRMA) && (product.IsSerialNoProduct.Equals((Int64)((Int32)FusilEnums.BarcodeTypeId.Unique)) || (product.IsSerialNoProduct.Equals((Int64)((Int32)FusilEnums.BarcodeTypeId.RMASingleUnique))) || (product.IsSerialNoProduct.Equals((Int64)((Int32)FusilEnums.BarcodeTypeId.RMASingle)))))
+            if ((LoginUserOptions.EnableRMA) && (product.IsSerialNoProduct.Equals((Int64)((Int32)PrivoLia.BarcodeTypeId.Unique)) || (product.IsSerialNoProduct.Equals((Int64)((Int32)PrivoLia.BarcodeTypeId.RMASingleUnique))) || (product.IsSerialNoProduct.Equals((Int64)((Int32)PrivoLia.BarcodeTypeId.RMASingle)))))
             {
-                if ((product.IsSerialNoProduct.Equals((Int64)((Int32)FusilEnums.BarcodeTypeId.Unique)) || (product.IsSerialNoProduct.Equals((Int64)((Int32)FusilEnums.BarcodeTypeId.RMASingleUnique))) || (product.IsSerialNoProduct.Equals((Int64)((Int32)FusilEnums.BarcodeTypeId.RMASingle)))) && (manualBarcode.Equals(1)))
+                if ((product.IsSerialNoProduct.Equals((Int64)((Int32)PrivoLia.BarcodeTypeId.Unique)) || (product.IsSerialNoProduct.Equals((Int64)((Int32)PrivoLia.BarcodeTypeId.RMASingleUnique))) || (product.IsSerialNoProduct.Equals((Int64)((Int32)PrivoLia.BarcodeTypeId.RMASingle)))) && (manualBarcode.Equals(1)))
                 {
                     // Unique-type products marked unique need exactly one RMA entry per unit, e.g.
                     // a quantity of 3 needs 3 entries; a fractional quantity can never match.
-                    if ((product.IsSerialNoProduct.Equals((Int64)((Int32)FusilEnums.BarcodeTypeId.RMASingleUnique)) || (product.IsSerialNoProduct.Equals((Int64)((Int32)FusilEnums.BarcodeTypeId.Unique)))) && (isUnique.Equals(1)))
+                    if ((product.IsSerialNoProduct.Equals((Int64)((Int32)PrivoLia.BarcodeTypeId.RMASingleUnique)) || (product.IsSerialNoProduct.Equals((Int64)((Int32)PrivoLia.BarcodeTypeId.Unique)))) && (isUnique.Equals(1)))
                     {
                         if (qty == rmaDataSourceCount)
                         {
@@ -113,7 +113,7 @@ namespace RalbeFen
                 {
                     // RMASingleUnique is the only type rejected when manual barcode is 0; other
                     // values of the flag pass.
-                    if ((product.IsSerialNoProduct.Equals((Int64)((Int32)FusilEnums.BarcodeTypeId.RMASingleUnique))) && (manualBarcode.Equals(0)))
+                    if ((product.IsSerialNoProduct.Equals((Int64)((Int32)PrivoLia.BarcodeTypeId.RMASingleUnique))) && (manualBarcode.Equals(0)))
                     {
                         return false;
                     }
@@ -141,7 +141,7 @@ namespace RalbeFen
             if (_viewModel._bodyDataSource.Count > 1)
             {
                 ProductionFENTAZAPurchaseBodyData obj = dgBody.CurrentCell.Item as ProductionFENTAZAPurchaseBodyData;
-                if (msh.MessageBox(FusilEnums.MessageType.Information, "Are you sure, want to delete the Row?", "Yes", "No"))
+                if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Are you sure, want to delete the Row?", "Yes", "No"))
                 {
                     _viewModel._bodyDataSource.Remove(obj);
                     DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._bodyDataSource.Count);
@@ -149,7 +149,7 @@ namespace RalbeFen
                     // can still be taken into account when the voucher is saved again.
                     _viewModel.beforeEditingList.Add(obj);
                     _viewModel.UpdateFooterData();
-                    msh.MessageBox(FusilEnums.MessageType.Information, "Row deleted successfully.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Row deleted successfully.");
                 }
             }
 
@@ -257,7 +257,7 @@ namespace RalbeFen
             XElement voucherData = ch.GetAdvancedVoucherDataXElement(_fmData.MenuItemId, _voucherSeries, voucherNo, editedVoucherNo, this.editMode, _viewModel._transId, _viewModel._headerData.ManualVoucher);
             XElement headerData = _viewModel.GetHeaderDataXElement();
             XElement bodyData = _viewModel.GetProductsDataXElementRowWise();
-            XElement pendingData = _viewModel.GetPendingDataXElementForMR(FusilEnums.PendingType.MaterialReceipt);
+            XElement pendingData = _viewModel.GetPendingDataXElementForMR(TalleTor.LandevelEnums.PendingType.MaterialReceipt);
             XElement stockLedgerData = _viewModel.GetStockLedgerDataXElementRowWiseForInput();
             XElement chargesDeductiondata = new VoucherDataHelper().GetChargesDeductionXElement(_fmData.MenuItemId, _viewModel._transId, _viewModel._chargesDeductionDataSource.ToList());
             XElement summary = _viewModel.GetSummaryDataXElement();
@@ -334,7 +334,7 @@ namespace RalbeFen
                     if (transResult > 0)
                     {
                         vsd.VoucherSeriesDisplay(_viewModel._headerData.LastVNo, 0);
-                        msh.MessageBox(FusilEnums.MessageType.Information, "Transactions saved successfully.");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Transactions saved successfully.");
                     }
                 }
             }
@@ -350,9 +350,9 @@ namespace RalbeFen
                 {
                     return true;
                 }
-                else { msh.MessageBox(FusilEnums.MessageType.Information, "Please enter required fields in Body."); return false; }
+                else { msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please enter required fields in Body."); return false; }
             }
-            else { msh.MessageBox(FusilEnums.MessageType.Information, "Please enter required fields in Header."); return false; }
+            else { msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please enter required fields in Header."); return false; }
         }
 
         private bool ImportBodyValidation()
@@ -439,15 +439,15 @@ namespace RalbeFen
                 _viewModel._transId = ch.GetTransIdForARequiredBranchAndUserId(_viewModel._headerData.Branch.Id) + 1;
 
                 XElement saveXEle = GetXElementForSave();
-                string resultString = dch.GetResultFromDataBase(FusilEnums.SPName.spTransInsertion.ToString(),
+                string resultString = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.spTransInsertion.ToString(),
                                                                 saveXEle,
-                                                                FusilEnums.TransType.Save.ToString());
+                                                                TalleTor.LandevelEnums.TransType.Save.ToString());
                 // The stored procedure returns the new voucher number as text; anything not
                 // numeric, or a number of zero or less, is treated as a failed save.
                 result = int.TryParse(resultString, out voucherNo);
                 if (result && voucherNo > 0)
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Information, "Transaction saved successfully with VoucherNo " + _voucherSeries + " " + (voucherNo).ToString());
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Transaction saved successfully with VoucherNo " + _voucherSeries + " " + (voucherNo).ToString());
                     // The last voucher display is stored as series and number separated by one
                     // space; EditProcess later splits on that space to recover the series.
                     _viewModel._headerData.LastVNo = _voucherSeries + " " + voucherNo.ToString();
@@ -461,7 +461,7 @@ namespace RalbeFen
                 }
                 else
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Exception, "Please Check The Entered Values.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Exception, "Please Check The Entered Values.");
                 }
             }
             return result;
@@ -540,7 +540,7 @@ namespace RalbeFen
             _viewModel._pendingId = ch.GetPendingIdForARequiredBranchAndUserId(_viewModel._headerData.Branch.Id);
             _viewModel._transId = ch.GetTransIdForARequiredBranchAndUserId(_viewModel._headerData.Branch.Id) + 1;
             XElement saveXEle = GetXElementForSave(filterList);
-            string resultString = dch.GetResultFromDataBase(FusilEnums.SPName.spTransInsertion.ToString(), saveXEle, FusilEnums.TransType.Save.ToString());
+            string resultString = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.spTransInsertion.ToString(), saveXEle, TalleTor.LandevelEnums.TransType.Save.ToString());
             // TryParse writes the parsed number into the shared voucherNo field, which the next
             // bill's voucher element is then built from.
             result = int.TryParse(resultString, out voucherNo);
@@ -557,7 +557,7 @@ namespace RalbeFen
             }
             else
             {
-                msh.MessageBox(FusilEnums.MessageType.Exception, "Please check the entered values.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Exception, "Please check the entered values.");
             }
             return result;
         }
@@ -615,12 +615,12 @@ namespace RalbeFen
                 {
                     // The edit insertion procedure runs before the edited XML is sent, and it runs
                     // even if the following update then fails.
-                    ch.VoucherEditInsertionProcess(_fmData, editedVoucherSeries, editedVoucherNo, _viewModel._transId, FusilEnums.SPName.spTransEditInsertion.ToString());
+                    ch.VoucherEditInsertionProcess(_fmData, editedVoucherSeries, editedVoucherNo, _viewModel._transId, TalleTor.LandevelEnums.SPName.spTransEditInsertion.ToString());
 
                     XElement updateXEle = GetXElementForSave();
-                    string resultString = dch.GetResultFromDataBase(FusilEnums.SPName.spTransEdit.ToString(),
+                    string resultString = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.spTransEdit.ToString(),
                                                       updateXEle,
-                                                      FusilEnums.TransType.Update.ToString());
+                                                      TalleTor.LandevelEnums.TransType.Update.ToString());
                     // For an update, an empty result from the database means success; any returned
                     // text is treated as failure with no message.
                     if (string.IsNullOrEmpty(resultString))
@@ -634,7 +634,7 @@ namespace RalbeFen
                         }
                         result = true;
                         _viewModel._transId = 0;
-                        msh.MessageBox(FusilEnums.MessageType.Information, "Transaction '" + editedVoucherSeries + " " + editedVoucherNo.ToString() + "' updated successfully.");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Transaction '" + editedVoucherSeries + " " + editedVoucherNo.ToString() + "' updated successfully.");
                         if (sendSMS)
                         {
                             new SMSHelper().SMSProcess(_fmData, _viewModel._headerData, _viewModel._footerData);
@@ -678,12 +678,12 @@ namespace RalbeFen
                     }
                     else
                     {
-                        msh.MessageBox(FusilEnums.MessageType.Information, "Transaction '" + voucherSeries_Edit + " " + voucherNo_Edit.ToString() + "' can not be edited \n because of pendings executed.");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Transaction '" + voucherSeries_Edit + " " + voucherNo_Edit.ToString() + "' can not be edited \n because of pendings executed.");
                     }
                 }
                 else
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Information, "Transaction '" + voucherSeries_Edit + " " + voucherNo_Edit.ToString() + "' can not be edited");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Transaction '" + voucherSeries_Edit + " " + voucherNo_Edit.ToString() + "' can not be edited");
                 }
             }
             else
@@ -713,7 +713,7 @@ namespace RalbeFen
             }
             catch (Exception ex)
             {
-                msh.MessageBox(FusilEnums.MessageType.Exception, ex.Message);
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Exception, ex.Message);
             }
         }
         private string EditProcess(string voucherSeries_Edit, int voucherNo_Edit)
@@ -726,7 +726,7 @@ namespace RalbeFen
                                                                     new XAttribute("VS", voucherSeries_Edit),
                                                                     new XAttribute("VN", voucherNo_Edit)));
             string resString = string.Empty;
-            resString = dch.GetResultFromDataBase(FusilEnums.SPName.spTransInsertion.ToString(), editVoucherData, FusilEnums.TransType.Edit.ToString());
+            resString = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.spTransInsertion.ToString(), editVoucherData, TalleTor.LandevelEnums.TransType.Edit.ToString());
             if (!string.IsNullOrEmpty(resString))
             {
                 // Values are cleared before the saved voucher is loaded so nothing from the
@@ -758,7 +758,7 @@ namespace RalbeFen
             }
             else
             {
-                msh.MessageBox(FusilEnums.MessageType.Information, "Please enter valid Voucher No.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please enter valid Voucher No.");
                 this.editMode = false;
             }
             return resString;

@@ -94,7 +94,7 @@ namespace RalbeFen
             // columns exist, which is why the Loaded handler and ClearColumns both call it only
             // after ApplyingConfiguration.
             XElement _taxdataForParam = _viewModel.GetTaxXElementData();
-            string output = new DataConnHelper().GetResultFromDataBase(((FusilEnums.SPName)610).ToString(), _taxdataForParam, FusilEnums.TransType.GetSalesbookTaxDetails.ToString());
+            string output = new DataConnHelper().GetResultFromDataBase(((TalleTor.LandevelEnums.SPName)610).ToString(), _taxdataForParam, TalleTor.LandevelEnums.TransType.GetSalesbookTaxDetails.ToString());
 
             if (!string.IsNullOrEmpty(output))
             {
@@ -402,9 +402,9 @@ namespace RalbeFen
                             "<Column RNo='3' Binding='VoucherNo' ColumnName='Voucher No' Caption='' DataType='Text' Width='100' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/>" +
                             "<Column RNo='4' Binding='UserName' ColumnName='User' Caption='' DataType='Text' Width='100' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/>" +
                             "<Column RNo='5' Binding='Time' ColumnName='Time' Caption='' DataType='Text' Width='100' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/>" +
-                            "<Column RNo='6' Binding='Branch' ColumnName='Branch' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0'  GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='0' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.Branch) + "' />" +
-                            "<Column RNo='7' Binding='BranchZone' ColumnName='Branch Zone' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.BranchZone) + "'/>" +
-                            "<Column RNo='8' Binding='Account' ColumnName='Party' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.Account) + "'/>" +
+                            "<Column RNo='6' Binding='Branch' ColumnName='Branch' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0'  GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='0' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Branch) + "' />" +
+                            "<Column RNo='7' Binding='BranchZone' ColumnName='Branch Zone' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.BranchZone) + "'/>" +
+                            "<Column RNo='8' Binding='Account' ColumnName='Party' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Account) + "'/>" +
                             "<Column RNo='9' Binding='PartyGroup' ColumnName='Party Group' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' />" +
                             "<Column RNo='10' Binding='PartyCode' ColumnName='Party Code' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' />" +
                             "<Column RNo='11' Binding='PartyDescription' ColumnName='Party Description' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' />" +
@@ -416,8 +416,8 @@ namespace RalbeFen
                             "<Column RNo='17' Binding='PartyTIN' ColumnName='Party TIN' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' />" +
                             "<Column RNo='18' Binding='PartyPAN' ColumnName='Party PAN' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' />" +
                             "<Column RNo='19' Binding='PartyGST' ColumnName='GST' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' />" +
-                            "<Column RNo='20' Binding='TaxClass' ColumnName='Tax Class' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0'  GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.TaxClass) + "'/>" +
-                            "<Column RNo='21' Binding='Transporter' ColumnName='Transporter' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0'  GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.Transporter) + "'/>" +
+                            "<Column RNo='20' Binding='TaxClass' ColumnName='Tax Class' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0'  GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.TaxClass) + "'/>" +
+                            "<Column RNo='21' Binding='Transporter' ColumnName='Transporter' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0'  GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Transporter) + "'/>" +
                             "<Column RNo='22' Binding='LRNo' ColumnName='LR No' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0'  GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/>" +
                             "<Column RNo='23' Binding='LRDate' ColumnName='LR Date' Caption='' DataType='Date' Width='150' IsHidden='1' Total='0'  GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/>" +
                             "<Column RNo='24' Binding='Waybill' ColumnName='Waybill' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' />" +
@@ -456,7 +456,7 @@ namespace RalbeFen
 
                             "<Column RNo='51' Binding='Cess' ColumnName='Cess' Caption='' DataType='Amount' Width='150' IsHidden='0' Total='1'  GroupSum='1' GroupCount='0' TotalSum='1' TotalCount='0' PivotType='2'/>" +
                             "<Column RNo='52' Binding='DueDate' ColumnName='Due Date' Caption='' DataType='Date' Width='150' IsHidden='1' Total='0'  GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/>" +
-                            "<Column RNo='53' Binding='VoucherType' ColumnName='Voucher Type' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0'  GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.VoucherTypeMaster) + "'/>" +
+                            "<Column RNo='53' Binding='VoucherType' ColumnName='Voucher Type' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0'  GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.VoucherTypeMaster) + "'/>" +
                             "<Column RNo='54' Binding='RefBillNo' ColumnName='Ref Bill No' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0'  GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/>" +
                             "<Column RNo='55' Binding='RefBillDate' ColumnName='Ref Bill Date' Caption='' DataType='Date' Width='150' IsHidden='1' Total='0'  GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/>" +
                             "<Column RNo='56' Binding='Charges' ColumnName='Charges' Caption='' DataType='Amount' Width='100' IsHidden='1' Total='1' GroupSum='1' GroupCount='0' TotalSum='1' TotalCount='0' PivotType='2'/>" +
@@ -533,7 +533,7 @@ namespace RalbeFen
                 // The same screen serves purchase returns. The returns flag is set when either the
                 // menu item or its base menu item is the purchase return report, and that flag
                 // changes the filter sent to the database.
-                if (_fmData.MenuItemId == Convert.ToInt32(FusilEnums.MenuItemId.NPurchaseReturnBookWithGSTDetailedReport) || _fmData.BaseMenuItemId == Convert.ToInt32(FusilEnums.MenuItemId.NPurchaseReturnBookWithGSTDetailedReport))
+                if (_fmData.MenuItemId == Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.NPurchaseReturnBookWithGSTDetailedReport) || _fmData.BaseMenuItemId == Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.NPurchaseReturnBookWithGSTDetailedReport))
                 {
                     returns = true;
                 }
@@ -543,7 +543,7 @@ namespace RalbeFen
                 #region
                 // The stored procedure returns List<object>, which is cast element by element to
                 // the row type.
-                List<PrivoLia.ReportsModel.SalesBookWithTaxesDetailedReportData> filerList = (List<PrivoLia.ReportsModel.SalesBookWithTaxesDetailedReportData>)(((List<object>)dch.GetReportDataList(((FusilEnums.SPName)613).ToString(), xele, FusilEnums.TransType.GetSalesBookWithTaxesDetailedReportData.ToString(), new PrivoLia.ReportsModel.SalesBookWithTaxesDetailedReportData())).Cast<PrivoLia.ReportsModel.SalesBookWithTaxesDetailedReportData>().ToList());
+                List<PrivoLia.ReportsModel.SalesBookWithTaxesDetailedReportData> filerList = (List<PrivoLia.ReportsModel.SalesBookWithTaxesDetailedReportData>)(((List<object>)dch.GetReportDataList(((TalleTor.LandevelEnums.SPName)613).ToString(), xele, TalleTor.LandevelEnums.TransType.GetSalesBookWithTaxesDetailedReportData.ToString(), new PrivoLia.ReportsModel.SalesBookWithTaxesDetailedReportData())).Cast<PrivoLia.ReportsModel.SalesBookWithTaxesDetailedReportData>().ToList());
 
                 if (filerList != null && filerList.Count > 0)
                 {
@@ -646,16 +646,16 @@ namespace RalbeFen
             {
                 if ((dpFromDate.SelectedDate == null && dpToDate.SelectedDate == null))
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Information, "Please Select From Date and To Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please Select From Date and To Date.");
                 }
                 else if (dpFromDate.SelectedDate != null)
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Information, "Please Select To Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please Select To Date.");
                 }
 
                 else
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Information, "Please Select From Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please Select From Date.");
                 }
             }
         }

@@ -50,7 +50,7 @@ namespace RalbeFen
             {
                 this.spRoundSalesRate.Visibility = Visibility.Visible;
             }
-            if (this._viewModel._headerData.Product.IsSerialNoProduct.Equals((long) Convert.ToInt32(LandevelEnums.BarcodeTypeId.UniquekeyEntryOnPurchase)))
+            if (this._viewModel._headerData.Product.IsSerialNoProduct.Equals((long) Convert.ToInt32(PrivoLia.BarcodeTypeId.UniquekeyEntryOnPurchase)))
             {
                 this.spUniqueKey.Visibility = Visibility.Visible;
                 this.spBarcode.Visibility = Visibility.Visible;
@@ -58,7 +58,7 @@ namespace RalbeFen
             }
             // For this barcode type, unique keys are off and fixed: the rows are merged into one
             // shared-barcode row and the checkbox is disabled.
-            if (this._viewModel._headerData.Product.IsSerialNoProduct.Equals((long) Convert.ToInt32(LandevelEnums.BarcodeTypeId.SaveToETCBarcodeTable)))
+            if (this._viewModel._headerData.Product.IsSerialNoProduct.Equals((long) Convert.ToInt32(PrivoLia.BarcodeTypeId.SaveToETCBarcodeTable)))
             {
                 this._headerData.UniqueKey = 0;
                 this.spUniqueKey.IsEnabled = false;
@@ -356,7 +356,7 @@ namespace RalbeFen
         {
             if ((this._bodyDataSource != null) && (this._bodyDataSource.Count > 0))
             {
-                if (!product.IsSerialNoProduct.Equals((long) Convert.ToInt32(LandevelEnums.BarcodeTypeId.Normal)))
+                if (!product.IsSerialNoProduct.Equals((long) Convert.ToInt32(PrivoLia.BarcodeTypeId.Normal)))
                 {
                     decimal num = this._bodyDataSource.Sum<RPVDetailsBodyData>(x => x.Qty);
                     if ((num == this._headerData.TotalQty) && (this._bodyDataSource.Sum<RPVDetailsBodyData>(x => x.Qty) == this._headerData.TotalQty))
@@ -390,7 +390,7 @@ namespace RalbeFen
         {
             if ((this._bodyDataSource != null) && (this._bodyDataSource.Count > 0))
             {
-                if (product.IsSerialNoProduct.Equals((long) Convert.ToInt32(LandevelEnums.BarcodeTypeId.UniquekeyEntryOnPurchase)))
+                if (product.IsSerialNoProduct.Equals((long) Convert.ToInt32(PrivoLia.BarcodeTypeId.UniquekeyEntryOnPurchase)))
                 {
                     List<RPVDetailsBodyData> list = (from x in this._bodyDataSource
                         where x.Barcode == string.Empty

@@ -271,7 +271,7 @@ namespace RalbeFen
                     // Barcode-tracked products, serial, serial-batch and weight-batch products,
                     // and item-wise SM rates go through the barcode scan path, so the matching
                     // barcode row gets added. Other products are added by product and base unit.
-                    if (_viewModel.bvh.ValidationForAllBarcodeTypes(baseUnit.IsSerialNoProduct) || baseUnit.IsSerialNoProduct.Equals(Convert.ToInt64(LandevelEnums.BarcodeTypeId.SerialBarcode)) || baseUnit.IsSerialNoProduct.Equals(Convert.ToInt64(LandevelEnums.BarcodeTypeId.SerialBatchBarcode)) || baseUnit.IsSerialNoProduct.Equals(Convert.ToInt64(LandevelEnums.BarcodeTypeId.WeightBatchBarcode)) || TalleTor.Constants.LoginUserOptions.EnableItemWiseRateInSM == true)
+                    if (_viewModel.bvh.ValidationForAllBarcodeTypes(baseUnit.IsSerialNoProduct) || baseUnit.IsSerialNoProduct.Equals(Convert.ToInt64(PrivoLia.BarcodeTypeId.SerialBarcode)) || baseUnit.IsSerialNoProduct.Equals(Convert.ToInt64(PrivoLia.BarcodeTypeId.SerialBatchBarcode)) || baseUnit.IsSerialNoProduct.Equals(Convert.ToInt64(PrivoLia.BarcodeTypeId.WeightBatchBarcode)) || TalleTor.Constants.LoginUserOptions.EnableItemWiseRateInSM == true)
                     {
                         // To Check the Product, Whether The Selected Item Name Added Or Not To The Body Grid.
                         string barcodes = abh.ProductDataAddedtoBody(_viewModel._headerData.Items, _viewModel._headerData.StorageBin, comboItems, comboBranch);
@@ -326,7 +326,7 @@ namespace RalbeFen
                                 FillingFreeProductsDataToBody();
                             }
 
-                            if (baseUnit != null && baseUnit.IsSerialNoProduct.Equals(Convert.ToInt64(LandevelEnums.BarcodeTypeId.WeightBatchBarcode)))
+                            if (baseUnit != null && baseUnit.IsSerialNoProduct.Equals(Convert.ToInt64(PrivoLia.BarcodeTypeId.WeightBatchBarcode)))
                             {
                                 var smPWin = new SMProductWeightWindow(Product.Name);
 
@@ -375,7 +375,7 @@ namespace RalbeFen
                         string Narration5 = string.Empty;
                         if (ApplySchemesAndOffersForFreeProducts(Product.Id, 1, out isFreeProductsAvailable, _viewModel._headerData.Barcode, out Narration5))
                         {
-                            if (baseUnit != null && baseUnit.IsSerialNoProduct.Equals(Convert.ToInt64(LandevelEnums.BarcodeTypeId.WeightBatchBarcode)))
+                            if (baseUnit != null && baseUnit.IsSerialNoProduct.Equals(Convert.ToInt64(PrivoLia.BarcodeTypeId.WeightBatchBarcode)))
                             {
                                 var smPWin = new SMProductWeightWindow(Product.Name);
 

@@ -517,8 +517,8 @@ namespace RalbeFen
             {
                 // Only serial and power barcode products are checked against stock. Rows with no
                 // barcode, or with other barcode types, always pass.
-                if (!string.IsNullOrEmpty(prdData.Barcode) && (prdData.Product.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.Serial))
-                    || prdData.Product.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.Power))))
+                if (!string.IsNullOrEmpty(prdData.Barcode) && (prdData.Product.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.Serial))
+                    || prdData.Product.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.Power))))
                 {
                     XElement xe = new XElement("BarcodeData", new XAttribute("Barcode", prdData.Barcode));
                     xeData.Add(xe);
@@ -535,8 +535,8 @@ namespace RalbeFen
                     {
                         foreach (RetailSalesInvoicesBodyData data in _viewModel._bodyDataSource)
                         {
-                            if (!string.IsNullOrEmpty(data.Barcode) && (data.Product.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.Serial))
-                                  || data.Product.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.Power))))
+                            if (!string.IsNullOrEmpty(data.Barcode) && (data.Product.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.Serial))
+                                  || data.Product.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.Power))))
                             {
                                 // Barcodes are matched without regard to case. If the result lists
                                 // the same barcode more than once, only the first entry's quantity

@@ -43,14 +43,14 @@ namespace RalbeFen
                     // queries below. CheckOutDate comes from the header, so every room uses the
                     // same check-out date.
                     XElement menuItemIdData = new XElement("Room", new XElement("RoomData",
-                                new XAttribute("ReceiptMenuItemId", Convert.ToInt32(FusilEnums.MenuItemId.AcccountBillSundry)),
-                                new XAttribute("ServicesMenuItemId", Convert.ToInt32(FusilEnums.MenuItemId.AcccountSales)),
+                                new XAttribute("ReceiptMenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.AcccountBillSundry)),
+                                new XAttribute("ServicesMenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.AcccountSales)),
                                 new XAttribute("CheckInDate", checkInDate.ToString("yyyy-MM-dd")),
                                 new XAttribute("CheckInTransId", i.CheckinTransId),
                                 new XAttribute("CheckOutDate", _viewModel._headerData.CheckOutDateAsString)
                         ));
-                    string actionName7 = FusilEnums.SPName.Use_SelectAccountByMenuItem.ToString();
-                    string transType7 = FusilEnums.TransType.SelectLVCommonSPMenuItemData.ToString();
+                    string actionName7 = TalleTor.LandevelEnums.SPName.Use_SelectAccountByMenuItem.ToString();
+                    string transType7 = TalleTor.LandevelEnums.TransType.SelectLVCommonSPMenuItemData.ToString();
                     string dataXml7 = dch.GetResultFromDataBase(actionName7, menuItemIdData, transType7);
                     if (!string.IsNullOrEmpty(dataXml7))
                     {
@@ -182,7 +182,7 @@ namespace RalbeFen
                     // The services and receipts lines take their name and caption from the user's
                     // menu item list. If the item is missing, Name stays unset, and the Desc
                     // checks below would then be made on a null value.
-                    List<FusilMenuItemData> list1 = LoginUserSession._FusilMenuItemDataList.Where(x => x.MenuItemId.Equals(Convert.ToInt32(FusilEnums.MenuItemId.AcccountSales))).ToList();
+                    List<FusilMenuItemData> list1 = LoginUserSession._FusilMenuItemDataList.Where(x => x.MenuItemId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.AcccountSales))).ToList();
                     if (list1 != null && list1.Count>0)
                     {
                         data6.Name=list1[0].MenuItemName;
@@ -193,7 +193,7 @@ namespace RalbeFen
                     roomCheckoutList.Add(data6);
 
                     RoomCheckOutLVData data7 = new RoomCheckOutLVData();
-                    List<FusilMenuItemData> list2 = LoginUserSession._FusilMenuItemDataList.Where(x => x.MenuItemId.Equals(Convert.ToInt32(FusilEnums.MenuItemId.AcccountBillSundry))).ToList();
+                    List<FusilMenuItemData> list2 = LoginUserSession._FusilMenuItemDataList.Where(x => x.MenuItemId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.AcccountBillSundry))).ToList();
                     if (list2 != null && list2.Count > 0)
                     {
                         data7.Name = list2[0].MenuItemName;
@@ -203,8 +203,8 @@ namespace RalbeFen
                     }
                     roomCheckoutList.Add(data7);
 
-                    string actionName1 = FusilEnums.SPName.Use_SelectAccountByMenuItem.ToString();
-                    string transType1 = FusilEnums.TransType.SelectLVCommonSPReceiptsServices.ToString();
+                    string actionName1 = TalleTor.LandevelEnums.SPName.Use_SelectAccountByMenuItem.ToString();
+                    string transType1 = TalleTor.LandevelEnums.TransType.SelectLVCommonSPReceiptsServices.ToString();
                     string dataXml1 = dch.GetResultFromDataBase(actionName1, menuItemIdData, transType1);
                     if (!string.IsNullOrEmpty(dataXml1))
                     {
@@ -215,8 +215,8 @@ namespace RalbeFen
                         }
                     }
 
-                    string actionName2 = FusilEnums.SPName.Use_SelectAccountByMenuItem.ToString();
-                    string transType2 = FusilEnums.TransType.SelectLVCommonSPReceiptsAccounts.ToString();
+                    string actionName2 = TalleTor.LandevelEnums.SPName.Use_SelectAccountByMenuItem.ToString();
+                    string transType2 = TalleTor.LandevelEnums.TransType.SelectLVCommonSPReceiptsAccounts.ToString();
                     string dataXml2 = dch.GetResultFromDataBase(actionName2, menuItemIdData, transType2);
                     if (!string.IsNullOrEmpty(dataXml2))
                     {
@@ -369,7 +369,7 @@ namespace RalbeFen
         private List<XElement> ApplyingScreenConfigurationForLV()
         {
             List<XElement> _ele = new List<XElement>();
-            XElement dataXele = ch.GetScreenConfigurationData(Convert.ToInt32(FusilEnums.MenuItemId.HotelBill), LoginUserSession._userRoleId);
+            XElement dataXele = ch.GetScreenConfigurationData(Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.HotelBill), LoginUserSession._userRoleId);
             if (dataXele != null && dataXele.HasElements)
             {
                 foreach (XElement x in dataXele.Elements())
@@ -403,11 +403,11 @@ namespace RalbeFen
                 XElement GroupRoomData = new XElement("Room", new XElement("RoomData",
                                           new XAttribute("VS", results[0]),
                                           new XAttribute("VN", results[1]),
-                                          new XAttribute("MenuItemId", Convert.ToInt32(FusilEnums.MenuItemId.HotelBill)),
+                                          new XAttribute("MenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.HotelBill)),
                                           new XAttribute("TransId", _viewModel._transId)));
 
-                string actionName = FusilEnums.SPName.Use_SelectAccountByMenuItem.ToString();
-                string transType = FusilEnums.TransType.SelectCheckOutPermission.ToString();
+                string actionName = TalleTor.LandevelEnums.SPName.Use_SelectAccountByMenuItem.ToString();
+                string transType = TalleTor.LandevelEnums.TransType.SelectCheckOutPermission.ToString();
                 string dataXml = dch.GetResultFromDataBase(actionName, GroupRoomData, transType);
                 if (!string.IsNullOrEmpty(dataXml))
                 {
@@ -432,10 +432,10 @@ namespace RalbeFen
                 {
                     XElement GroupRoomData = new XElement("Room", new XElement("RoomData",
                                 new XAttribute("CheckOutTransId", j.Id),
-                                new XAttribute("CheckOutMenuItemId", Convert.ToInt32(FusilEnums.MenuItemId.RoomCheckOut))));
+                                new XAttribute("CheckOutMenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.RoomCheckOut))));
 
-                    string actionName = FusilEnums.SPName.Use_SelectAccountByMenuItem.ToString();
-                    string transType = FusilEnums.TransType.FillingProcessWhereReceivableVoucherChanged.ToString();
+                    string actionName = TalleTor.LandevelEnums.SPName.Use_SelectAccountByMenuItem.ToString();
+                    string transType = TalleTor.LandevelEnums.TransType.FillingProcessWhereReceivableVoucherChanged.ToString();
                     string dataXml = dch.GetResultFromDataBase(actionName, GroupRoomData, transType);
                     if (!string.IsNullOrEmpty(dataXml))
                     {

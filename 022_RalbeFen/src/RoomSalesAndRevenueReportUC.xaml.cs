@@ -180,8 +180,8 @@ namespace RalbeFen
                           " <Column RNo='6' Binding='CustomerName' ColumnName='Customer Name' Caption='' DataType='Text' Width='150' IsHidden='0'  Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0'  PivotType='2' />" +
                           " <Column RNo='7' Binding='Address1' ColumnName='Address1' Caption='' DataType='Text' Width='150' IsHidden='1'  Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0'  PivotType='2' />" +
                           " <Column RNo='8' Binding='TotalNumbers' ColumnName='No of Person' Caption='' DataType='Int' Width='100' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0'  PivotType='2' />" +
-                          " <Column RNo='9' Binding='RoomType' ColumnName='Room Type' Caption='' DataType='Text' Width='150' IsHidden='0'  Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0'  PivotType='2'  TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.RoomType).ToString() + "'/>" +
-                          " <Column RNo='10' Binding='Room' ColumnName='Room' Caption='' DataType='Text' Width='150' IsHidden='0'  Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0'  PivotType='2'  TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.RoomNo).ToString() + "'/>" +
+                          " <Column RNo='9' Binding='RoomType' ColumnName='Room Type' Caption='' DataType='Text' Width='150' IsHidden='0'  Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0'  PivotType='2'  TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.RoomType).ToString() + "'/>" +
+                          " <Column RNo='10' Binding='Room' ColumnName='Room' Caption='' DataType='Text' Width='150' IsHidden='0'  Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0'  PivotType='2'  TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.RoomNo).ToString() + "'/>" +
                           " <Column RNo='11' Binding='Days' ColumnName='Days' Caption='' DataType='Int' Width='100' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0'  PivotType='2' />" +
                           " <Column RNo='12' Binding='RoomRentPerDay' ColumnName='Room Rent/Day' Caption='' DataType='Amount' Width='150' IsHidden='0' Total='1' GroupSum='1' GroupCount='0' TotalSum='1' TotalCount='0' PivotType='2'/>" +
                           " <Column RNo='13' Binding='DiscPerDay' ColumnName='Disc/Day' Caption='' DataType='Amount' Width='150' IsHidden='1' Total='1' GroupSum='1' GroupCount='0' TotalSum='1' TotalCount='0' PivotType='2'/>" +
@@ -227,9 +227,9 @@ namespace RalbeFen
         }
         void GetReportValuesWhenViewClick()
         {
-            XElement filterElement = _viewModel.GetReportFilterXElementForRoomSales((int)FusilEnums.MenuItemId.RoomSalesReport, (int)FusilEnums.MenuItemId.RoomServiceInc);
-            List<NewDynamicRoomServiceData> tempList = dch.GetReportDataList(FusilEnums.SPName.GetListingDynamicRoomserviceNewStructure.ToString(),
-                                filterElement, FusilEnums.TransType.DynamicRoomService.ToString(), new NewDynamicRoomServiceData()).Cast<NewDynamicRoomServiceData>().ToList();
+            XElement filterElement = _viewModel.GetReportFilterXElementForRoomSales((int)TalleTor.LandevelEnums.MenuItemId.RoomSalesReport, (int)TalleTor.LandevelEnums.MenuItemId.RoomServiceInc);
+            List<NewDynamicRoomServiceData> tempList = dch.GetReportDataList(TalleTor.LandevelEnums.SPName.GetListingDynamicRoomserviceNewStructure.ToString(),
+                                filterElement, TalleTor.LandevelEnums.TransType.DynamicRoomService.ToString(), new NewDynamicRoomServiceData()).Cast<NewDynamicRoomServiceData>().ToList();
 
             // When no rows come back, the grid keeps whatever it showed before.
             if (tempList != null && tempList.Count > 0)

@@ -45,7 +45,7 @@ namespace RalbeFen
 
             // The helper matches each sheet row against the header branch and resolves the party
             // from the parties, cash, bank and OD account group.
-            _ImportedList = ih.GetDataFromExcelBranchWise(fileName, range, dgBody, new SMPurchaseVouchersBodyData(_viewModel), new[] { _viewModel }, sheetName, _viewModel._headerData.Branch, new MstTypeGroup().PartiesGroupWithCashBankODAccounts, System.Convert.ToInt32(FusilEnums.MstTypeId.cmbParty)).Cast<SMPurchaseVouchersBodyData>().ToList();
+            _ImportedList = ih.GetDataFromExcelBranchWise(fileName, range, dgBody, new SMPurchaseVouchersBodyData(_viewModel), new[] { _viewModel }, sheetName, _viewModel._headerData.Branch, new MstTypeGroup().PartiesGroupWithCashBankODAccounts, System.Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.cmbParty)).Cast<SMPurchaseVouchersBodyData>().ToList();
             if (_ImportedList != null && _ImportedList.Count > 0)
             {
                 // Imported rows are kept only when party and product resolved to a real id, total
@@ -149,7 +149,7 @@ namespace RalbeFen
                         new XAttribute("VS", voucherSeries_Reprint),
                         new XAttribute("VN", voucherNo_Reprint)));
 
-                string data = dch.GetResultFromDataBase(FusilEnums.SPName.spTVouchers.ToString(), XElementForReprint, FusilEnums.TransType.Select.ToString());
+                string data = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.spTVouchers.ToString(), XElementForReprint, TalleTor.LandevelEnums.TransType.Select.ToString());
 
                 if (!string.IsNullOrEmpty(data))
                 {
@@ -276,7 +276,7 @@ namespace RalbeFen
                     new XAttribute("VN", voucherNo_Edit)));
 
 
-            string data = dch.GetResultFromDataBase(FusilEnums.SPName.spTVouchers.ToString(), XElementForEdit, FusilEnums.TransType.Select.ToString());
+            string data = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.spTVouchers.ToString(), XElementForEdit, TalleTor.LandevelEnums.TransType.Select.ToString());
 
             if (!string.IsNullOrEmpty(data))
             {
@@ -819,7 +819,7 @@ namespace RalbeFen
 
         private void comboShortDesc_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
-            ch.ComboMastersPreviewKeyDownForAuto(FusilEnums.MstTypeId.cmbShortDesc, sender as ComboBox, e, _viewModel.ProductsList, FusilEnums.MasterType.Product, 0);
+            ch.ComboMastersPreviewKeyDownForAuto(TalleTor.LandevelEnums.MstTypeId.cmbShortDesc, sender as ComboBox, e, _viewModel.ProductsList, TalleTor.LandevelEnums.MasterType.Product, 0);
             // The combo's auto-complete handling runs first, then the Enter handling for short
             // description.
             ShortDescKeyEnter(sender, e);

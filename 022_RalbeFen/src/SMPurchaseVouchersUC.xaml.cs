@@ -182,53 +182,53 @@ namespace RalbeFen
 
         private void AssignComboBoxesItemsSource()
         {
-            _viewModel.BranchList = lh.GetTop50MastersFromDataBase(FusilEnums.MstTypeId.branch, FusilEnums.MasterType.master);
-            _viewModel.LocationList = lh.GetCommonMstDataList(FusilEnums.MstTypeId.location);
-            _viewModel.StorageBinList = lh.GetCommonMstDataList(FusilEnums.MstTypeId.storage);
+            _viewModel.BranchList = lh.GetTop50MastersFromDataBase(TalleTor.LandevelEnums.MstTypeId.branch, TalleTor.LandevelEnums.MasterType.master);
+            _viewModel.LocationList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.location);
+            _viewModel.StorageBinList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.storage);
             comboBranch.ItemsSource = _viewModel.BranchList;
             // The party list is filtered by the header branch, which is normally still unset
             // during construction. comboBranch_SelectionChanged reloads it only when branch-wise
             // financial accounts are enabled.
             if (LoginUserOptions.ShowOnlySuppliersInPurchase)
-                _viewModel.PartyList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().SupplierAccountsWithCashBankODAccounts, FusilEnums.MasterType.account, _viewModel._headerData.Branch);
+                _viewModel.PartyList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().SupplierAccountsWithCashBankODAccounts, TalleTor.LandevelEnums.MasterType.account, _viewModel._headerData.Branch);
             else
-                _viewModel.PartyList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, FusilEnums.MasterType.account, _viewModel._headerData.Branch);
+                _viewModel.PartyList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, TalleTor.LandevelEnums.MasterType.account, _viewModel._headerData.Branch);
             comboParty.ItemsSource = _viewModel.PartyList;
             // With integrated inventory on, the contra list uses the
             // purchase-accounts-with-inventory group; otherwise it uses only the purchase account
             // type.
             if (LoginUserOptions.EnableIntegratedInventory)
             {
-                _viewModel.ContraAccountList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().PurchaseAccountsWithInventoryGroup, FusilEnums.MasterType.account, _viewModel._headerData.Branch);
+                _viewModel.ContraAccountList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().PurchaseAccountsWithInventoryGroup, TalleTor.LandevelEnums.MasterType.account, _viewModel._headerData.Branch);
             }
             else
-                _viewModel.ContraAccountList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(FusilEnums.MstTypeId.purchaseAccount, FusilEnums.MasterType.account, _viewModel._headerData.Branch);
+                _viewModel.ContraAccountList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(TalleTor.LandevelEnums.MstTypeId.purchaseAccount, TalleTor.LandevelEnums.MasterType.account, _viewModel._headerData.Branch);
             comboContraAccount.ItemsSource = _viewModel.ContraAccountList;
 
             _viewModel.BarCodePolicyList = new MstHelper().GetBarcodePolicyList();
-            _viewModel.CurrencyList = lh.GetCommonMstDataList(FusilEnums.MstTypeId.currency);
+            _viewModel.CurrencyList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.currency);
             comboCurrency.ItemsSource = _viewModel.CurrencyList;
 
-            _viewModel.TaxClassList = lh.GetCommonMstDataList(FusilEnums.MstTypeId.taxClass);
+            _viewModel.TaxClassList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.taxClass);
             comboTaxClass.ItemsSource = _viewModel.TaxClassList;
 
-            _viewModel.PriceListList = lh.GetCommonMstDataList(FusilEnums.MstTypeId.priceList);
-            _viewModel.ExecutiveList = lh.GetCommonMstDataList(FusilEnums.MstTypeId.executive);
+            _viewModel.PriceListList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.priceList);
+            _viewModel.ExecutiveList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.executive);
             comboExecutive.ItemsSource = _viewModel.ExecutiveList;
 
-            _viewModel.VoucherTypeList = lh.GetCommonMstDataList(FusilEnums.MstTypeId.voucherType);
+            _viewModel.VoucherTypeList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.voucherType);
             comboVoucherType.ItemsSource = _viewModel.VoucherTypeList;
 
-            _viewModel.AgentList = lh.GetCommonMstDataList(FusilEnums.MstTypeId.agent);
+            _viewModel.AgentList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.agent);
             comboAgent.ItemsSource = _viewModel.AgentList;
 
-            _viewModel.TransporterList = lh.GetCommonMstDataList(FusilEnums.MstTypeId.transporter);
+            _viewModel.TransporterList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.transporter);
             comboTransporter.ItemsSource = _viewModel.TransporterList;
 
             comboMonth.ItemsSource = _viewModel.MonthsList;
             comboYear.ItemsSource = _viewModel.YearsList;
 
-            _viewModel.ProductsList = lh.GetTop50MastersFromDataBase(Convert.ToInt32(FusilEnums.MstTypeId.products), FusilEnums.MasterType.account);
+            _viewModel.ProductsList = lh.GetTop50MastersFromDataBase(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.products), TalleTor.LandevelEnums.MasterType.account);
             comboShortDesc.ItemsSource = _viewModel.ProductsList;
         }
 
@@ -243,13 +243,13 @@ namespace RalbeFen
                 lblParty.TypeId = 23;
             else
                 lblParty.TypeId = 5;
-            lblContraAccount.TypeId = Convert.ToInt32(FusilEnums.MstTypeId.purchaseAccount);
-            lblCurrency.TypeId = Convert.ToInt32(FusilEnums.MstTypeId.currency);
-            lblTaxClass.TypeId = Convert.ToInt32(FusilEnums.MstTypeId.taxClass);
-            lblVoucherType.TypeId = Convert.ToInt32(FusilEnums.MstTypeId.voucherType);
-            lblExecutive.TypeId = Convert.ToInt32(FusilEnums.MstTypeId.executive);
-            lblAgent.TypeId = Convert.ToInt32(FusilEnums.MstTypeId.agent);
-            lblTransporter.TypeId = Convert.ToInt32(FusilEnums.MstTypeId.transporter);
+            lblContraAccount.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.purchaseAccount);
+            lblCurrency.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.currency);
+            lblTaxClass.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.taxClass);
+            lblVoucherType.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.voucherType);
+            lblExecutive.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.executive);
+            lblAgent.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.agent);
+            lblTransporter.TypeId = Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.transporter);
         }
 
         private void ApplyingScreenConfiguration()
@@ -459,14 +459,14 @@ namespace RalbeFen
             if (LoginUserOptions.EnableBranchWiseFinancialAccounts)
             {
                 if (LoginUserOptions.ShowOnlySuppliersInPurchase)
-                    _viewModel.PartyList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().SupplierAccountsWithCashBankODAccounts, FusilEnums.MasterType.account, _viewModel._headerData.Branch);
+                    _viewModel.PartyList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().SupplierAccountsWithCashBankODAccounts, TalleTor.LandevelEnums.MasterType.account, _viewModel._headerData.Branch);
                 else
-                    _viewModel.PartyList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, FusilEnums.MasterType.account, _viewModel._headerData.Branch);
+                    _viewModel.PartyList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, TalleTor.LandevelEnums.MasterType.account, _viewModel._headerData.Branch);
                 comboParty.ItemsSource = _viewModel.PartyList;
                 if (LoginUserOptions.EnableIntegratedInventory)
-                    _viewModel.ContraAccountList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().PurchaseAccountsWithInventoryGroup, FusilEnums.MasterType.account, _viewModel._headerData.Branch);
+                    _viewModel.ContraAccountList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().PurchaseAccountsWithInventoryGroup, TalleTor.LandevelEnums.MasterType.account, _viewModel._headerData.Branch);
                 else
-                    _viewModel.ContraAccountList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(FusilEnums.MstTypeId.purchaseAccount, FusilEnums.MasterType.account, _viewModel._headerData.Branch);
+                    _viewModel.ContraAccountList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(TalleTor.LandevelEnums.MstTypeId.purchaseAccount, TalleTor.LandevelEnums.MasterType.account, _viewModel._headerData.Branch);
                 comboContraAccount.ItemsSource = _viewModel.ContraAccountList;
             }
         }
@@ -490,42 +490,42 @@ namespace RalbeFen
 
         private void comboBranch_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            ch.comboCommonMstPreviewTextInput(FusilEnums.MstTypeId.branch, sender as ComboBox, e, _viewModel.BranchList, FusilEnums.MasterType.master);
+            ch.comboCommonMstPreviewTextInput(TalleTor.LandevelEnums.MstTypeId.branch, sender as ComboBox, e, _viewModel.BranchList, TalleTor.LandevelEnums.MasterType.master);
         }
 
         private void comboBranch_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            ch.ComboMastersPreviewKeyDown(FusilEnums.MstTypeId.branch, sender as ComboBox, e, _viewModel.BranchList, FusilEnums.MasterType.master, 0);
+            ch.ComboMastersPreviewKeyDown(TalleTor.LandevelEnums.MstTypeId.branch, sender as ComboBox, e, _viewModel.BranchList, TalleTor.LandevelEnums.MasterType.master, 0);
         }
 
         private void comboParty_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            ch.comboCommonMstPreviewKeyDown(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, sender as ComboBox, e, _viewModel.PartyList, FusilEnums.MasterType.account, _viewModel._headerData.Branch);
+            ch.comboCommonMstPreviewKeyDown(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, sender as ComboBox, e, _viewModel.PartyList, TalleTor.LandevelEnums.MasterType.account, _viewModel._headerData.Branch);
         }
 
         private void comboParty_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            ch.comboCommonMstPreviewTextInput(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, sender as ComboBox, e, _viewModel.PartyList, FusilEnums.MasterType.account, _viewModel._headerData.Branch);
+            ch.comboCommonMstPreviewTextInput(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, sender as ComboBox, e, _viewModel.PartyList, TalleTor.LandevelEnums.MasterType.account, _viewModel._headerData.Branch);
         }
 
         private void comboContraAccount_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             if (LoginUserOptions.EnableIntegratedInventory)
             {
-                ch.comboCommonMstPreviewTextInputForAuto(new MstTypeGroup().PurchaseAccountsWithInventoryGroup, sender as ComboBox, e, _viewModel.ContraAccountList, FusilEnums.MasterType.account, _viewModel._headerData.Branch);
+                ch.comboCommonMstPreviewTextInputForAuto(new MstTypeGroup().PurchaseAccountsWithInventoryGroup, sender as ComboBox, e, _viewModel.ContraAccountList, TalleTor.LandevelEnums.MasterType.account, _viewModel._headerData.Branch);
             }
             else
-                ch.comboCommonMstPreviewTextInputForAuto(FusilEnums.MstTypeId.purchaseAccount, sender as ComboBox, e, _viewModel.ContraAccountList, FusilEnums.MasterType.account, _viewModel._headerData.Branch);
+                ch.comboCommonMstPreviewTextInputForAuto(TalleTor.LandevelEnums.MstTypeId.purchaseAccount, sender as ComboBox, e, _viewModel.ContraAccountList, TalleTor.LandevelEnums.MasterType.account, _viewModel._headerData.Branch);
         }
 
         private void comboContraAccount_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             if (LoginUserOptions.EnableIntegratedInventory)
             {
-                ch.comboCommonMstPreviewKeyDownForAuto(new MstTypeGroup().PurchaseAccountsWithInventoryGroup, sender as ComboBox, e, _viewModel.ContraAccountList, FusilEnums.MasterType.account, _viewModel._headerData.Branch);
+                ch.comboCommonMstPreviewKeyDownForAuto(new MstTypeGroup().PurchaseAccountsWithInventoryGroup, sender as ComboBox, e, _viewModel.ContraAccountList, TalleTor.LandevelEnums.MasterType.account, _viewModel._headerData.Branch);
             }
             else
-                ch.comboCommonMstPreviewKeyDownForAuto(new MstTypeGroup().PurchaseAccountsGroup, sender as ComboBox, e, _viewModel.ContraAccountList, FusilEnums.MasterType.account, _viewModel._headerData.Branch);
+                ch.comboCommonMstPreviewKeyDownForAuto(new MstTypeGroup().PurchaseAccountsGroup, sender as ComboBox, e, _viewModel.ContraAccountList, TalleTor.LandevelEnums.MasterType.account, _viewModel._headerData.Branch);
         }
         #endregion
 
@@ -567,7 +567,7 @@ namespace RalbeFen
                         // list. This assumes ContraAccount is non-null; a null value throws here.
                         if (purchaseVoucherBodyRowData.ContraAccount.Id == 0)
                         {
-                            specificRowDataList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(FusilEnums.MstTypeId.purchaseAccount, FusilEnums.MasterType.account, _viewModel._headerData.Branch);
+                            specificRowDataList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(TalleTor.LandevelEnums.MstTypeId.purchaseAccount, TalleTor.LandevelEnums.MasterType.account, _viewModel._headerData.Branch);
                         }
                         ch.GetMastersListInMasterLoadedEventForAllTypes(cb, purchaseVoucherBodyRowData.ContraAccount, _viewModel.ContraAccountList, specificRowDataList);
                     }
@@ -576,12 +576,12 @@ namespace RalbeFen
         }
         private void dgComboPurchaseAcc_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            ch.comboCommonMstPreviewKeyDown(FusilEnums.MstTypeId.purchaseAccount, sender as ComboBox, e, _viewModel.ContraAccountList, FusilEnums.MasterType.account, _viewModel._headerData.Branch);
+            ch.comboCommonMstPreviewKeyDown(TalleTor.LandevelEnums.MstTypeId.purchaseAccount, sender as ComboBox, e, _viewModel.ContraAccountList, TalleTor.LandevelEnums.MasterType.account, _viewModel._headerData.Branch);
         }
 
         private void dgComboPurchaseAcc_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            ch.comboCommonMstPreviewTextInput(FusilEnums.MstTypeId.purchaseAccount, sender as ComboBox, e, _viewModel.ContraAccountList, FusilEnums.MasterType.account, _viewModel._headerData.Branch);
+            ch.comboCommonMstPreviewTextInput(TalleTor.LandevelEnums.MstTypeId.purchaseAccount, sender as ComboBox, e, _viewModel.ContraAccountList, TalleTor.LandevelEnums.MasterType.account, _viewModel._headerData.Branch);
         }
         private void miDelete_Click(object sender, RoutedEventArgs e)
         {
@@ -591,7 +591,7 @@ namespace RalbeFen
             if (_viewModel._bodyDataSource.Count >= 1)
             {
                 SMPurchaseVouchersBodyData selectedRow = dgBody.CurrentCell.Item as SMPurchaseVouchersBodyData;
-                if (msh.MessageBox(FusilEnums.MessageType.information, "Are you sure, want to delete the Row?", "Yes", "No"))
+                if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.information, "Are you sure, want to delete the Row?", "Yes", "No"))
                 {
                     _viewModel._bodyDataSource.Remove(selectedRow);
                     // Row numbers come from the LoadingRow index, so they are renumbered after a
@@ -600,7 +600,7 @@ namespace RalbeFen
                     // Totals are recalculated after the removal so the summary no longer counts
                     // the deleted row.
                     _viewModel.UpdateSummaryData();
-                    msh.MessageBox(FusilEnums.MessageType.information, "Row deleted successfully.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.information, "Row deleted successfully.");
                 }
             }
             // Selection goes back to cell mode whether or not a row was deleted, undoing the

@@ -59,21 +59,21 @@ namespace RalbeFen
                             && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.LandevelEnums.SchemeOffersPropertyTypes.External)))
                         {
                             filteredProductList = lh.GetTop50MastersFromDataBase(
-                                                  FusilEnums.MstTypeId.Consignment,
-                                                  FusilEnums.MasterType.Auto);
+                                                  TalleTor.LandevelEnums.MstTypeId.Consignment,
+                                                  TalleTor.LandevelEnums.MasterType.Auto);
                         }
                         else if (_viewModel._normalSchemesData.SchemePropertyType != null
                             && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.LandevelEnums.SchemeOffersPropertyTypes.Internal)))
                         {
                             filteredProductList = lh.GetTop50MastersFromDataBase(
-                                            FusilEnums.MstTypeId.Product,
-                                            FusilEnums.MasterType.Auto);
+                                            TalleTor.LandevelEnums.MstTypeId.Product,
+                                            TalleTor.LandevelEnums.MasterType.Auto);
                         }
                         else
                         {
                             filteredProductList = lh.GetTop50MastersFromDataBase(
-                                            FusilEnums.MstTypeId.FreeProduct,
-                                            FusilEnums.MasterType.Auto);
+                                            TalleTor.LandevelEnums.MstTypeId.FreeProduct,
+                                            TalleTor.LandevelEnums.MasterType.Auto);
                         }
                     }
 
@@ -97,24 +97,24 @@ namespace RalbeFen
                 && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.LandevelEnums.SchemeOffersPropertyTypes.External)))
             {
                 ch.ComboMastersPreviewKeyDownForAuto(
-                                FusilEnums.MstTypeId.Consignment,
+                                TalleTor.LandevelEnums.MstTypeId.Consignment,
                                 sender as ComboBox, e, _viewModel.NSFRDProductList,
-                                FusilEnums.MasterType.Auto, 0);
+                                TalleTor.LandevelEnums.MasterType.Auto, 0);
             }
             else if (_viewModel._normalSchemesData.SchemePropertyType != null
                 && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.LandevelEnums.SchemeOffersPropertyTypes.Internal)))
             {
                 ch.ComboMastersPreviewKeyDownForAuto(
-                                FusilEnums.MstTypeId.Product,
+                                TalleTor.LandevelEnums.MstTypeId.Product,
                                 sender as ComboBox, e, _viewModel.NSFRDProductList,
-                                FusilEnums.MasterType.Auto, 0);
+                                TalleTor.LandevelEnums.MasterType.Auto, 0);
             }
             else
             {
                 ch.ComboMastersPreviewKeyDownForAuto(
-                                FusilEnums.MstTypeId.FreeProduct,
+                                TalleTor.LandevelEnums.MstTypeId.FreeProduct,
                                 sender as ComboBox, e, _viewModel.NSFRDProductList,
-                                FusilEnums.MasterType.Auto, 0);
+                                TalleTor.LandevelEnums.MasterType.Auto, 0);
             }
         }
 
@@ -126,24 +126,24 @@ namespace RalbeFen
                 && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.LandevelEnums.SchemeOffersPropertyTypes.External)))
             {
                 ch.MasterComboBoxPreviewTextInputNewForAuto(
-                                FusilEnums.MstTypeId.Consignment,
+                                TalleTor.LandevelEnums.MstTypeId.Consignment,
                                 sender as ComboBox, e, _viewModel.NSFRDProductList,
-                                FusilEnums.MasterType.Auto, 0);
+                                TalleTor.LandevelEnums.MasterType.Auto, 0);
             }
             else if (_viewModel._normalSchemesData.SchemePropertyType != null
                  && _viewModel._normalSchemesData.SchemePropertyType.Id.Equals(Convert.ToInt32(TalleTor.LandevelEnums.SchemeOffersPropertyTypes.Internal)))
             {
                 ch.MasterComboBoxPreviewTextInputNewForAuto(
-                                FusilEnums.MstTypeId.Product,
+                                TalleTor.LandevelEnums.MstTypeId.Product,
                                 sender as ComboBox, e, _viewModel.NSFRDProductList,
-                                FusilEnums.MasterType.Auto, 0);
+                                TalleTor.LandevelEnums.MasterType.Auto, 0);
             }
             else
             {
                 ch.MasterComboBoxPreviewTextInputNewForAuto(
-                                FusilEnums.MstTypeId.FreeProduct,
+                                TalleTor.LandevelEnums.MstTypeId.FreeProduct,
                                 sender as ComboBox, e, _viewModel.NSFRDProductList,
-                                FusilEnums.MasterType.Auto, 0);
+                                TalleTor.LandevelEnums.MasterType.Auto, 0);
             }
         }
 
@@ -179,7 +179,7 @@ namespace RalbeFen
                 // shown.
                 SchemesAndOffersData rowItem = dgNSQty.CurrentCell.Item as SchemesAndOffersData;
 
-                if (msh.MessageBox(FusilEnums.MessageType.Information, "Are you sure, want to delete the Row?", "Yes", "No"))
+                if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Are you sure, want to delete the Row?", "Yes", "No"))
                 {
                     SchemesAndOffersData lastRow = _viewModel._normalSchemesQtyDataSource[_viewModel._normalSchemesQtyDataSource.Count - 1];
 
@@ -210,7 +210,7 @@ namespace RalbeFen
 
                     // The success message appears only after a confirmed removal, including any
                     // re-added blank row.
-                    msh.MessageBox(FusilEnums.MessageType.Information, "Row deleted successfully.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Row deleted successfully.");
                 }
             }
 
@@ -293,7 +293,7 @@ namespace RalbeFen
             {
                 SchemesAndOffersData rowItem = dgNSDiscount.CurrentCell.Item as SchemesAndOffersData;
 
-                if (msh.MessageBox(FusilEnums.MessageType.Information, "Are you sure, want to delete the Row?", "Yes", "No"))
+                if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Are you sure, want to delete the Row?", "Yes", "No"))
                 {
                     SchemesAndOffersData lastRow = _viewModel._normalSchemesDiscountDataSource[_viewModel._normalSchemesDiscountDataSource.Count - 1];
 
@@ -318,7 +318,7 @@ namespace RalbeFen
                         _viewModel._normalSchemesDiscountDataSource.Add(new SchemesAndOffersData(_viewModel));
                     }
 
-                    msh.MessageBox(FusilEnums.MessageType.Information, "Row deleted successfully.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Row deleted successfully.");
                 }
             }
 
@@ -371,7 +371,7 @@ namespace RalbeFen
 
                 SchemesAndOffersData rowItem = dgNSQtyBase.CurrentCell.Item as SchemesAndOffersData;
 
-                if (msh.MessageBox(FusilEnums.MessageType.Information, "Are you sure, want to delete the Row?", "Yes", "No"))
+                if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Are you sure, want to delete the Row?", "Yes", "No"))
                 {
                     SchemesAndOffersData lastRow = _viewModel._normalSchemesQtyBaseDataSource[_viewModel._normalSchemesQtyBaseDataSource.Count - 1];
 
@@ -397,7 +397,7 @@ namespace RalbeFen
                         _viewModel._normalSchemesQtyBaseDataSource.Add(new SchemesAndOffersData(_viewModel));
                     }
 
-                    msh.MessageBox(FusilEnums.MessageType.Information, "Row deleted successfully.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Row deleted successfully.");
                 }
             }
 
@@ -449,7 +449,7 @@ namespace RalbeFen
             {
                 SchemesAndOffersData rowItem = dgBSDiscount.CurrentCell.Item as SchemesAndOffersData;
 
-                if (msh.MessageBox(FusilEnums.MessageType.Information, "Are you sure, want to delete the Row?", "Yes", "No"))
+                if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Are you sure, want to delete the Row?", "Yes", "No"))
                 {
                     SchemesAndOffersData lastRow = _viewModel._billSchemesDataSource[_viewModel._billSchemesDataSource.Count - 1];
 
@@ -474,7 +474,7 @@ namespace RalbeFen
                         _viewModel._billSchemesDataSource.Add(new SchemesAndOffersData(_viewModel));
                     }
 
-                    msh.MessageBox(FusilEnums.MessageType.Information, "Row deleted successfully.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Row deleted successfully.");
                 }
             }
 
@@ -525,7 +525,7 @@ namespace RalbeFen
             {
                 SchemesAndOffersData rowItem = dgCSDiscount.CurrentCell.Item as SchemesAndOffersData;
 
-                if (msh.MessageBox(FusilEnums.MessageType.Information, "Are you sure, want to delete the Row?", "Yes", "No"))
+                if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Are you sure, want to delete the Row?", "Yes", "No"))
                 {
                     SchemesAndOffersData lastRow = _viewModel._comboSchemesDataSource[_viewModel._comboSchemesDataSource.Count - 1];
 
@@ -549,7 +549,7 @@ namespace RalbeFen
                         _viewModel._comboSchemesDataSource.Add(new SchemesAndOffersData(_viewModel));
                     }
 
-                    msh.MessageBox(FusilEnums.MessageType.Information, "Row deleted successfully.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Row deleted successfully.");
                 }
             }
 
@@ -612,7 +612,7 @@ namespace RalbeFen
             {
                 SchemesAndOffersData rowItem = dgNSLMRPD.CurrentCell.Item as SchemesAndOffersData;
 
-                if (msh.MessageBox(FusilEnums.MessageType.Information, "Are you sure, want to delete the Row?", "Yes", "No"))
+                if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Are you sure, want to delete the Row?", "Yes", "No"))
                 {
                     SchemesAndOffersData lastRow = _viewModel._normalSchemesLMRPDataSource[_viewModel._normalSchemesLMRPDataSource.Count - 1];
 
@@ -636,7 +636,7 @@ namespace RalbeFen
                         _viewModel._normalSchemesLMRPDataSource.Add(new SchemesAndOffersData(_viewModel));
                     }
 
-                    msh.MessageBox(FusilEnums.MessageType.Information, "Row deleted successfully.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Row deleted successfully.");
                 }
             }
             dgNSLMRPD.SelectionUnit = DataGridSelectionUnit.CellOrRowHeader;

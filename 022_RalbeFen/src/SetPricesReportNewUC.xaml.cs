@@ -191,11 +191,11 @@ namespace RalbeFen {
             } else {
                 // Neither date is set, so the message asks for both.
                 if (!dpFromDate.SelectedDate.HasValue && !dpToDate.SelectedDate.HasValue) {
-                    msh.MessageBox(FusilEnums.MessageType.Information, "Please Select From Date and To Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please Select From Date and To Date.");
                 } else if (dpFromDate.SelectedDate.HasValue) {
-                    msh.MessageBox(FusilEnums.MessageType.Information, "Please Select To Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please Select To Date.");
                 } else {
-                    msh.MessageBox(FusilEnums.MessageType.Information, "Please Select From Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please Select From Date.");
                 }
             }
         }

@@ -20,7 +20,6 @@ using GarlaRex.ControlFactory;
 using GarlaRex.Masters;
 using TalleTor.Rules;
 using RalbeFen.Helpers;
-using LandevelEnums = TalleTor.LandevelEnums;
 using Constants = TalleTor.Constants;
 
 namespace RalbeFen

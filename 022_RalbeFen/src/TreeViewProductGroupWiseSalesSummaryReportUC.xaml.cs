@@ -303,13 +303,13 @@ namespace RalbeFen
                           new XAttribute("UserId", LoginUserSession._userId)));
 
             xeleFilter.Add(new XElement("OptionsData", new XAttribute("MenuItemId",
-                               Convert.ToInt32(FusilEnums.MenuItemId.SalesInvoice))));
+                               Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.SalesInvoice))));
             xeleFilter.Add(new XElement("OptionsData", new XAttribute("MenuItemId",
-                               Convert.ToInt32(FusilEnums.MenuItemId.SalesInvoiceTaxTypeWise))));
+                               Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.SalesInvoiceTaxTypeWise))));
             xeleFilter.Add(new XElement("OptionsData", new XAttribute("ReturnsMenuItemId",
-                               Convert.ToInt32(FusilEnums.MenuItemId.SalesReturn))));
+                               Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.SalesReturn))));
             xeleFilter.Add(new XElement("OptionsData", new XAttribute("ReturnsMenuItemId",
-                               Convert.ToInt32(FusilEnums.MenuItemId.SalesReturnTaxTypeWise))));
+                               Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.SalesReturnTaxTypeWise))));
 
             return xeleFilter;
         }
@@ -334,7 +334,7 @@ namespace RalbeFen
 
                 #region GetReportDataList
 
-                reportdataList = dch.GetReportDataList(FusilEnums.SPName.GetSalesReportDatas.ToString(), xeleFilter, FusilEnums.TransType.SalesReport.ToString(), new SalesPartyWiseReportsData()).Cast<SalesPartyWiseReportsData>().ToList();
+                reportdataList = dch.GetReportDataList(TalleTor.LandevelEnums.SPName.GetSalesReportDatas.ToString(), xeleFilter, TalleTor.LandevelEnums.TransType.SalesReport.ToString(), new SalesPartyWiseReportsData()).Cast<SalesPartyWiseReportsData>().ToList();
 
                 #endregion
                 if (reportdataList != null && reportdataList.Count > 0)
@@ -428,15 +428,15 @@ namespace RalbeFen
                 // rather than from the view-model strings.
                 if (!dpFromDate.SelectedDate.HasValue && !dpToDate.SelectedDate.HasValue)
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Information, "Please Select From Date and To Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please Select From Date and To Date.");
                 }
                 else if (dpFromDate.SelectedDate.HasValue)
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Information, "Please Select To Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please Select To Date.");
                 }
                 else
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Information, "Please Select From Date.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please Select From Date.");
                 }
             }
         }
@@ -543,11 +543,11 @@ namespace RalbeFen
                     // shown.
                     treeListView1.PrintAllNodes = true;
                     treeListView1.ExportToXlsx(stream);
-                    msh.MessageBox(FusilEnums.MessageType.Information, "Report Exported Successfully.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Report Exported Successfully.");
                 }
                 catch (Exception ex)
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Information, ex.ToString());
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, ex.ToString());
                 }
             }
             // The return value is always empty. Success or failure is reported only through the
@@ -649,7 +649,7 @@ namespace RalbeFen
             }
              catch (Exception ex)
             {
-                msh.MessageBox(FusilEnums.MessageType.Information, ex.ToString());
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, ex.ToString());
             }
         }
 
@@ -664,7 +664,7 @@ namespace RalbeFen
             }
             else
             {
-                msh.MessageBox(FusilEnums.MessageType.Information, "There is no data to Expand or Close the Tree.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "There is no data to Expand or Close the Tree.");
             }
         }
 
@@ -679,7 +679,7 @@ namespace RalbeFen
             }
             else
             {
-                msh.MessageBox(FusilEnums.MessageType.Information, "There is no data to Expand or Close the Tree.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "There is no data to Expand or Close the Tree.");
             }
         }
     }

@@ -65,7 +65,7 @@ namespace PrivoLia.CloakRoomAndLockerModel
                     {
                         // ReceiveReturnSundries keeps Qty as entered; other kinds work Qty out
                         // from the weight.
-                        if (_viewModel._headerData.CROrLocker.Id== Convert.ToInt32(FusilEnums.CloakRoomAndLock.ReceiveReturnSundries))
+                        if (_viewModel._headerData.CROrLocker.Id== Convert.ToInt32(PrivoLia.CloakRoomAndLock.ReceiveReturnSundries))
                         { }
                         else
                             Qty = crh.SetQtyValue(weight);
@@ -74,7 +74,7 @@ namespace PrivoLia.CloakRoomAndLockerModel
                     {
                         // Sundries are priced by weight or size (picked by IsCheckBox) and
                         // duration; other kinds are priced by hours for the selected kind.
-                        if (_viewModel._headerData.CROrLocker.Id == Convert.ToInt32(FusilEnums.CloakRoomAndLock.ReceiveReturnSundries))
+                        if (_viewModel._headerData.CROrLocker.Id == Convert.ToInt32(PrivoLia.CloakRoomAndLock.ReceiveReturnSundries))
                             Rate = crh.RatesCalcBasedOnWeightOrSizeandDuration(IsCheckBox, Weight, Duration);
                         else
                             Rate = crh.GettingRateBasedOnHours(Duration, _viewModel._headerData.CROrLocker.Id);

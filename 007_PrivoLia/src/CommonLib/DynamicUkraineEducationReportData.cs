@@ -1,8 +1,6 @@
 using System.ComponentModel;
 using TalleTor.Constants;
 using BrivaVio;
-using BrivaVio.Validations;
-using BrivaVio.Structures;
 
 
 namespace CommonLib

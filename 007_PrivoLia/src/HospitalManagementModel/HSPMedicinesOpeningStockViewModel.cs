@@ -3,7 +3,6 @@ using System.Linq;
 using System.IO;
 using System.Xml.Linq;
 using System.Data;
-using BrivaVio.DataModel;
 using TalleTor.Helpers;
 using TalleTor.Constants;
 using TalleTor.DataModel;

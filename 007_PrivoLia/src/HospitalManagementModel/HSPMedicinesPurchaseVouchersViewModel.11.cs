@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Xml.Linq;
 using TalleTor.Helpers;
-using BrivaVio.MappingFiles;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.DataModel;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Linq;
-using BrivaVio.Helpers;
 using TalleTor.Constants;
 using Newtonsoft.Json.Linq;
 using TalleTor.LandevelEnums;

@@ -9,9 +9,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using System.Linq;
-using BrivaVio.BLL;
-using BrivaVio.Models;
-using BrivaVio.Constants;
 
 #endregion USING DIRECTIVES
 

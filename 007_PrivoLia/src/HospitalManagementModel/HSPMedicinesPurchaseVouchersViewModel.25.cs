@@ -5,9 +5,7 @@ using TalleTor.DataModel;
 using System.Xml.Linq;
 using TalleTor.Helpers;
 using System.Windows.Controls;
-using BrivaVio.LandevelDataModel;
 using System.Windows.Media;
-using BrivaVio.LandevelDataModel.Repository;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 

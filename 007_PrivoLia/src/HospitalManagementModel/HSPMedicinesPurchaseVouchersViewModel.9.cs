@@ -2,7 +2,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using PrivoLia.TransactionsModel;
-using BrivaVio.Repository;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -8,9 +8,7 @@ using PrivoLia.TransactionsModel;
 using TalleTor.Helpers;
 using TalleTor.DataModel;
 using TalleTor.Constants;
-using BrivaVio.EF;
 using TalleTor;
-using BrivaVio.DataAccess;
 
 namespace PrivoLia.HospitalManagementModel
 {

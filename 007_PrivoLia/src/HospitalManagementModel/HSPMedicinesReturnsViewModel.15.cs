@@ -5,7 +5,6 @@ using System.Linq;
 using System.Xml.Linq;
 using System.Windows.Controls;
 using TalleTor.Constants;
-using BrivaVio.LandevelDbDataSetTableAdapters;
 using Newtonsoft.Json;
 namespace PrivoLia.HospitalManagementModel
 {

@@ -1,5 +1,4 @@
 using PrivoLia.TransactionsModel;
-using BrivaVio.Helpers;
 using TalleTor;
 using TalleTor.DataModel;
 using TalleTor.Helpers;

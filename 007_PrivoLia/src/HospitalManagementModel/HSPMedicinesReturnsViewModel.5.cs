@@ -5,8 +5,6 @@ using System.Xml.Linq;
 using PrivoLia.TransactionsModel;
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using BrivaVio.MasterTablesMgr;
-using BrivaVio.TransactionTablesMgr;
 using TalleTor.DataModel;
 using System.Data;
 using LandevelClient.Distribution;

@@ -4,8 +4,6 @@ using PrivoLia.TransactionsModel;
 using BrivaVio;
 using TalleTor;
 using TalleTor.Constants;
-using BrivaVio.Collections;
-using BrivaVio.Repositories;
 using System.Data.SqlClient;
 using System.Windows;
 

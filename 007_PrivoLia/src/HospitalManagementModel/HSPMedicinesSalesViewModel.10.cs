@@ -72,7 +72,7 @@ namespace PrivoLia.HospitalManagementModel
                     // Under RMA with transaction-level attributes, a consignment-purchase menu
                     // stores rate fields in duty and free-quantity attributes. This runs after the
                     // barcode loop, so any value present here replaces the barcode value.
-                    if (LoginUserOptions.EnableRMA && LoginUserOptions.EnableTransactionLevelProductAttributes && rowXElement.Attribute("MenuItemId") != null && new VoucherDataHelper().IsValidMenu(Convert.ToInt32(FusilEnums.MenuItemId.ConsignmentPurchase), Convert.ToInt32(rowXElement.Attribute("MenuItemId").Value)))
+                    if (LoginUserOptions.EnableRMA && LoginUserOptions.EnableTransactionLevelProductAttributes && rowXElement.Attribute("MenuItemId") != null && new VoucherDataHelper().IsValidMenu(Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.ConsignmentPurchase), Convert.ToInt32(rowXElement.Attribute("MenuItemId").Value)))
                     {
                         if (rowXElement.Attribute("FreeQty") != null) { bData.ExchangeRate = Convert.ToDecimal(rowXElement.Attribute("FreeQty").Value); }
                         if (rowXElement.Attribute("ProjectId") != null) { bData.CurrencyId = Convert.ToInt64(rowXElement.Attribute("ProjectId").Value); }
@@ -81,7 +81,7 @@ namespace PrivoLia.HospitalManagementModel
                         if (rowXElement.Attribute("CustomsDutyRate") != null) { bData.RatioWithVAT = Convert.ToDecimal(rowXElement.Attribute("CustomsDutyRate").Value); }
                         if (rowXElement.Attribute("AddlDuty") != null) { bData.RatioWithoutVAT = Convert.ToDecimal(rowXElement.Attribute("AddlDuty").Value); }
                     }
-                    else if (LoginUserOptions.EnableRMA && rowXElement.Attribute("MenuItemId") != null && Convert.ToInt32(rowXElement.Attribute("MenuItemId").Value) == Convert.ToInt32(FusilEnums.MenuItemId.ImportVoucher))
+                    else if (LoginUserOptions.EnableRMA && rowXElement.Attribute("MenuItemId") != null && Convert.ToInt32(rowXElement.Attribute("MenuItemId").Value) == Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.ImportVoucher))
                     {
                         if (rowXElement.Attribute("CustomsDuty") != null) { bData.PRate = Convert.ToDecimal(rowXElement.Attribute("CustomsDuty").Value); }
                         if (rowXElement.Attribute("CustomsDutyRate") != null) { bData.RatioWithVAT = Convert.ToDecimal(rowXElement.Attribute("CustomsDutyRate").Value); }
@@ -278,7 +278,7 @@ namespace PrivoLia.HospitalManagementModel
                     {
                         // One attribute feeds two fields: for Cess and ExciseCess tax types it is
                         // the cess rate, otherwise the education cess rate.
-                        if (bData.taxTypeId.Equals(Convert.ToInt32(FusilEnums.TaxType.Cess)) || bData.taxTypeId.Equals(Convert.ToInt32(FusilEnums.TaxType.ExciseCess)))
+                        if (bData.taxTypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.TaxType.Cess)) || bData.taxTypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.TaxType.ExciseCess)))
                             bData.CessRate = Convert.ToDecimal(rowXElement.Attribute("EdCessRate").Value);
                         else
                             bData.EdCessRate = Convert.ToDecimal(rowXElement.Attribute("EdCessRate").Value);

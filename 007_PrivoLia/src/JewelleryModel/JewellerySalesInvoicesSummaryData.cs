@@ -1,4 +1,3 @@
-using BrivaVio.JewelleryServices;
 using TalleTor;
 using TalleTor.Constants;
 using System;

@@ -5,7 +5,6 @@ namespace PrivoLia.LuggageModel
     using System;
     using System.Collections.Generic;
     using System.Xml.Linq;
-    using BrivaVio.LandevelModel;
     using TalleTor.Constants;
     using TalleTor.LandevelEnums;
     using TalleTor.Helpers;

@@ -1,4 +1,3 @@
-using BrivaVio.ClassLibrary;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;

@@ -1,4 +1,3 @@
-using BrivaVio.PayRoll;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using System;

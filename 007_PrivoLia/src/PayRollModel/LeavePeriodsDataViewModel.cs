@@ -1,4 +1,3 @@
-using BrivaVio.PayRoll;
 using TalleTor.Helpers;
 using System.Collections.ObjectModel;
 using static TalleTor.LandevelEnums;

@@ -1,9 +1,7 @@
-using BrivaVio.ViewModels.Rent.Mapping;
 using System;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using TalleTor.Helpers;
-using BrivaVio.ViewModels.Production.Mapping;
 using TalleTor.LandevelEnums;
 
 namespace PrivoLia.ProductionFENTAZAModel

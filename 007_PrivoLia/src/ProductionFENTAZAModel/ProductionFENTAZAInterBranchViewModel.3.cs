@@ -1,4 +1,3 @@
-using BrivaVio.Queries;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using System;

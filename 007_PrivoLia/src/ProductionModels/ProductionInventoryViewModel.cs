@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Xml.Linq;
 using BrivaVio;
 using TalleTor.Constants;
-using BrivaVio.ReportModels;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;

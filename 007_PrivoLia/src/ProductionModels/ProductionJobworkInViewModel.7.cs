@@ -11,17 +11,6 @@ using TalleTor.Helpers;
 
 using PrivoLia.TransactionsModel;
 using BrivaVio;
-using BrivaVio.VchInvoiceDataAccessObject;
-using BrivaVio.MstProductDataAccessObject;
-using BrivaVio.MstOtherDataAccessObject;
-using BrivaVio.MstPartyDetDataAccessObject;
-using BrivaVio.MstAccountDataAccessObject;
-using BrivaVio.MstBranchDataAccessObject;
-using BrivaVio.MstLocationDataAccessObject;
-using BrivaVio.MstProductsDataAccessObject;
-using BrivaVio.MstVoucherSeriesDataAccessObject;
-using BrivaVio.MstTaxSetDataAccessObject;
-using BrivaVio.MstStorageDataAccessObject;
 using System.Windows;
 
 #endregion

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using TalleTor;
 using TalleTor.DataModel;
-using BrivaVio.ArrangingAndComposingData.TransactionsDetails;
 using System.Xml.Linq;
 using LandevelCommanLib.ViewModels.TransactionsModels;
 using System.Windows;

@@ -1,4 +1,3 @@
-using BrivaVio.DataModel;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using System;

@@ -9,8 +9,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.DataModel;
-using BrivaVio.DataModel;
-using BrivaVio.DataModel.AppData;
 
 
 namespace PrivoLia.ProductionModels

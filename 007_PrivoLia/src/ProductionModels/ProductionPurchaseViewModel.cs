@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data;
 using System.Linq;
-using BrivaVio.Models;
 using TalleTor.Helpers;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;

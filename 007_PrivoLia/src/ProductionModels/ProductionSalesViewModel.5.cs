@@ -153,7 +153,7 @@ namespace PrivoLia.ProductionModels
             PrivoLia.CommonMstData _data = lh.GetMasterDataFromDataBaseUsingMstId(_headerData.Party.Id.ToString());
             // Director accounts and buyer accounts never get a pending balance entry. For every
             // other party type, the entry is made only when the footer balance is non-zero.
-            if (!_data.TypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.DirectorsAC)) && !_data.TypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.Buyers)))
+            if (!_data.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.DirectorsAC)) && !_data.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Buyers)))
             {
                 if (_footerData.Balance != 0)
                 {
@@ -162,11 +162,11 @@ namespace PrivoLia.ProductionModels
                     // payment-side pending. The sign of _pendingValue does not decide this.
                     if (_footerData.Balance > 0)
                     {
-                        _pendingTypeId = Convert.ToInt32(FusilEnums.PendingType.SalesInvoice_Receipt);
+                        _pendingTypeId = Convert.ToInt32(TalleTor.LandevelEnums.PendingType.SalesInvoice_Receipt);
                     }
                     else
                     {
-                        _pendingTypeId = Convert.ToInt32(FusilEnums.PendingType.SalesInvoice_Payment);
+                        _pendingTypeId = Convert.ToInt32(TalleTor.LandevelEnums.PendingType.SalesInvoice_Payment);
 
                     }
                     // _pendingId is a field, so each call takes the next number. Calling the
@@ -471,7 +471,7 @@ namespace PrivoLia.ProductionModels
                     rNo++;
                     // Sales return rows are left out of the stock ledger. Every other row moves
                     // its base quantity, with Gross as the value.
-                    if (!(row.PendingTypeId == Convert.ToInt32(FusilEnums.PendingType.SalesReturn_Return)))
+                    if (!(row.PendingTypeId == Convert.ToInt32(TalleTor.LandevelEnums.PendingType.SalesReturn_Return)))
                     {
                         XElement stockLedger = new VoucherDataHelper().GetStockLedgerDataXElementForProduction(_menuItemId, _transId, rNo, row.DateAsyyyyMMdd, _headerData.Branch.Id,
                             _headerData.Location.Id, row.Product.Id, 0, 0, row.QtyInBase, row.Gross,

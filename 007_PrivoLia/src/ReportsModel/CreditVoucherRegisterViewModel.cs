@@ -3,7 +3,6 @@ using BrivaVio;
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
-using BrivaVio.SqlStoreProceduresModel.ViewSp;
 using System;
 using System.Collections.Generic;
 

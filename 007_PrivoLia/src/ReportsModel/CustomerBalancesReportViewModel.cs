@@ -1,6 +1,3 @@
-using BrivaVio.Helpers;
-using BrivaVio.Services;
-using BrivaVio.ViewModel;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using System.Linq;

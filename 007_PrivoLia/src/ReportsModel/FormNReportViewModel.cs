@@ -1,5 +1,4 @@
 using BrivaVio;
-using BrivaVio.SqlStoreProceduresModel.ViewSp;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Xml.Linq;
 using System.Xml.XPath;
-using BrivaVio.Models;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;

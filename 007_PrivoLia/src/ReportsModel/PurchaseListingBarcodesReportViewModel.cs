@@ -4,10 +4,8 @@ using System.Linq;
 using System.Xml.Linq;
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using BrivaVio.Data;
 using System.Data;
 using System.Data.SqlClient;
-using BrivaVio.Data.DataResult;
 using Newtonsoft.Json;
 using TalleTor;
 using System.Reflection;
@@ -76,28 +74,28 @@ namespace PrivoLia.ReportsModel
                     data.BarcodeType = string.Empty;
                     break;
                 case "1":
-                    data.BarcodeType = LoginUserSession.GetEnumDescription(LandevelEnums.BarcodeTypeId.A);
+                    data.BarcodeType = LoginUserSession.GetEnumDescription(PrivoLia.BarcodeTypeId.A);
                     break;
                 case "2":
-                    data.BarcodeType = LoginUserSession.GetEnumDescription(LandevelEnums.BarcodeTypeId.B);
+                    data.BarcodeType = LoginUserSession.GetEnumDescription(PrivoLia.BarcodeTypeId.B);
                     break;
                 case "3":
-                    data.BarcodeType = LoginUserSession.GetEnumDescription(LandevelEnums.BarcodeTypeId.C);
+                    data.BarcodeType = LoginUserSession.GetEnumDescription(PrivoLia.BarcodeTypeId.C);
                     break;
                 case "4":
-                    data.BarcodeType = LoginUserSession.GetEnumDescription(LandevelEnums.BarcodeTypeId.D);
+                    data.BarcodeType = LoginUserSession.GetEnumDescription(PrivoLia.BarcodeTypeId.D);
                     break;
                 case "5":
-                    data.BarcodeType = LoginUserSession.GetEnumDescription(LandevelEnums.BarcodeTypeId.E);
+                    data.BarcodeType = LoginUserSession.GetEnumDescription(PrivoLia.BarcodeTypeId.E);
                     break;
                 case "6":
-                    data.BarcodeType = LoginUserSession.GetEnumDescription(LandevelEnums.BarcodeTypeId.F);
+                    data.BarcodeType = LoginUserSession.GetEnumDescription(PrivoLia.BarcodeTypeId.F);
                     break;
                 case "9":
-                    data.BarcodeType = LoginUserSession.GetEnumDescription(LandevelEnums.BarcodeTypeId.I);
+                    data.BarcodeType = LoginUserSession.GetEnumDescription(PrivoLia.BarcodeTypeId.I);
                     break;
                 case "13":
-                    data.BarcodeType = LoginUserSession.GetEnumDescription(LandevelEnums.BarcodeTypeId.M);
+                    data.BarcodeType = LoginUserSession.GetEnumDescription(PrivoLia.BarcodeTypeId.M);
                     break;
             }
         }

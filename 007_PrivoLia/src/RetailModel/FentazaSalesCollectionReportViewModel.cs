@@ -1,4 +1,3 @@
-using BrivaVio.CommonService;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using System;

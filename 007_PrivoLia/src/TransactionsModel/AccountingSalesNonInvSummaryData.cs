@@ -1,7 +1,5 @@
 using System;
-using BrivaVio.View;
 using System.ComponentModel;
-using BrivaVio.POCO;
 using TalleTor.Constants;
 
 namespace PrivoLia.TransactionsModel

@@ -4,7 +4,6 @@ using PrivoLia.Helpers;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.DataModel;
-using BrivaVio.DataModel;
 using TalleTor.LandevelEnums;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,3 @@
-using BrivaVio.AccountsTables;
-using BrivaVio.AccountTableStoreProcedures;
-using BrivaVio.TransactionsTables;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
@@ -13,8 +10,6 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using System.Xml.Linq;
 using static TalleTor.LandevelEnums;
-using BrivaVio.FlSecurityTableStoreProcedures;
-using BrivaVio.TransactionsTableStoreProcedures;
 using BrivaVio;
 
 namespace PrivoLia.TransactionsModel

@@ -1,5 +1,4 @@
 using PrivoLia.Helpers;
-using BrivaVio.Model;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;

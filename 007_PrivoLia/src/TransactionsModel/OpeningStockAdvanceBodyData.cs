@@ -1219,12 +1219,12 @@ namespace PrivoLia.TransactionsModel
                                 // Changing ManualBarcode or IsUnique also replaces RMADataSource
                                 // and clears LineInfo in their own branch.
                                 RMADataSource.Clear();
-                                if (mstBaseUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.SuperMinYesNo)))
+                                if (mstBaseUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.SuperMinYesNo)))
                                 {
                                     ManualBarcode = 0;
                                     IsUnique = 1;
                                 }
-                                else if (mstBaseUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.AdvanceBarcode)))
+                                else if (mstBaseUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.AdvanceBarcode)))
                                 {
                                     if (LoginUserOptions.DoNotAllowDuplicateBarcode)
                                     {

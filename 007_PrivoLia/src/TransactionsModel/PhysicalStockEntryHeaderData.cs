@@ -2,7 +2,6 @@ using System;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using System.Windows.Media;
-using BrivaVio.TransactionsModel;
 using System.ComponentModel;
 
 namespace PrivoLia.TransactionsModel

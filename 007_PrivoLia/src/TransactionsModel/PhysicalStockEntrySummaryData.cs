@@ -1,7 +1,6 @@
 using System;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using BrivaVio.TransactionsModel;
 using System.ComponentModel;
 
 namespace PrivoLia.TransactionsModel

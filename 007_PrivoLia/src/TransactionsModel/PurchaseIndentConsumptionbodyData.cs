@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using TalleTor.Constants;
-using BrivaVio.Data;
 using System.ComponentModel;
 using TalleTor.DataModel;
 using TalleTor.Helpers;

@@ -1,4 +1,3 @@
-using BrivaVio.LandevelLogWriterNameSpace;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Xml.Linq;
 
-using BrivaVio.Helpers;
 using TalleTor;
 using TalleTor.Helpers;
 

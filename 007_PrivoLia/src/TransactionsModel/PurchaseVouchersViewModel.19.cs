@@ -24,7 +24,7 @@ namespace PrivoLia.TransactionsModel
             foreach (PurchaseVouchersBodyData item in filterList)
             {
                 count++;
-                if (item.PendingTypeId == Convert.ToInt32(FusilEnums.PendingType.CommissionCreditNote))
+                if (item.PendingTypeId == Convert.ToInt32(TalleTor.LandevelEnums.PendingType.CommissionCreditNote))
                 {
                     // For commission credit notes only the difference per quantity is valued.
                     // Example: AssValPerQty 10.00, PAVPQty 8.50 and Qty 4 give 1.50 × 4 = 6.00.
@@ -74,7 +74,7 @@ namespace PrivoLia.TransactionsModel
                 long cessAcc = Convert.ToInt64(0);
                 // Tax types StWithCess and TLC carry their cess in CessAccountId; every other type
                 // uses EdCessAccountId. Either way it is written to the EdCessAccountId attribute.
-                if (item.taxTypeId.Equals(Convert.ToInt32(FusilEnums.TaxType.StWithCess)) || item.taxTypeId.Equals(Convert.ToInt32(FusilEnums.TaxType.TLC)))
+                if (item.taxTypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.TaxType.StWithCess)) || item.taxTypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.TaxType.TLC)))
                     cessAcc = item.CessAccountId;
                 else
                     cessAcc = item.EdCessAccountId;
@@ -100,9 +100,9 @@ namespace PrivoLia.TransactionsModel
             var xele = new XElement("Pending");
             // A pending balance is raised only for parties that are not Cash, Bank or OwnCompany
             // accounts. For those, an empty Pending element is returned.
-            if (!_headerData.Party.TypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.Cash))
-                && !_headerData.Party.TypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.Bank))
-                 && !_headerData.Party.TypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.OwnCompany)))
+            if (!_headerData.Party.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Cash))
+                && !_headerData.Party.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Bank))
+                 && !_headerData.Party.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.OwnCompany)))
             {
                 // _pendingId is a running counter on the instance, so each call that adds a row
                 // consumes the next id.
@@ -113,7 +113,7 @@ namespace PrivoLia.TransactionsModel
                     new XAttribute("TransId", (_transId)),
                     new XAttribute("RNo", (1)),
                     new XAttribute("PendingTypeId",
-                        (Convert.ToInt32(FusilEnums.PendingType.PurchaseReturns))),
+                        (Convert.ToInt32(TalleTor.LandevelEnums.PendingType.PurchaseReturns))),
                     new XAttribute("PendingBranchId", (_headerData.Branch.Id)),
                     new XAttribute("PendingBaseId", (filterList[0].Party.Id)),
                     new XAttribute("PendingItemId", (0L)),

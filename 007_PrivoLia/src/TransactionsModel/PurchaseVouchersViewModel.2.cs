@@ -10,8 +10,6 @@ using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.DataModel;
 
-using BrivaVio.Classes;
-using BrivaVio.Common;
 using BrivaVio;
 
 using Newtonsoft.Json;

@@ -1,5 +1,4 @@
 using BrivaVio;
-using BrivaVio.CommonDataHelpers;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -1,4 +1,3 @@
-using BrivaVio.TransactionsEntity;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -7,12 +7,7 @@ using System.Data;
 using System.Data.SqlClient;
 
 using TalleTor;
-using BrivaVio.DataReaderHelpers;
 using BrivaVio;
-using BrivaVio.DataHelper;
-using BrivaVio.DataOperations;
-using BrivaVio.DataObject;
-using BrivaVio.DataReader;
 using System.Drawing;
 using System.Drawing.Imaging;
 

@@ -1,4 +1,3 @@
-using BrivaVio.Constants;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using System;

@@ -1,4 +1,3 @@
-using BrivaVio.PosReferenceDataSetTableAdapters;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using System;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
-using BrivaVio.ClassFiles;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;

@@ -1,5 +1,3 @@
-using BrivaVio.Interface;
-using BrivaVio.Results;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BrivaVio.LandevelDataSetTableAdapters;
-using BrivaVio.LandevelDataSetService;
 using System.Data;
 using TalleTor.Constants;
 using TalleTor.Helpers;

@@ -16,7 +16,6 @@ using System.Collections.ObjectModel;
 using System.Windows.Markup;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
-using FusilEnums = TalleTor.FusilEnums;
 using DevExpress.Xpf.PivotGrid;
 using System.Linq;
 

@@ -67,7 +67,7 @@ namespace GarlaRex.ControlFactory
             // This replaces the whole current thread's culture, so every later date formatting on
             // this thread uses the app's short date pattern, not only this picker.
             CultureInfo customCulture = CultureInfo.CreateSpecificCulture(System.Threading.Thread.CurrentThread.CurrentCulture.Name);
-            string dateValue = LoginUserSession.GetEnumDescription(LandevelEnums.DateFormat.DateWithOutTime);
+            string dateValue = LoginUserSession.GetEnumDescription(PrivoLia.DateFormat.DateWithOutTime);
             customCulture.DateTimeFormat.ShortDatePattern = dateValue;
 
             System.Threading.Thread.CurrentThread.CurrentCulture = customCulture;

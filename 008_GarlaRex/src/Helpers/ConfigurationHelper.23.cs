@@ -10,7 +10,6 @@ using System.Data;
 using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Input;
-using LandevelEnums = TalleTor.LandevelEnums;
 
 namespace GarlaRex.Helpers
 {

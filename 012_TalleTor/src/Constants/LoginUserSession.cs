@@ -448,6 +448,10 @@ namespace TalleTor.Constants
         public static bool _generateBRSStatement = false;
         public static BRSHeaderData _brsHeaderData = new BRSHeaderData();
         public static List<FusilMenuItemData> _FusilMenuItemDataList = new List<FusilMenuItemData>();
+        /// <summary>
+        /// The same list as _FusilMenuItemDataList, under the name that the Landevel screens use.
+        /// </summary>
+        public static List<LandevelMenuItemData> _LandevelMenuItemDataList { get { return _FusilMenuItemDataList; } }
         public static string _lCodeId = string.Empty;
         public static string _branchCodeId = string.Empty;
         public static string _userCodeId = string.Empty;

@@ -1,4 +1,3 @@
-using BrivaVio.DataIO;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using System;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Linq;
 using System.Net.NetworkInformation;
-using BrivaVio.DataModel;
 using System.Windows;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -1,4 +1,3 @@
-using BrivaVio.LandevelEnum;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;

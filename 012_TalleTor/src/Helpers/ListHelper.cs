@@ -9,6 +9,7 @@ using System.Linq;
 using System.Net.Http;
 using System.Xml.Linq;
 using TalleTor.LandevelEnums;
+using MessageType = BrivaVio.MessageType;
 
 namespace TalleTor.Helpers
 {

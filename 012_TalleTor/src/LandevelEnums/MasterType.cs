@@ -93,6 +93,38 @@ namespace TalleTor.LandevelEnums
         /// meaning.
         /// </summary>
         [Description("Enable Party Wise Products")]
-        EnablePartyWiseProducts = 34
+        EnablePartyWiseProducts = 34,
+        Accounts = 35,
+        AccountsWithHeadTypes = 36,
+        AccountsWithHeadTypesWithoutBalance = 37,
+        AccountsWithHeadTypesWithoutCashBank = 38,
+        AllActiveMasters = 39,
+        BranchWithOutProperties = 40,
+        DualUniqueBarcodeProducts = 41,
+        NonProductMaterial_ByCode = 42,
+        ProdListByParentIdIInvORIsNonInv = 43,
+        ProductAlias = 44,
+        ProductMaterial_ByCode = 45,
+        ProductsAndLocationWistRawMaterialByName = 46,
+        ProductsByCode = 47,
+        ProductsByIsInventoryWithParentsId = 48,
+        ProductsByParentId = 49,
+        ProductsIsFinishedByName = 50,
+        ProductsIsRawMaterialByName = 51,
+        ProductsWithOutInvRawmaterials = 52,
+        ProductsWithParentId = 53,
+        ProductsWithPrice = 54,
+        ProductsWithSerialNumber = 55,
+        Products_WithOut_IsInventory = 56,
+        Products_With_IsInventory = 57,
+        ROG_VSAllBranches = 58,
+        SerializedProducts = 59,
+        SerializedProductsWithParentIds = 60,
+        Top50NonProductMaterial_ByCode = 61,
+        Top50ProductMaterialWthBatch_ByCode = 62,
+        Top50ProductMaterial_ByCode = 63,
+        Top50ProductsBasedOnParty = 64,
+        Top50ProductsByParentIdByCode = 65,
+        TransportationComponents = 66
     }
 }

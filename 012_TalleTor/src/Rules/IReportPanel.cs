@@ -2,7 +2,6 @@ using System.Data.SqlClient;
 using System.Windows;
 using System.Windows.Controls;
 using TalleTor.DataModel;
-using BrivaVio.DataProcess;
 namespace TalleTor.Rules
 {
     /// <summary>

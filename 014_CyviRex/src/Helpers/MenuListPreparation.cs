@@ -104,7 +104,7 @@ namespace CyviRex.Helpers
         {
             List<CommonMstData> commonMstDatasFromDb = new List<CommonMstData>();
             // The state type id is put into the query from the enum value, not from user input.
-            string strQryString = " select MstId,Name,Code,Description from dbo.Mst where TypeId = " + (Convert.ToInt32(FusilEnums.MstTypeId.tyIState)).ToString();
+            string strQryString = " select MstId,Name,Code,Description from dbo.Mst where TypeId = " + (Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.tyIState)).ToString();
 
             System.Data.DataTable listTable = new GetDataBaseResultHelper().GetDataTableByQuery(strQryString);
 
@@ -226,7 +226,7 @@ namespace CyviRex.Helpers
                 // MenuItemHide to 1 on every replication item already in the list, and the
                 // resulting list of 1s is not used.
                 List<int> numbers = fusilMenuItemList.Where(x => x._Data.MenuItemId.Equals(
-                    Convert.ToInt32(FusilEnums.MenuItemId.mitReplication))).Select(x => x._Data.MenuItemHide = 1).ToList();
+                    Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.mitReplication))).Select(x => x._Data.MenuItemHide = 1).ToList();
             }
         }
 
@@ -235,15 +235,15 @@ namespace CyviRex.Helpers
             if (fusilMenuItemList != null && fusilMenuItemList.Count > 0)
             {
                 List<FusilMenuItem> aboutUsFMI = fusilMenuItemList.Where(x => x._Data.MenuItemId.Equals(
-                    Convert.ToInt32(FusilEnums.MenuItemId.mitAboutUs))).ToList();
+                    Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.mitAboutUs))).ToList();
 
                 if (aboutUsFMI != null && aboutUsFMI.Count == 0)
                 {
                     FusilMenuItem clsAboutUs = new FusilMenuItem();
-                    clsAboutUs._Data.MenuItemId = Convert.ToInt32(FusilEnums.MenuItemId.mitAboutUs);
+                    clsAboutUs._Data.MenuItemId = Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.mitAboutUs);
                     clsAboutUs._Data.MenuItemName = "About Us";
-                    clsAboutUs._Data.MenuItemTypeId = Convert.ToInt32(FusilEnums.MenuItemId.mniMenu);
-                    clsAboutUs._Data.MenuItemParentId = Convert.ToInt32(FusilEnums.MenuItemId.mniMenu);
+                    clsAboutUs._Data.MenuItemTypeId = Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.mniMenu);
+                    clsAboutUs._Data.MenuItemParentId = Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.mniMenu);
 
                     fusilMenuItemList.Add(clsAboutUs);
                 }
@@ -255,15 +255,15 @@ namespace CyviRex.Helpers
             if (fusilMenuItemList != null && fusilMenuItemList.Count > 0)
             {
                 List<FusilMenuItem> exitFMI = fusilMenuItemList.Where(x => x._Data.MenuItemId.Equals(
-                    Convert.ToInt32(FusilEnums.MenuItemId.mitExit))).ToList();
+                    Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.mitExit))).ToList();
 
                 if (exitFMI != null && exitFMI.Count == 0)
                 {
                     FusilMenuItem clsExit = new FusilMenuItem();
-                    clsExit._Data.MenuItemId = Convert.ToInt32(FusilEnums.MenuItemId.mitExit);
+                    clsExit._Data.MenuItemId = Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.mitExit);
                     clsExit._Data.MenuItemName = "Exit";
-                    clsExit._Data.MenuItemTypeId = Convert.ToInt32(FusilEnums.MenuItemId.mitNone);
-                    clsExit._Data.MenuItemParentId =Convert.ToInt32(FusilEnums.MenuItemId.mitNone);
+                    clsExit._Data.MenuItemTypeId = Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.mitNone);
+                    clsExit._Data.MenuItemParentId =Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.mitNone);
 
                     fusilMenuItemList.Add(clsExit);
                 }
@@ -275,7 +275,7 @@ namespace CyviRex.Helpers
             if (fusilMenuItemList != null && fusilMenuItemList.Count > 0)
             {
                 List<FusilMenuItem> syncFMI = fusilMenuItemList.Where(x => x._Data.MenuItemId.Equals(
-                    Convert.ToInt32(FusilEnums.MenuItemId.mitSynchronization))).ToList();
+                    Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.mitSynchronization))).ToList();
 
                 // If server validation passes, the Synchronization entry is removed (only the
                 // first match). Otherwise it is added under the Tools menu if it is missing.
@@ -291,11 +291,11 @@ namespace CyviRex.Helpers
                     if (syncFMI != null && syncFMI.Count == 0)
                     {
                         FusilMenuItem clsSync = new FusilMenuItem();
-                        clsSync._Data.MenuItemId = Convert.ToInt32(FusilEnums.MenuItemId.mitSynchronization);
+                        clsSync._Data.MenuItemId = Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.mitSynchronization);
                         clsSync._Data.MenuItemName = "Synchronization";
                         clsSync._Data.Module = "General";
-                        clsSync._Data.MenuItemTypeId = Convert.ToInt32(FusilEnums.MenuItemId.mniToolsMenu);
-                        clsSync._Data.MenuItemParentId = Convert.ToInt32(FusilEnums.MenuItemId.mniToolsMenu);
+                        clsSync._Data.MenuItemTypeId = Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.mniToolsMenu);
+                        clsSync._Data.MenuItemParentId = Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.mniToolsMenu);
 
                         fusilMenuItemList.Add(clsSync);
                     }
@@ -367,8 +367,8 @@ namespace CyviRex.Helpers
                 new XAttribute("UserPassword", LoginUserSession._userPassword));
 
             string userMenuItemResult = new DataConnHelper().GetResultFromDataBase(
-                FusilEnums.SPName.spUserMenuItemGetting.ToString(), userMenuItemXele,
-                FusilEnums.TransType.ttDataFetch.ToString());
+                TalleTor.LandevelEnums.SPName.spUserMenuItemGetting.ToString(), userMenuItemXele,
+                TalleTor.LandevelEnums.TransType.ttDataFetch.ToString());
 
             if (!string.IsNullOrEmpty(userMenuItemResult))
             {
@@ -570,12 +570,12 @@ namespace CyviRex.Helpers
                 LoginUserSession._amountFormat = loginXEle.Attribute("AmountFormat").Value;
 
             // Online mode is the default. Only the exact value "SemiOfflineMode" switches it.
-            LoginUserSession._integrationMode = FusilEnums.IntegrationMode.imOnlineMode;
+            LoginUserSession._integrationMode = TalleTor.LandevelEnums.IntegrationMode.imOnlineMode;
             if (loginXEle.Attribute("IntegrationMode") != null)
             {
                 if (loginXEle.Attribute("IntegrationMode").Value == "SemiOfflineMode")
                 {
-                    LoginUserSession._integrationMode = FusilEnums.IntegrationMode.imSemiOfflineMode;
+                    LoginUserSession._integrationMode = TalleTor.LandevelEnums.IntegrationMode.imSemiOfflineMode;
                 }
             }
             // Each call makes a database round trip to fill the window title labels, so
@@ -590,8 +590,8 @@ namespace CyviRex.Helpers
             // Returns an empty string when the call gives no result or no DataBaseName attribute.
             string _databaseName = string.Empty;
             XElement innerXEle = new XElement("Data");
-            string _dbName = new DataConnHelper().GetResultFromDataBase(FusilEnums.SPName.spUserInformationGetting.ToString(), 
-                innerXEle, FusilEnums.TransType.ttNone.ToString());
+            string _dbName = new DataConnHelper().GetResultFromDataBase(TalleTor.LandevelEnums.SPName.spUserInformationGetting.ToString(), 
+                innerXEle, TalleTor.LandevelEnums.TransType.ttNone.ToString());
             if (!string.IsNullOrEmpty(_dbName))
             {
                 XElement dataBaseNameXEle = XElement.Parse(_dbName);

@@ -6,7 +6,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Xml.Linq;
 
-using LandevelEnums = TalleTor.LandevelEnums;
 using LandevelLoginUserSession = TalleTor.Constants.LoginUserSession;
 using LandevelMstTypeGroup = TalleTor.MstTypeGroup;
 

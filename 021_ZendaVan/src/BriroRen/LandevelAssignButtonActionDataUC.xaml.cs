@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using LandevelEnums = TalleTor.LandevelEnums;
 
 namespace ZendaVan.BriroRen
 {

@@ -1,7 +1,6 @@
 using GarlaRex.Controls;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using BrivaVio.CF;
 using TalleTor;
 using System;
 using System.Collections.Generic;

@@ -11,7 +11,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.Constants;
 using System.Windows.Threading;
 using TalleTor.Helpers;
-using BrivaVio.Helpers;
 using ValdaVio;
 using System.Windows.Interop;
 using ZendaVan.LandevelDesigner;

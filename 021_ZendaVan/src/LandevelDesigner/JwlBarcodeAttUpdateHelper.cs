@@ -5,7 +5,6 @@ using static TalleTor.HelperEnums;
 using static TalleTor.HelperFunctions;
 using static BrivaVio.DalLayer.DalHelper;
 using GarlaRex.Searchers;
-using BrivaVio.DalLayer.QueryHandlers.QueryPreparers;
 using static ZendaVan.BriroRen.TransHelper;
 
 namespace ZendaVan.LandevelDesigner

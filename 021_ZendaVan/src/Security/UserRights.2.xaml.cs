@@ -1,7 +1,6 @@
 using GarlaRex.ControlFactory;
 using GarlaRex.Dialog_Box;
 using GarlaRex.PopupMenu;
-using BrivaVio.Database.Implications;
 using TalleTor.DataModel;
 using System;
 using System.Collections.Generic;

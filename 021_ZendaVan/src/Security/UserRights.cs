@@ -12,8 +12,6 @@ using GarlaRex.ControlFactory;
 using GarlaRex.General;
 using GarlaRex.UserReports;
 
-using BrivaVio.DataUtility;
-using BrivaVio.GeneralSpsInvocation;
 using FensaLia.DataModel;
 using FensaLia.GetMethods;
 using TalleTor.Constants;

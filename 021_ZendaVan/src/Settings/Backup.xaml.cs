@@ -1,5 +1,4 @@
 using GarlaRex.ControlFactory;
-using BrivaVio.XMLHelpers;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;

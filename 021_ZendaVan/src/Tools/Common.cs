@@ -1,5 +1,4 @@
 using BrivaVio;
-using BrivaVio.DataStructures;
 using TalleTor.Constants;
 using Newtonsoft.Json;
 using System.ComponentModel;

@@ -13,7 +13,6 @@ using GarlaRex.Helpers;
 using TalleTor.DataModel;
 using GarlaRex.ControlFactory;
 using Dac = TalleTor.Helpers;
-using BrivaVio.AdervDataSetTableAdapters;
 using System.Reflection;
 using System.ComponentModel;
 using TalleTor.Constants;

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using BrivaVio.ImportCsvImplementation;
 using BrivaVio;
 using System.Data;
 using App = FensaLia.ApplicationGlobals.App;

@@ -57,7 +57,7 @@ namespace RalbeFen.FusilDynamicReports
             filterDict = new Dictionary<string, string>();
             // The transaction id is fixed to the sales invoice menu item, independent of the menu
             // item that opened this screen. It is only used to build the report filter.
-            _transactionId = Convert.ToInt32(FusilEnums.MenuItemId.SalesInvoice);
+            _transactionId = Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.SalesInvoice);
             keysList = new List<string>();
             valuesList = new List<string>();
             conditionsList = new List<ReportConfigConditionsData>();
@@ -219,7 +219,7 @@ namespace RalbeFen.FusilDynamicReports
 
                               " <Column RNo='3' Binding='Time' ColumnName='Time' Caption='' DataType='Text' Width='100' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/>" +
 
-                              " <Column RNo='4' Binding='Branch' ColumnName='Branch' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='0' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.Branch) + "' />" +
+                              " <Column RNo='4' Binding='Branch' ColumnName='Branch' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='0' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Branch) + "' />" +
 
                               " <Column RNo='5' Binding='Account' ColumnName='Party' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/>" +
 
@@ -230,19 +230,19 @@ namespace RalbeFen.FusilDynamicReports
 
 
 
-                              " <Column RNo='8' Binding='SalesAccount' ColumnName='Sales A/C' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.BranchSalesAccount) + "'/>" +
+                              " <Column RNo='8' Binding='SalesAccount' ColumnName='Sales A/C' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.BranchSalesAccount) + "'/>" +
 
-                              " <Column RNo='9' Binding='CashAccount' ColumnName='Cash A/C' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.BranchCashAccount) + "'/>" +
+                              " <Column RNo='9' Binding='CashAccount' ColumnName='Cash A/C' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.BranchCashAccount) + "'/>" +
 
-                              " <Column RNo='10' Binding='CardAccount' ColumnName='Card A/C' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.BranchCardAccount) + "'/>" +
+                              " <Column RNo='10' Binding='CardAccount' ColumnName='Card A/C' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.BranchCardAccount) + "'/>" +
 
                               " <Column RNo='11' Binding='LoyalityAccount' ColumnName='Loyality A/C' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' />" +
 
 
 
-                              " <Column RNo='12' Binding='PriceList' ColumnName='Price List' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.PriceList) + "'/>" +
+                              " <Column RNo='12' Binding='PriceList' ColumnName='Price List' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.PriceList) + "'/>" +
 
-                              " <Column RNo='13' Binding='TaxClass' ColumnName='Tax Class' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0'  GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.TaxClass) + "'/>" +
+                              " <Column RNo='13' Binding='TaxClass' ColumnName='Tax Class' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0'  GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.TaxClass) + "'/>" +
 
                               " <Column RNo='14' Binding='Customer' ColumnName='Customer' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/>" +
 
@@ -260,7 +260,7 @@ namespace RalbeFen.FusilDynamicReports
 
                               " <Column RNo='21' Binding='Email' ColumnName='Email' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/>" +
 
-                              " <Column RNo='22' Binding='Executive' ColumnName='Executive' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.Executive) + "'/>" +
+                              " <Column RNo='22' Binding='Executive' ColumnName='Executive' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Executive) + "'/>" +
 
                               " <Column RNo='23' Binding='ExecutiveCode' ColumnName='Executive Code' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/>" +
 
@@ -272,7 +272,7 @@ namespace RalbeFen.FusilDynamicReports
 
                               " <Column RNo='26' Binding='ProductGroup' ColumnName='Product Group' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0'  PivotType='0'/> " +
 
-                              " <Column RNo='27' Binding='Product' ColumnName='Product' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='1' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.Product) + "'/> " +
+                              " <Column RNo='27' Binding='Product' ColumnName='Product' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='1' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Product) + "'/> " +
 
                               " <Column RNo='28' Binding='Description' ColumnName='Description' Caption='' DataType='Text' Width='150' IsHidden='1' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/> " +
 
@@ -280,24 +280,24 @@ namespace RalbeFen.FusilDynamicReports
 
                               " <Column RNo='30' Binding='BarcodeNumber' ColumnName='Barcode' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/>" +
 
-                              " <Column RNo='31' Binding='Brand' ColumnName='Brand' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.Brand) + "'/>" +
+                              " <Column RNo='31' Binding='Brand' ColumnName='Brand' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Brand) + "'/>" +
 
-                              " <Column RNo='32' Binding='Category' ColumnName='Category' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.Category) + "'/>" +
+                              " <Column RNo='32' Binding='Category' ColumnName='Category' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Category) + "'/>" +
 
-                              " <Column RNo='33' Binding='SubCategory' ColumnName='Sub Category' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.SubCategory) + "'/>" +
+                              " <Column RNo='33' Binding='SubCategory' ColumnName='Sub Category' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.SubCategory) + "'/>" +
 
-                              " <Column RNo='34' Binding='Type' ColumnName='Type' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.Type) + "'/>" +
+                              " <Column RNo='34' Binding='Type' ColumnName='Type' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Type) + "'/>" +
 
-                              " <Column RNo='35' Binding='SubType' ColumnName='Sub Type' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.SubType) + "'/>" +
+                              " <Column RNo='35' Binding='SubType' ColumnName='Sub Type' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.SubType) + "'/>" +
 
-                              " <Column RNo='36' Binding='Style' ColumnName='Style' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.Style) + "'/>" +
+                              " <Column RNo='36' Binding='Style' ColumnName='Style' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Style) + "'/>" +
 
                               " <Column RNo='37' Binding='StyleNo' ColumnName='Style No' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2'/>" +
 
-                              " <Column RNo='38' Binding='Variant' ColumnName='Variant' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.Variant) + "'/>" +
-                              " <Column RNo='39' Binding='Color' ColumnName='Color' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.Color) + "'/>" +
+                              " <Column RNo='38' Binding='Variant' ColumnName='Variant' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Variant) + "'/>" +
+                              " <Column RNo='39' Binding='Color' ColumnName='Color' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Color) + "'/>" +
 
-                              " <Column RNo='40' Binding='Size' ColumnName='Size' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(FusilEnums.MstTypeId.Size) + "'/>" +
+                              " <Column RNo='40' Binding='Size' ColumnName='Size' Caption='' DataType='Text' Width='150' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0' PivotType='2' TypeId ='" + Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Size) + "'/>" +
 
                               " <Column RNo='41' Binding='Qty' ColumnName='Qty' Caption='' DataType='Qty' Width='150' IsHidden='0' Total='1' GroupSum='1' GroupCount='0' TotalSum='1' TotalCount='0' PivotType='3'/> " +
 
@@ -346,7 +346,7 @@ namespace RalbeFen.FusilDynamicReports
                 // The filter element is built from the yyyyMMdd strings of the summary data, so
                 // the stored procedure receives the dates in that format.
                 var reportxEle = _viewModel.GetReportFilterXElement(_transactionId, _viewModel._summaryData.FromDateAsyyyyMMdd, _viewModel._summaryData.ToDateAsyyyyMMdd);
-                var list = (from reportData in dch.GetReportDataList(FusilEnums.SPName.p_r_lst_SalesInvoice.ToString(), reportxEle, FusilEnums.TransType.RetailSalesInvoice.ToString(), new RetailSalesInvoicesReportData()).Cast<RetailSalesInvoicesReportData>()
+                var list = (from reportData in dch.GetReportDataList(TalleTor.LandevelEnums.SPName.p_r_lst_SalesInvoice.ToString(), reportxEle, TalleTor.LandevelEnums.TransType.RetailSalesInvoice.ToString(), new RetailSalesInvoicesReportData()).Cast<RetailSalesInvoicesReportData>()
                             select reportData).ToList();
 
                 if (list != null && list.Count > 0)

@@ -202,14 +202,14 @@ namespace RalbeFen.FusilDynamicReports
             {
                 XElement xelemnt = new XElement("ReportData",
                              new XElement("Options",
-                                 new XAttribute("MenuItemId", Convert.ToInt32(FusilEnums.MenuItemId.ServiceEstimationsReport)),
+                                 new XAttribute("MenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.ServiceEstimationsReport)),
                                  new XAttribute("FromDate", dpFromDate.SeleDateAsStr),
                                  new XAttribute("UserId", LoginUserSession._userId),
                                  new XAttribute("ToDate", dpToDate.SeleDateAsStr)
                                  ));
                 // The cast to DynamicAutoReportData throws if the data helper returns rows of
                 // another type, so the prototype passed in must stay this class.
-                var tempClassList = ((List<object>)dch.GetReportDataList(FusilEnums.SPName.GetServiceEstimationsReport.ToString(), xelemnt, FusilEnums.TransType.GetReport.ToString(), new DynamicAutoReportData())).Cast<DynamicAutoReportData>().ToList();
+                var tempClassList = ((List<object>)dch.GetReportDataList(TalleTor.LandevelEnums.SPName.GetServiceEstimationsReport.ToString(), xelemnt, TalleTor.LandevelEnums.TransType.GetReport.ToString(), new DynamicAutoReportData())).Cast<DynamicAutoReportData>().ToList();
                 if (tempClassList != null && tempClassList.Count > 0)
                 {
                     if (tempClassList != null)

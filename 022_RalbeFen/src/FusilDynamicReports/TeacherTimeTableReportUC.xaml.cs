@@ -96,8 +96,8 @@ namespace RalbeFen.FusilDynamicReports
                                   new XAttribute("MenuItemId", _menuItemId),
                                   new XAttribute("UserRoleId", LoginUserSession._userRoleId))
                                      );
-            var result = dch.GetResultFromDataBase(FusilEnums.SPName.USP_GetReportsConfiguration.ToString(),
-                                          cInputXEle, FusilEnums.TransType.Select.ToString());
+            var result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_GetReportsConfiguration.ToString(),
+                                          cInputXEle, TalleTor.LandevelEnums.TransType.Select.ToString());
             if (!string.IsNullOrEmpty(result))
             {
                 var configXEle = XElement.Parse(result);

@@ -141,9 +141,9 @@ namespace RalbeFen.Helpers
                     // products, even when the row already has a product; with it off, the top 50
                     // list is fetched only for a row with no product yet (Id 0).
                     if (obj.Product.Id == 0 && !LoginUserOptions.EnablePartyWiseProducts)
-                        tempproductslist = lh.GetTop50MastersFromDataBase(FusilEnums.MstTypeId.Product, FusilEnums.MasterType.Normal);
+                        tempproductslist = lh.GetTop50MastersFromDataBase(TalleTor.LandevelEnums.MstTypeId.Product, TalleTor.LandevelEnums.MasterType.Normal);
                     else if (LoginUserOptions.EnablePartyWiseProducts)
-                        tempproductslist = lh.GetTop50MastersFromDataBaseBasedOnParty(FusilEnums.MstTypeId.Product, FusilEnums.MasterType.PartyProducts, _party);
+                        tempproductslist = lh.GetTop50MastersFromDataBaseBasedOnParty(TalleTor.LandevelEnums.MstTypeId.Product, TalleTor.LandevelEnums.MasterType.PartyProducts, _party);
                     // The empty list still goes through here when the row already has a product
                     // and party-wise products are off.
                     ch.GetMastersListInMasterLoadedEventForAllTypes(cb, obj.Product, ProductList, tempproductslist);
@@ -166,9 +166,9 @@ namespace RalbeFen.Helpers
             // Typing filters against the party's products when party-wise mode is on, so the
             // picker matches what was loaded.
             if (TalleTor.Constants.LoginUserOptions.EnablePartyWiseProducts)
-                ch.MasterComboBoxPreviewTextInputNewForAuto(FusilEnums.MstTypeId.Product, sender as ComboBox, e, ProductList, FusilEnums.MasterType.PartyProducts, _party.Id);
+                ch.MasterComboBoxPreviewTextInputNewForAuto(TalleTor.LandevelEnums.MstTypeId.Product, sender as ComboBox, e, ProductList, TalleTor.LandevelEnums.MasterType.PartyProducts, _party.Id);
             else
-                ch.MasterComboBoxPreviewTextInputNewForAuto(FusilEnums.MstTypeId.Product, sender as ComboBox, e, ProductList);
+                ch.MasterComboBoxPreviewTextInputNewForAuto(TalleTor.LandevelEnums.MstTypeId.Product, sender as ComboBox, e, ProductList);
         }
 
         private void comboProduct_KeyDown(object sender, KeyEventArgs e)
@@ -186,9 +186,9 @@ namespace RalbeFen.Helpers
             // Key handling follows the same party-wise switch as text input, keeping navigation
             // and typing on the same list.
             if (TalleTor.Constants.LoginUserOptions.EnablePartyWiseProducts)
-                ch.ComboMastersPreviewKeyDownForAuto(FusilEnums.MstTypeId.Product, sender as ComboBox, e, ProductList, FusilEnums.MasterType.PartyProducts, _party.Id);
+                ch.ComboMastersPreviewKeyDownForAuto(TalleTor.LandevelEnums.MstTypeId.Product, sender as ComboBox, e, ProductList, TalleTor.LandevelEnums.MasterType.PartyProducts, _party.Id);
             else
-                ch.ComboMastersPreviewKeyDownForAuto(FusilEnums.MstTypeId.Product, sender as ComboBox, e, ProductList);
+                ch.ComboMastersPreviewKeyDownForAuto(TalleTor.LandevelEnums.MstTypeId.Product, sender as ComboBox, e, ProductList);
         }
 
         private void comboProduct_PreviewKeyUp(object sender, KeyEventArgs e)

@@ -19,7 +19,7 @@ namespace RalbeFen.Helpers
         public bool ProductUCWindow(TalleTor.Constants.LandevelMenuItemData fmData, long mstId)
         {
             ProductCreationUC productUC = new ProductCreationUC(fmData);
-            TalleTor.DataModel.UserRightsTransactionsData urData = GetUserRightsData(fmData.MenuItemId);
+            ZendaVan.DataModel.UserRightsTransactionsData urData = GetUserRightsData(fmData.MenuItemId);
 
             if (urData != null)
             {
@@ -93,9 +93,9 @@ namespace RalbeFen.Helpers
 
 
         #region GetUserRightsData
-        public TalleTor.DataModel.UserRightsTransactionsData GetUserRightsData(int MenuItemId)
+        public ZendaVan.DataModel.UserRightsTransactionsData GetUserRightsData(int MenuItemId)
         {
-            TalleTor.DataModel.UserRightsTransactionsData urData = new TalleTor.DataModel.UserRightsTransactionsData();
+            ZendaVan.DataModel.UserRightsTransactionsData urData = new ZendaVan.DataModel.UserRightsTransactionsData();
             //Urdata node
             XElement xelement = GetFilterXElementForMenuItemType(1);
             DataConnHelper dataConnHelper = new DataConnHelper();

@@ -103,7 +103,7 @@ namespace RalbeFen.Helpers
 
             // The database decides which products are below reorder level; only the elements it
             // returns become rows, so the input list may be larger than what is shown.
-            string result = dch.GetResultFromDataBase(FusilEnums.SPName.Fuz_SP_GetReorderLevelCrossedProducts.ToString(), xelements, FusilEnums.TransType.ProductReorderLevelWarnings.ToString());
+            string result = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Fuz_SP_GetReorderLevelCrossedProducts.ToString(), xelements, TalleTor.LandevelEnums.TransType.ProductReorderLevelWarnings.ToString());
             // An empty or null result yields an empty list rather than an error, which keeps the
             // dialog closed.
             if (!string.IsNullOrEmpty(result))

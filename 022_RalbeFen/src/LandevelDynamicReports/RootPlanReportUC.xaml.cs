@@ -13,7 +13,6 @@ using System.Windows.Controls;
 using System.Xml.Linq;
 using System.Windows;
 using System;
-using LandevelEnums = TalleTor.LandevelEnums;
 
 namespace RalbeFen.LandevelDynamicReports
 {

@@ -15,7 +15,6 @@ using PrivoLia.RetailModel;
 using GarlaRex.Helpers;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using LandevelEnums = TalleTor.LandevelEnums;
 
 namespace RalbeFen.LandevelDynamicReports
 {

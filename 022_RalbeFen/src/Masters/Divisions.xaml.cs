@@ -7,12 +7,12 @@ namespace RalbeFen.Masters
         /// <summary>
         /// Divisions are kept under the Unit master type id, not a separately named type.
         /// </summary>
-        public Divisions() : base(System.Convert.ToInt32(FusilEnums.MstTypeId.Unit))
+        public Divisions() : base(System.Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Unit))
         {
         }
 
         public Divisions(bool forConfiguration)
-            : base(true, System.Convert.ToInt32(FusilEnums.MstTypeId.Unit))
+            : base(true, System.Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Unit))
         {
         }
     }

@@ -10,12 +10,12 @@ namespace RalbeFen.Masters
     public class DocumentsStructure : AdmissionType
     {
         public DocumentsStructure()
-            : base(Convert.ToInt32(FusilEnums.MstTypeId.Standard))
+            : base(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Standard))
         {
         }
 
         public DocumentsStructure(bool forConfiguration)
-            : base(true, Convert.ToInt32(FusilEnums.MstTypeId.Standard))
+            : base(true, Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Standard))
         {
         }
     }

@@ -4,7 +4,7 @@ namespace RalbeFen.Masters
 {
     public class EnquiryLevels : BaseMasterUC
     {
-        public EnquiryLevels() : base(System.Convert.ToInt32(FusilEnums.MstTypeId.EnquiryLevels))
+        public EnquiryLevels() : base(System.Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.EnquiryLevels))
         {
         }
 
@@ -13,7 +13,7 @@ namespace RalbeFen.Masters
         /// id.
         /// </summary>
         public EnquiryLevels(bool forConfiguration)
-            : base(true, System.Convert.ToInt32(FusilEnums.MstTypeId.EnquiryLevels))
+            : base(true, System.Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.EnquiryLevels))
         {
         }
     }

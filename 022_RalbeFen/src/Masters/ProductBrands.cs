@@ -14,14 +14,14 @@ namespace RalbeFen.Masters
     public class ProductBrands : BaseMasterUC
     {
         public ProductBrands()
-            : base(Convert.ToInt32(FusilEnums.MstTypeId.Brands))
+            : base(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Brands))
         {
         }
         /// <summary>
         /// The flag value is ignored; this overload always passes true to the base constructor.
         /// </summary>
         public ProductBrands(bool forConfiguration)
-            : base(true, Convert.ToInt32(FusilEnums.MstTypeId.Brands))
+            : base(true, Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Brands))
         {
 
         }

@@ -14,14 +14,14 @@ namespace RalbeFen.Masters
     public class ProductCategories : BaseMasterUC
     {
         public ProductCategories()
-            : base(Convert.ToInt32(FusilEnums.MstTypeId.Categories))
+            : base(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Categories))
         {
         }
         /// <summary>
         /// The flag value is ignored; this overload always passes true to the base constructor.
         /// </summary>
         public ProductCategories(bool forConfiguration)
-            : base(true, Convert.ToInt32(FusilEnums.MstTypeId.Categories))
+            : base(true, Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Categories))
         {
 
         }

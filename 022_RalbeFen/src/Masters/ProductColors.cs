@@ -14,14 +14,14 @@ namespace RalbeFen.Masters
     public class ProductColors : BaseMasterUC
     {
         public ProductColors()
-            : base(Convert.ToInt32(FusilEnums.MstTypeId.Colors))
+            : base(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Colors))
         {
         }
         /// <summary>
         /// The flag value is ignored; this overload always passes true to the base constructor.
         /// </summary>
         public ProductColors(bool forConfiguration)
-            : base(true, Convert.ToInt32(FusilEnums.MstTypeId.Colors))
+            : base(true, Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Colors))
         {
 
         }

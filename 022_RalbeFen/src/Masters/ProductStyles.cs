@@ -14,14 +14,14 @@ namespace RalbeFen.Masters
     public class ProductStyles : BaseMasterUC
     {
         public ProductStyles()
-            : base(Convert.ToInt32(FusilEnums.MstTypeId.Styles))
+            : base(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Styles))
         {
         }
         /// <summary>
         /// The flag value is ignored; this overload always passes true to the base constructor.
         /// </summary>
         public ProductStyles(bool forConfiguration)
-            : base(true, Convert.ToInt32(FusilEnums.MstTypeId.Styles))
+            : base(true, Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Styles))
         {
 
         }

@@ -14,14 +14,14 @@ namespace RalbeFen.Masters
     public class ProductSubTypes : BaseMasterUC
     {
         public ProductSubTypes()
-            : base(Convert.ToInt32(FusilEnums.MstTypeId.ProductSubType))
+            : base(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.ProductSubType))
         {
         }
         /// <summary>
         /// The flag value is ignored; this overload always passes true to the base constructor.
         /// </summary>
         public ProductSubTypes(bool forConfiguration)
-            : base(true, Convert.ToInt32(FusilEnums.MstTypeId.ProductSubType))
+            : base(true, Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.ProductSubType))
         {
 
         }

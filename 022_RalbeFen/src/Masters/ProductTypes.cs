@@ -14,14 +14,14 @@ namespace RalbeFen.Masters
     public class ProductTypes : BaseMasterUC
     {
         public ProductTypes()
-            : base(Convert.ToInt32(FusilEnums.MstTypeId.ProductType))
+            : base(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.ProductType))
         {
         }
         /// <summary>
         /// The flag value is ignored; this overload always passes true to the base constructor.
         /// </summary>
         public ProductTypes(bool forConfiguration)
-            : base(true, Convert.ToInt32(FusilEnums.MstTypeId.ProductType))
+            : base(true, Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.ProductType))
         {
 
         }

@@ -14,14 +14,14 @@ namespace RalbeFen.Masters
     public class ProductVariants : BaseMasterUC
     {
         public ProductVariants()
-            : base(Convert.ToInt32(FusilEnums.MstTypeId.Variants))
+            : base(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Variants))
         {
         }
         /// <summary>
         /// The flag value is ignored; this overload always passes true to the base constructor.
         /// </summary>
         public ProductVariants(bool forConfiguration)
-            : base(true, Convert.ToInt32(FusilEnums.MstTypeId.Variants))
+            : base(true, Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Variants))
         {
 
         }

@@ -15,7 +15,7 @@ namespace RalbeFen.Masters
     public class PurchaseAccounts : CustomerAccounts
     {
         public PurchaseAccounts()
-            : base(Convert.ToInt32(FusilEnums.MstTypeId.PurchaseAccounts))
+            : base(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.PurchaseAccounts))
         {
 
         }
@@ -24,7 +24,7 @@ namespace RalbeFen.Masters
         /// The flag value is ignored; this overload always passes true to the base constructor.
         /// </summary>
         public PurchaseAccounts(bool forConfiguration)
-            : base(true, Convert.ToInt32(FusilEnums.MstTypeId.PurchaseAccounts))
+            : base(true, Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.PurchaseAccounts))
         {
 
         }

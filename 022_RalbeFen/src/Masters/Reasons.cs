@@ -13,14 +13,14 @@ namespace RalbeFen.Masters
     public class Reasons : BaseMasterUC
     {
         public Reasons()
-            : base(Convert.ToInt32(FusilEnums.MstTypeId.Reasons))
+            : base(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Reasons))
         {
         }
         /// <summary>
         /// The flag value is ignored; this overload always passes true to the base constructor.
         /// </summary>
         public Reasons(bool forConfiguration)
-            : base(true, Convert.ToInt32(FusilEnums.MstTypeId.Reasons))
+            : base(true, Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Reasons))
         {
         }
     }

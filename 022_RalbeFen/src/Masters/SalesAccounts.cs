@@ -15,7 +15,7 @@ namespace RalbeFen.Masters
     public class SalesAccounts : CustomerAccounts
     {
         public SalesAccounts()
-            : base(Convert.ToInt32(FusilEnums.MstTypeId.SalesAccounts))
+            : base(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.SalesAccounts))
         {
 
         }
@@ -24,7 +24,7 @@ namespace RalbeFen.Masters
         /// The flag value is ignored; this overload always passes true to the base constructor.
         /// </summary>
         public SalesAccounts(bool forConfiguration)
-            : base(true, Convert.ToInt32(FusilEnums.MstTypeId.SalesAccounts))
+            : base(true, Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.SalesAccounts))
         {
 
         }

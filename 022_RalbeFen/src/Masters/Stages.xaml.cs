@@ -10,14 +10,14 @@ namespace RalbeFen.Masters
     /// </summary>
     public class Stages : BaseMasterUC
     {
-        public Stages() : base(Convert.ToInt32(FusilEnums.MstTypeId.Stages))
+        public Stages() : base(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Stages))
         {
 
         }
         /// <summary>
         /// Configuration-mode constructor; the base receives true as its first argument.
         /// </summary>
-        public Stages(bool forConfiguration) : base(true, Convert.ToInt32(FusilEnums.MstTypeId.Stages))
+        public Stages(bool forConfiguration) : base(true, Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Stages))
         {
 
         }

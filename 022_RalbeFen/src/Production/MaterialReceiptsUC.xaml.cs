@@ -102,15 +102,15 @@ namespace RalbeFen.Production
                         // are offered.
                         if (bodyData.ProductsGroupMstType.Id > 0)
                         {
-                            cmData = lh.GetTop50MastersFromDataBaseBasedOnParentId(FusilEnums.MstTypeId.Production,
-                                FusilEnums.MasterType.Item, bodyData.ProductsGroupMstType.Id.ToString());
+                            cmData = lh.GetTop50MastersFromDataBaseBasedOnParentId(TalleTor.LandevelEnums.MstTypeId.Production,
+                                TalleTor.LandevelEnums.MasterType.Item, bodyData.ProductsGroupMstType.Id.ToString());
 
                         }
                         else
                         {
                             if (bodyData.Product.Id == 0)
                             {
-                                cmData = lh.GetTop50MastersFromDataBase(FusilEnums.MstTypeId.Production, FusilEnums.MasterType.ItemOnly);
+                                cmData = lh.GetTop50MastersFromDataBase(TalleTor.LandevelEnums.MstTypeId.Production, TalleTor.LandevelEnums.MasterType.ItemOnly);
 
                             }
                         }
@@ -133,13 +133,13 @@ namespace RalbeFen.Production
                 var bodyData = customCombo.DataContext as ProductionProductionBodyData;
                 if (bodyData.ProductsGroupMstType.Id > 0)
                 {
-                    ch.MasterComboBoxPreviewTextInputNew(FusilEnums.MstTypeId.Production,
-                    sender as ComboBox, e, _viewModel.GroupBasedProductList, FusilEnums.MasterType.Item, bodyData.ProductsGroupMstType.Id);
+                    ch.MasterComboBoxPreviewTextInputNew(TalleTor.LandevelEnums.MstTypeId.Production,
+                    sender as ComboBox, e, _viewModel.GroupBasedProductList, TalleTor.LandevelEnums.MasterType.Item, bodyData.ProductsGroupMstType.Id);
                 }
                 else
                 {
-                    ch.MasterComboBoxPreviewTextInputNew(FusilEnums.MstTypeId.Production,
-                         sender as ComboBox, e, _viewModel.ProductList, FusilEnums.MasterType.ItemOnly, 0);
+                    ch.MasterComboBoxPreviewTextInputNew(TalleTor.LandevelEnums.MstTypeId.Production,
+                         sender as ComboBox, e, _viewModel.ProductList, TalleTor.LandevelEnums.MasterType.ItemOnly, 0);
                 }
             }
         }
@@ -170,8 +170,8 @@ namespace RalbeFen.Production
 
         private void comboBranch_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            ch.comboCommonMstPreviewTextInput(FusilEnums.MstTypeId.Branch,
-            sender as ComboBox, e, _viewModel.BranchList, FusilEnums.MasterType.Branch);
+            ch.comboCommonMstPreviewTextInput(TalleTor.LandevelEnums.MstTypeId.Branch,
+            sender as ComboBox, e, _viewModel.BranchList, TalleTor.LandevelEnums.MasterType.Branch);
         }
 
         private void comboProductsGroup_Loaded(object sender, RoutedEventArgs e)
@@ -189,7 +189,7 @@ namespace RalbeFen.Production
                     // current group is kept.
                     if (bodyData.ProductsGroupMstType.Id == 0)
                     {
-                        pgData = lh.GetTop50GroupList(FusilEnums.MstTypeId.Production);
+                        pgData = lh.GetTop50GroupList(TalleTor.LandevelEnums.MstTypeId.Production);
                     }
                     ch.GetProductsGroupListInGroupLoadedEvent(customCombo, bodyData.ProductsGroupMstType,
                          _viewModel.ProductGroupList, pgData);
@@ -199,8 +199,8 @@ namespace RalbeFen.Production
 
         private void comboProductsGroup_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            ch.MasterComboBoxPreviewTextInputNew(FusilEnums.MstTypeId.Production,
-                sender as ComboBox, e, _viewModel.ProductGroupList, FusilEnums.MasterType.Group, 0);
+            ch.MasterComboBoxPreviewTextInputNew(TalleTor.LandevelEnums.MstTypeId.Production,
+                sender as ComboBox, e, _viewModel.ProductGroupList, TalleTor.LandevelEnums.MasterType.Group, 0);
         }
 
         private void comboGrade_Loaded(object sender, RoutedEventArgs e)
@@ -393,14 +393,14 @@ namespace RalbeFen.Production
                                                     // rather than the stored one.
                                                     if (_innerBodydata[0].RawMatBalCal == 1)
                                                     {
-                                                        msh.MessageBox(FusilEnums.MessageType.Warning, "BOM --> '" + _innerBodydata[0].Product.Name +
+                                                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, "BOM --> '" + _innerBodydata[0].Product.Name +
                                                             " ' dosen't have enough balanceQty, \n remaining balanceQty is '" + _innerBodydata[0].RawMatBalance.ToString("0.00") +
                                                             "' \n given Qty is '" + rawMatQty.ToString("0.00") + "'");
                                                         return false;
                                                     }
                                                     else
                                                     {
-                                                        msh.MessageBox(FusilEnums.MessageType.Warning, "BOM --> '" + _innerBodydata[0].Product.Name +
+                                                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, "BOM --> '" + _innerBodydata[0].Product.Name +
                                                             " ' dosen't have enough balanceQty, \n remaining balanceQty is '" + _innerBodydata[0].Balance.ToString("0.00") +
                                                             "' \n given Qty is '" + rawMatQty.ToString("0.00") + "'");
                                                         return false;
@@ -419,7 +419,7 @@ namespace RalbeFen.Production
                                                 }
                                                 else
                                                 {
-                                                    msh.MessageBox(FusilEnums.MessageType.Warning, "BOM --> '" + _innerBodydata[0].Product.Name +
+                                                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, "BOM --> '" + _innerBodydata[0].Product.Name +
                                                         " ' dosen't have enough balanceQty, \n remaining balanceQty is '" + _innerBodydata[0].RawMatBalance.ToString("0.00") +
                                                         "' \n given Qty is '" + rawMatQty.ToString("0.00") + "'");
                                                     return false;
@@ -433,7 +433,7 @@ namespace RalbeFen.Production
                         }
                         else
                         {
-                            msh.MessageBox(FusilEnums.MessageType.Warning, "Please enter the required fields in Body.");
+                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Please enter the required fields in Body.");
                             return false;
                         }
                     }
@@ -524,14 +524,14 @@ namespace RalbeFen.Production
                                                     {
                                                         if (_innerBodydata[0].RawMatBalCal == 1)
                                                         {
-                                                            msh.MessageBox(FusilEnums.MessageType.Warning, "Adhoc --> '" + _innerBodydata[0].Component.Name +
+                                                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Adhoc --> '" + _innerBodydata[0].Component.Name +
                                                                 " ' dosen't have enough balanceQty, \n remaining balanceQty is '" + _innerBodydata[0].RawMatBalance.ToString("0.00") +
                                                                 "' \n given Qty is '" + rawMatQty.ToString("0.00") + "'");
                                                             return false;
                                                         }
                                                         else
                                                         {
-                                                            msh.MessageBox(FusilEnums.MessageType.Warning, "Adhoc --> '" + _innerBodydata[0].Component.Name +
+                                                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Adhoc --> '" + _innerBodydata[0].Component.Name +
                                                                 " ' dosen't have enough balanceQty, \n remaining balanceQty is '" + _innerBodydata[0].Balance.ToString("0.00") +
                                                                 "' \n given Qty is '" + rawMatQty.ToString("0.00") + "'");
                                                             return false;
@@ -547,7 +547,7 @@ namespace RalbeFen.Production
                                                     }
                                                     else
                                                     {
-                                                        msh.MessageBox(FusilEnums.MessageType.Warning, "Adhoc --> '" + _innerBodydata[0].Component.Name +
+                                                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Adhoc --> '" + _innerBodydata[0].Component.Name +
                                                             " ' dosen't have enough balanceQty, \n remaining balanceQty is '" + _innerBodydata[0].RawMatBalance.ToString("0.00") +
                                                             "' \n given Qty is '" + rawMatQty.ToString("0.00") + "'");
                                                         return false;

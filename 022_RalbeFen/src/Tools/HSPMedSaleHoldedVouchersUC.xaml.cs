@@ -488,15 +488,15 @@ namespace RalbeFen.Tools
         {
             if (IsNewPOS)
             {
-                DoPendingsProcess(PendingType.SalesInvoice, Convert.ToInt32(FusilEnums.MenuItemId.ACC_POSSaleTrans), IsNewPOS);
+                DoPendingsProcess(PendingType.SalesInvoice, Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.ACC_POSSaleTrans), IsNewPOS);
             }
             else if (isPos)
             {
-                DoPendingsProcessForNewPOS(PendingType.SalesInvoice, Convert.ToInt32(FusilEnums.MenuItemId.ACC_POSSaleTrans));
+                DoPendingsProcessForNewPOS(PendingType.SalesInvoice, Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.ACC_POSSaleTrans));
             }
             else
             {
-                DoPendingsProcess(PendingType.SalesInvoice, Convert.ToInt32(FusilEnums.MenuItemId.ACC_POSSaleTrans));
+                DoPendingsProcess(PendingType.SalesInvoice, Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.ACC_POSSaleTrans));
             }
         }
 
@@ -572,7 +572,7 @@ namespace RalbeFen.Tools
         {
             try
             {
-                string v1 = ch.GetHoldCopyVNoData(Convert.ToInt32(FusilEnums.MenuItemId.ACC_POSSaleTrans), voucherSeries_Copy, voucherNo_Copy);
+                string v1 = ch.GetHoldCopyVNoData(Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.ACC_POSSaleTrans), voucherSeries_Copy, voucherNo_Copy);
 
                 if (!string.IsNullOrEmpty(v1))
                 {
@@ -620,7 +620,7 @@ namespace RalbeFen.Tools
         {
             try
             {
-                string v1 = ch.GetHoldCopyVNoData(Convert.ToInt32(FusilEnums.MenuItemId.ACC_POSSaleTrans), voucherSeries_Copy, voucherNo_Copy);
+                string v1 = ch.GetHoldCopyVNoData(Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.ACC_POSSaleTrans), voucherSeries_Copy, voucherNo_Copy);
 
                 if (!string.IsNullOrEmpty(v1))
                 {
@@ -721,7 +721,7 @@ namespace RalbeFen.Tools
             {
                 if (isnewpos)
                 {
-                    string v1 = ch.GetHoldCopyVNoData(Convert.ToInt32(FusilEnums.MenuItemId.ACC_POSSaleTrans), voucherSeries_Copy, voucherNo_Copy);
+                    string v1 = ch.GetHoldCopyVNoData(Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.ACC_POSSaleTrans), voucherSeries_Copy, voucherNo_Copy);
 
                     if (!string.IsNullOrEmpty(v1))
                     {

@@ -581,8 +581,8 @@ namespace RalbeFen.Tools
                         {
                             // The accounts group types, the executive, cash and bank types, and
                             // type 3 all resolve the default as a party id, parsed as a long.
-                            if (new MstTypeGroup().AccountsGroup.Contains(headerData.TypeId) || headerData.TypeId == Convert.ToInt32(FusilEnums.MstTypeId.ExecutiveType) ||
-                                headerData.TypeId == (int)(FusilEnums.MstTypeId.CashType) || headerData.TypeId == (int)(FusilEnums.MstTypeId.BankType) || headerData.TypeId == 3)
+                            if (new MstTypeGroup().AccountsGroup.Contains(headerData.TypeId) || headerData.TypeId == Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.ExecutiveType) ||
+                                headerData.TypeId == (int)(TalleTor.LandevelEnums.MstTypeId.CashType) || headerData.TypeId == (int)(TalleTor.LandevelEnums.MstTypeId.BankType) || headerData.TypeId == 3)
                             {
                                 headerData.CommonMst = lh.GetPartyMstData(Convert.ToInt64(dxee.Attribute("DefaultValue").Value)).BaseData;
                             }

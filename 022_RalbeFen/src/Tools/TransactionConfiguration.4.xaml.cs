@@ -50,7 +50,7 @@ namespace RalbeFen.Tools
 
             // Enquiry forms keep their fields in named group boxes instead of a header grid, so
             // they need their own collector.
-            if (currTransId.Equals(Convert.ToInt32(FusilEnums.MenuItemId.Enquiry)) || currTransId.Equals(Convert.ToInt32(FusilEnums.MenuItemId.Enquiry)))
+            if (currTransId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.Enquiry)) || currTransId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.Enquiry)))
             {
                 lblList = GetEnquiryHeaderCustomLabelListForHeader(currTransId);
             }
@@ -687,7 +687,7 @@ namespace RalbeFen.Tools
                             // is taken from the logged-in user's master list.
                             if (
                                 new MstTypeGroup().AccountsGroup.Contains(headerData.TypeId)
-                                || headerData.TypeId == Convert.ToInt32(FusilEnums.MstTypeId.Employee)
+                                || headerData.TypeId == Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Employee)
                                 || headerData.TypeId == 1
                                 || headerData.TypeId == 2
                                 || headerData.TypeId == 3

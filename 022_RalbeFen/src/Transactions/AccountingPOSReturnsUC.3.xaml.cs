@@ -268,7 +268,7 @@ namespace RalbeFen.Transactions
                 // fails on product.Id just below.
                 CommonMstData product = new ListHelper().GetMasterDataFromDataBaseUsingMstId(xele.Attribute(LandevelEnums.AttributeName.ProductId.ToString()).Value);
                 MstBaseUnitData data = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(product.Id);
-                if (data.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.SerialNumber)))
+                if (data.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.SerialNumber)))
                 {
                     result = CheckBarcodeExistence(xele);
                 }
@@ -624,10 +624,10 @@ namespace RalbeFen.Transactions
                 aepw._headerdata.SchemeQty = dData.SchemeQty;
                 aepw._headerdata.BSchemeDiscRate = dData.BSchemeDiscRate;
 
-                if (prodMstData.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.RandomWeight)) ||
-                    prodMstData.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.ManualBarcode)) ||
-                     prodMstData.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.SerialNumberwithoutSystemBarcode)) ||
-                     prodMstData.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.SerialNumberwithSystemBarcode)))
+                if (prodMstData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.RandomWeight)) ||
+                    prodMstData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.ManualBarcode)) ||
+                     prodMstData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.SerialNumberwithoutSystemBarcode)) ||
+                     prodMstData.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.SerialNumberwithSystemBarcode)))
                 {
                     // LineInfo is set twice, and the second assignment from dData.LineInfo wins
                     // over the Barcode value.
@@ -673,10 +673,10 @@ namespace RalbeFen.Transactions
                     dData.ExpiryDate = aepw._headerdata.ExpiryDate;
                     dData.SchemeQty = aepw._headerdata.SchemeQty;
                     dData.BSchemeDiscRate = aepw._headerdata.BSchemeDiscRate;
-                    if (prodMstData1.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.RandomWeight)) ||
-                        prodMstData1.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.ManualBarcode)) ||
-                        prodMstData1.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.SerialNumberwithoutSystemBarcode)) ||
-                        prodMstData1.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.SerialNumberwithSystemBarcode)))
+                    if (prodMstData1.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.RandomWeight)) ||
+                        prodMstData1.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.ManualBarcode)) ||
+                        prodMstData1.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.SerialNumberwithoutSystemBarcode)) ||
+                        prodMstData1.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.SerialNumberwithSystemBarcode)))
                     {
                         // For barcode-managed products, Barcode and LineInfo both take the
                         // window's LineInfo.

@@ -213,11 +213,11 @@ namespace RalbeFen.Transactions
                 if (editModifyUC._headerData.Qty > 0)
                 {
                     // BarcodeQty products are tracked by count alone, so no serial list is needed.
-                    if (currentModifyProductType != null && currentModifyProductType.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.BarcodeQty)))
+                    if (currentModifyProductType != null && currentModifyProductType.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.BarcodeQty)))
                         return true;
                     if (editModifyUC._headerData.RMADataSource.Count > 0)
                     {
-                        if (currentModifyProductType.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.Manual)))
+                        if (currentModifyProductType.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.Manual)))
                         {
                             if (editModifyUC._headerData.IsUnique == 1)
                             {
@@ -253,11 +253,11 @@ namespace RalbeFen.Transactions
                 // In a plain edit, a Qty of 0 or less is never accepted.
                 if (editModifyUC._headerData.Qty > 0)
                 {
-                    if (currentModifyProductType.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.BarcodeQty)))
+                    if (currentModifyProductType.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.BarcodeQty)))
                         return true;
                     if (editModifyUC._headerData.RMADataSource.Count > 0)
                     {
-                        if (currentModifyProductType.IsSerialNoProduct.Equals(Convert.ToInt32(LandevelEnums.BarcodeTypeId.Manual)))
+                        if (currentModifyProductType.IsSerialNoProduct.Equals(Convert.ToInt32(PrivoLia.BarcodeTypeId.Manual)))
                         {
                             if (editModifyUC._headerData.IsUnique == 1)
                             {

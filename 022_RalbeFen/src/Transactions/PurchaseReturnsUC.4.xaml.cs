@@ -132,7 +132,7 @@ namespace RalbeFen.Transactions
                                     }
                                     else
                                     {
-                                        msh.MessageBox(FusilEnums.MessageType.Critical, "Already Scanned or Qty exceeded.");
+                                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Critical, "Already Scanned or Qty exceeded.");
                                     }
                                 }
                             }
@@ -152,7 +152,7 @@ namespace RalbeFen.Transactions
                 }
                 else
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Critical, "Please select the Bin.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Critical, "Please select the Bin.");
                     comboStorageBin.Focus();
                 }
             }
@@ -200,17 +200,17 @@ namespace RalbeFen.Transactions
                         }
                         else
                         {
-                            msh.MessageBox(FusilEnums.MessageType.Critical, "Invalid Voucher Number.");
+                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.Critical, "Invalid Voucher Number.");
                         }
                     }
                     catch
                     {
-                        msh.MessageBox(FusilEnums.MessageType.Critical, "Invalid Voucher Number.");
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Critical, "Invalid Voucher Number.");
                     }
                 }
                 else
                 {
-                    msh.MessageBox(FusilEnums.MessageType.Critical, "Invalid Voucher Series.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Critical, "Invalid Voucher Series.");
                 }
             }
         }
@@ -235,7 +235,7 @@ namespace RalbeFen.Transactions
             }
             catch (Exception ex)
             {
-                msh.MessageBox(FusilEnums.MessageType.Warning, ex.Message);
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, ex.Message);
             }
         }
         /// <summary>

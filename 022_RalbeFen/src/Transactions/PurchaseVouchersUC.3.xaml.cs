@@ -166,7 +166,7 @@ namespace RalbeFen.Transactions
 
                     // One helper, keyed to the generic voucher menu item, serves every dispatch
                     // voucher. Only the email voucher number changes per voucher.
-                    NewPrintHelper newPrintHelper = new NewPrintHelper(Convert.ToInt32(FusilEnums.MenuItemId.Voucher));
+                    NewPrintHelper newPrintHelper = new NewPrintHelper(Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.Voucher));
                     if (sendEmail)
                     {
                         newPrintHelper._emailPrintHelper = true;

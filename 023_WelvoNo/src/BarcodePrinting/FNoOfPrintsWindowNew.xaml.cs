@@ -113,7 +113,7 @@ namespace WelvoNo.BarcodePrinting
             // Returned unchanged when the query yields nothing or the attribute is absent.
             string barcodePanelType = "0";
             XElement xe = new XElement("GetEmailFormatData");
-            string val = new DataConnHelper().GetResultFromDataBase(FusilEnums.SPName.ValTrnMstWebMstRoot.ToString(), xe, FusilEnums.TransType.FetchOtherCompConfigData.ToString());
+            string val = new DataConnHelper().GetResultFromDataBase(TalleTor.LandevelEnums.SPName.ValTrnMstWebMstRoot.ToString(), xe, TalleTor.LandevelEnums.TransType.FetchOtherCompConfigData.ToString());
             if (!string.IsNullOrEmpty(val))
             {
                 // Parse throws on malformed text, and that exception is not caught here, so it
@@ -133,7 +133,7 @@ namespace WelvoNo.BarcodePrinting
         {
             var panelType = new List<MstTypeAccountsData>();
             MstTypeAccountsData mstTypeAccountsData;
-            foreach (FusilEnums.BarcodePanelTypeId colorPanel in Enum.GetValues(typeof(FusilEnums.BarcodePanelTypeId)))
+            foreach (PrivoLia.BarcodePanelTypeId colorPanel in Enum.GetValues(typeof(PrivoLia.BarcodePanelTypeId)))
             {
                 // The enum's integer value becomes the item id, the same value that is matched
                 // against the stored setting.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using FusilEnums = TalleTor.FusilEnums;
 using FusilDesigner = TalleTor.FusilDesigner;
 using System.Data;
 using System.Data.SqlClient;

@@ -1,7 +1,6 @@
 using GarlaRex;
 using GarlaRex.Rules;
 using GarlaRex.Enums;
-using FusilEnums = TalleTor.FusilEnums;
 using System;
 using System.Collections.Generic;
 using System.Linq;

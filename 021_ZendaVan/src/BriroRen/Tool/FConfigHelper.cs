@@ -37,7 +37,7 @@ namespace ZendaVan.BriroRen.Tool
             // Active role records only, excluding group 1; the two built-in roles are prepended
             // below so they always head the list.
             List<CommonMstData> userrolesList = LoginUserSession._LoginMstDataList.Where(x =>
-                   x.TypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeGroups.Roles)) && x.GroupId != 1 && x.Inactive != 1).ToList();
+                   x.TypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeGroups.Roles)) && x.GroupId != 1 && x.Inactive != 1).ToList();
             // Admin users, or role id 2, see both Administrators and Super Users at positions 0
             // and 1; a plain Administrator role sees only its own entry.
             if (UserValidationHelper.ValidationForAdminUser() || LoginUserSession._userRoleId == 2)
@@ -98,8 +98,8 @@ namespace ZendaVan.BriroRen.Tool
             string outputResponse = string.Empty;
             XElement requestXml = new XElement("MenuItemId");
             outputResponse = new DataConnHelper().GetResultFromDataBase(
-                FusilEnums.SPName.FxUtilSp.ToString(), requestXml,
-                FusilEnums.TransType.GetMaxMenuItemId.ToString());
+                TalleTor.LandevelEnums.SPName.FxUtilSp.ToString(), requestXml,
+                TalleTor.LandevelEnums.TransType.GetMaxMenuItemId.ToString());
             // Convert.ToInt32 throws if the stored procedure returns text that is not a whole
             // number.
             if (!string.IsNullOrEmpty(outputResponse)) return MenuItemId = Convert.ToInt32(outputResponse);
@@ -116,8 +116,8 @@ namespace ZendaVan.BriroRen.Tool
             XElement requestXml = new XElement("MenuItemData",
                          new XAttribute("MenuItemId", MenuItemId));
             string outResult = new DataConnHelper().GetResultFromDataBase(
-                FusilEnums.SPName.FxUtilSp.ToString(), requestXml,
-                FusilEnums.TransType.CheckMenuItemIdExistOrNot.ToString());
+                TalleTor.LandevelEnums.SPName.FxUtilSp.ToString(), requestXml,
+                TalleTor.LandevelEnums.TransType.CheckMenuItemIdExistOrNot.ToString());
             // An empty answer stops the search and returns the current candidate as if it were
             // free.
             if (!string.IsNullOrEmpty(outResult))
@@ -271,7 +271,7 @@ namespace ZendaVan.BriroRen.Tool
         /// Sub-windows are not menu items, so a stand-alone item is built from the enum: its name
         /// as caption, its numeric value as id, under "Other Tabs".
         /// </summary>
-        public bool AssignSubWindowConfiguration(FusilEnums.FOtherTabs otEnum, FTransFeaturesData configData, IFConfig ifusilConfig)
+        public bool AssignSubWindowConfiguration(TalleTor.LandevelEnums.FOtherTabs otEnum, FTransFeaturesData configData, IFConfig ifusilConfig)
         {
             FusilMenuItemData menuData = new FusilMenuItemData();
             menuData.MenuItemName = otEnum.ToString();

@@ -33,7 +33,7 @@ namespace ZendaVan.BriroRen.Tool
             colData = new TransColumnPropertiesData
             {
                 ColumnName = FConfigCols.GroupValue.ToString(),
-                DataType = FusilEnums.FDataTypes.GroupValueComboCheckBox.ToString(),
+                DataType = TalleTor.LandevelEnums.FDataTypes.GroupValueComboCheckBox.ToString(),
                 Caption = "Group Value",
                 Position = position,
                 Address = address,
@@ -64,27 +64,27 @@ namespace ZendaVan.BriroRen.Tool
             switch (colName)
             {
                 case "LocationId":
-                    colData.ColumnName = FusilEnums.FCols.LocationId.ToString();
+                    colData.ColumnName = TalleTor.LandevelEnums.FCols.LocationId.ToString();
                     break;
                 case "BinId":
-                    colData.ColumnName = FusilEnums.FCols.BinId.ToString();
+                    colData.ColumnName = TalleTor.LandevelEnums.FCols.BinId.ToString();
                     break;
                 default:
                     colData.ColumnName = FConfigCols.DefaultValue.ToString();
                     break;
             }
             //IF MstTypeId is MsttypeId is 1119 means ROLE or 1003 WAREHOUSE, 1007 PRODUCTGROUP, 1101 Unit then we can select multiple datas 
-            if (mstTypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.Roles)) ||
-                mstTypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.Warehouse)) ||
-                mstTypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.ProductGroup)) ||
-                mstTypeId.Equals(Convert.ToInt32(FusilEnums.MstTypeId.Unit)))
+            if (mstTypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Roles)) ||
+                mstTypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Warehouse)) ||
+                mstTypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.ProductGroup)) ||
+                mstTypeId.Equals(Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Unit)))
             {
                 // Roles, warehouses, product groups and units allow several default values; every
                 // other master type allows one.
-                colData.DataType = FusilEnums.FDataTypes.MultiComboCheckBox.ToString();
+                colData.DataType = TalleTor.LandevelEnums.FDataTypes.MultiComboCheckBox.ToString();
             }
             else
-                colData.DataType = FusilEnums.FDataTypes.ComboCheckBox.ToString();
+                colData.DataType = TalleTor.LandevelEnums.FDataTypes.ComboCheckBox.ToString();
         }
     }
 
@@ -98,7 +98,7 @@ namespace ZendaVan.BriroRen.Tool
             colData = new TransColumnPropertiesData
             {
                 ColumnName = FConfigCols.Module.ToString(),
-                DataType = Convert.ToString(FusilEnums.FDataTypes.Combo),
+                DataType = Convert.ToString(TalleTor.LandevelEnums.FDataTypes.Combo),
                 Caption = "Module",
                 Position = position,
                 Address = address,
@@ -115,7 +115,7 @@ namespace ZendaVan.BriroRen.Tool
             colData = new TransColumnPropertiesData
             {
                 ColumnName = FConfigCols.Transaction.ToString(),
-                DataType = Convert.ToString(FusilEnums.FDataTypes.Combo),
+                DataType = Convert.ToString(TalleTor.LandevelEnums.FDataTypes.Combo),
                 Caption = "Transaction",
                 Position = position,
                 Address = address,
@@ -133,8 +133,8 @@ namespace ZendaVan.BriroRen.Tool
             colData = new TransColumnPropertiesData
             {
                 ColumnName = FConfigCols.UserRole.ToString(),
-                DataType = Convert.ToString(FusilEnums.FDataTypes.ComboCheckBox),
-                MstTypeGroup = new MstType { Id = Convert.ToInt64(FusilEnums.MstTypeGroups.Roles) },
+                DataType = Convert.ToString(TalleTor.LandevelEnums.FDataTypes.ComboCheckBox),
+                MstTypeGroup = new MstType { Id = Convert.ToInt64(TalleTor.LandevelEnums.MstTypeGroups.Roles) },
                 Caption = "User Role",
                 Position = position,
                 Address = address,
@@ -152,7 +152,7 @@ namespace ZendaVan.BriroRen.Tool
             colData = new TransColumnPropertiesData
             {
                 ColumnName = FConfigCols.Get.ToString(),
-                DataType = Convert.ToString(FusilEnums.FDataTypes.Button),
+                DataType = Convert.ToString(TalleTor.LandevelEnums.FDataTypes.Button),
                 Caption = "Get",
                 Position = position,
                 Address = address,
@@ -169,7 +169,7 @@ namespace ZendaVan.BriroRen.Tool
             colData = new TransColumnPropertiesData
             {
                 ColumnName = FConfigCols.RestoreDefault.ToString(),
-                DataType = Convert.ToString(FusilEnums.FDataTypes.Button),
+                DataType = Convert.ToString(TalleTor.LandevelEnums.FDataTypes.Button),
                 Caption = "Restore Default",
                 Position = position,
                 Address = address,
@@ -186,7 +186,7 @@ namespace ZendaVan.BriroRen.Tool
             colData = new TransColumnPropertiesData
             {
                 ColumnName = FConfigCols.Save.ToString(),
-                DataType = Convert.ToString(FusilEnums.FDataTypes.Button),
+                DataType = Convert.ToString(TalleTor.LandevelEnums.FDataTypes.Button),
                 Caption = "Save",
                 Position = position,
                 Address = address,
@@ -203,7 +203,7 @@ namespace ZendaVan.BriroRen.Tool
             colData = new TransColumnPropertiesData
             {
                 ColumnName = FConfigCols.SaveAs.ToString(),
-                DataType = Convert.ToString(FusilEnums.FDataTypes.Button),
+                DataType = Convert.ToString(TalleTor.LandevelEnums.FDataTypes.Button),
                 Caption = "Save As",
                 Position = position,
                 Address = address,
@@ -222,7 +222,7 @@ namespace ZendaVan.BriroRen.Tool
             colData = new TransColumnPropertiesData
             {
                 ColumnName = FConfigCols.SendSMS.ToString(),
-                DataType = Convert.ToString(FusilEnums.FDataTypes.Check),
+                DataType = Convert.ToString(TalleTor.LandevelEnums.FDataTypes.Check),
                 Position = position,
                 Address = address,
                 Caption = "SMS",
@@ -239,7 +239,7 @@ namespace ZendaVan.BriroRen.Tool
             colData = new TransColumnPropertiesData
             {
                 ColumnName = FConfigCols.SendEmail.ToString(),
-                DataType = Convert.ToString(FusilEnums.FDataTypes.Check),
+                DataType = Convert.ToString(TalleTor.LandevelEnums.FDataTypes.Check),
                 Position = position,
                 Address = address,
                 Caption = "Email",
@@ -256,7 +256,7 @@ namespace ZendaVan.BriroRen.Tool
             colData = new TransColumnPropertiesData
             {
                 ColumnName = FConfigCols.ClearFilter.ToString(),
-                DataType = Convert.ToString(FusilEnums.FDataTypes.Button),
+                DataType = Convert.ToString(TalleTor.LandevelEnums.FDataTypes.Button),
                 Caption = "Clear Filter",
                 Position = position,
                 Address = address,
@@ -280,7 +280,7 @@ namespace ZendaVan.BriroRen.Tool
             {
                 ColumnName = FConfigCols.ColumnName.ToString(),
                 Caption = "ColumnName",
-                DataType = Convert.ToString(FusilEnums.FDataTypes.String),
+                DataType = Convert.ToString(TalleTor.LandevelEnums.FDataTypes.String),
                 Position = position,
                 Address = address,
                 IsReadOnly = true,
@@ -300,7 +300,7 @@ namespace ZendaVan.BriroRen.Tool
             {
                 ColumnName = FConfigCols.Position.ToString(),
                 Caption = "Position",
-                DataType = Convert.ToString(FusilEnums.FDataTypes.Double),
+                DataType = Convert.ToString(TalleTor.LandevelEnums.FDataTypes.Double),
                 Position = position,
                 Address = address,
                 Width = 60
@@ -317,7 +317,7 @@ namespace ZendaVan.BriroRen.Tool
             {
                 ColumnName = FConfigCols.Caption.ToString(),
                 Caption = "Caption",
-                DataType = Convert.ToString(FusilEnums.FDataTypes.String),
+                DataType = Convert.ToString(TalleTor.LandevelEnums.FDataTypes.String),
                 Position = position,
                 Address = address,
                 Width = 130
@@ -333,7 +333,7 @@ namespace ZendaVan.BriroRen.Tool
             colData = new TransColumnPropertiesData
             {
                 ColumnName = FConfigCols.GroupValue.ToString(),
-                DataType = Convert.ToString(FusilEnums.FDataTypes.String),
+                DataType = Convert.ToString(TalleTor.LandevelEnums.FDataTypes.String),
                 Caption = "Group Value",
                 Position = position,
                 Address = address,
@@ -350,7 +350,7 @@ namespace ZendaVan.BriroRen.Tool
             colData = new TransColumnPropertiesData
             {
                 ColumnName = FConfigCols.DefaultValue.ToString(),
-                DataType = Convert.ToString(FusilEnums.FDataTypes.String),
+                DataType = Convert.ToString(TalleTor.LandevelEnums.FDataTypes.String),
                 Caption = "Default Value",
                 Position = position,
                 Address = address,
@@ -369,7 +369,7 @@ namespace ZendaVan.BriroRen.Tool
             colData = new TransColumnPropertiesData
             {
                 ColumnName = FConfigCols.MstTypeGroup.ToString(),
-                DataType = Convert.ToString(FusilEnums.FDataTypes.ComboCheckBox),
+                DataType = Convert.ToString(TalleTor.LandevelEnums.FDataTypes.ComboCheckBox),
                 Caption = "Mst Type Group",
                 Position = position,
                 Address = address,
@@ -386,7 +386,7 @@ namespace ZendaVan.BriroRen.Tool
             colData = new TransColumnPropertiesData
             {
                 ColumnName = FConfigCols.IsRequired.ToString(),
-                DataType = Convert.ToString(FusilEnums.FDataTypes.Check),
+                DataType = Convert.ToString(TalleTor.LandevelEnums.FDataTypes.Check),
                 Position = position,
                 Address = address,
                 Caption = "Is Required"
@@ -402,7 +402,7 @@ namespace ZendaVan.BriroRen.Tool
             colData = new TransColumnPropertiesData
             {
                 ColumnName = FConfigCols.IsHidden.ToString(),
-                DataType = Convert.ToString(FusilEnums.FDataTypes.Check),
+                DataType = Convert.ToString(TalleTor.LandevelEnums.FDataTypes.Check),
                 Position = position,
                 Address = address,
                 Caption = "Hide"
@@ -419,7 +419,7 @@ namespace ZendaVan.BriroRen.Tool
             colData = new TransColumnPropertiesData
             {
                 ColumnName = FConfigCols.Unload.ToString(),
-                DataType = Convert.ToString(FusilEnums.FDataTypes.Check),
+                DataType = Convert.ToString(TalleTor.LandevelEnums.FDataTypes.Check),
                 Position = position,
                 Address = address,
                 Caption = "Unload"
@@ -435,7 +435,7 @@ namespace ZendaVan.BriroRen.Tool
             colData = new TransColumnPropertiesData
             {
                 ColumnName = FConfigCols.IsReadOnly.ToString(),
-                DataType = Convert.ToString(FusilEnums.FDataTypes.Check),
+                DataType = Convert.ToString(TalleTor.LandevelEnums.FDataTypes.Check),
                 Position = position,
                 Address = address,
                 Caption = "Is ReadOnly"
@@ -453,7 +453,7 @@ namespace ZendaVan.BriroRen.Tool
             colData = new TransColumnPropertiesData
             {
                 ColumnName = FConfigCols.IsLable.ToString(),
-                DataType = Convert.ToString(FusilEnums.FDataTypes.Check),
+                DataType = Convert.ToString(TalleTor.LandevelEnums.FDataTypes.Check),
                 Position = position,
                 Address = address,
                 Caption = "Is Label"

@@ -7,7 +7,6 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using LandevelEnums = TalleTor.LandevelEnums;
 
 namespace ZendaVan.BriroRen.Tool
 {

@@ -4,7 +4,6 @@ using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using GarlaRex.UserReports;
 using GarlaRex.Validators;
-using BrivaVio.Dataservices;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
@@ -475,7 +474,7 @@ namespace ZendaVan.BriroRen.TransHelper
              new XElement("VoucherData",
                            new XAttribute("MenuItemId", _menuItemId),
                             new XAttribute("VS", vs), new XAttribute("VN", vn)));
-            string _dataOf = new DataConnHelper().GetResultFromDataBase(FusilEnums.SPName.spTransHelpers.ToString(), _condDoc, FusilEnums.TransType.CheckPendingsExecuted.ToString());
+            string _dataOf = new DataConnHelper().GetResultFromDataBase(TalleTor.LandevelEnums.SPName.spTransHelpers.ToString(), _condDoc, TalleTor.LandevelEnums.TransType.CheckPendingsExecuted.ToString());
             _toReturn = Convert.ToInt32(_dataOf);
             return _toReturn;
         }
@@ -485,8 +484,8 @@ namespace ZendaVan.BriroRen.TransHelper
             long _toReturn = 0;
             XElement _conDoc = new XElement("Trans", new XElement("VoucherData", new XAttribute("MenuItemId", menuItemId),
                 new XAttribute("VS", voucherSeries), new XAttribute("VN", voucherNo)));
-            string _dou = new DataConnHelper().GetResultFromDataBase(FusilEnums.SPName.spGetValidIdOrNot.ToString(),
-                _conDoc, FusilEnums.TransType.ValidId.ToString());
+            string _dou = new DataConnHelper().GetResultFromDataBase(TalleTor.LandevelEnums.SPName.spGetValidIdOrNot.ToString(),
+                _conDoc, TalleTor.LandevelEnums.TransType.ValidId.ToString());
             if (!string.IsNullOrEmpty(_dou))
             {
                 _toReturn = Convert.ToInt64(_dou);
@@ -508,7 +507,7 @@ namespace ZendaVan.BriroRen.TransHelper
              new XElement("VoucherData",
                            new XAttribute("MenuItemId", _menuItemId),
                             new XAttribute("VS", vs), new XAttribute("VN", vn)));
-            string _dataOf = new DataConnHelper().GetResultFromDataBase(FusilEnums.SPName.spVoucherCancellation.ToString(), _condDoc, FusilEnums.TransType.FVoucherCancelled.ToString());
+            string _dataOf = new DataConnHelper().GetResultFromDataBase(TalleTor.LandevelEnums.SPName.spVoucherCancellation.ToString(), _condDoc, TalleTor.LandevelEnums.TransType.FVoucherCancelled.ToString());
             if (!string.IsNullOrEmpty(_dataOf))
             {
                 if (_dataOf == "1")

@@ -10,8 +10,6 @@ using ValdaVio.Helper;
 using ValdaVio.PrintAdhoc;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.TransHelper;
-using BrivaVio.Tool;
-using BrivaVio.Transactions;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

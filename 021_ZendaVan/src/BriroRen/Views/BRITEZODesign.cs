@@ -56,7 +56,7 @@ namespace ZendaVan.BriroRen.Views
             // Positions therefore run 1, 2, 3 in the order of the Add calls, and moving a block
             // moves its place on screen.
             TransHeaderFeaturesData H1 = transFeaturesHelper.HeaderPanelPreparation(FTabs.H1, "Header", reqTopMargin: 60, twitchPos: 1);
-            H1.headerColsList.Add(new DataModel.TransColumnPropertiesData
+            H1.headerColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.Date.ToString(),
                 DataType = FDataTypes.Date.ToString(),
@@ -66,7 +66,7 @@ namespace ZendaVan.BriroRen.Views
                 Position = H1.headerColsList.Count() + 1,
                 Address = H1.address
             });
-            H1.headerColsList.Add(new DataModel.TransColumnPropertiesData
+            H1.headerColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.Branch.ToString(),
                 DataType = FDataTypes.Integer.ToString(),
@@ -80,7 +80,7 @@ namespace ZendaVan.BriroRen.Views
             // Location, StorageBin, SalesAccount, PriceList and the summary amounts are stored in
             // DALDEFENHeader. Date, Branch, Party, TaxClass and the references go to FHeader. Changing
             // TableName moves where the value is saved.
-            H1.headerColsList.Add(new DataModel.TransColumnPropertiesData
+            H1.headerColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.Location.ToString(),
                 DataType = FDataTypes.Integer.ToString(),
@@ -91,7 +91,7 @@ namespace ZendaVan.BriroRen.Views
                 Position = H1.headerColsList.Count() + 1,
                 Address = H1.address
             });
-            H1.headerColsList.Add(new DataModel.TransColumnPropertiesData
+            H1.headerColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.StorageBin.ToString(),
                 DataType = FDataTypes.Integer.ToString(),
@@ -105,7 +105,7 @@ namespace ZendaVan.BriroRen.Views
 
             // Party is typed Long and saved to AccountId, so a party id is an account id. The
             // pending links below key on this column by its name, Party.
-            H1.headerColsList.Add(new DataModel.TransColumnPropertiesData
+            H1.headerColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.Party.ToString(),
                 DataType = FDataTypes.Long.ToString(),
@@ -116,7 +116,7 @@ namespace ZendaVan.BriroRen.Views
                 Position = H1.headerColsList.Count() + 1,
                 Address = H1.address
             });
-            H1.headerColsList.Add(new DataModel.TransColumnPropertiesData
+            H1.headerColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.SalesAccount.ToString(),
                 DataType = FDataTypes.Long.ToString(),
@@ -128,7 +128,7 @@ namespace ZendaVan.BriroRen.Views
                 Position = H1.headerColsList.Count() + 1,
                 Address = H1.address
             });
-            H1.headerColsList.Add(new DataModel.TransColumnPropertiesData
+            H1.headerColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.TaxClass.ToString(),
                 DataType = FDataTypes.Integer.ToString(),
@@ -139,7 +139,7 @@ namespace ZendaVan.BriroRen.Views
                 Position = H1.headerColsList.Count() + 1,
                 Address = H1.address
             }); ;
-            H1.headerColsList.Add(new DataModel.TransColumnPropertiesData
+            H1.headerColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.PriceList.ToString(),
                 DataType = FDataTypes.Integer.ToString(),
@@ -152,7 +152,7 @@ namespace ZendaVan.BriroRen.Views
             });
             // VoucherType and Executive are hidden but still bound to FHeader, so they are saved
             // even though the user never sees them.
-            H1.headerColsList.Add(new DataModel.TransColumnPropertiesData
+            H1.headerColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.VoucherType.ToString(),
                 DataType = FDataTypes.Integer.ToString(),
@@ -165,7 +165,7 @@ namespace ZendaVan.BriroRen.Views
             });
             // Executive takes its lookup group from MstTypeId instead of MstTypeGroups, unlike the
             // columns around it.
-            H1.headerColsList.Add(new DataModel.TransColumnPropertiesData
+            H1.headerColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.Executive.ToString(),
                 DataType = FDataTypes.Integer.ToString(),
@@ -176,7 +176,7 @@ namespace ZendaVan.BriroRen.Views
                 Position = H1.headerColsList.Count() + 1,
                 Address = H1.address
             });
-            H1.headerColsList.Add(new DataModel.TransColumnPropertiesData
+            H1.headerColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.RefBillNo.ToString(),
                 DataType = FDataTypes.Text.ToString(),
@@ -186,7 +186,7 @@ namespace ZendaVan.BriroRen.Views
                 Position = H1.headerColsList.Count() + 1,
                 Address = H1.address
             });
-            H1.headerColsList.Add(new DataModel.TransColumnPropertiesData
+            H1.headerColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.RefBillDate.ToString(),
                 DataType = FDataTypes.Date.ToString(),
@@ -197,7 +197,7 @@ namespace ZendaVan.BriroRen.Views
                 Address = H1.address
             });
 
-            H1.headerColsList.Add(new DataModel.TransColumnPropertiesData
+            H1.headerColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.Remarks.ToString(),
                 DataType = FDataTypes.Text.ToString(),
@@ -212,7 +212,7 @@ namespace ZendaVan.BriroRen.Views
             // The Summary panel lists values in a fixed order: round-off type, round-off amount,
             // payment summary columns, then Bill Value and Balance.
             TransHeaderFeaturesData H2 = transFeaturesHelper.HeaderPanelPreparation(FTabs.H2, "Summary", reqTopMargin: 40, twitchPos: 1);
-            H2.headerColsList.Add(new DataModel.TransColumnPropertiesData
+            H2.headerColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.RoundoffType.ToString(),
                 DataType = FDataTypes.Integer.ToString(),
@@ -223,7 +223,7 @@ namespace ZendaVan.BriroRen.Views
                 Position = H2.headerColsList.Count() + 1,
                 Address = H2.address
             });
-            H2.headerColsList.Add(new DataModel.TransColumnPropertiesData
+            H2.headerColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.Roundoff.ToString(),
                 DataType = FDataTypes.Decimal.ToString(),
@@ -237,7 +237,7 @@ namespace ZendaVan.BriroRen.Views
             // The Bill Value column added after it then reads the count again, which leaves no
             // gaps or duplicates.
             H2.headerColsList.AddRange(new CommonScreenHelper().PaymentsSummaryColumns(H2.headerColsList.Count(), H2.address));// For Summary one column with Payment Button summary Schema
-            H2.headerColsList.Add(new DataModel.TransColumnPropertiesData
+            H2.headerColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.BillValue.ToString(),
                 DataType = FDataTypes.Decimal.ToString(),
@@ -252,7 +252,7 @@ namespace ZendaVan.BriroRen.Views
                 Address = H2.address
             });
             // Balance has no TableName, so it is shown on screen and never stored.
-            H2.headerColsList.Add(new DataModel.TransColumnPropertiesData
+            H2.headerColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.BalanceTotal.ToString(),
                 DataType = FDataTypes.Decimal.ToString(),
@@ -303,7 +303,7 @@ namespace ZendaVan.BriroRen.Views
             }
             // Width and Position set the grid column order. The column-order comment above the B1
             // region lists these columns and should be kept in step with them.
-            B1.bodyColsList.Add(new DataModel.TransColumnPropertiesData
+            B1.bodyColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.Product.ToString(),
                 DataType = FDataTypes.Long.ToString(),
@@ -317,7 +317,7 @@ namespace ZendaVan.BriroRen.Views
             });
             // StockInt is used for Qty. This is the value that the body pending link below tracks
             // for each product.
-            B1.bodyColsList.Add(new DataModel.TransColumnPropertiesData
+            B1.bodyColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.Qty.ToString(),
                 DataType = FDataTypes.StockInt.ToString(),
@@ -328,7 +328,7 @@ namespace ZendaVan.BriroRen.Views
                 Position = B1.bodyColsList.Count() + 1,
                 Address = B1.address
             });
-            B1.bodyColsList.Add(new DataModel.TransColumnPropertiesData
+            B1.bodyColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.MRP.ToString(),
                 DataType = FDataTypes.Decimal.ToString(),
@@ -338,7 +338,7 @@ namespace ZendaVan.BriroRen.Views
                 Position = B1.bodyColsList.Count() + 1,
                 Address = B1.address
             });
-            B1.bodyColsList.Add(new DataModel.TransColumnPropertiesData
+            B1.bodyColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.Rate.ToString(),
                 DataType = FDataTypes.RateDecimal.ToString(),
@@ -351,7 +351,7 @@ namespace ZendaVan.BriroRen.Views
             });
             // Gross, GMD, CGST, SGST, IGST and Net have no TableName, so they are shown or worked
             // out on screen and are not saved to FProducts.
-            B1.bodyColsList.Add(new DataModel.TransColumnPropertiesData
+            B1.bodyColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.Gross.ToString(),
                 DataType = FDataTypes.Decimal.ToString(),
@@ -360,7 +360,7 @@ namespace ZendaVan.BriroRen.Views
                 Position = B1.bodyColsList.Count() + 1,
                 Address = B1.address
             });
-            B1.bodyColsList.Add(new DataModel.TransColumnPropertiesData
+            B1.bodyColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.DiscRate.ToString(),
                 DataType = FDataTypes.RateDecimal.ToString(),
@@ -370,7 +370,7 @@ namespace ZendaVan.BriroRen.Views
                 Position = B1.bodyColsList.Count() + 1,
                 Address = B1.address
             });
-            B1.bodyColsList.Add(new DataModel.TransColumnPropertiesData
+            B1.bodyColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.Disc.ToString(),
                 DataType = FDataTypes.Decimal.ToString(),
@@ -381,7 +381,7 @@ namespace ZendaVan.BriroRen.Views
                 Address = B1.address
             });
             // GMD is hidden and read-only, so the user can neither see nor change it.
-            B1.bodyColsList.Add(new DataModel.TransColumnPropertiesData
+            B1.bodyColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.GMD.ToString(),
                 DataType = FDataTypes.Decimal.ToString(),
@@ -393,7 +393,7 @@ namespace ZendaVan.BriroRen.Views
             });
             // AV is read-only, yet it is still saved to FProducts, unlike the computed columns
             // around it.
-            B1.bodyColsList.Add(new DataModel.TransColumnPropertiesData
+            B1.bodyColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.AV.ToString(),
                 DataType = FDataTypes.Decimal.ToString(),
@@ -406,7 +406,7 @@ namespace ZendaVan.BriroRen.Views
             });
             // The tax rate columns are hidden and read-only but bound to FProducts, so their
             // values are saved with each line. The matching amount columns are not saved.
-            B1.bodyColsList.Add(new DataModel.TransColumnPropertiesData
+            B1.bodyColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.CGSTRate.ToString(),
                 DataType = FDataTypes.RateDecimal.ToString(),
@@ -418,7 +418,7 @@ namespace ZendaVan.BriroRen.Views
                 Position = B1.bodyColsList.Count() + 1,
                 Address = B1.address
             });
-            B1.bodyColsList.Add(new DataModel.TransColumnPropertiesData
+            B1.bodyColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.CGST.ToString(),
                 DataType = FDataTypes.Decimal.ToString(),
@@ -428,7 +428,7 @@ namespace ZendaVan.BriroRen.Views
                 Position = B1.bodyColsList.Count() + 1,
                 Address = B1.address
             });
-            B1.bodyColsList.Add(new DataModel.TransColumnPropertiesData
+            B1.bodyColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.SGSTRate.ToString(),
                 DataType = FDataTypes.RateDecimal.ToString(),
@@ -440,7 +440,7 @@ namespace ZendaVan.BriroRen.Views
                 Position = B1.bodyColsList.Count() + 1,
                 Address = B1.address
             });
-            B1.bodyColsList.Add(new DataModel.TransColumnPropertiesData
+            B1.bodyColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.SGST.ToString(),
                 DataType = FDataTypes.Decimal.ToString(),
@@ -450,7 +450,7 @@ namespace ZendaVan.BriroRen.Views
                 Position = B1.bodyColsList.Count() + 1,
                 Address = B1.address
             });
-            B1.bodyColsList.Add(new DataModel.TransColumnPropertiesData
+            B1.bodyColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.IGSTRate.ToString(),
                 DataType = FDataTypes.RateDecimal.ToString(),
@@ -462,7 +462,7 @@ namespace ZendaVan.BriroRen.Views
                 Position = B1.bodyColsList.Count() + 1,
                 Address = B1.address
             });
-            B1.bodyColsList.Add(new DataModel.TransColumnPropertiesData
+            B1.bodyColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.IGST.ToString(),
                 DataType = FDataTypes.Decimal.ToString(),
@@ -472,7 +472,7 @@ namespace ZendaVan.BriroRen.Views
                 Position = B1.bodyColsList.Count() + 1,
                 Address = B1.address
             });
-            B1.bodyColsList.Add(new DataModel.TransColumnPropertiesData
+            B1.bodyColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.Net.ToString(),
                 DataType = FDataTypes.Decimal.ToString(),
@@ -481,7 +481,7 @@ namespace ZendaVan.BriroRen.Views
                 Position = B1.bodyColsList.Count() + 1,
                 Address = B1.address
             });
-            B1.bodyColsList.Add(new DataModel.TransColumnPropertiesData
+            B1.bodyColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.Narration.ToString(),
                 DataType = FDataTypes.Text.ToString(),

@@ -2,7 +2,6 @@ using ZendaVan.BriroRen.Models;
 using ZendaVan.BriroRen.Helpers;
 using System;
 using FensaLia.BackgroundServiceHelpers;
-using BrivaVio.DataAccess;
 using TalleTor.LandevelEnums;
 using TalleTor.DataModel;
 

@@ -8,7 +8,6 @@ namespace ZendaVan.BriroRen.Views
     using GarlaRex;
     using GarlaRex.Helpers;
     using System.Data.SqlClient;
-    using BrivaVio.Helpers;
     using ZendaVan.BriroRen.Helpers;
 
     /// <summary>
@@ -45,7 +44,7 @@ namespace ZendaVan.BriroRen.Views
                 // Header quotations are compared with Payments using Equal and the value "0".
                 pending.ConditionValue = "0";
                 pending.PendingValue = FColumnNames.Payments.ToString();
-                pending.PendingType = Convert.ToInt32(FusilEnums.PendingType.SalesQuotation_Transactions);
+                pending.PendingType = Convert.ToInt32(TalleTor.LandevelEnums.PendingType.SalesQuotation_Transactions);
                 // The pending entry is attached at the address of the first header column only.
                 pendList.address = configData.TransHeaderColsList[0].address;
                 pendList._screenLevelPendingsList.Add(pending);
@@ -64,7 +63,7 @@ namespace ZendaVan.BriroRen.Views
                 // the quantity brought in.
                 pendingItem.PendingItem = FColumnNames.Product.ToString();
                 pendingItem.PendingValue = FColumnNames.Qty.ToString();
-                pendingItem.PendingType = Convert.ToInt32(FusilEnums.PendingType.SalesQuotation_Items);
+                pendingItem.PendingType = Convert.ToInt32(TalleTor.LandevelEnums.PendingType.SalesQuotation_Items);
                 // Every element has the B1 address, so taking the first one is enough.
                 itemPendings.address = itemPendList[0].address;
                 itemPendings._screenLevelPendingsList.Add(pendingItem);

@@ -1,7 +1,6 @@
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using GarlaRex.TransHelpers;
-using BrivaVio.DBTableModels;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;

@@ -435,7 +435,7 @@ namespace ZendaVan.BriroRen.Views
 
         private void BAButtonProcess()
         {
-            using (BillsAdjustment ba = new BillsAdjustment(_configData._headerData, false, (int)FusilEnums.PendingType.AgainstBill, FColumnNames.Party.ToString()))
+            using (BillsAdjustment ba = new BillsAdjustment(_configData._headerData, false, (int)TalleTor.LandevelEnums.PendingType.AgainstBill, FColumnNames.Party.ToString()))
             {
             }
         }
@@ -622,7 +622,7 @@ namespace ZendaVan.BriroRen.Views
             }
             else
             {
-                new CustomMessageBox(FusilEnums.MessageType.Send, "Invalid Bill Number.").ShowDialog();
+                new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Send, "Invalid Bill Number.").ShowDialog();
             }
         }
 
@@ -638,12 +638,12 @@ namespace ZendaVan.BriroRen.Views
                 }
                 else
                 {
-                    new CustomMessageBox(FusilEnums.MessageType.Send, "Finance and Without inventory sales can't be Return.").ShowDialog();
+                    new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Send, "Finance and Without inventory sales can't be Return.").ShowDialog();
                 }
             }
             else
             {
-                new CustomMessageBox(FusilEnums.MessageType.Send, "Invoice once returned can't be returned again.").ShowDialog();
+                new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Send, "Invoice once returned can't be returned again.").ShowDialog();
             }
             return false;
         }
@@ -909,7 +909,7 @@ join dbo.MstBaseUnit bu on c.ProductId = bu.MstId and  bu.IsNonInventory = 0 whe
                     }
                     else
                     {
-                        new CustomMessageBox(FusilEnums.MessageType.Incomplete, "Please check the entered values.").ShowDialog();
+                        new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Incomplete, "Please check the entered values.").ShowDialog();
                     }
                 }
                 else
@@ -1052,12 +1052,12 @@ join dbo.MstBaseUnit bu on c.ProductId = bu.MstId and  bu.IsNonInventory = 0 whe
                         }
                         else
                         {
-                            new CustomMessageBox(FusilEnums.MessageType.Send, "Mismatch of Qty and Barcodes.").ShowDialog();
+                            new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Send, "Mismatch of Qty and Barcodes.").ShowDialog();
                         }
                     }
                     else
                     {
-                        new CustomMessageBox(FusilEnums.MessageType.Send, "There is no balance for financing/credit bill.").ShowDialog();
+                        new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Send, "There is no balance for financing/credit bill.").ShowDialog();
                     }
                 }
             }
@@ -1186,17 +1186,17 @@ join dbo.MstBaseUnit bu on c.ProductId = bu.MstId and  bu.IsNonInventory = 0 whe
                     }
                     else
                     {
-                        new CustomMessageBox(FusilEnums.MessageType.Send, "Qty should not be less than One.").ShowDialog();
+                        new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Send, "Qty should not be less than One.").ShowDialog();
                     }
                 }
                 else
                 {
-                    new CustomMessageBox(FusilEnums.MessageType.Send, "Product Should not be empty.").ShowDialog();
+                    new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Send, "Product Should not be empty.").ShowDialog();
                 }
             }
             else
             {
-                new CustomMessageBox(FusilEnums.MessageType.Send, "This is not a barcode product.").ShowDialog();
+                new CustomMessageBox(TalleTor.LandevelEnums.MessageType.Send, "This is not a barcode product.").ShowDialog();
             }
         }
 
