@@ -24,7 +24,7 @@ namespace GarlaRex
     /// </summary>
     public class NewDeleteTransactionWindow:Window
     {
-        ConfigHelper ch = new ConfigHelper();
+        ConfigurationHelper ch = new ConfigurationHelper();
         DataConnHelper dch = new DataConnHelper();
         public CustomTextBox txtVoucherNo;
         private int voucherNo;

@@ -23,7 +23,7 @@ namespace GarlaRex
     /// </summary>
     public class V2DeleteTransWindow : Window
     {
-        ConfigHelper ch = new ConfigHelper();
+        ConfigurationHelper ch = new ConfigurationHelper();
         DataConnHelper dch = new DataConnHelper();
         MSGHelper msh = default(MSGHelper);
         public CustomTextBox txtVoucherNo;

@@ -23,7 +23,7 @@ namespace GarlaRex.ControlFactory
     {
         private int _menuItemId;
         private LandevelMenuItemData _fmData;
-        ConfigHelper ch;
+        ConfigurationHelper ch;
         MSGHelper msh;
         IEnumerable<Object> datalist;
 
@@ -47,7 +47,7 @@ namespace GarlaRex.ControlFactory
             newdata = data;
             _fmData = fmData;
             _menuItemId = _fmData.MenuItemId;
-            ch = new ConfigHelper();
+            ch = new ConfigurationHelper();
             msh = new MSGHelper();
             GraphConfiguration(xdata);
         }

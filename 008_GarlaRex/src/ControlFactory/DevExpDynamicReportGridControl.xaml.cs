@@ -25,7 +25,7 @@ namespace GarlaRex.ControlFactory
     /// </summary>
     public partial class DevExpDynamicReportGridControl : System.Windows.Controls.UserControl
     {
-        private ConfigHelper ch;
+        private ConfigurationHelper ch;
         private ReportHelper rh;
         private ListHelper lh;
         private FusilMenuItemData fmDataForContextMenu;
@@ -44,7 +44,7 @@ namespace GarlaRex.ControlFactory
         {
             InitializeComponent();
             lh = new ListHelper();
-            ch = new ConfigHelper();
+            ch = new ConfigurationHelper();
             rh = new ReportHelper();
             dch = new DataConnHelper();
             msh = new MSGHelper();

@@ -37,7 +37,7 @@ namespace GarlaRex.ControlFactory
     /// </summary>
     public partial class DevExpDynamicTransactionGridControl : UserControl
     {
-        private ConfigHelper ch;
+        private ConfigurationHelper ch;
         private ReportHelper rh;
         private ListHelper lh;
         private FusilMenuItemData fmDataForContextMenu;
@@ -48,7 +48,7 @@ namespace GarlaRex.ControlFactory
         {
             this.InitializeComponent();
             lh = new ListHelper();
-            ch = new ConfigHelper();
+            ch = new ConfigurationHelper();
             rh = new ReportHelper();
             dch = new DataConnHelper();
             fmDataForContextMenu = new FusilMenuItemData();

@@ -65,7 +65,7 @@ namespace GarlaRex.ControlFactory
         /// </summary>
         public List<XElement> RowColorXElementList = new List<XElement>();
         private TrailVersionHelper tvh = new TrailVersionHelper();
-        private Helpers.ConfigHelper ch;
+        private Helpers.ConfigurationHelper ch;
         private DataConnHelper dch;
         MSGHelper msh;
         #endregion
@@ -79,7 +79,7 @@ namespace GarlaRex.ControlFactory
         {
             InitializeComponent();
             MyStyle = new ResourceDictionary();
-            ch = new Helpers.ConfigHelper();
+            ch = new Helpers.ConfigurationHelper();
             dch = new DataConnHelper();
             msh = default(MSGHelper);
             _viewModel = new DevExpReportConfigurationViewModel();

@@ -24,7 +24,7 @@ namespace GarlaRex.ControlFactory
 {
     public class DevExpReportGridControl : UserControl
     {
-        private readonly ConfigHelper ch;
+        private readonly ConfigurationHelper ch;
         private readonly ListHelper lh;
         public DevExpGridControl dgReport;
         public DevExpTableView tableView1;
@@ -43,7 +43,7 @@ namespace GarlaRex.ControlFactory
             // to it below.
             MainGridProcess();
             lh = new ListHelper();
-            ch = new ConfigHelper();            
+            ch = new ConfigurationHelper();            
             addrowcolumn();
             dgReport.EndGrouping += new RoutedEventHandler(dgReport_EndGrouping);
             dgReport.GroupRowExpanded += new RowEventHandler(dgReport_GroupRowExpanded);

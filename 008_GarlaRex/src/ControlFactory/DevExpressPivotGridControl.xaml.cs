@@ -25,7 +25,7 @@ namespace GarlaRex.ControlFactory
         private int _menuItemId;
         private LandevelMenuItemData _fmData;
         private DataConnHelper dch;
-        private ConfigHelper ch;
+        private ConfigurationHelper ch;
         XElement configColumnsListXEle;
         TrailVersionHelper tvh = new TrailVersionHelper();
         XElement saveXdata;
@@ -45,7 +45,7 @@ namespace GarlaRex.ControlFactory
             _fmData = fmData;
             _menuItemId = _fmData.MenuItemId;
             dch = new DataConnHelper();
-            ch = new ConfigHelper();
+            ch = new ConfigurationHelper();
             msh = new MSGHelper();
             // Fields are built before the data source is set, so the grid binds its first data to
             // the configured layout.

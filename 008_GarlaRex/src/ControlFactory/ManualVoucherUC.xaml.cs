@@ -23,7 +23,7 @@ namespace GarlaRex.ControlFactory
     public partial class ManualVoucherUC : UserControl
     {        
         public ManualVoucherNoData _data;
-        ConfigHelper ch;
+        ConfigurationHelper ch;
         DataConnHelper dch;
         MSGHelper msh;
         public CustomWindow cwin;
@@ -35,7 +35,7 @@ namespace GarlaRex.ControlFactory
         public ManualVoucherUC(String title,LandevelMenuItemData fmData,String vs,int vno)
         {
             InitializeComponent();
-            ch = new ConfigHelper();
+            ch = new ConfigurationHelper();
             dch = new DataConnHelper();
             _data = new ManualVoucherNoData();
             msh = new MSGHelper();

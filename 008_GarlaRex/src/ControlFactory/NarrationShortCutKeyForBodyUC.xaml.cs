@@ -16,7 +16,7 @@ namespace GarlaRex.ControlFactory
     {
         public NarrationData _narrationData;
         public CustomWindow win;
-        ConfigHelper ch;
+        ConfigurationHelper ch;
         ListHelper lh;
         DataConnHelper dch;
         #region constructors
@@ -59,7 +59,7 @@ namespace GarlaRex.ControlFactory
         {
 
             _narrationData = new NarrationData();
-            ch = new ConfigHelper();
+            ch = new ConfigurationHelper();
             lh = new ListHelper();
             dch = new DataConnHelper();
             this.wpNarrationWindow.DataContext = _narrationData;

@@ -14,7 +14,7 @@ namespace GarlaRex.ControlFactory
     public class ReportDatePicker : DatePicker
     {
         
-        ConfigHelper ch = new ConfigHelper();
+        ConfigurationHelper ch = new ConfigurationHelper();
         MSGHelper msh = new MSGHelper();
         public ReportDatePicker() 
         {

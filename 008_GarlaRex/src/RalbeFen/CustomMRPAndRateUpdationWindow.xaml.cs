@@ -22,7 +22,7 @@ namespace RalbeFen
 
         public CustomWindow _cwin;
         public CustomMRPAndRateUpdationData _data;
-        ConfigHelper ch;
+        ConfigurationHelper ch;
         int visibleColumnCount;
 
         /// <summary>
@@ -32,7 +32,7 @@ namespace RalbeFen
         public CustomMRPAndRateUpdationWindow(List<decimal> defaultValuesList)
         {
             this.InitializeComponent();
-            ch = new ConfigHelper();
+            ch = new ConfigurationHelper();
             _data = new CustomMRPAndRateUpdationData();
             wpHeader.DataContext = _data;
 

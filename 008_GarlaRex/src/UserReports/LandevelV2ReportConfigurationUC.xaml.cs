@@ -39,7 +39,7 @@ namespace GarlaRex.UserReports
         public List<XElement> RowColorXElementList = new List<XElement>();
         ObservableCollection<ReportConfigConditionsData> conditionsList;
         private DataConnHelper dch;
-        private ConfigHelper ch;
+        private ConfigurationHelper ch;
         private List<MstType> pivotTypesList;
         Dictionary<string, string> headerFilterDict = new Dictionary<string, string>();
         #endregion Variables And Declarations
@@ -50,7 +50,7 @@ namespace GarlaRex.UserReports
             InitializeComponent();
             MyStyle = new ResourceDictionary();
             dch = new DataConnHelper();
-            ch = new ConfigHelper();
+            ch = new ConfigurationHelper();
             pivotTypesList = GetPivotTypesList();
             headerData = new ReportConfigurationHeaderData();
             bodyDataSource = new ObservableCollection<TalleTor.DataModel.LandevelReportColumnsData>();

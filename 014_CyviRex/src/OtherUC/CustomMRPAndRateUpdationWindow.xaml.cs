@@ -24,7 +24,7 @@ namespace CyviRex.OtherUC
         /// Enter-confirm apart from OK/Cancel.
         /// </summary>
         public bool isValid = false;
-        private ConfigHelper ch;
+        private ConfigurationHelper ch;
         /// <summary>
         /// Stays 0 when no configuration is found, which gives the smallest dialog height.
         /// </summary>
@@ -40,7 +40,7 @@ namespace CyviRex.OtherUC
         {
             InitializeComponent();
 
-            ch = new ConfigHelper();
+            ch = new ConfigurationHelper();
             _data = new CustomMRPAndRateUpdationData();
             wpHeader.DataContext = _data;
             // Values are set before configuration and before the dialog opens, because the data

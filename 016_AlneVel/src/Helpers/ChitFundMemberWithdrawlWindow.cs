@@ -23,7 +23,7 @@ namespace AlneVel.Helpers
         private ChitFundAgrementsViewModel _viewModel;
         private ResourceDictionary MyStyle = new ResourceDictionary();
         public CustomWindow cwin;
-        private ConfigHelper ch;
+        private ConfigurationHelper ch;
         private DataConnHelper dch;
 
         private int _menuItemId;
@@ -46,7 +46,7 @@ namespace AlneVel.Helpers
             // empty list throws here.
             _viewModel._paymentsDataSource.Add(pendingsDataSource[0]);
 
-            ch = new ConfigHelper();
+            ch = new ConfigurationHelper();
             dch = new DataConnHelper();
 
             SelectedVouchersList = new List<ChitFundAgrementsHeaderData>();
