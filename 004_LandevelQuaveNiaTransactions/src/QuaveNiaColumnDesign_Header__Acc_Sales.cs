@@ -2,7 +2,6 @@ using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.MasterList;
 using GarlaRex.ControlFactory;
-using GarlaRex.ControlFactoryHelper;
 using GarlaRex.Rules;
 using ZendaVan.BriroRen.Helpers;
 

@@ -28,7 +28,6 @@ using GarlaRex.Controls.GridControl;
 using TalleTor.Helpers.BGWorker;
 using TalleTor.ModuleHelpers;
 using GarlaRex.Controls.ChequeDetailsControl;
-using GarlaRex.VoucherSeriesNo;
 using GarlaRex.DetailedInfoml.NewDetailsInfo;
 using GarlaRex.Helpers.UcKeyUpHelper.Trans;
 using RalbeFen.Grids.Helpers;

@@ -2,7 +2,6 @@ using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using GarlaRex.VoucherSeriesNoDisplay;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.Converters;

@@ -1,3 +1,5 @@
+using System.Windows.Input;
+
 namespace GarlaRex.ControlFactory
 {
     /// <summary>
@@ -12,5 +14,26 @@ namespace GarlaRex.ControlFactory
     /// </summary>
     public class CustomAmountTextBox : DecimalTextBox
     {
+    }
+
+    /// <summary>
+    /// Decimal box whose value may go below zero (a round-off amount): typing '-' changes the
+    /// sign, which the decimal box would otherwise refuse as a non-digit.
+    /// </summary>
+    public class DecimalTextBoxWithNegativeValue : DecimalTextBox
+    {
+        public DecimalTextBoxWithNegativeValue()
+        {
+            AddHandler(PreviewTextInputEvent, new TextCompositionEventHandler(NegativeValue_PreviewTextInput), true);
+        }
+
+        private void NegativeValue_PreviewTextInput(object sender, TextCompositionEventArgs e)
+        {
+            if (e.Text != "-")
+                return;
+            Text = Text.StartsWith("-") ? Text.Substring(1) : "-" + Text;
+            SelectionStart = Text.Length;
+            e.Handled = true;
+        }
     }
 }

@@ -1,6 +1,5 @@
 using BribeVo.DataModels;
 using GarlaRex.ControlFactory;
-using GarlaRex.CustomButtons;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor;

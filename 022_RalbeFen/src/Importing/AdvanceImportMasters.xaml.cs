@@ -13,7 +13,6 @@ namespace RalbeFen.Importing
     using PrivoLia;
     using GarlaRex;
     using GarlaRex.ControlFactory;
-    using GarlaRex.ControlFactoryVariables;
     using GarlaRex.Helpers;
     using TalleTor;
     using TalleTor.Constants;

@@ -1,5 +1,4 @@
 using GarlaRex.Helpers;
-using GarlaRex.TransHelpers;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.Rules;

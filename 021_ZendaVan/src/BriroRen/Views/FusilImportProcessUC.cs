@@ -1,6 +1,5 @@
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using GarlaRex.TransHelpers;
 using BrivaVio.DBTableModels;
 using TalleTor.Constants;
 using TalleTor.DataModel;
