@@ -9,7 +9,6 @@ using System.Windows.Media.Effects;
 using System.Collections.Generic;
 using System.Linq;
 using TalleTor.DataModel;
-using TalleTor.Common;
 using TalleTor.Constants;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;

@@ -8,8 +8,6 @@ using TalleTor.Constants;
 using GarlaRex.Helpers;
 using System.Linq;
 using TalleTor.LandevelEnums;
-using GarlaRex.Validations;
-using TalleTor.Transactions;
 using TalleTor.Helpers;
 
 namespace GarlaRex.ControlFactory

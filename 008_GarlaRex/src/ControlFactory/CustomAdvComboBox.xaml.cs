@@ -7,8 +7,6 @@ using System;
 using TalleTor.Constants;
 using GarlaRex.Helpers;
 using TalleTor.LandevelEnums;
-using GarlaRex.Validations;
-using TalleTor.Transactions;
 using TalleTor.Helpers;
 
 namespace GarlaRex.ControlFactory

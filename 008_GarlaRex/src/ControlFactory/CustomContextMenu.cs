@@ -2,7 +2,6 @@ using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Media;
 using GarlaRex.Helpers;
-using GarlaRex.Factories;
 
 namespace GarlaRex.ControlFactory
 {

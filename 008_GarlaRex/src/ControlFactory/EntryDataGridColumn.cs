@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using TalleTor;
 using TalleTor.LandevelEnums;
-using TalleTor.Common;
+using System.Windows.Controls.Primitives;
 using System.Windows.Media.Effects;
 
 

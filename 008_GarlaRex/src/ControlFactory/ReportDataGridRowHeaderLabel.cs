@@ -1,7 +1,5 @@
 using System.Windows.Controls;
 using System.Windows;
-using GarlaRex.ControlInterface;
-using GarlaRex.UserControls;
 using System.Windows.Media;
 using System.Windows.Input;
 
