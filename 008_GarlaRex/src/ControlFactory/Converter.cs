@@ -11,6 +11,7 @@ using System.Xml.Linq;
 using TalleTor.Helpers;
 using TalleTor.Constants;
 using DevExpress.Xpf.Grid;
+using RalbeFen;
 
 namespace GarlaRex.ControlFactory
 {
