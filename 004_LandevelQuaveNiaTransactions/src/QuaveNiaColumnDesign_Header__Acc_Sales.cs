@@ -1,7 +1,6 @@
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using GarlaRex.ControlFactory;
-using GarlaRex.ControlFactoryHelper;
 using GarlaRex.Rules;
 using ZendaVan.BriroRen.Helpers;
 

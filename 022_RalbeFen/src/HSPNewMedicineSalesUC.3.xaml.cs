@@ -23,7 +23,6 @@ using System.Xml.Linq;
 using TalleTor.Rules;
 using GarlaRex.Controls.GridControl;
 using GarlaRex.Controls.ChequeDetailsControl;
-using GarlaRex.VoucherSeriesNo;
 using GarlaRex.DetailedInfoml.NewDetailsInfo;
 using GarlaRex.Helpers.UcKeyUpHelper.Trans;
 using RalbeFen.Grids.Helpers;

@@ -22,7 +22,7 @@ namespace GarlaRex.ControlFactory
     {
         private int _menuItemId;
         private LandevelMenuItemData _fmData;
-        ConfigHelper ch;
+        ConfigurationHelper ch;
         MSGHelper msh;
         IEnumerable<Object> datalist;
 
@@ -46,7 +46,7 @@ namespace GarlaRex.ControlFactory
             newdata = data;
             _fmData = fmData;
             _menuItemId = _fmData.MenuItemId;
-            ch = new ConfigHelper();
+            ch = new ConfigurationHelper();
             msh = new MSGHelper();
             GraphConfiguration(xdata);
         }

@@ -1,6 +1,5 @@
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using GarlaRex.TransHelpers;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
