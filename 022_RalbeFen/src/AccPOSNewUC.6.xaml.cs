@@ -19,6 +19,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using GarlaRex.ControlFactory;
 
 #pragma warning restore CS0105
 

@@ -16,6 +16,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Controls;
 using System.Xml.Linq;
+using GarlaRex.ControlFactory;
 
 namespace RalbeFen
 {

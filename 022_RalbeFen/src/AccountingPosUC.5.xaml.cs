@@ -16,6 +16,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Xml.Linq;
+using GarlaRex.ControlFactory;
 
 namespace RalbeFen
 {

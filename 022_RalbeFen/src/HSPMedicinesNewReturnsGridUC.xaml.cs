@@ -25,6 +25,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
+using GarlaRex.ControlFactory;
 
 namespace RalbeFen
 {

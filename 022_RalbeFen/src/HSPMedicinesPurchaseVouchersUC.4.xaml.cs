@@ -19,6 +19,7 @@ using PrivoLia.HospitalManagementModel;
 using PrivoLia.TransactionsModel;
 using PrivoLia.TransactionsView_ViewModel;
 using HelperDataModel = TalleTor.DataModel;
+using GarlaRex.ControlFactory;
 
 namespace RalbeFen
 {

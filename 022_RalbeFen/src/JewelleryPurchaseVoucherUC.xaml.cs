@@ -25,6 +25,7 @@ using DevExpress.Xpf.Grid;
 using PrivoLia;
 using PrivoLia.TransactionsModel;
 using TalleTor.Rules;
+using GarlaRex.ControlFactory;
 
 namespace RalbeFen
 {

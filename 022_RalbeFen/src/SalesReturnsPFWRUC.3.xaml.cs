@@ -47,6 +47,7 @@ using FensaLia.Controls.BasicFactory.GSPRisk.ComplaintZone;
 using FensaLia.Controls.Covid.PFWR;
 using ValdaVio.Transactions.SalesReturnsPFWR;
 using ValdaVio.Transactions.SalesReturnsPFWRIndividual;
+using GarlaRex.ControlFactory;
 
 namespace RalbeFen
 {

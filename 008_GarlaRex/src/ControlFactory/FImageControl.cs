@@ -12,6 +12,7 @@ using System.IO;
 using System.Drawing.Imaging;
 using ValdaVio.Helper;
 using TalleTor.Constants;
+using GarlaRex.ControlFactory;
 
 namespace GarlaRex.ControlFactory
 {

@@ -11,6 +11,7 @@ using TalleTor.DataModel;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using IxneTor;
+using GarlaRex.ControlFactory;
 
 namespace GarlaRex.ControlFactory
 {

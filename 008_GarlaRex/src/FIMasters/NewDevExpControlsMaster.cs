@@ -8,6 +8,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;
+using GarlaRex.ControlFactory;
 
 namespace GarlaRex.FIMasters
 {

@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using GarlaRex.ControlFactory;
 
 namespace GarlaRex.Helpers
 {

@@ -22,6 +22,7 @@ using TalleTor;
 using RalbeFen.Helpers;
 using ValdaVio;
 using DevExpress.Xpf.Grid;
+using GarlaRex.ControlFactory;
 
 namespace RalbeFen.Reports
 {

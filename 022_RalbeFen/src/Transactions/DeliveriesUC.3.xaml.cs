@@ -43,6 +43,7 @@ using TalleTor.QueryBuilders;
 using PrivoLia.EInvoices.Framework.Aspects;
 using TalleTor.Common;
 using TalleTor.Helpers;
+using GarlaRex.ControlFactory;
 
 namespace RalbeFen.Transactions
 {

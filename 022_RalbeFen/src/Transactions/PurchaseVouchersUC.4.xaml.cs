@@ -35,6 +35,7 @@ using System.Windows.Controls.Primitives;
 using PrivoLia.MstTransactionsModel;
 using Newtonsoft.Json;
 using PrivoLia.MstTransactionsModel.POCommitted;
+using GarlaRex.ControlFactory;
 
 namespace RalbeFen.Transactions
 {

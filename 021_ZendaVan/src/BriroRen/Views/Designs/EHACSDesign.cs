@@ -6,6 +6,7 @@ using TalleTor.Rules;
 using ZendaVan.BriroRen.Helpers;
 using System;
 using System.Linq;
+using GarlaRex.ControlFactory;
 
 namespace ZendaVan.BriroRen.Views.Designs
 {
