@@ -32,6 +32,7 @@ using System.Windows.Media;
 using Commercial.Infrastructure.Common.Helpers;
 using Excel = Microsoft.Office.Interop.Excel;
 using TalleTor.Helpers;
+using GarlaRex.ControlFactory;
 
 namespace RalbeFen.Transactions
 {

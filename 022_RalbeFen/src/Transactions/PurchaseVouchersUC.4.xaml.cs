@@ -30,6 +30,7 @@ using BrivaVio;
 using FensaLia.DataRead;
 using System.Windows.Controls.Primitives;
 using Newtonsoft.Json;
+using GarlaRex.ControlFactory;
 
 namespace RalbeFen.Transactions
 {
