@@ -1,4 +1,3 @@
-using PdfSharp.Xps;
 using System;
 using System.Linq;
 using System.Windows;
@@ -10,7 +9,6 @@ using ValdaVio.Helper;
 using TalleTor;
 using System.Windows.Xps.Packaging;
 using System.Printing;
-using PdfSharp.Xps.XpsModel;
 using System.Drawing.Printing;
 using System.Xml.Linq;
 using System.IO;

@@ -5,8 +5,6 @@ using InvoiceDesignerLib.GlobalMember;
 using InvoiceDesignerLib.Helpers;
 using InvoiceDesignerLib.Pages;
 using InvoiceDesignerLib.PrintHelpers;
-using PdfSharp.Xps;
-using PdfSharp.Xps.XpsModel;
 using SatProLib;
 using System;
 using System.Collections;

@@ -3,7 +3,6 @@ using TalleTor.DataModel;
 using PdfSharp;
 using PdfSharp.Drawing;
 using PdfSharp.Pdf;
-using PdfSharp.Xps;
 using System;
 using System.Collections.Generic;
 using System.Data;

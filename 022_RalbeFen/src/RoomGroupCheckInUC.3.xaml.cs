@@ -15,7 +15,6 @@ using PrivoLia.Constants;
 using TalleTor.ApplicationLevelHelpers.CaptureWebCam;
 using Microsoft.Win32;
 using System.Windows.Controls.Primitives;
-using Accord.Video.DirectShow;
 using GarlaRex.ControlFactory.Controls.WebCamReloaded;
 using System.Runtime.InteropServices.ComTypes;
 using System.Windows.Threading;

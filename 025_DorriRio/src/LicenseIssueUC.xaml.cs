@@ -1,4 +1,3 @@
-using Courier.Helper;
 using ControlFactory;
 using KeyGenerator;
 using License;

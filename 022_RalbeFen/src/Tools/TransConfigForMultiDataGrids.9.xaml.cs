@@ -13,7 +13,6 @@ using ZendaVan.Tools;
 using ZendaVan.Tools.Configurations;
 using RalbeFen.Helpers;
 using RalbeFen.Restrictions;
-using Microsoft.Practices.Prism.Events;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

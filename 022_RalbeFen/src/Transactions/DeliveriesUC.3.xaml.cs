@@ -35,7 +35,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.IO;
 using System.Windows.Media;
-using Commercial.Infrastructure.Common.Helpers;
 using Excel = Microsoft.Office.Interop.Excel;
 using TalleTor.Helpers.EInvoice;
 using PrivoLia.EInvoices.Framework;
