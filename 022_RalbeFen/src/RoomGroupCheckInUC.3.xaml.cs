@@ -10,7 +10,6 @@ using LandevelDependencyTree;
 using PrivoLia.Constants;
 using Microsoft.Win32;
 using System.Windows.Controls.Primitives;
-using Accord.Video.DirectShow;
 using GarlaRex.ControlFactory.Controls.WebCamReloaded;
 using System.Runtime.InteropServices.ComTypes;
 using System.Windows.Threading;

@@ -29,7 +29,6 @@ using Application = System.Windows.Application;
 using Brushes = System.Windows.Media.Brushes;
 using CheckBox = System.Windows.Controls.CheckBox;
 using ComboBox = System.Windows.Controls.ComboBox;
-using DataGridCell = DevExpress.Xpf.Grid.DataGridCell;
 using Image = System.Windows.Controls.Image;
 using KeyboardNavigation = System.Windows.Controls.KeyboardNavigation;
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;
@@ -38,7 +37,6 @@ using Label = System.Windows.Controls.Label;
 using MenuItem = System.Windows.Controls.MenuItem;
 using MessageBox = System.Windows.MessageBox;
 using ListBox = System.Windows.Controls.ListBox;
-using Microsoft.PointOfService;
 using RoutedEventArgs = System.Windows.RoutedEventArgs;
 using FensaLia;
 
