@@ -29,23 +29,23 @@ namespace CyviRex
         /// constructor it stays null and building the menu would throw.
         /// </summary>
         public List<LandevelMenuItem> _landevelMenuItemList;
-        public MenuHelper menuH;
+        public MenuListPreparation menuH;
 
         public MenuItemsAddedToMenuBar(MainWindowPanel mainWinPanel)
         {
             _mainWinPanel = mainWinPanel;
-            menuH = new MenuHelper(mainWinPanel);
+            menuH = new MenuListPreparation();
         }
 
 
         public MenuItemsAddedToMenuBar(MainWindowPanel mainWinPanel, XElement loginMenuXEle)
         {
             _mainWinPanel = mainWinPanel;
-            menuH = new MenuHelper(mainWinPanel, loginMenuXEle);
-            _landevelMenuItemList = menuH.landevelMenuItemList;
+            menuH = new MenuListPreparation();
+            _landevelMenuItemList = menuH.PrepareMenuList(mainWinPanel, loginMenuXEle);
         }
 
-        private void FillLandevelMainMenuItemsByList(string vehicleType)
+        public void FillLandevelMainMenuItemsByList(string vehicleType)
         {
             List<LandevelMenuItem> landevelMenuItemListOne = _landevelMenuItemList.Where(x => x._Data.MenuItemParentId.Equals(0)).ToList();
 

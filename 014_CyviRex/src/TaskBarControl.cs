@@ -102,7 +102,7 @@ namespace CyviRex
                             {
                                 if (itemCount > 0)
                                 {
-                                    Button b1 = item.GetVisualChild<Button>();
+                                    Button b1 = DataGridHelper.GetVisualChild<Button>(item);
                                     if (b1 != null)
                                     {
                                         b1.Focus();

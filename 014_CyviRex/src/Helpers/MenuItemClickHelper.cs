@@ -47,7 +47,7 @@ namespace CyviRex.Helpers
                 case 9980:
                     // The about screen is only constructed here and is not added to the panel, so
                     // any display must happen inside the control itself.
-                    new OtherUC.AboutUsUC();
+                    new ZendaVan.Others.AboutUsUC();
                     break;
 
                 // The item data is passed on unchanged, with its own MenuItemId, so the page

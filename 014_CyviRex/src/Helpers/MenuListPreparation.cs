@@ -14,7 +14,6 @@ using TalleTor.DataModel;
 using TalleTor.Helpers;
 using GarlaRex.UserReports;
 using System.Xml.Linq;
-using CyviRex.CommonViews;
 
 namespace CyviRex.Helpers
 {

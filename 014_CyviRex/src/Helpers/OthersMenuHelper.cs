@@ -1,9 +1,6 @@
 using GarlaRex.ControlFactory;
 using TalleTor.Helpers;
-using CyviRex.CommonScreens.ChildScreens;
-using RalbeFen.Dashboard;
 using RalbeFen.Helpers;
-using WelvoNo.Properties;
 using System;
 using System.Collections.Generic;
 using System.Linq;

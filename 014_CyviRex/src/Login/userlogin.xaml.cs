@@ -22,6 +22,7 @@ namespace CyviRex.Login
     using System.Windows.Input;
     using System.Xml.Linq;
     using BrivaVio;
+    using MessageType = TalleTor.LandevelEnums.MessageType;
 
     #endregion
 

@@ -4,9 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using TalleTor.DataModel;
 using GarlaRex.ControlFactory;
-using RalbeFen.GridUC;
 using System.Windows.Input;
-using RalbeFen.OtherControls;
 
 namespace CyviRex.OtherUC
 {
