@@ -133,7 +133,7 @@ namespace CyviRex.Helpers
         {
             List<FusilMenuItem> lstTxns;
             NewReportGenerationHelper newReport = new NewReportGenerationHelper();
-            lstTxns = newReport.GetFusilUserTransactionsList();
+            lstTxns = newReport.GetLandevelUserTransactionsList();
 
             if (lstTxns != null && lstTxns.Count() > 0)
             {
