@@ -77,9 +77,6 @@ namespace DevExpress.Xpf.Editors
         public bool IsDefaultButton { get; set; }
 
         public event RoutedEventHandler Click;
-
-        /// <summary>Raised when the button is pressed.</summary>
-        public void RaiseClick() { Click?.Invoke(this, new RoutedEventArgs()); }
     }
 
     public enum GlyphKind { None, DropDown, Plus }
@@ -120,12 +117,6 @@ namespace DevExpress.Xpf.Editors
             get { return Shown.IndexOf(EditValue); }
             set { EditValue = value >= 0 && value < Shown.Count ? Shown[value] : null; }
         }
-
-        public object SelectedItem
-        {
-            get { return EditValue; }
-            set { EditValue = value; }
-        }
     }
 
     public class DateEdit : PopupBaseEdit
@@ -146,11 +137,6 @@ namespace DevExpress.Xpf.Editors
 
     public class CheckEdit : BaseEdit
     {
-        public bool? IsChecked
-        {
-            get { return EditValue as bool?; }
-            set { EditValue = value; }
-        }
     }
 
     public class EditValueChangedEventArgs : RoutedEventArgs

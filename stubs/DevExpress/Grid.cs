@@ -65,12 +65,19 @@ namespace DevExpress.Xpf.Grid
 
         public int VisibleRowCount { get { return Rows.Count; } }
 
+        /// <summary>The column that the rows are sorted by (see DataViewBase.SortBy), if any.</summary>
+        internal ColumnBase SortColumn { get; set; }
+        internal bool SortDescending { get; set; }
+
         internal IList Rows
         {
             get
             {
                 var source = ItemsSource is IListSource ? ((IListSource)ItemsSource).GetList() : ItemsSource;
-                return source as IList ?? (source as IEnumerable)?.Cast<object>().ToList() ?? (IList)new object[0];
+                var rows = source as IList ?? (source as IEnumerable)?.Cast<object>().ToList() ?? (IList)new object[0];
+                if (SortColumn == null) return rows;
+                var sorted = rows.Cast<object>().OrderBy(r => RowValues.Get(r, SortColumn.FieldName), Comparer<object>.Default);
+                return (SortDescending ? sorted.Reverse() : sorted).ToList();
             }
         }
 
@@ -89,7 +96,7 @@ namespace DevExpress.Xpf.Grid
 
         public object GetRowValue(object row, string fieldName) { return RowValues.Get(row, fieldName); }
 
-        public object GetCellValue(int rowHandle, string fieldName) { return RowValues.Get(GetRow(rowHandle), fieldName); }
+        internal object GetCellValue(int rowHandle, string fieldName) { return RowValues.Get(GetRow(rowHandle), fieldName); }
 
         public void SetCellValue(int rowHandle, string fieldName, object value) { RowValues.Set(GetRow(rowHandle), fieldName, value); }
 
@@ -158,20 +165,10 @@ namespace DevExpress.Xpf.Grid
                 CustomSummary(this, args);
             }
         }
-
-        /// <summary>Asks for the value of an unbound column in a row.</summary>
-        public object GetUnboundValue(GridColumn column, int listIndex)
-        {
-            var args = new GridColumnDataEventArgs { Column = column, ListSourceRowIndex = listIndex, IsGetData = true };
-            CustomUnboundColumnData?.Invoke(this, args);
-            return args.Value;
-        }
     }
 
     public class GridColumnCollection : ObservableCollection<GridColumn>
     {
-        public GridColumn this[string fieldName] { get { return GetColumnByFieldName(fieldName); } }
-
         public GridColumn GetColumnByFieldName(string fieldName)
         {
             return this.FirstOrDefault(c => c.FieldName == fieldName);
@@ -241,6 +238,14 @@ namespace DevExpress.Xpf.Grid
 
         public void ShowEditor() { }
 
+        /// <summary>Sorts the rows by the column; sorting by the same column again reverses the order.</summary>
+        public void SortBy(ColumnBase column)
+        {
+            if (DataControl == null) return;
+            DataControl.SortDescending = DataControl.SortColumn == column && !DataControl.SortDescending;
+            DataControl.SortColumn = column;
+        }
+
         public FrameworkElement GetCellElementByRowHandleAndColumn(int rowHandle, ColumnBase column)
         {
             return new LightweightCellEditor { Column = column as GridColumn, Content = DataControl?.GetCellValue(rowHandle, column.FieldName) };
@@ -268,8 +273,6 @@ namespace DevExpress.Xpf.Grid
             FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(this, old, FocusedColumn));
         }
 
-        internal void OnShownEditor(EditorEventArgs e) { ShownEditor?.Invoke(this, e); }
-        internal void OnHiddenEditor(EditorEventArgs e) { HiddenEditor?.Invoke(this, e); }
     }
 
     public abstract class GridViewBase : DataViewBase
@@ -384,7 +387,6 @@ namespace DevExpress.Xpf.Grid
     {
         public BaseEdit Editor { get; set; }
         public GridColumn Column { get; set; }
-        public int RowHandle { get; set; }
     }
 
     public delegate void EditorEventHandler(object sender, EditorEventArgs e);
@@ -392,7 +394,6 @@ namespace DevExpress.Xpf.Grid
     public class RowData : DependencyObject
     {
         public object Row { get; set; }
-        public int RowHandle { get; set; }
     }
 
     public class RowControl : Control
@@ -443,8 +444,6 @@ namespace DevExpress.Xpf.Grid
         public GridColumn Column { get; set; }
         public GridCellData Cell { get; set; }
         public object OldValue { get; set; }
-        public object Value { get; set; }
-        public int RowHandle { get; set; }
     }
 
     public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
@@ -508,7 +507,6 @@ namespace DevExpress.Xpf.Grid.TreeList
     public class TreeListNode
     {
         public int Level { get; set; }
-        public object Content { get; set; }
     }
 
     public class TreeListCustomSummaryEventArgs : CustomSummaryEventArgs

@@ -48,9 +48,6 @@ namespace DevExpress.Xpf.PivotGrid
 
     public class PivotCustomValueAppearanceEventArgs : RoutedEventArgs
     {
-        public object Value { get; set; }
-        public PivotGridField Field { get; set; }
-        public System.Windows.Media.Brush Background { get; set; }
     }
 
     public delegate void PivotCustomValueAppearanceEventHandler(object sender, PivotCustomValueAppearanceEventArgs e);

@@ -12,17 +12,17 @@ namespace DevExpress.Xpf.Printing
 
     public class PrintableControlLink
     {
-        public PrintableControlLink(IPrintableControl control) { PrintableControl = control; }
+        private readonly IPrintableControl control;
 
-        public IPrintableControl PrintableControl { get; }
+        public PrintableControlLink(IPrintableControl control) { this.control = control; }
+
         public PaperKind PaperKind { get; set; }
         public Margins Margins { get; set; }
         public bool Landscape { get; set; }
         public DataTemplate ReportHeaderTemplate { get; set; }
         public object ReportHeaderData { get; set; }
-        public bool DocumentCreated { get; private set; }
 
-        public void CreateDocument() { DocumentCreated = true; }
+        public void CreateDocument() { }
         public void ShowPrintPreview(FrameworkElement owner) { }
         public void ShowPrintPreviewDialog(Window owner) { }
         public void PrintDirect() { }

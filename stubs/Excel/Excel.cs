@@ -16,7 +16,7 @@ namespace Microsoft.Office.Interop.Excel
         public Workbooks Workbooks { get; }
         public bool Visible { get; set; }
         public string DefaultFilePath { get; set; }
-        public Workbook ActiveWorkbook { get { return Workbooks.LastOrDefault(); } }
+        private Workbook ActiveWorkbook { get { return Workbooks.LastOrDefault(); } }
         public Worksheet ActiveSheet { get { return ActiveWorkbook?.ActiveSheet; } }
         public Sheets Worksheets { get { return ActiveWorkbook?.Worksheets; } }
 
