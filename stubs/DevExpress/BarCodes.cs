@@ -10,13 +10,13 @@ namespace DevExpress.BarCodes
 {
     public enum Symbology { QRCode }
 
-    public enum QRCodeCompactionMode { AlphaNumeric, Byte, Numeric }
+    public enum QRCodeCompactionMode { Byte }
 
     public enum QRCodeErrorLevel { L, M, Q, H }
 
     public class QRCodeOptions
     {
-        public QRCodeCompactionMode CompactionMode { get; set; }
+        public QRCodeCompactionMode? CompactionMode { get; set; }
         public QRCodeErrorLevel ErrorLevel { get; set; }
         public bool ShowCodeText { get; set; }
     }

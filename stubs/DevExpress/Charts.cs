@@ -64,5 +64,5 @@ namespace DevExpress.Xpf.Charts
         public string TextPattern { get; set; }
     }
 
-    public enum PrintSizeMode { None, Stretch, Zoom, ProportionalZoom }
+    public enum PrintSizeMode { None, Stretch, ProportionalZoom }
 }

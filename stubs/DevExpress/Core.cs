@@ -2,7 +2,7 @@
 // program calls.
 namespace DevExpress.Xpf.Core
 {
-    public enum EditorShowMode { Default, MouseDown, MouseUp, MouseUpFocused }
+    public enum EditorShowMode { Default, MouseDown }
 
     public enum DXMessageBoxResult { None, OK, Cancel, Yes = 6, No = 7 }
 

@@ -31,10 +31,10 @@ namespace DevExpress.Data
 
 namespace DevExpress.Data.Filtering
 {
-    public enum FilterCondition { Default, StartsWith, Contains, Like, Equals }
+    public enum FilterCondition { StartsWith, Contains }
 }
 
 namespace DevExpress.Utils
 {
-    public enum DefaultBoolean { True, False, Default }
+    public enum DefaultBoolean { Default, True, False }
 }

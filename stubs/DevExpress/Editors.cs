@@ -79,7 +79,7 @@ namespace DevExpress.Xpf.Editors
         public event RoutedEventHandler Click;
     }
 
-    public enum GlyphKind { None, DropDown, Plus }
+    public enum GlyphKind { DropDown, Plus }
 
     public class ButtonEdit : TextEdit
     {
@@ -178,5 +178,5 @@ namespace DevExpress.Xpf.Editors.Settings
     {
     }
 
-    public enum EditSettingsHorizontalAlignment { Default, Left, Right, Center }
+    public enum EditSettingsHorizontalAlignment { Default, Right }
 }

@@ -491,15 +491,15 @@ namespace DevExpress.Xpf.Grid
 
     public enum FilterPopupMode { Default, List }
 
-    public enum UseLightweightTemplates { None, Row, All }
+    public enum UseLightweightTemplates { All, None }
 
     public enum GroupSummaryDisplayMode { Default, AlignByColumns }
 
-    public enum AutoGenerateColumnsMode { None, AddNew, KeepOld }
+    public enum AutoGenerateColumnsMode { AddNew, None }
 
-    public enum MultiSelectMode { None, Row, Cell }
+    public enum MultiSelectMode { Row, Cell }
 
-    public enum FixedStyle { None, Left, Right }
+    public enum FixedStyle { None, Left }
 }
 
 namespace DevExpress.Xpf.Grid.TreeList

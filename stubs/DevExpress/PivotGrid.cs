@@ -56,5 +56,5 @@ namespace DevExpress.Xpf.PivotGrid
 
     public enum FieldArea { RowArea, ColumnArea, FilterArea, DataArea }
 
-    public enum FieldRowTotalsLocation { Near, Far, Tree }
+    public enum FieldRowTotalsLocation { Near, Far }
 }
