@@ -79,7 +79,7 @@ namespace TalleTor.DataModel
         public string[] funParametersArray { get; set; }
         public string InboundColCode { get; set; }
         public string InboundColFunName { get; set; }
-        public string InboundColParameters { get; set; }
+        public string[] InboundColParameters { get; set; }
         public string EventType { get; set; }
         public string ActionType { get; set; }
         public string BtnName { get; set; }

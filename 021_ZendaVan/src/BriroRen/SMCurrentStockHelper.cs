@@ -728,7 +728,7 @@ namespace ZendaVan.BriroRen
                         if (query.Contains("@@#" + valuesMarkInQuery[i] + "@@#"))
                         {
                             string valueData = string.Empty;
-                            TalleTor.FusilDesigner.FTransValuesData tVData = null;
+                            TalleTor.LandevelDesigner.FTransValuesData tVData = null;
                             if (headerData != null) tVData = headerData.GetValue(valuesMarkInQuery[i]);
                             if (tVData != null)
                             {
