@@ -111,7 +111,7 @@ namespace PrivoLia
                 new XAttribute("ExchangeRate", _headerData.ExchangeRate),
                 new XAttribute("BinId", _headerData.StorageBin.Id),
                 new XAttribute("BRSStatus", string.Empty),
-                new XAttribute("BRSClearDate", Constants.LoginUserSession._defaultDate)
+                new XAttribute("BRSClearDate", TalleTor.Constants.LoginUserSession._defaultDate)
                 );
             xElementHeader.Add(xElementHeaderData);
             return xElementHeader;
@@ -309,7 +309,7 @@ namespace PrivoLia
                 new XAttribute("ExchangeRate", _headerData.ExchangeRate),
                 new XAttribute("BinId", _headerData.StorageBin.Id),
                 new XAttribute("BRSStatus", string.Empty),
-                new XAttribute("BRSClearDate", Constants.LoginUserSession._defaultDate)
+                new XAttribute("BRSClearDate", TalleTor.Constants.LoginUserSession._defaultDate)
                 );
             xElementHeader.Add(xElementHeaderData);
             return xElementHeader;

@@ -116,7 +116,7 @@ namespace PrivoLia
                                                     new XAttribute("CouponAccId", 0),
                                                     new XAttribute("CouponsAmount", 0),
                                                     new XAttribute("BRSStatus", string.Empty),
-                                                    new XAttribute("BRSClearDate", Constants.LoginUserSession._defaultDate));
+                                                    new XAttribute("BRSClearDate", TalleTor.Constants.LoginUserSession._defaultDate));
 
             _headerNodes.Add(_headerData);
 
@@ -263,7 +263,7 @@ namespace PrivoLia
                                                     new XAttribute("ExchangeRate", this._headerData.ExchangeRate),
                                                     new XAttribute("BinId", this._headerData.StorageBin.Id),
                                                     new XAttribute("BRSStatus", string.Empty),
-                                                    new XAttribute("BRSClearDate", Constants.LoginUserSession._defaultDate));
+                                                    new XAttribute("BRSClearDate", TalleTor.Constants.LoginUserSession._defaultDate));
 
             _headerNodes.Add(_headerData);
 
@@ -351,7 +351,7 @@ namespace PrivoLia
                                                     new XAttribute("ExchangeRate", this._headerData.ExchangeRate),
                                                     new XAttribute("BinId", this._headerData.StorageBin.Id),
                                                     new XAttribute("BRSStatus", string.Empty),
-                                                    new XAttribute("BRSClearDate", Constants.LoginUserSession._defaultDate));
+                                                    new XAttribute("BRSClearDate", TalleTor.Constants.LoginUserSession._defaultDate));
 
             _headerNodes.Add(_headerData);
 

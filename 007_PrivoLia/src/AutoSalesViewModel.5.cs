@@ -68,7 +68,7 @@ namespace PrivoLia
                                             , new XAttribute("ExchangeRate", 0)
                                             , new XAttribute("BinId", _headerData.StorageBin.Id)
                                             , new XAttribute("BRSStatus", string.Empty)
-                                            , new XAttribute("BRSClearDate", Constants.LoginUserSession._defaultDate)
+                                            , new XAttribute("BRSClearDate", TalleTor.Constants.LoginUserSession._defaultDate)
                                             );
             _header.Add(_data);
 

@@ -33,7 +33,7 @@ namespace PrivoLia
                                    new XAttribute("MenuItemId", menuItemId),
                                    new XAttribute("FromDate", fromDate),
                                    new XAttribute("ToDate", toDate),
-                                   new XAttribute("UserId", Constants.LoginUserSession._userId)
+                                   new XAttribute("UserId", TalleTor.Constants.LoginUserSession._userId)
                                    )
                                );
             return xElement;
@@ -47,7 +47,7 @@ namespace PrivoLia
                                    new XAttribute("FromDate", fromDate),
                                    new XAttribute("ToDate", toDate),
                                    new XAttribute("PendingTypeId", pendingTypeId),
-                                   new XAttribute("UserId", Constants.LoginUserSession._userId)
+                                   new XAttribute("UserId", TalleTor.Constants.LoginUserSession._userId)
                                    )
                                );
             return xElement;

@@ -39,7 +39,7 @@ namespace PrivoLia
                    , new XAttribute("MenuItemId", menuItemId)
                    , new XAttribute("JCBMenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.AutoCRM))
                    , new XAttribute("FromDate", fromDate)
-                   , new XAttribute("UserId", Constants.LoginUserSession._userId)
+                   , new XAttribute("UserId", TalleTor.Constants.LoginUserSession._userId)
                    , new XAttribute("ToDate", toDate)
                    )
                );

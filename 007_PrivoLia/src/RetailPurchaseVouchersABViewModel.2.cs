@@ -70,7 +70,7 @@ namespace PrivoLia
                                                                    new XAttribute("ExchangeRate", 1),
                                                                    new XAttribute("BinId", _headerData.StorageBin.Id),
                                                                    new XAttribute("BRSStatus", string.Empty),
-                                                                   new XAttribute("BRSClearDate", Constants.LoginUserSession._defaultDate)
+                                                                   new XAttribute("BRSClearDate", TalleTor.Constants.LoginUserSession._defaultDate)
                                                       );
             // Callers get the Header wrapper rather than HeaderData itself, so the wrapper must
             // stay the root of the returned element.

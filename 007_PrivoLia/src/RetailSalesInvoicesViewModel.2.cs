@@ -105,7 +105,7 @@ namespace PrivoLia
                                         new XAttribute("CouponAccId", 0),
                                         new XAttribute("CouponsAmount", 0),
                                         new XAttribute("BRSStatus", string.Empty),
-                                        new XAttribute("BRSClearDate", Constants.LoginUserSession._defaultDate)
+                                        new XAttribute("BRSClearDate", TalleTor.Constants.LoginUserSession._defaultDate)
                             );
             // Only one HeaderData child is ever added, so the receiver can expect exactly one
             // header row per call.
@@ -245,7 +245,7 @@ namespace PrivoLia
                                         new XAttribute("BinId", _headerData.StorageBin.Id),
 
                                         new XAttribute("BRSStatus", string.Empty),
-                                        new XAttribute("BRSClearDate", Constants.LoginUserSession._defaultDate)
+                                        new XAttribute("BRSClearDate", TalleTor.Constants.LoginUserSession._defaultDate)
                                 );
 
             // A single POSReturnHeaderData row is added per call.

@@ -220,7 +220,7 @@ namespace RalbeFen
         /// </summary>
         public void LoyaltyPoints(XElement xele, bool mode)
         {
-            Constants.CommonMstData xmData = lh.GetMasterDataFromDataBaseUsingMstId(xele.Attribute(LandevelEnums.XMLATTRIBUTE.MstId.ToString()).Value);
+            PrivoLia.CommonMstData xmData = lh.GetMasterDataFromDataBaseUsingMstId(xele.Attribute(LandevelEnums.XMLATTRIBUTE.MstId.ToString()).Value);
             _viewModel._headerData.Party = lh.ValidateWithGivenIdAndList(xmData, _viewModel.PartyList);
             _viewModel._summaryData.AvailableLoyalityPoints = Convert.ToDecimal(xele.Attribute(LandevelEnums.XMLATTRIBUTE.AvailablePoints.ToString()).Value);
             _viewModel._summaryData.RedimLoyalityPoints = 0;

@@ -364,7 +364,7 @@ namespace RalbeFen
             }
         }
 
-        private void ApplySchemesAndIncentivesOnFreeQty(Constants.CommonMstData lastProduct, bool rowAdded)
+        private void ApplySchemesAndIncentivesOnFreeQty(PrivoLia.CommonMstData lastProduct, bool rowAdded)
         {
             if (sciFreeProXele != null && sciFreeProXele.Count > 0)
             {

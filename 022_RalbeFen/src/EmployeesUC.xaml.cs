@@ -734,14 +734,14 @@ namespace RalbeFen
             }
         }
 
-        private List<Constants.MstType> GetGroupList()
+        private List<PrivoLia.MstType> GetGroupList()
         {
-            List<Constants.MstType> items = new List<Constants.MstType>();
+            List<PrivoLia.MstType> items = new List<PrivoLia.MstType>();
             // Only items with GroupId 1 are offered as groups.
             List<PayRollYearMstTreeViewItem> groupItemList = mstTreeViewItemList.Where(x => x.EmployeeMstData.BaseData.GroupId == 1).ToList();
             foreach (PayRollYearMstTreeViewItem item in groupItemList)
             {
-                Constants.MstType obj = new Constants.MstType();
+                PrivoLia.MstType obj = new PrivoLia.MstType();
                 obj.Id = item.EmployeeMstData.BaseData.Id;
                 obj.Name = item.EmployeeMstData.BaseData.Name;
                 items.Add(obj);

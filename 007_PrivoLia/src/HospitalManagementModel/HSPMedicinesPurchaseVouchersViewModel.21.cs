@@ -279,7 +279,7 @@ namespace PrivoLia.HospitalManagementModel
                 new XAttribute("ExchangeRate", _headerData.ExchangeRate),
                 new XAttribute("BinId", _headerData.StorageBin.Id),
                 new XAttribute("BRSStatus", String.Empty),
-                new XAttribute("BRSClearDate", Constants.LoginUserSession._defaultDate));
+                new XAttribute("BRSClearDate", TalleTor.Constants.LoginUserSession._defaultDate));
 
             tables.Add(tableData);
             return tables;

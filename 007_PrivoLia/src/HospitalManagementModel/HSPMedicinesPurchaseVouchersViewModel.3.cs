@@ -69,7 +69,7 @@ namespace PrivoLia.HospitalManagementModel
                 new XAttribute("ExchangeRate", _headerData.ExchangeRate),
                 new XAttribute("BinId", _headerData.TransitBin.Id),
                 new XAttribute("BRSStatus", string.Empty),
-                new XAttribute("BRSClearDate", Constants.LoginUserSession._defaultDate)
+                new XAttribute("BRSClearDate", TalleTor.Constants.LoginUserSession._defaultDate)
             );
 
             hDataXele.Add(hdataele);
@@ -168,7 +168,7 @@ namespace PrivoLia.HospitalManagementModel
                 new XAttribute("ExchangeRate", _headerData.ExchangeRate),
                 new XAttribute("BinId", _headerData.AcceptedBin.Id),
                 new XAttribute("BRSStatus", string.Empty),
-                new XAttribute("BRSClearDate", Constants.LoginUserSession._defaultDate)
+                new XAttribute("BRSClearDate", TalleTor.Constants.LoginUserSession._defaultDate)
             );
 
             hDataXele.Add(hdataele);
@@ -290,7 +290,7 @@ namespace PrivoLia.HospitalManagementModel
                 new XAttribute("ExchangeRate", _headerData.ExchangeRate),
                 new XAttribute("BinId", _headerData.StorageBin.Id),
                 new XAttribute("BRSStatus", string.Empty),
-                new XAttribute("BRSClearDate", Constants.LoginUserSession._defaultDate)
+                new XAttribute("BRSClearDate", TalleTor.Constants.LoginUserSession._defaultDate)
             );
 
             hDataXele.Add(hdataele);
@@ -356,7 +356,7 @@ namespace PrivoLia.HospitalManagementModel
                 new XAttribute("ExchangeRate", _headerData.ExchangeRate),
                 new XAttribute("BinId", _headerData.StorageBin.Id),
                 new XAttribute("BRSStatus", string.Empty),
-                new XAttribute("BRSClearDate", Constants.LoginUserSession._defaultDate)
+                new XAttribute("BRSClearDate", TalleTor.Constants.LoginUserSession._defaultDate)
             );
 
             hDataXele.Add(hdataele);

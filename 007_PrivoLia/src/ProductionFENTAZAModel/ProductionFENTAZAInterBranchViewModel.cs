@@ -202,7 +202,7 @@ namespace PrivoLia.ProductionFENTAZAModel
             new XAttribute("ExchangeRate", _headerData.ExchangeRate),
             new XAttribute("BinId", _headerData.StorageBin.Id),
             new XAttribute("BRSStatus", string.Empty),
-            new XAttribute("BRSClearDate", Constants.LoginUserSession._defaultDate));
+            new XAttribute("BRSClearDate", TalleTor.Constants.LoginUserSession._defaultDate));
 
             Header.Add(HeaderData);
             return Header;

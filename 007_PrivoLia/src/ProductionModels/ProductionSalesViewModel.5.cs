@@ -415,7 +415,7 @@ namespace PrivoLia.ProductionModels
                 if (_round != 0)
                 {
                     long _roundOffAccountId = 0;
-                    PrivoLia.GeneralSettingsRoundoffSettingsData _roundoffSettings = Constants.LoginUserSession._getGeneralSettingsData;
+                    PrivoLia.GeneralSettingsRoundoffSettingsData _roundoffSettings = TalleTor.Constants.LoginUserSession._getGeneralSettingsData;
                     // Round-off goes to the configured sales round-off account only when
                     // DoNotPostToSaleAccount is 1. Otherwise it goes to the first row's contra
                     // account.

@@ -70,7 +70,7 @@ namespace PrivoLia.ReportsModel
             options.Add(new XElement("Options",
                 new XAttribute("FromDate", fromDate),
                 new XAttribute("ToDate", toDate),
-                new XAttribute("UserId", Constants.LoginUserSession._userId)
+                new XAttribute("UserId", TalleTor.Constants.LoginUserSession._userId)
 
                 ));
 
@@ -133,7 +133,7 @@ namespace PrivoLia.ReportsModel
             options.Add(new XElement("Options",
                 new XAttribute("FromDate", fromDate),
                 new XAttribute("ToDate", toDate),
-                new XAttribute("UserId", Constants.LoginUserSession._userId)
+                new XAttribute("UserId", TalleTor.Constants.LoginUserSession._userId)
 
                 ));
 

@@ -74,7 +74,7 @@ namespace PrivoLia.TransactionsModel
                                new XAttribute("ExchangeRate", _headerData.ExchangeRate),
                                new XAttribute("BinId", _headerData.StorageBin.Id),
                                new XAttribute("BRSStatus", string.Empty),
-                               new XAttribute("BRSClearDate", Constants.LoginUserSession._defaultDate)
+                               new XAttribute("BRSClearDate", TalleTor.Constants.LoginUserSession._defaultDate)
                                    );
             // Only the wrapped parent is returned, so callers receive the section under its
             // "Header" name.

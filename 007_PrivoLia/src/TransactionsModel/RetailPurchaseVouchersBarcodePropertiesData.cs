@@ -1062,11 +1062,11 @@ namespace PrivoLia.TransactionsModel
                                         where vd.EffectiveFrom <= headerDate && vd.TaxClass.Id.Equals(taxClass.Id)
                                         select vd;
             List<ItemTaxesData> taxList = sortedTaxesData.ToList();
-            if (taxList != null && taxList.Count > 0 && Constants.LoginUserSession._taxRatesDataList.Count > 0)
+            if (taxList != null && taxList.Count > 0 && TalleTor.Constants.LoginUserSession._taxRatesDataList.Count > 0)
             {
                 // The dated entry only names a rate, so the rate itself is looked up in the
                 // session list by its Id. Only the first match is used.
-                List<TaxRatesData> tr = Constants.LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
+                List<TaxRatesData> tr = TalleTor.Constants.LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
                 if (tr != null && tr.Count > 0)
                 {
                     var taxRate = tr[0];

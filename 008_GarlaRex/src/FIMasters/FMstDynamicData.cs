@@ -218,7 +218,7 @@ namespace GarlaRex.FIMasters
                 if (value != null)
                     tValue.TValue = value;
                 else
-                    tValue.TValue = new Helpers.FV2DesignerHelper().GetDefaultValue(new Constants.CommonMstData(), tValue.DataType);
+                    tValue.TValue = new Helpers.FV2DesignerHelper().GetDefaultValue(new PrivoLia.CommonMstData(), tValue.DataType);
 
                 tValue.OldTValue = null;
                 this._MyDict[binder.Name] = tValue;
@@ -374,7 +374,7 @@ namespace GarlaRex.FIMasters
         /// <summary>
         /// A missing column returns a new empty CommonMstData rather than null.
         /// </summary>
-        public Constants.CommonMstData GetCMDTValue(string colName)
+        public PrivoLia.CommonMstData GetCMDTValue(string colName)
         {
             var value = this._helper.GetValue(colName, this._MyDict);
             if (value != null)
@@ -383,7 +383,7 @@ namespace GarlaRex.FIMasters
                 return this._helper.GetCMDValue(_val);
             }
 
-            return new Constants.CommonMstData();
+            return new PrivoLia.CommonMstData();
         }
 
         /// <summary>

@@ -342,7 +342,7 @@ namespace GarlaRex.FIMasters
             Type type=data.GetType();
             if (type.Name.ToString().Equals("CommonMstData"))
             {
-                Constants.CommonMstData rdata = data as Constants.CommonMstData;
+                PrivoLia.CommonMstData rdata = data as PrivoLia.CommonMstData;
                 return  rdata.Name;                
             }
             else if (type.Name.ToString().Equals("DateTime"))
@@ -362,12 +362,12 @@ namespace GarlaRex.FIMasters
         {
             object data = "";
             this._MyDict.TryGetValue(binding, out data);
-            Constants.CommonMstData result = new Constants.CommonMstData();
+            PrivoLia.CommonMstData result = new PrivoLia.CommonMstData();
             if (data != null)
-                result = data as Constants.CommonMstData;
+                result = data as PrivoLia.CommonMstData;
             if (result == null)
             {
-                Constants.CommonMstData dummyResult = new Constants.CommonMstData();
+                PrivoLia.CommonMstData dummyResult = new PrivoLia.CommonMstData();
                 return dummyResult;
             }
             else

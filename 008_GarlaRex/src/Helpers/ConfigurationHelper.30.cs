@@ -41,10 +41,10 @@ namespace GarlaRex.Helpers
                         if (excpetLastInputWordListTxt == existText)
                         {
                             //Get Master Filter List
-                            List<Constants.CommonMstData> objListFilter = objList as List<Constants.CommonMstData>;
+                            List<PrivoLia.CommonMstData> objListFilter = objList as List<PrivoLia.CommonMstData>;
                             if (objListFilter != null)
                             {
-                                List<Constants.CommonMstData> newCommonMstData = new List<Constants.CommonMstData>();
+                                List<PrivoLia.CommonMstData> newCommonMstData = new List<PrivoLia.CommonMstData>();
                                 if (Constants.LoginUserOptions.AdvMasterFiltering)
                                 {
                                     newCommonMstData = GetMstDataListByCommonMstDataFormatForBranchWiseForEducation(mstType, masterType, "%" + text + "%", branch.Id);
@@ -105,10 +105,10 @@ namespace GarlaRex.Helpers
                                 // Search only inside matches
                                 string filterText = existText.Remove(curPos);
 
-                                List<Constants.CommonMstData> objListFilter = objList as List<Constants.CommonMstData>;
+                                List<PrivoLia.CommonMstData> objListFilter = objList as List<PrivoLia.CommonMstData>;
                                 if (objListFilter != null)
                                 {
-                                    List<Constants.CommonMstData> newCommonMstData = new List<Constants.CommonMstData>();
+                                    List<PrivoLia.CommonMstData> newCommonMstData = new List<PrivoLia.CommonMstData>();
                                     if (Constants.LoginUserOptions.AdvMasterFiltering)
                                     {
                                         newCommonMstData = GetMstDataListByCommonMstDataFormatForBranchWiseForEducation(mstType, masterType, "%" + filterText + e.Text + "%", branch.Id);
@@ -201,10 +201,10 @@ namespace GarlaRex.Helpers
                             // Search inside all items
                             else
                             {
-                                List<Constants.CommonMstData> objListFilter = objList as List<Constants.CommonMstData>;
+                                List<PrivoLia.CommonMstData> objListFilter = objList as List<PrivoLia.CommonMstData>;
                                 if (objListFilter != null)
                                 {
-                                    List<Constants.CommonMstData> newCommonMstData = new List<Constants.CommonMstData>();
+                                    List<PrivoLia.CommonMstData> newCommonMstData = new List<PrivoLia.CommonMstData>();
                                     if (Constants.LoginUserOptions.AdvMasterFiltering)
                                     {
                                         // The caret is at or past the end, so the whole existing
@@ -305,11 +305,11 @@ namespace GarlaRex.Helpers
                         if (excpetLastInputWordListTxt == existText)
                         {
                             //Get Master Filter List
-                            List<Constants.CommonMstData> objListFilter = new List<Constants.CommonMstData>();
+                            List<PrivoLia.CommonMstData> objListFilter = new List<PrivoLia.CommonMstData>();
                             // objListFilter was just created, so this check is always true.
                             if (objListFilter != null)
                             {
-                                List<Constants.CommonMstData> newCommonMstData = new List<Constants.CommonMstData>();
+                                List<PrivoLia.CommonMstData> newCommonMstData = new List<PrivoLia.CommonMstData>();
                                 if (Constants.LoginUserOptions.AdvMasterFiltering)
                                 {
                                     // The item lookup is narrowed by parentsIdList.
@@ -358,10 +358,10 @@ namespace GarlaRex.Helpers
                                 // Search only inside matches
                                 string filterText = existText.Remove(curPos);
 
-                                List<Constants.CommonMstData> objListFilter = new List<Constants.CommonMstData>();
+                                List<PrivoLia.CommonMstData> objListFilter = new List<PrivoLia.CommonMstData>();
                                 if (objListFilter != null)
                                 {
-                                    List<Constants.CommonMstData> newCommonMstData = new List<Constants.CommonMstData>();
+                                    List<PrivoLia.CommonMstData> newCommonMstData = new List<PrivoLia.CommonMstData>();
                                     if (Constants.LoginUserOptions.AdvMasterFiltering)
                                     {
                                         newCommonMstData = GetItemMstDataListByCommonMstDataFormat(mstType, productType, "%" + filterText + e.Text + "%", parentsIdList);
@@ -444,10 +444,10 @@ namespace GarlaRex.Helpers
                             {
                                 // The same end-of-text search as in the branch-wise handler,
                                 // fetched through the item lookup.
-                                List<Constants.CommonMstData> objListFilter = new List<Constants.CommonMstData>();
+                                List<PrivoLia.CommonMstData> objListFilter = new List<PrivoLia.CommonMstData>();
                                 if (objListFilter != null)
                                 {
-                                    List<Constants.CommonMstData> newCommonMstData = new List<Constants.CommonMstData>();
+                                    List<PrivoLia.CommonMstData> newCommonMstData = new List<PrivoLia.CommonMstData>();
                                     if (Constants.LoginUserOptions.AdvMasterFiltering)
                                     {
                                         newCommonMstData = GetItemMstDataListByCommonMstDataFormat(mstType, productType, "%" + existText + e.Text + "%", parentsIdList);
@@ -538,10 +538,10 @@ namespace GarlaRex.Helpers
                         if (excpetLastInputWordListTxt == existText)
                         {
                             //Get Master Filter List
-                            List<Constants.CommonMstData> objListFilter = new List<Constants.CommonMstData>();
+                            List<PrivoLia.CommonMstData> objListFilter = new List<PrivoLia.CommonMstData>();
                             if (objListFilter != null)
                             {
-                                List<Constants.CommonMstData> newCommonMstData = new List<Constants.CommonMstData>();
+                                List<PrivoLia.CommonMstData> newCommonMstData = new List<PrivoLia.CommonMstData>();
                                 if (Constants.LoginUserOptions.AdvMasterFiltering)
                                 {
                                     // The list of type ids is passed through to the item lookup.
@@ -590,10 +590,10 @@ namespace GarlaRex.Helpers
                                 // Search only inside matches
                                 string filterText = existText.Remove(curPos);
 
-                                List<Constants.CommonMstData> objListFilter = new List<Constants.CommonMstData>();
+                                List<PrivoLia.CommonMstData> objListFilter = new List<PrivoLia.CommonMstData>();
                                 if (objListFilter != null)
                                 {
-                                    List<Constants.CommonMstData> newCommonMstData = new List<Constants.CommonMstData>();
+                                    List<PrivoLia.CommonMstData> newCommonMstData = new List<PrivoLia.CommonMstData>();
                                     if (Constants.LoginUserOptions.AdvMasterFiltering)
                                     {
                                         newCommonMstData = GetItemMstDataListByCommonMstDataFormat(mstType, productType, "%" + filterText + e.Text + "%", parentsIdList);
@@ -674,10 +674,10 @@ namespace GarlaRex.Helpers
                             // Search inside all items
                             else
                             {
-                                List<Constants.CommonMstData> objListFilter = new List<Constants.CommonMstData>();
+                                List<PrivoLia.CommonMstData> objListFilter = new List<PrivoLia.CommonMstData>();
                                 if (objListFilter != null)
                                 {
-                                    List<Constants.CommonMstData> newCommonMstData = new List<Constants.CommonMstData>();
+                                    List<PrivoLia.CommonMstData> newCommonMstData = new List<PrivoLia.CommonMstData>();
                                     if (Constants.LoginUserOptions.AdvMasterFiltering)
                                     {
                                         newCommonMstData = GetItemMstDataListByCommonMstDataFormat(mstType, productType, "%" + existText + e.Text + "%", parentsIdList);
