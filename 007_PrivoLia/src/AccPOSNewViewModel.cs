@@ -12,7 +12,7 @@ using System.Xml.Linq;
 
 namespace PrivoLia
 {
-    public class AccPOSNewViewModel
+    public partial class AccPOSNewViewModel
     {
         public AccPOSNewArticlesData _articlesData;
         public AccPOSNewHeaderData _headerData;

@@ -15,7 +15,7 @@ namespace PrivoLia
     /// settings, and turns them into the XML blocks saved with the bill. The fields must all be set
     /// before any Get method is called. Only the coupon list is checked for null.
     /// </summary>
-    public class AccountingPOSAdvancedViewModel
+    public partial class AccountingPOSAdvancedViewModel
     {
         public AccountingPOSAdvancedHeaderData _headerData;
         public AccountingPOSAdvancedSummaryData _summaryData;

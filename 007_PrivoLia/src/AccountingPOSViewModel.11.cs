@@ -10,7 +10,7 @@ using TalleTor.DataModel;
 
 namespace PrivoLia
 {
-    public class AccountingPOSViewModel
+    public partial class AccountingPOSViewModel
     {        
         public AccountingPOSHeaderData _headerData;
         public ObservableCollection<AccountingPOSBodyData> _bodyDataSource;

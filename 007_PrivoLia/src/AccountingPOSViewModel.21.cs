@@ -10,7 +10,7 @@ using System.Xml.Linq;
 
 namespace PrivoLia
 {
-    public class AccountingPOSViewModel
+    public partial class AccountingPOSViewModel
     {
         public AccountingPOSArticlesData _articlesData;
         public AccountingPOSHeaderData _headerData;

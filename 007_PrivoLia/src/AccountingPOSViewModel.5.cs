@@ -11,7 +11,7 @@ namespace PrivoLia
     /// _transId must all be set before any Get method is called. Otherwise the header lookups or
     /// the loops fail.
     /// </summary>
-    public class AccountingPOSViewModel
+    public partial class AccountingPOSViewModel
     {
         /// <summary>
         /// Location, StorageBin and, for barcode stock, Division are read from here for every line.

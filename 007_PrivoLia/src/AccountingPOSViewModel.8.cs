@@ -9,7 +9,7 @@ using PrivoLia.TransactionsModel;
 
 namespace PrivoLia
 {
-    public class AccountingPOSViewModel
+    public partial class AccountingPOSViewModel
     {
         public AccountingPOSHeaderData _headerData;
         public ObservableCollection<AccountingPOSBodyData> _bodyDataSource;

@@ -14,7 +14,7 @@ namespace PrivoLia
     /// <summary>
     /// This class is used to store data for Accounting POS Handler Multiple Layout
     /// </summary>
-    public class AccountingPOSViewModelNew
+    public partial class AccountingPOSViewModelNew
     {
         /// <summary>
         /// It holds Header Data

@@ -11,7 +11,7 @@ using PrivoLia.TransactionsModel;
 
 namespace PrivoLia
 {
-    public class AutoSalesViewModel
+    public partial class AutoSalesViewModel
     {
         public int _menuItemId;
         public long _pendingId = 0;

@@ -7,7 +7,7 @@ using System.Xml.Linq;
 
 namespace PrivoLia
 {
-    public class ImportAutoSalesViewModel
+    public partial class ImportAutoSalesViewModel
     {
         #region Variables
         public int _menuItemId;

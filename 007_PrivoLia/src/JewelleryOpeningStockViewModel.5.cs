@@ -10,7 +10,7 @@ using Constants = TalleTor.Constants;
 
 namespace PrivoLia
 {
-    public class JewelleryOpeningStockViewModel
+    public partial class JewelleryOpeningStockViewModel
     {
         public JewelleryOpeningStockHeaderData _headerData;
         public JewelleryOpeningStockSummaryData _footerData;

@@ -12,7 +12,7 @@ namespace PrivoLia
     /// Builds the XML fragments saved with a purchase document. Each builder returns one wrapper
     /// element and reads the header, body, footer and adjustment data held on this instance.
     /// </summary>
-    public class ProductionFENTAZAPurchaseViewModel
+    public partial class ProductionFENTAZAPurchaseViewModel
     {
         #region Members
 

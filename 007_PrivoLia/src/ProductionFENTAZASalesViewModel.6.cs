@@ -13,7 +13,7 @@ namespace PrivoLia
     /// <summary>
     /// View model class for mapping Sales Invoice Entry Screen View Model Data manually/IPTM/IPTD/Sales From Existing
     /// </summary>
-    public class ProductionFENTAZASalesViewModel
+    public partial class ProductionFENTAZASalesViewModel
     {
         public ProductionFENTAZASalesHeaderData _headerData;
         public ObservableCollection<ProductionFENTAZASalesBodyData> _bodyDataSource;

@@ -14,7 +14,7 @@ using PrivoLia.TransactionsModel;
 
 namespace PrivoLia
 {
-    public class ProductionFENTAZASalesViewModel
+    public partial class ProductionFENTAZASalesViewModel
     {
         public ProductionFENTAZASalesHeaderData _headerData;
         public ObservableCollection<ProductionFENTAZASalesBodyData> _bodyDataSource;

@@ -9,7 +9,7 @@ using System.Xml.Linq;
 
 namespace PrivoLia
 {
-    public class RetailPOSViewModel
+    public partial class RetailPOSViewModel
     {
         public int _menuItemId = 0;
         public RetailPOSHeaderData _headerData = null;

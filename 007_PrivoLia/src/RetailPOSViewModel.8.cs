@@ -16,7 +16,7 @@ namespace PrivoLia
     /// method reads the public fields directly, so those fields must be filled before the method is
     /// called.
     /// </summary>
-    public class RetailPOSViewModel
+    public partial class RetailPOSViewModel
     {
         /// <summary>
         /// MenuItemId declaration

@@ -12,7 +12,7 @@ using TalleTor.Helpers;
 
 namespace PrivoLia
 {
-    public class RetailPurchaseVouchersABViewModel
+    public partial class RetailPurchaseVouchersABViewModel
     {
         public int _menuItemId;
         public long _transId;

@@ -10,7 +10,7 @@ using TalleTor.Helpers;
 
 namespace PrivoLia
 {
-    public class RetailSalesInvoicesViewModel
+    public partial class RetailSalesInvoicesViewModel
     {
         public RetailSalesInvoicesArticlesData _articlesData;
         public RetailSalesInvoicesHeaderData _headerData;

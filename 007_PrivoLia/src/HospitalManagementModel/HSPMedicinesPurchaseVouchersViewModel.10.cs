@@ -18,7 +18,7 @@ namespace PrivoLia.HospitalManagementModel
     /// plus the lookup lists used to resolve stored ids. lh and the lists must be set before any
     /// filling method runs.
     /// </summary>
-    public class HSPMedicinesPurchaseVouchersViewModel
+    public partial class HSPMedicinesPurchaseVouchersViewModel
     {
         public MedicinesPurchaseVouchersHeaderData _headerData;
         public OtherCostsData _otherCostsHeaderData;

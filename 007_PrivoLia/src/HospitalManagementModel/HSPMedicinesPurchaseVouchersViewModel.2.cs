@@ -14,7 +14,7 @@ using System.Linq;
 
 namespace PrivoLia.HospitalManagementModel
 {
-    public class HSPMedicinesPurchaseVouchersViewModel
+    public partial class HSPMedicinesPurchaseVouchersViewModel
     {
         public MedicinesPurchaseVouchersHeaderData _headerData;
         public ObservableCollection<MedicinesPurchaseVouchersBodyData> _bodyDataSource;

@@ -17,7 +17,7 @@ namespace PrivoLia.HospitalManagementModel
     /// Builds the XML row sets for posting a medicine purchase or purchase-return voucher. Callers
     /// fill the public fields first, and every method reads them without checking for null.
     /// </summary>
-    public class HSPMedicinesPurchaseVouchersViewModel
+    public partial class HSPMedicinesPurchaseVouchersViewModel
     {
         #region Main Data Sources
 

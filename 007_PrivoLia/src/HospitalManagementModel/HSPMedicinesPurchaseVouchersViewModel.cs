@@ -17,7 +17,7 @@ using PrivoLia.TransactionsModel;
 
 namespace PrivoLia.HospitalManagementModel
 {
-    public class HSPMedicinesPurchaseVouchersViewModel
+    public partial class HSPMedicinesPurchaseVouchersViewModel
     {
         private DataConnHelper dch;
         public MedicinesPurchaseVouchersHeaderData _headerData;

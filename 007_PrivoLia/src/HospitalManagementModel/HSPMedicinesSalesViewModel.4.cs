@@ -11,7 +11,7 @@ using System.Xml.Linq;
 
 namespace PrivoLia.HospitalManagementModel
 {
-    public class HSPMedicinesSalesViewModel
+    public partial class HSPMedicinesSalesViewModel
     {
         public HSPMedicinesSalesHeaderData _headerData;
         public ObservableCollection<HSPMedicinesSalesBodyData> _bodyDataSource;

@@ -11,7 +11,7 @@ namespace PrivoLia.ProductionModels
     /// never assigns, so all of them must be set before any Update method runs. A null source makes
     /// Sum throw ArgumentNullException.
     /// </summary>
-    public class ProductionPurchaseViewModel
+    public partial class ProductionPurchaseViewModel
     {
         public ObservableCollection<ProductioPurchaseBodyData> _bodyDataSource;
         public ProductionPurchaseSummaryData _footerData;

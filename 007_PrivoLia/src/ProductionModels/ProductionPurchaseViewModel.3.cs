@@ -12,7 +12,7 @@ namespace PrivoLia.ProductionModels
     /// from the header, body lines, footer totals and bill adjustments. Each method returns its own
     /// root element, and the methods share the running _pendingId counter.
     /// </summary>
-    public class ProductionPurchaseViewModel
+    public partial class ProductionPurchaseViewModel
     {
         public ProductionPurchaseHeaderData _headerData;
 

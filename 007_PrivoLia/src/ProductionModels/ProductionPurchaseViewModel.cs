@@ -12,7 +12,7 @@ using PrivoLia.TransactionsModel;
 
 namespace PrivoLia.ProductionModels
 {
-    public class ProductionPurchaseViewModel
+    public partial class ProductionPurchaseViewModel
     {
         #region MASTER LIST OBJECTS
         public List<CommonMstData> BranchList = new List<CommonMstData>();

@@ -15,7 +15,7 @@ namespace PrivoLia.TransactionsModel
     /// line items in _bodyDataSource. Every row carries _menuItemId and _transId, so both must be
     /// set before any method is called.
     /// </summary>
-    public class AccountingSalesViewModel
+    public partial class AccountingSalesViewModel
     {
 
         public AccountingSalesHeaderData _headerData;

@@ -32,7 +32,7 @@ using TalleTor.Constants;
 
 namespace PrivoLia.TransactionsModel
 {
-    public class PurchaseVouchersViewModel
+    public partial class PurchaseVouchersViewModel
     {
         public PurchaseVouchersHeaderData _headerData;
         public PurchaseVouchersSummaryData _footerData;

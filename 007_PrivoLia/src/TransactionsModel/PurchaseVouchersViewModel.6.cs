@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace PrivoLia.TransactionsModel
 {
-    public class PurchaseVouchersViewModel
+    public partial class PurchaseVouchersViewModel
     {
         public PurchaseVouchersHeaderData _headerData;
         public ObservableCollection<PurchaseVouchersBodyData> _bodyDataSource;

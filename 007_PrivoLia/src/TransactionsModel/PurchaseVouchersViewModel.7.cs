@@ -15,7 +15,7 @@ namespace PrivoLia.TransactionsModel
     /// payments and import-cost fields first; every builder reads them and none of them checks for
     /// null.
     /// </summary>
-    public class PurchaseVouchersViewModel
+    public partial class PurchaseVouchersViewModel
     {
         public PurchaseVouchersHeaderData _headerData;
         public ObservableCollection<PurchaseVouchersBodyData> _bodyDataSource;

@@ -10,7 +10,7 @@ using System.Xml.Linq;
 
 namespace PrivoLia.TransactionsModel
 {
-    public class SalesInvoicesViewModel
+    public partial class SalesInvoicesViewModel
     {
         public SalesInvoicesHeaderData _headerData;
         public System.Collections.ObjectModel.ObservableCollection<SalesInvoicesBodyData> _bodyDataSource;

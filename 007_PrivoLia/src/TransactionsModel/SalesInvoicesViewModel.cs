@@ -11,7 +11,7 @@ using System.Xml.Linq;
 
 namespace PrivoLia.TransactionsModel
 {
-    public class SalesInvoicesViewModel
+    public partial class SalesInvoicesViewModel
     {
         #region Properties
         public SalesInvoicesHeaderData _headerData;
