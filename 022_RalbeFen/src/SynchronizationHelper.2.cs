@@ -151,7 +151,7 @@ namespace RalbeFen
         /// <summary>
         /// Download UserRights to client DB
         /// </summary>
-        private void DownloadUserRightsForRetail()
+        internal void DownloadUserRightsForRetail()
         {
             var methodName = "Download User Rights Synchronise";
             try
@@ -180,7 +180,7 @@ namespace RalbeFen
         /// <summary>
         /// Download Masters to User DB which are newly created
         /// </summary>
-        private void DownloadMastersDataFromDBandSaveIntoUserDB()
+        internal void DownloadMastersDataFromDBandSaveIntoUserDB()
         {
             var methodName = "Download Masters Data From DB and Save Into User DB Synchronise";
             try
@@ -433,7 +433,7 @@ namespace RalbeFen
         /// <summary>
         /// Download Edited Masters to user DB 
         /// </summary>
-        private void DownloadEditedMasterDataFromDBandSaveIntoDB()
+        internal void DownloadEditedMasterDataFromDBandSaveIntoDB()
         {
             var methodName = "Download Edited Master Data From DBand Save Into DB Synchronise";
             // This method has no catch, so a failure propagates without logging level 3.
@@ -519,7 +519,7 @@ namespace RalbeFen
         /// <summary>
         /// Download Updated Masters to POS DB 
         /// </summary>
-        private void DownloadUpdatedMasterDataFromDBandSaveIntoDB()
+        internal void DownloadUpdatedMasterDataFromDBandSaveIntoDB()
         {
             var methodName = "Download Updated Master Data From DBand Save Into DB Synchronise";
             // This method has no catch, so a failure propagates without logging level 3.

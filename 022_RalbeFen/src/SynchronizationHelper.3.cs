@@ -53,7 +53,7 @@ namespace RalbeFen
         /// 395--Download Currency
         /// 467--Save Currency
         /// </summary>
-        private void DownloadingCurrencyDataForRetail()
+        internal void DownloadingCurrencyDataForRetail()
         {
             string trackerName = "Download Currency Synchronise";
             try
@@ -82,7 +82,7 @@ namespace RalbeFen
         /// 203--Download Company Info
         /// 468--Save Company Info
         /// </summary>
-        private void DownloadingCompanyInfoForRetail()
+        internal void DownloadingCompanyInfoForRetail()
         {
             string trackerName = "Download Company Info Synchronise";
             try
@@ -109,7 +109,7 @@ namespace RalbeFen
         ///80--Download Options
         ///154--Save Options
         /// </summary>
-        private void DownloadingOptionsForRetail()
+        internal void DownloadingOptionsForRetail()
         {
             string trackerName = "Download Options Synchronise";
             try
@@ -140,7 +140,7 @@ namespace RalbeFen
         ///160 -- Delete Existed voucher series
         ///159 -- Save voucher Series Configuration  -- Loop this until no more rows
         /// </summary>
-        private void DownloadingVoucherSeriesConfigurationDataForRetail()
+        internal void DownloadingVoucherSeriesConfigurationDataForRetail()
         {
             string trackerName = "Download Voucher Series Configuration Synchronise";
             try
@@ -196,7 +196,7 @@ namespace RalbeFen
         ///2259-- Download User Defined Menu
         ///2258 -- Save User defined menu
         /// </summary>
-        private void DownloadUserDefinedMenuForRetail()
+        internal void DownloadUserDefinedMenuForRetail()
         {
             XElement downldUserDefMenuXele = new XElement("Trans");
             string result = dch.GetResultFromDataBaseForSync(SPName.GetResultFromDataBaseForSyncForClient.ToString(), downldUserDefMenuXele, TransType.DownloadUserDefinedMenu.ToString());
@@ -219,7 +219,7 @@ namespace RalbeFen
         ///167--Download Preferences Info
         ///168 -- Save Preferences
         /// </summary>
-        private void DownloadPreferencesData()
+        internal void DownloadPreferencesData()
         {
             XElement downldPreferencesXele = new XElement("Preferences");
             string result = dch.GetResultFromDataBaseForSync(SPName.GetResultFromDataBaseForSyncForClient.ToString(), downldPreferencesXele, TransType.DownloadPreferences.ToString());
@@ -238,7 +238,7 @@ namespace RalbeFen
         ///1376--Download UserShortCuts
         ///1375 -- Save UserShortCuts
         /// </summary>
-        private void DownloadUserShortcutsData()
+        internal void DownloadUserShortcutsData()
         {
             string trackerName = "Download User Shortcuts Synchronise";
             try
@@ -280,7 +280,7 @@ namespace RalbeFen
         ///888 -- Save MaxEntity Id For Edited Master in Client
         ///1884 -- Update Sync Flag
         /// </summary>
-        private void UploadingMasterProcess()
+        internal void UploadingMasterProcess()
         {
             string trackerName = "Upload Masters Synchronise";
             try

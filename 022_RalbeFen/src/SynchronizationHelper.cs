@@ -382,7 +382,7 @@ namespace RalbeFen
             }
         }
 
-        private void DeleteDownloadTransProcessForInfinity()
+        internal void DeleteDownloadTransProcessForInfinity()
         {
             string process = "Delete Download Transcation Data Synchronise For Infinity";
 
@@ -481,7 +481,7 @@ namespace RalbeFen
             SyncErrorLog(process, SynchronizationConstants.SYNC_PROCESS_END);
         }
 
-        private void DownloadTransactionsDataForInfinity(long branchID)
+        internal void DownloadTransactionsDataForInfinity(long branchID)
         {
             string process = "Download Transactions Data For Retail Synchronise For Infinity";
             try
@@ -665,7 +665,7 @@ namespace RalbeFen
             }
         }
 
-        private void DownloadEditedTransactionsDataForInfinity(long branchID)
+        internal void DownloadEditedTransactionsDataForInfinity(long branchID)
         {
             string process = "Download Edited Transactions Data For Retail Synchronise For Infinity";
             try
@@ -785,7 +785,7 @@ namespace RalbeFen
             }
         }
 
-        private void UploadingTransactionsProcessForInfinityInDBClient()
+        internal void UploadingTransactionsProcessForInfinityInDBClient()
         {
             //Transaction Process for Infinity
             //Uploading Vouchers from User DB to Server DB

@@ -2,6 +2,7 @@ using GarlaRex;
 using GarlaRex.ControlFactory;
 using BrivaVio;
 using TalleTor.LandevelEnums;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 using FenlaTra.Helpers;
 using System;
 using System.Collections.Generic;

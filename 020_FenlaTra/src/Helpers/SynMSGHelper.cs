@@ -1,6 +1,7 @@
 using GarlaRex;
 using BrivaVio;
 using TalleTor.LandevelEnums;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace FenlaTra.Helpers
 {
