@@ -1,6 +1,7 @@
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
+using WelvoNo.BarcodePrinting;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

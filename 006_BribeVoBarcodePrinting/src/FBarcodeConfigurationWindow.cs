@@ -1,6 +1,7 @@
 using BribeVo.BarcodePrinting;
 using TalleTor;
 using TalleTor.Helpers;
+using WelvoNo.BarcodePrinting;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

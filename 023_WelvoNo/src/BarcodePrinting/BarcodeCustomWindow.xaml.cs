@@ -1,5 +1,6 @@
 namespace  WelvoNo.BarcodePrinting
 {
+    using BribeVo.BarcodePrinting;
     using GarlaRex;
     using System;
     using System.Windows;
