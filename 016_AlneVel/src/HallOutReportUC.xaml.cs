@@ -2,7 +2,6 @@ namespace AlneVel
 {
     using GarlaRex;
     using GarlaRex.ControlFactory;
-    using GarlaRex.DevExpModel;
     using GarlaRex.Helpers;
     using TalleTor.Constants;
     using TalleTor.DataModel;

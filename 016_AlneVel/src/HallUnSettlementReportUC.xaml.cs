@@ -10,6 +10,7 @@ using TalleTor.Rules;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
+using TalleTor.LandevelEnums;
 using CalneRio;
 using AlneVel.Helpers;
 using System.Windows;

@@ -32,9 +32,9 @@ namespace AlneVel
         MSGHelper msh;
         ReportConfigGroupByHelper gbh;
         DevExpGCHelper gch;
-        private CalneRio.LuggageBookingsReportData _summaryData;
-        private List<CalneRio.LuggageBookingsReportData> _summaryDataSource;
-        List<CalneRio.LuggageBookingsReportData> classList;
+        private PrivoLia.LuggageBookingsReportData _summaryData;
+        private List<PrivoLia.LuggageBookingsReportData> _summaryDataSource;
+        List<PrivoLia.LuggageBookingsReportData> classList;
         XElement configColumnsListXEle;
         List<string> keysList;
         List<string> valuesList;
@@ -59,14 +59,14 @@ namespace AlneVel
             dch = new DataConnHelper();
             msh = new MSGHelper();
             gbh = new ReportConfigGroupByHelper();
-            _summaryData = new CalneRio.LuggageBookingsReportData();
+            _summaryData = new PrivoLia.LuggageBookingsReportData();
 
 
             // The summary list holds the single header object that export and e-mail use for
             // header and summary values, so it shares state with the date pickers.
-            _summaryDataSource = new List<CalneRio.LuggageBookingsReportData>();
+            _summaryDataSource = new List<PrivoLia.LuggageBookingsReportData>();
             _summaryDataSource.Add(_summaryData);
-            classList = new List<CalneRio.LuggageBookingsReportData>();
+            classList = new List<PrivoLia.LuggageBookingsReportData>();
             keysList = new List<string>();
             valuesList = new List<string>();
             conditionsList = new List<ReportConfigConditionsData>();
@@ -248,7 +248,7 @@ namespace AlneVel
                 // The stored procedure receives the date range and current user as attributes of a
                 // single ReportData element; the returned List<object> is cast item by item, so
                 // every row must be a LuggageBookingsReportData or Cast throws.
-                List<CalneRio.LuggageBookingsReportData> list = ((List<object>)dch.GetReportDataList(SPName.USP_GEN_LuggageDailyCollectionReport.ToString(), xEle, TransType.GET.ToString(), new CalneRio.LuggageBookingsReportData())).Cast<CalneRio.LuggageBookingsReportData>().ToList();
+                List<PrivoLia.LuggageBookingsReportData> list = ((List<object>)dch.GetReportDataList(SPName.USP_GEN_LuggageDailyCollectionReport.ToString(), xEle, TransType.GET.ToString(), new PrivoLia.LuggageBookingsReportData())).Cast<PrivoLia.LuggageBookingsReportData>().ToList();
 
 
                 if (list != null && list.Count > 0)
@@ -259,7 +259,7 @@ namespace AlneVel
                     {
                         // Conditions are applied before grouping so filtered-out rows never
                         // contribute to group sums.
-                        list = ((List<object>)gbh.GetConditionsDataList(list, conditionsList)).Cast<CalneRio.LuggageBookingsReportData>().ToList();
+                        list = ((List<object>)gbh.GetConditionsDataList(list, conditionsList)).Cast<PrivoLia.LuggageBookingsReportData>().ToList();
                     }
 
                    
@@ -269,7 +269,7 @@ namespace AlneVel
                         // Grouping runs only when at least one value column is configured; an
                         // empty keys list with values still groups, folding all rows by the value
                         // columns alone.
-                        list = ((List<object>)gbh.GroupingTheGivenListByUsingKeysAndValues(list, keysList, valuesList,new CalneRio.LuggageBookingsReportData())).Cast<CalneRio.LuggageBookingsReportData>().ToList();
+                        list = ((List<object>)gbh.GroupingTheGivenListByUsingKeysAndValues(list, keysList, valuesList,new PrivoLia.LuggageBookingsReportData())).Cast<PrivoLia.LuggageBookingsReportData>().ToList();
                     }
 
                     //Formula Element Value Set
@@ -352,7 +352,7 @@ namespace AlneVel
         public void PrintDesign()
         {
             GarlaRex.Helpers.NewPrintDesignHelper pdh = new GarlaRex.Helpers.NewPrintDesignHelper(_menuItemId);
-            pdh.PrintDesignProcess(new CalneRio.LuggageBookingsReportData(), new CalneRio.LuggageBookingsReportData(),new CalneRio.LuggageBookingsReportData());
+            pdh.PrintDesignProcess(new PrivoLia.LuggageBookingsReportData(), new PrivoLia.LuggageBookingsReportData(),new PrivoLia.LuggageBookingsReportData());
         }
 
 
@@ -455,7 +455,7 @@ namespace AlneVel
 
         private void btnChart_Click(object sender, RoutedEventArgs e)
         {
-            _rch.ChartProcess(_fmData, _rch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList()), dynamicReport, _summaryData, GetColumnXElementList(), FormulaEle, new CalneRio.LuggageBookingsReportData());
+            _rch.ChartProcess(_fmData, _rch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList()), dynamicReport, _summaryData, GetColumnXElementList(), FormulaEle, new PrivoLia.LuggageBookingsReportData());
 
         }
         #endregion

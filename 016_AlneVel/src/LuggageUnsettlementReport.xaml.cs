@@ -7,7 +7,6 @@ using System.Windows.Data;
 using System.Windows.Documents;
 using System.Data;
 using System.Xml.Linq;
-using ControlBasics.DayCollection;
 using CalneRio;
 using GarlaRex;
 using GarlaRex.Helpers;
