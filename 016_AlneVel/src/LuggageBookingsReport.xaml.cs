@@ -14,6 +14,7 @@ using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using CalneRio;
+using PrivoLia.LuggageModel;
 using AlneVel.Helpers;
 
 namespace AlneVel

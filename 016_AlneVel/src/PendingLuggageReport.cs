@@ -7,6 +7,7 @@ using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using CalneRio;
+using PrivoLia.LuggageModel;
 using AlneVel.Helpers;
 using System;
 using System.Collections.Generic;

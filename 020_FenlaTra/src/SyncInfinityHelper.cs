@@ -1,6 +1,7 @@
 using FenlaTra.Designs;
 using FenlaTra.Helpers;
 using TalleTor.Helpers;
+using PrivoLia.Helpers;
 using System;
 
 namespace FenlaTra

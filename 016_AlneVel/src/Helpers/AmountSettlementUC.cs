@@ -20,7 +20,7 @@ namespace AlneVel.Helpers
         /// Popup that hosts this control; callers show it and read the Save result from it.
         /// </summary>
         public CustomWindow cwin;
-        private AmountSettlementData _data;
+        protected AmountSettlementData _data;
         public AmountSettlementUC(decimal settledAmount)
         {
             InitializeComponent();

@@ -7,6 +7,7 @@ using System.Windows.Data;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using CalneRio.FinMgmtModel;
+using PrivoLia.FinMgmtModel;
 using TalleTor.Helpers;
 using GarlaRex.Helpers;
 using TalleTor.LandevelEnums;

@@ -32,7 +32,7 @@ namespace FenlaTra.Helpers
             }
             else
             {
-                Assembly assembly = Assembly.LoadFrom(Constants.LoginUserSession._syncExeFilePath + "RalbeFen.dll");
+                Assembly assembly = Assembly.LoadFrom(TalleTor.Constants.LoginUserSession._syncExeFilePath + "RalbeFen.dll");
                 version = assembly.GetName().Version;
             }
 
