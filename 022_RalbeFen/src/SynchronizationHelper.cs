@@ -2,6 +2,7 @@ using DevExpress.Xpf.Grid;
 using PrivoLia;
 using GarlaRex;
 using BrivaVio;
+using FenlaTra;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
