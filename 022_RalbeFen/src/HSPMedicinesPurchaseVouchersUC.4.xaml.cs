@@ -16,6 +16,7 @@ using TalleTor;
 using PrivoLia.HospitalManagementModel;
 using PrivoLia.TransactionsModel;
 using HelperDataModel = TalleTor.DataModel;
+using GarlaRex.ControlFactory;
 
 namespace RalbeFen
 {

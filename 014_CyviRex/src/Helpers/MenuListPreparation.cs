@@ -14,7 +14,6 @@ using TalleTor.DataModel;
 using TalleTor.Helpers;
 using GarlaRex.UserReports;
 using System.Xml.Linq;
-using CyviRex.CommonViews;
 
 namespace CyviRex.Helpers
 {
@@ -134,7 +133,7 @@ namespace CyviRex.Helpers
         {
             List<FusilMenuItem> lstTxns;
             NewReportGenerationHelper newReport = new NewReportGenerationHelper();
-            lstTxns = newReport.GetFusilUserTransactionsList();
+            lstTxns = newReport.GetLandevelUserTransactionsList();
 
             if (lstTxns != null && lstTxns.Count() > 0)
             {

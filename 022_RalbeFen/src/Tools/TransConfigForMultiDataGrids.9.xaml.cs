@@ -12,7 +12,6 @@ using TalleTor.FusilEnums;
 using ZendaVan.Tools;
 using RalbeFen.Helpers;
 using RalbeFen.Restrictions;
-using Microsoft.Practices.Prism.Events;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
