@@ -6,7 +6,6 @@ using System.Windows.Threading;
 using System.Windows.Data;
 using GarlaRex;
 using GarlaRex.ControlFactory;
-using CalneRio.FinMgmtModel;
 using PrivoLia.FinMgmtModel;
 using TalleTor.Helpers;
 using GarlaRex.Helpers;
