@@ -432,7 +432,7 @@ namespace IxneTor
         /// <param name="footerobj">Footer Obj</param>
         /// <param name="xcoldata">Column Band Properties Xml Element</param>
         /// <returns>Formula's Result Value</returns>
-        string GetFormulaValue(List<string> formula, Object bodyobj, Object footerobj, XElement xcoldata, XElement xrowdata)
+        protected string GetFormulaValue(List<string> formula, Object bodyobj, Object footerobj, XElement xcoldata, XElement xrowdata)
         {
             // Evaluates a token list produced by CheckGivenFormulaIsValidOrNot. It returns an
             // empty string when nothing can be computed.
@@ -889,7 +889,7 @@ namespace IxneTor
         /// ")(", ")" followed by a name, "(" or an operator followed by ")", two operators in a
         /// row, and an operator right after "(".
         /// </summary>
-        private bool CheckGivenFormulaIsValidOrNot(string title, Object headerobj, Object footerobj, XElement xrowdata, out List<string> strList)
+        protected bool CheckGivenFormulaIsValidOrNot(string title, Object headerobj, Object footerobj, XElement xrowdata, out List<string> strList)
         {
             string str = "(" + title + ")";
             strList = new List<string>();
