@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Controls;
 using System.Windows;
-using GarlaRex.ControlInterface;
 using GarlaRex.Helpers;
 using TalleTor.Constants;
 
@@ -14,7 +13,7 @@ namespace GarlaRex.ControlFactory
     public class ReportDatePicker : DatePicker
     {
         
-        ConfigHelper ch = new ConfigHelper();
+        ConfigurationHelper ch = new ConfigurationHelper();
         MSGHelper msh = new MSGHelper();
         public ReportDatePicker() 
         {

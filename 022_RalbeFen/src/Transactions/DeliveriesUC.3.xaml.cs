@@ -29,9 +29,9 @@ using System.Data;
 using System.Data.SqlClient;
 using System.IO;
 using System.Windows.Media;
-using Commercial.Infrastructure.Common.Helpers;
 using Excel = Microsoft.Office.Interop.Excel;
 using TalleTor.Helpers;
+using GarlaRex.ControlFactory;
 
 namespace RalbeFen.Transactions
 {
