@@ -238,7 +238,7 @@ namespace IxneTor
         /// <param name="rowXele">Column Element</param>
         /// <param name="decimalValue">Decimal Value</param>
         /// <returns>string specify decimalvalue</returns>
-        string SetDecimalPlacesForBandColumns(XElement rowXele, decimal decimalValue)
+        public string SetDecimalPlacesForBandColumns(XElement rowXele, decimal decimalValue)
         {
             // by default 2 decimal places
             string strDecimalValue = decimalValue.ToString("0.00");
