@@ -145,17 +145,29 @@ namespace ValdaVio
                 bool printHeader = pageNo == 1 || headerOnce == 0;
                 if (printHeader)
                 {
+                    int headerNo = 0;
                     foreach (XElement headerBox in headerBoxes)
                     {
+                        headerNo++;
+                        double headerBoxTop;
                         if (_pagePropertiesData.MultipleHeader == 1)
                         {
+                            // Multiple headers follow one another down the page.
                             if (!HeaderValidation(finalNextPostion, printPageHeight, headerBox))
                                 continue;
                             if (headerBoxes.All(x => x.Attribute("Position") != null) && !ValidateElements(headerBoxes, headerBox))
                                 continue;
+                            panel = PrintGroupBoxForMH(headerBox, panel, out headerBoxTop, pageNo);
                         }
-                        double headerBoxTop;
-                        panel = PrintGroupBoxForMH(headerBox, panel, out headerBoxTop, pageNo);
+                        else
+                        {
+                            // A header stays at its designed place on every page.
+                            if (headerBox.Attribute("HeaderNo") == null)
+                                headerBox.SetAttributeValue("HeaderNo", headerNo);
+                            headerBoxTop = GetDoubleAttribute(headerBox, "Top", 0);
+                            finalNextPostion = headerBoxTop;
+                            PrintGroupBox(headerBox, panel);
+                        }
                         panel = GetHeaderPrintablePanelForMH(headerBox, panel, headerOnce, pageNo, headerBoxTop);
                     }
                     if (page.Element("Image") != null)
