@@ -247,11 +247,12 @@ namespace ValdaVio
         /// <summary>
         /// For a body whose sub-total key column is hidden: each group of rows (rows that agree on
         /// the keys) gets a title row before it, holding the group's key values in the first
-        /// visible column (GroupId 2). Sub-total rows stay where they are.
+        /// visible column (GroupId 2). The rows already given to the body (with their sub-total
+        /// rows, which stay where they are) are used where there are any.
         /// </summary>
         private List<XElement> GetXElementAfterAssigningGroupTitlesForHideColumn(XElement body, string subTotals, XElement rowsXEle)
         {
-            return GetRowsWithGroupTitles(body, subTotals, null, rowsXEle, "2");
+            return GetRowsWithGroupTitles(body, subTotals, null, body.Element("Rows") ?? rowsXEle, "2");
         }
 
         /// <summary>
