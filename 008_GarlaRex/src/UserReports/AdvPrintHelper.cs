@@ -5,6 +5,7 @@ using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using IxneTor;
+using ValdaVio;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
