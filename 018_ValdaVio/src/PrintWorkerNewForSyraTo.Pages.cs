@@ -122,6 +122,16 @@ namespace ValdaVio
             }
             noOfPagesCount = GetPagesCount(page, bodies, fixedBody, headerOnce, footerEveryPage, bodyTop, footerHeight);
 
+            // The page totals of the bodies that print them (the columns PageTotalValues names)
+            // start from zero.
+            foreach (XElement body in bodies.Where(x => GetAttributeValue(x, "PrintPageTotals") == "1"))
+            {
+                foreach (string name in GetAttributeValue(body, "PageTotalValues").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    printPageTotalsList[name] = 0;
+                }
+            }
+
             // Header labels are moved on pages after the first; each page starts from their
             // designed places.
             Dictionary<XAttribute, string> designedTops = headerBoxes.Elements().Where(x => x.Attribute("Top") != null).ToDictionary(x => x.Attribute("Top"), x => x.Attribute("Top").Value);
