@@ -97,10 +97,9 @@ namespace ValdaVio
         }
 
         /// <summary>
-        /// One page canvas after another until every body row and footer label is printed: the
-        /// header group boxes (on the first page only where the design says so), the header
-        /// images, the bodies (each from where the last page stopped) and the footer (on every page
-        /// or after the last row; a footer that does not fit goes on to the next page).
+        /// One page canvas after another (LayoutPage) until every body row and footer label is
+        /// printed; where the design prints two copies in the same page, each page holds the
+        /// page twice.
         /// </summary>
         private void LayoutPages(XElement page, double bodyTop, int noOfCopies)
         {
@@ -145,111 +144,39 @@ namespace ValdaVio
                 PrintableCanvas pageCanvas = new PrintableCanvas();
                 pageCanvas.Width = printPageWidth;
                 pageCanvas.Height = printPageHeight;
-                Canvas panel = pageCanvas;
 
-                foreach (var designedTop in designedTops)
+                if (_pagePropertiesData.PrintTwoCopiesInTheSamePage == 1)
                 {
-                    designedTop.Key.Value = designedTop.Value;
-                }
-                finalNextPostion = (pageNo > 1 && fixedBody == 0) ? pagetopMargin : 0;
-                bool printHeader = pageNo == 1 || headerOnce == 0;
-                if (printHeader)
-                {
-                    int headerNo = 0;
-                    foreach (XElement headerBox in headerBoxes)
-                    {
-                        headerNo++;
-                        double headerBoxTop;
-                        if (_pagePropertiesData.MultipleHeader == 1)
-                        {
-                            // Multiple headers follow one another down the page.
-                            if (!HeaderValidation(finalNextPostion, printPageHeight, headerBox))
-                                continue;
-                            if (headerBoxes.All(x => x.Attribute("Position") != null) && !ValidateElements(headerBoxes, headerBox))
-                                continue;
-                            panel = PrintGroupBoxForMH(headerBox, panel, out headerBoxTop, pageNo);
-                        }
-                        else
-                        {
-                            // A header stays at its designed place on every page.
-                            if (headerBox.Attribute("HeaderNo") == null)
-                                headerBox.SetAttributeValue("HeaderNo", headerNo);
-                            headerBoxTop = GetDoubleAttribute(headerBox, "Top", 0);
-                            finalNextPostion = headerBoxTop;
-                            PrintGroupBox(headerBox, panel);
-                        }
-                        panel = GetHeaderPrintablePanelForMH(headerBox, panel, headerOnce, pageNo, headerBoxTop);
-                    }
-                    if (page.Element("Image") != null)
-                    {
-                        panel = GetImagePrintablePanel(page.Element("Image"), panel);
-                    }
-                }
+                    // The second copy is the same page again, from the same state, in the lower
+                    // half of the sheet (or the right half, printing horizontally).
+                    Dictionary<XElement, string> printedMarks = page.Descendants().ToDictionary(x => x, x => x.Attribute("IsPrinted") != null ? x.Attribute("IsPrinted").Value : null);
+                    Dictionary<string, decimal> pageTotals = new Dictionary<string, decimal>(printPageTotalsList);
+                    List<string> nextBodyPlaces = bodiesList.Select(x => x.NextBodyPlace).ToList();
+                    double footerNextPageBefore = footerNextPage;
+                    LayoutPage(page, pageCanvas, pageNo, bodies, headerBoxes, footerBoxes, designedTops, footerHeight, noOfCopies, ref footerNextPage);
 
-                double footerTop = 0;
-                bool multipleBodies = bodies.Count > 1 || _pagePropertiesData.MultipleBodyAndFooter == 1;
-                int bodyNo = 0;
-                foreach (XElement body in bodies)
+                    foreach (var printedMark in printedMarks)
+                    {
+                        printedMark.Key.SetAttributeValue("IsPrinted", printedMark.Value);
+                    }
+                    printPageTotalsList = pageTotals;
+                    for (int i = 0; i < nextBodyPlaces.Count; i++)
+                    {
+                        bodiesList[i].NextBodyPlace = nextBodyPlaces[i];
+                    }
+                    footerNextPage = footerNextPageBefore;
+                    PrintableCanvas secondCopy = new PrintableCanvas();
+                    secondCopy.Width = printPageWidth;
+                    secondCopy.Height = printPageHeight;
+                    LayoutPage(page, secondCopy, pageNo, bodies, headerBoxes, footerBoxes, designedTops, footerHeight, noOfCopies, ref footerNextPage);
+                    secondCopy.RenderTransform = _pagePropertiesData.HorizontalPrinting == 1 ? new TranslateTransform(printPageWidth / 2, 0) : new TranslateTransform(0, printPageHeight / 2);
+                    pageCanvas.Children.Add(secondCopy);
+                }
+                else
                 {
-                    bodyNo++;
-                    int itemsCount = GetUnPrintedRowsList(body.Element("Rows")).Count;
-                    if (itemsCount == 0 && pageNo > 1)
-                        continue;
-                    double bodyFooterTop;
-                    if (multipleBodies)
-                    {
-                        int number;
-                        if (!int.TryParse(body.Name.LocalName.Substring(4), out number))
-                            number = bodyNo;
-                        if (!ValidateBodyElementsForMH(page, number, fixedBody, body))
-                            continue;
-                        panel = GetBodyPrintablePanelForMBD(body, panel, fixedBody, 0, headerOnce, footerEveryPage, footerHeight, itemsCount, out bodyFooterTop, noOfPagesCount, pageNo, printPageHeight, page, number);
-                    }
-                    else
-                    {
-                        panel = GetBodyPrintablePanel(body, panel, fixedBody, 0, headerOnce, footerEveryPage, footerHeight, itemsCount, out bodyFooterTop, noOfPagesCount, pageNo, printPageHeight);
-                    }
-                    footerTop = Math.Max(footerTop, bodyFooterTop);
+                    LayoutPage(page, pageCanvas, pageNo, bodies, headerBoxes, footerBoxes, designedTops, footerHeight, noOfCopies, ref footerNextPage);
                 }
                 bool rowsLeft = bodies.Any(x => GetUnPrintedRowsList(x.Element("Rows")).Count > 0);
-
-                if (footerBoxes.Count > 0 && (footerEveryPage > 0 || !rowsLeft))
-                {
-                    if (fixedBody > 0)
-                    {
-                        foreach (XElement footerBox in footerBoxes)
-                        {
-                            PrintGroupBox(footerBox, panel);
-                            panel = GetFooterPrintablePanelForFixedBody(footerBox, panel, fixedBody, GetDoubleAttribute(footerBox, "Top", 0), footerEveryPage, noOfCopies, pageNo);
-                            foreach (XElement label in footerBox.Elements())
-                            {
-                                label.SetAttributeValue("IsPrinted", "1");
-                            }
-                        }
-                    }
-                    else
-                    {
-                        // Only the group boxes with labels still to print go on this page; their
-                        // printed marks are carried back to the design.
-                        List<XElement> boxes = footerBoxes.Where(x => footerEveryPage > 0 || x.Elements().Any(IsNotPrinted)).ToList();
-                        List<XElement> pageBoxes = boxes.Select(x => new XElement(x)).ToList();
-                        if (pageBoxes.Count > 0)
-                        {
-                            double footerStart = footerNextPage > 0 ? pagetopMargin : (printFooterOnLastPageWhereFooterDesigned == 1 ? 0 : footerTop);
-                            panel = GetFooterPrintablePanelForNotFixedBody(new XElement("Footer", pageBoxes), panel, fixedBody, footerStart, footerEveryPage, out footerNextPage, noOfCopies, pageNo, printPageHeight);
-                            for (int i = 0; i < boxes.Count; i++)
-                            {
-                                List<XElement> labels = boxes[i].Elements().ToList();
-                                List<XElement> pageLabels = pageBoxes[i].Elements().ToList();
-                                for (int j = 0; j < labels.Count && j < pageLabels.Count; j++)
-                                {
-                                    if (pageLabels[j].Attribute("IsPrinted") != null)
-                                        labels[j].SetAttributeValue("IsPrinted", pageLabels[j].Attribute("IsPrinted").Value);
-                                }
-                            }
-                        }
-                    }
-                }
 
                 _printCanvasList.Add(pageCanvas);
                 int leftAfter = GetLeftToPrintCount(bodies, footerBoxes);
@@ -260,6 +187,123 @@ namespace ValdaVio
                 // rest is left out rather than giving blank pages without end.
                 if (leftAfter == leftBefore)
                     break;
+            }
+        }
+
+        /// <summary>
+        /// One page: the header group boxes (on the first page only where the design says so)
+        /// and images, the bodies (each from where the last page stopped) and the footer (on every
+        /// page or after the last row; a footer that does not fit goes on to the next page).
+        /// </summary>
+        private void LayoutPage(XElement page, Canvas panel, int pageNo, List<XElement> bodies, List<XElement> headerBoxes, List<XElement> footerBoxes,
+            Dictionary<XAttribute, string> designedTops, double footerHeight, int noOfCopies, ref double footerNextPage)
+        {
+            int fixedBody = _pagePropertiesData.FixedBody;
+            int headerOnce = _pagePropertiesData.ShouldNotPrintHeaderOnEveryPage;
+            int footerEveryPage = _pagePropertiesData.FooterShouldPrintOnEveryPage;
+
+            foreach (var designedTop in designedTops)
+            {
+                designedTop.Key.Value = designedTop.Value;
+            }
+            finalNextPostion = (pageNo > 1 && fixedBody == 0) ? pagetopMargin : 0;
+            bool printHeader = pageNo == 1 || headerOnce == 0;
+            if (printHeader)
+            {
+                int headerNo = 0;
+                foreach (XElement headerBox in headerBoxes)
+                {
+                    headerNo++;
+                    double headerBoxTop;
+                    if (_pagePropertiesData.MultipleHeader == 1)
+                    {
+                        // Multiple headers follow one another down the page.
+                        if (!HeaderValidation(finalNextPostion, printPageHeight, headerBox))
+                            continue;
+                        if (headerBoxes.All(x => x.Attribute("Position") != null) && !ValidateElements(headerBoxes, headerBox))
+                            continue;
+                        panel = PrintGroupBoxForMH(headerBox, panel, out headerBoxTop, pageNo);
+                    }
+                    else
+                    {
+                        // A header stays at its designed place on every page.
+                        if (headerBox.Attribute("HeaderNo") == null)
+                            headerBox.SetAttributeValue("HeaderNo", headerNo);
+                        headerBoxTop = GetDoubleAttribute(headerBox, "Top", 0);
+                        finalNextPostion = headerBoxTop;
+                        PrintGroupBox(headerBox, panel);
+                    }
+                    panel = GetHeaderPrintablePanelForMH(headerBox, panel, headerOnce, pageNo, headerBoxTop);
+                }
+                if (page.Element("Image") != null)
+                {
+                    panel = GetImagePrintablePanel(page.Element("Image"), panel);
+                }
+            }
+
+            double footerTop = 0;
+            bool multipleBodies = bodies.Count > 1 || _pagePropertiesData.MultipleBodyAndFooter == 1;
+            int bodyNo = 0;
+            foreach (XElement body in bodies)
+            {
+                bodyNo++;
+                int itemsCount = GetUnPrintedRowsList(body.Element("Rows")).Count;
+                if (itemsCount == 0 && pageNo > 1)
+                    continue;
+                double bodyFooterTop;
+                if (multipleBodies)
+                {
+                    int number;
+                    if (!int.TryParse(body.Name.LocalName.Substring(4), out number))
+                        number = bodyNo;
+                    if (!ValidateBodyElementsForMH(page, number, fixedBody, body))
+                        continue;
+                    panel = GetBodyPrintablePanelForMBD(body, panel, fixedBody, 0, headerOnce, footerEveryPage, footerHeight, itemsCount, out bodyFooterTop, noOfPagesCount, pageNo, printPageHeight, page, number);
+                }
+                else
+                {
+                    panel = GetBodyPrintablePanel(body, panel, fixedBody, 0, headerOnce, footerEveryPage, footerHeight, itemsCount, out bodyFooterTop, noOfPagesCount, pageNo, printPageHeight);
+                }
+                footerTop = Math.Max(footerTop, bodyFooterTop);
+            }
+            bool rowsLeft = bodies.Any(x => GetUnPrintedRowsList(x.Element("Rows")).Count > 0);
+
+            if (footerBoxes.Count > 0 && (footerEveryPage > 0 || !rowsLeft))
+            {
+                if (fixedBody > 0)
+                {
+                    foreach (XElement footerBox in footerBoxes)
+                    {
+                        PrintGroupBox(footerBox, panel);
+                        panel = GetFooterPrintablePanelForFixedBody(footerBox, panel, fixedBody, GetDoubleAttribute(footerBox, "Top", 0), footerEveryPage, noOfCopies, pageNo);
+                        foreach (XElement label in footerBox.Elements())
+                        {
+                            label.SetAttributeValue("IsPrinted", "1");
+                        }
+                    }
+                }
+                else
+                {
+                    // Only the group boxes with labels still to print go on this page; their
+                    // printed marks are carried back to the design.
+                    List<XElement> boxes = footerBoxes.Where(x => footerEveryPage > 0 || x.Elements().Any(IsNotPrinted)).ToList();
+                    List<XElement> pageBoxes = boxes.Select(x => new XElement(x)).ToList();
+                    if (pageBoxes.Count > 0)
+                    {
+                        double footerStart = footerNextPage > 0 ? pagetopMargin : (printFooterOnLastPageWhereFooterDesigned == 1 ? 0 : footerTop);
+                        panel = GetFooterPrintablePanelForNotFixedBody(new XElement("Footer", pageBoxes), panel, fixedBody, footerStart, footerEveryPage, out footerNextPage, noOfCopies, pageNo, printPageHeight);
+                        for (int i = 0; i < boxes.Count; i++)
+                        {
+                            List<XElement> labels = boxes[i].Elements().ToList();
+                            List<XElement> pageLabels = pageBoxes[i].Elements().ToList();
+                            for (int j = 0; j < labels.Count && j < pageLabels.Count; j++)
+                            {
+                                if (pageLabels[j].Attribute("IsPrinted") != null)
+                                    labels[j].SetAttributeValue("IsPrinted", pageLabels[j].Attribute("IsPrinted").Value);
+                            }
+                        }
+                    }
+                }
             }
         }
 
