@@ -48,9 +48,6 @@ namespace DevExpress.Xpf.PivotGrid
 
     public class PivotCustomValueAppearanceEventArgs : RoutedEventArgs
     {
-        public object Value { get; set; }
-        public PivotGridField Field { get; set; }
-        public System.Windows.Media.Brush Background { get; set; }
     }
 
     public delegate void PivotCustomValueAppearanceEventHandler(object sender, PivotCustomValueAppearanceEventArgs e);
@@ -59,5 +56,5 @@ namespace DevExpress.Xpf.PivotGrid
 
     public enum FieldArea { RowArea, ColumnArea, FilterArea, DataArea }
 
-    public enum FieldRowTotalsLocation { Near, Far, Tree }
+    public enum FieldRowTotalsLocation { Near, Far }
 }
