@@ -167,7 +167,7 @@ namespace Landevel.QuaveNia.Transactions
             {
                 if (ValidTransaction())
                 {
-                    var editProcess = new LandevelDesigner.LandevelTransEditProcess();
+                    var editProcess = new LandevelTransEditProcess();
                     string updateQuery = editProcess.PrepareUpdateQuery(_configData, this._EditTransId,
                                                                         screenFunctionalityList, FMData);
 

@@ -171,7 +171,7 @@ namespace PelsaRex.Transactions
             {
                 if (ValidTransaction())
                 {
-                    string transEdit = new ZendaVan.LandevelDesigner.LandevelTransEditProcess().FPrepareUpdateQuery(_configData, _configData._editTransDetails._EditTransId, screenFunctionalityList, FMData);
+                    string transEdit = new LandevelTransEditProcess().FPrepareUpdateQuery(_configData, _configData._editTransDetails._EditTransId, screenFunctionalityList, FMData);
                     var result = new TalleTor.Helpers.GetDataBaseResultHelper().ExecuteQueryFromDB(transEdit);
                     if (string.IsNullOrEmpty(result))
                     {

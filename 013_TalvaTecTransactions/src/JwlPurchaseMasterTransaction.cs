@@ -288,7 +288,7 @@ namespace TalvaTec.Transactions
             {
                 if (ValidTransaction())
                 {
-                    string sqlQuery = new ZendaVan.LandevelDesigner.LandevelTransEditProcess().FPrepareUpdateQuery(_configData, _configData._editTransDetails._EditTransId, _configData.screenFunctionalityList, FMData);
+                    string sqlQuery = new LandevelTransEditProcess().FPrepareUpdateQuery(_configData, _configData._editTransDetails._EditTransId, _configData.screenFunctionalityList, FMData);
 
                     string result = new GetDataBaseResultHelper().ExecuteQueryFromDB(sqlQuery);
                     if (string.IsNullOrEmpty(result))
@@ -604,7 +604,7 @@ namespace TalvaTec.Transactions
                             break;
 
                         case "PC":
-                            new ZendaVan.LandevelDesigner.LandevelDesignerOthersHelper().PartyCreationProcess(_configData, FCols.PartyType.ToString());
+                            new LandevelDesignerOthersHelper().PartyCreationProcess(_configData, FCols.PartyType.ToString());
                             break;
                         case "SP":
                             BtnSearchPanel();

@@ -28,7 +28,7 @@ namespace TalvaTec.Transactions.InfinityJwlDesigns
         /// </summary>
         public JwlSTDesign(object obj)
         {
-            var fb = obj as ZendaVan.FusilDesigner.FusilBaseTrans;
+            var fb = obj as FusilBaseTrans;
             _icontextMenu = obj as IFContextMenu;
             // When the host is not a FusilBaseTrans, an empty FusilMenuItemData is used, so
             // Functionality always has a non-null value to hand to GetTransBarcodeTypes.

@@ -19,10 +19,10 @@ using ExtControl = GarlaRex.ControlFactory;
 using Helper = GarlaRex.Helpers;
 namespace WelvoNo.Transactions
 {
-    public class CYRARELSalesBarcodeDesign : FToolLib.FusilBaseTrans, FControlfac.IFSubWindowConfig
+    public class CYRARELSalesBarcodeDesign : FusilBaseTrans, FControlfac.IFSubWindowConfig
     {
         ExtControl.CustomGrid mainGrid;
-        FToolLib.FusilTransDesigner _dh;
+        FusilTransDesigner _dh;
         FControlfac.FTransDynamicData _rowData;
         ExtControl.FCustomLabel serialNolbl = null;
         public ExtControl.FICustomWindow cwin;
@@ -47,7 +47,7 @@ namespace WelvoNo.Transactions
             _configData = GetSystemDefinedColumns();
             _configData = new FToolLib.FApplyScreenConfigHelper().ApplyConfiguration((int)FE.FOtherTabs.TransBarcodeDesign, TalleTor.Constants.LoginUserSession._userRoleId, _configData);
             // MainGridProcess uses _dh, so _dh must be assigned before it runs.
-            _dh = new FToolLib.FusilTransDesigner(this);
+            _dh = new FusilTransDesigner(this);
             barcodesList = new List<PrivoLia.CommonMstData>();
             MainGridProcess();
             var headerDefinationfield = (_configData._headerData).GetValue(FE.FCols.Barcode.ToString());

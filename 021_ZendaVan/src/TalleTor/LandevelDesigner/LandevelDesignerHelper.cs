@@ -338,6 +338,16 @@ namespace TalleTor.LandevelDesigner
         #region Generic Functions
 
         /// <summary>
+        /// The row a header or grid control is bound to, or null when its data context is not a
+        /// row.
+        /// </summary>
+        public FTransDynamicData GetRowDataByControls(object sender)
+        {
+            FrameworkElement element = sender as FrameworkElement;
+            return element != null ? element.DataContext as FTransDynamicData : null;
+        }
+
+        /// <summary>
         /// AddMemberToDict
         /// </summary>
         /// <param name="key"></param>
