@@ -489,7 +489,7 @@ namespace PelsaRex.Transactions
             {
                 // The Stock tab is looked up on every button press, even for buttons that do not
                 // use it.
-                var curTabBfd = new TalleTor.FusilDesigner.FusilDesignerHelper().GetBFD(FTabs.Stock.ToString(), this._configData);
+                var curTabBfd = new FusilDesignerHelper().GetBFD(FTabs.Stock.ToString(), this._configData);
                 if (columnData.Address.StartsWith("H"))
                 {
                     switch (columnData.ColumnName)

@@ -269,7 +269,7 @@ namespace ZensaTro.Transactions
             // prompt.
             if (!string.IsNullOrEmpty(_configData._headerData.GetStringTValue(FCols.PCAlreadyDelBarcode.ToString())))
             {
-                string vouQry = new GetFusilQueiresHelper().GetFusilQueriesData(CYRARELQueriesEnum.Fill_SM_DuplicateBarcode.ToString(), FMData.MenuItemId);
+                string vouQry = new GetFusilQueiresHelper().GetLandevelQueriesData(CYRARELQueriesEnum.Fill_SM_DuplicateBarcode.ToString(), FMData.MenuItemId);
                 // The stored query has its placeholders filled from header values. No rows means
                 // the invoice is treated as invalid.
                 DataTable vouTbl = new GetFusilQueiresHelper().ReplaceValuesAndExecuteQuery(vouQry, _configData._headerData, null);

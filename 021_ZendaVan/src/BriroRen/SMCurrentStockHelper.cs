@@ -696,10 +696,10 @@ namespace ZendaVan.BriroRen
         public string PurchaseRatesWisePLUUpdationInPV(long transId,int menuItemId, long userId,GarlaRex.Rules.FTransDynamicData headerData)
         {
             string query, queryData;
-            var fq = new ZendaVan.FusilDesigner.GetFusilQueiresHelper();
+            var fq = new GetFusilQueiresHelper();
             // The enum member name is used as the lookup key, so renaming that member changes
             // which stored query is fetched.
-            query = fq.GetFusilQueriesData(TalleTor.LandevelEnums.CYRARELQueriesEnum.SMPurchaseRatesWisePLUUpdation.ToString(), menuItemId);
+            query = fq.GetLandevelQueriesData(TalleTor.LandevelEnums.CYRARELQueriesEnum.SMPurchaseRatesWisePLUUpdation.ToString(), menuItemId);
             queryData = this.ReplaceValuesForQuery(query, transId, menuItemId, userId, headerData);
             return queryData;
         }
@@ -728,7 +728,7 @@ namespace ZendaVan.BriroRen
                         if (query.Contains("@@#" + valuesMarkInQuery[i] + "@@#"))
                         {
                             string valueData = string.Empty;
-                            TalleTor.FusilDesigner.FTransValuesData tVData = null;
+                            TalleTor.LandevelDesigner.FTransValuesData tVData = null;
                             if (headerData != null) tVData = headerData.GetValue(valuesMarkInQuery[i]);
                             if (tVData != null)
                             {

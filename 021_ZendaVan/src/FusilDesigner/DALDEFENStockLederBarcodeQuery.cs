@@ -529,7 +529,7 @@ namespace ZendaVan.FusilDesigner
         {
             int returnNo = 0;
             BFD _bfd;
-            TalleTor.FusilDesigner.FusilDesignerHelper fdh = new TalleTor.FusilDesigner.FusilDesignerHelper();
+            FusilDesignerHelper fdh = new FusilDesignerHelper();
             _bfd = fdh.GetBFD(BriroRen.Helpers.FTabs.B2.ToString(), configData);
             FIDevExpHelper fdeh;
             fdeh = new FIDevExpHelper();

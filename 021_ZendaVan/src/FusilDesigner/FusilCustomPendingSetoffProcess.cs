@@ -16,7 +16,7 @@ namespace ZendaVan.FusilDesigner
 {
     public class FusilCustomPendingSetoffProcess:IDisposable
     {
-        private TalleTor.FusilDesigner.FusilDesignerHelper _fdh;
+        private FusilDesignerHelper _fdh;
         CustomWindow pendingwin;
         FusilCustomPendingsSetoffData psData;
         FTransFeaturesData _configData;

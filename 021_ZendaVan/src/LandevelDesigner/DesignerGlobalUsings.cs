@@ -14,3 +14,4 @@ global using LandevelDesignerOthersHelper = ZendaVan.FusilDesigner.FusilDesigner
 global using FusilTransProcess = ZendaVan.LandevelDesigner.LandevelTransProcess;
 global using FusilTransHelper = ZendaVan.BriroRen.TransHelper.LandevelTransHelper;
 global using FusilFormulaAndFunctionProcess = GarlaRex.Helpers.LandevelFormulaAndFunctionProcess;
+global using GetFusilQueiresHelper = ZendaVan.LandevelDesigner.GetLandevelQueiresHelper;

@@ -83,8 +83,10 @@ namespace ZendaVan.LandevelDesigner
                 wp.Children.Add(GetHeaderColumnDesign(cols[i]));
             }
             ScrollViewer sv = new ScrollViewer();
-            sv.HorizontalScrollBarVisibility = (ScrollBarVisibility)Enum.Parse(typeof(ScrollBarVisibility), hfd.HorizontalScrollBarVisibility);
-            sv.VerticalScrollBarVisibility = (ScrollBarVisibility)Enum.Parse(typeof(ScrollBarVisibility), hfd.VerticalScrollBarVisibility);
+            if (!string.IsNullOrEmpty(hfd.HorizontalScrollBarVisibility))
+                sv.HorizontalScrollBarVisibility = (ScrollBarVisibility)Enum.Parse(typeof(ScrollBarVisibility), hfd.HorizontalScrollBarVisibility);
+            if (!string.IsNullOrEmpty(hfd.VerticalScrollBarVisibility))
+                sv.VerticalScrollBarVisibility = (ScrollBarVisibility)Enum.Parse(typeof(ScrollBarVisibility), hfd.VerticalScrollBarVisibility);
             sv.Content = wp;
             groupBox.Content = sv;
             groupBox.DataContext = headerData;
@@ -184,7 +186,7 @@ namespace ZendaVan.LandevelDesigner
             for (int i = 0; i < configData.BfdList.Count; i++)
             {
                 BFD bfd = configData.BfdList[i];
-                if (bfd.IsHeaderDesign)
+                if (bfd.IsHeaderDesign || (!bfd.DevExpGrid && bfd.dgBody == null))
                     continue;
                 if (bfd.DevExpGrid)
                 {

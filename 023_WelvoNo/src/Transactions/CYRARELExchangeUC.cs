@@ -185,7 +185,7 @@ namespace WelvoNo.Transactions
 
             mainGrid = _dh.BodyDesignProcess(_configData, mainGrid);
 
-            q = new GetFusilQueiresHelper().GetFusilQueriesData(TalleTor.LandevelEnums.CYRARELQueriesEnum.ExchangeGetByOldBillTransId.ToString(), TalleTor.LandevelEnums.MenuItemId.CYRARELSales.GetHashCode());
+            q = new GetFusilQueiresHelper().GetLandevelQueriesData(TalleTor.LandevelEnums.CYRARELQueriesEnum.ExchangeGetByOldBillTransId.ToString(), TalleTor.LandevelEnums.MenuItemId.CYRARELSales.GetHashCode());
             DataTable dt = new GetFusilQueiresHelper().ReplaceValuesAndExecuteQuery(q, rowData, null);
 
             if (dt != null && dt.Rows.Count > 0)

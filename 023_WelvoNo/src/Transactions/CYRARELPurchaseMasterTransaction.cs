@@ -1442,8 +1442,8 @@ namespace WelvoNo.Transactions
         /// </summary>
         private void RateConversionListGetting()
         {
-            string Query = new ZendaVan.FusilDesigner.GetFusilQueiresHelper().GetFusilQueriesData(CYRARELQueriesEnum.RateConversion.ToString(), (int)MenuItemId.CYRARELPurchaseMaster);
-            DataTable RateConversionTable = new ZendaVan.FusilDesigner.GetFusilQueiresHelper().ReplaceValuesAndExecuteQuery(Query, _configData._headerData, null);
+            string Query = new GetFusilQueiresHelper().GetLandevelQueriesData(CYRARELQueriesEnum.RateConversion.ToString(), (int)MenuItemId.CYRARELPurchaseMaster);
+            DataTable RateConversionTable = new GetFusilQueiresHelper().ReplaceValuesAndExecuteQuery(Query, _configData._headerData, null);
             if (RateConversionTable != null)
             {
                 if (RateConversionTable.Rows.Count > 0)

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using FusilDesigner = TalleTor.FusilDesigner;
 using System.Data;
 using System.Data.SqlClient;
 using FusilHL = TalleTor.Constants;
 using DH = TalleTor.DataModel;
-using FD = TalleTor.FusilDesigner;
 using FE = TalleTor.FusilEnums;
 using FTABS = ZendaVan.BriroRen.Helpers;
 using TalleTor.DataModel;
@@ -132,7 +130,7 @@ namespace WelvoNo.Transactions
         }
         public void AssignBarcodesToNarration() {
             string tempBarcodesssstr = string.Empty;
-            var bfdTemp = new TalleTor.FusilDesigner.FusilDesignerHelper().GetBFD(FTABS.FTabs.ItemDetails.ToString(), _configData);
+            var bfdTemp = new FusilDesignerHelper().GetBFD(FTABS.FTabs.ItemDetails.ToString(), _configData);
             var tempDict1 = _dexph.GetBodyDataSource(bfdTemp).ToList();
             // Barcode names are joined with commas and no trailing comma, so rows A, B and C give
             // "A,B,C". No rows leave an empty string on the line.
@@ -153,7 +151,7 @@ namespace WelvoNo.Transactions
             _rowData.AssignKeyValue(FE.FCols.Barcode.ToString(), tempBarcodesssstr);
         }
         private bool OKCLickValidation() {
-            var bfd = new TalleTor.FusilDesigner.FusilDesignerHelper().GetBFD(FTABS.FTabs.ItemDetails.ToString(), _configData);
+            var bfd = new FusilDesignerHelper().GetBFD(FTABS.FTabs.ItemDetails.ToString(), _configData);
             int rowCount = _dexph.GetRowsCountOfBody(bfd);
             // Lines whose PendingID holds the numeric value of SerialNumberPending skip the count
             // check, so OK is accepted with any number of rows.
@@ -186,7 +184,7 @@ namespace WelvoNo.Transactions
         private void GetExistingData(FControlfac.FTransDynamicData rowData) {
             List<PrivoLia.CommonMstData> commonMstDatas = _dexph.GetBarcodeList(rowData);
             if (commonMstDatas.Count() > 0) {
-                var bfd1 = new TalleTor.FusilDesigner.FusilDesignerHelper().GetBFD(FTABS.FTabs.ItemDetails.ToString(), _configData);
+                var bfd1 = new FusilDesignerHelper().GetBFD(FTABS.FTabs.ItemDetails.ToString(), _configData);
                 for (int i = 0; i < commonMstDatas.Count(); i++) {
                     // Each existing barcode gets a fresh default row dictionary, so rows share no
                     // state.
@@ -198,7 +196,7 @@ namespace WelvoNo.Transactions
             }
         }
         public void GetNoOfItemsQty(ExtControl.FCustomLabel lbl) {
-            var bfd = new TalleTor.FusilDesigner.FusilDesignerHelper().GetBFD(FTABS.FTabs.ItemDetails.ToString(), _configData);
+            var bfd = new FusilDesignerHelper().GetBFD(FTABS.FTabs.ItemDetails.ToString(), _configData);
             string noofitems = _rowData.GetDecimalTValue(_qtyName).ToString();
             // A quantity whose text ends in "00" loses its last three characters, so 5.00 is shown
             // as 5.
@@ -275,7 +273,7 @@ namespace WelvoNo.Transactions
                 BarcodeAddingProcess(_rowData.GetIntTValue(TalleTor.LandevelEnums.FCols.IsSerialNo.ToString()));
         }
         private bool BarcodeAddingProcess(int barcodeType) {
-            var bfd = new TalleTor.FusilDesigner.FusilDesignerHelper().GetBFD(FTABS.FTabs.ItemDetails.ToString(), _configData);
+            var bfd = new FusilDesignerHelper().GetBFD(FTABS.FTabs.ItemDetails.ToString(), _configData);
             // Every type goes the same way; the per-type limits live in AddDataToBodyValidation.
             switch (barcodeType) {
                 case 1:

@@ -396,7 +396,7 @@ namespace WelvoNo.Transactions
                 // Earlier results are cleared before the query, so even an empty result leaves the
                 // body empty.
                 _fdh.BodyClearProcess(_configData);
-                string query = new GetFusilQueiresHelper().GetFusilQueriesData(CYRARELQueriesEnum.fsp_CYRAREL_GetSearchPanelByAttributes.ToString(), _menuItemId);
+                string query = new GetFusilQueiresHelper().GetLandevelQueriesData(CYRARELQueriesEnum.fsp_CYRAREL_GetSearchPanelByAttributes.ToString(), _menuItemId);
                 DataTable dt = new GetFusilQueiresHelper().ReplaceValuesAndExecuteQuery(query, _configData._headerData, null);
                 if (dt != null && dt.Rows.Count > 0)
                 {

@@ -83,7 +83,7 @@ namespace WelvoNo.Transactions
         private string GetQuery()
         {
             GetFusilQueiresHelper _gh = new GetFusilQueiresHelper();
-            return _gh.GetFusilQueriesData(CYRARELQueriesEnum.StockLedgerReport.ToString(), _menuItemId);
+            return _gh.GetLandevelQueriesData(CYRARELQueriesEnum.StockLedgerReport.ToString(), _menuItemId);
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace WelvoNo.Transactions
 {
     public struct RGFPVAddProductsProcess
     {
-        TalleTor.FusilDesigner.FusilDesignerHelper _fdh;
+        FusilDesignerHelper _fdh;
         GarlaRex.Helpers.FIDevExpHelper _dexph;
 
         /// <summary>

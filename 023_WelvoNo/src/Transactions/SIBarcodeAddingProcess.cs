@@ -43,8 +43,8 @@ namespace WelvoNo.Transactions
             {
                 if (!string.IsNullOrEmpty(barcode))
                 {
-                    string strQry = new ZendaVan.FusilDesigner.GetFusilQueiresHelper().GetFusilQueriesData(transTypeName, menuItemId);
-                    DataTable dt = new ZendaVan.FusilDesigner.GetFusilQueiresHelper().
+                    string strQry = new GetFusilQueiresHelper().GetLandevelQueriesData(transTypeName, menuItemId);
+                    DataTable dt = new GetFusilQueiresHelper().
                     ReplaceValuesAndExecuteQuery(strQry, configData._headerData, null);
                     // Rows from the configured query mean a tracked item. No rows sends the code
                     // to the fixed-code lookup instead.

@@ -40,7 +40,7 @@ namespace WelvoNo.Transactions
         private string GetQuery()
         {
             GetFusilQueiresHelper geth = new GetFusilQueiresHelper();
-            return geth.GetFusilQueriesData(CYRARELQueriesEnum.StockSearchReport.ToString(), _menuItemId);
+            return geth.GetLandevelQueriesData(CYRARELQueriesEnum.StockSearchReport.ToString(), _menuItemId);
         }
 
         /// <summary>

@@ -35,7 +35,7 @@ namespace WelvoNo.Transactions
             GetFusilQueiresHelper cHelper = new GetFusilQueiresHelper();
             // The query text is looked up by the enum name together with the menu item id, so the
             // same report design can run a different query for each menu entry.
-            return cHelper.GetFusilQueriesData(CYRARELQueriesEnum.StockAdhocStockQueryForReports.ToString(), _menuItemId);
+            return cHelper.GetLandevelQueriesData(CYRARELQueriesEnum.StockAdhocStockQueryForReports.ToString(), _menuItemId);
         }
 
         /// <summary>
