@@ -170,7 +170,7 @@ namespace ZensaTro.Transactions
             fixedRateVal = discountVal = discPerctgeVal = 0;
             // Scheme targets are taken from the barcode-assign body grid, not only from the line
             // that triggered the call.
-            BFD designerData = new LandevelDesigner.LandevelDesignerHelper().GetBFD(FTabs.Product_TransBarcodeAssign.ToString(), configData);
+            BFD designerData = new TalleTor.LandevelDesigner.LandevelDesignerHelper().GetBFD(FTabs.Product_TransBarcodeAssign.ToString(), configData);
             ObservableCollection<FTransDynamicData> _bodyDataSource = _dexHelp.GetBodyDataSource(designerData);
 
             // A barcode is read only when IsBarcodeWise is exactly "1". Otherwise barcodeNo stays

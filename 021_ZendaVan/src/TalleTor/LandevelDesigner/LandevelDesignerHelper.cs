@@ -14,7 +14,6 @@ using Newtonsoft.Json;
 #region User Namespaces
 using GarlaRex.Rules;
 using GarlaRex.Helpers;
-using LandevelDesigner.Entry;
 using TalleTor.Constants;
 using ZendaVan.BriroRen.TransHelper;
 using ZendaVan.LandevelDesigner;
