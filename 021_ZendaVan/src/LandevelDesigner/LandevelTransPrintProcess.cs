@@ -99,8 +99,11 @@ namespace ZendaVan.LandevelDesigner
             return list;
         }
 
+        /// <summary>
+        /// printVariation 1 prints and 2 reprints; screens that only print leave it out.
+        /// </summary>
         public bool PrintTransactionProcess(LandevelMenuItemData fmData, FTransFeaturesData configData,
-            int printVariation)
+            int printVariation = 1)
         {
             bool success = false;
             try
