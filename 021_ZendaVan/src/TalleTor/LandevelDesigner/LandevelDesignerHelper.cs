@@ -14,7 +14,6 @@ using Newtonsoft.Json;
 #region User Namespaces
 using GarlaRex.Rules;
 using GarlaRex.Helpers;
-using LandevelDesigner.Entry;
 using TalleTor.Constants;
 using ZendaVan.BriroRen.TransHelper;
 using ZendaVan.LandevelDesigner;
@@ -336,6 +335,16 @@ namespace TalleTor.LandevelDesigner
         #endregion
 
         #region Generic Functions
+
+        /// <summary>
+        /// The row a header or grid control is bound to, or null when its data context is not a
+        /// row.
+        /// </summary>
+        public FTransDynamicData GetRowDataByControls(object sender)
+        {
+            FrameworkElement element = sender as FrameworkElement;
+            return element != null ? element.DataContext as FTransDynamicData : null;
+        }
 
         /// <summary>
         /// AddMemberToDict
