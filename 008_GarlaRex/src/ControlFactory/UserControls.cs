@@ -21,10 +21,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace GarlaRex.ControlFactory
 {
-    /// <summary>
-    /// Direction a marquee text scrolls in.
-    /// </summary>
-    public enum MarqueeType { LeftToRight, RightToLeft, TopToBottom, BottomToTop };
+    // MarqueeType is declared with MyMarquee (MyMarquee.xaml.cs).
     /// <summary>
     /// Preset sizes for popup windows, from small up to full screen.
     /// </summary>

@@ -406,6 +406,10 @@ namespace GarlaRex.Helpers
             return reportColumnsDataList;
         }
 
+        // The user configuration of report columns is kept by ReportConfigHelper.
+        public XElement GetUserRequiredColumnsWithDefaultColumns(List<XElement> userRequiredColumnsList, List<XElement> defaultColumnsList) => new ReportConfigHelper().GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, defaultColumnsList);
+        public List<XElement> GetUserRequiredColumnsList(LandevelMenuItemData fmData) => new ReportConfigHelper().GetUserRequiredColumnsList(fmData);
+
         /// <summary>
         /// This method is to get the Visible columns and its configurable information.
         /// </summary>
