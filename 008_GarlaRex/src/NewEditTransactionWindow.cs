@@ -28,10 +28,5 @@ namespace GarlaRex
         {
             cwin.lblHeader.Text = menuItemHeader;
         }
-
-        public NewEditTransactionWindow(FusilMenuItemData fmData, string menuItemHeader = "Edit Transaction")
-            : this(new LandevelMenuItemData { LastVoucherSeries = fmData.LastVoucherSeries }, menuItemHeader)
-        {
-        }
     }
 }

@@ -7,6 +7,15 @@ namespace GarlaRex.ControlFactory
     /// </summary>
     public class DecimalTextBox : DependencyDecimalTextBox
     {
+        // Entry settings that the screens' markup gives the box.
+        public string DataType { get; set; }
+        public string MaxLengthEntryType { get; set; }
+        public int Decimals { get; set; } = 2;
+        public bool AllowZero { get; set; } = true;
+        public bool AllowNegative { get; set; }
+        public bool AllowWhiteSpace { get; set; }
+        public bool AllowMinusAtFirstPostion { get; set; }
+        public bool AllowOnlySingleDot { get; set; }
     }
 
     /// <summary>

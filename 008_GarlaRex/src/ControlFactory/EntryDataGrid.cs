@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Input;
 using TalleTor.Constants;
 using System.Windows.Media;
@@ -112,6 +113,42 @@ namespace GarlaRex.ControlFactory
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Whether the grid shows the blank row for a new item.
+        /// </summary>
+        public bool VisibleNewRow
+        {
+            get { return CanUserAddRows; }
+            set { CanUserAddRows = value; }
+        }
+
+        public bool HasItem { get { return HasItems; } }
+        public bool IsSelectedIndex { get { return SelectedIndex >= 0; } }
+
+        // Row settings of the screens that fill the grid themselves.
+        public int MinRow { get; set; }
+        public bool AddMinRow { get; set; }
+        public bool CanInsertNewRow { get; set; }
+
+        public void ClearBinding()
+        {
+            BindingOperations.ClearBinding(this, ItemsSourceProperty);
+        }
+
+        /// <summary>
+        /// Ends the cell and row edit in progress without keeping it, so the rows can be cleared.
+        /// </summary>
+        public void ClearAndEndEditTransaction()
+        {
+            CancelEdit(DataGridEditingUnit.Cell);
+            CancelEdit(DataGridEditingUnit.Row);
+        }
+
+        public void RefreshingDataGridRowHeaderByRowDeletion(int rowCount)
+        {
+            Helpers.DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(this, rowCount);
         }
 
         void EntryDataGrid_LoadingRow(object sender, DataGridRowEventArgs e)

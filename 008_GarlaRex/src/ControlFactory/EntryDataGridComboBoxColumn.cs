@@ -40,6 +40,9 @@ namespace GarlaRex.ControlFactory
             get { return typeId; }
             set { typeId = value; }
         }
+        // Tab order of the column's cells, as the screens' markup sets it.
+        public int TabIndex { get; set; }
+
         public EntryDataGridComboBoxColumn()
         {
             Style cb = new Style(typeof(ComboBox));

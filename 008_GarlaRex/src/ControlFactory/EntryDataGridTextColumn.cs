@@ -34,6 +34,11 @@ namespace GarlaRex.ControlFactory
         public object Tag { get; set; }
         public string Name { get; set; }
         public string XMLColumnName { get; set; }
+        // Tab order of the column's cells and of its header, and the wider cell margin of the
+        // footer columns, as the screens' markup sets them.
+        public int TabIndex { get; set; }
+        public int HeaderTabIndex { get; set; }
+        public bool IsThickMargin { get; set; }
 
         /// <summary>
         /// Background of the column's cells.

@@ -1,3 +1,5 @@
+using System.Data;
+
 namespace GarlaRex.ControlFactory
 {
     /// <summary>
@@ -5,5 +7,18 @@ namespace GarlaRex.ControlFactory
     /// </summary>
     public class EntryFooterDataGrid : ReportFooterDataGrid
     {
+        /// <summary>
+        /// Whether the grid shows the blank row for a new item.
+        /// </summary>
+        public bool VisibleNewRow
+        {
+            get { return CanUserAddRows; }
+            set { CanUserAddRows = value; }
+        }
+
+        /// <summary>
+        /// The table whose rows the footer sums up.
+        /// </summary>
+        public DataTable SummaryDataTable { get; set; }
     }
 }
