@@ -603,6 +603,9 @@ namespace GarlaRex.Helpers
             GetHeaderFieldsNew(columnsXEleList, headerData, wpHeader);
         }
 
+        // The screens call it under this name as well.
+        public void GetMasterNameAndConfigValuesAfterConfiguration(List<XElement> columnsXEleList, object headerData, WrapPanel wpHeader) => GetMasterNameAndConfigValuesAfterConfigurationNew(columnsXEleList, headerData, wpHeader);
+
         
     }
 }

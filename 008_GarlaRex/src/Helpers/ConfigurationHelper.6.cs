@@ -409,6 +409,11 @@ namespace GarlaRex.Helpers
         // The user configuration of report columns is kept by ReportConfigHelper.
         public XElement GetUserRequiredColumnsWithDefaultColumns(List<XElement> userRequiredColumnsList, List<XElement> defaultColumnsList) => new ReportConfigHelper().GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, defaultColumnsList);
         public List<XElement> GetUserRequiredColumnsList(LandevelMenuItemData fmData) => new ReportConfigHelper().GetUserRequiredColumnsList(fmData);
+        // The voucher numbering and cancellation look-ups are kept by ZendaVan's transaction helpers.
+        public long GetTransIdForARequiredBranchAndUserId(long branchId) => new ZendaVan.BriroRen.TransHelper.VSDisplayHelper().GetTransIdForARequiredBranchAndUserId(branchId);
+        public string GetTransIdByRequiredUserAndBranch(int branchCodeId) => new ZendaVan.BriroRen.TransHelper.VSDisplayHelper().GetTransIdByRequiredUserAndBranch(branchCodeId);
+        public bool CheckForVoucherCancellation(string vs, int vn, int menuItemId) => new ZendaVan.BriroRen.TransHelper.TransHelper().CheckForVoucherCancellation(vs, vn, menuItemId);
+        public PrivoLia.ManualVoucherNoData ManualVoucherProcess(LandevelMenuItemData fmData, string vs, int vno) => new MVHelper().ManualVoucherProcess(fmData, vs, vno);
 
         /// <summary>
         /// This method is to get the Visible columns and its configurable information.
