@@ -289,5 +289,22 @@ namespace GarlaRex.Helpers
             return TryFindParent<T>(parentObject);
         }
 
+        /// <summary>
+        /// The member that a grid column's binding reads (its path); an empty name when the column
+        /// has no binding.
+        /// </summary>
+        public static BindingMemberData GetBindingMember(DataGridColumn column)
+        {
+            System.Windows.Data.Binding binding = (column as DataGridBoundColumn)?.Binding as System.Windows.Data.Binding;
+            return new BindingMemberData { Name = binding != null && binding.Path != null ? binding.Path.Path : string.Empty };
+        }
+    }
+
+    /// <summary>
+    /// The bound member of a grid column, as DataGridHelper.GetBindingMember finds it.
+    /// </summary>
+    public class BindingMemberData
+    {
+        public string Name { get; set; }
     }
 }
