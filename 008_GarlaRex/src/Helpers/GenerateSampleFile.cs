@@ -43,6 +43,11 @@ namespace GarlaRex.Helpers
             WriteWorkbook(new List<Sheet> { new Sheet(FindGrid(svDataGrid), fileName) }, fileName, false);
         }
 
+        public void GenerateMastersSampleFileForRetailERPOpneningStock(ScrollViewer svDataGrid, string fileName)
+        {
+            GenerateMastersSampleFileForTransactions(svDataGrid, fileName);
+        }
+
         /// <summary>
         /// One sheet for each tab of the master screen, named after the tab.
         /// </summary>

@@ -19,10 +19,15 @@ namespace GarlaRex.Helpers
             Loaded += (s, e) => txtNewName.Focus();
         }
 
+        /// <summary>
+        /// The name entered, until a caller sets another (a branch suffix added to it).
+        /// </summary>
         public string NewName
         {
-            get { return txtNewName.Text.Trim(); }
+            get { return newName ?? txtNewName.Text.Trim(); }
+            set { newName = value; }
         }
+        private string newName;
 
         public bool renameClicked
         {
