@@ -516,5 +516,22 @@ namespace GarlaRex.Helpers
             }
         }
         #endregion --End Of Methods--
+
+        // Cell templates of the grids that the configuration builds: a text block to show the
+        // value, and the combo or date picker to edit it (as the template columns of ControlFactory).
+        private FrameworkElementFactory GetFrameWorkFactoryForTextBlock()
+        {
+            return new FrameworkElementFactory(typeof(TextBlock));
+        }
+
+        private FrameworkElementFactory GetFrameWorkFactoryForComboBox()
+        {
+            return new FrameworkElementFactory(typeof(BodyCustomComboBox));
+        }
+
+        private FrameworkElementFactory GetFrameWorkFactory()
+        {
+            return new FrameworkElementFactory(typeof(DatePicker));
+        }
     }
 }

@@ -344,22 +344,22 @@ end ";
                                             // over these defaults.
                                             if (reportColumnData.ColumnName.Equals("Branch") || reportColumnData.ColumnName.Equals("BranchId") || reportColumnData.ColumnName.Equals("Date"))
                                             {
-                                                int pivotTypeId = (int)DXPivotType.Row; //Row
+                                                int pivotTypeId = (int)DXPivotType.RowFields; //Row
                                                 reportColumnData.PivotTypeCMD = new MstType(pivotTypeId, GetPivotTypeEnumDescriptionByGivenId(pivotTypeId));
                                             }
                                             else if (reportColumnData.ColumnName.Equals("Product") || reportColumnData.ColumnName.Equals("ProductId"))
                                             {
-                                                int pivotTypeId = (int)DXPivotType.Column; //Column
+                                                int pivotTypeId = (int)DXPivotType.ColumnFields; //Column
                                                 reportColumnData.PivotTypeCMD = new MstType(pivotTypeId, GetPivotTypeEnumDescriptionByGivenId(pivotTypeId));
                                             }
                                             else if (reportColumnData.ColumnName.Equals("Qty") || reportColumnData.ColumnName.Equals("Gross"))
                                             {
-                                                int pivotTypeId = (int)DXPivotType.Data; //Data
+                                                int pivotTypeId = (int)DXPivotType.SummaryFields; //Data
                                                 reportColumnData.PivotTypeCMD = new MstType(pivotTypeId, GetPivotTypeEnumDescriptionByGivenId(pivotTypeId));
                                             }
                                             else
                                             {
-                                                int pivotTypeId = (int)DXPivotType.Filter; //Filter
+                                                int pivotTypeId = (int)DXPivotType.FilterFields; //Filter
                                                 reportColumnData.PivotTypeCMD = new MstType(pivotTypeId, GetPivotTypeEnumDescriptionByGivenId(pivotTypeId));
                                             }
                                         }
