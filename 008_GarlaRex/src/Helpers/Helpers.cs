@@ -46,7 +46,9 @@ namespace GarlaRex.Helpers
         Debit,
         Credit,
         Narration,
-        TabId
+        TabId,
+        // Names the screens also read the ledger rows by.
+        EntryDate, Cancel, MANUItemId, RowNo, Branch, DebitValue, CreditValue
     }
     /// <summary>
     /// Column names of the pending set-off table, which records value set off against a pending
@@ -108,6 +110,10 @@ namespace GarlaRex.Helpers
         LessThan,
         Equal,
         NotEqual,
+        // The condition names that the screens' pending and formula settings use.
+        Eq, Equals, EqualTo, EqualsTo, EQUALTO, NotEquals, NotEqualTo, Not_Equal, Greater, GREATERTHAN, MoreThan,
+        Less, LESSTHAN, LesserThan, Less_Than, less_than, Min, Zero, NotZero, Greater_Than_Zero, Not_Equal_To_Zero,
+        HasValue, DonotHasValue, Tab5, Tab10, TransactionModeSale,
     }
     /// <summary>
     /// Kinds of settings field; the value picks the editor control and formatting.
@@ -120,6 +126,11 @@ namespace GarlaRex.Helpers
     {
         Purchase = 0,
         Sale,
+        // The barcode kinds and sources that the screens name.
+        Sales, Inventory, Master, Manual, Custom, Dynamic, DynamicControl, Static, System, Actual, All, AllBarcodes,
+        Existing, ExistingBarcodes, NewBarcodes, OnlyCartonBarcodes, Barcode, BarcodeId, BarcodeIndicator, BarcodeList,
+        BarcodeMstId, BarcodeNumber, BarcodeStockForSale, BarcodeStockGeneration, BarcodeTxt, GBarcode, LBarcode,
+        Serial, Serial_No, Uniform, OnAdd, OnSale, Out, Products, Row, D, E,
     }
     /// <summary>
     /// Direction of a stock movement, stored as 0 for input and 1 for output.
