@@ -100,6 +100,8 @@ namespace GarlaRex.Helpers
         Exchange = 3,
         [Description("ImportCosts")]
         ImportCosts = 4,
+        // Tab names that the designers read by name only (ToString), never as a stored number.
+        Body, HF, BfdList, DetailLevel, TLZeroThree, MasterLedger1, MasterLedger1_Tax2, ScreenAdHocTabId1, ScreenAdHocTabId2,
     }
     /// <summary>
     /// Comparison operators for filter conditions.
