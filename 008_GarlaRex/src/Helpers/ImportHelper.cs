@@ -1,10 +1,13 @@
 using Microsoft.Win32;
+using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
+using System.Windows;
 using System.Windows.Controls;
 using Excel = Microsoft.Office.Interop.Excel;
 
@@ -113,6 +116,66 @@ namespace GarlaRex.Helpers
         {
             string name = CellText(range, row, columnIndex);
             return list.FirstOrDefault(x => SameName(x.Name, name)) ?? new ItemMstData();
+        }
+
+        /// <summary>
+        /// One row object for each filled sheet row under the headings: each row starts as a copy
+        /// of templateRow (which carries the screen's header values), and each visible column of
+        /// dataGrid whose heading is in the sheet sets the property it is bound to: text, number,
+        /// date, or the master of that name. An empty cell takes the value of emptyValues that
+        /// fits the property's type. The range is the sheet that the screen opened (fileName,
+        /// sheetName).
+        /// </summary>
+        public List<object> GetDataFromExcel(string fileName, Excel.Range range, DataGrid dataGrid, object templateRow, object[] emptyValues, string sheetName)
+        {
+            Type rowType = templateRow.GetType();
+            MethodInfo copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+            var columns = new List<KeyValuePair<int, PropertyInfo>>();
+            foreach (DataGridColumn col in dataGrid.Columns.Where(c => c.Visibility == Visibility.Visible))
+            {
+                string member = GetBindingMember(col).Name;
+                if (string.IsNullOrEmpty(member))
+                    member = col.SortMemberPath;
+                PropertyInfo property = string.IsNullOrEmpty(member) ? null : rowType.GetProperty(member.Split('.')[0]);
+                int index = GetColumnIndex(range, Convert.ToString(col.Header));
+                if (property != null && property.CanWrite && index > 0)
+                    columns.Add(new KeyValuePair<int, PropertyInfo>(index, property));
+            }
+
+            List<object> rows = new List<object>();
+            int rowCount = range.Rows.Count;
+            for (int row = 2; row <= rowCount; row++)
+            {
+                if (columns.All(c => string.IsNullOrEmpty(CellText(range, row, c.Key))))
+                    continue;
+                object item = copy.Invoke(templateRow, null);
+                foreach (var col in columns)
+                {
+                    object value = CellValue(range, row, col.Key, col.Value.PropertyType, emptyValues);
+                    if (value != null)
+                        col.Value.SetValue(item, value, null);
+                }
+                rows.Add(item);
+            }
+            return rows;
+        }
+
+        private object CellValue(Excel.Range range, int row, int columnIndex, Type type, object[] emptyValues)
+        {
+            string text = CellText(range, row, columnIndex);
+            if (string.IsNullOrEmpty(text))
+                return (emptyValues ?? new object[0]).FirstOrDefault(v => v != null && type.IsInstanceOfType(v));
+            if (type == typeof(string))
+                return text;
+            if (type == typeof(DateTime))
+                return GetDateValueWithColumnIndexChecking(range, row, columnIndex);
+            if (type == typeof(bool))
+                return text == "1" || text.Equals("true", StringComparison.OrdinalIgnoreCase) || text.Equals("yes", StringComparison.OrdinalIgnoreCase);
+            if (type == typeof(CommonMstData))
+                return LoginUserSession._LoginMstDataList.FirstOrDefault(x => SameName(x.Name, text)) ?? new CommonMstData();
+            if (type.IsPrimitive || type == typeof(decimal))
+                return Convert.ChangeType(GetDecimalValueWithColumnIndexChecking(range, row, columnIndex), type, CultureInfo.InvariantCulture);
+            return null;
         }
 
         public BindingMemberData GetBindingMember(DataGridColumn column)
