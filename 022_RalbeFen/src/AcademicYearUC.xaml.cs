@@ -9,7 +9,6 @@ using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using RalbeFen.ControlFactory;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

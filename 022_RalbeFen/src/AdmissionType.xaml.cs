@@ -19,7 +19,6 @@ using GarlaRex.Helpers;
 using GarlaRex.ControlFactory;
 using GarlaRex.Masters;
 using TalleTor;
-using RalbeFen.ControlFactory;
 using RalbeFen.Helpers;
 using LandevelControlsLib;
 using TalleTor.Constants;

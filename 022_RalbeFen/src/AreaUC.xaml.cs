@@ -7,7 +7,6 @@ using GarlaRex.Masters;
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
-using RalbeFen.ControlFactory;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -8,7 +8,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using RalbeFen.ControlFactory;
 using RalbeFen.Helpers;
 using System;
 using System.Collections.Generic;

@@ -18,7 +18,7 @@ using System.Windows.Input;
 using System.Xml.Linq;
 using TalleTor.Helpers;
 using GarlaRex.ControlFactory;
-using RalbeFen.ControlFactory.MstTreeViewItems;
+using GarlaRex.ControlFactory.MstTreeViewItems;
 using RalbeFen.Helpers;
 
 namespace RalbeFen

@@ -7,7 +7,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using RalbeFen.ControlFactory;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -16,7 +16,6 @@ using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using ZendaVan;
-using RalbeFen.ControlFactory;
 using TalleTor.LandevelEnums;
 
 namespace RalbeFen

@@ -11,7 +11,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using RalbeFen.ControlFactory;
 using RalbeFen.Helpers;
 using GarlaRex;
 using GarlaRex.ControlFactory;

@@ -6,7 +6,6 @@ using TalleTor.Constants;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using RalbeFen.ControlFactory;
 using System;
 using System.Collections.Generic;
 using System.IO;

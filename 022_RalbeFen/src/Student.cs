@@ -8,7 +8,6 @@ namespace RalbeFen
     using TalleTor.Constants;
     using TalleTor.Helpers;
     using TalleTor.Rules;
-    using RalbeFen.ControlFactory;
     using RalbeFen.Helpers;
     using Microsoft.Win32;
     using System;

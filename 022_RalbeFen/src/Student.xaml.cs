@@ -19,7 +19,6 @@ using PrivoLia;
 using GarlaRex.ControlFactory;
 using GarlaRex;
 using GarlaRex.Helpers;
-using RalbeFen.ControlFactory;
 
 using FensaLia.GeneralSP;
 

@@ -11,7 +11,6 @@ using System.Xml.Linq;
 using System.IO;
 using TalleTor.Helpers;
 using TalleTor.Constants;
-using RalbeFen.ControlFactory;
 using PrivoLia;
 using GarlaRex;
 using Microsoft.Win32;

@@ -6,7 +6,7 @@ using GarlaRex.MstTreeViewItems;
 using FusilControlsLib.Helpers;
 using TalleTor.FusilEnums;
 using TalleTor.Rules;
-using RalbeFen.ControlFactory.MstTreeViewItems;
+using GarlaRex.ControlFactory.MstTreeViewItems;
 using System;
 using System.Collections.Generic;
 using System.Linq;

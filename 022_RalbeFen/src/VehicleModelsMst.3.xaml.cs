@@ -9,7 +9,7 @@ using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using RalbeFen.ControlFactory.MstTreeViewItems;
+using GarlaRex.ControlFactory.MstTreeViewItems;
 using RalbeFen.Helpers;
 using System;
 using System.Collections.Generic;

@@ -8,7 +8,7 @@ using System.Xml.Linq;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.Rules;
-using RalbeFen.ControlFactory.MstTreeViewItems;
+using GarlaRex.ControlFactory.MstTreeViewItems;
 
 namespace RalbeFen
 {

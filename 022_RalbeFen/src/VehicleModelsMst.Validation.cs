@@ -3,7 +3,7 @@ using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using RalbeFen.ControlFactory.MstTreeViewItems;
+using GarlaRex.ControlFactory.MstTreeViewItems;
 using System;
 using System.Linq;
 

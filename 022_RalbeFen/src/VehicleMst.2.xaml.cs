@@ -19,7 +19,7 @@ using System.Windows.Controls;
 using System.Xml.Linq;
 using System.IO;
 using Microsoft.Win32;
-using RalbeFen.ControlFactory.MstTreeViewItems;
+using GarlaRex.ControlFactory.MstTreeViewItems;
 
 namespace RalbeFen
 {

@@ -16,7 +16,7 @@ using RalbeFen.Helpers;
 using RalbeFen.ControlFactory.DataGridRows;
 using GarlaRex.Helpers;
 using GarlaRex.ControlFactory;
-using RalbeFen.ControlFactory.MstTreeViewItems;
+using GarlaRex.ControlFactory.MstTreeViewItems;
 using System.Xml.Linq;
 using GarlaRex;
 using TalleTor.DataModel;

@@ -15,7 +15,7 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio.Reporting.Vouchers;
 using FenlaTra;
-using RalbeFen.ControlFactory.MstTreeViewItems;
+using GarlaRex.ControlFactory.MstTreeViewItems;
 using RalbeFen.Helpers;
 using Microsoft.Win32;
 using System;

@@ -9,7 +9,6 @@ using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using RalbeFen.ControlFactory;
 using System;
 using System.Collections.Generic;
 using System.Linq;

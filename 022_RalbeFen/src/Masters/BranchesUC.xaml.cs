@@ -10,7 +10,6 @@ using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using RalbeFen.ControlFactory;
 using RalbeFen.Helpers;
 using System;
 using System.Collections.Generic;

@@ -11,7 +11,6 @@ using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using RalbeFen.ControlFactory;
 using RalbeFen.Helpers;
 using TalleTor;
 using System;

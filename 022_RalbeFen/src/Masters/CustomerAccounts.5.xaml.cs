@@ -14,7 +14,6 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using RalbeFen.ControlFactory;
 using System.Xml.Linq;
 using System.Resources;
 using TalleTor.Rules;

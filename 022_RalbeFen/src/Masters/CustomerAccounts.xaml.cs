@@ -13,7 +13,7 @@ using LandevelDataContext.DataContext.InventoryMst.ViewModels;
 using TalleTor;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using RalbeFen.ControlFactory;
+using GarlaRex.ControlFactory;
 using RalbeFen.SecurityAndPreferencesForms;
 using Newtonsoft.Json.Linq;
 using System;

@@ -17,7 +17,7 @@ using System.Xml.Linq;
 using GarlaRex;
 using GarlaRex.WPF;
 using RalbeFen.Helpers;
-using RalbeFen.ControlFactory;
+using GarlaRex.ControlFactory;
 using GarlaRex.Converters;
 using GarlaRex.Rules;
 using System.Windows;

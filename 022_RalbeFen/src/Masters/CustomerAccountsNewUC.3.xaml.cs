@@ -10,7 +10,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 
-using RalbeFen.ControlFactory;
 using System;
 using System.Collections.Generic;
 

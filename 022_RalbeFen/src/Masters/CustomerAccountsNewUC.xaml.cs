@@ -7,7 +7,7 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using RalbeFen.ControlFactory;
+using GarlaRex.ControlFactory;
 using RalbeFen.Helpers;
 using System;
 using System.Collections.Generic;

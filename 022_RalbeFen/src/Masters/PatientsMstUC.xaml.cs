@@ -11,7 +11,6 @@ using GarlaRex;
 using GarlaRex.Helpers;
 using GarlaRex.Masters;
 using GarlaRex.ControlFactory;
-using RalbeFen.ControlFactory;
 using System.Windows;
 using System.Windows.Input;
 using System.Xml.Linq;

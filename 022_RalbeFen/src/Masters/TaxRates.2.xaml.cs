@@ -14,7 +14,7 @@ using GarlaRex;
 using GarlaRex.Helpers;
 using PrivoLia.MastersModel;
 
-using RalbeFen.ControlFactory.MstTreeViewItems;
+using GarlaRex.ControlFactory.MstTreeViewItems;
 using GarlaRex.Masters;
 using RalbeFen.Helpers;
 

@@ -8,7 +8,7 @@ using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using RalbeFen.AlertMaster;
-using RalbeFen.ControlFactory.MstTreeViewItems;
+using GarlaRex.ControlFactory.MstTreeViewItems;
 using System;
 using System.Collections.Generic;
 using System.Data;

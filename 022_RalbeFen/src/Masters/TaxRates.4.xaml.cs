@@ -7,7 +7,7 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Rules;
-using RalbeFen.ControlFactory.MstTreeViewItems;
+using GarlaRex.ControlFactory.MstTreeViewItems;
 using RalbeFen.MstData.TreeViewMstData;
 using RalbeFen.SearchRelatedClasses;
 using System;
