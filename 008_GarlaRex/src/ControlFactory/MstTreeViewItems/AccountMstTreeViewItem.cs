@@ -7,7 +7,7 @@ namespace GarlaRex.ControlFactory
     /// <summary>
     /// Tree node for one account or account group; its id and name live in PartyMstData.BaseData.
     /// </summary>
-    public class AccountMstTreeViewItem : GarlaRex.ControlFactory.LandevelMstTreeViewItem, INotifyPropertyChanged
+    public class AccountMstTreeViewItem : LandevelMstTreeViewItem, INotifyPropertyChanged
     {
         public PartyMstData partyMstData = new PartyMstData();
         public PartyMstData PartyMstData
@@ -17,6 +17,39 @@ namespace GarlaRex.ControlFactory
             {
                 partyMstData = value;
                 FirePropertyChanged("PartyMstData");
+            }
+        }
+
+        private int treeId;
+        public int TreeId
+        {
+            get { return treeId; }
+            set
+            {
+                treeId = value;
+                FirePropertyChanged("TreeId");
+            }
+        }
+
+        private int treeTypeId;
+        public int TreeTypeId
+        {
+            get { return treeTypeId; }
+            set
+            {
+                treeTypeId = value;
+                FirePropertyChanged("TreeTypeId");
+            }
+        }
+
+        private int treeParentTypeId;
+        public int TreeParentTypeId
+        {
+            get { return treeParentTypeId; }
+            set
+            {
+                treeParentTypeId = value;
+                FirePropertyChanged("TreeParentTypeId");
             }
         }
 

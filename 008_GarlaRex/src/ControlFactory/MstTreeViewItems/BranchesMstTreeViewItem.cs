@@ -7,9 +7,9 @@ namespace GarlaRex.ControlFactory
     /// <summary>
     /// Tree node for one branch or branch group; its id and name live in PartyMstData.BaseData.
     /// </summary>
-    public class BranchesMstTreeViewItem : GarlaRex.ControlFactory.LandevelMstTreeViewItem, INotifyPropertyChanged
+    public class BranchesMstTreeViewItem : LandevelMstTreeViewItem, INotifyPropertyChanged
     {
-        private PartyMstData partyMstData = new PartyMstData();
+        public PartyMstData partyMstData = new PartyMstData();
         public PartyMstData PartyMstData
         {
             get { return partyMstData; }

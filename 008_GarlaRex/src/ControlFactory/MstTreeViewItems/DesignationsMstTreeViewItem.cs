@@ -7,7 +7,7 @@ namespace GarlaRex.ControlFactory
     /// <summary>
     /// Tree node for one designation or branch zone; its id and name live in DesignationsMstBranchZonesData.BaseData.
     /// </summary>
-    public class DesignationsMstTreeViewItem : GarlaRex.ControlFactory.LandevelMstTreeViewItem, INotifyPropertyChanged
+    public class DesignationsMstTreeViewItem : LandevelMstTreeViewItem, INotifyPropertyChanged
     {
         public DesignationsMstBranchZonesData designationsMstBranchZonesData = new DesignationsMstBranchZonesData();
         public DesignationsMstBranchZonesData DesignationsMstBranchZonesData

@@ -7,7 +7,7 @@ namespace GarlaRex.ControlFactory.MstTreeViewItems
     /// <summary>
     /// Tree node for one discount structure: its header and its discount and combo rows.
     /// </summary>
-    public class DiscStructureTreeViewItem : GarlaRex.ControlFactory.LandevelMstTreeViewItem, INotifyPropertyChanged
+    public class DiscStructureTreeViewItem : LandevelMstTreeViewItem, INotifyPropertyChanged
     {
         private DiscStructureMstHeaderData discStructureMstHeaderData = new DiscStructureMstHeaderData();
         public DiscStructureMstHeaderData DiscStructureMstHeaderData

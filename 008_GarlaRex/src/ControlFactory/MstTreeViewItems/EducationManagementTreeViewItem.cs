@@ -8,7 +8,7 @@ namespace GarlaRex.ControlFactory
     /// master (area, fee structure, fee component, student, admission type, teacher, subject or
     /// academic year); the others stay empty.
     /// </summary>
-    public class EducationManagementTreeViewItem : GarlaRex.ControlFactory.LandevelMstTreeViewItem, INotifyPropertyChanged
+    public class EducationManagementTreeViewItem : LandevelMstTreeViewItem, INotifyPropertyChanged
     {
         private AreaMstData areaMstData = new AreaMstData();
         public AreaMstData AreaMstData

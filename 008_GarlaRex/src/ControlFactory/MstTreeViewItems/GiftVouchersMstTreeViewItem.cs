@@ -7,7 +7,7 @@ namespace GarlaRex.ControlFactory
     /// <summary>
     /// Tree node for one gift voucher or voucher group; its id and name live in GiftVouchersData.BaseData.
     /// </summary>
-    public class GiftVouchersMstTreeViewItem : GarlaRex.ControlFactory.LandevelMstTreeViewItem, INotifyPropertyChanged
+    public class GiftVouchersMstTreeViewItem : LandevelMstTreeViewItem, INotifyPropertyChanged
     {
         private GiftVouchersMstData giftVouchersData = new GiftVouchersMstData();
         public GiftVouchersMstData GiftVouchersData

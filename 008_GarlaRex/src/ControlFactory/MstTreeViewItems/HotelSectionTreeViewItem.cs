@@ -8,7 +8,7 @@ namespace GarlaRex.ControlFactory
     /// Tree node for one hotel section or section group, with the service tax, the user roles and the
     /// product groups that apply to it.
     /// </summary>
-    public class HotelSectionTreeViewItem : GarlaRex.ControlFactory.LandevelMstTreeViewItem, INotifyPropertyChanged
+    public class HotelSectionTreeViewItem : LandevelMstTreeViewItem, INotifyPropertyChanged
     {
         private CommonMstData baseData = new CommonMstData();
         public CommonMstData BaseData

@@ -7,7 +7,7 @@ namespace GarlaRex.ControlFactory
     /// <summary>
     /// Tree node for one patient or patient group; its id and name live in PatientsMstData.BaseData.
     /// </summary>
-    public class PatientsMstTreeViewItem : GarlaRex.ControlFactory.LandevelMstTreeViewItem, INotifyPropertyChanged
+    public class PatientsMstTreeViewItem : LandevelMstTreeViewItem, INotifyPropertyChanged
     {
         private PatientsMstData patientsMstData = new PatientsMstData();
         public PatientsMstData PatientsMstData

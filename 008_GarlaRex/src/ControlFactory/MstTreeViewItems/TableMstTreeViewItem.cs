@@ -7,7 +7,7 @@ namespace GarlaRex.ControlFactory
     /// <summary>
     /// Tree node for one restaurant table or table group; its id and name live in TablesMstData.BaseData.
     /// </summary>
-    public class TableMstTreeViewItem : GarlaRex.ControlFactory.LandevelMstTreeViewItem, INotifyPropertyChanged
+    public class TableMstTreeViewItem : LandevelMstTreeViewItem, INotifyPropertyChanged
     {
         public TablesMstData tablesMstData = new TablesMstData();
         public TablesMstData TablesMstData

@@ -7,9 +7,9 @@ namespace GarlaRex.ControlFactory.MstTreeViewItems
     /// <summary>
     /// Tree node for one tax class or tax class group; its id and name live in TaxClassMstData.BaseData.
     /// </summary>
-    public class TaxClassMstTreeViewItem : GarlaRex.ControlFactory.LandevelMstTreeViewItem, INotifyPropertyChanged
+    public class TaxClassMstTreeViewItem : LandevelMstTreeViewItem, INotifyPropertyChanged
     {
-        public TaxClassMstData taxClassMstData = new TaxClassMstData();
+        private TaxClassMstData taxClassMstData = new TaxClassMstData();
         public TaxClassMstData TaxClassMstData
         {
             get { return taxClassMstData; }

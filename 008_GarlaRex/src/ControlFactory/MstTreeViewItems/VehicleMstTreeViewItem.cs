@@ -8,7 +8,7 @@ namespace GarlaRex.ControlFactory.MstTreeViewItems
     /// Tree node of the vehicle and the vehicle model masters. The id and name go into both records, so
     /// either screen finds them in the one it reads.
     /// </summary>
-    public class VehicleMstTreeViewItem : GarlaRex.ControlFactory.LandevelMstTreeViewItem, INotifyPropertyChanged
+    public class VehicleMstTreeViewItem : LandevelMstTreeViewItem, INotifyPropertyChanged
     {
         public VehicleMstData vehicleMstData = new VehicleMstData();
         public VehicleMstData VehicleMstData
