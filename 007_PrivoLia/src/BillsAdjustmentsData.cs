@@ -1,0 +1,104 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Xml.Linq;
+using TalleTor.DataModel;
+using PrivoLia.TransactionsModel;
+
+namespace PrivoLia
+{
+    /// <summary>
+    /// One row of the grid; a plain holder of the values the screens set and read.
+    /// </summary>
+    public class BillsAdjustmentsData : INotifyPropertyChanged
+    {
+        private BillsAdjustmentsViewModel _viewModel;
+
+        private decimal adjustments = decimal.Zero;
+        private long againstTransId = 0;
+        private int autoAdjust = 0;
+        private decimal balance = decimal.Zero;
+        private string date = string.Empty;
+        private long pendingId = 0;
+        private decimal pendingRaised = decimal.Zero;
+        private DateTime refBillDate = DateTime.Now;
+        private string refBillNo = string.Empty;
+        private int voucherNo = 0;
+
+        public BillsAdjustmentsData(BillsAdjustmentsViewModel viewModel)
+        {
+            _viewModel = viewModel;
+        }
+
+        public decimal Adjustments
+        {
+            get { return adjustments; }
+            set { adjustments = value; FirePropertyChanged("Adjustments"); }
+        }
+
+        public long AgainstTransId
+        {
+            get { return againstTransId; }
+            set { againstTransId = value; FirePropertyChanged("AgainstTransId"); }
+        }
+
+        public int AutoAdjust
+        {
+            get { return autoAdjust; }
+            set { autoAdjust = value; FirePropertyChanged("AutoAdjust"); }
+        }
+
+        public decimal Balance
+        {
+            get { return balance; }
+            set { balance = value; FirePropertyChanged("Balance"); }
+        }
+
+        public string Date
+        {
+            get { return date; }
+            set { date = value; FirePropertyChanged("Date"); }
+        }
+
+        public long PendingId
+        {
+            get { return pendingId; }
+            set { pendingId = value; FirePropertyChanged("PendingId"); }
+        }
+
+        public decimal PendingRaised
+        {
+            get { return pendingRaised; }
+            set { pendingRaised = value; FirePropertyChanged("PendingRaised"); }
+        }
+
+        public DateTime RefBillDate
+        {
+            get { return refBillDate; }
+            set { refBillDate = value; FirePropertyChanged("RefBillDate"); }
+        }
+
+        public string RefBillNo
+        {
+            get { return refBillNo; }
+            set { refBillNo = value; FirePropertyChanged("RefBillNo"); }
+        }
+
+        public int VoucherNo
+        {
+            get { return voucherNo; }
+            set { voucherNo = value; FirePropertyChanged("VoucherNo"); }
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public void FirePropertyChanged(string propertyName)
+        {
+            if (PropertyChanged != null && !string.IsNullOrEmpty(propertyName))
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+    }
+}

@@ -1,0 +1,846 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Xml.Linq;
+using TalleTor.DataModel;
+using PrivoLia.TransactionsModel;
+
+namespace PrivoLia
+{
+    /// <summary>
+    /// One row of the grid; a plain holder of the values the screens set and read.
+    /// </summary>
+    public class RetailPOSBodyData : INotifyPropertyChanged
+    {
+        private RetailPOSViewModel _viewModel;
+
+        private long againstRNo = 0;
+        private decimal amountSaved = decimal.Zero;
+        private bool applyComboSchemes = false;
+        private decimal assVal = decimal.Zero;
+        private decimal assValInCC = decimal.Zero;
+        private decimal balance = decimal.Zero;
+        private string barcode = string.Empty;
+        private decimal billDisc = decimal.Zero;
+        private decimal billDiscAfterNet = decimal.Zero;
+        private decimal billDiscAfterNetInCC = decimal.Zero;
+        private decimal billDiscAfterNetPerQty = decimal.Zero;
+        private CommonMstData brand = new CommonMstData();
+        private CommonMstData byProduct = new CommonMstData();
+        private decimal cF = decimal.Zero;
+        private decimal cST = decimal.Zero;
+        private long cSTAccountId = 0;
+        private decimal cSTInCC = decimal.Zero;
+        private decimal cSTRate = decimal.Zero;
+        private CommonMstData category = new CommonMstData();
+        private decimal cess = decimal.Zero;
+        private long cessAccountId = 0;
+        private decimal cessRate = decimal.Zero;
+        private CommonMstData color = new CommonMstData();
+        private string consignmentNo = string.Empty;
+        private CommonMstData currency = new CommonMstData();
+        private string description = string.Empty;
+        private decimal disc = decimal.Zero;
+        private decimal discInCC = decimal.Zero;
+        private decimal discRate = decimal.Zero;
+        private decimal edCess = decimal.Zero;
+        private decimal edCessRate = decimal.Zero;
+        private string errorLabel = string.Empty;
+        private decimal exchangeRate = decimal.Zero;
+        private CommonMstData executive = new CommonMstData();
+        private DateTime expiryDate = DateTime.Now;
+        private string expiryDateAsString = string.Empty;
+        private string expiryDateAsddMMyyyy = string.Empty;
+        private string expiryDateAsyyyyMMdd = string.Empty;
+        private string expiryDateString = string.Empty;
+        private decimal finalNet = decimal.Zero;
+        private decimal finalNetInCC = decimal.Zero;
+        private bool freeQtyGiven = false;
+        private decimal gMDInCC = decimal.Zero;
+        private decimal givenFreeQty = decimal.Zero;
+        private decimal gross = decimal.Zero;
+        private decimal grossInCC = decimal.Zero;
+        private decimal grossMinusDisc = decimal.Zero;
+        private string imagePath = string.Empty;
+        private decimal inclGross = decimal.Zero;
+        private bool isComboSchemeApplied = false;
+        private bool isNonInventory = false;
+        private long isSerialNoProduct = 0;
+        private string lineInfo = string.Empty;
+        private decimal mRP = decimal.Zero;
+        private decimal mRPAmount = decimal.Zero;
+        private decimal mRPAmountMinusGross = decimal.Zero;
+        private decimal mRPMinusRate = decimal.Zero;
+        private decimal marginPercentage = decimal.Zero;
+        private decimal maxRate = decimal.Zero;
+        private decimal minRate = decimal.Zero;
+        private decimal nLC = decimal.Zero;
+        private string narration1 = string.Empty;
+        private string narration4 = string.Empty;
+        private string narration5 = string.Empty;
+        private decimal net = decimal.Zero;
+        private decimal netInCC = decimal.Zero;
+        private decimal pRate = decimal.Zero;
+        private string partNo2 = string.Empty;
+        private decimal pendingBalanceQty = decimal.Zero;
+        private string pendingDate = string.Empty;
+        private long pendingId = 0;
+        private string pendingOrderDate = string.Empty;
+        private string pendingOrderRefBillDate = string.Empty;
+        private string pendingOrderRefBillNo = string.Empty;
+        private string pendingOrderVNo = string.Empty;
+        private decimal pendingQty = decimal.Zero;
+        private decimal pendingRaisedQty = decimal.Zero;
+        private string pendingRefBillDate = string.Empty;
+        private string pendingRefBillNo = string.Empty;
+        private int pendingTypeId = 0;
+        private string pendingVNo = string.Empty;
+        private CommonMstData product = new CommonMstData();
+        private string productGroup = string.Empty;
+        private decimal qty = decimal.Zero;
+        private decimal qtyInBase = decimal.Zero;
+        private int rNo = 0;
+        private CommonMstData rack = new CommonMstData();
+        private decimal rate = decimal.Zero;
+        private decimal ratioWithVAT = decimal.Zero;
+        private decimal ratioWithoutVAT = decimal.Zero;
+        private decimal sHEdCessRate = decimal.Zero;
+        private decimal sT = decimal.Zero;
+        private long sTAccountId = 0;
+        private decimal sTRate = decimal.Zero;
+        private decimal saleDiscPercentage = decimal.Zero;
+        private CommonMstData salesAccount = new CommonMstData();
+        private decimal salesRate = decimal.Zero;
+        private CommonMstData size = new CommonMstData();
+        private CommonMstData style = new CommonMstData();
+        private string styleNo = string.Empty;
+        private CommonMstData subCategory = new CommonMstData();
+        private CommonMstData subType = new CommonMstData();
+        private string toolTip = string.Empty;
+        private decimal totalDisc = decimal.Zero;
+        private long transId = 0;
+        private CommonMstData type = new CommonMstData();
+        private int uPLUG = 0;
+        private CommonMstData unit = new CommonMstData();
+        private decimal vAT = decimal.Zero;
+        private long vATAccountId = 0;
+        private decimal vATInCC = decimal.Zero;
+        private decimal vATRate = decimal.Zero;
+        private CommonMstData variant = new CommonMstData();
+        private int voucherNo = 0;
+        private bool _isSchemeApply = false;
+        private int _taxTypeId = 0;
+
+        public RetailPOSBodyData(RetailPOSViewModel viewModel)
+        {
+            _viewModel = viewModel;
+        }
+
+        public long AgainstRNo
+        {
+            get { return againstRNo; }
+            set { againstRNo = value; FirePropertyChanged("AgainstRNo"); }
+        }
+
+        public decimal AmountSaved
+        {
+            get { return amountSaved; }
+            set { amountSaved = value; FirePropertyChanged("AmountSaved"); }
+        }
+
+        public bool ApplyComboSchemes
+        {
+            get { return applyComboSchemes; }
+            set { applyComboSchemes = value; FirePropertyChanged("ApplyComboSchemes"); }
+        }
+
+        public decimal AssVal
+        {
+            get { return assVal; }
+            set { assVal = value; FirePropertyChanged("AssVal"); }
+        }
+
+        public decimal AssValInCC
+        {
+            get { return assValInCC; }
+            set { assValInCC = value; FirePropertyChanged("AssValInCC"); }
+        }
+
+        public decimal Balance
+        {
+            get { return balance; }
+            set { balance = value; FirePropertyChanged("Balance"); }
+        }
+
+        public string Barcode
+        {
+            get { return barcode; }
+            set { barcode = value; FirePropertyChanged("Barcode"); }
+        }
+
+        public decimal BillDisc
+        {
+            get { return billDisc; }
+            set { billDisc = value; FirePropertyChanged("BillDisc"); }
+        }
+
+        public decimal BillDiscAfterNet
+        {
+            get { return billDiscAfterNet; }
+            set { billDiscAfterNet = value; FirePropertyChanged("BillDiscAfterNet"); }
+        }
+
+        public decimal BillDiscAfterNetInCC
+        {
+            get { return billDiscAfterNetInCC; }
+            set { billDiscAfterNetInCC = value; FirePropertyChanged("BillDiscAfterNetInCC"); }
+        }
+
+        public decimal BillDiscAfterNetPerQty
+        {
+            get { return billDiscAfterNetPerQty; }
+            set { billDiscAfterNetPerQty = value; FirePropertyChanged("BillDiscAfterNetPerQty"); }
+        }
+
+        public CommonMstData Brand
+        {
+            get { return brand; }
+            set { brand = value; FirePropertyChanged("Brand"); }
+        }
+
+        public CommonMstData ByProduct
+        {
+            get { return byProduct; }
+            set { byProduct = value; FirePropertyChanged("ByProduct"); }
+        }
+
+        public decimal CF
+        {
+            get { return cF; }
+            set { cF = value; FirePropertyChanged("CF"); }
+        }
+
+        public decimal CST
+        {
+            get { return cST; }
+            set { cST = value; FirePropertyChanged("CST"); }
+        }
+
+        public long CSTAccountId
+        {
+            get { return cSTAccountId; }
+            set { cSTAccountId = value; FirePropertyChanged("CSTAccountId"); }
+        }
+
+        public decimal CSTInCC
+        {
+            get { return cSTInCC; }
+            set { cSTInCC = value; FirePropertyChanged("CSTInCC"); }
+        }
+
+        public decimal CSTRate
+        {
+            get { return cSTRate; }
+            set { cSTRate = value; FirePropertyChanged("CSTRate"); }
+        }
+
+        public CommonMstData Category
+        {
+            get { return category; }
+            set { category = value; FirePropertyChanged("Category"); }
+        }
+
+        public decimal Cess
+        {
+            get { return cess; }
+            set { cess = value; FirePropertyChanged("Cess"); }
+        }
+
+        public long CessAccountId
+        {
+            get { return cessAccountId; }
+            set { cessAccountId = value; FirePropertyChanged("CessAccountId"); }
+        }
+
+        public decimal CessRate
+        {
+            get { return cessRate; }
+            set { cessRate = value; FirePropertyChanged("CessRate"); }
+        }
+
+        public CommonMstData Color
+        {
+            get { return color; }
+            set { color = value; FirePropertyChanged("Color"); }
+        }
+
+        public string ConsignmentNo
+        {
+            get { return consignmentNo; }
+            set { consignmentNo = value; FirePropertyChanged("ConsignmentNo"); }
+        }
+
+        public CommonMstData Currency
+        {
+            get { return currency; }
+            set { currency = value; FirePropertyChanged("Currency"); }
+        }
+
+        public string Description
+        {
+            get { return description; }
+            set { description = value; FirePropertyChanged("Description"); }
+        }
+
+        public decimal Disc
+        {
+            get { return disc; }
+            set { disc = value; FirePropertyChanged("Disc"); }
+        }
+
+        public decimal DiscInCC
+        {
+            get { return discInCC; }
+            set { discInCC = value; FirePropertyChanged("DiscInCC"); }
+        }
+
+        public decimal DiscRate
+        {
+            get { return discRate; }
+            set { discRate = value; FirePropertyChanged("DiscRate"); }
+        }
+
+        public decimal EdCess
+        {
+            get { return edCess; }
+            set { edCess = value; FirePropertyChanged("EdCess"); }
+        }
+
+        public decimal EdCessRate
+        {
+            get { return edCessRate; }
+            set { edCessRate = value; FirePropertyChanged("EdCessRate"); }
+        }
+
+        public string ErrorLabel
+        {
+            get { return errorLabel; }
+            set { errorLabel = value; FirePropertyChanged("ErrorLabel"); }
+        }
+
+        public decimal ExchangeRate
+        {
+            get { return exchangeRate; }
+            set { exchangeRate = value; FirePropertyChanged("ExchangeRate"); }
+        }
+
+        public CommonMstData Executive
+        {
+            get { return executive; }
+            set { executive = value; FirePropertyChanged("Executive"); }
+        }
+
+        public DateTime ExpiryDate
+        {
+            get { return expiryDate; }
+            set { expiryDate = value; FirePropertyChanged("ExpiryDate"); }
+        }
+
+        public string ExpiryDateAsString
+        {
+            get { return expiryDateAsString; }
+            set { expiryDateAsString = value; FirePropertyChanged("ExpiryDateAsString"); }
+        }
+
+        public string ExpiryDateAsddMMyyyy
+        {
+            get { return expiryDateAsddMMyyyy; }
+            set { expiryDateAsddMMyyyy = value; FirePropertyChanged("ExpiryDateAsddMMyyyy"); }
+        }
+
+        public string ExpiryDateAsyyyyMMdd
+        {
+            get { return expiryDateAsyyyyMMdd; }
+            set { expiryDateAsyyyyMMdd = value; FirePropertyChanged("ExpiryDateAsyyyyMMdd"); }
+        }
+
+        public string ExpiryDateString
+        {
+            get { return expiryDateString; }
+            set { expiryDateString = value; FirePropertyChanged("ExpiryDateString"); }
+        }
+
+        public decimal FinalNet
+        {
+            get { return finalNet; }
+            set { finalNet = value; FirePropertyChanged("FinalNet"); }
+        }
+
+        public decimal FinalNetInCC
+        {
+            get { return finalNetInCC; }
+            set { finalNetInCC = value; FirePropertyChanged("FinalNetInCC"); }
+        }
+
+        public bool FreeQtyGiven
+        {
+            get { return freeQtyGiven; }
+            set { freeQtyGiven = value; FirePropertyChanged("FreeQtyGiven"); }
+        }
+
+        public decimal GMDInCC
+        {
+            get { return gMDInCC; }
+            set { gMDInCC = value; FirePropertyChanged("GMDInCC"); }
+        }
+
+        public decimal GivenFreeQty
+        {
+            get { return givenFreeQty; }
+            set { givenFreeQty = value; FirePropertyChanged("GivenFreeQty"); }
+        }
+
+        public decimal Gross
+        {
+            get { return gross; }
+            set { gross = value; FirePropertyChanged("Gross"); }
+        }
+
+        public decimal GrossInCC
+        {
+            get { return grossInCC; }
+            set { grossInCC = value; FirePropertyChanged("GrossInCC"); }
+        }
+
+        public decimal GrossMinusDisc
+        {
+            get { return grossMinusDisc; }
+            set { grossMinusDisc = value; FirePropertyChanged("GrossMinusDisc"); }
+        }
+
+        public string ImagePath
+        {
+            get { return imagePath; }
+            set { imagePath = value; FirePropertyChanged("ImagePath"); }
+        }
+
+        public decimal InclGross
+        {
+            get { return inclGross; }
+            set { inclGross = value; FirePropertyChanged("InclGross"); }
+        }
+
+        public bool IsComboSchemeApplied
+        {
+            get { return isComboSchemeApplied; }
+            set { isComboSchemeApplied = value; FirePropertyChanged("IsComboSchemeApplied"); }
+        }
+
+        public bool IsNonInventory
+        {
+            get { return isNonInventory; }
+            set { isNonInventory = value; FirePropertyChanged("IsNonInventory"); }
+        }
+
+        public long IsSerialNoProduct
+        {
+            get { return isSerialNoProduct; }
+            set { isSerialNoProduct = value; FirePropertyChanged("IsSerialNoProduct"); }
+        }
+
+        public string LineInfo
+        {
+            get { return lineInfo; }
+            set { lineInfo = value; FirePropertyChanged("LineInfo"); }
+        }
+
+        public decimal MRP
+        {
+            get { return mRP; }
+            set { mRP = value; FirePropertyChanged("MRP"); }
+        }
+
+        public decimal MRPAmount
+        {
+            get { return mRPAmount; }
+            set { mRPAmount = value; FirePropertyChanged("MRPAmount"); }
+        }
+
+        public decimal MRPAmountMinusGross
+        {
+            get { return mRPAmountMinusGross; }
+            set { mRPAmountMinusGross = value; FirePropertyChanged("MRPAmountMinusGross"); }
+        }
+
+        public decimal MRPMinusRate
+        {
+            get { return mRPMinusRate; }
+            set { mRPMinusRate = value; FirePropertyChanged("MRPMinusRate"); }
+        }
+
+        public decimal MarginPercentage
+        {
+            get { return marginPercentage; }
+            set { marginPercentage = value; FirePropertyChanged("MarginPercentage"); }
+        }
+
+        public decimal MaxRate
+        {
+            get { return maxRate; }
+            set { maxRate = value; FirePropertyChanged("MaxRate"); }
+        }
+
+        public decimal MinRate
+        {
+            get { return minRate; }
+            set { minRate = value; FirePropertyChanged("MinRate"); }
+        }
+
+        public decimal NLC
+        {
+            get { return nLC; }
+            set { nLC = value; FirePropertyChanged("NLC"); }
+        }
+
+        public string Narration1
+        {
+            get { return narration1; }
+            set { narration1 = value; FirePropertyChanged("Narration1"); }
+        }
+
+        public string Narration4
+        {
+            get { return narration4; }
+            set { narration4 = value; FirePropertyChanged("Narration4"); }
+        }
+
+        public string Narration5
+        {
+            get { return narration5; }
+            set { narration5 = value; FirePropertyChanged("Narration5"); }
+        }
+
+        public decimal Net
+        {
+            get { return net; }
+            set { net = value; FirePropertyChanged("Net"); }
+        }
+
+        public decimal NetInCC
+        {
+            get { return netInCC; }
+            set { netInCC = value; FirePropertyChanged("NetInCC"); }
+        }
+
+        public decimal PRate
+        {
+            get { return pRate; }
+            set { pRate = value; FirePropertyChanged("PRate"); }
+        }
+
+        public string PartNo2
+        {
+            get { return partNo2; }
+            set { partNo2 = value; FirePropertyChanged("PartNo2"); }
+        }
+
+        public decimal PendingBalanceQty
+        {
+            get { return pendingBalanceQty; }
+            set { pendingBalanceQty = value; FirePropertyChanged("PendingBalanceQty"); }
+        }
+
+        public string PendingDate
+        {
+            get { return pendingDate; }
+            set { pendingDate = value; FirePropertyChanged("PendingDate"); }
+        }
+
+        public long PendingId
+        {
+            get { return pendingId; }
+            set { pendingId = value; FirePropertyChanged("PendingId"); }
+        }
+
+        public string PendingOrderDate
+        {
+            get { return pendingOrderDate; }
+            set { pendingOrderDate = value; FirePropertyChanged("PendingOrderDate"); }
+        }
+
+        public string PendingOrderRefBillDate
+        {
+            get { return pendingOrderRefBillDate; }
+            set { pendingOrderRefBillDate = value; FirePropertyChanged("PendingOrderRefBillDate"); }
+        }
+
+        public string PendingOrderRefBillNo
+        {
+            get { return pendingOrderRefBillNo; }
+            set { pendingOrderRefBillNo = value; FirePropertyChanged("PendingOrderRefBillNo"); }
+        }
+
+        public string PendingOrderVNo
+        {
+            get { return pendingOrderVNo; }
+            set { pendingOrderVNo = value; FirePropertyChanged("PendingOrderVNo"); }
+        }
+
+        public decimal PendingQty
+        {
+            get { return pendingQty; }
+            set { pendingQty = value; FirePropertyChanged("PendingQty"); }
+        }
+
+        public decimal PendingRaisedQty
+        {
+            get { return pendingRaisedQty; }
+            set { pendingRaisedQty = value; FirePropertyChanged("PendingRaisedQty"); }
+        }
+
+        public string PendingRefBillDate
+        {
+            get { return pendingRefBillDate; }
+            set { pendingRefBillDate = value; FirePropertyChanged("PendingRefBillDate"); }
+        }
+
+        public string PendingRefBillNo
+        {
+            get { return pendingRefBillNo; }
+            set { pendingRefBillNo = value; FirePropertyChanged("PendingRefBillNo"); }
+        }
+
+        public int PendingTypeId
+        {
+            get { return pendingTypeId; }
+            set { pendingTypeId = value; FirePropertyChanged("PendingTypeId"); }
+        }
+
+        public string PendingVNo
+        {
+            get { return pendingVNo; }
+            set { pendingVNo = value; FirePropertyChanged("PendingVNo"); }
+        }
+
+        public CommonMstData Product
+        {
+            get { return product; }
+            set { product = value; FirePropertyChanged("Product"); }
+        }
+
+        public string ProductGroup
+        {
+            get { return productGroup; }
+            set { productGroup = value; FirePropertyChanged("ProductGroup"); }
+        }
+
+        public decimal Qty
+        {
+            get { return qty; }
+            set { qty = value; FirePropertyChanged("Qty"); }
+        }
+
+        public decimal QtyInBase
+        {
+            get { return qtyInBase; }
+            set { qtyInBase = value; FirePropertyChanged("QtyInBase"); }
+        }
+
+        public int RNo
+        {
+            get { return rNo; }
+            set { rNo = value; FirePropertyChanged("RNo"); }
+        }
+
+        public CommonMstData Rack
+        {
+            get { return rack; }
+            set { rack = value; FirePropertyChanged("Rack"); }
+        }
+
+        public decimal Rate
+        {
+            get { return rate; }
+            set { rate = value; FirePropertyChanged("Rate"); }
+        }
+
+        public decimal RatioWithVAT
+        {
+            get { return ratioWithVAT; }
+            set { ratioWithVAT = value; FirePropertyChanged("RatioWithVAT"); }
+        }
+
+        public decimal RatioWithoutVAT
+        {
+            get { return ratioWithoutVAT; }
+            set { ratioWithoutVAT = value; FirePropertyChanged("RatioWithoutVAT"); }
+        }
+
+        public decimal SHEdCessRate
+        {
+            get { return sHEdCessRate; }
+            set { sHEdCessRate = value; FirePropertyChanged("SHEdCessRate"); }
+        }
+
+        public decimal ST
+        {
+            get { return sT; }
+            set { sT = value; FirePropertyChanged("ST"); }
+        }
+
+        public long STAccountId
+        {
+            get { return sTAccountId; }
+            set { sTAccountId = value; FirePropertyChanged("STAccountId"); }
+        }
+
+        public decimal STRate
+        {
+            get { return sTRate; }
+            set { sTRate = value; FirePropertyChanged("STRate"); }
+        }
+
+        public decimal SaleDiscPercentage
+        {
+            get { return saleDiscPercentage; }
+            set { saleDiscPercentage = value; FirePropertyChanged("SaleDiscPercentage"); }
+        }
+
+        public CommonMstData SalesAccount
+        {
+            get { return salesAccount; }
+            set { salesAccount = value; FirePropertyChanged("SalesAccount"); }
+        }
+
+        public decimal SalesRate
+        {
+            get { return salesRate; }
+            set { salesRate = value; FirePropertyChanged("SalesRate"); }
+        }
+
+        public CommonMstData Size
+        {
+            get { return size; }
+            set { size = value; FirePropertyChanged("Size"); }
+        }
+
+        public CommonMstData Style
+        {
+            get { return style; }
+            set { style = value; FirePropertyChanged("Style"); }
+        }
+
+        public string StyleNo
+        {
+            get { return styleNo; }
+            set { styleNo = value; FirePropertyChanged("StyleNo"); }
+        }
+
+        public CommonMstData SubCategory
+        {
+            get { return subCategory; }
+            set { subCategory = value; FirePropertyChanged("SubCategory"); }
+        }
+
+        public CommonMstData SubType
+        {
+            get { return subType; }
+            set { subType = value; FirePropertyChanged("SubType"); }
+        }
+
+        public string ToolTip
+        {
+            get { return toolTip; }
+            set { toolTip = value; FirePropertyChanged("ToolTip"); }
+        }
+
+        public decimal TotalDisc
+        {
+            get { return totalDisc; }
+            set { totalDisc = value; FirePropertyChanged("TotalDisc"); }
+        }
+
+        public long TransId
+        {
+            get { return transId; }
+            set { transId = value; FirePropertyChanged("TransId"); }
+        }
+
+        public CommonMstData Type
+        {
+            get { return type; }
+            set { type = value; FirePropertyChanged("Type"); }
+        }
+
+        public int UPLUG
+        {
+            get { return uPLUG; }
+            set { uPLUG = value; FirePropertyChanged("UPLUG"); }
+        }
+
+        public CommonMstData Unit
+        {
+            get { return unit; }
+            set { unit = value; FirePropertyChanged("Unit"); }
+        }
+
+        public decimal VAT
+        {
+            get { return vAT; }
+            set { vAT = value; FirePropertyChanged("VAT"); }
+        }
+
+        public long VATAccountId
+        {
+            get { return vATAccountId; }
+            set { vATAccountId = value; FirePropertyChanged("VATAccountId"); }
+        }
+
+        public decimal VATInCC
+        {
+            get { return vATInCC; }
+            set { vATInCC = value; FirePropertyChanged("VATInCC"); }
+        }
+
+        public decimal VATRate
+        {
+            get { return vATRate; }
+            set { vATRate = value; FirePropertyChanged("VATRate"); }
+        }
+
+        public CommonMstData Variant
+        {
+            get { return variant; }
+            set { variant = value; FirePropertyChanged("Variant"); }
+        }
+
+        public int VoucherNo
+        {
+            get { return voucherNo; }
+            set { voucherNo = value; FirePropertyChanged("VoucherNo"); }
+        }
+
+        public bool isSchemeApply
+        {
+            get { return _isSchemeApply; }
+            set { _isSchemeApply = value; FirePropertyChanged("isSchemeApply"); }
+        }
+
+        public int taxTypeId
+        {
+            get { return _taxTypeId; }
+            set { _taxTypeId = value; FirePropertyChanged("taxTypeId"); }
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public void FirePropertyChanged(string propertyName)
+        {
+            if (PropertyChanged != null && !string.IsNullOrEmpty(propertyName))
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+    }
+}
