@@ -1,4 +1,9 @@
 using System;
+using System.Linq;
+using TalleTor.Helpers;
+using PrivoLia.ProductionModels;
+using PrivoLia.HotelManagementModel;
+using PrivoLia.HospitalManagementModel;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -14,6 +19,11 @@ namespace PrivoLia
     public class GeneratePaySlipBodyData : INotifyPropertyChanged
     {
         private GeneratePaySlipViewModelNew _viewModel;
+
+        public ObservableCollection<PayStructureComponentsData> _OTPayComponentsDataSource = new ObservableCollection<PayStructureComponentsData>();
+        public string _adavancessDataSource = string.Empty;
+        public ObservableCollection<PayStructureComponentsData> _leavesDataSource = new ObservableCollection<PayStructureComponentsData>();
+        public ObservableCollection<PayRollModel.PayRollLoansBodyData> _loansDataSource = new ObservableCollection<PayRollModel.PayRollLoansBodyData>();
 
         private string accountNo = string.Empty;
         private decimal actualSalary = decimal.Zero;
@@ -98,10 +108,6 @@ namespace PrivoLia
         private long uAN = 0;
         private bool unHold = false;
         private decimal workingDays = decimal.Zero;
-        private ObservableCollection<PayStructureComponentsData> __OTPayComponentsDataSource = new ObservableCollection<PayStructureComponentsData>();
-        private string __adavancessDataSource = string.Empty;
-        private ObservableCollection<PayStructureComponentsData> __leavesDataSource = new ObservableCollection<PayStructureComponentsData>();
-        private ObservableCollection<PayRollModel.PayRollLoansBodyData> __loansDataSource = new ObservableCollection<PayRollModel.PayRollLoansBodyData>();
 
         public GeneratePaySlipBodyData(GeneratePaySlipViewModelNew viewModel)
         {
@@ -604,30 +610,6 @@ namespace PrivoLia
         {
             get { return workingDays; }
             set { workingDays = value; FirePropertyChanged("WorkingDays"); }
-        }
-
-        public ObservableCollection<PayStructureComponentsData> _OTPayComponentsDataSource
-        {
-            get { return __OTPayComponentsDataSource; }
-            set { __OTPayComponentsDataSource = value; FirePropertyChanged("_OTPayComponentsDataSource"); }
-        }
-
-        public string _adavancessDataSource
-        {
-            get { return __adavancessDataSource; }
-            set { __adavancessDataSource = value; FirePropertyChanged("_adavancessDataSource"); }
-        }
-
-        public ObservableCollection<PayStructureComponentsData> _leavesDataSource
-        {
-            get { return __leavesDataSource; }
-            set { __leavesDataSource = value; FirePropertyChanged("_leavesDataSource"); }
-        }
-
-        public ObservableCollection<PayRollModel.PayRollLoansBodyData> _loansDataSource
-        {
-            get { return __loansDataSource; }
-            set { __loansDataSource = value; FirePropertyChanged("_loansDataSource"); }
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

@@ -1,4 +1,9 @@
 using System;
+using System.Linq;
+using TalleTor.Helpers;
+using PrivoLia.ProductionModels;
+using PrivoLia.HotelManagementModel;
+using PrivoLia.HospitalManagementModel;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;

@@ -1,4 +1,9 @@
 using System;
+using System.Linq;
+using TalleTor.Helpers;
+using PrivoLia.ProductionModels;
+using PrivoLia.HotelManagementModel;
+using PrivoLia.HospitalManagementModel;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -13,6 +18,8 @@ namespace PrivoLia
     /// </summary>
     public class RetailPurchaseVouchersABBodyData : INotifyPropertyChanged
     {
+        private MasterPropertiesHelper _mph = new MasterPropertiesHelper();
+
         private RetailPurchaseVouchersABViewModel _viewModel;
 
         private decimal assVal = decimal.Zero;
@@ -397,6 +404,35 @@ namespace PrivoLia
         {
             get { return variant; }
             set { variant = value; FirePropertyChanged("Variant"); }
+        }
+
+        /// <summary>
+        /// Barcode products use the same lookup as any other product.
+        /// </summary>
+        public decimal GetBarcodeProductBalanceByBranchAndLocation(long branchId, long locationId, long storageBinId, CommonMstData givenProduct)
+        {
+            return GetBalanceByBranchAndLocation(branchId, locationId, storageBinId, givenProduct);
+        }
+
+        /// <summary>
+        /// The balance of the first row of the product's balances that matches branch, location and bin;
+        /// 0 when one of the ids is not set or no row matches.
+        /// </summary>
+        public decimal GetBalanceByBranchAndLocation(long branchId, long locationId, long storageBinId, CommonMstData givenProduct)
+        {
+            if (givenProduct.Id > 0 && storageBinId > 0 && branchId > 0 && locationId > 0)
+            {
+                var balances = _mph.GetProductMstBalanceDataByGivenId(givenProduct.Id);
+                if (balances != null)
+                {
+                    var rows = balances.Where(x => x.BranchId.Equals(branchId) && x.LocationId.Equals(locationId) && x.StorageBinId.Equals(storageBinId)).ToList();
+                    if (rows.Count > 0)
+                    {
+                        return rows[0].Balance;
+                    }
+                }
+            }
+            return 0;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

@@ -1,4 +1,9 @@
 using System;
+using System.Linq;
+using TalleTor.Helpers;
+using PrivoLia.ProductionModels;
+using PrivoLia.HotelManagementModel;
+using PrivoLia.HospitalManagementModel;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -14,6 +19,8 @@ namespace PrivoLia
     public class RetailPurchaseVouchersBodyData : INotifyPropertyChanged
     {
         private RetailPurchaseVouchersABViewModel _viewModel;
+
+        public int taxTypeId = 0;
 
         private decimal add = decimal.Zero;
         private decimal addlCommissionRate = decimal.Zero;
@@ -78,7 +85,6 @@ namespace PrivoLia
         private decimal vATRate = decimal.Zero;
         private CommonMstData variant = new CommonMstData();
         private CommonMstData voucherType = new CommonMstData();
-        private int _taxTypeId = 0;
 
         public RetailPurchaseVouchersBodyData(RetailPurchaseVouchersABViewModel viewModel)
         {
@@ -461,12 +467,6 @@ namespace PrivoLia
         {
             get { return voucherType; }
             set { voucherType = value; FirePropertyChanged("VoucherType"); }
-        }
-
-        public int taxTypeId
-        {
-            get { return _taxTypeId; }
-            set { _taxTypeId = value; FirePropertyChanged("taxTypeId"); }
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

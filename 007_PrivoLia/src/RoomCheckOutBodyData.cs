@@ -1,4 +1,9 @@
 using System;
+using System.Linq;
+using TalleTor.Helpers;
+using PrivoLia.ProductionModels;
+using PrivoLia.HotelManagementModel;
+using PrivoLia.HospitalManagementModel;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -13,6 +18,8 @@ namespace PrivoLia
     /// </summary>
     public class RoomCheckOutBodyData : INotifyPropertyChanged
     {
+        public int isRoomTransfer = 0;
+
         private decimal assVal = decimal.Zero;
         private string checkInDate = string.Empty;
         private string checkInTime = string.Empty;
@@ -54,7 +61,6 @@ namespace PrivoLia
         private decimal totalAmountPerDay = decimal.Zero;
         private decimal vAT = decimal.Zero;
         private decimal vATRate = decimal.Zero;
-        private int _isRoomTransfer = 0;
 
         public decimal AssVal
         {
@@ -300,12 +306,6 @@ namespace PrivoLia
         {
             get { return vATRate; }
             set { vATRate = value; FirePropertyChanged("VATRate"); }
-        }
-
-        public int isRoomTransfer
-        {
-            get { return _isRoomTransfer; }
-            set { _isRoomTransfer = value; FirePropertyChanged("isRoomTransfer"); }
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

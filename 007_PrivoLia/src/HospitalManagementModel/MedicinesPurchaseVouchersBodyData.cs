@@ -1,4 +1,9 @@
 using System;
+using System.Linq;
+using TalleTor.Helpers;
+using PrivoLia.ProductionModels;
+using PrivoLia.HotelManagementModel;
+using PrivoLia.HospitalManagementModel;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -13,7 +18,13 @@ namespace PrivoLia.HospitalManagementModel
     /// </summary>
     public class MedicinesPurchaseVouchersBodyData : INotifyPropertyChanged
     {
+        private MasterPropertiesHelper _mph = new MasterPropertiesHelper();
+
         private HSPMedicinesPurchaseVouchersViewModel _viewModel;
+
+        public ObservableCollection<ProductionFENTAZAPurchaseHeaderData> _vendorDataSource = new ObservableCollection<ProductionFENTAZAPurchaseHeaderData>();
+        public int taxTypeId = 0;
+        public CommonMstData vendor = new CommonMstData();
 
         private decimal acceptedQty = decimal.Zero;
         private int addNewRowInModify = 0;
@@ -214,14 +225,11 @@ namespace PrivoLia.HospitalManagementModel
         private decimal validAvailableQty = decimal.Zero;
         private CommonMstData variant = new CommonMstData();
         private string vehicle = string.Empty;
-        private CommonMstData vendor = new CommonMstData();
+        private CommonMstData _vendor = new CommonMstData();
         private int voucherNo = 0;
         private string voucherSeries = string.Empty;
         private CommonMstData voucherType = new CommonMstData();
         private string waybill = string.Empty;
-        private ObservableCollection<ProductionFENTAZAPurchaseHeaderData> __vendorDataSource = new ObservableCollection<ProductionFENTAZAPurchaseHeaderData>();
-        private int _taxTypeId = 0;
-        private CommonMstData _vendor = new CommonMstData();
 
         public MedicinesPurchaseVouchersBodyData(HSPMedicinesPurchaseVouchersViewModel viewModel)
         {
@@ -1424,8 +1432,8 @@ namespace PrivoLia.HospitalManagementModel
 
         public CommonMstData Vendor
         {
-            get { return vendor; }
-            set { vendor = value; FirePropertyChanged("Vendor"); }
+            get { return _vendor; }
+            set { _vendor = value; FirePropertyChanged("Vendor"); }
         }
 
         public int VoucherNo
@@ -1452,22 +1460,33 @@ namespace PrivoLia.HospitalManagementModel
             set { waybill = value; FirePropertyChanged("Waybill"); }
         }
 
-        public ObservableCollection<ProductionFENTAZAPurchaseHeaderData> _vendorDataSource
+        /// <summary>
+        /// Barcode products use the same lookup as any other product.
+        /// </summary>
+        public decimal GetBarcodeProductBalanceByBranchAndLocation(long branchId, long locationId, long storageBinId, CommonMstData givenProduct)
         {
-            get { return __vendorDataSource; }
-            set { __vendorDataSource = value; FirePropertyChanged("_vendorDataSource"); }
+            return GetBalanceByBranchAndLocation(branchId, locationId, storageBinId, givenProduct);
         }
 
-        public int taxTypeId
+        /// <summary>
+        /// The balance of the first row of the product's balances that matches branch, location and bin;
+        /// 0 when one of the ids is not set or no row matches.
+        /// </summary>
+        public decimal GetBalanceByBranchAndLocation(long branchId, long locationId, long storageBinId, CommonMstData givenProduct)
         {
-            get { return _taxTypeId; }
-            set { _taxTypeId = value; FirePropertyChanged("taxTypeId"); }
-        }
-
-        public CommonMstData vendor
-        {
-            get { return _vendor; }
-            set { _vendor = value; FirePropertyChanged("vendor"); }
+            if (givenProduct.Id > 0 && storageBinId > 0 && branchId > 0 && locationId > 0)
+            {
+                var balances = _mph.GetProductMstBalanceDataByGivenId(givenProduct.Id);
+                if (balances != null)
+                {
+                    var rows = balances.Where(x => x.BranchId.Equals(branchId) && x.LocationId.Equals(locationId) && x.StorageBinId.Equals(storageBinId)).ToList();
+                    if (rows.Count > 0)
+                    {
+                        return rows[0].Balance;
+                    }
+                }
+            }
+            return 0;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

@@ -1,4 +1,9 @@
 using System;
+using System.Linq;
+using TalleTor.Helpers;
+using PrivoLia.ProductionModels;
+using PrivoLia.HotelManagementModel;
+using PrivoLia.HospitalManagementModel;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -13,6 +18,9 @@ namespace PrivoLia.PayRollModel
     /// </summary>
     public class EmployeeInfoListingData : INotifyPropertyChanged
     {
+        public ObservableCollection<PayStructureComponentsData> _leavesDataSource = new ObservableCollection<PayStructureComponentsData>();
+        public string _otDataSource = string.Empty;
+
         private string accountName = string.Empty;
         private string accountNo = string.Empty;
         private string address1 = string.Empty;
@@ -122,8 +130,6 @@ namespace PrivoLia.PayRollModel
         private string voucherSeriesNo = string.Empty;
         private CommonMstData voucherType = new CommonMstData();
         private CommonMstData year = new CommonMstData();
-        private ObservableCollection<PayStructureComponentsData> __leavesDataSource = new ObservableCollection<PayStructureComponentsData>();
-        private string __otDataSource = string.Empty;
 
         public string AccountName
         {
@@ -777,18 +783,6 @@ namespace PrivoLia.PayRollModel
         {
             get { return year; }
             set { year = value; FirePropertyChanged("Year"); }
-        }
-
-        public ObservableCollection<PayStructureComponentsData> _leavesDataSource
-        {
-            get { return __leavesDataSource; }
-            set { __leavesDataSource = value; FirePropertyChanged("_leavesDataSource"); }
-        }
-
-        public string _otDataSource
-        {
-            get { return __otDataSource; }
-            set { __otDataSource = value; FirePropertyChanged("_otDataSource"); }
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

@@ -1,4 +1,9 @@
 using System;
+using System.Linq;
+using TalleTor.Helpers;
+using PrivoLia.ProductionModels;
+using PrivoLia.HotelManagementModel;
+using PrivoLia.HospitalManagementModel;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -13,7 +18,11 @@ namespace PrivoLia.ProductionModels
     /// </summary>
     public class ProductioPurchaseBodyData : INotifyPropertyChanged
     {
+        private MasterPropertiesHelper _mph = new MasterPropertiesHelper();
+
         private ProductionPurchaseViewModel _viewModel;
+
+        public ObservableCollection<ProductionFENTAZAPurchaseHeaderData> _vendorDataSource = new ObservableCollection<ProductionFENTAZAPurchaseHeaderData>();
 
         private decimal aVForED = decimal.Zero;
         private decimal aVForVAT = decimal.Zero;
@@ -186,7 +195,6 @@ namespace PrivoLia.ProductionModels
         private decimal vATRate = decimal.Zero;
         private string width = string.Empty;
         private decimal yearlyDisc = decimal.Zero;
-        private ObservableCollection<ProductionFENTAZAPurchaseHeaderData> __vendorDataSource = new ObservableCollection<ProductionFENTAZAPurchaseHeaderData>();
 
         public ProductioPurchaseBodyData()
         {
@@ -1223,10 +1231,25 @@ namespace PrivoLia.ProductionModels
             set { yearlyDisc = value; FirePropertyChanged("YearlyDisc"); }
         }
 
-        public ObservableCollection<ProductionFENTAZAPurchaseHeaderData> _vendorDataSource
+        /// <summary>
+        /// The balance of the first row of the product's balances that matches branch, location and bin;
+        /// 0 when one of the ids is not set or no row matches.
+        /// </summary>
+        public decimal GetBalanceByBranchAndLocation(long branchId, long locationId, long storageBinId, CommonMstData givenProduct)
         {
-            get { return __vendorDataSource; }
-            set { __vendorDataSource = value; FirePropertyChanged("_vendorDataSource"); }
+            if (givenProduct.Id > 0 && storageBinId > 0 && branchId > 0 && locationId > 0)
+            {
+                var balances = _mph.GetProductMstBalanceDataByGivenId(givenProduct.Id);
+                if (balances != null)
+                {
+                    var rows = balances.Where(x => x.BranchId.Equals(branchId) && x.LocationId.Equals(locationId) && x.StorageBinId.Equals(storageBinId)).ToList();
+                    if (rows.Count > 0)
+                    {
+                        return rows[0].Balance;
+                    }
+                }
+            }
+            return 0;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
