@@ -189,7 +189,7 @@ namespace PrivoLia
         private CommonMstData scheme = new CommonMstData();
         private decimal schemeDiscRate = decimal.Zero;
         private decimal schemeQty = decimal.Zero;
-        private CommonMstData schemeType = new CommonMstData();
+        private MstType schemeType = null;
         private CommonMstData size = new CommonMstData();
         private CommonMstData style = new CommonMstData();
         private string styleNo = string.Empty;
@@ -209,7 +209,7 @@ namespace PrivoLia
         private decimal vATInCC = decimal.Zero;
         private decimal vATRate = decimal.Zero;
         private CommonMstData variant = new CommonMstData();
-        private int voucherNo = 0;
+        private string voucherNo = string.Empty;
 
         public AccountingPOSBodyData(AccountingPOSViewModel viewModel)
         {
@@ -1200,7 +1200,7 @@ namespace PrivoLia
             set { schemeQty = value; FirePropertyChanged("SchemeQty"); }
         }
 
-        public CommonMstData SchemeType
+        public MstType SchemeType
         {
             get { return schemeType; }
             set { schemeType = value; FirePropertyChanged("SchemeType"); }
@@ -1320,7 +1320,7 @@ namespace PrivoLia
             set { variant = value; FirePropertyChanged("Variant"); }
         }
 
-        public int VoucherNo
+        public string VoucherNo
         {
             get { return voucherNo; }
             set { voucherNo = value; FirePropertyChanged("VoucherNo"); }

@@ -148,7 +148,7 @@ namespace PrivoLia
         private decimal salesRate = decimal.Zero;
         private CommonMstData scheme = new CommonMstData();
         private decimal schemeQty = decimal.Zero;
-        private CommonMstData schemeType = new CommonMstData();
+        private MstType schemeType = null;
         private CommonMstData size = new CommonMstData();
         private CommonMstData style = new CommonMstData();
         private string styleNo = string.Empty;
@@ -167,7 +167,7 @@ namespace PrivoLia
         private decimal vATInCC = decimal.Zero;
         private decimal vATRate = decimal.Zero;
         private CommonMstData variant = new CommonMstData();
-        private int voucherNo = 0;
+        private string voucherNo = string.Empty;
 
         public AccountingPOSBodyDataNew()
         {
@@ -922,7 +922,7 @@ namespace PrivoLia
             set { schemeQty = value; FirePropertyChanged("SchemeQty"); }
         }
 
-        public CommonMstData SchemeType
+        public MstType SchemeType
         {
             get { return schemeType; }
             set { schemeType = value; FirePropertyChanged("SchemeType"); }
@@ -1036,7 +1036,7 @@ namespace PrivoLia
             set { variant = value; FirePropertyChanged("Variant"); }
         }
 
-        public int VoucherNo
+        public string VoucherNo
         {
             get { return voucherNo; }
             set { voucherNo = value; FirePropertyChanged("VoucherNo"); }

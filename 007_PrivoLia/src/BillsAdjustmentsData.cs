@@ -27,9 +27,9 @@ namespace PrivoLia
         private string date = string.Empty;
         private long pendingId = 0;
         private decimal pendingRaised = decimal.Zero;
-        private DateTime refBillDate = DateTime.Now;
+        private string refBillDate = string.Empty;
         private string refBillNo = string.Empty;
-        private int voucherNo = 0;
+        private string voucherNo = string.Empty;
 
         public BillsAdjustmentsData(BillsAdjustmentsViewModel viewModel)
         {
@@ -78,7 +78,7 @@ namespace PrivoLia
             set { pendingRaised = value; FirePropertyChanged("PendingRaised"); }
         }
 
-        public DateTime RefBillDate
+        public string RefBillDate
         {
             get { return refBillDate; }
             set { refBillDate = value; FirePropertyChanged("RefBillDate"); }
@@ -90,7 +90,7 @@ namespace PrivoLia
             set { refBillNo = value; FirePropertyChanged("RefBillNo"); }
         }
 
-        public int VoucherNo
+        public string VoucherNo
         {
             get { return voucherNo; }
             set { voucherNo = value; FirePropertyChanged("VoucherNo"); }

@@ -33,7 +33,7 @@ namespace PrivoLia
         private long cessAccountId = 0;
         private decimal cessRate = decimal.Zero;
         private string errorLabel = string.Empty;
-        private decimal from = decimal.Zero;
+        private string from = string.Empty;
         private CommonMstData fromParty = new CommonMstData();
         private decimal gross = decimal.Zero;
         private decimal kM = decimal.Zero;
@@ -52,7 +52,7 @@ namespace PrivoLia
         private decimal sT = decimal.Zero;
         private long sTAccountId = 0;
         private decimal sTRate = decimal.Zero;
-        private decimal to = decimal.Zero;
+        private string to = string.Empty;
         private CommonMstData toParty = new CommonMstData();
         private string toolTip = string.Empty;
         private CommonMstData transporter = new CommonMstData();
@@ -145,7 +145,7 @@ namespace PrivoLia
             set { errorLabel = value; FirePropertyChanged("ErrorLabel"); }
         }
 
-        public decimal From
+        public string From
         {
             get { return from; }
             set { from = value; FirePropertyChanged("From"); }
@@ -259,7 +259,7 @@ namespace PrivoLia
             set { sTRate = value; FirePropertyChanged("STRate"); }
         }
 
-        public decimal To
+        public string To
         {
             get { return to; }
             set { to = value; FirePropertyChanged("To"); }

@@ -49,12 +49,12 @@ namespace PrivoLia
         private string empTEarnings = string.Empty;
         private string employeeId = string.Empty;
         private CommonMstData employeeName = new CommonMstData();
-        private MstType employeeType = null;
+        private int employeeType = 0;
         private ObservableCollection<PayStructureComponentsData> emplrPayStructureComponentsDataSource = new ObservableCollection<PayStructureComponentsData>();
         private string emplrTEarnings = string.Empty;
         private string errorLabel = string.Empty;
         private decimal finalSalary = decimal.Zero;
-        private DateTime fromDate = DateTime.Now;
+        private string fromDate = string.Empty;
         private ObservableCollection<PayStructureComponentsData> generatePaySilpDeductionsDataSource = new ObservableCollection<PayStructureComponentsData>();
         private decimal grossSalary = decimal.Zero;
         private bool hold = false;
@@ -105,7 +105,7 @@ namespace PrivoLia
         private decimal totalAdvanceAmount = decimal.Zero;
         private decimal totalLoanAmount = decimal.Zero;
         private decimal totalNoofDaysInaMonth = decimal.Zero;
-        private long uAN = 0;
+        private string uAN = string.Empty;
         private bool unHold = false;
         private decimal workingDays = decimal.Zero;
 
@@ -258,7 +258,7 @@ namespace PrivoLia
             set { employeeName = value; FirePropertyChanged("EmployeeName"); }
         }
 
-        public MstType EmployeeType
+        public int EmployeeType
         {
             get { return employeeType; }
             set { employeeType = value; FirePropertyChanged("EmployeeType"); }
@@ -288,7 +288,7 @@ namespace PrivoLia
             set { finalSalary = value; FirePropertyChanged("FinalSalary"); }
         }
 
-        public DateTime FromDate
+        public string FromDate
         {
             get { return fromDate; }
             set { fromDate = value; FirePropertyChanged("FromDate"); }
@@ -594,7 +594,7 @@ namespace PrivoLia
             set { totalNoofDaysInaMonth = value; FirePropertyChanged("TotalNoofDaysInaMonth"); }
         }
 
-        public long UAN
+        public string UAN
         {
             get { return uAN; }
             set { uAN = value; FirePropertyChanged("UAN"); }

@@ -48,7 +48,7 @@ namespace PrivoLia
         private string errorLabel = string.Empty;
         private CommonMstData executive = new CommonMstData();
         private string gST = string.Empty;
-        private CommonMstData group = new CommonMstData();
+        private MstType group = null;
         private int groupId = 0;
         private int inactive = 0;
         private int leadDays = 0;
@@ -275,7 +275,7 @@ namespace PrivoLia
             set { gST = value; FirePropertyChanged("GST"); }
         }
 
-        public CommonMstData Group
+        public MstType Group
         {
             get { return group; }
             set { group = value; FirePropertyChanged("Group"); }

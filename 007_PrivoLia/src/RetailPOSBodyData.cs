@@ -138,7 +138,7 @@ namespace PrivoLia
         private decimal vATInCC = decimal.Zero;
         private decimal vATRate = decimal.Zero;
         private CommonMstData variant = new CommonMstData();
-        private int voucherNo = 0;
+        private string voucherNo = string.Empty;
 
         public RetailPOSBodyData(RetailPOSViewModel viewModel)
         {
@@ -823,7 +823,7 @@ namespace PrivoLia
             set { variant = value; FirePropertyChanged("Variant"); }
         }
 
-        public int VoucherNo
+        public string VoucherNo
         {
             get { return voucherNo; }
             set { voucherNo = value; FirePropertyChanged("VoucherNo"); }

@@ -51,7 +51,7 @@ namespace PrivoLia
         private decimal pendingQty = decimal.Zero;
         private decimal pendingRaisedQty = decimal.Zero;
         private string pendingVNo = string.Empty;
-        private CommonMstData product = new CommonMstData();
+        private ItemMstData product = null;
         private decimal qty = decimal.Zero;
         private decimal qtyInBase = decimal.Zero;
         private int rNo = 0;
@@ -256,7 +256,7 @@ namespace PrivoLia
             set { pendingVNo = value; FirePropertyChanged("PendingVNo"); }
         }
 
-        public CommonMstData Product
+        public ItemMstData Product
         {
             get { return product; }
             set { product = value; FirePropertyChanged("Product"); }

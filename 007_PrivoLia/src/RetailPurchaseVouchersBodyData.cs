@@ -26,7 +26,7 @@ namespace PrivoLia
         private decimal addlCommissionRate = decimal.Zero;
         private decimal assVal = decimal.Zero;
         private string barcodeNumber = string.Empty;
-        private CommonMstData branch = new CommonMstData();
+        private PartyMstData branch = null;
         private CommonMstData brand = new CommonMstData();
         private decimal cST = decimal.Zero;
         private decimal cSTRate = decimal.Zero;
@@ -34,7 +34,7 @@ namespace PrivoLia
         private decimal cess = decimal.Zero;
         private decimal cessRate = decimal.Zero;
         private CommonMstData color = new CommonMstData();
-        private CommonMstData contraAccount = new CommonMstData();
+        private PartyMstData contraAccount = null;
         private DateTime date = DateTime.Now;
         private string dateAsString = string.Empty;
         private decimal disc = decimal.Zero;
@@ -54,8 +54,8 @@ namespace PrivoLia
         private decimal margin = decimal.Zero;
         private decimal net = decimal.Zero;
         private string partNo2 = string.Empty;
-        private CommonMstData party = new CommonMstData();
-        private CommonMstData product = new CommonMstData();
+        private PartyMstData party = null;
+        private ItemMstData product = null;
         private string purchaseRateText = string.Empty;
         private decimal qty = decimal.Zero;
         private int rNo = 0;
@@ -115,7 +115,7 @@ namespace PrivoLia
             set { barcodeNumber = value; FirePropertyChanged("BarcodeNumber"); }
         }
 
-        public CommonMstData Branch
+        public PartyMstData Branch
         {
             get { return branch; }
             set { branch = value; FirePropertyChanged("Branch"); }
@@ -163,7 +163,7 @@ namespace PrivoLia
             set { color = value; FirePropertyChanged("Color"); }
         }
 
-        public CommonMstData ContraAccount
+        public PartyMstData ContraAccount
         {
             get { return contraAccount; }
             set { contraAccount = value; FirePropertyChanged("ContraAccount"); }
@@ -283,13 +283,13 @@ namespace PrivoLia
             set { partNo2 = value; FirePropertyChanged("PartNo2"); }
         }
 
-        public CommonMstData Party
+        public PartyMstData Party
         {
             get { return party; }
             set { party = value; FirePropertyChanged("Party"); }
         }
 
-        public CommonMstData Product
+        public ItemMstData Product
         {
             get { return product; }
             set { product = value; FirePropertyChanged("Product"); }

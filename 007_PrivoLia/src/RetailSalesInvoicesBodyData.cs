@@ -58,7 +58,7 @@ namespace PrivoLia
         private decimal net = decimal.Zero;
         private string partNo2 = string.Empty;
         private decimal pendingRaisedQty = decimal.Zero;
-        private CommonMstData product = new CommonMstData();
+        private ItemMstData product = null;
         private CommonMstData productBrand = new CommonMstData();
         private CommonMstData productCategory = new CommonMstData();
         private string productCode = string.Empty;
@@ -77,11 +77,11 @@ namespace PrivoLia
         private decimal sT = decimal.Zero;
         private long sTAccountId = 0;
         private decimal sTRate = decimal.Zero;
-        private CommonMstData salesAccount = new CommonMstData();
+        private PartyMstData salesAccount = null;
         private CommonMstData scheme = new CommonMstData();
         private decimal schemeDisc = decimal.Zero;
         private decimal schemeDiscRate = decimal.Zero;
-        private CommonMstData schemeType = new CommonMstData();
+        private MstType schemeType = null;
         private CommonMstData size = new CommonMstData();
         private string styleNo = string.Empty;
         private CommonMstData unit = new CommonMstData();
@@ -310,7 +310,7 @@ namespace PrivoLia
             set { pendingRaisedQty = value; FirePropertyChanged("PendingRaisedQty"); }
         }
 
-        public CommonMstData Product
+        public ItemMstData Product
         {
             get { return product; }
             set { product = value; FirePropertyChanged("Product"); }
@@ -424,7 +424,7 @@ namespace PrivoLia
             set { sTRate = value; FirePropertyChanged("STRate"); }
         }
 
-        public CommonMstData SalesAccount
+        public PartyMstData SalesAccount
         {
             get { return salesAccount; }
             set { salesAccount = value; FirePropertyChanged("SalesAccount"); }
@@ -448,7 +448,7 @@ namespace PrivoLia
             set { schemeDiscRate = value; FirePropertyChanged("SchemeDiscRate"); }
         }
 
-        public CommonMstData SchemeType
+        public MstType SchemeType
         {
             get { return schemeType; }
             set { schemeType = value; FirePropertyChanged("SchemeType"); }

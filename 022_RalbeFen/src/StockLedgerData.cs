@@ -21,15 +21,15 @@ namespace RalbeFen
     {
         private decimal balanceQty = decimal.Zero;
         private string balanceQtyStr = string.Empty;
-        private CommonMstData baseUnit = new CommonMstData();
-        private CommonMstData branch = new CommonMstData();
+        private string baseUnit = string.Empty;
+        private string branch = string.Empty;
         private string branchZone = string.Empty;
-        private CommonMstData brand = new CommonMstData();
-        private CommonMstData category = new CommonMstData();
-        private CommonMstData color = new CommonMstData();
+        private string brand = string.Empty;
+        private string category = string.Empty;
+        private string color = string.Empty;
         private string consignmentNo = string.Empty;
-        private CommonMstData costCentre = new CommonMstData();
-        private DateTime date = DateTime.Now;
+        private string costCentre = string.Empty;
+        private string date = string.Empty;
         private string fromDateAsyyyyMMdd = string.Empty;
         private CommonMstData hBrand = new CommonMstData();
         private CommonMstData hCategory = new CommonMstData();
@@ -41,14 +41,14 @@ namespace RalbeFen
         private string issuedQtyStr = string.Empty;
         private decimal issuedValue = decimal.Zero;
         private string issuedValueStr = string.Empty;
-        private CommonMstData location = new CommonMstData();
+        private string location = string.Empty;
         private int menuItemId = 0;
         private string narration1 = string.Empty;
         private string narration2 = string.Empty;
         private decimal openingQty = decimal.Zero;
         private string openingQtyStr = string.Empty;
         private string partNo2 = string.Empty;
-        private CommonMstData party = new CommonMstData();
+        private string party = string.Empty;
         private CommonMstData product = new CommonMstData();
         private string productCode = string.Empty;
         private string productDescription = string.Empty;
@@ -64,10 +64,10 @@ namespace RalbeFen
         private decimal receivedValue = decimal.Zero;
         private string receivedValueStr = string.Empty;
         private string refBillNo = string.Empty;
-        private CommonMstData size = new CommonMstData();
-        private CommonMstData storageBin = new CommonMstData();
+        private string size = string.Empty;
+        private string storageBin = string.Empty;
         private long storageBinId = 0;
-        private CommonMstData subCategory = new CommonMstData();
+        private string subCategory = string.Empty;
         private string time = string.Empty;
         private string toDateAsyyyyMMdd = string.Empty;
         private decimal totalQty = decimal.Zero;
@@ -76,7 +76,7 @@ namespace RalbeFen
         private string vN = string.Empty;
         private string vS = string.Empty;
         private string voucherNo = string.Empty;
-        private CommonMstData voucherType = new CommonMstData();
+        private string voucherType = string.Empty;
 
         public decimal BalanceQty
         {
@@ -90,13 +90,13 @@ namespace RalbeFen
             set { balanceQtyStr = value; FirePropertyChanged("BalanceQtyStr"); }
         }
 
-        public CommonMstData BaseUnit
+        public string BaseUnit
         {
             get { return baseUnit; }
             set { baseUnit = value; FirePropertyChanged("BaseUnit"); }
         }
 
-        public CommonMstData Branch
+        public string Branch
         {
             get { return branch; }
             set { branch = value; FirePropertyChanged("Branch"); }
@@ -108,19 +108,19 @@ namespace RalbeFen
             set { branchZone = value; FirePropertyChanged("BranchZone"); }
         }
 
-        public CommonMstData Brand
+        public string Brand
         {
             get { return brand; }
             set { brand = value; FirePropertyChanged("Brand"); }
         }
 
-        public CommonMstData Category
+        public string Category
         {
             get { return category; }
             set { category = value; FirePropertyChanged("Category"); }
         }
 
-        public CommonMstData Color
+        public string Color
         {
             get { return color; }
             set { color = value; FirePropertyChanged("Color"); }
@@ -132,13 +132,13 @@ namespace RalbeFen
             set { consignmentNo = value; FirePropertyChanged("ConsignmentNo"); }
         }
 
-        public CommonMstData CostCentre
+        public string CostCentre
         {
             get { return costCentre; }
             set { costCentre = value; FirePropertyChanged("CostCentre"); }
         }
 
-        public DateTime Date
+        public string Date
         {
             get { return date; }
             set { date = value; FirePropertyChanged("Date"); }
@@ -210,7 +210,7 @@ namespace RalbeFen
             set { issuedValueStr = value; FirePropertyChanged("IssuedValueStr"); }
         }
 
-        public CommonMstData Location
+        public string Location
         {
             get { return location; }
             set { location = value; FirePropertyChanged("Location"); }
@@ -252,7 +252,7 @@ namespace RalbeFen
             set { partNo2 = value; FirePropertyChanged("PartNo2"); }
         }
 
-        public CommonMstData Party
+        public string Party
         {
             get { return party; }
             set { party = value; FirePropertyChanged("Party"); }
@@ -348,13 +348,13 @@ namespace RalbeFen
             set { refBillNo = value; FirePropertyChanged("RefBillNo"); }
         }
 
-        public CommonMstData Size
+        public string Size
         {
             get { return size; }
             set { size = value; FirePropertyChanged("Size"); }
         }
 
-        public CommonMstData StorageBin
+        public string StorageBin
         {
             get { return storageBin; }
             set { storageBin = value; FirePropertyChanged("StorageBin"); }
@@ -366,7 +366,7 @@ namespace RalbeFen
             set { storageBinId = value; FirePropertyChanged("StorageBinId"); }
         }
 
-        public CommonMstData SubCategory
+        public string SubCategory
         {
             get { return subCategory; }
             set { subCategory = value; FirePropertyChanged("SubCategory"); }
@@ -420,7 +420,7 @@ namespace RalbeFen
             set { voucherNo = value; FirePropertyChanged("VoucherNo"); }
         }
 
-        public CommonMstData VoucherType
+        public string VoucherType
         {
             get { return voucherType; }
             set { voucherType = value; FirePropertyChanged("VoucherType"); }

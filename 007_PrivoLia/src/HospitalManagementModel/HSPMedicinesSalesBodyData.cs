@@ -89,11 +89,11 @@ namespace PrivoLia.HospitalManagementModel
         private decimal inclGross = decimal.Zero;
         private decimal inclTotalDisc = decimal.Zero;
         private decimal invQty = decimal.Zero;
-        private bool isFQ = false;
+        private int isFQ = 0;
         private bool isNonInventory = false;
         private long isSerialNoProduct = 0;
         private int isUnique = 0;
-        private decimal lTIContent = decimal.Zero;
+        private string lTIContent = string.Empty;
         private string lineInfo = string.Empty;
         private CommonMstData mProduct = new CommonMstData();
         private decimal mRP = decimal.Zero;
@@ -578,7 +578,7 @@ namespace PrivoLia.HospitalManagementModel
             set { invQty = value; FirePropertyChanged("InvQty"); }
         }
 
-        public bool IsFQ
+        public int IsFQ
         {
             get { return isFQ; }
             set { isFQ = value; FirePropertyChanged("IsFQ"); }
@@ -602,7 +602,7 @@ namespace PrivoLia.HospitalManagementModel
             set { isUnique = value; FirePropertyChanged("IsUnique"); }
         }
 
-        public decimal LTIContent
+        public string LTIContent
         {
             get { return lTIContent; }
             set { lTIContent = value; FirePropertyChanged("LTIContent"); }

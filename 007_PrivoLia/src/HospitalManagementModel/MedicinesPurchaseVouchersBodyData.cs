@@ -123,10 +123,10 @@ namespace PrivoLia.HospitalManagementModel
         private int isUnique = 0;
         private string lRDateAsString = string.Empty;
         private string lRNo = string.Empty;
-        private decimal lTIContent = decimal.Zero;
+        private string lTIContent = string.Empty;
         private decimal landedCostPerUnit = decimal.Zero;
         private decimal landedCostPerUnitInCC = decimal.Zero;
-        private decimal lineInfo = decimal.Zero;
+        private string lineInfo = string.Empty;
         private CommonMstData location = new CommonMstData();
         private decimal mRP = decimal.Zero;
         private decimal mRPAmount = decimal.Zero;
@@ -154,7 +154,7 @@ namespace PrivoLia.HospitalManagementModel
         private decimal pendingPRQty = decimal.Zero;
         private decimal pendingQty = decimal.Zero;
         private decimal pendingRaisedQty = decimal.Zero;
-        private DateTime pendingRefBillDate = DateTime.Now;
+        private string pendingRefBillDate = string.Empty;
         private string pendingRefBillNo = string.Empty;
         private int pendingTypeId = 0;
         private DateTime pendingVDate = DateTime.Now;
@@ -818,7 +818,7 @@ namespace PrivoLia.HospitalManagementModel
             set { lRNo = value; FirePropertyChanged("LRNo"); }
         }
 
-        public decimal LTIContent
+        public string LTIContent
         {
             get { return lTIContent; }
             set { lTIContent = value; FirePropertyChanged("LTIContent"); }
@@ -836,7 +836,7 @@ namespace PrivoLia.HospitalManagementModel
             set { landedCostPerUnitInCC = value; FirePropertyChanged("LandedCostPerUnitInCC"); }
         }
 
-        public decimal LineInfo
+        public string LineInfo
         {
             get { return lineInfo; }
             set { lineInfo = value; FirePropertyChanged("LineInfo"); }
@@ -1004,7 +1004,7 @@ namespace PrivoLia.HospitalManagementModel
             set { pendingRaisedQty = value; FirePropertyChanged("PendingRaisedQty"); }
         }
 
-        public DateTime PendingRefBillDate
+        public string PendingRefBillDate
         {
             get { return pendingRefBillDate; }
             set { pendingRefBillDate = value; FirePropertyChanged("PendingRefBillDate"); }

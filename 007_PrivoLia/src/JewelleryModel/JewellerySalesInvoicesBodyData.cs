@@ -114,7 +114,7 @@ namespace PrivoLia.JewelleryModel
         private CommonMstData size = new CommonMstData();
         private decimal stoneCF = decimal.Zero;
         private decimal stoneCarat = decimal.Zero;
-        private decimal stoneDetailsListStr = decimal.Zero;
+        private string stoneDetailsListStr = string.Empty;
         private decimal stonesCharges = decimal.Zero;
         private ObservableCollection<RalbeFen.Jewellery.StoneDeatilsData> stonesDataSource = new ObservableCollection<RalbeFen.Jewellery.StoneDeatilsData>();
         private decimal stonesWeight = decimal.Zero;
@@ -680,7 +680,7 @@ namespace PrivoLia.JewelleryModel
             set { stoneCarat = value; FirePropertyChanged("StoneCarat"); }
         }
 
-        public decimal StoneDetailsListStr
+        public string StoneDetailsListStr
         {
             get { return stoneDetailsListStr; }
             set { stoneDetailsListStr = value; FirePropertyChanged("StoneDetailsListStr"); }

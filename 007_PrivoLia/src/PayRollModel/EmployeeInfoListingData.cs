@@ -44,37 +44,37 @@ namespace PrivoLia.PayRollModel
         private decimal creditInCC = decimal.Zero;
         private DateTime dOB = DateTime.Now;
         private DateTime date = DateTime.Now;
-        private decimal day1 = decimal.Zero;
-        private decimal day10 = decimal.Zero;
-        private decimal day11 = decimal.Zero;
-        private decimal day12 = decimal.Zero;
-        private decimal day13 = decimal.Zero;
-        private decimal day14 = decimal.Zero;
-        private decimal day15 = decimal.Zero;
-        private decimal day16 = decimal.Zero;
-        private decimal day17 = decimal.Zero;
-        private decimal day18 = decimal.Zero;
-        private decimal day19 = decimal.Zero;
-        private decimal day2 = decimal.Zero;
-        private decimal day20 = decimal.Zero;
-        private decimal day21 = decimal.Zero;
-        private decimal day22 = decimal.Zero;
-        private decimal day23 = decimal.Zero;
-        private decimal day24 = decimal.Zero;
-        private decimal day25 = decimal.Zero;
-        private decimal day26 = decimal.Zero;
-        private decimal day27 = decimal.Zero;
-        private decimal day28 = decimal.Zero;
-        private decimal day29 = decimal.Zero;
-        private decimal day3 = decimal.Zero;
-        private decimal day30 = decimal.Zero;
-        private decimal day31 = decimal.Zero;
-        private decimal day4 = decimal.Zero;
-        private decimal day5 = decimal.Zero;
-        private decimal day6 = decimal.Zero;
-        private decimal day7 = decimal.Zero;
-        private decimal day8 = decimal.Zero;
-        private decimal day9 = decimal.Zero;
+        private string day1 = string.Empty;
+        private string day10 = string.Empty;
+        private string day11 = string.Empty;
+        private string day12 = string.Empty;
+        private string day13 = string.Empty;
+        private string day14 = string.Empty;
+        private string day15 = string.Empty;
+        private string day16 = string.Empty;
+        private string day17 = string.Empty;
+        private string day18 = string.Empty;
+        private string day19 = string.Empty;
+        private string day2 = string.Empty;
+        private string day20 = string.Empty;
+        private string day21 = string.Empty;
+        private string day22 = string.Empty;
+        private string day23 = string.Empty;
+        private string day24 = string.Empty;
+        private string day25 = string.Empty;
+        private string day26 = string.Empty;
+        private string day27 = string.Empty;
+        private string day28 = string.Empty;
+        private string day29 = string.Empty;
+        private string day3 = string.Empty;
+        private string day30 = string.Empty;
+        private string day31 = string.Empty;
+        private string day4 = string.Empty;
+        private string day5 = string.Empty;
+        private string day6 = string.Empty;
+        private string day7 = string.Empty;
+        private string day8 = string.Empty;
+        private string day9 = string.Empty;
         private decimal debit = decimal.Zero;
         private decimal debitInCC = decimal.Zero;
         private CommonMstData department = new CommonMstData();
@@ -269,187 +269,187 @@ namespace PrivoLia.PayRollModel
             set { date = value; FirePropertyChanged("Date"); }
         }
 
-        public decimal Day1
+        public string Day1
         {
             get { return day1; }
             set { day1 = value; FirePropertyChanged("Day1"); }
         }
 
-        public decimal Day10
+        public string Day10
         {
             get { return day10; }
             set { day10 = value; FirePropertyChanged("Day10"); }
         }
 
-        public decimal Day11
+        public string Day11
         {
             get { return day11; }
             set { day11 = value; FirePropertyChanged("Day11"); }
         }
 
-        public decimal Day12
+        public string Day12
         {
             get { return day12; }
             set { day12 = value; FirePropertyChanged("Day12"); }
         }
 
-        public decimal Day13
+        public string Day13
         {
             get { return day13; }
             set { day13 = value; FirePropertyChanged("Day13"); }
         }
 
-        public decimal Day14
+        public string Day14
         {
             get { return day14; }
             set { day14 = value; FirePropertyChanged("Day14"); }
         }
 
-        public decimal Day15
+        public string Day15
         {
             get { return day15; }
             set { day15 = value; FirePropertyChanged("Day15"); }
         }
 
-        public decimal Day16
+        public string Day16
         {
             get { return day16; }
             set { day16 = value; FirePropertyChanged("Day16"); }
         }
 
-        public decimal Day17
+        public string Day17
         {
             get { return day17; }
             set { day17 = value; FirePropertyChanged("Day17"); }
         }
 
-        public decimal Day18
+        public string Day18
         {
             get { return day18; }
             set { day18 = value; FirePropertyChanged("Day18"); }
         }
 
-        public decimal Day19
+        public string Day19
         {
             get { return day19; }
             set { day19 = value; FirePropertyChanged("Day19"); }
         }
 
-        public decimal Day2
+        public string Day2
         {
             get { return day2; }
             set { day2 = value; FirePropertyChanged("Day2"); }
         }
 
-        public decimal Day20
+        public string Day20
         {
             get { return day20; }
             set { day20 = value; FirePropertyChanged("Day20"); }
         }
 
-        public decimal Day21
+        public string Day21
         {
             get { return day21; }
             set { day21 = value; FirePropertyChanged("Day21"); }
         }
 
-        public decimal Day22
+        public string Day22
         {
             get { return day22; }
             set { day22 = value; FirePropertyChanged("Day22"); }
         }
 
-        public decimal Day23
+        public string Day23
         {
             get { return day23; }
             set { day23 = value; FirePropertyChanged("Day23"); }
         }
 
-        public decimal Day24
+        public string Day24
         {
             get { return day24; }
             set { day24 = value; FirePropertyChanged("Day24"); }
         }
 
-        public decimal Day25
+        public string Day25
         {
             get { return day25; }
             set { day25 = value; FirePropertyChanged("Day25"); }
         }
 
-        public decimal Day26
+        public string Day26
         {
             get { return day26; }
             set { day26 = value; FirePropertyChanged("Day26"); }
         }
 
-        public decimal Day27
+        public string Day27
         {
             get { return day27; }
             set { day27 = value; FirePropertyChanged("Day27"); }
         }
 
-        public decimal Day28
+        public string Day28
         {
             get { return day28; }
             set { day28 = value; FirePropertyChanged("Day28"); }
         }
 
-        public decimal Day29
+        public string Day29
         {
             get { return day29; }
             set { day29 = value; FirePropertyChanged("Day29"); }
         }
 
-        public decimal Day3
+        public string Day3
         {
             get { return day3; }
             set { day3 = value; FirePropertyChanged("Day3"); }
         }
 
-        public decimal Day30
+        public string Day30
         {
             get { return day30; }
             set { day30 = value; FirePropertyChanged("Day30"); }
         }
 
-        public decimal Day31
+        public string Day31
         {
             get { return day31; }
             set { day31 = value; FirePropertyChanged("Day31"); }
         }
 
-        public decimal Day4
+        public string Day4
         {
             get { return day4; }
             set { day4 = value; FirePropertyChanged("Day4"); }
         }
 
-        public decimal Day5
+        public string Day5
         {
             get { return day5; }
             set { day5 = value; FirePropertyChanged("Day5"); }
         }
 
-        public decimal Day6
+        public string Day6
         {
             get { return day6; }
             set { day6 = value; FirePropertyChanged("Day6"); }
         }
 
-        public decimal Day7
+        public string Day7
         {
             get { return day7; }
             set { day7 = value; FirePropertyChanged("Day7"); }
         }
 
-        public decimal Day8
+        public string Day8
         {
             get { return day8; }
             set { day8 = value; FirePropertyChanged("Day8"); }
         }
 
-        public decimal Day9
+        public string Day9
         {
             get { return day9; }
             set { day9 = value; FirePropertyChanged("Day9"); }

@@ -141,7 +141,7 @@ namespace PrivoLia.ProductionModels
         private string pendingVNo = string.Empty;
         private CommonMstData proCategory = new CommonMstData();
         private CommonMstData product = new CommonMstData();
-        private CommonMstData productsGroupMstType = new CommonMstData();
+        private MstType productsGroupMstType = null;
         private decimal qty = decimal.Zero;
         private decimal qtyDisc = decimal.Zero;
         private decimal qtyInBase = decimal.Zero;
@@ -162,7 +162,7 @@ namespace PrivoLia.ProductionModels
         private decimal recSpecialDisc = decimal.Zero;
         private decimal recULBDisc = decimal.Zero;
         private decimal recYearlyDisc = decimal.Zero;
-        private DateTime refBillDate = DateTime.Now;
+        private string refBillDate = string.Empty;
         private string refBillNo = string.Empty;
         private decimal regionalDisc = decimal.Zero;
         private decimal rejectedQty = decimal.Zero;
@@ -175,7 +175,7 @@ namespace PrivoLia.ProductionModels
         private CommonMstData storageBin = new CommonMstData();
         private decimal tCCharges = decimal.Zero;
         private decimal tCDeductions = decimal.Zero;
-        private decimal thickness = decimal.Zero;
+        private string thickness = string.Empty;
         private decimal totalCSTVAT = decimal.Zero;
         private decimal totalDisc = decimal.Zero;
         private decimal totalExcise = decimal.Zero;
@@ -907,7 +907,7 @@ namespace PrivoLia.ProductionModels
             set { product = value; FirePropertyChanged("Product"); }
         }
 
-        public CommonMstData ProductsGroupMstType
+        public MstType ProductsGroupMstType
         {
             get { return productsGroupMstType; }
             set { productsGroupMstType = value; FirePropertyChanged("ProductsGroupMstType"); }
@@ -1033,7 +1033,7 @@ namespace PrivoLia.ProductionModels
             set { recYearlyDisc = value; FirePropertyChanged("RecYearlyDisc"); }
         }
 
-        public DateTime RefBillDate
+        public string RefBillDate
         {
             get { return refBillDate; }
             set { refBillDate = value; FirePropertyChanged("RefBillDate"); }
@@ -1111,7 +1111,7 @@ namespace PrivoLia.ProductionModels
             set { tCDeductions = value; FirePropertyChanged("TCDeductions"); }
         }
 
-        public decimal Thickness
+        public string Thickness
         {
             get { return thickness; }
             set { thickness = value; FirePropertyChanged("Thickness"); }

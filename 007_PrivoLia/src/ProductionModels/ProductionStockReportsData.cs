@@ -62,7 +62,7 @@ namespace PrivoLia.ProductionModels
         private string mRDate = string.Empty;
         private DateTime mRRefDate = DateTime.Now;
         private string mRRefNo = string.Empty;
-        private DateTime mRRefNoDate = DateTime.Now;
+        private string mRRefNoDate = string.Empty;
         private CommonMstData month = new CommonMstData();
         private string monthAndYear = string.Empty;
         private decimal oFQty = decimal.Zero;
@@ -78,7 +78,7 @@ namespace PrivoLia.ProductionModels
         private decimal others = decimal.Zero;
         private decimal proQty = decimal.Zero;
         private string proVNo = string.Empty;
-        private DateTime proVNoDate = DateTime.Now;
+        private string proVNoDate = string.Empty;
         private string productGroup = string.Empty;
         private CommonMstData productsGroup = new CommonMstData();
         private string purAddlDuty = string.Empty;
@@ -87,12 +87,12 @@ namespace PrivoLia.ProductionModels
         private decimal purQty = decimal.Zero;
         private decimal purSHEdCess = decimal.Zero;
         private string purVNo = string.Empty;
-        private DateTime purVNoDate = DateTime.Now;
+        private string purVNoDate = string.Empty;
         private decimal qty = decimal.Zero;
         private int rNo = 0;
         private DateTime refBillDate = DateTime.Now;
         private string refBillNo = string.Empty;
-        private DateTime refBillNoDate = DateTime.Now;
+        private string refBillNoDate = string.Empty;
         private string remarks = string.Empty;
         private decimal roundoff = decimal.Zero;
         private decimal sHEdCess = decimal.Zero;
@@ -113,7 +113,7 @@ namespace PrivoLia.ProductionModels
         private string salQtyKgs = string.Empty;
         private decimal salSHEdCess = decimal.Zero;
         private string salVNo = string.Empty;
-        private DateTime salVNoDate = DateTime.Now;
+        private string salVNoDate = string.Empty;
         private decimal scrapQty = decimal.Zero;
         private DateTime toDate = DateTime.Now;
         private string toDateAsyyyyMMdd = string.Empty;
@@ -392,7 +392,7 @@ namespace PrivoLia.ProductionModels
             set { mRRefNo = value; FirePropertyChanged("MRRefNo"); }
         }
 
-        public DateTime MRRefNoDate
+        public string MRRefNoDate
         {
             get { return mRRefNoDate; }
             set { mRRefNoDate = value; FirePropertyChanged("MRRefNoDate"); }
@@ -488,7 +488,7 @@ namespace PrivoLia.ProductionModels
             set { proVNo = value; FirePropertyChanged("ProVNo"); }
         }
 
-        public DateTime ProVNoDate
+        public string ProVNoDate
         {
             get { return proVNoDate; }
             set { proVNoDate = value; FirePropertyChanged("ProVNoDate"); }
@@ -542,7 +542,7 @@ namespace PrivoLia.ProductionModels
             set { purVNo = value; FirePropertyChanged("PurVNo"); }
         }
 
-        public DateTime PurVNoDate
+        public string PurVNoDate
         {
             get { return purVNoDate; }
             set { purVNoDate = value; FirePropertyChanged("PurVNoDate"); }
@@ -572,7 +572,7 @@ namespace PrivoLia.ProductionModels
             set { refBillNo = value; FirePropertyChanged("RefBillNo"); }
         }
 
-        public DateTime RefBillNoDate
+        public string RefBillNoDate
         {
             get { return refBillNoDate; }
             set { refBillNoDate = value; FirePropertyChanged("RefBillNoDate"); }
@@ -698,7 +698,7 @@ namespace PrivoLia.ProductionModels
             set { salVNo = value; FirePropertyChanged("SalVNo"); }
         }
 
-        public DateTime SalVNoDate
+        public string SalVNoDate
         {
             get { return salVNoDate; }
             set { salVNoDate = value; FirePropertyChanged("SalVNoDate"); }

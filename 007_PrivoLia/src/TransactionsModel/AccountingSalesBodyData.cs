@@ -100,7 +100,7 @@ namespace PrivoLia.TransactionsModel
         private int isUnique = 0;
         private string lRDateAsString = string.Empty;
         private string lRNo = string.Empty;
-        private decimal lTIContent = decimal.Zero;
+        private string lTIContent = string.Empty;
         private string lineInfo = string.Empty;
         private decimal mAssVal = decimal.Zero;
         private decimal mRP = decimal.Zero;
@@ -659,7 +659,7 @@ namespace PrivoLia.TransactionsModel
             set { lRNo = value; FirePropertyChanged("LRNo"); }
         }
 
-        public decimal LTIContent
+        public string LTIContent
         {
             get { return lTIContent; }
             set { lTIContent = value; FirePropertyChanged("LTIContent"); }

@@ -122,7 +122,7 @@ namespace PrivoLia.TransactionsModel
         private decimal lICPercentage = decimal.Zero;
         private string lRDateAsString = string.Empty;
         private string lRNo = string.Empty;
-        private decimal lTIContent = decimal.Zero;
+        private string lTIContent = string.Empty;
         private decimal lWC = decimal.Zero;
         private decimal lWCInCC = decimal.Zero;
         private decimal lWIC = decimal.Zero;
@@ -159,7 +159,7 @@ namespace PrivoLia.TransactionsModel
         private decimal pendingPRQty = decimal.Zero;
         private decimal pendingQty = decimal.Zero;
         private decimal pendingRaisedQty = decimal.Zero;
-        private DateTime pendingRefBillDate = DateTime.Now;
+        private string pendingRefBillDate = string.Empty;
         private string pendingRefBillNo = string.Empty;
         private decimal pendingSOQty = decimal.Zero;
         private int pendingTypeId = 0;
@@ -172,7 +172,7 @@ namespace PrivoLia.TransactionsModel
         private CommonMstData product = new CommonMstData();
         private CommonMstData productAlias = new CommonMstData();
         private string productGroup = string.Empty;
-        private CommonMstData productsGroupMstType = new CommonMstData();
+        private MstType productsGroupMstType = null;
         private decimal profitPerc = decimal.Zero;
         private decimal qty = decimal.Zero;
         private decimal qtyInBase = decimal.Zero;
@@ -239,7 +239,7 @@ namespace PrivoLia.TransactionsModel
         private decimal validAvailableQty = decimal.Zero;
         private CommonMstData variant = new CommonMstData();
         private string vehicle = string.Empty;
-        private CommonMstData _vendor = new CommonMstData();
+        private PartyMstData _vendor = null;
         private List<PartyMstData> vendorList = new List<PartyMstData>();
         private int voucherNo = 0;
         private string voucherSeries = string.Empty;
@@ -834,7 +834,7 @@ namespace PrivoLia.TransactionsModel
             set { lRNo = value; FirePropertyChanged("LRNo"); }
         }
 
-        public decimal LTIContent
+        public string LTIContent
         {
             get { return lTIContent; }
             set { lTIContent = value; FirePropertyChanged("LTIContent"); }
@@ -1056,7 +1056,7 @@ namespace PrivoLia.TransactionsModel
             set { pendingRaisedQty = value; FirePropertyChanged("PendingRaisedQty"); }
         }
 
-        public DateTime PendingRefBillDate
+        public string PendingRefBillDate
         {
             get { return pendingRefBillDate; }
             set { pendingRefBillDate = value; FirePropertyChanged("PendingRefBillDate"); }
@@ -1134,7 +1134,7 @@ namespace PrivoLia.TransactionsModel
             set { productGroup = value; FirePropertyChanged("ProductGroup"); }
         }
 
-        public CommonMstData ProductsGroupMstType
+        public MstType ProductsGroupMstType
         {
             get { return productsGroupMstType; }
             set { productsGroupMstType = value; FirePropertyChanged("ProductsGroupMstType"); }
@@ -1536,7 +1536,7 @@ namespace PrivoLia.TransactionsModel
             set { vehicle = value; FirePropertyChanged("Vehicle"); }
         }
 
-        public CommonMstData Vendor
+        public PartyMstData Vendor
         {
             get { return _vendor; }
             set { _vendor = value; FirePropertyChanged("Vendor"); }
