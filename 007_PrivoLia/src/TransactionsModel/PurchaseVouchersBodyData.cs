@@ -98,6 +98,7 @@ namespace PrivoLia.TransactionsModel
         private decimal gross = decimal.Zero;
         private decimal grossInCC = decimal.Zero;
         private decimal grossMinusDisc = decimal.Zero;
+        private decimal gstpercentage = decimal.Zero;
         private string hSN = string.Empty;
         private decimal inclAddlDisc = decimal.Zero;
         private decimal inclAddlDiscBase = decimal.Zero;
@@ -114,6 +115,7 @@ namespace PrivoLia.TransactionsModel
         private bool isNonInventory = false;
         private long isSerialNoProduct = 0;
         private int isUnique = 0;
+        private CommonMstData karigar = new CommonMstData();
         private decimal lC = decimal.Zero;
         private decimal lCInCC = decimal.Zero;
         private decimal lCPU = decimal.Zero;
@@ -145,6 +147,7 @@ namespace PrivoLia.TransactionsModel
         private string narration5 = string.Empty;
         private decimal net = decimal.Zero;
         private decimal netInCC = decimal.Zero;
+        private decimal netWeig = decimal.Zero;
         private int newProduct = 0;
         private bool onMRP = false;
         private decimal pAVPQty = decimal.Zero;
@@ -172,6 +175,7 @@ namespace PrivoLia.TransactionsModel
         private CommonMstData product = new CommonMstData();
         private CommonMstData productAlias = new CommonMstData();
         private string productGroup = string.Empty;
+        private CommonMstData productGroup3 = new CommonMstData();
         private MstType productsGroupMstType = null;
         private decimal profitPerc = decimal.Zero;
         private decimal qty = decimal.Zero;
@@ -212,6 +216,7 @@ namespace PrivoLia.TransactionsModel
         private decimal schemeDiscRate = decimal.Zero;
         private decimal schemeQty = decimal.Zero;
         private CommonMstData size = new CommonMstData();
+        private decimal stoneLessWeight = decimal.Zero;
         private CommonMstData storageBin = new CommonMstData();
         private CommonMstData style = new CommonMstData();
         private string styleNo = string.Empty;
@@ -690,6 +695,12 @@ namespace PrivoLia.TransactionsModel
             set { grossMinusDisc = value; FirePropertyChanged("GrossMinusDisc"); }
         }
 
+        public decimal Gstpercentage
+        {
+            get { return gstpercentage; }
+            set { gstpercentage = value; FirePropertyChanged("Gstpercentage"); }
+        }
+
         public string HSN
         {
             get { return hSN; }
@@ -784,6 +795,12 @@ namespace PrivoLia.TransactionsModel
         {
             get { return isUnique; }
             set { isUnique = value; FirePropertyChanged("IsUnique"); }
+        }
+
+        public CommonMstData Karigar
+        {
+            get { return karigar; }
+            set { karigar = value; FirePropertyChanged("Karigar"); }
         }
 
         public decimal LC
@@ -972,6 +989,12 @@ namespace PrivoLia.TransactionsModel
             set { netInCC = value; FirePropertyChanged("NetInCC"); }
         }
 
+        public decimal NetWeig
+        {
+            get { return netWeig; }
+            set { netWeig = value; FirePropertyChanged("NetWeig"); }
+        }
+
         public int NewProduct
         {
             get { return newProduct; }
@@ -1132,6 +1155,12 @@ namespace PrivoLia.TransactionsModel
         {
             get { return productGroup; }
             set { productGroup = value; FirePropertyChanged("ProductGroup"); }
+        }
+
+        public CommonMstData ProductGroup3
+        {
+            get { return productGroup3; }
+            set { productGroup3 = value; FirePropertyChanged("ProductGroup3"); }
         }
 
         public MstType ProductsGroupMstType
@@ -1372,6 +1401,12 @@ namespace PrivoLia.TransactionsModel
         {
             get { return size; }
             set { size = value; FirePropertyChanged("Size"); }
+        }
+
+        public decimal StoneLessWeight
+        {
+            get { return stoneLessWeight; }
+            set { stoneLessWeight = value; FirePropertyChanged("StoneLessWeight"); }
         }
 
         public CommonMstData StorageBin
