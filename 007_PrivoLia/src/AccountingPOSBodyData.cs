@@ -1335,6 +1335,21 @@ namespace PrivoLia
         }
 
         /// <summary>
+        /// The line takes the header's sales account when it is set, else an empty account.
+        /// </summary>
+        public void SetSalesAccountWhenProductChanged(ItemPreferencesData preferencesData)
+        {
+            if (_viewModel._headerData.SalesAccount != null && _viewModel._headerData.SalesAccount.Id > 0)
+            {
+                SalesAccount = _viewModel._headerData.SalesAccount;
+            }
+            else
+            {
+                SalesAccount = new CommonMstData();
+            }
+        }
+
+        /// <summary>
         /// The balance of the first row of the product's balances that matches branch, location and bin;
         /// 0 when one of the ids is not set or no row matches.
         /// </summary>

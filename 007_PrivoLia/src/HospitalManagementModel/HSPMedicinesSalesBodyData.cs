@@ -1145,6 +1145,36 @@ namespace PrivoLia.HospitalManagementModel
         }
 
         /// <summary>
+        /// The reserved quantity of the product in the storage bin; 0 when product or bin is not set.
+        /// </summary>
+        public decimal GetResQtyByBranchAndLocation(long branchId, long locationId, long storageBinId, CommonMstData givenProduct)
+        {
+            return _mph.GetProductMstResQtyDataByGivenId(givenProduct.Id, storageBinId);
+        }
+
+        /// <summary>
+        /// The line's contra account is the product's preferred sales account when the view
+        /// model's contra account list holds it; else the header's contra account; else an empty
+        /// account.
+        /// </summary>
+        public void SetSalesAccountWhenProductChanged(ItemPreferencesData preferencesData)
+        {
+            var account = _viewModel.ContraAccountList.FirstOrDefault(x => x.Id > 0 && x.Id.Equals(preferencesData.SalesAccount.BaseData.Id));
+            if (account != null)
+            {
+                ContraAccount = account;
+            }
+            else if (_viewModel._headerData.ContraAccount != null && _viewModel._headerData.ContraAccount.Id > 0)
+            {
+                ContraAccount = _viewModel._headerData.ContraAccount;
+            }
+            else
+            {
+                ContraAccount = new CommonMstData();
+            }
+        }
+
+        /// <summary>
         /// The balance of the first row of the product's balances that matches branch, location and bin;
         /// 0 when one of the ids is not set or no row matches.
         /// </summary>

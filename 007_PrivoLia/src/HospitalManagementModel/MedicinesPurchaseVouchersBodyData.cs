@@ -1469,6 +1469,38 @@ namespace PrivoLia.HospitalManagementModel
         }
 
         /// <summary>
+        /// The computed re-order level is the average sales per day over the header's stock days,
+        /// rounded half away from zero; the re-order level takes it when it is above 0, else 0.
+        /// </summary>
+        public void SetComputerReOrderLevel()
+        {
+            ComputerReOrderLevel = Math.Round(AvgSalesPerDay * _viewModel._headerData.StockDays, 0, MidpointRounding.AwayFromZero);
+            ReOrderLevel = ComputerReOrderLevel > 0 ? ComputerReOrderLevel : 0;
+        }
+
+        /// <summary>
+        /// The line's contra account is the product's preferred purchase account when the view
+        /// model's contra account list holds it; else the header's contra account, read again
+        /// by its id; else an empty account.
+        /// </summary>
+        public void SetPurchaseAccountWhenProductChanged(ItemPreferencesData preferencesData)
+        {
+            var account = _viewModel.ContraAccountList.FirstOrDefault(x => x.Id > 0 && x.Id.Equals(preferencesData.PurchaseAccount.BaseData.Id));
+            if (account != null)
+            {
+                ContraAccount = account;
+            }
+            else if (_viewModel._headerData.ContraAccount.Id > 0)
+            {
+                ContraAccount = new ListHelper().GetMasterDataFromDataBaseUsingMstId(_viewModel._headerData.ContraAccount.Id.ToString());
+            }
+            else
+            {
+                ContraAccount = new CommonMstData();
+            }
+        }
+
+        /// <summary>
         /// The balance of the first row of the product's balances that matches branch, location and bin;
         /// 0 when one of the ids is not set or no row matches.
         /// </summary>

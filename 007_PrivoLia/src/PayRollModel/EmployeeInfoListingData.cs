@@ -129,7 +129,7 @@ namespace PrivoLia.PayRollModel
         private long uAN = 0;
         private string voucherSeriesNo = string.Empty;
         private CommonMstData voucherType = new CommonMstData();
-        private CommonMstData year = new CommonMstData();
+        private int year = 0;
 
         public string AccountName
         {
@@ -779,7 +779,7 @@ namespace PrivoLia.PayRollModel
             set { voucherType = value; FirePropertyChanged("VoucherType"); }
         }
 
-        public CommonMstData Year
+        public int Year
         {
             get { return year; }
             set { year = value; FirePropertyChanged("Year"); }

@@ -44,6 +44,7 @@ namespace PrivoLia.ProductionModels
         private decimal assVal = decimal.Zero;
         private decimal assValInCC = decimal.Zero;
         private decimal avgPrice = decimal.Zero;
+        private decimal avgSalesPerDay = decimal.Zero;
         private decimal bED = decimal.Zero;
         private long bEDAccountId = 0;
         private decimal bEDRate = decimal.Zero;
@@ -68,6 +69,7 @@ namespace PrivoLia.ProductionModels
         private decimal cancelQty = decimal.Zero;
         private decimal cenvat = decimal.Zero;
         private CommonMstData color = new CommonMstData();
+        private decimal computerReOrderLevel = decimal.Zero;
         private string confirmOrder = string.Empty;
         private CommonMstData contraAccount = new CommonMstData();
         private decimal customsDuty = decimal.Zero;
@@ -325,6 +327,12 @@ namespace PrivoLia.ProductionModels
             set { avgPrice = value; FirePropertyChanged("AvgPrice"); }
         }
 
+        public decimal AvgSalesPerDay
+        {
+            get { return avgSalesPerDay; }
+            set { avgSalesPerDay = value; FirePropertyChanged("AvgSalesPerDay"); }
+        }
+
         public decimal BED
         {
             get { return bED; }
@@ -467,6 +475,12 @@ namespace PrivoLia.ProductionModels
         {
             get { return color; }
             set { color = value; FirePropertyChanged("Color"); }
+        }
+
+        public decimal ComputerReOrderLevel
+        {
+            get { return computerReOrderLevel; }
+            set { computerReOrderLevel = value; FirePropertyChanged("ComputerReOrderLevel"); }
         }
 
         public string ConfirmOrder
@@ -1229,6 +1243,38 @@ namespace PrivoLia.ProductionModels
         {
             get { return yearlyDisc; }
             set { yearlyDisc = value; FirePropertyChanged("YearlyDisc"); }
+        }
+
+        /// <summary>
+        /// The computed re-order level is the average sales per day over the header's stock days,
+        /// rounded half away from zero; the re-order level takes it when it is above 0, else 0.
+        /// </summary>
+        public void SetComputerReOrderLevel()
+        {
+            ComputerReOrderLevel = Math.Round(AvgSalesPerDay * _viewModel._headerData.StockDays, 0, MidpointRounding.AwayFromZero);
+            ReOrderLevel = ComputerReOrderLevel > 0 ? ComputerReOrderLevel : 0;
+        }
+
+        /// <summary>
+        /// The line's contra account is the product's preferred purchase account when the view
+        /// model's contra account list holds it; else the header's contra account, read again
+        /// by its id; else an empty account.
+        /// </summary>
+        public void SetPurchaseAccountWhenProductChanged(ItemPreferencesData preferencesData)
+        {
+            var account = _viewModel.ContraAccountList.FirstOrDefault(x => x.Id > 0 && x.Id.Equals(preferencesData.PurchaseAccount.BaseData.Id));
+            if (account != null)
+            {
+                ContraAccount = account;
+            }
+            else if (_viewModel._headerData.ContraAccount.Id > 0)
+            {
+                ContraAccount = new ListHelper().GetMasterDataFromDataBaseUsingMstId(_viewModel._headerData.ContraAccount.Id.ToString());
+            }
+            else
+            {
+                ContraAccount = new CommonMstData();
+            }
         }
 
         /// <summary>

@@ -1214,6 +1214,14 @@ namespace PrivoLia.TransactionsModel
         }
 
         /// <summary>
+        /// The reserved quantity of the product in the storage bin; 0 when product or bin is not set.
+        /// </summary>
+        public decimal GetResQtyByBranchAndLocation(long branchId, long locationId, long storageBinId, CommonMstData givenProduct)
+        {
+            return _mph.GetProductMstResQtyDataByGivenId(givenProduct.Id, storageBinId);
+        }
+
+        /// <summary>
         /// The balance of the first row of the product's balances that matches branch, location and bin;
         /// 0 when one of the ids is not set or no row matches.
         /// </summary>
