@@ -1,20 +1,16 @@
 using System;
-using System.Linq;
-using TalleTor.Helpers;
-using PrivoLia.ProductionModels;
-using PrivoLia.HotelManagementModel;
-using PrivoLia.HospitalManagementModel;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Linq;
 using System.Xml.Linq;
-using TalleTor.DataModel;
 using PrivoLia.TransactionsModel;
 
 namespace PrivoLia
 {
     /// <summary>
-    /// One row of the grid; a plain holder of the values the screens set and read.
+    /// One line of a point-of-sale bill.
+    /// Each setter stores the value and raises PropertyChanged; nothing is recalculated here.
     /// </summary>
     public class AccountingPOSBodyData : INotifyPropertyChanged
     {

@@ -1,20 +1,12 @@
 using System;
-using System.Linq;
-using TalleTor.Helpers;
-using PrivoLia.ProductionModels;
-using PrivoLia.HotelManagementModel;
-using PrivoLia.HospitalManagementModel;
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using System.Xml.Linq;
-using TalleTor.DataModel;
-using PrivoLia.TransactionsModel;
 
 namespace PrivoLia.PayRollModel
 {
     /// <summary>
-    /// One row of the grid; a plain holder of the values the screens set and read.
+    /// One employee row of the payroll listings and attendance.
+    /// Each setter stores the value and raises PropertyChanged; nothing is recalculated here.
     /// </summary>
     public class EmployeeInfoListingData : INotifyPropertyChanged
     {

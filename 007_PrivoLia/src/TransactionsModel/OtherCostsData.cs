@@ -1,19 +1,10 @@
-using System;
-using System.Linq;
-using TalleTor.Helpers;
-using PrivoLia.ProductionModels;
-using PrivoLia.HotelManagementModel;
-using PrivoLia.HospitalManagementModel;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.ComponentModel;
-using System.Xml.Linq;
-using TalleTor.DataModel;
 
 namespace PrivoLia.TransactionsModel
 {
     /// <summary>
-    /// One row of the grid; a plain holder of the values the screens set and read.
+    /// One other-cost line (freight, handling and the like) of a purchase.
+    /// Each setter stores the value and raises PropertyChanged; nothing is recalculated here.
     /// </summary>
     public class OtherCostsData : INotifyPropertyChanged
     {
