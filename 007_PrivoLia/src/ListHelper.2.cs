@@ -566,7 +566,7 @@ namespace PrivoLia
         {
             if (id > 0 && commonList != null && commonList.Count > 0)
             {
-                List<BarcodePolicyMstData> list = commonList.Where(i => i.Id.Equals(id)).ToList();
+                List<BarcodePolicyMstData> list = commonList.Where(i => i.BaseData.Id.Equals(id)).ToList();
                 if (list.Count > 0)
                 {
                     return list[0];

@@ -251,7 +251,7 @@ namespace PrivoLia
             {
                 if (partyList != null && partyList.Count > 0)
                 {
-                    var pmstList = partyList.Where(a => a.BaseData.Name == name && a.TypeId == typeId).ToList<PartyMstData>();
+                    var pmstList = partyList.Where(a => a.BaseData.Name == name && a.BaseData.TypeId == typeId).ToList<PartyMstData>();
                     if (pmstList.Count > 0)
                     {
                         return pmstList[0];

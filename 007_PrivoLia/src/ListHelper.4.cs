@@ -372,7 +372,7 @@ namespace PrivoLia
         /// This function is get tagged product data from database 
         /// </summary>
         /// <returns></returns>
-        private XElement GetNonSerializedProductXEle(XElement inputXEle)
+        protected XElement GetNonSerializedProductXEle(XElement inputXEle)
         {
             // Any exception, whether from the database call or from parsing, is discarded, and the
             // method returns null. A failure therefore looks the same to callers as an empty list.

@@ -475,7 +475,7 @@ namespace PrivoLia
             // appended when its id is positive and no entry with that id is already present.
             if (Convert.ToInt32(productsType) == 7)
             {
-                CommonMstData pdcData = GetPDCAccount();
+                PartyMstData pdcData = GetPDCAccount();
 
                 if (pdcData.BaseData.Id > 0)
                 {

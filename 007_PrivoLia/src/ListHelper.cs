@@ -321,7 +321,7 @@ namespace PrivoLia
         {
             if (LoginUserSession._LandevelMenuItemDataList != null && LoginUserSession._LandevelMenuItemDataList.Count > 0)
             {
-                return LoginUserSession._LandevelMenuItemDataList.Where(mst => mst.MenuParentId == menuItemParentId).ToList();
+                return LoginUserSession._LandevelMenuItemDataList.Where(mst => mst.MenuItemParentId.ToString() == menuItemParentId).ToList();
             }
             return new List<LandevelMenuItemData>();
         }

@@ -76,6 +76,13 @@ namespace PrivoLia
         public List<int> ProfitAndLossGroup { get; private set; }
         public List<int> BankCashAccountsGroup { get; private set; }
         public List<int> DoctorsGroup { get; private set; }
+        // The MstTypeGroups rows that 025's DefaultValuesInsertion writes give these groups the
+        // same members as the ...CashBankOD... lists (Cash, Bank and BankOD).
+        public List<int> CashBankAccountsGroup { get { return CashBankODAccountsGroup; } }
+        public List<int> PartiesGroupWithCashBankAccounts { get { return PartiesGroupWithCashBankODAccounts; } }
+        public List<int> CustomerAccountsWithCashBankAccounts { get { return CustomerAccountsWithCashBankODAccounts; } }
+        public List<int> SupplierAccountsWithCashBankAccounts { get { return SupplierAccountsWithCashBankODAccounts; } }
+        public List<int> BankAndODAccountsGroup { get; private set; }
 
         /// <summary>
         /// Every group is filled here once, in the order written. List order only matters to
@@ -97,6 +104,11 @@ namespace PrivoLia
             // Incomes is added here, so an Incomes account passes a check against the Bank OD
             // assets group.
             BankODAssetsAccountsGroup.Add(Convert.ToInt32(LandevelEnums.MstTypeId.Incomes));
+
+            //Bank , BankOD Account
+            BankAndODAccountsGroup = new List<int>();
+            BankAndODAccountsGroup.Add(Convert.ToInt32(LandevelEnums.MstTypeId.Bank));
+            BankAndODAccountsGroup.Add(Convert.ToInt32(LandevelEnums.MstTypeId.BankOD));
 
             //Cash , Bank , BankOD Account
             CashBankODAccountsGroup = new List<int>();

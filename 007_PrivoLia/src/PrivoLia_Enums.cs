@@ -488,8 +488,40 @@ namespace PrivoLia
         /// as an integer.
         /// </summary>
         [Description("Enable Party Wise Products")]
-        EnablePartyWiseProducts = 34
-
+        EnablePartyWiseProducts = 34,
+        // The names ListHelper's searches use; the numbers are the ones their comments and the
+        // numeric builders (GetInputXElementForTop50MastersBasedOnBranch, GetCommonMstResult) give.
+        ServiceProductsList = 0,
+        GoodsProductsList = 1,
+        MaterialProductsList = 2,
+        NonInventoryProductsType = 5,
+        InventoryProductsList = 6,
+        RetailCustomerList = 7,
+        UserWiseBranchesWithoutPrperties = 8,
+        Top50Unit = 9,
+        NonInventoryProductsList = 9,
+        Top50Brand = 10,
+        AssetProductsList = 10,
+        Top50Category = 11,
+        GoodsAndAssetProductsList = 11,
+        Top50MastersAliasMstType = 12,
+        Top50ProductsByStaticAndAUBarcodeByCommonMstFormat = 13,
+        Top50ProductsByIsFinishedProductByCommonMstFormat = 14,
+        Top50ProductsByIsRawMaterialMstFormat = 15,
+        Top50ProductsByLocationWiseRawMaterials = 16,
+        Top50ProductsByCode = 17,
+        Top50ProductsBasedOnProductType = 19,
+        ProductsByNonInventoryWithoutRawMaterials = 20,
+        ProductsListbySectionId = 21,
+        ProductsByIsInventoryWithoutRawMaterials = 25,
+        ProductsOfInverntoryORIsNonInventoryByParentId = 32,
+        Products = 34,
+        // Searches whose number the other ListHelper gives under TalleTor's MasterType: the
+        // chart-of-accounts list (Accounts) and the serialized products by parent ids
+        // (SerializedProductsWithParentIds; 29, which its case comment names, is
+        // ProductsByNonSerializedNoWithParentId in the same switch).
+        COAList = 35,
+        ProductsBySerializedNosWithParentId = 60
     }
     //To set masters group of those ParentsId
     public enum MasterTypeGroup
@@ -759,5 +791,27 @@ namespace PrivoLia
         [Description("Rate")]
         Rate=5
     }
+    // Licence module codes, as ListHelper.GetModuleList maps them to module names.
+    public enum ModuleType
+    {
+        Accounting = 11, AccountingFinance = 12, Retail = 14, RetailFinance = 15,
+        Education = 16, EducationAccounting = 17, EducationFinance = 18, EducationAccountingFinance = 19,
+        AutoShowroom = 22, AutoShowroomFinance = 23,
+        AutoService = 24, AutoServiceAccounting = 25, AutoServiceFinance = 26, AutoServiceAccountingFinance = 27,
+        AutoShowroomAutoService = 28, AutoShowroomAutoServiceAccounting = 29, AutoShowroomAutoServiceFinance = 30, AutoShowroomAutoServiceAccountingFinance = 31,
+        HotelRooms = 34, HotelRoomsAccounting = 35, HotelRoomsFinance = 36, HotelRoomsAccountingFinance = 37,
+        HotelRestaurant = 40, HotelRestaurantAccounting = 41, HotelRestaurantFinance = 42, HotelRestaurantAccountingFinance = 43,
+        HotelRoomsRestaurant = 44, HotelRoomsRestaurantAccounting = 45, HotelRoomsRestaurantFinance = 46, HotelRoomsRestaurantAccountingFinance = 47,
+        SuperMarket = 50, SuperMarketFinance = 51,
+        Production = 70, ProductionFinance = 71, ProductionTracking = 74, ProductionTrackingFinance = 75,
+        Financing = 80, ChitFunds = 81, Payroll = 82, Parking = 83, ECM = 84, CTM = 85, TMS = 86, WealthManagement = 87, PMS = 88
+    }
+    // The GroupId that a product search sends for inventory (1) or non-inventory (0) products, as
+    // the numeric builders of ListHelper send it.
+    public enum GroupTypeId { NonInventory = 0, Common = 0, Inventory = 1 }
+    // The GroupId of a product search: goods (0) or services (1).
+    public enum ItemGroupId { Goods = 0, Service = 1 }
+    // The IsInventory flag of a product search.
+    public enum ItemInventoryTypeId { No = 0, Yes = 1 }
     #endregion
 }

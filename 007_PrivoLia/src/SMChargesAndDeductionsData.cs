@@ -551,15 +551,15 @@ namespace PrivoLia
 
             if (taxList != null && taxList.Count > 0 && LoginUserSession._taxRatesDataList.Count > 0)
             {
-                List<TaxRatesData> findValCollection = (from x in LoginUserSession._taxRatesDataList where x.BaseData.Id.Equals(taxList[0].TaxRates.Id) select x).ToList<TaxRatesData>();
+                List<TalleTor.DataModel.TaxRatesData> findValCollection = (from x in LoginUserSession._taxRatesDataList where x.BaseData.Id.Equals(taxList[0].TaxRates.Id) select x).ToList();
                 if (findValCollection != null && findValCollection.Count > 0)
                 {
-                    TaxRatesData taxRates = findValCollection[0];
+                    TalleTor.DataModel.TaxRatesData taxRates = findValCollection[0];
                     // taxTypeId is reset to 0 only when the rate is missing from the session list.
                     // When no tax entry matches, it keeps its previous value.
                     this.taxTypeId = taxRates.TaxTypeId;
 
-                    GSTHelper gstHelper = new GSTHelper();
+                    TalleTor.Helpers.GSTHelper gstHelper = new TalleTor.Helpers.GSTHelper();
                     // For GST, VATRate and STRate carry the two GST halves returned by the helper,
                     // and CSTRate is 0. For IGST, the single rate goes into CSTRate. Other tax
                     // types use the VAT and CST rates directly and set service tax and cess to 0.

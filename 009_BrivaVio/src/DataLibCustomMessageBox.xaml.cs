@@ -101,6 +101,7 @@ namespace BrivaVio
         Confirm,
        Error,
         Warning,
+        Information,
     }
 
 

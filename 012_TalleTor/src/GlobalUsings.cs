@@ -1,6 +1,7 @@
 // Names that the parts use bare, in files that do not import the namespace that declares them:
 // one alias each for the whole FUSIL assembly (the class stays where it is declared).
 global using CYRARELQueriesEnum = TalleTor.LandevelEnums.CYRARELQueriesEnum;
+global using DynamicReportDataObject = GarlaRex.FIMasters.MstDynamicData;
 global using EditCatogery = TalleTor.LandevelEnums.EditCatogery;
 global using FCols = TalleTor.LandevelEnums.FCols;
 global using FDataTypes = TalleTor.LandevelEnums.FDataTypes;
@@ -10,12 +11,16 @@ global using FMstTypeId = TalleTor.LandevelEnums.FMstTypeId;
 global using FOtherTabs = TalleTor.LandevelEnums.FOtherTabs;
 global using FRoundoffBarcodeRates = TalleTor.LandevelEnums.FRoundoffBarcodeRates;
 global using FRoundoffType = TalleTor.LandevelEnums.FRoundoffType;
+global using FTransValuesData = TalleTor.LandevelDesigner.FTransValuesData;
 global using FusilDataTypes = TalleTor.LandevelEnums.FusilDataTypes;
 global using FusilMenuItemData = TalleTor.Constants.LandevelMenuItemData;
+global using FusilReportColumnsData = TalleTor.DataModel.LandevelReportColumnsData;
 global using GSPModeOfTransportation = TalleTor.LandevelEnums.GSPModeOfTransportation;
 global using GSPVehicleType = TalleTor.LandevelEnums.GSPVehicleType;
 global using InvoiceModes = TalleTor.LandevelEnums.InvoiceModes;
 global using LandevelMenuItemData = TalleTor.Constants.LandevelMenuItemData;
+global using LandevelReportColumnsData = TalleTor.DataModel.LandevelReportColumnsData;
+global using LoginUserSession = TalleTor.Constants.LoginUserSession;
 global using MRPTypeModifierList = TalleTor.LandevelEnums.MRPTypeModifierList;
 global using MenuItemId = TalleTor.LandevelEnums.MenuItemId;
 global using MstRoleId = TalleTor.LandevelEnums.MstRoleId;
@@ -25,6 +30,7 @@ global using MstTypeId = TalleTor.LandevelEnums.MstTypeId;
 global using RoundoffTypeForSetPrices = TalleTor.LandevelEnums.RoundoffTypeForSetPrices;
 global using SPName = TalleTor.LandevelEnums.SPName;
 global using SaleType = TalleTor.LandevelEnums.SaleType;
+global using TransColumnPropertiesData = TalleTor.DataModel.TransColumnPropertiesData;
 global using UnitRateTypeModifierList = TalleTor.LandevelEnums.UnitRateTypeModifierList;
 global using FusilEnums = TalleTor.FusilEnums;
 global using LandevelEnums = TalleTor.LandevelEnums;

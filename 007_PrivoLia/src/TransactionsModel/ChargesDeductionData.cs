@@ -523,14 +523,14 @@ namespace PrivoLia.TransactionsModel
             // Rates come from the session cache; an empty cache zeroes all rates.
             if (taxList != null && taxList.Count > 0 && LoginUserSession._taxRatesDataList.Count > 0)
             {
-                List<TaxRatesData> taxRatesList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
+                List<TalleTor.DataModel.TaxRatesData> taxRatesList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
                 if (taxRatesList != null && taxRatesList.Count > 0)
                 {
-                    TaxRatesData taxRatesData = taxRatesList[0];
+                    TalleTor.DataModel.TaxRatesData taxRatesData = taxRatesList[0];
 
                     taxTypeId = taxRatesData.TaxTypeId;
 
-                    GSTHelper gstHelper = new GSTHelper();
+                    TalleTor.Helpers.GSTHelper gstHelper = new TalleTor.Helpers.GSTHelper();
                     if (gstHelper.IsGSTTaxTypeId(taxRatesData))
                     {
                         decimal productServceTaxRate = 0;

@@ -578,11 +578,11 @@ namespace PrivoLia.TransactionsModel
             if (taxList != null && taxList.Count > 0  && LoginUserSession._taxRatesDataList.Count > 0)
             {
 
-                List<TaxRatesData> queryVatList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
+                List<TalleTor.DataModel.TaxRatesData> queryVatList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
 
                 if (queryVatList != null && queryVatList.Count > 0)
                 {
-                    TaxRatesData trData = queryVatList[0];
+                    TalleTor.DataModel.TaxRatesData trData = queryVatList[0];
 
                     VATRate = trData.VATRate;
                     CSTRate = trData.CSTRate;

@@ -13,7 +13,9 @@ using MessageType = BrivaVio.MessageType;
 
 namespace TalleTor.Helpers
 {
-    public partial class ListHelper
+    // The readers that only PrivoLia's ListHelper holds (GetItemMstData(XElement),
+    // GetProductMstDataByName, the Top50 product lists, ...) are the ones this class calls.
+    public partial class ListHelper : PrivoLia.ListHelper
     {
         DataConnHelper dch;
         CommonHelper cmh;

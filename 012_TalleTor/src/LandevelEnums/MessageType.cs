@@ -7,6 +7,22 @@ namespace TalleTor.LandevelEnums
     {
         Message = 0,
         Error = 1,
-        Warning = 2
+        Warning = 2,
+        // The other kinds the parts' message calls name; each shows under its own name.
+        Information,
+        Info,
+        Exception,
+        Question,
+        Success,
+        Confirmation,
+        Confirm,
+        Critical,
+        ERROR,
+        Stop,
+        Alert,
+        Exclamation,
+        Write,
+        OK,
+        Msg
     }
 }
