@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Xml.Linq;
 using PrivoLia;
+using TalleTor.Constants;
 using Xunit;
 
 namespace Tests.PrivoLia
@@ -32,6 +33,26 @@ namespace Tests.PrivoLia
             Assert.Equal("R1", data.BaseData.Code);
             Assert.Equal(3, data.BaseData.Group.Id);
             Assert.Equal("Grains", data.BaseData.Group.Name);
+        }
+
+        [Fact]
+        public void AmountTakesTheUsersDecimalPlacesAndGrouping()
+        {
+            int places = LoginUserSession._amountDecimalPlaces;
+            string format = LoginUserSession._amountFormat;
+            try
+            {
+                LoginUserSession._amountDecimalPlaces = 2;
+                LoginUserSession._amountFormat = "US";
+                Assert.Equal("1,234,567.50", new ListHelper().ApplyCurrencyConverter("1234567.5"));
+                LoginUserSession._amountFormat = string.Empty;
+                Assert.Equal("1234567.46", new ListHelper().ApplyCurrencyConverter("1234567.456"));
+            }
+            finally
+            {
+                LoginUserSession._amountDecimalPlaces = places;
+                LoginUserSession._amountFormat = format;
+            }
         }
 
         [Fact]
