@@ -990,12 +990,12 @@ namespace PrivoLia
             List<ItemTaxesData> taxList = taxes.ToList();
             if (taxList != null && taxList.Count > 0 && LoginUserSession._taxRatesDataList.Count>0)
             {
-                List<TaxRatesData> taxResult = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
+                List<TalleTor.DataModel.TaxRatesData> taxResult = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
                 if (taxResult.Count > 0)
                 {
-                    TaxRatesData item = taxResult[0];
+                    TalleTor.DataModel.TaxRatesData item = taxResult[0];
                     taxTypeId = item.TaxTypeId;
-                    GSTHelper hp = new GSTHelper();
+                    TalleTor.Helpers.GSTHelper hp = new TalleTor.Helpers.GSTHelper();
                     if (hp.IsGSTTaxTypeId(item))
                     {
                         decimal stRt = decimal.Zero;

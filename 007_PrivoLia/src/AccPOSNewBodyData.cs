@@ -1628,15 +1628,15 @@ namespace PrivoLia
             if (taxList != null && taxList.Count > 0 && LoginUserSession._taxRatesDataList.Count > 0)
             {
                 // Filtering for CST & VAT Tax
-                List<TaxRatesData> _filtTaxRate = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
+                List<TalleTor.DataModel.TaxRatesData> _filtTaxRate = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
 
                 if (_filtTaxRate.Count > 0)
                 {
-                    TaxRatesData _taxRate = _filtTaxRate[0];
+                    TalleTor.DataModel.TaxRatesData _taxRate = _filtTaxRate[0];
 
                     taxTypeId = _taxRate.TaxTypeId;
 
-                    GSTHelper _gstHelper = new GSTHelper();
+                    TalleTor.Helpers.GSTHelper _gstHelper = new TalleTor.Helpers.GSTHelper();
                     if (_gstHelper.IsGSTTaxTypeId(_taxRate))
                     {
                         decimal _sTRate = 0;

@@ -1865,7 +1865,7 @@ namespace PrivoLia
                 {
                     var _selectedProductTaxRatesData = _taxRateData[0];
                     taxTypeId = _selectedProductTaxRatesData.TaxTypeId;
-                    GSTHelper gh = new GSTHelper();
+                    TalleTor.Helpers.GSTHelper gh = new TalleTor.Helpers.GSTHelper();
                     // For a GST type, the helper returns the VAT rate and passes the ST rate out;
                     // CST is zero. For an IGST type, the single rate goes into CST. Other types
                     // take VAT and CST straight from the master, with ST and cess zero.

@@ -1856,7 +1856,7 @@ namespace PrivoLia
                     taxTypeId = tempData.TaxTypeId;
                     TaxLableCode = tempData.BaseData.Code;
 
-                    var gstHelper = new GSTHelper();
+                    var gstHelper = new TalleTor.Helpers.GSTHelper();
 
                     // For GST, VATRate and STRate carry the two rates the helper returns. CSTRate
                     // is zero and CessRate comes from the EdCessRate field of the tax rate.

@@ -1443,13 +1443,13 @@ namespace PrivoLia
             {
                 // The chosen entry names a tax rate record, which is looked up in the session
                 // list; the first match is used.
-                List<TaxRatesData> trList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
+                List<TalleTor.DataModel.TaxRatesData> trList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
                 if (trList.Count > 0)
                 {
-                    TaxRatesData trData = trList[0];
+                    TalleTor.DataModel.TaxRatesData trData = trList[0];
                     // taxTypeId keeps its last value when no tax rate record is found.
                     taxTypeId = trData.TaxTypeId;
-                    GSTHelper gstHelper = new GSTHelper();
+                    TalleTor.Helpers.GSTHelper gstHelper = new TalleTor.Helpers.GSTHelper();
                     // GST fills VATRate and puts the helper's out value in STRate. IGST fills
                     // CSTRate. Any other type fills VATRate only. In the GST and IGST branches,
                     // CessRate comes from the record's EdCessRate.

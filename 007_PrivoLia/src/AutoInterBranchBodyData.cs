@@ -726,7 +726,7 @@ namespace PrivoLia
         /// </summary>
         public void SetModelTaxes()
         {
-            GSTHelper gh = new GSTHelper();
+            TalleTor.Helpers.GSTHelper gh = new TalleTor.Helpers.GSTHelper();
             DateTime headerDate = _viewModel._headerData.Date;
             long taxClassId = _viewModel._headerData.TaxClass.Id;
             // The list is stored on the view model, so it holds the taxes of whichever line last

@@ -563,10 +563,10 @@ namespace PrivoLia
 
                     if (taxRatesMasterList.Count > 0)
                     {
-                        TaxRatesData taxRates = taxRatesMasterList[0];
+                        TalleTor.DataModel.TaxRatesData taxRates = taxRatesMasterList[0];
                         this.taxTypeId = taxRates.TaxTypeId;
 
-                        GSTHelper clsGSTHlpr = new GSTHelper();
+                        TalleTor.Helpers.GSTHelper clsGSTHlpr = new TalleTor.Helpers.GSTHelper();
                         // Each rate assignment below recomputes AssVal and the taxes, so
                         // intermediate values use partly updated rates. Only the state after the
                         // last assignment is consistent. Cess is taken from EdCessRate only in the

@@ -728,11 +728,11 @@ namespace PrivoLia
             if (_productDataList != null && _productDataList.Count > 0 && LoginUserSession._taxRatesDataList.Count > 0)
             {
                 var list = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(_productDataList[0].TaxRates.Id));
-                List<TaxRatesData> _taxesRatesDataList = list.ToList();
+                List<TalleTor.DataModel.TaxRatesData> _taxesRatesDataList = list.ToList();
                 if (_taxesRatesDataList.Count > 0)
                 {
-                    TaxRatesData _taxRatesData = _taxesRatesDataList[0];
-                    GSTHelper _gstTaxTypeHelper = new GSTHelper();
+                    TalleTor.DataModel.TaxRatesData _taxRatesData = _taxesRatesDataList[0];
+                    TalleTor.Helpers.GSTHelper _gstTaxTypeHelper = new TalleTor.Helpers.GSTHelper();
                     // The GST branch fills VATRate and STRate, the IGST branch fills CSTRate, and
                     // both take cess from EdCessRate. Otherwise the record's own VAT, CST and ST
                     // apply, with no cess.

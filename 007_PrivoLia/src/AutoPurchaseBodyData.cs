@@ -962,12 +962,12 @@ namespace PrivoLia
                     // the chosen entry.
                     if (LoginUserSession._taxRatesDataList.Count > 0)
                     {
-                        List<TaxRatesData> taxRatesList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
+                        List<TalleTor.DataModel.TaxRatesData> taxRatesList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
                         if (taxRatesList != null && taxRatesList.Count > 0)
                         {
-                            TaxRatesData taxRatesList1 = taxRatesList[0];
+                            TalleTor.DataModel.TaxRatesData taxRatesList1 = taxRatesList[0];
                             this.taxTypeId = taxRatesList1.TaxTypeId;
-                            GSTHelper gstHelper = new GSTHelper();
+                            TalleTor.Helpers.GSTHelper gstHelper = new TalleTor.Helpers.GSTHelper();
                             // In the GST case, VATRate takes the helper's return value and STRate
                             // takes its out value. CST is cleared, and the cess comes from
                             // EdCessRate.

@@ -629,7 +629,7 @@ namespace PrivoLia
                     {
                         resultantTax = _taxRates[0];
                         taxTypeId = resultantTax.TaxTypeId;
-                        GSTHelper _gstHelper = new GSTHelper();
+                        TalleTor.Helpers.GSTHelper _gstHelper = new TalleTor.Helpers.GSTHelper();
                         if (_gstHelper.IsGSTTaxTypeId(resultantTax))
                         {
                             decimal _stRate;

@@ -934,10 +934,10 @@ namespace PrivoLia
                 List<ItemTaxesData> taxList = itemTaxesSelection.ToList();
                 if (taxList != null && taxList.Count > 0 && LoginUserSession._taxRatesDataList.Count > 0)
                 {
-                    List<TaxRatesData> taxRateSelection = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
+                    List<TalleTor.DataModel.TaxRatesData> taxRateSelection = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
                     if (taxRateSelection.Count > 0)
                     {
-                        TaxRatesData taxRateData = taxRateSelection[0];
+                        TalleTor.DataModel.TaxRatesData taxRateData = taxRateSelection[0];
                         VATRate = taxRateData.VATRate;
                         // When taxes post separately, the tax rate's sales-side accounts are used.
                         // Otherwise all four ids follow the line's contra account.

@@ -513,11 +513,11 @@ namespace PrivoLia
                     {
                         // The item tax entry only points at a rate set. If the session list lacks
                         // that set, the rate falls to 0, as it does on every other miss below.
-                        List<TaxRatesData> taxRateList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList<TaxRatesData>();
+                        List<TalleTor.DataModel.TaxRatesData> taxRateList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList<TalleTor.DataModel.TaxRatesData>();
                         if (taxRateList.Count > 0)
                         {
-                            TaxRatesData tempTaxRatesData = taxRateList[0];
-                            GSTHelper gsth = new GSTHelper();
+                            TalleTor.DataModel.TaxRatesData tempTaxRatesData = taxRateList[0];
+                            TalleTor.Helpers.GSTHelper gsth = new TalleTor.Helpers.GSTHelper();
                             if (gsth.IsGSTTaxTypeId(tempTaxRatesData))
                             {
                                 VATRate = gsth.SetProductGSTTaxes(tempTaxRatesData, GrossMinusDisc, Qty);

@@ -1419,14 +1419,14 @@ namespace PrivoLia
                 {
                     // The rate record is resolved from the session's cached tax-rate list by id.
                     // If the cache is empty, all rates are zero.
-                    List<TaxRatesData> taxesRateList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
+                    List<TalleTor.DataModel.TaxRatesData> taxesRateList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
                     if (taxesRateList.Count > 0)
                     {
-                        TaxRatesData objTaxRatesData= taxesRateList[0];
+                        TalleTor.DataModel.TaxRatesData objTaxRatesData= taxesRateList[0];
 
                         taxTypeId = objTaxRatesData.TaxTypeId;
 
-                        GSTHelper gstHelper = new GSTHelper();
+                        TalleTor.Helpers.GSTHelper gstHelper = new TalleTor.Helpers.GSTHelper();
 
                         if (gstHelper.IsGSTTaxTypeId(objTaxRatesData))
                         {

@@ -547,12 +547,12 @@ namespace PrivoLia
 
                     if (y.Count > 0)
                     {
-                        TaxRatesData data = y[0];
+                        TalleTor.DataModel.TaxRatesData data = y[0];
                         // Kept for code that needs the matched tax type. It keeps its earlier
                         // value on the paths that zero the rates.
                         taxTypeId = data.TaxTypeId;
 
-                        var gh = new GSTHelper();
+                        var gh = new TalleTor.Helpers.GSTHelper();
                         // GST: the helper's returned rate goes into the VAT column and its out
                         // rate (sgstRate) into the ST column, so these two columns carry the GST
                         // split. CST is cleared and Cess takes the rate's EdCessRate field. The

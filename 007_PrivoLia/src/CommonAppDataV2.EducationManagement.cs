@@ -1100,7 +1100,7 @@ namespace PrivoLia
                         var filteredTax = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
                         if (filteredTax.Count > 0)
                         {
-                            TaxRatesData taxRates = filteredTax[0];
+                            TalleTor.DataModel.TaxRatesData taxRates = filteredTax[0];
 
                             VATRate = taxRates.VATRate;
                             CSTRate = taxRates.CSTRate;

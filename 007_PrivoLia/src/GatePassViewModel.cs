@@ -1283,7 +1283,7 @@ namespace PrivoLia
         public XElement GetLedgerDataXElementForRakeHandling()
         {
             var Ledgerroot = new XElement("Ledger");
-            TaxRatesData rateData = new TaxRatesData();
+            TalleTor.DataModel.TaxRatesData rateData = new TalleTor.DataModel.TaxRatesData();
             List<ItemTaxesData> taxData = new List<ItemTaxesData>();
             if (_headerData.TaxClass.Id > 0)
             {
@@ -1301,7 +1301,7 @@ namespace PrivoLia
             {
                 // Rates are matched by the rate Id of the chosen tax entry. When nothing matches,
                 // rateData keeps the freshly constructed TaxRatesData.
-                List<TaxRatesData> ratesList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
+                List<TalleTor.DataModel.TaxRatesData> ratesList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
                 if (ratesList != null && ratesList.Count > 0)
                 {
                     rateData = ratesList[0];
@@ -1426,7 +1426,7 @@ namespace PrivoLia
         public XElement GetLedgerDataXElementForLoadingAndUnLoading()
         {
             var Ledgerroot = new XElement("Ledger");
-            TaxRatesData rateData = new TaxRatesData();
+            TalleTor.DataModel.TaxRatesData rateData = new TalleTor.DataModel.TaxRatesData();
             List<ItemTaxesData> taxData = new List<ItemTaxesData>();
             if (_headerData.TaxClass.Id > 0)
             {
@@ -1437,7 +1437,7 @@ namespace PrivoLia
             List<ItemTaxesData> taxList = taxQuerable.ToList();
             if (taxList != null && taxList.Count > 0 && LoginUserSession._taxRatesDataList.Count > 0)
             {
-                List<TaxRatesData> ratesList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
+                List<TalleTor.DataModel.TaxRatesData> ratesList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
                 if (ratesList != null && ratesList.Count > 0)
                 {
                     rateData = ratesList[0];

@@ -325,13 +325,13 @@ namespace PrivoLia
             if (taxList != null && taxList.Count > 0 && LoginUserSession._taxRatesDataList.Count > 0)
             {
                 // Only the first matching entry in the session's rate list is used.
-                List<TaxRatesData> Item = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
+                List<TalleTor.DataModel.TaxRatesData> Item = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
                 if (Item != null && Item.Count > 0)
                 {
-                    TaxRatesData taxrate = Item[0];
+                    TalleTor.DataModel.TaxRatesData taxrate = Item[0];
                     // Written to the field, so no TaxTypeId notification is raised.
                     this.taxTypeId = taxrate.TaxTypeId;
-                    GSTHelper _gstHelperObj = new GSTHelper();
+                    TalleTor.Helpers.GSTHelper _gstHelperObj = new TalleTor.Helpers.GSTHelper();
                     bool isGSTTax = _gstHelperObj.IsGSTTaxTypeId(taxrate);
                     if (isGSTTax)
                     {

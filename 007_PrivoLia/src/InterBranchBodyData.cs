@@ -2261,12 +2261,12 @@ namespace PrivoLia
             {
                 if (LoginUserSession._taxRatesDataList.Count > 0)
                 {
-                    List<TaxRatesData> ratesDataList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
+                    List<TalleTor.DataModel.TaxRatesData> ratesDataList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
                     if (ratesDataList.Count > 0)
                     {
-                        TaxRatesData taxRate = ratesDataList[0];
+                        TalleTor.DataModel.TaxRatesData taxRate = ratesDataList[0];
                         taxTypeId = taxRate.TaxTypeId;
-                        GSTHelper _gstHelper = new GSTHelper();
+                        TalleTor.Helpers.GSTHelper _gstHelper = new TalleTor.Helpers.GSTHelper();
                         if (_gstHelper.IsGSTTaxTypeId(taxRate))
                         {
                             decimal surcharge = decimal.Zero;

@@ -2023,17 +2023,17 @@ namespace PrivoLia
 
             if (taxList != null && taxList.Count > 0 && LoginUserSession._taxRatesDataList.Count > 0)
             {
-                List<TaxRatesData> trdlist = LoginUserSession._taxRatesDataList.
+                List<TalleTor.DataModel.TaxRatesData> trdlist = LoginUserSession._taxRatesDataList.
                                              Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
 
                 if (trdlist.Count > 0)
                 {
-                    TaxRatesData trd = trdlist[0];
+                    TalleTor.DataModel.TaxRatesData trd = trdlist[0];
 
                     // Kept on the line so other code can tell which tax type produced the rates.
                     taxTypeId = trd.TaxTypeId;
 
-                    GSTHelper gh = new GSTHelper();
+                    TalleTor.Helpers.GSTHelper gh = new TalleTor.Helpers.GSTHelper();
 
                     // GST rates come from the helper using TotalAmount and qty, so the rate can
                     // change as the amount changes. The first rate goes to VATRate and the out

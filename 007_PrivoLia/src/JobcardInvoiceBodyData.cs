@@ -886,13 +886,13 @@ namespace PrivoLia
                 List<ItemTaxesData> taxList = enit.ToList();
                 if (taxList != null && taxList.Count > 0 && LoginUserSession._taxRatesDataList.Count > 0)
                 {
-                    List<TaxRatesData> taxRatesList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
+                    List<TalleTor.DataModel.TaxRatesData> taxRatesList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
                     if (taxRatesList.Count > 0)
                     {
-                        TaxRatesData taxRate = taxRatesList[0];
+                        TalleTor.DataModel.TaxRatesData taxRate = taxRatesList[0];
                         taxTypeId = taxRate.TaxTypeId;
 
-                        GSTHelper gsth = new GSTHelper();
+                        TalleTor.Helpers.GSTHelper gsth = new TalleTor.Helpers.GSTHelper();
                         if (LoginUserOptions.EnableProductWiseLCFunctionalityInJI)
                         {
                             if (gsth.IsGSTTaxTypeId(taxRate))

@@ -1301,7 +1301,7 @@ namespace PrivoLia
                     // row. Indexing an empty match throws ArgumentOutOfRangeException.
                     var taxRatesData = (from x in LoginUserSession._taxRatesDataList where x.BaseData.Id.Equals(matchedTaxData[0].TaxRates.Id) select x).ToList()[0];
                     taxTypeId = taxRatesData.TaxTypeId;
-                    var gstHelper = new GSTHelper();
+                    var gstHelper = new TalleTor.Helpers.GSTHelper();
                     if (gstHelper.IsGSTTaxTypeId(taxRatesData))
                     {
                         decimal compassRate = 0;

@@ -471,7 +471,7 @@ namespace PrivoLia
                     // session's tax rates list, matched by that row's TaxRates.Id.
                     var linkedTaxData = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList()[0];
 
-                    GSTHelper gstHelper = new GSTHelper();
+                    TalleTor.Helpers.GSTHelper gstHelper = new TalleTor.Helpers.GSTHelper();
 
                     // On the GST path, VATRate takes the helper's return value and STRate takes
                     // its cess output. EdCessRate and SHEdCessRate are left as they were.

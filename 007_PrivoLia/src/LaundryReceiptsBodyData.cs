@@ -1256,13 +1256,13 @@ namespace PrivoLia
             // An empty session tax-rate list zeroes all rates, as does a missing matching entry.
             if (taxList != null && taxList.Count > 0 && LoginUserSession._taxRatesDataList.Count > 0)
             {
-                var taxRateArr = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList<TaxRatesData>();
+                var taxRateArr = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList<TalleTor.DataModel.TaxRatesData>();
 
                 if (taxRateArr.Count > 0)
                 {
-                    TaxRatesData selectedTaxRate = taxRateArr[0];
+                    TalleTor.DataModel.TaxRatesData selectedTaxRate = taxRateArr[0];
 
-                    GSTHelper helper = new GSTHelper();
+                    TalleTor.Helpers.GSTHelper helper = new TalleTor.Helpers.GSTHelper();
 
                     // For GST, VATRate holds the rate returned by the helper and STRate holds the
                     // cess it outputs. CSTRate, EdCessRate and SHEdCessRate are left as they were.

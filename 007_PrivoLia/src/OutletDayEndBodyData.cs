@@ -861,14 +861,14 @@ namespace PrivoLia
                 var datas = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
                 if (datas.Count > 0)
                 {
-                    TaxRatesData trd = datas[0];
+                    TalleTor.DataModel.TaxRatesData trd = datas[0];
 
                     // Each rate setter below triggers a full recalculation using partly updated
                     // rates. Only the recalculation after the last assignment reflects all four
                     // rates.
                     taxTypeId = trd.TaxTypeId;
 
-                    GSTHelper _gp = new GSTHelper();
+                    TalleTor.Helpers.GSTHelper _gp = new TalleTor.Helpers.GSTHelper();
 
                     // For GST, VATRate takes the helper's return value and STRate takes its out
                     // value, with no CST. IGST goes into CSTRate alone. Cess uses EdCessRate for

@@ -1982,13 +1982,13 @@ namespace PrivoLia
                 // rate id is not found in it, all rates are cleared and OnMRP is set to false.
                 if (LoginUserSession._taxRatesDataList.Count > 0)
                 {
-                    List<TaxRatesData> _taxRates = (from x in LoginUserSession._taxRatesDataList
+                    List<TalleTor.DataModel.TaxRatesData> _taxRates = (from x in LoginUserSession._taxRatesDataList
                                                     where x.BaseData.Id.Equals(taxList[0].TaxRates.Id)
                                                     select x).ToList();
 
                     if (_taxRates.Count > 0)
                     {
-                        TaxRatesData _tempTaxRates = _taxRates[0];
+                        TalleTor.DataModel.TaxRatesData _tempTaxRates = _taxRates[0];
                         // Only OnMRP, VATRate and CSTRate come from the tax rate record. STRate,
                         // EdCessRate and SHEdCessRate keep their current values, and those values
                         // decide the checks below.

@@ -1102,7 +1102,7 @@ namespace PrivoLia
                 var TaxRateInfo = from x in TalleTor.Constants.LoginUserSession._taxRatesDataList
                                   where x.BaseData.Id.Equals(taxList[0].TaxRates.Id)
                                   select x;
-                List<TaxRatesData> taxRateList = TaxRateInfo.ToList();
+                List<TalleTor.DataModel.TaxRatesData> taxRateList = TaxRateInfo.ToList();
                 if (taxRateList.Count > 0)
                 {
                     TalleTor.DataModel.TaxRatesData detailBaseData = taxRateList[0];

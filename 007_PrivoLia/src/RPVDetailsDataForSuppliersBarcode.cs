@@ -1433,10 +1433,10 @@ namespace PrivoLia
                 {
                     // The row holds only a tax rate id. The percentages come from the session's
                     // tax rate list.
-                    List<TaxRatesData> trdt = (from trds in LoginUserSession._taxRatesDataList where trds.BaseData.Id.Equals(taxList[0].TaxRates.Id) select trds).ToList();
+                    List<TalleTor.DataModel.TaxRatesData> trdt = (from trds in LoginUserSession._taxRatesDataList where trds.BaseData.Id.Equals(taxList[0].TaxRates.Id) select trds).ToList();
                     if (trdt.Count > 0)
                     {
-                        TaxRatesData trd = trdt[0];
+                        TalleTor.DataModel.TaxRatesData trd = trdt[0];
                         // Each rate assignment fires a handler that recomputes AssVal and the
                         // taxes, so the tax calculation runs up to five times here.
                         VATRate = trd.VATRate;

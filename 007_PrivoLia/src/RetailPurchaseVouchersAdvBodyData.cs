@@ -394,7 +394,7 @@ namespace PrivoLia
                 {
                     // Takes the first session entry whose id matches the chosen tax row;
                     // ToList()[0] throws ArgumentOutOfRangeException when none matches.
-                    TaxRatesData taxRatesData = (from x in LoginUserSession._taxRatesDataList where x.BaseData.Id.Equals(taxList[0].TaxRates.Id) select x).ToList()[0];
+                    TalleTor.DataModel.TaxRatesData taxRatesData = (from x in LoginUserSession._taxRatesDataList where x.BaseData.Id.Equals(taxList[0].TaxRates.Id) select x).ToList()[0];
                     VATRate = taxRatesData.VATRate;
                     // The sales VAT account is used only when the tax rate is flagged as not
                     // posting to the sales account; otherwise VAT goes to the header contra

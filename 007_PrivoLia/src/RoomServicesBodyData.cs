@@ -495,8 +495,8 @@ namespace PrivoLia
                     var taxRatesDataList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
                     if (taxRatesDataList.Count > 0)
                     {
-                        TaxRatesData trd = taxRatesDataList[0];
-                        GSTHelper gstHelper = new GSTHelper();
+                        TalleTor.DataModel.TaxRatesData trd = taxRatesDataList[0];
+                        TalleTor.Helpers.GSTHelper gstHelper = new TalleTor.Helpers.GSTHelper();
                         // In the GST branch only VATRate and STRate are assigned. CSTRate,
                         // EdCessRate and SHEdCessRate keep whatever they held before.
                         if (gstHelper.IsGSTTaxTypeId(trd))

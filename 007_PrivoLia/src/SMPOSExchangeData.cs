@@ -739,15 +739,15 @@ namespace PrivoLia
 
                 // Rate details come from the session's cached list, and the first matching Id
                 // wins; an empty cache gives zero rates.
-                List<TaxRatesData> taxRatesList = (from x in LoginUserSession._taxRatesDataList
+                List<TalleTor.DataModel.TaxRatesData> taxRatesList = (from x in LoginUserSession._taxRatesDataList
                                                    where x.BaseData.Id.Equals(taxList[0].TaxRates.Id)
-                                                   select x).ToList<TaxRatesData>();
+                                                   select x).ToList();
 
                 if (taxRatesList.Count > 0)
                 {
 
-                    TaxRatesData taxRatesData = taxRatesList[0];
-                    GSTHelper gstHlpr = new GSTHelper();
+                    TalleTor.DataModel.TaxRatesData taxRatesData = taxRatesList[0];
+                    TalleTor.Helpers.GSTHelper gstHlpr = new TalleTor.Helpers.GSTHelper();
                     // GST rates are worked out by the helper from the discounted gross and
                     // quantity, so they are recomputed whenever GrossMinusDisc changes. The
                     // helper's return value goes to VATRate and its out value to STRate; CST stays

@@ -991,15 +991,15 @@ namespace PrivoLia
                                      where st.BaseData.Id.Equals(taxList[0].TaxRates.Id)
                                      select st;
 
-                    List<TaxRatesData> salesTaxList = salesTaxes.ToList();
+                    List<TalleTor.DataModel.TaxRatesData> salesTaxList = salesTaxes.ToList();
 
                     if (salesTaxList.Count > 0)
                     {
-                        TaxRatesData salesTaxesData = salesTaxList[0];
+                        TalleTor.DataModel.TaxRatesData salesTaxesData = salesTaxList[0];
 
                         taxTypeId = salesTaxesData.TaxTypeId;
 
-                        GSTHelper _gh = new GSTHelper();
+                        TalleTor.Helpers.GSTHelper _gh = new TalleTor.Helpers.GSTHelper();
 
                         // A GST rate is carried in VATRate with CSTRate at zero. An IGST rate is
                         // carried in CSTRate with VATRate at zero. Older tax types fill VAT and

@@ -2544,10 +2544,10 @@ namespace PrivoLia
             List<ItemTaxesData> taxList = taxes.ToList();
             if (taxList != null && taxList.Count > 0 && LoginUserSession._taxRatesDataList.Count > 0)
             {
-                List<TaxRatesData> taxRateList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
+                List<TalleTor.DataModel.TaxRatesData> taxRateList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
                 if (taxRateList.Count > 0)
                 {
-                    TaxRatesData taxRatesData = taxRateList[0];
+                    TalleTor.DataModel.TaxRatesData taxRatesData = taxRateList[0];
                     data.VATRate = taxRatesData.VATRate;
                     data.CSTRate = taxRatesData.CSTRate;
                 }

@@ -1072,14 +1072,14 @@ namespace PrivoLia
                 // The rate details come from the session list, matched by the id on the chosen
                 // row. With no match, the VAT, CST and cess rates are zeroed and taxTypeId is
                 // reset.
-                List<TaxRatesData> taxRates = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
+                List<TalleTor.DataModel.TaxRatesData> taxRates = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
                 if (taxRates.Count > 0)
                 {
-                    TaxRatesData taxRatesData = taxRates[0];
+                    TalleTor.DataModel.TaxRatesData taxRatesData = taxRates[0];
 
                     // taxTypeId keeps the type of the last rate found here.
                     taxTypeId = taxRatesData.TaxTypeId;
-                    GSTHelper gstHelper = new GSTHelper();
+                    TalleTor.Helpers.GSTHelper gstHelper = new TalleTor.Helpers.GSTHelper();
                     // GST types put the helper's result in VATRate and the out value in STRate.
                     // IGST puts its rate in CSTRate. Both take cess from EdCessRate, while other
                     // types get no cess.

@@ -1029,18 +1029,18 @@ namespace PrivoLia
             {
                 // The rate details come from the session's cached rate list, and the first entry
                 // with a matching id is used.
-                List<TaxRatesData> filteredTaxRatesData = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
+                List<TalleTor.DataModel.TaxRatesData> filteredTaxRatesData = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
 
                 if (filteredTaxRatesData.Count > 0)
                 {
-                    TaxRatesData taxRatesData = filteredTaxRatesData[0];
+                    TalleTor.DataModel.TaxRatesData taxRatesData = filteredTaxRatesData[0];
 
 
                     // taxTypeId is reset to 0 when the rate id has no cached entry. It is left
                     // unchanged when no tax row applies.
                     taxTypeId = taxRatesData.TaxTypeId;
 
-                    GSTHelper gh = new GSTHelper();
+                    TalleTor.Helpers.GSTHelper gh = new TalleTor.Helpers.GSTHelper();
 
                     // For GST the helper splits the rate into the VAT and ST parts, and CST is 0.
                     // IGST goes entirely into CSTRate. Other tax types take the VAT, CST and ST

@@ -938,7 +938,7 @@ namespace PrivoLia
                 {
                     // The chosen tax row names a rate record, and only the first session rate with
                     // that id is used.
-                    List<TaxRatesData> rateDataList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
+                    List<TalleTor.DataModel.TaxRatesData> rateDataList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
                     if (rateDataList.Count > 0)
                     {
                         var rate = rateDataList[0];

@@ -2406,10 +2406,10 @@ namespace PrivoLia
                 // that list yields zero rates.
                 if (LoginUserSession._taxRatesDataList.Count > 0)
                 {
-                    List<TaxRatesData> resultList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
+                    List<TalleTor.DataModel.TaxRatesData> resultList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
                     if (resultList.Count > 0)
                     {
-                        TaxRatesData taxRatesData = resultList[0];
+                        TalleTor.DataModel.TaxRatesData taxRatesData = resultList[0];
                         data.VATRate = taxRatesData.VATRate;
                         data.CSTRate = taxRatesData.CSTRate;
                     }

@@ -147,11 +147,11 @@ namespace PrivoLia.CloakRoomAndLockerModel
             {
                 // Takes the first session tax-rate record for that entry. If none matches, or the
                 // session list is empty, both rates are 0.
-                List<TaxRatesData> taxRatesData = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
+                List<TalleTor.DataModel.TaxRatesData> taxRatesData = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
                 if (taxRatesData != null && taxRatesData.Count > 0)
                 {
-                    TaxRatesData rateData = taxRatesData[0];
-                    GSTHelper gstHelper = new GSTHelper();
+                    TalleTor.DataModel.TaxRatesData rateData = taxRatesData[0];
+                    TalleTor.Helpers.GSTHelper gstHelper = new TalleTor.Helpers.GSTHelper();
                     if (gstHelper.IsGSTTaxTypeId(rateData))
                     {
                         decimal sgst = 0;

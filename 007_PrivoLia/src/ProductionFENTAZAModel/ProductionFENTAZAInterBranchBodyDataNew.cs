@@ -2169,10 +2169,10 @@ namespace PrivoLia.ProductionFENTAZAModel
             List<ItemTaxesData> taxList = modal.ToList();
             if (taxList != null && taxList.Count > 0 && LoginUserSession._taxRatesDataList.Count > 0)
             {
-                List<TaxRatesData> taxRatesData = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
+                List<TalleTor.DataModel.TaxRatesData> taxRatesData = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
                 if (taxRatesData.Count > 0)
                 {
-                    TaxRatesData taxRates = taxRatesData[0];
+                    TalleTor.DataModel.TaxRatesData taxRates = taxRatesData[0];
                     // Of these five rates, only VATRate has a branch in FirePropertyChanged; the
                     // others update no derived fields when assigned.
                     VATRate = taxRates.VATRate;

@@ -2136,11 +2136,11 @@ namespace PrivoLia.ProductionModels
             // all rates are zeroed.
             if (taxList != null && taxList.Count > 0 && LoginUserSession._taxRatesDataList.Count > 0)
             {
-                List<TaxRatesData> taxRatesData = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
+                List<TalleTor.DataModel.TaxRatesData> taxRatesData = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
                 if (taxRatesData != null && taxRatesData.Count > 0)
                 {
                     // Only the first cached row for this tax-rate id is used.
-                    TaxRatesData trd = taxRatesData[0];
+                    TalleTor.DataModel.TaxRatesData trd = taxRatesData[0];
                     VATRate = trd.VATRate;
                     CSTRate = trd.CSTRate;
                     STRate = trd.STRate;

@@ -2037,11 +2037,11 @@ namespace PrivoLia.ProductionModels
 
             if (taxList != null && taxList.Count > 0 && LoginUserSession._taxRatesDataList.Count > 0)
             {
-                List<TaxRatesData> taxRatesDataSource = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList<TaxRatesData>();
+                List<TalleTor.DataModel.TaxRatesData> taxRatesDataSource = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList<TalleTor.DataModel.TaxRatesData>();
                 if (taxRatesDataSource != null && taxRatesDataSource.Count > 0)
                 {
                     // Tax Rates
-                    TaxRatesData SetTaxesData = taxRatesDataSource[0];
+                    TalleTor.DataModel.TaxRatesData SetTaxesData = taxRatesDataSource[0];
                     // Rates are assigned before the account ids, because the contra-account branch
                     // below tests the new rates.
                     VATRate = SetTaxesData.VATRate;

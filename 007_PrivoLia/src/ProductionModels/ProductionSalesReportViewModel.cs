@@ -1248,7 +1248,7 @@ namespace PrivoLia.ProductionModels
                 var tempTaxes = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
                 if (tempTaxes.Count > 0)
                 {
-                    TaxRatesData taxRates = tempTaxes[0];
+                    TalleTor.DataModel.TaxRatesData taxRates = tempTaxes[0];
                     data.VATRate = taxRates.VATRate;
                     data.CSTRate = taxRates.CSTRate;
                     data.BEDRate = taxRates.BEDRate;

@@ -1414,16 +1414,16 @@ namespace PrivoLia.RetailModel
             {
                 // The entry refers to a rate record by id. That record is looked up in the session
                 // list, and the first match is used.
-                List<TaxRatesData> taxRatesData = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
+                List<TalleTor.DataModel.TaxRatesData> taxRatesData = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
 
                 if (taxRatesData.Count > 0)
                 {
-                    TaxRatesData rate = taxRatesData[0];
+                    TalleTor.DataModel.TaxRatesData rate = taxRatesData[0];
                     // taxTypeId is public and reflects the last matched rate record. The branch
                     // below resets it to zero when no record matches.
                     this.taxTypeId = rate.TaxTypeId;
 
-                    GSTHelper gstHelper = new GSTHelper();
+                    TalleTor.Helpers.GSTHelper gstHelper = new TalleTor.Helpers.GSTHelper();
                     if (gstHelper.IsGSTTaxTypeId(rate))
                     {
                         // This local shadows the stRate field, so the next line assigns the

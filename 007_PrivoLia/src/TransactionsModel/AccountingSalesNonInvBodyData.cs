@@ -3053,11 +3053,11 @@ namespace PrivoLia.TransactionsModel
                 // The chosen entry's TaxRates Id selects the record from the session list, and the
                 // first match is used. With no match, the line's rates and accounts are left as
                 // they were.
-                List<TaxRatesData> trdTmpList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
+                List<TalleTor.DataModel.TaxRatesData> trdTmpList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
                 if (trdTmpList.Count > 0)
                 {
-                    TaxRatesData entTaxRates = trdTmpList[0];
-                    GSTHelper gHelper = new GSTHelper();
+                    TalleTor.DataModel.TaxRatesData entTaxRates = trdTmpList[0];
+                    TalleTor.Helpers.GSTHelper gHelper = new TalleTor.Helpers.GSTHelper();
                     // Outside GST, only positive rates are taken, so a zero in the rate record
                     // does not overwrite the line's current STRate or VATRate. Under GST, the
                     // helper's return value is stored as VATRate. The helper receives the

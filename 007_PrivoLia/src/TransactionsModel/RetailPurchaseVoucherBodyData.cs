@@ -705,14 +705,14 @@ namespace PrivoLia.TransactionsModel
                 {
                     // The rate is resolved against the session's tax rate list, and the first
                     // entry with a matching id is used.
-                    List<TaxRatesData> taxRateList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
+                    List<TalleTor.DataModel.TaxRatesData> taxRateList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
                     if (taxRateList.Count > 0)
                     {
-                        TaxRatesData taxRate = taxRateList[0];
+                        TalleTor.DataModel.TaxRatesData taxRate = taxRateList[0];
 
                         this.taxTypeId = taxRate.TaxTypeId;
 
-                        GSTHelper _gstH = new GSTHelper();
+                        TalleTor.Helpers.GSTHelper _gstH = new TalleTor.Helpers.GSTHelper();
                         if (_gstH.IsGSTTaxTypeId(taxRate))
                         {
                             decimal _tempSTRate = 0.0m;

@@ -1066,7 +1066,7 @@ namespace PrivoLia.TransactionsModel
             {
                 // The dated entry only names a rate, so the rate itself is looked up in the
                 // session list by its Id. Only the first match is used.
-                List<TaxRatesData> tr = TalleTor.Constants.LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
+                List<TalleTor.DataModel.TaxRatesData> tr = TalleTor.Constants.LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
                 if (tr != null && tr.Count > 0)
                 {
                     var taxRate = tr[0];

@@ -1800,11 +1800,11 @@ namespace PrivoLia.TransactionsModel
 
             if (taxList != null && taxList.Count > 0 && LoginUserSession._taxRatesDataList.Count > 0)
             {
-                List<TaxRatesData> taxRatesList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
+                List<TalleTor.DataModel.TaxRatesData> taxRatesList = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
 
                 if (taxRatesList.Count > 0)
                 {
-                    TaxRatesData taxRates = taxRatesList[0];
+                    TalleTor.DataModel.TaxRatesData taxRates = taxRatesList[0];
                     data.VATRate = taxRates.VATRate;
                     data.CSTRate = taxRates.CSTRate;
                 }
