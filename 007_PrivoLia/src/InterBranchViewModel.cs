@@ -37,7 +37,7 @@ namespace PrivoLia
         public long _transId, _pendingId;
 
         //Assorted
-        private ListHelper lh;
+        private TalleTor.Helpers.ListHelper lh;
         /// <summary>
         /// List helper used to load the master lists.
         /// </summary>
@@ -188,7 +188,7 @@ namespace PrivoLia
             _footerDataSource.Add(_footerData);
 
             //Assign List
-            lh = new ListHelper();
+            lh = new TalleTor.Helpers.ListHelper();
             // This helper is created here but not used in this file.
             tvH = new TrailVersionHelper();
             // This helper is public, so other parts of the view model can validate barcodes

@@ -38,7 +38,7 @@ namespace PrivoLia.TransactionsModel
         public BarcodesValidationHelper bvh;
         public CommonHelper cmh;
         public List<CommonMstData> WSProductList = new List<CommonMstData>();
-        public ListHelper lh = new ListHelper();
+        public TalleTor.Helpers.ListHelper lh = new TalleTor.Helpers.ListHelper();
         public List<CommonMstData> CostCentresList = new List<CommonMstData>();
         public List<CommonMstData> BrandList = new List<CommonMstData>();
         public List<CommonMstData> CategoryList = new List<CommonMstData>();

@@ -42,7 +42,7 @@ namespace PrivoLia.TransactionsModel
         private int _menuItemId;
         public long _transId;
         TrailVersionHelper tvh;
-        ListHelper lh;
+        TalleTor.Helpers.ListHelper lh;
         public List<CommonMstData> PartyList = new List<CommonMstData>();
         public List<CommonMstData> AgentList = new List<CommonMstData>();
         public List<CommonMstData> TransporterList = new List<CommonMstData>();
@@ -61,7 +61,7 @@ namespace PrivoLia.TransactionsModel
         {
             _menuItemId = menuItemId;
             _mph = new MasterPropertiesHelper();
-            lh = new ListHelper();
+            lh = new TalleTor.Helpers.ListHelper();
             tvh = new TrailVersionHelper();
             bvh = new BarcodesValidationHelper();
             ProductGroupList = new List<MstType>();
