@@ -1,5 +1,6 @@
 namespace GarlaRex.Helpers
 {
+    using License;
     using TalleTor.Constants;
     using TalleTor.LandevelEnums;
     using TalleTor.Helpers;
