@@ -16,9 +16,9 @@ namespace GarlaRex.Helpers
     {
         private ObservableCollection<PrintOptionsData> _printOptionsList;
 
-        public List<string> SelectedDesignNameList { get; private set; }
+        public List<string> SelectedDesignNameList { get; set; }
 
-        public List<PrintOptionsData> SelectedDesignList { get; private set; }
+        public List<PrintOptionsData> SelectedDesignList { get; set; }
 
         public PrintOptionsWindow(ObservableCollection<PrintOptionsData> printOptionsList)
         {
