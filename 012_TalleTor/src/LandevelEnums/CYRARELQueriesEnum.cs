@@ -25,7 +25,32 @@ namespace TalleTor.LandevelEnums
         SMSRGetBCData,
         SMPRGetBCData,
         SMGetEXBCData,
-        SMGetBCData
+        SMGetBCData,
+        // Members the code uses that the first commit does not declare.
+        BarcodeInReverseReceipts,
+        CYRAREL_Barcode,
+        ExchangeGetByOldBillTransId,
+        FORGFF,
+        Fill_SM_DuplicateBarcode,
+        GET__DATA_BASE_QUS_DETAILS__EXCHANGE__EXTRANS_ID_BY_BILLNO__EX_016,
+        GetDupBarcodes,
+        GetMenuItemCompanyMappingDetails,
+        GetPrintProductBarcode,
+        GetTransactionSettingsData,
+        JwlGetDuplicateBarcodeData,
+        RGFAPF,
+        RateConversion,
+        RelatedDataByCommaSeperatedString,
+        SMBarcodeData,
+        SMPOutBarcodesDataInInward,
+        SMPurchaseRatesWisePLUUpdation,
+        SMSchemesData,
+        Search,
+        StockAdhocStockQueryForReports,
+        StockLedgerReport,
+        StockSearchReport,
+        StonesDetailsForReport,
+        fsp_CYRAREL_GetSearchPanelByAttributes
 
     }
 }

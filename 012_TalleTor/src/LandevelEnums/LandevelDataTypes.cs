@@ -15,6 +15,23 @@ namespace TalleTor.LandevelEnums
         Cumulative,
         Button,
         CustomReportOption,
-        ComboGroup
+        ComboGroup,
+        // Members the code uses that the first commit does not declare.
+        CommonMstData,
+        CommonMstGroupData,
+        DateTime,
+        Decimal,
+        Double,
+        Int32,
+        Int64,
+        Integer,
+        List,
+        Long,
+        MST,
+        Master,
+        ParentData,
+        Quantity,
+        Table,
+        TextWithoutEnter
     }
 }

@@ -14,6 +14,29 @@ namespace TalleTor.LandevelEnums
         Auto,
         Orientation,
         Print,
-        Export
+        Export,
+        // Members the code uses that the first commit does not declare.
+        Checking,
+        Design,
+        DesignOnly,
+        Designer,
+        Designing,
+        FreeStyle,
+        GP_Printer,
+        Invoice,
+        LandScape,
+        MenuItem,
+        Portrait,
+        Preview,
+        PreviewEmulator,
+        PrintDesign,
+        PrintPreview,
+        Printer,
+        ReprintInfo,
+        SRDesign,
+        SavePrint,
+        Standard,
+        Thermal,
+        transaction
     }
 }
