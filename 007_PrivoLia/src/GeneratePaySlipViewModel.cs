@@ -9,6 +9,7 @@ using System.Data;
 using System.Linq;
 using System.Xml.Linq;
 using TalleTor.LandevelEnums;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace PrivoLia
 {

@@ -13,6 +13,7 @@ using TalleTor.Helpers;
 using BrivaVio;
 using System.ComponentModel;
 using PrivoLia.TransactionsModel;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace PrivoLia
 {

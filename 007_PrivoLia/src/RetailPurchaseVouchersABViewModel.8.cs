@@ -14,6 +14,7 @@ using System.Data;
 using System.Windows;
 using System.Xml.Linq;
 using System.IO;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace PrivoLia
 {

@@ -11,6 +11,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Xml.Linq;
 using static PrivoLia.TransactionsModel;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace PrivoLia
 {

@@ -21,6 +21,7 @@ using Microsoft.Office.Interop.Excel;
 using DataTable = System.Data.DataTable;
 using TextBox = System.Windows.Controls.TextBox;
 using Window = System.Windows.Window;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen
 {

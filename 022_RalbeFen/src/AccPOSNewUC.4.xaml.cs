@@ -22,6 +22,7 @@ using DevExpress.Xpf.Grid;
 using RalbeFen.Helpers;
 using RalbeFen.Transactions;
 using TalleTor.DataModel;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen
 {

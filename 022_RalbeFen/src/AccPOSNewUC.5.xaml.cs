@@ -21,6 +21,9 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen.Helpers;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
 namespace RalbeFen
 {
     public partial class AccPOSNewUC : UserControl, ITransaction

@@ -26,6 +26,11 @@ using TalleTor;
 using BrivaVio.BaseLib;
 using BrivaVio.DataAccessLayer;
 using Microsoft.CSharp;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 namespace RalbeFen
 {
     /// <summary>

@@ -17,6 +17,7 @@ using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -21,6 +21,10 @@ namespace RalbeFen
     using System.Windows.Media;
     using PrivoLia;
     using PrivoLia.TransactionsModel;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
     /// <summary>
     /// Interaction logic for AccPOSSchemesAndOffersFreeProductUC.xaml

@@ -16,6 +16,8 @@ using System.Linq;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using GarlaRex.ControlFactory;
+using CheckBarcodeExistsData = TalleTor.DataModel.CheckBarcodeExistsData;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen
 {

@@ -25,6 +25,9 @@ using TalleTor.FusilEnums;
 using TalleTor.DataModel;
 using System.Data;
 using System.Windows.Controls.Primitives;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen
 {

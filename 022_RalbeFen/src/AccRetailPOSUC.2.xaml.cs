@@ -16,6 +16,9 @@ using Newtonsoft.Json;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

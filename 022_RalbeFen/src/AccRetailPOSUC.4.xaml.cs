@@ -17,6 +17,8 @@ using PrivoLia.TransactionsModel;
 using TalleTor.DataModel;
 using TalleTor.Constants;
 using System.Windows.Controls;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

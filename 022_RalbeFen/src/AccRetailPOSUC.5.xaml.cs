@@ -20,6 +20,7 @@ using DevExpress.Xpf.Grid;
 using Newtonsoft.Json;
 using RalbeFen.Reports;
 using TableReflector;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 namespace RalbeFen
 {
     public partial class AccRetailPOSUC : UserControl

@@ -15,6 +15,9 @@ using System.Data;
 using System.Linq;
 using System.Xml.Linq;
 using System.Windows;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -18,6 +18,8 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Xml.Linq;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 // Purpose:			Reatail Sales in accounting POS View 
 

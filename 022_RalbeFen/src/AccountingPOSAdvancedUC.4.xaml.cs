@@ -18,6 +18,7 @@ using ValdaVio;
 using System.Diagnostics;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen
 {

@@ -24,6 +24,7 @@ using System.Data;
 using Newtonsoft.Json;
 using System.Net.Http;
 using FusilAppLibrary.SyncLib.Models;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen
 {

@@ -14,6 +14,9 @@ using ValdaVio;
 using System.Windows.Threading;
 using TalleTor.LandevelEnums;
 using DevExpress.Xpf.Grid;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen
 {

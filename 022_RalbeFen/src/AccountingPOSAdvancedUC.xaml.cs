@@ -23,6 +23,8 @@ using System.Windows.Data;
 using Newtonsoft.Json;
 using DevExpress.Xpf.Core;
 using System.Drawing.Printing;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 #endregion
 

@@ -25,6 +25,8 @@ using RalbeFen.Helpers;
 using FenlaTra.SyncProcess.ForSchemesAndIncentives.Common;
 using RalbeFen.Transactions;
 using BrivaVio.DataModel.ReadOperations.Common;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 namespace RalbeFen
 { 
     /// <summary>

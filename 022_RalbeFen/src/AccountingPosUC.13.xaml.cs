@@ -19,6 +19,11 @@ using Newtonsoft.Json;
 using System.Collections.ObjectModel;
 using RalbeFen.Transactions;
 using BrivaVio.Transaction;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using SchemeOffersPropertyTypes = TalleTor.LandevelEnums.SchemeOffersPropertyTypes;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -20,6 +20,8 @@ using DevExpress.Xpf.Grid;
 using GarlaRex.Reports;
 using System.Xml.Linq;
 using System.Collections.ObjectModel;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

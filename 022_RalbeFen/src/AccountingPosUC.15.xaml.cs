@@ -20,6 +20,7 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 using RalbeFen.Transactions;
 using System.ComponentModel;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 
 namespace RalbeFen

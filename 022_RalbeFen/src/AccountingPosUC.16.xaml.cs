@@ -21,6 +21,7 @@ using RalbeFen.Transactions;
 using TalleTor.LandevelEnums;
 using System.Collections.ObjectModel;
 using ValdaVio;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -22,6 +22,8 @@ using BrivaVio.Helpers;
 using FenlaTra.Printing;
 using System.Xml.Linq;
 using RalbeFen.InventoryManufacturingWpF;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using SchemeOffersPropertyTypes = TalleTor.LandevelEnums.SchemeOffersPropertyTypes;
 
 namespace RalbeFen
 {

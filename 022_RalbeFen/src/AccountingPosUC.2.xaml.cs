@@ -14,6 +14,8 @@ using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using TransType = PrivoLia.TransType;
 
 namespace RalbeFen
 {

@@ -20,6 +20,8 @@ using GarlaRex;
 using GarlaRex.ControlFactory;
 using PrivoLia.TransactionsModel;
 using ValdaVio;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

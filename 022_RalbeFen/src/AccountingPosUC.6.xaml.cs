@@ -14,6 +14,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Linq;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen
 {

@@ -33,6 +33,10 @@ namespace RalbeFen
     using Newtonsoft.Json.Linq;
     using System.Security.Policy;
     using LandevelGspModel;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using MstTypeGroup = TalleTor.MstTypeGroup;
+using TransType = TalleTor.LandevelEnums.TransType;
 
     /// <summary>
     /// Interaction logic for AccountingPosUC.xaml

@@ -22,6 +22,7 @@ namespace RalbeFen
     using System.Windows.Input;
     using System.Windows.Markup;
     using System.Xml.Linq;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
     /// <summary>
     /// Interaction logic for AccountingPosUC.xaml

@@ -24,6 +24,8 @@ using ZendaVan;
 using PrivoLia.TransactionsModel;
 using RalbeFen.FusilDynamicReports;
 using TalleTor.Rules;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen
 {

@@ -22,6 +22,8 @@ using System.Linq;
 using System.Xml.Linq;
 using ImageProduct.GarmentsProductImage;
 using BrivaVio.EcommerceAPIClasses;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using SchemeOffersPropertyTypes = TalleTor.LandevelEnums.SchemeOffersPropertyTypes;
 
 namespace RalbeFen
 {

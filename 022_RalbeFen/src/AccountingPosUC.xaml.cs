@@ -38,6 +38,13 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Xml.Linq;
 using TextBox = System.Windows.Controls.TextBox;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using MstTypeGroup = TalleTor.MstTypeGroup;
+using SchemeOffersTypes = TalleTor.LandevelEnums.SchemeOffersTypes;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -15,6 +15,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = PrivoLia.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen
 {

@@ -22,6 +22,8 @@ using TalleTor.Helpers;
 using ValdaVio;
 using RalbeFen.Helpers;
 using TalleTor.DataModel;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
 #endregion USING DIRECTIVES
 
 /// <summary>

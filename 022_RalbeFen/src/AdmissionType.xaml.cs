@@ -23,6 +23,8 @@ using RalbeFen.Helpers;
 using LandevelControlsLib;
 using TalleTor.Constants;
 using FensaLia;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 // =============================================================
 //================== Framework Namespaces =====================

@@ -20,6 +20,8 @@ using RalbeFen.Helpers;
 using System.Xml.Linq;
 using DevExpress.Xpf.Grid;
 using System.Data;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 namespace RalbeFen
 {

@@ -21,6 +21,8 @@ using System.Windows.Media.Imaging;
 using TalleTor;
 using System.Windows.Input;
 using RalbeFen.Helpers;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 namespace RalbeFen
 {

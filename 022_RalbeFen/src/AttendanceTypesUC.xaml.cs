@@ -14,6 +14,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Linq;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 namespace RalbeFen
 {
     public partial class AttendanceTypesUC : UserControl, IMaster

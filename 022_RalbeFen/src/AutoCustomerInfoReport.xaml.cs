@@ -20,6 +20,7 @@ using GarlaRex.Helpers;
 using System.Data;
 using DevExpress.Xpf.Grid;
 using GarlaRex.ControlFactory;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen
 {

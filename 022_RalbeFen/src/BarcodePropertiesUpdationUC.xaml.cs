@@ -22,6 +22,8 @@ using Microsoft.Office.Interop.Excel;
 using RalbeFen.Helpers;
 using ValdaVio.Constants;
 using MSGHelper = GarlaRex.MSGHelper;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 namespace RalbeFen
 {

@@ -15,6 +15,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using PrivoLia;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using TransType = PrivoLia.TransType;
 
 namespace RalbeFen
 {

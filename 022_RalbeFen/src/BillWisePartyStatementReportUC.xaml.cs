@@ -22,6 +22,11 @@ using System.Windows.Input;
 using System.Reflection;
 using DevExpress.Xpf.Grid;
 using System.Windows.Data;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using MstTypeGroup = TalleTor.MstTypeGroup;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

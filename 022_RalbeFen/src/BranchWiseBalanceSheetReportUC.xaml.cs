@@ -30,6 +30,10 @@ using DevExpress.Data;
 using TalleTor;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Grid;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -13,6 +13,7 @@ using System.Windows.Input;
 using System.Xml.Linq;
 using System.Reflection;
 using TalleTor;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen
 {

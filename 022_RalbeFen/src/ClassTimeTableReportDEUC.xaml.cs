@@ -20,6 +20,9 @@ using TalleTor.DataModel;
 using RalbeFen.Helpers;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Core;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 #endregion
 

@@ -23,6 +23,9 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Documents;
 using System.Xml.Linq;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -15,6 +15,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Xml.Linq;
 using System.Xml.XPath;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

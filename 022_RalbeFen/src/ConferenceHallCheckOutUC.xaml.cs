@@ -21,6 +21,8 @@ using FensaLia.Helpers;
 using FenlaTra.Helpers;
 using System.Data;
 using Newtonsoft.Json;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 
 namespace RalbeFen

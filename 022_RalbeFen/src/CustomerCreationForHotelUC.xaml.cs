@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Windows;
 using System.Windows.Controls;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 namespace RalbeFen
 {

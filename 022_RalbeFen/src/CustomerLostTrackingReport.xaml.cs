@@ -22,6 +22,7 @@ using GarlaRex.Helpers;
 using LandevelControlsLib;
 using ValdaVio;
 using RalbeFen.Helpers;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen
 {

@@ -25,6 +25,10 @@ using System.Reflection;
 using System.Data.OleDb;
 using ValdaVio;
 using DevExpress.Xpf.Grid;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 
 namespace RalbeFen

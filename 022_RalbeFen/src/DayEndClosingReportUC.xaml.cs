@@ -19,6 +19,8 @@ using TalleTor.Helpers;
 using System.Collections.ObjectModel;
 using TalleTor.Rules;
 using ValdaVio;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

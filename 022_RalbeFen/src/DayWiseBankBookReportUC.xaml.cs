@@ -23,6 +23,10 @@ using System.Windows.Markup;
 using DevExpress.Xpf.Grid;
 using DevExpress.Data;
 using System.Reflection;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

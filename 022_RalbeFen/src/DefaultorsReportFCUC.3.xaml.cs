@@ -15,6 +15,7 @@ using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using ZendaVan;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

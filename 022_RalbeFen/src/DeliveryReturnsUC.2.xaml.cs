@@ -21,6 +21,9 @@ using System.Windows.Data;
 using RalbeFen.Helpers;
 using RalbeFen.Transactions;
 using PrivoLia;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -16,6 +16,8 @@ namespace RalbeFen
 	using System.Windows;
 	using System.Windows.Controls;
 	using System.Windows.Input;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 	#endregion
 	/// <summary>
 	/// Interaction logic for DeliveryReturnsUC.xaml

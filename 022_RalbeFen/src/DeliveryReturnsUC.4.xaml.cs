@@ -23,6 +23,8 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Xml.Linq;
 using FensaLia.Common;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen
 {

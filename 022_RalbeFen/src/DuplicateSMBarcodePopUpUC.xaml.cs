@@ -14,6 +14,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using System.Windows.Input;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 
 namespace RalbeFen

@@ -15,6 +15,8 @@ using System.Xml.Linq;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 namespace RalbeFen
 {

@@ -3,6 +3,7 @@ using PrivoLia;
 using TalleTor.Helpers;
 using TalleTor.LandevelEnums;
 using System.Windows.Controls;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 
 namespace RalbeFen

@@ -13,6 +13,9 @@ using GarlaRex.ControlFactory;
 using TalleTor.Helpers;
 using PrivoLia;
 using TalleTor.LandevelEnums;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -17,6 +17,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Linq;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 #endregion Using Directives
 

@@ -11,6 +11,7 @@ namespace RalbeFen {
     using System.Linq;
     using System.Windows.Controls;
     using System.Xml.Linq;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 
     public partial class EmployeesUC : UserControl, IMaster {

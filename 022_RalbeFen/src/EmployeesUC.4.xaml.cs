@@ -14,6 +14,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Xml.Linq;
 using System.Data;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -19,6 +19,7 @@ using GarlaRex;
 
 using DevExpress.Xpf.Grid;
 using RalbeFen.Helpers;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 
 namespace RalbeFen

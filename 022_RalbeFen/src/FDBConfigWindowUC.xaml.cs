@@ -16,6 +16,9 @@ using GarlaRex.ControlFactory;
 using TalleTor.Helpers;
 using FusilControlLib.ControlFactory;
 using RalbeFen.Computation.ExpenseEntry;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen
 {

@@ -17,6 +17,9 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 using ZendaVan;
 using TalleTor.LandevelEnums;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -18,6 +18,7 @@ using Landevel.Common.Commands;
 using System.Windows.Documents;
 using RalbeFen.Helpers;
 using GarlaRex;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 
 

@@ -14,6 +14,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using Excel = Microsoft.Office.Interop.Excel;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen
 {

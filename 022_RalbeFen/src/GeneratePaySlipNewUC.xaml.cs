@@ -41,6 +41,9 @@ using PrivoLia.TransactionsModel;
 using RalbeFen.Tools;
 using ValdaVio.ViewModel;
 using DevExpress.XtraPrinting.Native;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen
 {

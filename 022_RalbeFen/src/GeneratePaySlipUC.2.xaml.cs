@@ -17,6 +17,8 @@ using System.Xml.XPath;
 using TalleTor.FusilEnums;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen
 {

@@ -15,6 +15,8 @@ using GarlaRex.Controller;
 using GarlaRex.ControlFactory;
 using DevExpress.Xpf.Grid.Native;
 using PrivoLia.PayRollModel;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 
 

@@ -13,6 +13,8 @@ using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 
 using PrivoLia;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 #endregion
 

@@ -16,6 +16,8 @@ using TalleTor.Rules;
 using ValdaVio;
 using ZendaVan;
 using System.Xml.Linq;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

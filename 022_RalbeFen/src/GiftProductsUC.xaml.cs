@@ -12,6 +12,9 @@ using GarlaRex;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using GarlaRex.ControlFactory;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

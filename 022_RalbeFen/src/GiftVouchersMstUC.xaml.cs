@@ -14,6 +14,9 @@ using TalleTor.Rules;
 using RalbeFen.Helpers;
 using GarlaRex;
 using GarlaRex.ControlFactory;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 
 namespace RalbeFen

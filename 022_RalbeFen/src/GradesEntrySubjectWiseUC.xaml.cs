@@ -27,6 +27,8 @@ using CheckBox = System.Windows.Controls.CheckBox;
 using System.Collections.ObjectModel;
 using PrivoLia;
 using TalleTor;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen
 {

@@ -16,6 +16,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 namespace RalbeFen
 {

@@ -24,6 +24,7 @@ using System.Xml;
 using System.Xml.Linq;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen
 {

@@ -20,6 +20,8 @@ using GarlaRex.ControlFactory;
 using FensaLia.DiagnosticsModule.ViewModels;
 using ValdaVio;
 using RalbeFen.Helpers;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 
 namespace RalbeFen

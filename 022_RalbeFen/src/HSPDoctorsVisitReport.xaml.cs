@@ -22,6 +22,8 @@ using System.Xml.XPath;
 using RalbeFen.Helpers;
 using FuisViews;
 using DevExpress.Xpf.Grid;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 
 namespace RalbeFen

@@ -16,6 +16,9 @@ using System.Data;
 using Gsp.Helpers;
 using BrivaVio;
 using System.Data.SqlClient;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TaxType = TalleTor.LandevelEnums.TaxType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 
 namespace RalbeFen

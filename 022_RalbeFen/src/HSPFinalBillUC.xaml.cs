@@ -22,6 +22,9 @@ using PrivoLia.HospitalManagementModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Rules;
 using TalleTor.DataModel;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using TransType = TalleTor.LandevelEnums.TransType;
 #endregion
 
 namespace RalbeFen

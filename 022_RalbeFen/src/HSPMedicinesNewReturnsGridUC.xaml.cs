@@ -26,6 +26,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using GarlaRex.ControlFactory;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

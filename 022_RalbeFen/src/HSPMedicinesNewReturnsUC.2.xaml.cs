@@ -32,6 +32,9 @@ using GarlaRex;
 using PrivoLia.HospitalManagementModel;
 using ValdaVio.InstanceVouchers.HospitalManagement;
 using ValdaVio.InstancePrinting.HospitalManagement;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

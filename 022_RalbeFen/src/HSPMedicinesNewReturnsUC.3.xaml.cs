@@ -20,6 +20,9 @@ using DevExpress.Xpf.Grid;
 using System.Windows.Controls;
 using PrivoLia;
 using System.Data.SqlTypes;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen
 {

@@ -21,6 +21,8 @@ using RalbeFen.Hsp;
 using RalbeFen.Lists;
 using RalbeFen.Constants;
 using ZendaVan.Configuration;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

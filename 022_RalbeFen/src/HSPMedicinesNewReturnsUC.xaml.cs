@@ -27,6 +27,10 @@ using System.Windows.Data;
 using System.Xml.Linq;
 using Microsoft.Office.Interop.Excel;
 using HSPTasks;
+using MstTypeGroup = TalleTor.MstTypeGroup;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
+using VoucherDataHelper = TalleTor.Helpers.VoucherDataHelper;
 
 namespace RalbeFen
 {

@@ -27,6 +27,11 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Xml.XPath;
 using System.Xml.Linq;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using MstTypeGroup = TalleTor.MstTypeGroup;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 #endregion
 

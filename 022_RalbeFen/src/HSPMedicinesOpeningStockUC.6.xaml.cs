@@ -29,6 +29,7 @@ using PrivoLia.HospitalManagementModel;
 using RalbeFen.Transactions;
 using FensaLia;
 using BrivaVio;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

@@ -17,6 +17,9 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
+using CheckBarcodeExistsData = TalleTor.DataModel.CheckBarcodeExistsData;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using TransType = TalleTor.LandevelEnums.TransType;
 #endregion
 
 namespace RalbeFen

@@ -23,6 +23,7 @@ using System.Data;
 using RalbeFen.Helpers;
 using BrivaVio.POCO.PurchaseModel;
 using ZendaVan.Configuration;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 #endregion
 
 namespace RalbeFen

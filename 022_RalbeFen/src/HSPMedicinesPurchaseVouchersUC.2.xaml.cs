@@ -33,6 +33,9 @@ using MessageBox = System.Windows.MessageBox;
 using Newtonsoft.Json.Linq;
 using FenlaTra.RestHelper;
 using DevExpress.Xpf.Grid;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

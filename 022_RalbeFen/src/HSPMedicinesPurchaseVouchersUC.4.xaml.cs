@@ -17,6 +17,9 @@ using PrivoLia.HospitalManagementModel;
 using PrivoLia.TransactionsModel;
 using HelperDataModel = TalleTor.DataModel;
 using GarlaRex.ControlFactory;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MstTypeGroup = TalleTor.MstTypeGroup;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -39,6 +39,12 @@ using ValdaVio.HospitalManagementPrintGenerators;
 
 using RalbeFen.CommonEntry.Reconcilation;
 using RalbeFen.Transactions;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using MstTypeGroup = TalleTor.MstTypeGroup;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

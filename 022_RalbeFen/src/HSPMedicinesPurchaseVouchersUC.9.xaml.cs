@@ -28,6 +28,7 @@ namespace RalbeFen
     using System.Windows.Controls.Primitives;
     using System.Windows.Input;
     using ControlFactory = GarlaRex.ControlFactory;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
     public partial class HSPMedicinesPurchaseVouchersUC : UserControl, ITransaction
     {

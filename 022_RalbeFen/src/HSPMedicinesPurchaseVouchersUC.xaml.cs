@@ -20,6 +20,7 @@ using PrivoLia.HospitalManagementModel;
 using FenlaTra.SyncHelper;
 
 using RalbeFen.Helpers;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen
 {

@@ -17,6 +17,12 @@ using System.Data;
 using TalleTor.Helpers;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
+using BarcodesValidationHelper = TalleTor.Helpers.BarcodesValidationHelper;
+using CheckBarcodeExistsData = TalleTor.DataModel.CheckBarcodeExistsData;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -36,6 +36,8 @@ using GarlaRex.ControlFactory.Views;
 using GarlaRex.AccountingInterface;
 using GarlaRex.AccountingInterface.Managers;
 using GarlaRex.AccountingInterface.Models;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 
 namespace RalbeFen

@@ -24,6 +24,9 @@ using TalleTor.LandevelEnums;
 
 using Newtonsoft.Json;
 using PrivoLia.HospitalManagementModel;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using PendingType = PrivoLia.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

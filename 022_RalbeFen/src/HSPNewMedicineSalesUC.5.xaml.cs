@@ -28,6 +28,7 @@ using RalbeFen.Reports;
 using RalbeFen.Reports.ReportSettings;
 using RalbeFen.Tools;
 using Newtonsoft.Json;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

@@ -34,6 +34,7 @@ using System.Windows.Automation.Peers;
 using DevExpress.Xpf.Grid;
 using FensaLia;
 using FenlaTra;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen
 {

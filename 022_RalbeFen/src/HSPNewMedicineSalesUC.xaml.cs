@@ -22,6 +22,11 @@ using TalleTor.Rules;
 using ZendaVan;
 using RalbeFen.Common;
 using RalbeFen.Helpers;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 namespace RalbeFen
 {
     /// <summary>

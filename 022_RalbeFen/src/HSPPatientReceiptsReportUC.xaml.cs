@@ -19,6 +19,8 @@ using System.Windows.Data;
 using System.Windows.Documents;
 using System.Xml.Linq;
 using DevExpress.Xpf.Grid;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 
 namespace RalbeFen

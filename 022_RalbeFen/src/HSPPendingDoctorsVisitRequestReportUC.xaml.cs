@@ -20,6 +20,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Documents;
 using System.Xml.Linq;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen
 {

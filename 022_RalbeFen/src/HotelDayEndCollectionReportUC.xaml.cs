@@ -23,6 +23,7 @@ using RalbeFen.Helpers;
 using DevExpress.Xpf.Grid;
 using System.Windows.Resources;
 using DevExpress.Xpf.Printing;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen
 {

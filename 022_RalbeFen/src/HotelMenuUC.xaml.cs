@@ -12,6 +12,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using static TalleTor.LandevelEnums;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 namespace RalbeFen
 {

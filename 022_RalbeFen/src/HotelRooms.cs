@@ -19,6 +19,8 @@ using LandevelControlsLib.LandevelWPFControls;
 using Newtonsoft.Json;
 using TalleTor.Rules;
 using RalbeFen.Helpers;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 namespace RalbeFen
 {

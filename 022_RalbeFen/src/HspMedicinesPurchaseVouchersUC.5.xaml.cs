@@ -13,6 +13,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen
 {

@@ -21,6 +21,9 @@ using System.Xml.Linq;
 using System.IO;
 using RalbeFen.Helpers;
 using System.Net.Mail;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -12,6 +12,7 @@ using System.Windows;
 using System.Windows.Input;
 using RalbeFen.Jewellery;
 using System.Windows.Controls;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen
 {

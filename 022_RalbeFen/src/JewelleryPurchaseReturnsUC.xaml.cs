@@ -18,6 +18,10 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
+using BarcodesValidationHelper = TalleTor.Helpers.BarcodesValidationHelper;
+using CheckBarcodeExistsData = TalleTor.DataModel.CheckBarcodeExistsData;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

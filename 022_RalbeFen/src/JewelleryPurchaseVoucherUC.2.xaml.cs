@@ -20,6 +20,8 @@ using ValdaVio;
 using ZendaVan;
 using RalbeFen.Helpers;
 using RalbeFen.Jewellery;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

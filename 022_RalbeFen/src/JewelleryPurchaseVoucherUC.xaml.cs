@@ -25,6 +25,10 @@ using PrivoLia;
 using PrivoLia.TransactionsModel;
 using TalleTor.Rules;
 using GarlaRex.ControlFactory;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MessageType = TalleTor.LandevelEnums.MessageType;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

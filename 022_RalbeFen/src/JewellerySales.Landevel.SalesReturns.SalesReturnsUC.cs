@@ -25,6 +25,8 @@ using System.Xml.Linq;
 using DevExpress.Xpf.Grid;
 using PrivoLia.JewelleryModel;
 using PrivoLia.TransactionsModel;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -29,6 +29,11 @@ using BrivaVio.HelperClassesForServer;
 using BrivaVio.HelperClasses;
 using System.Net.Http;
 using Newtonsoft.Json;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using MstTypeGroup = TalleTor.MstTypeGroup;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -23,6 +23,11 @@ using System.Data;
 using System.Windows.Threading;
 using FensaLia.GSPUsage;
 using FenlaTra;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using MessageType = TalleTor.LandevelEnums.MessageType;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -41,6 +41,11 @@ using System.Windows.Threading;
 using RalbeFen.GSP.ActionWindows.Common;
 using PointPlaygroundApi;
 using PrivoLia.TransactionsModel;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using MstTypeGroup = TalleTor.MstTypeGroup;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

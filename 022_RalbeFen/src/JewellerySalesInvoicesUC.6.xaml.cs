@@ -15,6 +15,7 @@ using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using Newtonsoft.Json;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen
 {

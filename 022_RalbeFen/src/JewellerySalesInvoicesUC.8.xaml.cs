@@ -24,6 +24,8 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using _Excel = Microsoft.Office.Interop.Excel;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen
 {

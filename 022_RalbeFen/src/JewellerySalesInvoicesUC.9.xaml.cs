@@ -9,6 +9,7 @@ using TalleTor.Rules;
 using FenlaTra;
 using System;
 using System.Windows.Controls;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 
 namespace RalbeFen

@@ -18,6 +18,9 @@ using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen.Helpers;
 using RalbeFen.Jewellery;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen
 {

@@ -19,6 +19,10 @@ using TalleTor.Helpers;
 
 using TalleTor.Rules;
 using PrivoLia.JewelleryModel;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen
 {

@@ -18,6 +18,7 @@ using PrivoLia.JewelleryModel;
 using PrivoLia.TransactionsModel;
 using DevExpress.Xpf.Grid;
 using TalleTor.LandevelEnums;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

@@ -26,6 +26,8 @@ using Microsoft.Win32;
 using FusilGenerateBarcode;
 using FusilBL.Helpers;
 using ReportHelper = FusilReports.Helpers.ReportHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen
 {

@@ -23,6 +23,7 @@ using DevExpress.Xpf.Grid.Native;
 using System.Windows.Media;
 using PrivoLia;
 using DevExpress.Xpf.Editors;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen
 {

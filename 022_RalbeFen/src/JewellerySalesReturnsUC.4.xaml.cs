@@ -18,6 +18,8 @@ using TalleTor.Rules;
 using RalbeFen.Helpers;
 using RalbeFen;
 using GarlaRex.Configuration;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 
 

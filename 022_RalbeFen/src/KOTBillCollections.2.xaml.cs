@@ -13,6 +13,7 @@ using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -33,6 +33,8 @@ using RalbeFen.Complementary;
 using DevExpress.Xpf.Charts.Native;
 using DevExpress.Xpf.Core;
 using FensaLia;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen
 {

@@ -17,6 +17,10 @@ using static TalleTor.LandevelEnums;
 using System.Xml.Linq;
 using GarlaRex.SystemUsageDisplay;
 using static System.Windows.Visibility;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 namespace RalbeFen
 {
     public partial class KOTBillCollections : UserControl, ITransaction

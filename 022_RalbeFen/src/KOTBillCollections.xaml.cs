@@ -17,6 +17,7 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen
 {

@@ -18,6 +18,11 @@ using System.Xml.Linq;
 using ValdaVio;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using MstTypeGroup = TalleTor.MstTypeGroup;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

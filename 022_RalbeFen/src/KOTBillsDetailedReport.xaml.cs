@@ -17,6 +17,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml;
 using System.Xml.Linq;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen
 {

@@ -24,6 +24,7 @@ using TalleTor.Constants;
 using RalbeFen.Helpers;
 using BrivaVio.DataModel;
 using DevExpress.Xpf.Grid;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen
 {

@@ -21,6 +21,10 @@ using ValdaVio.Helpers;
 using RalbeFen.Helpers;
 using RalbeFen.Transactions.Shared_Screens;
 using DevExpress.Xpf.Grid;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using MstTypeGroup = TalleTor.MstTypeGroup;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

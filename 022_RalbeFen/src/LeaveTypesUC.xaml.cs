@@ -17,6 +17,7 @@ using TalleTor;
 using TalleTor.LandevelEnums;
 using TalleTor.Constants;
 using TalleTor.Rules;
+using TransType = TalleTor.LandevelEnums.TransType;
 #endregion
 
 namespace RalbeFen

@@ -18,6 +18,10 @@ namespace RalbeFen
     using ZendaVan;
     using GarlaRex.ControlFactory;
     using GarlaRex.Helpers;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 
     /// <summary>

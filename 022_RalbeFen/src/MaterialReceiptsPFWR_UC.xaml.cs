@@ -22,6 +22,10 @@ using TalleTor.LandevelEnums;
 using GarlaRex.ControlFactory;
 using RalbeFen.Transactions.PopUpWindows;
 using DevExpress.Xpf.Printing;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = PrivoLia.TransType;
 
 namespace RalbeFen
 {

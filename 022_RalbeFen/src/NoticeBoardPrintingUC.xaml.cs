@@ -15,6 +15,8 @@ using TalleTor.Constants;
 using GarlaRex;
 using GarlaRex.Helpers;
 using ValdaVio;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 namespace RalbeFen
 {

@@ -19,6 +19,8 @@ using TalleTor.Helpers;
 using BrivaVio;
 using TalleTor.FusilEnums;
 using PrivoLia.PayRollModel;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 namespace RalbeFen
 {

@@ -11,6 +11,10 @@ using System.Xml.Linq;
 using TalleTor.Constants;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using TransType = TalleTor.LandevelEnums.TransType;
 #endregion USING_DIRECTIVES
 
 namespace RalbeFen

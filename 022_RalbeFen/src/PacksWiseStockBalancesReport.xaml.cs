@@ -19,6 +19,8 @@ namespace RalbeFen
     using System.Windows;
     using System.Windows.Controls;
     using System.Xml.Linq;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
     /// <summary>
     /// Interaction logic for PacksWiseStockBalancesReport.xaml

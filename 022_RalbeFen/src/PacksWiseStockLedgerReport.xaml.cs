@@ -23,6 +23,9 @@ using System.Collections;
 using ValdaVio;
 using GarlaRex.Helpers;
 using GarlaRex;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -15,6 +15,9 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -13,6 +13,10 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 using RalbeFen.Helpers;
 using GarlaRex;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 
 namespace RalbeFen

@@ -18,6 +18,7 @@ using TalleTor.Rules;
 using PrivoLia;
 using TalleTor.DataModel;
 using RalbeFen.Helpers;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen
 {

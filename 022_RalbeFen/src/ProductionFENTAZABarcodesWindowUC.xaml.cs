@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 namespace RalbeFen
 {

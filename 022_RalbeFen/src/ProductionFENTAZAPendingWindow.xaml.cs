@@ -13,6 +13,8 @@ using GarlaRex.Helpers;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using System.Windows.Media;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
 #endregion
 
 namespace RalbeFen

@@ -28,6 +28,9 @@ using System.Xml.Linq;
 using TalleTor.DataModel;
 using GarlaRex;
 using System.Data;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -14,6 +14,7 @@ using TalleTor.FusilEnums;
 using TalleTor.Rules;
 using TalleTor.Helpers;
 using RalbeFen.Helpers;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 
 namespace RalbeFen

@@ -25,6 +25,8 @@ using ValdaVio;
 using ValdaVio.PrintModel;
 using RalbeFen.Helpers;
 using Newtonsoft.Json;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 namespace RalbeFen
 {

@@ -21,6 +21,9 @@ using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using BrivaVio.DataAccess;
 using GarlaRex.Helpers;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

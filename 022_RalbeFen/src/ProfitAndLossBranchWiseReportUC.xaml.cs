@@ -24,6 +24,7 @@ using TalleTor.Helpers;
 using System.Windows.Markup;
 using TalleTor.LandevelEnums;
 using GarlaRex.Helpers;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 
 namespace RalbeFen

@@ -14,6 +14,7 @@ using System.Collections.ObjectModel;
 using GarlaRex.ControlFactory;
 using TalleTor.Rules;
 using System.Windows;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen
 {

@@ -10,6 +10,7 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using ValdaVio;
 using System.Windows;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -13,6 +13,7 @@ using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using System.Xml.Linq;
 using System;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen
 {

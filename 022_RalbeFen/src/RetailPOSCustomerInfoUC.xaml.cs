@@ -13,6 +13,11 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Linq;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MstTypeGroup = TalleTor.MstTypeGroup;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 #endregion using directives
 

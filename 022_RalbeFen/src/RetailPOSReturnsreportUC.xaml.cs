@@ -18,6 +18,7 @@ using TalleTor.Rules;
 using ValdaVio;
 using TalleTor;
 using RalbeFen.Helpers;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen
 {

@@ -18,6 +18,7 @@ using GarlaRex.Helpers;
 using GarlaRex.ControlFactory.CustomControls;
 using PrivoLia;
 using Newtonsoft.Json;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen
 {

@@ -22,6 +22,9 @@ using TalleTor.LandevelEnums;
 using RalbeFen.Constants;
 using FenlaTra.SyncProcess.ServiceProcess;
 using RalbeFen.MenuUC;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

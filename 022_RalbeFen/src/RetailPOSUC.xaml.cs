@@ -14,6 +14,12 @@ using System.Windows.Media;
 using System.Xml.Linq;
 using RalbeFen.Helpers;
 using System.Windows.Controls;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using SchemeType = TalleTor.LandevelEnums.SchemeType;
+using TransType = PrivoLia.TransType;
 
 namespace RalbeFen
 {

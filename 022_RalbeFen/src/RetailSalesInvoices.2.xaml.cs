@@ -19,6 +19,7 @@ using System.Windows.Controls.Primitives;
 using DevExpress.Xpf.Grid;
 using RalbeFen.Helpers;
 using static RalbeFen.Helpers.ConfigHelperForTrans;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen
 {

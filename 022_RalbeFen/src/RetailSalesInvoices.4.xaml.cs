@@ -46,6 +46,7 @@ namespace RalbeFen
 
     #region Views
     using RalbeFen.FusilDynamicReports;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
     #endregion
     #endregion
     #endregion

@@ -19,6 +19,10 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Xml.Linq;
 using Constants = TalleTor.Constants;
+using CheckBarcodeExistsData = TalleTor.DataModel.CheckBarcodeExistsData;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen
 {

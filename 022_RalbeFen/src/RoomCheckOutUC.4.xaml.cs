@@ -21,6 +21,7 @@ using System.Net;
 using System.IO;
 using TalleTor.Rules;
 using RalbeFen.Helpers;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 
 namespace RalbeFen

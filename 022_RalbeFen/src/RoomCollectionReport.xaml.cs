@@ -17,6 +17,8 @@ using TalleTor.Rules;
 using System.Data;
 using System.Linq;
 using DevExpress.Xpf.Grid;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -18,6 +18,7 @@ using GarlaRex.Helpers;
 using ValdaVio;
 using DevExpress.Xpf.Grid;
 using TalleTor.FusilEnums;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen
 {

@@ -27,6 +27,7 @@ using System.IO.Packaging;
 using Microsoft.Win32;
 using BrivaVio;
 using ZendaVan;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen
 {

@@ -16,6 +16,8 @@ using System.Windows.Input;
 using TalleTor.FusilEnums;
 using System.Xml.Linq;
 using TalleTor.DataModel;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 namespace RalbeFen
 {

@@ -18,6 +18,7 @@ using PrivoLia;
 using GarlaRex.ControlFactory;
 using TalleTor.DataModel;
 using ValdaVio;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -15,6 +15,7 @@ using TalleTor.Helpers;
 using BrivaVio.DataModel;
 using System.Windows.Input;
 using GarlaRex.ControlFactory;
+using TransType = TalleTor.LandevelEnums.TransType;
  
 namespace RalbeFen
 {

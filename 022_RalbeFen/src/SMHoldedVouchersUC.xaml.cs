@@ -18,6 +18,8 @@ using TalleTor.FusilEnums;
 using GarlaRex;
 
 using PrivoLia;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 namespace RalbeFen
 {
     /// <summary>

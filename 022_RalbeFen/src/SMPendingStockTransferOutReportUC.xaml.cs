@@ -28,6 +28,7 @@ using System.Xml.Linq;
 using System.Windows.Controls;
 using System.Windows;
 using DevExpress.Xpf.Grid;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen
 {

@@ -11,6 +11,8 @@ using TalleTor.DataModel;
 using System.Windows.Controls;
 using GarlaRex;
 using TalleTor.LandevelEnums;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
 namespace RalbeFen
 {
     /// <summary>

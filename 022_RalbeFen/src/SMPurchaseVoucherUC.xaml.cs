@@ -20,6 +20,7 @@ using RalbeFen.Tools;
 using static TalleTor.LandevelEnums;
 using Landevel_Clinic.Views.Masters;
 using BrivaVio;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen
 {

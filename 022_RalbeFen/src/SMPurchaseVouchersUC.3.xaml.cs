@@ -28,6 +28,8 @@ using ValdaVio.Printers;
 using FenlaTra;
 using DevExpress.Xpf.Grid;
 using System.Windows.Documents;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 #endregion
 

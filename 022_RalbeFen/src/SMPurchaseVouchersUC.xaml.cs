@@ -24,6 +24,10 @@ using FusilControlsLib.Progress;
 using RalbeFen.Helpers;
 using FusilControlsLib.ExtendedModals;
 using FusilControlsLib.FusilButtons;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 namespace RalbeFen
 {
     /// <summary>

@@ -27,6 +27,10 @@ using GarlaRex.Helpers;
 using PrivoLia;
 using ValdaVio;
 using RalbeFen.Helpers;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using TaxType = TalleTor.LandevelEnums.TaxType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

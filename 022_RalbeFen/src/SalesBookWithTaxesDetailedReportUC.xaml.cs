@@ -22,6 +22,9 @@ using GarlaRex;
 using GarlaRex.ControlFactory;
 using DevExpress.Xpf.Grid;
 using ValdaVio;                                                                              
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 #endregion
 

@@ -18,6 +18,8 @@ using TalleTor.LandevelEnums;
 using GarlaRex;
 using ValdaVio;
 using FenlaTra;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -26,6 +26,7 @@ using PrivoLia;
 using FensaLia.Types;
 using BrivaVio.BinaryNodes;
 using FusilLibData;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 
 namespace RalbeFen

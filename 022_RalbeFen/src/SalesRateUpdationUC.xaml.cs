@@ -11,6 +11,7 @@ using System.Security.Cryptography;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

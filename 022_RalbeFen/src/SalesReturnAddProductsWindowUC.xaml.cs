@@ -16,6 +16,9 @@ using TalleTor.LandevelEnums;
 using System.Windows.Controls;
 using TalleTor.DataModel;
 using ZendaVan;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen
 {

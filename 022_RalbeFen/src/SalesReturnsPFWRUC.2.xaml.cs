@@ -15,6 +15,7 @@ using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using PrivoLia;
 using Windows = System.Windows;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 #endregion
 
 namespace RalbeFen

@@ -25,6 +25,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using RalbeFen.Views;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen
 {

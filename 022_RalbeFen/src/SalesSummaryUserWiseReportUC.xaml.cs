@@ -18,6 +18,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using static TalleTor.LandevelEnums;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen
 {

@@ -25,6 +25,8 @@ using DevExpress.Xpf.Editors;
 using TalleTor.Helpers;
 using System.Data;
 using System.Data.SqlClient;
+using SchemeOffersTypes = TalleTor.LandevelEnums.SchemeOffersTypes;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

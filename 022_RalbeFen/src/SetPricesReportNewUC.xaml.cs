@@ -18,6 +18,7 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen.Helpers;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 namespace RalbeFen {
     /// <summary>
     /// Interaction logic for SetPricesReportNewUC.xaml

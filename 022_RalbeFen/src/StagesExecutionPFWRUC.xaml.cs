@@ -22,6 +22,11 @@ using PrivoLia;
 using GarlaRex.ControlFactory;
 using TalleTor.LandevelEnums;
 using ValdaVio;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using MIStatus = TalleTor.LandevelEnums.MIStatus;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -17,6 +17,7 @@ using GarlaRex.Helpers;
 using FenlaTra.Common;
 using RalbeFen.Helpers;
 using ZendaVan;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen
 {

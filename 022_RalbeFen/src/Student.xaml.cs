@@ -32,6 +32,7 @@ using BrivaVio.MasterDataLayer;
 using ValdaVio.StudentPrint;
 
 using System.Windows.Controls.Primitives;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -13,6 +13,7 @@ using TalleTor;
 using TalleTor.LandevelEnums;
 using PrivoLia;
 using RalbeFen.POSViews;
+using TransType = TalleTor.LandevelEnums.TransType;
 namespace RalbeFen
 {
     public partial class SynchronizationHelper

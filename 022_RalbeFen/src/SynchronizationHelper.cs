@@ -17,6 +17,9 @@ using System.Net.NetworkInformation;
 using System.Windows;
 using System.Windows.Forms;
 using System.Xml.Linq;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

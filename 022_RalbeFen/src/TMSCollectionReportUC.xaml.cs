@@ -16,6 +16,7 @@ using System.Linq;
 using System.Xml.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen
 {

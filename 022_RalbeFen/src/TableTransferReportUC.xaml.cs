@@ -14,6 +14,8 @@ using System.Windows.Controls;
 using System.Xml.Linq;
 using GarlaRex;
 using RalbeFen.Helpers;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

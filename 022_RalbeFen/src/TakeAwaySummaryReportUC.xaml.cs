@@ -38,6 +38,8 @@ using FenlaTra;
 using GarlaRex.Helpers.OnlineOfflineSyncHelper;
 using BrivaVio.LocalCaching_Data_Layer;
 using GarlaRex.MsgBox;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

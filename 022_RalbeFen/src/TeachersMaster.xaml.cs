@@ -20,6 +20,8 @@ using GarlaRex.Masters;
 using TalleTor.Rules;
 using RalbeFen.Helpers;
 using Constants = TalleTor.Constants;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 namespace RalbeFen
 {

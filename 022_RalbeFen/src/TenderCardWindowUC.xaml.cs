@@ -21,6 +21,9 @@ using _FileLogginHelper = GarlaRex.Helpers.FileLogginHelper;
 using TalleTor.Constants;
 using RalbeFen.hotelmanagement.restaurant.transactions;
 using BrivaVio;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = PrivoLia.TransType;
 
 namespace RalbeFen
 {

@@ -19,6 +19,9 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Linq;
 using TalleTor.LandevelEnums;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using MstTypeGroup = TalleTor.MstTypeGroup;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -21,6 +21,9 @@ using System.Windows.Input;
 using System.Xml.Linq;
 using GarlaRex;
 using GarlaRex.ControlFactory;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen
 {

@@ -15,6 +15,11 @@ using GarlaRex.Helpers;
 using DevExpress.Xpf.Grid;
 using RalbeFen.Helpers;
 using ValdaVio;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -20,6 +20,8 @@ namespace RalbeFen
     using System.Windows.Controls;
     using System.Windows.Input;
     using System.Xml.Linq;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
     public partial class VehicleAgingReportUC : UserControl, IReport
     {

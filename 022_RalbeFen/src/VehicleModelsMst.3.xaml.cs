@@ -17,6 +17,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
+using TransType = PrivoLia.TransType;
 
 namespace RalbeFen
 {

@@ -20,6 +20,8 @@ using System.Windows.Media;
 using System.Xml.Linq;
 using GarlaRex.ControlFactory;
 using System.Collections.ObjectModel;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 namespace RalbeFen
 {

@@ -20,6 +20,8 @@ using System.Xml.Linq;
 using System.IO;
 using Microsoft.Win32;
 using GarlaRex.ControlFactory.MstTreeViewItems;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

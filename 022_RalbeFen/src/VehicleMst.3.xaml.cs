@@ -22,6 +22,7 @@ using GarlaRex;
 using TalleTor.DataModel;
 using System.Collections.ObjectModel;
 using TalleTor.Rules;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 
 namespace RalbeFen

@@ -40,6 +40,7 @@ using System.Resources;
 using System.Data.OleDb;
 using System.Runtime.InteropServices.ComTypes;
 using ValdaVio.Helper;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen
 {

@@ -16,6 +16,9 @@ using System.Collections.Generic;
 using System.Windows.Media;
 using FensaLia.DataModel;
 using RalbeFen.Accounts;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
 namespace RalbeFen
 {
     /// <summary>

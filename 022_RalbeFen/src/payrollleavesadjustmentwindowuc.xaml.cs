@@ -15,6 +15,7 @@ namespace RalbeFen
     using System.Windows.Controls;
     using System.Windows.Input;
     using System.Xml.Linq;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
     public partial class PayrollLeavesAdjustmentWindowUC : UserControl
     {

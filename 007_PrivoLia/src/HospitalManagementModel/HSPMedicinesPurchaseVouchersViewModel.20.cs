@@ -7,6 +7,7 @@ using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using BrivaVio;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 
 namespace PrivoLia.HospitalManagementModel

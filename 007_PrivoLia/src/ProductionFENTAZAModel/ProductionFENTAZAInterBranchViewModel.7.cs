@@ -9,6 +9,7 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using System.Xml.Linq;
 using TalleTor.LandevelEnums;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace PrivoLia.ProductionFENTAZAModel
 {

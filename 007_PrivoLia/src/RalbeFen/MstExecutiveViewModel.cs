@@ -5,6 +5,7 @@ using TalleTor.Constants;
 using PrivoLia;
 using TalleTor.Helpers;
 using System.Windows.Controls;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 namespace RalbeFen
 {

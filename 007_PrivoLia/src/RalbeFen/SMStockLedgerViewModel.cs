@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 namespace RalbeFen
 {

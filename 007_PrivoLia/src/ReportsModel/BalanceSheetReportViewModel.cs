@@ -9,6 +9,7 @@ using System.Xml.Linq;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.LandevelEnums;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace PrivoLia.ReportsModel
 {

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Xml.Linq;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace PrivoLia.TransactionsModel
 {

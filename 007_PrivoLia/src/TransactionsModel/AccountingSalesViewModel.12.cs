@@ -14,6 +14,7 @@ namespace PrivoLia.TransactionsModel
     using TalleTor.LandevelEnums;
     using TalleTor.Helpers;
     using Newtonsoft.Json;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
     public partial class AccountingSalesViewModel
     {

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Xml.Linq;
+using VoucherDataHelper = TalleTor.Helpers.VoucherDataHelper;
 
 namespace PrivoLia.TransactionsModel
 {

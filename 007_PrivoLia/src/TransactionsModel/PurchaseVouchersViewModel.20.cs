@@ -10,6 +10,7 @@ using System.Xml.Linq;
 using TalleTor.LandevelEnums;
 using Newtonsoft.Json;
 using System.Data;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace PrivoLia.TransactionsModel
 {

@@ -10,6 +10,7 @@ using System.IO.Ports;
 using System.Linq;
 using System.Windows;
 using System.Xml.Linq;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 namespace PrivoLia.TransactionsModel
 {
     public partial class SalesInvoicesViewModel

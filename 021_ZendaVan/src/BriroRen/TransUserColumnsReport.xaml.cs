@@ -11,6 +11,7 @@ using TalleTor.Helpers;
 using ZendaVan.BriroRen.Helpers;
 using BrivaVio;
 using System;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace ZendaVan.BriroRen
 {

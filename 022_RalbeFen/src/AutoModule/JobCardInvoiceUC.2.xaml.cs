@@ -17,6 +17,10 @@ using System.Linq;
 using System.Xml.Linq;
 using System.Windows;
 using ControlFactory = GarlaRex.ControlFactory;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.AutoModule
 {

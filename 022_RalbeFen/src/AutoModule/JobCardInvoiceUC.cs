@@ -24,6 +24,8 @@ namespace RalbeFen.AutoModule
     using GarlaRex.ControlFactory;
     using PrivoLia.TransactionsModel;
     using PrivoLia.AutoModel;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using TransType = TalleTor.LandevelEnums.TransType;
 
     #endregion
 

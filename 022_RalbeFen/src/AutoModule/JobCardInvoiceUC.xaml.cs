@@ -17,6 +17,11 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 using RalbeFen.Helpers;
 using System.Windows.Input;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 #endregion
 

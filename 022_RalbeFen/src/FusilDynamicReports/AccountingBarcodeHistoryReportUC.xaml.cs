@@ -20,6 +20,7 @@ using System.Xml.Linq;
 using DevExpress.Xpf.Printing;
 using DevExpress.XtraPrinting;
 using GarlaRex;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen.FusilDynamicReports
 {

@@ -18,6 +18,8 @@ using System.Windows;
 using PrivoLia;
 using RalbeFen.Helpers;
 using TalleTor.DataModel;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 namespace RalbeFen.FusilDynamicReports
 {

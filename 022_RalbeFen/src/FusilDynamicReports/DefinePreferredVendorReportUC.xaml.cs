@@ -13,6 +13,7 @@ using TalleTor.FusilEnums;
 using TalleTor.DataModel;
 using TalleTor.Constants;
 using RalbeFen.Helpers;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen.FusilDynamicReports
 {

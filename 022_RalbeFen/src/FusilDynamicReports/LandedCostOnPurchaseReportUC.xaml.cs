@@ -27,6 +27,7 @@ using FensaLia.Helpers.Reports.Services;
 using System.Configuration;
 using RalbeFen.Helpers;
 using BrivaVio.Helpers.Reports.Services;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen.FusilDynamicReports
 {

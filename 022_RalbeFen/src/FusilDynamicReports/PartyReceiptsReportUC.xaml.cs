@@ -19,6 +19,8 @@ using RalbeFen.Helpers;
 using ZendaVan.DataModel;
 using DevExpress.Export;
 using GarlaRex;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen.FusilDynamicReports
 {

@@ -43,6 +43,7 @@ using FensaLia.Entity.Common;
 using FensaLia;
 using FenlaTra.FileSyncService;
 using GarlaRex.ControlFactory;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 
 

@@ -24,6 +24,7 @@ using Newtonsoft.Json;
 using System.Net.Http;
 using System.Data.SqlTypes;
 using System.Data.SqlClient;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 
 namespace RalbeFen.FusilDynamicReports

@@ -14,6 +14,7 @@ using ValdaVio;
 using System.Collections.Generic;
 using System.Windows;
 using DevExpress.Xpf.Grid;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen.FusilDynamicReports
 {

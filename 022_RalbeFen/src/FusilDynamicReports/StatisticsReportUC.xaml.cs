@@ -18,6 +18,8 @@ using RalbeFen.Helpers;
 using System.Xml.Linq;
 using System.Reflection;
 using ValdaVio;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 namespace RalbeFen.FusilDynamicReports
 {

@@ -22,6 +22,8 @@ using ValdaVio;
 using TalleTor.DataModel;
 using GarlaRex;
 using RalbeFen.Helpers;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 namespace RalbeFen.FusilDynamicReports
 {

@@ -18,6 +18,10 @@ using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Media;
 using System.Xml.Linq;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using TransType = TalleTor.LandevelEnums.TransType;
 namespace RalbeFen.Helpers
 {
    public class AllMasterConfigurationHelperNew

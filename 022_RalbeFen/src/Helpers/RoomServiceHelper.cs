@@ -8,6 +8,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.Helpers
 {

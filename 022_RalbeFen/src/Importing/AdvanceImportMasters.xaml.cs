@@ -31,6 +31,8 @@ namespace RalbeFen.Importing
     using Range = Microsoft.Office.Interop.Excel.Range;
     using UserControl = System.Windows.Controls.UserControl;
     using Workbook = Microsoft.Office.Interop.Excel.Workbook;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
     /// <summary>
     /// Interaction logic for AdvanceImportMasters.xaml

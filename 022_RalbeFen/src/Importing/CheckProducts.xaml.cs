@@ -13,6 +13,8 @@ using PrivoLia;
 using GarlaRex.Helpers;
 using TalleTor.Helpers;
 using TalleTor.FusilEnums;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 namespace RalbeFen.Importing
 {

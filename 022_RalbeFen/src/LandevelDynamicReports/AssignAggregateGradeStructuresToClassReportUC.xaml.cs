@@ -16,6 +16,8 @@ using System.Windows.Controls;
 using System.Xml.Linq;
 using RalbeFen.Helpers;
 using System.Windows.Data;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 namespace RalbeFen.LandevelDynamicReports
 {
     public partial class AssignAggregateGradeStructuresToClassReportUC : UserControl, IReport

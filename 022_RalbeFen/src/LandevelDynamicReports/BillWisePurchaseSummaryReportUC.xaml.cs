@@ -16,6 +16,8 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen.Helpers;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.LandevelDynamicReports
 {

@@ -16,6 +16,9 @@ using ValdaVio;
 using RalbeFen.Helpers;
 using System.Collections.Generic;
 using DevExpress.Xpf.Grid;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.LandevelDynamicReports
 {

@@ -20,6 +20,7 @@ using TalleTor.Rules;
 using System.Windows.Media.Animation;
 using RalbeFen.Helpers;
 using TalleTor.DataModel;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 #endregion
 

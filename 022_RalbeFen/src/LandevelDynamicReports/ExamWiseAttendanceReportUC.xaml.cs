@@ -20,6 +20,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using ExamDetailsData = PrivoLia.EduMgmtExamDetailsData;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.LandevelDynamicReports
 {

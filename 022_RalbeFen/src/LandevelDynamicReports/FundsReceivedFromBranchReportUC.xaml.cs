@@ -14,6 +14,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using System.Data;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.LandevelDynamicReports
 {

@@ -22,6 +22,8 @@ using System.Windows.Data;
 using System.Windows.Documents;
 using System.Xml.Linq;
 using System.Data;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.LandevelDynamicReports
 {

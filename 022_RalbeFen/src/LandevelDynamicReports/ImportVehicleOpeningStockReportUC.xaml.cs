@@ -20,6 +20,7 @@ using TalleTor.Constants;
 using System.Data;
 using System.Configuration;
 using GarlaRex.Helpers;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen.LandevelDynamicReports
 {

@@ -19,6 +19,7 @@ using System.Windows.Media;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using System.Data;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen.LandevelDynamicReports
 {

@@ -24,6 +24,7 @@ using DevExpress.Data;
 using BrivaVio;
 using System.Xml.Linq;
 using TalleTor.Helpers;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.LandevelDynamicReports
 {

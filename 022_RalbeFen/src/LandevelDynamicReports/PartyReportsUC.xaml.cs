@@ -18,6 +18,9 @@ using DevExpress.Xpf.Grid;
 using ValdaVio.XpoPrintLib;
 using RalbeFen.Helpers;
 using static TalleTor.Helpers.ExceptionHelper;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.LandevelDynamicReports
 {

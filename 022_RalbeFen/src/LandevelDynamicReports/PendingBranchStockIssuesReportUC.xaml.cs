@@ -20,6 +20,9 @@ using DevExpress.Data.Filtering;
 using TalleTor.LandevelEnums;
 using TalleTor.Constants;
 using TalleTor.DataModel;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.LandevelDynamicReports
 {

@@ -21,6 +21,9 @@ using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.LandevelDynamicReports {
     public partial class PendingStockTransferToBranchReportUC : UserControl, IReport {

@@ -19,6 +19,8 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using DevExpress.Xpf.Grid;
 using System.Xml.Linq;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.LandevelDynamicReports
 {

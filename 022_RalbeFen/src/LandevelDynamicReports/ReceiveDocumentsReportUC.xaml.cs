@@ -17,6 +17,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using DevExpress.Xpf.Grid;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen.LandevelDynamicReports
 {

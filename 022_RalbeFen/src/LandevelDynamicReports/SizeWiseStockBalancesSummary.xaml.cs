@@ -21,6 +21,8 @@ using System.Xml.Linq;
 using System.ComponentModel;
 using DevExpress.Xpf.Grid;
 using GarlaRex;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.LandevelDynamicReports
 {

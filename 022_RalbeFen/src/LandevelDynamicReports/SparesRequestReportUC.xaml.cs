@@ -19,6 +19,7 @@ using System.Data;
 using TalleTor;
 using TalleTor.LandevelEnums;
 using ZendaVan;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.LandevelDynamicReports
 {

@@ -19,6 +19,8 @@ using ValdaVio;
 using ZendaVan.Tools;
 using ZendaVan;
 using RalbeFen.Helpers;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 
 namespace RalbeFen.LandevelDynamicReports

@@ -16,6 +16,9 @@ using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen.Helpers;
 using System.Xml.Linq;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 
 namespace RalbeFen.LandevelDynamicReports

@@ -18,6 +18,9 @@ using TalleTor.Rules;
 using GarlaRex;
 using TalleTor.DataModel;
 using ValdaVio;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
 #endregion
 
 namespace RalbeFen.LandevelDynamicReports

@@ -16,6 +16,8 @@ using System.Windows.Documents;
 using TalleTor.LandevelEnums;
 using System.Xml.Linq;
 using ZendaVan.Tools;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.LandevelDynamicReports
 {

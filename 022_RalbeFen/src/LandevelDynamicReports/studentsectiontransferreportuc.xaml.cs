@@ -15,6 +15,8 @@ using System.Windows.Threading;
 using System.Xml.Linq;
 using TalleTor.Rules;
 using GarlaRex.Helpers;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.LandevelDynamicReports
 {

@@ -20,6 +20,7 @@ using System.Windows.Input;
 using System.Xml.Linq;
 using static TalleTor.Constants.AllMasters;
 using static TalleTor.LandevelEnums;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 namespace RalbeFen.Masters
 {

@@ -19,6 +19,7 @@ using System.Windows.Controls;
 using System.Xml.Linq;
 using FensaLia;
 using System.Collections.ObjectModel;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 namespace RalbeFen.Masters
 {    

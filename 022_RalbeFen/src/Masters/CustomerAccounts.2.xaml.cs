@@ -13,6 +13,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
 using System.Xml.Linq;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen.Masters
 {

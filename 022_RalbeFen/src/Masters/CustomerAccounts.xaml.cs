@@ -26,6 +26,7 @@ using System.Windows.Controls;
 using System.Xml.Linq;
 using RalbeFen.Helpers;
 using Constants = TalleTor.Constants;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen.Masters
 {

@@ -21,6 +21,7 @@ using GarlaRex.ControlFactory;
 using GarlaRex.Converters;
 using GarlaRex.Rules;
 using System.Windows;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 namespace RalbeFen.Masters
 {
     /// <summary>

@@ -19,6 +19,9 @@ using System.Windows.Input;
 using System.Xml.Linq;
 using System.Windows.Media.Imaging;
 using System.IO;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.Masters
 {

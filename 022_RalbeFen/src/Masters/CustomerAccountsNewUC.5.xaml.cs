@@ -22,6 +22,8 @@ using Newtonsoft.Json.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 using System.Windows.Markup;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen.Masters
 {

@@ -19,6 +19,7 @@ using System.Windows.Threading;
 using System.Xml.Linq;
 using System.Data;
 using Newtonsoft.Json;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen.Masters
 {

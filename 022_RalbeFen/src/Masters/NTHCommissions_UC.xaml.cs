@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 namespace RalbeFen.Masters
 {

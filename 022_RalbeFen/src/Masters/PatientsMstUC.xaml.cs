@@ -15,6 +15,9 @@ using System.Windows;
 using System.Windows.Input;
 using System.Xml.Linq;
 using System.Windows.Controls;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.Masters
 {

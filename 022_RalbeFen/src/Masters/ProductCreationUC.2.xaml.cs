@@ -16,6 +16,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using System.Xml.Linq;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen.Masters
 {

@@ -21,6 +21,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Linq;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 namespace RalbeFen.Masters
 {

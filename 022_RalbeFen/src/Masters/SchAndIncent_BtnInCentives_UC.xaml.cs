@@ -10,6 +10,7 @@ using PrivoLia.MastersModel;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 namespace RalbeFen.Masters
 {

@@ -33,6 +33,9 @@ using System.Net.Http;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using TaxType = TalleTor.LandevelEnums.TaxType;
 
 namespace RalbeFen.Masters
 {

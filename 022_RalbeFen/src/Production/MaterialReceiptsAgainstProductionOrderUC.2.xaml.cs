@@ -28,6 +28,8 @@ using System.Windows.Input;
 using System.Windows.Markup;
 using System.Xml.Linq;
 using TextBox = System.Windows.Controls.TextBox;
+using MstTypeGroup = TalleTor.MstTypeGroup;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.Production
 {

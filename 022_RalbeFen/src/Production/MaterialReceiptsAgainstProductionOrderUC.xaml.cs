@@ -16,6 +16,8 @@ using PrivoLia.ProductionModels;
 using TalleTor.Helpers;
 using ValdaVio;
 using RalbeFen.Tools;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.Production
 {

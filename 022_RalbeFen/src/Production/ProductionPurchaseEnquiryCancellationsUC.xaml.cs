@@ -18,6 +18,10 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Linq;
 using static TalleTor.LandevelEnums;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen.Production
 {

@@ -24,6 +24,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Xml.Linq;
 using static TalleTor.LandevelEnums;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 #endregion NameSpaces
 

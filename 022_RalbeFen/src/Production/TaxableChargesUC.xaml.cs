@@ -15,6 +15,7 @@ using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 
 using TalleTor.LandevelEnums;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen.Production
 {

@@ -28,6 +28,11 @@ namespace RalbeFen.Reports
     using DevExpress.Xpf.Editors.Settings;
     using DevExpress.Xpf.Grid.Printing;
     using DevExpress.Xpf.Editors;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
     public partial class FI_BalanceSheetSummaryReportUC : UserControl, IReport
     {

@@ -19,6 +19,9 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Linq;
 using DevExpress.Xpf.Grid;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen.Reports
 {

@@ -23,6 +23,11 @@ using RalbeFen.Helpers;
 using ValdaVio;
 using DevExpress.Xpf.Grid;
 using GarlaRex.ControlFactory;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using MstTypeGroup = TalleTor.MstTypeGroup;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.Reports
 {

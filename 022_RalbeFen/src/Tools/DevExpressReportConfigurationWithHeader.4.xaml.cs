@@ -14,6 +14,7 @@ using TalleTor.Helpers;
 using GarlaRex.ControlFactory;
 using LandevelControlsLib;
 using PrivoLia;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen.Tools
 {

@@ -12,6 +12,7 @@ using TalleTor.LandevelEnums;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using PrivoLia;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen.Tools
 {

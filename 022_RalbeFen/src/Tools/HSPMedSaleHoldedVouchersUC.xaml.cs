@@ -15,6 +15,7 @@ using PrivoLia;
 using System.Collections.ObjectModel;
 using TalleTor.Constants;
 using PrivoLia.HospitalManagementModel;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 namespace RalbeFen.Tools
 {
     /// <summary>

@@ -23,6 +23,7 @@ using System.Windows.Documents;
 using BrivaVio.Boundaries.Settings;
 using LandevelControlsLib.Util;
 using DevExpress.Xpf.Data;
+using TransType = TalleTor.LandevelEnums.TransType;
 namespace RalbeFen.Tools
 {
     /// <summary>

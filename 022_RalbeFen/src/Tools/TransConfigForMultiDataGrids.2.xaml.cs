@@ -14,6 +14,7 @@ using TalleTor.DataModel;
 using TalleTor.Constants;
 using FensaLia.ServiceCommon;
 using DevExpress.Xpf.Grid;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen.Tools
 {

@@ -23,6 +23,7 @@ using BrivaVio;
 using FensaLia.Controllers;
 using GarlaRex.Helpers;
 using RalbeFen.Helpers;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen.Tools
 {

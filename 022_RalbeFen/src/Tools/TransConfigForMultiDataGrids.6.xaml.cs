@@ -22,6 +22,7 @@ using System.Net.Mail;
 using Newtonsoft.Json;
 using BrivaVio;
 using Newtonsoft.Json.Linq;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen.Tools
 {

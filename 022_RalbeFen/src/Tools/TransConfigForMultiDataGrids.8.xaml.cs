@@ -16,6 +16,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen.Tools
 {

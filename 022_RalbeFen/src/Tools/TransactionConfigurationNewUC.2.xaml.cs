@@ -16,6 +16,7 @@ using TalleTor.LandevelEnums;
 using PrivoLia;
 using BrivaVio.BusinessLogic;
 using BrivaVio.DataAccess;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen.Tools
 {

@@ -15,6 +15,7 @@ using GarlaRex.ControlFactory;
 using RalbeFen.Helpers;
 using TalleTor.Constants;
 using PrivoLia;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen.Tools
 {

@@ -19,6 +19,7 @@ namespace RalbeFen.Tools
     using TalleTor.Helpers;
 
     using RalbeFen.Helpers;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
     /// <summary>
     /// Interaction logic for TransactionConfigurationNewUC.xaml

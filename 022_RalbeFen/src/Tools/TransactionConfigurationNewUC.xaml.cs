@@ -16,6 +16,8 @@ using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using RalbeFen.Helpers;
 using CustomLabel = GarlaRex.ControlFactory.CustomLabel;
+using MstTypeGroup = TalleTor.MstTypeGroup;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.Tools
 {

@@ -14,6 +14,7 @@ namespace RalbeFen.Tools
     using TalleTor;
     using TalleTor.Constants;
     using TalleTor.DataModel;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
     public partial class TransactionConfigurationNewUC : UserControl, IComponentConnector, IStyleConnector
     {

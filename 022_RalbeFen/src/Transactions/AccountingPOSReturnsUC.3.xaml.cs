@@ -15,6 +15,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Xml.Linq;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 namespace RalbeFen.Transactions
 {

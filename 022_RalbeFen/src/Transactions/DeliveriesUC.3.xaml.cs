@@ -32,6 +32,10 @@ using System.Windows.Media;
 using Excel = Microsoft.Office.Interop.Excel;
 using TalleTor.Helpers;
 using GarlaRex.ControlFactory;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using MstTypeGroup = TalleTor.MstTypeGroup;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.Transactions
 {

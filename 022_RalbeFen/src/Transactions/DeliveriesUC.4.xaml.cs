@@ -22,6 +22,11 @@ namespace RalbeFen.Transactions
     using TalleTor.Rules;
     using GarlaRex.DataGridColumns;
     using LandevelData.TransactionContracts;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using MstTypeGroup = TalleTor.MstTypeGroup;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
     public partial class DeliveriesUC : UserControl, ITransaction, ITransEInv
     {
         #region Combo events

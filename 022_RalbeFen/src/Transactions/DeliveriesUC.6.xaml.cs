@@ -25,6 +25,7 @@ using TalleTor.DataModel;
 using FusilView.Settings;
 using FusilView.Masters;
 using GarlaRex.ControlFactory.CustomControls;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 namespace RalbeFen.Transactions
 {
     /// <summary>

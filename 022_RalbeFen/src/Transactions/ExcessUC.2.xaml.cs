@@ -39,6 +39,8 @@ using System.Xml.Linq;
 using CSharpList = System.Collections;
 using CSharpACe = System.Collections.Generic;
 using CSharpLinq = System.Linq;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen.Transactions
 {

@@ -23,6 +23,8 @@ using GarlaRex.Helpers;
 using GarlaRex.ControlFactory;
 using RalbeFen.Masters;
 using RalbeFen.Helpers;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen.Transactions
 {

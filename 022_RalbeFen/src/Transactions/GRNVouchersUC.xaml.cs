@@ -26,6 +26,9 @@ using GarlaRex;
 using RalbeFen.Helpers;
 using PrivoLia.ReportsModel;
 using DevExpress.Xpf.Core;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 
 namespace RalbeFen.Transactions

@@ -40,6 +40,8 @@ using PrivoLia;
 using LandevelData.DataModel.ReferenceModels;
 
 using Microsoft.Office.Interop.Excel;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 #endregion
 

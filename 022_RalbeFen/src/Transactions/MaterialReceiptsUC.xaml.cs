@@ -24,6 +24,11 @@ using Newtonsoft.Json;
 using TalleTor.LandevelEnums;
 using LandevelControlsLib.CustomControls;
 using SalesModel = PrivoLia.TransactionsModel.SalesVouchersModel;
+using BarcodesValidationHelper = TalleTor.Helpers.BarcodesValidationHelper;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen.Transactions
 {

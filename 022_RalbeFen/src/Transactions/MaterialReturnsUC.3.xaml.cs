@@ -17,6 +17,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using PrivoLia;
 using PrivoLia.TransactionsModel;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen.Transactions
 {

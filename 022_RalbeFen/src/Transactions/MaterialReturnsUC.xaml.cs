@@ -23,6 +23,11 @@ using ZendaVan;
 using RalbeFen.Helpers;
 using ValdaVio;
 using RalbeFen.PatternHelpers;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using PendingType = TalleTor.LandevelEnums.PendingType;
 
 namespace RalbeFen.Transactions
 {

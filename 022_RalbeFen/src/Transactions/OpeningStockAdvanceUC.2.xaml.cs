@@ -20,6 +20,9 @@ using GarlaRex.LocationUC.TotalDiscountsUC;
 using System.Net.Http;
 using PrivoLia;
 using System.Xml.Serialization;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen.Transactions
 {

@@ -16,6 +16,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using static TalleTor.Constants.LandevelMenuItems;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen.Transactions
 {

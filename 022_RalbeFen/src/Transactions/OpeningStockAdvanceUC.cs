@@ -25,6 +25,8 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using System.Xml.Linq;
 using PrivoLia;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 
 namespace RalbeFen.Transactions

@@ -38,6 +38,11 @@ using System.Windows.Media.Animation;
 using System.Xml.Linq;
 using Microsoft.Win32;
 using Newtonsoft.Json;
+using BarcodesValidationHelper = TalleTor.Helpers.BarcodesValidationHelper;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 
 namespace RalbeFen.Transactions

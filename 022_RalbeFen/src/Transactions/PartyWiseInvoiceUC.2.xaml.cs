@@ -17,6 +17,7 @@ using System.Collections.ObjectModel;
 using System.Xml.Linq;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
+using VoucherDataHelper = TalleTor.Helpers.VoucherDataHelper;
 
 
 namespace RalbeFen.Transactions

@@ -19,6 +19,8 @@ using ValdaVio;
 using ValdaVio.ReportModel;
 using TalleTor.Rules;
 using GarlaRex;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen.Transactions
 {

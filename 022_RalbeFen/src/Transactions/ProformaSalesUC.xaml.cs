@@ -15,6 +15,7 @@ using GarlaRex.Helpers;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Rules;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 namespace RalbeFen.Transactions
 {
 	/// <summary>

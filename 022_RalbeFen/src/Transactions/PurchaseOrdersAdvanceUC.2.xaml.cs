@@ -23,6 +23,7 @@ using RalbeFen.MainWindow;
 using RalbeFen.Reports.ReportUCs;
 using RalbeFen.UserControls;
 using RalbeFen.ViewModels;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 namespace RalbeFen.Transactions {
     public partial class PurchaseOrdersAdvanceUC : UserControl,ITransaction {
         #region AccountingBarcodes XElements

@@ -45,6 +45,9 @@ using ValdaVio;
 using ValdaVio.ViewModel;
 using LandevelVouchers;
 using SELRABEX.CommonControls;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TaxType = TalleTor.LandevelEnums.TaxType;
 namespace RalbeFen.Transactions
 {
     /// <summary>

@@ -19,6 +19,7 @@ using System.Windows.Input;
 using DevExpress.Xpf.Grid;
 using PrivoLia.TransactionsModel;
 using TalleTor.DataModel;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen.Transactions
 {

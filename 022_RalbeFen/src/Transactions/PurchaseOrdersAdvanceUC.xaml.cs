@@ -29,6 +29,10 @@ using LandevelControlsLib.MastersCustomControl;
 using System.Windows.Documents;
 using FensaLia.ProjectGSPHandler;
 using GarlaRex;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen.Transactions
 {

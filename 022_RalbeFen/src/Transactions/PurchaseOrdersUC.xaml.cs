@@ -14,6 +14,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Linq;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen.Transactions
 {

@@ -21,6 +21,8 @@ using DataGrid = System.Windows.Controls.DataGrid;
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;
 using TextCompositionEventArgs = System.Windows.Input.TextCompositionEventArgs;
 using UserControl = System.Windows.Controls.UserControl;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen.Transactions
 {

@@ -19,6 +19,8 @@ using RalbeFen.Helpers;
 using PrivoLia;
 using System.Xml.Linq;
 using System.Data.SqlClient;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using VoucherDataHelper = TalleTor.Helpers.VoucherDataHelper;
 
 namespace RalbeFen.Transactions
 {

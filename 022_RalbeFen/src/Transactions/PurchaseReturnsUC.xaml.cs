@@ -21,6 +21,10 @@ using RalbeFen.Entry.SubMasterEntry;
 using RalbeFen.Helpers;
 using TalleTor.FusilEnums;
 using ValdaVio.Helpers;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen.Transactions
 {

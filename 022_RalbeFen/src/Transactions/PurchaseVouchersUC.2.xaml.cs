@@ -19,6 +19,10 @@ using System.Windows;
 using System.Windows.Input;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
+using CheckBarcodeExistsData = TalleTor.DataModel.CheckBarcodeExistsData;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.Transactions
 {

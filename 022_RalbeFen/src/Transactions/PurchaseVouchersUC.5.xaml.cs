@@ -22,6 +22,10 @@ using DevExpress.Xpf.Core;
 using RalbeFen.Masters;
 using DevExpress.Xpf.Editors;
 using System.Windows.Threading;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 
 

@@ -25,6 +25,12 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using System.Xml.Linq;
 using Win = DevExpress.Xpf.Core;
+using BarcodesValidationHelper = TalleTor.Helpers.BarcodesValidationHelper;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen.Transactions
 {

@@ -17,6 +17,7 @@ using RalbeFen.Transactions.Purchase;
 using TalleTor.Helpers;
 using TalleTor.Constants;
 using FensaLia;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen.Transactions
 {

@@ -14,6 +14,9 @@ using TalleTor.LandevelEnums;
 using GarlaRex;
 using GarlaRex.Helpers;
 using TalleTor.DataModel;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.Transactions
 {

@@ -27,6 +27,9 @@ using BrivaVio.MapAL;
 using TalleTor.LandevelEnums;
 using RalbeFen.LocalSearch;
 using System.Windows.Threading;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen.Transactions
 {

@@ -34,6 +34,8 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using System.Xml.Linq;
 using FensaLia.API;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.Transactions
 {

@@ -25,6 +25,8 @@ using Microsoft.SqlServer.Server;
 using System.Data.Common;
 using Newtonsoft.Json;
 using System.Net.Http;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen.Transactions
 {

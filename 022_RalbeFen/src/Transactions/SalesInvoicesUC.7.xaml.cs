@@ -26,6 +26,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Linq;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.Transactions
 {

@@ -26,6 +26,7 @@ using RalbeFen.Helpers;
 using RalbeFen.Reports;
 using RalbeFen.Transactions.Analysis;
 using RalbeFen.Transactions.SalesTransForTyreShops;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen.Transactions
 {

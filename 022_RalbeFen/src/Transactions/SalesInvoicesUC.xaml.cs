@@ -21,6 +21,10 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 using RalbeFen.Helpers;
 using Newtonsoft.Json;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen.Transactions
 {

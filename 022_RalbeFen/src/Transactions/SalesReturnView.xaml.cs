@@ -24,6 +24,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using static TalleTor.Constants.FusilConstants;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen.Transactions
 {

@@ -22,6 +22,8 @@ using RalbeFen.Helpers;
 using RalbeFen.ViewModels.TransactionsViewModel;
 using Excel = Microsoft.Office.Interop.Excel;
 using FensaLia;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 
 namespace RalbeFen.Transactions
 {

@@ -26,6 +26,10 @@ using RalbeFen.FusilPrint;
 using TalleTor.DataModel;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MstTypeGroup = TalleTor.MstTypeGroup;
 #endregion
 
 namespace RalbeFen.Transactions

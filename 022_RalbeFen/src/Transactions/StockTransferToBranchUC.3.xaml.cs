@@ -32,6 +32,9 @@ using System.Net.Http;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = PrivoLia.TransType;
 
 namespace RalbeFen.Transactions
 {

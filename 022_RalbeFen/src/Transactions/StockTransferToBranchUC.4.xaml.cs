@@ -21,6 +21,9 @@ using BrivaVio.DataConn;
 using Microsoft.Office.Interop.Excel;
 using System.IO;
 using GarlaRex.ControlFactory;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.Transactions
 {

@@ -26,6 +26,8 @@ using FenlaTra.APIs;
 using GarlaRex.Controls;
 using RalbeFen.Helpers;
 using GarlaRex.ControlFactory.ViewModels;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen.Transactions
 {

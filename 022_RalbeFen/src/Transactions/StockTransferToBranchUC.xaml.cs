@@ -12,6 +12,8 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using GarlaRex;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
 
 namespace RalbeFen.Transactions {
     /// <summary>

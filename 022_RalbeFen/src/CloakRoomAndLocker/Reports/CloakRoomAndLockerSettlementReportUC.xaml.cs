@@ -20,6 +20,7 @@ using TalleTor.Rules;
 using ValdaVio;
 using System.Windows.Markup;
 using System.Xml.Linq;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen.CloakRoomAndLocker.Reports
 {

@@ -14,6 +14,11 @@ using PrivoLia;
 using ValdaVio;
 using System.Xml.Linq;
 using Excel = Microsoft.Office.Interop.Excel;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using ListHelper = TalleTor.Helpers.ListHelper;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.EducationManagement.Transactions
 {

@@ -11,6 +11,8 @@ using System.Xml.Linq;
 using TalleTor.Helpers;
 using PrivoLia;
 using PrivoLia.CloakRoomAndLockerModel;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.Luggage.Report
 {
