@@ -170,7 +170,10 @@ namespace Landevel.QuaveNia.Transactions
         SaveTime,
         DNAQWS,
         UPIAccId,
-        UPI
+        UPI,
+        // Members the code uses that the first commit does not declare.
+        IC,
+        CopyVNoFill
     }
 
     /// <summary>

@@ -26,6 +26,60 @@ namespace PrivoLia
         IGST = 13,
         [Description("VAT + WHT")]
         VATAndWHT = 14,
+        // Members the code uses that the first commit does not declare.
+        CST_10_P_D2DIV_1_AT_L5_E_D2DIV_2YEARSAC,
+        CST_10_P_D2DIV_1,
+        Integrated,
+        CentralTax_PlusState,
+        SCESS,
+        GST_IGST,
+        GST_CGST_SGST,
+        EduCess,
+        CGSTSGST,
+        CGST,
+        CESS,
+        AddnlEduCess,
+        Zero_Rated_Sales,
+        ValueAddedTax,
+        VAT_WHT,
+        VATWithCessWithST,
+        VATWithCess,
+        VATCessOnVAT,
+        TaxOnVAT,
+        TaxOnNVAT,
+        TaxIncludingCess,
+        TaxExcludingCess,
+        TaxCumCST,
+        TaxCum,
+        TaxCreditForSalesRt,
+        TaxCreditForSales,
+        SpecialEconomicZone,
+        SaleExclusiveCess,
+        SGST,
+        ReverseCharge,
+        RegularTax,
+        MRPMRP,
+        MRPCSDRMRP,
+        Local_Sales,
+        LocalSales_GST,
+        LocalPurchase_GST,
+        LST,
+        InclusiveCess,
+        IncludingTax,
+        GoodsAndServiceTaxIntra,
+        GoodsAndServiceTaxInter,
+        GST_VAT,
+        GST_CST,
+        Forward,
+        Foreign_Sales,
+        FW_Vat,
+        Exempted_Sales,
+        ExemptedStates,
+        EXCISEPERFECT,
+        EXCISE,
+        Cst,
+        Cess,
+        BasedOnState
     }
 
     /// <summary>
@@ -142,6 +196,9 @@ namespace PrivoLia
         QtyBasedScheme = 1,
         [Description("Value Based Scheme")]
         ValueBasedScheme = 2,
+        // Members the code uses that the first commit does not declare.
+        QtyBased,
+        BodyWiseScheme
     }
 
     /// <summary>
@@ -164,6 +221,12 @@ namespace PrivoLia
         NormalLMRPDiscountScheme = 6,
         [Description("Fixed Rate")]
         NormalFixedRateDiscountScheme = 7,
+        // Members the code uses that the first commit does not declare.
+        ComboSchemes,
+        NormalShemesLMRP,
+        NormalSchemesFixedRate,
+        NormalQtyBaseDiscount,
+        BillSchemes
     }
 
     public enum SchemeOffersPropertyTypes
@@ -174,6 +237,15 @@ namespace PrivoLia
         ProductBrand = 2,
         [Description("Category")]
         ProductCategory = 3,
+        // Members the code uses that the first commit does not declare.
+        Category,
+        Brand,
+        OnqtyProductWise,
+        OnqtyCategoryWise,
+        OnqtyBrandWise,
+        ProductWise,
+        CategoryWise,
+        BrandWise
     }
 
     /// <summary>

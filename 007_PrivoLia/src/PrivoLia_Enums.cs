@@ -58,7 +58,10 @@ namespace PrivoLia
         [Description("Locker")]
         Locker = 2,
         [Description("Luggage")]
-        Luggage = 3
+        Luggage = 3,
+        // Members the code uses that the first commit does not declare.
+        Clock,
+        ReceiveReturnSundries
     }
 
     //Barcode Type
@@ -521,7 +524,122 @@ namespace PrivoLia
         // (SerializedProductsWithParentIds; 29, which its case comment names, is
         // ProductsByNonSerializedNoWithParentId in the same switch).
         COAList = 35,
-        ProductsBySerializedNosWithParentId = 60
+        ProductsBySerializedNosWithParentId = 60,
+        // Members the code uses that the first commit does not declare.
+        Account,
+        Party,
+        Product,
+        Master,
+        FINANCIAL,
+        Branch,
+        Transactional,
+        Accounts,
+        Alias,
+        EnterprisewidePartWise,
+        TrailBalance,
+        GroupWiseCommonMst,
+        MstAccount,
+        Master1,
+        LedgerAccounts,
+        SingleField,
+        BothGroupsAndMasters,
+        AccountLedger,
+        MasterAccounts,
+        METADATA,
+        LEDGER,
+        ItemMaster_ByParty,
+        PartyAlias,
+        NewItemWithZeroStock,
+        MasterParties,
+        M1MASTER,
+        MstPartyAlias,
+        ExtraPropertiesMaster,
+        Branchwise,
+        Active,
+        TransWithSearch,
+        PartyMaster,
+        ParentId,
+        PRODUCTALIAS,
+        ItemMaster_ByPriceList,
+        ItemMaster_ByParentId,
+        ItemMaster,
+        GlobalItem,
+        DebitAccounts,
+        Common,
+        COMPANY,
+        ACCOUNTS_GROUP,
+        WarehouseGroup,
+        WSProduct,
+        TransWithPopUp,
+        StockRegister,
+        PurchaseProduct,
+        ProductWithStockAndMills,
+        ProductWithStockAndLlProduct,
+        ProductWithNonStockAndMills,
+        ProductWithNonStockAndLLProduct,
+        ProductData,
+        None,
+        MstProductAlias,
+        MstProduct,
+        MasterArticle,
+        MASTERS,
+        M13MASTER,
+        LedgerAllComboData,
+        Ledger,
+        HeadBased,
+        Group,
+        Enterprisewide,
+        Customer,
+        CommonMstByController,
+        CommonMaster,
+        CodeAndName,
+        CUSTOMER_PARTY_ALIAS,
+        CASH_ACCOUNT,
+        BranchName,
+        BRANCH,
+        Account_Master,
+        AccountGroup,
+        AccountAlias,
+        WithoutStockMstData,
+        Wholesale,
+        UserBranches,
+        UnblockedBoth,
+        StorageBinsByController,
+        StockTransfer,
+        ReferedBy,
+        ProductsList,
+        ProductEntry,
+        Plus,
+        Parties,
+        OtherMasters,
+        Organisation,
+        Normal,
+        MasterBranch,
+        M3MASTER,
+        JEWELLERY,
+        Inventory,
+        Header,
+        HeadOfAccounts,
+        GroupType,
+        GroupMaster,
+        GroupFilteredCommonMst,
+        GENERAL,
+        FiscalMst,
+        FROM_BRANCH,
+        EnumDBPrimaryID,
+        EnumDB,
+        ENUM,
+        Display,
+        DataEntry_TrialMaster,
+        DNIPProducts,
+        CommonMst,
+        Branches,
+        BranchGroup,
+        Both,
+        BaseMaster,
+        Base,
+        AllBranches,
+        Accounting4
     }
     //To set masters group of those ParentsId
     public enum MasterTypeGroup
@@ -586,7 +704,11 @@ namespace PrivoLia
         [Description("MM-dd-yyyy")]
         MonthDayYear = 1,
         [Description("yyyy-MM-dd")]
-        YearMonthDay = 2
+        YearMonthDay = 2,
+        // Members the code uses that the first commit does not declare.
+        YYYY_MM_DD,
+        DateWithOutTime,
+        DMY
     }
     #endregion
     //Instrument type
@@ -673,7 +795,10 @@ namespace PrivoLia
         /// will have no label.
         /// </summary>
         [Description("LOP")]
-        LOP = 1
+        LOP = 1,
+        // Members the code uses that the first commit does not declare.
+        LossOfPay,
+        LeaveWithoutPay
     }
     //Components Type
     public enum ComponentsType
@@ -695,7 +820,17 @@ namespace PrivoLia
         [Description("OT")]
         OT = 6,
         [Description("TDS")]
-        TDS = 7
+        TDS = 7,
+        // Members the code uses that the first commit does not declare.
+        AdhocEarnings,
+        EmployeeIT,
+        EMPBasic,
+        Provident_Fund,
+        Professional_Pursuit,
+        Employee_State_Insurance,
+        ProfessionalTax,
+        OverTimePay,
+        Gratuity
     }
     #endregion
 

@@ -3040,6 +3040,27 @@ namespace PrivoLia
         setJewelleryPurchaseInvoicesReportStoneDeatils,
         setJewelleryPurchaseReturnReport,
         tra_get_DefaultorsReport,
-        tra_get_DefaultorsReport_withInactive
+        tra_get_DefaultorsReport_withInactive,
+        SchemeOnProducts,
+        QuantityWiseSchemeForSales,
+        XMLCopyTranType,
+        ValidationToCheckMasterExistence,
+        Tender,
+        SmsConfigurationHasBeenActivated,
+        SalesRateModification,
+        RetailSDiscReportUpdationSaveMode,
+        RetailReportUpdationSaveMode,
+        Reprint,
+        Readbygroupid,
+        PendingTypeOrder,
+        PendingProductsDataNew,
+        PendingProductsData,
+        PendingPrmryData,
+        MaterialReceiptsForPFWR,
+        InsertUpdateDelete,
+        InactiveMstSelect,
+        CheckForDuplicate,
+        AddSingleData,
+        ActiveMstUpdation
     }
 }

@@ -102,6 +102,13 @@ namespace BrivaVio
        Error,
         Warning,
         Information,
+        // Members the code uses that the first commit does not declare.
+        Info,
+        ERROR,
+        Confirmation,
+        Warn,
+        Exception,
+        INFORMATION
     }
 
 

@@ -125,6 +125,10 @@ namespace ZensaTro.Transactions
         Product,
         Fill,
         PRAdd,
-        GetWeight
+        GetWeight,
+        // Members the code uses that the first commit does not declare.
+        SchemeType,
+        Scheme,
+        ProductCode
     }
 }

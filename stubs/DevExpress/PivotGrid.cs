@@ -56,5 +56,8 @@ namespace DevExpress.Xpf.PivotGrid
 
     public enum FieldArea { RowArea, ColumnArea, FilterArea, DataArea }
 
-    public enum FieldRowTotalsLocation { Near, Far }
+    public enum FieldRowTotalsLocation { Near, Far,
+        // Members the code uses that the first commit does not declare.
+        Tree
+    }
 }

@@ -84,7 +84,9 @@ namespace GarlaRex.Helpers
     public enum StockLedgerTabIds
     {
         [Description("Exchange")]
-        Exchange = 3
+        Exchange = 3,
+        // Members the code uses that the first commit does not declare.
+        Body
     }
     /// <summary>
     /// Tab ids are stored as numbers, so the explicit values must not be renumbered; Description
@@ -102,6 +104,25 @@ namespace GarlaRex.Helpers
         ImportCosts = 4,
         // Tab names that the designers read by name only (ToString), never as a stored number.
         Body, HF, BfdList, DetailLevel, TLZeroThree, MasterLedger1, MasterLedger1_Tax2, ScreenAdHocTabId1, ScreenAdHocTabId2,
+        // Members the code uses that the first commit does not declare.
+        SalesInvoice,
+        PartyBalance,
+        _PChargesAndDeductionsTab,
+        Taxes,
+        TaxOnDiscount,
+        TRANSLEDGERSID,
+        TRANSLEDGERBID,
+        Ledgers,
+        Ledger,
+        ExpensesTab,
+        Digital,
+        Delivery,
+        Costing,
+        Charges_Deductions_Taxes,
+        ChargesTab,
+        Charges,
+        ChDedTaxes,
+        AccountsFooter
     }
     /// <summary>
     /// Comparison operators for filter conditions.

@@ -38,6 +38,8 @@ namespace TalleTor.LandevelEnums
         UnitId = 31,
         VATRate = 32,
         VN = 33,
-        VS = 34
+        VS = 34,
+        // Members the code uses that the first commit does not declare.
+        Value
     }
 }

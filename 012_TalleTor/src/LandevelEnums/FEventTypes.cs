@@ -8,6 +8,11 @@ namespace TalleTor.LandevelEnums
         LostFocus,
         RowAdd,
         CarryForwardHeaderValueToBody,
-        Checked
+        Checked,
+        // Members the code uses that the first commit does not declare.
+        sa,
+        ba,
+        None,
+        CarryForwardHeaderToBody
     }
 }

@@ -21,6 +21,23 @@ namespace TalleTor.LandevelEnums
         [Description("Mode Of Transportation")]
         ModeOfTransportation = 912,
         [Description("Vehicle Type")]
-        VehicleType = 913
+        VehicleType = 913,
+        // Members the code uses that the first commit does not declare.
+        RoundoffTypes,
+        HsnTaxType,
+        TransRoundoffType,
+        SchemeMethods,
+        SalesMode,
+        SVEHTYPE,
+        SMODETYPE,
+        Roundoff,
+        RoundOffTypeList,
+        ROUNDOFFPRICE,
+        PaymentMode,
+        InwardedProducts,
+        InstType,
+        FinInstrumentType,
+        ClosingStockAdjusted,
+        Audit
     }
 }

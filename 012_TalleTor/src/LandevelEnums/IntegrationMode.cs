@@ -7,6 +7,9 @@ namespace TalleTor.LandevelEnums
     {
         OnlineMode,
         OfflineMode,
-        SemiOfflineMode
+        SemiOfflineMode,
+        // Members the code uses that the first commit does not declare.
+        imSemiOfflineMode,
+        imOnlineMode
     }
 }

@@ -12,6 +12,9 @@ namespace TalleTor.LandevelEnums
         [Description("Privileged Persons Mode")]
         PrivilegedPersonsMode = 2,
         [Description("Export Mode")]
-        ExportMode = 3
+        ExportMode = 3,
+        // Members the code uses that the first commit does not declare.
+        Purchase_Order,
+        B2B
     }
 }

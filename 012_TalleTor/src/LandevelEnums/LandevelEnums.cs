@@ -14,7 +14,9 @@ namespace TalleTor.LandevelEnums
         [Description("Credit Note")]
         CreditNote = 1,
         [Description("Debit Note")]
-        DebitNote = 2
+        DebitNote = 2,
+        // Members the code uses that the first commit does not declare.
+        Insert
     }
     /// <summary>
     /// Starts at 1, so each later member is one more than the one before it, and 0 matches no

@@ -14,6 +14,8 @@ namespace TalleTor.LandevelEnums
         [Description("Issued")]
         Issued = 3,
         [Description("NA/RP")]
-        NA_RP = 4
+        NA_RP = 4,
+        // Members the code uses that the first commit does not declare.
+        MaterialMissing
     }
 }

@@ -102,6 +102,7 @@ namespace TalleTor.LandevelEnums
         error,
         information,
         ok,
-        warning
+        warning,
+        Bool
     }
 }

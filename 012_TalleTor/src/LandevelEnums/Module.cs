@@ -138,6 +138,12 @@ namespace TalleTor.LandevelEnums
         /// The highest value is 99; every value fits in two decimal digits.
         /// </summary>
         [Description("FI Finance")]
-        FIFinance = 99
+        FIFinance = 99,
+        // Members the code uses that the first commit does not declare.
+        Testing_ERP_Batch_Centrifuge_Clarifier_Pasteurizer_CIP_Auto_Valves,
+        OPMONEY,
+        LandevelWebHotel,
+        HotelInsight,
+        BurwaFSSPro
     }
 }

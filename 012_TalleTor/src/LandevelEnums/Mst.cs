@@ -5,6 +5,9 @@ namespace TalleTor.LandevelEnums
     /// </summary>
     public enum Mst
     {
-        TypeId = 1
+        TypeId = 1,
+        // Members the code uses that the first commit does not declare.
+        MstData,
+        Mst
     }
 }

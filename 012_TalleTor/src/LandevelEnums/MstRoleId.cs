@@ -9,6 +9,22 @@ namespace TalleTor.LandevelEnums
     public enum MstRoleId
     {
         [Description("All Accounts")]
-        AllAccounts = 101
+        AllAccounts = 101,
+        // Members the code uses that the first commit does not declare.
+        Master,
+        Employee,
+        rIdPatient,
+        UserLevel_View,
+        SundryDebtors,
+        Patients,
+        Patient,
+        MstGroups,
+        MiscellaneousParty,
+        Ledger,
+        GeneralMaster,
+        EmployeesAndDoctors,
+        Distributor,
+        CUSTOMERMETAROLEID,
+        Account_Misc
     }
 }

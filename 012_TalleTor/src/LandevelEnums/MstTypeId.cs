@@ -2007,6 +2007,10 @@ namespace TalleTor.LandevelEnums
         ucCourses = 1999,
         uniUniversities = 2000,
         voucherType = 2001,
-        voucher_type = 2002
+        voucher_type = 2002,
+        // Members the code uses that the first commit does not declare.
+        WAITERINCHARGE,
+        TBLSECTION,
+        PriceLevel
     }
 }

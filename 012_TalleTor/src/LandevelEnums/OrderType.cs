@@ -10,6 +10,9 @@ namespace TalleTor.LandevelEnums
         [Description("BN")]
         BN=1,
         [Description("MTO")]
-        MTO=2
+        MTO=2,
+        // Members the code uses that the first commit does not declare.
+        Service,
+        Product
     }
 }

@@ -17,6 +17,11 @@ namespace TalleTor.LandevelEnums
         [Description("Current Week")]
         CurrentWeek=4,
         [Description("Current Year")]
-        CurrentYear = 5
+        CurrentYear = 5,
+        // Members the code uses that the first commit does not declare.
+        Yearly,
+        Weekly,
+        Monthly,
+        Daily
     }
 }

@@ -14,6 +14,11 @@ namespace TalleTor.LandevelEnums
         [Description("Export Under Bond")]
         ExportUnderBond=3,
         [Description("Ware Houses Under Bond")]
-        WareHousesUnderBond=4
+        WareHousesUnderBond=4,
+        // Members the code uses that the first commit does not declare.
+        SalesInvoice,
+        PurchaseDisc,
+        Purchase,
+        OpeningBalance
     }
 }

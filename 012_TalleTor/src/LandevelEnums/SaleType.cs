@@ -10,6 +10,16 @@ namespace TalleTor.LandevelEnums
         [Description("Cash Sale")]
         CashSale,
         [Description("Credit Sale")]
-        CreditSale
+        CreditSale,
+        // Members the code uses that the first commit does not declare.
+        GST,
+        CreditSales,
+        VAT,
+        NORMAL,
+        Tax_Invoice,
+        NormalBill,
+        Credit,
+        CashBill,
+        Cash
     }
 }

@@ -12,6 +12,36 @@ namespace TalleTor.LandevelEnums
         [Description("Brand")]
         ProductBrand =2,
         [Description("Category")]
-        ProductCategory= 3
+        ProductCategory= 3,
+        // Members the code uses that the first commit does not declare.
+        Brand,
+        Category,
+        Specific,
+        Pro_rata,
+        Manufacturer,
+        Cum,
+        Allproducts,
+        AllCategories,
+        Two,
+        Three,
+        SerialNoLevel,
+        ProductWise,
+        ProductLevel,
+        One,
+        Catgory,
+        CategoryWise,
+        BrandWise,
+        BarcodeLevel,
+        Internal,
+        External,
+        SpecificProdMultipleQty,
+        Quantity,
+        ProductBasedOffer,
+        ProdCategory,
+        EachprodNow3HasCode,
+        CategoryBasedOffer,
+        BrandBasedOffer,
+        ItemwiseSchemeQtyBasedBaseQty,
+        ItemwiseSchemeBillQty
     }
 }

@@ -25,5 +25,29 @@ namespace TalleTor.LandevelEnums
         NormalLMRPDiscountScheme = 6,
         [Description("Fixed Rate")]
         NormalFixedRateDiscountScheme = 7,
+        // Members the code uses that the first commit does not declare.
+        Discount,
+        QtyBaseDiscount,
+        QTy,
+        NormalSchemeDiscount,
+        NormalScheme,
+        FixedRate,
+        QunatityBasedDiscount,
+        QtyWise,
+        QtyBaseWise,
+        NormalSchemeQtyBaseDiscount,
+        NormalSchemeLMRPDiscount,
+        NormalSchemeFixedRate,
+        MRPAbove,
+        LeastMRPDiscount,
+        LMRPWise,
+        FixedRateWise,
+        DiscountWise,
+        Combo,
+        BuyXAndGetYscheme,
+        BuyWithAccessAndFP,
+        BuyAndGetQty,
+        BillWise,
+        BillDiscount
     }
 }

@@ -10,6 +10,16 @@ namespace TalleTor.LandevelEnums
         [Description("Qty Based Scheme")]
         QtyBasedScheme=1,
         [Description("Value Based Scheme")]
-        ValueBasedScheme=2
+        ValueBasedScheme=2,
+        // Members the code uses that the first commit does not declare.
+        QtyBased,
+        BodyWiseScheme,
+        QtyBaseDiscount,
+        FreeProduct,
+        Discount,
+        D,
+        ComboProducts,
+        CD,
+        B
     }
 }

@@ -28,7 +28,20 @@ namespace ZendaVan.FusilDesigner
     /// <summary>
     /// Order matters wherever these values are stored or compared as integers.
     /// </summary>
-    public enum TypeOfInterface { Edit,View,Reprint,UnHold, ButtonAction, CustomPendingsFilling }
+    public enum TypeOfInterface { Edit,View,Reprint,UnHold, ButtonAction, CustomPendingsFilling,
+        // Members the code uses that the first commit does not declare.
+        Unhold,
+        TransactionEdit,
+        RawBalFixing,
+        POS,
+        MasterTransaction,
+        LoadEditTransaction,
+        FTransEdit,
+        EditTransaction,
+        EditNormal,
+        Delivery,
+        Add
+    }
 
     /// <summary>
     /// Same shape as SMBarcodePolicyData, kept as a separate type so each layout cannot be passed

@@ -210,6 +210,10 @@ namespace ZendaVan.BriroRen.Helpers
     /// </summary>
     public enum ButtonNamesEnums
     {
-        Pay,CD,SP,BA,IC
+        Pay,CD,SP,BA,IC,
+        // Members the code uses that the first commit does not declare.
+        Transaction,
+        Payments,
+        Delete
     }
 }
