@@ -1,4 +1,3 @@
-using DatabaseLayer;
 using TalleTor;
 using System;
 using System.Diagnostics.CodeAnalysis;

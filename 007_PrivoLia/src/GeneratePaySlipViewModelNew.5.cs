@@ -7,7 +7,7 @@ using System.Drawing.Printing;
 using System.Linq;
 using System.Xml.Linq;
 using static System.Net.Mime.MediaTypeNames;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 
 namespace PrivoLia
 {

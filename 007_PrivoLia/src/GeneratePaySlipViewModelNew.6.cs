@@ -3,7 +3,6 @@ using TalleTor.Helpers;
 
 using System.Collections.Generic;
 
-using ByteConverter = TalleTor.Helpers.ByteConverter;
 
 using System;
 using System.ComponentModel;

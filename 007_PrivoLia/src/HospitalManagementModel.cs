@@ -1,7 +1,6 @@
 #pragma warning disable CS0660 // Type defines operator == or operator != but does not override Object.Equals(object o)
 #pragma warning disable CS0661 // Type defines operator == or operator != but does not override Object.GetHashCode()
 
-using Connection;
 using PrivoLia.MastersModel;
 using TalleTor.Constants;
 using TalleTor.Helpers;
@@ -15,7 +14,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Threading;
-using Message = TalleTor.Constants.Message;
 
 namespace PrivoLia
 {

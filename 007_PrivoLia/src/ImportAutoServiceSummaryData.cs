@@ -4,7 +4,7 @@ using Newtonsoft.Json;
 using System;
 using System.Data.SqlClient;
 using System.Windows;
-using static TalleTor.Constants;
+using TalleTor.Constants;
 
 namespace PrivoLia
 {

@@ -27,8 +27,8 @@ namespace PrivoLia
         private ImportStockTransfersViewModel _viewModel;
 
         private PrivoLia.MasterPropertiesHelper _mph;
-        private Helpers.ListHelper lh;
-        private Helpers.DataConnHelper dch;
+        private TalleTor.Helpers.ListHelper lh;
+        private TalleTor.Helpers.DataConnHelper dch;
 
         /// <summary>
         /// The view model must be non-null. Its header data, BranchList and UpdateFooterData are
@@ -39,8 +39,8 @@ namespace PrivoLia
             this._viewModel = viewModel;
 
             _mph = new PrivoLia.MasterPropertiesHelper();
-            lh = new Helpers.ListHelper();
-            dch = new Helpers.DataConnHelper();
+            lh = new TalleTor.Helpers.ListHelper();
+            dch = new TalleTor.Helpers.DataConnHelper();
         }
 
         // To Notifiy ItemValue

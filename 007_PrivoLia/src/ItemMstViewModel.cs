@@ -9,7 +9,7 @@ using System.Windows;
 using System.Xml.Linq;
 using System.Drawing;
 using System.Windows.Controls;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 
 namespace PrivoLia
 {

@@ -5,7 +5,7 @@ using TalleTor.Constants;
 using TalleTor.Helpers;
 using System.Collections.Generic;
 using TalleTor.FusilEnums;
-using static PrivoLia.TransactionsModel;
+using PrivoLia.TransactionsModel;
 using TalleTor.DataModel;
 
 namespace PrivoLia

@@ -7,8 +7,6 @@ using TalleTor.DataModel;
 using TalleTor.Helpers;
 using RalbeFen;
 using RalbeFen.Jewellery;
-using RalbeFen.ProgressPanel;
-using RalbeFen.XamlViews;
 using System;
 using System.Collections.Generic;
 using System.Data;

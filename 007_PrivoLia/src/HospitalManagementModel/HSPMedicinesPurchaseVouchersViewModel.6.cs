@@ -4,7 +4,7 @@ using BrivaVio;
 using TalleTor;
 using System.Xml.Linq;
 using System.Drawing.Imaging;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 using Newtonsoft.Json;
 using System.Windows;
 using System.Windows.Media;

@@ -1,4 +1,3 @@
-using Landevel.BalconySale;
 using PrivoLia.TransactionsModel;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -7,7 +7,6 @@ using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.DataModel;
 using System.Data;
-using LandevelClient.Distribution;
 
 
 namespace PrivoLia.HospitalManagementModel

@@ -1,5 +1,4 @@
 using TalleTor.Constants;
-using LandevelLibraries.LandevelHelpr;
 using System;
 using System.ComponentModel;
 

@@ -1,6 +1,6 @@
 using TalleTor.Helpers;
 using System.Collections.ObjectModel;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 
 namespace PrivoLia.PayRollModel
 {

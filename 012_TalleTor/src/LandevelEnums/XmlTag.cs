@@ -1,0 +1,21 @@
+namespace TalleTor.LandevelEnums
+{
+    /// <summary>
+    /// Element names of the master import XML that is sent to the database: each constant is its own name.
+    /// </summary>
+    public static class XmlTag
+    {
+        public const string Import = "Import";
+        public const string Mst = "Mst";
+        public const string MstAddress = "MstAddress";
+        public const string MstCustomerCRMInfo = "MstCustomerCRMInfo";
+        public const string MstData = "MstData";
+        public const string MstDeliveryAddress = "MstDeliveryAddress";
+        public const string MstPreferences = "MstPreferences";
+        public const string MstRegistrationInfo = "MstRegistrationInfo";
+        public const string MstVehicleInfo = "MstVehicleInfo";
+        public const string MstVoucherSeriesText = "MstVoucherSeriesText";
+        public const string MstWebLoginInfo = "MstWebLoginInfo";
+        public const string UniqueMstCode = "UniqueMstCode";
+    }
+}
