@@ -1,5 +1,4 @@
 using GarlaRex.ControlFactory;
-using GarlaRex.ControlHelper.Helper;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;

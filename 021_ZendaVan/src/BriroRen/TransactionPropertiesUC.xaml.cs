@@ -1,4 +1,3 @@
-using GarlaRex.ControlBase;
 using GarlaRex.ControlFactory;
 using System.Windows;
 using System.Windows.Controls;

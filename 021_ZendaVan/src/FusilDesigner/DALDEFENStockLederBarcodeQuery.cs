@@ -1,4 +1,3 @@
-using GarlaRex.ComplexControlList;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor;

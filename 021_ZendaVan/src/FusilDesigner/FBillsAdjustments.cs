@@ -1,6 +1,4 @@
 using GarlaRex.ControlFactory;
-using GarlaRex.Data;
-using GarlaRex.Factory;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor.Constants;

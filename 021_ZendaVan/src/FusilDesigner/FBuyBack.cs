@@ -1,7 +1,5 @@
 using GarlaRex.ControlFactory;
-using GarlaRex.Data;
 using GarlaRex.Helpers;
-using GarlaRex.Factory;
 using GarlaRex.Rules;
 using TalleTor.DataModel;
 using TalleTor.Constants;

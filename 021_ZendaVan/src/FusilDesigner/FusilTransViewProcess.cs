@@ -12,7 +12,6 @@ using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using GarlaRex.UserReports;
 
-using FensaLia.FusilGSPSupport;
 
 using TalleTor;
 using TalleTor.Constants;

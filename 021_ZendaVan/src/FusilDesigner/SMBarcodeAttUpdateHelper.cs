@@ -1,4 +1,3 @@
-using GarlaRex.Fusil_Queries;
 using GarlaRex.UserReports;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -1,8 +1,6 @@
-using GarlaRex.Constants;
 using TalleTor.Constants;
 using GarlaRex;
 using GarlaRex.Helpers;
-using GarlaRex.ViewModels;
 using TalleTor.Helpers;
 using System;
 using System.Collections.Generic;

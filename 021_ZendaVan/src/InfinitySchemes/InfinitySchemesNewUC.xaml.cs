@@ -1,7 +1,6 @@
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using GarlaRex.SearchScreen;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using System;

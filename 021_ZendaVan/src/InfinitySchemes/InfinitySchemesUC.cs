@@ -10,7 +10,7 @@ namespace ZendaVan.InfinitySchemes
     /// <summary>
     /// Has no members beyond an empty constructor and holds no state.
     /// </summary>
-    public class InfinitySchemesUC
+    public partial class InfinitySchemesUC
     {
         public InfinitySchemesUC()
         {

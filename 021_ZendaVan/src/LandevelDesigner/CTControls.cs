@@ -1,11 +1,8 @@
-using GarlaRex.Controls;
 using ZendaVan.BriroRen.Helpers;
 using System;
 using System.Windows;
-using GarlaRex.Controls.Base;
 using System.Windows.Controls;
 using System.Windows.Media;
-using GarlaRex.Tools;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Constants;

@@ -1,8 +1,6 @@
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
-using FensaLia.GSPost;
-using FensaLia.GSTask;
 using TalleTor;
 using TalleTor.DataModel;
 using ZendaVan.BriroRen;
@@ -14,7 +12,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using GarlaRex.Interfaces;
 
 namespace ZendaVan.LandevelDesigner
 {

@@ -4,7 +4,6 @@ using ZendaVan.BriroRen.Helpers;
 using static TalleTor.HelperEnums;
 using static TalleTor.HelperFunctions;
 using static BrivaVio.DalLayer.DalHelper;
-using GarlaRex.Searchers;
 using static ZendaVan.BriroRen.TransHelper;
 
 namespace ZendaVan.LandevelDesigner

@@ -1,6 +1,4 @@
 using GarlaRex.ControlFactory;
-using GarlaRex.Dialog_Box;
-using GarlaRex.PopupMenu;
 using TalleTor.DataModel;
 using System;
 using System.Collections.Generic;

@@ -9,11 +9,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 
 using GarlaRex.ControlFactory;
-using GarlaRex.General;
 using GarlaRex.UserReports;
 
-using FensaLia.DataModel;
-using FensaLia.GetMethods;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;

@@ -15,7 +15,6 @@ using GarlaRex.Helpers;
 using TalleTor.Constants;
 using ControlFactory = GarlaRex.ControlFactory;
 using DataModel = TalleTor.DataModel;
-using GarlaRex.MiscHelpers;
 using TalleTor.Helpers;
 using GarlaRex;
 using System.Net.NetworkInformation;

@@ -13,7 +13,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using MD = PrivoLia.GeneralSettingsRoundoffSettingsData;
 using TalleTor.LandevelEnums;
-using GarlaRex.UC;
 #endregion
 
 namespace ZendaVan.Settings

@@ -14,7 +14,6 @@ using GarlaRex.ControlFactory;
 using ValdaVio;
 
 using TalleTor.Constants;
-using GarlaRex.Constants;
 
 using TalleTor.DataModel;
 

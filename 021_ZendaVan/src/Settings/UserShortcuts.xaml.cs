@@ -1,5 +1,4 @@
 using GarlaRex.Helpers;
-using GarlaRex.MasterPage;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;

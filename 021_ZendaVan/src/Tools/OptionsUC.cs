@@ -1,4 +1,3 @@
-using GarlaRex.WindowFactory;
 using TalleTor.LandevelEnums;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.Views;

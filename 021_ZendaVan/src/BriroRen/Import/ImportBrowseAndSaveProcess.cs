@@ -1,6 +1,5 @@
 using GarlaRex;
 using GarlaRex.ControlFactory;
-using GarlaRex.DataModel;
 using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.Constants;

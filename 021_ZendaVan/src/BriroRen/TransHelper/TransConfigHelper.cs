@@ -1,6 +1,5 @@
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using GarlaRex.UIControls;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;

@@ -3,7 +3,6 @@ using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using GarlaRex.UserReports;
-using GarlaRex.Validators;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -7,7 +7,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio.Helper;
-using ValdaVio.PrintAdhoc;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.TransHelper;
 using System;
@@ -20,7 +19,6 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using GarlaRex.Masters.CardSetups;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

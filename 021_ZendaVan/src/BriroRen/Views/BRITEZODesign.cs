@@ -6,12 +6,8 @@ using GarlaRex.Helpers;
 using TalleTor.Rules;
 using GarlaRex.ControlFactory;
 using TalleTor.Constants;
-using LandevelDataHelperLib;
 using TalleTor;
 using TalleTor.LandevelEnums;
-using LandevelDataHelperLib.LandevelServerDBTasks;
-using LandevelDataHelperLib.Datasets.SQLDatasets;
-using LandevelDataHelperLib.Commands;
 
 namespace ZendaVan.BriroRen.Views
 {

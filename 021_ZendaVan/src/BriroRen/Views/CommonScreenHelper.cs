@@ -1,7 +1,6 @@
 using ZendaVan.BriroRen.Models;
 using ZendaVan.BriroRen.Helpers;
 using System;
-using FensaLia.BackgroundServiceHelpers;
 using TalleTor.LandevelEnums;
 using TalleTor.DataModel;
 

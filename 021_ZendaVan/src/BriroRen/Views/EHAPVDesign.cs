@@ -9,7 +9,6 @@ using TalleTor.Helpers;
 using TalleTor.LandevelEnums;
 using TalleTor.Constants;
 using TalleTor.Rules;
-using GarlaRex.Models;
 
 namespace ZendaVan.BriroRen.Views
 {

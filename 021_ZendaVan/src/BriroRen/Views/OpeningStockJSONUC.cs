@@ -32,9 +32,6 @@ using ZendaVan.BriroRen.Import;
 
 using Ionic.Zip;
 
-using FensaLia.GSPDataModel;
-using FensaLia.Storage;
-using FensaLia.Storage.Cloud;
 using System.Net.Http;
 using Newtonsoft.Json;
 

@@ -1,7 +1,6 @@
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using LandevelDM.Repository;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -17,7 +17,6 @@ using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Rules;
 
-using ValdaVio.Terminal;
 
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.TransHelper;

@@ -1,7 +1,6 @@
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using GarlaRex.PrintHeader;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -1,5 +1,4 @@
 using System;
-using JSONAPIParameters.BindParameters;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using TalleTor.Constants;

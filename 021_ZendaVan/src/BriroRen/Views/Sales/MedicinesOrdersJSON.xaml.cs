@@ -1,6 +1,5 @@
 using GarlaRex;
 using GarlaRex.ControlFactory;
-using GarlaRex.FormControls;
 using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.Constants;
