@@ -1,7 +1,6 @@
 using System;
 using GarlaRex.ControlFactory;
 using GarlaRex.Rules;
-using GarlaRex.Rules.BFDValidations;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using ZendaVan.BriroRen.Helpers;

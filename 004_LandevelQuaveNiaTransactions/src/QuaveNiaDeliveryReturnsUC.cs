@@ -1,4 +1,3 @@
-using Landevel.QuaveNia.Helpers;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;

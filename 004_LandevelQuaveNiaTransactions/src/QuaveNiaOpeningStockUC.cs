@@ -1,6 +1,4 @@
-using Landevel.Base;
 using GarlaRex;
-using GarlaRex.BaseFD;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor.Constants;
@@ -18,12 +16,8 @@ using System.Windows.Input;
 using ZendaVan.LandevelDesigner;
 using GarlaRex.ControlFactory;
 using TalleTor.LandevelEnums;
-using GarlaRex.DataGridFD;
 using System.Windows.Documents;
-using GarlaRex.PrintHelper;
 using System.Windows.Threading;
-using GarlaRex.MethodAssembler;
-using GarlaRex.Factory.IntegerFactory;
 using Landevel.QuaveNia.Transactions;
 using TalleTor.Helpers;
 

@@ -5,8 +5,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Landevel.QuaveNia.Constants;
-using Landevel.QuaveNia.Masters;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using GarlaRex.Masters;

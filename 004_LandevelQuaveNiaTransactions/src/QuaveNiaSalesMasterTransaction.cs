@@ -8,9 +8,6 @@ namespace Landevel.QuaveNia.Transactions
     using System.Windows.Controls;
     using System.Windows.Input;
 
-    using Landevel.QuaveNia.ConfigurationData;
-    using Landevel.QuaveNia.ViewModel;
-    using Landevel.QuaveNia.ViewModel.LandevelQuaveNia.Processes;
 
     using GarlaRex;
     using GarlaRex.ControlFactory;

@@ -13,7 +13,6 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Windows.Input;
-using Landevel.QuaveNia.Helpers;
 
 namespace Landevel.QuaveNia.Transactions
 {

@@ -1,9 +1,6 @@
-using Landevel.Base;
 using GarlaRex;
-using GarlaRex.BaseFD;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
-using GarlaRex.Factory.IntegerFactory;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using ZendaVan.LandevelDesigner;
@@ -17,13 +14,9 @@ using TalleTor;
 using System.Windows;
 using System.Windows.Input;
 using ZendaVan.LandevelDesigner;
-using GarlaRex.PrintHelper;
-using GarlaRex.DataGridFD;
 using System.Windows.Documents;
 using TalleTor.LandevelEnums;
 using GarlaRex.ControlFactory;
-using GarlaRex.MethodAssembler;
-using Landevel.QuaveNia.Databases;
 using Landevel.QuaveNia.Transactions;
 
 namespace Landevel.QuaveNia.Transactions

@@ -13,7 +13,6 @@ using ZendaVan;
 using ZendaVan.DataModel;
 using ZendaVan.LandevelDesigner;
 using ZendaVan.BriroRen.Helpers;
-using GarlaRex.LandevelDesigner;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;

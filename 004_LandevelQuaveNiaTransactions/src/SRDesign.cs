@@ -7,7 +7,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.DataModel;
 using System.Windows;
 using ZendaVan.BriroRen.Helpers;
-using GarlaRex.Controls;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 

@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using GarlaRex.ControlFactory;
-using GarlaRex.DataValidators;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor.DataModel;

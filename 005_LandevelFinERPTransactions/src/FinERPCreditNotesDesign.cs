@@ -8,11 +8,8 @@ using System.Windows.Input;
 
 using GarlaRex;
 using GarlaRex.Rules;
-using GarlaRex.Controls;
 using GarlaRex.Helpers;
 using GarlaRex.ControlFactory;
-using GarlaRex.Controls.Custom;
-using GarlaRex.PaneFactory;
 
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;

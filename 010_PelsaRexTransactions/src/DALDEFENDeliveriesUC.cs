@@ -1,8 +1,6 @@
 using GarlaRex.ControlFactory;
-using GarlaRex.Controllers;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
-using PelsaRex.Designers;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using ZendaVan.FusilDesigner;

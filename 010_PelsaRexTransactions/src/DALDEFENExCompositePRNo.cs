@@ -1,4 +1,3 @@
-using PelsaRex.TableColumns;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using System;

@@ -1,6 +1,5 @@
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
-using GarlaRex.Screens;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;

@@ -1,12 +1,8 @@
-using FTU.Transactions;
 using GarlaRex;
 using GarlaRex.ControlFactory;
-using GarlaRex.DB;
-using GarlaRex.Helper;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using GarlaRex.UserReports;
-using PelsaRex.DB;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

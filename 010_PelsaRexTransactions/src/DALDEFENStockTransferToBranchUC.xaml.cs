@@ -1,8 +1,6 @@
 using GarlaRex.ControlFactory;
-using GarlaRex.FusilBase;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
-using PelsaRex.SalesDesign;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;

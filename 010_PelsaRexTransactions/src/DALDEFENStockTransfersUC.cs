@@ -1,7 +1,5 @@
 using GarlaRex.ControlFactory;
 using GarlaRex.Rules;
-using PelsaRex.Master;
-using PelsaRex.Master.Model;
 using TalleTor.LandevelEnums;
 using ZendaVan.LandevelDesigner;
 using TalleTor.Helpers;

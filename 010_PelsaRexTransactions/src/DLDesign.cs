@@ -1,10 +1,6 @@
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
-using PelsaRex.ADG;
-using PelsaRex.ADGOperations;
-using PelsaRex.Evaluations;
-using PelsaRex.EvaluationLib.JALVEMEXEngine;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using ZendaVan.LandevelDesigner;

@@ -1,10 +1,8 @@
-using PelsaRex.TableColumns;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using System;
 using ZendaVan.BriroRen.Helpers;
 using LOC = PelsaRex.TableColumns.DALDEFENLocalDB;
-using PelsaRex.ADG;
 using PelsaRex.Transactions;
 using static PelsaRex.TableColumns.DALDEFENEnums;
 using TP = ZendaVan.LandevelDesigner;

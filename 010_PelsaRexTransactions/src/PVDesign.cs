@@ -5,7 +5,6 @@ using GarlaRex.Rules;
 using ZendaVan.BriroRen.Helpers;
 using GarlaRex.ControlFactory;
 using TalleTor.FusilEnums;
-using GarlaRex.ColControl;
 using GarlaRex.Helpers;
 using ZendaVan.FusilDesigner;
 using TalleTor.Constants;

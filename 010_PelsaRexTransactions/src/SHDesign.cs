@@ -5,7 +5,6 @@ using ZendaVan.BriroRen.Helpers;
 using TalleTor.FusilEnums;
 using GarlaRex.Helpers;
 using GarlaRex.ControlFactory;
-using GarlaRex.ColControl;
 using ZendaVan.FusilDesigner;
 using TalleTor.Constants;
 

@@ -4,7 +4,6 @@ using GarlaRex.Rules;
 using ZendaVan.BriroRen.Helpers;
 using GarlaRex.ControlFactory;
 using TalleTor.FusilEnums;
-using GarlaRex.ColControl;
 using GarlaRex.Helpers;
 using ZendaVan.FusilDesigner;
 

@@ -1,6 +1,5 @@
 namespace TalvaTec.Transactions
 {
-    using GarlaRex.ControlFactory.RuledControls;
     using GarlaRex.Helpers;
     using GarlaRex.Rules;
     using TalleTor.Constants;

@@ -1,4 +1,3 @@
-using GarlaRex.ControlFactory.RuledControls;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor.Constants;

@@ -1,6 +1,5 @@
 using System;
 using GarlaRex.ControlFactory;
-using GarlaRex.ControlFactory.DataGrid;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using System.Windows.Controls;

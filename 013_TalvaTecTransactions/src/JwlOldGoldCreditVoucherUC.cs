@@ -1,5 +1,4 @@
 using GarlaRex.ControlFactory;
-using GarlaRex.DateTime;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor;
@@ -7,9 +6,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalvaTec.Transactions.TransEdit;
-using TalvaTec.Transactions.TransEdit.EditAdhoc;
-using TalvaTec.Transactions.TransPrint;
 using ZendaVan;
 using ZendaVan.LandevelDesigner;
 using ZendaVan.BriroRen.Helpers;

@@ -8,7 +8,6 @@ using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalvaTec.Transactions;
-using TalvaTec.UserControls;
 using ZendaVan.LandevelDesigner;
 using ZendaVan.BriroRen;
 using System;

@@ -37,7 +37,6 @@ using TalvaTec.Transactions.JwlOtherTabs;
 using TalvaTec.Transactions.InfinityJwlHelpers;
 
 using BribeVo;
-using TalvaTec.BarcodePrinting;
 
 namespace TalvaTec.Transactions
 {

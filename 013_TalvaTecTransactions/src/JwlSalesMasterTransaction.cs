@@ -3,7 +3,6 @@ using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
-using GarlaRex.transExc;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelDesigner;

@@ -1,7 +1,6 @@
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
-using TalvaTec.Transactions.Helpers;
 using ZendaVan.BriroRen.Helpers;
 using System;
 using System.Security.Permissions;

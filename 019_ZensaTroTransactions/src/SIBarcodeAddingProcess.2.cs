@@ -13,15 +13,8 @@ using TalleTor.Constants;
 using TalleTor.LandevelDesigner;
 using TalleTor.LandevelEnums;
 using GarlaRex.Helpers;
-using ZensaTro.Pricing;
-using GarlaRex.Controls.Dex;
-using GarlaRex.Controls.Helpers;
-using ZensaTro.Setup;
-using ZensaTro.Pricing.Rules;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.InfinitySchemes;
-using BribeVo.Helpers;
-using GarlaRex.Common;
 
 
 namespace ZensaTro.Transactions

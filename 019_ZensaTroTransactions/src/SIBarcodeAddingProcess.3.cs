@@ -12,15 +12,12 @@ using System.Collections.ObjectModel;
 using GarlaRex.Helpers;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using GarlaRex.CustomGridView;
-using GarlaRex.Window;
 using ZendaVan.Masters;
 using ZendaVan.BriroRen.Helpers;
 using System.Collections.Concurrent;
 using System.Data.SqlClient;
 using System.Data;
 using GarlaRex;
-using GarlaRex.UserControls;
 using TalleTor;
 using BribeVo;
 

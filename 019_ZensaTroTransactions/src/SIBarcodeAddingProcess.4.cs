@@ -7,13 +7,11 @@ using System.Collections.ObjectModel;
 
 using GarlaRex.Rules;
 using GarlaRex.Helpers;
-using GarlaRex.Collections;
 using TalleTor;
 using TalleTor.FusilEnums;
 using TalleTor.Constants;
 using ZendaVan;
 using ZendaVan.BriroRen.Helpers;
-using GarlaRex.Definitions;
 
 namespace ZensaTro.Transactions
 {

@@ -7,11 +7,9 @@ using GarlaRex.Rules;
 using TalleTor;
 using TalleTor.LandevelEnums;
 using TalleTor.LandevelDesigner;
-using GarlaRex.EntitiyModel;
 using ZendaVan.BriroRen.Helpers;
 using GarlaRex.Helpers;
 using TalleTor.Helpers;
-using GarlaRex.MasterControls.Configs;
 
 namespace ZensaTro.Transactions
 {

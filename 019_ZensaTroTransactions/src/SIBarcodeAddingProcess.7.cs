@@ -8,7 +8,6 @@ using GarlaRex.Rules;
 using TalleTor;
 using GarlaRex.Helpers;
 using System.Collections.ObjectModel;
-using GarlaRex.Constants;
 #endregion
 namespace ZensaTro.Transactions
 {

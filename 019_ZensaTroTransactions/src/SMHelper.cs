@@ -5,7 +5,6 @@ using TalleTor.LandevelDesigner;
 using TalleTor.Helpers;
 using GarlaRex.ControlFactory;
 using GarlaRex.Rules;
-using GarlaRex.Transactions;
 using GarlaRex.Helpers;
 using ZendaVan.BriroRen;
 using ZendaVan.BriroRen.Helpers;

@@ -1,4 +1,3 @@
-using ZensaTro.Helpers;
 using ZensaTro.Transactions;
 using BribeVo.BarcodePrinting;
 using GarlaRex.ControlFactory;

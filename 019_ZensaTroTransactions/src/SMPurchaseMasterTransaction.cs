@@ -21,7 +21,6 @@ using TalleTor.DataModel;
 using TalleTor.LandevelDesigner;
 using TalleTor.LandevelEnums;
 using System.Collections.ObjectModel;
-using GarlaRex.Custom;
 using ZendaVan.BriroRen.Tool;
 using ZendaVan.BriroRen.TransHelper;
 using System.IO;

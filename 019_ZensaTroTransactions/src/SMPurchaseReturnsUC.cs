@@ -11,7 +11,6 @@ using BribeVo.BarcodePrinting;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
-using GarlaRex.DataModel;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;

@@ -1,7 +1,6 @@
 using BribeVo.BarcodePrinting;
 using GarlaRex;
 using GarlaRex.ControlFactory;
-using GarlaRex.DataModel;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor.Constants;

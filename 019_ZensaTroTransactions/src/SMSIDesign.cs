@@ -1,4 +1,3 @@
-using GarlaRex.Controls;
 using GarlaRex.Helpers;
 using GarlaRex.ControlFactory;
 using GarlaRex.Rules;

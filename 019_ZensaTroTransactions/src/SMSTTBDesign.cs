@@ -1,4 +1,3 @@
-using ZensaTro.Helpers;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor.Constants;

@@ -1,17 +1,13 @@
 using GarlaRex.ControlFactory;
-using GarlaRex.Controls.Modules.SupperMarket;
 using GarlaRex.Helpers;
-using GarlaRex.Reports.GridReports;
 using GarlaRex.Rules;
 using GarlaRex.UserReports;
-using GarlaRex.V2DeveloperHelpers;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelDesigner;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using LandevelSupermarket.V2Logics.EvroBexSMBarCodePrintUserControl;
 using ZendaVan;
 using ZendaVan.LandevelDesigner;
 using ZendaVan.LandevelDesigner.LandevelOtherTabs;

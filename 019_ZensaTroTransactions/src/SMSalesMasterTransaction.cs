@@ -6,7 +6,6 @@ using TalleTor.DataModel;
 using TalleTor.LandevelDesigner;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using ZensaTro.TransHelper;
 using ZendaVan.LandevelDesigner;
 using ZendaVan.LandevelDesigner.LandevelOtherTabs;
 using ZendaVan.BriroRen;
@@ -24,7 +23,6 @@ using System.Windows.Controls.Primitives;
 using System.Collections.ObjectModel;
 using System.Data.SqlClient;
 using ZendaVan.BriroRen.Import;
-using GarlaRex.Templates;
 
 namespace ZensaTro.Transactions
 {

@@ -1,6 +1,5 @@
 using GarlaRex.Rules;
 
-using LandevelDesigner.Rule;
 
 using TalleTor.Constants;
 using TalleTor.DataModel;

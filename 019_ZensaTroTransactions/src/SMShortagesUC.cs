@@ -1,4 +1,3 @@
-using ZensaTro.Helpers;
 using ZensaTro.Transactions;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;

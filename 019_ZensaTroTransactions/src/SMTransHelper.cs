@@ -6,7 +6,6 @@ using TalleTor.DataModel;
 using TalleTor.LandevelDesigner;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using ZensaTro.Common;
 using ZendaVan;
 using ZendaVan.LandevelDesigner;
 using ZendaVan.BriroRen;

@@ -1,7 +1,6 @@
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
-using LandevelDesigner.Rule;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;

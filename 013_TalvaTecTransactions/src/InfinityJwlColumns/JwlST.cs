@@ -4,7 +4,6 @@ using GarlaRex.Rules;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using TalvaTec.Productions;
 using ZendaVan.FusilDesigner;
 using ZendaVan.BriroRen.Helpers;
 using System;

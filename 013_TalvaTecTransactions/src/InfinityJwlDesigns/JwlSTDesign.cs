@@ -3,7 +3,6 @@ using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor;
 using TalleTor.Constants;
-using TalvaTec.Productions;
 using TalvaTec.Transactions.InfinityJwlColumns;
 using System;
 using System.Collections.Generic;

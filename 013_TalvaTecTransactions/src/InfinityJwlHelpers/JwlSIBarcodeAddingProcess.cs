@@ -1,4 +1,3 @@
-using BribeVo.DataModels;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
@@ -8,8 +7,6 @@ using TalleTor.DataModel;
 using TalleTor.LandevelDesigner;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using TalvaTec.JwlDbSp.JwlProcedureProcess;
-using TalvaTec.Transactions.InfinityJwlHelpers.DataModel;
 using ZendaVan.LandevelDesigner;
 using ZendaVan.BriroRen.Helpers;
 using System;

@@ -10,7 +10,6 @@ using GarlaRex.Rules;
 using GarlaRex.Helpers;
 using TalvaTec.Transactions.InfinityJwlColumns;
 using TalleTor.Constants;
-using BribeVo.BarcodePrint;
 
 
 namespace TalvaTec.Transactions.JwlOtherTabs

@@ -13,13 +13,10 @@ using TalleTor.LandevelDesigner;
 using TalleTor.Helpers;
 using TalleTor;
 using System.Windows.Media.Animation;
-using GarlaRex.Converters;
-using GarlaRex.ViewModel;
 using GarlaRex;
 using ZendaVan.Others;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.LandevelDesigner;
-using BribeVo.Helpers;
 using TalleTor.LandevelEnums;
 using ZendaVan.BriroRen;
 

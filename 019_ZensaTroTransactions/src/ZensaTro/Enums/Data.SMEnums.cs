@@ -1,8 +1,5 @@
 using GarlaRex.ControlFactory;
 using GarlaRex.Rules;
-using LandevelDesigner;
-using LandevelDesigner.DataModels;
-using LandevelDesigner.Rule;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
