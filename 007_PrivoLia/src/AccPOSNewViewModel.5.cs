@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Xml.Linq;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using LoginUserSession = TalleTor.Constants.LoginUserSession;
-using VoucherTrackers = TalleTor.Constants.VoucherTrackers;
 using System.Windows;
 using System;
 using System.Linq;

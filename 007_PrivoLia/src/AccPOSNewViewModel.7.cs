@@ -12,10 +12,9 @@ using System.Data.SqlClient;
 using System.Data;
 using Newtonsoft.Json;
 using TalleTor.DataModel;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 using PrivoLia;
-using static TalleTor.UtilityClass;
-using static PrivoLia.TransactionsModel;
+using PrivoLia.TransactionsModel;
 using System.Security.Cryptography.X509Certificates;
 namespace PrivoLia
 {

@@ -23,6 +23,7 @@ namespace PrivoLia
         private CommonMstData purchaseAccount;
         private CommonMstData taxClass;
         private CommonMstData split;
+        private CommonMstData party;
         /// <summary>
         /// CustomerGroup is the only reference of type MstType, and the only one set at its field
         /// rather than in the constructor.
@@ -52,6 +53,7 @@ namespace PrivoLia
             this.salesAccount = new CommonMstData();
             this.purchaseAccount = new CommonMstData();
             this.split = new CommonMstData();
+            this.party = new CommonMstData();
         }
         #endregion
 
@@ -62,6 +64,16 @@ namespace PrivoLia
             {
                 split = value;
                 FirePropertyChanged("Split");
+            }
+        }
+
+        public CommonMstData Party
+        {
+            get { return party; }
+            set
+            {
+                party = value;
+                FirePropertyChanged("Party");
             }
         }
 
@@ -291,6 +303,13 @@ namespace PrivoLia
                     if (PriceList == null)
                     {
                         PriceList = new CommonMstData();
+                    }
+                }
+                else if (propertyName == "Party")
+                {
+                    if (Party == null)
+                    {
+                        Party = new CommonMstData();
                     }
                 }
                 else if (propertyName == "Agent")

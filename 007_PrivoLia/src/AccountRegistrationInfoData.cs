@@ -101,6 +101,41 @@ namespace PrivoLia
                 FirePropertyChanged("CEDivision");
             }
         }
+
+        private string aadhaar = string.Empty;
+        public string Aadhaar
+        {
+            get { return aadhaar; }
+            set { aadhaar = value; FirePropertyChanged("Aadhaar"); }
+        }
+
+        private int disableTCS;
+        public int DisableTCS
+        {
+            get { return disableTCS; }
+            set { disableTCS = value; FirePropertyChanged("DisableTCS"); }
+        }
+
+        private CommonMstData gstRegType = new CommonMstData();
+        public CommonMstData GSTRegType
+        {
+            get { return gstRegType; }
+            set { gstRegType = value; FirePropertyChanged("GSTRegType"); }
+        }
+
+        private string gstRegister = string.Empty;
+        public string GSTRegister
+        {
+            get { return gstRegister; }
+            set { gstRegister = value; FirePropertyChanged("GSTRegister"); }
+        }
+
+        private int gstValid;
+        public int GSTValid
+        {
+            get { return gstValid; }
+            set { gstValid = value; FirePropertyChanged("GSTValid"); }
+        }
         #endregion  
         #region "Event"
 

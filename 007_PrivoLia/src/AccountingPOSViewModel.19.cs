@@ -11,7 +11,7 @@ using TalleTor.Helpers;
 using PrivoLia.TransactionsModel;
 using PrivoLia.Constants;
 using System.Collections.Generic;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 
 namespace PrivoLia
 {

@@ -1,6 +1,5 @@
 using PrivoLia.Helpers;
 using TalleTor;
-using Jalvizo.Common.Library.Helpers;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Windows;
 using System.Xml.Linq;
-using static TalleTor.FusilEnums;
+using TalleTor.FusilEnums;
 
 namespace PrivoLia
 {

@@ -10,8 +10,8 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using System.Xml.Linq;
-using static TalleTor.Constants;
-using static TalleTor.LandevelEnums;
+using TalleTor.Constants;
+using TalleTor.LandevelEnums;
 
 namespace PrivoLia
 {

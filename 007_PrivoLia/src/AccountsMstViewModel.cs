@@ -85,7 +85,7 @@ namespace PrivoLia
 
                 if (new MstTypeGroup().AccountsWithBankODGroup.Contains(TypeId))
                 {
-                    MstTypeAccountsData mstType = new MstTypeAccountsData(TypeId, id.GetEnumDescription());
+                    MstTypeAccountsData mstType = new MstTypeAccountsData(TypeId, LoginUserSession.GetEnumDescription(id));
                     list.Add(mstType);
                 }
             }

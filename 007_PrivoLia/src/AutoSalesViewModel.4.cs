@@ -4,7 +4,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using Masters;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

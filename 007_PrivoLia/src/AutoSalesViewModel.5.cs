@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
-using CB = TalleTor.TypeConverters.UTypeConverter;
-using CN = TalleTor.TypeConverters.NTypeConverter;
 
 namespace PrivoLia
 {

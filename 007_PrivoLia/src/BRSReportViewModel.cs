@@ -15,7 +15,6 @@ using TalleTor;
 using LHelper = TalleTor.Helpers;
 
 
-using SqliteAccess = PrivoLia.SqliteAccess;
 
 using TalleTor.Constants;
 

@@ -4,6 +4,7 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 
+using ListHelper = TalleTor.Helpers.ListHelper;
 namespace PrivoLia
 {
 	/// <summary>

@@ -8,6 +8,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Xml.Linq;
 
+using ListHelper = TalleTor.Helpers.ListHelper;
 namespace PrivoLia
 {
     public class CustomerAccountsViewModel
@@ -483,7 +484,7 @@ namespace PrivoLia
                     states = StatesList.Where(x => x.Id.Equals(state)).ToList();
                     if (states!=null && states.Count>0)
                     {
-                        _partyMstData.AddressData.MstState= states[0];
+                        _partyMstData.AddressData.MstState= new MstType(states[0].Id, states[0].Name);
                     }
                 }
             }
@@ -513,7 +514,7 @@ namespace PrivoLia
                     states = StatesList.Where(x => x.Id.Equals(state)).ToList();
                     if (states != null && states.Count > 0)
                     {
-                        _partyMstData.DeliveryAddressData.MstState = states[0];
+                        _partyMstData.DeliveryAddressData.MstState = new MstType(states[0].Id, states[0].Name);
                     }
                 }
             }

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 
+using ListHelper = TalleTor.Helpers.ListHelper;
 namespace PrivoLia
 {
     /// <summary>

@@ -9,6 +9,7 @@ using System.Linq;
 using System.Reflection;
 using System.Xml.Linq;
 
+using ListHelper = TalleTor.Helpers.ListHelper;
 namespace PrivoLia
 {
     public class DayEndReportViewModel

@@ -9,7 +9,7 @@ namespace PrivoLia
     public class DuplicateSMBarcodeData : System.ComponentModel.INotifyPropertyChanged
     {
         private bool select = false;
-        private TalleTor.DataModel.ItemMstData product = new TalleTor.DataModel.ItemMstData();
+        private PrivoLia.ItemMstData product = new PrivoLia.ItemMstData();
         string barcode = string.Empty;
         decimal qty = new decimal();
         decimal salesRate = new decimal();
@@ -139,7 +139,7 @@ namespace PrivoLia
         /// <summary>
         /// Unlike the other values, Product and Barcode raise no change event when set.
         /// </summary>
-        public TalleTor.DataModel.ItemMstData Product
+        public PrivoLia.ItemMstData Product
         {
             get { return product; }
             set { product = value; }

@@ -4,15 +4,13 @@ using System.Linq;
 using System.Xml.Linq;
 using TalleTor.Helpers;
 using System.Reflection;
-using static TalleTor.FusilEnums;
+using TalleTor.FusilEnums;
 using TalleTor;
-using static TalleTor.Helpers.FusilData;
 
 using System.Windows.Data;
 using System.IO;
 
 using System.Resources;
-using static TalleTor.Helpers.FusilLogSettings;
 
 namespace PrivoLia
 {

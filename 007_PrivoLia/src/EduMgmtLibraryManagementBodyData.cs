@@ -320,10 +320,10 @@ namespace PrivoLia
         {
             if (givenProduct.Id > 0 && storageBinId > 0 && branchId > 0 && locationId > 0)
             {
-                System.Collections.Generic.List<TalleTor.DataModel.ItemBalanceData> itemBalanceData = _mph.GetProductMstBalanceDataByGivenId(givenProduct.Id);
+                System.Collections.Generic.List<PrivoLia.ItemBalanceData> itemBalanceData = _mph.GetProductMstBalanceDataByGivenId(givenProduct.Id);
                 if (itemBalanceData != null && itemBalanceData.Count > 0)
                 {
-                    System.Collections.Generic.List<TalleTor.DataModel.ItemBalanceData> filteredItemBalanceData = itemBalanceData.Where(x => x.BranchId.Equals(branchId)
+                    System.Collections.Generic.List<PrivoLia.ItemBalanceData> filteredItemBalanceData = itemBalanceData.Where(x => x.BranchId.Equals(branchId)
                        && x.LocationId.Equals(locationId)
                        && x.StorageBinId.Equals(storageBinId)).ToList();
                     if (filteredItemBalanceData != null && filteredItemBalanceData.Count > 0)

@@ -10,7 +10,7 @@ using BrivaVio;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.LandevelEnums;
-using MessageType = TalleTor.LandevelEnums.MessageType;
+using MessageType = BrivaVio.MessageType;
 
 namespace PrivoLia
 {

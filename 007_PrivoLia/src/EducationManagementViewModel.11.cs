@@ -15,7 +15,7 @@ namespace PrivoLia
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Media;
-    using static TalleTor.LandevelEnums;
+    using TalleTor.LandevelEnums;
     using System.Drawing;
     using PrivoLia.TransactionsModel;
     public partial class EducationManagementViewModel

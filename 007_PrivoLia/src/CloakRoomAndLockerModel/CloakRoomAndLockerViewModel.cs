@@ -5,7 +5,6 @@ using System.Linq;
 using System.Xml.Linq;
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using Landevel.CommonUserControls;
 using TalleTor.LandevelEnums;
 
 namespace PrivoLia.CloakRoomAndLockerModel

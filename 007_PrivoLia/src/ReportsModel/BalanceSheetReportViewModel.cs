@@ -9,7 +9,7 @@ using System.Xml.Linq;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.LandevelEnums;
-using MessageType = TalleTor.LandevelEnums.MessageType;
+using MessageType = BrivaVio.MessageType;
 
 namespace PrivoLia.ReportsModel
 {

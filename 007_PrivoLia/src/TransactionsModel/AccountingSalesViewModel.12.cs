@@ -14,7 +14,7 @@ namespace PrivoLia.TransactionsModel
     using TalleTor.LandevelEnums;
     using TalleTor.Helpers;
     using Newtonsoft.Json;
-using MessageType = TalleTor.LandevelEnums.MessageType;
+using MessageType = BrivaVio.MessageType;
 
     public partial class AccountingSalesViewModel
     {

@@ -9,7 +9,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Xml.Linq;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 using BrivaVio;
 
 namespace PrivoLia.TransactionsModel

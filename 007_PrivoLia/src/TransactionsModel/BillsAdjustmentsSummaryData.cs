@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows;
-using LandevelConstantsLib;
 using BrivaVio;
 
 namespace PrivoLia.TransactionsModel

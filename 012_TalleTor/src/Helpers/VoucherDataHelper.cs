@@ -1526,9 +1526,9 @@ namespace TalleTor.Helpers
             string barcode,
             long productId, long colorId, long sizeId, long brandId, long categoryId, long subcategoryId,
             decimal qty, decimal inputQty, decimal outputQty, decimal rate, string consignmentNo, string partNo2, decimal pRate, decimal ratioWithVAT,
-            decimal ratioWithoutVAT, decimal salesRate, long currencyId, decimal exchangeRate, string expiryDateAsString, decimal mrp,
-            long typeId, long subTypeId, long styleId, long variantId,decimal marginRate, decimal sDiscRate, long rackId, string styleNo,int uplug,
-            decimal schemeQty, decimal schemeDiscRate)
+            decimal ratioWithoutVAT, decimal salesRate, long currencyId, decimal exchangeRate, string expiryDateAsString = "", decimal mrp = 0,
+            long typeId = 0, long subTypeId = 0, long styleId = 0, long variantId = 0,decimal marginRate = 0, decimal sDiscRate = 0, long rackId = 0, string styleNo = "",int uplug = 0,
+            decimal schemeQty = 0, decimal schemeDiscRate = 0)
         {
             XElement accountingBarcodesXel = new XElement("AccountingBarcodesData",
                                                  new XAttribute("MenuItemId", menuItemId),

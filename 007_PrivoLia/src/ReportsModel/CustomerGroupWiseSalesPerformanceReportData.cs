@@ -1,0 +1,10 @@
+namespace PrivoLia.ReportsModel
+{
+    /// <summary>
+    /// One row of the customer group-wise sales performance report; the view model fills its
+    /// properties from the attributes of the same name.
+    /// </summary>
+    public class CustomerGroupWiseSalesPerformanceReportData
+    {
+    }
+}

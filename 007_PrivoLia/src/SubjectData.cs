@@ -1,0 +1,35 @@
+using System.ComponentModel;
+
+namespace PrivoLia
+{
+    /// <summary>
+    /// One subject row of a class master (and of a student's optional subjects).
+    /// </summary>
+    public class SubjectData : INotifyPropertyChanged
+    {
+        private CommonMstData subject = new CommonMstData();
+        private string description = string.Empty;
+
+        public CommonMstData Subject
+        {
+            get { return subject; }
+            set { subject = value; FirePropertyChanged("Subject"); }
+        }
+
+        public string Description
+        {
+            get { return description; }
+            set { description = value; FirePropertyChanged("Description"); }
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        private void FirePropertyChanged(string propertyName)
+        {
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+    }
+}
