@@ -9,7 +9,7 @@ using Newtonsoft.Json;
 using System.Xml.Linq;
 using System.Linq;
 using System.Collections.Generic;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 
 namespace PrivoLia
 {

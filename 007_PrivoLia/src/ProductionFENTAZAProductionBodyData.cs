@@ -8,7 +8,6 @@ using TalleTor.Helpers;
 using TalleTor.DataModel;
 using TalleTor.Constants;
 using System.Windows.Controls;
-using static TalleTor.Constants.CommonMethods;
 
 
 namespace PrivoLia

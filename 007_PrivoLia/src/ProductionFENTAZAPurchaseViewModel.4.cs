@@ -1,4 +1,3 @@
-using LandevelDataModel;
 using System;
 
 using System.Xml.Linq;

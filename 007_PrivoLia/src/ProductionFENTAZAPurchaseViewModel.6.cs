@@ -13,16 +13,11 @@ using BrivaVio;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 using PrivoLia.TransactionsModel;
 using Newtonsoft.Json.Linq;
 using System.Net.NetworkInformation;
-using static TalleTor.Constants.CommonConstants;
-using static TalleTor.Constants.ModuleConstants;
-using static TalleTor.Constants.CommonConstants;
-using static TalleTor.Constants.ModuleConstants;
-using static TalleTor.Constants.CommonConstants;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 
 namespace PrivoLia
 {

@@ -47,7 +47,7 @@ namespace PrivoLia
         {
             _menuItemId = menuItemId;
             _transId = transId;
-            lh = new ListHelper();
+            lh = new TalleTor.Helpers.ListHelper();
             dch = new DataConnHelper();
             tvH = new TrailVersionHelper();
             _mph = new MasterPropertiesHelper();
@@ -100,7 +100,7 @@ namespace PrivoLia
         }
         #endregion
 
-        private ListHelper lh;
+        private TalleTor.Helpers.ListHelper lh;
         private DataConnHelper dch;
         private TrailVersionHelper tvH;
         private MasterPropertiesHelper _mph;

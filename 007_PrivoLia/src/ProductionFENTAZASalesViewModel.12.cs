@@ -16,7 +16,6 @@ namespace PrivoLia
     using System.Windows.Controls;
     using System.Xml.Linq;
 
-    using AccountsCommonLibrary;
 
     using PrivoLia.TransactionsModel;
     using System.Windows.Threading;

@@ -9,7 +9,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Media;
 using System.Xml.Linq;
-using static TalleTor.FusilEnums;
+using TalleTor.FusilEnums;
 
 namespace PrivoLia
 {

@@ -70,7 +70,7 @@ namespace PrivoLia
         public List<CommonMstData> ReasonList = new List<CommonMstData>();
         public List<CommonMstData> SizeSetList = new List<CommonMstData>();
         public List<CommonMstData> PartyGroupList = new List<CommonMstData>();
-        ListHelper lh = new ListHelper();
+        TalleTor.Helpers.ListHelper lh = new TalleTor.Helpers.ListHelper();
         public List<MstType> roundoffTypeList = new List<MstType>(); //List For Showing In Round Off Dropdown List
         public bool isAT = false;
         public List<CommonMstData> BrandList = new List<CommonMstData>();

@@ -20,7 +20,7 @@ namespace PrivoLia.ProductionModels
         public List<PartyMstData> BranchList;
         public List<CommonMstData> CBranchList;
         public List<CommonMstData> PriceList;
-        ListHelper lh;
+        TalleTor.Helpers.ListHelper lh;
         TrailVersionHelper tvh;
         public List<ReportSelectionCommonMstData> ComboCheckBoxBranchList;
         public List<ReportSelectionCommonMstData> ComboCheckBoxProductGroupList;
@@ -31,7 +31,7 @@ namespace PrivoLia.ProductionModels
 
         public ProductionInventoryReportViewModel()
         {
-            lh = new ListHelper();
+            lh = new TalleTor.Helpers.ListHelper();
             tvh = new TrailVersionHelper();
 
             _summaryData = new ProductionInventoryReportData();

@@ -3,7 +3,7 @@ using TalleTor.DataModel;
 using System;
 using System.Linq;
 using System.Xml.Linq;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 
 namespace PrivoLia.ProductionModels
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using TalleTor;
 using TalleTor.DataModel;
 using System.Xml.Linq;
-using LandevelCommanLib.ViewModels.TransactionsModels;
 using System.Windows;
 using PrivoLia.TransactionsModel;
 using System.IO;

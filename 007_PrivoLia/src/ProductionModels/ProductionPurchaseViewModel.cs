@@ -87,7 +87,7 @@ namespace PrivoLia.ProductionModels
         {
             _menuItemId = menuItemId;
             _transId = transId;
-            lh = new ListHelper();
+            lh = new TalleTor.Helpers.ListHelper();
             tvH = new TrailVersionHelper();
             _mph = new MasterPropertiesHelper();
             _headerData = new ProductionPurchaseHeaderData(this);

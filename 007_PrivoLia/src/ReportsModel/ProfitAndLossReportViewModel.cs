@@ -8,7 +8,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
 using System.Xml.Linq;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
+using MstNameId = TalleTor.LandevelEnums.MstTypeId;
+using MessageType = BrivaVio.MessageType;
 
 namespace PrivoLia.ReportsModel
 {

@@ -22,7 +22,7 @@ namespace PrivoLia.TransactionsModel
 
         public long _transId;
         public long _pendingId;
-        public ListHelper lh;
+        public TalleTor.Helpers.ListHelper lh;
 
         public PhysicalStockEntryHeaderData _headerData;
         public ObservableCollection<PhysicalStockEntryBodyData> _physicalStockDataSource;
@@ -100,7 +100,7 @@ namespace PrivoLia.TransactionsModel
             _menuItemId = menuItemId;
 
             //Get ListHelper Object
-            lh = new ListHelper();
+            lh = new TalleTor.Helpers.ListHelper();
 
             //Get BarcodesValidationHelper Object
             bvh = new BarcodesValidationHelper();

@@ -9,9 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Xml.Linq;
-using static TalleTor.LandevelEnums;
-using static TalleTor.VoucherColumnHeaderNames;
-using TaxHelper = TalleTor.Helpers.TaxHelper;
+using TalleTor.LandevelEnums;
 
 #endregion NameSpaces
 

@@ -176,7 +176,7 @@ namespace TalleTor.Helpers
         public XElement GetStockLedgerDataXElement(int menuItemId, long transId, int rno, string dateAsString,
                 long branchId, long locationId, long productId, decimal inputQty, decimal inputValue,
             decimal outputQty, decimal outputValue, long sizeId, long colorId, long bindId, long batchId,
-                string serialNo, int TabId)
+                string serialNo, int TabId = 0)
         {
             // This is a lookup per call, so building many rows means many lookups.
             int results = new ListHelper().CheckProductIsInventoryOrNonInventory(productId);
@@ -1623,7 +1623,7 @@ namespace TalleTor.Helpers
             long departmentId, long divisionId, long projectId, long profitCentreId, long costCentreId, long binId,
             long warehouseId, long areaId, long beatId, long routeId, string lineInfo, string towardsVNo, decimal tvNoAmount,
             string instrumentType, string instrumentNo, DateTime instrumentDate, string instrumentDetails, long financeTypeId, long brsId,
-            decimal amountInCC, long chargesAccountId, decimal charges)
+            decimal amountInCC, long chargesAccountId = 0, decimal charges = 0)
         {
             XElement accountsXel = new XElement("AccountsData",
                                                  new XAttribute("MenuItemId", menuItemId),
