@@ -21,6 +21,7 @@ using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using ZendaVan.BriroRen.Import;
 using GarlaRex.Helpers;
+using TalleTor.LandevelEnums;
 
 namespace Landevel.QuaveNia.Transactions
 {

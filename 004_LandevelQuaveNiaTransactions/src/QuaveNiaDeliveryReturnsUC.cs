@@ -13,6 +13,8 @@ using System.Text;
 using System.Windows;
 using System.Windows.Input;
 using ZendaVan.BriroRen.Helpers;
+using TalleTor.LandevelEnums;
+using FPrintType = TalleTor.LandevelEnums.PrintTypes;
 
 namespace Landevel.QuaveNia.Transactions
 {

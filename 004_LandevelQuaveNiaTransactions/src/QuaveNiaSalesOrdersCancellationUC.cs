@@ -13,6 +13,8 @@ using ZendaVan.FusilDesigner;
 using TalleTor.Helpers;
 using TalleTor.FusilEnums;
 using ZendaVan.BriroRen.Helpers;
+using TalleTor.LandevelEnums;
+using FPrintType = TalleTor.LandevelEnums.PrintTypes;
 
 namespace Landevel.QuaveNia.Transactions
 {

@@ -13,6 +13,8 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Windows.Input;
+using TalleTor.LandevelEnums;
+using FPrintType = TalleTor.LandevelEnums.PrintTypes;
 
 namespace Landevel.QuaveNia.Transactions
 {

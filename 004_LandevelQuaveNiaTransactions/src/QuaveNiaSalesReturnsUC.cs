@@ -14,6 +14,8 @@ using System.Windows;
 using System.Windows.Input;
 using ZendaVan.BriroRen;
 using ZendaVan.BriroRen.Helpers;
+using TalleTor.LandevelEnums;
+using FPrintType = TalleTor.LandevelEnums.PrintTypes;
 
 namespace Landevel.QuaveNia.Transactions
 {

@@ -18,6 +18,7 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using GarlaRex;
 using static GarlaRex.Helpers.Helpers;
 
 namespace Landevel.QuaveNia.Transactions

@@ -6,6 +6,7 @@ using ZendaVan.FusilDesigner;
 using GarlaRex.Rules;
 using TalleTor.FusilEnums;
 using ZendaVan.BriroRen.Helpers;
+using TalleTor.LandevelEnums;
 
 namespace Landevel.QuaveNia.Transactions
 {

@@ -152,5 +152,10 @@ namespace Landevel.FinERP.Transactions {
                 }
             }
         }
+
+        /// <summary>
+        /// A helper for screens that calculate without keeping one of their own.
+        /// </summary>
+        public static readonly FinCalculationHelper Instance = new FinCalculationHelper();
     }
 }

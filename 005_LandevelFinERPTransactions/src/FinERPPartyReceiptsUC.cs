@@ -229,7 +229,7 @@ namespace Landevel.FinERP.Transactions
                 {
                     switch (columnData.ColumnName)
                     {
-                        case (FinColNames.BA):
+                        case nameof(FinColNames.BA):
                             BAButtonProcess();
                             FinCalculationHelper.Instance.CalculateBillValue(bfd, _configData);
                             break;

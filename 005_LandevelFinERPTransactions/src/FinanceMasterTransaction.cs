@@ -384,7 +384,7 @@ namespace Landevel.FinERP.Transactions
                 {
                     switch (columnData.ColumnName)
                     {
-                        case FinColNames.Date:
+                        case nameof(FinColNames.Date):
                             {
                                 BFD bfd = _fdh.GetBFD(FTabs.table1.ToString(), _configData);
                                 // A date change recalculates every row, because the calculation
@@ -393,7 +393,7 @@ namespace Landevel.FinERP.Transactions
                                 
                                 break;
                             }
-                        case FinColNames.TaxClass:
+                        case nameof(FinColNames.TaxClass):
                             {
                                 BFD bfd = _fdh.GetBFD(FTabs.table1.ToString(), _configData);
                                 _finCalHelper.FinCalculationsForAllRows(bfd, _configData._headerData, true);
@@ -402,7 +402,7 @@ namespace Landevel.FinERP.Transactions
                                 _finCalHelper.CalculateBillValue(bfd, _configData);
                                 break;
                             }
-                        case FinColNames.RoundoffType:
+                        case nameof(FinColNames.RoundoffType):
                             {
                                 BFD bfd = _fdh.GetBFD(FTabs.table1.ToString(), _configData);
                                 _finCalHelper.CalculateBillValue(bfd, _configData);
@@ -413,7 +413,7 @@ namespace Landevel.FinERP.Transactions
                                 _configData._headerData.AssignKeyValue(FinColNames.Amount.ToString(), -_configData._headerData.GetDecimalTValue(FinColNames.BillValue.ToString()));
                                 break;
                             }
-                        case FinColNames.Party:
+                        case nameof(FinColNames.Party):
                             {
                                 BFD bfd = _fdh.GetBFD(FTabs.table1.ToString(), _configData);
                                 // A change to the header account is pushed to every body row's
@@ -424,7 +424,7 @@ namespace Landevel.FinERP.Transactions
                                 }                                
                                 break;
                             }
-                        case FinColNames.CashAccount:
+                        case nameof(FinColNames.CashAccount):
                             {
                                 BFD bfd = _fdh.GetBFD(FTabs.table1.ToString(), _configData);
                                 for (int i = 0; i < bfd.dgBody._bodyDataSource.Count; i++)
@@ -433,7 +433,7 @@ namespace Landevel.FinERP.Transactions
                                 }                                
                                 break;
                             }
-                        case FinColNames.CardAccount:
+                        case nameof(FinColNames.CardAccount):
                             {
                                 BFD bfd = _fdh.GetBFD(FTabs.table1.ToString(), _configData);
                                 for (int i = 0; i < bfd.dgBody._bodyDataSource.Count; i++)
@@ -454,17 +454,17 @@ namespace Landevel.FinERP.Transactions
                     {
                         switch (columnData.ColumnName)
                         {
-                            case FinColNames.Amount:
+                            case nameof(FinColNames.Amount):
                                 _finCalHelper.FinCalculations(rowData, _configData._headerData, true);
                                 _finCalHelper.CalculateBillValue(bfd, _configData);
                                 break;
-                            case FinColNames.Account:
-                            case FinColNames.Party:
-                            case FinColNames.ContraAccount:
+                            case nameof(FinColNames.Account):
+                            case nameof(FinColNames.Party):
+                            case nameof(FinColNames.ContraAccount):
                                 _finCalHelper.FinCalculations(rowData, _configData._headerData, true);
                                 _finCalHelper.CalculateBillValue(bfd, _configData);
                                 break;
-                            case FinColNames.Debit:
+                            case nameof(FinColNames.Debit):
                                 {
                                     decimal debit = rowData.GetDecimalTValue(FinColNames.Debit.ToString());
                                     // A ledger line carries either a debit or a credit, never
@@ -487,7 +487,7 @@ namespace Landevel.FinERP.Transactions
                                     _finCalHelper.CalculateBillValue(bfd, _configData);                                    
                                     break;
                                 }
-                            case FinColNames.Credit:
+                            case nameof(FinColNames.Credit):
                                 decimal credit = rowData.GetDecimalTValue(FinColNames.Credit.ToString());
                                 // This mirrors the debit case. A positive credit clears the debit
                                 // so the row keeps only one side.
@@ -525,7 +525,7 @@ namespace Landevel.FinERP.Transactions
                     BFD bfd = _fdh.GetBFD(FTabs.table1.ToString(), _configData);
                     switch (columnData.ColumnName)
                     {
-                        case FinColNames.Inclusive:
+                        case nameof(FinColNames.Inclusive):
                             // The inclusive flag recalculates the header row, then all body rows,
                             // then the bill total.
                             _finCalHelper.FinCalculations(_configData._headerData, _configData._headerData, true);
@@ -581,7 +581,7 @@ namespace Landevel.FinERP.Transactions
                 {
                     switch (columnData.ColumnName)
                     {
-                        case FinColNames.MstRefresh:
+                        case nameof(FinColNames.MstRefresh):
                             MstRefreshProcess();
                             break;
                     }

@@ -8,7 +8,6 @@ using ZendaVan.BriroRen.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static PelsaRex.TableColumns.DALDEFENEnums;
 
 namespace PelsaRex.Transactions
 {

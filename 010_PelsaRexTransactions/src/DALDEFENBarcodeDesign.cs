@@ -23,6 +23,7 @@ namespace PelsaRex.Transactions
     using ZendaVan.BriroRen.Helpers;
     using ZendaVan.BriroRen.Tool;
     using ZendaVan.BriroRen.TransHelper;
+    using TalleTor.LandevelEnums;
     #endregion
 
     /// <summary>

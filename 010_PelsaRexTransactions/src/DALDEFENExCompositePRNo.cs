@@ -20,7 +20,7 @@ namespace PelsaRex.Transactions
             // still read it while the user cannot edit it.
             colData = new TransColumnPropertiesData()
             {
-                ColumnName = DALDEFENEnums.DALDEFENColNames.PRNo.ToString(),
+                ColumnName = DALDEFENColNames.PRNo.ToString(),
                 DataType = FDataTypes.INT.ToString(),
                 TableName = FTables.Cost.ToString(),
                 TableColumnName = DALDEFENTableColumns.PRNo.ToString(),

@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
 using FTabs = ZendaVan.BriroRen.Helpers.FTabs;
+using OSDesign = Landevel.QuaveNia.Transactions.OSDesign;
 
 namespace PelsaRex.Transactions
 {

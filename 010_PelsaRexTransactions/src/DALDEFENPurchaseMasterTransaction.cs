@@ -17,6 +17,7 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
+using TalleTor.LandevelEnums;
 using static GarlaRex.Helpers.FInfinityEnums;
 using static TalleTor.Constants.FusilColumnnNames;
 using static ZendaVan.FusilDesigner.FusilTransColNames;

@@ -12,6 +12,7 @@ using ZendaVan.BriroRen.Helpers;
 using System.Collections.Generic;
 using System.Text;
 using TalleTor.Helpers;
+using PRDesign = Landevel.QuaveNia.Transactions.PRDesign;
 
 namespace PelsaRex.Transactions
 {

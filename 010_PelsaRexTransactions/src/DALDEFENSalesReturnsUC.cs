@@ -14,6 +14,7 @@ using TalleTor.Helpers;
 using ZendaVan.LandevelDesigner;
 using ZendaVan.BriroRen;
 using ZendaVan.BriroRen.Helpers;
+using SRDesign = Landevel.QuaveNia.Transactions.SRDesign;
 
 
 

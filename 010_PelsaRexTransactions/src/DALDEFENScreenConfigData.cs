@@ -1,4 +1,10 @@
 using TalleTor.Constants;
+using STTBDesign = Landevel.QuaveNia.Transactions.STTBDesign;
+using STDesign = Landevel.QuaveNia.Transactions.STDesign;
+using SRFBDesign = Landevel.QuaveNia.Transactions.SRFBDesign;
+using SRDesign = Landevel.QuaveNia.Transactions.SRDesign;
+using PRDesign = Landevel.QuaveNia.Transactions.PRDesign;
+using OSDesign = Landevel.QuaveNia.Transactions.OSDesign;
 
 namespace PelsaRex.Transactions
 {

@@ -20,6 +20,8 @@ namespace PelsaRex.Transactions
     using ZendaVan.BriroRen.Helpers;
     using TalleTor.Helpers;
     using TalleTor.FusilEnums;
+    using TalleTor.LandevelEnums;
+    using SRFBDesign = Landevel.QuaveNia.Transactions.SRFBDesign;
 
     #endregion
 

@@ -14,6 +14,8 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using ZendaVan.BriroRen.Views;
+using TalleTor.LandevelEnums;
+using STTBDesign = Landevel.QuaveNia.Transactions.STTBDesign;
 
 namespace PelsaRex.Transactions
 {

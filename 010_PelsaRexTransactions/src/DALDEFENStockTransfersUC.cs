@@ -15,6 +15,7 @@ using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.Views;
 using TalleTor.Constants;
 using System.Windows.Controls;
+using STDesign = Landevel.QuaveNia.Transactions.STDesign;
 
 namespace PelsaRex.Transactions
 {

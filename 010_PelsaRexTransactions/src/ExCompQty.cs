@@ -2,9 +2,7 @@ using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using System;
 using ZendaVan.BriroRen.Helpers;
-using LOC = PelsaRex.TableColumns.DALDEFENLocalDB;
 using PelsaRex.Transactions;
-using static PelsaRex.TableColumns.DALDEFENEnums;
 using TP = ZendaVan.LandevelDesigner;
 
 namespace PelsaRex.Transactions

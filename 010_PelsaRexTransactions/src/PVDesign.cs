@@ -8,6 +8,7 @@ using TalleTor.FusilEnums;
 using GarlaRex.Helpers;
 using ZendaVan.FusilDesigner;
 using TalleTor.Constants;
+using TalleTor.LandevelEnums;
 
 namespace PelsaRex.Transactions
 {

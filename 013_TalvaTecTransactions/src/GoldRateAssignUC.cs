@@ -18,6 +18,7 @@ namespace TalvaTec.Transactions
     using GarlaRex.ControlFactory;
     using System.Data;
     using System;
+    using TalleTor.LandevelEnums;
 
     public class GoldRateAssignUC : JwlSalesMasterTransaction
     {

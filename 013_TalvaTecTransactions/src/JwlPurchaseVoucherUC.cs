@@ -17,6 +17,7 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using ZendaVan.BriroRen.Helpers;
 
 namespace TalvaTec.Transactions
 {

@@ -9,6 +9,7 @@ using ZendaVan.BriroRen.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using TalleTor.LandevelEnums;
 
 namespace TalvaTec.Transactions
 {

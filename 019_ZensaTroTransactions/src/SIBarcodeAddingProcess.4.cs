@@ -12,6 +12,7 @@ using TalleTor.FusilEnums;
 using TalleTor.Constants;
 using ZendaVan;
 using ZendaVan.BriroRen.Helpers;
+using TalleTor.LandevelEnums;
 
 namespace ZensaTro.Transactions
 {

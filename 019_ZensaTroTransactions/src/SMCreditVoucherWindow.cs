@@ -19,6 +19,7 @@ using ZendaVan.BriroRen.Tool;
 using System.Data.SqlClient;
 using System.Data;
 using ZendaVan.BriroRen.TransHelper;
+using TalleTor.LandevelEnums;
 
 namespace ZensaTro.Transactions
 {

@@ -20,6 +20,7 @@ using ZendaVan.BriroRen;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.FusilDesigner;
 using System.Data.SqlClient;
+using TalleTor.LandevelEnums;
 
 namespace ZensaTro.Transactions
 {

@@ -16,6 +16,7 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Windows.Input;
+using TalleTor.LandevelEnums;
 
 namespace ZensaTro.Transactions
 {

@@ -26,6 +26,7 @@ using System.Text;
 using System.Windows;
 using System.Windows.Input;
 using System.Xml.Linq;
+using GarlaRex;
 
 namespace ZensaTro.Transactions
 {

@@ -23,6 +23,7 @@ using System.Windows.Controls.Primitives;
 using System.Collections.ObjectModel;
 using System.Data.SqlClient;
 using ZendaVan.BriroRen.Import;
+using GarlaRex;
 
 namespace ZensaTro.Transactions
 {

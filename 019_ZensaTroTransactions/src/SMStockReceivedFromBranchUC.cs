@@ -13,6 +13,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows;
 using System.Windows.Input;
+using TalleTor.LandevelEnums;
 
 namespace ZensaTro.Transactions
 {

@@ -92,5 +92,10 @@ namespace TalleTor.Helpers
             else
                 return false;
         }
+
+        /// <summary>
+        /// The helper holds no state; screens that call it through Instance share this value.
+        /// </summary>
+        public static readonly TransAuthHelper Instance = new TransAuthHelper();
     }
 }

@@ -17,7 +17,7 @@ namespace ZendaVan.LandevelDesigner
     /// hooks. Each hook does nothing or returns a plain success value, so a screen only overrides
     /// what it handles. The Fusil screens use it under the name FusilBaseTrans.
     /// </summary>
-    public class LandevelBaseTrans : UserControl, IFTransaction, IFImport, IFControls, IFConfig, IFViewFilling, IFContextMenu, IFCustomPendingSetoff
+    public class LandevelBaseTrans : UserControl, IFTransaction, IFImport, IFControls, IFConfig, IFViewFilling, IFContextMenu, IFCustomPendingSetoff, IDisposable
     {
         public FTransFeaturesData _configData;
         public LandevelDesignerHelper _fdh = new LandevelDesignerHelper();
@@ -142,5 +142,10 @@ namespace ZendaVan.LandevelDesigner
             AllHeaderFunctionsCalculations(configData);
         }
         #endregion
+
+        /// <summary>
+        /// The screens and sub-windows are opened in using blocks; a screen holds nothing to release.
+        /// </summary>
+        public void Dispose() { }
     }
 }
