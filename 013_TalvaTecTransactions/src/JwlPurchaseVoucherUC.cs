@@ -18,6 +18,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using ZendaVan.BriroRen.Helpers;
+using Constants = TalleTor.Constants;
 
 namespace TalvaTec.Transactions
 {

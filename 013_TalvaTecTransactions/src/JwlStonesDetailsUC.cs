@@ -14,6 +14,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using Constants = TalleTor.Constants;
 
 namespace TalvaTec.Transactions
 {

@@ -15,6 +15,7 @@ using TalleTor.LandevelEnums;
 using GarlaRex.Helpers;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.InfinitySchemes;
+using Constants = TalleTor.Constants;
 
 
 namespace ZensaTro.Transactions

@@ -10,6 +10,7 @@ using TalleTor.LandevelDesigner;
 using ZendaVan.BriroRen.Helpers;
 using GarlaRex.Helpers;
 using TalleTor.Helpers;
+using Constants = TalleTor.Constants;
 
 namespace ZensaTro.Transactions
 {

@@ -8,6 +8,7 @@ using GarlaRex.Rules;
 using TalleTor;
 using GarlaRex.Helpers;
 using System.Collections.ObjectModel;
+using Constants = TalleTor.Constants;
 #endregion
 namespace ZensaTro.Transactions
 {

@@ -19,7 +19,6 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Constants = TalleTor.Constants.Constants;
 
 namespace ZensaTro.Transactions
 {

@@ -9,7 +9,7 @@ using ZendaVan.BriroRen.Helpers;
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using static TalleTor.FusilEnums;
+using TalleTor.FusilEnums;
 
 namespace TalvaTec.Transactions.InfinityJwlColumns
 {

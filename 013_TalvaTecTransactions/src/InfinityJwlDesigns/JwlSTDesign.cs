@@ -9,7 +9,7 @@ using System.Collections.Generic;
 using TalleTor.DataModel;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.FusilDesigner;
-using static TalleTor.FusilEnums;
+using TalleTor.FusilEnums;
 
 namespace TalvaTec.Transactions.InfinityJwlDesigns
 {

@@ -24,6 +24,7 @@ using TalvaTec.Transactions.JwlOtherTabs;
 using System.Windows.Input;
 using TalleTor.Helpers;
 using GarlaRex.Helpers;
+using Constants = TalleTor.Constants;
 
 namespace TalvaTec.Transactions.JwlOtherTabs
 {
