@@ -17,6 +17,8 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using ZendaVan.BriroRen.Helpers;
+using Constants = TalleTor.Constants;
 
 namespace TalvaTec.Transactions
 {
