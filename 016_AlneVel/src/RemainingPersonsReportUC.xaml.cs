@@ -10,7 +10,6 @@ using System.Windows.Controls;
 using TalleTor.Rules;
 using TalleTor.DataModel;
 using CalneRio;
-using HallInAndOutViewModel = PrivoLia.HallInAndOutViewModel;
 using TalleTor.LandevelEnums;
 using GarlaRex;
 
