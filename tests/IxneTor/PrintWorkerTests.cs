@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Xml.Linq;
 using IxneTor;
+using PrivoLia;
 using Xunit;
 
 namespace Tests.IxneTor
@@ -12,6 +13,12 @@ namespace Tests.IxneTor
             public string PartyName { get; set; }
             public decimal NetAmount { get; set; }
             public decimal Discount { get; set; }
+        }
+
+        public class InvoiceRow
+        {
+            public string Product { get; set; }
+            public decimal Qty { get; set; }
         }
 
         public class InvoiceFooter
@@ -45,6 +52,29 @@ namespace Tests.IxneTor
             Assert.Equal("Rupees One Thousand Two Hundred Fifty And Fifty Paise Only", values[4]);
             Assert.Equal("One Thousand Two Hundred And Fifty One", values[5]);
             Assert.Equal("kept", values[6]);
+        }
+
+        [Fact]
+        public void AFunctionFieldSumsTheBodyRowsThatMeetItsCondition()
+        {
+            object[] rows =
+            {
+                new InvoiceRow { Product = "Blue Shirt", Qty = 2m },
+                new InvoiceRow { Product = "Trouser", Qty = 5m },
+                new InvoiceRow { Product = "White SHIRT", Qty = 3m }
+            };
+            object[] body = { new PrintingDataObjects { Name = "Body1", ObjList = rows } };
+            XElement design = XElement.Parse(
+                "<Header>" +
+                "<F Title='ShirtQty' ColumnType='Function' Value=''><M Data='Body' Member='Product' Condition='Contains' ConditionValue='shirt' PrintableValue='Qty' /></F>" +
+                "<F Title='OtherQty' ColumnType='Function' Value=''><M Data='Body' Member='Product' Condition=\"Doesn't Contains\" ConditionValue='shirt' PrintableValue='Qty' /></F>" +
+                "<F Title='NoneQty' ColumnType='Function' Value='x'><M Data='Body' Member='Product' Condition='Equals' ConditionValue='Socks' PrintableValue='Qty' /></F>" +
+                "</Header>");
+
+            new PrintWorker().GetHeaderPrintDesignValues(design, new InvoiceHeader(), body, null);
+
+            string[] values = design.Elements().Select(x => x.Attribute("Value").Value).ToArray();
+            Assert.Equal(new[] { "5", "5", string.Empty }, values);
         }
     }
 }
