@@ -11,7 +11,6 @@ using GarlaRex.Helpers;
 using System.Windows.Controls;
 using System;
 using GarlaRex.ControlFactory;
-using GarlaRex.FTransControls.FGrid;
 
 namespace WelvoNo.Transactions
 {

@@ -8,7 +8,6 @@ using System.Linq;
 using System.Windows;
 using System.Xml.Linq;
 using GarlaRex.Helpers;
-using GarlaRex.Root.Helpers;
 using GarlaRex.Rules;
 using GarlaRex.Windows;
 using TalleTor;

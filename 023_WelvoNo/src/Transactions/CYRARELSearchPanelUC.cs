@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using GarlaRex.ControlFactory;
-using GarlaRex.CustomExceptionControl;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor.Constants;

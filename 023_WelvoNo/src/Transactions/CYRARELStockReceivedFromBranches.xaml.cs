@@ -1,6 +1,5 @@
 using GarlaRex;
 using GarlaRex.ControlFactory;
-using GarlaRex.Extension;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor.Constants;

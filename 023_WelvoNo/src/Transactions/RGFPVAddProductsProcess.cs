@@ -1,6 +1,5 @@
 using GarlaRex;
 using GarlaRex.Rules;
-using GarlaRex.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,7 +11,6 @@ using ZendaVan.BriroRen.Helpers;
 using GarlaRex.ControlFactory;
 using TalleTor.DataModel;
 using System.Data;
-using WelvoNo.ReportMngr;
 using System.Text.RegularExpressions;
 using BribeVo.Helpers;
 using System.Runtime.CompilerServices;

@@ -8,7 +8,6 @@ using GarlaRex.Rules;
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
 using ZendaVan.FusilDesigner;
-using WelvoNo.Settings;
 using ZendaVan.BriroRen.Helpers;
 using IFContextMenu = GarlaRex.Rules.IFContextMenu;
 using S = TalleTor.Constants.FModStatic;

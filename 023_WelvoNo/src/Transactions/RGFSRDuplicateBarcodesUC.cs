@@ -1,7 +1,6 @@
 using GarlaRex.ControlFactory;
 using GarlaRex.Controls;
 using GarlaRex.Helpers;
-using GarlaRex.HelperUC;
 using GarlaRex.Rules;
 using TalleTor;
 using TalleTor.DataModel;

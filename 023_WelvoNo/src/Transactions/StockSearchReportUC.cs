@@ -1,11 +1,9 @@
 using GarlaRex.ControlFactory;
-using GarlaRex.TextBoxControls;
 using GarlaRex.UserReports;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using ZendaVan.FusilDesigner;
-using WelvoNo.Common;
 using System;
 using System.Collections.Generic;
 using System.Windows;
