@@ -10,7 +10,6 @@ using TalleTor.FusilEnums;
 using ZendaVan.FusilDesigner;
 using ZendaVan.BriroRen.Helpers;
 using IFContextMenu = GarlaRex.Rules.IFContextMenu;
-using S = TalleTor.Constants.FModStatic;
 
 namespace WelvoNo.Transactions
 {
