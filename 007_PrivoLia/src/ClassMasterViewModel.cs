@@ -4,7 +4,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 
-using ListHelper = TalleTor.Helpers.ListHelper;
 namespace PrivoLia
 {
 	/// <summary>
@@ -24,7 +23,7 @@ namespace PrivoLia
 		public List<CommonMstData> FeeStructureList = new List<CommonMstData>();
 		public List<CommonMstData> HolidayList = new List<CommonMstData>();
 		public List<CommonMstData> SubjectList = new List<CommonMstData>();
-		private ListHelper lh;
+		private TalleTor.Helpers.ListHelper lh;
 		public List<MstType> GroupList { get; set; }
 		public List<CommonMstData> _userBranchesList;
 
@@ -38,7 +37,7 @@ namespace PrivoLia
 			HolidayList = new List<CommonMstData>();
 			SubjectList = new List<CommonMstData>();
 			_feeStructureData = new FeeStructureData();
-			lh = new ListHelper();
+			lh = new TalleTor.Helpers.ListHelper();
 			// Branch choices come from the top-50 master lookup for the BRANCH type, so no more
 			// than what that helper returns is offered.
 			_userBranchesList = GetUserBranchesList();

@@ -8,7 +8,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Xml.Linq;
 
-using ListHelper = TalleTor.Helpers.ListHelper;
 namespace PrivoLia
 {
     public class CustomerAccountsViewModel
@@ -17,7 +16,7 @@ namespace PrivoLia
 
         public PartyMstData _partyMstData;
         ApplicableVoucherTypeData _applicableVoucherTypeData;
-        ListHelper lh = new ListHelper();
+        TalleTor.Helpers.ListHelper lh = new TalleTor.Helpers.ListHelper();
 
         public List<MstType> GroupList;
 

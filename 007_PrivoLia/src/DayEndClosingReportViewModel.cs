@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 
-using ListHelper = TalleTor.Helpers.ListHelper;
 namespace PrivoLia
 {
     /// <summary>
@@ -22,12 +21,12 @@ namespace PrivoLia
         public List<PrivoLia.CommonMstData> BranchList;
         public List<PrivoLia.CommonMstData> CashAccountList = new List<PrivoLia.CommonMstData>();
 
-        private ListHelper lh;
+        private TalleTor.Helpers.ListHelper lh;
         public List<ReportSelectionCommonMstData> ComboCheckBoxBranchList, ComboCheckBoxAccountList;
         public DayEndClosingReportViewModel()
         {
 
-            lh = new ListHelper();
+            lh = new TalleTor.Helpers.ListHelper();
             _summaryData = new DayEndClosingReportData();
             _reportDataSource = new List<DayEndClosingReportData>();
             _summaryDataSource = new List<DayEndClosingReportData>();

@@ -9,7 +9,6 @@ using System.Linq;
 using System.Reflection;
 using System.Xml.Linq;
 
-using ListHelper = TalleTor.Helpers.ListHelper;
 namespace PrivoLia
 {
     public class DayEndReportViewModel
@@ -22,7 +21,7 @@ namespace PrivoLia
         public List<CommonMstData> BranchList;
         public List<CommonMstData> MonthsList;
         public List<CommonMstData> YearsList;
-        private ListHelper lh;
+        private TalleTor.Helpers.ListHelper lh;
         private TrailVersionHelper tvh;
         public List<ReportSelectionCommonMstData> ComboCheckBoxBranchList;
         public List<ReportSelectionCommonMstData> ComboCheckBoxAccountList;
@@ -31,7 +30,7 @@ namespace PrivoLia
 
         public DayEndReportViewModel()
         {
-            lh = new ListHelper();
+            lh = new TalleTor.Helpers.ListHelper();
             tvh = new TrailVersionHelper();
             _summaryData = new DayEndReportData();
             _reportDataSource = new List<DayEndReportData>();

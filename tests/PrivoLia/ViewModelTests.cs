@@ -1,0 +1,127 @@
+using System.Collections.Generic;
+using System.Xml.Linq;
+using PrivoLia;
+using PrivoLia.ReportsModel;
+using TalleTor.Constants;
+using Xunit;
+
+namespace Tests.PrivoLia
+{
+    public class ViewModelTests
+    {
+        [Fact]
+        public void PartyStatementCarriesTheOpeningBalanceIntoTheRunningBalance()
+        {
+            int places = LoginUserSession._amountDecimalPlaces;
+            string format = LoginUserSession._amountFormat;
+            try
+            {
+                LoginUserSession._amountDecimalPlaces = 2;
+                LoginUserSession._amountFormat = string.Empty;
+                var vm = new BillWisePartyStatementDataViewModel();
+                var opening = new BillWisePartyStatementData { VoucherNo = "BROUGHT FORWARD", ForwardDebit = 500m, ForwardCredit = 200m };
+                var sale = new BillWisePartyStatementData { VoucherNo = "SI/1", Debit = 100m };
+                var receipt = new BillWisePartyStatementData { VoucherNo = "RC/1", Credit = 600m };
+                var settled = new BillWisePartyStatementData { VoucherNo = "SI/2", Debit = 200m };
+
+                vm.UpdateBalances(new List<BillWisePartyStatementData> { opening, sale, receipt, settled });
+
+                Assert.Equal(300m, opening.Debit);
+                Assert.Equal(0m, opening.Credit);
+                Assert.Equal("300.00 Dr", opening.Balance);
+                Assert.Equal("400.00 Dr", sale.Balance);
+                Assert.Equal("200.00 Cr", receipt.Balance);
+                Assert.Equal("0.00", settled.Balance);
+            }
+            finally
+            {
+                LoginUserSession._amountDecimalPlaces = places;
+                LoginUserSession._amountFormat = format;
+            }
+        }
+
+        [Fact]
+        public void ExchangeRatesReportReadsRowsByAttributeNameAndTotalsTheRates()
+        {
+            var vm = new AssignExchangeRatesViewModel();
+            var data = new XElement("Report",
+                new XElement("Data", new XAttribute("Currency", "USD"), new XAttribute("ExchangeRate", "82.50"),
+                    new XAttribute("EffectiveFrom", "01-04-2024"), new XAttribute("Unknown", "x")),
+                new XElement("Data", new XAttribute("Currency", "EUR"), new XAttribute("ExchangeRate", "90.25"),
+                    new XAttribute("ExchangeRateType", "")));
+
+            List<AssignExchangeRatesReportData> rows = vm.GetReportDataList(data, null);
+            vm.SummaryData(rows, null);
+
+            Assert.Equal(2, rows.Count);
+            Assert.Equal("USD", rows[0].Currency);
+            Assert.Equal(82.50m, rows[0].ExchangeRate);
+            Assert.Equal("01-04-2024", rows[0].EffectiveFrom);
+            Assert.Equal(string.Empty, rows[1].ExchangeRateType);
+            Assert.Equal(172.75m, vm._summaryData.ExchangeRate);
+        }
+
+        [Fact]
+        public void ChequeDepositRowsSavedWithoutTheEntryRowReloadWithTheirTotals()
+        {
+            var vm = new ChequeDepositsViewModel(1, 0);
+            ChequeDepositsBodyData cheque = vm._bodyDataSource[0];
+            cheque.Drawer = "Ravi Traders";
+            cheque.Bank = "State Bank";
+            cheque.Town = "Pune";
+            cheque.ChequeNo = "004512";
+            cheque.Qty = 1m;
+            cheque.Amount = 2500m;
+            vm.AddNewRowToTheDataGridWithHeaderMstValues();
+
+            XElement accounts = vm.GetAccountsDataXElement();
+            Assert.Single(accounts.Elements("AccountsData"));
+
+            var reloaded = new ChequeDepositsViewModel(1, 0);
+            reloaded.FillValuesOfTheTransactionForTheEditedVoucherNo(new XElement("Vouchers", new XElement("Voucher", accounts)), false, true);
+
+            Assert.Equal(2, reloaded._bodyDataSource.Count);
+            ChequeDepositsBodyData row = reloaded._bodyDataSource[0];
+            Assert.Equal("Ravi Traders", row.Drawer);
+            Assert.Equal("State Bank", row.Bank);
+            Assert.Equal("Pune", row.Town);
+            Assert.Equal("004512", row.ChequeNo);
+            Assert.Equal(2500m, row.Amount);
+            Assert.Equal(2500m, reloaded._footerData.Amount);
+            Assert.Equal(1m, reloaded._footerData.Qty);
+        }
+
+        [Fact]
+        public void NewCustomerAndVehicleAreSavedTogetherWithTheVehicleLinkedToTheCustomer()
+        {
+            var vm = new global::PrivoLia.AutoModel.CustomerAndVehicleViewModel();
+            vm.ccData.CustomerBaseData.Id = 700;
+            vm.ccData.CustomerBaseData.Name = "Anil Kumar";
+            vm.ccData.BaseData.Id = 900;
+            vm.ccData.BaseData.Name = "KA01AB1234";
+            vm.ccData.Address1 = "  MG Road ";
+            vm.ccData.MobileNo = "9800000001";
+            vm.ccData.ChassisNo = "MA3EXA11S00123456";
+            vm.ccData.NomineeName = "Sita";
+            vm.ccData.InsurancePremium = 4500m;
+
+            XElement withoutGst = vm.PrepareVehicleAndCustomerMstDataXElementForNewCC();
+            XElement customer = withoutGst.Element("CustomerMstData");
+            Assert.Equal("MG Road", customer.Element("Address").Element("AddressData").Attribute("Address1").Value);
+            Assert.Null(customer.Element("RegistrationInfo"));
+            XElement vehicle = withoutGst.Element("VehicleMstData");
+            Assert.Equal("900", vehicle.Attribute("MstId").Value);
+            XElement vehicleData = vehicle.Element("Vehicle").Element("VehicleData");
+            Assert.Equal("700", vehicleData.Attribute("CustomerId").Value);
+            Assert.Equal("MA3EXA11S00123456", vehicleData.Attribute("ChassisNo").Value);
+            XElement crm = vehicle.Element("CRM").Element("CRMData");
+            Assert.Equal("Sita", crm.Attribute("NomineeName").Value);
+            Assert.Equal("4500", crm.Attribute("InsurancePremium").Value);
+
+            vm.ccData.GST = "29ABCDE1234F1Z5 ";
+            XElement withGst = vm.PrepareVehicleAndCustomerMstDataXElementForNewCC();
+            Assert.Equal("29ABCDE1234F1Z5", withGst.Element("CustomerMstData").Element("RegistrationInfo")
+                .Element("RegistrationInfoData").Attribute("GST").Value);
+        }
+    }
+}
