@@ -1,8 +1,13 @@
 using System;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
+using TalleTor.Constants;
 
 namespace PrivoLia
 {
+    /// <summary>
+    /// One row of the product check import; Status "New Product" marks a product to be created.
+    /// </summary>
     public class CheckProductsData : INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
@@ -11,5 +16,20 @@ namespace PrivoLia
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
+
+        private long mstId = 0;
+        public long MstId { get { return mstId; } set { mstId = value; FirePropertyChanged("MstId"); } }
+
+        private string product = string.Empty;
+        public string Product { get { return product; } set { product = value; FirePropertyChanged("Product"); } }
+
+        private string status = string.Empty;
+        public string Status { get { return status; } set { status = value; FirePropertyChanged("Status"); } }
+
+        private CommonMstData group = new CommonMstData();
+        public CommonMstData Group { get { return group; } set { group = value; FirePropertyChanged("Group"); } }
+
+        private CommonMstData baseUnit = new CommonMstData();
+        public CommonMstData BaseUnit { get { return baseUnit; } set { baseUnit = value; FirePropertyChanged("BaseUnit"); } }
     }
 }

@@ -46,6 +46,7 @@ global using HoldedTransactionsData = PrivoLia.HoldedTransactionsData;
 global using HotelRoomAdvanceAmountData = PrivoLia.HotelManagementModel.HotelRoomAdvanceAmountData;
 global using HotelRoomTypesMstData = PrivoLia.HotelRoomTypesMstData;
 global using IAutoComplete = PrivoLia.IAutoComplete;
+global using ImportChassisData = PrivoLia.ChassisData; // the importing screens name the chassis rows ImportChassisData
 global using ImportMastersData = PrivoLia.ImportModel.ImportMastersData;
 global using ItemAdhocCostData = PrivoLia.ItemAdhocCostData;
 global using ItemAlternativeUnitsData = PrivoLia.ItemAlternativeUnitsData;

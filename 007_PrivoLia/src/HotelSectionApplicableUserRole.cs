@@ -1,8 +1,13 @@
 using System;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
+using TalleTor.Constants;
 
 namespace PrivoLia
 {
+    /// <summary>
+    /// A user role that may use a hotel section.
+    /// </summary>
     public class HotelSectionApplicableUserRole : INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
@@ -11,5 +16,11 @@ namespace PrivoLia
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
+
+        private CommonMstData userRole = new CommonMstData();
+        public CommonMstData UserRole { get { return userRole; } set { userRole = value; FirePropertyChanged("UserRole"); } }
+
+        private ObservableCollection<HotelSectionApplicableUserRole> appUserRoleDataSource = new ObservableCollection<HotelSectionApplicableUserRole>();
+        public ObservableCollection<HotelSectionApplicableUserRole> AppUserRoleDataSource { get { return appUserRoleDataSource; } set { appUserRoleDataSource = value; FirePropertyChanged("AppUserRoleDataSource"); } }
     }
 }

@@ -1,8 +1,13 @@
 using System;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
+using TalleTor.Constants;
 
 namespace PrivoLia
 {
+    /// <summary>
+    /// One master row of the consumption pattern import.
+    /// </summary>
     public class ImportCPMstData : INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
@@ -11,5 +16,20 @@ namespace PrivoLia
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
+
+        private long mstId = 0;
+        public long MstId { get { return mstId; } set { mstId = value; FirePropertyChanged("MstId"); } }
+
+        private string name = string.Empty;
+        public string Name { get { return name; } set { name = value; FirePropertyChanged("Name"); } }
+
+        private CommonMstData group = new CommonMstData();
+        public CommonMstData Group { get { return group; } set { group = value; FirePropertyChanged("Group"); } }
+
+        private string code = string.Empty;
+        public string Code { get { return code; } set { code = value; FirePropertyChanged("Code"); } }
+
+        private string description = string.Empty;
+        public string Description { get { return description; } set { description = value; FirePropertyChanged("Description"); } }
     }
 }

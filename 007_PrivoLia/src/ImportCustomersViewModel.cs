@@ -70,8 +70,8 @@ namespace PrivoLia
         private List<string> GetMartialStatusList()
         {
             var maritalStatusList = new List<string>();
-            maritalStatusList.Add(LandevelEnums.MaritalStatus.Married);
-            maritalStatusList.Add(LandevelEnums.MaritalStatus.UnMarried);
+            maritalStatusList.Add(LandevelEnums.MaritalStatus.Married.ToString());
+            maritalStatusList.Add(LandevelEnums.MaritalStatus.UnMarried.ToString());
             return maritalStatusList;
         }
 

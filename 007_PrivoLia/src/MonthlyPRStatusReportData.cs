@@ -1,8 +1,13 @@
 using System;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
+using TalleTor.Constants;
 
 namespace PrivoLia
 {
+    /// <summary>
+    /// One row of the report, filled by name from the attributes of the returned row element.
+    /// </summary>
     public class MonthlyPRStatusReportData : INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;

@@ -1,8 +1,13 @@
 using System;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
+using TalleTor.Constants;
 
 namespace PrivoLia.HospitalManagementModel
 {
+    /// <summary>
+    /// One doctor row of an operation booking, with two lines of notes.
+    /// </summary>
     public class DoctorsSpecializationMstData : INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
@@ -11,5 +16,17 @@ namespace PrivoLia.HospitalManagementModel
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
+
+        private int rNo = 0;
+        public int RNo { get { return rNo; } set { rNo = value; FirePropertyChanged("RNo"); } }
+
+        private CommonMstData doctor = new CommonMstData();
+        public CommonMstData Doctor { get { return doctor; } set { doctor = value; FirePropertyChanged("Doctor"); } }
+
+        private string narration = string.Empty;
+        public string Narration { get { return narration; } set { narration = value; FirePropertyChanged("Narration"); } }
+
+        private string narration1 = string.Empty;
+        public string Narration1 { get { return narration1; } set { narration1 = value; FirePropertyChanged("Narration1"); } }
     }
 }

@@ -202,6 +202,16 @@ namespace PrivoLia.ImportModel
             }
         }
 
-        
+        private string alias = string.Empty;
+
+        public string Alias
+        {
+            get { return alias; }
+            set
+            {
+                alias = value;
+                FirePropertyChanged("Alias");
+            }
+        }
     }
 }

@@ -1,8 +1,13 @@
 using System;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
+using TalleTor.Constants;
 
 namespace PrivoLia.ImportModel
 {
+    /// <summary>
+    /// One earlier post of a teacher being imported.
+    /// </summary>
     public class ImportTeachersExperienceData : INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
@@ -11,5 +16,17 @@ namespace PrivoLia.ImportModel
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
+
+        private string teacher = string.Empty;
+        public string Teacher { get { return teacher; } set { teacher = value; FirePropertyChanged("Teacher"); } }
+
+        private string workedAt = string.Empty;
+        public string WorkedAt { get { return workedAt; } set { workedAt = value; FirePropertyChanged("WorkedAt"); } }
+
+        private string designation = string.Empty;
+        public string Designation { get { return designation; } set { designation = value; FirePropertyChanged("Designation"); } }
+
+        private decimal experience = 0;
+        public decimal Experience { get { return experience; } set { experience = value; FirePropertyChanged("Experience"); } }
     }
 }

@@ -23,7 +23,7 @@ namespace PrivoLia.MastersModel
         VoucherDataHelper voucherDataHelper;
         public List<PartyMstData> PartyList;
         public List<CommonMstData> BranchList;
-        ListHelper lh;
+        TalleTor.Helpers.ListHelper lh;
         TrailVersionHelper tvh;
         public List<ReportSelectionCommonMstData> ComboCheckBoxBranchList;
         public List<CommonMstData> ProductsListOnlyInventory;
@@ -35,7 +35,7 @@ namespace PrivoLia.MastersModel
         /// Opening Balance report data, and summarizing Loyality Opening Balance voucher information.</remarks>
         public LoyalityOpeningBalanceReportViewModel()
         {
-            lh = new ListHelper();
+            lh = new TalleTor.Helpers.ListHelper();
             tvh = new TrailVersionHelper();
             _summaryData = new LoyalityOpeningPointsReportData();
             _reportDataSource = new List<LoyalityOpeningPointsReportData>();

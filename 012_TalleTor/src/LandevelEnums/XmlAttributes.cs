@@ -2,6 +2,7 @@ namespace TalleTor.LandevelEnums
 {
     /// <summary>
     /// Attribute names of the master import XML that is sent to the database: each constant is its own name.
+    /// (The file is not named XmlAttribute.cs: MSBuild would take it for XMLATTRIBUTE.cs, whose name differs only in case.)
     /// </summary>
     public static class XmlAttribute
     {
