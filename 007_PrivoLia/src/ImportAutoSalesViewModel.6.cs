@@ -340,7 +340,7 @@ namespace PrivoLia
             foreach (ImportAutoSparesBodyData item in filterList)
             {
                 rno++;
-                XElement xElement = new VoucherDataHelper().GetStockLedgerDataXElement(_menuItemId, _transId, rno, item.DateAsString, _headerData.Branch.BaseData.Id, _headerData.Location.Id, item.Product.Id, 0, 0, item.Qty, item.Gross, item.Size.Id, item.Color.Id, _headerData.StorageBin.Id);
+                XElement xElement = new VoucherDataHelper().GetStockLedgerDataXElement(_menuItemId, _transId, rno, item.DateAsString, _headerData.Branch.BaseData.Id, _headerData.Location.Id, item.Product.Id, 0, 0, item.Qty, item.Gross, item.Size.Id, item.Color.Id, _headerData.StorageBin.Id, 0, string.Empty, 0);
                 stockLedgerDataXElement.Add(xElement);
             }
             return stockLedgerDataXElement;

@@ -112,7 +112,7 @@ namespace PrivoLia
                // other.
                _footerDataSource.Add(_footerData);
 
-               lh = new ListHelper();
+               lh = new TalleTor.Helpers.ListHelper();
                vdh = new VoucherDataHelper();
 
                // lh is created just above and must exist before this call, because the list

@@ -13,7 +13,7 @@ namespace PrivoLia.PayRollModel
         private int _menuItemId;
 
         public long _transId;
-        ListHelper lh;
+        TalleTor.Helpers.ListHelper lh;
         public LeavesCalculationsData _leavesCalculationsData;
         public LeaveCalculationsBodyData _leaveCalculationBodyData;
         public List<CommonMstData> EmployeeList, ExecutiveList = new List<CommonMstData>(), BranchList, PayStructureList, PayLocationList = new List<CommonMstData>(), LeaveStructureslist, LeaveTypesList;
@@ -26,7 +26,7 @@ namespace PrivoLia.PayRollModel
         {
             _menuItemId = menuItemId;
             
-            lh = new ListHelper();
+            lh = new TalleTor.Helpers.ListHelper();
             _leavesCalculationsData = new LeavesCalculationsData();
 
             EmployeeList = new List<CommonMstData>();
