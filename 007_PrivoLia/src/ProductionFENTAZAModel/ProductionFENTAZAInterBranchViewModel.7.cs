@@ -9,7 +9,7 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using System.Xml.Linq;
 using TalleTor.LandevelEnums;
-using MessageType = TalleTor.LandevelEnums.MessageType;
+using MessageType = BrivaVio.MessageType;
 
 namespace PrivoLia.ProductionFENTAZAModel
 {

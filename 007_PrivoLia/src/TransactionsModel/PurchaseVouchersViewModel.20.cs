@@ -10,7 +10,7 @@ using System.Xml.Linq;
 using TalleTor.LandevelEnums;
 using Newtonsoft.Json;
 using System.Data;
-using MessageType = TalleTor.LandevelEnums.MessageType;
+using MessageType = BrivaVio.MessageType;
 
 namespace PrivoLia.TransactionsModel
 {
