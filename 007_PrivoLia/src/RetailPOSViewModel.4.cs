@@ -2,7 +2,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 
-using DL = PrivoLia.CommonMstData.MasterListTypes;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System;
@@ -10,7 +9,6 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Xml.Linq;
 
-using U = TalleTor.Helpers.Utilities;
 using PrivoLia;
 using System.Windows.Threading;
 using TalleTor.LandevelEnums;

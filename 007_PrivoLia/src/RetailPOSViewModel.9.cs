@@ -484,7 +484,7 @@ namespace PrivoLia
                         }
                     }
                     // SHEdCessRate is only read when Ghana tax calculations are enabled.
-                    if (LoginUserOptions.EnableGhanaTaxCalculations)
+                    if (TalleTor.Constants.LoginUserOptions.EnableGhanaTaxCalculations)
                     {
                         if (rowXElement.Attribute("SHEdCessRate") != null)
                         {

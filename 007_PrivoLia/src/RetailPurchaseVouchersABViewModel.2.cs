@@ -243,7 +243,7 @@ namespace PrivoLia
                 // Narration4 stays empty unless the barcode image option is on and the row has an
                 // image path.
                 string _barcodeImagePath = string.Empty;
-                if (Constants.LoginUserOptions.EnableBarcodeImage)
+                if (TalleTor.Constants.LoginUserOptions.EnableBarcodeImage)
                 {
                     if (!string.IsNullOrEmpty(rvpBody.ImagePath))
                     {

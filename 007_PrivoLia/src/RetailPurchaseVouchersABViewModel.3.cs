@@ -41,7 +41,7 @@ namespace PrivoLia
                 // The image path is recorded only when the login user option enables barcode
                 // images and the row has an image path. Otherwise Narration4 is saved as an empty
                 // string.
-                if (Constants.LoginUserOptions.EnableBarcodeImage)
+                if (TalleTor.Constants.LoginUserOptions.EnableBarcodeImage)
                 {
                     if (!string.IsNullOrEmpty(row.ImagePath))
                     {

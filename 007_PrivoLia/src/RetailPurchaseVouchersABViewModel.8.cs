@@ -223,7 +223,7 @@ namespace PrivoLia
                         // Non-serial products always merge.
                         if (!temMstBaseUnitData.IsSerialNoProduct.Equals(0) && existedList[0].Qty >= data.AvailableQty)
                         {
-                            DataLibCustomMessageBox customMBox = new DataLibCustomMessageBox(MessageType.Warning, "Already Scanned or Qty exceeded.");
+                            DataLibCustomMessageBox customMBox = new DataLibCustomMessageBox(BrivaVio.MessageType.Warning, "Already Scanned or Qty exceeded.");
                             customMBox.ShowDialog();
                             return;
                         }

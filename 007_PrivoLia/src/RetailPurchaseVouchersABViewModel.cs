@@ -53,7 +53,7 @@ namespace PrivoLia
         public List<CommonMstData> SalesPriceListList = new List<CommonMstData>();
         public List<CommonMstData> LocationList = new List<CommonMstData>();
         public List<CommonMstData> ExecutiveList = new List<CommonMstData>();
-        public List<TalleTor.DataModel.ItemMstData> ProductList = new List<TalleTor.DataModel.ItemMstData>();
+        public List<ItemMstData> ProductList = new List<ItemMstData>();
         public List<CommonMstData> ColorList = new List<CommonMstData>();
         public List<CommonMstData> SizeSetList = new List<CommonMstData>();
         public List<CommonMstData> UnitList = new List<CommonMstData>();

@@ -9,10 +9,7 @@ using System.Xml.Linq;
 using TalleTor;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using static TalleTor.LandevelEnums;
-using static TalleTor.LandevelFunctions;
-using static TalleTor.LandevelSqlFunctions;
-using LandevelDataAccessLib;
+using TalleTor.LandevelEnums;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Drawing.Printing;
@@ -233,7 +230,7 @@ namespace PrivoLia
                     // When barcode images are enabled, the stored image path must begin with the
                     // application base directory. Only the part after that prefix is saved in
                     // PartNo2. A path shorter than the prefix makes Remove throw.
-                    if (Constants.LoginUserOptions.EnableBarcodeImage)
+                    if (TalleTor.Constants.LoginUserOptions.EnableBarcodeImage)
                     {
                         if (!string.IsNullOrEmpty(item.BarcodeImage))
                         {

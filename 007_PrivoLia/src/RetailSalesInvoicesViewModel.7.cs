@@ -9,7 +9,6 @@ using TalleTor.FusilEnums;
 using System.Xml.Linq;
 using System.Data;
 using System.Windows;
-using CUR.BrivaVio;
 using TalleTor.DataModel;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -139,7 +139,7 @@ namespace PrivoLia
             }
             catch (Exception e)
             {
-                DataLibCustomMessageBox messageBox = new DataLibCustomMessageBox(MessageType.Error, e.Message);
+                DataLibCustomMessageBox messageBox = new DataLibCustomMessageBox(BrivaVio.MessageType.Error, e.Message);
                 messageBox.ShowDialog();
             }
         }
@@ -1382,7 +1382,7 @@ namespace PrivoLia
                             // repeatedly.
                             if (!baseUnitData.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.BatchBarcode)) && values[0].Qty >= qty)
                             {
-                                DataLibCustomMessageBox messageBox = new DataLibCustomMessageBox(MessageType.Error, "Already scanned or Qty exceeded.");
+                                DataLibCustomMessageBox messageBox = new DataLibCustomMessageBox(BrivaVio.MessageType.Error, "Already scanned or Qty exceeded.");
                                 messageBox.ShowDialog();
                             }
                             else

@@ -1,6 +1,5 @@
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using CUR.BrivaVio;
 using System.Windows;
 
 namespace PrivoLia

@@ -28,7 +28,7 @@ namespace PrivoLia
         public List<PartyMstData> PartyList;
         public List<CommonMstData> BranchList;
         public List<CommonMstData> CashAccountList = new List<CommonMstData>();
-        private ListHelper lh;
+        private TalleTor.Helpers.ListHelper lh;
         private TrailVersionHelper tvh;
 
         public List<PrivoLia.ReportsModel.ReportSelectionCommonMstData> ComboCheckBoxBranchList;
@@ -41,7 +41,7 @@ namespace PrivoLia
         #region Constructor
         public SMDayEndReportViewModel()
         {
-            lh = new ListHelper();
+            lh = new TalleTor.Helpers.ListHelper();
             tvh = new TrailVersionHelper();
             _summaryData = new DayEndReportData();
             _reportDataSource = new List<DayEndReportData>();

@@ -402,7 +402,7 @@ namespace PrivoLia
             // Reads the backing fields, which the setters assign before firing the change.
             decimal billValue_ = default;
 
-            if (Constants.LoginUserOptions.CalculateRowWiseBillDiscRateInPurchase)
+            if (TalleTor.Constants.LoginUserOptions.CalculateRowWiseBillDiscRateInPurchase)
             {
                 billValue_ = net + charges - deductions;
             }

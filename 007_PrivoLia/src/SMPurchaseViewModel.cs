@@ -13,7 +13,7 @@ using TalleTor.Helpers;
 using TalleTor.DataModel;
 using TalleTor.Constants;
 using System.ComponentModel;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 
 
 

@@ -10,7 +10,7 @@ using TalleTor.Helpers;
 using BrivaVio;
 using TalleTor.Constants;
 
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 
 #endregion
 

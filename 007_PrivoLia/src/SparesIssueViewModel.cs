@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Xml.Linq;
-using static PrivoLia.TransactionsModel;
+using PrivoLia.TransactionsModel;
 using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace PrivoLia
@@ -1486,7 +1486,7 @@ namespace PrivoLia
                             // the matching row.
                             if (!mstBaseUnitData.IsSerialNoProduct.Equals(Convert.ToInt64(BarcodeTypeId.ProductImei)) && !mstBaseUnitData.IsSerialNoProduct.Equals(Convert.ToInt64(BarcodeTypeId.ProductSerialNo)) && dataList[0].Qty >= qty)
                             {
-                                BrivaVio.DataLibCustomMessageBox msg = new DataLibCustomMessageBox(MessageType.Warning, "Already scanned or Qty exceeded.");
+                                BrivaVio.DataLibCustomMessageBox msg = new DataLibCustomMessageBox(BrivaVio.MessageType.Warning, "Already scanned or Qty exceeded.");
                                 msg.ShowDialog();
                             }
                             else

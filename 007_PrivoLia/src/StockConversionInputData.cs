@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 
 namespace PrivoLia
 {

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Xml.Linq;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 
 namespace PrivoLia
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Linq;
-using Fr = TalleTor.FormatHelper;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using BrivaVio;

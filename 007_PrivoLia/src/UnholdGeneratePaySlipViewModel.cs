@@ -4,7 +4,7 @@
 using TalleTor.Helpers;
 using TalleTor.Constants;
 using BrivaVio;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 
 #endregion
 

@@ -1,7 +1,6 @@
 using TalleTor.Constants;
 using System;
 using System.ComponentModel;
-using static TalleTor.DB.ExceptionHandlingFramework;
 
 namespace PrivoLia
 {

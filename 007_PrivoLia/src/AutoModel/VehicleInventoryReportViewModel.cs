@@ -6,7 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
-using static TalleTor.FusilEnums;
+using TalleTor.FusilEnums;
 
 namespace PrivoLia.AutoModel
 {

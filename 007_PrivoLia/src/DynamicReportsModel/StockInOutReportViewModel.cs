@@ -1,4 +1,5 @@
 using TalleTor.Helpers;
+using TalleTor.FusilEnums;
 
 using System;
 using System.Linq;

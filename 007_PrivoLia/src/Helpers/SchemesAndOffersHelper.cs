@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Xml.Linq;
 using TalleTor;
-using static TalleTor.FusilEnums;
+using TalleTor.FusilEnums;
 
 namespace PrivoLia.Helpers
 {

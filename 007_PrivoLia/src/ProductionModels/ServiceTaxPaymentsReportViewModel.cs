@@ -7,8 +7,6 @@ using System.Net.NetworkInformation;
 using System.Data.SqlClient;
 using System.Drawing.Imaging;
 using TalleTor.Helpers;
-using Models = TalleTor.Models;
-using Models2 = TalleTor.Models.Production;
 
 
 namespace PrivoLia.ProductionModels

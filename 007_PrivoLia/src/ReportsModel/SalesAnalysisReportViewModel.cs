@@ -5,7 +5,7 @@ using System.Linq;
 using System.Reflection;
 using TalleTor;
 using System.Xml.Linq;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 
 namespace PrivoLia.ReportsModel
 {

@@ -9,7 +9,7 @@ using TalleTor.Constants;
 using System.Windows.Documents;
 using System.Windows.Controls;
 using TalleTor.DataModel;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 
 namespace PrivoLia.ReportsModel

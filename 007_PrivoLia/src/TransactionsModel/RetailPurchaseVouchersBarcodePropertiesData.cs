@@ -1019,7 +1019,7 @@ namespace PrivoLia.TransactionsModel
                     SetProductTaxes(headerDate, taxClass, taxesDataSource);
                 else
                 {
-                    if (Constants.LoginUserOptions.CalculateProductGroupWiseTaxes)
+                    if (TalleTor.Constants.LoginUserOptions.CalculateProductGroupWiseTaxes)
                     {
                         taxesDataSource = _mph.GetMstTaxesDataByGivenId(this.Product.ParentId);
                         if (taxesDataSource != null && taxesDataSource.Count > 0)
@@ -1071,7 +1071,7 @@ namespace PrivoLia.TransactionsModel
                 {
                     var taxRate = tr[0];
                     taxTypeId = taxRate.TaxTypeId;
-                    Helpers.GSTHelper gsth = new Helpers.GSTHelper();
+                    TalleTor.Helpers.GSTHelper gsth = new TalleTor.Helpers.GSTHelper();
                     // For GST the helper returns the VAT share and passes the ST share out, and
                     // CST is zero. For IGST the whole rate goes into CST. Both use EdCessRate for
                     // cess. Any other tax type takes VAT, CST and ST directly and has no cess.

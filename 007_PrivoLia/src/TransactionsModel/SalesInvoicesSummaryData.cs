@@ -620,7 +620,7 @@ namespace PrivoLia.TransactionsModel
                     {
                         // In row-wise mode, changes to Charges or Deductions do not refresh
                         // BillValue here. Only a change to Net or RoundoffType does.
-                        if (!Constants.LoginUserOptions.CalculateRowWiseBillDiscRateInSales)
+                        if (!TalleTor.Constants.LoginUserOptions.CalculateRowWiseBillDiscRateInSales)
                         {
                             RoundoffCalculationUsingRoundoffType();
                         }
@@ -641,7 +641,7 @@ namespace PrivoLia.TransactionsModel
                     }
                     else if (propertyName.Equals("BillDiscRate"))
                     {
-                        if (!Constants.LoginUserOptions.CalculateRowWiseBillDiscRateInSales)
+                        if (!TalleTor.Constants.LoginUserOptions.CalculateRowWiseBillDiscRateInSales)
                         {
                             // Rate is a percentage of Net: Net 1,250 at rate 4 gives BillDisc 50.
                             // Setting BillDisc fires its own notification, which already
@@ -668,14 +668,14 @@ namespace PrivoLia.TransactionsModel
                     }
                     else if (propertyName.Equals("BillDisc"))
                     {
-                        if (!Constants.LoginUserOptions.CalculateRowWiseBillDiscRateInSales)
+                        if (!TalleTor.Constants.LoginUserOptions.CalculateRowWiseBillDiscRateInSales)
                         {
                             RoundoffCalculationUsingRoundoffType();
                         }
                     }
                     else if (propertyName.Equals("BillValue") || propertyName.Equals("Payments") || propertyName.Equals("Adjusted"))
                     {
-                        if (Constants.LoginUserOptions.EnableLoyalityPoints)
+                        if (TalleTor.Constants.LoginUserOptions.EnableLoyalityPoints)
                         {
                             // The guard avoids dividing by zero. When AmountValue is zero or less,
                             // LoyalityPoints keeps its previous value. Points are not rounded: 1
@@ -721,7 +721,7 @@ namespace PrivoLia.TransactionsModel
             decimal billVal = 0;
             // In row-wise mode the bill discount rate is pushed onto each line's DiscRate instead
             // of into BillDisc, so BillDisc is left out of the bill value here.
-            if (Constants.LoginUserOptions.CalculateRowWiseBillDiscRateInSales)
+            if (TalleTor.Constants.LoginUserOptions.CalculateRowWiseBillDiscRateInSales)
             {
                 billVal = Net + Charges - Deductions;
             }

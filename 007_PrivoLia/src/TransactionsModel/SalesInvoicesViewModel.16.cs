@@ -111,7 +111,7 @@ namespace PrivoLia.TransactionsModel
                                          !baseUnitdata.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.SerialNoBarcode)) &&
                                          list[0].Qty >= qty)
                             {
-                                DataLibCustomMessageBox cmb = new DataLibCustomMessageBox(MessageType.Error, "Already scanned or Qty exceeded.");
+                                DataLibCustomMessageBox cmb = new DataLibCustomMessageBox(BrivaVio.MessageType.Error, "Already scanned or Qty exceeded.");
                                 cmb.ShowDialog();
 
                             }
@@ -308,7 +308,7 @@ namespace PrivoLia.TransactionsModel
                                          !baseUnitdata.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.SerialNoBarcode)) &&
                                          list[0].Qty + qtyToBeAdded > qty)
                             {
-                                DataLibCustomMessageBox cmb = new DataLibCustomMessageBox(MessageType.Error, "Already scanned or Qty exceeded.");
+                                DataLibCustomMessageBox cmb = new DataLibCustomMessageBox(BrivaVio.MessageType.Error, "Already scanned or Qty exceeded.");
                                 cmb.ShowDialog();
 
                             }

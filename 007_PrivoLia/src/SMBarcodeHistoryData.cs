@@ -1,0 +1,21 @@
+using System;
+using System.ComponentModel;
+
+namespace PrivoLia
+{
+    /// <summary>
+    /// One row of the barcode history report.
+    /// </summary>
+    public class SMBarcodeHistoryData : INotifyPropertyChanged
+    {
+
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public void FirePropertyChanged(string propertyName)
+        {
+            if (PropertyChanged != null && !string.IsNullOrEmpty(propertyName))
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+        }
+    }
+}
