@@ -936,6 +936,7 @@ namespace PrivoLia
                 }
             }
         }
+        public string Alias { get; set; }
     }
 
     /// <summary>

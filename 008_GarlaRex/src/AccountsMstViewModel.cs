@@ -6,7 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 
 namespace GarlaRex
 {

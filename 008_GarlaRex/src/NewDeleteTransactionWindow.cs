@@ -6,8 +6,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using IxneTor.Factory.Transaction;
-using ValdaVio.Factory.Transaction;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -7,7 +7,6 @@ using System.Net.NetworkInformation;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using BribeVo.BarSaxPrinter;
 using Ionic.Zip;
 using System.Windows.Threading;
 using System.IO.Compression;

@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Linq;
+using Constants = TalleTor.Constants;
 
 namespace GarlaRex
 {

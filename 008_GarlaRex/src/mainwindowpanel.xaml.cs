@@ -18,7 +18,6 @@ using TalleTor;
 using ValdaVio;
 using System.Windows.Media.Animation;
 using System.Windows.Media;
-using IxneTor.ViewModels;
 using BribeVo;
 
 namespace GarlaRex

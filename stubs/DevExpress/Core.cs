@@ -15,3 +15,11 @@ namespace DevExpress.Xpf.Core
         }
     }
 }
+
+namespace DevExpress.Mvvm.UI
+{
+    /// <summary>Base of the suite's view services: a dependency object that a view attaches.</summary>
+    public abstract class ServiceBase : System.Windows.DependencyObject
+    {
+    }
+}

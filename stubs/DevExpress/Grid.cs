@@ -120,13 +120,13 @@ namespace DevExpress.Xpf.Grid
         public GridControl()
         {
             Bands = new ObservableCollection<GridControlBand>();
-            TotalSummary = new ObservableCollection<GridSummaryItem>();
-            GroupSummary = new ObservableCollection<GridSummaryItem>();
+            TotalSummary = new GridSummaryItemCollection();
+            GroupSummary = new GridSummaryItemCollection();
         }
 
         public ObservableCollection<GridControlBand> Bands { get; }
-        public ObservableCollection<GridSummaryItem> TotalSummary { get; }
-        public ObservableCollection<GridSummaryItem> GroupSummary { get; }
+        public GridSummaryItemCollection TotalSummary { get; }
+        public GridSummaryItemCollection GroupSummary { get; }
 
         /// <summary>This stand-in does not group rows.</summary>
         public bool IsGrouped { get { return false; } }
@@ -142,6 +142,12 @@ namespace DevExpress.Xpf.Grid
         public int GetChildRowHandle(int rowHandle, int childIndex) { return InvalidRowHandle; }
 
         public void CollapseAllGroups() { }
+
+        /// <summary>Rows are not grouped here, so a row's handle is its visible index.</summary>
+        public int GetRowHandleByVisibleIndex(int visibleIndex) { return visibleIndex; }
+
+        /// <summary>Nothing is drawn by this stand-in, so there is nothing to redraw.</summary>
+        public void RefreshRow(int rowHandle) { }
 
         /// <summary>
         /// Runs the custom total summaries: a start, every row's value of the item's field, and a
@@ -172,6 +178,12 @@ namespace DevExpress.Xpf.Grid
         public GridColumn GetColumnByFieldName(string fieldName)
         {
             return this.FirstOrDefault(c => c.FieldName == fieldName);
+        }
+
+        /// <summary>The column bound to the field, or null.</summary>
+        public GridColumn this[string fieldName]
+        {
+            get { return GetColumnByFieldName(fieldName); }
         }
     }
 
@@ -381,6 +393,17 @@ namespace DevExpress.Xpf.Grid
     public class GridSummaryItem : SummaryItemBase
     {
         public string ShowInColumn { get; set; }
+    }
+
+    public class GridSummaryItemCollection : ObservableCollection<GridSummaryItem>
+    {
+        /// <summary>Adds a summary of the given kind over the field and returns it.</summary>
+        public GridSummaryItem Add(SummaryItemType summaryType, string fieldName)
+        {
+            var item = new GridSummaryItem { SummaryType = summaryType, FieldName = fieldName };
+            Add(item);
+            return item;
+        }
     }
 
     public class EditorEventArgs : RoutedEventArgs

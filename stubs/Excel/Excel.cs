@@ -73,6 +73,8 @@ namespace Microsoft.Office.Interop.Excel
         public object get_Item(object index) { return this[index]; }
         public object get__Default(object index) { return this[index]; }
 
+        public object Add(object Before = null, object After = null, object Count = null, object Type = null) { throw new NotSupportedException(); }
+
         public IEnumerator<Worksheet> GetEnumerator() { throw new NotSupportedException(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }

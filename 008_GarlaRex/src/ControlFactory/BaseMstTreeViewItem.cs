@@ -1,4 +1,3 @@
-using GarlaRex.Helper;
 using TalleTor.Constants;
 using System.ComponentModel;
 using System.Windows;

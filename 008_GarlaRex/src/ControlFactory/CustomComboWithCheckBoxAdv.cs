@@ -22,7 +22,7 @@ namespace GarlaRex.ControlFactory
 /// </summary>
 public class CustomComboWithCheckBoxAdv : ComboBox
     {
-        private ReportListHelper _rlh = null;
+        private ReportListHelper _rlh = default(ReportListHelper);
         public CustomTextBox comboSelectedText;
         private int masterTypeId = 0;
         private int typeId = 0;

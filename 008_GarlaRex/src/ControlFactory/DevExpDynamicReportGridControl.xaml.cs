@@ -1,5 +1,6 @@
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
+using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using System;
 using System.Collections.Generic;

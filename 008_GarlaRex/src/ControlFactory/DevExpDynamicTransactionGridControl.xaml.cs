@@ -8,10 +8,6 @@ using System.Windows.Data;
 using System.Windows.Documents;
 using GarlaRex.Helpers;
 using System.Windows.Markup;
-using Zenrerix.FusilPrint.Constants;
-using Zenrerix.FusilPrint.Data;
-using Zenrerix.FusilPrint.Store.SalesReadingStore;
-using Zenrerix.FusilPrint.Store.SalesResults;
 using DevExpress.Xpf.Grid;
 using TalleTor.Constants;
 using DevExpress.Xpf.Printing;
@@ -303,7 +299,7 @@ namespace GarlaRex.ControlFactory
                                    TextEditSettings editSettings = new TextEditSettings();
                                    // Amount, Rate and Qty differ only in their display converter.
                                    // All three are right-aligned and wrap text.
-                                   editSettings.DisplayTextConverter = new TalleTor.Rules.ReportAmountConverter();
+                                   editSettings.DisplayTextConverter = new GarlaRex.ControlFactory.ReportAmountConverter();
                                    editSettings.TextWrapping = TextWrapping.Wrap;
                                    col.EditSettings = editSettings;
                                    col.EditSettings.HorizontalContentAlignment = EditSettingsHorizontalAlignment.Right;
@@ -312,7 +308,7 @@ namespace GarlaRex.ControlFactory
                                else if (col.DataType == "Rate")
                                {
                                    TextEditSettings editSettings = new TextEditSettings();
-                                   editSettings.DisplayTextConverter = new TalleTor.Rules.ReportRateConverter();
+                                   editSettings.DisplayTextConverter = new GarlaRex.ControlFactory.ReportRateConverter();
                                    editSettings.TextWrapping = TextWrapping.Wrap;
                                    col.EditSettings = editSettings;
                                    col.EditSettings.HorizontalContentAlignment = EditSettingsHorizontalAlignment.Right;
@@ -321,7 +317,7 @@ namespace GarlaRex.ControlFactory
                                else if (col.DataType == "Qty")
                                {
                                    TextEditSettings editSettings = new TextEditSettings();
-                                   editSettings.DisplayTextConverter = new TalleTor.Rules.ReportQtyConverter();
+                                   editSettings.DisplayTextConverter = new GarlaRex.ControlFactory.ReportQtyConverter();
                                    editSettings.TextWrapping = TextWrapping.Wrap;
                                    col.EditSettings = editSettings;
                                    col.EditSettings.HorizontalContentAlignment = EditSettingsHorizontalAlignment.Right;

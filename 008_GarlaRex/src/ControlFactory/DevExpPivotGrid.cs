@@ -1,5 +1,4 @@
 using TalleTor.DataModel;
-using FusilPrint.GridReport;
 using DevExpress.Xpf.PivotGrid;
 using TalleTor.Constants;
 

@@ -5,6 +5,7 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using TalleTor.LandevelEnums;
 
 namespace GarlaRex.ControlFactory
 {

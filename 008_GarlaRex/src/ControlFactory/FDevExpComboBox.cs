@@ -218,14 +218,14 @@ namespace GarlaRex.ControlFactory
             base.OnPreviewTextInput(e);
             // The shared helper runs after the base handling so it sees the text the base has
             // already processed.
-            GarlaRex.Helpers.FIControlEvents.DevExpCustomComboPreviewTextInput(this, e);
+            default(GarlaRex.Helpers.FIControlEvents).DevExpCustomComboPreviewTextInput(this, e);
         }
 
         protected override void OnPreviewKeyDown(KeyEventArgs e)
         {
             // The base key handling runs both before and after the shared helper.
             base.OnPreviewKeyDown(e);
-            GarlaRex.Helpers.FIControlEvents.DevExpCustomComboPreviewKeyDown(this, e);
+            default(GarlaRex.Helpers.FIControlEvents).DevExpCustomComboPreviewKeyDown(this, e);
             base.OnPreviewKeyDown(e);
         }
         #endregion***********************************************

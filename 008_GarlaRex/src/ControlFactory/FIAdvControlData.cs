@@ -1,4 +1,5 @@
 using GarlaRex.Rules;
+using GarlaRex.Helpers;
 using TalleTor.Constants;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

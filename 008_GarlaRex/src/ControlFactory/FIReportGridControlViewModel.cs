@@ -1,6 +1,5 @@
 using DevExpress.Xpf.Printing;
 using GarlaRex.Helpers;
-using GarlaRex.ExtendedControls;
 using TalleTor.DataModel;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,7 @@
 using GarlaRex.Helpers;
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
+using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using System;

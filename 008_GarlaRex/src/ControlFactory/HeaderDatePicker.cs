@@ -7,6 +7,7 @@ using System.Windows;
 using System.Globalization;
 using TalleTor;
 using System.Threading;
+using TalleTor.LandevelEnums;
 namespace GarlaRex.ControlFactory
 {
     /// <summary>

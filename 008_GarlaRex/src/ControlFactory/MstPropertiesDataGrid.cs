@@ -9,6 +9,7 @@ using System.Windows.Media;
 using TalleTor.Constants;
 using DevExpress.Xpf.Grid;
 using System.Collections;
+using Constants = TalleTor.Constants;
 
 namespace GarlaRex.ControlFactory
 {

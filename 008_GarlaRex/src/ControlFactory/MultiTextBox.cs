@@ -5,6 +5,7 @@ using TalleTor.Constants;
 using System;
 using GarlaRex.Helpers;
 using TalleTor.LandevelEnums;
+using Constants = TalleTor.Constants;
 
 namespace GarlaRex.ControlFactory
 {

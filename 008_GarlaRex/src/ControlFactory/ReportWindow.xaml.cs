@@ -2,6 +2,7 @@ using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
+using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using System;
@@ -391,7 +392,7 @@ namespace GarlaRex.ControlFactory
         {
             if (iReport != null)
             {
-                iReport.EmailReport();
+                iReport.EmailReport(null);
             }
         }
 

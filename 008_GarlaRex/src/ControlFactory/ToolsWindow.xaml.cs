@@ -8,6 +8,7 @@ using System.Windows.Media.Animation;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
+using TalleTor.LandevelEnums;
 using TalleTor.Rules;
 using GarlaRex.Helpers;
 

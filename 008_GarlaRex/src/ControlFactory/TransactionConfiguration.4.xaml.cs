@@ -7,7 +7,6 @@ using System.Xml.Linq;
 using TalleTor;
 using TalleTor.DataModel;
 using DevExpress.Xpf.Grid;
-using BrivaVio.UIData;
 
 namespace GarlaRex.ControlFactory
 {

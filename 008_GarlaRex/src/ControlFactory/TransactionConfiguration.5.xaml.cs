@@ -3,7 +3,6 @@ using GarlaRex.Helpers;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using ValdaVio.Helpers;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

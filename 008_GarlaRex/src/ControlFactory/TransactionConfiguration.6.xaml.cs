@@ -6,12 +6,9 @@ using System.Xml.Linq;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using GarlaRex.Events;
 using GarlaRex.Helpers;
 using System.Windows;
 using TalleTor.LandevelEnums;
-using BrivaVio.VoucherModule.Repositories;
-using GarlaRex.DataModel;
 
 namespace GarlaRex.ControlFactory
 {

@@ -11,7 +11,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Linq;
-using GarlaRex.Helpers.Extensions;
 using DevExpress.Xpf.Grid;
 
 namespace GarlaRex.ControlFactory

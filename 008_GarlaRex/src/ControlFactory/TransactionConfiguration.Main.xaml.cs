@@ -11,6 +11,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
+using TalleTor.LandevelEnums;
 
 namespace GarlaRex.ControlFactory
 {

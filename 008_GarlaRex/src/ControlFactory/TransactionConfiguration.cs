@@ -21,16 +21,12 @@ namespace GarlaRex.ControlFactory
     using System.Net.Http;
     using GarlaRex.Helpers;
 
-    using BrivaVio.LandevelEnums;
-    using BrivaVio.BusinessLogic.Administration;
-    using BrivaVio.BusinessLogic.Transactions;
-    using BrivaVio.DataModel;
     using TalleTor.Constants;
     using TalleTor.DataModel;
     using TalleTor.LandevelEnums;
     using TalleTor.Helpers;
     using ValdaVio;
-    using ErrorEventArgs = System.ComponentModel.ErrorEventArgs;
+    using LandevelMenuItemType = TalleTor.LandevelEnums.MenuItemType;
 
     public partial class TransactionConfiguration : UserControl
     {

@@ -303,10 +303,10 @@ namespace GarlaRex.ControlFactory
             {
                 DateValidationHelper dv = new DateValidationHelper();
                 int daysLockedCount = 0;
-                // The transaction supplies both its date and, through ref, the number of locked
+                // The transaction supplies both its date and, through out, the number of locked
                 // days. Validation then runs in order: date, days lock, and back-dated entries
                 // only when Tag is set, stopping at the first failure.
-                DateTime TransactionDate = this._iTransaction.GettingTransactionDate(ref daysLockedCount);
+                DateTime TransactionDate = this._iTransaction.GettingTransactionDate(out daysLockedCount);
                 if (dv.DateValidation(TransactionDate) && dv.DaysLockValidation(TransactionDate, daysLockedCount) && (this.Tag != null ? dv.BackDatedEntriesValidation(this.Tag, TransactionDate) : true))
                 {
                     int count = this._iTransaction.SaveTransaction();
@@ -352,7 +352,7 @@ namespace GarlaRex.ControlFactory
             {
                 DateValidationHelper dv = new DateValidationHelper();
                 int daysLockedCount = 0;
-                DateTime TransactionDate = this._iTransaction.GettingTransactionDate(ref daysLockedCount);
+                DateTime TransactionDate = this._iTransaction.GettingTransactionDate(out daysLockedCount);
                 // Print uses the same date and lock checks as Save, so a transaction that could
                 // not be saved cannot be printed either.
                 if (dv.DateValidation(TransactionDate) && dv.DaysLockValidation(TransactionDate, daysLockedCount) && (this.Tag != null ? dv.BackDatedEntriesValidation(this.Tag, TransactionDate) : true))

@@ -5,18 +5,15 @@ using System.Windows.Media;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Documents;
-using GarlaRex.FUIData;
 using GarlaRex.ControlFactory;
 using TalleTor;
 using TalleTor.DataModel;
 using TalleTor.Constants;
 
-using Common = TalleTor.Constants.Constants;
 using DevExpress.Xpf.Grid;
 
 
 using GarlaRex.FIMasters;
-using BribeVo.DataModels;
 
 namespace GarlaRex.FIMasters
 {

@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using GarlaRex.Helpers;
 
 namespace GarlaRex.FIMasters
 {

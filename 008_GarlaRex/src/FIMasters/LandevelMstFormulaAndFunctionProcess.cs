@@ -1,4 +1,3 @@
-using GarlaRex.FMasters;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
@@ -8,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using GarlaRex.Helpers;
 namespace GarlaRex.FIMasters
 {
     /// <summary>

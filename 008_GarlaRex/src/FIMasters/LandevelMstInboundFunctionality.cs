@@ -174,7 +174,7 @@ namespace GarlaRex.FIMasters
                     }
                 }
 
-                TalleTor.Helpers.FV2Helper fv2Helper = new TalleTor.Helpers.FV2Helper();
+                GarlaRex.Helpers.FV2Helper fv2Helper = new GarlaRex.Helpers.FV2Helper();
 
                 // The error text is written into the struct's own field; since this is a struct, a
                 // copy held elsewhere does not see it.

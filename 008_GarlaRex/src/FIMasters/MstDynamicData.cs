@@ -332,6 +332,14 @@ namespace GarlaRex.FIMasters
         }
 
         /// <summary>
+        /// The stored value of the member, as GetObjectResultOfMember gives it (null when unset).
+        /// </summary>
+        public object GetResultOfMember(string binding)
+        {
+            return GetObjectResultOfMember(binding);
+        }
+
+        /// <summary>
         /// A CommonMstData value returns its Name, and a DateTime value returns its ToString text.
         /// Any other value is returned as it is.
         /// </summary>

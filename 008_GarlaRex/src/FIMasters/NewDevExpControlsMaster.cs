@@ -72,7 +72,7 @@ namespace GarlaRex.FIMasters
                     else if (colsList[i].DataType.Equals("Button")) column.Settings = FISettingsType.Button;
                     else column.Settings = FISettingsType.String;
 
-                    FMstValuesData dr = FIMstDevExpHelper.GetFTValuesData(colsList[i], null, ifControls);
+                    FMstValuesData dr = new FIMstDevExpHelper().GetFTValuesData(colsList[i], null, ifControls);
 
                     // Existing entries in bodyDict are kept as they are, so values a caller has
                     // already put there are never overwritten by defaults.

@@ -18,7 +18,6 @@ using System.Net.Mail;
 using System.Net.NetworkInformation;
 
 using TalleTor.LandevelEnums;
-using IxneTor.Helpers;
 using IxneTor;
 
 namespace GarlaRex.Helpers

@@ -2,6 +2,7 @@ using System;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.FusilEnums;
+using TalleTor.LandevelEnums;
 using System.Xml.Linq;
 
 

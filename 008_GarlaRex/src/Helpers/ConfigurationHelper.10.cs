@@ -4,13 +4,13 @@ using System.Linq;
 using System.Xml.Linq;
 using TalleTor.Helpers;
 using TalleTor.FusilEnums;
+using TalleTor.LandevelEnums;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using DevExpress.Xpf.Grid;
 using System.Windows.Media;
 using GarlaRex.ControlFactory;
 using DevExpress.Xpf.Printing;
-using ValdaVio.Helpers;
 using VoucherSeriesNoDisplayHelper = GarlaRex.VoucherSeriesNoDisplayHelper;
 
 namespace GarlaRex.Helpers

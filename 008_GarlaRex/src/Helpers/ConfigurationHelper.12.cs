@@ -10,7 +10,6 @@ using TalleTor.DataModel;
 using System.IO;
 using TalleTor.LandevelEnums;
 using System.Windows.Data;
-using ValdaVio.PrintPreview;
 using DevExpress.Xpf.Grid;
 using GarlaRex.ControlFactory;
 

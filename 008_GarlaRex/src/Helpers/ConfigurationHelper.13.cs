@@ -20,7 +20,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Constants;
 using GarlaRex.ControlFactory;
-using ValdaVio.LandevelReport.XtraReportViewer;
 using DevExpress.Xpf.Grid.LookUp;
 using TalleTor.DataModel;
 

@@ -5,7 +5,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using IxneTor.ReportClasses;
 using System;
 using System.Collections.Generic;
 using System.Data;

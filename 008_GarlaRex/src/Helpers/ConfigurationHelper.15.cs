@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Xml.Linq;
 using System.Windows.Data;
 using GarlaRex.ControlFactory;
-using GarlaRex.ViewModels;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;

@@ -22,9 +22,8 @@ namespace GarlaRex.Helpers
     using DevExpress.Data.Filtering;
     using DevExpress.Xpf.Editors.Helpers;
     using TalleTor.FusilEnums;
-    using IxneTor.Common;
+    using TalleTor.LandevelEnums;
 
-    using Res = GarlaRex.FusilResources.UserControlFactoryTransResource;
     using System.Windows.Controls.Primitives;
 
     using DevExpress.Utils.Drawing;

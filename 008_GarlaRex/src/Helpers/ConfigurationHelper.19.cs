@@ -1,6 +1,4 @@
 using GarlaRex.ControlFactory;
-using GarlaRex.FinanceMJEImportViews;
-using GarlaRex.InventoryMJEImportViews.Services;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -17,7 +15,7 @@ using System.IO;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using TalleTor;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 using static TalleTor.Helpers.ListHelper;
 
 

@@ -1,15 +1,9 @@
 using DevExpress.Xpf.Grid;
-using BribeVo.BarcodePrintingModels;
 using GarlaRex.ControlFactory;
-using GarlaRex.UserControls.BodyUserControls;
-using BrivaVio.Attributes;
-using BrivaVio.Models;
-using BrivaVio.TransactionModels.EntryModels;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using ValdaVio.PersistenceModels;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,12 +1,8 @@
 using DevExpress.Xpf.Core;
 using GarlaRex.ControlFactory;
-using LandevelExceptionLog;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.Helpers;
-using IxneTor.DataModel;
-using IxneTor.ViewModel;
-using ValdaVio.Reports;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -15,14 +11,11 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using IxneTor.Print;
 using TalleTor.LandevelEnums;
 using System.Windows.Data;
-using IxneTor.Process.BarCodePrint;
 using System.Printing;
 using System.IO;
 using DevExpress.Xpf.Grid;
-using ValdaVio.Printing;
 
 namespace GarlaRex.Helpers
 {

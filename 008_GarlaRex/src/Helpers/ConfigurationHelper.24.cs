@@ -1,12 +1,8 @@
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
-using GarlaRex.Controls;
-using GarlaRex.Model;
-using GarlaRex.UserControlViews;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
-using ProductionModule.Account;
 using System;
 using System.Collections.Generic;
 using System.Data;

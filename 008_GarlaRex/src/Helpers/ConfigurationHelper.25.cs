@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
 using TalleTor.FusilEnums;
+using TalleTor.LandevelEnums;
 using System.Windows.Controls;
 
 namespace GarlaRex.Helpers

@@ -11,12 +11,10 @@ using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.LandevelEnums;
 using System.Data;
-using BrivaVio.SPDataTableContainer.DataSetLandevelTableAdapters;
 using DevExpress.Xpf.Grid;
 using System.Collections;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Editors.Helpers;
-using BrivaVio.HelperLib;
 using System.Linq;
 #endregion
 

@@ -20,9 +20,9 @@ namespace GarlaRex.Helpers
 
                 // This branch runs only when the runtime list is a List<ItemMstData>. Any other
                 // IEnumerable of items falls through to the later type checks.
-                if (objList as List<TalleTor.DataModel.ItemMstData> != null)
+                if (objList as List<PrivoLia.ItemMstData> != null)
                 {
-                    ItemMstData itemData = obj as TalleTor.DataModel.ItemMstData;
+                    ItemMstData itemData = obj as PrivoLia.ItemMstData;
                     if (itemData != null && !string.IsNullOrEmpty(itemData.BaseData.Name))
                     {
                         // This looks the selected record up by Id rather than by reference, so a
@@ -41,13 +41,13 @@ namespace GarlaRex.Helpers
                             objList = new List<ItemMstData>();
                             (objList as List<ItemMstData>).Add(itemData);
                         }
-                        List<TalleTor.DataModel.ItemMstData> tempList = (from x in (objList as List<ItemMstData>) where x.BaseData.Id.Equals(itemData.BaseData.Id) select x).ToList();
+                        List<PrivoLia.ItemMstData> tempList = (from x in (objList as List<ItemMstData>) where x.BaseData.Id.Equals(itemData.BaseData.Id) select x).ToList();
                         if (tempList != null && tempList.Count > 0)
                         {
                             // In both cases above, the match is the appended or sole element. For
                             // example, with 120 items and the selection missing, it is appended at
                             // index 120 and startAt becomes 120.
-                            startAt = (objList as List<TalleTor.DataModel.ItemMstData>).IndexOf(tempList[0]);
+                            startAt = (objList as List<PrivoLia.ItemMstData>).IndexOf(tempList[0]);
                         }
 
                         int complexCount = 1;
@@ -270,7 +270,7 @@ namespace GarlaRex.Helpers
 
                             // The pattern is the typed character plus "%", so it matches names
                             // starting with that character.
-                            senderCB.ItemsSource = new TalleTor.Helpers.MstHelper().GetMstListByGivenGroups(currentCheckedGroupList, (found + ("%")));
+                            senderCB.ItemsSource = new GarlaRex.Helpers.MstHelper().GetMstListByGivenGroups(currentCheckedGroupList, (found + ("%")));
                             if (senderCB.HasItems)
                             {
                                 senderCB.SelectedIndex = 0;
@@ -294,7 +294,7 @@ namespace GarlaRex.Helpers
                                 // ss is the text before the caret. Anything after it, usually the
                                 // selected suggestion suffix, is dropped from the search.
                                 string ss = txt.Remove(pos);
-                                senderCB.ItemsSource = new TalleTor.Helpers.MstHelper().GetMstListByGivenGroups(currentCheckedGroupList,
+                                senderCB.ItemsSource = new GarlaRex.Helpers.MstHelper().GetMstListByGivenGroups(currentCheckedGroupList,
                                     (ss + e.Text + ("%")));
                                 if (senderCB.HasItems)
                                 {
@@ -348,7 +348,7 @@ namespace GarlaRex.Helpers
                             {
                                 // With the caret at the end, the whole text plus the typed
                                 // character forms the prefix.
-                                senderCB.ItemsSource = new TalleTor.Helpers.MstHelper().GetMstListByGivenGroups(currentCheckedGroupList,
+                                senderCB.ItemsSource = new GarlaRex.Helpers.MstHelper().GetMstListByGivenGroups(currentCheckedGroupList,
                                    (txt + e.Text + ("%")));
                                 if (senderCB.HasItems)
                                 {

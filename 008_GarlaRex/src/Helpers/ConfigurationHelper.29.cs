@@ -11,14 +11,9 @@ using TalleTor;
 using System.Windows.Input;
 using System.Windows;
 using GarlaRex;
-using GarlaRex.Controls;
 using GarlaRex.Helpers;
-using Landevel.Report.Printing;
-using GarlaRex.UserEntryValidation;
 using DevExpress.Xpf.Grid;
-using GarlaRex.DataAccess;
 using System.Data;
-using static TalleTor.LandevelEnums.LandevelPredefinedData;
 using System.ComponentModel.Design;
 
 namespace GarlaRex.Helpers

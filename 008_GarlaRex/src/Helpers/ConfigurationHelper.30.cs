@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using TalleTor;
+using Constants = TalleTor.Constants;
 
 namespace GarlaRex.Helpers
 {

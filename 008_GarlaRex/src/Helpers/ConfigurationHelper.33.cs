@@ -129,11 +129,11 @@ namespace GarlaRex.Helpers
                                 }
                                 else
                                 {
-                                    var itemMstDataObj = objList as List<TalleTor.DataModel.ItemMstData>;
+                                    var itemMstDataObj = objList as List<PrivoLia.ItemMstData>;
                                     if (itemMstDataObj != null)
                                     {
                                             itemMstDataObj = new List<ItemMstData>();
-                                        List<TalleTor.DataModel.ItemMstData> filteredList = new List<TalleTor.DataModel.ItemMstData>();
+                                        List<PrivoLia.ItemMstData> filteredList = new List<PrivoLia.ItemMstData>();
                                         if (LoginUserOptions.AdvMasterFiltering)
                                         {
                                             filteredList = lh.GetCommonMasterListInItemMstDataFormat(typeIdList, masterType, "%"+Text+"%");
@@ -348,11 +348,11 @@ namespace GarlaRex.Helpers
                                 }
                                 else
                                 {
-                                    var itemMstDataObj = objList as List<TalleTor.DataModel.ItemMstData>;
+                                    var itemMstDataObj = objList as List<PrivoLia.ItemMstData>;
                                     if (itemMstDataObj != null)
                                     {
                                             itemMstDataObj = new List<ItemMstData>();
-                                        List<TalleTor.DataModel.ItemMstData> filteredList = new List<TalleTor.DataModel.ItemMstData>();
+                                        List<PrivoLia.ItemMstData> filteredList = new List<PrivoLia.ItemMstData>();
                                         itemMstDataObj = filteredList;
 
                                         senderCB.ItemsSource = itemMstDataObj;
@@ -562,11 +562,11 @@ namespace GarlaRex.Helpers
                                 }
                                 else
                                 {
-                                    var itemMstDataObj = objList as List<TalleTor.DataModel.ItemMstData>;
+                                    var itemMstDataObj = objList as List<PrivoLia.ItemMstData>;
                                     if (itemMstDataObj != null)
                                     {
                                             itemMstDataObj = new List<ItemMstData>();
-                                        List<TalleTor.DataModel.ItemMstData> filteredList = new List<TalleTor.DataModel.ItemMstData>();
+                                        List<PrivoLia.ItemMstData> filteredList = new List<PrivoLia.ItemMstData>();
                                         if (LoginUserOptions.AdvMasterFiltering)
                                         {
                                             filteredList = lh.GetCommonMasterListInItemMstDataFormat(typeIdList, masterType, "%"+Text+"%");
@@ -715,7 +715,7 @@ namespace GarlaRex.Helpers
                             }
                             else
                             {
-                                var itemMstDataObj = senrcb.SelectedValue as TalleTor.DataModel.ItemMstData;
+                                var itemMstDataObj = senrcb.SelectedValue as PrivoLia.ItemMstData;
                                 if (itemMstDataObj != null)
                                 {
                                     Text = itemMstDataObj.BaseData.Name;

@@ -13,11 +13,7 @@ using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
-using ViewModelClassLib.ViewModelClasses;
-using PrintClassLib.Helpers;
 using GarlaRex.ControlFactory;
-using GarlaRex.Windows;
-using LandevelViewModelClasses;
 
 namespace GarlaRex.Helpers
 {

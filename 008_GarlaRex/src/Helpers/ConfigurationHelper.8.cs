@@ -355,9 +355,9 @@ namespace GarlaRex.Helpers
             return list;
         }
 
-        private List<TalleTor.DataModel.ItemMstData> GetItemMstDataListByItemMstDataFormat(TalleTor.LandevelEnums.MstTypeId mstType, TalleTor.LandevelEnums.MasterType productType, string text, long parentId)
+        private List<PrivoLia.ItemMstData> GetItemMstDataListByItemMstDataFormat(TalleTor.LandevelEnums.MstTypeId mstType, TalleTor.LandevelEnums.MasterType productType, string text, long parentId)
         {
-            var list = new List<TalleTor.DataModel.ItemMstData>();
+            var list = new List<PrivoLia.ItemMstData>();
 
             // Product types with no case here return an empty list instead of throwing.
             switch (Convert.ToInt32(productType))
@@ -403,9 +403,9 @@ namespace GarlaRex.Helpers
             return list;
         }
 
-        private List<TalleTor.DataModel.ItemMstData> GetItemMstDataListByItemMstDataFormatForNonScrapProducts(TalleTor.LandevelEnums.MstTypeId mstType, TalleTor.LandevelEnums.MasterType productType, string text, long parentId)
+        private List<PrivoLia.ItemMstData> GetItemMstDataListByItemMstDataFormatForNonScrapProducts(TalleTor.LandevelEnums.MstTypeId mstType, TalleTor.LandevelEnums.MasterType productType, string text, long parentId)
         {
-            var list = new List<TalleTor.DataModel.ItemMstData>();
+            var list = new List<PrivoLia.ItemMstData>();
             list = lh.GetItemMstListWithPropertiesForNonScrapProducts(mstType, productType, text);
             return list;
         }
@@ -427,6 +427,10 @@ namespace GarlaRex.Helpers
             var list = new List<PrivoLia.MstType>();
             list = lh.GetCommonMasterListInMstTypeDataFormat(mstTypeList, productType, text);
             return list;
+        }
+        private List<PrivoLia.MstType> GetItemMstDataListByMstTypeDataFormat(List<int> mstTypeList, TalleTor.LandevelEnums.MasterType productType, string text)
+        {
+            return lh.GetCommonMasterListInMstTypeDataFormat(mstTypeList, productType, text);
         }
 
         /// <summary>

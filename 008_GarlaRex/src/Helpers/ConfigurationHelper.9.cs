@@ -1,4 +1,3 @@
-using GarlaRex.AccountingControl;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -8,7 +7,6 @@ using System.Windows.Controls;
 using System.Xml.Linq;
 using System.Data.SqlClient;
 using DevExpress.Xpf.Editors;
-using GarlaRex.Vouchers;
 
 namespace GarlaRex.Helpers
 {

@@ -14,11 +14,9 @@ using GarlaRex.Rules;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
-using BrivaVio.AppSettings;
 using System.Data;
 using System.Collections.Specialized;
 using TalleTor.LandevelDesigner;
-using GarlaRex.BusinessLogics.Models;
 
 namespace GarlaRex.Helpers
 {

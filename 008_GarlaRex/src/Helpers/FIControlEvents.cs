@@ -141,10 +141,10 @@ namespace GarlaRex.Helpers
             }
             else if (sender is ComboBoxEdit)
             {
-                ComboBoxEdit cb = sender as ComboBoxEdit;
+                ComboBoxEdit cbEdit = sender as ComboBoxEdit;
                 if (_iTransConftrols != null)
                 {
-                    GetComboBoxEditProcess(cb);
+                    GetComboBoxEditProcess(cbEdit);
                 }
             }
         }

@@ -1,6 +1,7 @@
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
+using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 namespace GarlaRex.Helpers
 {
-    using GarlaRex.Controls;
     using TalleTor.Constants;
     using TalleTor.LandevelEnums;
     using TalleTor.Helpers;

@@ -167,7 +167,7 @@ namespace GarlaRex.Helpers
                 }
             }
 
-            TalleTor.Helpers.FV2Helper helper = new TalleTor.Helpers.FV2Helper();
+            GarlaRex.Helpers.FV2Helper helper = new GarlaRex.Helpers.FV2Helper();
 
             var result = helper.RunTimeMethodCallingProcess(values, tvData.InboundColFunName, tvData.InboundColFunCode, out message);
 

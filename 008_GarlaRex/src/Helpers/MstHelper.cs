@@ -2,6 +2,7 @@ using GarlaRex.ControlFactory;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
+using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using DevExpress.Xpf.Printing;
 using GarlaRex.ControlFactory;
-using GarlaRex.Reports;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

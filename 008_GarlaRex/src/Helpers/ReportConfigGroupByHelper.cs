@@ -234,7 +234,7 @@ namespace GarlaRex.Helpers
                 }
                 else if (t.Name == "ItemMstData")
                 {
-                    var subPropVal = (TalleTor.DataModel.ItemMstData)prop.GetValue(obj, null);
+                    var subPropVal = (PrivoLia.ItemMstData)prop.GetValue(obj, null);
                     if (subPropVal != null)
                         return subPropVal.Name;
                 }
@@ -274,7 +274,7 @@ namespace GarlaRex.Helpers
                 }
                 else if (t.Name == "ItemMstData")
                 {
-                    var subPropVal = (TalleTor.DataModel.ItemMstData)prop.GetValue(obj, null);
+                    var subPropVal = (PrivoLia.ItemMstData)prop.GetValue(obj, null);
                     if (subPropVal != null)
                         return subPropVal.Name;
                 }

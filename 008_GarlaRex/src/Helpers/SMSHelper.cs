@@ -12,6 +12,7 @@ using DevExpress.Export;
 using TalleTor.DataModel;
 using DevExpress.Xpf.Printing;
 using TalleTor.FusilEnums;
+using TalleTor.LandevelEnums;
 using DevExpress.Data.PivotGrid;
 using System.IO.IsolatedStorage;
 using System.IO;
@@ -27,14 +28,10 @@ using DevExpress.Xpf.Docking;
 using DevExpress.XtraPrinting;
 using System.Windows.Media.Animation;
 using DevExpress.Mvvm.POCO;
-using GarlaRex.Views;
 using System.Data.SqlClient;
 using System.Net.Mail;
 using System.Net;
 using Microsoft.SqlServer.Dac;
-using FusilReportLib.Locator;
-using FusilPrintingLib.Helpers;
-using BribeVo.Helpers;
 using System.Text.RegularExpressions;
 
 #endregion

@@ -1,7 +1,5 @@
 using DevExpress.Xpf.Core;
-using GarlaRex.Classes;
 using GarlaRex.ControlFactory;
-using GarlaRex.FTransaction.TransConfig;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -1,7 +1,5 @@
 using DevExpress.Xpf.Grid;
 using GarlaRex.ControlFactory;
-using GarlaRex.FTransaction;
-using GarlaRex.FTransaction.TransConfig;
 using TalleTor;
 using TalleTor.DataModel;
 using TalleTor.Helpers;

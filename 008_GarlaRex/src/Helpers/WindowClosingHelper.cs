@@ -1,7 +1,5 @@
 using DevExpress.Xpf.Core;
-using GarlaRex.Classes;
 using GarlaRex.ControlFactory;
-using GarlaRex.FTransaction;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.Rules;

@@ -1,6 +1,4 @@
 using BrivaVio;
-using BrivaVio.Models;
-using BrivaVio.Services;
 using TalleTor;
 using System.Linq.Expressions;
 

@@ -10,7 +10,7 @@ using TalleTor.Constants;
 using GarlaRex;
 using System.Data.SqlClient;
 using Microsoft.SqlServer.Dac;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 using System.Net.Http;
 using Ionic.Zip;
 

@@ -3,6 +3,7 @@ using GarlaRex.Helpers;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
+using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using IxneTor;
 using ValdaVio;
@@ -20,6 +21,8 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 using System.Net.NetworkInformation;
 using System.IO;
+using FusilUserReportData = GarlaRex.UserReports.LandevelUserReportData;
+using FusilPrintMode = TalleTor.LandevelEnums.LandevelPrintMode;
 
 namespace GarlaRex.UserReports
 {

@@ -22,6 +22,7 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using IxneTor;
+using ValdaVio;
 using System.Windows.Data;
 using System.Xml.Linq;
 

@@ -8,8 +8,10 @@ using GarlaRex.ControlFactory;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
+using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using NetworkInfo = System.Net.NetworkInformation;
+using FusilUserReportData = GarlaRex.UserReports.LandevelUserReportData;
 
 namespace GarlaRex.UserReports
 {

@@ -433,7 +433,7 @@ namespace GarlaRex.UserReports
             // CurrentCell.Item is not a row object when no cell is current, so nothing is removed.
             if (data1 != null)
             {
-                CustomMessageBox messageBox = new CustomMessageBox(MessageType.Error, "Are you sure, want to delete the Row?", btnLabel1: "Yes", btnLabel2: "No");
+                CustomMessageBox messageBox = new CustomMessageBox(MessageType.Error, "Are you sure, want to delete the Row?", "Yes", "No");
                 messageBox.ShowDialog();
                 if (messageBox.OKClicked)
                 {
@@ -457,7 +457,7 @@ namespace GarlaRex.UserReports
             LandevelFormattingReportsData data1 = (dgSheetDetails.CurrentCell.Item as LandevelFormattingReportsData);
             if (data1 != null)
             {
-                CustomMessageBox messageBox = new CustomMessageBox(MessageType.Error, "Are you sure, want to delete the Row?", btnLabel1: "Yes", btnLabel2: "No");
+                CustomMessageBox messageBox = new CustomMessageBox(MessageType.Error, "Are you sure, want to delete the Row?", "Yes", "No");
                 messageBox.ShowDialog();
                 if (messageBox.OKClicked)
                 {

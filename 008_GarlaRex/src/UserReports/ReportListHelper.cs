@@ -1,5 +1,4 @@
 using GarlaRex.Helpers;
-using GarlaRex.UserReports.ViewModel;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;

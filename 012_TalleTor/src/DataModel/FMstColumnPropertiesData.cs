@@ -1,13 +1,12 @@
 namespace TalleTor.DataModel
 {
     /// <summary>
-    /// Settings of one column of a master screen that GarlaRex's FIMasters code reads; here the
-    /// inbound formula (its code and parameter names), which MstDynamicData evaluates when a value
-    /// is assigned, as TransColumnPropertiesData holds it for voucher columns.
+    /// Settings of one column of a master screen that GarlaRex's FIMasters code reads: the same
+    /// settings that TransColumnPropertiesData holds for voucher columns (name, caption, data type,
+    /// dependencies, formula, inbound formula, which MstDynamicData evaluates when a value is
+    /// assigned).
     /// </summary>
-    public class FMstColumnPropertiesData
+    public class FMstColumnPropertiesData : TransColumnPropertiesData
     {
-        public string InboundColCode { get; set; }
-        public string[] InboundColParameters { get; set; }
     }
 }

@@ -45,7 +45,7 @@ namespace TalleTor.DataModel
         /// <summary>
         /// The masters listed in the column's multi-selection box.
         /// </summary>
-        public List<CommonMstData> combocheckBoxList { get; set; } = new List<CommonMstData>();
+        public List<PrivoLia.ReportsModel.ReportSelectionCommonMstData> combocheckBoxList { get; set; } = new List<PrivoLia.ReportsModel.ReportSelectionCommonMstData>();
         /// <summary>
         /// The control that the report screen built for this column.
         /// </summary>

@@ -90,7 +90,7 @@ namespace TalleTor.DataModel
         public string DependencyColumnName { get; set; }
         public string DependenctyDependent { get; set; }
         public string DependencyQuery { get; set; }
-        public bool DependencyDonotFillTopOne { get; set; }
+        public int DependencyDonotFillTopOne { get; set; }
         public string ParentColumnName { get; set; }
         public string Property { get; set; }
         public List<string> ColumnList { get; set; }

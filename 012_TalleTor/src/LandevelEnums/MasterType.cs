@@ -425,6 +425,8 @@ namespace TalleTor.LandevelEnums
         BIN_FILE,
         AllProductsMst,
         AccountVoucherSeries,
-        AccountLedger
+        AccountLedger,
+        Master_1,
+        VchSeriesIDMst
     }
 }

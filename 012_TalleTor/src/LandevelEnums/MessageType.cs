@@ -103,6 +103,7 @@ namespace TalleTor.LandevelEnums
         information,
         ok,
         warning,
-        Bool
+        Bool,
+        CATCH
     }
 }
