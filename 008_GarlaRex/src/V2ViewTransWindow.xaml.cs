@@ -12,6 +12,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Effects;
 using System.Windows.Media.TextFormatting;
+using LandevelTransactionWindow = GarlaRex.ControlFactory.FusilTransactionWindow;
 
 namespace GarlaRex
 {

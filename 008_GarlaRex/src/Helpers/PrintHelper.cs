@@ -13,6 +13,8 @@ using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using System.Net.NetworkInformation;
+using IxneTor;
+using BribeVo.BarcodePrinting;
 
 namespace GarlaRex.Helpers
 {

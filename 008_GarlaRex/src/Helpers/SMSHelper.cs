@@ -33,6 +33,7 @@ using System.Net.Mail;
 using System.Net;
 using Microsoft.SqlServer.Dac;
 using System.Text.RegularExpressions;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 #endregion
 

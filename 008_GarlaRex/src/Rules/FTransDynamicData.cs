@@ -122,7 +122,7 @@ namespace GarlaRex.Rules
                     // A non-null result replaces the assigned value. A null result leaves it as
                     // assigned. OldTValue is never touched here, so the earlier value still marks
                     // the member as edited.
-                    var outVal = _helper.LandevelInboundFunctionality(this, member, data);
+                    var outVal = _helper.FusilInboundFunctionality(this, member, data);
                     if (outVal != null)
                     {
                         data.TValue = GetValueByType(data, outVal);

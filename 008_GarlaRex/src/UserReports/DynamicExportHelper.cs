@@ -483,7 +483,7 @@ namespace GarlaRex.UserReports
             ReportListHelper reportListHelper = new ReportListHelper();
             // The type id is first widened to a list of master type ids, and names are then
             // fetched for all of them in the given order.
-            List<string> mstTypeIdList = new ReportListHelper().GetMstTypeIdListData(mstTypeId);
+            string mstTypeIdList = new ReportListHelper().GetMstTypeIdListData(mstTypeId);
             return reportListHelper.GetAllMstNameByTypeId(mstTypeIdList, orderby);       
         }
 

@@ -21,6 +21,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Xml.Linq;
+using BribeVo.BarcodePrinting;
 
 namespace GarlaRex.UserReports
 {
