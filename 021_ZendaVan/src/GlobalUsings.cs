@@ -4,6 +4,7 @@ global using ButtonNamesEnums = ZendaVan.BriroRen.Helpers.ButtonNamesEnums;
 global using CYRARELQueries = ZendaVan.FusilDesigner.CYRARELQueries;
 global using FToolMstData = ZendaVan.RenreZaldefen.Tool.FToolMstData;
 global using JwlBarcodePolicyData = ZendaVan.FusilDesigner.JwlBarcodePolicyData;
+global using LandevelMobileAppColors = ZendaVan.Tools.FusilMobileAppColors;
 global using PrepareQueryHelper = ZendaVan.BriroRen.TransHelper.PrepareQueryHelper;
 global using TypeOfInterface = ZendaVan.FusilDesigner.TypeOfInterface;
 global using UserRightsTransactionsData = ZendaVan.DataModel.UserRightsTransactionsData;

@@ -75,7 +75,7 @@ namespace TalleTor.DataModel
         public List<CommonMstData> DefaultGroupValuesList { get; set; }
 
         public string Formula { get; set; }
-        public TransColumnFunctionData Function { get; set; }
+        public FunctionData Function { get; set; }
         public string[] funParametersArray { get; set; }
         public string InboundColCode { get; set; }
         public string InboundColFunName { get; set; }
@@ -107,9 +107,9 @@ namespace TalleTor.DataModel
     /// <summary>
     /// The function that fills a column: its id, code, name and parameter text.
     /// </summary>
-    public class TransColumnFunctionData
+    public class FunctionData
     {
-        public int FunctionId { get; set; }
+        public long FunctionId { get; set; }
         public string FunctionCode { get; set; }
         public string FunctionName { get; set; }
         public string FunctionParameter { get; set; }
