@@ -15,3 +15,5 @@ global using FusilTransProcess = ZendaVan.LandevelDesigner.LandevelTransProcess;
 global using FusilTransHelper = ZendaVan.BriroRen.TransHelper.LandevelTransHelper;
 global using FusilFormulaAndFunctionProcess = GarlaRex.Helpers.LandevelFormulaAndFunctionProcess;
 global using GetFusilQueiresHelper = ZendaVan.LandevelDesigner.GetLandevelQueiresHelper;
+global using LandevelBarcodeHelper = ZendaVan.BriroRen.Views.FusilBarcodeHelper;
+global using LandevelQueryHelper = ZendaVan.FusilDesigner.FusilQueryHelper;
