@@ -2,6 +2,7 @@ using GarlaRex.ControlFactory;
 using GarlaRex.Rules;
 using ZendaVan.BriroRen.Helpers;
 using System.Linq;
+using customerPupFind = ZendaVan.LandevelDesigner;
 
 namespace ZendaVan.LandevelDesigner
 {
