@@ -65,6 +65,11 @@ namespace TalleTor.Helpers
             }
             return result;
         }
+
+        /// <summary>
+        /// The helper holds no state; screens that call it through Instance share this value.
+        /// </summary>
+        public static readonly TransAuthHelper Instance = new TransAuthHelper();
     }
 
     public static class UserValidationHelper
@@ -92,10 +97,5 @@ namespace TalleTor.Helpers
             else
                 return false;
         }
-
-        /// <summary>
-        /// The helper holds no state; screens that call it through Instance share this value.
-        /// </summary>
-        public static readonly TransAuthHelper Instance = new TransAuthHelper();
     }
 }

@@ -16,7 +16,8 @@ namespace TalleTor.LandevelEnums
         [Description("Debit Note")]
         DebitNote = 2,
         // Members the code uses that the first commit does not declare.
-        Insert
+        Insert,
+        DeliveryReturn
     }
     /// <summary>
     /// Starts at 1, so each later member is one more than the one before it, and 0 matches no

@@ -523,6 +523,14 @@ namespace TalleTor.LandevelEnums
         Checkin,
         BillsAdjustment,
         Bill,
-        ADVANCE
+        ADVANCE,
+        BalanceAmount,
+        CREDIT,
+        DEBIT,
+        ReceiptAmount,
+        Receipts,
+        SALE,
+        Sales_Returns,
+        Voucher
     }
 }

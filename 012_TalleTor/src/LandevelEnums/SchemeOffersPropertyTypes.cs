@@ -42,6 +42,9 @@ namespace TalleTor.LandevelEnums
         CategoryBasedOffer,
         BrandBasedOffer,
         ItemwiseSchemeQtyBasedBaseQty,
-        ItemwiseSchemeBillQty
+        ItemwiseSchemeBillQty,
+        AddtionalSellProducts,
+        SchemeProductProptyId,
+        TaxableProducts
     }
 }
