@@ -1,21 +1,10 @@
-using System;
-using System.ComponentModel;
-
 namespace PrivoLia
 {
     /// <summary>
     /// One row of the barcode history report.
+    /// The code names none of its members (its screen is not in the first commit).
     /// </summary>
-    public class SMBarcodeHistoryData : INotifyPropertyChanged
+    public class SMBarcodeHistoryData
     {
-
-
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        public void FirePropertyChanged(string propertyName)
-        {
-            if (PropertyChanged != null && !string.IsNullOrEmpty(propertyName))
-                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
-        }
     }
 }

@@ -1,21 +1,10 @@
-using System;
-using System.ComponentModel;
-
 namespace PrivoLia
 {
     /// <summary>
     /// One fee component row of a fee structure as saved.
+    /// The code names none of its members (its screen is not in the first commit).
     /// </summary>
-    public class UkraineFeeStructureFeeComponentDummyData : INotifyPropertyChanged
+    public class UkraineFeeStructureFeeComponentDummyData
     {
-
-
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        public void FirePropertyChanged(string propertyName)
-        {
-            if (PropertyChanged != null && !string.IsNullOrEmpty(propertyName))
-                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
-        }
     }
 }

@@ -1,21 +1,10 @@
-using System;
-using System.ComponentModel;
-
 namespace PrivoLia
 {
     /// <summary>
     /// One course row of a university master as saved.
+    /// The code names none of its members (its screen is not in the first commit).
     /// </summary>
-    public class UkraineUniversitiesMasterCoursesDummyData : INotifyPropertyChanged
+    public class UkraineUniversitiesMasterCoursesDummyData
     {
-
-
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        public void FirePropertyChanged(string propertyName)
-        {
-            if (PropertyChanged != null && !string.IsNullOrEmpty(propertyName))
-                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
-        }
     }
 }

@@ -1,21 +1,10 @@
-using System;
-using System.ComponentModel;
-
 namespace PrivoLia.MastersModel
 {
     /// <summary>
     /// One packaging row of a product master.
+    /// The code names none of its members (its screen is not in the first commit).
     /// </summary>
-    public class SmItemMstPackagingData : INotifyPropertyChanged
+    public class SmItemMstPackagingData
     {
-
-
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        public void FirePropertyChanged(string propertyName)
-        {
-            if (PropertyChanged != null && !string.IsNullOrEmpty(propertyName))
-                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
-        }
     }
 }

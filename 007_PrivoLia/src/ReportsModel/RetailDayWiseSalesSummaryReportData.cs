@@ -1,21 +1,10 @@
-using System;
-using System.ComponentModel;
-
 namespace PrivoLia.ReportsModel
 {
     /// <summary>
     /// One row of the day-wise sales summary report; its columns come from the report's configuration and are totalled by name.
+    /// The code names none of its members (its screen is not in the first commit).
     /// </summary>
-    public class RetailDayWiseSalesSummaryReportData : INotifyPropertyChanged
+    public class RetailDayWiseSalesSummaryReportData
     {
-
-
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        public void FirePropertyChanged(string propertyName)
-        {
-            if (PropertyChanged != null && !string.IsNullOrEmpty(propertyName))
-                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
-        }
     }
 }

@@ -1,21 +1,10 @@
-using System;
-using System.ComponentModel;
-
 namespace PrivoLia.ReportsModel
 {
     /// <summary>
     /// One row of the stock conversion report; its columns come from the report's configuration and are totalled by name.
+    /// The code names none of its members (its screen is not in the first commit).
     /// </summary>
-    public class StockConverionReportData : INotifyPropertyChanged
+    public class StockConverionReportData
     {
-
-
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        public void FirePropertyChanged(string propertyName)
-        {
-            if (PropertyChanged != null && !string.IsNullOrEmpty(propertyName))
-                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
-        }
     }
 }

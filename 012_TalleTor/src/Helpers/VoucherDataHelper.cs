@@ -2299,5 +2299,26 @@ namespace TalleTor.Helpers
                                             ));
             return fHeaderXel;
         }
+
+        /// <summary>
+        /// The shorter form that some screens call: without narration, tab and second-currency
+        /// amounts, which are written as the other callers write them when they have none (empty, 0).
+        /// </summary>
+        public void AddLedgerDataXElement(XElement ledgerDataXElement, int menuItemId, long transId, int rno, string dateAsString, long branchId, long accountId, long contraAccountId, decimal debit, decimal credit, string narration = "")
+        {
+            AddLedgerDataXElement(ledgerDataXElement, menuItemId, transId, rno, dateAsString, branchId, accountId, contraAccountId, debit, credit, narration, 0, 0, 0);
+        }
+
+        /// <summary>
+        /// The shorter form that some screens call: without bin, batch, serial number or tab, which
+        /// are written as 0 and empty.
+        /// </summary>
+        public XElement GetStockLedgerDataXElement(int menuItemId, long transId, int rno, string dateAsString,
+                long branchId, long locationId, long productId, decimal inputQty, decimal inputValue,
+            decimal outputQty, decimal outputValue, long sizeId, long colorId, long bindId = 0, long batchId = 0, string serialNo = "")
+        {
+            return GetStockLedgerDataXElement(menuItemId, transId, rno, dateAsString, branchId, locationId, productId, inputQty, inputValue,
+                outputQty, outputValue, sizeId, colorId, bindId, batchId, serialNo, 0);
+        }
     }
 }
