@@ -8,20 +8,19 @@ namespace PrivoLia
     /// </summary>
     public class RoomStatusUpdationData : INotifyPropertyChanged
     {
-        private string _dateAsStringyyyyMMdd = string.Empty;
         private PartyMstData _branch = new PartyMstData();
         private CommonMstData _executive = new CommonMstData();
-        private decimal _checkOutTransId = decimal.Zero;
+        private long _checkOutTransId = 0;
         private string _remarks = string.Empty;
         private CommonMstData _room = new CommonMstData();
         private string _status = string.Empty;
         private CommonMstData _roomType = new CommonMstData();
         private DateTime _date = DateTime.Now;
 
-        public string DateAsStringyyyyMMdd { get { return _dateAsStringyyyyMMdd; } set { _dateAsStringyyyyMMdd = value; FirePropertyChanged("DateAsStringyyyyMMdd"); } }
+        public string DateAsStringyyyyMMdd { get { return Date.ToString("yyyy-MM-dd"); } }
         public PartyMstData Branch { get { return _branch; } set { _branch = value; FirePropertyChanged("Branch"); } }
         public CommonMstData Executive { get { return _executive; } set { _executive = value; FirePropertyChanged("Executive"); } }
-        public decimal CheckOutTransId { get { return _checkOutTransId; } set { _checkOutTransId = value; FirePropertyChanged("CheckOutTransId"); } }
+        public long CheckOutTransId { get { return _checkOutTransId; } set { _checkOutTransId = value; FirePropertyChanged("CheckOutTransId"); } }
         public string Remarks { get { return _remarks; } set { _remarks = value; FirePropertyChanged("Remarks"); } }
         public CommonMstData Room { get { return _room; } set { _room = value; FirePropertyChanged("Room"); } }
         public string Status { get { return _status; } set { _status = value; FirePropertyChanged("Status"); } }

@@ -16,7 +16,7 @@ namespace PrivoLia
         private string _eNCode = string.Empty;
         private decimal _mRP = decimal.Zero;
         private decimal _salesPrice = decimal.Zero;
-        private string _unit = string.Empty;
+        private CommonMstData _unit = new CommonMstData();
         private int _isSerialNoProduct = 0;
         private string _description = string.Empty;
         private decimal _disc1Percentage = decimal.Zero;
@@ -43,7 +43,7 @@ namespace PrivoLia
         public string ENCode { get { return _eNCode; } set { _eNCode = value; FirePropertyChanged("ENCode"); } }
         public decimal MRP { get { return _mRP; } set { _mRP = value; FirePropertyChanged("MRP"); } }
         public decimal SalesPrice { get { return _salesPrice; } set { _salesPrice = value; FirePropertyChanged("SalesPrice"); } }
-        public string Unit { get { return _unit; } set { _unit = value; FirePropertyChanged("Unit"); } }
+        public CommonMstData Unit { get { return _unit; } set { _unit = value; FirePropertyChanged("Unit"); } }
         public int IsSerialNoProduct { get { return _isSerialNoProduct; } set { _isSerialNoProduct = value; FirePropertyChanged("IsSerialNoProduct"); } }
         public string Description { get { return _description; } set { _description = value; FirePropertyChanged("Description"); } }
         public decimal Disc1Percentage { get { return _disc1Percentage; } set { _disc1Percentage = value; FirePropertyChanged("Disc1Percentage"); } }
