@@ -110,6 +110,19 @@ namespace PrivoLia
                 FirePropertyChanges("UserRole");
             }
         }
+        /// <summary>
+        /// 1 when the report shows its message box, as the saved configuration holds it.
+        /// </summary>
+        public Int32 EnableMsgBox
+        {
+            get { return enableMsgBox; }
+            set
+            {
+                enableMsgBox = value;
+                FirePropertyChanges("EnableMsgBox");
+            }
+        }
+        private Int32 enableMsgBox;
 
         #endregion Accessor...
     }

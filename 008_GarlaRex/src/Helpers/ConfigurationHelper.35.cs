@@ -466,7 +466,7 @@ namespace GarlaRex.Helpers
                     bool selectWholeTextInSecondCharacter = false;
                     string text = string.Empty;
                     text += e.Text;
-                    TextBox senderCBtb = senderCB.GetVisualChild<TextBox>();
+                    TextBox senderCBtb = DataGridHelper.GetVisualChild<TextBox>(senderCB);
                     if (senderCBtb != null && !string.IsNullOrEmpty(e.Text))
                     {
                         string existText = senderCBtb.Text;
@@ -697,7 +697,7 @@ namespace GarlaRex.Helpers
                 // enum's numeric layout.
                 if (Convert.ToInt32(e.Key).Equals(2))
                 {
-                    TextBox senderCBtb = senderCB.GetVisualChild<TextBox>();
+                    TextBox senderCBtb = DataGridHelper.GetVisualChild<TextBox>(senderCB);
                     // The text box is read before its null check, so a combo without an inner text
                     // box throws here and the catch ends the handler silently.
                     string text = senderCBtb.Text;

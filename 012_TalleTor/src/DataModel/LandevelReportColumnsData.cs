@@ -54,5 +54,10 @@ namespace TalleTor.DataModel
         /// The column and row colours of the report column, as the configuration XML holds them.
         /// </summary>
         public List<XElement> colorsColumnXEle { get; set; }
+        /// <summary>
+        /// Whether the column is a key or a value column of the report's pivot.
+        /// </summary>
+        public bool Keys { get; set; }
+        public bool Values { get; set; }
     }
 }
