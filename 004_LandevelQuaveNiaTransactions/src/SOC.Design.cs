@@ -16,7 +16,6 @@ using ZendaVan.BriroRen.Helpers;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
-using static TalleTor.FCO;
 using TalleTor.LandevelEnums;
 #endregion
 #endregion

@@ -8,6 +8,7 @@ using ZendaVan.BriroRen.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using FTransColDataModel = TalleTor.DataModel.TransColumnPropertiesData;
 
 namespace Landevel.QuaveNia.Transactions
 {

@@ -65,5 +65,10 @@ namespace PrivoLia
         {
         }
 
+        /// <summary>
+        /// The additional discount rate of the slab, read from the discount structure list.
+        /// </summary>
+        public decimal AddlDiscRate { get; set; }
+
     }
 }
