@@ -72,7 +72,7 @@ namespace TalleTor.DataModel
         /// Comma separated master type ids that a lookup column lists.
         /// </summary>
         public string GroupValue { get; set; }
-        public List<CommonMstData> DefaultGroupValuesList { get; set; }
+        public List<PrivoLia.ReportsModel.ReportSelectionCommonMstData> DefaultGroupValuesList { get; set; }
 
         public string Formula { get; set; }
         public TransColumnFunctionData Function { get; set; }
