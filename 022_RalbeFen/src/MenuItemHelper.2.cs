@@ -7,7 +7,6 @@ using DevExpress.Xpf.Grid;
 using System.Xml.Linq;
 using System.Collections.Generic;
 using GarlaRex.ControlFactory;
-using BrivaVio.DataTransferObjects;
 using GarlaRex;
 
 namespace RalbeFen

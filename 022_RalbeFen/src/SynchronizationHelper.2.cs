@@ -17,7 +17,6 @@ using ZendaVan;
 using TalleTor.Constants;
 using PrivoLia;
 using System.Text;
-using BrivaVio.Helpers;
 using System.Collections.Generic;
 using System.Windows.Forms;
 

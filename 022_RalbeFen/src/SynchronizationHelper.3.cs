@@ -8,11 +8,9 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using System.Data.SqlClient;
 using ZendaVan;
-using RalbeFen.POSTillViews;
 using TalleTor;
 using TalleTor.LandevelEnums;
 using PrivoLia;
-using RalbeFen.POSViews;
 using TransType = TalleTor.LandevelEnums.TransType;
 namespace RalbeFen
 {

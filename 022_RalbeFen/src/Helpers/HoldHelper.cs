@@ -4,7 +4,6 @@ using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using RalbeFen.Controls;
 using System.Windows;
 using DevExpress.Xpf.Grid;
 using PrivoLia.HospitalManagementModel;

@@ -1,10 +1,6 @@
 using GarlaRex;
-using GarlaRex.CSF;
-using FensaLia.DataContracts;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using FenlaTra.DataAccess;
-using FenlaTra.Urpi;
 using RalbeFen.Masters;
 using RalbeFen.Transactions;
 using System.Xml.Linq;
