@@ -16,3 +16,5 @@ global using FusilTransHelper = ZendaVan.BriroRen.TransHelper.LandevelTransHelpe
 global using FusilFormulaAndFunctionProcess = GarlaRex.Helpers.LandevelFormulaAndFunctionProcess;
 global using GetFusilQueiresHelper = ZendaVan.LandevelDesigner.GetLandevelQueiresHelper;
 global using LandevelCopyVoucherNoFillProcess = ZendaVan.FusilDesigner.FusilCopyVoucherNoFillProcess;
+global using LandevelBarcodeHelper = ZendaVan.BriroRen.Views.FusilBarcodeHelper;
+global using LandevelQueryHelper = ZendaVan.FusilDesigner.FusilQueryHelper;
