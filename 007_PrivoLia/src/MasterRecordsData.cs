@@ -16,6 +16,9 @@ namespace PrivoLia
     public class TablesMstData
     {
         public CommonMstData BaseData { get; set; } = new CommonMstData();
+        public CommonMstData Sections { get; set; } = new CommonMstData();
+        public int IsTemporaryTable { get; set; }
+        public int Sequence { get; set; }
     }
 
     /// <summary>

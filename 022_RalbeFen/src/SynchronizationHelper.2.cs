@@ -7,8 +7,6 @@ using Excel = Microsoft.Office.Interop.Excel;
 using Forms = System.Windows.Forms;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Grid.Native;
-using GarlaRex.Files.Helpers;
-using GarlaRex.Controls.XPF;
 using Encoding = System.Text.Encoding;
 using System.Net.NetworkInformation;
 using TalleTor.Helpers;
