@@ -317,5 +317,16 @@ namespace RalbeFen
         {
             AddPage((sender as LandevelMenuItem)._Data);
         }
+
+        /// <summary>Opens a menu item's page in the main window panel, as the main menu's click helper does.</summary>
+        public void AddPage(TalleTor.Constants.LandevelMenuItemData landevelMenuItemData)
+        {
+            new CyviRex.Helpers.MenuItemClickHelper().AddPage(landevelMenuItemData, _mainWinPanel);
+        }
+
+        public void AddToolsWindow(UserControl ctrl, TalleTor.Constants.LandevelMenuItemData landevelMenuItemData)
+        {
+            new GarlaRex.Login.MenuItemUCAddedToPanel(_mainWinPanel).AddToolsWindow(ctrl, landevelMenuItemData);
+        }
     }
 }
