@@ -7,7 +7,6 @@ using DevExpress.Xpf.Grid;
 using System.Xml.Linq;
 using System.Collections.Generic;
 using GarlaRex.ControlFactory;
-using BrivaVio.DataTransferObjects;
 using GarlaRex;
 
 namespace RalbeFen
@@ -317,6 +316,17 @@ namespace RalbeFen
         void menu_Click(object sender, RoutedEventArgs e)
         {
             AddPage((sender as LandevelMenuItem)._Data);
+        }
+
+        /// <summary>Opens a menu item's page in the main window panel, as the main menu's click helper does.</summary>
+        public void AddPage(TalleTor.Constants.LandevelMenuItemData landevelMenuItemData)
+        {
+            new CyviRex.Helpers.MenuItemClickHelper().AddPage(landevelMenuItemData, _mainWinPanel);
+        }
+
+        public void AddToolsWindow(UserControl ctrl, TalleTor.Constants.LandevelMenuItemData landevelMenuItemData)
+        {
+            new GarlaRex.Login.MenuItemUCAddedToPanel(_mainWinPanel).AddToolsWindow(ctrl, landevelMenuItemData);
         }
     }
 }
