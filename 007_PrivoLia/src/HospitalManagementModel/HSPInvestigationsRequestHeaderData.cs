@@ -25,6 +25,11 @@ namespace PrivoLia.HospitalManagementModel
             _viewModel = viewModel;
         }
 
+        private DateTime date = DateTime.Now;
+        public DateTime Date { get { return date; } set { date = value; FirePropertyChanged("Date"); } }
+
+        public new string DateAsyyyyMMdd { get { return Date.ToString("yyyy-MM-dd"); } }
+
         private CommonMstData branch = new CommonMstData();
         public CommonMstData Branch { get { return branch; } set { branch = value; FirePropertyChanged("Branch"); } }
 
