@@ -1,0 +1,34 @@
+using System;
+
+namespace PrivoLia
+{
+    /// <summary>
+    /// Time and day counts of the hospital screens (room transfer, final bill): a time is "H:MM"
+    /// text, and a stay is counted in days from its check-in date and time.
+    /// </summary>
+    public class HospitalManagementHelper
+    {
+        /// <summary>
+        /// "H:MM" (or a bare hour) in minutes, read as the rest of the program reads times.
+        /// </summary>
+        public int GetTimeinMins(string time)
+        {
+            return new TalleTor.Helpers.ListHelper().GetTimeinMins(time);
+        }
+
+        /// <summary>
+        /// Days from the check-in to the check-out date and time, a begun day counting as a whole
+        /// day: 10:00 to 10:00 the next day is 1 day, 10:00 to 10:01 the next day is 2 days. A
+        /// check-out that is not after the check-in gives 0.
+        /// </summary>
+        public int GetDaysCount(DateTime fromDate, string fromTime, DateTime toDate, string toTime)
+        {
+            double minutes = (toDate.Date - fromDate.Date).TotalMinutes + GetTimeinMins(toTime) - GetTimeinMins(fromTime);
+            if (minutes <= 0)
+            {
+                return 0;
+            }
+            return (int)Math.Ceiling(minutes / (24 * 60));
+        }
+    }
+}
