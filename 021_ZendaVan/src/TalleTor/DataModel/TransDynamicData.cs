@@ -14,12 +14,12 @@ namespace TalleTor.DataModel
 
         public void AssignKeyValue(string member, object value, TransColumnPropertiesData colData)
         {
-            this.AssignKeyValue(member, value, ToMstColumn(colData));
+            base.AssignKeyValue(member, value, ToMstColumn(colData));
         }
 
         public void AddMemberToDict(string member, object value, TransColumnPropertiesData colData)
         {
-            this.AddMemberToDict(member, value, ToMstColumn(colData));
+            base.AddMemberToDict(member, value, ToMstColumn(colData));
         }
 
         private static FMstColumnPropertiesData ToMstColumn(TransColumnPropertiesData colData)
