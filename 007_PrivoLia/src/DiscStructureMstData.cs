@@ -65,5 +65,7 @@ namespace PrivoLia
         {
         }
 
+        public decimal AddlDiscRate { get; set; }
+
     }
 }

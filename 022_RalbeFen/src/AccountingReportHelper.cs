@@ -1,7 +1,7 @@
 using System;
 using System.Xml.Linq;
 using TalleTor;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 
 namespace RalbeFen
 {

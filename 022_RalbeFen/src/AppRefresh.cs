@@ -1,5 +1,3 @@
-using LandevelConstants;
-using GarlaRex;
 using GarlaRex.Helpers;
 using TalleTor.Constants;
 using TalleTor.DataModel;

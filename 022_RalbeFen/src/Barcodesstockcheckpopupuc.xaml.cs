@@ -20,6 +20,7 @@ using GarlaRex.Helpers;
 // GarlaRex
 using GarlaRex.ControlFactory;
 using TalleTor.FusilEnums;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {
