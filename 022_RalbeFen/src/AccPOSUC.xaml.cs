@@ -1,5 +1,7 @@
 using GarlaRex;
+using GarlaRex.CommonComboBoxClasses;
 using GarlaRex.Helpers;
+using LandevelControlsLib;
 using PrivoLia;
 using TalleTor;
 using TalleTor.Constants;

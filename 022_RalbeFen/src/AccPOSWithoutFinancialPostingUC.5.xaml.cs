@@ -10,12 +10,14 @@ namespace RalbeFen
 
     using GarlaRex;
 
+    using LandevelControlsLib;
 
     using TalleTor;
     using TalleTor.Rules;
 
     using ValdaVio;
 
+    using ReceiptViews;
 
     using Newtonsoft.Json.Linq;
 

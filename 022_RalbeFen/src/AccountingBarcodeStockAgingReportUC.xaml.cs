@@ -3,6 +3,7 @@ using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
+using LandevelControlsLib.LandevelControls;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

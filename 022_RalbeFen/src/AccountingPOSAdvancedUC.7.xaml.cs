@@ -1,4 +1,5 @@
 using PrivoLia;
+using GarlaRex.ControlFactory.Transaction;
 using GarlaRex.Helpers;
 using System;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using LandevelClasses;
 using PrivoLia;
 using TalleTor;
 using ZendaVan;
@@ -8,6 +9,7 @@ using GarlaRex;
 using DevExpress.Xpf.Grid;
 using System.Data.Common;
 using FenlaTra;
+using LandevelControlsLib;
 using static RalbeFen.POS.POSClasses;
 using CF = GarlaRex.ControlFactory;
 

@@ -9,6 +9,7 @@ using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
+using ValdaVio.Printing;
 using RalbeFen;
 using System;
 using System.Collections.Generic;

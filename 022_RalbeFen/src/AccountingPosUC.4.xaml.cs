@@ -11,6 +11,7 @@ using PrivoLia;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
 using GarlaRex.Helpers;
+using BrivaVio.DataLoadHelpers;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

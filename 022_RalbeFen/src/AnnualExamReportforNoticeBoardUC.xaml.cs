@@ -14,6 +14,7 @@ using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.DataModel;
 using GarlaRex.ControlFactory;
+using FusilControlsLib.ErrorHandling;
 using ValdaVio;
 using RalbeFen.Helpers;
 using System.Xml.Linq;

@@ -1,4 +1,5 @@
 using PrivoLia;
+using FusilControlLib.ControlModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
@@ -7,6 +8,7 @@ using TalleTor.Constants;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using ValdaVio;
+using ValdaVio.FiscoPrintModels;
 using RalbeFen.Helpers;
 using System;
 using System.Collections.Generic;

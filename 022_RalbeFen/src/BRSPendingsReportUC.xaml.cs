@@ -4,6 +4,7 @@ using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
+using BrivaVio.GetModules;
 using FensaLia;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -15,6 +15,7 @@ using System.Collections.ObjectModel;
 using DevExpress.Data.Helpers;
 using TalleTor.LandevelEnums;
 using System.Reflection;
+using FensaLia.DataModel;
 using System.Xml.Linq;
 using System.Windows;
 using DevExpress.Xpf.Grid;

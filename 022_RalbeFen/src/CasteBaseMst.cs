@@ -1,7 +1,9 @@
+using BrivaVio.ViewsModel;
 using System;
 using System.Windows;
 
 using TalleTor;
+using LandevelControlsLib.Enum;
 using BrivaVio;
 
 namespace RalbeFen

@@ -4,6 +4,7 @@ namespace RalbeFen
     using DevExpress.Xpf.Grid;
     using PrivoLia;
     using GarlaRex;
+    using LandevelControlsLib;
     using FensaLia;
     using TalleTor;
     using TalleTor.Constants;

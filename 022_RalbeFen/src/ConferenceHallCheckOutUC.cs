@@ -1,5 +1,6 @@
 #region NameSpaces.
 
+using LandevelAccounts;
 using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;

@@ -19,6 +19,7 @@ using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
+using LandevelControlsLib;
 using ValdaVio;
 using RalbeFen.Helpers;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;

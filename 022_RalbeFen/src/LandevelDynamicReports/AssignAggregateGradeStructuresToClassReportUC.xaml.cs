@@ -1,4 +1,5 @@
 using PrivoLia;
+using LandevelCommonLi;
 using GarlaRex;
 using GarlaRex.Helpers;
 using TalleTor;

@@ -1,6 +1,7 @@
 using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
+using GarlaRex.Forms;
 using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.Constants;
@@ -10,6 +11,7 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen.Helpers;
+using RalbeFen.Settings;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,6 +1,7 @@
 using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
+using GarlaRex.Factory;
 using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.Constants;

@@ -1,7 +1,9 @@
 using PrivoLia;
 using GarlaRex;
+using GarlaRex.Styles;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
+using GarlaRex.TabWindowControl;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

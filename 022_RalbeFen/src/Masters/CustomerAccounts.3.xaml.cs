@@ -3,6 +3,9 @@ using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using GarlaRex.Masters;
+using FusilComposer;
+using FusilComposer.Helpers;
+using FusilDataAccessLayer.EngineClient;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
@@ -23,6 +26,7 @@ using System.Text.RegularExpressions;
 using static TalleTor.CurrentControlXMLPathReader;
 using PrivoLia;
 using FensaLia;
+using FusilControlsLib;
 
 namespace RalbeFen.Masters
 {

@@ -2,6 +2,7 @@ using DevExpress.Xpf.Grid;
 using PrivoLia;
 using GarlaRex;
 using GarlaRex.Helpers;
+using LandevelControlsLib;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.Helpers;

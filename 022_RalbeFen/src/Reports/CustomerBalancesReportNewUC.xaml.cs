@@ -1,5 +1,6 @@
 using PrivoLia.ReportsModel;
 using GarlaRex.Helpers;
+using GarlaRex.MenuItemHelper;
 using DevExpress.Xpf.Grid;
 using TalleTor;
 using TalleTor.Constants;
