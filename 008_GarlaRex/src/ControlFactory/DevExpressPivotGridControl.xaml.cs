@@ -57,6 +57,12 @@ namespace GarlaRex.ControlFactory
             applyAll = ApplyAll;
         }
 
+        // The report screens hand their summary row too; the pivot shows the body list alone.
+        public DevExpressPivotGridControl(LandevelMenuItemData fmData, XElement xdata, IEnumerable<object> list, int ApplyAll, object summaryData)
+            : this(fmData, xdata, list, ApplyAll)
+        {
+        }
+
         /// <summary>
         /// Dynamically creating PivotGrid Fields
         /// </summary>

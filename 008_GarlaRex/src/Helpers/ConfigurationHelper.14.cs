@@ -423,7 +423,7 @@ namespace GarlaRex.Helpers
                 List<ReportColumnsData> printColsList = GetVisibleColumnsListAndFormXElement(configColumnsListXEle, bodyXEle, dynamicReport);
                 // summaryData is passed for both the header and summary parameters of the print
                 // process.
-                return ph.PrintProcessForReports(dynamicReport, summaryData, list, summaryData, IsPrint: true, printColsList: printColsList, spOptions: reportOptions);
+                return ph.PrintProcessForReports(dynamicReport, summaryData, list, summaryData, true, printColsList, reportOptions);
             }
             else
             {

@@ -596,5 +596,21 @@ namespace GarlaRex.Helpers
 
             }
         }
+        // The captioned header field bound to propName takes its place in the tab order and its
+        // configured height; its combo keeps showing displayPath.
+        void SetCaption(string propName, string displayPath, WrapPanel wpHeader, int tabIndex, double height)
+        {
+            foreach (StackPanel sp in wpHeader.Children.OfType<StackPanel>())
+            {
+                ComboBox cb = sp.Children.OfType<ComboBox>().FirstOrDefault();
+                System.Windows.Data.BindingExpression be = cb == null ? null : cb.GetBindingExpression(Selector.SelectedItemProperty);
+                if (be != null && be.ParentBinding.Path.Path == propName)
+                {
+                    cb.TabIndex = tabIndex;
+                    cb.DisplayMemberPath = displayPath;
+                    sp.Height = height;
+                }
+            }
+        }
     }
 }

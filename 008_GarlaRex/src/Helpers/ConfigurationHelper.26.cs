@@ -667,6 +667,35 @@ namespace GarlaRex.Helpers
 
             ComboMastersPreviewKeyDownForBranchWise(typeIdList, senderCB, e, objList, masterType, parentId, branch);
         }
+        // The editing combos that the grid templates build keep the label's TypeId in Tag: they
+        // load that type's masters and search them as the user types.
+        void Party_Loaded(object sender, RoutedEventArgs e)
+        {
+            ComboBox cb = sender as ComboBox;
+            if (cb != null && cb.ItemsSource == null)
+                cb.ItemsSource = PartyListLoadingForSearch(string.Empty, (MstTypeId)Convert.ToInt32(cb.Tag));
+        }
+        // Serves fields of CommonMstData too, which show "Name".
+        void Party_LoadedNew(object sender, RoutedEventArgs e)
+        {
+            ComboBox cb = sender as ComboBox;
+            if (cb != null && cb.ItemsSource == null && cb.DisplayMemberPath == "Name")
+                cb.ItemsSource = GetMastersListUsingMasterTypeId((MstTypeId)Convert.ToInt32(cb.Tag));
+            else
+                Party_Loaded(sender, e);
+        }
+        void Party_PreviewTextInput(object sender, TextCompositionEventArgs e)
+        {
+            ComboBox cb = sender as ComboBox;
+            if (cb != null && cb.DisplayMemberPath != "Name")
+                PartyComboBox_PreviewTextInput(cb, e, cb.Items.OfType<PartyMstData>().ToList(), cb.Text, (MstTypeId)Convert.ToInt32(cb.Tag));
+        }
+        void Party_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            ComboBox cb = sender as ComboBox;
+            if (cb != null && cb.DisplayMemberPath != "Name")
+                ComboMastersPreviewKeyDown((MstTypeId)Convert.ToInt32(cb.Tag), cb, e, cb.Items.OfType<PartyMstData>().ToList(), MasterType.Account, 0);
+        }
         #endregion
     }
 }

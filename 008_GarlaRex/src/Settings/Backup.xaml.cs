@@ -260,9 +260,9 @@ namespace GarlaRex.Settings
                     File.Delete(filePath);
                 }
 
-                using (TalleTor.Helpers.FTPUploadHelper ftp = new TalleTor.Helpers.FTPUploadHelper())
+                using (ZalmeVik.FTPUploadHelper ftp = new ZalmeVik.FTPUploadHelper())
                 {
-                    TalleTor.Helpers.FTPUploadHelper ftp1 = new TalleTor.Helpers.FTPUploadHelper();
+                    ZalmeVik.FTPUploadHelper ftp1 = new ZalmeVik.FTPUploadHelper();
                     ftp1.FTPFileUploadProcess(zipPath);
                 }
 

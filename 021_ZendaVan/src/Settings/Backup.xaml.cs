@@ -2,6 +2,7 @@ using GarlaRex.ControlFactory;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
+using ZalmeVik;
 using Ionic.Zip;
 using Microsoft.SqlServer.Dac;
 using System;
