@@ -408,7 +408,7 @@ namespace GarlaRex.Helpers
         // The voucher numbering and cancellation look-ups are kept by ZendaVan's transaction helpers.
         public long GetTransIdForARequiredBranchAndUserId(long branchId) => new ZendaVan.BriroRen.TransHelper.VSDisplayHelper().GetTransIdForARequiredBranchAndUserId(branchId);
         public string GetTransIdByRequiredUserAndBranch(int branchCodeId) => new ZendaVan.BriroRen.TransHelper.VSDisplayHelper().GetTransIdByRequiredUserAndBranch(branchCodeId);
-        public bool CheckForVoucherCancellation(string vs, int vn, int menuItemId) => new ZendaVan.BriroRen.TransHelper.TransHelper().CheckForVoucherCancellation(vs, vn, menuItemId);
+        public bool CheckForVoucherCancellation(string vs, int vn, int menuItemId) => new ZendaVan.BriroRen.TransHelper.TransValidationHelper().CheckForVoucherCancellation(vs, vn, menuItemId);
         public PrivoLia.ManualVoucherNoData ManualVoucherProcess(LandevelMenuItemData fmData, string vs, int vno) => new MVHelper().ManualVoucherProcess(fmData, vs, vno);
 
         /// <summary>
