@@ -311,6 +311,15 @@ namespace IxneTor
                 }
             }
         }
+        /// <summary>
+        /// Fills the design with the header, body and footer objects and prints one copy on
+        /// defaultPrinter; the work is PrintWorkerNew's.
+        /// </summary>
+        public XElement UpdatePrintXML(Object headerobj, IEnumerable<Object> bodyobj, Object footerobj, XElement designXEle, string defaultPrinter)
+        {
+            return new ValdaVio.PrintWorkerNew().UpdatePrintXML(headerobj, bodyobj, footerobj, designXEle, 1, defaultPrinter);
+        }
+
 
         /// <summary>
         ///Get Property Value for Column Binding properties 

@@ -15,7 +15,7 @@ namespace GarlaRex.ControlFactory
     /// <summary>
     /// Interaction logic for TransactionWindowNewUC.xaml
     /// </summary>
-    public partial class TransactionWindowNewUC : UserControl, ITransactionPanelNew
+    public partial class TransactionWindowNewUC : UserControl, ITransactionPanelNew, IDisposable
     {
         #region " Public And Private Fields "
         public ITransactionNew _iTransaction;

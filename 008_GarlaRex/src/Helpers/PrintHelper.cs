@@ -493,7 +493,7 @@ namespace GarlaRex.Helpers
         {
 
             BarcodePrintHelper barcodePrintHelper = new BarcodePrintHelper();
-            return barcodePrintHelper.BarcodeFileGenerationAndPrintProcessForReports(headerObj, bodyObj);
+            return barcodePrintHelper.BarcodeFileGenerationAndPrintProcessForTransactions(headerObj, bodyObj);
         }
 
         /// <summary>

@@ -11,7 +11,6 @@ using TalleTor.FusilEnums;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using NetworkInfo = System.Net.NetworkInformation;
-using FusilUserReportData = GarlaRex.UserReports.LandevelUserReportData;
 
 namespace GarlaRex.UserReports
 {
