@@ -6,7 +6,8 @@ using TalleTor.Constants;
 namespace PrivoLia.HospitalManagementModel
 {
     /// <summary>
-    /// One doctor row of an operation booking, with two lines of notes.
+    /// One doctor row of an operation booking, with two lines of notes, or one specialization row
+    /// of a doctor master.
     /// </summary>
     public class DoctorsSpecializationMstData : INotifyPropertyChanged
     {
@@ -28,5 +29,11 @@ namespace PrivoLia.HospitalManagementModel
 
         private string narration1 = string.Empty;
         public string Narration1 { get { return narration1; } set { narration1 = value; FirePropertyChanged("Narration1"); } }
+
+        private CommonMstData specialization = new CommonMstData();
+        public CommonMstData Specialization { get { return specialization; } set { specialization = value; FirePropertyChanged("Specialization"); } }
+
+        private string remarks = string.Empty;
+        public string Remarks { get { return remarks; } set { remarks = value; FirePropertyChanged("Remarks"); } }
     }
 }
