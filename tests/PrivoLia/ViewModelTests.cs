@@ -5,6 +5,9 @@ using PrivoLia.ReportsModel;
 using TalleTor.Constants;
 using Xunit;
 
+// Tests set LoginUserSession's shared amount format, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests.PrivoLia
 {
     public class ViewModelTests
