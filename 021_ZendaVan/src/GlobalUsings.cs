@@ -175,6 +175,7 @@ global using FWinProduct = ZendaVan.LandevelDesigner.FWinProduct;
 global using FusilCustomFillingData = GarlaRex.Helpers.LandevelCustomFillingData;
 global using FusilCustomPendingsSetoffData = GarlaRex.Helpers.LandevelCustomPendingsSetoffData;
 global using FusilTransExtViewData = GarlaRex.Helpers.LandevelTransExtViewData;
+global using IFusilTransaction = TalleTor.Rules.ILandevelTransaction;
 global using JwlBarcodePolicyData = ZendaVan.FusilDesigner.JwlBarcodePolicyData;
 global using LandevelMobileAppColors = ZendaVan.Tools.FusilMobileAppColors;
 global using LandevelTransDataTypes = ZendaVan.BriroRen.Helpers.FusilTransDataTypes;

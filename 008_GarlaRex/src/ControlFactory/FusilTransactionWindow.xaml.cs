@@ -311,9 +311,9 @@ namespace GarlaRex.ControlFactory
             {
                 ConfigurationHelper ch = new ConfigurationHelper();
                 int isDaysLocked = 0;
-                // The transaction reports its date and fills isDaysLocked through the ref
+                // The transaction reports its date and fills isDaysLocked through the out
                 // argument. That value is then passed to the days-lock check.
-                DateTime trDate = this._iTransaction.GettingTransactionDate(ref isDaysLocked);
+                DateTime trDate = this._iTransaction.GettingTransactionDate(out isDaysLocked);
                  // Save goes through three gates in order: the date must be valid, the days lock
                  // must allow it, then the back-dated rule applies. The back-dated check is
                  // skipped when Tag is null. If any gate returns false, SaveTransaction is not
@@ -385,7 +385,7 @@ namespace GarlaRex.ControlFactory
             {
                 ConfigurationHelper ch = new ConfigurationHelper();
                 int isDaysLocked = 0;
-                DateTime trDate = this._iTransaction.GettingTransactionDate(ref isDaysLocked);
+                DateTime trDate = this._iTransaction.GettingTransactionDate(out isDaysLocked);
                 // Print applies the same three date gates as Save. Reprint does not go through
                 // them.
                 if (ch.DateValidation(trDate) == true)
