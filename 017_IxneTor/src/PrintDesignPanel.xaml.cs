@@ -2577,6 +2577,16 @@ namespace IxneTor
                 }
             }
         }
+
+        /// <summary>
+        /// A design over a report's columns: the body's fields are the report's binding members.
+        /// </summary>
+        public PrintDesignPanel(string selectedPrintMode, object headerobj, object bodyobj, object footerobj, List<string> existingDesigns, XElement printFormatXEle, List<string> bindingMembersList)
+            : this(headerobj, bodyobj, footerobj, existingDesigns, printFormatXEle, selectedPrintMode)
+        {
+            if (bindingMembersList != null)
+                this.GetBodyTreeView(new List<PrintingDataObjects>() { new PrintingDataObjects() { Name = "Body1", Obj = bindingMembersList.Distinct().ToDictionary(x => x, x => (object)null) } });
+        }
     }
     #endregion
 }

@@ -22,7 +22,7 @@ using System.Linq;
 
 namespace GarlaRex.ControlFactory
 {
-    public partial class DevExpressReportConfiguration : UserControl, IComponentConnector, IStyleConnector
+    public partial class DevExpressReportConfiguration : UserControl, IComponentConnector
     {
         #region Declarations
         public bool saveClicked = false;

@@ -12,6 +12,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using System.Xml.XPath;
+using NewPrintDesignPanel = IxneTor.PrintDesignPanel;
+using NewPrintDesignXMLHelper = IxneTor.NewPrintDesignXMLHelper;
+using PrintMode = TalleTor.LandevelEnums.LandevelPrintMode;
 
 namespace GarlaRex.Helpers
 {

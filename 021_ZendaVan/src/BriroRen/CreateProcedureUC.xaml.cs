@@ -309,7 +309,7 @@ namespace ZendaVan.BriroRen
             var columns = new Dictionary<string, object>();
             columns.Add("SPName", "'" + EscapeSqlLiteral((DynamicSPs.GetDyn_Sp).ToString() + _headerData.ProcedureName) + "'");
             columns.Add("TypeId", 1);
-            var prepareQueryHelper = new CumulativeColumnCreationUC.PrepareQueryHelper();
+            var prepareQueryHelper = new TransHelper.PrepareQueryHelper();
             return prepareQueryHelper.PrepareInsertQuery(FTables.FusilStoredProcedures.ToString(), columns);
         }
 
@@ -340,7 +340,7 @@ namespace ZendaVan.BriroRen
             var columns = new Dictionary<string, object>();
             columns.Add("SPName", "'" + EscapeSqlLiteral(_headerData.ProcedureName) + "'");
             columns.Add("TypeId", 1);
-            var prepareQueryHelper = new CumulativeColumnCreationUC.PrepareQueryHelper();
+            var prepareQueryHelper = new TransHelper.PrepareQueryHelper();
             return prepareQueryHelper.PrepareInsertQuery(FTables.FusilStoredProcedures.ToString(), columns);
         }
 
