@@ -29,6 +29,7 @@ global using FPayments = ZendaVan.LandevelDesigner.FPayments; // 021_ZendaVan/sr
 global using FPaymentsDesign = ZendaVan.LandevelDesigner.FPaymentsDesign; // 021_ZendaVan/src/LandevelDesigner/FPayments.cs
 global using FTransDeleteHelper = ZendaVan.LandevelDesigner.FTransDeleteHelper; // 021_ZendaVan/src/LandevelDesigner/FTransDeleteHelper.cs
 global using FTransViewModel = ZendaVan.LandevelDesigner.FTransViewModel; // 021_ZendaVan/src/LandevelDesigner/FTransViewModel.cs
+global using ILandevelImport = ZendaVan.BriroRen.Views.IFusilImport; // 021_ZendaVan/src/BriroRen/Views/Common.cs
 global using JwlStockLederBarcodeQuery = ZendaVan.LandevelDesigner.JwlStockLederBarcodeQuery; // 021_ZendaVan/src/LandevelDesigner/JwlStockLederBarcodeQuery.cs
 global using PayAccount = ZendaVan.LandevelDesigner.PayAccount; // 021_ZendaVan/src/LandevelDesigner/CTControls.cs
 global using PayAmount = ZendaVan.LandevelDesigner.PayAmount; // 021_ZendaVan/src/LandevelDesigner/CTControls.cs

@@ -37,6 +37,7 @@ namespace TalleTor.LandevelEnums
         SavePrint,
         Standard,
         Thermal,
-        transaction
+        transaction,
+        Template
     }
 }

@@ -3982,6 +3982,7 @@ namespace TalleTor.LandevelEnums
         SELECT_ALL_BINS_BRANCH_WISE,
         SELECT_ALL_STORAGEBINS_BASED_ON_A_LOCATIONID_N_BINTYPE,
         SELECT_ALLL_STORAGEBINS_EXCEPD_DAMAGEDBINS,
-        GetMasterBasedOnGroupId
+        GetMasterBasedOnGroupId,
+        LKSend
     }
 }

@@ -12,6 +12,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
+using Constants = TalleTor.Constants;
 
 namespace ZendaVan.BriroRen
 {

@@ -13,6 +13,7 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace ZendaVan.BriroRen
 {

@@ -11,6 +11,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using TalleTor.Constants;
 using System.Collections.Generic;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace ZendaVan.BriroRen
 {

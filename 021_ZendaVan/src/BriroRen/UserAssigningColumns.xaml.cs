@@ -11,6 +11,7 @@ using System.Windows.Controls;
 using GarlaRex.Helpers;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.Tool;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace ZendaVan.BriroRen
 {

@@ -3,6 +3,7 @@ using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using System.Collections.Generic;
+using ZendaVan.BriroRen.Helpers;
 
 namespace ZendaVan.EInvoiceReports
 {

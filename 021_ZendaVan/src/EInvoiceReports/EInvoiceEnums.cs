@@ -11,4 +11,5 @@ namespace ZendaVan.EInvoiceReports
         MachineId,
         CompanyName
     };
+    public enum EInvoiceCancelReportEnums { VoucherNo, AckNo, AckDate, IRN, Status, Cancel }
 }

@@ -13,6 +13,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace ZendaVan.FusilDesigner
 {

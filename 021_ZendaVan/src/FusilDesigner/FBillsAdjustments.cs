@@ -16,7 +16,8 @@ using ZendaVan.BriroRen.TransHelper;
 using System.Data;
 using static GarlaRex.Data.GenConstants;
 using System.Text.RegularExpressions;
-using static TalleTor.FusilEnums;
+using TalleTor.FusilEnums;
+using Helpers = ZendaVan.BriroRen.Helpers;
 
 namespace ZendaVan.FusilDesigner
 {

@@ -15,7 +15,8 @@ using ZendaVan.BriroRen.Tool;
 using ZendaVan.BriroRen.TransHelper;
 using System.Xml.Serialization;
 using System.Windows.Threading;
-using static TalleTor.FusilEnums;
+using TalleTor.FusilEnums;
+using Helpers = ZendaVan.BriroRen.Helpers;
 
 namespace ZendaVan.FusilDesigner
 {

@@ -22,6 +22,7 @@ using TalleTor.Helpers;
 using ZendaVan.BriroRen;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.TransHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace ZendaVan.FusilDesigner
 {
@@ -152,7 +153,7 @@ namespace ZendaVan.FusilDesigner
             _editPosibilities = editPosibilities;
             if (transId > 0)
             {
-                FusilTransExtViewData[] fext = _tvh.GetFusilTransExtViewData(menuItemId);
+                FusilTransExtViewData[] fext = _tvh.GetLandevelTransExtViewData(menuItemId);
                 string[] headerTableList = _tvh.GetTablesList(null, configData.HeaderColsList);
                 GetHeaderDataAndFillValues(transId, headerTableList, configData);
                 TransColumnPropertiesData[] propLookUp = configData.HeaderColsList.Where(y => (y.DataType.Equals(FDataTypes.Columns.ToString()) && y.OtherTabId > 0 && y.IsHidden == false)).ToArray();

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using static TalleTor.FusilEnums;
+using TalleTor.FusilEnums;
 
 namespace ZendaVan.InfinitySchemes
 {

@@ -8,7 +8,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 
 namespace ZendaVan.InfinitySchemes
 {

@@ -3,6 +3,7 @@ using GarlaRex.Rules;
 using TalleTor.DataModel;
 using ZendaVan.BriroRen;
 using System.Linq;
+using Helpers = ZendaVan.BriroRen.Helpers;
 
 namespace ZendaVan.LandevelDesigner
 {

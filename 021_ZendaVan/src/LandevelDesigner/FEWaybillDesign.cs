@@ -6,7 +6,7 @@ using TalleTor.LandevelEnums;
 using System;
 using System.Linq;
 using System.Windows.Controls;
-using static ZendaVan.BriroRen.Helpers;
+using ZendaVan.BriroRen.Helpers;
 
 namespace ZendaVan.LandevelDesigner
 {

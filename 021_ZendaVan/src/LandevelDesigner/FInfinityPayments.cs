@@ -6,7 +6,7 @@ using ZendaVan.BriroRen.Tool;
 using GarlaRex.Helpers;
 using System.Linq;
 using System.Windows.Controls;
-using static ZendaVan.BriroRen.Helpers;
+using ZendaVan.BriroRen.Helpers;
 using TalleTor.LandevelEnums;
 using TalleTor.Constants;
 

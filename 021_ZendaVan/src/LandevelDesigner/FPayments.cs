@@ -12,6 +12,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using Constants = TalleTor.Constants;
 
 namespace ZendaVan.LandevelDesigner
 {

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using GarlaRex.UserReports;
 using ZendaVan.BriroRen.Helpers;
-using static TalleTor.HelperEnums;
-using static TalleTor.HelperFunctions;
-using static BrivaVio.DalLayer.DalHelper;
-using static ZendaVan.BriroRen.TransHelper;
+using ZendaVan.BriroRen.TransHelper;
 
 namespace ZendaVan.LandevelDesigner
 {

@@ -13,6 +13,7 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace ZendaVan.Others
 {

@@ -12,6 +12,7 @@ using TalleTor.Helpers;
 using ZendaVan.FusilDesigner;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.Tool;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 namespace ZendaVan.Others
 {
     /// <summary>

@@ -18,6 +18,7 @@ using DataModel = TalleTor.DataModel;
 using TalleTor.Helpers;
 using GarlaRex;
 using System.Net.NetworkInformation;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace ZendaVan.Security {
     /// <summary>

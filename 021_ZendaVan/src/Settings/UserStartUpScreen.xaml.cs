@@ -10,7 +10,9 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
-using static TalleTor.FusilEnums;
+using TalleTor.FusilEnums;
+using MessageType = TalleTor.LandevelEnums.MessageType;
+using Constants = TalleTor.Constants;
 
 namespace ZendaVan.Settings
 {

@@ -5,6 +5,7 @@ using ZendaVan.BriroRen;
 using System.Windows;
 using System.Windows.Controls;
 using System.Linq;
+using Helpers = ZendaVan.BriroRen.Helpers;
 
 namespace ZendaVan.Tools
 {

@@ -34,13 +34,13 @@ namespace ZendaVan.VEFD
             {
                 saleType = Convert.ToInt32(SaleType.CreditSales).ToString();
 
-                configData._headerData.AddMemberToDict(nameof(FTransDynamicData.InvoiceSaleType), FDataTypes.CustMemTable.ToString(), LoginUserSession.GetEnumDescription(SaleType.CreditSales));
+                configData._headerData.AddMemberToDict("InvoiceSaleType", FDataTypes.CustMemTable.ToString(), LoginUserSession.GetEnumDescription(SaleType.CreditSales));
             }
             else
             {
                 saleType = Convert.ToInt32(SaleType.NORMAL).ToString();
 
-                configData._headerData.AddMemberToDict(nameof(FTransDynamicData.InvoiceSaleType), FDataTypes.CustMemTable.ToString(), LoginUserSession.GetEnumDescription(SaleType.NORMAL));
+                configData._headerData.AddMemberToDict("InvoiceSaleType", FDataTypes.CustMemTable.ToString(), LoginUserSession.GetEnumDescription(SaleType.NORMAL));
             }
 
             string paymentMode = string.Empty;
@@ -156,7 +156,7 @@ namespace ZendaVan.VEFD
         {
             string invoiceScript = string.Empty;
 
-            configData._headerData.AddMemberToDict(nameof(FTransDynamicData.InvoiceSaleType), FDataTypes.CustMemTable.ToString(), LoginUserSession.GetEnumDescription(SaleType.CreditSales));
+            configData._headerData.AddMemberToDict("InvoiceSaleType", FDataTypes.CustMemTable.ToString(), LoginUserSession.GetEnumDescription(SaleType.CreditSales));
 
             decimal exchangerate = configData._headerData.GetDecimalTValue("ExchangeRate");
             if (exchangerate == 0)

@@ -11,6 +11,7 @@ using ZendaVan.BriroRen.Helpers;
 using System.Data;
 using ZendaVan.BriroRen.TransHelper;
 using TalleTor.Helpers;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace ZendaVan.BriroRen.Tool
 {

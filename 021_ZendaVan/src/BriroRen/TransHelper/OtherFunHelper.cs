@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Input;
 using GarlaRex.ControlFactory;
+using ZendaVan.BriroRen.Helpers;
 
 namespace ZendaVan.BriroRen.TransHelper
 {

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Text.RegularExpressions;
+using LandevelYesNo = TalleTor.FusilEnums.YesNo;
 
 namespace ZendaVan.BriroRen.TransHelper
 {

@@ -17,7 +17,7 @@ namespace ZendaVan.BriroRen.Views
 {
     public class DALDEFENDesign:IMenuItem,ITransactionControls
     {
-        private GarlaRex.Helpers.TransFeaturesData _configData = null;
+        private GarlaRex.Helpers.TransFeaturesData _configData = default;
         private GarlaRex.ControlFactory.CustomGrid mainGrid;
         private DesignerHelper _dh = null;
         private TransDynamicData _headerData = null;

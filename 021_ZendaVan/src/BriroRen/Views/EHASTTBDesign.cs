@@ -25,7 +25,7 @@ namespace ZendaVan.BriroRen.Views
         /// <summary>
         /// Helper that produces the leading inclusive column for the H0 strip.
         /// </summary>
-        CommonScreenHelper _colsHelper = null;
+        CommonScreenHelper _colsHelper = default;
         public EHASTTBDesign(IMenuItem iMenuItem)
         {
             this._iMenuItem = iMenuItem;
@@ -558,7 +558,7 @@ namespace ZendaVan.BriroRen.Views
             #region Screen Level Pendings
             // Pending tracking refers to columns by ColumnName string. Renaming Branch, Party,
             // Product, Qty or ToBranch above breaks this link without any compile error.
-            TransPendingsData TP = null;
+            TransPendingsData TP = default;
             TP = new TransPendingsData(0);
             TP.PendingBranch = FColumnNames.Branch.ToString();
             TP.PendingBase = FColumnNames.Party.ToString();

@@ -8,6 +8,7 @@ using System.Linq;
 using TalleTor.Helpers;
 using System;
 using FensaLia;
+using PendingType = TalleTor.LandevelEnums.PendingType;
 
 namespace ZendaVan.BriroRen.Views
 {

@@ -17,6 +17,7 @@ using TalleTor.Rules;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.TransHelper;
 using ZendaVan.BriroRen.Tool;
+using FusilPrintMode = TalleTor.LandevelEnums.LandevelPrintMode;
 
 namespace ZendaVan.BriroRen.Views
 {
@@ -121,7 +122,7 @@ namespace ZendaVan.BriroRen.Views
 
         public void PrintDesignTransaction()
         {
-            _viewModel._th.PrintDesignProcess(FMData, FusilEnums.FusilPrintMode.Preview, _configData);
+            _viewModel._th.PrintDesignProcess(FMData, FusilPrintMode.Preview, _configData);
         }
 
         public bool PrintTransaction()

@@ -15,7 +15,7 @@ namespace ZendaVan.BriroRen.Views
     {
         private DesignerHelper _dh;
         private GarlaRex.ControlFactory.CustomGrid mainGrid;
-        public GarlaRex.Helpers.TransFeaturesData _configData = null;
+        public GarlaRex.Helpers.TransFeaturesData _configData = default;
         public CustomWindow cwin;
         private TransDynamicData _rowData = null;
         private int _salesOrPurchase = 0;

@@ -24,8 +24,8 @@ namespace ZendaVan.BriroRen.Views
 {
     public class PurchaseReturnsJSONUC : UserControl, ILandevelTransaction, ITransactionControls, IMenuItem
     {
-        TransDynamicViewModel _viewModel = null;
-        TransFeaturesData _configData = null;
+        TransDynamicViewModel _viewModel = default;
+        TransFeaturesData _configData = default;
 
         /// <summary>
         /// Order matters: system columns are loaded, the screen configuration is applied over them,

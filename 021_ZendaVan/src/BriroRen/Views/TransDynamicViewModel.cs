@@ -12,6 +12,7 @@ using System.Data;
 using System.Collections.Generic;
 using System.Text;
 using System.Windows;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace ZendaVan.BriroRen.Views
 {

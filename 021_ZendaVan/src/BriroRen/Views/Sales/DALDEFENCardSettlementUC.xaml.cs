@@ -18,6 +18,8 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using MessageType = TalleTor.LandevelEnums.MessageType;
+using FusilPrintMode = TalleTor.LandevelEnums.LandevelPrintMode;
 
 namespace ZendaVan.BriroRen.Views.Sales
 {
