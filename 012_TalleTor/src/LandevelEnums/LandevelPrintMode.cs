@@ -37,6 +37,8 @@ namespace TalleTor.LandevelEnums
         SavePrint,
         Standard,
         Thermal,
-        transaction
+        transaction,
+        Transaction,
+        oldPrintMode
     }
 }

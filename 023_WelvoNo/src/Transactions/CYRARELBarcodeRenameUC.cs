@@ -9,6 +9,7 @@ using ZendaVan.BriroRen.Helpers;
 using System;
 using System.Linq;
 using System.Windows;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace WelvoNo.Transactions
 {

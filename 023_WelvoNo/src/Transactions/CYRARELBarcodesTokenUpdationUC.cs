@@ -13,6 +13,7 @@ using ZendaVan.FusilDesigner;
 using ZendaVan.BriroRen;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.TransHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace WelvoNo.Transactions
 {
@@ -24,12 +25,12 @@ namespace WelvoNo.Transactions
         /// </summary>
         private FusilTransDesigner _dh = null;
         private CustomGrid mainGrid;
-        public FTransFeaturesData _configData = null;
+        public FTransFeaturesData _configData;
         public FICustomWindow cwin;
         private DynamicReportDataObject _rowData = null;
         private List<DynamicReportDataObject> _source = null;
-        private PrepareQueryHelper _pqh = null;
-        private FIDevExpHelper _dexph = null;
+        private PrepareQueryHelper _pqh;
+        private FIDevExpHelper _dexph;
         /// <summary>
         /// Single-barcode dialog. It loads that barcode's token history, resets the entry fields
         /// and shows the window modally, so the constructor returns only after the window closes.

@@ -2,6 +2,7 @@ using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor;
+using Constants = TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using ZendaVan.FusilDesigner;

@@ -17,6 +17,7 @@ using ZendaVan.BriroRen.TransHelper;
 using System.Linq;
 using TalleTor.Constants;
 using ZendaVan.BriroRen.Tool;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace WelvoNo.Transactions
 {

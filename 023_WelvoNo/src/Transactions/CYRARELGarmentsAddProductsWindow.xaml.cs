@@ -11,6 +11,7 @@ using ZendaVan.FusilDesigner;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.Tool;
 using ZendaVan.BriroRen.TransHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace WelvoNo.Transactions
 {

@@ -12,6 +12,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using ZendaVan.BriroRen.TransHelper;
 using ZendaVan.BriroRen.Helpers;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace WelvoNo.Transactions
 {

@@ -15,7 +15,6 @@ using GarlaRex.ControlFactory;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
-using FTB;
 
 namespace WelvoNo.Transactions
 {
@@ -56,7 +55,7 @@ namespace WelvoNo.Transactions
                 bodyPayments.dgBody._bodyDataSource[0].AssignKeyValue(FCols.Select.ToString(), _rowData.GetCMDTValue(FCols.Select.ToString()));
             if (rowData.GetTValue(ButtonNamesEnums.Payments.ToString()) != null && rowData.GetTValue(ButtonNamesEnums.Payments.ToString()) is FTransFeaturesData)
             {
-                GetExistingData(rowData.GetTValue(ButtonNamesEnums.Payments.ToString()) as FTransFeaturesData);
+                GetExistingData((FTransFeaturesData)rowData.GetTValue(ButtonNamesEnums.Payments.ToString()));
             }
             cwin = new CustomWindow(mainGrid, "OK", "Close", "Payments", false)
             {

@@ -26,6 +26,7 @@ namespace WelvoNo.Transactions
     using ZendaVan.BriroRen.TransHelper;
     using ZendaVan.BriroRen.Import;
     using ZendaVan.BriroRen.Tool;
+    using MessageType = TalleTor.LandevelEnums.MessageType;
 
     public class CYRARELPurchaseMasterTransaction : FusilBaseTrans
     {
@@ -42,7 +43,7 @@ namespace WelvoNo.Transactions
         internal FTransViewModel _viewModel;
         internal FIDevExpHelper _dexph;
 
-        private CYRARELTransHelper _cyrarelHelper = null;
+        private CYRARELTransHelper _cyrarelHelper;
         Dictionary<string, string> RateConversionList;
         FTransDynamicData copyRowData;
 

@@ -15,6 +15,7 @@ using System.Text;
 using System.Windows;
 using System.Windows.Input;
 using FTabs = ZendaVan.BriroRen.Helpers.FTabs;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace WelvoNo.Transactions
 {

@@ -19,6 +19,7 @@ using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.Import;
 using ZendaVan.BriroRen.Tool;
 using ZendaVan.BriroRen.TransHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace WelvoNo.Transactions
 {

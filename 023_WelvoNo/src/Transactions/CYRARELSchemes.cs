@@ -9,10 +9,10 @@ using System.Windows;
 using System.Xml.Linq;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
-using GarlaRex.Windows;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
+using SchemeOffersPropertyTypes = TalleTor.LandevelEnums.SchemeOffersPropertyTypes;
 using ZendaVan.BriroRen.Helpers;
 
 #endregion

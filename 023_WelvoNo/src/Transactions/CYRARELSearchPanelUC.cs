@@ -16,6 +16,7 @@ using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.Tool;
 using ZendaVan.BriroRen.TransHelper;
 using BribeVo;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace WelvoNo.Transactions
 {
@@ -27,7 +28,7 @@ namespace WelvoNo.Transactions
     {
         #region Variable declaration
         // Variable declarations
-        FIDevExpHelper _dexph = null;
+        FIDevExpHelper _dexph;
         FusilTransDesigner _dh = null;
         GarlaRex.ControlFactory.CustomGrid mainGrid;
         public FICustomWindow cwin;

@@ -23,6 +23,7 @@ using ZendaVan.BriroRen.Helpers;
 using TalleTor.FusilEnums;
 using System.IO;
 using ZendaVan.BriroRen.TransHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace WelvoNo.Transactions
 {

@@ -1,5 +1,4 @@
 using GarlaRex.ControlFactory;
-using GarlaRex.Controls;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor;
@@ -13,6 +12,7 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace WelvoNo.Transactions
 {

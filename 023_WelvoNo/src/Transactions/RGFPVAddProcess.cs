@@ -10,6 +10,7 @@ using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.Tool;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace WelvoNo.Transactions
 {

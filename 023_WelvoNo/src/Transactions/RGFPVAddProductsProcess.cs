@@ -12,7 +12,6 @@ using GarlaRex.ControlFactory;
 using TalleTor.DataModel;
 using System.Data;
 using System.Text.RegularExpressions;
-using BribeVo.Helpers;
 using System.Runtime.CompilerServices;
 using TalleTor.Helpers;
 

@@ -1,5 +1,4 @@
 using GarlaRex.ControlFactory;
-using GarlaRex.Controls;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor;
