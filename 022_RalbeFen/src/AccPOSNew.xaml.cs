@@ -2,14 +2,11 @@
 using DevExpress.Xpf.Core;
 using PrivoLia;
 using GarlaRex.Helpers;
-using Fusillib.View;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using RalbeFen.ViewModels;
-using RalbeFen.Windows;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -4,7 +4,6 @@ using DevExpress.Xpf.Grid;
 using PrivoLia;
 using GarlaRex;
 using GarlaRex.Helpers;
-using GarlaRex.UserClasses;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;

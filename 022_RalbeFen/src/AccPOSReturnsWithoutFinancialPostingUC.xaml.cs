@@ -9,7 +9,6 @@ using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using GarlaRex.Views;
 using FensaLia;
 using TalleTor;
 using TalleTor.Constants;

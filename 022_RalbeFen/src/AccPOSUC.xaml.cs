@@ -1,7 +1,5 @@
 using GarlaRex;
-using GarlaRex.CommonComboBoxClasses;
 using GarlaRex.Helpers;
-using LandevelControlsLib;
 using PrivoLia;
 using TalleTor;
 using TalleTor.Constants;

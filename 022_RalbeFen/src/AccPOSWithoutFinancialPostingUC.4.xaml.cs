@@ -7,12 +7,8 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Editors;
 using TalleTor.Rules;
 using GarlaRex.ControlFactory;
-using ValdaVio.POSPrint;
-using FenlaTra.API.Controller;
-using FenlaTra.API.HelperMethods;
 using Newtonsoft.Json;
 using System.Net.Http;
-using LandevelControlsLib.BillExchangeCredit_Voucher;
 
 namespace RalbeFen
 {

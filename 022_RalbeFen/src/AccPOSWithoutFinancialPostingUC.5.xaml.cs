@@ -10,14 +10,12 @@ namespace RalbeFen
 
     using GarlaRex;
 
-    using LandevelControlsLib;
 
     using TalleTor;
     using TalleTor.Rules;
 
     using ValdaVio;
 
-    using ReceiptViews;
 
     using Newtonsoft.Json.Linq;
 

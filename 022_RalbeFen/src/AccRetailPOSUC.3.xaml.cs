@@ -6,7 +6,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using LandevelOperationsLib;
 using RalbeFen.Helpers;
 using RalbeFen.Transactions;
 using System;

@@ -2,8 +2,6 @@ using DevExpress.Xpf.Grid;
 using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
-using GarlaRex.ControlFactory.Data;
-using GarlaRex.ControlFactory.Helpers;
 using GarlaRex.Helpers;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;

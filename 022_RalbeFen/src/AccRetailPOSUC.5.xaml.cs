@@ -19,7 +19,6 @@ using PrivoLia.TransactionsModel;
 using DevExpress.Xpf.Grid;
 using Newtonsoft.Json;
 using RalbeFen.Reports;
-using TableReflector;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 namespace RalbeFen
 {

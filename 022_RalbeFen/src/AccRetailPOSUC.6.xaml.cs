@@ -4,7 +4,6 @@ using PrivoLia.TransactionsModel;
 using GarlaRex;
 using GarlaRex.Helpers;
 using GarlaRex.ControlFactory;
-using FensaLia.TransactionProcess;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;

@@ -8,13 +8,9 @@ namespace RalbeFen
     using PrivoLia;
     using GarlaRex;
     using GarlaRex.ControlFactory;
-    using LandevelControlsLib;
     using FensaLia;
     using TalleTor;
     using ValdaVio;
-    using ValdaVio.Util;
-    using RalbeFen.WinModels;
-    using RalbeFen.WinViewModels;
     using Newtonsoft.Json;
     using System;
     using System.Collections.Generic;

@@ -3,7 +3,6 @@ using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using LandevelControlsLib.LandevelControls;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

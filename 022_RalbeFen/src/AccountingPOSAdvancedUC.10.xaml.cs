@@ -6,7 +6,6 @@ using System.Net.Http;
 using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.Bars;
 using PrivoLia;
-using ValdaVio.Documents;
 using DevExpress.Xpf.PrintingDataGrid;
 using DevExpress.Xpf.Core;
 using GarlaRex;

@@ -16,14 +16,10 @@ using GarlaRex.ControlFactory;
 using TalleTor.Helpers;
 using RalbeFen.Helpers;
 using DevExpress.Xpf.Grid;
-using GarlaRex.PrintLib;
-using GarlaRex.ExporttoExcelLib;
-using FusilAppLibrary.SyncLib;
 using Microsoft.Office.Interop.Excel;
 using System.Data;
 using Newtonsoft.Json;
 using System.Net.Http;
-using FusilAppLibrary.SyncLib.Models;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen

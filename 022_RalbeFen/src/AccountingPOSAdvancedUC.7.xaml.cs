@@ -1,5 +1,4 @@
 using PrivoLia;
-using GarlaRex.ControlFactory.Transaction;
 using GarlaRex.Helpers;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using LandevelClasses;
 using PrivoLia;
 using TalleTor;
 using ZendaVan;
@@ -9,7 +8,6 @@ using GarlaRex;
 using DevExpress.Xpf.Grid;
 using System.Data.Common;
 using FenlaTra;
-using LandevelControlsLib;
 using static RalbeFen.POS.POSClasses;
 using CF = GarlaRex.ControlFactory;
 

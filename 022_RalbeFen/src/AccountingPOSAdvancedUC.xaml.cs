@@ -1,11 +1,8 @@
 #region USING NAMESPACES
 using PrivoLia;
 using GarlaRex.Helpers;
-using FensaLia.GSPImpL;
 using TalleTor;
 using TalleTor.Helpers;
-using ValdaVio.Template;
-using ValdaVio.XtraReport;
 using RalbeFen.Helpers;
 using System;
 using System.Collections.Generic;
@@ -15,7 +12,6 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using System.Xml.Linq;
 using GarlaRex;
-using ValdaVio.Template.SM;
 using BrivaVio;
 using FenlaTra;
 using System.Timers;

@@ -9,7 +9,6 @@ using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using ValdaVio.Printing;
 using RalbeFen;
 using System;
 using System.Collections.Generic;

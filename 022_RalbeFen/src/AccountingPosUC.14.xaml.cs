@@ -17,7 +17,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using GarlaRex.ControlFactory;
 using DevExpress.Xpf.Grid;
-using GarlaRex.Reports;
 using System.Xml.Linq;
 using System.Collections.ObjectModel;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;

@@ -12,16 +12,11 @@ using System.Data;
 using TalleTor;
 using PrinterSettings = System.Drawing.Printing.PrinterSettings;
 using System.Windows.Documents;
-using FenlaTra.MiscFunctions;
-using ValdaVio.POSPrint;
 using TalleTor.LandevelEnums;
 using PrivoLia.Helpers;
 using System.Media;
 using RalbeFen.LandevelDynamicReports;
-using BrivaVio.Helpers;
-using FenlaTra.Printing;
 using System.Xml.Linq;
-using RalbeFen.InventoryManufacturingWpF;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using SchemeOffersPropertyTypes = TalleTor.LandevelEnums.SchemeOffersPropertyTypes;
 

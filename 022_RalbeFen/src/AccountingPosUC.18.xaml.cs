@@ -5,7 +5,6 @@ namespace RalbeFen
     using FensaLia;
     using TalleTor;
     using TalleTor.Rules;
-    using ValdaVio.Business;
     using ZendaVan;
     using System;
     using System.Collections.Generic;

@@ -3,7 +3,6 @@ using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using DevExpress.XtraPrinting;
-using LandevelAccountingModule;
 using PrivoLia;
 using PrivoLia.Constants;
 using GarlaRex;
@@ -21,10 +20,6 @@ using PrivoLia.TransactionsModel;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using BrivaVio;
-using BrivaVio.AccountingPOS;
-using BrivaVio.AccountingPOSTempData;
-using BrivaVio.AdmissionData;
-using MWK;
 
 namespace RalbeFen
 {

@@ -13,7 +13,6 @@ using System.Data;
 using System.Linq;
 using System.Xml.Linq;
 using PrivoLia;
-using RalbeFen.Constants;
 using System.Windows;
 using System.Windows.Controls;
 using GarlaRex;

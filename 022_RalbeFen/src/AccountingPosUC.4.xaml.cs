@@ -11,7 +11,6 @@ using PrivoLia;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
 using GarlaRex.Helpers;
-using BrivaVio.DataLoadHelpers;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

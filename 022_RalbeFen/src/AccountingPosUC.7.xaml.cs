@@ -32,7 +32,6 @@ namespace RalbeFen
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;
     using System.Security.Policy;
-    using LandevelGspModel;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MasterType = TalleTor.LandevelEnums.MasterType;
 using MstTypeGroup = TalleTor.MstTypeGroup;

@@ -2,7 +2,6 @@ using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.ControlFactory.CustomControls;
-using LandevelControlsLib;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
@@ -20,8 +19,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Linq;
 using System.Xml.Linq;
-using ImageProduct.GarmentsProductImage;
-using BrivaVio.EcommerceAPIClasses;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using SchemeOffersPropertyTypes = TalleTor.LandevelEnums.SchemeOffersPropertyTypes;
 

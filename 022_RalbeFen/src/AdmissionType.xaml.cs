@@ -20,7 +20,6 @@ using GarlaRex.ControlFactory;
 using GarlaRex.Masters;
 using TalleTor;
 using RalbeFen.Helpers;
-using LandevelControlsLib;
 using TalleTor.Constants;
 using FensaLia;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;

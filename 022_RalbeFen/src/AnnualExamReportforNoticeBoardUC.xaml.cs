@@ -14,7 +14,6 @@ using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.DataModel;
 using GarlaRex.ControlFactory;
-using FusilControlsLib.ErrorHandling;
 using ValdaVio;
 using RalbeFen.Helpers;
 using System.Xml.Linq;

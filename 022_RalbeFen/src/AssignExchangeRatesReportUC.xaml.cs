@@ -1,5 +1,4 @@
 using PrivoLia;
-using FusilControlLib.ControlModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
@@ -8,7 +7,6 @@ using TalleTor.Constants;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using ValdaVio;
-using ValdaVio.FiscoPrintModels;
 using RalbeFen.Helpers;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,5 @@
 using PrivoLia;
 using GarlaRex;
-using FensaLia.Varieties.DataModals;
-using FensaLia.Varieties.ViewModals;
 using TalleTor.Helpers;
 using ValdaVio;
 using RalbeFen.Helpers;
@@ -11,7 +9,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
-using LandevelControlsLib;
 using TalleTor.Constants;
 using TalleTor;
 using TalleTor.DataModel;

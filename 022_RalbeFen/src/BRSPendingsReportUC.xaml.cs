@@ -4,7 +4,6 @@ using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using BrivaVio.GetModules;
 using FensaLia;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -15,7 +15,6 @@ using System.Collections.ObjectModel;
 using DevExpress.Data.Helpers;
 using TalleTor.LandevelEnums;
 using System.Reflection;
-using FensaLia.DataModel;
 using System.Xml.Linq;
 using System.Windows;
 using DevExpress.Xpf.Grid;

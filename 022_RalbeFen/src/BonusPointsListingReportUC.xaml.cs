@@ -8,7 +8,6 @@ using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;
-using RalbeFen.Controls;
 using RalbeFen.Helpers;
 using System;
 using System.Collections.Generic;

@@ -7,7 +7,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Rules;
-using FusilPrint.HTML;
 using ValdaVio;
 using Newtonsoft.Json;
 using System;

@@ -13,17 +13,8 @@ using GarlaRex.ControlFactory;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Rules;
-using LandevelPromotionalScheme;
-using FenlaTra.Rules;
 using RalbeFen;
-using RalbeFen.Data;
-using RalbeFen.ViewModel;
-using PriceManagement.Commands;
-using FensaLia.Logics;
 using System.IO.Compression;
-using RalbeFen.MonthlyIncentiveManual;
-using FensaLia.Constants;
-using PriceManagement.Model.Price;
 
 namespace RalbeFen
 {

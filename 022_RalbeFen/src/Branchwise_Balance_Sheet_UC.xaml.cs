@@ -1,13 +1,11 @@
 using PrivoLia;
 using PrivoLia.ReportsModel;
-using FusilControlsLib.Charts;
 using FensaLia;
 using TalleTor;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Rules;
 
-using ValdaVio.Reports.ReportViewModel;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Data;
@@ -16,8 +14,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Windows.Controls;
 using FenlaTra;
-using FenlaTra.EntryClasses;
-using ValdaVio.Reports;
 
 namespace RalbeFen
 {

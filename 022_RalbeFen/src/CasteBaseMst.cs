@@ -1,9 +1,7 @@
-using BrivaVio.ViewsModel;
 using System;
 using System.Windows;
 
 using TalleTor;
-using LandevelControlsLib.Enum;
 using BrivaVio;
 
 namespace RalbeFen

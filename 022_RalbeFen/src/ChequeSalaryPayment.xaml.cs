@@ -19,9 +19,6 @@ using System.Net.Http;
 using System.Windows.Threading;
 using DevExpress.Xpf.Core.ConditionalFormatting;
 using DevExpress.Xpf.Grid;
-using LandevelControlsLib;
-using BrivaVio.Fusion;
-using BrivaVio.LinQ;
 using FenlaTra;
 
 namespace RalbeFen

@@ -15,7 +15,6 @@ using System.Linq;
 using GarlaRex.Helpers;
 using System.Reflection;
 using ValdaVio;
-using LandevelCommonLi;
 using TalleTor.DataModel;
 using RalbeFen.Helpers;
 using DevExpress.Xpf.Grid;

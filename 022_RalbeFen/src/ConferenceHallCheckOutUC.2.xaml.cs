@@ -4,7 +4,6 @@ namespace RalbeFen
     using DevExpress.Xpf.Grid;
     using PrivoLia;
     using GarlaRex;
-    using LandevelControlsLib;
     using FensaLia;
     using TalleTor;
     using TalleTor.Constants;

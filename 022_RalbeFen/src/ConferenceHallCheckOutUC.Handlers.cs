@@ -16,8 +16,6 @@ using DevExpress.Xpf.Grid;
 using PrivoLia;
 
 using GarlaRex;
-using GarlaRex.Converters;
-using GarlaRex.Createors;
 using GarlaRex.Helpers;
 
 using FensaLia;
@@ -28,7 +26,6 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 
 using ValdaVio;
-using FenlaTra.Serailisation;
 using ZendaVan;
 using Newtonsoft.Json.Linq;
 using static PrivoLia.MainSearchParam;

@@ -1,6 +1,5 @@
 #region NameSpaces.
 
-using LandevelAccounts;
 using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;

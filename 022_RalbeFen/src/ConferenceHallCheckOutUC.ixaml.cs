@@ -1,12 +1,9 @@
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using BrivaVio;
-using FusilEngine;
 using FensaLia;
 using TalleTor;
 using TalleTor.Rules;
-using ValdaVio.SalesPrint;
-using SalesViews;
 using System;
 using System.Data;
 using System.Windows;

@@ -4,7 +4,6 @@ using DevExpress.Xpf.Grid;
 using PrivoLia.ProductionModels;
 using GarlaRex;
 using GarlaRex.ControlFactory;
-using GarlaRex.ControlFactory.ComboSearch;
 using GarlaRex.Helpers;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -19,7 +19,6 @@ using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using LandevelControlsLib;
 using ValdaVio;
 using RalbeFen.Helpers;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;

@@ -1,14 +1,11 @@
 using PrivoLia;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using FusilControlsLib;
-using FusilControlsLib.XtraForms;
 using TalleTor;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using ValdaVio.WPFReports;
 using System;
 using System.Collections.Generic;
 using System.Linq;

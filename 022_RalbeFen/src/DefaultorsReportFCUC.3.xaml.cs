@@ -8,7 +8,6 @@ using DevExpress.Xpf.Grid;
 using PrivoLia;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using GarlaRex.ViewModels;
 using TalleTor;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;

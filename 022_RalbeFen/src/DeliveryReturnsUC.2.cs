@@ -1,15 +1,7 @@
 using GarlaRex.ControlFactory;
-using BrivaVio.TransportObj;
-using FusilEnums;
 using TalleTor;
 using TalleTor.Rules;
-using FusilImgLib;
-using ValdaVio.PrintAppFrm;
-using ValdaVio.PrintObject;
-using ValdaVio.PrintReportFrm;
 using ZendaVan;
-using RalbeFen.MasterViews;
-using RalbeFen.VoucherViews;
 using System.Drawing.Imaging;
 using System.Windows;
 using System.Windows.Controls;

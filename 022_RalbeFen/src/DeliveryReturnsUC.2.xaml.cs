@@ -1,7 +1,6 @@
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using GarlaRex.Interface;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;

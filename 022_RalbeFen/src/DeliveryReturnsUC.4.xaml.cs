@@ -1,7 +1,6 @@
 using PrivoLia;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
-using GarlaRex.Controller;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using TalleTor;
@@ -11,8 +10,6 @@ using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using FenlaTra;
-using FenlaTra.WebSyncHelperMethod;
-using FenlaTra.SyncJsonModel;
 using ZendaVan;
 using System;
 using System.Collections.Generic;
@@ -22,7 +19,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Xml.Linq;
-using FensaLia.Common;
 using ListHelper = TalleTor.Helpers.ListHelper;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 

@@ -8,8 +8,6 @@ using System.Windows.Controls;
 using System.Xml.Linq;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using GarlaRex.Operations;
-using GarlaRex.ViewModels;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;

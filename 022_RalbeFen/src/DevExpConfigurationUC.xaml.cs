@@ -19,7 +19,6 @@ namespace RalbeFen
     using GarlaRex;
     using DevExpress.Xpf.Grid;
     using System.Data;
-    using RalbeFen.ReportConfiguration;
     /// <summary>
     /// Interaction logic for DevExpConfigurationUC.xaml
     /// </summary>

@@ -2,7 +2,6 @@ using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using LandevelControlsLib;
 using TalleTor;
 using TalleTor.DataModel;
 using TalleTor.Helpers;

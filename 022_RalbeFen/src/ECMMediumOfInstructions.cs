@@ -1,6 +1,5 @@
 using System;
 using TalleTor;
-using LandevelTableViewModels;
 
 namespace RalbeFen
 {

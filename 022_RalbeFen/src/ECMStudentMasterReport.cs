@@ -4,7 +4,6 @@ using System.Windows.Controls;
 
 using PrivoLia;
 using GarlaRex;
-using FusilControlsLib;
 using TalleTor;
 using ValdaVio;
 using ZendaVan;

@@ -2,10 +2,8 @@
 
 using PrivoLia;
 using GarlaRex;
-using GarlaRex.CommonUIManager;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using GarlaRex.PrintFilters;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.Helpers;

@@ -1,6 +1,5 @@
 using DevExpress.Xpf.Core;
 using GarlaRex;
-using FusilControlsLib.CustomControls;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using PrivoLia;
@@ -18,10 +17,6 @@ using TalleTor.Rules;
 using PrivoLia;
 using TalleTor.Helpers;
 using DevExpress.Xpf.Core;
-using FusilControlsLib.CustomControls;
-using ValdaVio.ReportViews;
-using RalbeFen.WindowsViews;
-using FusilControlsLib;
 using BrivaVio;
 using System.Collections.ObjectModel;
 using ValdaVio;

@@ -10,7 +10,6 @@ using System.Xml.Linq;
 using PrivoLia;
 using GarlaRex.Helpers;
 using GarlaRex.Masters;
-using FusilControlsLib.Constants;
 using TalleTor;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;

@@ -4,8 +4,6 @@ using GarlaRex;
 using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.Rules;
-using FusilTransAndDBOperations;
-using FusilViewHelper;
 using System;
 using System.Collections.Generic;
 using System.Linq;

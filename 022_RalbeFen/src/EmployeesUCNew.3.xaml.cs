@@ -2,27 +2,19 @@ using PrivoLia.PayRollModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using GarlaRex.Pages;
-using GarlaRex.ViewModel;
-using GarlaRex.ViewModel.Taxation;
-using FusilGSP;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using ValdaVio.DataModel;
 using ZendaVan;
-using FusilViewModelLib;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using GarlaRex.ControlFactory.Taxation;
-using GarlaRex.MSTHelpers;
 
 namespace RalbeFen
 {

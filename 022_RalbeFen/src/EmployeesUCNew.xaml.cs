@@ -6,7 +6,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using RalbeFen.fUsers;
 using System;
 using System.Collections.Generic;
 using System.Data;

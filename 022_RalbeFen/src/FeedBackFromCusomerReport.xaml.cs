@@ -14,7 +14,6 @@ using TalleTor.Rules;
 using TalleTor.DataModel;
 using PrivoLia;
 using TalleTor.Constants;
-using Landevel.Common.Commands;
 using System.Windows.Documents;
 using RalbeFen.Helpers;
 using GarlaRex;

@@ -5,8 +5,6 @@ using TalleTor;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;
-using FenlaTra.SyncClient;
-using FenlaTra.SyncHelper;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -19,7 +19,6 @@ using GarlaRex.Helpers;
 using PrivoLia;
 using TalleTor.DataModel;
 using FensaLia;
-using FensaLia.DataModel;
 using FensaLia.Helpers;
 
 #endregion

@@ -1,11 +1,7 @@
 using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
-using GarlaRex.FusilCalls;
 using GarlaRex.Helpers;
-using FusilCustomControls;
-using BrivaVio.FusilCheckViewContext;
-using BrivaVio.FusilViewContext;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -3,14 +3,10 @@ using System.Windows;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using PrivoLia;
-using LandevelControlsLib;
 using GarlaRex;
 using Microsoft.Win32;
-using LandevelClasses;
 using TalleTor;
 using ValdaVio;
-using LandevelTools;
-using LandevelValidationLib;
 using FenlaTra;
 
 namespace RalbeFen

@@ -2,8 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Core;
-using GarlaRex.ModifierControls;
-using GarlaRex.ModifierControls.RoutedEvents;
 using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;

@@ -3,7 +3,6 @@ using GarlaRex.ControlFactory;
 using FensaLia;
 using TalleTor;
 using TalleTor.Rules;
-using RalbeFen.Transaction.HSPSalesTransaction;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -7,25 +7,13 @@ namespace RalbeFen
     using DevExpress.Xpf.Grid;
     using TalleTor.Helpers;
     using static TalleTor.Defaults.DefaultKeys;
-    using States.ElectronicSales;
     using GarlaRex;
-    using ESalesModels;
     using TalleTor;
     using TalleTor.DataModel;
     using static TalleTor.Defaults.DefaultValues;
     using PrivoLia.TransactionsModel;
-    using LandevelControlsLib;
     using TalleTor.Rules;
-    using RalbeFen.Security;
     using PrivoLia.HospitalManagementModel;
-    using ESalesModels.Requests.ProductsSearch;
-    using ESalesModels.Requests.Accounts;
-    using ESalesModels.Responses.Accounts;
-    using ESalesModels.Requests.Users;
-    using ESalesModels.Responses.Users;
-    using ESalesModels.Requests.AccountingTransaction;
-    using ESalesModels.Responses.AccountingTransaction;
-    using ESalesModels.SystemCommonData;
 
     public partial class HSPMedicinesNewReturnsUC : UserControl, ITransaction, HSPPatientCommonProperties
     {

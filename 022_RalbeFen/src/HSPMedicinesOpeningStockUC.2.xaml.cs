@@ -4,7 +4,6 @@ using PrivoLia.TransactionsModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using LandevelControlsLib;
 using BrivaVio;
 using FensaLia;
 using TalleTor.Constants;

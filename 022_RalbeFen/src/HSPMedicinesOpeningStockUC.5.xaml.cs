@@ -19,12 +19,8 @@ using ZendaVan;
 using ZendaVan.Configuration;
 using System.Collections.ObjectModel;
 using TalleTor.Rules;
-using ValdaVio.UCodeBarcodeLabels;
-using RalbeFen.AccountingTransactionUserControls.SalesUCs;
 using ValdaVio;
-using RalbeFen.ReceiptUserControls;
 using PrivoLia;
-using BrivaVio.Mappings;
 using PrivoLia.HospitalManagementModel;
 
 namespace RalbeFen

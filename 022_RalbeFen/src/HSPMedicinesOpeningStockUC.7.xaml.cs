@@ -9,11 +9,8 @@ using System.IO.Compression;
 
 using TalleTor;
 using TalleTor.Rules;
-using RalbeFen.util;
 
-using LandevelControlsLib;
 using GarlaRex.ControlFactory;
-using RalbeFen.editwindow;
 
 
 using DevExpress.Xpf.Editors;

@@ -9,7 +9,6 @@ using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using RalbeFen.Helpers;
-using RalbeFen.Helpres;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,7 +20,6 @@ using System.Windows.Media;
 using System.Xml.Linq;
 using System.Data;
 using RalbeFen.Helpers;
-using BrivaVio.POCO.PurchaseModel;
 using ZendaVan.Configuration;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 #endregion

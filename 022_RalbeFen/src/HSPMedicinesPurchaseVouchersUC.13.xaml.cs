@@ -5,7 +5,6 @@ using PrivoLia;
 using PrivoLia.HospitalManagementModel;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
-using FusilHelpedLib;
 using TalleTor;
 using TalleTor.DataModel;
 using TalleTor.Rules;

@@ -15,7 +15,6 @@ using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using RalbeFen.Configurables;
 using RalbeFen.Helpers;
 
 #endregion

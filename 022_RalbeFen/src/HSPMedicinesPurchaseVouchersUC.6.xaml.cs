@@ -16,14 +16,10 @@ using PrivoLia.HospitalManagementModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using GarlaRex.Validation;
 
 
-using BrivaVio.HospitalManagementDataModel;
 
 using FensaLia;
-using FensaLia.Tools;
-using FensaLia.HospitalManagementGSPTools;
 
 using TalleTor;
 using TalleTor.LandevelEnums;
@@ -34,10 +30,7 @@ using TalleTor.DataModel;
 
 
 using ValdaVio;
-using ValdaVio.HospitalManagementPrintModel;
-using ValdaVio.HospitalManagementPrintGenerators;
 
-using RalbeFen.CommonEntry.Reconcilation;
 using RalbeFen.Transactions;
 using ListHelper = TalleTor.Helpers.ListHelper;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;

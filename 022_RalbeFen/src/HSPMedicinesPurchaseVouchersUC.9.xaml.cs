@@ -13,11 +13,6 @@ namespace RalbeFen
     using TalleTor.Helpers;
     using TalleTor.Rules;
     using ZendaVan;
-    using RalbeFen.BASE;
-    using RalbeFen.MasterEntry;
-    using RalbeFen.MasterEntry.EntryWindows;
-    using RalbeFen.PrintDocuments;
-    using RalbeFen.Reports.TransListReports.RMALists;
     using System;
     using System.Collections.Generic;
     using System.Data;

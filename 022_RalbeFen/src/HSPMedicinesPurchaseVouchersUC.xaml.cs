@@ -17,7 +17,6 @@ using TalleTor.Constants;
 using PrivoLia;
 using PrivoLia.HospitalManagementModel;
 
-using FenlaTra.SyncHelper;
 
 using RalbeFen.Helpers;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;

@@ -14,8 +14,6 @@ using System.Xml.Linq;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using PrivoLia;
-using ValdaVio.LandevelPrint;
-using ValdaVio.LandevelReports;
 using GarlaRex;
 using FensaLia;
 using GarlaRex.ControlFactory;

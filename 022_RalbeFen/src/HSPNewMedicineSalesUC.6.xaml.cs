@@ -13,7 +13,6 @@ using PrivoLia;
 using PrivoLia.HospitalManagementModel;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using BrivaVio.DataSource;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.FusilEnums;

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using LandevelControlsLib;
 using PrivoLia;
 using System.Data.SqlClient;
 using PrivoLia.HospitalManagementModel;

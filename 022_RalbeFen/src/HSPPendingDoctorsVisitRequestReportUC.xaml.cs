@@ -2,8 +2,6 @@ using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using FensaLia.QuerysQL;
-using FensaLia.SPHelpers;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -11,8 +11,6 @@ using TalleTor.Constants;
 using PrivoLia;
 using TalleTor.Helpers;
 using BrivaVio;
-using LandevelControlsLib.Search;
-using LandevelControlsLib.Common;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 

@@ -2,7 +2,6 @@ using DevExpress.Xpf.Grid;
 using PrivoLia;
 using GarlaRex;
 using GarlaRex.Helpers;
-using GarlaRex.MasterWindow;
 using BrivaVio;
 using TalleTor;
 using TalleTor.Constants;

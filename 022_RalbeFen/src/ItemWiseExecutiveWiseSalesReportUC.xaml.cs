@@ -15,7 +15,6 @@ using static TalleTor.LandevelEnums;
 using static TalleTor.Helpers.JsonSerializeMethods;
 using TalleTor.Helpers;
 using RalbeFen.Helpers;
-using RalbeFen.MstViews;
 using static TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen

@@ -4,7 +4,6 @@ using DevExpress.Xpf.Grid;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using GarlaRex.Validations;
 using FensaLia;
 using TalleTor;
 using TalleTor.Constants;

@@ -2,8 +2,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using RalbeFen.viewUI.Classes;
-using RalbeFen.viewUI.ViewModel;
 using System;
 using GarlaRex;
 using TalleTor.LandevelEnums;

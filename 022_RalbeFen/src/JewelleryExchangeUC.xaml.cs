@@ -8,7 +8,6 @@ using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using RalbeFen.Jewellery;
-using RalbeFen.ReportViewers.Sales;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -14,7 +14,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Xml.Linq;
-using RalbeFen.ResourceFile;
 using System.Windows;
 using System.Windows.Controls;
 using RalbeFen.Helpers;

@@ -7,7 +7,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using RalbeFen.Inventory.POS;
 using RalbeFen.Jewellery;
 using System;
 using System.Collections.Generic;

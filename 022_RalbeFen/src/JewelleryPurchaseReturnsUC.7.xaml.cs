@@ -1,6 +1,5 @@
 using PrivoLia;
 using GarlaRex;
-using LandevelControlsLib;
 using TalleTor;
 using TalleTor.DataModel;
 using TalleTor.Rules;
@@ -9,8 +8,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 
-using FensaLia.Models;
-using FensaLia.Models.Collections;
 using DevExpress.Data.Printing.Native;
 using PrivoLia.TransactionsModel;
 using RalbeFen.Jewellery;
@@ -20,7 +17,6 @@ using DevExpress.Xpf.Editors;
 using Microsoft.CSharp.RuntimeBinder;
 using ValdaVio;
 using FenlaTra;
-using FensaLia.GSP;
 
 namespace RalbeFen
 {

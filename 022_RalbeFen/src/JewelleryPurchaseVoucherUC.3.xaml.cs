@@ -6,7 +6,6 @@ using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using RalbeFen.Dependents;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -9,7 +9,6 @@ using TalleTor;
 using TalleTor.Rules;
 using ZendaVan;
 using FensaLia;
-using FensaLia.Fields.Common;
 using ValdaVio;
 
 using BrivaVio;

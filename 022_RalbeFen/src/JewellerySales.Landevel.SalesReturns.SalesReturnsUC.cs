@@ -1,10 +1,6 @@
 using PrivoLia;
 using GarlaRex;
 using GarlaRex.Helpers;
-using LandevelControlsLib;
-using LandevelControlsLib.Model;
-using LandevelControlsLib.TransactionsControls;
-using LandevelControlsLib.TransactionsBalanceControl;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
@@ -12,7 +8,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;
-using RalbeFen.JewelleryCommonUserControls;
 using RalbeFen.Jewellery;
 using System;
 using System.Collections.Generic;

@@ -21,7 +21,6 @@ using System.Collections.ObjectModel;
 using BrivaVio;
 using System.Data;
 using System.Windows.Threading;
-using FensaLia.GSPUsage;
 using FenlaTra;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MasterType = TalleTor.LandevelEnums.MasterType;

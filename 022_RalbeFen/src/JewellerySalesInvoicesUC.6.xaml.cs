@@ -9,7 +9,6 @@ using PrivoLia.TransactionsModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using LandevelControlsLib;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;

@@ -11,8 +11,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;
-using LandevelTools.Helpers;
-using RalbeFen.Dialogs;
 using RalbeFen.Helpers;
 using RalbeFen.Jewellery;
 using Microsoft.Office.Interop.Excel;

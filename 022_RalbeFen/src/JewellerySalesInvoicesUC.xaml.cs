@@ -9,7 +9,6 @@ using PrivoLia;
 using PrivoLia.JewelleryModel;
 using GarlaRex;
 using GarlaRex.Helpers;
-using FusilControlsLib;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;

@@ -18,12 +18,9 @@ using System.Windows.Media;
 using RalbeFen.Helpers;
 using RalbeFen.Jewellery;
 using GarlaRex.ControlFactory;
-using GarlaRex.TempViews;
 using System.Windows.Markup;
 using Microsoft.Win32;
 using ValdaVio;
-using ValdaVio.Reports;
-using RalbeFen.Windows;
 using TalleTor.DataModel;
 using System.Data;
 

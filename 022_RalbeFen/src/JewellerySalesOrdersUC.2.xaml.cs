@@ -5,13 +5,6 @@ using System.Windows.Threading;
 using TalleTor;
 using TalleTor.Rules;
 using GarlaRex.ControlFactory;
-using FensaLia.Tables;
-using BrivaVio.ViewModels;
-using FensaLia.Master;
-using FusilControlsLib.Controls;
-using FensaLia.Functions;
-using FensaLia.Transactions;
-using Fusil.RalbeFen.Core;
 
 namespace RalbeFen
 {

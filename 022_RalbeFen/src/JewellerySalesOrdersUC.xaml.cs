@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
 using System.Windows;
-using GarlaRex.DataSource.Models;
 using GarlaRex.Helpers;
 using GarlaRex.ControlFactory;
 using System.Timers;

@@ -18,7 +18,6 @@ using TalleTor.Rules;
 using RalbeFen.Jewellery;
 using DevExpress.Xpf.Grid.TreeList;
 using DevExpress.Xpf.Grid.LookUp;
-using GarlaRex.ControlFactory.DXGridColumns;
 using DevExpress.Xpf.Grid.Native;
 using System.Windows.Media;
 using PrivoLia;

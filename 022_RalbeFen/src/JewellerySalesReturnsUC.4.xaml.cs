@@ -17,7 +17,6 @@ using GarlaRex.ControlFactory;
 using TalleTor.Rules;
 using RalbeFen.Helpers;
 using RalbeFen;
-using GarlaRex.Configuration;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MstTypeGroup = TalleTor.MstTypeGroup;
 

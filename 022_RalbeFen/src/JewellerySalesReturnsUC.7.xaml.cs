@@ -10,7 +10,6 @@ using TalleTor.DataModel;
 using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen.Jewellery;
-using RalbeFen.LoginPage;
 using RalbeFen.Masters;
 using Microsoft.Office.Interop.Excel;
 using Newtonsoft.Json;

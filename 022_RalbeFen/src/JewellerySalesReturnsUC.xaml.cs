@@ -15,7 +15,6 @@ using PrivoLia.JewelleryModel;
 using TalleTor.Helpers;
 using TalleTor.DataModel;
 using RalbeFen.Jewellery;
-using RalbeFen.PrintingReports;
 using TalleTor.FusilEnums;
 using TalleTor.Rules;
 using Newtonsoft.Json;

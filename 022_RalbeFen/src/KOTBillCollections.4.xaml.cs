@@ -1,6 +1,5 @@
 using PrivoLia;
 using GarlaRex;
-using GarlaRex.CommandButtonHelper;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using TalleTor;
@@ -15,7 +14,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using static TalleTor.LandevelEnums;
 using System.Xml.Linq;
-using GarlaRex.SystemUsageDisplay;
 using static System.Windows.Visibility;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using ListHelper = TalleTor.Helpers.ListHelper;

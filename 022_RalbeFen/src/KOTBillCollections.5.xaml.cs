@@ -5,7 +5,6 @@ using GarlaRex.ControlFactory;
 using BrivaVio;
 using FenlaTra;
 using System.Windows.Threading;
-using LandevelSharedAppLib.DomainLogic;
 using DevExpress.Xpf.Grid;
 using TalleTor;
 using PrivoLia;

@@ -1,7 +1,6 @@
 using DevExpress.Xpf.Grid;
 using TalleTor;
 using TalleTor.Rules;
-using FusilModels;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -10,7 +10,6 @@ using PrivoLia;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using FensaLia;
-using FensaLia.Printing;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.Helpers;

@@ -16,7 +16,6 @@ using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using ValdaVio;
-using GarlaRex.ExceptionHandlers;
 
 namespace RalbeFen
 {

@@ -13,16 +13,12 @@ using PrivoLia;
 using GarlaRex;
 using System.Data.SqlClient;
 using ValdaVio;
-using ValdaVio.Classes;
-using ValdaVio.Functions;
 using GarlaRex.Helpers;
 using GarlaRex.ControlFactory;
 using FensaLia;
 using FenlaTra.Helpers;
-using FenlaTra.DataMigration;
 using TalleTor.Constants;
 using RalbeFen.Helpers;
-using BrivaVio.DataModel;
 using DevExpress.Xpf.Grid;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 

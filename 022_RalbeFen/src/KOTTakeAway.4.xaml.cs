@@ -3,25 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Linq.Expressions;
-using FusilProperties.ProUM;
-using FusilProperties.ProBN;
-using FusilInitializers.InitVoucher;
-using FusilProperties.ProVC;
-using FusilProperties.ProDB;
-using FusilProperties.ProDC;
-using FusilProperties.ProGN;
-using FusilInitializers.InitCommon;
-using FusilDataOperations.VoucherOperations;
-using FusilProperties.ProVM;
-using FensaLia.Rules;
-using FusilInitializers.InitMH;
-using FusilProperties.ProMH;
-using FusilProperties.ProCS;
-using FusilDataOperations.CommonFunctions;
-using FusilProperties.ProCN;
-using FusilInitializers.InitVM;
-using ValdaVio.Scriptable;
-using FusilProperties.ProDF;
 using System.Windows.Threading;
 
 namespace RalbeFen

@@ -2,7 +2,6 @@ using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using BrivaVio;
-using BrivaVio.Functions;
 using TalleTor;
 using TalleTor.Rules;
 using System;

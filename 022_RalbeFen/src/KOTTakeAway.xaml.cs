@@ -5,7 +5,6 @@ namespace RalbeFen
     using GarlaRex;
     using GarlaRex.ControlFactory;
     using GarlaRex.Helpers;
-    using FusilControlsLib;
     using TalleTor.Constants;
     using TalleTor.FusilEnums;
     using TalleTor.Helpers;

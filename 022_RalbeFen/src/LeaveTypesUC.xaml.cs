@@ -9,7 +9,6 @@ using System.Xml.Linq;
 
 using PrivoLia;
 using GarlaRex;
-using GarlaRex.Constants;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 

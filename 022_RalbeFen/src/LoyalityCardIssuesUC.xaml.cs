@@ -4,7 +4,6 @@ namespace RalbeFen
     using TalleTor.Constants;
     using TalleTor.LandevelEnums;
     using TalleTor.Helpers;
-    using ValdaVio.SalesInvoiceServicePrintHelper;
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;

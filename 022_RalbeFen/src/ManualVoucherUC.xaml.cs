@@ -11,8 +11,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
-using ValdaVio.Settings;
-using Fusil.Printlib.EntityFactory;
 
 namespace RalbeFen
 {

@@ -8,7 +8,6 @@ using TalleTor;
 using TalleTor.DataModel;
 using TalleTor.Rules;
 using ValdaVio;
-using GS;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -20,7 +20,6 @@ using GarlaRex.Helpers;
 using TalleTor.Helpers;
 using TalleTor.LandevelEnums;
 using GarlaRex.ControlFactory;
-using RalbeFen.Transactions.PopUpWindows;
 using DevExpress.Xpf.Printing;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MasterType = TalleTor.LandevelEnums.MasterType;

@@ -13,7 +13,6 @@ using TalleTor.Rules;
 using ValdaVio;
 using FenlaTra.DataModel;
 using FenlaTra.Helpers;
-using FenlaTra.ThreadHelper;
 using RalbeFen.Helpers;
 using System;
 using System.Collections.Generic;

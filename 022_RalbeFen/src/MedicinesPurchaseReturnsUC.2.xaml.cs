@@ -21,8 +21,6 @@ namespace RalbeFen
     using DevExpress.Xpf.Printing;
     using DevExpress.Xpf.Core;
     using TalleTor;
-    using ValdaVio.Print;
-    using RalbeFenHelper;
 
     /// <summary>
     /// Interaction logic for MedicinesPurchaseReturnsUC.xaml

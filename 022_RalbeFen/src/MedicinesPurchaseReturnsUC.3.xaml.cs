@@ -5,14 +5,12 @@ using TalleTor;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using RalbeFen.PopUps;
 using Microsoft.Office.Interop.Excel;
 using Microsoft.Win32;
 using System.Windows;
 using System.Windows.Controls;
 
 using GarlaRex;
-using LandevelMain;
 using System.Net.Http.Headers;
 using System.Net.Http;
 using Newtonsoft.Json;

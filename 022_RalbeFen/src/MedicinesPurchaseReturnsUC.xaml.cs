@@ -4,7 +4,6 @@ using PrivoLia.TransactionsModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using GarlaRex.VoucherSearch;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;

@@ -2,7 +2,6 @@ using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using BrivaVio.ReportDL;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -2,7 +2,6 @@ using PrivoLia;
 using GarlaRex;
 using TalleTor;
 using TalleTor.LandevelEnums;
-using RalbeFen.Properties;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

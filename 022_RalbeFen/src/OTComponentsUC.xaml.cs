@@ -1,5 +1,4 @@
 using GarlaRex.ControlFactory;
-using GarlaRex.FormControlFactory;
 using PrivoLia;
 using TalleTor;
 using System;
@@ -12,7 +11,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Xml.Linq;
-using FusilControlsLib;
 using System.Data;
 using TalleTor.Constants;
 using TalleTor.Helpers;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Microsoft.Win32;
 
 using GarlaRex;
-using GarlaRex.DataModel;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 
@@ -26,7 +25,6 @@ using ZendaVan.Tools;
 using PrivoLia.PayRollModel;
 using RalbeFen.Helpers;
 using ValdaVio;
-using ValdaVio.Rules;
 #endregion
 namespace RalbeFen
 {

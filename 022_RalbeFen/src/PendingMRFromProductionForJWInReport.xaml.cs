@@ -1,6 +1,5 @@
 using PrivoLia.ProductionModels;
 using GarlaRex;
-using GarlaRex.AutoCompleteHelper;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using TalleTor;

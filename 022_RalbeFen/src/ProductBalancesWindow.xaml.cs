@@ -2,7 +2,6 @@ using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using TalleTor.Helpers;
-using ValdaVio.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;

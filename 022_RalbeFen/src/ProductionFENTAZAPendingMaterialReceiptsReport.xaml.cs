@@ -4,7 +4,6 @@ using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using FensaLia.GSP_EF;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

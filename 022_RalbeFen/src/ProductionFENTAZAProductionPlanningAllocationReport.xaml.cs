@@ -2,16 +2,13 @@
 using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
-using GarlaRex.Events;
 using GarlaRex.Helpers;
-using GarlaRex.Pivots;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;
-using ValdaVio.PrintDesigns;
 using RalbeFen.Helpers;
 using System;
 using System.Collections.Generic;

@@ -20,7 +20,6 @@ using GarlaRex.ControlFactory;
 
 using PrivoLia.ProductionModels;
 
-using RalbeFen.DataFormatter;
 using RalbeFen.Helpers;
 using ValdaVio;
 

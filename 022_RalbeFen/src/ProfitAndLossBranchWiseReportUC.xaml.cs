@@ -1,6 +1,5 @@
 using TalleTor;
 using TalleTor.Constants;
-using GarlaRex.MyButton;
 using System;
 using System.Collections.Generic;
 using System.Linq;

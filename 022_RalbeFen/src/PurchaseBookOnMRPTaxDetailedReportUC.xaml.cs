@@ -1,7 +1,6 @@
 using PrivoLia;
 using PrivoLia.ReportsModel;
 using GarlaRex;
-using GarlaRex.Constants;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using TalleTor;
@@ -11,7 +10,6 @@ using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;
-using RalbeFen.Constants;
 using RalbeFen.Helpers;
 using System;
 using System.Collections.Generic;

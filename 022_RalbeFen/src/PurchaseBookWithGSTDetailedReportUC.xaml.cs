@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Windows.Controls;
 using TalleTor.Constants;
-using RalbeFen.Views;
 using PrivoLia;
 using System.Xml.Linq;
 using TalleTor.Helpers;

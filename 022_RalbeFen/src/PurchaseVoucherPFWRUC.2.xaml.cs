@@ -1,7 +1,6 @@
 using DevExpress.Xpf.Grid;
 using PrivoLia;
 using GarlaRex;
-using GarlaRex.Controllers;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using TalleTor.DataModel;

@@ -1,12 +1,7 @@
 using PrivoLia;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
-using GarlaRex.Controllers;
 using GarlaRex.Helpers;
-using GarlaRex.TransactionHelpers;
-using GarlaRex.TransactionsUserControl;
-using LandevelControlsLib;
-using LandevelControlsLib.TransactionUserControls.InputHelpers;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;

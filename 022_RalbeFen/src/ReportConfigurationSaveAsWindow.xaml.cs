@@ -1,6 +1,5 @@
 using GarlaRex;
 using GarlaRex.ControlFactory;
-using GarlaRex.Factory;
 using GarlaRex.Helpers;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -9,7 +9,6 @@ using System.Windows.Media;
 using TalleTor.Helpers;
 using BrivaVio;
 using TalleTor.Constants;
-using GarlaRex.EntryControls;
 using FenlaTra;
 using TalleTor.DataModel;
 using System.Xml.Linq;

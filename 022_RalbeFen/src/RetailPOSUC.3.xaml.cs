@@ -15,15 +15,12 @@ using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using GarlaRex.Printing;
 using BrivaVio;
-using BrivaVio.Helpers;
 using FensaLia;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using ValdaVio.Helpers;
 
 namespace RalbeFen
 {

@@ -1,14 +1,12 @@
 using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
-using GarlaRex.Factory;
 using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using RalbeFen.Auxillary;
 using System;
 using System.Collections.Generic;
 using System.Linq;

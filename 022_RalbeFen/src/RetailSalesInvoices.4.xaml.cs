@@ -25,7 +25,6 @@ namespace RalbeFen
     #region Controls
     using GarlaRex;
     using GarlaRex.ControlFactory;
-    using FusilControlsLib.NumberTextBox;
     #endregion
 
     #region DataModel
@@ -33,7 +32,6 @@ namespace RalbeFen
     #endregion
 
     #region Helpers
-    using FusilContext;
     using TalleTor.Constants;
     using TalleTor.DataModel;
     using TalleTor.FusilEnums;

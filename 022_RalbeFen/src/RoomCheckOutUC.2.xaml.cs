@@ -13,7 +13,6 @@ using TalleTor.Constants;
 
 using FensaLia;
 using PrivoLia;
-using LandevelControlsLib;
 using GarlaRex;
 
 namespace RalbeFen

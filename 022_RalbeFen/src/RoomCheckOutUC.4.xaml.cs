@@ -15,7 +15,6 @@ using System.Xml.Linq;
 using GarlaRex.ControlFactory;
 using GarlaRex;
 using GarlaRex.Helpers;
-using GarlaRex.ViewModelContracts;
 using System.Data;
 using System.Net;
 using System.IO;

@@ -8,7 +8,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Rules;
 using System.Xml.Linq;
-using BrivaVio.Data;
 using RalbeFen.Helpers;
 using TalleTor.Helpers;
 using TalleTor;

@@ -1,19 +1,14 @@
 using GarlaRex.ControlFactory;
 using TalleTor;
 using TalleTor.Rules;
-using LandevelServices.TableService;
-using LandevelStaticHelpers;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using LandevelDependencyTree;
 using PrivoLia.Constants;
 using Microsoft.Win32;
 using System.Windows.Controls.Primitives;
-using GarlaRex.ControlFactory.Controls.WebCamReloaded;
 using System.Runtime.InteropServices.ComTypes;
 using System.Windows.Threading;
-using GarlaRex.ControlFactory.Controls.CaptureWebCam;
 namespace RalbeFen
 {
     public partial class RoomGroupCheckInUC : UserControl, ITransaction

@@ -8,8 +8,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using RalbeFen.Helpers;
-using RalbeFen.HotelManagement.HotelManagementModel;
-using RalbeFen.TaxCalculation;
 using System;
 using System.Collections.Generic;
 using System.Linq;

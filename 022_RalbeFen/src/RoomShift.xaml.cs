@@ -9,7 +9,6 @@ namespace RalbeFen
     using TalleTor;
     using TalleTor.Rules;
 
-    using LandevelControlsLib.Button;
 
     using RalbeFen.Helpers;
     using ZendaVan;

@@ -2,7 +2,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Rules;
-using RalbeFen.CommonXElementLists;
 using RalbeFen.FusilDynamicReports;
 using RalbeFen.Helpers;
 using System.Windows.Controls;

@@ -1,7 +1,6 @@
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using GarlaRex.XMLTravel;
 using TalleTor.Constants;
 using PrivoLia;
 using TalleTor.Helpers;

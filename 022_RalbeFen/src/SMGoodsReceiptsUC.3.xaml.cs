@@ -7,7 +7,6 @@ using System.Windows.Controls;
 
 
 using GarlaRex;
-using LandevelControlsLib;
 using PrivoLia;
 using BrivaVio;
 using TalleTor;

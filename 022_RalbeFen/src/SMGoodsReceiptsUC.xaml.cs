@@ -12,7 +12,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using BrivaVio.DataModel;
 using System.Windows.Input;
 using GarlaRex.ControlFactory;
 using TransType = TalleTor.LandevelEnums.TransType;

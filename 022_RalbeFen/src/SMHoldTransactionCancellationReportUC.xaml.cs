@@ -11,8 +11,6 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen.Helpers;
-using RalbeFen.PrintView;
-using RalbeFen.UserControlViews;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

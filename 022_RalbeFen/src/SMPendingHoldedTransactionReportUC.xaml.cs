@@ -3,8 +3,6 @@ using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using BrivaVio._4_Helpers;
-using BrivaVio._5_DataConnection;
 using FensaLia;
 using TalleTor;
 using TalleTor.Constants;

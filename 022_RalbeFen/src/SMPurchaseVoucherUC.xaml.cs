@@ -8,17 +8,13 @@ using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using LandevelControlsLib.Misc;
-using BrivaVio.Behaviours;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using ValdaVio.SMPrints;
 using FenlaTra;
 using RalbeFen.Tools;
 using static TalleTor.LandevelEnums;
-using Landevel_Clinic.Views.Masters;
 using BrivaVio;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 

@@ -2,7 +2,6 @@ using DevExpress.Xpf.Grid;
 using PrivoLia;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using FusilControlsLib;
 using BrivaVio;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -23,8 +23,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using ValdaVio;
-using ValdaVio.FusilPrinting;
-using ValdaVio.Printers;
 using FenlaTra;
 using DevExpress.Xpf.Grid;
 using System.Windows.Documents;

@@ -10,7 +10,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Xml.Linq;
 //For Using Views 
-using RalbeFen.UIs;
 using RalbeFen.Tools;
 //Common Lib
 using PrivoLia;
@@ -20,10 +19,7 @@ using TalleTor.Helpers;
 using GarlaRex.Helpers;
 using GarlaRex.ControlFactory;
 using GarlaRex;
-using FusilControlsLib.Progress;
 using RalbeFen.Helpers;
-using FusilControlsLib.ExtendedModals;
-using FusilControlsLib.FusilButtons;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using ListHelper = TalleTor.Helpers.ListHelper;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;

@@ -1,11 +1,9 @@
 using DevExpress.Xpf.Grid;
 using PrivoLia;
 using FensaLia;
-using FensaLia.Interfaces;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using RalbeFen.Converters;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using GarlaRex;
 using GarlaRex.Controls;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using LandevelControlsLib;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -1,7 +1,6 @@
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Rules;
-using RalbeFen.CommonXElementLists;
 using RalbeFen.FusilDynamicReports;
 using RalbeFen.Helpers;
 using System.Windows.Controls;

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Documents;
 
-using FusilAccountsViewModel;
 using TalleTor;
 using System.Xml.Linq;
 using TalleTor.Constants;
@@ -14,7 +13,6 @@ using TalleTor.Rules;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using GarlaRex.Helpers;
-using FusilControlsLib.ControlsData;
 using TalleTor.Helpers;
 
 using RalbeFen.Helpers;
@@ -23,9 +21,6 @@ using GarlaRex;
 using ValdaVio;
 using DevExpress.Xpf.Grid;
 using PrivoLia;
-using FensaLia.Types;
-using BrivaVio.BinaryNodes;
-using FusilLibData;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 

@@ -11,7 +11,6 @@ using System.Xml.Linq;
 using TalleTor.Constants;
 using PrivoLia;
 using TalleTor.Helpers;
-using RalbeFen.UtilityUCModels;
 using TalleTor.LandevelEnums;
 using System.Windows.Controls;
 using TalleTor.DataModel;

@@ -1,15 +1,8 @@
 #region NameSpaces
 
 using GarlaRex.ControlFactory;
-using LandevelControlsLib.Controls;
 using TalleTor;
 using TalleTor.Rules;
-using LandevelServices;
-using RalbeFen.AccountsView;
-using RalbeFen.CommonViews;
-using RalbeFen.MastersView;
-using RalbeFen.PaymentsView;
-using RalbeFen.PrintUtilitiesView;
 using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Xpf.Grid;

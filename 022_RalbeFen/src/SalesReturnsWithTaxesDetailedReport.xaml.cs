@@ -1,8 +1,6 @@
 using GarlaRex;
 using GarlaRex.ControlFactory;
-using GarlaRex.Extensions;
 using GarlaRex.Helpers;
-using FusilControlsLib;
 using PrivoLia;
 using TalleTor;
 using TalleTor.Constants;
@@ -12,9 +10,7 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;
 using PrivoLia.ReportsModel;
-using ValdaVio.DataModel.PD_Transaction;
 using RalbeFen.Helpers;
-using RalbeFen.PrintDesign;
 using System;
 using System.Linq;
 using System.Collections.Generic;
@@ -24,7 +20,6 @@ using System.Data;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
-using RalbeFen.Views;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 

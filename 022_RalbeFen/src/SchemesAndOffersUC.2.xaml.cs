@@ -1,5 +1,4 @@
 using PrivoLia.SchemesAndOffers;
-using GarlaRex.Customised;
 using GarlaRex.Helpers;
 using TalleTor.Constants;
 using TalleTor.FusilEnums;

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using DevExpress.Xpf.Grid;
-using FusilControlsLib.MessageBoxControl;
 using DevExpress.Data;
 
 
@@ -18,7 +17,6 @@ using PrivoLia.SchemesAndOffers;
 #region Control_Factory
 using GarlaRex;
 using GarlaRex.Helpers;
-using GarlaRex.CommonControls;
 using GarlaRex.ControlFactory;
 #endregion
 

@@ -1,12 +1,8 @@
 using DevExpress.Xpf.Grid;
 using PrivoLia;
-using BrivaVio.RESTClients;
 using FensaLia;
 using TalleTor;
 using FenlaTra;
-using FusilTransLib;
-using FusilTransLib.AccountTransactions;
-using FusilTransLib.Masters;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -15,7 +11,6 @@ using System.Data.SqlClient;
 using System.IO.Compression;
 using System.Xml.Serialization;
 using GarlaRex.ControlFactory;
-using ValdaVio.SimpleFlowDocuments;
 
 namespace RalbeFen
 {

@@ -9,8 +9,6 @@ using FensaLia;
 using GarlaRex.ControlFactory;
 using PrivoLia;
 using PrivoLia.SchemesAndOffers;
-using FusilControlsLib;
-using FusilControlsLib.FusilStringComboboxes;
 using System.ComponentModel;
 using DevExpress.Xpf.Grid;
 using System.Xml.Linq;

@@ -1,11 +1,7 @@
 using PrivoLia;
 using GarlaRex;
-using GarlaRex.Controller;
 using GarlaRex.Helpers;
-using GarlaRex.Validations;
 using GarlaRex.ControlFactory;
-using GarlaRex.Controller.PayStructure;
-using GarlaRex.HelperControls;
 using GarlaRex.Masters;
 using TalleTor;
 using TalleTor.Constants;

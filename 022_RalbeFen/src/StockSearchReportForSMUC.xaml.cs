@@ -2,7 +2,6 @@ using DevExpress.Xpf.Grid;
 using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
-using GarlaRex.DataModel;
 using GarlaRex.Helpers;
 using FensaLia;
 using TalleTor.Constants;

@@ -5,7 +5,6 @@ using PrivoLia.TransactionsModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using GarlaRex.Model;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

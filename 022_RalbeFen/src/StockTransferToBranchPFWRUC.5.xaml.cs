@@ -6,11 +6,9 @@ namespace RalbeFen
     using GarlaRex;
     using GarlaRex.ControlFactory;
     using FensaLia;
-    using FensaLia.DataBase;
     using TalleTor;
     using TalleTor.Rules;
     using ValdaVio;
-    using ValdaVio.FormatGenerator;
     using FenlaTra;
     using ZendaVan;
     using System.Drawing.Imaging;

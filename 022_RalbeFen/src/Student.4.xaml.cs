@@ -6,21 +6,13 @@ using System.Windows.Input;
 using System.Data;
 
 using Landevel;
-using Landevel.Constants;
-using Landevel.Data.Entities;
-using Landevel.ExtensionMethods;
-using Landevel.ThreadHelper;
 using TalleTor;
 using GarlaRex;
-using LandevelTools;
 using PrivoLia;
 using TalleTor.Rules;
-using LandevelValidators;
-using LandevelConstantDefinations;
 using BrivaVio;
 
 using DevExpress.Xpf.Grid;
-using RalbeFen.ViewModel;
 using System.Windows.Threading;
 
 namespace RalbeFen

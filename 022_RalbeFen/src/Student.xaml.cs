@@ -20,16 +20,13 @@ using GarlaRex.ControlFactory;
 using GarlaRex;
 using GarlaRex.Helpers;
 
-using FensaLia.GeneralSP;
 
 using TalleTor.LandevelEnums;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 
-using BrivaVio.MasterDataLayer;
 
-using ValdaVio.StudentPrint;
 
 using System.Windows.Controls.Primitives;
 using TransType = TalleTor.LandevelEnums.TransType;

@@ -1,4 +1,3 @@
-using FusilCommonLi;
 using PrivoLia;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;

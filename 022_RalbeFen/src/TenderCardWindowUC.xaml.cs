@@ -19,7 +19,6 @@ using GarlaRex;
 using PrivoLia;
 using _FileLogginHelper = GarlaRex.Helpers.FileLogginHelper;
 using TalleTor.Constants;
-using RalbeFen.hotelmanagement.restaurant.transactions;
 using BrivaVio;
 using ListHelper = TalleTor.Helpers.ListHelper;
 using MessageType = TalleTor.LandevelEnums.MessageType;

@@ -21,7 +21,6 @@ using ValdaVio;
 using TalleTor.FusilEnums;
 using RalbeFen.Helpers;
 using static TalleTor.Logger.Logger;
-using GarlaRex.Search;
 
 namespace RalbeFen
 {

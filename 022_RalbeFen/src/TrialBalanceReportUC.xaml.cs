@@ -11,8 +11,6 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen.Helpers;
-using RalbeFen.Interface;
-using RalbeFen.Models;
 using System;
 using System.Collections;
 using System.Xml.Linq;
@@ -25,7 +23,6 @@ using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
-using RalbeFen.Reports.Statements;
 using DevExpress.Xpf.Grid.Hierarchy;
 using System.Reflection;
 

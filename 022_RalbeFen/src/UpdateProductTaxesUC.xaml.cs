@@ -1,6 +1,5 @@
 using PrivoLia;
 using GarlaRex.Helpers;
-using GarlaRex.UserControls;
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;

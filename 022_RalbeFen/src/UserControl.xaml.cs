@@ -10,10 +10,8 @@ using PrivoLia;
 using BrivaVio;
 using System.Windows.Threading;
 using ValdaVio;
-using LandevelConstantLib;
 using TalleTor.Rules;
 using System.Windows.Media.Effects;
-using LandevelTools;
 
 using System.Security.Cryptography;
 using System.Runtime.Serialization.Json;

@@ -13,7 +13,6 @@ using TalleTor.FusilEnums;
 using PrivoLia.DynamicReportsModel;
 using GarlaRex.Helpers;
 using System.Xml.Linq;
-using FusilControlsLib.EntryControlsLib;
 using TalleTor.DataModel;
 using TalleTor;
 using GarlaRex;

@@ -2,7 +2,6 @@ using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using FusilControlsLib.Helpers;
 using TalleTor.FusilEnums;
 using TalleTor.Rules;
 using GarlaRex.ControlFactory.MstTreeViewItems;

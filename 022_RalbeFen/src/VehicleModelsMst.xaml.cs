@@ -1,14 +1,12 @@
 using PrivoLia;
 using GarlaRex;
 using GarlaRex.Helpers;
-using GarlaRex.MstHelpers;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using GarlaRex.ControlFactory.MstTreeViewItems;
-using RalbeFen.Properties.Langs;
 
 using System;
 using System.Collections.Generic;

@@ -1,8 +1,6 @@
 using PrivoLia;
 using GarlaRex;
 using GarlaRex.Helpers;
-using LandevelControlsLib;
-using BrivaVio.CommonController.HelperControllers;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;

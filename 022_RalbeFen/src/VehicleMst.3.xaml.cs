@@ -13,7 +13,6 @@ using TalleTor.Helpers;
 using PrivoLia;
 using System.Data;
 using RalbeFen.Helpers;
-using RalbeFen.ControlFactory.DataGridRows;
 using GarlaRex.Helpers;
 using GarlaRex.ControlFactory;
 using GarlaRex.ControlFactory.MstTreeViewItems;

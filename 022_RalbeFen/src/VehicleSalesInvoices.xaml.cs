@@ -16,7 +16,6 @@ using ZendaVan;
 using System.Windows.Controls.Primitives;
 using WinSys = System.Windows;
 using Microsoft.Win32;
-using FusilControlsLib;
 using RalbeFen.Helpers;
 using Microsoft.Office.Interop.Excel;
 using System.Diagnostics;

@@ -1,7 +1,6 @@
 using DevExpress.Xpf.Grid;
 using PrivoLia;
 using GarlaRex.Helpers;
-using LandevelControlsLib;
 using FensaLia;
 using TalleTor;
 using TalleTor.Constants;

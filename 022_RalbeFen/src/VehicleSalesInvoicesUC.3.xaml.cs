@@ -1,7 +1,5 @@
 using PrivoLia;
 using GarlaRex;
-using FusilControlsLib;
-using FusilControlsLib.DataGridControls;
 using BrivaVio;
 using TalleTor;
 using TalleTor.Helpers;

@@ -18,7 +18,6 @@ using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen.Helpers;
 using RalbeFen.Transactions;
-using RalbeFen.Windows;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -21,8 +21,6 @@ using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.Rules;
 
-using ServicesContracts;
-using ServicesProvider;
 
 using PrivoLia;
 using FusilCommonData = PrivoLia.CommonData;
@@ -31,11 +29,9 @@ using PrivoLia.TransactionsModel;
 using RalbeFen.AutoModule;
 using TalleTor.Helpers;
 using TalleTor.DataModel;
-using GarlaRex.Keyboard;
 using DevExpress.Xpf.Grid;
 using System.Reflection;
 using System.Data;
-using GarlaRex.Utils;
 using System.Resources;
 using System.Data.OleDb;
 using System.Runtime.InteropServices.ComTypes;

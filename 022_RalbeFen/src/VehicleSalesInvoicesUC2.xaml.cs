@@ -14,8 +14,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using System.Collections.Generic;
 using System.Windows.Media;
-using FensaLia.DataModel;
-using RalbeFen.Accounts;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using PendingType = TalleTor.LandevelEnums.PendingType;
 using TransType = TalleTor.LandevelEnums.TransType;

@@ -7,7 +7,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using RalbeFen.Helpers;
-using RalbeFen.Properties;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using GarlaRex;
-using LandevelDataServiceHandler;
 using TalleTor;
 using GarlaRex.Helpers;
 using Newtonsoft.Json.Linq;

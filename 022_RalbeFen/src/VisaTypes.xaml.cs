@@ -1,16 +1,10 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using LandevelControlsLib;
-using BrivaVio.Models;
-using Repo.DAO;
 using BrivaVio;
 using TalleTor;
 using DevExpress.Xpf.Editors;
-using Landevel_DataLib.DAO;
 using DevExpress.Xpf.Grid;
-using Landevel_DataLib;
-using Landevel_DataLib.DAO.LandevelDAO;
 using FensaLia;
 using System.Windows.Threading;
 

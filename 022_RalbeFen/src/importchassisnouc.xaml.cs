@@ -4,7 +4,6 @@ using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.Helpers;
-using FenlaTra.Models;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

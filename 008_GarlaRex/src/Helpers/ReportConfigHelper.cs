@@ -657,7 +657,9 @@ namespace GarlaRex.Helpers
         #endregion
 
         #region Dynamic Configuration in Reports Window
-        public bool DynamicConfigurationInReportsLayOut(LandevelMenuItemData fmData, UserControl uc, DevExpDynamicReportGridControl gc, XElement xele)
+        public bool DynamicConfigurationInReportsLayOut(LandevelMenuItemData fmData, UserControl uc, DevExpDynamicReportGridControl gc, XElement xele) => DynamicConfigurationInReportsLayOut(fmData, uc, gc.dgReport, xele);
+
+        public bool DynamicConfigurationInReportsLayOut(LandevelMenuItemData fmData, UserControl uc, DevExpGridControl dgReport, XElement xele)
         {
             DevExpressReportConfiguration ruc = new DevExpressReportConfiguration(uc, xele);
             // Throws if no header report matches the menu item id, because [0] is read on an empty
@@ -667,7 +669,7 @@ namespace GarlaRex.Helpers
             ruc.headerData.UserRole = new ListHelper().GetUserRoleData(ruc.headerUserslist);
             ruc.comboReport.IsEnabled = false;
             ruc.spUserRole.IsEnabled = false;
-            ruc.GettingConfigurationValuesOfSelectedDynamicReport(ruc.headerData.Report.MenuItemId, ruc.headerData.UserRole.Id, gc.dgReport);
+            ruc.GettingConfigurationValuesOfSelectedDynamicReport(ruc.headerData.Report.MenuItemId, ruc.headerData.UserRole.Id, dgReport);
             ruc.btnClear.Visibility = Visibility.Collapsed;
             if (fmData.BaseMenuItemId > 0)
             {

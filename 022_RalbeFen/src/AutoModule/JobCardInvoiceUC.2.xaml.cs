@@ -1,7 +1,6 @@
 using PrivoLia;
 using PrivoLia.AutoModel;
 using GarlaRex;
-using GarlaRex.Filter;
 using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.Constants;

@@ -7,11 +7,9 @@ using System.Windows.Input;
 using DevExpress.Xpf.Grid;
 using BrivaVio;
 using FenlaTra;
-using ValdaVio.Module;
 using DevExpress.Xpf.Core;
 using TalleTor;
 using TalleTor.Rules;
-using ValdaVio.AutoModule;
 using GarlaRex;
 
 namespace RalbeFen.AutoModule

@@ -14,10 +14,8 @@ namespace RalbeFen.AutoModule
     using TalleTor.LandevelEnums;
     using TalleTor.Rules;
     using PrivoLia;
-    using RalbeFen.ReferenceFormats;
     using GarlaRex;
     using RalbeFen.Helpers;
-    using RalbeFen.CommonReferenceFormats;
     using GarlaRex.Helpers;
     using TalleTor.Helpers;
     using ValdaVio;

@@ -5,28 +5,20 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Linq;
-using BrivaVio.Helpers;
 using TalleTor;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using PrivoLia.ReportsModel;
-using BrivaVio.DataModel;
 using PrivoLia;
 using TalleTor.Constants;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using RalbeFen.Barcoding;
-using ValdaVio.DataModel;
 using TalleTor.FusilEnums;
 using ValdaVio;
-using ValdaVio.Helpers;
-using BrivaVio.Helpers.GSP.Services;
-using FensaLia.Helpers.Reports.Services;
 using System.Configuration;
 using RalbeFen.Helpers;
-using BrivaVio.Helpers.Reports.Services;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 
 namespace RalbeFen.FusilDynamicReports

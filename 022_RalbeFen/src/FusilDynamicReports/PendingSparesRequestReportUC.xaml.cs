@@ -8,7 +8,6 @@ using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Shapes;
 
-using GarlaRex.RuleExecuter;
 
 using RalbeFen.Helpers;
 
@@ -16,7 +15,6 @@ using PrivoLia;
 using PrivoLia.Constants;
 
 using BrivaVio;
-using BrivaVio.StubData;
 
 using TalleTor;
 using TalleTor.Constants;
@@ -34,14 +32,9 @@ using DevExpress.Xpf.Grid;
 using TalleTor.FusilEnums;
 using DevExpress.Xpf.Core;
 using Microsoft.Win32;
-using FenlaTra.ServerAuthentication;
-using FenlaTra.ParentSyncRepository;
-using FenlaTra.SendDataAndReceiveData;
 using FenlaTra;
 using System.Net.Http;
-using FensaLia.Entity.Common;
 using FensaLia;
-using FenlaTra.FileSyncService;
 using GarlaRex.ControlFactory;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 

@@ -7,15 +7,12 @@ using PrivoLia.RetailModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using BrivaVio.DAL;
-using BrivaVio.RetailDAL;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;
-using FenlaTra.Sync_Helpers;
 using RalbeFen.Helpers;
 using System.ComponentModel;    
 namespace RalbeFen.FusilDynamicReports

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Xml.Linq;
 using FensaLia;
 using GarlaRex.ControlFactory;
-using BrivaVio.FusilMstFormsData;
-using FusilCommonLi;
 using ZendaVan;
 using System.Windows;
 using GarlaRex.Helpers;

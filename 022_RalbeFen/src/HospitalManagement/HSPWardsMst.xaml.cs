@@ -1,5 +1,4 @@
 using TalleTor;
-using RalbeFen.Common;
 using System.Windows.Controls;
 using System;
 

@@ -14,7 +14,6 @@ using GarlaRex.ControlFactory;
 using System.Xml.Linq;
 using System.Collections.ObjectModel;
 
-using GarlaRex.DataGridBehaviors;
 using Microsoft.Office.Interop.Excel;
 using System.Windows.Threading;
 using GarlaRex.Helpers;

@@ -1,5 +1,4 @@
 using PrivoLia;
-using LandevelCommonLi;
 using GarlaRex;
 using GarlaRex.Helpers;
 using TalleTor;

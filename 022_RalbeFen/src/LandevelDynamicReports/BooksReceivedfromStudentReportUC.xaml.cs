@@ -1,7 +1,6 @@
 using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
-using GarlaRex.Forms;
 using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.Constants;
@@ -11,7 +10,6 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen.Helpers;
-using RalbeFen.Settings;
 using System;
 using System.Collections.Generic;
 using System.Data;

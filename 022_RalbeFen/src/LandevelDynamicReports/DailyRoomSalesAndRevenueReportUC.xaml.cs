@@ -7,7 +7,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using ValdaVio.Extensions;
 using RalbeFen.Helpers;
 using System;
 using System.Collections.Generic;

@@ -10,8 +10,6 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen.Helpers;
-using RalbeFen.Popups;
-using RalbeFen.Popups.TransWindows;
 using System;
 using System.Collections.Generic;
 using System.Data;

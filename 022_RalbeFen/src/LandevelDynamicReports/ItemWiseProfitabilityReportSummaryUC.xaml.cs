@@ -22,8 +22,6 @@ using DevExpress.XtraPrinting.Preview;
 using DevExpress.Xpf.Editors.Menu;
 using DevExpress.Xpf.LayoutControl;
 using System.Reflection;
-using Landevel.Tools.Helpers;
-using Tools.Base.Helpers;
 
 namespace RalbeFen.LandevelDynamicReports
 {

@@ -15,7 +15,6 @@ using System.Windows.Controls;
 using System.Xml.Linq;
 using GarlaRex.Helpers;
 using DevExpress.Xpf.Grid;
-using ValdaVio.XpoPrintLib;
 using RalbeFen.Helpers;
 using static TalleTor.Helpers.ExceptionHelper;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;

@@ -10,7 +10,6 @@ using System.Text.RegularExpressions;
 using TalleTor.Constants;
 using TalleTor.Rules;
 using TalleTor.Helpers;
-using RalbeFen.DynamicUtilityForms;
 using TalleTor.LandevelEnums;
 using GarlaRex;
 using GarlaRex.Helpers;
@@ -18,10 +17,7 @@ using System.Data;
 using GarlaRex.ControlFactory;
 using RalbeFen.Helpers;
 using TalleTor.DataModel;
-using GarlaRex.Tools;
 using ValdaVio;
-using ValdaVio.PrintModels;
-using FenlaTra.ViewModels;
 using PrivoLia.ProductionModels;
 
 namespace RalbeFen.LandevelDynamicReports

@@ -8,7 +8,6 @@ using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;
-using RalbeFen.ChartReports;
 using RalbeFen.Helpers;
 using System;
 using System.Collections.Generic;

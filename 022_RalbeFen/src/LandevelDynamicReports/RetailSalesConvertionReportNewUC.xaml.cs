@@ -2,9 +2,7 @@ using PrivoLia.RetailModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using FensaLia.BaseLayer;
 using TalleTor;
-using LandevelCommon;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
@@ -22,23 +20,14 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Input;
-using FenlaTra.SyncHelpers;
-using FenlaTra.RestSync.DataFetching;
-using FenlaTra.RestSync.DataSubmitting;
-using FenlaTra.ConfigureConnections;
-using GarlaRex.Cache;
 using Newtonsoft.Json;
-using GarlaRex.DataValidation;
-using GarlaRex.Resource;
 using TalleTor.Rules;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Printing;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraPrinting.BarCode;
 using DevExpress.Xpf.Grid;
-using BrivaVio.BLModels.TBM;
 using TalleTor.DataModel;
-using FensaLia.Transaction.QueryTuple;
 
 namespace RalbeFen.LandevelDynamicReports
 {

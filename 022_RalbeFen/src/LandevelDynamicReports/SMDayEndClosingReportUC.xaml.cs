@@ -11,7 +11,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;
-using ValdaVio.DataModel;
 using RalbeFen.Helpers;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using GarlaRex.Helpers;
 using RalbeFen.LandevelDynamicReports;
 using PrivoLia;
-using ValdaVio.Helpers;
 using System.Linq;
 using System.Printing;
 using System;

@@ -8,7 +8,6 @@ using System.Windows.Documents;
 using System.Xml.Linq;
 using PrivoLia;
 using GarlaRex.Helpers;
-using GarlaRex.ModelData;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;

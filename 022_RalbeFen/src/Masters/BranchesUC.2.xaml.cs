@@ -8,7 +8,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using RalbeFen.Global;
 using RalbeFen.Helpers;
 using System;
 using System.Collections.Generic;

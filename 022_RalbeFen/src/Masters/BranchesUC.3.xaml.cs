@@ -1,7 +1,6 @@
 using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
-using GarlaRex.Factory;
 using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.Constants;

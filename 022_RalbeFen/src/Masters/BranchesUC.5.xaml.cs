@@ -9,8 +9,6 @@ using GarlaRex;
 using TalleTor.Rules;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Core;
-using RalbeFen.Common;
-using GarlaRex.Accounts;
 
 namespace RalbeFen.Masters
 {

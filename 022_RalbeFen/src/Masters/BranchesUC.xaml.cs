@@ -1,9 +1,7 @@
 using PrivoLia;
 using GarlaRex;
-using GarlaRex.Styles;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using GarlaRex.TabWindowControl;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

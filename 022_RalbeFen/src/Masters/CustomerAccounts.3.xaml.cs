@@ -3,9 +3,6 @@ using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using GarlaRex.Masters;
-using FusilComposer;
-using FusilComposer.Helpers;
-using FusilDataAccessLayer.EngineClient;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
@@ -26,7 +23,6 @@ using System.Text.RegularExpressions;
 using static TalleTor.CurrentControlXMLPathReader;
 using PrivoLia;
 using FensaLia;
-using FusilControlsLib;
 
 namespace RalbeFen.Masters
 {

@@ -2,7 +2,6 @@ using TalleTor.Constants;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using GarlaRex;
-using GarlaRex.Constants;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using System;
@@ -18,7 +17,6 @@ using System.Xml.Linq;
 using System.Resources;
 using TalleTor.Rules;
 using System.Windows.Input;
-using GarlaRex.UserControls;
 using Microsoft.Win32;
 using System.Windows.Media.Imaging;
 

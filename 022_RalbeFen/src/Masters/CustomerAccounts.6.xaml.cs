@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using TalleTor;
 using TalleTor.FusilEnums;
 using TalleTor.Rules;
-using RalbeFen.Masters.Selectors;
 using DevExpress.Xpf.Grid;
 using GarlaRex;
 

@@ -17,8 +17,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using RalbeFen.Customized;
-using FensaLia.MastersData;
 using System.Threading.Tasks;
 using System.Net.Http;
 using System.Xml.Linq;

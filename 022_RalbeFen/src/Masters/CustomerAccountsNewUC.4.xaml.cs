@@ -2,7 +2,6 @@ using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using FensaLia.Program;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

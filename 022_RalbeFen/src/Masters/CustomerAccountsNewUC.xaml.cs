@@ -2,7 +2,6 @@ using DevExpress.Xpf.Grid;
 using PrivoLia;
 using GarlaRex;
 using GarlaRex.Helpers;
-using LandevelControlsLib;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.Helpers;

@@ -23,8 +23,6 @@ using ValdaVio;
 using System.Linq;
 using FensaLia;
 using System.Windows.Media;
-using FenlaTra.Controllers;
-using FenlaTra.SyncSync;
 
 
 namespace RalbeFen.Masters

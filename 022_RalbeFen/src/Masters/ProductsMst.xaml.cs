@@ -16,12 +16,10 @@ using GarlaRex.ControlFactory;
 using RalbeFen.Reports;
 using GarlaRex.Helpers;
 using TalleTor.Constants;
-using GarlaRex.ControlFactory.LandevelDataGrid;
 using GarlaRex.Controls;
 using DevExpress.Xpf.Bars;
 using System.Text.RegularExpressions;
 using System.Windows.Media.Effects;
-using RalbeFen.NonVisualComponents;
 using FensaLia;
 
 

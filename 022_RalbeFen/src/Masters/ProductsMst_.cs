@@ -21,7 +21,6 @@ using GarlaRex.ControlFactory;
 using DevExpress.Xpf.LayoutControl;
 using DevExpress.Xpf.Editors;
 using TalleTor.FusilEnums;
-using FensaLia.GetAndPost;
 
 
 namespace RalbeFen.Masters

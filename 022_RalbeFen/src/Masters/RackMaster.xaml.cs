@@ -10,8 +10,6 @@ using System.Windows;
 using System.Windows.Controls;
 using GarlaRex;
 using TalleTor.Rules;
-using FenlaTra.Controllers;
-using FenlaTra.SyncSync;
 
 namespace RalbeFen.Masters
 {

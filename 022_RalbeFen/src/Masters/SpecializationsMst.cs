@@ -1,14 +1,6 @@
 using GarlaRex;
-using BrivaVio.DataBase;
-using BrivaVio.DataBase.FnSpecific;
 using TalleTor;
-using ValdaVio.DataSet;
 using ZendaVan;
-using RalbeFen.ControlTemplates;
-using RalbeFen.Dialogs;
-using RalbeFen.DialogsLib;
-using RalbeFen.DialogsWindows;
-using RalbeFen.ForDesign;
 using RalbeFen.Reports;
 
 namespace RalbeFen.Masters

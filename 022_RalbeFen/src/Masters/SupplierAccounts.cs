@@ -1,7 +1,4 @@
 using System;
-using LandevelModels.Masters;
-using LandevelModels;
-using LandevelGSPCore;
 using TalleTor;
 using PrivoLia;
 

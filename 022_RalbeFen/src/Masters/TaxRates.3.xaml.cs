@@ -7,7 +7,6 @@ using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using RalbeFen.AlertMaster;
 using GarlaRex.ControlFactory.MstTreeViewItems;
 using System;
 using System.Collections.Generic;

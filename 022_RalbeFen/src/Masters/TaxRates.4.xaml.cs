@@ -1,15 +1,9 @@
 using GarlaRex.Helpers;
-using GarlaRex.MessageBoxClasses;
-using GarlaRex.SearchHelpers;
-using GarlaRex.UIElementFactory.MasterElements;
-using GarlaRex.ValidationLogic;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Rules;
 using GarlaRex.ControlFactory.MstTreeViewItems;
-using RalbeFen.MstData.TreeViewMstData;
-using RalbeFen.SearchRelatedClasses;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,7 +1,4 @@
-using LandevelCommonBOLib;
 using PrivoLia;
-using LandevelCommonBOLib.Masters;
-using LandevelCommonBOLib.Utilities.BE;
 using TalleTor.Rules;
 using System.Windows;
 using System.Windows.Controls;

@@ -2,7 +2,6 @@ using PrivoLia;
 using PrivoLia.ProductionModels;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using BrivaVio.API;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;

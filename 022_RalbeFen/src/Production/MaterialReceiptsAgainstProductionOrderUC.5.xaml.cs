@@ -12,7 +12,6 @@ using TalleTor;
 using TalleTor.DataModel;
 using TalleTor.Rules;
 using System.Windows.Threading;
-using RalbeFen.Windows;
 using DevExpress.Data.Filtering;
 using System.Net.Http.Headers;
 using Microsoft.Office.Interop.Excel;

@@ -6,8 +6,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using RalbeFen.Common;
-using RalbeFen.Production.PropertyWindows;
 using System;
 using System.Collections.Generic;
 using System.Linq;

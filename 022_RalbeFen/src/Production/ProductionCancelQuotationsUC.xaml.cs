@@ -1,11 +1,8 @@
 using PrivoLia;
 using PrivoLia.ProductionModels;
 using GarlaRex;
-using GarlaRex.CommonMethods;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using GarlaRex.UIStyles.Binding;
-using GarlaRex.UIStyles.VoucherHeaders;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -8,7 +8,6 @@ using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;
-using ValdaVio.GenericPrint;
 using RalbeFen.Transactions;
 using System;
 using System.Collections.Generic;

@@ -8,21 +8,13 @@ using PrivoLia.ProductionModels;
 using TalleTor.Rules;
 using TalleTor.Constants;
 using ZendaVan;
-using GarlaRex.Classes;
 using TalleTor.Helpers;
 using TalleTor.LandevelEnums;
 using GarlaRex;
 using DevExpress.Xpf.Grid;
-using GarlaRex.Reports.TaxInvoiceReport;
-using GarlaRex.Reports.DefaultReportViewer;
 using RalbeFen.Reports;
 using System.Xml.Linq;
-using RalbeFen.Default;
-using ValdaVio.PrintingHelpers.DocumentDataModels;
-using ValdaVio.PrintingHelpers.DocumentDesigns;
-using ValdaVio.PrintingHelpers;
 using GarlaRex.Helpers;
-using GarlaRex.CJControlFactoryClasses;
 
 namespace RalbeFen.Production
 {

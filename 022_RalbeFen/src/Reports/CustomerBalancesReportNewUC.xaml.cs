@@ -1,6 +1,5 @@
 using PrivoLia.ReportsModel;
 using GarlaRex.Helpers;
-using GarlaRex.MenuItemHelper;
 using DevExpress.Xpf.Grid;
 using TalleTor;
 using TalleTor.Constants;

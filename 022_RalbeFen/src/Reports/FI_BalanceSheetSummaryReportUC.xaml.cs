@@ -4,11 +4,8 @@ namespace RalbeFen.Reports
     using PrivoLia;
     using PrivoLia.ReportsModel;
     using GarlaRex;
-    using GarlaRex.Controllers;
     using GarlaRex.ControlFactory;
-    using GarlaRex.Core;
     using GarlaRex.Helpers;
-    using GarlaRex.Interface;
     using TalleTor.Constants;
     using TalleTor.DataModel;
     using TalleTor.LandevelEnums;

@@ -10,7 +10,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;
-using ValdaVio.PrintMechanism.SourceCreators;
 using System;
 using System.Collections.Generic;
 using System.Configuration;

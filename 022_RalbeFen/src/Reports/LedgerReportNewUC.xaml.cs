@@ -10,7 +10,6 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen.Helpers;
-using RalbeFen.LedgerReports;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -9,7 +9,6 @@ using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using RalbeFen.Helpers;
-using RalbeFen.LedgerReports;
 using System;
 using System.Collections.Generic;
 using System.Linq;

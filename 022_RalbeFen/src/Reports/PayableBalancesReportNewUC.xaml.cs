@@ -9,7 +9,6 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen.Helpers;
-using RalbeFen.MastersUC;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,11 +1,9 @@
 using DevExpress.Data;
 using DevExpress.Xpf.Grid;
-using Fusil.Model.Config;
 using PrivoLia.ReportsModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using GarlaRex.UCInterfaces;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;

@@ -2,7 +2,6 @@ using PrivoLia.ReportsModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using GarlaRex.ReportControls;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

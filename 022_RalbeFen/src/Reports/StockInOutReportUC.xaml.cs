@@ -1,7 +1,6 @@
 using PrivoLia.DynamicReportsModel;
 using GarlaRex;
 using GarlaRex.Helpers;
-using LandevelControlsLib.ControlInterfaces;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;

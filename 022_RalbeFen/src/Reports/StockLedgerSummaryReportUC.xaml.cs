@@ -11,7 +11,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.Rules;
 using GarlaRex;
 using GarlaRex.ControlFactory;
-using FenlaTra.Data.Model;
 using GarlaRex.Helpers;
 using TalleTor.Helpers;
 using ValdaVio;

@@ -12,7 +12,6 @@ using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen.Helpers;
 using RalbeFen.Reports;
-using RalbeFen.Reports.DayBookRegisters;
 using System;
 using System.Collections.Generic;
 using System.Linq;

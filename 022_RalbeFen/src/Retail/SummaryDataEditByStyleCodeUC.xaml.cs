@@ -14,7 +14,6 @@ using FenlaTra;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using System.Collections.ObjectModel;
-using RalbeFen.Account;
 
 namespace RalbeFen.Retail
 {

@@ -15,7 +15,6 @@ using TalleTor.LandevelEnums;
 using GarlaRex.Helpers;
 using System.Collections.ObjectModel;
 using GarlaRex.ControlFactory;
-using GarlaRex.ViewModel;
 using Newtonsoft.Json;
 using System.Data;
 using System.IO;

@@ -17,7 +17,6 @@ using ZendaVan.Settings;
 using RalbeFen.AutoModule;
 using RalbeFen.LandevelDynamicReports;
 using RalbeFen.Helpers;
-using RalbeFen.Settings;
 using RalbeFen.Tools;
 using RalbeFen.Transactions;
 

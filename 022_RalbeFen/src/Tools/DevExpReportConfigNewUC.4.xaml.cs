@@ -1,7 +1,6 @@
 using DevExpress.Xpf.Grid;
 using GarlaRex;
 using GarlaRex.Helpers;
-using GarlaRex.WindowForm;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -12,8 +12,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Xml.Linq;
 using TalleTor;
-using FenlaTra.SyncHelpers;
-using FenlaTra.DataSets.ReportConfig;
 using RalbeFen;
 using RalbeFen.Reports;
 using TalleTor.DataModel;
@@ -23,7 +21,6 @@ using TalleTor.Helpers;
 using TalleTor.LandevelEnums;
 using DevExpress.Data.Linq.Helpers;
 using RalbeFen.LandevelDynamicReports;
-using RalbeFen.FINReports;
 
 namespace RalbeFen.Tools
 {

@@ -1,8 +1,6 @@
-using GarlaRex.ControlHelpers;
 using DevExpress.Xpf.Grid;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using GarlaRex.MVVM.View;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;

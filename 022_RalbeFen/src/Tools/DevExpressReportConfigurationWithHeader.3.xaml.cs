@@ -1,7 +1,6 @@
 using DevExpress.Xpf.Data;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using GarlaRex.ReportConfiguration;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;

@@ -12,7 +12,6 @@ using TalleTor.Constants;
 using GarlaRex;
 using TalleTor.Helpers;
 using GarlaRex.ControlFactory;
-using LandevelControlsLib;
 using PrivoLia;
 using MstTypeGroup = TalleTor.MstTypeGroup;
 

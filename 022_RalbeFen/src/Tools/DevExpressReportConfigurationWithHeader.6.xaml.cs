@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using LandevelControlsLib;
 using RalbeFen.Helpers;
 using GarlaRex;
 using TalleTor.DataModel;

@@ -1,16 +1,11 @@
 using DevExpress.Pdf;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using LandevelDynamicReportsDesigner.Designer.UserControls;
-using LandevelDynamicReportsDesigner.Designer.ViewModels;
-using LandevelGSPSoftware;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
-using FenlaTra.Controller.Tables.System;
 using RalbeFen.LandevelDynamicReports;
-using RalbeFen.Procurement;
 using RalbeFen.Reports;
 using PurchaseOrderReportUC = RalbeFen.Procurement.PurchaseOrderReportUC;
 using System;
@@ -23,7 +18,6 @@ using System.Windows.Controls.Primitives;
 using System.Xml.Linq;
 using Colors = System.Drawing.Color;
 using System.Windows.Media;
-using FensaLia.Constants;
 
 
 namespace RalbeFen.Tools

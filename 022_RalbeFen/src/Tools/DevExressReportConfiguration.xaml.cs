@@ -4,14 +4,12 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
-using FensaLia.CommonGSP;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using System.Collections.ObjectModel;
 using System.Xml.Linq;
 using GarlaRex.ControlFactory;
 using TalleTor.Constants;
-using RalbeFen.MessageBox;
 namespace RalbeFen.Tools
 {
     /// <summary>

@@ -1,5 +1,4 @@
 using GarlaRex.Helpers;
-using LandevelControlsLib.ControlsHelper;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
@@ -17,7 +16,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
 
-using GarlaRex.TypeControls;
 
 namespace RalbeFen.Tools
 {

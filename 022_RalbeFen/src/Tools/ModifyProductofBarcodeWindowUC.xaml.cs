@@ -8,7 +8,6 @@ using System.Windows;
 using System.Windows.Input;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using GarlaRex.Repositories;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;

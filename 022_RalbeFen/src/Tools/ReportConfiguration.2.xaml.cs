@@ -8,17 +8,14 @@ using System.Windows.Input;
 using System.Data;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using GarlaRex.DataModel;
 using ZendaVan;
 using TalleTor.Helpers;
 using TalleTor;
 using System.Collections.Generic;
 using System.Linq;
 using DevExpress.Xpf.Grid;
-using ValdaVio.Helpers;
 using GarlaRex;
 using GarlaRex.Helpers;
-using FusilControlsLib;
 
 namespace RalbeFen.Tools
 {

@@ -12,7 +12,6 @@ using TalleTor;
 using System.Xml.Linq;
 using TalleTor.DataModel;
 using TalleTor.Constants;
-using FensaLia.ServiceCommon;
 using DevExpress.Xpf.Grid;
 using MstTypeGroup = TalleTor.MstTypeGroup;
 

@@ -14,14 +14,8 @@ using GarlaRex;
 using GarlaRex.ControlFactory;
 using PrivoLia;
 using BrivaVio;
-using BrivaVio.AdoNetHelpers;
-using BrivaVio.Interfaces;
-using FensaLia.CallHelpers;
-using FensaLia.Interfaces;
 using TalleTor.DataModel;
-using FenlaTra.Abstracts;
 using TalleTor;
-using LandevelControlsLib;
 using ValdaVio;
 
 using DevExpress.Xpf.Grid;

@@ -1,12 +1,8 @@
-using LandevelCO;
 using GarlaRex;
 using GarlaRex.ControlFactory;
-using GarlaRex.ErrorHelper;
-using GarlaRex.GridResources;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
-using LandevelToolsViewModel;
 using System;
 using System.Collections.Generic;
 using System.Windows;

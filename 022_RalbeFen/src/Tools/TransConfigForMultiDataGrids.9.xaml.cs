@@ -1,17 +1,11 @@
-using FusilBlankPage.DataModel;
-using FusilBlankPage.Helpers;
 using PrivoLia;
-using GarlaRex.CommonHelpers;
 using GarlaRex.Helpers;
-using BrivaVio.DataAcess;
-using BrivaVio.DataAccess;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using ZendaVan.Tools;
 using RalbeFen.Helpers;
-using RalbeFen.Restrictions;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -14,8 +14,6 @@ using System.Xml.Linq;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using PrivoLia;
-using BrivaVio.BusinessLogic;
-using BrivaVio.DataAccess;
 using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen.Tools

@@ -8,15 +8,11 @@ using TalleTor.DataModel;
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
-using RalbeFen_Collection.Factories.Views.DataConnection;
 using System.Windows.Controls.Primitives;
 using GarlaRex.ControlFactory;
 using System.Xml.Linq;
-using GarlaRex.Permissions;
-using GarlaRex.Messages;
 using GarlaRex.Helpers;
 using System.ComponentModel;
-using Fusil.Security;
 
 namespace RalbeFen.Tools
 {

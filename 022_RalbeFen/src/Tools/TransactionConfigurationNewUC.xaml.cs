@@ -7,7 +7,6 @@ using System.Windows.Data;
 using System.Xml.Linq;
 using PrivoLia;
 using GarlaRex.ControlFactory;
-using GarlaRex.DataModels;
 using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.Constants;

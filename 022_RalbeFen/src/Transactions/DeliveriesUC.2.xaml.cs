@@ -10,7 +10,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;
-using RalbeFen.AccountsPayables;
 using RalbeFen.Helpers;
 using Newtonsoft.Json.Linq;
 using System;

@@ -20,8 +20,6 @@ namespace RalbeFen.Transactions
     using System.Windows.Input;
     using System.Xml.Linq;
     using TalleTor.Rules;
-    using GarlaRex.DataGridColumns;
-    using LandevelData.TransactionContracts;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MasterType = TalleTor.LandevelEnums.MasterType;
 using MstTypeGroup = TalleTor.MstTypeGroup;

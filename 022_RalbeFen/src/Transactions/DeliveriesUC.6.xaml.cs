@@ -16,14 +16,11 @@ using TalleTor.FusilEnums;
 using TalleTor.Rules;
 using TalleTor.Constants;
 using GarlaRex;
-using ValdaVio.TransactionPrintLib;
 using PrivoLia.TransactionsModel;
 using GarlaRex.ControlFactory;
 using PrivoLia;
 using System.Windows.Resources;
 using TalleTor.DataModel;
-using FusilView.Settings;
-using FusilView.Masters;
 using GarlaRex.ControlFactory.CustomControls;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 namespace RalbeFen.Transactions

@@ -12,7 +12,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using RalbeFen.Helpers;
-using RalbeFen.SchemesandOffersUCs;
 using System;
 using System.Collections.Generic;
 using System.Configuration;

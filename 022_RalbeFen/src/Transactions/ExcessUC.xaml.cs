@@ -17,8 +17,6 @@ using TalleTor.FusilEnums;
 using TalleTor.DataModel;
 using TalleTor;
 using TalleTor.Rules;
-using GarlaRex.MastersCreation;
-using FensaLia.TransactionsModel.SalesModel;
 using GarlaRex.Helpers;
 using GarlaRex.ControlFactory;
 using RalbeFen.Masters;

@@ -1,16 +1,12 @@
 using DevExpress.Xpf.Grid;
 using PrivoLia;
 using GarlaRex;
-using GarlaRex.LandevelCustomControl;
 using GarlaRex.Helpers;
-using GarlaRex.View;
-using GarlaRex.ViewModel;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using FenlaTra.VoucherApprovalService;
 using ZendaVan;
 using RalbeFen.Helpers;
 using Microsoft.CSharp.RuntimeBinder;

@@ -7,7 +7,6 @@ using GarlaRex.Helpers;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using RalbeFen.Dialogs.MastersReports;
 using RalbeFen.Tools;
 using System;
 using System.Collections.Generic;

@@ -11,7 +11,6 @@ using FenlaTra.Helpers;
 using ZendaVan.Tools;
 using RalbeFen.Helpers;
 using RalbeFen.Reports;
-using RalbeFen.VoucherWindows;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -13,9 +13,7 @@ using DevExpress.Xpf.Grid;
 using TalleTor;
 using TalleTor.Constants;
 
-using LandevelData.DataClasses.TransactionsModel;
 
-using LandevelTools;
 
 using GarlaRex.ControlFactory;
 using GarlaRex;
@@ -25,19 +23,16 @@ using GarlaRex.Helpers;
 using PrivoLia.TransactionsModel;
 
 
-using RalbeFen.ReportModel;
 using RalbeFen.Helpers;
 
 using System.Xml.Linq;
 
-using ValdaVio.V14_1_0;
 
 using TalleTor.Rules;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 
 using PrivoLia;
-using LandevelData.DataModel.ReferenceModels;
 
 using Microsoft.Office.Interop.Excel;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;

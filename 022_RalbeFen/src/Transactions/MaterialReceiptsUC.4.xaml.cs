@@ -12,9 +12,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Media.Animation;
 using TalleTor.Constants;
 using PrivoLia.TransactionsModel;
-using ValdaVio.COMMON;
 using ValdaVio;
-using LandevelWindows.Common;
 using TalleTor.Helpers;
 
 namespace RalbeFen.Transactions

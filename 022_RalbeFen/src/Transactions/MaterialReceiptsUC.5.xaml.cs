@@ -6,8 +6,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using ValdaVio.Print;
-using ValdaVio.Print.PrintSettings;
 using RalbeFen.Tools;
 using System;
 using System.Windows;

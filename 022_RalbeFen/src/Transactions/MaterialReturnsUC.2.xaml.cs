@@ -21,21 +21,11 @@ using TalleTor.LandevelEnums;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 
-using GarlaRex.ExtDataGrid;
 using GarlaRex.Helpers;
-using GarlaRex.ComboBox;
-using GarlaRex.ExtLabel;
-using GarlaRex.ExtTxt;
-using GarlaRex.DateSelector;
-using GarlaRex.ExtDataPager;
-using GarlaRex.ExtBtns;
 using GarlaRex;
 
 using RalbeFen.Helpers;
 using RalbeFen.Reports;
-using RalbeFen.Views;
-using LandevelGSP.Views.Masters;
-using LandevelPrint.Helpers;
 
 namespace RalbeFen.Transactions
 {

@@ -1,25 +1,14 @@
 using PrivoLia;
-using FusilConstantsCommonLib;
 using GarlaRex;
 using BrivaVio;
 using TalleTor;
 using TalleTor.Rules;
-using FusilQuery.Common;
-using FusilQuery.Executional;
-using FusilQuery.Report;
-using FusilQuery.Transaction;
-using RalbeFen.Executional.GSPWindow;
 using RalbeFen.Tools;
-using RalbeFen.Tools.CommonWindow;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-using FusilGSHLib.GSpreadWindow;
 
-using FusilQuery.TemporarySyncTransaction;
-using FenlaTra.Tools;
-using RalbeFen.Tools.GeneralWindow;
 
 using System.Windows.Controls.Primitives;
 using DevExpress.Xpf.Bars;

@@ -4,12 +4,9 @@ using System.Windows;
 using System.Windows.Controls;
 using PrivoLia.TransactionsModel;
 using GarlaRex.Helpers;
-using BrivaVio.Transactions;
 using FensaLia;
 using TalleTor.Helpers;
-using FenlaTra.Json.OutPut;
 using TalleTor.Rules;
-using BrivaVio.DataLib;
 using DevExpress.Xpf.Grid;
 
 namespace RalbeFen.Transactions

@@ -16,7 +16,6 @@ using DevExpress.Xpf.Grid;
 using TalleTor.DataModel;
 using Excel=Microsoft.Office.Interop.Excel;
 using PrivoLia.TransactionsModel;
-using GarlaRex.LocationUC.TotalDiscountsUC;
 using System.Net.Http;
 using PrivoLia;
 using System.Xml.Serialization;

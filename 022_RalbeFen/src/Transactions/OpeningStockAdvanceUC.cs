@@ -1,8 +1,6 @@
 using PrivoLia.TransactionsModel;
 using GarlaRex;
 using GarlaRex.Helpers;
-using LandevelControlsLib;
-using BrivaVio.Source;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
@@ -10,7 +8,6 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen;
-using RalbeFen.SMViews.SearchViews;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

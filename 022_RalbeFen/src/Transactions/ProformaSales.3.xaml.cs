@@ -2,11 +2,9 @@ using System.Data.OleDb;
 using System.Windows;
 using WinForms = System.Windows.Forms;
 using System.Windows.Controls;
-using BrivaVio.Models;
 using TalleTor.Rules;
 using TalleTor.Helpers;
 using GarlaRex.ControlFactory;
-using ValdaVio.Integrations.InfragisticsIntegration;
 
 namespace RalbeFen.Transactions
 {

@@ -16,7 +16,6 @@ using GarlaRex.Helpers;
 using System.Windows.Threading;
 using System.Windows.Input;
 using ValdaVio;
-using ValdaVio.ReportModel;
 using TalleTor.Rules;
 using GarlaRex;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;

@@ -14,14 +14,10 @@ using TalleTor.Helpers;
 using ValdaVio;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using RalbeFen.BasicManagement;
 using FenlaTra;
 using TalleTor.DataModel;
-using ValdaVio.InvoicePrint;
 using TalleTor.Rules;
-using FenlaTra.OnlineWebApiSync;
 using Newtonsoft.Json;
-using FenlaTra.MaterWebApiSync;
 using Microsoft.Win32;
 
 namespace RalbeFen.Transactions

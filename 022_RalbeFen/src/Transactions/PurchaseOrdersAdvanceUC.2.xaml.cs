@@ -19,10 +19,6 @@ using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using RalbeFen.Helpers;
-using RalbeFen.MainWindow;
-using RalbeFen.Reports.ReportUCs;
-using RalbeFen.UserControls;
-using RalbeFen.ViewModels;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 namespace RalbeFen.Transactions {
     public partial class PurchaseOrdersAdvanceUC : UserControl,ITransaction {

@@ -10,7 +10,6 @@ using PrivoLia;
 using PrivoLia.TransactionsModel;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using BrivaVio.MainDBModel;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;

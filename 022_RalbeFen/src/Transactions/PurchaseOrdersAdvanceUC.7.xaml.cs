@@ -4,9 +4,6 @@ using TalleTor;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using RalbeFen.CommonView;
-using RalbeFen.CommonWindow;
-using RalbeFen.TransactionsView;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,9 +12,6 @@ using System.Xml.Linq;
 using TalleTor.LandevelEnums;
 using TalleTor.Constants;
 
-using FensaLia.GSPModel;
-using FensaLia.GSPView;
-using LandevelControlsLib;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

@@ -18,11 +18,7 @@ using GarlaRex.Helpers;
 using TalleTor.LandevelEnums;
 using GarlaRex;
 using DevExpress.Xpf.Grid;
-using ValdaVio.ReportModel;
-using RalbeFen.Forms.Reports.Transactions.Purchase;
 using ValdaVio;
-using RalbeFen.Forms.Reports.Transactions.Purchase.Indents;
-using RalbeFen.Forms.Reports.Transactions.Purchase.Orders;
 
 namespace RalbeFen.Transactions
 

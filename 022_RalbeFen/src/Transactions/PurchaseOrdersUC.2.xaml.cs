@@ -5,13 +5,10 @@ using TalleTor.Rules;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Windows.Media.Effects;
-using ValdaVio.Reports.Document;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Grid;
 using DevExpress.Utils;
 using DevExpress.Xpf.NavBar;
-using FensaLia.Vouchers;
-using FensaLia.CommonFunctions;
 using System.Runtime.Serialization.Json;
 
 namespace RalbeFen.Transactions

@@ -1,7 +1,6 @@
 using PrivoLia.TransactionsModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;
-using GarlaRex.CustomControls;
 using GarlaRex.Helpers;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -15,26 +15,13 @@ using DevExpress.Xpf.Grid.Printing;
 using TalleTor.FusilEnums;
 using DevExpress.Xpf.Printing;
 using System.Drawing.Printing;
-using ValdaVio.PrintFormats;
-using RalbeFen.ReportsUC;
-using RalbeFen.MastersUC;
-using FusilControlsLib.Rules.PartyAutoFill;
-using FusilControlsLib.Rules;
 using GarlaRex.Helpers;
 using System.Data;
-using RalbeFen.ToolsUC;
 using System.Windows.Threading;
 using Microsoft.Win32;
-using FusilControlsLib.Rules.Transaction;
-using FusilControlsLib.Master.Add;
-using FusilControlsLib.Master.Edit;
 using System.Windows.Media.Effects;
-using FusilControlsLib.Transaction;
-using FusilControlsLib.Transaction.Agaisnt;
-using ValdaVio.PrintFormats.Transactions.Body;
 using GarlaRex.ControlFactory;
 using Newtonsoft.Json;
-using FenlaTra.EInvoice;
 using Newtonsoft.Json.Linq;
 
 namespace RalbeFen.Transactions

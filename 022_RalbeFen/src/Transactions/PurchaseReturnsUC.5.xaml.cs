@@ -7,8 +7,6 @@ using TalleTor.Rules;
 using System.Windows.Controls.Primitives;
 using System.Drawing.Printing;
 using System.Windows.Threading;
-using ValdaVio.Transaction;
-using RalbeFen.Formulas;
 using FensaLia;
 using System.Windows.Input.StylusPlugIns;
 using GarlaRex.ControlFactory;

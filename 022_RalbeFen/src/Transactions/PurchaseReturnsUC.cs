@@ -4,7 +4,6 @@ using TalleTor.LandevelEnums;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using GarlaRex.Models;
 using TalleTor.DataModel;
 using TalleTor.Rules;
 using ValdaVio;

@@ -12,7 +12,6 @@ using System.Windows.Input;
 using GarlaRex.ControlFactory;
 using PrivoLia.TransactionsModel;
 using TalleTor.Rules;
-using GarlaRex.Popup;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 

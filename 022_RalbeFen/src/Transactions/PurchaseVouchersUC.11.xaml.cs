@@ -12,7 +12,6 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 using ZendaVan.Configuration;
 using RalbeFen.Helpers;
-using RalbeFen.ListWindows;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -5,13 +5,11 @@ using System.Windows.Controls;
 
 using DevExpress.Xpf.Grid;
 using DevExpress.Data;
-using Fusil.Helpers;
 using PrivoLia;
 using TalleTor.Rules;
 using PrivoLia.TransactionsModel;
 
 using Microsoft.Office.Interop.Excel;
-using FusilController;
 using static System.Windows.Visibility;
 using TalleTor.DataModel;
 using ZendaVan;
@@ -19,7 +17,6 @@ using static System.Convert;
 using static GarlaRex.ControlFactory;
 using GarlaRex;
 using static TalleTor.Globals;
-using FusilHelper;
 #pragma warning disable CA1200
 #pragma warning disable IDE0008
 #pragma warning disable IDE0018

@@ -14,7 +14,6 @@ using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using ZendaVan.Configuration;
-using FensaLia.PrintUC;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using System.Collections.ObjectModel;

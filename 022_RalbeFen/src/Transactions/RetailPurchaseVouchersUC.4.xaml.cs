@@ -5,7 +5,6 @@ using BrivaVio;
 using FensaLia;
 using ValdaVio;
 using FenlaTra;
-using FenlaTra.Class;
 using System.Security.Cryptography;
 using System.Windows;
 using System.Windows.Controls;

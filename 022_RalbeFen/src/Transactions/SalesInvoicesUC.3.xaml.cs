@@ -8,7 +8,6 @@ using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using FenlaTra.SyncHelpers;
 using System;
 using System.Net.Http;
 using System.Net.Http.Headers;

@@ -3,8 +3,6 @@ using PrivoLia.TransactionsModel;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using GarlaRex.Masters;
-using GarlaRex.PartyCreation;
-using LandevelControlsLib.FrameWorkClasses;
 using BrivaVio;
 using TalleTor;
 using TalleTor.Constants;

@@ -10,12 +10,6 @@ using PrivoLia.TransactionsModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using FusilControlsLib;
-using FusilData;
-using FusilData.Data;
-using FusilData.Helpers;
-using FusilData.Plist;
-using FusilData.SQLData;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
@@ -24,8 +18,6 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 using RalbeFen.Helpers;
 using RalbeFen.Reports;
-using RalbeFen.Transactions.Analysis;
-using RalbeFen.Transactions.SalesTransForTyreShops;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen.Transactions

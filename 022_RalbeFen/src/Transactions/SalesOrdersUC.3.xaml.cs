@@ -3,16 +3,8 @@ using PrivoLia;
 using PrivoLia.TransactionsModel;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
-using LandevelControlsLib;
-using BrivaVio.DataServices;
-using RalbeFen.Printing;
-using FensaLia.API.Models;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using LandevelProcedure;
-using RalbeFen.Masters.Account;
-using RalbeFen.Masters.Product;
-using RalbeFen.Transactions.Product;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -24,10 +16,8 @@ using System.Windows.Threading;
 using Microsoft.Office.Interop.Excel;
 using System.Collections.ObjectModel;
 #endregion
-using BrivaVio.ServiceAccess;
 using System.Dynamic;
 using Newtonsoft.Json;
-using BrivaVio.Models;
 
 namespace RalbeFen.Transactions
 {

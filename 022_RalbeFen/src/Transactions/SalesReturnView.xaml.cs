@@ -12,8 +12,6 @@ using TalleTor.Rules;
 using FenlaTra;
 using FenlaTra.DataModel;
 using RalbeFen.Helpers;
-using RalbeFen.Masters.Accounts;
-using RalbeFen.Masters.Products;
 using RalbeFen.Transactions;
 using System;
 using System.Collections.Generic;

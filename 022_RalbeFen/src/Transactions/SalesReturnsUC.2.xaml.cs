@@ -19,7 +19,6 @@ using TalleTor.DataModel;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using RalbeFen.Helpers;
-using RalbeFen.ViewModels.TransactionsViewModel;
 using Excel = Microsoft.Office.Interop.Excel;
 using FensaLia;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;

@@ -9,24 +9,16 @@ using System.Windows;
 using GarlaRex.ControlFactory;
 using TalleTor.Helpers;
 using TalleTor.LandevelEnums;
-using RalbeFen.MasterEntryScreens;
 using System.Windows.Input;
 using DevExpress.Xpf.Grid;
 using TalleTor;
 using TalleTor.Rules;
-using RalbeFen.MasterEntryScreens.ProductComboBox;
-using RalbeFen.MasterEntryScreens.ProductGroupComboBoxes;
-using RalbeFen.MasterEntryScreens.ProductSubGroup2_ComboBox;
-using RalbeFen.Transactions.StockProcess;
 using DevExpress.Xpf.Editors;
 using System.Windows.Controls;
-using RalbeFen.MasterEntryScreens.ProductWizardScreens;
-using GarlaRex.DataGridHelper;
 using FensaLia;
 using Newtonsoft.Json.Linq;
 using System.Globalization;
 using System.Threading.Tasks;
-using RalbeFen.RMA;
 
 namespace RalbeFen.Transactions
 {

@@ -1,6 +1,5 @@
 using PrivoLia;
 using GarlaRex.ControlFactory;
-using GarlaRex.SearchWindow;
 using TalleTor;
 using TalleTor.DataModel;
 using TalleTor.Constants;
@@ -20,12 +19,8 @@ using TalleTor.Helpers;
 using GarlaRex.Helpers;
 using ZendaVan;
 using GarlaRex;
-using RalbeFen.Controls;
-using FenlaTra.Chroniton;
-using FenlaTra.APIs;
 using GarlaRex.Controls;
 using RalbeFen.Helpers;
-using GarlaRex.ControlFactory.ViewModels;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MasterType = TalleTor.LandevelEnums.MasterType;
 

@@ -1,7 +1,6 @@
 using PrivoLia;
 using GarlaRex;
 using GarlaRex.Helpers;
-using GarlaRex.MultilingualClasses;
 using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;

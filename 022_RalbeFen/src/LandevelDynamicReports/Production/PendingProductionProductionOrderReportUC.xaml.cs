@@ -15,8 +15,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using System.Data;
 using TalleTor.DataModel;
-using BrivaVio.MSTransactionsLibrary;
-using BrivaVio.DataLayer;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using ValdaVio;

@@ -9,7 +9,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using ValdaVio;
-using RalbeFen.GSPMailHelpers;
 using RalbeFen.Helpers;
 using System;
 using System.Collections.Generic;

@@ -9,11 +9,6 @@ using GarlaRex.ControlFactory;
 using TalleTor;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
-using RalbeFen.Login;
-using RalbeFen.Control;
-using RalbeFen.Master;
-using RalbeFen.Master.InventoryMaster;
-using RalbeFen.Master.LedgerMaster;
 using RalbeFen.Transactions.Purchase;
 
 namespace RalbeFen.Transactions.ScreenConfig

@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using PrivoLia;
+using ListHelper = TalleTor.Helpers.ListHelper;
+
+namespace RalbeFen
+{
+    /// <summary>
+    /// The lists of the vehicle service screens and their configuration (service types, fuel
+    /// status, round-off types, invoice and payment modes), as TalleTor's list helpers give them.
+    /// </summary>
+    public class AutoServiceHelper
+    {
+        public List<CommonMstData> GetServiceTypeData() => new ListHelper().GetServiceTypeData();
+        public List<CommonMstData> GetFuelStatusData() => new ListHelper().GetFuelStatusData();
+        public List<CommonMstData> GetRoundoffTypeListByReturnasCommonMstData() => new ListHelper().GetRoundoffTypeListByReturnasCommonMstData();
+        public List<CommonMstData> GetInvoiceModeListByReturnsCommonMstData() => new VoucherHelper().GetInvoiceModeListByReturnsCommonMstData();
+        public List<CommonMstData> GetPaymentModeListByReturnsCommonMstData() => new VoucherHelper().GetPaymentModeListByReturnsCommonMstData();
+    }
+}
