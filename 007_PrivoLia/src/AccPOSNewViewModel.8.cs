@@ -125,7 +125,7 @@ namespace PrivoLia
                         // the lookup runs with 0.
                         int.TryParse(headerSubXmlEle.Attribute("MenuItemId").Value, out menuItemId);
                     }
-                    LandevelMenuItemData landevelMenuItemData = lh.GetLandevelMenuItemData(menuItemId);
+                    LandevelMenuItemData landevelMenuItemData = lh.GetFusilMenuItemData(menuItemId);
                     if(landevelMenuItemData != null)
                     {
                         // Matches the menu item itself or one based on it. In that case ProjectId

@@ -79,7 +79,7 @@ namespace PrivoLia
         private decimal finalNetInCC = decimal.Zero;
         private bool freeQtyGiven = false;
         private bool fromExcessAdvWindow = false;
-        private string fromSearchPanel = string.Empty;
+        private bool fromSearchPanel;
         private decimal gMDInCC = decimal.Zero;
         private ObservableCollection<AccountingGiftProductsBodyData> giftDataSource = new ObservableCollection<AccountingGiftProductsBodyData>();
         private decimal givenFreeQty = decimal.Zero;
@@ -560,7 +560,7 @@ namespace PrivoLia
             set { fromExcessAdvWindow = value; FirePropertyChanged("FromExcessAdvWindow"); }
         }
 
-        public string FromSearchPanel
+        public bool FromSearchPanel
         {
             get { return fromSearchPanel; }
             set { fromSearchPanel = value; FirePropertyChanged("FromSearchPanel"); }

@@ -31,20 +31,20 @@ namespace PrivoLia
                     // currency-converted figure comes from the row's own AssValInCC rather than
                     // being worked out here.
                     new VoucherDataHelper().AddLedgerDataXElement(
-                        xEle: xEle,
-                        MenuItemId: _menuItemId,
-                        TransId: _transId,
-                        RowIndex: RNo,
-                        EffectiveFromDate: _headerData.DateAsString,
-                        BranchId: _headerData.Branch.Id,
-                        PartyId: _headerData.Party.Id,
-                        AccountId: _headerData.SalesAccount.Id,
-                        Debit: 0,
-                        Credit: item.AssVal,
-                        LineInfo: string.Empty,
-                        Flag: 0,
-                        DebitInCC: 0,
-                        CreditInCC: item.AssValInCC);
+                        ledgerDataXElement: xEle,
+                        menuItemId: _menuItemId,
+                        transId: _transId,
+                        rno: RNo,
+                        dateAsString: _headerData.DateAsString,
+                        branchId: _headerData.Branch.Id,
+                        contraAccountId: _headerData.Party.Id,
+                        accountId: _headerData.SalesAccount.Id,
+                        debit: 0,
+                        credit: item.AssVal,
+                        narration: string.Empty,
+                        tabId: 0,
+                        debitInCC: 0,
+                        creditInCC: item.AssValInCC);
 
                     // A service-tax line is written only when the row carries service tax. With no
                     // tax account on the row, the amount falls back to the header's sales account.
@@ -70,20 +70,20 @@ namespace PrivoLia
                         STInCC = item.ST * _headerData.ExchangeRate;
 
                         new VoucherDataHelper().AddLedgerDataXElement(
-                                        xEle: xEle,
-                                        MenuItemId: _menuItemId,
-                                        TransId: _transId,
-                                        RowIndex: RNo,
-                                        EffectiveFromDate: _headerData.DateAsString,
-                                        BranchId: _headerData.Branch.Id,
-                                        PartyId: _headerData.Party.Id,
-                                        AccountId: STAccountId,
-                                        Debit: 0,
-                                        Credit: item.ST,
-                                        LineInfo: string.Empty,
-                                        Flag: 0,
-                                        DebitInCC: 0,
-                                        CreditInCC: STInCC);
+                                        ledgerDataXElement: xEle,
+                                        menuItemId: _menuItemId,
+                                        transId: _transId,
+                                        rno: RNo,
+                                        dateAsString: _headerData.DateAsString,
+                                        branchId: _headerData.Branch.Id,
+                                        contraAccountId: _headerData.Party.Id,
+                                        accountId: STAccountId,
+                                        debit: 0,
+                                        credit: item.ST,
+                                        narration: string.Empty,
+                                        tabId: 0,
+                                        debitInCC: 0,
+                                        creditInCC: STInCC);
                     }
                     // Cess follows the same pattern as service tax. Unlike the other tax lines, it
                     // passes the row's LineInfo through to the posting.
@@ -105,20 +105,20 @@ namespace PrivoLia
                         decimal CessInCC = item.Cess * _headerData.ExchangeRate;
 
                         new VoucherDataHelper().AddLedgerDataXElement(
-                                        xEle: xEle,
-                                        MenuItemId: _menuItemId,
-                                        TransId: _transId,
-                                        RowIndex: RNo,
-                                        EffectiveFromDate: _headerData.DateAsString,
-                                        BranchId: _headerData.Branch.Id,
-                                        PartyId: _headerData.Party.Id,
-                                        AccountId: CessAccountId,
-                                        Debit: 0,
-                                        Credit: item.Cess,
-                                        LineInfo: item.LineInfo,
-                                        Flag: 0,
-                                        DebitInCC: 0,
-                                        CreditInCC: CessInCC);
+                                        ledgerDataXElement: xEle,
+                                        menuItemId: _menuItemId,
+                                        transId: _transId,
+                                        rno: RNo,
+                                        dateAsString: _headerData.DateAsString,
+                                        branchId: _headerData.Branch.Id,
+                                        contraAccountId: _headerData.Party.Id,
+                                        accountId: CessAccountId,
+                                        debit: 0,
+                                        credit: item.Cess,
+                                        narration: item.LineInfo,
+                                        tabId: 0,
+                                        debitInCC: 0,
+                                        creditInCC: CessInCC);
                     }
 
                     // Only one tax line is written per row for VAT and CST together. VAT takes
@@ -161,20 +161,20 @@ namespace PrivoLia
                         }
 
                         new VoucherDataHelper().AddLedgerDataXElement(
-                                     xEle: xEle,
-                                     MenuItemId: _menuItemId,
-                                     TransId: _transId,
-                                     RowIndex: RNo,
-                                     EffectiveFromDate: _headerData.DateAsString,
-                                     BranchId: _headerData.Branch.Id,
-                                     PartyId: _headerData.Party.Id,
-                                     AccountId: TaxAccountId,
-                                     Debit: 0,
-                                     Credit: TaxAmount,
-                                     LineInfo: string.Empty,
-                                     Flag: 0,
-                                     DebitInCC: 0,
-                                     CreditInCC: TaxAmountInCC);
+                                     ledgerDataXElement: xEle,
+                                     menuItemId: _menuItemId,
+                                     transId: _transId,
+                                     rno: RNo,
+                                     dateAsString: _headerData.DateAsString,
+                                     branchId: _headerData.Branch.Id,
+                                     contraAccountId: _headerData.Party.Id,
+                                     accountId: TaxAccountId,
+                                     debit: 0,
+                                     credit: TaxAmount,
+                                     narration: string.Empty,
+                                     tabId: 0,
+                                     debitInCC: 0,
+                                     creditInCC: TaxAmountInCC);
                     }
                 }
             }
@@ -202,20 +202,20 @@ namespace PrivoLia
                     CreditInCC = Credit * _headerData.ExchangeRate;
                 }
                 new VoucherDataHelper().AddLedgerDataXElement(
-                                    xEle: xEle,
-                                    MenuItemId: _menuItemId,
-                                    TransId: _transId,
-                                    RowIndex: 0,
-                                    EffectiveFromDate: _headerData.DateAsString,
-                                    BranchId: _headerData.Branch.Id,
-                                    PartyId: _headerData.Party.Id,
-                                    AccountId: _headerData.RoundoffAccount.Id,
-                                    Debit: Debit,
-                                    Credit: Credit,
-                                    LineInfo: string.Empty,
-                                    Flag: 0,
-                                    DebitInCC: DebitInCC,
-                                    CreditInCC: CreditInCC);
+                                    ledgerDataXElement: xEle,
+                                    menuItemId: _menuItemId,
+                                    transId: _transId,
+                                    rno: 0,
+                                    dateAsString: _headerData.DateAsString,
+                                    branchId: _headerData.Branch.Id,
+                                    contraAccountId: _headerData.Party.Id,
+                                    accountId: _headerData.RoundoffAccount.Id,
+                                    debit: Debit,
+                                    credit: Credit,
+                                    narration: string.Empty,
+                                    tabId: 0,
+                                    debitInCC: DebitInCC,
+                                    creditInCC: CreditInCC);
 
             }
             // Redeemed loyalty value is debited to the loyalty account. Only positive values post,
@@ -226,20 +226,20 @@ namespace PrivoLia
                 decimal creditInCC = _summaryData.RevRedeemValue * _headerData.ExchangeRate;
 
                 new VoucherDataHelper().AddLedgerDataXElement(
-                                    xEle: xEle,
-                                    MenuItemId: _menuItemId,
-                                    TransId: _transId,
-                                    RowIndex: 0,
-                                    EffectiveFromDate: _headerData.DateAsString,
-                                    BranchId: _headerData.Branch.Id,
-                                    PartyId: _headerData.Party.Id,
-                                    AccountId: _headerData.LoyalityAccount.Id,
-                                    Debit: _summaryData.RevRedeemValue,
-                                    Credit: 0,
-                                    LineInfo: string.Empty,
-                                    Flag: 0,
-                                    DebitInCC: creditInCC,
-                                    CreditInCC: 0);
+                                    ledgerDataXElement: xEle,
+                                    menuItemId: _menuItemId,
+                                    transId: _transId,
+                                    rno: 0,
+                                    dateAsString: _headerData.DateAsString,
+                                    branchId: _headerData.Branch.Id,
+                                    contraAccountId: _headerData.Party.Id,
+                                    accountId: _headerData.LoyalityAccount.Id,
+                                    debit: _summaryData.RevRedeemValue,
+                                    credit: 0,
+                                    narration: string.Empty,
+                                    tabId: 0,
+                                    debitInCC: creditInCC,
+                                    creditInCC: 0);
             }
 
             // Charges and deductions share one loop. A deduction goes on the debit side and a
@@ -255,20 +255,20 @@ namespace PrivoLia
                     if (RNo1 < _chargesDeductionDataSource.Count)
                     {
                         new VoucherDataHelper().AddLedgerDataXElement(
-                                                        xEle: xEle,
-                                                        MenuItemId: _menuItemId,
-                                                        TransId: _transId,
-                                                        RowIndex: RNo1,
-                                                        EffectiveFromDate: _headerData.DateAsString,
-                                                        BranchId: _headerData.Branch.Id,
-                                                        PartyId: _headerData.Party.Id,
-                                                        AccountId: item.Account.Id,
-                                                        Debit: item.Deductions,
-                                                        Credit: item.Charges,
-                                                        LineInfo: string.Empty,
-                                                        Flag: 1,
-                                                        DebitInCC: item.DeductionsInCC,
-                                                        CreditInCC: item.ChargesInCC);
+                                                        ledgerDataXElement: xEle,
+                                                        menuItemId: _menuItemId,
+                                                        transId: _transId,
+                                                        rno: RNo1,
+                                                        dateAsString: _headerData.DateAsString,
+                                                        branchId: _headerData.Branch.Id,
+                                                        contraAccountId: _headerData.Party.Id,
+                                                        accountId: item.Account.Id,
+                                                        debit: item.Deductions,
+                                                        credit: item.Charges,
+                                                        narration: string.Empty,
+                                                        tabId: 1,
+                                                        debitInCC: item.DeductionsInCC,
+                                                        creditInCC: item.ChargesInCC);
                     }
                 }
 
@@ -284,20 +284,20 @@ namespace PrivoLia
                 // For example, a bill of 500 with 50 redeemed debits 450 to cash.
                 Credit = _summaryData.BillValue - _summaryData.RevRedeemValue;
                 new VoucherDataHelper().AddLedgerDataXElement(
-                                    xEle: xEle,
-                                    MenuItemId: _menuItemId,
-                                    TransId: _transId,
-                                    RowIndex: 0,
-                                    EffectiveFromDate: _headerData.DateAsString,
-                                    BranchId: _headerData.Branch.Id,
-                                    PartyId: _headerData.Party.Id,
-                                    AccountId: _headerData.CashAccount.Id,
-                                    Debit: Credit,
-                                    Credit: 0m,
-                                    LineInfo: string.Empty,
-                                    Flag: 1,
-                                    DebitInCC: CreditInCC,
-                                    CreditInCC: 0);
+                                    ledgerDataXElement: xEle,
+                                    menuItemId: _menuItemId,
+                                    transId: _transId,
+                                    rno: 0,
+                                    dateAsString: _headerData.DateAsString,
+                                    branchId: _headerData.Branch.Id,
+                                    contraAccountId: _headerData.Party.Id,
+                                    accountId: _headerData.CashAccount.Id,
+                                    debit: Credit,
+                                    credit: 0m,
+                                    narration: string.Empty,
+                                    tabId: 1,
+                                    debitInCC: CreditInCC,
+                                    creditInCC: 0);
             }
 
             return xEle;

@@ -76,7 +76,7 @@ namespace PrivoLia
                         // 0 is then looked up.
                         int.TryParse(headerDataXEle.Attribute("MenuItemId").Value, out baseMenuItemId);
                     }
-                    LandevelMenuItemData landevelMenuItemData = lh.GetLandevelMenuItemData(baseMenuItemId);
+                    LandevelMenuItemData landevelMenuItemData = lh.GetFusilMenuItemData(baseMenuItemId);
                     // The source counts as proforma sales when its own id or its base id is
                     // ProformaSales. ProjectId must also be present, because it is then treated as
                     // a bin id.

@@ -12,6 +12,7 @@ using PrivoLia.TransactionsModel;
 using PrivoLia.Constants;
 using System.Collections.Generic;
 using TalleTor.LandevelEnums;
+using MessageType = BrivaVio.MessageType;
 
 namespace PrivoLia
 {

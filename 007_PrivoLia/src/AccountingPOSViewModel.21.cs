@@ -69,7 +69,7 @@ namespace PrivoLia
                                 // the lookup runs with 0.
                                 int.TryParse(headerDataXEle.Attribute("MenuItemId").Value, out menitem);
                             }
-                            LandevelMenuItemData fusilmenudata = lh.GetLandevelMenuItemData(menitem);
+                            LandevelMenuItemData fusilmenudata = lh.GetFusilMenuItemData(menitem);
                             if (fusilmenudata != null)
                             {
                                 if (fusilmenudata.MenuItemId == (Convert.ToInt32(MenuItemId.fmiPOSAAC)) || fusilmenudata.BaseMenuItemId == (Convert.ToInt32(MenuItemId.fmiPOSAAC)))

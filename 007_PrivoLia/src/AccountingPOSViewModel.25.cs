@@ -424,7 +424,7 @@ namespace PrivoLia
             // Runs only when product-wise schemes are enabled and the line has a positive
             // quantity. Any exception inside is swallowed, leaving the line's discounts as they
             // were at that point.
-            if (Constants.LoginUserOptions.EnableProductWiseSchemes && data != null && data.Qty > 0)
+            if (TalleTor.Constants.LoginUserOptions.EnableProductWiseSchemes && data != null && data.Qty > 0)
             {
                 try
                 {
@@ -507,7 +507,7 @@ namespace PrivoLia
         public void ApplyFixedRateDiscSchemes(AccountingPOSBodyData data)
         {
             // Same guard and swallowed exceptions as the least-MRP pass.
-            if (Constants.LoginUserOptions.EnableProductWiseSchemes && data != null && data.Qty > 0)
+            if (TalleTor.Constants.LoginUserOptions.EnableProductWiseSchemes && data != null && data.Qty > 0)
             {
                 try
                 {

@@ -78,7 +78,7 @@ namespace PrivoLia
             XElement _xml = new XElement("Admission");
             // RNo is 1-based, so the zero-based index passed by the caller is shifted up by one.
             i = i + 1;
-            string _headerStatus = _headerData.Status;
+            int _headerStatus = _headerData.Status;
             // The status comes from the header, so every admission built from one header shares
             // the same status. The current class, section and fee structure are the same as the
             // ones being assigned.

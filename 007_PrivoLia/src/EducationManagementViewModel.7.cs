@@ -587,5 +587,68 @@ namespace PrivoLia
 
             return bodyDataXele;
         }
+
+        /// <summary>
+        /// The FCWFP layout of GetLedgerDataXElementRowWiseForFeeCollectionBasedOnOptionWithFCWFP
+        /// for a single fee collection row, on line number 1.
+        /// </summary>
+        public XElement GetLedgerDataXElementFeeCollectionBasedOnOptionWithFCWFPForRowWiseSplit(EduMgmtFeeCollectionBodyData data)
+        {
+            VoucherDataHelper helper = new VoucherDataHelper();
+            XElement bodyDataXele = new XElement("Ledger");
+            long feeAccountId = data.FeeAccount.BaseData.Id;
+            if (data.LateFeeAmount - data.AmountPaid > 0)
+            {
+                helper.AddLedgerDataXElement(bodyDataXele, this._menuItemId, this._transId, 1,
+                                      _headerData.DateAsString, _headerData.Branch.BaseData.Id,
+                                      _headerData.PenaltyAccount.BaseData.Id, feeAccountId, 0.0M, data.AmountPaid, _headerData.Student.Id.ToString(), 0, 0.0M, data.AmountPaid);
+            }
+            else
+            {
+                if (data.LateFeeAmount != 0)
+                {
+                    helper.AddLedgerDataXElement(bodyDataXele, this._menuItemId, this._transId, 1,
+                                          _headerData.DateAsString, _headerData.Branch.BaseData.Id,
+                                          _headerData.PenaltyAccount.BaseData.Id, feeAccountId, 0.0M, data.LateFeeAmount, _headerData.Student.Id.ToString(), 0, 0.0M, data.LateFeeAmount);
+                }
+                helper.AddLedgerDataXElement(bodyDataXele, this._menuItemId, this._transId, 1,
+                                      _headerData.DateAsString, _headerData.Branch.BaseData.Id,
+                                      _headerData.IncomeAccount.BaseData.Id, feeAccountId, 0.0M, data.AmountPaid - data.LateFeeAmount, _headerData.Student.Id.ToString(), 0, 0.0M, data.AmountPaid - data.LateFeeAmount);
+            }
+            return bodyDataXele;
+        }
+
+        /// <summary>
+        /// The layout without FCWFP of GetLedgerDataXElementRowWiseForFeeCollectionBasedOnOptionWithOutFCWFP
+        /// for a single fee collection row, on line number 1, with its row against the cash account.
+        /// </summary>
+        public XElement GetLedgerDataXElementFeeCollectionBasedOnOptionWithOutFCWFPForRowWiseSplit(EduMgmtFeeCollectionBodyData data)
+        {
+            VoucherDataHelper helper = new VoucherDataHelper();
+            XElement bodyDataXele = new XElement("Ledger");
+            long feeAccountId = data.FeeAccount.BaseData.Id;
+            if (data.LateFeeAmount - data.AmountPaid > 0)
+            {
+                helper.AddLedgerDataXElement(bodyDataXele, this._menuItemId, this._transId, 1,
+                                      _headerData.DateAsString, _headerData.Branch.BaseData.Id,
+                                      feeAccountId, _headerData.PenaltyAccount.BaseData.Id, data.AmountPaid, 0.0M, _headerData.Student.Id.ToString(), 0, data.AmountPaid, 0.0M);
+            }
+            else
+            {
+                if (data.LateFeeAmount != 0)
+                {
+                    helper.AddLedgerDataXElement(bodyDataXele, this._menuItemId, this._transId, 1,
+                                          _headerData.DateAsString, _headerData.Branch.BaseData.Id,
+                                          feeAccountId, _headerData.PenaltyAccount.BaseData.Id, data.LateFeeAmount, 0.0M, _headerData.Student.Id.ToString(), 0, data.LateFeeAmount, 0.0M);
+                }
+                helper.AddLedgerDataXElement(bodyDataXele, this._menuItemId, this._transId, 1,
+                                      _headerData.DateAsString, _headerData.Branch.BaseData.Id,
+                                      feeAccountId, _headerData.IncomeAccount.BaseData.Id, data.AmountPaid - data.LateFeeAmount, 0.0M, _headerData.Student.Id.ToString(), 0, data.AmountPaid - data.LateFeeAmount, 0.0M);
+            }
+            helper.AddLedgerDataXElement(bodyDataXele, this._menuItemId, this._transId, 1,
+                                  _headerData.DateAsString, _headerData.Branch.BaseData.Id,
+                                  feeAccountId, _headerData.CashCardAccount.BaseData.Id, 0.0M, data.AmountPaid, _headerData.Student.Id.ToString(), 0, 0.0M, data.AmountPaid);
+            return bodyDataXele;
+        }
     }
 }

@@ -9,7 +9,7 @@ using System.Data;
 using System.Linq;
 using System.Xml.Linq;
 using TalleTor.LandevelEnums;
-using MessageType = TalleTor.LandevelEnums.MessageType;
+using MessageType = BrivaVio.MessageType;
 
 namespace PrivoLia
 {

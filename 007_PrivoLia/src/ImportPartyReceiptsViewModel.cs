@@ -13,7 +13,7 @@ using TalleTor.Helpers;
 using BrivaVio;
 using System.ComponentModel;
 using PrivoLia.TransactionsModel;
-using MessageType = TalleTor.LandevelEnums.MessageType;
+using MessageType = BrivaVio.MessageType;
 
 namespace PrivoLia
 {

@@ -172,7 +172,7 @@ namespace PrivoLia
             // When bill discount is spread row-wise it is already inside each row's Net, so it is
             // subtracted here only in the other mode. Example: Net 1000, charges 50, deductions
             // 20, BillDisc 30 gives 1030 row-wise and 1000 otherwise.
-            if (Constants.LoginUserOptions.CalculateRowWiseBillDiscRateInPurchase)
+            if (TalleTor.Constants.LoginUserOptions.CalculateRowWiseBillDiscRateInPurchase)
                 NetAfterChargesAndDeduction = filterList.Sum(x => x.Net) + ExtraCharges - ExtraDeductions;
             else
                 NetAfterChargesAndDeduction = filterList.Sum(x => x.Net) + ExtraCharges - ExtraDeductions - _footerData.BillDisc;
@@ -335,7 +335,7 @@ namespace PrivoLia
             }
             decimal NetAfterChargesAndDeduction = 0;
             NetAfterChargesAndDeduction = filterList.Sum(x => x.Net) + ExtraCharges - ExtraDeductions;
-            if (Constants.LoginUserOptions.CalculateRowWiseBillDiscRateInPurchase)
+            if (TalleTor.Constants.LoginUserOptions.CalculateRowWiseBillDiscRateInPurchase)
                 NetAfterChargesAndDeduction = filterList.Sum(x => x.Net) + ExtraCharges - ExtraDeductions;
             else
                 NetAfterChargesAndDeduction = filterList.Sum(x => x.Net) + ExtraCharges - ExtraDeductions - _footerData.BillDisc;

@@ -1026,7 +1026,7 @@ namespace PrivoLia
                     }
                     else if (propertyName.Equals("STRate") || propertyName.Equals("SHEdCessRate") || propertyName.Equals("CessRate"))
                     {
-                        if (LoginUserOptions.EnableGhanaTaxCalculations)
+                        if (TalleTor.Constants.LoginUserOptions.EnableGhanaTaxCalculations)
                         {
                             GhanaLevyTaxCalculation();
                         }
@@ -1065,7 +1065,7 @@ namespace PrivoLia
                         // Each rate setter in SetTaxRates reaches this branch through CalcAssVal,
                         // so the taxes are computed several times. The values that stay are the
                         // ones computed after the last rate is assigned.
-                        if (LoginUserOptions.EnableGhanaTaxCalculations)
+                        if (TalleTor.Constants.LoginUserOptions.EnableGhanaTaxCalculations)
                         {
                             VAT = Math.Round(CalcAssValue * vatRate / 100, 2);
                             AssVal = Math.Round(CalcAssValue, 2);
@@ -1163,7 +1163,7 @@ namespace PrivoLia
                     else if (propertyName.Equals("CollectionAssVal"))
                     {
                         CalcAssValue = GetAssessableValue();
-                        if (LoginUserOptions.EnableGhanaTaxCalculations)
+                        if (TalleTor.Constants.LoginUserOptions.EnableGhanaTaxCalculations)
                         {
                             // Math.Round without digits rounds Net to a whole number, and a
                             // midpoint goes to the even neighbour: 10.5 becomes 10 and 11.5
@@ -1178,7 +1178,7 @@ namespace PrivoLia
                     }
                     else if (propertyName.Equals("ST") || propertyName.Equals("EdCess") || propertyName.Equals("SHEdCess"))
                     {
-                        if (!LoginUserOptions.EnableGhanaTaxCalculations)
+                        if (!TalleTor.Constants.LoginUserOptions.EnableGhanaTaxCalculations)
                         {
                             // TotalST is kept only for the non-Ghana calculation, where ST and
                             // both cesses form one total.
@@ -1262,7 +1262,7 @@ namespace PrivoLia
         private decimal GetAssessableValue()
         {
             decimal result = Gross - TotalDisc;
-            if (LoginUserOptions.EnableGhanaTaxCalculations)
+            if (TalleTor.Constants.LoginUserOptions.EnableGhanaTaxCalculations)
             {
                 // With the Ghana option on, the ST, SHEdCess and Cess amounts are added to the
                 // base. VAT is then charged on the amount that includes them. Example:
@@ -1427,7 +1427,7 @@ namespace PrivoLia
         }
         public void GhanaLevyTaxCalculation()
         {
-            if (LoginUserOptions.EnableGhanaTaxCalculations)
+            if (TalleTor.Constants.LoginUserOptions.EnableGhanaTaxCalculations)
             {
                 // These levies are taken on GrossMinusDisc. Setting CalcAssVal afterwards makes
                 // that branch compute VAT and Net on the base that includes them.

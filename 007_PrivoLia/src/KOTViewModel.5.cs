@@ -416,6 +416,38 @@ namespace PrivoLia
 		}
 
 		/// <summary>
+		/// Sums the ticket lines into the footer; Net, ServiceCharges and TotalTaxes there
+		/// recompute the rounded bill value.
+		/// </summary>
+		public void UpdateFooterData()
+		{
+			_summaryData.Qty = _bodyDataSource.Sum(x => x.Qty);
+			_summaryData.QtyInBase = _bodyDataSource.Sum(x => x.QtyInBase);
+			_summaryData.KOTQty = _bodyDataSource.Sum(x => x.KOTQty);
+			_summaryData.PendingQty = _bodyDataSource.Sum(x => x.PendingQty);
+			_summaryData.CancelQty = _bodyDataSource.Sum(x => x.CancelQty);
+			_summaryData.CancelQtyInBase = _bodyDataSource.Sum(x => x.CancelQtyInBase);
+			_summaryData.Gross = _bodyDataSource.Sum(x => x.Gross);
+			_summaryData.Disc = _bodyDataSource.Sum(x => x.Disc);
+			_summaryData.AddlDisc = _bodyDataSource.Sum(x => x.AddlDisc);
+			_summaryData.TotalDisc = _bodyDataSource.Sum(x => x.TotalDisc);
+			_summaryData.NLCAmount = _bodyDataSource.Sum(x => x.NLCAmount);
+			_summaryData.GrossMinusDisc = _bodyDataSource.Sum(x => x.GrossMinusDisc);
+			_summaryData.AssVal = _bodyDataSource.Sum(x => x.AssVal);
+			_summaryData.ST = _bodyDataSource.Sum(x => x.ST);
+			_summaryData.EdCess = _bodyDataSource.Sum(x => x.EdCess);
+			_summaryData.SHEdCess = _bodyDataSource.Sum(x => x.SHEdCess);
+			_summaryData.TotalST = _bodyDataSource.Sum(x => x.TotalST);
+			_summaryData.VAT = _bodyDataSource.Sum(x => x.VAT);
+			_summaryData.Cess = _bodyDataSource.Sum(x => x.Cess);
+			_summaryData.TotalTaxes = _bodyDataSource.Sum(x => x.TotalTaxes);
+			_summaryData.RowWiseServiceCharges = _bodyDataSource.Sum(x => x.RowWiseServiceCharges);
+			_summaryData.ServiceCharges = _bodyDataSource.Sum(x => x.ServiceCharges);
+			_summaryData.TotalAmount = _bodyDataSource.Sum(x => x.TotalAmount);
+			_summaryData.Net = _bodyDataSource.Sum(x => x.Net);
+		}
+
+		/// <summary>
 		/// Writes a redemption row only when points are being redeemed; the row records both the
 		/// available balance and the points used.
 		/// </summary>

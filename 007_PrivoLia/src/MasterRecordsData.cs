@@ -28,6 +28,7 @@ namespace PrivoLia
     public class DesignationsMstBranchZonesData
     {
         public CommonMstData BaseData { get; set; } = new CommonMstData();
+        public CommonMstData BranchZone { get; set; } = new CommonMstData();
     }
 
     /// <summary>
@@ -37,6 +38,7 @@ namespace PrivoLia
     public class GiftVouchersMstData
     {
         public CommonMstData BaseData { get; set; } = new CommonMstData();
+        public int Validation { get; set; }
     }
 
     /// <summary>
@@ -46,6 +48,32 @@ namespace PrivoLia
     public class AreaMstData
     {
         public CommonMstData BaseData { get; set; } = new CommonMstData();
+        public CommonMstData City { get; set; } = new CommonMstData();
+    }
+
+    /// <summary>
+    /// A document that an admission type asks for, with its details.
+    /// </summary>
+    public class AdmissionTypeDocumentTypeData
+    {
+        public CommonMstData DocumentType { get; set; } = new CommonMstData();
+        public string Details { get; set; } = string.Empty;
+        public string ErrorLabel { get; set; } = string.Empty;
+        public string ToolTip { get; set; } = string.Empty;
+    }
+
+    /// <summary>
+    /// A fee component of a fee structure: its amount, due date and description.
+    /// </summary>
+    public class FeeStructureFeeComponentData
+    {
+        public CommonMstData FeeComponent { get; set; } = new CommonMstData();
+        public decimal Amount { get; set; }
+        public System.DateTime DueDate { get; set; } = System.DateTime.Today;
+        public string DueDateAsString { get { return DueDate.ToString("yyyy-MM-dd"); } }
+        public string Description { get; set; } = string.Empty;
+        public string ErrorLabel { get; set; } = string.Empty;
+        public string ToolTip { get; set; } = string.Empty;
     }
 
     /// <summary>
@@ -55,6 +83,8 @@ namespace PrivoLia
     public class AdmissionTypesData
     {
         public CommonMstData BaseData { get; set; } = new CommonMstData();
+        public System.Collections.ObjectModel.ObservableCollection<AdmissionTypeDocumentTypeData> documentTypeDataSource = new System.Collections.ObjectModel.ObservableCollection<AdmissionTypeDocumentTypeData>();
+        public System.Collections.ObjectModel.ObservableCollection<AdmissionTypeDocumentTypeData> DocumentTypeDataSource { get { return documentTypeDataSource; } set { documentTypeDataSource = value; } }
     }
 
     /// <summary>
@@ -64,6 +94,8 @@ namespace PrivoLia
     public class LocalAcademicYearData
     {
         public CommonMstData BaseData { get; set; } = new CommonMstData();
+        public AcademicPeriodsData AcademicYearHeaderData { get; set; } = new AcademicPeriodsData();
+        public System.Collections.ObjectModel.ObservableCollection<AcademicYearTermsData> AcademicYearTermsDataSource { get; set; } = new System.Collections.ObjectModel.ObservableCollection<AcademicYearTermsData>();
     }
 
     /// <summary>
@@ -82,6 +114,7 @@ namespace PrivoLia
     public class LocalFeeStructureData
     {
         public CommonMstData BaseData { get; set; } = new CommonMstData();
+        public System.Collections.ObjectModel.ObservableCollection<FeeStructureFeeComponentData> FeeComponentsDataSource { get; set; } = new System.Collections.ObjectModel.ObservableCollection<FeeStructureFeeComponentData>();
     }
 
     /// <summary>

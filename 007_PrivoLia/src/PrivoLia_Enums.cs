@@ -948,5 +948,14 @@ namespace PrivoLia
     public enum ItemGroupId { Goods = 0, Service = 1 }
     // The IsInventory flag of a product search.
     public enum ItemInventoryTypeId { No = 0, Yes = 1 }
+    // How a restaurant bill is settled: the tab of its ledger rows and the FinanceTypeId of its
+    // cash, card and cheque rows (the code gives no values: numbered in order).
+    public enum TenderType { Cash = 1, Card = 2, Cheque = 3 }
+    public enum FinanceTypeTypeId { Cash = 1, Card = 2, Cheque = 3 }
+    // The PendingItemId flag of a bill's pending row, as YesOrNo.
+    public enum ProductPendingItemYesOrNo { PendingItemNo = 0, PendingItemYes = 1 }
+    // The lists ListHelperForEnum gives for a dropdown that no master table holds (the code
+    // gives no values: numbered in order).
+    public enum GeneralEnums { IsSerialNoProduct = 1, StateMaster = 2, MaritalStatus = 3 }
     #endregion
 }

@@ -439,5 +439,22 @@ namespace PrivoLia.HospitalManagementModel
             else
                 return availableQty;
         }
+
+        /// <summary>
+        /// Barcode quantity per serial, as in the other vouchers: a unique product counts one unit
+        /// per serial unless its barcode type is a batch type; other products take the row quantity.
+        /// </summary>
+        public decimal GetRMAQty(int isUnique, decimal qty, CommonMstData product)
+        {
+            if (isUnique.Equals(1))
+            {
+                MstBaseUnitData productDt = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(product.Id);
+                if (bvh.ValidationForBatchBarcodeTypes(productDt.IsSerialNoProduct))
+                    return qty;
+                else
+                    return 1;
+            }
+            return qty;
+        }
     }
 }

@@ -7,7 +7,7 @@ using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using BrivaVio;
-using MessageType = TalleTor.LandevelEnums.MessageType;
+using MessageType = BrivaVio.MessageType;
 
 
 namespace PrivoLia.HospitalManagementModel

@@ -21,8 +21,8 @@ namespace PrivoLia.HospitalManagementModel
             List<NegativeBalancesData> tempNegativeItems = new List<NegativeBalancesData>();
             // The result is empty unless negative-stock warnings or blocking are enabled. The
             // caller decides whether to warn or block from the list.
-            if (Constants.LoginUserOptions.EnableNegativeStockWarnings == true
-                || Constants.LoginUserOptions.DoNotAllowNegativeStock == true)
+            if (TalleTor.Constants.LoginUserOptions.EnableNegativeStockWarnings == true
+                || TalleTor.Constants.LoginUserOptions.DoNotAllowNegativeStock == true)
             {
                 int i = 0;
                 foreach (MedicinesPurchaseVouchersBodyData bodyData in _bodyDataSource)
@@ -40,8 +40,8 @@ namespace PrivoLia.HospitalManagementModel
                             // Row-wise barcode check. Each serial in RMADataSource is tested
                             // against its own available quantity instead of the product's branch
                             // balance.
-                            if (Constants.LoginUserOptions.EnableRMA == true
-                                && (Constants.LoginUserOptions.EnableRowWiseMultipleBarcodes == true || Constants.LoginUserOptions.EnableRowWiseSingleBarcode == true)
+                            if (TalleTor.Constants.LoginUserOptions.EnableRMA == true
+                                && (TalleTor.Constants.LoginUserOptions.EnableRowWiseMultipleBarcodes == true || TalleTor.Constants.LoginUserOptions.EnableRowWiseSingleBarcode == true)
                                 && bvh.ValidationForAllBarcodeTypes(bodyData.IsSerialNoProduct)
                                 && bodyData.IsUnique == 1)
                             {
@@ -98,7 +98,7 @@ namespace PrivoLia.HospitalManagementModel
                                 // quantity. Otherwise quantities are summed over every row with
                                 // the same product id. For example, two rows of 5 and 3 give a
                                 // validationQty of 8.
-                                if (Constants.LoginUserOptions.EnableRMA == true && bvh.ValidationForAllBarcodeTypes(bodyData.IsSerialNoProduct))
+                                if (TalleTor.Constants.LoginUserOptions.EnableRMA == true && bvh.ValidationForAllBarcodeTypes(bodyData.IsSerialNoProduct))
                                 {
                                     validationQty = bodyData.Qty;
                                     totalInvoiceQty = bodyData.PendingRaisedQty;
@@ -151,7 +151,7 @@ namespace PrivoLia.HospitalManagementModel
         public bool DoNotAllowDuplicateProducts()
         {
             bool returnType = true;
-            if (Constants.LoginUserOptions.DoNotAllowDuplicateProductInPurchase == true)
+            if (TalleTor.Constants.LoginUserOptions.DoNotAllowDuplicateProductInPurchase == true)
             {
                 int i = 0;
                 foreach (MedicinesPurchaseVouchersBodyData ros in _bodyDataSource)

@@ -9,7 +9,7 @@ using System.Linq;
 using System.Windows;
 using System.Xml.Linq;
 using TalleTor.LandevelEnums;
-using MessageType = TalleTor.LandevelEnums.MessageType;
+using MessageType = BrivaVio.MessageType;
 
 namespace PrivoLia.HospitalManagementModel
 {

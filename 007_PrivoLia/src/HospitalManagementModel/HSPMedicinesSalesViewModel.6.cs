@@ -12,7 +12,7 @@ using System.IO;
 using BrivaVio;
 using System.Windows;
 using TalleTor.DataModel;
-using MessageType = TalleTor.LandevelEnums.MessageType;
+using MessageType = BrivaVio.MessageType;
 
 namespace PrivoLia.HospitalManagementModel
 {

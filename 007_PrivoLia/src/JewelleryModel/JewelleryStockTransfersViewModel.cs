@@ -12,7 +12,7 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Xml.Linq;
-using MessageType = TalleTor.LandevelEnums.MessageType;
+using MessageType = BrivaVio.MessageType;
 
 namespace PrivoLia.JewelleryModel
 {

@@ -1194,7 +1194,7 @@ namespace PrivoLia.ProductionModels
                     }
                     else if (propertyName.Equals("Charges") || propertyName.Equals("Deductions") || propertyName.Equals("OtherCosts"))
                     {
-                        if (!Constants.LoginUserOptions.CalculateRowWiseBillDiscRateInPurchase)
+                        if (!TalleTor.Constants.LoginUserOptions.CalculateRowWiseBillDiscRateInPurchase)
                         {
                             // In bill-level mode the discount is a percentage of net plus charges
                             // minus deductions. For example, net 1000, charges 50 and deductions
@@ -1221,7 +1221,7 @@ namespace PrivoLia.ProductionModels
                     }
                     else if (propertyName.Equals("BillDiscRate"))
                     {
-                        if (!Constants.LoginUserOptions.CalculateRowWiseBillDiscRateInPurchase)
+                        if (!TalleTor.Constants.LoginUserOptions.CalculateRowWiseBillDiscRateInPurchase)
                         {
                             BillDisc = (net + charges - deductions) * billDiscRate / 100;
                             RoundoffCalculationUsingRoundoffType();
@@ -1248,7 +1248,7 @@ namespace PrivoLia.ProductionModels
                     {
                         // In row-wise mode BillDisc is not part of the bill value, so a change to
                         // it does not trigger rounding.
-                        if (!Constants.LoginUserOptions.CalculateRowWiseBillDiscRateInPurchase)
+                        if (!TalleTor.Constants.LoginUserOptions.CalculateRowWiseBillDiscRateInPurchase)
                         {
                             RoundoffCalculationUsingRoundoffType();
                         }
@@ -1299,7 +1299,7 @@ namespace PrivoLia.ProductionModels
             temp = 0;
             // Row-wise mode leaves billDisc out of the base. In that mode the bill rate reaches
             // the rows through their DiscRate (see the BillDiscRate branch).
-            if (Constants.LoginUserOptions.CalculateRowWiseBillDiscRateInPurchase)
+            if (TalleTor.Constants.LoginUserOptions.CalculateRowWiseBillDiscRateInPurchase)
             {
                 temp = net + charges - deductions;
             }

@@ -226,7 +226,7 @@ namespace PrivoLia.ProductionModels
             // Ledger lines are built only when the EnableAT option is off, or when it is on and
             // this instance has isAT set. Otherwise an empty Ledger element is returned.
             bool isPosted = false;
-            if (!Constants.LoginUserOptions.EnableAT)
+            if (!TalleTor.Constants.LoginUserOptions.EnableAT)
             {
                 isPosted = true;
             }

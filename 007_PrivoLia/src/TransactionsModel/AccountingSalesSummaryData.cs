@@ -813,7 +813,7 @@ namespace PrivoLia.TransactionsModel
         /// </summary>
         private decimal TCSCalculations(decimal netAfterChargesAndDeduction)
         {
-            if (LoginUserOptions.EnableTCS &&
+            if (TalleTor.Constants.LoginUserOptions.EnableTCS &&
                 _viewModel._tcsHeaderData != null &&
                 _viewModel._tcsHeaderData.PartyTurnoverLimit > 0 &&
                 _viewModel._tcsHeaderData.CalculateTCSOnReceipts.Equals(0))

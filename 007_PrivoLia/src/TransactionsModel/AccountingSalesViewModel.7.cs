@@ -339,7 +339,7 @@ namespace PrivoLia.TransactionsModel
             }
             // Net quantities are recorded only when DMS is enabled for the login and the header
             // flag GPFDMS equals 1.
-            if (LoginUserOptions.EnableDMS && _headerData.GPFDMS.Equals(1))
+            if (TalleTor.Constants.LoginUserOptions.EnableDMS && _headerData.GPFDMS.Equals(1))
             {
                 // PendingToBranchId gets "0" when the lookup returns null or an empty string.
                 string branchName = "0";

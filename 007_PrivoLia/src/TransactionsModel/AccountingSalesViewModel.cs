@@ -363,7 +363,7 @@ namespace PrivoLia.TransactionsModel
         /// </summary>
         public bool DoTCSTransactionValidation()
         {
-            if (LoginUserOptions.EnableTCS)
+            if (TalleTor.Constants.LoginUserOptions.EnableTCS)
             {
                 if (_headerData.TCSAccount.Id > 0)
                     return true;
