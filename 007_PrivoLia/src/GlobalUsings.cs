@@ -91,7 +91,6 @@ global using ReportConfigGroupByValuesData = PrivoLia.ReportConfigGroupByValuesD
 global using ReportConfigurationData = PrivoLia.ReportConfigurationData;
 global using ReportConfigurationHeaderData = PrivoLia.ReportConfigurationHeaderData;
 global using ReportSelectionCommonMstData = PrivoLia.ReportsModel.ReportSelectionCommonMstData;
-global using RetailExchangeData = PrivoLia.AccountingExchangeData; // the retail sales screens name the exchange rows RetailExchangeData
 global using SMChargesAndDeductionsData = PrivoLia.SMChargesAndDeductionsData;
 global using SectionSelectionCommonMstData = PrivoLia.SectionSelectionCommonMstData;
 global using SizeSetMstData = PrivoLia.SizeSetMstData;

@@ -17,7 +17,7 @@ namespace PrivoLia
         /// blank entry row is always appended at the end, so when appending, the current trailing
         /// blank row is removed first.
         /// </summary>
-        public void BodyFillingValues(XElement productsXEle, XElement acceptedRejectedXele, bool ClearingRequired, PendingType pendingType, bool fillQty)
+        public void BodyFillingValues(XElement productsXEle, XElement acceptedRejectedXele, bool ClearingRequired, TalleTor.LandevelEnums.PendingType pendingType, bool fillQty)
         {
 
             if (ClearingRequired)

@@ -520,5 +520,52 @@ namespace PrivoLia
             }
         }
         #endregion
+
+        /// <summary>
+        /// One stock ledger row, as in the opening stock voucher: only inventory products get one
+        /// (a non-inventory product gives an empty NonInventoryData element), and the batch is the
+        /// header's cost centre.
+        /// </summary>
+        public XElement GetStockLedgerDataXelement(int menuItemId, long transId, int rno, string dateAsString, long branchId, long locationId,
+                long productId, decimal inputQty, decimal inputValue, decimal outputQty, decimal outputValue, long sizeId, long colorId, long bindId, long batchId, string serialNo, int TabId)
+        {
+            if (new ListHelper().CheckProductIsInventoryOrNonInventory(productId) == 0)
+            {
+                return new XElement("StockLedgerData",
+                    new XAttribute("MenuItemId", menuItemId),
+                    new XAttribute("TransId", transId),
+                    new XAttribute("RNo", rno),
+                    new XAttribute("Date", dateAsString),
+                    new XAttribute("BranchId", branchId),
+                    new XAttribute("LocationId", locationId),
+                    new XAttribute("ProductId", productId),
+                    new XAttribute("InputQty", inputQty),
+                    new XAttribute("InputValue", inputValue),
+                    new XAttribute("OutputQty", outputQty),
+                    new XAttribute("OutputValue", outputValue),
+                    new XAttribute("SizeId", sizeId),
+                    new XAttribute("ColorId", colorId),
+                    new XAttribute("BinId", bindId),
+                    new XAttribute("BatchId", this._headerData.CostCentre.Id),
+                    new XAttribute("SerialNo", serialNo),
+                    new XAttribute("TabId", TabId));
+            }
+            return new XElement("NonInventoryData");
+        }
+
+        /// <summary>
+        /// Barcode quantity per serial, as in the other vouchers: a unique product counts one unit
+        /// per serial unless its barcode type is a batch type; other products take the row quantity.
+        /// </summary>
+        public decimal GetRMAQty(int isUnique, decimal qty, CommonMstData product)
+        {
+            if (isUnique.Equals(1))
+            {
+                MstBaseUnitData mstBaseUnitData = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(product.Id);
+                if (bvh.ValidationForBatchBarcodeTypes(mstBaseUnitData.IsSerialNoProduct)) return qty;
+                else return decimal.One;
+            }
+            return qty;
+        }
     }
 }

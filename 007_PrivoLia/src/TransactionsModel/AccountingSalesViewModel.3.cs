@@ -60,7 +60,7 @@ namespace PrivoLia.TransactionsModel
                     // is still made with 0.
                     if (eleOrder.Attribute("MenuItemId") != null)
                         Int32.TryParse(eleOrder.Attribute("MenuItemId").Value, out menuItemId);
-                    var landevelMenuItemData = lh.GetLandevelMenuItemData(menuItemId);
+                    var landevelMenuItemData = lh.GetFusilMenuItemData(menuItemId);
                     if (landevelMenuItemData != null)
                     {
                         // This matches either the menu item itself or its base item. Derived menu
