@@ -37,6 +37,9 @@ namespace TalleTor.LandevelEnums
         SavePrint,
         Standard,
         Thermal,
-        transaction
+        transaction,
+        Template,
+        Transaction,
+        oldPrintMode
     }
 }
