@@ -2,3 +2,5 @@
 global using ControlFactory = GarlaRex.ControlFactory;
 // The report design data stands under two names; LandevelUserReportData is the class built.
 global using FusilUserReportData = GarlaRex.UserReports.LandevelUserReportData;
+// The report screens open the pivot grid as DevExpressPivotGridControlNew.
+global using DevExpressPivotGridControlNew = GarlaRex.ControlFactory.DevExpressPivotGridControl;

@@ -1,4 +1,2 @@
 // Names that the parts use for classes whose files are still on build/pending.txt, so this file is
 // on it too; a line moves to GlobalUsings.cs when the file that declares its class comes in.
-// The report screens open the pivot grid as DevExpressPivotGridControlNew.
-global using DevExpressPivotGridControlNew = GarlaRex.ControlFactory.DevExpressPivotGridControl;

@@ -21,7 +21,6 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 using System.Net.NetworkInformation;
 using System.IO;
-using FusilPrintMode = TalleTor.LandevelEnums.LandevelPrintMode;
 
 namespace GarlaRex.UserReports
 {
