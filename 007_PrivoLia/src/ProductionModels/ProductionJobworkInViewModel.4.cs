@@ -9,6 +9,7 @@ using System.Xml.Linq;
 
 namespace PrivoLia.ProductionModels
 {
+    using PendingType = TalleTor.LandevelEnums.PendingType;
     public partial class ProductionJobworkInViewModel
     {
         #region Common Methods

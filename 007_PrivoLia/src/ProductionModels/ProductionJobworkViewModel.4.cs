@@ -9,6 +9,7 @@ using TalleTor.DataModel;
 
 namespace PrivoLia.ProductionModels
 {
+    using PendingType = TalleTor.LandevelEnums.PendingType;
     public partial class ProductionJobworkViewModel
     {
         public void BodyFillingValues(XElement productsXEle, bool ClearingRequired, PendingType pendingType, bool fromPendingsbtn)

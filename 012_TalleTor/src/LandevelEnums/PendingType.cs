@@ -531,6 +531,11 @@ namespace TalleTor.LandevelEnums
         Receipts,
         SALE,
         Sales_Returns,
-        Voucher
+        Voucher,
+        Jobwork,
+        Receiving,
+        DirectReceiving,
+        Indent,
+        ProductionOrder
     }
 }
