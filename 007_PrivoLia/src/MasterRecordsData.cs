@@ -100,6 +100,7 @@ namespace PrivoLia
     public class LocalSubjectsData
     {
         public CommonMstData BaseData { get; set; } = new CommonMstData();
+        public CommonMstData SubjectType { get; set; } = new CommonMstData();
     }
 
     /// <summary>
