@@ -370,7 +370,7 @@ namespace ZendaVan.FIMasters
                 }
             }
         }
-        private void ClearProcess(FMstColumnPropertiesData colData, FMstDynamicData headerData)
+        private void ClearProcess(TransColumnPropertiesData colData, FMstDynamicData headerData)
         {
             FMstValuesData colValues = headerData.GetValue(colData.ColumnName);
             object defValue=(new FV2DesignerHelper()).GetDefaultValue(colData.CommonMst,colData.DataType);

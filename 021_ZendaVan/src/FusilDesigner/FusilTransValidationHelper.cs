@@ -7,6 +7,7 @@ using System.Linq;
 using System.Collections.Generic;
 using System;
 using TalleTor.FusilEnums;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace ZendaVan.FusilDesigner
 {
@@ -229,7 +230,7 @@ namespace ZendaVan.FusilDesigner
         /// </summary>
         private bool AssigningValueToFunCol(object[] arrayvalues, string functionName, string funCode, FTransDynamicData rowData)
         {
-            var res = new TalleTor.Helpers.FV2Helper().RunTimeMethodCallingProcess(arrayvalues, functionName, funCode
+            var res = new GarlaRex.Helpers.FV2Helper().RunTimeMethodCallingProcess(arrayvalues, functionName, funCode
                 , out message);
             if (res != null)
             {

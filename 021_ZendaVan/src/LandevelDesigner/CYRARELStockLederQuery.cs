@@ -202,7 +202,7 @@ namespace ZendaVan.LandevelDesigner
                     if (barcodeList[brcd].Id == 0)
                     {
                         // create barcode
-                        sb.AppendLine(_fqh.InsertLandevelBarcodeMst(++barcodeMstId, barcodeList[brcd].Name, barcodeId));
+                        sb.AppendLine(_fqh.InsertFusilBarcodeMst(++barcodeMstId, barcodeList[brcd].Name, barcodeId));
                         sb.AppendLine(_fqh.InsertBarcodeAttributes(barcodeMstId, rowData));
                         sb.AppendLine(_fqh.InsertBarcodeRates(barcodeMstId, rowData, headerData.GetDateTimeTValue(FCols.VDate.ToString())));
                         sb.AppendLine(_fqh.InsertBarcodeToken(barcodeMstId, rowData, headerData.GetDateTimeTValue(FCols.VDate.ToString())));
@@ -259,8 +259,8 @@ namespace ZendaVan.LandevelDesigner
                         // The barcode name is the series prefix followed by the padded number. For
                         // example, prefix "AB-" with number "0007" gives "AB-0007".
                         var bno = bs + bn.ToString();
-                        sb.AppendLine(_fqh.InsertLandevelBarcodeMst(++barcodeMstId, bno, barcodeId));
-                        sb.AppendLine(_fqh.InsertLandevelBarcodeSeries(barcodeMstId, bs, bn));
+                        sb.AppendLine(_fqh.InsertFusilBarcodeMst(++barcodeMstId, bno, barcodeId));
+                        sb.AppendLine(_fqh.InsertFusilBarcodeSeries(barcodeMstId, bs, bn));
                         sb.AppendLine(_fqh.InsertBarcodeAttributes(barcodeMstId, rowData));
                         sb.AppendLine(_fqh.InsertBarcodeRates(barcodeMstId, rowData, headerData.GetDateTimeTValue(FCols.VDate.ToString())));
                         sb.AppendLine(_fqh.InsertBarcodeToken(barcodeMstId, rowData, headerData.GetDateTimeTValue(FCols.VDate.ToString())));
@@ -490,7 +490,7 @@ namespace ZendaVan.LandevelDesigner
                     if (barcodeList[brcd].Id == 0)
                     {
                         // create barcode
-                        sb.AppendLine(_fqh.InsertLandevelBarcodeMst(++barcodeMstId, barcodeList[brcd].Name, barcodeId));
+                        sb.AppendLine(_fqh.InsertFusilBarcodeMst(++barcodeMstId, barcodeList[brcd].Name, barcodeId));
                         sb.AppendLine(_fqh.InsertBarcodeAttributes(barcodeMstId, rowData));
                         sb.AppendLine(_fqh.InsertBarcodeRates(barcodeMstId, rowData, headerData.GetDateTimeTValue(FCols.VDate.ToString())));
                         sb.AppendLine(_fqh.InsertBarcodeToken(barcodeMstId, rowData, headerData.GetDateTimeTValue(FCols.VDate.ToString())));
@@ -529,8 +529,8 @@ namespace ZendaVan.LandevelDesigner
 
                 var bno = bs + bn.ToString();
                 // create barcode
-                sb.AppendLine(_fqh.InsertLandevelBarcodeMst(++barcodeMstId, bno, barcodeId));
-                sb.AppendLine(_fqh.InsertLandevelBarcodeSeries(barcodeMstId, bs, bn));
+                sb.AppendLine(_fqh.InsertFusilBarcodeMst(++barcodeMstId, bno, barcodeId));
+                sb.AppendLine(_fqh.InsertFusilBarcodeSeries(barcodeMstId, bs, bn));
                 sb.AppendLine(_fqh.InsertBarcodeAttributes(barcodeMstId, rowData));
                 sb.AppendLine(_fqh.InsertBarcodeRates(barcodeMstId, rowData, headerData.GetDateTimeTValue(FCols.VDate.ToString())));
                 sb.AppendLine(_fqh.InsertBarcodeToken(barcodeMstId, rowData, headerData.GetDateTimeTValue(FCols.VDate.ToString())));
@@ -637,7 +637,7 @@ namespace ZendaVan.LandevelDesigner
 
                         updatedRNoMax = GetMaxBarcodeRefRNo(bfd, barcodeList, updatedRNoMax, rowData);
 
-                        sb.AppendLine(_fqh.InsertLandevelBarcodeMst(++barcodeMstId, barcodeList[brcd].Name, barcodeId));
+                        sb.AppendLine(_fqh.InsertFusilBarcodeMst(++barcodeMstId, barcodeList[brcd].Name, barcodeId));
                         sb.AppendLine(_fqh.InsertBarcodeAttributes(barcodeMstId, rowData));
                         sb.AppendLine(_fqh.InsertBarcodeRates(barcodeMstId, rowData, headerData.GetDateTimeTValue(FCols.VDate.ToString())));
                         sb.AppendLine(_fqh.InsertBarcodeToken(barcodeMstId, rowData, headerData.GetDateTimeTValue(FCols.VDate.ToString())));
@@ -750,7 +750,7 @@ namespace ZendaVan.LandevelDesigner
                     {
                         updatedRNoMax = GetMaxBarcodeRefRNo(bfd, barcodeList, updatedRNoMax, rowData);
 
-                        sb.AppendLine(_fqh.InsertLandevelBarcodeMst(++barcodeMstId, barcodeList[brcd].Name, barcodeId));
+                        sb.AppendLine(_fqh.InsertFusilBarcodeMst(++barcodeMstId, barcodeList[brcd].Name, barcodeId));
                         sb.AppendLine(_fqh.InsertBarcodeAttributes(barcodeMstId, rowData));
                         sb.AppendLine(_fqh.InsertBarcodeRates(barcodeMstId, rowData, headerData.GetDateTimeTValue(FCols.VDate.ToString())));
                         sb.AppendLine(_fqh.InsertBarcodeToken(barcodeMstId, rowData, headerData.GetDateTimeTValue(FCols.VDate.ToString())));
@@ -822,8 +822,8 @@ namespace ZendaVan.LandevelDesigner
                                 if (result == 0)
                                 {
                                     var bno = bs + bn.ToString();
-                                    sb.AppendLine(_fqh.InsertLandevelBarcodeMst(++barcodeMstId, bno, barcodeId));
-                                    sb.AppendLine(_fqh.InsertLandevelBarcodeSeries(barcodeMstId, bs, bn));
+                                    sb.AppendLine(_fqh.InsertFusilBarcodeMst(++barcodeMstId, bno, barcodeId));
+                                    sb.AppendLine(_fqh.InsertFusilBarcodeSeries(barcodeMstId, bs, bn));
                                     sb.AppendLine(_fqh.InsertBarcodeAttributes(barcodeMstId, rowData));
                                     sb.AppendLine(_fqh.InsertBarcodeRates(barcodeMstId, rowData, headerData.GetDateTimeTValue(FCols.VDate.ToString())));
                                     sb.AppendLine(_fqh.InsertBarcodeToken(barcodeMstId, rowData, headerData.GetDateTimeTValue(FCols.VDate.ToString())));
@@ -987,7 +987,7 @@ namespace ZendaVan.LandevelDesigner
                     }
                     else
                     {
-                        sb.AppendLine(_fqh.InsertLandevelBarcodeMst(++barcodeMstId, barcodeList[brcd].Name, barcodeId));
+                        sb.AppendLine(_fqh.InsertFusilBarcodeMst(++barcodeMstId, barcodeList[brcd].Name, barcodeId));
                         sb.AppendLine(_fqh.InsertBarcodeAttributes(barcodeMstId, rowData));
                         sb.AppendLine(_fqh.InsertBarcodeRatesForAdhocStock(barcodeMstId, rowData, headerData.GetDateTimeTValue(FCols.VDate.ToString())));
 
@@ -1026,7 +1026,7 @@ namespace ZendaVan.LandevelDesigner
                     }
                     else
                     {
-                        sb.AppendLine(_fqh.InsertLandevelBarcodeMst(++barcodeMstId, barcodeList[brcd].Name, barcodeId));
+                        sb.AppendLine(_fqh.InsertFusilBarcodeMst(++barcodeMstId, barcodeList[brcd].Name, barcodeId));
                         sb.AppendLine(_fqh.InsertBarcodeAttributes(barcodeMstId, rowData));
                         sb.AppendLine(_fqh.InsertBarcodeRatesForAdhocStock(barcodeMstId, rowData, headerData.GetDateTimeTValue(FCols.VDate.ToString())));
 

@@ -4,6 +4,7 @@ using GarlaRex.Rules;
 using ZendaVan.BriroRen.Helpers;
 using System.Collections.Generic;
 using System.Linq;
+using ChargesAndDeduction = ZendaVan.LandevelDesigner;
 
 namespace ZendaVan.LandevelDesigner
 {

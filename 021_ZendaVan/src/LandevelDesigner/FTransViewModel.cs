@@ -244,7 +244,7 @@ namespace ZendaVan.LandevelDesigner
         {
             fmData.LastVoucherSeries = _voucherSeries;
             fmData.LastVoucherNo = voucherNo;
-            vsd.AddVSMembersToDict(_voucherSeries, voucherNo, configData._headerData);
+            vsd.AddVSMembersToDict(_voucherSeries, voucherNo, configData._headerData, 0);
         }
         public void GetMsgAfterSave(FTransFeaturesData configData, LandevelMenuItemData fmData)
         {

@@ -241,7 +241,7 @@ namespace ZendaVan.LandevelDesigner
                         // The insert uses the incremented id, and the attribute and ledger
                         // statements that follow reuse that same id, so the three must stay
                         // together and in this order.
-                        sb.AppendLine(_fqh.InsertLandevelBarcodeMst(++barcodeMstId, barcodeList[i].Name, barcodeRefId));
+                        sb.AppendLine(_fqh.InsertFusilBarcodeMst(++barcodeMstId, barcodeList[i].Name, barcodeRefId));
                         sb.AppendLine(_fqh.InsertBarcodeAttributes(barcodeMstId, rowData));
                         sb.AppendLine(_fqh.PrepareStockLedgerQuery(transId, rno, grpId, 0, barcodeMstId, inputQty, outputQty, stockLedgerTabId, binId));
                     }
@@ -295,11 +295,11 @@ namespace ZendaVan.LandevelDesigner
                         // Prefix plus padded number. For example, prefix "GolRin" with series
                         // "0007" gives "GolRin0007".
                         string barcodeMstValue = BarcodeData + maxBN.ToString();
-                        sb.AppendLine(_fqh.InsertLandevelBarcodeMst(++barcodeMstId, barcodeMstValue, barcodeRefId));
+                        sb.AppendLine(_fqh.InsertFusilBarcodeMst(++barcodeMstId, barcodeMstValue, barcodeRefId));
 
                         // Records the number against the prefix so the next save's MAX(BN) starts
                         // after it.
-                        sb.AppendLine(_fqh.InsertLandevelBarcodeSeries(barcodeMstId, BarcodeData, maxBN));
+                        sb.AppendLine(_fqh.InsertFusilBarcodeSeries(barcodeMstId, BarcodeData, maxBN));
 
                         sb.AppendLine(_fqh.InsertBarcodeAttributes(barcodeMstId, rowData));
                         sb.AppendLine(_fqh.PrepareStockLedgerQuery(transId, rno, grpId, 0, barcodeMstId, inputQty, outputQty, stockLedgerTabId, binId));
@@ -541,7 +541,7 @@ namespace ZendaVan.LandevelDesigner
                     int grpId = i + 1;
                     if (barcodeList[i].Id == 0)
                     {
-                        sb.AppendLine(_fqh.InsertLandevelBarcodeMst(++barcodeMstId, barcodeList[i].Name, barcodeRefId));
+                        sb.AppendLine(_fqh.InsertFusilBarcodeMst(++barcodeMstId, barcodeList[i].Name, barcodeRefId));
                         sb.AppendLine(_fqh.InsertBarcodeAttributes(barcodeMstId, rowData));
                         sb.AppendLine(_fqh.PrepareStockLedgerQuery(transId, rno, grpId, 0, barcodeMstId, inputQty, outputQty, stockLedgerTabId, binId));
                     }
@@ -577,9 +577,9 @@ namespace ZendaVan.LandevelDesigner
                 // series number, and the following lines advance it by one for the next row
                 // sharing the prefix.
                 string barcodeMstValue = BarcodeData + maxBN.ToString();
-                sb.AppendLine(_fqh.InsertLandevelBarcodeMst(++barcodeMstId, barcodeMstValue, barcodeRefId));
+                sb.AppendLine(_fqh.InsertFusilBarcodeMst(++barcodeMstId, barcodeMstValue, barcodeRefId));
 
-                sb.AppendLine(_fqh.InsertLandevelBarcodeSeries(barcodeMstId, BarcodeData, maxBN));
+                sb.AppendLine(_fqh.InsertFusilBarcodeSeries(barcodeMstId, BarcodeData, maxBN));
 
                 sb.AppendLine(_fqh.InsertBarcodeAttributes(barcodeMstId, rowData));
                 // For a generated batch barcode the group id equals rno, matching the plain-item
@@ -700,7 +700,7 @@ namespace ZendaVan.LandevelDesigner
                         // The new group number comes after both the current and the previously
                         // saved groups, so it never collides with a line already in the ledger.
                         rNo = GetMaxBarcodeRefRNo(bfd, newBarcodes, rNo, rowData);
-                        sb.AppendLine(_fqh.InsertLandevelBarcodeMst(++barcodeMstId, newBarcodes[i].Name, barcodeRefId));
+                        sb.AppendLine(_fqh.InsertFusilBarcodeMst(++barcodeMstId, newBarcodes[i].Name, barcodeRefId));
 
                         sb.AppendLine(_fqh.InsertBarcodeAttributes(barcodeMstId, rowData));
                         sb.AppendLine(_fqh.PrepareStockLedgerQuery(transId, rno, rNo, 0, barcodeMstId, inputQty, outputQty, stockLedgerTabId, binId));
@@ -825,7 +825,7 @@ namespace ZendaVan.LandevelDesigner
                     if (newBarcodes[i].Id == 0)
                     {
                         prnId = GetMaxBarcodeRefRNo(bfd, newBarcodes, prnId, rowData);
-                        sb.AppendLine(_fqh.InsertLandevelBarcodeMst(++barcodeMstId, newBarcodes[i].Name, barcodeRefId));
+                        sb.AppendLine(_fqh.InsertFusilBarcodeMst(++barcodeMstId, newBarcodes[i].Name, barcodeRefId));
                         sb.AppendLine(_fqh.InsertBarcodeAttributes(barcodeMstId, rowData));
                         sb.AppendLine(_fqh.PrepareStockLedgerQuery(transId, rno, prnId, srlNo, barcodeMstId, inputQty, outputQty, stockLedgerTabId, binId));
                     }
@@ -905,9 +905,9 @@ namespace ZendaVan.LandevelDesigner
                                 if (isBarcodeExists == 0)
                                 {
                                     string barcodeMstValue = BarcodeData + maxBN.ToString();
-                                    sb.AppendLine(_fqh.InsertLandevelBarcodeMst(++barcodeMstId, barcodeMstValue, barcodeRefId));
+                                    sb.AppendLine(_fqh.InsertFusilBarcodeMst(++barcodeMstId, barcodeMstValue, barcodeRefId));
 
-                                    sb.AppendLine(_fqh.InsertLandevelBarcodeSeries(barcodeMstId, BarcodeData, maxBN));
+                                    sb.AppendLine(_fqh.InsertFusilBarcodeSeries(barcodeMstId, BarcodeData, maxBN));
 
                                     sb.AppendLine(_fqh.InsertBarcodeAttributes(barcodeMstId, rowData));
                                     sb.AppendLine(_fqh.PrepareStockLedgerQuery(transId, rno, rNo, 0, barcodeMstId, inputQty, outputQty, stockLedgerTabId, binId));
@@ -1092,7 +1092,7 @@ namespace ZendaVan.LandevelDesigner
                     }
                     else
                     {
-                        sb.AppendLine(_fqh.InsertLandevelBarcodeMst(++barcodeMstId, barcodeList[i].Name, barcodeRefId));
+                        sb.AppendLine(_fqh.InsertFusilBarcodeMst(++barcodeMstId, barcodeList[i].Name, barcodeRefId));
                         sb.AppendLine(_fqh.InsertBarcodeAttributes(barcodeMstId, rowData));
                         sb.AppendLine(_fqh.PrepareStockLedgerQuery(transId, rno, grpId, 0, barcodeMstId, inputQty, outputQty, stockLedgerTabId, binId));
                     }
@@ -1131,7 +1131,7 @@ namespace ZendaVan.LandevelDesigner
                     }
                     else
                     {
-                        sb.AppendLine(_fqh.InsertLandevelBarcodeMst(++barcodeMstId, barcodeList[i].Name, barcodeRefId));
+                        sb.AppendLine(_fqh.InsertFusilBarcodeMst(++barcodeMstId, barcodeList[i].Name, barcodeRefId));
                         sb.AppendLine(_fqh.InsertBarcodeAttributes(barcodeMstId, rowData));
                         sb.AppendLine(_fqh.PrepareStockLedgerQuery(transId, rno, grpId, 0, barcodeMstId, inputQty, outputQty, stockLedgerTabId, binId));
                     }

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using BrivaVio;
 using System.Data;
-using App = FensaLia.ApplicationGlobals.App;
 
 namespace ZendaVan.Tools
 {

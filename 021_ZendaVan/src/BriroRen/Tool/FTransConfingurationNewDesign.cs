@@ -29,7 +29,7 @@ namespace ZendaVan.BriroRen.Tool
         {
             #region Header
 
-            var hfd = new HFD(hfdIndex: 0);
+            var hfd = new HFD(0);
             hfd.MaxHeaderHeight = 300; hfd.GridLength = 35;
             hfd.address = FTabs.H1.ToString();
             hfd.RequiredValidation = false;
@@ -123,7 +123,7 @@ namespace ZendaVan.BriroRen.Tool
         {
             #region Header
 
-            var hfd = new HFD(hfdIndex: 0);
+            var hfd = new HFD(0);
             hfd.MaxHeaderHeight = 300; hfd.GridLength = 35;
             hfd.address = FTabs.H1.ToString();
             hfd.RequiredValidation = false;
@@ -142,7 +142,7 @@ namespace ZendaVan.BriroRen.Tool
         {
             #region Header
 
-            var hfd = new HFD(hfdIndex: 0);
+            var hfd = new HFD(0);
             hfd.MaxHeaderHeight = 300; hfd.GridLength = 35;
             hfd.address = FTabs.H1.ToString();
             hfd.RequiredValidation = false;
