@@ -610,6 +610,7 @@ namespace TalleTor.LandevelEnums
         AssignProductRack,
         AccountType,
         AccountNos,
-        AccAllEntity
+        AccAllEntity,
+        Vouchertype = VoucherTypes
     }
 }

@@ -7,6 +7,7 @@ using ZendaVan.BriroRen.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using FMstTypeGroups = TalleTor.LandevelEnums.MstTypeGroups;
 
 namespace ZendaVan.BriroRen.Views
 {

@@ -138,7 +138,7 @@ namespace ZendaVan.BriroRen.Views
         {
             TransBodyFeaturesData bfd = _viewModel._dh.GetTransBodyFeaturesData(FTabs.B1.ToString(), _configData);
             LandevelBarcodeHelper _barcodeHelper = new LandevelBarcodeHelper();
-            if (_barcodeHelper.BarcodeValidationWhileSave(bfd as TransBodyFeaturesData))
+            if (_barcodeHelper.BarcodeValidationWhileSave(bfd))
             {
                 return true;
             }

@@ -250,7 +250,7 @@ namespace ZendaVan.BriroRen.Views
             queryFeaturesData.Add("Net", bfd.dgFooter._footerData.GetDecimalResultOfMember(FColumnNames.Net.ToString()));
 
 
-            return PrepareQueryHelper.PrepareInsertQuery(FDMSTables.Summary.ToString(), queryFeaturesData);
+            return new PrepareQueryHelper().PrepareInsertQuery(FDMSTables.Summary.ToString(), queryFeaturesData);
         }
 
         /// <summary>
@@ -283,7 +283,7 @@ namespace ZendaVan.BriroRen.Views
                 queryFeaturesData.Add("OutputQty", bfd.dgBody._bodyDataSource[i].GetDecimalResultOfMember(FColumnNames.Qty.ToString()));
                 queryFeaturesData.Add("OutputValue", bfd.dgBody._bodyDataSource[i].GetDecimalResultOfMember(FColumnNames.AV.ToString()));
 
-                result = result + PrepareQueryHelper.PrepareInsertQuery(FDMSTables.StockLedger.ToString(), queryFeaturesData);
+                result = result + new PrepareQueryHelper().PrepareInsertQuery(FDMSTables.StockLedger.ToString(), queryFeaturesData);
             }
 
             return result;
@@ -312,7 +312,7 @@ namespace ZendaVan.BriroRen.Views
                 queryFeaturesData.Add("OutputQty", bfd.dgBody._bodyDataSource[i].GetDecimalResultOfMember(FColumnNames.Qty.ToString()));
                 queryFeaturesData.Add("OutputValue", bfd.dgBody._bodyDataSource[i].GetDecimalResultOfMember(FColumnNames.AV.ToString()));
 
-                result = result + PrepareQueryHelper.PrepareInsertQuery(FDMSTables.StockValuation.ToString(), queryFeaturesData);
+                result = result + new PrepareQueryHelper().PrepareInsertQuery(FDMSTables.StockValuation.ToString(), queryFeaturesData);
             }
 
 
@@ -833,7 +833,7 @@ namespace ZendaVan.BriroRen.Views
                         // existing rows use false.
                         _viewModel._fsh.DMSCalculations(bodyData, _configData._headerData, true, true, true);
 
-                        TransactionFunctionalityHelper.FunctionCalculationForAllCols(outerbfd.bodyColsList.ToArray(), bodyData);
+                        new TransactionFunctionalityHelper().FunctionCalculationForAllCols(outerbfd.bodyColsList.ToArray(), bodyData);
 
                         outerbfd.dgBody._bodyDataSource.Add(bodyData);
                     }
@@ -932,7 +932,7 @@ namespace ZendaVan.BriroRen.Views
 
                     _viewModel._dh.UpdateSummaryData(bfd);
 
-                    TransactionFunctionalityHelper.FunctionCalculationForAllCols(bfd.bodyColsList.ToArray(), bodyDataList[0]);
+                    new TransactionFunctionalityHelper().FunctionCalculationForAllCols(bfd.bodyColsList.ToArray(), bodyDataList[0]);
 
                     CalculateBillValue(bfd);
                 }
@@ -959,7 +959,7 @@ namespace ZendaVan.BriroRen.Views
 
             _viewModel._dh.UpdateSummaryData(bfd);
 
-            TransactionFunctionalityHelper.FunctionCalculationForAllCols(bfd.bodyColsList.ToArray(), bodyData);
+            new TransactionFunctionalityHelper().FunctionCalculationForAllCols(bfd.bodyColsList.ToArray(), bodyData);
 
             CalculateBillValue(bfd);
         }
