@@ -1,6 +1,12 @@
 // Names that the parts use bare, in files that do not import the namespace that declares them:
 // one alias each for the whole FUSIL assembly (the class stays where it is declared); also the
 // Fusil* or Landevel* name of a class that stands under the other name.
+global using BAAdjust = ZendaVan.LandevelDesigner.BAAdjust;
+global using BAAdjustments = ZendaVan.LandevelDesigner.BAAdjustments;
+global using BAAutoAdjust = ZendaVan.LandevelDesigner.BAAutoAdjust;
+global using BCGenerate = ZendaVan.LandevelDesigner.BCGenerate;
+global using BCROTotalQty = ZendaVan.LandevelDesigner.BCROTotalQty;
+global using BCTotalQty = ZendaVan.LandevelDesigner.BCTotalQty;
 global using ButtonNamesEnums = ZendaVan.BriroRen.Helpers.ButtonNamesEnums;
 global using CDAV = ZendaVan.LandevelDesigner.CDAV;
 global using CDAccount = ZendaVan.LandevelDesigner.CDAccount;
@@ -15,6 +21,7 @@ global using CDNarration = ZendaVan.LandevelDesigner.CDNarration;
 global using CDSGST = ZendaVan.LandevelDesigner.CDSGST;
 global using CDSGSTRate = ZendaVan.LandevelDesigner.CDSGSTRate;
 global using CDTotalCharges = ZendaVan.LandevelDesigner.CDTotalCharges;
+global using CVAmount = ZendaVan.LandevelDesigner.CVAmount;
 global using CYRARELQueries = ZendaVan.FusilDesigner.CYRARELQueries;
 global using CharDedSum = ZendaVan.LandevelDesigner.CharDedSum;
 global using FAV = ZendaVan.LandevelDesigner.FAV;
@@ -181,7 +188,15 @@ global using IFusilTransaction = TalleTor.Rules.ILandevelTransaction;
 global using JwlBarcodePolicyData = ZendaVan.FusilDesigner.JwlBarcodePolicyData;
 global using LandevelMobileAppColors = ZendaVan.Tools.FusilMobileAppColors;
 global using LandevelTransDataTypes = ZendaVan.BriroRen.Helpers.FusilTransDataTypes;
+global using PayAccount = ZendaVan.LandevelDesigner.PayAccount;
+global using PayAmount = ZendaVan.LandevelDesigner.PayAmount;
+global using PayInstrumentDate = ZendaVan.LandevelDesigner.PayInstrumentDate;
+global using PayInstrumentDetails = ZendaVan.LandevelDesigner.PayInstrumentDetails;
+global using PayInstrumentNo = ZendaVan.LandevelDesigner.PayInstrumentNo;
+global using PayInstrumentType = ZendaVan.LandevelDesigner.PayInstrumentType;
+global using PayNarration = ZendaVan.LandevelDesigner.PayNarration;
 global using PrepareQueryHelper = ZendaVan.BriroRen.TransHelper.PrepareQueryHelper;
+global using ProductVariant = ZendaVan.LandevelDesigner.ProductVariant;
 global using TransViewHelper = ZendaVan.LandevelDesigner.TransViewHelper;
 global using TypeOfInterface = ZendaVan.FusilDesigner.TypeOfInterface;
 global using UserRightsTransactionsData = ZendaVan.DataModel.UserRightsTransactionsData;

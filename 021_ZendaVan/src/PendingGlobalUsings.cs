@@ -3,14 +3,7 @@
 // These name classes whose files are still on build/pending.txt, so this file is on it too; a line
 // moves to GlobalUsings.cs when the file that declares its class comes into the build.
 global using AccERPSIGetProductsUC = ZendaVan.LandevelDesigner.AccERPSIGetProductsUC; // 004_LandevelQuaveNiaTransactions/src/ZendaVan/LandevelDesigner/AccERPSIGetProductsUC.cs
-global using BAAdjust = ZendaVan.LandevelDesigner.BAAdjust; // 021_ZendaVan/src/LandevelDesigner/CTControls.cs
-global using BAAdjustments = ZendaVan.LandevelDesigner.BAAdjustments; // 021_ZendaVan/src/LandevelDesigner/CTControls.cs
-global using BAAutoAdjust = ZendaVan.LandevelDesigner.BAAutoAdjust; // 021_ZendaVan/src/LandevelDesigner/CTControls.cs
-global using BCGenerate = ZendaVan.LandevelDesigner.BCGenerate; // 021_ZendaVan/src/LandevelDesigner/CTControls.cs
-global using BCROTotalQty = ZendaVan.LandevelDesigner.BCROTotalQty; // 021_ZendaVan/src/LandevelDesigner/CTControls.cs
-global using BCTotalQty = ZendaVan.LandevelDesigner.BCTotalQty; // 021_ZendaVan/src/LandevelDesigner/CTControls.cs
 global using BillsAdjustment = ZendaVan.BriroRen.Tool.BillsAdjustment; // 021_ZendaVan/src/BriroRen/Tool/BillsAdjustment.cs
-global using CVAmount = ZendaVan.LandevelDesigner.CVAmount; // 021_ZendaVan/src/LandevelDesigner/CTControls.cs
 global using CYRARELBarcodeAttUpdateHelper = ZendaVan.LandevelDesigner.CYRARELBarcodeAttUpdateHelper; // 021_ZendaVan/src/LandevelDesigner/CYRARELBarcodeAttUpdateHelper.cs
 global using CYRARELStockLederBarcodeQuery = ZendaVan.LandevelDesigner.CYRARELStockLederBarcodeQuery; // 021_ZendaVan/src/LandevelDesigner/CYRARELStockLederBarcodeQuery.cs
 global using FApplyScreenConfigHelper = ZendaVan.LandevelDesigner.FApplyScreenConfigHelper; // 021_ZendaVan/src/LandevelDesigner/FApplyScreenConfigHelper.cs
@@ -31,12 +24,4 @@ global using FTransDeleteHelper = ZendaVan.LandevelDesigner.FTransDeleteHelper; 
 global using FTransViewModel = ZendaVan.LandevelDesigner.FTransViewModel; // 021_ZendaVan/src/LandevelDesigner/FTransViewModel.cs
 global using ILandevelImport = ZendaVan.BriroRen.Views.IFusilImport; // 021_ZendaVan/src/BriroRen/Views/Common.cs
 global using JwlStockLederBarcodeQuery = ZendaVan.LandevelDesigner.JwlStockLederBarcodeQuery; // 021_ZendaVan/src/LandevelDesigner/JwlStockLederBarcodeQuery.cs
-global using PayAccount = ZendaVan.LandevelDesigner.PayAccount; // 021_ZendaVan/src/LandevelDesigner/CTControls.cs
-global using PayAmount = ZendaVan.LandevelDesigner.PayAmount; // 021_ZendaVan/src/LandevelDesigner/CTControls.cs
-global using PayInstrumentDate = ZendaVan.LandevelDesigner.PayInstrumentDate; // 021_ZendaVan/src/LandevelDesigner/CTControls.cs
-global using PayInstrumentDetails = ZendaVan.LandevelDesigner.PayInstrumentDetails; // 021_ZendaVan/src/LandevelDesigner/CTControls.cs
-global using PayInstrumentNo = ZendaVan.LandevelDesigner.PayInstrumentNo; // 021_ZendaVan/src/LandevelDesigner/CTControls.cs
-global using PayInstrumentType = ZendaVan.LandevelDesigner.PayInstrumentType; // 021_ZendaVan/src/LandevelDesigner/CTControls.cs
-global using PayNarration = ZendaVan.LandevelDesigner.PayNarration; // 021_ZendaVan/src/LandevelDesigner/CTControls.cs
-global using ProductVariant = ZendaVan.LandevelDesigner.ProductVariant; // 021_ZendaVan/src/LandevelDesigner/CTControls.cs
 global using TransHelper = ZendaVan.BriroRen.TransHelper.TransHelper; // 021_ZendaVan/src/BriroRen/TransHelper/TransHelper.cs
