@@ -38,6 +38,8 @@ namespace TalleTor.LandevelEnums
         Standard,
         Thermal,
         transaction,
-        Template
+        Template,
+        Transaction,
+        oldPrintMode
     }
 }
