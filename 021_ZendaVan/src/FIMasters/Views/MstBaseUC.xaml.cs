@@ -23,7 +23,7 @@ namespace ZendaVan.FIMasters.Views
         {
             mainGrid = new CustomGrid();
 
-            _configData = new FMstFeaturesData();
+            _configData = new FMstFeaturesData(0);
 
             _dh = new LandevelMstDesigner(this);
 
