@@ -177,6 +177,7 @@ global using FStorageBin = ZendaVan.LandevelDesigner.FStorageBin;
 global using FTaxClass = ZendaVan.LandevelDesigner.FTaxClass;
 global using FTime = ZendaVan.LandevelDesigner.FTime;
 global using FToolMstData = ZendaVan.RenreZaldefen.Tool.FToolMstData;
+global using FusilBAData = ZendaVan.BriroRen.LandevelBAData;
 global using FusilImportHelper = ZendaVan.BriroRen.Import.LandevelImportHelper;
 global using FusilLedgerData = GarlaRex.Helpers.FTransLedgerData;
 global using FVoucherType = ZendaVan.LandevelDesigner.FVoucherType;

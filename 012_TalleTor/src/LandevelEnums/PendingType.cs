@@ -531,6 +531,7 @@ namespace TalleTor.LandevelEnums
         Receipts,
         SALE,
         Sales_Returns,
-        Voucher
+        Voucher,
+        SortyOrderPurchase
     }
 }

@@ -18,6 +18,7 @@ using static GarlaRex.Data.GenConstants;
 using System.Text.RegularExpressions;
 using TalleTor.FusilEnums;
 using Helpers = ZendaVan.BriroRen.Helpers;
+using GarlaRex.Data;
 
 namespace ZendaVan.FusilDesigner
 {

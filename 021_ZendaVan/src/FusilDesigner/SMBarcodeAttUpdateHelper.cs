@@ -19,7 +19,7 @@ namespace ZendaVan.FusilDesigner
         /// Never assigned here, so it holds the default value of its type. Every query builder
         /// below calls through it, so the struct relies on that default being usable.
         /// </summary>
-        private TransHelper.PrepareQueryHelper _pqh;
+        private PrepareQueryHelper _pqh;
         #endregion
 
         #region Public Methods

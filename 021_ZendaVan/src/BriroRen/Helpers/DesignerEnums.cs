@@ -29,7 +29,6 @@ namespace ZendaVan.BriroRen.Helpers
     public enum TransUIDesignModeEnum { Configuration = 1 }
     public enum FTransactionDefaultKeys { Product, Qty }
     public enum LandevelMenuItemPages { Delete }
-    public enum FMenuItemNames { Delete }
     public enum AddOnButtonEnums { View, Clear }
     /// <summary>
     /// A column's NonPostingColumn flag: 1 marks a column that is not posted.
@@ -47,6 +46,14 @@ namespace ZendaVan.BriroRen.Helpers
     public enum FTypeNames { Roundoff = 1 }
     public enum FusilFunctionEnums { MValidation }
     public enum StockActionType { Batch = 1 }
+
+    /// <summary>
+    /// Captions of the grid menu items.
+    /// </summary>
+    public static class FMenuItemNames
+    {
+        public const string Delete = "Delete";
+    }
 
     /// <summary>
     /// The data type names of transaction columns (TransColumnPropertiesData.DataType).

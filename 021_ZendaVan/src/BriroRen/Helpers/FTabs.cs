@@ -278,6 +278,7 @@ namespace ZendaVan.BriroRen.Helpers
         Autocolumns,
         AdvancedComposite,
         A10,
-        A1
+        A1,
+        BuyBack
     }
 }

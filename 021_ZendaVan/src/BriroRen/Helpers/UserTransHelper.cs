@@ -20,7 +20,7 @@ namespace ZendaVan.BriroRen.Helpers
     /// FToolMstTypes value), the functions, the menu, and the rows that assign inbound columns,
     /// pendings and postings to a menu item.
     /// </summary>
-    public struct UserTransHelper
+    public class UserTransHelper
     {
         DataTable Query(string query, string declarations, params SqlParameter[] values)
         {

@@ -17,6 +17,7 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using LandevelTransactionWindow = GarlaRex.ControlFactory.FusilTransactionWindow;
 
 namespace ZendaVan.BriroRen.Import
 {

@@ -17,7 +17,6 @@ using TalleTor.Rules;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.TransHelper;
 using ZendaVan.BriroRen.Tool;
-using FusilPrintMode = TalleTor.LandevelEnums.LandevelPrintMode;
 
 namespace ZendaVan.BriroRen.Views
 {

@@ -19,7 +19,6 @@ using ZendaVan.BriroRen.Views.Designs;
 using ZendaVan.BriroRen.Tool;
 using System.Windows.Threading;
 using MessageType = TalleTor.LandevelEnums.MessageType;
-using FusilPrintMode = TalleTor.LandevelEnums.LandevelPrintMode;
 
 namespace ZendaVan.BriroRen.Views.Inventory
 {

@@ -19,7 +19,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using MessageType = TalleTor.LandevelEnums.MessageType;
-using FusilPrintMode = TalleTor.LandevelEnums.LandevelPrintMode;
 
 namespace ZendaVan.BriroRen.Views.Sales
 {
@@ -579,9 +578,9 @@ namespace ZendaVan.BriroRen.Views.Sales
                         // TransId.
                         TransBodyData.dgBody.AddMemberToDict("TransId", 0, TransBodyData.dgBody._bodyDict);
 
-                        FusilCustomFillingHelper customFilling = new FusilCustomFillingHelper();
+                        LandevelCustomFillingHelper customFilling = new LandevelCustomFillingHelper();
 
-                        customFilling.FusilButtonActionProcess(columnData, _configData, FMData.MenuItemId);
+                        customFilling.LandevelButtonActionProcess(columnData, _configData, FMData.MenuItemId);
                     }
 
                     #endregion Fusil Custom Filling 
