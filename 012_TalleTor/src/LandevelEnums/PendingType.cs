@@ -536,6 +536,7 @@ namespace TalleTor.LandevelEnums
         Receiving,
         DirectReceiving,
         Indent,
-        ProductionOrder
+        ProductionOrder,
+        SortyOrderPurchase
     }
 }
