@@ -74,7 +74,7 @@ namespace Landevel.QuaveNia.Transactions
                     // header RMQty, and FGQty is not touched. For example, RMQty 3 plus header
                     // RMQty 2 stores Qty 5.
                     sameProductsInTable[0].AssignKeyValue(QuaveNiaColNames.Qty.ToString(), sameProductsInTable[0].GetDecimalTValue(QuaveNiaColNames.RMQty.ToString()) + rowData.GetDecimalTValue(QuaveNiaColNames.HRMQty.ToString()));
-                    new QuaveNiaCalculationHelper().QuaveNiaCalculations(sameProductsInTable[0], configData._headerData, isRateChanged: false, isConversionQty: false, false, true);
+                    new QuaveNiaCalculationHelper().QuaveNiaCalculations(sameProductsInTable[0], configData._headerData, false, false, false, true);
                     // Totals are refreshed after every change, so the summary always reflects the
                     // merged line.
                     bfd.dgBody.UpdateSummaryData(bfd);

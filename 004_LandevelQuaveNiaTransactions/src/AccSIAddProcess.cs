@@ -72,9 +72,9 @@ namespace Landevel.QuaveNia.Transactions
                     // recalculation also applies the additional scheme discount. A null structure
                     // or an Id of zero skips it.
                     if(configData._headerData.GetCMDTValue(QuaveNiaColNames.DiscStructure.ToString()) != null && configData._headerData.GetCMDTValue(QuaveNiaColNames.DiscStructure.ToString()).Id > 0)
-                        new QuaveNiaCalculationHelper().QuaveNiaCalculations(sameProductsInTable[0], configData._headerData, isRateChanged: false, isConversionQty: true, false, isAddtionalSchemeDiscount: true);
+                        new QuaveNiaCalculationHelper().QuaveNiaCalculations(sameProductsInTable[0], configData._headerData, false, true, false, true);
                     else
-                        new QuaveNiaCalculationHelper().QuaveNiaCalculations(sameProductsInTable[0], configData._headerData, isRateChanged: false, isConversionQty: true, false, isAddtionalSchemeDiscount: false);
+                        new QuaveNiaCalculationHelper().QuaveNiaCalculations(sameProductsInTable[0], configData._headerData, false, true, false, false);
                     bfd.dgBody.UpdateSummaryData(bfd);
                     return sameProductsInTable[0];
                 }
@@ -120,9 +120,9 @@ namespace Landevel.QuaveNia.Transactions
             if (rowData.GetDecimalTValue(QuaveNiaColNames.HRate.ToString()) > 0)
             {
                 if (configData._headerData.GetCMDTValue(QuaveNiaColNames.DiscStructure.ToString()) != null && configData._headerData.GetCMDTValue(QuaveNiaColNames.DiscStructure.ToString()).Id > 0)
-                    new QuaveNiaCalculationHelper().QuaveNiaCalculations(bodyData, configData._headerData, isRateChanged: false, isConversionQty: true, false, isAddtionalSchemeDiscount: true);
+                    new QuaveNiaCalculationHelper().QuaveNiaCalculations(bodyData, configData._headerData, false, true, false, true);
                 else
-                    new QuaveNiaCalculationHelper().QuaveNiaCalculations(bodyData, configData._headerData, isRateChanged: false, isConversionQty: true, false, isAddtionalSchemeDiscount: false);
+                    new QuaveNiaCalculationHelper().QuaveNiaCalculations(bodyData, configData._headerData, false, true, false, false);
             }
             else
             {

@@ -31,19 +31,19 @@ namespace Landevel.QuaveNia.Transactions
             configData.DefaultVS = "OS";
 
             #region address-0
-            HFD HFD_0 = new HFD(FCtype: 0) { 
+            HFD HFD_0 = new HFD(0) { 
                 MaxHeaderHeight = 25,
                 address = FTabs.OuterTab.ToString(),
                 };
 
-            // Each field gets FCcount equal to the list's current Count, so its index is its
+            // Each field gets a position equal to the list's current Count, so its index is its
             // position in HeaderColsList. Inserting or reordering Add calls shifts the index of
             // every later field.
             configData.HeaderColsList.Add(new QuaveNiaDoNotAppendQty(configData.HeaderColsList.Count, HFD_0.address).colData);
             #endregion address-0
 
             #region address-1
-            HFD HFD_1 = new HFD(FCtype: 0)
+            HFD HFD_1 = new HFD(0)
             {
                 MaxHeaderHeight = 300,
                 GridLength = 45,
@@ -55,27 +55,27 @@ namespace Landevel.QuaveNia.Transactions
 
             // Every field in this block uses HFD_1.address, which places it in the HeaderTab
             // group.
-            configData.HeaderColsList.Add(new FDate(FCcount: configData.HeaderColsList.Count, address: HFD_1.address).colData);
-            configData.HeaderColsList.Add(new FTime(FCcount: configData.HeaderColsList.Count, address: HFD_1.address).colData);
-            configData.HeaderColsList.Add(new FBranch(FCcount: configData.HeaderColsList.Count, address: HFD_1.address).colData);
-            configData.HeaderColsList.Add(new FLocation(FCcount: configData.HeaderColsList.Count, address: HFD_1.address).colData);
-            configData.HeaderColsList.Add(new FStorageBin(FCcount: configData.HeaderColsList.Count, address: HFD_1.address).colData);
+            configData.HeaderColsList.Add(new FDate(configData.HeaderColsList.Count, address: HFD_1.address).colData);
+            configData.HeaderColsList.Add(new FTime(configData.HeaderColsList.Count, address: HFD_1.address).colData);
+            configData.HeaderColsList.Add(new FBranch(configData.HeaderColsList.Count, address: HFD_1.address).colData);
+            configData.HeaderColsList.Add(new FLocation(configData.HeaderColsList.Count, address: HFD_1.address).colData);
+            configData.HeaderColsList.Add(new FStorageBin(configData.HeaderColsList.Count, address: HFD_1.address).colData);
             // Party and contra account are required fields. Party lookups are limited to the
             // PartyGroup master type.
-            configData.HeaderColsList.Add(new FParty(FCcount: configData.HeaderColsList.Count, address: HFD_1.address, isRequired: true, mstType: Convert.ToInt32(MstTypeGroups.PartyGroup)).colData);
-            configData.HeaderColsList.Add(new QuaveNiaContraAccount(FCcount: configData.HeaderColsList.Count, address: HFD_1.address,isRequired: true).colData);
-            configData.HeaderColsList.Add(new FPriceList(FCcount: configData.HeaderColsList.Count, address: HFD_1.address).colData);
-            configData.HeaderColsList.Add(new FVoucherType(FCcount: configData.HeaderColsList.Count, address: HFD_1.address).colData);
-            configData.HeaderColsList.Add(new FExecutive(FCcount: configData.HeaderColsList.Count, address: HFD_1.address).colData);
-            configData.HeaderColsList.Add(new FRefBillNo(FCcount: configData.HeaderColsList.Count, address: HFD_1.address).colData);
-            configData.HeaderColsList.Add(new FRefBillDate(FCcount: configData.HeaderColsList.Count, address: HFD_1.address).colData);
-            configData.HeaderColsList.Add(new FRemarks(FCcount: configData.HeaderColsList.Count, address: HFD_1.address).colData);
+            configData.HeaderColsList.Add(new FParty(configData.HeaderColsList.Count, address: HFD_1.address, true, Convert.ToInt32(MstTypeGroups.PartyGroup)).colData);
+            configData.HeaderColsList.Add(new QuaveNiaContraAccount(configData.HeaderColsList.Count, address: HFD_1.address,isRequired: true).colData);
+            configData.HeaderColsList.Add(new FPriceList(configData.HeaderColsList.Count, address: HFD_1.address).colData);
+            configData.HeaderColsList.Add(new FVoucherType(configData.HeaderColsList.Count, address: HFD_1.address).colData);
+            configData.HeaderColsList.Add(new FExecutive(configData.HeaderColsList.Count, address: HFD_1.address).colData);
+            configData.HeaderColsList.Add(new FRefBillNo(configData.HeaderColsList.Count, address: HFD_1.address).colData);
+            configData.HeaderColsList.Add(new FRefBillDate(configData.HeaderColsList.Count, address: HFD_1.address).colData);
+            configData.HeaderColsList.Add(new FRemarks(configData.HeaderColsList.Count, address: HFD_1.address).colData);
            
             #endregion address-1
 
             #region address-2
 
-            HFD HFD_2 = new HFD(FCtype: 0) {
+            HFD HFD_2 = new HFD(0) {
                 MaxHeaderHeight = 300,
                 GridLength = 30,
                 GBName = "Products",
@@ -88,13 +88,13 @@ namespace Landevel.QuaveNia.Transactions
             // This product entry group sets RequiredValidation to false, so its fields are not
             // among the header's required checks. The Add field sits last, after the product,
             // quantity and rate fields.
-            configData.HeaderColsList.Add(new QuaveNiaProductAlias(FCcount: configData.HeaderColsList.Count, address: HFD_2.address).colData);
-            configData.HeaderColsList.Add(new QuaveNiaProductCode(FCcount: configData.HeaderColsList.Count, address: HFD_2.address).colData);
-            configData.HeaderColsList.Add(new QuaveNiaHeaderProduct(FCcount: configData.HeaderColsList.Count, address: HFD_2.address).colData);
-            configData.HeaderColsList.Add(new FHQty(FCcount: configData.HeaderColsList.Count,address: HFD_2.address).colData);
+            configData.HeaderColsList.Add(new QuaveNiaProductAlias(configData.HeaderColsList.Count, address: HFD_2.address).colData);
+            configData.HeaderColsList.Add(new QuaveNiaProductCode(configData.HeaderColsList.Count, address: HFD_2.address).colData);
+            configData.HeaderColsList.Add(new QuaveNiaHeaderProduct(configData.HeaderColsList.Count, address: HFD_2.address).colData);
+            configData.HeaderColsList.Add(new FHQty(configData.HeaderColsList.Count,address: HFD_2.address).colData);
 
-            configData.HeaderColsList.Add(new FHeaderRate(FCcount: configData.HeaderColsList.Count, address: HFD_2.address).colData);
-            configData.HeaderColsList.Add(new QuaveNiaAdd(FCcount: configData.HeaderColsList.Count, address: HFD_2.address).colData);
+            configData.HeaderColsList.Add(new FHeaderRate(configData.HeaderColsList.Count, address: HFD_2.address).colData);
+            configData.HeaderColsList.Add(new QuaveNiaAdd(configData.HeaderColsList.Count, address: HFD_2.address).colData);
 
             #endregion address-2
 
@@ -109,7 +109,7 @@ namespace Landevel.QuaveNia.Transactions
             // BFD_10 uses the GridColumn address, which must match the address in the Delete menu
             // item and in Functionality. Otherwise the menu and the stock-ledger link will not
             // resolve to this grid.
-            BFD BFD_10 = new BFD(FCtype: 0) {
+            BFD BFD_10 = new BFD(0) {
                 TabName = "Products",
                 RequiredFooter = 1,
                 address = FTabs.GridColumn.ToString(),
@@ -117,19 +117,19 @@ namespace Landevel.QuaveNia.Transactions
                 _menuItemsList=new CustomMenuItem[] { new CustomMenuItem(_icontextMenu, "Delete") { address= FTabs.GridColumn.ToString() } },
             };
 
-            // Grid columns also take FCcount from bodyColsList.Count, so this order sets each
+            // Grid columns also take their position from bodyColsList.Count, so this order sets each
             // column's index. Product comes first, and Narration comes last.
-            BFD_10.bodyColsList.Add(new FProduct(FCcount: BFD_10.bodyColsList.Count, address: BFD_10.address).colData);
-            BFD_10.bodyColsList.Add(new FQty(FCcount: BFD_10.bodyColsList.Count, address: BFD_10.address).colData);
-            BFD_10.bodyColsList.Add(new FRate(FCcount: BFD_10.bodyColsList.Count, address: BFD_10.address).colData);
-            BFD_10.bodyColsList.Add(new FGross(FCcount: BFD_10.bodyColsList.Count, address: BFD_10.address).colData);
-            BFD_10.bodyColsList.Add(new FMRP(FCcount: BFD_10.bodyColsList.Count, address: BFD_10.address).colData);
-            BFD_10.bodyColsList.Add(new FMRPAmount(FCcount: BFD_10.bodyColsList.Count, address: BFD_10.address).colData);
-            BFD_10.bodyColsList.Add(new FDiscRate(FCcount: BFD_10.bodyColsList.Count, address: BFD_10.address).colData);
-            BFD_10.bodyColsList.Add(new FDisc(FCcount: BFD_10.bodyColsList.Count, address: BFD_10.address).colData);
-            BFD_10.bodyColsList.Add(new FGMD(FCcount: BFD_10.bodyColsList.Count, address: BFD_10.address).colData);
-            BFD_10.bodyColsList.Add(new FNet(FCcount: BFD_10.bodyColsList.Count, address: BFD_10.address).colData);
-            BFD_10.bodyColsList.Add(new FNarration(FCcount: BFD_10.bodyColsList.Count, address: BFD_10.address).colData);
+            BFD_10.bodyColsList.Add(new FProduct(BFD_10.bodyColsList.Count, address: BFD_10.address).colData);
+            BFD_10.bodyColsList.Add(new FQty(BFD_10.bodyColsList.Count, address: BFD_10.address).colData);
+            BFD_10.bodyColsList.Add(new FRate(BFD_10.bodyColsList.Count, address: BFD_10.address).colData);
+            BFD_10.bodyColsList.Add(new FGross(BFD_10.bodyColsList.Count, address: BFD_10.address).colData);
+            BFD_10.bodyColsList.Add(new FMRP(BFD_10.bodyColsList.Count, address: BFD_10.address).colData);
+            BFD_10.bodyColsList.Add(new FMRPAmount(BFD_10.bodyColsList.Count, address: BFD_10.address).colData);
+            BFD_10.bodyColsList.Add(new FDiscRate(BFD_10.bodyColsList.Count, address: BFD_10.address).colData);
+            BFD_10.bodyColsList.Add(new FDisc(BFD_10.bodyColsList.Count, address: BFD_10.address).colData);
+            BFD_10.bodyColsList.Add(new FGMD(BFD_10.bodyColsList.Count, address: BFD_10.address).colData);
+            BFD_10.bodyColsList.Add(new FNet(BFD_10.bodyColsList.Count, address: BFD_10.address).colData);
+            BFD_10.bodyColsList.Add(new FNarration(BFD_10.bodyColsList.Count, address: BFD_10.address).colData);
             configData.BfdList.Add(BFD_10);
             #endregion grid-column
 
@@ -144,7 +144,7 @@ namespace Landevel.QuaveNia.Transactions
             if (configData.BfdList.Count > 0)
             {
                 #region address-10
-                ScreenLevelFunctionalityData SLFD_10 = new ScreenLevelFunctionalityData(FCtype: 0);
+                ScreenLevelFunctionalityData SLFD_10 = new ScreenLevelFunctionalityData(0);
 
                 // Key, InputQty and BarcodeId name grid columns, so FQty and FProduct must stay in
                 // BFD_10's bodyColsList. BinId has no tab name set, and StorageBin exists only as

@@ -57,8 +57,8 @@ namespace Landevel.QuaveNia.Transactions
             configData.HeaderColsList.Add(new FStorageBin(configData.HeaderColsList.Count(), headerData2.address).colData);
             // The party lookup is limited to the Supplier group, so only suppliers can be picked
             // on a purchase return.
-            configData.HeaderColsList.Add(new FParty(configData.HeaderColsList.Count(), headerData2.address, isEntryButtonReq: true, partyGroup: Convert.ToInt32(MstTypeGroups.Supplier)).colData);
-            configData.HeaderColsList.Add(new FPurchaseAccount(configData.HeaderColsList.Count(), headerData2.address, reqFilter: true).colData);
+            configData.HeaderColsList.Add(new FParty(configData.HeaderColsList.Count(), headerData2.address, true, Convert.ToInt32(MstTypeGroups.Supplier)).colData);
+            configData.HeaderColsList.Add(new FPurchaseAccount(configData.HeaderColsList.Count(), headerData2.address, true).colData);
             configData.HeaderColsList.Add(new FCGSTAccount(configData.HeaderColsList.Count(), headerData2.address).colData);
             configData.HeaderColsList.Add(new FSGSTAccount(configData.HeaderColsList.Count(), headerData2.address).colData);
             configData.HeaderColsList.Add(new FIGSTAccount(configData.HeaderColsList.Count(), headerData2.address).colData);

@@ -39,7 +39,7 @@ namespace Landevel.QuaveNia.Transactions
             // adjustment, inclusive, quantity appending, import costs). It must remain the first
             // entry added to HfdList. Functionality reads HfdList[0] and attaches the pending-bill
             // and round-off rules to that tab's address.
-            HFD headerTabTop = new HFD(HFD.enumTVisibility.Hidden);
+            HFD headerTabTop = new HFD(0);
             headerTabTop.MaxHeaderHeight = 25;
             headerTabTop.address = FTabs.tab_HeaderTab.ToString();
 
@@ -54,7 +54,7 @@ namespace Landevel.QuaveNia.Transactions
 
             // Holds the general voucher fields, including the party, the ledger accounts used by
             // the posting rules in Functionality, and the reference bill number and date.
-            HFD headerTab1Generic = new HFD(HFD.enumTVisibility.Hidden);
+            HFD headerTab1Generic = new HFD(0);
             headerTab1Generic.MaxHeaderHeight = 300;
             headerTab1Generic.GridLength = 30;
             headerTab1Generic.GBName = "Header";
@@ -93,7 +93,7 @@ namespace Landevel.QuaveNia.Transactions
             // The summary group is bound to tab_HeaderTab3 while the products group below is bound
             // to tab_HeaderTab2. Fields attach by these address strings, not by variable name or
             // the order the tabs are added.
-            HFD headerTab2_Summary = new HFD(HFD.enumTVisibility.Hidden);
+            HFD headerTab2_Summary = new HFD(0);
             headerTab2_Summary.MaxHeaderHeight = 300;
             headerTab2_Summary.GridLength = 10;
             headerTab2_Summary.RowDefinitions = 0;
@@ -117,7 +117,7 @@ namespace Landevel.QuaveNia.Transactions
             configData.HeaderColsList.Add(new QuaveNiaBalance(configData.HeaderColsList.Count(), headerTab2_Summary.address).colData);
 
 
-            HFD headerTab3_Products = new HFD(HFD.enumTVisibility.Hidden);
+            HFD headerTab3_Products = new HFD(0);
             headerTab3_Products.MaxHeaderHeight = 300;
             headerTab3_Products.GridLength = 30;
             headerTab3_Products.GBName = "Products";
@@ -144,11 +144,11 @@ namespace Landevel.QuaveNia.Transactions
             configData.HfdList.Add(headerTab3_Products);
 
             #region Body
-            BFD bodyTab1 = new BFD(BFD.enumBVisibility.Hidden);
+            BFD bodyTab1 = new BFD(0);
             // The body grid takes its tab caption from the products group, so renaming GBName
             // "Products" also renames the grid tab.
             bodyTab1.TabName = headerTab3_Products.GBName;
-            bodyTab1.RequiredFooter = BFD.Footer.DefaultFooter;
+            bodyTab1.RequiredFooter = 1;
             bodyTab1.address = FTabs.tab_BodyTab.ToString();
             // Asks the grid not to add a default empty row.
             bodyTab1.DontRequiredDefaultRow = 1;

@@ -14,7 +14,6 @@ using TalleTor.Helpers;
 using FTransDynamicData = GarlaRex.Rules.FTransDynamicData;
 using FC = ZendaVan.BriroRen.Helpers.FColumnNames;
 using FTabs = ZendaVan.BriroRen.Helpers.FTabs;
-using ControlButtonProcess = TalleTor.LandevelDesigner.ControlButtonProcess;
 using GarlaRex.ControlFactory;
 using System.Data;
 

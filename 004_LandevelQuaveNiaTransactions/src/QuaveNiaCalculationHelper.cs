@@ -451,7 +451,9 @@ namespace Landevel.QuaveNia.Transactions
         }
 
 
-        public void QuaveNiaCalculations(FTransDynamicData rowData, FTransDynamicData headerData, bool productRates, bool taxRates, bool productProperties, bool discStructure)
+        // Without flags the row is recalculated in full (product rates, taxes and properties), as
+        // the add processes pair that call with the one that also applies the discount structure.
+        public void QuaveNiaCalculations(FTransDynamicData rowData, FTransDynamicData headerData, bool productRates = true, bool taxRates = true, bool productProperties = true, bool discStructure = false)
         {
             CalculateBodyValues(rowData, headerData, productRates, taxRates, productProperties,discStructure);
         }

@@ -19,7 +19,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using GarlaRex;
-using static GarlaRex.Helpers.Helpers;
 
 namespace Landevel.QuaveNia.Transactions
 {

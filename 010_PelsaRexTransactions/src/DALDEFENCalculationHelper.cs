@@ -238,7 +238,7 @@ namespace PelsaRex.Transactions
             }
         }
 
-        public void DALDEFENCalculationsForAllRows(BFD bfd, FTransDynamicData headerData, bool productRates, bool taxRates, bool productProperties)
+        public void DALDEFENCalculationsForAllRows(BFD bfd, FTransDynamicData headerData, bool productRates, bool taxRates, bool productProperties = false)
         {
             // This value is read but never used; each row reads the inclusive flag again inside
             // CalculateBodyValues.
@@ -302,7 +302,7 @@ namespace PelsaRex.Transactions
 
         }
 
-        public void DALDEFENCalculations(FTransDynamicData rowData, FTransDynamicData headerData, bool productRates, bool taxRates, bool productProperties)
+        public void DALDEFENCalculations(FTransDynamicData rowData, FTransDynamicData headerData, bool productRates, bool taxRates, bool productProperties = false)
         {
             CalculateBodyValues(rowData, headerData, productRates, taxRates, productProperties);
         }
@@ -561,7 +561,7 @@ namespace PelsaRex.Transactions
             return (net + localTax - otherDeductAmt);
         }
 
-        public void DALDEFENHeaderCalculations(FTransDynamicData rowData, FTransDynamicData headerData, bool productRates, bool taxRates, bool productProperties)
+        public void DALDEFENHeaderCalculations(FTransDynamicData rowData, FTransDynamicData headerData, bool productRates, bool taxRates, bool productProperties = false)
         {
             QuaveNiaHearValuesCalculations(rowData, headerData, productRates, taxRates, productProperties);
         }

@@ -14,6 +14,7 @@ using ZendaVan.BriroRen.Helpers;
 using ZendaVan.BriroRen.Import;
 using ZendaVan.BriroRen.Tool;
 using ZendaVan.BriroRen.TransHelper;
+using FBuyBack = ZendaVan.FusilDesigner.FBuyBack;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -759,7 +760,7 @@ namespace PelsaRex.Transactions
         /// </summary>
         private void BuyBackButtonProcess()
         {
-            using (FBuyBack FBuyBack = new FBuyBack(this._configData._headerData))
+            using (FBuyBack fBuyBack = new FBuyBack(this._configData._headerData))
             {
                 _configData._headerData.AssignKeyValue(FCols.BB.ToString(), 1);
                 _configData._headerData.AssignKeyValue(FCols.BV.ToString(), 0.00M);

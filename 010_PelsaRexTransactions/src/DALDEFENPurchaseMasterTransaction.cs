@@ -19,8 +19,7 @@ using System.Windows;
 using System.Windows.Controls;
 using TalleTor.LandevelEnums;
 using static GarlaRex.Helpers.FInfinityEnums;
-using static TalleTor.Constants.FusilColumnnNames;
-using static ZendaVan.FusilDesigner.FusilTransColNames;
+using FusilPrintMode = TalleTor.LandevelEnums.LandevelPrintMode;
 
 namespace PelsaRex.Transactions
 {

@@ -178,7 +178,7 @@ namespace PelsaRex.Transactions
                             BarcodeId = barcodeId,
                             OutputQty = Convert.ToDecimal(_bfd.dgBody._bodyDataSource[i].GetDecimalTValue(FColumnNames.cQty.ToString()))
                         };
-                        sbrBarcodeUpdationQuery.AppendLine(FusilBarcodeHelper.InsertFStockLedger(stockLedgerLevelData));
+                        sbrBarcodeUpdationQuery.AppendLine(new FusilBarcodeHelper().InsertFStockLedger(stockLedgerLevelData));
                     }
                 }
             }

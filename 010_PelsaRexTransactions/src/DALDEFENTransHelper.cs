@@ -5,6 +5,7 @@ using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using ZendaVan.BriroRen;
+using TransHelper = ZendaVan.BriroRen.TransHelper;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -23,8 +23,6 @@ using GarlaRex.Helpers;
 using GarlaRex.ControlFactory;
 using GarlaRex.UserReports;
 
-using FCIAlias = GarlaRex.Helpers.IdByAliasForCols;
-
 using ZendaVan.LandevelDesigner;
 using ZendaVan.LandevelDesigner.LandevelOtherTabs;
 using ZendaVan.BriroRen;

@@ -7,6 +7,7 @@ using TalleTor.Helpers;
 using TalvaTec.Transactions.JwlOtherTabs;
 using ZendaVan.LandevelDesigner;
 using ZendaVan.BriroRen;
+using TransHelper = ZendaVan.BriroRen.TransHelper;
 using ZendaVan.BriroRen.Helpers;
 using System;
 using System.Collections.Generic;

@@ -16,6 +16,7 @@ using GarlaRex.Helpers;
 using ZendaVan.BriroRen.Helpers;
 using ZendaVan.InfinitySchemes;
 using Constants = TalleTor.Constants;
+using FreeProductsBodyData = PrivoLia.AccountingGiftProductsBodyData;
 
 
 namespace ZensaTro.Transactions

@@ -10,7 +10,7 @@ namespace ZensaTro.Transactions
     public struct SMCVAmount
     {
         public TransColumnPropertiesData colData;
-        public SMCVAmount(int position, string address,bool isReadonly,bool isHidden,double width)
+        public SMCVAmount(int position, string address, bool isReadonly = false, bool isHidden = false, double width = 0)
         {
             colData = new TransColumnPropertiesData
             {

@@ -10,7 +10,7 @@ namespace ZensaTro.Transactions
         /// Field definition for the CV number as text, with no table mapping. The Enter key is
         /// disabled on this field.
         /// </summary>
-        public SMCVNo(int position, string address,bool isReadonly,bool isHidden,double width)
+        public SMCVNo(int position, string address, bool isReadonly = false, bool isHidden = false, double width = 0)
         {
             colData = new TransColumnPropertiesData
             {

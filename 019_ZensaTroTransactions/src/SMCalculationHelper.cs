@@ -418,7 +418,7 @@ namespace ZensaTro.Transactions
         /// <summary>
         /// Recalculates every body row in order. Rows the grid returns as null are skipped.
         /// </summary>
-        public void SMCalculationsForAllRows(BFD bfd, FTransDynamicData headerData, bool productRates, bool taxRates, bool productProperties, bool discStructure)
+        public void SMCalculationsForAllRows(BFD bfd, FTransDynamicData headerData, bool productRates, bool taxRates, bool productProperties, bool discStructure = false)
         {
             bool interInSt = headerData.GetBooleanTValue(FCols.InterIntra.ToString());
 
@@ -439,7 +439,7 @@ namespace ZensaTro.Transactions
         /// Order: rates, gross, slab discount, rate discount, value after discount, tax rates, then
         /// taxes. Each step reads fields the one before wrote.
         /// </summary>
-        public void SMCalculations(FTransDynamicData rowData, FTransDynamicData headerData, bool productRates, bool taxRates, bool productProperties, bool discStructure)
+        public void SMCalculations(FTransDynamicData rowData, FTransDynamicData headerData, bool productRates, bool taxRates, bool productProperties, bool discStructure = false)
         {
             
             bool interInSt = headerData.GetBooleanTValue(FCols.InterIntra.ToString());

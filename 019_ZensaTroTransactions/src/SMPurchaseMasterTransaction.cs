@@ -32,7 +32,7 @@ namespace ZensaTro.Transactions
         LandevelTransValidationHelper _valHel = new LandevelTransValidationHelper();
         public CustomGrid mainGrid;
         public CustomGrid mainGridPanel;
-        public SMCalculationHelper _smCalHelper = null;
+        public SMCalculationHelper _smCalHelper;
         public LandevelTransProcess _oth;
         LandevelTransDesigner _dh;
         internal FTransViewModel _viewModel;

@@ -235,18 +235,18 @@ namespace ZensaTro.Transactions
             //Body
             int ibodyIndex = 0;
             // Body columns use their own counter starting at 1. The descriptive columns from brand
-            // through design number get true and isSystemDefined: true, while the other columns
+            // through design number are read-only and hidden, while the other columns
             // use their constructor defaults.
             bfdBody.bodyColsList.Add(new FIProduct(++ibodyIndex, bfdBody.address).colData);
-            bfdBody.bodyColsList.Add(new FIBrand(++ibodyIndex, bfdBody.address, true, isSystemDefined: true).colData);
-            bfdBody.bodyColsList.Add(new FICategory(++ibodyIndex, bfdBody.address, true, isSystemDefined: true).colData);
-            bfdBody.bodyColsList.Add(new FISubCategory(++ibodyIndex, bfdBody.address, true, isSystemDefined: true).colData);
-            bfdBody.bodyColsList.Add(new FIType(++ibodyIndex, bfdBody.address, true, isSystemDefined: true).colData);
-            bfdBody.bodyColsList.Add(new FIColour(++ibodyIndex, bfdBody.address, true, isSystemDefined: true).colData);
-            bfdBody.bodyColsList.Add(new FISize(++ibodyIndex, bfdBody.address, true, isSystemDefined: true).colData);
-            bfdBody.bodyColsList.Add(new FIPartNo(++ibodyIndex, bfdBody.address, true, isSystemDefined: true).colData);
-            bfdBody.bodyColsList.Add(new FIStyleNo(++ibodyIndex, bfdBody.address, true, isSystemDefined: true).colData);
-            bfdBody.bodyColsList.Add(new FIDesignNo(++ibodyIndex, bfdBody.address, true, isSystemDefined: true).colData);
+            bfdBody.bodyColsList.Add(new FIBrand(++ibodyIndex, bfdBody.address, true, isHidden: true).colData);
+            bfdBody.bodyColsList.Add(new FICategory(++ibodyIndex, bfdBody.address, true, isHidden: true).colData);
+            bfdBody.bodyColsList.Add(new FISubCategory(++ibodyIndex, bfdBody.address, true, isHidden: true).colData);
+            bfdBody.bodyColsList.Add(new FIType(++ibodyIndex, bfdBody.address, true, isHidden: true).colData);
+            bfdBody.bodyColsList.Add(new FIColour(++ibodyIndex, bfdBody.address, true, isHidden: true).colData);
+            bfdBody.bodyColsList.Add(new FISize(++ibodyIndex, bfdBody.address, true, isHidden: true).colData);
+            bfdBody.bodyColsList.Add(new FIPartNo(++ibodyIndex, bfdBody.address, true, isHidden: true).colData);
+            bfdBody.bodyColsList.Add(new FIStyleNo(++ibodyIndex, bfdBody.address, true, isHidden: true).colData);
+            bfdBody.bodyColsList.Add(new FIDesignNo(++ibodyIndex, bfdBody.address, true, isHidden: true).colData);
             bfdBody.bodyColsList.Add(new FPendingVNo(++ibodyIndex, bfdBody.address).colData);
             bfdBody.bodyColsList.Add(new FPendingVNoDate(++ibodyIndex, bfdBody.address).colData);
             bfdBody.bodyColsList.Add(new FPendingRefBillNo(++ibodyIndex, bfdBody.address).colData);

@@ -10,6 +10,7 @@ using TalleTor.Helpers;
 using ZendaVan.LandevelDesigner;
 using ZendaVan.Others;
 using ZendaVan.BriroRen;
+using TransHelper = ZendaVan.BriroRen.TransHelper;
 using ZendaVan.BriroRen.Helpers;
 using System;
 using System.Collections.Generic;

@@ -26,6 +26,9 @@ namespace ZensaTro.Transactions
             soFreeProXEleList = new List<XElement>();
             qtyBaseDiscSchemeData = string.Empty; discSchemeData = string.Empty;comboSchemeDataNew = string.Empty;lMRPSchemeData = string.Empty;fixedRateSchemeData = string.Empty;
         }
+
+        /// <summary>No scheme: a new empty set, as the other callers pass new SMSchemesTypes(0).</summary>
+        public static SMSchemesTypes None => new SMSchemesTypes(0);
     }
     /// <summary>
     /// Same layout as SMSchemesTypes, and the same null fields apply when created without the int

@@ -53,6 +53,9 @@ namespace GarlaRex.Rules
             _editTransDetails = new EditTransDetails();
             IsEdit_View_Reprint=false;
         }
+
+        // How a screen's window is shown (a sub window sets the pop-up window).
+        public int LoadWindowConfig;
     }
 
     public class EditTransDetails

@@ -54,7 +54,7 @@ namespace ZendaVan.LandevelDesigner
                 return string.Empty;
         }
 
-        public DataTable ReplaceValuesAndExecuteQuery(string query, FTransDynamicData headerData,FTransDynamicData rowData)
+        public DataTable ReplaceValuesAndExecuteQuery(string query, FTransDynamicData headerData, FTransDynamicData rowData = null)
         {
             try
             {
