@@ -94,7 +94,7 @@ namespace Landevel.QuaveNia.Transactions
 
         }
 
-        public void CalculateBVBfrRoundoff(GarlaRex.Rules.BFD bfd, GarlaRex.Rules.FTransFeaturesData configData, List<XElement> schdata)
+        public void CalculateBVBfrRoundoff(GarlaRex.Rules.BFD bfd, GarlaRex.Rules.FTransFeaturesData configData, List<XElement> schdata = null)
         {
                 if (bfd.dgBody != null && bfd.dgBody._bodyDataSource.Count > 0)
                 {

@@ -492,7 +492,7 @@ namespace Landevel.QuaveNia.Transactions
                         // A header date change recalculates every body row before the footer
                         // totals are rebuilt. The totals are then computed from the refreshed
                         // rows.
-                        _quaveNiaCalHelper.QuaveNiaCalculationsForAllRows(bfd, _configData._headerData, true, calculateOtherRows: true);
+                        _quaveNiaCalHelper.QuaveNiaCalculationsForAllRows(bfd, _configData._headerData, true, true, true, false);
                         _quaveNiaCalHelper.CalculateBVBfrRoundoff(master, _configData);
                         _quaveNiaCalHelper.CalculateBillValueAndBalance(_configData);
                         break;
@@ -646,7 +646,7 @@ namespace Landevel.QuaveNia.Transactions
         }
         public override FTransFeaturesData GetSubWindowsConfigData(object sender, int menuItemId)
         {
-            return new QuaveNiaScreenConfigData().GetOtherTabsColumnsInViewProcess(menuItemId, new FTransFeaturesData(), this);
+            return new QuaveNiaScreenConfigData().GetOtherTabsColumnsInViewProcess(menuItemId, new FTransFeaturesData(), this, 1);
         }
         #endregion
         public override void BodyValuesFilling(BFD bfd, FTransDynamicData rowData, long transId, int tabId, string transactionType, FTransFeaturesData btnConfigData)
@@ -655,7 +655,7 @@ namespace Landevel.QuaveNia.Transactions
             // calculation instead.
             if (bfd.address.Equals(FTabs.TransBodyDG.ToString()))
             {
-                _quaveNiaCalHelper.QuaveNiaCalculations(rowData, _configData._headerData, calculateOtherRows: true);
+                _quaveNiaCalHelper.QuaveNiaCalculations(rowData, _configData._headerData);
             }
             else if (tabId == Convert.ToInt32(LedgerTabIds.Taxes))
             {
@@ -696,7 +696,7 @@ namespace Landevel.QuaveNia.Transactions
             // is the grid rebound to the body source, so the displayed values are calculated ones.
             for (int i = 0; i < bfd.dgBody._bodyDataSource.Count(); i++)
             {
-                _quaveNiaCalHelper.QuaveNiaCalculations(bfd.dgBody._bodyDataSource[i], _configData._headerData, calculateOtherRows: true);
+                _quaveNiaCalHelper.QuaveNiaCalculations(bfd.dgBody._bodyDataSource[i], _configData._headerData);
             }
             bfd.dgBody.ItemsSource = bfd.dgBody._bodyDataSource;
         }
