@@ -5,7 +5,6 @@ using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using ZendaVan.BriroRen;
-using TransHelper = ZendaVan.BriroRen.TransHelper;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -75,7 +74,7 @@ namespace PelsaRex.Transactions
     /// </summary>
     public void AssignDALDEFENBarcodes(Int64 transId, int rno, int crno, FTransDynamicData rowData, int tabId, Int64 pendingId, bool editClicked)
     {
-      DataTable dtBatchs = new TransHelper.GetBarcodesInfo().GetDALDEFENBarcodes(transId, rno, crno, tabId, pendingId);
+      DataTable dtBatchs = new ZendaVan.BriroRen.TransHelper.GetBarcodesInfo().GetDALDEFENBarcodes(transId, rno, crno, tabId, pendingId);
       if (dtBatchs != null && dtBatchs.Rows.Count > 0)
       {
         String sno = string.Empty;

@@ -7,7 +7,6 @@ using TalleTor.Helpers;
 using TalvaTec.Transactions.JwlOtherTabs;
 using ZendaVan.LandevelDesigner;
 using ZendaVan.BriroRen;
-using TransHelper = ZendaVan.BriroRen.TransHelper;
 using ZendaVan.BriroRen.Helpers;
 using System;
 using System.Collections.Generic;
@@ -24,12 +23,12 @@ namespace TalvaTec.Transactions
             DataTable barcodesInfo = null;
             if (transactionType.Equals(TypeOfInterface.RawBalFixing.ToString()))
             {
-                TransHelper.GetBarcodesInfo barcodes = new TransHelper.GetBarcodesInfo();
+                ZendaVan.BriroRen.TransHelper.GetBarcodesInfo barcodes = new ZendaVan.BriroRen.TransHelper.GetBarcodesInfo();
                 barcodesInfo = barcodes.GetCYRARELHoldBarcodes(transId, rno, 0, tabId, pendingId, binId);
             }
             else
             {
-                TransHelper.GetBarcodesInfo barcodes = new TransHelper.GetBarcodesInfo();
+                ZendaVan.BriroRen.TransHelper.GetBarcodesInfo barcodes = new ZendaVan.BriroRen.TransHelper.GetBarcodesInfo();
                 barcodesInfo = barcodes.GetCYRARELBarcodes(transId, rno, 0, tabId, pendingId, binId);
             }
                 

@@ -10,7 +10,6 @@ using TalleTor.Helpers;
 using ZendaVan.LandevelDesigner;
 using ZendaVan.Others;
 using ZendaVan.BriroRen;
-using TransHelper = ZendaVan.BriroRen.TransHelper;
 using ZendaVan.BriroRen.Helpers;
 using System;
 using System.Collections.Generic;
@@ -174,8 +173,8 @@ namespace ZensaTro.Transactions
                     valuesDict.Add("TransId", _viewModel._transId);
                     valuesDict.Add("LinkedId", dupBarcodeTransIdList[i]);
 
-                    TransHelper.PrepareQueryHelper transHelper;
-                    transHelper = new TransHelper.PrepareQueryHelper();
+                    ZendaVan.BriroRen.TransHelper.PrepareQueryHelper transHelper;
+                    transHelper = new ZendaVan.BriroRen.TransHelper.PrepareQueryHelper();
                     queriesStr.AppendLine(transHelper.PrepareInsertQuery(FTables.FLinkedData.ToString(), valuesDict));
                 }
             }
