@@ -19,7 +19,6 @@ using System.Windows;
 using System.Windows.Controls;
 using TalleTor.LandevelEnums;
 using static GarlaRex.Helpers.FInfinityEnums;
-using FusilPrintMode = TalleTor.LandevelEnums.LandevelPrintMode;
 
 namespace PelsaRex.Transactions
 {
