@@ -22,7 +22,6 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using static TalvaTec.Transactions.InfinityJwlHelpers.JwlSalesReturnConfirmation;
 
 namespace TalvaTec.Transactions.Sales
 {
