@@ -19,8 +19,6 @@ using System.Windows;
 using System.Windows.Controls;
 using TalleTor.LandevelEnums;
 using static GarlaRex.Helpers.FInfinityEnums;
-using static TalleTor.Constants.FusilColumnnNames;
-using static ZendaVan.FusilDesigner.FusilTransColNames;
 
 namespace PelsaRex.Transactions
 {
