@@ -52,3 +52,7 @@ global using RGFWSPCalculate = ZensaTro.Transactions.SMWSPCalculate;
 global using RGFWSPDecBy = ZensaTro.Transactions.SMWSPDecBy;
 global using RGFWSPIncBy = ZensaTro.Transactions.SMWSPIncBy;
 global using RGFWSPMargin = ZensaTro.Transactions.SMWSPMargin;
+global using CYRARELDoNotAppendQty = ZensaTro.Transactions.SMDoNotAppendQty;
+global using CYRARELExecutiveId = ZensaTro.Transactions.SMExecutiveId;
+global using RGFHExecutiveId = ZensaTro.Transactions.SMHExecutiveId;
+global using CYRARELSelect = ZensaTro.Transactions.SMSelect;

@@ -325,6 +325,9 @@ namespace TalleTor.LandevelEnums
         tbQty,
         tbRate,
         tbSearch,
-        tbText
+        tbText,
+        str_BARCODE,
+        cmdt_BARCODE,
+        cmdt_RGFBARCODES
     }
 }

@@ -163,6 +163,7 @@ namespace TalleTor.LandevelEnums
         BAH,
         BA,
         B1,
-        AdhockStockWin
+        AdhockStockWin,
+        TransBarcodeDesign
     }
 }

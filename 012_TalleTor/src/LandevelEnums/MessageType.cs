@@ -104,6 +104,7 @@ namespace TalleTor.LandevelEnums
         ok,
         warning,
         Bool,
-        CATCH
+        CATCH,
+        OkOnly
     }
 }

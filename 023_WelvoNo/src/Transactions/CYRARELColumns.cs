@@ -191,4 +191,46 @@ namespace WelvoNo.Transactions
             };
         }
     }
+
+    /// <summary>
+    /// The button that works out the token amount from the token rate (the add products window
+    /// handles its click under the name TokenCalculate).
+    /// </summary>
+    public struct CYRARELTokenCalculate
+    {
+        public TransColumnPropertiesData colData;
+        public CYRARELTokenCalculate(int position, string address)
+        {
+            colData = new TransColumnPropertiesData()
+            {
+                ColumnName = "TokenCalculate",
+                DataType = FDataTypes.Button.ToString(),
+                Position = position,
+                Address = address,
+                Caption = "Calculate",
+                Width = 100,
+            };
+        }
+    }
+
+    /// <summary>
+    /// The button that opens the garment add products window (the purchase screen handles its click
+    /// under the name GarmentsAdd).
+    /// </summary>
+    public struct RGFGRMNTAddProducts
+    {
+        public TransColumnPropertiesData colData;
+        public RGFGRMNTAddProducts(int position, string address)
+        {
+            colData = new TransColumnPropertiesData()
+            {
+                ColumnName = "GarmentsAdd",
+                DataType = FDataTypes.Button.ToString(),
+                Position = position,
+                Address = address,
+                Caption = "Add",
+                Width = 100,
+            };
+        }
+    }
 }
