@@ -38,6 +38,7 @@ namespace TalleTor.LandevelEnums
         Standard,
         Thermal,
         transaction,
+        Template,
         Transaction,
         oldPrintMode
     }

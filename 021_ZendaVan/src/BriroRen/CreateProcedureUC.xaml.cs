@@ -13,6 +13,7 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace ZendaVan.BriroRen
 {
@@ -309,7 +310,7 @@ namespace ZendaVan.BriroRen
             var columns = new Dictionary<string, object>();
             columns.Add("SPName", "'" + EscapeSqlLiteral((DynamicSPs.GetDyn_Sp).ToString() + _headerData.ProcedureName) + "'");
             columns.Add("TypeId", 1);
-            var prepareQueryHelper = new CumulativeColumnCreationUC.PrepareQueryHelper();
+            var prepareQueryHelper = new TransHelper.PrepareQueryHelper();
             return prepareQueryHelper.PrepareInsertQuery(FTables.FusilStoredProcedures.ToString(), columns);
         }
 
@@ -340,7 +341,7 @@ namespace ZendaVan.BriroRen
             var columns = new Dictionary<string, object>();
             columns.Add("SPName", "'" + EscapeSqlLiteral(_headerData.ProcedureName) + "'");
             columns.Add("TypeId", 1);
-            var prepareQueryHelper = new CumulativeColumnCreationUC.PrepareQueryHelper();
+            var prepareQueryHelper = new TransHelper.PrepareQueryHelper();
             return prepareQueryHelper.PrepareInsertQuery(FTables.FusilStoredProcedures.ToString(), columns);
         }
 
