@@ -67,4 +67,13 @@ namespace WelvoNo.Transactions
     {
         NormalQuantityScheme = 1
     }
+
+    /// <summary>
+    /// Tab ids of a transaction's rows: 0 is the main transaction grid, as the purchase screens
+    /// compare it.
+    /// </summary>
+    public enum AdjustmentTabIds
+    {
+        Transaction = 0
+    }
 }
