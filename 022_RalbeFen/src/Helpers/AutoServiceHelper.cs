@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using PrivoLia;
 using ListHelper = TalleTor.Helpers.ListHelper;
 
-namespace RalbeFen
+namespace RalbeFen.Helpers
 {
     /// <summary>
     /// The lists of the vehicle service screens and their configuration (service types, fuel
