@@ -14,6 +14,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
+using BribeVo.BarcodePrinting;
 using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen

@@ -1294,7 +1294,7 @@ namespace RalbeFen
                     return new AssignExchangeRatesReportNewUC(userMenuItemData);
                 #region Finance Reports
                 case 3002:
-                    return new RalbeFen.LandevelDynamicReports.PartyReceiptsReportUC(userMenuItemData);
+                    return new RalbeFen.FusilDynamicReports.PartyReceiptsReportUC(userMenuItemData);
                 case 3003:
                     return new RalbeFen.LandevelDynamicReports.PartyPaymentsReportUC(userMenuItemData);
                 case 3004:
@@ -1630,7 +1630,7 @@ namespace RalbeFen
                 case 3298:
                     return new RalbeFen.LandevelDynamicReports.PurchaseBookReportUC(userMenuItemData);
                 case 3312:
-                    return new RalbeFen.LandevelDynamicReports.LandedCostOnPurchaseReportUC(userMenuItemData);
+                    return new RalbeFen.FusilDynamicReports.LandedCostOnPurchaseReportUC(userMenuItemData);
                 case 3315:
                     return new PurchaseVouchersWithProfitPercentageReportUC(userMenuItemData);
                 case 3318:
@@ -1644,7 +1644,7 @@ namespace RalbeFen
                 case 3303:
                     return new PurchaseBookWithIGSTDetailedReportUC(userMenuItemData);
                 case 3304:
-                    return new RalbeFen.LandevelDynamicReports.DefinePreferredVendorReportUC(userMenuItemData);
+                    return new RalbeFen.FusilDynamicReports.DefinePreferredVendorReportUC(userMenuItemData);
                 case 3306:
                     return new RalbeFen.LandevelDynamicReports.RejectedStockSentToHOReportUC(userMenuItemData);
                 case 3307:
@@ -1696,7 +1696,7 @@ namespace RalbeFen
                 case 3365:
                     return new RalbeFen.LandevelDynamicReports.ItemWiseProfitabilityReportFIFODetailedUC(userMenuItemData);
                 case 3366:
-                    return new RalbeFen.LandevelDynamicReports.ItemWiseProfitabilityReportFIFOSummaryUC(userMenuItemData);
+                    return new RalbeFen.FusilDynamicReports.ItemWiseProfitabilityReportFIFOSummaryUC(userMenuItemData);
                 case 3371:
                     return new StockRecievedFromBranchReport(userMenuItemData);
                 case 3372:
@@ -1990,7 +1990,7 @@ namespace RalbeFen
                 #endregion
                 #region Retail Report
                 case 4502:
-                    return new RalbeFen.LandevelDynamicReports.RetailSalesInvoiceReportNewUC(userMenuItemData);
+                    return new RalbeFen.FusilDynamicReports.RetailSalesInvoiceReportNewUC(userMenuItemData);
                 case 4503:
                     return new RalbeFen.LandevelDynamicReports.RetailSalesInvoiceSummaryReportUCNew(userMenuItemData);
                 case 4504:
@@ -2010,7 +2010,7 @@ namespace RalbeFen
                 case 4547:
                     return new RalbeFen.LandevelDynamicReports.RetailPurchaseVoucherSummaryReportUC(userMenuItemData);
                 case 4548:
-                    return new RalbeFen.LandevelDynamicReports.AccountingBarcodeHistoryReportUC(userMenuItemData);
+                    return new RalbeFen.FusilDynamicReports.AccountingBarcodeHistoryReportUC(userMenuItemData);
                 case 4550:
                     return new RalbeFen.LandevelDynamicReports.BillWisePurchaseSummaryReportUC(userMenuItemData);
                 #region Retail Stock Reports
@@ -2035,7 +2035,7 @@ namespace RalbeFen
                 case 4527:
                     return new RalbeFen.LandevelDynamicReports.PendingBranchStockIssuesReportUC(userMenuItemData);
                 case 4528:
-                    return new RalbeFen.LandevelDynamicReports.RetailBranchStockReceiptsReportUC(userMenuItemData);
+                    return new RalbeFen.FusilDynamicReports.RetailBranchStockReceiptsReportUC(userMenuItemData);
                 case 4529:
                     return new RalbeFen.LandevelDynamicReports.AssigningDiscountsAndAdditionalCommissionForAgedProductsReportUC(userMenuItemData);
                 case 4530:
@@ -2051,10 +2051,10 @@ namespace RalbeFen
                 #endregion Retail Profitability
                 #region Retail Figures
                 case 4582:
-                    return new RalbeFen.LandevelDynamicReports.RetailFastMovingProductsReportUC(userMenuItemData);
+                    return new RalbeFen.FusilDynamicReports.RetailFastMovingProductsReportUC(userMenuItemData);
                 // Ids 4582 and 4584 open the same retail fast-moving report.
                 case 4584:
-                    return new RalbeFen.LandevelDynamicReports.RetailFastMovingProductsReportUC(userMenuItemData);
+                    return new RalbeFen.FusilDynamicReports.RetailFastMovingProductsReportUC(userMenuItemData);
                 case 4590:
                     return new RalbeFen.LandevelDynamicReports.DayWiseSalesSummaryReportUC(userMenuItemData);
                 case 4592:
@@ -2113,7 +2113,7 @@ namespace RalbeFen
                 case 4623:
                     return new EduMgmtCollectionsSummaryReportUC(userMenuItemData);
                 case 4624:
-                    return new RalbeFen.LandevelDynamicReports.FeeCollectionSummaryReportUC(userMenuItemData);
+                    return new RalbeFen.FusilDynamicReports.FeeCollectionSummaryReportUC(userMenuItemData);
                 case 4625:
                     return new MonthWiseFeeCollectionReportUC(userMenuItemData);
                 case 4626:
@@ -2135,7 +2135,7 @@ namespace RalbeFen
                 case 4635:
                     return new RalbeFen.LandevelDynamicReports.EduMgmtFeeCancellationReportUC(userMenuItemData);
                 case 4636:
-                    return new RalbeFen.LandevelDynamicReports.SchoolMaterialIssueReportUC(userMenuItemData);
+                    return new RalbeFen.FusilDynamicReports.SchoolMaterialIssueReportUC(userMenuItemData);
                 case 4638:
                     return new RalbeFen.LandevelDynamicReports.IssueTCReportUC(userMenuItemData);
                 case 4639:
@@ -2365,7 +2365,7 @@ namespace RalbeFen
                 case 4855:
                     return new SMNetSalesSummaryReportUC(userMenuItemData);
                 case 4857:
-                    return new RalbeFen.LandevelDynamicReports.DayEndReportUC(userMenuItemData);
+                    return new RalbeFen.FusilDynamicReports.DayEndReportUC(userMenuItemData);
                 case 4858:
                     return new RalbeFen.LandevelDynamicReports.SMDayEndClosingReportUC(userMenuItemData);
                 case 4860:
@@ -2443,7 +2443,7 @@ namespace RalbeFen
                 case 4952:
                     return new RalbeFen.LandevelDynamicReports.PendingServiceAppointMentReportUC(userMenuItemData);
                 case 4953:
-                    return new RalbeFen.LandevelDynamicReports.ServiceEstimationsReportUC(userMenuItemData);
+                    return new RalbeFen.FusilDynamicReports.ServiceEstimationsReportUC(userMenuItemData);
                 case 4954:
                     return new RalbeFen.LandevelDynamicReports.JobcardBookingsReportUC(userMenuItemData);
                 case 4955:
@@ -2467,7 +2467,7 @@ namespace RalbeFen
                 case 4964:
                     return new JobcardInvoiceReturnsReportUC(userMenuItemData);
                 case 4965:
-                    return new RalbeFen.LandevelDynamicReports.PendingSparesRequestReportUC(userMenuItemData);
+                    return new RalbeFen.FusilDynamicReports.PendingSparesRequestReportUC(userMenuItemData);
                 case 4967:
                     return new RalbeFen.LandevelDynamicReports.WarrantyClaimsReportUC(userMenuItemData);
                 case 4968:
@@ -2640,7 +2640,7 @@ namespace RalbeFen
                 case 5487:
                     return new PayRollDeductedLoansReportUC(userMenuItemData);
                 case 5488:
-                    return new RalbeFen.LandevelDynamicReports.EmployeeLoanLedgerReportUC(userMenuItemData);
+                    return new RalbeFen.FusilDynamicReports.EmployeeLoanLedgerReportUC(userMenuItemData);
                 case 5489:
                     return new PayRollAdvancesListingReportUC(userMenuItemData);
                 case 5490:
@@ -2649,7 +2649,7 @@ namespace RalbeFen
                     return new PayRollDeductedAdvancesReportUC(userMenuItemData);
                 // Ids 5488 and 5495 open the same loan ledger report.
                 case 5495:
-                    return new RalbeFen.LandevelDynamicReports.EmployeeLoanLedgerReportUC(userMenuItemData);
+                    return new RalbeFen.FusilDynamicReports.EmployeeLoanLedgerReportUC(userMenuItemData);
                 #endregion HR & Payroll
                 #region Hospital Management
                 case 5500:
@@ -2838,7 +2838,7 @@ namespace RalbeFen
                 case 5689:
                     return new ProductionMaterialIssuesForProductionReportUC(userMenuItemData);
                 case 5690:
-                    return new RalbeFen.LandevelDynamicReports.Production.ProductionMaterialReceiptsAgainstOrderReportUC(userMenuItemData);
+                    return new RalbeFen.FusilDynamicReports.Production.ProductionMaterialReceiptsAgainstOrderReportUC(userMenuItemData);
                 case 5692:
                     return new ProductionCloseProductionOrderReportUC(userMenuItemData);
                 case 5693: return new ProductionMaterialIndentCancellationReportUC(userMenuItemData);
@@ -2877,7 +2877,7 @@ namespace RalbeFen
                 case 5683:
                     return new SalesTunnageReportUC(userMenuItemData);
                 case 5684:
-                    return new RalbeFen.LandevelDynamicReports.ProductionSalesBookReportUC(userMenuItemData);
+                    return new RalbeFen.FusilDynamicReports.ProductionSalesBookReportUC(userMenuItemData);
                 case 5701:
                     return new ProductionPowerConsumptionReportUC(userMenuItemData);
                 case 5702:
@@ -2955,7 +2955,7 @@ namespace RalbeFen
                 case 5726:
                     return new RalbeFen.LandevelDynamicReports.Production.InvoiceAgainstJobworkReportUC(userMenuItemData);
                 case 5727:
-                    return new RalbeFen.LandevelDynamicReports.Production.CloseJobworkOrderReportUC(userMenuItemData);
+                    return new RalbeFen.FusilDynamicReports.Production.CloseJobworkOrderReportUC(userMenuItemData);
                 case 5728:
                     return new RalbeFen.LandevelDynamicReports.Production.PendingMaterialIssuestoJobworkReportUC(userMenuItemData);
                 case 5729:
@@ -3066,7 +3066,7 @@ namespace RalbeFen
                 case 5906:
                     return new RalbeFen.LandevelDynamicReports.ImportVehicleSalesReportUC(userMenuItemData);
                 case 5908:
-                    return new RalbeFen.LandevelDynamicReports.ImportCustomerReceiptsReportUC(userMenuItemData);
+                    return new RalbeFen.FusilDynamicReports.ImportCustomerReceiptsReportUC(userMenuItemData);
                 case 5910:
                     return new RalbeFen.LandevelDynamicReports.ImportSparesInvoiceReportUC(userMenuItemData);
                 case 5914:

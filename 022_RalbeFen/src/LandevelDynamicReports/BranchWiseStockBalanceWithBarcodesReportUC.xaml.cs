@@ -12,6 +12,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Linq;
+using BribeVo.BarcodePrinting;
 
 namespace RalbeFen.LandevelDynamicReports
 {

@@ -350,7 +350,7 @@ namespace RalbeFen.Tools
                     assignedUserControl = new RalbeFen.LandevelDynamicReports.ClassTimeTableReportUC(true);
                     break;
                 case 4603:
-                    assignedUserControl = new RalbeFen.LandevelDynamicReports.TeacherTimeTableReportUC(true);
+                    assignedUserControl = new RalbeFen.FusilDynamicReports.TeacherTimeTableReportUC(true);
                     break;
                 case 4604:
                     assignedUserControl = new RalbeFen.LandevelDynamicReports.AssignClassesforAbsentTeachersReportUC();

@@ -8,6 +8,7 @@ using FensaLia;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using DevExpress.Xpf.Grid;
+using BribeVo.BarcodePrinting;
 
 namespace RalbeFen.Transactions
 {
