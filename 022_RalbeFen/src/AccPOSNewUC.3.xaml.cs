@@ -22,6 +22,7 @@ using DataTable = System.Data.DataTable;
 using TextBox = System.Windows.Controls.TextBox;
 using Window = System.Windows.Window;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

@@ -23,6 +23,7 @@ using RalbeFen.Helpers;
 using RalbeFen.Transactions;
 using TalleTor.DataModel;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

@@ -18,6 +18,7 @@ using System.Xml.Linq;
 using GarlaRex.ControlFactory;
 using CheckBarcodeExistsData = TalleTor.DataModel.CheckBarcodeExistsData;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

@@ -26,6 +26,7 @@ using System.Windows.Controls.Primitives;
 using ListHelper = TalleTor.Helpers.ListHelper;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MstTypeGroup = TalleTor.MstTypeGroup;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

@@ -20,6 +20,7 @@ using DevExpress.Xpf.Grid;
 using Newtonsoft.Json;
 using RalbeFen.Reports;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 namespace RalbeFen
 {
     public partial class AccRetailPOSUC : UserControl

@@ -18,6 +18,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using GarlaRex.ControlFactory;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 namespace RalbeFen
 {
     public partial class AccPOSNewUC : UserControl, ITransaction

@@ -21,6 +21,7 @@ using TalleTor.Rules;
 using RalbeFen.Transactions;
 using System.ComponentModel;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 
 namespace RalbeFen

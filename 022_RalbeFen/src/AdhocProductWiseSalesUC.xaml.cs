@@ -18,6 +18,7 @@ using System.Windows.Media;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using ListHelper = PrivoLia.ListHelper;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

@@ -16,6 +16,7 @@ using System.Windows.Controls;
 using System.Xml.Linq;
 using Extensions = System.Xml.Linq.Extensions;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

@@ -15,6 +15,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 using static TalleTor.LandevelEnums;
 
 namespace RalbeFen

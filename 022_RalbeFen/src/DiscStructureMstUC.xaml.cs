@@ -20,6 +20,7 @@ using TalleTor.Helpers;
 using GarlaRex.ControlFactory;
 using GarlaRex.ControlFactory.MstTreeViewItems;
 using RalbeFen.Helpers;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

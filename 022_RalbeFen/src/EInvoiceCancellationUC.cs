@@ -9,6 +9,7 @@ using GarlaRex.ControlFactory;
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 using static TalleTor.FusilEnums;
 
 namespace RalbeFen

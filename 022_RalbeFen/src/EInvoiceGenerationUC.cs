@@ -13,6 +13,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 using static TalleTor.FusilEnums;
 
 namespace RalbeFen

@@ -6,6 +6,7 @@ using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using System;
 using System.Windows;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

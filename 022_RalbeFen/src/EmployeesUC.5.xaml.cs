@@ -14,6 +14,7 @@ using TalleTor;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

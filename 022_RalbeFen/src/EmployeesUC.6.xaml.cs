@@ -16,6 +16,7 @@ using TalleTor.Rules;
 using GarlaRex.Helpers;
 using GarlaRex.ControlFactory;
 using Microsoft.Office.Interop.Excel;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

@@ -8,6 +8,7 @@ using System.Windows.Controls;
 using GarlaRex.ControlFactory;
 using TalleTor.FusilEnums;
 using System.ComponentModel;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

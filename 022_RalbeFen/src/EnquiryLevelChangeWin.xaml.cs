@@ -9,6 +9,7 @@ using GarlaRex.ControlFactory;
 using TalleTor.FusilEnums;
 using System.ComponentModel;
 using System.Linq;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

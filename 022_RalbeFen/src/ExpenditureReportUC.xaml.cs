@@ -20,6 +20,7 @@ using GarlaRex;
 using DevExpress.Xpf.Grid;
 using RalbeFen.Helpers;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 
 namespace RalbeFen

@@ -15,6 +15,7 @@ using System.Windows.Controls;
 using TalleTor.FusilEnums;
 using ValdaVio;
 using TalleTor.DataModel;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

@@ -15,6 +15,7 @@ using System.Windows.Controls;
 using System.Xml.Linq;
 using Excel = Microsoft.Office.Interop.Excel;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

@@ -42,6 +42,7 @@ using DevExpress.XtraPrinting.Native;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using ListHelper = TalleTor.Helpers.ListHelper;
 using MstTypeGroup = TalleTor.MstTypeGroup;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

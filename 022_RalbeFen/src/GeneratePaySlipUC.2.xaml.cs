@@ -19,6 +19,7 @@ using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

@@ -20,6 +20,7 @@ using PrivoLia;
 using TalleTor.DataModel;
 using FensaLia;
 using FensaLia.Helpers;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 #endregion
 

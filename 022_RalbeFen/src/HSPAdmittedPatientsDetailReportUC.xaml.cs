@@ -17,6 +17,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

@@ -20,6 +20,7 @@ using PrivoLia.HospitalManagementModel;
 
 using RalbeFen.Helpers;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

@@ -34,6 +34,7 @@ using DevExpress.Xpf.Grid;
 using FensaLia;
 using FenlaTra;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

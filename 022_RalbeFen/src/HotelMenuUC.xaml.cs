@@ -13,6 +13,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using static TalleTor.LandevelEnums;
 using ListHelper = TalleTor.Helpers.ListHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

@@ -15,6 +15,7 @@ using static TalleTor.LandevelEnums;
 using static TalleTor.Helpers.JsonSerializeMethods;
 using TalleTor.Helpers;
 using RalbeFen.Helpers;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 using static TalleTor.Constants.LoginUserOptions;
 
 namespace RalbeFen

@@ -16,6 +16,7 @@ using System.Xml.Linq;
 using GarlaRex.Helpers;
 using GarlaRex.ControlFactory;
 using TalleTor.FusilEnums;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 #endregion NameSpaces
 

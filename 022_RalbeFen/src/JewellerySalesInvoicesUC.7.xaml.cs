@@ -15,6 +15,7 @@ using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using RalbeFen.Helpers;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 // ReSharper disable once CheckNamespace
 namespace RalbeFen

@@ -24,6 +24,7 @@ using Microsoft.Win32;
 using ReportHelper = FusilReports.Helpers.ReportHelper;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MstTypeGroup = TalleTor.MstTypeGroup;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

@@ -17,6 +17,7 @@ using System.Data.SqlClient;
 using GarlaRex.Helpers;
 using TalleTor.Helpers;
 using GarlaRex;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

@@ -9,6 +9,7 @@ using TalleTor;
 using RalbeFen.Tools;
 using GarlaRex;
 using GarlaRex.ControlFactory;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

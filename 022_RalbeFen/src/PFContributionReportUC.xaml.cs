@@ -20,6 +20,7 @@ using System.Windows.Data;
 using System.Xml.Linq;
 using static TalleTor.FusilEnums;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

@@ -15,6 +15,7 @@ using TalleTor.Helpers;
 using System.Windows.Media;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using ListHelper = TalleTor.Helpers.ListHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 #endregion
 
 namespace RalbeFen

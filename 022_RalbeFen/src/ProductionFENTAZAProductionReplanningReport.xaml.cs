@@ -15,6 +15,7 @@ using TalleTor.Rules;
 using TalleTor.Helpers;
 using RalbeFen.Helpers;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 
 namespace RalbeFen

@@ -21,6 +21,7 @@ using PrivoLia.Constants;
 using TalleTor;
 using TalleTor.FusilEnums;
 using RalbeFen.Helpers;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

@@ -20,6 +20,7 @@ using DevExpress.Xpf.Grid;
 using RalbeFen.Helpers;
 using static RalbeFen.Helpers.ConfigHelperForTrans;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

@@ -1,3 +1,4 @@
+using MessageType = TalleTor.LandevelEnums.MessageType;
 namespace RalbeFen
 {
     #region Namespaces

@@ -20,6 +20,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 
 

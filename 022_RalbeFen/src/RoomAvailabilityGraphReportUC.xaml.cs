@@ -19,6 +19,7 @@ using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Xpf.Grid;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

@@ -18,6 +18,7 @@ using ValdaVio;
 using DevExpress.Xpf.Grid;
 using TalleTor.FusilEnums;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

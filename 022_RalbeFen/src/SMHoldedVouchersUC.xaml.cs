@@ -20,6 +20,7 @@ using GarlaRex;
 using PrivoLia;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 namespace RalbeFen
 {
     /// <summary>

@@ -22,6 +22,7 @@ using ValdaVio;
 using DevExpress.Xpf.Grid;
 using PrivoLia;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 
 namespace RalbeFen

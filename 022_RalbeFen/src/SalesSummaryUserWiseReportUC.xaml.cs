@@ -17,6 +17,7 @@ using System.Windows.Controls;
 using System.Xml.Linq;
 using static TalleTor.LandevelEnums;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

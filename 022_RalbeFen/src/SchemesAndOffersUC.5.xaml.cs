@@ -36,6 +36,7 @@ using PrivoLia.SchemesAndOffers;
 using RalbeFen.Reports;
 using TalleTor.Helpers;
 using PrivoLia;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 
 namespace RalbeFen

@@ -13,6 +13,7 @@ using System.ComponentModel;
 using DevExpress.Xpf.Grid;
 using System.Xml.Linq;
 using DevExpress.Data;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

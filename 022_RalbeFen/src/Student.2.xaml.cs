@@ -24,6 +24,7 @@ using Window = System.Windows.Window;
 using System.Net.Http.Headers;
 using System.Net.Http;
 using Newtonsoft.Json;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

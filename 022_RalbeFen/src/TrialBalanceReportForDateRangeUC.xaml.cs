@@ -20,6 +20,7 @@ using System.Xml.Linq;
 using ValdaVio;
 using TalleTor.FusilEnums;
 using RalbeFen.Helpers;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 using static TalleTor.Logger.Logger;
 
 namespace RalbeFen

@@ -25,6 +25,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using DevExpress.Xpf.Grid.Hierarchy;
 using System.Reflection;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

@@ -17,6 +17,7 @@ using TalleTor.DataModel;
 using TalleTor;
 using GarlaRex;
 using System.Collections.ObjectModel;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 
 

@@ -37,6 +37,7 @@ using System.Data.OleDb;
 using System.Runtime.InteropServices.ComTypes;
 using ValdaVio.Helper;
 using MstTypeGroup = TalleTor.MstTypeGroup;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

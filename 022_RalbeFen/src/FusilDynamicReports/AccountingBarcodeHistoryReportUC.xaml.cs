@@ -21,6 +21,7 @@ using DevExpress.Xpf.Printing;
 using DevExpress.XtraPrinting;
 using GarlaRex;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.FusilDynamicReports
 {

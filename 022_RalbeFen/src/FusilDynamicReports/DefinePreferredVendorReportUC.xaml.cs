@@ -14,6 +14,7 @@ using TalleTor.DataModel;
 using TalleTor.Constants;
 using RalbeFen.Helpers;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.FusilDynamicReports
 {

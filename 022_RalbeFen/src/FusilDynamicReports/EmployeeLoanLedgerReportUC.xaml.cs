@@ -21,6 +21,7 @@ using System.Windows.Controls;
 using System.Reflection;
 using System.Xml.Linq;
 using System.Windows.Input;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.FusilDynamicReports
 {

@@ -21,6 +21,7 @@ using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Xml.Linq;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 using static TalleTor.FusilEnums;
 
 namespace RalbeFen.FusilDynamicReports

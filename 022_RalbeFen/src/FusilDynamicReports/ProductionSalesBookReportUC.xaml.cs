@@ -18,6 +18,7 @@ using System.Xml.Linq;
 using TalleTor.Rules;
 using ValdaVio;
 using PrivoLia.ProductionModels;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.FusilDynamicReports
 {

@@ -12,6 +12,7 @@ using System.Xml.Linq;
 using GarlaRex.Helpers;
 using TalleTor.FusilEnums;
 using GarlaRex;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.FusilDynamicReports
 {

@@ -25,6 +25,7 @@ using System.Net.Http;
 using System.Data.SqlTypes;
 using System.Data.SqlClient;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 
 namespace RalbeFen.FusilDynamicReports

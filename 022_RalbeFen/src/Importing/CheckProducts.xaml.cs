@@ -15,6 +15,7 @@ using TalleTor.Helpers;
 using TalleTor.FusilEnums;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using ListHelper = TalleTor.Helpers.ListHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.Importing
 {

@@ -20,6 +20,7 @@ using System.Xml.Linq;
 using static TalleTor.Constants.AllMasters;
 using static TalleTor.LandevelEnums;
 using ListHelper = TalleTor.Helpers.ListHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.Masters
 {

@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Controls;
 using System.Windows.Input;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 using static GarlaRex.ControlFactory;
 
 namespace RalbeFen.Masters

@@ -18,6 +18,7 @@ using System.Xml.Linq;
 using FensaLia;
 using System.Collections.ObjectModel;
 using ListHelper = TalleTor.Helpers.ListHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.Masters
 {    

@@ -23,6 +23,7 @@ using System.Text.RegularExpressions;
 using static TalleTor.CurrentControlXMLPathReader;
 using PrivoLia;
 using FensaLia;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.Masters
 {

@@ -19,6 +19,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using System.Xml.Linq;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.Masters
 {

@@ -19,6 +19,7 @@ using TalleTor.Rules;
 using System.Windows.Input;
 using Microsoft.Win32;
 using System.Windows.Media.Imaging;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.Masters
 {

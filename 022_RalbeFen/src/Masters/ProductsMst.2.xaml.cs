@@ -21,6 +21,7 @@ using PrivoLia;
 using GarlaRex.Helpers;
 
 using GarlaRex.ControlFactory;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.Masters
 {

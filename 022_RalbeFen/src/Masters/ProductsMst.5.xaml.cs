@@ -23,6 +23,7 @@ using ValdaVio;
 using System.Linq;
 using FensaLia;
 using System.Windows.Media;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 
 namespace RalbeFen.Masters

@@ -11,6 +11,7 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
 using ListHelper = TalleTor.Helpers.ListHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.Masters
 {

@@ -22,6 +22,7 @@ using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using ListHelper = TalleTor.Helpers.ListHelper;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MstTypeGroup = TalleTor.MstTypeGroup;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.Production
 {

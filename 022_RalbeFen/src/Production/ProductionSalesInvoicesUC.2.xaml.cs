@@ -25,6 +25,7 @@ using System.Windows.Data;
 using System.Xml.Linq;
 using static TalleTor.LandevelEnums;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 #endregion NameSpaces
 

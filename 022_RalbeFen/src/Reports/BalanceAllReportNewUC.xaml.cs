@@ -17,6 +17,7 @@ using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen.Helpers;
 using System.Xml.Linq;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.Reports
 {

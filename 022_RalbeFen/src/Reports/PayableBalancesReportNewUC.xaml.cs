@@ -15,6 +15,7 @@ using System.Linq;
 using System.Net.Mail;
 using System.Windows.Controls;
 using System.Xml.Linq;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.Reports
 {

@@ -14,6 +14,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Linq;
 using ListHelper = TalleTor.Helpers.ListHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 
 namespace RalbeFen.Tools

@@ -13,6 +13,7 @@ using TalleTor.Helpers;
 using System.Windows.Controls;
 using GarlaRex;
 using System.Windows;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 using static TalleTor.LandevelEnums;
 
 namespace RalbeFen.Tools

@@ -16,6 +16,7 @@ using System.Collections.ObjectModel;
 using TalleTor.Constants;
 using PrivoLia.HospitalManagementModel;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 namespace RalbeFen.Tools
 {
     /// <summary>

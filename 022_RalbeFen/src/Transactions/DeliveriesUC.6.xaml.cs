@@ -23,6 +23,7 @@ using System.Windows.Resources;
 using TalleTor.DataModel;
 using GarlaRex.ControlFactory.CustomControls;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 namespace RalbeFen.Transactions
 {
     /// <summary>

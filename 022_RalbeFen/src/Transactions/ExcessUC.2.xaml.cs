@@ -31,6 +31,7 @@ using CSharpACe = System.Collections.Generic;
 using CSharpLinq = System.Linq;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MstTypeGroup = TalleTor.MstTypeGroup;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.Transactions
 {

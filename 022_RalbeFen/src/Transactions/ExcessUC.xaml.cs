@@ -23,6 +23,7 @@ using RalbeFen.Masters;
 using RalbeFen.Helpers;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MstTypeGroup = TalleTor.MstTypeGroup;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.Transactions
 {

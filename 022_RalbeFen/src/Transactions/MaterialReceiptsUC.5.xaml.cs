@@ -15,6 +15,7 @@ using System.Windows.Input;
 using System.Collections.Generic;
 using System.Linq;
 using System.Timers;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 using static TalleTor.FusilEnums;
 
 namespace RalbeFen.Transactions

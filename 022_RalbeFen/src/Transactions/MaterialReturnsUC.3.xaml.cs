@@ -18,6 +18,7 @@ using System.Windows.Input;
 using PrivoLia;
 using PrivoLia.TransactionsModel;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.Transactions
 {

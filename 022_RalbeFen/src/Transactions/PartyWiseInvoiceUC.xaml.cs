@@ -10,6 +10,7 @@ using System.Collections.ObjectModel;
 using TalleTor.FusilEnums;
 using TalleTor.Rules;
 using TalleTor.Helpers;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.Transactions
 {

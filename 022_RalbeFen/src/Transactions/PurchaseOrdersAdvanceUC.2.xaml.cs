@@ -20,6 +20,7 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 using RalbeFen.Helpers;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 namespace RalbeFen.Transactions {
     public partial class PurchaseOrdersAdvanceUC : UserControl,ITransaction {
         #region AccountingBarcodes XElements

@@ -20,6 +20,7 @@ using DevExpress.Xpf.Grid;
 using PrivoLia.TransactionsModel;
 using TalleTor.DataModel;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.Transactions
 {

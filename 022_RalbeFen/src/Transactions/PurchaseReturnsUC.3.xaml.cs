@@ -21,6 +21,7 @@ using System.Xml.Linq;
 using System.Data.SqlClient;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using VoucherDataHelper = TalleTor.Helpers.VoucherDataHelper;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.Transactions
 {

@@ -14,6 +14,7 @@ using System.Windows.Input;
 using System.Data;
 using System.Collections.Generic;
 using TalleTor.FusilEnums;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.Transactions
 {

@@ -16,6 +16,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.Transactions
 {

@@ -22,6 +22,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Markup;
 using System.Xml.Linq;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.Transactions
 {

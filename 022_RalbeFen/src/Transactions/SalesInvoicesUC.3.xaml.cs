@@ -29,6 +29,7 @@ using System.Data;
 using DevExpress.Xpf.Grid;
 using PrivoLia.TransactionsModel;
 using DevExpress.Data;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.Transactions
 {

@@ -17,6 +17,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 using static TalleTor.LandevelEnums;
 
 namespace RalbeFen.Transactions

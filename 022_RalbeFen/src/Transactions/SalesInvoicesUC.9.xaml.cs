@@ -19,6 +19,7 @@ using TalleTor.Rules;
 using RalbeFen.Helpers;
 using RalbeFen.Reports;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.Transactions
 {

@@ -24,6 +24,7 @@ using System.Windows.Media;
 using static TalleTor.Constants.FusilConstants;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MstTypeGroup = TalleTor.MstTypeGroup;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.Transactions
 {

@@ -23,6 +23,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using ValdaVio;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.Transactions
 {

@@ -15,6 +15,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Xml.Linq;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.FusilDynamicReports.Production
 {

@@ -10,6 +10,7 @@ using TalleTor;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using RalbeFen.Transactions.Purchase;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.Transactions.ScreenConfig
 {
