@@ -17,5 +17,17 @@ namespace TalleTor.LandevelEnums
         public const string MstVoucherSeriesText = "MstVoucherSeriesText";
         public const string MstWebLoginInfo = "MstWebLoginInfo";
         public const string UniqueMstCode = "UniqueMstCode";
+        // Names the synchronization window uses.
+        public const string Branch = "Branch";
+        public const string BranchId = "BranchId";
+        public const string BranchCodeId = "BranchCodeId";
+        public const string UsersCount = "UsersCount";
+        public const string Status = "Status";
+        public const string Mode = "Mode";
+        public const string OfflineBranchesInfo = "OfflineBranchesInfo";
+        public const string SystemCode = "SystemCode";
+        public const string LK = "LK";
+        public const string LCodeId = "LCodeId";
+        public const string LCodeIdData = "LCodeIdData";
     }
 }
