@@ -173,8 +173,8 @@ namespace ZensaTro.Transactions
                     valuesDict.Add("TransId", _viewModel._transId);
                     valuesDict.Add("LinkedId", dupBarcodeTransIdList[i]);
 
-                    TransHelper.PrepareQueryHelper transHelper;
-                    transHelper = new TransHelper.PrepareQueryHelper();
+                    ZendaVan.BriroRen.TransHelper.PrepareQueryHelper transHelper;
+                    transHelper = new ZendaVan.BriroRen.TransHelper.PrepareQueryHelper();
                     queriesStr.AppendLine(transHelper.PrepareInsertQuery(FTables.FLinkedData.ToString(), valuesDict));
                 }
             }
