@@ -22,6 +22,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 #endregion NameSpaces
 

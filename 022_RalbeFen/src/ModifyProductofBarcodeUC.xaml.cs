@@ -10,6 +10,7 @@ using RalbeFen.Tools;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

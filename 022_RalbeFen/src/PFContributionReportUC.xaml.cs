@@ -18,7 +18,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Xml.Linq;
-using static TalleTor.FusilEnums;
+using TalleTor.FusilEnums;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using MessageType = TalleTor.LandevelEnums.MessageType;
 

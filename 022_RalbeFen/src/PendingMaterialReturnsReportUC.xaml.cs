@@ -16,6 +16,7 @@ using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen.Helpers;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -14,7 +14,6 @@ using PrivoLia.ProductionModels;
 using GarlaRex.Helpers;
 using BrivaVio;
 using TalleTor.Rules;
-using GarlaRex.Controls;
 using FenlaTra;
 using ZendaVan;
 using TalleTor.Helpers;

@@ -22,6 +22,7 @@ using TalleTor;
 using TalleTor.FusilEnums;
 using RalbeFen.Helpers;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -22,6 +22,7 @@ using PrivoLia.ProductionModels;
 
 using RalbeFen.Helpers;
 using ValdaVio;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 #endregion
 

@@ -20,6 +20,8 @@ using System.Windows.Input;
 using System.Xml.Linq;
 using TalleTor;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = TalleTor.LandevelEnums.TransType;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen
 {

@@ -17,6 +17,7 @@ using System.Xml.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using PrintMode = ValdaVio.PrintMode;
 
 namespace RalbeFen
 {

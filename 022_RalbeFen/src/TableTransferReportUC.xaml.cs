@@ -16,6 +16,7 @@ using GarlaRex;
 using RalbeFen.Helpers;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using TransType = TalleTor.LandevelEnums.TransType;
+using PrintMode = ValdaVio.PrintMode;
 
 namespace RalbeFen
 {

@@ -22,6 +22,7 @@ using TalleTor.FusilEnums;
 using RalbeFen.Helpers;
 using MessageType = TalleTor.LandevelEnums.MessageType;
 using static TalleTor.Logger.Logger;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -26,6 +26,7 @@ using System.Windows.Media;
 using DevExpress.Xpf.Grid.Hierarchy;
 using System.Reflection;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

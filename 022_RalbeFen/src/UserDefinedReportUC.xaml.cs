@@ -18,6 +18,7 @@ using TalleTor;
 using GarlaRex;
 using System.Collections.ObjectModel;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 
 

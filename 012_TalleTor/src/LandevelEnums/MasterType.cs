@@ -427,6 +427,7 @@ namespace TalleTor.LandevelEnums
         AccountVoucherSeries,
         AccountLedger,
         Master_1,
-        VchSeriesIDMst
+        VchSeriesIDMst,
+        Inward
     }
 }

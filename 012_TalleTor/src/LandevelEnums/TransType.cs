@@ -3984,6 +3984,25 @@ namespace TalleTor.LandevelEnums
         SELECT_ALLL_STORAGEBINS_EXCEPD_DAMAGEDBINS,
         GetMasterBasedOnGroupId,
         VoucherTimeGetting,
-        LKSend
+        LKSend,
+        AccountStatements,
+        AccountsMst,
+        AfterUpdateClick,
+        FDetailVATReport,
+        FGetAllTaxList,
+        GetMaterialReturnFromJobworkReport,
+        ManualVoucherNoChecking,
+        Payable,
+        ProductPlanning,
+        ProductionSaleReport,
+        RetailFastMovingProductWithStockReport,
+        RetailFastMovingProductWithoutStockReport,
+        Rs_TrialBalanceInBranch,
+        Tb_BsProfitloss,
+        TrialBalanceReport,
+        TrialBalanceReportForBranch,
+        TrnProductionReceivedAgainstJobReceipt,
+        WhenGetClicked,
+        WorkFlowReportItem
     }
 }

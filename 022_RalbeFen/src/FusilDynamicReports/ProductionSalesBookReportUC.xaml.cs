@@ -19,6 +19,7 @@ using TalleTor.Rules;
 using ValdaVio;
 using PrivoLia.ProductionModels;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.FusilDynamicReports
 {

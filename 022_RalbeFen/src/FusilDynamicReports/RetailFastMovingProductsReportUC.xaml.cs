@@ -13,6 +13,7 @@ using GarlaRex.Helpers;
 using TalleTor.FusilEnums;
 using GarlaRex;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.FusilDynamicReports
 {

@@ -1,6 +1,5 @@
 using PrivoLia.ReportsModel;
 using GarlaRex;
-using GarlaRex.Controls;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using TalleTor.Constants;

@@ -17,6 +17,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Xml.Linq;
+using PrintMode = ValdaVio.PrintMode;
 
 namespace RalbeFen.LandevelDynamicReports
 {

@@ -22,6 +22,7 @@ using MessageBox = System.Windows.MessageBox;
 using UserControl = System.Windows.Controls.UserControl;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using TransType = TalleTor.LandevelEnums.TransType;
+using PrintMode = ValdaVio.PrintMode;
 
 namespace RalbeFen.LandevelDynamicReports
 {

@@ -16,6 +16,7 @@ using System.Net.Mail;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.Reports
 {

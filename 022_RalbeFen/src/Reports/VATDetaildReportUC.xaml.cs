@@ -21,6 +21,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Xml.Linq;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.Reports
 {

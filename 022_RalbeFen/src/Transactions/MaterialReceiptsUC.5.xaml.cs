@@ -16,7 +16,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Timers;
 using MessageType = TalleTor.LandevelEnums.MessageType;
-using static TalleTor.FusilEnums;
+using TalleTor.FusilEnums;
 
 namespace RalbeFen.Transactions
 {
