@@ -79,5 +79,12 @@ namespace GarlaRex.ControlFactory
             get { return groupId; }
             set { groupId = value; }
         }
+
+        // The views set a label's caption as Content, as on a Label; it shows as the text.
+        public object Content
+        {
+            get { return Text; }
+            set { Text = value == null ? string.Empty : value.ToString(); }
+        }
     }
 }
