@@ -8,6 +8,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Data.OleDb;
 using System.Data.OleDb;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 namespace PrivoLia
 {
     public partial class ListHelper

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Data.SqlClient;
 using System.Xml.Linq;
 using BrivaVio;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace PrivoLia
 {

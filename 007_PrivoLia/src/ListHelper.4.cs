@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using PrivoLia.Helpers;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace PrivoLia
 {

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml.Linq;
 using System.Data;
 using PrivoLia;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace PrivoLia
 {

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using System.Xml.XPath;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace PrivoLia
 {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Xml.Linq;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace PrivoLia
 {

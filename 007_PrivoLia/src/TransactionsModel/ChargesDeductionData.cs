@@ -4,6 +4,7 @@ using System.Linq;
 using BrivaVio;
 using System.Data;
 using System.ComponentModel;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace PrivoLia.TransactionsModel
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
+using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
 namespace PrivoLia.TransactionsModel
 {

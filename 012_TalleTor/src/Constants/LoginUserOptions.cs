@@ -2397,6 +2397,66 @@ namespace TalleTor.Constants
                 calculateWastageOnQtyForBatchBarcode = value;
             }
         }
+        // Options that PrivoLia's screens read; the login sets them by name like the others.
+        private static bool enableMobileNoValidation;
+        public static bool EnableMobileNoValidation
+        {
+            get
+            {
+                return enableMobileNoValidation;
+            }
+            set
+            {
+                enableMobileNoValidation = value;
+            }
+        }
+        private static bool printBarcodeFromFile;
+        public static bool PrintBarcodeFromFile
+        {
+            get
+            {
+                return printBarcodeFromFile;
+            }
+            set
+            {
+                printBarcodeFromFile = value;
+            }
+        }
+        private static bool sendSMSFromFile;
+        public static bool SendSMSFromFile
+        {
+            get
+            {
+                return sendSMSFromFile;
+            }
+            set
+            {
+                sendSMSFromFile = value;
+            }
+        }
+        private static bool donotPromptWhilePrintingInPurchase;
+        public static bool DonotPromptWhilePrintingInPurchase
+        {
+            get
+            {
+                return donotPromptWhilePrintingInPurchase;
+            }
+            set
+            {
+                donotPromptWhilePrintingInPurchase = value;
+            }
+        }
+        public static bool DonotSaveIfQtyExeceededInJobWorkExecutions
+        {
+            get
+            {
+                return donotSaveIfQtyExeceededInJobWorkExecutions;
+            }
+            set
+            {
+                donotSaveIfQtyExeceededInJobWorkExecutions = value;
+            }
+        }
         #endregion
     }
 }
