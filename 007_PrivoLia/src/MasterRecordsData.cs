@@ -105,6 +105,13 @@ namespace PrivoLia
     public class LocalFeeComponentData
     {
         public CommonMstData BaseData { get; set; } = new CommonMstData();
+        public MstType GroupData { get; set; } = new MstType();
+        public CommonMstData Type { get; set; } = new CommonMstData();
+        public PartyMstData FinancialAccount { get; set; } = new PartyMstData();
+        public int IsExaminationFee { get; set; }
+        public int TransportationFee { get; set; }
+        public System.Collections.ObjectModel.ObservableCollection<LateFeeStructureData> LateFeeStructureDataSource { get; set; } = new System.Collections.ObjectModel.ObservableCollection<LateFeeStructureData>();
+        public System.Collections.ObjectModel.ObservableCollection<FeeComponentBodyData> FeeComponentBodyDataSource { get; set; } = new System.Collections.ObjectModel.ObservableCollection<FeeComponentBodyData>();
     }
 
     /// <summary>
@@ -115,6 +122,7 @@ namespace PrivoLia
     {
         public CommonMstData BaseData { get; set; } = new CommonMstData();
         public System.Collections.ObjectModel.ObservableCollection<FeeStructureFeeComponentData> FeeComponentsDataSource { get; set; } = new System.Collections.ObjectModel.ObservableCollection<FeeStructureFeeComponentData>();
+        public MstType GroupData { get; set; } = new MstType();
     }
 
     /// <summary>

@@ -16,6 +16,7 @@ using TalleTor.FusilEnums;
 using ValdaVio;
 using TalleTor.DataModel;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -27,7 +27,8 @@ namespace RalbeFen
         TrailVersionHelper tvh;
         DataConnHelper dch;
         MSGHelper msh;
-        Helpers.ReportHelper rh;
+        GarlaRex.Helpers.ReportHelper rh;
+        GarlaRex.Helpers.ImportHelper ih;
         VoucherSeriesNoDisplayHelper vsd;
 
         List<CommonMstData> BranchList = new List<CommonMstData>();
@@ -39,9 +40,9 @@ namespace RalbeFen
             _fmData = fmData;
             _menuItemId = _fmData.MenuItemId;
             tvh = new TrailVersionHelper();
-            ih = new Helpers.ImportHelper();
+            ih = new GarlaRex.Helpers.ImportHelper();
             dch = new DataConnHelper();
-            rh = new Helpers.ReportHelper();
+            rh = new GarlaRex.Helpers.ReportHelper();
             reportData = new GSTR3BReportData();
             vsd = new VoucherSeriesNoDisplayHelper();
             // The date pickers bind FromDate and ToDate through this context. Replacing reportData

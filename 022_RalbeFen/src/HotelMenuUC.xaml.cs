@@ -11,7 +11,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using static TalleTor.LandevelEnums;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 using ListHelper = TalleTor.Helpers.ListHelper;
 using MessageType = TalleTor.LandevelEnums.MessageType;
 

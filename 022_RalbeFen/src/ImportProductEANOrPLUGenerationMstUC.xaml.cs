@@ -26,6 +26,7 @@ namespace RalbeFen
         private ConfigurationHelper ch = null;
         private DataConnHelper dch = null;
         private MstHelper mh = null;
+        private ImportHelper ih = null;
         int hasProductErrorsCount = 0;
         bool isBarcodeGenerate = false;
         long barcodeInstNo = 0;

@@ -17,6 +17,7 @@ using GarlaRex.Helpers;
 using GarlaRex.ControlFactory;
 using TalleTor.FusilEnums;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 #endregion NameSpaces
 

@@ -434,7 +434,7 @@ namespace RalbeFen
             ConfigHelperForTrans saveLO = new ConfigHelperForTrans();
             // The current grid layout is saved against this menu item. The built-in list is passed
             // so saved columns can be matched to it.
-            saveLO.DynamicConfigurationInReportsLayOut(_fmData, this, dynamicReport.dgReport as GridControl, GetColumnXElementList());
+            saveLO.DynamicConfigurationInReportsLayOut(_fmData, this, dynamicReport.dgReport, GetColumnXElementList());
             return true;
         }
 

@@ -34,6 +34,7 @@ namespace RalbeFen
         ConfigurationHelper ch;
         DataConnHelper dch;
         MstHelper mh;
+        ImportHelper ih;
         int hasProductErrorsCount = 0;
 
         public ImportItemRatesUC()

@@ -105,6 +105,7 @@ namespace TalleTor.LandevelEnums
         warning,
         Bool,
         CATCH,
-        OkOnly
+        OkOnly,
+        LargeMessage
     }
 }

@@ -4003,6 +4003,9 @@ namespace TalleTor.LandevelEnums
         TrialBalanceReportForBranch,
         TrnProductionReceivedAgainstJobReceipt,
         WhenGetClicked,
-        WorkFlowReportItem
+        WorkFlowReportItem,
+        PosSales,
+        PosSalesForTally,
+        SlsSalesReport
     }
 }

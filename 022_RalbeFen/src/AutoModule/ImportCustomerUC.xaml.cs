@@ -33,6 +33,7 @@ namespace RalbeFen.AutoModule
         public ImportCustomersViewModel _viewModel;
         ConfigurationHelper ch;
         ListHelper lh;
+        ImportHelper ih;
         LandevelMenuItemData _fmData;
         CSVFileCreationHelper csvh;
         MSGHelper msh;

@@ -13,7 +13,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 using GarlaRex;
 
 namespace RalbeFen.LandevelDynamicReports
