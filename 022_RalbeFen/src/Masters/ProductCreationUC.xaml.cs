@@ -24,6 +24,182 @@ namespace RalbeFen.Masters
     /// </summary>
     public partial class ProductCreationUC : UserControl
     {
+        #region Fields
+        private ItemMstViewModel _viewModel;
+        private GarlaRex.MSGHelper msh = new GarlaRex.MSGHelper();
+        private TalleTor.Helpers.ListHelper lh = new TalleTor.Helpers.ListHelper();
+        private ConfigurationHelper ch = new ConfigurationHelper();
+        private TalleTor.Helpers.DataConnHelper dch = new TalleTor.Helpers.DataConnHelper();
+        private PrivoLia.Helpers.ModeHelper tvh = new PrivoLia.Helpers.ModeHelper();
+        private MasterPropertiesHelper mph = new MasterPropertiesHelper();
+        private GarlaRex.MastersCreationData _masterCreationData = new GarlaRex.MastersCreationData();
+        private List<ItemMstData> finishedGoodList = new List<ItemMstData>();
+        private int masterTypeId = Convert.ToInt32(MstTypeId.PRODUCT);
+        private int codeInstNo = 0;
+        private long barcodeInstNo = 0;
+        private int ratesErrorCount = 0;
+        private int taxesErrorCount = 0;
+        private int alternativeUnitsErrorCount = 0;
+        private int reorderErrorCount = 0;
+        private bool editMode = false;
+        private bool isMaster = true;
+        private bool constructorOpen = false;
+        public bool OKClicked = false;
+        public CustomWindow cwin;
+        #endregion
+
+        /// <summary>
+        /// A screen opened from a menu entry (an id above zero) gets its own window in cwin; a
+        /// caller that passes an empty entry hosts the control itself.
+        /// </summary>
+        public ProductCreationUC(LandevelMenuItemData fmData)
+        {
+            InitializeComponent();
+            _viewModel = new ItemMstViewModel();
+            DataContext = _viewModel._itemMstData;
+            dgRates.ItemsSource = _viewModel._itemMstData.RatesDataSource;
+            dgTaxes.ItemsSource = _viewModel._itemMstData.TaxesDataSource;
+            dgAlternativeUnits.ItemsSource = _viewModel._itemMstData.AlternativeUnitsDataSource;
+            dgReorder.ItemsSource = _viewModel._itemMstData.ReorderDataSource;
+            dgIngradients.ItemsSource = _viewModel._itemMstData.IngradientDataSource;
+            dgAdhocCost.ItemsSource = _viewModel._itemMstData.AdhocCostDataSource;
+            comboGroup.ItemsSource = _viewModel.GroupList;
+            comboBaseUnit.ItemsSource = _viewModel.BaseUnitList;
+            comboVendor.ItemsSource = _viewModel.VendorList;
+            comboProduct.ItemsSource = _viewModel.ProductList;
+            comboIsSerialNoProduct.ItemsSource = _viewModel.IsSerialNoProductList;
+            comboSalesAccount.ItemsSource = _viewModel.SalesAccountList;
+            comboPurchaseAccount.ItemsSource = _viewModel.PurchaseAccountList;
+            constructorOpen = true;
+            if (fmData != null && fmData.MenuItemId > 0)
+            {
+                cwin = new CustomWindow(this, string.Empty, "Close", fmData.MenuItemName);
+            }
+        }
+
+        public int MasterTypeId
+        {
+            get { return masterTypeId; }
+            set { masterTypeId = value; }
+        }
+
+        #region Validation
+        /// <summary>
+        /// Name and base unit are required; a product (GroupId 0) also needs its group, and the
+        /// grids must hold complete rows.
+        /// </summary>
+        private bool EnteredDataIsValid()
+        {
+            if (string.IsNullOrEmpty(_viewModel._itemMstData.BaseData.Name) || string.IsNullOrEmpty(_viewModel._itemMstData.BaseData.Name.Trim()) || _viewModel._itemMstData.BaseUnit.Id <= 0)
+            {
+                msh.MessageBox(MessageType.Information, "Please Enter Name and Base Unit");
+                txtName.Focus();
+                return false;
+            }
+            if (_viewModel._itemMstData.BaseData.GroupId == 0 && _viewModel._itemMstData.GroupData.Id <= 0)
+            {
+                msh.MessageBox(MessageType.Information, "Please Select Group");
+                comboGroup.Focus();
+                return false;
+            }
+            return ValidatePurchaseUnitData() && ValidateRatesData() && ValidateIngradientsData() && ValidateAdhocCostData();
+        }
+
+        /// <summary>
+        /// The fields that the user's screen configuration marks as required.
+        /// </summary>
+        private bool UserRequiredMasterValidation()
+        {
+            return ch.DoUserRequiredHeaderValidation(wpGeneral);
+        }
+
+        /// <summary>
+        /// A product needs a code, typed or generated.
+        /// </summary>
+        public bool CodeValidation()
+        {
+            if (string.IsNullOrEmpty(_viewModel._itemMstData.BaseData.Code))
+            {
+                msh.MessageBox(MessageType.Information, "Please Enter Code");
+                return false;
+            }
+            return true;
+        }
+        #endregion
+
+        private void UpdateProcess()
+        {
+            if (editMode && EnteredDataIsValid() && UserRequiredMasterValidation() && CodeValidation() && ValidationForCodeandPLU())
+            {
+                UpdateProcessForTheEditedMst();
+            }
+        }
+
+        /// <summary>
+        /// Edit mode opens every field; a product that already has transactions gets its base
+        /// unit, inventory flag and serial type locked again after this.
+        /// </summary>
+        private void EditModeEnablingFields()
+        {
+            comboGroup.IsEnabled = true;
+            comboBaseUnit.IsEnabled = true;
+            cbIsNonInventory.IsEnabled = true;
+            comboIsSerialNoProduct.IsEnabled = true;
+        }
+
+        public void ClearImage2()
+        {
+            imgPhoto2.Source = new System.Windows.Media.Imaging.BitmapImage();
+            _viewModel._itemMstData.ImagePath2 = string.Empty;
+        }
+
+        public void ClearImage3()
+        {
+            imgPhoto3.Source = new System.Windows.Media.Imaging.BitmapImage();
+            _viewModel._itemMstData.ImagePath3 = string.Empty;
+        }
+
+        public void ClearImage4()
+        {
+            imgPhoto4.Source = new System.Windows.Media.Imaging.BitmapImage();
+            _viewModel._itemMstData.ImagePath4 = string.Empty;
+        }
+
+        private void DeleteIngradientsDataGridRowData()
+        {
+            dgIngradients.SelectionUnit = DataGridSelectionUnit.FullRow;
+            ItemIngradientsData row = dgIngradients.CurrentCell.Item as ItemIngradientsData;
+            if (row != null && msh.MessageBox(MessageType.Confirmation, "Are you sure, want to delete the Row?", "Yes", "No"))
+            {
+                _viewModel._itemMstData.IngradientDataSource.Remove(row);
+                // One blank entry row always stays at the end.
+                if (_viewModel._itemMstData.IngradientDataSource.Count == 0 || _viewModel._itemMstData.IngradientDataSource[_viewModel._itemMstData.IngradientDataSource.Count - 1].Ingradient.Id > 0)
+                {
+                    _viewModel._itemMstData.IngradientDataSource.Add(new ItemIngradientsData());
+                }
+                DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgIngradients, _viewModel._itemMstData.IngradientDataSource.Count);
+            }
+            dgIngradients.SelectionUnit = DataGridSelectionUnit.CellOrRowHeader;
+            dgIngradients.Focus();
+        }
+
+        private void DeleteAdhocCostDataGridRowData()
+        {
+            dgAdhocCost.SelectionUnit = DataGridSelectionUnit.FullRow;
+            ItemAdhocCostData row = dgAdhocCost.CurrentCell.Item as ItemAdhocCostData;
+            if (row != null && msh.MessageBox(MessageType.Confirmation, "Are you sure, want to delete the Row?", "Yes", "No"))
+            {
+                _viewModel._itemMstData.AdhocCostDataSource.Remove(row);
+                if (_viewModel._itemMstData.AdhocCostDataSource.Count == 0 || _viewModel._itemMstData.AdhocCostDataSource[_viewModel._itemMstData.AdhocCostDataSource.Count - 1].Component.Id > 0)
+                {
+                    _viewModel._itemMstData.AdhocCostDataSource.Add(new ItemAdhocCostData());
+                }
+                DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgAdhocCost, _viewModel._itemMstData.AdhocCostDataSource.Count);
+            }
+            dgAdhocCost.SelectionUnit = DataGridSelectionUnit.CellOrRowHeader;
+            dgAdhocCost.Focus();
+        }
+
         #region Rates
         /// <summary>
         /// Handle Delete and Tab keys in the Rates grid
