@@ -29,6 +29,8 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Xml.Linq;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -716,7 +716,7 @@ namespace RalbeFen
             // This local helper has the same name as the field ch and is a different type. The
             // field is not used here.
             ConfigHelperForTrans ch = new ConfigHelperForTrans();
-            ch.DynamicConfigurationInReportsLayOut(_fmData, this, (DevExpress.Xpf.Grid.GridControl)dynamicReport.dgReport,
+            ch.DynamicConfigurationInReportsLayOut(_fmData, this, dynamicReport.dgReport,
                 GetColumnXElementList());
             // This always reports success, whatever the layout helper did.
             return true;

@@ -10,6 +10,7 @@ using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen.Helpers;
 using System;
+using System.Xml.Linq;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;

@@ -22,7 +22,8 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Xml.Linq;
 using MessageType = TalleTor.LandevelEnums.MessageType;
-using static TalleTor.FusilEnums;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.FusilDynamicReports
 {

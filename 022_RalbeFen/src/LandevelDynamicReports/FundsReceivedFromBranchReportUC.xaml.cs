@@ -404,9 +404,8 @@ namespace RalbeFen.LandevelDynamicReports
         public bool SaveConfigSettings()
         {
             RalbeFen.Helpers.ConfigHelperForTrans chtrans = new RalbeFen.Helpers.ConfigHelperForTrans();
-            // The layout is saved against the default columns, so the grid must be a DevExpress
-            // GridControl for this cast to succeed.
-            chtrans.DynamicConfigurationInReportsLayOut(_fmData, this, (DevExpress.Xpf.Grid.GridControl)dynamicReport.dgReport, GetColumnXElementList());
+            // The layout is saved against the default columns.
+            chtrans.DynamicConfigurationInReportsLayOut(_fmData, this, dynamicReport.dgReport, GetColumnXElementList());
             return true;
         }
 
