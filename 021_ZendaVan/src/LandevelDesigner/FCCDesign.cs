@@ -43,8 +43,8 @@ namespace ZendaVan.LandevelDesigner
                 GridLength = 100,
                 GBName = "Creation",
                 address = FTabs.H1.ToString(),
-                RowDefinitions = new string[0],
-                ColumnDefinitions = new string[0]
+                RowDefinitions = 0,
+                ColumnDefinitions = 0
             };
 
             #region Header Cols
@@ -60,13 +60,13 @@ namespace ZendaVan.LandevelDesigner
 
             data.HeaderColsList.Add(new customerPupFind.CustName(data.HeaderColsList.Count(), "Customer", 200, true, false, hd.address).colData);
 
-            data.HeaderColsList.Add(new customerPupFind.CustEmail(data.HeaderColsList.Count(), 200, false, hd.address).colData);
+            data.HeaderColsList.Add(new customerPupFind.CustEmail(data.HeaderColsList.Count(), 200, false, hd.address, false).colData);
 
-            data.HeaderColsList.Add(new customerPupFind.CustAddress1(data.HeaderColsList.Count(), hd.address).colData);
-            data.HeaderColsList.Add(new customerPupFind.CustAddress2(data.HeaderColsList.Count(), hd.address).colData);
-            data.HeaderColsList.Add(new customerPupFind.CustAddress3(data.HeaderColsList.Count(), hd.address).colData);
+            data.HeaderColsList.Add(new customerPupFind.CustAddress1(data.HeaderColsList.Count(), hd.address, false).colData);
+            data.HeaderColsList.Add(new customerPupFind.CustAddress2(data.HeaderColsList.Count(), hd.address, false).colData);
+            data.HeaderColsList.Add(new customerPupFind.CustAddress3(data.HeaderColsList.Count(), hd.address, false).colData);
 
-            data.HeaderColsList.Add(new customerPupFind.CustGSTN(data.HeaderColsList.Count(), 200, false, hd.address).colData);
+            data.HeaderColsList.Add(new customerPupFind.CustGSTN(data.HeaderColsList.Count(), 200, false, hd.address, false).colData);
 
             data.HeaderColsList.Add(new customerPupFind.Search(data.HeaderColsList.Count(), hd.address).colData);
 
@@ -110,9 +110,9 @@ namespace ZendaVan.LandevelDesigner
 
             bd.bodyColsList.Add(new customerPupFind.CustMobileNo(bd.bodyColsList.Count(), 90, false, true, bd.address).colData);
 
-            bd.bodyColsList.Add(new customerPupFind.CustEmail(bd.bodyColsList.Count(), 90, true, bd.address).colData);
+            bd.bodyColsList.Add(new customerPupFind.CustEmail(bd.bodyColsList.Count(), 90, true, bd.address, false).colData);
 
-            bd.bodyColsList.Add(new customerPupFind.CustGSTN(bd.bodyColsList.Count(), 90, true, bd.address).colData);
+            bd.bodyColsList.Add(new customerPupFind.CustGSTN(bd.bodyColsList.Count(), 90, true, bd.address, false).colData);
 
             bd.bodyColsList.Add(new customerPupFind.Fill(bd.bodyColsList.Count(), bd.address).colData);
 
@@ -153,8 +153,8 @@ namespace ZendaVan.LandevelDesigner
                 GridLength = 100,
                 GBName = "Customer Search",
                 address = FTabs.H1.ToString(),
-                RowDefinitions = new string[0],
-                ColumnDefinitions = new string[0]
+                RowDefinitions = 0,
+                ColumnDefinitions = 0
             };
 
             #region Header Cols
@@ -205,9 +205,9 @@ namespace ZendaVan.LandevelDesigner
 
             bd.bodyColsList.Add(new customerPupFind.CustMobileNo(bd.bodyColsList.Count(), 90, false, true, bd.address).colData);
 
-            bd.bodyColsList.Add(new customerPupFind.CustEmail(bd.bodyColsList.Count(), 90, true, bd.address).colData);
+            bd.bodyColsList.Add(new customerPupFind.CustEmail(bd.bodyColsList.Count(), 90, true, bd.address, false).colData);
 
-            bd.bodyColsList.Add(new customerPupFind.CustGSTN(bd.bodyColsList.Count(), 90, true, bd.address).colData);
+            bd.bodyColsList.Add(new customerPupFind.CustGSTN(bd.bodyColsList.Count(), 90, true, bd.address, false).colData);
 
             bd.bodyColsList.Add(new customerPupFind.Fill(bd.bodyColsList.Count(), bd.address).colData);
 

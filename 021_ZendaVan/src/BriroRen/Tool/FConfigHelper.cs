@@ -144,7 +144,7 @@ namespace ZendaVan.BriroRen.Tool
         /// </summary>
         public void TransConfigProcess(FusilMenuItemData fmData,FTransFeaturesData configData, IFConfig ifusilConfig)
         {
-            FTransConfigurationUC fTransConfigUc = new FTransConfigurationUC(fmData,ifusilConfig,false);
+            GarlaRex.ControlFactory.TransactionConfiguration fTransConfigUc = new GarlaRex.ControlFactory.TransactionConfiguration(ifusilConfig as System.Windows.Controls.UserControl);
             // The transaction must be in the control's header list; if it is not and
             // hData.Transaction stays null, the load below throws.
             List<FusilMenuItemData> headerTransactions = fTransConfigUc.headerTransactionsList.Where(x => x.MenuItemId.Equals(fmData.MenuItemId)).ToList();
@@ -184,7 +184,7 @@ namespace ZendaVan.BriroRen.Tool
             // Needs both Transaction and UserRole set above; a login role missing from
             // headerUserslist leaves UserRole unset and throws here.
             fTransConfigUc.GettingConfigurationValuesOfSelectedTransactionNew(fTransConfigUc.hData.Transaction.MenuItemId,
-                    fTransConfigUc.hData.UserRole.Id,configData);
+                    fTransConfigUc.hData.UserRole.Id);
 
             
             GarlaRex.ControlFactory.CustomWindow configWindow

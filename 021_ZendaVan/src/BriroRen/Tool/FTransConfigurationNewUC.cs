@@ -457,7 +457,7 @@ namespace ZendaVan.BriroRen.Tool
             if (menuItemId > 0)
             {
                 LandevelMenuItemData fMenu = LoginUserSession._LandevelMenuItemDataList.Where(x => x.MenuItemTypeId.Equals(2) && x.MenuItemId.Equals(menuItemId)).ToList()[0];
-                TransSaveAsConfigurationUC cu = new TransSaveAsConfigurationUC();
+                SaveAsConfigurationUC cu = new SaveAsConfigurationUC();
                 cu.comboPosition.Text = fMenu.MenuItemName;
                 CustomWindow cw = new CustomWindow(cu, "OK", "Cancel", "Save As");
                 cw.Width = 200;

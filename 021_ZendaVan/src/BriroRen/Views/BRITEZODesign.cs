@@ -40,18 +40,18 @@ namespace ZendaVan.BriroRen.Views
             TransFeaturesHelper transFeaturesHelper = new TransFeaturesHelper();
 
             #region H0
-            TransHeaderFeaturesData H0 = transFeaturesHelper.HeaderPanelPreparation(FTabs.H0, reqTopMargin: 0, reqBottomMargin: 25);
-            transFeaturesHelper.HeaderColumnPreparation(H0, FColumnNames.Inclusive, FColumnNames.Inclusive.ToString(), FDataTypes.Logical, isRequired: true);
-            // The button column is named Pay, but its caption comes from Payments. requiredVs
+            TransHeaderFeaturesData H0 = transFeaturesHelper.HeaderPanelPreparation(FTabs.H0, "", 0, 25, 0, 0, true);
+            transFeaturesHelper.HeaderColumnPreparation(H0, FColumnNames.Inclusive, FColumnNames.Inclusive.ToString(), FDataTypes.Logical, true);
+            // The button column is named Pay, but its tooltip comes from Payments. The tab argument
             // links the button to the payment tab, which opens when the button is pressed.
-            transFeaturesHelper.HeaderColumnPreparation(H0, FColumnNames.Pay, FColumnNames.Payments.ToString(), FDataTypes.Button, requiredVs: FOtherTabs.Payment);
+            transFeaturesHelper.HeaderColumnPreparation(H0, FColumnNames.Pay, FColumnNames.Payments.ToString(), FDataTypes.Button, false, FOtherTabs.Payment);
             #endregion
 
             #region H1
             // Every column below sets Position to the list count plus one before it is added.
             // Positions therefore run 1, 2, 3 in the order of the Add calls, and moving a block
             // moves its place on screen.
-            TransHeaderFeaturesData H1 = transFeaturesHelper.HeaderPanelPreparation(FTabs.H1, "Header", reqTopMargin: 60, twitchPos: 1);
+            TransHeaderFeaturesData H1 = transFeaturesHelper.HeaderPanelPreparation(FTabs.H1, "Header", 60, 300, 1, 0, true);
             H1.headerColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.Date.ToString(),
@@ -207,7 +207,7 @@ namespace ZendaVan.BriroRen.Views
             #region H2
             // The Summary panel lists values in a fixed order: round-off type, round-off amount,
             // payment summary columns, then Bill Value and Balance.
-            TransHeaderFeaturesData H2 = transFeaturesHelper.HeaderPanelPreparation(FTabs.H2, "Summary", reqTopMargin: 40, twitchPos: 1);
+            TransHeaderFeaturesData H2 = transFeaturesHelper.HeaderPanelPreparation(FTabs.H2, "Summary", 40, 300, 1, 0, true);
             H2.headerColsList.Add(new TalleTor.DataModel.TransColumnPropertiesData
             {
                 ColumnName = FColumnNames.RoundoffType.ToString(),
