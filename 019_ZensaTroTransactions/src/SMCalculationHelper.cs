@@ -969,5 +969,11 @@ namespace ZensaTro.Transactions
             }
         }
 
+        // The garment (CYRAREL) screens of 023 call these steps under their own names.
+        public void CYRARELHeaderCalculations(FTransDynamicData rowData, FTransDynamicData headerData, bool productRates, bool taxRates, bool productProperties) => SMHeaderCalculations(rowData, headerData, productRates, taxRates, productProperties);
+        public void CYRARELCalculationsForAllRows(BFD bfd, FTransDynamicData headerData, bool productRates, bool taxRates, bool productProperties, bool discStructure = false) => SMCalculationsForAllRows(bfd, headerData, productRates, taxRates, productProperties, discStructure);
+        public void CYRARELCalculations(FTransDynamicData rowData, FTransDynamicData headerData, bool productRates, bool taxRates, bool productProperties, bool discStructure = false) => SMCalculations(rowData, headerData, productRates, taxRates, productProperties, discStructure);
+        public void AssignCYRARELBarcodes(long transId, int rno, FTransDynamicData rowData, int tabId, long pendingId, string columnName, bool editClicked, long binId, string transactionType) => AssignSMBarcodes(transId, rno, rowData, tabId, pendingId, columnName, editClicked, binId, transactionType);
+        public void CYRARELManualBarcodeProcess(FTransDynamicData rowData, FTransFeaturesData configData) => SMManualBarcodeProcess(rowData, configData);
     }
 }

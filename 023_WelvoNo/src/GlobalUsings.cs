@@ -56,3 +56,23 @@ global using CYRARELDoNotAppendQty = ZensaTro.Transactions.SMDoNotAppendQty;
 global using CYRARELExecutiveId = ZensaTro.Transactions.SMExecutiveId;
 global using RGFHExecutiveId = ZensaTro.Transactions.SMHExecutiveId;
 global using CYRARELSelect = ZensaTro.Transactions.SMSelect;
+global using RGFCB = ZensaTro.Transactions.SMCB;
+global using RGFRF = ZensaTro.Transactions.SMRF;
+global using CYRARELLocation = ZensaTro.Transactions.SMLocation;
+global using CYRARELStorageBin = ZensaTro.Transactions.SMStorageBin;
+global using CYRARELContraAccount = ZensaTro.Transactions.SMContraAccount;
+global using CYRARELPriceList = ZensaTro.Transactions.SMPriceList;
+global using CYRARELCustomerId = ZensaTro.Transactions.SMCustomerId;
+global using CYRARELExchangeAmount = ZensaTro.Transactions.SMExchangeAmount;
+global using CYRARELRefund = ZensaTro.Transactions.SMRefund;
+global using CYRARELIsBarcodeUnique = ZensaTro.Transactions.SMIsBarcodeUnique;
+global using CYRARELCreditVoucherDesign = ZensaTro.Transactions.SMCreditVoucherDesign;
+// Garment screens that the accounting module (004, QuaveNia) lays out and the SM module does not:
+// the garment layouts of these transaction types are QuaveNia's designs.
+global using RGFMRDesign = Landevel.QuaveNia.Transactions.MRDesign;
+global using RGFMRTDesign = Landevel.QuaveNia.Transactions.MRTDesign;
+global using RGFPOCDesign = Landevel.QuaveNia.Transactions.POCDesign;
+global using RGFSODesign = Landevel.QuaveNia.Transactions.SODesign;
+global using RGFSOCDesign = Landevel.QuaveNia.Transactions.SOCDesign;
+global using RGFDLDesign = Landevel.QuaveNia.Transactions.DLDesign;
+global using RGFDLRDesign = Landevel.QuaveNia.Transactions.DLRDesign;

@@ -537,6 +537,8 @@ namespace TalleTor.LandevelEnums
         DirectReceiving,
         Indent,
         ProductionOrder,
-        SortyOrderPurchase
+        SortyOrderPurchase,
+        Other,
+        B2bEse
     }
 }

@@ -105,4 +105,44 @@ namespace WelvoNo.Transactions
         UPI,
         UPIAccId
     }
+
+    /// <summary>
+    /// The sales screen hands Multi to its side tabs as their transaction type; numbered from 1,
+    /// as the designer's TransTypes are, so the tabs set up the sales ledger postings.
+    /// </summary>
+    public enum ReportColsCount
+    {
+        Multi = 1
+    }
+
+    /// <summary>
+    /// The garment menu items: the accounting module's transaction ids (FTransactions) moved up
+    /// by 200, as CYRARELScreenConfigData lays them out. The three reports are numbered on in
+    /// order, since the code gives no id for them, and may not match stored ids.
+    /// </summary>
+    public enum FMenuTypes
+    {
+        OpeningStock = 8241,
+        Shortages = 8243,
+        StockTransfers = 8246,
+        StockTransferToOtherBranch = 8251,
+        StockReceiveFromOtherBranch = 8253,
+        StockPlanning = 8260,
+        StockAuditExecution = 8261,
+        PurchaseOrders = 8286,
+        PurchaseReceipts = 8288,
+        PurchaseInvoices = 8290,
+        PurchaseOrdersCancel = 8292,
+        StockReturns = 8294,
+        PurchaseReturns = 8296,
+        SalesOrders = 8326,
+        DeliveryNotes = 8328,
+        SalesCollectionInvoice = 8330,
+        SalesOrderCancel = 8332,
+        StockReceipt = 8334,
+        SalesReturns = 8336,
+        StockSearch,
+        StockLedgerWithBarcode,
+        StockLedger
+    }
 }

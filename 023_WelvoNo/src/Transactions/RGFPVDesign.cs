@@ -10,6 +10,7 @@ using TalleTor.FusilEnums;
 using ZendaVan.FusilDesigner;
 using ZendaVan.BriroRen.Helpers;
 using IFContextMenu = GarlaRex.Rules.IFContextMenu;
+using PendingType = TalleTor.LandevelEnums.PendingType;
 
 namespace WelvoNo.Transactions
 {

@@ -10,6 +10,7 @@ using TalleTor.FusilEnums;
 using ZendaVan;
 using ZendaVan.FusilDesigner;
 using ZendaVan.BriroRen.Helpers;
+using PendingType = TalleTor.LandevelEnums.PendingType;
 
 namespace WelvoNo.Transactions
 {

@@ -1,0 +1,24 @@
+using System.Windows.Input;
+using TalleTor.Constants;
+
+namespace WelvoNo.Transactions
+{
+    /// <summary>
+    /// The garment sales orders screen (FMenuTypes.SalesOrders): the sales master transaction with the
+    /// layout of RGFSODesign, whose postings go first, before any configured ones, as on the other
+    /// garment screens.
+    /// </summary>
+    public class CYRARELSalesOrdersUC : CYRARELSalesMasterTransaction
+    {
+        public CYRARELSalesOrdersUC(FusilMenuItemData fmData)
+            : base(fmData)
+        {
+            var screenFunctionalityList = new RGFSODesign(this).Functionality(_configData);
+            if (_configData.screenFunctionalityList != null)
+                screenFunctionalityList.AddRange(_configData.screenFunctionalityList);
+            _configData.screenFunctionalityList = screenFunctionalityList;
+
+            KeyboardNavigation.SetTabNavigation(_configData.tabControl, KeyboardNavigationMode.None);
+        }
+    }
+}
