@@ -5,6 +5,9 @@ using System.ComponentModel;
 using System.Linq;
 using System.Xml.Linq;
 using PrivoLia.TransactionsModel;
+using TalleTor.Constants;
+using TalleTor.LandevelEnums;
+using PrivoLia.Helpers;
 
 namespace PrivoLia
 {
@@ -1364,6 +1367,130 @@ namespace PrivoLia
                 }
             }
             return 0;
+        }
+
+        /// <summary>
+        /// The return balance of this line's barcode in the given bin, against sales invoices and
+        /// sales returns, as in the article line.
+        /// </summary>
+        public decimal GetBarcodeProductReturnBalanceByBranchAndLocation(long binId, CommonMstData givenProduct)
+        {
+            return _mph.GetBarcodeProductMstReturnBalanceDataByGivenIdForRetail(givenProduct.Id, binId, Barcode,
+                Convert.ToInt32(MenuItemId.SalesInvoice), Convert.ToInt32(MenuItemId.SalesReturn));
+        }
+
+        /// <summary>
+        /// The return balance of the product in the given bin, against sales invoices and sales
+        /// returns; 0 unless product and bin are set.
+        /// </summary>
+        public decimal GetReturnBalanceByProductIdAndBinId(CommonMstData givenProduct, long binId)
+        {
+            if (givenProduct.Id > 0 && binId > 0)
+                return _mph.GetProductMstReturnBalanceDataByGivenIdAndBinId(givenProduct.Id, binId,
+                    Convert.ToInt32(MenuItemId.SalesInvoice), Convert.ToInt32(MenuItemId.SalesReturn));
+            return 0;
+        }
+
+        /// <summary>
+        /// Applies again the schemes that work on this line alone (discount, quantity, least MRP
+        /// and fixed rate schemes).
+        /// </summary>
+        public void ApplyBodyWiseSchemeValue()
+        {
+            _viewModel.ApplyDiscSchemes(this);
+            _viewModel.ApplyQtyBaseDiscSchemes(this);
+            _viewModel.ApplyLeastMRPDiscSchemes(this);
+            _viewModel.ApplyFixedRateDiscSchemes(this);
+        }
+
+        /// <summary>
+        /// Applies again the combo schemes, which join this line with lines of other products and
+        /// barcodes.
+        /// </summary>
+        public void ApplyMultiProductsOfDiffBarcodeBodyWiseSchemeValue()
+        {
+            _viewModel.ApplyComboSchemes(this);
+        }
+
+        /// <summary>
+        /// Takes MRP, rates, NLC and DiscRate from the latest price list entry effective on or
+        /// before the header date, for the header's price list and this line's unit; zero when
+        /// there is none.
+        /// </summary>
+        public void SetRateMRPAndDiscRateByChangeOfProductOrUnit()
+        {
+            ItemRatesData rd = GetPriceListRate();
+            MRP = rd != null ? rd.MRP : 0;
+            MinRate = rd != null ? rd.MinRate : 0;
+            Rate = rd != null ? rd.Rate : 0;
+            MaxRate = rd != null ? rd.MaxRate : 0;
+            NLC = rd != null ? rd.NLC : 0;
+            DiscRate = rd != null ? rd.DiscRate : 0;
+        }
+
+        /// <summary>
+        /// Fallback when no discount structure slab matches: DiscRate from the price list entry
+        /// used for the rate, or zero.
+        /// </summary>
+        public void SetDiscRateInDiscStructure()
+        {
+            ItemRatesData rd = GetPriceListRate();
+            DiscRate = rd != null ? rd.DiscRate : 0;
+        }
+
+        private ItemRatesData GetPriceListRate()
+        {
+            return BodyRatesHelper.GetPriceListRate(_mph, Product.Id, unit.Id, _viewModel._headerData.PriceList.Id, _viewModel._headerData.Date);
+        }
+
+        /// <summary>
+        /// Tax rates of the line for the header's tax class on the header date (BodyRatesHelper).
+        /// </summary>
+        public void SetTaxRates()
+        {
+            BodyTaxRates t = BodyRatesHelper.GetTaxRates(_mph, Product, _viewModel._headerData.TaxClass, _viewModel._headerData.Date, grossMinusDisc, qty);
+            VATRate = t.VATRate;
+            MVATRate = t.MVATRate;
+            CSTRate = t.CSTRate;
+            STRate = t.STRate;
+            EdCessRate = t.EdCessRate;
+            SHEdCessRate = t.SHEdCessRate;
+            CessRate = t.CessRate;
+            LevyRate = t.LevyRate;
+            taxTypeId = t.TaxTypeId;
+            TaxLableCode = t.TaxLableCode;
+        }
+
+        /// <summary>
+        /// Rate without tax, per unit, when sales are entered inclusive of tax; else the rate.
+        /// </summary>
+        public void SetIncRate()
+        {
+            if (LoginUserOptions.InclusiveInSales)
+            {
+                if (qty > 0)
+                    IncRate = BodyRatesHelper.GetExclusiveAmount(gross, sTRate, edCessRate, sHEdCessRate, vATRate, cSTRate, cessRate) / qty;
+            }
+            else
+            {
+                IncRate = Rate;
+            }
+        }
+
+        /// <summary>
+        /// InclGross is gross without tax on inclusive bills and plain gross otherwise.
+        /// </summary>
+        public void SetInclFields()
+        {
+            if (_viewModel._summaryData.Inclusive)
+            {
+                if (qty > 0)
+                    InclGross = BodyRatesHelper.GetExclusiveAmount(gross, sTRate, edCessRate, sHEdCessRate, vATRate, cSTRate, cessRate);
+            }
+            else
+            {
+                InclGross = gross;
+            }
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

@@ -31,19 +31,19 @@ namespace PrivoLia
         private long bulkTransId = 0;
         private decimal cTC = decimal.Zero;
         private decimal deductionAmount = decimal.Zero;
-        private string deductionsFooterData = string.Empty;
+        private PayStructureComponentsData deductionsFooterData = new PayStructureComponentsData();
         private CommonMstData department = new CommonMstData();
         private CommonMstData designation = new CommonMstData();
         private string eSINo = string.Empty;
         private string email = string.Empty;
         private string empCode = string.Empty;
         private ObservableCollection<PayStructureComponentsData> empPayStructureComponentsDataSource = new ObservableCollection<PayStructureComponentsData>();
-        private string empTEarnings = string.Empty;
+        private decimal empTEarnings = decimal.Zero;
         private string employeeId = string.Empty;
         private CommonMstData employeeName = new CommonMstData();
         private int employeeType = 0;
         private ObservableCollection<PayStructureComponentsData> emplrPayStructureComponentsDataSource = new ObservableCollection<PayStructureComponentsData>();
-        private string emplrTEarnings = string.Empty;
+        private decimal emplrTEarnings = decimal.Zero;
         private string errorLabel = string.Empty;
         private decimal finalSalary = decimal.Zero;
         private string fromDate = string.Empty;
@@ -52,8 +52,8 @@ namespace PrivoLia
         private bool hold = false;
         private DateTime joiningDate = DateTime.Now;
         private decimal lOPDays = decimal.Zero;
-        private string lOPLeaves = string.Empty;
-        private string leaveStructure = string.Empty;
+        private decimal lOPLeaves = decimal.Zero;
+        private CommonMstData leaveStructure = new CommonMstData();
         private decimal leaves = decimal.Zero;
         private ObservableCollection<PayrollLeavesAdjustmentsData> leavesAdjustmentsDataSource = new ObservableCollection<PayrollLeavesAdjustmentsData>();
         private decimal loanAmountPerMonth = decimal.Zero;
@@ -64,8 +64,8 @@ namespace PrivoLia
         private decimal monthWorkingDays = decimal.Zero;
         private decimal nADays = decimal.Zero;
         private decimal nAPSAPercentage = decimal.Zero;
-        private string netDeductions = string.Empty;
-        private string netEarnings = string.Empty;
+        private decimal netDeductions = decimal.Zero;
+        private decimal netEarnings = decimal.Zero;
         private decimal netSalary = decimal.Zero;
         private int noOfDays = 0;
         private bool noneedESI = false;
@@ -190,7 +190,7 @@ namespace PrivoLia
             set { deductionAmount = value; FirePropertyChanged("DeductionAmount"); }
         }
 
-        public string DeductionsFooterData
+        public PayStructureComponentsData DeductionsFooterData
         {
             get { return deductionsFooterData; }
             set { deductionsFooterData = value; FirePropertyChanged("DeductionsFooterData"); }
@@ -232,7 +232,7 @@ namespace PrivoLia
             set { empPayStructureComponentsDataSource = value; FirePropertyChanged("EmpPayStructureComponentsDataSource"); }
         }
 
-        public string EmpTEarnings
+        public decimal EmpTEarnings
         {
             get { return empTEarnings; }
             set { empTEarnings = value; FirePropertyChanged("EmpTEarnings"); }
@@ -262,7 +262,7 @@ namespace PrivoLia
             set { emplrPayStructureComponentsDataSource = value; FirePropertyChanged("EmplrPayStructureComponentsDataSource"); }
         }
 
-        public string EmplrTEarnings
+        public decimal EmplrTEarnings
         {
             get { return emplrTEarnings; }
             set { emplrTEarnings = value; FirePropertyChanged("EmplrTEarnings"); }
@@ -316,13 +316,13 @@ namespace PrivoLia
             set { lOPDays = value; FirePropertyChanged("LOPDays"); }
         }
 
-        public string LOPLeaves
+        public decimal LOPLeaves
         {
             get { return lOPLeaves; }
             set { lOPLeaves = value; FirePropertyChanged("LOPLeaves"); }
         }
 
-        public string LeaveStructure
+        public CommonMstData LeaveStructure
         {
             get { return leaveStructure; }
             set { leaveStructure = value; FirePropertyChanged("LeaveStructure"); }
@@ -388,13 +388,13 @@ namespace PrivoLia
             set { nAPSAPercentage = value; FirePropertyChanged("NAPSAPercentage"); }
         }
 
-        public string NetDeductions
+        public decimal NetDeductions
         {
             get { return netDeductions; }
             set { netDeductions = value; FirePropertyChanged("NetDeductions"); }
         }
 
-        public string NetEarnings
+        public decimal NetEarnings
         {
             get { return netEarnings; }
             set { netEarnings = value; FirePropertyChanged("NetEarnings"); }

@@ -7,6 +7,10 @@ using Newtonsoft.Json;
 using System;
 using System.Linq;
 using System.Xml.Linq;
+using transData = TalleTor.LandevelEnums.XMLATTRIBUTE;
+using transType = TalleTor.LandevelEnums.XMLATTRIBUTE;
+using xmlKeyWords = TalleTor.LandevelEnums.XMLATTRIBUTE;
+using xmlKeyValues = TalleTor.LandevelEnums.XMLATTRIBUTE;
 
 namespace PrivoLia
 {

@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using PrivoLia.TransactionsModel;
+using PrivoLia.Helpers;
 
 namespace PrivoLia.HospitalManagementModel
 {
@@ -1187,6 +1188,80 @@ namespace PrivoLia.HospitalManagementModel
                 }
             }
             return 0;
+        }
+
+        /// <summary>
+        /// MRP, rates, NLC and DiscRate from the latest entry of the header's price list for this
+        /// line's unit, effective on the bill date; zero when there is none.
+        /// </summary>
+        public void SetRateMRPAndDiscRateByChangeOfProductOrUnit()
+        {
+            ItemRatesData rd = GetPriceListRate();
+            MRP = rd != null ? rd.MRP : 0;
+            MinRate = rd != null ? rd.MinRate : 0;
+            Rate = rd != null ? rd.Rate : 0;
+            MaxRate = rd != null ? rd.MaxRate : 0;
+            NLC = rd != null ? rd.NLC : 0;
+            DiscRate = rd != null ? rd.DiscRate : 0;
+        }
+
+        /// <summary>
+        /// Fallback when no discount structure slab matches: DiscRate from the price list entry.
+        /// </summary>
+        public void SetDiscRateInDiscStructure()
+        {
+            ItemRatesData rd = GetPriceListRate();
+            DiscRate = rd != null ? rd.DiscRate : 0;
+        }
+
+        private ItemRatesData GetPriceListRate()
+        {
+            return BodyRatesHelper.GetPriceListRate(_mph, Product.Id, unit.Id, _viewModel._headerData.PriceList.Id, _viewModel._headerData.Date);
+        }
+
+        /// <summary>
+        /// Tax rates of the line for the header's tax class on the bill date (BodyRatesHelper).
+        /// </summary>
+        public void SetTaxRates()
+        {
+            BodyTaxRates t = BodyRatesHelper.GetTaxRates(_mph, Product, _viewModel._headerData.TaxClass, _viewModel._headerData.Date, grossMinusDisc, qty);
+            VATRate = t.VATRate;
+            CSTRate = t.CSTRate;
+            STRate = t.STRate;
+            EdCessRate = t.EdCessRate;
+            SHEdCessRate = t.SHEdCessRate;
+            CessRate = t.CessRate;
+            taxTypeId = t.TaxTypeId;
+        }
+
+        /// <summary>
+        /// InclGross is gross without tax on inclusive bills and plain gross otherwise.
+        /// </summary>
+        public void SetInclFields()
+        {
+            if (_viewModel._headerData.Inclusive)
+            {
+                if (qty > 0)
+                    InclGross = BodyRatesHelper.GetExclusiveAmount(gross, sTRate, edCessRate, sHEdCessRate, vATRate, cSTRate, cessRate);
+            }
+            else
+            {
+                InclGross = gross;
+            }
+        }
+
+        /// <summary>
+        /// A line whose product type is one of the party's product types (the view model's
+        /// productTypeList) takes the party's discount rate.
+        /// </summary>
+        public void AssingPartyDiscRateWithProductType()
+        {
+            if (Product.Id > 0 && _viewModel.productTypeList != null && _viewModel.productTypeList.Count > 0)
+            {
+                ItemAttributesData attributes = _mph.GetMstAttributesDataByGivenId(Product.Id);
+                if (attributes != null && attributes.Type != null && _viewModel.productTypeList.Contains(attributes.Type.Id))
+                    DiscRate = _viewModel._headerData.PartyBillDiscRate;
+            }
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

@@ -8,6 +8,8 @@ using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using System.Xml.Linq;
+using XAttributeType = TalleTor.LandevelEnums.XMLATTRIBUTE;
+using XNodeType = TalleTor.LandevelEnums.XMLATTRIBUTE;
 
 namespace PrivoLia.HospitalManagementModel
 {
