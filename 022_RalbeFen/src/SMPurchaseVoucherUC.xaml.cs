@@ -14,7 +14,7 @@ using TalleTor.DataModel;
 using TalleTor.Helpers;
 using FenlaTra;
 using RalbeFen.Tools;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 using BrivaVio;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 

@@ -31,6 +31,7 @@ namespace RalbeFen
     {
         UpdateProductTaxesViewModel _viewModel;
         GenerateSampleFile gsf;
+        ImportHelper ih;
         ConfigurationHelper ch;
         DataConnHelper dch;
         ListHelper lh;

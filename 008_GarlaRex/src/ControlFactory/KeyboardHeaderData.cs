@@ -5,5 +5,7 @@ namespace GarlaRex.ControlFactory
     /// </summary>
     public class KeyboardHeaderData
     {
+        /// <summary>The item picked on the keyboard's list.</summary>
+        public PrivoLia.CommonMstData ShortDesc { get; set; }
     }
 }

@@ -68,6 +68,14 @@ namespace GarlaRex.Helpers
             WriteWorkbook(new List<Sheet> { new Sheet(FindGrid(tabItem), name) { Rows = errorRows } }, name + " Errors", false);
         }
 
+        /// <summary>
+        /// The rows that could not be imported, from the grid of a screen without tabs.
+        /// </summary>
+        public void GenerateErrorsSampleFile(DataGrid grid, IEnumerable errorRows, string name)
+        {
+            WriteWorkbook(new List<Sheet> { new Sheet(grid, name) { Rows = errorRows } }, name + " Errors", false);
+        }
+
         private class Sheet
         {
             public Sheet(DataGrid grid, string name) { Grid = grid; Name = name; }

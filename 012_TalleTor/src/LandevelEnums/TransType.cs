@@ -4003,6 +4003,7 @@ namespace TalleTor.LandevelEnums
         TrialBalanceReportForBranch,
         TrnProductionReceivedAgainstJobReceipt,
         WhenGetClicked,
-        WorkFlowReportItem
+        WorkFlowReportItem,
+        GetHSN
     }
 }

@@ -1,4 +1,5 @@
 using PrivoLia.ReportsModel;
+using CalneRio;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;

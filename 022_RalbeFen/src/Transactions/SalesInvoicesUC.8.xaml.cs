@@ -18,7 +18,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
 using MessageType = TalleTor.LandevelEnums.MessageType;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 
 namespace RalbeFen.Transactions
 {
