@@ -4004,6 +4004,9 @@ namespace TalleTor.LandevelEnums
         TrnProductionReceivedAgainstJobReceipt,
         WhenGetClicked,
         WorkFlowReportItem,
+        PosSales,
+        PosSalesForTally,
+        SlsSalesReport,
         GetHSN
     }
 }
