@@ -4006,6 +4006,7 @@ namespace TalleTor.LandevelEnums
         WorkFlowReportItem,
         PosSales,
         PosSalesForTally,
-        SlsSalesReport
+        SlsSalesReport,
+        GetHSN
     }
 }
