@@ -160,10 +160,10 @@ namespace IxneTor
         public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
-        /// Private, so change events come only from this class's setters. A null or empty name is
+        /// Protected, so change events come only from this class's setters and those of the classes built on it. A null or empty name is
         /// dropped rather than raised, so "all properties changed" is never signalled.
         /// </summary>
-        private void FirePropertyChanged(string propertyName)
+        protected void FirePropertyChanged(string propertyName)
         {
             if (this.PropertyChanged != null)
             {
