@@ -539,6 +539,10 @@ namespace TalleTor.LandevelEnums
         ProductionOrder,
         SortyOrderPurchase,
         Other,
-        B2bEse
+        B2bEse,
+        CB,
+        CV,
+        OB,
+        StockCube
     }
 }

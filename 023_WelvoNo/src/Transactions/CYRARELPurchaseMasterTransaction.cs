@@ -1192,7 +1192,7 @@ namespace WelvoNo.Transactions
         private void ImportCalculationProcess()
         {
             var bfd = _fdh.GetBFD(FTabs.B1.ToString(), _configData);
-            var result = new FusilImportProcess().GetBodyMstDataToSource(_configData.BfdList.ToArray(), _viewModel._ifd);
+            new FusilImportProcess().GetBodyMstDataToSource(_configData.BfdList.ToArray(), _viewModel._ifd);
             var bodyDataSource = _dexph.GetBodyDataSource(bfd);
 
             for (int i = 0; i < bodyDataSource.Count(); i++)

@@ -281,17 +281,17 @@ namespace WelvoNo.Transactions
             _prodCategory.Name = bodyData.GetStringTValue(FCols.Barcode.ToString());
             list.Add(_prodCategory);
             bodyData.AddMemberToDict(FCols.ProdCatList.ToString(), FDataTypes.CommMstDataList.ToString(), list);            
-            // With no positive stock point, MRP is skipped in the calculation. Every other setting
-            // stays the same in both branches.
+            // With no positive stock point, the product's rates are assigned first (the first
+            // switch on), as on the SM search panel. Every other setting stays the same.
             if (rowData.GetDecimalTValue(FCols.StockPoint.ToString()) > 0)
             {
                 CYRARELCalculationHelper cyrarelC = new CYRARELCalculationHelper();
-                cyrarelC.CYRARELCalculations(bodyData, configData._headerData, skipMRP: false, calcFromDM: true, roundOffApply: true, isScanMode: false);
+                cyrarelC.CYRARELCalculations(bodyData, configData._headerData, false, true, true, false);
             }
             else
             {
                 CYRARELCalculationHelper cyrarelC = new CYRARELCalculationHelper();
-                cyrarelC.CYRARELCalculations(bodyData, configData._headerData, skipMRP: true, calcFromDM: true, roundOffApply: true, isScanMode: false);
+                cyrarelC.CYRARELCalculations(bodyData, configData._headerData, true, true, true, false);
             }
             return bodyData;
         }
