@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using PrivoLia.TransactionsModel;
+using PrivoLia.Helpers;
 
 namespace PrivoLia
 {
@@ -1063,6 +1064,52 @@ namespace PrivoLia
                 }
             }
             return 0;
+        }
+
+        /// <summary>
+        /// MRP, rates, NLC and DiscRate from the latest entry of the header's price list for this
+        /// line's unit, effective on the bill date; zero when there is none.
+        /// </summary>
+        public void SetRateMRPAndDiscRateByChangeOfProductOrUnit()
+        {
+            ItemRatesData rd = BodyRatesHelper.GetPriceListRate(_mph, Product.Id, unit.Id, _viewModel._headerData.PriceList.Id, _viewModel._headerData.Date);
+            MRP = rd != null ? rd.MRP : 0;
+            MinRate = rd != null ? rd.MinRate : 0;
+            Rate = rd != null ? rd.Rate : 0;
+            MaxRate = rd != null ? rd.MaxRate : 0;
+            NLC = rd != null ? rd.NLC : 0;
+            DiscRate = rd != null ? rd.DiscRate : 0;
+        }
+
+        /// <summary>
+        /// Tax rates of the line for the header's tax class on the bill date (BodyRatesHelper).
+        /// </summary>
+        public void SetTaxRates()
+        {
+            BodyTaxRates t = BodyRatesHelper.GetTaxRates(_mph, Product, _viewModel._headerData.TaxClass, _viewModel._headerData.Date, grossMinusDisc, qty);
+            VATRate = t.VATRate;
+            CSTRate = t.CSTRate;
+            STRate = t.STRate;
+            EdCessRate = t.EdCessRate;
+            SHEdCessRate = t.SHEdCessRate;
+            CessRate = t.CessRate;
+            taxTypeId = t.TaxTypeId;
+        }
+
+        /// <summary>
+        /// InclGross is gross without tax on inclusive bills and plain gross otherwise.
+        /// </summary>
+        public void SetInclFields()
+        {
+            if (_viewModel._summaryData.Inclusive)
+            {
+                if (qty > 0)
+                    InclGross = BodyRatesHelper.GetExclusiveAmount(gross, sTRate, edCessRate, sHEdCessRate, vATRate, cSTRate, cessRate);
+            }
+            else
+            {
+                InclGross = gross;
+            }
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

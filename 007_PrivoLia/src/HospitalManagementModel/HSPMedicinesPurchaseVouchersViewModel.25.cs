@@ -17,7 +17,7 @@ namespace PrivoLia.HospitalManagementModel
         /// Builds body rows for the pending purchase lines in productsXEle. acceptedRejectedXele
         /// may be null or empty, and then no accepted or rejected quantities are applied from it.
         /// </summary>
-        public void BodyFillingValuesForRPV(XElement productsXEle,XElement acceptedRejectedXele, bool clearingRequired, PendingType pendingType)
+        public void BodyFillingValuesForRPV(XElement productsXEle,XElement acceptedRejectedXele, bool clearingRequired, TalleTor.LandevelEnums.PendingType pendingType)
         {
             if (clearingRequired)
             {

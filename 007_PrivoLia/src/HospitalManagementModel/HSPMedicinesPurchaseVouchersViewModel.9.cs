@@ -170,7 +170,7 @@ namespace PrivoLia.HospitalManagementModel
                         // general one, and both pass PO as the pending type.
                         if(_menuItemId == Convert.ToInt32(MenuItemId.MEDICINES_PURCHASE_RETURN))
                         {
-                            BodyFillingValuesForPR(xEle,ptXel, requiredClear, PendingType.PO);
+                            BodyFillingValuesForPR(xEle,ptXel, requiredClear, LandevelEnums.PendingType.PO);
                         }
                         else
                         {
