@@ -1,0 +1,50 @@
+using System.Collections.ObjectModel;
+using System.Runtime.Serialization;
+using PrivoLia;
+using PrivoLia.PayRollModel;
+using Xunit;
+
+namespace Tests.PrivoLia
+{
+    public class GeneratePaySlipTests
+    {
+        [Fact]
+        public void NetSalaryTakesDeductionsLoansAndAdvancesOffTheEarningsAndTheFooterAddsTheRows()
+        {
+            // The constructor loads the master lists from the database; the salary work needs only
+            // the rows and the footer.
+            var vm = (GeneratePaySlipViewModelNew)FormatterServices.GetUninitializedObject(typeof(GeneratePaySlipViewModelNew));
+            vm._bodyDataSource = new ObservableCollection<GeneratePaySlipBodyData>();
+            vm._footerData = new GeneratePaySlipFooterData();
+
+            var row = new GeneratePaySlipBodyData(vm);
+            row.PayStructureComponentsDataSource.Add(new PayStructureComponentsData { Earnings = 50000m });
+            row.GeneratePaySilpDeductionsDataSource.Add(new PayStructureComponentsData { DeductionAmount = 6000m });
+            row._loansDataSource.Add(new PayRollLoansBodyData { LoanAmountPerMonth = 2000m, AdvanceAmountPerMonth = 1000m });
+            row.GrossSalary = 50000m;
+            row.EmplrTEarnings = 1500m;
+            row.EmpTEarnings = 500m;
+            vm._bodyDataSource.Add(row);
+
+            vm.UpdateNetSalary(row);
+
+            Assert.Equal(2000m, row.LoanAmountPerMonth);
+            Assert.Equal(1000m, row.AdvanceAmountPerMonth);
+            Assert.Equal(41000m, row.NetSalary);
+            Assert.Equal(52000m, row.CTC);
+
+            var second = new GeneratePaySlipBodyData(vm);
+            second.PayStructureComponentsDataSource.Add(new PayStructureComponentsData { Earnings = 20000m });
+            second.GrossSalary = 20000m;
+            vm._bodyDataSource.Add(second);
+            vm.UpdateNetSalary(second);
+
+            vm.UpdateBodyFooterData();
+
+            Assert.Equal(61000m, vm._footerData.NetSalary);
+            Assert.Equal(72000m, vm._footerData.CTC);
+            Assert.Equal(70000m, vm._footerData.GrossSalary);
+            Assert.Equal(2000m, vm._footerData.LoanAmount);
+        }
+    }
+}
