@@ -48,6 +48,17 @@ namespace PrivoLia.HospitalManagementModel
         public int PendingTypeId { get; set; }
         public int RNo { get; set; }
 
+        /// <summary>
+        /// Rate and DiscRate of the medicine from the latest entry of the request's price list for
+        /// this line's unit, effective on the request date; zero when there is none.
+        /// </summary>
+        public void SetRateMRPAndDiscRateByChangeOfProductOrUnitForMedicines()
+        {
+            ItemRatesData rd = PrivoLia.Helpers.BodyRatesHelper.GetPriceListRate(new MasterPropertiesHelper(), Medicines.Id, unit.Id, _viewModel._headerData.PriceList.Id, _viewModel._headerData.Date);
+            Rate = rd != null ? rd.Rate : 0;
+            DiscRate = rd != null ? rd.DiscRate : 0;
+        }
+
         public event PropertyChangedEventHandler PropertyChanged;
         private void FirePropertyChanged(string propertyName)
         {

@@ -8,6 +8,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Xml.Linq;
 using TalleTor.LandevelEnums;
+using MessageType = BrivaVio.MessageType;
 
 namespace PrivoLia.HospitalManagementModel
 {
