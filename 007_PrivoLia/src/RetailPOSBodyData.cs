@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using TalleTor.Constants;
 
 namespace PrivoLia
 {
@@ -848,6 +850,129 @@ namespace PrivoLia
                 }
             }
             return 0;
+        }
+
+        /// <summary>
+        /// Rate, MRP, min and max rate, NLC and discount rate of the line's product and unit from
+        /// the header price list: the newest rate on or before the bill date; none found gives zeros.
+        /// </summary>
+        public void SetRateMRPAndDiscRateByChangeOfProductOrUnit()
+        {
+            List<ItemRatesData> ratesData = new List<ItemRatesData>();
+            if (_viewModel._headerData.PriceList.Id > 0)
+            {
+                ratesData = _mph.GetMstRatesDataByGivenId(Product.Id)
+                    .Where(x => x.EffectiveFrom <= _viewModel._headerData.Date && x.PriceList.Id.Equals(_viewModel._headerData.PriceList.Id) && x.Unit.Id.Equals(Unit.Id))
+                    .OrderByDescending(x => x.EffectiveFrom).ToList();
+            }
+            MRP = ratesData.Count > 0 ? ratesData[0].MRP : decimal.Zero;
+            Rate = ratesData.Count > 0 ? ratesData[0].Rate : decimal.Zero;
+            MinRate = ratesData.Count > 0 ? ratesData[0].MinRate : decimal.Zero;
+            MaxRate = ratesData.Count > 0 ? ratesData[0].MaxRate : decimal.Zero;
+            NLC = ratesData.Count > 0 ? ratesData[0].NLC : decimal.Zero;
+            DiscRate = ratesData.Count > 0 ? ratesData[0].DiscRate : decimal.Zero;
+        }
+
+        /// <summary>
+        /// A new bill date takes the rates in force on it, then the taxes.
+        /// </summary>
+        public void SetRateMRPAndDiscRateByChangeOfDate()
+        {
+            SetRateMRPAndDiscRateByChangeOfProductOrUnit();
+            SetTaxRates();
+        }
+
+        /// <summary>
+        /// Tax rates and accounts of the line's product for the header tax class: the newest tax row
+        /// on or before the bill date. GST goes to VATRate and STRate, IGST to CSTRate, other taxes
+        /// to their own rates. Taxes that post to the sales account take the line's sales account.
+        /// </summary>
+        public void SetTaxRates()
+        {
+            VATRate = decimal.Zero;
+            CSTRate = decimal.Zero;
+            STRate = decimal.Zero;
+            CessRate = decimal.Zero;
+            taxTypeId = 0;
+            CommonMstData taxClass = _viewModel._headerData.TaxClass;
+            if (taxClass == null || taxClass.Id <= 0)
+                return;
+            List<ItemTaxesData> taxesDataSource = _mph.GetMstTaxesDataByGivenId(Product.Id);
+            if (taxesDataSource == null)
+                return;
+            ItemTaxesData taxData = taxesDataSource.Where(x => x.EffectiveFrom <= _viewModel._headerData.Date && x.TaxClass.Id.Equals(taxClass.Id))
+                .OrderByDescending(x => x.EffectiveFrom).FirstOrDefault();
+            if (taxData == null)
+                return;
+            TalleTor.DataModel.TaxRatesData taxRate = LoginUserSession._taxRatesDataList.FirstOrDefault(x => x.BaseData.Id.Equals(taxData.TaxRates.Id));
+            if (taxRate == null)
+                return;
+            taxTypeId = taxRate.TaxTypeId;
+            TalleTor.Helpers.GSTHelper gstHelper = new TalleTor.Helpers.GSTHelper();
+            if (gstHelper.IsGSTTaxTypeId(taxRate))
+            {
+                decimal sTRate = 0;
+                VATRate = gstHelper.SetProductGSTTaxes(taxRate, GrossMinusDisc, Qty, out sTRate);
+                STRate = sTRate;
+                CessRate = taxRate.EdCessRate;
+            }
+            else if (gstHelper.IsIGSTTaxType(taxRate))
+            {
+                CSTRate = gstHelper.SetProductIGSTTaxes(taxRate, GrossMinusDisc, Qty);
+                CessRate = taxRate.EdCessRate;
+            }
+            else
+            {
+                VATRate = taxRate.VATRate;
+                CSTRate = taxRate.CSTRate;
+                STRate = taxRate.STRate;
+                EdCessRate = taxRate.EdCessRate;
+                SHEdCessRate = taxRate.SHEdCessRate;
+            }
+            if (taxRate.DoesNotPostToSalesAccount)
+            {
+                STAccountId = taxRate.ServiceTaxAccountIdForSales;
+                VATAccountId = taxRate.VATAccountIdForSales;
+                CSTAccountId = taxRate.CSTAccountIdForSales;
+                CessAccountId = taxRate.EdCessAccountIdForSales;
+            }
+            else
+            {
+                if (STRate > decimal.Zero) STAccountId = SalesAccount.Id;
+                if (VATRate > decimal.Zero) VATAccountId = SalesAccount.Id;
+                if (CSTRate > decimal.Zero) CSTAccountId = SalesAccount.Id;
+                if (CessRate > decimal.Zero) CessAccountId = SalesAccount.Id;
+            }
+        }
+
+        /// <summary>
+        /// InclGross is the gross without its taxes on an inclusive bill, the gross otherwise.
+        /// </summary>
+        public void SetInclFields()
+        {
+            if (_viewModel._summaryData.Inclusive)
+            {
+                if (Qty > decimal.Zero)
+                    InclGross = Gross * 100 / (100 + STRate + (STRate * (EdCessRate + SHEdCessRate) / 100) + VATRate + CSTRate + CessRate);
+            }
+            else
+            {
+                InclGross = Gross;
+            }
+        }
+
+        /// <summary>
+        /// The company-currency amounts at the given exchange rate.
+        /// </summary>
+        public void SetInCCFields(decimal exchangeRate)
+        {
+            GrossInCC = Gross * exchangeRate;
+            DiscInCC = Disc * exchangeRate;
+            GMDInCC = GrossMinusDisc * exchangeRate;
+            VATInCC = VAT * exchangeRate;
+            CSTInCC = CST * exchangeRate;
+            AssValInCC = AssVal * exchangeRate;
+            NetInCC = Net * exchangeRate;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

@@ -19,7 +19,7 @@ namespace PrivoLia
         public long _pendingId = 0;
 
         public BarcodesValidationHelper bvh;
-        private ListHelper lh;
+        private TalleTor.Helpers.ListHelper lh;
 
         public RetailPOSHeaderData _headerData;
         public ObservableCollection<RetailPOSBodyData> _bodyDataSource;
@@ -72,7 +72,7 @@ namespace PrivoLia
             _menuItemId = menuItemId;
 
             bvh = new BarcodesValidationHelper();
-            lh = new ListHelper();
+            lh = new TalleTor.Helpers.ListHelper();
 
             _headerData = new RetailPOSHeaderData(this);
             _bodyDataSource = new ObservableCollection<RetailPOSBodyData>();
