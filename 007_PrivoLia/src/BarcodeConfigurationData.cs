@@ -13,6 +13,7 @@ namespace PrivoLia
         private bool select = false;
         private string name = string.Empty;
         private string fileName = string.Empty;
+        private object filePath;
         private string prn = string.Empty;
         private string qtyMode = string.Empty;
         private string barcodeMode = string.Empty;
@@ -39,6 +40,19 @@ namespace PrivoLia
             {
                 name = value;
                 FirePropertyChanges("Name");
+            }
+        }
+
+        /// <summary>
+        /// The template file: a local path when picked, or the stored file bytes when loaded.
+        /// </summary>
+        public object FilePath
+        {
+            get { return filePath; }
+            set
+            {
+                filePath = value;
+                FirePropertyChanges("FilePath");
             }
         }
 

@@ -26,10 +26,16 @@ namespace PrivoLia
         private string status = string.Empty;
         public string Status { get { return status; } set { status = value; FirePropertyChanged("Status"); } }
 
-        private CommonMstData group = new CommonMstData();
-        public CommonMstData Group { get { return group; } set { group = value; FirePropertyChanged("Group"); } }
+        private MstType group = new MstType();
+        public MstType Group { get { return group; } set { group = value; FirePropertyChanged("Group"); } }
 
         private CommonMstData baseUnit = new CommonMstData();
         public CommonMstData BaseUnit { get { return baseUnit; } set { baseUnit = value; FirePropertyChanged("BaseUnit"); } }
+
+        private string errorLabel = string.Empty;
+        public string ErrorLabel { get { return errorLabel; } set { errorLabel = value; FirePropertyChanged("ErrorLabel"); } }
+
+        private string toolTip = string.Empty;
+        public string ToolTip { get { return toolTip; } set { toolTip = value; FirePropertyChanged("ToolTip"); } }
     }
 }

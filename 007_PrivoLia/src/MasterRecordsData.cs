@@ -28,6 +28,7 @@ namespace PrivoLia
     public class DesignationsMstBranchZonesData
     {
         public CommonMstData BaseData { get; set; } = new CommonMstData();
+        public MstType GroupData { get; set; } = new MstType();
         public CommonMstData BranchZone { get; set; } = new CommonMstData();
     }
 
@@ -48,6 +49,7 @@ namespace PrivoLia
     public class AreaMstData
     {
         public CommonMstData BaseData { get; set; } = new CommonMstData();
+        public MstType GroupData { get; set; } = new MstType();
         public CommonMstData City { get; set; } = new CommonMstData();
     }
 
@@ -83,6 +85,7 @@ namespace PrivoLia
     public class AdmissionTypesData
     {
         public CommonMstData BaseData { get; set; } = new CommonMstData();
+        public MstType GroupData { get; set; } = new MstType();
         public System.Collections.ObjectModel.ObservableCollection<AdmissionTypeDocumentTypeData> documentTypeDataSource = new System.Collections.ObjectModel.ObservableCollection<AdmissionTypeDocumentTypeData>();
         public System.Collections.ObjectModel.ObservableCollection<AdmissionTypeDocumentTypeData> DocumentTypeDataSource { get { return documentTypeDataSource; } set { documentTypeDataSource = value; } }
     }
@@ -94,6 +97,7 @@ namespace PrivoLia
     public class LocalAcademicYearData
     {
         public CommonMstData BaseData { get; set; } = new CommonMstData();
+        public MstType GroupData { get; set; } = new MstType();
         public AcademicPeriodsData AcademicYearHeaderData { get; set; } = new AcademicPeriodsData();
         public System.Collections.ObjectModel.ObservableCollection<AcademicYearTermsData> AcademicYearTermsDataSource { get; set; } = new System.Collections.ObjectModel.ObservableCollection<AcademicYearTermsData>();
     }

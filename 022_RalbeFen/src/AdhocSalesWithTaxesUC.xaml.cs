@@ -24,6 +24,7 @@ using RalbeFen.Helpers;
 using TalleTor.DataModel;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using ListHelper = TalleTor.Helpers.ListHelper;
+using NumericConstants = TalleTor.Constants.LandevelConstants;
 #endregion USING DIRECTIVES
 
 /// <summary>

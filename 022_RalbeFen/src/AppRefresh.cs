@@ -1,3 +1,4 @@
+using GarlaRex;
 using GarlaRex.Helpers;
 using TalleTor.Constants;
 using TalleTor.DataModel;

@@ -17,7 +17,6 @@ using GarlaRex;
 
 using ValdaVio;
 
-using PrinterMargin = System.Windows.Forms.Margins;
 
 using System.Xml.Linq;
 

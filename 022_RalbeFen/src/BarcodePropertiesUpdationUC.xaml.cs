@@ -50,6 +50,7 @@ namespace RalbeFen
         private ReportConfigGroupByHelper gbh = new ReportConfigGroupByHelper();
         private ListHelper lh;
         private MSGHelper msh;
+        private ImportHelper ih;
         List<CommonMstData> typeList = new List<CommonMstData>();
         private UniqueBarcodesHelper ubh = new UniqueBarcodesHelper();
         bool isCSRVisible = false;

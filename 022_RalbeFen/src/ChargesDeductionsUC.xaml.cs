@@ -321,7 +321,7 @@ namespace RalbeFen
 
         private void dgComboAccount_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            ch.comboCommonMstPreviewTextInput(new MstTypeGroup().AccountsGroup, sender as ComboBox, e, AccountList, MasterType.DebitAccounts);
+            ch.comboCommonMstPreviewTextInput(new MstTypeGroup().AccountsGroup, sender as ComboBox, e, AccountList, TalleTor.LandevelEnums.MasterType.DebitAccounts);
         }
         #endregion
 

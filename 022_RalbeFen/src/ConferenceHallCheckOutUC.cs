@@ -15,7 +15,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 using UOW = BrivaVio.Helpers.DBOperations.UOW;
 
 #endregion NameSpaces.

@@ -16,7 +16,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using MessageType = TalleTor.LandevelEnums.MessageType;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 
 namespace RalbeFen
 {

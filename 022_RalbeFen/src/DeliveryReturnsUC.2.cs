@@ -14,7 +14,6 @@ using Control = System.Windows.Controls.Control;
 using Image = System.Windows.Controls.Image;
 using Keyboard = System.Windows.Input.Keyboard;
 using Label = System.Windows.Controls.Label;
-using MessageBox = GarlaRex.ControlFactory.MessageBox;
 using TextBox = System.Windows.Controls.TextBox;
 using UserControl = System.Windows.Controls.UserControl;
 

@@ -1,4 +1,5 @@
 using PrivoLia.PMSModel;
+using PrivoLia;
 using GarlaRex;
 using GarlaRex.Helpers;
 using System;

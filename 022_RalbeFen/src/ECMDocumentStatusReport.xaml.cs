@@ -1,6 +1,6 @@
 using TalleTor.Constants;
 using System;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 
 namespace RalbeFen
 {

@@ -1,6 +1,6 @@
 using System;
 using TalleTor.Constants;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 
 namespace RalbeFen
 {

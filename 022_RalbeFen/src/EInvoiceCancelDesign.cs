@@ -4,7 +4,7 @@ using TalleTor.Helpers;
 using GarlaRex.UserReports;
 using System;
 using System.Collections.Generic;
-using static TalleTor.FusilEnums;
+using TalleTor.FusilEnums;
 
 namespace RalbeFen
 {

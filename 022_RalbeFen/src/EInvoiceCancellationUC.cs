@@ -10,7 +10,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using MessageType = TalleTor.LandevelEnums.MessageType;
-using static TalleTor.FusilEnums;
+using TalleTor.FusilEnums;
 
 namespace RalbeFen
 {

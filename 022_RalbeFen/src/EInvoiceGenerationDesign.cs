@@ -3,7 +3,7 @@ using TalleTor.Helpers;
 using GarlaRex.UserReports;
 using System;
 using System.Collections.Generic;
-using static TalleTor.FusilEnums;
+using TalleTor.FusilEnums;
 
 namespace RalbeFen
 {

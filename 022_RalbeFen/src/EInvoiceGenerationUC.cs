@@ -1,3 +1,4 @@
+using ZendaVan.EInvoiceReports;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using GarlaRex.UserReports;
@@ -14,7 +15,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using MessageType = TalleTor.LandevelEnums.MessageType;
-using static TalleTor.FusilEnums;
+using TalleTor.FusilEnums;
 
 namespace RalbeFen
 {

@@ -1,3 +1,4 @@
+using ZendaVan.EInvoiceReports;
 using GarlaRex.ControlFactory;
 using GarlaRex.UserReports;
 using FensaLia;

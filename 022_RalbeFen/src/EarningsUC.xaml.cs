@@ -16,6 +16,7 @@ using TalleTor.LandevelEnums;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using ListHelper = TalleTor.Helpers.ListHelper;
 using TransType = TalleTor.LandevelEnums.TransType;
+using PayRollModel = PrivoLia.PayRollModel;
 
 namespace RalbeFen
 {

@@ -4,7 +4,6 @@ using System.Windows.Input;
 
 using TalleTor.Rules;
 
-using ControlFactory = GarlaRex.ControlFactory;
 
 namespace RalbeFen
 {

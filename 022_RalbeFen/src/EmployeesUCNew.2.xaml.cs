@@ -1,3 +1,4 @@
+using PrivoLia;
 using PrivoLia.PayRollModel;
 using GarlaRex.Helpers;
 using TalleTor;

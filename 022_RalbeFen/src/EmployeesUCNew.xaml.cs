@@ -1,3 +1,4 @@
+using PrivoLia;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using PrivoLia.PayRollModel;

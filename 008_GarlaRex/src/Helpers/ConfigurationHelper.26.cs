@@ -544,7 +544,7 @@ namespace GarlaRex.Helpers
         /// Wraps a single master type in a one-item list so both overloads share one
         /// implementation.
         /// </summary>
-        public void ComboMastersPreviewKeyDown(MstTypeId mstType, ComboBox senderCB, KeyEventArgs e, IEnumerable<object> objList, MasterType masterType, long parentId)
+        public void ComboMastersPreviewKeyDown(MstTypeId mstType, ComboBox senderCB, KeyEventArgs e, IEnumerable<object> objList, MasterType masterType, long parentId = 0)
         {
             List<int> typeIdList = new List<int>();
             typeIdList.Add(Convert.ToInt32(mstType));
@@ -556,7 +556,7 @@ namespace GarlaRex.Helpers
         /// Backspace handler that re-runs the search for the shortened text. Which list type
         /// objList is decides the source and the field matched. Other keys pass through untouched.
         /// </summary>
-        public void ComboMastersPreviewKeyDown(List<int> typeIdList, ComboBox senderCB, KeyEventArgs e, IEnumerable<object> objList, MasterType masterType, long parentId)
+        public void ComboMastersPreviewKeyDown(List<int> typeIdList, ComboBox senderCB, KeyEventArgs e, IEnumerable<object> objList, MasterType masterType, long parentId = 0)
         {
             try
             {

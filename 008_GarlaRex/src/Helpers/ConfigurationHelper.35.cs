@@ -779,5 +779,16 @@ namespace GarlaRex.Helpers
         }
         #endregion
 
+        /// <summary>
+        /// The voucher element of a save: the Voucher root with its VoucherData (menu item, trans
+        /// id, series, number, user, status and the creation stamp) and whether the number was
+        /// entered by hand. In edit mode the voucher keeps its edited number.
+        /// </summary>
+        public XElement GetAdvancedVoucherDataXElement(int menuItemId, string vs, int voucherNo, int editedVoucherNo, bool editMode, long transId, int manualVoucher = 0)
+        {
+            XElement voucherXEle = new VoucherDataHelper().GetVoucherDataXElementForLocalSystems(menuItemId, vs, transId, editMode ? editedVoucherNo : voucherNo);
+            voucherXEle.Element("VoucherData").Add(new XAttribute("ManualVoucher", manualVoucher));
+            return voucherXEle;
+        }
     }
 }

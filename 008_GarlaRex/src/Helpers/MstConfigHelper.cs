@@ -12,9 +12,11 @@ namespace GarlaRex.Helpers
     /// <summary>
     /// The master tree's menu actions (rename, inactive, move, search) for CommonMstTreeViewControls,
     /// as FIMstTreeViewHelper does them for FIMstTreeViewDesignUC: each saves through FIMstSP and
-    /// changes the tree only when the database returns no message.
+    /// changes the tree only when the database returns no message. The masters' screen
+    /// configuration (fields, body columns, tabs, required-field checks) comes from
+    /// AllMasterConfigurationHelperNew, the class that holds it.
     /// </summary>
-    public class MstConfigHelper
+    public class MstConfigHelper : RalbeFen.Helpers.AllMasterConfigurationHelperNew
     {
         public void MasterRenameMenuItemProcess(CommonMstTreeViewControls uc, List<MstType> groupList)
         {

@@ -105,6 +105,11 @@ namespace TalleTor.LandevelEnums
         warning,
         Bool,
         CATCH,
-        OkOnly
+        OkOnly,
+        WarningMessage,
+        Imformation,
+        Regular,
+        CustomInfo,
+        info
     }
 }

@@ -18,4 +18,29 @@ namespace TalleTor.LandevelEnums
     {
         DevExpress = 1
     }
+
+    public enum ReportCategory
+    {
+        ShowListAndCharts = 1
+    }
+
+    public enum DynamicReportOptions
+    {
+        DynamicPrintOptions = 1
+    }
+
+    public enum LandevelReportOptions
+    {
+        Default = 1
+    }
+
+    public enum ReportCount
+    {
+        One = 1
+    }
+
+    public enum ReportParameterOption
+    {
+        ShowPrintPreview = 1
+    }
 }

@@ -4003,6 +4003,14 @@ namespace TalleTor.LandevelEnums
         TrialBalanceReportForBranch,
         TrnProductionReceivedAgainstJobReceipt,
         WhenGetClicked,
-        WorkFlowReportItem
+        WorkFlowReportItem,
+        ReportGenerate,
+        JOBPLAIN,
+        DocStatus,
+        Enquiry,
+        FeeBalances,
+        FollowUpReports,
+        ListingReport,
+        Payments
     }
 }

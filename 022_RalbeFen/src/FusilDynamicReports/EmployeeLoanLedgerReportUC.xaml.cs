@@ -22,6 +22,8 @@ using System.Reflection;
 using System.Xml.Linq;
 using System.Windows.Input;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.FusilDynamicReports
 {

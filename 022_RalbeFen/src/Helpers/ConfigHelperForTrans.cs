@@ -20,11 +20,11 @@ namespace RalbeFen.Helpers
     /// negative stock window and document attachments that the transaction and report screens
     /// call on it.
     /// </summary>
-    public class ConfigHelperForTrans : ConfigurationHelper
+    public partial class ConfigHelperForTrans : ConfigurationHelper
     {
         public bool DynamicConfigurationInReportsLayOut(LandevelMenuItemData fmData, UserControl uc, DevExpGridControl dgReport, XElement xele) => new ReportConfigHelper().DynamicConfigurationInReportsLayOut(fmData, uc, dgReport, xele);
+        public void DynamicConfigurationInReportsLayOut(LandevelMenuItemData fmData, UserControl uc, DataGrid dg, XElement xele) => new ReportConfigHelper().DynamicConfigurationInReportsLayOut(fmData, uc, dg, xele);
         public long GetPendingIdForARequiredBranchAndUserId(long branchId) => new VSDisplayHelper().GetMaxPendingId(branchId);
-        public void ConfigurationInMaster(int masterTypeId) => new MasterConfigurationHelper().ConfigurationInMaster(masterTypeId);
 
         /// <summary>
         /// Opens the transaction configuration of the screen; a screen without a base menu item

@@ -60,6 +60,8 @@ using TransType = TalleTor.LandevelEnums.TransType;
         private bool isVerified;
 
         private MstHelper mh;
+
+        private ImportHelper ih;
         #endregion
 
         #region Constructor

@@ -18,7 +18,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Xml.Linq;
 using static TalleTor.Constants.AllMasters;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 using ListHelper = TalleTor.Helpers.ListHelper;
 using MessageType = TalleTor.LandevelEnums.MessageType;
 

@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using System.Windows.Controls;
 using System.Windows.Input;
 using MessageType = TalleTor.LandevelEnums.MessageType;
-using static GarlaRex.ControlFactory;
+using GarlaRex.ControlFactory;
 
 namespace RalbeFen.Masters
 {

@@ -18,6 +18,7 @@ using ValdaVio;
 using RalbeFen.Helpers;
 using System.Xml.Linq;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.Reports
 {

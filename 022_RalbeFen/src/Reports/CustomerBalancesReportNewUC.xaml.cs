@@ -11,7 +11,6 @@ using System.Linq;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using GarlaRex.ControlFactory;
-using GarlaRex.Helpers.PrintHelper;
 using ValdaVio;
 using GarlaRex;
 using TalleTor.Helpers;

@@ -21,6 +21,8 @@ using ValdaVio;
 using System.Windows.Markup;
 using System.Xml.Linq;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using CloakRoomAndLockerModel = PrivoLia.CloakRoomAndLockerModel;
+using Constants = TalleTor.Constants;
 
 namespace RalbeFen.CloakRoomAndLocker.Reports
 {

@@ -19,6 +19,7 @@ using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen.Helpers;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 #endregion USING DIRECTIVES
 
