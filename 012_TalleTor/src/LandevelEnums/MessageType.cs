@@ -110,6 +110,7 @@ namespace TalleTor.LandevelEnums
         Imformation,
         Regular,
         CustomInfo,
-        info
+        info,
+        LargeMessage
     }
 }

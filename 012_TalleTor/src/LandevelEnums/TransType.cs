@@ -4011,6 +4011,10 @@ namespace TalleTor.LandevelEnums
         FeeBalances,
         FollowUpReports,
         ListingReport,
-        Payments
+        Payments,
+        PosSales,
+        PosSalesForTally,
+        SlsSalesReport,
+        GetHSN
     }
 }
