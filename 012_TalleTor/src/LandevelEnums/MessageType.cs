@@ -106,6 +106,11 @@ namespace TalleTor.LandevelEnums
         Bool,
         CATCH,
         OkOnly,
+        WarningMessage,
+        Imformation,
+        Regular,
+        CustomInfo,
+        info,
         LargeMessage
     }
 }
