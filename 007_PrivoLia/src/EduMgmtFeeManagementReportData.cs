@@ -84,6 +84,7 @@ namespace PrivoLia
         /// </summary>
         private CommonMstData studentAcademicYear = new CommonMstData();
         private CommonMstData studentClass = new CommonMstData();
+        private CommonMstData studentSection = new CommonMstData();
         private string dueDate = string.Empty;
         private CommonMstData exams = new CommonMstData();
         private CommonMstData clsStudent = new CommonMstData();
@@ -742,6 +743,16 @@ namespace PrivoLia
             {
                 studentClass = value;
                 FirePropertyChanged("StudentClass");
+            }
+        }
+
+        public CommonMstData StudentSection
+        {
+            get { return studentSection; }
+            set
+            {
+                studentSection = value;
+                FirePropertyChanged("StudentSection");
             }
         }
         /// <summary>

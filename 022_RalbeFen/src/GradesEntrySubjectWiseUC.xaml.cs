@@ -61,6 +61,7 @@ namespace RalbeFen
         PrivoLia.TrailVersionHelper tvh;
 
         ConfigurationHelper ch;
+        ImportHelper ih;
 
         TalleTor.Helpers.ListHelper lh;
 

@@ -20,4 +20,14 @@ namespace RalbeFen
         False = 0,
         True = 1
     }
+
+    public enum MethodReturnType
+    {
+        ObjectId = 1
+    }
+
+    public enum OptionType
+    {
+        AllRequired = 1
+    }
 }
