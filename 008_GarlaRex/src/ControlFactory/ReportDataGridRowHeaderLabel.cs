@@ -42,16 +42,5 @@ namespace GarlaRex.ControlFactory
             ((TextBlock)sender).Focusable = true;
             ((TextBlock)sender).Focus();
         }
-
-        // The views set the row number as Content, as on a Label (bound to the row's header); it
-        // shows as the text.
-        public static readonly DependencyProperty ContentProperty = DependencyProperty.Register("Content", typeof(object), typeof(ReportDataGridRowHeaderLabel),
-            new PropertyMetadata(null, (d, e) => ((TextBlock)d).Text = e.NewValue == null ? string.Empty : e.NewValue.ToString()));
-
-        public object Content
-        {
-            get { return GetValue(ContentProperty); }
-            set { SetValue(ContentProperty, value); }
-        }
     }
 }

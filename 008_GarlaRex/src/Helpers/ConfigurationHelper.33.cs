@@ -24,7 +24,7 @@ namespace GarlaRex.Helpers
         /// type of objList picks the lookup, so the caller must pass one of the concrete List types
         /// tested below.
         /// </summary>
-        public void ComboMastersPreviewKeyDownForAuto(List<Int32> typeIdList, ComboBox senderCB, KeyEventArgs e, IEnumerable<Object> objList, MasterType masterType, Int64 parentId)
+        public void ComboMastersPreviewKeyDownForAuto(List<Int32> typeIdList, ComboBox senderCB, KeyEventArgs e, IEnumerable<Object> objList, MasterType masterType, Int64 parentId = 0)
         {
             try
             {

@@ -428,6 +428,7 @@ namespace TalleTor.LandevelEnums
         AccountLedger,
         Master_1,
         VchSeriesIDMst,
-        Inward
+        Inward,
+        Form
     }
 }

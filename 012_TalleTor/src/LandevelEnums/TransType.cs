@@ -4007,6 +4007,12 @@ namespace TalleTor.LandevelEnums
         PosSales,
         PosSalesForTally,
         SlsSalesReport,
-        GetHSN
+        GetHSN,
+        MIS,
+        ProductLedger,
+        ProductLedgerStkValuation,
+        ProductWiseLedger,
+        ProductwiseStkValue,
+        POS
     }
 }

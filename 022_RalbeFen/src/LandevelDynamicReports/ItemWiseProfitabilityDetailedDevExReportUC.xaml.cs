@@ -479,7 +479,7 @@ namespace RalbeFen.LandevelDynamicReports
         public bool SaveConfigSettings()
         {
             ConfigHelperForTrans cht = new ConfigHelperForTrans();
-            cht.DynamicConfigurationInReportsLayOut(this._fmData, dynamicReportUC: this, dgReport: this.dynamicReport.dgReport, deafultXele: this.GetColumnXElementList());
+            cht.DynamicConfigurationInReportsLayOut(this._fmData, this, this.dynamicReport.dgReport, this.GetColumnXElementList());
             return true;
         }
         public void RefreshReport()
