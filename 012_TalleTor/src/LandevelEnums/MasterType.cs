@@ -429,6 +429,7 @@ namespace TalleTor.LandevelEnums
         Master_1,
         VchSeriesIDMst,
         Inward,
-        DebitAccounts
+        DebitAccounts,
+        Form
     }
 }

@@ -4015,6 +4015,12 @@ namespace TalleTor.LandevelEnums
         PosSales,
         PosSalesForTally,
         SlsSalesReport,
-        GetHSN
+        GetHSN,
+        MIS,
+        ProductLedger,
+        ProductLedgerStkValuation,
+        ProductWiseLedger,
+        ProductwiseStkValue,
+        POS
     }
 }
