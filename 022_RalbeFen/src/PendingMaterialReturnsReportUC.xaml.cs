@@ -17,6 +17,7 @@ using ValdaVio;
 using RalbeFen.Helpers;
 using MessageType = TalleTor.LandevelEnums.MessageType;
 using TransType = TalleTor.LandevelEnums.TransType;
+using PendingType = PrivoLia.PendingType;
 
 namespace RalbeFen
 {

@@ -397,13 +397,13 @@ namespace RalbeFen
         {
             // Pivot and chart always start from the built-in columns merged with the user's
             // required columns, not from the saved StandardColumns layout.
-            List<ReportColumnsData> columnList = ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList());
+            XElement columnList = ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList());
             ch.PivotProcess(_fmData, columnList, dynamicReport.dgReport, _viewModel._summaryData, GetColumnXElementList(), FormulaEle);
         }
 
         private void btnChart_Click(object sender, RoutedEventArgs e)
         {
-            List<ReportColumnsData> columnList = ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList());
+            XElement columnList = ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList());
             ch.ChartProcess(_fmData, columnList, dynamicReport.dgReport, _viewModel._summaryData, GetColumnXElementList(), FormulaEle, new ProductionInventoryReportData());
         }
 

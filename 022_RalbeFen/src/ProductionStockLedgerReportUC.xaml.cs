@@ -23,6 +23,7 @@ using PrivoLia.ProductionModels;
 using RalbeFen.Helpers;
 using ValdaVio;
 using TransType = TalleTor.LandevelEnums.TransType;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 #endregion
 

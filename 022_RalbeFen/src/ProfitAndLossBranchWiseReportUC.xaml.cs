@@ -1046,7 +1046,7 @@ namespace RalbeFen
 
         private void btnPivot_Click(object sender, RoutedEventArgs e)
         {
-            List<XElement> useroptedcolumnslist = ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList());
+            XElement useroptedcolumnslist = ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList());
             ch.PivotProcess(_fmData, useroptedcolumnslist, dynamicReport.dgReport, _viewModel._reportData,
                 GetColumnXElementList(), FormulaEle);
         }

@@ -311,9 +311,9 @@ namespace RalbeFen
                     // Only StandardColumns decides which grid columns are built. The
                     // FormulaColumn, GroupByData and Conditions nodes only fill fields that are
                     // read when View is clicked.
-                    if (_configNode.Name.ToString().Equals(FusilEnums.ReportLayoutConfigure.StandardColumns.ToString()))
+                    if (_configNode.Name.ToString().Equals(TalleTor.LandevelEnums.ReportConfigEnum.StandardColumns.ToString()))
                     {
-                        XElement standardColumnsEle = configDataXele.Element(FusilEnums.ReportLayoutConfigure.StandardColumns.ToString());
+                        XElement standardColumnsEle = configDataXele.Element(TalleTor.LandevelEnums.ReportConfigEnum.StandardColumns.ToString());
                         // The saved column element is kept for the print calls, which take it
                         // along with the default list.
                         configColumnsListXEle = standardColumnsEle;
@@ -327,7 +327,7 @@ namespace RalbeFen
                                 // A column goes into the colour list only if it has a ColumnColor
                                 // or RowColor child. btnView_Click hands that list to
                                 // AssignRowAndCellStyle.
-                                if ((_columnXele.Element(FusilEnums.ReportConfigureNodeName.ColumnColor.ToString()) != null || _columnXele.Element(FusilEnums.ReportConfigureNodeName.RowColor.ToString()) != null) && _columnXele.HasElements)
+                                if ((_columnXele.Element(TalleTor.LandevelEnums.ReportConfigEnum.ColumnColor.ToString()) != null || _columnXele.Element(TalleTor.LandevelEnums.ReportConfigEnum.RowColor.ToString()) != null) && _columnXele.HasElements)
                                 {
                                     colorsColumnXEle.Add(_columnXele);
 
@@ -342,9 +342,9 @@ namespace RalbeFen
                         }
                     }
                     #endregion
-                    else if (_configNode.Name.ToString().Equals(FusilEnums.ReportLayoutConfigure.FormulaColumn.ToString()))
+                    else if (_configNode.Name.ToString().Equals(TalleTor.LandevelEnums.ReportConfigEnum.FormulaColumn.ToString()))
                     {
-                        XElement formulaEle = configDataXele.Element(FusilEnums.ReportLayoutConfigure.FormulaColumn.ToString());
+                        XElement formulaEle = configDataXele.Element(TalleTor.LandevelEnums.ReportConfigEnum.FormulaColumn.ToString());
 
                         if (formulaEle != null && formulaEle.HasElements)
                         {
@@ -353,7 +353,7 @@ namespace RalbeFen
                             FormulaEle = formulaEle;
                         }
                     }
-                    else if (_configNode.Name.ToString().Equals(FusilEnums.ReportLayoutConfigure.GroupByData.ToString()))
+                    else if (_configNode.Name.ToString().Equals(TalleTor.LandevelEnums.ReportConfigEnum.GroupByData.ToString()))
                     {
                         // keysList and valuesList are replaced only when their nodes are present.
                         // On a rebuild without those nodes, the values loaded earlier stay in
@@ -361,18 +361,18 @@ namespace RalbeFen
                         foreach (XElement GbyXele in _configNode.Elements())
                         {
                             #region
-                            if (GbyXele.Name.ToString().Equals(FusilEnums.ReportLayoutConfigure.GroupByKeys.ToString()))
+                            if (GbyXele.Name.ToString().Equals(TalleTor.LandevelEnums.ReportConfigEnum.GroupByKeys.ToString()))
                             {
                                 keysList = gbh.GetKeysList(GbyXele);
                             }
-                            else if (GbyXele.Name.ToString().Equals(FusilEnums.ReportLayoutConfigure.GroupByValues.ToString()))
+                            else if (GbyXele.Name.ToString().Equals(TalleTor.LandevelEnums.ReportConfigEnum.GroupByValues.ToString()))
                             {
                                 valuesList = gbh.GetValuesList(GbyXele);
                             }
                             #endregion
                         }
                     }
-                    else if (_configNode.Name.ToString().Equals(FusilEnums.ReportLayoutConfigure.Conditions.ToString()))
+                    else if (_configNode.Name.ToString().Equals(TalleTor.LandevelEnums.ReportConfigEnum.Conditions.ToString()))
                     {
                         conditionsList = gbh.GetConditionsDataList(_configNode);
                     }
@@ -742,7 +742,7 @@ namespace RalbeFen
             txtClmn.Width = 100;
             txtClmn.FieldName = bindingMember;
 
-            txtClmn.DataType = FusilEnums.FusilDataType.Amount.ToString();
+            txtClmn.DataType = TalleTor.LandevelEnums.FusilDataTypes.Amount.ToString();
 
             var fieldName = bindingMember;
             var textBinding = new System.Windows.Data.Binding(fieldName);
@@ -829,7 +829,7 @@ namespace RalbeFen
         public int ReportOptions()
         {
             // This report shows only the report page.
-            return (int)FusilEnums.ReportPageOptions.OnlyReport;
+            return (int)ReportOption.OnlyReport;
         }
 
         /// <summary>

@@ -1,3 +1,5 @@
+using System;
+
 namespace PrivoLia.PayRollModel
 {
     /// <summary>
@@ -31,5 +33,12 @@ namespace PrivoLia.PayRollModel
         public string Year { get; set; } = string.Empty;
         public decimal Amount { get; set; }
         public string LineInfo { get; set; } = string.Empty;
+        // The report screens' summary: the picked dates, as the filter takes them, and the
+        // month shown with its year on each row.
+        public string SelectedMonth { get; set; } = string.Empty;
+        public DateTime? FromDate { get; set; }
+        public DateTime? ToDate { get; set; }
+        public string FromDateAsyyyyMMdd { get { return FromDate.HasValue ? FromDate.Value.ToString("yyyy-MM-dd") : string.Empty; } }
+        public string ToDateAsyyyyMMdd { get { return ToDate.HasValue ? ToDate.Value.ToString("yyyy-MM-dd") : string.Empty; } }
     }
 }

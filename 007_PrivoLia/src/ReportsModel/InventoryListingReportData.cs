@@ -37,5 +37,14 @@ namespace PrivoLia.ReportsModel
 
         private decimal net = 0;
         public decimal Net { get { return net; } set { net = value; FirePropertyChanged("Net"); } }
+
+        // The pending report screens' summary: the picked dates, as the filter takes them.
+        private DateTime? fromDate, toDate, asAtDate;
+        public DateTime? FromDate { get { return fromDate; } set { fromDate = value; FirePropertyChanged("FromDate"); } }
+        public DateTime? ToDate { get { return toDate; } set { toDate = value; FirePropertyChanged("ToDate"); } }
+        public DateTime? AsAtDate { get { return asAtDate; } set { asAtDate = value; FirePropertyChanged("AsAtDate"); } }
+        public string FromDateAsyyyyMMdd { get { return fromDate.HasValue ? fromDate.Value.ToString("yyyy-MM-dd") : string.Empty; } }
+        public string ToDateAsyyyyMMdd { get { return toDate.HasValue ? toDate.Value.ToString("yyyy-MM-dd") : string.Empty; } }
+        public string AsAtDateAsyyyyMMdd { get { return asAtDate.HasValue ? asAtDate.Value.ToString("yyyy-MM-dd") : string.Empty; } }
     }
 }

@@ -121,6 +121,23 @@ namespace PrivoLia.SuperMarketModel
 
 		}
 
+		// The monthly cash difference report: the month and year picked, and per day the cash
+		// found over (excess) or under (shortages) the expected amount.
+		private CommonMstData month, year;
+		public CommonMstData Month
+		{
+			get { return month; }
+			set { month = value; FireProperyChanged("Month"); }
+		}
+		public CommonMstData Year
+		{
+			get { return year; }
+			set { year = value; FireProperyChanged("Year"); }
+		}
+		public string Date { get; set; } = string.Empty;
+		public decimal CashExcess { get; set; }
+		public decimal CashShortages { get; set; }
+
 
 	}
 }

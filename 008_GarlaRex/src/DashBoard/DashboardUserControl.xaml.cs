@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Controls;
+using System.Xml.Linq;
 using PrivoLia;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
@@ -48,6 +49,21 @@ namespace GarlaRex.DashBoard
                 data.BRANELORShow = LoginUserSession._branelorShow ? 1 : 0;
                 data.SortByName = LoginUserSession._sortByName;
             }
+        }
+
+        /// <summary>
+        /// True when this database is an offline replication client (LType "replication", LMode
+        /// "offline", either case), as the sync window reads it; the replication controls show
+        /// only then.
+        /// </summary>
+        public bool GetDataBaseType()
+        {
+            string result = new TalleTor.Helpers.DataConnHelper().GetResultFromDataBaseForSyncForClient(TalleTor.LandevelEnums.SPName.USP_Get_UpdateProcess.ToString(), new XElement("Mst"), TalleTor.LandevelEnums.TransType.GetDatabaseType.ToString());
+            if (string.IsNullOrEmpty(result))
+                return false;
+            XElement xResult = XElement.Parse(result);
+            return (string)xResult.Attribute("LType") != null && ((string)xResult.Attribute("LType")).ToLower() == "replication"
+                && (string)xResult.Attribute("LMode") != null && ((string)xResult.Attribute("LMode")).ToLower() == "offline";
         }
     }
 }

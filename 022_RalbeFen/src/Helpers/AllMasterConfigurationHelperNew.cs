@@ -22,6 +22,7 @@ using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using ListHelper = TalleTor.Helpers.ListHelper;
 using MasterType = TalleTor.LandevelEnums.MasterType;
 using TransType = TalleTor.LandevelEnums.TransType;
+using AllMasterConfigurationNewUC = RalbeFen.Tools.MasterConfigurationUC;
 namespace RalbeFen.Helpers
 {
    public class AllMasterConfigurationHelperNew

@@ -133,5 +133,10 @@ namespace RalbeFen.Helpers
                 File.Copy(doc[0], doc[1], true);
             }
         }
+
+        // The reports whose grid is a plain DataGrid, or a grid control handed on as its
+        // DevExpress base type.
+        public void DynamicConfigurationInReportsLayOut(LandevelMenuItemData fmData, UserControl uc, DataGrid dg, XElement xele) => new ReportConfigHelper().DynamicConfigurationInReportsLayOut(fmData, uc, dg, xele);
+        public bool DynamicConfigurationInReportsLayOut(LandevelMenuItemData fmData, UserControl uc, DevExpress.Xpf.Grid.GridControl grid, XElement xele) => DynamicConfigurationInReportsLayOut(fmData, uc, grid as DevExpGridControl, xele);
     }
 }

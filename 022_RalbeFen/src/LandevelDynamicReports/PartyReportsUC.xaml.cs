@@ -16,7 +16,6 @@ using System.Xml.Linq;
 using GarlaRex.Helpers;
 using DevExpress.Xpf.Grid;
 using RalbeFen.Helpers;
-using static TalleTor.Helpers.ExceptionHelper;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using ListHelper = TalleTor.Helpers.ListHelper;
 using TransType = TalleTor.LandevelEnums.TransType;

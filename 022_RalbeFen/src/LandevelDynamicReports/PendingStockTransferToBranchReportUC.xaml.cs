@@ -372,12 +372,12 @@ namespace RalbeFen.LandevelDynamicReports {
         private void btnPivot_Click(object sender, RoutedEventArgs e) {
             // Pivot and chart build their columns from the built-in list merged with the
             // user-required columns, not from the saved StandardColumns section.
-            List<XElement> colList = ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList());
+            XElement colList = ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList());
             ch.PivotProcess(_fmData, colList, dynamicReport.dgReport, _viewModel._summaryData, GetColumnXElementList(), FormulaEle);
         }
 
         private void btnChart_Click(object sender, RoutedEventArgs e) {
-            List<XElement> colList = ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList());
+            XElement colList = ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList());
 
             ch.ChartProcess(_fmData, colList, dynamicReport.dgReport, _viewModel._summaryData, GetColumnXElementList(), FormulaEle, new InventoryListingReportData());
         }
