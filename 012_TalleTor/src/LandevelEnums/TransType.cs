@@ -4003,6 +4003,10 @@ namespace TalleTor.LandevelEnums
         TrialBalanceReportForBranch,
         TrnProductionReceivedAgainstJobReceipt,
         WhenGetClicked,
-        WorkFlowReportItem
+        WorkFlowReportItem,
+        PosSales,
+        PosSalesForTally,
+        SlsSalesReport,
+        GetHSN
     }
 }
