@@ -30,6 +30,9 @@ namespace PrivoLia
         public string InsNo { get { return insNo; } set { insNo = value; FirePropertyChanged("InsNo"); } }
         private DateTime insDate = DateTime.Today;
         public DateTime InsDate { get { return insDate; } set { insDate = value; FirePropertyChanged("InsDate"); } }
+        private DateTime date = DateTime.Today;
+        /// <summary>The day whose exchange rate the tender line takes.</summary>
+        public DateTime Date { get { return date; } set { date = value; FirePropertyChanged("Date"); } }
         #endregion
 
         #region Tender window totals

@@ -142,6 +142,7 @@ namespace PrivoLia
     {
         public CommonMstData BaseData { get; set; } = new CommonMstData();
         public CommonMstData SubjectType { get; set; } = new CommonMstData();
+        public MstType GroupData { get; set; } = new MstType();
     }
 
     /// <summary>

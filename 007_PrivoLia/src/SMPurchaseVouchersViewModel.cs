@@ -1,5 +1,8 @@
+using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using Months = TalleTor.LandevelEnums.Months;
 
 namespace PrivoLia
 {
@@ -15,6 +18,8 @@ namespace PrivoLia
         public SMPurchaseVouchersSummaryData _footerData;
         public int _menuItemId;
         public long _transId;
+        public List<CommonMstData> MonthsList;
+        public List<CommonMstData> YearsList;
 
         public SMPurchaseVouchersViewModel(int menuItemId, long transId)
         {
@@ -24,6 +29,10 @@ namespace PrivoLia
             _bodyDataSource = new ObservableCollection<SMPurchaseVouchersBodyData>();
             _barcodePrpertiesData = new SMPurchaseVouchersBarcodePropertiesData(this);
             _footerData = new SMPurchaseVouchersSummaryData(this);
+            // The expiry month and year pickers of the barcode row, as on the SM inventory screen:
+            // months "01" to "12" and the years 2017 to 2025.
+            MonthsList = Enum.GetValues(typeof(Months)).Cast<Months>().Select(m => new CommonMstData(Convert.ToInt32(m), Convert.ToInt32(m).ToString("00"))).ToList();
+            YearsList = Enumerable.Range(2017, 9).Select(y => new CommonMstData(y, Convert.ToString(y))).ToList();
         }
 
         /// <summary>

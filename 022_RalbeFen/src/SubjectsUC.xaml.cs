@@ -21,6 +21,7 @@ using TalleTor.LandevelEnums;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using ListHelper = TalleTor.Helpers.ListHelper;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = PrivoLia.TransType;
 
 namespace RalbeFen
 {

@@ -17,7 +17,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using GarlaRex;
 using PrivoLia;
-using _FileLogginHelper = GarlaRex.Helpers.FileLogginHelper;
 using TalleTor.Constants;
 using BrivaVio;
 using ListHelper = TalleTor.Helpers.ListHelper;
