@@ -23,18 +23,6 @@ namespace GarlaRex.ControlFactory
         }
 
         /// <summary>
-        /// The views set the row number as Content (bound), as on a Label; it shows as the text.
-        /// </summary>
-        public static readonly DependencyProperty ContentProperty = DependencyProperty.Register("Content", typeof(object), typeof(ReportDataGridRowHeaderLabel),
-            new PropertyMetadata(null, (d, e) => ((TextBlock)d).Text = e.NewValue == null ? string.Empty : e.NewValue.ToString()));
-
-        public object Content
-        {
-            get { return GetValue(ContentProperty); }
-            set { SetValue(ContentProperty, value); }
-        }
-
-        /// <summary>
         /// It is made focusable only on the first right click; until then it never takes focus.
         /// </summary>
         void ReportDataGridRowHeaderLabel_MouseRightButtonUp(object sender, MouseButtonEventArgs e)
