@@ -184,6 +184,7 @@ global using FVoucherType = ZendaVan.LandevelDesigner.FVoucherType;
 global using FWinProduct = ZendaVan.LandevelDesigner.FWinProduct;
 global using FusilCustomFillingData = GarlaRex.Helpers.LandevelCustomFillingData;
 global using FusilCustomPendingsSetoffData = GarlaRex.Helpers.LandevelCustomPendingsSetoffData;
+global using FusilPopupButtonActionUC = ZendaVan.BriroRen.Tool.LandevelPopupButtonActionUC;
 global using FusilTransExtViewData = GarlaRex.Helpers.LandevelTransExtViewData;
 global using IFusilTransaction = TalleTor.Rules.ILandevelTransaction;
 global using JwlBarcodePolicyData = ZendaVan.FusilDesigner.JwlBarcodePolicyData;

@@ -3,4 +3,3 @@
 // These name classes whose files are still on build/pending.txt, so this file is on it too; a line
 // moves to GlobalUsings.cs when the file that declares its class comes into the build.
 global using AccERPSIGetProductsUC = ZendaVan.LandevelDesigner.AccERPSIGetProductsUC; // 004_LandevelQuaveNiaTransactions/src/ZendaVan/LandevelDesigner/AccERPSIGetProductsUC.cs
-global using FusilPopupButtonActionUC = ZendaVan.BriroRen.Tool.LandevelPopupButtonActionUC; // 021_ZendaVan/src/BriroRen/Tool/LandevelPopupButtonActionUC.xaml.cs
