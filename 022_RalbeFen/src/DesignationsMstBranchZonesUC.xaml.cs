@@ -19,6 +19,7 @@ using System.Xml.Linq;
 using TalleTor.LandevelEnums;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using ListHelper = TalleTor.Helpers.ListHelper;
+using TransType = PrivoLia.TransType;
 
 namespace RalbeFen
 {

@@ -1,5 +1,4 @@
 using PrivoLia.PMSModel;
-using PrivoLia;
 using GarlaRex;
 using GarlaRex.Helpers;
 using System;

@@ -1,4 +1,3 @@
-using PrivoLia;
 using PrivoLia.PayRollModel;
 using GarlaRex.Helpers;
 using TalleTor;

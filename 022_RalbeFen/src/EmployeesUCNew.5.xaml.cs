@@ -1,4 +1,3 @@
-using PrivoLia;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 using PrivoLia.PayRollModel;

@@ -62,6 +62,26 @@ namespace GarlaRex.Helpers
         /// <summary>
         /// The rows that could not be imported, on the sheet of their tab.
         /// </summary>
+        /// <summary>
+        /// The sample file of a report grid's import: one sheet with the visible columns' captions.
+        /// </summary>
+        public void GenerateMastersSampleFile(DevExpress.Xpf.Grid.GridColumnCollection columns, string fileName)
+        {
+            SaveFileDialog sfd = new SaveFileDialog { FileName = fileName, DefaultExt = "xlsx", Filter = "Excel files (*.xlsx)|*.xlsx" };
+            if (sfd.ShowDialog() != true)
+                return;
+            Excel.Application excelApp = new Excel.Application();
+            Excel.Workbook book = excelApp.Workbooks.Add();
+            Excel.Worksheet ws = (Excel.Worksheet)book.Worksheets[1];
+            ws.Name = fileName;
+            List<DevExpress.Xpf.Grid.GridColumn> visible = columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
+            for (int col = 0; col < visible.Count; col++)
+                ws.Cells[1, col + 1] = Convert.ToString(visible[col].HeaderCaption);
+            book.SaveAs(sfd.FileName);
+            book.Close();
+            excelApp.Quit();
+        }
+
         public void GenerateErrorsSampleFile(TabItem tabItem, IEnumerable errorRows)
         {
             string name = Convert.ToString(tabItem.Header);
