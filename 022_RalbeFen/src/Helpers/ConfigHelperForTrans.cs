@@ -23,6 +23,7 @@ namespace RalbeFen.Helpers
     public partial class ConfigHelperForTrans : ConfigurationHelper
     {
         public bool DynamicConfigurationInReportsLayOut(LandevelMenuItemData fmData, UserControl uc, DevExpGridControl dgReport, XElement xele) => new ReportConfigHelper().DynamicConfigurationInReportsLayOut(fmData, uc, dgReport, xele);
+        public void DynamicConfigurationInReportsLayOut(LandevelMenuItemData fmData, UserControl uc, DataGrid dg, XElement xele) => new ReportConfigHelper().DynamicConfigurationInReportsLayOut(fmData, uc, dg, xele);
         public long GetPendingIdForARequiredBranchAndUserId(long branchId) => new VSDisplayHelper().GetMaxPendingId(branchId);
 
         /// <summary>
