@@ -76,3 +76,11 @@ global using RGFSODesign = Landevel.QuaveNia.Transactions.SODesign;
 global using RGFSOCDesign = Landevel.QuaveNia.Transactions.SOCDesign;
 global using RGFDLDesign = Landevel.QuaveNia.Transactions.DLDesign;
 global using RGFDLRDesign = Landevel.QuaveNia.Transactions.DLRDesign;
+global using CYRARELTransHelper = ZensaTro.Transactions.SMTransHelper;
+global using CYRARELModifyHelper = ZensaTro.Transactions.SMModifyHelper;
+global using CYRARELCalculationHelper = ZensaTro.Transactions.SMCalculationHelper;
+global using RGFOSDesign = ZensaTro.Transactions.SMOSDesign;
+global using RGFPODesign = ZensaTro.Transactions.SMPODesign;
+// The garment stock audit execution (8261) is the accounting module's stock audit (8061) layout.
+global using RGFSAEDesign = Landevel.QuaveNia.Transactions.StockAuditDesign;
+global using CYRARELDuplicateBarcodeDesign = ZensaTro.Transactions.SMDuplicateBarcodeDesign;

@@ -2,15 +2,10 @@
 // each for the whole FUSIL assembly. These name classes whose files are still on build/pending.txt,
 // so this file is on it too; a line moves to GlobalUsings.cs when the file that declares its class
 // comes into the build.
-global using CYRARELTransHelper = ZensaTro.Transactions.SMTransHelper; // 019_ZensaTroTransactions/src/SMTransHelper.cs
-global using CYRARELModifyHelper = ZensaTro.Transactions.SMModifyHelper; // 019_ZensaTroTransactions/src/SMModifyHelper.cs
 global using RGFSTDesign = ZensaTro.Transactions.SMSTDesign; // 019_ZensaTroTransactions/src/SMSTDesign.cs
 global using RGFSRFBDesign = ZensaTro.Transactions.SMSRFBDesign; // 019_ZensaTroTransactions/src/SMSRFBDesign.cs
-global using CYRARELCalculationHelper = ZensaTro.Transactions.SMCalculationHelper; // 019_ZensaTroTransactions/src/SMCalculationHelper.cs
-global using RGFOSDesign = ZensaTro.Transactions.SMOSDesign; // 019_ZensaTroTransactions/src/SMOSDesign.cs
 global using RGFSHDesign = ZensaTro.Transactions.SMSHDesign; // 019_ZensaTroTransactions/src/SMSHDesign.cs
 global using RGFSTTBDesign = ZensaTro.Transactions.SMSTTBDesign; // 019_ZensaTroTransactions/src/SMSTTBDesign.cs
-global using RGFPODesign = ZensaTro.Transactions.SMPODesign; // 019_ZensaTroTransactions/src/SMPODesign.cs
 global using RGFPRDesign = ZensaTro.Transactions.SMPRDesign; // 019_ZensaTroTransactions/src/SMPRDesign.cs
 global using RGFSRDesign = ZensaTro.Transactions.SMSRDesign; // 019_ZensaTroTransactions/src/SMSRDesign.cs
 global using CYRARELOpeningStockUC = ZensaTro.Transactions.SMOpeningStockUC; // 019_ZensaTroTransactions/src/SMOpeningStockUC.cs
@@ -20,6 +15,3 @@ global using CYRARELPurchaseOrdersUC = ZensaTro.Transactions.SMPurchaseOrdersUC;
 global using CYRARELPurchaseReturnsUC = ZensaTro.Transactions.SMPurchaseReturnsUC; // 019_ZensaTroTransactions/src/SMPurchaseReturnsUC.cs
 global using CYRARELSalesInvoicesUC = ZensaTro.Transactions.SMSalesInvoicesUC; // 019_ZensaTroTransactions/src/SMSalesInvoicesUC.cs
 global using CYRARELSalesReturnsUC = ZensaTro.Transactions.SMSalesReturnsUC; // 019_ZensaTroTransactions/src/SMSalesReturnsUC.xaml.cs
-// The garment stock audit execution (8261) is the accounting module's stock audit (8061) layout.
-global using RGFSAEDesign = Landevel.QuaveNia.Transactions.StockAuditDesign; // 004_LandevelQuaveNiaTransactions/src/StockAuditDesign.cs
-global using CYRARELDuplicateBarcodeDesign = ZensaTro.Transactions.SMDuplicateBarcodeDesign; // 019_ZensaTroTransactions/src/SMDuplicateBarcodesWin.cs
