@@ -428,6 +428,8 @@ namespace TalleTor.LandevelEnums
         AccountLedger,
         Master_1,
         VchSeriesIDMst,
-        Inward
+        Inward,
+        DebitAccounts,
+        Form
     }
 }

@@ -4004,9 +4004,23 @@ namespace TalleTor.LandevelEnums
         TrnProductionReceivedAgainstJobReceipt,
         WhenGetClicked,
         WorkFlowReportItem,
+        ReportGenerate,
+        JOBPLAIN,
+        DocStatus,
+        Enquiry,
+        FeeBalances,
+        FollowUpReports,
+        ListingReport,
+        Payments,
         PosSales,
         PosSalesForTally,
         SlsSalesReport,
-        GetHSN
+        GetHSN,
+        MIS,
+        ProductLedger,
+        ProductLedgerStkValuation,
+        ProductWiseLedger,
+        ProductwiseStkValue,
+        POS
     }
 }
