@@ -3,6 +3,4 @@
 // These name classes whose files are still on build/pending.txt, so this file is on it too; a line
 // moves to GlobalUsings.cs when the file that declares its class comes into the build.
 global using HallInAndOutViewModel = PrivoLia.HallInAndOutViewModel; // 007_PrivoLia/src/HallInAndOutViewModel.cs
-global using PaymentsData = PrivoLia.TransactionsModel.PaymentsData; // 007_PrivoLia/src/TransactionsModel/PaymentsData.cs
-global using RetailPOSViewModel = PrivoLia.RetailPOSViewModel; // 007_PrivoLia/src/RetailPOSViewModel.3.cs
 global using SalesInvoicesViewModel = PrivoLia.TransactionsModel.SalesInvoicesViewModel; // 007_PrivoLia/src/TransactionsModel/SalesInvoicesViewModel.16.cs
