@@ -584,7 +584,7 @@ namespace TalleTor.Helpers
         /// <summary>
         /// Wraps a single master type into a one-element list and hands off to the list overload.
         /// </summary>
-        public List<CommonMstData> GetCommonMasterListInCommonMstDataFormat(MstTypeId mstType, MasterType productsType, string name, long parentId)
+        public List<CommonMstData> GetCommonMasterListInCommonMstDataFormat(MstTypeId mstType, MasterType productsType, string name = "", long parentId = 0)
         {
             List<int> mstTypeList = new List<int>();
             mstTypeList.Add(Convert.ToInt32(mstType));
