@@ -3,9 +3,6 @@ using System.Linq;
 using System.Xml.Linq;
 using TalleTor.Constants;
 using TalleTor.DataModel;
-using ListHelper = TalleTor.Helpers.ListHelper;
-using MasterType = TalleTor.LandevelEnums.MasterType;
-using MstTypeId = TalleTor.LandevelEnums.MstTypeId;
 
 namespace PrivoLia
 {
@@ -21,7 +18,7 @@ namespace PrivoLia
         public List<CommonMstData> ProductsListOnlyInventory;
         public List<CommonMstData> BranchList;
         public List<ReportSelectionCommonMstData> ComboCheckBoxBranchList;
-        ListHelper lh = new ListHelper();
+        TalleTor.Helpers.ListHelper lh = new TalleTor.Helpers.ListHelper();
 
         public ProductionFENTAZAPacksWiseStockLedgerViewModel()
         {
@@ -30,8 +27,8 @@ namespace PrivoLia
             _summaryDataSource = new List<ProductionFENTAZAPacksWiseStockLedgerReportData> { _summaryData };
             BranchList = new List<CommonMstData>();
             ComboCheckBoxBranchList = new List<ReportSelectionCommonMstData>();
-            List<int> levelNos = new List<int> { (int)MstTypeId.ProductGroup, (int)MstTypeId.Product };
-            ProductsListOnlyInventory = lh.GetTop50MastersFromDataBase(levelNos, MasterType.Inventory);
+            List<int> levelNos = new List<int> { (int)TalleTor.LandevelEnums.MstTypeId.ProductGroup, (int)TalleTor.LandevelEnums.MstTypeId.Product };
+            ProductsListOnlyInventory = lh.GetTop50MastersFromDataBase(levelNos, TalleTor.LandevelEnums.MasterType.Inventory);
         }
 
         public XElement GetReportFilterXElement(long productId, string fromDate, string toDate)

@@ -4,9 +4,6 @@ using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 using TalleTor.Constants;
-using ListHelper = TalleTor.Helpers.ListHelper;
-using MasterType = TalleTor.LandevelEnums.MasterType;
-using MstTypeId = TalleTor.LandevelEnums.MstTypeId;
 
 namespace PrivoLia.ProductionModels
 {
@@ -20,14 +17,14 @@ namespace PrivoLia.ProductionModels
         public ProductionStockLedgerReportData _summaryData;
         public List<ProductionStockLedgerReportData> summaryDataSource;
         public List<CommonMstData> ProductsList;
-        ListHelper lh = new ListHelper();
+        TalleTor.Helpers.ListHelper lh = new TalleTor.Helpers.ListHelper();
 
         public PendingStockLedgerReportViewModel()
         {
             _summaryData = new ProductionStockLedgerReportData();
             // The summary list holds the same row, so totals written to _summaryData show in it.
             summaryDataSource = new List<ProductionStockLedgerReportData> { _summaryData };
-            ProductsList = lh.GetTop50MastersFromDataBase(new List<int> { (int)MstTypeId.ProductGroup, (int)MstTypeId.Product }, MasterType.Primary);
+            ProductsList = lh.GetTop50MastersFromDataBase(new List<int> { (int)TalleTor.LandevelEnums.MstTypeId.ProductGroup, (int)TalleTor.LandevelEnums.MstTypeId.Product }, TalleTor.LandevelEnums.MasterType.Primary);
         }
 
         public XElement GetReportFilterXElement(long productId, string fromDate, string toDate)

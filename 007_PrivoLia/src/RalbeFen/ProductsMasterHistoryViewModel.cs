@@ -6,8 +6,6 @@ using System.Xml.Linq;
 using PrivoLia;
 using TalleTor.Constants;
 using ListHelper = TalleTor.Helpers.ListHelper;
-using MasterType = TalleTor.LandevelEnums.MasterType;
-using MstTypeId = TalleTor.LandevelEnums.MstTypeId;
 
 namespace RalbeFen
 {
@@ -26,7 +24,7 @@ namespace RalbeFen
             _summaryData = new ProductsMasterHistoryData();
             // The summary list holds the same row, so totals written to _summaryData show in it.
             _summaryDataSource = new List<ProductsMasterHistoryData> { _summaryData };
-            ProductsListOnlyInventory = new ListHelper().GetTop50MastersFromDataBase(new List<int> { (int)MstTypeId.ProductGroup, (int)MstTypeId.Product }, MasterType.Inventory);
+            ProductsListOnlyInventory = new ListHelper().GetTop50MastersFromDataBase(new List<int> { (int)TalleTor.LandevelEnums.MstTypeId.ProductGroup, (int)TalleTor.LandevelEnums.MstTypeId.Product }, TalleTor.LandevelEnums.MasterType.Inventory);
         }
 
         public XElement GetReportFilterXElement(long productId, string fromDate, string toDate)

@@ -42,14 +42,5 @@ namespace GarlaRex.ControlFactory
             ((TextBlock)sender).Focusable = true;
             ((TextBlock)sender).Focus();
         }
-
-        // The views bind the row number to Content, as on a Label; it shows as the text.
-        public static readonly DependencyProperty ContentProperty = DependencyProperty.Register("Content", typeof(object), typeof(ReportDataGridRowHeaderLabel),
-            new PropertyMetadata(null, (d, e) => ((TextBlock)d).Text = e.NewValue == null ? string.Empty : e.NewValue.ToString()));
-        public object Content
-        {
-            get { return GetValue(ContentProperty); }
-            set { SetValue(ContentProperty, value); }
-        }
     }
 }
