@@ -156,7 +156,15 @@ namespace BribeVo.BarcodePrinting
             return false;
         }
 
-        
+        /// <summary>
+        /// Prints the row of a report grid whose print button raised the event; a report row has
+        /// no transaction header.
+        /// </summary>
+        public bool RowWiseBarcodePrintProcess(RoutedEventArgs e)
+        {
+            Button btn = e.OriginalSource as Button;
+            return btn != null && RowWiseBarcodePrintProcess(GarlaRex.Helpers.EditGridCellDataHelper.GetButtonRowData(btn), null);
+        }
 
         private string GetVariablevalue(object data, string variableName)
         {

@@ -18,6 +18,7 @@ using System.Xml.Linq;
 using TalleTor.LandevelEnums;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -17,7 +17,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Linq;
-using static GarlaRex.ControlFactory.AssignDataControlFactory;
 using RalbeFen.Helpers;
 
 namespace RalbeFen

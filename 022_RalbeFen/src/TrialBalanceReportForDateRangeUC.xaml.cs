@@ -21,7 +21,6 @@ using ValdaVio;
 using TalleTor.FusilEnums;
 using RalbeFen.Helpers;
 using MessageType = TalleTor.LandevelEnums.MessageType;
-using static TalleTor.Logger.Logger;
 using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen

@@ -411,13 +411,13 @@ namespace RalbeFen
         {
             // This local variable hides the field. It holds the merged list of required and
             // built-in columns, and the saved configuration is not used here.
-            List<XElement> userRequiredColumnsList = this.ch.GetUserRequiredColumnsWithDefaultColumns(this.userRequiredColumnsList, this.GetColumnXElementList().Elements().Elements().ToList());
+            XElement userRequiredColumnsList = this.ch.GetUserRequiredColumnsWithDefaultColumns(this.userRequiredColumnsList, this.GetColumnXElementList().Elements().Elements().ToList());
             ch.PivotProcess(this._fmData, userRequiredColumnsList, this.dynamicReport.dgReport, this._viewModel._summaryData, this.GetColumnXElementList(), this.FormulaEle);
         }
 
         private void btnChart_Click(object sender, RoutedEventArgs e)
         {
-            List<XElement> userRequiredColumnsList = this.ch.GetUserRequiredColumnsWithDefaultColumns(this.userRequiredColumnsList, this.GetColumnXElementList().Elements().Elements().ToList());
+            XElement userRequiredColumnsList = this.ch.GetUserRequiredColumnsWithDefaultColumns(this.userRequiredColumnsList, this.GetColumnXElementList().Elements().Elements().ToList());
             ch.ChartProcess(this._fmData, userRequiredColumnsList, this.dynamicReport.dgReport, this._viewModel._summaryData, this.GetColumnXElementList(), this.FormulaEle, new VehicleInventoryReportData());
         }
 

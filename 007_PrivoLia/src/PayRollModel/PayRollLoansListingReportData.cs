@@ -31,5 +31,12 @@ namespace PrivoLia.PayRollModel
         public string Year { get; set; } = string.Empty;
         public decimal Amount { get; set; }
         public string LineInfo { get; set; } = string.Empty;
+        /// <summary>The month name and the year of the instalment, as the pending listing shows it.</summary>
+        public string SelectedMonth { get; set; } = string.Empty;
+        /// <summary>The report's date range, on the summary row (the options panel binds it).</summary>
+        public System.DateTime FromDate { get; set; } = System.DateTime.Today;
+        public System.DateTime ToDate { get; set; } = System.DateTime.Today;
+        public string FromDateAsyyyyMMdd { get { return FromDate.ToString("yyyy-MM-dd"); } }
+        public string ToDateAsyyyyMMdd { get { return ToDate.ToString("yyyy-MM-dd"); } }
     }
 }

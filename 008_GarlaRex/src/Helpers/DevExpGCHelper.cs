@@ -65,7 +65,7 @@ namespace GarlaRex.Helpers
             // EditGridCellData. Any other DataContext throws InvalidCastException.
             return ((DevExpress.Xpf.Grid.GridCellData)((DevExpress.Xpf.Grid.EditGridCellData)date.DataContext)).RowData.Row;
         }
-        public static object GetButtonRowData(System.Windows.Controls.Button btn)
+        public static object GetButtonRowData(this System.Windows.Controls.Button btn)
         {
             return ((DevExpress.Xpf.Grid.GridCellData)((DevExpress.Xpf.Grid.EditGridCellData)btn.DataContext)).RowData.Row;
         }

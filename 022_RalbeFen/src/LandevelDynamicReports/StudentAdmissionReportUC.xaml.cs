@@ -409,13 +409,13 @@ namespace RalbeFen.LandevelDynamicReports
         {
             // Pivot and chart always start from the default columns merged with the user's
             // required columns, not from the saved layout.
-            List<XElement> NewDefaultColumnsList = ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().ToList().Elements().ToList());
+            XElement NewDefaultColumnsList = ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().ToList().Elements().ToList());
             ch.PivotProcess(_fmData, NewDefaultColumnsList, this.dynamicReport.dgReport, _viewModel._summaryData, GetColumnXElementList(), FormulaEle);
         }
 
         private void btnChart_Click(object sender, RoutedEventArgs e)
         {
-            List<XElement> NewDefaultColumnsList = ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().ToList().Elements().ToList());
+            XElement NewDefaultColumnsList = ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().ToList().Elements().ToList());
             ch.ChartProcess(_fmData, NewDefaultColumnsList, this.dynamicReport.dgReport, _viewModel._summaryData, GetColumnXElementList(), FormulaEle, new EduMgmtAcademicReportData());
         }
 
