@@ -31,11 +31,9 @@ namespace GarlaRex.ControlFactory
             ((TextBlock)sender).Focus();
         }
 
-        // The views set the row number as Content, as on a Label (bound to the row's header); it
-        // shows as the text.
+        // The views bind the row number to Content, as on a Label; it shows as the text.
         public static readonly DependencyProperty ContentProperty = DependencyProperty.Register("Content", typeof(object), typeof(ReportDataGridRowHeaderLabel),
             new PropertyMetadata(null, (d, e) => ((TextBlock)d).Text = e.NewValue == null ? string.Empty : e.NewValue.ToString()));
-
         public object Content
         {
             get { return GetValue(ContentProperty); }
