@@ -639,7 +639,8 @@ namespace PrivoLia
         BaseMaster,
         Base,
         AllBranches,
-        Accounting4
+        Accounting4,
+        Primary
     }
     //To set masters group of those ParentsId
     public enum MasterTypeGroup

@@ -6,7 +6,6 @@ using System.Xml.Linq;
 using TalleTor.Constants;
 using ListHelper = TalleTor.Helpers.ListHelper;
 using MasterType = TalleTor.LandevelEnums.MasterType;
-using MstTypeId = TalleTor.LandevelEnums.MstTypeId;
 
 namespace PrivoLia.ProductionModels
 {
