@@ -639,8 +639,7 @@ namespace PrivoLia
         BaseMaster,
         Base,
         AllBranches,
-        Accounting4,
-        Primary
+        Accounting4
     }
     //To set masters group of those ParentsId
     public enum MasterTypeGroup
