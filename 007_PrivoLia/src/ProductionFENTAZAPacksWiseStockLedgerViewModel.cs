@@ -5,7 +5,6 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using ListHelper = TalleTor.Helpers.ListHelper;
 using MasterType = TalleTor.LandevelEnums.MasterType;
-using MstTypeId = TalleTor.LandevelEnums.MstTypeId;
 
 namespace PrivoLia
 {

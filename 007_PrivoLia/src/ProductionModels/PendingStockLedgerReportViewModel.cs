@@ -4,12 +4,12 @@ using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 using TalleTor.Constants;
-using ListHelper = TalleTor.Helpers.ListHelper;
-using MasterType = TalleTor.LandevelEnums.MasterType;
-using MstTypeId = TalleTor.LandevelEnums.MstTypeId;
 
 namespace PrivoLia.ProductionModels
 {
+    using ListHelper = TalleTor.Helpers.ListHelper;
+    using MasterType = TalleTor.LandevelEnums.MasterType;
+
     /// <summary>
     /// The production stock ledger report: the summary row, the products to pick from, the
     /// filter the ledger procedure takes, the rows read from its result (RecQty, RecValue, IssQty,

@@ -7,7 +7,6 @@ using PrivoLia;
 using TalleTor.Constants;
 using ListHelper = TalleTor.Helpers.ListHelper;
 using MasterType = TalleTor.LandevelEnums.MasterType;
-using MstTypeId = TalleTor.LandevelEnums.MstTypeId;
 
 namespace RalbeFen
 {

@@ -134,9 +134,7 @@ namespace RalbeFen.Helpers
             }
         }
 
-        // The reports whose grid is a plain DataGrid, or a grid control handed on as its
-        // DevExpress base type.
-        public void DynamicConfigurationInReportsLayOut(LandevelMenuItemData fmData, UserControl uc, DataGrid dg, XElement xele) => new ReportConfigHelper().DynamicConfigurationInReportsLayOut(fmData, uc, dg, xele);
+        // The reports whose grid control is handed on as its DevExpress base type.
         public bool DynamicConfigurationInReportsLayOut(LandevelMenuItemData fmData, UserControl uc, DevExpress.Xpf.Grid.GridControl grid, XElement xele) => DynamicConfigurationInReportsLayOut(fmData, uc, grid as DevExpGridControl, xele);
     }
 }
