@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Xml.Linq;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Editors.Helpers;
 using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.Grid;
 using PrivoLia;

@@ -4,7 +4,6 @@ namespace RalbeFen
 {
     using DevExpress.Data;
     using DevExpress.Xpf.Grid;
-    using DevExpress.Xpf.Grid.HitInfo;
     using PrivoLia;
     using GarlaRex;
     using GarlaRex.ControlFactory;

@@ -6,7 +6,6 @@ using System.Net.Http;
 using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.Bars;
 using PrivoLia;
-using DevExpress.Xpf.PrintingDataGrid;
 using DevExpress.Xpf.Core;
 using GarlaRex;
 using FensaLia;

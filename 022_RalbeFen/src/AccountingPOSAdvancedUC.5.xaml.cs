@@ -1,7 +1,6 @@
 using DevExpress.Data;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.LookUp;
 using PrivoLia;
 using PrivoLia.TransactionsModel;
 using GarlaRex;

@@ -1,4 +1,3 @@
-using DevExpress.Export;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;

@@ -1,6 +1,5 @@
 using DevExpress.Utils;
 using DevExpress.Xpf.Core;
-using DevExpress.Xpf.Editors.Popups;
 using DevExpress.Xpf.Grid;
 using TalleTor.Constants;
 using TalleTor.DataModel;

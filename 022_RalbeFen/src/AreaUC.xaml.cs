@@ -1,4 +1,3 @@
-using DevExpress.Xpf.Mvvm;
 using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;

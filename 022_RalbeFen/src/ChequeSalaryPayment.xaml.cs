@@ -17,7 +17,6 @@ using FensaLia;
 using Newtonsoft.Json;
 using System.Net.Http;
 using System.Windows.Threading;
-using DevExpress.Xpf.Core.ConditionalFormatting;
 using DevExpress.Xpf.Grid;
 using FenlaTra;
 

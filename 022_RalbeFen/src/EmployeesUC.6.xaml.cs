@@ -1,4 +1,3 @@
-using DevExpress.Xpf.Editors.Internal;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -11,7 +11,6 @@ using TalleTor;
 using TalleTor.Helpers;
 using GarlaRex.Helpers;
 using GarlaRex.ControlFactory;
-using DevExpress.Xpf.Grid.Native;
 using PrivoLia.PayRollModel;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;

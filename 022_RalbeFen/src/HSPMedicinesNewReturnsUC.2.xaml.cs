@@ -1,4 +1,3 @@
-using DevExpress.Mvvm.UI.Interactivity;
 using DevExpress.Xpf.Grid;
 using PrivoLia;
 using PrivoLia.Constants;

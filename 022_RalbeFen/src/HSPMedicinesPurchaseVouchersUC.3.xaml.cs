@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
-using DevExpress.Xpf.Data;
 using PrivoLia.HospitalManagementModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;

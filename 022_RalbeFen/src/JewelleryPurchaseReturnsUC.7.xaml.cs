@@ -8,11 +8,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 
-using DevExpress.Data.Printing.Native;
 using PrivoLia.TransactionsModel;
 using RalbeFen.Jewellery;
 using Microsoft.Office.Interop.Excel;
-using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.Editors;
 using Microsoft.CSharp.RuntimeBinder;
 using ValdaVio;

@@ -15,7 +15,6 @@ using TalleTor;
 using GarlaRex.ControlFactory;
 using TalleTor.Rules;
 using GarlaRex.Helpers;
-using DevExpress.Xpf.NavBar;
 using RalbeFen.Helpers;
 using RalbeFen.Transactions;
 using PrivoLia;

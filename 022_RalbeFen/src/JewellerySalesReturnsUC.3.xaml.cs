@@ -17,8 +17,6 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 using RalbeFen.Jewellery;
 using DevExpress.Xpf.Grid.TreeList;
-using DevExpress.Xpf.Grid.LookUp;
-using DevExpress.Xpf.Grid.Native;
 using System.Windows.Media;
 using PrivoLia;
 using DevExpress.Xpf.Editors;

@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using PrivoLia.AutoModel;
 using PrivoLia.ReportsModel;
 using DevExpress.Data;
-using DevExpress.Export;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 using GarlaRex.Helpers;
@@ -24,7 +23,6 @@ using GarlaRex;
 using System.Data;
 using Newtonsoft.Json;
 using DevExpress.Xpf.Core;
-using DevExpress.Xpf.Ribbon;
 #endregion
 
 namespace RalbeFen

@@ -27,7 +27,6 @@ using RalbeFen.Helpers;
 using static TalleTor.LandevelEnums.SPName;
 using TalleTor.Constants;
 using FenlaTra;
-using DevExpress.Xpf.Charts.Native;
 using DevExpress.Xpf.Core;
 using FensaLia;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;

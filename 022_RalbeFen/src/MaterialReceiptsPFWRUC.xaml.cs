@@ -5,7 +5,6 @@ using TalleTor;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.Native;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
 using GarlaRex.Helpers;

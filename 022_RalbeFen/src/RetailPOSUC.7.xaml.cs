@@ -7,7 +7,6 @@ using PrivoLia;
 using GarlaRex;
 using ZendaVan;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Core.ConditionalFormatting;
 
 namespace RalbeFen
 {

@@ -10,7 +10,6 @@ using GarlaRex;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid.TreeList;
-using DevExpress.Xpf.Editors.Helpers;
 
 using TalleTor.Rules;
 using TalleTor.Constants;

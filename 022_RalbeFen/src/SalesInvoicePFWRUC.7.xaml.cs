@@ -1,4 +1,3 @@
-using DevExpress.Xpf.Core.Native;
 using PrivoLia;
 using PrivoLia.TransactionsModel;
 using TalleTor;

@@ -1,7 +1,5 @@
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Grid.Native;
-using DevExpress.Xpf.LayoutControl;
 using PrivoLia;
 using PrivoLia.SchemesAndOffers;
 using GarlaRex;

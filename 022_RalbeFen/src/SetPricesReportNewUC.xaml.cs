@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.Printing;
 using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;

@@ -12,7 +12,6 @@ using System.Windows.Input;
 
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Editors.Helpers;
 
 using TalleTor.Constants;
 using GarlaRex;

@@ -1,4 +1,3 @@
-using DevExpress.Emf;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using PrivoLia;

@@ -1,5 +1,4 @@
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.Internal;
 using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;

@@ -6,7 +6,6 @@ using System.Windows;
 using Excel = Microsoft.Office.Interop.Excel;
 using Forms = System.Windows.Forms;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.Native;
 using Encoding = System.Text.Encoding;
 using System.Net.NetworkInformation;
 using TalleTor.Helpers;

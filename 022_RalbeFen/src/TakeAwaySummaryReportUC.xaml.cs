@@ -18,9 +18,7 @@ using PrivoLia;
 using TalleTor.Rules;
 
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.Native;
 using DevExpress.Xpf.Core;
-using DevExpress.Data.Linq;
 
 using GarlaRex;
 using GarlaRex.ControlFactory;

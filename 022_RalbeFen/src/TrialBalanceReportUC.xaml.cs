@@ -23,7 +23,6 @@ using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
-using DevExpress.Xpf.Grid.Hierarchy;
 using System.Reflection;
 using MessageType = TalleTor.LandevelEnums.MessageType;
 using TransType = TalleTor.LandevelEnums.TransType;

@@ -11,7 +11,6 @@ using TalleTor.DataModel;
 using PrivoLia;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using DevExpress.Xpf.Editors.DataPager;
 using ZendaVan;
 using System.Windows.Controls.Primitives;
 using WinSys = System.Windows;

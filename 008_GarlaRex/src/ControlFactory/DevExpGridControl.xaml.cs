@@ -8,8 +8,6 @@ using DevExpress.Xpf.Printing;
 using TalleTor.DataModel;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Charts;
-using DevExpress.Xpf.Printing.Native;
-using DevExpress.Xpf.Printing.ReportUI;
 using TalleTor.Rules;
 using System.Windows.Media.Effects;
 using TalleTor.Helpers;

@@ -16,8 +16,6 @@ using TalleTor.Rules;
 using DevExpress.Utils;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Editors.Settings;
-using DevExpress.Xpf.Grid.Printing;
-using DevExpress.Xpf.Core.Serialization;
 using DevExpress.Xpf.Printing;
 
 namespace GarlaRex.ControlFactory

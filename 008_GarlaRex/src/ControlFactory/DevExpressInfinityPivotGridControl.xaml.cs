@@ -4,7 +4,6 @@ using System.Data;
 using System.Windows;
 using System.Windows.Controls;
 using TalleTor.Helpers;
-using DevExpress.Utils.Menu;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.PivotGrid;
 using DevExpress.Xpf.Bars;
@@ -14,7 +13,6 @@ using TalleTor.DataModel;
 using System.Xml.Linq;
 using TalleTor;
 using System.Windows.Markup;
-using DevExpress.Xpf.Grid.Hierarchy;
 
 namespace GarlaRex.ControlFactory
 {

@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.Linq;
-using DevExpress.Xpf.Data;
 using DevExpress.Xpf.Grid;
 using GarlaRex.Rules;
 using TalleTor.DataModel;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Controls;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Editors.Settings;
-using DevExpress.Xpf.Editors.Validation;
 using DevExpress.Xpf.Editors;
 using System.Windows;
 using DevExpress.Xpf.Core;

@@ -1,4 +1,3 @@
-using DevExpress.Xpf.Data;
 using DevExpress.Xpf.Editors.Settings;
 using GarlaRex.Helpers;
 using TalleTor;
@@ -7,7 +6,6 @@ using TalleTor.Rules;
 using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.LookUp;
 using DevExpress.Data;
 using DevExpress.Xpf.Editors;
 

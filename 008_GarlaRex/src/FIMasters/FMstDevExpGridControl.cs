@@ -1,9 +1,6 @@
 using DevExpress.Data.Filtering;
-using DevExpress.Mvvm;
-using DevExpress.Mvvm.POCO;
 using DevExpress.Mvvm.UI;
 using DevExpress.Xpf.Core;
-using DevExpress.Xpf.Data;
 using DevExpress.Xpf.Grid;
 using GarlaRex.ControlFactory;
 using TalleTor.Constants;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using DevExpress.Xpf.Grid;
 using System.Xml.Linq;
-using DevExpress.Mvvm;
 using System.Windows.Controls;
 using TalleTor.Helpers;
 using GarlaRex.ControlFactory;

@@ -20,7 +20,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Constants;
 using GarlaRex.ControlFactory;
-using DevExpress.Xpf.Grid.LookUp;
 using TalleTor.DataModel;
 
 namespace GarlaRex.Helpers

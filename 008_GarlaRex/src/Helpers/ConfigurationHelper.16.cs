@@ -20,13 +20,11 @@ namespace GarlaRex.Helpers
     using TalleTor.Helpers;
 
     using DevExpress.Data.Filtering;
-    using DevExpress.Xpf.Editors.Helpers;
     using TalleTor.FusilEnums;
     using TalleTor.LandevelEnums;
 
     using System.Windows.Controls.Primitives;
 
-    using DevExpress.Utils.Drawing;
 
     public partial class ConfigurationHelper
     {

@@ -1,4 +1,3 @@
-using DevExpress.Data.Async;
 using DevExpress.Xpf.Charts;
 using GarlaRex.ControlFactory;
 using BrivaVio;

@@ -12,14 +12,11 @@ using System.Reflection;
 using System.Windows.Input;
 using TalleTor.LandevelEnums;
 using System.Collections;
-using DevExpress.Xpf.Editors.Filtering;
-using DevExpress.Data.Filtering.Serializing;
 using DevExpress.Data.Filtering;
 using DevExpress.Xpf.Grid;
 using System.Data;
 using System.Windows.Data;
 using Microsoft.Win32;
-using DevExpress.Data.Filtering.Exceptions;
 
 namespace GarlaRex.Helpers
 {

@@ -1,5 +1,4 @@
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.LookUp;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;

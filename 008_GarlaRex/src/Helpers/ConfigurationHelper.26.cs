@@ -14,7 +14,6 @@ using System.Data;
 using DevExpress.Xpf.Grid;
 using System.Collections;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Editors.Helpers;
 using System.Linq;
 #endregion
 

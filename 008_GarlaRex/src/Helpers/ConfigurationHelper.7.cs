@@ -10,7 +10,6 @@ using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
-using DevExpress.Data.Access;
 using DevExpress.Xpf.Charts;
 using DevExpress.Xpf.Grid;
 #endregion

@@ -4,8 +4,6 @@ using DevExpress.Data.Filtering;
 using DevExpress.Utils;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Editors.Filtering;
-using DevExpress.Xpf.Editors.Popups;
 
 namespace RalbeFen
 {

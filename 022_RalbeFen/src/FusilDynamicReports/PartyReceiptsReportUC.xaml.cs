@@ -17,7 +17,6 @@ using PrivoLia;
 using ValdaVio;
 using RalbeFen.Helpers;
 using ZendaVan.DataModel;
-using DevExpress.Export;
 using GarlaRex;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;

@@ -13,7 +13,6 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 using System.Windows.Data;
 using System.Data;
-using DevExpress.Xpf.PrintingFramework;
 using DevExpress.Xpf.Printing;
 using TalleTor.Constants;
 using ValdaVio;

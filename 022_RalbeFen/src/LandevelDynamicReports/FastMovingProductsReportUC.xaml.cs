@@ -1,4 +1,3 @@
-using DevExpress.Xpf.Grid.Printing;
 using PrivoLia.ReportsModel;
 using GarlaRex.Helpers;
 using TalleTor.Constants;

@@ -18,9 +18,6 @@ using DevExpress.XtraPrinting;
 using System.Windows.Input;
 using TalleTor.Helpers;
 using TalleTor;
-using DevExpress.XtraPrinting.Preview;
-using DevExpress.Xpf.Editors.Menu;
-using DevExpress.Xpf.LayoutControl;
 using System.Reflection;
 
 namespace RalbeFen.LandevelDynamicReports

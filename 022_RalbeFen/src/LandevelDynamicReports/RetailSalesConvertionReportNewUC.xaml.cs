@@ -25,7 +25,6 @@ using TalleTor.Rules;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Printing;
 using DevExpress.XtraPrinting;
-using DevExpress.XtraPrinting.BarCode;
 using DevExpress.Xpf.Grid;
 using TalleTor.DataModel;
 

@@ -1,4 +1,3 @@
-using DevExpress.Xpf.Core.ConditionalFormatting;
 using DevExpress.Xpf.Grid;
 using PrivoLia;
 using PrivoLia.Constants;

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.Printing;
 using GarlaRex;
 using TalleTor;
 using TalleTor.Rules;

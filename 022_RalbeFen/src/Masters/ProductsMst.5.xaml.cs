@@ -18,7 +18,6 @@ using System.Windows.Input;
 using System.ComponentModel;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Grid.Printing;
 using ValdaVio;
 using System.Linq;
 using FensaLia;

@@ -18,7 +18,6 @@ using TalleTor.Helpers;
 using GarlaRex.Helpers;
 using DevExpress.Xpf.Grid;
 using GarlaRex.ControlFactory;
-using DevExpress.Xpf.LayoutControl;
 using DevExpress.Xpf.Editors;
 using TalleTor.FusilEnums;
 using MessageType = TalleTor.LandevelEnums.MessageType;

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Xpf.Grid;
 using PrivoLia;
-using DevExpress.Xpf.Grid.LookUp;
 using Newtonsoft.Json;
 using PrivoLia.ProductionModels;
 using FenlaTra;

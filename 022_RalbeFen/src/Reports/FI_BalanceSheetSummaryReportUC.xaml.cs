@@ -23,7 +23,6 @@ namespace RalbeFen.Reports
     using System.Xml.Linq;
     using System.Windows.Data;
     using DevExpress.Xpf.Editors.Settings;
-    using DevExpress.Xpf.Grid.Printing;
     using DevExpress.Xpf.Editors;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using ListHelper = TalleTor.Helpers.ListHelper;

@@ -19,7 +19,6 @@ using DevExpress.Xpf.Grid;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.LandevelEnums;
-using DevExpress.Data.Linq.Helpers;
 using RalbeFen.LandevelDynamicReports;
 
 namespace RalbeFen.Tools

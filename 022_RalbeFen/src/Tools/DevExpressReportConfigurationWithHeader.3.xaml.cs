@@ -1,4 +1,3 @@
-using DevExpress.Xpf.Data;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using TalleTor.Constants;

@@ -1,4 +1,3 @@
-using DevExpress.Pdf;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using TalleTor;

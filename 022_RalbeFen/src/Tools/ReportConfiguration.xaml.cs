@@ -17,7 +17,6 @@ using ValdaVio;
 using ZendaVan;
 using System.Windows.Input;
 using System.Windows.Documents;
-using DevExpress.Xpf.Data;
 using TransType = TalleTor.LandevelEnums.TransType;
 namespace RalbeFen.Tools
 {

@@ -19,7 +19,6 @@ using TalleTor;
 using ValdaVio;
 
 using DevExpress.Xpf.Grid;
-using DevExpress.Printing;
 using DevExpress.Xpf.Editors;
 using System.Data;
 

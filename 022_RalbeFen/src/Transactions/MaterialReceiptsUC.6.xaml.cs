@@ -1,4 +1,3 @@
-using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.Grid;
 using PrivoLia;
 using PrivoLia.TransactionsModel;

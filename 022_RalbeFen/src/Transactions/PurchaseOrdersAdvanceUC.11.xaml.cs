@@ -14,8 +14,6 @@ using Microsoft.Office.Interop.Excel;
 using Microsoft.Win32;
 using System.Windows.Threading;
 using MessageBoxResult = DevExpress.Xpf.Core.DXMessageBoxResult;
-using DevExpress.Xpo;
-using DevExpress.Data.ConnectionDataUsageCapping;
 using DevExpress.Data.Filtering;
 using System.IO.Packaging;
 using System.Windows.Media;

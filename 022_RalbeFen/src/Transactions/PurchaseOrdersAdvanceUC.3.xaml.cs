@@ -26,8 +26,6 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Printing;
 using TalleTor;
 using System.Text.RegularExpressions;
-using DevExpress.Xpo;
-using DevExpress.XtraSpellChecker.Native;
 using RalbeFen.Reports;
 using ValdaVio;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;

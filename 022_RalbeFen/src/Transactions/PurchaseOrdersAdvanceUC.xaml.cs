@@ -1,5 +1,4 @@
 using DevExpress.Xpf.Core;
-using DevExpress.Xpf.Core.DataSources;
 using DevExpress.Xpf.Grid;
 using PrivoLia;
 using PrivoLia.Constants;
@@ -16,7 +15,6 @@ using System.Windows.Controls.Primitives;
 using TalleTor.LandevelEnums;
 using GarlaRex.Helpers;
 using DevExpress.Data.Filtering;
-using DevExpress.Xpf.Editors.Validation;
 using System.Windows.Threading;
 using System.Windows.Media.Animation;
 using System.Xml.Linq;

@@ -8,7 +8,6 @@ using System.Windows.Media.Effects;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Grid;
 using DevExpress.Utils;
-using DevExpress.Xpf.NavBar;
 using System.Runtime.Serialization.Json;
 
 namespace RalbeFen.Transactions

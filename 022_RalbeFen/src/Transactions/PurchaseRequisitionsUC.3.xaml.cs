@@ -1,7 +1,5 @@
 using DevExpress.Data;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.Printing;
-using DevExpress.Xpf.LayoutControl;
 using PrivoLia;
 using PrivoLia.TransactionsModel;
 using GarlaRex;

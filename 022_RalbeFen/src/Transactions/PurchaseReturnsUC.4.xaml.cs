@@ -11,7 +11,6 @@ using TalleTor.Rules;
 using TalleTor.Constants;
 using PrivoLia.TransactionsModel;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.Printing;
 using TalleTor.FusilEnums;
 using DevExpress.Xpf.Printing;
 using System.Drawing.Printing;

@@ -13,7 +13,6 @@ using TalleTor.Helpers;
 using Microsoft.Office.Interop.Excel;
 using PrivoLia.TransactionsModel;
 using TalleTor.DataModel;
-using DevExpress.Data.Mask;
 using TalleTor.Constants;
 using TalleTor.Rules;
 

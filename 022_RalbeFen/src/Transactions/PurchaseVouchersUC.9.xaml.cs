@@ -1,6 +1,5 @@
 using DevExpress.Data.Filtering;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Editors.Popups.Native;
 using PrivoLia.TransactionsModel;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;

@@ -1,5 +1,4 @@
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Editors.Helpers;
 using GarlaRex;
 using BrivaVio;
 using FensaLia;

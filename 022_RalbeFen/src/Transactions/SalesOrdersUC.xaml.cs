@@ -1,6 +1,5 @@
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.Printing;
 using PrivoLia;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
