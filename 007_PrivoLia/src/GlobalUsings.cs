@@ -41,6 +41,7 @@ global using EmpJoiningDetailsData = PrivoLia.EmpJoiningDetailsData;
 global using EmployeeType = PrivoLia.EmployeeType;
 global using ExportColumnsData = PrivoLia.ExportColumnsData;
 global using GeneralSettingsRoundoffSettingsData = PrivoLia.GeneralSettingsRoundoffSettingsData;
+global using HallInAndOutViewModel = PrivoLia.HallInAndOutViewModel;
 global using HallReportData = PrivoLia.HallReportData;
 global using HoldedTransactionsData = PrivoLia.HoldedTransactionsData;
 global using HotelRoomAdvanceAmountData = PrivoLia.HotelManagementModel.HotelRoomAdvanceAmountData;

@@ -1,4 +1,5 @@
 using TalleTor;
+using GarlaRex.Helpers;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using System;

@@ -126,5 +126,14 @@ namespace GarlaRex.Helpers
             }
             return result;
         }
+
+        /// <summary>
+        /// Whether the function of this name is already compiled and kept, so that its source need
+        /// not be read again.
+        /// </summary>
+        public bool CheckDynamicClassDictionaryExists(string funName)
+        {
+            return DynamicClassDictionary.ClassDic.ContainsKey(funName);
+        }
     }
 }
