@@ -22,7 +22,6 @@ using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using ListHelper = TalleTor.Helpers.ListHelper;
 using MasterType = TalleTor.LandevelEnums.MasterType;
 using TransType = TalleTor.LandevelEnums.TransType;
-using AllMasterConfigurationNewUC = RalbeFen.Tools.MasterConfigurationUC;
 namespace RalbeFen.Helpers
 {
    public partial class AllMasterConfigurationHelperNew
