@@ -1,5 +1,6 @@
 using TalleTor.DataModel;
 using TalleTor.Helpers;
+using FV2Helper = GarlaRex.Helpers.FV2Helper;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
