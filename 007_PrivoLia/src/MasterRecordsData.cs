@@ -2,11 +2,15 @@ namespace PrivoLia
 {
     /// <summary>
     /// Master record of a patient or patient group (hospital), as its tree node and screen hold it; BaseData
-    /// carries its id, name and group.
+    /// carries its id, name and group; the personal and contact details are the doctors' ones.
     /// </summary>
     public class PatientsMstData
     {
         public CommonMstData BaseData { get; set; } = new CommonMstData();
+        public MstType GroupData { get; set; } = new MstType();
+        public DoctorsPersonalInfoMstData PatientsPersonalInfoMstData { get; set; } = new DoctorsPersonalInfoMstData();
+        public DoctorsContactInfoMstData patientsContactInfoMstData = new DoctorsContactInfoMstData();
+        public DoctorsContactInfoMstData PatientsContactInfoMstData { get { return patientsContactInfoMstData; } set { patientsContactInfoMstData = value; } }
     }
 
     /// <summary>

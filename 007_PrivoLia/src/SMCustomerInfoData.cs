@@ -53,5 +53,8 @@ namespace PrivoLia
             if (PropertyChanged != null && !string.IsNullOrEmpty(propertyName))
                 PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
         }
+
+        private DateTime _refBillDate = DateTime.Now;
+        public DateTime RefBillDate { get { return _refBillDate; } set { _refBillDate = value; FirePropertyChanged("RefBillDate"); } }
     }
 }

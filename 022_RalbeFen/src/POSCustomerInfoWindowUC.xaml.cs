@@ -15,6 +15,7 @@ using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using ListHelper = TalleTor.Helpers.ListHelper;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using TransType = TalleTor.LandevelEnums.TransType;
+using POSCustomerInfoData = PrivoLia.SMCustomerInfoData;
 #endregion USING_DIRECTIVES
 
 namespace RalbeFen

@@ -17,6 +17,7 @@ using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using ListHelper = TalleTor.Helpers.ListHelper;
 using MasterType = TalleTor.LandevelEnums.MasterType;
 using TransType = TalleTor.LandevelEnums.TransType;
+using GroupEnum = TalleTor.LandevelEnums.MstGroup;
 
 
 namespace RalbeFen

@@ -16,6 +16,7 @@ using System.Windows.Input;
 using System.Xml.Linq;
 using ListHelper = TalleTor.Helpers.ListHelper;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen
 {

@@ -62,7 +62,7 @@ namespace RalbeFen
         /// </summary>
         private void GettingWindowData(Grid mainGrid)
         {
-            cwin = new GarlaRex.ControlFactory.CustomWindow(mainGrid, "Ok", "Cancel", imgSource: null);
+            cwin = new GarlaRex.ControlFactory.CustomWindow(mainGrid, "Ok", "Cancel", null);
             cwin.Height = 350;
             cwin.Width = 550;
             cwin.btnOk.Click += btnOk_Click;

@@ -30,7 +30,7 @@ namespace RalbeFen
         XElement FormulaEle;
         List<string> keysList;
         List<string> valuesList;
-        List<Dev_3.ReportConfigConditionsData> conditionsList;
+        List<ReportConfigConditionsData> conditionsList;
         XElement configColumnsListXEle;
         ReportConfigGroupByHelper gbh;
         PrivoLia.TrailVersionHelper tvh;
@@ -56,7 +56,7 @@ namespace RalbeFen
             keysList = new List<string>();
             valuesList = new List<string>();
 
-            conditionsList = new List<Dev_3.ReportConfigConditionsData>();
+            conditionsList = new List<ReportConfigConditionsData>();
             ch = new ConfigurationHelper();
             gbh = new ReportConfigGroupByHelper();
 
@@ -311,7 +311,7 @@ namespace RalbeFen
         public int ReportOptions()
         {
             // This report only supports the from and to date option.
-            int optionChkBox = (int)ReportOption.OptionCheck.IsFromToDateOptionApplicable;
+            int optionChkBox = (int)ReportOption.OptionCheck;
             return optionChkBox;
         }
 

@@ -16,8 +16,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Linq;
-using static TalleTor.LandevelEnums.LandevelEnums;
-using static TalleTor.GlobalVariableModels.GlobalVariableModel;
 
 namespace RalbeFen
 {

@@ -86,5 +86,12 @@ namespace GarlaRex.ControlFactory
             get { return Text; }
             set { Text = value == null ? string.Empty : value.ToString(); }
         }
+
+        // As on a Label, some views align the caption with HorizontalContentAlignment.
+        public HorizontalAlignment HorizontalContentAlignment
+        {
+            get { return TextAlignment == TextAlignment.Right ? HorizontalAlignment.Right : TextAlignment == TextAlignment.Center ? HorizontalAlignment.Center : HorizontalAlignment.Left; }
+            set { TextAlignment = value == HorizontalAlignment.Right ? TextAlignment.Right : value == HorizontalAlignment.Center ? TextAlignment.Center : TextAlignment.Left; }
+        }
     }
 }

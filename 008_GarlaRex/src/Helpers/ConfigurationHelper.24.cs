@@ -26,7 +26,7 @@ namespace GarlaRex.Helpers
         /// CommonMstData by Name, or by VoucherSeriesText when productType is Series. For any other
         /// type, no lookup is made.
         /// </summary>
-        public void MasterComboBoxPreviewTextInputNew(MstTypeId mstType, ComboBox senderCB, TextCompositionEventArgs e, IEnumerable<object> objList, MasterType productType, long parentId)
+        public void MasterComboBoxPreviewTextInputNew(MstTypeId mstType, ComboBox senderCB, TextCompositionEventArgs e, IEnumerable<object> objList, MasterType productType, long parentId = 0)
         {
             try
             {

@@ -123,7 +123,7 @@ namespace GarlaRex.Helpers
 
         }
 
-        public void ComboProduct_PreviewKeyDown(MstTypeId mstType, ComboBox senderCB, KeyEventArgs e, IEnumerable<object> objList, MasterType productType, long parentId)
+        public void ComboProduct_PreviewKeyDown(MstTypeId mstType, ComboBox senderCB, KeyEventArgs e, IEnumerable<object> objList, MasterType productType, long parentId = 0)
         {
             try
             {

@@ -21,7 +21,7 @@ namespace GarlaRex.Helpers
         /// </summary>
         public void MasterComboBoxPreviewTextInputNewForAuto(TalleTor.LandevelEnums.MstTypeId mstType, ComboBox senderCB, TextCompositionEventArgs e,
             IEnumerable<object> objList,
-            TalleTor.LandevelEnums.MasterType productType, long parentId)
+            TalleTor.LandevelEnums.MasterType productType, long parentId = 0)
         {
             try
             {

@@ -835,7 +835,7 @@ namespace RalbeFen.LandevelDynamicReports
                         // result stays 0.
                         if (!string.IsNullOrEmpty(TransId))
                         {
-                            XElement deleteInputXele = new VoucherDataHelper().GetDeletedVoucherDataXElement(_fmData.MenuItemId, VsId, (long)vno, Convert.ToInt64(TransId));
+                            XElement deleteInputXele = new VoucherDataHelper().GetDeletedVoucherDataXElement(_fmData.MenuItemId, VsId, vno, Convert.ToInt64(TransId));
                             deleteInputXele.Add(outputXEle);
                             // The archive copy is saved before the delete runs. Its result is not
                             // checked.

@@ -14,6 +14,8 @@ using System.Xml.Linq;
 using TalleTor.Constants;
 using Newtonsoft.Json;
 using TalleTor.LandevelEnums;
+using ConfigurationHelper = RalbeFen.Helpers.ConfigHelperForTrans;
+using PendingType = PrivoLia.PendingType;
 
 namespace RalbeFen.Transactions
 {
