@@ -231,3 +231,4 @@ global using CYRARELBarcodeAttUpdateHelper = ZendaVan.LandevelDesigner.CYRARELBa
 global using CYRARELStockLederBarcodeQuery = ZendaVan.LandevelDesigner.CYRARELStockLederBarcodeQuery; // 021_ZendaVan/src/LandevelDesigner/CYRARELStockLederBarcodeQuery.cs
 global using BillsAdjustment = ZendaVan.BriroRen.Tool.BillsAdjustment; // 021_ZendaVan/src/BriroRen/Tool/BillsAdjustment.cs
 global using FusilAssignDependencyColumnUC = ZendaVan.BriroRen.Tool.LandevelAssignDependencyColumnUC; // 021_ZendaVan/src/BriroRen/Tool/LandevelAssignDependencyColumnUC.xaml.cs
+global using AccERPSIGetProductsUC = ZendaVan.LandevelDesigner.AccERPSIGetProductsUC; // 004_LandevelQuaveNiaTransactions/src/ZendaVan/LandevelDesigner/AccERPSIGetProductsUC.cs

@@ -655,5 +655,21 @@ namespace GarlaRex.Helpers
                     }
             }
         }
+
+        /// <summary>
+        /// The header settings applied to the fields shown at the top of the screen (the voucher
+        /// display panel): each panel's label is matched with the setting of its column name, as in
+        /// the header.
+        /// </summary>
+        public void GetTopFieldsConfiguraion(List<XElement> configElements, WrapPanel wpTopFields)
+        {
+            foreach (StackPanel sp in wpTopFields.Children.OfType<StackPanel>())
+            {
+                CustomLabel lbl = sp.Children.OfType<CustomLabel>().FirstOrDefault();
+                XElement element = lbl == null ? null : configElements.FirstOrDefault(x => x.Attribute("ColumnName") != null && x.Attribute("ColumnName").Value.Equals(lbl.Text));
+                if (element != null)
+                    ApplyHeaderFieldConfiguration(element, lbl, sp);
+            }
+        }
     }
 }

@@ -32,7 +32,7 @@ namespace ZendaVan.FusilDesigner
             _tvp = new FusilTransViewProcess(baseTrans);
         }
 
-        private FusilCustomPendingsSetoffData GetPendingSetoffQueries(FusilCustomPendingsSetoffData psData)
+        internal static FusilCustomPendingsSetoffData GetPendingSetoffQueries(FusilCustomPendingsSetoffData psData)
         {
             string isFromOtherVoucherQuery = " select Query from dbo." + FTables.FusilPendingGettingQuery.ToString() + " Where GettingQueryId = " + psData.GettingQueryId;
             string isFromOtherVoucher = new TalleTor.Helpers.GetDataBaseResultHelper().GetResultFromDB(isFromOtherVoucherQuery);
