@@ -78,6 +78,28 @@ namespace PrivoLia
     /// </summary>
     public class AssignTimeTabletoTeacherBodyData
     {
+        // A day's row of the teacher time table: one cell per period (for an assigned period the
+        // screen keeps class-section-subject, row number and teacher id in Period1 to Period3);
+        // a cancelled cell keeps its colour, tooltip and the period it was bound to.
+        public string WeekDays { get; set; } = string.Empty;
+        public string Period1 { get; set; } = string.Empty;
+        public string Period2 { get; set; } = string.Empty;
+        public string Period3 { get; set; } = string.Empty;
+        public string Period4 { get; set; } = string.Empty;
+        public string Period5 { get; set; } = string.Empty;
+        public string Period6 { get; set; } = string.Empty;
+        public string Period7 { get; set; } = string.Empty;
+        public string Period8 { get; set; } = string.Empty;
+        public string Period9 { get; set; } = string.Empty;
+        public string Period10 { get; set; } = string.Empty;
+        public string Period11 { get; set; } = string.Empty;
+        public string Period12 { get; set; } = string.Empty;
+        public string Period13 { get; set; } = string.Empty;
+        public string Period14 { get; set; } = string.Empty;
+        public string Period15 { get; set; } = string.Empty;
+        public string Color { get; set; } = string.Empty;
+        public object ToolTip { get; set; }
+        public string BindingMember { get; set; } = string.Empty;
     }
 
     /// <summary>

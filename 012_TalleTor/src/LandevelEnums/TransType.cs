@@ -4021,6 +4021,7 @@ namespace TalleTor.LandevelEnums
         ProductLedgerStkValuation,
         ProductWiseLedger,
         ProductwiseStkValue,
-        POS
+        POS,
+        SlsLst
     }
 }

@@ -1,0 +1,187 @@
+using PrivoLia;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Windows.Controls;
+using System.Xml.Linq;
+using ZendaVan.BriroRen.Helpers;
+
+namespace RalbeFen.Helpers
+{
+    /// <summary>
+    /// The accounting screens' barcode look-ups. A scanned barcode is split by the splitable
+    /// barcode configuration (SplitableBarcodeConfiguration.xml beside the program, in the layout
+    /// of SMSplitableBarcodeConfiguration.xml): the part named Barcode or SKU is looked up, a part
+    /// named Qty (grams, as in the SM screens) comes back as SplitQty. Rows of
+    /// dbo.UniqueAccountingBarcodes come back as RMAData elements, one attribute per column; the
+    /// sales look-ups take only barcodes with stock left in the storage bin.
+    /// </summary>
+    public class AccountBarcodeHelper
+    {
+        public List<XElement> GetXelementListByGivenString(string xmlString)
+        {
+            if (string.IsNullOrWhiteSpace(xmlString))
+                return new List<XElement>();
+            return XElement.Parse(xmlString).Elements().ToList();
+        }
+
+        public List<SplitableBarcodeConfigurationData> GetSplitableBarcodeConfigurationDataList()
+        {
+            List<SplitableBarcodeConfigurationData> list = new List<SplitableBarcodeConfigurationData>();
+            XElement xml = new TrailVersionHelper().GetXElementDataByGivenTableNameInBaseDirectory("SplitableBarcodeConfiguration.xml");
+            if (xml != null)
+            {
+                foreach (XElement ele in xml.Elements())
+                {
+                    int sequence = 0, length = 0;
+                    Int32.TryParse((string)ele.Attribute("Sequence"), out sequence);
+                    Int32.TryParse((string)ele.Attribute("Length"), out length);
+                    list.Add(new SplitableBarcodeConfigurationData()
+                    {
+                        Sequence = sequence,
+                        VariableName = (string)ele.Attribute("VariableName") ?? string.Empty,
+                        Separator = (string)ele.Attribute("Separator") ?? string.Empty,
+                        Length = length,
+                        ConstantValue = (string)ele.Attribute("Constant") ?? string.Empty
+                    });
+                }
+            }
+            return list;
+        }
+
+        public string BarcodeDataAddedtoBodyByEnteringSerialNo(string serialNo, CommonMstData storageBin, TextBox txtSerialNo, ComboBox comboBranch, List<SplitableBarcodeConfigurationData> sbConfigList)
+        {
+            return GetBarcodeData(serialNo, storageBin, txtSerialNo, comboBranch, sbConfigList, true);
+        }
+
+        public string BarcodeDataAddedtoBodyByEnteringSerialNoForJewellery(string serialNo, CommonMstData storageBin, TextBox txtSerialNo, ComboBox comboBranch, List<SplitableBarcodeConfigurationData> sbConfigList)
+        {
+            return GetBarcodeData(serialNo, storageBin, txtSerialNo, comboBranch, sbConfigList, true);
+        }
+
+        public string BarcodeDataAddedtoBodyByEnteringSerialNoForMedicines(string serialNo, CommonMstData storageBin, TextBox txtSerialNo, ComboBox comboBranch, List<SplitableBarcodeConfigurationData> sbConfigList)
+        {
+            return GetBarcodeData(serialNo, storageBin, txtSerialNo, comboBranch, sbConfigList, true);
+        }
+
+        /// <summary>Purchase side (returns, opening stock): every barcode of the bin, with or without stock.</summary>
+        public string BarcodeDataAddedtoBodyByEnteringSerialNoPV(string serialNo, CommonMstData storageBin, TextBox txtSerialNo, ComboBox comboBranch, List<SplitableBarcodeConfigurationData> sbConfigList = null)
+        {
+            return GetBarcodeData(serialNo, storageBin, txtSerialNo, comboBranch, sbConfigList, false);
+        }
+
+        /// <summary>The barcodes with stock left of the chosen product in the bin.</summary>
+        public string ProductDataAddedtoBody(CommonMstData product, CommonMstData storageBin, ComboBox comboProduct, ComboBox comboBranch)
+        {
+            if (product == null || product.Id <= 0)
+            {
+                comboProduct.Focus();
+                return string.Empty;
+            }
+            string result = GetRows("ProductId = @ProductId and BinId = @BinId and Qty > 0", null,
+                new SqlParameter("@ProductId", product.Id), new SqlParameter("@BinId", storageBin == null ? 0 : storageBin.Id));
+            if (string.IsNullOrEmpty(result))
+                comboProduct.Focus();
+            return result;
+        }
+
+        public string BarcodeDataAddedtoBodyByProductIdForInputScreens(long productId, long storageBinId)
+        {
+            return GetRows("ProductId = @ProductId and BinId = @BinId", null,
+                new SqlParameter("@ProductId", productId), new SqlParameter("@BinId", storageBinId));
+        }
+
+        public bool GivenBarcodeExistorNot(string barcode)
+        {
+            DataTable dt = new DBHelper().GetDataTable("select count(*) from dbo.UniqueAccountingBarcodes where Barcode = @Barcode",
+                "@Barcode nvarchar(200)", new SqlParameter("@Barcode", barcode ?? string.Empty));
+            return dt != null && dt.Rows.Count > 0 && Convert.ToInt32(dt.Rows[0][0]) > 0;
+        }
+
+        private string GetBarcodeData(string serialNo, CommonMstData storageBin, TextBox txtSerialNo, ComboBox comboBranch, List<SplitableBarcodeConfigurationData> sbConfigList, bool withStockOnly)
+        {
+            if (comboBranch.SelectedItem == null && comboBranch.SelectedValue == null)
+            {
+                comboBranch.Focus();
+                return string.Empty;
+            }
+            decimal? splitQty;
+            string barcode = SplitBarcode(serialNo ?? string.Empty, sbConfigList, out splitQty);
+            string result = GetRows("Barcode = @Barcode and BinId = @BinId" + (withStockOnly ? " and Qty > 0" : string.Empty), splitQty,
+                new SqlParameter("@Barcode", barcode), new SqlParameter("@BinId", storageBin == null ? 0 : storageBin.Id));
+            if (string.IsNullOrEmpty(result))
+            {
+                txtSerialNo.Focus();
+                txtSerialNo.SelectAll();
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Splits the scanned text by the configuration (in Sequence order: a part ends at its
+        /// separator, else after its length, else at the end; a part with a constant value is only
+        /// passed over). Without a configuration the whole text is the barcode.
+        /// </summary>
+        public string SplitBarcode(string scanned, List<SplitableBarcodeConfigurationData> sbConfigList, out decimal? splitQty)
+        {
+            splitQty = null;
+            if (sbConfigList == null || sbConfigList.Count == 0)
+                return scanned.Trim();
+            string barcode = scanned.Trim();
+            string rest = scanned.Trim();
+            foreach (SplitableBarcodeConfigurationData part in sbConfigList.OrderBy(x => x.Sequence))
+            {
+                string value;
+                int sep = string.IsNullOrEmpty(part.Separator) ? -1 : rest.IndexOf(part.Separator, StringComparison.Ordinal);
+                if (sep >= 0)
+                {
+                    value = rest.Substring(0, sep);
+                    rest = rest.Substring(sep + part.Separator.Length);
+                }
+                else if (part.Length > 0 && part.Length <= rest.Length)
+                {
+                    value = rest.Substring(0, part.Length);
+                    rest = rest.Substring(part.Length);
+                }
+                else
+                {
+                    value = rest;
+                    rest = string.Empty;
+                }
+                if (!string.IsNullOrEmpty(part.ConstantValue))
+                    continue;
+                if (part.VariableName.Equals("Qty", StringComparison.OrdinalIgnoreCase))
+                {
+                    decimal grams;
+                    if (decimal.TryParse(value, out grams))
+                        splitQty = grams / 1000;
+                }
+                else if (part.VariableName.Equals("Barcode", StringComparison.OrdinalIgnoreCase) || part.VariableName.Equals("SKU", StringComparison.OrdinalIgnoreCase))
+                    barcode = value;
+            }
+            return barcode;
+        }
+
+        private string GetRows(string condition, decimal? splitQty, params SqlParameter[] values)
+        {
+            string declarations = string.Join(", ", values.Select(p => p.ParameterName + (p.Value is string ? " nvarchar(200)" : " bigint")));
+            DataTable dt = new DBHelper().GetDataTable("select * from dbo.UniqueAccountingBarcodes where " + condition, declarations, values);
+            if (dt == null || dt.Rows.Count == 0)
+                return string.Empty;
+            XElement root = new XElement("RMADatas");
+            foreach (DataRow row in dt.Rows)
+            {
+                XElement ele = new XElement("RMAData");
+                foreach (DataColumn col in dt.Columns)
+                    if (row[col] != DBNull.Value)
+                        ele.Add(new XAttribute(col.ColumnName, row[col] is DateTime ? ((DateTime)row[col]).ToString("yyyy-MM-ddTHH:mm:ss") : row[col].ToString()));
+                if (splitQty.HasValue)
+                    ele.Add(new XAttribute("SplitQty", splitQty.Value));
+                root.Add(ele);
+            }
+            return root.ToString();
+        }
+    }
+}
