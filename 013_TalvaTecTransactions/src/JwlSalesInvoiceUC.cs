@@ -862,7 +862,7 @@ namespace TalvaTec.Transactions
             // Bill value and the payment split are recomputed after the charges dialog object is
             // created, inside its using block. The same holds for the payments, bills adjustment
             // and credit voucher handlers below.
-            using (FChargesDeductionsUC cd = new FChargesDeductionsUC(_configData._headerData, (int)GarlaRex.Helpers.Action.Sales, _configData._editTransDetails))
+            using (FChargesDeductionsUC cd = new FChargesDeductionsUC(_configData._headerData, (int)TransTypes.Sales, _configData._editTransDetails))
             {
                 BFD bfd = _fdh.GetBFD(FTabs.B1.ToString(), _configData);
                 _jwlCalHelper.CalculateBVBfrRoundoff(bfd, _configData);
@@ -874,7 +874,7 @@ namespace TalvaTec.Transactions
 
         void PaymentsProcess()
         {
-            using (FInfinityPayments cd = new FInfinityPayments(_configData._headerData, (int)GarlaRex.Helpers.Action.Sales, _configData._editTransDetails))
+            using (FInfinityPayments cd = new FInfinityPayments(_configData._headerData, (int)TransTypes.Sales, _configData._editTransDetails))
             {
                 BFD bfd = _fdh.GetBFD(FTabs.B1.ToString(), _configData);
                 _jwlCalHelper.CalculateBVBfrRoundoff(bfd, _configData);

@@ -40,7 +40,8 @@ namespace ZendaVan.BriroRen.Helpers
     public enum DynamicTables { tbl }
     public enum ExpandersId { Payments = 1, ChargesDeductions }
     public enum TranClassificationType { S = 1, P }
-    public enum TransTypes { Sales = 1, Purchase }
+    // Purchase screens pass 1 and sales screens 2 to the charges and payments windows.
+    public enum TransTypes { Purchase = 1, Sales }
     public enum SysColTypes { Tax = 1 }
     public enum FPriceDisplayTypes { WTax = 1 }
     public enum FTypeNames { Roundoff = 1 }
