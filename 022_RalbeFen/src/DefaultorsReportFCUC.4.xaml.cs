@@ -20,6 +20,31 @@ namespace RalbeFen
     public partial class DefaultorsReportFCUC : UserControl, IReportWithSMS
     {
         /// <summary>
+        /// Adds the student band, then one band per fee component of the loaded rows (at most
+        /// twelve), headed by the component's name as feeComponentWiseBalanceList matches it, with
+        /// that component's F1..F12 columns.
+        /// </summary>
+        void AddGridControlBands()
+        {
+            var band1 = new GridControlBand();
+            foreach (var field in new[] { "Rno", "Date", "Branch", "AcademicYear", "AdmissionNo", "RollNo", "Student", "Father", "StdClass", "Section", "MobileNo" })
+                if (dynamicReport.dgReport.Columns.GetColumnByFieldName(field) != null)
+                    band1.Columns.Add(dynamicReport.dgReport.Columns.GetColumnByFieldName(field));
+            dynamicReport.tableView1.Grid.Bands.Add(band1);
+
+            int i = 0;
+            foreach (var feeComponent in classList.Select(x => x.FeeComponent).Distinct().Take(12))
+            {
+                i = i + 1;
+                var band = new GridControlBand() { Header = feeComponent, HorizontalHeaderContentAlignment = System.Windows.HorizontalAlignment.Center };
+                foreach (var field in new[] { "DueDate", "FeeAmount", "LateFee", "ReceivedAmount", "Disc", "CancelledAmount", "Balance" })
+                    if (dynamicReport.dgReport.Columns.GetColumnByFieldName("F" + i + field) != null)
+                        band.Columns.Add(dynamicReport.dgReport.Columns.GetColumnByFieldName("F" + i + field));
+                dynamicReport.tableView1.Grid.Bands.Add(band);
+            }
+        }
+
+        /// <summary>
         /// Groups the generated grid columns into four header bands: student details, tuition (F1
         /// fields), transport (F2 fields) and totals. Each column is looked up by field name and
         /// added only if it exists. A column missing from the data source is skipped, so an empty

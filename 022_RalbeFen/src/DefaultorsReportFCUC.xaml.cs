@@ -43,32 +43,6 @@ namespace RalbeFen {
 		ReportConfigGroupByHelper gbh;
 		List<XElement> userRequiredColumnsList;
 		#endregion
-		#region Controls
-		internal CustomScrollViewer svheaderSalesTransaction;
-		internal StackPanel spOptions;
-		internal CustomLabel lblAsatDate;
-		internal ReportDatePicker dpAsatDate;
-		internal CustomLabel lblAcademicYear;
-		internal CustomComboBox comboAcademicYear;
-		internal HorizontalStackPanel spClass;
-		internal CustomLabel lblClass;
-		internal CustomComboCheckBox comboClass;
-		internal HorizontalStackPanel spSection;
-		internal CustomLabel lblSection;
-		internal CustomComboCheckBox comboSection;
-		internal HorizontalStackPanel spFeeComponent;
-		internal CustomLabel lblFeeComponent;
-		internal CustomComboCheckBox comboFeeComponent;
-		internal CustomCheckBox chbxGC;
-		internal CustomCheckBox chbxGInactive;
-		internal CustomCheckBox chbxShowAll;
-		internal CustomButton btnView;
-		internal CustomButton btnPivot;
-		internal CustomButton btnChart;
-		internal CustomLabel lblMessage;
-		internal CustomTextBox txtMessage;
-		internal DevExpDynamicReportGridControl dynamicReport;
-		#endregion
 		#region Constructor
 		public DefaultorsReportFCUC(LandevelMenuItemData fmData) {
 			InitializeComponent();

@@ -21,6 +21,7 @@ using System.Xml.Linq;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using PrintEnums = ValdaVio;
 
 namespace RalbeFen
 {

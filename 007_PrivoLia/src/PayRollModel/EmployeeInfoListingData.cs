@@ -777,6 +777,22 @@ namespace PrivoLia.PayRollModel
             set { year = value; FirePropertyChanged("Year"); }
         }
 
+        // The employee report filters (EmployeeInfoReportViewModel's summary row) and the payslip's employee.
+        private CommonMstData account, payYear, headerMonth, headerYear;
+        private DateTime fromDate = DateTime.Now;
+        private DateTime toDate = DateTime.Now;
+        private long employeeId = 0;
+
+        public CommonMstData Account { get { return account; } set { account = value; FirePropertyChanged("Account"); } }
+        public CommonMstData PayYear { get { return payYear; } set { payYear = value; FirePropertyChanged("PayYear"); } }
+        public CommonMstData HeaderMonth { get { return headerMonth; } set { headerMonth = value; FirePropertyChanged("HeaderMonth"); } }
+        public CommonMstData HeaderYear { get { return headerYear; } set { headerYear = value; FirePropertyChanged("HeaderYear"); } }
+        public DateTime FromDate { get { return fromDate; } set { fromDate = value; FirePropertyChanged("FromDate"); } }
+        public DateTime ToDate { get { return toDate; } set { toDate = value; FirePropertyChanged("ToDate"); } }
+        public string FromDateAsyyyyMMdd { get { return fromDate.ToString("yyyy-MM-dd"); } }
+        public string ToDateAsyyyyMMdd { get { return toDate.ToString("yyyy-MM-dd"); } }
+        public long EmployeeId { get { return employeeId; } set { employeeId = value; FirePropertyChanged("EmployeeId"); } }
+
         public event PropertyChangedEventHandler PropertyChanged;
 
         public void FirePropertyChanged(string propertyName)
