@@ -355,6 +355,23 @@ namespace PrivoLia
                 FirePropertyChanged("AgainstTransId");
             }
         }
+        /// <summary>
+        /// The chassis prefix of a vehicle model: the name of the prefix master the model saves
+        /// (ChassisPrefixData, FeeComponentId); empty when the model has none.
+        /// </summary>
+        public string GetChassisPrefixBasedonModel(long vehicleModelId)
+        {
+            System.Xml.Linq.XElement xml = new System.Xml.Linq.XElement("Mst", new System.Xml.Linq.XElement("MstData", new System.Xml.Linq.XAttribute("MstId", vehicleModelId)));
+            string result = new TalleTor.Helpers.DataConnHelper().GetResultFromDataBase(TalleTor.LandevelEnums.SPName.USP_VehicleSales.ToString(), xml, TalleTor.LandevelEnums.TransType.GetChassisPrefixData.ToString());
+            if (string.IsNullOrEmpty(result))
+                return string.Empty;
+            foreach (System.Xml.Linq.XElement xele in System.Xml.Linq.XElement.Parse(result).DescendantsAndSelf())
+            {
+                if (xele.Attribute("FeeComponentId") != null)
+                    return new TalleTor.Helpers.ListHelper().GetCommonMstData(xele.Attribute("FeeComponentId").Value).Name ?? string.Empty;
+            }
+            return string.Empty;
+        }
         #endregion
     }
 }

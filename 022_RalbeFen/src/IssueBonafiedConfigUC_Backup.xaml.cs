@@ -299,7 +299,7 @@ namespace RalbeFen
         public int ReportOptions()
         {
             // Display the second option in the Advance options
-            return (int)TalleTor.Constants.ReportOption.Report;
+            return (int)TalleTor.Rules.ReportOption.Report;
         }
 
         public bool ViewReport()

@@ -12,6 +12,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Media;
 using GarlaRex.ControlFactory;
+using Constants = TalleTor.Constants;
 
 namespace RalbeFen
 {

@@ -16,6 +16,7 @@ using GarlaRex;
 using TalleTor.FusilEnums;
 using PrivoLia.JewelleryModel;
 using TalleTor.Constants;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 using System.Xml.Linq;
 

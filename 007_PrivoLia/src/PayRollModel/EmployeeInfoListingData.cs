@@ -11,7 +11,7 @@ namespace PrivoLia.PayRollModel
     public class EmployeeInfoListingData : INotifyPropertyChanged
     {
         public ObservableCollection<PayStructureComponentsData> _leavesDataSource = new ObservableCollection<PayStructureComponentsData>();
-        public string _otDataSource = string.Empty;
+        public ObservableCollection<PayStructureComponentsData> _otDataSource = new ObservableCollection<PayStructureComponentsData>();
 
         private string accountName = string.Empty;
         private string accountNo = string.Empty;

@@ -620,5 +620,65 @@ namespace GarlaRex.Helpers
         {
             _branch = branch;
         }
+        /// <summary>
+        /// The section and node names of a saved report layout, under the name the RalbeFen
+        /// reports use (the names of ReportConfigEnum).
+        /// </summary>
+        public enum ConfigKeyValues
+        {
+            StandardColumns,
+            FormulaColumn,
+            GroupByData,
+            GroupByKeys,
+            GroupByValues,
+            Conditions,
+            ColumnColor,
+            RowColor
+        }
+
+        public long GetPendingIdForARequiredBranchAndUserId(long branchId)
+        {
+            return new ZendaVan.BriroRen.TransHelper.VSDisplayHelper().GetMaxPendingId(branchId);
+        }
+
+        /// <summary>
+        /// Keeps the voucher as it stood before an edit: its stored state (spName, Select_MaxId)
+        /// is added to the edited voucher's element and inserted with SP_GetEditXML, as the retail
+        /// sales invoice does. A failure leaves the edit going on.
+        /// </summary>
+        public void VoucherEditInsertionProcess(FusilMenuItemData fmData, string vs, int vn, long transId, string spName)
+        {
+            try
+            {
+                XElement filter = new XElement("Voucher",
+                    new XElement("VoucherData",
+                        new XAttribute("MenuItemId", fmData.MenuItemId),
+                        new XAttribute("VS", vs),
+                        new XAttribute("VN", vn)));
+                string results = dch.GetResultFromDataBase(spName, filter, PrivoLia.TransType.Select_MaxId.ToString());
+                if (!string.IsNullOrEmpty(results))
+                {
+                    XElement stored = XElement.Parse(results);
+                    if (stored.HasElements)
+                    {
+                        XElement editTransXEle = vdh.GetEditedVoucherDataXElement(fmData.MenuItemId, vs, vn, transId);
+                        editTransXEle.Add(stored);
+                        dch.GetResultFromDataBase(SPName.SP_GetEditXML.ToString(), editTransXEle, TransType.Insert.ToString());
+                    }
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// The "saved" message is shown unless the voucher is being printed and the option
+        /// DoNotShowSavePromptWhenPrinting is on.
+        /// </summary>
+        public bool IsSaveMsgPromtTobeShow(bool printMode)
+        {
+            return !(printMode && LoginUserOptions.DoNotShowSavePromptWhenPrinting);
+        }
     }
 }

@@ -128,20 +128,62 @@ namespace GarlaRex.Helpers
         /// </summary>
         public List<object> GetDataFromExcel(string fileName, Excel.Range range, DataGrid dataGrid, object templateRow, object[] emptyValues, string sheetName)
         {
-            Type rowType = templateRow.GetType();
-            MethodInfo copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
-            var columns = new List<KeyValuePair<int, PropertyInfo>>();
-            foreach (DataGridColumn col in dataGrid.Columns.Where(c => c.Visibility == Visibility.Visible))
-            {
-                string member = GetBindingMember(col).Name;
-                if (string.IsNullOrEmpty(member))
-                    member = col.SortMemberPath;
-                PropertyInfo property = string.IsNullOrEmpty(member) ? null : rowType.GetProperty(member.Split('.')[0]);
-                int index = GetColumnIndex(range, Convert.ToString(col.Header));
-                if (property != null && property.CanWrite && index > 0)
-                    columns.Add(new KeyValuePair<int, PropertyInfo>(index, property));
-            }
+            return ReadRows(range, dataGrid, templateRow, emptyValues, null, null);
+        }
 
+        /// <summary>
+        /// As GetDataFromExcel, for the transaction and master screens that import a sheet for
+        /// the header's branch (the rows are the screen's rows, built for its view model, so
+        /// they carry it): a master named in a cell is first looked for among the masters of
+        /// the account types (partyTypes) and master types (mstTypes) the screen names, each a
+        /// type id or a list of them, then among all the session's masters. emptyValues is one
+        /// value or an array of them.
+        /// </summary>
+        public List<object> GetDataFromExcelBranchWise(string fileName, Excel.Range range, DataGrid dataGrid, object templateRow, object emptyValues, string sheetName, object branch, object partyTypes, object mstTypes)
+        {
+            return ReadRows(range, dataGrid, templateRow, EmptyValues(emptyValues), TypeIds(partyTypes, mstTypes), null);
+        }
+
+        /// <summary>
+        /// As GetDataFromExcelBranchWise, for the auto module's sheets, whose headings are given
+        /// by the menu item's mapping file (bound member, sheet heading); a column the file does
+        /// not map is found by its grid heading.
+        /// </summary>
+        public List<object> GetDataFromExcelBranchWiseForAuto(string fileName, Excel.Range range, DataGrid dataGrid, object templateRow, object emptyValues, string sheetName, object branch, object partyTypes, object mstTypes, Dictionary<string, string> headings)
+        {
+            return ReadRows(range, dataGrid, templateRow, EmptyValues(emptyValues), TypeIds(partyTypes, mstTypes), headings);
+        }
+
+        /// <summary>
+        /// The sheet row 'row' read into templateRow, as GetDataFromExcel reads each row; null
+        /// when the row is empty.
+        /// </summary>
+        public object GetImportColumnsData(Excel.Range range, DataGrid dataGrid, object templateRow, int row)
+        {
+            var columns = SheetColumns(range, dataGrid, templateRow.GetType(), null);
+            if (columns.All(c => string.IsNullOrEmpty(CellText(range, row, c.Key))))
+                return null;
+            FillRow(range, row, columns, templateRow, null, null);
+            return templateRow;
+        }
+
+        /// <summary>
+        /// The sample workbook of an import screen: one sheet, named name, with the headings of
+        /// the grid's visible columns (read-only columns too when withReadOnly).
+        /// </summary>
+        public void GenerateSampleExcelFile(LandevelMenuItemData fmData, DataGrid dataGrid, string name, bool withReadOnly)
+        {
+            GenerateSampleFile gsf = new GenerateSampleFile();
+            if (withReadOnly)
+                gsf.GenerateSampleFileForTransactionsWithTabsReadOnlyAllow(new List<DataGrid> { dataGrid }, name);
+            else
+                gsf.GenerateSampleFileForTransactionsWithTabs(new List<DataGrid> { dataGrid }, name);
+        }
+
+        private List<object> ReadRows(Excel.Range range, DataGrid dataGrid, object templateRow, object[] emptyValues, List<int> typeIds, Dictionary<string, string> headings)
+        {
+            MethodInfo copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+            var columns = SheetColumns(range, dataGrid, templateRow.GetType(), headings);
             List<object> rows = new List<object>();
             int rowCount = range.Rows.Count;
             for (int row = 2; row <= rowCount; row++)
@@ -149,18 +191,60 @@ namespace GarlaRex.Helpers
                 if (columns.All(c => string.IsNullOrEmpty(CellText(range, row, c.Key))))
                     continue;
                 object item = copy.Invoke(templateRow, null);
-                foreach (var col in columns)
-                {
-                    object value = CellValue(range, row, col.Key, col.Value.PropertyType, emptyValues);
-                    if (value != null)
-                        col.Value.SetValue(item, value, null);
-                }
+                FillRow(range, row, columns, item, emptyValues, typeIds);
                 rows.Add(item);
             }
             return rows;
         }
 
-        private object CellValue(Excel.Range range, int row, int columnIndex, Type type, object[] emptyValues)
+        private List<KeyValuePair<int, PropertyInfo>> SheetColumns(Excel.Range range, DataGrid dataGrid, Type rowType, Dictionary<string, string> headings)
+        {
+            var columns = new List<KeyValuePair<int, PropertyInfo>>();
+            foreach (DataGridColumn col in dataGrid.Columns.Where(c => c.Visibility == Visibility.Visible))
+            {
+                string member = GetBindingMember(col).Name;
+                if (string.IsNullOrEmpty(member))
+                    member = col.SortMemberPath;
+                PropertyInfo property = string.IsNullOrEmpty(member) ? null : rowType.GetProperty(member.Split('.')[0]);
+                string heading;
+                if (headings == null || string.IsNullOrEmpty(member) || !headings.TryGetValue(member, out heading))
+                    heading = Convert.ToString(col.Header);
+                int index = GetColumnIndex(range, heading);
+                if (property != null && property.CanWrite && index > 0)
+                    columns.Add(new KeyValuePair<int, PropertyInfo>(index, property));
+            }
+            return columns;
+        }
+
+        private void FillRow(Excel.Range range, int row, List<KeyValuePair<int, PropertyInfo>> columns, object item, object[] emptyValues, List<int> typeIds)
+        {
+            foreach (var col in columns)
+            {
+                object value = CellValue(range, row, col.Key, col.Value.PropertyType, emptyValues, typeIds);
+                if (value != null)
+                    col.Value.SetValue(item, value, null);
+            }
+        }
+
+        private static object[] EmptyValues(object values)
+        {
+            return values == null ? null : values as object[] ?? new object[] { values };
+        }
+
+        private static List<int> TypeIds(params object[] types)
+        {
+            List<int> ids = new List<int>();
+            foreach (object t in types)
+            {
+                if (t is IEnumerable<int>)
+                    ids.AddRange((IEnumerable<int>)t);
+                else if (t is int)
+                    ids.Add((int)t);
+            }
+            return ids;
+        }
+
+        private object CellValue(Excel.Range range, int row, int columnIndex, Type type, object[] emptyValues, List<int> typeIds)
         {
             string text = CellText(range, row, columnIndex);
             if (string.IsNullOrEmpty(text))
@@ -172,7 +256,10 @@ namespace GarlaRex.Helpers
             if (type == typeof(bool))
                 return text == "1" || text.Equals("true", StringComparison.OrdinalIgnoreCase) || text.Equals("yes", StringComparison.OrdinalIgnoreCase);
             if (type == typeof(CommonMstData))
-                return LoginUserSession._LoginMstDataList.FirstOrDefault(x => SameName(x.Name, text)) ?? new CommonMstData();
+            {
+                List<CommonMstData> named = LoginUserSession._LoginMstDataList.Where(x => SameName(x.Name, text)).ToList();
+                return named.FirstOrDefault(x => typeIds != null && typeIds.Contains(x.TypeId)) ?? named.FirstOrDefault() ?? new CommonMstData();
+            }
             if (type.IsPrimitive || type == typeof(decimal))
                 return Convert.ChangeType(GetDecimalValueWithColumnIndexChecking(range, row, columnIndex), type, CultureInfo.InvariantCulture);
             return null;

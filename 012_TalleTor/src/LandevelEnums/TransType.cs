@@ -4021,6 +4021,8 @@ namespace TalleTor.LandevelEnums
         ProductLedgerStkValuation,
         ProductWiseLedger,
         ProductwiseStkValue,
-        POS
+        POS,
+        SelectTypeWithGroupList,
+        Group
     }
 }

@@ -24,7 +24,6 @@ namespace RalbeFen.Helpers
     {
         public bool DynamicConfigurationInReportsLayOut(LandevelMenuItemData fmData, UserControl uc, DevExpGridControl dgReport, XElement xele) => new ReportConfigHelper().DynamicConfigurationInReportsLayOut(fmData, uc, dgReport, xele);
         public void DynamicConfigurationInReportsLayOut(LandevelMenuItemData fmData, UserControl uc, DataGrid dg, XElement xele) => new ReportConfigHelper().DynamicConfigurationInReportsLayOut(fmData, uc, dg, xele);
-        public long GetPendingIdForARequiredBranchAndUserId(long branchId) => new VSDisplayHelper().GetMaxPendingId(branchId);
         public void ConfigurationInMaster(int masterTypeId) => new MasterConfigurationHelper().ConfigurationInMaster(masterTypeId);
 
         /// <summary>

@@ -62,6 +62,7 @@ namespace RalbeFen.Importing
     bool isValidationDone = false;
     GarlaRex.Helpers.GenerateSampleFile gsf;
     GarlaRex.Helpers.ConfigurationHelper ch;
+    GarlaRex.Helpers.ImportHelper ih;
     TalleTor.Helpers.DataConnHelper dch;
 
     string text = string.Empty;

@@ -1,4 +1,3 @@
-using GarlaRex.Controls;
 using TalleTor.Constants;
 using System;
 using System.Collections.Generic;
@@ -11,6 +10,7 @@ using GarlaRex.Helpers;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 using System.Xml.Linq;
 
 namespace RalbeFen.Tools
