@@ -4022,6 +4022,8 @@ namespace TalleTor.LandevelEnums
         ProductWiseLedger,
         ProductwiseStkValue,
         POS,
-        SlsLst
+        SlsLst,
+        SelectTypeWithGroupList,
+        Group
     }
 }
