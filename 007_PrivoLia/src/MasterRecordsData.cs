@@ -17,6 +17,7 @@ namespace PrivoLia
     {
         public CommonMstData BaseData { get; set; } = new CommonMstData();
         public CommonMstData Sections { get; set; } = new CommonMstData();
+        public MstType GroupData { get; set; } = new MstType();
         public int IsTemporaryTable { get; set; }
         public int Sequence { get; set; }
     }

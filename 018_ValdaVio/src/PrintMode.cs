@@ -183,6 +183,7 @@ namespace ValdaVio
         old,
         pPrintDesign2,
         s,
-        viewMode
+        viewMode,
+        _1_Print
     }
 }

@@ -44,9 +44,9 @@ namespace RalbeFen
         private string productDescription = string.Empty;
         private string productHSN = string.Empty;
         private long productId = 0;
-        private string rBBranch = string.Empty;
-        private string rBLocation = string.Empty;
-        private string rBStorageBin = string.Empty;
+        private int rBBranch;
+        private int rBLocation;
+        private int rBStorageBin;
         private string rMA = string.Empty;
         private int rNo = 0;
         private decimal receivedQty = decimal.Zero;
@@ -278,19 +278,19 @@ namespace RalbeFen
             set { productId = value; FirePropertyChanged("ProductId"); }
         }
 
-        public string RBBranch
+        public int RBBranch
         {
             get { return rBBranch; }
             set { rBBranch = value; FirePropertyChanged("RBBranch"); }
         }
 
-        public string RBLocation
+        public int RBLocation
         {
             get { return rBLocation; }
             set { rBLocation = value; FirePropertyChanged("RBLocation"); }
         }
 
-        public string RBStorageBin
+        public int RBStorageBin
         {
             get { return rBStorageBin; }
             set { rBStorageBin = value; FirePropertyChanged("RBStorageBin"); }

@@ -449,13 +449,13 @@ namespace RalbeFen
         {
             // Export takes the grid as it is now, along with the summary values bound to the
             // options panel.
-            return ch.ExportReportWithHeaderandSummaryForListingReportForDevExpress(this.dynamicReport.dgReport as GridControl, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, this.spOptions);
+            return ch.ExportReportWithHeaderandSummaryForListingReportForDevExpress(this.dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, this.spOptions);
         }
 
         public bool EmailReport(XElement xele)
         {
             // Email sends the same content as export; the xele argument is not used here.
-            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(_menuItemId), this.dynamicReport.dgReport as GridControl, _viewModel._summaryDataSource , GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, this.spOptions);
+            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(_menuItemId), this.dynamicReport.dgReport, _viewModel._summaryDataSource , GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, this.spOptions);
         }
 
         public bool SaveConfigSettings()

@@ -87,11 +87,11 @@ namespace RalbeFen
             XElement trialBalanceConfigData = ch.GetConfigurationData(_fmData, _fmData.MenuItemId);
             if (trialBalanceConfigData != null && trialBalanceConfigData.HasElements)
             {
-                this.columnList = ch.UpdatingSummaryFields(trialBalanceConfigData, (GridControl)this.dynamicReport.dgReport);
+                this.columnList = ch.UpdatingSummaryFields(trialBalanceConfigData, this.dynamicReport.dgReport);
             }
             else
             {
-                this.columnList = ch.UpdatingSummaryFields(this.GetColumnXElementList(), (GridControl)this.dynamicReport.dgReport);
+                this.columnList = ch.UpdatingSummaryFields(this.GetColumnXElementList(), this.dynamicReport.dgReport);
             }
 
             this.dynamicReport.dgReport.CustomSummary += new DevExpress.Data.CustomSummaryEventHandler(this.dgReport_CustomSummary);

@@ -26,6 +26,9 @@ using PrintMode = ValdaVio.PrintMode;
 
 namespace RalbeFen.LandevelDynamicReports
 {
+    // Reports names the report options here; the namespace RalbeFen.Reports would hide it.
+    using Reports = TalleTor.LandevelEnums.ReportOptions;
+
     /// <summary>
     /// Interaction logic for StudentMonthlyAttendanceReportUC.xaml
     /// </summary>
