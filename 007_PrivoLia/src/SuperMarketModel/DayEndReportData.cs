@@ -137,6 +137,15 @@ namespace PrivoLia.SuperMarketModel
 		public string Date { get; set; } = string.Empty;
 		public decimal CashExcess { get; set; }
 		public decimal CashShortages { get; set; }
+		// The day-end closing report's rows (SMDayEndClosingReportUC): a caption, a detail and an amount per line.
+		public string Particulars { get; set; } = string.Empty;
+		public string Detail { get; set; } = string.Empty;
+		public decimal Amount { get; set; }
+		public string AmountAsString { get; set; } = string.Empty;
+		public int IsCoupon { get; set; }
+		public int IsCard { get; set; }
+		public long UserId { get; set; }
+		public bool IsBold { get; set; }
 
 
 	}

@@ -59,7 +59,9 @@ namespace TalleTor.LandevelEnums
         ParameterBased,
         PrintDesignAndSaveconfig,
         PrintReport,
-        FromDate
+        FromDate,
+        // Members the code uses that the first commit does not declare.
+        Standard_Condition
     }
 
     public enum ReportWithOptions
