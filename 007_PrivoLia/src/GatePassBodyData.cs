@@ -306,6 +306,19 @@ namespace PrivoLia
 
         public event PropertyChangedEventHandler PropertyChanged;
 
+        /// <summary>
+        /// Tax rates of the line for the header's tax class on the gate pass date (BodyRatesHelper);
+        /// the line's gross counts as one unit for the GST slab.
+        /// </summary>
+        public void SetTaxRates()
+        {
+            Helpers.BodyTaxRates t = Helpers.BodyRatesHelper.GetTaxRates(new MasterPropertiesHelper(), Product, _viewModel._headerData.TaxClass, _viewModel._headerData.Date, gross, 1);
+            VATRate = t.VATRate;
+            CSTRate = t.CSTRate;
+            STRate = t.STRate;
+            CessRate = t.CessRate;
+        }
+
         public void FirePropertyChanged(string propertyName)
         {
             if (PropertyChanged != null && !string.IsNullOrEmpty(propertyName))

@@ -157,4 +157,14 @@ namespace PrivoLia
     {
         public CommonMstData BaseData { get; set; } = new CommonMstData();
     }
+
+    /// <summary>
+    /// Master record of a disease (hospital), as its screen holds it; BaseData carries its id, name
+    /// and group, SpecializationData the doctors' specialization it belongs to.
+    /// </summary>
+    public class DiseasesMstData
+    {
+        public CommonMstData BaseData { get; set; } = new CommonMstData();
+        public PartyMstData SpecializationData { get; set; } = new PartyMstData();
+    }
 }

@@ -159,7 +159,7 @@ namespace PrivoLia.HospitalManagementModel
                     {
                         // The footer totals are recomputed right after the body rows are loaded,
                         // since they are derived from those rows.
-                        BodyFillingValuesEditedForLoadSheet(dataXEle, requiredClear, PendingType.None);
+                        BodyFillingValuesEditedForLoadSheet(dataXEle, requiredClear, TalleTor.LandevelEnums.PendingType.None);
                         UpdateFooterData();
                     }
                     else if (dataXEle.Name.ToString() == "ChargesDeductions")

@@ -1200,6 +1200,24 @@ namespace PrivoLia.TransactionsModel
         }
 
         /// <summary>
+        /// MRP, rates, NLC and DiscRate from the latest entry of the header's price list for the
+        /// given unit, effective on the bill date (zero when there is none); only where the view
+        /// model lets the rate follow the product (not for barcode-rated products).
+        /// </summary>
+        public void SetRateMRPAndDiscRateByChangeOfProductOrUnit(long unitId)
+        {
+            if (!_viewModel.SetRateAndMRPByChangeOfProductOrUnit(Product.Id))
+                return;
+            ItemRatesData rd = PrivoLia.Helpers.BodyRatesHelper.GetPriceListRate(_mph, Product.Id, unitId, _viewModel._headerData.PriceList.Id, _viewModel._headerData.Date);
+            MRP = rd != null ? rd.MRP : 0;
+            MinRate = rd != null ? rd.MinRate : 0;
+            Rate = rd != null ? rd.Rate : 0;
+            MaxRate = rd != null ? rd.MaxRate : 0;
+            NLC = rd != null ? rd.NLC : 0;
+            DiscRate = rd != null ? rd.DiscRate : 0;
+        }
+
+        /// <summary>
         /// Barcode products use the same lookup as any other product.
         /// </summary>
         public decimal GetBarcodeProductBalanceByBranchAndLocation(long branchId, long locationId, long storageBinId, CommonMstData givenProduct)

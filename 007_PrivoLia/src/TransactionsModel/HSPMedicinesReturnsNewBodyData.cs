@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using PrivoLia.HospitalManagementModel;
+using PrivoLia.Helpers;
 
 namespace PrivoLia.TransactionsModel
 {
@@ -76,7 +77,7 @@ namespace PrivoLia.TransactionsModel
         private decimal freeQty = decimal.Zero;
         private bool freeQtyGiven = false;
         private CommonMstData freeUnit = new CommonMstData();
-        private string fromAddProductsWindow = string.Empty;
+        private bool fromAddProductsWindow = false;
         private decimal gMDInCC = decimal.Zero;
         private decimal gross = decimal.Zero;
         private decimal grossInCC = decimal.Zero;
@@ -525,7 +526,7 @@ namespace PrivoLia.TransactionsModel
             set { freeUnit = value; FirePropertyChanged("FreeUnit"); }
         }
 
-        public string FromAddProductsWindow
+        public bool FromAddProductsWindow
         {
             get { return fromAddProductsWindow; }
             set { fromAddProductsWindow = value; FirePropertyChanged("FromAddProductsWindow"); }
@@ -1152,6 +1153,78 @@ namespace PrivoLia.TransactionsModel
                 }
             }
             return 0;
+        }
+
+        /// <summary>
+        /// The quantity of the product that can still be returned from the given bin: sold through
+        /// hospital medicine sales less what this menu item has taken back.
+        /// </summary>
+        public decimal GetBarcodeProductReturnBalanceByBranchAndLocation(long binId, CommonMstData givenProduct)
+        {
+            if (givenProduct.Id > 0 && binId > 0)
+                return _mph.GetProductMstReturnBalanceDataByGivenIdAndBinId(givenProduct.Id, binId,
+                    Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.HospitalMedicineSales), _viewModel._menuItemId);
+            return 0;
+        }
+
+        /// <summary>
+        /// MRP, rates, NLC and DiscRate from the latest entry of the header's price list for this
+        /// line's unit, effective on the bill date; zero when there is none.
+        /// </summary>
+        public void SetRateMRPAndDiscRateByChangeOfProductOrUnit()
+        {
+            ItemRatesData rd = GetPriceListRate();
+            MRP = rd != null ? rd.MRP : 0;
+            MinRate = rd != null ? rd.MinRate : 0;
+            Rate = rd != null ? rd.Rate : 0;
+            MaxRate = rd != null ? rd.MaxRate : 0;
+            NLC = rd != null ? rd.NLC : 0;
+            DiscRate = rd != null ? rd.DiscRate : 0;
+        }
+
+        /// <summary>
+        /// Fallback when no discount structure slab matches: DiscRate from the price list entry.
+        /// </summary>
+        public void SetDiscRateInDiscStructure()
+        {
+            ItemRatesData rd = GetPriceListRate();
+            DiscRate = rd != null ? rd.DiscRate : 0;
+        }
+
+        private ItemRatesData GetPriceListRate()
+        {
+            return BodyRatesHelper.GetPriceListRate(_mph, Product.Id, unit.Id, _viewModel._headerData.PriceList.Id, _viewModel._headerData.Date);
+        }
+
+        /// <summary>
+        /// Tax rates of the line for the header's tax class on the bill date (BodyRatesHelper).
+        /// </summary>
+        public void SetTaxRates()
+        {
+            BodyTaxRates t = BodyRatesHelper.GetTaxRates(_mph, Product, _viewModel._headerData.TaxClass, _viewModel._headerData.Date, grossMinusDisc, qty);
+            VATRate = t.VATRate;
+            CSTRate = t.CSTRate;
+            STRate = t.STRate;
+            EdCessRate = t.EdCessRate;
+            SHEdCessRate = t.SHEdCessRate;
+            CessRate = t.CessRate;
+            taxTypeId = t.TaxTypeId;
+        }
+
+        /// <summary>
+        /// InclGross is gross without tax on inclusive bills and plain gross otherwise.
+        /// </summary>
+        public void SetInclFields()
+        {
+            if (_viewModel._headerData.Inclusive)
+            {
+                if (qty > 0)
+                    InclGross = BodyRatesHelper.GetExclusiveAmount(gross, sTRate, edCessRate, sHEdCessRate, vATRate, cSTRate, cessRate);
+            }
+            else
+            {
+                InclGross = gross;
+            }
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
