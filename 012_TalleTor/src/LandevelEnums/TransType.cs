@@ -4021,6 +4021,9 @@ namespace TalleTor.LandevelEnums
         ProductLedgerStkValuation,
         ProductWiseLedger,
         ProductwiseStkValue,
-        POS
+        POS,
+        SlsLst,
+        SelectTypeWithGroupList,
+        Group
     }
 }
