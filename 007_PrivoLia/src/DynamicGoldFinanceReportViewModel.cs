@@ -144,6 +144,11 @@ namespace PrivoLia
         /// Attribute names of a master row in the XML that the database returns.
         /// </summary>
         public enum Attributes { MstId, Name, Code, Description, GroupId, Inactive, ParentId, ParentName, RoleId, TypeId, TypeName, VoucherSeriesText }
+        /// <summary>
+        /// Master type ids under the names the Ukraine enquiry follow-up uses (cast to MstTypeId).
+        /// </summary>
+        public const MstTypeId BranchData = MstTypeId.BranchData, Executive = MstTypeId.Executive, Courses = MstTypeId.Courses,
+            Caste = MstTypeId.Caste, MediumOfInstruction = MstTypeId.MediumOfInstruction, JoiningYear = MstTypeId.JoiningYear;
 
         #region Variables Declaration
 

@@ -49,6 +49,7 @@ global using HotelRoomTypesMstData = PrivoLia.HotelRoomTypesMstData;
 global using IAutoComplete = PrivoLia.IAutoComplete;
 global using ImportChassisData = PrivoLia.ChassisData; // the importing screens name the chassis rows ImportChassisData
 global using ImportMastersData = PrivoLia.ImportModel.ImportMastersData;
+global using InterBranchHeaderData = PrivoLia.ProductionFENTAZAModel.ProductionFENTAZAInterBranchHeaderData; // the stock transfer's name of the inter-branch header
 global using ItemAdhocCostData = PrivoLia.ItemAdhocCostData;
 global using ItemAlternativeUnitsData = PrivoLia.ItemAlternativeUnitsData;
 global using ItemAttributesData = PrivoLia.ItemAttributesData;

@@ -77,7 +77,7 @@ namespace PrivoLia
         public List<PartyMstData> MakeList = new List<PartyMstData>();
         public List<MstType> RoundoffTypeList = new List<MstType>();
         
-        private ListHelper lh = new ListHelper();
+        private TalleTor.Helpers.ListHelper lh = new TalleTor.Helpers.ListHelper();
         
         private VoucherDataHelper vdh = new VoucherDataHelper();
         #endregion

@@ -16,7 +16,7 @@ namespace PrivoLia
     /// both notifies bindings and recalculates dependent fields. Assigning one property can
     /// therefore set many others and refresh the document footer.
     /// </summary>
-    public class InterBranchBodyData : INotifyPropertyChanged
+    public class InterBranchBodyData : INotifyPropertyChanged, IInterBranchBodyData
     {
         InterBranchViewModel _viewModel;
         MasterPropertiesHelper _mph;

@@ -13,7 +13,7 @@ using System.ComponentModel;
 
 namespace PrivoLia
 {
-    public partial class InterBranchViewModel
+    public partial class InterBranchViewModel : IInterBranchViewModel
     {
         #region Fields, Collections and Constructor
 
@@ -31,6 +31,8 @@ namespace PrivoLia
         /// The body collection always ends with a blank entry row, which is never saved.
         /// </summary>
         public ObservableCollection<InterBranchBodyData> _bodyDataSource;
+        InterBranchHeaderData IInterBranchViewModel._headerData { get { return _headerData; } }
+        IReadOnlyList<IInterBranchBodyData> IInterBranchViewModel._bodyDataSource { get { return _bodyDataSource; } }
         /// <summary>
         /// _transId is written into both the header and every product element.
         /// </summary>

@@ -2,11 +2,15 @@ namespace PrivoLia
 {
     /// <summary>
     /// Master record of a patient or patient group (hospital), as its tree node and screen hold it; BaseData
-    /// carries its id, name and group.
+    /// carries its id, name and group; the personal and contact details are held as a doctor's are.
     /// </summary>
     public class PatientsMstData
     {
         public CommonMstData BaseData { get; set; } = new CommonMstData();
+        public MstType GroupData { get; set; } = new MstType();
+        public DoctorsPersonalInfoMstData PatientsPersonalInfoMstData { get; set; } = new DoctorsPersonalInfoMstData();
+        public DoctorsContactInfoMstData patientsContactInfoMstData = new DoctorsContactInfoMstData();
+        public DoctorsContactInfoMstData PatientsContactInfoMstData { get { return patientsContactInfoMstData; } set { patientsContactInfoMstData = value; } }
     }
 
     /// <summary>
@@ -131,11 +135,23 @@ namespace PrivoLia
 
     /// <summary>
     /// Master record of a student (education), as its tree node and screen hold it; BaseData
-    /// carries its id, name and group.
+    /// carries its id, name and group; the other parts are the student screen's tabs.
     /// </summary>
     public class LocalStudentData
     {
         public CommonMstData BaseData { get; set; } = new CommonMstData();
+        public CommonMstData Branch { get; set; } = new CommonMstData();
+        public string ImagePath { get; set; } = string.Empty;
+        public string FatherImagePath { get; set; } = string.Empty;
+        public string SignaturePath { get; set; } = string.Empty;
+        public StudentGeneralInfoData StudentGenInfo { get; set; } = new StudentGeneralInfoData();
+        public CurrentAcademicInfoData CurrentAcademicInfoData { get; set; } = new CurrentAcademicInfoData();
+        public BankDetailsData BankDetails { get; set; } = new BankDetailsData();
+        public WebLoginInfoData WebLoginInfoData { get; set; } = new WebLoginInfoData();
+        public ManualAttendanceData ManualAttendanceData { get; set; } = new ManualAttendanceData();
+        public System.Collections.ObjectModel.ObservableCollection<PreviousEducationInfoData> PreviousEduInfoDataSource { get; set; } = new System.Collections.ObjectModel.ObservableCollection<PreviousEducationInfoData>();
+        public System.Collections.ObjectModel.ObservableCollection<OtherActivitiesData> OtherActivitiesDataSource { get; set; } = new System.Collections.ObjectModel.ObservableCollection<OtherActivitiesData>();
+        public System.Collections.ObjectModel.ObservableCollection<SubjectData> OptionalSubjectsDataSource { get; set; } = new System.Collections.ObjectModel.ObservableCollection<SubjectData>();
     }
 
     /// <summary>

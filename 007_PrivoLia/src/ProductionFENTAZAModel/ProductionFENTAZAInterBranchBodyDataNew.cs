@@ -18,7 +18,7 @@ namespace PrivoLia.ProductionFENTAZAModel
     /// VAT, Net and the Incl* fields. Master-data properties start as empty CommonMstData, not
     /// null.
     /// </summary>
-    public class ProductionFENTAZAInterBranchBodyDataNew : INotifyPropertyChanged
+    public class ProductionFENTAZAInterBranchBodyDataNew : INotifyPropertyChanged, IInterBranchBodyData
     {
         //2020-03-22 Added because of Sheet calls when Product feild change causes exception
         private ProductionFENTAZAInterBranchViewModel _viewModel;

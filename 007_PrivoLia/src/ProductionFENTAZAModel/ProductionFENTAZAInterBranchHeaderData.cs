@@ -17,7 +17,7 @@ namespace PrivoLia.ProductionFENTAZAModel
     {
         #region PrivateVariables
 
-        private ProductionFENTAZAInterBranchViewModel _viewModel = null;
+        private IInterBranchViewModel _viewModel = null;
         /// <summary>
         /// Field initial values bypass FirePropertyChanged. So the Date handler does not run for
         /// this default, and no exchange rate is fetched until Date is assigned.
@@ -77,6 +77,14 @@ namespace PrivoLia.ProductionFENTAZAModel
         private int getBarcodePurchaseRate = 0;
         private string transactedUser = string.Empty;
         private MasterPropertiesHelper _mph;
+        private long headerPendingId = 0;
+        private CommonMstData toLocation = new CommonMstData();
+        private int byLoc = 0;
+        private long editBinId = 0;
+        private int isBSD = 0;
+        private int dnip = 0;
+        private decimal newExchangeRate = 0;
+        private MstType psProductsGroupMstType = new MstType();
         #endregion PrivateVariables
 
         #region Events
@@ -92,7 +100,7 @@ namespace PrivoLia.ProductionFENTAZAModel
         #region Constructor
 
         //adding viewmodel Stmt
-        public ProductionFENTAZAInterBranchHeaderData(ProductionFENTAZAInterBranchViewModel viewModel)
+        public ProductionFENTAZAInterBranchHeaderData(IInterBranchViewModel viewModel)
         {
             // The view model must not be null, because most handlers below dereference _viewModel
             // and its _bodyDataSource.
@@ -401,6 +409,54 @@ namespace PrivoLia.ProductionFENTAZAModel
         {
             get { return pendingId; }
             set { pendingId = value; FirePropertyChanged("PendingId"); }
+        }
+
+        public long HeaderPendingId
+        {
+            get { return headerPendingId; }
+            set { headerPendingId = value; FirePropertyChanged("HeaderPendingId"); }
+        }
+
+        public CommonMstData ToLocation
+        {
+            get { return toLocation; }
+            set { toLocation = value; FirePropertyChanged("ToLocation"); }
+        }
+
+        public int ByLoc
+        {
+            get { return byLoc; }
+            set { byLoc = value; FirePropertyChanged("ByLoc"); }
+        }
+
+        public long EditBinId
+        {
+            get { return editBinId; }
+            set { editBinId = value; FirePropertyChanged("EditBinId"); }
+        }
+
+        public int IsBSD
+        {
+            get { return isBSD; }
+            set { isBSD = value; FirePropertyChanged("IsBSD"); }
+        }
+
+        public int DNIP
+        {
+            get { return dnip; }
+            set { dnip = value; FirePropertyChanged("DNIP"); }
+        }
+
+        public decimal NewExchangeRate
+        {
+            get { return newExchangeRate; }
+            set { newExchangeRate = value; FirePropertyChanged("NewExchangeRate"); }
+        }
+
+        public MstType PSProductsGroupMstType
+        {
+            get { return psProductsGroupMstType; }
+            set { psProductsGroupMstType = value; FirePropertyChanged("PSProductsGroupMstType"); }
         }
         #endregion Properties
 

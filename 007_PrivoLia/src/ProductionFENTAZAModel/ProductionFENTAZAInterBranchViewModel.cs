@@ -10,12 +10,14 @@ using PrivoLia.TransactionsModel;
 
 namespace PrivoLia.ProductionFENTAZAModel
 {
-    public partial class ProductionFENTAZAInterBranchViewModel
+    public partial class ProductionFENTAZAInterBranchViewModel : IInterBranchViewModel
     {
         public ProductionFENTAZAInterBranchHeaderData _headerData;
         public ProductionFENTAZAInterBranchSummaryData _footerData;
         public DocumentAttachment _documentAttachmentsData;
         public ObservableCollection<ProductionFENTAZAInterBranchBodyDataNew> _bodyDataSource;
+        ProductionFENTAZAInterBranchHeaderData IInterBranchViewModel._headerData { get { return _headerData; } }
+        IReadOnlyList<IInterBranchBodyData> IInterBranchViewModel._bodyDataSource { get { return _bodyDataSource; } }
         /// <summary>
         /// Stays 0 until set by other code. Header and product elements copy it as written.
         /// </summary>

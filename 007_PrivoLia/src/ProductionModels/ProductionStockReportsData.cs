@@ -12,15 +12,15 @@ namespace PrivoLia.ProductionModels
         private string account = string.Empty;
         private string accountAddress = string.Empty;
         private string accountDetails = string.Empty;
-        private string addlDutyBal = string.Empty;
-        private string addlDutyCr = string.Empty;
-        private string addlDutyDr = string.Empty;
+        private decimal addlDutyBal = decimal.Zero;
+        private decimal addlDutyCr = decimal.Zero;
+        private decimal addlDutyDr = decimal.Zero;
         private decimal afterRoundoff = decimal.Zero;
         private decimal assValue = decimal.Zero;
         private decimal bED = decimal.Zero;
-        private string bEDBal = string.Empty;
-        private string bEDCr = string.Empty;
-        private string bEDDr = string.Empty;
+        private decimal bEDBal = decimal.Zero;
+        private decimal bEDCr = decimal.Zero;
+        private decimal bEDDr = decimal.Zero;
         private string cEDivision = string.Empty;
         private string cERange = string.Empty;
         private decimal cGBED = decimal.Zero;
@@ -29,7 +29,7 @@ namespace PrivoLia.ProductionModels
         private decimal card = decimal.Zero;
         private decimal cash = decimal.Zero;
         private decimal closeQty = decimal.Zero;
-        private string closeQtyKgs = string.Empty;
+        private decimal closeQtyKgs = decimal.Zero;
         private decimal credit = decimal.Zero;
         private string date = string.Empty;
         private DateTime dateTime = DateTime.Now;
@@ -41,39 +41,39 @@ namespace PrivoLia.ProductionModels
         private decimal eUCQty = decimal.Zero;
         private decimal eUCValue = decimal.Zero;
         private decimal edCess = decimal.Zero;
-        private string edCessBal = string.Empty;
-        private string edCessCr = string.Empty;
-        private string edCessDr = string.Empty;
+        private decimal edCessBal = decimal.Zero;
+        private decimal edCessCr = decimal.Zero;
+        private decimal edCessDr = decimal.Zero;
         private DateTime fromDate = DateTime.Now;
         private string fromDateAsyyyyMMdd = string.Empty;
         private decimal hCQty = decimal.Zero;
         private decimal hCValue = decimal.Zero;
         private decimal mFGQty = decimal.Zero;
-        private string mFGQtyKgs = string.Empty;
+        private decimal mFGQtyKgs = decimal.Zero;
         private string mRDate = string.Empty;
-        private DateTime mRRefDate = DateTime.Now;
+        private string mRRefDate = string.Empty;
         private string mRRefNo = string.Empty;
         private string mRRefNoDate = string.Empty;
         private CommonMstData month = new CommonMstData();
-        private string monthAndYear = string.Empty;
+        private bool monthAndYear = false;
         private decimal oFQty = decimal.Zero;
         private decimal oFValue = decimal.Zero;
         private decimal oWQty = decimal.Zero;
-        private string openAddlDuty = string.Empty;
-        private string openBED = string.Empty;
+        private decimal openAddlDuty = decimal.Zero;
+        private decimal openBED = decimal.Zero;
         private decimal openEdCess = decimal.Zero;
         private decimal openQty = decimal.Zero;
-        private string openQtyKgs = string.Empty;
+        private decimal openQtyKgs = decimal.Zero;
         private decimal openSHEdCess = decimal.Zero;
-        private string otherDuties = string.Empty;
+        private decimal otherDuties = decimal.Zero;
         private decimal others = decimal.Zero;
         private decimal proQty = decimal.Zero;
         private string proVNo = string.Empty;
         private string proVNoDate = string.Empty;
         private string productGroup = string.Empty;
         private CommonMstData productsGroup = new CommonMstData();
-        private string purAddlDuty = string.Empty;
-        private string purBED = string.Empty;
+        private decimal purAddlDuty = decimal.Zero;
+        private decimal purBED = decimal.Zero;
         private decimal purEdCess = decimal.Zero;
         private decimal purQty = decimal.Zero;
         private decimal purSHEdCess = decimal.Zero;
@@ -81,35 +81,35 @@ namespace PrivoLia.ProductionModels
         private string purVNoDate = string.Empty;
         private decimal qty = decimal.Zero;
         private int rNo = 0;
-        private DateTime refBillDate = DateTime.Now;
+        private string refBillDate = string.Empty;
         private string refBillNo = string.Empty;
         private string refBillNoDate = string.Empty;
         private string remarks = string.Empty;
         private decimal roundoff = decimal.Zero;
         private decimal sHEdCess = decimal.Zero;
-        private string sHEdCessBal = string.Empty;
-        private string sHEdCessCr = string.Empty;
-        private string sHEdCessDr = string.Empty;
+        private decimal sHEdCessBal = decimal.Zero;
+        private decimal sHEdCessCr = decimal.Zero;
+        private decimal sHEdCessDr = decimal.Zero;
         private decimal sTBED = decimal.Zero;
         private decimal sTEdCess = decimal.Zero;
         private decimal sTSHEdCess = decimal.Zero;
         private decimal salAddlDuty = decimal.Zero;
         private decimal salBED = decimal.Zero;
-        private string salCGAddlDuty = string.Empty;
-        private string salCGBED = string.Empty;
+        private decimal salCGAddlDuty = decimal.Zero;
+        private decimal salCGBED = decimal.Zero;
         private decimal salCGEdCess = decimal.Zero;
         private decimal salCGSHEdCess = decimal.Zero;
         private decimal salEdCess = decimal.Zero;
         private decimal salQty = decimal.Zero;
-        private string salQtyKgs = string.Empty;
+        private decimal salQtyKgs = decimal.Zero;
         private decimal salSHEdCess = decimal.Zero;
         private string salVNo = string.Empty;
         private string salVNoDate = string.Empty;
         private decimal scrapQty = decimal.Zero;
         private DateTime toDate = DateTime.Now;
         private string toDateAsyyyyMMdd = string.Empty;
-        private string totAddlDuty = string.Empty;
-        private string totBED = string.Empty;
+        private decimal totAddlDuty = decimal.Zero;
+        private decimal totBED = decimal.Zero;
         private decimal totEdCess = decimal.Zero;
         private decimal totSHEdCess = decimal.Zero;
         private decimal totalAmount = decimal.Zero;
@@ -137,19 +137,19 @@ namespace PrivoLia.ProductionModels
             set { accountDetails = value; FirePropertyChanged("AccountDetails"); }
         }
 
-        public string AddlDutyBal
+        public decimal AddlDutyBal
         {
             get { return addlDutyBal; }
             set { addlDutyBal = value; FirePropertyChanged("AddlDutyBal"); }
         }
 
-        public string AddlDutyCr
+        public decimal AddlDutyCr
         {
             get { return addlDutyCr; }
             set { addlDutyCr = value; FirePropertyChanged("AddlDutyCr"); }
         }
 
-        public string AddlDutyDr
+        public decimal AddlDutyDr
         {
             get { return addlDutyDr; }
             set { addlDutyDr = value; FirePropertyChanged("AddlDutyDr"); }
@@ -173,19 +173,19 @@ namespace PrivoLia.ProductionModels
             set { bED = value; FirePropertyChanged("BED"); }
         }
 
-        public string BEDBal
+        public decimal BEDBal
         {
             get { return bEDBal; }
             set { bEDBal = value; FirePropertyChanged("BEDBal"); }
         }
 
-        public string BEDCr
+        public decimal BEDCr
         {
             get { return bEDCr; }
             set { bEDCr = value; FirePropertyChanged("BEDCr"); }
         }
 
-        public string BEDDr
+        public decimal BEDDr
         {
             get { return bEDDr; }
             set { bEDDr = value; FirePropertyChanged("BEDDr"); }
@@ -239,7 +239,7 @@ namespace PrivoLia.ProductionModels
             set { closeQty = value; FirePropertyChanged("CloseQty"); }
         }
 
-        public string CloseQtyKgs
+        public decimal CloseQtyKgs
         {
             get { return closeQtyKgs; }
             set { closeQtyKgs = value; FirePropertyChanged("CloseQtyKgs"); }
@@ -311,19 +311,19 @@ namespace PrivoLia.ProductionModels
             set { edCess = value; FirePropertyChanged("EdCess"); }
         }
 
-        public string EdCessBal
+        public decimal EdCessBal
         {
             get { return edCessBal; }
             set { edCessBal = value; FirePropertyChanged("EdCessBal"); }
         }
 
-        public string EdCessCr
+        public decimal EdCessCr
         {
             get { return edCessCr; }
             set { edCessCr = value; FirePropertyChanged("EdCessCr"); }
         }
 
-        public string EdCessDr
+        public decimal EdCessDr
         {
             get { return edCessDr; }
             set { edCessDr = value; FirePropertyChanged("EdCessDr"); }
@@ -359,7 +359,7 @@ namespace PrivoLia.ProductionModels
             set { mFGQty = value; FirePropertyChanged("MFGQty"); }
         }
 
-        public string MFGQtyKgs
+        public decimal MFGQtyKgs
         {
             get { return mFGQtyKgs; }
             set { mFGQtyKgs = value; FirePropertyChanged("MFGQtyKgs"); }
@@ -371,7 +371,7 @@ namespace PrivoLia.ProductionModels
             set { mRDate = value; FirePropertyChanged("MRDate"); }
         }
 
-        public DateTime MRRefDate
+        public string MRRefDate
         {
             get { return mRRefDate; }
             set { mRRefDate = value; FirePropertyChanged("MRRefDate"); }
@@ -395,7 +395,7 @@ namespace PrivoLia.ProductionModels
             set { month = value; FirePropertyChanged("Month"); }
         }
 
-        public string MonthAndYear
+        public bool MonthAndYear
         {
             get { return monthAndYear; }
             set { monthAndYear = value; FirePropertyChanged("MonthAndYear"); }
@@ -419,13 +419,13 @@ namespace PrivoLia.ProductionModels
             set { oWQty = value; FirePropertyChanged("OWQty"); }
         }
 
-        public string OpenAddlDuty
+        public decimal OpenAddlDuty
         {
             get { return openAddlDuty; }
             set { openAddlDuty = value; FirePropertyChanged("OpenAddlDuty"); }
         }
 
-        public string OpenBED
+        public decimal OpenBED
         {
             get { return openBED; }
             set { openBED = value; FirePropertyChanged("OpenBED"); }
@@ -443,7 +443,7 @@ namespace PrivoLia.ProductionModels
             set { openQty = value; FirePropertyChanged("OpenQty"); }
         }
 
-        public string OpenQtyKgs
+        public decimal OpenQtyKgs
         {
             get { return openQtyKgs; }
             set { openQtyKgs = value; FirePropertyChanged("OpenQtyKgs"); }
@@ -455,7 +455,7 @@ namespace PrivoLia.ProductionModels
             set { openSHEdCess = value; FirePropertyChanged("OpenSHEdCess"); }
         }
 
-        public string OtherDuties
+        public decimal OtherDuties
         {
             get { return otherDuties; }
             set { otherDuties = value; FirePropertyChanged("OtherDuties"); }
@@ -497,13 +497,13 @@ namespace PrivoLia.ProductionModels
             set { productsGroup = value; FirePropertyChanged("ProductsGroup"); }
         }
 
-        public string PurAddlDuty
+        public decimal PurAddlDuty
         {
             get { return purAddlDuty; }
             set { purAddlDuty = value; FirePropertyChanged("PurAddlDuty"); }
         }
 
-        public string PurBED
+        public decimal PurBED
         {
             get { return purBED; }
             set { purBED = value; FirePropertyChanged("PurBED"); }
@@ -551,7 +551,7 @@ namespace PrivoLia.ProductionModels
             set { rNo = value; FirePropertyChanged("RNo"); }
         }
 
-        public DateTime RefBillDate
+        public string RefBillDate
         {
             get { return refBillDate; }
             set { refBillDate = value; FirePropertyChanged("RefBillDate"); }
@@ -587,19 +587,19 @@ namespace PrivoLia.ProductionModels
             set { sHEdCess = value; FirePropertyChanged("SHEdCess"); }
         }
 
-        public string SHEdCessBal
+        public decimal SHEdCessBal
         {
             get { return sHEdCessBal; }
             set { sHEdCessBal = value; FirePropertyChanged("SHEdCessBal"); }
         }
 
-        public string SHEdCessCr
+        public decimal SHEdCessCr
         {
             get { return sHEdCessCr; }
             set { sHEdCessCr = value; FirePropertyChanged("SHEdCessCr"); }
         }
 
-        public string SHEdCessDr
+        public decimal SHEdCessDr
         {
             get { return sHEdCessDr; }
             set { sHEdCessDr = value; FirePropertyChanged("SHEdCessDr"); }
@@ -635,13 +635,13 @@ namespace PrivoLia.ProductionModels
             set { salBED = value; FirePropertyChanged("SalBED"); }
         }
 
-        public string SalCGAddlDuty
+        public decimal SalCGAddlDuty
         {
             get { return salCGAddlDuty; }
             set { salCGAddlDuty = value; FirePropertyChanged("SalCGAddlDuty"); }
         }
 
-        public string SalCGBED
+        public decimal SalCGBED
         {
             get { return salCGBED; }
             set { salCGBED = value; FirePropertyChanged("SalCGBED"); }
@@ -671,7 +671,7 @@ namespace PrivoLia.ProductionModels
             set { salQty = value; FirePropertyChanged("SalQty"); }
         }
 
-        public string SalQtyKgs
+        public decimal SalQtyKgs
         {
             get { return salQtyKgs; }
             set { salQtyKgs = value; FirePropertyChanged("SalQtyKgs"); }
@@ -713,13 +713,13 @@ namespace PrivoLia.ProductionModels
             set { toDateAsyyyyMMdd = value; FirePropertyChanged("ToDateAsyyyyMMdd"); }
         }
 
-        public string TotAddlDuty
+        public decimal TotAddlDuty
         {
             get { return totAddlDuty; }
             set { totAddlDuty = value; FirePropertyChanged("TotAddlDuty"); }
         }
 
-        public string TotBED
+        public decimal TotBED
         {
             get { return totBED; }
             set { totBED = value; FirePropertyChanged("TotBED"); }

@@ -2011,6 +2011,9 @@ namespace TalleTor.LandevelEnums
         // Members the code uses that the first commit does not declare.
         WAITERINCHARGE,
         TBLSECTION,
-        PriceLevel
+        PriceLevel,
+        PatientGroup,
+        BranchData,
+        MediumOfInstruction
     }
 }

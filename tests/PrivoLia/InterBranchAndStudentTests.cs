@@ -1,0 +1,63 @@
+using System.Linq;
+using PrivoLia;
+using PrivoLia.ProductionFENTAZAModel;
+using Xunit;
+
+namespace Tests.PrivoLia
+{
+    public class InterBranchHeaderTests
+    {
+        [Fact]
+        public void OneHeaderServesTheStockTransferAndTheFentazaInterBranch()
+        {
+            var stockTransfer = new InterBranchViewModel(0);
+            var fentaza = new ProductionFENTAZAInterBranchViewModel(0);
+            Assert.IsType<ProductionFENTAZAInterBranchHeaderData>(stockTransfer._headerData);
+            foreach (var header in new[] { stockTransfer._headerData, fentaza._headerData })
+            {
+                header.ExchangeRate = 1.2m;
+                header.Amount = 250m;
+                Assert.Equal(300m, header.AmountInCC);
+            }
+        }
+    }
+
+    public class StudentViewModelTests
+    {
+        [Fact]
+        public void StudentSaveLeavesOutTheGridsTrailingEntryRows()
+        {
+            var vm = new StudentViewModel();
+            var row = vm._studentMstData.PreviousEduInfoDataSource[0];
+            row.Institute = "City School";
+            row.Marks = "81";
+            vm._studentMstData.PreviousEduInfoDataSource.Add(new PreviousEducationInfoData());
+            vm._studentMstData.WebLoginInfoData.LoginName = " ravi ";
+            vm._studentMstData.WebLoginInfoData.LoginPassword = "pw";
+
+            var xml = vm.StudentMstXElementData(false, false);
+
+            var prev = xml.Descendants("PreviousEducationData").Single();
+            Assert.Equal("City School", (string)prev.Attribute("Institute"));
+            Assert.Equal("1", (string)prev.Attribute("RNo"));
+            Assert.Empty(xml.Descendants("OtherActivitiesData"));
+            Assert.Equal("ravi", (string)xml.Descendants("WebLoginInfoData").Single().Attribute("LoginName"));
+        }
+    }
+
+    public class PatientsMstViewModelTests
+    {
+        [Fact]
+        public void PatientSaveWritesTheContactSectionOnlyWhenAContactFieldIsEntered()
+        {
+            var vm = new PatientsMstViewModel();
+            Assert.False(vm.EnterdContactInfoIsValid());
+            vm._patientsMstData.PatientsContactInfoMstData.City = "Pune";
+
+            var xml = vm.PatientsMstXElementData(false, vm.EnterdContactInfoIsValid());
+
+            Assert.Equal("Pune", (string)xml.Descendants("DoctorsContactInfoData").Single().Attribute("City"));
+            Assert.Empty(xml.Descendants("DoctorsPersonalInfo"));
+        }
+    }
+}
