@@ -60,4 +60,26 @@ namespace Tests.PrivoLia
             Assert.Empty(xml.Descendants("DoctorsPersonalInfo"));
         }
     }
+
+    public class ProductionTaxReportsTests
+    {
+        [Fact]
+        public void PlaLedgerRunsTheDutyBalanceOnAndTheSummaryNetsCreditsAndDebits()
+        {
+            var vm = new global::PrivoLia.ProductionModels.ProductionProductionTaxReportsViewModel();
+            var rows = new System.Collections.Generic.List<global::PrivoLia.ProductionModels.ProductionStockReportsData>
+            {
+                new global::PrivoLia.ProductionModels.ProductionStockReportsData { BEDCr = 250m },
+                new global::PrivoLia.ProductionModels.ProductionStockReportsData { BEDCr = 100m, BEDDr = 40m },
+            };
+
+            vm.UpdateBalancesOfTaxesForPLAReport(rows, 0);
+            vm.UpdateSummaryDataForPersonalLedgerReport(rows, null);
+
+            Assert.Equal(new[] { 250m, 310m }, rows.Select(r => r.BEDBal));
+            Assert.Equal(new[] { 1, 2 }, rows.Select(r => r.RNo));
+            Assert.Equal(350m, vm._summaryData.BEDCr);
+            Assert.Equal(310m, vm._summaryData.BEDBal);
+        }
+    }
 }
