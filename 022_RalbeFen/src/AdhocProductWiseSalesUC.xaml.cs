@@ -593,22 +593,22 @@ namespace RalbeFen
 
         private void comboBranch_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            ch.comboCommonMstPreviewTextInput(MstTypeId.BranchName, sender as ComboBox, e, _viewModel.BranchList, MasterType.Branch);
+            ch.comboCommonMstPreviewTextInput(MstTypeId.BranchName, sender as ComboBox, e, _viewModel.BranchList, TalleTor.LandevelEnums.MasterType.Branch);
         }
 
         private void comboBranch_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            ch.ComboMastersPreviewKeyDown(MstTypeId.BranchName, sender as ComboBox, e, _viewModel.BranchList, MasterType.Branch,0);
+            ch.ComboMastersPreviewKeyDown(MstTypeId.BranchName, sender as ComboBox, e, _viewModel.BranchList, TalleTor.LandevelEnums.MasterType.Branch,0);
         }
 
         private void comboType_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            ch.MasterComboBoxPreviewTextInputNew(MstTypeId.ProductType, sender as ComboBox, e, _viewModel.ProductTypeList, MasterType.Product,0);
+            ch.MasterComboBoxPreviewTextInputNew(MstTypeId.ProductType, sender as ComboBox, e, _viewModel.ProductTypeList, TalleTor.LandevelEnums.MasterType.Product,0);
         }
 
         private void comboType_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            ch.ComboProduct_PreviewKeyDown(MstTypeId.ProductType, sender as ComboBox, e, _viewModel.ProductTypeList, MasterType.Product,0);
+            ch.ComboProduct_PreviewKeyDown(MstTypeId.ProductType, sender as ComboBox, e, _viewModel.ProductTypeList, TalleTor.LandevelEnums.MasterType.Product,0);
         }
         private void txtDeleValue_KeyDown(object sender, KeyEventArgs e)
         {

@@ -16,7 +16,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media.Animation;
 using System.Xml.Linq;
-using ISBIGN = ZendaVan.File.isbIgnite;
 using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen

@@ -70,18 +70,6 @@ namespace RalbeFen
         ListHelper lh;
         ResourceDictionary MyStyle;
 
-        internal System.Windows.Controls.Grid ReportWindow;
-        internal StackPanel spOptions;
-        internal CustomLabel lblAsAt;
-        internal ReportDatePicker dpAsAt;
-        internal HorizontalStackPanel spBranch;
-        internal CustomLabel lblBranch;
-        internal CustomComboCheckBox comboBranch;
-        internal CustomButton btnDetailedView;
-        internal CustomButton btnSummaryView;
-        internal CustomButton btnPivot;
-        internal CustomButton btnChart;
-        internal DevExpDynamicReportGridControl dynamicReport;
 
         public BranchWiseBalanceSheetReportUC(LandevelMenuItemData fmData)
         {
