@@ -40,6 +40,7 @@ namespace PrivoLia
     {
         public CommonMstData BaseData { get; set; } = new CommonMstData();
         public int Validation { get; set; }
+        public MstType GroupData { get; set; } = new MstType();
     }
 
     /// <summary>

@@ -21,6 +21,8 @@ using GarlaRex.ControlFactory;
 using GarlaRex.ControlFactory.MstTreeViewItems;
 using RalbeFen.Helpers;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

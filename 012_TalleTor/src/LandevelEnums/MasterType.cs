@@ -430,6 +430,9 @@ namespace TalleTor.LandevelEnums
         VchSeriesIDMst,
         Inward,
         DebitAccounts,
-        Form
+        Form,
+        ItemMaster,
+        ConfigMaster,
+        County
     }
 }

@@ -4021,6 +4021,15 @@ namespace TalleTor.LandevelEnums
         ProductLedgerStkValuation,
         ProductWiseLedger,
         ProductwiseStkValue,
-        POS
+        POS,
+        MstList,
+        Mst,
+        MstListSearch,
+        MstUpdate,
+        MstListInactive,
+        MstMove,
+        MstUpdateInactive,
+        MstUpdateMove,
+        MstUpdateName
     }
 }

@@ -17,7 +17,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
-using ExamDetailsData = PrivoLia.EduMgmtExamDetailsData;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using TransType = TalleTor.LandevelEnums.TransType;
 
