@@ -4030,6 +4030,9 @@ namespace TalleTor.LandevelEnums
         MstMove,
         MstUpdateInactive,
         MstUpdateMove,
-        MstUpdateName
+        MstUpdateName,
+        SlsLst,
+        SelectTypeWithGroupList,
+        Group
     }
 }
