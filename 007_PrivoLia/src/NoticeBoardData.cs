@@ -6,7 +6,8 @@ using TalleTor.Constants;
 namespace PrivoLia
 {
     /// <summary>
-    /// A notice of the notice board: its date and four lines of text.
+    /// A notice of the notice board: its date and four lines of text, with the voucher series and
+    /// number it is saved under and the last voucher number saved.
     /// </summary>
     public class NoticeBoardData : INotifyPropertyChanged
     {
@@ -40,5 +41,19 @@ namespace PrivoLia
         public string Narration4 { get { return narration4; } set { narration4 = value; FirePropertyChanged("Narration4"); } }
 
         public string DateAsyyyyMMdd { get { return Date.ToString("yyyy-MM-dd"); } }
+
+        public string DateAsString { get { return Date.ToString("yyyy-MM-dd"); } }
+
+        private string voucherSeries = string.Empty;
+        public string VoucherSeries { get { return voucherSeries; } set { voucherSeries = value; FirePropertyChanged("VoucherSeries"); } }
+
+        private int voucherNo;
+        public int VoucherNo { get { return voucherNo; } set { voucherNo = value; FirePropertyChanged("VoucherNo"); } }
+
+        private string voucherSeriesNo = string.Empty;
+        public string VoucherSeriesNo { get { return voucherSeriesNo; } set { voucherSeriesNo = value; FirePropertyChanged("VoucherSeriesNo"); } }
+
+        private string lastVNo = string.Empty;
+        public string LastVNo { get { return lastVNo; } set { lastVNo = value; FirePropertyChanged("LastVNo"); } }
     }
 }

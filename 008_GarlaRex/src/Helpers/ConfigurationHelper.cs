@@ -680,5 +680,77 @@ namespace GarlaRex.Helpers
         {
             return !(printMode && LoginUserOptions.DoNotShowSavePromptWhenPrinting);
         }
+        private long cancelTransId;
+
+        /// <summary>
+        /// Finds the voucher to cancel (spName, GetVoucherDataForCancel) and asks before
+        /// cancelling it. Return codes as TransactionsDeletionProcess: 1 the user confirmed, 2 the
+        /// user answered No, 3 no voucher was found for the series and number; 0 a failed call.
+        /// GetCancelledXelementForUpdate then takes the voucher found.
+        /// </summary>
+        public int TransactionsCancellationProcess(FusilMenuItemData fmData, string vs, int vno, string spName)
+        {
+            int result = 0;
+            cancelTransId = 0;
+            MSGHelper msgh = new MSGHelper();
+            try
+            {
+                XElement xElement = new XElement("Voucher", new XElement("VoucherData", new XAttribute("MenuItemId", fmData.MenuItemId), new XAttribute("VS", vs),
+                    new XAttribute("VN", vno)));
+                string resultMsg = dch.GetResultFromDataBase(spName, xElement, TransType.GetVoucherDataForCancel.ToString());
+                XElement voucher = string.IsNullOrEmpty(resultMsg) ? null : XElement.Parse(resultMsg).Elements("Voucher").FirstOrDefault();
+                long transId = 0;
+                if (voucher != null && voucher.Attribute("TransId") != null)
+                    long.TryParse(voucher.Attribute("TransId").Value, out transId);
+                if (transId > 0)
+                {
+                    string storedVs = voucher.Attribute("VS") != null ? voucher.Attribute("VS").Value : vs;
+                    if (msgh.MessageBox(MessageType.Information, "Are you sure want to cancel the transaction " + vsdh.GetVoucherSeriesNoWithCharacter(storedVs, vno), "Yes", "No"))
+                    {
+                        cancelTransId = transId;
+                        result = 1;
+                    }
+                    else
+                        result = 2;
+                }
+                else
+                {
+                    msgh.MessageBox(MessageType.Information, "Please enter valid Voucher No.");
+                    result = 3;
+                }
+            }
+            catch { }
+            return result;
+        }
+
+        public int TransactionsCancellationProcessForEInv(FusilMenuItemData fmData, string vs, int vno, string spName)
+        {
+            return TransactionsCancellationProcess(fmData, vs, vno, spName);
+        }
+
+        /// <summary>
+        /// The cancellation record (VoucherCancel: menu item, voucher, user, date and time) of
+        /// the voucher that TransactionsCancellationProcess found; null when none was confirmed.
+        /// </summary>
+        public XElement GetCancelledXelementForUpdate(FusilMenuItemData fmData, string vs, int vno)
+        {
+            if (cancelTransId <= 0)
+                return null;
+            return vdh.GetCancelledVoucherDataXElement(fmData.MenuItemId, vs, vno, cancelTransId);
+        }
+
+        /// <summary>
+        /// Stores the cancellation record and sets the voucher's status through the screen's
+        /// procedure; as with a deletion, an empty answer means done.
+        /// </summary>
+        public bool GetCancelVoucherDataInsertionAndVoucherStatusUpdation(XElement cancelXEle, string spName, string transType, FusilMenuItemData fmData)
+        {
+            string result = dch.GetResultFromDataBase(spName, cancelXEle, transType);
+            cancelTransId = 0;
+            if (!string.IsNullOrEmpty(result))
+                return false;
+            new MSGHelper().MessageBox(MessageType.Information, "Transaction Cancelled Successfully.");
+            return true;
+        }
     }
 }

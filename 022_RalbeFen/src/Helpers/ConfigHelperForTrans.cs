@@ -70,6 +70,41 @@ namespace RalbeFen.Helpers
         }
 
         /// <summary>
+        /// Lists the vouchers whose pendings were already executed by another voucher (each
+        /// row's Description is the voucher number); the save stops, so the window only informs.
+        /// </summary>
+        public void PendingsExecutedWindow(List<NegativeBalancesData> executedList)
+        {
+            Label lbl = new Label();
+            lbl.Content = "Transaction could not be saved. \n The pendings are already executed in the below vouchers.";
+            lbl.FontSize = 14;
+            EntryDataGrid dg = new EntryDataGrid();
+            dg.AutoGenerateColumns = false;
+            dg.CanUserAddRows = false;
+            dg.IsReadOnly = true;
+            dg.LoadingRow += (s, e) => e.Row.Header = (e.Row.GetIndex() + 1).ToString();
+            dg.Columns.Add(new EntryDataGridTextColumn { Header = "Voucher No", Width = 200, Binding = new Binding("Description") });
+            dg.ItemsSource = executedList;
+
+            Grid gr = new Grid();
+            gr.RowDefinitions.Add(new RowDefinition { Height = new GridLength(0.25, GridUnitType.Star) });
+            gr.RowDefinitions.Add(new RowDefinition { Height = new GridLength(0.75, GridUnitType.Star) });
+            gr.Children.Add(lbl);
+            gr.Children.Add(dg);
+            Grid.SetRow(dg, 1);
+            CustomWindow win = new CustomWindow(gr, string.Empty, "Cancel", "Message");
+            win.Height = 350;
+            win.Width = 550;
+            win.ShowDialog();
+        }
+
+        /// <summary>
+        /// The report layout of a report shown in a plain grid, as DynamicConfigurationInReportsLayOut
+        /// takes it for such a grid.
+        /// </summary>
+        public void ConfigurationInReportsLayOut(LandevelMenuItemData fmData, UserControl uc, DataGrid dg) => DynamicConfigurationInReportsLayOut(fmData, uc, dg, null);
+
+        /// <summary>
         /// The voucher's three document slots: each shows the attached file's name, and Browse picks
         /// another file. On Ok a picked file is attached under the program's Documents folder (the
         /// path the voucher stores); the file is copied there when the voucher is saved.
