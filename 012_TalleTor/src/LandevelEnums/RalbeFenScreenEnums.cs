@@ -20,4 +20,13 @@ namespace TalleTor.LandevelEnums
         Header = 1,
         Tabs
     }
+
+    /// <summary>
+    /// The sections of a custom window's saved configuration, by element name; only the member
+    /// the code names, numbered from 1.
+    /// </summary>
+    public enum TransactionMainDataType
+    {
+        Header = 1
+    }
 }
