@@ -184,6 +184,7 @@ namespace ValdaVio
         pPrintDesign2,
         s,
         viewMode,
+        Process,
         _1_Print
     }
 }
