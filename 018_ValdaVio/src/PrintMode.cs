@@ -183,6 +183,8 @@ namespace ValdaVio
         old,
         pPrintDesign2,
         s,
-        viewMode
+        viewMode,
+        Process,
+        _1_Print
     }
 }

@@ -4021,6 +4021,18 @@ namespace TalleTor.LandevelEnums
         ProductLedgerStkValuation,
         ProductWiseLedger,
         ProductwiseStkValue,
-        POS
+        POS,
+        MstList,
+        Mst,
+        MstListSearch,
+        MstUpdate,
+        MstListInactive,
+        MstMove,
+        MstUpdateInactive,
+        MstUpdateMove,
+        MstUpdateName,
+        SlsLst,
+        SelectTypeWithGroupList,
+        Group
     }
 }

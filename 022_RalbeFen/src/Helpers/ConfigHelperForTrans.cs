@@ -24,7 +24,6 @@ namespace RalbeFen.Helpers
     {
         public bool DynamicConfigurationInReportsLayOut(LandevelMenuItemData fmData, UserControl uc, DevExpGridControl dgReport, XElement xele) => new ReportConfigHelper().DynamicConfigurationInReportsLayOut(fmData, uc, dgReport, xele);
         public void DynamicConfigurationInReportsLayOut(LandevelMenuItemData fmData, UserControl uc, DataGrid dg, XElement xele) => new ReportConfigHelper().DynamicConfigurationInReportsLayOut(fmData, uc, dg, xele);
-        public long GetPendingIdForARequiredBranchAndUserId(long branchId) => new VSDisplayHelper().GetMaxPendingId(branchId);
         public void ConfigurationInMaster(int masterTypeId) => new MasterConfigurationHelper().ConfigurationInMaster(masterTypeId);
 
         /// <summary>
@@ -69,6 +68,41 @@ namespace RalbeFen.Helpers
             win.ShowDialog();
             return doNotAllowNegativeStock || win.OKClicked;
         }
+
+        /// <summary>
+        /// Lists the vouchers whose pendings were already executed by another voucher (each
+        /// row's Description is the voucher number); the save stops, so the window only informs.
+        /// </summary>
+        public void PendingsExecutedWindow(List<NegativeBalancesData> executedList)
+        {
+            Label lbl = new Label();
+            lbl.Content = "Transaction could not be saved. \n The pendings are already executed in the below vouchers.";
+            lbl.FontSize = 14;
+            EntryDataGrid dg = new EntryDataGrid();
+            dg.AutoGenerateColumns = false;
+            dg.CanUserAddRows = false;
+            dg.IsReadOnly = true;
+            dg.LoadingRow += (s, e) => e.Row.Header = (e.Row.GetIndex() + 1).ToString();
+            dg.Columns.Add(new EntryDataGridTextColumn { Header = "Voucher No", Width = 200, Binding = new Binding("Description") });
+            dg.ItemsSource = executedList;
+
+            Grid gr = new Grid();
+            gr.RowDefinitions.Add(new RowDefinition { Height = new GridLength(0.25, GridUnitType.Star) });
+            gr.RowDefinitions.Add(new RowDefinition { Height = new GridLength(0.75, GridUnitType.Star) });
+            gr.Children.Add(lbl);
+            gr.Children.Add(dg);
+            Grid.SetRow(dg, 1);
+            CustomWindow win = new CustomWindow(gr, string.Empty, "Cancel", "Message");
+            win.Height = 350;
+            win.Width = 550;
+            win.ShowDialog();
+        }
+
+        /// <summary>
+        /// The report layout of a report shown in a plain grid, as DynamicConfigurationInReportsLayOut
+        /// takes it for such a grid.
+        /// </summary>
+        public void ConfigurationInReportsLayOut(LandevelMenuItemData fmData, UserControl uc, DataGrid dg) => DynamicConfigurationInReportsLayOut(fmData, uc, dg, null);
 
         /// <summary>
         /// The voucher's three document slots: each shows the attached file's name, and Browse picks
