@@ -14,7 +14,6 @@ namespace PrivoLia.TransactionsModel
     /// </summary>
     public class AccountingSalesHeaderData : INotifyPropertyChanged
     {
-        private AccountingSalesViewModel _viewModel;
         private bool afqzbv = false;
         private CommonMstData agent = new CommonMstData();
         private CommonMstData agentForConfiguration = new CommonMstData();
@@ -150,7 +149,6 @@ namespace PrivoLia.TransactionsModel
 
         public AccountingSalesHeaderData(AccountingSalesViewModel viewModel)
         {
-            _viewModel = viewModel;
             date = new ListHelper().GetServerDate();
         }
 
