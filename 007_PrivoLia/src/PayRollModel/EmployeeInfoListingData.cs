@@ -80,7 +80,7 @@ namespace PrivoLia.PayRollModel
         private string empEmail = string.Empty;
         private long empId = 0;
         private string empType = string.Empty;
-        private CommonMstData employeeName = new CommonMstData();
+        private string employeeName = string.Empty;
         private CommonMstData executive = new CommonMstData();
         private string familyPFNo = string.Empty;
         private string fatherName = string.Empty;
@@ -525,7 +525,7 @@ namespace PrivoLia.PayRollModel
             set { empType = value; FirePropertyChanged("EmpType"); }
         }
 
-        public CommonMstData EmployeeName
+        public string EmployeeName
         {
             get { return employeeName; }
             set { employeeName = value; FirePropertyChanged("EmployeeName"); }
