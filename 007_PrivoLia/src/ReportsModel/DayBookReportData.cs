@@ -19,6 +19,9 @@ namespace PrivoLia.ReportsModel
         private string balance = string.Empty;
         private string balanceInCC = string.Empty;
         private bool isBold;
+        private int isGroup, isAccount;
+        private CommonMstData hGroup;
+        private bool isAccoountBold;
 
         public DateTime FromDate { get { return fromDate; } set { fromDate = value; FirePropertyChanged("FromDate"); } }
         public DateTime ToDate { get { return toDate; } set { toDate = value; FirePropertyChanged("ToDate"); } }
@@ -35,6 +38,12 @@ namespace PrivoLia.ReportsModel
         public string Balance { get { return balance; } set { balance = value; FirePropertyChanged("Balance"); } }
         public string BalanceInCC { get { return balanceInCC; } set { balanceInCC = value; FirePropertyChanged("BalanceInCC"); } }
         public bool IsBold { get { return isBold; } set { isBold = value; FirePropertyChanged("IsBold"); } }
+        // The ledger with all accounts: the filter's group or accounts choice and group, and an
+        // account's heading row.
+        public int IsGroup { get { return isGroup; } set { isGroup = value; FirePropertyChanged("IsGroup"); } }
+        public int IsAccount { get { return isAccount; } set { isAccount = value; FirePropertyChanged("IsAccount"); } }
+        public CommonMstData HGroup { get { return hGroup; } set { hGroup = value; FirePropertyChanged("HGroup"); } }
+        public bool IsAccoountBold { get { return isAccoountBold; } set { isAccoountBold = value; FirePropertyChanged("IsAccoountBold"); } }
 
         public event PropertyChangedEventHandler PropertyChanged;
 

@@ -3,7 +3,9 @@ namespace PrivoLia.ReportsModel
     using TalleTor.Constants;
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.Linq;
+    using System.Reflection;
     using System.Xml.Linq;
 
     /// <summary>
@@ -19,6 +21,11 @@ namespace PrivoLia.ReportsModel
         public DayBookReportData _summaryData;
         public List<DayBookReportData> _summaryDataSource;
         private TalleTor.Helpers.ListHelper lh = new TalleTor.Helpers.ListHelper();
+        public List<CommonMstData> BranchList;
+        public List<ReportSelectionCommonMstData> ComboCheckBoxBranchList;
+        public List<ReportSelectionCommonMstData> ComboCheckBoxAccountList;
+        public List<CommonMstData> AccountGroupsList;
+        public List<CommonMstData> GroupWiseAccountsList = new List<CommonMstData>();
 
         public DayBookReportViewModel()
         {
@@ -114,6 +121,76 @@ namespace PrivoLia.ReportsModel
         {
             string text = lh.ApplyCurrencyConverter(Math.Abs(bal).ToString());
             return bal > 0 ? text + " Dr" : bal < 0 ? text + " Cr" : text;
+        }
+
+        /// <summary>
+        /// The "All" entry with id 0 first, then the accounts.
+        /// </summary>
+        public List<ReportSelectionCommonMstData> GetComboCheckBoxAccountList()
+        {
+            List<ReportSelectionCommonMstData> datalist = new List<ReportSelectionCommonMstData>();
+            datalist.Add(new ReportSelectionCommonMstData(0, "All"));
+            foreach (CommonMstData data in lh.GetTop50MastersFromDataBase(new TalleTor.MstTypeGroup().AccountsGroup, TalleTor.LandevelEnums.MasterType.Account))
+                datalist.Add(new ReportSelectionCommonMstData(data.Id, data.Name) { TypeId = data.TypeId, GroupId = data.GroupId });
+            return datalist;
+        }
+
+        /// <summary>
+        /// One row per element, each property taken from the attribute of its name (a master by
+        /// its name); missing or empty attributes leave the default.
+        /// </summary>
+        public List<DayBookReportData> GetReportDataList(XElement dataXEle)
+        {
+            List<DayBookReportData> list = new List<DayBookReportData>();
+            foreach (XElement xEle in dataXEle.Elements())
+            {
+                DayBookReportData data = new DayBookReportData();
+                foreach (PropertyInfo prop in data.GetType().GetProperties().Where(x => x.CanWrite))
+                {
+                    string value = xEle.Attribute(prop.Name) == null ? null : xEle.Attribute(prop.Name).Value;
+                    if (string.IsNullOrEmpty(value))
+                        continue;
+                    if (prop.PropertyType == typeof(CommonMstData))
+                        prop.SetValue(data, new CommonMstData() { Name = value }, null);
+                    else if (prop.PropertyType == typeof(bool))
+                        prop.SetValue(data, value == "1" || value.Equals("true", StringComparison.OrdinalIgnoreCase), null);
+                    else
+                        prop.SetValue(data, Convert.ChangeType(value, prop.PropertyType, CultureInfo.InvariantCulture), null);
+                }
+                list.Add(data);
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// Each account's heading row (IsAccoountBold) is followed by that account's rows with
+        /// their own running balance, put day by day between opening, total and closing rows.
+        /// </summary>
+        public List<DayBookReportData> DayWiseAndAccountWiseOpeningAndClosing(List<DayBookReportData> list, int menuItemId)
+        {
+            List<DayBookReportData> result = new List<DayBookReportData>();
+            List<DayBookReportData> accountRows = new List<DayBookReportData>();
+            foreach (DayBookReportData data in list.Where(x => x != null))
+            {
+                if (data.IsAccoountBold)
+                {
+                    AddAccountRows(result, accountRows);
+                    result.Add(data);
+                }
+                else
+                    accountRows.Add(data);
+            }
+            AddAccountRows(result, accountRows);
+            return result;
+        }
+
+        private void AddAccountRows(List<DayBookReportData> result, List<DayBookReportData> accountRows)
+        {
+            if (accountRows.Count == 0)
+                return;
+            UpdateBalancesForDateWise(accountRows);
+            result.AddRange(DayWiseOpeningAndClosing(accountRows));
+            accountRows.Clear();
         }
     }
 }

@@ -1,10 +1,12 @@
 using PrivoLia;
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using System.Xml.Linq;
 using ZendaVan.BriroRen.Helpers;
 
@@ -182,6 +184,46 @@ namespace RalbeFen.Helpers
                 root.Add(ele);
             }
             return root.ToString();
+        }
+
+        /// <summary>
+        /// Locks every cell of the old gold rows whose product is a barcode product (the rows were
+        /// taken from barcodes, so they are not edited by hand).
+        /// </summary>
+        public void SetNonEditableFieldsInBodyOfOldGoldData(ObservableCollection<PrivoLia.JewelleryModel.OldGoldDetailsBodyData> _oldGoldDataSource, DataGrid dgBody)
+        {
+            int j = 0;
+            foreach (PrivoLia.JewelleryModel.OldGoldDetailsBodyData rdata in _oldGoldDataSource)
+            {
+                var mstBaseUnitData = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(rdata.Product.Id);
+                if (new BarcodesValidationHelper().ValidationForAllBarcodeTypes(mstBaseUnitData.IsSerialNoProduct))
+                {
+                    DataGridRow row = (DataGridRow)dgBody.ItemContainerGenerator.ContainerFromIndex(j);
+                    if (row == null)
+                    {
+                        dgBody.UpdateLayout();
+                        dgBody.ScrollIntoView(dgBody.Items[j]);
+                        row = (DataGridRow)dgBody.ItemContainerGenerator.ContainerFromIndex(j);
+                    }
+                    if (row != null)
+                    {
+                        DataGridCellsPresenter presenter = GarlaRex.Helpers.DataGridHelper.GetVisualChild<DataGridCellsPresenter>(row);
+                        if (presenter == null)
+                        {
+                            dgBody.ScrollIntoView(dgBody.Items[j], dgBody.Columns[0]);
+                            presenter = GarlaRex.Helpers.DataGridHelper.GetVisualChild<DataGridCellsPresenter>(row);
+                        }
+                        if (presenter != null)
+                            for (int i = 0; i < dgBody.Columns.Count; i++)
+                            {
+                                DataGridCell cell = (DataGridCell)presenter.ItemContainerGenerator.ContainerFromIndex(i);
+                                if (cell != null)
+                                    cell.IsEnabled = false;
+                            }
+                    }
+                }
+                j++;
+            }
         }
     }
 }
