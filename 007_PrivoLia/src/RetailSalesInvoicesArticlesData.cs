@@ -102,6 +102,16 @@ namespace PrivoLia
         public decimal CST { get { return cST; } set { cST = value; FirePropertyChanged("CST"); } }
         public decimal Net { get { return net; } set { net = value; FirePropertyChanged("Net"); } }
 
+        /// <summary>
+        /// VAT and CST rates of the article for the header's tax class on the invoice date (BodyRatesHelper).
+        /// </summary>
+        public void SetTaxRates()
+        {
+            Helpers.BodyTaxRates t = Helpers.BodyRatesHelper.GetTaxRates(new MasterPropertiesHelper(), Product.BaseData, _viewModel._headerData.TaxClass, _viewModel._headerData.Date, GMD, Qty);
+            VATRate = t.VATRate;
+            CSTRate = t.CSTRate;
+        }
+
         public event PropertyChangedEventHandler PropertyChanged;
         public void FirePropertyChanged(string propertyName)
         {

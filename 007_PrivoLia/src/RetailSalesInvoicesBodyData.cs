@@ -487,9 +487,70 @@ namespace PrivoLia
         /// <summary>
         /// Barcode products use the same lookup as any other product.
         /// </summary>
-        public decimal GetBarcodeProductBalanceByBranchAndLocation(long branchId, long locationId, long storageBinId, CommonMstData givenProduct)
+        public decimal GetBarcodeProductBalanceByBranchAndLocation(long branchId, long locationId, long storageBinId, ItemMstData givenProduct)
         {
-            return GetBalanceByBranchAndLocation(branchId, locationId, storageBinId, givenProduct);
+            return GetBalanceByBranchAndLocation(branchId, locationId, storageBinId, givenProduct.BaseData);
+        }
+
+        /// <summary>
+        /// The quantity of the product that can still be returned from the given bin: sold through
+        /// sales invoices less what this menu item has taken back.
+        /// </summary>
+        public decimal GetBarcodeProductReturnBalanceByBranchAndLocation(long binId, ItemMstData givenProduct)
+        {
+            if (givenProduct.BaseData.Id > 0 && binId > 0)
+                return _mph.GetProductMstReturnBalanceDataByGivenIdAndBinId(givenProduct.BaseData.Id, binId,
+                    System.Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.SalesInvoices), _viewModel._menuItemId);
+            return 0;
+        }
+
+        /// <summary>
+        /// MRP, Rate and DiscRate from the latest entry of the header's price list for this line's
+        /// unit, effective on the invoice date; zero when there is none.
+        /// </summary>
+        public void SetRateMRPAndDiscRateByChangeOfProductOrUnit()
+        {
+            ItemRatesData rd = GetPriceListRate();
+            MRP = rd != null ? rd.MRP : 0;
+            Rate = rd != null ? rd.Rate : 0;
+            DiscRate = rd != null ? rd.DiscRate : 0;
+        }
+
+        /// <summary>
+        /// Fallback when no discount structure slab matches: DiscRate from the price list entry.
+        /// </summary>
+        public void SetDiscRateInDiscStructure()
+        {
+            ItemRatesData rd = GetPriceListRate();
+            DiscRate = rd != null ? rd.DiscRate : 0;
+        }
+
+        private ItemRatesData GetPriceListRate()
+        {
+            return Helpers.BodyRatesHelper.GetPriceListRate(_mph, Product.BaseData.Id, unit.Id, _viewModel._headerData.PriceList.Id, _viewModel._headerData.Date);
+        }
+
+        /// <summary>
+        /// VAT, CST and ST rates of the line for the header's tax class on the invoice date (BodyRatesHelper).
+        /// </summary>
+        public void SetTaxRates()
+        {
+            Helpers.BodyTaxRates t = Helpers.BodyRatesHelper.GetTaxRates(_mph, Product.BaseData, _viewModel._headerData.TaxClass, _viewModel._headerData.Date, grossMinusDisc, qty);
+            VATRate = t.VATRate;
+            CSTRate = t.CSTRate;
+            STRate = t.STRate;
+        }
+
+        /// <summary>
+        /// Rate without tax, per unit, on inclusive invoices; the plain rate otherwise. With qty 0
+        /// IncRate keeps its value.
+        /// </summary>
+        public void SetIncRate()
+        {
+            if (!_viewModel._headerData.Inclusive)
+                IncRate = Rate;
+            else if (qty > 0)
+                IncRate = Helpers.BodyRatesHelper.GetExclusiveAmount(gross, sTRate, 0, 0, vATRate, cSTRate, 0) / qty;
         }
 
         /// <summary>

@@ -705,7 +705,7 @@ namespace PrivoLia
                         {
                             foreach (RetailExchangeData exchangeData in _viewModel._exchangebodyDataSource)
                             {
-                                exchangeData.Inclusive = inclusive;
+                                exchangeData.Inclusive = System.Convert.ToInt32(inclusive);
                             }
                             _viewModel.UpdateExchangeSummaryData();
                         }

@@ -35,7 +35,7 @@ namespace PrivoLia
 
                         // The assessable value goes in the credit slots. The debit slots stay 0,
                         // so this row is only a credit.
-                        var ledgerData = new VoucherDataHelper().AddLedgerDataXElement(Ledger, _menuItemId, _transId, ledgerRNo, _headerData.DateAsString, _headerData.Branch.BaseData.Id, _headerData.Party.BaseData.Id, _headerData.SalesAccount.BaseData.Id, 0, bodyData.AssVal, string.Empty, 0, 0, bodyData.AssVal);
+                        new VoucherDataHelper().AddLedgerDataXElement(Ledger, _menuItemId, _transId, ledgerRNo, _headerData.DateAsString, _headerData.Branch.BaseData.Id, _headerData.Party.BaseData.Id, _headerData.SalesAccount.BaseData.Id, 0, bodyData.AssVal, string.Empty, 0, 0, bodyData.AssVal);
 
                         if (bodyData.ST != 0)
                         {
@@ -51,7 +51,7 @@ namespace PrivoLia
                                 STAccountId = _headerData.SalesAccount.BaseData.Id;
                             }
 
-                            ledgerData = new VoucherDataHelper().AddLedgerDataXElement(Ledger, _menuItemId, _transId, ledgerRNo, _headerData.DateAsString, _headerData.Branch.BaseData.Id, _headerData.Party.BaseData.Id, STAccountId, 0, bodyData.ST, string.Empty, 0, 0, bodyData.ST);
+                            new VoucherDataHelper().AddLedgerDataXElement(Ledger, _menuItemId, _transId, ledgerRNo, _headerData.DateAsString, _headerData.Branch.BaseData.Id, _headerData.Party.BaseData.Id, STAccountId, 0, bodyData.ST, string.Empty, 0, 0, bodyData.ST);
                         }
 
                         // Only one tax posting is made per row. When both VAT and CST are
@@ -86,7 +86,7 @@ namespace PrivoLia
                                 }
                                 TaxAmount = bodyData.CST;
                             }
-                            ledgerData = new VoucherDataHelper().AddLedgerDataXElement(Ledger, _menuItemId, _transId, ledgerRNo, _headerData.DateAsString, _headerData.Branch.BaseData.Id, _headerData.Party.BaseData.Id, TaxAccountId, 0, TaxAmount, string.Empty, 0, 0, TaxAmount);
+                            new VoucherDataHelper().AddLedgerDataXElement(Ledger, _menuItemId, _transId, ledgerRNo, _headerData.DateAsString, _headerData.Branch.BaseData.Id, _headerData.Party.BaseData.Id, TaxAccountId, 0, TaxAmount, string.Empty, 0, 0, TaxAmount);
                         }
 
                     }
@@ -108,7 +108,7 @@ namespace PrivoLia
                     ledgerCredit = _summaryData.Roundoff;
                 }
                 // Row number 0 keeps this posting apart from the numbered body rows.
-                var ledgerData = new VoucherDataHelper().AddLedgerDataXElement(Ledger, _menuItemId, _transId, 0, _headerData.DateAsString, _headerData.Branch.BaseData.Id, _headerData.Party.BaseData.Id, _headerData.RoundoffAccount.BaseData.Id, ledgerDebit, ledgerCredit, string.Empty, 0, ledgerDebit, ledgerCredit);
+                new VoucherDataHelper().AddLedgerDataXElement(Ledger, _menuItemId, _transId, 0, _headerData.DateAsString, _headerData.Branch.BaseData.Id, _headerData.Party.BaseData.Id, _headerData.RoundoffAccount.BaseData.Id, ledgerDebit, ledgerCredit, string.Empty, 0, ledgerDebit, ledgerCredit);
             }
 
             // Charge and deduction rows are read only when the summary shows a non-zero total for
@@ -123,7 +123,7 @@ namespace PrivoLia
                     {
                         // Deductions go to the debit slots and Charges to the credit slots of the
                         // row's own account.
-                        var ledgerData = new VoucherDataHelper().AddLedgerDataXElement(Ledger, _menuItemId, _transId, chargesRNo, _headerData.DateAsString, _headerData.Branch.BaseData.Id, _headerData.Party.BaseData.Id, chargesDeductionData.Account.Id, chargesDeductionData.Deductions, chargesDeductionData.Charges, string.Empty, 1, chargesDeductionData.Deductions, chargesDeductionData.Charges);
+                        new VoucherDataHelper().AddLedgerDataXElement(Ledger, _menuItemId, _transId, chargesRNo, _headerData.DateAsString, _headerData.Branch.BaseData.Id, _headerData.Party.BaseData.Id, chargesDeductionData.Account.Id, chargesDeductionData.Deductions, chargesDeductionData.Charges, string.Empty, 1, chargesDeductionData.Deductions, chargesDeductionData.Charges);
                     }
                 }
             }
@@ -133,7 +133,7 @@ namespace PrivoLia
             if (_summaryData.AmountReturn == 1)
             {
                 //25/11/2019  Start
-                var ledgerData = new VoucherDataHelper().AddLedgerDataXElement(Ledger, _menuItemId, _transId, 0, _headerData.DateAsString, _headerData.Branch.BaseData.Id, _headerData.Party.BaseData.Id, _headerData.CashAccount.Id, _summaryData.ReturnAmount, 0, string.Empty, 1, _summaryData.ReturnAmount, 0);
+                new VoucherDataHelper().AddLedgerDataXElement(Ledger, _menuItemId, _transId, 0, _headerData.DateAsString, _headerData.Branch.BaseData.Id, _headerData.Party.BaseData.Id, _headerData.CashAccount.Id, _summaryData.ReturnAmount, 0, string.Empty, 1, _summaryData.ReturnAmount, 0);
                 //25/11/2019  End
             }
 

@@ -1242,6 +1242,102 @@ namespace PrivoLia.TransactionsModel
             return 0;
         }
 
+        /// <summary>
+        /// The quantity of the product that can still be returned from the given bin: sold through
+        /// sales invoices less what this menu item has taken back.
+        /// </summary>
+        public decimal GetBarcodeProductReturnBalanceByBranchAndLocation(long binId, CommonMstData givenProduct)
+        {
+            return GetReturnBalance(binId, givenProduct, TalleTor.LandevelEnums.MenuItemId.SalesInvoices);
+        }
+
+        /// <summary>
+        /// The same for delivery returns: delivered through delivery challans less what this menu
+        /// item has taken back.
+        /// </summary>
+        public decimal GetBarcodeProductReturnBalanceByBranchAndLocationForDeliveryReturns(long binId, CommonMstData givenProduct)
+        {
+            return GetReturnBalance(binId, givenProduct, TalleTor.LandevelEnums.MenuItemId.DeliveryChallan);
+        }
+
+        private decimal GetReturnBalance(long binId, CommonMstData givenProduct, TalleTor.LandevelEnums.MenuItemId invoiceMenu)
+        {
+            if (givenProduct.Id > 0 && binId > 0)
+                return _mph.GetProductMstReturnBalanceDataByGivenIdAndBinId(givenProduct.Id, binId, Convert.ToInt32(invoiceMenu), _viewModel._menuItemId);
+            return 0;
+        }
+
+        /// <summary>
+        /// MRP, rates, NLC and DiscRate from the latest entry of the header's price list for this
+        /// line's unit, effective on the invoice date; zero when there is none.
+        /// </summary>
+        public void SetRateMRPAndDiscRateByChangeOfProductOrUnit()
+        {
+            ItemRatesData rd = GetPriceListRate();
+            MRP = rd != null ? rd.MRP : 0;
+            MinRate = rd != null ? rd.MinRate : 0;
+            Rate = rd != null ? rd.Rate : 0;
+            MaxRate = rd != null ? rd.MaxRate : 0;
+            NLC = rd != null ? rd.NLC : 0;
+            DiscRate = rd != null ? rd.DiscRate : 0;
+        }
+
+        /// <summary>
+        /// Fallback when no discount structure slab matches: DiscRate from the price list entry.
+        /// </summary>
+        public void SetDiscRateInDiscStructure()
+        {
+            ItemRatesData rd = GetPriceListRate();
+            DiscRate = rd != null ? rd.DiscRate : 0;
+        }
+
+        /// <summary>
+        /// Drops what a discount structure set on the line (rates, discount per quantity).
+        /// </summary>
+        public void SetBarcodeDiscStructureClear()
+        {
+            DiscRate = 0;
+            AddlDiscRate = 0;
+            Disc = 0;
+            RateMinusDiscPerQty = Rate;
+        }
+
+        private ItemRatesData GetPriceListRate()
+        {
+            return PrivoLia.Helpers.BodyRatesHelper.GetPriceListRate(_mph, Product.Id, unit.Id, _viewModel._headerData.PriceList.Id, _viewModel._headerData.Date);
+        }
+
+        /// <summary>
+        /// Tax rates of the line for the header's tax class on the invoice date (BodyRatesHelper).
+        /// </summary>
+        public void SetTaxRates()
+        {
+            PrivoLia.Helpers.BodyTaxRates t = PrivoLia.Helpers.BodyRatesHelper.GetTaxRates(_mph, Product, _viewModel._headerData.TaxClass, _viewModel._headerData.Date, grossMinusDisc, qty);
+            VATRate = t.VATRate;
+            CSTRate = t.CSTRate;
+            STRate = t.STRate;
+            EdCessRate = t.EdCessRate;
+            SHEdCessRate = t.SHEdCessRate;
+            CessRate = t.CessRate;
+            taxTypeId = t.TaxTypeId;
+        }
+
+        /// <summary>
+        /// InclGross is gross without tax on inclusive invoices and plain gross otherwise.
+        /// </summary>
+        public void SetInclFields()
+        {
+            if (_viewModel._headerData.Inclusive)
+            {
+                if (qty > 0)
+                    InclGross = PrivoLia.Helpers.BodyRatesHelper.GetExclusiveAmount(gross, sTRate, edCessRate, sHEdCessRate, vATRate, cSTRate, cessRate);
+            }
+            else
+            {
+                InclGross = gross;
+            }
+        }
+
         public event PropertyChangedEventHandler PropertyChanged;
 
         public void FirePropertyChanged(string propertyName)

@@ -675,7 +675,7 @@ namespace PrivoLia.TransactionsModel
                     rowNo++;
                     if (!(body.PendingTypeId == Convert.ToInt32(PendingType.NotApplicable)))
                     {
-                        XElement stockValuationDataRow = new VoucherDataHelper().GetStockValuationDataXElement(this._menuItemId, this._transId, body.RNo, this._headerData.DateAsString, this._headerData.StorageBin.Id, body.Product.Id, 0, 0, 0, body.QtyInBase + body.FreeQty, body.AssVal, body.AssVal * _headerData.ExchangeRate, this._headerData.Currency.Id, this._headerData.ExchangeRate);
+                        XElement stockValuationDataRow = new VoucherDataHelper().GetStockValuationDataXElement(this._menuItemId, this._transId, body.RNo, this._headerData.DateAsString, this._headerData.StorageBin.Id, body.Product.Id, 0, 0, 0, body.QtyInBase + body.FreeQty, body.AssVal, body.AssVal * _headerData.ExchangeRate, this._headerData.Currency.Id, this._headerData.ExchangeRate, 0);
                         stockValuationData.Add(stockValuationDataRow);
                     }
                 }
@@ -736,12 +736,12 @@ namespace PrivoLia.TransactionsModel
                     rowNo++;
                     if (!(body.PendingTypeId == Convert.ToInt32(PendingType.NotApplicable)))
                     {
-                        XElement stockValuationDataRow = new VoucherDataHelper().GetStockValuationDataXElement(this._menuItemId, this._transId, rowNo, this._headerData.DateAsString, this._headerData.StorageBin.Id, body.Product.Id, 0, 0, 0, body.AcceptedQty, body.AssVal, body.AssVal * _headerData.ExchangeRate, this._headerData.Currency.Id, this._headerData.ExchangeRate);
+                        XElement stockValuationDataRow = new VoucherDataHelper().GetStockValuationDataXElement(this._menuItemId, this._transId, rowNo, this._headerData.DateAsString, this._headerData.StorageBin.Id, body.Product.Id, 0, 0, 0, body.AcceptedQty, body.AssVal, body.AssVal * _headerData.ExchangeRate, this._headerData.Currency.Id, this._headerData.ExchangeRate, 0);
                         stockValuationData.Add(stockValuationDataRow);
 
                         if (body.RejectedQty > 0)
                         {
-                            XElement stockValuationData1 = new VoucherDataHelper().GetStockValuationDataXElement(this._menuItemId, this._transId, rowNo, this._headerData.DateAsString, this._headerData.RejectedBin.Id, body.Product.Id, 0, 0, 0, body.RejectedQty, body.AssVal, body.AssVal * _headerData.ExchangeRate, this._headerData.Currency.Id, this._headerData.ExchangeRate);
+                            XElement stockValuationData1 = new VoucherDataHelper().GetStockValuationDataXElement(this._menuItemId, this._transId, rowNo, this._headerData.DateAsString, this._headerData.RejectedBin.Id, body.Product.Id, 0, 0, 0, body.RejectedQty, body.AssVal, body.AssVal * _headerData.ExchangeRate, this._headerData.Currency.Id, this._headerData.ExchangeRate, 0);
                             stockValuationData.Add(stockValuationData1);
                         }
                     }
@@ -796,7 +796,7 @@ namespace PrivoLia.TransactionsModel
                     if (body.Qty > 0)
                     {
                         rowNo++;
-                        XElement stockValuationDataRow = new VoucherDataHelper().GetStockValuationDataXElement(this._menuItemId, this._transId, rowNo, this._headerData.DateAsString, this._headerData.StorageBin.Id, body.Product.Id, body.QtyInBase, body.AssVal, body.AssVal * _headerData.ExchangeRate, 0, 0, 0, this._headerData.Currency.Id, this._headerData.ExchangeRate);
+                        XElement stockValuationDataRow = new VoucherDataHelper().GetStockValuationDataXElement(this._menuItemId, this._transId, rowNo, this._headerData.DateAsString, this._headerData.StorageBin.Id, body.Product.Id, body.QtyInBase, body.AssVal, body.AssVal * _headerData.ExchangeRate, 0, 0, 0, this._headerData.Currency.Id, this._headerData.ExchangeRate, 0);
                         stockValuationData.Add(stockValuationDataRow);
                     }
                 }
@@ -878,7 +878,7 @@ namespace PrivoLia.TransactionsModel
                     if (body.Qty > 0)
                     {
                         rowNo++;
-                        XElement stockValuationDataRow = new VoucherDataHelper().GetStockValuationDataXElement(this._menuItemId, this._transId, rowNo, this._headerData.DateAsString, this._headerData.StorageBin.Id, body.Product.Id, 0, 0, 0, body.QtyInBase, body.AssVal, body.AssVal * _headerData.ExchangeRate, this._headerData.Currency.Id, this._headerData.ExchangeRate);
+                        XElement stockValuationDataRow = new VoucherDataHelper().GetStockValuationDataXElement(this._menuItemId, this._transId, rowNo, this._headerData.DateAsString, this._headerData.StorageBin.Id, body.Product.Id, 0, 0, 0, body.QtyInBase, body.AssVal, body.AssVal * _headerData.ExchangeRate, this._headerData.Currency.Id, this._headerData.ExchangeRate, 0);
                         stockValuationData.Add(stockValuationDataRow);
                     }
                 }
@@ -904,7 +904,7 @@ namespace PrivoLia.TransactionsModel
                     if (body.Qty > 0)
                     {
                         rowNo++;
-                        XElement stockValuationDataRow = new VoucherDataHelper().GetStockValuationDataXElement(this._menuItemId, this._transId, rowNo, this._headerData.DateAsString, this._headerData.ReserveBin.Id, body.Product.Id, body.QtyInBase, body.AssVal, body.AssVal * _headerData.ExchangeRate, 0, 0, 0, this._headerData.Currency.Id, this._headerData.ExchangeRate);
+                        XElement stockValuationDataRow = new VoucherDataHelper().GetStockValuationDataXElement(this._menuItemId, this._transId, rowNo, this._headerData.DateAsString, this._headerData.ReserveBin.Id, body.Product.Id, body.QtyInBase, body.AssVal, body.AssVal * _headerData.ExchangeRate, 0, 0, 0, this._headerData.Currency.Id, this._headerData.ExchangeRate, 0);
                         stockValuationData.Add(stockValuationDataRow);
                     }
                 }

@@ -147,7 +147,7 @@ namespace PrivoLia.TransactionsModel
                     }
                     else if (dataXEle.Name.ToString() == "Products")
                     {
-                        BodyFillingValuesEditedForLoadSheet(dataXEle, requiredClear);
+                        BodyFillingValuesEditedForLoadSheet(dataXEle, requiredClear, TalleTor.LandevelEnums.PendingType.None);
                         // Footer totals are recomputed right after the body loads, because later
                         // blocks in the same document read or overwrite footer fields.
                         UpdateFooterData();
