@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
+using PrivoLia.Helpers;
+using TalleTor.Constants;
 
 namespace PrivoLia.TransactionsModel
 {
@@ -16,7 +18,7 @@ namespace PrivoLia.TransactionsModel
 
         private PurchaseVouchersViewModel _viewModel;
 
-        public ObservableCollection<ProductionFENTAZAPurchaseHeaderData> _vendorDataSource = new ObservableCollection<ProductionFENTAZAPurchaseHeaderData>();
+        public ObservableCollection<PurchaseVouchersHeaderData> _vendorDataSource = new ObservableCollection<PurchaseVouchersHeaderData>();
         public int taxTypeId = 0;
         public CommonMstData vendor = new CommonMstData();
 
@@ -1667,6 +1669,159 @@ namespace PrivoLia.TransactionsModel
                 }
             }
             return 0;
+        }
+
+        /// <summary>
+        /// MRP and Rate from the latest entry of the header's price list for this line's unit,
+        /// effective on the voucher date (zero without one); DiscRate from that entry, or the
+        /// footer's BillDiscRate with CalculateRowWiseBillDiscRateInPurchase.
+        /// </summary>
+        public void SetRateMRPAndDiscRateByChangeOfProductOrUnit()
+        {
+            ItemRatesData rd = BodyRatesHelper.GetPriceListRate(_mph, Product.Id, unit.Id, _viewModel._headerData.PriceList.Id, _viewModel._headerData.Date);
+            MRP = rd != null ? rd.MRP : 0;
+            Rate = rd != null ? rd.Rate : 0;
+            if (LoginUserOptions.CalculateRowWiseBillDiscRateInPurchase)
+                DiscRate = _viewModel._footerData.BillDiscRate;
+            else
+                DiscRate = rd != null ? rd.DiscRate : 0;
+        }
+
+        /// <summary>
+        /// RRP from the rate of the latest entry of the header's RRP price list for this line's
+        /// unit, effective on the voucher date; zero without one.
+        /// </summary>
+        public void SetRRPByChangeOfProductOrUnit()
+        {
+            ItemRatesData rd = BodyRatesHelper.GetPriceListRate(_mph, Product.Id, unit.Id, _viewModel._headerData.RRPPriceList.Id, _viewModel._headerData.Date);
+            RRP = rd != null ? rd.Rate : 0;
+        }
+
+        /// <summary>
+        /// Tax rates of the line for the header's tax class on the voucher date (BodyRatesHelper),
+        /// with OnMRP and BED from the tax rate record. Taxes that do not post to the purchase
+        /// account take their own purchase accounts; else each tax with a rate posts to the line's
+        /// contra account.
+        /// </summary>
+        public void SetTaxRates()
+        {
+            BodyTaxRates t = BodyRatesHelper.GetTaxRates(_mph, Product, _viewModel._headerData.TaxClass, _viewModel._headerData.Date, grossMinusDisc, qty);
+            TalleTor.DataModel.TaxRatesData td = t.TaxRate;
+            OnMRP = td != null && td.OnMRP;
+            VATRate = t.VATRate;
+            CSTRate = t.CSTRate;
+            STRate = t.STRate;
+            BEDRate = td != null ? td.BEDRate : 0;
+            EdCessRate = t.EdCessRate;
+            SHEdCessRate = t.SHEdCessRate;
+            CessRate = t.CessRate;
+            taxTypeId = t.TaxTypeId;
+            if (td == null)
+                return;
+            if (td.DoesNotPostToPurchaseAccount)
+            {
+                BEDAccountId = td.BEDAccountIdForPurchase;
+                STAccountId = td.ServiceTaxAccountIdForPurchase;
+                EdCessAccountId = td.EdCessAccountIdForPurchase;
+                SHEdCessAccountId = td.SHEdCessAccountIdForPurchase;
+                VATAccountId = td.VATAccountIdForPurchase;
+                CSTAccountId = td.CSTAccountIdForPurchase;
+            }
+            else
+            {
+                if (BEDRate > 0) BEDAccountId = ContraAccount.Id;
+                if (STRate > 0) STAccountId = ContraAccount.Id;
+                if (EdCessRate > 0) EdCessAccountId = ContraAccount.Id;
+                if (SHEdCessRate > 0) SHEdCessAccountId = ContraAccount.Id;
+                if (VATRate > 0) VATAccountId = ContraAccount.Id;
+                if (CSTRate > 0) CSTAccountId = ContraAccount.Id;
+            }
+        }
+
+        /// <summary>
+        /// On inclusive vouchers the Incl columns hold the amounts without tax (ST, or else BED,
+        /// with their cesses, and VAT and CST taken out); else the plain amounts.
+        /// </summary>
+        public void SetInclFields()
+        {
+            if (_viewModel._headerData.Inclusive)
+            {
+                if (Qty > 0)
+                {
+                    decimal dutyRate = STRate > 0 ? STRate : BEDRate;
+                    InclGross = BodyRatesHelper.GetExclusiveAmount(Gross, dutyRate, EdCessRate, SHEdCessRate, VATRate, CSTRate, 0);
+                    InclTotalDisc = InclGross - AssVal;
+                    InclDisc = Gross > 0 ? InclGross * Disc / Gross : Disc;
+                }
+            }
+            else
+            {
+                InclGross = Gross;
+                InclTotalDisc = Disc;
+                InclDisc = Disc;
+            }
+        }
+
+        /// <summary>
+        /// This line's share of the footer's charges and deductions (by quantity when the charges
+        /// header's ByQty is 1, else by gross), of its other costs (the same with the other-costs
+        /// header), and of the taxes; all cleared while the voucher has no quantity.
+        /// </summary>
+        public void GetLineWiseOtherCosts()
+        {
+            decimal totalQty = _viewModel._bodyDataSource.Where(x => x.Product.Id > 0).Sum(x => x.Qty);
+            decimal totalGross = _viewModel._bodyDataSource.Where(x => x.Product.Id > 0).Sum(x => x.Gross);
+            decimal rate = _viewModel._headerData.ExchangeRate;
+            if (totalQty <= 0)
+            {
+                AllocatedCharges = AllocatedChargesInCC = AllocatedDeduction = AllocatedDeductionInCC = AllocatedOtherCost = AllocatedOtherCostInCC = 0;
+            }
+            else if (Product.Id > 0)
+            {
+                decimal share = _viewModel._chargesDeductionHeaderData.ByQty.Equals(1) ? Qty / totalQty : (totalGross > 0 ? Gross / totalGross : 0);
+                AllocatedCharges = _viewModel._footerData.Charges * share;
+                AllocatedChargesInCC = rate * AllocatedCharges;
+                AllocatedDeduction = _viewModel._footerData.Deductions * share;
+                AllocatedDeductionInCC = rate * AllocatedDeduction;
+                share = _viewModel._otherCostsHeaderData.ByQty.Equals(1) ? Qty / totalQty : (totalGross > 0 ? Gross / totalGross : 0);
+                AllocatedOtherCost = _viewModel._footerData.OtherCosts * share;
+                AllocatedOtherCostInCC = rate * AllocatedOtherCost;
+                OtherCostsTaxesCalculation();
+            }
+            _viewModel.UpdateFooterData();
+        }
+
+        /// <summary>
+        /// This line's share of the voucher's taxes (AllocatedTaxes): its VAT by quantity when the
+        /// product's tax type adds to cost (AddToCost 1), else by gross. Nothing changes while the
+        /// voucher has no quantity.
+        /// </summary>
+        public void OtherCostsTaxesCalculation()
+        {
+            decimal totalQty = _viewModel._bodyDataSource.Where(x => x.Product.Id > 0).Sum(x => x.Qty);
+            decimal totalGross = _viewModel._bodyDataSource.Where(x => x.Product.Id > 0).Sum(x => x.Gross);
+            if (totalQty > 0)
+            {
+                if (GetAddToCostOfATaxType() == 1)
+                    AllocatedTaxes = VAT * Qty / totalQty;
+                else
+                    AllocatedTaxes = totalGross > 0 ? VAT * Gross / totalGross : 0;
+                AllocatedTaxesInCC = _viewModel._headerData.ExchangeRate * AllocatedTaxes;
+            }
+            _viewModel.UpdateFooterData();
+        }
+
+        // AddToCost of the tax type of the product's first tax entry, if the session lists it; else 0.
+        private int GetAddToCostOfATaxType()
+        {
+            var productTaxes = _mph.GetMstTaxesDataByGivenId(Product.Id);
+            if (productTaxes == null || productTaxes.Count == 0)
+                return 0;
+            var taxRate = LoginUserSession._taxRatesDataList.FirstOrDefault(x => x.BaseData.Id.Equals(productTaxes[0].TaxRates.Id));
+            if (taxRate == null)
+                return 0;
+            var addToCost = LoginUserSession._AddToCostTaxTypesList.FirstOrDefault(x => x.Id.Equals(taxRate.TaxTypeId));
+            return addToCost != null ? addToCost.AddToCost : 0;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

@@ -16,7 +16,7 @@ namespace PrivoLia.TransactionsModel
         /// AddNewRowToTheDataGridWithHeaderMstValues. When clearingRequired is false, the rows are
         /// appended to those already present.
         /// </summary>
-        public void BodyFillingValuesForMaterialReturns(XElement productsXEle, XElement acceptedRejectedXele, bool clearingRequired, LandevelEnums.PendingType pendingType)
+        public void BodyFillingValuesForMaterialReturns(XElement productsXEle, XElement acceptedRejectedXele, bool clearingRequired, PendingType pendingType)
         {
             // Without clearing, only the last row is dropped, which is the trailing empty row this
             // method adds at the end. That keeps a single blank row after appending. RemoveAt on

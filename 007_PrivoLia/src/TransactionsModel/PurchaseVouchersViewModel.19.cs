@@ -35,7 +35,7 @@ namespace PrivoLia.TransactionsModel
                     var xe = new VoucherDataHelper().GetStockValuationDataXElement(_menuItemId, _transId, item.RNo,
                                  _headerData.DateAsString, _headerData.StorageBin.Id, item.Product.Id, item.FreeQty,
                                  averageVal, averageVal * _headerData.ExchangeRate, decimal.Zero, decimal.Zero,
-                                 decimal.Zero, _headerData.Currency.Id, _headerData.ExchangeRate);
+                                 decimal.Zero, _headerData.Currency.Id, _headerData.ExchangeRate, 0);
                     xele.Add(xe);
                 }
                 else
@@ -45,7 +45,7 @@ namespace PrivoLia.TransactionsModel
                     var xe = new VoucherDataHelper().GetStockValuationDataXElement(_menuItemId, _transId, item.RNo,
                                                 _headerData.DateAsString, _headerData.StorageBin.Id, item.Product.Id, item.QtyInBase + item.FreeQty,
                                                 item.AssVal, item.AssVal * _headerData.ExchangeRate, decimal.Zero, decimal.Zero,
-                                                decimal.Zero, _headerData.Currency.Id, _headerData.ExchangeRate);
+                                                decimal.Zero, _headerData.Currency.Id, _headerData.ExchangeRate, 0);
                     xele.Add(xe);
 
                     // A row with a positive LWC writes a second valuation entry under the same
@@ -55,7 +55,7 @@ namespace PrivoLia.TransactionsModel
                         xe = new VoucherDataHelper().GetStockValuationDataXElement(_menuItemId, _transId, item.RNo,
                                                      _headerData.DateAsString, _headerData.StorageBin.Id, item.Product.Id, item.QtyInBase + item.FreeQty,
                                                      item.AssVal + item.LWC, (item.AssVal + item.LWC) * _headerData.ExchangeRate, decimal.Zero, decimal.Zero,
-                                                     decimal.Zero, _headerData.Currency.Id, _headerData.ExchangeRate);
+                                                     decimal.Zero, _headerData.Currency.Id, _headerData.ExchangeRate, 0);
                         xele.Add(xe);
                     }
                 }
@@ -520,7 +520,7 @@ namespace PrivoLia.TransactionsModel
                 var xe = new VoucherDataHelper().GetStockValuationDataXElement(_menuItemId, _transId, count,
                              _headerData.DateAsString, _headerData.StorageBin.Id, item.Product.Id,
                              decimal.Zero, decimal.Zero, decimal.Zero, item.QtyInBase, item.AssVal,
-                             item.AssVal * _headerData.ExchangeRate, _headerData.Currency.Id, _headerData.ExchangeRate);
+                             item.AssVal * _headerData.ExchangeRate, _headerData.Currency.Id, _headerData.ExchangeRate, 0);
                 xele.Add(xe);
             }
             return xele;

@@ -487,7 +487,7 @@ namespace PrivoLia.TransactionsModel
                     }
                     else if (edtXle.Name.ToString() == "Products")
                     {
-                        BodyFillingValuesForRPV(edtXle, acceptedRejectedInfoXel, requiredClear, TalleTor.LandevelEnums.PendingType.None);
+                        BodyFillingValuesForRPV(edtXle, acceptedRejectedInfoXel, requiredClear, PendingType.None);
                         // Footer totals are recomputed right after the product rows load, so
                         // sections that come later see current totals.
                         UpdateFooterData();

@@ -26,6 +26,7 @@ namespace PrivoLia.TransactionsModel
         int manualBarcode = 0;
         int isUnique = 0;
         decimal validAvailableQty = 0;
+        decimal previousValidAvailableQty = 0;
         decimal previousQty = 0;
         string status = string.Empty;
         /// <summary>
@@ -74,6 +75,12 @@ namespace PrivoLia.TransactionsModel
                 validAvailableQty = value;
                 FirePropertyChanged("ValidAvailableQty");
             }
+        }
+
+        public decimal PreviousValidAvailableQty
+        {
+            get { return previousValidAvailableQty; }
+            set { previousValidAvailableQty = value; FirePropertyChanged("PreviousValidAvailableQty"); }
         }
 
 
