@@ -58,12 +58,12 @@ namespace PrivoLia.ProductionModels
         private decimal cST = decimal.Zero;
         private long cSTAccountId = 0;
         private decimal cSTRate = decimal.Zero;
-        private bool cancel = false;
+        private int cancel = 0;
         private decimal cancelQty = decimal.Zero;
         private decimal cenvat = decimal.Zero;
         private CommonMstData color = new CommonMstData();
         private decimal computerReOrderLevel = decimal.Zero;
-        private string confirmOrder = string.Empty;
+        private int confirmOrder = 0;
         private CommonMstData contraAccount = new CommonMstData();
         private decimal customsDuty = decimal.Zero;
         private long customsDutyAccountId = 0;
@@ -446,7 +446,7 @@ namespace PrivoLia.ProductionModels
             set { cSTRate = value; FirePropertyChanged("CSTRate"); }
         }
 
-        public bool Cancel
+        public int Cancel
         {
             get { return cancel; }
             set { cancel = value; FirePropertyChanged("Cancel"); }
@@ -476,7 +476,7 @@ namespace PrivoLia.ProductionModels
             set { computerReOrderLevel = value; FirePropertyChanged("ComputerReOrderLevel"); }
         }
 
-        public string ConfirmOrder
+        public int ConfirmOrder
         {
             get { return confirmOrder; }
             set { confirmOrder = value; FirePropertyChanged("ConfirmOrder"); }
@@ -1289,6 +1289,68 @@ namespace PrivoLia.ProductionModels
                 }
             }
             return 0;
+        }
+
+        /// <summary>
+        /// MRP, Rate and DiscRate from the latest entry of the header's price list for the line's
+        /// unit, effective on the voucher date (BodyRatesHelper); zero when there is none.
+        /// </summary>
+        public void SetRateMRPAndDiscRateByChangeOfProductOrUnit()
+        {
+            ItemRatesData rd = PrivoLia.Helpers.BodyRatesHelper.GetPriceListRate(_mph, Product.Id, unit.Id, _viewModel._headerData.PriceList.Id, _viewModel._headerData.Date);
+            MRP = rd != null ? rd.MRP : 0;
+            Rate = rd != null ? rd.Rate : 0;
+            DiscRate = rd != null ? rd.DiscRate : 0;
+        }
+
+        /// <summary>
+        /// Tax rates of the line for the header's tax class on the voucher date (BodyRatesHelper),
+        /// with BED from the tax rate record.
+        /// </summary>
+        public void SetTaxRates()
+        {
+            PrivoLia.Helpers.BodyTaxRates t = PrivoLia.Helpers.BodyRatesHelper.GetTaxRates(_mph, Product, _viewModel._headerData.TaxClass, _viewModel._headerData.Date, grossMinusDisc, qty);
+            VATRate = t.VATRate;
+            CSTRate = t.CSTRate;
+            BEDRate = t.TaxRate != null ? t.TaxRate.BEDRate : 0;
+            EdCessRate = t.EdCessRate;
+            SHEdCessRate = t.SHEdCessRate;
+        }
+
+        /// <summary>
+        /// Rate without tax, per unit, on inclusive vouchers; else the rate.
+        /// </summary>
+        public decimal IncRate { get; private set; }
+
+        public void SetIncRate()
+        {
+            if (!_viewModel._headerData.Inclusive)
+                IncRate = Rate;
+            else if (qty > 0)
+                IncRate = PrivoLia.Helpers.BodyRatesHelper.GetExclusiveAmount(Gross, BEDRate, EdCessRate, SHEdCessRate, VATRate, CSTRate, 0) / qty;
+        }
+
+        /// <summary>
+        /// The line's share of the voucher's taxes (AllocatedTaxes): its VAT by quantity when the
+        /// product's tax type adds to cost (AddToCost 1), else by gross. Nothing changes while the
+        /// voucher has no quantity.
+        /// </summary>
+        public void OtherCostsTaxesCalculation(ProductioPurchaseBodyData data)
+        {
+            decimal totalQty = _viewModel._bodyDataSource.Where(x => x.Product.Id > 0).Sum(x => x.Qty);
+            decimal totalGross = _viewModel._bodyDataSource.Where(x => x.Product.Id > 0).Sum(x => x.Gross);
+            if (totalQty > 0)
+            {
+                var productTaxes = _mph.GetMstTaxesDataByGivenId(data.Product.Id);
+                var taxRate = productTaxes != null && productTaxes.Count > 0 ? LoginUserSession._taxRatesDataList.FirstOrDefault(x => x.BaseData.Id.Equals(productTaxes[0].TaxRates.Id)) : null;
+                var addToCost = taxRate != null ? LoginUserSession._AddToCostTaxTypesList.FirstOrDefault(x => x.Id.Equals(taxRate.TaxTypeId)) : null;
+                if (addToCost != null && addToCost.AddToCost == 1)
+                    data.AllocatedTaxes = data.VAT * data.Qty / totalQty;
+                else
+                    data.AllocatedTaxes = totalGross > 0 ? data.VAT * data.Gross / totalGross : 0;
+                data.AllocatedTaxesInCC = _viewModel._headerData.ExchangeRate * data.AllocatedTaxes;
+            }
+            _viewModel.UpdateFooterData();
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

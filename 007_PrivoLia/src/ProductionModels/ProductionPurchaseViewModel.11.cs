@@ -76,6 +76,13 @@ namespace PrivoLia.ProductionModels
             DocumentAttachmentClearProcess();
         }
 
+        private void DocumentAttachmentClearProcess()
+        {
+            _documentAttachmentsData.DocumentPath1 = string.Empty;
+            _documentAttachmentsData.DocumentPath2 = string.Empty;
+            _documentAttachmentsData.DocumentPath3 = string.Empty;
+        }
+
         public List<ProductBalancesData> GetInventoryInputProductQtyList()
         {
             List<ProductBalancesData> inventoryInputList = new List<ProductBalancesData>();

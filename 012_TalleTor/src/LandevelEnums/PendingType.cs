@@ -543,6 +543,7 @@ namespace TalleTor.LandevelEnums
         CB,
         CV,
         OB,
-        StockCube
+        StockCube,
+        Sales
     }
 }
