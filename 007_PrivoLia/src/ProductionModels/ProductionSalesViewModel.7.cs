@@ -134,7 +134,7 @@ namespace PrivoLia.ProductionModels
                     {
                         // Body lines are loaded before the footer is recomputed; the footer totals
                         // depend on the freshly filled lines.
-                        BodyFillingValues(dataXele, requiredClear);
+                        BodyFillingValues(dataXele, requiredClear, PendingType.None);
                         UpdateFooterData();
                     }
                     else if (dataXele.Name.ToString() == "ChargesDeductions")
