@@ -25,7 +25,7 @@ namespace ZensaTro.Transactions
     {
         #region Free product schemes
 
-        private bool ApplySchemesAndOffersForFreeProducts(long productId, decimal qty, out bool isFree, string barcode, out string reason,long brandId,long categoryId,out int schemeProType,
+        internal bool ApplySchemesAndOffersForFreeProducts(long productId, decimal qty, out bool isFree, string barcode, out string reason,long brandId,long categoryId,out int schemeProType,
             SMSchemesTypes _sms, FTransFeaturesData configData)
         {
             reason = string.Empty;
@@ -349,7 +349,7 @@ namespace ZensaTro.Transactions
         /// Adds every selected gift row to the sale body, merging it into a matching line when one
         /// exists, then recalculates all rows and the summary.
         /// </summary>
-        private void FillingFreeProductsDataToBody(ObservableCollection<FreeProductsBodyData> _giftDataSource,int schmeProType, FTransFeaturesData configData)
+        internal void FillingFreeProductsDataToBody(ObservableCollection<FreeProductsBodyData> _giftDataSource,int schmeProType, FTransFeaturesData configData)
         {
             var grid = new LandevelDesignerHelper().GetBFD(FTabs.Body.ToString(), configData);
             ObservableCollection<FTransDynamicData> _bodyDataSource = _dexHelp.GetBodyDataSource(grid);

@@ -23,8 +23,8 @@ namespace ZensaTro.Transactions
         #region Private Data Member Variables
 
         FIDevExpHelper _dexHelp;
-        FISchemesFreeProductUC freePrUC;
-        FISchemesFreeProductBrandUC freePrBrandUC;
+        internal FISchemesFreeProductUC freePrUC;
+        internal FISchemesFreeProductBrandUC freePrBrandUC;
         FICustomWindow SptblWin;
 
         #endregion

@@ -45,6 +45,9 @@ namespace TalleTor.LandevelEnums
         ItemwiseSchemeBillQty,
         AddtionalSellProducts,
         SchemeProductProptyId,
-        TaxableProducts
+        TaxableProducts,
+        ModelOffer,
+        OneGetOne_Product,
+        OneGetOne_Brand
     }
 }

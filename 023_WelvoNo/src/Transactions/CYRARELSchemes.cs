@@ -305,6 +305,9 @@ namespace WelvoNo.Transactions
             lMRPSchemeData = string.Empty;
             fixedRateSchemeData = string.Empty;
         }
+
+        /// <summary>The garment scan runs 019's scheme engine, which takes the same set as SMSchemesTypes.</summary>
+        public static implicit operator ZensaTro.Transactions.SMSchemesTypes(CYRARELSchemesTypes s) => new ZensaTro.Transactions.SMSchemesTypes { soFreeProXEleList = s.soFreeProXEleList, qtyBaseDiscSchemeData = s.qtyBaseDiscSchemeData, discSchemeData = s.discSchemeData, comboSchemeDataNew = s.comboSchemeDataNew, lMRPSchemeData = s.lMRPSchemeData, fixedRateSchemeData = s.fixedRateSchemeData };
     }
 
     public struct FISchemes

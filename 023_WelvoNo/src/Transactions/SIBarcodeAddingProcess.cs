@@ -16,6 +16,9 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using SchemeOffersPropertyTypes = TalleTor.LandevelEnums.SchemeOffersPropertyTypes;
+using FISchemesFreeProductUC = ZensaTro.Transactions.FISchemesFreeProductUC;
+using FISchemesFreeProductBrandUC = ZensaTro.Transactions.FISchemesFreeProductBrandUC;
 
 namespace WelvoNo.Transactions
 {
