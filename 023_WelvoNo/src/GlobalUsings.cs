@@ -84,3 +84,16 @@ global using RGFPODesign = ZensaTro.Transactions.SMPODesign;
 // The garment stock audit execution (8261) is the accounting module's stock audit (8061) layout.
 global using RGFSAEDesign = Landevel.QuaveNia.Transactions.StockAuditDesign;
 global using CYRARELDuplicateBarcodeDesign = ZensaTro.Transactions.SMDuplicateBarcodeDesign;
+global using RGFSTDesign = ZensaTro.Transactions.SMSTDesign;
+global using RGFSRFBDesign = ZensaTro.Transactions.SMSRFBDesign;
+global using RGFSHDesign = ZensaTro.Transactions.SMSHDesign;
+global using RGFSTTBDesign = ZensaTro.Transactions.SMSTTBDesign;
+global using RGFPRDesign = ZensaTro.Transactions.SMPRDesign;
+global using RGFSRDesign = ZensaTro.Transactions.SMSRDesign;
+global using CYRARELOpeningStockUC = ZensaTro.Transactions.SMOpeningStockUC;
+global using CYRARELShortagesUC = ZensaTro.Transactions.SMShortagesUC;
+global using CYRARELStockTransferToBranchUC = ZensaTro.Transactions.SMStockTransferToBranchUC;
+global using CYRARELPurchaseOrdersUC = ZensaTro.Transactions.SMPurchaseOrdersUC;
+global using CYRARELPurchaseReturnsUC = ZensaTro.Transactions.SMPurchaseReturnsUC;
+global using CYRARELSalesInvoicesUC = ZensaTro.Transactions.SMSalesInvoicesUC;
+global using CYRARELSalesReturnsUC = ZensaTro.Transactions.SMSalesReturnsUC;
