@@ -58,7 +58,7 @@ namespace PrivoLia.ProductionModels
         private decimal cST = decimal.Zero;
         private long cSTAccountId = 0;
         private decimal cSTRate = decimal.Zero;
-        private int cancel = 0;
+        private bool cancel = false;
         private decimal cancelQty = decimal.Zero;
         private decimal cenvat = decimal.Zero;
         private CommonMstData color = new CommonMstData();
@@ -446,7 +446,7 @@ namespace PrivoLia.ProductionModels
             set { cSTRate = value; FirePropertyChanged("CSTRate"); }
         }
 
-        public int Cancel
+        public bool Cancel
         {
             get { return cancel; }
             set { cancel = value; FirePropertyChanged("Cancel"); }

@@ -261,7 +261,7 @@ namespace PrivoLia.ProductionModels
             foreach (ProductioPurchaseBodyData data in _bodyDataSource)
             {
                 //canceling for the current line item
-                if (data.Cancel == 1)
+                if (data.Cancel)
                 {
                     serialNo = serialNo + 1;
                     XElement pendingSetoffDataEle = new XElement("PendingSetoffData",
