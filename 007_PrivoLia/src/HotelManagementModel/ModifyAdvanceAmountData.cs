@@ -831,7 +831,7 @@ namespace PrivoLia.HotelManagementModel
         /// </summary>
         public RoomGroupCheckInBodydata(RoomGroupCheckInViewModel viewModel)
         {
-            lh = new ListHelper();
+            lh = new TalleTor.Helpers.ListHelper();
             _viewModel = viewModel;
         }
         /// <summary>
@@ -1254,7 +1254,7 @@ namespace PrivoLia.HotelManagementModel
             if (Room != null && Room.Id > 0)
             {
                 XElement xmlr1 = new XElement("Mst", new XElement("MstData", new XAttribute("MstId", Room.Id)));
-                TalleTor.Helpers.DataConnHelper dh = new DataConnHelper();
+                TalleTor.Helpers.DataConnHelper dh = new TalleTor.Helpers.DataConnHelper();
                 string result = dh.GetResultFromDataBase(SPName.SP_HOTELROOMTYPE_GETROOMTYPE_FROM_HOTELROOMSMST.ToString(), xmlr1, TransType.GET.ToString());
 
                 if (!string.IsNullOrEmpty(result))
