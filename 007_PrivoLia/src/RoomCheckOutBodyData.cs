@@ -308,5 +308,20 @@ namespace PrivoLia
                 PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
             }
         }
+
+        private string checkOutDate = string.Empty;
+        private string checkOutTime = string.Empty;
+
+        public string CheckOutDate
+        {
+            get { return checkOutDate; }
+            set { checkOutDate = value; FirePropertyChanged("CheckOutDate"); }
+        }
+
+        public string CheckOutTime
+        {
+            get { return checkOutTime; }
+            set { checkOutTime = value; FirePropertyChanged("CheckOutTime"); }
+        }
     }
 }

@@ -47,6 +47,20 @@ namespace PrivoLia.HotelManagementModel
         }
 
         /// <summary>
+        /// The voucher number of a room's check-in (the last row of the look-up that carries
+        /// one), as the conference hall check-out looks it up; null when there is none.
+        /// </summary>
+        public static string GetCheckInVoucherNo(long roomId)
+        {
+            XElement dataXele = new XElement("Room", new XElement("RoomData", new XAttribute("RoomId", roomId), new XAttribute("MenuItemId", Convert.ToInt32(MenuItemId.New_Checkin))));
+            string result = new DataConnHelper().GetResultFromDataBase(SPName.MsSp_GetParentIdByChildId.ToString(), dataXele, TransType.GetCheckInVoucherNo.ToString());
+            if (string.IsNullOrEmpty(result))
+                return null;
+            XElement row = XElement.Parse(result).Elements().LastOrDefault(x => x.Attribute("VoucherNo") != null);
+            return row != null ? row.Attribute("VoucherNo").Value : null;
+        }
+
+        /// <summary>
         /// "H:mm" as minutes from midnight; a part that does not parse counts as 0.
         /// </summary>
         public static int GetTimeinMins(string time)

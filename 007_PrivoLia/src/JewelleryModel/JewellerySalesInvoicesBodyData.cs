@@ -832,5 +832,31 @@ namespace PrivoLia.JewelleryModel
                 PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
             }
         }
+
+        /// <summary>
+        /// The item's tax rates for the header's tax class on the header date (all 0 without a
+        /// tax class or an entry).
+        /// </summary>
+        public void SetTaxRates()
+        {
+            PrivoLia.Helpers.BodyTaxRates rates = PrivoLia.Helpers.BodyRatesHelper.GetTaxRates(_mph, Product, _viewModel._headerData.TaxClass, _viewModel._headerData.Date, GrossMinusDisc, Qty);
+            VATRate = rates.VATRate;
+            CSTRate = rates.CSTRate;
+            STRate = rates.STRate;
+            EdCessRate = rates.EdCessRate;
+            CessRate = rates.CessRate;
+        }
+
+        /// <summary>
+        /// On an inclusive bill the assessable value is the amount less the taxes it holds, as
+        /// the point-of-sale lines take their inclusive gross; otherwise the amount itself.
+        /// </summary>
+        public void SetInclFields()
+        {
+            if (_viewModel._headerData.Inclusive)
+                AssVal = GrossMinusDisc * 100 / (100 + STRate + (STRate * EdCessRate / 100) + VATRate + CSTRate + CessRate);
+            else
+                AssVal = GrossMinusDisc;
+        }
     }
 }

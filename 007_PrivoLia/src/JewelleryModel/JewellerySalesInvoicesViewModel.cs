@@ -14,7 +14,7 @@ namespace PrivoLia.JewelleryModel
     /// Collects one invoice's header, item lines, footer, payments, bill adjustments, old gold and
     /// credit vouchers, and writes each part as an XML record set for saving.
     /// </summary>
-    public class JewellerySalesInvoicesViewModel
+    public partial class JewellerySalesInvoicesViewModel
     {
         public JewellerySalesInvoicesHeaderData _headerData;
         public ObservableCollection<JewellerySalesInvoicesBodyData> _bodyDataSource;
