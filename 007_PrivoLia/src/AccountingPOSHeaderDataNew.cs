@@ -165,5 +165,12 @@ namespace PrivoLia
             if (PropertyChanged != null)
                 PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
         }
+
+        /// <summary>
+        /// 1 when the header is filled from the pending vouchers taken into the bill (the pending
+        /// window's copy of the summary's FPH).
+        /// </summary>
+        public int FPH { get { return fPH; } set { fPH = value; FirePropertyChanged("FPH"); } }
+        private int fPH;
     }
 }

@@ -2146,5 +2146,16 @@ namespace PrivoLia
             set { rack = value; }
         }
         #endregion
+
+        /// <summary>
+        /// The quantity of labels to print for the row (the barcode stock ageing report starts it
+        /// at the balance quantity).
+        /// </summary>
+        public Decimal QtyToPrint
+        {
+            get { return qtyToPrint; }
+            set { qtyToPrint = value; FirePropertyChanged("QtyToPrint"); }
+        }
+        private Decimal qtyToPrint;
     }
 }

@@ -18,6 +18,8 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Xml.Linq;
 using MstTypeGroup = TalleTor.MstTypeGroup;
+using Constants = TalleTor.Constants;
+using VoucherDataHelper = TalleTor.Helpers.VoucherDataHelper;
 
 namespace RalbeFen
 {
@@ -333,12 +335,12 @@ namespace RalbeFen
             // made in the key-down handler, so typing and key navigation list the same set.
             if (Constants.LoginUserOptions.ShowOnlyCustomersInSales)
             {
-                Dictionary<LandevelEnums.MasterType, CommonMasters> mstTypeGroup = new MstTypeGroup().CustomerAccountsWithCashBankODAccounts;
+                List<int> mstTypeGroup = new MstTypeGroup().CustomerAccountsWithCashBankODAccounts;
                 ch.comboCommonMstPreviewTextInputForAuto(mstTypeGroup, sender as ComboBox, e, _viewModel.PartyList, LandevelEnums.MasterType.Account, _viewModel._headerData.Branch);
             }
             else
             {
-                Dictionary<LandevelEnums.MasterType, CommonMasters> mstTypeGroup = new MstTypeGroup().PartiesGroupWithCashBankODAccounts;
+                List<int> mstTypeGroup = new MstTypeGroup().PartiesGroupWithCashBankODAccounts;
                 ch.comboCommonMstPreviewTextInputForAuto(mstTypeGroup, sender as ComboBox, e, _viewModel.PartyList, LandevelEnums.MasterType.Account, _viewModel._headerData.Branch);
             }
         }
@@ -346,12 +348,12 @@ namespace RalbeFen
         {
             if (Constants.LoginUserOptions.ShowOnlyCustomersInSales)
             {
-                Dictionary<LandevelEnums.MasterType, CommonMasters> mstTypeGroup = new MstTypeGroup().CustomerAccountsWithCashBankODAccounts;
+                List<int> mstTypeGroup = new MstTypeGroup().CustomerAccountsWithCashBankODAccounts;
                 ch.comboCommonMstPreviewKeyDownForAuto(mstTypeGroup, sender as ComboBox, e, _viewModel.PartyList, LandevelEnums.MasterType.Account, _viewModel._headerData.Branch);
             }
             else
             {
-                Dictionary<LandevelEnums.MasterType, CommonMasters> mstTypeGroup = new MstTypeGroup().PartiesGroupWithCashBankODAccounts;
+                List<int> mstTypeGroup = new MstTypeGroup().PartiesGroupWithCashBankODAccounts;
                 ch.comboCommonMstPreviewKeyDownForAuto(mstTypeGroup, sender as ComboBox, e, _viewModel.PartyList, LandevelEnums.MasterType.Account, _viewModel._headerData.Branch);
             }
         }

@@ -2458,5 +2458,11 @@ namespace TalleTor.Constants
             }
         }
         #endregion
+
+        /// <summary>
+        /// The fuel price the point of sale shows on its summary. The login's options are flags
+        /// (SetOptionValue sets a named option to true), so none fills this value: it stays 0.
+        /// </summary>
+        public static decimal CurrentFuelPrice { get; set; }
     }
 }

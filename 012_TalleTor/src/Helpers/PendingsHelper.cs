@@ -18,5 +18,36 @@ namespace TalleTor.Helpers
             string result = new DataConnHelper().GetResultFromDataBase(spName.ToString(), pendingsXElement, transType.ToString());
             return string.IsNullOrEmpty(result) ? null : XElement.Parse(result);
         }
+
+        /// <summary>
+        /// The party's pending vouchers of the given menu item and of the menu items based on it
+        /// (sales orders, deliveries), as the sales invoice reads its pendings: MasterData under
+        /// PendingPOVouchers, one row per voucher.
+        /// </summary>
+        public System.Collections.ObjectModel.ObservableCollection<PrivoLia.TransactionsModel.PendingsData> GetPendingsDataForDeliveries(long partyId, long branchId, int menuItemId, long currencyId, string date)
+        {
+            var pendings = new System.Collections.ObjectModel.ObservableCollection<PrivoLia.TransactionsModel.PendingsData>();
+            XElement input = new XElement("PendingsData", new XAttribute("AccountId", partyId), new XAttribute("BranchId", branchId),
+                new XAttribute("CurrencyId", currencyId), new XAttribute("Date", date), new XElement("Data", new XAttribute("MenuItemId", menuItemId)));
+            foreach (var item in TalleTor.Constants.LoginUserSession._LandevelMenuItemDataList)
+            {
+                if (item.BaseMenuItemId == menuItemId)
+                    input.Add(new XElement("Data", new XAttribute("MenuItemId", item.MenuItemId)));
+            }
+            string result = new DataConnHelper().GetResultFromDataBase(SPName.MasterData.ToString(), input, TransType.PendingPOVouchers.ToString());
+            if (!string.IsNullOrEmpty(result))
+            {
+                foreach (XElement row in XElement.Parse(result).Elements())
+                {
+                    var data = new PrivoLia.TransactionsModel.PendingsData();
+                    if (row.Attribute("VoucherNo") != null) data.VoucherNo = row.Attribute("VoucherNo").Value;
+                    if (row.Attribute("Date") != null) data.Date = row.Attribute("Date").Value;
+                    if (row.Attribute("RefBillNo") != null) data.RefBillNo = row.Attribute("RefBillNo").Value;
+                    if (row.Attribute("RefBillDate") != null) data.RefBillDate = row.Attribute("RefBillDate").Value;
+                    pendings.Add(data);
+                }
+            }
+            return pendings;
+        }
     }
 }
