@@ -22,5 +22,11 @@ namespace PrivoLia
 
         private ObservableCollection<HotelSectionApplicableUserRole> appUserRoleDataSource = new ObservableCollection<HotelSectionApplicableUserRole>();
         public ObservableCollection<HotelSectionApplicableUserRole> AppUserRoleDataSource { get { return appUserRoleDataSource; } set { appUserRoleDataSource = value; FirePropertyChanged("AppUserRoleDataSource"); } }
+
+        private string errorLabel = string.Empty;
+        public string ErrorLabel { get { return errorLabel; } set { errorLabel = value; FirePropertyChanged("ErrorLabel"); } }
+
+        private string toolTip = string.Empty;
+        public string ToolTip { get { return toolTip; } set { toolTip = value; FirePropertyChanged("ToolTip"); } }
     }
 }

@@ -17,10 +17,16 @@ namespace PrivoLia
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
 
-        private CommonMstData productGroups = new CommonMstData();
-        public CommonMstData ProductGroups { get { return productGroups; } set { productGroups = value; FirePropertyChanged("ProductGroups"); } }
+        private MstType productGroups = new MstType();
+        public MstType ProductGroups { get { return productGroups; } set { productGroups = value; FirePropertyChanged("ProductGroups"); } }
 
         private ObservableCollection<HotelSectionProductGroups> productGroupsDataSource = new ObservableCollection<HotelSectionProductGroups>();
         public ObservableCollection<HotelSectionProductGroups> ProductGroupsDataSource { get { return productGroupsDataSource; } set { productGroupsDataSource = value; FirePropertyChanged("ProductGroupsDataSource"); } }
+
+        private string errorLabel = string.Empty;
+        public string ErrorLabel { get { return errorLabel; } set { errorLabel = value; FirePropertyChanged("ErrorLabel"); } }
+
+        private string toolTip = string.Empty;
+        public string ToolTip { get { return toolTip; } set { toolTip = value; FirePropertyChanged("ToolTip"); } }
     }
 }

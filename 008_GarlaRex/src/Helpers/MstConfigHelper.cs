@@ -220,5 +220,99 @@ namespace GarlaRex.Helpers
                 ((CommonMstTreeViewItem)uc.masterTreeView.SelectedItem).IsSelected = false;
             return searchText;
         }
+
+        /// <summary>
+        /// The group window of CommonMstTreeViewControls' screens: in edit mode it edits the
+        /// selected group, else it creates one (under the selected group, if any); the tree and the
+        /// group list take the result. Returns the edit mode that follows (false).
+        /// </summary>
+        public bool GroupCreationORUpdationProcess(CommonMstTreeViewControls uc, LandevelMenuItemData fmData, List<MstType> groupList, bool editMode)
+        {
+            var selectedItem = uc.masterTreeView.SelectedItem as CommonMstTreeViewItem;
+            if (editMode)
+            {
+                if (selectedItem != null)
+                {
+                    var cgUC = new GarlaRex.Masters.CommonGroupMasterUC(fmData.MenuItemId, groupList, editMode, new MstType(), selectedItem.BaseData);
+                    if (cgUC.win.OKClicked && cgUC.isSaveOrUpdate)
+                    {
+                        selectedItem.Header = cgUC._commonMstData.Name.Trim();
+                        selectedItem.BaseData.Name = cgUC._commonMstData.Name.Trim();
+                        selectedItem.BaseData.Code = cgUC._commonMstData.Code.Trim();
+                        selectedItem.BaseData.Description = cgUC._commonMstData.Description.Trim();
+                        selectedItem.BaseData.ParentId = cgUC._commonMstData.ParentId;
+                        groupList.Where(x => x.Id.Equals(selectedItem.BaseData.Id)).ToList().ForEach(x => x.Name = selectedItem.BaseData.Name);
+                        uc.LoadingMstTreeViewByMstTreeViewItemListMechanism(uc.masterTreeView, uc.treeViewItemList);
+                    }
+                }
+            }
+            else
+            {
+                MstType group = selectedItem != null ? new ListHelper().GetMstTypeDataByGivenList(selectedItem.BaseData.Id, groupList) : new MstType();
+                var cgUC = new GarlaRex.Masters.CommonGroupMasterUC(fmData.MenuItemId, groupList, editMode, group, new CommonMstData());
+                if (cgUC.win.OKClicked && cgUC.isSaveOrUpdate)
+                {
+                    uc.treeViewItemList.Add(uc.GetCommonMstTreeViewItem(cgUC._commonMstData));
+                    groupList.Add(new MstType { Id = cgUC._commonMstData.Id, Name = cgUC._commonMstData.Name });
+                    uc.LoadingMstTreeViewByMstTreeViewItemListMechanism(uc.masterTreeView, uc.treeViewItemList);
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// A click on a tree item puts its parent group (from the group list) into the screen's
+        /// master data; a root item leaves the group as it is.
+        /// </summary>
+        public void MasterMouseLeftButtonUp(CommonMstTreeViewControls uc, List<MstType> groupList, CommonMstData baseData)
+        {
+            var selectedItem = uc.masterTreeView.SelectedItem as CommonMstTreeViewItem;
+            if (selectedItem != null)
+            {
+                List<MstType> grpList = groupList.Where(x => x.Id.Equals(selectedItem.BaseData.ParentId)).ToList();
+                if (grpList.Count > 0)
+                    baseData.Group = grpList[0];
+            }
+        }
+
+        /// <summary>
+        /// Lists the inactive masters of the menu item's type; those ticked are made active again
+        /// and come back into the tree.
+        /// </summary>
+        public void ShowInactiveMastersProcess(LandevelMenuItemData fmData, CommonMstTreeViewControls uc)
+        {
+            try
+            {
+                var dch = new DataConnHelper();
+                var mstEle = new XElement("Mst", new XElement("MstData", new XAttribute("TypeId", fmData.MenuItemId)));
+                string inactive = dch.GetResultFromDataBase(LandevelEnums.SPName.GetMasterInformations.ToString(), mstEle, PrivoLia.TransType.GetInactiveMstTreeView.ToString());
+                if (string.IsNullOrEmpty(inactive))
+                {
+                    new CustomMessageBox(LandevelEnums.MessageType.Confirmation, "There is no Inactive Masters").ShowDialog();
+                    return;
+                }
+                var inactiveWin = new ShowInactiveMastersWindow(XElement.Parse(inactive), fmData.MenuItemId);
+                inactiveWin.cwin.ShowDialog();
+                if (inactiveWin.inactiveClicked)
+                {
+                    List<BaseMstTreeViewItem> activated = inactiveWin.BaseMstTreeViewItemList;
+                    XElement activeEle = new MstTreeHelper().GetXElementByBaseMstTreeViewItemList(activated);
+                    if (string.IsNullOrEmpty(dch.GetResultFromDataBase(LandevelEnums.SPName.GetMasterInformations.ToString(), activeEle, PrivoLia.TransType.ActiveMstThroughShowInactiveMastersWindow.ToString())))
+                    {
+                        foreach (BaseMstTreeViewItem item in activated)
+                            uc.treeViewItemList.Where(x => x.BaseData.Id.Equals(item.BaseData.Id)).ToList().ForEach(x => x.BaseData.Inactive = 0);
+                        uc.LoadingMstTreeViewByMstTreeViewItemListMechanism(uc.masterTreeView, uc.treeViewItemList);
+                    }
+                }
+                else if (inactiveWin.cwin.OKClicked)
+                {
+                    ShowInactiveMastersProcess(fmData, uc);
+                }
+            }
+            catch (Exception ex)
+            {
+                new CustomMessageBox(LandevelEnums.MessageType.Error, ex.Message).ShowDialog();
+            }
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.ObjectModel;
 using System.Xml.Linq;
 using TalleTor.LandevelEnums;
 
@@ -17,6 +18,51 @@ namespace TalleTor.Helpers
         {
             string result = new DataConnHelper().GetResultFromDataBase(spName.ToString(), pendingsXElement, transType.ToString());
             return string.IsNullOrEmpty(result) ? null : XElement.Parse(result);
+        }
+
+        /// <summary>
+        /// The vouchers held by the logged-in user for the branch, currency, date and menu item
+        /// (as the SM hold window asks for them), one row per voucher.
+        /// </summary>
+        public ObservableCollection<PrivoLia.HoldedTransactionsData> GetHoldingTransactionsDataCollection(long branchId, int menuItemId, long currencyId, string dateAsString)
+        {
+            return GetHoldingTransactions(branchId, menuItemId, currencyId, dateAsString, null);
+        }
+
+        /// <summary>
+        /// The held vouchers of the hospital pharmacy sale (its point-of-sale menu item).
+        /// </summary>
+        public ObservableCollection<PrivoLia.HoldedTransactionsData> GetHoldingTransactionsDataCollectionForHSMGNT(long branchId, int menuItemId, long currencyId, string dateAsString)
+        {
+            return GetHoldingTransactions(branchId, menuItemId, currencyId, dateAsString, (int)MenuItemId.HospitalPharmacyPOS);
+        }
+
+        private ObservableCollection<PrivoLia.HoldedTransactionsData> GetHoldingTransactions(long branchId, int menuItemId, long currencyId, string dateAsString, int? posMenuItemId)
+        {
+            ObservableCollection<PrivoLia.HoldedTransactionsData> dataCollection = new ObservableCollection<PrivoLia.HoldedTransactionsData>();
+            XElement pendings = new XElement("PendingsData",
+                new XAttribute("BranchId", branchId),
+                new XAttribute("CurrencyId", currencyId),
+                new XAttribute("Date", dateAsString),
+                new XAttribute("UserId", TalleTor.Constants.LoginUserSession._userId));
+            if (posMenuItemId != null)
+                pendings.Add(new XAttribute("POSMenuItemId", posMenuItemId));
+            pendings.Add(new XElement("Data", new XAttribute("MenuItemId", menuItemId)));
+
+            string result = new DataConnHelper().GetResultFromDataBase(SPName.FC_GetPendingReceipts.ToString(), pendings, SPName.FC_GetPendingReceipts.ToString());
+            if (!string.IsNullOrEmpty(result))
+            {
+                foreach (XElement ele in XElement.Parse(result).Elements())
+                {
+                    PrivoLia.HoldedTransactionsData data = new PrivoLia.HoldedTransactionsData();
+                    if (ele.Attribute("VoucherNo") != null)
+                        data.Voucher = ele.Attribute("VoucherNo").Value;
+                    if (ele.Attribute("Date") != null)
+                        data.VoucherDate = ele.Attribute("Date").Value;
+                    dataCollection.Add(data);
+                }
+            }
+            return dataCollection;
         }
     }
 }
