@@ -158,6 +158,12 @@ namespace PrivoLia
         public string LRDateAsString { get { return lRDate.ToString("yyyy-MM-dd"); } }
         public string RefBillDateAsString { get { return refBillDate.ToString("yyyy-MM-dd"); } }
 
+        private decimal oldSaleRate = 0, newSaleRate = 0;
+        private int otp = 0;
+        public decimal OldSaleRate { get { return oldSaleRate; } set { oldSaleRate = value; FirePropertyChanged("OldSaleRate"); } }
+        public decimal NewSaleRate { get { return newSaleRate; } set { newSaleRate = value; FirePropertyChanged("NewSaleRate"); } }
+        public int OTP { get { return otp; } set { otp = value; FirePropertyChanged("OTP"); } }
+
         public event PropertyChangedEventHandler PropertyChanged;
 
         public void FirePropertyChanged(string propertyName)

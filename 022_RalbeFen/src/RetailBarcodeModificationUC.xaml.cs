@@ -300,7 +300,7 @@ namespace RalbeFen
         private void miModifyAttributes_Click(object sender, RoutedEventArgs e)
         {
             var today = (dgBody.CurrentCell.Item as BarcodeModificationWindowData);
-            RalbeFen.Tools.BarcodeModificationModifyWindowUC uc = new RalbeFen.Tools.BarcodeModificationModifyWindowUC(_viewModel, today);
+            RalbeFen.Tools.ModifyProductofBarcodeWindowUC uc = new RalbeFen.Tools.ModifyProductofBarcodeWindowUC(_viewModel, today);
             CustomWindow win = new CustomWindow(uc, "Add", "Close", "Barcode Modification Window");
             win.Width = 800;
             win.Height = 400;

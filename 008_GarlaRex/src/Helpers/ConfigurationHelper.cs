@@ -752,5 +752,21 @@ namespace GarlaRex.Helpers
             new MSGHelper().MessageBox(MessageType.Information, "Transaction Cancelled Successfully.");
             return true;
         }
+
+        /// <summary>
+        /// The cash and bank accounts for a screen that has no branch of its own (the production
+        /// charges window): the branch-less list of the overload above.
+        /// </summary>
+        public List<PrivoLia.CommonMstData> GetPartyListWithCashAndBankAccountsBasedOnBranch(List<int> mstTypeList, MasterType masterType)
+        {
+            var list = new List<PrivoLia.CommonMstData>();
+            list.AddRange(lh.GetTop50MastersFromDataBase(mstTypeList, masterType));
+            return list;
+        }
+
+        public void comboCommonMstPreviewKeyDown(List<int> typeIdList, ComboBox senderCB, System.Windows.Input.KeyEventArgs e, IEnumerable<object> objList, MasterType masterType)
+        {
+            ComboMastersPreviewKeyDown(typeIdList, senderCB, e, objList, masterType, 0);
+        }
     }
 }
