@@ -1175,6 +1175,16 @@ namespace PrivoLia
 
             }
         }
+
+        /// <summary>
+        /// The fuel price shown on the bill (LoginUserOptions.CurrentFuelPrice at the start).
+        /// </summary>
+        public decimal FuelPrice
+        {
+            get { return fuelPrice; }
+            set { fuelPrice = value; FirePropertyChanged("FuelPrice", false); }
+        }
+        private decimal fuelPrice;
         
     }
 }

@@ -558,5 +558,10 @@ namespace PrivoLia
             return _AOWithDataElement;
         }
         #endregion xElement
+
+        /// <summary>
+        /// The screen's SMS and WhatsApp footer: the bill's customer contact, held by the header.
+        /// </summary>
+        public AccPOSNewHeaderData _sendSMSWhatsappData { get { return _headerData; } }
     }
 }

@@ -16,7 +16,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Xml.Linq;
-using CommonMasterType = TalleTor.Constants.CommonMasterType;
 using MasterType = TalleTor.LandevelEnums.MasterType;
 using MstTypeGroup = TalleTor.MstTypeGroup;
 using TransType = TalleTor.LandevelEnums.TransType;

@@ -23,6 +23,7 @@ using TextBox = System.Windows.Controls.TextBox;
 using Window = System.Windows.Window;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using VoucherDataHelper = PrivoLia.Helpers.VoucherDataHelper;
 
 namespace RalbeFen
 {

@@ -24,6 +24,8 @@ using RalbeFen.Transactions;
 using TalleTor.DataModel;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = TalleTor.LandevelEnums.TransType;
+using VoucherDataHelper = PrivoLia.Helpers.VoucherDataHelper;
 
 namespace RalbeFen
 {
@@ -211,7 +213,7 @@ namespace RalbeFen
                                         _viewModel.HeaderFillingProcessForPendings(xeProductsInfo, pw.SelectedVouchersList.Count);
                                     }
 
-                                    _viewModel.BodyFillingValuesForPendingSalesOrders(xeProductsInfo, xeProductData, IsClearDataFilling, pendingType);
+                                    _viewModel.BodyFillingValuesForPendingSalesOrders(xeProductsInfo, xeProductData, IsClearDataFilling, (TalleTor.LandevelEnums.PendingType)pendingType);
                                     // ItemsSource is set again because the fill step, like
                                     // ClearTheFilledPendingData, may swap the body collection for
                                     // a new one.

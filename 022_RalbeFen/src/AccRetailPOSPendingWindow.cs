@@ -19,7 +19,6 @@ using System.Windows.Input;
 using System.Xml.Linq;
 using MstTypeGroup = TalleTor.MstTypeGroup;
 using Constants = TalleTor.Constants;
-using VoucherDataHelper = TalleTor.Helpers.VoucherDataHelper;
 
 namespace RalbeFen
 {
@@ -221,7 +220,7 @@ namespace RalbeFen
                                     // vouchers were merged.
                                     if (_viewModel._headerData.FPH == 1)
                                     { _viewModel.HeaderFillingProcessForPendings(xmlProducts, window.SelectedVouchersList.Count); }
-                                    _viewModel.BodyFillingValuesForPendingSalesOrders(xmlProducts, toFilldata, clearData, pendingType);
+                                    _viewModel.BodyFillingValuesForPendingSalesOrders(xmlProducts, toFilldata, clearData, (PrivoLia.PendingType)pendingType);
                                     // Totals are recomputed before the adjustment below, which
                                     // works from the updated summary.
                                     _viewModel.UpdateSummaryData();
