@@ -1,5 +1,7 @@
+using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using PrivoLia.HotelManagementModel;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 
@@ -18,6 +20,26 @@ namespace PrivoLia
         public bool _editMode;
         public bool _isEditModeFilling;
         public int _menuItemId;
+        public long _transId;
+        public long _pendingId;
+        public long _transferNewCheckOutTransId;
+        public long _transferNewCheckInTransId;
+        public ConHallCheckOutData _summaryData;
+        public Dictionary<long, long> _roomAndTransIdList = new Dictionary<long, long>();
+        public List<CommonMstData> _roomsList = new List<CommonMstData>();
+        public List<CommonMstData> AllRoomsList = new List<CommonMstData>();
+        public List<CommonMstData> _roomTypeList = new List<CommonMstData>();
+        public List<HotelRoomTypesMstData> RoomTypeList = new List<HotelRoomTypesMstData>();
+        public List<string> CheckInVoucherList = new List<string>();
+        public List<MstType> roundoffTypeList = new List<MstType>();
+        public List<PartyMstData> BranchList = new List<PartyMstData>();
+        public List<PartyMstData> CashAccountList = new List<PartyMstData>();
+        public List<PartyMstData> CardAccountList = new List<PartyMstData>();
+        public List<PartyMstData> IncomeAccountList = new List<PartyMstData>();
+        public List<PartyMstData> CustomerAccountList = new List<PartyMstData>();
+        public List<CommonMstData> GenderList;
+        public List<CommonMstData> ExecutiveList;
+        public List<CommonMstData> TaxClassList;
         private string _vs;
         private long _userId;
 
@@ -27,6 +49,34 @@ namespace PrivoLia
             _vs = vs;
             _userId = userId;
             _headerData = new ConHallCheckOutData(this);
+            _summaryData = _headerData;
+            GenderList = lh.GetCommonMstDataList(MstTypeId.Sex);
+            ExecutiveList = lh.GetCommonMstDataList(MstTypeId.Executive);
+            TaxClassList = lh.GetCommonMstDataList(MstTypeId.TaxClass);
+            IncomeAccountList.AddRange(lh.GetTop50PartyMstDataList(new MstTypeGroup().IncomesAccountsGroup));
+            CustomerAccountList.AddRange(lh.GetTop50PartyMstDataList(new MstTypeGroup().PartiesGroupWithCashBankODAccounts));
+        }
+
+        /// <summary>
+        /// Clears the halls and the voucher's figures of the check-in chosen before.
+        /// </summary>
+        public void ClearValues()
+        {
+            _roomCheckOutDataSource.Clear();
+            _roomCheckOutModifyDataSource.Clear();
+            _headerData.RCIVoucherNo = string.Empty;
+            _headerData.RoomRent = 0.0m;
+            _headerData.Disc = 0.0m;
+            _headerData.FinalDisc = 0.0m;
+            _headerData.ST = 0.0m;
+            _headerData.VAT = 0.0m;
+            _headerData.LuxuryTax = 0.0m;
+            _headerData.TotalAmount = 0.0m;
+            _headerData.AdvancePaid = 0.0m;
+            _headerData.Cash = 0.0m;
+            _headerData.Card = 0.0m;
+            _headerData.Refund = 0.0m;
+            _headerData.Balance = 0.0m;
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using TalleTor.DataModel;
 using TalleTor.Helpers;
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 
@@ -29,6 +30,17 @@ namespace PrivoLia.ProductionModels
         public int _menuItemId;
         public long _transId;
         public long _pendingId;
+        public List<CommonMstData> BranchList = new List<CommonMstData>();
+        public List<CommonMstData> ProductList = new List<CommonMstData>();
+        public List<CommonMstData> GroupBasedProductList = new List<CommonMstData>();
+        public List<MstType> ProductGroupList = new List<MstType>();
+        public List<CommonMstData> LocationList;
+        public List<CommonMstData> TranseCurrencyList;
+        public List<CommonMstData> ExchangeRateTypeList;
+        public List<CommonMstData> PriceList;
+        public List<CommonMstData> VoucherTypeList;
+        public List<CommonMstData> ExecutiveList;
+        public List<CommonMstData> GradeList;
 
         public ProductionProductionViewModel(int menuItemId)
         {
@@ -45,6 +57,60 @@ namespace PrivoLia.ProductionModels
             _summaryDataForAdhocProducts = new ProductionProductionSummaryData(this);
             _chargesDeductionHeaderData = new ChargesDeductionData(_headerData.Date, 1, new CommonMstData(), "3");
             _chargesDeductionDataSource = new ObservableCollection<ChargesDeductionData>();
+            ListHelper lh = new ListHelper();
+            LocationList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Location);
+            TranseCurrencyList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Currency);
+            ExchangeRateTypeList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.ExchangeRateType);
+            PriceList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.PriceList);
+            VoucherTypeList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.VoucherType);
+            ExecutiveList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.SalesExecutive);
+            GradeList = lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.ProductGrade);
+        }
+
+        public void AddNewRowToTheDataGridWithHeaderMstValues()
+        {
+            _bodyDataSource.Add(new ProductionProductionBodyData(this));
+            GetTotalValuesOfTotalCostsAndLCostPerUnit();
+        }
+
+        public void AddNewRowToTheAdhocProductsGridWithHeaderMstValues()
+        {
+            _bodyDataSourceForAdhocProducts.Add(new ProductionProductionBodyData(this));
+        }
+
+        /// <summary>
+        /// Empties every grid, each keeping its blank entry line.
+        /// </summary>
+        public void ClearBody()
+        {
+            _bodyDataSource.Clear();
+            _bodyDataSourceForBOMProducts.Clear();
+            _bodyDataSourceForScrapProducts.Clear();
+            _bodyDataSourceForAdhocProducts.Clear();
+            AddNewRowToTheDataGridWithHeaderMstValues();
+            _bodyDataSourceForBOMProducts.Add(new ProductionProductionBodyData(this));
+            _bodyDataSourceForScrapProducts.Add(new ProductionProductionBodyData(this));
+            AddNewRowToTheAdhocProductsGridWithHeaderMstValues();
+        }
+
+        public void ClearingTextFields()
+        {
+            _headerData.Date = DateTime.Now;
+            _headerData.RefBillDate = DateTime.Now;
+            _headerData.RefBillNo = string.Empty;
+            _headerData.Remarks = string.Empty;
+            _headerData.FinishedProductQty = 0;
+            _headerData.ElecUnits = 0;
+        }
+
+        /// <summary>
+        /// Every row but the blank entry line needs a product and a quantity; false when there
+        /// is no such row.
+        /// </summary>
+        public bool DoBodyValidation()
+        {
+            var rows = _bodyDataSource.Take(_bodyDataSource.Count - 1).ToList();
+            return rows.Count > 0 && rows.All(x => x.Product.Id > 0 && x.Qty > 0);
         }
 
         /// <summary>
