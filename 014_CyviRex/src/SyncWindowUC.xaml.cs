@@ -3,6 +3,7 @@ using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using FenlaTra;
 using FenlaTra.Helpers;
+using SynchronizationHelper = RalbeFen.SynchronizationHelper;
 using System;
 using System.IO;
 using System.Linq;

@@ -4033,6 +4033,7 @@ namespace TalleTor.LandevelEnums
         MstUpdateName,
         SlsLst,
         SelectTypeWithGroupList,
-        Group
+        Group,
+        GetSalesRateUpdatedBarcodes
     }
 }
