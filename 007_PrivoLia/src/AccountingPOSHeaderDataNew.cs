@@ -158,6 +158,12 @@ namespace PrivoLia
         public string LRDateAsString { get { return lRDate.ToString("yyyy-MM-dd"); } }
         public string RefBillDateAsString { get { return refBillDate.ToString("yyyy-MM-dd"); } }
 
+        private decimal oldSaleRate = 0, newSaleRate = 0;
+        private int otp = 0;
+        public decimal OldSaleRate { get { return oldSaleRate; } set { oldSaleRate = value; FirePropertyChanged("OldSaleRate"); } }
+        public decimal NewSaleRate { get { return newSaleRate; } set { newSaleRate = value; FirePropertyChanged("NewSaleRate"); } }
+        public int OTP { get { return otp; } set { otp = value; FirePropertyChanged("OTP"); } }
+
         public event PropertyChangedEventHandler PropertyChanged;
 
         public void FirePropertyChanged(string propertyName)
@@ -165,5 +171,12 @@ namespace PrivoLia
             if (PropertyChanged != null)
                 PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
         }
+
+        /// <summary>
+        /// 1 when the header is filled from the pending vouchers taken into the bill (the pending
+        /// window's copy of the summary's FPH).
+        /// </summary>
+        public int FPH { get { return fPH; } set { fPH = value; FirePropertyChanged("FPH"); } }
+        private int fPH;
     }
 }

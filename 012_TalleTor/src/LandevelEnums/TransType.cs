@@ -4034,6 +4034,7 @@ namespace TalleTor.LandevelEnums
         SlsLst,
         SelectTypeWithGroupList,
         Group,
+        DlvNote,
         GetSalesRateUpdatedBarcodes
     }
 }
