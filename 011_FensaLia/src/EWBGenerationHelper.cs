@@ -938,5 +938,14 @@ namespace FensaLia
         }
         #endregion
         #endregion
+
+        /// <summary>
+        /// Loads the e-invoice session and its login status, as the e-invoice cancellation report
+        /// does before it cancels an IRN.
+        /// </summary>
+        public async Task GetEInvStatus()
+        {
+            _EInvStatus = await _invHelp.GetEInvSessionDetails(eInvSession);
+        }
     }
 }

@@ -348,7 +348,7 @@ namespace RalbeFen
                 {
                     // A master must belong to a group, meaning the selected GroupData needs an Id
                     // above 0. A group only needs a unique name.
-                    if (_viewModel._admissionTypesData.BaseData.GroupId == (int)LandevelEnums.MasterGroup.Master)
+                    if (_viewModel._admissionTypesData.BaseData.GroupId == (int)LandevelEnums.MstGroup.Master)
                     {
                         if (_viewModel._admissionTypesData.GroupData.Id > 0)
                         {
@@ -365,7 +365,7 @@ namespace RalbeFen
                             comboGroup.Focus();
                         }
                     }
-                    else if (_viewModel._admissionTypesData.BaseData.GroupId == (int)LandevelEnums.MasterGroup.Group)
+                    else if (_viewModel._admissionTypesData.BaseData.GroupId == (int)LandevelEnums.MstGroup.Group)
                     {
                         if (MasterExists())
                         {
@@ -514,7 +514,7 @@ namespace RalbeFen
                     EducationManagementTreeViewItem ParentItem = admissionTypeMstTreeViewItemList.Where(x => x._admissionTypesMstData.BaseData.Id.Equals(_viewModel._admissionTypesData.GroupData.Id)).ToList()[0];
                     ParentItem.Items.Add(admissionTypesMstItem);
 
-                    if (admissionTypesMstItem._admissionTypesMstData.BaseData.GroupId == (int)LandevelEnums.MasterGroup.Group)
+                    if (admissionTypesMstItem._admissionTypesMstData.BaseData.GroupId == (int)LandevelEnums.MstGroup.Group)
                     {
                         admissionTypesMstItem.FontWeight = FontWeights.Bold;
                         MstType mstType = new MstType();
@@ -567,7 +567,7 @@ namespace RalbeFen
                 EducationManagementTreeViewItem updatedItem = admissionTypeMstTreeViewItemList.Where(x => x._admissionTypesMstData.BaseData.Id.Equals(_viewModel._admissionTypesData.BaseData.Id)).ToList()[0];
                 // A group keeps its current parent, since groups are moved through the Move
                 // action. A master takes the group chosen in the combo as its parent.
-                if (updatedItem._admissionTypesMstData.BaseData.GroupId == (int)LandevelEnums.MasterGroup.Group)
+                if (updatedItem._admissionTypesMstData.BaseData.GroupId == (int)LandevelEnums.MstGroup.Group)
                 {
                     _viewModel._admissionTypesData.BaseData.ParentId = updatedItem._admissionTypesMstData.BaseData.ParentId;
                 }
@@ -601,7 +601,7 @@ namespace RalbeFen
                         }
 
                     }
-                    if (updatedItem._admissionTypesMstData.BaseData.GroupId != (int)LandevelEnums.MasterGroup.Group)
+                    if (updatedItem._admissionTypesMstData.BaseData.GroupId != (int)LandevelEnums.MstGroup.Group)
                     {
                         updatedItem.admissionTypesMstData.BaseData.ParentId = _viewModel._admissionTypesData.GroupData.Id;
                     }
@@ -647,7 +647,7 @@ namespace RalbeFen
                     ClearAndFocus();
                     editMode = true;
                     EducationManagementTreeViewItem selectedItem = (masterTreeView.SelectedItem as EducationManagementTreeViewItem);
-                    if (selectedItem._admissionTypesMstData.BaseData.GroupId == (int)LandevelEnums.MasterGroup.Master)
+                    if (selectedItem._admissionTypesMstData.BaseData.GroupId == (int)LandevelEnums.MstGroup.Master)
                     {
                         lblGroupMandatory.Text = "*";
                         comboGroup.IsEnabled = true;
@@ -698,7 +698,7 @@ namespace RalbeFen
         {
             lblGroupMandatory.Text = "*";
             lblMessage.Text = "Create New Master";
-            _viewModel._admissionTypesData.BaseData.GroupId = Convert.ToInt32(LandevelEnums.MasterGroup.Master);
+            _viewModel._admissionTypesData.BaseData.GroupId = Convert.ToInt32(LandevelEnums.MstGroup.Master);
         }
 
         /*DataGrid RowEditEndingProcess*/
@@ -977,7 +977,7 @@ namespace RalbeFen
                 if (string.IsNullOrEmpty(retVal))
                 {
                     selectedItem._admissionTypesMstData.BaseData.Inactive = 1;
-                    if (selectedItem._admissionTypesMstData.BaseData.GroupId == (int)LandevelEnums.MasterGroup.Group)
+                    if (selectedItem._admissionTypesMstData.BaseData.GroupId == (int)LandevelEnums.MstGroup.Group)
                     {
                         // An inactivated group is taken out of the combo list, so new masters
                         // cannot be placed under it.
@@ -1025,7 +1025,7 @@ namespace RalbeFen
                 // that have children.
                 foreach (EducationManagementTreeViewItem item in masterTreeView.Items)
                 {
-                    if (item._admissionTypesMstData.BaseData.GroupId == (int)LandevelEnums.MasterGroup.Group)
+                    if (item._admissionTypesMstData.BaseData.GroupId == (int)LandevelEnums.MstGroup.Group)
                     {
                         if (item.HasItems)
                         {
@@ -1041,7 +1041,7 @@ namespace RalbeFen
                 // when it is a group. Its current parent is removed from the choices.
                 if (moveMasterItem._admissionTypesMstData.BaseData.ParentId > 0)
                 {
-                    if (moveMasterItem._admissionTypesMstData.BaseData.GroupId == (int)LandevelEnums.MasterGroup.Group)
+                    if (moveMasterItem._admissionTypesMstData.BaseData.GroupId == (int)LandevelEnums.MstGroup.Group)
                     {
                         mstTreeItemList.Add(directParent);
                     }
@@ -1106,7 +1106,7 @@ namespace RalbeFen
             {
                 foreach (EducationManagementTreeViewItem childItem in item.Items)
                 {
-                    if (childItem._admissionTypesMstData.BaseData.GroupId == (int)LandevelEnums.MasterGroup.Group)
+                    if (childItem._admissionTypesMstData.BaseData.GroupId == (int)LandevelEnums.MstGroup.Group)
                     {
                         if (childItem._admissionTypesMstData.BaseData.ParentId != selectedItem._admissionTypesMstData.BaseData.Id)
                         {
@@ -1275,7 +1275,7 @@ namespace RalbeFen
                             {
                                 renamebleItem.Header = renameMastersWindow.NewName;
                                 renamebleItem._admissionTypesMstData.BaseData.Name = renameMastersWindow.NewName;
-                                if (renamebleItem._admissionTypesMstData.BaseData.GroupId == (int)LandevelEnums.MasterGroup.Group)
+                                if (renamebleItem._admissionTypesMstData.BaseData.GroupId == (int)LandevelEnums.MstGroup.Group)
                                 {
                                     List<MstType> list = _viewModel.GroupList.Where(x => x.Id.Equals(renamebleItem._admissionTypesMstData.BaseData.Id)).ToList();
                                     list[0].Name = renameMastersWindow.NewName;
@@ -1431,7 +1431,7 @@ namespace RalbeFen
                             updatedItem._admissionTypesMstData.BaseData.Description = ucMasterGroup._commonMstData.Description.Trim();
                             updatedItem._admissionTypesMstData.DocumentTypeDataSource.Clear();
 
-                            if (updatedItem._admissionTypesMstData.BaseData.GroupId != (int)LandevelEnums.MasterGroup.Group)
+                            if (updatedItem._admissionTypesMstData.BaseData.GroupId != (int)LandevelEnums.MstGroup.Group)
                             {
                                 // The Group reference is updated only when the stored GroupId is
                                 // not Group. The GroupId itself is always overwritten afterwards.

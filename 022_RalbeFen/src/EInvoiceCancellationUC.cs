@@ -10,6 +10,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = TalleTor.LandevelEnums.TransType;
 using TalleTor.FusilEnums;
 
 namespace RalbeFen

@@ -86,6 +86,17 @@ namespace RalbeFen
             }
         }
 
+        /// <summary>
+        /// The row's Generate: the e-way bill details (dispatch, shipping, transport) are taken in
+        /// the e-way bill window; OK there sends them for the row's IRN.
+        /// </summary>
+        private void EWayBillGeneration(DynamicReportDataObject rowData)
+        {
+            ZendaVan.LandevelDesigner.LandevelOtherTabs.FEWaybillUC ewbUC = new ZendaVan.LandevelDesigner.LandevelOtherTabs.FEWaybillUC(new System.Collections.Generic.Dictionary<string, object>());
+            if (ewbUC.cwin.OKClicked)
+                EWayBillGenerationProcess(rowData, ewbUC._configData._headerData);
+        }
+
         private void btnEWaybill_Click(object sender, RoutedEventArgs e)
         {
 

@@ -12,6 +12,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Xml.Linq;
+using Constants = TalleTor.Constants;
 
 namespace RalbeFen
 {
@@ -26,6 +27,15 @@ namespace RalbeFen
         private int shiftsErrorCount = 0;
         private int importEmployeeErrorCount = 0;
         private int empEduErrorCount = 0;
+        int masterTypeId;
+        EmployeeMstViewModel _viewModel;
+        List<PayRollYearMstTreeViewItem> mstTreeViewItemList = new List<PayRollYearMstTreeViewItem>();
+        ConfigurationHelper ch = new ConfigurationHelper();
+        RalbeFen.Helpers.AllMasterConfigurationHelperNew mch = new RalbeFen.Helpers.AllMasterConfigurationHelperNew();
+        TalleTor.Helpers.DataConnHelper dch = new TalleTor.Helpers.DataConnHelper();
+        MSGHelper msh = new MSGHelper();
+        PrivoLia.ListHelper lh = new PrivoLia.ListHelper();
+        ImportHelper ih = new ImportHelper();
 
         public EmployeesUC(bool forConfiguration)
         {
@@ -555,10 +565,10 @@ namespace RalbeFen
                         // panel picks up the fields it contains.
                         List<XElement> configList = element.Elements().ToList();
                         //Assigning values to Top Master WrapPanel fields
-                        ch.GetMasterConfiguration(configList, _viewModel._employeeMstData, wpMaster);
-                        ch.GetMasterConfiguration(configList, _viewModel._employeeMstData, wpPermanentAddress);
-                        ch.GetMasterConfiguration(configList, _viewModel._employeeMstData, wpPersonalInformation);
-                        ch.GetMasterConfiguration(configList, _viewModel._employeeMstData, wpRegistrationInfo);
+                        mch.GetMasterConfiguration(configList, _viewModel._employeeMstData, wpMaster);
+                        mch.GetMasterConfiguration(configList, _viewModel._employeeMstData, wpPermanentAddress);
+                        mch.GetMasterConfiguration(configList, _viewModel._employeeMstData, wpPersonalInformation);
+                        mch.GetMasterConfiguration(configList, _viewModel._employeeMstData, wpRegistrationInfo);
 
                         //Assigning Values to Top Header fields
                         ch.GetTopFieldsConfiguraion(configList, wpVoucherDisplay);
@@ -581,8 +591,8 @@ namespace RalbeFen
                         // One alias dictionary is passed by ref to both grids, so aliases gathered
                         // from the first grid are visible when the second grid is configured.
                         Dictionary<string, string> aliasValues = new Dictionary<string, string>();
-                        ch.ApplyingMasterBodyConfiguration(dgEducationalInformation, null, null, element, ref aliasValues);
-                        ch.ApplyingMasterBodyConfiguration(dgShifts, null, null, element, ref aliasValues);
+                        mch.ApplyingMasterBodyConfiguration(dgEducationalInformation, null, null, element, ref aliasValues);
+                        mch.ApplyingMasterBodyConfiguration(dgShifts, null, null, element, ref aliasValues);
                     }
 
                 }
@@ -791,5 +801,89 @@ namespace RalbeFen
 
         #endregion
 
+
+        #region Import Verification
+
+        /// <summary>
+        /// An imported employee row that is finished gets the next blank row, as the education
+        /// grid does.
+        /// </summary>
+        private void dgImportEmployee_RowEditEnding(object sender, DataGridRowEditEndingEventArgs e)
+        {
+            if (!VerifytheEmployeeDataSource())
+            {
+                _viewModel._employeeMstDataSource.Add(new EmployeeMstData());
+                if (e != null)
+                    DataGridHelper.DataGridRowEditEnding_SettingFocusToTheFirstCellOfTheNewRow(sender as DataGrid, e);
+            }
+        }
+
+        /// <summary>
+        /// Marks each imported employee row (the trailing blank row aside) that lacks a name, a
+        /// group or an employee type, or whose name is already a master; true when any row is
+        /// marked.
+        /// </summary>
+        private bool VerifytheEmployeeDataSource()
+        {
+            bool isError = false;
+            importEmployeeErrorCount = 0;
+            int index = 0;
+            foreach (EmployeeMstData data in _viewModel._employeeMstDataSource)
+            {
+                index++;
+                data.ErrorLabel = "";
+                data.ToolTip = "";
+                if (index == _viewModel._employeeMstDataSource.Count && string.IsNullOrEmpty(data.Name))
+                    continue;
+                if (string.IsNullOrEmpty(data.Name) || string.IsNullOrEmpty(data.Name.Trim()))
+                    data.ToolTip = "Name should not be Empty";
+                else if (data.GroupData == null || data.GroupData.Id <= 0)
+                    data.ToolTip = "Select Group";
+                else if (data.EmployeeType == null || data.EmployeeType.Id <= 0)
+                    data.ToolTip = "Please select Employee Type";
+                else if (MasterExists(data.Name))
+                    data.ToolTip = "Already Master Exists With Name " + data.Name;
+                if (!string.IsNullOrEmpty(data.ToolTip))
+                {
+                    data.ErrorLabel = "*";
+                    isError = true;
+                    importEmployeeErrorCount++;
+                }
+            }
+            return isError;
+        }
+
+        /// <summary>
+        /// Marks each imported shift row whose name is no imported employee or that has no shift;
+        /// the trailing blank row is left clear. True when any row is marked.
+        /// </summary>
+        private bool VerifytheShiftsDataForImport()
+        {
+            bool isError = false;
+            shiftsErrorCount = 0;
+            int index = 0;
+            foreach (EmployeeEducationalInfoData shiftData in _viewModel._employeeMstData.EmpShiftsInfoDataSource)
+            {
+                index++;
+                shiftData.ErrorLabel = "";
+                shiftData.ToolTip = "";
+                bool blank = string.IsNullOrEmpty(shiftData.Name) && (shiftData.Shifts == null || shiftData.Shifts.Id <= 0);
+                if (index == _viewModel._employeeMstData.EmpShiftsInfoDataSource.Count && blank)
+                    continue;
+                if (string.IsNullOrEmpty(shiftData.Name) || !_viewModel._employeeMstDataSource.Any(x => x.Name != null && x.Name.ToLower().Equals(shiftData.Name.ToLower())))
+                    shiftData.ToolTip = "Invalid Master Name";
+                else if (shiftData.Shifts == null || shiftData.Shifts.Id <= 0)
+                    shiftData.ToolTip = "Shift is empty";
+                if (!string.IsNullOrEmpty(shiftData.ToolTip))
+                {
+                    shiftData.ErrorLabel = "*";
+                    isError = true;
+                    shiftsErrorCount++;
+                }
+            }
+            return isError;
+        }
+
+        #endregion
     }
 }

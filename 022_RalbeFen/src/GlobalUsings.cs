@@ -3,3 +3,6 @@
 // The serial/RMA entry window: same constructor (product, qty, RMA rows, body rows, is-unique,
 // edit mode), _dataSource and BarcodeGenerationUC_Loaded handler.
 global using BarcodeGenerationUC = RalbeFen.Helpers.StockConvertionBarcodeGenerationUC; // 022_RalbeFen/src/Helpers/StockConvertionBarcodeGenerationUC.xaml.cs
+// The e-invoice cancellation report's helper: EWBGenerationHelper holds its EInvcancelByGivenIRN
+// (same signature) and GetEInvStatus.
+global using EInvCancelHelper = FensaLia.EWBGenerationHelper; // 011_FensaLia/src/EWBGenerationHelper.cs

@@ -124,6 +124,33 @@ namespace TaxProEWB.API
             return result;
         }
 
+        /// <summary>Cancels an e-way bill (ReqCancelEwbPl), signing in first when the token is missing or expired.</summary>
+        public static async Task<TxnRespWithObjAndInfo<RespCancelEwbPl>> CancelEWBAsync(EWBSession EwbSession, ReqCancelEwbPl reqCancelEwbPl)
+        {
+            TxnRespWithObjAndInfo<RespCancelEwbPl> result = new TxnRespWithObjAndInfo<RespCancelEwbPl>();
+            EWBAPILoginDetails login = EwbSession.EwbApiLoginDetails;
+            if (string.IsNullOrEmpty(login.EwbAuthToken) || login.EwbTokenExp <= DateTime.Now)
+            {
+                TxnRespWithObjAndInfo<EWBSession> auth = await GetAuthTokenAsync(EwbSession);
+                if (!auth.IsSuccess)
+                {
+                    result.TxnOutcome = auth.TxnOutcome;
+                    return result;
+                }
+            }
+            byte[] sek = Convert.FromBase64String(login.EwbSEK);
+            string data = Convert.ToBase64String(Aes(Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(reqCancelEwbPl)), sek, true));
+            TxnRespWithObjAndInfo<JObject> resp = await SendAsync(EwbSession, "/ewayapi", JsonConvert.SerializeObject(new { action = "CANEWB", data = data }));
+            result.IsSuccess = resp.IsSuccess;
+            result.TxnOutcome = resp.TxnOutcome;
+            if (resp.IsSuccess)
+            {
+                string plain = Encoding.UTF8.GetString(Aes(Convert.FromBase64String((string)resp.RespObj["data"]), sek, false));
+                result.RespObj = JsonConvert.DeserializeObject<RespCancelEwbPl>(plain);
+            }
+            return result;
+        }
+
         /// <summary>Posts the body; status "1" is success, status "0" carries Base64 JSON with the error codes.</summary>
         private static async Task<TxnRespWithObjAndInfo<JObject>> SendAsync(EWBSession EwbSession, string resource, string body)
         {

@@ -790,5 +790,19 @@ namespace GarlaRex.Helpers
             voucherXEle.Element("VoucherData").Add(new XAttribute("ManualVoucher", manualVoucher));
             return voucherXEle;
         }
+
+        /// <summary>
+        /// The type-ahead combo handlers without a master type, for product pickers: they filter
+        /// the Auto products, as the screens that pass a type do.
+        /// </summary>
+        public void MasterComboBoxPreviewTextInputNewForAuto(TalleTor.LandevelEnums.MstTypeId mstType, System.Windows.Controls.ComboBox senderCB, System.Windows.Input.TextCompositionEventArgs e, IEnumerable<object> objList)
+        {
+            MasterComboBoxPreviewTextInputNewForAuto(mstType, senderCB, e, objList, TalleTor.LandevelEnums.MasterType.Auto);
+        }
+
+        public void ComboMastersPreviewKeyDownForAuto(TalleTor.LandevelEnums.MstTypeId mstType, System.Windows.Controls.ComboBox senderCB, System.Windows.Input.KeyEventArgs e, IEnumerable<object> objList)
+        {
+            ComboMastersPreviewKeyDownForAuto(mstType, senderCB, e, objList, TalleTor.LandevelEnums.MasterType.Auto);
+        }
     }
 }

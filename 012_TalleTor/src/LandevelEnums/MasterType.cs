@@ -433,6 +433,7 @@ namespace TalleTor.LandevelEnums
         Form,
         ItemMaster,
         ConfigMaster,
-        County
+        County,
+        Regular
     }
 }

@@ -29,4 +29,50 @@ namespace TalleTor.LandevelEnums
     {
         Header = 1
     }
+
+    /// <summary>
+    /// Element names of a master's save XML in the admission type screen (ToString() gives the
+    /// element name); numbered in order from 1.
+    /// </summary>
+    public enum MasterXEle
+    {
+        Mst = 1,
+        MstData
+    }
+
+    /// <summary>
+    /// The sections of a master's screen configuration, by element name; numbered from 1.
+    /// </summary>
+    public enum MasterSettings
+    {
+        Header = 1,
+        Body,
+        Tabs
+    }
+
+    /// <summary>
+    /// The captions of a question's two buttons (ToString() gives the caption); numbered from 1.
+    /// </summary>
+    public enum MsgBtnCaption
+    {
+        Yes = 1,
+        No
+    }
+
+    /// <summary>
+    /// The child element of an admission type that lists its required documents; numbered from 1.
+    /// </summary>
+    public enum AdmissionTypesXEle
+    {
+        DocumentType = 1
+    }
+
+    /// <summary>
+    /// The attribute names of an admission type's required document; numbered from 1.
+    /// </summary>
+    public enum AdmissionTypeDocumentTypeDataXAtt
+    {
+        DocumentTypeId = 1,
+        Details
+    }
 }

@@ -4033,6 +4033,9 @@ namespace TalleTor.LandevelEnums
         MstUpdateName,
         SlsLst,
         SelectTypeWithGroupList,
-        Group
+        Group,
+        EInvCancelVoucherData,
+        SaveMstTree,
+        ChangeMasterParent
     }
 }

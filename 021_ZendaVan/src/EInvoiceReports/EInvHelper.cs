@@ -44,5 +44,29 @@ namespace ZendaVan.EInvoiceReports
             if (new EInvEwbAPIHelper().ValidateStatus(_status, "EWB"))
                 await EWBAPI.GetAuthTokenAsync(_session);
         }
+
+        /// <summary>
+        /// The e-way bill cancellation report's Cancel: sends the bill's cancellation (reason 2,
+        /// "Data Entry Mistake", as the e-invoice cancellation sends) once GetEwbStatus has found
+        /// the login; on success the bill's local status becomes CNL and the cancellation is
+        /// recorded, else the outcome is shown.
+        /// </summary>
+        public async Task<bool> CancelEWBByGivenEWB_No(string transId, string ewbNo)
+        {
+            long ewbNumber;
+            if (!new EInvEwbAPIHelper().ValidateStatus(_status, "EWB") || !long.TryParse(ewbNo, out ewbNumber))
+                return false;
+            ReqCancelEwbPl request = new ReqCancelEwbPl() { ewbNo = ewbNumber, cancelRsnCode = 2, cancelRmrk = "Data Entry Mistake" };
+            TxnRespWithObjAndInfo<RespCancelEwbPl> result = await EWBAPI.CancelEWBAsync(_session, request);
+            if (result.IsSuccess)
+            {
+                GSPInsertHelper gsp = new GSPInsertHelper();
+                gsp.UpdateEWBStatus(transId);
+                gsp.SaveGSPTransEWBCancelData(transId, result.RespObj, request);
+                return true;
+            }
+            new GarlaRex.MSGHelper().MessageBox(TalleTor.LandevelEnums.MessageType.OK, result.TxnOutcome);
+            return false;
+        }
     }
 }

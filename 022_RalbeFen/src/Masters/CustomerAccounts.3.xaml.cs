@@ -20,7 +20,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Xml.Linq;
 using System.Text.RegularExpressions;
-using static TalleTor.CurrentControlXMLPathReader;
 using PrivoLia;
 using FensaLia;
 using MessageType = TalleTor.LandevelEnums.MessageType;

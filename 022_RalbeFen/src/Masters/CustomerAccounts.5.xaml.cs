@@ -20,6 +20,8 @@ using System.Windows.Input;
 using Microsoft.Win32;
 using System.Windows.Media.Imaging;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.Masters
 {

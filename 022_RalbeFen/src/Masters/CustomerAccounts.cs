@@ -24,6 +24,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using CommonMstDataType = TalleTor.LandevelEnums.MstTypeId;
 
 namespace RalbeFen.Masters
 {
@@ -358,7 +359,7 @@ namespace RalbeFen.Masters
                                                 var stateslist = _viewModel.StatesList.Where(x => x.Name.StartsWith(_searchGSTUC._headerData.State.Name)).ToList<CommonMstData>();
                                                 if ((stateslist != null && stateslist.Count > 0))
                                                 {
-                                                    _viewModel._partyMstData.AddressData.MstState = stateslist[0];
+                                                    _viewModel._partyMstData.AddressData.MstState = new MstType(stateslist[0].Id, stateslist[0].Name);
                                                 }
 
                                             }

@@ -31,6 +31,19 @@ namespace RalbeFen.Masters
         bool editMode = false;
         private string searchText = string.Empty;
         private int searchCount = 0;
+        int masterTypeId;
+        CustomerAccountsViewModel _viewModel;
+        List<AccountMstTreeViewItem> _accountMstTreeViewItemList;
+        List<AccountMstTreeViewItem> _treeList;
+        TrailVersionHelper tvH;
+        ConfigurationHelper ch;
+        AllMasterConfigurationHelperNew mch;
+        DataConnHelper dch;
+        MSGHelper msh;
+        TransCommonHelper tch;
+        XElement dataXEle;
+        List<long> gorupconfigList;
+        Dictionary<ComboBox, IEnumerable<Object>> comboBoxeslist;
         #endregion
 
         #region Constructors
