@@ -18,6 +18,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Xml.Linq;
 using MstTypeGroup = TalleTor.MstTypeGroup;
+using Constants = TalleTor.Constants;
 
 namespace RalbeFen
 {
@@ -219,7 +220,7 @@ namespace RalbeFen
                                     // vouchers were merged.
                                     if (_viewModel._headerData.FPH == 1)
                                     { _viewModel.HeaderFillingProcessForPendings(xmlProducts, window.SelectedVouchersList.Count); }
-                                    _viewModel.BodyFillingValuesForPendingSalesOrders(xmlProducts, toFilldata, clearData, pendingType);
+                                    _viewModel.BodyFillingValuesForPendingSalesOrders(xmlProducts, toFilldata, clearData, (PrivoLia.PendingType)pendingType);
                                     // Totals are recomputed before the adjustment below, which
                                     // works from the updated summary.
                                     _viewModel.UpdateSummaryData();
@@ -333,12 +334,12 @@ namespace RalbeFen
             // made in the key-down handler, so typing and key navigation list the same set.
             if (Constants.LoginUserOptions.ShowOnlyCustomersInSales)
             {
-                Dictionary<LandevelEnums.MasterType, CommonMasters> mstTypeGroup = new MstTypeGroup().CustomerAccountsWithCashBankODAccounts;
+                List<int> mstTypeGroup = new MstTypeGroup().CustomerAccountsWithCashBankODAccounts;
                 ch.comboCommonMstPreviewTextInputForAuto(mstTypeGroup, sender as ComboBox, e, _viewModel.PartyList, LandevelEnums.MasterType.Account, _viewModel._headerData.Branch);
             }
             else
             {
-                Dictionary<LandevelEnums.MasterType, CommonMasters> mstTypeGroup = new MstTypeGroup().PartiesGroupWithCashBankODAccounts;
+                List<int> mstTypeGroup = new MstTypeGroup().PartiesGroupWithCashBankODAccounts;
                 ch.comboCommonMstPreviewTextInputForAuto(mstTypeGroup, sender as ComboBox, e, _viewModel.PartyList, LandevelEnums.MasterType.Account, _viewModel._headerData.Branch);
             }
         }
@@ -346,12 +347,12 @@ namespace RalbeFen
         {
             if (Constants.LoginUserOptions.ShowOnlyCustomersInSales)
             {
-                Dictionary<LandevelEnums.MasterType, CommonMasters> mstTypeGroup = new MstTypeGroup().CustomerAccountsWithCashBankODAccounts;
+                List<int> mstTypeGroup = new MstTypeGroup().CustomerAccountsWithCashBankODAccounts;
                 ch.comboCommonMstPreviewKeyDownForAuto(mstTypeGroup, sender as ComboBox, e, _viewModel.PartyList, LandevelEnums.MasterType.Account, _viewModel._headerData.Branch);
             }
             else
             {
-                Dictionary<LandevelEnums.MasterType, CommonMasters> mstTypeGroup = new MstTypeGroup().PartiesGroupWithCashBankODAccounts;
+                List<int> mstTypeGroup = new MstTypeGroup().PartiesGroupWithCashBankODAccounts;
                 ch.comboCommonMstPreviewKeyDownForAuto(mstTypeGroup, sender as ComboBox, e, _viewModel.PartyList, LandevelEnums.MasterType.Account, _viewModel._headerData.Branch);
             }
         }
