@@ -4035,6 +4035,9 @@ namespace TalleTor.LandevelEnums
         SelectTypeWithGroupList,
         Group,
         DlvNote,
-        GetSalesRateUpdatedBarcodes
+        GetSalesRateUpdatedBarcodes,
+        EInvCancelVoucherData,
+        SaveMstTree,
+        ChangeMasterParent
     }
 }
