@@ -295,7 +295,10 @@ namespace PrivoLia
         _2012011,
         _2012012,
         _2032032,
-        _2052041
+        _2052041,
+        SalesEnquiry,
+        EnquiriesProductionPurchase,
+        Pur_Req
     }
 
     /// <summary>

@@ -55,6 +55,10 @@ namespace PrivoLia.ProductionModels
         /// handler runs, and _viewModel's collections are not touched while the object is being
         /// built.
         /// </summary>
+        public ProductionPurchaseHeaderData() : this(null)
+        {
+        }
+
         public ProductionPurchaseHeaderData(ProductionPurchaseViewModel viewModel)
         {
             _viewModel = viewModel;

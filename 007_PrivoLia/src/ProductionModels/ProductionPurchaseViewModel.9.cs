@@ -654,6 +654,26 @@ namespace PrivoLia.ProductionModels
 
         }
 
-
+        /// <summary>
+        /// Fills the screen from a stored enquiry or quotation (root > wrapper > Header/Products):
+        /// the header as in HeaderFillingValues, the rows as a pending enquiry or quotation is
+        /// filled, then the footer totals.
+        /// </summary>
+        public void FillValuesOfTheTransactionForTheEditedVoucherNo(XElement editedDataXEle, bool requiredClear, bool editMode)
+        {
+            foreach (XElement xEle in editedDataXEle.Elements())
+            {
+                foreach (XElement element in xEle.Elements())
+                {
+                    if (element.Name.ToString() == "Header" && requiredClear)
+                        HeaderFillingValues(element, editMode);
+                    else if (element.Name.ToString() == "Products")
+                    {
+                        BodyFillingValuesForEnquriyAndQuotation(element, PendingType.None, requiredClear, false);
+                        UpdateFooterData();
+                    }
+                }
+            }
+        }
     }
 }

@@ -241,8 +241,8 @@ namespace PrivoLia.TransactionsModel
         private decimal validAvailableQty = decimal.Zero;
         private CommonMstData variant = new CommonMstData();
         private string vehicle = string.Empty;
-        private PartyMstData _vendor = null;
-        private List<PartyMstData> vendorList = new List<PartyMstData>();
+        private CommonMstData _vendor = new CommonMstData();
+        private List<CommonMstData> vendorList = new List<CommonMstData>();
         private int voucherNo = 0;
         private string voucherSeries = string.Empty;
         private CommonMstData voucherType = new CommonMstData();
@@ -1568,13 +1568,13 @@ namespace PrivoLia.TransactionsModel
             set { vehicle = value; FirePropertyChanged("Vehicle"); }
         }
 
-        public PartyMstData Vendor
+        public CommonMstData Vendor
         {
             get { return _vendor; }
             set { _vendor = value; FirePropertyChanged("Vendor"); }
         }
 
-        public List<PartyMstData> VendorList
+        public List<CommonMstData> VendorList
         {
             get { return vendorList; }
             set { vendorList = value; FirePropertyChanged("VendorList"); }

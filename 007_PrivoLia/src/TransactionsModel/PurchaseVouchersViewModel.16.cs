@@ -137,7 +137,7 @@ namespace PrivoLia.TransactionsModel
             {
                 if (item.POQty > 0)
                 {
-                    if (item.Vendor.BaseData.Id.Equals(party.Id))
+                    if (item.Vendor.Id.Equals(party.Id))
                     {
                         rNo++;
                         // _pendingId is incremented before use, so the first id issued is one more

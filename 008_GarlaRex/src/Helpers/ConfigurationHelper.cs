@@ -752,5 +752,19 @@ namespace GarlaRex.Helpers
             new MSGHelper().MessageBox(MessageType.Information, "Transaction Cancelled Successfully.");
             return true;
         }
+
+        /// <summary>
+        /// The rate of the product's last purchase (0 when it has none), shown beside the rows of
+        /// the production purchase enquiry and quotation screens.
+        /// </summary>
+        public decimal GetLastPurchasePriceFilling(long productId)
+        {
+            XElement inputXEle = new XElement("Mst", new XElement("MstData", new XAttribute("ProductId", productId)));
+            string result = dch.GetResultFromDataBase(SPName.ProductionMaster.ToString(), inputXEle, TransType.GetLastTrasactionPurchaseRateOfTheProduct.ToString());
+            if (string.IsNullOrEmpty(result))
+                return 0;
+            XElement rateXEle = XElement.Parse(result).Elements().FirstOrDefault();
+            return rateXEle != null && rateXEle.Attribute("Rate") != null ? Convert.ToDecimal(rateXEle.Attribute("Rate").Value) : 0;
+        }
     }
 }

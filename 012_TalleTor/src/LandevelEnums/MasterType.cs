@@ -433,6 +433,9 @@ namespace TalleTor.LandevelEnums
         Form,
         ItemMaster,
         ConfigMaster,
-        County
+        County,
+        TrailBalance,
+        TransWithPopUp,
+        TransWithSearch
     }
 }

@@ -26,7 +26,7 @@ using ListHelper = TalleTor.Helpers.ListHelper;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MasterType = TalleTor.LandevelEnums.MasterType;
 using MstTypeGroup = TalleTor.MstTypeGroup;
-using PendingType = TalleTor.LandevelEnums.PendingType;
+using PendingType = PrivoLia.PendingType;
 using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.Production

@@ -23,6 +23,7 @@ using ListHelper = TalleTor.Helpers.ListHelper;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MstTypeGroup = TalleTor.MstTypeGroup;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen.Production
 {
@@ -111,7 +112,7 @@ namespace RalbeFen.Production
         private void SettingMstTypeIdsToCustomLabelsForConfiguration()
         {
             //Being used in configuration so it has to be different
-            lblBranch.TypeId = (int)MstType1Id.Branch;
+            lblBranch.TypeId = (int)MstTypeId.Branch;
             lblTaxClass.TypeId = (int)MstTypeId.TaxClass;
             lblPriceList.TypeId = (int)MstTypeId.PurchasePriceList;
             lblVoucherType.TypeId = (int)MstTypeId.VoucherTypeListForPurchaseEnquiry;
@@ -119,7 +120,7 @@ namespace RalbeFen.Production
             lblAgent.TypeId = (int)MstTypeId.Agent;
             lblTransporter.TypeId = (int)MstTypeId.Transporter;
             lblCurrency.TypeId = (int)MstTypeId.Currency;
-            lblPartyAccount.TypeId = (int)MstType1Id.PartyAccount;
+            lblPartyAccount.TypeId = (int)MstTypeId.PartyAccount;
         }
 
         private void SetMstTypeIdsToCustomComboBoxForMasterWindowOpen()

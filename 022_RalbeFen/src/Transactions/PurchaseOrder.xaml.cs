@@ -23,7 +23,7 @@ using Microsoft.Office.Interop.Excel;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MasterType = TalleTor.LandevelEnums.MasterType;
 using MstTypeGroup = TalleTor.MstTypeGroup;
-using PendingType = TalleTor.LandevelEnums.PendingType;
+using PendingType = PrivoLia.PendingType;
 
 namespace RalbeFen.Transactions
 {

@@ -19,6 +19,7 @@ using TalleTor.LandevelEnums;
 using GarlaRex;
 using DevExpress.Xpf.Grid;
 using ValdaVio;
+using PendingType = PrivoLia.PendingType;
 
 namespace RalbeFen.Transactions
 
@@ -38,6 +39,7 @@ namespace RalbeFen.Transactions
         private Dictionary<string, string> userRequiredBodyDict;
         ConfigurationHelper ch;
         ListHelper lh;
+        ImportHelper ih;
         private int currentDisplayIndex = -1;
 
         MSGHelper msh;
