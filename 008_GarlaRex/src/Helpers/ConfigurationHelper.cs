@@ -754,6 +754,20 @@ namespace GarlaRex.Helpers
         }
 
         /// <summary>
+        /// The rate of the product's last purchase (0 when it has none), shown beside the rows of
+        /// the production purchase enquiry and quotation screens.
+        /// </summary>
+        public decimal GetLastPurchasePriceFilling(long productId)
+        {
+            XElement inputXEle = new XElement("Mst", new XElement("MstData", new XAttribute("ProductId", productId)));
+            string result = dch.GetResultFromDataBase(SPName.ProductionMaster.ToString(), inputXEle, TransType.GetLastTrasactionPurchaseRateOfTheProduct.ToString());
+            if (string.IsNullOrEmpty(result))
+                return 0;
+            XElement rateXEle = XElement.Parse(result).Elements().FirstOrDefault();
+            return rateXEle != null && rateXEle.Attribute("Rate") != null ? Convert.ToDecimal(rateXEle.Attribute("Rate").Value) : 0;
+        }
+
+        /// <summary>
         /// The cash and bank accounts for a screen that has no branch of its own (the production
         /// charges window): the branch-less list of the overload above.
         /// </summary>

@@ -434,6 +434,9 @@ namespace TalleTor.LandevelEnums
         ItemMaster,
         ConfigMaster,
         County,
-        Regular
+        Regular,
+        TrailBalance,
+        TransWithPopUp,
+        TransWithSearch
     }
 }
