@@ -54,6 +54,9 @@ namespace PrivoLia
         public ObservableCollection<ProductRatesData> RatesDataSource { get { return _ratesDataSource; } set { _ratesDataSource = value; FirePropertyChanged("RatesDataSource"); } }
         public ObservableCollection<ProductTaxesData> TaxesDataSource { get { return _taxesDataSource; } set { _taxesDataSource = value; FirePropertyChanged("TaxesDataSource"); } }
         public ObservableCollection<VehicleModelColorData> ColorsDataSource { get { return _colorsDataSource; } set { _colorsDataSource = value; FirePropertyChanged("ColorsDataSource"); } }
+        private string _errorLabel = string.Empty, _toolTip = string.Empty;
+        public string ErrorLabel { get { return _errorLabel; } set { _errorLabel = value; FirePropertyChanged("ErrorLabel"); } }
+        public string ToolTip { get { return _toolTip; } set { _toolTip = value; FirePropertyChanged("ToolTip"); } }
 
         public event PropertyChangedEventHandler PropertyChanged;
 
