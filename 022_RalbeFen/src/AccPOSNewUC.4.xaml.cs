@@ -213,7 +213,7 @@ namespace RalbeFen
                                         _viewModel.HeaderFillingProcessForPendings(xeProductsInfo, pw.SelectedVouchersList.Count);
                                     }
 
-                                    _viewModel.BodyFillingValuesForPendingSalesOrders(xeProductsInfo, xeProductData, IsClearDataFilling, (TalleTor.LandevelEnums.PendingType)pendingType);
+                                    _viewModel.BodyFillingValuesForPendingSalesOrders(xeProductsInfo, xeProductData, IsClearDataFilling, (TalleTor.LandevelEnums.PendingType)Enum.Parse(typeof(TalleTor.LandevelEnums.PendingType), pendingType.ToString()));
                                     // ItemsSource is set again because the fill step, like
                                     // ClearTheFilledPendingData, may swap the body collection for
                                     // a new one.

@@ -220,7 +220,7 @@ namespace RalbeFen
                                     // vouchers were merged.
                                     if (_viewModel._headerData.FPH == 1)
                                     { _viewModel.HeaderFillingProcessForPendings(xmlProducts, window.SelectedVouchersList.Count); }
-                                    _viewModel.BodyFillingValuesForPendingSalesOrders(xmlProducts, toFilldata, clearData, (PrivoLia.PendingType)pendingType);
+                                    _viewModel.BodyFillingValuesForPendingSalesOrders(xmlProducts, toFilldata, clearData, (PrivoLia.PendingType)Enum.Parse(typeof(PrivoLia.PendingType), pendingType.ToString()));
                                     // Totals are recomputed before the adjustment below, which
                                     // works from the updated summary.
                                     _viewModel.UpdateSummaryData();
