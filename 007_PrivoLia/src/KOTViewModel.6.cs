@@ -408,5 +408,212 @@ namespace PrivoLia
 
         }
 
+    
+        #region KOT bill members (written from the callers in 022 KOTBills)
+        /// <summary>
+        /// Puts the KOT rows of the table into the bill's body grid source.
+        /// </summary>
+        public void FillBodySummarytData()
+        {
+            _kotSummaryBodyDataSource.Clear();
+            foreach (KOTBodyData eachItem in _bodyDataSource)
+                _kotSummaryBodyDataSource.Add(eachItem);
+        }
+
+        public void HeaderClearingProcess()
+        {
+            _headerData = new KOTHeaderData(this);
+            _transId = 0;
+        }
+
+        public void DataGridClearingProcess()
+        {
+            _bodyDataSource.Clear();
+            _kotSummaryBodyDataSource.Clear();
+            _kotSplitBodyDataSource.Clear();
+        }
+
+        public void ClearValues()
+        {
+            HeaderClearingProcess();
+            DataGridClearingProcess();
+        }
+
+        /// <summary>
+        /// Sets off the KOT pendings the bill takes over: the whole quantity of each row.
+        /// </summary>
+        public XElement GetPendingSetoffDataXElementFotKOTBill()
+        {
+            return GetPendingSetoffDataXElementFotKOTBillSplit(_kotSummaryBodyDataSource.ToList());
+        }
+
+        public XElement GetPendingSetoffDataXElementFotKOTBillSplit(List<KOTBodyData> filterList)
+        {
+            XElement pendingsXMLA = new XElement("PendingSetoff");
+            int itemRNo = 0;
+            foreach (KOTBodyData eachItem in filterList)
+            {
+                itemRNo += 1;
+                pendingsXMLA.Add(new XElement("PendingSetoffData",
+                    new XAttribute("PendingId", eachItem.PendingId),
+                    new XAttribute("MenuItemId", this._menuItemId),
+                    new XAttribute("TransId", this._transId),
+                    new XAttribute("RNo", itemRNo),
+                    new XAttribute("PendingSetoffValue", eachItem.Qty)));
+            }
+            return pendingsXMLA;
+        }
+
+        /// <summary>
+        /// New pendings of the bill (left for the bill collection), one per row, as GetPendingsDataXElement.
+        /// </summary>
+        public XElement GetPendingsDataXElementForKOTBill()
+        {
+            return GetPendingsDataXElementForKOTBillInSplitProcess(_kotSummaryBodyDataSource.ToList());
+        }
+
+        public XElement GetPendingsDataXElementForKOTBillInSplitProcess(List<KOTBodyData> filterList)
+        {
+            XElement pendingDataXMLB = new XElement("Pendings");
+            int itemRNo = 0;
+            long BaseId = _headerData.IsRoom.Equals(1) ? _headerData.Room.Id : _headerData.TableNo.BaseData.Id;
+            foreach (KOTBodyData eachItem in filterList)
+            {
+                itemRNo += 1;
+                _pendingId += 1;
+                eachItem.PendingId = _pendingId;
+                pendingDataXMLB.Add(new XElement("PendingsData",
+                    new XAttribute("MenuItemId", this._menuItemId),
+                    new XAttribute("TransId", this._transId),
+                    new XAttribute("PendingId", this._pendingId),
+                    new XAttribute("RNo", itemRNo),
+                    new XAttribute("PendingTypeId", _menuItemId),
+                    new XAttribute("PendingBranchId", this._headerData.Branch.Id),
+                    new XAttribute("PendingBaseId", BaseId),
+                    new XAttribute("PendingItemId", eachItem.Product.Id),
+                    new XAttribute("PendingValue", eachItem.Net),
+                    new XAttribute("PendingToBranchId", 0)));
+            }
+            return pendingDataXMLB;
+        }
+
+        public XElement GetProductsDataXElementRowWiseForKOTBill()
+        {
+            return GetProductsDataXElementRowWiseForKOTBillSplit(_kotSummaryBodyDataSource.ToList());
+        }
+
+        public XElement GetProductsDataXElementRowWiseForKOTBillSplit(List<KOTBodyData> filterList)
+        {
+            XElement itemXML = new XElement("Products");
+
+            int itemRNo = 0;
+            foreach (KOTBodyData eachItem in filterList)
+            {
+                itemRNo = itemRNo + 1;
+                // PendingId comes from the row, so it stays zero or stale unless
+                // GetPendingsDataXElement ran first for this body.
+                XElement itemXMLB = new XElement("ProductsData",
+                    new XAttribute("MenuItemId", this._menuItemId),
+                    new XAttribute("TransId", this._transId),
+                    new XAttribute("RNo", itemRNo),
+                    new XAttribute("PendingId", eachItem.PendingId),
+                    new XAttribute("ProductId", (eachItem.Product.Id)),
+                    new XAttribute("ContraAccountId", 0),
+                    new XAttribute("UnitId", eachItem.Unit.Id),
+                    new XAttribute("CF", eachItem.CF),
+                    new XAttribute("Qty", eachItem.Qty),
+                    new XAttribute("FreeUnitId", 0),
+                    new XAttribute("FreeCF", 0),
+                    new XAttribute("FreeQty", 0),
+                    new XAttribute("MRP", 0),
+                    new XAttribute("MRPAmount", 0),
+                    new XAttribute("Rate", eachItem.Rate),
+                    new XAttribute("Gross", eachItem.Gross),
+                    new XAttribute("DiscRate", 0),
+                    new XAttribute("Disc", 0),
+                    new XAttribute("AddlDiscRate", 0),
+                    new XAttribute("AddlDisc", 0.0),
+                    new XAttribute("GrossMinusDisc", 0),
+                    new XAttribute("AssVal", 0),
+                    new XAttribute("ServiceTaxRate", 0.0),
+                    new XAttribute("ServiceTax", 0.0),
+                    new XAttribute("BEDRate", 0.0),
+                    new XAttribute("BED", 0.0),
+                    new XAttribute("EdCessRate", 0.0),
+                    new XAttribute("EdCess", 0.0),
+                    new XAttribute("SHEdCessRate", 0.0),
+                    new XAttribute("SHEdCess", 0.0),
+                    new XAttribute("CSTRate", 0.0),
+                    new XAttribute("CST", 0.0),
+                    new XAttribute("VATRate",eachItem.VATRate),
+                    new XAttribute("VAT", eachItem.VAT),
+                    new XAttribute("Net", eachItem.Net),
+                    new XAttribute("LocationId", this._headerData.Location.Id),
+                    new XAttribute("WarehouseId", eachItem.ItemRNo),
+                    new XAttribute("AgentId", eachItem.ItemTransId),
+                    new XAttribute("TransporterId", eachItem.ItemPendingId),
+                    new XAttribute("ExecutiveId", 0),
+                    new XAttribute("DepartmentId", 0),
+                    new XAttribute("DivisionId", 0),
+                    new XAttribute("ProjectId", 0),
+                    new XAttribute("ProfitCentreId", 0),
+                    new XAttribute("CostCentreId", this._headerData.CostCentre.Id),
+                    new XAttribute("BinId", 0),
+                    new XAttribute("AreaId", 0),
+                    new XAttribute("BeatId", 0),
+                    new XAttribute("RouteId", 0),
+                    new XAttribute("LineInfo",eachItem.LineInfo),
+                    new XAttribute("SizeId", 0),
+                    new XAttribute("ColorId", 0),
+                    new XAttribute("DueDate", DateTime.Now.ToString("yyyy-MM-dd")),
+                    new XAttribute("Narration1", string.Empty),
+                    new XAttribute("Narration2", string.Empty),
+                    new XAttribute("Narration3", string.Empty),
+                    new XAttribute("Narration4", string.Empty),
+                    new XAttribute("Narration5", string.Empty),
+                    new XAttribute("Date1", DateTime.Now.ToString("yyyy-MM-dd")),
+                    new XAttribute("Date2", DateTime.Now.ToString("yyyy-MM-dd")),
+                    new XAttribute("Date3", DateTime.Now.ToString("yyyy-MM-dd")),
+                    new XAttribute("CustomsDutyRate",Decimal.Zero ),
+                    new XAttribute("CustomsDuty", Decimal.Zero),
+                    new XAttribute("AddlDutyRate", eachItem.NLC),
+                    new XAttribute("AddlDuty",eachItem.NLCAmount),
+                    new XAttribute("TypeId",0),
+                    new XAttribute("SubTypeId", 0),
+                    new XAttribute("StyleId",0),
+                    new XAttribute("VariantId",0),
+                    new XAttribute("MarginRate", Decimal.Zero),
+                    new XAttribute("SDiscRate",Decimal.Zero),
+                    new XAttribute("RackId", 0),
+                    new XAttribute("StyleNo", string.Empty),
+                    new XAttribute("UPLUG", 0)
+                );
+                itemXML.Add(itemXMLB);
+            }
+            return itemXML;
+        }
+
+        public XElement GetSummaryDataXElement()
+        {
+            return GetSummaryDataXElementForKOTBillSplit(_kotSummaryBodyDataSource.ToList());
+        }
+
+        /// <summary>
+        /// One SummaryData row with the totals of the given rows.
+        /// </summary>
+        public XElement GetSummaryDataXElementForKOTBillSplit(List<KOTBodyData> filterList)
+        {
+            decimal gross = filterList.Sum(x => x.Gross), vat = filterList.Sum(x => x.VAT), net = filterList.Sum(x => x.Net);
+            return new XElement("Summary", new XElement("SummaryData",
+                new XAttribute("MenuItemId", _menuItemId),
+                new XAttribute("TransId", _transId),
+                new XAttribute("Qty", filterList.Sum(x => x.Qty)),
+                new XAttribute("QtyInBase", filterList.Sum(x => x.QtyInBase)),
+                new XAttribute("Gross", gross),
+                new XAttribute("VAT", vat),
+                new XAttribute("Net", net),
+                new XAttribute("BillValue", net)));
+        }
+        #endregion
     }
 }
