@@ -434,6 +434,7 @@ namespace TalleTor.LandevelEnums
         ItemMaster,
         ConfigMaster,
         County,
+        Regular,
         TrailBalance,
         TransWithPopUp,
         TransWithSearch

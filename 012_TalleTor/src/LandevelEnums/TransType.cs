@@ -4034,6 +4034,10 @@ namespace TalleTor.LandevelEnums
         SlsLst,
         SelectTypeWithGroupList,
         Group,
-        DlvNote
+        DlvNote,
+        GetSalesRateUpdatedBarcodes,
+        EInvCancelVoucherData,
+        SaveMstTree,
+        ChangeMasterParent
     }
 }
