@@ -14,7 +14,6 @@ namespace RalbeFen
     using ZendaVan;
 
     using CF = GarlaRex.ControlFactory;
-    using LINQData = LINQHelperLib.LandevelHelper.db;
 
     public partial class RoomShiftUC : UserControl, ITransaction
     {
