@@ -48,6 +48,10 @@ namespace TalleTor.LandevelEnums
         TaxableProducts,
         ModelOffer,
         OneGetOne_Product,
-        OneGetOne_Brand
+        OneGetOne_Brand,
+        BarcodeLevelPropertyType,
+        LMRP,
+        LabelLevelPropertyType,
+        Qty
     }
 }

@@ -48,6 +48,17 @@ namespace TalleTor.LandevelEnums
         BuyWithAccessAndFP,
         BuyAndGetQty,
         BillWise,
-        BillDiscount
+        BillDiscount,
+        BillwiseSales_Offer,
+        ComboSchemes,
+        FRD,
+        LMRPD,
+        NormalSchemes_Discount,
+        NormalSchemes_FR,
+        NormalSchemes_LMRP,
+        NormalSchemes_Qty,
+        NormalSchemes_QtyBase,
+        QtyBase,
+        Quantity
     }
 }

@@ -2,6 +2,7 @@ using GarlaRex;
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
+using TalleTor.LandevelEnums;
 using ZendaVan.Configuration;
 using System;
 using System.Collections.Generic;

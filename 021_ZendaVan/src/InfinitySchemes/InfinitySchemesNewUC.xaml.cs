@@ -3,6 +3,7 @@ using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using TalleTor.Constants;
 using TalleTor.Helpers;
+using TalleTor.LandevelEnums;
 using System;
 using System.Collections.Generic;
 using System.Linq;
