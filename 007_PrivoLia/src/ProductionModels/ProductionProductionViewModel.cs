@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Xml.Linq;
 
 namespace PrivoLia.ProductionModels
 {
@@ -251,6 +252,267 @@ namespace PrivoLia.ProductionModels
                 if (adhocProduct.WeightLoss != 0 && adhocProduct.Component.Id > 0 && new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(item.Product.Id).Weight > 0)
                     adhocProduct.ConsumedWeight = item.Qty * adhocProduct.WeightLoss;
             });
+        }
+
+        /// <summary>
+        /// The production order header in the shared transaction header layout (the attribute
+        /// names the job work voucher writes): the plant goes in LocationId and the finished
+        /// product in VATAccountId; slots this screen does not use are 0 or empty.
+        /// </summary>
+        public XElement GetHeaderDataXElement()
+        {
+            XElement _objXElementHeader = new XElement("Header");
+            XElement _xElementHeaderData = new XElement("HeaderData",
+                new XAttribute("MenuItemId", _menuItemId),
+                new XAttribute("TransId", _transId),
+                new XAttribute("Date", _headerData.DateAsyyyyMMdd),
+                new XAttribute("DueDate", DateTime.Now),
+                new XAttribute("BranchId", _headerData.Branch.Id),
+                new XAttribute("LocationId", _headerData.Plant.Id),
+                new XAttribute("WarehouseId", 0),
+                new XAttribute("AccountId", 0),
+                new XAttribute("ContraAccountId", 0),
+                new XAttribute("VATAccountId", _headerData.FinishedProduct.Id),
+                new XAttribute("RoundoffAccountId", 0),
+                new XAttribute("TaxTypeId", 0),
+                new XAttribute("PriceListId", _headerData.PriceList.Id),
+                new XAttribute("AgentId", 0),
+                new XAttribute("TransporterId", 0),
+                new XAttribute("VoucherTypeId", _headerData.VoucherType.Id),
+                new XAttribute("ExecutiveId", _headerData.Executive.Id),
+                new XAttribute("DepartmentId", 0),
+                new XAttribute("DivisionId", 0),
+                new XAttribute("ProjectId", 0),
+                new XAttribute("ProfitCentreId", 0),
+                new XAttribute("CostCentreId", 0),
+                new XAttribute("AreaId", 0),
+                new XAttribute("BeatId", 0),
+                new XAttribute("RouteId", 0),
+                new XAttribute("OrderVNoId", 0),
+                new XAttribute("MRVNoId", 0),
+                new XAttribute("RefBillNo", _headerData.RefBillNo),
+                new XAttribute("RefBillDate", _headerData.RefBillDateAsString),
+                new XAttribute("LRNo", string.Empty),
+                new XAttribute("LRDate", DateTime.Now.ToString("yyyy-MM-dd")),
+                new XAttribute("Remarks", _headerData.Remarks),
+                new XAttribute("CSTAccountId", 0),
+                new XAttribute("TaxClassId", 0),
+                new XAttribute("ServiceTaxAccountId", 0),
+                new XAttribute("BEDAccountId", 0),
+                new XAttribute("EdCessAccountId", 0),
+                new XAttribute("SHEdCessAccountId", 0),
+                new XAttribute("Broker", string.Empty),
+                new XAttribute("Waybill", string.Empty),
+                new XAttribute("Vehicle", string.Empty),
+                new XAttribute("Driver", string.Empty),
+                new XAttribute("CurrencyId", _headerData.Currency.Id),
+                new XAttribute("ExchangeRateTypeId", _headerData.ExchangeRateType.Id),
+                new XAttribute("ExchangeRate", _headerData.ExchangeRate),
+                new XAttribute("BinId", 0),
+                new XAttribute("BRSStatus", string.Empty),
+                new XAttribute("BRSClearDate", DateTime.Now.ToString("yyyy-MM-dd"))
+                );
+            _objXElementHeader.Add(_xElementHeaderData);
+            return _objXElementHeader;
+        }
+
+        /// <summary>
+        /// One ProductsData line per order row (the blank entry line left out), numbered from 1
+        /// (the number is written back to the row); the grade goes in SizeId.
+        /// </summary>
+        public XElement GetProductsDataXElementRowWise()
+        {
+            XElement xEle2 = new XElement("Products");
+            int rNo = 0;
+            foreach (ProductionProductionBodyData row in _bodyDataSource.Take(_bodyDataSource.Count - 1).ToList())
+            {
+                rNo += 1;
+                row.RNo = rNo;
+                xEle2.Add(new XElement("ProductsData",
+                    new XAttribute("MenuItemId", _menuItemId),
+                    new XAttribute("TransId", _transId),
+                    new XAttribute("RNo", rNo),
+                    new XAttribute("PendingId", row.PendingId),
+                    new XAttribute("ProductId", row.Product.Id),
+                    new XAttribute("ContraAccountId", 0),
+                    new XAttribute("UnitId", row.Unit.Id),
+                    new XAttribute("Qty", row.Qty),
+                    new XAttribute("CF", row.CF),
+                    new XAttribute("FreeUnitId", 0),
+                    new XAttribute("FreeCF", 0),
+                    new XAttribute("FreeQty", 0),
+                    new XAttribute("MRP", 0),
+                    new XAttribute("MRPAmount", 0),
+                    new XAttribute("Rate", row.Rate),
+                    new XAttribute("Gross", row.Gross),
+                    new XAttribute("DiscRate", 0),
+                    new XAttribute("Disc", 0),
+                    new XAttribute("AddlDiscRate", 0),
+                    new XAttribute("AddlDisc", 0),
+                    new XAttribute("GrossMinusDisc", 0),
+                    new XAttribute("AssVal", row.AssVal),
+                    new XAttribute("ServiceTaxRate", 0),
+                    new XAttribute("ServiceTax", 0),
+                    new XAttribute("BEDRate", 0),
+                    new XAttribute("BED", 0),
+                    new XAttribute("EdCessRate", 0),
+                    new XAttribute("EdCess", 0),
+                    new XAttribute("SHEdCessRate", 0),
+                    new XAttribute("SHEdCess", 0),
+                    new XAttribute("CSTRate", 0),
+                    new XAttribute("CST", 0),
+                    new XAttribute("VATRate", 0),
+                    new XAttribute("VAT", 0),
+                    new XAttribute("Net", 0),
+                    new XAttribute("LocationId", _headerData.Plant.Id),
+                    new XAttribute("WarehouseId", 0),
+                    new XAttribute("AgentId", 0),
+                    new XAttribute("TransporterId", 0),
+                    new XAttribute("ExecutiveId", 0),
+                    new XAttribute("DepartmentId", 0),
+                    new XAttribute("DivisionId", 0),
+                    new XAttribute("ProjectId", 0),
+                    new XAttribute("ProfitCentreId", 0),
+                    new XAttribute("CostCentreId", 0),
+                    new XAttribute("BinId", 0),
+                    new XAttribute("AreaId", 0),
+                    new XAttribute("BeatId", 0),
+                    new XAttribute("RouteId", 0),
+                    new XAttribute("LineInfo", row.LineInfo ?? string.Empty),
+                    new XAttribute("SizeId", row.Grade.Id),
+                    new XAttribute("ColorId", 0),
+                    new XAttribute("DueDate", DateTime.Now.ToString("yyyy-MM-dd")),
+                    new XAttribute("Narration1", string.Empty),
+                    new XAttribute("Narration2", string.Empty),
+                    new XAttribute("Narration3", string.Empty),
+                    new XAttribute("Narration4", string.Empty),
+                    new XAttribute("Narration5", string.Empty),
+                    new XAttribute("Date1", DateTime.Now.ToString("yyyy-MM-dd")),
+                    new XAttribute("Date2", DateTime.Now.ToString("yyyy-MM-dd")),
+                    new XAttribute("Date3", DateTime.Now.ToString("yyyy-MM-dd")),
+                    new XAttribute("CustomsDutyRate", 0),
+                    new XAttribute("CustomsDuty", 0),
+                    new XAttribute("AddlDutyRate", 0),
+                    new XAttribute("AddlDuty", 0),
+                    new XAttribute("TypeId", 0),
+                    new XAttribute("SubTypeId", 0),
+                    new XAttribute("StyleId", 0),
+                    new XAttribute("VariantId", 0),
+                    new XAttribute("MarginRate", 0),
+                    new XAttribute("SDiscRate", 0),
+                    new XAttribute("RackId", 0),
+                    new XAttribute("StyleNo", string.Empty),
+                    new XAttribute("UPLUG", 0)
+                    ));
+            }
+            return xEle2;
+        }
+
+        /// <summary>
+        /// One general production order pending line per order row (the blank entry line left
+        /// out): the ordered quantity of the product, kept against the plant, for the material
+        /// receipts against the order to draw down.
+        /// </summary>
+        public XElement GetPendingBalanceDataXElement()
+        {
+            XElement xelementPending = new XElement("Pending");
+            int rNo = 0;
+            foreach (ProductionProductionBodyData row in _bodyDataSource.Take(_bodyDataSource.Count - 1).ToList())
+            {
+                rNo += 1;
+                _pendingId += 1;
+                xelementPending.Add(new XElement("PendingData",
+                    new XAttribute("PendingId", _pendingId),
+                    new XAttribute("MenuItemId", _menuItemId),
+                    new XAttribute("TransId", _transId),
+                    new XAttribute("RNo", rNo),
+                    new XAttribute("PendingTypeId", Convert.ToInt32(TalleTor.LandevelEnums.PendingType.GeneralProductionOrder)),
+                    new XAttribute("PendingBranchId", _headerData.Branch.Id),
+                    new XAttribute("PendingBaseId", _headerData.Plant.Id),
+                    new XAttribute("PendingItemId", row.Product.Id),
+                    new XAttribute("PendingValue", row.Qty),
+                    new XAttribute("PendingToBranchId", 0)
+                    ));
+            }
+            return xelementPending;
+        }
+
+        /// <summary>
+        /// A production order needs a branch, and the executive and voucher type that its voucher
+        /// series is built from.
+        /// </summary>
+        public bool DoHeaderValidationForProductionOrder()
+        {
+            return _headerData.Branch != null && _headerData.Branch.Id > 0 && _headerData.Executive != null && _headerData.VoucherType != null;
+        }
+
+        /// <summary>
+        /// Loads a stored voucher (the Header and Products sections two levels down, as the
+        /// header and rows above write them): the stored identity and date only when editing,
+        /// the rows replacing the grid when requiredClear, each grid keeping its blank entry line.
+        /// </summary>
+        public void FillValuesOfTheTransactionForTheEditedVoucherNo(XElement editedDataXEle, bool requiredClear, bool editMode)
+        {
+            ListHelper lh = new ListHelper();
+            foreach (XElement XEle in editedDataXEle.Elements().Elements())
+            {
+                if (XEle.Name.ToString() == "Header" && requiredClear)
+                {
+                    foreach (XElement h in XEle.Elements())
+                    {
+                        _transId = editMode ? Convert.ToInt64(h.Attribute("TransId").Value) : 0;
+                        _headerData.Date = editMode ? Convert.ToDateTime(h.Attribute("Date").Value) : DateTime.Now;
+                        if (h.Attribute("BranchId") != null)
+                            _headerData.Branch = lh.ValidateWithGivenIdAndList(lh.GetMasterDataFromDataBaseUsingMstId(h.Attribute("BranchId").Value), BranchList);
+                        if (h.Attribute("LocationId") != null)
+                            _headerData.Plant = lh.GetCommonMstData(h.Attribute("LocationId").Value);
+                        if (h.Attribute("VATAccountId") != null)
+                            _headerData.FinishedProduct = lh.GetMasterDataFromDataBaseUsingMstId(h.Attribute("VATAccountId").Value);
+                        if (h.Attribute("PriceListId") != null)
+                            _headerData.PriceList = lh.GetCommonMstData(h.Attribute("PriceListId").Value);
+                        if (h.Attribute("VoucherTypeId") != null)
+                            _headerData.VoucherType = lh.GetCommonMstData(h.Attribute("VoucherTypeId").Value);
+                        if (h.Attribute("ExecutiveId") != null)
+                            _headerData.Executive = lh.GetCommonMstData(h.Attribute("ExecutiveId").Value);
+                        if (h.Attribute("CurrencyId") != null)
+                            _headerData.Currency = lh.GetCommonMstData(h.Attribute("CurrencyId").Value);
+                        if (h.Attribute("ExchangeRateTypeId") != null)
+                            _headerData.ExchangeRateType = lh.GetCommonMstData(h.Attribute("ExchangeRateTypeId").Value);
+                        if (h.Attribute("ExchangeRate") != null)
+                            _headerData.ExchangeRate = Convert.ToDecimal(h.Attribute("ExchangeRate").Value);
+                        if (h.Attribute("RefBillNo") != null)
+                            _headerData.RefBillNo = h.Attribute("RefBillNo").Value;
+                        if (h.Attribute("RefBillDate") != null)
+                            _headerData.RefBillDate = Convert.ToDateTime(h.Attribute("RefBillDate").Value);
+                        if (h.Attribute("Remarks") != null)
+                            _headerData.Remarks = h.Attribute("Remarks").Value;
+                    }
+                }
+                else if (XEle.Name.ToString() == "Products")
+                {
+                    if (requiredClear)
+                        _bodyDataSource.Clear();
+                    else if (_bodyDataSource.Count > 0)
+                        _bodyDataSource.RemoveAt(_bodyDataSource.Count - 1);
+                    foreach (XElement p in XEle.Elements())
+                    {
+                        ProductionProductionBodyData data = new ProductionProductionBodyData(this);
+                        data.Product = lh.GetMasterDataFromDataBaseUsingMstId(p.Attribute("ProductId").Value);
+                        data.Unit = lh.GetCommonMstData(p.Attribute("UnitId").Value);
+                        data.CF = Convert.ToDecimal(p.Attribute("CF").Value);
+                        data.Qty = Convert.ToDecimal(p.Attribute("Qty").Value);
+                        data.Rate = Convert.ToDecimal(p.Attribute("Rate").Value);
+                        data.Gross = Convert.ToDecimal(p.Attribute("Gross").Value);
+                        data.AssVal = Convert.ToDecimal(p.Attribute("AssVal").Value);
+                        data.Grade = lh.GetCommonMstData(p.Attribute("SizeId").Value);
+                        data.LineInfo = p.Attribute("LineInfo").Value;
+                        if (p.Attribute("PendingId") != null)
+                            data.PendingId = Convert.ToInt64(p.Attribute("PendingId").Value);
+                        _bodyDataSource.Add(data);
+                    }
+                    AddNewRowToTheDataGridWithHeaderMstValues();
+                }
+            }
         }
     }
 }
