@@ -28,7 +28,6 @@ using TalleTor.Rules;
 using ValdaVio;
 using ZendaVan;
 using Newtonsoft.Json.Linq;
-using static PrivoLia.MainSearchParam;
 
 #endregion
 

@@ -16,7 +16,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using TalleTor.LandevelEnums;
-using UOW = BrivaVio.Helpers.DBOperations.UOW;
 
 #endregion NameSpaces.
 

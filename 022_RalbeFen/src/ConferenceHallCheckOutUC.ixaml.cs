@@ -1,3 +1,4 @@
+using PrivoLia;
 using GarlaRex;
 using GarlaRex.ControlFactory;
 using BrivaVio;
