@@ -178,16 +178,11 @@ namespace RalbeFen
         }
 
         /// <summary>
-        /// Loads the voucher and saves it again in print mode.
+        /// The hall check-out has no print layout: a reprint shows the saved voucher read only.
         /// </summary>
         private void ReprintMechanism(string reprintVoucherSeries, int reprintVoucherNo)
         {
-            if (!string.IsNullOrEmpty(EditMechanism(reprintVoucherSeries, reprintVoucherNo, false)))
-            {
-                editedVoucherSeries = reprintVoucherSeries;
-                PrintTransaction();
-            }
-            RefreshTransaction();
+            ViewMechanism(reprintVoucherSeries, reprintVoucherNo);
         }
 
         private void DeleteMechanism(string deleteVoucherSeries, int deleteVoucherNo)
