@@ -2543,5 +2543,14 @@ namespace TalleTor.Helpers
             // This is the owning medicine-related menu item id, or 0.
             return retMenuItemId;
         }
+
+        /// <summary>
+        /// The series from branch, party and executive alone: no voucher type, account or class
+        /// text, not a manual voucher.
+        /// </summary>
+        public string GetAdvancedVoucherSeries(int menuItemId, DateTime date, string branchVST, string partyOrAccountVST, string executiveVST)
+        {
+            return GetAdvancedVoucherSeries(menuItemId, date, branchVST, partyOrAccountVST, executiveVST, string.Empty, string.Empty, string.Empty, 0, string.Empty);
+        }
     }
 }
