@@ -72,7 +72,7 @@ namespace PrivoLia
         private decimal finalNetInCC = decimal.Zero;
         private bool freeQtyGiven = false;
         private decimal gMDInCC = decimal.Zero;
-        private string giftDataSource = string.Empty;
+        private ObservableCollection<AccountingGiftProductsBodyData> giftDataSource = new ObservableCollection<AccountingGiftProductsBodyData>();
         private decimal givenFreeQty = decimal.Zero;
         private decimal gross = decimal.Zero;
         private decimal grossInCC = decimal.Zero;
@@ -491,7 +491,7 @@ namespace PrivoLia
             set { gMDInCC = value; FirePropertyChanged("GMDInCC"); }
         }
 
-        public string GiftDataSource
+        public ObservableCollection<AccountingGiftProductsBodyData> GiftDataSource
         {
             get { return giftDataSource; }
             set { giftDataSource = value; FirePropertyChanged("GiftDataSource"); }
