@@ -650,5 +650,28 @@ namespace PrivoLia
                                   feeAccountId, _headerData.CashCardAccount.BaseData.Id, 0.0M, data.AmountPaid, _headerData.Student.Id.ToString(), 0, 0.0M, data.AmountPaid);
             return bodyDataXele;
         }
+
+        /// <summary>
+        /// The option-based posting (FCWFP or not) of each paid row of the list, as the row-wise
+        /// split posts one row, numbered by paid row as the type-wise split's body numbers them.
+        /// </summary>
+        public XElement GetLedgerDataXElementFeeCollectionBasedOnOptionForTypeWiseSplit(List<EduMgmtFeeCollectionBodyData> filterList)
+        {
+            XElement bodyDataXele = new XElement("Ledger");
+            int lineNo = 0;
+            foreach (EduMgmtFeeCollectionBodyData data in filterList)
+            {
+                if (data.AmountPaid > 0.0M)
+                {
+                    lineNo++;
+                    foreach (XElement ledgerXEle in GetLedgerDataXElementFeeCollectionBasedOnOptionForRowWiseSplit(data).Elements())
+                    {
+                        ledgerXEle.SetAttributeValue("RNo", lineNo);
+                        bodyDataXele.Add(ledgerXEle);
+                    }
+                }
+            }
+            return bodyDataXele;
+        }
     }
 }

@@ -445,5 +445,12 @@ namespace PrivoLia
             return headerNode;
         }
 
+        /// <summary>
+        /// The body of the whole fee collection, written as the type-wise split writes its list.
+        /// </summary>
+        public XElement GetFeeCollectionBodyXele()
+        {
+            return GetFeeCollectionBodyXeleForTypeWiseSplit(new List<EduMgmtFeeCollectionBodyData>(_feeCollectionBodyDataSource));
+        }
     }
 }

@@ -282,6 +282,11 @@ namespace PrivoLia
         }
 
 
+        // Group ids named by the screens' labels, the number in each name being the id (the fee
+        // collection screen sets the cash and card account label to 6 as a number).
+        public const int __1__Ledgers_PenaltyAccount = 1;
+        public const int __6__Combo_Cash_Bank_OD_Acc = 6;
+        public const int __11__Only_IncomesAccounts = 11;
     }
     /// <summary>
     /// This class holds the rates for one tax class. Every rate starts at zero, so an unset rate

@@ -44,6 +44,7 @@ namespace RalbeFen
         private TalleTor.Helpers.DataConnHelper dch;
 
         private VoucherSeriesNoDisplayHelper vsd;
+        private GarlaRex.Helpers.ImportHelper ih;
         #region Master Lists
 
         public List<ReportSelectionCommonMstData> ComboCheckBoxBranchList;

@@ -328,7 +328,7 @@ namespace GarlaRex.Helpers
         /// </summary>
         public void MasterComboBoxPreviewTextInputForGivenList(TalleTor.LandevelEnums.MstTypeId mstType, ComboBox senderCB, TextCompositionEventArgs e,
              IEnumerable<object> objList,
-             TalleTor.LandevelEnums.MasterType productType, long parentId)
+             TalleTor.LandevelEnums.MasterType productType, long parentId = 0)
         {
             try
             {

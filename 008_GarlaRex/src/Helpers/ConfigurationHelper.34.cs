@@ -35,7 +35,7 @@ namespace GarlaRex.Helpers
             typeIdList.Add(Convert.ToInt32(mstType));
             ComboMastersPreviewKeyDownForAuto(typeIdList, senderCB, e, objList, masterType, parentId);
         }
-        public void ComboMastersPreviewKeyDownForGivenList(MstTypeId mstType, System.Windows.Controls.ComboBox senderCB, System.Windows.Input.KeyEventArgs e, IEnumerable<Object> objList, MasterType masterType, long parentId)
+        public void ComboMastersPreviewKeyDownForGivenList(MstTypeId mstType, System.Windows.Controls.ComboBox senderCB, System.Windows.Input.KeyEventArgs e, IEnumerable<Object> objList, MasterType masterType, long parentId = 0)
         {
             List<int> typeIdList = new List<int>();
             typeIdList.Add(Convert.ToInt32(mstType));

@@ -8,6 +8,7 @@ using TalleTor.DataModel;
 using GarlaRex.Helpers;
 using GarlaRex.Rules;
 using TalleTor.FusilEnums;
+using TalleTor.LandevelEnums;
 
 namespace ZendaVan.BriroRen
 {
@@ -76,7 +77,7 @@ namespace ZendaVan.BriroRen
             // For CASH - COde is 10 in PMAST
 
             if (mData.Id == 10)
-                paymentType = Convert.ToInt32(PaymentMode.CASH).ToString();
+                paymentType = Convert.ToInt32(PaymentMode.Cash).ToString();
             else
                 paymentType = mData.Id.ToString();
 
@@ -204,7 +205,7 @@ namespace ZendaVan.BriroRen
                                                        jData.PosModel,
                                                        jData.PosSoftVersion,
                                                        transactionType.ToString(),
-                                                       Convert.ToInt32(PaymentMode.CASH).ToString(),
+                                                       Convert.ToInt32(PaymentMode.Cash).ToString(),
                                                        Convert.ToInt32(SaleType.GST).ToString(),
                                                        configData._headerData.GetStringTValue(FColumnNames.RefBillNo.ToString()),
                                                        configData._headerData.GetStringTValue(FColumnNames.PartyTIN.ToString()),
