@@ -36,6 +36,7 @@ namespace RalbeFen
         private List<ImportProductMstData> _importProductMstDataList;
         private int hasRatesErrorsCount;
         private GenerateSampleFile gsf;
+        private ImportHelper ih;
         private ConfigurationHelper ch;
         private MSGHelper msh;
         private readonly DataConnHelper dch;

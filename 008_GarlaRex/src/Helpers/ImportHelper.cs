@@ -112,10 +112,10 @@ namespace GarlaRex.Helpers
             return list.FirstOrDefault(x => SameName(x.Name, name)) ?? new MstType();
         }
 
-        public ItemMstData GetMstSerialNumberTypeWithColumnIndexChecking(Excel.Range range, int row, int columnIndex, List<ItemMstData> list)
+        public PrivoLia.MstTypeAccountsData GetMstSerialNumberTypeWithColumnIndexChecking(Excel.Range range, int row, int columnIndex, List<PrivoLia.MstTypeAccountsData> list)
         {
             string name = CellText(range, row, columnIndex);
-            return list.FirstOrDefault(x => SameName(x.Name, name)) ?? new ItemMstData();
+            return list.FirstOrDefault(x => SameName(x.Name, name)) ?? new PrivoLia.MstTypeAccountsData();
         }
 
         /// <summary>

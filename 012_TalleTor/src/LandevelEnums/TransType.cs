@@ -4038,6 +4038,10 @@ namespace TalleTor.LandevelEnums
         GetSalesRateUpdatedBarcodes,
         EInvCancelVoucherData,
         SaveMstTree,
-        ChangeMasterParent
+        ChangeMasterParent,
+        Mst_StockPosting_Validation_TaxClass,
+        Mst_StockPosting_Rename_TaxClass,
+        Mst_StockPosting_GetInactiveMasters,
+        Mst_StockPosting_ActivateMaster_TaxClass
     }
 }

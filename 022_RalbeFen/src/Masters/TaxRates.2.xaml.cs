@@ -508,7 +508,7 @@ namespace RalbeFen.Masters
                 item.TaxClassMstData.BaseData.Code = _viewModel._taxClassMstData.BaseData.Code.Trim();
                 item.TaxClassMstData.BaseData.Description = _viewModel._taxClassMstData.BaseData.Description.Trim();
                 item.TaxClassMstData.BaseData.GroupId = _viewModel._taxClassMstData.BaseData.GroupId;
-                item.taxClassMstData.BaseData.RoleId = _viewModel._taxClassMstData.BaseData.RoleId;
+                item.TaxClassMstData.BaseData.RoleId = _viewModel._taxClassMstData.BaseData.RoleId;
                 item.TaxClassMstData.TaxType = _viewModel._taxClassMstData.TaxType;
                 item.TaxClassMstData.GroupData = _viewModel._taxClassMstData.GroupData;
                 item.TaxClassMstData.CustomsDutyRate = _viewModel._taxClassMstData.CustomsDutyRate;
