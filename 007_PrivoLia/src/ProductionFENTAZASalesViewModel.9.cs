@@ -420,5 +420,19 @@ namespace PrivoLia
             data.Executive = _headerData.Executive;
             _bodyDataSource.Add(data);
         }
+
+        /// <summary>
+        /// A saved voucher read back for edit, view or reprint: as FillingValuesForLoadSheet, with
+        /// the body rows filled from its Products section (a FENTAZA sale's rows).
+        /// </summary>
+        public void FillValuesOfTheTransactionForTheEditedVoucherNo(XElement editedDataXEle, bool requiredClear, bool editMode)
+        {
+            FillingValuesForLoadSheet(editedDataXEle, requiredClear, editMode);
+            foreach (XElement productsXEle in editedDataXEle.Elements().SelectMany(x => x.Elements()).Where(x => x.Name.ToString() == "Products"))
+            {
+                BodyFillingValues(productsXEle, null, requiredClear, (TalleTor.LandevelEnums.PendingType)(int)PrivoLia.PendingType.DirectFENTAZASales);
+                UpdateFooterData();
+            }
+        }
     }
 }
