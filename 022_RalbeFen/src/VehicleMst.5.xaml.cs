@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using GarlaRex.Controls;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using PrivoLia;

@@ -230,7 +230,7 @@ namespace GarlaRex.Helpers
         /// Same check as DuplicateMasterExists but never shows a message box, so an import can run
         /// without dialogs.
         /// </summary>
-        public bool DuplicateMasterExistsForImporting(string name, int typeId, bool editMode, long mstId)
+        public bool DuplicateMasterExistsForImporting(string name, int typeId, bool editMode, long mstId = 0)
         {
             int orRoleId = 0;
 

@@ -1,0 +1,11 @@
+namespace TalleTor.LandevelEnums
+{
+    /// <summary>
+    /// A master's group kind, compared with its GroupId. The code names one member, numbered
+    /// from 1 (its stored value is not shown by the first commit).
+    /// </summary>
+    public enum ANC
+    {
+        DPG = 1
+    }
+}
