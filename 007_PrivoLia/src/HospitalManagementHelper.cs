@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace PrivoLia
 {
@@ -29,6 +30,22 @@ namespace PrivoLia
                 return 0;
             }
             return (int)Math.Ceiling(minutes / (24 * 60));
+        }
+        /// <summary>
+        /// The insurance (claim) master of a patient, from the patient master as the patient panel
+        /// reads it (ProcPatientsMst by MstId); the attribute name InsuranceId is not shown by the
+        /// first commit. 0 when the patient has none.
+        /// </summary>
+        public long GetInsuranceDataByPatientId(long mstId)
+        {
+            string result = new TalleTor.Helpers.DataConnHelper().GetResultFromDataBase(TalleTor.LandevelEnums.SPName.ProcPatientsMst.ToString(),
+                new System.Xml.Linq.XElement("Mst", new System.Xml.Linq.XElement("MstData", new System.Xml.Linq.XAttribute("MstId", mstId))),
+                TalleTor.LandevelEnums.TransType.GetPatientsData.ToString());
+            if (string.IsNullOrEmpty(result))
+                return 0;
+            System.Xml.Linq.XAttribute insurance = System.Xml.Linq.XElement.Parse(result).DescendantsAndSelf().Select(x => x.Attribute("InsuranceId")).FirstOrDefault(x => x != null);
+            long id;
+            return insurance != null && long.TryParse(insurance.Value, out id) ? id : 0;
         }
     }
 }

@@ -13,7 +13,7 @@ namespace Tests.PrivoLia
             vm._summaryData.PropertyChanged += delegate { };
 
             var receipt = new HSPPatientReceiptsBodyData(vm) { Amount = 1000m };
-            vm._patientReceiptsBodyDataSource.Add(receipt);
+            vm._patientReceiptsbodyDataSource.Add(receipt);
 
             var room = new HSPFinalBillRoomChargesData(vm);
             room.PropertyChanged += delegate { };

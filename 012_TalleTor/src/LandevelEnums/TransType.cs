@@ -4038,6 +4038,7 @@ namespace TalleTor.LandevelEnums
         GetSalesRateUpdatedBarcodes,
         EInvCancelVoucherData,
         SaveMstTree,
-        ChangeMasterParent
+        ChangeMasterParent,
+        GetHSPFinalBillPendingList
     }
 }
