@@ -47,5 +47,18 @@ namespace PrivoLia
             long id;
             return insurance != null && long.TryParse(insurance.Value, out id) ? id : 0;
         }
+        /// <summary>
+        /// The next in-patient number of a menu item: the last number used plus one, read as the
+        /// patient master's registration number is (RegNoGeneration, Identity); the first is
+        /// 100000. The menu item is sent in the request (not shown by the first commit).
+        /// </summary>
+        public string GenerateRegId(int menuItemId)
+        {
+            string lastId = new TalleTor.Helpers.DataConnHelper().GetResultFromDataBase(TalleTor.LandevelEnums.SPName.RegNoGeneration.ToString(),
+                new System.Xml.Linq.XElement("Master", new System.Xml.Linq.XAttribute("MenuItemId", menuItemId)),
+                TalleTor.LandevelEnums.TransType.Identity.ToString());
+            long id;
+            return (long.TryParse(lastId, out id) ? id + 1 : 100000).ToString();
+        }
     }
 }

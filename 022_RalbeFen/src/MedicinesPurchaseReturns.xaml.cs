@@ -22,6 +22,8 @@ using System.Xml.Linq;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MstTypeGroup = TalleTor.MstTypeGroup;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = TalleTor.LandevelEnums.TransType;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen
 {
@@ -455,7 +457,7 @@ namespace RalbeFen
                     if (_viewModel._headerData.Currency.Id > 0)
                     {
                         XElement xElement = new VoucherDataHelper().BillsAdjustmentInputsXElement(_viewModel._headerData.Branch,
-                            _viewModel._headerData.Party, PendingType.AgainstBill, _viewModel._headerData.Currency, false);
+                            _viewModel._headerData.Party, TalleTor.LandevelEnums.PendingType.AgainstBill, _viewModel._headerData.Currency, false);
 
                         // The bills dialog is given the outstanding amount as balance plus what is
                         // already adjusted, so earlier adjustments can be reworked without being

@@ -21,6 +21,8 @@ namespace RalbeFen
     using DevExpress.Xpf.Printing;
     using DevExpress.Xpf.Core;
     using TalleTor;
+    using PendingType = TalleTor.LandevelEnums.PendingType;
+    using TransType = TalleTor.LandevelEnums.TransType;
 
     /// <summary>
     /// Interaction logic for MedicinesPurchaseReturnsUC.xaml

@@ -19,6 +19,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Linq;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -110,5 +110,11 @@ namespace RalbeFen
         {
             return element.Attribute(name) != null ? element.Attribute(name).Value : empty;
         }
+        /// <summary>
+        /// The result grid under the names the medicines purchase return clears it by
+        /// (SearchPanelScreen.dynamicReport.dgReport): the panel and its grid.
+        /// </summary>
+        public SearchPanelUC dynamicReport { get { return this; } }
+        public DataGrid dgReport { get { return dgBody; } }
     }
 }

@@ -747,5 +747,32 @@ namespace PrivoLia.HospitalManagementModel
             }
             return result;
         }
+        /// <summary>
+        /// A row for each pending bill that the voucher settles (a positive adjustment), as the
+        /// point of sale's view model writes them.
+        /// </summary>
+        public XElement GetBillsAdjustmentDataXElement()
+        {
+            XElement billsXEle = new XElement("BillsAdjusment");
+            int rowNo = 0;
+            foreach (BillsAdjustmentsData data in _billsAdjustmentsDataSource.Where(x => x.Adjustments > 0.00M))
+            {
+                rowNo++;
+                billsXEle.Add(new XElement("BillsAdjusmentData",
+                    new XAttribute("MenuItemId", _menuItemId),
+                    new XAttribute("TransId", _transId),
+                    new XAttribute("RNo", rowNo),
+                    new XAttribute("PendingSetoffValue", data.Adjustments),
+                    new XAttribute("PendingId", data.PendingId),
+                    new XAttribute("Date", data.Date),
+                    new XAttribute("VoucherNo", data.VoucherNo),
+                    new XAttribute("AgainstTransId", data.AgainstTransId),
+                    new XAttribute("PendingRaised", data.PendingRaised),
+                    new XAttribute("Balance", data.Balance),
+                    new XAttribute("AmountAdjust", data.Adjustments),
+                    new XAttribute("TabId", 0)));
+            }
+            return billsXEle;
+        }
     }
 }

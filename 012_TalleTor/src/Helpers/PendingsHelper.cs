@@ -174,5 +174,35 @@ namespace TalleTor.Helpers
             }
             return dataCollection;
         }
+        /// <summary>
+        /// The party's pending vouchers of a menu item (and of the menu items based on it) for a
+        /// branch, currency and date, as rows of the pendings window; read as the production sales
+        /// invoice's own copy of this method reads them (MasterData, PendingPOVouchers).
+        /// </summary>
+        public ObservableCollection<PendingsData> GetPendingsDataCollection(long partyId, long branchId, int menuItemId, long currencyId, string dateAsString)
+        {
+            ObservableCollection<PendingsData> pendingsCollection = new ObservableCollection<PendingsData>();
+            XElement inputXEle = new XElement("PendingsData",
+                new XAttribute("AccountId", partyId), new XAttribute("BranchId", branchId),
+                new XAttribute("CurrencyId", currencyId), new XAttribute("Date", dateAsString),
+                new XElement("Data", new XAttribute("MenuItemId", menuItemId)));
+            foreach (TalleTor.Constants.LandevelMenuItemData item in TalleTor.Constants.LoginUserSession._LandevelMenuItemDataList)
+                if (item.BaseMenuItemId == menuItemId)
+                    inputXEle.Add(new XElement("Data", new XAttribute("MenuItemId", item.MenuItemId)));
+            string result = new DataConnHelper().GetResultFromDataBase(SPName.MasterData.ToString(), inputXEle, TransType.PendingPOVouchers.ToString());
+            if (!string.IsNullOrEmpty(result))
+            {
+                foreach (XElement pendingItem in XElement.Parse(result).Elements())
+                {
+                    PendingsData pendingsData = new PendingsData();
+                    if (pendingItem.Attribute("VoucherNo") != null) pendingsData.VoucherNo = pendingItem.Attribute("VoucherNo").Value;
+                    if (pendingItem.Attribute("Date") != null) pendingsData.Date = pendingItem.Attribute("Date").Value;
+                    if (pendingItem.Attribute("RefBillNo") != null) pendingsData.RefBillNo = pendingItem.Attribute("RefBillNo").Value;
+                    if (pendingItem.Attribute("RefBillDate") != null) pendingsData.RefBillDate = pendingItem.Attribute("RefBillDate").Value;
+                    pendingsCollection.Add(pendingsData);
+                }
+            }
+            return pendingsCollection;
+        }
     }
 }

@@ -437,6 +437,9 @@ namespace TalleTor.LandevelEnums
         Regular,
         TrailBalance,
         TransWithPopUp,
-        TransWithSearch
+        TransWithSearch,
+        EnterprisewidePartWise,
+        Enterprisewide,
+        Branchwise
     }
 }

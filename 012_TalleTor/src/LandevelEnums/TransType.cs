@@ -4039,6 +4039,10 @@ namespace TalleTor.LandevelEnums
         EInvCancelVoucherData,
         SaveMstTree,
         ChangeMasterParent,
-        GetHSPFinalBillPendingList
+        GetHSPFinalBillPendingList,
+        Insertion,
+        Selection,
+        Handling,
+        PendingVouchers
     }
 }
