@@ -10,6 +10,12 @@ namespace PrivoLia
     public class RoomCheckOutBodyData : INotifyPropertyChanged
     {
         public int isRoomTransfer = 0;
+        RoomCheckOUTViewModel _viewModel;
+
+        public RoomCheckOutBodyData(RoomCheckOUTViewModel viewModel)
+        {
+            _viewModel = viewModel;
+        }
 
         private decimal assVal = decimal.Zero;
         private string checkInDate = string.Empty;
