@@ -615,5 +615,192 @@ namespace PrivoLia
                 new XAttribute("BillValue", net)));
         }
         #endregion
+
+        #region KOT BILL COLLECTION
+        /// <summary>
+        /// Header of a bill collection from the pending-bills result: the first bill gives the
+        /// party, the waiter and the captain when it names them.
+        /// </summary>
+        public void FillHeaderDataForCollection(XElement xele)
+        {
+            XElement first = xele.Elements().FirstOrDefault();
+            if (first == null)
+                return;
+            if (first.Attribute("PartyId") != null)
+                _headerData.Party = lh.GetCommonMstData(first.Attribute("PartyId").Value);
+            if (first.Attribute("WaiterId") != null)
+                _headerData.Waiter = lh.GetCommonMstData(first.Attribute("WaiterId").Value);
+            if (first.Attribute("CaptainId") != null)
+                _headerData.Captain = lh.GetCommonMstData(first.Attribute("CaptainId").Value);
+        }
+
+        /// <summary>
+        /// One selected body row per pending bill of the result, with the bill's values.
+        /// </summary>
+        public void FillBodyDataForKOTBillColl(XElement xele)
+        {
+            _bodyDataSource.Clear();
+            foreach (XElement xE in xele.Elements())
+            {
+                KOTBodyData data = new KOTBodyData(this);
+                data.Select = 1;
+                data.BillNo = xE.Attribute("BillNo").Value;
+                data.BillId = xE.Attribute("TransId") != null ? Convert.ToInt64(xE.Attribute("TransId").Value) : 0;
+                data.PendingId = xE.Attribute("PendingId") != null ? Convert.ToInt64(xE.Attribute("PendingId").Value) : 0;
+                data.ServiceTransId = xE.Attribute("ServiceTransId") != null ? Convert.ToInt64(xE.Attribute("ServiceTransId").Value) : 0;
+                data.Gross = Dec(xE, "Gross");
+                data.Disc = Dec(xE, "Disc");
+                data.AddlDisc = Dec(xE, "AddlDisc");
+                data.AssVal = Dec(xE, "AssVal");
+                data.ST = Dec(xE, "ST");
+                data.EdCess = Dec(xE, "EdCess");
+                data.SHEdCess = Dec(xE, "SHEdCess");
+                data.VAT = Dec(xE, "VAT");
+                data.Cess = Dec(xE, "Cess");
+                data.ServiceCharges = Dec(xE, "ServiceCharges");
+                data.Roundoff = Dec(xE, "Roundoff");
+                data.Net = Dec(xE, "Net");
+                data.BillValue = xE.Attribute("PendingValue") != null ? Dec(xE, "PendingValue") : Dec(xE, "BillValue");
+                _bodyDataSource.Add(data);
+            }
+        }
+
+        static decimal Dec(XElement xE, string name)
+        {
+            decimal value = 0;
+            if (xE.Attribute(name) != null)
+                decimal.TryParse(xE.Attribute(name).Value, out value);
+            return value;
+        }
+
+        /// <summary>
+        /// Sums the selected bills into the collection footer.
+        /// </summary>
+        public void UpdateFooterDataKOTBillCollection()
+        {
+            List<KOTBodyData> bills = _bodyDataSource.Where(x => x.Select == 1).ToList();
+            _KOTBillCollectionSummaryData.Gross = bills.Sum(x => x.Gross);
+            _KOTBillCollectionSummaryData.Disc = bills.Sum(x => x.Disc);
+            _KOTBillCollectionSummaryData.AddlDisc = bills.Sum(x => x.AddlDisc);
+            _KOTBillCollectionSummaryData.AssVal = bills.Sum(x => x.AssVal);
+            _KOTBillCollectionSummaryData.ST = bills.Sum(x => x.ST);
+            _KOTBillCollectionSummaryData.EdCess = bills.Sum(x => x.EdCess);
+            _KOTBillCollectionSummaryData.SHEdCess = bills.Sum(x => x.SHEdCess);
+            _KOTBillCollectionSummaryData.VAT = bills.Sum(x => x.VAT);
+            _KOTBillCollectionSummaryData.Cess = bills.Sum(x => x.Cess);
+            _KOTBillCollectionSummaryData.ServiceCharges = bills.Sum(x => x.ServiceCharges);
+            _KOTBillCollectionSummaryData.Roundoff = bills.Sum(x => x.Roundoff);
+            _KOTBillCollectionSummaryData.Net = bills.Sum(x => x.Net);
+            _KOTBillCollectionSummaryData.BillValue = bills.Sum(x => x.BillValue);
+        }
+
+        /// <summary>
+        /// Summary of one room-service voucher made from a collected bill.
+        /// </summary>
+        public XElement GetSummaryDataXElementForServices(XElement xele, KOTBodyData data)
+        {
+            return new XElement("Summary", new XElement("SummaryData",
+                new XAttribute("MenuItemId", Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.RoomKOTService)),
+                new XAttribute("TransId", data.ServiceTransId),
+                new XAttribute("Gross", data.Gross),
+                new XAttribute("Disc", data.Disc),
+                new XAttribute("AssVal", data.AssVal),
+                new XAttribute("VAT", data.VAT),
+                new XAttribute("Net", data.Net),
+                new XAttribute("Roundoff", data.Roundoff),
+                new XAttribute("BillValue", data.BillValue)));
+        }
+
+        /// <summary>
+        /// A pending row for the party when the collection is a credit bill.
+        /// </summary>
+        public XElement GetPendingBalanceDataXElement()
+        {
+            XElement XEle = new XElement("Pending");
+            if (_headerData.IsCreditBill == 1 && _KOTBillCollectionSummaryData.BillValue != 0)
+            {
+                _pendingId = _pendingId + 1;
+                XEle.Add(new XElement("PendingData", new XAttribute("MenuItemId", _menuItemId), new XAttribute("TransId", _transId), new XAttribute("PendingId", _pendingId), new XAttribute("RNo", 1),
+                    new XAttribute("PendingTypeId", Convert.ToInt32(PendingType.ReceiptAgainstSalesInvoice)), new XAttribute("PendingBranchId", _headerData.Branch.Id),
+                    new XAttribute("PendingBaseId", _headerData.Party.Id), new XAttribute("PendingItemId", 0), new XAttribute("PendingValue", _KOTBillCollectionSummaryData.BillValue), new XAttribute("PendingToBranchId", 0)));
+            }
+            return XEle;
+        }
+
+        /// <summary>
+        /// Sets off the pending row of each selected bill by its bill value.
+        /// </summary>
+        public XElement GetPendingSetoffDataXElementForBillCollection()
+        {
+            XElement pendingsXMLA = new XElement("PendingSetoff");
+            int itemRNo = 0;
+            foreach (KOTBodyData eachItem in _bodyDataSource.Where(x => x.Select == 1))
+            {
+                itemRNo += 1;
+                pendingsXMLA.Add(new XElement("PendingSetoffData",
+                    new XAttribute("PendingId", eachItem.PendingId),
+                    new XAttribute("MenuItemId", _menuItemId),
+                    new XAttribute("TransId", _transId),
+                    new XAttribute("RNo", itemRNo),
+                    new XAttribute("PendingSetoffValue", eachItem.BillValue)));
+            }
+            return pendingsXMLA;
+        }
+
+        /// <summary>
+        /// One row per selected bill that this collection settles.
+        /// </summary>
+        public XElement GetBillCollectionDataXElement()
+        {
+            XElement xEle = new XElement("BillCollection");
+            int rNo = 0;
+            foreach (KOTBodyData eachItem in _bodyDataSource.Where(x => x.Select == 1))
+            {
+                rNo += 1;
+                xEle.Add(new XElement("BillCollectionData",
+                    new XAttribute("MenuItemId", _menuItemId),
+                    new XAttribute("TransId", _transId),
+                    new XAttribute("RNo", rNo),
+                    new XAttribute("BillId", eachItem.BillId),
+                    new XAttribute("BillNo", eachItem.BillNo),
+                    new XAttribute("BillValue", eachItem.BillValue)));
+            }
+            return xEle;
+        }
+
+        /// <summary>
+        /// Ledger of a bill collection saved without the tender window: the same rows as the
+        /// tender form (the selected bills, then the cash, loyalty, card and refund amounts of the
+        /// summary); cheque rows come only from the tender window.
+        /// </summary>
+        public XElement GetLedgerDataXElementRowWiseForKOTBillColl()
+        {
+            return GetLedgerDataXElementRowWiseForKOTBillCollForTender();
+        }
+
+        /// <summary>
+        /// The header's tax accounts for each selected bill.
+        /// </summary>
+        public XElement GetBodyTaxAccountsDataXElement()
+        {
+            XElement taxAccountsDataXEle = new XElement("BodyTaxAccounts");
+            int rNo = 0;
+            foreach (KOTBodyData item in _bodyDataSource.Where(x => x.Select == 1))
+            {
+                rNo++;
+                taxAccountsDataXEle.Add(new XElement("BodyTaxAccountsData",
+                   new XAttribute("MenuItemId", _menuItemId),
+                   new XAttribute("TransId", _transId),
+                   new XAttribute("RNo", rNo),
+                   new XAttribute("VATAccountId", _headerData.VATAccount.Id),
+                   new XAttribute("CSTAccountId", 0),
+                   new XAttribute("STAccountId", _headerData.STAccount.Id),
+                   new XAttribute("BEDAccountId", 0),
+                   new XAttribute("EdCessAccountId", _headerData.EdCessAccount.Id),
+                   new XAttribute("SHEdCessAccountId", _headerData.SHEdCessAccount.Id)));
+            }
+            return taxAccountsDataXEle;
+        }
+        #endregion
     }
 }

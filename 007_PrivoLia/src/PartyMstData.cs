@@ -388,6 +388,19 @@ namespace PrivoLia
         }
 
         #endregion
+
+        #region XML attribute names
+        // Names of the attributes of a table list row (KOTBillCollections reads them by these).
+        public const string MstId = "MstId";
+        public const string Name = "Name";
+        public const string TypeId = "TypeId";
+        public const string Code = "Code";
+        public const string Description = "Description";
+        public const string Inactive = "Inactive";
+        public const string PriceListId = "PriceListId";
+        public const string TemporaryTable = "TemporaryTable";
+        public const string DivisionId = "DivisionId";
+        #endregion
     }
     /// <summary>
     /// One dated bill discount rate for an account, held in PartyBillDiscountsData. It raises no

@@ -523,5 +523,14 @@ namespace GarlaRex
             }
             return isDel;
         }
+
+        /// <summary>
+        /// Result of ConfigurationHelper.TransactionsDeletionProcessForAccounting that asks for the
+        /// delete dialog again (3: no valid voucher was given).
+        /// </summary>
+        public enum DeletionFlag
+        {
+            Yes = 3
+        }
     }
 }

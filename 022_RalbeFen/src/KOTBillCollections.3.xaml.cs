@@ -20,9 +20,7 @@ using static TalleTor.LandevelEnums.MenuItemId;
 using static TalleTor.LandevelEnums.MessageType;
 using static TalleTor.LandevelEnums.MasterType;
 using static TalleTor.LandevelEnums.MstTypeId;
-using static TalleTor.LandevelEnums.PrintingType;
 using static TalleTor.LandevelEnums.TransType;
-using static TalleTor.LandevelEnums.VoucherSeries;
 using RalbeFen.Helpers;
 using static TalleTor.LandevelEnums.SPName;
 using TalleTor.Constants;
@@ -32,6 +30,7 @@ using FensaLia;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MstTypeGroup = TalleTor.MstTypeGroup;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using Convert = System.Convert;
 
 namespace RalbeFen
 {

@@ -12,13 +12,15 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using static TalleTor.LandevelEnums;
+using TalleTor.LandevelEnums;
 using System.Xml.Linq;
 using static System.Windows.Visibility;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using ListHelper = TalleTor.Helpers.ListHelper;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MstTypeGroup = TalleTor.MstTypeGroup;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using TransType = TalleTor.LandevelEnums.TransType;
 namespace RalbeFen
 {
     public partial class KOTBillCollections : UserControl, ITransaction

@@ -1,0 +1,10 @@
+namespace TalleTor.LandevelEnums
+{
+    /// <summary>
+    /// Attribute names of the XML sent to the database (the member's name is written).
+    /// </summary>
+    public enum MstColumns
+    {
+        MenuItemId
+    }
+}

@@ -1,0 +1,11 @@
+namespace TalleTor.LandevelEnums
+{
+    /// <summary>
+    /// Attribute names of the XML sent to the database (the member's name is written).
+    /// </summary>
+    public enum TransData
+    {
+        DeleteData,
+        ServiceMenuItemId
+    }
+}
