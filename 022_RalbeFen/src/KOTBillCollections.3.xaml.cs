@@ -131,7 +131,7 @@ namespace RalbeFen
         }
         public int GenerateStatementOfTransaction()
         {
-            ch.GenerateStatementOfRequiredTransaction(MenuItemId_KOT_Add, _fmData);
+            ch.GenerateStatementOfRequiredTransaction(MenuItemId.KOT, _fmData);
             return 1;
         }
         public int ImportTransaction()
@@ -390,7 +390,7 @@ namespace RalbeFen
         private bool MasterExists(CustomerCreationForHotelUC uc)
         {
             bool ok = false;
-            int res = ValidName(uc._viewModel._customerCreationForHotelData.BaseData.Name, Convert.ToInt32(MstTypeId_Hotel_Customer));
+            int res = ValidName(uc._viewModel._customerCreationForHotelData.BaseData.Name, Convert.ToInt32(MstTypeId.Customer));
             if (res == 0)
             {
                 ok = false;
@@ -441,7 +441,7 @@ namespace RalbeFen
             }
             // The ID is assigned here, before the XML is built, because the insert sends it along.
             uc._viewModel._customerCreationForHotelData.BaseData.Id = ch.GetMasterId();
-            uc._viewModel._customerCreationForHotelData.BaseData.TypeId = Convert.ToInt32(MstTypeId_Hotel_Customer);
+            uc._viewModel._customerCreationForHotelData.BaseData.TypeId = Convert.ToInt32(MstTypeId.Customer);
             uc._viewModel._customerCreationForHotelData.BaseData.ParentId = parentId;
             XElement xele = uc._viewModel.PrepareCustomerMstDataXElement();
             string res = dch.GetResultFromDataBase(SPName.Mst_Ins.ToString(), xele, TransType.Insertion.ToString());
@@ -676,7 +676,7 @@ namespace RalbeFen
         }
         private void comboSalesAccount_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            ch.comboCommonMstPreviewTextInput(MstTypeId_Income, sender as ComboBox, e, _viewModel.SalesAccountList, Full);
+            ch.comboCommonMstPreviewTextInput(MstTypeId.Income, sender as ComboBox, e, _viewModel.SalesAccountList, Full);
         }
         private void comboVATAccount_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {

@@ -20,7 +20,7 @@ using ListHelper = TalleTor.Helpers.ListHelper;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MstTypeGroup = TalleTor.MstTypeGroup;
 using MasterType = TalleTor.LandevelEnums.MasterType;
-using TransType = TalleTor.LandevelEnums.TransType;
+using TransType = PrivoLia.TransType;
 namespace RalbeFen
 {
     public partial class KOTBillCollections : UserControl, ITransaction
