@@ -440,6 +440,7 @@ namespace TalleTor.LandevelEnums
         TransWithSearch,
         EnterprisewidePartWise,
         Enterprisewide,
-        Branchwise
+        Branchwise,
+        Full
     }
 }
