@@ -225,5 +225,35 @@ namespace RalbeFen.Helpers
                 j++;
             }
         }
+            /// <summary>
+        /// An edited voucher's barcoded rows (RMA) are left read only, as the old gold rows are.
+        /// </summary>
+        public void SetNonEditableFieldsInBody(ObservableCollection<PrivoLia.TransactionsModel.SalesInvoicesBodyData> _bodyDataSource, DataGrid dgBody)
+        {
+            int j = 0;
+            foreach (var rdata in _bodyDataSource)
+            {
+                if (rdata.Product != null && rdata.Product.Id > 0
+                    && new BarcodesValidationHelper().ValidationForAllBarcodeTypes(new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(rdata.Product.Id).IsSerialNoProduct))
+                {
+                    DataGridRow row = (DataGridRow)dgBody.ItemContainerGenerator.ContainerFromIndex(j);
+                    if (row == null)
+                    {
+                        dgBody.UpdateLayout();
+                        dgBody.ScrollIntoView(dgBody.Items[j]);
+                        row = (DataGridRow)dgBody.ItemContainerGenerator.ContainerFromIndex(j);
+                    }
+                    DataGridCellsPresenter presenter = row == null ? null : GarlaRex.Helpers.DataGridHelper.GetVisualChild<DataGridCellsPresenter>(row);
+                    if (presenter != null)
+                        for (int i = 0; i < dgBody.Columns.Count; i++)
+                        {
+                            DataGridCell cell = (DataGridCell)presenter.ItemContainerGenerator.ContainerFromIndex(i);
+                            if (cell != null)
+                                cell.IsEnabled = false;
+                        }
+                }
+                j++;
+            }
+        }
     }
 }

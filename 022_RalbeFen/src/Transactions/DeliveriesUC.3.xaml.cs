@@ -426,7 +426,7 @@ namespace RalbeFen.Transactions
             }
         }
 
-        int ITransaction.ManualVoucherTransactionProcess()
+        int ManualVoucherTransactionProcess()
         {
             // A voucher open for edit is cleared first, so a manual number is never applied to an
             // existing voucher.

@@ -3,8 +3,6 @@ using PrivoLia;
 using PrivoLia.Helpers;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
-using GarlaRex.Controls.ExchangeRateControl;
-using GarlaRex.Controls.GridCommon;
 using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.Constants;
