@@ -453,5 +453,29 @@ namespace PrivoLia
         }
 
         #endregion
+    
+
+        /// <summary>
+        /// Sets off the stock transfer requests the rows were filled from (ReqPendingId, which the
+        /// product rows also carry as their PendingId), by the quantity in base unit, as the funds
+        /// transfer sets off its pending.
+        /// </summary>
+        public XElement GetPendingSetoffDataXElementForStockTransferRequest()
+        {
+            XElement pendingSetoff = new XElement("PendingSetoff");
+            int rno = 0;
+            foreach (InterBranchBodyData data in _bodyDataSource)
+            {
+                rno++;
+                if (data.ReqPendingId > 0 && data.QtyInBase > 0)
+                    pendingSetoff.Add(new XElement("PendingSetoffData",
+                        new XAttribute("PendingId", data.ReqPendingId),
+                        new XAttribute("MenuItemId", _menuItemId),
+                        new XAttribute("TransId", _transId),
+                        new XAttribute("RNo", rno),
+                        new XAttribute("PendingSetoffValue", data.QtyInBase)));
+            }
+            return pendingSetoff;
+        }
     }
 }

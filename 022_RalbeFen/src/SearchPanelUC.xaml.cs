@@ -110,5 +110,13 @@ namespace RalbeFen
         {
             return element.Attribute(name) != null ? element.Attribute(name).Value : empty;
         }
+    
+
+        /// <summary>
+        /// The transaction screens clear the result grid as dynamicReport.dgReport, the name of the
+        /// report grid control of the first commit's view; here the result grid is dgBody.
+        /// </summary>
+        public SearchPanelUC dynamicReport { get { return this; } }
+        public DataGrid dgReport { get { return dgBody; } }
     }
 }

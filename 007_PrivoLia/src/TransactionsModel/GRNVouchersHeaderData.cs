@@ -11,5 +11,20 @@ namespace PrivoLia.TransactionsModel
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
+    
+
+        private CommonMstData branch = new CommonMstData();
+        public CommonMstData Branch
+        {
+            get { return branch; }
+            set { branch = value; FirePropertyChanged("Branch"); }
+        }
+
+        private CommonMstData location = new CommonMstData();
+        public CommonMstData Location
+        {
+            get { return location; }
+            set { location = value; FirePropertyChanged("Location"); }
+        }
     }
 }

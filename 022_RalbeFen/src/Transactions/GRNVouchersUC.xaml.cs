@@ -125,16 +125,16 @@ namespace RalbeFen.Transactions
                 // supplier and integrated-inventory switches are applied again on branch change
                 // and in the key handlers, so the choices stay matched.
                 if (LoginUserOptions.ShowOnlySuppliersInPurchase)
-                    _viewModel.PartyList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().SupplierAccountsWithCashBankODAccounts, MasterType.FINANCIAL, _viewModel._headerData.Branch);
-                else _viewModel.PartyList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, MasterType.FINANCIAL, _viewModel._headerData.Branch);
+                    _viewModel.PartyList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().SupplierAccountsWithCashBankODAccounts, (TalleTor.LandevelEnums.MasterType)MasterType.FINANCIAL, _viewModel._headerData.Branch);
+                else _viewModel.PartyList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, (TalleTor.LandevelEnums.MasterType)MasterType.FINANCIAL, _viewModel._headerData.Branch);
 
             comboParty.ItemsSource = _viewModel.PartyList;
            
                 if (LoginUserOptions.EnableIntegratedInventory)
                 {
-                    _viewModel.ContraAccountList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().PurchaseAccountsWithInventoryGroup, MasterType.FINANCIAL, _viewModel._headerData.Branch);
+                    _viewModel.ContraAccountList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().PurchaseAccountsWithInventoryGroup, (TalleTor.LandevelEnums.MasterType)MasterType.FINANCIAL, _viewModel._headerData.Branch);
                 }
-                else _viewModel.ContraAccountList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(MstTypeId.PURCHASE_ACCOUNTS, MasterType.FINANCIAL, _viewModel._headerData.Branch);
+                else _viewModel.ContraAccountList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(MstTypeId.PURCHASE_ACCOUNTS, (TalleTor.LandevelEnums.MasterType)MasterType.FINANCIAL, _viewModel._headerData.Branch);
             comboContraAccount.ItemsSource = _viewModel.ContraAccountList;
 
             comboTaxClass.ItemsSource = _viewModel.TaxClassList;
@@ -378,14 +378,14 @@ namespace RalbeFen.Transactions
             if (LoginUserOptions.EnableBranchWiseFinancialAccounts)
             {
                 if (LoginUserOptions.ShowOnlySuppliersInPurchase)
-                    _viewModel.PartyList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().SupplierAccountsWithCashBankODAccounts, MasterType.FINANCIAL, _viewModel._headerData.Branch);
+                    _viewModel.PartyList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().SupplierAccountsWithCashBankODAccounts, (TalleTor.LandevelEnums.MasterType)MasterType.FINANCIAL, _viewModel._headerData.Branch);
                 else
-                _viewModel.PartyList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, MasterType.FINANCIAL, _viewModel._headerData.Branch);                
+                _viewModel.PartyList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, (TalleTor.LandevelEnums.MasterType)MasterType.FINANCIAL, _viewModel._headerData.Branch);                
                 comboParty.ItemsSource = _viewModel.PartyList;
 
                 if (LoginUserOptions.EnableIntegratedInventory)
-                    _viewModel.ContraAccountList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().PurchaseAccountsWithInventoryGroup, MasterType.FINANCIAL, _viewModel._headerData.Branch);
-                else _viewModel.ContraAccountList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(MstTypeId.PURCHASE_ACCOUNTS, MasterType.FINANCIAL, _viewModel._headerData.Branch);
+                    _viewModel.ContraAccountList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().PurchaseAccountsWithInventoryGroup, (TalleTor.LandevelEnums.MasterType)MasterType.FINANCIAL, _viewModel._headerData.Branch);
+                else _viewModel.ContraAccountList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(MstTypeId.PURCHASE_ACCOUNTS, (TalleTor.LandevelEnums.MasterType)MasterType.FINANCIAL, _viewModel._headerData.Branch);
                 comboContraAccount.ItemsSource = _viewModel.ContraAccountList;
             }
         }
@@ -404,28 +404,28 @@ namespace RalbeFen.Transactions
         {
             if (LoginUserOptions.EnableIntegratedInventory)
             {
-                ch.comboCommonMstPreviewTextInputForAuto(new MstTypeGroup().PurchaseAccountsWithInventoryGroup, sender as ComboBox, e, _viewModel.ContraAccountList, MasterType.FINANCIAL, _viewModel._headerData.Branch);
+                ch.comboCommonMstPreviewTextInputForAuto(new MstTypeGroup().PurchaseAccountsWithInventoryGroup, sender as ComboBox, e, _viewModel.ContraAccountList, (TalleTor.LandevelEnums.MasterType)MasterType.FINANCIAL, _viewModel._headerData.Branch);
             }
             else
             {
-                ch.comboCommonMstPreviewTextInputForAuto(MstTypeId.PURCHASE_ACCOUNTS, sender as ComboBox, e, _viewModel.ContraAccountList, MasterType.FINANCIAL, _viewModel._headerData.Branch);
+                ch.comboCommonMstPreviewTextInputForAuto(MstTypeId.PURCHASE_ACCOUNTS, sender as ComboBox, e, _viewModel.ContraAccountList, (TalleTor.LandevelEnums.MasterType)MasterType.FINANCIAL, _viewModel._headerData.Branch);
             }
         }
 
         private void comboBranch_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            ch.comboCommonMstPreviewTextInput(MstTypeId.COMPANY_BRANCH, sender as ComboBox, e, _viewModel.BranchList, MasterType.COMPANY);
+            ch.comboCommonMstPreviewTextInput(MstTypeId.COMPANY_BRANCH, sender as ComboBox, e, _viewModel.BranchList, (TalleTor.LandevelEnums.MasterType)MasterType.COMPANY);
         }
 
         private void comboParty_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             if (LoginUserOptions.ShowOnlySuppliersInPurchase)
             {
-                ch.comboCommonMstPreviewKeyDownForAuto(new MstTypeGroup().SupplierAccountsWithCashBankODAccounts, sender as ComboBox, e, _viewModel.PartyList, MasterType.FINANCIAL, _viewModel._headerData.Branch);             
+                ch.comboCommonMstPreviewKeyDownForAuto(new MstTypeGroup().SupplierAccountsWithCashBankODAccounts, sender as ComboBox, e, _viewModel.PartyList, (TalleTor.LandevelEnums.MasterType)MasterType.FINANCIAL, _viewModel._headerData.Branch);             
             }
             else
             {
-                ch.comboCommonMstPreviewKeyDownForAuto(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, sender as ComboBox, e, _viewModel.PartyList, MasterType.FINANCIAL, _viewModel._headerData.Branch);
+                ch.comboCommonMstPreviewKeyDownForAuto(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, sender as ComboBox, e, _viewModel.PartyList, (TalleTor.LandevelEnums.MasterType)MasterType.FINANCIAL, _viewModel._headerData.Branch);
             }
         }
 
@@ -433,19 +433,19 @@ namespace RalbeFen.Transactions
         {
             if (LoginUserOptions.EnableIntegratedInventory)
             {
-                ch.comboCommonMstPreviewKeyDownForAuto(new MstTypeGroup().PurchaseAccountsWithInventoryGroup, sender as ComboBox, e, _viewModel.ContraAccountList, MasterType.FINANCIAL, _viewModel._headerData.Branch);
+                ch.comboCommonMstPreviewKeyDownForAuto(new MstTypeGroup().PurchaseAccountsWithInventoryGroup, sender as ComboBox, e, _viewModel.ContraAccountList, (TalleTor.LandevelEnums.MasterType)MasterType.FINANCIAL, _viewModel._headerData.Branch);
             }
             else
             {
                 // Key-down filtering uses PurchaseAccountsGroup, while loading and text input use
                 // MstTypeId.PURCHASE_ACCOUNTS for the same non-integrated case.
-                ch.comboCommonMstPreviewKeyDownForAuto(new MstTypeGroup().PurchaseAccountsGroup, sender as ComboBox, e, _viewModel.ContraAccountList, MasterType.FINANCIAL, _viewModel._headerData.Branch);
+                ch.comboCommonMstPreviewKeyDownForAuto(new MstTypeGroup().PurchaseAccountsGroup, sender as ComboBox, e, _viewModel.ContraAccountList, (TalleTor.LandevelEnums.MasterType)MasterType.FINANCIAL, _viewModel._headerData.Branch);
             }
         }
 
         private void comboBranch_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            ch.ComboMastersPreviewKeyDown(MstTypeId.COMPANY_BRANCH, sender as ComboBox, e, _viewModel.BranchList, MasterType.COMPANY);
+            ch.ComboMastersPreviewKeyDown(MstTypeId.COMPANY_BRANCH, sender as ComboBox, e, _viewModel.BranchList, (TalleTor.LandevelEnums.MasterType)MasterType.COMPANY);
         }
 
 
@@ -461,11 +461,11 @@ namespace RalbeFen.Transactions
             {
                 if (LoginUserOptions.ShowOnlySuppliersInPurchase)
                 {
-                    ch.comboCommonMstPreviewTextInputForAuto(new MstTypeGroup().SupplierAccountsWithCashBankODAccounts, sender as ComboBox, e, _viewModel.PartyList, MasterType.FINANCIAL, _viewModel._headerData.Branch);
+                    ch.comboCommonMstPreviewTextInputForAuto(new MstTypeGroup().SupplierAccountsWithCashBankODAccounts, sender as ComboBox, e, _viewModel.PartyList, (TalleTor.LandevelEnums.MasterType)MasterType.FINANCIAL, _viewModel._headerData.Branch);
                 }
                 else
                 {
-                    ch.comboCommonMstPreviewTextInputForAuto(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, sender as ComboBox, e, _viewModel.PartyList, MasterType.FINANCIAL, _viewModel._headerData.Branch);
+                    ch.comboCommonMstPreviewTextInputForAuto(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, sender as ComboBox, e, _viewModel.PartyList, (TalleTor.LandevelEnums.MasterType)MasterType.FINANCIAL, _viewModel._headerData.Branch);
                 }
             }
         }

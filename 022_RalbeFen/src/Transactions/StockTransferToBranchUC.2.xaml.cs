@@ -153,7 +153,7 @@ namespace RalbeFen.Transactions
             dgComboExecutive.ItemsSource = _viewModel.ExecutiveList;
             // The contra account and party lists are filtered by the header branch as it is at
             // this point, before any user selection.
-            _viewModel.ContraAccountList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(MstTypeId.Account, MasterType.Active, _viewModel._headerData.Branch);
+            _viewModel.ContraAccountList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(MstTypeId.Account, (TalleTor.LandevelEnums.MasterType)MasterType.Active, _viewModel._headerData.Branch);
             comboContraAccount.ItemsSource = _viewModel.ContraAccountList;
 
             if (LoginUserOptions.EnableRMA)
@@ -173,11 +173,11 @@ namespace RalbeFen.Transactions
 
             if (LoginUserOptions.ShowOnlyCustomersInSales)
             {
-                _viewModel.PartyList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().CustomerAccountsWithCashBankODAccounts, MasterType.Active, _viewModel._headerData.Branch);
+                _viewModel.PartyList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().CustomerAccountsWithCashBankODAccounts, (TalleTor.LandevelEnums.MasterType)MasterType.Active, _viewModel._headerData.Branch);
             }
             else
             {
-                _viewModel.PartyList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, MasterType.Active, _viewModel._headerData.Branch);
+                _viewModel.PartyList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, (TalleTor.LandevelEnums.MasterType)MasterType.Active, _viewModel._headerData.Branch);
             }
             comboParty.ItemsSource = _viewModel.PartyList;
         }
@@ -596,7 +596,7 @@ namespace RalbeFen.Transactions
             //Pending
             XElement pendingXElement = new XElement("Pending");
 
-            pendingXElement = _viewModel.GetPendingDataXElementForSTB(PendingType.PendingForStockTransfer);
+            pendingXElement = _viewModel.GetPendingDataXElementForSTB((TalleTor.LandevelEnums.PendingType)PendingType.PendingForStockTransfer);
 
             stockLedgerXElement = _viewModel.GetStockLedgerDataXElementRowWiseForOutput();
 

@@ -19,7 +19,6 @@ using TalleTor.Helpers;
 using GarlaRex.Helpers;
 using ZendaVan;
 using GarlaRex;
-using GarlaRex.Controls;
 using RalbeFen.Helpers;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MasterType = TalleTor.LandevelEnums.MasterType;
