@@ -110,5 +110,9 @@ namespace RalbeFen
         {
             return element.Attribute(name) != null ? element.Attribute(name).Value : empty;
         }
+
+        /// <summary>The screens clear the panel's result grid as dynamicReport.dgReport.</summary>
+        public SearchPanelUC dynamicReport { get { return this; } }
+        public DataGrid dgReport { get { return dgBody; } }
     }
 }

@@ -124,8 +124,29 @@ namespace GarlaRex.Helpers
 
         }
 
+        /// <summary>
+        /// The company's GST details from the company info, for the e-invoice and e-way bill
+        /// requests (the attribute names of the company's name, GSTIN and state code are not shown
+        /// by the first commit).
+        /// </summary>
+        public CompanyData GetCompanyDetails()
+        {
+            CompanyData companyData = new CompanyData();
+            XElement companyInfo = GetCompanyInfo();
+            if (companyInfo != null)
+            {
+                foreach (XElement element in companyInfo.Elements())
+                {
+                    companyData.CompanyName = (string)element.Attribute("Name") ?? companyData.CompanyName;
+                    companyData.GST = (string)element.Attribute("GST") ?? companyData.GST;
+                    companyData.Address1 = (string)element.Attribute("Address1") ?? companyData.Address1;
+                    companyData.Address2 = (string)element.Attribute("Address2") ?? companyData.Address2;
+                    companyData.City = (string)element.Attribute("City") ?? companyData.City;
+                    companyData.PIN = (string)element.Attribute("PIN") ?? companyData.PIN;
+                    companyData.StateCode = (string)element.Attribute("StateCode") ?? companyData.StateCode;
+                }
+            }
+            return companyData;
+        }
     }
-
-
-
 }

@@ -174,5 +174,34 @@ namespace TalleTor.Helpers
             }
             return dataCollection;
         }
+
+        /// <summary>
+        /// The pending vouchers of a party (0: all) in a branch and currency up to the given date,
+        /// for the menu item's pendings window; read from GetPendingsForTrans, whose edit read of a
+        /// pending the screens use, under NormalPendings (the trans type is not shown by the first
+        /// commit).
+        /// </summary>
+        public ObservableCollection<PendingsData> GetPendingsDataCollection(long partyId, long branchId, int menuItemId, long currencyId, string date)
+        {
+            ObservableCollection<PendingsData> pendingsCollection = new ObservableCollection<PendingsData>();
+            XElement inputXEle = new XElement("PendingsData",
+                new XAttribute("AccountId", partyId), new XAttribute("BranchId", branchId),
+                new XAttribute("CurrencyId", currencyId), new XAttribute("Date", date),
+                new XElement("Data", new XAttribute("MenuItemId", menuItemId)));
+            string result = new DataConnHelper().GetResultFromDataBase(SPName.GetPendingsForTrans.ToString(), inputXEle, TransType.NormalPendings.ToString());
+            if (!string.IsNullOrEmpty(result))
+            {
+                foreach (XElement pendingItem in XElement.Parse(result).Elements())
+                {
+                    PendingsData pendingsData = new PendingsData();
+                    if (pendingItem.Attribute("VoucherNo") != null) pendingsData.VoucherNo = pendingItem.Attribute("VoucherNo").Value;
+                    if (pendingItem.Attribute("Date") != null) pendingsData.Date = pendingItem.Attribute("Date").Value;
+                    if (pendingItem.Attribute("RefBillNo") != null) pendingsData.RefBillNo = pendingItem.Attribute("RefBillNo").Value;
+                    if (pendingItem.Attribute("RefBillDate") != null) pendingsData.RefBillDate = pendingItem.Attribute("RefBillDate").Value;
+                    pendingsCollection.Add(pendingsData);
+                }
+            }
+            return pendingsCollection;
+        }
     }
 }

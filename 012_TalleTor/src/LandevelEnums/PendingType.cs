@@ -544,6 +544,7 @@ namespace TalleTor.LandevelEnums
         CV,
         OB,
         StockCube,
-        Sales
+        Sales,
+        Complete_QtyWise
     }
 }

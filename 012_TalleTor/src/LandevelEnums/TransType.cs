@@ -4038,6 +4038,9 @@ namespace TalleTor.LandevelEnums
         GetSalesRateUpdatedBarcodes,
         EInvCancelVoucherData,
         SaveMstTree,
-        ChangeMasterParent
+        ChangeMasterParent,
+        SelectFill,
+        PendingMaterialReturns,
+        NormalPendings
     }
 }

@@ -37,7 +37,7 @@ namespace RalbeFen.Transactions
 	{
 		private bool OnSaveBarcodeValidationForMultipleBarcodes()
 		{
-			bool autoEnableSerialNo;
+			long autoEnableSerialNo;
 			List<CheckBarcodeExistsData> list = new List<CheckBarcodeExistsData>();
 			XElement xElement = new XElement("Barcode");
 			// Rows are sent only when they have LineInfo, a barcode type applies to the product
@@ -234,7 +234,7 @@ namespace RalbeFen.Transactions
 
 		private bool ImportBodyValidation()
 		{
-			bool autoEnableSerialNo;
+			long autoEnableSerialNo;
 			bool flag = false;
 			// A count of 1 means only the empty trailing entry row is present.
 			if (_viewModel._bodyDataSource.Count <= 1)
@@ -604,7 +604,7 @@ namespace RalbeFen.Transactions
 								_viewModel._headerData.LastVNo = vsnd.GetVoucherSeriesNoWithCharacter(_voucherSeries, voucherNo);
 								msh.MessageBox(MessageType.Information, "Transaction saved successfully with VoucherNo " + _viewModel._headerData.LastVNo);
 								TransAuthHelper transAuthHelper = new TransAuthHelper();
-								long menuItemId = _fmData.MenuItemId;
+								int menuItemId = _fmData.MenuItemId;
 								long entryId = _viewModel._transId;
 								decimal billValue = _viewModel._footerData.BillValue;
 								decimal qty = _viewModel._footerData.Qty;

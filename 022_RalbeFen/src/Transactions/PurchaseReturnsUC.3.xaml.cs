@@ -22,6 +22,7 @@ using System.Data.SqlClient;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using VoucherDataHelper = TalleTor.Helpers.VoucherDataHelper;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.Transactions
 {

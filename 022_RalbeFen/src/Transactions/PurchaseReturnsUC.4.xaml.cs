@@ -22,6 +22,8 @@ using System.Windows.Media.Effects;
 using GarlaRex.ControlFactory;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.Transactions
 {
