@@ -545,6 +545,7 @@ namespace TalleTor.LandevelEnums
         OB,
         StockCube,
         Sales,
-        Remaining
+        Remaining,
+        Complete_QtyWise
     }
 }

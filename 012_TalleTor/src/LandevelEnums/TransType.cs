@@ -4047,6 +4047,9 @@ namespace TalleTor.LandevelEnums
         Mst_StockPosting_Validation_TaxClass,
         Mst_StockPosting_Rename_TaxClass,
         Mst_StockPosting_GetInactiveMasters,
-        Mst_StockPosting_ActivateMaster_TaxClass
+        Mst_StockPosting_ActivateMaster_TaxClass,
+        SelectFill,
+        PendingMaterialReturns,
+        NormalPendings
     }
 }
