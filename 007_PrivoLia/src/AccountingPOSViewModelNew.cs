@@ -389,6 +389,14 @@ namespace PrivoLia
 
         }
 
+        /// <summary>
+        /// A view model with nothing loaded, for a field that is set before its owner takes the
+        /// caller's view model (the SM value-based scheme window).
+        /// </summary>
+        public AccountingPOSViewModelNew()
+        {
+        }
+
 
 
     }

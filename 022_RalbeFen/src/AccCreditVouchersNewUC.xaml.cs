@@ -42,6 +42,21 @@ namespace RalbeFen
             _cwin.btnOk.Click += btnOk_Click;
         }
 
+        decimal _billValue;
+        int _allowPartialConsumption;
+
+        /// <summary>
+        /// The point of sale's form: with partial consumption allowed (1), a voucher added consumes
+        /// only what the bill value leaves after the vouchers already listed. The customer's mobile
+        /// number and the OTP option stay with the caller, which asks the OTP before saving.
+        /// </summary>
+        public AccCreditVouchersNewUC(long pendingTypeId, bool editMode, ObservableCollection<AccountingCreditVoucherData> creditVouchers, decimal billValue, int allowCVPartialConsumption, string mobileNo, int ovcvc)
+            : this(pendingTypeId, editMode, creditVouchers)
+        {
+            _billValue = billValue;
+            _allowPartialConsumption = allowCVPartialConsumption;
+        }
+
         private void txtCreditVoucher_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.Key != Key.Enter || string.IsNullOrWhiteSpace(txtCreditVoucher.Text))
@@ -68,7 +83,9 @@ namespace RalbeFen
                     if (data.PendingBalance > 0)
                     {
                         data.CurrentConsuming = data.PendingBalance;
-                        data.RemBalance = 0;
+                        if (_allowPartialConsumption == 1)
+                            data.CurrentConsuming = Math.Min(data.PendingBalance, Math.Max(0, _billValue - _bodyDataSource.Sum(x => x.CurrentConsuming)));
+                        data.RemBalance = data.PendingBalance - data.CurrentConsuming;
                         _bodyDataSource.Add(data);
                         found = true;
                     }

@@ -18,6 +18,7 @@ using GarlaRex.Helpers;
 using System.Xml.Linq;
 using RalbeFen.Helpers;
 using RalbeFen.Transactions;
+using Constants = TalleTor.Constants;
 using MasterType = TalleTor.LandevelEnums.MasterType;
 using MstTypeGroup = TalleTor.MstTypeGroup;
 namespace RalbeFen

@@ -16,6 +16,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Linq;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen

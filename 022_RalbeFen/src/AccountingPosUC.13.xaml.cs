@@ -669,7 +669,7 @@ namespace RalbeFen
                                     // The multiple-deliveries list is emptied before every body
                                     // fill, so it reflects only the vouchers chosen this time.
                                     _viewModel._multipleDeliveriesDataSource.Clear();
-                                    _viewModel.BodyFillingValuesForPendingSalesOrders(xeProductsData, xeRateContainer, isOkay, pendingType);
+                                    _viewModel.BodyFillingValuesForPendingSalesOrders(xeProductsData, xeRateContainer, isOkay, (PrivoLia.PendingType)pendingType);
 
                                     dgBody.ItemsSource = _viewModel._bodyDataSource;
 

@@ -163,7 +163,7 @@ namespace RalbeFen
             {
                 // NA equal to 1 means schemes are switched off for the row, so the scheme button
                 // starts out disabled.
-                if (currentBodyData.NA == 1)
+                if (currentBodyData.NA == "1")
                 {
                     currentButton.IsEnabled = false;
                 }

@@ -97,7 +97,7 @@ namespace RalbeFen
                         }
 
                         //Get Order Details for selected AcPOS item
-                        XElement pendingOrders = _viewModel.GetPendingOrdersList(data.PendingVNo, PendingType.PendingAcPOS);
+                        XElement pendingOrders = _viewModel.GetPendingOrdersList(data.PendingVNo, (PrivoLia.PendingType)PendingType.PendingAcPOS);
                         if (pendingOrders != null)
                         {
                             // Order rows are matched on RNo, and only the first match is used;

@@ -6,7 +6,6 @@ using System.Xml.Linq;
 using System.Collections.Generic;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using sl = PrivoLia.ServiceLibrary;
 using TalleTor.Constants;
 using TalleTor.Helpers;
 using TalleTor.FusilEnums;
@@ -23,9 +22,11 @@ using System.Net.Http;
 using ZendaVan;
 using PrivoLia.TransactionsModel;
 using RalbeFen.FusilDynamicReports;
+using RalbeFen.LandevelDynamicReports;
 using TalleTor.Rules;
 using ListHelper = TalleTor.Helpers.ListHelper;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {
@@ -350,7 +351,7 @@ namespace RalbeFen
                             // Clearing the grid source, removing duplicates, and then calling
                             // SearchPanel again reopens the panel fresh for another batch. This
                             // repeats until the user closes the panel without adding.
-                            _sPUC.dynamicReport.dgReport.ItemsSource = null;
+                            _sPUC.dgBody.ItemsSource = null;
                             _viewModel.DoNotAllowDuplicateProductsInSales();
                             SearchPanel();
                         }
