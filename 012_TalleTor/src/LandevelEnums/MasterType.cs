@@ -441,6 +441,7 @@ namespace TalleTor.LandevelEnums
         EnterprisewidePartWise,
         Enterprisewide,
         Branchwise,
-        Full
+        Full,
+        WarehouseGroup
     }
 }
