@@ -32,11 +32,11 @@ namespace RalbeFen
         /// adjustments may not exceed it. In edit mode the bills keep the voucher's own saved
         /// adjustments (existing) and their balance counts them back.
         /// </summary>
-        public BillsAdjustment(XElement inputsXElement, decimal billValue, bool editMode, bool atEditMode, ObservableCollection<BillsAdjustmentsData> existing, bool limitToBillValue, int menuItemId)
+        public BillsAdjustment(XElement inputsXElement, decimal billValue, bool editMode, bool atEditMode, ObservableCollection<BillsAdjustmentsData> existing, bool shouldPopulate, int menuItemId)
         {
             InitializeComponent();
             _billValue = billValue;
-            _limitToBillValue = limitToBillValue;
+            _limitToBillValue = shouldPopulate;
             string result = new DataConnHelper().GetResultFromDataBase(SPName.PGetBillsAdjustments.ToString(), inputsXElement, PrivoLia.TransType.AccBillAdjustments.ToString());
             if (!string.IsNullOrEmpty(result))
             {

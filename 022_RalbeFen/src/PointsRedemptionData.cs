@@ -16,6 +16,8 @@ namespace RalbeFen
         public decimal PointValue { get { return pointValue; } set { pointValue = value; FirePropertyChanged("PointValue"); } }
         public decimal ExchangeRate { get { return exchangeRate; } set { exchangeRate = value; FirePropertyChanged("ExchangeRate"); } }
         public decimal RedimPoints { get { return redimPoints; } set { redimPoints = value; FirePropertyChanged("RedimPoints"); } }
+        /// <summary>The value of one point, as the redemption callers name it.</summary>
+        public decimal EachPointValue { get { return PointValue; } }
         public decimal TotalValue { get { return totalValue; } set { totalValue = value; FirePropertyChanged("TotalValue"); } }
 
         public event PropertyChangedEventHandler PropertyChanged;

@@ -1254,6 +1254,29 @@ namespace PrivoLia.TransactionsModel
             return 0;
         }
 
+        private DateTime deliveryDate = DateTime.Now;
+
+        /// <summary>The row's delivery date; the saved text form follows it.</summary>
+        public DateTime DeliveryDate
+        {
+            get { return deliveryDate; }
+            set { deliveryDate = value; DeliveryDateAsyyyyMMdd = value.ToString("yyyy-MM-dd"); FirePropertyChanged("DeliveryDate"); }
+        }
+
+        /// <summary>
+        /// A row whose product type is one of the party's product types (the view model's
+        /// productTypeList) takes the party's discount rate.
+        /// </summary>
+        public void AssingPartyDiscRateWithProductType()
+        {
+            if (Product.Id > 0 && _viewModel.productTypeList != null && _viewModel.productTypeList.Count > 0)
+            {
+                ItemAttributesData attributes = _mph.GetMstAttributesDataByGivenId(Product.Id);
+                if (attributes != null && attributes.Type != null && _viewModel.productTypeList.Contains(attributes.Type.Id))
+                    DiscRate = _viewModel._headerData.PartyBillDiscRate;
+            }
+        }
+
         public event PropertyChangedEventHandler PropertyChanged;
 
         public void FirePropertyChanged(string propertyName)

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.Helpers;
@@ -149,6 +150,7 @@ namespace PrivoLia.TransactionsModel
 
         public AccountingSalesHeaderData(AccountingSalesViewModel viewModel)
         {
+            _viewModel = viewModel;
             date = new ListHelper().GetServerDate();
         }
 
@@ -965,6 +967,87 @@ namespace PrivoLia.TransactionsModel
         private void FirePropertyChanges(string propertyName)
         {
             PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        // The party's details, discounts and print fields the sales invoice screen reads and sets.
+        private readonly AccountingSalesViewModel _viewModel;
+        private decimal partyBalance = 0;
+        private CommonMstData partyAlias = new CommonMstData();
+        private decimal discRate = 0;
+        private decimal addlDiscRate = 0;
+        private int isBCDBCV = 0;
+
+        public decimal PartyBalance
+        {
+            get { return partyBalance; }
+            set { partyBalance = value; FirePropertyChanges("PartyBalance"); }
+        }
+
+        public CommonMstData PartyAlias
+        {
+            get { return partyAlias; }
+            set { partyAlias = value ?? new CommonMstData(); FirePropertyChanges("PartyAlias"); }
+        }
+
+        public decimal DiscRate
+        {
+            get { return discRate; }
+            set { discRate = value; FirePropertyChanges("DiscRate"); }
+        }
+
+        public decimal AddlDiscRate
+        {
+            get { return addlDiscRate; }
+            set { addlDiscRate = value; FirePropertyChanges("AddlDiscRate"); }
+        }
+
+        /// <summary>1: the bill takes the customer's discount by the copied voucher.</summary>
+        public int IsBCDBCV
+        {
+            get { return isBCDBCV; }
+            set { isBCDBCV = value; FirePropertyChanges("IsBCDBCV"); }
+        }
+
+        public string PartyName { get; set; } = string.Empty;
+        public string PartyTIN { get; set; } = string.Empty;
+        public string PartyEmail { get; set; } = string.Empty;
+        public int PartyCreditDays { get; set; }
+        public decimal PartyCreditLimit { get; set; }
+        public decimal PartyBillDiscRate { get; set; }
+        public int VMSR { get; set; }
+        public bool FIFO { get; set; }
+        public string ProductName { get; set; } = string.Empty;
+        public string VoucherSeriesNo { get; set; } = string.Empty;
+        public string DuplicateCopy { get; set; } = string.Empty;
+        public bool IsImportPrinting { get; set; }
+        public string EInvEComGSTIN { get; set; } = "N";
+        public bool IsEwaybillEntered { get; set; }
+
+        /// <summary>
+        /// With discount structures on, each row with a product and quantity takes the slab of the
+        /// chosen structure for its product that is in force on the voucher date with the largest
+        /// quantity not above the row's: a slab rate sets the row's rate, else its per-quantity
+        /// discount times the quantity is the row's discount (as on the retail sales header).
+        /// </summary>
+        public void GetDiscRateUsingDiscStructureProperties()
+        {
+            if (!LoginUserOptions.EnableDiscStructures || DiscStructure.Id <= 0 || LoginUserSession._discStructureMstDataList == null)
+                return;
+            foreach (AccountingSalesBodyData data in _viewModel._bodyDataSource.Where(x => x.Product.Id > 0 && x.Qty > 0))
+            {
+                DiscStructureMstData slab = LoginUserSession._discStructureMstDataList
+                    .Where(rd => rd.MstId.Equals(DiscStructure.Id) && rd.ItemId.Equals(data.Product.Id) && rd.EffectiveFrom.Date <= Date.Date && rd.Qty <= data.Qty)
+                    .OrderByDescending(rd => rd.Qty).ThenByDescending(rd => rd.EffectiveFrom).FirstOrDefault();
+                if (slab == null)
+                    continue;
+                if (slab.DiscRate > 0)
+                    data.DiscRate = slab.DiscRate;
+                else
+                {
+                    data.DiscRate = 0;
+                    data.Disc = slab.DiscPerQty * data.Qty;
+                }
+            }
         }
     }
 }

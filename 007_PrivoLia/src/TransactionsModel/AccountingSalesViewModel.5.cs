@@ -22,6 +22,12 @@ namespace PrivoLia.TransactionsModel
         /// CF, UnitId, Qty, QtyInBase, MRP, Rate, DiscRate, Disc, GrossMinusDisc, AssVal,
         /// ExecutiveId) throw, so the stored XML must always carry them.
         /// </summary>
+        /// <summary>The rows of a saved voucher (not a pending nor a copied voucher).</summary>
+        public void BodyFillingValues(XElement productsXEle, XElement acceptedRejectedXele, bool ClearingRequired)
+        {
+            BodyFillingValues(productsXEle, acceptedRejectedXele, ClearingRequired, PendingType.NA, true);
+        }
+
         public void BodyFillingValues(XElement productsXEle, XElement acceptedRejectedXele, bool ClearingRequired, PendingType pendingType, bool notCopyVNo)
         {
             

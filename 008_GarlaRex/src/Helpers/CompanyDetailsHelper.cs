@@ -124,8 +124,29 @@ namespace GarlaRex.Helpers
 
         }
 
+    
+        /// <summary>
+        /// The company's name, GST number and address from the company info, as the e-invoice
+        /// and e-way bill requests put them on the document.
+        /// </summary>
+        public CompanyData GetCompanyDetails()
+        {
+            CompanyData data = new CompanyData();
+            XElement info = GetCompanyInfo();
+            if (info != null)
+            {
+                foreach (XElement row in info.DescendantsAndSelf())
+                {
+                    data.CompanyName = (string)row.Attribute("CompanyName") ?? data.CompanyName;
+                    data.GST = (string)row.Attribute("GST") ?? data.GST;
+                    data.Address1 = (string)row.Attribute("Address1") ?? data.Address1;
+                    data.Address2 = (string)row.Attribute("Address2") ?? data.Address2;
+                    data.City = (string)row.Attribute("City") ?? data.City;
+                    data.PIN = (string)row.Attribute("PIN") ?? data.PIN;
+                    data.StateCode = (string)row.Attribute("StateCode") ?? data.StateCode;
+                }
+            }
+            return data;
+        }
     }
-
-
-
 }

@@ -33,7 +33,7 @@ namespace GarlaRex.Helpers
         /// <summary>
         /// To do custom routine to Handle Last Cell Tab Key Behaviour in Datagrid
         /// </summary>
-        public static void DataGridPreviewKeyDown_ProcessForLastCellTabKeyBehaviour(DataGrid dataGrid, KeyEventArgs e)
+        public static void DataGridPreviewKeyDown_ProcessForLastCellTabKeyBehaviour(this DataGrid dataGrid, KeyEventArgs e)
         {
             // CurrentColumn is assumed non-null; with no current cell this throws.
             if (dataGrid.CurrentColumn.DisplayIndex == dataGrid.Columns.Count - 1)
@@ -52,7 +52,7 @@ namespace GarlaRex.Helpers
         /// <summary>
         /// This method is used to set focus to the first cell of the newly added row
         /// </summary>
-        public static void DataGridRowEditEnding_SettingFocusToTheFirstCellOfTheNewRow(DataGrid dataGrid, DataGridRowEditEndingEventArgs e)
+        public static void DataGridRowEditEnding_SettingFocusToTheFirstCellOfTheNewRow(this DataGrid dataGrid, DataGridRowEditEndingEventArgs e)
         {
             try
             {
@@ -196,7 +196,7 @@ namespace GarlaRex.Helpers
         /// <summary>
         /// This method is used to get DataGridRow.
         /// </summary>
-        public static DataGridRow GetRow(DataGrid dataGrid, int index)
+        public static DataGridRow GetRow(this DataGrid dataGrid, int index)
         {
             //get the DataGridRow where index is specified.
             var row = (DataGridRow)dataGrid.ItemContainerGenerator.ContainerFromIndex(index);

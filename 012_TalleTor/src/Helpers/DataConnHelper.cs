@@ -322,6 +322,12 @@ namespace TalleTor.Helpers
 
             return details;
         }
+
+        /// <summary>A procedure call that names no transaction type.</summary>
+        public string GetResultFromDataBase(string spName, XElement inputXEle)
+        {
+            return GetResultFromDataBase(spName, inputXEle, string.Empty);
+        }
     }
 
     public class ConnStrDetails

@@ -2552,5 +2552,10 @@ namespace TalleTor.Helpers
         {
             return GetAdvancedVoucherSeries(menuItemId, date, branchVST, partyOrAccountVST, executiveVST, string.Empty, string.Empty, string.Empty, 0, string.Empty);
         }
+
+        public string GetAdvancedVoucherSeries(int menuItemId, DateTime date, string branchVST, string partyOrAccountVST, string executiveVST, string voucherTypeVST, string saleorPurchaseAccountVST)
+        {
+            return GetAdvancedVoucherSeries(menuItemId, date, branchVST, partyOrAccountVST, executiveVST, voucherTypeVST, saleorPurchaseAccountVST, string.Empty, 0, string.Empty);
+        }
     }
 }

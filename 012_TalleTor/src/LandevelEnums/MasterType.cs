@@ -437,6 +437,11 @@ namespace TalleTor.LandevelEnums
         Regular,
         TrailBalance,
         TransWithPopUp,
-        TransWithSearch
+        TransWithSearch,
+        PriceListWiseProduct,
+        Service,
+        PartyWiseProduct,
+        GroupWiseProduct,
+        GlobalItem
     }
 }

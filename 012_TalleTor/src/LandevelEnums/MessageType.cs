@@ -111,6 +111,7 @@ namespace TalleTor.LandevelEnums
         Regular,
         CustomInfo,
         info,
-        LargeMessage
+        LargeMessage,
+        FileLoadError
     }
 }
