@@ -6,3 +6,4 @@ global using BarcodeGenerationUC = RalbeFen.Helpers.StockConvertionBarcodeGenera
 // The e-invoice cancellation report's helper: EWBGenerationHelper holds its EInvcancelByGivenIRN
 // (same signature) and GetEInvStatus.
 global using EInvCancelHelper = FensaLia.EWBGenerationHelper; // 011_FensaLia/src/EWBGenerationHelper.cs
+global using EInvHelper = ZendaVan.EInvoiceReports.EInvHelper; // 021_ZendaVan/src/EInvoiceReports/EInvHelper.cs

@@ -531,6 +531,27 @@ namespace RalbeFen.Transactions
         }
         #endregion
 
+        /// <summary>Set by hand, the party alias selects its party (not while the party sets the alias).</summary>
+        private void comboPartyAlias_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (LoginUserOptions.EnableMasterAlias && !isParty)
+            {
+                isPartyAlias = true;
+                _viewModel._headerData.Party = ch.ComboBoxSelectionChangedPartyAlias(comboParty, _viewModel._headerData.PartyAlias, _viewModel.PartyList, false);
+                isPartyAlias = false;
+            }
+        }
+
+        /// <summary>With price-list-wise products, the product list follows the price list.</summary>
+        private void comboPriceList_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (LoginUserOptions.EnablePriceListWiseProducts)
+            {
+                _viewModel.WSProductList = lh.GetWithOutSerialNoProductListBaedOnPriceListInCommonMstFormat(false, _viewModel._headerData.PriceList);
+                comboWSProduct.ItemsSource = _viewModel.WSProductList;
+            }
+        }
+
         #region E-invoice and e-way bill
         /// <summary>The fiscal device's answer goes to the header when IsZRA is 1.</summary>
         private void FillESDResponseData(ESDJSNData data)
