@@ -4038,6 +4038,11 @@ namespace TalleTor.LandevelEnums
         GetSalesRateUpdatedBarcodes,
         EInvCancelVoucherData,
         SaveMstTree,
-        ChangeMasterParent
+        ChangeMasterParent,
+        GetHSPFinalBillPendingList,
+        Insertion,
+        Selection,
+        Handling,
+        PendingVouchers
     }
 }
