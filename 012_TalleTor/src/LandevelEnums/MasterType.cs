@@ -442,6 +442,11 @@ namespace TalleTor.LandevelEnums
         Enterprisewide,
         Branchwise,
         Full,
-        WarehouseGroup
+        WarehouseGroup,
+        PriceListWiseProduct,
+        Service,
+        PartyWiseProduct,
+        GroupWiseProduct,
+        GlobalItem
     }
 }
