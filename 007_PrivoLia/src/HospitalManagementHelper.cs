@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace PrivoLia
 {
@@ -29,6 +30,35 @@ namespace PrivoLia
                 return 0;
             }
             return (int)Math.Ceiling(minutes / (24 * 60));
+        }
+        /// <summary>
+        /// The insurance (claim) master of a patient, from the patient master as the patient panel
+        /// reads it (ProcPatientsMst by MstId); the attribute name InsuranceId is not shown by the
+        /// first commit. 0 when the patient has none.
+        /// </summary>
+        public long GetInsuranceDataByPatientId(long mstId)
+        {
+            string result = new TalleTor.Helpers.DataConnHelper().GetResultFromDataBase(TalleTor.LandevelEnums.SPName.ProcPatientsMst.ToString(),
+                new System.Xml.Linq.XElement("Mst", new System.Xml.Linq.XElement("MstData", new System.Xml.Linq.XAttribute("MstId", mstId))),
+                TalleTor.LandevelEnums.TransType.GetPatientsData.ToString());
+            if (string.IsNullOrEmpty(result))
+                return 0;
+            System.Xml.Linq.XAttribute insurance = System.Xml.Linq.XElement.Parse(result).DescendantsAndSelf().Select(x => x.Attribute("InsuranceId")).FirstOrDefault(x => x != null);
+            long id;
+            return insurance != null && long.TryParse(insurance.Value, out id) ? id : 0;
+        }
+        /// <summary>
+        /// The next in-patient number of a menu item: the last number used plus one, read as the
+        /// patient master's registration number is (RegNoGeneration, Identity); the first is
+        /// 100000. The menu item is sent in the request (not shown by the first commit).
+        /// </summary>
+        public string GenerateRegId(int menuItemId)
+        {
+            string lastId = new TalleTor.Helpers.DataConnHelper().GetResultFromDataBase(TalleTor.LandevelEnums.SPName.RegNoGeneration.ToString(),
+                new System.Xml.Linq.XElement("Master", new System.Xml.Linq.XAttribute("MenuItemId", menuItemId)),
+                TalleTor.LandevelEnums.TransType.Identity.ToString());
+            long id;
+            return (long.TryParse(lastId, out id) ? id + 1 : 100000).ToString();
         }
     }
 }

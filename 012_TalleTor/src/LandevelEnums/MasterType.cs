@@ -437,6 +437,16 @@ namespace TalleTor.LandevelEnums
         Regular,
         TrailBalance,
         TransWithPopUp,
-        TransWithSearch
+        TransWithSearch,
+        EnterprisewidePartWise,
+        Enterprisewide,
+        Branchwise,
+        Full,
+        WarehouseGroup,
+        PriceListWiseProduct,
+        Service,
+        PartyWiseProduct,
+        GroupWiseProduct,
+        GlobalItem
     }
 }

@@ -4039,9 +4039,17 @@ namespace TalleTor.LandevelEnums
         EInvCancelVoucherData,
         SaveMstTree,
         ChangeMasterParent,
+        GetHSPFinalBillPendingList,
+        Insertion,
+        Selection,
+        Handling,
+        PendingVouchers,
         Mst_StockPosting_Validation_TaxClass,
         Mst_StockPosting_Rename_TaxClass,
         Mst_StockPosting_GetInactiveMasters,
-        Mst_StockPosting_ActivateMaster_TaxClass
+        Mst_StockPosting_ActivateMaster_TaxClass,
+        SelectFill,
+        PendingMaterialReturns,
+        NormalPendings
     }
 }
