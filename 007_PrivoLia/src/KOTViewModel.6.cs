@@ -802,5 +802,16 @@ namespace PrivoLia
             return taxAccountsDataXEle;
         }
         #endregion
+
+        /// <summary>
+        /// Clears the take-away bill: header, rows and the item being entered.
+        /// </summary>
+        public void ClearValuesForTakeAway()
+        {
+            ClearValues();
+            _productSearchData.Product = new CommonMstData();
+            _productSearchData.Unit = new CommonMstData();
+            _productSearchData.Qty = 1;
+        }
     }
 }
