@@ -544,6 +544,8 @@ namespace TalleTor.LandevelEnums
         CV,
         OB,
         StockCube,
-        Sales
+        Sales,
+        Remaining,
+        Complete_QtyWise
     }
 }
