@@ -687,9 +687,9 @@ namespace RalbeFen
                                 // which is the only case that differs in the fill. All other cases
                                 // pass true.
                                 if (LoginUserOptions.EnableRMA && _viewModel._headerData.FillBalance == 0)
-                                    _viewModel.BodyFillingValues(xelOfProducts, fixUpdationDataXElement, isClearRequired, pendingType, false);
+                                    _viewModel.BodyFillingValues(xelOfProducts, fixUpdationDataXElement, isClearRequired, (PrivoLia.PendingType)pendingType, false);
                                 else
-                                  _viewModel.BodyFillingValues(xelOfProducts, fixUpdationDataXElement, isClearRequired, pendingType, true);
+                                  _viewModel.BodyFillingValues(xelOfProducts, fixUpdationDataXElement, isClearRequired, (PrivoLia.PendingType)pendingType, true);
 
                                 // Product cells become read-only once rows come from pending
                                 // vouchers, so the product cannot be changed away from its pending

@@ -550,12 +550,12 @@ namespace RalbeFen
 
         private void comboWSProduct_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            ch.MasterComboBoxPreviewTextInputNewForAuto(MstTypeId.WSProduct, (sender as ComboBox), e, _viewModel.WSProductList, MasterType.Product, 0);
+            ch.MasterComboBoxPreviewTextInputNewForAuto(MstTypeId.WSProduct, (sender as ComboBox), e, _viewModel.WSProductList, (TalleTor.LandevelEnums.MasterType)MasterType.Product, 0);
         }
 
         private void comboWSProduct_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            ch.ComboMastersPreviewKeyDownForAuto(MstTypeId.WSProduct, (sender as ComboBox), e, _viewModel.WSProductList, MasterType.Product, 0);
+            ch.ComboMastersPreviewKeyDownForAuto(MstTypeId.WSProduct, (sender as ComboBox), e, _viewModel.WSProductList, (TalleTor.LandevelEnums.MasterType)MasterType.Product, 0);
         }
 
         private void comboWSProduct_PreviewKeyUp(object sender, KeyEventArgs e)

@@ -6,6 +6,7 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
+using TalleTor.Rules;
 using ValdaVio;
 using RalbeFen.Helpers;
 using System;

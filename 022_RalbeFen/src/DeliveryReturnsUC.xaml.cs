@@ -274,7 +274,7 @@ namespace RalbeFen
         private void PrintDesignTransactionProcess()
         {
             NewPrintDesignHelper h = new NewPrintDesignHelper(_fmData.MenuItemId, PrintMode.MultipleDesign.ToString());
-            h.PrintDesignProcess(new SalesInvoicesHeaderData(), new SalesInvoicesBodyData(), new SalesInvoicesSummaryData(), PrintMode.MultipleDesign.ToString());
+            h.PrintDesignProcess(new SalesInvoicesHeaderData(null), new SalesInvoicesBodyData(), new SalesInvoicesSummaryData(null), PrintMode.MultipleDesign.ToString());
         }
 
         private bool PrintTransactionProcess()
