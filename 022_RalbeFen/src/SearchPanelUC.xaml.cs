@@ -110,7 +110,6 @@ namespace RalbeFen
         {
             return element.Attribute(name) != null ? element.Attribute(name).Value : empty;
         }
-    
 
         /// <summary>
         /// The transaction screens clear the result grid as dynamicReport.dgReport, the name of the
