@@ -738,5 +738,26 @@ namespace PrivoLia.TransactionsModel
             return val;
         }
         #endregion
+
+        /// <summary>
+        /// The bills adjusted against this voucher, as the retail purchase voucher writes them:
+        /// only positive adjustments, numbered 1..n.
+        /// </summary>
+        public XElement GetBillsAdjustmentDataXElement()
+        {
+            XElement billsAdjustmentXEle = new XElement("BillsAdjusment");
+            int index = 0;
+            foreach (BillsAdjustmentsData data in _billsAdjustmentsDataSource.Where(x => x.Adjustments > 0))
+            {
+                index++;
+                billsAdjustmentXEle.Add(new XElement("BillsAdjusmentData",
+                    new XAttribute("MenuItemId", _menuItemId), new XAttribute("TransId", _transId), new XAttribute("RNo", index),
+                    new XAttribute("PendingSetoffValue", data.Adjustments), new XAttribute("PendingId", data.PendingId),
+                    new XAttribute("Date", data.Date), new XAttribute("VoucherNo", data.VoucherNo),
+                    new XAttribute("AgainstTransId", data.AgainstTransId), new XAttribute("PendingRaised", data.PendingRaised),
+                    new XAttribute("Balance", data.Balance), new XAttribute("AmountAdjust", data.Adjustments), new XAttribute("TabId", 0)));
+            }
+            return billsAdjustmentXEle;
+        }
     }
 }

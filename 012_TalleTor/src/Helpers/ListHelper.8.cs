@@ -670,5 +670,13 @@ namespace TalleTor.Helpers
             }
             return commonMstDataList;
         }
+
+        /// <summary>
+        /// "Masters" Data of one master type: its masters (not its groups).
+        /// </summary>
+        public List<CommonMstData> GetTop50MastersFromDataBase(MstTypeId mstType)
+        {
+            return GetTop50MastersFromDataBase(mstType, MasterType.Masters);
+        }
     }
 }

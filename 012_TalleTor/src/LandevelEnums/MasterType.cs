@@ -437,6 +437,7 @@ namespace TalleTor.LandevelEnums
         Regular,
         TrailBalance,
         TransWithPopUp,
-        TransWithSearch
+        TransWithSearch,
+        BothGroupsAndMasters = BothMasterGroupsAndMasters
     }
 }

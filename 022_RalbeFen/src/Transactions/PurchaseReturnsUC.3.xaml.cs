@@ -23,6 +23,7 @@ using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using VoucherDataHelper = TalleTor.Helpers.VoucherDataHelper;
 using MessageType = TalleTor.LandevelEnums.MessageType;
 using TransType = TalleTor.LandevelEnums.TransType;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen.Transactions
 {
@@ -525,7 +526,7 @@ namespace RalbeFen.Transactions
                 {
                     if (_viewModel._headerData.Currency.Id > 0)
                     {
-                        XElement reqD = new VoucherDataHelper().BillsAdjustmentInputsXElement(_viewModel._headerData.Branch,
+                        XElement reqD = new PrivoLia.Helpers.VoucherDataHelper().BillsAdjustmentInputsXElement(_viewModel._headerData.Branch,
                                                             _viewModel._headerData.Party,
                                                             PendingType.AgainstBills,
                                                             _viewModel._headerData.Currency, false);

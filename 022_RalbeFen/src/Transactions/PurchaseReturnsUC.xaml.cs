@@ -22,6 +22,7 @@ using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using ListHelper = TalleTor.Helpers.ListHelper;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MstTypeGroup = TalleTor.MstTypeGroup;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen.Transactions
 {
@@ -47,6 +48,7 @@ namespace RalbeFen.Transactions
         public PurchaseReturnsUC(FusilMenuItemData fmData)
         {
             InitializeComponent();
+            BindNamedElements();
             _fmData = fmData;
             PrepareConstructorObjects();
         }
@@ -58,6 +60,7 @@ namespace RalbeFen.Transactions
         public PurchaseReturnsUC(bool forConfiguration = false)
         {
             InitializeComponent();
+            BindNamedElements();
             SettingMstTypeIdsToCustomLabelsForConfiguration();
         }
 
