@@ -111,7 +111,10 @@ namespace RalbeFen
             return element.Attribute(name) != null ? element.Attribute(name).Value : empty;
         }
 
-        /// <summary>The screens clear the panel's result grid as dynamicReport.dgReport.</summary>
+        /// <summary>
+        /// The transaction screens clear the result grid as dynamicReport.dgReport, the name of the
+        /// report grid control of the first commit's view; here the result grid is dgBody.
+        /// </summary>
         public SearchPanelUC dynamicReport { get { return this; } }
         public DataGrid dgReport { get { return dgBody; } }
     }

@@ -174,21 +174,22 @@ namespace TalleTor.Helpers
             }
             return dataCollection;
         }
-
         /// <summary>
-        /// The pending vouchers of a party (0: all) in a branch and currency up to the given date,
-        /// for the menu item's pendings window; read from GetPendingsForTrans, whose edit read of a
-        /// pending the screens use, under NormalPendings (the trans type is not shown by the first
-        /// commit).
+        /// The party's pending vouchers of a menu item (and of the menu items based on it) for a
+        /// branch, currency and date, as rows of the pendings window; read as the production sales
+        /// invoice's own copy of this method reads them (MasterData, PendingPOVouchers).
         /// </summary>
-        public ObservableCollection<PendingsData> GetPendingsDataCollection(long partyId, long branchId, int menuItemId, long currencyId, string date)
+        public ObservableCollection<PendingsData> GetPendingsDataCollection(long partyId, long branchId, int menuItemId, long currencyId, string dateAsString)
         {
             ObservableCollection<PendingsData> pendingsCollection = new ObservableCollection<PendingsData>();
             XElement inputXEle = new XElement("PendingsData",
                 new XAttribute("AccountId", partyId), new XAttribute("BranchId", branchId),
-                new XAttribute("CurrencyId", currencyId), new XAttribute("Date", date),
+                new XAttribute("CurrencyId", currencyId), new XAttribute("Date", dateAsString),
                 new XElement("Data", new XAttribute("MenuItemId", menuItemId)));
-            string result = new DataConnHelper().GetResultFromDataBase(SPName.GetPendingsForTrans.ToString(), inputXEle, TransType.NormalPendings.ToString());
+            foreach (TalleTor.Constants.LandevelMenuItemData item in TalleTor.Constants.LoginUserSession._LandevelMenuItemDataList)
+                if (item.BaseMenuItemId == menuItemId)
+                    inputXEle.Add(new XElement("Data", new XAttribute("MenuItemId", item.MenuItemId)));
+            string result = new DataConnHelper().GetResultFromDataBase(SPName.MasterData.ToString(), inputXEle, TransType.PendingPOVouchers.ToString());
             if (!string.IsNullOrEmpty(result))
             {
                 foreach (XElement pendingItem in XElement.Parse(result).Elements())

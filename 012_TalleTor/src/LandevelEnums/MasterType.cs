@@ -438,6 +438,16 @@ namespace TalleTor.LandevelEnums
         TrailBalance,
         TransWithPopUp,
         TransWithSearch,
+        EnterprisewidePartWise,
+        Enterprisewide,
+        Branchwise,
+        Full,
+        WarehouseGroup,
+        PriceListWiseProduct,
+        Service,
+        PartyWiseProduct,
+        GroupWiseProduct,
+        GlobalItem,
         BothGroupsAndMasters = BothMasterGroupsAndMasters
     }
 }
