@@ -225,5 +225,15 @@ namespace RalbeFen.Helpers
                 j++;
             }
         }
+
+        /// <summary>
+        /// The stock rows of a barcode in a storage bin that has some left (the form of
+        /// BarcodeDataAddedtoBodyByEnteringSerialNo, for screens that scan without a barcode box).
+        /// </summary>
+        public string BarcodeDataByBarcodeWithStock(string barcode, long storageBinId)
+        {
+            return GetRows("Barcode = @Barcode and BinId = @BinId and Qty > 0", null,
+                new SqlParameter("@Barcode", barcode ?? string.Empty), new SqlParameter("@BinId", storageBinId));
+        }
     }
 }
