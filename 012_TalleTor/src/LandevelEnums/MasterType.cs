@@ -438,6 +438,15 @@ namespace TalleTor.LandevelEnums
         TrailBalance,
         TransWithPopUp,
         TransWithSearch,
-        WarehouseGroup
+        EnterprisewidePartWise,
+        Enterprisewide,
+        Branchwise,
+        Full,
+        WarehouseGroup,
+        PriceListWiseProduct,
+        Service,
+        PartyWiseProduct,
+        GroupWiseProduct,
+        GlobalItem
     }
 }
