@@ -4,7 +4,6 @@ using PrivoLia;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
 using GarlaRex.ControlFactory;
-using GarlaRex.Controls;
 using TalleTor.FusilEnums;
 using GarlaRex.Helpers;
 using TalleTor;
