@@ -110,9 +110,10 @@ namespace RalbeFen
         {
             return element.Attribute(name) != null ? element.Attribute(name).Value : empty;
         }
+
         /// <summary>
-        /// The result grid under the names the medicines purchase return clears it by
-        /// (SearchPanelScreen.dynamicReport.dgReport): the panel and its grid.
+        /// The transaction screens clear the result grid as dynamicReport.dgReport, the name of the
+        /// report grid control of the first commit's view; here the result grid is dgBody.
         /// </summary>
         public SearchPanelUC dynamicReport { get { return this; } }
         public DataGrid dgReport { get { return dgBody; } }

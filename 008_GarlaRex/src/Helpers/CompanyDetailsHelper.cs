@@ -124,29 +124,29 @@ namespace GarlaRex.Helpers
 
         }
 
-    
         /// <summary>
-        /// The company's name, GST number and address from the company info, as the e-invoice
-        /// and e-way bill requests put them on the document.
+        /// The company's GST details from the company info, for the e-invoice and e-way bill
+        /// requests (the attribute names of the company's name, GSTIN and state code are not shown
+        /// by the first commit).
         /// </summary>
         public CompanyData GetCompanyDetails()
         {
-            CompanyData data = new CompanyData();
-            XElement info = GetCompanyInfo();
-            if (info != null)
+            CompanyData companyData = new CompanyData();
+            XElement companyInfo = GetCompanyInfo();
+            if (companyInfo != null)
             {
-                foreach (XElement row in info.DescendantsAndSelf())
+                foreach (XElement element in companyInfo.Elements())
                 {
-                    data.CompanyName = (string)row.Attribute("CompanyName") ?? data.CompanyName;
-                    data.GST = (string)row.Attribute("GST") ?? data.GST;
-                    data.Address1 = (string)row.Attribute("Address1") ?? data.Address1;
-                    data.Address2 = (string)row.Attribute("Address2") ?? data.Address2;
-                    data.City = (string)row.Attribute("City") ?? data.City;
-                    data.PIN = (string)row.Attribute("PIN") ?? data.PIN;
-                    data.StateCode = (string)row.Attribute("StateCode") ?? data.StateCode;
+                    companyData.CompanyName = (string)element.Attribute("Name") ?? companyData.CompanyName;
+                    companyData.GST = (string)element.Attribute("GST") ?? companyData.GST;
+                    companyData.Address1 = (string)element.Attribute("Address1") ?? companyData.Address1;
+                    companyData.Address2 = (string)element.Attribute("Address2") ?? companyData.Address2;
+                    companyData.City = (string)element.Attribute("City") ?? companyData.City;
+                    companyData.PIN = (string)element.Attribute("PIN") ?? companyData.PIN;
+                    companyData.StateCode = (string)element.Attribute("StateCode") ?? companyData.StateCode;
                 }
             }
-            return data;
+            return companyData;
         }
     }
 }

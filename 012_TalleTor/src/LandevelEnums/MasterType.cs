@@ -441,6 +441,8 @@ namespace TalleTor.LandevelEnums
         EnterprisewidePartWise,
         Enterprisewide,
         Branchwise,
+        Full,
+        WarehouseGroup,
         PriceListWiseProduct,
         Service,
         PartyWiseProduct,

@@ -4043,6 +4043,13 @@ namespace TalleTor.LandevelEnums
         Insertion,
         Selection,
         Handling,
-        PendingVouchers
+        PendingVouchers,
+        Mst_StockPosting_Validation_TaxClass,
+        Mst_StockPosting_Rename_TaxClass,
+        Mst_StockPosting_GetInactiveMasters,
+        Mst_StockPosting_ActivateMaster_TaxClass,
+        SelectFill,
+        PendingMaterialReturns,
+        NormalPendings
     }
 }
