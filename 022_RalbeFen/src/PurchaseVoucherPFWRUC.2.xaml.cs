@@ -78,7 +78,7 @@ namespace RalbeFen
         public void PrintDesignTransaction()
         {
             GarlaRex.Helpers.NewPrintDesignHelper printHelper = new GarlaRex.Helpers.NewPrintDesignHelper(this._menuItemId, ValdaVio.PrintMode.Study.ToString());
-            printHelper.PrintDesignProcess(new ProductionFENTAZAPurchaseHeaderData(), new ProductionFENTAZAPurchaseBodyData(), new ProductionFENTAZAPurchaseSummaryData(this._viewModel), ValdaVio.PrintMode.Study.ToString());
+            printHelper.PrintDesignProcess(new ProductionFENTAZAPurchaseHeaderData(this._viewModel), new ProductionFENTAZAPurchaseBodyData(this._viewModel), new ProductionFENTAZAPurchaseSummaryData(this._viewModel), ValdaVio.PrintMode.Study.ToString());
         }
 
         public bool PrintTransaction()
@@ -441,7 +441,7 @@ namespace RalbeFen
                                     }
                                 }
                                 XElement XE = new XElement("Data");
-                                _viewModel.BodyFillingValues(resultXE, XE, binAssignForTheBody, pendingType);
+                                _viewModel.BodyFillingValues(resultXE, XE, binAssignForTheBody, (PrivoLia.PendingType)(int)pendingType);
                                 this.dgBody.ItemsSource = _viewModel._bodyDataSource;
                                 _viewModel.UpdateFooterData();
                                 // SO sets ordersDataFilled and PO sets materialReceiptsDataFilled,

@@ -78,7 +78,7 @@ namespace RalbeFen
         /// <param name="qty"></param>
         /// <param name="rmaDataSourceCount"></param>
         /// <returns></returns>
-        private bool IsValidRMAData(TalleTor.DataModel.ItemMstData product, int manualBarcode, int isUnique, decimal qty, int rmaDataSourceCount)
+        private bool IsValidRMAData(PrivoLia.ItemMstData product, int manualBarcode, int isUnique, decimal qty, int rmaDataSourceCount)
         {
             bool valid = false;
 
