@@ -226,12 +226,12 @@ namespace PrivoLia
                 decimal creditInCC = 0, debitInCC = 0;
                 if (_footerData.Roundoff < 0)
                 {
-                    creditValue = Math.Abs(billValue);
+                    creditValue = Math.Abs(roundOffValue);
                     creditInCC = Math.Abs(creditValue * _headerData.ExchangeRate);
                 }
                 else
                 {
-                    debitValue = billValue;
+                    debitValue = roundOffValue;
                     debitInCC = Math.Abs(debitValue * _headerData.ExchangeRate);
                 }
                 // Roundoff rows use row number 0 and an empty line info, which sets them apart
