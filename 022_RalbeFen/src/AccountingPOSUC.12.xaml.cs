@@ -525,5 +525,21 @@ namespace RalbeFen
             return v;
         }
         #endregion
+    
+
+        private void comboArticle_PreviewKeyUp(object sender, KeyEventArgs e)
+        {
+            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
+        }
+
+        private void comboLoyalityAccount_PreviewKeyUp(object sender, KeyEventArgs e)
+        {
+            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
+        }
+
+        private void comboCouponAccount_PreviewKeyUp(object sender, KeyEventArgs e)
+        {
+            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
+        }
     }
 }

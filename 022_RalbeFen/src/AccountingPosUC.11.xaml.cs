@@ -683,5 +683,41 @@ namespace RalbeFen
             comboItems.ItemsSource = CMDList;
         }
 
+    
+
+        private void chbxIsComplementary_Checked(object sender, RoutedEventArgs e)
+        {
+            Complementary();
+        }
+
+        private void chbxIsComplementary_Unchecked(object sender, RoutedEventArgs e)
+        {
+            Complementary();
+        }
+
+        private void btnBillsAdjustment_Click(object sender, RoutedEventArgs e)
+        {
+            DoBillsAdjustmentProcess();
+        }
+
+        private void chbxFM_Checked(object sender, RoutedEventArgs e)
+        {
+            BodyFMFilling();
+        }
+
+        private void chbxFM_Unchecked(object sender, RoutedEventArgs e)
+        {
+            BodyFMFilling();
+        }
+
+        private void btnGV_Click(object sender, RoutedEventArgs e)
+        {
+            GiftVouchersCliskProcess();
+        }
+
+        private void comboItems_PreviewKeyUp(object sender, System.Windows.Input.KeyEventArgs e)
+        {
+            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e); ;
+        }
     }
 }

@@ -720,5 +720,21 @@ namespace RalbeFen
 
         #endregion
 
+    
+
+        private void comboExSalesAccount_PreviewKeyUp(object sender, KeyEventArgs e)
+        {
+            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
+        }
+
+        private void btnPendingOrders_Click(object sender, RoutedEventArgs e)
+        {
+            DoPendingsProcess(PendingType.SalesOrders, Convert.ToInt32(MenuItemId.PendingSalesOrdersDetails));
+        }
+
+        private void btnPendingDeliveries_Click(object sender, RoutedEventArgs e)
+        {
+            DoPendingsProcess(PendingType.SalesDeliveryNote, Convert.ToInt32(MenuItemId.PendingSalesDeliveryNoteDetails));
+        }
     }
 }

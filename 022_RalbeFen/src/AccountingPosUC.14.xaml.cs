@@ -629,5 +629,16 @@ namespace RalbeFen
             dgBody.SelectionUnit = DataGridSelectionUnit.FullRow;
             dgBody.SelectedItem = dgBody.CurrentCell.Item as AccountingPOSBodyData;
         }
+    
+
+        private void chbxDFCV_Checked(object sender, RoutedEventArgs e)
+        {
+            _viewModel._headerData.DFCV = true;
+        }
+
+        private void chbxDFCV_Unchecked(object sender, RoutedEventArgs e)
+        {
+            _viewModel._headerData.DFCV = false;
+        }
     }
 }

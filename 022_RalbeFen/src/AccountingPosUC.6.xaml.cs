@@ -765,5 +765,33 @@ namespace RalbeFen
                 }
             }
         }
+    
+
+        private void comboBranch_PreviewTextInput(object sender, TextCompositionEventArgs e)
+        {
+            ch.comboCommonMstPreviewTextInput(
+                MstTypeId.Branches, sender as ComboBox, e,
+                _viewModel.BranchList,
+                MasterType.OnlyMaster);
+        }
+
+        private void comboBranch_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            ch.ComboMastersPreviewKeyDown(
+                    MstTypeId.Branches, sender as ComboBox, e,
+                    _viewModel.BranchList,
+                    MasterType.OnlyMaster, 0
+                    );
+        }
+
+        private void comboParty_PreviewKeyUp(object sender, KeyEventArgs e)
+        {
+            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
+        }
+
+        private void comboSalesAccount_PreviewKeyUp(object sender, KeyEventArgs e)
+        {
+            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
+        }
     }
 }

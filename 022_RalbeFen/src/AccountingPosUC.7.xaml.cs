@@ -842,5 +842,35 @@ using TransType = TalleTor.LandevelEnums.TransType;
         }
 
         #endregion
+    
+
+        /// <summary>
+        /// This event handles PreviewKeyUp for CashAccount field master in text box 
+        /// </summary>
+        private void comboCashAccount_PreviewKeyUp(object sender, KeyEventArgs e)
+        {
+            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
+        }
+
+        /// <summary>
+        /// This event handles PreviewKeyUp for CardAccount field master in text box 
+        /// </summary>
+        private void comboCardAccount_PreviewKeyUp(object sender, KeyEventArgs e)
+        {
+            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
+        }
+
+        /// <summary>
+        /// This event handles PreviewKeyUp for UPIAccount field master in text box 
+        /// </summary>
+        private void comboUPIAccount_PreviewKeyUp(object sender, KeyEventArgs e)
+        {
+            ch.ComboMastersPreviewKeyUPForAuto(sender as ComboBox, e);
+        }
+
+        private void btnBrowse_Click(object sender, RoutedEventArgs e)
+        {
+            ImportFromExcelProcess();
+        }
     }
 }

@@ -484,6 +484,62 @@ using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 
         #endregion
 
+    
+
+        /// <summary>
+        /// Handles the Checked event of the chbxApplyBillDisc control.
+        /// </summary>
+        /// <param name="sender">The source of the event.</param>
+        /// <param name="e">The <see cref="RoutedEventArgs"/> instance containing the event data.</param>
+        private void chbxApplyBillDisc_Checked(object sender, RoutedEventArgs e)
+        {
+            spTotalBillDisc.Visibility = Visibility.Visible;
+        }
+
+        /// <summary>
+        /// Handles the Unchecked event of the chbxApplyBillDisc control.
+        /// </summary>
+        /// <param name="sender">The source of the event.</param>
+        /// <param name="e">The <see cref="RoutedEventArgs"/> instance containing the event data.</param>
+        private void chbxApplyBillDisc_Unchecked(object sender, RoutedEventArgs e)
+        {
+            // Turning off the bill discount zeroes both the total and each body row's share, so no
+            // hidden discount stays on the lines.
+            spTotalBillDisc.Visibility = Visibility.Collapsed;
+            this._viewModel._summaryData.TotalBillDisc = 0;
+            foreach (AccountingPOSBodyData abd in _viewModel._bodyDataSource)
+            {
+                abd.BillDisc = 0;
+            }
+        }
+
+        /// <summary>
+        /// Handles the Checked event of the chbxCreditBill control.
+        /// </summary>
+        /// <param name="sender">The source of the event.</param>
+        /// <param name="e">The <see cref="RoutedEventArgs"/> instance containing the event data.</param>
+        private void chbxCreditBill_Checked(object sender, RoutedEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Handles the Unchecked event of the chbxCreditBill control.
+        /// </summary>
+        /// <param name="sender">The source of the event.</param>
+        /// <param name="e">The <see cref="RoutedEventArgs"/> instance containing the event data.</param>
+        private void chbxCreditBill_Unchecked(object sender, RoutedEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Handles the Click event of the btnSearchPanel control.
+        /// </summary>
+        /// <param name="sender">The source of the event.</param>
+        /// <param name="e">The <see cref="RoutedEventArgs"/> instance containing the event data.</param>
+        private void btnSearchPanel_Click(object sender, RoutedEventArgs e)
+        {
+            SearchPanel();
+        }
     }
 
 }

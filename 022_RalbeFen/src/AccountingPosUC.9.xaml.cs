@@ -351,7 +351,7 @@ namespace RalbeFen
                             // Clearing the grid source, removing duplicates, and then calling
                             // SearchPanel again reopens the panel fresh for another batch. This
                             // repeats until the user closes the panel without adding.
-                            _sPUC.dgBody.ItemsSource = null;
+                            _sPUC.dynamicReport.dgReport.ItemsSource = null;
                             _viewModel.DoNotAllowDuplicateProductsInSales();
                             SearchPanel();
                         }
@@ -761,5 +761,21 @@ namespace RalbeFen
         }
 
         #endregion
+    
+
+        private void btnSearchPanelBranch_Click(object sender, RoutedEventArgs e)
+        {
+            BranchWiseSearchPanelProcess();
+        }
+
+        private void btnCreditVouchers_Click(object sender, RoutedEventArgs e)
+        {
+            MultpleCreditVouchersBtnClickProcess();
+        }
+
+        private void btnExchange_Click(object sender, RoutedEventArgs e)
+        {
+            ExchangeMethod();
+        }
     }
 }

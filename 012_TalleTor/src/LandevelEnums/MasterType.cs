@@ -447,6 +447,7 @@ namespace TalleTor.LandevelEnums
         Service,
         PartyWiseProduct,
         GroupWiseProduct,
-        GlobalItem
+        GlobalItem,
+        OnlyMaster
     }
 }
