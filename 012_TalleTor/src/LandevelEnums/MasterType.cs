@@ -448,6 +448,7 @@ namespace TalleTor.LandevelEnums
         PartyWiseProduct,
         GroupWiseProduct,
         GlobalItem,
-        BothGroupsAndMasters = BothMasterGroupsAndMasters
+        BothGroupsAndMasters = BothMasterGroupsAndMasters,
+        OnlyMaster
     }
 }
