@@ -448,7 +448,7 @@ namespace TalleTor.LandevelEnums
         PartyWiseProduct,
         GroupWiseProduct,
         GlobalItem,
-        BothGroupsAndMasters = BothMasterGroupsAndMasters,
-        OnlyMaster
+        OnlyMaster,
+        BothGroupsAndMasters = BothMasterGroupsAndMasters
     }
 }
