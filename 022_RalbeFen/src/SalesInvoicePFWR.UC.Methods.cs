@@ -499,7 +499,7 @@ namespace RalbeFen
         /// </summary>
         private void DeleteMechanism()
         {
-            RalbeFen.NewDeleteTransactionWindow txtNoWindow = new RalbeFen.NewDeleteTransactionWindow(_viewModel._headerData.DateAsString, this._fmData);
+            GarlaRex.NewDeleteTransactionWindow txtNoWindow = new GarlaRex.NewDeleteTransactionWindow(_viewModel._headerData.DateAsString, this._fmData);
             txtNoWindow.txtVoucherNo.Focus();
             txtNoWindow.cwin.ShowDialog();
             if (txtNoWindow.cwin.OKClicked)

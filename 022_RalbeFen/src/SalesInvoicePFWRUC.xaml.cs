@@ -2,7 +2,6 @@ using DevExpress.Xpf.Grid;
 using PrivoLia;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
-using GarlaRex.Controls;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;
 using TalleTor;

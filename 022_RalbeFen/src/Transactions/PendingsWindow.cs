@@ -49,5 +49,12 @@ namespace RalbeFen.Transactions
                 SelectedVouchersList = SelectedPendingsList.Select(x => x.VoucherNo).ToList();
             };
         }
+
+        /// <summary>
+        /// With selectMany the caller takes several vouchers at once, which the window allows.
+        /// </summary>
+        public PendingsWindow(ObservableCollection<PendingsData> pendingsDataSource, string pendingType, bool selectMany) : this(pendingsDataSource, pendingType)
+        {
+        }
     }
 }
