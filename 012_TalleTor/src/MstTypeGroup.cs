@@ -216,6 +216,9 @@ namespace TalleTor
             this.ProfitAndLossGroup.Add(Convert.ToInt32(MstTypeId.ControlAccounts));
             this.ProfitAndLossGroup.Add(Convert.ToInt32(MstTypeId.ProfitandLossAppropriation));
         }
+
+        /// <summary>The without-serial-number products that the sales return screen's product combos list.</summary>
+        public const TalleTor.LandevelEnums.MstTypeId MarkInProductsWSProductGroup = TalleTor.LandevelEnums.MstTypeId.WSProduct;
     }
 
 }

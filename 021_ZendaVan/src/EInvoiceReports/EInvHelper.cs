@@ -84,6 +84,59 @@ namespace ZendaVan.EInvoiceReports
             new GarlaRex.MSGHelper().MessageBox(TalleTor.LandevelEnums.MessageType.OK, response.TxnOutcome);
             return false;
         }
+
+        /// <summary>The same for a sales return (the caller sets the document type, CRN).</summary>
+        public async Task<bool> GenerateIRNForSR(GarlaRex.CompanyData compData, PrivoLia.TransactionsModel.SalesInvoicesViewModel viewModel)
+        {
+            if (!new EInvEwbAPIHelper().ValidateStatus(_status, "EInv"))
+                return false;
+            var h = viewModel._headerData;
+            string buyerState = !string.IsNullOrEmpty(h.PartyState) && h.PartyState.Length >= 2 ? h.PartyState.Substring(0, 2) : compData.StateCode;
+            bool igst = h.EInvIGSTOnINTRA == "Y" || buyerState != compData.StateCode;
+            int pin;
+            ReqPlGenIRN request = new ReqPlGenIRN
+            {
+                Version = "1.1",
+                TranDtls = new ReqPlGenIRN.TranDetails { TaxSch = "GST", SupTyp = h.EInvCategory },
+                DocDtls = new ReqPlGenIRN.DocDetails { Typ = h.EInvDocType, No = h.EInvDocNo, Dt = h.EInvDocDate },
+                SellerDtls = new ReqPlGenIRN.SellerDetails { Gstin = compData.GST, LglNm = compData.CompanyName, TrdNm = compData.CompanyName, Addr1 = compData.Address1, Addr2 = compData.Address2, Loc = compData.City, Pin = int.TryParse(compData.PIN, out pin) ? pin : 0, Stcd = compData.StateCode },
+                BuyerDtls = new ReqPlGenIRN.BuyerDetails { Gstin = h.PartyGST, LglNm = h.Party.Name, TrdNm = h.Party.Name, Addr1 = h.PartyAddress1, Addr2 = h.PartyAddress2, Loc = h.PartyCity, Pin = int.TryParse(h.PartyPIN, out pin) ? pin : 0, Stcd = buyerState, Pos = buyerState },
+                ItemList = new System.Collections.Generic.List<ReqPlGenIRN.ItemDetails>(),
+                ValDtls = new ReqPlGenIRN.ValueDetails()
+            };
+            int slNo = 0;
+            foreach (var row in viewModel._bodyDataSource)
+            {
+                if (row.Product == null || row.Product.Id <= 0)
+                    continue;
+                var item = new ReqPlGenIRN.ItemDetails
+                {
+                    SlNo = (++slNo).ToString(), PrdDesc = row.Product.Name, IsServc = "N", HsnCd = row.HSN, Qty = row.Qty, Unit = row.Unit.Name,
+                    UnitPrice = row.Rate, TotAmt = row.Gross, AssAmt = row.Net, GstRt = row.VATRate, TotItemVal = row.Net + row.VAT
+                };
+                if (igst)
+                    item.IgstAmt = row.VAT;
+                else
+                    item.CgstAmt = item.SgstAmt = row.VAT / 2;
+                request.ItemList.Add(item);
+                request.ValDtls.AssVal += item.AssAmt;
+                request.ValDtls.IgstVal += item.IgstAmt;
+                request.ValDtls.CgstVal += item.CgstAmt;
+                request.ValDtls.SgstVal += item.SgstAmt;
+            }
+            request.ValDtls.TotInvVal = viewModel._footerData.BillValue;
+            TxnRespWithObj<RespPlGenIRN> response = await eInvoiceAPI.GenIRNAsync(_session, request, 250);
+            if (response.IsSuccess && response.RespObj != null)
+            {
+                h.EInvIRN = response.RespObj.Irn;
+                h.EInvAckNo = response.RespObj.AckNo;
+                h.EInvAckDate = response.RespObj.AckDt;
+                h.EInvQRCode = response.RespObj.SignedQRCode;
+                return true;
+            }
+            new GarlaRex.MSGHelper().MessageBox(TalleTor.LandevelEnums.MessageType.OK, response.TxnOutcome);
+            return false;
+        }
     }
 
     /// <summary>

@@ -265,5 +265,25 @@ namespace RalbeFen.Helpers
             return GetRows("Barcode = @Barcode and BinId = @BinId and Qty > 0", null,
                 new SqlParameter("@Barcode", barcode ?? string.Empty), new SqlParameter("@BinId", storageBinId));
         }
+
+        /// <summary>The last barcode number given by AddingBarcodesAtSaving.</summary>
+        public int barcodeInstNo;
+
+        /// <summary>
+        /// Rows entered without a barcode get the next numbers after the highest numeric barcode
+        /// in dbo.UniqueAccountingBarcodes (zero-padded to the policy's length), so they are saved
+        /// with the voucher's barcode rows.
+        /// </summary>
+        public bool AddingBarcodesAtSaving(DateTime date, CommonMstData branch, CommonMstData party, BarcodePolicyMstData barcodePolicy, List<PrivoLia.TransactionsModel.SalesInvoicesBodyData> printableBCList, bool editMode)
+        {
+            DataTable dt = new DBHelper().GetDataTable("select isnull(max(cast(Barcode as bigint)), 0) from dbo.UniqueAccountingBarcodes where isnumeric(Barcode) = 1 and len(Barcode) < 10", string.Empty);
+            if (dt == null || dt.Rows.Count == 0)
+                return false;
+            barcodeInstNo = Convert.ToInt32(dt.Rows[0][0]);
+            int length = barcodePolicy == null ? 0 : barcodePolicy.BarcodeLength;
+            foreach (PrivoLia.TransactionsModel.SalesInvoicesBodyData row in printableBCList.Where(x => string.IsNullOrEmpty(x.Barcode)))
+                row.Barcode = (++barcodeInstNo).ToString().PadLeft(length, '0');
+            return true;
+        }
     }
 }

@@ -21,9 +21,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using static TalleTor.Constants.FusilConstants;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MstTypeGroup = TalleTor.MstTypeGroup;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.Transactions
