@@ -4049,7 +4049,6 @@ namespace TalleTor.LandevelEnums
         Mst_StockPosting_GetInactiveMasters,
         Mst_StockPosting_ActivateMaster_TaxClass,
         SelectFill,
-        PendingMaterialReturns,
-        NormalPendings
+        PendingMaterialReturns
     }
 }
