@@ -759,5 +759,17 @@ namespace PrivoLia.TransactionsModel
             }
             return billsAdjustmentXEle;
         }
+
+        /// <summary>The stock the screen's filled rows take out, as the import writes it for a group of rows.</summary>
+        public XElement GetStockLedgerDataXElementRowWiseForOutput()
+        {
+            return GetStockLedgerDataXElementRowWiseForOutputForImport(_bodyDataSource.Where(x => x.Product.Id > 0).ToList());
+        }
+
+        /// <summary>The valuation of the stock the screen's filled rows take out.</summary>
+        public XElement GetStockValuationDataXElementRowWiseForOutput()
+        {
+            return GetStockValuationDataXElementRowWiseForOutputForImport(_bodyDataSource.Where(x => x.Product.Id > 0).ToList());
+        }
     }
 }

@@ -449,6 +449,8 @@ namespace TalleTor.LandevelEnums
         GroupWiseProduct,
         GlobalItem,
         OnlyMaster,
-        BothGroupsAndMasters = BothMasterGroupsAndMasters
+        BothGroupsAndMasters = BothMasterGroupsAndMasters,
+        LedgerAccounts = 389,
+        ExtraPropertiesMaster
     }
 }

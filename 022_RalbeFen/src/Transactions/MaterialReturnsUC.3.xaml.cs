@@ -19,6 +19,8 @@ using PrivoLia;
 using PrivoLia.TransactionsModel;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.Transactions
 {
