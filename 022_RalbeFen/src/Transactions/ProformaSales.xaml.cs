@@ -94,7 +94,7 @@ namespace RalbeFen.Transactions
             tvh = new TrailVersionHelper();
             ih = new ImportHelper();
             msh = new MSGHelper();
-            abh = GarlaRex.Helpers.AccountBarcodeHelper.GetInstance;
+            abh = new RalbeFen.Helpers.AccountBarcodeHelper();
             vsd = new VoucherSeriesNoDisplayHelper();
             mch = new MasterComboHelper();
             tch = new TransCommonHelper();
