@@ -1112,6 +1112,10 @@ namespace PrivoLia
             }
         }
 
+        /// <summary>Set on the lines a combo scheme counts; IsComboSchemeApplied once its discount is given.</summary>
+        public bool ApplyComboSchemes { get; set; }
+        public bool IsComboSchemeApplied { get; set; }
+
         public event PropertyChangedEventHandler PropertyChanged;
 
         public void FirePropertyChanged(string propertyName)

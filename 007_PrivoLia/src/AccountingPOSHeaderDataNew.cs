@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 
 namespace PrivoLia
 {
@@ -178,5 +179,54 @@ namespace PrivoLia
         /// </summary>
         public int FPH { get { return fPH; } set { fPH = value; FirePropertyChanged("FPH"); } }
         private int fPH;
+
+        private string barcode = string.Empty, shortDesc = string.Empty, splitableBarcode = string.Empty, productName = string.Empty;
+        private CommonMstData items = new CommonMstData();
+        private string voucherSeries = string.Empty, voucherSeriesNo = string.Empty, createdTime = string.Empty;
+        private int voucherNo = 0, manualVoucher = 0;
+        /// <summary>The barcode last scanned into the bill; its lines are matched on it.</summary>
+        public string Barcode { get { return barcode; } set { barcode = value; FirePropertyChanged("Barcode"); } }
+        /// <summary>The item picked in the item combo (null clears it).</summary>
+        public CommonMstData Items { get { return items; } set { items = value; FirePropertyChanged("Items"); } }
+        public string ShortDesc { get { return shortDesc; } set { shortDesc = value; FirePropertyChanged("ShortDesc"); } }
+        public string SplitableBarcode { get { return splitableBarcode; } set { splitableBarcode = value; FirePropertyChanged("SplitableBarcode"); } }
+        public string ProductName { get { return productName; } set { productName = value; FirePropertyChanged("ProductName"); } }
+        public string VoucherSeries { get { return voucherSeries; } set { voucherSeries = value; FirePropertyChanged("VoucherSeries"); } }
+        public int VoucherNo { get { return voucherNo; } set { voucherNo = value; FirePropertyChanged("VoucherNo"); } }
+        public string VoucherSeriesNo { get { return voucherSeriesNo; } set { voucherSeriesNo = value; FirePropertyChanged("VoucherSeriesNo"); } }
+        /// <summary>1 when the voucher number was given by hand.</summary>
+        public int ManualVoucher { get { return manualVoucher; } set { manualVoucher = value; FirePropertyChanged("ManualVoucher"); } }
+        /// <summary>The saved voucher's creation time as HHmmss.</summary>
+        public string CreatedTime { get { return createdTime; } set { createdTime = value; FirePropertyChanged("CreatedTime"); } }
+        public string PartyEmail { get; set; } = string.Empty;
+        public string DuplicateCopy { get; set; } = string.Empty;
+        public string UserName { get; set; } = string.Empty;
+
+        /// <summary>
+        /// With discount structures in sales on, each row with a product and quantity takes the slab
+        /// of the chosen structure for its product that is in force on the bill date with the
+        /// largest quantity not above the row's: a slab rate sets the row's discount rate, else its
+        /// per-quantity discount times the quantity is the row's discount (as on the sales headers).
+        /// </summary>
+        public void GetDiscRateUsingDiscStructureProperties()
+        {
+            if (!TalleTor.Constants.LoginUserOptions.EnableDiscStructureInSales || DiscStructure == null || DiscStructure.Id <= 0 || TalleTor.Constants.LoginUserSession._discStructureMstDataList == null)
+                return;
+            foreach (AccountingPOSBodyDataNew data in _viewModel._bodyDataSource.Where(x => x.Product != null && x.Product.Id > 0 && x.Qty > 0))
+            {
+                DiscStructureMstData slab = TalleTor.Constants.LoginUserSession._discStructureMstDataList
+                    .Where(rd => rd.MstId.Equals(DiscStructure.Id) && rd.ItemId.Equals(data.Product.Id) && rd.EffectiveFrom.Date <= Date.Date && rd.Qty <= data.Qty)
+                    .OrderByDescending(rd => rd.Qty).ThenByDescending(rd => rd.EffectiveFrom).FirstOrDefault();
+                if (slab == null)
+                    continue;
+                if (slab.DiscRate > 0)
+                    data.DiscRate = slab.DiscRate;
+                else
+                {
+                    data.DiscRate = 0;
+                    data.Disc = slab.DiscPerQty * data.Qty;
+                }
+            }
+        }
     }
 }

@@ -44,6 +44,22 @@ namespace PrivoLia
         public int IsRefund { get { return _isRefund; } set { _isRefund = value; FirePropertyChanged("IsRefund"); } }
         public int CreditBill { get { return _creditBill; } set { _creditBill = value; FirePropertyChanged("CreditBill"); } }
 
+        /// <summary>
+        /// The change to give back, as the bill's summary works it out: when the other tenders
+        /// (exchange, credit voucher, redemption, coupons, adjusted, gift voucher) leave something
+        /// due, what cash and card pay beyond it; when they already exceed the bill, all the cash.
+        /// </summary>
+        public decimal Refund
+        {
+            get
+            {
+                decimal due = BillValue - ExchangeAmount - CreditVoucherAmount - RedimValue - CouponsAmount - Adjusted - GiftVoucherAmount;
+                if (due < 0)
+                    return Cash;
+                return Math.Max(0, Cash + Card - due);
+            }
+        }
+
         public event PropertyChangedEventHandler PropertyChanged;
 
         public void FirePropertyChanged(string propertyName)

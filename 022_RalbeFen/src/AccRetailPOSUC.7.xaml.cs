@@ -11,6 +11,7 @@ namespace RalbeFen
     using TalleTor;
     using ValdaVio;
     using Newtonsoft.Json;
+    using Constants = TalleTor.Constants;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;

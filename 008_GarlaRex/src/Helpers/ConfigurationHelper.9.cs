@@ -226,7 +226,7 @@ namespace GarlaRex.Helpers
         /// the user's OTP option for the action, then the menu item's EditAuth or DeleteAuth flag,
         /// and otherwise the action is allowed with no prompt.
         /// </summary>
-        public bool GenerateOTPForDeletionOrEditionProcess(string _deleteVoucherSeries, int _deleteVoucherNo, TalleTor.Constants.LandevelMenuItemData _fmData, bool type, object headerObj, object footerObj)
+        public bool GenerateOTPForDeletionOrEditionProcess(string _deleteVoucherSeries, int _deleteVoucherNo, TalleTor.Constants.LandevelMenuItemData _fmData, bool type, object headerObj, object footerObj = null)
         {
             // The && operators bind tighter than ||. The condition reads as (deleting and
             // OTPWhileDeleting) or (editing and OTPWhileEditing).
