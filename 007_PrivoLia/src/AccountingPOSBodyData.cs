@@ -1502,5 +1502,47 @@ namespace PrivoLia
                 PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
             }
         }
+
+        /// <summary>
+        /// On a return against an invoice number, the discount of the header's discount structure
+        /// for this line, as the article entry looks it up: the largest slab not above Qty,
+        /// effective by the header date, of the product, then its parents, its brand, its
+        /// category; with none, the price list discount rate.
+        /// </summary>
+        public void GetDiscRateUsingDiscStructurePropertiesForAgainstInVoice()
+        {
+            if (!_viewModel._articlesData.AgainstInvNo || !LoginUserOptions.EnableDiscStructureInSales || LoginUserSession._discStructureMstDataList == null
+                || _viewModel._headerData.DiscStructure.Id <= 0 || Product.Id <= 0 || Qty <= 0)
+                return;
+            var slabs = LoginUserSession._discStructureMstDataList.Where(x => x.MstId.Equals(_viewModel._headerData.DiscStructure.Id)
+                && x.EffectiveFrom.Date <= _viewModel._headerData.Date.Date && x.Qty <= Qty).OrderByDescending(x => x.EffectiveFrom).OrderByDescending(x => x.Qty).ToList();
+            List<long> itemIds = new List<long> { Product.Id };
+            ListHelper lh = new ListHelper();
+            CommonMstData node = lh.GetMasterDataFromDataBaseUsingMstId(Product.Id.ToString());
+            while (node != null && node.ParentId != 0)
+            {
+                node = lh.GetMasterDataFromDataBaseUsingMstId(node.ParentId.ToString());
+                itemIds.Add(node.Id);
+            }
+            var attributes = _mph.GetMstAttributesDataByGivenId(Product.Id);
+            itemIds.Add(attributes.Brand.Id);
+            itemIds.Add(attributes.Category.Id);
+            foreach (long itemId in itemIds)
+            {
+                var slab = slabs.FirstOrDefault(x => x.ItemId.Equals(itemId));
+                if (slab != null)
+                {
+                    if (slab.DiscRate > 0)
+                        DiscRate = slab.DiscRate;
+                    else
+                    {
+                        DiscRate = 0;
+                        Disc = slab.DiscPerQty * Qty;
+                    }
+                    return;
+                }
+            }
+            SetDiscRateInDiscStructure();
+        }
     }
 }

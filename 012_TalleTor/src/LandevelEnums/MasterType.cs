@@ -449,6 +449,10 @@ namespace TalleTor.LandevelEnums
         GroupWiseProduct,
         GlobalItem,
         OnlyMaster,
+        MasterArticle,
+        MasterBranch,
+        MasterParties,
+        MasterAccounts,
         BothGroupsAndMasters = BothMasterGroupsAndMasters
     }
 }
