@@ -449,8 +449,12 @@ namespace TalleTor.LandevelEnums
         GroupWiseProduct,
         GlobalItem,
         OnlyMaster,
-        BothGroupsAndMasters = BothMasterGroupsAndMasters,
         LedgerAccounts = 389,
-        ExtraPropertiesMaster
+        ExtraPropertiesMaster,
+        MasterArticle,
+        MasterBranch,
+        MasterParties,
+        MasterAccounts,
+        BothGroupsAndMasters = BothMasterGroupsAndMasters
     }
 }
