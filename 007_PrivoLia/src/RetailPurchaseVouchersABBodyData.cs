@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Linq;
+using PrivoLia.Helpers;
 
 namespace PrivoLia
 {
@@ -16,7 +17,7 @@ namespace PrivoLia
         private decimal assVal = decimal.Zero;
         private decimal balance = decimal.Zero;
         private string barcode = string.Empty;
-        private CommonMstData baseSize = new CommonMstData();
+        private SizeSetSizesData baseSize = new SizeSetSizesData();
         private CommonMstData baseUnit = new CommonMstData();
         private CommonMstData brand = new CommonMstData();
         private decimal cF = decimal.Zero;
@@ -25,7 +26,7 @@ namespace PrivoLia
         private decimal cSTRate = decimal.Zero;
         private CommonMstData category = new CommonMstData();
         private CommonMstData color = new CommonMstData();
-        private CommonMstData contraAccount = new CommonMstData();
+        private PartyMstData contraAccount = new PartyMstData();
         private decimal disc = decimal.Zero;
         private decimal discRate = decimal.Zero;
         private decimal edCess = decimal.Zero;
@@ -91,7 +92,7 @@ namespace PrivoLia
             set { barcode = value; FirePropertyChanged("Barcode"); }
         }
 
-        public CommonMstData BaseSize
+        public SizeSetSizesData BaseSize
         {
             get { return baseSize; }
             set { baseSize = value; FirePropertyChanged("BaseSize"); }
@@ -145,7 +146,7 @@ namespace PrivoLia
             set { color = value; FirePropertyChanged("Color"); }
         }
 
-        public CommonMstData ContraAccount
+        public PartyMstData ContraAccount
         {
             get { return contraAccount; }
             set { contraAccount = value; FirePropertyChanged("ContraAccount"); }
@@ -400,9 +401,9 @@ namespace PrivoLia
         /// <summary>
         /// Barcode products use the same lookup as any other product.
         /// </summary>
-        public decimal GetBarcodeProductBalanceByBranchAndLocation(long branchId, long locationId, long storageBinId, CommonMstData givenProduct)
+        public decimal GetBarcodeProductBalanceByBranchAndLocation(long branchId, long locationId, long storageBinId, ItemMstData givenProduct)
         {
-            return GetBalanceByBranchAndLocation(branchId, locationId, storageBinId, givenProduct);
+            return GetBalanceByBranchAndLocation(branchId, locationId, storageBinId, givenProduct.BaseData);
         }
 
         /// <summary>
@@ -424,6 +425,19 @@ namespace PrivoLia
                 }
             }
             return 0;
+        }
+
+        /// <summary>
+        /// Tax rates of the line for the header's tax class on the voucher date (BodyRatesHelper).
+        /// </summary>
+        public void SetTaxRates()
+        {
+            BodyTaxRates t = BodyRatesHelper.GetTaxRates(_mph, Product.BaseData, _viewModel._headerData.TaxClass, _viewModel._headerData.Date, grossMinusDisc, qty);
+            VATRate = t.VATRate;
+            CSTRate = t.CSTRate;
+            STRate = t.STRate;
+            EdCessRate = t.EdCessRate;
+            SHEdCessRate = t.SHEdCessRate;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

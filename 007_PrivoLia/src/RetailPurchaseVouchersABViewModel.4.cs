@@ -462,8 +462,8 @@ namespace PrivoLia
                         _headerData.DateAsyyyyMMdd,
                         _headerData.Branch.BaseData.Id, _headerData.Party.BaseData.Id,
                         _headerData.ContraAccount.BaseData.Id,
-                        drAmt: 0, crAmt: data.AssVal, remarks:data.LineInfo, amtIn: 0,
-                        amountInCompanyCurrency: 0, amountInAccountCurrency: data.AssVal);
+                        debit: 0, credit: data.AssVal, narration: data.LineInfo, tabId: 0,
+                        debitInCC: 0, creditInCC: data.AssVal);
                 }
 
                 // At most one tax line per row is posted: when VAT is non-zero it is used and CST
@@ -505,9 +505,9 @@ namespace PrivoLia
                         _headerData.Branch.BaseData.Id, _headerData.Party.BaseData.Id,
                         accountId,
                         0,
-                        taxAmount, remarks: data.LineInfo
-                        , amtIn: 0, amountInCompanyCurrency: 0,
-                        amountInAccountCurrency: taxAmount);
+                        taxAmount, narration: data.LineInfo
+                        , tabId: 0, debitInCC: 0,
+                        creditInCC: taxAmount);
                 }
             }
 
@@ -534,9 +534,9 @@ namespace PrivoLia
                     _headerData.Branch.BaseData.Id, _headerData.Party.BaseData.Id,
                     _headerData.RoundoffAccount.BaseData.Id,
                     drAmount,
-                    crAmount, remarks: string.Empty
-                    , amtIn: 0, amountInCompanyCurrency: drAmount,
-                    amountInAccountCurrency: crAmount);
+                    crAmount, narration: string.Empty
+                    , tabId: 0, debitInCC: drAmount,
+                    creditInCC: crAmount);
             }
             // Payment rows are posted only when the footer total is non-zero, whatever the
             // individual entries hold.

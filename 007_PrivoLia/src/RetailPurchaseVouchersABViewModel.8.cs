@@ -165,7 +165,7 @@ namespace PrivoLia
         /// text. A digit with no entry is dropped without notice. A rate of zero or less, or an
         /// empty table, gives an empty string.
         /// </summary>
-        private string GetPurchaseRateTextByRate(decimal rate)
+        internal string GetPurchaseRateTextByRate(decimal rate)
         {
             string specialRateText = string.Empty;
 

@@ -1,5 +1,7 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
+using PrivoLia.Helpers;
 
 namespace PrivoLia
 {
@@ -10,6 +12,7 @@ namespace PrivoLia
     public class RetailPurchaseVouchersBodyData : INotifyPropertyChanged
     {
         private RetailPurchaseVouchersABViewModel _viewModel;
+        private MasterPropertiesHelper _mph = new MasterPropertiesHelper();
 
         public int taxTypeId = 0;
 
@@ -62,7 +65,7 @@ namespace PrivoLia
         private decimal sT = decimal.Zero;
         private decimal sTRate = decimal.Zero;
         private decimal salesRate = decimal.Zero;
-        private CommonMstData size = new CommonMstData();
+        private SizeSetSizesData size = new SizeSetSizesData();
         private CommonMstData sizeCommonmstData = new CommonMstData();
         private int sizeOrderNo = 0;
         private CommonMstData style = new CommonMstData();
@@ -376,7 +379,7 @@ namespace PrivoLia
             set { salesRate = value; FirePropertyChanged("SalesRate"); }
         }
 
-        public CommonMstData Size
+        public SizeSetSizesData Size
         {
             get { return size; }
             set { size = value; FirePropertyChanged("Size"); }
@@ -458,6 +461,55 @@ namespace PrivoLia
         {
             get { return voucherType; }
             set { voucherType = value; FirePropertyChanged("VoucherType"); }
+        }
+
+        /// <summary>
+        /// The product's preferred sales account when it is among the view model's contra accounts;
+        /// else the header's contra account, or an empty account when that has no id.
+        /// </summary>
+        public void SetSalesAccountWhenProductChanged()
+        {
+            PartyMstData account = _viewModel.ContraAccountList.FirstOrDefault(x => x.BaseData.Id > 0
+                && x.BaseData.Id.Equals(product.PreferencesData.SalesAccount.BaseData.Id));
+            if (account == null)
+                account = _viewModel._headerData.ContraAccount.BaseData.Id > 0 ? _viewModel._headerData.ContraAccount : new PartyMstData();
+            ContraAccount = account;
+        }
+
+        /// <summary>
+        /// Rate from the latest entry of the header's price list for the product's base unit,
+        /// effective on the voucher date; zero when there is none. MRP and DiscRate keep their values.
+        /// </summary>
+        public void SetRateByChangeOfHeaderDateOrHeaderOutputPriceListOrOutputProduct()
+        {
+            ItemRatesData rd = BodyRatesHelper.GetPriceListRate(_mph, Product.BaseData.Id, Product.BaseUnit.Id, _viewModel._headerData.PriceList.Id, _viewModel._headerData.Date);
+            Rate = rd != null ? rd.Rate : 0;
+        }
+
+        /// <summary>
+        /// MRP, Rate and DiscRate from the latest entry of the header's price list for this line's
+        /// unit, effective on the voucher date; zero when there is none.
+        /// </summary>
+        public void SetRateMRPAndDiscRateByChangeOfProductOrUnit()
+        {
+            ItemRatesData rd = BodyRatesHelper.GetPriceListRate(_mph, Product.BaseData.Id, unit.Id, _viewModel._headerData.PriceList.Id, _viewModel._headerData.Date);
+            MRP = rd != null ? rd.MRP : 0;
+            Rate = rd != null ? rd.Rate : 0;
+            DiscRate = rd != null ? rd.DiscRate : 0;
+        }
+
+        /// <summary>
+        /// Tax rates of the line for the header's tax class on the voucher date (BodyRatesHelper).
+        /// </summary>
+        public void SetTaxRates()
+        {
+            BodyTaxRates t = BodyRatesHelper.GetTaxRates(_mph, Product.BaseData, _viewModel._headerData.TaxClass, _viewModel._headerData.Date, grossMinusDisc, qty);
+            VATRate = t.VATRate;
+            CSTRate = t.CSTRate;
+            STRate = t.STRate;
+            EdCessRate = t.EdCessRate;
+            SHEdCessRate = t.SHEdCessRate;
+            CessRate = t.CessRate;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

@@ -6,6 +6,7 @@ namespace RalbeFen
     using GarlaRex.Helpers;
     using TalleTor;
     using TalleTor.Constants;
+    using Constants = TalleTor.Constants;
     using TalleTor.DataModel;
     using Microsoft.CSharp.RuntimeBinder;
     using System;
