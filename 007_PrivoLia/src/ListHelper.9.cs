@@ -668,5 +668,16 @@ namespace PrivoLia
 
             return arrayList;
         }
+
+        /// <summary>The screens that name TalleTor's master types: the same look-up through TalleTor's ListHelper.</summary>
+        public List<CommonMstData> GetTop50MastersFromDataBase(TalleTor.LandevelEnums.MstTypeId mstType, TalleTor.LandevelEnums.MasterType productsType)
+        {
+            return new TalleTor.Helpers.ListHelper().GetTop50MastersFromDataBase(mstType, productsType);
+        }
+
+        public List<CommonMstData> GetTop50MastersFromDataBase(TalleTor.LandevelEnums.MstTypeId mstType)
+        {
+            return new TalleTor.Helpers.ListHelper().GetTop50MastersFromDataBase(mstType);
+        }
     }
 }

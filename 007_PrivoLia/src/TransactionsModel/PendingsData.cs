@@ -225,5 +225,8 @@ namespace PrivoLia.TransactionsModel
 
 
         #endregion
+
+        /// <summary>The pending voucher's transaction, which the DMS pendings are selected by.</summary>
+        public long TransId { get; set; }
     }
 }

@@ -511,5 +511,16 @@ namespace PrivoLia.TransactionsModel
             // The summary is refreshed only after every line has its LC, LWC and LWIC set.
             UpdateLandedCostSummary();
         }
+
+        /// <summary>The purchase voucher screen names TalleTor's pending types: the same value, as the pending rows store it.</summary>
+        public XElement GetPendingDataXElementForSTB(TalleTor.LandevelEnums.PendingType pendingType, List<PurchaseVouchersBodyData> finalList)
+        {
+            return GetPendingDataXElementForSTB((PendingType)(int)pendingType, finalList);
+        }
+
+        public void BodyFillingValues(XElement productsXEle, XElement acceptedRejectedXele, bool clearingRequired, TalleTor.LandevelEnums.PendingType pendingType)
+        {
+            BodyFillingValues(productsXEle, acceptedRejectedXele, clearingRequired, (PendingType)(int)pendingType);
+        }
     }
 }

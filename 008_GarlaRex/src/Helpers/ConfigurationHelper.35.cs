@@ -804,5 +804,16 @@ namespace GarlaRex.Helpers
         {
             ComboMastersPreviewKeyDownForAuto(mstType, senderCB, e, objList, TalleTor.LandevelEnums.MasterType.Auto);
         }
+
+        /// <summary>The type-ahead and key handlers of a master combo without a master type: its masters (not its groups).</summary>
+        public void MasterComboBoxPreviewTextInputNew(TalleTor.LandevelEnums.MstTypeId mstType, System.Windows.Controls.ComboBox senderCB, System.Windows.Input.TextCompositionEventArgs e, IEnumerable<object> objList)
+        {
+            MasterComboBoxPreviewTextInputNew(mstType, senderCB, e, objList, TalleTor.LandevelEnums.MasterType.Masters);
+        }
+
+        public void ComboProduct_PreviewKeyDown(TalleTor.LandevelEnums.MstTypeId mstType, System.Windows.Controls.ComboBox senderCB, System.Windows.Input.KeyEventArgs e, IEnumerable<object> objList)
+        {
+            ComboProduct_PreviewKeyDown(mstType, senderCB, e, objList, TalleTor.LandevelEnums.MasterType.Masters);
+        }
     }
 }

@@ -4014,5 +4014,11 @@ namespace GarlaRex.Helpers
         }
 
         #endregion
+
+        /// <summary>The print with the sub totals, as the purchase return prints, for the screens that pass no sub-totals flag.</summary>
+        public bool PrintProcess(object headerDataObj, IEnumerable<object> bodyDataObj, object footerDataObj, int printVariation = 0)
+        {
+            return PrintProcess(headerDataObj, bodyDataObj, footerDataObj, true, printVariation);
+        }
     }
 }

@@ -204,5 +204,41 @@ namespace TalleTor.Helpers
             }
             return pendingsCollection;
         }
+
+        /// <summary>
+        /// The party's pending vouchers that the purchase voucher draws on (orders, material
+        /// receipts): read as GetPendingsDataCollection reads them; the first commit shows no
+        /// other filter for authorized ones.
+        /// </summary>
+        public ObservableCollection<PendingsData> GetPendingsDataCollectionForAuthorization(long partyId, long branchId, int menuItemId, long currencyId, string dateAsString)
+        {
+            return GetPendingsDataCollection(partyId, branchId, menuItemId, currencyId, dateAsString);
+        }
+
+        /// <summary>
+        /// The branch's pending DMS invoices of a pending type (no party or currency), read as
+        /// GetPendingsDataCollection reads pendings, each with its transaction.
+        /// </summary>
+        public ObservableCollection<PendingsData> GetPendingsDataForDMSInvoices(long branchId, int menuItemId, string dateAsString, long pendingTypeId)
+        {
+            ObservableCollection<PendingsData> pendingsCollection = new ObservableCollection<PendingsData>();
+            XElement inputXEle = new XElement("PendingsData", new XAttribute("BranchId", branchId), new XAttribute("Date", dateAsString),
+                new XAttribute("PendingTypeId", pendingTypeId), new XElement("Data", new XAttribute("MenuItemId", menuItemId)));
+            string result = new DataConnHelper().GetResultFromDataBase(SPName.MasterData.ToString(), inputXEle, TransType.PendingPOVouchers.ToString());
+            if (!string.IsNullOrEmpty(result))
+            {
+                foreach (XElement pendingItem in XElement.Parse(result).Elements())
+                {
+                    PendingsData pendingsData = new PendingsData();
+                    if (pendingItem.Attribute("TransId") != null) pendingsData.TransId = System.Convert.ToInt64(pendingItem.Attribute("TransId").Value);
+                    if (pendingItem.Attribute("VoucherNo") != null) pendingsData.VoucherNo = pendingItem.Attribute("VoucherNo").Value;
+                    if (pendingItem.Attribute("Date") != null) pendingsData.Date = pendingItem.Attribute("Date").Value;
+                    if (pendingItem.Attribute("RefBillNo") != null) pendingsData.RefBillNo = pendingItem.Attribute("RefBillNo").Value;
+                    if (pendingItem.Attribute("RefBillDate") != null) pendingsData.RefBillDate = pendingItem.Attribute("RefBillDate").Value;
+                    pendingsCollection.Add(pendingsData);
+                }
+            }
+            return pendingsCollection;
+        }
     }
 }

@@ -455,6 +455,14 @@ namespace TalleTor.LandevelEnums
         MasterBranch,
         MasterParties,
         MasterAccounts,
+        MasterType1,
+        DN,
+        AllMstId,
+        GroupProducts,
+        GroupNonInventoryProducts,
+        NonInventoryProducts,
+        GroupSaleableProduct,
+        SaleableProduct,
         BothGroupsAndMasters = BothMasterGroupsAndMasters
     }
 }

@@ -546,6 +546,8 @@ namespace TalleTor.LandevelEnums
         StockCube,
         Sales,
         Remaining,
-        Complete_QtyWise
+        Complete_QtyWise,
+        ReOrder,
+        RMA
     }
 }

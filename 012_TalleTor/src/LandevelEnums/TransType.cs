@@ -4050,6 +4050,7 @@ namespace TalleTor.LandevelEnums
         Mst_StockPosting_ActivateMaster_TaxClass,
         SelectFill,
         PendingMaterialReturns,
-        PendingsProducts
+        PendingsProducts,
+        PrintReport
     }
 }

@@ -230,11 +230,21 @@ namespace RalbeFen.Helpers
         /// </summary>
         public void SetNonEditableFieldsInBody(ObservableCollection<PrivoLia.TransactionsModel.SalesInvoicesBodyData> _bodyDataSource, DataGrid dgBody)
         {
+            SetNonEditableRows(_bodyDataSource.Select(x => x.Product), dgBody);
+        }
+
+        public void SetNonEditableFieldsInBody(ObservableCollection<PrivoLia.TransactionsModel.PurchaseVouchersBodyData> _bodyDataSource, DataGrid dgBody)
+        {
+            SetNonEditableRows(_bodyDataSource.Select(x => x.Product), dgBody);
+        }
+
+        void SetNonEditableRows(IEnumerable<CommonMstData> products, DataGrid dgBody)
+        {
             int j = 0;
-            foreach (var rdata in _bodyDataSource)
+            foreach (CommonMstData product in products)
             {
-                if (rdata.Product != null && rdata.Product.Id > 0
-                    && new BarcodesValidationHelper().ValidationForAllBarcodeTypes(new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(rdata.Product.Id).IsSerialNoProduct))
+                if (product != null && product.Id > 0
+                    && new BarcodesValidationHelper().ValidationForAllBarcodeTypes(new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(product.Id).IsSerialNoProduct))
                 {
                     DataGridRow row = (DataGridRow)dgBody.ItemContainerGenerator.ContainerFromIndex(j);
                     if (row == null)
@@ -283,6 +293,40 @@ namespace RalbeFen.Helpers
             int length = barcodePolicy == null ? 0 : barcodePolicy.BarcodeLength;
             foreach (PrivoLia.TransactionsModel.SalesInvoicesBodyData row in printableBCList.Where(x => string.IsNullOrEmpty(x.Barcode)))
                 row.Barcode = (++barcodeInstNo).ToString().PadLeft(length, '0');
+            return true;
+        }
+
+        public long pluMaxInstNo;
+
+        /// <summary>
+        /// A purchase voucher's rows with a product and no PartNo2 take the next PLU codes after
+        /// the highest one (USP_AccPLUAutoGeneration); the save stores the last one used.
+        /// </summary>
+        public void AutoGenerationOfPartNo2ForPurchaseVouchers(PrivoLia.TransactionsModel.PurchaseVouchersViewModel viewModel)
+        {
+            long.TryParse(new MasterPropertiesHelper().GetProductMaxPLUCodeForAccountingNew(), out pluMaxInstNo);
+            foreach (PrivoLia.TransactionsModel.PurchaseVouchersBodyData row in viewModel._bodyDataSource.Where(x => x.Product.Id > 0 && string.IsNullOrEmpty(x.PartNo2)))
+                row.PartNo2 = (++pluMaxInstNo).ToString();
+        }
+
+        /// <summary>
+        /// A purchase voucher's rows with a product, no manual barcode and no serials yet get the
+        /// next numbers after the highest numeric barcode of dbo.UniqueAccountingBarcodes: a
+        /// unique row one per unit (quantity and free quantity), other rows one, as the row's
+        /// barcode window counts them.
+        /// </summary>
+        public bool AddingBarcodesAtSavingForAccountPurchaseVouchers(PrivoLia.TransactionsModel.PurchaseVouchersViewModel viewModel, bool editMode)
+        {
+            DataTable dt = new DBHelper().GetDataTable("select isnull(max(cast(Barcode as bigint)), 0) from dbo.UniqueAccountingBarcodes where isnumeric(Barcode) = 1 and len(Barcode) < 10", string.Empty);
+            if (dt == null || dt.Rows.Count == 0)
+                return false;
+            barcodeInstNo = Convert.ToInt32(dt.Rows[0][0]);
+            foreach (PrivoLia.TransactionsModel.PurchaseVouchersBodyData row in viewModel._bodyDataSource.Where(x => x.Product.Id > 0 && x.ManualBarcode == 0 && x.RMADataSource.Count == 0))
+            {
+                int count = row.IsUnique == 1 ? (int)(row.Qty + row.FreeQty) : 1;
+                for (int i = 0; i < count; i++)
+                    row.RMADataSource.Add(new PrivoLia.TransactionsModel.RMAData { SerialNo = (++barcodeInstNo).ToString() });
+            }
             return true;
         }
     }

@@ -20,6 +20,7 @@ using System.Windows.Data;
 using System.Xml.Linq;
 using PendingType = TalleTor.LandevelEnums.PendingType;
 using TransType = TalleTor.LandevelEnums.TransType;
+using Constants = TalleTor.Constants;
 
 namespace RalbeFen.Transactions
 {

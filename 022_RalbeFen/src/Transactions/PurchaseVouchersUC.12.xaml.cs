@@ -18,7 +18,6 @@ using DevExpress.Xpf.Bars;
 using FenlaTra;
 using Newtonsoft.Json;
 
-using AdvanceVoucherPrecisionInfoEntity = BrivaVio.AdvanceVoucherPrecisionInfoEntity;
 using DevExpress.Xpf.Printing;
 using GarlaRex.ControlFactory;
 using ZendaVan;

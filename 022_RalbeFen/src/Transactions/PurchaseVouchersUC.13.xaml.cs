@@ -14,9 +14,7 @@ using static System.Windows.Visibility;
 using TalleTor.DataModel;
 using ZendaVan;
 using static System.Convert;
-using static GarlaRex.ControlFactory;
 using GarlaRex;
-using static TalleTor.Globals;
 #pragma warning disable CA1200
 #pragma warning disable IDE0008
 #pragma warning disable IDE0018

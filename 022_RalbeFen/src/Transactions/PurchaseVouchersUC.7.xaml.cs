@@ -15,6 +15,7 @@ using System.Data;
 using System.Collections.Generic;
 using TalleTor.FusilEnums;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen.Transactions
 {

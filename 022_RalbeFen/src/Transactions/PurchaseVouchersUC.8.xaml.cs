@@ -17,6 +17,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using PendingType = TalleTor.LandevelEnums.PendingType;
 
 namespace RalbeFen.Transactions
 {

@@ -22,6 +22,9 @@ using System.Windows.Input;
 using System.Windows.Markup;
 using System.Xml.Linq;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.Transactions
 {

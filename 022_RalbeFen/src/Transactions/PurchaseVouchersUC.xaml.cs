@@ -1,12 +1,6 @@
 using PrivoLia;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
-using GarlaRex.Controls.AutoCompletes;
-using GarlaRex.Controls.ComboBoxes;
-using GarlaRex.Controls.Helpers;
-using GarlaRex.Controls.Masters;
-using GarlaRex.Controls.NumericFormats;
-using GarlaRex.Controls.TextBoxes;
 using GarlaRex.Helpers;
 using TalleTor;
 using TalleTor.Constants;
