@@ -449,6 +449,7 @@ namespace TalleTor.LandevelEnums
         GroupWiseProduct,
         GlobalItem,
         OnlyMaster,
-        BothGroupsAndMasters = BothMasterGroupsAndMasters
+        BothGroupsAndMasters = BothMasterGroupsAndMasters,
+        AccountGroup = OnlyMaster + 1
     }
 }

@@ -4049,6 +4049,11 @@ namespace TalleTor.LandevelEnums
         Mst_StockPosting_GetInactiveMasters,
         Mst_StockPosting_ActivateMaster_TaxClass,
         SelectFill,
-        PendingMaterialReturns
+        PendingMaterialReturns,
+        DYNAMIC,
+        Grid,
+        INFINITYSCHEMES_EDIT,
+        INFINITY_SCHEMES_EDIT_UPDATE,
+        COMBO_SCHEMES_INSERT
     }
 }

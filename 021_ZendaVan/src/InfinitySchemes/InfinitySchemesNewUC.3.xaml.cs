@@ -12,7 +12,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Xml.Linq;
-using static TalleTor.Helpers.XMLHelper;
 
 namespace ZendaVan.InfinitySchemes
 {

@@ -15,6 +15,7 @@ using TalleTor.Constants;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace ZendaVan.Security
 {
