@@ -449,7 +449,13 @@ namespace TalleTor.LandevelEnums
         GroupWiseProduct,
         GlobalItem,
         OnlyMaster,
+        LedgerAccounts = 389,
+        ExtraPropertiesMaster,
+        MasterArticle,
+        MasterBranch,
+        MasterParties,
+        MasterAccounts,
         BothGroupsAndMasters = BothMasterGroupsAndMasters,
-        AccountGroup = OnlyMaster + 1
+        AccountGroup = MasterAccounts + 1
     }
 }
