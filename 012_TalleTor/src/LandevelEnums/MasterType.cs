@@ -455,7 +455,7 @@ namespace TalleTor.LandevelEnums
         MasterBranch,
         MasterParties,
         MasterAccounts,
-        BothGroupsAndMasters = BothMasterGroupsAndMasters,
-        AccountGroup = MasterAccounts + 1
+        AccountGroup,
+        BothGroupsAndMasters = BothMasterGroupsAndMasters
     }
 }
