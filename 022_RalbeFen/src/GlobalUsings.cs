@@ -7,3 +7,4 @@ global using BarcodeGenerationUC = RalbeFen.Helpers.StockConvertionBarcodeGenera
 // (same signature) and GetEInvStatus.
 global using EInvCancelHelper = FensaLia.EWBGenerationHelper; // 011_FensaLia/src/EWBGenerationHelper.cs
 global using EInvHelper = ZendaVan.EInvoiceReports.EInvHelper; // 021_ZendaVan/src/EInvoiceReports/EInvHelper.cs
+global using RetailPOSHoldVouchersUC = RalbeFen.HoldedVouchersUC; // 022_RalbeFen/src/HoldedVouchersUC.xaml.cs

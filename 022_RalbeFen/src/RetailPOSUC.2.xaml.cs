@@ -18,6 +18,7 @@ using GarlaRex.ControlFactory.CustomControls;
 using PrivoLia;
 using Newtonsoft.Json;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

@@ -672,7 +672,7 @@ namespace RalbeFen
                                         if (j == 0)
                                             _viewModel.HeaderFillingProcessForPendings(xeleProducts, 1);
                                         //--- To Fill _multipleDeliveriesDataSource And _bodyDataSource Values
-                                        _viewModel.BodyFillingValuesForPendingSalesOrders(xeleProducts, xEle_PORequestLink, false, pendingType);
+                                        _viewModel.BodyFillingValuesForPendingSalesOrders(xeleProducts, xEle_PORequestLink, false, (PrivoLia.PendingType)pendingType);
 
                                         // To bind the body details to the body grid.
                                         dgBody.ItemsSource = _viewModel._bodyDataSource;

@@ -163,7 +163,7 @@ namespace RalbeFen
 
         private void btnPendingOrders_Click(object sender, RoutedEventArgs e)
         {
-            DoPendingsProcess(PendingType.Bill, Convert.ToInt32(MenuItemId.RetailPOSKOTBillCollectionForTender));
+            DoPendingsProcess((PrivoLia.PendingType)PendingType.Bill, Convert.ToInt32(MenuItemId.RetailPOSKOTBillCollectionForTender));
         }
 
         private void btnMore_Click(object sender, RoutedEventArgs e)
@@ -248,7 +248,7 @@ namespace RalbeFen
                 retVal = int.TryParse(result, out voucherNo);
                 if (retVal && voucherNo > 0)
                 {
-                    POSPoleDisplayProcess(4);
+                    POSPoleDisplayProcess(4, null);
                     _viewModel._summaryData.LastVno = vsd.GetVoucherSeriesNoWithCharacter(_voucherSeries, voucherNo);
                     msh.MessageBox(MessageType.Confirmation, "Transaction saved successfully with VoucherNo " + _viewModel._summaryData.LastVno);
                     // The last voucher series and number are stored on _fmData so that
@@ -701,7 +701,7 @@ namespace RalbeFen
             }
             // The screen is refreshed only after a successful print, so a failed print leaves the
             // entered sale on screen.
-            printResult = newPrintHelper.PrintProcess(_viewModel._headerData, _printingDataObjects, _viewModel._summaryData, contains99Lines: true, printVariation);
+            printResult = newPrintHelper.PrintProcess(_viewModel._headerData, _printingDataObjects, _viewModel._summaryData, true, printVariation);
             if (printResult)
             {
                 RefreshTransaction();

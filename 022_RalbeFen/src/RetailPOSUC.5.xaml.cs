@@ -18,6 +18,8 @@ using TalleTor.LandevelEnums;
 using System.ComponentModel;
 using System.Data;
 using PrivoLia.TransactionsModel;
+using Constants = TalleTor.Constants;
+using RetailPOSBodyData = PrivoLia.RetailPOSBodyData;
 namespace RalbeFen
 {
     /// <summary>

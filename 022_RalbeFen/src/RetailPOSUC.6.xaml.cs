@@ -181,7 +181,7 @@ namespace RalbeFen
                                     ParamPendingVouId.Add(ele);
                                 }
 
-                                XElement pendingSaleOrders = ph.GetProductsXElementByGivenPendingsXElement(ParamPendingVouId, SPName.FillProductDetails, TransType.QueryExecution);
+                                XElement pendingSaleOrders = ph.GetProductsXElementByGivenPendingsXElement(ParamPendingVouId, SPName.FillProductDetails, TalleTor.LandevelEnums.TransType.QueryExecution);
 
                                 // A null result or a result with no elements leaves the sale as it
                                 // is.

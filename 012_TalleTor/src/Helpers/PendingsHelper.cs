@@ -204,5 +204,19 @@ namespace TalleTor.Helpers
             }
             return pendingsCollection;
         }
+
+        /// <summary>
+        /// The party's pending voucher of a menu item whose number is the one typed (case
+        /// insensitive), among those GetPendingsDataCollection reads for the branch, currency and
+        /// date; an empty collection when none matches.
+        /// </summary>
+        public ObservableCollection<PendingsData> GetPendingsDataForDeliveriesByVoucherNo(long partyId, long branchId, int menuItemId, long currencyId, string dateAsString, string voucherNo)
+        {
+            ObservableCollection<PendingsData> pendingsCollection = new ObservableCollection<PendingsData>();
+            foreach (PendingsData data in GetPendingsDataCollection(partyId, branchId, menuItemId, currencyId, dateAsString))
+                if (string.Equals(data.VoucherNo, voucherNo, System.StringComparison.OrdinalIgnoreCase))
+                    pendingsCollection.Add(data);
+            return pendingsCollection;
+        }
     }
 }

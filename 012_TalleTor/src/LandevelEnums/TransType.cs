@@ -4049,6 +4049,7 @@ namespace TalleTor.LandevelEnums
         Mst_StockPosting_GetInactiveMasters,
         Mst_StockPosting_ActivateMaster_TaxClass,
         SelectFill,
-        PendingMaterialReturns
+        PendingMaterialReturns,
+        QueryExecution
     }
 }
