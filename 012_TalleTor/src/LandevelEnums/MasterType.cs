@@ -449,6 +449,12 @@ namespace TalleTor.LandevelEnums
         GroupWiseProduct,
         GlobalItem,
         OnlyMaster,
+        LedgerAccounts = 389,
+        ExtraPropertiesMaster,
+        MasterArticle,
+        MasterBranch,
+        MasterParties,
+        MasterAccounts,
         BothGroupsAndMasters = BothMasterGroupsAndMasters
     }
 }
