@@ -4055,6 +4055,7 @@ namespace TalleTor.LandevelEnums
         Grid,
         INFINITYSCHEMES_EDIT,
         INFINITY_SCHEMES_EDIT_UPDATE,
-        COMBO_SCHEMES_INSERT
+        COMBO_SCHEMES_INSERT,
+        QueryExecution
     }
 }
