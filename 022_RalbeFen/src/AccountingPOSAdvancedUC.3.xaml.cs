@@ -19,6 +19,7 @@ using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Xml.Linq;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
 {

@@ -16,6 +16,7 @@ using System.Diagnostics;
 using TalleTor.DataModel;
 using TalleTor.FusilEnums;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using NewDeleteTransactionWindow = GarlaRex.NewDeleteTransactionWindow;
 
 namespace RalbeFen
 {

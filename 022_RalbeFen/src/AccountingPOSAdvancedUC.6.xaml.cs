@@ -21,6 +21,7 @@ using System.Data;
 using Newtonsoft.Json;
 using System.Net.Http;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen

@@ -8,7 +8,6 @@ using GarlaRex;
 using DevExpress.Xpf.Grid;
 using System.Data.Common;
 using FenlaTra;
-using static RalbeFen.POS.POSClasses;
 using CF = GarlaRex.ControlFactory;
 
 namespace RalbeFen

@@ -21,6 +21,7 @@ using DevExpress.Xpf.Core;
 using System.Drawing.Printing;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using MstTypeGroup = TalleTor.MstTypeGroup;
+using Constants = TalleTor.Constants;
 
 #endregion
 
