@@ -511,5 +511,22 @@ namespace PrivoLia.TransactionsModel
             // The summary is refreshed only after every line has its LC, LWC and LWIC set.
             UpdateLandedCostSummary();
         }
+
+        /// <summary>
+        /// The barcode attributes of the voucher's rows, the blank entry row at the end left out.
+        /// </summary>
+        public XElement GetBarcodeAttributesDataXElement()
+        {
+            return GetBarcodeAttributesDataXElementForImporting(_bodyDataSource.Take(_bodyDataSource.Count - 1).ToList());
+        }
+
+        /// <summary>
+        /// BodyFillingValuesForRPV with the pending type as the screens name it (TalleTor's); the
+        /// rows keep its id.
+        /// </summary>
+        public void BodyFillingValuesForRPV(XElement productsXEle, XElement acceptedRejectedXele, bool clearingRequired, TalleTor.LandevelEnums.PendingType pendingType)
+        {
+            BodyFillingValuesForRPV(productsXEle, acceptedRejectedXele, clearingRequired, (PendingType)(int)pendingType);
+        }
     }
 }

@@ -489,7 +489,7 @@ namespace GarlaRex.Helpers
         /// <summary>
         /// Passes the header and rows on to report barcode label printing and returns its result.
         /// </summary>
-        public bool BarcodeFileGenerationAndPrintProcessForRMAReports(object headerObj, IEnumerable<object> bodyObj, bool isDoublePanel)
+        public bool BarcodeFileGenerationAndPrintProcessForRMAReports(object headerObj, IEnumerable<object> bodyObj, bool isDoublePanel = false)
         {
 
             BarcodePrintHelper barcodePrintHelper = new BarcodePrintHelper();
