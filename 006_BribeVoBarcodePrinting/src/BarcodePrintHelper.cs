@@ -1930,5 +1930,15 @@ namespace BribeVo.BarcodePrinting
         #endregion
 
         #endregion
+
+        /// <summary>
+        /// Marks a grid row whose barcodes were printed (the opening stock's row print); the
+        /// colour is not shown by the first commit.
+        /// </summary>
+        public void SetPrintedRowColor(DataGridRow row)
+        {
+            if (row != null)
+                row.Background = Brushes.LightGreen;
+        }
     }
 }

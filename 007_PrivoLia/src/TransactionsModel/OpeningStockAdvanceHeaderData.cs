@@ -105,5 +105,25 @@ namespace PrivoLia.TransactionsModel
                 _viewModel.UpdateFooterData();
             }
         }
+
+        // Written from the opening stock screen's pieces: the last voucher shown, the printed
+        // voucher's series and number, the manual voucher flag, DNIP, and the header values the
+        // fill buttons copy to the rows.
+        string lastVNo = string.Empty, voucherSeriesNo = string.Empty, consignmentNo = string.Empty, styleNo = string.Empty;
+        int manualVoucher = 0, dnip = 0;
+        decimal ratioWithVAT = 0, ratioWithoutVAT = 0;
+        CommonMstData rack = new CommonMstData();
+        DateTime expiryDate = DateTime.Now;
+
+        public string LastVNo { get { return lastVNo; } set { lastVNo = value; FirePropertyChanges("LastVNo"); } }
+        public string VoucherSeriesNo { get { return voucherSeriesNo; } set { voucherSeriesNo = value; FirePropertyChanges("VoucherSeriesNo"); } }
+        public int ManualVoucher { get { return manualVoucher; } set { manualVoucher = value; FirePropertyChanges("ManualVoucher"); } }
+        public int DNIP { get { return dnip; } set { dnip = value; FirePropertyChanges("DNIP"); } }
+        public string ConsignmentNo { get { return consignmentNo; } set { consignmentNo = value; FirePropertyChanges("ConsignmentNo"); } }
+        public decimal RatioWithVAT { get { return ratioWithVAT; } set { ratioWithVAT = value; FirePropertyChanges("RatioWithVAT"); } }
+        public decimal RatioWithoutVAT { get { return ratioWithoutVAT; } set { ratioWithoutVAT = value; FirePropertyChanges("RatioWithoutVAT"); } }
+        public CommonMstData Rack { get { return rack; } set { rack = value ?? new CommonMstData(); FirePropertyChanges("Rack"); } }
+        public string StyleNo { get { return styleNo; } set { styleNo = value; FirePropertyChanges("StyleNo"); } }
+        public DateTime ExpiryDate { get { return expiryDate; } set { expiryDate = value; FirePropertyChanges("ExpiryDate"); } }
     }
 }

@@ -11,5 +11,8 @@ namespace PrivoLia.TransactionsModel
 
         public decimal RatioWithVAT { get { return _ratioWithVAT; } set { _ratioWithVAT = value; FirePropertyChanged("RatioWithVAT"); } }
         public decimal RatioWithoutVAT { get { return _ratioWithoutVAT; } set { _ratioWithoutVAT = value; FirePropertyChanged("RatioWithoutVAT"); } }
+
+        /// <summary>The number of rows printed (the opening stock screen sets it before printing).</summary>
+        public int RowCount { get; set; }
     }
 }
