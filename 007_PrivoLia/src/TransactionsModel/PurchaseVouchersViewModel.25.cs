@@ -512,6 +512,23 @@ namespace PrivoLia.TransactionsModel
             UpdateLandedCostSummary();
         }
 
+        /// <summary>
+        /// The barcode attributes of the voucher's rows, the blank entry row at the end left out.
+        /// </summary>
+        public XElement GetBarcodeAttributesDataXElement()
+        {
+            return GetBarcodeAttributesDataXElementForImporting(_bodyDataSource.Take(_bodyDataSource.Count - 1).ToList());
+        }
+
+        /// <summary>
+        /// BodyFillingValuesForRPV with the pending type as the screens name it (TalleTor's); the
+        /// rows keep its id.
+        /// </summary>
+        public void BodyFillingValuesForRPV(XElement productsXEle, XElement acceptedRejectedXele, bool clearingRequired, TalleTor.LandevelEnums.PendingType pendingType)
+        {
+            BodyFillingValuesForRPV(productsXEle, acceptedRejectedXele, clearingRequired, (PendingType)(int)pendingType);
+        }
+
         /// <summary>The purchase voucher screen names TalleTor's pending types: the same value, as the pending rows store it.</summary>
         public XElement GetPendingDataXElementForSTB(TalleTor.LandevelEnums.PendingType pendingType, List<PurchaseVouchersBodyData> finalList)
         {

@@ -455,6 +455,7 @@ namespace TalleTor.LandevelEnums
         MasterBranch,
         MasterParties,
         MasterAccounts,
+        AccountGroup,
         MasterType1,
         DN,
         AllMstId,

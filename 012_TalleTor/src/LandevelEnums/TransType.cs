@@ -4051,6 +4051,12 @@ namespace TalleTor.LandevelEnums
         SelectFill,
         PendingMaterialReturns,
         PendingsProducts,
+        DYNAMIC,
+        Grid,
+        INFINITYSCHEMES_EDIT,
+        INFINITY_SCHEMES_EDIT_UPDATE,
+        COMBO_SCHEMES_INSERT,
+        QueryExecution,
         PrintReport
     }
 }
