@@ -7,7 +7,6 @@ using GarlaRex.Helpers;
 using FensaLia;
 using TalleTor.Helpers;
 using TalleTor.Rules;
-using DevExpress.Xpf.Grid;
 using BribeVo.BarcodePrinting;
 
 namespace RalbeFen.Transactions

@@ -12,7 +12,6 @@ using System.Collections.Generic;
 using TalleTor.Constants;
 using TalleTor.LandevelEnums;
 using System.Xml.Linq;
-using DevExpress.Xpf.Grid;
 using TalleTor.DataModel;
 using Excel=Microsoft.Office.Interop.Excel;
 using PrivoLia.TransactionsModel;

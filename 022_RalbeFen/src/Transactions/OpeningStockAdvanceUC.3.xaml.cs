@@ -9,7 +9,6 @@ using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using TalleTor.Rules;
 using RalbeFen.Helpers;
-using Size = TalleTor.DataModel.Size;
 using TalleTor.DataModel;
 using System.Reflection;
 using System.Windows;

@@ -8,7 +8,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
-using DevExpress.Xpf.Grid;
 using PrivoLia.TransactionsModel;
 using GarlaRex.ControlFactory;
 using GarlaRex.Helpers;

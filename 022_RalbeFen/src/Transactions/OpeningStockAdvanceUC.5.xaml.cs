@@ -15,7 +15,6 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using static TalleTor.Constants.LandevelMenuItems;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MasterType = TalleTor.LandevelEnums.MasterType;
 

@@ -1,7 +1,3 @@
-using DevExpress.Data;
-using DevExpress.Xpf.Bars;
-using DevExpress.Xpf.Core;
-using DevExpress.Xpf.Grid;
 using PrivoLia;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
