@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 
@@ -363,5 +364,17 @@ namespace PrivoLia
                 }
             }
         }
+
+        /// <summary>
+        /// A retail settings row's branches and weekdays: the names shown (comma separated), the
+        /// ticked items, and every item offered in the row's combo (GeneralSettingsUC fills them).
+        /// </summary>
+        private string selectedBranches = string.Empty, selectedDays = string.Empty;
+        public string SelectedBranches { get { return selectedBranches; } set { selectedBranches = value; FirePropertyChanges("SelectedBranches"); } }
+        public List<ReportSelectionCommonMstData> SelectedBranchList { get; set; } = new List<ReportSelectionCommonMstData>();
+        public List<ReportSelectionCommonMstData> TotalBrachList { get; set; } = new List<ReportSelectionCommonMstData>();
+        public string SelectedDays { get { return selectedDays; } set { selectedDays = value; FirePropertyChanges("SelectedDays"); } }
+        public List<ReportSelectionCommonMstData> SelectedDaysList { get; set; } = new List<ReportSelectionCommonMstData>();
+        public List<ReportSelectionCommonMstData> TotalDaysList { get; set; } = new List<ReportSelectionCommonMstData>();
     }
 }
