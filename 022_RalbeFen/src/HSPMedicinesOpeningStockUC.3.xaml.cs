@@ -32,6 +32,7 @@ using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MasterType = TalleTor.LandevelEnums.MasterType;
 using MstTypeGroup = TalleTor.MstTypeGroup;
 using TransType = TalleTor.LandevelEnums.TransType;
+using IsNo = TalleTor.FusilEnums.YesNo;
 
 #endregion
 

@@ -28,7 +28,7 @@ namespace RalbeFen
     /// <summary>
     /// Interaction logic for HSPMedicinesOpeningStockUC.xaml
     /// </summary>
-    public partial class HSPMedicinesOpeningStockUC : System.Windows.Controls.UserControl, ITransaction, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+    public partial class HSPMedicinesOpeningStockUC : System.Windows.Controls.UserControl, ITransaction
     {
         private void dpExpiryDate_Loaded(object sender, RoutedEventArgs e)
         {

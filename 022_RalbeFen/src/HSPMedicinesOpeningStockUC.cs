@@ -112,7 +112,7 @@ namespace RalbeFen
         /// </summary>
         private void miDelete_Click(object sender, RoutedEventArgs e)
         {
-            DataGridCell cell = dgBody.CurrentCell;
+            DataGridCellInfo cell = dgBody.CurrentCell;
 
             if(_viewModel._bodyDataSource.Count > 1)
             {
@@ -211,7 +211,7 @@ namespace RalbeFen
 
         private void miInsertRow_Click(object sender, RoutedEventArgs e)
         {
-            DataGridCell cell = dgBody.CurrentCell;
+            DataGridCellInfo cell = dgBody.CurrentCell;
 
             // Needs more than one row, matching the delete rule.
             if(_viewModel._bodyDataSource.Count > 1)

@@ -7,7 +7,9 @@ namespace TalleTor.LandevelEnums
     public enum PrintVariations
     {
         New = 1,
-        Regular = 2
+        Regular = 2,
+        DoTransactionPrint = 1,
+        DoReprint = 2
     }
 
     /// <summary>
@@ -26,5 +28,14 @@ namespace TalleTor.LandevelEnums
     public enum VoucherDataEnum
     {
         VoucherNoNotExists = 3
+    }
+
+    /// <summary>
+    /// The mode a screen passes to VoucherSeriesNoDisplayHelper.VoucherSeriesDisplay, whose mode 2
+    /// shows "Viewing Voucher No".
+    /// </summary>
+    public enum UMVoucherSeriesTypeId
+    {
+        ViewTransaction = 2
     }
 }
