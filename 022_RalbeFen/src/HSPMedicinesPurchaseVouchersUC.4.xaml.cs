@@ -611,7 +611,7 @@ namespace RalbeFen
             // dialog opens. The dialog may replace it.
             _voucherSeries = new VoucherHelper().GetAdvancedVoucherSeries(_fmData.MenuItemId, _viewModel._headerData.Date,
                 _viewModel._headerData.Branch.VoucherSeriesText, string.Empty, _viewModel._headerData.Executive.VoucherSeriesText, string.Empty, string.Empty, string.Empty, 0, string.Empty);
-            HelperDataModel.ManualVoucherNoData manualVoucherNoData = ch.ManualVoucherProcess(_fmData, _voucherSeries, _viewModel._headerData.VoucherNo);
+            ManualVoucherNoData manualVoucherNoData = ch.ManualVoucherProcess(_fmData, _voucherSeries, _viewModel._headerData.VoucherNo);
             if (manualVoucherNoData.saveClicked == true || manualVoucherNoData.printClicked == true)
             {
                 _viewModel._headerData.VoucherNo = manualVoucherNoData.VoucherNo;

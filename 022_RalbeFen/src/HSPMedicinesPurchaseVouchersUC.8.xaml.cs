@@ -20,7 +20,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Linq;
+using TalleTor.LandevelEnums;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = PrivoLia.TransType;
 namespace RalbeFen
 {
     /// <summary>
@@ -689,7 +691,7 @@ namespace RalbeFen
             // The window gets the full body list, likely so serials used by other rows can be
             // checked, plus the unique flag and edit mode.
             uc = new BarcodeGenerationUC(data.Product, (data.Qty + data.FreeQty), data.RMADataSource, _viewModel._bodyDataSource, data.IsUnique, editMode);
-            cwin = new CustomWindow(uc, buttonOneLabel: "Ok", buttonTwoLabel: "Cancel", headerInfo: "Product RMA");
+            cwin = new CustomWindow(uc, "Ok", "Cancel", "Product RMA");
             cwin.Width = 500;
             cwin.Height = 400;
             // Rows pending from a sales invoice-to-challan conversion cannot change serial

@@ -464,6 +464,12 @@ namespace TalleTor.LandevelEnums
         NonInventoryProducts,
         GroupSaleableProduct,
         SaleableProduct,
+        Medicines,
+        Medicinewithdosageforms,
+        NonInventoryMedicines,
+        Inventory_ChildFromGroup,
+        Inventory_ChildFromInventory,
+        Inventory_ChildFromNonInventory,
         BothGroupsAndMasters = BothMasterGroupsAndMasters
     }
 }

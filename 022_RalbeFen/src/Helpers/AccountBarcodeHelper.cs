@@ -356,5 +356,35 @@ namespace RalbeFen.Helpers
             foreach (PrivoLia.TransactionsModel.OpeningStockAdvanceBodyData row in viewModel._bodyDataSource.Where(x => x.Product != null && x.Product.Id > 0 && string.IsNullOrEmpty(x.PartNo2)))
                 row.PartNo2 = (++pluMaxInstNo).ToString();
         }
+    
+
+        public void SetNonEditableFieldsInBody(ObservableCollection<PrivoLia.HospitalManagementModel.MedicinesPurchaseVouchersBodyData> _bodyDataSource, DataGrid dgBody)
+        {
+            SetNonEditableRows(_bodyDataSource.Select(x => x.Product), dgBody);
+        }
+
+        /// <summary>The medicines purchase voucher's rows without PartNo2 get PLU codes, as the purchase voucher's do.</summary>
+        public void AutoGenerationOfPartNo2ForMedicinesPurchaseVouchers(PrivoLia.HospitalManagementModel.HSPMedicinesPurchaseVouchersViewModel viewModel)
+        {
+            long.TryParse(new MasterPropertiesHelper().GetProductMaxPLUCodeForAccountingNew(), out pluMaxInstNo);
+            foreach (PrivoLia.HospitalManagementModel.MedicinesPurchaseVouchersBodyData row in viewModel._bodyDataSource.Where(x => x.Product.Id > 0 && string.IsNullOrEmpty(x.PartNo2)))
+                row.PartNo2 = (++pluMaxInstNo).ToString();
+        }
+
+        /// <summary>The medicines purchase voucher's rows without serials get barcodes, as the purchase voucher's do.</summary>
+        public bool AddingBarcodesAtSavingForAccountPurchaseVouchers(PrivoLia.HospitalManagementModel.HSPMedicinesPurchaseVouchersViewModel viewModel, bool editMode)
+        {
+            DataTable dt = new DBHelper().GetDataTable("select isnull(max(cast(Barcode as bigint)), 0) from dbo.UniqueAccountingBarcodes where isnumeric(Barcode) = 1 and len(Barcode) < 10", string.Empty);
+            if (dt == null || dt.Rows.Count == 0)
+                return false;
+            barcodeInstNo = Convert.ToInt32(dt.Rows[0][0]);
+            foreach (PrivoLia.HospitalManagementModel.MedicinesPurchaseVouchersBodyData row in viewModel._bodyDataSource.Where(x => x.Product.Id > 0 && x.ManualBarcode == 0 && x.RMADataSource.Count == 0))
+            {
+                int count = row.IsUnique == 1 ? (int)(row.Qty + row.FreeQty) : 1;
+                for (int i = 0; i < count; i++)
+                    row.RMADataSource.Add(new PrivoLia.TransactionsModel.RMAData { SerialNo = (++barcodeInstNo).ToString() });
+            }
+            return true;
+        }
     }
 }
