@@ -383,7 +383,6 @@ namespace RalbeFen.Helpers
             foreach (PrivoLia.HospitalManagementModel.MedicinesOpeningStockBodyData row in viewModel._bodyDataSource.Where(x => x.Product != null && x.Product.Id > 0 && string.IsNullOrEmpty(x.PartNo2)))
                 row.PartNo2 = (++pluMaxInstNo).ToString();
         }
-    
 
         public void SetNonEditableFieldsInBody(ObservableCollection<PrivoLia.HospitalManagementModel.MedicinesPurchaseVouchersBodyData> _bodyDataSource, DataGrid dgBody)
         {
