@@ -254,5 +254,30 @@ namespace TalleTor.Helpers
             }
             return pendingsCollection;
         }
+
+        /// <summary>
+        /// The pending purchase requisitions of a branch for a party in a currency, as rows of the
+        /// pendings window (the advance purchase order's pendings).
+        /// </summary>
+        public ObservableCollection<PendingsData> GetPendingsDataCollectionForPRQC(long branchId, long partyId, long currencyId, int menuItemId)
+        {
+            ObservableCollection<PendingsData> pendingsCollection = new ObservableCollection<PendingsData>();
+            XElement inputXEle = new XElement("PendingsData", new XAttribute("BranchId", branchId), new XAttribute("PartyId", partyId), new XAttribute("CurrencyId", currencyId),
+                new XElement("Data", new XAttribute("MenuItemId", menuItemId)));
+            string result = new DataConnHelper().GetResultFromDataBase(SPName.MasterData.ToString(), inputXEle, TransType.GetPendingsDataByVoucherNosForPRQCByBranchAndPartyId.ToString());
+            if (!string.IsNullOrEmpty(result))
+            {
+                foreach (XElement pendingItem in XElement.Parse(result).Elements())
+                {
+                    PendingsData pendingsData = new PendingsData();
+                    if (pendingItem.Attribute("VoucherNo") != null) pendingsData.VoucherNo = pendingItem.Attribute("VoucherNo").Value;
+                    if (pendingItem.Attribute("Date") != null) pendingsData.Date = pendingItem.Attribute("Date").Value;
+                    if (pendingItem.Attribute("RefBillNo") != null) pendingsData.RefBillNo = pendingItem.Attribute("RefBillNo").Value;
+                    if (pendingItem.Attribute("RefBillDate") != null) pendingsData.RefBillDate = pendingItem.Attribute("RefBillDate").Value;
+                    pendingsCollection.Add(pendingsData);
+                }
+            }
+            return pendingsCollection;
+        }
     }
 }

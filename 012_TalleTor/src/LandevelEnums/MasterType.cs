@@ -464,6 +464,11 @@ namespace TalleTor.LandevelEnums
         NonInventoryProducts,
         GroupSaleableProduct,
         SaleableProduct,
+        ProductWithStockAndLlProduct,
+        ProductWithStockAndMills,
+        ProductWithNonStockAndLLProduct,
+        ProductWithNonStockAndMills,
+        ProductData,
         BothGroupsAndMasters = BothMasterGroupsAndMasters
     }
 }

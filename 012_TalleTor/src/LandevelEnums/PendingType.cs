@@ -548,6 +548,9 @@ namespace TalleTor.LandevelEnums
         Remaining,
         Complete_QtyWise,
         ReOrder,
-        RMA
+        RMA,
+        StockIssues,
+        PartyOrder,
+        InvoiceBillPedning
     }
 }

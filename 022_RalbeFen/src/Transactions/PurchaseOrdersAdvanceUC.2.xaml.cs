@@ -21,6 +21,7 @@ using TalleTor.Rules;
 using RalbeFen.Helpers;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using PendingType = TalleTor.LandevelEnums.PendingType;
 namespace RalbeFen.Transactions {
     public partial class PurchaseOrdersAdvanceUC : UserControl,ITransaction {
         #region AccountingBarcodes XElements

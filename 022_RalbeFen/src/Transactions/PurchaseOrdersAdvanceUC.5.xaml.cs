@@ -25,6 +25,7 @@ using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MasterType = TalleTor.LandevelEnums.MasterType;
 using MstTypeGroup = TalleTor.MstTypeGroup;
 using TransType = TalleTor.LandevelEnums.TransType;
+using NewDeleteTransactionWindow = GarlaRex.NewDeleteTransactionWindow;
 
 namespace RalbeFen.Transactions
 {

@@ -21,6 +21,8 @@ using PrivoLia.TransactionsModel;
 using TalleTor.DataModel;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using PendingType = TalleTor.LandevelEnums.PendingType;
 
 namespace RalbeFen.Transactions
 {

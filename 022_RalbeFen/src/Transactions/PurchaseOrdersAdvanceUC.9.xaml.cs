@@ -21,6 +21,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Linq;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen.Transactions
 {
