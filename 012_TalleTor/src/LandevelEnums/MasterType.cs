@@ -470,6 +470,11 @@ namespace TalleTor.LandevelEnums
         Inventory_ChildFromGroup,
         Inventory_ChildFromInventory,
         Inventory_ChildFromNonInventory,
+        ProductWithStockAndLlProduct,
+        ProductWithStockAndMills,
+        ProductWithNonStockAndLLProduct,
+        ProductWithNonStockAndMills,
+        ProductData,
         BothGroupsAndMasters = BothMasterGroupsAndMasters
     }
 }

@@ -549,6 +549,9 @@ namespace TalleTor.LandevelEnums
         Complete_QtyWise,
         ReOrder,
         RMA,
-        Sales_InvoiceToChallan
+        Sales_InvoiceToChallan,
+        StockIssues,
+        PartyOrder,
+        InvoiceBillPedning
     }
 }
