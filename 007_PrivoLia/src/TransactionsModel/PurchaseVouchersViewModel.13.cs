@@ -20,7 +20,7 @@ namespace PrivoLia.TransactionsModel
         /// NullReferenceException when absent. Dates and decimals are parsed with the current
         /// culture.
         /// </summary>
-        public void BodyFillingValuesForMR(XElement productsXEle, XElement acceptedRejectedXele, bool clearingRequired, PendingType pendingType)
+        public void BodyFillingValuesForMR(XElement productsXEle, XElement acceptedRejectedXele, bool clearingRequired, TalleTor.LandevelEnums.PendingType pendingType)
         {
             // Reloading without clearing drops only the last row, which is the blank entry row
             // that line 192 adds back afterwards. With an empty list, RemoveAt(-1) throws

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Xml.Linq;
 
@@ -498,5 +499,27 @@ namespace PrivoLia.TransactionsModel
         }
 
         #endregion
+
+        /// <summary>The material receipt's rows (product and quantity given) into the accepted and rejected bins, as the import save posts them.</summary>
+        public XElement GetStockLedgerDataXElementRowWiseForInputForMaterialReceipts(bool editMode)
+        {
+            return GetStockLedgerDataXElementRowWiseForInputForMaterialReceiptsForImportSave(_bodyDataSource.Where(x => x.Product != null && x.Product.Id > 0 && x.Qty > 0).ToList());
+        }
+
+        public XElement GetStockValuationDataXElementRowWiseForInputForMR()
+        {
+            return GetStockValuationDataXElementRowWiseForInputForMRForImportSave(_bodyDataSource.Where(x => x.Product != null && x.Product.Id > 0 && x.Qty > 0).ToList());
+        }
+
+        /// <summary>The barcodes of the material receipt's rows, as the import save writes them; an edited voucher writes the same.</summary>
+        public XElement GetAccountingBarcodesDataXElementRowWiseForMaterialReceipts()
+        {
+            return GetAccountingBarcodesDataXElementRowWiseForMRImportSave(_bodyDataSource.Where(x => x.Product != null && x.Product.Id > 0 && x.Qty > 0).ToList());
+        }
+
+        public XElement GetAccountingBarcodesDataXElementRowWiseForMaterialReceiptsForEditMode()
+        {
+            return GetAccountingBarcodesDataXElementRowWiseForMaterialReceipts();
+        }
     }
 }

@@ -715,6 +715,15 @@ namespace GarlaRex.Helpers
             e.Row.Header = (e.Row.GetIndex() + 1).ToString();
         }
 
-    }
+        /// <summary>The barcode check of a new voucher (no voucher being edited).</summary>
+        public Boolean OnSaveBarcodeValidation(IEnumerable<object> bodyObj)
+        {
+            return OnSaveBarcodeValidation(bodyObj, 0);
+        }
 
+        public List<CheckBarcodeExistsData> OnSaveBarcodeValidationNew(IEnumerable<object> bodyObj)
+        {
+            return OnSaveBarcodeValidationNew(bodyObj, 0);
+        }
+    }
 }

@@ -464,6 +464,9 @@ namespace TalleTor.LandevelEnums
         NonInventoryProducts,
         GroupSaleableProduct,
         SaleableProduct,
-        BothGroupsAndMasters = BothMasterGroupsAndMasters
+        BothGroupsAndMasters = BothMasterGroupsAndMasters,
+        ReturnAgainstProductBasedOnGroup = SaleableProduct + 1,
+        ProductBasedOnGroup,
+        ReturnAgainstProduct
     }
 }

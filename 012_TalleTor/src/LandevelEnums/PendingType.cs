@@ -548,6 +548,7 @@ namespace TalleTor.LandevelEnums
         Remaining,
         Complete_QtyWise,
         ReOrder,
-        RMA
+        RMA,
+        PurchaseAgainstMaterialReceipts
     }
 }

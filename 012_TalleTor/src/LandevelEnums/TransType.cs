@@ -4057,6 +4057,8 @@ namespace TalleTor.LandevelEnums
         INFINITY_SCHEMES_EDIT_UPDATE,
         COMBO_SCHEMES_INSERT,
         QueryExecution,
-        PrintReport
+        PrintReport,
+        MaterialReceipts,
+        PurchaseVouchers
     }
 }

@@ -19,6 +19,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using PendingType = TalleTor.LandevelEnums.PendingType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.Transactions {
     public partial class MaterialReceiptsUC : UserControl, ITransaction {

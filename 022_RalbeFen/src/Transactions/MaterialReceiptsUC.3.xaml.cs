@@ -17,7 +17,6 @@ using TalleTor.Constants;
 
 using GarlaRex.ControlFactory;
 using GarlaRex;
-using GarlaRex.Controls;
 using GarlaRex.Helpers;
 
 using PrivoLia.TransactionsModel;

@@ -16,6 +16,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Timers;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 using TalleTor.FusilEnums;
 
 namespace RalbeFen.Transactions

@@ -21,7 +21,6 @@ using BrivaVio;
 using System.Net.Http;
 using Newtonsoft.Json;
 using TalleTor.LandevelEnums;
-using SalesModel = PrivoLia.TransactionsModel.SalesVouchersModel;
 using BarcodesValidationHelper = TalleTor.Helpers.BarcodesValidationHelper;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using ListHelper = TalleTor.Helpers.ListHelper;
