@@ -118,7 +118,7 @@ namespace RalbeFen.Transactions
                 ch.GotFocusToBodyDataGrid(dgBody);
         }
 
-        /// <summary>The product details and serial number panels are emptied with the voucher.</summary>
+        /// <summary>The branch (locked while a voucher is edited) and the barcode button (hidden while one is viewed) come back for the next voucher.</summary>
         void ClearingOtherTabsValues()
         {
             comboBranch.IsEnabled = true;
