@@ -475,6 +475,9 @@ namespace TalleTor.LandevelEnums
         ProductWithNonStockAndLLProduct,
         ProductWithNonStockAndMills,
         ProductData,
+        ReturnAgainstProductBasedOnGroup,
+        ProductBasedOnGroup,
+        ReturnAgainstProduct,
         BothGroupsAndMasters = BothMasterGroupsAndMasters
     }
 }

@@ -552,6 +552,7 @@ namespace TalleTor.LandevelEnums
         Sales_InvoiceToChallan,
         StockIssues,
         PartyOrder,
-        InvoiceBillPedning
+        InvoiceBillPedning,
+        PurchaseAgainstMaterialReceipts
     }
 }
