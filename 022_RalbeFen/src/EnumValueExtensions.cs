@@ -17,5 +17,10 @@ namespace RalbeFen
         {
             return Convert.ToInt32(value);
         }
+
+        public static int ToInt(this Enum value)
+        {
+            return Convert.ToInt32(value);
+        }
     }
 }
