@@ -10,8 +10,8 @@ namespace PrivoLia
     public class ConversionProcessMstData : INotifyPropertyChanged
     {
         private long _mstId = 0;
-        private List<CommonMstData> __fromProductsList = new List<CommonMstData>();
-        private List<CommonMstData> __toProductsList = new List<CommonMstData>();
+        private List<ConversionProcessMstPropertiesData> __fromProductsList = new List<ConversionProcessMstPropertiesData>();
+        private List<ConversionProcessMstPropertiesData> __toProductsList = new List<ConversionProcessMstPropertiesData>();
         private string _name = string.Empty;
         private int _typeId = 0;
         private string _code = string.Empty;
@@ -19,8 +19,8 @@ namespace PrivoLia
         private int _inactive = 0;
 
         public long MstId { get { return _mstId; } set { _mstId = value; FirePropertyChanged("MstId"); } }
-        public List<CommonMstData> _fromProductsList { get { return __fromProductsList; } set { __fromProductsList = value; FirePropertyChanged("_fromProductsList"); } }
-        public List<CommonMstData> _toProductsList { get { return __toProductsList; } set { __toProductsList = value; FirePropertyChanged("_toProductsList"); } }
+        public List<ConversionProcessMstPropertiesData> _fromProductsList { get { return __fromProductsList; } set { __fromProductsList = value; FirePropertyChanged("_fromProductsList"); } }
+        public List<ConversionProcessMstPropertiesData> _toProductsList { get { return __toProductsList; } set { __toProductsList = value; FirePropertyChanged("_toProductsList"); } }
         public string Name { get { return _name; } set { _name = value; FirePropertyChanged("Name"); } }
         public int TypeId { get { return _typeId; } set { _typeId = value; FirePropertyChanged("TypeId"); } }
         public string Code { get { return _code; } set { _code = value; FirePropertyChanged("Code"); } }

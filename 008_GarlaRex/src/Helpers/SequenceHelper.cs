@@ -55,7 +55,7 @@ namespace GarlaRex.Helpers
         /// matched by header text against the caption, or against the column name when the caption
         /// is empty, ignoring case and outer spaces.
         /// </summary>
-        public void SequenceWiseBodySettingProcess(LandevelMenuItemData fmData, DataGrid dgBody, DataGrid dgFooter)
+        public void SequenceWiseBodySettingProcess(LandevelMenuItemData fmData, DataGrid dgBody, DataGrid dgFooter = null)
         {
             try
             {

@@ -478,6 +478,10 @@ namespace TalleTor.LandevelEnums
         ReturnAgainstProductBasedOnGroup,
         ProductBasedOnGroup,
         ReturnAgainstProduct,
+        GroupWiseCommonMst,
+        CommonMstByController,
+        StorageBinsByController,
+        GroupFilteredCommonMst,
         BothGroupsAndMasters = BothMasterGroupsAndMasters
     }
 }

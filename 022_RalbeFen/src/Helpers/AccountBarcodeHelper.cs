@@ -412,5 +412,53 @@ namespace RalbeFen.Helpers
             }
             return true;
         }
+
+        /// <summary>The highest numeric barcode of dbo.UniqueAccountingBarcodes, the one the next generated barcode follows.</summary>
+        public int GetBarcodeInstNo()
+        {
+            DataTable dt = new DBHelper().GetDataTable("select isnull(max(cast(Barcode as bigint)), 0) from dbo.UniqueAccountingBarcodes where isnumeric(Barcode) = 1 and len(Barcode) < 10", string.Empty);
+            return dt == null || dt.Rows.Count == 0 ? 0 : Convert.ToInt32(dt.Rows[0][0]);
+        }
+
+        /// <summary>
+        /// Each header size of the stages execution with a quantity and no barcode yet gets the
+        /// next barcode number for its whole quantity (the size's Barcode shows it).
+        /// </summary>
+        public bool AddingBarcodesAtSavingForProductionFENTAZA(ProductionFENTAZAStagesExecutionViewModel viewModel)
+        {
+            barcodeInstNo = GetBarcodeInstNo();
+            foreach (ProductsSizeWiseQtyData size in viewModel._headerData.SizesDataSource.Where(x => x.Qty > 0 && x.BarcodesDataList.Count == 0))
+            {
+                size.BarcodesDataList.Add(new ProductionFENTAZABarcodesData { Barcode = (++barcodeInstNo).ToString(), Qty = size.Qty });
+                size.Barcode = barcodeInstNo.ToString();
+            }
+            return true;
+        }
+
+        public void SetNonEditableFieldsInBody(ObservableCollection<StockConversionOutputData> _bodyDataSource, DataGrid dgBody)
+        {
+            SetNonEditableRows(_bodyDataSource.Select(x => x.Product), dgBody);
+        }
+
+        /// <summary>The stock conversion's output rows without PartNo2 get PLU codes, as the purchase voucher's do.</summary>
+        public void AutoGenerationOfPartNo2ForStockConversion(StockConversionViewModel viewModel)
+        {
+            long.TryParse(new MasterPropertiesHelper().GetProductMaxPLUCodeForAccountingNew(), out pluMaxInstNo);
+            foreach (StockConversionOutputData row in viewModel._outputDataSource.Where(x => x.Product != null && x.Product.Id > 0 && string.IsNullOrEmpty(x.PartNo2)))
+                row.PartNo2 = (++pluMaxInstNo).ToString();
+        }
+
+        /// <summary>The stock conversion's output rows without serials get barcodes, as the purchase voucher's rows do.</summary>
+        public bool AddingBarcodesAtSavingForAccountOpeningStock(StockConversionViewModel viewModel, bool editMode)
+        {
+            barcodeInstNo = GetBarcodeInstNo();
+            foreach (StockConversionOutputData row in viewModel._outputDataSource.Where(x => x.Product != null && x.Product.Id > 0 && x.ManualBarcode == 0 && x.RMADataSource.Count == 0))
+            {
+                int count = row.IsUnique == 1 ? (int)row.Qty : 1;
+                for (int i = 0; i < count; i++)
+                    row.RMADataSource.Add(new PrivoLia.TransactionsModel.RMAData { SerialNo = (++barcodeInstNo).ToString() });
+            }
+            return true;
+        }
     }
 }

@@ -13,7 +13,6 @@ using System.Xml.Linq;
 using System.Collections;
 using TalleTor.LandevelEnums;
 using GarlaRex;
-using GarlaRex.Controls;
 using TalleTor.DataModel;
 using PrivoLia;
 using BrivaVio;

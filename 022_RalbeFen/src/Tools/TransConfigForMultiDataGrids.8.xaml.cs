@@ -469,7 +469,7 @@ namespace RalbeFen.Tools
                                     // so rows whose Selected is null or false are left out.
                                     bool? selected = true;
 
-                                    List<long> headerAccountGroupDataList = (selectedData.HeaderAccountGroupsList.Where(x => x.Selected.Equals(selected)).Select(x => x.Id).Distinct()).ToList();
+                                    headerAccountGroupDataList = (selectedData.HeaderAccountGroupsList.Where(x => x.Selected.Equals(selected)).Select(x => x.Id).Distinct()).ToList();
 
                                     this.allMastersList = new List<CommonMstData>();
                                     if (headerAccountGroupDataList != null && headerAccountGroupDataList.Count > 0)
@@ -532,7 +532,7 @@ namespace RalbeFen.Tools
 
                                 bool? selected = true;
 
-                                List<long> headerAccountGroupDataList = (selectedData.HeaderAccountGroupsList.Where(x => x.Selected.Equals(selected)).Select(x => x.Id).Distinct()).ToList();
+                                headerAccountGroupDataList = (selectedData.HeaderAccountGroupsList.Where(x => x.Selected.Equals(selected)).Select(x => x.Id).Distinct()).ToList();
 
                                 if (headerAccountGroupDataList != null && headerAccountGroupDataList.Count > 0)
                                 {
@@ -569,7 +569,7 @@ namespace RalbeFen.Tools
 
                                 bool? selected = true;
 
-                                List<long> headerAccountGroupDataList = (selectedData.HeaderAccountGroupsList.Where(x => x.Selected.Equals(selected)).Select(x => x.Id).Distinct()).ToList();
+                                headerAccountGroupDataList = (selectedData.HeaderAccountGroupsList.Where(x => x.Selected.Equals(selected)).Select(x => x.Id).Distinct()).ToList();
 
                                 if (headerAccountGroupDataList != null && headerAccountGroupDataList.Count > 0)
                                 {

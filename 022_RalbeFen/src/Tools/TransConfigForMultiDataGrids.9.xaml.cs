@@ -18,6 +18,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using MstTypeGroup = TalleTor.MstTypeGroup;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen.Tools
 {
