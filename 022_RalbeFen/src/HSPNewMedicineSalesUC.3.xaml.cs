@@ -3,7 +3,6 @@ using PrivoLia.HospitalManagementModel;
 using PrivoLia.TransactionsModel;
 using GarlaRex;
 using GarlaRex.Helpers;
-using GarlaRex.Controls;
 using GarlaRex.ControlFactory;
 using TalleTor.Constants;
 using TalleTor.DataModel;
@@ -18,10 +17,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using TalleTor.Rules;
-using GarlaRex.Controls.GridControl;
-using GarlaRex.Controls.ChequeDetailsControl;
 using System.Windows.Markup;
-using GarlaRex.Controls.GridControl.DropdownWindows;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using TransType = TalleTor.LandevelEnums.TransType;
 

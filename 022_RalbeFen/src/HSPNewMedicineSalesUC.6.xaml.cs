@@ -35,6 +35,7 @@ using FensaLia;
 using FenlaTra;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen
 {

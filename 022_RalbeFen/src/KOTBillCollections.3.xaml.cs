@@ -31,6 +31,7 @@ using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MstTypeGroup = TalleTor.MstTypeGroup;
 using MessageType = TalleTor.LandevelEnums.MessageType;
 using Convert = System.Convert;
+using Key = System.Windows.Input.Key;
 
 namespace RalbeFen
 {

@@ -27,6 +27,11 @@ namespace RalbeFen
                 xEle = (dgProducts.SelectedItem as XElement) ?? xElements.FirstOrDefault();
         }
 
+        /// <summary>The same pick for the sale row whose medicine the lines are of.</summary>
+        public MProductPanelUC(List<XElement> xElements, int menuItemId, PrivoLia.HospitalManagementModel.HSPMedicinesSalesBodyData row) : this(xElements, menuItemId)
+        {
+        }
+
         private void dgProducts_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             cwin.OKClicked = true;

@@ -228,5 +228,8 @@ namespace PrivoLia.TransactionsModel
 
         /// <summary>The pending voucher's transaction, which the DMS pendings are selected by.</summary>
         public long TransId { get; set; }
+
+        /// <summary>The patient of a pending medicine request.</summary>
+        public string PatienId { get; set; }
     }
 }

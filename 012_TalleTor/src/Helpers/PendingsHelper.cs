@@ -279,5 +279,14 @@ namespace TalleTor.Helpers
             }
             return pendingsCollection;
         }
+
+        /// <summary>
+        /// The pending requests a sales screen draws on (the medicine sale's patient requests), as
+        /// XML rows: the filter element goes to the pendings query GetPendingsDataCollection runs.
+        /// </summary>
+        public string GetPendingRequestsoucherData(XElement inputXEle)
+        {
+            return new DataConnHelper().GetResultFromDataBase(SPName.MasterData.ToString(), inputXEle, TransType.PendingPOVouchers.ToString());
+        }
     }
 }

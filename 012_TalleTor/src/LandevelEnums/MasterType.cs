@@ -478,6 +478,11 @@ namespace TalleTor.LandevelEnums
         ReturnAgainstProductBasedOnGroup,
         ProductBasedOnGroup,
         ReturnAgainstProduct,
+        ItemMaster_ByParty,
+        ItemMaster_ByParentId,
+        ItemMaster_ByPriceList,
+        NewItemWithZeroStock,
+        PartyMaster,
         BothGroupsAndMasters = BothMasterGroupsAndMasters
     }
 }

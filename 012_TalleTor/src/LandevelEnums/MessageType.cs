@@ -112,6 +112,7 @@ namespace TalleTor.LandevelEnums
         CustomInfo,
         info,
         LargeMessage,
-        FileLoadError
+        FileLoadError,
+        Key
     }
 }

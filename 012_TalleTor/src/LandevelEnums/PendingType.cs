@@ -553,6 +553,7 @@ namespace TalleTor.LandevelEnums
         StockIssues,
         PartyOrder,
         InvoiceBillPedning,
-        PurchaseAgainstMaterialReceipts
+        PurchaseAgainstMaterialReceipts,
+        Authorization
     }
 }
