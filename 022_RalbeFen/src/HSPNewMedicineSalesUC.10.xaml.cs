@@ -31,7 +31,8 @@ namespace RalbeFen
     /// <summary>
     /// The medicine sale's fields and the members its other pieces call and no piece holds, done as
     /// the sales invoice (Transactions/SalesInvoicesUC) and the medicines purchase voucher do them:
-    /// the data lives in HSPMedicinesSalesViewModel and a voucher is saved through TransSave.
+    /// the data lives in HSPMedicinesSalesViewModel and a voucher is saved through TransSave, as
+    /// the screen's own authorization posting is.
     /// </summary>
     public partial class HSPNewMedicineSalesUC
     {
@@ -109,6 +110,7 @@ namespace RalbeFen
             ch.NewMenuCallingWhenClearTransaction(_fmData);
         }
 
+        /// <summary>Cancelled and deleted through the hospital screens' procedure, as the medicine returns are.</summary>
         public int CancelTransaction()
         {
             NewEditTransactionWindow w = new NewEditTransactionWindow(_fmData, "Cancel Transaction");
@@ -122,7 +124,7 @@ namespace RalbeFen
                 else if (ch.CheckPendingsExecuted(w.VoucherSeries, w.VoucherNo, _fmData.MenuItemId) != 0)
                     new GetLinkedTransactionWindowUC(vsn, false, _fmData.MenuItemId);
                 else if (ValidationForAccountingSalesInvoiceEditAndDelete(w.VoucherSeries, w.VoucherNo, "delete")
-                    && ch.TransactionsCancellationProcess(_fmData, w.VoucherSeries, w.VoucherNo, SPName.GetCheckLinkedTransactions.ToString()) == 1)
+                    && ch.TransactionsCancellationProcess(_fmData, w.VoucherSeries, w.VoucherNo, SPName.procTransactionsHeaderCancellationsForHospital.ToString()) == 1)
                 {
                     XElement xelCancel = ch.GetCancelledXelementForUpdate(_fmData, w.VoucherSeries, w.VoucherNo);
                     if (xelCancel != null)
@@ -143,7 +145,7 @@ namespace RalbeFen
                     new GetLinkedTransactionWindowUC(vsd.GetVoucherSeriesNoWithCharacter(w.VoucherSeries, w.VoucherNo), false, _fmData.MenuItemId);
                 else if (ValidationForAccountingSalesInvoiceEditAndDelete(w.VoucherSeries, w.VoucherNo, "delete"))
                 {
-                    ch.TransactionsDeletionProcessForAccounting(_fmData, w.VoucherSeries, w.VoucherNo, SPName.DeleteAccountingSalesTransactionV115AndLaterAPI.ToString());
+                    ch.TransactionsDeletionProcessForAccounting(_fmData, w.VoucherSeries, w.VoucherNo, SPName.procTransactionsHeaderCancellationsForHospital.ToString());
                     RefreshTransaction();
                 }
             }
@@ -228,7 +230,7 @@ namespace RalbeFen
             {
                 FillCashBillAutoPayments();
                 _viewModel._transId = ch.GetTransIdForARequiredBranchAndUserId(_viewModel._headerData.Branch.Id) + 1;
-                string result = dch.GetResultFromDataBase(SPName.TransSave.ToString(), GetXElementForSave(), PrivoLia.TransType.Transaction.ToString());
+                string result = dch.GetResultFromDataBase(SPName.TransSave.ToString(), GetXElementForSave(), TransType.HospitalManagement.ToString());
                 saved = int.TryParse(result, out voucherNo) && voucherNo > 0;
                 if (saved)
                 {
@@ -255,7 +257,7 @@ namespace RalbeFen
                 return 0;
             ch.VoucherEditInsertionProcess(_fmData, editedVoucherSeries, editedVoucherNo, _viewModel._transId, SPName.spVoucherEditInsertion.ToString());
             FillCashBillAutoPayments();
-            string result = dch.GetResultFromDataBase(SPName.TransSave.ToString(), GetXElementForSave(), PrivoLia.TransType.Transaction.ToString());
+            string result = dch.GetResultFromDataBase(SPName.TransSave.ToString(), GetXElementForSave(), TransType.HospitalManagement.ToString());
             if (!int.TryParse(result, out int vn) || vn <= 0)
             {
                 msh.MessageBox(MessageType.Warning, "Please check the entered values.");
