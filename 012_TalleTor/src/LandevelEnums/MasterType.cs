@@ -482,6 +482,11 @@ namespace TalleTor.LandevelEnums
         CommonMstByController,
         StorageBinsByController,
         GroupFilteredCommonMst,
+        ItemMaster_ByParty,
+        ItemMaster_ByParentId,
+        ItemMaster_ByPriceList,
+        NewItemWithZeroStock,
+        PartyMaster,
         BothGroupsAndMasters = BothMasterGroupsAndMasters
     }
 }
