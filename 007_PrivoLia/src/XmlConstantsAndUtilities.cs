@@ -78,5 +78,52 @@ namespace PrivoLia
         public const string VoucherTypeId = "VoucherTypeId";
         public const string WarehouseId = "WarehouseId";
         public const string Waybill = "Waybill";
+
+        // The names the medicine return's body and header fill reads (HSPMedicinesNewReturnsUC.2).
+        public const string AddlDisc = "AddlDisc";
+        public const string AddlDiscRate = "AddlDiscRate";
+        public const string BED = "BED";
+        public const string BrandId = "BrandId";
+        public const string CF = "CF";
+        public const string CategoryId = "CategoryId";
+        public const string Collections = "Collections";
+        public const string ColorId = "ColorId";
+        public const string ConsignmentNo = "ConsignmentNo";
+        public const string Customer = "Customer";
+        public const string Disc = "Disc";
+        public const string DiscRate = "DiscRate";
+        public const string ExpiryDate = "ExpiryDate";
+        public const string Header = "Header";
+        public const string LineInfo = "LineInfo";
+        public const string MRP = "MRP";
+        public const string MarginRate = "MarginRate";
+        public const string PRate = "PRate";
+        public const string PartNo = "PartNo";
+        public const string PendingId = "PendingId";
+        public const string ProductId = "ProductId";
+        public const string Products = "Products";
+        public const string ProductsBarcodesData = "ProductsBarcodesData";
+        public const string ProductsData = "ProductsData";
+        public const string Qty = "Qty";
+        public const string RackId = "RackId";
+        public const string Rate = "Rate";
+        public const string RatioWithVAT = "RatioWithVAT";
+        public const string RatioWithoutVAT = "RatioWithoutVAT";
+        public const string ReturnQty = "ReturnQty";
+        public const string SDiscRate = "SDiscRate";
+        public const string SalesRate = "SalesRate";
+        public const string SchemeDiscRate = "SchemeDiscRate";
+        public const string SchemeQty = "SchemeQty";
+        public const string SizeId = "SizeId";
+        public const string StyleId = "StyleId";
+        public const string StyleNo = "StyleNo";
+        public const string SubCategoryId = "SubCategoryId";
+        public const string SubTypeId = "SubTypeId";
+        public const string TypeId = "TypeId";
+        public const string UPLUG = "UPLUG";
+        public const string UnitId = "UnitId";
+        public const string VariantId = "VariantId";
+        public const string Date1 = "Date1";
+        public const string PartNo2 = "PartNo2";
     }
 }

@@ -21,6 +21,7 @@ using PrivoLia.HospitalManagementModel;
 using MasterType = TalleTor.LandevelEnums.MasterType;
 using PendingType = TalleTor.LandevelEnums.PendingType;
 using TransType = TalleTor.LandevelEnums.TransType;
+using ConstantsClass = PrivoLia.XmlConstantsAndUtilities;
 
 namespace RalbeFen
 {

@@ -6,11 +6,9 @@ namespace RalbeFen
 	
     using DevExpress.Xpf.Grid;
     using TalleTor.Helpers;
-    using static TalleTor.Defaults.DefaultKeys;
     using GarlaRex;
     using TalleTor;
     using TalleTor.DataModel;
-    using static TalleTor.Defaults.DefaultValues;
     using PrivoLia.TransactionsModel;
     using TalleTor.Rules;
     using PrivoLia.HospitalManagementModel;

@@ -14,6 +14,9 @@ using PrivoLia.TransactionsModel;
 
 namespace PrivoLia.HospitalManagementModel
 {
+    // The screen hands the row its pending type as TalleTor's (the copy PrivoLia's would hide here).
+    using PendingType = TalleTor.LandevelEnums.PendingType;
+
     public partial class HSPMedicinesReturnsViewModel
     {
         #region MemberVariables
