@@ -105,9 +105,10 @@ namespace PrivoLia.HospitalManagementModel
         /// </summary>
         private bool RMABodyValidation(HSPMedicinesReturnsNewBodyData row, bool rowWiseOnly)
         {
+            if (!LoginUserOptions.EnableRMA || (rowWiseOnly && !LoginUserOptions.EnableRowWiseMultipleBarcodes && !LoginUserOptions.EnableRowWiseSingleBarcode))
+                return true;
             MstBaseUnitData baseUnit = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(row.Product.Id);
-            if (!LoginUserOptions.EnableRMA || (rowWiseOnly && !LoginUserOptions.EnableRowWiseMultipleBarcodes && !LoginUserOptions.EnableRowWiseSingleBarcode)
-                || !bvh.ValidationForAllBarcodeTypes(baseUnit.IsSerialNoProduct))
+            if (!bvh.ValidationForAllBarcodeTypes(baseUnit.IsSerialNoProduct))
                 return true;
             if (bvh.ValidationForSerialAndManualBarcodeTypes(baseUnit.IsSerialNoProduct) && row.IsUnique.Equals(1))
                 return row.Qty == row.RMADataSource.Count;
