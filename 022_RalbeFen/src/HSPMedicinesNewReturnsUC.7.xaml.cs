@@ -481,6 +481,8 @@ namespace RalbeFen
         {
             bool againstInvoice = _viewModel._headerData.AgainstInvNo;
             List<HSPMedicinesReturnsNewBodyData> rows = _viewModel._bodyDataSource.Where(x => x.Product != null && x.Product.Id > 0 && x.Qty > 0).ToList();
+            // The party's pending balance is read from the rows, which take the header's party.
+            rows.ForEach(x => x.Party = _viewModel._headerData.Party);
             if (!editMode)
                 _viewModel._headerData.TransactedUser = LoginUserSession._userName;
             _voucherSeries = new VoucherHelper().GetAdvancedVoucherSeries(_fmData.MenuItemId, _viewModel._headerData.Date, _viewModel._headerData.Branch.VoucherSeriesText,
