@@ -32,6 +32,15 @@ namespace RalbeFen
         /// adjustments may not exceed it. In edit mode the bills keep the voucher's own saved
         /// adjustments (existing) and their balance counts them back.
         /// </summary>
+        /// <summary>
+        /// The bills of a loyalty card's customer: the card number is already in the inputs
+        /// (BillsAdjustmentInputsXElementForLCardNo), so the window is the same.
+        /// </summary>
+        public BillsAdjustment(XElement inputsXElement, decimal billValue, bool editMode, bool atEditMode, ObservableCollection<BillsAdjustmentsData> existing, bool shouldPopulate, int menuItemId, string cardNo)
+            : this(inputsXElement, billValue, editMode, atEditMode, existing, shouldPopulate, menuItemId)
+        {
+        }
+
         public BillsAdjustment(XElement inputsXElement, decimal billValue, bool editMode, bool atEditMode, ObservableCollection<BillsAdjustmentsData> existing, bool shouldPopulate, int menuItemId)
         {
             InitializeComponent();

@@ -18,7 +18,6 @@ using GarlaRex.Helpers;
 using RalbeFen.Helpers;
 using RalbeFen.Transactions;
 using PrivoLia;
-using EstimationModel = TalleTor.DataModel.EstimationData;
 using RalbeFen.Jewellery;
 using PrivoLia.JewelleryModel;
 using RalbeFen.Masters;

@@ -16,6 +16,8 @@ using TalleTor.Helpers;
 using TalleTor.Rules;
 using RalbeFen.Helpers;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = TalleTor.LandevelEnums.TransType;
+using PendingType = PrivoLia.PendingType;
 
 // ReSharper disable once CheckNamespace
 namespace RalbeFen

@@ -21,10 +21,11 @@ using System.Windows.Data;
 using System.Windows.Controls.Primitives;
 using RalbeFen.Helpers;
 using Microsoft.Win32;
-using ReportHelper = FusilReports.Helpers.ReportHelper;
+using ReportHelper = GarlaRex.Helpers.ReportHelper;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MstTypeGroup = TalleTor.MstTypeGroup;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using PendingType = TalleTor.LandevelEnums.PendingType;
 
 namespace RalbeFen
 {

@@ -19,6 +19,7 @@ using RalbeFen.Helpers;
 using RalbeFen;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MstTypeGroup = TalleTor.MstTypeGroup;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 
 

@@ -14,7 +14,6 @@ using RalbeFen.Masters;
 using Microsoft.Office.Interop.Excel;
 using Newtonsoft.Json;
 using DataTable = System.Data.DataTable;
-using MessageBox = TalleTor.Tools.MessageBox;
 
 namespace RalbeFen
 {

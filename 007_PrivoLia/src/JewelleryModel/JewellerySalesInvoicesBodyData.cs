@@ -44,7 +44,7 @@ namespace PrivoLia.JewelleryModel
         private string description = string.Empty;
         private decimal disc = decimal.Zero;
         private decimal discRate = decimal.Zero;
-        private string documentAttachmentsData = string.Empty;
+        private DocumentAttachment documentAttachmentsData = new DocumentAttachment();
         private decimal edCess = decimal.Zero;
         private decimal edCessRate = decimal.Zero;
         private decimal exchangeRate = decimal.Zero;
@@ -290,7 +290,7 @@ namespace PrivoLia.JewelleryModel
             set { discRate = value; FirePropertyChanged("DiscRate"); }
         }
 
-        public string DocumentAttachmentsData
+        public DocumentAttachment DocumentAttachmentsData
         {
             get { return documentAttachmentsData; }
             set { documentAttachmentsData = value; FirePropertyChanged("DocumentAttachmentsData"); }
@@ -857,6 +857,26 @@ namespace PrivoLia.JewelleryModel
                 AssVal = GrossMinusDisc * 100 / (100 + STRate + (STRate * EdCessRate / 100) + VATRate + CSTRate + CessRate);
             else
                 AssVal = GrossMinusDisc;
+        }
+    
+        /// <summary>
+        /// The quantity of the product that can still be returned from the given bin: sold through
+        /// sales invoices less what this menu item has taken back.
+        /// </summary>
+        public decimal GetBarcodeProductReturnBalanceByBranchAndLocation(long binId, CommonMstData givenProduct)
+        {
+            if (givenProduct != null && givenProduct.Id > 0 && binId > 0)
+                return _mph.GetProductMstReturnBalanceDataByGivenIdAndBinId(givenProduct.Id, binId, Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.SalesInvoices), _viewModel._menuItemId);
+            return 0;
+        }
+
+        private decimal mrp;
+
+        /// <summary>The barcode's MRP, as the search panel lists it (rows of one barcode are matched on it).</summary>
+        public decimal MRP
+        {
+            get { return mrp; }
+            set { mrp = value; FirePropertyChanged("MRP"); }
         }
     }
 }

@@ -37,6 +37,7 @@ namespace PrivoLia.JewelleryModel
             ExecutiveList = lh.GetCommonMstDataList(MstTypeId.Executive);
             AgentList = lh.GetCommonMstDataList(MstTypeId.Agent);
             TransporterList = lh.GetCommonMstDataList(MstTypeId.Transporter);
+            AssignDataToComboBoxItemsSourceList();
         }
 
         /// <summary>

@@ -478,6 +478,12 @@ namespace TalleTor.LandevelEnums
         ReturnAgainstProductBasedOnGroup,
         ProductBasedOnGroup,
         ReturnAgainstProduct,
-        BothGroupsAndMasters = BothMasterGroupsAndMasters
+        BothGroupsAndMasters = BothMasterGroupsAndMasters,
+        // The jewellery sales return's names, numbered after ReturnAgainstProduct: not shown.
+        BRANCH = ReturnAgainstProduct + 1,
+        Wholesale,
+        ACCOUNTS_GROUP,
+        CUSTOMER_PARTY_ALIAS,
+        Transactional
     }
 }

@@ -412,5 +412,18 @@ namespace RalbeFen.Helpers
             }
             return true;
         }
+
+        /// <summary>As AddingBarcodesAtSaving, for the rows of the jewellery sales return.</summary>
+        public bool AddingBarcodesAtSaving(DateTime date, CommonMstData branch, CommonMstData party, BarcodePolicyMstData barcodePolicy, List<PrivoLia.JewelleryModel.JewellerySalesInvoicesBodyData> printableBCList, bool editMode)
+        {
+            DataTable dt = new DBHelper().GetDataTable("select isnull(max(cast(Barcode as bigint)), 0) from dbo.UniqueAccountingBarcodes where isnumeric(Barcode) = 1 and len(Barcode) < 10", string.Empty);
+            if (dt == null || dt.Rows.Count == 0)
+                return false;
+            barcodeInstNo = Convert.ToInt32(dt.Rows[0][0]);
+            int length = barcodePolicy == null ? 0 : barcodePolicy.BarcodeLength;
+            foreach (PrivoLia.JewelleryModel.JewellerySalesInvoicesBodyData row in printableBCList.Where(x => string.IsNullOrEmpty(x.Barcode)))
+                row.Barcode = (++barcodeInstNo).ToString().PadLeft(length, '0');
+            return true;
+        }
     }
 }
