@@ -207,11 +207,12 @@ namespace PrivoLia.JewelleryModel
                     return !IsSet(line.Product) && line.Qty == 0;
                 if (!IsSet(line.Product) || line.Qty <= 0 || line.Gold <= 0)
                     return false;
-                MstBaseUnitData mbu = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(line.Product.Id);
-                if (LoginUserOptions.EnableRMA && bvh.ValidationForAllBarcodeTypes(mbu.IsSerialNoProduct))
+                if (LoginUserOptions.EnableRMA)
                 {
+                    MstBaseUnitData mbu = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(line.Product.Id);
                     int barcodes = line.RMADataSource == null ? 0 : line.RMADataSource.Count;
-                    if (bvh.ValidationForSerialAndBatchBarcodeTypes(mbu.IsSerialNoProduct) && line.IsUnique.Equals(1) ? line.Qty != barcodes : barcodes != 1)
+                    if (bvh.ValidationForAllBarcodeTypes(mbu.IsSerialNoProduct)
+                        && (bvh.ValidationForSerialAndBatchBarcodeTypes(mbu.IsSerialNoProduct) && line.IsUnique.Equals(1) ? line.Qty != barcodes : barcodes != 1))
                         return false;
                 }
             }
