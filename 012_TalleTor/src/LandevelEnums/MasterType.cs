@@ -487,6 +487,12 @@ namespace TalleTor.LandevelEnums
         ItemMaster_ByPriceList,
         NewItemWithZeroStock,
         PartyMaster,
-        BothGroupsAndMasters = BothMasterGroupsAndMasters
+        BothGroupsAndMasters = BothMasterGroupsAndMasters,
+        // The jewellery sales return's names, numbered after ReturnAgainstProduct: not shown.
+        BRANCH = ReturnAgainstProduct + 1,
+        Wholesale,
+        ACCOUNTS_GROUP,
+        CUSTOMER_PARTY_ALIAS,
+        Transactional
     }
 }

@@ -554,6 +554,8 @@ namespace TalleTor.LandevelEnums
         PartyOrder,
         InvoiceBillPedning,
         PurchaseAgainstMaterialReceipts,
-        Authorization
+        Authorization,
+        JewellerySalesInvoicePendings,
+        JewellerySalesPendings
     }
 }
