@@ -20,6 +20,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Xml.Linq;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 using MstTypeGroup = TalleTor.MstTypeGroup;
 using MessageType = TalleTor.LandevelEnums.MessageType;
 

@@ -25,6 +25,7 @@ using System.Windows.Media;
 using System.ComponentModel;
 using System.Text.RegularExpressions;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using PendingType = TalleTor.LandevelEnums.PendingType;
 
 #endregion
 

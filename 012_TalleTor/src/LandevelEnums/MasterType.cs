@@ -478,6 +478,12 @@ namespace TalleTor.LandevelEnums
         ReturnAgainstProductBasedOnGroup,
         ProductBasedOnGroup,
         ReturnAgainstProduct,
+        SingleField,
+        BranchName,
+        PRODUCTALIAS,
+        JEWELLERY,
+        ParentId,
+        CodeAndName,
         BothGroupsAndMasters = BothMasterGroupsAndMasters
     }
 }

@@ -412,5 +412,29 @@ namespace RalbeFen.Helpers
             }
             return true;
         }
+
+        /// <summary>
+        /// The jewellery purchase's serials left empty get the next numbers after the highest
+        /// numeric barcode, as AddingBarcodesAtSavingForOpeningStock does for the opening stock.
+        /// </summary>
+        public bool AddingBarcodesAtSavingForJewelleryOpeningStock(PrivoLia.JewelleryOpeningStockViewModel viewModel, bool editMode)
+        {
+            DataTable dt = new DBHelper().GetDataTable("select isnull(max(cast(Barcode as bigint)), 0) from dbo.UniqueAccountingBarcodes where isnumeric(Barcode) = 1 and len(Barcode) < 10", string.Empty);
+            if (dt == null || dt.Rows.Count == 0)
+                return false;
+            barcodeInstNo = Convert.ToInt32(dt.Rows[0][0]);
+            int length = viewModel._headerData.BarcodePolicyData == null ? 0 : viewModel._headerData.BarcodePolicyData.BarcodeLength;
+            foreach (PrivoLia.TransactionsModel.RMAData rma in viewModel._bodyDataSource.SelectMany(x => x.RMADataSource).Where(x => string.IsNullOrEmpty(x.SerialNo)))
+                rma.SerialNo = (++barcodeInstNo).ToString().PadLeft(length, '0');
+            return true;
+        }
+
+        /// <summary>The jewellery purchase's rows without a part number get PLU codes, as the opening stock's do.</summary>
+        public void AutoGenerationOfPartNo2ForOpeningStock(PrivoLia.JewelleryOpeningStockViewModel viewModel)
+        {
+            long.TryParse(new MasterPropertiesHelper().GetProductMaxPLUCodeForAccountingNew(), out pluMaxInstNo);
+            foreach (PrivoLia.JewelleryOpeningStockBodyData row in viewModel._bodyDataSource.Where(x => x.Product != null && x.Product.Id > 0 && string.IsNullOrEmpty(x.PartNo2)))
+                row.PartNo2 = (++pluMaxInstNo).ToString();
+        }
     }
 }
