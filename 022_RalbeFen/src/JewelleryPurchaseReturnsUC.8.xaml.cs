@@ -75,6 +75,20 @@ namespace RalbeFen
             dgBody.ItemsSource = _viewModel._bodyDataSource;
             dgFooter.ItemsSource = _viewModel._summaryDataSource;
             ReassignPartyMstDataItemsSources();
+            comboLocation.ItemsSource = _viewModel.LocationList;
+            comboStorageBin.ItemsSource = _viewModel.StorageBinList;
+            comboPartyAlias.ItemsSource = _viewModel.PartyAliasList;
+            comboCurrency.ItemsSource = _viewModel.CurrencyList;
+            comboExchangeRateType.ItemsSource = _viewModel.ExchangeRateTypeList;
+            comboTaxClass.ItemsSource = _viewModel.TaxClassList;
+            comboPriceList.ItemsSource = _viewModel.PriceListList;
+            comboAgent.ItemsSource = _viewModel.AgentList;
+            comboTransporter.ItemsSource = _viewModel.TransporterList;
+            comboVoucherType.ItemsSource = _viewModel.VoucherTypeList;
+            comboExecutive.ItemsSource = _viewModel.ExecutiveList;
+            comboCostCentre.ItemsSource = _viewModel.CostCentresList;
+            comboRoundoffType.ItemsSource = _viewModel.roundoffTypeList;
+            comboWSProduct.ItemsSource = _viewModel.WSProductList;
 
             dgBody.RowEditEnding += dgBody_RowEditEnding;
             dgBody.LoadingRow += dgBody_LoadingRow;

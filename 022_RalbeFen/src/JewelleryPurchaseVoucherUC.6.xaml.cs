@@ -77,6 +77,18 @@ namespace RalbeFen
             comboContraAccount.ItemsSource = _viewModel.ContraAccountList;
             comboLocation.ItemsSource = _viewModel.LocationList;
             comboStorageBin.ItemsSource = _viewModel.StorageBinList;
+            comboCurrency.ItemsSource = _viewModel.CurrencyList;
+            comboExchangeRateType.ItemsSource = _viewModel.ExchangeRateTypeList;
+            comboTaxClass.ItemsSource = _viewModel.TaxClassList;
+            comboPriceList.ItemsSource = _viewModel.PriceListList;
+            comboAgent.ItemsSource = _viewModel.AgentList;
+            comboTransporter.ItemsSource = _viewModel.TransporterList;
+            comboVoucherType.ItemsSource = _viewModel.VoucherTypeList;
+            comboExecutive.ItemsSource = _viewModel.ExecutiveList;
+            comboCostCentre.ItemsSource = _viewModel.CostCentresList;
+            comboRoundoffType.ItemsSource = _viewModel.roundoffTypeList;
+            comboBarcodePolicy.ItemsSource = _viewModel.BarCodePolicyList;
+            comboWSProduct.ItemsSource = _viewModel.WSProductList;
 
             dgBody.RowEditEnding += dgBody_RowEditEnding;
             dgBody.LoadingRow += dgBody_LoadingRow;
