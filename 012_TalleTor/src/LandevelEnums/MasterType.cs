@@ -493,6 +493,12 @@ namespace TalleTor.LandevelEnums
         Wholesale,
         ACCOUNTS_GROUP,
         CUSTOMER_PARTY_ALIAS,
-        Transactional
+        Transactional,
+        SingleField,
+        BranchName,
+        PRODUCTALIAS,
+        JEWELLERY,
+        ParentId,
+        CodeAndName,
     }
 }
