@@ -17,6 +17,8 @@ using RalbeFen.Tools;
 using TalleTor.LandevelEnums;
 using BrivaVio;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = PrivoLia.TransType;
 
 namespace RalbeFen
 {

@@ -21,6 +21,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Linq;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MessageType = TalleTor.LandevelEnums.MessageType;
+using NewDeleteTransactionWindow = GarlaRex.NewDeleteTransactionWindow;
 
 namespace RalbeFen
 {
