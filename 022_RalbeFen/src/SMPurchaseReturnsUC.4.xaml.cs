@@ -466,7 +466,16 @@ namespace RalbeFen
                 row.Date = h.Date; row.Party = h.Party; row.RefBillNo = h.RefBillNo; row.RefBillDate = h.RefBillDate;
                 row.Remarks = h.Remarks; row.VoucherType = h.VoucherType; row.Executive = h.Executive;
             }
-            return SavingTransactionsProcess(_viewModel._bodyDataSource.ToList());
+            if (!editMode)
+                return SavingTransactionsProcess(_viewModel._bodyDataSource.ToList());
+            // An edited return keeps its TransId and number; the save XML then carries no new voucher.
+            string result = dch.GetResultFromDataBase(SPName.fhsp_Purc_InsUpd_VchDocuments.ToString(), GetXElementForSave(_viewModel._bodyDataSource.ToList()), TransType.Save.ToString());
+            if (!int.TryParse(result, out voucherNo))
+            {
+                msh.MessageBox(MessageType.Error, "Please check the entered values.");
+                return false;
+            }
+            return true;
         }
 
         private void btnEditTransaction_Click(object sender, RoutedEventArgs e)

@@ -3,6 +3,8 @@ using GarlaRex.Helpers;
 using TalleTor.Constants;
 using TalleTor.FusilEnums;
 using TalleTor.Helpers;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using SchemeOffersPropertyTypes = TalleTor.LandevelEnums.SchemeOffersPropertyTypes;
 using System;
 using System.Collections.Generic;
 using System.Windows;

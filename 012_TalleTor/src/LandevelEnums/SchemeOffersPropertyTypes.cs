@@ -52,6 +52,8 @@ namespace TalleTor.LandevelEnums
         BarcodeLevelPropertyType,
         LMRP,
         LabelLevelPropertyType,
-        Qty
+        Qty,
+        Scheme,
+        Offer
     }
 }
