@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -145,9 +146,11 @@ namespace RalbeFen
                 return;
             }
             ClearingTheTransactionValues();
-            _viewModel.FillValuesOfTheTransactionForTheEditedVoucherNo(XElement.Parse(data), true, false);
-            _viewModel._copyVNoNo = _viewModel._transId;
-            _viewModel._transId = 0;
+            XElement source = XElement.Parse(data);
+            // Filled as a new voucher (TransId 0); the source's TransId is kept as the copy's.
+            _viewModel.FillValuesOfTheTransactionForTheEditedVoucherNo(source, true, false);
+            XElement sourceHeader = source.Descendants("Header").Elements().FirstOrDefault();
+            _viewModel._copyVNoNo = sourceHeader != null && sourceHeader.Attribute("TransId") != null ? Convert.ToInt64(sourceHeader.Attribute("TransId").Value) : 0;
             ReassignPartyMstDataItemsSources();
         }
     }
