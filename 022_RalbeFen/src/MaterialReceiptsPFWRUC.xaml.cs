@@ -161,7 +161,7 @@ namespace RalbeFen
         {
             // A chosen location is copied onto every body row; with no valid location the combo's
             // items source is reset, and storage bins are reloaded in both cases.
-            if (_viewModel._headerData.Location != default(LocationMstData) && _viewModel._headerData.Location.Id > 0)
+            if (_viewModel._headerData.Location != null && _viewModel._headerData.Location.Id > 0)
             {
                 foreach (ProductionFENTAZAPurchaseBodyData obj in _viewModel._bodyDataSource)
                 {
@@ -199,7 +199,7 @@ namespace RalbeFen
             // recalculated from that product's preferences, whether or not a contra account is
             // selected.
             _viewModel.SetRoundoffAccountByLoginUserSession();
-            if (_viewModel._headerData.ContraAccount != default(PartyMstData) && _viewModel._headerData.ContraAccount.Id > 0)
+            if (_viewModel._headerData.ContraAccount != null && _viewModel._headerData.ContraAccount.Id > 0)
             {
                 foreach (ProductionFENTAZAPurchaseBodyData obj in _viewModel._bodyDataSource)
                 {
@@ -365,7 +365,7 @@ namespace RalbeFen
         {
             // Header import validation needs a branch, a location and a storage bin, each with an
             // id above zero.
-            if (_viewModel._headerData.Branch != default(BranchMstData))
+            if (_viewModel._headerData.Branch != null)
             {
                 if (_viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0 && _viewModel._headerData.StorageBin.Id > 0)
                 {

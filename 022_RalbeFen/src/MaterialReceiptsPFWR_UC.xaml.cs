@@ -74,7 +74,7 @@ namespace RalbeFen
         public void PrintDesignTransaction()
         {
             NewPrintDesignHelper pdh = new NewPrintDesignHelper(_menuItemId, PrintMode.PrintDesign.ToString());
-            pdh.PrintDesignProcess(new ProductionFENTAZAPurchaseHeaderData(), new ProductionFENTAZAPurchaseBodyData(), new ProductionFENTAZAPurchaseSummaryData(_viewModel), PrintMode.PrintDesign.ToString());
+            pdh.PrintDesignProcess(new ProductionFENTAZAPurchaseHeaderData(_viewModel), new ProductionFENTAZAPurchaseBodyData(_viewModel), new ProductionFENTAZAPurchaseSummaryData(_viewModel), PrintMode.PrintDesign.ToString());
         }
         /// <summary>
         /// Print
@@ -243,7 +243,7 @@ namespace RalbeFen
             }
             else
             {
-                ch.ConfigurationInTransactions(this._fmData, this, (int)MenuItemCaptionType.USettingInPurchaseDirectly);
+                ch.ConfigurationInTransactions(this._fmData, this, 1);
             }
             return true;
         }
@@ -416,7 +416,7 @@ namespace RalbeFen
                                     XElement xeVoucher = new XElement("VoucherData", new XAttribute("VoucherNo", voucher));
                                     xeVouchers.Add(xeVoucher);
                                 }
-                                XElement xePendings = ph.GetProductsXElementByGivenPendingsXElement(xeVouchers, SPName.SpSecFinTrailGetReferenceReceiptDetails, TransType.MaterialReceiptsForPFWR);
+                                XElement xePendings = ph.GetProductsXElementByGivenPendingsXElement(xeVouchers, SPName.SpSecFinTrailGetReferenceReceiptDetails, TalleTor.LandevelEnums.TransType.MaterialReceiptsForPFWR);
                                 bool clearBodyDatafirst = true;
                                 // A count above 1 means at least one filled row besides the blank
                                 // entry row.
@@ -448,7 +448,7 @@ namespace RalbeFen
                                 // The empty Data element carries no helper values;
                                 // clearBodyDatafirst decides whether the new rows replace or
                                 // append to the body.
-                                _viewModel.BodyFillingValues(xePendings, xeHelperData, clearBodyDatafirst, pendingType);
+                                _viewModel.BodyFillingValues(xePendings, xeHelperData, clearBodyDatafirst, (PrivoLia.PendingType)(int)pendingType);
                                 dgBody.ItemsSource = _viewModel._bodyDataSource;
                                 _viewModel.UpdateFooterData();
                                 if (pendingType == PendingType.Orders)

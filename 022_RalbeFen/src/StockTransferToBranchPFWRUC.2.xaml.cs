@@ -25,7 +25,7 @@ using System.Xml.Linq;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using MasterType = TalleTor.LandevelEnums.MasterType;
 using PendingType = TalleTor.LandevelEnums.PendingType;
-using TransType = PrivoLia.TransType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {
@@ -93,12 +93,12 @@ namespace RalbeFen
 
         private void comboContraAccount_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            ch.comboCommonMstPreviewKeyDown((int)MstTypeId.SupplierOrCustomerOrBranch, sender as ComboBox, e, _viewModel.ContraAccountList, (int)MasterType.Id, _viewModel._headerData.Branch);
+            ch.comboCommonMstPreviewKeyDown(MstTypeId.SupplierOrCustomerOrBranch, sender as ComboBox, e, _viewModel.ContraAccountList, MasterType.Id, _viewModel._headerData.Branch);
         }
 
         private void comboWSProduct_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            ch.ComboMastersPreviewKeyDown((int)MstTypeId.ProductLite, sender as ComboBox, e, _viewModel.WSProductList, (int)MasterType.WSProduct, 0);
+            ch.ComboMastersPreviewKeyDown(MstTypeId.ProductLite, sender as ComboBox, e, _viewModel.WSProductList, MasterType.WSProduct, 0);
         }
 
         /// <summary>
@@ -109,17 +109,17 @@ namespace RalbeFen
         {
             if (_viewModel._headerData.Location != null && _viewModel._headerData.Location.Id > 0)
             {
-                ch.ComboMastersPreviewKeyDown((int)MstTypeId.ProductLite, sender as ComboBox, e, _viewModel.ProductList, (int)MasterType.locationId, _viewModel._headerData.Location.Id);
+                ch.ComboMastersPreviewKeyDown(MstTypeId.ProductLite, sender as ComboBox, e, _viewModel.ProductList, MasterType.locationId, _viewModel._headerData.Location.Id);
             }
             else
             {
-                ch.ComboMastersPreviewKeyDown((int)MstTypeId.ProductLite, sender as ComboBox, e, _viewModel.ProductList, (int)MasterType.Id, 0);
+                ch.ComboMastersPreviewKeyDown(MstTypeId.ProductLite, sender as ComboBox, e, _viewModel.ProductList, MasterType.Id, 0);
             }
         }
 
         private void comboBranch_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            ch.ComboMastersPreviewKeyDown((int)MstTypeId.Branch, sender as ComboBox, e, _viewModel.BranchList, (int)MasterType.BranchSeriesId, 0);
+            ch.ComboMastersPreviewKeyDown(MstTypeId.Branch, sender as ComboBox, e, _viewModel.BranchList, MasterType.BranchSeriesId, 0);
         }
 
         private void dgComboUnit_Loaded(object sender, RoutedEventArgs e)
@@ -133,7 +133,7 @@ namespace RalbeFen
 
         private void comboToBranch_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            ch.ComboMastersPreviewKeyDown((int)MstTypeId.Branch, sender as ComboBox, e, _viewModel.ToBranchList, (int)MasterType.BranchId, 0);
+            ch.ComboMastersPreviewKeyDown(MstTypeId.Branch, sender as ComboBox, e, _viewModel.ToBranchList, MasterType.BranchId, 0);
         }
 
         #endregion Body Comboboxes Events
@@ -296,7 +296,7 @@ namespace RalbeFen
                         // from the current colour and ColorList.
                         if (obj.Color.Id == 0)
                         {
-                            list = lh.GetTop50MastersFromDataBase((int)MstTypeId.Color, (int)MasterType.Id);
+                            list = lh.GetTop50MastersFromDataBase(MstTypeId.Color, MasterType.Id);
                         }
                         ch.GetMastersListInMasterLoadedEventForAllTypes(cbcolor, obj.Color, _viewModel.ColorList, list);
                     }
@@ -306,12 +306,12 @@ namespace RalbeFen
 
         private void dgComboColor_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            ch.MasterComboBoxPreviewTextInputNew((int)MstTypeId.Color, sender as ComboBox, e, _viewModel.ColorList, (int)MasterType.Id, 0);
+            ch.MasterComboBoxPreviewTextInputNew(MstTypeId.Color, sender as ComboBox, e, _viewModel.ColorList, MasterType.Id, 0);
         }
 
         private void dgComboColor_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            ch.ComboProduct_PreviewKeyDown((int)MstTypeId.Color, sender as ComboBox, e, _viewModel.ColorList, (int)MasterType.Id, 0);
+            ch.ComboProduct_PreviewKeyDown(MstTypeId.Color, sender as ComboBox, e, _viewModel.ColorList, MasterType.Id, 0);
         }
 
         private void dgComboSize_Loaded(object sender, RoutedEventArgs e)
@@ -347,12 +347,12 @@ namespace RalbeFen
 
         private void dgComboSize_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            ch.MasterComboBoxPreviewTextInputNew((int)MstTypeId.Size, sender as ComboBox, e, _viewModel.SizeList, (int)MasterType.Id, 0);
+            ch.MasterComboBoxPreviewTextInputNew(MstTypeId.Size, sender as ComboBox, e, _viewModel.SizeList, MasterType.Id, 0);
         }
 
         private void dgComboSize_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            ch.ComboProduct_PreviewKeyDown((int)MstTypeId.Size, sender as ComboBox, e, _viewModel.SizeList, (int)MasterType.Id, 0);
+            ch.ComboProduct_PreviewKeyDown(MstTypeId.Size, sender as ComboBox, e, _viewModel.SizeList, MasterType.Id, 0);
         }
 
         /// <summary>

@@ -557,7 +557,7 @@ namespace RalbeFen
                             // The voucher is identified as series, a space, then number. For
                             // example, series A and number 12 give "A 12".
                             string sVoucher = netw.VoucherSeries + " " + netw.VoucherNo.ToString();
-                            RalbeFen.GetLinkedTransactionWindowUC gLTWUC = new GetLinkedTransactionWindowUC(sVoucher, false, _fmData.MenuItemId);
+                            GetLinkedTransactionWindowUC gLTWUC = new GetLinkedTransactionWindowUC(sVoucher, false, _fmData.MenuItemId);
                         }
                     }
                     else

@@ -246,7 +246,7 @@ namespace RalbeFen
             // accounts are enabled; otherwise the list loaded at startup stays in place.
             if (LoginUserOptions.EnableBranchWiseFinancialAccounts)
             {
-                _viewModel.ContraAccountList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(MstTypeId.MST_TYPE_ID_CASH, MasterType.CASH_ACCOUNT, _viewModel._headerData.Branch);
+                _viewModel.ContraAccountList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(MstTypeId.MST_TYPE_ID_CASH, TalleTor.LandevelEnums.MasterType.CASH_ACCOUNT, _viewModel._headerData.Branch);
                 comboContraAccount.ItemsSource = _viewModel.ContraAccountList;
             }
             comboLocation.ItemsSource = _viewModel.LocationList;
@@ -412,7 +412,7 @@ namespace RalbeFen
             dgComboExecutive.ItemsSource = _viewModel.ExecutiveList;
             // At this point Branch may not be chosen yet; the contra list is refreshed again on
             // branch change when branch-wise accounts are enabled.
-            _viewModel.ContraAccountList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(MstTypeId.MST_TYPE_ID_CASH, MasterType.CASH_ACCOUNT, _viewModel._headerData.Branch);
+            _viewModel.ContraAccountList = ch.GetPartyListWithCashAndBankAccountsBasedOnBranch(MstTypeId.MST_TYPE_ID_CASH, TalleTor.LandevelEnums.MasterType.CASH_ACCOUNT, _viewModel._headerData.Branch);
             comboContraAccount.ItemsSource = _viewModel.ContraAccountList;
 
             if (LoginUserOptions.EnableRMA)

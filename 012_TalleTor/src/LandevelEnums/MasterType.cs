@@ -478,6 +478,7 @@ namespace TalleTor.LandevelEnums
         ReturnAgainstProductBasedOnGroup,
         ProductBasedOnGroup,
         ReturnAgainstProduct,
-        BothGroupsAndMasters = BothMasterGroupsAndMasters
+        BothGroupsAndMasters = BothMasterGroupsAndMasters,
+        CASH_ACCOUNT
     }
 }

@@ -553,6 +553,8 @@ namespace TalleTor.LandevelEnums
         StockIssues,
         PartyOrder,
         InvoiceBillPedning,
-        PurchaseAgainstMaterialReceipts
+        PurchaseAgainstMaterialReceipts,
+        ProductionPendingOrders,
+        ProductionPendingDeliveries
     }
 }

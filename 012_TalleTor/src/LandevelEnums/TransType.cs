@@ -4059,6 +4059,15 @@ namespace TalleTor.LandevelEnums
         QueryExecution,
         PrintReport,
         MaterialReceipts,
-        PurchaseVouchers
+        PurchaseVouchers,
+        Data,
+        XMLCopyTranType,
+        PendingPrmryData,
+        PendingProductsData,
+        AddSingleData,
+        PendingProductsDataNew,
+        MaterialReceiptsForPFWR,
+        ProductWiseOrderDeliveries,
+        SingleSelection
     }
 }
