@@ -500,5 +500,6 @@ namespace TalleTor.LandevelEnums
         JEWELLERY,
         ParentId,
         CodeAndName,
+        CASH_ACCOUNT
     }
 }

@@ -556,6 +556,8 @@ namespace TalleTor.LandevelEnums
         PurchaseAgainstMaterialReceipts,
         Authorization,
         JewellerySalesInvoicePendings,
-        JewellerySalesPendings
+        JewellerySalesPendings,
+        ProductionPendingOrders,
+        ProductionPendingDeliveries
     }
 }

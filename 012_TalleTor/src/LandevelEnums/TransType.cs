@@ -4060,6 +4060,15 @@ namespace TalleTor.LandevelEnums
         PrintReport,
         MaterialReceipts,
         PurchaseVouchers,
-        Cancelled
+        Cancelled,
+        Data,
+        XMLCopyTranType,
+        PendingPrmryData,
+        PendingProductsData,
+        AddSingleData,
+        PendingProductsDataNew,
+        MaterialReceiptsForPFWR,
+        ProductWiseOrderDeliveries,
+        SingleSelection
     }
 }
