@@ -583,5 +583,36 @@ namespace PrivoLia
                 PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
             }
         }
+
+        /// <summary>
+        /// The body-wise scheme's tier for this line alone: of the line's scheme rows, the one with
+        /// the highest ApplicableQty that the line's quantity reaches gives DiscRate, or, when its
+        /// rate is not positive, the discount amount DiscValue; no tier reached clears both.
+        /// </summary>
+        public void ApplyBodyWiseSchemeValue()
+        {
+            XElement tier = (BodyWiseSchemeValuesList ?? new List<XElement>())
+                .Where(x => x.Attribute("MstId") != null && Scheme != null && x.Attribute("MstId").Value.Equals(Scheme.Id.ToString()))
+                .OrderByDescending(x => System.Convert.ToDecimal(x.Attribute("ApplicableQty").Value))
+                .FirstOrDefault(x => Qty >= System.Convert.ToDecimal(x.Attribute("ApplicableQty").Value));
+            ApplicableQty = tier != null ? System.Convert.ToDecimal(tier.Attribute("ApplicableQty").Value) : 0;
+            DiscRate = tier != null ? System.Convert.ToDecimal(tier.Attribute("DiscRate").Value) : 0;
+            if (DiscRate <= 0)
+                Disc = tier != null ? System.Convert.ToDecimal(tier.Attribute("DiscValue").Value) : 0;
+        }
+
+        /// <summary>
+        /// The product's preferred sales account when it is among the view model's sales accounts;
+        /// else the header's sales account, or an empty account when that has no id.
+        /// </summary>
+        public void SetSalesAccountWhenProductChanged()
+        {
+            PartyMstData account = _viewModel.SalesAccountList.FirstOrDefault(x => x.BaseData.Id > 0 && Product != null
+                && x.BaseData.Id.Equals(Product.PreferencesData.SalesAccount.BaseData.Id));
+            if (account == null)
+                account = _viewModel._headerData.SalesAccount != null && _viewModel._headerData.SalesAccount.BaseData.Id > 0 ? _viewModel._headerData.SalesAccount : new PartyMstData();
+            SalesAccount = account;
+        }
+
     }
 }

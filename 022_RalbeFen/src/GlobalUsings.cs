@@ -8,3 +8,6 @@ global using BarcodeGenerationUC = RalbeFen.Helpers.StockConvertionBarcodeGenera
 global using EInvCancelHelper = FensaLia.EWBGenerationHelper; // 011_FensaLia/src/EWBGenerationHelper.cs
 global using EInvHelper = ZendaVan.EInvoiceReports.EInvHelper; // 021_ZendaVan/src/EInvoiceReports/EInvHelper.cs
 global using RetailPOSHoldVouchersUC = RalbeFen.HoldedVouchersUC; // 022_RalbeFen/src/HoldedVouchersUC.xaml.cs
+// The party-wise invoice's route-order pendings window: same constructor (pendings, title),
+// cwin and SelectedVouchersList.
+global using RootSalesPendingsWinsowUC = RalbeFen.Transactions.PendingsWindow; // 022_RalbeFen/src/Transactions/PendingsWindow.cs

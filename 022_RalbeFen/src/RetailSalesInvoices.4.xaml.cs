@@ -45,6 +45,7 @@ namespace RalbeFen
 
     #region Views
     using RalbeFen.FusilDynamicReports;
+    using RalbeFen.LandevelDynamicReports;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
     #endregion
     #endregion

@@ -23,8 +23,6 @@ using TalleTor.Rules;
 
 
 using PrivoLia;
-using FusilCommonData = PrivoLia.CommonData;
-using FusilProperties = TalleTor.Properties;
 using PrivoLia.TransactionsModel;
 using RalbeFen.AutoModule;
 using TalleTor.Helpers;

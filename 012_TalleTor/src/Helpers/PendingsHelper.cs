@@ -279,5 +279,42 @@ namespace TalleTor.Helpers
             }
             return pendingsCollection;
         }
+
+        /// <summary>
+        /// The pending route orders of the party-wise invoice for the branch, executive, bin and
+        /// location that the caller's input carries, read as GetPendingsDataCollection reads
+        /// pendings (MasterData, PendingPOVouchers), each row with its transaction.
+        /// </summary>
+        public ObservableCollection<PendingsData> GetPendingsDataCollectionForSalesInvoiceMultiple(XElement inputXEle)
+        {
+            ObservableCollection<PendingsData> pendingsCollection = new ObservableCollection<PendingsData>();
+            string result = new DataConnHelper().GetResultFromDataBase(SPName.MasterData.ToString(), inputXEle, TransType.PendingPOVouchers.ToString());
+            if (!string.IsNullOrEmpty(result))
+            {
+                foreach (XElement pendingItem in XElement.Parse(result).Elements())
+                {
+                    PendingsData pendingsData = new PendingsData();
+                    if (pendingItem.Attribute("TransId") != null) pendingsData.TransId = System.Convert.ToInt64(pendingItem.Attribute("TransId").Value);
+                    if (pendingItem.Attribute("VoucherNo") != null) pendingsData.VoucherNo = pendingItem.Attribute("VoucherNo").Value;
+                    if (pendingItem.Attribute("Date") != null) pendingsData.Date = pendingItem.Attribute("Date").Value;
+                    if (pendingItem.Attribute("RefBillNo") != null) pendingsData.RefBillNo = pendingItem.Attribute("RefBillNo").Value;
+                    if (pendingItem.Attribute("RefBillDate") != null) pendingsData.RefBillDate = pendingItem.Attribute("RefBillDate").Value;
+                    pendingsCollection.Add(pendingsData);
+                }
+            }
+            return pendingsCollection;
+        }
+
+        /// <summary>
+        /// The product rows of the selected pending vouchers of a menu item, read as the point of
+        /// sale's pendings window reads them (FuncPendingsSelPendingDataByMenuItemId), or null.
+        /// </summary>
+        public XElement GetSelectedVoucherNosDataXElementAdvanced(List<string> selectedPendingVouchers, int menuItemId)
+        {
+            XElement inputXEle = new XElement("PendingVouchersData", new XAttribute("MenuItemId", menuItemId));
+            foreach (string voucherNo in selectedPendingVouchers)
+                inputXEle.Add(new XElement("VoucherData", new XAttribute("VoucherNo", voucherNo)));
+            return GetProductsXElementByGivenPendingsXElement(inputXEle, SPName.FuncPendingsSelPendingDataByMenuItemId, TransType.Sales);
+        }
     }
 }

@@ -4059,6 +4059,7 @@ namespace TalleTor.LandevelEnums
         QueryExecution,
         PrintReport,
         MaterialReceipts,
-        PurchaseVouchers
+        PurchaseVouchers,
+        Scalar
     }
 }

@@ -11,6 +11,7 @@ using TalleTor.FusilEnums;
 using TalleTor.Rules;
 using TalleTor.Helpers;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen.Transactions
 {
