@@ -4069,6 +4069,7 @@ namespace TalleTor.LandevelEnums
         PendingProductsDataNew,
         MaterialReceiptsForPFWR,
         ProductWiseOrderDeliveries,
-        SingleSelection
+        SingleSelection,
+        Scalar
     }
 }
