@@ -174,6 +174,16 @@ namespace PrivoLia
     public class LocalTeachersData
     {
         public CommonMstData BaseData { get; set; } = new CommonMstData();
+        public MstType GroupData { get; set; } = new MstType();
+        public string ImagePath { get; set; } = string.Empty;
+        public string SignaturePath { get; set; } = string.Empty;
+        public StudentGeneralInfoData TeacherGenInfo { get; set; } = new StudentGeneralInfoData();
+        public BankDetailsData BankDetails { get; set; } = new BankDetailsData();
+        public System.Collections.ObjectModel.ObservableCollection<TeachersMasterQualificationData> TeachersQualificationDataSource { get; set; } = new System.Collections.ObjectModel.ObservableCollection<TeachersMasterQualificationData>();
+        public System.Collections.ObjectModel.ObservableCollection<TeachersMasterExperienceData> TeachersExperienceDataSource { get; set; } = new System.Collections.ObjectModel.ObservableCollection<TeachersMasterExperienceData>();
+        public System.Collections.ObjectModel.ObservableCollection<StudentAdmissionRequiredDocumentsBodyData> TeachersDocumentsDataSource { get; set; } = new System.Collections.ObjectModel.ObservableCollection<StudentAdmissionRequiredDocumentsBodyData>();
+        public System.Collections.ObjectModel.ObservableCollection<PreviousEducationInfoData> ClassesDataSource { get; set; } = new System.Collections.ObjectModel.ObservableCollection<PreviousEducationInfoData>();
+        public System.Collections.ObjectModel.ObservableCollection<SubjectData> SubjectsDataSource { get; set; } = new System.Collections.ObjectModel.ObservableCollection<SubjectData>();
     }
 
     /// <summary>

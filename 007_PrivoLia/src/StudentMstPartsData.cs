@@ -57,6 +57,8 @@ namespace PrivoLia
         public string QualifyingExam { get; set; } = string.Empty;
         public string PreviousGroup { get; set; } = string.Empty;
         public string Medium { get; set; } = string.Empty;
+        /// <summary>A teacher's date of joining (the teachers master keeps its general info here).</summary>
+        public DateTime DOJ { get; set; } = DateTime.Now;
     }
 
     /// <summary>
@@ -70,6 +72,8 @@ namespace PrivoLia
         public string Board { get; set; } = string.Empty;
         public string Marks { get; set; } = string.Empty;
         public string Grade { get; set; } = string.Empty;
+        public string ErrorLabel { get; set; } = string.Empty;
+        public string ToolTip { get; set; } = string.Empty;
     }
 
     /// <summary>

@@ -22,6 +22,22 @@ namespace PrivoLia
             set { description = value; FirePropertyChanged("Description"); }
         }
 
+        private string errorLabel = string.Empty;
+        private string toolTip = string.Empty;
+
+        /// <summary>"*" on a row the screen's validation rejects (a repeated subject), with the reason in ToolTip.</summary>
+        public string ErrorLabel
+        {
+            get { return errorLabel; }
+            set { errorLabel = value; FirePropertyChanged("ErrorLabel"); }
+        }
+
+        public string ToolTip
+        {
+            get { return toolTip; }
+            set { toolTip = value; FirePropertyChanged("ToolTip"); }
+        }
+
         public event PropertyChangedEventHandler PropertyChanged;
 
         private void FirePropertyChanged(string propertyName)
