@@ -14,6 +14,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Xml.Linq;
+using EmployeePositionData = PrivoLia.EmployeePositionData;
 
 namespace RalbeFen
 {

@@ -14,6 +14,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
 using GarlaRex.Rules;
+using EmployeePositionData = PrivoLia.EmployeePositionData;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {

@@ -13,6 +13,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
+using EmployeePositionData = PrivoLia.EmployeePositionData;
 
 namespace RalbeFen
 {

@@ -4059,6 +4059,10 @@ namespace TalleTor.LandevelEnums
         QueryExecution,
         PrintReport,
         MaterialReceipts,
-        PurchaseVouchers
+        PurchaseVouchers,
+        IUPwithoutAdt,
+        PayLocationVoucherNumberingSeries,
+        MenuPayRoll,
+        ViewData
     }
 }
