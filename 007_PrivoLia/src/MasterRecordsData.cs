@@ -142,6 +142,7 @@ namespace PrivoLia
     public class LocalStudentData
     {
         public CommonMstData BaseData { get; set; } = new CommonMstData();
+        public MstType GroupData { get; set; } = new MstType();
         public CommonMstData Branch { get; set; } = new CommonMstData();
         public string ImagePath { get; set; } = string.Empty;
         public string FatherImagePath { get; set; } = string.Empty;

@@ -70,7 +70,7 @@ namespace PrivoLia
         public CommonMstData AcademicYear { get; set; } = new CommonMstData();
         public string Institute { get; set; } = string.Empty;
         public string Board { get; set; } = string.Empty;
-        public string Marks { get; set; } = string.Empty;
+        public decimal Marks { get; set; }
         public string Grade { get; set; } = string.Empty;
         public string ErrorLabel { get; set; } = string.Empty;
         public string ToolTip { get; set; } = string.Empty;

@@ -22,6 +22,15 @@ namespace PrivoLia
             set { description = value; FirePropertyChanged("Description"); }
         }
 
+        private string subjectType = string.Empty;
+
+        /// <summary>The subject's type name, as the student's optional subjects show it.</summary>
+        public string SubjectType
+        {
+            get { return subjectType; }
+            set { subjectType = value; FirePropertyChanged("SubjectType"); }
+        }
+
         private string errorLabel = string.Empty;
         private string toolTip = string.Empty;
 

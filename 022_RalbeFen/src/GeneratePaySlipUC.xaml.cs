@@ -12,12 +12,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
-using BlockStatus = TalleTor.FusilEnums.BlockStatus;
-using DataAccessLayer = TalleTor.Helpers.DataAccessLayer;
-using FilterClause = TalleTor.FusilEnums.FilterClause;
-using ProntoType = TalleTor.FusilEnums.ProntoType;
-using PropertyName = TalleTor.FusilEnums.PropertyName;
-
 namespace RalbeFen
 {
     public partial class GeneratePaySlipUC : UserControl, TalleTor.Rules.ITransaction

@@ -18,7 +18,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Markup;
 using System.Xml.Linq;
-using Message = RalbeFen.ControlFactory.Message;
 using Window = System.Windows.Window;
 using System.Net.Http.Headers;
 using System.Net.Http;

@@ -14,7 +14,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using System.Xml.Linq;
-using Education = PrivoLia.EducationManagementModel;
+using Education = PrivoLia;
 using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen

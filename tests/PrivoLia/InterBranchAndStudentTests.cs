@@ -30,7 +30,7 @@ namespace Tests.PrivoLia
             var vm = new StudentViewModel();
             var row = vm._studentMstData.PreviousEduInfoDataSource[0];
             row.Institute = "City School";
-            row.Marks = "81";
+            row.Marks = 81;
             vm._studentMstData.PreviousEduInfoDataSource.Add(new PreviousEducationInfoData());
             vm._studentMstData.WebLoginInfoData.LoginName = " ravi ";
             vm._studentMstData.WebLoginInfoData.LoginPassword = "pw";
