@@ -4070,6 +4070,10 @@ namespace TalleTor.LandevelEnums
         MaterialReceiptsForPFWR,
         ProductWiseOrderDeliveries,
         SingleSelection,
-        Scalar
+        Scalar,
+        IUPwithoutAdt,
+        PayLocationVoucherNumberingSeries,
+        MenuPayRoll,
+        ViewData
     }
 }
