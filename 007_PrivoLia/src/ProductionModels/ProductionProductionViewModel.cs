@@ -51,6 +51,7 @@ namespace PrivoLia.ProductionModels
             _bodyDataSourceForBOMProducts = new ObservableCollection<ProductionProductionBodyData> { new ProductionProductionBodyData(this) };
             _bodyDataSourceForScrapProducts = new ObservableCollection<ProductionProductionBodyData> { new ProductionProductionBodyData(this) };
             _bodyDataSourceForAdhocProducts = new ObservableCollection<ProductionProductionBodyData> { new ProductionProductionBodyData(this) };
+            _bodyDataSourceForInvoicePending = new ObservableCollection<ProductionProductionBodyData> { new ProductionProductionBodyData(this) };
             _summaryData = new ProductionProductionSummaryData(this);
             _summaryDataSource = new ObservableCollection<ProductionProductionSummaryData> { _summaryData };
             _summaryDataForBOMProducts = new ProductionProductionSummaryData(this);
@@ -92,6 +93,12 @@ namespace PrivoLia.ProductionModels
             _bodyDataSourceForBOMProducts.Add(new ProductionProductionBodyData(this));
             _bodyDataSourceForScrapProducts.Add(new ProductionProductionBodyData(this));
             AddNewRowToTheAdhocProductsGridWithHeaderMstValues();
+            _bodyDataSourceForInvoicePending.Clear();
+            _bodyDataSourceForInvoicePending.Add(new ProductionProductionBodyData(this));
+            _powerConsumptionBodyDataSource.Clear();
+            _powerConsumptionBodyDataSource.Add(new ProductionPowerConsumptionBodyData());
+            _logSheetBodyDataSource.Clear();
+            _logSheetBodyDataSource.Add(new ProductionLogSheetBodyData());
         }
 
         public void ClearingTextFields()
@@ -513,6 +520,216 @@ namespace PrivoLia.ProductionModels
                     AddNewRowToTheDataGridWithHeaderMstValues();
                 }
             }
+        }
+
+        // The material receipts against a production order (RalbeFen's
+        // MaterialReceiptsAgainstProductionOrderUC): its invoice pending, power consumption and
+        // log sheet grids and the sections of its save, in the job work view model's layout.
+        public ObservableCollection<ProductionProductionBodyData> _bodyDataSourceForInvoicePending;
+        public ObservableCollection<ProductionPowerConsumptionBodyData> _powerConsumptionBodyDataSource = new ObservableCollection<ProductionPowerConsumptionBodyData> { new ProductionPowerConsumptionBodyData() };
+        public ObservableCollection<ProductionLogSheetBodyData> _logSheetBodyDataSource = new ObservableCollection<ProductionLogSheetBodyData> { new ProductionLogSheetBodyData() };
+
+        public bool DoHeaderValidationForMaterialIssueAndMaterialReceipts()
+        {
+            return _headerData.Branch != null && _headerData.Location != null && _headerData.StorageBin != null
+                && _headerData.Branch.Id > 0 && _headerData.Location.Id > 0 && _headerData.StorageBin.Id > 0;
+        }
+
+        public void UpdateChargedDeductionsSummary()
+        {
+            _summaryData.Charges = _chargesDeductionDataSource.Sum(x => x.Charges);
+            _summaryData.Deductions = _chargesDeductionDataSource.Sum(x => x.Deductions);
+        }
+
+        /// <summary>
+        /// The raw materials consumed per finished good row (rows without a product left out).
+        /// </summary>
+        public XElement GetProductsDataXElementRowWiseForBOMProducts()
+        {
+            XElement xEle = new XElement("BOMProducts");
+            int rNo = 0;
+            foreach (ProductionProductionBodyData row in _bodyDataSourceForBOMProducts.Where(x => x.Product != null && x.Product.Id > 0).ToList())
+            {
+                rNo += 1;
+                row.RNo = rNo;
+                xEle.Add(new XElement("BOMProductsData",
+                    new XAttribute("MenuItemId", _menuItemId),
+                    new XAttribute("TransId", _transId),
+                    new XAttribute("RNo", rNo),
+                    new XAttribute("AgainestRNo", row.AgainestRNo),
+                    new XAttribute("ProductId", row.Product.Id),
+                    new XAttribute("SizeId", row.Grade != null ? row.Grade.Id : 0),
+                    new XAttribute("BOMQty", row.BOMQty),
+                    new XAttribute("BOMPercentage", row.BOMPercentage),
+                    new XAttribute("EffectiveQty", row.EffectiveQty),
+                    new XAttribute("ConsumedQty", row.ConsumedQty)
+                    ));
+            }
+            return xEle;
+        }
+
+        /// <summary>
+        /// One production invoice pending line per invoice pending row (the blank entry line left
+        /// out), with the row's quantity as the pending value.
+        /// </summary>
+        public XElement GetInvoicePendingBalanceDataXElement()
+        {
+            XElement pending = new XElement("Pending");
+            int rNo = 0;
+            foreach (ProductionProductionBodyData row in _bodyDataSourceForInvoicePending.Take(_bodyDataSourceForInvoicePending.Count - 1).ToList())
+            {
+                rNo += 1;
+                row.RNo = rNo;
+                _pendingId += 1;
+                pending.Add(new XElement("PendingData",
+                    new XAttribute("MenuItemId", _menuItemId),
+                    new XAttribute("TransId", _transId),
+                    new XAttribute("PendingId", _pendingId),
+                    new XAttribute("RNo", rNo),
+                    new XAttribute("PendingTypeId", Convert.ToInt32(TalleTor.LandevelEnums.PendingType.ProductionInvoicePendings)),
+                    new XAttribute("PendingBranchId", _headerData.Branch.Id),
+                    new XAttribute("PendingBaseId", 0),
+                    new XAttribute("PendingItemId", row.Product.Id),
+                    new XAttribute("PendingValue", row.Qty),
+                    new XAttribute("PendingToBranchId", 0)
+                    ));
+            }
+            return pending;
+        }
+
+        /// <summary>
+        /// Sets off the production order lines that the received rows were drawn from.
+        /// </summary>
+        public XElement GetPendingSetoffDataXElementForMaterialReceiptAgainestProductionOrder()
+        {
+            XElement setoffsData = new XElement("PendingSetoff");
+            int rNo = 0;
+            foreach (ProductionProductionBodyData row in _bodyDataSource.Where(x => x.PendingId > 0).ToList())
+            {
+                rNo += 1;
+                setoffsData.Add(new XElement("PendingSetoffData",
+                    new XAttribute("PendingId", row.PendingId),
+                    new XAttribute("MenuItemId", _menuItemId),
+                    new XAttribute("TransId", _transId),
+                    new XAttribute("RNo", rNo),
+                    new XAttribute("PendingSetoffValue", row.Qty)
+                    ));
+            }
+            return setoffsData;
+        }
+
+        public XElement GetAddToCostValuesDataXEle()
+        {
+            return new XElement("AddToCostValues", new XElement("AddToCostValuesData",
+                new XAttribute("MenuItemId", _menuItemId),
+                new XAttribute("TransId", _transId),
+                new XAttribute("CDByValue", _chargesDeductionHeaderData.ByValue),
+                new XAttribute("CDByQty", _chargesDeductionHeaderData.ByQty),
+                new XAttribute("OCByValue", 0),
+                new XAttribute("OCByQty", 0)));
+        }
+
+        /// <summary>
+        /// Per finished good row (the blank entry line left out): the good into the storage bin,
+        /// its scrap (loose scrap plus the weight of the damaged pieces) into the scrap bin, and
+        /// its consumed BOM raw materials and adhoc components out of the storage and adhoc bins.
+        /// </summary>
+        public XElement GetStockLedgerDataXElementRowWiseForInputForMaterialReceiptAgainestPO()
+        {
+            XElement ledger = new XElement("StockLedger");
+            VoucherDataHelper vdh = new VoucherDataHelper();
+            int rNo = 0;
+            foreach (ProductionProductionBodyData item in _bodyDataSource.Take(_bodyDataSource.Count - 1).ToList())
+            {
+                rNo += 1;
+                if (item.Product.Id > 0 && item.QtyInBase > 0)
+                    ledger.Add(vdh.GetStockLedgerDataXElementForProduction(_menuItemId, _transId, rNo, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Location.Id, item.Product.Id, item.QtyInBase, item.Gross, 0, 0, item.Grade.Id, 0, _headerData.StorageBin.Id, 0, "", 0));
+                if (item.Scrap != null && item.Scrap.Id > 0)
+                {
+                    MstBaseUnitData baseunit = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(item.Product.Id);
+                    decimal scrapValue = item.ScrapQty + (baseunit.Weight * item.DamagedQty);
+                    if (scrapValue > 0)
+                        ledger.Add(vdh.GetStockLedgerDataXElementForProduction(_menuItemId, _transId, rNo, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Location.Id, item.Scrap.Id, scrapValue, item.Gross, 0, 0, item.Grade.Id, 0, _headerData.ScrapBin.Id, 0, "", 0));
+                }
+                foreach (ProductionProductionBodyData bom in _bodyDataSourceForBOMProducts.Where(x => x.Product != null && x.Product.Id > 0 && x.FinishedProduct == item.Product.Name && x.AgainestRNo == item.RNo && x.ConsumedQty > 0))
+                    ledger.Add(vdh.GetStockLedgerDataXElementForProduction(_menuItemId, _transId, rNo, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Location.Id, bom.Product.Id, 0, 0, bom.ConsumedQty, item.Gross, bom.Grade.Id, 0, _headerData.StorageBin.Id, 0, "", 0));
+                foreach (ProductionProductionBodyData adhoc in _bodyDataSourceForAdhocProducts.Where(x => x.Component != null && x.Component.Id > 0 && x.FinishedProduct == item.Product.Name && x.AgainestRNo == item.RNo && x.ConsumedWeight > 0))
+                    ledger.Add(vdh.GetStockLedgerDataXElementForProduction(_menuItemId, _transId, rNo, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Location.Id, adhoc.Component.Id, 0, 0, adhoc.ConsumedWeight, item.Gross, item.Grade.Id, 0, _headerData.AdhocBin.Id, 0, "", 0));
+            }
+            return ledger;
+        }
+
+        /// <summary>
+        /// The power consumption rows (the blank entry line left out).
+        /// </summary>
+        public XElement GetPowerConsumptionDataXElementForMaterialReceiptAgainestPO()
+        {
+            XElement xEle = new XElement("PowerConsumption");
+            int rNo = 0;
+            foreach (ProductionPowerConsumptionBodyData row in _powerConsumptionBodyDataSource.Take(_powerConsumptionBodyDataSource.Count - 1).ToList())
+            {
+                rNo += 1;
+                xEle.Add(new XElement("PowerConsumptionData",
+                    new XAttribute("MenuItemId", _menuItemId),
+                    new XAttribute("TransId", _transId),
+                    new XAttribute("RNo", rNo),
+                    new XAttribute("MachineId", row.Machine != null ? row.Machine.Id : 0),
+                    new XAttribute("ProductId", row.Product != null ? row.Product.Id : 0),
+                    new XAttribute("UnitsConsumed", row.UnitsConsumed),
+                    new XAttribute("KWH", row.KWH),
+                    new XAttribute("KVAH", row.KVAH),
+                    new XAttribute("KVA", row.KVA),
+                    new XAttribute("Narration", row.Narration ?? string.Empty)
+                    ));
+            }
+            return xEle;
+        }
+
+        /// <summary>
+        /// The log sheet rows (the blank entry line left out).
+        /// </summary>
+        public XElement GetLogSheetDataXElementForMaterialReceiptAgainestPO()
+        {
+            XElement xEle = new XElement("LogSheet");
+            int rNo = 0;
+            foreach (ProductionLogSheetBodyData row in _logSheetBodyDataSource.Take(_logSheetBodyDataSource.Count - 1).ToList())
+            {
+                rNo += 1;
+                xEle.Add(new XElement("LogSheetData",
+                    new XAttribute("MenuItemId", _menuItemId),
+                    new XAttribute("TransId", _transId),
+                    new XAttribute("RNo", rNo),
+                    new XAttribute("MachineId", row.Machine != null ? row.Machine.Id : 0),
+                    new XAttribute("ProductId", row.Product != null ? row.Product.Id : 0),
+                    new XAttribute("FromTime", row.FromTime ?? string.Empty),
+                    new XAttribute("ToTime", row.ToTime ?? string.Empty),
+                    new XAttribute("Qty", row.Qty),
+                    new XAttribute("AvgWeight", row.AvgWeight),
+                    new XAttribute("TotalRawMaterialsUsed", row.TotalRawMaterialsUsed),
+                    new XAttribute("AcceptedQty", row.AcceptedQty),
+                    new XAttribute("AcceptedWeight", row.AcceptedWeight),
+                    new XAttribute("RejectedQty", row.RejectedQty),
+                    new XAttribute("RejectedWeight", row.RejectedWeight),
+                    new XAttribute("Narration", row.Narration ?? string.Empty)
+                    ));
+            }
+            return xEle;
+        }
+
+        /// <summary>
+        /// The consumed quantities saved with an edited voucher, put back on its BOM rows (matched
+        /// by finished good row and product).
+        /// </summary>
+        public void FillingValuesOfBOMProducts(XElement editedDataXEle, bool editMode)
+        {
+            foreach (XElement saved in editedDataXEle.Descendants("BOMProductsData"))
+            {
+                foreach (ProductionProductionBodyData bom in _bodyDataSourceForBOMProducts.Where(x => x.Product != null
+                    && x.Product.Id == Convert.ToInt64(saved.Attribute("ProductId").Value)
+                    && x.AgainestRNo == Convert.ToInt32(saved.Attribute("AgainestRNo").Value)))
+                    bom.ConsumedQty = Convert.ToDecimal(saved.Attribute("ConsumedQty").Value);
+            }
+            UpdateFooterData();
         }
     }
 }
