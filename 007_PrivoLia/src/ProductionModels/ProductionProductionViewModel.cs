@@ -630,9 +630,9 @@ namespace PrivoLia.ProductionModels
         }
 
         /// <summary>
-        /// Per finished good row (the blank entry line left out): the good into the storage bin,
+        /// Per finished good row (the blank entry line left out): the good into the finished goods bin,
         /// its scrap (loose scrap plus the weight of the damaged pieces) into the scrap bin, and
-        /// its consumed BOM raw materials and adhoc components out of the storage and adhoc bins.
+        /// its consumed BOM raw materials and adhoc components out of the raw material and adhoc bins.
         /// </summary>
         public XElement GetStockLedgerDataXElementRowWiseForInputForMaterialReceiptAgainestPO()
         {
@@ -643,7 +643,7 @@ namespace PrivoLia.ProductionModels
             {
                 rNo += 1;
                 if (item.Product.Id > 0 && item.QtyInBase > 0)
-                    ledger.Add(vdh.GetStockLedgerDataXElementForProduction(_menuItemId, _transId, rNo, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Location.Id, item.Product.Id, item.QtyInBase, item.Gross, 0, 0, item.Grade.Id, 0, _headerData.StorageBin.Id, 0, "", 0));
+                    ledger.Add(vdh.GetStockLedgerDataXElementForProduction(_menuItemId, _transId, rNo, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Location.Id, item.Product.Id, item.QtyInBase, item.Gross, 0, 0, item.Grade.Id, 0, _headerData.ToStorageBin.Id, 0, "", 0));
                 if (item.Scrap != null && item.Scrap.Id > 0)
                 {
                     MstBaseUnitData baseunit = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(item.Product.Id);

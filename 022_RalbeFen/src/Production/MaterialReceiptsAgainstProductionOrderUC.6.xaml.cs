@@ -66,6 +66,12 @@ namespace RalbeFen.Production
             this.comboCurrency.ItemsSource = _viewModel.TranseCurrencyList;
             this.comboExchangeRateType.ItemsSource = _viewModel.ExchangeRateTypeList;
             this.comboPlant.ItemsSource = _viewModel.LocationList;
+            this.comboLocation.ItemsSource = _viewModel.LocationList;
+            List<CommonMstData> bins = lh.GetCommonMstDataList(MstTypeId.Bin);
+            this.comboRMStorageBin.ItemsSource = bins;
+            this.comboStorageBin.ItemsSource = bins;
+            this.comboScrapBin.ItemsSource = bins;
+            this.comboAdhocBin.ItemsSource = bins;
             this.comboVoucherType.ItemsSource = _viewModel.VoucherTypeList;
             this.comboExecutiv.ItemsSource = _viewModel.ExecutiveList;
             this.Loaded += (s, e) => vsnd.VoucherSeriesDisplay(_viewModel._headerData.LastVNo, 0);
