@@ -487,9 +487,7 @@ namespace TalleTor.LandevelEnums
         ItemMaster_ByPriceList,
         NewItemWithZeroStock,
         PartyMaster,
-        BothGroupsAndMasters = BothMasterGroupsAndMasters,
-        // The jewellery sales return's names, numbered after ReturnAgainstProduct: not shown.
-        BRANCH = ReturnAgainstProduct + 1,
+        BRANCH,
         Wholesale,
         ACCOUNTS_GROUP,
         CUSTOMER_PARTY_ALIAS,
@@ -500,6 +498,7 @@ namespace TalleTor.LandevelEnums
         JEWELLERY,
         ParentId,
         CodeAndName,
-        CASH_ACCOUNT
+        CASH_ACCOUNT,
+        BothGroupsAndMasters = BothMasterGroupsAndMasters
     }
 }
