@@ -488,8 +488,8 @@ namespace TalleTor.LandevelEnums
         NewItemWithZeroStock,
         PartyMaster,
         BothGroupsAndMasters = BothMasterGroupsAndMasters,
-        // The jewellery sales return's names, numbered after ReturnAgainstProduct: not shown.
-        BRANCH = ReturnAgainstProduct + 1,
+        // The members below are numbered after PartyMaster, the last numbered one: not shown.
+        BRANCH = PartyMaster + 1,
         Wholesale,
         ACCOUNTS_GROUP,
         CUSTOMER_PARTY_ALIAS,
