@@ -488,6 +488,9 @@ namespace TalleTor.LandevelEnums
         NewItemWithZeroStock,
         PartyMaster,
         BRANCH,
+        BothGroupsAndMasters = BothMasterGroupsAndMasters,
+        // The members below are numbered after PartyMaster, the last numbered one: not shown.
+        BRANCH = PartyMaster + 1,
         Wholesale,
         ACCOUNTS_GROUP,
         CUSTOMER_PARTY_ALIAS,
