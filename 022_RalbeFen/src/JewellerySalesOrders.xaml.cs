@@ -17,6 +17,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Linq;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 using MessageType = TalleTor.LandevelEnums.MessageType;
 
 namespace RalbeFen
@@ -143,7 +144,7 @@ namespace RalbeFen
         }
         private void comboBranch_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            ch.ComboMastersPreviewKeyDown(MstTypeId.MstBranch, sender as ComboBox, e, _viewModel.BranchList, MasterType.Branch, (long)GarlaRex.Constants.ReservedMstIds.None);
+            ch.ComboMastersPreviewKeyDown(MstTypeId.MstBranch, sender as ComboBox, e, _viewModel.BranchList, MasterType.Branch, (long)TalleTor.Constants.ReservedMstIds.None);
         }
         private void comboContraAccount_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
@@ -325,11 +326,11 @@ namespace RalbeFen
         }
         private void comboProductAlias_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            ch.MasterComboBoxPreviewTextInputNew(MstTypeId.MstAllTypesProducts, sender as ComboBox, e, _viewModel.ProductAliasList, MasterType.MstProductAlias, (long)GarlaRex.Constants.ReservedMstIds.None);
+            ch.MasterComboBoxPreviewTextInputNew(MstTypeId.MstAllTypesProducts, sender as ComboBox, e, _viewModel.ProductAliasList, MasterType.MstProductAlias, (long)TalleTor.Constants.ReservedMstIds.None);
         }
         private void comboProductAlias_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            ch.ComboMastersPreviewKeyDown(MstTypeId.MstAllTypesProducts, sender as ComboBox, e, _viewModel.ProductAliasList, MasterType.MstProductAlias, (long)GarlaRex.Constants.ReservedMstIds.None);
+            ch.ComboMastersPreviewKeyDown(MstTypeId.MstAllTypesProducts, sender as ComboBox, e, _viewModel.ProductAliasList, MasterType.MstProductAlias, (long)TalleTor.Constants.ReservedMstIds.None);
         }
         #endregion
 
@@ -372,7 +373,7 @@ namespace RalbeFen
             if (LoginUserOptions.EnablePartyWiseProducts)
                 ch.MasterComboBoxPreviewTextInputNewForAuto(TalleTor.LandevelEnums.MstTypeId.MstAllTypesProducts, sender as ComboBox, e, _viewModel.ProductList, MasterType.LedgerAllComboData, _viewModel._headerData.Party.Id);
             else
-                ch.MasterComboBoxPreviewTextInputNewForAuto(TalleTor.LandevelEnums.MstTypeId.MstAllTypesProducts, sender as ComboBox, e, _viewModel.ProductList, MasterType.MstProduct, (long)GarlaRex.Constants.ReservedMstIds.None);
+                ch.MasterComboBoxPreviewTextInputNewForAuto(TalleTor.LandevelEnums.MstTypeId.MstAllTypesProducts, sender as ComboBox, e, _viewModel.ProductList, MasterType.MstProduct, (long)TalleTor.Constants.ReservedMstIds.None);
         }
         private void comboProduct_KeyDown(object sender, KeyEventArgs e)
         {
@@ -387,7 +388,7 @@ namespace RalbeFen
             if (LoginUserOptions.EnablePartyWiseProducts)
                 ch.ComboMastersPreviewKeyDownForAuto(TalleTor.LandevelEnums.MstTypeId.MstAllTypesProducts, sender as ComboBox, e, _viewModel.ProductList, MasterType.LedgerAllComboData, _viewModel._headerData.Party.Id);
             else
-                ch.ComboMastersPreviewKeyDownForAuto(TalleTor.LandevelEnums.MstTypeId.MstAllTypesProducts, sender as ComboBox, e, _viewModel.ProductList, MasterType.MstProduct, (long)GarlaRex.Constants.ReservedMstIds.None);
+                ch.ComboMastersPreviewKeyDownForAuto(TalleTor.LandevelEnums.MstTypeId.MstAllTypesProducts, sender as ComboBox, e, _viewModel.ProductList, MasterType.MstProduct, (long)TalleTor.Constants.ReservedMstIds.None);
         }
         private void comboProduct_PreviewKeyUp(object sender, KeyEventArgs e)
         {

@@ -500,6 +500,7 @@ namespace TalleTor.LandevelEnums
         JEWELLERY,
         ParentId,
         CodeAndName,
+        MstPartyAlias,
         CASH_ACCOUNT
     }
 }

@@ -109,5 +109,12 @@ namespace RalbeFen.Helpers
         {
             return Convert.ToDecimal(Value(element, name, "0"));
         }
+
+        /// <summary>
+        /// The jewellery sales order clears the result grid as dynamicReport.dgReport, as the
+        /// transaction screens clear SearchPanelUC's; here the result grid is dgBody.
+        /// </summary>
+        public SearchPanelJewllary dynamicReport { get { return this; } }
+        public DataGrid dgReport { get { return dgBody; } }
     }
 }
