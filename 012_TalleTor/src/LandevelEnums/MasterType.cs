@@ -502,6 +502,7 @@ namespace TalleTor.LandevelEnums
         ParentId,
         CodeAndName,
         CASH_ACCOUNT,
-        BothGroupsAndMasters = BothMasterGroupsAndMasters
+        BothGroupsAndMasters = BothMasterGroupsAndMasters,
+        MstPartyAlias,
     }
 }
