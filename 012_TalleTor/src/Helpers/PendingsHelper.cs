@@ -281,6 +281,15 @@ namespace TalleTor.Helpers
         }
 
         /// <summary>
+        /// The pending requests a sales screen draws on (the medicine sale's patient requests), as
+        /// XML rows: the filter element goes to the pendings query GetPendingsDataCollection runs.
+        /// </summary>
+        public string GetPendingRequestsoucherData(XElement inputXEle)
+        {
+            return new DataConnHelper().GetResultFromDataBase(SPName.MasterData.ToString(), inputXEle, TransType.PendingPOVouchers.ToString());
+        }
+
+        /// <summary>
         /// The pending route orders of the party-wise invoice for the branch, executive, bin and
         /// location that the caller's input carries, read as GetPendingsDataCollection reads
         /// pendings (MasterData, PendingPOVouchers), each row with its transaction.

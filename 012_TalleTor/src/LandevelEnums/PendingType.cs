@@ -553,6 +553,11 @@ namespace TalleTor.LandevelEnums
         StockIssues,
         PartyOrder,
         InvoiceBillPedning,
-        PurchaseAgainstMaterialReceipts
+        PurchaseAgainstMaterialReceipts,
+        Authorization,
+        JewellerySalesInvoicePendings,
+        JewellerySalesPendings,
+        ProductionPendingOrders,
+        ProductionPendingDeliveries
     }
 }

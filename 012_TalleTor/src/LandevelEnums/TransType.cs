@@ -4060,6 +4060,20 @@ namespace TalleTor.LandevelEnums
         PrintReport,
         MaterialReceipts,
         PurchaseVouchers,
-        Scalar
+        Cancelled,
+        Data,
+        XMLCopyTranType,
+        PendingPrmryData,
+        PendingProductsData,
+        AddSingleData,
+        PendingProductsDataNew,
+        MaterialReceiptsForPFWR,
+        ProductWiseOrderDeliveries,
+        SingleSelection,
+        Scalar,
+        IUPwithoutAdt,
+        PayLocationVoucherNumberingSeries,
+        MenuPayRoll,
+        ViewData
     }
 }

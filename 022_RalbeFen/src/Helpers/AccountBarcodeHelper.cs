@@ -412,5 +412,90 @@ namespace RalbeFen.Helpers
             }
             return true;
         }
+
+        /// <summary>The highest numeric barcode of dbo.UniqueAccountingBarcodes, the one the next generated barcode follows.</summary>
+        public int GetBarcodeInstNo()
+        {
+            DataTable dt = new DBHelper().GetDataTable("select isnull(max(cast(Barcode as bigint)), 0) from dbo.UniqueAccountingBarcodes where isnumeric(Barcode) = 1 and len(Barcode) < 10", string.Empty);
+            return dt == null || dt.Rows.Count == 0 ? 0 : Convert.ToInt32(dt.Rows[0][0]);
+        }
+
+        /// <summary>
+        /// Each header size of the stages execution with a quantity and no barcode yet gets the
+        /// next barcode number for its whole quantity (the size's Barcode shows it).
+        /// </summary>
+        public bool AddingBarcodesAtSavingForProductionFENTAZA(ProductionFENTAZAStagesExecutionViewModel viewModel)
+        {
+            barcodeInstNo = GetBarcodeInstNo();
+            foreach (ProductsSizeWiseQtyData size in viewModel._headerData.SizesDataSource.Where(x => x.Qty > 0 && x.BarcodesDataList.Count == 0))
+            {
+                size.BarcodesDataList.Add(new ProductionFENTAZABarcodesData { Barcode = (++barcodeInstNo).ToString(), Qty = size.Qty });
+                size.Barcode = barcodeInstNo.ToString();
+            }
+            return true;
+        }
+
+        public void SetNonEditableFieldsInBody(ObservableCollection<StockConversionOutputData> _bodyDataSource, DataGrid dgBody)
+        {
+            SetNonEditableRows(_bodyDataSource.Select(x => x.Product), dgBody);
+        }
+
+        /// <summary>The stock conversion's output rows without PartNo2 get PLU codes, as the purchase voucher's do.</summary>
+        public void AutoGenerationOfPartNo2ForStockConversion(StockConversionViewModel viewModel)
+        {
+            long.TryParse(new MasterPropertiesHelper().GetProductMaxPLUCodeForAccountingNew(), out pluMaxInstNo);
+            foreach (StockConversionOutputData row in viewModel._outputDataSource.Where(x => x.Product != null && x.Product.Id > 0 && string.IsNullOrEmpty(x.PartNo2)))
+                row.PartNo2 = (++pluMaxInstNo).ToString();
+        }
+
+        /// <summary>The stock conversion's output rows without serials get barcodes, as the purchase voucher's rows do.</summary>
+        public bool AddingBarcodesAtSavingForAccountOpeningStock(StockConversionViewModel viewModel, bool editMode)
+        {
+            barcodeInstNo = GetBarcodeInstNo();
+            foreach (StockConversionOutputData row in viewModel._outputDataSource.Where(x => x.Product != null && x.Product.Id > 0 && x.ManualBarcode == 0 && x.RMADataSource.Count == 0))
+            {
+                int count = row.IsUnique == 1 ? (int)row.Qty : 1;
+                for (int i = 0; i < count; i++)
+                    row.RMADataSource.Add(new PrivoLia.TransactionsModel.RMAData { SerialNo = (++barcodeInstNo).ToString() });
+            }
+            return true;
+        }
+
+        /// <summary>As AddingBarcodesAtSaving, for the rows of the jewellery sales return.</summary>
+        public bool AddingBarcodesAtSaving(DateTime date, CommonMstData branch, CommonMstData party, BarcodePolicyMstData barcodePolicy, List<PrivoLia.JewelleryModel.JewellerySalesInvoicesBodyData> printableBCList, bool editMode)
+        {
+            DataTable dt = new DBHelper().GetDataTable("select isnull(max(cast(Barcode as bigint)), 0) from dbo.UniqueAccountingBarcodes where isnumeric(Barcode) = 1 and len(Barcode) < 10", string.Empty);
+            if (dt == null || dt.Rows.Count == 0)
+                return false;
+            barcodeInstNo = Convert.ToInt32(dt.Rows[0][0]);
+            int length = barcodePolicy == null ? 0 : barcodePolicy.BarcodeLength;
+            foreach (PrivoLia.JewelleryModel.JewellerySalesInvoicesBodyData row in printableBCList.Where(x => string.IsNullOrEmpty(x.Barcode)))
+                row.Barcode = (++barcodeInstNo).ToString().PadLeft(length, '0');
+            return true;
+        }
+
+        /// <summary>
+        /// The jewellery purchase's serials left empty get the next numbers after the highest
+        /// numeric barcode, as AddingBarcodesAtSavingForOpeningStock does for the opening stock.
+        /// </summary>
+        public bool AddingBarcodesAtSavingForJewelleryOpeningStock(PrivoLia.JewelleryOpeningStockViewModel viewModel, bool editMode)
+        {
+            DataTable dt = new DBHelper().GetDataTable("select isnull(max(cast(Barcode as bigint)), 0) from dbo.UniqueAccountingBarcodes where isnumeric(Barcode) = 1 and len(Barcode) < 10", string.Empty);
+            if (dt == null || dt.Rows.Count == 0)
+                return false;
+            barcodeInstNo = Convert.ToInt32(dt.Rows[0][0]);
+            int length = viewModel._headerData.BarcodePolicyData == null ? 0 : viewModel._headerData.BarcodePolicyData.BarcodeLength;
+            foreach (PrivoLia.TransactionsModel.RMAData rma in viewModel._bodyDataSource.SelectMany(x => x.RMADataSource).Where(x => string.IsNullOrEmpty(x.SerialNo)))
+                rma.SerialNo = (++barcodeInstNo).ToString().PadLeft(length, '0');
+            return true;
+        }
+
+        /// <summary>The jewellery purchase's rows without a part number get PLU codes, as the opening stock's do.</summary>
+        public void AutoGenerationOfPartNo2ForOpeningStock(PrivoLia.JewelleryOpeningStockViewModel viewModel)
+        {
+            long.TryParse(new MasterPropertiesHelper().GetProductMaxPLUCodeForAccountingNew(), out pluMaxInstNo);
+            foreach (PrivoLia.JewelleryOpeningStockBodyData row in viewModel._bodyDataSource.Where(x => x.Product != null && x.Product.Id > 0 && string.IsNullOrEmpty(x.PartNo2)))
+                row.PartNo2 = (++pluMaxInstNo).ToString();
+        }
     }
 }
