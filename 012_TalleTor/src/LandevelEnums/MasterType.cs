@@ -488,9 +488,6 @@ namespace TalleTor.LandevelEnums
         NewItemWithZeroStock,
         PartyMaster,
         BRANCH,
-        BothGroupsAndMasters = BothMasterGroupsAndMasters,
-        // The members below are numbered after PartyMaster, the last numbered one: not shown.
-        BRANCH = PartyMaster + 1,
         Wholesale,
         ACCOUNTS_GROUP,
         CUSTOMER_PARTY_ALIAS,
@@ -502,7 +499,7 @@ namespace TalleTor.LandevelEnums
         ParentId,
         CodeAndName,
         CASH_ACCOUNT,
-        BothGroupsAndMasters = BothMasterGroupsAndMasters,
         MstPartyAlias,
+        BothGroupsAndMasters = BothMasterGroupsAndMasters
     }
 }
