@@ -113,6 +113,7 @@ namespace TalleTor.LandevelEnums
         info,
         LargeMessage,
         FileLoadError,
-        Key
+        Key,
+        Mandatory
     }
 }

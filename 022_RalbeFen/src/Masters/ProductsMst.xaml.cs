@@ -16,11 +16,11 @@ using GarlaRex.ControlFactory;
 using RalbeFen.Reports;
 using GarlaRex.Helpers;
 using TalleTor.Constants;
-using GarlaRex.Controls;
 using DevExpress.Xpf.Bars;
 using System.Text.RegularExpressions;
 using System.Windows.Media.Effects;
 using FensaLia;
+using Constants = TalleTor.Constants;
 
 
 namespace RalbeFen.Masters

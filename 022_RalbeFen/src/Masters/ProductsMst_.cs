@@ -21,6 +21,7 @@ using GarlaRex.ControlFactory;
 using DevExpress.Xpf.Editors;
 using TalleTor.FusilEnums;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using Constants = TalleTor.Constants;
 
 
 namespace RalbeFen.Masters

@@ -60,7 +60,7 @@ namespace RalbeFen.Masters
                         _viewModel._itemMstData.BaseData.GroupId = System.Convert.ToInt16(rootNode.Attribute("GroupId").Value);
                         if (rootNode.Attribute("RoleId") != null)
                             _viewModel._itemMstData.BaseData.RoleId = System.Convert.ToInt32(rootNode.Attribute("RoleId").Value);
-                        TalleTor.DataModel.ItemMstData parentData = lh.GetProductMstItemMstDataById(rootNode.Attribute("ParentId").Value);
+                        PrivoLia.ItemMstData parentData = lh.GetProductMstItemMstDataById(rootNode.Attribute("ParentId").Value);
                         // When the parent is not already in GroupList it is added first, so
                         // GetMstTypeDataByGivenList below can match it and the combo can show it.
                         // ItemsSource is set to null before it is reassigned so the combo picks up
@@ -171,7 +171,7 @@ namespace RalbeFen.Masters
                             _viewModel._itemMstData.BaseData.Code = rootNode.Attribute("Code").Value;
                             _viewModel._itemMstData.BaseData.Description = rootNode.Attribute("Description").Value;
                             _viewModel._itemMstData.BaseData.ParentId = System.Convert.ToInt64(rootNode.Attribute("ParentId").Value);
-                            TalleTor.DataModel.ItemMstData parentData = lh.GetProductMstItemMstDataById(rootNode.Attribute("ParentId").Value);
+                            PrivoLia.ItemMstData parentData = lh.GetProductMstItemMstDataById(rootNode.Attribute("ParentId").Value);
                             if (parentData.BaseData.Id > 0)
                             {
                                 System.Collections.Generic.List<PrivoLia.MstType> currentEntryGroup = _viewModel.GroupList.Where(x => x.Id.Equals(parentData.BaseData.Id)).ToList();
@@ -305,7 +305,7 @@ namespace RalbeFen.Masters
                 {
                     _viewModel._itemMstData.HSN = baseUnitXEle.Attribute("HSN").Value;
                 }
-                System.Collections.Generic.List<TalleTor.DataModel.ItemMstData> bases = new System.Collections.Generic.List<TalleTor.DataModel.ItemMstData>();
+                System.Collections.Generic.List<PrivoLia.ItemMstData> bases = new System.Collections.Generic.List<PrivoLia.ItemMstData>();
                 // With scrap functionality on, a serial-number type that is not in
                 // IsSerialNoProductList is still loaded by id, as long as the id is positive, and
                 // its name is written into the combo text. With the option off, the type is only
