@@ -208,5 +208,20 @@ namespace PrivoLia
             if (PropertyChanged != null)
                 PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
         }
+
+        // The pay slip screens' voucher display, manual voucher flag, the employee's TDS and the
+        // configured default pay structure.
+        private decimal tDSAmount;
+        private string employeeId = string.Empty;
+        private CommonMstData payStructureForConfig;
+        private string lastVNo = string.Empty;
+        private string voucherSeriesNo = string.Empty;
+        private int manualVoucher;
+        public decimal TDSAmount { get { return tDSAmount; } set { tDSAmount = value; FirePropertyChanged("TDSAmount"); } }
+        public string EmployeeId { get { return employeeId; } set { employeeId = value; FirePropertyChanged("EmployeeId"); } }
+        public CommonMstData PayStructureForConfig { get { return payStructureForConfig; } set { payStructureForConfig = value; FirePropertyChanged("PayStructureForConfig"); } }
+        public string LastVNo { get { return lastVNo; } set { lastVNo = value; FirePropertyChanged("LastVNo"); } }
+        public string VoucherSeriesNo { get { return voucherSeriesNo; } set { voucherSeriesNo = value; FirePropertyChanged("VoucherSeriesNo"); } }
+        public int ManualVoucher { get { return manualVoucher; } set { manualVoucher = value; FirePropertyChanged("ManualVoucher"); } }
     }
 }
