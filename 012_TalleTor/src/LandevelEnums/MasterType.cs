@@ -478,6 +478,28 @@ namespace TalleTor.LandevelEnums
         ReturnAgainstProductBasedOnGroup,
         ProductBasedOnGroup,
         ReturnAgainstProduct,
-        BothGroupsAndMasters = BothMasterGroupsAndMasters
+        GroupWiseCommonMst,
+        CommonMstByController,
+        StorageBinsByController,
+        GroupFilteredCommonMst,
+        ItemMaster_ByParty,
+        ItemMaster_ByParentId,
+        ItemMaster_ByPriceList,
+        NewItemWithZeroStock,
+        PartyMaster,
+        BothGroupsAndMasters = BothMasterGroupsAndMasters,
+        // The jewellery sales return's names, numbered after ReturnAgainstProduct: not shown.
+        BRANCH = ReturnAgainstProduct + 1,
+        Wholesale,
+        ACCOUNTS_GROUP,
+        CUSTOMER_PARTY_ALIAS,
+        Transactional,
+        SingleField,
+        BranchName,
+        PRODUCTALIAS,
+        JEWELLERY,
+        ParentId,
+        CodeAndName,
+        CASH_ACCOUNT
     }
 }
