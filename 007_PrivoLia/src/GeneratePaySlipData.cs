@@ -94,7 +94,7 @@ namespace PrivoLia
         private decimal totalNoofDaysInaMonth = decimal.Zero;
         private string transactedUser = string.Empty;
         private string uAN = string.Empty;
-        private long voucherNo = 0;
+        private int voucherNo = 0;
         private string voucherSeries = string.Empty;
         private decimal workingDays = decimal.Zero;
         private CommonMstData year = new CommonMstData();
@@ -192,7 +192,7 @@ namespace PrivoLia
         public decimal TotalNoofDaysInaMonth { get { return totalNoofDaysInaMonth; } set { totalNoofDaysInaMonth = value; FirePropertyChanged("TotalNoofDaysInaMonth"); } }
         public string TransactedUser { get { return transactedUser; } set { transactedUser = value; FirePropertyChanged("TransactedUser"); } }
         public string UAN { get { return uAN; } set { uAN = value; FirePropertyChanged("UAN"); } }
-        public long VoucherNo { get { return voucherNo; } set { voucherNo = value; FirePropertyChanged("VoucherNo"); } }
+        public int VoucherNo { get { return voucherNo; } set { voucherNo = value; FirePropertyChanged("VoucherNo"); } }
         public string VoucherSeries { get { return voucherSeries; } set { voucherSeries = value; FirePropertyChanged("VoucherSeries"); } }
         public decimal WorkingDays { get { return workingDays; } set { workingDays = value; FirePropertyChanged("WorkingDays"); } }
         public CommonMstData Year { get { return year; } set { year = value; FirePropertyChanged("Year"); } }

@@ -298,7 +298,8 @@ namespace PrivoLia
         _2052041,
         SalesEnquiry,
         EnquiriesProductionPurchase,
-        Pur_Req
+        Pur_Req,
+        Salary
     }
 
     /// <summary>

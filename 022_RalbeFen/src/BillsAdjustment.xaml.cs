@@ -24,7 +24,7 @@ namespace RalbeFen
         public BillsAdjustmentsViewModel _viewModel = new BillsAdjustmentsViewModel();
         public CustomWindow cwin;
         MSGHelper msh = new MSGHelper();
-        decimal _billValue;
+        internal decimal _billValue;
         bool _limitToBillValue;
 
         /// <summary>
@@ -51,28 +51,7 @@ namespace RalbeFen
             {
                 foreach (XElement xe in XElement.Parse(result).Elements())
                 {
-                    BillsAdjustmentsData data = new BillsAdjustmentsData(_viewModel);
-                    data.PendingId = Convert.ToInt64(Value(xe, "PendingId", "0"));
-                    data.Date = Value(xe, "Date", string.Empty);
-                    data.VoucherNo = Value(xe, "VoucherNo", string.Empty);
-                    data.RefBillNo = Value(xe, "RefBillNo", string.Empty);
-                    data.RefBillDate = Value(xe, "RefBillDate", string.Empty);
-                    data.AgainstTransId = Convert.ToInt64(Value(xe, "AgainstTransId", "0"));
-                    data.PendingRaised = Convert.ToDecimal(Value(xe, "PendingRaised", "0"));
-                    data.Balance = Convert.ToDecimal(Value(xe, "PendingBalance", "0"));
-                    BillsAdjustmentsData old = existing == null ? null : existing.FirstOrDefault(x => x.PendingId == data.PendingId);
-                    if (old != null)
-                    {
-                        data.Adjustments = old.Adjustments;
-                        if (editMode)
-                        {
-                            data.Balance += old.Adjustments;
-                        }
-                    }
-                    if (data.Balance != decimal.Zero)
-                    {
-                        _viewModel._billsAdjustmentsDataSource.Add(data);
-                    }
+                    _viewModel._billsAdjustmentsDataSource = GetBillsAdjustmentsDataWithBalance(_viewModel._billsAdjustmentsDataSource, existing, GetBillsAdjustmentsData(xe), editMode);
                 }
             }
             _viewModel.UpdateSummaryData();
@@ -83,6 +62,43 @@ namespace RalbeFen
             cwin.Height = 450;
             cwin.btnOk.Click += btnOk_Click;
             this.Loaded += (s, e) => chbxAutoAdjust.IsChecked = _viewModel._headerData.AutoAdjust == 1;
+        }
+
+        /// <summary>One pending bill as the pendings request returns it.</summary>
+        public BillsAdjustmentsData GetBillsAdjustmentsData(XElement xe)
+        {
+            BillsAdjustmentsData data = new BillsAdjustmentsData(_viewModel);
+            data.PendingId = Convert.ToInt64(Value(xe, "PendingId", "0"));
+            data.Date = Value(xe, "Date", string.Empty);
+            data.VoucherNo = Value(xe, "VoucherNo", string.Empty);
+            data.RefBillNo = Value(xe, "RefBillNo", string.Empty);
+            data.RefBillDate = Value(xe, "RefBillDate", string.Empty);
+            data.AgainstTransId = Convert.ToInt64(Value(xe, "AgainstTransId", "0"));
+            data.PendingRaised = Convert.ToDecimal(Value(xe, "PendingRaised", "0"));
+            data.Balance = Convert.ToDecimal(Value(xe, "PendingBalance", "0"));
+            return data;
+        }
+
+        /// <summary>
+        /// Adds the bill to bills when it has a balance left: it keeps the voucher's saved
+        /// adjustment of it (existing), whose amount counts back into the balance in edit mode.
+        /// </summary>
+        public ObservableCollection<BillsAdjustmentsData> GetBillsAdjustmentsDataWithBalance(ObservableCollection<BillsAdjustmentsData> bills, ObservableCollection<BillsAdjustmentsData> existing, BillsAdjustmentsData data, bool editMode)
+        {
+            BillsAdjustmentsData old = existing == null ? null : existing.FirstOrDefault(x => x.PendingId == data.PendingId);
+            if (old != null)
+            {
+                data.Adjustments = old.Adjustments;
+                if (editMode)
+                {
+                    data.Balance += old.Adjustments;
+                }
+            }
+            if (data.Balance != decimal.Zero)
+            {
+                bills.Add(data);
+            }
+            return bills;
         }
 
         private static string Value(XElement xe, string name, string empty)

@@ -20,6 +20,7 @@ using GarlaRex.Helpers;
 using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen
 {

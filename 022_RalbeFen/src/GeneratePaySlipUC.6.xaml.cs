@@ -16,7 +16,7 @@ using TalleTor.Rules;
 using ValdaVio;
 using ZendaVan;
 using System.Xml.Linq;
-using PendingType = TalleTor.LandevelEnums.PendingType;
+using PendingType = PrivoLia.PendingType;
 using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen

@@ -21,6 +21,8 @@ using TalleTor.DataModel;
 using FensaLia;
 using FensaLia.Helpers;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using MasterType = TalleTor.LandevelEnums.MasterType;
+using PendingType = TalleTor.LandevelEnums.PendingType;
 
 #endregion
 

@@ -500,6 +500,9 @@ namespace TalleTor.LandevelEnums
         JEWELLERY,
         ParentId,
         CodeAndName,
-        CASH_ACCOUNT
+        CASH_ACCOUNT,
+        M1MASTER,
+        M3MASTER,
+        M13MASTER
     }
 }

@@ -558,6 +558,7 @@ namespace TalleTor.LandevelEnums
         JewellerySalesInvoicePendings,
         JewellerySalesPendings,
         ProductionPendingOrders,
-        ProductionPendingDeliveries
+        ProductionPendingDeliveries,
+        EmployeeAdvancePayable
     }
 }
