@@ -487,9 +487,7 @@ namespace TalleTor.LandevelEnums
         ItemMaster_ByPriceList,
         NewItemWithZeroStock,
         PartyMaster,
-        BothGroupsAndMasters = BothMasterGroupsAndMasters,
-        // The jewellery sales return's names, numbered after ReturnAgainstProduct: not shown.
-        BRANCH = ReturnAgainstProduct + 1,
+        BRANCH,
         Wholesale,
         ACCOUNTS_GROUP,
         CUSTOMER_PARTY_ALIAS,
@@ -503,6 +501,7 @@ namespace TalleTor.LandevelEnums
         CASH_ACCOUNT,
         M1MASTER,
         M3MASTER,
-        M13MASTER
+        M13MASTER,
+        BothGroupsAndMasters = BothMasterGroupsAndMasters
     }
 }
