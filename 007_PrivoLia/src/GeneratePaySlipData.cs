@@ -94,7 +94,7 @@ namespace PrivoLia
         private decimal totalNoofDaysInaMonth = decimal.Zero;
         private string transactedUser = string.Empty;
         private string uAN = string.Empty;
-        private long voucherNo = 0;
+        private int voucherNo = 0;
         private string voucherSeries = string.Empty;
         private decimal workingDays = decimal.Zero;
         private CommonMstData year = new CommonMstData();
@@ -192,7 +192,7 @@ namespace PrivoLia
         public decimal TotalNoofDaysInaMonth { get { return totalNoofDaysInaMonth; } set { totalNoofDaysInaMonth = value; FirePropertyChanged("TotalNoofDaysInaMonth"); } }
         public string TransactedUser { get { return transactedUser; } set { transactedUser = value; FirePropertyChanged("TransactedUser"); } }
         public string UAN { get { return uAN; } set { uAN = value; FirePropertyChanged("UAN"); } }
-        public long VoucherNo { get { return voucherNo; } set { voucherNo = value; FirePropertyChanged("VoucherNo"); } }
+        public int VoucherNo { get { return voucherNo; } set { voucherNo = value; FirePropertyChanged("VoucherNo"); } }
         public string VoucherSeries { get { return voucherSeries; } set { voucherSeries = value; FirePropertyChanged("VoucherSeries"); } }
         public decimal WorkingDays { get { return workingDays; } set { workingDays = value; FirePropertyChanged("WorkingDays"); } }
         public CommonMstData Year { get { return year; } set { year = value; FirePropertyChanged("Year"); } }
@@ -208,5 +208,20 @@ namespace PrivoLia
             if (PropertyChanged != null)
                 PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
         }
+
+        // The pay slip screens' voucher display, manual voucher flag, the employee's TDS and the
+        // configured default pay structure.
+        private decimal tDSAmount;
+        private string employeeId = string.Empty;
+        private CommonMstData payStructureForConfig;
+        private string lastVNo = string.Empty;
+        private string voucherSeriesNo = string.Empty;
+        private int manualVoucher;
+        public decimal TDSAmount { get { return tDSAmount; } set { tDSAmount = value; FirePropertyChanged("TDSAmount"); } }
+        public string EmployeeId { get { return employeeId; } set { employeeId = value; FirePropertyChanged("EmployeeId"); } }
+        public CommonMstData PayStructureForConfig { get { return payStructureForConfig; } set { payStructureForConfig = value; FirePropertyChanged("PayStructureForConfig"); } }
+        public string LastVNo { get { return lastVNo; } set { lastVNo = value; FirePropertyChanged("LastVNo"); } }
+        public string VoucherSeriesNo { get { return voucherSeriesNo; } set { voucherSeriesNo = value; FirePropertyChanged("VoucherSeriesNo"); } }
+        public int ManualVoucher { get { return manualVoucher; } set { manualVoucher = value; FirePropertyChanged("ManualVoucher"); } }
     }
 }

@@ -500,6 +500,9 @@ namespace TalleTor.LandevelEnums
         CodeAndName,
         CASH_ACCOUNT,
         MstPartyAlias,
+        M1MASTER,
+        M3MASTER,
+        M13MASTER,
         BothGroupsAndMasters = BothMasterGroupsAndMasters
     }
 }
