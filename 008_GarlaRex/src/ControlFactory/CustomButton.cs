@@ -63,5 +63,19 @@ namespace GarlaRex.ControlFactory
             get { return buttonMstType; }
             set { buttonMstType = value; }
         }
+
+        /// <summary>The button's tooltip text, as views set it.</summary>
+        public string MainToolTip
+        {
+            get { return ToolTip as string; }
+            set { ToolTip = value; }
+        }
+
+        /// <summary>True doubles the button's left margin.</summary>
+        public bool Double_Left
+        {
+            get { return Margin.Left == 10; }
+            set { Margin = new Thickness(value ? 10 : 5, Margin.Top, Margin.Right, Margin.Bottom); }
+        }
     }
 }

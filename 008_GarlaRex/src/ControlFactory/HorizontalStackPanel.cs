@@ -73,5 +73,20 @@ namespace GarlaRex.ControlFactory
             }
             #endregion
         }
+
+        /// <summary>The width of the row's label (its first element); 0 leaves it as it is.</summary>
+        public double LabelWidth { get; set; }
+
+        /// <summary>The width of the row's other elements; 0 leaves them as they are.</summary>
+        public double ItemWidth { get; set; }
+
+        protected override void OnVisualChildrenChanged(DependencyObject visualAdded, DependencyObject visualRemoved)
+        {
+            base.OnVisualChildrenChanged(visualAdded, visualRemoved);
+            FrameworkElement element = visualAdded as FrameworkElement;
+            double width = Children.IndexOf(element) == 0 ? LabelWidth : ItemWidth;
+            if (element != null && width > 0)
+                element.Width = width;
+        }
     }
 }
