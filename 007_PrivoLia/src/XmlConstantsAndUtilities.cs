@@ -98,7 +98,6 @@ namespace PrivoLia
         public const string MRP = "MRP";
         public const string MarginRate = "MarginRate";
         public const string PRate = "PRate";
-        public const string PartNo = "PartNo";
         public const string PendingId = "PendingId";
         public const string ProductId = "ProductId";
         public const string Products = "Products";
