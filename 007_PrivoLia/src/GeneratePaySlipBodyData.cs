@@ -13,7 +13,7 @@ namespace PrivoLia
         private GeneratePaySlipViewModelNew _viewModel;
 
         public ObservableCollection<PayStructureComponentsData> _OTPayComponentsDataSource = new ObservableCollection<PayStructureComponentsData>();
-        public string _adavancessDataSource = string.Empty;
+        public ObservableCollection<PayRollModel.PayRollLoansBodyData> _adavancessDataSource = new ObservableCollection<PayRollModel.PayRollLoansBodyData>();
         public ObservableCollection<PayStructureComponentsData> _leavesDataSource = new ObservableCollection<PayStructureComponentsData>();
         public ObservableCollection<PayRollModel.PayRollLoansBodyData> _loansDataSource = new ObservableCollection<PayRollModel.PayRollLoansBodyData>();
 
@@ -67,7 +67,7 @@ namespace PrivoLia
         private decimal netDeductions = decimal.Zero;
         private decimal netEarnings = decimal.Zero;
         private decimal netSalary = decimal.Zero;
-        private int noOfDays = 0;
+        private decimal noOfDays = 0;
         private bool noneedESI = false;
         private bool noneedPF = false;
         private decimal oTHours = decimal.Zero;
@@ -406,7 +406,7 @@ namespace PrivoLia
             set { netSalary = value; FirePropertyChanged("NetSalary"); }
         }
 
-        public int NoOfDays
+        public decimal NoOfDays
         {
             get { return noOfDays; }
             set { noOfDays = value; FirePropertyChanged("NoOfDays"); }

@@ -38,6 +38,7 @@ using DataConnHelper = TalleTor.Helpers.DataConnHelper;
 using ListHelper = TalleTor.Helpers.ListHelper;
 using MstTypeGroup = TalleTor.MstTypeGroup;
 using MessageType = TalleTor.LandevelEnums.MessageType;
+using MasterType = TalleTor.LandevelEnums.MasterType;
 
 namespace RalbeFen
 {
@@ -54,6 +55,7 @@ namespace RalbeFen
         private ConfigurationHelper ch = new ConfigurationHelper();
         private ListHelper lh = new ListHelper();
         private MSGHelper msh;
+        private ImportHelper ih;
         private DataConnHelper dch = new DataConnHelper();
         private bool sendSMS = false;
         private bool sendEmail = false;

@@ -77,5 +77,16 @@ namespace GarlaRex.ControlFactory
             get { return Margin.Left == 10; }
             set { Margin = new Thickness(value ? 10 : 5, Margin.Top, Margin.Right, Margin.Bottom); }
         }
+
+        /// <summary>
+        /// The theme style a view gives the button (a resource); it replaces the button's style.
+        /// </summary>
+        public static readonly DependencyProperty ButtonThemeStyleKeyProperty = DependencyProperty.Register("ButtonThemeStyleKey", typeof(Style), typeof(CustomButton),
+            new PropertyMetadata(null, (d, e) => { if (e.NewValue != null) ((CustomButton)d).Style = (Style)e.NewValue; }));
+        public Style ButtonThemeStyleKey
+        {
+            get { return (Style)GetValue(ButtonThemeStyleKeyProperty); }
+            set { SetValue(ButtonThemeStyleKeyProperty, value); }
+        }
     }
 }

@@ -231,5 +231,17 @@ namespace GarlaRex.ControlFactory
             get { return uCTypeId; }
             set { uCTypeId = value; }
         }
+
+        // Entry setting that the screens' markup gives the combo box.
+        public bool IsSmartFocus { get; set; }
+
+        /// <summary>
+        /// The member of the items that holds the master's value (the combo's SelectedValuePath).
+        /// </summary>
+        public string MstValueMember
+        {
+            get { return SelectedValuePath; }
+            set { SelectedValuePath = value; }
+        }
     }
 }

@@ -442,5 +442,14 @@ namespace GarlaRex.ControlFactory
             {
             }
         }
+
+        /// <summary>
+        /// The member of the items that holds the master's value (the combo's SelectedValuePath).
+        /// </summary>
+        public string MstValueMember
+        {
+            get { return SelectedValuePath; }
+            set { SelectedValuePath = value; }
+        }
     }
 }

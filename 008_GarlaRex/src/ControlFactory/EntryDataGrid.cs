@@ -161,5 +161,26 @@ namespace GarlaRex.ControlFactory
             this.BeginEdit();
         }
 
+        /// <summary>
+        /// The count of records the grid shows, as the view binds it.
+        /// </summary>
+        public static readonly DependencyProperty TotalRecordsProperty = DependencyProperty.Register("TotalRecords", typeof(int), typeof(EntryDataGrid));
+        public int TotalRecords
+        {
+            get { return (int)GetValue(TotalRecordsProperty); }
+            set { SetValue(TotalRecordsProperty, value); }
+        }
+
+        /// <summary>
+        /// Whether the cells show their grid lines.
+        /// </summary>
+        public bool DisplayCellBorder
+        {
+            get { return GridLinesVisibility != DataGridGridLinesVisibility.None; }
+            set { GridLinesVisibility = value ? DataGridGridLinesVisibility.All : DataGridGridLinesVisibility.None; }
+        }
+
+        // Entry setting that the screens' markup gives the grid.
+        public bool RowReorderEnabled { get; set; }
     }
 }

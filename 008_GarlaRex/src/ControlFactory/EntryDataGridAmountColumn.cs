@@ -14,5 +14,14 @@ namespace GarlaRex.ControlFactory
         { 
             ColumnType = "Amount";
         }
+
+        /// <summary>
+        /// The style of the column's cells.
+        /// </summary>
+        public Style Style
+        {
+            get { return CellStyle; }
+            set { CellStyle = value; }
+        }
     }
 }

@@ -138,6 +138,20 @@ namespace GarlaRex.ControlFactory
             e.Handled = regex.IsMatch(e.Text);
         }
             
+
+        /// <summary>
+        /// The horizontal alignment of the shown values in their cells.
+        /// </summary>
+        public HorizontalAlignment CellHorizontalAlignment
+        {
+            get { return cellHorizontalAlignment; }
+            set
+            {
+                cellHorizontalAlignment = value;
+                ElementStyle.Setters.Add(new Setter(FrameworkElement.HorizontalAlignmentProperty, value));
+            }
+        }
+        HorizontalAlignment cellHorizontalAlignment = HorizontalAlignment.Stretch;
     }
     
 }

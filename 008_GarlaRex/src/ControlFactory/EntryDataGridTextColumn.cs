@@ -111,6 +111,18 @@ namespace GarlaRex.ControlFactory
         {
             PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
         }
+
+        /// <summary>
+        /// The text a footer grid's column shows: its header, which the footer grid's header
+        /// template displays.
+        /// </summary>
+        public static readonly DependencyProperty TextProperty = DependencyProperty.Register("Text", typeof(string), typeof(EntryDataGridTextColumn),
+            new PropertyMetadata(null, (d, e) => ((EntryDataGridTextColumn)d).Header = e.NewValue));
+        public string Text
+        {
+            get { return (string)GetValue(TextProperty); }
+            set { SetValue(TextProperty, value); }
+        }
     }
 
     /// <summary>

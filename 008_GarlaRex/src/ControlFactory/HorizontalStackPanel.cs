@@ -88,5 +88,14 @@ namespace GarlaRex.ControlFactory
             if (element != null && width > 0)
                 element.Width = width;
         }
+
+        /// <summary>
+        /// The row's place in the tab order.
+        /// </summary>
+        public int TabIndex
+        {
+            get { return System.Windows.Input.KeyboardNavigation.GetTabIndex(this); }
+            set { System.Windows.Input.KeyboardNavigation.SetTabIndex(this, value); }
+        }
     }
 }

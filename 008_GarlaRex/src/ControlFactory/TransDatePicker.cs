@@ -96,5 +96,28 @@ namespace GarlaRex.ControlFactory
                 this.SelectedDate = lh.GetServerDate();
             }
         }
+
+        private bool focusNextControl;
+        /// <summary>
+        /// Whether Enter in the picker moves the focus on to the next control.
+        /// </summary>
+        public bool FocusNextControl
+        {
+            get { return focusNextControl; }
+            set
+            {
+                if (value && !focusNextControl)
+                    this.PreviewKeyDown += new System.Windows.Input.KeyEventHandler(FocusNext_PreviewKeyDown);
+                else if (!value && focusNextControl)
+                    this.PreviewKeyDown -= new System.Windows.Input.KeyEventHandler(FocusNext_PreviewKeyDown);
+                focusNextControl = value;
+            }
+        }
+
+        void FocusNext_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
+        {
+            if (e.Key == System.Windows.Input.Key.Enter)
+                this.MoveFocus(new System.Windows.Input.TraversalRequest(System.Windows.Input.FocusNavigationDirection.Next));
+        }
     }
 }

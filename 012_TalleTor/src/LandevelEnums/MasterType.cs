@@ -503,6 +503,7 @@ namespace TalleTor.LandevelEnums
         M1MASTER,
         M3MASTER,
         M13MASTER,
+        StockTransfer,
         BothGroupsAndMasters = BothMasterGroupsAndMasters
     }
 }
