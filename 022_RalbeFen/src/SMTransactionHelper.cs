@@ -9,6 +9,8 @@ using PrivoLia;
 using RalbeFen.Helpers;
 using TalleTor.LandevelEnums;
 using ListHelper = TalleTor.Helpers.ListHelper;
+using DataConnHelper = TalleTor.Helpers.DataConnHelper;
+using TransType = TalleTor.LandevelEnums.TransType;
 
 namespace RalbeFen
 {
@@ -75,6 +77,45 @@ namespace RalbeFen
         static XElement FirstRow(string rows)
         {
             return string.IsNullOrEmpty(rows) ? null : XElement.Parse(rows).Elements().FirstOrDefault();
+        }
+
+        /// <summary>The last PLU code number given by AddingBarcodesAtSavingForSMGoodReceipts.</summary>
+        public int barcodeInstNo;
+
+        /// <summary>
+        /// The PLU code of a row created at saving: the number after instNo, the last one given in
+        /// this save, or, while none is given yet (0), after the latest barcode instance number,
+        /// never below 50000000, as the goods receipt numbers its new PLU codes.
+        /// </summary>
+        public string AddingBarcodesAtSavingForSMGoodReceipts(BarcodePolicyMstData barcodePolicy, CommonMstData branch, CommonMstData party, DateTime date, CommonMstData product, decimal basicCost, int instNo)
+        {
+            barcodeInstNo = instNo > 0 ? instNo : GetSMBarcodeInstNo();
+            barcodeInstNo++;
+            return barcodeInstNo.ToString();
+        }
+
+        int GetSMBarcodeInstNo()
+        {
+            int instNo = 0;
+            try
+            {
+                string result = new DataConnHelper().GetResultFromDataBase(SPName.LandevelGetLatestDataCount.ToString(), new XElement("Value"), TransType.TrnslInstNo.ToString());
+                if (!string.IsNullOrEmpty(result))
+                    instNo = Convert.ToInt32(result);
+            }
+            catch
+            {
+            }
+            return instNo < 50000000 ? 50000000 : instNo;
+        }
+
+        /// <summary>
+        /// The stock row of a barcode in the storage bin (as BarcodeDataAddedtoBodyByEnteringSerialNo),
+        /// or an RMAData element without attributes when there is none.
+        /// </summary>
+        public XElement BarcodeDataAddedtoBodyByEnteringSerialNoInputScreens(string code, long binId, int menuItemId)
+        {
+            return FirstRow(abh.BarcodeDataByBarcodeWithStock(code, binId)) ?? new XElement("RMAData");
         }
     }
 }
