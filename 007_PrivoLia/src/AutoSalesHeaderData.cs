@@ -114,5 +114,30 @@ namespace PrivoLia
             if (PropertyChanged != null)
                 PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
         }
+
+        private int import;
+        public int Import { get { return import; } set { import = value; FirePropertyChanged("Import"); } }
+        private int manualVoucher;
+        public int ManualVoucher { get { return manualVoucher; } set { manualVoucher = value; FirePropertyChanged("ManualVoucher"); } }
+        private string lastVNo = string.Empty;
+        public string LastVNo { get { return lastVNo; } set { lastVNo = value; FirePropertyChanged("LastVNo"); } }
+        private string voucherSeries = string.Empty;
+        public string VoucherSeries { get { return voucherSeries; } set { voucherSeries = value; FirePropertyChanged("VoucherSeries"); } }
+        private int voucherNo;
+        public int VoucherNo { get { return voucherNo; } set { voucherNo = value; FirePropertyChanged("VoucherNo"); } }
+        public string VoucherSeriesNo { get; set; }
+        public string DateAsString { get { return date.ToString("yyyy-MM-dd"); } }
+        private string vehicleCode = string.Empty;
+        public string VehicleCode { get { return vehicleCode; } set { vehicleCode = value; FirePropertyChanged("VehicleCode"); } }
+        private string vehicleDescription = string.Empty;
+        public string VehicleDescription { get { return vehicleDescription; } set { vehicleDescription = value; FirePropertyChanged("VehicleDescription"); } }
+        private string color = string.Empty;
+        public string Color { get { return color; } set { color = value; FirePropertyChanged("Color"); } }
+        private string vehicleType = string.Empty;
+        public string VehicleType { get { return vehicleType; } set { vehicleType = value; FirePropertyChanged("VehicleType"); } }
+        private string vehicleModel = string.Empty;
+        public string VehicleModel { get { return vehicleModel; } set { vehicleModel = value; FirePropertyChanged("VehicleModel"); } }
+        private decimal partyBalance;
+        public decimal PartyBalance { get { return partyBalance; } set { partyBalance = value; FirePropertyChanged("PartyBalance"); } }
     }
 }

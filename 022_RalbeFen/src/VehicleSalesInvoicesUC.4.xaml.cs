@@ -217,7 +217,7 @@ namespace RalbeFen
                 msh.MessageBox(MessageType.Error, "Please Select Branch, Party and Currency.");
                 return;
             }
-            XElement input = new VoucherDataHelper().BillsAdjustmentInputsXElement(_viewModel._headerData.Branch, _viewModel._headerData.Party, PendingType.SalesInvoice, _viewModel._headerData.Currency, false);
+            XElement input = new VoucherDataHelper().BillsAdjustmentInputsXElement(_viewModel._headerData.Branch.BaseData, _viewModel._headerData.Party.BaseData, PendingType.SalesInvoice, _viewModel._headerData.Currency, false);
             BillsAdjustment billsAdjustment = new BillsAdjustment(input, _viewModel._footerData.Balance + _viewModel._footerData.Adjusted, editMode, editMode, _viewModel._billsAdjustmentsDataSource, true, _fmData.MenuItemId);
             billsAdjustment.cwin.ShowDialog();
             if (billsAdjustment.cwin.OKClicked)
@@ -299,6 +299,28 @@ namespace RalbeFen
             TextBox txt = sender as TextBox;
             if (txt != null)
                 txt.SelectAll();
+        }
+        /// <summary>
+        /// With the showroom-to-service integration each sold chassis becomes a vehicle master (under
+        /// the header's vehicle group, named by its temporary registration no, else its chassis no),
+        /// saved as the vehicle master screen saves a new one.
+        /// </summary>
+        private void SaveProcessForTheNewlyCreatedMst()
+        {
+            VehicleCreationViewModel vm = new VehicleCreationViewModel();
+            foreach (AutoSalesBodyData rowvalues in _viewModel._bodyDataSource)
+            {
+                foreach (PrivoLia.ChassisData row in rowvalues.ChassisDataSource)
+                {
+                    VehicleMstData data = vm._vehicleMstData;
+                    data.BaseData.Id = ch.GetMasterId();
+                    data.BaseData.TypeId = Convert.ToInt32(MstTypeId.Vehicle);
+                    data.BaseData.ParentId = _viewModel._headerData.VehicleGroup.Id;
+                    data.BaseData.Name = string.IsNullOrEmpty(row.TemporaryRegNo) ? row.ChassisNo : row.TemporaryRegNo;
+                    data.VehicleData.ChassisNo = row.ChassisNo;
+                    dch.GetResultFromDataBase(SPName.sp_MstAndInitialBalanceSave.ToString(), vm.PrepareVehicleMstDataXElement(), TransType.Insert.ToString());
+                }
+            }
         }
     }
 }

@@ -203,7 +203,7 @@ namespace RalbeFen
         /// </summary>
         private ChargesDeductionsUC GetChargesDeductionsUC()
         {
-            ChargesDeductionsUC cdUC = new ChargesDeductionsUC(isFromExcel: true);
+            ChargesDeductionsUC cdUC = new ChargesDeductionsUC(true);
             DataGridTextColumn refBillNo = new DataGridTextColumn();
             refBillNo.Header = "Ref Bill No";
             refBillNo.Width = 100;

@@ -12,6 +12,7 @@ using TalleTor.LandevelEnums;
 using GarlaRex.Helpers;
 using TalleTor.Constants;
 using TalleTor.DataModel;
+using NewDeleteTransactionWindow = GarlaRex.NewDeleteTransactionWindow;
 using System.Collections.Generic;
 using System.Windows.Media;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;

@@ -12,5 +12,8 @@ namespace GarlaRex.ControlFactory
             this.Orientation = Orientation.Vertical;
             this.Focusable = false;
         }
+
+        /// <summary>Set by the vehicle sales invoice's header panel; the panel lays out as a wrap panel.</summary>
+        public bool FillHorizontally { get; set; }
     }
 }

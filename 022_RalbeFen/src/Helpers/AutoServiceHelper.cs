@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
 using PrivoLia;
 using ListHelper = TalleTor.Helpers.ListHelper;
 
@@ -15,5 +17,13 @@ namespace RalbeFen.Helpers
         public List<CommonMstData> GetRoundoffTypeListByReturnasCommonMstData() => new ListHelper().GetRoundoffTypeListByReturnasCommonMstData();
         public List<CommonMstData> GetInvoiceModeListByReturnsCommonMstData() => new VoucherHelper().GetInvoiceModeListByReturnsCommonMstData();
         public List<CommonMstData> GetPaymentModeListByReturnsCommonMstData() => new VoucherHelper().GetPaymentModeListByReturnsCommonMstData();
+        /// <summary>The inventory pendings of the selected vouchers (null when the database returns nothing).</summary>
+        public XElement GetInventoryPendingDataBySelectedVoucherNos(List<string> selectedPendingVouchers)
+        {
+            var xmlElem = new XElement("PendingVouchersData", selectedPendingVouchers.Select(v => new XElement("VoucherData", new XAttribute("VoucherNo", v))));
+            var resultXml = new TalleTor.Helpers.DataConnHelper().GetResultFromDataBase(TalleTor.LandevelEnums.SPName.FillInventoryPendingDataBySelectedVoucherNos.ToString(), xmlElem,
+                TalleTor.LandevelEnums.TransType.Select.ToString());
+            return string.IsNullOrEmpty(resultXml) ? null : XElement.Parse(resultXml);
+        }
     }
 }
