@@ -231,5 +231,41 @@ namespace GarlaRex.ControlFactory
             get { return uCTypeId; }
             set { uCTypeId = value; }
         }
+
+        private bool isRequired;
+        /// <summary>
+        /// A required combo box left without a selection turns light yellow when it loses focus,
+        /// the mark the required-field validation gives a field that fails.
+        /// </summary>
+        public bool IsRequired
+        {
+            get { return isRequired; }
+            set
+            {
+                if (value && !isRequired)
+                    this.LostFocus += new RoutedEventHandler(RequiredComboBox_LostFocus);
+                else if (!value && isRequired)
+                    this.LostFocus -= new RoutedEventHandler(RequiredComboBox_LostFocus);
+                isRequired = value;
+            }
+        }
+
+        void RequiredComboBox_LostFocus(object sender, RoutedEventArgs e)
+        {
+            if (this.SelectedIndex == -1)
+                this.Background = Brushes.LightYellow;
+            else
+                this.ClearValue(BackgroundProperty);
+        }
+
+        /// <summary>
+        /// The member of the items that the editable box shows for the selected item and matches
+        /// typed text against (its TextSearch.TextPath).
+        /// </summary>
+        public string SelectedValueExtendedPath
+        {
+            get { return TextSearch.GetTextPath(this); }
+            set { TextSearch.SetTextPath(this, value); }
+        }
     }
 }

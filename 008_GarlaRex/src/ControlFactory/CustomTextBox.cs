@@ -64,5 +64,43 @@ namespace GarlaRex.ControlFactory
             }
 
         }
+
+        /// <summary>
+        /// The most characters the box takes: its MaxLength.
+        /// </summary>
+        public int MaxCharacters
+        {
+            get { return MaxLength; }
+            set { MaxLength = value; }
+        }
+
+        // Entry setting that the screens' markup gives the box, as on DecimalTextBox.
+        public string MaxLengthEntryType { get; set; }
+
+        private bool isRequired;
+        /// <summary>
+        /// A required box left empty turns light yellow when it loses focus, the mark the
+        /// required-field validation gives a field that fails.
+        /// </summary>
+        public bool IsRequired
+        {
+            get { return isRequired; }
+            set
+            {
+                if (value && !isRequired)
+                    this.LostFocus += new RoutedEventHandler(RequiredTextBox_LostFocus);
+                else if (!value && isRequired)
+                    this.LostFocus -= new RoutedEventHandler(RequiredTextBox_LostFocus);
+                isRequired = value;
+            }
+        }
+
+        void RequiredTextBox_LostFocus(object sender, RoutedEventArgs e)
+        {
+            if (string.IsNullOrEmpty(this.Text.Trim()))
+                this.Background = Brushes.LightYellow;
+            else
+                this.ClearValue(BackgroundProperty);
+        }
     }
 }

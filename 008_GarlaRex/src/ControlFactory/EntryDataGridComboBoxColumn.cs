@@ -73,6 +73,37 @@ namespace GarlaRex.ControlFactory
             get { return typeIds; }
             set { typeIds = value; }
         }
+
+        bool isRequired;
+        /// <summary>
+        /// A required column's header ends in " *", as the configured required columns' headers do.
+        /// </summary>
+        public bool IsRequired
+        {
+            get { return isRequired; }
+            set
+            {
+                isRequired = value;
+                string header = Header as string;
+                if (value && header != null && !header.EndsWith(" *"))
+                    Header = header + " *";
+            }
+        }
+
+        /// <summary>
+        /// The member of the items that the cell's editable list shows for the selected item and
+        /// matches typed text against (its TextSearch.TextPath).
+        /// </summary>
+        public string SelectedValueExtendedPath
+        {
+            get { return selectedValueExtendedPath; }
+            set
+            {
+                selectedValueExtendedPath = value;
+                EditingElementStyle.Setters.Add(new Setter(TextSearch.TextPathProperty, value));
+            }
+        }
+        string selectedValueExtendedPath;
     }
 
 }

@@ -9,6 +9,21 @@ namespace GarlaRex.ControlFactory
         {
             ColumnType = "Qty";
         }
+
+        private int decimals = 2;
+        /// <summary>
+        /// The decimal places the column shows its quantities with (the binding's "F" format).
+        /// </summary>
+        public int Decimals
+        {
+            get { return decimals; }
+            set
+            {
+                decimals = value;
+                if (Binding != null)
+                    Binding.StringFormat = "F" + value;
+            }
+        }
     }
 
     /// <summary>

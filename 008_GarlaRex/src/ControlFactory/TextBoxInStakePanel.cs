@@ -62,5 +62,28 @@ namespace GarlaRex.ControlFactory
             }      
 
         }
+
+        private bool allowWhiteSpace = true;
+        /// <summary>
+        /// Whether the box takes spaces; when false the space key types nothing.
+        /// </summary>
+        public bool AllowWhiteSpace
+        {
+            get { return allowWhiteSpace; }
+            set
+            {
+                if (!value && allowWhiteSpace)
+                    this.PreviewKeyDown += new System.Windows.Input.KeyEventHandler(NoWhiteSpace_PreviewKeyDown);
+                else if (value && !allowWhiteSpace)
+                    this.PreviewKeyDown -= new System.Windows.Input.KeyEventHandler(NoWhiteSpace_PreviewKeyDown);
+                allowWhiteSpace = value;
+            }
+        }
+
+        void NoWhiteSpace_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
+        {
+            if (e.Key == System.Windows.Input.Key.Space)
+                e.Handled = true;
+        }
     }
 }

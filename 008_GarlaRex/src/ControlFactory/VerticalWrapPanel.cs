@@ -13,7 +13,14 @@ namespace GarlaRex.ControlFactory
             this.Focusable = false;
         }
 
-        /// <summary>Set by the vehicle sales invoice's header panel; the panel lays out as a wrap panel.</summary>
-        public bool FillHorizontally { get; set; }
+        /// <summary>
+        /// Whether the panel stretches over the width its parent gives it (else it keeps to the
+        /// left, as wide as its columns).
+        /// </summary>
+        public bool FillHorizontally
+        {
+            get { return HorizontalAlignment == System.Windows.HorizontalAlignment.Stretch; }
+            set { HorizontalAlignment = value ? System.Windows.HorizontalAlignment.Stretch : System.Windows.HorizontalAlignment.Left; }
+        }
     }
 }
