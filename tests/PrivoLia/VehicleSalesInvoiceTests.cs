@@ -1,0 +1,48 @@
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Runtime.Serialization;
+using PrivoLia;
+using Xunit;
+
+namespace Tests.PrivoLia
+{
+    public class VehicleSalesInvoiceTests
+    {
+        [Fact]
+        public void InclusiveVehicleLineSplitsItsTaxesAndReachesTheFooterAndTheSavedRow()
+        {
+            // The view model's constructor loads the master lists from the database; the line
+            // and the save XML need only the header, footer and rows.
+            var vm = (AutoSalesViewModel)FormatterServices.GetUninitializedObject(typeof(AutoSalesViewModel));
+            vm._menuItemId = 2935;
+            vm._headerData = new AutoSalesHeaderData(vm) { Inclusive = true };
+            vm._footerData = new AutoSalesSummaryData(vm);
+            vm._bodyDataSource = new ObservableCollection<AutoSalesBodyData>();
+
+            var line = new AutoSalesBodyData(vm) { Qty = 1, Rate = 1000m, Gross = 1000m, GrossMinusDisc = 1000m };
+            vm._bodyDataSource.Add(line);
+            vm._bodyDataSource.Add(new AutoSalesBodyData(vm));
+            // The grid listens to the line; only then do rate changes recompute it.
+            line.PropertyChanged += delegate { };
+
+            line.VATRate = 9m;
+            line.STRate = 9m;
+
+            // 1000 with 9% VAT and 9% ST inside: taxes of 76.27 each, and the rounding
+            // difference goes into the assessable value so the line still nets 1000.
+            Assert.Equal(76.27m, line.VAT);
+            Assert.Equal(76.27m, line.ST);
+            Assert.Equal(847.46m, line.AssVal);
+            Assert.Equal(1000.00m, line.Net);
+            Assert.Equal(1000.00m, vm._footerData.Net);
+            Assert.Equal(152.54m, vm._footerData.VAT + vm._footerData.ST);
+
+            // The save writes the filled line and leaves out the grid's blank last row.
+            var rows = vm.GetBodyDataXElement().Elements("ProductsData").ToList();
+            Assert.Single(rows);
+            Assert.Equal("1", rows[0].Attribute("RNo").Value);
+            Assert.Equal(1000.00m, decimal.Parse(rows[0].Attribute("Net").Value, System.Globalization.CultureInfo.InvariantCulture));
+            Assert.Equal(76.27m, decimal.Parse(rows[0].Attribute("VAT").Value, System.Globalization.CultureInfo.InvariantCulture));
+        }
+    }
+}
