@@ -31,6 +31,13 @@ namespace GarlaRex.ControlFactory
             {
                 RelativeSource = new RelativeSource(RelativeSourceMode.FindAncestor, typeof(DataGridRow), 1)
             });
+            // Rows loaded before the column's first cell was made get their number here.
+            textBlock.Loaded += (s, e) =>
+            {
+                DataGridRow row = DataGridRow.GetRowContainingElement(textBlock);
+                if (row != null)
+                    row.Header = (row.GetIndex() + 1).ToString();
+            };
             return textBlock;
         }
 
