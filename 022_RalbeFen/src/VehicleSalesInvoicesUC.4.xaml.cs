@@ -87,6 +87,9 @@ namespace RalbeFen
             comboCostCenter.ItemsSource = _viewModel.CostCentreList;
             comboExecutive.ItemsSource = _viewModel.ExecutiveList;
             comboRoundoffType.ItemsSource = _viewModel.roundoffTypeList;
+            dgComboVehicleModel.ItemsSource = _viewModel.VehicleModelList;
+            dgComboSize.ItemsSource = _viewModel.SizeList;
+            dgComboVehicleType.ItemsSource = _viewModel.VehicleTypeList;
             _viewModel._headerData.Currency = ch.GetCompanyCurrency();
 
             SettingMstTypeIdsToCustomLabelsForConfiguration();
