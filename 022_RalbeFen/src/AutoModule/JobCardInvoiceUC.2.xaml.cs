@@ -15,7 +15,6 @@ using System.Data;
 using System.Linq;
 using System.Xml.Linq;
 using System.Windows;
-using ControlFactory = GarlaRex.ControlFactory;
 using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
 using MasterType = TalleTor.LandevelEnums.MasterType;
 using PendingType = TalleTor.LandevelEnums.PendingType;
