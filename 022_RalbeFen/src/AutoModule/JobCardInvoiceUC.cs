@@ -972,9 +972,9 @@ using TransType = TalleTor.LandevelEnums.TransType;
             listObj.Add(new PrintingDataObjects { Name = "Body1", Obj = new JobcardInvoiceBodyData(_viewModel) });
             listObj.Add(new PrintingDataObjects { Name = "Body2", Obj = new JobcardInvoiceNonInventoryProductsBodyData(_viewModel) });
 
-            printDesignHelper.PrintDesignProcess(headerObj: new JobcardInvoiceHeaderData(_viewModel),
-                                            bodyObj: listObj,
-                                            footerObj: new AutoServiceChargesDeductionSummaryData(_viewModel),
+            printDesignHelper.PrintDesignProcess(headerDataObj: new JobcardInvoiceHeaderData(_viewModel),
+                                            bodyDataObj: listObj,
+                                            footerDataObj: new AutoServiceChargesDeductionSummaryData(_viewModel),
                                             printMode: PrintMode.Print.ToString());
         }
 
