@@ -13,8 +13,10 @@ using PrivoLia.TransactionsModel;
 namespace PrivoLia
 {
     /// <summary>
-    /// The job card invoice: header, spare (invoice) lines, labour lines and the footer that
-    /// totals both. The pick-lists start empty and are filled by the screen.
+    /// The job card invoice: header, spare (invoice) lines, labour lines, charges and deductions,
+    /// and the footer that totals them; it builds the XML sections saved to the database and
+    /// refills itself from job-card or saved-invoice XML, as ImportAutoServiceViewModel does for
+    /// the import screen.
     /// </summary>
     public class AutoServiceViewModel
     {
@@ -37,7 +39,7 @@ namespace PrivoLia
         public List<ItemMstData> NonInventoryProductList;
         public List<PartyMstData> PartyList = new List<PartyMstData>();
         public List<CommonMstData> CashAccountList;
-        public List<string> JobcardList;
+        public List<string> JobcardList = new List<string>();
         public List<CommonMstData> StorageBinList;
         public List<CommonMstData> DocumentStructuresList;
         public List<CommonMstData> InsuranceCompanyAccountList;
