@@ -132,11 +132,6 @@ namespace CyviRex.Helpers
                     new OthersUCMenuHelper().AddReportPage(userMenuItemData, mainWinPanel);
                     break;
 
-                // The job card invoice (and items based on it) opens as a transaction screen.
-                case 463:
-                    new GarlaRex.Login.MenuItemUCAddedToPanel(mainWinPanel).AddUserScreen(new RalbeFen.AutoModule.JobCardInvoiceUC(userMenuItemData), userMenuItemData);
-                    break;
-
                 // Ids not listed here, including any id that is zero or negative after the base
                 // check, do nothing and raise no error, so a new menu entry needs its own case.
                 default:
