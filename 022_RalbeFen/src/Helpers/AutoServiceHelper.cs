@@ -7,8 +7,9 @@ using ListHelper = TalleTor.Helpers.ListHelper;
 namespace RalbeFen.Helpers
 {
     /// <summary>
-    /// The lists of the vehicle service screens and their configuration (service types, fuel
-    /// status, round-off types, invoice and payment modes), as TalleTor's list helpers give them.
+    /// The lists of the vehicle service screens and their configuration (service types, issue
+    /// types, fuel status, round-off types, invoice and payment modes), as TalleTor's list
+    /// helpers give them.
     /// </summary>
     public class AutoServiceHelper
     {
@@ -25,5 +26,8 @@ namespace RalbeFen.Helpers
                 TalleTor.LandevelEnums.TransType.Select.ToString());
             return string.IsNullOrEmpty(resultXml) ? null : XElement.Parse(resultXml);
         }
+
+        /// <summary>The issue types of spare parts on a job card: 1 Warranty, 2 Paid (as the job card invoice report names them).</summary>
+        public List<CommonMstData> GetIssueTypeData() => new List<CommonMstData> { new CommonMstData(1, "Warranty"), new CommonMstData(2, "Paid") };
     }
 }
