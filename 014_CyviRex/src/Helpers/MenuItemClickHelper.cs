@@ -132,10 +132,6 @@ namespace CyviRex.Helpers
                     new OthersUCMenuHelper().AddReportPage(userMenuItemData, mainWinPanel);
                     break;
 
-                // The auto showroom's vehicle sales invoice.
-                case 2935:
-                    new GarlaRex.Login.MenuItemUCAddedToPanel(mainWinPanel).AddUserScreen(new RalbeFen.VehicleSalesInvoicesUC(userMenuItemData), userMenuItemData);
-                    break;
                 // Ids not listed here, including any id that is zero or negative after the base
                 // check, do nothing and raise no error, so a new menu entry needs its own case.
                 default:
