@@ -12,5 +12,15 @@ namespace GarlaRex.ControlFactory
             this.Orientation = Orientation.Vertical;
             this.Focusable = false;
         }
+
+        /// <summary>
+        /// Whether the panel stretches over the width its parent gives it (else it keeps to the
+        /// left, as wide as its columns).
+        /// </summary>
+        public bool FillHorizontally
+        {
+            get { return HorizontalAlignment == System.Windows.HorizontalAlignment.Stretch; }
+            set { HorizontalAlignment = value ? System.Windows.HorizontalAlignment.Stretch : System.Windows.HorizontalAlignment.Left; }
+        }
     }
 }
