@@ -90,6 +90,7 @@ namespace RalbeFen
             dgComboVehicleModel.ItemsSource = _viewModel.VehicleModelList;
             dgComboSize.ItemsSource = _viewModel.SizeList;
             dgComboVehicleType.ItemsSource = _viewModel.VehicleTypeList;
+            _viewModel.ProductList = lh.GetTop50ItemMstDataList(MstTypeId.ProductMst);
             _viewModel._headerData.Currency = ch.GetCompanyCurrency();
 
             SettingMstTypeIdsToCustomLabelsForConfiguration();
@@ -295,6 +296,21 @@ namespace RalbeFen
                 _viewModel._transId = 0;
                 SetColorToTheLastVoucherNo();
             }
+        }
+
+        /// <summary>The products grid's picker lists the view model's products; a loaded line keeps its product in the list (as the job card invoice's picker does).</summary>
+        private void comboProduct_Loaded(object sender, RoutedEventArgs e)
+        {
+            ComboBox cb = sender as ComboBox;
+            AutoProductsBodyData data = cb.DataContext as AutoProductsBodyData;
+            if (data != null)
+                ch.GetMastersListInMasterLoadedEventForAllTypes(cb, data.Product, _viewModel.ProductList, _viewModel.ProductList);
+        }
+
+        /// <summary>A vehicle line's sales account is one of the revenue accounts the header's contra account comes from.</summary>
+        private void dgComboSalesAcc_Loaded(object sender, RoutedEventArgs e)
+        {
+            ((ComboBox)sender).ItemsSource = _viewModel.ContraAccountList;
         }
 
         private void Column_GotFocus(object sender, RoutedEventArgs e)
