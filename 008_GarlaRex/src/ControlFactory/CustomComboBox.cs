@@ -272,12 +272,10 @@ namespace GarlaRex.ControlFactory
         public bool IsSmartFocus { get; set; }
 
         /// <summary>
-        /// The member of the items that holds the master's value (the combo's SelectedValuePath).
+        /// The member of the items that holds the master's value. The views give "MstData", the
+        /// item itself: the type-ahead on Enter reads SelectedValue as the master, which it is
+        /// while SelectedValuePath stays empty, so this is a plain setting.
         /// </summary>
-        public string MstValueMember
-        {
-            get { return SelectedValuePath; }
-            set { SelectedValuePath = value; }
-        }
+        public string MstValueMember { get; set; }
     }
 }
