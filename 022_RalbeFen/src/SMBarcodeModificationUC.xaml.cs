@@ -728,6 +728,7 @@ namespace RalbeFen
             // again for the bindings to follow.
             _viewModel._barcodePrpertiesData = new SMBarcodeModificationData();
             wpCalculation.DataContext = _viewModel._barcodePrpertiesData;
+            spProduct.DataContext = spDescription.DataContext = _viewModel._barcodePrpertiesData;
         }
 
 
