@@ -119,7 +119,7 @@ namespace RalbeFen.AutoModule
             SetList(comboReason, _viewModel.ReasonList);
             SetList(comboCostCenter, _viewModel.CostCentreList);
             SetList(comboExecutive, _viewModel.ExecutiveList);
-            SetList(comboRoundoffType, _viewModel.roundoffTypeList);
+            SetList(comboRoundoffType, _viewModel.roundoffTypeList = new VoucherHelper().GetRoundoffTypeList());
             comboLocation.SelectionChanged += (s, e) =>
             {
                 if (_viewModel._headerData.Location != null)
@@ -161,6 +161,20 @@ namespace RalbeFen.AutoModule
             SetColumn(dgtcVariable5, "Variable5", "Variable5");
             dgComboSize.ItemsSource = _viewModel.SizeList;
             dgComboVehicleType.ItemsSource = _viewModel.VehicleTypeList;
+            // The footer shows the totals UpdateFooterData keeps for the columns above; the lines'
+            // charges and deductions total into BCharges and BDeductions.
+            dgtcFtrQty.Binding = new Binding("Qty");
+            dgtcFtrGross.Binding = new Binding("Gross");
+            dgtcFtrDisc.Binding = new Binding("Disc");
+            dgtcFtrAddlDisc.Binding = new Binding("AddlDisc");
+            dgtcFtrDisbursement.Binding = new Binding("Disbursement");
+            dgtcFtrLoyalityBonus.Binding = new Binding("LoyalityBonus");
+            dgtcFtrAssVal.Binding = new Binding("AssVal");
+            dgtcFtrVAT.Binding = new Binding("VAT");
+            dgtcFtrCST.Binding = new Binding("CST");
+            dgtcFtrNet.Binding = new Binding("Net");
+            dgtcFtrCharges.Binding = new Binding("BCharges");
+            dgtcFtrDeductions.Binding = new Binding("BDeductions");
             dgBody.ItemsSource = _viewModel._bodyDataSource;
             dgFooter.ItemsSource = _viewModel._footerDataSource;
             dgBody1.ItemsSource = _viewModel._sparesBodyDataSource;
