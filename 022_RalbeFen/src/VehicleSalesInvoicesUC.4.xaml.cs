@@ -86,7 +86,7 @@ namespace RalbeFen
             comboReason.ItemsSource = _viewModel.ReasonList;
             comboCostCenter.ItemsSource = _viewModel.CostCentreList;
             comboExecutive.ItemsSource = _viewModel.ExecutiveList;
-            comboRoundoffType.ItemsSource = _viewModel.roundoffTypeList;
+            comboRoundoffType.ItemsSource = _viewModel.roundoffTypeList = new TalleTor.Helpers.VoucherHelper().GetRoundoffTypeList();
             dgComboVehicleModel.ItemsSource = _viewModel.VehicleModelList;
             dgComboSize.ItemsSource = _viewModel.SizeList;
             dgComboVehicleType.ItemsSource = _viewModel.VehicleTypeList;
