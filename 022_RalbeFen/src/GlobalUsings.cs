@@ -11,3 +11,5 @@ global using RetailPOSHoldVouchersUC = RalbeFen.HoldedVouchersUC; // 022_RalbeFe
 // The party-wise invoice's route-order pendings window: same constructor (pendings, title),
 // cwin and SelectedVouchersList.
 global using RootSalesPendingsWinsowUC = RalbeFen.Transactions.PendingsWindow; // 022_RalbeFen/src/Transactions/PendingsWindow.cs
+// The bulk payslip's manual-voucher flag: the same False 0 / True 1 as BoolEnum.
+global using FusilBooleanType = WelvoNo.Transactions.BoolEnum; // 023_WelvoNo/src/Transactions/CYRARELFlags.cs
