@@ -2,8 +2,6 @@ using PrivoLia;
 using GarlaRex;
 using TalleTor;
 using TalleTor.Rules;
-using RalbeFen.AccountsModule;
-using RalbeFen.GeneralLedgerModule;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
