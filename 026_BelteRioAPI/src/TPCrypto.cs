@@ -11,7 +11,7 @@ namespace BelteRio.API
     /// </summary>
     public static class TPCrypto
     {
-        /// <summary>Files holding the portal's public keys (RSA key XML); settings EInvPublicKeyFile and EInvSandboxPublicKeyFile.</summary>
+        /// <summary>Files holding the portal's public keys (RSA key XML); settings EInvPublicKeyFile and EInvSandboxPublicKeyFile (a relative name is beside the program).</summary>
         public static string PublicKeyFile { get; set; } = ConfigurationManager.AppSettings["EInvPublicKeyFile"];
         public static string SandboxPublicKeyFile { get; set; } = ConfigurationManager.AppSettings["EInvSandboxPublicKeyFile"];
 
@@ -30,7 +30,7 @@ namespace BelteRio.API
         {
             using (RSACryptoServiceProvider rsa = new RSACryptoServiceProvider())
             {
-                rsa.FromXmlString(File.ReadAllText(isProduction ? PublicKeyFile : SandboxPublicKeyFile));
+                rsa.FromXmlString(File.ReadAllText(Shared.ConfigFilePath(isProduction ? PublicKeyFile : SandboxPublicKeyFile)));
                 return Convert.ToBase64String(rsa.Encrypt(data, false));
             }
         }

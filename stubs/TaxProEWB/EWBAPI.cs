@@ -22,7 +22,7 @@ namespace TaxProEWB.API
         public string AspPassword { get; set; }
         /// <summary>Address of the e-way bill API; "/auth" and "/ewayapi" are added to it.</summary>
         public string EWBUrl { get; set; }
-        /// <summary>File holding the e-way bill system's public key (RSA key XML).</summary>
+        /// <summary>File holding the e-way bill system's public key (RSA key XML); a relative name is beside the program.</summary>
         public string PublicKeyFile { get; set; }
     }
 
@@ -76,7 +76,7 @@ namespace TaxProEWB.API
             string password, appKeyEnc;
             using (RSACryptoServiceProvider rsa = new RSACryptoServiceProvider())
             {
-                rsa.FromXmlString(File.ReadAllText(EwbSession.EwbApiSetting.PublicKeyFile));
+                rsa.FromXmlString(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, EwbSession.EwbApiSetting.PublicKeyFile)));
                 password = Convert.ToBase64String(rsa.Encrypt(Encoding.UTF8.GetBytes(login.EwbPassword ?? ""), false));
                 appKeyEnc = Convert.ToBase64String(rsa.Encrypt(appKey, false));
             }

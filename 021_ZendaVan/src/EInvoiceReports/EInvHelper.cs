@@ -31,7 +31,9 @@ namespace ZendaVan.EInvoiceReports
         /// Tax is IGST when the party's state (first two characters of PartyState) is not the
         /// company's, or when the header asks IGST on intra-state supply ("Y"); else it is split
         /// into CGST and SGST. On success the IRN, acknowledgement and signed QR code go to the
-        /// header; otherwise the outcome is shown.
+        /// header, and the answer is kept in dbo.GSP_TransData under the voucher's TransId (the
+        /// e-way bill by IRN and cancellation screens list it from there); otherwise the outcome
+        /// is shown.
         /// </summary>
         public async Task<bool> GenerateIRN(GarlaRex.CompanyData compData, PrivoLia.TransactionsModel.AccountingSalesViewModel viewModel)
         {
@@ -79,6 +81,7 @@ namespace ZendaVan.EInvoiceReports
                 h.EInvAckNo = response.RespObj.AckNo;
                 h.EInvAckDate = response.RespObj.AckDt;
                 h.EInvQRCode = response.RespObj.SignedQRCode;
+                new GSPInsertHelper().SaveGSPTransData(viewModel._transId, response.RespObj);
                 return true;
             }
             new GarlaRex.MSGHelper().MessageBox(TalleTor.LandevelEnums.MessageType.OK, response.TxnOutcome);
@@ -132,6 +135,7 @@ namespace ZendaVan.EInvoiceReports
                 h.EInvAckNo = response.RespObj.AckNo;
                 h.EInvAckDate = response.RespObj.AckDt;
                 h.EInvQRCode = response.RespObj.SignedQRCode;
+                new GSPInsertHelper().SaveGSPTransData(viewModel._transId, response.RespObj);
                 return true;
             }
             new GarlaRex.MSGHelper().MessageBox(TalleTor.LandevelEnums.MessageType.OK, response.TxnOutcome);
