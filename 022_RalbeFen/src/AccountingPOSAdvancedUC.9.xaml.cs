@@ -467,6 +467,7 @@ namespace RalbeFen
             txtBillDiscRate = new CF.PercentageTextBox();
             txtBillDiscRate.PreviewKeyUp += txtBillDiscRate_PreviewKeyUp;
             txtBillDiscRate.GotFocus += txtBillDiscRate_GotFocus;
+            txtBillDiscRate.KeyDown += txtBillDiscRate_KeyDown;
             billdiscRateModify = new CF.CustomMenuItem();
             billdiscRateModify.Click += billdiscRateModify_Click;
             txtBillDiscRate.ContextMenu = new ContextMenu();

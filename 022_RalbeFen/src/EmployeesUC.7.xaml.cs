@@ -444,6 +444,8 @@ namespace RalbeFen
             svdgEducationalInformation = new ControlFactory.CustomScrollViewer();
             dgEducationalInformation = new ControlFactory.MstPropertiesDataGrid();
             dgEducationalInformation.RowHeaderTemplate = CreateRowNumberTemplate(dgclReorderRNo_MouseLeftButtonUp, DeleteReorderMenuItem_Click);
+            dgEducationalInformation.LoadingRow += dgEducationalInformation_LoadingRow;
+            dgEducationalInformation.RowEditEnding += dgEducationalInformation_RowEditEnding;
 
             dgtcMasterName1 = new ControlFactory.EntryDataGridTextColumn();
             dgtcQualification = new ControlFactory.EntryDataGridTextColumn();
@@ -466,6 +468,8 @@ namespace RalbeFen
             svdgShifts = new ControlFactory.CustomScrollViewer();
             dgShifts = new ControlFactory.MstPropertiesDataGrid();
             dgShifts.PreviewMouseWheel += dgShifts_PreviewMouseWheel;
+            dgShifts.PreviewKeyDown += dgShifts_PreviewKeyDown;
+            dgShifts.LoadingRow += dgShifts_LoadingRow;
             dgShifts.RowHeaderTemplate = CreateRowNumberTemplate(DataGridRNo_MouseLeftButtonUp, DeleteMenuItem_Click);
 
             dgtcMasterName2 = new ControlFactory.EntryDataGridTextColumn();
@@ -515,6 +519,7 @@ namespace RalbeFen
             layoutRoot.Children.Add(employeeUCTabControl);
 
             Content = layoutRoot;
+            Loaded += EmployeesUC_Loaded;
         }
 
         /// <summary>

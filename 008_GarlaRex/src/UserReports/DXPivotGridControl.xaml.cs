@@ -88,6 +88,7 @@ namespace GarlaRex.UserReports
         {
             var g = new Grid();
             pivotGridControl1 = new DevExpPivotGridControl();
+            pivotGridControl1.CustomValueAppearance += pivotGridControl1_CustomValueAppearance;
             AddPivotGridFields(reportColumnsList);
 
             List<Dictionary<string, object>> localDictList = new List<Dictionary<string, object>>();
