@@ -65,8 +65,6 @@ namespace RalbeFen
             tvh = new TrailVersionHelper();
             abh = new AccountBarcodeHelper();
             dch = new DataConnHelper();
-            // msh is set to the default of MSGHelper, so for a reference type it stays null until
-            // assigned elsewhere; calls through it before then would throw.
             msh = default(MSGHelper);
             vsd = new VoucherSeriesNoDisplayHelper();
             pdh = new PoleDisplayHelper();

@@ -92,11 +92,31 @@ namespace RalbeFen
         }
 
         /// <summary>
-        /// No rights beyond the menu's own apply to this screen; the plainest body (its purpose
-        /// can't be told further from the callers).
+        /// Reads the role's rights for child menu items, as KOTBillCollections does, and shows each
+        /// shortcut panel when any of the save, print, reprint and view rights of the menu item its
+        /// button opens is on (hides it when all four are off); a menu item missing from the answer
+        /// leaves its panel as it is.
         /// </summary>
         private void AssignUserRights()
         {
+            XElement XEle = new XElement("URData", new XElement("UR", new XAttribute("MenuItemTypeId", MenuItemType.ParentMenuItem_ChildMenuItems), new XAttribute("UserRoleId", LoginUserSession._userRoleId)));
+            string Result = new DataConnHelper().GetResultFromDataBase(SPName._TransSP_BCSP.ToString(), XEle, PrivoLia.TransType.URData.ToString());
+            if (string.IsNullOrEmpty(Result))
+                return;
+            Dictionary<int, UIElement> panels = new Dictionary<int, UIElement>()
+            {
+                { (int)MenuItemId.KOTTableStatus, spTableStatus }, { (int)MenuItemId.KOT, spKOT }, { (int)MenuItemId.KOTCancellation, spKOTCancellation },
+                { (int)MenuItemId.KOTTableTransfer, spTableTransfer }, { (int)MenuItemId.KOTBillCollection, spBillCollection }, { (int)MenuItemId.KOTTakeAway, spTakeAway }
+            };
+            string[] rights = { "CanSave", "CanPrint", "CanReprint", "CanView" };
+            foreach (XElement e in XElement.Parse(Result).Elements())
+            {
+                UIElement panel;
+                if (e.Attribute("MenuItemId") == null || !panels.TryGetValue(Convert.ToInt32(e.Attribute("MenuItemId").Value), out panel))
+                    continue;
+                bool allGiven = rights.All(x => e.Attribute(x) != null);
+                panel.Visibility = !allGiven || rights.Any(x => e.Attribute(x).Value == "1") ? Visibility.Visible : Visibility.Collapsed;
+            }
         }
 
         /// <summary>

@@ -51,7 +51,7 @@ namespace RalbeFen
 
         ReportConfigGroupByHelper gbh = null;
         DataConnHelper dch = null;
-        MSGHelper msh = null;
+        MSGHelper msh = default(MSGHelper);
         public PartyReceivablesReport()
         {
         }

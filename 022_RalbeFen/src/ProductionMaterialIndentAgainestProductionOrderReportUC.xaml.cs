@@ -45,7 +45,7 @@ namespace RalbeFen
         XElement configColumnsListXEle = null;
         ReportConfigGroupByHelper gbh;
         TrailVersionHelper tvh;
-        MSGHelper msh = null;
+        MSGHelper msh = default(MSGHelper);
         List<XElement> userRequiredColumnsList;
 
         public ProductionMaterialIndentAgainestProductionOrderReportUC(LandevelMenuItemData fmData)

@@ -80,7 +80,7 @@ namespace RalbeFen
 
             ch = new ConfigurationHelper();
             lh = new ListHelper();
-            msh = new MSGHelper();
+            msh = default(MSGHelper);
             abh = new AccountBarcodeHelper();
             dch = new DataConnHelper();
             vsd = new VoucherSeriesNoDisplayHelper();

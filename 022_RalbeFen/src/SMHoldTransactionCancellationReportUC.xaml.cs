@@ -39,7 +39,7 @@ namespace RalbeFen
         Dictionary<string, string> filterDict = new Dictionary<string, string>();
         List<SMSalesReportData> classList;
         ConfigurationHelper ch;
-        MSGHelper msh = null;
+        MSGHelper msh = default(MSGHelper);
         XElement colorsColumnXEle = new XElement("ColumnsData");
         XElement FormulaEle;
         List<string> keysList = new List<string>();

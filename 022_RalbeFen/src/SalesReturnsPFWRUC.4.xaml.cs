@@ -176,7 +176,40 @@ namespace RalbeFen
 
         public int CancelTransaction()
         {
+            CancelMechanism();
             return 1;
+        }
+
+        /// <summary>
+        /// Cancels a voucher as the production sales invoice (SalesInvoicePFWRUC) cancels its own:
+        /// a voucher already cancelled, or whose pendings later vouchers executed, is not; a blank
+        /// series or a number of zero or less asks again.
+        /// </summary>
+        private void CancelMechanism()
+        {
+            NewEditTransactionWindow win = new NewEditTransactionWindow(_fmData, "Cancel Transaction");
+            win.txtVoucherNo.Focus();
+            win.cwin.ShowDialog();
+            if (!win.cwin.OKClicked)
+                return;
+            if (win.VoucherNo <= 0 || string.IsNullOrEmpty(win.VoucherSeries))
+                CancelMechanism();
+            else if (!ch.CheckForVoucherCancellation(win.VoucherSeries, win.VoucherNo, _fmData.MenuItemId))
+                msh.MessageBox(MessageType.Message, "Transaction '" + vsd.GetVoucherSeriesNoWithCharacter(win.VoucherSeries, win.VoucherNo) + "' Already Cancelled");
+            else if (ch.CheckPendingsExecuted(win.VoucherSeries, win.VoucherNo, _fmData.MenuItemId) != 0)
+                new GarlaRex.ControlFactory.GetLinkedTransactionWindowUC(vsd.GetVoucherSeriesNoWithCharacter(win.VoucherSeries, win.VoucherNo), false, _fmData.MenuItemId);
+            else
+            {
+                int result = ch.TransactionsCancellationProcess(_fmData, win.VoucherSeries, win.VoucherNo, SPName.StdStepWise.ToString());
+                if (result == (int)ResultType.TransactionError)
+                    CancelMechanism();
+                else if (result == (int)ResultType.Success)
+                {
+                    XElement cancelXEle = ch.GetCancelledXelementForUpdate(_fmData, win.VoucherSeries, win.VoucherNo);
+                    if (cancelXEle != null)
+                        ch.GetCancelVoucherDataInsertionAndVoucherStatusUpdation(cancelXEle, SPName.StdStepWise.ToString(), TransType.CancelProcessNew.ToString(), _fmData);
+                }
+            }
         }
 
         public void ViewTransaction()

@@ -7,7 +7,7 @@ namespace GarlaRex
     /// Shows the program's messages in CustomMessageBox; the confirming forms return whether OK
     /// closed the box.
     /// </summary>
-    public class MSGHelper
+    public struct MSGHelper
     {
         public bool MessageBox(MessageType msgType, string content)
         {

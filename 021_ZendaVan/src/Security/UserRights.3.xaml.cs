@@ -133,8 +133,9 @@ namespace ZendaVan.Security
             }
             if (!urData.HasElements)
                 return;
-            dch.GetResultFromDataBase(SPName.GetUserRightsTransactionsData.ToString(), urData, TransType.SetUserRightsData.ToString());
-            msh.MessageBox(MessageType.Information, "User Rights Saved Successfully.");
+            // An empty result means the save went through, as on the other save screens.
+            if (string.IsNullOrEmpty(dch.GetResultFromDataBase(SPName.GetUserRightsTransactionsData.ToString(), urData, TransType.SetUserRightsData.ToString())))
+                msh.MessageBox(MessageType.Information, "User Rights Saved Successfully.");
         }
 
         /// <summary>

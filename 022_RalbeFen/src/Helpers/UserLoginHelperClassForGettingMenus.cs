@@ -21,7 +21,7 @@ namespace RalbeFen.Helpers
         public UserLoginHelperClassForGettingMenus()
         {
             this.dch = new DataConnHelper();
-            this.msbh = null;
+            this.msbh = default(MSGHelper);
             this.ch = new ConfigurationHelper();
         }
         /// <summary>
@@ -181,12 +181,7 @@ namespace RalbeFen.Helpers
         {
             try
             {
-                // msbh is set to null in the constructor and never assigned here, so unless it is
-                // set elsewhere no message is shown and the method simply returns false.
-                if (this.msbh != null)
-                {
-                    this.msbh.MessageBox(MessageType.Stop, this.msbh.LandevelContactsNo(" Module License Deactivated."));
-                }
+                this.msbh.MessageBox(MessageType.Stop, this.msbh.LandevelContactsNo(" Module License Deactivated."));
             }
             catch
             {

@@ -37,7 +37,7 @@ namespace RalbeFen.LandevelDynamicReports
         TrailVersionHelper tvh = null;
         List<XElement> userRequiredColumnsList = null;
         DataConnHelper dch = null;
-        MSGHelper msh = null;
+        MSGHelper msh = default(MSGHelper);
         #endregion
 
         #region ConstructorsAndDefaultMethods

@@ -38,7 +38,7 @@ namespace RalbeFen.LandevelDynamicReports
         private ConfigurationHelper ch = null;
         private DataConnHelper dch = null;
         private ListHelper lh = null;
-        private MSGHelper msh = null;
+        private MSGHelper msh = default(MSGHelper);
 
         private Dictionary<string, string> userRequiredBodyDict = null;
         List<CommonMstData> productList = null;

@@ -30,7 +30,7 @@ namespace RalbeFen.Reports
         ConfigurationHelper ch = null;
         TrailVersionHelper tvh = null;
         DataConnHelper dch = null;
-        MSGHelper msh = null;
+        MSGHelper msh = default(MSGHelper);
         XElement colorsColumnXEle = new XElement("ColumnsData");        
         XElement configColumnsListXEle=null;
         XElement FormulaEle=null;

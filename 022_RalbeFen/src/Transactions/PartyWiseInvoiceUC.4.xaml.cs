@@ -140,12 +140,68 @@ namespace RalbeFen.Transactions
 
         public int CancelTransaction()
         {
+            CancelMechanism();
             return 1;
         }
 
         public int DeleteTransaction()
         {
+            DeleteMechanism();
             return 1;
+        }
+
+        /// <summary>
+        /// Cancels one of the invoices this screen saved (its menu item's voucher) as the sales
+        /// invoice screen cancels its own, through the same procedures: a voucher already
+        /// cancelled, or whose pendings later vouchers executed, is not; a blank series or a number
+        /// of zero or less asks again.
+        /// </summary>
+        private void CancelMechanism()
+        {
+            NewEditTransactionWindow win = new NewEditTransactionWindow(_fmData, "Cancel Transaction");
+            win.txtVoucherNo.Focus();
+            win.cwin.ShowDialog();
+            if (!win.cwin.OKClicked)
+                return;
+            if (win.VoucherNo <= 0 || string.IsNullOrEmpty(win.VoucherSeries))
+                CancelMechanism();
+            else if (!ch.CheckForVoucherCancellation(win.VoucherSeries, win.VoucherNo, _fmData.MenuItemId))
+                msh.MessageBox(MessageType.Information, "Transaction '" + vsd.GetVoucherSeriesNoWithCharacter(win.VoucherSeries, win.VoucherNo) + "' Already Cancelled");
+            else if (ch.CheckPendingsExecuted(win.VoucherSeries, win.VoucherNo, _fmData.MenuItemId) != 0)
+                new GarlaRex.ControlFactory.GetLinkedTransactionWindowUC(vsd.GetVoucherSeriesNoWithCharacter(win.VoucherSeries, win.VoucherNo), false, _fmData.MenuItemId);
+            else
+            {
+                int result = ch.TransactionsCancellationProcess(_fmData, win.VoucherSeries, win.VoucherNo, SPName.GetCheckLinkedTransactions.ToString());
+                if (result == 3)
+                    CancelMechanism();
+                else if (result == 1)
+                {
+                    XElement cancelXEle = ch.GetCancelledXelementForUpdate(_fmData, win.VoucherSeries, win.VoucherNo);
+                    if (cancelXEle != null)
+                        ch.GetCancelVoucherDataInsertionAndVoucherStatusUpdation(cancelXEle, SPName.SavMstVoucherDataCancelled.ToString(), TransType.OTINV.ToString(), _fmData);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Deletes one of the invoices this screen saved as the sales invoice screen deletes its own,
+        /// through the same procedure; a voucher whose pendings later vouchers executed is not.
+        /// </summary>
+        private void DeleteMechanism()
+        {
+            NewDeleteTransactionWindow win = new NewDeleteTransactionWindow(_viewModel._headerData.DateAsString, _fmData);
+            win.txtVoucherNo.Focus();
+            win.cwin.ShowDialog();
+            if (!win.cwin.OKClicked)
+                return;
+            if (win.VoucherNo <= 0 || string.IsNullOrEmpty(win.VoucherSeries))
+                DeleteMechanism();
+            else if (ch.CheckPendingsExecuted(win.VoucherSeries, win.VoucherNo, _fmData.MenuItemId) != 0)
+                new GarlaRex.ControlFactory.GetLinkedTransactionWindowUC(vsd.GetVoucherSeriesNoWithCharacter(win.VoucherSeries, win.VoucherNo), false, _fmData.MenuItemId);
+            else if (ch.TransactionsDeletionProcessForAccounting(_fmData, win.VoucherSeries, win.VoucherNo, SPName.DeleteAccountingSalesTransactionV115AndLaterAPI.ToString()) == 3)
+                DeleteMechanism();
+            else
+                RefreshTransaction();
         }
 
         public int ImportTransaction()

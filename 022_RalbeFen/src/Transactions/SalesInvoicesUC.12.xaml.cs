@@ -580,8 +580,7 @@ namespace RalbeFen.Transactions
             await einv.GetEInvStatus();
             if (await einv.GenerateIRN(new CompanyDetailsHelper().GetCompanyDetails(), _viewModel))
             {
-                string query = " Update dbo.Header Set BEDAccountId=1 Where TransId in (" + ToNumericIdList(transId) + ")";
-                if (string.IsNullOrEmpty(new GetDataBaseResultHelper().GetResultFromDB(query)))
+                if (string.IsNullOrEmpty(SetHeaderFlag("BEDAccountId", transId)))
                     new CustomMessageBox(MessageType.Success, "E-Invoice Generated.").ShowDialog();
                 return true;
             }
@@ -597,8 +596,7 @@ namespace RalbeFen.Transactions
             if (_viewModel._headerData.IsEwaybillEntered
                 && await new EWBGenerationHelper().GenerateEWB(new CompanyDetailsHelper().GetCompanyDetails(), _viewModel, "SalesInvoice"))
             {
-                string query = " Update dbo.Header Set RouteId=1 Where TransId in (" + ToNumericIdList(transId) + ")";
-                if (string.IsNullOrEmpty(new GetDataBaseResultHelper().GetResultFromDB(query)))
+                if (string.IsNullOrEmpty(SetHeaderFlag("RouteId", transId)))
                     new CustomMessageBox(MessageType.Success, "E-Waybill Generated.").ShowDialog();
                 return true;
             }
@@ -617,10 +615,14 @@ namespace RalbeFen.Transactions
             _viewModel._headerData.EInvDocDate = _viewModel._headerData.Date.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
         }
 
-        /// <summary>Only the numeric ids of a comma-separated list reach the query text.</summary>
-        private static string ToNumericIdList(string ids)
+        /// <summary>
+        /// Sets the flag column to 1 in the headers of the vouchers of a comma-separated id list; the
+        /// numeric ids go in as a parameter. An empty result means done.
+        /// </summary>
+        private static string SetHeaderFlag(string column, string transIds)
         {
-            return string.Join(",", (ids ?? string.Empty).Split(',').Select(s => s.Trim()).Where(s => { long n; return long.TryParse(s, out n); }));
+            XElement ids = new XElement("Ids", (transIds ?? string.Empty).Split(',').Select(s => s.Trim()).Where(s => { long n; return long.TryParse(s, out n); }).Select(s => new XElement("Id", s)));
+            return new GetDataBaseResultHelper().ExecuteQueryWithXML(ids, " Update dbo.Header Set " + column + "=1 Where TransId in (select I.value('.', 'bigint') from @input.nodes('/Ids/Id') T(I))");
         }
 
         /// <summary>The e-way bill details window, filled with the details entered before.</summary>

@@ -74,16 +74,20 @@ namespace ZendaVan.BriroRen.Helpers
         }
 
         /// <summary>
-        /// Deletes the rows of the transaction from the given tables (Voucher last) and runs the
-        /// caller's other queries; an empty result means the delete went through.
+        /// Deletes the voucher as the first commit's StockTransfersJSON does: one batch, in one
+        /// database transaction, that first runs the caller's other queries (the stock reversals
+        /// read the voucher's ledger rows), then deletes the transaction's rows from each table in
+        /// order (Voucher last). The transaction id goes in as a parameter; an empty result means
+        /// the delete went through.
         /// </summary>
         public string DeleteProcess(string[] tables, long transId, string otherQueries, FusilMenuItemData fmData, string voucherSeries, int voucherNo)
         {
-            XElement deleteDoc = new XElement("Delete",
-                new XElement("DeleteData", new XAttribute("MenuItemId", fmData.MenuItemId), new XAttribute("TransId", transId),
-                    new XAttribute("VS", voucherSeries ?? string.Empty), new XAttribute("VN", voucherNo), new XAttribute("OtherQueries", otherQueries ?? string.Empty)),
-                tables.Where(t => !string.IsNullOrEmpty(t)).Select(t => new XElement("Table", new XAttribute("Name", t))));
-            return new DataConnHelper().GetResultFromDataBase(SPName.spTransHelpers.ToString(), deleteDoc, TransType.DeleteTransaction.ToString());
+            StringBuilder sb = new StringBuilder();
+            sb.AppendLine("declare @DeleteTransId bigint = @input.value('(/Delete/@TransId)[1]', 'bigint')");
+            sb.AppendLine(otherQueries ?? string.Empty);
+            foreach (string table in tables.Where(t => !string.IsNullOrEmpty(t)))
+                sb.AppendLine("delete from dbo." + table + " where TransId = @DeleteTransId");
+            return new GetDataBaseResultHelper().ExecuteQueryWithXML(new XElement("Delete", new XAttribute("TransId", transId)), sb.ToString());
         }
 
         public int NewMenuCallingWhenClearTransaction(FusilMenuItemData fmData)

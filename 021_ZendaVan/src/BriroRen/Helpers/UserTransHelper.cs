@@ -141,19 +141,18 @@ namespace ZendaVan.BriroRen.Helpers
         /// </summary>
         public string PrepareLandevelToolMstQuery(int id, string name, int typeId)
         {
-            return ToolMstInsert(FTables.LandevelToolMst, id, name, typeId);
-        }
-
-        public string PrepareFusilToolMstQuery(int id, string name, int typeId)
-        {
-            return ToolMstInsert(FTables.FusilToolMst, id, name, typeId);
-        }
-
-        string ToolMstInsert(FTables table, int id, string name, int typeId)
-        {
             PrepareQueryHelper qh = new PrepareQueryHelper();
             Dictionary<string, object> dict = new Dictionary<string, object>() { { "Id", id }, { "Name", qh.GetStringValueForPosting(name) }, { "TypeId", typeId } };
-            return qh.PrepareInsertQuery(table.ToString(), dict) + Environment.NewLine;
+            return qh.PrepareInsertQuery(FTables.LandevelToolMst.ToString(), dict) + Environment.NewLine;
+        }
+
+        /// <summary>
+        /// FusilToolMst is the old name of the same tool table: the insert goes where the tool
+        /// lists above read.
+        /// </summary>
+        public string PrepareFusilToolMstQuery(int id, string name, int typeId)
+        {
+            return PrepareLandevelToolMstQuery(id, name, typeId);
         }
 
         public List<FunctionData> GetFunctionsList()

@@ -42,7 +42,7 @@ namespace RalbeFen.LandevelDynamicReports.Production
         List<XElement> userRequiredColumnsList = null;
 
         DataConnHelper dch = null;
-        MSGHelper msh = null;
+        MSGHelper msh = default(MSGHelper);
         #endregion
 
         #region ********* Constuctor(s) ********
