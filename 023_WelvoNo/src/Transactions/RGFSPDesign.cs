@@ -68,7 +68,9 @@ namespace WelvoNo.Transactions
         }
 
         /// <summary>
-        /// A plan moves no stock and posts nothing: the list is empty.
+        /// A plan moves no stock and posts nothing, so the list is empty: CYRARELStockPlanningUC's
+        /// own save writes the plan to dbo.CYRARELStockPanningData, and the stock audit execution
+        /// finds plans there by date and FLinkedData, not through pendings or ledgers.
         /// </summary>
         internal List<ScreenLevelFunctionalityData> Functionality(FTransFeaturesData configData)
         {
