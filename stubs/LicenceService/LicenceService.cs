@@ -43,7 +43,7 @@ namespace LicenceService
         /// <summary>Serves until Enter; the address may be given (default: DorriRio's config).</summary>
         public static void Main(string[] args)
         {
-            Uri address = new Uri(args.Length > 0 ? args[0] : "http://localhost:59875/WebServices.svc");
+            Uri address = new Uri(args.Length > 0 ? args[0] : "http://localhost:59876/WebServices.svc");
             using (ServiceHost host = new ServiceHost(new RefusingWebServices()))
             {
                 host.AddServiceEndpoint(typeof(IWebServices), new BasicHttpBinding(), address);

@@ -784,10 +784,10 @@ namespace CyviRex.Login
         {
             string VersionString = AppDomain.CurrentDomain.BaseDirectory;
 
-            Assembly CommonLibAssembly = Assembly.LoadFile(VersionString + "PrivoLia.dll");
+            Assembly CommonLibAssembly = typeof(PrivoLia.Helpers.ModeHelper).Assembly;
             Assembly DataLibAssembly = Assembly.LoadFile(VersionString + "BrivaVio.dll");
-            Assembly PrintLibAssembly = Assembly.LoadFile(VersionString + "ValdaVio.dll");
-            Assembly ViewsAssembly = Assembly.LoadFile(VersionString + "RalbeFen.dll");
+            Assembly PrintLibAssembly = typeof(ValdaVio.PrintModeWindow).Assembly;
+            Assembly ViewsAssembly = typeof(RalbeFen.RetailPOSUC).Assembly;
 
             if ((ViewsAssembly != null) && (CommonLibAssembly != null) && (DataLibAssembly != null) && (PrintLibAssembly != null))
             {
