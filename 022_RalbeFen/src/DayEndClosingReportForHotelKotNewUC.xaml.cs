@@ -1134,9 +1134,7 @@ namespace RalbeFen
             {
                 try
                 {
-                    // The Excel application is created from its COM class id and then cast to the
-                    // interop type, rather than through a typed constructor.
-                    excelApp = (Excel.Application)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+                    excelApp = new Excel.Application();
                     workBook = excelApp.Workbooks.Open(fullCustomFilePath);
 
                     foreach (Excel.Worksheet _sheet in workBook.Worksheets)
@@ -1197,7 +1195,7 @@ namespace RalbeFen
 
         private void ReleaseObject(object obj)
         {
-            if (obj != null)
+            if (obj != null && System.Runtime.InteropServices.Marshal.IsComObject(obj))
             {
                 try
                 {

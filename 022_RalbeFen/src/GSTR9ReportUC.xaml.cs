@@ -239,7 +239,7 @@ namespace RalbeFen
         }
         private void ReleaseObject(Object obj)
         {
-            if (obj != null)
+            if (obj != null && System.Runtime.InteropServices.Marshal.IsComObject(obj))
             {
                 try
                 {

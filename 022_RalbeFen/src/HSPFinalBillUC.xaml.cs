@@ -349,10 +349,7 @@ namespace RalbeFen
                 string fileName = ih.OpenDialogBox();
                 if (!string.IsNullOrEmpty(fileName))
                 {
-                    // Excel is started through its COM class id so that an Excel instance is
-                    // created at run time.
-                    Microsoft.Office.Interop.Excel.Application excelApp = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance(
-                        Marshal.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+                    Microsoft.Office.Interop.Excel.Application excelApp = new Microsoft.Office.Interop.Excel.Application();
                     Microsoft.Office.Interop.Excel.Workbook workBook = excelApp.Workbooks.Open(fileName,
                         Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
                     foreach (Microsoft.Office.Interop.Excel.Worksheet sheet in workBook.Worksheets)

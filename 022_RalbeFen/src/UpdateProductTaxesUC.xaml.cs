@@ -285,9 +285,7 @@ namespace RalbeFen
                 {
                     ClearAllControls();
                     Microsoft.Office.Interop.Excel.Application excelApp;
-                    excelApp = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance(
-                                        Marshal.GetTypeFromCLSID(
-                                        new Guid("00024500-0000-0000-C000-000000000046")));
+                    excelApp = new Microsoft.Office.Interop.Excel.Application();
                     Microsoft.Office.Interop.Excel.Workbook wb = excelApp.Workbooks.Open(fileName, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
                     //Looping over all worksheets in a workbook
                     foreach (Microsoft.Office.Interop.Excel.Worksheet sheet in wb.Worksheets)

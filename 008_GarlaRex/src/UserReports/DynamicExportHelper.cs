@@ -642,8 +642,9 @@ namespace GarlaRex.UserReports
         /// <param name="obj"></param>
         private void ReleaseObject(object obj)
         {
-            // Null is ignored, so objects never created because Excel failed to start are skipped.
-            if (obj != null)
+            // Null and objects that are no COM objects are ignored, so objects never created because
+            // Excel failed to start are skipped.
+            if (obj != null && System.Runtime.InteropServices.Marshal.IsComObject(obj))
             {
                 try
                 {

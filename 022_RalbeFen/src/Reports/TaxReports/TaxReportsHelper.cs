@@ -10,10 +10,7 @@ namespace RalbeFen.Reports.TaxReports
     {
         public Microsoft.Office.Interop.Excel.Application GetExcelApplication()
         {
-            // Creates a new Excel instance through COM by its class id; this needs Excel installed
-            // and throws otherwise.
-            Type officeType = Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046"));
-            Microsoft.Office.Interop.Excel.Application excel = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance(officeType);
+            Microsoft.Office.Interop.Excel.Application excel = new Microsoft.Office.Interop.Excel.Application();
             return excel;
         }
         public void OpenFileSavedFolder(String defaultPath)
