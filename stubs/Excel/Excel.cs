@@ -101,10 +101,10 @@ namespace Microsoft.Office.Interop.Excel
             Changed = false;
         }
 
-        /// <summary>Closes the workbook; with saveChanges true, its changes are saved to its file first.</summary>
+        /// <summary>Closes the workbook; with saveChanges true, its changes are saved to its file (or filename) first.</summary>
         public void Close(object saveChanges = null, object filename = null, object routeWorkbook = null)
         {
-            if (saveChanges is bool && (bool)saveChanges && Changed)
+            if (saveChanges is bool && (bool)saveChanges && Changed && (filename is string || path != null))
                 SaveAs(filename is string ? filename : path);
             Book.Dispose();
             app.OpenBooks.Remove((Workbook)this);
