@@ -318,10 +318,31 @@ namespace RalbeFen
             AddPage((sender as LandevelMenuItem)._Data);
         }
 
-        /// <summary>Opens a menu item's page in the main window panel, as the main menu's click helper does.</summary>
+        /// <summary>
+        /// Opens the screen that ViewsUCHelper maps the menu item to in the main window panel, in
+        /// the window for its kind: master, transaction, report, report with SMS or import; any
+        /// other screen as a tools window. An id that ViewsUCHelper does not map gives a plain
+        /// UserControl, and nothing opens.
+        /// </summary>
         public void AddPage(TalleTor.Constants.LandevelMenuItemData landevelMenuItemData)
         {
-            new CyviRex.Helpers.MenuItemClickHelper().AddPage(landevelMenuItemData, _mainWinPanel);
+            UserControl ctrl = new ViewsUCHelper().GetUCData(landevelMenuItemData);
+            if (ctrl.GetType() == typeof(UserControl))
+                return;
+
+            GarlaRex.Login.MenuItemUCAddedToPanel panel = new GarlaRex.Login.MenuItemUCAddedToPanel(_mainWinPanel);
+            if (ctrl is TalleTor.Rules.IMaster)
+                panel.AddUserMaster(ctrl, landevelMenuItemData);
+            else if (ctrl is TalleTor.Rules.ITransaction)
+                panel.AddUserScreen(ctrl, landevelMenuItemData);
+            else if (ctrl is TalleTor.Rules.IReport)
+                panel.AddUserReport(ctrl, landevelMenuItemData);
+            else if (ctrl is TalleTor.Rules.IReportWithSMS)
+                panel.AddUserReportWithSMS(ctrl, landevelMenuItemData);
+            else if (ctrl is TalleTor.Rules.IImport)
+                panel.AddUserImport(ctrl, landevelMenuItemData);
+            else
+                panel.AddToolsWindow(ctrl, landevelMenuItemData);
         }
 
         public void AddToolsWindow(UserControl ctrl, TalleTor.Constants.LandevelMenuItemData landevelMenuItemData)

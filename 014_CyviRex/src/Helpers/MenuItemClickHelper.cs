@@ -5,7 +5,8 @@ using GarlaRex;
 namespace CyviRex.Helpers
 {
     /// <summary>
-    /// Maps a clicked menu item to its action through a fixed id table.
+    /// Maps a clicked menu item to its action through a fixed id table; other ids go to
+    /// RalbeFen's menu helper.
     /// </summary>
     public class MenuItemClickHelper
     {
@@ -132,9 +133,10 @@ namespace CyviRex.Helpers
                     new OthersUCMenuHelper().AddReportPage(userMenuItemData, mainWinPanel);
                     break;
 
-                // Ids not listed here, including any id that is zero or negative after the base
-                // check, do nothing and raise no error, so a new menu entry needs its own case.
+                // Ids not listed here go to RalbeFen's menu helper, which opens the screen that
+                // ViewsUCHelper maps them to; an id that it does not map opens nothing.
                 default:
+                    new RalbeFen.MenuItemHelper(mainWinPanel).AddPage(userMenuItemData);
                     break;
             }
         }
