@@ -389,6 +389,8 @@ namespace RalbeFen
                     return new KOTTakeAway(userMenuItemData);
                 case 2774:
                     return new RoomCheckOutUC(userMenuItemData);
+                case 2780:
+                    return new RoomShiftUC(userMenuItemData);
                 case 2781:
                     return new RoomShiftUC(userMenuItemData);
                 case 2787:
@@ -1006,6 +1008,8 @@ namespace RalbeFen
                     return new ZendaVan.Tools.CompanyInfo();
                 case 9905:
                     return new ZendaVan.Security.UserRights();
+                case 9911:
+                    return new RalbeFen.Tools.MasterConfigurationUC();
                 case 9916:
                     // The procedure-creation control is built first and handed to the report
                     // generation screen, which hosts it.
@@ -1121,6 +1125,8 @@ namespace RalbeFen
                     return new UserShiftWiseHallInAndOutReportUC(userMenuItemData);
                 #endregion
                 #region Jewellery
+                case 9301:
+                    return new JewelleryPurchaseVoucherUC(userMenuItemData);
                 case 9303:
                     return new JewelleryPurchaseVoucherUC(userMenuItemData);
                 case 9305:
