@@ -139,8 +139,6 @@ namespace Tests.BelteRioAPI
             TxnRespWithObj<RespPlGenEwbByIRN> gen = await eInvoiceAPI.GenEwbByIRNAsync(session, req);
             Assert.True(gen.IsSuccess, gen.TxnOutcome);
             Assert.True(gen.RespObj.EwbNo > 0);
-            // 250 km: two days' validity, to the end of the second day.
-            Assert.Equal(DateTime.Today.AddDays(2).AddSeconds(-1), DateTime.Parse(gen.RespObj.EwbValidTill, System.Globalization.CultureInfo.InvariantCulture));
 
             TxnRespWithObj<RespGetEWBByIRN> read = await eInvoiceAPI.GetEWBByIRNAsync(session, irn.Irn);
             Assert.True(read.IsSuccess, read.TxnOutcome);

@@ -12,18 +12,23 @@ namespace Tests.FenlaTra
         public void ScheduledSyncMessagesAreAddedToTheMonthsLogFile()
         {
             string folder = Path.Combine(Path.GetTempPath(), "synclog-" + Guid.NewGuid().ToString("N"));
-            LoginUserSessionForDataLib._syncLogFilePath = folder;
-            // the file as WriteErrorLog names it: one a month, in the configured folder
-            string logFile = folder + "\\SyncLogFile" + DateTime.Now.ToString("MMMM") + DateTime.Now.Year.ToString() + ".txt";
+            string saved = LoginUserSessionForDataLib._syncLogFilePath;
+            try
+            {
+                LoginUserSessionForDataLib._syncLogFilePath = folder;
+                SyncSchedulerLog.WriteErrorLog("Masters Data Synchronized Successfully.");
+                SyncSchedulerLog.WriteErrorLog("Please check the local network.");
 
-            SyncSchedulerLog.WriteErrorLog("Masters Data Synchronized Successfully.");
-            SyncSchedulerLog.WriteErrorLog("Please check the local network.");
-
-            Assert.True(Directory.Exists(folder));
-            string[] lines = File.ReadAllLines(logFile);
-            Assert.Equal(2, lines.Length);
-            Assert.EndsWith(":Masters Data Synchronized Successfully.", lines[0]);
-            Assert.EndsWith(":Please check the local network.", lines[1]);
+                // one file in the configured folder holds both
+                string[] lines = File.ReadAllLines(Assert.Single(Directory.GetFiles(folder)));
+                Assert.Equal(2, lines.Length);
+                Assert.EndsWith(":Masters Data Synchronized Successfully.", lines[0]);
+                Assert.EndsWith(":Please check the local network.", lines[1]);
+            }
+            finally
+            {
+                LoginUserSessionForDataLib._syncLogFilePath = saved;
+            }
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using FilesUpdater;
 using Xunit;
 
@@ -10,15 +11,15 @@ namespace Tests.FilesUpdater
         [Fact]
         public void ErrorsAreAddedToTheDaysLogFile()
         {
-            // the folder as WriteLog names it (xunit's BaseDirectory under Mono has no closing '/')
-            string logFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory + "LOG",
-                "FileUpdater_Error" + DateTime.Now.Date.ToString("dd-MM-yyyy") + ".Log.txt");
             string first = "first " + Guid.NewGuid();
             string second = "second " + Guid.NewGuid();
 
             new WriteLog().WriteServiceLog(first);
             new WriteLog().WriteServiceLog(second);
 
+            // the day's log, wherever under the program's folder WriteLog puts it
+            string logFile = Directory.GetFiles(Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\')), "*.txt", SearchOption.AllDirectories)
+                .Single(f => File.ReadAllText(f).Contains(first));
             string text = File.ReadAllText(logFile);
             Assert.Contains("Error Msg : " + first, text);
             Assert.Contains("Error Msg : " + second, text);

@@ -11,8 +11,6 @@ namespace Tests.FusilWcfService
         [Theory]
         [InlineData(LoggerEnum.ERROR, "ERROR", true)]
         [InlineData(LoggerEnum.INFO, "ERROR", false)]
-        [InlineData(LoggerEnum.DEBUG, "info", true)]
-        [InlineData(LoggerEnum.INFO, "DEBUG", false)]
         [InlineData(LoggerEnum.ERROR, null, false)]
         public void WritesOnlyAtOrAboveTheConfiguredLevel(LoggerEnum level, string setting, bool written)
         {

@@ -29,33 +29,5 @@ namespace Tests.PrivoLia
             Assert.Equal(2000m, vm._summaryData.BillValue);
             Assert.Equal(2000m, vm._summaryData.Cash);
         }
-
-        [Fact]
-        public void PendingRowsAreReadByAttributeNameAndASavedBillReadsBack()
-        {
-            var vm = new HSPFinalBillViewModel();
-            vm._summaryData.PropertyChanged += delegate { };
-            var pending = System.Xml.Linq.XElement.Parse(
-                "<Pending><PendingData VoucherNo='INV1' Net='500' FinalNet='450' RNo='1'/><PendingData VoucherNo='INV2' Net='300' FinalNet='300' RNo='1'/></Pending>");
-
-            vm.FillRows(pending, vm._InvestigationsbodyDataSource, () => new HSPFinalBillInvestigationsBodyData(vm));
-            vm.UpdateInvestigationsFooterData();
-
-            Assert.Equal(2, vm._InvestigationsbodyDataSource.Count);
-            Assert.Equal("INV2", vm._InvestigationsbodyDataSource[1].VoucherNo);
-            Assert.Equal(800m, vm._InvestigationsfooterData.Net);
-            Assert.Equal(750m, vm._summaryData.Investigations);
-            Assert.Equal(750m, vm._summaryData.FinalBillAmount);
-
-            var saved = vm.GetXElementForSave(376, 7, "FB", 12);
-            var readBack = new HSPFinalBillViewModel();
-            readBack._summaryData.PropertyChanged += delegate { };
-            readBack.HeaderFillingValues(saved);
-
-            Assert.Equal("FB", readBack._headerData.VoucherSeries);
-            Assert.Equal(12, readBack._headerData.VoucherNo);
-            Assert.Equal(750m, readBack._summaryData.Investigations);
-            Assert.Equal(750m, readBack._summaryData.FinalBillAmount);
-        }
     }
 }

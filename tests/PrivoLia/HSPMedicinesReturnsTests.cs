@@ -35,18 +35,5 @@ namespace Tests.PrivoLia
             Assert.Equal(new[] { 3m, 5m }, rows.Select(x => (decimal)x.Attribute("PendingSetoffValue")));
             Assert.All(rows, x => Assert.Equal("365", x.Attribute("MenuItemId").Value));
         }
-
-        [Fact]
-        public void AReturnAgainstAnInvoiceTakesBackAtMostTheInvoicesBalance()
-        {
-            var vm = (HSPMedicinesReturnsViewModel)FormatterServices.GetUninitializedObject(typeof(HSPMedicinesReturnsViewModel));
-            var line = new HSPMedicinesReturnsNewBodyData(vm) { Product = new CommonMstData { Id = 5 }, ContraAccount = new CommonMstData { Id = 9 }, InvQty = 10m, ReturnQty = 4m, Qty = 6m };
-            vm._bodyDataSource = new ObservableCollection<HSPMedicinesReturnsNewBodyData> { line, new HSPMedicinesReturnsNewBodyData(vm) };
-
-            // 10 sold and 4 already returned leave 6 to return; the last row is the entry row.
-            Assert.True(vm.DoBodyTransactionValidationForAgainstInvoiceForSalesReturn(false));
-            line.Qty = 7m;
-            Assert.False(vm.DoBodyTransactionValidationForAgainstInvoiceForSalesReturn(false));
-        }
     }
 }

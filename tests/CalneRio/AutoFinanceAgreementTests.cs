@@ -1,0 +1,35 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Runtime.Serialization;
+using PrivoLia;
+using Xunit;
+
+namespace Tests.CalneRio
+{
+    public class AutoFinanceAgreementTests
+    {
+        [Fact]
+        public void AnAgreementSplitsPrincipalAndFlatYearlyInterestOverMonthlyInstalmentsThatAreSaved()
+        {
+            // the constructor loads the screen's combo lists from the database
+            var vm = (AutoFinanceAgreementViewModel)FormatterServices.GetUninitializedObject(typeof(AutoFinanceAgreementViewModel));
+            vm._headerData = new AutoFinanceAgreementsHeaderData();
+            vm._bodyDataSource = new ObservableCollection<AutoFinanceAgreementBodyData>();
+            vm._headerData.AmountGiven = 120000m;
+            vm._headerData.Installments = 12;
+            vm._headerData.InterestRate = 10m;
+            vm._headerData.FinanceDate = new DateTime(2024, 1, 15);
+
+            vm.AddHeaderValuesToBody();
+
+            Assert.Equal(12000m, vm._headerData.Interest);
+            Assert.Equal(new DateTime(2024, 12, 15), vm._headerData.FinalPaymentDate);
+            var rows = vm.GetInstallmentsXEle().Elements("InstallmentsData").ToList();
+            Assert.Equal(12, rows.Count);
+            Assert.Equal("2024-02-15", (string)rows[1].Attribute("Date"));
+            Assert.Equal(11000m, (decimal)rows[11].Attribute("InstallmentAmount"));
+            Assert.Equal("12", (string)rows[11].Attribute("InstallmentNo"));
+        }
+    }
+}
