@@ -1,0 +1,33 @@
+using System;
+using System.IO;
+using DorriRio;
+using Xunit;
+
+namespace Tests.DorriRio
+{
+    public class ReleaseUpdationTests
+    {
+        [Fact]
+        public void TheMenuAndMasterTypeValuesAreTakenFromTheReleasesInsertFileBetweenTheirMarkers()
+        {
+            // the release's insert file, beside the program
+            string path = AppDomain.CurrentDomain.BaseDirectory + "LandevelDataInsert.sql";
+            try
+            {
+                File.WriteAllLines(path, new[] { "INSERT INTO dbo.Other Values(1)", "/**@MstTypeVal**/", "INSERT INTO dbo.MstType Values(3)",
+                    "/**MstTypeVal@**/", "/**@MenuVal**/", "INSERT INTO dbo.Menu Values(5)", "INSERT INTO dbo.Menu Values(6)", "/**MenuVal@**/", "GO" });
+                var helper = new ReleaseUpdationHelper();
+                string nl = Environment.NewLine;
+
+                Assert.Equal("/**@MenuVal**/" + nl + "INSERT INTO dbo.Menu Values(5)" + nl + "INSERT INTO dbo.Menu Values(6)" + nl + "/**MenuVal@**/" + nl,
+                    helper.GetMenuDefaultValuesFromFile());
+                Assert.Equal("/**@MstTypeVal**/" + nl + "INSERT INTO dbo.MstType Values(3)" + nl + "/**MstTypeVal@**/" + nl,
+                    helper.GetMstTypeDefaultValuesFromFile());
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+    }
+}
