@@ -234,8 +234,20 @@ namespace RalbeFen
             return 1;
         }
 
+        /// <summary>
+        /// The master type of each header label, as the sibling sales screens set them, so that an
+        /// import carries each header field into the grid with its master list.
+        /// </summary>
         private void SettingMstTypeIdsToCustomLabelsForConfiguration()
         {
+            lblBranch.TypeId = 7;
+            lblCurrency.TypeId = Convert.ToInt32(MstTypeId.CURRENCY);
+            lblStorageBin.TypeId = 9;
+            if (LoginUserOptions.ShowOnlyCustomersInSales == true)
+                lblParty.TypeId = 22;
+            else
+                lblParty.TypeId = 5;
+            lblContraAccount.TypeId = Convert.ToInt32(MstTypeId.CONTRA_ACCOUNT_GROUP);
         }
 
         /// <summary>
