@@ -6,7 +6,8 @@ namespace DevExpress.Data
 {
     public enum SummaryItemType { Sum, Min, Max, Count, Average, Custom }
 
-    public enum UnboundColumnType { String, Integer }
+    /// <summary>How a column gets its values: Bound from the row's field, the others from the screen.</summary>
+    public enum UnboundColumnType { Bound, String, Integer }
 
     public abstract class SummaryItemBase : System.Windows.DependencyObject
     {
