@@ -4,16 +4,8 @@ namespace DevExpress.Xpf.Core
 {
     public enum EditorShowMode { Default, MouseDown }
 
-    public enum DXMessageBoxResult { None, OK, Cancel, Yes = 6, No = 7 }
-
-    /// <summary>The suite's message box: shown through the WPF message box.</summary>
-    public static class DXMessageBox
-    {
-        public static DXMessageBoxResult Show(string messageBoxText)
-        {
-            return (DXMessageBoxResult)System.Windows.MessageBox.Show(messageBoxText);
-        }
-    }
+    /// <summary>The answer of the suite's message box (a name the code aliases; no caller reads a value).</summary>
+    public enum DXMessageBoxResult { }
 }
 
 namespace DevExpress.Mvvm.UI

@@ -61,14 +61,14 @@ namespace DevExpress.Xpf.Editors
             set { EditValue = value; }
         }
 
-        public TextBox EditorTextBox { get; } = new TextBox();
+        private readonly TextBox editorTextBox = new TextBox();
         public bool SelectAllOnGotFocus { get; set; }
         public MaskType MaskType { get; set; }
         public string Mask { get; set; }
         public CultureInfo MaskCulture { get; set; }
         public IValueConverter DisplayTextConverter { get; set; }
 
-        public void SelectAll() { EditorTextBox.Text = Text; EditorTextBox.SelectAll(); }
+        public void SelectAll() { editorTextBox.Text = Text; editorTextBox.SelectAll(); }
     }
 
     public class ButtonInfo : FrameworkContentElement

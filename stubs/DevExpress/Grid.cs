@@ -595,7 +595,7 @@ namespace DevExpress.Xpf.Grid
 
     public abstract class DataViewBase : Control, IPrintableControl
     {
-        public DataControlBase DataControl { get; internal set; }
+        internal DataControlBase DataControl { get; set; }
         public bool AllowEditing { get; set; }
         public bool AllowLeaveFocusOnTab { get; set; }
         public bool AllowSorting { get; set; }
@@ -862,16 +862,6 @@ namespace DevExpress.Xpf.Grid
     }
 
     public class GridRowContent : ContentControl
-    {
-    }
-
-    /// <summary>The header cell at the left of a table view row.</summary>
-    public class TableRowHeaderControl : Control
-    {
-    }
-
-    /// <summary>A row header element in the grid's visual tree.</summary>
-    public class RowHeader : Control
     {
     }
 

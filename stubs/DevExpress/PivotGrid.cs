@@ -184,7 +184,7 @@ namespace DevExpress.Xpf.PivotGrid
     }
 
     /// <summary>A line of the pivot table: its values and each cell's background.</summary>
-    public class PivotLine
+    internal sealed class PivotLine
     {
         public PivotLine(object[] values)
         {
