@@ -525,12 +525,16 @@ namespace DevExpress.Xpf.Grid
             if (type == SummaryItemType.Count) return all.Count;
             var numbers = all.Select(ToNumber).Where(n => n.HasValue).Select(n => n.Value).ToList();
             var present = all.Where(v => v != null && v != DBNull.Value).ToList();
+            // Values that are not all numbers compare as themselves when of one type, else as text.
+            var ordered = numbers.Count == present.Count ? numbers.Cast<object>().OrderBy(v => v).ToList()
+                : present.Select(v => v.GetType()).Distinct().Count() == 1 ? present.OrderBy(v => v).ToList()
+                : present.OrderBy(v => Convert.ToString(v), StringComparer.CurrentCulture).ToList();
             switch (type)
             {
                 case SummaryItemType.Sum: return numbers.Sum();
                 case SummaryItemType.Average: return numbers.Count == 0 ? (object)null : numbers.Average();
-                case SummaryItemType.Min: return numbers.Count == present.Count && numbers.Count > 0 ? numbers.Min() : present.Min();
-                case SummaryItemType.Max: return numbers.Count == present.Count && numbers.Count > 0 ? numbers.Max() : present.Max();
+                case SummaryItemType.Min: return ordered.FirstOrDefault();
+                case SummaryItemType.Max: return ordered.LastOrDefault();
                 default: return null;
             }
         }
