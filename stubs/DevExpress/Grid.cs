@@ -46,6 +46,7 @@ namespace DevExpress.Xpf.Grid
         private object selectedItem;
         private GridColumn currentColumn;
         private bool columnsPending;
+        private bool rowsPending;
 
         protected DataControlBase()
         {
@@ -184,7 +185,7 @@ namespace DevExpress.Xpf.Grid
 
         public object GetFocusedRow() { return CurrentItem; }
 
-        public object GetFocusedRowCellValue(string fieldName) { return RowValues.Get(CurrentItem, fieldName); }
+        public object GetFocusedRowCellValue(string fieldName) { return GetCellValue(CurrentItem, fieldName); }
 
         internal object GetCellValue(object row, string fieldName)
         {
@@ -279,7 +280,13 @@ namespace DevExpress.Xpf.Grid
             OnRowsChanged();
         }
 
-        private void OnSourceCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) { OnRowsChanged(); }
+        /// <summary>Rows added or removed: the totals follow once the DataGrid shows the change.</summary>
+        private void OnSourceCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            if (rowsPending) return;
+            rowsPending = true;
+            Dispatcher.BeginInvoke(new Action(() => { rowsPending = false; OnRowsChanged(); }));
+        }
 
         private void ShowColumns()
         {
