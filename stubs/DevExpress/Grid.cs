@@ -133,7 +133,7 @@ namespace DevExpress.Xpf.Grid
         /// <summary>The rows in the order shown (the DataGrid's, once it shows them).</summary>
         internal IList Rows { get { return grid != null && grid.ItemsSource != null ? (IList)grid.Items : source; } }
 
-        /// <summary>The shown columns: visible ones of the grid and its bands, by VisibleIndex.</summary>
+        /// <summary>The shown columns: visible ones of the grid and its visible bands, by VisibleIndex.</summary>
         internal IList<GridColumn> ShownColumns
         {
             get
@@ -280,8 +280,10 @@ namespace DevExpress.Xpf.Grid
             OnRowsChanged();
         }
 
-        /// <summary>Rows added or removed: the totals follow once the DataGrid shows the change.</summary>
-        private void OnSourceCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        private void OnSourceCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) { RowsChangedLater(); }
+
+        /// <summary>Rows (or summaries) added or removed: the totals follow once the DataGrid shows the change.</summary>
+        internal void RowsChangedLater()
         {
             if (rowsPending) return;
             rowsPending = true;
@@ -358,7 +360,7 @@ namespace DevExpress.Xpf.Grid
 
         private static IEnumerable<GridColumn> BandColumns(IEnumerable<GridControlBand> bands)
         {
-            return bands.SelectMany(b => b.Columns.Concat(BandColumns(b.Bands)));
+            return bands.Where(b => b.Visible).SelectMany(b => b.Columns.Concat(BandColumns(b.Bands)));
         }
 
         private static readonly Style RightAligned = RightAlignedStyle();
@@ -419,6 +421,7 @@ namespace DevExpress.Xpf.Grid
             TotalSummary = new GridSummaryItemCollection();
             GroupSummary = new GridSummaryItemCollection();
             Bands.CollectionChanged += (s, e) => RefreshColumns();
+            TotalSummary.CollectionChanged += (s, e) => RowsChangedLater();
         }
 
         public ObservableCollection<GridControlBand> Bands { get; }
