@@ -781,11 +781,20 @@ namespace DevExpress.Xpf.Grid
 
     public abstract class ColumnBase : FrameworkContentElement
     {
-        private string fieldName;
-        private object header;
+        /// <summary>Dependency properties, so that a column template can bind them to its column model.</summary>
+        public static readonly DependencyProperty FieldNameProperty = Register(nameof(FieldName), typeof(string), null);
+        public static readonly DependencyProperty HeaderProperty = Register(nameof(Header), typeof(object), null);
+        public static readonly DependencyProperty ReadOnlyProperty = Register(nameof(ReadOnly), typeof(bool), false);
+        public static readonly DependencyProperty WidthProperty = Register(nameof(Width), typeof(double), 0.0);
+
+        private static DependencyProperty Register(string name, Type type, object value)
+        {
+            return DependencyProperty.Register(name, type, typeof(ColumnBase),
+                new PropertyMetadata(value, (d, e) => ((ColumnBase)d).Owner?.RefreshColumns()));
+        }
+
         private bool visible = true;
         private int visibleIndex = -1;
-        private double width;
 
         /// <summary>The grid that holds the column, told when what it shows changes.</summary>
         internal DataControlBase Owner { get; set; }
@@ -793,8 +802,8 @@ namespace DevExpress.Xpf.Grid
         /// <summary>The DataGrid column that shows it.</summary>
         internal DataGridColumn Shown { get; set; }
 
-        public string FieldName { get { return fieldName; } set { fieldName = value; Owner?.RefreshColumns(); } }
-        public object Header { get { return header; } set { header = value; Owner?.RefreshColumns(); } }
+        public string FieldName { get { return (string)GetValue(FieldNameProperty); } set { SetValue(FieldNameProperty, value); } }
+        public object Header { get { return GetValue(HeaderProperty); } set { SetValue(HeaderProperty, value); } }
         public object HeaderCaption { get { return Header ?? FieldName; } set { Header = value; } }
         public object ActualColumnChooserHeaderCaption { get { return HeaderCaption; } }
         public BaseEditSettings EditSettings { get; set; }
@@ -803,12 +812,12 @@ namespace DevExpress.Xpf.Grid
         public DataTemplate CellTemplate { get; set; }
         public DataTemplate HeaderTemplate { get; set; }
         public HorizontalAlignment HorizontalHeaderContentAlignment { get; set; }
-        public bool ReadOnly { get; set; }
+        public bool ReadOnly { get { return (bool)GetValue(ReadOnlyProperty); } set { SetValue(ReadOnlyProperty, value); } }
         public bool AllowFocus { get; set; }
         public bool TabStop { get; set; }
         public bool Visible { get { return visible; } set { visible = value; Owner?.RefreshColumns(); } }
         public int VisibleIndex { get { return visibleIndex; } set { visibleIndex = value; Owner?.RefreshColumns(); } }
-        public double Width { get { return width; } set { width = value; Owner?.RefreshColumns(); } }
+        public double Width { get { return (double)GetValue(WidthProperty); } set { SetValue(WidthProperty, value); } }
 
         /// <summary>The width shown (as the user resized it), else the width set.</summary>
         public double ActualDataWidth { get { return Shown != null && Shown.ActualWidth > 0 ? Shown.ActualWidth : Width; } }

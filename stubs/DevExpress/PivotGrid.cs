@@ -48,6 +48,7 @@ namespace DevExpress.Xpf.PivotGrid
         public bool ShowRowTotals { get { return showRowTotals; } set { showRowTotals = value; Build(); } }
 
         public event PivotCustomCellAppearanceEventHandler CustomCellAppearance;
+        public event PivotCustomValueAppearanceEventHandler CustomValueAppearance;
 
         /// <summary>Printing is not done by this stand-in.</summary>
         public void ShowPrintPreview(FrameworkElement owner) { }
@@ -216,6 +217,7 @@ namespace DevExpress.Xpf.PivotGrid
     }
 
     public delegate void PivotCustomCellAppearanceEventHandler(object sender, PivotCustomCellAppearanceEventArgs e);
+    public delegate void PivotCustomValueAppearanceEventHandler(object sender, PivotCustomValueAppearanceEventArgs e);
 
     public enum FieldArea { RowArea, ColumnArea, FilterArea, DataArea }
 
