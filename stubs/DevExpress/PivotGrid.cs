@@ -219,8 +219,6 @@ namespace DevExpress.Xpf.PivotGrid
     public delegate void PivotCustomCellAppearanceEventHandler(object sender, PivotCustomCellAppearanceEventArgs e);
     public delegate void PivotCustomValueAppearanceEventHandler(object sender, PivotCustomValueAppearanceEventArgs e);
 
-    public delegate void PivotCustomValueAppearanceEventHandler(object sender, PivotCustomValueAppearanceEventArgs e);
-
     public enum FieldArea { RowArea, ColumnArea, FilterArea, DataArea }
 
     public enum FieldRowTotalsLocation { Near, Far,
