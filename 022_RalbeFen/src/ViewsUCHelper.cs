@@ -1029,6 +1029,8 @@ namespace RalbeFen
                     RunBackupSchedulerApp();
                     break;
                 #endregion
+                case 9960:
+                    return new CyviRex.SyncWindowUC();
 
                 #region Barcode Modifying
                 case 9966:
