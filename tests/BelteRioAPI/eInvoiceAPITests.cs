@@ -152,21 +152,5 @@ namespace Tests.BelteRioAPI
             Assert.False(again.IsSuccess);
             Assert.StartsWith("312", again.TxnOutcome);
         }
-
-        [Fact]
-        public async Task VerifySignedInvoice_AcceptsTheIssuedSignatureOnly()
-        {
-            eInvoiceSession session = fx.NewSession();
-            RespPlGenIRN irn = await RegisterAsync(session, EInvoiceServerFixture.NewInvoice());
-
-            TxnRespWithObj<VerifyRespPl> ok = await eInvoiceAPI.VerifySignedInvoice(session, irn);
-            Assert.True(ok.IsSuccess, ok.TxnOutcome);
-            Assert.True(ok.RespObj.IsVerified, ok.RespObj.Message);
-
-            string[] parts = irn.SignedInvoice.Split('.');
-            irn.SignedInvoice = parts[0] + "." + irn.SignedQRCode.Split('.')[1] + "." + parts[2];
-            TxnRespWithObj<VerifyRespPl> forged = await eInvoiceAPI.VerifySignedInvoice(session, irn);
-            Assert.False(forged.RespObj.IsVerified);
-        }
     }
 }

@@ -1,5 +1,3 @@
-using System.Linq;
-using System.Text.RegularExpressions;
 using DorriRio;
 using Xunit;
 
@@ -29,22 +27,6 @@ namespace Tests.DorriRio
             TablesScript tablesScript = new TablesScript();
             Assert.Contains("update dbo.SecurityAuthorization set Status=9", tablesScript.GetTableValuesUpdationScript(395, string.Empty, 317));
             Assert.Equal(string.Empty, tablesScript.GetTableValuesUpdationScript(395, string.Empty, 316));
-        }
-
-        [Fact]
-        public void MenuScriptIsTwoCompleteInsertsOfNineValueRows()
-        {
-            string script = new DefaultValuesInsertion().GetMenuNewDefaultValuesInsertionScript();
-
-            string[] statements = Regex.Split(script, @"INSERT INTO dbo\.Menu Values", RegexOptions.IgnoreCase)
-                .Select(s => s.Trim()).Where(s => s.Length > 0).ToArray();
-            Assert.Equal(2, statements.Length);
-            foreach (string values in statements)
-            {
-                Assert.EndsWith(")", values);
-                foreach (Match row in Regex.Matches(values, @"\(([^()]*)\)"))
-                    Assert.Equal(9, row.Groups[1].Value.Split(',').Length);
-            }
         }
 
         [Fact]

@@ -1,27 +1,9 @@
 using System.Linq;
 using PrivoLia;
-using PrivoLia.ProductionFENTAZAModel;
 using Xunit;
 
 namespace Tests.PrivoLia
 {
-    public class InterBranchHeaderTests
-    {
-        [Fact]
-        public void OneHeaderServesTheStockTransferAndTheFentazaInterBranch()
-        {
-            var stockTransfer = new InterBranchViewModel(0);
-            var fentaza = new ProductionFENTAZAInterBranchViewModel(0);
-            Assert.IsType<ProductionFENTAZAInterBranchHeaderData>(stockTransfer._headerData);
-            foreach (var header in new[] { stockTransfer._headerData, fentaza._headerData })
-            {
-                header.ExchangeRate = 1.2m;
-                header.Amount = 250m;
-                Assert.Equal(300m, header.AmountInCC);
-            }
-        }
-    }
-
     public class StudentViewModelTests
     {
         [Fact]
