@@ -115,6 +115,8 @@ namespace RalbeFen
                 case 1171:
                     return new RalbeFen.Masters.DocumentsStructure();
                 #region Importing
+                case 1568:
+                    return new ImportProductEANOrPLUGenerationMstUC();
                 case 1569:
                     return new ImportItemRatesUC();
                 #endregion
@@ -167,6 +169,8 @@ namespace RalbeFen
                     return new PayLocationTypes();
                 case 1706:
                     return new PayPeriodsUC();
+                case 1707:
+                    return new PayrollYearsUC();
                 case 1712:
                     return new AttendanceTypesUC();
                 case 1713:
@@ -203,6 +207,8 @@ namespace RalbeFen
                     return new FloorMst();
                 #endregion Hotel
                 #region Healthcare
+                case 1805:
+                    return new RalbeFen.Masters.PatientsMstUC();
                 case 1821:
                     return new HSPChargesMst();
                 case 1825:
@@ -358,6 +364,7 @@ namespace RalbeFen
                     return new RalbeFen.AutoModule.ImportCustomerUC(userMenuItemData);
                 case 2487:
                     return new RalbeFen.AutoModule.ImportVehicleSalesUC(userMenuItemData);
+                case 2506: return new RalbeFen.Transactions.RetailPurchaseVouchersUC(userMenuItemData);
                 case 2502: return new RetailSalesInvoices(userMenuItemData);
                 #endregion DataImporting
                 #region Education Management Transactions
@@ -367,6 +374,8 @@ namespace RalbeFen
                     return new StudentRegistrationFormNewUC(userMenuItemData);
                 case 2624:
                     return new ExamFeeCollectionUC(userMenuItemData);
+                case 2626:
+                    return new RalbeFen.EducationManagement.Transactions.FeeCollectionBySubjectWiseUC(userMenuItemData);
                 case 2638:
                     return new NoticeBoardPrintingUC(userMenuItemData);
                 case 2668:
@@ -431,6 +440,8 @@ namespace RalbeFen
                     return new AccountingPOSAdvancedUC(userMenuItemData);
                 case 2571:
                     return new SMPurchaseReturnsUC(userMenuItemData);
+                case 1190:
+                    return new AssignExchangeRatesReportUC(userMenuItemData);
                 #endregion
                 #region Finance Reports
                 case 3002:
@@ -453,6 +464,8 @@ namespace RalbeFen
                     return new TrialBalanceReportUC(userMenuItemData);
                 case 3053:
                     return new TrialBalanceReportForDateRangeUC(userMenuItemData);
+                case 3062:
+                    return new ProfitAndLossBranchWiseReportUC(userMenuItemData);
                 case 3065:
                     return new TradingAndProfitAndLossAccountReportUC(userMenuItemData);
                 case 3071:
@@ -523,6 +536,8 @@ namespace RalbeFen
                     return new StockValuationWeightedAverageWithBarcodesUC(userMenuItemData);
                 #endregion
                 #region Purchase Reports
+                case 3279:
+                    return new RalbeFen.FusilDynamicReports.PurchasrRequistionCancellationReport(userMenuItemData);
                 case 3280:
                     return new PurchaseIndentReport(userMenuItemData);
                 case 3287:
@@ -533,6 +548,8 @@ namespace RalbeFen
                     return new PendingMaterialReturnsReportUC(userMenuItemData);
                 case 3312:
                     return new RalbeFen.FusilDynamicReports.LandedCostOnPurchaseReportUC(userMenuItemData);
+                case 3299:
+                    return new PurchaseReturnsWithTaxesDetailedReport(userMenuItemData);
                 case 3300:
                     return new RalbeFen.LandevelDynamicReports.DefineInventoryLevelsReportUC(userMenuItemData);
                 case 3301:
@@ -541,6 +558,8 @@ namespace RalbeFen
                     return new RalbeFen.FusilDynamicReports.DefinePreferredVendorReportUC(userMenuItemData);
                 case 3306:
                     return new RalbeFen.LandevelDynamicReports.RejectedStockSentToHOReportUC(userMenuItemData);
+                case 3308:
+                    return new RalbeFen.LandevelDynamicReports.RejectedStockReceivedFromBranchesReportUC(userMenuItemData);
                 case 3317:
                     return new PurchaseAnalysisReportUC(userMenuItemData);
                 case 3319:
@@ -557,6 +576,8 @@ namespace RalbeFen
                     return new RalbeFen.LandevelDynamicReports.ItemWiseProfitabilityDetailedDevExReportUC(userMenuItemData);
                 case 3364:
                     return new RalbeFen.LandevelDynamicReports.ItemWiseProfitabilityReportSummaryUC(userMenuItemData);
+                case 3365:
+                    return new ItemWiseProfitabilityFIFOReportUC(userMenuItemData);
                 case 3366:
                     return new RalbeFen.FusilDynamicReports.ItemWiseProfitabilityReportFIFOSummaryUC(userMenuItemData);
                 case 3375:
@@ -567,6 +588,8 @@ namespace RalbeFen
                     return new ProformaSalesReport(userMenuItemData);
                 case 3326:
                     return new SalesOrdersReport(userMenuItemData);
+                case 3330:
+                    return new SalesInvoicesReport(userMenuItemData);
                 case 3384:
                     return new RalbeFen.LandevelDynamicReports.NumberOfInvoiceReportUC(userMenuItemData);
                 case 3525:
@@ -711,6 +734,8 @@ namespace RalbeFen
                     return new RalbeFen.FusilDynamicReports.FeeCollectionSummaryReportUC(userMenuItemData);
                 case 4626:
                     return new RalbeFen.LandevelDynamicReports.EducationManagementReports.ExamFeeCollectionReport(userMenuItemData);
+                case 4630:
+                    return new RalbeFen.LandevelDynamicReports.SuccessorsReportUC(userMenuItemData);
                 case 4632:
                     return new RalbeFen.LandevelDynamicReports.FeeBalancesReportUC(userMenuItemData);
                 case 4634:
@@ -996,6 +1021,8 @@ namespace RalbeFen
                     return new RalbeFen.Importing.ImportProducts();
                 case 9823:
                     return new RalbeFen.Importing.CheckProducts();
+                case 9830:
+                    return new UpdateProductRatesNewUC();
                 case 9835:
                     return new UpdateProductTaxesUC();
                 case 9848:
@@ -1008,6 +1035,8 @@ namespace RalbeFen
                     return new ZendaVan.Tools.CompanyInfo();
                 case 9905:
                     return new ZendaVan.Security.UserRights();
+                case 9906:
+                    return new RalbeFen.LandevelDynamicReports.EditTransactionsReportUC(userMenuItemData);
                 case 9911:
                     return new RalbeFen.Tools.MasterConfigurationUC();
                 case 9916:

@@ -125,7 +125,7 @@ namespace RalbeFen.Tools
 
                 #region "Retail"
                 case (int)TransactionIds.RetailPurchaseVouchers:
-                    ucName = new RetailPurchaseVouchersNewUC(true);
+                    ucName = new RalbeFen.Transactions.RetailPurchaseVouchersUC(true);
                     break;
                 case (int)TransactionIds.RetailOpeningStock:
                     ucName = new RetailOpeningStockNewUC(true);
