@@ -33,7 +33,7 @@ namespace Tests.PrivoLia
             Assert.Equal(new[] { "11", "14" }, rows.Select(x => x.Attribute("PendingId").Value));
             Assert.Equal(new[] { "1", "2" }, rows.Select(x => x.Attribute("RNo").Value));
             Assert.Equal(new[] { 3m, 5m }, rows.Select(x => (decimal)x.Attribute("PendingSetoffValue")));
-            Assert.All(rows, x => Assert.Equal("365", x.Attribute("MenuItemId").Value));
+            Assert.All(rows, x => Assert.Equal(vm._menuItemId.ToString(), x.Attribute("MenuItemId").Value));
         }
     }
 }
