@@ -126,6 +126,7 @@ namespace DorriRio
         {
             // Config files are tried in a fixed order and only the first one found is read.
             string path = AppDomain.CurrentDomain.BaseDirectory + "Landevel.exe.config";
+            if (!File.Exists(path)) path = AppDomain.CurrentDomain.BaseDirectory + "FUSIL.exe.config";
             if (File.Exists(path))
             {
                 await GetConnectionStringandLicenceKeyData(path);

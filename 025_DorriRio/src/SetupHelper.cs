@@ -82,7 +82,7 @@ namespace DorriRio
         /// </summary>
         public void ReplaceDataConnectionInConfigFile(string connectionString)
         {
-            string path = new[] { "Landevel.exe.config", "FUSILINFINITY.exe.config", "Gallanor.exe.config" }
+            string path = new[] { "Landevel.exe.config", "FUSIL.exe.config", "FUSILINFINITY.exe.config", "Gallanor.exe.config" }
                 .Select(name => AppDomain.CurrentDomain.BaseDirectory + name).FirstOrDefault(File.Exists);
             if (path == null) return;
             XDocument config = XDocument.Load(path);
