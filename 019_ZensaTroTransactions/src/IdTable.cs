@@ -1,21 +1,23 @@
 namespace ZensaTro.Transactions
 {
     /// <summary>
-    /// Ids of the ZensaTro transaction screens that SMMenuHelper opens. The code gives no number,
-    /// so they are numbered in order and may not match stored menu item ids.
+    /// Ids of the ZensaTro transaction screens that SMMenuHelper opens: the supermarket menu rows
+    /// of the first commit's set-up data (025's DefaultValuesInsertion.5; VoucherHelper gives the
+    /// same ids their voucher series). No row is a transfer within the branch, so
+    /// StockTransferWithinBranch keeps its place in order.
     /// </summary>
     public static class IdTable
     {
         public enum MenuItem
         {
-            PurchaseVouchers = 1,
-            PurchaseReturns,
-            SalesInvoice,
-            SalesReturns,
-            Shortage,
-            StockTransferWithinBranch,
-            StockTransferToBranch,
-            StockReceivedFromBranch,
+            PurchaseVouchers = 2565,
+            PurchaseReturns = 2571,
+            SalesInvoice = 2568, // POS
+            SalesReturns = 2569, // POS Returns
+            Shortage = 2574,
+            StockTransferWithinBranch = 6,
+            StockTransferToBranch = 2576, // Stock Transfer Out
+            StockReceivedFromBranch = 2577, // Stock Transfer In
         }
     }
 

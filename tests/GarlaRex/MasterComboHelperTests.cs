@@ -17,7 +17,10 @@ namespace Tests.GarlaRex
             // Bank and OD search the same group.
             Assert.Equal(groups.BankODAssetsAccountsGroup, mch.GetTypeIdList((int)ProductMasterType.Bank));
             Assert.Equal(groups.BankODAssetsAccountsGroup, mch.GetTypeIdList((int)ProductMasterType.OD));
-            // An id that is no category is searched as a master type of its own; none for 0.
+            // The label TypeIds of the first commit: 22 the customers group; a branch label (7)
+            // is no category and is searched as a master type of its own, as 5000 is; none for 0.
+            Assert.Equal(groups.CustomerAccountsWithCashBankODAccounts, mch.GetTypeIdList(22));
+            Assert.Equal(new[] { 7 }, mch.GetTypeIdList(7));
             Assert.Equal(new[] { 5000 }, mch.GetTypeIdList(5000));
             Assert.Empty(mch.GetTypeIdList(0));
         }

@@ -1,8 +1,9 @@
 namespace TalleTor.LandevelEnums
 {
     /// <summary>
-    /// Kind of masters that a search column lists (its TypeId; 0 is a plain text box); numbered
-    /// from 1.
+    /// Kind of masters that a search column lists (its TypeId; 0 is a plain text box); the
+    /// numbers are the label TypeIds that the first commit's TransactionConfiguration.3 turns into
+    /// the same group lists.
     /// </summary>
     public enum CommonMstType
     {

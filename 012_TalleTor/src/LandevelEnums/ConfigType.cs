@@ -2,19 +2,23 @@ namespace TalleTor.LandevelEnums
 {
     /// <summary>
     /// Configuration types that a configuration row is stored under (the code sends a member's
-    /// integer value); values that the code states are kept, the others are numbered from 1.
+    /// integer value). DefaultDate, BackColorForGrid, Formula and Row, Bank, Commission are the
+    /// body columns added hidden, 5, 6 and 7 in the first commit's numeric copies of those rules
+    /// (TransConfigForMultiDataGrids.5). The first commit gives no number for the others, which
+    /// keep their place in order; GENERATE, whose place 7 is Formula's, takes 15, a number the
+    /// first commit never compares a ConfigTypeId with.
     /// </summary>
     public enum ConfigType
     {
-        BackColorForGrid = 1,
-        Bank = 2,
+        BackColorForGrid = 6,
+        Bank = 6,
         CONDITIONAL = 3,
-        Commission = 4,
+        Commission = 7,
         DefaultDate = 5,
-        Formula = 6,
-        GENERATE = 7,
+        Formula = 7,
+        GENERATE = 15,
         MAIN = 8,
-        Row = 9,
+        Row = 5,
         SQL = 10
     }
 }

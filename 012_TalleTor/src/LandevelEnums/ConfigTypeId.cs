@@ -2,19 +2,24 @@ namespace TalleTor.LandevelEnums
 {
     /// <summary>
     /// Configuration types that a configuration row is stored under (the code sends a member's
-    /// integer value); values that the code states are kept, the others are numbered from 1.
+    /// integer value). The numbers are those of the first commit's numeric copies of the same
+    /// rules: 1 and 2 never required and 3 never read-only (TransactionConfiguration.cs), 5, 6 and
+    /// 7 the body columns shown when IsHidden is 0 (ConfigurationHelper.18), 6, 7 and 11 the
+    /// labels taken from a collapsed panel (TransactionConfiguration.5), 8 required, 9 and 10 the
+    /// body columns kept hidden (TransactionConfiguration.3); which name goes with which number is
+    /// read off RalbeFen's _TransactionConfiguration, the same code with numbers.
     /// </summary>
     public enum ConfigTypeId
     {
-        Button = 1,
-        ButtonHidden = 2,
-        DetailHidden = 3,
-        DetailVisible = 4,
-        Detail_OnlyReadOnly = 5,
-        Detail_OnlyVisible = 6,
-        HeaderHidden = 7,
-        Header_OnlyReadOnly = 8,
-        Header_OnlyRequired = 9,
-        Header_OnlyVisible = 10
+        Button = 9,
+        ButtonHidden = 10,
+        DetailHidden = 6,
+        DetailVisible = 11,
+        Detail_OnlyReadOnly = 7,
+        Detail_OnlyVisible = 2,
+        HeaderHidden = 5,
+        Header_OnlyReadOnly = 3,
+        Header_OnlyRequired = 8,
+        Header_OnlyVisible = 1
     }
 }

@@ -1,12 +1,14 @@
 namespace TalleTor.LandevelEnums
 {
     /// <summary>
-    /// Configuration types (ConfigTypeId) of a master screen's header element; numbered from 1.
+    /// Configuration types (ConfigTypeId) of a master screen's header element, shown when IsHidden
+    /// is 0. The first commit's numeric copy of the rule (ConfigurationHelper.12) makes 6 visible
+    /// and enabled and 7 visible; 5 is the remaining type that ConfigurationHelper.18 shows.
     /// </summary>
     public enum MSTConfigurationTypes
     {
-        MSTVisible = 1,
-        MSTReadOnly,
-        APPVisible
+        MSTVisible = 6,
+        MSTReadOnly = 7,
+        APPVisible = 5
     }
 }

@@ -2,19 +2,24 @@ namespace TalleTor.LandevelEnums
 {
     /// <summary>
     /// Configuration types that a configuration row is stored under (the code sends a member's
-    /// integer value); values that the code states are kept, the others are numbered from 1.
+    /// integer value). The numbers are those of the first commit's numeric copy of the same
+    /// Loaded handlers (RalbeFen's TransactionConfigurationNewUC.3: 1 and 2 forced required, 2 a
+    /// fixed caption, 3 forced read-only, 8 locked required, ...). ExportCaseValue and
+    /// ReferenceTransactionTypeName have no number there; their places in order (6, 8) belong to
+    /// ReadOnly and CA_StaffReference, so they take 13 and 14, numbers the first commit never
+    /// compares a ConfigTypeId with.
     /// </summary>
     public enum TransactionConfigType
     {
-        CA_Caption = 1,
-        CA_Designation = 2,
-        CA_SalesmanCaption = 3,
-        CA_StaffReference = 4,
-        Caption = 5,
-        ExportCaseValue = 6,
-        ReadOnly = 7,
-        ReferenceTransactionTypeName = 8,
-        UserRole = 9,
-        UserUom = 10
+        CA_Caption = 5,
+        CA_Designation = 9,
+        CA_SalesmanCaption = 7,
+        CA_StaffReference = 8,
+        Caption = 2,
+        ExportCaseValue = 13,
+        ReadOnly = 6,
+        ReferenceTransactionTypeName = 14,
+        UserRole = 3,
+        UserUom = 1
     }
 }
