@@ -403,7 +403,6 @@ namespace GarlaRex.Helpers
                 switch (editPosibilities)
                 {
                     case "Inventory":
-                        // EditCatogery is compared with Equals, so a null category throws.
                         if (colData.EditCatogery.Equals(TalleTor.LandevelEnums.EditCatogery.Both.ToString()) || colData.EditCatogery.Equals(TalleTor.LandevelEnums.EditCatogery.Inventory.ToString()))
                         {
                             var valueData = rowData.GetValue(colData.ColumnName);

@@ -11,6 +11,13 @@ namespace TalleTor.DataModel
     /// </summary>
     public class LandevelReportColumnsData
     {
+        public LandevelReportColumnsData()
+        {
+            //Initial values assigned
+            ColumnName = Caption = DataType = TabName = Orderby = string.Empty;
+            MstType = new MstType();
+        }
+
         public string ColumnName { get; set; }
         public string Caption { get; set; }
         public string DataType { get; set; }

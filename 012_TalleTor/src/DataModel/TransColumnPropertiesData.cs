@@ -12,6 +12,12 @@ namespace TalleTor.DataModel
     /// </summary>
     public class TransColumnPropertiesData
     {
+        public TransColumnPropertiesData()
+        {
+            //Initial values assigned
+            Caption = TableName = TableColumnName = EditCatogery = FontFamily = FontWeight = Foreground = Background = string.Empty;
+        }
+
         public string ColumnName { get; set; }
         public string Caption { get; set; }
         public string DataType { get; set; }

@@ -37,8 +37,7 @@ namespace WelvoNo.Transactions
             if (columnData != null)
             {
                 // Columns whose TabName starts with "B" always go to the base handler, even when
-                // their ColumnName matches a case below. TabName must be non-null here, or
-                // StartsWith throws.
+                // their ColumnName matches a case below.
                 if (columnData.TabName.StartsWith("B"))
                 {
                     base.ButtonProcess(sender, e, columnData, rowData);
