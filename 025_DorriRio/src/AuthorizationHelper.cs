@@ -162,7 +162,9 @@ namespace DorriRio
 
         /// <summary>
         /// Creates dbo.SecurityAuthorization when it is missing: one column for each attribute of
-        /// the licence record, in its order, as the record is inserted through OPENXML.
+        /// the licence record, in its order, as the record is inserted through OPENXML, but the
+        /// company, contact person, mobile number and e-mail, which go to dbo.CompanyDetails (the
+        /// licence screens join the two and read those four unqualified).
         /// </summary>
         public string GetSecurityAuthorizationTableCreationScript()
         {
@@ -186,10 +188,6 @@ namespace DorriRio
                             " [AuthorizedTime] " + licenceText + " DEFAULT('') NOT NULL, " + Environment.NewLine +
                             " [ReleaseNo] " + licenceText + " DEFAULT('') NOT NULL, " + Environment.NewLine +
                             " [Status] " + licenceNumber + " NOT NULL, " + Environment.NewLine +
-                            " [CompanyName] [nvarchar](250) DEFAULT('') NOT NULL, " + Environment.NewLine +
-                            " [ContactPerson] [nvarchar](250) DEFAULT('') NOT NULL, " + Environment.NewLine +
-                            " [MobileNo] [nvarchar](250) DEFAULT('') NOT NULL, " + Environment.NewLine +
-                            " [Email] [nvarchar](250) DEFAULT('') NOT NULL, " + Environment.NewLine +
                             " [Module] " + licenceNumber + " NOT NULL, " + Environment.NewLine +
                             " [LANUsers] " + licenceNumber + " NOT NULL, " + Environment.NewLine +
                             " [OnlineUsers] " + licenceNumber + " NOT NULL, " + Environment.NewLine +

@@ -16,6 +16,9 @@ namespace TalleTor.DataModel
         {
             //Initial values assigned
             Caption = TableName = TableColumnName = EditCatogery = FontFamily = FontWeight = Foreground = Background = string.Empty;
+            MstTypeGroup = new MstType();
+            CommonMst = new CommonMstData();
+            Function = new FunctionData();
         }
 
         public string ColumnName { get; set; }
