@@ -38,7 +38,7 @@ namespace GarlaRex.UserReports
             _btnClick = btnClick;
             // DataType is compared as text against enum names, so a type string that matches no
             // branch adds nothing to sp.
-            if (data.DataType.Equals(LandevelEnums.LandevelDataTypes.DateTime.ToString()))
+            if (data.DataType.Equals(LandevelEnums.LandevelDataTypes.DateTime.ToString()) || data.DataType.Equals(LandevelEnums.LandevelDataTypes.Date.ToString()))
             {
                 CustomLabel txtLabel = new CustomLabel();
                 if (!string.IsNullOrEmpty(data.Caption))
