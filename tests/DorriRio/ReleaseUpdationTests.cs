@@ -29,5 +29,22 @@ namespace Tests.DorriRio
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public void TheInsertFileBuiltBesideTheSetUpHoldsTheMenuAndMasterTypesThatTheReleasesScreenNeeds()
+        {
+            string path = AppDomain.CurrentDomain.BaseDirectory + "LandevelDataInsert.sql";
+            try
+            {
+                // as DorriRio's build puts it beside DorriRio.exe
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "003_FUSIL", "bin", "Debug", "net48", "LandevelDataInsert.sql"), path, true);
+
+                Assert.True(new ReleaseUpdationHelper().VerifyRelNoInBothDataBaseAndInsertFile());
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }
