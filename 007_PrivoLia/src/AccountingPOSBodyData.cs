@@ -188,7 +188,7 @@ namespace PrivoLia
         private CommonMstData scheme = new CommonMstData();
         private decimal schemeDiscRate = decimal.Zero;
         private decimal schemeQty = decimal.Zero;
-        private MstType schemeType = null;
+        private MstType schemeType = new MstType();
         private CommonMstData size = new CommonMstData();
         private CommonMstData style = new CommonMstData();
         private string styleNo = string.Empty;

@@ -143,7 +143,7 @@ namespace PrivoLia
         private decimal salesRate = decimal.Zero;
         private CommonMstData scheme = new CommonMstData();
         private decimal schemeQty = decimal.Zero;
-        private MstType schemeType = null;
+        private MstType schemeType = new MstType();
         private CommonMstData size = new CommonMstData();
         private CommonMstData style = new CommonMstData();
         private string styleNo = string.Empty;

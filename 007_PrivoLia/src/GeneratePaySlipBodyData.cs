@@ -77,7 +77,7 @@ namespace PrivoLia
         private decimal paidAdvanceAmount = decimal.Zero;
         private decimal paidDays = decimal.Zero;
         private decimal paidLoanAmount = decimal.Zero;
-        private PayStructureComponentsData payFooterData = null;
+        private PayStructureComponentsData payFooterData = new PayStructureComponentsData();
         private CommonMstData payStructure = new CommonMstData();
         private ObservableCollection<PayStructureComponentsData> payStructureComponentsDataSource = new ObservableCollection<PayStructureComponentsData>();
         private ObservableCollection<PayStructureComponentsData> payStructureComponentsDummyDataSource = new ObservableCollection<PayStructureComponentsData>();

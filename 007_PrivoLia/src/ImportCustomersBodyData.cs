@@ -39,7 +39,7 @@ namespace PrivoLia
         private string errorLabel = string.Empty;
         private CommonMstData executive = new CommonMstData();
         private string gST = string.Empty;
-        private MstType group = null;
+        private MstType group = new MstType();
         private int groupId = 0;
         private int inactive = 0;
         private int leadDays = 0;

@@ -936,7 +936,7 @@ namespace PrivoLia
                 }
             }
         }
-        public string Alias { get; set; }
+        public string Alias { get; set; } = string.Empty;
     }
 
     /// <summary>

@@ -28,7 +28,7 @@ namespace PrivoLia
         private decimal cess = decimal.Zero;
         private decimal cessRate = decimal.Zero;
         private CommonMstData color = new CommonMstData();
-        private PartyMstData contraAccount = null;
+        private PartyMstData contraAccount = new PartyMstData();
         private DateTime date = DateTime.Now;
         private string dateAsString = string.Empty;
         private decimal disc = decimal.Zero;

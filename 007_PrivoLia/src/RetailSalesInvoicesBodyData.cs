@@ -71,11 +71,11 @@ namespace PrivoLia
         private decimal sT = decimal.Zero;
         private long sTAccountId = 0;
         private decimal sTRate = decimal.Zero;
-        private PartyMstData salesAccount = null;
+        private PartyMstData salesAccount = new PartyMstData();
         private CommonMstData scheme = new CommonMstData();
         private decimal schemeDisc = decimal.Zero;
         private decimal schemeDiscRate = decimal.Zero;
-        private MstType schemeType = null;
+        private MstType schemeType = new MstType();
         private CommonMstData size = new CommonMstData();
         private string styleNo = string.Empty;
         private CommonMstData unit = new CommonMstData();

@@ -20,14 +20,17 @@ namespace Tests.PrivoLia
             var row = new GeneratePaySlipBodyData(vm);
             row.PayStructureComponentsDataSource.Add(new PayStructureComponentsData { Earnings = 50000m });
             row.GeneratePaySilpDeductionsDataSource.Add(new PayStructureComponentsData { DeductionAmount = 6000m });
+            row.EmplrPayStructureComponentsDataSource.Add(new PayStructureComponentsData { EmplrEarnings = 1500m });
+            row.EmpPayStructureComponentsDataSource.Add(new PayStructureComponentsData { EmpEarnings = 500m });
             row._loansDataSource.Add(new PayRollLoansBodyData { LoanAmountPerMonth = 2000m, AdvanceAmountPerMonth = 1000m });
             row.GrossSalary = 50000m;
-            row.EmplrTEarnings = 1500m;
-            row.EmpTEarnings = 500m;
             vm._bodyDataSource.Add(row);
 
+            // As each loaded employee row: its footer totals first, which CTC then reads.
+            vm.UpdateFooterData(row);
             vm.UpdateNetSalary(row);
 
+            Assert.Equal(50000m, row.NetEarnings);
             Assert.Equal(2000m, row.LoanAmountPerMonth);
             Assert.Equal(1000m, row.AdvanceAmountPerMonth);
             Assert.Equal(41000m, row.NetSalary);

@@ -778,7 +778,9 @@ namespace PrivoLia.PayRollModel
         }
 
         // The employee report filters (EmployeeInfoReportViewModel's summary row) and the payslip's employee.
-        private CommonMstData account, payYear, headerMonth, headerYear;
+        private CommonMstData account, payYear;
+        private CommonMstData headerMonth = new CommonMstData();
+        private CommonMstData headerYear = new CommonMstData();
         private DateTime fromDate = DateTime.Now;
         private DateTime toDate = DateTime.Now;
         private long employeeId = 0;

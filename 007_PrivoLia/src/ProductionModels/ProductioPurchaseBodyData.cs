@@ -136,7 +136,7 @@ namespace PrivoLia.ProductionModels
         private string pendingVNo = string.Empty;
         private CommonMstData proCategory = new CommonMstData();
         private CommonMstData product = new CommonMstData();
-        private MstType productsGroupMstType = null;
+        private MstType productsGroupMstType = new MstType();
         private decimal qty = decimal.Zero;
         private decimal qtyDisc = decimal.Zero;
         private decimal qtyInBase = decimal.Zero;

@@ -15,10 +15,13 @@ namespace TalleTor.DataModel
         public TransColumnPropertiesData()
         {
             //Initial values assigned
-            Caption = TableName = TableColumnName = EditCatogery = FontFamily = FontWeight = Foreground = Background = string.Empty;
+            Caption = DataType = ColumnType = TableName = TableColumnName = Address = EditCatogery = FontFamily = FontWeight = Foreground = Background = string.Empty;
             MstTypeGroup = new MstType();
             CommonMst = new CommonMstData();
+            DefaultGroupValuesList = new List<PrivoLia.ReportsModel.ReportSelectionCommonMstData>();
             Function = new FunctionData();
+            Button = new CommonMstData();
+            Transaction = new FusilMenuItemData();
         }
 
         public string ColumnName { get; set; }

@@ -7,8 +7,8 @@ namespace RalbeFen.EducationManagement.Transactions
     /// </summary>
     public class EducationManagementData
     {
-        public string AcademicYear { get; set; }
-        public string Student { get; set; }
+        public string AcademicYear { get; set; } = string.Empty;
+        public string Student { get; set; } = string.Empty;
         public string StClass { get; set; }
         public string Section { get; set; }
     }
