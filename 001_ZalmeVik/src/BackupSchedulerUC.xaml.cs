@@ -335,7 +335,7 @@ namespace ZalmeVik
         {
             try
             {
-                 if (!string.IsNullOrEmpty(_data.TakeBackUpDaily))
+                 if (TimerValidation())
                 {
                         //Sql Connection string
                         System.Data.SqlClient.SqlConnectionStringBuilder connBuilder = new System.Data.SqlClient.SqlConnectionStringBuilder(_cs);
