@@ -21,10 +21,11 @@ namespace ZalmeVik
             }
             catch (WebException x)
             {
-                FtpWebResponse Response = (FtpWebResponse)x.Response;
-                if (Response.StatusCode == FtpStatusCode.ActionNotTakenFileUnavailable)
+                FtpWebResponse Response = x.Response as FtpWebResponse;
+                if (Response == null || Response.StatusCode == FtpStatusCode.ActionNotTakenFileUnavailable)
                     return false;
-                return true;
+                Response.Close();
+                return false;
             }
         }
 
@@ -73,7 +74,7 @@ namespace ZalmeVik
             }
             catch (Exception ex)
             {
-
+                throw;
             }
             return false;
         }

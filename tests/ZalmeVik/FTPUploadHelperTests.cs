@@ -57,5 +57,11 @@ namespace Tests.ZalmeVik
                 }
             }
         }
+
+        [Fact]
+        public void DirectoryCheckAnswersFalseWhenNoFTPServerListens()
+        {
+            Assert.False(new FTPHelper().FTPDirectoryExists("ftp://127.0.0.1:2001/Backups/", new FTPSettingsData()));
+        }
     }
 }
