@@ -100,6 +100,7 @@ namespace FilesUpdater
             catch (Exception ex)
             {
                 new WriteLog().WriteServiceLog(ex.Message);
+                throw;
             }
             try
             {
@@ -124,6 +125,7 @@ namespace FilesUpdater
             catch (Exception ex)
             {
                 new WriteLog().WriteServiceLog(ex.Message);
+                throw;
             }
         }
 
