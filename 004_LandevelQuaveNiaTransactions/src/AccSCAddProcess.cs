@@ -70,10 +70,10 @@ namespace Landevel.QuaveNia.Transactions
                 List<FTransDynamicData> sameProductsInTable = bfd.dgBody._bodyDataSource.Where(x => x.GetCMDTValue(QuaveNiaColNames.Product.ToString()).Id.Equals(rowData.GetCMDTValue(QuaveNiaColNames.HProduct.ToString()).Id)).ToList();
                 if (sameProductsInTable != null && sameProductsInTable.Count() > 0)
                 {
-                    // The merged value goes into Qty but is built from the line's RMQty plus the
-                    // header RMQty, and FGQty is not touched. For example, RMQty 3 plus header
-                    // RMQty 2 stores Qty 5.
-                    sameProductsInTable[0].AssignKeyValue(QuaveNiaColNames.Qty.ToString(), sameProductsInTable[0].GetDecimalTValue(QuaveNiaColNames.RMQty.ToString()) + rowData.GetDecimalTValue(QuaveNiaColNames.HRMQty.ToString()));
+                    // The header RMQty and FGQty are added to the line's RMQty and FGQty. For
+                    // example, RMQty 3 plus header RMQty 2 stores RMQty 5.
+                    sameProductsInTable[0].AssignKeyValue(QuaveNiaColNames.RMQty.ToString(), sameProductsInTable[0].GetDecimalTValue(QuaveNiaColNames.RMQty.ToString()) + rowData.GetDecimalTValue(QuaveNiaColNames.HRMQty.ToString()));
+                    sameProductsInTable[0].AssignKeyValue(QuaveNiaColNames.FGQty.ToString(), sameProductsInTable[0].GetDecimalTValue(QuaveNiaColNames.FGQty.ToString()) + rowData.GetDecimalTValue(QuaveNiaColNames.HFGQty.ToString()));
                     new QuaveNiaCalculationHelper().QuaveNiaCalculations(sameProductsInTable[0], configData._headerData, false, false, false, true);
                     // Totals are refreshed after every change, so the summary always reflects the
                     // merged line.
