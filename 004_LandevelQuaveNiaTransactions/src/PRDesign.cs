@@ -175,13 +175,13 @@ namespace Landevel.QuaveNia.Transactions
                 // rule, so they share the address of the first header group.
                 ScreenLevelFunctionalityData sdata = new ScreenLevelFunctionalityData(0);
                 // The two pending rules split outstanding bills for the party and branch by
-                // Balance: one matches a balance equal to zero, the other a balance above zero. A
-                // negative balance matches neither rule.
+                // Balance: one matches a balance below zero, the other a balance above zero. A
+                // zero balance matches neither rule.
                 TransPendingsData pData1 = new TransPendingsData();
                 pData1.PendingBranch = QuaveNiaColNames.Branch.ToString();
                 pData1.PendingBase = QuaveNiaColNames.Party.ToString();
                 pData1.Key = QuaveNiaColNames.Balance.ToString();
-                pData1.Condition = FConditions.EqualTo.ToString();
+                pData1.Condition = FConditions.LessThan.ToString();
                 // ConditionValue is stored as text, so the zero is compared as the string "0", not
                 // as a number.
                 pData1.ConditionValue = 0.ToString();
@@ -195,7 +195,7 @@ namespace Landevel.QuaveNia.Transactions
                 pData2.PendingBranch = QuaveNiaColNames.Branch.ToString();
                 pData2.PendingBase = QuaveNiaColNames.Party.ToString();
                 pData2.Key = QuaveNiaColNames.Balance.ToString();
-                pData2.Condition = FConditions.MoreThan.ToString();
+                pData2.Condition = FConditions.GreaterThan.ToString();
                 pData2.ConditionValue = 0.ToString();
                 pData2.PendingValue = QuaveNiaColNames.Balance.ToString();
                 // The second rule differs from the first only in its condition and pending type.
