@@ -93,8 +93,8 @@ namespace Landevel.QuaveNia.Transactions
         {
             string finalQuery = _viewModel.GetFTransCommonQuery(_configData, FMData, this.screenFunctionalityList);
 
-            // The query runs only when the transaction id passes CheckTransId. Otherwise null is
-            // returned, and SaveProcess treats null the same as success.
+            // The query runs only when the transaction id passes CheckTransId. Otherwise an error
+            // text is returned, and SaveProcess treats it as a failed save.
             if (_fdh.CheckTransId(_viewModel._transId))
             {
                 StringBuilder qsb = new StringBuilder();
@@ -108,7 +108,7 @@ namespace Landevel.QuaveNia.Transactions
 
             }
 
-            return null;
+            return "Invalid transaction id.";
         }
 
         public bool SaveProcess()
