@@ -15,8 +15,8 @@ namespace Landevel.QuaveNia.Transactions
 
         public QuaveNiaCashAccount(int position, string address)
         {
-            // The list is filtered by the CashBank group id; the Name carries the SalesAccounts
-            // label, and the Id decides the filter only if the lookup reads Id.
+            // The list is filtered by the CashBank group; the Id and the Name both carry
+            // the CashBank group, so the filter holds whichever the lookup reads.
             colData = new TransColumnPropertiesData()
             {
                 ColumnName = QuaveNiaColNames.CashAccount.ToString(),
@@ -25,7 +25,7 @@ namespace Landevel.QuaveNia.Transactions
                 MstTypeGroup = new MstType
                 {
                     Id = Convert.ToInt64(MstTypeGroups.CashBank),
-                    Name = MstTypeGroups.SalesAccounts.ToString()
+                    Name = MstTypeGroups.CashBank.ToString()
                 },
                 TableName = QuaveNiaTables.AccSalesHeader.ToString(),
                 TableColumnName = QuaveNiaTableColumns.CashAccId.ToString(),
