@@ -66,8 +66,8 @@ namespace Landevel.QuaveNia.Transactions
         }
 
         /// <summary>
-        /// An empty or null database result means success, and null is also returned when the
-        /// transaction id check fails. Any other string is the database message.
+        /// An empty or null database result means success. When the transaction id check fails a
+        /// non-empty message is returned. Any other string is the database message.
         /// </summary>
         public override string SavingTransaction()
         {
@@ -90,7 +90,7 @@ namespace Landevel.QuaveNia.Transactions
                 }
                 return lData;
             }
-            return null;
+            return "Invalid transaction id.";
         }
 
         public bool SaveProcess()

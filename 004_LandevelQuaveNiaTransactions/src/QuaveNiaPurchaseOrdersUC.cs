@@ -78,7 +78,7 @@ namespace Landevel.QuaveNia.Transactions
         {
             string screenQuery = _viewModel.GetFTransCommonQuery(_configData, FMData, screenFunctionalityList);
             // The query is run only when the transaction id passes the check; otherwise null is
-            // returned, which callers treat as success.
+            // returned, which callers treat as a failure.
             if (_fdh.CheckTransId(_viewModel._transId))
             {
                 System.Text.StringBuilder queryBuilder = new System.Text.StringBuilder();
@@ -104,7 +104,7 @@ namespace Landevel.QuaveNia.Transactions
             if (this.ValidTransaction())
             {
                 string resultMessage = this.SavingTransaction();
-                if (string.IsNullOrEmpty(resultMessage))
+                if (resultMessage != null && string.IsNullOrEmpty(resultMessage))
                 {
                     _viewModel.GetMsgAfterSave(_configData, FMData);
                     return true;
