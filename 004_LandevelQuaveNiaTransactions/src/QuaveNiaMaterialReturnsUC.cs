@@ -77,8 +77,8 @@ namespace Landevel.QuaveNia.Transactions
         public override string SavingTransaction()
         {
             string screenQuery = _viewModel.GetFTransCommonQuery(_configData, FMData, screenFunctionalityList);
-            // The query is run only when the transaction id passes the check; otherwise null is
-            // returned, which callers treat as success.
+            // The query is run only when the transaction id passes the check; otherwise an error
+            // message is returned.
             if (_fdh.CheckTransId(_viewModel._transId))
             {
                 System.Text.StringBuilder queryBuilder = new System.Text.StringBuilder();
@@ -97,7 +97,7 @@ namespace Landevel.QuaveNia.Transactions
                 }
                 return resultMessage;
             }
-            return null;
+            return "Invalid transaction id.";
         }
         public bool SaveProcess()
         {
