@@ -79,8 +79,8 @@ namespace Landevel.QuaveNia.Transactions
         {
             string strSQLCommand = _viewModel.GetFTransCommonQuery(_configData, FMData, screenFunctionalityList);
 
-            // When the transaction id check fails, no query is run and null is returned.
-            // SaveProcess treats null the same as success.
+            // When the transaction id check fails, no query is run and a failure text is returned.
+            // SaveProcess treats that text as a failed save.
             if (_fdh.CheckTransId(_viewModel._transId))
             {
                 StringBuilder fQueries = new StringBuilder();
@@ -112,7 +112,7 @@ namespace Landevel.QuaveNia.Transactions
             }
             else
             {
-                return null;
+                return "Transaction id check failed.";
             }
         }
 
