@@ -386,6 +386,8 @@ namespace Landevel.QuaveNia.Transactions
                             // A date change recalculates every body row, since the rates applied
                             // to the rows can depend on the date.
                             _quaveNiaCalHelper.QuaveNiaCalculationsForAllRows(_fdh.GetBFD(FTabs.B.ToString(), _configData), _configData._headerData, true, true, false, false);
+                            _quaveNiaCalHelper.CalculateBVBfrRoundoff(_fdh.GetBFD(FTabs.B.ToString(), _configData), _configData, null);
+                            _quaveNiaCalHelper.CalculateBillValueAndBalance(_configData);
                             break;
                         case nameof(QuaveNiaColNames.STToBranch):
                             _fdh.GetLocationsByBranch(columnData.ColumnName, QuaveNiaColNames.ToLocation.ToString(), _configData._headerData);
