@@ -103,9 +103,9 @@ namespace Landevel.QuaveNia.Transactions
             if (ValidTransaction())
             {
                 string transSaveResult = SavingTransaction();
-                // A null result from a failed id check also counts as success here, because
-                // IsNullOrEmpty treats null and empty alike.
-                if (string.IsNullOrEmpty(transSaveResult))
+                // A null result from a failed id check does not count as success here; only an
+                // empty result does.
+                if (transSaveResult != null && transSaveResult.Length == 0)
                 {
                     _viewModel.GetMsgAfterSave(_configData, FMData);
                     return true;
