@@ -104,8 +104,8 @@ namespace Landevel.QuaveNia.Transactions
             if (ValidTransaction())
             {
                 string transSaveResult = SavingTransaction();
-                // A null result from a failed id check passes this test as well.
-                if (string.IsNullOrEmpty(transSaveResult))
+                // A null result from a failed id check does not pass this test.
+                if (transSaveResult != null && transSaveResult.Length == 0)
                 {
                     // RRP is updated only after the voucher is written, and it comes before the
                     // message, which may reset the screen data. Updates through UpdateProcess do
