@@ -110,8 +110,8 @@ namespace Landevel.QuaveNia.Transactions
 
         /// <summary>
         /// Loads bill-discount schemes whose date range covers the header date, newest entity
-        /// first, as one XML document. It runs once in the constructor, so later Date or Branch
-        /// changes re-filter this same result instead of querying again.
+        /// first, as one XML document. It runs in the constructor and again when the Date changes,
+        /// while Branch changes re-filter the same result instead of querying again.
         /// </summary>
         private void GetSchemesData()
         {
@@ -128,6 +128,7 @@ namespace Landevel.QuaveNia.Transactions
 
         public void ApplyBillwiseScheme(string schemedata)
         {
+            schdata = new List<XElement>();
             if (!string.IsNullOrEmpty(schemedata))
             {
                 // XElement.Parse throws on malformed text, so a non-XML result from the query
@@ -142,10 +143,10 @@ namespace Landevel.QuaveNia.Transactions
                     List<XElement> locations = xdlcResult.Elements().Elements().Elements().Elements("BranchData").Where(x => x.Attribute("BranchId") != null && x.Attribute("BranchId").Value.Equals(_configData._headerData.GetCMDTValue(FColumnNames.Branch.ToString()).Id.ToString())).ToList();
                     if (locations != null && locations.Count > 0)
                     {
-                        // Every SchemesData element in the result is taken, not just those under
-                        // the matching branch. When no branch matches, schdata keeps its earlier
-                        // contents rather than being cleared.
-                        List<XElement> schemelist = xdlcResult.Elements().Elements().Elements("SchemesData").ToList();
+                        // Only SchemesData elements of schemes with a matching branch, or for all
+                        // branches (SelectAll 1), are taken. When no branch matches, schdata stays
+                        // cleared.
+                        List<XElement> schemelist = xdlcResult.Elements().Elements().Where(x => (string)x.Attribute("SelectAll") == "1" || locations.Any(l => l.Parent.Parent == x)).Elements("SchemesData").ToList();
 
                         schdata = schemelist;
                     }
@@ -646,6 +647,8 @@ namespace Landevel.QuaveNia.Transactions
                 switch (columnData.ColumnName)
                 {
                     case "Date":
+                        if (LoginUserOptions.EnableSchemes)
+                            GetSchemesData();
                         ApplyBillwiseScheme(schemeresult);
                         // Changing the date re-filters schemes for the branch and then
                         // recalculates every row, since rates may depend on the date.
