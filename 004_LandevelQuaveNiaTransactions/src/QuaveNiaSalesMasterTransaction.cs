@@ -446,11 +446,12 @@ namespace Landevel.QuaveNia.Transactions
                     {
                         case "Date":
                             // A date change reruns every body row with the same flags as a price
-                            // list change, but totals are not recalculated here, so bill value and
-                            // balance keep their earlier figures until another step refreshes
-                            // them.
+                            // list change, and then recalculates the pre-roundoff value, bill
+                            // value and balance from those rows.
                             var bfdDate = _fdh.GetBFD(FTabs._PTransactionBody.ToString(), _configData);
                             _quaveNiaCalHelper.QuaveNiaCalculationsForAllRows(bfdDate, _configData._headerData, true, true, false, false);
+                            _quaveNiaCalHelper.CalculateBVBfrRoundoff(bfdDate, this._configData, null);
+                            _quaveNiaCalHelper.CalculateBillValueAndBalance(_configData);
                             break;
                         case "PriceList":
                             var bfd = _fdh.GetBFD(FTabs._PTransactionBody.ToString(), _configData);
