@@ -78,8 +78,8 @@ namespace Landevel.QuaveNia.Transactions
         {
             string strSQLCommand = _viewModel.GetFTransCommonQuery(_configData, FMData, screenFunctionalityList);
 
-            // If the transaction id check fails, the method returns null without running any
-            // query. Because null counts as empty, SaveProcess reports this as a successful save.
+            // If the transaction id check fails, the method returns a failure text without running
+            // any query, so SaveProcess reports the save as failed.
             if (_fdh.CheckTransId(_viewModel._transId))
             {
                 StringBuilder fQueries = new StringBuilder();
@@ -111,7 +111,7 @@ namespace Landevel.QuaveNia.Transactions
             }
             else
             {
-                return null;
+                return "Transaction id check failed.";
             }
         }
 
