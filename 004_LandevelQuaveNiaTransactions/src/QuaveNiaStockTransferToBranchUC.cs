@@ -91,7 +91,7 @@ namespace Landevel.QuaveNia.Transactions
             if (ValidTransaction())
             {
                 var strResult = SavingTransaction();
-                if (String.IsNullOrEmpty(strResult))
+                if (strResult != null && String.IsNullOrEmpty(strResult))
                 {
                     _viewModel.GetMsgAfterSave(_configData, FMData);
                     return true;
