@@ -114,7 +114,7 @@ namespace Landevel.QuaveNia.Transactions
             if (ValidTransaction())
             {
                 var strResult = SavingTransaction();
-                if (String.IsNullOrEmpty(strResult))
+                if (strResult != null && strResult.Length == 0)
                 {
                     _viewModel.GetMsgAfterSave(_configData, FMData);
                     return true;
