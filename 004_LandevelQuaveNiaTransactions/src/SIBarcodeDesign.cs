@@ -401,7 +401,7 @@ namespace Landevel.QuaveNia.Transactions
                     Date = QuaveNiaColNames.Date.ToString(),
                     BranchId = QuaveNiaColNames.Branch.ToString(),
                     AccountId = QuaveNiaColNames.Party.ToString(),
-                    ContraAccountId = QuaveNiaColNames.BillDiscAccount.ToString(),
+                    ContraAccountId = QuaveNiaColNames.SalesAccount.ToString(),
                     Credit = QuaveNiaColNames.BillDisc.ToString()
                 };
 
@@ -414,8 +414,8 @@ namespace Landevel.QuaveNia.Transactions
                 // Round-off carries both sides, RoundoffDr as debit and RoundoffCr as credit, so
                 // either direction of rounding posts against RoundoffAccount.
                 slf._screenLevelLedgerList.Add(ledgerData3);
-                // The bill discount posting uses BillDiscAccount as its contra account. No column
-                // in the header sections shown here is named BillDiscAccount.
+                // The bill discount posting uses SalesAccount as its contra account, a column
+                // defined in the General section.
                 slf._screenLevelLedgerList.Add(ledgerData4);
 
                 slflList.Add(slf);
