@@ -110,8 +110,8 @@ namespace Landevel.FinERP.Transactions
         {
             string transQry = _viewModel.GetFTransCommonQuery(_configData, FMData, screenFunctionalityList);
 
-            // When the transaction id check fails, no query runs and null is returned. Callers
-            // test with IsNullOrEmpty, so null reads the same as no error.
+            // When the transaction id check fails, no query runs and an error text is returned.
+            // Callers test with IsNullOrEmpty, so this reads as an error.
             if (_fdh.CheckTransId(_viewModel._transId))
             {
                 StringBuilder transStrBuild = new StringBuilder();
@@ -132,7 +132,7 @@ namespace Landevel.FinERP.Transactions
                 }
                 return errorStr;
             }
-            else return null;
+            else return "Transaction id check failed.";
         }
         /// <summary>
         /// Pending grid edits are committed first, so validation and the save query see the last
@@ -235,6 +235,7 @@ namespace Landevel.FinERP.Transactions
         /// </summary>
         public override int UpdatePrintTransaction()
         {
+            RowEditEndingProcessBeforeSave();
             if (UpdateProcess())
             {
                 LandevelTransPrintProcess _fp = new LandevelTransPrintProcess();
