@@ -89,8 +89,8 @@ namespace Landevel.FinERP.Transactions
         {
             string transQry = _viewModel.GetFTransCommonQuery(_configData, FMData, screenFunctionalityList);
 
-            // When the transaction id check fails, no query runs and null is returned. Callers
-            // test with IsNullOrEmpty, so null reads the same as no error.
+            // When the transaction id check fails, no query runs and an error text is returned, so
+            // callers testing with IsNullOrEmpty do not read it as success.
             if (_fdh.CheckTransId(_viewModel._transId))
             {
                 StringBuilder transStrBuild = new StringBuilder();
@@ -114,7 +114,7 @@ namespace Landevel.FinERP.Transactions
                 }
                 return errorStr;
             }
-            else return null;
+            else return "Transaction id check failed.";
         }
 
         /// <summary>
