@@ -62,7 +62,7 @@ namespace Landevel.FinERP.Transactions {
 
         public override string SavingTransaction() {
             // The insert query is built before the transaction id is checked; when the check fails
-            // nothing runs and null is returned.
+            // nothing runs and a non-empty message is returned.
             string query = _viewModel.GetFTransCommonQuery(_configData, FMData, screenFunctionalityList);
 
             if (_fdh.CheckTransId(_viewModel._transId)) {
@@ -92,7 +92,7 @@ namespace Landevel.FinERP.Transactions {
                 // An empty or null message means success; any other text is the database error.
                 return strMsg;
             }
-            return null;
+            return "Transaction id check failed.";
         }
 
         public bool SaveProcess() {
