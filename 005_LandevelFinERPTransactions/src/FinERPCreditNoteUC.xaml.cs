@@ -105,7 +105,7 @@ namespace Landevel.FinERP.Transactions {
 
                 return strMsg;
             }
-            return null;
+            return "Transaction id check failed.";
         }
 
         public bool SaveProcess() {

@@ -86,7 +86,7 @@ namespace Landevel.FinERP.Transactions {
         public override string SavingTransaction() {
             string query = _viewModel.GetFTransCommonQuery(_configData, FMData, screenFunctionalityList);
 
-            // When the transaction id check fails nothing is executed and null is returned.
+            // When the transaction id check fails nothing is executed and an error message is returned.
             if (_fdh.CheckTransId(_viewModel._transId)) {
                 var execQuery = new StringBuilder();
                 execQuery.AppendLine(query);
@@ -110,7 +110,7 @@ namespace Landevel.FinERP.Transactions {
 
                 return strMsg;
             }
-            return null;
+            return "Transaction id check failed.";
         }
 
         public bool SaveProcess() {
