@@ -73,7 +73,7 @@ namespace Landevel.FinERP.Transactions {
             string query = _viewModel.GetFTransCommonQuery(_configData, FMData, screenFunctionalityList);
 
             if (_fdh.CheckTransId(_viewModel._transId)) {
-                // When the transaction id check fails nothing is executed and null is returned.
+                // When the transaction id check fails nothing is executed and a message is returned.
                 var execQuery = new StringBuilder();
                 execQuery.AppendLine(query);
                 string strMsg = new GetDataBaseResultHelper().ExecuteQueryFromDB(execQuery.ToString());
@@ -97,7 +97,7 @@ namespace Landevel.FinERP.Transactions {
 
                 return strMsg;
             }
-            return null;
+            return "Invalid transaction id.";
         }
 
         public bool SaveProcess() {
