@@ -123,7 +123,7 @@ namespace Landevel.FinERP.Transactions
             if (ValidTransaction())
             {
                 var result = SavingTransaction();
-                if (String.IsNullOrEmpty(result))
+                if (result != null && result.Length == 0)
                 {
                     _viewModel.GetMsgAfterSave(_configData, FMData);
                     return true;
