@@ -670,13 +670,13 @@ namespace PrivoLia
                     {
                         CommonMstData comdata = new CommonMstData();
                         comdata = lh.GetCommonMstData(baseSalesUnitId);
-                        Unit = comdata;
                         BaseUnit = mstB.BaseUnit;
+                        Unit = comdata;
                     }
                     else
                     {
-                        Unit = mstB.BaseUnit;
-                        BaseUnit = unit;
+                        BaseUnit = mstB.BaseUnit;
+                        Unit = baseUnit;
                     }
                     IsNonInventory = Convert.ToBoolean(mstB.IsNonInventory);
                     // This is the stock on hand for the header's branch, location and storage bin.
