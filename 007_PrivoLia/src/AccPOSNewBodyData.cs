@@ -268,7 +268,7 @@ namespace PrivoLia
             set
             {
                 pendingQty = value;
-                FirePropertyChanged("PenQty", false);
+                FirePropertyChanged("PendingQty", false);
             }
         }
 
@@ -1237,6 +1237,7 @@ namespace PrivoLia
                     // addlDiscBase.
                     if (addlDiscRate > decimal.Zero)
                     {
+                        AddlDiscBase = gross - disc;
                         AddlDisc = addlDiscBase * addlDiscRate / 100;
                     }
                     else 
@@ -1345,8 +1346,7 @@ namespace PrivoLia
             {
                 DiscInCC = disc * _viewModel._headerData.ExchangeRate;
                 // The additional discount is charged on what remains after the line discount.
-                // Example: gross 1000 and disc 100 give a base of 900, and 5% of that is 45. This
-                // base is assigned only here, in the Disc branch.
+                // Example: gross 1000 and disc 100 give a base of 900, and 5% of that is 45.
                 AddlDiscBase = gross - disc;
 
                 // TotalDisc and GrossMinusDisc must be set before GetAssessableValue, which reads
