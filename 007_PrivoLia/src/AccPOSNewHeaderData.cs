@@ -119,7 +119,7 @@ namespace PrivoLia
                 FirePropertyChanged("Division", false);
             }
         }
-        public string LRNo { get { return lrNo; } set { lrNo = value; FirePropertyChanged("LrNo", false); } }
+        public string LRNo { get { return lrNo; } set { lrNo = value; FirePropertyChanged("LRNo", false); } }
         public DateTime LRDate
         {
             get { return lrDate; }
