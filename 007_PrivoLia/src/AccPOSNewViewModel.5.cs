@@ -110,7 +110,7 @@ namespace PrivoLia
 
                         new XAttribute("ServiceTaxRate", exchangeItem.STRate),
                         new XAttribute("ServiceTax", exchangeItem.ST),
-                        new XAttribute("CessRate", exchangeItem.Cess),
+                        new XAttribute("CessRate", exchangeItem.CessRate),
                         new XAttribute("Cess", exchangeItem.Cess)
                         );
 

@@ -68,7 +68,7 @@ namespace PrivoLia
                     new XAttribute("VoucherNo", item.TransId),
                     new XAttribute("ServiceTaxRate", item.STRate),
                     new XAttribute("ServiceTax", item.ST),
-                    new XAttribute("CessRate", item.Cess),
+                    new XAttribute("CessRate", item.CessRate),
                     new XAttribute("Cess", item.Cess));
 
                     productsExchDataXEle.Add(productsExchDataXE);
