@@ -357,7 +357,7 @@ namespace PrivoLia
                     // account on every other menu.
                     if (Convert.ToInt64(item.Attribute("TransporterId").Value) > 0)
                     {
-                        if (_menuItemId == Convert.ToInt32(MenuItemId.DelidaryChallanVoucher))
+                        if (_baseMenuItemId == Convert.ToInt32(MenuItemId.DelidaryChallanVoucher))
                         {
                             _headerData.Transporter = lh.GetCommonMstDataByGivenList(item.Attribute("TransporterId").Value, TransporterList);
                         }
