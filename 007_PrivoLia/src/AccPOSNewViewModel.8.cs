@@ -527,7 +527,7 @@ namespace PrivoLia
                         if (accSIQWBD.PendingBalanceQty > 0)
                         {
                             accSIQWBD.Qty = accSIQWBD.PendingBalanceQty;
-                            accSIQWBD.QtyInBase = accSIQWBD.PendingBalanceQty;
+                            accSIQWBD.QtyInBase = accSIQWBD.PendingBalanceQty * accSIQWBD.CF;
                         }
                         else
                         {

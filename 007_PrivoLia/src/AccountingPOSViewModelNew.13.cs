@@ -275,13 +275,13 @@ namespace PrivoLia
                         }
                         bodyData.Unit = lh.GetCommonMstData(productsDataXEle.Attribute("UnitId").Value);
 
-                        // A positive balance becomes both Qty and QtyInBase, so the row opens with
-                        // exactly the outstanding quantity. If the balance is zero or missing, the
-                        // stored Qty and QtyInBase are used unchanged and are not divided by CF.
+                        // A positive balance becomes Qty, and times CF QtyInBase, so the row opens
+                        // with exactly the outstanding quantity. If the balance is zero or missing,
+                        // the stored Qty and QtyInBase are used unchanged and are not divided by CF.
                         if (bodyData.PendingBalanceQty > 0)
                         {
                             bodyData.Qty = bodyData.PendingBalanceQty;
-                            bodyData.QtyInBase = bodyData.PendingBalanceQty;
+                            bodyData.QtyInBase = bodyData.PendingBalanceQty * bodyData.CF;
                         }
                         else
                         {

@@ -175,13 +175,13 @@ namespace PrivoLia
                             
                             data.Unit = lh.GetCommonMstData(productsDataXEle.Attribute("UnitId").Value);
                             // Any balance left on the order wins over the document's own Qty. Qty
-                            // and QtyInBase then both take the CF-divided balance, so QtyInBase
-                            // equals Qty on this path. Only when the balance is zero or missing
-                            // are the Qty and QtyInBase attributes read as given.
+                            // takes the CF-divided balance and QtyInBase that times CF. Only when
+                            // the balance is zero or missing are the Qty and QtyInBase attributes
+                            // read as given.
                             if(data.PendingBalanceQty > 0)
                             {
                                 data.Qty = data.PendingBalanceQty;
-                                data.QtyInBase = data.PendingBalanceQty;
+                                data.QtyInBase = data.PendingBalanceQty * data.CF;
                             }
                             else
                             {

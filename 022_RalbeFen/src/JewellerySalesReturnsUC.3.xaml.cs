@@ -362,7 +362,7 @@ namespace RalbeFen
                     {
                         jsiData.Qty = jsiData.PendingBalanceQty;
 
-                        jsiData.QtyInBase = jsiData.PendingBalanceQty;
+                        jsiData.QtyInBase = jsiData.PendingBalanceQty * jsiData.CF;
                     }
                     else
                     {

@@ -191,11 +191,11 @@ namespace PrivoLia.HospitalManagementModel
                     _bodyData.NLCInCC = _bodyData.NLC * _headerData.ExchangeRate;
 
                     // A positive pending balance replaces the saved quantity, and QtyInBase is set
-                    // to the same figure rather than read from QtyInBase.
+                    // to that figure times CF rather than read from QtyInBase.
                     if (_bodyData.PendingBalanceQty > 0)
                     {
                         _bodyData.Qty = _bodyData.PendingBalanceQty;
-                        _bodyData.QtyInBase = _bodyData.PendingBalanceQty;
+                        _bodyData.QtyInBase = _bodyData.PendingBalanceQty * _bodyData.CF;
                     }
                     else
                     {

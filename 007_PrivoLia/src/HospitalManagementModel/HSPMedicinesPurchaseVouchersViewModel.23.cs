@@ -235,12 +235,12 @@ namespace PrivoLia.HospitalManagementModel
                         }
                     }
                     // A positive pending balance wins over the XML Qty/QtyInBase, so a partly
-                    // received line opens with only what is still outstanding. Both Qty and
-                    // QtyInBase get the same divided value.
+                    // received line opens with only what is still outstanding. Qty gets the
+                    // divided value and QtyInBase that value times CF.
                     if (billItemData.PendingBalanceQty > 0)
                     {
                         billItemData.Qty = billItemData.PendingBalanceQty;
-                        billItemData.QtyInBase = billItemData.PendingBalanceQty;
+                        billItemData.QtyInBase = billItemData.PendingBalanceQty * billItemData.CF;
                     }
                     else
                     {

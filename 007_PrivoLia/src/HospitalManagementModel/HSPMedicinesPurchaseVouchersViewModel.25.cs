@@ -284,14 +284,14 @@ namespace PrivoLia.HospitalManagementModel
                         }
                     }
 
-                    // A positive pending balance replaces the XML Qty, and QtyInBase is set to the
-                    // same figure without multiplying by CF. Only when the balance is zero or
+                    // A positive pending balance replaces the XML Qty, and QtyInBase is set to that
+                    // figure multiplied by CF. Only when the balance is zero or
                     // negative are Qty and QtyInBase read from the element, and then both
                     // attributes must be present.
                     if (bdData.PendingBalanceQty > 0)
                     {
                         bdData.Qty = bdData.PendingBalanceQty;
-                        bdData.QtyInBase = bdData.PendingBalanceQty;
+                        bdData.QtyInBase = bdData.PendingBalanceQty * bdData.CF;
                     }
                     else
                     {

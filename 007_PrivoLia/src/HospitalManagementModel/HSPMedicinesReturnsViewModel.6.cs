@@ -229,8 +229,8 @@ namespace PrivoLia.HospitalManagementModel
 
                         // With a pending balance, quantity comes from that balance and not from
                         // the stored Qty. When RMA is on and fillQty is false, it starts at zero
-                        // so serial numbers can be scanned in. QtyInBase is set to the same
-                        // line-unit figure, not multiplied by CF.
+                        // so serial numbers can be scanned in. QtyInBase is set to that line-unit
+                        // figure multiplied by CF.
                         if (data.PendingBalanceQty > 0)
                         {
                             if (LoginUserOptions.EnableRMA && !fillQty)
@@ -242,7 +242,7 @@ namespace PrivoLia.HospitalManagementModel
                             {
                                 data.Qty = data.PendingBalanceQty;
 
-                                data.QtyInBase = data.PendingBalanceQty;
+                                data.QtyInBase = data.PendingBalanceQty * data.CF;
                             }
                         }
                         else

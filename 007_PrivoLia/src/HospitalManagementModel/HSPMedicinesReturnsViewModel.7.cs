@@ -237,11 +237,11 @@ namespace PrivoLia.HospitalManagementModel
 
                     // A positive pending balance becomes the quantity to return. Otherwise the
                     // line's own Qty and QtyInBase are used as given. In the balance case
-                    // QtyInBase is set to the same CF-divided value, not re-multiplied.
+                    // QtyInBase is the CF-divided value multiplied by CF again.
                     if (gridData.PendingBalanceQty > 0)
                     {
                         gridData.Qty = gridData.PendingBalanceQty;
-                        gridData.QtyInBase = gridData.PendingBalanceQty;
+                        gridData.QtyInBase = gridData.PendingBalanceQty * gridData.CF;
                     }
                     else
                     {

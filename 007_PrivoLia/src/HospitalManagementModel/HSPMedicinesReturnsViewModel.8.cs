@@ -110,12 +110,13 @@ namespace PrivoLia.HospitalManagementModel
                     bodyData.Unit = lh.GetCommonMstData(item.Attribute("UnitId").Value);
 
                     // A positive pending balance takes precedence over the Qty and QtyInBase
-                    // attributes, and both fields get that same balance. Those attributes are read
-                    // only when the balance is zero or negative, so they must then be present.
+                    // attributes: Qty gets the balance and QtyInBase the balance times CF. Those
+                    // attributes are read only when the balance is zero or negative, so they must
+                    // then be present.
                     if (bodyData.PendingBalanceQty > 0)
                     {
                         bodyData.Qty = bodyData.PendingBalanceQty;
-                        bodyData.QtyInBase = bodyData.PendingBalanceQty;
+                        bodyData.QtyInBase = bodyData.PendingBalanceQty * bodyData.CF;
                     }
                     else
                     {

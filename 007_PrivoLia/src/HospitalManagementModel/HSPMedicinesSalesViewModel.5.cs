@@ -239,11 +239,11 @@ namespace PrivoLia.HospitalManagementModel
                     }
                     bodyData.Unit = lh.GetCommonMstData(element.Attribute("UnitId").Value);
                     // A positive outstanding balance replaces the saved quantity, so only what is
-                    // still pending is loaded; both Qty and QtyInBase take the balance.
+                    // still pending is loaded; Qty takes the balance, QtyInBase the balance times CF.
                     if (bodyData.PendingBalanceQty > 0)
                     {
                         bodyData.Qty = bodyData.PendingBalanceQty;
-                        bodyData.QtyInBase = bodyData.PendingBalanceQty;
+                        bodyData.QtyInBase = bodyData.PendingBalanceQty * bodyData.CF;
                     }
                     else
                     {

@@ -425,13 +425,12 @@ namespace PrivoLia.ProductionModels
                             data.Unit = lh.GetCommonMstData(productsDataXEle.Attribute("UnitId").Value);
                         }
 
-                        // A positive pending balance replaces the stored Qty and QtyInBase. Both
-                        // are set to the balance after CF conversion, so QtyInBase equals Qty in
-                        // that case.
+                        // A positive pending balance replaces the stored Qty and QtyInBase. Qty is
+                        // set to the balance after CF conversion, and QtyInBase to that times CF.
                         if (data.PendingBalanceQty > 0)
                         {
                             data.Qty = data.PendingBalanceQty;
-                            data.QtyInBase = data.PendingBalanceQty;
+                            data.QtyInBase = data.PendingBalanceQty * data.CF;
                         }
                         else
                         {

@@ -236,12 +236,12 @@ namespace PrivoLia.ProductionModels
                                 data.Unit = lh.GetCommonMstData(productsDataXEle.Attribute(AttributeHelper.UnitId).Value);
                             }
                             // An open pending balance overrides any saved quantity, so lines
-                            // pulled from pendings start at the outstanding amount. Qty and
-                            // QtyInBase both take the balance that has already been divided by CF.
+                            // pulled from pendings start at the outstanding amount. Qty takes the
+                            // balance that has already been divided by CF, QtyInBase that times CF.
                             if(data.PendingBalanceQty > 0)
                             {
                                 data.Qty = data.PendingBalanceQty;
-                                data.QtyInBase = data.PendingBalanceQty;
+                                data.QtyInBase = data.PendingBalanceQty * data.CF;
                             }
                             else
                             {                                

@@ -439,9 +439,9 @@ namespace PrivoLia.ProductionModels
                     if (productioPurchaseBodyData.PendingBalanceQty > 0)
                     {
                         // A positive pending balance takes priority over the Qty and QtyInBase
-                        // attributes. Both quantities are then set to the same balance value.
+                        // attributes. Qty is then set to the balance and QtyInBase to it times CF.
                         productioPurchaseBodyData.Qty = productioPurchaseBodyData.PendingBalanceQty;
-                        productioPurchaseBodyData.QtyInBase = productioPurchaseBodyData.PendingBalanceQty;
+                        productioPurchaseBodyData.QtyInBase = productioPurchaseBodyData.PendingBalanceQty * productioPurchaseBodyData.CF;
                     }
                     else
                     {

@@ -283,11 +283,11 @@ namespace PrivoLia.TransactionsModel
 
                         // A positive remaining pending balance takes the place of the stored
                         // quantity, so a copied line starts at what is still open. QtyInBase is
-                        // then set to the same value, with no CF scaling.
+                        // then set to that value times CF.
                         if (bodyData.PendingBalanceQty > 0)
                         {
                             bodyData.Qty = bodyData.PendingBalanceQty;
-                            bodyData.QtyInBase = bodyData.PendingBalanceQty;
+                            bodyData.QtyInBase = bodyData.PendingBalanceQty * bodyData.CF;
                         }
                         else
                         {

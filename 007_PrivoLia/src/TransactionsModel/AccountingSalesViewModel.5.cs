@@ -233,12 +233,12 @@ namespace PrivoLia.TransactionsModel
                         accountingSalesBodyData.Reason = lh.GetCommonMstData(xele.Attribute("RouteId").Value);
                     }
                     accountingSalesBodyData.Unit = lh.GetCommonMstData(xele.Attribute("UnitId").Value);
-                    // An outstanding balance takes precedence over the stored quantity. Both Qty
-                    // and QtyInBase are set to the balance, with no CF scaling.
+                    // An outstanding balance takes precedence over the stored quantity. Qty is set
+                    // to the balance, and QtyInBase to the balance times CF.
                     if (accountingSalesBodyData.PendingBalanceQty > 0)//If it is Balance, then consider PendingBalanceQty
                     {
                         accountingSalesBodyData.Qty  = accountingSalesBodyData.PendingBalanceQty;
-                        accountingSalesBodyData.QtyInBase  = accountingSalesBodyData.PendingBalanceQty;
+                        accountingSalesBodyData.QtyInBase  = accountingSalesBodyData.PendingBalanceQty * accountingSalesBodyData.CF;
                     }
                     else
                     {

@@ -254,7 +254,7 @@ namespace PrivoLia.TransactionsModel
 				if (ProductsData.PendingBalanceQty > 0)
 				{
 					ProductsData.Qty = ProductsData.PendingBalanceQty;
-					ProductsData.QtyInBase = ProductsData.PendingBalanceQty;
+					ProductsData.QtyInBase = ProductsData.PendingBalanceQty * ProductsData.CF;
 				}
 				else
 				{ 

@@ -186,7 +186,7 @@ namespace PrivoLia.TransactionsModel
                 if (data.PendingBalanceQty > decimal.Zero)
                 {
                     data.Qty = data.PendingBalanceQty;
-                    data.QtyInBase = data.PendingBalanceQty;
+                    data.QtyInBase = data.PendingBalanceQty * data.CF;
                 }
                 else
                 {

@@ -195,13 +195,12 @@ namespace PrivoLia.TransactionsModel
                             _bodyData.PAVPQty = Convert.ToDecimal(item.Attribute("AddlDutyRate").Value);
                         }
                     }
-                    // A positive balance wins over the stored quantities. Qty and QtyInBase are
-                    // then both set to the CF-divided balance, so QtyInBase holds the same figure
-                    // as Qty on this path.
+                    // A positive balance wins over the stored quantities. Qty is then set to the
+                    // CF-divided balance, and QtyInBase to that times CF.
                     if (_bodyData.PendingBalanceQty > 0)
                     {
                         _bodyData.Qty = _bodyData.PendingBalanceQty;
-                        _bodyData.QtyInBase = _bodyData.PendingBalanceQty;
+                        _bodyData.QtyInBase = _bodyData.PendingBalanceQty * _bodyData.CF;
                     }
                     else
                     {

@@ -241,7 +241,7 @@ namespace PrivoLia.TransactionsModel
                     if (pvpbdata.PendingBalanceQty > 0)
                     {
                         pvpbdata.Qty = pvpbdata.PendingBalanceQty;
-                        pvpbdata.QtyInBase = pvpbdata.PendingBalanceQty;
+                        pvpbdata.QtyInBase = pvpbdata.PendingBalanceQty * pvpbdata.CF;
                     }
                     else
                     {

@@ -247,14 +247,13 @@ namespace PrivoLia.TransactionsModel
                         sibdv.Reason = lh.GetCommonMstData(element.Attribute("RouteId").Value);
                     }
                     sibdv.Unit = lh.GetCommonMstData(element.Attribute("UnitId").Value);
-                    // Any positive pending balance becomes the line quantity in both Qty and
-                    // QtyInBase; otherwise the quantities come from the XML. Note that a balance
-                    // already divided by CF is stored in QtyInBase as well. For example, a balance
-                    // of 24 with CF 12 gives Qty 2 and QtyInBase 2.
+                    // Any positive pending balance becomes Qty, and the balance times CF becomes
+                    // QtyInBase; otherwise the quantities come from the XML. For example, a
+                    // balance of 24 with CF 12 gives Qty 2 and QtyInBase 24.
                     if (sibdv.PendingBalanceQty > 0)
                     {
                         sibdv.Qty = sibdv.PendingBalanceQty;
-                        sibdv.QtyInBase = sibdv.PendingBalanceQty;
+                        sibdv.QtyInBase = sibdv.PendingBalanceQty * sibdv.CF;
                     }
                     else
                     {

@@ -82,14 +82,14 @@ namespace PrivoLia.TransactionsModel
                     { bodyData.Reason = lh.GetCommonMstData(productsDataXEle.Attribute("RouteId").Value); }
                     bodyData.Unit = lh.GetCommonMstData(productsDataXEle.Attribute("UnitId").Value);
 
-                    // A positive outstanding balance wins over the Qty and QtyInBase attributes,
-                    // and both quantity fields receive the same balance value. When the balance is
+                    // A positive outstanding balance wins over the Qty and QtyInBase attributes:
+                    // Qty takes the balance and QtyInBase the balance times CF. When the balance is
                     // zero or missing, both come from the XML, and those attributes must then be
                     // present.
                     if (bodyData.PendingBalanceQty > 0)
                     {
                         bodyData.Qty = bodyData.PendingBalanceQty;
-                        bodyData.QtyInBase = bodyData.PendingBalanceQty;
+                        bodyData.QtyInBase = bodyData.PendingBalanceQty * bodyData.CF;
                     }
                     else
                     {

@@ -280,7 +280,7 @@ namespace PrivoLia.TransactionsModel
                             if (fillQty)
                             {
                                 body.Qty = body.PendingBalanceQty;
-                                body.QtyInBase = body.PendingBalanceQty;
+                                body.QtyInBase = body.PendingBalanceQty * body.CF;
                             }
                             else
                             {
@@ -292,7 +292,7 @@ namespace PrivoLia.TransactionsModel
                         else
                         {
                             body.Qty = body.PendingBalanceQty;
-                            body.QtyInBase = body.PendingBalanceQty;
+                            body.QtyInBase = body.PendingBalanceQty * body.CF;
                         }
                     }
                     else

@@ -272,12 +272,12 @@ namespace RalbeFen.Transactions
                         }
                     }
                     // A positive pending balance takes precedence over the saved Qty, so the line
-                    // reopens with only the outstanding amount. The same value goes into
-                    // QtyInBase, without CF scaling.
+                    // reopens with only the outstanding amount. QtyInBase is that value times
+                    // CF.
                     if (data.PendingBalanceQty > 0)
                     {
                         data.Qty = data.PendingBalanceQty;
-                        data.QtyInBase = data.PendingBalanceQty;
+                        data.QtyInBase = data.PendingBalanceQty * data.CF;
                     }
                     else
                     {

@@ -246,12 +246,11 @@ namespace RalbeFen.Transactions
                     }
 
                     // A positive pending balance takes precedence over the stored Qty/QtyInBase.
-                    // The same balance fills both, so no further CF conversion is applied to
-                    // QtyInBase.
+                    // The balance fills Qty, and the balance times CF fills QtyInBase.
                     if (data.PendingBalanceQty > 0)
                     {
                         data.Qty = data.PendingBalanceQty;
-                        data.QtyInBase = data.PendingBalanceQty;
+                        data.QtyInBase = data.PendingBalanceQty * data.CF;
                     }
                     else
                     {
