@@ -78,8 +78,8 @@ namespace PrivoLia
         #region showPublicVoids
         public void AddProductsToBodyData(XElement dataXele)
         {
-            // A conversion failure on any attribute stops the loop with no message. Rows added
-            // before the failure stay, and the footer is not updated.
+            // A conversion failure on any attribute stops the loop. Rows added before the failure
+            // stay, the footer is updated for them, and the error is passed to the caller.
             try
             {
                 // Loading a new product list resets the header text fields and the header
@@ -115,7 +115,8 @@ namespace PrivoLia
             }
             catch
             {
-
+                UpdateFooterData();
+                throw;
             }
 
 
@@ -411,9 +412,9 @@ namespace PrivoLia
             int counter = 0;
             foreach (AccPackagingBodyData bd in _bodyDataSource)
             {
-                // This counter runs over every body row, with no product or quantity filter. Its
-                // numbers can therefore differ from the RNo given by the products builder when
-                // some rows are skipped there.
+                // Rows are filtered as in the products builder, so this counter matches the RNo
+                // given there.
+                if (!(bd.Product.Id > 0 && bd.Qty > 0)) continue;
                 counter = counter + 1;
                 XElement xmInv = voucherDataHelper.GetAccountingBarcodesXelementData(
                    _menuItemId, _transId, counter, counter, _headerData.Branch.Id, _headerData.Location.Id, _headerData.StorageBin.Id,
