@@ -2024,8 +2024,8 @@ namespace PrivoLia
             ProductBrand = _itemAttributeData.Brand.Name;
             ProductCategory = _itemAttributeData.Category.Name;
             ProductSubCategory = _itemAttributeData.SubCategory.Name;
-            ProductColor = _itemAttributeData.Type.Name;
-            ProductSize = _itemAttributeData.SubType.Name;
+            ProductColor = Color.Name;
+            ProductSize = Size.Name;
             ProductStyle = _itemAttributeData.Style.Name;
             ProductVariant = _itemAttributeData.Variant.Name;
         }
