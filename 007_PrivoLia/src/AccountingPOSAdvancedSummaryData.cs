@@ -743,11 +743,8 @@ namespace PrivoLia
                     }
                     else if (propertyName.Equals("Charges") || propertyName.Equals("Deductions"))
                     {
-                        // Rounding re-runs only while charges or deductions is positive.
-                        if (this.charges > 0 || this.deductions > 0)
-                        {
-                            RoundoffCalculationUsingRoundoffType();
-                        }
+                        // Rounding re-runs whenever charges or deductions change.
+                        RoundoffCalculationUsingRoundoffType();
                     }
                     else if (propertyName == "Inclusive")
                     {
@@ -795,9 +792,11 @@ namespace PrivoLia
                                         if (this.cash >= (this.billValue - this.exchangeAmount - this.creditVoucherAmount - this.redimValue - this.couponsAmount))
                                         {
                                             // Assigning Card fires the Card branch, which rewrites
-                                            // Cash to the remainder before the Refund line below
-                                            // reads this.cash.
+                                            // Cash to the remainder, so the entered cash is put back
+                                            // before the Refund line below reads this.cash.
+                                            decimal enteredCash = this.cash;
                                             this.Card = 0;
+                                            this.Cash = enteredCash;
                                             this.Refund = (this.cash + this.creditVoucherAmount + this.exchangeAmount + this.redimValue + this.couponsAmount) - this.billValue;
                                             this.BalanceTotal = 0;
                                         }
@@ -895,7 +894,9 @@ namespace PrivoLia
                                 {
                                     if (this.cash >= (this.billValue - this.exchangeAmount - this.creditVoucherAmount - this.redimValue - this.couponsAmount))
                                     {
+                                        decimal enteredCash = this.cash;
                                         this.Card = 0;
+                                        this.Cash = enteredCash;
                                         this.Refund = (this.cash + this.creditVoucherAmount + this.exchangeAmount + this.redimValue + this.couponsAmount) - this.billValue;
                                         this.BalanceTotal = 0;
                                     }

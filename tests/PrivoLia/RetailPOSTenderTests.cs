@@ -31,5 +31,22 @@ namespace Tests.PrivoLia
             Assert.Equal(500m, tender.Cash);
             Assert.Equal(0m, tender.Balance);
         }
+
+        [Fact]
+        public void ByCardBillKeepsTheCashTenderedAndRefundsTheChange()
+        {
+            var vm = (AccountingPOSAdvancedViewModel)FormatterServices.GetUninitializedObject(typeof(AccountingPOSAdvancedViewModel));
+            vm._headerData = new AccountingPOSAdvancedHeaderData(vm);
+            vm._headerData.ByCard = 1;
+            var summary = new AccountingPOSAdvancedSummaryData(vm);
+            summary.PropertyChanged += (s, e) => { };
+
+            summary.Cash = 1200m;
+            summary.BillValue = 1000m;
+
+            Assert.Equal(1200m, summary.Cash);
+            Assert.Equal(0m, summary.Card);
+            Assert.Equal(200m, summary.Refund);
+        }
     }
 }
