@@ -164,7 +164,7 @@ namespace PrivoLia
                      new XAttribute("MenuItemId", _menuItemId),
                      new XAttribute("TransId", _transId),
                      new XAttribute("Qty", filterList.Sum(x => x.Qty)),
-                     new XAttribute("QtyInBase", filterList.Sum(x => x.Qty)),
+                     new XAttribute("QtyInBase", filterList.Sum(x => x.QtyInBase)),
                      new XAttribute("Gross", filterList.Sum(x => x.Gross)),
                      new XAttribute("Disc", filterList.Sum(x => x.Disc)),
                      new XAttribute("AddlDisc", 0),
