@@ -375,8 +375,8 @@ namespace PrivoLia
 
         public void FillingValuesForServer(XElement editedDataXEle, bool requiredClear, bool editMode)
         {
-            // Any parse or lookup error ends the load silently. Sections already processed keep
-            // their values and the rest are skipped.
+            // Any parse or lookup error ends the load and is passed on to the caller. Sections
+            // already processed keep their values and the rest are skipped.
             try
             {
                 foreach (XElement dataXML in editedDataXEle.Elements())
@@ -443,6 +443,7 @@ namespace PrivoLia
             }
             catch
             {
+                throw;
             }
         }
 
