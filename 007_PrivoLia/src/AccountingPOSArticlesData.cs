@@ -1225,13 +1225,13 @@ namespace PrivoLia
                                 var tempData = new CommonMstData();
                                 tempData = lh.GetCommonMstData(_salesUnit);
                                 _viewModel.UnitList.Add(tempData);
-                                Unit = tempData;
                                 BaseUnit = _mstBaseUnitData.BaseUnit;
+                                Unit = tempData;
                             }
                             else
                             {
-                                Unit = _mstBaseUnitData.BaseUnit;
-                                BaseUnit = unit;
+                                BaseUnit = _mstBaseUnitData.BaseUnit;
+                                Unit = baseUnit;
                             }
 
                             IsNonInventory = Convert.ToBoolean(_mstBaseUnitData.IsNonInventory);
@@ -1330,11 +1330,10 @@ namespace PrivoLia
                         // for the new quantity. Example: Gross 1000 at 10% gives Disc 100.
                         Disc = Math.Round(gross * discRate / 100, 2);
                         GetDiscRateUsingDiscStructureProperties();
-                        // GrossMinusDisc uses the percentage, not Disc. A flat per-quantity
-                        // discount from the discount structure therefore lowers Disc and the
-                        // assessable value but not GrossMinusDisc. Assigning it reloads the tax
+                        // GrossMinusDisc uses Disc, so a flat per-quantity discount from the
+                        // discount structure lowers it as well. Assigning it reloads the tax
                         // rates, because the GST rate is looked up against this value.
-                        GrossMinusDisc = gross - (gross * discRate / 100);
+                        GrossMinusDisc = gross - disc;
 
                         i = GetAssessableValue();
                         CalcAssVal = Math.Round(i, 2);
@@ -1372,7 +1371,7 @@ namespace PrivoLia
 
                     else if (propertyName.Equals("Disc"))
                     {
-                        GrossMinusDisc = gross - (gross * discRate / 100);
+                        GrossMinusDisc = gross - disc;
 
                         i = GetAssessableValue();
                         CalcAssVal = Math.Round(i, 2);
@@ -1449,9 +1448,8 @@ namespace PrivoLia
                         // AssVal 89.29 and Net 100.00.
                         if (_viewModel._summaryData.Inclusive)
                         {
-                            // add is measured against grossMinusDisc, while i came from gross
-                            // minus Disc. The two agree only when Disc equals the percentage
-                            // discount.
+                            // add is measured against grossMinusDisc, which, like i, comes from
+                            // gross minus Disc.
                             decimal add = grossMinusDisc - (i + st + edCess + shEdCess + vat + cst + cess);
 
                             AssVal = Math.Round(i + add, 2);
