@@ -279,7 +279,7 @@ namespace PrivoLia
                 decimal CreditInCC; CreditInCC = 0;
                 decimal Credit; Credit = 0;
 
-                CreditInCC = _summaryData.BillValue * _headerData.ExchangeRate;
+                CreditInCC = (_summaryData.BillValue - _summaryData.RevRedeemValue) * _headerData.ExchangeRate;
                 // The cash debit is the bill value less the loyalty value already debited above.
                 // For example, a bill of 500 with 50 redeemed debits 450 to cash.
                 Credit = _summaryData.BillValue - _summaryData.RevRedeemValue;
@@ -814,7 +814,7 @@ namespace PrivoLia
                      new XAttribute("AssVal", 0),
                      new XAttribute("ServiceTax", filterList.Sum(x => x.ST)),
                      new XAttribute("BED", 0),
-                     new XAttribute("EdCess", _summaryData.Cess),
+                     new XAttribute("EdCess", filterList.Sum(x => x.Cess)),
                      new XAttribute("SHEdCess", 0), //SHEdCess
                      new XAttribute("CST", filterList.Sum(x => x.CST)),
                      new XAttribute("VAT", filterList.Sum(x => x.VAT)),

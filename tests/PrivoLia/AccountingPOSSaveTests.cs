@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Runtime.Serialization;
 using PrivoLia;
+using System.Collections.Generic;
 using Xunit;
 
 namespace Tests.PrivoLia
@@ -32,6 +33,20 @@ namespace Tests.PrivoLia
 
             Assert.Equal(new[] { "0", "1" }, rows.Select(x => x.Attribute("ProjectId").Value));
             Assert.Equal(new[] { "0", "5" }, rows.Select(x => x.Attribute("TransporterId").Value));
+        }
+
+        [Fact]
+        public void TheImportSummaryTakesCessFromTheImportedRowsOnly()
+        {
+            var vm = (AccountingPOSViewModel)FormatterServices.GetUninitializedObject(typeof(AccountingPOSViewModel));
+            vm._summaryData = new AccountingPOSSummaryData(vm);
+            var imported = new AccountingPOSBodyData(vm) { Cess = 5m };
+            var other = new AccountingPOSBodyData(vm) { Cess = 7m };
+            vm._bodyDataSource = new ObservableCollection<AccountingPOSBodyData> { imported, other };
+
+            var data = vm.GetSummaryDataXElementForImporting(new List<AccountingPOSBodyData> { imported }).Element("SummaryData");
+
+            Assert.Equal("5", data.Attribute("EdCess").Value);
         }
     }
 }
