@@ -16,9 +16,9 @@ namespace PrivoLia
         /// <summary>
         /// Rebuilds the product grid from a saved voucher, one grid line per matching barcode row
         /// when the product needs barcode validation. xele holds the voucher rows and productsXEle
-        /// holds the per-barcode rows. The grid is cleared first, so a failure partway leaves only
-        /// the lines added before the failure. Any exception is swallowed by the empty catch below,
-        /// so a bad attribute silently truncates the grid instead of reaching the caller.
+        /// holds the per-barcode rows. The grid is cleared first. Any exception empties the grid
+        /// again and is rethrown by the catch below, so a bad attribute reaches the caller instead
+        /// of silently truncating the grid.
         /// </summary>
         public void BodyFillingValuesForBarcodeAttributes(XElement productsXEle, XElement xele)
         {
@@ -49,7 +49,7 @@ namespace PrivoLia
                                     // Matches barcode rows whose Barcode equals this row's
                                     // LineInfo and whose ProductId is the same. Every barcode row
                                     // must carry both attributes, or .Value throws here and the
-                                    // catch ends the whole fill.
+                                    // exception ends the whole fill.
                                     List<XElement> bodyXElements = productsXEle.Elements().Where(x => x.Attribute("Barcode").Value.Equals(rowXElement.Attribute("LineInfo").Value) && x.Attribute("ProductId").Value.Equals(rowXElement.Attribute("ProductId").Value)).ToList();
                                     // For a product without barcode validation, an empty match
                                     // list still gets one placeholder element. That makes the loop
@@ -150,8 +150,8 @@ namespace PrivoLia
                                                 }
                                                 if (rowXElement.Attribute("UnitId") != null) bodyData.Unit = lh.GetCommonMstData(rowXElement.Attribute("UnitId").Value);
                                                 // TransId, VoucherNo and RNo are mandatory. A
-                                                // missing one throws, and the catch drops this and
-                                                // all later lines.
+                                                // missing one throws, and the exception drops this
+                                                // and all later lines.
                                                 bodyData.TransId = Convert.ToInt64(rowXElement.Attribute("TransId").Value);
                                                 bodyData.VoucherNo = rowXElement.Attribute("VoucherNo").Value;
                                                 bodyData.RNo = Convert.ToInt32(rowXElement.Attribute("RNo").Value);
@@ -348,7 +348,8 @@ namespace PrivoLia
             }
             catch
             {
-
+                _bodyDataSource.Clear();
+                throw;
             }
         }
         #endregion
