@@ -327,6 +327,7 @@ namespace PrivoLia
         void ClearingSummaryValues()
         {
             _summaryData.Card = decimal.Zero;
+            _summaryData.UPI = decimal.Zero;
             _summaryData.Charges = decimal.Zero;
             _summaryData.Deductions = decimal.Zero;
             _summaryData.CreditVoucherAmount = decimal.Zero;
