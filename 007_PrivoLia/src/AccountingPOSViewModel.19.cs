@@ -28,7 +28,7 @@ namespace PrivoLia
             AccountingPOSBodyData _bodyData = new AccountingPOSBodyData(this);
             _bodyData.isSchemeApply = false;
             _bodyData.Product = data.Product;
-            _bodyData.ProductCode = data.Product.Code;
+            if (data.Product != null) _bodyData.ProductCode = data.Product.Code;
             _bodyData.Barcode = data.Barcode;
             if (data.Product != null && data.Product.Id > 0)
             {
@@ -264,7 +264,7 @@ namespace PrivoLia
         {
             AccountingPOSBodyData _bodyData = new AccountingPOSBodyData(this);
             _bodyData.Product = data.Product;
-            _bodyData.ProductCode = data.Product.Code;
+            if (data.Product != null) _bodyData.ProductCode = data.Product.Code;
             _bodyData.Barcode = data.SKUCode;
             if (data.Product != null && data.Product.Id > 0)
             {
@@ -330,7 +330,7 @@ namespace PrivoLia
         {
             AccountingPOSBodyData _bodyData = new AccountingPOSBodyData(this);
             _bodyData.Product = data.Product;
-            _bodyData.ProductCode = data.Product.Code;
+            if (data.Product != null) _bodyData.ProductCode = data.Product.Code;
             _bodyData.Barcode = data.Barcode;
             if (data.Product != null && data.Product.Id > 0)
             {
