@@ -380,12 +380,12 @@ namespace PrivoLia
                         }
                         _posBodyData.Unit = lh.GetCommonMstData(productsDataXEle.Attribute("UnitId").Value);
                         // The remaining pending balance is preferred. The posted Qty is used only
-                        // when no balance is left. Note that QtyInBase is set to the balance in
-                        // the line unit here, not multiplied by CF.
+                        // when no balance is left. QtyInBase is the balance in the line unit
+                        // multiplied by CF.
                         if (_posBodyData.PendingBalanceQty > 0)
                         {
                             _posBodyData.Qty = _posBodyData.PendingBalanceQty;
-                            _posBodyData.QtyInBase = _posBodyData.PendingBalanceQty;
+                            _posBodyData.QtyInBase = _posBodyData.PendingBalanceQty * _posBodyData.CF;
                         }
                         else
                         {
