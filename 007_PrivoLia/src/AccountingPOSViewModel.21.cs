@@ -220,10 +220,10 @@ namespace PrivoLia
                             // were.
                             if (Convert.ToInt64(headerDataXEle.Attribute("TransporterId").Value) > 0)
                             {
-                                // This test uses _menuItemId, not the base id. For every other
-                                // menu, TransporterId is loaded into CashAccount from
-                                // CashAccountList instead of into Transporter.
-                                if (_menuItemId == Convert.ToInt32(MenuItemId.fmiSALEOnScrap))
+                                // This test matches scrap sales on either _menuItemId or the base
+                                // id. For every other menu, TransporterId is loaded into
+                                // CashAccount from CashAccountList instead of into Transporter.
+                                if (_menuItemId == Convert.ToInt32(MenuItemId.fmiSALEOnScrap) || _baseMenuItemId == Convert.ToInt32(MenuItemId.fmiSALEOnScrap))
                                 {
                                     _headerData.Transporter = lh.GetCommonMstDataByGivenList(headerDataXEle.Attribute("TransporterId").Value, TransporterList);
                                 }
