@@ -126,6 +126,8 @@ namespace PrivoLia
                             bp.PartNo2 = xele.Attribute("PartNo2").Value;
                         // A scan always adds exactly one unit.
                         bp.Qty = 1;
+                        if (_menuItemId.Equals(Convert.ToInt32(LandevelEnums.MenuItemId.AccountingCreditNote)))
+                            bp.AcceptedQty = 1;
                         // SalesRate fills both Rate and SalesRate, further down.
                         if (xele.Attribute("SalesRate") != null)
                             bp.Rate = Convert.ToDecimal(xele.Attribute("SalesRate").Value);
