@@ -195,7 +195,7 @@ namespace PrivoLia
                                                         }
                                                     }
                                                 }
-                                                else if (data.Brand.Id.Equals(Convert.ToInt64(ele.Attribute("ProductId").Value)) && SOH.ValidationToCheckIsBarcodeWiseSchemes(ele, data) && xele.Attribute("SchemeProType") != null &&
+                                                else if (data.Brand != null && data.Brand.Id.Equals(Convert.ToInt64(ele.Attribute("ProductId").Value)) && SOH.ValidationToCheckIsBarcodeWiseSchemes(ele, data) && xele.Attribute("SchemeProType") != null &&
                                                 Convert.ToInt32(xele.Attribute("SchemeProType").Value).Equals(Convert.ToInt32(TalleTor.LandevelEnums.SchemeOffersPropertyTypes.Brand)))
                                                 {
                                                     // Applying Qty Base Schemes to Brand Wise
@@ -205,7 +205,7 @@ namespace PrivoLia
                                                         ApplyDiscSchemesBasedOnProType(data, ele, schemeNo, Convert.ToInt32(TalleTor.LandevelEnums.SchemeOffersPropertyTypes.Brand));
                                                     }
                                                 }
-                                                else if (data.Category.Id.Equals(Convert.ToInt64(ele.Attribute("ProductId").Value)) && SOH.ValidationToCheckIsBarcodeWiseSchemes(ele, data) && xele.Attribute("SchemeProType") != null &&
+                                                else if (data.Category != null && data.Category.Id.Equals(Convert.ToInt64(ele.Attribute("ProductId").Value)) && SOH.ValidationToCheckIsBarcodeWiseSchemes(ele, data) && xele.Attribute("SchemeProType") != null &&
                                                 Convert.ToInt32(xele.Attribute("SchemeProType").Value).Equals(Convert.ToInt32(TalleTor.LandevelEnums.SchemeOffersPropertyTypes.Category)))
                                                 {
                                                     // Applying Qty Base Schemes to Category Wise
@@ -365,9 +365,14 @@ namespace PrivoLia
                                 {
                                     // Unlike ApplyDiscSchemes, this also records the percentage in
                                     // DiscRate. In the count-exceeded branch below it, both Disc
-                                    // and DiscRate are left as they were, without being cleared.
+                                    // and DiscRate are cleared.
                                     item.DiscRate = DiscPercentage;
                                     item.Disc = Math.Round((item.Qty * item.Rate * DiscPercentage) / 100, 2);
+                                }
+                                else
+                                {
+                                    item.DiscRate = 0;
+                                    item.Disc = 0;
                                 }
                             }
                             else
