@@ -18,8 +18,8 @@ namespace PrivoLia
         /// <summary>
         /// Rebuilds the body grid from a saved voucher. Each saved product line under "Products" is
         /// paired with entries in productsXEle whose Barcode equals the line's LineInfo and whose
-        /// ProductId matches. Any exception ends the fill quietly, and the lines added up to that
-        /// point stay in the grid.
+        /// ProductId matches. Any exception ends the fill, empties the grid and is passed on to the
+        /// caller.
         /// </summary>
         public void BodyFillingValuesForBarcodeAttributes(XElement productsXEle, XElement xele)
         {
@@ -394,6 +394,8 @@ namespace PrivoLia
             }
             catch
             {
+                _bodyDataSource.Clear();
+                throw;
             }
         }
 
