@@ -335,10 +335,10 @@ namespace PrivoLia
                 #endregion
 
                 #region Bed Account Return Refund in POS
-                // BEDAccountId is read without a null check here, so a header lacking it throws
-                // before the later guarded BEDAccountId block is reached; the id is also stored as
-                // the return amount.
-                _summaryData.AmountReturn = Convert.ToInt64(headerDataXEle.Attribute("BEDAccountId").Value);
+                // BEDAccountId is read only when present; the value is also stored as the return
+                // amount.
+                if (headerDataXEle.Attribute("BEDAccountId") != null)
+                    _summaryData.AmountReturn = Convert.ToInt64(headerDataXEle.Attribute("BEDAccountId").Value);
                 #endregion
 
                 #region Branch
