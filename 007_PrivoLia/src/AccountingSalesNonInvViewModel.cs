@@ -1022,7 +1022,7 @@ namespace PrivoLia
             {
                 XElement mstAddressXDataEle = vdh.GetMstAddressTableXElement(
                     data.TypeId, data.TypeId, data.MstId, data.MstAddress1, data.MstAddress2, data.MstCity,
-                    data.MstPin, data.MobileNo, data.MstOfficeNo, data.MstResidenceNo, data.MstContactPerson,
+                    data.MstPin, data.MstMobileNo, data.MstOfficeNo, data.MstResidenceNo, data.MstContactPerson,
                     data.MstEmail, data.MstAddress3, data.MstState, data.MstCountry, data.MstAltMobileNo, data.MstAltEmail);
                 mstAddressXEle.Add(mstAddressXDataEle);
             }
