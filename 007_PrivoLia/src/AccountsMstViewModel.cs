@@ -459,8 +459,8 @@ namespace PrivoLia
         }
 
         /// <summary>
-        /// Copies the preferences into a new record keyed by the current MstId. ReferedBy and
-        /// DiscStructure are not copied here, although the reverse method below does restore them.
+        /// Copies the preferences into a new record keyed by the current MstId, including ReferedBy
+        /// and DiscStructure, which the reverse method below restores.
         /// </summary>
         public AccountPreferencesData MasterPreferencesDataAddtoList()
         {
@@ -471,6 +471,8 @@ namespace PrivoLia
                 Agent = _partyMstData.PreferencesData.Agent,
                 Transporter = _partyMstData.PreferencesData.Transporter,
                 Executive = _partyMstData.PreferencesData.Executive,
+                ReferedBy = _partyMstData.PreferencesData.ReferedBy,
+                DiscStructure = _partyMstData.PreferencesData.DiscStructure,
                 CostCentre = _partyMstData.PreferencesData.CostCentre,
                 Currency = _partyMstData.PreferencesData.Currency,
                 CreditLimit = _partyMstData.PreferencesData.CreditLimit,
