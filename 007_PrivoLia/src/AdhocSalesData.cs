@@ -412,16 +412,17 @@ namespace PrivoLia
         /// <summary>
         /// The event for the changed property goes out before the follow-up rules below. A handler
         /// for that name therefore still sees the old BalanceQty, or the null lookup before its
-        /// replacement. With no subscriber, no rule runs: BalanceQty is not recomputed and nulls
-        /// are not replaced.
+        /// replacement. The rules run whether or not anything subscribes to the event.
         /// </summary>
         private void FirePropertyChanged(string propertyName)
         {
-            if (PropertyChanged != null)
+            if (!String.IsNullOrEmpty(propertyName))
             {
-                if (!String.IsNullOrEmpty(propertyName))
                 {
-                    PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+                    if (PropertyChanged != null)
+                    {
+                        PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+                    }
                     switch (propertyName)
                     {
                         #region Startup
