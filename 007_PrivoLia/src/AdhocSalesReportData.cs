@@ -336,16 +336,16 @@ namespace PrivoLia
                             GrossMinusDisc = gross - totalDisc;
                             GMDInCC = Convert.ToDecimal(grossMinusDisc) * Convert.ToDecimal(ExchangeRate);
                             
-                            SetInclFields();
                             
 
                             decimal ass_Val = GetAssessableValue();
                             this.AssVal = Math.Round(ass_Val, 2);
                             AssValInCC = Convert.ToDecimal(assVal) * Convert.ToDecimal(ExchangeRate);
+                            SetInclFields();
                             // This check runs after the dependent totals have been computed.
                             // Setting Disc to 0 re-enters this handler and recomputes them without
                             // the discount. DiscRate is left unchanged.
-                            if (Disc > Gross) Disc = 0;
+                            if (Disc != 0 && Disc > Gross) Disc = 0;
                         }
 
                         #endregion Disc
@@ -363,11 +363,11 @@ namespace PrivoLia
                             GrossMinusDisc = gross - totalDisc;
                             GMDInCC = Convert.ToDecimal(grossMinusDisc) * Convert.ToDecimal(ExchangeRate);
                             
-                            SetInclFields();
 
                             decimal ass_Val = GetAssessableValue();
                             this.AssVal = Math.Round(ass_Val, 2);
                             AssValInCC = Convert.ToDecimal(assVal) * Convert.ToDecimal(ExchangeRate);
+                            SetInclFields();
                         }
                         #endregion AddlDisc
                         else if (propertyName.Equals("BillDisc"))
@@ -376,11 +376,11 @@ namespace PrivoLia
                             GrossMinusDisc = gross - totalDisc;
                             GMDInCC = Convert.ToDecimal(grossMinusDisc) * Convert.ToDecimal(ExchangeRate);
 
-                            SetInclFields();
 
                             decimal ass_Val = GetAssessableValue();
                             this.AssVal = Math.Round(ass_Val, 2);
                             AssValInCC = Convert.ToDecimal(assVal) * Convert.ToDecimal(ExchangeRate);
+                            SetInclFields();
                         }
                         #region VATRate
 
@@ -594,9 +594,8 @@ namespace PrivoLia
 
                     if (qty > 0) { InclRate = inclGross / qty; } else { InclRate = rate; }
 
-                    // This reads assVal as it stands when the method runs. The Disc, AddlDisc and
-                    // BillDisc handlers call this method before they recompute AssVal, and the
-                    // Rate handler calls it after.
+                    // This reads assVal as it stands when the method runs. The Disc, AddlDisc,
+                    // BillDisc and Rate handlers call this method after they recompute AssVal.
                     InclTotalDisc = inclGross - assVal;
 
                     // The discount is scaled by the same ratio as gross. For example, gross 1153,
