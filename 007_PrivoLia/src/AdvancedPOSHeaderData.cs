@@ -1753,6 +1753,7 @@ namespace PrivoLia
                         AccountRegistrationInfoData regData = _mph.GetMstRegistrationInfoDataByGivenId(this.Branch.Id);
                         AccountBankInfoData bankData = _mph.GetMstBankInfoDataByGivenId(this.Branch.Id);
 
+                        this.SetBranchAddressData(adrData);
                         this.SetBranchRegistrationInfoData(regData);
                         this.SetBranchBankInfoData(bankData);
                     }
@@ -1890,6 +1891,21 @@ namespace PrivoLia
                     }
                 }
             }
+        }
+        // Sets Branch Address Details
+        private void SetBranchAddressData(AccountAddressData addressData)
+        {
+            // addressData must not be null. Each field is replaced outright.
+            this.BranchAddress1 = addressData.Address1;
+            this.BranchAddress2 = addressData.Address2;
+            this.BranchAddress3 = addressData.Address3;
+            this.BranchCity = addressData.City;
+            this.BranchMobileNo = addressData.MobileNo;
+            this.BranchPIN = addressData.PIN;
+            this.BranchOfficeNo = addressData.OfficeNo;
+            this.BranchResidenceNo = addressData.ResidenceNo;
+            this.BranchContactPerson = addressData.ContactPerson;
+            this.BranchEmail = addressData.Email;
         }
         // Sets Branch Registration Information Data
         private void SetBranchRegistrationInfoData(AccountRegistrationInfoData registrationInfoData)
