@@ -881,10 +881,9 @@ namespace PrivoLia
             {
                 if (row.AmountGiven > 0)
                 {
-                    // The full DateTime values are subtracted, including time of day, and Days
-                    // truncates the result. This can be one less than the date-only count used in
+                    // Date strips the time of day, so days matches the date-only count used in
                     // CalculateTheIntrestHLA.
-                    days = (_viewModel._headerData.FinanceDueDate - _viewModel._headerData.FinanceDate).Days;
+                    days = (_viewModel._headerData.FinanceDueDate.Date - _viewModel._headerData.FinanceDate.Date).Days;
                     // If the due date is before the finance date, the row keeps its previous
                     // Interest instead of being cleared.
                     if (days >= 0)

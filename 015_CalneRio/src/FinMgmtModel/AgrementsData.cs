@@ -806,11 +806,9 @@ namespace CalneRio.FinMgmtModel
             {
                 if (item.AmountGiven > 0)
                 {
-                    // Subtracting full DateTime values keeps the time of day, and .Days drops any
-                    // partial day. Example: a start at 10:00 on the 1st and a due time of 09:00 on
-                    // the 31st give 29 days here. CalculateTheIntrestHLA gives 30, because it
-                    // compares .Date only.
-                    int noOfDays = (_viewModel._headerData.FinanceDueDate - _viewModel._headerData.FinanceDate).Days;
+                    // Date strips the time of day, so noOfDays matches the date-only count used in
+                    // CalculateTheIntrestHLA.
+                    int noOfDays = (_viewModel._headerData.FinanceDueDate.Date - _viewModel._headerData.FinanceDate.Date).Days;
                     // A due date before the finance date leaves that row's previous Interest
                     // untouched.
                     if (noOfDays < 0)
