@@ -238,15 +238,14 @@ namespace PrivoLia
         }
 
         /// <summary>
-        /// The header is valid when it has a date, an agreement number and a branch with an Id
-        /// above 0. Executive and voucher type are not checked here, although GetHeaderDataXElement
-        /// dereferences them.
+        /// The header is valid when it has a date, an agreement number, an executive, a voucher
+        /// type and a branch with an Id above 0.
         /// </summary>
         public Boolean HeaderValidation()
         {
             Boolean result = false;
 
-            if (!String.IsNullOrEmpty(_headerData.DateAsString) && _headerData.Branch != null && !String.IsNullOrEmpty(_headerData.AgreementNo))
+            if (!String.IsNullOrEmpty(_headerData.DateAsString) && _headerData.Branch != null && !String.IsNullOrEmpty(_headerData.AgreementNo) && _headerData.Executive != null && _headerData.VoucherType != null)
             {
                 if (_headerData.Branch.BaseData.Id > 0)
                 {
@@ -305,11 +304,15 @@ namespace PrivoLia
         }
 
         /// <summary>
-        /// Appends the loaded rows after whatever is already in the grid, which after construction
-        /// includes the initial blank row, then adds a new blank row to end the list.
+        /// Removes the trailing blank row, appends the loaded rows after whatever else is in the
+        /// grid, then adds a new blank row to end the list.
         /// </summary>
         private void APCBodyFillingValues(XElement bodyXEle)
         {
+            if (_bodyDataSource.Count > 0)
+            {
+                _bodyDataSource.RemoveAt(_bodyDataSource.Count - 1);
+            }
             foreach(XElement element in bodyXEle.Elements())
             {
                 AgreementsPenaltiesChargesBodyData bodyData = new AgreementsPenaltiesChargesBodyData();

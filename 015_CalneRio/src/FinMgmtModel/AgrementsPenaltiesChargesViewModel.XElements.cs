@@ -177,13 +177,12 @@ namespace CalneRio.FinMgmtModel
 
         #region Header Validation
         /// <summary>
-        /// Passes only when there is a date, a branch with a positive id, and an agreement number.
-        /// Executive and voucher type are not checked here, but GetHeaderDataXElement reads their
-        /// Id.
+        /// Passes only when there is a date, a branch with a positive id, an agreement number, an
+        /// executive and a voucher type.
         /// </summary>
         public bool HeaderValidation()
         {
-            if (!String.IsNullOrEmpty(_headerData.DateAsString) && _headerData.Branch != null  && !String.IsNullOrEmpty(_headerData.AgreementNo))
+            if (!String.IsNullOrEmpty(_headerData.DateAsString) && _headerData.Branch != null  && !String.IsNullOrEmpty(_headerData.AgreementNo) && _headerData.Executive != null && _headerData.VoucherType != null)
             {
                 if (_headerData.Branch.BaseData.Id > 0)
                 {
@@ -255,10 +254,15 @@ namespace CalneRio.FinMgmtModel
         }
 
         /// <summary>
-        /// Appends the loaded rows after whatever rows are already in the grid.
+        /// Removes the trailing blank row, then appends the loaded rows after whatever rows are
+        /// already in the grid.
         /// </summary>
         private void APCBodyFillingValues(XElement bodyXEle)
         {    
+            if (_bodyDataSource.Count > 0)
+            {
+                _bodyDataSource.RemoveAt(_bodyDataSource.Count - 1);
+            }
             foreach (XElement xele in bodyXEle.Elements())
             {
                 AgreementsPenaltiesChargesBodyData _bodyData = new AgreementsPenaltiesChargesBodyData();
