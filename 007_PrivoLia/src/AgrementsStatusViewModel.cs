@@ -134,13 +134,13 @@ namespace PrivoLia
                 // The saved RNo values therefore always run 1..n in the current grid order.
                 _RNo++;
                 _ARDetails.RNo = _RNo;
-                // The instrument date is written as today, not the received date shown in the row.
+                // The instrument date is written from the received date shown in the row, or as today when the row has none.
                 XElement xAgreementsStatusData = new XElement("AgreementsStatusData", new XAttribute("MenuItemId", _menuItemId),new XAttribute("TransId",_transId),
                                             new XAttribute("RNo",_RNo), new XAttribute("AgreementNo", string.Empty), new XAttribute("FinanceTypeId", 0), new XAttribute("HirerNameId", 0),
                                             new XAttribute("InstallmentNo", _ARDetails.InstallmentNo), new XAttribute("InstallmentDate", _ARDetails.InstallmentDate), new XAttribute("InstallmentAmount", _ARDetails.PenaltiesAndChargesPaid),
                                             new XAttribute("PrincipalAmount", _ARDetails.PrincipalAmount), new XAttribute("InterestAmount", _ARDetails.InterestAmount),new XAttribute("AmountPaid", _ARDetails.ReceivedAmount),
                                             new XAttribute("PaymentAccountId", 0), new XAttribute("PrincipalPaid", _ARDetails.PrincipalPaid),new XAttribute("InterestPaid", _ARDetails.InterestPaid),
-                                            new XAttribute("InstrumentNo", _ARDetails.InstrumentNo), new XAttribute("InstrumentDate", DateTime.Now.ToString("yyyy-MM-dd")),
+                                            new XAttribute("InstrumentNo", _ARDetails.InstrumentNo), new XAttribute("InstrumentDate", string.IsNullOrEmpty(_ARDetails.ReceivedDate) ? DateTime.Now.ToString("yyyy-MM-dd") : Convert.ToDateTime(_ARDetails.ReceivedDate).ToString("yyyy-MM-dd")),
                                             new XAttribute("InstrumentDetails", _ARDetails.InstrumentDetails),new XAttribute("AgreementTransId", 0), new XAttribute("PenaltiesAndCharges", _ARDetails.PenaltiesOrCharges),
                                             new XAttribute("LineInfo",_ARDetails.LineInfo ));
                 xBody.Add(xAgreementsStatusData);

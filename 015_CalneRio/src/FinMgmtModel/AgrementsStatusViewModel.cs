@@ -252,7 +252,7 @@ namespace CalneRio.FinMgmtModel
                                                 new XAttribute("PrincipalPaid", ptcData.PrincipalPaid),
                                                 new XAttribute("InterestPaid", ptcData.InterestPaid),
                                                 new XAttribute("InstrumentNo", ptcData.InstrumentNo),
-                                                new XAttribute("InstrumentDate", DateTime.Now.ToString("yyyy-MM-dd")),
+                                                new XAttribute("InstrumentDate", string.IsNullOrEmpty(ptcData.ReceivedDate) ? DateTime.Now.ToString("yyyy-MM-dd") : Convert.ToDateTime(ptcData.ReceivedDate).ToString("yyyy-MM-dd")),
                                                 new XAttribute("InstrumentDetails", ptcData.InstrumentDetails),
                                                 new XAttribute("AgreementTransId", 0),
                                                 new XAttribute("PenaltiesAndCharges", ptcData.PenaltiesOrCharges),
