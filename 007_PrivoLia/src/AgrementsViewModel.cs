@@ -71,6 +71,7 @@ namespace PrivoLia
             _menuItemId = menuItemId;
             _transId = transId;
             lh = new ListHelper();
+            _headerData = new PrivoLia.FinMgmtModel.AutoFinanceAgrementData();
             _summaryData = new AgreementsBodyData();
             _guarantor1Data = new GuarantorData();
             _guarantor2Data = new GuarantorData();
@@ -211,7 +212,7 @@ namespace PrivoLia
             // entered interest amount alone.
             if (!String.IsNullOrEmpty(_headerData.DateAsString) && _headerData.Branch.BaseData != null && !String.IsNullOrEmpty(_headerData.AgreementNo) && _headerData.HirerName != null && _headerData.FinanceType != null && _headerData.AmountGiven > 0 && (_headerData.Interest > 0 || _headerData.InterestRate > 0) && _headerData.Installments > 0 && _headerData.InterestAccount.BaseData != null)
             {
-                if (_headerData.Branch.BaseData.Id > 0 && _headerData.FinanceType.Id > 0 && _headerData.HirerName.Id > 0 && _headerData.InterestAccount.BaseData.Id > 0 && _headerData.PaymentAccount.BaseData.Id > 0)
+                if (_headerData.Branch.BaseData.Id > 0 && _headerData.FinanceType.Id > 0 && _headerData.HirerName.Id > 0 && _headerData.InterestAccount.BaseData.Id > 0 && _headerData.PaymentAccount.BaseData != null && _headerData.PaymentAccount.BaseData.Id > 0)
                 {
                     return true;
                 }
