@@ -466,11 +466,11 @@ namespace PrivoLia
                             new XAttribute("AcademicYearId", Data.AcademicYear.Id),
                             new XAttribute("FeeStructureId", this._headerData.FeeStructure.Id),
                             new XAttribute("FeeComponentId", Data.FeeComponent.Id),
-                            new XAttribute("AccountId", Data.Account.BaseData.Id),
+                            new XAttribute("AccountId", Data.Account != null ? Data.Account.BaseData.Id : 0),
                             new XAttribute("PaymentDate", Convert.ToDateTime(Data.PaymentDate)),
                             new XAttribute("FeeAmount", Data.FeeAmt),
                             new XAttribute("PaymentMode", Data.PaymentMode),
-                            new XAttribute("PaymentAccountId", Data.PaymentAccount.BaseData.Id),
+                            new XAttribute("PaymentAccountId", Data.PaymentAccount != null ? Data.PaymentAccount.BaseData.Id : 0),
                             new XAttribute("InstrumentType", Data.InstrumentType),
                             new XAttribute("InstrumentNo", Data.InstrumentNo),
                             new XAttribute("InstrumentDate", Data.InstrumentDateAsString),
@@ -582,11 +582,11 @@ namespace PrivoLia
                         new XAttribute("JoiningYearId", this._headerData.JoiningYear.Id),
                         new XAttribute("AcademicYearId", data.AcademicYear.Id),
                         new XAttribute("FeeComponentId", data.FeeComponent.Id),
-                        new XAttribute("AccountId", data.Account.BaseData.Id),
+                        new XAttribute("AccountId", data.Account != null ? data.Account.BaseData.Id : 0),
                         new XAttribute("PaymentDate", Convert.ToDateTime(data.PaymentDate)),
                         new XAttribute("FeeAmount", data.FeeAmt),
                         new XAttribute("PaymentMode", data.PaymentMode),
-                        new XAttribute("PaymentAccountId", data.PaymentAccount.BaseData.Id),
+                        new XAttribute("PaymentAccountId", data.PaymentAccount != null ? data.PaymentAccount.BaseData.Id : 0),
                         new XAttribute("InstrumentType", data.InstrumentType),
                         new XAttribute("InstrumentNo", data.InstrumentNo),
                         new XAttribute("InstrumentDate", data.InstrumentDateAsString),
@@ -618,7 +618,7 @@ namespace PrivoLia
             int rNo = 0;
             foreach (UkraineStudentAdmissionBodyData data in this._studentFeeComponentDataSource)
             {
-                if (data.Account.BaseData.Id > 0)
+                if (data.Account != null && data.Account.BaseData.Id > 0)
                 {
                     rNo++;
                     // The fee receivable posting is skipped when the enquiry already exists,
