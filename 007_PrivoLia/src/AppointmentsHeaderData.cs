@@ -8,8 +8,7 @@ namespace PrivoLia
 {
     /// <summary>
     /// Bindable header of a clinic appointment. Each settable property raises PropertyChanged,
-    /// except VoucherSeriesNo. The lookup selections are kept non-null while a listener is
-    /// attached.
+    /// except VoucherSeriesNo. The lookup selections are kept non-null.
     /// </summary>
     public class AppointmentsHeaderData : INotifyPropertyChanged
     {
@@ -28,8 +27,7 @@ namespace PrivoLia
         private string lastname = string.Empty;
 
         /// <summary>
-        /// Age stays 0 until DOB is assigned while a listener is attached, even though DOB starts
-        /// at today.
+        /// Age stays 0 until DOB is assigned, even though DOB starts at today.
         /// </summary>
         private DateTime dob = DateTime.Now;
         private string sonof = string.Empty;
@@ -266,8 +264,7 @@ namespace PrivoLia
         }
         private int age = 0;
         /// <summary>
-        /// Can be set directly, but the next DOB change made while a listener is attached
-        /// overwrites it.
+        /// Can be set directly, but the next DOB change overwrites it.
         /// </summary>
         public int Age
         {
@@ -481,15 +478,12 @@ namespace PrivoLia
 
         public event PropertyChangedEventHandler PropertyChanged;
         /// <summary>
-        /// Raises the change event, then repairs or derives state. Every step after the null check
-        /// depends on a subscriber being attached. With no listener, a cleared lookup stays null
-        /// and Age is not recomputed.
+        /// Raises the change event, then repairs or derives state. The repair and derive steps run
+        /// whether or not a subscriber is attached.
         /// </summary>
         private void FirePropertyChanged(string propertyName)
         {
-            // Without a subscriber the method returns at once. Setting DOB on an unbound instance
-            // leaves Age at its old value.
-            if (PropertyChanged != null)
+            // The event is raised only when a subscriber is attached; the steps after it always run.
             {
                 // A null or empty name, which listeners read as "all properties changed", is
                 // dropped here and never forwarded.
@@ -497,7 +491,7 @@ namespace PrivoLia
                 {
                     // Listeners are notified before any replacement. A cleared lookup is therefore
                     // first seen as null, and a second event then carries the new empty object.
-                    PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+                    if (PropertyChanged != null) PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 
                     if (propertyName == "Branch")
                     {
