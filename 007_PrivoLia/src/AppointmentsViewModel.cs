@@ -154,7 +154,7 @@ namespace PrivoLia
 
         /// <summary>
         /// Appointment-specific section. Specialization, Doctor and Disease must all be non-null,
-        /// although HeaderValidation only checks Doctor, so a missing speciality or disease fails
+        /// although HeaderValidation only checks Doctor and Disease, so a missing speciality fails
         /// here and not in validation.
         /// </summary>
         public XElement GetAppointmentsHeaderDataXElement()
@@ -178,8 +178,8 @@ namespace PrivoLia
         }
 
         /// <summary>
-        /// Patient section. Note that DOB is written from the transaction date, not from
-        /// _headerData.DOB, unlike GetAppointmentsDataXElement which uses DOBAsyyyyMMdd.
+        /// Patient section. DOB is written from _headerData.DOB, as GetAppointmentsDataXElement
+        /// does with DOBAsyyyyMMdd.
         /// </summary>
         public XElement GetAppPatientInfoHeaderDataXElement()
         {
@@ -191,7 +191,7 @@ namespace PrivoLia
                                 new XAttribute("FirstName", _headerData.FirstName),
                                 new XAttribute("LastName", _headerData.LastName),
                                 new XAttribute("Gender", _headerData.Gender.Id),
-                                new XAttribute("DOB", _headerData.DateAsyyyyMMdd),
+                                new XAttribute("DOB", _headerData.DOBAsyyyyMMdd),
                                 new XAttribute("Age", _headerData.Age),
                                 new XAttribute("SonOf", _headerData.SonOf),
                                 new XAttribute("Nationality", this._headerData.Nationality),
@@ -456,14 +456,14 @@ namespace PrivoLia
         }
 
         /// <summary>
-        /// Required fields are the date text, branch, doctor, first name, gender and a non-zero
+        /// Required fields are the date text, branch, doctor, disease, first name, gender and a non-zero
         /// age. The ids of branch, doctor and gender must also be positive, because an unselected
         /// item may exist with id zero.
         /// </summary>
         public bool HeaderValidation()
         {
             if (!string.IsNullOrEmpty(_headerData.DateAsyyyyMMdd) && _headerData.Branch != null
-                && _headerData.Doctor != null && !string.IsNullOrEmpty(_headerData.FirstName)
+                && _headerData.Doctor != null && _headerData.Disease != null && !string.IsNullOrEmpty(_headerData.FirstName)
                 && _headerData.Gender != null && _headerData.Age != 0)
             {
                 if (_headerData.Branch.Id > 0 && _headerData.Doctor.Id > 0 && _headerData.Gender.Id > 0)
