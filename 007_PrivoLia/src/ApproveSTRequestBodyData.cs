@@ -726,7 +726,7 @@ namespace PrivoLia
             set
             {
                 pendingQty = value;
-                FirePropertyChanged("PenQty");
+                FirePropertyChanged("PendingQty");
             }
         }
 
@@ -1483,6 +1483,7 @@ namespace PrivoLia
                     STRate = decimal.Zero;
                     EdCessRate = decimal.Zero;
                     SHEdCessRate = decimal.Zero;
+                    CessRate = decimal.Zero;
                 }
             }
             else
@@ -1492,6 +1493,7 @@ namespace PrivoLia
                 STRate = decimal.Zero;
                 EdCessRate = decimal.Zero;
                 SHEdCessRate = decimal.Zero;
+                CessRate = decimal.Zero;
             }
         }
 
