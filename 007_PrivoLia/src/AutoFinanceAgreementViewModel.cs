@@ -273,7 +273,8 @@ namespace PrivoLia
                 _headerData.AmountGiven > 0 &&
                 (_headerData.Interest > 0 || _headerData.InterestRate>0 )&&
                 _headerData.Installments > 0 &&
-                _headerData.InterestAccount.BaseData != null)
+                _headerData.InterestAccount.BaseData != null &&
+                _headerData.PaymentAccount.BaseData != null)
             {
                 // These id checks sit inside the outer test, so the && chain has already shown
                 // that the objects they read are not null.

@@ -253,7 +253,7 @@ namespace CalneRio.FinMgmtModel
             // be null.
             if (!string.IsNullOrEmpty(_headerData.DateAsString) && _headerData.Branch.BaseData != null && !string.IsNullOrEmpty(_headerData.AgreementNo) && _headerData.HirerName != null && _headerData.FinanceType != null && _headerData.AmountGiven > 0 && (_headerData.Interest > 0 || _headerData.InterestRate > 0 ) && _headerData.Installments > 0 && _headerData.InterestAccount.BaseData!=null)
             {
-                if (_headerData.Branch.BaseData.Id > 0 && _headerData.FinanceType.Id > 0 && _headerData.HirerName.Id>0 && _headerData.InterestAccount.BaseData.Id > 0 && _headerData.PaymentAccount.BaseData.Id>0)
+                if (_headerData.Branch.BaseData.Id > 0 && _headerData.FinanceType.Id > 0 && _headerData.HirerName.Id>0 && _headerData.InterestAccount.BaseData.Id > 0 && _headerData.PaymentAccount.BaseData != null && _headerData.PaymentAccount.BaseData.Id>0)
                 {
                     return true;
                 }
