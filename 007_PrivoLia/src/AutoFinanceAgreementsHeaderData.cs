@@ -1063,8 +1063,9 @@ namespace PrivoLia
                         }
                         // Simple interest: the rate is yearly percent and installments are months,
                         // hence /1200. For 100000 over 12 at 12, the result is 100000*12*12/1200 =
-                        // 12000. TotalAmount is not updated on this path.
+                        // 12000. TotalAmount is then re-added with the new Interest.
                         Interest = (amountGiven * installments * interestRate) / 1200;
+                        TotalAmount = amountGiven + Interest + totalOtherCost;
                     }
                     if (propertyName == "Executive")
                     {
