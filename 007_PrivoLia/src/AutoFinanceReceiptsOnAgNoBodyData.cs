@@ -272,15 +272,13 @@ namespace PrivoLia
                     }
                     else if (propertyName == "AmountPaid")
                     {
-                        // An amount above what is due is reset to 0 through the field. No notice
-                        // is raised and nothing is allocated, so views and the split parts keep
-                        // their earlier values.
+                        // An amount above what is due is reset to 0 through the field. The reset
+                        // is announced and the split then runs again with 0.
                         if (AmountPaid > (InstallmentAmount + OldPenaltiesAndCharges + PenaltiesAndCharges - PaidAmount))
                         {
                             amountPaid = 0;
-
+                            PropertyChanged(this, new PropertyChangedEventArgs("AmountPaid"));
                         }
-                        else
                         {
                             // APOnAgNo 1 splits in proportion, 0 fills charges, then interest,
                             // then principal. Any other value does no split.

@@ -152,14 +152,13 @@ namespace CalneRio.FinMgmtModel
                     }
                     else if (propertyName == "AmountPaid")
                     {
-                        // An overpayment is rejected by zeroing the field directly. No event is
-                        // raised for the reset and no split runs, so the paid figures stay as they
-                        // were.
+                        // An overpayment is rejected by zeroing the field directly. The reset is
+                        // announced and the split then runs again with 0.
                         if (AmountPaid > (InstallmentAmount + OldPenaltiesAndCharges + PenaltiesAndCharges) - (PaidAmount))
                         {
                             amountPaid = 0;
+                            PropertyChanged(this, new PropertyChangedEventArgs("AmountPaid"));
                         }
-                        else
                         {
                             // APOnAgNo 1 allocates in proportion and APOnAgNo 0 allocates in
                             // order. Other values leave the split untouched.
