@@ -399,8 +399,9 @@ namespace PrivoLia
         }
         public bool BodyValidation()
         {
-            // Rows are checked in order, and the flag is overwritten on every checked row. The
-            // returned value is the outcome for the last checked row.
+            // Rows are checked in order. The first checked row with a positive amount that is
+            // incomplete returns false at once. Rows paying nothing are skipped, as the XML builder
+            // skips them; at least one complete paying row is needed.
             bool goodToSave = false;
             if (_bodyDataSource != null && _bodyDataSource.Count > 0)
             {
@@ -414,8 +415,8 @@ namespace PrivoLia
                     {
                         if (!string.IsNullOrEmpty(bodyData.AgreementNo) && bodyData.InstallmentNo > 0 && bodyData.AmountPaid > 0)
                             goodToSave = true;
-                        else
-                            goodToSave = false;
+                        else if (bodyData.AmountPaid > 0)
+                            return false;
                     }
                 }
             }

@@ -458,8 +458,8 @@ namespace CalneRio.FinMgmtModel
                         {
                             if (!string.IsNullOrEmpty(fbd.AgreementNo) && fbd.InstallmentNo > 0 && fbd.AmountPaid > 0)
                                 flag = true;
-                            else
-                                flag = false;
+                            else if (fbd.AmountPaid > 0)
+                                return false;
                         }
                     }
                 }
