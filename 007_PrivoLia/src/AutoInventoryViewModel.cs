@@ -407,7 +407,7 @@ namespace PrivoLia
             {
                 rNo++;
                 VoucherDataHelper helper = new VoucherDataHelper();
-                XElement stockLedgerForVoucherXEle = helper.GetStockLedgerDataXElement(_menuItemId, _transId, rNo, _headerData.DateAsString, _headerData.Branch.BaseData.Id, _headerData.Location.Id, data.VehicleModel.Id, data.Qty, data.Gross, 0, 0, 0, data.Color.Id, _headerData.StorageBin.Id, 0, string.Empty, 0);
+                XElement stockLedgerForVoucherXEle = helper.GetStockLedgerDataXElement(_menuItemId, _transId, rNo, data.DateAsString, _headerData.Branch.BaseData.Id, _headerData.Location.Id, data.VehicleModel.Id, data.Qty, data.Gross, 0, 0, 0, data.Color.Id, _headerData.StorageBin.Id, 0, string.Empty, 0);
                 stkXEle.Add(stockLedgerForVoucherXEle);
             }
             return stkXEle;
@@ -689,9 +689,10 @@ namespace PrivoLia
                     data.Make = lh.GetPartyMstDataByGivenList(productsDataEle.Attribute("BeatId").Value, MakeList); 
                     data.Size = lh.GetCommonMstDataByGivenList(productsDataEle.Attribute("SizeId").Value, SizeList);
                     data.LineInfo = productsDataEle.Attribute("LineInfo").Value;
-                    // Gross, Disc and Net are not read back here. Only Qty and Rate are loaded.
+                    // Gross, Disc and Net are not read back here. Only Qty, Rate and DiscRate are loaded.
                     data.Qty = System.Convert.ToDecimal(productsDataEle.Attribute("Qty").Value);
                     data.Rate = System.Convert.ToDecimal(productsDataEle.Attribute("Rate").Value);
+                    if (productsDataEle.Attribute("DiscRate") != null) data.DiscRate = System.Convert.ToDecimal(productsDataEle.Attribute("DiscRate").Value);
                     data.Narration1 = productsDataEle.Attribute("Narration1").Value;
                     // Child elements of a BodyData element are all treated as chassis records.
                     if (productsDataEle.HasElements)
