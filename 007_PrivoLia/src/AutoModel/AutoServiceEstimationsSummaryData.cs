@@ -430,8 +430,11 @@ namespace PrivoLia.AutoModel {
                     this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
                     if (propertyName == "Net")
                     {
-                        // A Net change reuses the current Disc. Disc is recomputed only on
-                        // Charges, Deductions or BillDiscRate notifications.
+                        // Disc follows the new Net unless row-wise bill discount is on.
+                        if (!LoginUserOptions.CalculateRowWiseBillDiscRateInSales)
+                        {
+                            this.Disc = (net + charges - deductions) * discRate / 100;
+                        }
                         RoundoffCalculationUsingRoundoffType();
                     }
                     else if (propertyName.Equals("Charges") || propertyName.Equals("Deductions"))
