@@ -704,7 +704,7 @@ namespace PrivoLia
         }
 
         /// <summary>
-        /// A product with no tax rows leaves the rates and account ids unchanged.
+        /// A product with no tax rows gets zero rates and account ids.
         /// </summary>
         public void SetTaxRates()
         {
@@ -713,6 +713,17 @@ namespace PrivoLia
             if (Product.TaxesDataSource.Count > 0)
             {
                 SetProductTaxes(headerDate, taxClass, Product.TaxesDataSource);
+            }
+            else
+            {
+                VATAccountId = 0;
+                CSTAccountId = 0;
+                STAccountId = 0;
+                CessAccountId = 0;
+                VATRate = 0;
+                CSTRate = 0;
+                STRate = 0;
+                CessRate = 0;
             }
         }
 
