@@ -922,15 +922,15 @@ namespace PrivoLia
         }
 
         /// <summary>
-        /// The inclusive base is taken from discRate, not from the Disc amount, and then divided by
-        /// 100 plus the sum of all tax rates. The exclusive base is gross minus the Disc amount.
+        /// The inclusive base is gross minus the Disc amount, divided by 100 plus the sum of all
+        /// tax rates. The exclusive base is gross minus the Disc amount.
         /// With all rates at zero, the inclusive divisor is 100 and the base equals the discounted
         /// gross.
         /// </summary>
         private decimal GetAssessableValue()
         {
             if (_viewModel._headerData.Inclusive)
-                return (gross - ((gross * discRate) / 100)) * 100 / (100 + VATRate + CSTRate + STRate + CessRate);
+                return (gross - disc) * 100 / (100 + VATRate + CSTRate + STRate + CessRate);
             else
                 return (gross - disc);
         }
