@@ -185,10 +185,9 @@ namespace PrivoLia
                     accRNo++;
                     if (accRNo < _autoBodyDataSource.Count)
                     {
-                        // The row number passed here is rNo left over from the body loop, not
-                        // accRNo. Every accessory entry therefore carries the body row count as
-                        // its row number.
-                        XElement xElementStockLedgerKeepSalesProductsData = new VoucherDataHelper().GetStockLedgerDataXElement(_menuItemId, _transId, rNo, _headerData.DateAsyyyyMMdd, _headerData.Branch.BaseData.Id, _headerData.Location.Id, vehicleStock.Product.BaseData.Id, decimal.Zero, decimal.Zero, vehicleStock.Qty, vehicleStock.Gross, 0, 0, _headerData.StorageBin.Id, 0, vehicleStock.Narration, 1);
+                        // The row number passed here is accRNo, so each accessory entry carries
+                        // its own row number.
+                        XElement xElementStockLedgerKeepSalesProductsData = new VoucherDataHelper().GetStockLedgerDataXElement(_menuItemId, _transId, accRNo, _headerData.DateAsyyyyMMdd, _headerData.Branch.BaseData.Id, _headerData.Location.Id, vehicleStock.Product.BaseData.Id, decimal.Zero, decimal.Zero, vehicleStock.Qty, vehicleStock.Gross, 0, 0, _headerData.StorageBin.Id, 0, vehicleStock.Narration, 1);
 
                         xElementStockLedgerData.Add(xElementStockLedgerKeepSalesProductsData);
                     }
