@@ -653,7 +653,7 @@ namespace PrivoLia
                     new XAttribute("PendingBranchId", _headerData.Branch.BaseData.Id),
                     new XAttribute("PendingBaseId", _headerData.Party.BaseData.Id),
                     new XAttribute("PendingItemId", 0),
-                    new XAttribute("PendingValue", _footerData.Balance),
+                    new XAttribute("PendingValue", Math.Abs(_footerData.Balance)),
                     new XAttribute("PendingToBranchId", 0)
                     );
 
