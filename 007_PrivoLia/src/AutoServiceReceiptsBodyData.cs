@@ -85,10 +85,10 @@ namespace PrivoLia
                         }
                         else
                         {
-                            // GrossMinusDisc is taken from DiscRate and is not rounded, while Disc
-                            // is rounded to 2 places. For example, Gross 99.99 with DiscRate 15
-                            // gives Disc 15.00 but GrossMinusDisc 84.9915.
-                            GrossMinusDisc = Gross - ((Gross * DiscRate) / 100);
+                            // GrossMinusDisc is taken from the Disc amount, so an amount typed
+                            // directly is honoured. For example, Gross 99.99 with Disc 15.00
+                            // gives GrossMinusDisc 84.99.
+                            GrossMinusDisc = Gross - Disc;
                             SetInclFields();
                             AVal = GetAssessableValue();
                             AssVal = Math.Round(AVal, 2);
