@@ -598,7 +598,7 @@ namespace PrivoLia
                     {
                         RoundoffCalculationUsingRoundoffType();
                     }
-                    else if (propertyName.Equals("BillValue") || propertyName.Equals("Payments") || propertyName.Equals("Adjusted"))
+                    else if (propertyName.Equals("BillValue") || propertyName.Equals("Payments") || propertyName.Equals("Adjusted") || propertyName.Equals("Advance"))
                     {
                         // Advance, Adjusted and Payments all come off the rounded BillValue. For
                         // example, 1000 - 200 - 0 - 900 = -100.
