@@ -214,6 +214,8 @@ namespace PrivoLia
                     {
                         reportData.Status = "Uncleared";
                     }
+
+                    reportDataList.Add(reportData);
                 }
                 else
                 {

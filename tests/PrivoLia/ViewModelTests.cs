@@ -126,5 +126,25 @@ namespace Tests.PrivoLia
             Assert.Equal("29ABCDE1234F1Z5", withGst.Element("CustomerMstData").Element("RegistrationInfo")
                 .Element("RegistrationInfoData").Attribute("GST").Value);
         }
+
+        [Fact]
+        public void ClearedBankEntryStaysInTheReconciliationReport()
+        {
+            var vm = (BRSReportViewModel)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(BRSReportViewModel));
+            var row = new XElement("Row", new XAttribute("MenuItemId", 10), new XAttribute("TransId", 7),
+                new XAttribute("Date", "2024-03-01"), new XAttribute("Debit", "500"), new XAttribute("Credit", "0"),
+                new XAttribute("InstrumentNo", "CHQ1"), new XAttribute("InstrumentDate", "2024-03-01"),
+                new XAttribute("InstrumentDetails", ""), new XAttribute("BRSId", 3));
+            var brs = new XElement("BRS", new XAttribute("BRSId", 3), new XAttribute("Cleared", 1),
+                new XAttribute("ClearDate", "2024-03-05"), new XAttribute("Status", "Cleared"));
+            var vouchers = new XElement("Vouchers", new XElement("Voucher", new XAttribute("MenuItemId", 10),
+                new XAttribute("TransId", 7), new XAttribute("VS", "BR"), new XAttribute("VN", "105")));
+
+            var list = vm.GetReportDataListTrailVersion(new List<XElement> { row }, new List<XElement> { brs }, vouchers);
+
+            var data = Assert.Single(list);
+            Assert.Equal("Cleared", data.Status);
+            Assert.Equal(500m, data.Debit);
+        }
     }
 }
