@@ -1027,7 +1027,7 @@ namespace PrivoLia
 
         /// <summary>
         /// The birth, entry and joining dates all default to the moment of construction. Age starts
-        /// at 0, which matches what the DOB rule would give for a birth this year.
+        /// at 0, which matches what the DOB rule would give for a birth today.
         /// </summary>
         private DateTime dob = DateTime.Now;
         private DateTime date = DateTime.Now;
@@ -1215,15 +1215,15 @@ namespace PrivoLia
                     }
                     else if (propertyName == "DOB")
                     {
-                        // Age is the difference of calendar years only, with month and day
-                        // ignored. Example: a birth in December of last year gives 1 in January of
-                        // this year, and a birth this year gives 0. The local clock is read once,
+                        // Age is the difference of calendar years, less one while this year's
+                        // birthday is still ahead. Example: a birth in December of last year gives 0
+                        // in January of this year. The local clock is read once,
                         // when DOB changes, so Age does not move as time passes.
                         DateTime cp = DateTime.Now;
                         // Assigning through the Age property raises its own "Age" notification, so
                         // bound controls refresh. Any value put straight into Age is overwritten
                         // the next time DOB changes while a listener is attached.
-                        Age = cp.Year - dob.Year;
+                        Age = cp.Year - dob.Year - ((cp.Month < dob.Month || (cp.Month == dob.Month && cp.Day < dob.Day)) ? 1 : 0);
                     }
                 }
             }

@@ -698,12 +698,12 @@ namespace PrivoLia
                     else if (propertyName == "DOB")
                     {
                         DateTime today = DateTime.Today;
-                        // Only calendar years are compared; month and day are ignored. A DOB in
-                        // December of year Y gives Age 10 on every day of year Y+10, January
-                        // included. Setting Age here raises an Age notice nested inside the DOB
+                        // Calendar years are compared, less one while this year's birthday is
+                        // still ahead. A DOB in December of year Y gives Age 9 in January of year
+                        // Y+10. Setting Age here raises an Age notice nested inside the DOB
                         // one. Any value assigned to Age directly is replaced the next time DOB
                         // changes while a handler is attached.
-                        this.Age = today.Year - this.dob.Year;
+                        this.Age = today.Year - this.dob.Year - ((today.Month < this.dob.Month || (today.Month == this.dob.Month && today.Day < this.dob.Day)) ? 1 : 0);
                     }
                 }
             }
