@@ -320,14 +320,14 @@ namespace PrivoLia
 
                         if (_viewModel._headerData.Inclusive)
                         {
-                            // In inclusive mode x is the gap between the entered Amount and the
+                            // In inclusive mode x is the gap between Amount minus Disc and the
                             // unrounded assessable value plus the rounded taxes. Adding it to
-                            // AssVal makes Net come back to Amount. Example: Amount 100, VAT 5%:
-                            // the assessable value is 95.238095 and VAT is 4.76, so x is 0.001905,
-                            // AssVal is 95.24 and Net is 100.00. Because x is measured against
-                            // Amount, Net in this mode equals Amount rounded to two places,
-                            // whatever Disc holds.
-                            decimal x = amount - (assessableValue + st + edCess + shEdCess + vat + cst + cess);
+                            // AssVal makes Net come back to Amount minus Disc. Example: Amount 100,
+                            // Disc 0, VAT 5%: the assessable value is 95.238095 and VAT is 4.76, so
+                            // x is 0.001905, AssVal is 95.24 and Net is 100.00. Because x is
+                            // measured against Amount minus Disc, Net in this mode equals that
+                            // figure rounded to two places.
+                            decimal x = (amount - disc) - (assessableValue + st + edCess + shEdCess + vat + cst + cess);
                             AssVal = Math.Round(assessableValue + x, 2);
                             Net = Math.Round(assVal + st + edCess + shEdCess + vat + cst + cess, 2);
                         }
@@ -563,6 +563,8 @@ namespace PrivoLia
                             VATRate = gh.SetProductGSTTaxes(data, amount, 1, out sgstRate);
                             STRate = sgstRate;
                             CSTRate = decimal.Zero;
+                            EdCessRate = decimal.Zero;
+                            SHEdCessRate = decimal.Zero;
                             // CessRate is assigned last in every branch of this method. The
                             // recalculation it triggers therefore runs with all the rates already
                             // in their new state.
@@ -573,6 +575,8 @@ namespace PrivoLia
                             CSTRate = gh.SetProductIGSTTaxes(data, amount, 1);
                             VATRate = decimal.Zero;
                             STRate = decimal.Zero;
+                            EdCessRate = decimal.Zero;
+                            SHEdCessRate = decimal.Zero;
                             CessRate = data.EdCessRate;
                         }
                         else
