@@ -282,7 +282,7 @@ namespace PrivoLia
 					// or reading its Id throws.
 					if (num1 < _classMstData.SubjectDataSource.Count)
 					{
-						XElement xElement2 = new XElement("SubjectsData", new XAttribute("MenuItemId", _classMstData.BaseData.TypeId), new XAttribute("TransId", _classMstData.BaseData.TypeId), new XAttribute("MstId", _classMstData.BaseData.Id), new XAttribute("RNo", _classMstData.BaseData.TypeId), new XAttribute("SubjectId", subjectData.Subject.Id), new XAttribute("Description", subjectData.Description));
+						XElement xElement2 = new XElement("SubjectsData", new XAttribute("MenuItemId", _classMstData.BaseData.TypeId), new XAttribute("TransId", _classMstData.BaseData.TypeId), new XAttribute("MstId", _classMstData.BaseData.Id), new XAttribute("RNo", num1), new XAttribute("SubjectId", subjectData.Subject.Id), new XAttribute("Description", subjectData.Description));
 						xElement1.Add(xElement2);
 					}
 				}
