@@ -6,7 +6,7 @@ namespace PrivoLia
 {
     /// <summary>
     /// One report row for booking and settlement listings. Most values arrive already formatted as
-    /// strings. Setting Qty also sets BQuantity, but only while a listener is attached.
+    /// strings. Setting Qty also sets BQuantity, whether or not a listener is attached.
     /// </summary>
     public class LuggageBookingsReportData: INotifyPropertyChanged
     {
@@ -137,8 +137,8 @@ namespace PrivoLia
         public long ShiftId { get { return shiftId; } set { shiftId = value; FireProperyChanged("ShiftId"); } }
 
         /// <summary>
-        /// There is no default handler. With no subscriber, the check below skips both the
-        /// notification and the BQuantity sync.
+        /// There is no default handler. With no subscriber, the check below skips the
+        /// notification; the BQuantity sync runs either way.
         /// </summary>
         public event PropertyChangedEventHandler PropertyChanged;
         private void FireProperyChanged(string propertyName)
@@ -148,14 +148,14 @@ namespace PrivoLia
                 if (!String.IsNullOrEmpty(propertyName))
                 {
                     PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
-                    if (propertyName.Equals("Qty"))
-                    {
-                        // Convert.ToInt32 rounds half to even, so 2.5 becomes 2 and 3.5 becomes 4.
-                        // A Qty outside the int range throws OverflowException from inside the Qty
-                        // setter.
-                        BQuantity = Convert.ToInt32(qty);
-                    }
                 }
+            }
+            if ("Qty".Equals(propertyName))
+            {
+                // Convert.ToInt32 rounds half to even, so 2.5 becomes 2 and 3.5 becomes 4.
+                // A Qty outside the int range throws OverflowException from inside the Qty
+                // setter.
+                BQuantity = Convert.ToInt32(qty);
             }
         }
     }

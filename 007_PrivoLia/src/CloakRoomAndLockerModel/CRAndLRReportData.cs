@@ -368,7 +368,7 @@ namespace PrivoLia.CloakRoomAndLockerModel
 
         /// <summary>
         /// Assigning Qty also overwrites BQuantity through FireProperyChanged. For example, setting
-        /// Qty to 3 leaves BQuantity at 3 as well, provided a listener is attached.
+        /// Qty to 3 leaves BQuantity at 3 as well, whether or not a listener is attached.
         /// </summary>
         public decimal Qty
         {
@@ -744,8 +744,8 @@ namespace PrivoLia.CloakRoomAndLockerModel
         /// </summary>
         private void FireProperyChanged(string propertyName)
         {
-            // Everything below runs only while at least one listener is attached. With no
-            // subscriber, assigning Qty leaves BQuantity at its old value.
+            // The notice below is raised only while at least one listener is attached. The Qty
+            // copy into BQuantity runs either way.
             if (PropertyChanged != null)
             {
                 // Null or empty names are dropped, so this helper never sends the all-properties
@@ -753,15 +753,15 @@ namespace PrivoLia.CloakRoomAndLockerModel
                 if (string.IsNullOrEmpty(propertyName) == false)
                 {
                     PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
-
-                    // Qty's own notice goes out first, then the BQuantity setter raises
-                    // "BQuantity". That name fails this ordinal, case-sensitive test, so the copy
-                    // does not recurse.
-                    if (propertyName.Equals("Qty"))
-                    {
-                       BQuantity = qty;
-                    }
                 }
+            }
+
+            // Qty's own notice goes out first, then the BQuantity setter raises
+            // "BQuantity". That name fails this ordinal, case-sensitive test, so the copy
+            // does not recurse.
+            if ("Qty".Equals(propertyName))
+            {
+               BQuantity = qty;
             }
 
         }
