@@ -162,6 +162,8 @@ namespace PrivoLia.CloakRoomAndLockerModel
                     }
                     else if (gstHelper.IsIGSTTaxType(rateData))
                     {
+                        CGSTRate = 0;
+                        SGSTRate = 0;
                         SGST = 0;
                         CGST = 0;
                     }
