@@ -262,7 +262,7 @@ namespace PrivoLia.CloakRoomAndLockerModel
                               new XAttribute("CST", 0.0),
                               new XAttribute("VATRate", 0.0),
                               new XAttribute("VAT", 0.0),
-                              new XAttribute("Net", _footerData.Amount),
+                              new XAttribute("Net", bodyRow.Amount),
                               new XAttribute("LocationId", 0),
                               new XAttribute("WarehouseId", 0),
                               new XAttribute("AgentId", 0),
