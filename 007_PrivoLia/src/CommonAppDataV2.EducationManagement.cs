@@ -336,7 +336,7 @@ namespace PrivoLia
             set
             {
                 pendingQty = value;
-                FirePropertyChanged("PenQty");
+                FirePropertyChanged("PendingQty");
             }
         }
         #endregion
@@ -758,10 +758,7 @@ namespace PrivoLia
                             ImagePath = product.ImagePath;
                             Description = product.BaseData.Description;
 
-                            foreach (var item in _viewModel._schoolMaterialIssueBodyDataSource)
-                            {
-                                Balance = GetBalanceByBodyWiseLocation(_viewModel._headerData.Branch.BaseData.Id, item.Location.Id);
-                            }
+                            Balance = GetBalanceByBodyWiseLocation(_viewModel._headerData.Branch.BaseData.Id, Location.Id);
 
                             // Attribute names are copied as text when the product is chosen. They
                             // do not follow later edits to the item master.
