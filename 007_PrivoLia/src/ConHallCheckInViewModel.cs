@@ -469,11 +469,11 @@ namespace PrivoLia
                             _headerData.CheckOutDate = Convert.ToDateTime(xele.Attribute("CheckOutDate").Value);
                         if (xele.Attribute("CheckOutTime") != null)
                             _headerData.CheckOutTime = xele.Attribute("CheckOutTime").Value;
-                        // GuestCharge is read into Qty and GuestChargePerDay into Rate. This is
-                        // the reverse of how GetCheckInDataXElement writes them, so keep both
+                        // GuestCharge is read into Rate and GuestChargePerDay into Qty. This
+                        // matches how GetCheckInDataXElement writes them, so keep both
                         // methods consistent when changing either one.
-                        _headerData.Qty = Convert.ToDecimal(xele.Attribute("GuestCharge").Value);
-                        _headerData.Rate = Convert.ToDecimal(xele.Attribute("GuestChargePerDay").Value);
+                        _headerData.Rate = Convert.ToDecimal(xele.Attribute("GuestCharge").Value);
+                        _headerData.Qty = Convert.ToDecimal(xele.Attribute("GuestChargePerDay").Value);
                         _headerData.RoomRentPerDay = Convert.ToDecimal(xele.Attribute("RoomRentPerDay").Value);
                         _headerData.DiscRate = Convert.ToDecimal(xele.Attribute("DiscRate").Value);
                         _headerData.FinalDiscRate = Convert.ToDecimal(xele.Attribute("FinalDiscRate").Value);
