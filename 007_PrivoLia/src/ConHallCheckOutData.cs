@@ -1108,7 +1108,7 @@ namespace PrivoLia
                             // AdvancePaid changes do not trigger this, so the advance must be set
                             // before the total is computed. Example: total 5000, advance 2000
                             // gives due 3000. An advance above the total gives a negative due.
-                            AmountDue = totalAmount - advancePaid;
+                            AmountDue = totalAmount - lastDisc - advancePaid;
                         }
                     }
                     else if (propertyName.Equals("AmountDue"))
@@ -1140,10 +1140,10 @@ namespace PrivoLia
                                     }
                                     else
                                     {
-                                        // Card is left as it is, so a non-zero Card plus this Cash
-                                        // shows up as Refund. Example: due 3000, card 500 gives
-                                        // Cash 3000, Payment 3500 and Refund 500.
-                                        Cash = amountDue;
+                                        // Card keeps its value, and reassigning it runs the Card
+                                        // branch, which sets Cash to the rest of the due. Example:
+                                        // due 3000, card 500 gives Cash 2500, Payment 3000.
+                                        Card = card;
                                     }
                                 }
                             }
@@ -1162,8 +1162,8 @@ namespace PrivoLia
                     else if (propertyName.Equals("LastDisc"))
                     {
                         // The last discount is taken off without looking at the menu item. A later
-                        // TotalAmount change recomputes AmountDue as totalAmount - advancePaid,
-                        // which leaves lastDisc out. Example: 5000 - 200 - 2000 = 2800.
+                        // TotalAmount change recomputes AmountDue with lastDisc still taken off.
+                        // Example: 5000 - 200 - 2000 = 2800.
                         AmountDue = totalAmount - lastDisc - AdvancePaid;
                     }
                     else if (propertyName.Equals("Cash"))

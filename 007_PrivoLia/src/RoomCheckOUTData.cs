@@ -122,10 +122,10 @@ namespace PrivoLia
                         // TotalAmount and keeps the value set elsewhere.
                         if (!_viewModel._menuItemId.Equals(Convert.ToInt32(MenuItemId.RESTAURANTORDERMODIFY)))
                         {
-                            // AmountDue = TotalAmount - AdvancePaid - TotalReceipts. Example: 5000
-                            // - 1000 - 500 = 3500. A change to AdvancePaid alone does not
-                            // recompute it.
-                            AmountDue = TotalAmount - AdvancePaid - TotalReceipts;
+                            // AmountDue = TotalAmount - LastDisc - AdvancePaid - TotalReceipts.
+                            // Example: 5000 - 0 - 1000 - 500 = 3500. A change to AdvancePaid alone
+                            // does not recompute it.
+                            AmountDue = TotalAmount - LastDisc - AdvancePaid - TotalReceipts;
                         }
                     }
                     else if (propertyName.Equals("AmountDue"))
@@ -154,7 +154,7 @@ namespace PrivoLia
                                         // entered in Cash is replaced.
                                         if (cash >= AmountDue - AdvanceAmt) { Card = 0; }
                                         else
-                                        { Cash = AmountDue - AdvanceAmt; }
+                                        { Card = card; }
                                     }
                                 }
                                 else
@@ -168,7 +168,7 @@ namespace PrivoLia
                                         // On a credit bill (CreditBill not 0), Cash is not filled
                                         // with the amount due and keeps whatever value it had.
                                         if (cash >= AmountDue) { Card = 0; }
-                                        else { if (CreditBill == 0) Cash = AmountDue; }
+                                        else { if (CreditBill == 0) Card = card; }
                                     }
                                 }
                             }
@@ -184,9 +184,8 @@ namespace PrivoLia
                     }
                     else if (propertyName.Equals("LastDisc"))
                     {
-                        // LastDisc is taken off only here and without the menu check. The
-                        // TotalAmount and TotalReceipts branches recompute AmountDue without
-                        // LastDisc, so a later change to either of them drops it from AmountDue.
+                        // LastDisc is taken off here without the menu check. The TotalAmount
+                        // and TotalReceipts branches take it off as well.
                         AmountDue = TotalAmount - LastDisc - AdvancePaid - TotalReceipts;
                     }
                     else if (propertyName.Equals("Cash"))
@@ -317,7 +316,7 @@ namespace PrivoLia
                     {
                         if (!_viewModel._menuItemId.Equals(Convert.ToInt32(MenuItemId.RESTAURANTORDERMODIFY)))
                         {
-                            AmountDue = TotalAmount - AdvancePaid - TotalReceipts;
+                            AmountDue = TotalAmount - LastDisc - AdvancePaid - TotalReceipts;
                         }
                     }
                     else if (propertyName == "TotalAdvance")

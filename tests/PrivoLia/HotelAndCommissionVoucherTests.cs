@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using PrivoLia;
 using Xunit;
 
@@ -60,6 +61,31 @@ namespace Tests.PrivoLia
             Assert.Equal(51000m, vm.TotalAmount);
             Assert.Equal(1275m, vm.TotalComission);
             Assert.Equal(49725m, vm.TotalAmountPayable);
+        }
+
+        [Fact]
+        public void ConHallCheckOutKeepsTheLastDiscountWhenTheTotalChanges()
+        {
+            var h = new ConHallCheckOutData((ConHallCheckOutViewModel)FormatterServices.GetUninitializedObject(typeof(ConHallCheckOutViewModel)));
+            h.AdvancePaid = 2000m;
+            h.LastDisc = 200m;
+
+            h.TotalAmount = 5000m;
+
+            Assert.Equal(2800m, h.AmountDue);
+            Assert.Equal(2800m, h.Cash);
+        }
+
+        [Fact]
+        public void ConHallCheckOutCashTakesOnlyWhatTheCardLeavesOfTheDue()
+        {
+            var h = new ConHallCheckOutData((ConHallCheckOutViewModel)FormatterServices.GetUninitializedObject(typeof(ConHallCheckOutViewModel)));
+            h.Card = 500m;
+
+            h.TotalAmount = 3000m;
+
+            Assert.Equal(2500m, h.Cash);
+            Assert.Equal(0m, h.Refund);
         }
     }
 }
