@@ -122,7 +122,7 @@ namespace PrivoLia
             set
             {
                 narration = value;
-                FirePropertyChanged("LineInfo");
+                FirePropertyChanged("Narration");
             }
         }
         public CommonMstData Coupons

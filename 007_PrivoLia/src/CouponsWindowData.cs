@@ -56,7 +56,7 @@ namespace PrivoLia
             set
             {
                 narration = value;
-                FirePropertyChanged("LineInfo");
+                FirePropertyChanged("Narration");
             }
         }
 
