@@ -39,18 +39,18 @@ namespace PrivoLia
             XElement Parentelement = new ListHelper().GetMasterDataXElement(_curencyMstData.BaseData);              
                    
                 
-                // Both CurrencySymbol and CurrencyCountry are trimmed here, so neither may be null
-                // when saving. A value made only of whitespace counts as empty, and if both are
+                // CurrencySymbol or CurrencyCountry may be null when saving; a null value is
+                // written as empty. A value made only of whitespace counts as empty, and if both are
                 // empty the Currency element is left out.
-                if (!string.IsNullOrEmpty(_curencyMstData.CurrencySymbol.Trim()) || !string.IsNullOrEmpty(_curencyMstData.CurrencyCountry.Trim()))
+                if (!string.IsNullOrWhiteSpace(_curencyMstData.CurrencySymbol) || !string.IsNullOrWhiteSpace(_curencyMstData.CurrencyCountry))
                 {
                     XElement CurrencychildElement = new XElement(new XElement("Currency",       
                        new XElement("CurrencyData",
-                          new XAttribute("CurrencySymbol", _curencyMstData.CurrencySymbol),
+                          new XAttribute("CurrencySymbol", _curencyMstData.CurrencySymbol ?? string.Empty),
                           new XAttribute("MenuItemId", _curencyMstData.BaseData.TypeId),
                           new XAttribute("TransId", _curencyMstData.BaseData.TypeId),                       
                           new XAttribute("MstId", _curencyMstData.BaseData.Id),
-                          new XAttribute("CurrencyCountry", _curencyMstData.CurrencyCountry)
+                          new XAttribute("CurrencyCountry", _curencyMstData.CurrencyCountry ?? string.Empty)
                           )
                        ));
                     Parentelement.Add(CurrencychildElement);
