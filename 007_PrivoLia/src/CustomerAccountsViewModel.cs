@@ -118,7 +118,7 @@ namespace PrivoLia
                 mstElement.Add(webLoginInfoElement);
             }
 
-            if (_partyMstData.AssessType.Id > 0)
+            if (_partyMstData.AssessType != null && _partyMstData.AssessType.Id > 0)
             {
                 XElement assessTypeElement = PrepareAssessTypeDataXElement();
                 mstElement.Add(assessTypeElement);
@@ -467,6 +467,11 @@ namespace PrivoLia
             _partyMstData.PreferencesData.DueDays = data.DueDays;
             _partyMstData.PreferencesData.LeadDays = data.LeadDays;
             _partyMstData.PreferencesData.BillDiscRate = data.BillDiscRate;
+            _partyMstData.PreferencesData.ReferedBy = data.ReferedBy;
+            _partyMstData.PreferencesData.DiscStructure = data.DiscStructure;
+            _partyMstData.PreferencesData.NonInventoryDisc = data.NonInventoryDisc;
+            _partyMstData.PreferencesData.InventoryDisc = data.InventoryDisc;
+            _partyMstData.PreferencesData.BranchId = data.BranchId;
         }
         public void EditMasterAddressDataListToControls(AccountAddressData data)
         {
