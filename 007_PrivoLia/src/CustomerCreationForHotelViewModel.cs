@@ -89,14 +89,13 @@ namespace PrivoLia
             string child1DOB = string.Empty;
             string child2DOB = string.Empty;
 
-            // A date is written as its yyyyMMdd text unless it equals DateTime.Now read at that
-            // comparison, in which case the attribute is an empty string. Each line reads the
-            // clock again.
-            if (_customerCreationForHotelData.DOB != System.DateTime.Now) dob = _customerCreationForHotelData.DOBAsyyyyMMdd;
-            if (_customerCreationForHotelData.MarriageAnniversary != System.DateTime.Now) marriageAnniversary = _customerCreationForHotelData.MarriageAnniversaryAsyyyyMMdd;
-            if (_customerCreationForHotelData.WifeOrHusbandDOB != System.DateTime.Now) wifeOrHusbandDOB = _customerCreationForHotelData.WifeOrHusbandDOBAsyyyyMMdd;
-            if (_customerCreationForHotelData.Child1DOB != System.DateTime.Now) child1DOB = _customerCreationForHotelData.Child1DOBAsyyyyMMdd;
-            if (_customerCreationForHotelData.Child2DOB != System.DateTime.Now) child2DOB = _customerCreationForHotelData.Child2DOBAsyyyyMMdd;
+            // A date is written as its yyyyMMdd text unless it still holds the unset placeholder
+            // LoginUserSession._defaultDate, in which case the attribute is an empty string.
+            if (_customerCreationForHotelData.DOB != LoginUserSession._defaultDate) dob = _customerCreationForHotelData.DOBAsyyyyMMdd;
+            if (_customerCreationForHotelData.MarriageAnniversary != LoginUserSession._defaultDate) marriageAnniversary = _customerCreationForHotelData.MarriageAnniversaryAsyyyyMMdd;
+            if (_customerCreationForHotelData.WifeOrHusbandDOB != LoginUserSession._defaultDate) wifeOrHusbandDOB = _customerCreationForHotelData.WifeOrHusbandDOBAsyyyyMMdd;
+            if (_customerCreationForHotelData.Child1DOB != LoginUserSession._defaultDate) child1DOB = _customerCreationForHotelData.Child1DOBAsyyyyMMdd;
+            if (_customerCreationForHotelData.Child2DOB != LoginUserSession._defaultDate) child2DOB = _customerCreationForHotelData.Child2DOBAsyyyyMMdd;
 
             // MenuItemId and TransId both carry BaseData.TypeId, and MstId carries BaseData.Id,
             // matching the Address block so both children point to the same master record.
