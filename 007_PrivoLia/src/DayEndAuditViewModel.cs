@@ -130,9 +130,9 @@ namespace PrivoLia
             var reportDataList = new DayEndAuditData();
             var doc = new XElement("Data", xlist);
             string inward; string outward;
-            foreach (XElement xmlData in xlist)
+            foreach (XElement xmlData in xlist.Where(x => x.Attribute("Date") != null))
             {
-                // Every element overwrites the date, so the row carries the last element's date in
+                // Every element with a date overwrites it, so the row carries the last such date in
                 // short date format.
                 reportDataList.Date = Convert.ToDateTime(xmlData.Attribute("Date").Value).ToShortDateString();
             }
@@ -140,8 +140,8 @@ namespace PrivoLia
             reportDataList.VoucherNo = "Opening";
             // Matching is on the raw Date string, so a date in another format would add nothing.
             // Totals are summed as double, turned to text and parsed back to decimal.
-            inward = xlist.Where(x => x.Attribute("Date").Value.Equals(str)).ToList().Select(y => Convert.ToDouble(y.Attribute("InputQty").Value)).Sum().ToString();
-            outward = xlist.Where(x => x.Attribute("Date").Value.Equals(str)).ToList().Select(y => Convert.ToDouble(y.Attribute("OutputQty").Value)).Sum().ToString();
+            inward = xlist.Where(x => (string)x.Attribute("Date") == str).ToList().Select(y => Convert.ToDouble(y.Attribute("InputQty").Value)).Sum().ToString();
+            outward = xlist.Where(x => (string)x.Attribute("Date") == str).ToList().Select(y => Convert.ToDouble(y.Attribute("OutputQty").Value)).Sum().ToString();
             reportDataList.ReceivedQty = Convert.ToDecimal(inward);
             reportDataList.IssuedQty = Convert.ToDecimal(outward);
             reportDataList.BalanceQty = Convert.ToDecimal(reportDataList.ReceivedQty - reportDataList.IssuedQty);
