@@ -36,8 +36,8 @@ namespace PrivoLia
         public string FromTime = string.Empty;
         public string ToTime = string.Empty;
         /// <summary>
-        /// Set to 1 when the configured FromTime is later than ToTime, meaning the business day
-        /// runs past midnight. It stays 0 otherwise.
+        /// Set to 1 when the configured FromTime is later than or equal to ToTime, meaning the
+        /// business day runs past midnight. It stays 0 otherwise.
         /// </summary>
         public int ExtraDays = 0;
 
@@ -103,15 +103,13 @@ namespace PrivoLia
                                 {
                                     TimeSpan FromTimeInTimeSpan = new TimeSpan();
                                     TimeSpan ToTimeInTimeSpan = new TimeSpan();
-                                    // If parsing fails, the TimeSpan stays at zero. An unparsable
-                                    // FromTime is then never later than ToTime, so ExtraDays stays
-                                    // 0.
+                                    // If parsing fails, the TimeSpan stays at zero.
                                     TimeSpan.TryParse(FromTime, out FromTimeInTimeSpan);
                                     TimeSpan.TryParse(ToTime, out ToTimeInTimeSpan);
                                     // A start later than the end means the window crosses
                                     // midnight. For example, FromTime 06:00 and ToTime 02:00 give
                                     // a day from D 06:00 to D+1 02:00.
-                                    if (FromTimeInTimeSpan > ToTimeInTimeSpan)
+                                    if (FromTimeInTimeSpan >= ToTimeInTimeSpan)
                                     {
                                         ExtraDays = 1;
                                     }
@@ -120,6 +118,7 @@ namespace PrivoLia
                                 {
                                     FromTime = "00:00";
                                     ToTime = "00:00";
+                                    ExtraDays = 1;
                                 }
                                 // Only the first HotelSettingsData element is used. Any further
                                 // ones are ignored.
@@ -664,9 +663,8 @@ namespace PrivoLia
                 data.BillsCount = dcrd.BillsCount;
                 data.Gross = dcrd.Net;
                 // This is the group's share of the total Net as a percentage. For example, 250 of
-                // 1000 gives 25.00. If the total Net is zero, the decimal division throws
-                // DivideByZeroException.
-                data.Type = (data.Gross / groupsList.Sum(x => x.Net))*100;
+                // 1000 gives 25.00. If the total Net is zero, the share is 0.
+                data.Type = groupsList.Sum(x => x.Net) != 0 ? (data.Gross / groupsList.Sum(x => x.Net))*100 : 0;
                 data.TransactionType = data.Type.ToString("0.00");
                 // In this section the group name goes in the Disc column and the percentage in
                 // TransactionType.

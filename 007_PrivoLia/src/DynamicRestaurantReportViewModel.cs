@@ -26,7 +26,8 @@ namespace PrivoLia
         public string FromTime = string.Empty;
         public string ToTime = string.Empty;
         /// <summary>
-        /// 1 when the business day runs past midnight (FromTime later than ToTime), else 0.
+        /// 1 when the business day runs past midnight (FromTime later than or equal to ToTime),
+        /// else 0.
         /// </summary>
         public int ExtraDays = 0;
         private ListHelper lh;
@@ -68,13 +69,14 @@ namespace PrivoLia
                 TimeSpan from, to;
                 TimeSpan.TryParse(FromTime, out from);
                 TimeSpan.TryParse(ToTime, out to);
-                if (from > to)
+                if (from >= to)
                     ExtraDays = 1;
             }
             else
             {
                 FromTime = "00:00";
                 ToTime = "00:00";
+                ExtraDays = 1;
             }
         }
 
