@@ -61,7 +61,7 @@ namespace PrivoLia
             {
                 if (RNo < _bodyDataSource.Count)
                 {
-                    if (!string.IsNullOrEmpty(data.Caption) || data.DesignWidth != data.Width || data.IsHidden)
+                    if (!string.IsNullOrEmpty(data.Caption) || data.DesignWidth != data.Width || data.IsHidden || data.GroupSum)
                     {
                         RNo = RNo + 1;
                         XElement XEleUpdate = new XElement("Data", new XAttribute("RNo", RNo), new XAttribute("RNoPosition", data.RNoPosition), new XAttribute("ColumnName", data.ColumnName), new XAttribute("Caption", data.Caption), new XAttribute("DesignWidth", Convert.ToInt32(data.DesignWidth)), new XAttribute("Width", Convert.ToInt32(data.Width)), new XAttribute("IsHidden", Convert.ToInt32(data.IsHidden)), new XAttribute("GroupSum", Convert.ToInt32(data.GroupSum)));
@@ -149,6 +149,7 @@ namespace PrivoLia
         {
             DevExpReportConfigurationData data = new DevExpReportConfigurationData();
             data.ColumnName = xele.Attribute("ColumnName").Value;
+            data.RNoPosition = Convert.ToInt32(xele.Attribute("RNoPosition").Value);
             data.Caption = xele.Attribute("Caption").Value;
             data.DesignWidth = Convert.ToInt32(xele.Attribute("DesignWidth").Value);
             data.Width = Convert.ToInt32(xele.Attribute("Width").Value);
