@@ -818,17 +818,15 @@ namespace PrivoLia
                         // because it is read on every DOB and Age change.
                         if (_viewModel != null)
                         {
-                            // Age is the plain difference of calendar years, ignoring month and
-                            // day. A DOB late in one year against a reference date early in the
-                            // next gives Age 1 after only a few days. The reference date is the
-                            // view model's header date.
-                            Age = _viewModel._headerData.Date.Year - dob.Year;
+                            // Age counts only birthdays reached on or before the reference date.
+                            // The reference date is the view model's header date.
+                            Age = AgeOn(dob, _viewModel._headerData.Date);
                         }
                         else
                         {
                             // Today is read only at the moment DOB changes, so Age does not move
                             // on its own when the year turns.
-                            Age = DateTime.Today.Year - dob.Year;
+                            Age = AgeOn(dob, DateTime.Today);
                         }
                     }
                     else if (propertyName == "Age")
@@ -837,11 +835,11 @@ namespace PrivoLia
                         // moved.
                         if (_viewModel != null)
                         {
-                            // DOB is only rewritten when the year difference disagrees with the
+                            // DOB is only rewritten when the age it gives disagrees with the
                             // new age. This check ends the loop. Setting DOB below sets Age back
                             // to the same value, which raises "Age" again, now finds a match and
                             // stops.
-                            if ((_viewModel._headerData.Date.Year - dob.Year) != age)
+                            if (AgeOn(dob, _viewModel._headerData.Date) != age)
                             {
                                 // The new DOB takes the header date's month and day, so any day
                                 // and month entered earlier are lost. AddYears throws
@@ -854,6 +852,16 @@ namespace PrivoLia
                     }
                 }
             }
+        }
+
+        private static int AgeOn(DateTime birth, DateTime reference)
+        {
+            int years = reference.Year - birth.Year;
+            if (birth.Date > reference.Date.AddYears(-years))
+            {
+                years--;
+            }
+            return years;
         }
     }
 
