@@ -93,10 +93,11 @@ namespace PrivoLia
             XElement mstDataXEle = lh.GetMasterDataXElement(_doctorsMstData.BaseData);
             DoctorsDocXEle.Add(mstDataXEle);
             
-            // DoctorsMst is written when any lookup has a positive Id or an image is chosen. Each
-            // lookup object must be non-null here, because .Id is read directly and a null one
+            // DoctorsMst is written when any lookup has a positive Id or an image is chosen.
+            // EmployeeType and Shift may be null, since their lists are not loaded. The other
+            // lookup objects must be non-null here, because .Id is read directly and a null one
             // throws NullReferenceException.
-            if ((_doctorsMstData.DoctorsmstData.EmployeeType.Id > 0) || (_doctorsMstData.DoctorsmstData.Department.Id > 0) || (_doctorsMstData.DoctorsmstData.Specialization.Id> 0) || (_doctorsMstData.DoctorsmstData.Designation.Id > 0) || (_doctorsMstData.DoctorsmstData.Shift.Id > 0) || (!string.IsNullOrEmpty(_doctorsMstData.DoctorsmstData.ImagePath)))
+            if ((_doctorsMstData.DoctorsmstData.EmployeeType?.Id > 0) || (_doctorsMstData.DoctorsmstData.Department.Id > 0) || (_doctorsMstData.DoctorsmstData.Specialization.Id> 0) || (_doctorsMstData.DoctorsmstData.Designation.Id > 0) || (_doctorsMstData.DoctorsmstData.Shift?.Id > 0) || (!string.IsNullOrEmpty(_doctorsMstData.DoctorsmstData.ImagePath)))
             {
                 XElement DoctorsMstXEle = GetDoctorsMstDataXEle();
                 DoctorsDocXEle.Add(DoctorsMstXEle);
