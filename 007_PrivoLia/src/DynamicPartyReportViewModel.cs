@@ -59,13 +59,13 @@ namespace PrivoLia
                 if (xele.Attribute(aa.Name) != null)
                 {
                     string typ = aa.PropertyType.Name.ToString();
-                    if (typ.Equals("Decimal"))
+                    if (typ.Equals("Decimal") && !string.IsNullOrWhiteSpace(xele.Attribute(aa.Name).Value))
                     {
                         // Convert uses the current culture, so a value written with a different
                         // decimal separator may parse wrongly or throw FormatException.
                         reportData.GetType().GetProperty(aa.Name).SetValue(reportData, Convert.ToDecimal(xele.Attribute(aa.Name).Value), null);
                     }
-                    else if (typ.Equals("Int32"))
+                    else if (typ.Equals("Int32") && !string.IsNullOrWhiteSpace(xele.Attribute(aa.Name).Value))
                     {
                         reportData.GetType().GetProperty(aa.Name).SetValue(reportData, Convert.ToInt32(xele.Attribute(aa.Name).Value), null);
                     }
