@@ -47,8 +47,8 @@ namespace PrivoLia
 
             voucherDataHelper = new VoucherDataHelper();
             lh = new ListHelper();
-            // Rates are loaded once here; if the rates file is missing, the data folder is seeded
-            // before the filter runs.
+            // Rates are loaded once here; if the rates file is missing, it is created (with the
+            // data folder seeded when absent) before the filter runs.
             RatesList = GetRates();
 
 
@@ -63,13 +63,15 @@ namespace PrivoLia
 
             XElement _RatesXEle = new XElement("Data");
 
-            // When the rates file is missing, the whole data folder is seeded and this call
-            // filters the empty "Data" root, so RatesList starts empty.
+            // When the rates file is missing, it is created (the whole data folder is seeded only
+            // if the folder does not exist) and this call filters the empty "Data" root, so
+            // RatesList starts empty.
             if (File.Exists(_LogoPath))
             {
                 _RatesXEle = XElement.Load(_LogoPath);
             }
-            else { FilesTesting(); }
+            else if (!Directory.Exists(_basedir + @"LoginData")) { FilesTesting(); }
+            else { new XElement("Rates").Save(_LogoPath); }
 
             // Every descendant must carry a numeric TransId attribute, or .Value throws a
             // NullReferenceException and Convert throws a FormatException; only elements whose

@@ -74,10 +74,10 @@ namespace PrivoLia
 
         /// <summary>
         /// Reads the rate entries from LoginData\MstRates.xml under the application base directory.
-        /// When the file is missing, the local data files are created and the root stays an empty
-        /// "Data" element, so the result is an empty list. Every descendant must carry a numeric
-        /// TransId attribute. A missing attribute throws NullReferenceException, and a non-numeric
-        /// value throws FormatException.
+        /// When the file is missing, it is created (all local data files are created only when the
+        /// LoginData folder is absent) and the root stays an empty "Data" element, so the result is
+        /// an empty list. Every descendant must carry a numeric TransId attribute. A missing
+        /// attribute throws NullReferenceException, and a non-numeric value throws FormatException.
         /// </summary>
         List<XElement> GetRates()
         {
@@ -90,10 +90,13 @@ namespace PrivoLia
                 Root = XElement.Load(rootPath);
                 
             }
+            else if (!Directory.Exists(BaseDir + "LoginData"))
+            {
+                FilesTesting();
+            }
             else
             {
-                // This recreates all local files, not only the rates file.
-                FilesTesting();
+                new XElement("Rates").Save(rootPath);
             }
             // Descendants() skips the root itself and walks every nested level. Elements are kept
             // only when their TransId equals the RateType id.
