@@ -240,10 +240,9 @@ namespace PrivoLia
           }
           else if (propertyName == "FeeAmount")
           {
-            // Received amount and earlier discount are not subtracted here. Example: fee 1000 with
-            // late fee 50 gives 1050. The next change to LateFeeAmount, ReceivedAmount or
-            // AlreadyGivenDisc applies the fuller formula above.
-            this.PayableAmount = this.feeAmount + this.lateFeeAmount;
+            // Same formula as above, so received amount and earlier discount are subtracted here
+            // too.
+            this.PayableAmount = (this.feeAmount - this.receivedAmount - this.alreadyGivenDisc) + this.lateFeeAmount;
             _viewModel.UpdateSummaryDataforFeeCollection();
           }
           else if (propertyName == "Discount")
