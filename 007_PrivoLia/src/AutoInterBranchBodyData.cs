@@ -164,7 +164,7 @@ namespace PrivoLia
             set
             {
                 pendingQty = value;
-                FirePropertyChanges("PenQty");
+                FirePropertyChanges("PendingQty");
             }
         }
 

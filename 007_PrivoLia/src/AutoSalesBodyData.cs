@@ -200,7 +200,7 @@ namespace PrivoLia
         public string PendingVNo { get { return pendingVNo; } set { pendingVNo = value; FirePropertyChanged("PendingVNo"); } }
         private long pendingId;
         public long PendingId { get { return pendingId; } set { pendingId = value; FirePropertyChanged("PendingId"); } }
-        public decimal PendingQty { get { return pendingQty; } set { pendingQty = value; FirePropertyChanged("PenQty"); } }
+        public decimal PendingQty { get { return pendingQty; } set { pendingQty = value; FirePropertyChanged("PendingQty"); } }
         public decimal PendingBalanceQty { get { return pendingBalanceQty; } set { pendingBalanceQty = value; FirePropertyChanged("PendingBalanceQty"); } }
         public decimal CF { get { return cf; } set { cf = value; FirePropertyChanged("CF"); } }
         public decimal Qty { get { return qty; } set { qty = value; FirePropertyChanged("Qty"); } }

@@ -2708,7 +2708,7 @@ namespace PrivoLia
             set
             {
                 pendingQty = value;
-                FirePropertyChanged("PenQty");
+                FirePropertyChanged("PendingQty");
             }
         }
 

@@ -2441,7 +2441,7 @@ namespace PrivoLia
             set
             {
                 pendingQty = value;
-                FirePropertyChanged("PenQty");
+                FirePropertyChanged("PendingQty");
             }
         }
         public decimal PendingBalanceQty

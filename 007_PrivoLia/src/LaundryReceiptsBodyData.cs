@@ -454,7 +454,7 @@ namespace PrivoLia
             set
             {
                 pendingQty = value;
-                FirePropertyChanged("PenQty");
+                FirePropertyChanged("PendingQty");
             }
         }
 

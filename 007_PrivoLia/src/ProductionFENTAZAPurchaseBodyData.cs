@@ -3164,7 +3164,7 @@ namespace PrivoLia
             set
             {
                 pendingQty = value;
-                FirePropertyChanged("PenQty");
+                FirePropertyChanged("PendingQty");
             }
         }
 

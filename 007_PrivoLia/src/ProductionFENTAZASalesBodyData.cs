@@ -709,7 +709,7 @@ namespace PrivoLia
         public decimal PendingQty
         {
             get { return pendingQty; }
-            set { pendingQty = value; FirePropertyChanged("PenQty"); }
+            set { pendingQty = value; FirePropertyChanged("PendingQty"); }
         }
 
         public decimal PendingBalanceQty

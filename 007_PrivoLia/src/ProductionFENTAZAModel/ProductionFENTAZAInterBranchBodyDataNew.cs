@@ -283,7 +283,7 @@ namespace PrivoLia.ProductionFENTAZAModel
             set
             {
                 pendingQty = value;
-                FirePropertyChanged("PenQty");
+                FirePropertyChanged("PendingQty");
             }
         }
 

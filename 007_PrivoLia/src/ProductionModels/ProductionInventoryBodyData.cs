@@ -132,7 +132,7 @@ namespace PrivoLia.ProductionModels
             set
             {
                 pendingQty = value;
-                FirePropertyChanges("PenQty");
+                FirePropertyChanges("PendingQty");
             }
         }
         public decimal PendingBalanceQty

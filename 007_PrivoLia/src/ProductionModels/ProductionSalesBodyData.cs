@@ -950,7 +950,7 @@ namespace PrivoLia.ProductionModels
             set
             {
                 pendingQty = value;
-                FirePropertyChanged("PenQty");
+                FirePropertyChanged("PendingQty");
             }
         }
 

@@ -1266,7 +1266,7 @@ namespace PrivoLia.TransactionsModel
             set
             {
                 pendingQty = value;
-                FirePropertyChanges("PenQty");
+                FirePropertyChanges("PendingQty");
             }
         }
 

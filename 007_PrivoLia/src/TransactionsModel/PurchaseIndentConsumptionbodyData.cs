@@ -873,7 +873,7 @@ namespace PrivoLia.TransactionsModel
             set
             {
                 pendingQty = value;
-                FirePropertyChanged("PenQty");
+                FirePropertyChanged("PendingQty");
             }
         }
         public decimal PendingBalanceQty
