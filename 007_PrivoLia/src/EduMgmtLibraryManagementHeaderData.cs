@@ -275,7 +275,7 @@ namespace PrivoLia {
             get { return pendingVNo; }
             set {
                 pendingVNo = value;
-                FirePropertyChanged("pendingVNo");
+                FirePropertyChanged("PendingVNo");
             }
         }
         public decimal PendingBalanceAmount {

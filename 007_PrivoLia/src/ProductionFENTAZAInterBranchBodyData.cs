@@ -175,7 +175,7 @@ namespace PrivoLia {
             get => pendingVNo;
             set {
                 pendingVNo = value;
-                this.FirePropertyChanged("pendingVNo");
+                this.FirePropertyChanged("PendingVNo");
             }
         }
 

@@ -218,7 +218,7 @@ namespace PrivoLia.ProductionFENTAZAModel
         public string PendingVNo
         {
             get { return pendingVNo; }
-            set { pendingVNo = value; FirePropertyChanged("pendingVNo"); }
+            set { pendingVNo = value; FirePropertyChanged("PendingVNo"); }
         }
         public decimal PendingBalanceAmount
         {
