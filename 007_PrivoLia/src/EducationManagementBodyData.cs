@@ -1339,19 +1339,22 @@ namespace PrivoLia
         /// <summary>
         /// This fills Class, Section, RollNo and MobileNo for the given student from one stored
         /// procedure call. It runs synchronously inside the EWStudent setter. When the result
-        /// string is null or empty, nothing is changed, so the values already on the row stay.
+        /// string is null or empty, these fields are left cleared.
         /// </summary>
         private void GetStudentClassSectionRollNo(long studentId)
         {
             // The request sent is <Student><StudentData StudentId="..."/></Student>.
             XElement xEle = new XElement("Student",new XElement("StudentData",new XAttribute("StudentId",studentId)));
             string xml = new DataConnHelper().GetResultFromDataBase(SPName.SP_EWISM_STUDENTDATA_MOBILE_GET.ToString(), xEle, TransType.ESM_STUDENTDATA_INT_MOBILE.ToString());
+            Class = new CommonMstData();
+            Section = new CommonMstData();
+            RollNo = string.Empty;
+            MobileNo = string.Empty;
             if(!String.IsNullOrEmpty(xml))
             {
                 var xEleList = XElement.Parse(xml);
                 // Each child element is applied in turn, so when several carry the same attribute
-                // the last one wins. A missing attribute leaves that field as it was rather than
-                // clearing it.
+                // the last one wins. A missing attribute leaves that field cleared.
                 foreach (var eList in xEleList.Elements())
                 {
                     if (eList.Attribute("ClassId") != null)
