@@ -485,7 +485,7 @@ namespace PrivoLia
                     EditModeTemp.RollNo = temp.RollNo;
                     EditModeTemp.Select = temp.Select;
                     EditModeTemp.Student = temp.Student;
-                    EditModeTemp.NewRollNo = temp.RollNo;
+                    EditModeTemp.NewRollNo = temp.NewRollNo;
                     EditModeTemp.LineInfo = temp.LineInfo;
                 }
                 _bodyDataSource.Add(temp);
