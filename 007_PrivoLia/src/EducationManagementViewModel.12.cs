@@ -101,10 +101,11 @@ namespace PrivoLia
         _headerData.ByAdmissionNo = Convert.ToInt32(headerDataXEle.Attribute("ByAdmissionNo").Value);
         _headerData.Month = Convert.ToInt32(headerDataXEle.Attribute("MonthNo").Value);
         _headerData.CopyRollNoToHTNo = Convert.ToInt32(headerDataXEle.Attribute("CopyRollNoToHTNo").Value);
-        // This assignment runs whether or not the guarded read above did, so InstrumentNo must be
-        // present on every element.
-        _headerData.InstrumentNo = headerDataXEle.Attribute("InstrumentNo").Value;
-        _headerData.Transportation = headerDataXEle.Attribute("Transportation").Value;
+        // These assignments run only when the attributes are present on the element.
+        if (headerDataXEle.Attribute("InstrumentNo") != null)
+          _headerData.InstrumentNo = headerDataXEle.Attribute("InstrumentNo").Value;
+        if (headerDataXEle.Attribute("Transportation") != null)
+          _headerData.Transportation = headerDataXEle.Attribute("Transportation").Value;
         // ProductGroup is resolved by numeric id, unlike the other lookups, which pass the raw
         // attribute string.
         long ProductGroupId = Convert.ToInt64(headerDataXEle.Attribute("ProductGroup").Value);
@@ -113,8 +114,9 @@ namespace PrivoLia
 
         // Fill With Values for Fee Structure and Returns
         var elements = assHeaderXEle.Elements().ToList();
-        // This loop sits inside the per-element loop. Every header element appends one entry per
-        // filtered fee structure to editedFSList. Two elements therefore add two full sets.
+        // This loop sits inside the per-element loop but runs only for the last header element, so
+        // editedFSList gets one entry per filtered fee structure.
+        if (headerDataXEle == elements[elements.Count - 1])
         foreach (var data in FilteredFeeStructuresList)
         {
           // A structure counts as chosen when any header element, not just the current one,
@@ -266,8 +268,7 @@ namespace PrivoLia
             }
           }
         }
-        // ClassId is optional here, but the class-list rebuild below still converts ClassId on
-        // every element.
+        // ClassId is optional here, and the class-list rebuild below skips elements without it.
         if (headerDataXEle.Attribute("ClassId") != null)
         {
           _headerData.AcdClass = lh.GetCommonMstDataByGivenList(headerDataXEle.Attribute("ClassId").Value,
@@ -300,14 +301,17 @@ namespace PrivoLia
         _headerData.ByAdmissionNo = Convert.ToInt32(headerDataXEle.Attribute("ByAdmissionNo").Value);
         _headerData.Month = Convert.ToInt32(headerDataXEle.Attribute("MonthNo").Value);
         _headerData.CopyRollNoToHTNo = Convert.ToInt32(headerDataXEle.Attribute("CopyRollNoToHTNo").Value);
-        _headerData.InstrumentNo = headerDataXEle.Attribute("InstrumentNo").Value;
-        _headerData.Transportation = headerDataXEle.Attribute("Transportation").Value;
+        if (headerDataXEle.Attribute("InstrumentNo") != null)
+          _headerData.InstrumentNo = headerDataXEle.Attribute("InstrumentNo").Value;
+        if (headerDataXEle.Attribute("Transportation") != null)
+          _headerData.Transportation = headerDataXEle.Attribute("Transportation").Value;
         long ProductGroupId = Convert.ToInt64(headerDataXEle.Attribute("ProductGroup").Value);
         _headerData.ProductGroup = lh.GetMstTypeDataByGivenList(ProductGroupId,
         GetProductGroupList);
 
         // Fill With Values for Fee Structure and Returns
         var elements = assHeaderXEle.Elements().ToList();
+        if (headerDataXEle == elements[elements.Count - 1])
         foreach (var data in FilteredFeeStructuresList)
         {
           var items = elements.Where(x => Convert.ToInt64(x.Attribute("FeeStructureId").Value)
@@ -331,8 +335,9 @@ namespace PrivoLia
       var elements1 = assHeaderXEle.Elements().ToList();
       foreach (var data in ClassList)
       {
-        // The class list is rebuilt with the same matching rules as the edit-mode header fill.
-        var items = elements1.Where(x => Convert.ToInt64(x.Attribute("ClassId").Value)
+        // The class list is rebuilt with the same matching rules as the edit-mode header fill,
+        // skipping elements without ClassId.
+        var items = elements1.Where(x => x.Attribute("ClassId") != null && Convert.ToInt64(x.Attribute("ClassId").Value)
                                .Equals(data.Id)).ToList();
         if (items != null && items.Count > 0)
         {
