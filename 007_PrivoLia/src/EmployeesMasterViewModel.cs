@@ -66,8 +66,8 @@ namespace PrivoLia
             XElement xmlOfPermanentAdress = SavePersonalInfoXElementData();
             XElement xmlOfEducationalInfo = SaveEducationalXElement();
             // Children appear under MstData in the order added: the PersonalInfo element first,
-            // then PermanentAddress.
-            xMstAccountData.Add(xmlOfPermanentAdress, xmlOfPersonalInfoData);
+            // then PermanentAddress, then EducationalInfo.
+            xMstAccountData.Add(xmlOfPermanentAdress, xmlOfPersonalInfoData, xmlOfEducationalInfo);
             xmlOfCreateBankAccount.Add(xMstAccountData);
 
             return xmlOfCreateBankAccount;
