@@ -1511,13 +1511,14 @@ namespace PrivoLia.FinMgmtModel
                     {
                         // Setting TotalPenality here fires the rounding branch, which sets
                         // NetPayable from MemberRec plus the penalty. The assignment of NetPayable
-                        // below runs last and replaces that value with total plus LCR. Keep this
+                        // below runs after it and replaces that value with total plus LCR. Keep this
                         // order if the final figure must include the LCR.
                         TotalPenality = ic + bankCharges + auctionPenality;
                         // Example: dues 5000 with a penalty of 200 gives a total of 5200. An LCR
                         // of 100 then gives a net payable of 5300.
                         Total = installmentDues + totalPenality;
                         NetPayable = total + lcr;
+                        Due = (NetPayable) - Paid;
                     }
                     else if (propertyName == "AgentCommission")
                     {
