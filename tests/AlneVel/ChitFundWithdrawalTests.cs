@@ -30,5 +30,22 @@ namespace Tests.AlneVel
             // the refund is what was paid less the charges; a row with nothing paid posts nothing
             Assert.Equal(new[] { "20:0/9000", "40:9000/0", "40:500/0", "30:0/500" }, rows);
         }
+
+        [Fact]
+        public void CreditCarriedForwardIsCountedInFullWhenItCoversTwoShortInstallments()
+        {
+            var vm = (ChitFundAgrementsViewModel)FormatterServices.GetUninitializedObject(typeof(ChitFundAgrementsViewModel));
+            vm._headerData = new ChitFundAgrementsHeaderData(vm) { isLCRExists = true, existedLcr = 500m };
+            vm._paymentsDataSource = new ObservableCollection<ChitFundAgrementsHeaderData>
+            {
+                new ChitFundAgrementsHeaderData(vm) { Due = 1000m, Pay = 700m },
+                new ChitFundAgrementsHeaderData(vm) { Due = 1000m, Pay = 600m },
+            };
+
+            vm.GetCustomerPendingDataXElementRowWiseForPayments();
+
+            Assert.Equal(800m, vm._paymentsDataSource[1].Pay);
+            Assert.Equal(500m, vm._headerData.Balance);
+        }
     }
 }

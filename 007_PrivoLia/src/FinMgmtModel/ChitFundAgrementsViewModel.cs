@@ -1752,7 +1752,8 @@ namespace PrivoLia.FinMgmtModel
                             if (due >= _headerData.existedLcr)
                             {
                                 data.Pay = data.Pay + _headerData.existedLcr;
-                                _headerData.Balance = _headerData.existedLcr;
+                                balance = balance + _headerData.existedLcr;
+                                _headerData.Balance = balance;
                                 _headerData.existedLcr = 0;
                                 _headerData.LCR = 0;
                             }
@@ -1829,7 +1830,8 @@ namespace PrivoLia.FinMgmtModel
                             if (due >= _headerData.existedLcr)
                             {
                                 data.Pay = data.Pay + _headerData.existedLcr;
-                                _headerData.Balance = _headerData.existedLcr;
+                                balance = balance + _headerData.existedLcr;
+                                _headerData.Balance = balance;
                                 _headerData.existedLcr = 0;
                                 _headerData.LCR = 0;
                             }
