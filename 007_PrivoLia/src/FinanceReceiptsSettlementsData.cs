@@ -748,10 +748,10 @@ namespace PrivoLia
                                 {
                                     PenaltiesAndChargesPayment = new decimal(0);
                                     InterestPayment = new decimal(0);
-                                    PrincipalPayment = principalBalance;
+                                    PrincipalPayment = Math.Min(paymentAmount, principalBalance);
                                 }
                             }
-                            else if (SettlementAmount > (PrincipalBalance + InterestBalance + PenaltiesAndChargesBalance))
+                            else if (SettlementAmount >= (PrincipalBalance + InterestBalance + PenaltiesAndChargesBalance))
                             {
                                 if (PaymentAmount <= PenaltiesAndChargesBalance)
                                 {

@@ -31,5 +31,20 @@ namespace Tests.CalneRio
             Assert.Equal(11000m, (decimal)rows[11].Attribute("InstallmentAmount"));
             Assert.Equal("12", (string)rows[11].Attribute("InstallmentNo"));
         }
+
+        [Fact]
+        public void PayingExactlyTheWholeOutstandingSplitsItIntoPenaltyInterestAndPrincipal()
+        {
+            var d = new FinanceReceiptsSettlementsData();
+            d.PropertyChanged += (s, e) => { };
+            d.PrincipalBalance = 10000m;
+            d.InterestBalance = 2000m;
+            d.PenaltiesAndChargesBalance = 500m;
+            d.SettlementAmount = 12500m;
+
+            Assert.Equal(500m, d.PenaltiesAndChargesPayment);
+            Assert.Equal(2000m, d.InterestPayment);
+            Assert.Equal(10000m, d.PrincipalPayment);
+        }
     }
 }

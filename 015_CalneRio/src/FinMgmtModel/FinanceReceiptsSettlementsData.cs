@@ -466,15 +466,14 @@ namespace CalneRio.FinMgmtModel
                                     {
                                         PenaltiesAndChargesPayment = decimal.Zero;
                                         InterestPayment = decimal.Zero;
-                                        // Over the settlement amount, principal is set to the full
-                                        // PrincipalBalance rather than to the payment. The three
-                                        // parts then need not add up to PaymentAmount.
-                                        PrincipalPayment = principalBalance;
+                                        // Over the settlement amount, principal takes the payment,
+                                        // up to the full PrincipalBalance.
+                                        PrincipalPayment = Math.Min(paymentAmount, principalBalance);
                                     }
                                 }
-                                else if (SettlementAmount > PrincipalBalance + InterestBalance + PenaltiesAndChargesBalance)
+                                else if (SettlementAmount >= PrincipalBalance + InterestBalance + PenaltiesAndChargesBalance)
                                 {
-                                    // The settlement exceeds all three balances together. Each
+                                    // The settlement covers all three balances together. Each
                                     // part is filled in turn up to its own balance. For example,
                                     // with penalties 500, interest 2,000, principal 10,000 and a
                                     // payment of 3,000, the parts are 500, 2,000 and 500.
