@@ -333,11 +333,10 @@ namespace PrivoLia
                     _headerData.InterestRate = Convert.ToDecimal(mHdr.Attribute("InterestRate").Value);
                     _headerData.Installments = Convert.ToInt32(mHdr.Attribute("Installments").Value);
                     _headerData.LoanInterest = Convert.ToDecimal(mHdr.Attribute("Interest").Value);
-                    // The balance is amount given plus InterestPayment plus PenaltiesAndCharges
-                    // minus AmountPaid. InterestPayment is not read in this method, so it carries
-                    // whatever value an earlier load or edit left. For example, 10000 + 1200 + 0 -
-                    // 4000 gives 7200.
-                    _headerData.BalanceAmount = _headerData.AmountGiven + _headerData.InterestPayment + _headerData.PenaltiesAndCharges - _headerData.AmountPaid;
+                    // The balance is amount given plus LoanInterest plus PenaltiesAndCharges
+                    // minus AmountPaid. LoanInterest is the interest read just above. For example,
+                    // 10000 + 1200 + 0 - 4000 gives 7200.
+                    _headerData.BalanceAmount = _headerData.AmountGiven + _headerData.LoanInterest + _headerData.PenaltiesAndCharges - _headerData.AmountPaid;
                     _headerData.InstallmentAmount = Convert.ToDecimal(mHdr.Attribute("InstallmentAmount").Value);
                 }
             }

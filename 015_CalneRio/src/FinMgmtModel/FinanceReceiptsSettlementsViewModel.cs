@@ -317,10 +317,9 @@ namespace CalneRio.FinMgmtModel
                     _headerData.InterestRate = Convert.ToDecimal(innerSingleItemXEle.Attribute("InterestRate").Value);
                     _headerData.Installments = Convert.ToInt32(innerSingleItemXEle.Attribute("Installments").Value);
                     _headerData.LoanInterest = Convert.ToDecimal(innerSingleItemXEle.Attribute("Interest").Value);
-                    // BalanceAmount adds InterestPayment and PenaltiesAndCharges as they stand
-                    // before this call, since neither is read from this element; on a fresh form
-                    // both are whatever the data object defaults to.
-                    _headerData.BalanceAmount = _headerData.AmountGiven + _headerData.InterestPayment + _headerData.PenaltiesAndCharges - _headerData.AmountPaid;
+                    // BalanceAmount adds the LoanInterest read just above and PenaltiesAndCharges
+                    // as it stands before this call, since it is not read from this element.
+                    _headerData.BalanceAmount = _headerData.AmountGiven + _headerData.LoanInterest + _headerData.PenaltiesAndCharges - _headerData.AmountPaid;
                     _headerData.InstallmentAmount = Convert.ToDecimal(innerSingleItemXEle.Attribute("InstallmentAmount").Value);
                 }
                 else if (innerSingleItemXEle.Name.ToString() == "AgreementsInstallmentsData")
