@@ -541,11 +541,12 @@ namespace PrivoLia
             }
         }
         /// <summary>
-        /// Resets the body to one blank row, the same state the constructor leaves. The remaining
-        /// list and the header Payment are not reset.
+        /// Resets the body to one blank row and empties the remaining list, the same state the
+        /// constructor leaves. The header Payment is not reset.
         /// </summary>
         public void ClearBodyValues()
         {
+            _remainingBodyDataSourse.Clear();
             _bodyDataSource.Clear();
             _bodyDataSource.Add(new FinanceReceiptsData(this));
         }

@@ -599,10 +599,12 @@ namespace CalneRio.FinMgmtModel
         }
 
         /// <summary>
-        /// Leaves a single blank row, the same state the constructor starts in.
+        /// Leaves a single blank row and an empty remaining list, the same state the constructor
+        /// starts in.
         /// </summary>
         public void ClearBodyValues()
         {
+            _remainingBodyDataSourse.Clear();
             _bodyDataSource.Clear();
             _bodyDataSource.Add(new FinanceReceiptsData(this));
         }
