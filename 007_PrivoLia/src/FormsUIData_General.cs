@@ -335,9 +335,8 @@ namespace PrivoLia {
 				if (!String.IsNullOrEmpty (propertyName)) {
 					PropertyChanged (this, new PropertyChangedEventArgs (propertyName));
 
-					// Only these three names recompute the row. Changing MaxMarks alone leaves
-					// Percentage as it was until a mark changes.
-					if (propertyName=="IYear" || propertyName== "IIYear" || propertyName =="Practical") {
+					// Only these four names recompute the row.
+					if (propertyName=="IYear" || propertyName== "IIYear" || propertyName =="Practical" || propertyName == "MaxMarks") {
 						Total = IYear + IIYear + Practical;
 						// Decimal division by zero throws, so a row with no MaxMarks reports 0
 						// instead.
