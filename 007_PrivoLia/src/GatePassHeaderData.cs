@@ -660,8 +660,8 @@ namespace PrivoLia
                         // 4. Code 4 writes the Company... address and registration fields.
                         if (CompanyAccount != null && CompanyAccount.Id > 0)
                         {
-                            ToPartyName = CompanyAccount.Name;
-                            ToPartyGroup = CompanyAccount.Group.Name;
+                            CompanyName = CompanyAccount.Name;
+                            CompanyGroup = CompanyAccount.Group.Name;
                             SetPartyAddressData(4, CompanyAccount.Id);
                             SetPartyDeliveryAddressData(4, CompanyAccount.Id);
                             SetPartyRegistrationInfoData(4, CompanyAccount.Id);
