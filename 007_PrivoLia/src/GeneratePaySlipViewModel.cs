@@ -505,7 +505,7 @@ namespace PrivoLia
                 List<long> payComponentList = _payStructureComponentsDataSource.Select(x => x.PayComponent.Id).Distinct().ToList();
                 if (payComponentList != null && payComponentList.Count() > 0)
                 {
-                    XElement mstXele = XElement.Parse(GetEmployeeAndExpencesAccountBasedOnPayComponentId(payComponentList));
+                    XElement mstXele = ParseAccountsXElement(payComponentList);
                     if (mstXele != null && mstXele.Elements().Count() > 0)
                     {
                         foreach (long mstId in payComponentList)
@@ -537,7 +537,7 @@ namespace PrivoLia
                 payComponentList = _generatePaySilpDeductionsDataSource.Select(x => x.DeductionPayComponent.Id).Distinct().ToList();
                 if (payComponentList != null && payComponentList.Count() > 0)
                 {
-                    XElement mstXele = XElement.Parse(GetEmployeeAndExpencesAccountBasedOnPayComponentId(payComponentList));
+                    XElement mstXele = ParseAccountsXElement(payComponentList);
                     if (mstXele != null && mstXele.Elements().Count() > 0)
                     {
                         foreach (long mstId in payComponentList)
@@ -568,7 +568,7 @@ namespace PrivoLia
                 payComponentList = _emplrPayStructureComponentsDataSource.Select(x => x.EmplrPayComponent.Id).Distinct().ToList();
                 if (payComponentList != null && payComponentList.Count() > 0)
                 {
-                    XElement mstXele = XElement.Parse(GetEmployeeAndExpencesAccountBasedOnPayComponentId(payComponentList));
+                    XElement mstXele = ParseAccountsXElement(payComponentList);
                     if (mstXele != null && mstXele.Elements().Count() > 0)
                     {
                         foreach (long mstId in payComponentList)
@@ -599,7 +599,7 @@ namespace PrivoLia
                 payComponentList = _empPayStructureComponentsDataSource.Select(x => x.EmpPayComponent.Id).Distinct().ToList();
                 if (payComponentList != null && payComponentList.Count() > 0)
                 {
-                    XElement mstXele = XElement.Parse(GetEmployeeAndExpencesAccountBasedOnPayComponentId(payComponentList));
+                    XElement mstXele = ParseAccountsXElement(payComponentList);
                     if (mstXele != null && mstXele.Elements().Count() > 0)
                     {
                         foreach (long mstId in payComponentList)
@@ -877,9 +877,16 @@ namespace PrivoLia
             {
                 return result;
             }
-            // An empty string returned here makes XElement.Parse in the ledger builder throw,
-            // which that builder's empty catch absorbs.
+            // An empty string returned here makes the ledger builder skip that grid's lines.
             return string.Empty;
+        }
+
+        private XElement ParseAccountsXElement(List<long> list)
+        {
+            string result = GetEmployeeAndExpencesAccountBasedOnPayComponentId(list);
+            if (string.IsNullOrEmpty(result))
+                return null;
+            return XElement.Parse(result);
         }
 
         public void ClearBody()
@@ -1456,9 +1463,8 @@ namespace PrivoLia
                 if (headerDataXEle.Attribute("ProjectId") != null)
                 {
                     CommonMstData _location = lh.GetMasterDataFromDataBaseUsingMstId(headerDataXEle.Attribute("ProjectId").Value);
-                    // ProjectId is validated against PayementAccountList here but against
-                    // PayLocationList in HeaderFillingValues.
-                    _generatePaySlipData.PayLocation = lh.ValidateWithGivenIdAndList(_location, PayementAccountList);
+                    // ProjectId is validated against PayLocationList, as in HeaderFillingValues.
+                    _generatePaySlipData.PayLocation = lh.ValidateWithGivenIdAndList(_location, PayLocationList);
                 }
                 if (headerDataXEle.Attribute("PriceListId") != null)
                 {
@@ -1476,11 +1482,10 @@ namespace PrivoLia
                     CommonMstData _payAccount = lh.GetMasterDataFromDataBaseUsingMstId(headerDataXEle.Attribute("AccountId").Value);
                     _generatePaySlipData.PayementAccount = lh.ValidateWithGivenIdAndList(_payAccount, PayementAccountList);
                 }
-                if (headerDataXEle.Attribute("ContraAccountId") != null)
+                if (headerDataXEle.Attribute("AccountId") != null)
                 {
-                    CommonMstData _advanceAccount = lh.GetMasterDataFromDataBaseUsingMstId(headerDataXEle.Attribute("ContraAccountId").Value);
-                    // ContraAccountId is read twice: above as ContraAccount, here as
-                    // AdvanceAccount.
+                    CommonMstData _advanceAccount = lh.GetMasterDataFromDataBaseUsingMstId(headerDataXEle.Attribute("AccountId").Value);
+                    // AccountId carries the advance account, as the payslip header writes it.
                     _generatePaySlipData.AdvanceAccount = lh.ValidateWithGivenIdAndList(_advanceAccount, AdvanceAccountList);
                 }
                 if (headerDataXEle.Attribute("RoundoffAccountId") != null)
@@ -1956,6 +1961,7 @@ namespace PrivoLia
                 // into them, then NAPSA/PAYE, which are computed from the resulting earnings, and
                 // finally the totals.
                 GetAdhocEarningsAndDeductions();
+                UpdateFooterData();
                GetNAPSAandPAYEData();
                 UpdateFooterData();
                 UpdateFooterDataForDeductions();
@@ -2176,7 +2182,9 @@ namespace PrivoLia
                                     // Prorates for loss-of-pay and NA days. Example: 3000 over a
                                     // 30-day month with 3 LOP days gives 3000 − 3000 × 3 / 30 =
                                     // 2700.
-                                    decimal payableamount = amount - ((amount * (_generatePaySlipData.LOPDays + _generatePaySlipData.NADays)) / _generatePaySlipData.TotalNoofDaysInaMonth);
+                                    decimal payableamount = dataList[0].Earnings;
+                                    if (_generatePaySlipData.TotalNoofDaysInaMonth > decimal.Zero)
+                                        payableamount = amount - ((amount * (_generatePaySlipData.LOPDays + _generatePaySlipData.NADays)) / _generatePaySlipData.TotalNoofDaysInaMonth);
                                     dataList[0].Amount = amount;
                                     dataList[0].Earnings = payableamount;
                                     List<PayStructureComponentsData> dataList1 = _payComponentsDummyDataSource.Where(x => x.PayComponent.Id.Equals(data.PayComponent.Id)).ToList();
