@@ -120,12 +120,13 @@ namespace PrivoLia
                     // AgainstRno.
                     XElement xelLedger = GetLedgerDataXElementRowWiseForUnHold(item, Rno);
                     xelItems.Add(xelEarnings, xelDeductions, xelEmpler, xelEmp, xelLeaves, xelLedger);
-                    // This call runs inside the loop and sends the whole RoomCheckIn element built
-                    // so far. The nth employee's call therefore also contains the rows of the n-1
-                    // employees before it. For three employees, the procedure receives 1, 2 and
-                    // then 3 RoomCheckInData rows.
-                    string xmlResult = dch.GetResultFromDataBase(LandevelEnums.SPName.FinancePaySlipUnHold.ToString(), xelItems, LandevelEnums.TransType.PaySlipUnHold.ToString());
                 }
+            }
+            // This call runs once after the loop and sends the whole RoomCheckIn element, with
+            // one RoomCheckInData row for each employee.
+            if (Rno > 0)
+            {
+                string xmlResult = dch.GetResultFromDataBase(LandevelEnums.SPName.FinancePaySlipUnHold.ToString(), xelItems, LandevelEnums.TransType.PaySlipUnHold.ToString());
             }
         }
     }
