@@ -16,9 +16,8 @@ namespace PrivoLia
             XElement xEle = new XElement("Ledger");
             if (!_bodyData.Hold)
             {
-                // Any exception stops the remaining postings without being reported. Rows added
-                // before the failure stay in xEle and are still returned, so a caller can receive
-                // a partial ledger.
+                // Any exception stops the remaining postings and is passed on to the caller, so a
+                // partial ledger is never returned.
                 try
                 {
                     // Distinct ids let several rows of the same component collapse into one
@@ -29,9 +28,10 @@ namespace PrivoLia
                     {
 
                         // The lookup returns XML with one element per component id. Each element
-                        // carries MstId, EmployeeAccountId and ExpancecAccountId. Parse throws on
-                        // an empty or malformed string, and the catch below swallows that.
-                        XElement resXE = XElement.Parse(GetEmployeeAndExpencesAccountBasedOnPayComponentId(_payComponentsIds)); //Getting Employee Account and Expences Account
+                        // carries MstId, EmployeeAccountId and ExpancecAccountId. An empty reply
+                        // skips this grid; Parse throws on a malformed string, and the catch below
+                        // passes that on.
+                        XElement resXE = ParseAccountsXElement(_payComponentsIds); //Getting Employee Account and Expences Account
                         if (resXE != null && resXE.Elements().Count() > 0)
                         {
                             foreach (var mstId in _payComponentsIds)
@@ -77,7 +77,7 @@ namespace PrivoLia
                     if (_payComponentsIds != null && _payComponentsIds.Count() > 0)
                     {
 
-                        XElement resXE = XElement.Parse(GetEmployeeAndExpencesAccountBasedOnPayComponentId(_payComponentsIds)); //Getting Employee Account and Expences Account
+                        XElement resXE = ParseAccountsXElement(_payComponentsIds); //Getting Employee Account and Expences Account
                         if (resXE != null && resXE.Elements().Count() > 0)
                         {
                             foreach (var mstId in _payComponentsIds)
@@ -112,7 +112,7 @@ namespace PrivoLia
                     if (_payComponentsIds != null && _payComponentsIds.Count() > 0)
                     {
 
-                        XElement resXE = XElement.Parse(this.GetEmployeeAndExpencesAccountBasedOnPayComponentId(_payComponentsIds)); //Getting Employee Account and Expences Account
+                        XElement resXE = ParseAccountsXElement(_payComponentsIds); //Getting Employee Account and Expences Account
                         if (resXE != null && resXE.Elements().Count() > 0)
                         {
                             foreach (var mstId in _payComponentsIds)
@@ -150,7 +150,7 @@ namespace PrivoLia
                     if (_payComponentsIds != null && _payComponentsIds.Count() > 0)
                     {
 
-                        XElement resXE = XElement.Parse(GetEmployeeAndExpencesAccountBasedOnPayComponentId(_payComponentsIds)); //Getting Employee Account and Expences Account
+                        XElement resXE = ParseAccountsXElement(_payComponentsIds); //Getting Employee Account and Expences Account
                         if (resXE != null && resXE.Elements().Count() > 0)
                         {
                             foreach (var mstId in _payComponentsIds)
@@ -197,7 +197,7 @@ namespace PrivoLia
 
 
                 }
-                catch { }
+                catch { throw; }
             }
             // The caller always gets a "Ledger" element, never null, even when nothing was posted.
             return xEle;
@@ -213,8 +213,8 @@ namespace PrivoLia
             XElement xEle = new XElement("Ledger");
             if (_bodyData.UnHold)
             {
-                // As in the bulk method, any exception silently ends processing and keeps whatever
-                // rows were already added.
+                // As in the bulk method, any exception ends processing and is passed on to the
+                // caller.
                 try
                 {
                     var _payComponentsIds = _bodyData.PayStructureComponentsDataSource.Select(x => x.PayComponent.Id).Distinct().ToList();
@@ -223,7 +223,7 @@ namespace PrivoLia
 
                         // Same lookup contract as in the bulk method: elements keyed by MstId,
                         // carrying EmployeeAccountId and ExpancecAccountId.
-                        XElement resXE = XElement.Parse(GetEmployeeAndExpencesAccountBasedOnPayComponentId(_payComponentsIds)); //Getting Employee Account and Expences Account
+                        XElement resXE = ParseAccountsXElement(_payComponentsIds); //Getting Employee Account and Expences Account
                         if (resXE != null && resXE.Elements().Count() > 0)
                         {
                             foreach (var mstId in _payComponentsIds)
@@ -262,7 +262,7 @@ namespace PrivoLia
                     if (_payComponentsIds != null && _payComponentsIds.Count() > 0)
                     {
 
-                        XElement resXE = XElement.Parse(GetEmployeeAndExpencesAccountBasedOnPayComponentId(_payComponentsIds)); //Getting Employee Account and Expences Account
+                        XElement resXE = ParseAccountsXElement(_payComponentsIds); //Getting Employee Account and Expences Account
                         if (resXE != null && resXE.Elements().Count() > 0)
                         {
                             foreach (var mstId in _payComponentsIds)
@@ -298,7 +298,7 @@ namespace PrivoLia
                     if (_payComponentsIds != null && _payComponentsIds.Count() > 0)
                     {
 
-                        XElement resXE = XElement.Parse(this.GetEmployeeAndExpencesAccountBasedOnPayComponentId(_payComponentsIds)); //Getting Employee Account and Expences Account
+                        XElement resXE = ParseAccountsXElement(_payComponentsIds); //Getting Employee Account and Expences Account
                         if (resXE != null && resXE.Elements().Count() > 0)
                         {
                             foreach (var mstId in _payComponentsIds)
@@ -334,7 +334,7 @@ namespace PrivoLia
                     if (_payComponentsIds != null && _payComponentsIds.Count() > 0)
                     {
 
-                        XElement resXE = XElement.Parse(GetEmployeeAndExpencesAccountBasedOnPayComponentId(_payComponentsIds)); //Getting Employee Account and Expences Account
+                        XElement resXE = ParseAccountsXElement(_payComponentsIds); //Getting Employee Account and Expences Account
                         if (resXE != null && resXE.Elements().Count() > 0)
                         {
                             foreach (var mstId in _payComponentsIds)
@@ -383,10 +383,18 @@ namespace PrivoLia
 
 
                 }
-                catch { }
+                catch { throw; }
             }
             // The caller always gets a "Ledger" element. It is empty when UnHold is false.
             return xEle;
+        }
+
+        private XElement ParseAccountsXElement(System.Collections.Generic.List<long> list)
+        {
+            string result = GetEmployeeAndExpencesAccountBasedOnPayComponentId(list);
+            if (string.IsNullOrEmpty(result))
+                return null;
+            return XElement.Parse(result);
         }
 
 
