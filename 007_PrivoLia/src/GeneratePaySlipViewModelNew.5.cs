@@ -399,7 +399,7 @@ namespace PrivoLia
                                                                  (_bodyData.NAPSAPercentage / 100);
             if (_bodyData.RequiredRoundOffForNAPSA == 1)
                 NAPSAAmount = Math.Round(NAPSAAmount);
-            if (NAPSAAmount < _generatePaySlipData.MaxValue)
+            if (NAPSAAmount < _bodyData.MaxValue)
             {
                 // At this point DeductionAmount holds the taxable base and not the tax;
                 // GetPAYEData later overwrites it with the banded tax.
