@@ -27,14 +27,13 @@ namespace PrivoLia
             // The date sent is the last day of that month.
             int year = Convert.ToInt32(_generatePaySlipData.Year.Id);
 
-            int noOfDays = DateTime.DaysInMonth(year, month);
-
-            DateTime dtCurrentMonth = new DateTime(year, month, noOfDays);
-
             // Any other case leaves the leave list empty, so stale rows from a previous employee
             // or month are not shown.
             if (data.EmployeeName != null && data.EmployeeName.Id > 0 && month > 0 && year > 0)
             {
+                int noOfDays = DateTime.DaysInMonth(year, month);
+
+                DateTime dtCurrentMonth = new DateTime(year, month, noOfDays);
 
                 XElement xele = new XElement("Leaves",
                 new XAttribute("EmployeeId", data.EmployeeName.Id),
@@ -629,11 +628,13 @@ namespace PrivoLia
                                         // - 30000 * 3 / 30 = 27000. On the bank account details
                                         // screen the day count comes from the employee row; on
                                         // other screens it comes from the header.
-                                        earnings = Value - (Value * (data1.LOPDays + data1.NADays) / data1.TotalNoofDaysInaMonth);
+                                        if (data1.TotalNoofDaysInaMonth > 0)
+                                            earnings = Value - (Value * (data1.LOPDays + data1.NADays) / data1.TotalNoofDaysInaMonth);
                                     }
                                     else
                                     {
-                                        earnings = Value - (Value * (data1.LOPDays + data1.NADays) / _generatePaySlipData.TotalNoofDaysInaMonth);
+                                        if (_generatePaySlipData.TotalNoofDaysInaMonth > 0)
+                                            earnings = Value - (Value * (data1.LOPDays + data1.NADays) / _generatePaySlipData.TotalNoofDaysInaMonth);
                                     }
                                     psCompDataList[0].Amount = Value;
                                     psCompDataList[0].Earnings = earnings;
