@@ -56,7 +56,7 @@ namespace PrivoLia
                                 PayStructureComponentsData _data = new PayStructureComponentsData();
                                 _data.EmpPayComponent = lh.GetCommonMstDataByGivenList(payXEle.Attribute("PayComponentId").Value, PayComponentList);
                                 _data.EmpEntitlement = Convert.ToDecimal(payXEle.Attribute("Amount").Value);
-                                _data.EmpEarnings = _data.DeductionEntitlement;
+                                _data.EmpEarnings = _data.EmpEntitlement;
 
                                 // BasisType keeps the BasisId of the element, here always 1.
                                 _data.BasisType = Convert.ToInt32(payXEle.Attribute("BasisId").Value);

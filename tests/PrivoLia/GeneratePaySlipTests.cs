@@ -2,6 +2,8 @@ using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
 using PrivoLia;
 using PrivoLia.PayRollModel;
+using System.Collections.Generic;
+using System.Xml.Linq;
 using Xunit;
 
 namespace Tests.PrivoLia
@@ -48,6 +50,19 @@ namespace Tests.PrivoLia
             Assert.Equal(72000m, vm._footerData.CTC);
             Assert.Equal(70000m, vm._footerData.GrossSalary);
             Assert.Equal(2000m, vm._footerData.LoanAmount);
+        }
+
+        [Fact]
+        public void AFixedEmployeeComponentEarnsItsAmount()
+        {
+            var vm = (GeneratePaySlipViewModelNew)FormatterServices.GetUninitializedObject(typeof(GeneratePaySlipViewModelNew));
+            vm.lh = new ListHelper();
+            vm.PayComponentList = new List<CommonMstData> { new CommonMstData { Id = 7 } };
+            var row = new GeneratePaySlipBodyData(vm);
+
+            vm.EmpEarningsBodyFilling(XElement.Parse("<PayStructure IsOverTimeAttendance='0' BasisId='1' PayComponentId='7' Amount='1200'/>"), row);
+
+            Assert.Equal(1200m, row.EmpPayStructureComponentsDataSource[0].EmpEarnings);
         }
     }
 }
