@@ -340,18 +340,16 @@ namespace PrivoLia
                 {
                     path = AppDomain.CurrentDomain.BaseDirectory;
                     // The stored path is made relative by cutting the application base directory
-                    // off the front. This assumes ImagePath begins with that directory; a shorter
-                    // path throws, and a path under another folder loses its first characters.
-                    relPath = goldFinanceBodyData.ImagePath.Remove(0, path.Length);
+                    // off the front when ImagePath begins with it; otherwise it is kept as it is.
+                    relPath = goldFinanceBodyData.ImagePath.StartsWith(path) ? goldFinanceBodyData.ImagePath.Remove(0, path.Length) : goldFinanceBodyData.ImagePath;
                 }
                 // Unselected rows are sent without a link to an earlier transaction.
                 if (goldFinanceBodyData.Select == 0)
                 {
                     goldFinanceBodyData.AgainestTransId = 0;
                 }
-                // Always true inside this loop, so every row, including the trailing blank row, is
-                // written out.
-                if (count < _bodyDataSource.Count)
+                // Every row except the trailing blank entry row is written out.
+                if (count < _bodyDataSource.Count - 1)
                 {
                     count = count + 1;
                     // RNo is numbered from 1 in grid order and written back to the row so the row
@@ -394,7 +392,7 @@ namespace PrivoLia
                 if (!string.IsNullOrEmpty(goldFinanceBodyData.ImagePath))
                 {
                     path = AppDomain.CurrentDomain.BaseDirectory;
-                    relPath = goldFinanceBodyData.ImagePath.Remove(0, path.Length);
+                    relPath = goldFinanceBodyData.ImagePath.StartsWith(path) ? goldFinanceBodyData.ImagePath.Remove(0, path.Length) : goldFinanceBodyData.ImagePath;
                 }
                 // Only selected rows go into the closing record; RNo counts selected rows only, so
                 // numbers stay consecutive, e.g. selecting rows 2 and 4 gives RNo 1 and 2.

@@ -366,11 +366,10 @@ namespace CalneRio.FinMgmtModel
                 string imagePath = string.Empty;
                 if (!string.IsNullOrEmpty(item.ImagePath))
                 {
-                    // ImagePath is saved relative to the application folder by cutting off the
-                    // length of BaseDirectory. This assumes the path starts with that folder; a
-                    // shorter path makes Remove throw ArgumentOutOfRangeException.
+                    // ImagePath is saved relative to the application folder by cutting off
+                    // BaseDirectory when the path starts with it; otherwise it is kept as it is.
                     string startupPath = AppDomain.CurrentDomain.BaseDirectory;
-                    imagePath = item.ImagePath.Remove(0, startupPath.Length);
+                    imagePath = item.ImagePath.StartsWith(startupPath) ? item.ImagePath.Remove(0, startupPath.Length) : item.ImagePath;
                 }
 
                 // Rows not selected are never tied to an earlier transaction, so their
@@ -379,9 +378,9 @@ namespace CalneRio.FinMgmtModel
                 {
                     item.AgainestTransId = 0;
                 }
-                // Every row, including the trailing blank input row, is written. RNo is renumbered
+                // Every row except the trailing blank input row is written. RNo is renumbered
                 // from 1 and written back to the item so it matches the XML.
-                if (count < _bodyDataSource.Count)
+                if (count < _bodyDataSource.Count - 1)
                 {
                     count++;
                     item.RNo = count;
@@ -419,7 +418,7 @@ namespace CalneRio.FinMgmtModel
                 if (!string.IsNullOrEmpty(item.ImagePath))
                 {
                     string startupPath = AppDomain.CurrentDomain.BaseDirectory;
-                    imagePath = item.ImagePath.Remove(0, startupPath.Length);
+                    imagePath = item.ImagePath.StartsWith(startupPath) ? item.ImagePath.Remove(0, startupPath.Length) : item.ImagePath;
                 }
                 // Only selected rows are closed. RNo counts selected rows only, so the third row,
                 // if it is the only one selected, goes out as RNo 1.
