@@ -81,11 +81,11 @@ namespace PrivoLia
 
                         if (type.Equals("Decimal"))
                         {
-                            // Convert.ToDecimal and the other numeric conversions use the current
-                            // culture and throw on text that is not a number, which stops the
-                            // whole row list from being built.
+                            // Convert.ToDecimal reads the invariant culture, the other numeric
+                            // conversions use the current culture; all throw on text that is not
+                            // a number, which stops the whole row list from being built.
                             data.GetType().GetProperty(dataPro.Name).SetValue(data,
-                                Convert.ToDecimal(xele.Attribute(dataPro.Name).Value), null);
+                                Convert.ToDecimal(xele.Attribute(dataPro.Name).Value, System.Globalization.CultureInfo.InvariantCulture), null);
                         }
                         else if (type.Equals("Int32"))
                         {

@@ -83,11 +83,12 @@ namespace PrivoLia
                     {
                         var type = prop.PropertyType.Name.ToString();
 
-                        // Numeric conversions follow the current culture. A value out of range for
+                        // Decimals are read with the invariant culture, the other numeric
+                        // conversions follow the current culture. A value out of range for
                         // Int32 or Int64 throws OverflowException rather than being truncated.
                         if (type.Equals("Decimal"))
                         {
-                            data.GetType().GetProperty(prop.Name).SetValue(data, Convert.ToDecimal(xele.Attribute(prop.Name).Value), null);
+                            data.GetType().GetProperty(prop.Name).SetValue(data, Convert.ToDecimal(xele.Attribute(prop.Name).Value, System.Globalization.CultureInfo.InvariantCulture), null);
                         }
                         else if (type.Equals("Int32"))
                         {

@@ -83,9 +83,9 @@ namespace PrivoLia
                         // decimal? reports "Nullable`1" and is skipped.
                         if (PropertyType.Equals("Decimal"))
                         {
-                            // Convert uses the current culture, so the decimal separator in the
-                            // attribute must match the user's locale or the call throws.
-                            rd.GetType().GetProperty(rdPropInfo.Name).SetValue(rd, Convert.ToDecimal(xele.Attribute(rdPropInfo.Name).Value), null);
+                            // Parsed with the invariant culture, so the decimal separator in the
+                            // attribute is a period whatever the user's locale.
+                            rd.GetType().GetProperty(rdPropInfo.Name).SetValue(rd, Convert.ToDecimal(xele.Attribute(rdPropInfo.Name).Value, System.Globalization.CultureInfo.InvariantCulture), null);
                         }
                         else if (PropertyType.Equals("Int32"))
                         {

@@ -100,7 +100,7 @@ namespace PrivoLia
 
                         if (type.Equals("Decimal"))
                         {
-                            prdRptData.GetType().GetProperty(name.Name).SetValue(prdRptData, Convert.ToDecimal(xele.Attribute(name.Name).Value), null);
+                            prdRptData.GetType().GetProperty(name.Name).SetValue(prdRptData, Convert.ToDecimal(xele.Attribute(name.Name).Value, System.Globalization.CultureInfo.InvariantCulture), null);
                         }
                         else if (type.Equals("Int32"))
                         {

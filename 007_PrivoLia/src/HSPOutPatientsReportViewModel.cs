@@ -84,9 +84,9 @@ namespace PrivoLia
 
                         if (type.Equals("Decimal"))
                         {
-                            // Convert uses the current culture, so decimal text must follow the
-                            // machine's number format.
-                            prdRptData.GetType().GetProperty(name.Name).SetValue(prdRptData, Convert.ToDecimal(xele.Attribute(name.Name).Value), null);
+                            // Parsed with the invariant culture, so decimal text uses a period on
+                            // every machine.
+                            prdRptData.GetType().GetProperty(name.Name).SetValue(prdRptData, Convert.ToDecimal(xele.Attribute(name.Name).Value, System.Globalization.CultureInfo.InvariantCulture), null);
                         }
                         else if (type.Equals("Int32"))
                         {

@@ -90,10 +90,9 @@ namespace PrivoLia
                         // here (for example DateTime or bool) is skipped silently.
                         if (type.Equals("Decimal"))
                         {
-                            // Convert.ToDecimal uses the current culture, so a value like "1,5"
-                            // versus "1.5" parses differently by machine locale; a non-numeric
-                            // value throws FormatException.
-                            data.GetType().GetProperty(p.Name).SetValue(data, Convert.ToDecimal(xele.Attribute(p.Name).Value), null);
+                            // Convert.ToDecimal uses the invariant culture, so "1.5" parses the
+                            // same on every machine; a non-numeric value throws FormatException.
+                            data.GetType().GetProperty(p.Name).SetValue(data, Convert.ToDecimal(xele.Attribute(p.Name).Value, System.Globalization.CultureInfo.InvariantCulture), null);
                         }
                         else if (type.Equals("Int32"))
                         {

@@ -87,9 +87,10 @@ namespace PrivoLia
                         // unset without any error.
                         if (type.Equals("Decimal"))
                         {
-                            // Numeric parsing follows the current culture and throws on text that
-                            // is not a number or is out of range, which stops the whole list.
-                            data.GetType().GetProperty(p.Name).SetValue(data, Convert.ToDecimal(xele.Attribute(p.Name).Value), null);
+                            // Decimals are parsed with the invariant culture; parsing throws on
+                            // text that is not a number or is out of range, which stops the whole
+                            // list.
+                            data.GetType().GetProperty(p.Name).SetValue(data, Convert.ToDecimal(xele.Attribute(p.Name).Value, System.Globalization.CultureInfo.InvariantCulture), null);
                         }
                         else if (type.Equals("Int32"))
                         {

@@ -78,11 +78,11 @@ namespace PrivoLia
                     {
                         // The conversion is picked by the property type's short name. DateTime is
                         // not handled, so FromDate and ToDate keep their creation-time defaults.
-                        // Convert parses numbers with the current culture and throws
+                        // Convert parses decimals with the invariant culture and throws
                         // FormatException on non-numeric text.
                         string propType = item.PropertyType.Name.ToString();
                         if (propType.Equals("Decimal"))
-                            data.GetType().GetProperty(item.Name).SetValue(data, Convert.ToDecimal(xele.Attribute(item.Name).Value), null);
+                            data.GetType().GetProperty(item.Name).SetValue(data, Convert.ToDecimal(xele.Attribute(item.Name).Value, System.Globalization.CultureInfo.InvariantCulture), null);
                         else if (propType.Equals("Int32"))
                             data.GetType().GetProperty(item.Name).SetValue(data, Convert.ToInt32(xele.Attribute(item.Name).Value), null);
                         else if (propType.Equals("CommonMstData"))

@@ -89,10 +89,11 @@ namespace PrivoLia
                         String propTypeName = PI.PropertyType.Name.ToString();
                         if (propTypeName.Equals("Decimal"))
                         {
-                            // Convert.ToDecimal and the other Convert calls parse with the current
-                            // culture and throw on malformed text. One bad attribute therefore
-                            // aborts the whole row and also stops the list being built.
-                            rData.GetType().GetProperty(PI.Name).SetValue(rData, Convert.ToDecimal(xele.Attribute(PI.Name).Value), null);
+                            // Convert.ToDecimal parses with the invariant culture, the other
+                            // Convert calls with the current culture; all throw on malformed text.
+                            // One bad attribute therefore aborts the whole row and also stops the
+                            // list being built.
+                            rData.GetType().GetProperty(PI.Name).SetValue(rData, Convert.ToDecimal(xele.Attribute(PI.Name).Value, System.Globalization.CultureInfo.InvariantCulture), null);
                         }
                         else if (propTypeName.Equals("Int32"))
                         {

@@ -88,7 +88,7 @@ namespace PrivoLia
                         {
                             // The Convert parsing throws FormatException or OverflowException on
                             // bad input, and that stops the whole list from being built.
-                            rData.GetType().GetProperty(PI.Name).SetValue(rData, Convert.ToDecimal(xele.Attribute(PI.Name).Value), null);
+                            rData.GetType().GetProperty(PI.Name).SetValue(rData, Convert.ToDecimal(xele.Attribute(PI.Name).Value, System.Globalization.CultureInfo.InvariantCulture), null);
                         }
                         else if (propTypeName.Equals("Int32"))
                         {

@@ -114,10 +114,10 @@ namespace PrivoLia.HospitalManagementModel
                         string type = item.PropertyType.Name.ToString();
                         if (type.Equals("Decimal"))
                         {
-                            // Convert.ToDecimal and the integer conversions below use the current
-                            // culture and throw FormatException on non-numeric text, so one bad
-                            // attribute fails the whole row.
-                            recData.GetType().GetProperty(item.Name).SetValue(recData, Convert.ToDecimal(xele.Attribute(item.Name).Value), null);
+                            // Convert.ToDecimal uses the invariant culture and the integer
+                            // conversions below the current culture; all throw FormatException on
+                            // non-numeric text, so one bad attribute fails the whole row.
+                            recData.GetType().GetProperty(item.Name).SetValue(recData, Convert.ToDecimal(xele.Attribute(item.Name).Value, System.Globalization.CultureInfo.InvariantCulture), null);
                         }
                         else if (type.Equals("Int32"))
                         {
