@@ -829,7 +829,7 @@ namespace PrivoLia
                 _headerData.BaseData.Id = Convert.ToInt64(x.Attribute("VoucherTypeId").Value);
                 if (x.Attribute("AppVNo") != null)
                     _headerData.AppVNo = x.Attribute("AppVNo").Value;
-                if (x.Attribute("Driver") != null)
+                if (x.Attribute("Driver") != null && !string.IsNullOrEmpty(x.Attribute("Driver").Value))
                 {
                     _headerData.LastVisitedDate = Convert.ToDateTime(x.Attribute("Driver").Value);
                 }
@@ -849,7 +849,9 @@ namespace PrivoLia
                 var CardAccount = lh.GetMasterDataFromDataBaseUsingMstId(cashDataXEle.Attribute("CardAccountId").Value);
                 _headerData.CardAccount = lh.ValidateWithGivenIdAndList(CardAccount, CardAccountList);
 
-                _summaryData.ConsultantFee = Convert.ToDecimal(cashDataXEle.Attribute("BillValue").Value);
+                // BillValue holds the net total, so the fee is the total less the round-off plus
+                // the discount.
+                _summaryData.ConsultantFee = Convert.ToDecimal(cashDataXEle.Attribute("BillValue").Value) - Convert.ToDecimal(cashDataXEle.Attribute("Roundoff").Value) + Convert.ToDecimal(cashDataXEle.Attribute("BillDiscount").Value);
 
                 _summaryData.DiscRate = Convert.ToDecimal(cashDataXEle.Attribute("RedimValue").Value); // we are using discount rate instead of redem value
                 _summaryData.Disc = Convert.ToDecimal(cashDataXEle.Attribute("BillDiscount").Value);
@@ -949,6 +951,13 @@ namespace PrivoLia
                         billProductsObj.AgainstRNo = Convert.ToInt64(jouXElementX.Attribute("PendingId").Value);
                     }
                     billProductsObj.Narration1 = jouXElementX.Attribute("Narration1").Value;
+                    billProductsObj.Narration2 = jouXElementX.Attribute("Narration2").Value;
+                    billProductsObj.Qty = Convert.ToDecimal(jouXElementX.Attribute("Qty").Value);
+                    billProductsObj.Amount = Convert.ToDecimal(jouXElementX.Attribute("Rate").Value);
+                    billProductsObj.Gross = Convert.ToDecimal(jouXElementX.Attribute("Gross").Value);
+                    billProductsObj.DiscRate = Convert.ToDecimal(jouXElementX.Attribute("DiscRate").Value);
+                    billProductsObj.Disc = Convert.ToDecimal(jouXElementX.Attribute("Disc").Value);
+                    billProductsObj.Net = Convert.ToDecimal(jouXElementX.Attribute("Net").Value);
                     _investbodyDataSource.Add(billProductsObj);
                 }
             }
