@@ -3,6 +3,7 @@ using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using System.Xml.Linq;
 
@@ -130,10 +131,9 @@ namespace PrivoLia
 
                         if (type.Equals("Decimal"))
                         {
-                            // Convert uses the current thread culture, so the decimal separator in
-                            // the attribute must match the client's regional settings or this
-                            // throws FormatException.
-                            data.GetType().GetProperty(prop.Name).SetValue(data, Convert.ToDecimal(xele.Attribute(prop.Name).Value), null);
+                            // Parsed with the invariant culture, so the decimal separator in the
+                            // attribute is a period whatever the client's regional settings.
+                            data.GetType().GetProperty(prop.Name).SetValue(data, Convert.ToDecimal(xele.Attribute(prop.Name).Value, CultureInfo.InvariantCulture), null);
                         }
                         else if (type.Equals("Int32"))
                         {
