@@ -13,7 +13,7 @@ namespace PrivoLia
     {
         /// <summary>
         /// Null when the parameterless constructor is used. Setting Amount on such an instance
-        /// throws, because the Amount change calls into it.
+        /// then refreshes no footer.
         /// </summary>
         HospitalManagementModel.HSPFinalBillViewModel _finalBillViewModel;
         string narration = string.Empty;
@@ -395,7 +395,8 @@ namespace PrivoLia
                     {
                         // Only Amount changes reach the investigations footer from this method;
                         // Disc and Net changes do not.
-                        _finalBillViewModel.UpdateInvestigationsFooterData();
+                        if (_finalBillViewModel != null)
+                            _finalBillViewModel.UpdateInvestigationsFooterData();
                     }
                     else if (propertyName.Equals("Disc"))
                     {
