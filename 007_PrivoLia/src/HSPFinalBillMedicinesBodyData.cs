@@ -13,8 +13,8 @@ namespace PrivoLia
     {
         /// <summary>
         /// Null when the parameterless constructor is used. Setting Qty, Rate, DiscRate, Disc or
-        /// Net on such an instance throws, since each of these ends in a Net change that calls the
-        /// footer update.
+        /// Net on such an instance skips the footer update that each of these ends in through a
+        /// Net change.
         /// </summary>
         public HospitalManagementModel.HSPFinalBillViewModel _finalBillViewModel;
         PrivoLia.MasterPropertiesHelper _mph;
@@ -586,7 +586,8 @@ namespace PrivoLia
                     {
                         // Every Net assignment reaches the footer, including repeated ones with an
                         // unchanged value.
-                        _finalBillViewModel.UpdateMedicinesFooterData();
+                        if (_finalBillViewModel != null)
+                            _finalBillViewModel.UpdateMedicinesFooterData();
                     }
                     else if (propertyName == "BillDiscAfterNet")
                     {

@@ -1,5 +1,8 @@
 using PrivoLia;
 using PrivoLia.HospitalManagementModel;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
 using Xunit;
 
 namespace Tests.PrivoLia
@@ -28,6 +31,17 @@ namespace Tests.PrivoLia
             Assert.Equal(2000m, vm._summaryData.Net);
             Assert.Equal(2000m, vm._summaryData.BillValue);
             Assert.Equal(2000m, vm._summaryData.Cash);
+        }
+
+        [Fact]
+        public void MedicineReturnsLoadedWithoutAViewModelKeepTheirNet()
+        {
+            var vm = new HSPFinalBillViewModel();
+            var returns = new List<HSPFinalBillMedicinesBodyData>();
+
+            vm.FillRows(XElement.Parse("<Pending><PendingData Net='450'/></Pending>"), returns, () => new HSPFinalBillMedicinesBodyData());
+
+            Assert.Equal(450m, returns.Sum(x => x.Net));
         }
     }
 }
