@@ -2,6 +2,7 @@ using TalleTor.Constants;
 using TalleTor.Helpers;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using System.Xml.Linq;
 
@@ -89,10 +90,10 @@ namespace PrivoLia
                         // "Nullable`1" and is not filled.
                         if (propertyDataTypeName.Equals("Decimal"))
                         {
-                            // Convert.ToDecimal uses the current culture, so "12,50" and "12.50"
-                            // parse differently on different machines; a non-numeric value throws
+                            // The value is parsed with the invariant culture, so a dot is the
+                            // decimal separator on every machine; a non-numeric value throws
                             // and stops the whole list.
-                            reportData.GetType().GetProperty(pp.Name).SetValue(reportData, Convert.ToDecimal(xele.Attribute(pp.Name).Value), null);
+                            reportData.GetType().GetProperty(pp.Name).SetValue(reportData, Convert.ToDecimal(xele.Attribute(pp.Name).Value, CultureInfo.InvariantCulture), null);
                         }
                         else if (propertyDataTypeName.Equals("Int32"))
                         {
