@@ -2,6 +2,7 @@ using TalleTor.Constants;
 using TalleTor.Helpers;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using System.Xml.Linq;
 
@@ -86,9 +87,9 @@ namespace PrivoLia
 
                         if (propertyDataTypeName.Equals("Decimal"))
                         {
-                            // Conversion depends on the current culture and throws on text that is
+                            // Conversion uses the invariant culture and throws on text that is
                             // not a number, which aborts the row and the list.
-                            reportData.GetType().GetProperty(pp.Name).SetValue(reportData, Convert.ToDecimal(xele.Attribute(pp.Name).Value), null);
+                            reportData.GetType().GetProperty(pp.Name).SetValue(reportData, Convert.ToDecimal(xele.Attribute(pp.Name).Value, CultureInfo.InvariantCulture), null);
                         }
 
                         else if (propertyDataTypeName.Equals("Int32"))
