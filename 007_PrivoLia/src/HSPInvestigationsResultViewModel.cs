@@ -390,7 +390,7 @@ namespace PrivoLia
                     // right away.
                     if (count < _bodyDataSource.Count)
                     {
-                        if (hs.InvestigationName.Id > 0)
+                        if (hs.InvestigationName != null && hs.InvestigationName.Id > 0)
                         {
                             bodyValidationEntry = true;
                         }
@@ -446,7 +446,6 @@ namespace PrivoLia
                 // The branch loaded from the database is matched against BranchList so the screen
                 // gets the list's own entry.
                 _headerData.Branch = lh.ValidateWithGivenIdAndList(selected_branch, BranchList);
-                _headerData.Date = Convert.ToDateTime(Celle.Attribute("Date").Value);
                 _headerData.RefDoctor = Celle.Attribute("Driver").Value;
                 CommonMstData selected_doctor = lh.GetMasterDataFromDataBaseUsingMstId(Celle.Attribute("DepartmentId").Value);
                 // The doctor comes from DepartmentId and the reference doctor from AreaId, which
