@@ -35,10 +35,13 @@ namespace RalbeFen
             win = new CustomWindow(this, "OK", "Cancel", "Coupons", true);
         }
 
-        /// <summary>Every row with a quantity needs its coupon and coupon account.</summary>
+        /// <summary>
+        /// Every row with a quantity needs its coupon and coupon account. The rows come back
+        /// ending in one blank row, as the bill's coupon lists do: their saves skip the last row.
+        /// </summary>
         public bool Validation()
         {
-            _couponsDataSource.RemoveAll(x => x.Qty == 0 && x.Coupons == null);
+            _couponsDataSource.RemoveAll(x => x.Qty == 0 && (x.Coupons == null || x.Coupons.Id <= 0));
             foreach (CouponsBodyData row in _couponsDataSource)
             {
                 row.Total = row.Qty * row.Denomination;
@@ -48,6 +51,7 @@ namespace RalbeFen
                     return false;
                 }
             }
+            _couponsDataSource.Add(new CouponsBodyData());
             return true;
         }
     }
