@@ -171,7 +171,7 @@ namespace PrivoLia
                 new XAttribute("DueDate", DateTime.Now.ToString(("yyyy-MM-dd"))),
                 new XAttribute("BranchId", _headerData.Branch.Id), new XAttribute("LocationId", _headerData.Location.Id),
                 
-                new XAttribute("AccountId", _headerData.Party.Id), 
+                new XAttribute("AccountId", _headerData.PatientAccount != null ? _headerData.PatientAccount.Id : _headerData.Party.Id), 
                 new XAttribute("ContraAccountId", _headerData.SalesAccount.Id),
                 
                 new XAttribute("VATAccountId", 0),new XAttribute("RoundoffAccountId", 0),new XAttribute("VoucherTypeId", VoucherTypeId),
