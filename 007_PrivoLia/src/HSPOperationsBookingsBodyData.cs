@@ -618,8 +618,8 @@ namespace PrivoLia
 
         /// <summary>
         /// Use this constructor for lines that reprice and update the footer. The parameterless one
-        /// leaves _viewModel and _mph null, and SetAmountByChangeOfProductOrUnitForServices
-        /// dereferences _viewModel as soon as Operations changes.
+        /// leaves _viewModel and _mph null, so SetAmountByChangeOfProductOrUnitForServices does
+        /// not reprice such a line when Operations changes.
         /// </summary>
         public HSPOperationsBookingsBodyData(HSPOperationsBookingsViewModel viewModel)
         {
@@ -739,7 +739,7 @@ namespace PrivoLia
         public void SetAmountByChangeOfProductOrUnitForServices()
         {
             //set normal sales amounts
-            if (_viewModel.SetRateAndMRPByChangeOfProductOrUnit(Operations.Id))
+            if (_viewModel != null && _viewModel.SetRateAndMRPByChangeOfProductOrUnit(Operations.Id))
             {
                 // Rates effective after this date are not used.
                 DateTime headerDate = _viewModel._headerData.Date;
