@@ -683,11 +683,11 @@ namespace PrivoLia
                 TalleTor.Helpers.VoucherDataHelper VDH = new TalleTor.Helpers.VoucherDataHelper();
                 VDH.AddLedgerDataXElement(bXEle, _menuItemId, _transId, 0, _headerData.Date.ToString("yyyy-MM-dd"),_headerData.Branch.Id,  _headerData.PatientAccount.Id, _headerData.SalesAccount.Id,_operationsfooterData.Roundoff, 0, _operationsbodyData.Narration, 0, _operationsfooterData.Roundoff, 0);
             }
-            // Refund posts patient against the cash account in the same shape as a cash receipt.
+            // Refund posts patient against the cash account, on the debit side (the reverse of a cash receipt).
             if (_operationsfooterData.Refund>0)
             {
                 TalleTor.Helpers.VoucherDataHelper VDH = new TalleTor.Helpers.VoucherDataHelper();
-                VDH.AddLedgerDataXElement(bXEle, _menuItemId, _transId, 0, _headerData.Date.ToString("yyyy-MM-dd"), _headerData.Branch.Id, _headerData.PatientAccount.Id, _headerData.CashAccount.Id, 0, _operationsfooterData.Refund, _operationsbodyData.Narration, 0, 0, _operationsfooterData.Refund);
+                VDH.AddLedgerDataXElement(bXEle, _menuItemId, _transId, 0, _headerData.Date.ToString("yyyy-MM-dd"), _headerData.Branch.Id, _headerData.PatientAccount.Id, _headerData.CashAccount.Id, _operationsfooterData.Refund, 0, _operationsbodyData.Narration, 0, _operationsfooterData.Refund, 0);
             }
             return bXEle;
         }
@@ -1325,7 +1325,7 @@ namespace PrivoLia
 
                     // PendingId also becomes AgainstRNo, so the row keeps its link to the pending
                     // item it was raised against.
-                    if (bXEle.Attribute("PendingId") != null) { data.PendingId = Convert.ToInt64(bXEle.Attribute("PendingId").Value); data.AgainstRNo = Convert.ToInt64(bXEle.Attribute("PendingId").Value); }
+                    if (bXEle.Attribute("PendingId") != null) { data.PendingId = Convert.ToInt64(bXEle.Attribute("PendingId").Value); data.AgainstRNo = Convert.ToInt64(bXEle.Attribute("PendingId").Value); data.PendingTypeId = Convert.ToInt32(pendingType); }
 
                     data.Qty = Convert.ToDecimal(bXEle.Attribute("Qty").Value);
                     data.Amount = Convert.ToDecimal(bXEle.Attribute("Rate").Value);
@@ -1598,7 +1598,7 @@ namespace PrivoLia
                 if (bXEle.Attribute("DepartmentId") != null) { PrivoLia.CommonMstData dData = lh.GetMasterDataFromDataBaseUsingMstId(bXEle.Attribute("DepartmentId").Value); _data.Doctor = lh.ValidateWithGivenIdAndList(dData, DoctorsList); }
                 if (bXEle.Attribute("Date1") != null) { _data.VisitDate = Convert.ToDateTime(bXEle.Attribute("Date1").Value); }
                 if (bXEle.Attribute("StyleNo") != null) { _data.VisitTime = bXEle.Attribute("StyleNo").Value; }
-                if (bXEle.Attribute("Qty") != null) { _data.MedicineQty = Convert.ToDecimal(bXEle.Attribute("Qty").Value); }
+                if (bXEle.Attribute("Qty") != null) { _data.MedicineQty = Convert.ToDecimal(bXEle.Attribute("Qty").Value); _data.Qty = _data.MedicineQty; }
                 _data.PendingTypeId = Convert.ToInt32(pendingType);
                 if (bXEle.Attribute("PendingId") != null) { _data.PendingId = Convert.ToInt64(bXEle.Attribute("PendingId").Value); }
                 if (bXEle.Attribute("LineInfo") != null) { _data.LineInfo = bXEle.Attribute("LineInfo").Value; }
