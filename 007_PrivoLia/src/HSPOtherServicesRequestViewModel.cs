@@ -799,6 +799,7 @@ namespace PrivoLia
                         data.PendingId = Convert.ToInt64(element.Attribute("PendingId").Value);
                         // The saved PendingId also becomes the row's AgainstRNo.
                         data.AgainstRNo = Convert.ToInt64(element.Attribute("PendingId").Value);
+                        data.PendingTypeId = (int)pendingType;
                     }
                     data.Qty = Convert.ToDecimal(element.Attribute("Qty").Value);
                     data.Amount = Convert.ToDecimal(element.Attribute("Rate").Value);
@@ -839,6 +840,7 @@ namespace PrivoLia
                 _headerData.CardAccount = lh.ValidateWithGivenIdAndList(cardAccountData, CardAccountList);
                
                 _servicesfooterData.BillValue = Convert.ToDecimal(element.Attribute("BillValue").Value);
+                _servicesfooterData.Roundoff = Convert.ToDecimal(element.Attribute("Roundoff").Value);
                 _servicesfooterData.Cash = Convert.ToDecimal(element.Attribute("Cash").Value);
                 _servicesfooterData.Card = Convert.ToDecimal(element.Attribute("Card").Value);
                 _servicesfooterData.Refund = Convert.ToDecimal(element.Attribute("Refund").Value);
