@@ -123,7 +123,7 @@ namespace PrivoLia
             set
             {
                 consultantFeeForConfiguration = value;
-                FirePropertyChanged("consultantFeeForConfiguration");
+                FirePropertyChanged("ConsultantFeeForConfiguration");
             }
         }
 
