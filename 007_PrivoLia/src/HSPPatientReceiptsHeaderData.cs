@@ -345,7 +345,7 @@ namespace PrivoLia
                         {
                             if (PendingId != 0)
                             {
-                                if (Amount <= PendingBalanceAmount)
+                                if (Amount <= PendingBalanceAmount || Amount == decimal.Zero)
                                 {
                                 }
                                 else
