@@ -360,8 +360,9 @@ namespace PrivoLia
                 _headerData.Remarks = xele.Attribute("Remarks").Value;
                 _headerData.BaseData.Id = Convert.ToInt64(xele.Attribute("VoucherTypeId").Value);
                 // LRDate holds the header Date as written by GetHeaderDataXElementForRoomTransfer.
-                // This replaces the Date set above, including the DateTime.Now used in new mode.
-                _headerData.Date = Convert.ToDateTime(xele.Attribute("LRDate").Value);
+                // In edit mode this replaces the Date set above; new mode keeps DateTime.Now.
+                if (editMode)
+                    _headerData.Date = Convert.ToDateTime(xele.Attribute("LRDate").Value);
                 _headerData.RoomAmount = Convert.ToDecimal(xele.Attribute("ExchangeRate").Value);
                 // Broker, Waybill, BRSStatus and BRSClearDate carry check-in date, check-in time,
                 // transfer time and transfer date. This mirrors the header writer.
