@@ -112,7 +112,17 @@ namespace PrivoLia
             if (jobj["FunctionCode"] != null)
             {
                 //Need to identify Whether Function Code is Json Object or Not.
-                var json = JsonConvert.DeserializeObject<Newtonsoft.Json.Linq.JObject>((string)jobj["FunctionCode"]);
+                Newtonsoft.Json.Linq.JObject json = null;
+                string codeText = (string)jobj["FunctionCode"];
+                try
+                {
+                    if (!string.IsNullOrEmpty(codeText))
+                        json = JsonConvert.DeserializeObject<Newtonsoft.Json.Linq.JObject>(codeText);
+                }
+                catch (JsonException)
+                {
+                    json = null;
+                }
                 // The stored text must be a JSON object whose "Code" is an object holding a
                 // "FunctionCode" object, and the source is that object's own "FunctionCode"
                 // property. So the path read is Code.FunctionCode.FunctionCode, and any other
@@ -120,7 +130,7 @@ namespace PrivoLia
                 if (json != null && json.Children().Count() > 0)
                 {
                     var jToken = json["Code"];
-                    if (jToken.Type == Newtonsoft.Json.Linq.JTokenType.Object)
+                    if (jToken != null && jToken.Type == Newtonsoft.Json.Linq.JTokenType.Object)
                     {
                         var jtWithChildName = json.SelectToken("Code.FunctionCode");
                         if (jtWithChildName != null)
