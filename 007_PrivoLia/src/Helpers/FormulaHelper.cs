@@ -43,9 +43,9 @@ namespace PrivoLia.Helpers
                     decimal outValue = 0;
                     // A row counts only if it has the property and its value parses as a decimal;
                     // other rows are skipped. If no row counts, the sum is 0 and the footer shows
-                    // "0". A null value throws, and the catch leaves the footer as it was.
+                    // "0". A null value reads as empty, so that row is skipped too.
                     string Total = bodyDataObj.Where(x => x.GetType().GetProperty(propertyName) != null
-                    && x.GetType().GetProperty(propertyName).GetValue(x).ToString() != string.Empty && decimal.TryParse(x.GetType().GetProperty(propertyName).GetValue(x).ToString(), out outValue))
+                    && Convert.ToString(x.GetType().GetProperty(propertyName).GetValue(x)) != string.Empty && decimal.TryParse(x.GetType().GetProperty(propertyName).GetValue(x).ToString(), out outValue))
                                     .Sum(x => Convert.ToDecimal(x.GetType().GetProperty(propertyName).GetValue(x))).ToString();
                     // The total is written as text, so the footer property must accept a string.
                     SetData(footerDataObj, propertyName, Total);
