@@ -694,11 +694,11 @@ namespace PrivoLia.Helpers
                 // To Debit Bank Account Entries
                 vch.AddLedgerDataXElement(XEleLRow, _menuItemId, _transId, 0, _headerData.Date.ToString("yyyy-MM-dd"), _headerData.Branch.Id, _headerData.PatientAccount.Id, _headerData.CardAccount.Id, 0, _footerData.Card, _bodyData.Narration, 0, 0, _footerData.Card);
             }
-            // A refund uses the cash account, in the same way as a cash payment.
+            // A refund uses the cash account and is posted on the debit side, like the bill value.
             if (_footerData.Refund > 0)
             {
                 //To Credit Cash Account Entries 
-                vch.AddLedgerDataXElement(XEleLRow, _menuItemId, _transId, 0, _headerData.Date.ToString("yyyy-MM-dd"), _headerData.Branch.Id, _headerData.PatientAccount.Id, _headerData.CashAccount.Id, 0, _footerData.Refund, _bodyData.Narration, 0, 0, _footerData.Refund);
+                vch.AddLedgerDataXElement(XEleLRow, _menuItemId, _transId, 0, _headerData.Date.ToString("yyyy-MM-dd"), _headerData.Branch.Id, _headerData.PatientAccount.Id, _headerData.CashAccount.Id, _footerData.Refund, 0, _bodyData.Narration, 0, _footerData.Refund, 0);
             }
             return XEleLRow;
         }
@@ -748,7 +748,8 @@ namespace PrivoLia.Helpers
         /// <summary>
         /// Rebuilds the grid from saved line records. With requiredClear false, it drops only the
         /// trailing blank row, so loaded lines are added after the rows already there. It always
-        /// ends with a fresh blank row. acceptedRejectedXele and pendingType are not used.
+        /// ends with a fresh blank row. acceptedRejectedXele is not used; pendingType is stored on
+        /// each loaded row.
         /// </summary>
         public void BodyFillingValues(XElement XEle, XElement acceptedRejectedXele,
             bool requiredClear, PendingType pendingType)
@@ -770,6 +771,7 @@ namespace PrivoLia.Helpers
                 if (invQDataXele.Name.ToString() == "ProductsData")
                 {
                     HSPInvestigationsBodyData sourcedata = new HSPInvestigationsBodyData(this);
+                    sourcedata.PendingTypeId = Convert.ToInt32(pendingType);
                     CommonMstData mstData = lh.GetMasterDataFromDataBaseUsingMstId(invQDataXele.Attribute("ProductId").Value);
                     // The investigation is looked up by its saved id and matched against
                     // InvestigationsList, so the row holds the list entry the combo box shows.
