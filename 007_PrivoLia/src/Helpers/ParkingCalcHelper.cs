@@ -70,15 +70,25 @@ namespace PrivoLia.Helpers
             {
                 // The FunctionCode column holds a JSON document as text, so it is parsed a second
                 // time here.
-                JObject joResponse = JsonConvert.DeserializeObject<JObject>((string)jobj["FunctionCode"]);
+                JObject joResponse = null;
+                string codeText = (string)jobj["FunctionCode"];
+                try
+                {
+                    if (!string.IsNullOrEmpty(codeText))
+                        joResponse = JsonConvert.DeserializeObject<JObject>(codeText);
+                }
+                catch (JsonException)
+                {
+                    joResponse = null;
+                }
                 if (joResponse != null)
                 {
                     if (joResponse.Children().Count() > 0)
                     {
                         var code = joResponse["Code"];
-                        // If the parsed object has no "Code" key, code is null and reading Type
-                        // throws.
-                        if (code.Type == JTokenType.Object)
+                        // If the parsed object has no "Code" key, code is null and the row
+                        // gives no code.
+                        if (code != null && code.Type == JTokenType.Object)
                         {
                             // The stored JSON must nest three levels deep,
                             // Code.FunctionCode.FunctionCode, with a string at the innermost key.
@@ -174,6 +184,7 @@ namespace PrivoLia.Helpers
             }
             catch (Exception)
             {
+                throw;
             }
             return decimal.Zero;
         }
