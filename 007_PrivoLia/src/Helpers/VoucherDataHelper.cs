@@ -2527,8 +2527,8 @@ namespace PrivoLia.Helpers
                         else
                         {
                             // This branch runs only when the Formula attribute is absent, so
-                            // reading its Value here throws.
-                            string propertyName = fXele.Attribute("Formula").Value;
+                            // the property name is empty and no property is read.
+                            string propertyName = (string)fXele.Attribute("Formula") ?? string.Empty;
                             PropertyInfo property = obj.GetType().GetProperty(propertyName);
                             if (!string.IsNullOrEmpty(propertyName) && property != null)
                             {

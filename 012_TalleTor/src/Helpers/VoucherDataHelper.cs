@@ -2215,7 +2215,7 @@ namespace TalleTor.Helpers
                         }
                         else
                         {
-                            string strFormula = fXele.Attribute("Formula").Value;
+                            string strFormula = (string)fXele.Attribute("Formula") ?? string.Empty;
                             PropertyInfo propfrmula = obj.GetType().GetProperty(strFormula);
                             if (!string.IsNullOrEmpty(strFormula) && propfrmula != null)
                             {
