@@ -861,8 +861,7 @@ namespace PrivoLia
 						if (billValue > 0)
 						{
 							// Needs the view model given to the constructor, and its _headerData,
-							// to be non-null. In the card case only Card is set, and Cash keeps
-							// its previous value.
+							// to be non-null. In the card case Cash is cleared before Card is set.
 							if (!_viewModel._headerData.CardChecked)
 							{
 								// Card is cleared before Cash is set, so the last Cash/Card
@@ -872,7 +871,10 @@ namespace PrivoLia
 								Cash = billValue;
 							}
 							else
+							{
+								Cash = 0;
 								Card = billValue;
+							}
 						}
 						else
 						{
