@@ -1545,10 +1545,11 @@ namespace PrivoLia.HospitalManagementModel
         /// </summary>
         public void AddRMADatatoDataGridPV(XElement xele)
         {
+            MedicinesOpeningStockBodyData data = null;
             try
             {
                 // The last row is always the blank entry row that a new scan fills.
-                MedicinesOpeningStockBodyData data = _bodyDataSource[_bodyDataSource.Count - 1];
+                data = _bodyDataSource[_bodyDataSource.Count - 1];
                 if (data != null)
                 {
                     data.IsMRPFill = false;
@@ -1696,8 +1697,15 @@ namespace PrivoLia.HospitalManagementModel
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                if (data != null)
+                {
+                    data.IsMRPFill = true;
+                    data.IsSchemeQtyFill = true;
+                }
+                BrivaVio.DataLibCustomMessageBox messageBox = new BrivaVio.DataLibCustomMessageBox(BrivaVio.MessageType.Info, "The scanned item could not be added: " + ex.Message);
+                messageBox.ShowDialog();
             }
         }
         #endregion
