@@ -169,7 +169,7 @@ namespace PrivoLia.HospitalManagementModel
 
                 if (headerDataXEle.Attribute("FromBranchId") != null)
                 {
-                    CommonMstData tmpFBranch = lh.GetMasterDataFromDataBaseUsingMstId(headerDataXEle.Attribute("BranchId").Value);
+                    CommonMstData tmpFBranch = lh.GetMasterDataFromDataBaseUsingMstId(headerDataXEle.Attribute("FromBranchId").Value);
                     _headerData.FromBranch = lh.ValidateWithGivenIdAndList(tmpFBranch, BranchList);
                 }
 

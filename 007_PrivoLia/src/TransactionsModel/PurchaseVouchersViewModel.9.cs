@@ -146,7 +146,7 @@ namespace PrivoLia.TransactionsModel
                 }
                 if (headerDataXEle.Attribute("FromBranchId") != null)
                 {
-                    _headerData.FromBranch = lh.ValidateWithGivenIdAndList(lh.GetMasterDataFromDataBaseUsingMstId(headerDataXEle.Attribute("BranchId").Value), BranchList);
+                    _headerData.FromBranch = lh.ValidateWithGivenIdAndList(lh.GetMasterDataFromDataBaseUsingMstId(headerDataXEle.Attribute("FromBranchId").Value), BranchList);
 
                 }
                 // LocationId is read a second time here, so one id fills both Location and
