@@ -124,8 +124,8 @@ namespace PrivoLia
         }
 
         /// <summary>
-        /// Builds one Pending record per included row. Here rows are filtered by vendor and
-        /// positive PO quantity only, while the branch is taken from the parameter.
+        /// Builds one Pending record per included row. Rows are filtered by branch, vendor and
+        /// positive PO quantity, as the product rows are.
         /// </summary>
         public XElement GetPendingDataXElementForPOH(PendingType pendingType, CommonMstData branch, CommonMstData party)
         {
@@ -135,6 +135,7 @@ namespace PrivoLia
             foreach (ProductionFENTAZAPurchaseBodyData rowData in _bodyDataSource)
             {
                 if (rowData.POQty > 0 &&
+                    rowData.Branch.Id.Equals(branch.Id) &&
                     rowData.Vendor.Id.Equals(party.Id))
                 {
                     countVariable++;
@@ -311,6 +312,7 @@ namespace PrivoLia
         public void FillingValuesForClientSystemsRSRB(XElement editedDataXEle, bool requiredClear, bool editMode)
         {
             XElement editedOnlyDataXEle = new XElement("Data");
+            XElement productsXEle = null;
             foreach (XElement element in editedDataXEle.Elements())
             {
                 if (element.Name.ToString() == "Header")
@@ -324,11 +326,9 @@ namespace PrivoLia
                 {
                     #region Products
 
-                    BodyFillingValuesForRSRB(element, editedOnlyDataXEle, requiredClear);
-
-                    // Footer totals are refreshed right after the rows are rebuilt, so they never
-                    // show the totals from before the reload.
-                    UpdateFooterData();
+                    // Rows are rebuilt below, once Pending and Voucher elements after Products
+                    // are collected.
+                    productsXEle = element;
 
                     #endregion
                 }
@@ -348,6 +348,14 @@ namespace PrivoLia
 
                     #endregion
                 }
+            }
+            if (productsXEle != null)
+            {
+                BodyFillingValuesForRSRB(productsXEle, editedOnlyDataXEle, requiredClear);
+
+                // Footer totals are refreshed right after the rows are rebuilt, so they never
+                // show the totals from before the reload.
+                UpdateFooterData();
             }
         }
 

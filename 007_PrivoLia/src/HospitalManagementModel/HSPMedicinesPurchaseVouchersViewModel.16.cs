@@ -125,9 +125,9 @@ namespace PrivoLia.HospitalManagementModel
             {
                 if (item.POQty > 0)
                 {
-                    // Lines with no ordered quantity make no pending row. The branch argument is
-                    // written out as given and is not compared with each line's branch.
-                    if (item.Vendor.Id.Equals(party.Id))
+                    // Lines with no ordered quantity make no pending row. Only lines whose branch
+                    // matches the branch argument are written.
+                    if (item.Branch.Id.Equals(branch.Id) && item.Vendor.Id.Equals(party.Id))
                     {
                         // RNo restarts at 1 on each call, so pending rows for one party are
                         // numbered 1, 2, 3 in grid order.
@@ -276,6 +276,7 @@ namespace PrivoLia.HospitalManagementModel
         public void FillingValuesForClientSystemsRSRB(XElement editedDataXEle, bool requiredClear, bool editMode)
         {
             XElement header = new XElement("Data");
+            XElement products = null;
             // Child elements other than Header, Products, Pending and Voucher are ignored.
             foreach (var item in editedDataXEle.Elements())
             {
@@ -289,13 +290,9 @@ namespace PrivoLia.HospitalManagementModel
                 }
                 else if (item.Name.ToString() == "Products")
                 {
-                    // Body lines are reloaded as soon as the Products element is reached. Pending
-                    // and Voucher elements that come after it in the document are not yet in the
-                    // collection passed here.
-                    BodyFillingValuesForRSRB(item, header, requiredClear);
-                    // Footer totals are recalculated right after the lines are replaced, so they
-                    // match the new grid.
-                    UpdateFooterData();
+                    // Body lines are reloaded after every element has been read, so Pending and
+                    // Voucher elements that come after Products are already collected.
+                    products = item;
                 }
                 else if (item.Name.ToString() == "Pending")
                 {
@@ -305,6 +302,13 @@ namespace PrivoLia.HospitalManagementModel
                 {
                     header.Add(item);
                 }
+            }
+            if (products != null)
+            {
+                BodyFillingValuesForRSRB(products, header, requiredClear);
+                // Footer totals are recalculated right after the lines are replaced, so they
+                // match the new grid.
+                UpdateFooterData();
             }
         }
         public void BodyFillingValuesForRSRB(XElement productsXEle, XElement pendingXele, bool clearingRequired)

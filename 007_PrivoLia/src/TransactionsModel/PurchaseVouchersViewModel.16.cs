@@ -125,8 +125,8 @@ namespace PrivoLia.TransactionsModel
         /// <summary>
         /// Creates one pending record per included row with a fresh PendingId taken from the
         /// running _pendingId counter. Each call advances that counter, so calling it again for the
-        /// same data produces new ids. Rows are filtered by vendor only; branch is written as
-        /// PendingBranchId but is not used to filter.
+        /// same data produces new ids. Rows are filtered by branch and vendor, as the product rows
+        /// are.
         /// </summary>
         public XElement GetPendingDataXElementForPOH(PendingType pendingType, CommonMstData branch, CommonMstData party)
         {
@@ -137,7 +137,7 @@ namespace PrivoLia.TransactionsModel
             {
                 if (item.POQty > 0)
                 {
-                    if (item.Vendor.Id.Equals(party.Id))
+                    if (item.Branch.Id.Equals(branch.Id) && item.Vendor.Id.Equals(party.Id))
                     {
                         rNo++;
                         // _pendingId is incremented before use, so the first id issued is one more
@@ -321,6 +321,7 @@ namespace PrivoLia.TransactionsModel
         public void FillingValuesForClientSystemsRSRB(XElement editedDataXEle, bool requiredClear, bool editMode)
         {
             XElement finalDataXEle = new XElement("Data");
+            XElement productsXEle = null;
             foreach (XElement blokXele in editedDataXEle.Elements())
             {
                 if (blokXele.Name.ToString() == "Header")
@@ -332,8 +333,7 @@ namespace PrivoLia.TransactionsModel
                 }
                 if (blokXele.Name.ToString() == "Products")
                 {
-                    this.BodyFillingValuesForRSRB(blokXele, finalDataXEle, requiredClear);
-                    this.UpdateFooterData();
+                    productsXEle = blokXele;
                 }
 
                 if (blokXele.Name.ToString() == "Pending")
@@ -345,6 +345,12 @@ namespace PrivoLia.TransactionsModel
                     finalDataXEle.Add(blokXele);
                 }
 
+            }
+            // Lines are rebuilt once Pending and Voucher elements after Products are collected.
+            if (productsXEle != null)
+            {
+                this.BodyFillingValuesForRSRB(productsXEle, finalDataXEle, requiredClear);
+                this.UpdateFooterData();
             }
         }
         /// <summary>
