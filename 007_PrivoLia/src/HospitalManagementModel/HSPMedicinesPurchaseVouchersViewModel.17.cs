@@ -344,8 +344,8 @@ namespace PrivoLia.HospitalManagementModel
                 {
                     // The base-currency value is the assessable value times the header exchange
                     // rate. For example, an AssVal of 100 at a rate of 2.5 gives 250. The date
-                    // comes from the header, not from the line.
-                    XElement xeleSVInp = new VoucherDataHelper().GetStockValuationDataXElement( _menuItemId, _transId, rNo, _headerData.DateAsString, _headerData.AcceptedBin.Id,
+                    // comes from the line, as in the stock ledger.
+                    XElement xeleSVInp = new VoucherDataHelper().GetStockValuationDataXElement( _menuItemId, _transId, rNo, data.DateAsString, _headerData.AcceptedBin.Id,
                         data.Product.Id, data.AcceptedQty, data.AssVal, data.AssVal * _headerData.ExchangeRate, decimal.Zero, decimal.Zero, decimal.Zero,
                         _headerData.Currency.Id, _headerData.ExchangeRate, 0);
                     xeleStockValuation.Add(xeleSVInp);
@@ -354,7 +354,7 @@ namespace PrivoLia.HospitalManagementModel
                     {
                         // Rejected quantity is valued at zero in both currencies and posted to the
                         // rejected bin.
-                        XElement xeleRejectedSVInp = new VoucherDataHelper().GetStockValuationDataXElement(_menuItemId, _transId, rNo, _headerData.DateAsString, _headerData.RejectedBin.Id, data.Product.Id,
+                        XElement xeleRejectedSVInp = new VoucherDataHelper().GetStockValuationDataXElement(_menuItemId, _transId, rNo, data.DateAsString, _headerData.RejectedBin.Id, data.Product.Id,
                             data.RejectedQty, decimal.Zero, decimal.Zero, decimal.Zero, decimal.Zero, decimal.Zero, _headerData.Currency.Id, _headerData.ExchangeRate, 0);
                         xeleStockValuation.Add(xeleRejectedSVInp);
                     }

@@ -425,11 +425,11 @@ namespace PrivoLia.TransactionsModel
                 // consistent with the ledger section.
                 if (data.PendingTypeId != System.Convert.ToInt32(LandevelEnums.PendingType.PendingChallans))
                 {
-                    // The date comes from the header rather than the row, unlike the stock ledger.
+                    // The date comes from the row, as in the stock ledger.
                     // The second value is AssVal multiplied by the header exchange rate. For
                     // example, an AssVal of 100 at a rate of 3.5 gives 350.
                     XElement xelement = new VoucherDataHelper().GetStockValuationDataXElement(_menuItemId, _transId
-                                                                , rNo, _headerData.DateAsString, _headerData.AcceptedBin.Id
+                                                                , rNo, data.DateAsString, _headerData.AcceptedBin.Id
                                                                 , data.Product.Id, data.AcceptedQty, data.AssVal, (data.AssVal * _headerData.ExchangeRate)
                                                                 , 0, 0, 0, _headerData.Currency.Id, _headerData.ExchangeRate, 0);
                     xelementParent.Add(xelement);
@@ -439,7 +439,7 @@ namespace PrivoLia.TransactionsModel
                     if (data.RejectedQty > 0)
                     {
                         xelement = new VoucherDataHelper().GetStockValuationDataXElement(_menuItemId, _transId
-                                                                , rNo, _headerData.DateAsString, _headerData.RejectedBin.Id
+                                                                , rNo, data.DateAsString, _headerData.RejectedBin.Id
                                                                 , data.Product.Id, data.RejectedQty, 0, 0, 0, 0, 0
                                                                 , _headerData.Currency.Id, _headerData.ExchangeRate, 0);
                         xelementParent.Add(xelement);
