@@ -301,8 +301,7 @@ namespace PrivoLia.HospitalManagementModel
 
 
             // The rounding difference is posted only when it is nonzero. Which side it goes to is
-            // chosen by the sign of the footer's Roundoff, not by the sign of roundoffDivVal
-            // computed here, so the two can disagree for an imported bill.
+            // chosen by the sign of roundoffDivVal computed here.
             if (roundoffDivVal != 0)
             {
                 GeneralSettingsRoundoffSettingsData generalSettings = LoginUserSession._getGeneralSettingsData;
@@ -321,7 +320,7 @@ namespace PrivoLia.HospitalManagementModel
                 decimal crAmt = 0;
                 decimal drAmtInCC = 0;
                 decimal crAmtInCC = 0;
-                if (_footerData.Roundoff < 0)
+                if (roundoffDivVal < 0)
                 {
                     drAmt = Math.Abs(roundoffDivVal);
                     drAmtInCC = Math.Abs(drAmt * _headerData.ExchangeRate);
@@ -350,28 +349,27 @@ namespace PrivoLia.HospitalManagementModel
                     {
                         Int64 acc1 = 0;
                         if (data.VATAccountId > 0) { acc1 = data.VATAccountId; } else { acc1 = data.Account.Id; }
-                        // Taxes on charges are passed with the same value in both amount and
-                        // in-company-currency positions, with no exchange rate applied, unlike the
-                        // row taxes above.
-                        new VoucherDataHelper().AddLedgerDataXElement(ledgerData, _menuItemId, _transId, lin, filterList[0].DateAsString, _headerData.Branch.Id, filterList[0].Party.Id, acc1, 0, data.VAT, data.LineInfo, 1, 0, data.VAT);
+                        // Taxes on charges are converted by the header exchange rate for the
+                        // in-company-currency position, like the row taxes above.
+                        new VoucherDataHelper().AddLedgerDataXElement(ledgerData, _menuItemId, _transId, lin, filterList[0].DateAsString, _headerData.Branch.Id, filterList[0].Party.Id, acc1, 0, data.VAT, data.LineInfo, 1, 0, data.VAT * _headerData.ExchangeRate);
                     }
                     if (data.ST != 0)
                     {
                         Int64 acc2 = 0;
                         if (data.STAccountId > 0) { acc2 = data.STAccountId; } else { acc2 = data.Account.Id; }
-                        new VoucherDataHelper().AddLedgerDataXElement(ledgerData, _menuItemId, _transId, lin, filterList[0].DateAsString, _headerData.Branch.Id, filterList[0].Party.Id, acc2, 0, data.ST, data.LineInfo, 1, 0, data.ST);
+                        new VoucherDataHelper().AddLedgerDataXElement(ledgerData, _menuItemId, _transId, lin, filterList[0].DateAsString, _headerData.Branch.Id, filterList[0].Party.Id, acc2, 0, data.ST, data.LineInfo, 1, 0, data.ST * _headerData.ExchangeRate);
                     }
                     if (data.Cess != 0)
                     {
                         Int64 acc3 = 0;
                         if (data.CessAccountId > 0) { acc3 = data.CessAccountId; } else { acc3 = data.Account.Id; }
-                        new VoucherDataHelper().AddLedgerDataXElement(ledgerData, _menuItemId, _transId, lin, filterList[0].DateAsString, _headerData.Branch.Id, filterList[0].Party.Id, acc3, 0, data.Cess, data.LineInfo, 1, 0, data.Cess);
+                        new VoucherDataHelper().AddLedgerDataXElement(ledgerData, _menuItemId, _transId, lin, filterList[0].DateAsString, _headerData.Branch.Id, filterList[0].Party.Id, acc3, 0, data.Cess, data.LineInfo, 1, 0, data.Cess * _headerData.ExchangeRate);
                     }
                     if (data.CST != 0)
                     {
                         Int64 acc4 = 0;
                         if (data.CSTAccountId > 0) { acc4 = data.CSTAccountId; } else { acc4 = data.Account.Id; }
-                        new VoucherDataHelper().AddLedgerDataXElement(ledgerData, _menuItemId, _transId, lin, filterList[0].DateAsString, _headerData.Branch.Id, filterList[0].Party.Id, acc4, 0, data.CST, data.LineInfo, 1, 0, data.CST);
+                        new VoucherDataHelper().AddLedgerDataXElement(ledgerData, _menuItemId, _transId, lin, filterList[0].DateAsString, _headerData.Branch.Id, filterList[0].Party.Id, acc4, 0, data.CST, data.LineInfo, 1, 0, data.CST * _headerData.ExchangeRate);
                     }
                     // The charge or deduction row is always posted, even when both amounts are
                     // zero. A deduction goes to the debit side and a charge to the credit side,

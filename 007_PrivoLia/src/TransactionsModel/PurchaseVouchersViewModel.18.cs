@@ -527,10 +527,9 @@ namespace PrivoLia.TransactionsModel
                 decimal roundOffDr = 0, roundOffCr = 0;
                 decimal roundOffDrInCC = 0, roundOffCrInCC = 0;
 
-                // The debit or credit side is picked from the sign of _footerData.Roundoff, not
-                // from roundOffValue computed just above. When the two signs differ, the credit
-                // side receives a negative amount.
-                if (_footerData.Roundoff < 0)
+                // The debit or credit side is picked from the sign of roundOffValue computed just
+                // above.
+                if (roundOffValue < 0)
                 {
                     roundOffDr = Math.Abs(roundOffValue);
                     roundOffDrInCC = Math.Abs(roundOffDr * _headerData.ExchangeRate);
