@@ -180,8 +180,11 @@ namespace PrivoLia.HospitalManagementModel
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                DataLibCustomMessageBox errMsg = new DataLibCustomMessageBox(
+                      MessageType.Information, "Unable to add the scanned product: " + ex.Message);
+                errMsg.ShowDialog();
             }
         }
 
@@ -427,8 +430,11 @@ namespace PrivoLia.HospitalManagementModel
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                DataLibCustomMessageBox errMsg = new DataLibCustomMessageBox(
+                      MessageType.Information, "Unable to add the scanned product: " + ex.Message);
+                errMsg.ShowDialog();
             }
         }
 

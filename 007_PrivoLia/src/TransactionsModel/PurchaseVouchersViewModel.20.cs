@@ -118,13 +118,14 @@ namespace PrivoLia.TransactionsModel
         /// Adds one scanned return-authorised item from xele to the grid. If a matching line
         /// already exists, its Qty goes up by one. If not, the item is filled into the last grid
         /// row, which is treated as the empty entry row, and a new row is appended. Any exception,
-        /// including from missing attributes, is swallowed, and the grid is left as far as it got.
+        /// including from missing attributes, is shown in a message, and the grid is left as far
+        /// as it got.
         /// </summary>
         public void AddRMADatatoDataGrid(XElement xele)
         {
             try
             {
-                // Throws on an empty _bodyDataSource; the catch below turns that into no action.
+                // Throws on an empty _bodyDataSource; the catch below reports it.
                 PurchaseVouchersBodyData _bodyData = _bodyDataSource[_bodyDataSource.Count - 1];
 
                 if (_bodyData != null)
@@ -342,8 +343,11 @@ namespace PrivoLia.TransactionsModel
                     }
                 }
             }
-            catch (Exception)
-            {}
+            catch (Exception ex)
+            {
+                DataLibCustomMessageBox _msb = new DataLibCustomMessageBox(MessageType.Information, "Unable to add the scanned product: " + ex.Message);
+                _msb.ShowDialog();
+            }
         }
 
         #endregion
