@@ -391,10 +391,10 @@ namespace PrivoLia.HospitalManagementModel
                     // branch.
                     if (count < _bodyDataSource.Count)
                     {
-                        // Base unit data is looked up before the null check on item.Product. The
+                        // Base unit data is looked up only when item.Product is set. The
                         // IsSerialNoProduct flag it returns decides which barcode or RMA rule
                         // applies to this row.
-                        MstBaseUnitData _mst = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(item.Product.Id);
+                        MstBaseUnitData _mst = item.Product != null ? new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(item.Product.Id) : null;
 
                         // IsFQ == 0 is a normal paid row, which needs product, contra account and
                         // a non-zero Qty. IsFQ rows are checked against FreeQty instead.
