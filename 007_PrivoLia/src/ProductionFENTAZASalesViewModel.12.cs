@@ -54,9 +54,9 @@ namespace PrivoLia
             // Balance is taken from the rounded bill, not the raw one. So payments are compared
             // against the amount the party is actually billed.
             Balance = RoundoffValue - Payments;
-            // The party type is checked on the header party, while PendingBaseId below is taken
-            // from the first body row's party.
-            PartyMstData miner = lh.GetPartyMstData(_headerData.Party.Id);
+            // The party type is checked on the first body row's party, the one PendingBaseId below
+            // is taken from.
+            PartyMstData miner = lh.GetPartyMstData(filterList[0].Party.Id);
             // Pharmacy and pharma account group parties get no pending record. For them an empty
             // Pending element is returned.
             if(!miner.BaseData.TypeId.Equals(Convert.ToInt32(MstTypeId.Pharmacy_Account_Group))&& !miner.BaseData.TypeId.Equals(Convert.ToInt32(MstTypeId.Pharma_Account_Group)))

@@ -52,7 +52,7 @@ namespace PrivoLia.HospitalManagementModel
             // Payments are taken from the rounded bill value rather than the raw total, so the
             // pending amount agrees with the Balance written by the summary builder.
             PendingValue = PendingRoundOff - partyPaymentTotal;
-            var PartyMstData = lh.GetPartyMstData(_headerData.Party.Id);
+            var PartyMstData = lh.GetPartyMstData(filterList[0].Party.Id);
             // Cash, bank and insurance customers get no pending record, and the caller receives an
             // empty Pending element. Every other party type gets exactly one row.
             if (!PartyMstData.BaseData.TypeId.Equals(Convert.ToInt32(LandevelEnums.MstTypeId.CashCustomers)) && !PartyMstData.BaseData.TypeId.Equals(Convert.ToInt32(LandevelEnums.MstTypeId.BankCustomers)) && !PartyMstData.BaseData.TypeId.Equals(Convert.ToInt32(LandevelEnums.MstTypeId.InsuranceCustomers)))

@@ -164,7 +164,7 @@ namespace PrivoLia.TransactionsModel {
 
             _pendingValue = _roundoffValue - _paymentValue;
 
-            PartyMstData _party = lh.GetPartyMstData(_headerData.Party.Id);
+            PartyMstData _party = lh.GetPartyMstData(filterList[0].Party.Id);
 
             // Cash, bank and department parties get no outstanding-balance record, so the Pending
             // element comes back empty for them.

@@ -481,7 +481,7 @@ namespace PrivoLia.TransactionsModel
             // leaves 615.
             balance =net25 - totalPayments;
 
-            var partyData = lh.GetPartyMstData(_headerData.Party.Id);
+            var partyData = lh.GetPartyMstData(filterList[0].Party.Id);
 
             // Cash customers, cash suppliers and credit-card customers get no pending entry, so
             // the element is returned empty for them.
