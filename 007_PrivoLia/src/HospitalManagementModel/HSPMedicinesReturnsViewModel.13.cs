@@ -133,10 +133,9 @@ namespace PrivoLia.HospitalManagementModel
                 decimal RoundoffDbAmount = 0;
                 decimal RoundoffCrAmountInNative = 0;
                 decimal RoundoffDbAmountInNative = 0;
-                // The side of the posting follows the sign of the footer's Roundoff, not the sign
-                // of roundoffDiff. The credit side stores the absolute difference, while the debit
-                // side stores the signed difference.
-                if (_footerData.Roundoff < 0)
+                // The side of the posting follows the sign of roundoffDiff. Both the credit side
+                // and the debit side store the absolute difference.
+                if (roundoffDiff < 0)
                 {
                     RoundoffCrAmount = Math.Abs(roundoffDiff);
                     RoundoffCrAmountInNative = Math.Abs(RoundoffCrAmount * _headerData.ExchangeRate);
