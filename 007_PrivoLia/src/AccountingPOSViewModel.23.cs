@@ -24,9 +24,9 @@ namespace PrivoLia
         /// </summary>
         public void FillingNoSalesBarcodeDataToBodyInPOSReturns(XElement xele)
         {
-            // Any failure is swallowed by the empty catch, including a missing attribute or a bad
-            // number or date in the match filters, so a bad scan leaves the body unchanged with no
-            // message.
+            // Any failure, including a missing attribute or a bad number or date in the match
+            // filters, is shown in an error message by the catch below, and the body is left as it
+            // was at the point of failure.
             try
             {
                 CommonMstData product = new CommonMstData();
@@ -176,7 +176,11 @@ namespace PrivoLia
                     DoNotAllowDuplicateProductsInSales();
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                DataLibCustomMessageBox errorBox = new DataLibCustomMessageBox(MessageType.Error, ex.Message);
+                errorBox.ShowDialog();
+            }
         }
         /// <summary>
         /// Rebuilds a saved transaction from XML. Each child of every top-level element is sent to

@@ -175,8 +175,8 @@ namespace PrivoLia
 
         /// <summary>
         /// Builds or updates a bill line from an item element. Attributes that are absent keep the
-        /// row defaults, and any exception is swallowed, so a bad element adds nothing and gives no
-        /// message.
+        /// row defaults, and any exception is shown in an error message, so a bad element adds
+        /// nothing.
         /// </summary>
         public void AddRMADatatoDataGrid(XElement xele, bool editMode)
         {
@@ -213,7 +213,8 @@ namespace PrivoLia
                         // A scanned line matches an existing row only when product, unit and line
                         // info (compared case-insensitively to the Barcode attribute) all agree;
                         // the Barcode attribute is read here without a null check, so an element
-                        // without it throws and the outer catch drops the scan silently.
+                        // without it throws and the outer catch drops the scan with an error
+                        // message.
                         var isUnitExist = _bodyDataSource.Where(x => x.Product.Id.Equals(currentProduct.Id) && x.Unit.Id.Equals(currentUnit.Id) && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())).ToList();
                         if (isUnitExist != null && isUnitExist.Count > 0)
                         {
@@ -355,9 +356,10 @@ namespace PrivoLia
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                DataLibCustomMessageBox errorBox = new DataLibCustomMessageBox(MessageType.Error, ex.Message);
+                errorBox.ShowDialog();
             }
         }
 

@@ -271,7 +271,7 @@ namespace PrivoLia
 
         /// <summary>
         /// Applies one scanned barcode element. Any exception, including a missing attribute, is
-        /// caught and ignored, so a failed scan leaves the grid as it was.
+        /// caught and shown in an error message, and the scan stops where it failed.
         /// </summary>
         public void AddRMADatatoDataGrid(XElement xele)
         {
@@ -311,7 +311,7 @@ namespace PrivoLia
 
                         // A repeat scan matches on product, unit and barcode, ignoring case in the
                         // barcode. The Barcode attribute is required here. Without it the lookup
-                        // throws, and the catch turns the scan into no change.
+                        // throws, and the catch shows the error and adds nothing.
                         List<EduMgmtLibraryManagementBodyData> DList = _bodyDataSource.Where(x => x.Product.Id.Equals(product.Id)
                             && x.Unit.Id.Equals(unit.Id)
                             && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())).ToList();
@@ -374,8 +374,10 @@ namespace PrivoLia
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                DataLibCustomMessageBox msgBox = new DataLibCustomMessageBox(MessageType.Error, ex.Message);
+                msgBox.ShowDialog();
             }
         }
 
@@ -814,8 +816,8 @@ namespace PrivoLia
         }
 
         /// <summary>
-        /// Set-offs cover only rows linked to a pending with a positive Qty, numbered only among
-        /// those rows. A zero-quantity row leaves its pending untouched.
+        /// Set-offs cover only rows linked to a pending with a positive Qty, numbered by grid
+        /// position like the product rows. A zero-quantity row leaves its pending untouched.
         /// </summary>
         public XElement GetPendingSetoffDataXElementForStockTransfer()
         {
@@ -824,9 +826,9 @@ namespace PrivoLia
 
             foreach (EduMgmtLibraryManagementBodyData pObj in this._bodyDataSource)
             {
+                rNo++;
                 if (pObj.PendingId > 0 && pObj.Qty > decimal.Zero)
                 {
-                    rNo++;
                     XElement xElePendingSetoffDataData = new XElement("PendingSetoffData",
                         new XAttribute("PendingId", pObj.PendingId),
                         new XAttribute("MenuItemId", _menuItemId),

@@ -81,8 +81,8 @@ namespace PrivoLia
 
         #region Add RMA Row To Grid
         /// <summary>
-        /// Adds or updates a grid line from a scanned barcode element. Any failure is swallowed by
-        /// the empty catch, so a bad scan leaves the grid unchanged with no message.
+        /// Adds or updates a grid line from a scanned barcode element. Any failure is shown in an
+        /// error message, and a bad scan leaves the grid as it was at the point of failure.
         /// </summary>
         public void AddRMADatatoDataGrid(XElement xele, bool editMode)
         {
@@ -90,8 +90,8 @@ namespace PrivoLia
             {
                 // The grid always keeps one trailing blank row; a new product is written into that
                 // row and AddNewRowToTheDataGridWithHeaderMstValues then appends the next blank
-                // one. An empty list makes this index -1 and throws, which the empty catch below
-                // swallows.
+                // one. An empty list makes this index -1 and throws, which the catch below
+                // reports.
                 InterBranchBodyData ibInvt = _bodyDataSource[_bodyDataSource.Count - 1];
                 if (ibInvt != null)
                 {
@@ -125,7 +125,7 @@ namespace PrivoLia
                             // and batch attribute matches, so the same barcode at a different MRP,
                             // rate, expiry or margin gets its own line. These attributes are read
                             // without null checks, so a missing one throws and the scan is dropped
-                            // silently.
+                            // with an error message.
                             chk = _bodyDataSource.Where(x => x.Product.Id.Equals(product.Id) &&
                                     x.Unit.Id.Equals(unit.Id) &&
                                     x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower()) &&
@@ -348,8 +348,10 @@ namespace PrivoLia
                 }
 
             }
-            catch
+            catch (Exception ex)
             {
+                DataLibCustomMessageBox dataLibCmsg = new DataLibCustomMessageBox(MessageType.Error, ex.Message);
+                dataLibCmsg.ShowDialog();
             }
         }
         #endregion

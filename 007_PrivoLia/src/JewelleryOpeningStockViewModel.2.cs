@@ -22,7 +22,7 @@ namespace PrivoLia
             try
             {
                 // The last row of the grid is always the blank entry row, and the scan fills it.
-                // If the grid has no rows, the index throws, the catch below swallows it and
+                // If the grid has no rows, the index throws, the catch below shows the error and
                 // nothing is added.
                 JewelleryOpeningStockBodyData currentLine = _bodyDataSource[_bodyDataSource.Count - 1];
 
@@ -65,7 +65,7 @@ namespace PrivoLia
                         // A scan counts as a repeat only if product, unit, barcode (ignoring
                         // case), colour and size all match, and the barcode data has RackId "0",
                         // an empty StyleNo and UPLUG 0. If ColorId, SizeId, RackId, StyleNo or
-                        // UPLUG is missing, this throws, the catch swallows it and the scan is
+                        // UPLUG is missing, this throws, the catch shows the error and the scan is
                         // dropped.
                         thisIsAlreadyInDatagrid = _bodyDataSource.Where(x => x.Product.Id.Equals(product.Id) && x.Unit.Id.Equals(unit.Id) && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower()) && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value) && 0.ToString().Equals(xele.Attribute("RackId").Value) && string.Empty.Equals(xele.Attribute("StyleNo").Value.ToLower()) && 0.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value))).ToList();
 
@@ -192,7 +192,11 @@ namespace PrivoLia
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                DataLibCustomMessageBox _dlcmb = new DataLibCustomMessageBox(MessageType.Error, ex.Message);
+                _dlcmb.ShowDialog();
+            }
         }
         /// <summary>
         /// Purchase-return version of the scan. It differs in the quantity cap, in always taking
@@ -350,7 +354,11 @@ namespace PrivoLia
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                DataLibCustomMessageBox _dlcmb = new DataLibCustomMessageBox(MessageType.Error, ex.Message);
+                _dlcmb.ShowDialog();
+            }
         }
         /// <summary>
         /// Replaces the line's stone list with the stones the database returns for the header

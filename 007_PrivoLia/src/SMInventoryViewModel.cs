@@ -219,7 +219,7 @@ namespace PrivoLia
             {
                 // The last row is the blank entry row, and it is the one filled when no existing
                 // row matches. An empty grid makes this index -1 and throws, which the catch below
-                // absorbs.
+                // shows in an error message.
                 SMInventoryBodyData data = _bodyDataSource[(_bodyDataSource.Count - 1)];
 
                 if (data != null)
@@ -283,8 +283,10 @@ namespace PrivoLia
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                BrivaVio.DataLibCustomMessageBox messageBox = new BrivaVio.DataLibCustomMessageBox(BrivaVio.MessageType.Error, ex.Message);
+                messageBox.ShowDialog();
             }
         }
         #endregion

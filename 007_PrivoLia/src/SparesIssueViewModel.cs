@@ -1443,8 +1443,8 @@ namespace PrivoLia
         #region DataManupulation
         /// <summary>
         /// Handles a scanned barcode by filling the trailing blank row, or by adding to a row that
-        /// already matches the same product, unit and barcode. Any exception is swallowed, so a
-        /// failed scan leaves the grid as it was at the point of failure.
+        /// already matches the same product, unit and barcode. Any exception is shown in an error
+        /// message, and a failed scan leaves the grid as it was at the point of failure.
         /// </summary>
         public void AddRMADatatoDataGrid(XElement xele, bool editMode)
         {
@@ -1476,7 +1476,7 @@ namespace PrivoLia
 
                         List<AutoServiceSparesBodyData> dataList = new List<AutoServiceSparesBodyData>();
                         // The Barcode attribute is read again here without a null check. If it is
-                        // absent, the access throws and the exception is swallowed.
+                        // absent, the access throws and the exception is shown in a message.
                         dataList = _bodyDataSource.Where(x => x.Product.Id.Equals(product.Id) && x.Unit.Id.Equals(unit.Id) && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())).ToList();
                         if (dataList != null && dataList.Count > 0)
                         {
@@ -1509,9 +1509,10 @@ namespace PrivoLia
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                BrivaVio.DataLibCustomMessageBox msg = new DataLibCustomMessageBox(BrivaVio.MessageType.Error, ex.Message);
+                msg.ShowDialog();
             }
         }
         #endregion DataManupulation

@@ -1222,8 +1222,8 @@ namespace PrivoLia
         /// <summary>
         /// Handles a scanned barcode for the output grid. If a matching row exists, its quantity
         /// goes up by 1. Otherwise the trailing blank row is filled and a new blank row is
-        /// appended. Any exception ends the call quietly, leaving the rows as far as they had been
-        /// changed.
+        /// appended. Any exception ends the call with an error message, leaving the rows as far as
+        /// they had been changed.
         /// </summary>
         public void AddRMADatatoDataGridPVForOutputBody(XElement xele)
         {
@@ -1345,7 +1345,11 @@ namespace PrivoLia
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                BrivaVio.DataLibCustomMessageBox messageBox = new BrivaVio.DataLibCustomMessageBox(BrivaVio.MessageType.Error, ex.Message);
+                messageBox.ShowDialog();
+            }
         }
         /// <summary>
         /// Adds the product chosen in the header to the output grid. If a row already holds the
@@ -1392,7 +1396,8 @@ namespace PrivoLia
         /// <summary>
         /// Handles a scanned barcode for the input grid, with the same matching and row rules as
         /// the output version. This side also takes PRate, currency, exchange rate and UPLUG from
-        /// the scan, and it does not build an RMA list. Any exception ends the call quietly.
+        /// the scan, and it does not build an RMA list. Any exception ends the call with an error
+        /// message.
         /// </summary>
         public void AddRMADatatoDataGridPV(XElement xele)
         {
@@ -1502,7 +1507,11 @@ namespace PrivoLia
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                BrivaVio.DataLibCustomMessageBox messageBox = new BrivaVio.DataLibCustomMessageBox(BrivaVio.MessageType.Error, ex.Message);
+                messageBox.ShowDialog();
+            }
         }
         /// <summary>
         /// Input counterpart of AddProductDatatoDataGridForOutputBody. The header product is

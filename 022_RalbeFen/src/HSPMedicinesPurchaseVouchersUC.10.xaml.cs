@@ -411,7 +411,7 @@ namespace RalbeFen
                     }
                 }
             }
-            catch { }
+            catch (Exception ex) { msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, ex.Message); }
         }
         /// <summary>
         /// Returns the new quantity. With the pop-up off, it always returns 1, not qty + 1; callers

@@ -17,15 +17,15 @@ namespace PrivoLia.HospitalManagementModel
     {
         /// <summary>
         /// Applies one scanned barcode. It raises a matching line by one, or fills the blank entry
-        /// row and appends a new blank row. Any exception is swallowed, leaving the grid as it was
-        /// at that point.
+        /// row and appends a new blank row. Any exception is shown in an error message, leaving the
+        /// grid as it was at that point.
         /// </summary>
         public void AddRMADatatoDataGrid(XElement xele, bool editMode)
         {
             try
             {
                 // The last row of _bodyDataSource is the blank entry row, and the scan fills it.
-                // An empty source throws here, the catch below swallows it, and nothing is added.
+                // An empty source throws here, the catch below reports it, and nothing is added.
                 HSPMedicinesReturnsNewBodyData currentbdata = _bodyDataSource[_bodyDataSource.Count - 1];
                 if (currentbdata != null)
                 {
@@ -62,7 +62,7 @@ namespace PrivoLia.HospitalManagementModel
                         List<HSPMedicinesReturnsNewBodyData> bodydata = new List<HSPMedicinesReturnsNewBodyData>();
                         // This lambda reads Barcode, ColorId, SizeId, RackId, StyleNo and UPLUG
                         // without null checks. If any of them is missing from the scan, the
-                        // exception lands in the empty catch and the scan is dropped silently,
+                        // exception lands in the catch, which reports it, and the scan is dropped,
                         // even when the line would be new.
                         bodydata = _bodyDataSource.Where(x => x.Product.Id.Equals(product.Id)
                                                                && x.Unit.Id.Equals(unit.Id)
@@ -255,8 +255,11 @@ namespace PrivoLia.HospitalManagementModel
                     }
                 }
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                DataLibCustomMessageBox dataMessage = new DataLibCustomMessageBox(MessageType.Error, ex.Message);
+                dataMessage.ShowDialog();
+            }
         }
 
         /// <summary>
@@ -467,8 +470,11 @@ namespace PrivoLia.HospitalManagementModel
                     }
                 }
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                DataLibCustomMessageBox dataMessage = new DataLibCustomMessageBox(MessageType.Error, ex.Message);
+                dataMessage.ShowDialog();
+            }
         }
 
         /// <summary>

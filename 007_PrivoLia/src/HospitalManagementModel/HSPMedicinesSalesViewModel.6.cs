@@ -387,8 +387,8 @@ namespace PrivoLia.HospitalManagementModel
         /// <summary>
         /// Adds one scanned unit to the sale. The grid always keeps a blank last row. That row is
         /// filled for a new barcode, or left alone when the scan merges into an existing line.
-        /// Every exception is swallowed, so a bad scan leaves the grid as it was, up to the point
-        /// where it failed.
+        /// Every exception is shown in an error message, and a bad scan leaves the grid as it was,
+        /// up to the point where it failed.
         /// </summary>
         public void AddSMBarcodeDatatoDataGrid(XElement xele, Boolean editMode)
         {
@@ -396,7 +396,7 @@ namespace PrivoLia.HospitalManagementModel
             {
                 // The last row is the blank entry row kept by
                 // AddNewRowToTheDataGridWithHeaderMstValues. An empty grid throws here, and the
-                // catch swallows it.
+                // catch reports it.
                 HSPMedicinesSalesBodyData data = _bodyDataSource[_bodyDataSource.Count - 1];
                 if (data != null)
                 {
@@ -497,8 +497,10 @@ namespace PrivoLia.HospitalManagementModel
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                DataLibCustomMessageBox dlcmb = new DataLibCustomMessageBox(MessageType.Error, ex.Message);
+                dlcmb.ShowDialog();
             }
         }
     }

@@ -221,8 +221,8 @@ namespace PrivoLia.TransactionsModel
         {
             try
             {
-                // An empty grid throws here. The catch below ends the method with no message
-                // shown.
+                // An empty grid throws here. The catch below ends the method with an error
+                // message.
                 var bodyData = _bodyDataSource[_bodyDataSource.Count - 1];
                 if (bodyData != null)
                 {
@@ -539,8 +539,9 @@ namespace PrivoLia.TransactionsModel
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                new DataLibCustomMessageBox(MessageType.Error, ex.Message).ShowDialog();
             }
 
         }

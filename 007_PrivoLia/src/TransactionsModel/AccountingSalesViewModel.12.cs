@@ -145,8 +145,10 @@ using MessageType = BrivaVio.MessageType;
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                DataLibCustomMessageBox cmb = new DataLibCustomMessageBox(MessageType.Error, ex.Message);
+                cmb.ShowDialog();
             }
 
 

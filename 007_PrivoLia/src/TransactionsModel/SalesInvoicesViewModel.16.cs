@@ -18,7 +18,7 @@ namespace PrivoLia.TransactionsModel
         public void AddRMADatatoDataGrid(XElement xele, bool editMode)
         {
             // Any exception, whether a missing attribute, bad number or date text, or an empty
-            // grid, is swallowed. The scan then does nothing and no error is shown.
+            // grid, is shown in an error message, and the scan then adds nothing more.
             try
             {
 
@@ -58,8 +58,8 @@ namespace PrivoLia.TransactionsModel
                             // The strict match applies when a garment, footwear or SM option is on
                             // and the product's barcode type passes the validator. Every listed
                             // attribute must then be present. A missing one makes .Value or
-                            // Convert throw inside the lambda, and the empty catch drops the whole
-                            // scan without a message.
+                            // Convert throw inside the lambda, and the catch reports it and drops the
+                            // whole scan.
                             list = _bodyDataSource.Where(x =>
                                 x.Product.Id.Equals(product.Id) &&
                                 x.Unit.Id.Equals(unit.Id) &&
@@ -215,9 +215,10 @@ namespace PrivoLia.TransactionsModel
 
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                DataLibCustomMessageBox cmb = new DataLibCustomMessageBox(BrivaVio.MessageType.Error, ex.Message);
+                cmb.ShowDialog();
             }
         }
 
@@ -401,9 +402,10 @@ namespace PrivoLia.TransactionsModel
 
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                DataLibCustomMessageBox cmb = new DataLibCustomMessageBox(BrivaVio.MessageType.Error, ex.Message);
+                cmb.ShowDialog();
             }
         }
 

@@ -567,8 +567,9 @@ namespace RalbeFen.Transactions
                     }
                 }
             }
-            catch 
+            catch (Exception ex)
             {
+                msh.MessageBox(MessageType.Error, ex.Message);
             }
         }
         /// <summary>

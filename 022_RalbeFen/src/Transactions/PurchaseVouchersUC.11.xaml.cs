@@ -328,8 +328,8 @@ namespace RalbeFen.Transactions
             try
             {
                 // The last body row is always treated as the blank entry row that new data is
-                // written into. An empty collection throws here, and the exception is swallowed by
-                // the catch below.
+                // written into. An empty collection throws here, and the catch below shows the
+                // error.
                 PurchaseVouchersBodyData ldata = _viewModel._bodyDataSource[(_viewModel._bodyDataSource.Count - 1)];
                  if (ldata != null)
                 {
@@ -360,7 +360,7 @@ namespace RalbeFen.Transactions
                         {
                             // Every attribute read here must be present on the scanned element,
                             // and every row field read here must be non-null. If one is missing,
-                            // the query throws and the scan is silently dropped.
+                            // the query throws and the scan is dropped with an error message.
                             mdata = _viewModel._bodyDataSource.Where(x => x.Product.Id.Equals(product.Id)
                             && x.Unit.Id.Equals(unit.Id)
                             && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())
@@ -480,8 +480,8 @@ namespace RalbeFen.Transactions
                     }
                 }
             }
-            catch
-            { }
+            catch (Exception ex)
+            { msh.MessageBox(MessageType.Error, ex.Message); }
         }
         /// <summary>
         /// Returns 1 when the popup is off. With the popup on, it returns the quantity entered, or
