@@ -179,14 +179,14 @@ namespace PrivoLia
 
                                                                         if (dummyDisc > 0) quantity -= 1;
 
-                                                                        model.Disc = dummyDisc + (count * Discount);
+                                                                        model.Disc = dummyDisc + (count * DiscQty * Discount);
                                                                     }
                                                                     else
                                                                     {
-                                                                        // The flat Discount is given once per full block,
-                                                                        // not per unit. For example, DiscQty 3, Discount 10
-                                                                        // and 7 units give count 2, so Disc is 20.
-                                                                        model.Disc = (count * Discount);
+                                                                        // The flat Discount is given per unit in the full
+                                                                        // blocks. For example, DiscQty 3, Discount 10 and 7
+                                                                        // units give count 2, so Disc is 2 * 3 * 10 = 60.
+                                                                        model.Disc = (count * DiscQty * Discount);
                                                                     }
                                                                 }
                                                                 else if (productCount <= 1) model.Disc = 0;
@@ -236,7 +236,7 @@ namespace PrivoLia
                                 foreach (XElement xele3 in xele2.Elements())
                                 {
                                     if (!userCondition) userCondition = BranchValidationForSchemesAndOffers(xele2, xele3);
-                                    if (xele3.Attribute("ProductId") != null && xele3.Attribute("Qty") != null && xele3.Attribute("Discount") != null)
+                                    if (userCondition && xele3.Attribute("ProductId") != null && xele3.Attribute("Qty") != null && xele3.Attribute("Discount") != null)
                                     {
                                         if (bodyData.Product.Id.Equals(Convert.ToInt64(xele3.Attribute("ProductId").Value)) && ValidationForApplyDiscSchemes(xele3, bodyData))
                                         {
@@ -291,11 +291,11 @@ namespace PrivoLia
                                     // available pool and adds the same Qty to contExe. It stops
                                     // once some product reaches exactly 0. For example, items A×1
                                     // and B×2 with 3 A and 4 B available give A 2/B 2, then A 1/B
-                                    // 0, so contExe is A 2, B 4. Items of every collected scheme
-                                    // are walked, not only xeleMain.
+                                    // 0, so contExe is A 2, B 4. Only the items of xeleMain are
+                                    // walked.
                                     while (!numberValidationForComboSchemes.Values.Contains(0))
                                     {
-                                        foreach (XElement xele in xeleItems.Elements())
+                                        foreach (XElement xele in xeleMain.Elements())
                                         {
                                             if (xele.Attribute("ProductId") != null && xele.Attribute("Qty") != null)
                                             {

@@ -190,7 +190,7 @@ namespace ZensaTro.Transactions
                                                         {
                                                             // Fixed-amount path, used when the percentage is
                                                             // zero: Discount is an amount per unit on partial
-                                                            // rows and per block on a full row.
+                                                            // rows and per unit of the whole blocks on a full row.
                                                             if (item.GetDecimalTValue(FCols.Qty.ToString()) < availableQty)
                                                             {
                                                                 availabelQtyForApply -= Convert.ToInt32(item.GetDecimalTValue(FCols.Qty.ToString()));
@@ -209,9 +209,9 @@ namespace ZensaTro.Transactions
                                                             {
                                                                 if (noAppliedBaseOnQty > 0)
                                                                 {
-                                                                    // Example: 2 blocks at a Discount of 5 give 10, with
-                                                                    // no rounding.
-                                                                    item.AssignKeyValue(FCols.Discount.ToString(), (noAppliedBaseOnQty * discAmt));
+                                                                    // Example: 2 blocks of scheme qty 3 at a Discount of
+                                                                    // 5 give 30, with no rounding.
+                                                                    item.AssignKeyValue(FCols.Discount.ToString(), (noAppliedBaseOnQty * schemeQty * discAmt));
                                                                 }
                                                                 else if (isAppliedRowNo <= 1)
                                                                 {
@@ -419,7 +419,7 @@ namespace ZensaTro.Transactions
                             else
                             {
                                 if (noAppliedBaseOnQty > 0)
-                                    item.AssignKeyValue(FCols.Discount.ToString(), (noAppliedBaseOnQty * discAmt));
+                                    item.AssignKeyValue(FCols.Discount.ToString(), (noAppliedBaseOnQty * schemeQty * discAmt));
                                 else if (schemeRNo <= 1)
                                     item.AssignKeyValue(FCols.Discount.ToString(), 0m);
                             }

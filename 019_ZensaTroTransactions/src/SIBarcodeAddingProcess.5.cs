@@ -192,7 +192,7 @@ namespace ZensaTro.Transactions
                                     // ProductId, Qty and Discount, names the product of the line
                                     // being added, and passes the barcode check. An offer is added
                                     // once for each item that matches.
-                                    if (xele.Attribute("ProductId") != null && xele.Attribute("Qty") != null &&
+                                    if (isSelectAllBool && xele.Attribute("ProductId") != null && xele.Attribute("Qty") != null &&
                                         xele.Attribute(LandevelEnums.SchemesFeatures.Discount.ToString()) != null)
                                     {
                                         if (bodyData.GetCMDTValue(LandevelEnums.FCols.ProductId.ToString()).Id.Equals(Convert.ToInt64(xele.Attribute("ProductId").Value))
@@ -245,10 +245,8 @@ namespace ZensaTro.Transactions
                                     // counting it. The result is two full sets: A 4, B 2.
                                     while (!dcs.Values.Contains(Convert.ToDecimal("0")))
                                     {
-                                        // Items from every collected offer are walked here, not
-                                        // just ele, so a product shared by several offers is
-                                        // reduced once for each of them.
-                                        foreach (XElement eleff in schemesList.Elements())
+                                        // Only the items of the current offer ele are walked.
+                                        foreach (XElement eleff in ele.Elements())
                                         {
                                             if (eleff.Attribute("ProductId") != null && eleff.Attribute("Qty") != null)
                                             {

@@ -398,9 +398,9 @@ namespace ZensaTro.Transactions
                                 }
                                 else
                                 {
-                                    // Fixed discount counts once per whole offer cycle, not per
-                                    // unit. E.g. ss 2 and Discount 20 gives 40.
-                                    item.AssignKeyValue(FCols.DiscountAmount.ToString(), ss * disc);
+                                    // Fixed discount counts per unit of Qty in each whole offer
+                                    // cycle. E.g. ss 2, Qty 3 and Discount 20 gives 120.
+                                    item.AssignKeyValue(FCols.DiscountAmount.ToString(), ss * stQty * disc);
                                 }
                             }
                             else

@@ -233,11 +233,11 @@ namespace PrivoLia.HospitalManagementModel
                                                             }
                                                             else
                                                             {
-                                                                // Here the amount is counted per full block, not per
-                                                                // unit. Example: 7 units, scheme Qty 3, Discount 4
-                                                                // gives 2 * 4 = 8.
+                                                                // Here the amount is counted per unit in the full
+                                                                // blocks. Example: 7 units, scheme Qty 3, Discount 4
+                                                                // gives 2 * 3 * 4 = 24.
                                                                 if (divQty > 0)
-                                                                    bodyData.Disc = (divQty * discount);
+                                                                    bodyData.Disc = (divQty * givenQty * discount);
                                                                 else if (counter <= 1)
                                                                     bodyData.Disc = decimal.Zero;
                                                             }
@@ -557,12 +557,12 @@ namespace PrivoLia.HospitalManagementModel
                                 foreach (XElement xele in dataXele.Elements())
                                 {
                                     // Once one child element passes the branch check, select stays
-                                    // true for every later sibling. Note that select is not used
-                                    // below: items are collected whatever the branch result.
+                                    // true for every later sibling. Items are collected only once
+                                    // the branch check has passed.
                                     if (!select)
                                         select = BranchValidationForSchemesAndOffers(dataXele, xele);
 
-                                    if (xele.Attribute("ProductId") != null && xele.Attribute("Qty") != null && xele.Attribute("Discount") != null)
+                                    if (select && xele.Attribute("ProductId") != null && xele.Attribute("Qty") != null && xele.Attribute("Discount") != null)
                                     {
                                         if (bodyData.Product.Id.Equals(Convert.ToInt64(xele.Attribute("ProductId").Value)) && ValidationForApplyDiscSchemes(xele, bodyData))
                                         {
@@ -614,11 +614,11 @@ namespace PrivoLia.HospitalManagementModel
                                     // once any product reaches zero. When an item would go below
                                     // zero it is set to zero and that pass stops early, so filter
                                     // ends up holding the quantity already committed to combos for
-                                    // each product. The loop goes over the items of every matched
-                                    // combo (comboData.Elements()), not only the current one.
+                                    // each product. The loop goes over the items of the current
+                                    // combo only.
                                     while (!avail.Values.Contains(decimal.Zero))
                                     {
-                                        foreach (XElement xele in comboData.Elements())
+                                        foreach (XElement xele in dataXele.Elements())
                                         {
                                             if (xele.Attribute("ProductId") != null && xele.Attribute("Qty") != null)
                                             {

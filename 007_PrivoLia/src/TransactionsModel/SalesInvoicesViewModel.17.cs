@@ -366,7 +366,7 @@ namespace PrivoLia.TransactionsModel
                                                                         else
                                                                         {
                                                                             if (cre > 0)
-                                                                                Item.Disc = cre * disc;
+                                                                                Item.Disc = cre * getQty * disc;
                                                                             else
                                                                             {
                                                                                 if (cnt <= 1)
@@ -708,10 +708,9 @@ namespace PrivoLia.TransactionsModel
                                             allowAll = BranchValidationForSchemesAndOffers(mainEle, xele);
 
                                         // Combo entries need a Discount attribute rather than
-                                        // DiscPercentage. allowAll is computed but not consulted
-                                        // here, so branch settings do not stop a scheme from being
-                                        // queued.
-                                        if (xele.Attribute("ProductId") != null && xele.Attribute("Qty") != null && xele.Attribute("Discount") != null)
+                                        // DiscPercentage. A scheme is queued only once the branch
+                                        // check has passed.
+                                        if (allowAll && xele.Attribute("ProductId") != null && xele.Attribute("Qty") != null && xele.Attribute("Discount") != null)
                                         {
                                             if (bodyData.Product.Id.Equals(Convert.ToInt64(xele.Attribute("ProductId").Value)))
                                             {
@@ -769,10 +768,8 @@ namespace PrivoLia.TransactionsModel
                                         // is processFail A 4, B 2.
                                         while (!cs.Values.Contains(0))
                                         {
-                                            // This walks the entries of every queued scheme, not
-                                            // just the current one, so products from other matched
-                                            // schemes are also charged against processFail.
-                                            foreach (XElement _xele in processEle.Elements())
+                                            // This walks the entries of the current scheme only.
+                                            foreach (XElement _xele in ele.Elements())
                                             {
                                                 if (_xele.Attribute("ProductId") != null && _xele.Attribute("Qty") != null)
                                                 {
