@@ -103,7 +103,7 @@ namespace PrivoLia.HospitalManagementModel
                     //Stock Ledger Debit Entry
                     XElement stockLedgerDebit = new VoucherDataHelper().GetStockLedgerDataXElement(_menuItemId, _transId, i, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Location.Id, product.Product.Id, product.QtyInBase, product.Gross, 0, 0, product.Size.Id, product.Color.Id, _headerData.DamagedBin.Id, 0, string.Empty, 0);
                     //Stock Ledger Credit Entry
-                    XElement stockLedgerCredit = new VoucherDataHelper().GetStockLedgerDataXElement(_menuItemId, _transId, i, _headerData.DateAsString, _headerData.Branch.Id, _headerData.Location.Id, product.Product.Id, 0, 0, product.QtyInBase, product.Gross, product.Size.Id, product.Color.Id, _headerData.StorageBin.Id, 0, string.Empty, 0);
+                    XElement stockLedgerCredit = new VoucherDataHelper().GetStockLedgerDataXElement(_menuItemId, _transId, i, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Location.Id, product.Product.Id, 0, 0, product.QtyInBase, product.Gross, product.Size.Id, product.Color.Id, _headerData.StorageBin.Id, 0, string.Empty, 0);
                     stockLedgerElement.Add(stockLedgerDebit, stockLedgerCredit);
                 }
             }
