@@ -302,16 +302,18 @@ namespace PrivoLia.HospitalManagementModel
                         bodyData1.Unit = lh.GetCommonMstData(productsDataXEle.Attribute("UnitId").Value);
                         bodyData1.CF = Convert.ToDecimal(productsDataXEle.Attribute("CF").Value);
 
-                        // Only QtyInBase is set from the pending balance here, and Qty is left at
-                        // its default. Because of that, MRPAmount below is computed from that
-                        // default Qty.
+                        // Qty and QtyInBase are both set from the pending balance when it is
+                        // positive, and otherwise from the Qty and QtyInBase attributes, so
+                        // MRPAmount below is computed from that quantity.
                         if (bodyData1.PendingBalanceQty > 0)
                         {
+                            bodyData1.Qty = bodyData1.PendingBalanceQty;
                             bodyData1.QtyInBase = bodyData1.PendingBalanceQty;
                         }
                         else
                         {
                             bodyData1.QtyInBase = Convert.ToDecimal(productsDataXEle.Attribute("QtyInBase").Value);
+                            bodyData1.Qty = Convert.ToDecimal(productsDataXEle.Attribute("Qty").Value);
                         }
 
                         bodyData1.MRP = Convert.ToDecimal(productsDataXEle.Attribute("MRP").Value);

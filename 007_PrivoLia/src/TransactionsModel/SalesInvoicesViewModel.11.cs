@@ -246,14 +246,16 @@ namespace PrivoLia.TransactionsModel
                         bodyData.Unit = lh.GetCommonMstData(productsDataXEle.Attribute("UnitId").Value);
                         bodyData.CF = Convert.ToDecimal(productsDataXEle.Attribute("CF").Value);
 
-                        // A positive balance replaces only QtyInBase here, not Qty.
+                        // A positive balance replaces both Qty and QtyInBase here.
                         if (bodyData.PendingBalanceQty > 0)
                         {
+                            bodyData.Qty = bodyData.PendingBalanceQty;
                             bodyData.QtyInBase = bodyData.PendingBalanceQty;
                         }
                         else
                         {
                             bodyData.QtyInBase = Convert.ToDecimal(productsDataXEle.Attribute("QtyInBase").Value);
+                            bodyData.Qty = Convert.ToDecimal(productsDataXEle.Attribute("Qty").Value);
                         }
 
                         bodyData.MRP = Convert.ToDecimal(productsDataXEle.Attribute("MRP").Value);
@@ -320,8 +322,7 @@ namespace PrivoLia.TransactionsModel
 
         /// <summary>
         /// This rebuilds grid lines from an edited load sheet. Unlike
-        /// BodyFillingValuesForLoadSheet, it performs no PendingId duplicate check, and its Qty
-        /// follows the balance rule.
+        /// BodyFillingValuesForLoadSheet, it performs no PendingId duplicate check.
         /// </summary>
         public void BodyFillingValuesEditedForLoadSheet(XElement productsXEle,
             bool ClearingRequired, TalleTor.LandevelEnums.PendingType pendingType)
