@@ -600,14 +600,14 @@ namespace PrivoLia.HospitalManagementModel
                             {
                                 ContraAccountDescription = contraAccount.Description;
                                 // With product-wise sales accounts each row takes the preferences
-                                // looked up by the header's Product.Id; otherwise every row gets
+                                // looked up by its own Product.Id; otherwise every row gets
                                 // the header contra account itself.
                                 if (LoginUserOptions.EnableProductWiseSalesAccounts)
                                 {
                                     // Select is lazy; the ToList call is what runs the lambda on
                                     // each row, so removing it would leave the rows unchanged. The
                                     // same holds for every Select(...).ToList() in this class.
-                                    _viewModel._bodyDataSource.Select(x => { x.SetSalesAccountWhenProductChanged(_mph.GetMstPreferencesDataByGivenId(Product.Id)); return x; }).ToList();
+                                    _viewModel._bodyDataSource.Select(x => { x.SetSalesAccountWhenProductChanged(_mph.GetMstPreferencesDataByGivenId(x.Product.Id)); return x; }).ToList();
                                 }
                                 else
                                 {

@@ -276,7 +276,7 @@ namespace PrivoLia.TransactionsModel
                                 ContraAccountDescription = contraAccount.Description;
 
                                 // With product-wise sales accounts, each line is set from the
-                                // preferences looked up for the header's Product.Id.
+                                // preferences looked up for its own Product.Id.
                                 if (TalleTor.Constants.LoginUserOptions.EnableProductWiseSalesAccounts)
                                 {
                                     // Select with a side-effecting lambda is deferred. The ToList
@@ -286,7 +286,7 @@ namespace PrivoLia.TransactionsModel
                                     // SetBodyProductBalanceByChangeOfBranchOrLocation.
                                     _viewModel._bodyDataSource.Select(x =>
                                     {
-                                        x.SetSalesAccountWhenProductChanged(_mph.GetMstPreferencesDataByGivenId(Product.Id));
+                                        x.SetSalesAccountWhenProductChanged(_mph.GetMstPreferencesDataByGivenId(x.Product.Id));
                                         return x;
                                     }).ToList();
                                 }

@@ -472,7 +472,7 @@ namespace PrivoLia.TransactionsModel
                                 ContraAccountDescription = contraAccount.Description;
                                 // With product-wise sales accounts, each line gets
                                 // SetSalesAccountWhenProductChanged with the preferences looked up
-                                // for the header Product. Otherwise every line takes the header
+                                // for its own Product. Otherwise every line takes the header
                                 // contra account.
                                 if (LoginUserOptions.EnableProductWiseSalesAccounts)
                                 {
@@ -481,7 +481,7 @@ namespace PrivoLia.TransactionsModel
                                     // applied. The same pattern recurs throughout this class.
                                     _viewModel._bodyDataSource.Select(x =>
                                     {
-                                        x.SetSalesAccountWhenProductChanged(_mph.GetMstPreferencesDataByGivenId(Product.Id));
+                                        x.SetSalesAccountWhenProductChanged(_mph.GetMstPreferencesDataByGivenId(x.Product.Id));
                                         return x;
                                     }).ToList();
                                 }
