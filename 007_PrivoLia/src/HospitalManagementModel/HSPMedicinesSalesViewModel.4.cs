@@ -475,7 +475,7 @@ namespace PrivoLia.HospitalManagementModel
 
                 if (xe.Attribute(XAttributeType.DepartmentId.ToString()) != null)
                 {
-                    _headerData.IsCreditBill = Convert.ToBoolean(_headerData.IsCreditBill);
+                    _headerData.IsCreditBill = Convert.ToBoolean(Convert.ToInt64(xe.Attribute(XAttributeType.DepartmentId.ToString()).Value));
                 }
 
                 if (xe.Attribute(XAttributeType.AreaId.ToString()) != null)
