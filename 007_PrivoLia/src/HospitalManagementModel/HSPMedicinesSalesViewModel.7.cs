@@ -18,8 +18,8 @@ namespace PrivoLia.HospitalManagementModel
         /// <summary>
         /// Turns one scanned barcode element into a sale line. The last row of _bodyDataSource is
         /// the blank row being filled. A matching existing line is merged instead of adding a new
-        /// one. Any exception, including a required attribute that is absent, is swallowed, so a
-        /// failed scan changes nothing visible and shows no message.
+        /// one. Any exception, including a required attribute that is absent, is caught and the
+        /// user is shown a message that the scan could not be added.
         /// </summary>
         public void AddSMMBarcodeDatatoDataGrid(XElement xele, bool editMode)
         {
@@ -92,7 +92,7 @@ namespace PrivoLia.HospitalManagementModel
                             {
                                 // This match reads UnitId, Barcode, ColorId, SizeId and StyleNo
                                 // without null checks. If any of them is absent, the exception is
-                                // swallowed and the scan is dropped.
+                                // caught and the scan is dropped.
                                 listOfDT = _bodyDataSource.Where(x => x.Product.Id.Equals(_mProduct.Id) && x.Unit.Id.ToString().Equals(xele.Attribute("UnitId").Value)
                     && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower()) && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)
                     && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())).ToList();
@@ -105,8 +105,8 @@ namespace PrivoLia.HospitalManagementModel
                     && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())).ToList();
                             }
 
-                            // Each repeat scan is treated as adding one loose unit when checked
-                            // against the balance.
+                            // Each repeat scan is treated as adding one conversion unit, that is
+                            // CF units, when checked against the balance.
                             decimal _looseQty = 1;
 
                             if (listOfDT != null && listOfDT.Count > 0)
@@ -121,7 +121,7 @@ namespace PrivoLia.HospitalManagementModel
                                 // type. A merge is refused if it would push the line above the
                                 // balance. For example, Qty 4 plus 1 against a balance of 4 is
                                 // refused.
-                                if (!mbu.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.SerialNoBarcode))  && (!mbu.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.DnrDocumentBarcode)) && listOfDT[0].Qty + _looseQty > balance) && LoginUserOptions.DoNotAllowNegativeStock)
+                                if (!mbu.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.SerialNoBarcode))  && (!mbu.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.DnrDocumentBarcode)) && (listOfDT[0].ConversionQty + _looseQty) * listOfDT[0].CF > balance) && LoginUserOptions.DoNotAllowNegativeStock)
                                 {
                                     DataLibCustomMessageBox messageBox = new DataLibCustomMessageBox(MessageType.Info, "Already scanned or Qty exceeded.");
                                     messageBox.ShowDialog();
@@ -165,7 +165,7 @@ namespace PrivoLia.HospitalManagementModel
                             {
                                 // From here the new line is filled. ConsignmentNo, BrandId,
                                 // CategoryId, SubCategoryId, PartNo2 and UnitId are read without
-                                // null checks, so any of them missing aborts the scan silently.
+                                // null checks, so any of them missing aborts the scan.
                                 bodyData.Product = _mProduct;
                                 bodyData.ConsignmentNo = xele.Attribute("ConsignmentNo").Value;
                                 bodyData.Brand = lh.GetCommonMstData(xele.Attribute("BrandId").Value);
@@ -267,6 +267,8 @@ namespace PrivoLia.HospitalManagementModel
             }
             catch
             {
+                DataLibCustomMessageBox messageBox = new DataLibCustomMessageBox(MessageType.Info, "The scanned item could not be added.");
+                messageBox.ShowDialog();
             }
         }
 
@@ -330,7 +332,7 @@ namespace PrivoLia.HospitalManagementModel
                             {
                                 if (editMode)
                                     balance = balance + listOfDT[0].PendingRaisedQty;
-                                if (!mbu.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.SerialNoBarcode)) && (!mbu.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.DnrDocumentBarcode)) && listOfDT[0].Qty + looseQty > balance) && LoginUserOptions.DoNotAllowNegativeStock)
+                                if (!mbu.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.SerialNoBarcode)) && (!mbu.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.DnrDocumentBarcode)) && (listOfDT[0].ConversionQty + looseQty) * listOfDT[0].CF > balance) && LoginUserOptions.DoNotAllowNegativeStock)
                                 {
                                     DataLibCustomMessageBox messageBox = new DataLibCustomMessageBox(MessageType.Info, "Already scanned or Qty exceeded.");
                                     messageBox.ShowDialog();
@@ -511,6 +513,8 @@ namespace PrivoLia.HospitalManagementModel
             }
             catch
             {
+                DataLibCustomMessageBox messageBox = new DataLibCustomMessageBox(MessageType.Info, "The scanned item could not be added.");
+                messageBox.ShowDialog();
             }
         }
 

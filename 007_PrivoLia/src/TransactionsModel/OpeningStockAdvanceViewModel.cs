@@ -1390,13 +1390,14 @@ namespace PrivoLia.TransactionsModel
         /// <summary>
         /// Adds a scanned barcode: if a row already matches the product, unit, barcode and other
         /// attributes, its qty goes up by one; otherwise the blank last row is filled and a new
-        /// blank row is added. Any error is caught and the scan is dropped.
+        /// blank row is added. Any error is caught, shown in a message, and the scan is dropped.
         /// </summary>
         public void AddRMADatatoDataGridPV(XElement xele)
         {
+            OpeningStockAdvanceBodyData data = null;
             try
             {
-                OpeningStockAdvanceBodyData data = _bodyDataSource[_bodyDataSource.Count - 1];
+                data = _bodyDataSource[_bodyDataSource.Count - 1];
                 if (data != null)
                 {
                     data.IsMRPFill = false;
@@ -1525,7 +1526,16 @@ namespace PrivoLia.TransactionsModel
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                if (data != null)
+                {
+                    data.IsMRPFill = true;
+                    data.IsSchemeQtyFill = true;
+                }
+                BrivaVio.DataLibCustomMessageBox messageBox = new BrivaVio.DataLibCustomMessageBox(BrivaVio.MessageType.Info, "The scanned item could not be added: " + ex.Message);
+                messageBox.ShowDialog();
+            }
         }
         /// <summary>
         /// Adds the header-picked product in its base unit: an existing row goes up by one,

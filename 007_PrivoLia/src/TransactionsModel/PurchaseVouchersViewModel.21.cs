@@ -16,7 +16,7 @@ namespace PrivoLia.TransactionsModel
             {
                 // The last grid row is the empty entry row; a new scan fills it, while a repeat
                 // scan only bumps the quantity of the matching row. An empty grid throws here, and
-                // that is swallowed by the catch below.
+                // the catch below reports it.
                 PurchaseVouchersBodyData data = _bodyDataSource[_bodyDataSource.Count - 1];
                 if (data != null)
                 {
@@ -191,7 +191,11 @@ namespace PrivoLia.TransactionsModel
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                BrivaVio.DataLibCustomMessageBox messageBox = new BrivaVio.DataLibCustomMessageBox(BrivaVio.MessageType.Information, "Unable to add the scanned product: " + ex.Message);
+                messageBox.ShowDialog();
+            }
         }
 
         public bool ValidationForGetMarginPercentage(int menuItemId)
