@@ -154,11 +154,11 @@ namespace PrivoLia.HospitalManagementModel
             BasicInfoMstData.Address3 = dataXele.Attribute("Address3").Value;
             BasicInfoMstData.City = dataXele.Attribute("City").Value;
             // State is looked up only when the attribute is present and non-empty. An Id not found
-            // in LoginUserSession._StatesList leaves a bare record holding only that Id. When
-            // State was already set, that existing object's Id is overwritten before the lookup.
+            // in LoginUserSession._StatesList leaves a bare record holding only that Id. State
+            // starts as a new record, so the list entry it held before is not changed.
             if (dataXele.Attribute("State") != null && !string.IsNullOrEmpty(dataXele.Attribute("State").Value))
             {
-                if (BasicInfoMstData.State == null) BasicInfoMstData.State = new CommonMstData();
+                BasicInfoMstData.State = new CommonMstData();
                 BasicInfoMstData.State.Id = Convert.ToInt64(dataXele.Attribute("State").Value);
                 // The loop does not stop at a match, so with duplicate Ids the last match wins.
                 foreach (CommonMstData state in LoginUserSession._StatesList)
@@ -202,7 +202,7 @@ namespace PrivoLia.HospitalManagementModel
             BasicInfoMstData.DOB = Convert.ToDateTime(dataXele.Attribute("DOB").Value);
             if (dataXele.Attribute("Gender") != null && !string.IsNullOrEmpty(dataXele.Attribute("Gender").Value))
             {
-                if (BasicInfoMstData.Gender == null) BasicInfoMstData.Gender = new CommonMstData();
+                BasicInfoMstData.Gender = new CommonMstData();
                 BasicInfoMstData.Gender.Id = Convert.ToInt64(dataXele.Attribute("Gender").Value);
                 // The Gender Id resolves against the GenderData list, with the same fallback and
                 // last-match rule as State.

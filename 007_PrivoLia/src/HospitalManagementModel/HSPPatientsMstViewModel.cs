@@ -237,6 +237,8 @@ namespace PrivoLia.HospitalManagementModel
             BasicInfoMstData.MaritalStatus = null;
             BasicInfoMstData.State = null;
             BasicInfoMstData.MobileNo = string.Empty;
+            BasicInfoMstData.ResidenceNo = string.Empty;
+            BasicInfoMstData.OfficeNo = string.Empty;
             BasicInfoMstData.Email = string.Empty;
             BasicInfoMstData.Occupation = string.Empty;
             BasicInfoMstData.PatientRemarks = string.Empty;
@@ -277,6 +279,8 @@ namespace PrivoLia.HospitalManagementModel
             BasicInfoMstData.MaritalStatus = null;
             BasicInfoMstData.State = null;
             BasicInfoMstData.MobileNo = string.Empty;
+            BasicInfoMstData.ResidenceNo = string.Empty;
+            BasicInfoMstData.OfficeNo = string.Empty;
             BasicInfoMstData.Email = string.Empty;
             BasicInfoMstData.Occupation = string.Empty;
             BasicInfoMstData.PatientRemarks = string.Empty;
@@ -312,16 +316,17 @@ namespace PrivoLia.HospitalManagementModel
             BaseData.Id = Convert.ToInt64(resultXEle.Attribute("MstId").Value);
             BaseData.TypeId = Convert.ToInt32(resultXEle.Attribute("TypeId").Value);
             BaseData.RegistrationId = Convert.ToInt64(resultXEle.Attribute("Name").Value);
-            // This writes into the current Group object, so Group must not be null at this point.
-            // A Group cleared by ClearingValues or clearHeaderGet makes it throw.
-            BaseData.Group.Id = Convert.ToInt64(resultXEle.Attribute("ParentId").Value);
+            // Group starts as a new entry holding the saved id, so GroupList entries are not
+            // modified and a cleared Group does not matter.
+            long groupId = Convert.ToInt64(resultXEle.Attribute("ParentId").Value);
+            BaseData.Group = new MstType { Id = groupId };
             if (!string.IsNullOrEmpty(resultXEle.Attribute("ParentId").Value))
             {
                 // With several matching entries, the last one in GroupList wins; with no match,
-                // the existing Group object keeps the new id.
+                // Group stays the new entry holding the id.
                 foreach (MstType grp in GroupList)
                 {
-                    if (grp.Id.Equals(BaseData.Group.Id))
+                    if (grp.Id.Equals(groupId))
                     {
                         BaseData.Group = grp;
                     }
@@ -340,10 +345,10 @@ namespace PrivoLia.HospitalManagementModel
         {
 
             BasicInfoMstData.DOB = Convert.ToDateTime(dataXele.Attribute("DOB").Value);
-            // This writes into the current Gender object before the list lookup below, so a
-            // cleared (null) Gender throws here.
-            BasicInfoMstData.Gender.Id = Convert.ToInt64(dataXele.Attribute("Gender").Value);
+            // Gender starts as a new entry holding the saved id before the list lookup below, so
+            // GenderList entries are not modified.
             long genderId = Convert.ToInt64(dataXele.Attribute("Gender").Value);
+            BasicInfoMstData.Gender = new CommonMstData { Id = genderId };
             if (genderId > 0)
             {
                 // Throws if no entry in GenderList has this id; ids of 0 or below leave Gender as
