@@ -74,7 +74,7 @@ namespace PrivoLia.HotelManagementModel
             ColorList = lh.GetCommonMstDataList(MstTypeId.mstType1133_Color);
             StorageBinList = lh.GetCommonMstDataList(MstTypeId.mstType1147_Bin);
             ToLocationList = lh.GetCommonMstDataList(MstTypeId.mstType1102_Location);
-            ToStorageBinList = lh.GetCommonMstDataList(MstTypeId.mstType1146_Warehouse);
+            ToStorageBinList = lh.GetCommonMstDataList(MstTypeId.mstType1147_Bin);
             GradeList = lh.GetCommonMstDataList(MstTypeId.grade);
         }
 
@@ -322,7 +322,10 @@ namespace PrivoLia.HotelManagementModel
                             HeaderFillingValues(temp2, editMode);
                     }
                     else if (temp2.Name.ToString() == "ToLocationHeader")
-                        HeaderFillingValuesForToLocation(temp2, editMode);
+                    {
+                        if (requiredClear)
+                            HeaderFillingValuesForToLocation(temp2, editMode);
+                    }
                     else if (temp2.Name.ToString() == Tags._productsTag)
                         BodyFillingValues(temp2, requiredClear);
                 }
