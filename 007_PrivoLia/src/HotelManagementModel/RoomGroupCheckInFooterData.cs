@@ -380,7 +380,7 @@ namespace PrivoLia.HotelManagementModel
         }
         /// <summary>
         /// The header keeps its own copy of this value. It is refreshed from here whenever this
-        /// property is set while a listener is attached.
+        /// property is set.
         /// </summary>
         private decimal reservationAdvancePaid = 0;
         public decimal ReservationAdvancePaid
@@ -407,24 +407,24 @@ namespace PrivoLia.HotelManagementModel
         public void FirePropertyChanged(string propertyName)
         {
             // PropertyChanged here has no default handler, so it stays null until the screen
-            // subscribes. Until then, no setter notifies anyone.
+            // subscribes. Until then, no setter raises the footer's own notification.
             if (this.PropertyChanged != null)
             {
                 if (!string.IsNullOrEmpty(propertyName))
                 {
                     this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
-
-                    // Forwarding happens only after the footer's own listeners have been told. It
-                    // sits inside the subscriber check, so with no handler attached the header is
-                    // not updated. The header does not copy the value back, so this cannot loop.
-                    if (propertyName.Equals("ReservationAdvancePaid"))
-                    {
-                        // Needs both _viewModel and its _groupCheckInheaderdata to be non-null at
-                        // this point, otherwise this throws. The header setter then raises its own
-                        // ReservationAdvancePaid notification.
-                        _viewModel._groupCheckInheaderdata.ReservationAdvancePaid = ReservationAdvancePaid;
-                    }
                 }
+            }
+
+            // Forwarding happens only after the footer's own listeners have been told. It
+            // sits outside the subscriber check, so the header is updated even with no handler
+            // attached. The header does not copy the value back, so this cannot loop.
+            if ("ReservationAdvancePaid".Equals(propertyName))
+            {
+                // Needs both _viewModel and its _groupCheckInheaderdata to be non-null at
+                // this point, otherwise this throws. The header setter then raises its own
+                // ReservationAdvancePaid notification.
+                _viewModel._groupCheckInheaderdata.ReservationAdvancePaid = ReservationAdvancePaid;
             }
         }
     }

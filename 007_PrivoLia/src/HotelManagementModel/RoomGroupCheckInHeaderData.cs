@@ -155,8 +155,7 @@ namespace PrivoLia.HotelManagementModel
 
         private decimal reservationAdvancePaid = 0;
         /// <summary>
-        /// Also written by the footer whenever its ReservationAdvancePaid is set with a listener
-        /// attached.
+        /// Also written by the footer whenever its ReservationAdvancePaid is set.
         /// </summary>
         public decimal ReservationAdvancePaid
         {
