@@ -1031,7 +1031,11 @@ namespace PrivoLia
                         // Lookups run only for a room with a positive Id. The service and paid
                         // amounts loaded here take effect only when TotalAmountPerDay or
                         // TotalAmount is next set.
-                        if (Room.Id > 0)
+                        if (Room == null)
+                        {
+                            Room = new CommonMstData();
+                        }
+                        else if (Room.Id > 0)
                         {
                             _viewModel.GetCheckInVoucherNo(this);
                             ServiceAmount = _viewModel.GetServiceAmount();
@@ -1335,6 +1339,7 @@ namespace PrivoLia
                             {
                                 if(this._viewModel._groupCheckOutHeaderData.Card == 0)
                                 {
+                                    this.Card = decimal.Zero;
                                     if(this.reservationAdvancePaid > decimal.Zero)
                                     {
                                         // The advance can exceed the amount due, so a negative
