@@ -164,8 +164,8 @@ namespace PrivoLia
                     if (counter < userRoleData.AppUserRoleDataSource.Count)
                     {
                         XElement xUserRoleData = new XElement("FeeCollectionData",
-                                              new XAttribute("MenuItemId", Convert.ToInt32(LandevelEnums.MstTypeId.Stores)),
-                                              new XAttribute("TransId", Convert.ToInt32(LandevelEnums.MstTypeId.Stores)),
+                                              new XAttribute("MenuItemId", Convert.ToInt32(LandevelEnums.MstTypeId.HotelSection)),
+                                              new XAttribute("TransId", Convert.ToInt32(LandevelEnums.MstTypeId.HotelSection)),
                                               new XAttribute("RNo", counter),
                                               new XAttribute("FeeComponentId", row.UserRole.Id),
                                               new XAttribute("FeeAccountId", _baseMstData.Id),
@@ -198,8 +198,8 @@ namespace PrivoLia
                     if (counter < productGroupsData.ProductGroupsDataSource.Count)
                     {
                         XElement xProductGroupsData = new XElement("MstVehicleModelColorData",
-                                              new XAttribute("MenuItemId", Convert.ToInt32(LandevelEnums.MstTypeId.Stores)),
-                                              new XAttribute("TransId", Convert.ToInt32(LandevelEnums.MstTypeId.Stores)),
+                                              new XAttribute("MenuItemId", Convert.ToInt32(LandevelEnums.MstTypeId.HotelSection)),
+                                              new XAttribute("TransId", Convert.ToInt32(LandevelEnums.MstTypeId.HotelSection)),
                                               new XAttribute("MstId", _baseMstData.Id),
                                               new XAttribute("RNo", counter),
                                               new XAttribute("ColorId", row.ProductGroups.Id));
