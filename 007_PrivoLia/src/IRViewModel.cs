@@ -321,12 +321,13 @@ namespace PrivoLia
         }
 
         /// <summary>
-        /// For the header to be valid, the date, branch, registration number, referring doctor and
-        /// technician must all be set, and each selected item must have an Id above zero.
+        /// For the header to be valid, the date, branch, registration number, price list, gender,
+        /// referring doctor and technician must all be set, and the branch, referring doctor and
+        /// technician must each have an Id above zero.
         /// </summary>
         public bool HeaderValidation()
         {
-            if (!string.IsNullOrEmpty(this._headerData.DateAsyyyyMMdd) && this._headerData.Branch != null && !string.IsNullOrEmpty(this._headerData.RegistrationNo) && this._headerData.ReferedBy != null && this._headerData.Technician != null)
+            if (!string.IsNullOrEmpty(this._headerData.DateAsyyyyMMdd) && this._headerData.Branch != null && !string.IsNullOrEmpty(this._headerData.RegistrationNo) && this._headerData.PriceList != null && this._headerData.Gender != null && this._headerData.ReferedBy != null && this._headerData.Technician != null)
             {
                 if (this._headerData.Branch.Id > 0 && this._headerData.ReferedBy.Id > 0 && this._headerData.Technician.Id > 0)
                 {
