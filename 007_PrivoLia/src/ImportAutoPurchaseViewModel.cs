@@ -849,9 +849,9 @@ namespace PrivoLia
 
         /// <summary>
         /// Material receipt moves each row out of the transit bin and into the storage bin. Two
-        /// entries are written per row under the same RNo. The first entry puts Qty and Gross in
+        /// entries are written per row under the same RNo. The first entry puts Qty and AssVal in
         /// the issue slots for the transit bin and passes 5 as the final argument. The second puts
-        /// them in the receipt slots for the storage bin.
+        /// Qty and Gross in the receipt slots for the storage bin.
         /// </summary>
         public XElement GetStockLedgerDataXElementRowWiseForInputMR()
         {
@@ -868,7 +868,7 @@ namespace PrivoLia
                                                                       _headerData.Branch.BaseData.Id,
                                                                       _headerData.Location.Id,
                                                                       data.VehicleModel.Id,
-                                                                      0, 0, data.Qty, data.Gross,
+                                                                      0, 0, data.Qty, data.AssVal,
                                                                       0, 0,
                                                                       _headerData.TransitBin.Id, 0,
                                                                       string.Empty, 5);
@@ -1045,9 +1045,9 @@ namespace PrivoLia
         }
 
         /// <summary>
-        /// Ledger for the grid save. Each real row can post up to four kinds of entry: the
-        /// assessable value against the contra account, one tax line, a discount line and a
-        /// roundoff line. Charges and deductions are posted once after the loop.
+        /// Ledger for the grid save. Each real row can post the assessable value against the
+        /// contra account and one tax line. The bill's discount line and roundoff line are posted
+        /// once, with the first row. Charges and deductions are posted once after the loop.
         /// </summary>
         public XElement GetLedgerDataXElementRowWise()
         {
@@ -1117,7 +1117,7 @@ namespace PrivoLia
                                                                    0, posVATCST);
                     }
 
-                    if ((_footerData.Disc + _footerData.AddlDisc) != 0)
+                    if (rno == 1 && (_footerData.Disc + _footerData.AddlDisc) != 0)
                     {
                         new VoucherDataHelper().AddLedgerDataXElement(xLedger, _menuItemId, _transId, rno,
                                                                    _headerData.DateAsyyyyMMdd,
@@ -1129,7 +1129,7 @@ namespace PrivoLia
                                                                (_footerData.Disc + _footerData.AddlDisc), 0);
                     }
 
-                    if (_footerData.Roundoff != 0)
+                    if (rno == 1 && _footerData.Roundoff != 0)
                     {
                         decimal negRoundoff;
                         negRoundoff = new decimal();
@@ -2496,7 +2496,7 @@ namespace PrivoLia
                                                                       _headerData.Branch.BaseData.Id,
                                                                       _headerData.Location.Id,
                                                                       data.VehicleModel.Id,
-                                                                      0, 0, data.Qty, data.Gross,
+                                                                      0, 0, data.Qty, data.AssVal,
                                                                       0, 0,
                                                                       _headerData.TransitBin.Id, 0,
                                                                       string.Empty, 5);
