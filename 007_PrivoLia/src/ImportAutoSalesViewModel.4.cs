@@ -340,7 +340,7 @@ namespace PrivoLia
                                                             new XAttribute("PendingBranchId", _headerData.Branch.BaseData.Id),
                                                             new XAttribute("PendingBaseId", item.Party.BaseData.Id),
                                                             new XAttribute("PendingItemId", 0),
-                                                            new XAttribute("PendingValue", filterList.Sum(x => x.Net)),
+                                                            new XAttribute("PendingValue", item.Net),
                                                             new XAttribute("PendingToBranchId", 0)
                                                             );
 
