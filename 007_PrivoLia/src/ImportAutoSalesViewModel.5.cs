@@ -118,7 +118,7 @@ namespace PrivoLia
                         ////Party Cr, Contra Account Dr
                         new VoucherDataHelper().AddLedgerDataXElement(Ledger,
                                                                 _menuItemId, _transId, RNo, row.DateAsyyyyMMdd, _headerData.Branch.BaseData.Id, filterList[0].Party.BaseData.Id, _headerData.RoundoffAccount.BaseData.Id, Cr, Dr,
-                                                                string.Empty, 0, Dr, Cr);
+                                                                string.Empty, 0, Cr, Dr);
                     }
 
                     // Charges and deductions share one line, built when either is non-zero; it is
