@@ -283,7 +283,7 @@ namespace PrivoLia
                 // remarks are used as the line text.
                 if(item.Disc + item.AddlDisc !=decimal.Zero)
                 {
-                    new VoucherDataHelper().AddLedgerDataXElement(ledgerDataXElement, _menuItemId, _transId, rno, item.DateAsString, _headerData.Branch.BaseData.Id, item.Party.BaseData.Id, _headerData.ContraAccount.BaseData.Id, decimal.Zero, item.Disc+item.AddlDisc, _headerData.Remarks, 0, item.Disc + item.AddlDisc, decimal.Zero);
+                    new VoucherDataHelper().AddLedgerDataXElement(ledgerDataXElement, _menuItemId, _transId, rno, item.DateAsString, _headerData.Branch.BaseData.Id, item.Party.BaseData.Id, _headerData.ContraAccount.BaseData.Id, decimal.Zero, item.Disc+item.AddlDisc, _headerData.Remarks, 0, decimal.Zero, item.Disc + item.AddlDisc);
                 }
 
             }
