@@ -305,8 +305,10 @@ namespace PrivoLia
                     #endregion
                 }
 
-                // This block sits inside the row loop, outside the rowNo check, so it runs once
-                // per body row, including the last one.
+                // The invoice-level blocks below sit inside the row loop but run only on the
+                // last body row, so each is posted once.
+                if (rowNo == _bodyDataSource.Count)
+                {
                 if (_footerData.Roundoff != 0)
                 {
                     long roundAccountId = 0;
@@ -362,12 +364,13 @@ namespace PrivoLia
 
                 // Discount and additional discount are summed into a single posting on the contra
                 // account, with the header remarks as its narration. As with the blocks above,
-                // this check runs on every pass of the row loop.
+                // this check runs only on the last pass of the row loop.
                 if (((_footerData.Disc + _footerData.AddlDisc) != 0))
                 {
                     new VoucherDataHelper().AddLedgerDataXElement(xeleMain, _menuItemId, _transId, rowNo, _headerData.DateAsyyyyMMdd,
                                                 _headerData.Branch.BaseData.Id, _headerData.Party.BaseData.Id, _headerData.ContraAccount.BaseData.Id,
                                                 0, (_footerData.Disc + _footerData.AddlDisc), _headerData.Remarks, 0, 0.00m, (_footerData.Disc + _footerData.AddlDisc));
+                }
                 }
             }
 
