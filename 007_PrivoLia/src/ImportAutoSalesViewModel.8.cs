@@ -298,7 +298,7 @@ namespace PrivoLia
                     data.MstAddress2, 
                     data.MstCity, 
                     data.MstPin, 
-                    data.MobileNo, 
+                    data.MstMobileNo, 
                     data.MstOfficeNo, 
                     data.MstResidenceNo, 
                     data.MstContactPerson, 
