@@ -1343,6 +1343,11 @@ namespace PrivoLia
                 {
                     // Labour gross is unrounded: Qty 3 at LabourChargesRate 150 gives 450.
                     LCGross = Qty * LabourChargesRate;                   
+                    if (LCDiscRate > 0)
+                    {
+                        lcDisc = Math.Round((lcGross) * (lcDiscRate) / 100, 2);
+                        PropertyChanged(this, new PropertyChangedEventArgs("LCDisc"));
+                    }
                     // Assigning LCAssVal runs UpdateLCNet, which refreshes LCST, LCNet and the
                     // totals.
                     LCAssVal = GetLCAssVal();
