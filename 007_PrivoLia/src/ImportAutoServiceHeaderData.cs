@@ -2579,7 +2579,7 @@ namespace PrivoLia
                     {
                         if (ContraAccount == null)
                             ContraAccount = new CommonMstData();
-                        if (_viewModel._invoiceBodyDataSource.Count > 0)
+                        if (_viewModel != null && _viewModel._invoiceBodyDataSource != null && _viewModel._invoiceBodyDataSource.Count > 0)
                         {
                             if (ContraAccount != null)
                             {
