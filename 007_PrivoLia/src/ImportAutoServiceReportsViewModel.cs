@@ -233,8 +233,8 @@ namespace PrivoLia
                         new XAttribute("Vehicle", _headerData.Vehicle),
                         new XAttribute("Driver", _headerData.Driver),
                         new XAttribute("CurrencyId", _headerData.Currency.Id),
-                        new XAttribute("ExchangeRateTypeId", 0),
-                        new XAttribute("ExchangeRate", 1),
+                        new XAttribute("ExchangeRateTypeId", _headerData.ExchangeRateType != null ? _headerData.ExchangeRateType.Id : 0),
+                        new XAttribute("ExchangeRate", _headerData.ExchangeRate),
                         new XAttribute("BinId", 0),
                         new XAttribute("BRSStatus", string.Empty),
                         new XAttribute("BRSClearDate", LoginUserSession._defaultDate)
@@ -259,7 +259,7 @@ namespace PrivoLia
                     // RNo is written back onto the row, so the grid numbering matches the numbers
                     // saved in the XML.
                     data.RNo = count;
-                    // The three amounts are passed in the Amount, VAT and Disc positions as card,
+                    // The three amounts are passed in the Amount, Disc and VAT positions as card,
                     // cheque and cash. BodyFillingValues relies on this order to map them back.
                     XElement accData = vdh.GetAccountsDataXElement(_menuItemId, _transId, count, _headerData.Party.Id, _headerData.CardAccount.Id, data.CardAmount, 0
                         , data.ChequeAmount, 0, data.CashAmount, 0, data.Executive.Id, _headerData.CashAccount.Id, _headerData.ChequeAccount.Id, 0, 0, 0
@@ -422,11 +422,11 @@ namespace PrivoLia
                 count++;
                 #region Card
 
-                // The posting date comes from the screen header, not from the row's own date that
+                // The posting date is the row's own date, the same one that
                 // GetHeaderDataXElementForImport uses.
                 if (data.CardAmount > 0)
                 {
-                    new VoucherDataHelper().AddLedgerDataXElement(ledger, _menuItemId, _transId, count, _headerData.DateAsString
+                    new VoucherDataHelper().AddLedgerDataXElement(ledger, _menuItemId, _transId, count, data.DateAsString
                     , _headerData.Branch.Id, data.Party.Id, _headerData.CardAccount.Id, 0, data.CardAmount, data.LineInfo, 0, 0, data.CardAmount);
                 }
 
@@ -436,7 +436,7 @@ namespace PrivoLia
 
                 if (data.CashAmount > 0)
                 {
-                    new VoucherDataHelper().AddLedgerDataXElement(ledger, _menuItemId, _transId, count, _headerData.DateAsString
+                    new VoucherDataHelper().AddLedgerDataXElement(ledger, _menuItemId, _transId, count, data.DateAsString
                     , _headerData.Branch.Id, data.Party.Id, _headerData.CashAccount.Id, 0, data.CashAmount, data.LineInfo, 0, 0, data.CashAmount);
                 }
 
@@ -446,7 +446,7 @@ namespace PrivoLia
 
                 if (data.ChequeAmount > 0)
                 {
-                    new VoucherDataHelper().AddLedgerDataXElement(ledger, _menuItemId, _transId, count, _headerData.DateAsString
+                    new VoucherDataHelper().AddLedgerDataXElement(ledger, _menuItemId, _transId, count, data.DateAsString
                     , _headerData.Branch.Id, data.Party.Id, _headerData.ChequeAccount.Id, 0, data.ChequeAmount, data.LineInfo, 0, 0, data.ChequeAmount);
                 }
 
