@@ -273,7 +273,7 @@ namespace PrivoLia
                                             new XAttribute("AreaId", 0),
                                             new XAttribute("BeatId", 0),
                                             new XAttribute("RouteId", 0),
-                                            new XAttribute("TaxTypeId", 0),
+                                            new XAttribute("TaxTypeId", _headerData.DocumentStructure != null ? _headerData.DocumentStructure.Id : 0),
                                             new XAttribute("PriceListId", _headerData.PriceList.Id),
                                             new XAttribute("AgentId", _headerData.Agent.Id),
                                             new XAttribute("TransporterId", _headerData.Transporter.Id),
@@ -1078,8 +1078,7 @@ namespace PrivoLia
                     }
                 }
 
-                // TaxTypeId is read as the document structure, although GetHeaderDataXElementForJI
-                // writes 0 there.
+                // TaxTypeId is read as the document structure, matching GetHeaderDataXElementForJI.
                 if (dataXEle.Attribute("TaxTypeId") != null)
                 {
                     _headerData.DocumentStructure = lh.GetCommonMstDataByGivenList(dataXEle.Attribute("TaxTypeId").Value, DocumentStructuresList);
@@ -1386,15 +1385,15 @@ namespace PrivoLia
                 long issueTypeId = Convert.ToInt64(dataXEle.Attribute("IssueTypeId").Value);
                 if (issueTypeId > 0)
                 {
-                    // A nonzero issue type or claim id must exist in its list, since element [0]
-                    // of an empty result throws.
-                    bodyData.IssueType = IssueTypeList.Where(x => x.Id.Equals(issueTypeId)).ToList()[0];
+                    // A nonzero issue type or claim id not found in its list keeps the row's
+                    // current value.
+                    bodyData.IssueType = IssueTypeList.FirstOrDefault(x => x.Id.Equals(issueTypeId)) ?? bodyData.IssueType;
                 }
 
                 long claimId = Convert.ToInt64(dataXEle.Attribute("ClaimId").Value);
                 if (claimId > 0)
                 {
-                    bodyData.Claim = ClaimList.Where(x => x.Id.Equals(claimId)).ToList()[0];
+                    bodyData.Claim = ClaimList.FirstOrDefault(x => x.Id.Equals(claimId)) ?? bodyData.Claim;
                 }
 
                 bodyData.Rate = Convert.ToDecimal(dataXEle.Attribute("Rate").Value);
