@@ -60,10 +60,10 @@ namespace PrivoLia
             _importMstDataSource.Clear(); _importInputProductDataSource.Clear();
             _importOutputProductDataSource.Clear();
 
-            // After clearing, each grid gets a fresh blank row. The starting id still comes from
-            // the first master row object created in the constructor, because _importMstData is
-            // not reassigned here.
-            _importMstDataSource.Add(new ImportCPMstData()); 
+            // After clearing, each grid gets a fresh blank row. The new first master row becomes
+            // _importMstData, so the starting id comes from it.
+            _importMstData = new ImportCPMstData();
+            _importMstDataSource.Add(_importMstData); 
             _importInputProductDataSource.Add(new ImportCPProductsData()); 
             _importOutputProductDataSource.Add(new ImportCPProductsData());
         }
