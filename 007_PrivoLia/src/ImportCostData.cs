@@ -197,10 +197,10 @@ namespace PrivoLia
                         // fire without comparing values. The tax amounts and TotalCharges
                         // therefore follow the new Amount even when the rates are unchanged.
                         SetTaxRates();
-                        // Updated only for a positive Amount; zero or negative keeps the previous
-                        // value, and a later ExchangeRate change does not update it. Example:
+                        // Updated only for a non-negative Amount; a negative Amount keeps the
+                        // previous value. A later ExchangeRate change updates it too. Example:
                         // Amount 250 at ExchangeRate 3.5 gives 875.
-                        if (Amount > decimal.Zero)
+                        if (Amount >= decimal.Zero)
                         {
                             AmountInCC = amount * exchangeRate;
                         }
@@ -241,6 +241,13 @@ namespace PrivoLia
                     else if (propertyName.Equals("Date"))
                     {
                         SetTaxRates();
+                    }
+                    else if (propertyName.Equals("ExchangeRate"))
+                    {
+                        if (Amount >= decimal.Zero)
+                        {
+                            AmountInCC = amount * exchangeRate;
+                        }
                     }
                 }
             }
@@ -353,9 +360,10 @@ namespace PrivoLia
                     }
                     else
                     {
-                        // STRate is not assigned in this branch and keeps its previous value.
+                        // This branch carries no ST, so STRate is cleared.
                         VATRate = taxrate.VATRate;
                         CSTRate = taxrate.CSTRate;
+                        STRate = decimal.Zero;
                         CessRate = decimal.Zero;
                     }
                 }
