@@ -142,7 +142,7 @@ namespace PrivoLia.ImportModel
         /// </summary>
         public XElement EditedMasterData()
         {
-            XElement rootT = new XElement("MstEdited", new XAttribute("TypeId", Convert.ToInt32(MstTypeId.Products)));
+            XElement rootT = new XElement("MstEdited", new XAttribute("TypeId", _masterTypeId));
             try
             {
                 List<string> MstList = _importDiscStructureHeaderMstDataSource.Select(x => x.BaseData.Name).Distinct().Where(x => !string.IsNullOrEmpty(x)).ToList();
