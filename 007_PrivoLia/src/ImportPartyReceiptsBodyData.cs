@@ -172,8 +172,8 @@ namespace PrivoLia
 
         private string toolTip = string.Empty;
         /// <summary>
-        /// Written only by FirePropertyChanged on Amount and Charges changes, or by direct
-        /// assignment. Nothing keeps them in step with a changed rate.
+        /// Written by FirePropertyChanged on Amount and Charges changes, by the ExchangeRate
+        /// setter, or by direct assignment.
         /// </summary>
         private decimal amountInCC = 0;
         private decimal chargesInCC = 0;
@@ -1239,10 +1239,14 @@ namespace PrivoLia
             }
             set
             {
-                // Changing the rate does not recompute AmountInCC or ChargesInCC. They take the
-                // new rate only when Amount or Charges is next set.
+                // Changing the rate recomputes AmountInCC and ChargesInCC and refreshes the
+                // footer totals when a view model is present.
                 exchangeRate = value;
                 FirePropertyChanged("ExchangeRate");
+                AmountInCC = amount * exchangeRate;
+                ChargesInCC = charges * exchangeRate;
+                if (_viewModel != null)
+                    _viewModel.UpdateFooterData();
             }
         }
 
