@@ -893,7 +893,7 @@ namespace PrivoLia
             {
                 XElement addressData = vdh.GetMstAddressTableXElement(data.TypeId, (long)data.TypeId, data.MstId,
                                                                    data.MstAddress1, data.MstAddress2, data.MstCity,
-                                                                   data.MstPin, data.MobileNo, data.MstOfficeNo,
+                                                                   data.MstPin, data.MstMobileNo, data.MstOfficeNo,
                                                                    data.MstResidenceNo, data.MstContactPerson,
                                                                    data.MstEmail, data.MstAddress3, data.MstState,
                                                                    data.MstCountry, data.MstAltMobileNo, data.MstAltEmail);
