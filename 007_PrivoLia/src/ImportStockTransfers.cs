@@ -931,7 +931,7 @@ namespace PrivoLia
                     else if (propertyName == "ExchangeRate")
                     {
                         // A rate of zero or less leaves line rates and footer totals as they were.
-                        if (ExchangeRate > 0)
+                        if (ExchangeRate > 0 && _viewModel._bodyDataSource != null)
                         {
                             // Where and Select run only when ToList forces them; without it, no
                             // line would raise its Rate change. Only lines with a product and a
