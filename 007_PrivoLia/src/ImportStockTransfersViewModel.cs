@@ -1195,8 +1195,8 @@ namespace PrivoLia
         /// <summary>
         /// Adds one scanned or imported line. The target is always the grid's last row, the blank
         /// entry row. A line whose product, unit and barcode already match an existing row
-        /// increments that row instead. Every exception is swallowed, so a bad input leaves
-        /// whatever changes were made before the failure, with no message.
+        /// increments that row instead. Any exception is shown in an error dialog, and a bad input
+        /// leaves whatever changes were made before the failure.
         /// </summary>
         public void AddRMADatatoDataGrid(XElement xele, decimal quentity)
         {
@@ -1373,8 +1373,10 @@ namespace PrivoLia
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                BrivaVio.DataLibCustomMessageBox tddlcmb = new BrivaVio.DataLibCustomMessageBox(BrivaVio.MessageType.Error, ex.Message);
+                tddlcmb.ShowDialog();
             }
         }
 
@@ -2430,7 +2432,7 @@ namespace PrivoLia
             return branchXEle;
         }
         /// <summary>
-        /// Received chassis rows from the grid, placed in the header's destination bin. The
+        /// Received chassis rows from the grid, placed in the header source bin. The
         /// trailing row is included, as in GetVehicleChasssisDataXElementForVT.
         /// </summary>
         public XElement GetVehicleChasssisDataXElementForVTIn()
@@ -2466,7 +2468,7 @@ namespace PrivoLia
                                         new XAttribute("IssuedQty", 0),
                                         new XAttribute("AgainstTransId", chassisData.AgainstTransId),
                                         new XAttribute("Narration", chassisData.Narration),
-                                        new XAttribute("BinId", _headerData.ToStorageBin.Id)  // New Bin ID
+                                        new XAttribute("BinId", _headerData.StorageBin.Id)  // New Bin ID
                                        );
 
                         branchXEle.Add(pickedChassisNoXEle);

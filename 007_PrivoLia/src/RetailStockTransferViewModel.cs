@@ -659,7 +659,10 @@ namespace PrivoLia
                     }
                     else if (XEle2.Name.ToString().Equals("ToLocationHeader"))
                     {
-                        HeaderFillingValuesForToLocation(XEle2, editMode);
+                        if (requiredClear)
+                        {
+                            HeaderFillingValuesForToLocation(XEle2, editMode);
+                        }
                     }
                     else if (XEle2.Name.ToString().Equals("Products"))
                     {
@@ -1317,7 +1320,7 @@ namespace PrivoLia
         /// <summary>
         /// Adds one scanned barcode to the grid. A barcode that is already in the grid raises that
         /// row's qty by one. A new barcode fills the blank last row and then appends a fresh blank
-        /// row. Any exception inside the method ends the scan silently and shows no message.
+        /// row. Any exception inside the method ends the scan and is shown in an error dialog.
         /// </summary>
         public void AddRMADatatoDataGrid(XElement xele, decimal quentity, bool editMode)
         {
@@ -1532,9 +1535,10 @@ namespace PrivoLia
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                
+                DataLibCustomMessageBox messageBox = new DataLibCustomMessageBox(BrivaVio.MessageType.Error, ex.Message);
+                messageBox.ShowDialog();
             }
         }
 

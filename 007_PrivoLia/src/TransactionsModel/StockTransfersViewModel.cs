@@ -724,7 +724,10 @@ namespace PrivoLia.TransactionsModel
                     }
                     else if (item.Name.ToString() == "ToLocationHeader")
                     {
-                        HeaderFillingValuesForToLocation(item, editMode);
+                        if (requiredClear == true)
+                        {
+                            HeaderFillingValuesForToLocation(item, editMode);
+                        }
                     }
                     else if (item.Name.ToString() == "Products")
                     {
@@ -1404,7 +1407,7 @@ namespace PrivoLia.TransactionsModel
         /// <summary>
         /// Adds a scanned barcode. A scan that matches an existing row raises that row's quantity
         /// by 1. Otherwise it fills the trailing blank row and adds a new blank row. Any exception
-        /// is swallowed with no message, so a failed scan leaves the grid as it was at the point of
+        /// is shown in an error dialog, and a failed scan leaves the grid as it was at the point of
         /// failure.
         /// </summary>
         public void AddRMADatatoDataGrid(XElement xele, decimal quentity, bool editMode)
@@ -1597,13 +1600,16 @@ namespace PrivoLia.TransactionsModel
                     }
                 }
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                BrivaVio.DataLibCustomMessageBox customMessageBox = new BrivaVio.DataLibCustomMessageBox(BrivaVio.MessageType.Error, ex.Message);
+                customMessageBox.ShowDialog();
+            }
         }
 
         /// <summary>
         /// Scan overload for sources that also carry rack, style number and UPLUG. These take part
-        /// in matching an existing row. Exceptions are swallowed as in the other overload.
+        /// in matching an existing row. Exceptions are shown as in the other overload.
         /// </summary>
         public void AddRMADatatoDataGrid(XElement xele, bool editMode)
         {
@@ -1796,8 +1802,11 @@ namespace PrivoLia.TransactionsModel
                     }
                 }                
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                BrivaVio.DataLibCustomMessageBox customMessageBox = new BrivaVio.DataLibCustomMessageBox(BrivaVio.MessageType.Error, ex.Message);
+                customMessageBox.ShowDialog();
+            }
         }
         /// <summary>
         /// Adds the header-selected product in its base unit. If a row for it already exists, that
