@@ -2245,8 +2245,8 @@ namespace PrivoLia
         /// Takes the newest tax entry effective on or before the header date for the header tax
         /// class, and resolves its rate record from the session cache. GST types set VATRate and
         /// put the surcharge in STRate. IGST types set CSTRate. Both take CessRate from the
-        /// record's EdCessRate, and other types set VATRate only. The zero fallbacks below leave
-        /// CessRate unchanged.
+        /// record's EdCessRate, and other types set VATRate only. The zero fallbacks below also
+        /// clear CessRate.
         /// </summary>
         private void SetProductTaxes(DateTime headerDate, CommonMstData taxClass, List<ItemTaxesData> taxesDataSource)
         {
@@ -2297,6 +2297,7 @@ namespace PrivoLia
                         STRate = 0;
                         EdCessRate = 0;
                         SHEdCessRate = 0;
+                        CessRate = 0;
                     }
                 }
                 else
@@ -2306,6 +2307,7 @@ namespace PrivoLia
                     STRate = 0;
                     EdCessRate = 0;
                     SHEdCessRate = 0;
+                    CessRate = 0;
                 }
             }
             else
@@ -2315,6 +2317,7 @@ namespace PrivoLia
                 STRate = 0;
                 EdCessRate = 0;
                 SHEdCessRate = 0;
+                CessRate = 0;
             }
         }
 
