@@ -116,7 +116,7 @@ namespace PrivoLia
 
         /// <summary>
         /// Rebuilds the grid rows from saved Products data for a copy or edit. Any exception is
-        /// swallowed, so a failure leaves the grid partly filled with no message.
+        /// passed on to the caller, so a failure is not hidden behind a partly filled grid.
         /// </summary>
         public void BodyFillingValuesForBarcodeAttributes(XElement productsXEle, XElement xele)
         {
@@ -142,7 +142,7 @@ namespace PrivoLia
                                 // Rows whose Barcode equals this product row's LineInfo and whose
                                 // ProductId matches are the barcode items for it. A row in
                                 // productsXEle with no Barcode or ProductId attribute throws here,
-                                // and the empty catch below then stops the whole fill.
+                                // and the catch below passes the error on, stopping the whole fill.
                                 var items = productsXEle.Elements().Where(x => x.Attribute("Barcode").Value.Equals(productsDataXEle.Attribute("LineInfo").Value) && x.Attribute("ProductId").Value.Equals(productsDataXEle.Attribute("ProductId").Value)).ToList();
                                 // A product that is not a barcode type and has no matching rows
                                 // still gets one empty "Voucher" element, so the loop below runs
@@ -317,8 +317,8 @@ namespace PrivoLia
                                                 bData.ExpiryDate = Convert.ToDateTime(productsDataXEle.Attribute("Date1").Value);
                                             }
                                             // LineInfo is required here. A row without it throws,
-                                            // and the empty catch swallows the error, leaving the
-                                            // grid partly filled.
+                                            // and the catch below passes the error on to the
+                                            // caller.
                                             bData.LineInfo = productsDataXEle.Attribute("LineInfo").Value;
 
                                             if (productsDataXEle.HasElements) //Set off elements
@@ -350,7 +350,7 @@ namespace PrivoLia
                 // above throws.
                 AddNewRowToTheDataGridWithHeaderMstValues();
             }
-            catch { }
+            catch { throw; }
         }
 
         public void FillingValuesForServerSRB(XElement editedDataXEle, bool requiredClear, bool editMode)

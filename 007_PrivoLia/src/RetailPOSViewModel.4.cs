@@ -21,8 +21,7 @@ namespace PrivoLia
         /// <summary>
         /// Builds sale lines from every Products element found two levels below xele, pairing each
         /// pending row with barcode rows in productsXEle by LineInfo and ProductId. Any exception
-        /// drops the rest of the rows with no message, and the lines already added stay in the
-        /// list.
+        /// is passed on to the caller, and the lines already added stay in the list.
         /// </summary>
         public void BodyFillingValuesForBarcodeAttributes(XElement productsXEle, XElement xele)
         {
@@ -52,8 +51,8 @@ namespace PrivoLia
                                     }
                                     // This filter reads Barcode and ProductId on every element of
                                     // productsXEle without a null check, so an element missing
-                                    // either attribute throws here and ends the whole fill through
-                                    // the empty catch.
+                                    // either attribute throws here and ends the whole fill; the
+                                    // catch below passes the error on.
                                     List<XElement> eleListWithBarcode = productsXEle.Elements().Where(x => x.Attribute("Barcode").Value.Equals(rowXElement.Attribute("LineInfo").Value) 
                                          && x.Attribute("ProductId").Value.Equals(rowXElement.Attribute("ProductId").Value) ).ToList();
 
@@ -354,6 +353,7 @@ namespace PrivoLia
             }
             catch
             {
+                throw;
             }
         }
         /// <summary>

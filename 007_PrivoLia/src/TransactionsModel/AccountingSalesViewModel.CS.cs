@@ -136,7 +136,7 @@ namespace PrivoLia.TransactionsModel
                                                     // This relies on CF having been read on an earlier
                                                     // line. A CF of zero would throw a
                                                     // DivideByZeroException, which the outer catch
-                                                    // absorbs, and loading stops partway.
+                                                    // passes on, and loading stops partway.
                                                     bodydata.PendingQty = Convert.ToDecimal(productsDataXEle.Attribute("PendingQty").Value) / bodydata.CF;
                                                 }
                                                 if (productsDataXEle.Attribute("PendingBalanceQty") != null)
@@ -404,7 +404,7 @@ namespace PrivoLia.TransactionsModel
             }
             catch
             {
-
+                throw;
             }
         }
 
