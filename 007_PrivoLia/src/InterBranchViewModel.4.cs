@@ -208,7 +208,7 @@ namespace PrivoLia
                     {
                         bDataChild.TransitBin = lh.GetMstNamefromDBifnotexistinLogsession(productsXEleChild.Attribute("TransitBinId").Value);
                     }
-                    if (productsXEleChild.Attribute("TransferedLocationId").Value != null)
+                    if (productsXEleChild.Attribute("TransferedLocationId") != null)
                         bDataChild.FromLocation = lh.GetMstNamefromDBifnotexistinLogsession(productsXEleChild.Attribute("TransferedLocationId").Value);
                     bDataChild.Balance = bDataChild.GetBalanceByBranchAndLocation(_headerData.Branch.Id, _headerData.Location.Id, _headerData.StorageBin.Id, bDataChild.Product);
                     bDataChild.Executive = lh.GetMstNamefromDBifnotexistinLogsession(productsXEleChild.Attribute("ExecutiveId").Value);
