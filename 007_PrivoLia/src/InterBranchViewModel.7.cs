@@ -303,7 +303,8 @@ namespace PrivoLia
                     }
                     //End Filling Expiry Date at Edit Mode.
 
-                    data.LineInfo = xele.Attribute("LineInfo").Value;
+                    if (xele.Attribute("LineInfo") != null)
+                        data.LineInfo = xele.Attribute("LineInfo").Value;
                     _bodyDataSource.Add(data);
                 }
             }
