@@ -232,7 +232,7 @@ namespace PrivoLia
             set
             {
                 measurementsData = value;
-                FirePropertyChanged("ItemMeasureData");
+                FirePropertyChanged("ItemMeasureDataList");
             }
         }
 
