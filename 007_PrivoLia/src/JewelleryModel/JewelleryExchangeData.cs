@@ -1482,9 +1482,10 @@ namespace PrivoLia.JewelleryModel
                         case "WastagePercentage":
                             {
 
-                                // Here the Qty basis is chosen from the option alone, without
-                                // looking at the product's barcode type.
-                                if (LoginUserOptions.CalculateWastageOnQtyForBatchBarcode)
+                                // Here the Qty basis is chosen from the option and the product's
+                                // barcode type, as in the GrossWeight case.
+                                var productBaseUnit = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(Product.Id);
+                                if (LoginUserOptions.CalculateWastageOnQtyForBatchBarcode && productBaseUnit.IsSerialNoProduct.Equals((long)PrivoLia.BarcodeTypeId.Batch))
                                 {
                                     WastageGrams = Qty / 100 * WastagePercentage;
                                 }
@@ -1507,9 +1508,9 @@ namespace PrivoLia.JewelleryModel
 
                         case "StonesWeight":
                             {
-                                // StonesWeight is compared with the raw weight of one piece, not
-                                // with Qty times RawWeight.
-                                if (StonesWeight <= RawWeight)
+                                // StonesWeight is compared with Qty times RawWeight, the raw
+                                // weight of all pieces.
+                                if (StonesWeight <= Qty * RawWeight)
                                 {
                                     GrossWeight = (Qty * RawWeight) - StonesWeight;
                                     TotalWeight = GrossWeight + WastageGrams + StonesWeight;
