@@ -890,7 +890,10 @@ namespace PrivoLia.JewelleryModel
                     }
                     else if (XEle1.Name.ToString() == "ToLocationHeader")
                     {
-                        HeaderFillingValuesForToLocation(XEle1, editMode);
+                        if (requiredClear)
+                        {
+                            HeaderFillingValuesForToLocation(XEle1, editMode);
+                        }
                     }
                     else if (XEle1.Name.ToString() == "Products")
                     {
@@ -2029,9 +2032,10 @@ namespace PrivoLia.JewelleryModel
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                DataLibCustomMessageBox customBox = new DataLibCustomMessageBox(MessageType.Error, ex.Message);
+                customBox.ShowDialog();
             }
         }
 
