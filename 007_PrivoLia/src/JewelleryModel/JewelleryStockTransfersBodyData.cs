@@ -902,9 +902,9 @@ namespace PrivoLia.JewelleryModel
                     }
                     else if (propertyName == "StonesWeight")
                     {
-                        // StonesWeight is checked against RawWeight for one piece, not against Qty
-                        // * RawWeight. A value above it is reset to zero along with StoneCarat.
-                        if (StonesWeight <= RawWeight)
+                        // StonesWeight is checked against Qty * RawWeight, the raw weight of all
+                        // pieces. A value above it is reset to zero along with StoneCarat.
+                        if (StonesWeight <= Qty * RawWeight)
                         {
                             // Assigning GrossWeight runs its branch, which already sets
                             // TotalWeight with the new StonesWeight. The next line repeats that

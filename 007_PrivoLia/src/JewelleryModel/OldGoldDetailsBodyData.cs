@@ -441,9 +441,9 @@ namespace PrivoLia.JewelleryModel
                         // GrossPlusWstWeight to ActualWeight.
                         QtyInBase = qty;
                         GrossWeight = (Qty * RawWeight) - StonesWeight;
-                        // This runs after that branch returns, so after a Qty or RawWeight edit
-                        // GrossPlusWstWeight ends as the gross weight, not the pure weight.
-                        GrossPlusWstWeight = GrossWeight;
+                        // This runs after that branch returns and keeps GrossPlusWstWeight at the
+                        // pure weight, as after any other edit.
+                        GrossPlusWstWeight = ActualWeight;
                         
                     }
                     else if (propertyName == "GrossWeight")
@@ -469,10 +469,8 @@ namespace PrivoLia.JewelleryModel
                             ActualWeight = (GrossWeight / 100) * GivenPercentage;
 
                         GoldAmount = ActualWeight * Gold;
-                        // Here TotalWeight takes the pure weight, while a GrossWeight change sets
-                        // it to gross plus stones. Whichever field was edited last decides what
-                        // TotalWeight shows.
-                        TotalWeight = ActualWeight;
+                        // Here TotalWeight is gross plus stones, as after a GrossWeight change.
+                        TotalWeight = GrossWeight + StonesWeight;
                         TotalAmount = GoldAmount + StonesCharges;
                     }
                     else if (propertyName == "StoneCarat")
@@ -489,10 +487,10 @@ namespace PrivoLia.JewelleryModel
                     }
                     else if (propertyName == "StonesWeight")
                     {
-                        // The limit is RawWeight, the single-piece weight, not Qty × RawWeight.
+                        // The limit is Qty × RawWeight, the raw weight of all pieces.
                         // Setting GrossWeight already recomputes ActualWeight, TotalWeight and the
                         // amounts through its own branch.
-                        if (StonesWeight <= RawWeight)
+                        if (StonesWeight <= Qty * RawWeight)
                         {
                             GrossWeight = (Qty * RawWeight) - StonesWeight;
                             ActualWeight = (GrossWeight / 100) * GivenPercentage;
