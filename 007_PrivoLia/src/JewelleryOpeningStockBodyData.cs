@@ -1665,7 +1665,7 @@ namespace PrivoLia
                     }
                     else if (propertyName == "Qty" || propertyName == "RawWeight")
                     {
-                        QtyInBase = qty;
+                        QtyInBase = qty * cf;
 
                         // Gross weight is the metal only, net of stones. For example, Qty 2,
                         // RawWeight 5.5 and stones 1 give 10. Setting GrossWeight runs the whole
@@ -1685,6 +1685,16 @@ namespace PrivoLia
                         GrossPlusWstWeight = ActualWeight + WastageGrams;
 
                         GoldAmount = ActualWeight * Gold;
+
+                        AmountPlusWastageAmount = GoldAmount + WastageAmount;
+
+                        TotalAmount = GoldAmount + WastageAmount + MakingCharges + StonesCharges;
+
+                        SetTaxRates();
+
+                        totalAssVal = GetAssessableValue();
+
+                        CalcAssVal = Math.Round(totalAssVal, 2);
                     }
                     else if (propertyName == "Gold")
                     {
@@ -1748,9 +1758,10 @@ namespace PrivoLia
                     }
                     else if (propertyName == "StonesWeight")
                     {
-                        // Stones may not weigh more than RawWeight. A larger value resets both the
-                        // weight and the carats to 0, and each reset re-enters its own branch.
-                        if (StonesWeight <= RawWeight)
+                        // Stones may not weigh more than Qty * RawWeight. A larger value resets
+                        // both the weight and the carats to 0, and each reset re-enters its own
+                        // branch.
+                        if (StonesWeight <= Qty * RawWeight)
                         {
                             // Setting GrossWeight already rebuilds TotalWeight through its own
                             // branch; it is set again here with the same formula.
@@ -1825,12 +1836,14 @@ namespace PrivoLia
 
                         EdCess = Math.Round((ST * edCessRate) / 100, 2);
 
+                        SHEdCess = Math.Round((ST * shEdCessRate) / 100, 2);
+
                         Cess = Math.Round((totalAssVal * cessRate) / 100, 2);
 
-                        // The VAT base is refreshed only for exclusive prices. In that case it
-                        // equals TotalAmount, because GetAssessableValueForVAT returns TotalAmount
+                        // The VAT base is refreshed here. With exclusive prices it equals
+                        // TotalAmount, because GetAssessableValueForVAT returns TotalAmount
                         // unchanged.
-                        if (LoginUserOptions.EnableVATCalculationOnSTInSales && !_viewModel._headerData.Inclusive)
+                        if (LoginUserOptions.EnableVATCalculationOnSTInSales)
                         {
                             AssValForVAT = GetAssessableValueForVAT();
                             AssValForVATInCC = assValForVAT * _viewModel._headerData.ExchangeRate;
