@@ -402,7 +402,7 @@ namespace PrivoLia
                             }
                             new VoucherDataHelper().AddLedgerDataXElement(ledgerXElementData, _menuItemId, _transId, c,
                                 _headerData.DateAsString, _headerData.Branch.Id, _headerData.Party.Id, accountId, 0, data.VAT,
-                                data.LineInfo, 1, 0, data.VAT);
+                                data.LineInfo, 1, 0, data.VAT * _headerData.ExchangeRate);
                         }
 
                         if (data.ST != 0)
@@ -419,7 +419,7 @@ namespace PrivoLia
                             }
                             new VoucherDataHelper().AddLedgerDataXElement(ledgerXElementData, _menuItemId, _transId, c,
                                 _headerData.DateAsString, _headerData.Branch.Id, _headerData.Party.Id, accountId, 0, data.ST,
-                                data.LineInfo, 1, 0, data.ST);
+                                data.LineInfo, 1, 0, data.ST * _headerData.ExchangeRate);
                         }
 
                         if (data.CST != 0)
@@ -436,7 +436,7 @@ namespace PrivoLia
                             }
                             new VoucherDataHelper().AddLedgerDataXElement(ledgerXElementData, _menuItemId, _transId, c,
                                 _headerData.DateAsString, _headerData.Branch.Id, _headerData.Party.Id, accountId, 0, data.CST,
-                                data.LineInfo, 1, 0, data.CST);
+                                data.LineInfo, 1, 0, data.CST * _headerData.ExchangeRate);
                         }
 
                         // Deductions go in the first amount position and charges in the second.
@@ -489,7 +489,7 @@ namespace PrivoLia
                     if (data.AssVal != 0)
                     {
                         new VoucherDataHelper().AddLedgerDataXElement(ledgerXElementData, _menuItemId, _transId, j, _headerData.DateAsString,
-                            _headerData.Branch.Id, _headerData.Party.Id, data.ContraAccount.Id, data.TotalAmount, 0, data.LineInfo, 0, data.TotalAmount, 0);
+                            _headerData.Branch.Id, _headerData.Party.Id, data.ContraAccount.Id, data.TotalAmount, 0, data.LineInfo, 0, data.TotalAmount * _headerData.ExchangeRate, 0);
                     }
                     if (data.ST != 0)
                     {
@@ -655,7 +655,7 @@ namespace PrivoLia
                             }
                             new VoucherDataHelper().AddLedgerDataXElement(ledgerXElementData, _menuItemId, _transId, c,
                                 _headerData.DateAsString, _headerData.Branch.Id, _headerData.Party.Id, accountId, data.VAT, 0,
-                                data.LineInfo, 1, data.VAT, 0);
+                                data.LineInfo, 1, data.VAT * _headerData.ExchangeRate, 0);
                         }
 
                         if (data.ST != 0)
@@ -672,7 +672,7 @@ namespace PrivoLia
                             }
                             new VoucherDataHelper().AddLedgerDataXElement(ledgerXElementData, _menuItemId, _transId, c,
                                 _headerData.DateAsString, _headerData.Branch.Id, _headerData.Party.Id, accountId, data.ST, 0,
-                                data.LineInfo, 1, data.ST, 0);
+                                data.LineInfo, 1, data.ST * _headerData.ExchangeRate, 0);
                         }
 
                         // Unlike the forward ledger, Cess on charges is posted here.
@@ -690,7 +690,7 @@ namespace PrivoLia
                             }
                             new VoucherDataHelper().AddLedgerDataXElement(ledgerXElementData, _menuItemId, _transId, c,
                                 _headerData.DateAsString, _headerData.Branch.Id, _headerData.Party.Id, accountId, data.Cess, 0,
-                                data.LineInfo, 1, data.Cess, 0);
+                                data.LineInfo, 1, data.Cess * _headerData.ExchangeRate, 0);
                         }
 
                         if (data.CST != 0)
@@ -707,7 +707,7 @@ namespace PrivoLia
                             }
                             new VoucherDataHelper().AddLedgerDataXElement(ledgerXElementData, _menuItemId, _transId, c,
                                 _headerData.DateAsString, _headerData.Branch.Id, _headerData.Party.Id, accountId, data.CST, 0,
-                                data.LineInfo, 1, data.CST, 0);
+                                data.LineInfo, 1, data.CST * _headerData.ExchangeRate, 0);
                         }
 
                         // Charges go first and deductions second, the reverse of the forward
