@@ -359,7 +359,7 @@ namespace PrivoLia
                     this._headerData.RoundoffAccount = filterList[0].ContraAccount;
                 decimal RoundoffDebit = 0, RoundoffCredit = 0;
                 decimal RoundoffDebitInCC = 0, RoundoffCreditInCC = 0;
-                if (_footerData.Roundoff < 0)
+                if (RoundOff < 0)
                 {
                     RoundoffDebit = Math.Abs(RoundOff);
                     RoundoffDebitInCC = Math.Abs(RoundoffDebit * this._headerData.ExchangeRate);
@@ -398,7 +398,7 @@ namespace PrivoLia
                             ContraAccount = data.Account.Id;
                         }
 
-                        vdHelper.AddLedgerDataXElement(xeLedger, this._menuItemId, this._transId, RNo, filterList[0].DateAsString, this._headerData.Branch.Id, filterList[0].Party.Id, ContraAccount, 0, data.VAT, data.LineInfo, 1, 0, data.VAT);
+                        vdHelper.AddLedgerDataXElement(xeLedger, this._menuItemId, this._transId, RNo, filterList[0].DateAsString, this._headerData.Branch.Id, filterList[0].Party.Id, ContraAccount, 0, data.VAT, data.LineInfo, 1, 0, data.VAT * this._headerData.ExchangeRate);
                     }
                     if (data.ST != 0)
                     {
@@ -412,7 +412,7 @@ namespace PrivoLia
                         {
                             ContraAccount = data.Account.Id;
                         }
-                        vdHelper.AddLedgerDataXElement(xeLedger, this._menuItemId, this._transId, RNo, filterList[0].DateAsString, this._headerData.Branch.Id, filterList[0].Party.Id, ContraAccount, 0, data.ST, data.LineInfo, 1, 0, data.ST);
+                        vdHelper.AddLedgerDataXElement(xeLedger, this._menuItemId, this._transId, RNo, filterList[0].DateAsString, this._headerData.Branch.Id, filterList[0].Party.Id, ContraAccount, 0, data.ST, data.LineInfo, 1, 0, data.ST * this._headerData.ExchangeRate);
                     }
                     if (data.CST != 0)
                     {
@@ -426,7 +426,7 @@ namespace PrivoLia
                         {
                             ContraAccount = data.Account.Id;
                         }
-                        vdHelper.AddLedgerDataXElement(xeLedger, this._menuItemId, this._transId, RNo, filterList[0].DateAsString, this._headerData.Branch.Id, filterList[0].Party.Id, ContraAccount, 0, data.CST, data.LineInfo, 1, 0, data.CST);
+                        vdHelper.AddLedgerDataXElement(xeLedger, this._menuItemId, this._transId, RNo, filterList[0].DateAsString, this._headerData.Branch.Id, filterList[0].Party.Id, ContraAccount, 0, data.CST, data.LineInfo, 1, 0, data.CST * this._headerData.ExchangeRate);
 
                     }
                     // The charge itself is posted last for its row, with deductions as debit and

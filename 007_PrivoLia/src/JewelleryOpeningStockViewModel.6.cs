@@ -221,10 +221,9 @@ namespace PrivoLia
                 decimal debit = decimal.Zero, credit = decimal.Zero;
                 debitInCC = decimal.Zero;
                 netInCC = decimal.Zero;
-                // Which side is used depends on the footer Roundoff sign, not on the sign of
-                // totalNetAmount computed here. If the two disagree, the credit side can carry a
-                // negative amount. The debit side uses Math.Abs and so is always positive.
-                if (_footerData.Roundoff < decimal.Zero)
+                // Which side is used depends on the sign of totalNetAmount computed here. The
+                // debit side uses Math.Abs and so is always positive.
+                if (totalNetAmount < decimal.Zero)
                 {
                     debit = Math.Abs(totalNetAmount);
                     debitInCC = Math.Abs(debit * _headerData.ExchangeRate);

@@ -224,7 +224,7 @@ namespace PrivoLia
 
                 decimal creditValue = 0, debitValue = 0;
                 decimal creditInCC = 0, debitInCC = 0;
-                if (_footerData.Roundoff < 0)
+                if (roundOffValue < 0)
                 {
                     creditValue = Math.Abs(roundOffValue);
                     creditInCC = Math.Abs(creditValue * _headerData.ExchangeRate);
@@ -259,9 +259,9 @@ namespace PrivoLia
                         {
                             vatAccountId = item.Account.Id;
                         }
-                        // The amount in company currency is the raw VAT with no exchange-rate
-                        // factor, unlike the line taxes above.
-                        new VoucherDataHelper().AddLedgerDataXElement(xElementLedger, _menuItemId, _transId, p, filterList[0].DateAsString, _headerData.Branch.Id, filterList[0].Party.Id, vatAccountId, 0, item.VAT, item.LineInfo, 1, 0, item.VAT);
+                        // The amount in company currency is the VAT times the exchange rate,
+                        // as for the line taxes above.
+                        new VoucherDataHelper().AddLedgerDataXElement(xElementLedger, _menuItemId, _transId, p, filterList[0].DateAsString, _headerData.Branch.Id, filterList[0].Party.Id, vatAccountId, 0, item.VAT, item.LineInfo, 1, 0, item.VAT * _headerData.ExchangeRate);
                     }
                     if (item.CST != 0)
                     {
@@ -274,7 +274,7 @@ namespace PrivoLia
                         {
                             cstAccountId = item.Account.Id;
                         }
-                        new VoucherDataHelper().AddLedgerDataXElement(xElementLedger, _menuItemId, _transId, p, filterList[0].DateAsString, _headerData.Branch.Id, filterList[0].Party.Id, cstAccountId, 0, item.CST, item.LineInfo, 1, 0, item.CST);
+                        new VoucherDataHelper().AddLedgerDataXElement(xElementLedger, _menuItemId, _transId, p, filterList[0].DateAsString, _headerData.Branch.Id, filterList[0].Party.Id, cstAccountId, 0, item.CST, item.LineInfo, 1, 0, item.CST * _headerData.ExchangeRate);
                     }
 
                     // The charge or deduction itself is always posted, even when its tax rows were
@@ -481,8 +481,8 @@ namespace PrivoLia
             var billValue = Math.Round(filterList.Sum(x => x.Net), 0, MidpointRounding.AwayFromZero);
             var roundOffValue = billValue - filterList.Sum(x => x.Net);
 
-            // Here the posted amount is the roundoff itself. Its side is chosen from the footer
-            // roundoff sign, not from the value computed just above.
+            // Here the posted amount is the roundoff itself. Its side is chosen from the sign of
+            // the value computed just above.
             if (roundOffValue != 0)
             {
                 var objGeneralSettingsRoundoffSettingsData = LoginUserSession._getGeneralSettingsData;
@@ -497,7 +497,7 @@ namespace PrivoLia
 
                 decimal creditValue = 0, debitValue = 0;
                 decimal creditInCC = 0, debitInCC = 0;
-                if (_footerData.Roundoff < 0)
+                if (roundOffValue < 0)
                 {
                     creditValue = Math.Abs(roundOffValue);
                     creditInCC = Math.Abs(creditValue * _headerData.ExchangeRate);

@@ -224,10 +224,10 @@ namespace PrivoLia.HospitalManagementModel
                             {
                                 accountId = ch.Account.Id;
                             }
-                            // Charge taxes pass the same raw amount in both the amount slot and
-                            // the converted slot.
+                            // Charge taxes pass the amount in the amount slot and the amount times
+                            // the header exchange rate in the converted slot.
                             new VoucherDataHelper().AddLedgerDataXElement(ledgerDataXElement, _menuItemId, _transId, c, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id,
-                                accountId, 0m, ch.VAT, ch.LineInfo, 1, 0m, ch.VAT);
+                                accountId, 0m, ch.VAT, ch.LineInfo, 1, 0m, ch.VAT * _headerData.ExchangeRate);
                         }
                         if (ch.ST != 0m)
                         {
@@ -241,7 +241,7 @@ namespace PrivoLia.HospitalManagementModel
                                 accountId = ch.Account.Id;
                             }
                             new VoucherDataHelper().AddLedgerDataXElement(ledgerDataXElement, _menuItemId, _transId, c, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id,
-                                accountId, 0m, ch.ST, ch.LineInfo, 1, 0m, ch.ST);
+                                accountId, 0m, ch.ST, ch.LineInfo, 1, 0m, ch.ST * _headerData.ExchangeRate);
                         }
                         if (ch.Cess != 0m)
                         {
@@ -255,7 +255,7 @@ namespace PrivoLia.HospitalManagementModel
                                 accountId = ch.Account.Id;
                             }
                             new VoucherDataHelper().AddLedgerDataXElement(ledgerDataXElement, _menuItemId, _transId, c, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id,
-                                accountId, 0m, ch.Cess, ch.LineInfo, 1, 0m, ch.Cess);
+                                accountId, 0m, ch.Cess, ch.LineInfo, 1, 0m, ch.Cess * _headerData.ExchangeRate);
                         }
                         if (ch.CST != 0m)
                         {
@@ -269,7 +269,7 @@ namespace PrivoLia.HospitalManagementModel
                                 accountId = ch.Account.Id;
                             }
                             new VoucherDataHelper().AddLedgerDataXElement(ledgerDataXElement, _menuItemId, _transId, c, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id,
-                                accountId, 0m, ch.CST, ch.LineInfo, 1, 0m, ch.CST);
+                                accountId, 0m, ch.CST, ch.LineInfo, 1, 0m, ch.CST * _headerData.ExchangeRate);
                         }
 
                         // The charge row itself is always added, even when both its charges and
@@ -491,7 +491,7 @@ namespace PrivoLia.HospitalManagementModel
                                 accountId = ch.Account.Id;
                             }
                             new VoucherDataHelper().AddLedgerDataXElement(ledgerDataXElement, _menuItemId, _transId, c, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id,
-                                accountId, ch.VAT, 0m, ch.LineInfo, 1, ch.VAT, 0m);
+                                accountId, ch.VAT, 0m, ch.LineInfo, 1, ch.VAT * _headerData.ExchangeRate, 0m);
                         }
                         if (ch.ST != 0m)
                         {
@@ -505,7 +505,7 @@ namespace PrivoLia.HospitalManagementModel
                                 accountId = ch.Account.Id;
                             }
                             new VoucherDataHelper().AddLedgerDataXElement(ledgerDataXElement, _menuItemId, _transId, c, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id,
-                                accountId, ch.ST, 0m, ch.LineInfo, 1, ch.ST, 0m);
+                                accountId, ch.ST, 0m, ch.LineInfo, 1, ch.ST * _headerData.ExchangeRate, 0m);
                         }
                         if (ch.Cess != 0m)
                         {
@@ -519,7 +519,7 @@ namespace PrivoLia.HospitalManagementModel
                                 accountId = ch.Account.Id;
                             }
                             new VoucherDataHelper().AddLedgerDataXElement(ledgerDataXElement, _menuItemId, _transId, c, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id,
-                                accountId, ch.Cess, 0m, ch.LineInfo, 1, ch.Cess, 0m);
+                                accountId, ch.Cess, 0m, ch.LineInfo, 1, ch.Cess * _headerData.ExchangeRate, 0m);
                         }
                         if (ch.CST != 0m)
                         {
@@ -533,7 +533,7 @@ namespace PrivoLia.HospitalManagementModel
                                 accountId = ch.Account.Id;
                             }
                             new VoucherDataHelper().AddLedgerDataXElement(ledgerDataXElement, _menuItemId, _transId, c, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id,
-                                accountId, ch.CST, 0m, ch.LineInfo, 1, ch.CST, 0m);
+                                accountId, ch.CST, 0m, ch.LineInfo, 1, ch.CST * _headerData.ExchangeRate, 0m);
                         }
                         // On returns, charges go in the first slot and deductions in the second.
                         // The date here is DateAsString rather than DateAsyyyyMMdd.

@@ -382,9 +382,9 @@ namespace PrivoLia.HospitalManagementModel
                                     accountId = dta.Account.Id;
                                 }
                                 VoucherDataHelper helper = new VoucherDataHelper();
-                                // The charge tax amount is also passed as the company-currency
-                                // amount without the exchange rate, unlike the body taxes.
-                                helper.AddLedgerDataXElement(ele, this._menuItemId, this._transId, rNo, this._headerData.DateAsyyyyMMdd, this._headerData.Branch.Id, this._headerData.Party.Id, accountId, dta.VAT, 0, dta.LineInfo, 1,dta.VAT, 0);
+                                // The charge tax amount times the exchange rate is passed as the
+                                // company-currency amount, as for the body taxes.
+                                helper.AddLedgerDataXElement(ele, this._menuItemId, this._transId, rNo, this._headerData.DateAsyyyyMMdd, this._headerData.Branch.Id, this._headerData.Party.Id, accountId, dta.VAT, 0, dta.LineInfo, 1,dta.VAT * this._headerData.ExchangeRate, 0);
                             }
                             if (dta.ST != 0)
                             {
@@ -398,7 +398,7 @@ namespace PrivoLia.HospitalManagementModel
                                     accountId=dta.Account.Id;
                                 }
                                 VoucherDataHelper helper = new VoucherDataHelper();
-                                helper.AddLedgerDataXElement(ele, this._menuItemId, this._transId, rNo, this._headerData.DateAsyyyyMMdd, this._headerData.Branch.Id, this._headerData.Party.Id, accountId, dta.ST, 0, dta.LineInfo, 1,dta.ST, 0);
+                                helper.AddLedgerDataXElement(ele, this._menuItemId, this._transId, rNo, this._headerData.DateAsyyyyMMdd, this._headerData.Branch.Id, this._headerData.Party.Id, accountId, dta.ST, 0, dta.LineInfo, 1,dta.ST * this._headerData.ExchangeRate, 0);
                             }
                             if (dta.Cess != 0)
                             {
@@ -412,7 +412,7 @@ namespace PrivoLia.HospitalManagementModel
                                     accountId=dta.Account.Id;
                                 }
                                 VoucherDataHelper helper = new VoucherDataHelper();
-                                helper.AddLedgerDataXElement(ele, this._menuItemId, this._transId, rNo, this._headerData.DateAsyyyyMMdd, this._headerData.Branch.Id, this._headerData.Party.Id, accountId, dta.Cess, 0, dta.LineInfo, 1,dta.Cess, 0);
+                                helper.AddLedgerDataXElement(ele, this._menuItemId, this._transId, rNo, this._headerData.DateAsyyyyMMdd, this._headerData.Branch.Id, this._headerData.Party.Id, accountId, dta.Cess, 0, dta.LineInfo, 1,dta.Cess * this._headerData.ExchangeRate, 0);
                             }
 
                             if (dta.CST != 0)
@@ -427,7 +427,7 @@ namespace PrivoLia.HospitalManagementModel
                                     accountId=dta.Account.Id;
                                 }
                                 VoucherDataHelper helper = new VoucherDataHelper();
-                                helper.AddLedgerDataXElement(ele, this._menuItemId, this._transId, rNo, this._headerData.DateAsyyyyMMdd, this._headerData.Branch.Id, this._headerData.Party.Id, accountId, dta.CST, 0, dta.LineInfo, 1,dta.CST, 0);
+                                helper.AddLedgerDataXElement(ele, this._menuItemId, this._transId, rNo, this._headerData.DateAsyyyyMMdd, this._headerData.Branch.Id, this._headerData.Party.Id, accountId, dta.CST, 0, dta.LineInfo, 1,dta.CST * this._headerData.ExchangeRate, 0);
                             }
                             VoucherDataHelper helper1 = new VoucherDataHelper();
                             // The charge or deduction itself is posted last for each row, after

@@ -255,9 +255,9 @@ namespace PrivoLia.TransactionsModel
                                 }
                                 // The trailing 1 marks the record as coming from the
                                 // charges/deductions grid, as opposed to 0 for body lines and 2
-                                // for payments. The tax amount is passed directly as its
-                                // company-currency value, with no exchange-rate conversion.
-                                new VoucherDataHelper().AddLedgerDataXElement(_Xele, _menuItemId, _transId, _rn, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, _taxAcc, chData.VAT, default(decimal), chData.LineInfo, 1, chData.VAT, default(decimal));
+                                // for payments. The tax amount times the header exchange rate is
+                                // its company-currency value.
+                                new VoucherDataHelper().AddLedgerDataXElement(_Xele, _menuItemId, _transId, _rn, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, _taxAcc, chData.VAT, default(decimal), chData.LineInfo, 1, chData.VAT * _headerData.ExchangeRate, default(decimal));
                             }
                             if (chData.ST != 0)
                             {
@@ -270,7 +270,7 @@ namespace PrivoLia.TransactionsModel
                                 {
                                     _taxAcc = chData.Account.Id;
                                 }
-                                new VoucherDataHelper().AddLedgerDataXElement(_Xele, _menuItemId, _transId, _rn, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, _taxAcc, chData.ST, default(decimal), chData.LineInfo, 1, chData.ST, default(decimal));
+                                new VoucherDataHelper().AddLedgerDataXElement(_Xele, _menuItemId, _transId, _rn, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, _taxAcc, chData.ST, default(decimal), chData.LineInfo, 1, chData.ST * _headerData.ExchangeRate, default(decimal));
                             }
                             if (chData.Cess != 0)
                             {
@@ -283,7 +283,7 @@ namespace PrivoLia.TransactionsModel
                                 {
                                     _taxAcc = chData.Account.Id;
                                 }
-                                new VoucherDataHelper().AddLedgerDataXElement(_Xele, _menuItemId, _transId, _rn, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, _taxAcc, chData.Cess, default(decimal), chData.LineInfo, 1, chData.Cess, default(decimal));
+                                new VoucherDataHelper().AddLedgerDataXElement(_Xele, _menuItemId, _transId, _rn, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, _taxAcc, chData.Cess, default(decimal), chData.LineInfo, 1, chData.Cess * _headerData.ExchangeRate, default(decimal));
                             }
                             if (chData.CST != 0)
                             {
@@ -296,7 +296,7 @@ namespace PrivoLia.TransactionsModel
                                 {
                                     _taxAcc = chData.Account.Id;
                                 }
-                                new VoucherDataHelper().AddLedgerDataXElement(_Xele, _menuItemId, _transId, _rn, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, _taxAcc, chData.CST, default(decimal), chData.LineInfo, 1, chData.CST, default(decimal));
+                                new VoucherDataHelper().AddLedgerDataXElement(_Xele, _menuItemId, _transId, _rn, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, _taxAcc, chData.CST, default(decimal), chData.LineInfo, 1, chData.CST * _headerData.ExchangeRate, default(decimal));
                             }
                             // The charge or deduction itself is always posted for every row except
                             // the last, even when both amounts are zero, because only the footer

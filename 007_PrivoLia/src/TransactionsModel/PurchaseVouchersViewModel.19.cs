@@ -33,7 +33,7 @@ namespace PrivoLia.TransactionsModel
                     // In this branch the valuation quantity is FreeQty alone, while the value is
                     // computed from Qty.
                     var xe = new VoucherDataHelper().GetStockValuationDataXElement(_menuItemId, _transId, item.RNo,
-                                 _headerData.DateAsString, _headerData.StorageBin.Id, item.Product.Id, item.FreeQty,
+                                 item.DateAsString, _headerData.StorageBin.Id, item.Product.Id, item.FreeQty,
                                  averageVal, averageVal * _headerData.ExchangeRate, decimal.Zero, decimal.Zero,
                                  decimal.Zero, _headerData.Currency.Id, _headerData.ExchangeRate, 0);
                     xele.Add(xe);
@@ -43,7 +43,7 @@ namespace PrivoLia.TransactionsModel
                     // Quantity is base-unit quantity plus free quantity, so free goods enter stock
                     // at the row's assessable value.
                     var xe = new VoucherDataHelper().GetStockValuationDataXElement(_menuItemId, _transId, item.RNo,
-                                                _headerData.DateAsString, _headerData.StorageBin.Id, item.Product.Id, item.QtyInBase + item.FreeQty,
+                                                item.DateAsString, _headerData.StorageBin.Id, item.Product.Id, item.QtyInBase + item.FreeQty,
                                                 item.AssVal, item.AssVal * _headerData.ExchangeRate, decimal.Zero, decimal.Zero,
                                                 decimal.Zero, _headerData.Currency.Id, _headerData.ExchangeRate, 0);
                     xele.Add(xe);
@@ -53,7 +53,7 @@ namespace PrivoLia.TransactionsModel
                     if (item.LWC > decimal.Zero)
                     {
                         xe = new VoucherDataHelper().GetStockValuationDataXElement(_menuItemId, _transId, item.RNo,
-                                                     _headerData.DateAsString, _headerData.StorageBin.Id, item.Product.Id, item.QtyInBase + item.FreeQty,
+                                                     item.DateAsString, _headerData.StorageBin.Id, item.Product.Id, item.QtyInBase + item.FreeQty,
                                                      item.AssVal + item.LWC, (item.AssVal + item.LWC) * _headerData.ExchangeRate, decimal.Zero, decimal.Zero,
                                                      decimal.Zero, _headerData.Currency.Id, _headerData.ExchangeRate, 0);
                         xele.Add(xe);
@@ -359,10 +359,8 @@ namespace PrivoLia.TransactionsModel
                     _headerData.RoundoffAccount = filterList[0].ContraAccount;
 
                 decimal roundOffLessAmount = 0, roundOffGreaterAmount = 0, roundOffLessAmountInCC = 0, roundOffGreaterAmountInCC = 0;
-                // The side (less or greater) follows the sign of the footer's Roundoff, not the
-                // sign of roundOffValue computed here. The two agree only when the footer was
-                // computed from the same rows.
-                if (_footerData.Roundoff < decimal.Zero)
+                // The side (less or greater) follows the sign of roundOffValue computed here.
+                if (roundOffValue < decimal.Zero)
                 {
                     // The less side is posted as a positive amount, so the sign lives in which
                     // column is filled, not in the value.
@@ -371,8 +369,7 @@ namespace PrivoLia.TransactionsModel
                 }
                 else
                 {
-                    // The greater side takes roundOffValue as it is, without Math.Abs, while its
-                    // currency-converted twin is made positive.
+                    // The greater side takes roundOffValue as it is, which is positive here.
                     roundOffGreaterAmount = roundOffValue;
                     roundOffGreaterAmountInCC = Math.Abs(roundOffGreaterAmount * _headerData.ExchangeRate);
                 }
@@ -404,12 +401,11 @@ namespace PrivoLia.TransactionsModel
                         {
                             vatAccountId = item.Account.Id;
                         }
-                        // For charge taxes, the passed value is the unconverted amount in the
-                        // currency-converted position, unlike body rows, which multiply by
-                        // ExchangeRate.
+                        // For charge taxes, as for body rows, the currency-converted position
+                        // takes the amount multiplied by ExchangeRate.
                         vdh.AddLedgerDataXElement(xele, _menuItemId, _transId, chargesDeductionAccountRNo, filterList[0].DateAsString,
                                                      _headerData.Branch.Id, filterList[0].Party.Id, vatAccountId,
-                                                     item.VAT, decimal.Zero, item.LineInfo, 1, item.VAT, decimal.Zero);
+                                                     item.VAT, decimal.Zero, item.LineInfo, 1, item.VAT * _headerData.ExchangeRate, decimal.Zero);
                     }
 
                     if (item.ST != decimal.Zero)
@@ -425,7 +421,7 @@ namespace PrivoLia.TransactionsModel
                         }
                         vdh.AddLedgerDataXElement(xele, _menuItemId, _transId, chargesDeductionAccountRNo, filterList[0].DateAsString,
                                                      _headerData.Branch.Id, filterList[0].Party.Id, stAccountId,
-                                                     item.ST, decimal.Zero, item.LineInfo, 1, item.ST, decimal.Zero);
+                                                     item.ST, decimal.Zero, item.LineInfo, 1, item.ST * _headerData.ExchangeRate, decimal.Zero);
                     }
 
                     if (item.Cess != decimal.Zero)
@@ -441,7 +437,7 @@ namespace PrivoLia.TransactionsModel
                         }
                         vdh.AddLedgerDataXElement(xele, _menuItemId, _transId, chargesDeductionAccountRNo, filterList[0].DateAsString,
                                                      _headerData.Branch.Id, filterList[0].Party.Id, cessAccountId,
-                                                     item.Cess, decimal.Zero, item.LineInfo, 1, item.Cess, decimal.Zero);
+                                                     item.Cess, decimal.Zero, item.LineInfo, 1, item.Cess * _headerData.ExchangeRate, decimal.Zero);
                     }
 
                     if (item.CST != decimal.Zero)
@@ -457,7 +453,7 @@ namespace PrivoLia.TransactionsModel
                         }
                         vdh.AddLedgerDataXElement(xele, _menuItemId, _transId, chargesDeductionAccountRNo, filterList[0].DateAsString,
                                                      _headerData.Branch.Id, filterList[0].Party.Id, cstAccountId,
-                                                     item.CST, decimal.Zero, item.LineInfo, 1, item.CST, decimal.Zero);
+                                                     item.CST, decimal.Zero, item.LineInfo, 1, item.CST * _headerData.ExchangeRate, decimal.Zero);
                     }
 
                     // The charge or deduction itself goes to the charge's own account, using its

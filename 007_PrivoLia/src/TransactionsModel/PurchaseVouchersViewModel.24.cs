@@ -287,8 +287,8 @@ namespace PrivoLia.TransactionsModel
                     if (j < _chargesDeductionDataSource.Count)
                     {
                         // Each tax on a charge posts to its own account when one is set, otherwise
-                        // to the charge's account. The tax amount is passed unchanged as the
-                        // company-currency credit.
+                        // to the charge's account. The tax amount times the header exchange rate
+                        // is the company-currency credit.
                         if (UDC.VAT != 0)
                         {
                             long accountId = 0;
@@ -296,7 +296,7 @@ namespace PrivoLia.TransactionsModel
                                 accountId = UDC.VATAccountId;
                             else
                                 accountId = UDC.Account.Id;
-                            new TalleTor.Helpers.VoucherDataHelper().AddLedgerDataXElement(_xleLedgerData, _menuItemId, _transId, j, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, accountId, 0, UDC.VAT, UDC.LineInfo, 1, 0, UDC.VAT);
+                            new TalleTor.Helpers.VoucherDataHelper().AddLedgerDataXElement(_xleLedgerData, _menuItemId, _transId, j, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, accountId, 0, UDC.VAT, UDC.LineInfo, 1, 0, UDC.VAT * _headerData.ExchangeRate);
                         }
                         if (UDC.ST != 0)
                         {
@@ -305,7 +305,7 @@ namespace PrivoLia.TransactionsModel
                                 accountId = UDC.STAccountId;
                             else
                                 accountId = UDC.Account.Id;
-                            new TalleTor.Helpers.VoucherDataHelper().AddLedgerDataXElement(_xleLedgerData, _menuItemId, _transId, j, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, accountId, 0, UDC.ST, UDC.LineInfo, 1, 0, UDC.ST);
+                            new TalleTor.Helpers.VoucherDataHelper().AddLedgerDataXElement(_xleLedgerData, _menuItemId, _transId, j, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, accountId, 0, UDC.ST, UDC.LineInfo, 1, 0, UDC.ST * _headerData.ExchangeRate);
                         }
                         if (UDC.Cess != 0)
                         {
@@ -314,7 +314,7 @@ namespace PrivoLia.TransactionsModel
                                 accountId = UDC.CessAccountId;
                             else
                                 accountId = UDC.Account.Id;
-                            new TalleTor.Helpers.VoucherDataHelper().AddLedgerDataXElement(_xleLedgerData, _menuItemId, _transId, j, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, accountId, 0, UDC.Cess, UDC.LineInfo, 1, 0, UDC.Cess);
+                            new TalleTor.Helpers.VoucherDataHelper().AddLedgerDataXElement(_xleLedgerData, _menuItemId, _transId, j, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, accountId, 0, UDC.Cess, UDC.LineInfo, 1, 0, UDC.Cess * _headerData.ExchangeRate);
                         }
                         if (UDC.CST != 0)
                         {
@@ -323,7 +323,7 @@ namespace PrivoLia.TransactionsModel
                                 accountId = UDC.CSTAccountId;
                             else
                                 accountId = UDC.Account.Id;
-                            new TalleTor.Helpers.VoucherDataHelper().AddLedgerDataXElement(_xleLedgerData, _menuItemId, _transId, j, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, accountId, 0, UDC.CST, UDC.LineInfo, 1, 0, UDC.CST);
+                            new TalleTor.Helpers.VoucherDataHelper().AddLedgerDataXElement(_xleLedgerData, _menuItemId, _transId, j, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, accountId, 0, UDC.CST, UDC.LineInfo, 1, 0, UDC.CST * _headerData.ExchangeRate);
                         }
                         // The charge line itself posts deductions as a debit and charges as a
                         // credit to the charge's account, using the company-currency figures

@@ -248,7 +248,7 @@ namespace PrivoLia.TransactionsModel
                                 VATAccountID = _chargesDataCDdata.Account.Id;
                             }
 
-                            (new VoucherDataHelper()).AddLedgerDataXElement(documentElement_FusilTransaction, this._menuItemId, this._transId, i1, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, VATAccountID, 0, _chargesDataCDdata.VAT, _chargesDataCDdata.LineInfo, 1, 0, _chargesDataCDdata.VAT);
+                            (new VoucherDataHelper()).AddLedgerDataXElement(documentElement_FusilTransaction, this._menuItemId, this._transId, i1, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, VATAccountID, 0, _chargesDataCDdata.VAT, _chargesDataCDdata.LineInfo, 1, 0, _chargesDataCDdata.VAT * _headerData.ExchangeRate);
                         }
 
                         if (_chargesDataCDdata.ST != 0)
@@ -263,7 +263,7 @@ namespace PrivoLia.TransactionsModel
                                 STAccountId = _chargesDataCDdata.Account.Id;
                             }
 
-                            (new VoucherDataHelper()).AddLedgerDataXElement(documentElement_FusilTransaction, this._menuItemId, this._transId, i1, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, STAccountId, 0, _chargesDataCDdata.ST, _chargesDataCDdata.LineInfo, 1, 0, _chargesDataCDdata.ST);
+                            (new VoucherDataHelper()).AddLedgerDataXElement(documentElement_FusilTransaction, this._menuItemId, this._transId, i1, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, STAccountId, 0, _chargesDataCDdata.ST, _chargesDataCDdata.LineInfo, 1, 0, _chargesDataCDdata.ST * _headerData.ExchangeRate);
                         }
                         #endregion
 
@@ -283,7 +283,7 @@ namespace PrivoLia.TransactionsModel
                                 CessAccountID = _chargesDataCDdata.Account.Id;
                             }
 
-                            (new VoucherDataHelper()).AddLedgerDataXElement(documentElement_FusilTransaction, this._menuItemId, this._transId, i1, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, CessAccountID, 0, _chargesDataCDdata.Cess, _chargesDataCDdata.LineInfo, 1, 0, _chargesDataCDdata.Cess);
+                            (new VoucherDataHelper()).AddLedgerDataXElement(documentElement_FusilTransaction, this._menuItemId, this._transId, i1, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, CessAccountID, 0, _chargesDataCDdata.Cess, _chargesDataCDdata.LineInfo, 1, 0, _chargesDataCDdata.Cess * _headerData.ExchangeRate);
                         }
 
                         if (_chargesDataCDdata.CST != 0)
@@ -299,7 +299,7 @@ namespace PrivoLia.TransactionsModel
                                 CSTAccountID = _chargesDataCDdata.Account.Id;
                             }
 
-                            (new VoucherDataHelper()).AddLedgerDataXElement(documentElement_FusilTransaction, this._menuItemId, this._transId, i1, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, CSTAccountID, 0, _chargesDataCDdata.CST, _chargesDataCDdata.LineInfo, 1, 0, _chargesDataCDdata.CST);
+                            (new VoucherDataHelper()).AddLedgerDataXElement(documentElement_FusilTransaction, this._menuItemId, this._transId, i1, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, CSTAccountID, 0, _chargesDataCDdata.CST, _chargesDataCDdata.LineInfo, 1, 0, _chargesDataCDdata.CST * _headerData.ExchangeRate);
                         }
 
 
@@ -528,7 +528,7 @@ namespace PrivoLia.TransactionsModel
                                 VATAccountID = _chargesDataCDdata.Account.Id;
                             }
 
-                            (new VoucherDataHelper()).AddLedgerDataXElement(documentElement_FusilTransaction, this._menuItemId, this._transId, i1, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, VATAccountID, _chargesDataCDdata.VAT, 0, _chargesDataCDdata.LineInfo, 1, _chargesDataCDdata.VAT, 0);
+                            (new VoucherDataHelper()).AddLedgerDataXElement(documentElement_FusilTransaction, this._menuItemId, this._transId, i1, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, VATAccountID, _chargesDataCDdata.VAT, 0, _chargesDataCDdata.LineInfo, 1, _chargesDataCDdata.VAT * _headerData.ExchangeRate, 0);
                         }
 
                         if (_chargesDataCDdata.ST != 0)
@@ -543,7 +543,7 @@ namespace PrivoLia.TransactionsModel
                                 STAccountId = _chargesDataCDdata.Account.Id;
                             }
 
-                            (new VoucherDataHelper()).AddLedgerDataXElement(documentElement_FusilTransaction, this._menuItemId, this._transId, i1, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, STAccountId, _chargesDataCDdata.ST, 0, _chargesDataCDdata.LineInfo, 1, _chargesDataCDdata.ST, 0);
+                            (new VoucherDataHelper()).AddLedgerDataXElement(documentElement_FusilTransaction, this._menuItemId, this._transId, i1, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, STAccountId, _chargesDataCDdata.ST, 0, _chargesDataCDdata.LineInfo, 1, _chargesDataCDdata.ST * _headerData.ExchangeRate, 0);
                         }
                         #endregion
 
@@ -562,7 +562,7 @@ namespace PrivoLia.TransactionsModel
                                 CessAccountID = _chargesDataCDdata.Account.Id;
                             }
 
-                            (new VoucherDataHelper()).AddLedgerDataXElement(documentElement_FusilTransaction, this._menuItemId, this._transId, i1, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, CessAccountID, _chargesDataCDdata.Cess, 0, _chargesDataCDdata.LineInfo, 1, _chargesDataCDdata.Cess, 0);
+                            (new VoucherDataHelper()).AddLedgerDataXElement(documentElement_FusilTransaction, this._menuItemId, this._transId, i1, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, CessAccountID, _chargesDataCDdata.Cess, 0, _chargesDataCDdata.LineInfo, 1, _chargesDataCDdata.Cess * _headerData.ExchangeRate, 0);
                         }
 
                         if (_chargesDataCDdata.CST != 0)
@@ -578,7 +578,7 @@ namespace PrivoLia.TransactionsModel
                                 CSTAccountID = _chargesDataCDdata.Account.Id;
                             }
 
-                            (new VoucherDataHelper()).AddLedgerDataXElement(documentElement_FusilTransaction, this._menuItemId, this._transId, i1, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, CSTAccountID, _chargesDataCDdata.CST, 0, _chargesDataCDdata.LineInfo, 1, _chargesDataCDdata.CST, 0);
+                            (new VoucherDataHelper()).AddLedgerDataXElement(documentElement_FusilTransaction, this._menuItemId, this._transId, i1, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, CSTAccountID, _chargesDataCDdata.CST, 0, _chargesDataCDdata.LineInfo, 1, _chargesDataCDdata.CST * _headerData.ExchangeRate, 0);
                         }
 
 

@@ -678,8 +678,8 @@ namespace PrivoLia.TransactionsModel
                                 accountId = data.Account.Id;
                             }
 
-                            // Charge taxes are posted with the same value in both amount columns,
-                            // with no exchange-rate conversion, and with flag 1, which sets them
+                            // Charge taxes are posted with the amount times the exchange rate in
+                            // the company-currency column, and with flag 1, which sets them
                             // apart from row postings (flag 0).
                             new VoucherDataHelper().AddLedgerDataXElement(leadgerXele,
                                                                         _menuItemId,
@@ -694,7 +694,7 @@ namespace PrivoLia.TransactionsModel
                                                                         data.LineInfo,
                                                                         1,
                                                                         0,
-                                                                        data.VAT);
+                                                                        data.VAT * _headerData.ExchangeRate);
                         }
 
                         if (data.ST != 0)
@@ -723,7 +723,7 @@ namespace PrivoLia.TransactionsModel
                                                                         data.LineInfo,
                                                                        1,
                                                                         0,
-                                                                        data.ST);
+                                                                        data.ST * _headerData.ExchangeRate);
                         }
 
                         if (data.Cess != 0)
@@ -752,7 +752,7 @@ namespace PrivoLia.TransactionsModel
                                                                         data.LineInfo,
                                                                         1,
                                                                         0,
-                                                                        data.Cess);
+                                                                        data.Cess * _headerData.ExchangeRate);
                         }
 
                         if (data.CST != 0)
@@ -781,7 +781,7 @@ namespace PrivoLia.TransactionsModel
                                                                         data.LineInfo,
                                                                         1,
                                                                         0,
-                                                                        data.CST);
+                                                                        data.CST * _headerData.ExchangeRate);
                         }
 
                         // Every filled charge line posts its own charge and deduction, with
