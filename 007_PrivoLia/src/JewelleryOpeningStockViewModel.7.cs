@@ -259,9 +259,8 @@ namespace PrivoLia
                         else
                         {
                             newBodyData.Qty = newBodyData.PendingBalanceQty;
-                            // QtyInBase gets the same value as Qty here, with no CF factor
-                            // applied.
-                            newBodyData.QtyInBase = (newBodyData.PendingBalanceQty);
+                            // QtyInBase is Qty converted back to the base unit with the CF factor.
+                            newBodyData.QtyInBase = (newBodyData.PendingBalanceQty * newBodyData.CF);
                         }
                     }
                     else
