@@ -130,8 +130,7 @@ namespace PrivoLia
 
         /// <summary>
         /// Listeners receive the AllocateQty change before the cap below runs. The reset writes the
-        /// field without raising a second event, so a bound view keeps the rejected value until it
-        /// re-reads the property.
+        /// field and raises a second event, so a bound view re-reads the capped value.
         /// </summary>
         private void FirePropertyChanges(string propertyName)
         {
@@ -154,6 +153,7 @@ namespace PrivoLia
                             if (allocateQty > pendingQty)
                             {
                                 allocateQty = 0;
+                                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
                             }
                         }
                     }
