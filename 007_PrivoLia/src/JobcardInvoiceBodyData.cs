@@ -415,6 +415,11 @@ namespace PrivoLia
                 if (LoginUserOptions.EnableProductWiseLCFunctionalityInJI)
                 {
                     LCGross = qty * labourChargesRate;
+                    if (lcDiscRate > 0)
+                    {
+                        lcDisc = Math.Round(lcGross * lcDiscRate / 100, 2);
+                        PropertyChanged(this, new PropertyChangedEventArgs("LCDisc"));
+                    }
                     // Like the part discount, this is taken from the rate rather than from LCDisc.
                     LCGrossMinusDisc = lcGross - lcGross * lcDiscRate / 100;
                     LCCalcAssVal = GetLCAssVal();
@@ -456,11 +461,11 @@ namespace PrivoLia
                     LCVAT = Math.Round(lcVATRate * cAssValue / 100, 2);
                     LCCST = Math.Round(lcCSTRate * cAssValue / 100, 2);
                     LCCess = Math.Round(lcCessRate * cAssValue / 100, 2);
-                    TotalST = lcST;
+                    TotalST = st + shEdCess + edCess + lcST;
 
                     if (_viewModel._headerData.Inclusive)
                     {
-                        decimal discount = lcGross - lcDisc - (cAssValue + st + edCess + shEdCess + vat + cst + cess);
+                        decimal discount = lcGross - lcDisc - (cAssValue + lcST + lcVAT + lcCST + lcCess);
                         LCAssVal = Math.Round(cAssValue + discount, 2);
                         LCNet = lcAssVal + lcST + lcVAT + lcCST + lcCess;
                     }
