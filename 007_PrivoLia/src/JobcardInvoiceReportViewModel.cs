@@ -80,7 +80,7 @@ namespace PrivoLia
                     // 100 + 10 + 0.3 = 110.3 and InclGross 100.
                     data.InclGross = data.Gross * 100 / (100 + data.STRate + data.STRate * (data.EdCessRate+data.SHEdCessRate) / 100 + data.VatRate + data.CSTRate);
 
-                    data.InclLCGross = data.LCGross * 100 / (100 + data.LCSTRate + data.LCVATRate+data.LCSTRate);
+                    data.InclLCGross = data.LCGross * 100 / (100 + data.LCSTRate + data.LCVATRate);
 
                     if (data.Qty > 0)
                     {
