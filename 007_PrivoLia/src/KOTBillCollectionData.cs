@@ -991,30 +991,30 @@ namespace PrivoLia
         }
 
         /// <summary>
-        /// Same rule as IsValidDiscRate, applied to the summary AddlDiscBase.
+        /// Same rule as IsValidDiscRate, applied to the summary AddlDiscRate.
         /// </summary>
         bool IsValidAddlDiscRate()
         {
             if (UserValidationHelper.ValidationForAdminUser())///IF LOGIN USER IS ADMIN IT WILL CHECK VALIDATION100 USING SECURITY MATRIX(RIGHT)
             {
-                if (PercentageHelper.DiscPercValidation(_viewModel._summaryData.AddlDiscBase))
+                if (PercentageHelper.DiscPercValidation(_viewModel._summaryData.AddlDiscRate))
                 {
                     return true;
                 }
                 else
                 {
-                    _viewModel._summaryData.AddlDiscBase = 0;
+                    _viewModel._summaryData.AddlDiscRate = 0;
                 }
             }
             else///IF LOGIN USER IS NOT ADMIN
             {
-                if (_viewModel._summaryData.AddlDiscBase <= LoginUserSession._userMaxDiscRate)
+                if (_viewModel._summaryData.AddlDiscRate <= LoginUserSession._userMaxDiscRate)
                 {
                     return true;
                 }
                 else
                 {
-                    _viewModel._summaryData.AddlDiscBase = 0;
+                    _viewModel._summaryData.AddlDiscRate = 0;
                 }
             }
             return false;
