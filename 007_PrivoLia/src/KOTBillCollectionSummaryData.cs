@@ -489,9 +489,9 @@ namespace PrivoLia
                     {
                         if (propertyName.Equals("Cash"))
                         {
-                            // Zero or negative cash recalculates nothing, and Refund and Balance
+                            // Negative cash recalculates nothing, and Refund and Balance
                             // keep their earlier values.
-                            if (LoginUserOptions.EnableMultiCurrencyPayments && cash > 0)
+                            if (LoginUserOptions.EnableMultiCurrencyPayments && cash >= 0)
                             {
                                 // TotalValue is what remains of the bill after cheque and redeemed
                                 // value. Example: bill 1000, cheque 200 and RedimValue 100 give
@@ -569,7 +569,7 @@ namespace PrivoLia
                                 else
                                 {
                                     // Clearing Cash re-enters with "Cash", which recalculates
-                                    // nothing because cash is now zero. Refund is then set to the
+                                    // from zero cash. Refund is then set to the
                                     // full card amount.
                                     Cash = 0;
                                     Refund = card;
@@ -624,8 +624,8 @@ namespace PrivoLia
 	                            else
 	                            {
 		                            // Cheque plus redeemed value meet the bill, so Card is cleared
-		                            // first, then Cash. Neither clearing recalculates anything, so
-		                            // Refund and Balance keep their earlier values.
+		                            // first, then Cash. Clearing Cash recalculates Refund and
+		                            // Balance from the remaining payments.
 		                            Card = 0;
                                     Cash = 0;
                                     TotalValue = 0;
