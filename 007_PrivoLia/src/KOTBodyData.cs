@@ -1097,7 +1097,7 @@ namespace PrivoLia
                             SHEdCess = Math.Round(st * shEdCessRate / 100, 2);
                             VAT = Math.Round(CalcAssValue * vatRate / 100, 2);
                             Cess = Math.Round(CalcAssValue * cessRate / 100, 2);
-                            ST = Math.Round(CalcAssValue * stRate / 100, 2);
+                            ST = Math.Round(st, 2);
 
                             if (_viewModel._summaryData.IsRowWiseSC == 0)
                             {
