@@ -335,7 +335,7 @@ namespace PrivoLia
 
         /// <summary>
         /// Unlike the output ledger, rows here are numbered by CHRNo, which counts only the rows
-        /// that are written. Gross values 5, 0 and 7 give RNo 1 and 2, with no gap.
+        /// that are written. CancelQty values 5, 0 and 7 give RNo 1 and 2, with no gap.
         /// </summary>
         public XElement GetStockLedgerDataXElementRowWiseForInputForKOTCan()
         {
@@ -345,12 +345,12 @@ namespace PrivoLia
             int CHRNo = 0;
             foreach (KOTBodyData eachItem in this._bodyDataSource)
             {
-                // itemRNo still counts every row with a non-zero Gross check inside, but only
+                // itemRNo still counts every row with a positive CancelQty check inside, but only
                 // CHRNo is written to the record.
                 if(itemRNo< this._bodyDataSource.Count )
                 {
                     itemRNo = itemRNo + 1;
-                    if (eachItem.Gross != Decimal.Zero)
+                    if (eachItem.CancelQty > Decimal.Zero)
                     {
                     CHRNo = CHRNo + 1;
 
