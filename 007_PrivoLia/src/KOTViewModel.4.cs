@@ -16,7 +16,7 @@ namespace PrivoLia
         #region ITEM TRANSFER
 
         /// <summary>
-        /// Builds the pendings block for an item transfer, with one PendingsData row per body line.
+        /// Builds the pendings block for an item transfer, with one PendingsData row per moved line.
         /// </summary>
         public XElement GetPendingsDataXElementForItemTransfer(long transId, long pendingId)
         {
@@ -34,9 +34,9 @@ namespace PrivoLia
 
             foreach (KOTBodyData data in _bodyDataSource)
             {
-                // Both counters advance for every body line, including lines whose CancelQty is
-                // zero, so RNo runs 1..n over the whole body and PendingId runs from the passed
-                // value plus 1 to that value plus n.
+                // Only lines with a positive CancelQty produce pending rows, so RNo and PendingId
+                // count moved lines only and match the product rows.
+                if (data.CancelQty <= 0) continue;
                 slNo = slNo + 1; pendingId = pendingId + 1;
 
                 // The same KOT menu id fills both MenuItemId and PendingTypeId, and PendingValue
