@@ -1036,11 +1036,11 @@ namespace PrivoLia
         }
         /// <summary>
         /// Saving requires a date string, a branch id &gt; 0 and a selected room with id &gt; 0.
-        /// Branch itself must be non-null before this runs.
+        /// A null Branch fails validation.
         /// </summary>
         public bool HeaderValidation()
         {
-            if (!string.IsNullOrEmpty(_headerData.DateAsString) && _headerData.Branch.BaseData != null && _headerData.Room!=null)
+            if (!string.IsNullOrEmpty(_headerData.DateAsString) && _headerData.Branch != null && _headerData.Branch.BaseData != null && _headerData.Room!=null)
             {
                 if (_headerData.Branch.BaseData.Id > 0 && _headerData.Room.Id > 0)
                 {
