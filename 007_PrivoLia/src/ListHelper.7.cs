@@ -456,8 +456,8 @@ namespace PrivoLia
             }
 
             // The four barcode kinds, serial, manual, batch and "than", are added only for the
-            // non-serialized parent search.
-            if (Convert.ToInt32(MasterType.ProductsByNonSerializedNoWithParentId) == productsType)
+            // serialized parent search.
+            if (Convert.ToInt32(MasterType.ProductsBySerializedNosWithParentId) == productsType)
             {
 
                 XElement sBarcodeTypeId = new XElement("BarcodeData");

@@ -130,10 +130,9 @@ namespace TalleTor.Helpers
             }
 
 
-            // Barcode filters are added only when productsType matches the ParentId variant of the
-            // non-serialized type; every other type sends no BarcodeData, so it is not limited by
-            // barcode kind.
-            if (Convert.ToInt32(MasterType.ProductsByNonSerializedNoWithParentId) == productsType)
+            // Barcode filters are added only for the serialized search with parent ids; every
+            // other type sends no BarcodeData, so it is not limited by barcode kind.
+            if (Convert.ToInt32(MasterType.SerializedProductsWithParentIds) == productsType)
             {
                 XElement barcodeXMl1 = new XElement("BarcodeData");
                 barcodeXMl1.Add(new XAttribute("BarcodeTypeId", Convert.ToInt32(BarcodeTypeId.SerialNoBarcodeProduct)));
