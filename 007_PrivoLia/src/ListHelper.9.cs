@@ -443,10 +443,10 @@ namespace PrivoLia
                                     }
                                     else
                                     {
-                                        // This is a substring test on the joined list, so type 1
-                                        // counts as present when TypeIds is "12". For example,
-                                        // with TypeIds "12", a row of type 1 is not appended.
-                                        if (!list[0].TypeIds.Contains(iSOItem.TypeId.ToString()))
+                                        // The joined list is split on commas, so each type id is
+                                        // compared whole. For example, with TypeIds "12", a row
+                                        // of type 1 is still appended.
+                                        if (!list[0].TypeIds.Split(',').Contains(iSOItem.TypeId.ToString()))
                                             list[0].TypeIds += ',' + iSOItem.TypeId.ToString();
                                     }
                                 }

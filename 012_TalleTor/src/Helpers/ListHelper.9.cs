@@ -232,10 +232,10 @@ namespace TalleTor.Helpers
                                     }
                                     else
                                     {
-                                        // Contains is a substring test on the joined text, so a
-                                        // TypeId of 1 is treated as present when TypeIds already
-                                        // holds "12", and it is not appended.
-                                        if (!(result[0].TypeIds.Contains(comnMst.TypeId.ToString())))
+                                        // The joined text is split on commas, so each TypeId is
+                                        // compared whole: a TypeId of 1 is still appended when
+                                        // TypeIds holds "12".
+                                        if (!(result[0].TypeIds.Split(',').Contains(comnMst.TypeId.ToString())))
                                             result[0].TypeIds = result[0].TypeIds + "," + comnMst.TypeId.ToString();
                                     }
                                 }
