@@ -1140,6 +1140,14 @@ namespace PrivoLia
                     }
 
                 }
+                else if (eachEle.Attribute("OptionName").Value == "DoNotAllowDuplicateInvestigationsInInvestigations")
+                {
+                    if (Convert.ToInt32(eachEle.Attribute("Enable").Value) == 1)
+                    {
+                        DoNotAllowDuplicateInvestigationsInInvestigations = true;
+                    }
+
+                }
                 else if (eachEle.Attribute("OptionName").Value == "DoNotAppendQtyWhileScanning")
                 {
                     if (Convert.ToInt32(eachEle.Attribute("Enable").Value) == 1)
