@@ -109,7 +109,7 @@ namespace PrivoLia
                                     // Each row's value goes through Convert.ToDecimal, so int and
                                     // decimal columns can both be totalled. An empty list sets the
                                     // total to 0.
-                                    _summaryData.GetType().GetProperty(propName).SetValue(_summaryData, list.Sum(x => Convert.ToDecimal(x.GetType().GetProperty(propName).GetValue(x, null))), null);
+                                    _summaryData.GetType().GetProperty(propName).SetValue(_summaryData, Convert.ChangeType(list.Sum(x => Convert.ToDecimal(x.GetType().GetProperty(propName).GetValue(x, null))), reportFilterPropInfo.PropertyType), null);
                                 }
                             }
                         }
