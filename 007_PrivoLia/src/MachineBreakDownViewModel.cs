@@ -425,8 +425,13 @@ namespace PrivoLia
                             if (item.Machine.Id > 0)
                             {
                                 // TotTime must parse as an integer; an empty or non-numeric value
-                                // makes Convert throw instead of returning false.
-                                if (Convert.ToInt32(item.TotTime) > 0)
+                                // fails the whole body.
+                                int totTime;
+                                if (!int.TryParse(item.TotTime, out totTime))
+                                {
+                                    return false;
+                                }
+                                if (totTime > 0)
                                 {
                                     isValid = true;
                                 }
