@@ -58,7 +58,7 @@ namespace PrivoLia
             set
             {
                 mstId = value;
-                FirePropertyChanged("MSTId");
+                FirePropertyChanged("MStId");
             }
         }
 

@@ -99,7 +99,7 @@ namespace CalneRio.FinMgmtModel
             set
             {
                 mstId = value;
-                FirePropertyChanged("MSTId");
+                FirePropertyChanged("MStId");
             }
         }
         public CommonMstData Group
