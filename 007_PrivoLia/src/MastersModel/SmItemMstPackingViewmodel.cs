@@ -17,6 +17,7 @@ namespace PrivoLia.MastersModel
 
         public SmItemMstPackingViewmodel()
         {
+            _itemMstData = new SmItemMstPackagingData();
             _ingradientsData = new SmItemMstPackagingData();
             UnitList = new List<CommonMstData>();
             lh = new ListHelper();
