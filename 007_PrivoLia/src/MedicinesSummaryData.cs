@@ -344,7 +344,7 @@ namespace PrivoLia
                                 if (_viewModel != null && _viewModel._headerData.CardChecked.Equals(0))
                                 {
                                     Card = 0;
-                                    Cash = billValue - exchangeAmount - adjusted - Card;
+                                    Cash = billValue - exchangeAmount - adjusted - payments - Card;
                                 }
                                 else
                                     Card = billValue - exchangeAmount - adjusted - payments;
