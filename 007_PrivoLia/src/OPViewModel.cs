@@ -197,9 +197,9 @@ namespace PrivoLia
                   new XAttribute("MstId", _mstData.Id),
                   new XAttribute("Date", _headerData.DateAsyyyyMMdd),
                   new XAttribute("BranchId", _headerData.Branch.Id),
-                  new XAttribute("SpecializationId", _headerData.Specialization.Id),
+                  new XAttribute("SpecializationId", _headerData.Specialization != null ? _headerData.Specialization.Id : 0),
                   new XAttribute("DoctorId", _headerData.Doctor.Id),
-                  new XAttribute("DiseaseId", _headerData.Disease.Id),
+                  new XAttribute("DiseaseId", _headerData.Disease != null ? _headerData.Disease.Id : 0),
                   new XAttribute("AppointmentDate", DateTime.Now),
                   new XAttribute("AppointmentTime", string.Empty),
                   new XAttribute("Remarks",_headerData.ProblemDescription)
@@ -244,7 +244,7 @@ namespace PrivoLia
                   new XAttribute("Address3", _headerData.Address3),
                   new XAttribute("State", _headerData.State),
                   new XAttribute("Country", _headerData.Country),
-                  new XAttribute("OPRegNo", _headerData.OPRegNo),
+                  new XAttribute("OPRegNo", _headerData.OPRegNo ?? string.Empty),
                   new XAttribute("Notes", string.Empty),
                   new XAttribute("Remarks", string.Empty),
                   new XAttribute("DOM", DateTime.Now),
@@ -271,8 +271,8 @@ namespace PrivoLia
                   new XAttribute("FirstName", _headerData.FirstName),
                   new XAttribute("Date", _headerData.DateAsyyyyMMdd),
                   new XAttribute("BranchId", _headerData.Branch.Id),
-                  new XAttribute("SpecializationId", _headerData.Specialization.Id),
-                  new XAttribute("DiseaseId", _headerData.Disease.Id),
+                  new XAttribute("SpecializationId", _headerData.Specialization != null ? _headerData.Specialization.Id : 0),
+                  new XAttribute("DiseaseId", _headerData.Disease != null ? _headerData.Disease.Id : 0),
                   new XAttribute("LastName", _headerData.LastName),
                   new XAttribute("Gender", _headerData.Gender.Id),
                   new XAttribute("DOB", _headerData.DOBAsyyyyMMdd),
@@ -295,7 +295,7 @@ namespace PrivoLia
                   new XAttribute("Address3", _headerData.Address3),
                   new XAttribute("State", _headerData.State),
                   new XAttribute("Country", _headerData.Country),
-                  new XAttribute("OPRegNo", _headerData.OPRegNo),
+                  new XAttribute("OPRegNo", _headerData.OPRegNo ?? string.Empty),
                   new XAttribute("DoctorId", _headerData.Doctor.Id),
                   new XAttribute("AppointmentDate", DateTime.Now),
                   new XAttribute("AppointmentTime", string.Empty),
@@ -566,8 +566,8 @@ namespace PrivoLia
         /// </summary>
         public void ClearingHeaderValues()
         {
-            // OPRegNo, Specialization, Disease and Gender become null, so each must be chosen
-            // again before the builders that read their Id, and before validation, which checks
+            // OPRegNo, Specialization, Disease and Gender become null; Gender must be chosen
+            // again before the builders that read its Id, and before validation, which checks
             // Gender.
             _headerData.OPRegNo = null;
             _headerData.Specialization = null;
