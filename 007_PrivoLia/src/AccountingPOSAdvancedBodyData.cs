@@ -1410,9 +1410,10 @@ namespace PrivoLia
                     }
                     else if (propertyName.Equals("CF"))
                     {
-                        // Example: Qty 3 with CF 12 gives QtyInBase 36. Gross is not touched here;
-                        // it follows on the next Qty or Rate change.
+                        // Example: Qty 3 with CF 12 gives QtyInBase 36. With rates on the base
+                        // quantity, the rate calculation is rerun so that Gross follows it.
                         QtyInBase = qty * cf;
+                        if (LoginUserOptions.CalculateRateOnBaseQtyInSales) FirePropertyChanged("Rate");
                     }
                     else if (propertyName.Equals("Qty") || propertyName.Equals("Rate"))
                     {

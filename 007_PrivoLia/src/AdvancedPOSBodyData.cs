@@ -1242,6 +1242,7 @@ namespace PrivoLia
                     {
                         // Example: Qty 3 at CF 12 gives QtyInBase 36.
                         QtyInBase = qty * cf;
+                        if (LoginUserOptions.CalculateRateOnBaseQtyInSales) FirePropertyChanged("Rate");
                     }
                     else if (propertyName.Equals("Qty") || propertyName.Equals("Rate"))
                     {

@@ -591,8 +591,10 @@ namespace PrivoLia
                     #region CF/StockOut/Rate-Changed
                     else if (propertyName.Equals("CF"))
                     {
-                        // A new factor updates only the base quantity here.
+                        // A new factor updates the base quantity and reruns the rate calculation
+                        // so that the amounts follow it.
                         QtyInBase = StockOut * CF;
+                        FirePropertyChanged("Rate");
                     }
                     else if (propertyName.Equals("StockOut") || propertyName.Equals("Rate"))
                     {
