@@ -693,8 +693,8 @@ namespace PrivoLia
                         // The cess company-currency amount follows the same rule as the other tax
                         // lines, the amount times ExchangeRate.
                         decimal CessInCC = bGridBodyData.Cess * _headerData.ExchangeRate;
-                        VDH.AddLedgerDataXElement(LedgerData, _menuItemId, _transId, bGridBodyData.RNo, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id,
-                            _headerData.Party.Id, CessAccId, 0, bGridBodyData.Cess, bGridBodyData.LineInfo, 0, 0, CessInCC);
+                        VDH.AddLedgerDataXElement(LedgerData, posMenuItemId, posTransId, RNo, _headerData.DateAsString, _headerData.Branch.Id,
+                            _headerData.Party.Id, CessAccId, bGridBodyData.Cess, 0, bGridBodyData.LineInfo, 0, CessInCC, 0);
                     }
                     // When a row has both VAT and CST, only VAT is posted, because the else branch
                     // runs only when VAT is zero. With VAT 12 and CST 4, one tax line of 12 is
