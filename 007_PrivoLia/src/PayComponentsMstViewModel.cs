@@ -246,11 +246,11 @@ namespace PrivoLia
             foreach (PayComponentsSlabsData PayCompSlabsData in this._payComponentMstData.SlabsDataSource)
             {
                 visitNo = visitNo + 1;
-                // A row is written only when both MinAmount and MaxAmount are above zero. Skipped
+                // A row is written only when MinAmount is not negative and MaxAmount is above zero. Skipped
                 // rows still use up a visit number, which can leave gaps, e.g. 1 then 3.
                 if (visitNo < this._payComponentMstData.SlabsDataSource.Count)
                 {
-                    if (PayCompSlabsData.MinAmount > 0 && PayCompSlabsData.MaxAmount > 0)
+                    if (PayCompSlabsData.MinAmount >= 0 && PayCompSlabsData.MaxAmount > 0)
                     {
                         // Slab values go into the shared record's column names: Height is the
                         // minimum, Weight the maximum, BP the max limit, RegNo the formula and
