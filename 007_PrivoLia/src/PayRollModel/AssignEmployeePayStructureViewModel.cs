@@ -179,9 +179,11 @@ namespace PrivoLia.PayRollModel
             if (baseFormulaStr.Contains("$$"))
             {
                 string outputString=string.Empty;
-                // RecursiveString does one pass for the first token only. Any other distinct
-                // "$$id@@" tokens stay in the string, and Evaluate then returns 0 for this row.
-                outputString = RecursiveString(baseFormulaStr);
+                // RecursiveString does one pass for the first token only, so it is repeated until
+                // no "$$id@@" token is left in the string.
+                outputString = baseFormulaStr;
+                while (outputString.Contains("$$"))
+                    outputString = RecursiveString(outputString);
                 data.Amount = Evaluate(outputString);
             }
             else
@@ -346,14 +348,17 @@ namespace PrivoLia.PayRollModel
             _headerData.Branch = null;
             _headerData.PayLocation = null;
             _headerData.Department = null;
-            _headerData.Department.Name = string.Empty;
+            if (_headerData.Department != null)
+                _headerData.Department.Name = string.Empty;
             _headerData.Designation = null;
-            _headerData.Designation.Name = string.Empty;
+            if (_headerData.Designation != null)
+                _headerData.Designation.Name = string.Empty;
             _headerData.EmployeeName = null;
             _headerData.BankName = string.Empty;
             _headerData.AccountNo = string.Empty;
             _headerData.PayStructure = null;
-            _headerData.PayStructure.Name = string.Empty;
+            if (_headerData.PayStructure != null)
+                _headerData.PayStructure.Name = string.Empty;
             _headerData.PreviousSalary = 0.0M;
             _headerData.NewSalary = 0.0M;
             _headerData.Executive = null;
