@@ -296,8 +296,8 @@ namespace PrivoLia.PayRollModel
             int row = 0;
             XElement _ledger = new XElement("Ledger");
 
-            // Any exception inside the loop is swallowed, so the ledger returned may hold only the
-            // rows added before the failure, or none at all.
+            // Any exception inside the loop is passed on to the caller, so a ledger holding only
+            // some of the rows is never returned.
             try
             {
                 foreach (PayRollLoansBodyData item in _bodyDataSource)
@@ -317,6 +317,7 @@ namespace PrivoLia.PayRollModel
             }
             catch
             {
+                throw;
             }
             return _ledger;
         }
