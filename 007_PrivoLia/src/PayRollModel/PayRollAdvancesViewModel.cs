@@ -249,6 +249,7 @@ namespace PrivoLia.PayRollModel
             }
             catch 
             {
+                throw;
             }
             return mainXEle;
         }
@@ -467,6 +468,9 @@ namespace PrivoLia.PayRollModel
 
                 pdata = lh.GetMasterDataFromDataBaseUsingMstId(dataXEle.Attribute("ContraAccountId").Value);
                 _headerData.ContraAccount = lh.ValidateWithGivenIdAndList(pdata, ContraAccountList);
+
+                pdata = lh.GetMasterDataFromDataBaseUsingMstId(dataXEle.Attribute("AccountId").Value);
+                _headerData.PayementAccount = lh.ValidateWithGivenIdAndList(pdata, PayementAccountList);
 
                 pdata = lh.GetMasterDataFromDataBaseUsingMstId(dataXEle.Attribute("DivisionId").Value);
                 _headerData.Designation = lh.ValidateWithGivenIdAndList(pdata, DesignationList);
