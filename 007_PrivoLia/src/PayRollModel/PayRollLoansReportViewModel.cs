@@ -4,6 +4,7 @@ namespace PrivoLia.PayRollModel {
     using TalleTor.Helpers;
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.Reflection;
     using System.Windows;
     using System.Xml.Linq;
@@ -131,13 +132,13 @@ namespace PrivoLia.PayRollModel {
                     if (!string.IsNullOrEmpty(xele.Attribute(info.Name).Value))
                     {
                         string val = info.PropertyType.Name.ToString();
-                        // Convert.ToDecimal and Convert.ToInt32 use the current culture and throw
-                        // FormatException on text they cannot parse, so one bad value fails the
-                        // whole report list.
+                        // Convert.ToDecimal uses the invariant culture and Convert.ToInt32 the current
+                        // culture; both throw FormatException on text they cannot parse, so one bad
+                        // value fails the whole report list.
                         if (val.Equals("Decimal"))
                         {
                             reportData.GetType().GetProperty(info.Name)
-                           .SetValue(reportData, Convert.ToDecimal(xele.Attribute(info.Name).Value), null);
+                           .SetValue(reportData, Convert.ToDecimal(xele.Attribute(info.Name).Value, CultureInfo.InvariantCulture), null);
                         }
                         else if (val.Equals("Int32"))
                         {
