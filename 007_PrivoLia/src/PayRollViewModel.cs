@@ -326,7 +326,7 @@ namespace PrivoLia
                 new XAttribute("SalPayTimes" ,_headerData.SalPaytimes),
                 new XAttribute("AmountPerHr",_headerData.AmountperHr),
                 new XAttribute("total",_headerData.Total),
-                new XAttribute("Executive", _headerData.Remarks),
+                new XAttribute("Executive", _headerData.Executive.Id),
                 new XAttribute("Remarks", _headerData.Remarks));
             xEle.Add(element);
             return xEle;
@@ -612,13 +612,13 @@ namespace PrivoLia
 
         /// <summary>
         /// This queries only when department, designation and pay location are all chosen with ids
-        /// above 0. In that case the grid is cleared before the query. Otherwise the grid is left
+        /// above 0 and a month is chosen. In that case the grid is cleared before the query. Otherwise the grid is left
         /// alone and an empty "Data" element is returned.
         /// </summary>
         public XElement GetEmployeeInfoXeleOnDeptAndDesignationId()
         {
             if (_headerData.Department != null && _headerData.Designation != null && 
-                _headerData.Department.Id > 0 && _headerData.Designation.Id > 0&& _headerData.PayLocation != null && _headerData.PayLocation.Id > 0)
+                _headerData.Department.Id > 0 && _headerData.Designation.Id > 0&& _headerData.PayLocation != null && _headerData.PayLocation.Id > 0 && _headerData.HeaderMonth != null)
             {
                 _bodyDataSource.Clear();
                 XElement xEle = new XElement("EmployeeInfo",
@@ -645,12 +645,12 @@ namespace PrivoLia
         }
 
         /// <summary>
-        /// This queries only when a pay location with an id above 0 is chosen, and then the grid is
+        /// This queries only when a pay location with an id above 0 and a month are chosen, and then the grid is
         /// cleared. Otherwise the grid is untouched and an empty "Data" element is returned.
         /// </summary>
         public XElement GetEmployeeInfoXeleOnLocationId()
         {
-            if (_headerData.PayLocation != null && _headerData.PayLocation.Id > 0)
+            if (_headerData.PayLocation != null && _headerData.PayLocation.Id > 0 && _headerData.HeaderMonth != null)
             {
                 _bodyDataSource.Clear();
                 XElement xEle = new XElement("EmployeeInfo",
