@@ -145,8 +145,7 @@ namespace PrivoLia
 
                         // CF is 1 for the base unit. Otherwise the first alternative unit whose Id
                         // matches supplies the factor, and if none matches, CF keeps its previous
-                        // value. Rate and MRP are not refreshed from this branch; only the Product
-                        // branch calls SetRateMRPAndDiscRateByChangeOfProductOrUnit.
+                        // value. Rate and MRP are then refreshed for the new unit.
                         MstBaseUnitData ItemDetails = _mph.GetMstBaseUnitDataByGivenId(Product.Id);
                         if (ItemDetails.BaseUnit.Id == Unit.Id)
                         {
@@ -164,6 +163,8 @@ namespace PrivoLia
                                 }
                             }
                         }
+
+                        SetRateMRPAndDiscRateByChangeOfProductOrUnit();
                     }
                     else if (propertyName.Equals("CF"))
                     {
