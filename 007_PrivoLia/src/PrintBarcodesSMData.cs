@@ -65,7 +65,7 @@ namespace PrivoLia
         public event PropertyChangedEventHandler PropertyChanged = nullHandler;
 
         /// <summary>
-        /// This method never invokes PropertyChanged. It only repairs state: any master property
+        /// This method first repairs state, then raises PropertyChanged: any master property
         /// set to null is replaced with an empty CommonMstData. The replacement re-enters here with
         /// a non-null value, so the recursion stops after one level.
         /// </summary>
@@ -206,6 +206,11 @@ namespace PrivoLia
                                                                 Rack = new CommonMstData();
                                                             }
                                                         }
+                }
+                PropertyChangedEventHandler handler = PropertyChanged;
+                if (handler != null)
+                {
+                    handler(this, new PropertyChangedEventArgs(propertyName));
                 }
             }
         }
