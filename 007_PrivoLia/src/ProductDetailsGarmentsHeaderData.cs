@@ -609,8 +609,7 @@ namespace PrivoLia
         }
 
         /// <summary>
-        /// subCategory is not set by the constructor, so this throws until SubCategory has been
-        /// assigned once.
+        /// subCategory is set to an empty record by the constructor, like the other lookups.
         /// </summary>
         public string SubCategoryCode
         {
@@ -633,8 +632,7 @@ namespace PrivoLia
         }
 
         /// <summary>
-        /// subType is not set by the constructor, so this throws until SubType has been assigned
-        /// once.
+        /// subType is set to an empty record by the constructor, like the other lookups.
         /// </summary>
         public string SubTypeCode
         {
@@ -791,7 +789,9 @@ namespace PrivoLia
             unit = new CommonMstData();
             brand = new CommonMstData();
             category = new CommonMstData();
+            subCategory = new CommonMstData();
             type = new CommonMstData();
+            subType = new CommonMstData();
             variant = new CommonMstData();
             style = new CommonMstData();
             party = new CommonMstData();
