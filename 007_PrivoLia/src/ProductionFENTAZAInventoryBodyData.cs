@@ -1211,8 +1211,9 @@ namespace PrivoLia
                             ImagePath = _mph.GetMstPhotoDataByGivenId(Product.Id);
                             SetProductAttributes();
                             ItemPreferencesData itemPreferencesData = _mph.GetMstPreferencesDataByGivenId(Product.Id);
-                            // This assignment runs SetSizeWiseQtys at once, using IsPacksWiseOrder
-                            // as it stands before the refresh further down. A later change to
+                            IsPacksWiseOrder = CheckProductOrdersArePacksWiseOrNot();
+                            // This assignment runs SetSizeWiseQtys at once, using the
+                            // IsPacksWiseOrder value refreshed just above. A later change to
                             // IsPacksWiseOrder alone does not redo the pack split.
                             SizeSet = itemPreferencesData.SizeSets;
                             if (itemPreferencesData.SalesUnit.Id > 0)
@@ -1227,7 +1228,6 @@ namespace PrivoLia
                                 Unit = baseUnitProds.BaseUnit;
                             }
                             SetRateMRPAndDiscRateByChangeOfProductOrUnit();
-                            IsPacksWiseOrder = CheckProductOrdersArePacksWiseOrNot();
                         }
                         // BaseUnit is taken from the same base-unit record whether or not the
                         // product had a sales unit.
@@ -1368,7 +1368,8 @@ namespace PrivoLia
                             // above AvailableQty is pulled back to 1.
                             if(QtyIssued > AvailableQty)
                             {
-                                QtyIssued = 1;
+                                qtyIssued = 1;
+                                PropertyChanged(this, new PropertyChangedEventArgs("QtyIssued"));
                             }
                         }
                     }

@@ -1656,6 +1656,10 @@ namespace PrivoLia.ProductionFENTAZAModel
                             Code = product.Code;
                             Description = product.Description;
                             ProductGroup = product.Group.Name;
+                            // The result is 1 when the product's orders are packs-wise. Both size
+                            // methods act only when this is exactly 1; the SizeSet assignment
+                            // below runs them, so it is set first.
+                            IsPacksWiseOrder = CheckProductOrdersArePacksWiseOrNot();
                             SizeSet = preferencesData.SizeSets;
 
                             SetProductAttributes();
@@ -1673,10 +1677,6 @@ namespace PrivoLia.ProductionFENTAZAModel
                             }
 
                             SetRateMRPAndDiscRateByChangeOfProductOrUnit();
-
-                            // The result is 1 when the product's orders are packs-wise. Both size
-                            // methods act only when this is exactly 1.
-                            IsPacksWiseOrder = CheckProductOrdersArePacksWiseOrNot();
 
                         }
                         else
@@ -1768,11 +1768,11 @@ namespace PrivoLia.ProductionFENTAZAModel
                         AddlDiscBase = gross - disc;
                         TotalDisc = disc + addlDisc;
                         GrossMinusDisc = gross - totalDisc;
-                        SetInclFields();
                         // This runs after TotalDisc is refreshed, so the assessable value reflects
                         // the new discount.
                         amt = GetAssessableValue();
                         AssVal = Math.Round(amt, 2);
+                        SetInclFields();
                     }
                 }
             }
