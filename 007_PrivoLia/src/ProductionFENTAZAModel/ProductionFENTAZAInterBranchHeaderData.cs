@@ -689,8 +689,8 @@ namespace PrivoLia.ProductionFENTAZAModel
                     else if (propertyName.Equals("Amount"))
                     {
                         // Example: Amount 250 at ExchangeRate 1.2 gives AmountInCC 300. This is
-                        // recalculated only when Amount changes. A later exchange-rate change
-                        // leaves AmountInCC as it was.
+                        // recalculated when Amount changes, and again when a Date change fetches
+                        // a new exchange rate.
                         AmountInCC = amount * _viewModel._headerData.ExchangeRate;
                     }
 
@@ -724,7 +724,7 @@ namespace PrivoLia.ProductionFENTAZAModel
                         if (TaxClass != null && TaxClass.Id > 0 && _viewModel._bodyDataSource != null)
                         {
                             // The exchange rate is fetched after this step for the currency, rate
-                            // type and new date. Assigning it only raises a notification.
+                            // type and new date, and AmountInCC is then recalculated with it.
                             _viewModel._bodyDataSource.Select(x =>
                             {
                                 x.SetTaxRates();
@@ -735,6 +735,7 @@ namespace PrivoLia.ProductionFENTAZAModel
 
                         //FETCHING EXCHANGE RATE BASED ON THE TRANSACTION DATE ALREADY SELECTED
                         ExchangeRate = new ListHelper().GetExchangeRate(currency.Id, exchangeRateType.Id, date);
+                        AmountInCC = amount * _viewModel._headerData.ExchangeRate;
                     }
 
                     else if (propertyName.Equals("Inclusive"))
