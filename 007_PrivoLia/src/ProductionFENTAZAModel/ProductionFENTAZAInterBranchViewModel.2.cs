@@ -74,7 +74,7 @@ namespace PrivoLia.ProductionFENTAZAModel
                                     new XAttribute("AddlDiscRate", item.SizesQtyPerPack),
                                     new XAttribute("AddlDisc", 0),
                                     new XAttribute("GrossMinusDisc", assV),
-                                    new XAttribute("AssVal", product.AssVal),
+                                    new XAttribute("AssVal", assV),
                                     new XAttribute("ServiceTaxRate", 0),
                                     new XAttribute("ServiceTax", 0),
                                     new XAttribute("BEDRate", product.NoofPacks),
@@ -458,7 +458,7 @@ namespace PrivoLia.ProductionFENTAZAModel
 
                                 XElement xeStockLedgerData1 = new VoucherDataHelper().GetStockLedgerDataXElement(_menuItemId, _transId, count,
                                 _headerData.DateAsString, _headerData.Branch.Id, _headerData.Location.Id, product.Product.Id,
-                                0, 0, item.Qty, product.Gross, item.Size.Id, product.Color.Id,
+                                0, 0, item.Qty, item.Qty * product.Rate, item.Size.Id, product.Color.Id,
                                 _headerData.StorageBin.Id, 0, string.Empty, 0);
 
                                 xeStockLedgerData.Add(xeStockLedgerData1);
@@ -467,7 +467,7 @@ namespace PrivoLia.ProductionFENTAZAModel
                                 // and the 0/1 flag differ from the first entry.
                                 XElement xeStockLedgerData2 = new VoucherDataHelper().GetStockLedgerDataXElement(_menuItemId, _transId, count,
                                 _headerData.DateAsString, _headerData.Branch.Id, _headerData.Location.Id, product.Product.Id,
-                                item.Qty, product.Gross, 0, 0, item.Size.Id, product.Color.Id,
+                                item.Qty, item.Qty * product.Rate, 0, 0, item.Size.Id, product.Color.Id,
                                 _headerData.TransitBin.Id, 1, string.Empty, 0);
 
                                 xeStockLedgerData.Add(xeStockLedgerData2);
