@@ -67,7 +67,7 @@ namespace PrivoLia.ProductionFENTAZAModel
                         // A line matches only when product, unit and barcode all agree, ignoring
                         // case in the barcode. The same product scanned under a different barcode
                         // starts its own line.
-                        var lineObj2 = _bodyDataSource.Where(x => x.Product.Id.Equals(product.Id) && x.Unit.Id.Equals(unit.Id) && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())).ToList();
+                        var lineObj2 = _bodyDataSource.Where(x => x.Product.Id.Equals(product.Id) && x.Unit.Id.Equals(unit.Id) && string.Equals(x.LineInfo, (string)xele.Attribute("Barcode"), StringComparison.OrdinalIgnoreCase)).ToList();
 
                         if (lineObj2 != null && lineObj2.Count > 0)
                         {
@@ -92,18 +92,18 @@ namespace PrivoLia.ProductionFENTAZAModel
                                     // When the barcode carries no PRate, the rate is left as it
                                     // was.
                                     if (xele.Attribute("PRate") != null)
-                                        lineObj.Rate = System.Convert.ToDecimal(xele.Attribute("PRate").Value);
+                                        lineObj2[0].Rate = System.Convert.ToDecimal(xele.Attribute("PRate").Value);
                                 }
                                 else
                                 if(_headerData.GetWGTAvgRate == 1)
                                 {
                                     // When the average cannot be worked out, this returns 0, so
                                     // the rate becomes 0 rather than staying unchanged.
-                                    lineObj.Rate = GetWgtAvgRateByProduct(lineObj.Product.Id);
+                                    lineObj2[0].Rate = GetWgtAvgRateByProduct(lineObj2[0].Product.Id);
                                 }
                                 else
                                 {
-                                    List<ItemRatesData> mstPricedata = new MasterPropertiesHelper().GetMstRatesDataByGivenId(lineObj.Product.Id);
+                                    List<ItemRatesData> mstPricedata = new MasterPropertiesHelper().GetMstRatesDataByGivenId(lineObj2[0].Product.Id);
                                     if (mstPricedata.Count > 0)
                                     {
                                         // Price list rows are filtered to those effective on or
@@ -124,7 +124,7 @@ namespace PrivoLia.ProductionFENTAZAModel
                                         // rate is left unchanged.
                                         if (matchingMstPricedata.Count > 0)
                                         {
-                                            lineObj.Rate = matchingMstPricedata[0].Rate;
+                                            lineObj2[0].Rate = matchingMstPricedata[0].Rate;
                                         }
                                     }
                                 }
@@ -208,9 +208,10 @@ namespace PrivoLia.ProductionFENTAZAModel
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                DataLibCustomMessageBox mb = new DataLibCustomMessageBox(MessageType.Error, ex.Message);
+                mb.ShowDialog();
             }
         }
 
