@@ -212,9 +212,8 @@ namespace PrivoLia.ProductionFENTAZAModel
         /// <summary>
         /// Builds one ProductsData element per size that has a positive quantity, not one per grid
         /// row. A grid row is considered only while v, the count of rows already written, is below
-        /// Count - 1. Rows with zero quantity do not raise v. Example: with three rows that each
-        /// have Qty &gt; 0, rows one and two are written and row three is skipped, since v has
-        /// reached 2.
+        /// Count. Rows with zero quantity do not raise v. Example: with three rows that each
+        /// have Qty &gt; 0, all three rows are written.
         /// </summary>
         public XElement GetProductsDataXElementRowWiseForStockReceivedFromBranch()
         {
@@ -225,7 +224,7 @@ namespace PrivoLia.ProductionFENTAZAModel
             {               
                 // v rises only for rows with a positive quantity, so this limit counts written
                 // rows, not rows visited.
-                if (v < _bodyDataSource.Count - 1)
+                if (v < _bodyDataSource.Count)
                 {
                     if (item.Qty > 0)
                     {
