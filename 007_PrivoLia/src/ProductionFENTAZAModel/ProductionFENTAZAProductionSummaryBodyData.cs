@@ -140,14 +140,14 @@ namespace PrivoLia.ProductionFENTAZAModel
 
         public void FirePropertyChanged(String propertyName)
         {
-            if (this.PropertyChanged != null)
+            if (propertyName != null)
             {
                 if (!String.IsNullOrEmpty(propertyName))
                 {
-                    this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+                    this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
                     // Only a SummaryProduct change triggers the base-unit lookup below, and only
-                    // after the product notification has been raised. If nothing is subscribed to
-                    // PropertyChanged, none of this runs, so SummaryUnit is never filled in.
+                    // after the product notification has been raised. The lookup runs whether or
+                    // not anything is subscribed to PropertyChanged.
                     if (propertyName.Equals(nameof(SummaryProduct)))
                     {
                         if (this.SummaryProduct == null)
@@ -165,7 +165,7 @@ namespace PrivoLia.ProductionFENTAZAModel
                             this.SummaryUnit = s.BaseUnit;
                         }
                     }
-                    else if (propertyName.Equals(nameof(SummaryCategory)))
+                    else if (this.PropertyChanged != null && propertyName.Equals(nameof(SummaryCategory)))
                     {
                         if (this.SummaryCategory == null)
                         {
