@@ -618,15 +618,15 @@ namespace PrivoLia
                             {
                                 if (_viewModel._headerData.Inclusive)
                                 {
-                                    // The rate is checked before it is used as a divisor, and a
-                                    // zero rate gives a zero tax.
+                                    // The rate is checked before it is used, and a zero rate
+                                    // gives a zero tax.
                                     if (VATRate != 0)
-                                        VAT = mrpAmount * 100 / (100 + VATRate + CSTRate) / VATRate;
+                                        VAT = mrpAmount * 100 / (100 + VATRate + CSTRate) * VATRate / 100;
                                     else
                                         VAT = 0;
 
                                     if (CSTRate != 0)
-                                        CST = mrpAmount * 100 / (100 + VATRate + CSTRate) / CSTRate;
+                                        CST = mrpAmount * 100 / (100 + VATRate + CSTRate) * CSTRate / 100;
                                     else
                                         CST = 0;
                                 }
