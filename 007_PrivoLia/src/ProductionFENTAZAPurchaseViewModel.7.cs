@@ -338,7 +338,7 @@ namespace PrivoLia
                 }
                 if (headerDataXEle.Attribute("FromBranchId") != null)
                 {
-                    var tempBranch2 = lh.GetMasterDataFromDataBaseUsingMstId(headerDataXEle.Attribute("BranchId").Value);
+                    var tempBranch2 = lh.GetMasterDataFromDataBaseUsingMstId(headerDataXEle.Attribute("FromBranchId").Value);
                     _headerData.FromBranch = lh.ValidateWithGivenIdAndList(tempBranch2,
                                                                          BranchList);
 

@@ -81,9 +81,7 @@ namespace PrivoLia.ProductionModels
 
                 if (item.Attribute("FromBranchId") != null)
                 {
-                    // This reads BranchId rather than FromBranchId; FromBranchId only decides
-                    // whether the block runs.
-                    var FrombranchData = lh.GetMasterDataFromDataBaseUsingMstId(item.Attribute("BranchId").Value);
+                    var FrombranchData = lh.GetMasterDataFromDataBaseUsingMstId(item.Attribute("FromBranchId").Value);
                     _headerData.FromBranch = lh.ValidateWithGivenIdAndList(FrombranchData, BranchList);
                 }
 
@@ -298,7 +296,7 @@ namespace PrivoLia.ProductionModels
 
                 if (item.Attribute("FromBranchId") != null)
                 {
-                    var FrombranchData = lh.GetMasterDataFromDataBaseUsingMstId(item.Attribute("BranchId").Value);
+                    var FrombranchData = lh.GetMasterDataFromDataBaseUsingMstId(item.Attribute("FromBranchId").Value);
                     _headerData.FromBranch = lh.ValidateWithGivenIdAndList(FrombranchData, BranchList);
                 }
 
