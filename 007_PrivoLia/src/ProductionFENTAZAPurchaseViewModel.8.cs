@@ -44,6 +44,7 @@ namespace PrivoLia
                     bodyData.TransitBin = lh.GetCommonMstData(productsDataXEle.Attribute("BinId").Value);
                     bodyData.StorageBin = lh.GetCommonMstData(productsDataXEle.Attribute("BinId").Value);
                     bodyData.RNo = Convert.ToInt32(productsDataXEle.Attribute("RNo").Value);
+                    bodyData.Location = lh.GetCommonMstData(productsDataXEle.Attribute("LocationId").Value);
                     bodyData.TransferedLocation = lh.GetCommonMstData(productsDataXEle.Attribute("LocationId").Value);
                     // When the stored location id is 0, the header location is used as the
                     // default.
@@ -346,6 +347,7 @@ namespace PrivoLia
                     bodyData.TransitBin = lh.GetCommonMstData(productsDataXEle.Attribute("BinId").Value);
                     bodyData.StorageBin = lh.GetCommonMstData(productsDataXEle.Attribute("BinId").Value);
                     bodyData.RNo = Convert.ToInt32(productsDataXEle.Attribute("RNo").Value);
+                    bodyData.Location = lh.GetCommonMstData(productsDataXEle.Attribute("LocationId").Value);
                     bodyData.TransferedLocation = lh.GetCommonMstData(productsDataXEle.Attribute("LocationId").Value);
                     if (bodyData.Location.Id == 0)
                     {
