@@ -130,9 +130,9 @@ namespace PrivoLia
         }
         public void UpdateAllocatedCostsSummaryData()
         {
-            // Both Amount and AmountInCC take the sum of AmountInCC. The sum covers every row,
+            // Amount takes the sum of Amount and AmountInCC the sum of AmountInCC. The sum covers every row,
             // including the blank row added at the end of the list.
-            _allocatedCostsSummaryData.Amount = _allocatedCostsDataSource.Sum(x => x.AmountInCC);
+            _allocatedCostsSummaryData.Amount = _allocatedCostsDataSource.Sum(x => x.Amount);
             _allocatedCostsSummaryData.AmountInCC = _allocatedCostsDataSource.Sum(x => x.AmountInCC);
             // Flags are compared with the integer 1, so any other stored value counts as not set.
             var allocatedCostVAT = _allocatedCostsDataSource.Where(x => x.IsVAT.Equals(1)).ToList();

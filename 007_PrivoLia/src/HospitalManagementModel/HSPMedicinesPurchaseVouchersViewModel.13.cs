@@ -440,14 +440,14 @@ namespace PrivoLia.HospitalManagementModel
         }
 
         /// <summary>
-        /// Both summary amounts are the sum of AmountInCC. Ratios use only the first VAT-flagged
+        /// Amount sums Amount and AmountInCC sums AmountInCC. Ratios use only the first VAT-flagged
         /// and first basis-flagged rows. Example: total 300, basis 200, VAT 60 gives 1.5 with VAT
         /// and 1.2 without. A basis row with AmountInCC 0 throws DivideByZeroException. Without
         /// both kinds of row, both ratios are 0.
         /// </summary>
         public void UpdateAllocatedCostsSummaryData()
         {
-            _allocatedCostsSummaryData.Amount = _allocatedCostsDataSource.Sum(x => x.AmountInCC);
+            _allocatedCostsSummaryData.Amount = _allocatedCostsDataSource.Sum(x => x.Amount);
             _allocatedCostsSummaryData.AmountInCC = _allocatedCostsDataSource.Sum(x => x.AmountInCC);
             List<AllocatedCostData> temp1 = _allocatedCostsDataSource.Where(x => x.IsVAT.Equals(1)).ToList();
             List<AllocatedCostData> temp2 = _allocatedCostsDataSource.Where(x => x.IsBasis.Equals(1)).ToList();

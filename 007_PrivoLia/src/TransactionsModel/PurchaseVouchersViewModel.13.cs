@@ -371,9 +371,8 @@ namespace PrivoLia.TransactionsModel
 
         public void UpdateAllocatedCostsSummaryData()
         {
-            // Both Amount and AmountInCC are summed from AmountInCC, so the summary is always in
-            // company currency.
-            _allocatedCostsSummaryData.Amount = _allocatedCostsDataSource.Sum(x => x.AmountInCC);
+            // Amount is summed from Amount and AmountInCC from AmountInCC.
+            _allocatedCostsSummaryData.Amount = _allocatedCostsDataSource.Sum(x => x.Amount);
             _allocatedCostsSummaryData.AmountInCC = _allocatedCostsDataSource.Sum(x => x.AmountInCC);
             List<AllocatedCostData> _vat = _allocatedCostsDataSource.Where(x => x.IsVAT.Equals(1)).ToList();
             List<AllocatedCostData> _basis = _allocatedCostsDataSource.Where(x => x.IsBasis.Equals(1)).ToList();

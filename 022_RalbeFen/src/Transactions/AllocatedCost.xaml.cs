@@ -65,7 +65,7 @@ namespace RalbeFen.Transactions
             List<AllocatedCostData> rows = _allocatedCostsDataSource.Take(_allocatedCostsDataSource.Count - 1).ToList();
             if (rows.Count == 0 || rows.Any(x => x.Account.Id <= 0 || x.Amount <= 0))
                 return false;
-            _summaryData.Amount = _allocatedCostsDataSource.Sum(x => x.AmountInCC);
+            _summaryData.Amount = _allocatedCostsDataSource.Sum(x => x.Amount);
             _summaryData.AmountInCC = _allocatedCostsDataSource.Sum(x => x.AmountInCC);
             AllocatedCostData vat = rows.FirstOrDefault(x => x.IsVAT.Equals(1));
             AllocatedCostData basis = rows.FirstOrDefault(x => x.IsBasis.Equals(1));

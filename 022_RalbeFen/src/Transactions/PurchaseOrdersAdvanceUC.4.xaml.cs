@@ -146,9 +146,9 @@ namespace RalbeFen.Transactions
 
         public void UpdateAllocatedCostsSummaryData()
         {
-            // Amount and AmountInCC both sum AmountInCC, so the summary amount is in the company
-            // currency. The blank trailing row adds nothing unless its default is non-zero.
-            _viewModel._allocatedCostsSummaryData.Amount = _viewModel._allocatedCostsDataSource.Sum(x => x.AmountInCC);
+            // Amount sums Amount and AmountInCC sums AmountInCC. The blank trailing row adds
+            // nothing unless its default is non-zero.
+            _viewModel._allocatedCostsSummaryData.Amount = _viewModel._allocatedCostsDataSource.Sum(x => x.Amount);
             _viewModel._allocatedCostsSummaryData.AmountInCC = _viewModel._allocatedCostsDataSource.Sum(x => x.AmountInCC);
 
             var vatData = _viewModel._allocatedCostsDataSource.Where(x => x.IsVAT.Equals(1)).ToList();
