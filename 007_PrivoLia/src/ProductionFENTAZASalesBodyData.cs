@@ -1511,12 +1511,12 @@ namespace PrivoLia
                             if (_viewModel._headerData.Inclusive)
                             {
                                 if (VATRate != decimal.Zero)
-                                    VAT = ((mrpAmount * 100) / (100 + vatRate + cstRate) / vatRate);
+                                    VAT = ((mrpAmount * 100) / (100 + vatRate + cstRate) * vatRate / 100);
                                 else
                                     VAT = decimal.Zero;
 
                                 if (CSTRate != decimal.Zero)
-                                    CST = ((mrpAmount * 100) / (100 + vatRate + cstRate) / cstRate);
+                                    CST = ((mrpAmount * 100) / (100 + vatRate + cstRate) * cstRate / 100);
                                 else
                                     CST = decimal.Zero;
                             }
