@@ -548,9 +548,9 @@ namespace PrivoLia
                                     // change.
                                     _viewModel._bodyDataSource.Select(x =>
                                     {
-                                        // Product-wise sales accounts are looked up from the
-                                        // header's Product, not from each line's own product.
-                                        x.SetSalesAccountWhenProductChanged(_mph.GetMstPreferencesDataByGivenId(Product.Id));                                        
+                                        // Product-wise sales accounts are looked up from each
+                                        // line's own product.
+                                        x.SetSalesAccountWhenProductChanged(_mph.GetMstPreferencesDataByGivenId(x.Product.Id));
                                         return x;
                                     }).ToList();
                                 }
