@@ -549,16 +549,14 @@ namespace PrivoLia
                     #region "ST Debit" To Ledger
 
                     long accountId = 0;
-                    // When no ST account is set, the line's STAccountId is given the contra
-                    // account, but accountId stays 0. The row is written with account 0, and the
-                    // body line is changed as a side effect.
+                    // When no ST account is set, the row is posted to the contra account.
                     if (data.STAccountId > 0)
                     {
                         accountId = data.STAccountId;
                     }
                     else
                     {
-                        data.STAccountId = data.ContraAccount.Id;
+                        accountId = data.ContraAccount.Id;
                     }
 
                     // The amount in company currency is the voucher amount times the header
@@ -591,9 +589,8 @@ namespace PrivoLia
                     }
                     else
                     {
-                        // Same pattern as ST: the line's EdCessAccountId is filled in, but the
-                        // posted account stays 0.
-                        data.EdCessAccountId = data.ContraAccount.Id;
+                        // Same pattern as ST: a missing account falls back to the contra account.
+                        accountId = data.ContraAccount.Id;
                     }
 
                     decimal creditAmount1 = data.EdCess * _headerData.ExchangeRate;
@@ -625,9 +622,8 @@ namespace PrivoLia
                     }
                     else
                     {
-                        // Same pattern as ST: the line's SHEdCessAccountId is filled in, but the
-                        // posted account stays 0.
-                        data.SHEdCessAccountId = data.ContraAccount.Id;
+                        // Same pattern as ST: a missing account falls back to the contra account.
+                        accountId = data.ContraAccount.Id;
                     }
 
                     decimal creditAmount1 = data.SHEdCess * _headerData.ExchangeRate;
