@@ -301,7 +301,7 @@ namespace PrivoLia
                         }
 
                         // For charge VAT the company-currency amount is the document amount
-                        // itself, with no exchange rate applied, unlike body tax lines.
+                        // times the header exchange rate, as for body tax lines.
                         new VoucherDataHelper().AddLedgerDataXElement(xele_Ledger,
                              _menuItemId,
                             _transId,
@@ -312,7 +312,7 @@ namespace PrivoLia
                           VATAccountId,
                            data.VAT,
                            0,
-                           data.LineInfo, 1, data.VAT, 0);
+                           data.LineInfo, 1, data.VAT * _headerData.ExchangeRate, 0);
                     }
 
                     if (data.CST != 0)
@@ -338,7 +338,7 @@ namespace PrivoLia
                   CSTAccountId,
                    data.CST,
                    0,
-                   data.LineInfo, 1, data.CST, 0);
+                   data.LineInfo, 1, data.CST * _headerData.ExchangeRate, 0);
                     }
 
                     // Each charge or deduction line always gets its own posting, even when its VAT
@@ -643,8 +643,8 @@ namespace PrivoLia
 
         /// <summary>
         /// Adds a scanned RMA item to the grid. It fills the empty last row, or adds to an existing
-        /// row with the same product, unit and barcode. Any exception is swallowed, so a missing
-        /// attribute or bad number leaves the grid unchanged.
+        /// row with the same product, unit and barcode. Any exception is shown in an error message,
+        /// so a missing attribute or bad number is reported and the scan stops where it failed.
         /// </summary>
         public void AddRMADatatoDataGrid(XElement xele)
         {
@@ -683,7 +683,7 @@ namespace PrivoLia
                             _unit = mstBaseUnitData.BaseUnit; //Cannot be empty... So we are filling the Base unit and sending forward
                         }
                         // The barcode match ignores case. If the element has no Barcode attribute,
-                        // this line throws, and the catch quietly drops the scan.
+                        // this line throws, and the catch drops the scan with an error message.
                         var resultFilter = _bodyDataSource.Where(x => x.Product.Id.Equals(_product.Id) && x.Unit.Id.Equals(_unit.Id) && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())).ToList();
 
                         if (resultFilter != null && resultFilter.Count > 0)
@@ -783,9 +783,10 @@ namespace PrivoLia
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                //No need to add to datagrid if the data is null
+                DataLibCustomMessageBox CustomMessageBox = new DataLibCustomMessageBox(BrivaVio.MessageType.Error, ex.Message);
+                CustomMessageBox.ShowDialog();
             }
         }
 
