@@ -128,8 +128,8 @@ namespace PrivoLia
                             {
                                 foreach (ProductionFENTAZAProductsBalancesData oPBData in oPSWData.AllocationDataSource)
                                 {
-                                    // The filter tests AllocatedQty, but the value written below
-                                    // uses the allocation line's Qty times CF. The PendingId comes
+                                    // The filter tests AllocatedQty, and the value written below
+                                    // uses the allocation line's AllocatedQty times CF. The PendingId comes
                                     // from the parent size row, so several elements can share one
                                     // PendingId.
                                     if (oPBData.AllocatedQty > 0)
@@ -140,7 +140,7 @@ namespace PrivoLia
                                                  new XAttribute("MenuItemId", _menuItemId), //2
                                                  new XAttribute("TransId", _transId), //3
                                                  new XAttribute("RNo", RowNoSetoff),
-                                                 new XAttribute("PendingSetoffValue", oPBData.Qty * oData.CF)
+                                                 new XAttribute("PendingSetoffValue", oPBData.AllocatedQty * oData.CF)
                                         );
                                         oXElement.Add(oXElementData);
                                     }
