@@ -229,9 +229,9 @@ namespace PrivoLia
                             _headerData.Branch.Id, _headerData.Party.Id, item.ContraAccount.Id, item.AssVal, 0.00M, item.LineInfo, 0, item.AssValInCC, 0.00M);
                     }
 
-                    // The footer bill discount is checked inside the row loop, so it posts once
-                    // for each posted row against that row's contra account.
-                    if (_footerData.BillDisc != 0.00M)
+                    // The footer bill discount is checked inside the row loop, but it posts only
+                    // once, with the first posted row, against that row's contra account.
+                    if (_footerData.BillDisc != 0.00M && _ldr == 1)
                     {
                         var _amtCC = _footerData.BillDisc * _headerData.ExchangeRate;
 
@@ -726,8 +726,7 @@ namespace PrivoLia
                         var _helper = new VoucherDataHelper();
 
                         // Charge VAT and CST post before the charge itself. Their company-currency
-                        // amount is the tax amount unconverted, not multiplied by the exchange
-                        // rate.
+                        // amount is the tax amount times the header exchange rate.
                         if (item.VAT != 0.00M)
                         {
                             long _vatccountId = 0;
@@ -737,7 +736,7 @@ namespace PrivoLia
                                 _vatccountId = item.Account.Id;
 
                             _helper.AddLedgerDataXElement(_ledgerDataXElement, _menuItemId, _transId, _rNo, _headerData.DateAsyyyyMMdd,
-                            _headerData.Branch.Id, _headerData.Party.Id, _vatccountId, item.VAT, 0.00M, item.LineInfo, 1, item.VAT, 0.00M);
+                            _headerData.Branch.Id, _headerData.Party.Id, _vatccountId, item.VAT, 0.00M, item.LineInfo, 1, item.VAT * _headerData.ExchangeRate, 0.00M);
                         }
                         if (item.CST != 0.00M)
                         {
@@ -748,7 +747,7 @@ namespace PrivoLia
                                 _cstaccountId = item.Account.Id;
 
                             _helper.AddLedgerDataXElement(_ledgerDataXElement, _menuItemId, _transId, _rNo, _headerData.DateAsyyyyMMdd,
-                            _headerData.Branch.Id, _headerData.Party.Id, _cstaccountId, item.CST, 0.00M, item.LineInfo, 1, item.CST, 0.00M);
+                            _headerData.Branch.Id, _headerData.Party.Id, _cstaccountId, item.CST, 0.00M, item.LineInfo, 1, item.CST * _headerData.ExchangeRate, 0.00M);
                         }
 
                         // The charge line always posts, even when both of its amounts are zero.
