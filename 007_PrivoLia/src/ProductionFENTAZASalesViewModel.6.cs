@@ -757,7 +757,7 @@ namespace PrivoLia
                                         {
                                             _childSNo++;
                                             //Rows Calculations
-                                            decimal _grossAmountWithoutDisc = _allocationData.Qty * _item.Rate;
+                                            decimal _grossAmountWithoutDisc = _allocationData.AllocatedQty * _item.Rate;
                                             //STOCK LEDGER
                                             if (!(_item.PendingTypeId == System.Convert.ToInt32(LandevelEnums.PendingType.UnPendingItem)))
                                             {
@@ -942,7 +942,7 @@ namespace PrivoLia
                             XElement _stockXElement = new VoucherDataHelper().GetStockLedgerDataXElement(_menuItemId, _transId, _childSNo,
                                 _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Location.Id,
                                 _item.Product.Id, _sizeWiseProductItem.Qty * _item.CF, _grossAmountWithoutDisc, 0, 0,
-                                _item.Size.Id, _item.Color.Id, _headerData.StorageBin.Id, 0, string.Empty, 0);
+                                _sizeWiseProductItem.Size.Id, _item.Color.Id, _headerData.StorageBin.Id, 0, string.Empty, 0);
                             _stockLedgerDataXElement.Add(_stockXElement);
                         }
                     }
@@ -1023,7 +1023,7 @@ namespace PrivoLia
                                 XElement _stockXElement = new VoucherDataHelper().GetStockLedgerDataXElement(_menuItemId, _transId, _childSNo,
                                     _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Location.Id,
                                     _item.Product.Id, _sizeWiseProductItem.Qty * _item.CF, _grossAmountWithoutDisc, 0, 0,
-                                    _item.Size.Id, _item.Color.Id, _headerData.StorageBin.Id, 0, _item.LineInfo, 0);
+                                    _sizeWiseProductItem.Size.Id, _item.Color.Id, _headerData.StorageBin.Id, 0, _item.LineInfo, 0);
                                 _stockLedgerDataXElement.Add(_stockXElement);
                             }
                             else
@@ -1031,7 +1031,7 @@ namespace PrivoLia
                                 XElement _stockXElement = new VoucherDataHelper().GetStockLedgerDataXElement(_menuItemId, _transId, _childSNo,
                                     _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Location.Id,
                                     _item.Product.Id, _sizeWiseProductItem.Qty * _item.CF, _grossAmountWithoutDisc, 0, 0,
-                                    _item.Size.Id, _item.Color.Id, _headerData.StorageBin.Id, 0, string.Empty, 0);
+                                    _sizeWiseProductItem.Size.Id, _item.Color.Id, _headerData.StorageBin.Id, 0, string.Empty, 0);
                                 _stockLedgerDataXElement.Add(_stockXElement);
                             }
                         }
