@@ -439,14 +439,15 @@ namespace PrivoLia
             int barRNo = 0;
             foreach (ProductionFENTAZASalesBodyData bodyData in _bodyDataSource)
             {
+                int sizeNo = 0;
                 foreach (ProductsSizeWiseQtyData sizeData in bodyData.SizesDataSource)
                 {
-                    // barRNo is shared across all body rows but is compared with the current row's
-                    // size count. Once barRNo reaches that count, later sizes and later body rows
-                    // give no barcodes. With 3 sizes on the first row, the second row is written
-                    // only if it has more than 3 sizes.
-                    if (barRNo < bodyData.SizesDataSource.Count)
+                    // sizeNo counts the sizes of the current body row and is compared with that
+                    // row's size count. barRNo is shared across all body rows and numbers each
+                    // size row.
+                    if (sizeNo < bodyData.SizesDataSource.Count)
                     {
+                        sizeNo += 1;
                         barRNo += 1;
                         // rNo restarts for each size row, so barcode rows are keyed by (barRNo,
                         // rNo).
