@@ -1297,8 +1297,8 @@ namespace PrivoLia.ProductionModels
         }
         /// <summary>
         /// One setoff per row that is linked to a pending transfer and has a quantity above 0,
-        /// using the row's Qty as the amount set off. rNo counts only the rows written, not grid
-        /// positions. For example, if only rows 2 and 4 qualify, they get RNo 1 and 2.
+        /// using the row's Qty as the amount set off. rNo follows grid positions, matching the
+        /// product rows. For example, if only rows 2 and 4 qualify, they get RNo 2 and 4.
         /// </summary>
         public XElement GetPendingSetoffDataXElementForStockTransfer()
         {
@@ -1306,9 +1306,9 @@ namespace PrivoLia.ProductionModels
             int rNo = 0;
             foreach (ProductionInventoryBodyData item in _bodyDataSource)
             {
+                rNo++;
                 if (item.PendingId > 0 && item.Qty > 0)
                 {
-                    rNo++;
                     XElement pendingSetoffDataXEle = new XElement("PendingSetoffData",
                       new XAttribute("PendingId", item.PendingId),
                       new XAttribute("MenuItemId", _menuItemId),
@@ -1666,11 +1666,10 @@ namespace PrivoLia.ProductionModels
                     }
                 }
             }
-            // A single instance is added to both grids, so a change to the blank row in one grid
-            // also shows in the other.
+            // Each grid gets its own blank row instance.
             ProductionInventoryBodyDataDetails = new ProductionInventoryBodyData(this);
             _outputDataSource.Add(ProductionInventoryBodyDataDetails);
-            _inputDataSource.Add(ProductionInventoryBodyDataDetails);
+            _inputDataSource.Add(new ProductionInventoryBodyData(this));
         }
         public void FillValuesOfTheTransactionForTheEditedCaptiveInvoices(XElement editedDataXEle, bool editMode)
         {
