@@ -1905,9 +1905,9 @@ namespace PrivoLia.ProductionModels
                         DiscInCC = disc * _viewModel._headerData.ExchangeRate;
                         GrossMinusDisc = gross - disc;
                         GMDInCC = grossMinusDisc * _viewModel._headerData.ExchangeRate;                        
-                        SetInclFields();
                         gdecResult = GetAssessableValue();
                         AssVal = Math.Round(gdecResult, 2);
+                        SetInclFields();
                         AssValInCC = assVal * _viewModel._headerData.ExchangeRate;
                     }
                     else if (propertyName.Equals("VATRate"))
@@ -1965,7 +1965,7 @@ namespace PrivoLia.ProductionModels
                         // be assigned first. If these two lines moved above them, the cess would
                         // be worked on the previous amounts.
                         EdCess = Math.Round((((sT + bED) * edCessRate) / 100), 2);
-                        SHEdCess = Math.Round((((sT + bED) * shEdCessRate) / 100), 2);
+                        SHEdCess = Math.Round((((sT + bED) * sHEdCessRate) / 100), 2);
 
                         VAT = Math.Round(((gdecResult * vatRate) / 100), 2);
                         CST = Math.Round(((gdecResult * cstRate) / 100), 2);
@@ -2203,11 +2203,11 @@ namespace PrivoLia.ProductionModels
                     // with the cess rates on top. InclGross is worked from gross before discount.
                     // Example: gross 1180 with VAT 18% and no ST or BED gives 1000.
                     if (sTRate > decimal.Zero)
-                        InclGross = (gross * 100) / (100 + sTRate + sTRate * (edCessRate + shEdCessRate) / 100 + vatRate + cstRate);
+                        InclGross = (gross * 100) / (100 + sTRate + sTRate * (edCessRate + sHEdCessRate) / 100 + vatRate + cstRate);
                     else if (bEDRate > decimal.Zero)
-                        InclGross = (gross * 100) / (100 + bEDRate + bEDRate * (edCessRate + shEdCessRate) / 100 + vatRate + cstRate);
+                        InclGross = (gross * 100) / (100 + bEDRate + bEDRate * (edCessRate + sHEdCessRate) / 100 + vatRate + cstRate);
                     else
-                        InclGross = (gross * 100) / (100 + 0 + 0 * (edCessRate + shEdCessRate) / 100 + vatRate + cstRate);
+                        InclGross = (gross * 100) / (100 + 0 + 0 * (edCessRate + sHEdCessRate) / 100 + vatRate + cstRate);
 
                     if (qty > decimal.Zero)
                     {
@@ -2301,7 +2301,7 @@ namespace PrivoLia.ProductionModels
                 // only VAT at 18% gives 1000. Another: 1103 with BED 10% and cess of 2% and 1% on
                 // it gives a divisor of 100 + 10 + 0.3 = 110.3, so the result is 1000.
                 if (bEDRate > decimal.Zero || sTRate > decimal.Zero)
-                    return ((gross - disc) * 100) / (100 + sTRate + bEDRate + ((sTRate + bEDRate) * (edCessRate + shEdCessRate) / 100) + vatRate + cstRate);
+                    return ((gross - disc) * 100) / (100 + sTRate + bEDRate + ((sTRate + bEDRate) * (edCessRate + sHEdCessRate) / 100) + vatRate + cstRate);
                 else
                     return ((gross - disc) * 100) / (100 + vatRate + cstRate);
 
