@@ -400,8 +400,8 @@ namespace PrivoLia.ProductionModels
 
         /// <summary>
         /// This is a separate property from ShEdCessRate below, with its own field. The tax-rate
-        /// lookup fills this one, and SetInclFields reads it. GetAssessableValue and the AssVal tax
-        /// step read shEdCessRate instead, which is the field behind ShEdCessRate.
+        /// lookup fills this one, and SetInclFields, GetAssessableValue and the AssVal tax step
+        /// read it.
         /// </summary>
         public decimal SHEdCessRate
         {
@@ -1472,12 +1472,12 @@ namespace PrivoLia.ProductionModels
                         this.GrossMinusDisc = this.gross - this.disc;
                         this.GMDInCC = this.grossMinusDisc * _viewModel._headerData.ExchangeRate;
 
-                        //Inlcusive Calculations
-                        this.SetInclFields();
-
                         tempDecimal = this.GetAssessableValue();
                         this.AssVal = Math.Round(tempDecimal, 2);
                         this.AssValInCC = this.assVal * _viewModel._headerData.ExchangeRate;
+
+                        //Inlcusive Calculations
+                        this.SetInclFields();
                     }
 
                     #endregion
@@ -1543,7 +1543,7 @@ namespace PrivoLia.ProductionModels
                         // 12%, EdCess 2%, SHEdCess 1% and VAT 5% gives ST 120, EdCess 2.40,
                         // SHEdCess 1.20, VAT 50 and Net 1173.60.
                         this.EdCess = Math.Round(((this.sT + this.bED) * this.edCessRate) / 100, 2);
-                        this.SHEdCess = Math.Round(((this.sT + this.bED) * this.shEdCessRate) / 100, 2);
+                        this.SHEdCess = Math.Round(((this.sT + this.bED) * this.sHEdCessRate) / 100, 2);
                         this.VAT = Math.Round((tempDecimal * this.vatRate) / 100, 2);
                         this.CST = Math.Round((tempDecimal * this.cstRate) / 100, 2);
 
@@ -2227,7 +2227,7 @@ namespace PrivoLia.ProductionModels
                 // cesses charged on their sum. Example: GrossMinusDisc 1123.60 with ST 12%, EdCess
                 // 2%, SHEdCess 1% and no VAT or CST gives 1123.60 × 100 / 112.36 = 1000.
                 if (this.bEDRate > 0 || this.sTRate > 0)
-                    return (this.gross - this.disc) * 100 / (100 + this.sTRate + this.bEDRate + (((this.sTRate) + (this.bEDRate)) * (this.edCessRate + this.shEdCessRate) / 100) + this.vatRate + this.cstRate);
+                    return (this.gross - this.disc) * 100 / (100 + this.sTRate + this.bEDRate + (((this.sTRate) + (this.bEDRate)) * (this.edCessRate + this.sHEdCessRate) / 100) + this.vatRate + this.cstRate);
                 else
                     return (this.gross - this.disc) * 100 / (100 + this.vatRate + this.cstRate);
             }
