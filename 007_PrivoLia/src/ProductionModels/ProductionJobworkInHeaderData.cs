@@ -482,7 +482,7 @@ namespace PrivoLia.ProductionModels
         public string PartyEmail
         {
             get { return partyEmail; }
-            set { partyEmail = value; }
+            set { partyEmail = value; FirePropertyChanged("PartyEmail"); }
         }
 
         string partyAltEmail = string.Empty;

@@ -436,6 +436,7 @@ namespace PrivoLia.ProductionModels
             set
             {
                 partyEmail = value;
+                FirePropertyChanged("PartyEmail");
             }
         }
         public string PartyAltEmail
