@@ -962,7 +962,7 @@ namespace PrivoLia.ProductionModels
                     // Line-wise other costs are refreshed for every body line whenever charges or
                     // deductions change. The view model passed to the constructor must be set by
                     // then.
-                    if (propertyName.Equals("Charges") || propertyName.Equals("Deductions"))
+                    if (propertyName.Equals("Charges"))
                     {
                         if (_viewModel._bodyDataSource.Count > 0)
                         {
