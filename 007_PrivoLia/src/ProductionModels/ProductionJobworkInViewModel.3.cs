@@ -258,11 +258,10 @@ namespace PrivoLia.ProductionModels
             {
                 if (item.PendingId>0)
                 {
-                    // Every row with this product gets the summed quantity of all rows for that
-                    // product, including rows with no pending link. For example, two rows of
-                    // product 7 with Qty 4 and 6 and PendingId 12 and 13 each emit a settlement of
-                    // 10, one against 12 and one against 13.
-                    _qty = _bodyDataSource.Where(x => x.Product.Id.Equals(item.Product.Id)).Select(x=>x.Qty).Sum();
+                    // Every row settles its own pending entry with its own quantity. For example,
+                    // two rows of product 7 with Qty 4 and 6 and PendingId 12 and 13 emit a
+                    // settlement of 4 against 12 and one of 6 against 13.
+                    _qty = item.Qty;
                     _rowNo = _rowNo + 1;
                     XElement ele = new XElement("PendingSetoffData",
                                   new XAttribute("PendingId", item.PendingId),
