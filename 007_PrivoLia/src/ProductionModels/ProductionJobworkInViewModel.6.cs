@@ -562,8 +562,8 @@ namespace PrivoLia.ProductionModels
                                     // The formula is the total weight (good + damaged + scrap) ×
                                     // EffectiveQty, converted back to units by dividing by the
                                     // unit weight. For example, (10×2 + 1×2 + 3) × 0.5 / 2 = 6.25.
-                                    // When the weight is 0, consumedQty keeps the value from the
-                                    // previous match, or 0.
+                                    // When the weight is 0, consumedQty is 0.
+                                    consumedQty = 0;
                                     if (mBUtmp.Weight > 0)
                                         consumedQty = (data.Qty * mBUtmp.Weight + data.DamagedQty * mBUtmp.Weight + data.ScrapQty) * bom.EffectiveQty / mBUtmp.Weight;
                                     // Rounds to six decimal places through a string round trip.
@@ -639,7 +639,7 @@ namespace PrivoLia.ProductionModels
         }
         /// <summary>
         /// Adhoc consumption works out to Qty × WeightLoss, because the unit weight cancels out. A
-        /// WeightLoss or unit weight of 0 leaves consumedQty at its previous value.
+        /// WeightLoss or unit weight of 0 gives a consumedQty of 0.
         /// </summary>
         public void GetConsumedWeightOfAdhoc()
         {
@@ -658,6 +658,7 @@ namespace PrivoLia.ProductionModels
                             {
                                 if (data.Product.Name == bom.FinishedProduct && data.RNo == bom.AgainestRNo)
                                 {
+                                    consumedQty = 0;
                                     if (bom.WeightLoss != 0)
                                     {
                                         MstBaseUnitData mBUtmp = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(data.Product.Id);
@@ -701,14 +702,16 @@ namespace PrivoLia.ProductionModels
                                 if (data.Product.Name == bom.FinishedProduct && data.RNo == bom.AgainestRNo)
                                 {
                                     MstBaseUnitData mBUtmp = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(data.Product.Id);
+                                    consumedQty = 0;
+                                    consumedQtyDamaged = 0;
+                                    scrapQty = 0;
                                     if (mBUtmp.Weight > 0)
                                     {
                                         consumedQty = data.Qty * mBUtmp.Weight * bom.EffectiveQty / mBUtmp.Weight;
                                         consumedQtyDamaged = data.DamagedQty * mBUtmp.Weight * bom.EffectiveQty / mBUtmp.Weight;
                                         // The scrap part is a weight, so dividing by the unit
                                         // weight turns it into units. For example, 3 × 0.5 / 2 =
-                                        // 0.75. With a zero weight, all three values carry over
-                                        // from the previous match.
+                                        // 0.75. With a zero weight, all three values are 0.
                                         scrapQty = data.ScrapQty * bom.EffectiveQty / mBUtmp.Weight;
                                     }
 
