@@ -258,8 +258,8 @@ namespace PrivoLia.ProductionModels
                     rNo += 1;
                     VoucherDataHelper voucherDataHelper = new VoucherDataHelper();
 
-                    // The assessable value is debited to the row's contra account. The same amount
-                    // goes in both the base and CC columns, with no exchange rate applied.
+                    // The assessable value is debited to the row's contra account. The CC column
+                    // takes it times the header exchange rate, like the duty and tax rows below.
                     if (product.AssVal != decimal.Zero)
                     {
                         voucherDataHelper.AddLedgerDataXElement(ledgerData,
@@ -274,14 +274,14 @@ namespace PrivoLia.ProductionModels
                             decimal.Zero,
                             product.LineInfo,
                             0,
-                            product.AssVal,
+                            product.AssVal * this._headerData.ExchangeRate,
                             decimal.Zero);
                     }
 
-                    // The bill discount is a summary figure, not a row figure. It is credited once
-                    // per body row with the full summary amount, against that row's contra
-                    // account.
-                    if (this._summaryData.BillDisc != decimal.Zero)
+                    // The bill discount is a summary figure, not a row figure. It is credited once,
+                    // on the first body row, with the full summary amount, against that row's
+                    // contra account.
+                    if (this._summaryData.BillDisc != decimal.Zero && rNo == 1)
                     {
                         // CC amounts are base amounts times the header exchange rate. For example,
                         // 100 at rate 1.5 gives 150.
