@@ -574,7 +574,7 @@ namespace PrivoLia.ProductionModels
 
                     // Every row recomputes its share of the header charges and deductions. An
                     // empty row source skips the loop.
-                    if (propertyName.Equals("Charges") || propertyName.Equals("Deductions"))
+                    if (propertyName.Equals("Charges"))
                     {
                         if (this._viewModel._bodyDataSource.Count > 0)
                         {
