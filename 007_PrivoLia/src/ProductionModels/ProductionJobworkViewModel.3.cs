@@ -174,10 +174,9 @@ namespace PrivoLia.ProductionModels
                 if (item.PendingId > 0)
                 {
                     var SetOffQty = default(decimal);
-                    // This is the total Qty of every row with the same product, not just this
-                    // row's Qty. Two rows of one product with Qty 3 and 4, both with a PendingId,
-                    // each write a set-off of 7.
-                    SetOffQty = _bodyDataSource.Where(x => x.Product.Id.Equals(item.Product.Id)).Sum(x => x.Qty);
+                    // This is this row's own Qty. Two rows of one product with Qty 3 and 4, both
+                    // with a PendingId, write set-offs of 3 and 4.
+                    SetOffQty = item.Qty;
                     rowIndex++;
                     XElement SetOffData = new XElement
                         ("PendingSetoffData",
