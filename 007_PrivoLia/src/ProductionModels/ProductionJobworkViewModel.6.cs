@@ -484,9 +484,10 @@ namespace PrivoLia.ProductionModels
 
             // Each row can use two row numbers: the inward entry takes one, and the outward entry,
             // written only when Qty > 0, takes the next.
+            int rowIndex = 0;
             foreach (ProductionJobworkBodyData item in _bodyDataSource)
             {
-                if (rNo < _bodyDataSource.Count - 1)
+                if (rowIndex++ < _bodyDataSource.Count - 1)
                 {
                     rNo += 1;
 
@@ -536,8 +537,8 @@ namespace PrivoLia.ProductionModels
                                     // Consumed = (Qty×W + Damaged×W + Scrap) × EffectiveQty / W,
                                     // where W is the base unit weight. Example: Qty 10, Damaged 2,
                                     // W 0.5, Scrap 1 and Effective 3 give (5 + 1 + 1) × 3 / 0.5 =
-                                    // 42. With W of zero or less the formula is skipped and
-                                    // ConsumedQty keeps the value from the previous match.
+                                    // 42. With W of zero or less ConsumedQty is 0.
+                                    ConsumedQty = 0;
                                     if (baseunit.Weight > 0)
                                         ConsumedQty = ((item.Qty * baseunit.Weight) + (item.DamagedQty * baseunit.Weight) + item.ScrapQty) * bomProduct.EffectiveQty / baseunit.Weight;
 
@@ -615,7 +616,7 @@ namespace PrivoLia.ProductionModels
 
         /// <summary>
         /// Consumed adhoc weight = Qty × WeightLoss. The multiply and divide by W cancel, but a W
-        /// of zero or less still blocks the update.
+        /// of zero or less gives 0.
         /// </summary>
         public void GetConsumedWeightOfAdhoc()
         {
@@ -635,8 +636,8 @@ namespace PrivoLia.ProductionModels
                             {
                                 if (item.Product.Name == adhocProduct.FinishedProduct && item.RNo == adhocProduct.AgainestRNo)
                                 {
-                                    // A zero WeightLoss leaves ConsumedWeight at the value from
-                                    // the previous match, or 0 at the start.
+                                    // A zero WeightLoss or W gives a ConsumedWeight of 0.
+                                    ConsumedWeight = 0;
                                     if (adhocProduct.WeightLoss != 0)
                                     {
                                         MstBaseUnitData baseunit = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(item.Product.Id);
@@ -683,6 +684,9 @@ namespace PrivoLia.ProductionModels
                                 if (item.Product.Name == bomProduct.FinishedProduct && item.RNo == bomProduct.AgainestRNo)
                                 {
                                     MstBaseUnitData baseunit = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(item.Product.Id);
+                                    ConsumedQty = 0;
+                                    ConsumedDamagedQty = 0;
+                                    ConsumedScrapQty = 0;
                                     if (baseunit.Weight > 0)
                                     {
                                         ConsumedQty = ((item.Qty * baseunit.Weight) * bomProduct.EffectiveQty) / baseunit.Weight;
