@@ -231,17 +231,17 @@ namespace PrivoLia.ProductionModels
                     index += 1;
 
                     // Assessable value goes to the line's contra account. The last argument
-                    // carries it unchanged, without applying the exchange rate, while the duty and
-                    // tax rows below multiply their amounts by ExchangeRate.
+                    // carries it multiplied by ExchangeRate, like the duty and tax rows below.
                     if (_bodyData.AssVal != 0)
                     {
+                        decimal assValInCC = _bodyData.AssVal * _headerData.ExchangeRate;
                         new VoucherDataHelper().AddLedgerDataXElement(xelementLedger, _menuItemId, _transId,
                             index, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id,
-                            _bodyData.ContraAccount.Id, 0, _bodyData.AssVal, _bodyData.LineInfo, 0, decimal.Zero, _bodyData.AssVal);
+                            _bodyData.ContraAccount.Id, 0, _bodyData.AssVal, _bodyData.LineInfo, 0, decimal.Zero, assValInCC);
                     }
 
                     //BillDisc
-                    if (_summaryData.BillDisc != 0)
+                    if (_summaryData.BillDisc != 0 && index == 1)
                     {
                         decimal BillDiscInCC = _summaryData.BillDisc * _headerData.ExchangeRate;
                         new VoucherDataHelper().AddLedgerDataXElement(xelementLedger, _menuItemId, _transId, index,

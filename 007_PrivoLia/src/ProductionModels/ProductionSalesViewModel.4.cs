@@ -163,8 +163,8 @@ namespace PrivoLia.ProductionModels
                             objVData.AddLedgerDataXElement(ledgerData, _menuItemId, _transId, snoCtr, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, objBody.ContraAccount.Id, objBody.AssVal, 0, objBody.LineInfo, 0, objBody.AssValInCC, 0);
                         }
                         // This reads the footer bill discount, not a line value. The full footer
-                        // amount is posted once for each line that passes the position check.
-                        if (_footerData.BillDisc != decimal.Zero)
+                        // amount is posted once, on the first line that passes the position check.
+                        if (_footerData.BillDisc != decimal.Zero && snoCtr == 1)
                         {
                             // Company-currency amounts are the document amount times the header
                             // exchange rate. For example, 100 at a rate of 1.5 gives 150.
