@@ -2187,9 +2187,9 @@ namespace PrivoLia.ProductionModels
             // from GetMonthsData.
             if (_summaryData.Month != null && _summaryData.Month.Id > 0)
             {
-                // The day count comes from FromDate's year and is also used for the month end in
+                // The day count comes from ToDate's year and is used for the month end in
                 // ToDate's year. Example: month 2 in a leap year gives 29.
-                int days = DateTime.DaysInMonth(_summaryData.FromDate.Year, Convert.ToInt32(_summaryData.Month.Id));
+                int days = DateTime.DaysInMonth(_summaryData.ToDate.Year, Convert.ToInt32(_summaryData.Month.Id));
                 _summaryData.FromDate = new DateTime(_summaryData.FromDate.Year,Convert.ToInt32(_summaryData.Month.Id), 1);
                 _summaryData.ToDate = new DateTime(_summaryData.ToDate.Year, Convert.ToInt32(_summaryData.Month.Id), days);
             }
@@ -2584,6 +2584,8 @@ namespace PrivoLia.ProductionModels
             dataItem.STSHEdCess = Math.Round(dataCredit.STSHEdCess);
             dataRemain.BED = Math.Round(dataItem.BED);
             dataRemain.STBED = Math.Round(dataItem.STBED);
+            dataRemain.STEdCess = Math.Round(dataItem.STEdCess);
+            dataRemain.STSHEdCess = Math.Round(dataItem.STSHEdCess);
             list.Add(dataItem);
             foreach (ProductionStockReportsData data in list2)
             {
