@@ -2393,7 +2393,7 @@ namespace PrivoLia.ProductionModels
             set
             {
                 totalExcise = value;
-                FireProperyChanged("TotalDuties");
+                FireProperyChanged("TotalExcise");
             }
         }
         public decimal AddlDuty
