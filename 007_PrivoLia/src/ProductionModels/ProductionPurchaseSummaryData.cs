@@ -1173,10 +1173,8 @@ namespace PrivoLia.ProductionModels
 
         void FirePropertyChanges(string propertyName)
         {
-            // Every recalculation below sits behind this check. While nothing is subscribed to
-            // PropertyChanged, setting Net, Charges or any other input only stores the value, and
-            // BillValue, Roundoff and Balance keep their old results.
-            if (PropertyChanged != null)
+            // The recalculations below run whether or not anything is subscribed to
+            // PropertyChanged; only raising the event depends on a subscriber.
             {
                 // A null or empty name raises nothing and triggers no recalculation.
                 if (!String.IsNullOrEmpty(propertyName))
@@ -1184,7 +1182,7 @@ namespace PrivoLia.ProductionModels
                     // Listeners hear of the new value before the dependent totals are recomputed.
                     // A handler that reads BillValue or Balance at this point still sees the
                     // previous result.
-                    PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+                    if (PropertyChanged != null) PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
                     // Each branch tests the name of the property just set. Recalculations here
                     // assign further properties, and each of those re-enters this method for its
                     // own branch.
