@@ -126,6 +126,8 @@ namespace PrivoLia.ProductionModels
             int rNo = 0;
             foreach (ProductioPurchaseBodyData item in _bodyDataSource)
             {
+                if (item.Product == null)
+                    continue;
                 // PVDate is parsed with the current culture. An empty PVDate falls back to the
                 // fixed 1800-01-01 value, so Date1 always has a date. A non-empty value that
                 // cannot be parsed throws FormatException, and the whole method fails.
@@ -135,12 +137,11 @@ namespace PrivoLia.ProductionModels
                 else
                     refDate = Convert.ToDateTime("01-01-1800");
                 rNo++;
-                // Each item gets the same RNo as its saved row. Every item in _bodyDataSource is
-                // written, numbered from 1, and the last one is not skipped.
+                // Each item gets the same RNo as its saved row. Every item with a product object in
+                // _bodyDataSource is written, numbered from 1, and the last one is not skipped.
                 item.RNo = rNo;
-                // Item.Product, ContraAccount, Unit, Executive, Grade and Color are dereferenced
-                // without a check here, so a blank line with a null reference throws. This differs
-                // from the filtered cost-row method.
+                // Lines with a null product were skipped above. ContraAccount, Unit, Executive,
+                // Grade and Color are dereferenced without a check here.
                 XElement productsData = new XElement("ProductsData",
                     new XAttribute("MenuItemId", this._menuItemId),
                     new XAttribute("TransId", this._transId),
@@ -225,10 +226,10 @@ namespace PrivoLia.ProductionModels
         /// <summary>
         /// Builds the per-line cost allocation rows. Only items with a product, a positive product
         /// id and a positive quantity are written, so blank or zero-quantity lines are dropped.
-        /// Because of this, the RNo here counts only the kept lines. It can differ from the RNo
-        /// that GetProductsDataXElementRowWiseForAddlDisc gives the same item when a line is
-        /// skipped. Example: if items 1 and 3 qualify but item 2 does not, the cost rows are
-        /// numbered 1 and 2, while the product rows are numbered 1, 2 and 3.
+        /// The RNo here counts every line with a product object, so it matches the RNo that
+        /// GetProductsDataXElementRowWiseForAddlDisc gives the same item. Example: if items 1 and
+        /// 3 qualify but item 2 does not, the cost rows are numbered 1 and 3, matching the
+        /// product rows.
         /// </summary>
         public XElement GetLinewiseOtherCostsForAddlDiscDataXEle()
         {
@@ -238,9 +239,10 @@ namespace PrivoLia.ProductionModels
             // is written too if it qualifies.
             foreach (ProductioPurchaseBodyData item in _bodyDataSource)
             {
+                if (item.Product != null)
+                    rNo++;
                 if (item.Product != null && item.Product.Id > 0 && item.Qty > 0)
                 {
-                    rNo++;
                     // Each cost attribute takes its value from a differently named item property,
                     // as written here. The receiver reads these values by attribute name, so any
                     // change must keep each attribute paired with the right property.
