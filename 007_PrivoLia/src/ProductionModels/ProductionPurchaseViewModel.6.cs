@@ -38,9 +38,9 @@ namespace PrivoLia.ProductionModels
                         // compute theirs from the header exchange rate.
                         new VoucherDataHelper().AddLedgerDataXElement(ledgerDataXElement, this._menuItemId, this._transId, rNo, this._headerData.DateAsyyyyMMdd, this._headerData.Branch.Id, this._headerData.Party.Id, listItem.ContraAccount.Id, 0, listItem.AssVal, listItem.LineInfo, 0, 0, listItem.AssValInCC);
                     }
-                    // The footer bill discount is posted once for every body row, with each row's
-                    // own contra account, and not as a single total.
-                    if (this._footerData.BillDisc != 0)
+                    // The footer bill discount is posted once as a single total, on the first body
+                    // row, with that row's contra account.
+                    if (rNo == 1 && this._footerData.BillDisc != 0)
                     {
                         // With BillDisc = 50 and ExchangeRate = 2, billDiscInCC = 100.
                         decimal billDiscInCC = (this._footerData.BillDisc * this._headerData.ExchangeRate);
@@ -480,9 +480,8 @@ namespace PrivoLia.ProductionModels
                     chargesRNo++;
                     if (chargesRNo < this._taxableChargesDataSource.Count)
                     {
-                        // This posting passes DateAsString, where the other ledger rows pass
-                        // DateAsyyyyMMdd.
-                        new VoucherDataHelper().AddLedgerDataXElement(ledgerDataXElement, this._menuItemId, this._transId, chargesRNo, this._headerData.DateAsString, this._headerData.Branch.Id, this._headerData.Party.Id, listItem.Account.Id, listItem.Charges, listItem.Deductions, listItem.LineInfo, 1, listItem.ChargesInCC, listItem.DeductionsInCC);
+                        // This posting passes DateAsyyyyMMdd, like the other ledger rows.
+                        new VoucherDataHelper().AddLedgerDataXElement(ledgerDataXElement, this._menuItemId, this._transId, chargesRNo, this._headerData.DateAsyyyyMMdd, this._headerData.Branch.Id, this._headerData.Party.Id, listItem.Account.Id, listItem.Charges, listItem.Deductions, listItem.LineInfo, 1, listItem.ChargesInCC, listItem.DeductionsInCC);
                     }
                 }
             }
