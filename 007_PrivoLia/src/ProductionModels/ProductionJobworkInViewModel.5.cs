@@ -13,12 +13,11 @@ namespace PrivoLia.ProductionModels
         public void InvoicePendingBodyFillingValues(XElement productsXEle, bool ClearingRequired, TalleTor.LandevelEnums.PendingType pendingType, bool fromPendingsbtn)
         {
 
-            // When ClearingRequired is false, the last row is removed before new rows are
-            // appended, so the list must hold at least one row or RemoveAt throws
-            // ArgumentOutOfRangeException.
+            // When ClearingRequired is false, the trailing blank entry row is removed before new
+            // rows are appended; a blank entry row is appended again at the end.
             if (ClearingRequired)
                 _bodyDataSourceForInvoicePending.Clear();
-            else
+            else if (_bodyDataSourceForInvoicePending.Count > 0)
                 _bodyDataSourceForInvoicePending.RemoveAt(_bodyDataSourceForInvoicePending.Count - 1);
 
             if (productsXEle != null)
@@ -83,6 +82,7 @@ namespace PrivoLia.ProductionModels
                     }
                 }
             }
+            AddNewRowToTheInvoicePendingDataGridWithHeaderMstValues();
         }
 
         private XElement GetPendingOrdersList(string voucherNo, TalleTor.LandevelEnums.PendingType pendingType)

@@ -498,16 +498,18 @@ namespace PrivoLia.ProductionModels
             }
             else
             {
-                // Unlike BodyFillingValues, this removes the last row without checking the count,
-                // so calling it on an empty collection throws.
-                _bodyDataSourceForInvoicePending.RemoveAt(_bodyDataSourceForInvoicePending.Count - 1);
+                // Like BodyFillingValues, only the trailing blank entry row is dropped.
+                if (_bodyDataSourceForInvoicePending.Count > 0)
+                {
+                    _bodyDataSourceForInvoicePending.RemoveAt(_bodyDataSourceForInvoicePending.Count - 1);
+                }
             }
             if (productsXEle != null)
             {
                 foreach (XElement productsDataXEle in productsXEle.Elements())
                 {
-                    // Elements are not filtered by name here, and rows are only added when coming
-                    // from the pendings button; otherwise this method only clears the collection.
+                    // Elements are not filtered by name here, and item rows are only added when
+                    // coming from the pendings button; a blank entry row is always appended after.
                     ProductionJobworkBodyData data = new ProductionJobworkBodyData(this);
 
                     if (productsDataXEle.Attribute(AttributeHelper.PendingItemId) != null)
@@ -543,6 +545,7 @@ namespace PrivoLia.ProductionModels
                     }
                 }
             }
+            AddNewRowToTheInvoicePendingDataGridWithHeaderMstValues();
         }
         private XElement GetPendingOrdersList(string voucherNo, PendingType pendingType)
         {
@@ -581,7 +584,7 @@ namespace PrivoLia.ProductionModels
             }
             else
             {
-                // This throws when the collection is empty, the same as the invoice-pending fill.
+                // This throws when the collection is empty.
                 _bodyDataSource.RemoveAt(_bodyDataSource.Count - 1);
             }
             int RNo = 0;
