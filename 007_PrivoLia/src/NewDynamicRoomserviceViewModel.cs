@@ -259,7 +259,7 @@ namespace PrivoLia
 
 
             }
-            lh.GetSummaryDataForFormulaXEle(list, formulaXEle, _summaryData);
+            lh.GetSummaryDataForFormulaXEle(list, formulaXEle, _summaryDataNew);
         }
 
         /// <summary>
@@ -292,7 +292,7 @@ namespace PrivoLia
 
 
             }
-            lh.GetSummaryDataForFormulaXEle(list, formulaXEle, _summaryData);
+            lh.GetSummaryDataForFormulaXEle(list, formulaXEle, _summaryDataColl);
         }
 
         /// <summary>
@@ -393,29 +393,29 @@ namespace PrivoLia
         }
 
         /// <summary>
-        /// Sums each footer field over _summaryDataSource. That list holds _summaryData itself, so
-        /// while it has only that entry each field is reassigned its own value.
+        /// Sums each footer field over _summaryDataSource into _footerData. That list holds
+        /// _summaryData itself, so while it has only that entry the footer takes the summary totals.
         /// </summary>
         public void UpdateFooterData()
         {
-            _summaryData.RoomRent = _summaryDataSource.Sum(x => x.RoomRent);
-            _summaryData.TotalAmount = _summaryDataSource.Sum(x => x.TotalAmount);
-            _summaryData.TotalNumbers = _summaryDataSource.Sum(x => x.TotalNumbers);
-            _summaryData.Disc = _summaryDataSource.Sum(x => x.Disc);
-            _summaryData.AdvancePaid = _summaryDataSource.Sum(x => x.AdvancePaid);            		
-            _summaryData.GuestCharge = _summaryDataSource.Sum(x => x.GuestCharge);
-            _summaryData.Qty = _summaryDataSource.Sum(x => x.Qty);
-            _summaryData.QtyInBase = _summaryDataSource.Sum(x => x.QtyInBase);
-            _summaryData.Gross = _summaryDataSource.Sum(x => x.Gross);
-            _summaryData.Disc = _summaryDataSource.Sum(x => x.Disc);
-            _summaryData.VAT = _summaryDataSource.Sum(x => x.VAT);
-            _summaryData.CST = _summaryDataSource.Sum(x => x.CST);
-            _summaryData.ST = _summaryDataSource.Sum(x => x.ST);
-            _summaryData.EdCess = _summaryDataSource.Sum(x => x.EdCess);
-            _summaryData.SHEdCess = _summaryDataSource.Sum(x => x.SHEdCess);
-            _summaryData.Net = _summaryDataSource.Sum(x => x.Net);
-            _summaryData.Balance = _summaryDataSource.Sum(x => x.Balance);
-            _summaryData.MRP = _summaryDataSource.Sum(x => x.MRP);
+            _footerData.RoomRent = _summaryDataSource.Sum(x => x.RoomRent);
+            _footerData.TotalAmount = _summaryDataSource.Sum(x => x.TotalAmount);
+            _footerData.TotalNumbers = _summaryDataSource.Sum(x => x.TotalNumbers);
+            _footerData.Disc = _summaryDataSource.Sum(x => x.Disc);
+            _footerData.AdvancePaid = _summaryDataSource.Sum(x => x.AdvancePaid);            		
+            _footerData.GuestCharge = _summaryDataSource.Sum(x => x.GuestCharge);
+            _footerData.Qty = _summaryDataSource.Sum(x => x.Qty);
+            _footerData.QtyInBase = _summaryDataSource.Sum(x => x.QtyInBase);
+            _footerData.Gross = _summaryDataSource.Sum(x => x.Gross);
+            _footerData.Disc = _summaryDataSource.Sum(x => x.Disc);
+            _footerData.VAT = _summaryDataSource.Sum(x => x.VAT);
+            _footerData.CST = _summaryDataSource.Sum(x => x.CST);
+            _footerData.ST = _summaryDataSource.Sum(x => x.ST);
+            _footerData.EdCess = _summaryDataSource.Sum(x => x.EdCess);
+            _footerData.SHEdCess = _summaryDataSource.Sum(x => x.SHEdCess);
+            _footerData.Net = _summaryDataSource.Sum(x => x.Net);
+            _footerData.Balance = _summaryDataSource.Sum(x => x.Balance);
+            _footerData.MRP = _summaryDataSource.Sum(x => x.MRP);
         }    
 
 
