@@ -34,6 +34,19 @@ namespace Tests.PrivoLia
         }
 
         [Fact]
+        public void CardBillRecomputedAfterADiscountClearsTheEarlierCash()
+        {
+            var vm = new HSPFinalBillViewModel();
+            vm._summaryData.Net = 2000m;          // bill 2000, settled in cash by default
+            vm._headerData.CardChecked = true;
+            vm._summaryData.BillDisc = 100m;      // bill recomputed to 1900, now paid by card
+
+            Assert.Equal(1900m, vm._summaryData.Card);
+            Assert.Equal(0m, vm._summaryData.Cash);
+            Assert.Equal(0m, vm._summaryData.Refund);
+        }
+
+        [Fact]
         public void MedicineReturnsLoadedWithoutAViewModelKeepTheirNet()
         {
             var vm = new HSPFinalBillViewModel();

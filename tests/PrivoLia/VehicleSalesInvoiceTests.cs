@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Linq;
 using System.Runtime.Serialization;
 using PrivoLia;
@@ -43,6 +45,27 @@ namespace Tests.PrivoLia
             Assert.Equal("1", rows[0].Attribute("RNo").Value);
             Assert.Equal(1000.00m, decimal.Parse(rows[0].Attribute("Net").Value, System.Globalization.CultureInfo.InvariantCulture));
             Assert.Equal(76.27m, decimal.Parse(rows[0].Attribute("VAT").Value, System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        [Fact]
+        public void AnImportedVehicleBillPendsItsNetOnceAcrossRows()
+        {
+            // Two rows of one imported bill (Net 1000 and 500) for a credit customer: the party's
+            // pending entries total 1500, not the total once per row.
+            var vm = (ImportAutoSalesViewModel)FormatterServices.GetUninitializedObject(typeof(ImportAutoSalesViewModel));
+            vm._headerData = (ImportAutoSalesHeaderData)FormatterServices.GetUninitializedObject(typeof(ImportAutoSalesHeaderData));
+            vm._headerData.Branch = new PartyMstData(1, "Main");
+            var party = new PartyMstData(5, "Customer");
+            var rows = new List<ImportAutoSalesBodyData>();
+            foreach (var net in new[] { 1000m, 500m })
+            {
+                var row = (ImportAutoSalesBodyData)FormatterServices.GetUninitializedObject(typeof(ImportAutoSalesBodyData));
+                row.Party = party;
+                row.Net = net;
+                rows.Add(row);
+            }
+            var pending = vm.GetPendingBalanceDataXElementForImportSave(rows).Elements("PendingData");
+            Assert.Equal(1500m, pending.Sum(x => decimal.Parse(x.Attribute("PendingValue").Value, CultureInfo.InvariantCulture)));
         }
     }
 }

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 using System.Xml.Linq;
 using PrivoLia;
+using PrivoLia.HospitalManagementModel;
 using PrivoLia.ReportsModel;
 using TalleTor.Constants;
 using Xunit;
@@ -145,6 +147,35 @@ namespace Tests.PrivoLia
             var data = Assert.Single(list);
             Assert.Equal("Cleared", data.Status);
             Assert.Equal(500m, data.Debit);
+        }
+
+        [Fact]
+        public void TheJobcardInvoiceHeaderKeepsItsDocumentStructureWhereTheEditLoaderReadsIt()
+        {
+            // The constructor loads master lists from the database; the header row needs only the header.
+            var vm = (AutoServiceViewModel)FormatterServices.GetUninitializedObject(typeof(AutoServiceViewModel));
+            vm._headerData = new JobcardInvoiceHeaderData(vm);
+            vm._headerData.DocumentStructure = new CommonMstData { Id = 12 };
+
+            var data = vm.GetHeaderDataXElementForJI().Element("HeaderData");
+
+            Assert.Equal("12", data.Attribute("TaxTypeId").Value);
+        }
+
+        [Fact]
+        public void AnExchangeOnAMedicineBillWithEarlierPaymentsPutsOnlyTheOutstandingAmountInCash()
+        {
+            var vm = (HSPMedicinesSalesViewModel)FormatterServices.GetUninitializedObject(typeof(HSPMedicinesSalesViewModel));
+            vm._headerData = (HSPMedicinesSalesHeaderData)FormatterServices.GetUninitializedObject(typeof(HSPMedicinesSalesHeaderData));
+            var footer = new MedicinesSummaryData(vm);
+
+            footer.BillValue = 1000m;
+            footer.Payments = 300m;
+            footer.ExchangeAmount = 100m;
+
+            // 1000 less the 100 exchange and the 300 paid leaves 600; nothing is refunded.
+            Assert.Equal(600m, footer.Cash);
+            Assert.Equal(0m, footer.Refund);
         }
     }
 }
