@@ -36,7 +36,7 @@ namespace PrivoLia.HospitalManagementModel
                 {
                     MedicinesPurchaseVouchersBodyData _bodyData = new MedicinesPurchaseVouchersBodyData(this);
                     _bodyData.Product = lh.GetMasterDataFromDataBaseUsingMstId(p.Attribute("ProductId").Value);
-                    if (_bodyData.ProductsGroupMstType != null)
+                    if (_bodyData.ProductsGroupMstType == null)
                     {
                         MstType mstTypeData = new MstType();
                         mstTypeData.Id = _bodyData.Product.ParentId;
@@ -57,6 +57,7 @@ namespace PrivoLia.HospitalManagementModel
                     _bodyData.StorageBin = lh.GetCommonMstData(p.Attribute("BinId").Value);
                     _bodyData.RNo = Convert.ToInt32(p.Attribute("RNo").Value);
                     _bodyData.TransferedLocation = lh.GetCommonMstData(p.Attribute("LocationId").Value);
+                    _bodyData.Location = lh.GetCommonMstData(p.Attribute("LocationId").Value);
                     // A line with no location of its own inherits the header location.
                     if (_bodyData.Location.Id == 0)
                     {

@@ -47,6 +47,7 @@ namespace PrivoLia.HospitalManagementModel
                     vm.StorageBin = lh.GetCommonMstData(item.Attribute("BinId").Value);
                     vm.RNo = Convert.ToInt32(item.Attribute("RNo").Value);
                     vm.TransferedLocation = lh.GetCommonMstData(item.Attribute("LocationId").Value);
+                    vm.Location = lh.GetCommonMstData(item.Attribute("LocationId").Value);
                     // When the row's location Id is 0, the header's location is used instead.
                     if (vm.Location.Id == 0)
                     {

@@ -46,6 +46,7 @@ namespace PrivoLia.HospitalManagementModel
                     // details, so it must be set before those lookups.
                     bodyData.RNo = Convert.ToInt32(dataXele.Attribute("RNo").Value);
                     bodyData.TransferedLocation = lh.GetCommonMstData(dataXele.Attribute("LocationId").Value);
+                    bodyData.Location = lh.GetCommonMstData(dataXele.Attribute("LocationId").Value);
 
                     // A line with no location of its own (Id 0) takes the header location.
                     if (bodyData.Location.Id == 0)

@@ -44,7 +44,7 @@ namespace PrivoLia.HospitalManagementModel
 
                     // A group is added to ProductGroupList only when no entry with the same Id
                     // exists, so repeated products do not duplicate it.
-                    if (bdData.ProductsGroupMstType != null)
+                    if (bdData.ProductsGroupMstType == null)
                     {
                         MstType mType = new MstType();
                         mType.Id = bdData.Product.ParentId;
@@ -66,6 +66,7 @@ namespace PrivoLia.HospitalManagementModel
                     bdData.StorageBin = lh.GetCommonMstData(xEle.Attribute("BinId").Value);
                     bdData.RNo = Convert.ToInt32(xEle.Attribute("RNo").Value);
                     bdData.TransferedLocation = lh.GetCommonMstData(xEle.Attribute("LocationId").Value);
+                    bdData.Location = lh.GetCommonMstData(xEle.Attribute("LocationId").Value);
                     // A line without its own location takes the header location.
                     if (bdData.Location.Id == 0)
                     {

@@ -66,7 +66,7 @@ namespace PrivoLia.ProductionModels
                     bodyData.StorageBin = lh.GetCommonMstData(prdXele.Attribute("BinId").Value);
 
                     bodyData.RNo = Convert.ToInt32(prdXele.Attribute("RNo").Value);
-                    bodyData.TransferedLocation = lh.GetCommonMstData(prdXele.Attribute("LocationId").Value);
+                    bodyData.Location = lh.GetCommonMstData(prdXele.Attribute("LocationId").Value);
                     // When the location lookup gives Id 0, the header location is used.
                     if (bodyData.Location.Id == 0)
                     {
@@ -74,7 +74,8 @@ namespace PrivoLia.ProductionModels
                     }
 
                     bodyData.Color = lh.GetCommonMstData(prdXele.Attribute("ColorId").Value);
-                    bodyData.Size = lh.GetCommonMstData(prdXele.Attribute("SizeId").Value);
+                    if (prdXele.Attribute("SizeId") != null)
+                        bodyData.Size = lh.GetCommonMstData(prdXele.Attribute("SizeId").Value);
                     CommonMstData ctData = lh.GetMasterDataFromDataBaseUsingMstId(prdXele.Attribute("ContraAccountId").Value);
                     bodyData.ContraAccount = lh.ValidateWithGivenIdAndList(ctData, ContraAccountList);
                     if (prdXele.Attribute("RouteId") != null)

@@ -86,7 +86,7 @@ namespace RalbeFen.Transactions
                     PurchaseVouchersBodyData data = new PurchaseVouchersBodyData(_viewModel);
                     data.Product = lh.GetMasterDataFromDataBaseUsingMstId(productsDataXEle.Attribute("ProductId").Value);
 
-                    if (data.ProductsGroupMstType != null)
+                    if (data.ProductsGroupMstType == null)
                     {
                         
                             MstType mstTypeData = new MstType();
@@ -109,6 +109,7 @@ namespace RalbeFen.Transactions
                     data.StorageBin = lh.GetCommonMstData(productsDataXEle.Attribute("BinId").Value);
                     data.RNo = Convert.ToInt32(productsDataXEle.Attribute("RNo").Value);
                     data.TransferedLocation = lh.GetCommonMstData(productsDataXEle.Attribute("LocationId").Value);
+                    data.Location = lh.GetCommonMstData(productsDataXEle.Attribute("LocationId").Value);
                     // A line with no stored location (Id 0) inherits the header location.
                     if (data.Location.Id == 0)
                     {

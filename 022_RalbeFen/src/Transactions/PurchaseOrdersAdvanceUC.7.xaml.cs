@@ -54,7 +54,7 @@ namespace RalbeFen.Transactions
 
                     // The group is registered in ProductGroupList only once per Id, so repeated
                     // products from the same group do not add duplicates to the lookup list.
-                    if (data.ProductsGroupMstType != null)
+                    if (data.ProductsGroupMstType == null)
                     {
                         MstType _mstType = new MstType();
                         _mstType.Id = data.Product.ParentId;
@@ -75,6 +75,7 @@ namespace RalbeFen.Transactions
                     data.StorageBin = lh.GetCommonMstData(dataXele.Attribute("BinId").Value);
                     data.RNo = Convert.ToInt32(dataXele.Attribute("RNo").Value);
                     data.TransferedLocation = lh.GetCommonMstData(dataXele.Attribute("LocationId").Value);
+                    data.Location = lh.GetCommonMstData(dataXele.Attribute("LocationId").Value);
 
                     if (dataXele.Attribute("DivisionId") != null)
                     {
