@@ -156,14 +156,14 @@ namespace PrivoLia
                         // AgainstRNo.
                         bodyData.AgainstRNo = Convert.ToInt64(productsDataXEle.Attribute("PendingId").Value);
                     }
-                    // A positive pending balance replaces the stored quantities, and Qty and
-                    // QtyInBase both receive the same value. Example: PendingBalanceQty 60 with CF
-                    // 6 gives Qty 10 and QtyInBase 10. With a balance of 0 or less, or no balance
-                    // attribute, Qty and QtyInBase come from the stored line.
+                    // A positive pending balance replaces the stored quantities: Qty takes the
+                    // balance and QtyInBase the balance times CF. Example: PendingBalanceQty 60
+                    // with CF 6 gives Qty 10 and QtyInBase 60. With a balance of 0 or less, or no
+                    // balance attribute, Qty and QtyInBase come from the stored line.
                     if (bodyData.PendingBalanceQty > decimal.Zero)
                     {
                         bodyData.Qty = bodyData.PendingBalanceQty;
-                        bodyData.QtyInBase = bodyData.PendingBalanceQty;
+                        bodyData.QtyInBase = bodyData.PendingBalanceQty * bodyData.CF;
                     }
                     else
                     {

@@ -83,10 +83,12 @@ namespace RalbeFen
                 // Agent
                 long agentId = Convert.ToInt64(headerElement.Attribute("AgentId").Value);
                 // An agent id of 0 or below means no agent. A positive id is looked up in
-                // AgentList, and the first match is used.
+                // AgentList, and the first match is used; with no match Agent is unchanged.
                 if (agentId > 0)
                 {
-                    _viewModel._headerData.Agent = _viewModel.AgentList.Where(x => x.Id.Equals(agentId)).ToList()[0];
+                    var agent = _viewModel.AgentList.Where(x => x.Id.Equals(agentId)).FirstOrDefault();
+                    if (agent != null)
+                        _viewModel._headerData.Agent = agent;
                 }
                 _viewModel._headerData.Transporter = lh.GetCommonMstData((headerElement.Attribute("TransporterId").Value));
                 _viewModel._headerData.VoucherType = lh.GetCommonMstData((headerElement.Attribute("VoucherTypeId").Value));
@@ -215,8 +217,8 @@ namespace RalbeFen
                     {
                         // The remaining quantity is the invoiced Qty minus what was already
                         // returned. For example, Qty 10 and ReturnQty 4 leave 6, and that 6
-                        // becomes the line's Qty and QtyInBase. If ReturnQty is missing,
-                        // PendingBalanceQty is not set here.
+                        // becomes the line's Qty, and 6 times CF its QtyInBase. If ReturnQty is
+                        // missing, PendingBalanceQty is not set here.
                         bd.PendingBalanceQty = bd.PendingQty - Convert.ToDecimal(productsElement.Attribute("ReturnQty").Value);
                     }
                     // Only a positive remaining quantity fills Qty. At zero or below, nothing is
@@ -225,7 +227,7 @@ namespace RalbeFen
                     if (bd.PendingBalanceQty > 0)
                     {
                         bd.Qty = bd.PendingBalanceQty;
-                        bd.QtyInBase = bd.PendingBalanceQty;
+                        bd.QtyInBase = bd.PendingBalanceQty * bd.CF;
                     }
                     else
                     {

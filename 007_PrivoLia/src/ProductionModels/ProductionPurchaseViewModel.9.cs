@@ -128,12 +128,12 @@ namespace PrivoLia.ProductionModels
                     bodyData.CF = Convert.ToDecimal(xEle.Attribute("CF").Value);
 
                     // A positive balance on the quotation takes priority. For example, PendingQty
-                    // 100 with PendingBalanceQty 40 loads 40 as both Qty and QtyInBase, ignoring
-                    // the saved Qty. The CF factor is not applied to QtyInBase in this branch.
+                    // 100 with PendingBalanceQty 40 loads 40 as Qty, ignoring the saved Qty.
+                    // QtyInBase is that quantity with the CF factor applied.
                     if (bodyData.PendingBalanceQty > 0)
                     {
                         bodyData.Qty = bodyData.PendingBalanceQty;
-                        bodyData.QtyInBase = bodyData.PendingBalanceQty;
+                        bodyData.QtyInBase = bodyData.PendingBalanceQty * bodyData.CF;
                     }
                     else
                     {

@@ -310,11 +310,13 @@ namespace RalbeFen.Transactions
                 }
 
                 Int64 tAgentId = Convert.ToInt64(tempEle.Attribute("AgentId").Value);
-                // An AgentId of zero or below leaves the agent unchanged. A positive id must be
-                // present in AgentList, otherwise the [0] index throws.
+                // An AgentId of zero or below, or a positive id not present in AgentList,
+                // leaves the agent unchanged.
                 if (tAgentId > 0)
                 {
-                    _viewModel._headerData.Agent = _viewModel.AgentList.Where(x => x.Id.Equals(tAgentId)).ToList()[0];
+                    var agent = _viewModel.AgentList.Where(x => x.Id.Equals(tAgentId)).FirstOrDefault();
+                    if (agent != null)
+                        _viewModel._headerData.Agent = agent;
                 }
                 _viewModel._headerData.Transporter = lh.GetCommonMstData(tempEle.Attribute("TransporterId").Value);
                 _viewModel._headerData.VoucherType = lh.GetCommonMstData(tempEle.Attribute("VoucherTypeId").Value);
@@ -452,7 +454,7 @@ namespace RalbeFen.Transactions
                     if (tBodyData.PendingBalanceQty > 0)
                     {
                         tBodyData.Qty = tBodyData.PendingBalanceQty;
-                        tBodyData.QtyInBase = tBodyData.PendingBalanceQty;
+                        tBodyData.QtyInBase = tBodyData.PendingBalanceQty * tBodyData.CF;
                     }
                     else
                     {
