@@ -356,15 +356,15 @@ namespace PrivoLia.ProductionModels
                         {
                             if (item.BED != 0 || item.EdCess != 0 || item.SHEdCess != 0 || item.AddlDuty != 0 || item.CST != 0 || item.VAT != 0)
                             {
-                                // A row passes if any one non-zero tax has its account. For
+                                // A row passes only if every non-zero tax has its account. For
                                 // example, BED 5 with a BED account and VAT 3 with no VAT account
-                                // still passes, because the conditions are OR-ed together.
-                                if (item.BED != 0 && item.BEDAccountId > 0 ||
-                                item.EdCess != 0 && item.EdCessAccountId > 0 ||
-                                item.SHEdCess != 0 && item.SHEdCessAccountId > 0 ||
-                                item.AddlDuty != 0 && item.AddlDutyAccountId > 0 ||
-                                item.VAT != 0 && item.VATAccountId > 0 ||
-                                item.CST != 0 && item.CSTAccountId > 0)
+                                // fails, because the conditions are AND-ed together.
+                                if ((item.BED == 0 || item.BEDAccountId > 0) &&
+                                (item.EdCess == 0 || item.EdCessAccountId > 0) &&
+                                (item.SHEdCess == 0 || item.SHEdCessAccountId > 0) &&
+                                (item.AddlDuty == 0 || item.AddlDutyAccountId > 0) &&
+                                (item.VAT == 0 || item.VATAccountId > 0) &&
+                                (item.CST == 0 || item.CSTAccountId > 0))
                                 {
                                     result = true;
                                 }

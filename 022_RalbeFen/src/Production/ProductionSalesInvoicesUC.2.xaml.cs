@@ -703,11 +703,10 @@ namespace RalbeFen.Production
                         {
                             if (_ob.BED != 0 || _ob.EdCess != 0 || _ob.SHEdCess != 0 || _ob.AddlDuty != 0 || _ob.CST != 0 || _ob.VAT != 0)
                             {
-                                // The row passes as soon as any one non-zero tax has an account.
-                                // Other non-zero taxes on the same row are not checked for their
-                                // own accounts.
-                                if ((_ob.BED != 0 && _ob.BEDAccountId > 0) || (_ob.EdCess != 0 && _ob.EdCessAccountId > 0) || (_ob.SHEdCess != 0 && _ob.SHEdCessAccountId > 0)
-                                    || (_ob.AddlDuty != 0 && _ob.AddlDutyAccountId > 0) || (_ob.CST != 0 && _ob.CSTAccountId > 0) || (_ob.VAT != 0 && _ob.VATAccountId > 0))
+                                // The row passes only when every non-zero tax has its own
+                                // account.
+                                if ((_ob.BED == 0 || _ob.BEDAccountId > 0) && (_ob.EdCess == 0 || _ob.EdCessAccountId > 0) && (_ob.SHEdCess == 0 || _ob.SHEdCessAccountId > 0)
+                                    && (_ob.AddlDuty == 0 || _ob.AddlDutyAccountId > 0) && (_ob.CST == 0 || _ob.CSTAccountId > 0) && (_ob.VAT == 0 || _ob.VATAccountId > 0))
                                 {
                                     isValid = true;
                                 }
