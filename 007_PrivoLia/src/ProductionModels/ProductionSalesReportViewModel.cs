@@ -774,6 +774,8 @@ namespace PrivoLia.ProductionModels
                                 tempData = lh.GetMasterDataFromDataBaseUsingMstId(baseUnitData.IsSerialNoProduct.ToString());
                                 if (tempData != null)
                                     baseUnitData = (new MasterPropertiesHelper()).GetMstBaseUnitDataByGivenId(tempData.Id);
+                                else
+                                    baseUnitData = null;
                             }
                             if (baseUnitData != null)
                             {
@@ -851,6 +853,8 @@ namespace PrivoLia.ProductionModels
                                 tempData = lh.GetMasterDataFromDataBaseUsingMstId(baseUnitData.IsSerialNoProduct.ToString());
                                 if (tempData != null)
                                     baseUnitData = (new MasterPropertiesHelper()).GetMstBaseUnitDataByGivenId(tempData.Id);
+                                else
+                                    baseUnitData = null;
                             }
                             if (baseUnitData != null)
                             {
@@ -935,6 +939,8 @@ namespace PrivoLia.ProductionModels
                                 tempData = lh.GetMasterDataFromDataBaseUsingMstId(baseUnitData.IsSerialNoProduct.ToString());
                                 if (tempData != null)
                                     baseUnitData = (new MasterPropertiesHelper()).GetMstBaseUnitDataByGivenId(tempData.Id);
+                                else
+                                    baseUnitData = null;
                             }
                             if (baseUnitData != null)
                             {
@@ -1847,9 +1853,8 @@ namespace PrivoLia.ProductionModels
                 foreach (var data in list)
                 {
 
-                    // One row object is made per sold product. If a product has several
-                    // master-batch ingredients, the same row is filled again and added more than
-                    // once, so it ends up holding the last ingredient's values. A product name not
+                    // A new row object is made for each master-batch ingredient of a sold
+                    // product. A product name not
                     // found in the master makes tempData null and throws.
                     tempItmData = new ProductionSalesReportData();
                     tempData = lh.GetMasterDataFromDataBaseUsingName(data.Product, Convert.ToInt32(LandevelEnums.MstTypeId.Product));
@@ -1860,6 +1865,7 @@ namespace PrivoLia.ProductionModels
                         {
                             if (temp.IsMasterBatch == 1)
                             {
+                                tempItmData = new ProductionSalesReportData();
 
                                 totQty = ingrList.Sum(x => x.Percentage);
                                 tempItmData.SIProduct = temp.Ingradient.Name;
