@@ -2729,6 +2729,7 @@ namespace PrivoLia.ProductionModels
                                 MstBaseUnitData mbu = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(inputBodydata.FinishedGood.Id);
                                 if (ingradients != null && mbu != null)
                                 {
+                                    flag = false;
                                     foreach (var outputBodydata in _outputDataSource)
                                     {
                                         if (ingradients != null && ingradients.Where(x => x.Ingradient.Id.Equals(outputBodydata.Product.Id)).Count() > 0 && outputBodydata.FinishedGood.Id == inputBodydata.FinishedGood.Id)
