@@ -115,9 +115,9 @@ namespace PrivoLia
                 {
                     new VoucherDataHelper().AddLedgerDataXElement(xElementLedger, _menuItemId, _transId, j, item.DateAsString, _headerData.Branch.Id, item.Party.Id, item.ContraAccount.Id, 0, item.AssVal, item.LineInfo, 0, 0, item.AssValInCC);
                 }
-                // The footer bill discount is posted once per line, not once per bill, against
+                // The footer bill discount is posted once per bill, on the first line, against
                 // that line's contra account.
-                if (_footerData.BillDisc != 0)
+                if (_footerData.BillDisc != 0 && j == 1)
                 {
                     var debitValueInCC = _footerData.BillDisc * _headerData.ExchangeRate;
                     new VoucherDataHelper().AddLedgerDataXElement(xElementLedger, _menuItemId, _transId, j, item.DateAsString, _headerData.Branch.Id, item.Party.Id, item.ContraAccount.Id, _footerData.BillDisc, 0, item.LineInfo, 0, debitValueInCC, 0);

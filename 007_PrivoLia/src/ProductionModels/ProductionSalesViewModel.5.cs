@@ -256,7 +256,7 @@ namespace PrivoLia.ProductionModels
                         }
 
                         //Add Bill Discount
-                        if (_footerData.BillDisc != 0)
+                        if (_footerData.BillDisc != 0 && rNo == 1)
                         {
                             decimal _billDiscCC = _footerData.BillDisc * _headerData.ExchangeRate;
 
