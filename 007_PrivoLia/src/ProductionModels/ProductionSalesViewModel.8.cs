@@ -31,9 +31,10 @@ namespace PrivoLia.ProductionModels
             else
                 _bodyDataSource.RemoveAt(_bodyDataSource.Count - 1);
 
-            // BOM component lines are always reset, even when the main rows are kept. After an
-            // appending fill, only the components of this XML remain.
-            _bodyDataSourceForBOMProducts.Clear();
+            // BOM component lines are reset together with the main rows. An appending fill keeps
+            // the earlier components and adds those of this XML.
+            if (ClearingRequired)
+                _bodyDataSourceForBOMProducts.Clear();
 
             foreach (XElement element in productsXEle.Elements())
             {
