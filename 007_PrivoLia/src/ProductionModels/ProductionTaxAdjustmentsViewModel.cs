@@ -324,14 +324,14 @@ namespace PrivoLia.ProductionModels
                 _headerData.BEDCurrentDebit = Math.Abs(tempBEDRes);
                 _headerData.BEDCurrentCredit = 0;
 
-                _headerData.EdCessCurrentCredit = Math.Abs(tempEDCessRes);
-                _headerData.EdCessCurrentDebit = 0;
+                _headerData.EdCessCurrentDebit = Math.Abs(tempEDCessRes);
+                _headerData.EdCessCurrentCredit = 0;
 
-                _headerData.ShEdCessCurrentCredit = Math.Abs(tempSHEdCessRes);
-                _headerData.ShEdCessCurrentDebit = 0;
+                _headerData.ShEdCessCurrentDebit = Math.Abs(tempSHEdCessRes);
+                _headerData.ShEdCessCurrentCredit = 0;
 
-                _headerData.AddlDutyCurrentCredit = Math.Abs(tempAddlDutyRes);
-                _headerData.AddlDutyCurrentDebit = 0;
+                _headerData.AddlDutyCurrentDebit = Math.Abs(tempAddlDutyRes);
+                _headerData.AddlDutyCurrentCredit = 0;
             }
 
            // Final value = previous debit + current debit - current credit - previous credit. For
