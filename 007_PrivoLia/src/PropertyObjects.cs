@@ -402,11 +402,16 @@ namespace PrivoLia
                     else if (propertyName == "AmountPaid")
                     {
                         // An entry above the outstanding total is dropped by writing the field
-                        // directly. No change event is raised here, so a bound screen can keep
-                        // showing the rejected figure while the object holds 0.
+                        // directly. The change is then announced and the split is recomputed
+                        // for 0, so bound fields and the footer match the object.
                         if (AmountPaid > (InstallmentAmount + OldPenaltiesAndCharges + PenaltiesAndCharges - PaidAmount))
                         {
                             amountPaid = 0;
+                            PropertyChanged(this, new PropertyChangedEventArgs("AmountPaid"));
+                            if (_viewModel._headerData.AP == 1)
+                                CalculateAllocatePropanality();
+                            else if (_viewModel._headerData.AP == 0)
+                                CalculatingAmounts();
                         }
                         else
                         {

@@ -149,11 +149,16 @@ namespace CalneRio.FinMgmtModel
                     else if (propertyName == "AmountPaid")
                     {
                         // A payment above the amount still due is rejected by zeroing the field
-                        // directly. No event is raised for the reset and the split is not
-                        // recalculated, so the paid figures keep their earlier values.
+                        // directly. The reset is then announced and the split is recalculated
+                        // for 0, so the paid figures match it.
                         if (AmountPaid > (InstallmentAmount + OldPenaltiesAndCharges + PenaltiesAndCharges) - (PaidAmount))
                         {
                             amountPaid = 0;
+                            PropertyChanged(this, new PropertyChangedEventArgs("AmountPaid"));
+                            if (_viewModel._headerData.AP == 1)
+                                CalculateAllocatePropanality();
+                            else if (_viewModel._headerData.AP == 0)
+                                CalculatingAmounts();
                         }
                         else
                         {
