@@ -1047,14 +1047,14 @@ namespace PrivoLia
                     {
                         if (GrossMinusDisc > decimal.Zero)
                         {
-                            // Proration runs only when header gross, header discount, Add and Less
-                            // are all positive. Otherwise the line keeps its previous Add and
+                            // Proration runs when header gross, and header gross after discount,
+                            // are positive. Otherwise the line keeps its previous Add and
                             // Less. This branch dereferences _viewModel without a null check.
                             if (_viewModel._headerData.TotalGross > decimal.Zero &&
-                                _viewModel._headerData.TotalDisc > decimal.Zero)
+                                _viewModel._headerData.TotalGross - _viewModel._headerData.TotalDisc > decimal.Zero)
                             {
-                                if (_viewModel._headerData.Add > decimal.Zero &&
-                                    _viewModel._headerData.Less > decimal.Zero)
+                                if (_viewModel._headerData.Add >= decimal.Zero &&
+                                    _viewModel._headerData.Less >= decimal.Zero)
                                 {
                                     // Header Add and Less are shared out by this line's share of
                                     // the header gross after discount. Example: TotalGross 2100,
@@ -1299,11 +1299,10 @@ namespace PrivoLia
 
             if (Product.RatesDataSource.Count > 0)
             {
-                // This lookup always uses the base unit, whatever the line unit, and leaves MRP
-                // and DiscRate as they are.
+                // This lookup uses the line unit and leaves MRP and DiscRate as they are.
                 IEnumerable<ItemRatesData> rDt = (from rd in product.RatesDataSource
                                                   orderby rd.EffectiveFrom descending
-                                                  where rd.EffectiveFrom <= headerDate && rd.PriceList.Id.Equals(headerPriceListId) && rd.Unit.Id.Equals(product.BaseUnit.Id)
+                                                  where rd.EffectiveFrom <= headerDate && rd.PriceList.Id.Equals(headerPriceListId) && rd.Unit.Id.Equals(unit.Id)
                                                   select rd).ToList<ItemRatesData>();
                 List<ItemRatesData> resultRDt = rDt.ToList();
                 if (resultRDt.Count > 0)
