@@ -111,12 +111,18 @@ namespace PrivoLia
 
             if (xlist.Count > 0)
             {
-                // Each pass overwrites the result, so only the last date in the list decides the
-                // returned totals.
-                foreach (string val in datelist)
+                // The totals of every date in the list are added into one opening row.
+                decimal recQty = 0;
+                decimal issQty = 0;
+                foreach (string val in datelist.Distinct())
                 {
                     reportDataList = GetOpReportData(xlist, val);
+                    recQty += reportDataList.ReceivedQty;
+                    issQty += reportDataList.IssuedQty;
                 }
+                reportDataList.ReceivedQty = recQty;
+                reportDataList.IssuedQty = issQty;
+                reportDataList.BalanceQty = recQty - issQty;
             }
             else
             {

@@ -198,8 +198,8 @@ namespace PrivoLia.AutoModel
         }
 
         /// <summary>
-        /// With rows present, each pass overwrites R, so only the result for the last Date value is
-        /// returned. With no rows, a zero-quantity opening line dated at the report start is
+        /// With rows present, the quantities of every Date value are added into one opening line.
+        /// With no rows, a zero-quantity opening line dated at the report start is
         /// returned.
         /// </summary>
         public VehicleInventoryReportData GetOpenReportDataList(List<XElement> xlist)
@@ -208,10 +208,17 @@ namespace PrivoLia.AutoModel
             List<string> items = xlist.Attributes("Date").Select(x => x.Value).ToList();
             if (xlist.Count > 0)
             {
-                foreach (string str in items)
+                decimal recQty = 0;
+                decimal issQty = 0;
+                foreach (string str in items.Distinct())
                 {
                     R = GetOpReportData(xlist, str);
+                    recQty += R.ReceivedQty;
+                    issQty += R.IssuedQty;
                 }
+                R.ReceivedQty = recQty;
+                R.IssuedQty = issQty;
+                R.BalanceQty = recQty - issQty;
             }
             else
             {

@@ -283,8 +283,8 @@ namespace RalbeFen
 
         /// <summary>
         /// With no opening rows, returns an empty opening row dated at the report start date.
-        /// Otherwise each date is processed in turn and only the result for the last one in the
-        /// list is kept.
+        /// Otherwise each date is processed in turn and the quantities of all dates are added
+        /// into one opening row.
         /// </summary>
         public SMStockLedgerData GetOpenReportDataList(List<XElement> xlist)
         {
@@ -293,10 +293,17 @@ namespace RalbeFen
             List<string> lstr = xlist.Attributes("Date").Select(x => x.Value).ToList();
             if(xlist.Count > 0)
             {
-                foreach (string str in lstr)
+                decimal recQty = 0;
+                decimal issQty = 0;
+                foreach (string str in lstr.Distinct())
                 {
                     repData = GetOpReportData(xlist, str);
+                    recQty += repData.ReceivedQty;
+                    issQty += repData.IssuedQty;
                 }
+                repData.ReceivedQty = recQty;
+                repData.IssuedQty = issQty;
+                repData.BalanceQty = recQty - issQty;
             }
             else
             {

@@ -273,20 +273,25 @@ namespace RalbeFen.Reports
         }
         /// <summary>
         /// With no rows the result is an opening entry dated at the report's from-date with zero
-        /// quantities. Otherwise the entry comes from the last Date value, since each loop pass
-        /// replaces the previous result.
+        /// quantities. Otherwise the quantities of every Date value are added into one entry.
         /// </summary>
         public StockLedgerData GetOpenReportDataList(List<XElement> xlist)
         {
             StockLedgerData reportData = new StockLedgerData();
-            // This list is not de-duplicated; repeated dates just repeat the same calculation.
-            List<string> distinct = xlist.Attributes("Date").Select(x => x.Value).ToList();
+            List<string> distinct = xlist.Attributes("Date").Select(x => x.Value).Distinct().ToList();
             if (xlist.Count > 0)
             {
+                decimal recQty = 0;
+                decimal issQty = 0;
                 foreach (String str in distinct)
                 {
                     reportData = GetOpReportData(xlist, str);
+                    recQty += reportData.ReceivedQty;
+                    issQty += reportData.IssuedQty;
                 }
+                reportData.ReceivedQty = recQty;
+                reportData.IssuedQty = issQty;
+                reportData.BalanceQty = recQty - issQty;
             }
             else
             {

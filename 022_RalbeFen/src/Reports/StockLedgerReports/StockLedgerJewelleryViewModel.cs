@@ -202,14 +202,20 @@ namespace RalbeFen.Reports.StockLedgerReports
         {
             StockLedgerJewelleryData openModel = new StockLedgerJewelleryData();
               List<string> strList = xlist.Attributes("Date").Select(x => x.Value).ToList();
-                 // Each loop pass replaces openModel, so the returned row comes from the last Date
-                 // value in xlist.
+                 // The quantities of every Date value in xlist are added into one opening row.
                  if (xlist.Count > 0)
                  {
-                     foreach(var str in strList)
+                     decimal recQty = 0;
+                     decimal issQty = 0;
+                     foreach(var str in strList.Distinct())
                      {
                        openModel = GetOpReportData(xlist, str);
+                       recQty += openModel.ReceivedQty;
+                       issQty += openModel.IssuedQty;
                      }                 
+                     openModel.ReceivedQty = recQty;
+                     openModel.IssuedQty = issQty;
+                     openModel.BalanceQty = recQty - issQty;
                  }                  
                 else
                 { 
