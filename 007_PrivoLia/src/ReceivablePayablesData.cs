@@ -141,11 +141,8 @@ namespace PrivoLia
             {
                 if (!string.IsNullOrEmpty(propertyName))
                 {
-                    PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
-
-                    // The event goes out before the check, and the reset writes the field
-                    // directly. Listeners receive the rejected amount and get no notification for
-                    // the zero, but the summaries are computed from the zero. Example:
+                    // The check runs before the event goes out, so listeners and the summaries
+                    // both see the value that is kept. Example:
                     // PendingBalance 500 and AmountAdjust 600 leave 0; 500 itself is accepted.
                     if (propertyName.Equals("AmountAdjust"))
                     {
@@ -155,6 +152,12 @@ namespace PrivoLia
                         {
                             amountAdjust = decimal.Zero;
                         }
+                    }
+
+                    PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+
+                    if (propertyName.Equals("AmountAdjust"))
+                    {
                         if (_viewModel != null)
                         {
                             // Both summaries are refreshed whichever side this row belongs to.
