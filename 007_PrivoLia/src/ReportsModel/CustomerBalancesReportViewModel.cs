@@ -45,18 +45,17 @@ namespace PrivoLia.ReportsModel
                 {
                     LedgerReportData data = new LedgerReportData();
                     data.ContraAccount = xeleList[0].Attribute("Party").Value;
-                    // Debit and DebitInCC are summed over every row, while Credit and CreditInCC
-                    // come from the first row alone. Whoever builds the XML therefore decides what
-                    // Credit means here.
+                    // Debit, DebitInCC, Credit and CreditInCC are all summed over every row of
+                    // the party.
                     data.Debit = xeleList.Sum(x => Convert.ToDecimal(x.Attribute("Debit").Value));
-                    data.Credit = Convert.ToDecimal(xeleList[0].Attribute("Credit").Value);
+                    data.Credit = xeleList.Sum(x => Convert.ToDecimal(x.Attribute("Credit").Value));
                     // Bal is read from the last row of the party, so the rows must arrive in
                     // posting order. Sorting or filtering them first would change which running
                     // balance is taken.
                     data.Bal = Convert.ToDecimal(xeleList[xeleList.Count - 1].Attribute("Balance").Value);
 
                     data.DebitInCC = xeleList.Sum(x => Convert.ToDecimal(x.Attribute("DebitInCC").Value));
-                    data.CreditInCC = Convert.ToDecimal(xeleList[0].Attribute("CreditInCC").Value);
+                    data.CreditInCC = xeleList.Sum(x => Convert.ToDecimal(x.Attribute("CreditInCC").Value));
                     // BalInCC is worked out from the totals here, whereas Bal is taken from the
                     // data. The two balances can disagree if the source Balance attribute does not
                     // equal debit minus credit.
@@ -551,9 +550,9 @@ namespace PrivoLia.ReportsModel
             }
             data.Debit = debit;
             data.Credit = credit;
-            // This customer variant uses Credit minus Debit, the opposite sign from
+            // This customer variant uses Debit minus Credit, the same sign as
             // GetBalancesAllData.
-            data.Bal = credit - debit;
+            data.Bal = debit - credit;
             return data;
         }
 
