@@ -113,7 +113,7 @@ namespace PrivoLia.ReportsModel
 
         /// <summary>
         /// Keeps running totals in list order. The first row starts from its OpeningBalanceQty and
-        /// does not add its InputQty; later rows add InputQty. Example: opening 10, output 3 gives
+        /// also adds its InputQty; later rows add InputQty. Example: opening 10, output 3 gives
         /// a balance of 7; then input 5, output 2 gives 10. A null or empty list is returned
         /// unchanged.
         /// </summary>
@@ -128,7 +128,7 @@ namespace PrivoLia.ReportsModel
                     indexRNo += 1;
                     if (indexRNo == 1)
                     {
-                        totalInputQty = totalInputQty + formNReportData.OpeningBalanceQty;
+                        totalInputQty = totalInputQty + formNReportData.OpeningBalanceQty + formNReportData.InputQty;
                         totalOutputQty = totalOutputQty + formNReportData.OutputQty;
                         decimal BalanceQty = totalInputQty - totalOutputQty;
                         formNReportData.BalanceQty = BalanceQty;
