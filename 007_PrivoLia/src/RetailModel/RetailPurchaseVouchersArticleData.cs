@@ -1051,10 +1051,9 @@ namespace PrivoLia.RetailModel
                     }
                     else if (propertyName.Equals("Disc"))
                     {
-                        // GrossMinusDisc is derived from DiscRate, while the assessable value
-                        // subtracts the Disc amount itself. A Disc typed without a rate therefore
-                        // changes AssVal but not GrossMinusDisc.
-                        this.GrossMinusDisc = this.gross - (this.gross * this.discRate / 100);
+                        // GrossMinusDisc and the assessable value both subtract the Disc amount
+                        // itself, so a Disc typed without a rate changes both.
+                        this.GrossMinusDisc = this.gross - this.disc;
                         assessableValue = GetAssessableValue();
                         this.CalcAssVal = Math.Round(assessableValue, 2);
                     }
