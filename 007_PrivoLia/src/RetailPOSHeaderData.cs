@@ -857,7 +857,7 @@ namespace PrivoLia
             set
             {
                 date = value;
-                FirePropertyChanged("Date", false);
+                FirePropertyChanged("Date", true);
             }
         }
 
