@@ -888,9 +888,9 @@ namespace PrivoLia
                 }
                 else
                 {
-                    // When the credits alone exceed the bill, only the cash entered is shown as
-                    // refund; the credit excess is not added here.
-                    Refund = cash;
+                    // When the credits alone exceed the bill, the cash entered is added to the
+                    // credit excess already due back.
+                    Refund = cash + creditVoucherAmount + exchangeAmount + redimValue + couponsAmount + giftVoucherAmount + card - billValue;
                     BalanceTotal = 0;
                 }
             }
@@ -919,7 +919,7 @@ namespace PrivoLia
                     // The field is written directly, so no Cash notification or recalculation
                     // follows.
                     cash = 0;
-                    Refund = card;
+                    Refund = card + creditVoucherAmount + exchangeAmount + redimValue + couponsAmount + giftVoucherAmount - billValue;
                     BalanceTotal = 0;
                 }
             }
@@ -1042,12 +1042,9 @@ namespace PrivoLia
             }
             else if (propertyName.Equals("Charges") || propertyName.Equals("Deductions"))
             {
-                // This recalculates only while a charge or deduction is positive. Setting both
-                // back to zero does not recompute BillValue from here.
-                if (charges > 0 || deductions > 0)
-                {
-                    RoundoffCalculationUsingRoundoffType();
-                }
+                // This recalculates on every change, so setting both back to zero also
+                // recomputes BillValue.
+                RoundoffCalculationUsingRoundoffType();
             }
         }
 

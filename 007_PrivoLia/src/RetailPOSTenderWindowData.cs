@@ -445,9 +445,9 @@ namespace PrivoLia
                 }
                 else
                 {
-                    // When the credits alone exceed the bill, only the cash entered is shown as
-                    // refund.
-                    Refund = cash;
+                    // When the credits alone exceed the bill, the cash entered is added to the
+                    // credit excess already due back.
+                    Refund = cash + creditVoucherAmount + exchangeAmount + redimValue + couponsAmount + giftVoucherAmount + card - billValue;
                     Balance = 0;
                 }
             }
@@ -475,9 +475,9 @@ namespace PrivoLia
                 else
                 {
                     // The credits already exceed the bill, so Cash is cleared and the refund is
-                    // the card amount only.
+                    // the card amount plus the credit excess.
                     Cash = 0;
-                    Refund = card;
+                    Refund = card + creditVoucherAmount + exchangeAmount + redimValue + couponsAmount + giftVoucherAmount - billValue;
                     Balance = 0;
                 }
             }
