@@ -56,6 +56,7 @@ namespace PrivoLia
                                     // run once and produce a line from the voucher row alone. With
                                     // validation on, no match means no line at all.
                                     if (bodyXElements != null && bodyXElements.Count() == 0 && !validateBarcodes) bodyXElements.Add(new XElement("Voucher"));
+                                    else if (bodyXElements != null && bodyXElements.Count > 1 && !validateBarcodes) bodyXElements = bodyXElements.Take(1).ToList();
                                     foreach (var xEle2 in bodyXElements)
                                     {
                                         // The two checks below repeat the filter above. When

@@ -59,6 +59,8 @@ namespace PrivoLia
                                     // product with no match produces no line at all.
                                     if (filterProdBarCodes != null && filterProdBarCodes.Count() == 0 && !isBarcodedProduct)
                                                 filterProdBarCodes.Add(new XElement("Voucher"));
+                                    else if (filterProdBarCodes != null && filterProdBarCodes.Count > 1 && !isBarcodedProduct)
+                                                filterProdBarCodes = filterProdBarCodes.Take(1).ToList();
 
                                     foreach (XElement eleProducts in filterProdBarCodes)
                                     {

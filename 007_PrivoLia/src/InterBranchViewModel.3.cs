@@ -150,6 +150,8 @@ namespace PrivoLia
                                 // barcode-type product with no match adds no row.
                                 if (items != null && items.Count() == 0 && !isBarcodeType)
                                     items.Add(new XElement("Voucher"));
+                                else if (items != null && items.Count > 1 && !isBarcodeType)
+                                    items = items.Take(1).ToList();
                                 foreach (var item in items)
                                 {
                                     // For a non-barcode product the item is only a placeholder, so

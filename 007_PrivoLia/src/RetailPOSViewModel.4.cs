@@ -63,6 +63,8 @@ namespace PrivoLia
                                     // with no match add no line at all.
                                     if (eleListWithBarcode != null && eleListWithBarcode.Count()== 0 && !isSerialNoProduct)
                                         eleListWithBarcode.Add(new XElement("Voucher"));
+                                    else if (eleListWithBarcode != null && eleListWithBarcode.Count > 1 && !isSerialNoProduct)
+                                        eleListWithBarcode = eleListWithBarcode.Take(1).ToList();
 
                                     foreach (XElement eleWithBarcode in eleListWithBarcode)
                                     {

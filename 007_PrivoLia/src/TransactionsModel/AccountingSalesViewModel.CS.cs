@@ -46,9 +46,10 @@ namespace PrivoLia.TransactionsModel
                                         isUnique = true;
                                     }
                                     // Barcode rows are matched to this product line by LineInfo
-                                    // equal to Barcode and by equal ProductId. One product line
-                                    // can therefore produce several grid rows, one for each
-                                    // matching barcode row. Every element under productsXEle is
+                                    // equal to Barcode and by equal ProductId. A product with
+                                    // per-barcode attributes can therefore produce several grid
+                                    // rows, one for each matching barcode row; any other product
+                                    // line produces one. Every element under productsXEle is
                                     // expected to carry both Barcode and ProductId attributes.
                                     List<XElement> xeles = productsXEle.Elements().Where(x =>
                                         x.Attribute("Barcode").Value.Equals(productsDataXEle.Attribute("LineInfo").Value)
@@ -61,6 +62,8 @@ namespace PrivoLia.TransactionsModel
                                     // stays empty and no line is added for this product.
                                     if (xeles != null && xeles.Count() == 0 && !isUnique)
                                         xeles.Add(new XElement("Voucher"));
+                                    else if (xeles != null && xeles.Count > 1 && !isUnique)
+                                        xeles = xeles.Take(1).ToList();
                                     foreach (XElement xele1 in xeles)
                                     {
                                         // When isUnique is false, both conditions pass straight
