@@ -28,7 +28,7 @@ namespace PrivoLia
                     double ImageSizeInKB = 0;
                     // The file is opened from disk here; any failure to load or encode is caught
                     // below, shown in a message box, and an empty Image element is returned.
-                    Bitmap bmp = new Bitmap(data.ImagePath);
+                    using (Bitmap bmp = new Bitmap(data.ImagePath))
                     if (bmp != null)
                     {
                         System.Drawing.Imaging.ImageFormat imgFormat = GetFormatOftheGivenImage(bmp);
@@ -59,7 +59,7 @@ namespace PrivoLia
                             {
                                 using (MemoryStream ms = new MemoryStream())
                                 {
-                                    Bitmap newBmp = new Bitmap(data.ImagePath);
+                                    using (Bitmap newBmp = new Bitmap(data.ImagePath))
                                     if (newBmp != null)
                                     {
                                         using (var graphics = Graphics.FromImage(newBmp))
@@ -169,7 +169,7 @@ namespace PrivoLia
                         new XAttribute("ColorId", data.Color.Id),
                         new XAttribute("Qty", data.Qty),
                         new XAttribute("Rate", data.SalesRate),
-                        new XAttribute("DiscRate", data.DiscRate),
+                        new XAttribute("DiscRate", data.SDiscRate),
                         new XAttribute("RefRowNo", rNo),
                         new XAttribute("VariantId", data.Variant.Id),
                         new XAttribute("AddlCommissionRate", data.AddlCommissionRate),
