@@ -395,9 +395,9 @@ namespace PrivoLia
                 {
                     foreach (DataRow dataRow in dt.Rows)
                     {
-                        // A DBNull in the first column cannot be cast to byte[] and throws here;
-                        // the null check below only covers a real null.
-                        byte[] byteImage = (byte[])dataRow[0];
+                        // A DBNull in the first column is read as null and skipped by the null
+                        // check below.
+                        byte[] byteImage = dataRow[0] as byte[];
 
                         if (byteImage != null)
                         {
@@ -568,7 +568,7 @@ namespace PrivoLia
                 {
                     foreach (DataRow dataRow in dt.Rows)
                     {
-                        byte[] byteImage = (byte[])dataRow[0];
+                        byte[] byteImage = dataRow[0] as byte[];
 
                         if (byteImage != null)
                         {

@@ -188,7 +188,7 @@ using LoginUserOptions = TalleTor.Constants.LoginUserOptions;
                         // The column holds UTF-16 text of a Base64 string rather than raw image
                         // bytes, so it is decoded twice. With several rows, the last non-empty
                         // image wins.
-                        var img = (byte[])dr[0];
+                        var img = dr[0] as byte[];
                         if (img != null)
                         {
                             var image = System.Convert.FromBase64String(System.Text.Encoding.Unicode.GetString(img));
