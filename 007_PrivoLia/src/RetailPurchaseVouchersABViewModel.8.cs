@@ -456,7 +456,7 @@ namespace PrivoLia
                     new XAttribute("ColorId", data.Color.Id),
                     new XAttribute("Qty", data.Qty),
                     new XAttribute("Rate", data.SalesRate),
-                    new XAttribute("DiscRate", data.DiscRate),
+                    new XAttribute("DiscRate", data.SDiscRate),
                     new XAttribute("RefRowNo", unqRNo),
                     new XAttribute("VariantId", data.Variant.Id),
                     new XAttribute("AddlCommissionRate", data.AddlCommissionRate),
