@@ -211,7 +211,7 @@ namespace PrivoLia
                     // set before validating.
                     decimal balance = data.GetBarcodeProductBalanceByBranchAndLocation(
                         _headerData.Branch.BaseData.Id, _headerData.Location.Id,
-                        _headerData.StorageBin.Id, data.Product);
+                        _headerData.StorageBin != null ? _headerData.StorageBin.Id : 0, data.Product);
 
                     decimal alreadyRaisedQty = 0;
                     decimal totalQty = 0;
@@ -280,7 +280,7 @@ namespace PrivoLia
                 {
                     decimal balance = data.GetBarcodeProductBalanceByBranchAndLocation(
                         _headerData.Branch.BaseData.Id, _headerData.Location.Id,
-                        _headerData.StorageBin.Id, data.Product);
+                        _headerData.StorageBin != null ? _headerData.StorageBin.Id : 0, data.Product);
 
                     decimal alreadyRaisedQty = 0;
                     decimal totalQty = 0;
