@@ -1295,10 +1295,10 @@ namespace PrivoLia
                 // Picks the tax row with the latest EffectiveFrom on or before the ticket date,
                 // within the ticket's tax class.
                 var matchedTaxData = (from vd in taxList orderby vd.EffectiveFrom descending where vd.EffectiveFrom <= headerDate && vd.TaxClass.Id.Equals(taxClass.Id) select vd).ToList();
-                if (matchedTaxData != null && matchedTaxData.Count > 0 && LoginUserSession._taxRatesDataList.Count > 0)
+                if (matchedTaxData != null && matchedTaxData.Count > 0 && LoginUserSession._taxRatesDataList.Any(x => x.BaseData.Id.Equals(matchedTaxData[0].TaxRates.Id)))
                 {
-                    // The session rate list must contain the entry referred to by the chosen tax
-                    // row. Indexing an empty match throws ArgumentOutOfRangeException.
+                    // The session rate list contains the entry referred to by the chosen tax row;
+                    // a row whose entry is missing is treated as no tax row below.
                     var taxRatesData = (from x in LoginUserSession._taxRatesDataList where x.BaseData.Id.Equals(matchedTaxData[0].TaxRates.Id) select x).ToList()[0];
                     taxTypeId = taxRatesData.TaxTypeId;
                     var gstHelper = new TalleTor.Helpers.GSTHelper();
@@ -1311,6 +1311,8 @@ namespace PrivoLia
                         VATRate = gstHelper.SetProductGSTTaxes(taxRatesData, GrossMinusDisc, qty, out compassRate);
                         STRate = compassRate;
                         CessRate = taxRatesData.EdCessRate;
+                        EdCessRate = 0;
+                        SHEdCessRate = 0;
                     }
                     else if (gstHelper.IsLevyVATTaxType(taxRatesData))
                     {

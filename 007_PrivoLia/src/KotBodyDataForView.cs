@@ -465,7 +465,7 @@ namespace PrivoLia
                     .Where(vd => vd.EffectiveFrom <= billDate).Where(vd => vd.TaxClass.Id.Equals(taxClass.Id));
                 var taxList = taxListEnumerable.ToList();
 
-                if (taxList != null && taxList.Count > 0 && LoginUserSession._taxRatesDataList.Count > 0)
+                if (taxList != null && taxList.Count > 0 && LoginUserSession._taxRatesDataList.Any(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)))
                 {
                     // The tax row found above is only a link; the actual rates come from the
                     // session's tax rates list, matched by that row's TaxRates.Id.

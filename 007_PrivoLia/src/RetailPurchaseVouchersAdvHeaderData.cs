@@ -297,7 +297,7 @@ namespace PrivoLia
                             TaxClass = new CommonMstData();
                         }
                     }
-                    else if (propertyName == "PriceList")
+                    else if (propertyName == "PriceList" || propertyName == "Date")
                     {
                         if (PriceList == null)
                         {
@@ -390,7 +390,12 @@ namespace PrivoLia
                 if (taxList != null && taxList.Count > 0 &&
                     LoginUserSession._taxRatesDataList.Count > 0)
                 {
-                    var taxRates = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList()[0];
+                    var taxRates = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).FirstOrDefault();
+                    if (taxRates == null)
+                    {
+                        _viewModel._bodyData.VATRate = 0;
+                        return;
+                    }
                     _viewModel._bodyData.VATRate = taxRates.VATRate;
                     if (taxRates.DoesNotPostToSalesAccount)
                     {
