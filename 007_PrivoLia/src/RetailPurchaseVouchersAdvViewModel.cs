@@ -133,10 +133,10 @@ namespace PrivoLia
             }
 
 
-            // Brand, category, size set and size lists read the login session list directly, so
-            // they need a non-null session list even when the guarded block above was skipped.
-            BrandList = LoginUserSession._LoginMstDataList.Where(x => (x.TypeId.Equals(Convert.ToInt32(MstTypeId.OPENING_BRAND)) && x.Inactive.Equals(0) && x.GroupId.Equals(0))).ToList();
-            CategoryList = LoginUserSession._LoginMstDataList.Where(x => (x.TypeId.Equals(Convert.ToInt32(MstTypeId.OPENING_CATEGORY)) && x.Inactive.Equals(0) && x.GroupId.Equals(0))).ToList();
+            // Brand, category, size set and size lists read the login session list directly and
+            // stay empty when the session list is null.
+            BrandList = (LoginUserSession._LoginMstDataList ?? Enumerable.Empty<CommonMstData>()).Where(x => (x.TypeId.Equals(Convert.ToInt32(MstTypeId.OPENING_BRAND)) && x.Inactive.Equals(0) && x.GroupId.Equals(0))).ToList();
+            CategoryList = (LoginUserSession._LoginMstDataList ?? Enumerable.Empty<CommonMstData>()).Where(x => (x.TypeId.Equals(Convert.ToInt32(MstTypeId.OPENING_CATEGORY)) && x.Inactive.Equals(0) && x.GroupId.Equals(0))).ToList();
 
             foreach (var item in colorXElement.Elements())
             {
@@ -147,11 +147,11 @@ namespace PrivoLia
                 cData.Id = Convert.ToInt32(item.Attribute("Id").Value);
                 ColorList.Add(cData);
             }
-            SizeSetList = LoginUserSession._LoginMstDataList.Where(x => (x.TypeId.Equals(Convert.ToInt32(MstTypeId.OPENING_SIZESET)) && x.Inactive.Equals(0) && x.GroupId.Equals(0))).ToList();
+            SizeSetList = (LoginUserSession._LoginMstDataList ?? Enumerable.Empty<CommonMstData>()).Where(x => (x.TypeId.Equals(Convert.ToInt32(MstTypeId.OPENING_SIZESET)) && x.Inactive.Equals(0) && x.GroupId.Equals(0))).ToList();
             // Sizes use a looser filter than the other masters: any Inactive value other than 1
             // and any GroupId other than 1 passes, so inactive flags such as 2 and grouped entries
             // are kept.
-            SizeList = LoginUserSession._LoginMstDataList.Where(x => (x.TypeId.Equals(Convert.ToInt32(MstTypeId.OPENING_SIZE)) && x.Inactive != 1 && (!(x.GroupId == 1)))).ToList();
+            SizeList = (LoginUserSession._LoginMstDataList ?? Enumerable.Empty<CommonMstData>()).Where(x => (x.TypeId.Equals(Convert.ToInt32(MstTypeId.OPENING_SIZE)) && x.Inactive != 1 && (!(x.GroupId == 1)))).ToList();
 
             // Products are limited to the top 50 items of the opening group. Body and MstRates
             // refills look products up only in this list.
@@ -407,7 +407,7 @@ namespace PrivoLia
                 if (item.VAT != decimal.Zero)
                 {
                     decimal amt;
-                    amt = default(decimal);
+                    amt = item.VAT;
                     Int64 accId = 0;
 
                     // A line-level VAT account wins; otherwise VAT is posted to the header contra
