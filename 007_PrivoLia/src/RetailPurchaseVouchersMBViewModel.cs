@@ -897,9 +897,10 @@ namespace PrivoLia
 
                     foreach (var ele in productXEle.Elements())
                     {
-                        // The test checks batchXEle, the outer element, which is never
-                        // "ProductsData" here, so Unit and Gross are never taken from productXEle.
-                        if (batchXEle.Name.ToString() == "ProductsData")
+                        // Unit and Gross are taken from the "ProductsData" rows of productXEle
+                        // for the same product, and when there are several such rows the last
+                        // one wins.
+                        if (ele.Name.ToString() == "ProductsData" && ele.Attribute("ProductId").Value == batchXEle.Attribute("ProductId").Value)
                         {
                             defr.Unit = lh.GetCommonMstData(ele.Attribute("UnitId").Value);
                             defr.Gross = Convert.ToDecimal(ele.Attribute("Gross").Value);
