@@ -1645,10 +1645,14 @@ namespace PrivoLia
 					else if (propertyName == "RedimPoints")
 					{
 						// Example: PointsValue 0.5 and RedimPoints 200 give AmountValue 100. Zero
-						// or negative points leave AmountValue as it was.
+						// or negative points set AmountValue to 0.
 						if (RedimPoints > 0)
 						{
 							AmountValue = PointsValue * RedimPoints;
+						}
+						else
+						{
+							AmountValue = 0;
 						}
 					}
 
