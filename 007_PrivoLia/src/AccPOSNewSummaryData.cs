@@ -829,11 +829,9 @@ namespace PrivoLia
             }
             else if (propertyName.Equals("Charges") || propertyName.Equals("Deductions"))
             {
-                // Only positive charges or deductions trigger rounding here.
-                if (charges > 0 || deductions > 0)
-                {
-                    RoundoffCalculationUsingRoundoffType();
-                }
+                // Any change of charges or deductions, including back to zero, recomputes
+                // BillValue.
+                RoundoffCalculationUsingRoundoffType();
 
             }
             else if (propertyName == "Inclusive")

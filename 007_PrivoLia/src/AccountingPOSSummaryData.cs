@@ -1543,11 +1543,15 @@ namespace PrivoLia
                         }
                         else if (propertyName.Equals("Charges") || propertyName.Equals("Deductions"))
                         {
-                            // Only positive charges or deductions lead to a recalculation from
-                            // here.
+                            // The scheme lookup runs only when charges or deductions are
+                            // positive. Setting both back to zero only recomputes BillValue.
                             if (charges > 0 || deductions > 0)
                             {
                                 CalculateBillWiseDiscRateBasedonApplicableValue();
+                                RoundoffCalculationUsingRoundoffType();
+                            }
+                            else
+                            {
                                 RoundoffCalculationUsingRoundoffType();
                             }
                         }

@@ -1457,11 +1457,15 @@ namespace PrivoLia
                     //to get Charges and Deductions 
                     else if (propertyName.Equals("Charges") || propertyName.Equals("Deductions"))
                     {
-                        // The discount slab and rounding are redone only while charges or
-                        // deductions are positive.
+                        // The discount slab is redone only while charges or deductions are
+                        // positive. Setting both back to zero only recomputes BillValue.
                         if (charges > 0 || deductions > 0)
                         {
                             CalculateBillWiseDiscRateBasedonApplicableValue();
+                            RoundoffCalculationUsingRoundoffType();
+                        }
+                        else
+                        {
                             RoundoffCalculationUsingRoundoffType();
                         }
                     }

@@ -676,12 +676,15 @@ namespace PrivoLia
                     }
                     else if (propertyName.Equals("Charges") || propertyName.Equals("Deductions"))
                     {
-                        // Runs only when at least one of them is positive. Setting both back to
-                        // zero therefore leaves BillValue as last computed until some other
-                        // trigger recalculates it.
+                        // The scheme lookup runs only when at least one of them is positive.
+                        // Setting both back to zero only recomputes BillValue.
                         if (charges > Decimal.Zero || deductions > Decimal.Zero)
                         {
                             CalculateBillWiseDiscRateBasedonApplicableValue();
+                            RoundoffCalculationUsingRoundoffType();
+                        }
+                        else
+                        {
                             RoundoffCalculationUsingRoundoffType();
                         }
                     }
@@ -746,9 +749,15 @@ namespace PrivoLia
                             TotalValue = billValue - creditVoucherAmount - redimValue - exchangeAmount;
                             if (creditVoucherAmount <= Decimal.Zero && exchangeAmount <= Decimal.Zero && redimValue <= Decimal.Zero)
                             {
-                                // With no offsetting tender, the whole bill is put on cash; Card
-                                // keeps its current value here.
-                                Cash = BillValue;
+                                // With no offsetting tender, the whole bill is put on cash, or on
+                                // card when CardChecked is set.
+                                if (!CardChecked)
+                                {
+                                    Card = decimal.Zero;
+                                    Cash = BillValue;
+                                }
+                                else
+                                    Card = BillValue;
                             }
                             else
                             {
