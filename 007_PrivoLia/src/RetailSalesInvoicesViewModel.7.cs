@@ -28,19 +28,19 @@ namespace PrivoLia
         public void AddingProductsToBody(RetailSalesInvoicesArticlesData data)
         {
            
-            // Product is read here before the null check below, so a null data.Product throws at
-            // this point rather than being skipped.
+            // Product code is read only after the null check below, so a null data.Product is
+            // skipped.
             RetailSalesInvoicesBodyData bodyData = new RetailSalesInvoicesBodyData(this);
             bodyData.Product = data.Product;
-            bodyData.ProductCode = data.Product.BaseData.Code;
             
             if (data.Product != null && data.Product.BaseData.Id > 0)
             {
+                bodyData.ProductCode = data.Product.BaseData.Code;
                
-                // Matching keys off data.Unit, but a new line takes the product's BaseUnit. A
-                // later scan only merges if data.Unit equals that base unit.
+                // Matching keys off the product's base unit, the same unit a new line takes, so a
+                // later scan merges.
                 List<RetailSalesInvoicesBodyData> qtyBasedProductView = _bodyDataSource.Where(x => x.Product.Id.Equals(data.Product.Id) &&
-                    x.Unit.Id.Equals(data.Unit.Id) && x.Barcode.ToLower().Equals(data.Barcode.ToLower())
+                    x.Unit.Id.Equals(data.Product.BaseUnit.Id) && x.Barcode.ToLower().Equals(data.Barcode.ToLower())
                     && x.Rate.Equals(data.Rate) && x.DiscRate.Equals(data.DiscRate)).ToList();
                 
                 
