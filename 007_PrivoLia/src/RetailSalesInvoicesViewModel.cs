@@ -163,16 +163,17 @@ namespace PrivoLia
         {
             RetailSalesInvoicesBodyData bodyRow = new RetailSalesInvoicesBodyData(this);
             bodyRow.Product = data.Product;
-            bodyRow.Unit = data.Product.BaseUnit;
+            if (data.Product != null)
+                bodyRow.Unit = data.Product.BaseUnit;
             bodyRow.Description = data.Description;
             bodyRow.HSN = data.HSN;
             bodyRow.Barcode = data.Barcode;
             if (data.Product != null && data.Product.Id > 0)
             {
                 // Rows merge only when product id, unit id and barcode all match, with the barcode
-                // compared case-insensitively, so the same article in another unit or barcode gets
-                // a row of its own.
-                List<RetailSalesInvoicesBodyData> result = _bodyDataSource.Where(x => x.Product.Id.Equals(data.Product.Id) && x.Unit.Id.Equals(data.Unit.Id) && x.Barcode.ToLower().Equals(data.Barcode.ToLower())).ToList();
+                // compared case-insensitively; the unit is the product's base unit, which a new row
+                // takes, so the same article under another barcode gets a row of its own.
+                List<RetailSalesInvoicesBodyData> result = _bodyDataSource.Where(x => x.Product.Id.Equals(data.Product.Id) && x.Unit.Id.Equals(data.Product.BaseUnit.Id) && x.Barcode.ToLower().Equals(data.Barcode.ToLower())).ToList();
                 if (result != null && result.Count > 0)
                 {
                     // On a merge only Qty and the return balance change; rate, discount, tax and
@@ -288,8 +289,7 @@ namespace PrivoLia
             bool isValid = false;
             if (_bodyDataSource.Count > 0)
             {
-                // isValid is overwritten on every row, so the value returned follows the last row
-                // in the bill.
+                // Any row without a product or a positive quantity makes the whole bill invalid.
                 foreach (RetailSalesInvoicesBodyData bodyData in _bodyDataSource)
                 {
                     if (bodyData.Product.BaseData.Id > 0 && bodyData.Qty > 0)
@@ -300,7 +300,7 @@ namespace PrivoLia
                     }
                     else
                     {
-                        isValid = false;
+                        return false;
                     }
 
                 }
