@@ -259,7 +259,7 @@ namespace PrivoLia
 
                 expiryDate = value;
 
-                FirePropertyChanges("expiryDate");
+                FirePropertyChanges("ExpiryDate");
 
             }
 
@@ -1391,6 +1391,7 @@ namespace PrivoLia
                         this.Gross = this.qty * this.rate;
                         this.GrossInCC = this.gross * this._viewModel._headerData.ExchangeRate;
                         this.TotalWeight = this.qtyInBase * this.unitWeight;
+                        this.MRPAmount = this.qty * this.mrp;
                         // Footer totals are refreshed last so that they read this line's new
                         // Gross, GrossInCC and TotalWeight.
                         this._viewModel.UpdateFooterData();
@@ -1398,7 +1399,7 @@ namespace PrivoLia
                     else if (propertyName == "MRP")
                     {
                         // MRPAmount uses the qty held at the moment MRP is set. The Qty branch
-                        // does not touch it.
+                        // recomputes it as well.
                         this.MRPAmount = this.qty * this.mrp;
                     }
                     else if (propertyName == "Executive")
