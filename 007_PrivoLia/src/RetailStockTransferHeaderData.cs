@@ -847,7 +847,7 @@ namespace PrivoLia
                         // displayed values. Only rows with a product and a positive Qty get a
                         // "Rate" notification. The footer is recalculated afterwards so its totals
                         // follow the new rate.
-                        if (ExchangeRate > 0)
+                        if (ExchangeRate > 0 && _viewModel._bodyDataSource != null)
                         {
                             // Select is lazy, so the trailing ToList is what actually runs
                             // FirePropertyChanges on each row. The resulting list is discarded.
