@@ -15,8 +15,8 @@ namespace PrivoLia
     {
         /// <summary>
         /// Owning view model. When it is null the tax lookups are skipped, assessable values come
-        /// out as zero, and totals use the exclusive formula. The CheckInDate and CheckOutDate
-        /// cases still dereference it, so those setters need it set.
+        /// out as zero, and totals use the exclusive formula. The check-in and check-out date and
+        /// time cases still dereference it, so those setters need it set.
         /// </summary>
         private ConHallCheckInViewModel _viewModel;
         private ListHelper lh;
@@ -1239,14 +1239,16 @@ namespace PrivoLia
                             FirePropertyChanged("AssValForLuxTax");
                             break;
                         // The day count goes to the view model's header Days, not this object's
-                        // Days. Only date changes trigger it; changing CheckInTime or CheckOutTime
-                        // alone does not. A new check-in date also reloads the rate.
+                        // Days. Date and time changes trigger it. A new check-in date also reloads
+                        // the rate.
                         case "CheckInDate":
                             _viewModel._headerData.Days =
                                 _viewModel.GetDaysByDateDiffAndTimeDiffForBody(CheckOutDate, CheckInDate, CheckOutTime, CheckInTime);
                             SetRateForGivenRoomTypeAndPriceList();
                             break;
                         case "CheckOutDate":
+                        case "CheckInTime":
+                        case "CheckOutTime":
                             _viewModel._headerData.Days =
                                 _viewModel.GetDaysByDateDiffAndTimeDiffForBody(CheckOutDate, CheckInDate, CheckOutTime, CheckInTime);
                             break;
@@ -1270,10 +1272,9 @@ namespace PrivoLia
                 if (lst.Count > 0) // *** Normal Rate ***
                 {
                     // Where keeps the descending order, so the first match is the most recent rate
-                    // for this price list that took effect on or before Date. Date is used as the
-                    // cutoff even when this runs because CheckInDate changed.
+                    // for this price list that took effect on or before CheckInDate.
                     IEnumerable<ItemRatesData> tmp1 = lst.OrderByDescending(rd => rd.EffectiveFrom)
-                                .Where(rd => rd.EffectiveFrom <= Date).Where(rd => rd.PriceList.Id.Equals(PriceList.Id));
+                                .Where(rd => rd.EffectiveFrom <= CheckInDate).Where(rd => rd.PriceList.Id.Equals(PriceList.Id));
 
                     List<ItemRatesData> tmpList = tmp1.ToList<ItemRatesData>();
                     // If the hall type has rates but none match this price list and date, the

@@ -771,12 +771,12 @@ namespace PrivoLia
                 var ratesList = new MasterPropertiesHelper().GetMstRatesDataByGivenId(RoomType.Id);
                 if (ratesList.Count > 0)
                 {
-                    // Takes the newest rate whose EffectiveFrom is on or before Date. Example:
-                    // rates from the 1st and the 15th with Date on the 10th give the rate from the
-                    // 1st.
+                    // Takes the newest rate whose EffectiveFrom is on or before CheckInDate.
+                    // Example: rates from the 1st and the 15th with CheckInDate on the 10th give
+                    // the rate from the 1st.
                     var r = from rd in ratesList.OrderByDescending(rd => rd.EffectiveFrom)
                             where
-                            rd.EffectiveFrom <= this.Date
+                            rd.EffectiveFrom <= this.CheckInDate
                             && rd.PriceList.Id == (PriceList.Id)
                             && rd.Unit.Id == (OccupancyType.Id)
                             select rd;
