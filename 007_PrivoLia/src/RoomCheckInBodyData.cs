@@ -305,11 +305,11 @@ namespace PrivoLia
         }
         public string ReservationDateAsString
         {
-            get { return date.ToString("yyyy-MM-dd"); }
+            get { return reservationDate.ToString("yyyy-MM-dd"); }
         }
         public string ReservationDateAsddMMyyyy
         {
-            get { return date.ToString("dd-MM-yyyy"); }
+            get { return reservationDate.ToString("dd-MM-yyyy"); }
         }
         public string ReservationTime
         {
