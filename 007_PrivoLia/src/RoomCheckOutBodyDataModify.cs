@@ -912,7 +912,7 @@ namespace PrivoLia
             set
             {
                 this.dayWiseRoomRent = value;
-                FirePropertyChanged("Balance");
+                FirePropertyChanged("DayWiseRoomRent");
             }
         }
 
