@@ -666,7 +666,7 @@ namespace PrivoLia
                     }
                     else if (propertyName.Equals("FinalDiscPerDay"))
                     {
-                        FinalDisc = finalDiscPerDay * days;
+                        FinalDisc = finalDiscPerDay * days * roomsCount;
                         TotalAmountPerDay = GetTotalAmountPerDay();
                     }
                     else if (propertyName.Equals("GuestCharge"))
