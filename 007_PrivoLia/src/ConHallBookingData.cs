@@ -953,9 +953,16 @@ namespace PrivoLia
                     else if (propertyName == "ReservationDate" || propertyName == "CheckOutDate")
                     {
                         // Rates are reapplied first, then Days is recomputed from the reservation
-                        // and checkout dates and times. Changing only CheckOutTime,
-                        // ReservationTime or CheckInDate does not trigger this branch.
+                        // and checkout dates and times. Changing only CheckOutTime or
+                        // ReservationTime recomputes Days in the next branch; CheckInDate does not
+                        // trigger this branch.
                         SetRoomRentBasedOnRoomType();
+                        this.Days = this._viewModel.GetDaysByDateDiffAndTimeDiffForBody(this.CheckOutDate,
+                            this.ReservationDate, this.CheckOutTime, this.ReservationTime);
+                        _viewModel.GetAvailNoofRoomsCount();
+                    }
+                    else if (propertyName == "ReservationTime" || propertyName == "CheckOutTime")
+                    {
                         this.Days = this._viewModel.GetDaysByDateDiffAndTimeDiffForBody(this.CheckOutDate,
                             this.ReservationDate, this.CheckOutTime, this.ReservationTime);
                         _viewModel.GetAvailNoofRoomsCount();

@@ -969,11 +969,11 @@ namespace PrivoLia
                             r.FirePropertyChanged("AssVal");
                         }
                     }
-                    else if (propertyName == "ReservationDate")
+                    else if (propertyName == "ReservationDate" || propertyName == "ReservationTime" || propertyName == "CheckOutTime")
                     {
                         // Setting Days fires the "Days" branch, so every room line is told to
-                        // recalculate after this. Only a date change reaches this point; changing
-                        // ReservationTime or CheckOutTime alone leaves Days as it is.
+                        // recalculate after this. A change to ReservationDate, ReservationTime or
+                        // CheckOutTime reaches this point.
                         Days = _viewModel.GetDaysByDateDiffAndTimeDiffForBody(CheckOutDate, ReservationDate, CheckOutTime, ReservationTime);
                         // Room availability is refreshed after Days, so the count reflects the new
                         // stay window.
