@@ -947,9 +947,12 @@ namespace PrivoLia
                     else if (propertyName.Equals("TotalAmountPerDay"))
                     {
                         // ServicesAmount is added once for the stay, not per day. A change to
-                        // ServicesAmount alone does not refresh FinalAmount; only a new per-day
-                        // total does.
+                        // ServicesAmount alone refreshes FinalAmount in its own branch below.
                         TotalAmount = totalAmountPerDay * checkIndays;
+                        FinalAmount = totalAmount + servicesAmount;
+                    }
+                    else if (propertyName.Equals("ServicesAmount"))
+                    {
                         FinalAmount = totalAmount + servicesAmount;
                     }
                     else if (propertyName.Equals("Grace"))
