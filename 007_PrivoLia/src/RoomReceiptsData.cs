@@ -380,12 +380,12 @@ namespace PrivoLia
                             {
                                 if (pendingAmount > 0)
                                     this.Refund = this.card + this.cash - this.pendingAmount;
-                                this.balance = 0;
+                                this.Balance = 0;
                             }
                             else
                             {
                                 this.Balance = this.pendingAmount - this.cash - card;
-                                this.refund = 0;
+                                this.Refund = 0;
                             }
                             this.Payment = this.cash + this.card;
                         }
@@ -399,8 +399,8 @@ namespace PrivoLia
                             // not, cash is cut down to cover only the difference. For example,
                             // pending 1000, cash 800 and card 400 sets Cash to 600. That
                             // assignment re-enters the Cash handler before this branch continues.
-                            // When card plus cash equals PendingAmount exactly, or card equals it,
-                            // no branch matches and only Payment is updated.
+                            // When card equals PendingAmount while cash is above zero, no branch
+                            // matches and only Payment is updated.
                             if (this.Card + this.Cash > this.PendingAmount && this.Card < this.PendingAmount)
                             {
                                 this.Cash = this.pendingAmount - this.card;
@@ -415,7 +415,7 @@ namespace PrivoLia
                                 if (pendingAmount > 0)
                                     this.Refund = this.card + this.cash - this.pendingAmount;
                             }
-                            else if (this.Card + this.Cash < this.PendingAmount)
+                            else if (this.Card + this.Cash <= this.PendingAmount)
                             {
                                 this.Balance = this.pendingAmount - this.cash - card;
                                 this.Refund = 0;
