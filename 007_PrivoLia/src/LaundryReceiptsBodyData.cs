@@ -900,13 +900,14 @@ namespace PrivoLia
                             Unit = new CommonMstData();
                         }
 
-                        // If no alternative unit matches, CF keeps its previous value.
+                        // If no alternative unit matches, CF stays 0.
                         if (this.Product.BaseUnit.Id == this.Unit.Id)
                         {
                             this.CF = 1;
                         }
                         else
                         {
+                            this.CF = 0;
                             foreach (var d in product.AlternativeUnitsDataSource)
                             {
                                 if (d.AlternativeUnit.Id == this.Unit.Id)
@@ -1265,7 +1266,7 @@ namespace PrivoLia
                     TalleTor.Helpers.GSTHelper helper = new TalleTor.Helpers.GSTHelper();
 
                     // For GST, VATRate holds the rate returned by the helper and STRate holds the
-                    // cess it outputs. CSTRate, EdCessRate and SHEdCessRate are left as they were.
+                    // cess it outputs. CSTRate, EdCessRate and SHEdCessRate are set to zero.
                     if (helper.IsGSTTaxTypeId(selectedTaxRate))
                     {
                         // Sales passes the sold quantity; any other screen, such as cancellation,
@@ -1286,6 +1287,9 @@ namespace PrivoLia
 
                             STRate = _cess;
                         }
+                        CSTRate = 0;
+                        EdCessRate = 0;
+                        SHEdCessRate = 0;
                     }
                     else
                     {

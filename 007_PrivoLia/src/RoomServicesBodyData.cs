@@ -219,10 +219,11 @@ namespace PrivoLia
                     {
                         if (Unit == null) Unit = new CommonMstData();
                         // CF is 1 for the base unit, otherwise the matching alternative unit's
-                        // factor. If no alternative unit matches, CF keeps its previous value.
+                        // factor. If no alternative unit matches, CF stays 0.
                         if (Product.BaseUnit.Id == Unit.Id) CF = 1;
                         else
                         {
+                            CF = 0;
                             foreach (ItemAlternativeUnitsData altUnit in product.AlternativeUnitsDataSource)
                             {
                                 if (altUnit.AlternativeUnit.Id == Unit.Id)
@@ -497,8 +498,8 @@ namespace PrivoLia
                     {
                         TalleTor.DataModel.TaxRatesData trd = taxRatesDataList[0];
                         TalleTor.Helpers.GSTHelper gstHelper = new TalleTor.Helpers.GSTHelper();
-                        // In the GST branch only VATRate and STRate are assigned. CSTRate,
-                        // EdCessRate and SHEdCessRate keep whatever they held before.
+                        // In the GST branch VATRate and STRate come from the GST rates, and
+                        // CSTRate, EdCessRate and SHEdCessRate are set to zero.
                         if (gstHelper.IsGSTTaxTypeId(trd))
                         {
                             decimal outStRate = 0;
@@ -507,6 +508,9 @@ namespace PrivoLia
                             // whole lookup on every change.
                             VATRate = gstHelper.SetProductGSTTaxes(trd, GrossMinusDisc, Qty, out outStRate);
                             STRate = outStRate;
+                            CSTRate = 0;
+                            EdCessRate = 0;
+                            SHEdCessRate = 0;
                         }
                         else
                         {
@@ -634,18 +638,18 @@ namespace PrivoLia
         {
             if (_viewModel._headerData.Inclusive)
             {
-                if(DiscRate != 0)
+                if(DiscRate != 0 && _viewModel._headerData.IsComplimentary != 1)
                 {
                     // The inclusive split divides out every rate at once, with the cesses scaled
                     // by stRate. For example, Gross 118 at VAT 18 with no other tax gives 118 *
-                    // 100 / 118 = 100. When DiscRate is non-zero, the unrounded percentage
-                    // discount is used here and Disc is not.
+                    // 100 / 118 = 100. When DiscRate is non-zero on a non-complimentary bill, the
+                    // unrounded percentage discount is used here and Disc is not.
                     return (Gross - (Gross * DiscRate / 100)) * 100 / (100 + stRate + (stRate * (edCessRate + shEdCessRate) / 100) + vatRate + cstRate);
                 }
                 else
                 {
-                    // With DiscRate zero, the discount comes from Disc. This covers a directly
-                    // entered amount or the complimentary full-gross discount.
+                    // With DiscRate zero or a complimentary bill, the discount comes from Disc.
+                    // This covers a directly entered amount or the complimentary full-gross discount.
                     return (Gross - Disc) * 100 / (100 + stRate + (stRate * (edCessRate + shEdCessRate) / 100) + vatRate + cstRate);
                 }
             }
