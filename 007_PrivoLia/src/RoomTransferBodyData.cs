@@ -722,7 +722,7 @@ namespace PrivoLia
             else if (propertyName.Equals("FinalDiscPerDay"))
             {
                 FinalDisc = finalDiscPerDay * checkIndays;
-           
+                TotalAmountPerDay = GetTotalAmountPerDay();
             }
             else if (propertyName.Equals("GuestChargePerDay"))
             {
