@@ -227,7 +227,7 @@ namespace PrivoLia
                             this.AvailRoomPlanning = new CommonMstData();
                         }
 
-                        this.AvailComplimentaryAmount =  lh.GetComplimentaryAmountByRoomPlanningMst(this.RoomPlanning.Id);
+                        this.AvailComplimentaryAmount =  lh.GetComplimentaryAmountByRoomPlanningMst(this.AvailRoomPlanning.Id);
 
                         decimal assVal = GetAssessableValue();
 
@@ -266,6 +266,7 @@ namespace PrivoLia
                         // changes, as it is for the new room.
                         this._viewModel.CheckWhetherToPostToFromRoomOrToRoom();
 
+                        this.FromAssVal = GetFromRoomAssessableValue();
                     }
                     else if (propertyName == "DiscPerDay")
                     {
@@ -292,6 +293,7 @@ namespace PrivoLia
                     else if (propertyName.Equals("FinalDiscPerDay"))
                     {
                         this.FinalDisc = finalDiscPerDay * effectiveCheckIndays;
+                        this.TotalAmountPerDay = GetTotalAmountPerDay();
                     }
                     else if (propertyName.Equals("GuestChargePerDay"))
                     {
@@ -304,6 +306,7 @@ namespace PrivoLia
                     else if (propertyName.Equals("TotalAmountPerDay"))
                     {
                         // A per-day total of 3024 over 3 days gives 9072.
+                        this.FinalAmount = totalAmountPerDay * effectiveCheckIndays + this.availTotalAmount;
                         this.TotalAmount = totalAmountPerDay * effectiveCheckIndays;
                     }
                     else if (propertyName == "FromAssVal")
@@ -396,7 +399,7 @@ namespace PrivoLia
                             this.Balance = 0;
                             this.Cash = this.finalAmount - this.advancePaid - this.card;
                         }
-                        else if (this.AdvancePaid + this.Cash + this.Card <= this.TotalAmount)
+                        else if (this.AdvancePaid + this.Cash + this.Card <= this.FinalAmount)
                         {
                             this.Balance = this.finalAmount - this.advancePaid - this.cash - this.card;
                         }
@@ -423,6 +426,10 @@ namespace PrivoLia
                             this.AvailDiscPerDay = 0;
                         }
                         this.AvailDisc = this.availDiscPerDay * effectiveDays;
+
+                        decimal Assval = GetAssessableValue();
+
+                        this.AssVal = Math.Round(Assval,2);
                         this.hitDisc = false;
                     }
                     else if (propertyName == "AvailDiscPerDay" && !hitDisc)
@@ -441,6 +448,10 @@ namespace PrivoLia
                             this.AvailDiscRate = 0;
                         }
                         this.AvailDisc = this.availDiscPerDay * effectiveDays;
+
+                        decimal Assval = GetAssessableValue();
+
+                        this.AssVal = Math.Round(Assval,2);
                         hitDisc = false;
                     }
                     else if (propertyName.Equals("AdvancePaid"))
