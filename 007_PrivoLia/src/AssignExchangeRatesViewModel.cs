@@ -73,7 +73,7 @@ namespace PrivoLia
                         var val = p.PropertyType.Name.ToString();
                         if (val.Equals("Decimal"))
                         {
-                            data.GetType().GetProperty(p.Name).SetValue(data, Convert.ToDecimal(xele.Attribute(p.Name).Value), null);
+                            data.GetType().GetProperty(p.Name).SetValue(data, Convert.ToDecimal(xele.Attribute(p.Name).Value, System.Globalization.CultureInfo.InvariantCulture), null);
                         }
                         else if (val.Equals("Int32"))
                         {

@@ -116,9 +116,9 @@ namespace PrivoLia
                     var p = pi.PropertyType.Name.ToString();
                     if (p.Equals("Decimal"))
                     {
-                        // Convert.ToDecimal uses the current culture, so attribute text must match
-                        // its number format, for example "1234.50" in an invariant-style culture.
-                        reportData.GetType().GetProperty(pi.Name).SetValue(reportData, Convert.ToDecimal(xele.Attribute(pi.Name).Value), null);
+                        // Convert.ToDecimal uses the invariant culture, so attribute text such as
+                        // "1234.50" parses the same under any current culture.
+                        reportData.GetType().GetProperty(pi.Name).SetValue(reportData, Convert.ToDecimal(xele.Attribute(pi.Name).Value, System.Globalization.CultureInfo.InvariantCulture), null);
                     }
                     else if (p.Equals("Int32"))
                     {

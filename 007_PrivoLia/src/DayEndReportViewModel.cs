@@ -234,9 +234,10 @@ namespace PrivoLia
                         // (Nullable`1) takes none of these branches and stays unset.
                         if (propertyType.Equals("Decimal"))
                         {
-                            // Convert.ToDecimal and Convert.ToInt32 parse with the current culture
-                            // and throw on text that is not a number, which aborts the whole row.
-                            data.GetType().GetProperty(prop.Name).SetValue(data, Convert.ToDecimal(xele.Attribute(prop.Name).Value), null);
+                            // Convert.ToDecimal parses with the invariant culture, Convert.ToInt32
+                            // with the current one; both throw on text that is not a number, which
+                            // aborts the whole row.
+                            data.GetType().GetProperty(prop.Name).SetValue(data, Convert.ToDecimal(xele.Attribute(prop.Name).Value, System.Globalization.CultureInfo.InvariantCulture), null);
                         }
                         else if (propertyType.Equals("Int32"))
                         {

@@ -178,9 +178,9 @@ namespace PrivoLia
                         string type = prop.PropertyType.Name.ToString();
                         if (type.Equals("Decimal"))
                         {
-                            // Convert parses with the current culture and throws FormatException
+                            // Convert parses with the invariant culture and throws FormatException
                             // on text it cannot read.
-                            data.GetType().GetProperty(prop.Name).SetValue(data, Convert.ToDecimal(xele.Attribute(prop.Name).Value), null);
+                            data.GetType().GetProperty(prop.Name).SetValue(data, Convert.ToDecimal(xele.Attribute(prop.Name).Value, System.Globalization.CultureInfo.InvariantCulture), null);
                         }
                         else if (type.Equals("Int32"))
                         {

@@ -70,10 +70,10 @@ namespace PrivoLia
                         // is left at its default.
                         if (propertyName.Equals("Decimal"))
                         {
-                            // Convert.ToDecimal parses with the current culture, so a value such
-                            // as "1,5" reads differently per locale; a non-numeric text throws
+                            // Convert.ToDecimal parses with the invariant culture, so "1.5" reads
+                            // the same under any locale; a non-numeric text throws
                             // FormatException and aborts the whole list.
-                            data.GetType().GetProperty(prop.Name).SetValue(data, Convert.ToDecimal(xele.Attribute(prop.Name).Value), null);
+                            data.GetType().GetProperty(prop.Name).SetValue(data, Convert.ToDecimal(xele.Attribute(prop.Name).Value, System.Globalization.CultureInfo.InvariantCulture), null);
                         }
                         else if (propertyName.Equals("Int32"))
                         {

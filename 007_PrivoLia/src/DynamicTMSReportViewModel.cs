@@ -127,9 +127,9 @@ namespace PrivoLia
                         switch (type)
                         {
                             case "Decimal":
-                                // Convert parses numbers with the current culture, so decimal
-                                // separators must match it. Bad text throws.
-                                reportData.GetType().GetProperty(prop.Name).SetValue(reportData, Convert.ToDecimal(xele.Attribute(prop.Name).Value), null);
+                                // Convert parses numbers with the invariant culture, the XML's
+                                // number format. Bad text throws.
+                                reportData.GetType().GetProperty(prop.Name).SetValue(reportData, Convert.ToDecimal(xele.Attribute(prop.Name).Value, System.Globalization.CultureInfo.InvariantCulture), null);
                                 break;
                             case "Int32":
                                 reportData.GetType().GetProperty(prop.Name).SetValue(reportData, Convert.ToInt32(xele.Attribute(prop.Name).Value), null);

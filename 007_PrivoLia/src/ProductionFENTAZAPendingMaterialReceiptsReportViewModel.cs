@@ -230,7 +230,7 @@ namespace PrivoLia
                         string propType = pi.PropertyType.Name.ToString();
                         if (propType.Equals("Decimal"))
                         {
-                            reportData.GetType().GetProperty(pi.Name).SetValue(reportData, Convert.ToDecimal(xele.Attribute(pi.Name).Value), null);
+                            reportData.GetType().GetProperty(pi.Name).SetValue(reportData, Convert.ToDecimal(xele.Attribute(pi.Name).Value, System.Globalization.CultureInfo.InvariantCulture), null);
                         }
                         else if (propType.Equals("Int32"))
                         {

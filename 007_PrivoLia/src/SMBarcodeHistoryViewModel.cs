@@ -4,6 +4,7 @@ using TalleTor.FusilEnums;
 using TalleTor.Helpers;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using System.Windows;
 using System.Xml.Linq;
@@ -113,10 +114,10 @@ namespace PrivoLia
                     // attribute exists.
                     if (typeName.Equals("Decimal"))
                     {
-                        // Convert.ToDecimal uses the current culture, so "12.50" parses as 12.50
-                        // under an en-US culture. An empty or non-numeric attribute throws a
+                        // Convert.ToDecimal uses the invariant culture, so "12.50" parses as 12.50
+                        // under any current culture. An empty or non-numeric attribute throws a
                         // FormatException, which aborts the whole GetReportDataList call.
-                        model.GetType().GetProperty(pi.Name).SetValue(model, Convert.ToDecimal(xele.Attribute(pi.Name).Value), null);
+                        model.GetType().GetProperty(pi.Name).SetValue(model, Convert.ToDecimal(xele.Attribute(pi.Name).Value, CultureInfo.InvariantCulture), null);
                     }
                     else if (typeName.Equals("Int32"))
                     {

@@ -278,9 +278,8 @@ namespace PrivoLia.MastersModel
 
                         if (propertyType.Equals("Decimal"))
                         {
-                            // Convert uses the current culture, so decimal separators in the XML
-                            // must match the culture of the machine.
-                            pr.GetType().GetProperty(prop.Name).SetValue(pr, Convert.ToDecimal(xele.Attribute(prop.Name).Value), null);
+                            // Convert uses the invariant culture, the XML's number format.
+                            pr.GetType().GetProperty(prop.Name).SetValue(pr, Convert.ToDecimal(xele.Attribute(prop.Name).Value, System.Globalization.CultureInfo.InvariantCulture), null);
                         }
                         else if (propertyType.Equals("Int32"))
                         {

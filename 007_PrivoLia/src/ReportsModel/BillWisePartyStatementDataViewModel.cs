@@ -116,7 +116,7 @@ namespace PrivoLia.ReportsModel
                     {
                         string s = pi.PropertyType.Name.ToString();
                         if (s.Equals("Decimal"))
-                            data.GetType().GetProperty(pi.Name).SetValue(data, Convert.ToDecimal(xele.Attribute(pi.Name).Value), null);
+                            data.GetType().GetProperty(pi.Name).SetValue(data, Convert.ToDecimal(xele.Attribute(pi.Name).Value, System.Globalization.CultureInfo.InvariantCulture), null);
 
                         else if (s.Equals("Int32"))
                             data.GetType().GetProperty(pi.Name).SetValue(data, Convert.ToInt32(xele.Attribute(pi.Name).Value), null);

@@ -97,9 +97,9 @@ namespace PrivoLia.ReportsModel
                         string propertyType = p.PropertyType.Name.ToString();
                         if (propertyType.Equals("Decimal"))
                         {
-                            // Convert uses the current culture, so a value that does not parse
+                            // Convert uses the invariant culture, so a value that does not parse
                             // there throws FormatException.
-                            mod.GetType().GetProperty(p.Name).SetValue(mod, Convert.ToDecimal(xele.Attribute(p.Name).Value), null);
+                            mod.GetType().GetProperty(p.Name).SetValue(mod, Convert.ToDecimal(xele.Attribute(p.Name).Value, System.Globalization.CultureInfo.InvariantCulture), null);
                         }
                         else if (propertyType.Equals("Int32"))
                         {

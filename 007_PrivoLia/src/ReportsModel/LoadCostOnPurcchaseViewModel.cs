@@ -144,7 +144,7 @@ namespace PrivoLia.ReportsModel
                         // including nullable ones, is never filled.
                         if (val.Equals("Decimal"))
                         {
-                            rptData.GetType().GetProperty(p.Name).SetValue(rptData, Convert.ToDecimal(xele.Attribute(p.Name).Value), null);
+                            rptData.GetType().GetProperty(p.Name).SetValue(rptData, Convert.ToDecimal(xele.Attribute(p.Name).Value, System.Globalization.CultureInfo.InvariantCulture), null);
                         }
                         else if (val.Equals("Int32"))
                         {

@@ -291,7 +291,7 @@ namespace PrivoLia.ReportsModel
                         string Type = prop.PropertyType.Name.ToString();
                         if (Type.Equals("Decimal"))
                         {
-                            SReport.GetType().GetProperty(prop.Name).SetValue(SReport, Convert.ToDecimal(xele.Attribute(prop.Name).Value),null);
+                            SReport.GetType().GetProperty(prop.Name).SetValue(SReport, Convert.ToDecimal(xele.Attribute(prop.Name).Value, System.Globalization.CultureInfo.InvariantCulture),null);
                         }
                         else if (Type.Equals("Int32"))
                         {

@@ -339,10 +339,9 @@ namespace CalneRio.DynamicReportsModel
                     string pTypeName = p.PropertyType.Name.ToString();
                     if(pTypeName.Equals("Decimal"))
                     {
-                        // Convert uses the current culture, so the decimal separator in the XML
-                        // must match the culture the process runs under. An empty attribute value
-                        // throws here.
-                        _reportData.GetType().GetProperty(p.Name).SetValue(_reportData, Convert.ToDecimal(xele.Attribute(p.Name).Value), null);
+                        // Convert uses the invariant culture, the XML's number format. An empty
+                        // attribute value throws here.
+                        _reportData.GetType().GetProperty(p.Name).SetValue(_reportData, Convert.ToDecimal(xele.Attribute(p.Name).Value, System.Globalization.CultureInfo.InvariantCulture), null);
                     }
                     else if (pTypeName.Equals("Int32"))
                     {

@@ -75,9 +75,8 @@ namespace CalneRio.DynamicReportsModel
                         string pTypeName = p.PropertyType.Name.ToString();
                         if (pTypeName.Equals("Decimal"))
                         {
-                            // Conversion uses the current culture, so the XML's number format must
-                            // match it.
-                            _reportData.GetType().GetProperty(p.Name).SetValue(_reportData, Convert.ToDecimal(xele.Attribute(p.Name).Value), null);
+                            // Conversion uses the invariant culture, the XML's number format.
+                            _reportData.GetType().GetProperty(p.Name).SetValue(_reportData, Convert.ToDecimal(xele.Attribute(p.Name).Value, System.Globalization.CultureInfo.InvariantCulture), null);
                         }
                         else if (pTypeName.Equals("Int32"))
                         {
