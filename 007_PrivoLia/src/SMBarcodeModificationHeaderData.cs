@@ -503,6 +503,14 @@ namespace PrivoLia
                         }
                     }
 
+                    if (propertyName == "Currency")
+                    {
+                        if (Currency == null)
+                        {
+                            Currency = new CommonMstData();
+                        }
+                    }
+
                     if (propertyName == "VATAccount")
                     {
                         if (VATAccount == null)
