@@ -47,7 +47,7 @@ namespace PrivoLia
                 _footerData.Qty = _bodyDataSource.Sum(x => x.Qty);
                 _footerData.Gross = _bodyDataSource.Sum(x => x.Gross);
                 _footerData.Disc1 = _bodyDataSource.Sum(x => x.Disc1);
-                _footerData.Disc2 = _bodyDataSource.Sum(x => x.Disc1);
+                _footerData.Disc2 = _bodyDataSource.Sum(x => x.Disc2);
                 _footerData.CPValue = _bodyDataSource.Sum(x => x.CPValue);
                 _footerData.Net = _bodyDataSource.Sum(x => x.Net);
             }
