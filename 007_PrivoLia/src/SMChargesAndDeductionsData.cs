@@ -433,8 +433,7 @@ namespace PrivoLia
                     }
                     else if (propertyName.Equals("TaxClass"))
                     {
-                        // A null TaxClass skips reloading the rates. SetTaxRates reads taxClass.Id
-                        // without checking for null.
+                        // A null TaxClass skips reloading the rates.
                         if (TaxClass != null)
                         {
                             SetTaxRates();
@@ -485,7 +484,7 @@ namespace PrivoLia
         /// </summary>
         public void SetTaxRates()
         {
-            if (taxClass.Id > 0)
+            if (taxClass != null && taxClass.Id > 0)
             {
                 List<ItemTaxesData> itemTaxesList = new MasterPropertiesHelper().GetMstTaxesDataByGivenId(Account.Id);
 
