@@ -373,8 +373,7 @@ namespace PrivoLia
 
         /// <summary>
         /// Same checks as DoHeaderTransactionValidation, plus a header product with a positive id
-        /// and Qty &gt; 0. _headerData.Product is dereferenced without a null check, so it must be
-        /// non-null when this is called.
+        /// and Qty &gt; 0. A null _headerData.Product fails the check.
         /// </summary>
         public bool DoHeaderTransactionValidationForPackageing()
         {
@@ -382,7 +381,7 @@ namespace PrivoLia
                 && _headerData.Branch != null && _headerData.Branch.Id > 0
                 && _headerData.Location != null && _headerData.Location.Id > 0
                 && _headerData.StorageBin != null && _headerData.StorageBin.Id > 0
-                && _headerData.Product.Id > 0 && _headerData.Qty > decimal.Zero)
+                && _headerData.Product != null && _headerData.Product.Id > 0 && _headerData.Qty > decimal.Zero)
             {
 
                 return true;
@@ -542,7 +541,7 @@ namespace PrivoLia
                 {
                     return false;
                 }
-                else if (_bodyDataSource.Where(x => !string.IsNullOrEmpty(x.EANCode) && x.EANCode.ToLower().Equals(data.EANCode.ToLower()) && (x.Product.Id != data.Product.Id || x.SKUCode.ToLower() != x.SKUCode.ToLower())).ToList().Count > 0)
+                else if (_bodyDataSource.Where(x => !string.IsNullOrEmpty(x.EANCode) && x.EANCode.ToLower().Equals(data.EANCode.ToLower()) && (x.Product.Id != data.Product.Id || x.SKUCode.ToLower() != data.SKUCode.ToLower())).ToList().Count > 0)
                 {
                     return false;
                 }
