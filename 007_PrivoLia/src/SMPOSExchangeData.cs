@@ -190,7 +190,7 @@ namespace PrivoLia
         public decimal MRP { get { return mrp; }
             set { mrp = value;FirePropertyChanged("MRP"); } }
         public DateTime ExpiryDate { get { return expiryDate; }
-            set { expiryDate = value;FirePropertyChanged("expiryDate"); } }
+            set { expiryDate = value;FirePropertyChanged("ExpiryDate"); } }
         /// <summary>
         /// These formatted strings are read-only and raise no notification of their own.
         /// </summary>
@@ -498,10 +498,10 @@ namespace PrivoLia
                         if (issuedQty > 0 && IsBillWise)
                             Disc = (originalDisc * qty) / issuedQty;
 
-                        // GrossMinusDisc follows the percentage DiscRate, while the assessable
-                        // value uses the Disc amount. Setting it always triggers SetTaxRates, even
+                        // GrossMinusDisc and the assessable value both use the Disc amount.
+                        // Setting it always triggers SetTaxRates, even
                         // when the value is unchanged, because the setters fire without comparing.
-                        GrossMinusDisc = (gross - (gross * discRate / 100));
+                        GrossMinusDisc = (gross - disc);
 
                         // This local shadows the calcAssVal field. Assigning CalcAssVal below
                         // fires the "CalcAssVal" branch, which derives the taxes, AssVal and Net.
@@ -529,10 +529,10 @@ namespace PrivoLia
                     }
                     else if (propertyName.Equals("Disc"))
                     {
-                        // As with Qty and Rate, GrossMinusDisc uses DiscRate, and setting it
+                        // As with Qty and Rate, GrossMinusDisc uses the Disc amount, and setting it
                         // re-runs SetTaxRates, which can change the rates before the base below is
                         // taken.
-                        GrossMinusDisc = (gross - (gross * discRate / 100));
+                        GrossMinusDisc = (gross - disc);
                         decimal calcAssVal = GetAssessableValue();
                         CalcAssVal = Math.Round(calcAssVal, 2);
                     }
@@ -596,7 +596,7 @@ namespace PrivoLia
                             // 100.00.
                             decimal diff = grossMinusDisc - ((calcAssVal + ST + VAT + CST + Cess));
                             AssVal = Math.Round(calcAssVal + diff, 2);
-                            Net = Math.Round(assVal + VAT + CST + ST, 2);
+                            Net = Math.Round(assVal + VAT + CST + ST + Cess, 2);
                             
                         }
                         else
