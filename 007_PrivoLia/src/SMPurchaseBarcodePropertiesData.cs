@@ -907,12 +907,12 @@ namespace PrivoLia
 
                 number_Of_Days_In_Month = DateTime.DaysInMonth(expYear, expMonth);
 
-                // The expiry is the last day of the chosen month. The day-month-year string is
-                // parsed with the current culture, so it depends on a day-first date order.
+                // The expiry is the last day of the chosen month. The date is built from its
+                // year, month and day numbers, so it does not depend on the current culture.
                 // Example: month 2 in a leap year gives day 29.
                 fullExpDate = number_Of_Days_In_Month + "-" + expMonth + "-" + expYear;
 
-                ExpiryDate = Convert.ToDateTime(fullExpDate);
+                ExpiryDate = new DateTime(expYear, expMonth, number_Of_Days_In_Month);
             }
             else
                 ExpiryDate = Convert.ToDateTime("1800-01-01 00:00:00.000");
