@@ -146,9 +146,11 @@ namespace PrivoLia
                     // Stock is warned about when the balance is negative or smaller than the total
                     // quantity of the same product across all rows. Each product is listed only
                     // once.
+                    if (data.Product == null)
+                        continue;
                     decimal balQty = data.GetBarcodeProductBalanceByBranchAndLocation(_headerData.Branch.Id, _headerData.Location.Id, _headerData.StorageBin.Id, data.Product);
                     decimal cumulativeQty = new decimal();
-                    cumulativeQty = _bodyDataSource.Where(x => x.Product.Id.Equals(data.Product.Id)).Sum(x => x.Qty);
+                    cumulativeQty = _bodyDataSource.Where(x => x.Product != null && x.Product.Id.Equals(data.Product.Id)).Sum(x => x.Qty);
                     if (balQty < decimal.Zero || balQty < cumulativeQty)
                     {
                         if (negativeBalancesDataList != null && negativeBalancesDataList.Where(x => x.Product.Equals(data.Product.Name)).Count() == 0)
@@ -478,8 +480,8 @@ namespace PrivoLia
                 rNo++;
                 // Each row posts its CP value, then either VAT or CST but never both, since VAT
                 // takes precedence when it is nonzero, then Cess. A line tax with no account of
-                // its own is posted to the row's contra account. Cess is posted in the opposite
-                // column to the value and VAT.
+                // its own is posted to the row's contra account. Cess is posted in the same
+                // column as the value and VAT.
                 if (data.CPValue != decimal.Zero)
                     vdh.AddLedgerDataXElement(LedgerXEle, _menuItemId, _transId, data.RNo, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, data.ContraAccount.Id, decimal.Zero, data.CPValue, data.Narration, 0, decimal.Zero, data.CPValue);
 
@@ -523,7 +525,7 @@ namespace PrivoLia
                     amount = data.Cess;
                     amountFC = data.Cess * decimal.One;
 
-                    vdh.AddLedgerDataXElement(LedgerXEle, _menuItemId, _transId, data.RNo, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, _accountId, amount, decimal.Zero, data.Narration, 0, amountFC, decimal.Zero);
+                    vdh.AddLedgerDataXElement(LedgerXEle, _menuItemId, _transId, data.RNo, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, _accountId, decimal.Zero, amount, data.Narration, 0, decimal.Zero, amountFC);
                 }
             }
 
@@ -1356,29 +1358,29 @@ namespace PrivoLia
                 new XElement("SummaryData",
                     new XAttribute("MenuItemId", _menuItemId),
                     new XAttribute("TransId", _transId),
-                    new XAttribute("Qty", _footerData.Qty + _footerData.FreeQty),
-                    new XAttribute("QtyInBase", _footerData.Qty + _footerData.FreeQty),
-                    new XAttribute("Gross", _footerData.CPValue),
-                    new XAttribute("Disc", _footerData.TotalDisc),
+                    new XAttribute("Qty", filterList.Sum(x => x.Qty + x.FreeQty)),
+                    new XAttribute("QtyInBase", filterList.Sum(x => x.Qty + x.FreeQty)),
+                    new XAttribute("Gross", filterList.Sum(x => x.CPValue)),
+                    new XAttribute("Disc", filterList.Sum(x => x.Disc1 + x.Disc2 + x.CashDisc)),
                     new XAttribute("AddlDisc", decimal.Zero),
-                    new XAttribute("GrossMinusDisc", _footerData.CPValue),
-                    new XAttribute("AssVal", _footerData.CPValue),
+                    new XAttribute("GrossMinusDisc", filterList.Sum(x => x.CPValue)),
+                    new XAttribute("AssVal", filterList.Sum(x => x.CPValue)),
                     new XAttribute("ServiceTax", 0),
                     new XAttribute("BED", 0),
-                    new XAttribute("EdCess", _footerData.Cess),
+                    new XAttribute("EdCess", filterList.Sum(x => x.Cess)),
                     new XAttribute("SHEdCess", 0),
-                    new XAttribute("CST", _footerData.CST),
-                    new XAttribute("VAT", _footerData.VAT),
+                    new XAttribute("CST", filterList.Sum(x => x.CST)),
+                    new XAttribute("VAT", filterList.Sum(x => x.VAT)),
                     new XAttribute("AddlVAT", 0),
-                    new XAttribute("Net", _footerData.Net),
+                    new XAttribute("Net", filterList.Sum(x => x.Net)),
                     new XAttribute("Charges", _footerData.Charges),
                     new XAttribute("Deductions", _footerData.Deductions),
                     new XAttribute("RoundoffTypeId", 0),
                     new XAttribute("Roundoff", _footerData.Roundoff),
-                    new XAttribute("BillValue", _footerData.BillValue),
+                    new XAttribute("BillValue", filterList.Sum(x => x.Net) + _footerData.Charges - _footerData.Deductions + _footerData.Roundoff),
                     new XAttribute("Adjusted", 0),
                     new XAttribute("Payment", 0),
-                    new XAttribute("Balance", _footerData.BillValue),
+                    new XAttribute("Balance", filterList.Sum(x => x.Net) + _footerData.Charges - _footerData.Deductions + _footerData.Roundoff),
                     new XAttribute("BillDiscRate", 0),
                     new XAttribute("BillDisc", 0),
                     new XAttribute("TDS", 0),
@@ -1442,7 +1444,7 @@ namespace PrivoLia
                     amount = data.Cess;
                     amountFC = data.Cess * decimal.One;
 
-                    vdh.AddLedgerDataXElement(LedgerXEle, _menuItemId, _transId, data.RNo, data.DateAsyyyyMMdd, _headerData.Branch.Id, data.Party.Id, accountId, amount, decimal.Zero, data.Narration, 0, amountFC, decimal.Zero);
+                    vdh.AddLedgerDataXElement(LedgerXEle, _menuItemId, _transId, data.RNo, data.DateAsyyyyMMdd, _headerData.Branch.Id, data.Party.Id, accountId, decimal.Zero, amount, data.Narration, 0, decimal.Zero, amountFC);
                 }
             }
 

@@ -347,8 +347,8 @@ namespace PrivoLia
                 rNo++;
                 // Each row posts its CP value, then either VAT or CST but never both, since VAT
                 // takes precedence when it is nonzero, then Cess. A line tax with no account of
-                // its own is posted to the row's contra account. Cess is posted in the opposite
-                // column to the value and VAT.
+                // its own is posted to the row's contra account. Cess is posted in the same
+                // column as the value and VAT.
                 if (data.CPValue != decimal.Zero)
                     vdh.AddLedgerDataXElement(LedgerXEle, _menuItemId, _transId, data.RNo, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, data.ContraAccount.Id, decimal.Zero, data.CPValue, data.Narration, 0, decimal.Zero, data.CPValue);
 
@@ -392,7 +392,7 @@ namespace PrivoLia
                     amount = data.Cess;
                     amountFC = data.Cess * decimal.One;
 
-                    vdh.AddLedgerDataXElement(LedgerXEle, _menuItemId, _transId, data.RNo, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, _accountId, amount, decimal.Zero, data.Narration, 0, amountFC, decimal.Zero);
+                    vdh.AddLedgerDataXElement(LedgerXEle, _menuItemId, _transId, data.RNo, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, _accountId, decimal.Zero, amount, data.Narration, 0, decimal.Zero, amountFC);
                 }
             }
 
@@ -912,7 +912,7 @@ namespace PrivoLia
                     amount = data.Cess;
                     amountFC = data.Cess * decimal.One;
 
-                    vdh.AddLedgerDataXElement(LedgerXEle, _menuItemId, _transId, data.RNo, data.DateAsyyyyMMdd, _headerData.Branch.Id, data.Party.Id, accountId, amount, decimal.Zero, data.Narration, 0, amountFC, decimal.Zero);
+                    vdh.AddLedgerDataXElement(LedgerXEle, _menuItemId, _transId, data.RNo, data.DateAsyyyyMMdd, _headerData.Branch.Id, data.Party.Id, accountId, decimal.Zero, amount, data.Narration, 0, decimal.Zero, amountFC);
                 }
             }
 
