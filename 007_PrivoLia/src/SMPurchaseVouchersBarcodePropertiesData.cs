@@ -982,11 +982,11 @@ namespace PrivoLia
                 Int32 month = Convert.ToInt32(Month.Id);
 
                 nbrofdays = System.DateTime.DaysInMonth(year, month);
-                // The day-month-year string is parsed with the current culture, so that culture
-                // must read the day first. Example: month 2 in a leap year gives day 29.
+                // The date is built from the year, month and day numbers, so the current culture
+                // does not matter. Example: month 2 in a leap year gives day 29.
                 dateStr = nbrofdays.ToString() + "-" + month.ToString() + "-" + year.ToString();
 
-                ExpiryDate = Convert.ToDateTime(dateStr);
+                ExpiryDate = new DateTime(year, month, nbrofdays);
             }
             else
                 ExpiryDate = Convert.ToDateTime("1800-01-01 00:00:00.000");
@@ -1070,7 +1070,7 @@ namespace PrivoLia
             if (taxList != null && taxList.Count > 0 && LoginUserSession._taxRatesDataList.Count > 0)
             {
                 // The rate details come from the session list, matched by the id on the chosen
-                // row. With no match, the VAT, CST and cess rates are zeroed and taxTypeId is
+                // row. With no match, the VAT, CST, ST and cess rates are zeroed and taxTypeId is
                 // reset.
                 List<TalleTor.DataModel.TaxRatesData> taxRates = LoginUserSession._taxRatesDataList.Where(x => x.BaseData.Id.Equals(taxList[0].TaxRates.Id)).ToList();
                 if (taxRates.Count > 0)
@@ -1110,6 +1110,7 @@ namespace PrivoLia
                 {
                     this.VATRate = 0;
                     this.CSTRate = 0;
+                    this.STRate = 0;
                     this.CessRate = 0;
                     taxTypeId = 0;
                 }
@@ -1118,6 +1119,7 @@ namespace PrivoLia
             {
                 this.VATRate = 0;
                 this.CSTRate = 0;
+                this.STRate = 0;
                 this.CessRate = 0;
             }
         }
