@@ -884,7 +884,7 @@ namespace PrivoLia
                     }
                     else if (propertyName == "STRate")
                     {
-                        ST = (cpValue * vatRate) / 100;
+                        ST = (cpValue * stRate) / 100;
                         Net = cpValue + vat + cst + st;
 
                     }
@@ -899,7 +899,7 @@ namespace PrivoLia
 
                         CST = (cpValue * cstRate) / 100;
 
-                        ST = (cpValue * vatRate) / 100;
+                        ST = (cpValue * stRate) / 100;
 
                         Cess = (cpValue * cessRate) / 100;
 
@@ -1075,6 +1075,7 @@ namespace PrivoLia
                 {
                     VATRate = 0;
                     CSTRate = 0;
+                    STRate = 0;
                     CessRate = 0;
                     taxTypeId = 0;
                 }
@@ -1083,6 +1084,7 @@ namespace PrivoLia
             {
                 VATRate = 0;
                 CSTRate = 0;
+                STRate = 0;
                 CessRate = 0;
 
             }
