@@ -327,19 +327,20 @@ namespace PrivoLia
         }
 
         /// <summary>
-        /// No empty handler is attached here, unlike the header. With no subscriber,
-        /// FirePropertyChanges returns early, so Net, Charges and Deductions change without
-        /// BillValue and Roundoff being recomputed.
+        /// No empty handler is attached here, unlike the header. Net, Charges and Deductions
+        /// recompute BillValue and Roundoff whether or not a handler is subscribed.
         /// </summary>
         public event PropertyChangedEventHandler PropertyChanged;
 
         protected void FirePropertyChanges(string propertyName)
         {
-            if (PropertyChanged != null)
+            if (!string.IsNullOrEmpty(propertyName))
             {
-                if (!string.IsNullOrEmpty(propertyName))
                 {
-                    PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+                    if (PropertyChanged != null)
+                    {
+                        PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+                    }
 
                     // The calculation sets BillValue and Roundoff, which fire their own
                     // notifications. Neither name triggers a recalculation, so this does not loop.
