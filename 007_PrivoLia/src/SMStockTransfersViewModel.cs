@@ -852,7 +852,7 @@ namespace PrivoLia
                     if (data.PendingId > 0)
                         binId = data.TransitBin.Id;
                     else
-                        binId = _headerData.ToStorageBin.Id;
+                        binId = data.ToStorageBin.Id;
 
 
                     XElement transEle = vdh.GetAccountingBarcodesXelementData(_menuItemId, _transId, s, s, _headerData.Branch.Id,
@@ -1273,29 +1273,29 @@ namespace PrivoLia
 
                             new XAttribute("MenuItemId", _menuItemId),
                             new XAttribute("TransId", _transId),
-                            new XAttribute("Qty", _footerData.Qty),
-                            new XAttribute("QtyInBase", _footerData.Qty),
-                            new XAttribute("Gross", _footerData.CPValue),
-                            new XAttribute("Disc", _footerData.TotalDisc),
+                            new XAttribute("Qty", filterList.Sum(x => x.Qty)),
+                            new XAttribute("QtyInBase", filterList.Sum(x => x.Qty)),
+                            new XAttribute("Gross", filterList.Sum(x => x.CPValue)),
+                            new XAttribute("Disc", filterList.Sum(x => x.Disc1 + x.Disc2 + x.CashDisc)),
                             new XAttribute("AddlDisc", 0.0),
-                            new XAttribute("GrossMinusDisc", _footerData.CPValue),
-                            new XAttribute("AssVal", _footerData.CPValue),
+                            new XAttribute("GrossMinusDisc", filterList.Sum(x => x.CPValue)),
+                            new XAttribute("AssVal", filterList.Sum(x => x.CPValue)),
                             new XAttribute("ServiceTax", 0),
                             new XAttribute("BED", 0),
                             new XAttribute("EdCess", 0),
                             new XAttribute("SHEdCess", 0),
-                            new XAttribute("CST", _footerData.CST),
-                            new XAttribute("VAT", _footerData.VAT),
+                            new XAttribute("CST", filterList.Sum(x => x.CST)),
+                            new XAttribute("VAT", filterList.Sum(x => x.VAT)),
                             new XAttribute("AddlVAT", 0),
-                            new XAttribute("Net", _footerData.Net),
+                            new XAttribute("Net", filterList.Sum(x => x.Net)),
                             new XAttribute("Charges", _footerData.Charges),
                             new XAttribute("Deductions", _footerData.Deductions),
                             new XAttribute("RoundoffTypeId", 0),
                             new XAttribute("Roundoff", _footerData.Roundoff),
-                            new XAttribute("BillValue", _footerData.BillValue),
+                            new XAttribute("BillValue", filterList.Sum(x => x.Net) + _footerData.Charges - _footerData.Deductions + _footerData.Roundoff),
                             new XAttribute("Adjusted", 0),
                             new XAttribute("Payment", 0),
-                            new XAttribute("Balance", _footerData.BillValue),
+                            new XAttribute("Balance", filterList.Sum(x => x.Net) + _footerData.Charges - _footerData.Deductions + _footerData.Roundoff),
                             new XAttribute("BillDiscRate", 0),
                             new XAttribute("BillDisc", 0),
                             new XAttribute("TDS", 0),
@@ -2017,11 +2017,6 @@ namespace PrivoLia
                     _headerData.Location = lh.GetCommonMstData(xEle.Attribute("LocationId").Value);
                 }
 
-                if (xEle.Attribute("WarehouseId") != null)
-                {
-
-                }
-
                 if (xEle.Attribute("AccountId") != null)
                 {
                     CommonMstData data = lh.GetMasterDataFromDataBaseUsingMstId(xEle.Attribute("AccountId").Value);
@@ -2048,6 +2043,17 @@ namespace PrivoLia
                 {
                     CommonMstData data = lh.GetMasterDataFromDataBaseUsingMstId(xEle.Attribute("TaxTypeId").Value);
                     _headerData.ToBranch = lh.ValidateWithGivenIdAndList(data, ToBranchList);
+                }
+                // ToLocation needs ToBranch and ToStorageBin needs ToLocation, so DepartmentId and
+                // WarehouseId are read back after TaxTypeId, in that order.
+                if (xEle.Attribute("DepartmentId") != null)
+                {
+                    _headerData.ToLocation = lh.GetCommonMstData(xEle.Attribute("DepartmentId").Value);
+                }
+
+                if (xEle.Attribute("WarehouseId") != null)
+                {
+                    _headerData.ToStorageBin = lh.GetCommonMstData(xEle.Attribute("WarehouseId").Value);
                 }
 
                 if (xEle.Attribute("PriceListId") != null)
