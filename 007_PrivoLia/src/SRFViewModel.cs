@@ -537,29 +537,29 @@ namespace PrivoLia
 
                     else if (underThisheaderLevelEle.Name.ToString() == "Photo")
                     {
-                        // Photo entries are told apart by their position, not by MstId. The first
-                        // entry is taken as the student photo and the second as the father's, and
-                        // any further entries are ignored. When only the father's photo was saved,
-                        // it is the first entry and lands in ImagePath.
+                        // Photo entries are told apart by MstId: 1 is the student photo and 2 the
+                        // father's. An entry without MstId falls back to its position, and any
+                        // other entries are ignored.
                         int iCnt = 0;
                         foreach (XElement dataXele in underThisheaderLevelEle.Elements())
                         {
                             iCnt++;
-                            if (iCnt == 1)
+                            int photoRole = dataXele.Attribute("MstId") != null ? Convert.ToInt32(dataXele.Attribute("MstId").Value) : iCnt;
+                            if (photoRole == 1)
                             {
                                 string path = dataXele.Attribute("PhotoPath").Value;
-                                // The stored relative path is checked as it is. The form path is
-                                // set to the base directory plus that path only if the check
-                                // passes, and otherwise the previous image path is left in place.
-                                if (File.Exists(path))
+                                // The stored relative path is checked under the base directory. The
+                                // form path is set to the base directory plus that path only if the
+                                // check passes, and otherwise the previous image path is left in place.
+                                if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + path))
                                 {
                                     _headerData.ImagePath = AppDomain.CurrentDomain.BaseDirectory + path;
                                 }
                             }
-                            else if(iCnt==2)
+                            else if(photoRole==2)
                             {
                                 string path = dataXele.Attribute("PhotoPath").Value;
-                                if (File.Exists(path))
+                                if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + path))
                                 {
                                     _headerData.FatherImagePath = AppDomain.CurrentDomain.BaseDirectory + path;
                                 }
