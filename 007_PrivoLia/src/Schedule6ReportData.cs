@@ -7,7 +7,7 @@ namespace PrivoLia
     /// One line of the schedule report: an account name with old and new amounts, a row number and
     /// a bold flag.
     /// </summary>
-    public class Schedule6ReportData
+    public class Schedule6ReportData : INotifyPropertyChanged
     {
         private string accountName = string.Empty;
         private decimal oldAmount = 0;
