@@ -377,9 +377,9 @@ using System.Xml.Linq; namespace PrivoLia
                     else if (propertyName.Equals("BillValue") || propertyName.Equals("Payments"))
                     {
                         // This also runs for the BillValue set by the rounding step, so Balance
-                        // follows Net with no separate call. For example, BillValue 1035 and
-                        // Payments 500 give Balance 535.
-                        Balance = BillValue - Payments;
+                        // follows Net with no separate call. For example, BillValue 1035, Adjusted 0
+                        // and Payments 500 give Balance 535.
+                        Balance = BillValue - Adjusted - Payments;
                     }
                     else if (propertyName.Equals("BillValue") || propertyName.Equals("Payments") || propertyName.Equals("Adjusted"))
                     {
