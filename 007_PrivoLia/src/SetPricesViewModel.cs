@@ -8,6 +8,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Xml.Linq;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace PrivoLia
 {
@@ -68,7 +69,7 @@ namespace PrivoLia
             int rNo = 0;
             foreach (SetPricesBodyData bodyData in _bodyDataSource)
             {
-                if (bodyData.Product.BaseData.Id > 0)
+                if (bodyData.Product != null && bodyData.Product.BaseData.Id > 0)
                 {
                     rNo += 1;
                     // Writes the number back onto the row. All three builders number the same rows
@@ -113,7 +114,7 @@ namespace PrivoLia
             int rNo = 0;
             foreach (SetPricesBodyData bodyData in _bodyDataSource)
             {
-                if (bodyData.Product.BaseData.Id > 0)
+                if (bodyData.Product != null && bodyData.Product.BaseData.Id > 0)
                 {
                     rNo += 1;
                     bodyData.RNo = rNo;
@@ -150,7 +151,7 @@ namespace PrivoLia
             int rNo = 0;
             foreach (SetPricesBodyData bodyData in _bodyDataSource)
             {
-                if (bodyData.Product.BaseData.Id > 0)
+                if (bodyData.Product != null && bodyData.Product.BaseData.Id > 0)
                 {
                     rNo += 1;
                     bodyData.RNo = rNo;
@@ -218,13 +219,13 @@ namespace PrivoLia
                 _headerData.Brand = lh.GetCommonMstData(valueList[0].Attribute("BrandId").Value);
                 _headerData.Category = lh.GetCommonMstData(valueList[0].Attribute("CategoryId").Value);
                 _headerData.UnitRateType.Name = valueList[0].Attribute("UnitRateModifier").Value;
-                // Convert.ToDecimal and Convert.ToDateTime use the current culture, so the saved
-                // text must match it.
-                _headerData.UnitRateValue = Convert.ToDecimal(valueList[0].Attribute("UnitRateValue").Value);
+                // Convert.ToDateTime uses the current culture, so the saved text must match it.
+                // Decimals are read in invariant format, as they are written.
+                _headerData.UnitRateValue = Convert.ToDecimal(valueList[0].Attribute("UnitRateValue").Value, CultureInfo.InvariantCulture);
                 _headerData.DiscRateModifierType.Name = valueList[0].Attribute("DiscRateModifier").Value;
-                _headerData.DiscRateValue = Convert.ToDecimal(valueList[0].Attribute("DiscRateValue").Value);
+                _headerData.DiscRateValue = Convert.ToDecimal(valueList[0].Attribute("DiscRateValue").Value, CultureInfo.InvariantCulture);
                 _headerData.MRPType.Name = valueList[0].Attribute("MRPModifier").Value;
-                _headerData.MRPValue = Convert.ToDecimal(valueList[0].Attribute("MRPValue").Value);
+                _headerData.MRPValue = Convert.ToDecimal(valueList[0].Attribute("MRPValue").Value, CultureInfo.InvariantCulture);
             }
 
             foreach (XElement dataXEle in XEle.Elements())
@@ -248,9 +249,9 @@ namespace PrivoLia
                 cModel.ProductBrand = cModel.Product.AttributesData.Brand;
                 cModel.ProductCategory = cModel.Product.AttributesData.Category;
                 cModel.Unit = lh.GetCommonMstData(dataXEle.Attribute("UnitId").Value);
-                cModel.NewUnitRate = Convert.ToDecimal(dataXEle.Attribute("Rate").Value);
-                cModel.NewDiscRate = Convert.ToDecimal(dataXEle.Attribute("DiscRate").Value);
-                cModel.NewMRP = Convert.ToDecimal(dataXEle.Attribute("MRP").Value);
+                cModel.NewUnitRate = Convert.ToDecimal(dataXEle.Attribute("Rate").Value, CultureInfo.InvariantCulture);
+                cModel.NewDiscRate = Convert.ToDecimal(dataXEle.Attribute("DiscRate").Value, CultureInfo.InvariantCulture);
+                cModel.NewMRP = Convert.ToDecimal(dataXEle.Attribute("MRP").Value, CultureInfo.InvariantCulture);
 
                 if (headerXEle != null && headerXEle.HasElements)
                 {
@@ -260,9 +261,9 @@ namespace PrivoLia
                     // With no matching header row, the current rates keep their default values.
                     if (valueList != null && valueList.Count > 0)
                     {
-                        cModel.CurrentUnitRate = Convert.ToDecimal(valueList[0].Attribute("CurrentUnitRate").Value);
-                        cModel.CurrentMRP = Convert.ToDecimal(valueList[0].Attribute("CurrentMRP").Value);
-                        cModel.CurrentDiscRate = Convert.ToDecimal(valueList[0].Attribute("CurrentDiscRate").Value);
+                        cModel.CurrentUnitRate = Convert.ToDecimal(valueList[0].Attribute("CurrentUnitRate").Value, CultureInfo.InvariantCulture);
+                        cModel.CurrentMRP = Convert.ToDecimal(valueList[0].Attribute("CurrentMRP").Value, CultureInfo.InvariantCulture);
+                        cModel.CurrentDiscRate = Convert.ToDecimal(valueList[0].Attribute("CurrentDiscRate").Value, CultureInfo.InvariantCulture);
                     }
                 }
                 _bodyDataSource.Add(cModel);
