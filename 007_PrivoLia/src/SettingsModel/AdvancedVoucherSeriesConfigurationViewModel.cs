@@ -299,6 +299,10 @@ namespace PrivoLia.SettingsModel
 
                 if (_defaultData.DefaultVS > 0)
                 {
+                    // Marks the advanced series as inactive so only the default configuration
+                    // applies.
+                    _data.AdvanceVS = 0;
+
                     _defaultData.VS = dataXele.Attribute("DefaultVoucherSeries").Value;
                     _defaultData.VN = dataXele.Attribute("VoucherNo").Value;
                 }

@@ -279,6 +279,7 @@ namespace TalleTor.SettingsModel
                     _defaultData.DefaultVS = Convert.ToInt32(dataXele.Attribute("DefaultVS").Value);
                     if (_defaultData.DefaultVS > 0)
                     {
+                        _data.AdvanceVS = 0;
                         _defaultData.VS = dataXele.Attribute("DefaultVoucherSeries").Value;
                         _defaultData.VN = dataXele.Attribute("VoucherNo").Value;
 
