@@ -246,7 +246,7 @@ namespace PrivoLia
 			set
 			{
 				expiryDate = value;
-				FirePropertyChanged("expiryDate");
+				FirePropertyChanged("ExpiryDate");
 			}
 		}
 

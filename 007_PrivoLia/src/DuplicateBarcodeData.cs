@@ -191,9 +191,7 @@ namespace PrivoLia
             set
             {
                 expiryDate = value;
-                // The event name here is lowercase "expiryDate", which does not match the property
-                // name ExpiryDate, so a binding on ExpiryDate is not refreshed by this setter.
-                FirePropertyChanged("expiryDate");
+                FirePropertyChanged("ExpiryDate");
             }
         }
         //As a String

@@ -93,7 +93,7 @@ namespace PrivoLia
             set
             {
                 expiryDate = value;
-                FirePropertyChanged("expiryDate");
+                FirePropertyChanged("ExpiryDate");
             }
         }
         /// <summary>

@@ -444,7 +444,7 @@ namespace PrivoLia
             set
             {
                 expiryDate = value;
-                FirePropertyChanged("expiryDate");
+                FirePropertyChanged("ExpiryDate");
             }
         }
 
@@ -1769,7 +1769,7 @@ namespace PrivoLia
 
                         // CF is 1 for the base unit and the alternative unit's ConversionFactor
                         // otherwise. Example: an alternative unit with factor 12 gives CF 12. If
-                        // Unit is in neither list, CF keeps its previous value.
+                        // Unit is in neither list, CF is 0.
                         if (selBUD.BaseUnit.Id == Unit.Id)
                         {
                             CF = 1;
@@ -1777,7 +1777,7 @@ namespace PrivoLia
                         else
                         {
                             List<ItemAlternativeUnitsData> iList = _mph.GetMstAlternativeUnitsDataListByGivenId(Product.Id);
-
+                            CF = 0;
                             foreach (ItemAlternativeUnitsData data in iList)
                             {
                                 if (data.AlternativeUnit.Id == Unit.Id)

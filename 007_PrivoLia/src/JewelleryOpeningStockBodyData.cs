@@ -785,7 +785,7 @@ namespace PrivoLia
             set
             {
                 expiryDate = value;
-                FirePropertyChanged("expiryDate");
+                FirePropertyChanged("ExpiryDate");
             }
         }
         public string ExpiryDateAsString

@@ -356,7 +356,7 @@ namespace PrivoLia
             set
             {
                 expiryDate = value;
-                FirePropertyChanged("expiryDate");
+                FirePropertyChanged("ExpiryDate");
             }
         }
 
@@ -959,7 +959,7 @@ namespace PrivoLia
                             }
                             else
                             {
-                                Balance = GetBalanceByBranchAndLocation(_viewModel._headerData.Branch.Id, _viewModel._headerData.Location.Id, _viewModel._headerData.StorageBin.Id, Product);
+                                Balance = GetBalanceByBranchAndLocation(_viewModel._headerData.Branch.Id, _viewModel._headerData.Location.Id, _viewModel._headerData.StorageBin != null ? _viewModel._headerData.StorageBin.Id : 0, Product);
                             }
 
                         }

@@ -234,7 +234,7 @@ namespace PrivoLia
             set
             {
                 expiryDate = value;
-                this.FirePropertyChanged("expiryDate");
+                this.FirePropertyChanged("ExpiryDate");
             }
         }
         /// <summary>

@@ -717,7 +717,7 @@ namespace PrivoLia.HospitalManagementModel
         public DateTime ExpiryDate
         {
             get { return expiryDate; }
-            set { expiryDate = value; FirePropertyChanged("expiryDate"); }
+            set { expiryDate = value; FirePropertyChanged("ExpiryDate"); }
         }
 
         /// <summary>

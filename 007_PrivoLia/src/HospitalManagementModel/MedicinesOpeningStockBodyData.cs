@@ -761,7 +761,11 @@ namespace PrivoLia.HospitalManagementModel
                 else if (salesRate > decimal.Zero)
                 {
                     if (PRate != decimal.Zero && SalesRate > decimal.Zero)
+                    {
+                        marginpercentageHit = true;
                         MarginPercentage = ((salesRate - pRate) / pRate) * 100;
+                        marginpercentageHit = false;
+                    }
                 }
             }
         }
@@ -1615,7 +1619,7 @@ namespace PrivoLia.HospitalManagementModel
             set
             {
                 expiryDate = value;
-                FirePropertyChanges("expiryDate");
+                FirePropertyChanges("ExpiryDate");
             }
         }
 

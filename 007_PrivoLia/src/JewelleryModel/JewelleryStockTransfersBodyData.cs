@@ -185,7 +185,7 @@ namespace PrivoLia.JewelleryModel
             set
             {
                 expiryDate = value;
-                FirePropertyChanges("expiryDate");
+                FirePropertyChanges("ExpiryDate");
             }
         }
 
