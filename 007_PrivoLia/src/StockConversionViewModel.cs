@@ -783,7 +783,7 @@ namespace PrivoLia
                         // PendingRaisedQty keeps the quantity already saved on this voucher. The
                         // negative stock check adds it back when the voucher is edited in the same
                         // bin.
-                        data.PendingRaisedQty = data.Qty;
+                        if (editMode) data.PendingRaisedQty = data.Qty;
                         if (LoginUserOptions.EnableRMA)
                         {
                             // On input rows, only the first child element is read, because of the
@@ -1262,8 +1262,8 @@ namespace PrivoLia
                             && x.MRP.Equals(Convert.ToDecimal(xele.Attribute("MRP").Value)) && x.PRate.Equals(Convert.ToDecimal(xele.Attribute("PRate").Value))
                             && x.SalesRate.Equals(Convert.ToDecimal(xele.Attribute("SalesRate").Value)) && x.ExpiryDate.Date.Equals(Convert.ToDateTime(xele.Attribute("ExpiryDate").Value).Date)
                             && x.MarginPercentage.Equals(Convert.ToDecimal(xele.Attribute("MarginRate").Value)) && x.SaleDiscPercentage.Equals(Convert.ToDecimal(xele.Attribute("SDiscRate").Value))
-                            && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value) && x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)
-                            && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())
+                            && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)) && (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value))
+                            && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))
                             ).ToList();
                         }
                         else
@@ -1271,8 +1271,8 @@ namespace PrivoLia
                             existeddata = _outputDataSource.Where(x =>
                             x.Product.Id.Equals(product.Id)
                             && x.Unit.Id.Equals(unit.Id) && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())  
-                            && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value) && x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)
-                            && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())
+                            && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)) && (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value))
+                            && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))
                             ).ToList();
                         }
                         
@@ -1427,8 +1427,8 @@ namespace PrivoLia
                             && x.MRP.Equals(Convert.ToDecimal(xele.Attribute("MRP").Value)) && x.PRate.Equals(Convert.ToDecimal(xele.Attribute("PRate").Value))
                             && x.SalesRate.Equals(Convert.ToDecimal(xele.Attribute("SalesRate").Value)) && x.ExpiryDate.Date.Equals(Convert.ToDateTime(xele.Attribute("ExpiryDate").Value).Date)
                             && x.MarginPercentage.Equals(Convert.ToDecimal(xele.Attribute("MarginRate").Value)) && x.SaleDiscPercentage.Equals(Convert.ToDecimal(xele.Attribute("SDiscRate").Value))
-                            && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value) && x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)
-                            && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())
+                            && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)) && (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value))
+                            && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))
                             ).ToList();
                         }
                         else
@@ -1436,8 +1436,8 @@ namespace PrivoLia
                             existeddata = _inputDataSource.Where(x =>
                             x.Product.Id.Equals(product.Id)
                             && x.Unit.Id.Equals(unit.Id) && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())
-                            && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value) && x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)
-                            && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())
+                            && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)) && (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value))
+                            && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))
                             ).ToList();
                         }
 
