@@ -455,10 +455,11 @@ namespace PrivoLia
             int k = 0;
             foreach (var data in savingList)
             {
-                // Unlike the other row builders, k here counts every row, including skipped ones.
-                // For received quantities 5, 0, 3, the product lines get RNo 1 and 2, but the
-                // barcode records get k 1 and 3.
-                k = k + 1;
+                // As in the other row builders, k counts only rows with a positive quantity for
+                // column i, including those without a barcode. For received quantities 5, 0, 3,
+                // the product lines and the barcode records both get 1 and 2.
+                if (GetReceivedQty(i, data) > 0)
+                    k = k + 1;
                 MstBaseUnitData mstBaseUnitData = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(data.ProductId);
                 // A barcode record is only written when the row has a barcode number and the
                 // barcode validation passes for the product's serial-number setting.
