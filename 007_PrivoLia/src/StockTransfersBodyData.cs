@@ -288,7 +288,7 @@ namespace PrivoLia
             set
             {
                 this._expiryDate = value;
-                this.FirePropertyChanges("expiryDate");
+                this.FirePropertyChanges("ExpiryDate");
             }
         }
         public string ExpiryDateAsString
@@ -1217,8 +1217,7 @@ namespace PrivoLia
                             var mstBaseData = _mph.GetMstBaseUnitDataByGivenId(Product.Id);
                             // The base unit always has factor 1. For any other unit, the first
                             // alternative unit with a matching Id supplies the factor. If none
-                            // matches, CF keeps its previous value. Each CF set recomputes
-                            // QtyInBase.
+                            // matches, CF stays 0. Each CF set recomputes QtyInBase.
                             if (this.Unit.Id == mstBaseData.BaseUnit.Id)
                             {
                                 this.CF = 1;
@@ -1226,6 +1225,7 @@ namespace PrivoLia
                             else
                             {
                                 var mstUnitsData = _mph.GetMstAlternativeUnitsDataListByGivenId(Product.Id);
+                                this.CF = 0;
                                 foreach (var item in mstUnitsData)
                                 {
                                     if (item.AlternativeUnit.Id == this._unit.Id)
@@ -1256,6 +1256,7 @@ namespace PrivoLia
                         // give QtyInBase 36, Gross 15, GrossInCC 30 and TotalWeight 18.
                         this.QtyInBase = this._qty * this._cf;
                         this.Gross = this._qty * this._rate;
+                        this.MRPAmount = this._qty * this._mrp;
                         // This converts with the header's exchange rate, not with this line's
                         // ExchangeRate property.
                         this.GrossInCC = this._gross * this._viewModel._headerData.ExchangeRate;
@@ -1267,8 +1268,8 @@ namespace PrivoLia
                     }
                     else if (propertyName == "MRP")
                     {
-                        // MRPAmount follows MRP changes only. A later Qty change leaves it at the
-                        // value computed here.
+                        // MRPAmount follows MRP changes here. A later Qty change recomputes it in
+                        // the Qty branch.
                         this.MRPAmount = this._qty * this._mrp;
                     }
                     else if (propertyName == "Executive")
