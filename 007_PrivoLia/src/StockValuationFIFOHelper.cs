@@ -76,9 +76,9 @@ namespace PrivoLia
             var finaldata = new List<StockValuationReportData>();
             if (balanceFilterList.Count > 0)
             {
-                // Bins come only from the input list, so a balance row in a bin with no inward
-                // entry is never reached.
-                var alreadyinputedbindata = inputFilterList.Select(x => x.StorageBin).Distinct().ToList();
+                // Bins from both lists, so a balance row in a bin with no inward entry is still
+                // reached.
+                var alreadyinputedbindata = inputFilterList.Select(x => x.StorageBin).Concat(balanceFilterList.Select(x => x.StorageBin)).Distinct().ToList();
                 var alreadyinputedproductdata = inputFilterList.Select(x => x.Product).Distinct().ToList();
                 var toberemovedproductdata = balanceFilterList.Select(x => x.Product).Distinct().ToList();
                 alreadyinputedproductdata.AddRange(toberemovedproductdata);
@@ -149,6 +149,12 @@ namespace PrivoLia
                                             }
                                             break;
                                         }
+                                    }
+                                    if (outputtempqty > 0)
+                                    {
+                                        balanceproductfilterdata.Select(x => { x.InputBalQty = outputtempqty; return x; }).ToList();
+                                        balanceproductfilterdata.Select(x => { x.InputQty = x.InputBalQty; return x; }).ToList();
+                                        finaldata.Add(balanceproductfilterdata[0]);
                                     }
                                 }
                                 else 
@@ -253,6 +259,12 @@ namespace PrivoLia
                                         }
                                         break;
                                     }
+                                }
+                                if (outputtempqty > 0)
+                                {
+                                    balanceproductfilterdata.Select(x => { x.InputBalQty = outputtempqty; return x; }).ToList();
+                                    balanceproductfilterdata.Select(x => { x.InputQty = x.InputBalQty; return x; }).ToList();
+                                    finaldata.Add(balanceproductfilterdata[0]);
                                 }
                             }
                             else
