@@ -276,11 +276,10 @@ namespace PrivoLia
                 var data = new StockValuationReportData();
                 data.Product = xele.Attribute("Product").Value;
 
-                // The check is on BinId but the name is looked up from LocationId, so a row with
-                // BinId and no LocationId throws.
+                // The storage bin name is looked up from BinId when that attribute is present.
                 if (xele.Attribute("BinId") != null)
                 {
-                    data.StorageBin = lh.GetCommonMstData(xele.Attribute("LocationId").Value).Name;
+                    data.StorageBin = lh.GetCommonMstData(xele.Attribute("BinId").Value).Name;
                 }
                 if (xele.Attribute("Description") != null)
                 {
