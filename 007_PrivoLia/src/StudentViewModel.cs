@@ -196,6 +196,12 @@ namespace PrivoLia
                 studentRecordXELE.Add(stuOtherXELE);
             }
 
+            if (bankInfoIsValid)
+            {
+                XElement stuBankXELE = this.GetStudentBankInfoDataXEle();
+                studentRecordXELE.Add(stuBankXELE);
+            }
+
             XElement currentEduXELE = this.GetCurrentEducationData();
             studentRecordXELE.Add(currentEduXELE);
             XElement otherEduXELE = this.GetPreviousEducationDataXEle();
@@ -263,7 +269,7 @@ namespace PrivoLia
                         , new XAttribute("MenuItemId", this._studentMstData.BaseData.TypeId)
                         , new XAttribute("TransId", this._studentMstData.BaseData.TypeId)
                         , new XAttribute("MstId", this._studentMstData.BaseData.Id)
-                        , new XAttribute("RNo", this._studentMstData.BaseData.TypeId)
+                        , new XAttribute("RNo", rowNo)
                         , new XAttribute("SubjectId", data.Subject.Id)
                         , new XAttribute("Description", data.Description)
                         );
@@ -689,8 +695,8 @@ namespace PrivoLia
 
         /// <summary>
         /// Returns true whenever MobileNo is non-empty. Otherwise it returns true unless every
-        /// listed condition holds together. Country and Document1 are tested for non-empty, while
-        /// the other strings are tested for empty. Gender and Caste must be non-null, because their
+        /// listed condition holds together. Every listed string is tested for empty.
+        /// Gender and Caste must be non-null, because their
         /// Id is read.
         /// </summary>
         public bool EnteredStudentDataIsValid()
@@ -701,8 +707,8 @@ namespace PrivoLia
            && string.IsNullOrEmpty(this._studentMstData.StudentGenInfo.BloodGroup)
                 && this._studentMstData.StudentGenInfo.Caste.Id <= 0
            && string.IsNullOrEmpty(this._studentMstData.StudentGenInfo.City)
-           && !string.IsNullOrEmpty(this._studentMstData.StudentGenInfo.Country)
-           && !string.IsNullOrEmpty(this._studentMstData.StudentGenInfo.Document1)
+           && string.IsNullOrEmpty(this._studentMstData.StudentGenInfo.Country)
+           && string.IsNullOrEmpty(this._studentMstData.StudentGenInfo.Document1)
            && string.IsNullOrEmpty(this._studentMstData.StudentGenInfo.Document2)
            && string.IsNullOrEmpty(this._studentMstData.StudentGenInfo.Father)
            && this._studentMstData.StudentGenInfo.Gender.Id <= 0

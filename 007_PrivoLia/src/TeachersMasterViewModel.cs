@@ -235,7 +235,7 @@ namespace PrivoLia
             StudentGeneralInfoData gen = _teachersMstData.TeacherGenInfo;
             return (!(string.IsNullOrEmpty(gen.Address1) && string.IsNullOrEmpty(gen.Address2) && gen.Age <= 0
                 && string.IsNullOrEmpty(gen.BloodGroup) && gen.Caste.Id <= 0 && string.IsNullOrEmpty(gen.City)
-                && !string.IsNullOrEmpty(gen.Country) && !string.IsNullOrEmpty(gen.Document1)
+                && string.IsNullOrEmpty(gen.Country) && string.IsNullOrEmpty(gen.Document1)
                 && string.IsNullOrEmpty(gen.Document2) && string.IsNullOrEmpty(gen.Father)
                 && gen.Gender.Id <= 0 && string.IsNullOrEmpty(gen.Mother))
                 || !string.IsNullOrEmpty(gen.MobileNo));
