@@ -13,7 +13,7 @@ namespace PrivoLia.ToolsModel
         public string Users
         {
             get { return users; }
-            set { users = value; }
+            set { users = value; FireProperyChanged("Users"); }
         }
 
 
@@ -22,7 +22,7 @@ namespace PrivoLia.ToolsModel
         public decimal Values
         {
             get { return values; }
-            set { values = value; }
+            set { values = value; FireProperyChanged("Values"); }
         }
 
         /// <summary>
@@ -33,7 +33,7 @@ namespace PrivoLia.ToolsModel
         public decimal Commission
         {
             get { return commission; }
-            set { commission = value; }
+            set { commission = value; FireProperyChanged("Commission"); }
         }
         public event PropertyChangedEventHandler PropertyChanged;
 
