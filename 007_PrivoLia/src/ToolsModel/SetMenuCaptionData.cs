@@ -77,6 +77,7 @@ namespace PrivoLia.ToolsModel
                     }
 
                 }
+                this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
             }
         }
         }
