@@ -32,9 +32,13 @@ namespace PrivoLia
 
         public void AssignComboBoxItemsSourceToList(Dictionary<ComboBox, IEnumerable<object>> list)
         {
-            foreach (var item in list)
+            foreach (var item in list.ToList())
             {
                 SetComboboxItemsourceToList(item.Key, item.Value);
+                if (item.Key.Tag != null)
+                {
+                    list[item.Key] = item.Key.ItemsSource as IEnumerable<object>;
+                }
             }
         }
         /// <summary>
