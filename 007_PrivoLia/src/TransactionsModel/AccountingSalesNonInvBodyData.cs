@@ -2854,6 +2854,7 @@ namespace PrivoLia.TransactionsModel
                         // values. Nothing in this class scales them by ExchangeRate or
                         // NewExchangeRate.
                         this.DiscInCC = this.disc * 1;
+                        this.totalDisc = this.disc;
                         // Subtracts the current gross field. A discount entered before any Qty or
                         // Rate change uses the gross from the last such change. The GrossMinusDisc
                         // assignment then reruns SetTaxRates.
