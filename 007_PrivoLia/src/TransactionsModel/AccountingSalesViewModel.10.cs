@@ -434,7 +434,7 @@ namespace PrivoLia.TransactionsModel {
                             _contraAccountCC = CDD.Account.Id;
                         }
 
-                        new VoucherDataHelper().AddLedgerDataXElement(_xLedger, _menuItemId, _transId, _chargesDedID, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Party.Id, _contraAccountCC, CDD.Cess, Decimal.Zero, CDD.LineInfo, 1, CDD.Cess, Decimal.Zero);
+                        new VoucherDataHelper().AddLedgerDataXElement(_xLedger, _menuItemId, _transId, _chargesDedID, filterList[0].DateAsyyyyMMdd, _headerData.Branch.Id, filterList[0].Party.Id, _contraAccountCC, CDD.Cess, Decimal.Zero, CDD.LineInfo, 1, CDD.Cess, Decimal.Zero);
                     }
                     if (CDD.CST != 0) {
 
