@@ -56,9 +56,9 @@ namespace PrivoLia
                     if ((LoginUserOptions.EnableSM || LoginUserOptions.EnableGarments || LoginUserOptions.EnableFootwear) && bvh.ValidationForAllBarcodeTypes(bd.IsSerialNoProduct))
                     {
                         // These filters read Barcode, MRP, PRate, SalesRate, ExpiryDate,
-                        // MarginRate, SDiscRate, ColorId, SizeId, RackId and StyleNo with no null
-                        // check. If any of them is absent, the lambda throws and the outer catch
-                        // ends the call. Barcode and StyleNo are compared case-insensitively, and
+                        // MarginRate and SDiscRate with no null check. If any of them is absent,
+                        // the lambda throws and the outer catch ends the call. A missing ColorId,
+                        // SizeId, RackId or StyleNo matches any row. Barcode and StyleNo are compared case-insensitively, and
                         // colour, size and rack ids are compared as strings.
                         bdata = _bodyDataSource.Where(x => x.Product.Id.Equals(product.Id) && x.Unit.Id.Equals(unit.Id) &&
                                x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower()) && x.MRP.Equals(Convert.ToDecimal(xele.Attribute("MRP").Value)) &&
@@ -67,10 +67,10 @@ namespace PrivoLia
                                x.ExpiryDate.Date.Equals(Convert.ToDateTime(xele.Attribute("ExpiryDate").Value).Date) &&
                                x.MarginPercentage.Equals(Convert.ToDecimal(xele.Attribute("MarginRate").Value)) &&
                                x.SaleDiscPercentage.Equals(Convert.ToDecimal(xele.Attribute("SDiscRate").Value)) &&
-                               x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) &&
-                               x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value) &&
-                               x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value) &&
-                                x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())).ToList();
+                               (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) &&
+                               (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)) &&
+                               (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)) &&
+                                (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))).ToList();
                     }
                     else
                     {
@@ -79,10 +79,10 @@ namespace PrivoLia
                         // and style number, so rate differences still merge into the same line.
                         bdata = _bodyDataSource.Where(x => x.Product.Id.Equals(product.Id) && x.Unit.Id.Equals(unit.Id) &&
                                x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower()) &&
-                               x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) &&
-                               x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value) &&
-                               x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value) &&
-                                x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())).ToList();
+                               (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) &&
+                               (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)) &&
+                               (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)) &&
+                                (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))).ToList();
                     }
                     if (bdata != null && bdata.Count > 0)
                     {

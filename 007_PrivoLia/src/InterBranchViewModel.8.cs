@@ -123,9 +123,10 @@ namespace PrivoLia
                             // For barcode-tracked products under supermarket, garments or footwear
                             // settings, a scan merges into an existing line only when every priced
                             // and batch attribute matches, so the same barcode at a different MRP,
-                            // rate, expiry or margin gets its own line. These attributes are read
-                            // without null checks, so a missing one throws and the scan is dropped
-                            // with an error message.
+                            // rate, expiry or margin gets its own line. The price, expiry, margin
+                            // and discount attributes are read without null checks, so a missing
+                            // one throws and the scan is dropped with an error message. A missing
+                            // ColorId, SizeId, RackId, StyleNo or UPLUG matches any line.
                             chk = _bodyDataSource.Where(x => x.Product.Id.Equals(product.Id) &&
                                     x.Unit.Id.Equals(unit.Id) &&
                                     x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower()) &&
@@ -135,11 +136,11 @@ namespace PrivoLia
                                     x.ExpiryDate.Date.Equals(Convert.ToDateTime(xele.Attribute("ExpiryDate").Value).Date) &&
                                     x.MarginPercentage.Equals(Convert.ToDecimal(xele.Attribute("MarginRate").Value)) &&
                                     x.SaleDiscPercentage.Equals(Convert.ToDecimal(xele.Attribute("SDiscRate").Value)) &&
-                                    x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) &&
-                                    x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value) &&
-                                    x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value) &&
-                                    x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()) &&
-                                    Convert.ToInt32(xele.Attribute("UPLUG").Value).Equals(x.UPLUG)).ToList();
+                                    (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) &&
+                                    (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)) &&
+                                    (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)) &&
+                                    (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())) &&
+                                    (xele.Attribute("UPLUG") == null || Convert.ToInt32(xele.Attribute("UPLUG").Value).Equals(x.UPLUG))).ToList();
                         }
                         else
                         {
@@ -149,11 +150,11 @@ namespace PrivoLia
                             chk = _bodyDataSource.Where(x => x.Product.Id.Equals(product.Id) &&
                                 x.Unit.Id.Equals(unit.Id) &&
                                 x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower()) &&
-                                x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) &&
-                                x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value) &&
-                                x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value) &&
-                                x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()) &&
-                                Convert.ToInt32(xele.Attribute("UPLUG").Value).Equals(x.UPLUG)
+                                (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) &&
+                                (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)) &&
+                                (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)) &&
+                                (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())) &&
+                                (xele.Attribute("UPLUG") == null || Convert.ToInt32(xele.Attribute("UPLUG").Value).Equals(x.UPLUG))
                                 ).ToList();
                         }
 

@@ -222,12 +222,12 @@ namespace RalbeFen
                                 // puts the scan on a new row instead.
                                 scannedBodyDataList = _viewModel._bodyDataSource.Where(x => x.Product.Id.Equals(product.Id) && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower()) &&
 
-                                x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) &&
+                                (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) &&
 
-                                x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value) &&
-                                x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value) &&
-                                 x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()) &&
-                                x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value))).ToList();
+                                (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)) &&
+                                (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)) &&
+                                 (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())) &&
+                                (xele.Attribute("UPLUG") == null || x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value)))).ToList();
 
                                 // When a matching line exists, the scan raises its quantity by one
                                 // and refreshes the rates, master data, tax ratios, currency and

@@ -280,10 +280,10 @@ namespace RalbeFen
                                         x.ExpiryDate.Date.Equals(Convert.ToDateTime(xele.Attribute("ExpiryDate").Value).Date) &&
                                         x.MarginPercentage.Equals(Convert.ToDecimal(xele.Attribute("MarginRate").Value)) &&
                                         x.SaleDiscPercentage.Equals(Convert.ToDecimal(xele.Attribute("SDiscRate").Value)) &&
-                                        x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) &&
-                                        x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value) &&
-                                        x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value) &&
-                                        x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())
+                                        (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) &&
+                                        (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)) &&
+                                        (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)) &&
+                                        (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))
                                   ).ToList();
                         }
                         else
@@ -295,10 +295,10 @@ namespace RalbeFen
                                       x => x.Product.Id.Equals(product.Id) &&
                                            x.Unit.Id.Equals(unit.Id) &&
                                            x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower()) &&
-                                           x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) &&
-                                           x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value) &&
-                                           x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value) &&
-                                           x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())
+                                           (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) &&
+                                           (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)) &&
+                                           (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)) &&
+                                           (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))
                                     ).ToList();
                         }
                         // Only the first match, l[0], is updated, even when several rows meet the

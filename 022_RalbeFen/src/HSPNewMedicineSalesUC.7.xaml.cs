@@ -160,18 +160,18 @@ namespace RalbeFen
                                         // A SalesRate on the line selects the first merge rule,
                                         // which matches product, unit, barcode, colour, size and
                                         // style number, with text compared case-insensitively.
-                                        // These comparisons read UnitId, Barcode, ColorId, SizeId
-                                        // and StyleNo with .Value, so each of those attributes has
-                                        // to be present.
+                                        // These comparisons read UnitId and Barcode with .Value,
+                                        // so both attributes have to be present. A missing
+                                        // ColorId, SizeId or StyleNo matches any row.
                                         if (convrate > 0)
                                         {
                                             list = _viewModel._bodyDataSource.
                                                           Where(x => x.Product.Id.Equals(PData.Id) &&
                                                           x.Unit.Id.ToString().Equals(xele.Attribute("UnitId").Value)
                                                           && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())
-                                                          && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)
-                                                          && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)
-                                                          && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())
+                                                          && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value))
+                                                          && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value))
+                                                          && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))
                                                           ).ToList();
                                         }
                                         else if (cf > 0)
@@ -180,10 +180,10 @@ namespace RalbeFen
                                                           Where(x => x.Product.Id.Equals(PData.Id) &&
                                                           x.Unit.Id.ToString().Equals(xele.Attribute("UnitId").Value)
                                                           && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())
-                                                          && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)
-                                                          && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)
+                                                          && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value))
+                                                          && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value))
                                                           && x.Rate.ToString().Equals(xele.Attribute("ConversionRate").Value.ToString())
-                                                          && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())
+                                                          && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))
                                                           ).ToList();
                                         }
                                         // Each merge adds one unit to the check. For example, with
@@ -410,9 +410,9 @@ namespace RalbeFen
                                             list = _viewModel._bodyDataSource.Where(x => x.Product.Id.Equals(PData.Id) &&
                                                         x.Unit.Id.ToString().Equals(xele.Attribute("UnitId").Value)
                                                         && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())
-                                                        && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)
-                                                        && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)
-                                                        && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())
+                                                        && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value))
+                                                        && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value))
+                                                        && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))
                                                         ).ToList();
                                         }
                                         else if (cf > 0)
@@ -420,10 +420,10 @@ namespace RalbeFen
                                             list = _viewModel._bodyDataSource.Where(x => x.Product.Id.Equals(PData.Id) &&
                                                         x.Unit.Id.ToString().Equals(xele.Attribute("UnitId").Value)
                                                         && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())
-                                                        && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)
-                                                        && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)
+                                                        && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value))
+                                                        && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value))
                                                         && x.Rate.ToString().Equals(xele.Attribute("ConversionRate").Value.ToString())
-                                                        && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())
+                                                        && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))
                                                         ).ToList();
                                         }
                                         decimal batchwithqty = 1;

@@ -243,14 +243,14 @@ namespace RalbeFen
                                 List<JewellerySalesInvoicesBodyData> bodyData = new List<JewellerySalesInvoicesBodyData>();
                                 // A row counts as the same line only when product, unit, barcode
                                 // (case-insensitive), colour, size, rack, style number
-                                // (case-insensitive) and UPLUG all match. Barcode, ColorId,
-                                // SizeId, RackId, StyleNo and UPLUG are read here without a null
-                                // check, so a missing attribute throws and surfaces through the
-                                // catch.
+                                // (case-insensitive) and UPLUG all match. Barcode is read here
+                                // without a null check, so a missing Barcode throws and surfaces
+                                // through the catch. A missing ColorId, SizeId, RackId, StyleNo or
+                                // UPLUG matches any row.
                                 bodyData = _viewModel._bodyDataSource.Where(x => x.Product.Id.Equals(product.Id) && x.Unit.Id.Equals(unit.Id) && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())
-                                    && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)
-                                    && x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value) && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())
-                                    && x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value))).ToList();
+                                    && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value))
+                                    && (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)) && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))
+                                    && (xele.Attribute("UPLUG") == null || x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value)))).ToList();
                                 if (bodyData != null && bodyData.Count > 0)
                                 {
                                     // Single-barcode products are never stopped by this check and

@@ -1120,8 +1120,8 @@ namespace PrivoLia.HospitalManagementModel
                     if (_bodyDataSource.Count > 0)
                     {
                         // Rows are matched by RNo. If no row matches, the margin entry is ignored,
-                        // and if several match, only the first is updated.
-                        List<MedicinesOpeningStockBodyData> result = _bodyDataSource.Where(x => x.RNo.Equals(Convert.ToInt32(productsDataXEle.Attribute("RNo").Value))).ToList();
+                        // and if several match, only the last, most recently loaded one is updated.
+                        List<MedicinesOpeningStockBodyData> result = _bodyDataSource.Where(x => x.RNo.Equals(Convert.ToInt32(productsDataXEle.Attribute("RNo").Value))).Reverse().ToList();
                         if (result.Count > 0)
                         {
                             if (productsDataXEle.Attribute("Rate") != null)
@@ -1584,11 +1584,11 @@ namespace PrivoLia.HospitalManagementModel
                                                             && x.MRP.Equals(Convert.ToDecimal(xele.Attribute("MRP").Value)) && x.PRate.Equals(Convert.ToDecimal(xele.Attribute("PRate").Value))
                                                             && x.SalesRate.Equals(Convert.ToDecimal(xele.Attribute("SalesRate").Value)) && x.ExpiryDate.Date.Equals(Convert.ToDateTime(xele.Attribute("ExpiryDate").Value).Date)
                                                             && x.MarginPercentage.Equals(Convert.ToDecimal(xele.Attribute("MarginRate").Value)) && x.SaleDiscPercentage.Equals(Convert.ToDecimal(xele.Attribute("SDiscRate").Value))
-                                                            && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value) && x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value) && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())).ToList();
+                                                            && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)) && (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)) && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))).ToList();
                         }                        
                         else
                         {
-                            _result = _bodyDataSource.Where(x => x.Product.Id.Equals(_product.Id) && x.Unit.Id.Equals(_unit.Id) && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower()) && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value) && x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value) && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())).ToList();
+                            _result = _bodyDataSource.Where(x => x.Product.Id.Equals(_product.Id) && x.Unit.Id.Equals(_unit.Id) && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower()) && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)) && (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)) && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))).ToList();
                         }
 
                         if (_result != null && _result.Count > 0)

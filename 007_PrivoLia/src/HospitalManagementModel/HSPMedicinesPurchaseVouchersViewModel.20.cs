@@ -66,10 +66,10 @@ namespace PrivoLia.HospitalManagementModel
                                         && x.ExpiryDate.Date.Equals(Convert.ToDateTime(xele.Attribute("ExpiryDate").Value).Date)
                                         && x.MarginPercentage.Equals(Convert.ToDecimal(xele.Attribute("MarginRate").Value))
                                         && x.SaleDiscPercentage.Equals(Convert.ToDecimal(xele.Attribute("SDiscRate").Value))
-                                        && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)
-                                        && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)
-                                        && x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)
-                                        && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())
+                                        && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value))
+                                        && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value))
+                                        && (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value))
+                                        && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))
                                         : false).ToList();
                         }
                         else
@@ -77,10 +77,10 @@ namespace PrivoLia.HospitalManagementModel
                             list = _bodyDataSource.Where(
                               x => x.Product.Id.Equals(product.Id)
                                   ? x.Unit.Id.Equals(unit.Id) && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())
-                                  && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)
-                                  && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)
-                                  && x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)
-                                  && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())
+                                  && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value))
+                                  && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value))
+                                  && (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value))
+                                  && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))
                                   : false).ToList();
                         }
 
@@ -266,9 +266,9 @@ namespace PrivoLia.HospitalManagementModel
                                     x => x.Product.Id.Equals(mainData.Id)
                                     && x.Unit.Id.ToString().Equals(xele.Attribute("UnitId").Value)
                                     && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())
-                                    && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)
-                                    && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)
-                                    && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())
+                                    && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value))
+                                    && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value))
+                                    && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))
                                        ).ToList();
                             }
                             else if (conversionRate > 0)
@@ -277,10 +277,10 @@ namespace PrivoLia.HospitalManagementModel
                                     x => x.Product.Id.Equals(mainData.Id)
                                     && x.Unit.Id.ToString().Equals(xele.Attribute("UnitId").Value)
                                     && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())
-                                    && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)
-                                    && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)
+                                    && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value))
+                                    && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value))
                                     && x.Rate.ToString().Equals(xele.Attribute("ConversionRate").Value.ToString())
-                                    && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())
+                                    && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))
                                        ).ToList();
                             }
 

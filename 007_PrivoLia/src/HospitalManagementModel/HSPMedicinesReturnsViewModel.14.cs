@@ -60,18 +60,18 @@ namespace PrivoLia.HospitalManagementModel
                         if (unit.Id == 0)
                             unit = mstBaseUnit.BaseUnit;
                         List<HSPMedicinesReturnsNewBodyData> bodydata = new List<HSPMedicinesReturnsNewBodyData>();
-                        // This lambda reads Barcode, ColorId, SizeId, RackId, StyleNo and UPLUG
-                        // without null checks. If any of them is missing from the scan, the
-                        // exception lands in the catch, which reports it, and the scan is dropped,
-                        // even when the line would be new.
+                        // This lambda reads Barcode without a null check. If it is missing from
+                        // the scan, the exception lands in the catch, which reports it, and the
+                        // scan is dropped, even when the line would be new. A missing ColorId,
+                        // SizeId, RackId, StyleNo or UPLUG matches any row.
                         bodydata = _bodyDataSource.Where(x => x.Product.Id.Equals(product.Id)
                                                                && x.Unit.Id.Equals(unit.Id)
                                                                && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())
-                                                               && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)
-                                                               && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)
-                                                               && x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)
-                                                               && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())
-                                                               && x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value)))
+                                                               && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value))
+                                                               && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value))
+                                                               && (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value))
+                                                               && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))
+                                                               && (xele.Attribute("UPLUG") == null || x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value))))
                                                     .ToList();
 
                         if ((bodydata != null) && (bodydata.Count > 0))//  if product exists
@@ -298,11 +298,11 @@ namespace PrivoLia.HospitalManagementModel
                         bodydata = _bodyDataSource.Where(x => x.Product.Id.Equals(product.Id)
                                                                && x.Unit.Id.Equals(unit.Id)
                                                                && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())
-                                                               && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)
-                                                               && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)
-                                                               && x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)
-                                                               && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())
-                                                               && x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value)))
+                                                               && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value))
+                                                               && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value))
+                                                               && (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value))
+                                                               && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))
+                                                               && (xele.Attribute("UPLUG") == null || x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value))))
                                                     .ToList();
 
                         // Each scan adds this step: 1 by default, or the product weight when the

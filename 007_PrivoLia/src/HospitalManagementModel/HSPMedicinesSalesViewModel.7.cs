@@ -90,19 +90,19 @@ namespace PrivoLia.HospitalManagementModel
                             // zero, nothing is searched and the scan always makes a new line.
                             if (salesRate > 0)
                             {
-                                // This match reads UnitId, Barcode, ColorId, SizeId and StyleNo
-                                // without null checks. If any of them is absent, the exception is
-                                // caught and the scan is dropped.
+                                // This match reads UnitId and Barcode without null checks. If
+                                // either is absent, the exception is caught and the scan is
+                                // dropped. A missing ColorId, SizeId or StyleNo matches any row.
                                 listOfDT = _bodyDataSource.Where(x => x.Product.Id.Equals(_mProduct.Id) && x.Unit.Id.ToString().Equals(xele.Attribute("UnitId").Value)
-                    && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower()) && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)
-                    && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())).ToList();
+                    && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower()) && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value))
+                    && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))).ToList();
                             }
 
                             else if (conversionRate > 0)
                             {
                                 listOfDT = _bodyDataSource.Where(x => x.Product.Id.Equals(_mProduct.Id) && x.Unit.Id.ToString().Equals(xele.Attribute("UnitId").Value)
-                    && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower()) && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value) && x.Rate.ToString().Equals(xele.Attribute("ConversionRate").Value.ToString())
-                    && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())).ToList();
+                    && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower()) && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)) && x.Rate.ToString().Equals(xele.Attribute("ConversionRate").Value.ToString())
+                    && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))).ToList();
                             }
 
                             // Each repeat scan is treated as adding one conversion unit, that is
@@ -321,11 +321,12 @@ namespace PrivoLia.HospitalManagementModel
                             if (_mUnit.Id == 0)
                                 _mUnit = mbu.BaseUnit;
                             List<HSPMedicinesSalesBodyData> listOfDT = new List<HSPMedicinesSalesBodyData>();
-                            // This match reads Barcode, ColorId, SizeId, RackId, StyleNo and UPLUG
-                            // without null checks. UPLUG must be an integer.
-                            listOfDT = _bodyDataSource.Where(x => x.Product.Id.Equals(product.Id) && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower()) && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)
-                     && x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value) && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())
-                    && x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value))).ToList();
+                            // This match reads Barcode without a null check. A missing ColorId,
+                            // SizeId, RackId, StyleNo or UPLUG matches any row; a present UPLUG
+                            // must be an integer.
+                            listOfDT = _bodyDataSource.Where(x => x.Product.Id.Equals(product.Id) && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower()) && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value))
+                     && (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)) && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))
+                    && (xele.Attribute("UPLUG") == null || x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value)))).ToList();
                             decimal looseQty = 1;
 
                             if (listOfDT != null && listOfDT.Count > 0)

@@ -1809,7 +1809,8 @@ namespace PrivoLia.JewelleryModel
                         // For these modes, barcode products also need rates, expiry, margin and
                         // discount to match before a scan counts as the same row. Otherwise
                         // identity, unit, barcode, colour, size, rack, style and UPLUG are enough.
-                        // These attributes must be present in the scan XML.
+                        // These attributes must be present in the scan XML, except ColorId,
+                        // SizeId, RackId, StyleNo and UPLUG, which match any row when missing.
                         if ((LoginUserOptions.EnableSM || LoginUserOptions.EnableGarments || LoginUserOptions.EnableFootwear) && bvh.ValidationForAllBarcodeTypes(mstBaseUnitData.IsSerialNoProduct))
                         {
                             filteredList = _bodyDataSource
@@ -1822,11 +1823,11 @@ namespace PrivoLia.JewelleryModel
                                     && x.ExpiryDate.Date.Equals(Convert.ToDateTime(xele.Attribute("ExpiryDate").Value).Date)
                                     && x.MarginPercentage.Equals(Convert.ToDecimal(xele.Attribute("MarginRate").Value))
                                     && x.SaleDiscPercentage.Equals(Convert.ToDecimal(xele.Attribute("SDiscRate").Value))
-                                    && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)
-                                    && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)
-                                    && x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)
-                                    && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())
-                                    && Convert.ToInt32(xele.Attribute("UPLUG").Value).Equals(x.UPLUG)
+                                    && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value))
+                                    && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value))
+                                    && (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value))
+                                    && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))
+                                    && (xele.Attribute("UPLUG") == null || Convert.ToInt32(xele.Attribute("UPLUG").Value).Equals(x.UPLUG))
                                     ).ToList();
                         }
                         else
@@ -1835,11 +1836,11 @@ namespace PrivoLia.JewelleryModel
                                  .Where(x => x.Product.Id.Equals(product.Id)
                                      && x.Unit.Id.Equals(unit.Id)
                                      && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())
-                                     && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)
-                                     && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)
-                                     && x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)
-                                     && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())
-                                     && Convert.ToInt32(xele.Attribute("UPLUG").Value).Equals(x.UPLUG)
+                                     && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value))
+                                     && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value))
+                                     && (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value))
+                                     && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))
+                                     && (xele.Attribute("UPLUG") == null || Convert.ToInt32(xele.Attribute("UPLUG").Value).Equals(x.UPLUG))
                                      ).ToList();
                         }
 

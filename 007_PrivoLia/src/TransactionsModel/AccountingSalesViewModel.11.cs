@@ -292,11 +292,11 @@ namespace PrivoLia.TransactionsModel
                                                                x.ExpiryDate.Date.Equals(Convert.ToDateTime(xele.Attribute("ExpiryDate").Value).Date) &&
                                                                x.MarginPercentage.Equals(Convert.ToDecimal(xele.Attribute("MarginRate").Value)) &&
                                                                x.SaleDiscPercentage.Equals(Convert.ToDecimal(xele.Attribute("SDiscRate").Value)) &&
-                                                               x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) &&
-                                                               x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value) &&
-                                                               x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value) &&
-                                                               x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()) &&
-                                                               x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value))
+                                                               (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) &&
+                                                               (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)) &&
+                                                               (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)) &&
+                                                               (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())) &&
+                                                               (xele.Attribute("UPLUG") == null || x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value)))
                                                              ).ToList();
 
                             }
@@ -306,11 +306,11 @@ namespace PrivoLia.TransactionsModel
                                                                    x.Product.Id.Equals(product.Id) &&
                                                                    x.Unit.Id.Equals(unit.Id) &&
                                                                    x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower()) &&
-                                                                   x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) &&
-                                                                   x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value) &&
-                                                                   x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value) &&
-                                                                   x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()) &&
-                                                                   x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value))
+                                                                   (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) &&
+                                                                   (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)) &&
+                                                                   (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)) &&
+                                                                   (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())) &&
+                                                                   (xele.Attribute("UPLUG") == null || x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value)))
                                                                  ).ToList();
                             }
 

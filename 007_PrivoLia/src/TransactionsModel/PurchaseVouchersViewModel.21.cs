@@ -54,10 +54,10 @@ namespace PrivoLia.TransactionsModel
                             LoginUserOptions.EnableFootwear) &&
                             bvh.ValidationForAllBarcodeTypes(mstBaseUnitData.IsSerialNoProduct))
                         {
-                            // These comparisons read Barcode, MRP, rates, ExpiryDate, MarginRate,
-                            // SDiscRate, ColorId, SizeId, RackId and StyleNo without null checks,
-                            // so a scan missing any of them throws, is swallowed, and no row is
-                            // added.
+                            // These comparisons read Barcode, MRP, rates, ExpiryDate, MarginRate
+                            // and SDiscRate without null checks, so a scan missing any of them
+                            // throws, is swallowed, and no row is added. A missing ColorId,
+                            // SizeId, RackId or StyleNo matches any row.
                             list = _bodyDataSource.Where(x =>
                                 x.Product.Id.Equals(product.Id) &&
                                 x.Unit.Id.Equals(unit.Id) &&
@@ -68,20 +68,20 @@ namespace PrivoLia.TransactionsModel
                                  x.ExpiryDate.Date.Equals(Convert.ToDateTime(xele.Attribute("ExpiryDate").Value).Date) &&
                                 x.MarginPercentage.Equals(Convert.ToDecimal(xele.Attribute("MarginRate").Value)) &&
                                 x.SaleDiscPercentage.Equals(Convert.ToDecimal(xele.Attribute("SDiscRate").Value)) &&
-                                x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) &&
-                                x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value) &&
-                                x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value) &&
-                                x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())).ToList();
+                                (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) &&
+                                (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)) &&
+                                (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)) &&
+                                (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))).ToList();
                         }
                         else
                         {
                             list = _bodyDataSource.Where(x => x.Product.Id.Equals(product.Id) &&
                             x.Unit.Id.Equals(unit.Id) &&
                             x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower()) &&
-                            x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) &&
-                            x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value) &&
-                            x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value) &&
-                            x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())).ToList();
+                            (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) &&
+                            (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)) &&
+                            (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)) &&
+                            (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))).ToList();
                         }
                         if (list != null && list.Count > 0)
                         {

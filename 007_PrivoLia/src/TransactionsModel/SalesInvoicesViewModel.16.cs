@@ -56,10 +56,11 @@ namespace PrivoLia.TransactionsModel
                         if ((LoginUserOptions.EnableSM || LoginUserOptions.EnableGarments || LoginUserOptions.EnableFootwear) && bvh.ValidationForAllBarcodeTypes(baseUnitdata.IsSerialNoProduct))
                         {
                             // The strict match applies when a garment, footwear or SM option is on
-                            // and the product's barcode type passes the validator. Every listed
-                            // attribute must then be present. A missing one makes .Value or
-                            // Convert throw inside the lambda, and the catch reports it and drops the
-                            // whole scan.
+                            // and the product's barcode type passes the validator. The price,
+                            // expiry, margin and discount attributes must then be present. A missing
+                            // one makes .Value or Convert throw inside the lambda, and the catch
+                            // reports it and drops the whole scan. A missing ColorId, SizeId,
+                            // RackId, StyleNo or UPLUG matches any line.
                             list = _bodyDataSource.Where(x =>
                                 x.Product.Id.Equals(product.Id) &&
                                 x.Unit.Id.Equals(unit.Id) &&
@@ -70,27 +71,27 @@ namespace PrivoLia.TransactionsModel
                                 x.ExpiryDate.Date.Equals(Convert.ToDateTime(xele.Attribute("ExpiryDate").Value).Date) &&
                                 x.MarginPercentage.Equals(Convert.ToDecimal(xele.Attribute("MarginRate").Value)) &&
                                 x.SaleDiscPercentage.Equals(Convert.ToDecimal(xele.Attribute("SDiscRate").Value)) &&
-                                x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) &&
-                                x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value) &&
-                                x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value) &&
-                                      x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()) &&
-                                           x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value))
+                                (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) &&
+                                (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)) &&
+                                (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)) &&
+                                      (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())) &&
+                                           (xele.Attribute("UPLUG") == null || x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value)))
                                 ).ToList();
                         }
                         else
                         {
-                            // The loose match still reads Barcode, ColorId, SizeId, RackId,
-                            // StyleNo and UPLUG without null checks. Ids are compared as strings,
-                            // so "05" in the XML never matches Id 5.
+                            // The loose match still reads Barcode without a null check; a missing
+                            // ColorId, SizeId, RackId, StyleNo or UPLUG matches any line. Ids are
+                            // compared as strings, so "05" in the XML never matches Id 5.
                             list = _bodyDataSource.Where(x =>
                                 x.Product.Id.Equals(product.Id) &&
                                 x.Unit.Id.Equals(unit.Id) &&
                                 x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())
-                                && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) &&
-                                x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value) &&
-                                x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value) &&
-                                      x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()) &&
-                                           x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value))
+                                && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) &&
+                                (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)) &&
+                                (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)) &&
+                                      (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())) &&
+                                           (xele.Attribute("UPLUG") == null || x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value)))
                                 ).ToList();
                         }
 
@@ -266,11 +267,11 @@ namespace PrivoLia.TransactionsModel
                                 x.ExpiryDate.Date.Equals(Convert.ToDateTime(xele.Attribute("ExpiryDate").Value).Date) &&
                                 x.MarginPercentage.Equals(Convert.ToDecimal(xele.Attribute("MarginRate").Value)) &&
                                 x.SaleDiscPercentage.Equals(Convert.ToDecimal(xele.Attribute("SDiscRate").Value)) &&
-                                x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) &&
-                                x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value) &&
-                                x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value) &&
-                                      x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()) &&
-                                           x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value))
+                                (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) &&
+                                (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)) &&
+                                (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)) &&
+                                      (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())) &&
+                                           (xele.Attribute("UPLUG") == null || x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value)))
                                 ).ToList();
 
                         }
@@ -280,11 +281,11 @@ namespace PrivoLia.TransactionsModel
                                 x.Product.Id.Equals(product.Id) &&
                                 x.Unit.Id.Equals(unit.Id) &&
                                 x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())
-                                && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) &&
-                                x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value) &&
-                                x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value) &&
-                                      x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()) &&
-                                           x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value))
+                                && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) &&
+                                (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)) &&
+                                (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)) &&
+                                      (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())) &&
+                                           (xele.Attribute("UPLUG") == null || x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value)))
                                 ).ToList();
                         }
                         Decimal qtyToBeAdded = 1;

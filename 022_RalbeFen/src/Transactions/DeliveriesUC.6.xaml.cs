@@ -308,7 +308,8 @@ namespace RalbeFen.Transactions
                         // a line merges only if its rates, MRP, expiry date, margin and discount
                         // also match. Otherwise barcode, unit, colour, size, rack, style and UPLUG
                         // are enough. These attributes are read without null checks, so each one
-                        // must be present on the element.
+                        // must be present on the element, except ColorId, SizeId, RackId, StyleNo
+                        // and UPLUG, which match any line when missing.
                         if ((LoginUserOptions.EnableSM || LoginUserOptions.EnableGarments || LoginUserOptions.EnableFootwear) && _viewModel.bvh.ValidationForAllBarcodeTypes(mstBaseUnitData.IsSerialNoProduct))
                         {
                             SalesInvoicesBodyExistingData = _viewModel._bodyDataSource.Where(x => x.Product.Id.Equals(productData.Id)
@@ -320,22 +321,22 @@ namespace RalbeFen.Transactions
                                         x.ExpiryDate.Date.Equals(Convert.ToDateTime(xele.Attribute("ExpiryDate").Value).Date) &&
                                         x.MarginPercentage.Equals(Convert.ToDecimal(xele.Attribute("MarginRate").Value)) &&
                                         x.SaleDiscPercentage.Equals(Convert.ToDecimal(xele.Attribute("SDiscRate").Value)) &&
-                                        x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) &&
-                                        x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value) &&
-                                        x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value) &&
-                                        x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()) &&
-                                        x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value))).ToList();
+                                        (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) &&
+                                        (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)) &&
+                                        (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)) &&
+                                        (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())) &&
+                                        (xele.Attribute("UPLUG") == null || x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value)))).ToList();
                         }
                         else
                         {
                             SalesInvoicesBodyExistingData = _viewModel._bodyDataSource.Where(x => x.Product.Id.Equals(productData.Id)
                                    && x.Unit.Id.Equals(unitData.Id) &&
                                    x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower()) &&
-                                   x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) &&
-                                   x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value) &&
-                                   x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value) &&
-                                   x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()) &&
-                                   x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value))).ToList();
+                                   (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) &&
+                                   (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)) &&
+                                   (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)) &&
+                                   (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())) &&
+                                   (xele.Attribute("UPLUG") == null || x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value)))).ToList();
                         }
 
                         if (SalesInvoicesBodyExistingData != null && SalesInvoicesBodyExistingData.Count > 0)

@@ -358,9 +358,11 @@ namespace RalbeFen.Transactions
                         // pricing starts a new row.
                         if ((LoginUserOptions.EnableSM || LoginUserOptions.EnableGarments || LoginUserOptions.EnableFootwear) && bvh.ValidationForAllBarcodeTypes(bData.IsSerialNoProduct))
                         {
-                            // Every attribute read here must be present on the scanned element,
-                            // and every row field read here must be non-null. If one is missing,
-                            // the query throws and the scan is dropped with an error message.
+                            // Every attribute read here except ColorId, SizeId, RackId, StyleNo
+                            // and UPLUG, which match any row when missing, must be present on the
+                            // scanned element, and every row field read here must be non-null. If
+                            // one is missing, the query throws and the scan is dropped with an
+                            // error message.
                             mdata = _viewModel._bodyDataSource.Where(x => x.Product.Id.Equals(product.Id)
                             && x.Unit.Id.Equals(unit.Id)
                             && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())
@@ -370,10 +372,10 @@ namespace RalbeFen.Transactions
                             && x.ExpiryDate.Date.Equals(Convert.ToDateTime(xele.Attribute("ExpiryDate").Value).Date)
                             && x.MarginPercentage.Equals(Convert.ToDecimal(xele.Attribute("MarginRate").Value))
                             && x.SaleDiscPercentage.Equals(Convert.ToDecimal(xele.Attribute("SDiscRate").Value))
-                            && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)
-                            && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)
-                            && x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)
-                            && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())).ToList();
+                            && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value))
+                            && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value))
+                            && (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value))
+                            && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))).ToList();
                         }
                         else
                         {
@@ -382,10 +384,10 @@ namespace RalbeFen.Transactions
                             mdata = _viewModel._bodyDataSource.Where(x => x.Product.Id.Equals(product.Id)
                             && x.Unit.Id.Equals(unit.Id)
                             && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())
-                            && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)
-                            && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)
-                            && x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)
-                            && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())).ToList();
+                            && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value))
+                            && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value))
+                            && (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value))
+                            && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))).ToList();
                         }
                         if (mdata != null && mdata.Count > 0)
                         {

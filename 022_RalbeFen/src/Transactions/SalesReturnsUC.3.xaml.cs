@@ -241,8 +241,9 @@ namespace RalbeFen.Transactions
                                 // mode, a row counts as the same line only if MRP, rates, expiry
                                 // date, margin and discount also match. Otherwise barcode, unit
                                 // and the colour, size, rack, style and UPLUG fields are enough.
-                                // Every attribute named in the filter must exist on the element,
-                                // or reading .Value throws.
+                                // Every attribute named in the filter except ColorId, SizeId,
+                                // RackId, StyleNo and UPLUG, which match any row when missing, must
+                                // exist on the element, or reading .Value throws.
                                 if ((LoginUserOptions.EnableSM || LoginUserOptions.EnableGarments || LoginUserOptions.EnableFootwear) && _viewModel.bvh.ValidationForAllBarcodeTypes(baseUnit.IsSerialNoProduct))
                                 {
                                     bList = _viewModel._bodyDataSource.Where(x =>
@@ -254,15 +255,15 @@ namespace RalbeFen.Transactions
                                     x.ExpiryDate.Date.Equals(Convert.ToDateTime(xele.Attribute("ExpiryDate").Value).Date) &&
                                     x.MarginPercentage.Equals(Convert.ToDecimal(xele.Attribute("MarginRate").Value)) &&
                                     x.SaleDiscPercentage.Equals(Convert.ToDecimal(xele.Attribute("SDiscRate").Value)) &&
-                                    x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value) &&
-                                    x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value) && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()) && x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value)))).ToList();
+                                    (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)) &&
+                                    (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)) && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())) && (xele.Attribute("UPLUG") == null || x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value))))).ToList();
                                 }
                                 else
                                 {
                                     bList = _viewModel._bodyDataSource.Where(x =>
                                     x.Product.Id.Equals(product.Id) && (x.Unit.Id.Equals(unit.Id) && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())) &&
-                                    x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value) &&
-                                    x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value) && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()) && x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value))).ToList();
+                                    (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)) &&
+                                    (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)) && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())) && (xele.Attribute("UPLUG") == null || x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value)))).ToList();
                                 }
 
                                 if (bList != null && bList.Count > 0)

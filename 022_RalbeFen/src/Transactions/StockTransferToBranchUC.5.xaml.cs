@@ -396,8 +396,9 @@ namespace RalbeFen.Transactions
                             // With serial, garment or footwear modes on and a barcode-type
                             // product, rows match only when rates, expiry, margin and discount
                             // also agree; otherwise a looser key is used. Any of these attributes
-                            // missing makes the Value access throw inside the lambda, which the
-                            // empty catch swallows.
+                            // missing, other than ColorId, SizeId, RackId, StyleNo and UPLUG, which
+                            // then match any row, makes the Value access throw inside the lambda,
+                            // which the empty catch swallows.
                             if ((LoginUserOptions.EnableSM || LoginUserOptions.EnableGarments || LoginUserOptions.EnableFootwear) && _viewModel.bvh.ValidationForAllBarcodeTypes(mbUnitdata.IsSerialNoProduct))
                             {
                                 orderLists = _viewModel._bodyDataSource
@@ -410,11 +411,11 @@ namespace RalbeFen.Transactions
                                         && x.ExpiryDate.Date.Equals(Convert.ToDateTime(xele.Attribute("ExpiryDate").Value).Date)
                                         && x.MarginPercentage.Equals(Convert.ToDecimal(xele.Attribute("MarginRate").Value))
                                         && x.SaleDiscPercentage.Equals(Convert.ToDecimal(xele.Attribute("SDiscRate").Value))
-                                        && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)
-                                        && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)
-                                        && x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)
-                                        && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())
-                                        && x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value))
+                                        && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value))
+                                        && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value))
+                                        && (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value))
+                                        && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))
+                                        && (xele.Attribute("UPLUG") == null || x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value)))
                                 ).ToList();
 
                             }
@@ -424,11 +425,11 @@ namespace RalbeFen.Transactions
                                 .Where(x => x.Product.Id.Equals(pdata.Id)
                                         && x.Unit.Id.Equals(unit.Id)
                                         && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())
-                                && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)
-                                && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)
-                                && x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)
-                                && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())
-                                && x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value))
+                                && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value))
+                                && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value))
+                                && (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value))
+                                && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))
+                                && (xele.Attribute("UPLUG") == null || x.UPLUG.Equals(Convert.ToInt32(xele.Attribute("UPLUG").Value)))
                                 ).ToList();
                             }
 
