@@ -1191,11 +1191,13 @@ namespace PrivoLia
                 _headerData.PriceList = lh.GetCommonMstData(dataXEle.Attribute("PriceListId").Value);
 
                 long agentId = Convert.ToInt64(dataXEle.Attribute("AgentId").Value);
-                // Agent is looked up in the loaded AgentList; indexing [0] throws when the stored
-                // id is absent from that list.
+                // Agent is looked up in the loaded AgentList; it keeps its earlier value when the
+                // stored id is absent from that list.
                 if (agentId > 0)
                 {
-                    _headerData.Agent = AgentList.Where(x => x.Id.Equals(agentId)).ToList()[0];
+                    var agent = AgentList.Where(x => x.Id.Equals(agentId)).FirstOrDefault();
+                    if (agent != null)
+                        _headerData.Agent = agent;
                 }
                 _headerData.Transporter = lh.GetCommonMstData(dataXEle.Attribute("TransporterId").Value);
                 _headerData.VoucherType = lh.GetCommonMstData(dataXEle.Attribute("VoucherTypeId").Value);

@@ -349,11 +349,13 @@ namespace PrivoLia
                 }
                 _headerData.PriceList = lh.GetCommonMstData(headerEle.Attribute("PriceListId").Value);
                 long agentId = Convert.ToInt64(headerEle.Attribute("AgentId").Value);
-                // An agent id of zero or less leaves the current Agent as it is. A positive id not
-                // present in AgentList throws, because element zero of an empty list is read.
+                // An agent id of zero or less, or a positive id not present in AgentList, leaves
+                // the current Agent as it is.
                 if (agentId > 0)
                 {
-                    _headerData.Agent = AgentList.Where(x => x.Id.Equals(agentId)).ToList()[0];
+                    var agent = AgentList.Where(x => x.Id.Equals(agentId)).FirstOrDefault();
+                    if (agent != null)
+                        _headerData.Agent = agent;
                 }
                 _headerData.Transporter = lh.GetCommonMstData(headerEle.Attribute("TransporterId").Value);
                 _headerData.VoucherType = lh.GetCommonMstData(headerEle.Attribute("VoucherTypeId").Value);

@@ -340,9 +340,10 @@ namespace PrivoLia
                 long agentId = Convert.ToInt64(item.Attribute("AgentId").Value);
                 if (agentId > 0)
                 {
-                    // The agent must exist in AgentList; if it is missing, indexing the empty
-                    // result throws.
-                    _headerData.Agent = AgentList.Where(x => x.Id.Equals(agentId)).ToList()[0];
+                    // If the agent is missing from AgentList, Agent keeps its earlier value.
+                    var agent = AgentList.Where(x => x.Id.Equals(agentId)).FirstOrDefault();
+                    if (agent != null)
+                        _headerData.Agent = agent;
                 }
                 _headerData.Transporter = lh.GetCommonMstData(item.Attribute("TransporterId").Value);
                 _headerData.VoucherType = lh.GetCommonMstData(item.Attribute("VoucherTypeId").Value);

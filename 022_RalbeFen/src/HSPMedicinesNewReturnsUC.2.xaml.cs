@@ -252,9 +252,10 @@ namespace RalbeFen
 
                 if (agentId > 0)
                 {
-                    // A positive agent id must exist in AgentList, because the first match is
-                    // taken by index.
-                    _viewModel._headerData.Agent = _viewModel.AgentList.Where(x => x.Id.Equals(agentId)).ToList()[0];
+                    // A positive agent id not in AgentList leaves Agent unchanged.
+                    var agent = _viewModel.AgentList.Where(x => x.Id.Equals(agentId)).FirstOrDefault();
+                    if (agent != null)
+                        _viewModel._headerData.Agent = agent;
                 }
                 _viewModel._headerData.Transporter = lh.GetCommonMstData(haderXEle.Attribute(ConstantsClass.TransporterId).Value);
                 // BaseData.Id is taken from the VoucherTypeId attribute. The patient lookup in

@@ -77,9 +77,11 @@ namespace RalbeFen
                 long agentId = Convert.ToInt64(xele.Attribute("AgentId").Value);
                 if (agentId > 0)
                 {
-                    // The agent must exist in AgentList, or indexing [0] throws. An AgentId of 0
-                    // or less leaves Agent unchanged.
-                    _viewModel._headerData.Agent = _viewModel.AgentList.Where(x => x.Id.Equals(agentId)).ToList()[0];
+                    // An agent not in AgentList, or an AgentId of 0 or less, leaves Agent
+                    // unchanged.
+                    var agent = _viewModel.AgentList.Where(x => x.Id.Equals(agentId)).FirstOrDefault();
+                    if (agent != null)
+                        _viewModel._headerData.Agent = agent;
                 }
 
                 _viewModel._headerData.Transporter = lh.GetCommonMstData(xele.Attribute("TransporterId").Value);

@@ -314,8 +314,10 @@ namespace RalbeFen
                 long agentId = Convert.ToInt64(y.Attribute("AgentId").Value);
                 if (agentId > 0)
                 {
-                    // Index 0 throws if the agent id is not found in AgentList.
-                    _viewModel._headerData.Agent = _viewModel.AgentList.Where(x => x.Id.Equals(agentId)).ToList()[0];
+                    // If the agent id is not found in AgentList, Agent is left unchanged.
+                    var agent = _viewModel.AgentList.Where(x => x.Id.Equals(agentId)).FirstOrDefault();
+                    if (agent != null)
+                        _viewModel._headerData.Agent = agent;
                 }
 
                 _viewModel._headerData.Transporter = lh.GetCommonMstData(y.Attribute("TransporterId").Value);

@@ -774,11 +774,13 @@ namespace RalbeFen
                         _viewModel._headerData.DiscStructure = lh.GetCommonMstData(hdr.Attribute("SHEdCessAccountId").Value);
                     }
                     var agentId = Convert.ToInt64(hdr.Attribute("AgentId").Value);
-                    // An agent id of zero leaves the agent unchanged. A positive id must be in
-                    // AgentList.
+                    // An agent id of zero, or a positive id not in AgentList, leaves the agent
+                    // unchanged.
                     if (agentId > 0)
                     {
-                        _viewModel._headerData.Agent = _viewModel.AgentList.Where(x => x.Id.Equals(agentId)).ToList()[0];
+                        var agent = _viewModel.AgentList.Where(x => x.Id.Equals(agentId)).FirstOrDefault();
+                        if (agent != null)
+                            _viewModel._headerData.Agent = agent;
                     }
                     _viewModel._headerData.Transporter = lh.GetCommonMstData(hdr.Attribute("TransporterId").Value);
                     _viewModel._headerData.VoucherType = lh.GetCommonMstData(hdr.Attribute("VoucherTypeId").Value);

@@ -327,11 +327,12 @@ namespace PrivoLia.ProductionModels
                 long agentId = Convert.ToInt64(headerData.Attribute("AgentId").Value);
 
                 // The agent is taken as the first list match; a positive id missing from AgentList
-                // makes indexing the empty list throw.
+                // leaves Agent unchanged.
                 if (agentId > 0)
                 {
-                    _headerData.Agent =
-                                AgentList.Where(x => x.Id.Equals(agentId)).ToList()[0];
+                    var agent = AgentList.Where(x => x.Id.Equals(agentId)).FirstOrDefault();
+                    if (agent != null)
+                        _headerData.Agent = agent;
                 }
 
                 _headerData.Transporter = lh.GetCommonMstData(

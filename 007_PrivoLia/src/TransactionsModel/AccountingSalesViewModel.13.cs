@@ -334,9 +334,10 @@ namespace PrivoLia.TransactionsModel
                         long agentId = Convert.ToInt64(items.Attribute("AgentId").Value);
                         if (agentId > 0)
                         {
-                            // The agent must exist in AgentList. Otherwise indexing the empty list
-                            // throws.
-                            _headerData.Agent = AgentList.Where(x => x.Id.Equals(agentId)).ToList()[0];
+                            // If the agent is not in AgentList, Agent keeps its earlier value.
+                            var agent = AgentList.Where(x => x.Id.Equals(agentId)).FirstOrDefault();
+                            if (agent != null)
+                                _headerData.Agent = agent;
                         }
 
                         if (items.Attribute("TransporterId") != null && Convert.ToInt64(items.Attribute("TransporterId").Value) > 0)

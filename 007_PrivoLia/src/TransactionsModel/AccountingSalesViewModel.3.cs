@@ -99,9 +99,11 @@ namespace PrivoLia.TransactionsModel
                 Int64 agentId = Convert.ToInt64(eleOrder.Attribute("AgentId").Value);
                 if (agentId>0)
                 {
-                    // Indexing [0] throws if agentId is positive but not in AgentList. The list
-                    // has to be loaded before this call.
-                    _headerData.Agent = AgentList.Where(x => x.Id.Equals(agentId)).ToList()[0];
+                    // If agentId is positive but not in AgentList, Agent keeps its earlier value.
+                    // The list has to be loaded before this call.
+                    var agent = AgentList.Where(x => x.Id.Equals(agentId)).FirstOrDefault();
+                    if (agent != null)
+                        _headerData.Agent = agent;
                 }
                 if (eleOrder.Attribute("TransporterId") != null && Convert.ToInt64(eleOrder.Attribute("TransporterId").Value) > 0)
                     _headerData.Transporter = lh.GetCommonMstData(eleOrder.Attribute("TransporterId").Value);
