@@ -43,6 +43,8 @@ namespace PrivoLia.TransactionsModel
 
         private string status = string.Empty;
 
+        private bool clearedApplied = false;
+
         private long againestTransId = 0;
 
         private int againestRNo = 0;
@@ -480,10 +482,12 @@ namespace PrivoLia.TransactionsModel
                 _viewModel._summaryData.PreviousUnclearedDebits = _viewModel._previousBodyDataSource.Where(x => x.Status.Equals("")).Sum(x => x.Debit);
                 _viewModel._summaryData.PreviousUnclearedCredits = _viewModel._previousBodyDataSource.Where(x => x.Status.Equals("")).Sum(x => x.Credit);
 
-                // This line's amounts are added to the bank balance on each assignment of
-                // "Cleared", including a repeat assignment of the same value.
-                if (Status == "Cleared")
+                // This line's amounts are added to the bank balance when it becomes "Cleared"
+                // and taken off again when it leaves that status.
+                bool isCleared = Status == "Cleared";
+                if (isCleared != clearedApplied)
                 {
+                    decimal sign = isCleared ? decimal.One : decimal.MinusOne;
                     // This drops the last three characters, the " Dr" or " Cr" suffix written
                     // below. The string must be at least three characters long, or Remove throws.
                     // A zero balance is stored as "0.00", and trimming it leaves "0", which still
@@ -498,7 +502,7 @@ namespace PrivoLia.TransactionsModel
 
                     // Debits raise the balance and credits lower it. Example: "1500.00 Dr" with a
                     // debit of 200 gives 1700.00 Dr.
-                    decimal balance_as_per_bank_incc = amount_incc + debitInCC - creditInCC;
+                    decimal balance_as_per_bank_incc = amount_incc + sign * (debitInCC - creditInCC);
 
                     if (balance_as_per_bank_incc > decimal.Zero)
                     {
@@ -525,7 +529,7 @@ namespace PrivoLia.TransactionsModel
 
                     decimal.TryParse(temp_bank_balance, out amount);
 
-                    decimal balance_as_per_bank = amount + debit - credit;
+                    decimal balance_as_per_bank = amount + sign * (debit - credit);
                     // Only the base-currency balance keeps a numeric copy; the InCC balance exists
                     // only as text.
                     _viewModel._summaryData.BalanceAsPerBankValue = balance_as_per_bank;
@@ -544,6 +548,8 @@ namespace PrivoLia.TransactionsModel
                     {
                         _viewModel._summaryData.BalanceAsPerBank = decimal.Zero.ToString("0.00");
                     }
+
+                    clearedApplied = isCleared;
                 }
             }
         }
