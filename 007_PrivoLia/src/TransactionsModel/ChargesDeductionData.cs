@@ -454,13 +454,12 @@ namespace PrivoLia.TransactionsModel
 
         /// <summary>
         /// Looks up tax rows by the account, falling back to its parent group when group-wise taxes
-        /// are enabled; with no tax class or no rows VAT, CST and cess rates become zero.
+        /// are enabled; with no tax class or no rows VAT, CST, ST and cess rates become zero.
         /// </summary>
         public void SetTaxRates()
         {
-            // Reads the field directly, so a null TaxClass would throw here even though the
-            // TaxClass handler checks for null.
-            if (taxClass.Id > 0)
+            // Reads the field directly; a null TaxClass is treated as no tax class.
+            if (taxClass != null && taxClass.Id > 0)
             {
                 List<ItemTaxesData> taxesDataSource = new MasterPropertiesHelper().GetMstTaxesDataByGivenId(Account.Id);
                 if (taxesDataSource != null && taxesDataSource.Count > 0)
@@ -480,6 +479,7 @@ namespace PrivoLia.TransactionsModel
                         {
                             VATRate = 0;
                             CSTRate = 0;
+                            STRate = 0;
                             CessRate = 0;
                         }
                     }
@@ -487,6 +487,7 @@ namespace PrivoLia.TransactionsModel
                     {
                         VATRate = 0;
                         CSTRate = 0;
+                        STRate = 0;
                         CessRate = 0;
                     }
                 }
@@ -495,6 +496,7 @@ namespace PrivoLia.TransactionsModel
             {
                 VATRate = 0;
                 CSTRate = 0;
+                STRate = 0;
                 CessRate = 0;
             }
         }
