@@ -285,7 +285,7 @@ namespace PrivoLia.TransactionsModel
             set
             {
                 expiryDate = value;
-                FirePropertyChanged("expiryDate");
+                FirePropertyChanged("ExpiryDate");
             }
         }
         /// <summary>
