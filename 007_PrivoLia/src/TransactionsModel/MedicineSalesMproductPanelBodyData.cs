@@ -20,7 +20,7 @@ namespace PrivoLia.TransactionsModel
         public ItemMstData MProduct
         {
             get { return mProduct; }
-            set { mProduct = value; }
+            set { mProduct = value; FirePropertyChanged("MProduct"); }
         }
 
         private CommonMstData type = new CommonMstData();
