@@ -363,9 +363,9 @@ namespace PrivoLia.TransactionsModel
                         }
                     }
 
-                    else if (propertyName == "Rate")
+                    else if (propertyName == "Rate" || propertyName == "Qty")
                     {
-                        // Gross is refreshed only when Rate is set, using the backing fields: qty
+                        // Gross is refreshed when Qty or Rate is set, using the backing fields: qty
                         // 4 and rate 12.50 give 50.00.
                         Gross = qty * rate;
                     }
@@ -381,11 +381,15 @@ namespace PrivoLia.TransactionsModel
                         SalesRate = (pRate * marginPercentage) / 100 + pRate;
                         else if (SalesRate > 0)
                         {
-                            // The PRate check avoids decimal division by zero. This margin write
-                            // is not under the flag, so with garments or footwear enabled it
-                            // rounds the margin and rewrites SalesRate from it.
+                            // The PRate check avoids decimal division by zero. The flag keeps
+                            // the MarginPercentage branch from rounding the margin and rewriting
+                            // SalesRate from it.
                             if (PRate != 0 && SalesRate > 0)
+                            {
+                                marginpercentageHit = true;
                                 MarginPercentage = (salesRate - pRate) / pRate * 100;
+                                marginpercentageHit = false;
+                            }
                         }
 
                     }
