@@ -986,8 +986,9 @@ namespace PrivoLia.TransactionsModel
                 {
                     if (_bodyDataSource.Count > 0)
                     {
-                        // Only the first grid row with the same RNo gets the margin values.
-                        List<OpeningStockAdvanceBodyData> bodyData = _bodyDataSource.Where(x => x.RNo.Equals(Convert.ToInt32(productsDataXEle.Attribute("RNo").Value))).ToList();
+                        // Only the last grid row with the same RNo, the most recently loaded one,
+                        // gets the margin values.
+                        List<OpeningStockAdvanceBodyData> bodyData = _bodyDataSource.Where(x => x.RNo.Equals(Convert.ToInt32(productsDataXEle.Attribute("RNo").Value))).Reverse().ToList();
                         if (bodyData.Count > 0)
                         {
                             if (productsDataXEle.Attribute("Rate") != null)
@@ -1435,16 +1436,16 @@ namespace PrivoLia.TransactionsModel
                               && x.ExpiryDate.Date.Equals(Convert.ToDateTime(xele.Attribute("ExpiryDate").Value).Date)
                               && x.MarginPercentage.Equals(Convert.ToDecimal(xele.Attribute("MarginRate").Value))
                               && x.SaleDiscPercentage.Equals(Convert.ToDecimal(xele.Attribute("SDiscRate").Value))
-                              && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)
-                              && x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value) && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())
+                              && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value))
+                              && (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)) && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))
                               ).ToList();
                         }
                         else
                         {
                             barcodeStrings = _bodyDataSource.Where(x => x.Product.Id.Equals(productData.Id)
                             && x.Unit.Id.Equals(unitData.Id) && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())
-                             && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)
-                             && x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value) && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())
+                             && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value))
+                             && (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)) && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))
                               ).ToList();
                         }
                         if (barcodeStrings != null && barcodeStrings.Count > 0)
