@@ -1738,7 +1738,11 @@ namespace PrivoLia.TransactionsModel
                 else if (salesRate > 0)
                 {
                     if (PRate != 0 && SalesRate > 0)
+                    {
+                        marginpercentageHit = true;
                         MarginPercentage = ((salesRate - pRate) / pRate) * 100;
+                        marginpercentageHit = false;
+                    }
                 }
             }
         }

@@ -920,7 +920,7 @@ namespace PrivoLia.TransactionsModel
             set
             {
                 expiryDate = value;
-                FirePropertyChanges("expiryDate");
+                FirePropertyChanges("ExpiryDate");
             }
         }
 
@@ -2007,7 +2007,11 @@ namespace PrivoLia.TransactionsModel
                 else if (salesRate > 0)
                 {
                     if (PRate != 0 && SalesRate > 0)
+                    {
+                        marginpercentageHit = true;
                         MarginPercentage = (salesRate - pRate) / pRate * 100;
+                        marginpercentageHit = false;
+                    }
                 }
             }
         }
@@ -2168,10 +2172,10 @@ namespace PrivoLia.TransactionsModel
                         {
                             // A character with no entry empties the built text and clears
                             // RateConverter. Clearing it re-enters FirePropertyChanges, and the
-                            // empty-string branch sets Rate to 0. The loop keeps walking the
-                            // string it started with.
+                            // empty-string branch sets Rate to 0. The loop then stops.
                             straConvert = string.Empty;
                             RateConverter = string.Empty;
+                            break;
                         }
                     }
                     // An empty or non-numeric result makes Convert.ToDecimal throw. The catch then
