@@ -352,7 +352,7 @@ namespace PrivoLia.TransactionsModel
                                                         new System.Xml.Linq.XAttribute("Driver", string.Empty),
                                                         new System.Xml.Linq.XAttribute("CurrencyId", _headerData.Currency.Id),
                                                         new System.Xml.Linq.XAttribute("ExchangeRateTypeId", _headerData.ExchangeRate),
-                                                        new System.Xml.Linq.XAttribute("ExchangeRate", 1),
+                                                        new System.Xml.Linq.XAttribute("ExchangeRate", _headerData.ExchangeRate),
                                                         new System.Xml.Linq.XAttribute("BinId", _headerData.StorageBin.Id),
                                                         new System.Xml.Linq.XAttribute("BRSStatus", string.Empty),
                                                         new System.Xml.Linq.XAttribute("BRSClearDate", LoginUserSession._defaultDate)
@@ -694,7 +694,7 @@ namespace PrivoLia.TransactionsModel
                                                         new System.Xml.Linq.XAttribute("Driver", string.Empty),
                                                         new System.Xml.Linq.XAttribute("CurrencyId", _headerData.Currency.Id),
                                                         new System.Xml.Linq.XAttribute("ExchangeRateTypeId", _headerData.ExchangeRate),
-                                                        new System.Xml.Linq.XAttribute("ExchangeRate", 1),
+                                                        new System.Xml.Linq.XAttribute("ExchangeRate", _headerData.ExchangeRate),
                                                         new System.Xml.Linq.XAttribute("BinId", _headerData.StorageBin.Id),
                                                         new System.Xml.Linq.XAttribute("BRSStatus", string.Empty),
                                                         new System.Xml.Linq.XAttribute("BRSClearDate", LoginUserSession._defaultDate)
@@ -1022,7 +1022,8 @@ namespace PrivoLia.TransactionsModel
 
         /// <summary>
         /// Applies the saved rate, Add and sales rate to the loaded row with the same RNo. Only the
-        /// first match is updated, and a margin line with no matching RNo is skipped.
+        /// last match, the most recently loaded, is updated, and a margin line with no matching RNo
+        /// is skipped.
         /// </summary>
         private void BodyFillingMarginDetailsValues(System.Xml.Linq.XElement productsXEle)
         {
@@ -1033,7 +1034,7 @@ namespace PrivoLia.TransactionsModel
                     if (_physicalStockDataSource.Count > 0)
                     {
                         //Getting data for particular RNo, then updating to that production
-                        List<PhysicalStockEntryBodyData> psdList = (from item in _physicalStockDataSource.Where(x => x.RNo.Equals(Convert.ToInt32(productsDataXEle.Attribute("RNo").Value))) select item).ToList();
+                        List<PhysicalStockEntryBodyData> psdList = (from item in _physicalStockDataSource.Where(x => x.RNo.Equals(Convert.ToInt32(productsDataXEle.Attribute("RNo").Value))) select item).Reverse().ToList();
                         if (psdList.Count > 0)
                         {
                             if (productsDataXEle.Attribute("Rate") != null) psdList[0].PRate = Convert.ToDecimal(productsDataXEle.Attribute("Rate").Value);
@@ -1246,7 +1247,7 @@ namespace PrivoLia.TransactionsModel
         /// </summary>
         public System.Xml.Linq.XElement GetStockValuationDataXElementRowWiseForInputForOSForImportSave(List<PhysicalStockEntryBodyData> filterList)
         {
-            System.Xml.Linq.XElement StockLedgerXEle = new System.Xml.Linq.XElement("StockLedger");
+            System.Xml.Linq.XElement StockLedgerXEle = new System.Xml.Linq.XElement("StockValuation");
 
             int RNo = 0;
             foreach (PhysicalStockEntryBodyData psd in filterList)
