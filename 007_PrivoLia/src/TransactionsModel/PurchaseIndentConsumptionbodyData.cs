@@ -1207,12 +1207,14 @@ namespace PrivoLia.TransactionsModel
                     {
                         // For example, Qty 4 with CF 6 gives QtyInBase 24.
                         QtyInBase = Qty * CF;
+                        TotalWeight = QtyInBase * UnitWeight;
+                        _viewModel.UpdateFooterData();
                     }
                     else if(propertyName.Equals("FreeCF"))
                     {
-                        // QtyInBase is rebuilt from the line Qty with the free unit's factor. With
-                        // Qty 4 and FreeCF 1 the result is 4.
-                        QtyInBase = Qty * FreeCF;
+                        // QtyInBase stays tied to the line unit, so it is rebuilt from the line Qty
+                        // and CF. With Qty 4 and CF 1 the result is 4.
+                        QtyInBase = Qty * CF;
                     }
                     else if (propertyName.Equals("Qty"))
                     {
