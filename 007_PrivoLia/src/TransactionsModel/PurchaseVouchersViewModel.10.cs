@@ -43,7 +43,7 @@ namespace PrivoLia.TransactionsModel
 				{
 				var ProductsData = new PurchaseVouchersBodyData(this);
 				ProductsData.Product = lh.GetMasterDataFromDataBaseUsingMstId(product.Attribute("ProductId").Value);
-				if (ProductsData.ProductsGroupMstType != null)
+				if (ProductsData.ProductsGroupMstType == null)
 				{
 					MstType mstTypeData = new MstType();
 					mstTypeData.Id = ProductsData.Product.ParentId;
@@ -59,6 +59,7 @@ namespace PrivoLia.TransactionsModel
 				ProductsData.TransitBin = lh.GetCommonMstData(product.Attribute("BinId").Value);
 				ProductsData.StorageBin = lh.GetCommonMstData(product.Attribute("BinId").Value);
 				ProductsData.RNo = Convert.ToInt32(product.Attribute("RNo").Value);
+				ProductsData.Location = lh.GetCommonMstData(product.Attribute("LocationId").Value);
 				ProductsData.TransferedLocation = lh.GetCommonMstData(product.Attribute("LocationId").Value);
 				// A line without its own location inherits the header location.
 				if (ProductsData.Location.Id == 0)
