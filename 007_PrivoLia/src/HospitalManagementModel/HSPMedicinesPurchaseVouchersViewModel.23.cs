@@ -46,7 +46,7 @@ namespace PrivoLia.HospitalManagementModel
 
                     // The line's group is added to ProductGroupList only when no entry with the
                     // same Id exists, so repeated products do not duplicate the list.
-                    if (billItemData.ProductsGroupMstType != null)
+                    if (billItemData.ProductsGroupMstType == null)
                     {
                         MstType mstTypeData = new MstType();
                         mstTypeData.Id = billItemData.Product.ParentId;

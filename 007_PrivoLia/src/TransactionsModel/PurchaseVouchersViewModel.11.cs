@@ -35,7 +35,7 @@ namespace PrivoLia.TransactionsModel
                 PurchaseVouchersBodyData data = new PurchaseVouchersBodyData(this);
                 data.Product = lh.GetMasterDataFromDataBaseUsingMstId(i.Attribute("ProductId").Value);
 
-                if ((object)data.ProductsGroupMstType != null)
+                if ((object)data.ProductsGroupMstType == null)
                 {
                     MstType mstTypeData = new MstType();
                     mstTypeData.Id = data.Product.ParentId;
@@ -52,6 +52,7 @@ namespace PrivoLia.TransactionsModel
                 data.StorageBin = lh.GetCommonMstData(i.Attribute("BinId").Value);
                 data.RNo = Convert.ToInt32(i.Attribute("RNo").Value);
                 data.TransferedLocation = lh.GetCommonMstData(i.Attribute("LocationId").Value);
+                data.Location = lh.GetCommonMstData(i.Attribute("LocationId").Value);
                 // A row without its own location falls back to the header location.
                 if (data.Location.Id == 0L)
                     data.Location = _headerData.Location;

@@ -46,10 +46,10 @@ namespace PrivoLia.TransactionsModel
                 {
                     PurchaseVouchersBodyData _bodyData = new PurchaseVouchersBodyData(this);
                     _bodyData.Product = lh.GetMasterDataFromDataBaseUsingMstId(item.Attribute("ProductId").Value);
-                    // The group is rebuilt from the product only when ProductsGroupMstType is
-                    // already non-null. It is then added to ProductGroupList if no entry has the
+                    // The group is built from the product when ProductsGroupMstType is still
+                    // unset. It is then added to ProductGroupList if no entry has the
                     // same Id, so the list holds no duplicate Ids.
-                    if (_bodyData.ProductsGroupMstType != null)
+                    if (_bodyData.ProductsGroupMstType == null)
                     {
                         PrivoLia.MstType _mstTypeData = new PrivoLia.MstType();
                         _mstTypeData.Id = _bodyData.Product.ParentId;
