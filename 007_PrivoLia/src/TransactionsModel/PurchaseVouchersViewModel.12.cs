@@ -45,6 +45,7 @@ namespace PrivoLia.TransactionsModel
                     data.StorageBin = lh.GetCommonMstData(item.Attribute("BinId").Value);
                     data.RNo = Convert.ToInt32(item.Attribute("RNo").Value);
                     data.TransferedLocation = lh.GetCommonMstData(item.Attribute("LocationId").Value);
+                    data.Location = lh.GetCommonMstData(item.Attribute("LocationId").Value);
                     // A line with no location of its own (Id 0) takes the header's location.
                     if (data.Location.Id == 0)
                     {
