@@ -38,6 +38,7 @@ namespace PrivoLia.TransactionsModel
                     _bodyData.StorageBin = lh.GetCommonMstData(productsDataXEle.Attribute("BinId").Value);
                     _bodyData.RNo = Convert.ToInt32(productsDataXEle.Attribute("RNo").Value);
                     _bodyData.TransferedLocation = lh.GetCommonMstData(productsDataXEle.Attribute("LocationId").Value);
+                    _bodyData.Location = lh.GetCommonMstData(productsDataXEle.Attribute("LocationId").Value);
                     // A zero location id falls back to the header location.
                     if (_bodyData.Location.Id == 0)
                         _bodyData.Location = _headerData.Location;
