@@ -449,9 +449,7 @@ namespace PrivoLia.HospitalManagementModel
                         {
                             if (item.Product != null  && item.ContraAccount != null)
                             {
-                                // && binds tighter than ||, so this reads as Product.Id > 0 OR
-                                // (ContraAccount.Id > 0 AND FreeQty != 0).
-                                if (item.Product.Id > 0 || item.ContraAccount.Id > 0  && item.FreeQty != 0)
+                                if (item.Product.Id > 0 && item.ContraAccount.Id > 0  && item.FreeQty != 0)
                                 {
                                     if (LoginUserOptions.EnableRMA && bvh.ValidationForAllBarcodeTypes(_mst.IsSerialNoProduct))
                                     {
@@ -484,8 +482,6 @@ namespace PrivoLia.HospitalManagementModel
                         {
                             return false;
                         }
-                        else
-                            result = true;
                     }
                 }
             }
@@ -740,8 +736,6 @@ namespace PrivoLia.HospitalManagementModel
                         {
                             return false;
                         }
-                        else
-                            result = true;
                     }
                 }
             }

@@ -107,7 +107,6 @@ namespace PrivoLia.TransactionsModel
                         {
                             return false;
                         }
-                        returnStatus = true;
                     }
                 }
             }
@@ -164,7 +163,6 @@ namespace PrivoLia.TransactionsModel
                         {
                             return false;
                         }
-                        returnStatus = true;
                     }
                 }
             }
@@ -365,7 +363,6 @@ namespace PrivoLia.TransactionsModel
                         {
                             return false;
                         }
-                        returnStatus = true;
                     }
                 }
 
