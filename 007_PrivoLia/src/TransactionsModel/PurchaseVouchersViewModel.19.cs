@@ -48,10 +48,11 @@ namespace PrivoLia.TransactionsModel
                                                 decimal.Zero, _headerData.Currency.Id, _headerData.ExchangeRate, 0);
                     xele.Add(xe);
 
-                    // A row with a positive LWC writes a second valuation entry under the same
-                    // RNo, valued at AssVal plus LWC. Negative or zero LWC writes only the first.
+                    // A row with a positive LWC has that entry replaced by one under the same
+                    // RNo, valued at AssVal plus LWC. Negative or zero LWC keeps the first.
                     if (item.LWC > decimal.Zero)
                     {
+                        xe.Remove();
                         xe = new VoucherDataHelper().GetStockValuationDataXElement(_menuItemId, _transId, item.RNo,
                                                      item.DateAsString, _headerData.StorageBin.Id, item.Product.Id, item.QtyInBase + item.FreeQty,
                                                      item.AssVal + item.LWC, (item.AssVal + item.LWC) * _headerData.ExchangeRate, decimal.Zero, decimal.Zero,

@@ -796,10 +796,11 @@ namespace PrivoLia.TransactionsModel
                         XElement StockValuationDataXElement = (new VoucherDataHelper()).GetStockValuationDataXElement(this._menuItemId, this._transId, _bodyData.RNo, _headerData.DateAsString, this._headerData.StorageBin.Id, _bodyData.Product.Id, _bodyData.QtyInBase + _bodyData.FreeQty, _value, _value * this._headerData.ExchangeRate, 0, 0, 0, this._headerData.Currency.Id, this._headerData.ExchangeRate, 0);
                         documentElement_FusilTransaction.Add(StockValuationDataXElement);
 
-                        // When LWC is positive, a second input entry is added with the value
-                        // raised by LWC. The first entry is not removed.
+                        // When LWC is positive, the first entry is replaced by an input entry
+                        // with the value raised by LWC.
                         if (_bodyData.LWC > 0)
                         {
+                            StockValuationDataXElement.Remove();
                             StockValuationDataXElement = (new VoucherDataHelper()).GetStockValuationDataXElement(this._menuItemId, this._transId, _bodyData.RNo, _headerData.DateAsString, this._headerData.StorageBin.Id, _bodyData.Product.Id, _bodyData.QtyInBase + _bodyData.FreeQty, (_value + _bodyData.LWC), (_value + _bodyData.LWC) * this._headerData.ExchangeRate, 0, 0, 0, this._headerData.Currency.Id, this._headerData.ExchangeRate, 0);
                             documentElement_FusilTransaction.Add(StockValuationDataXElement);
                         }
