@@ -450,7 +450,7 @@ namespace PrivoLia.TransactionsModel
                         {
                             if (item.Product != null && item.ContraAccount != null)
                             {
-                                if (item.Product.Id > 0 || item.ContraAccount.Id > 0 && item.FreeQty != 0)
+                                if (item.Product.Id > 0 && item.ContraAccount.Id > 0 && item.FreeQty != 0)
                                 {
                                     if (LoginUserOptions.EnableRMA && bvh.ValidationForAllBarcodeTypes(mstBaseUnitData.IsSerialNoProduct))
                                     {
@@ -484,7 +484,6 @@ namespace PrivoLia.TransactionsModel
                             return false;
                             
                         }
-                        val = true;
                     }
                 }
             }
@@ -731,7 +730,6 @@ namespace PrivoLia.TransactionsModel
                             return false;
 
                         }
-                        val = true;
                     }
                 }
             }
