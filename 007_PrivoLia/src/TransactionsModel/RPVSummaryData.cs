@@ -13,18 +13,18 @@ namespace PrivoLia.TransactionsModel
         public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
-        /// Recalculation runs inside this method, so it happens only while a handler is attached to
-        /// PropertyChanged. With none attached, setting Net leaves BillValue and Balance unchanged.
+        /// Recalculation runs inside this method whether or not a handler is attached to
+        /// PropertyChanged, so setting Net always updates BillValue and Balance.
         /// </summary>
         public void FirePropertyChanges(string propertyName)
         {
-            if (PropertyChanged != null)
+            // Recalculation below runs even when no handler is attached.
             {
                 if (propertyName != null && propertyName.Length > 0)
                 {
                     // Views hear about the changed value first. Derived values then raise their
                     // own notifications through their setters.
-                    PropertyChanged.Invoke(this, new PropertyChangedEventArgs(propertyName));
+                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
 
                     if (propertyName == "Net")
                     {

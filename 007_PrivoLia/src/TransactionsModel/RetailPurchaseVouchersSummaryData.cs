@@ -17,8 +17,8 @@ namespace PrivoLia.TransactionsModel
     public class RetailPurchaseVouchersSummaryData : INotifyPropertyChanged
     {
         /// <summary>
-        /// This event has no default handler. Until something subscribes, FirePropertyChanges
-        /// returns at once, and neither BillDisc nor BillValue is derived.
+        /// This event has no default handler. FirePropertyChanges derives BillDisc and BillValue
+        /// whether or not something has subscribed.
         /// </summary>
         public event PropertyChangedEventHandler PropertyChanged;
         private RetailPurchaseVouchersViewModel _viewModel;
@@ -396,13 +396,12 @@ namespace PrivoLia.TransactionsModel
 
         private void FirePropertyChanges(string propertyName)
         {
-            if (PropertyChanged != null)
             {
                 if (!string.IsNullOrEmpty(propertyName))
                 {
                     // Listeners see the new value before BillDisc, BillValue or Roundoff is
                     // recalculated.
-                    PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
 
                     if (propertyName == "Net")
                     {
