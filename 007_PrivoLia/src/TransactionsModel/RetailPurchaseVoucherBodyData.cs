@@ -575,7 +575,7 @@ namespace PrivoLia.TransactionsModel
                     }
                     else if (propertyName.Equals("STRate"))
                     {
-                        this.ST = ((this.cpValue * this.vatRate) / 100);
+                        this.ST = ((this.cpValue * this.stRate) / 100);
                         this.Net = cpValue + vat + cst + st;
                     }
                     else if (propertyName.Equals("CPValue"))
@@ -589,7 +589,7 @@ namespace PrivoLia.TransactionsModel
 
                         this.VAT = ((this.cpValue * this.vatRate) / 100);
                         this.CST = ((this.cpValue * this.cstRate) / 100);
-                        this.ST = ((this.cpValue * this.vatRate) / 100);
+                        this.ST = ((this.cpValue * this.stRate) / 100);
                         this.Cess = ((this.cpValue * this.cessRate) / 100);
 
                         if (this._viewModel._headerData.Inclusive)
@@ -746,6 +746,7 @@ namespace PrivoLia.TransactionsModel
                     {
                         this.VATRate = 0;
                         this.CSTRate = 0;
+                        this.STRate = 0;
                         this.CessRate = 0;
                         this.taxTypeId = 0;
                     }
@@ -754,6 +755,7 @@ namespace PrivoLia.TransactionsModel
                 {
                     this.VATRate = 0;
                     this.CSTRate = 0;
+                    this.STRate = 0;
                     this.CessRate = 0;
                 }
             }
@@ -761,6 +763,7 @@ namespace PrivoLia.TransactionsModel
             {
                 this.VATRate = 0;
                 this.CSTRate = 0;
+                this.STRate = 0;
                 this.CessRate = 0;
             }
         }
