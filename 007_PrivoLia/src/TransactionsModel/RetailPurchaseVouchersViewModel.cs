@@ -497,7 +497,7 @@ namespace PrivoLia.TransactionsModel
                                                                     data.LineInfo,
                                                                     0,
                                                                     0,
-                                                                    data.CPValue);
+                                                                    data.CPValue * _headerData.ExchangeRate);
                     }
 
                     if (data.ST != 0)
@@ -515,7 +515,7 @@ namespace PrivoLia.TransactionsModel
                             accountId = data.ContraAccount.Id;
                         }
                         // The converted amount is the tax times the header exchange rate; ST 18 at
-                        // rate 1.5 gives 27. The row value above is posted with no conversion.
+                        // rate 1.5 gives 27. The row value above is converted the same way.
                         decimal conversionAmount = data.ST * _headerData.ExchangeRate;
 
                         new VoucherDataHelper().AddLedgerDataXElement(leadgerXele,
@@ -1613,9 +1613,12 @@ namespace PrivoLia.TransactionsModel
                     // Gross is computed from the final BasicCost, so it reflects the PRate
                     // override; with Qty 4 and rate 12.50, Gross is 50.
                     data.Gross = data.Qty * data.BasicCost;
-                    // DiscRate is loaded into SalesDiscount, although
-                    // GetProductsDataXElementRowWise writes Disc1Percentage under DiscRate.
-                    data.SalesDiscount = Convert.ToDecimal(productsDataXEle.Attribute("DiscRate").Value);
+                    // DiscRate is loaded into Disc1Percentage and SDiscRate into SalesDiscount,
+                    // as GetProductsDataXElementRowWise writes them.
+                    data.Disc1Percentage = Convert.ToDecimal(productsDataXEle.Attribute("DiscRate").Value);
+
+                    if (productsDataXEle.Attribute("SDiscRate") != null)
+                        data.SalesDiscount = Convert.ToDecimal(productsDataXEle.Attribute("SDiscRate").Value);
 
                     if (productsDataXEle.Attribute("ServiceTaxRate") != null)
                     {
