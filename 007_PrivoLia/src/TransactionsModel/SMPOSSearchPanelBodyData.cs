@@ -280,7 +280,7 @@ namespace PrivoLia.TransactionsModel
                         // at the stock figure; for example, AvailableQty 5 and QtyIssued 8 leave
                         // QtyIssued at 1. The check runs only when QtyIssued changes, so set
                         // AvailableQty first.
-                        if(QtyIssued > AvailableQty) { QtyIssued = 1; }
+                        if(QtyIssued > AvailableQty && QtyIssued != 1) { QtyIssued = 1; }
                     }
                     else if(propertyName == "TBrand")
                     {
