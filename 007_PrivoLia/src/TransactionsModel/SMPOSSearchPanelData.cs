@@ -201,6 +201,13 @@ namespace PrivoLia.TransactionsModel
                             Category = new CommonMstData();
                         }
                     }                        
+                    else if (propertyName.Equals("Bin"))
+                    {
+                        if (Bin == null)
+                        {
+                            Bin = new CommonMstData();
+                        }
+                    }
                     else if (propertyName.Equals("ShortDesc"))
                     {
                         // Entering a short description clears the other two text filters, so only
