@@ -496,7 +496,7 @@ namespace PrivoLia.TransactionsModel
                                                     new XAttribute("TransId", _transId),
                                                     new XAttribute("PendingId", _pendingId),
                                                     new XAttribute("RNo", 1),
-                                                    new XAttribute("PendingTypeId", Convert.ToInt32(PendingType.AccountPayable)),
+                                                    new XAttribute("PendingTypeId", Convert.ToInt32(balance < 0 ? PendingType.AccountPayables : PendingType.AccountReceivables)),
                                                     new XAttribute("PendingBranchId", _headerData.Branch.Id),
                                                     new XAttribute("PendingBaseId", filterList[0].Party.Id),
                                                     new XAttribute("PendingItemId", 0),
