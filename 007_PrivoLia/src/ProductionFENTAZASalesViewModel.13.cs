@@ -233,8 +233,8 @@ namespace PrivoLia
             int rNo = 0;
             foreach (ProductionFENTAZASalesBodyData data in filterList)
             {
-                // rNo is counted for every line but not written; each setoff row is written with
-                // RNo 1.
+                // rNo is counted for every line, and each setoff row is written with the RNo of
+                // its line.
                 rNo++;
                 if (data.PendingId > 0)
                 {
@@ -242,7 +242,7 @@ namespace PrivoLia
                         new XAttribute("PendingId", data.PendingId),
                         new XAttribute("MenuItemId", _menuItemId),
                         new XAttribute("TransId", _transId),
-                        new XAttribute("RNo", 1),
+                        new XAttribute("RNo", rNo),
                         new XAttribute("PendingSetoffValue", data.QtyInBase)
                     );
                     pendingSetoffXElement.Add(dataRow);
@@ -725,9 +725,8 @@ namespace PrivoLia
 
                 #region "Roundoff Amount" To Ledger
 
-                // Debit or credit is picked from the sign of the footer round-off, not from
-                // roundedOffAmount, so the two are expected to agree in sign.
-                if (_footerData.Roundoff < decimal.Zero)
+                // Debit or credit is picked from the sign of roundedOffAmount.
+                if (roundedOffAmount < decimal.Zero)
                 {
                     debitRoundedOffAmount = Math.Abs(roundedOffAmount);
                     // The company-currency amount goes on the opposite side to the voucher amount,
@@ -737,8 +736,7 @@ namespace PrivoLia
                 }
                 else
                 {
-                    // No absolute value is taken on this side, so a negative difference would be
-                    // posted as a negative credit.
+                    // Only a positive difference reaches this side, so the credit is positive.
                     creditRoundedOffAmount = roundedOffAmount;
                     debitAmount = Math.Abs(creditRoundedOffAmount * _headerData.ExchangeRate);
                 }

@@ -175,10 +175,10 @@ namespace PrivoLia.HospitalManagementModel
             {
                 rNo = rNo + 1;
                 // Lines with no linked open item are skipped, yet rNo still advances for them.
-                // Every setoff is written with RNo 1 whatever its position.
+                // Every setoff is written with the RNo of its line.
                 if (item.PendingId > 0)
                 {
-                    XElement xElem = new XElement("PendingSetoffData", new XAttribute("PendingId", item.PendingId), new XAttribute("MenuItemId", _menuItemId), new XAttribute("TransId", _transId), new XAttribute("RNo", 1), new XAttribute("PendingSetoffValue", item.QtyInBase));
+                    XElement xElem = new XElement("PendingSetoffData", new XAttribute("PendingId", item.PendingId), new XAttribute("MenuItemId", _menuItemId), new XAttribute("TransId", _transId), new XAttribute("RNo", rNo), new XAttribute("PendingSetoffValue", item.QtyInBase));
                     xElement.Add(xElem);
                 }
             }

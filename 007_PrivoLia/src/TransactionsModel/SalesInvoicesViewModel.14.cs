@@ -304,7 +304,7 @@ namespace PrivoLia.TransactionsModel
                     new XAttribute("PendingId", data.PendingId),
                     new XAttribute("MenuItemId", _menuItemId),
                     new XAttribute("TransId", _transId),
-                    new XAttribute("RNo", 1),
+                    new XAttribute("RNo", csi),
                     new XAttribute("PendingSetoffValue", data.QtyInBase)
                     );
                     xmlPendingSetOff.Add(xmlPendingSetOffData);
