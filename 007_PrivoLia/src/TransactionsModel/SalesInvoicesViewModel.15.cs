@@ -255,10 +255,9 @@ namespace PrivoLia.TransactionsModel
                 decimal roundoff_VATamt = 0;
                 decimal roundoff_VATamtInCC = 0;
 
-                // The debit or credit side is chosen from the sign of _footerData.Roundoff, not
-                // from the sign of roundoffAmount computed above. Only one of the two amounts is
-                // ever non-zero.
-                if (_footerData.Roundoff < Decimal.Zero)
+                // The debit or credit side is chosen from the sign of roundoffAmount computed
+                // above. Only one of the two amounts is ever non-zero.
+                if (roundoffAmount < Decimal.Zero)
                 {
                     #region Round Off is minus : Dr
 
