@@ -256,14 +256,20 @@ namespace PrivoLia.TransactionsModel
                     {
                         bpType = Convert.ToInt32(LandevelEnums.PendingType.BALANCE_CREDIT); //2012012
                     }
-                    // Every call that writes an entry raises the shared _pendingId counter, so
-                    // calling this twice while building one document gives two different
-                    // PendingIds.
-                    _pendingId += 1L;
+                    // When the footer already holds a pending id, it is used again so the existing
+                    // entry is updated. Only zero draws a new id from the shared _pendingId counter.
+                    long pendingId = 0;
+                    if (_footerData.FooterPendingId.Equals(0L))
+                    {
+                        _pendingId += 1L;
+                        pendingId = _pendingId;
+                    }
+                    else
+                        pendingId = _footerData.FooterPendingId;
                     var pendingData = new XElement("PendingData",
                         new XAttribute("MenuItemId", _menuItemId),
                         new XAttribute("TransId", _transId),
-                        new XAttribute("PendingId", _pendingId),
+                        new XAttribute("PendingId", pendingId),
                         new XAttribute("RNo", 1),
                         new XAttribute("PendingTypeId", bpType),
                         new XAttribute("PendingBranchId", _headerData.Branch.Id),
