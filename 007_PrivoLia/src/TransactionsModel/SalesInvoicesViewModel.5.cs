@@ -388,7 +388,7 @@ namespace PrivoLia.TransactionsModel
         }
 
         /// <summary>
-        /// Builds the "AcceptedRejectedInfo" element, with one child per body row except the last.
+        /// Builds the "AcceptedRejectedInfo" element, with one child per body row written by the return builders.
         /// Every row uses the header's storage bin as the accepted bin and RejectedBin as the
         /// rejected bin, so both must be set.
         /// </summary>
@@ -398,15 +398,12 @@ namespace PrivoLia.TransactionsModel
             int iRno = 0;
             foreach (SalesInvoicesBodyData bodyData in _bodyDataSource)
             {
-                // The row number is counted before the check, over every row, whatever its
-                // quantity. So RNo here is the row's position in the source (1, 2, 3, ...), not
-                // the RNo given by the product builders, which skip zero-quantity rows.
-                iRno++;
-                // Because iRno is already incremented, this skips only the final row. With 4 rows
-                // in the source, rows 1 to 3 are written. An empty or single-row source gives an
-                // empty element.
-                if (iRno < _bodyDataSource.Count)
+                // Rows are selected and numbered the same way as in the return product builders:
+                // positive quantities only, at most Count - 1 rows, so RNo matches the product
+                // rows. An empty or single-row source gives an empty element.
+                if (iRno < _bodyDataSource.Count - 1 && bodyData.Qty > 0)
                 {
+                    iRno++;
                     XElement xe_accepted_rejected_info_data = new XElement("AcceptedRejectedInfoData",
                      new XAttribute("MenuItemId", _menuItemId),
                      new XAttribute("TransId", _transId),
