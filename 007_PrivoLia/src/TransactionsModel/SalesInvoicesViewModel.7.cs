@@ -116,7 +116,7 @@ namespace PrivoLia.TransactionsModel
                     XElement Record = new VoucherDataHelper().GetStockLedgerDataXElement(_menuItemId, _transId, RNo, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Location.Id,
                         item.Product.Id, item.QtyInBase, item.Gross, 0, 0, item.Size.Id, item.Color.Id, _headerData.DamagedBin.Id, 0, string.Empty, 0);
 
-                    XElement Record2 = new VoucherDataHelper().GetStockLedgerDataXElement(_menuItemId, _transId, RNo, _headerData.DateAsString, _headerData.Branch.Id, _headerData.Location.Id,
+                    XElement Record2 = new VoucherDataHelper().GetStockLedgerDataXElement(_menuItemId, _transId, RNo, _headerData.DateAsyyyyMMdd, _headerData.Branch.Id, _headerData.Location.Id,
                         item.Product.Id, 0, 0, item.QtyInBase, item.Gross, item.Size.Id, item.Color.Id, _headerData.StorageBin.Id, 0, string.Empty, 0);
 
                     Records.Add(Record, Record2);
