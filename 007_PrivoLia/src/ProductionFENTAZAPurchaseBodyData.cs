@@ -324,7 +324,7 @@ namespace PrivoLia
                         }
                         // CF is the number of base units in one of the selected unit. It is 1 for
                         // the base unit and otherwise comes from the first matching alternative
-                        // unit. With no match, CF keeps its previous value. Setting CF fires "CF",
+                        // unit. With no match, CF stays 0. Setting CF fires "CF",
                         // which updates QtyInBase.
                         var baseUnitData = _mph.GetMstBaseUnitDataByGivenId(Product.Id);
 
@@ -335,6 +335,7 @@ namespace PrivoLia
                         else
                         {
                             var unitContainer = _mph.GetMstAlternativeUnitsDataListByGivenId(Product.Id);
+                            CF = 0;
                             foreach (var listItem in unitContainer)
                             {
                                 if (listItem.AlternativeUnit.Id == Unit.Id)
@@ -357,8 +358,7 @@ namespace PrivoLia
                             FreeUnit = new CommonMstData();
                         }
                         // This is the same lookup as for Unit, applied to the free quantity's
-                        // unit. With no matching alternative unit, FreeCF keeps its previous
-                        // value.
+                        // unit. With no matching alternative unit, FreeCF stays 0.
                         var baseUnitData = _mph.GetMstBaseUnitDataByGivenId(Product.Id);
 
                         if (baseUnitData.BaseUnit.Id == FreeUnit.Id)
@@ -368,6 +368,7 @@ namespace PrivoLia
                         else
                         {
                             var unitContainer = _mph.GetMstAlternativeUnitsDataListByGivenId(Product.Id);
+                            FreeCF = 0;
                             foreach (var listItem in unitContainer)
                             {
                                 if (listItem.AlternativeUnit.Id == FreeUnit.Id)

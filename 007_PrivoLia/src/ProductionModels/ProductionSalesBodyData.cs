@@ -1496,9 +1496,10 @@ namespace PrivoLia.ProductionModels
                             }
                             else
                             {
-                                // If no alternative unit matches, CF keeps its previous value, and
-                                // QtyInBase is not recalculated.
+                                // If no alternative unit matches, CF stays 0 and QtyInBase is
+                                // recalculated as 0.
                                 var alternateUnits = _mph.GetMstAlternativeUnitsDataListByGivenId(Product.Id);
+                                CF = 0;
 
                                 foreach (var item in alternateUnits)
                                 {

@@ -311,11 +311,11 @@ namespace PrivoLia.TransactionsModel
                         else
                         {
                             List<ItemAlternativeUnitsData> tlist = _mph.GetMstAlternativeUnitsDataListByGivenId(Product.Id);
+                            CF = 0;
                             foreach (ItemAlternativeUnitsData item in tlist)
                             {
                                 // CF converts the chosen unit to the base unit. If no alternative
-                                // unit matches, CF keeps its previous value and QtyInBase is not
-                                // recalculated.
+                                // unit matches, CF stays 0 and QtyInBase is recalculated as 0.
                                 if(item.AlternativeUnit.Id == Unit.Id) { CF = item.ConversionFactor; break; }
                             }
                         }
