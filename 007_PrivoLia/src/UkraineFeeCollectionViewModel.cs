@@ -324,8 +324,8 @@ namespace PrivoLia
                 if (inputXEle.HasElements)
                 {
                     headerXEle = new XElement("FCHeaderData",
-                    new XAttribute("MenuItemId", inputXEle.Attribute("Date").Value),
-                    new XAttribute("TransId", inputXEle.Attribute("Date").Value),
+                    new XAttribute("MenuItemId", inputXEle.Attribute("MenuItemId").Value),
+                    new XAttribute("TransId", inputXEle.Attribute("TransId").Value),
                     new XAttribute("JoiningYearId", 0),
                     new XAttribute("FeeComponentId", 0),
                     new XAttribute("StudentId", 0),
