@@ -22,9 +22,8 @@ namespace PrivoLia
         #region <<< INotifyPropertyChanged Members >>>
         public event PropertyChangedEventHandler PropertyChanged = new PropertyChangedEventHandler((c, g) => { });
         /// <summary>
-        /// This method never raises PropertyChanged itself; it only replaces a null MenuType,
-        /// ShortcutKey or Module with an empty string, and a null User or MenuItemData with an
-        /// empty object. Bound screens therefore get no change events from this class.
+        /// This method replaces a null MenuType, ShortcutKey or Module with an empty string,
+        /// and a null User or MenuItemData with an empty object, then raises PropertyChanged.
         /// </summary>
         private void FireProperyChanged(string propertyName)
         {
@@ -70,6 +69,7 @@ namespace PrivoLia
                         }
                     }
                 }
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
             }
         }
         #endregion
