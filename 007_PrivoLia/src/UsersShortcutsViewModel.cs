@@ -121,9 +121,9 @@ namespace PrivoLia
             {
                 foreach (UsersShortcutsData data in _bodyDataSource)
                 {
-                    // Throws if an assigned menu item id is not in the session menu list, because
-                    // of the [0] index.
-                    FusilMenuItemData menuData = LoginUserSession._FusilMenuItemDataList.Where(x => x.MenuItemId.Equals(data.MenuItemData.MenuItemId)).ToList()[0];
+                    // Yields null if an assigned menu item id is not in the session menu list; then
+                    // nothing is removed.
+                    FusilMenuItemData menuData = LoginUserSession._FusilMenuItemDataList.Where(x => x.MenuItemId.Equals(data.MenuItemData.MenuItemId)).FirstOrDefault();
 
                     // Removal works by reference, which matches because both lists come from the
                     // same session list.
