@@ -210,6 +210,11 @@ namespace PrivoLia
 			_vehicleMstData.VehicleData.DateOfRegistration = list.DateOfRegistration;
 			_vehicleMstData.VehicleData.LocationOfRTA = list.LocationOfRTA;
 			_vehicleMstData.VehicleData.Color = list.Color;
+			_vehicleMstData.VehicleData.VehicleKey = list.VehicleKey;
+			_vehicleMstData.VehicleData.Hypothecation = list.Hypothecation;
+			_vehicleMstData.VehicleData.CubicCapacity = list.CubicCapacity;
+			_vehicleMstData.VehicleData.FuelUsed = list.FuelUsed;
+			_vehicleMstData.VehicleData.ImagePath = list.ImagePath;
 			// The customer is fetched again by id and then matched against CustomerList. This
 			// needs a non-null list.Customer, and CustomerList is never assigned in this class.
 			CommonMstData cmData = lh.GetMasterDataFromDataBaseUsingMstId(list.Customer.Id.ToString());
@@ -257,7 +262,10 @@ namespace PrivoLia
 			vhlData.LocationOfRTA = _vehicleMstData.VehicleData.LocationOfRTA;
 			vhlData.Color = _vehicleMstData.VehicleData.Color;
 			vhlData.Customer = _vehicleMstData.VehicleData.Customer;
-			// VehicleKey, Hypothecation, CubicCapacity and FuelUsed are not copied into the row.
+			vhlData.VehicleKey = _vehicleMstData.VehicleData.VehicleKey;
+			vhlData.Hypothecation = _vehicleMstData.VehicleData.Hypothecation;
+			vhlData.CubicCapacity = _vehicleMstData.VehicleData.CubicCapacity;
+			vhlData.FuelUsed = _vehicleMstData.VehicleData.FuelUsed;
 			vhlData.ImagePath = _vehicleMstData.VehicleData.ImagePath;
 
 			return vhlData;
@@ -303,6 +311,7 @@ namespace PrivoLia
 			_vehicleMstData.VehicleData.Hypothecation = string.Empty;
 			_vehicleMstData.VehicleData.CubicCapacity = string.Empty;
 			_vehicleMstData.VehicleData.FuelUsed = string.Empty;
+			_vehicleMstData.VehicleData.ImagePath = string.Empty;
 		}
 
 		public XElement GetImportingVehiclesData()
@@ -381,6 +390,7 @@ namespace PrivoLia
 			// This counter starts from the same MstId as the vehicle ids in
 			// GetMstXElement_ImportingDataGrid, and it only moves for customers not already found.
 			long id = _vehicleMstData.MstId;
+			var addedNames = new HashSet<string>();
 
 			foreach (var data in _vehicleMstData.VehicleMstDataSource)
 			{
@@ -390,8 +400,8 @@ namespace PrivoLia
 				var count = dataXEle.Elements().Where(x => x.Attribute("Name") != null && x.Attribute("Name").Value.Equals(data.Customer.Trim())).Count();
 
 				// Only unmatched names get a new MstData entry. Two rows that share a new customer
-				// name are each still unmatched here, so each of them gets its own entry and id.
-				if (count == 0)
+				// name produce a single entry and id.
+				if (count == 0 && addedNames.Add(data.Customer.Trim()))
 				{
 					var cmnEleVlu = id++;
 					XElement cusXEle = new XElement("MstData",
