@@ -622,9 +622,9 @@ namespace PrivoLia
             _vehicleModelMstData.BaseData.Description = string.Empty;
 
 
-            // After this, ChassisPrefix and PriceList must be chosen again before
-            // GetChassisPrefixXele or PreparePreferencesDataXElement is called.
-            _vehicleModelMstData.ChassisPrefix = null;
+            // After this, PriceList must be chosen again before
+            // PreparePreferencesDataXElement is called. ChassisPrefix is left empty.
+            _vehicleModelMstData.ChassisPrefix = new CommonMstData();
             _vehicleModelMstData.PriceList = null;
 
             _vehicleModelMstData.UnladenWeight = 0;
