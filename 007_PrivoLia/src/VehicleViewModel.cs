@@ -213,6 +213,11 @@ namespace PrivoLia
             _vehicleMstData.VehicleData.DateOfRegistration = list.DateOfRegistration;
             _vehicleMstData.VehicleData.LocationOfRTA = list.LocationOfRTA;
             _vehicleMstData.VehicleData.Color = list.Color;
+            _vehicleMstData.VehicleData.VehicleKey = list.VehicleKey;
+            _vehicleMstData.VehicleData.Hypothecation = list.Hypothecation;
+            _vehicleMstData.VehicleData.CubicCapacity = list.CubicCapacity;
+            _vehicleMstData.VehicleData.FuelUsed = list.FuelUsed;
+            _vehicleMstData.VehicleData.ImagePath = list.ImagePath;
 
             // The customer is reloaded from the database by id and then matched against
             // CustomerList. Both list.Customer and CustomerList must be set before this is called.
@@ -265,6 +270,10 @@ namespace PrivoLia
             vehicle.Color = _vehicleMstData.VehicleData.Color;
             vehicle.Customer = _vehicleMstData.VehicleData.Customer;
             vehicle.ImagePath = _vehicleMstData.VehicleData.ImagePath;
+            vehicle.VehicleKey = _vehicleMstData.VehicleData.VehicleKey;
+            vehicle.Hypothecation = _vehicleMstData.VehicleData.Hypothecation;
+            vehicle.CubicCapacity = _vehicleMstData.VehicleData.CubicCapacity;
+            vehicle.FuelUsed = _vehicleMstData.VehicleData.FuelUsed;
 
             return vehicle;
         }
@@ -312,6 +321,7 @@ namespace PrivoLia
             _vehicleMstData.VehicleData.Hypothecation = string.Empty;
             _vehicleMstData.VehicleData.CubicCapacity = string.Empty;
             _vehicleMstData.VehicleData.FuelUsed = string.Empty;
+            _vehicleMstData.VehicleData.ImagePath = string.Empty;
         }
 
         /// <summary>
@@ -389,12 +399,12 @@ namespace PrivoLia
                 // A customer counts as existing when an element directly under the given root has
                 // a Name attribute equal to the trimmed name. The match is exact and
                 // case-sensitive, and elements nested deeper are not searched.
-                if (dataXEle.Elements().Where(x => x.Attribute("Name") != null && x.Attribute("Name").Value.Equals(data.Customer.Trim())).Count() == 0)
+                if (dataXEle.Elements().Where(x => x.Attribute("Name") != null && x.Attribute("Name").Value.Equals(data.Customer.Trim())).Count() == 0
+                    && dataXEles.Elements().Where(x => x.Attribute("Name").Value.Equals(data.Customer.Trim())).Count() == 0)
                 {
                     // Ids are handed out in sequence from the view model's MstId, one per missing
-                    // customer. Two rows naming the same new customer are both missing, so each
-                    // gets its own id and its own MstData entry. For example, MstId 100 with two
-                    // rows for one new name yields ids 100 and 101.
+                    // customer. Two rows naming the same new customer share one id and one MstData
+                    // entry. For example, MstId 100 with two rows for one new name yields id 100.
                     var id = mstId++;
                     var mst = new XElement("MstData",
                     new XAttribute("MstId", id),
