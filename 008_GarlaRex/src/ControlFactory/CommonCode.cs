@@ -173,8 +173,11 @@ namespace GarlaRex.ControlFactory
             // The top padding of 2 matches the display TextBlock's padding, so text keeps its
             // position when a cell switches into edit mode.
             cb.Padding = new Thickness(0, 2, 0, 0);
-            cb.PreviewTextInput += new TextCompositionEventHandler(tb_PreviewTextInput);
-            cb.KeyDown += new KeyEventHandler(tb_PreviewKeyDown);
+            if (this.EditingElementStyle == null)
+            {
+                cb.PreviewTextInput += new TextCompositionEventHandler(tb_PreviewTextInput);
+                cb.KeyDown += new KeyEventHandler(tb_PreviewKeyDown);
+            }
             return cb;
         }
 
@@ -231,10 +234,11 @@ namespace GarlaRex.ControlFactory
             // through.
             e.Handled = AllAreValidNumericValues(e.Text);
             // Runs in the preview stage, before the typed character is inserted, so an empty box
-            // gets "0" before the keystroke lands.
-            if (string.IsNullOrEmpty(tb.Text))
+            // gets a selected "0" before an accepted keystroke lands and replaces it.
+            if (!e.Handled && string.IsNullOrEmpty(tb.Text))
             {
                 tb.Text = "0";
+                tb.SelectAll();
             }
         }
 

@@ -174,12 +174,13 @@ namespace GarlaRex.ControlFactory
             textbox.VerticalContentAlignment = VerticalAlignment.Stretch;
             textbox.VerticalAlignment = VerticalAlignment.Stretch;
             textbox.Padding = new Thickness(0, 2, 0, 0);
-            // These handlers come in addition to the style's event setters, so on editable columns
-            // text input is handled twice per keystroke.
-            textbox.PreviewTextInput += tb_PreviewTextInput;
-            // Attached to KeyDown rather than PreviewKeyDown, so the public PreviewKeyDownEvent is
-            // raised on KeyDown as well.
-            textbox.KeyDown += tb_PreviewKeyDown;
+            // The editing style's event setters already attach these handlers, so they are added
+            // here only when there is no editing style.
+            if (EditingElementStyle == null)
+            {
+                textbox.PreviewTextInput += tb_PreviewTextInput;
+                textbox.KeyDown += tb_PreviewKeyDown;
+            }
             return textbox;
         }
 
@@ -286,9 +287,12 @@ namespace GarlaRex.ControlFactory
                     {
                         double tbValue;
                         bool isParsedSuccess = double.TryParse(tb.Text, out tbValue);
+                        int caret = tb.SelectionStart;
+                        bool allSelected = tb.SelectionLength == tb.Text.Length;
                         // The text is reformatted to six decimals; if parsing fails tbValue is
                         // zero, so unparsable text becomes 0.000000, and 12.5 becomes 12.500000.
                         tb.Text = tbValue.ToString("0.000000");
+                        if (allSelected) tb.SelectAll(); else tb.SelectionStart = Math.Min(caret, tb.Text.Length);
                     }
                 }
             }
