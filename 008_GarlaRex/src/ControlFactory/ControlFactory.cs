@@ -273,7 +273,7 @@ namespace GarlaRex.ControlFactory
          {
              TextBlock textBlock = new TextBlock();
              var column = cell.Column as DataGridTemplateColumn;
-             if (column.CellEditingTemplate != null)
+             if (column.CellTemplate != null)
              {
                  UIElement uiElement = (column.CellTemplate.LoadContent()) as UIElement;
 
@@ -304,6 +304,10 @@ namespace GarlaRex.ControlFactory
                      // The initial "0" or "0.00" above is overwritten by any bound text, so the
                      // Loaded handler fills zero again only if the cell is still empty.
                      textBlock.Loaded += new RoutedEventHandler(textBlock_Loaded);
+
+                     BindingBase textBinding = BindingOperations.GetBindingBase(uiElement, TextBlock.TextProperty);
+                     if (textBinding != null)
+                         textBlock.SetBinding(TextBlock.TextProperty, textBinding);
                  }
              }
 
@@ -443,12 +447,14 @@ namespace GarlaRex.ControlFactory
 
                  if (textBox != null)
                  {
+                     decimal currentValue;
+                     bool isNumber = Decimal.TryParse(textBox.Text, out currentValue);
                      if (string.IsNullOrEmpty(textBox.Text))
                      {
                          textBox.Text = "0.00";
                          textBox.SelectAll();
                      }
-                     else if (Convert.ToDecimal(textBox.Text) == 00 && e.Key != Key.Left && e.Key != Key.Right)
+                     else if (isNumber && currentValue == 00 && e.Key != Key.Left && e.Key != Key.Right)
                      {
                          if (e.Key == Key.Decimal || e.Key == Key.OemPeriod)
                          {
@@ -481,7 +487,7 @@ namespace GarlaRex.ControlFactory
 
                      }
 
-                     else if (!string.IsNullOrEmpty(textBox.Text) && Convert.ToDecimal(textBox.Text) != 00)
+                     else if (!string.IsNullOrEmpty(textBox.Text) && isNumber && currentValue != 00)
                      {
 
                          // When a digit key is pressed while the selection covers ".00", the value

@@ -59,6 +59,8 @@ namespace GarlaRex.ControlFactory
             TextBox tb = (TextBox)sender;
             if (tb != null)
             {
+                decimal currentValue;
+                bool isNumber = Decimal.TryParse(tb.Text, out currentValue);
                 // Empty text becomes "0.00", fully selected, so the next digit replaces it.
                 if (string.IsNullOrEmpty(tb.Text))
                 {
@@ -66,7 +68,7 @@ namespace GarlaRex.ControlFactory
                     tb.SelectAll();
                 }
 
-                else if (Convert.ToDecimal(tb.Text) == 0 && (e.Key != Key.Left && e.Key != Key.Right))
+                else if (isNumber && currentValue == 0 && (e.Key != Key.Left && e.Key != Key.Right))
                 {
                     if (e.Key == Key.Decimal || e.Key == Key.OemPeriod)
                     {
@@ -96,7 +98,7 @@ namespace GarlaRex.ControlFactory
                     }
 
                 }
-                else if (!string.IsNullOrEmpty(tb.Text) && Convert.ToDecimal(tb.Text) != 0)
+                else if (!string.IsNullOrEmpty(tb.Text) && isNumber && currentValue != 0)
                 {
                     if (e.Key == Key.D0 || e.Key == Key.D1 || e.Key == Key.D2 || e.Key == Key.D3 || e.Key == Key.D4 || e.Key == Key.D5 || e.Key == Key.D6 || e.Key == Key.D7 || e.Key == Key.D8 || e.Key == Key.D9 || e.Key == Key.NumPad0 || e.Key == Key.NumPad1 || e.Key == Key.NumPad2 || e.Key == Key.NumPad3 || e.Key == Key.NumPad4 || e.Key == Key.NumPad5 || e.Key == Key.NumPad6 || e.Key == Key.NumPad7 || e.Key == Key.NumPad8 || e.Key == Key.NumPad9)
                     {

@@ -85,6 +85,8 @@ namespace GarlaRex.ControlFactory
             TextBox tb = (TextBox)sender;
             if (tb != null)
             {
+                decimal currentValue;
+                bool isNumber = Decimal.TryParse(tb.Text, out currentValue);
                
                        
 
@@ -95,7 +97,7 @@ namespace GarlaRex.ControlFactory
                     tb.SelectAll();
                 }
 
-                else if (Convert.ToDecimal(tb.Text) == 0 && (e.Key != Key.Left && e.Key != Key.Right))
+                else if (isNumber && currentValue == 0 && (e.Key != Key.Left && e.Key != Key.Right))
                 {
                     if (e.Key == Key.Decimal || e.Key == Key.OemPeriod)
                     {
@@ -123,7 +125,7 @@ namespace GarlaRex.ControlFactory
                     }
                    
                 }
-                else if (!string.IsNullOrEmpty(tb.Text) && Convert.ToDecimal(tb.Text) != 0)
+                else if (!string.IsNullOrEmpty(tb.Text) && isNumber && currentValue != 0)
                 {
                     if (e.Key == Key.D0 || e.Key == Key.D1 || e.Key == Key.D2 || e.Key == Key.D3 || e.Key == Key.D4 || e.Key == Key.D5 || e.Key == Key.D6 || e.Key == Key.D7 || e.Key == Key.D8 || e.Key == Key.D9 || e.Key == Key.NumPad0 || e.Key == Key.NumPad1 || e.Key == Key.NumPad2 || e.Key == Key.NumPad3 || e.Key == Key.NumPad4 || e.Key == Key.NumPad5 || e.Key == Key.NumPad6 || e.Key == Key.NumPad7 || e.Key == Key.NumPad8 || e.Key == Key.NumPad9)
                     {

@@ -245,12 +245,14 @@ namespace GarlaRex.ControlFactory
                 var tdata = (TextBox)sender;
                 if (tdata != null)
                 {
+                    decimal currentValue;
+                    bool isNumber = Decimal.TryParse(tdata.Text, out currentValue);
                     if (string.IsNullOrEmpty(tdata.Text))
                     {
                         tdata.Text = "0.00";
                         tdata.SelectAll();
                     }
-                    else if (Convert.ToDecimal(tdata.Text) == 0.00m
+                    else if (isNumber && currentValue == 0.00m
                         && e.Key != Key.Left && e.Key != Key.Right)
                     {
                         if (e.Key == Key.Decimal || e.Key == Key.OemPeriod)
@@ -281,7 +283,7 @@ namespace GarlaRex.ControlFactory
                             }
                         }
                     }
-                    else if (!string.IsNullOrEmpty(tdata.Text) && Convert.ToDecimal(tdata.Text) != 0.00m)
+                    else if (!string.IsNullOrEmpty(tdata.Text) && isNumber && currentValue != 0.00m)
                     {
                         if (e.Key == Key.D0 || e.Key == Key.D1 || e.Key == Key.D2 || e.Key == Key.D3 || e.Key == Key.D4 || e.Key == Key.D5
                             || e.Key == Key.D6 || e.Key == Key.D7 || e.Key == Key.D8 || e.Key == Key.D9
