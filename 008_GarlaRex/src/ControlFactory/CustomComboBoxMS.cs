@@ -112,8 +112,8 @@ namespace GarlaRex.ControlFactory
                 string val;
                 
 
-                // If Content is null, this throws before the text is rebuilt.
-                if (!string.IsNullOrEmpty(chkBox.Content.ToString()))
+                // A null or empty name leaves the text as it is.
+                if (!string.IsNullOrEmpty(chkBox.Content?.ToString()))
                 {
                     
                     // The text is rebuilt without every piece equal to the name, so duplicates are
@@ -137,7 +137,7 @@ namespace GarlaRex.ControlFactory
                         }
                     }
                 }
-                val = chkBox.Content.ToString();
+                val = chkBox.Content?.ToString();
             }
         }
         private void chbx_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)

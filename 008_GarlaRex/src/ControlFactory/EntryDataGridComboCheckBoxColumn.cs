@@ -80,12 +80,11 @@ namespace GarlaRex.ControlFactory
             CheckBox cBox = sender as CheckBox;
             if (cBox != null)
             {
-                // Content.ToString() throws when Content is null, so a checkbox without bound
-                // content cannot be unchecked through this handler.
-                if (!string.IsNullOrEmpty(cBox.Content.ToString()))
+                // A null or empty name is passed over.
+                if (!string.IsNullOrEmpty(cBox.Content?.ToString()))
                 {
                 }
-                string data = cBox.Content.ToString();
+                string data = cBox.Content?.ToString();
             }
 
         }
