@@ -73,7 +73,7 @@ namespace GarlaRex.ControlFactory
         private void chbx_checked(object sender, RoutedEventArgs e)
         {
             var dr = sender as CheckBox;
-            if (dr != null)
+            if (dr != null && !this.Text.Split(',').Contains(Convert.ToString(dr.Content)))
             {
                 if (!string.IsNullOrEmpty(this.Text))
                 {
@@ -97,7 +97,7 @@ namespace GarlaRex.ControlFactory
             {
                 // A label containing a comma is split into pieces here and will not match, so such
                 // labels cannot be removed cleanly.
-                if (!String.IsNullOrEmpty(dr.Content.ToString()))
+                if (!String.IsNullOrEmpty(Convert.ToString(dr.Content)))
                 {
                     var textSplit = this.Text.Split(',');
                     if (textSplit != null && textSplit.Count() > 0)
