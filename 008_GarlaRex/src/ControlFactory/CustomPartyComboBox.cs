@@ -94,8 +94,7 @@ namespace GarlaRex.ControlFactory
                      LoginUserSession.openParentWindow = true;
                      selfComboBox = sender as CustomPartyComboBox;
                      accoountWindowOpened = true;
-                     // Reset only after N, so a Ctrl press followed by another key leaves clicked
-                     // set until the next N.
+                     // Reset after N; any other key clears clicked on key down.
                      clicked = false;
                 }
             }
@@ -103,10 +102,14 @@ namespace GarlaRex.ControlFactory
 
         void CustomComboBox_KeyDown(object sender, KeyEventArgs e)
         {
-            // Either Ctrl key arms the shortcut; nothing clears it on Ctrl release.
+            // Either Ctrl key arms the shortcut; any other key, or N without Ctrl, disarms it.
             if (e.Key == Key.LeftCtrl || e.Key == Key.RightCtrl)
             {
                 clicked = true;
+            }
+            else if (e.Key != Key.N || (Keyboard.Modifiers & ModifierKeys.Control) == 0)
+            {
+                clicked = false;
             }
         }
 
@@ -194,7 +197,7 @@ namespace GarlaRex.ControlFactory
         public int ComboTypeId
         {
             get { return comboTypeId; }
-            set { comboTypeId = value; }
+            set { comboTypeId = value; this.ContextMenu = null; GetContextMenu(); }
         }
 
         private void GetContextMenu()
@@ -317,11 +320,12 @@ namespace GarlaRex.ControlFactory
                 {
                     commonMstData = this.SelectedItem as CommonMstData;
                     if (commonMstData != null)
+                    {
                         id = commonMstData.Id;
 
-                    // Read outside the null check, so a selection that is neither type throws
-                    // here; this also overwrites the TypeId backing field.
-                    typeId = commonMstData.TypeId;
+                        // This also overwrites the TypeId backing field.
+                        typeId = commonMstData.TypeId;
+                    }
                 }
 
                 if (id > 0)
