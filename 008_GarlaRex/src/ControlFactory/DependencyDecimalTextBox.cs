@@ -106,8 +106,11 @@ namespace GarlaRex.ControlFactory
                     {
                         double value;
                         bool isDouble = Double.TryParse(this.Text, out value);
+                        int caret = this.SelectionStart;
+                        bool allSelected = this.SelectionLength == this.Text.Length;
 
                         this.Text = value.ToString("0.000000");
+                        if (allSelected) this.SelectAll(); else this.SelectionStart = Math.Min(caret, this.Text.Length);
                     }
                 }
             }

@@ -147,9 +147,12 @@ namespace GarlaRex.ControlFactory
                         {
                             double doublevalue;
                             bool converted = double.TryParse(this.Text, out doublevalue);
+                            int caret = this.SelectionStart;
+                            bool allSelected = this.SelectionLength == this.Text.Length;
                             // The value is rewritten with six decimals, e.g. "12.5" becomes
                             // "12.500000"; text that does not parse becomes "0.000000".
                             this.Text = doublevalue.ToString("0.000000");
+                            if (allSelected) this.SelectAll(); else this.SelectionStart = Math.Min(caret, this.Text.Length);
                         }
                     }
                 }

@@ -107,7 +107,10 @@ namespace GarlaRex.ControlFactory
                         double amount;
 
                         bool isDouble = double.TryParse(Text, out amount);
+                        int caret = SelectionStart;
+                        bool allSelected = SelectionLength == Text.Length;
                         Text = amount.ToString("0.000000");
+                        if (allSelected) SelectAll(); else SelectionStart = Math.Min(caret, Text.Length);
                     }
                 }
             }

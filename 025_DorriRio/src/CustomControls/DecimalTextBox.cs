@@ -100,9 +100,12 @@ namespace DorriRio.CustomControls
                     {
                         double d;
                         bool isNumeric = double.TryParse(this.Text, out d);
+                        int caret = this.SelectionStart;
+                        bool allSelected = this.SelectionLength == this.Text.Length;
                         // Rewrites the text with six decimals before the key is applied, e.g.
                         // "12.5" becomes "12.500000"; text that does not parse becomes "0.000000".
                         this.Text = d.ToString("0.000000");
+                        if (allSelected) this.SelectAll(); else this.SelectionStart = Math.Min(caret, this.Text.Length);
 
                     }
                 }
