@@ -196,8 +196,8 @@ namespace GarlaRex.ControlFactory
         {
             // Group keys are the distinct ToString() values of the chosen X column, in first-seen
             // order, so the chart categories follow the order of the report data. A row whose X
-            // value is null throws here, because ToString() is called on it.
-            var groups = datalist.Select(x => x.GetType().GetProperty(value).GetValue(x, null).ToString()).Distinct().ToList();
+            // value is null falls under an empty key.
+            var groups = datalist.Select(x => Convert.ToString(x.GetType().GetProperty(value).GetValue(x, null))).Distinct().ToList();
 
             if (groups != null)
             {
@@ -205,7 +205,7 @@ namespace GarlaRex.ControlFactory
                 {
                     // Rows are matched on the string form of the key, so values that print the
                     // same text fall into one category.
-                    var validList = datalist.Where(x => (x.GetType().GetProperty(value).GetValue(x, null)).ToString().Equals(group)).ToList();
+                    var validList = datalist.Where(x => Convert.ToString(x.GetType().GetProperty(value).GetValue(x, null)).Equals(group)).ToList();
 
                     if (validList != null && validList.Count > 0)
                     {
