@@ -308,13 +308,14 @@ namespace GarlaRex.ControlFactory
                                 // Each summary flag counts only when its value is exactly "1", and
                                 // any number of flags can apply to one column. Summaries key on
                                 // the shortened binding, so they match the bound property rather
-                                // than the full FieldName.
+                                // than the full FieldName, and are shown under the column's
+                                // FieldName.
                                 if (xelecol.Attribute("GroupSum") != null && xelecol.Attribute("GroupSum").Value == "1")
                                 {
                                     DevExpGridSummaryItem gi = new DevExpGridSummaryItem();
                                     gi.SummaryType = DevExpress.Data.SummaryItemType.Sum;
                                     gi.FieldName = strbinding;
-                                    gi.ShowInColumn = strbinding;
+                                    gi.ShowInColumn = dg.FieldName;
                                     if (dg.DataType == "Amount")
                                     {
                                         // The format is built from the session's decimal places.
@@ -334,7 +335,7 @@ namespace GarlaRex.ControlFactory
                                     DevExpGridSummaryItem gi = new DevExpGridSummaryItem();
                                     gi.SummaryType = DevExpress.Data.SummaryItemType.Count;
                                     gi.FieldName = strbinding;
-                                    gi.ShowInColumn = strbinding;
+                                    gi.ShowInColumn = dg.FieldName;
 
                                     this.dgReport.GroupSummary.Add(gi);
                                 }
@@ -345,7 +346,7 @@ namespace GarlaRex.ControlFactory
                                     DevExpGridSummaryItem gi = new DevExpGridSummaryItem();
                                     gi.SummaryType = DevExpress.Data.SummaryItemType.Average;
                                     gi.FieldName = strbinding;
-                                    gi.ShowInColumn = strbinding;
+                                    gi.ShowInColumn = dg.FieldName;
                                     if (dg.DataType == "Amount")
                                     {
                                         gi.DisplayFormat = "N" + LoginUserSession._amountDecimalPlaces.ToString();
@@ -357,7 +358,7 @@ namespace GarlaRex.ControlFactory
                                     DevExpGridSummaryItem gi = new DevExpGridSummaryItem();
                                     gi.SummaryType = DevExpress.Data.SummaryItemType.Max;
                                     gi.FieldName = strbinding;
-                                    gi.ShowInColumn = strbinding;
+                                    gi.ShowInColumn = dg.FieldName;
                                     if (dg.DataType == "Amount")
                                     {
                                         gi.DisplayFormat = "N" + LoginUserSession._amountDecimalPlaces.ToString();
@@ -369,7 +370,7 @@ namespace GarlaRex.ControlFactory
                                     DevExpGridSummaryItem gi = new DevExpGridSummaryItem();
                                     gi.SummaryType = DevExpress.Data.SummaryItemType.Min;
                                     gi.FieldName = strbinding;
-                                    gi.ShowInColumn = strbinding;
+                                    gi.ShowInColumn = dg.FieldName;
                                     if (dg.DataType == "Amount")
                                     {
                                         gi.DisplayFormat = "N" + LoginUserSession._amountDecimalPlaces.ToString();
@@ -383,7 +384,7 @@ namespace GarlaRex.ControlFactory
                                     DevExpGridSummaryItem gi = new DevExpGridSummaryItem();
                                     gi.SummaryType = DevExpress.Data.SummaryItemType.Sum;
                                     gi.FieldName = strbinding;
-                                    gi.ShowInColumn = strbinding;
+                                    gi.ShowInColumn = dg.FieldName;
                                     if (dg.DataType == "Amount")
                                     {
                                         gi.DisplayFormat = "N" + LoginUserSession._amountDecimalPlaces.ToString();
@@ -399,7 +400,7 @@ namespace GarlaRex.ControlFactory
                                     DevExpGridSummaryItem gi = new DevExpGridSummaryItem();
                                     gi.SummaryType = DevExpress.Data.SummaryItemType.Count;
                                     gi.FieldName = strbinding;
-                                    gi.ShowInColumn = strbinding;
+                                    gi.ShowInColumn = dg.FieldName;
 
                                     this.dgReport.TotalSummary.Add(gi);
                                 }
@@ -408,7 +409,7 @@ namespace GarlaRex.ControlFactory
                                     DevExpGridSummaryItem gi = new DevExpGridSummaryItem();
                                     gi.SummaryType = DevExpress.Data.SummaryItemType.Average;
                                     gi.FieldName = strbinding;
-                                    gi.ShowInColumn = strbinding;
+                                    gi.ShowInColumn = dg.FieldName;
                                     if (dg.DataType == "Amount")
                                     {
                                         gi.DisplayFormat ="N" + LoginUserSession._amountDecimalPlaces.ToString();
@@ -420,7 +421,7 @@ namespace GarlaRex.ControlFactory
                                     DevExpGridSummaryItem gi = new DevExpGridSummaryItem();
                                     gi.SummaryType = DevExpress.Data.SummaryItemType.Max;
                                     gi.FieldName = strbinding;
-                                    gi.ShowInColumn = strbinding;
+                                    gi.ShowInColumn = dg.FieldName;
                                     if (dg.DataType == "Amount")
                                     {
                                         gi.DisplayFormat = "N" + LoginUserSession._amountDecimalPlaces.ToString();
@@ -432,7 +433,7 @@ namespace GarlaRex.ControlFactory
                                     DevExpGridSummaryItem gi = new DevExpGridSummaryItem();
                                     gi.SummaryType = DevExpress.Data.SummaryItemType.Min;
                                     gi.FieldName = strbinding;
-                                    gi.ShowInColumn = strbinding;
+                                    gi.ShowInColumn = dg.FieldName;
                                     if (dg.DataType == "Amount")
                                     {
                                         gi.DisplayFormat = "N" + LoginUserSession._amountDecimalPlaces.ToString();
@@ -959,10 +960,12 @@ namespace GarlaRex.ControlFactory
                             // decides the check below.
                             if (baseMenuItemId == 0)
                                 baseMenuItemId = fmDataForContextMenu.MenuItemId;
-                            // Rows whose base screen is barcode generation get no new voucher
-                            // menu, and any menu already on the grid stays.
+                            // Rows whose base screen is barcode generation get no voucher menu,
+                            // and any menu already on the grid is removed.
                             if (baseMenuItemId != Convert.ToInt32(MenuItemId.BarcodeGeneration))
                                 gc.ContextMenu = ApplyContextMenu1();
+                            else
+                                gc.ContextMenu = null;
                         }
                     }
                     else if (fName.Equals("SaleRate"))
@@ -985,15 +988,15 @@ namespace GarlaRex.ControlFactory
                     {
                         if (gc.CurrentItem != null)
                         {
-                            // The current cell value must be non-null for ToString.
-                            gc.ContextMenu = ApplyContextMenuForLeder(gc.CurrentCellValue.ToString());
+                            // An empty cell passes an empty party name.
+                            gc.ContextMenu = ApplyContextMenuForLeder(Convert.ToString(gc.CurrentCellValue));
                         }
                     }
                     else if (fName.Equals("Product") || fName.Equals("InputProduct") || fName.Equals("OutputProduct"))
                     {
                         if (gc.CurrentItem != null)
                         {
-                            gc.ContextMenu = ApplyContextMenuForStockLeder(gc.CurrentCellValue.ToString());
+                            gc.ContextMenu = ApplyContextMenuForStockLeder(Convert.ToString(gc.CurrentCellValue));
                         }
                     }
                     else if (fName.Equals("Barcode"))
