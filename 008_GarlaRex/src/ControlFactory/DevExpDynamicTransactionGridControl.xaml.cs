@@ -339,11 +339,12 @@ namespace GarlaRex.ControlFactory
                                {
                                    DevExpGridSummaryItem summary = new DevExpGridSummaryItem();
                                    summary.SummaryType = DevExpress.Data.SummaryItemType.Sum;
-                                   // Summaries use the trimmed binding path, not col.FieldName.
+                                   // Summaries compute on the trimmed binding path, not col.FieldName,
+                                   // and are shown under col.FieldName.
                                    // For PartyMstData and CommonMstData this is the object path,
                                    // not the name path.
                                    summary.FieldName = bindingValue;
-                                   summary.ShowInColumn = bindingValue;
+                                   summary.ShowInColumn = col.FieldName;
                                    if (col.DataType == "Amount")
                                    {
                                        // The format comes from the session's decimal places. For
@@ -364,7 +365,7 @@ namespace GarlaRex.ControlFactory
                                    DevExpGridSummaryItem summary = new DevExpGridSummaryItem();
                                    summary.SummaryType = DevExpress.Data.SummaryItemType.Count;
                                    summary.FieldName = bindingValue;
-                                   summary.ShowInColumn = bindingValue;                                  
+                                   summary.ShowInColumn = col.FieldName;                                  
                                    dgReport.GroupSummary.Add(summary);
                                }
 
@@ -373,7 +374,7 @@ namespace GarlaRex.ControlFactory
                                    DevExpGridSummaryItem summary = new DevExpGridSummaryItem();
                                    summary.SummaryType = DevExpress.Data.SummaryItemType.Average;
                                    summary.FieldName = bindingValue;
-                                   summary.ShowInColumn = bindingValue;
+                                   summary.ShowInColumn = col.FieldName;
                                    if (col.DataType == "Amount")
                                    {
                                        summary.DisplayFormat = "N" + LoginUserSession._amountDecimalPlaces.ToString();
@@ -386,7 +387,7 @@ namespace GarlaRex.ControlFactory
                                    DevExpGridSummaryItem summary = new DevExpGridSummaryItem();
                                    summary.SummaryType = DevExpress.Data.SummaryItemType.Max;
                                    summary.FieldName = bindingValue;
-                                   summary.ShowInColumn = bindingValue;                                   
+                                   summary.ShowInColumn = col.FieldName;                                   
                                    if (col.DataType == "Amount")
                                    {
                                        summary.DisplayFormat = "N" + LoginUserSession._amountDecimalPlaces.ToString();
@@ -399,7 +400,7 @@ namespace GarlaRex.ControlFactory
                                    DevExpGridSummaryItem summary = new DevExpGridSummaryItem();
                                    summary.SummaryType = DevExpress.Data.SummaryItemType.Min;
                                    summary.FieldName = bindingValue;
-                                   summary.ShowInColumn = bindingValue;                                   
+                                   summary.ShowInColumn = col.FieldName;                                   
                                    if (col.DataType == "Amount")
                                    {
                                        summary.DisplayFormat = "N" + LoginUserSession._amountDecimalPlaces.ToString();
@@ -414,7 +415,7 @@ namespace GarlaRex.ControlFactory
                                    DevExpGridSummaryItem summary = new DevExpGridSummaryItem();
                                    summary.SummaryType = DevExpress.Data.SummaryItemType.Sum;
                                    summary.FieldName = bindingValue;
-                                   summary.ShowInColumn = bindingValue;                                   
+                                   summary.ShowInColumn = col.FieldName;                                   
                                    if (col.DataType == "Amount")
                                    {
                                        summary.DisplayFormat = "N" + LoginUserSession._amountDecimalPlaces.ToString();
@@ -431,7 +432,7 @@ namespace GarlaRex.ControlFactory
                                    DevExpGridSummaryItem summary = new DevExpGridSummaryItem();
                                    summary.SummaryType = DevExpress.Data.SummaryItemType.Count;
                                    summary.FieldName = bindingValue;
-                                   summary.ShowInColumn = bindingValue;                                   
+                                   summary.ShowInColumn = col.FieldName;                                   
                                    dgReport.TotalSummary.Add(summary);
                                }
 
@@ -440,7 +441,7 @@ namespace GarlaRex.ControlFactory
                                    DevExpGridSummaryItem summary = new DevExpGridSummaryItem();
                                    summary.SummaryType = DevExpress.Data.SummaryItemType.Average;
                                    summary.FieldName = bindingValue;
-                                   summary.ShowInColumn = bindingValue;
+                                   summary.ShowInColumn = col.FieldName;
                                    if (col.DataType == "Amount")
                                    {
                                        summary.DisplayFormat = "N" + LoginUserSession._amountDecimalPlaces.ToString();
@@ -453,7 +454,7 @@ namespace GarlaRex.ControlFactory
                                    DevExpGridSummaryItem summary = new DevExpGridSummaryItem();
                                    summary.SummaryType = DevExpress.Data.SummaryItemType.Max;
                                    summary.FieldName = bindingValue;
-                                   summary.ShowInColumn = bindingValue;
+                                   summary.ShowInColumn = col.FieldName;
                                    if (col.DataType == "Amount")
                                    {
                                        summary.DisplayFormat = "N" + LoginUserSession._amountDecimalPlaces.ToString();
@@ -466,7 +467,7 @@ namespace GarlaRex.ControlFactory
                                    DevExpGridSummaryItem summary = new DevExpGridSummaryItem();
                                    summary.SummaryType = DevExpress.Data.SummaryItemType.Min;
                                    summary.FieldName = bindingValue;
-                                   summary.ShowInColumn = bindingValue;
+                                   summary.ShowInColumn = col.FieldName;
                                    if (col.DataType == "Amount")
                                    {
                                        summary.DisplayFormat = "N" + LoginUserSession._amountDecimalPlaces.ToString();

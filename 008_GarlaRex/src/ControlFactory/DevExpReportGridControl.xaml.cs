@@ -357,9 +357,9 @@ namespace GarlaRex.ControlFactory
                                 dgSI.SummaryType = DevExpress.Data.SummaryItemType.Sum;
                                 // Summaries use the binding path, not the column FieldName, so for
                                 // a dotted name the summary targets the third segment while the
-                                // column keeps the full name.
+                                // column keeps the full name; it is shown under that column.
                                 dgSI.FieldName = addColumnName1;
-                                dgSI.ShowInColumn = addColumnName1;
+                                dgSI.ShowInColumn = gridColumn.FieldName;
                                 // Sum summaries format amounts and quantities with the session's
                                 // decimal places; for example, 2 gives "N2", shown as 1,234.50.
                                 // Other data types keep the default format.
@@ -373,7 +373,7 @@ namespace GarlaRex.ControlFactory
                                 // Count summaries get no display format for any data type.
                                 dgSI.SummaryType = DevExpress.Data.SummaryItemType.Count;
                                 dgSI.FieldName = addColumnName1;
-                                dgSI.ShowInColumn = addColumnName1;
+                                dgSI.ShowInColumn = gridColumn.FieldName;
                                 dgReport.GroupSummary.Add(dgSI);
                             }
 
@@ -382,7 +382,7 @@ namespace GarlaRex.ControlFactory
                                 DevExpGridSummaryItem dgSI = new DevExpGridSummaryItem();
                                 dgSI.SummaryType = DevExpress.Data.SummaryItemType.Average;
                                 dgSI.FieldName = addColumnName1;
-                                dgSI.ShowInColumn = addColumnName1;
+                                dgSI.ShowInColumn = gridColumn.FieldName;
                                 // Average, Max and Min format only Amount columns; Quantity
                                 // columns keep the default format here, unlike the Sum summaries.
                                 if (gridColumn.DataType == LandevelDataTypes.Amount.ToString()) { dgSI.DisplayFormat = "N" + LoginUserSession._amountDecimalPlaces; }
@@ -394,7 +394,7 @@ namespace GarlaRex.ControlFactory
                                 DevExpGridSummaryItem dgSI = new DevExpGridSummaryItem();
                                 dgSI.SummaryType = DevExpress.Data.SummaryItemType.Max;
                                 dgSI.FieldName = addColumnName1;
-                                dgSI.ShowInColumn = addColumnName1;
+                                dgSI.ShowInColumn = gridColumn.FieldName;
                                 if (gridColumn.DataType == LandevelDataTypes.Amount.ToString()) { dgSI.DisplayFormat = "N" + LoginUserSession._amountDecimalPlaces; }
                                 dgReport.GroupSummary.Add(dgSI);
                             }
@@ -404,7 +404,7 @@ namespace GarlaRex.ControlFactory
                                 DevExpGridSummaryItem dgSI = new DevExpGridSummaryItem();
                                 dgSI.SummaryType = DevExpress.Data.SummaryItemType.Min;
                                 dgSI.FieldName = addColumnName1;
-                                dgSI.ShowInColumn = addColumnName1;
+                                dgSI.ShowInColumn = gridColumn.FieldName;
                                 if (gridColumn.DataType == LandevelDataTypes.Amount.ToString()) { dgSI.DisplayFormat = "N" + LoginUserSession._amountDecimalPlaces; }
                                 dgReport.GroupSummary.Add(dgSI);
                             }
@@ -414,7 +414,7 @@ namespace GarlaRex.ControlFactory
                                 DevExpGridSummaryItem dgSI = new DevExpGridSummaryItem();
                                 dgSI.SummaryType = DevExpress.Data.SummaryItemType.Sum;
                                 dgSI.FieldName = addColumnName1;
-                                dgSI.ShowInColumn = addColumnName1;
+                                dgSI.ShowInColumn = gridColumn.FieldName;
                                 if (gridColumn.DataType == LandevelDataTypes.Amount.ToString()) { dgSI.DisplayFormat = "N" + LoginUserSession._amountDecimalPlaces; } else if (gridColumn.DataType == LandevelDataTypes.Quantity.ToString()) { dgSI.DisplayFormat = "N" + LoginUserSession._qtyDecimalPlaces; }
                                 dgReport.TotalSummary.Add(dgSI);
                             }
@@ -424,7 +424,7 @@ namespace GarlaRex.ControlFactory
                                 DevExpGridSummaryItem dgSI = new DevExpGridSummaryItem();
                                 dgSI.SummaryType = DevExpress.Data.SummaryItemType.Count;
                                 dgSI.FieldName = addColumnName1;
-                                dgSI.ShowInColumn = addColumnName1;
+                                dgSI.ShowInColumn = gridColumn.FieldName;
                                 dgReport.TotalSummary.Add(dgSI);
                             }
 
@@ -433,7 +433,7 @@ namespace GarlaRex.ControlFactory
                                 DevExpGridSummaryItem dgSI = new DevExpGridSummaryItem();
                                 dgSI.SummaryType = DevExpress.Data.SummaryItemType.Average;
                                 dgSI.FieldName = addColumnName1;
-                                dgSI.ShowInColumn = addColumnName1;
+                                dgSI.ShowInColumn = gridColumn.FieldName;
                                 if (gridColumn.DataType == LandevelDataTypes.Amount.ToString()) { dgSI.DisplayFormat = "N" + LoginUserSession._amountDecimalPlaces; }
                                 dgReport.TotalSummary.Add(dgSI);
                             }
@@ -443,7 +443,7 @@ namespace GarlaRex.ControlFactory
                                 DevExpGridSummaryItem dgSI = new DevExpGridSummaryItem();
                                 dgSI.SummaryType = DevExpress.Data.SummaryItemType.Max;
                                 dgSI.FieldName = addColumnName1;
-                                dgSI.ShowInColumn = addColumnName1;
+                                dgSI.ShowInColumn = gridColumn.FieldName;
                                 if (gridColumn.DataType == LandevelDataTypes.Amount.ToString()) { dgSI.DisplayFormat = "N" + LoginUserSession._amountDecimalPlaces; }
                                 dgReport.TotalSummary.Add(dgSI);
                             }
@@ -453,7 +453,7 @@ namespace GarlaRex.ControlFactory
                                 DevExpGridSummaryItem dgSI = new DevExpGridSummaryItem();
                                 dgSI.SummaryType = DevExpress.Data.SummaryItemType.Min;
                                 dgSI.FieldName = addColumnName1;
-                                dgSI.ShowInColumn = addColumnName1;
+                                dgSI.ShowInColumn = gridColumn.FieldName;
                                 if (gridColumn.DataType == LandevelDataTypes.Amount.ToString()) { dgSI.DisplayFormat = "N" + LoginUserSession._amountDecimalPlaces; }
                                 dgReport.TotalSummary.Add(dgSI);
                             }
