@@ -1831,6 +1831,7 @@ namespace GarlaRex.ControlFactory
                         dgConfiguration.ItemsSource = bodyDataSource;
                     }
                 }
+                formulaXElement.Elements().Where(x => x.Attribute("ColumnName").Value.Equals(str)).Remove();
                 wpFormula2.Visibility = Visibility.Collapsed;
                 txtFormula2.Text = string.Empty;
                 comboType2.Text = string.Empty;
@@ -1853,6 +1854,7 @@ namespace GarlaRex.ControlFactory
                         dgConfiguration.ItemsSource = bodyDataSource;
                     }
                 }
+                formulaXElement.Elements().Where(x => x.Attribute("ColumnName").Value.Equals(str)).Remove();
                 wpFormula3.Visibility = Visibility.Collapsed;
                 txtFormula3.Text = string.Empty;
                 comboType3.Text = string.Empty;
@@ -1875,6 +1877,7 @@ namespace GarlaRex.ControlFactory
                         dgConfiguration.ItemsSource = bodyDataSource;
                     }
                 }
+                formulaXElement.Elements().Where(x => x.Attribute("ColumnName").Value.Equals(str)).Remove();
                 wpFormula4.Visibility = Visibility.Collapsed;
                 txtFormula4.Text = string.Empty;
                 comboType4.Text = string.Empty;
@@ -1897,6 +1900,7 @@ namespace GarlaRex.ControlFactory
                         dgConfiguration.ItemsSource = bodyDataSource;
                     }
                 }
+                formulaXElement.Elements().Where(x => x.Attribute("ColumnName").Value.Equals(str)).Remove();
                 wpFormula5.Visibility = Visibility.Collapsed;
                 txtFormula5.Text = string.Empty;
                 comboType5.Text = string.Empty;
@@ -1919,6 +1923,7 @@ namespace GarlaRex.ControlFactory
                         dgConfiguration.ItemsSource = bodyDataSource;
                     }
                 }
+                formulaXElement.Elements().Where(x => x.Attribute("ColumnName").Value.Equals(str)).Remove();
                 wpFormula6.Visibility = Visibility.Collapsed;
                 txtFormula6.Text = string.Empty;
                 comboType6.Text = string.Empty;
@@ -1941,6 +1946,7 @@ namespace GarlaRex.ControlFactory
                         dgConfiguration.ItemsSource = bodyDataSource;
                     }
                 }
+                formulaXElement.Elements().Where(x => x.Attribute("ColumnName").Value.Equals(str)).Remove();
                 wpFormula7.Visibility = Visibility.Collapsed;
                 txtFormula7.Text = string.Empty;
                 comboType7.Text = string.Empty;
@@ -1968,6 +1974,7 @@ namespace GarlaRex.ControlFactory
                         dgConfiguration.ItemsSource = bodyDataSource;
                     }
                 }
+                formulaXElement.Elements().Where(x => x.Attribute("ColumnName").Value.Equals(str)).Remove();
                 // The slot is cleared even when no stored entry matched.
                 wpFormula1.Visibility = Visibility.Collapsed;
                 txtFormula1.Text = string.Empty;
@@ -2744,8 +2751,8 @@ namespace GarlaRex.ControlFactory
                 List<XElement> defaultXEleList = defaultXEle.Elements().Elements().ToList();
                 if (defaultXEleList != null && defaultXEleList.Count > 0)
                 {
-                    List<XElement> finalColumnsList = retreivedStdCSollatra.Elements().ToList();
-                    List<XElement> tempfinalColumnsList = retreivedStdCSollatra.Elements().ToList();
+                    List<XElement> finalColumnsList = retreivedStdCSollatra != null ? retreivedStdCSollatra.Elements().ToList() : new List<XElement>();
+                    List<XElement> tempfinalColumnsList = retreivedStdCSollatra != null ? retreivedStdCSollatra.Elements().ToList() : new List<XElement>();
                     if (tempfinalColumnsList != null && tempfinalColumnsList.Count > 0)
                     {
                         foreach (XElement reportDataXEle in finalColumnsList)
@@ -2796,7 +2803,7 @@ namespace GarlaRex.ControlFactory
                                 reportDataXEle.Attribute("Width").Value = newReportDataXEle[0].Attribute("Width").Value;
                                 reportDataXEle.Attribute("IsHidden").Value = newReportDataXEle[0].Attribute("IsHidden").Value;
                             }
-                            tempList.Remove(reportDataXEle);
+                            tempList.Add(reportDataXEle);
 
                         }
                     }
