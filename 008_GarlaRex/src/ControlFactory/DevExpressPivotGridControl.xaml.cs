@@ -207,9 +207,8 @@ namespace GarlaRex.ControlFactory
                         fieldArea = FieldArea.FilterArea;
                     }
                 }
-                   // GroupSum, GroupCount, TotalSum and TotalCount are read without a null check
-                   // here, unlike in AddPivotGridFields, so every element of the initial column
-                   // setup must carry all four attributes.
+                   // GroupSum, GroupCount, TotalSum and TotalCount are optional, as in
+                   // AddPivotGridFields; a missing one is simply left out of the saved column.
                    XElement columnEle = new XElement("Column",
                         new XAttribute("RNo", rowno),
                         new XAttribute("Binding", xel.Attribute("Binding").Value),
@@ -219,10 +218,10 @@ namespace GarlaRex.ControlFactory
                         new XAttribute("Width", xel.Attribute("Width").Value),
                         new XAttribute("IsHidden", xel.Attribute("IsHidden").Value),
                         new XAttribute("Total", xel.Attribute("Total").Value),
-                        new XAttribute("GroupSum", xel.Attribute("GroupSum").Value),
-                        new XAttribute("GroupCount", xel.Attribute("GroupCount").Value),
-                        new XAttribute("TotalSum", xel.Attribute("TotalSum").Value),
-                        new XAttribute("TotalCount", xel.Attribute("TotalCount").Value),
+                        xel.Attribute("GroupSum"),
+                        xel.Attribute("GroupCount"),
+                        xel.Attribute("TotalSum"),
+                        xel.Attribute("TotalCount"),
                         new XAttribute("PivotType", Convert.ToInt32(fieldArea)));
                         xele.Add(columnEle);
                         rowno = rowno + 1;
