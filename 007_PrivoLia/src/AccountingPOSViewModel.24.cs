@@ -101,11 +101,10 @@ namespace PrivoLia
                                                         {
                                                             // Truncates qty / eleQty to a whole count by
                                                             // splitting its text at '.'. For qty 10 and eleQty 4
-                                                            // the text is "2.5", so result is 2. Where the
-                                                            // culture writes ',' as the separator, the split
-                                                            // finds nothing and TryParse fails, which leaves
-                                                            // result at 0.
-                                                            string[] strCost = (qty / eleQty).ToString().Split('.');
+                                                            // the text is "2.5", so result is 2. The text is
+                                                            // written in the invariant number format, so '.'
+                                                            // is always its decimal point.
+                                                            string[] strCost = (qty / eleQty).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                                                             if (strCost != null)
                                                                 int.TryParse(strCost[0], out result);
 
@@ -113,7 +112,7 @@ namespace PrivoLia
                                                         }
                                                         foreach (AccountingPOSBodyData item in _bodyDataSource)
                                                         {
-                                                            if ((isBarcodeWise ? item.Product.Id.Equals(Convert.ToInt64(ele.Attribute("ProductId").Value)) && item.Barcode.ToLower().Equals(barcode.ToLower()) :
+                                                            if (!item.FreeQtyGiven && (isBarcodeWise ? item.Product.Id.Equals(Convert.ToInt64(ele.Attribute("ProductId").Value)) && item.Barcode.ToLower().Equals(barcode.ToLower()) :
                                                                 item.Product.Id.Equals(Convert.ToInt64(ele.Attribute("ProductId").Value))))
                                                             {
                                                                 // Marks every matching line as product-discounted,
@@ -312,10 +311,9 @@ namespace PrivoLia
                 int totalApplicableCount = 0;
                 if (qty >= eleQty)
                 {
-                    // Worked example: qty 7, eleQty 3 gives 2.333..., so result is 2. The string
-                    // split assumes '.' is the decimal separator, so under a culture that writes
-                    // ',' the parse sees the whole text and TryParse leaves result at 0.
-                    string[] strCost = (qty / eleQty).ToString().Split('.');
+                    // Worked example: qty 7, eleQty 3 gives 2.333..., so result is 2. The text is
+                    // written in the invariant number format, so '.' is always its decimal point.
+                    string[] strCost = (qty / eleQty).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                     if (strCost != null)
                         int.TryParse(strCost[0], out result);
 
@@ -513,7 +511,7 @@ namespace PrivoLia
                                                         // result is 0. An eleQty of 0 throws
                                                         // DivideByZeroException, which the outer catch
                                                         // swallows, and then no discount is applied.
-                                                        string[] strCost = (qty / eleQty).ToString().Split('.');
+                                                        string[] strCost = (qty / eleQty).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                                                         if (strCost != null)
                                                             int.TryParse(strCost[0], out result);
                                                         int totalApplicableCount = 0;
@@ -534,7 +532,7 @@ namespace PrivoLia
                                                         // Based On QtyInBase
                                                         foreach (AccountingPOSBodyData item in _bodyDataSource)
                                                         {
-                                                            if ((isBarcodeWise ? item.Product.Id.Equals(Convert.ToInt64(ele.Attribute("ProductId").Value)) && item.Barcode.ToLower().Equals(barcode.ToLower()) :
+                                                            if (!item.FreeQtyGiven && (isBarcodeWise ? item.Product.Id.Equals(Convert.ToInt64(ele.Attribute("ProductId").Value)) && item.Barcode.ToLower().Equals(barcode.ToLower()) :
                                                                 item.Product.Id.Equals(Convert.ToInt64(ele.Attribute("ProductId").Value))))
                                                             {
                                                                 AssignAppliedSchemeVarForQtyInBaseDiscScheme(Convert.ToInt32(TalleTor.LandevelEnums.SchemeOffersPropertyTypes.Product), item, isBarcodeWise);

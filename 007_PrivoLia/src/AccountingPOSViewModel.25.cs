@@ -36,7 +36,7 @@ namespace PrivoLia
 
                 // Integer part of availableQty / schemeQty, read from the text form, gives the
                 // number of complete scheme sets. For example, 7 / 3 = 2.333, so byLoopCount is 2.
-                string[] tempCountArr = (availableQty / schemeQty).ToString().Split('.');
+                string[] tempCountArr = (availableQty / schemeQty).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
 
                 if (tempCountArr != null)
                     int.TryParse(tempCountArr[0], out byLoopCount);
@@ -202,7 +202,7 @@ namespace PrivoLia
             {
                 // Each cycle needs the paid quantity plus the free quantity. For buy 2 get 1 with
                 // 7 available, 7 / 3 gives 2 cycles.
-                string[] tempCountArr = (availableQty / (schemeQty + schemeFreeQty)).ToString().Split('.');
+                string[] tempCountArr = (availableQty / (schemeQty + schemeFreeQty)).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
 
                 if (tempCountArr != null)
                     int.TryParse(tempCountArr[0], out loopCount);

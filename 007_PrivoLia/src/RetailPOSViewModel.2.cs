@@ -88,10 +88,10 @@ namespace PrivoLia
                                                 {
                                                     // Integer part of Qty / DiscQty, taken from the text
                                                     // before the decimal point. For example, Qty 7 and
-                                                    // DiscQty 3 give 2.333…, so count is 2. The split
-                                                    // also splits on a '.' in the current culture's
-                                                    // number format.
-                                                    string[] strValues = (Qty / DiscQty).ToString().Split('.');
+                                                    // DiscQty 3 give 2.333…, so count is 2. The quotient
+                                                    // is written in the invariant number format, so '.'
+                                                    // is always its decimal point.
+                                                    string[] strValues = (Qty / DiscQty).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                                                     if (strValues != null) int.TryParse(strValues[0], out count);
                                                     // Qty_ is a budget of scheme units that smaller
                                                     // lines draw down one after another. Convert.ToInt32
@@ -103,8 +103,10 @@ namespace PrivoLia
                                                 {
                                                     // Barcode matching ignores case. Lines without
                                                     // barcode-wise mode match on product id alone.
-                                                    if (isBarcodeWise ? model.Product.Id.Equals(Convert.ToInt64(xele2.Attribute("ProductId").Value)) && model.Barcode.ToLower().Equals(productBarcode.ToLower()) :
-                                                                        model.Product.Id.Equals(Convert.ToInt64(xele2.Attribute("ProductId").Value)))
+                                                    // Lines flagged FreeQtyGiven are skipped, as they
+                                                    // are left out of Qty.
+                                                    if (!model.FreeQtyGiven && (isBarcodeWise ? model.Product.Id.Equals(Convert.ToInt64(xele2.Attribute("ProductId").Value)) && model.Barcode.ToLower().Equals(productBarcode.ToLower()) :
+                                                                        model.Product.Id.Equals(Convert.ToInt64(xele2.Attribute("ProductId").Value))))
                                                     {
 
                                                         if (DiscPercentage > 0)
@@ -289,11 +291,11 @@ namespace PrivoLia
 
                                     // Each round subtracts every collected item's Qty from the
                                     // available pool and adds the same Qty to contExe. It stops
-                                    // once some product reaches exactly 0. For example, items A×1
-                                    // and B×2 with 3 A and 4 B available give A 2/B 2, then A 1/B
-                                    // 0, so contExe is A 2, B 4. Only the items of xeleMain are
-                                    // walked.
-                                    while (!numberValidationForComboSchemes.Values.Contains(0))
+                                    // once some product cannot cover its Qty, so only complete
+                                    // bundles are counted. For example, items A×1 and B×2 with 3 A
+                                    // and 4 B available give A 2/B 2, then A 1/B 0, so contExe is
+                                    // A 2, B 4. Only the items of xeleMain are walked.
+                                    while (!numberValidationForComboSchemes.Values.Contains(0) && xeleMain.Elements().Where(e => e.Attribute("ProductId") != null && e.Attribute("Qty") != null).All(e => numberValidationForComboSchemes[Convert.ToInt64(e.Attribute("ProductId").Value)] >= Convert.ToDecimal(e.Attribute("Qty").Value)))
                                     {
                                         foreach (XElement xele in xeleMain.Elements())
                                         {

@@ -377,7 +377,7 @@ namespace PrivoLia
                                                 // / 3 = 2.333… gives noOfTimes 2. A schemeQty of
                                                 // zero throws here, and the catch below ends the
                                                 // whole pass.
-                                                string[] _noOfTimes = (availQty / schemeQty).ToString().Split('.');
+                                                string[] _noOfTimes = (availQty / schemeQty).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                                                 if (_noOfTimes != null) int.TryParse(_noOfTimes[0], out noOfTimes);
 
                                                 int freeQty = 0;
@@ -400,10 +400,10 @@ namespace PrivoLia
                                                     // In barcode-wise schemes only lines with the same
                                                     // barcode, compared without case, receive the
                                                     // discount. Otherwise every line of the product
-                                                    // does.
-                                                    if ((isBarcodeWise) ?
+                                                    // without a free quantity does.
+                                                    if (!row.FreeQtyGiven && ((isBarcodeWise) ?
                                                                row.Product.Id.Equals(Convert.ToInt64(detail.Attribute("ProductId").Value)) && row.Barcode.ToLower().Equals(barcode.ToLower()) :
-                                                               row.Product.Id.Equals(Convert.ToInt64(detail.Attribute("ProductId").Value)))
+                                                               row.Product.Id.Equals(Convert.ToInt64(detail.Attribute("ProductId").Value))))
                                                     {
 
                                                         if (discPercentage > 0)

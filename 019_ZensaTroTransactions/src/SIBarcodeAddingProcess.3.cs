@@ -125,7 +125,7 @@ namespace ZensaTro.Transactions
                                                         // string form. For example, 7 / 3 = 2.333... gives
                                                         // "2". A value with no decimal point, such as 6 / 3
                                                         // = 2, still gives "2".
-                                                        string[] values = (avilableQty / pQty).ToString().Split('.');
+                                                        string[] values = (avilableQty / pQty).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                                                         if (values != null) int.TryParse(values[0], out multiMulVal);
 
                                                         // Convert.ToInt32 rounds to the nearest even
@@ -337,7 +337,7 @@ namespace ZensaTro.Transactions
 
                 if (avilableQty >= pQty)
                 {
-                    string[] values = (avilableQty / pQty).ToString().Split('.');
+                    string[] values = (avilableQty / pQty).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                     if (values != null) int.TryParse(values[0], out multiMulVal);
 
                     remainSchemeQty = Convert.ToInt32(avilableQty);

@@ -114,10 +114,10 @@ namespace ZensaTro.Transactions
                                                 // Number of complete scheme blocks, taken from the
                                                 // integer part of the quotient. Example: available
                                                 // 7, scheme qty 3, gives 2.33, so 2 blocks. The
-                                                // split on '.' assumes a culture whose decimal
-                                                // separator is a dot.
+                                                // quotient is written in the invariant number
+                                                // format, so '.' is always its decimal point.
                                                 int noAppliedBaseOnQty = 0;
-                                                string[] numberStr = (availableQty / schemeQty).ToString().Split('.');
+                                                string[] numberStr = (availableQty / schemeQty).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                                                 if (numberStr != null)
 
                                                     int.TryParse(numberStr[0], out noAppliedBaseOnQty);
@@ -334,8 +334,8 @@ namespace ZensaTro.Transactions
 
                 int noAppliedBaseOnQty = 0;
                 // Integer part of available over scheme qty gives the number of whole blocks; the
-                // same dot-separator assumption applies.
-                string[] numberStr = (availableQty / schemeQty).ToString().Split('.');
+                // quotient is written in the invariant number format as above.
+                string[] numberStr = (availableQty / schemeQty).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                 if (numberStr != null)
                     int.TryParse(numberStr[0], out noAppliedBaseOnQty);
 

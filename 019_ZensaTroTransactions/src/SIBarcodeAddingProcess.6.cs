@@ -232,7 +232,7 @@ namespace ZensaTro.Transactions
                 // Whole offer cycles: qty divided by (Qty + FreeQty), keeping only the integer
                 // part of the quotient text. E.g. qty 7, Qty 2, FreeQty 1 gives 7/3 = 2.33, so ss
                 // = 2.
-                var ss1 = (qty / (stQty + minStQty)).ToString().Split('.');
+                var ss1 = (qty / (stQty + minStQty)).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                 if (ss1 != null)
                     int.TryParse(ss1[0], out ss);
                 minQty = Convert.ToInt32(qty);

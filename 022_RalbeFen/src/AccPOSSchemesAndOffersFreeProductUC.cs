@@ -301,7 +301,7 @@ using MasterType = TalleTor.LandevelEnums.MasterType;
                 // Eligible free units are FreeQty * totalQty / Qty, cut to the whole part by
                 // splitting the text at '.'. Example: FreeQty 1, Qty 3, totalQty 7 gives 2.333...,
                 // so "2"; with 1 already given, 1 is still due.
-                string[] howmuchcanotProduce = (((Convert.ToDecimal(promoList.Attribute("FreeQty").Value) * totalQty) / Convert.ToDecimal(promoList.Attribute("Qty").Value))).ToString().Split('.');
+                string[] howmuchcanotProduce = (((Convert.ToDecimal(promoList.Attribute("FreeQty").Value) * totalQty) / Convert.ToDecimal(promoList.Attribute("Qty").Value))).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
 
                 int howMuchCanProduce = 0;
                 if (howmuchcanotProduce != null && (howmuchcanotProduce.Count()) > 0)
@@ -365,7 +365,7 @@ using MasterType = TalleTor.LandevelEnums.MasterType;
 
 
                 decimal promoEligQty = 0;
-                string[] howmuchcanotProduce = (((Convert.ToDecimal(promoList.Attribute("FreeQty").Value) * totalQty) / Convert.ToDecimal(promoList.Attribute("Qty").Value))).ToString().Split('.');
+                string[] howmuchcanotProduce = (((Convert.ToDecimal(promoList.Attribute("FreeQty").Value) * totalQty) / Convert.ToDecimal(promoList.Attribute("Qty").Value))).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
 
                 int howMuchCanProduce = 0;
                 if (howmuchcanotProduce != null && (howmuchcanotProduce.Count()) > 0)
@@ -427,7 +427,7 @@ using MasterType = TalleTor.LandevelEnums.MasterType;
 
 
                 decimal promoEligQty = 0;
-                string[] howmuchcanotProduce = (((Convert.ToDecimal(promoList.Attribute("FreeQty").Value) * totalQty) / Convert.ToDecimal(promoList.Attribute("Qty").Value))).ToString().Split('.');
+                string[] howmuchcanotProduce = (((Convert.ToDecimal(promoList.Attribute("FreeQty").Value) * totalQty) / Convert.ToDecimal(promoList.Attribute("Qty").Value))).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
 
                 int howMuchCanProduce = 0;
                 if (howmuchcanotProduce != null && (howmuchcanotProduce.Count()) > 0)

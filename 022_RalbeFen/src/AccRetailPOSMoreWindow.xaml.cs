@@ -437,7 +437,7 @@ namespace RalbeFen
                                                     // 2.33, so 2 free. A result of 0 is raised to 1, and
                                                     // it is capped at the free product's billed
                                                     // quantity.
-                                                    string[] _spredqty = ((Convert.ToDecimal(xele.Attribute("FreeQty").Value) * _billitemqty) / Convert.ToDecimal(xele.Attribute("Qty").Value)).ToString().Split('.');
+                                                    string[] _spredqty = ((Convert.ToDecimal(xele.Attribute("FreeQty").Value) * _billitemqty) / Convert.ToDecimal(xele.Attribute("Qty").Value)).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                                                     if (_spredqty != null && _spredqty.Count() > 0)
                                                     {
                                                         int.TryParse(_spredqty[0], out _freeqty);
@@ -473,7 +473,7 @@ namespace RalbeFen
                                                 {
                                                     _freeitemqtyalreadygiven = alreadyfreeitemqtydict.Where(x => x.Key.Equals(Convert.ToInt64(xele.Attribute("ProductId").Value))).Sum(x => x.Value);
                                                     int _freeqty = 0;
-                                                    string[] _spredqty = (_billitemqty / (Convert.ToDecimal(xele.Attribute("Qty").Value) + Convert.ToDecimal(xele.Attribute("FreeQty").Value))).ToString().Split('.');
+                                                    string[] _spredqty = (_billitemqty / (Convert.ToDecimal(xele.Attribute("Qty").Value) + Convert.ToDecimal(xele.Attribute("FreeQty").Value))).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                                                     if (_spredqty != null && _spredqty.Count() > 0)
                                                     {
                                                         int.TryParse(_spredqty[0], out _freeqty);
@@ -888,7 +888,7 @@ namespace RalbeFen
                                                 // The discounted quantity is whole blocks only. For
                                                 // example, 7 units with block Qty 3 give 7/3 = 2.33,
                                                 // so 2 × 3 = 6 units are discounted and 1 is not.
-                                                string[] _schemeqty = (itemQty / Convert.ToDecimal(xele.Attribute("Qty").Value)).ToString().Split('.');
+                                                string[] _schemeqty = (itemQty / Convert.ToDecimal(xele.Attribute("Qty").Value)).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                                                 if (_schemeqty != null && _schemeqty.Count() > 0)
                                                 {
                                                     int.TryParse(_schemeqty[0], out schememinQty);

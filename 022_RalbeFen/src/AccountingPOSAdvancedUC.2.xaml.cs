@@ -119,7 +119,7 @@ namespace RalbeFen
                                                     // only the whole part before the point. With Qty 3,
                                                     // FreeQty 1 and 7 bought, 7 / 3 is 2.33, so 2 units
                                                     // are free.
-                                                    int freeQty = 0; var strFreeQty = (Convert.ToDecimal(xEle1.Attribute("FreeQty").Value) * qty / Convert.ToDecimal(xEle1.Attribute("Qty").Value)).ToString().Split('.');
+                                                    int freeQty = 0; var strFreeQty = (Convert.ToDecimal(xEle1.Attribute("FreeQty").Value) * qty / Convert.ToDecimal(xEle1.Attribute("Qty").Value)).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                                                     if (strFreeQty != null && strFreeQty.Count() > 0)
                                                     {
                                                         int.TryParse(strFreeQty[0], out freeQty);
@@ -166,7 +166,7 @@ namespace RalbeFen
                                                     // FreeQty 1 and 7 bought, 7 / 3 gives 2 bundles.
                                                     // That leaves 7 - 2 - 2*2 = 1 unit for later
                                                     // schemes.
-                                                    int freeQty = 0; var strFreeQty = (qty / (Convert.ToDecimal(xEle1.Attribute("Qty").Value) + Convert.ToDecimal(xEle1.Attribute("FreeQty").Value))).ToString().Split('.');
+                                                    int freeQty = 0; var strFreeQty = (qty / (Convert.ToDecimal(xEle1.Attribute("Qty").Value) + Convert.ToDecimal(xEle1.Attribute("FreeQty").Value))).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                                                     if (strFreeQty != null && strFreeQty.Count() > 0)
                                                     {
                                                         int.TryParse(strFreeQty[0], out freeQty);

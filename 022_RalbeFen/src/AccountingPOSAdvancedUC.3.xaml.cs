@@ -202,7 +202,7 @@ namespace RalbeFen
                                                 decimal currentValue = productDic.Where(x => x.Key.Equals(Convert.ToInt64(xele2.Attribute("ProductId").Value))).Sum(x => x.Value);
                                                 int val = 0;
 
-                                                string[] qty = (currentValue / Convert.ToDecimal(xele2.Attribute("Qty").Value)).ToString().Split('.');
+                                                string[] qty = (currentValue / Convert.ToDecimal(xele2.Attribute("Qty").Value)).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                                                 if (qty != null && qty.Count() > 0)
                                                 {
                                                     int.TryParse(qty[0], out val);

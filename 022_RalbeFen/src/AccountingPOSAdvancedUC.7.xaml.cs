@@ -118,7 +118,7 @@ namespace RalbeFen
                                     if (productQty >= Convert.ToDecimal(xele.Attribute("Qty").Value) && freeproductQty >= Convert.ToDecimal(xele.Attribute("FreeQty").Value))
                                     {
                                         int computedqty = 0;
-                                        var computedValidqtysplit = ((Convert.ToDecimal(xele.Attribute("FreeQty").Value) * productQty) / Convert.ToDecimal(xele.Attribute("Qty").Value)).ToString().Split('.');
+                                        var computedValidqtysplit = ((Convert.ToDecimal(xele.Attribute("FreeQty").Value) * productQty) / Convert.ToDecimal(xele.Attribute("Qty").Value)).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                                         if (computedValidqtysplit != null && computedValidqtysplit.Count() > 0)
                                         {
                                             Int32.TryParse(computedValidqtysplit[0], out computedqty);
@@ -144,7 +144,7 @@ namespace RalbeFen
                                     {
                                         freeproductQty1 = discountProduct.Where(x => x.Key.Equals(Convert.ToInt64(xele.Attribute("ProductId").Value))).Sum(x => x.Value);
                                         int computedqty = 0;
-                                        var computedValidqtysplit = (productQty / (Convert.ToDecimal(xele.Attribute("Qty").Value) + Convert.ToDecimal(xele.Attribute("FreeQty").Value))).ToString().Split('.');
+                                        var computedValidqtysplit = (productQty / (Convert.ToDecimal(xele.Attribute("Qty").Value) + Convert.ToDecimal(xele.Attribute("FreeQty").Value))).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                                         if (computedValidqtysplit != null && computedValidqtysplit.Count() > 0)
                                         {
                                             Int32.TryParse(computedValidqtysplit[0], out computedqty);
@@ -287,7 +287,7 @@ namespace RalbeFen
                                     // 2.333…, so 2 whole multiples and 6 eligible units. A failed
                                     // parse leaves 0, and a Qty of 0 throws, which the empty catch
                                     // turns into the end of the whole pass.
-                                    var computedValidqtysplit = (productQty / Convert.ToDecimal(xele.Attribute("Qty").Value)).ToString().Split('.');
+                                    var computedValidqtysplit = (productQty / Convert.ToDecimal(xele.Attribute("Qty").Value)).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                                     if (computedValidqtysplit != null && computedValidqtysplit.Count() > 0)
                                     {
                                         Int32.TryParse(computedValidqtysplit[0], out computedqty);

@@ -308,7 +308,7 @@ namespace RalbeFen
                                                         // example, MinQty 7 and scheme Qty 3 give 2.333…, so
                                                         // multipleValue is 2 and the discount is worked on
                                                         // Qty 6 only.
-                                                        string[] value = (MinQty / schemeQty).ToString().Split('.');
+                                                        string[] value = (MinQty / schemeQty).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                                                         if (value != null && value.Count() > 0)
                                                         {
                                                             Int32.TryParse(value[0], out multipleValue);

@@ -145,7 +145,7 @@ namespace RalbeFen
                                                 // discount. A scheme Qty of zero throws and is
                                                 // swallowed by the outer catch.
                                                 int remainder = 0;
-                                                string[] remainders = (bQty / Convert.ToDecimal(xele.Attribute("Qty").Value)).ToString().Split('.');
+                                                string[] remainders = (bQty / Convert.ToDecimal(xele.Attribute("Qty").Value)).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                                                 if (remainders != null && remainders.Count() > 0)
                                                 {
                                                     int.TryParse(remainders[0], out remainder);

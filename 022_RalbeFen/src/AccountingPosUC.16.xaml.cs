@@ -609,11 +609,9 @@ namespace RalbeFen
                                                          // splitting the decimal's string on '.', so it
                                                          // counts complete threshold multiples. Example: lqty
                                                          // 3, enteredqty 7 gives "2.333..." and multipleCount
-                                                         // 2. This relies on the current culture using '.' as
-                                                         // the decimal separator; under a ',' culture the
-                                                         // split finds no '.' and TryParse of the whole
-                                                         // string fails, leaving multipleCount at 0.
-                                                         string[] discData = (enteredqty / lqty).ToString().Split('.');
+                                                         // 2. The quotient is written in the invariant number
+                                                         // format, so '.' is always its decimal point.
+                                                         string[] discData = (enteredqty / lqty).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                                                          if (discData != null && discData.Count() > 0)
                                                          {
                                                              Int32.TryParse(discData[0], out multipleCount);

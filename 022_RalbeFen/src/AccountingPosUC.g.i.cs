@@ -68,7 +68,7 @@ namespace RalbeFen {
                                             if (xele1.Attribute("IsSameProduct").Value != "1") {
                                                 if (ProductQty >= Convert.ToDecimal(xele1.Attribute("Qty").Value) && FreeQty >= Convert.ToDecimal(xele1.Attribute("FreeQty").Value)) {
                                                     int balance = 0;
-                                                    string[] items1 = ((Convert.ToDecimal(xele1.Attribute("FreeQty").Value) * ProductQty) / Convert.ToDecimal(xele1.Attribute("Qty").Value)).ToString().Split('.');
+                                                    string[] items1 = ((Convert.ToDecimal(xele1.Attribute("FreeQty").Value) * ProductQty) / Convert.ToDecimal(xele1.Attribute("Qty").Value)).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                                                     if (items1 != null && items1.Count() > 0) {
                                                         Int32.TryParse(items1[0], out balance);
                                                         if (balance == 0) {
@@ -93,7 +93,7 @@ namespace RalbeFen {
                                                 if (ProductQty >= (Convert.ToDecimal(xele1.Attribute("Qty").Value) + Convert.ToDecimal(xele1.Attribute("FreeQty").Value))) {
                                                     totalfreeQty = temporalProductsList.Where(x => x.Key.Equals((Convert.ToInt64(xele1.Attribute("ProductId").Value)))).Sum(x => x.Value);
                                                     int balance = 0;
-                                                    string[] items1 = (ProductQty / (Convert.ToDecimal(xele1.Attribute("Qty").Value) + Convert.ToDecimal(xele1.Attribute("FreeQty").Value))).ToString().Split('.');
+                                                    string[] items1 = (ProductQty / (Convert.ToDecimal(xele1.Attribute("Qty").Value) + Convert.ToDecimal(xele1.Attribute("FreeQty").Value))).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                                                     if (items1 != null && items1.Count() > 0) {
                                                         Int32.TryParse(items1[0], out balance);
                                                         if (balance == 0) {

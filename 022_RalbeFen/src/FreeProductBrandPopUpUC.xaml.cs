@@ -302,7 +302,7 @@ namespace RalbeFen
                 // Eligible units are FreeQty × totalQty / Qty with the fraction dropped by cutting
                 // the text at the decimal point. For example, FreeQty 1, Qty 3 and totalQty 7 give
                 // 2.333…, which becomes 2.
-                string[] aryQty = ((Convert.ToDecimal(e.Attribute("FreeQty").Value) * totalQty) / Convert.ToDecimal(e.Attribute("Qty").Value)).ToString().Split('.');
+                string[] aryQty = ((Convert.ToDecimal(e.Attribute("FreeQty").Value) * totalQty) / Convert.ToDecimal(e.Attribute("Qty").Value)).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
 
                 int iQty = 0;
                 if (aryQty != null && aryQty.Count() > 0)
@@ -379,7 +379,7 @@ namespace RalbeFen
 
                 // Same rounding as the brand version: integer part, at least 1, minus units
                 // already given.
-                string[] aryQty = ((Convert.ToDecimal(e.Attribute("FreeQty").Value) * totalQty) / Convert.ToDecimal(e.Attribute("Qty").Value)).ToString().Split('.');
+                string[] aryQty = ((Convert.ToDecimal(e.Attribute("FreeQty").Value) * totalQty) / Convert.ToDecimal(e.Attribute("Qty").Value)).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
 
                 int iQty = 0;
                 if (aryQty != null && aryQty.Count() > 0)
@@ -447,7 +447,7 @@ namespace RalbeFen
 
                 // Same rounding: integer part of FreeQty × totalQty / Qty, at least 1, minus units
                 // already given.
-                string[] aryQty = ((Convert.ToDecimal(e.Attribute("FreeQty").Value) * totalQty) / Convert.ToDecimal(e.Attribute("Qty").Value)).ToString().Split('.');
+                string[] aryQty = ((Convert.ToDecimal(e.Attribute("FreeQty").Value) * totalQty) / Convert.ToDecimal(e.Attribute("Qty").Value)).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
 
                 int iQty = 0;
                 if (aryQty != null && aryQty.Count() > 0)

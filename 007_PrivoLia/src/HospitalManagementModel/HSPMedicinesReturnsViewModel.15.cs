@@ -169,7 +169,7 @@ namespace PrivoLia.HospitalManagementModel
                                                 // 3 gives "2.333..." so divQty is 2. If the division
                                                 // ends with no decimal point, e.g. 6 / 3, array[0]
                                                 // is the whole text "2".
-                                                string[] array = (availQty / givenQty).ToString().Split('.');
+                                                string[] array = (availQty / givenQty).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                                                 if (array != null)
                                                     int.TryParse(array[0], out divQty);
 
@@ -191,9 +191,9 @@ namespace PrivoLia.HospitalManagementModel
 
                                                 foreach (HSPMedicinesReturnsNewBodyData bodyData in _bodyDataSource)
                                                 {
-                                                    if ((isBarcodeWise) ? bodyData.Product.Id.Equals(Convert.ToInt64(xele.Attribute("ProductId").Value))
+                                                    if (!bodyData.FreeQtyGiven && ((isBarcodeWise) ? bodyData.Product.Id.Equals(Convert.ToInt64(xele.Attribute("ProductId").Value))
                                                         && bodyData.LineInfo.ToLower().Equals(barcode.ToLower()) :
-                                                        bodyData.Product.Id.Equals(Convert.ToInt64(xele.Attribute("ProductId").Value)))
+                                                        bodyData.Product.Id.Equals(Convert.ToInt64(xele.Attribute("ProductId").Value))))
                                                     {
                                                         if (discPercentage > decimal.Zero)
                                                         {
@@ -424,7 +424,7 @@ namespace PrivoLia.HospitalManagementModel
                                                 // first entry.
                                                 if (availQty >= schemeQty)
                                                 {
-                                                    string[] array = (availQty / schemeQty).ToString().Split('.');
+                                                    string[] array = (availQty / schemeQty).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                                                     if (array != null)
                                                         int.TryParse(array[0], out divQty);
 
@@ -433,7 +433,7 @@ namespace PrivoLia.HospitalManagementModel
 
                                                 foreach (HSPMedicinesReturnsNewBodyData bodyData in _bodyDataSource)
                                                 {
-                                                    if ((isBarcodeWise) ? bodyData.Product.Id.Equals(Convert.ToInt64(xele.Attribute("ProductId").Value)) && bodyData.LineInfo.ToLower().Equals(barcode.ToLower()) : bodyData.Product.Id.Equals(Convert.ToInt64(xele.Attribute("ProductId").Value)))
+                                                    if (!bodyData.FreeQtyGiven && ((isBarcodeWise) ? bodyData.Product.Id.Equals(Convert.ToInt64(xele.Attribute("ProductId").Value)) && bodyData.LineInfo.ToLower().Equals(barcode.ToLower()) : bodyData.Product.Id.Equals(Convert.ToInt64(xele.Attribute("ProductId").Value))))
                                                     {
                                                         if (discPercentage > decimal.Zero)
                                                         {
@@ -611,12 +611,11 @@ namespace PrivoLia.HospitalManagementModel
                                     Dictionary<long, decimal> filter = new Dictionary<long, decimal>();
                                     // Repeatedly takes one combo's worth of each product out of
                                     // the available quantities and adds it to filter. It stops
-                                    // once any product reaches zero. When an item would go below
-                                    // zero it is set to zero and that pass stops early, so filter
-                                    // ends up holding the quantity already committed to combos for
+                                    // once any product cannot cover a full combo, so filter ends
+                                    // up holding the quantity committed to complete combos for
                                     // each product. The loop goes over the items of the current
                                     // combo only.
-                                    while (!avail.Values.Contains(decimal.Zero))
+                                    while (!avail.Values.Contains(decimal.Zero) && dataXele.Elements().Where(e => e.Attribute("ProductId") != null && e.Attribute("Qty") != null).All(e => avail[Convert.ToInt64(e.Attribute("ProductId").Value)] >= Convert.ToDecimal(e.Attribute("Qty").Value)))
                                     {
                                         foreach (XElement xele in dataXele.Elements())
                                         {
