@@ -239,12 +239,12 @@ namespace PrivoLia
                                 foreach (XElement xele2 in xele.Elements())
                                 {
                                     // Branch validation runs only until one row passes; after that
-                                    // IsProcess stays true. Its result does not decide whether the
-                                    // scheme is added.
+                                    // IsProcess stays true. A scheme is added only once the branch
+                                    // check has passed.
                                     if (!IsProcess)
                                         IsProcess = SOH.BranchValidationForSchemesAndOffers(xele, xele2, _headerData.Branch.Id);
 
-                                    if (xele2.Attribute("ProductId") != null && xele2.Attribute("Qty") != null && xele2.Attribute("Discount") != null)
+                                    if (IsProcess && xele2.Attribute("ProductId") != null && xele2.Attribute("Qty") != null && xele2.Attribute("Discount") != null)
                                     {
                                         // A scheme is chosen only if one of its rows names the
                                         // product just changed, so other products' combos are not
@@ -302,15 +302,14 @@ namespace PrivoLia
                                     // Each pass subtracts one combo set's required quantity from
                                     // every product's remaining quantity, and ProductWiseVal
                                     // gathers how much of each product the sets cover. The loop
-                                    // ends once a product reaches zero. Example: requirements A=2,
-                                    // B=1 with 5 A and 2 B in the bill give passes of A 3,B 1 then
-                                    // A 1,B 0, so two sets, A covered 4 and B covered 2.
-                                    while (!SCList.Values.Contains(0))
+                                    // ends once a product cannot cover a full set. Example:
+                                    // requirements A=2, B=1 with 5 A and 2 B in the bill give
+                                    // passes of A 3,B 1 then A 1,B 0, so two sets, A covered 4 and
+                                    // B covered 2.
+                                    while (!SCList.Values.Contains(0) && xele.Elements().Where(r => r.Attribute("ProductId") != null && r.Attribute("Qty") != null).All(r => SCList[Convert.ToInt64(r.Attribute("ProductId").Value)] >= Convert.ToDecimal(r.Attribute("Qty").Value)))
                                     {
-                                        // This walks the rows of every scheme in schemesList, not
-                                        // just the current xele, so rows from other matched
-                                        // schemes take part in the subtraction too.
-                                        foreach (XElement xele1 in schemesList.Elements())
+                                        // This walks the rows of the current scheme only.
+                                        foreach (XElement xele1 in xele.Elements())
                                         {
                                             if (xele1.Attribute("ProductId") != null && xele1.Attribute("Qty") != null)
                                             {

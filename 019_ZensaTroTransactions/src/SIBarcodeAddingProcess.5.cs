@@ -236,14 +236,14 @@ namespace ZensaTro.Transactions
                                 {
                                     Dictionary<long, decimal> dcallapplied = new Dictionary<long, decimal>();
                                     // Takes one combo set at a time out of the available
-                                    // quantities until some product runs out (reaches 0).
+                                    // quantities until some product cannot cover a full set.
                                     // dcallapplied collects the total quantity per product that
                                     // the complete sets use. For example, A has 5 with Qty 2 and B
                                     // has 3 with Qty 1. Pass 1 leaves A 3, B 2 and applied A 2, B
-                                    // 1. Pass 2 leaves A 1, B 1 and applied A 4, B 2. Pass 3 would
-                                    // leave A at -1, so A is set to 0 and the pass stops before
-                                    // counting it. The result is two full sets: A 4, B 2.
-                                    while (!dcs.Values.Contains(Convert.ToDecimal("0")))
+                                    // 1. Pass 2 leaves A 1, B 1 and applied A 4, B 2. Pass 3 does
+                                    // not run because A has too little left. The result is two
+                                    // full sets: A 4, B 2.
+                                    while (!dcs.Values.Contains(Convert.ToDecimal("0")) && ele.Elements().Where(r => r.Attribute("ProductId") != null && r.Attribute("Qty") != null).All(r => dcs[Convert.ToInt64(r.Attribute("ProductId").Value)] >= Convert.ToDecimal(r.Attribute("Qty").Value)))
                                     {
                                         // Only the items of the current offer ele are walked.
                                         foreach (XElement eleff in ele.Elements())

@@ -519,7 +519,7 @@ namespace RalbeFen
                                     {
                                         if (!isAllBranches)
                                             isAllBranches = BranchValidationForSchemesAndOffers(subEle, element);
-                                        if (element.Attribute("ProductId") != null && element.Attribute("Qty") != null && element.Attribute("Discount") != null)
+                                        if (isAllBranches && element.Attribute("ProductId") != null && element.Attribute("Qty") != null && element.Attribute("Discount") != null)
                                         {
                                             if (bodyData.Product.Id.Equals(Convert.ToInt64(element.Attribute("ProductId").Value)) && ValidationForApplyDiscSchemes(element, bodyData))
                                             {
@@ -563,15 +563,15 @@ namespace RalbeFen
                                     {
                                         Dictionary<long, decimal> usedList = new Dictionary<long, decimal>();
                                         // Consumes one set of every combo product per pass until
-                                        // some product's remaining quantity hits 0, and tallies
-                                        // the consumed quantities in usedList. Suppose A needs 2
-                                        // and has 5, and B needs 1 and has 3. Pass 1 leaves A=3,
-                                        // B=2. Pass 2 leaves A=1, B=1. In pass 3, A would go
-                                        // negative, so it is set to 0 and the pass stops. usedList
-                                        // ends as A=4, B=2, which is two complete sets.
-                                        while (!list.Values.Contains(0))
+                                        // some product cannot cover a full set, and tallies the
+                                        // consumed quantities in usedList. Suppose A needs 2 and
+                                        // has 5, and B needs 1 and has 3. Pass 1 leaves A=3, B=2.
+                                        // Pass 2 leaves A=1, B=1. Pass 3 does not run because A
+                                        // has too little left. usedList ends as A=4, B=2, which is
+                                        // two complete sets. Only the current combo is walked.
+                                        while (!list.Values.Contains(0) && xele.Elements().Where(r => r.Attribute("ProductId") != null && r.Attribute("Qty") != null).All(r => list[Convert.ToInt64(r.Attribute("ProductId").Value)] >= Convert.ToDecimal(r.Attribute("Qty").Value)))
                                         {
-                                            foreach (var ele in comboList.Elements())
+                                            foreach (var ele in xele.Elements())
                                             {
                                                 if (ele.Attribute("ProductId") != null && ele.Attribute("Qty") != null)
                                                 {

@@ -295,7 +295,7 @@ namespace PrivoLia.TransactionsModel
                                                             // gives cre 2. If Qty is 0 the division throws, and
                                                             // the catch below swallows it, so no discount
                                                             // changes.
-                                                            var check = (Availbleqty / getQty).ToString().Split('.');
+                                                            var check = (Availbleqty / getQty).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                                                             if (check != null)
                                                                 int.TryParse(check[0], out cre);
 
@@ -313,13 +313,13 @@ namespace PrivoLia.TransactionsModel
                                                                 }
                                                             }
 
-                                                            // Every row of the product is rewritten here, not
-                                                            // only the row passed in. Rows are taken in list
-                                                            // order, and val is drawn down by each row's
-                                                            // quantity.
+                                                            // Every row of the product without a free quantity
+                                                            // is rewritten here, not only the row passed in.
+                                                            // Rows are taken in list order, and val is drawn
+                                                            // down by each row's quantity.
                                                             foreach (SalesInvoicesBodyData Item in _bodyDataSource)
                                                             {
-                                                                if (isBarcodeWise ? Item.Product.Id.Equals(Convert.ToInt64(xele.Attribute("ProductId").Value)) && Item.LineInfo.ToLower().Equals(barcode.ToLower()) : Item.Product.Id.Equals(Convert.ToInt64(xele.Attribute("ProductId").Value)))
+                                                                if (!Item.FreeQtyGiven && (isBarcodeWise ? Item.Product.Id.Equals(Convert.ToInt64(xele.Attribute("ProductId").Value)) && Item.LineInfo.ToLower().Equals(barcode.ToLower()) : Item.Product.Id.Equals(Convert.ToInt64(xele.Attribute("ProductId").Value))))
                                                                 {
                                                                     if (getPercentage > 0)
                                                                     {
@@ -558,7 +558,7 @@ namespace PrivoLia.TransactionsModel
                                                                 // the first match.
                                                                 if (Availbleqty >= Presenetqty)
                                                                 {
-                                                                    var check = (Availbleqty / Presenetqty).ToString().Split('.');
+                                                                    var check = (Availbleqty / Presenetqty).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                                                                     if (check != null)
                                                                         int.TryParse(check[0], out cre);
                                                                     val = Convert.ToInt32(Availbleqty);
@@ -566,7 +566,7 @@ namespace PrivoLia.TransactionsModel
 
                                                                 foreach (SalesInvoicesBodyData Item in _bodyDataSource)
                                                                 {
-                                                                    if (isBarcodeWise ? Item.Product.Id.Equals(Convert.ToInt64(xele.Attribute("ProductId").Value)) && Item.LineInfo.ToLower().Equals(barcode.ToLower()) : Item.Product.Id.Equals(Convert.ToInt64(xele.Attribute("ProductId").Value)))
+                                                                    if (!Item.FreeQtyGiven && (isBarcodeWise ? Item.Product.Id.Equals(Convert.ToInt64(xele.Attribute("ProductId").Value)) && Item.LineInfo.ToLower().Equals(barcode.ToLower()) : Item.Product.Id.Equals(Convert.ToInt64(xele.Attribute("ProductId").Value))))
                                                                     {
                                                                         if (getPercentage > 0)
                                                                         {
@@ -760,13 +760,13 @@ namespace PrivoLia.TransactionsModel
                                         Dictionary<long, decimal> processFail = new Dictionary<long, decimal>();
                                         // Each pass takes one bundle's worth of every product out
                                         // of cs and records it in processFail, until some product
-                                        // runs out. processFail then holds the quantity covered by
-                                        // complete and partial bundles. For example, with A
+                                        // cannot cover a full bundle. processFail then holds the
+                                        // quantity covered by complete bundles. For example, with A
                                         // needing 2 and B needing 1, starting from A 5 and B 3:
                                         // pass 1 gives A 3, B 2; pass 2 gives A 1, B 1; pass 3
-                                        // drops A below zero, sets it to 0 and stops. The result
+                                        // does not run because A has too little left. The result
                                         // is processFail A 4, B 2.
-                                        while (!cs.Values.Contains(0))
+                                        while (!cs.Values.Contains(0) && ele.Elements().Where(e => e.Attribute("ProductId") != null && e.Attribute("Qty") != null).All(e => cs[Convert.ToInt64(e.Attribute("ProductId").Value)] >= Convert.ToDecimal(e.Attribute("Qty").Value)))
                                         {
                                             // This walks the entries of the current scheme only.
                                             foreach (XElement _xele in ele.Elements())
