@@ -493,7 +493,7 @@ namespace PrivoLia
                 // GetProductsDataXElementRowWiseForImportSave assigns. Run that method on the same
                 // list first, or these rows keep stale or zero numbers that won't line up with the
                 // product rows.
-                XElement xeStockValuation = vdHelper.GetStockValuationDataXElement(this._menuItemId, this._transId, data.RNo, this._headerData.DateAsString, this._headerData.StorageBin.Id, data.Product.Id, data.QtyInBase, data.TotalAmount, data.TotalAmount * this._headerData.ExchangeRate, 0, 0, 0, this._headerData.Currency.Id, this._headerData.ExchangeRate, 0);
+                XElement xeStockValuation = vdHelper.GetStockValuationDataXElement(this._menuItemId, this._transId, data.RNo, data.DateAsString, this._headerData.StorageBin.Id, data.Product.Id, data.QtyInBase, data.TotalAmount, data.TotalAmount * this._headerData.ExchangeRate, 0, 0, 0, this._headerData.Currency.Id, this._headerData.ExchangeRate, 0);
                 xeStockValuations.Add(xeStockValuation);
             }
             return xeStockValuations;

@@ -1309,8 +1309,8 @@ namespace PrivoLia
             foreach (RetailStockTransferBodyData data in filterList)
             {
                 i++;
-                XElement stockValuationDataXEleForFrom = vdh.GetStockValuationDataXElement(_menuItemId, _transId, i, _headerData.DateAsString, _headerData.StorageBin.Id, data.Product.Id, 0, 0, 0, data.QtyInBase, data.Gross, data.Gross * _headerData.ExchangeRate, _headerData.Currency.Id, _headerData.ExchangeRate,0);
-                XElement stockValuationDataXEleForTo = vdh.GetStockValuationDataXElement(_menuItemId, _transId, i, _headerData.DateAsString, _headerData.ToStorageBin.Id, data.Product.Id, data.QtyInBase, data.Gross, data.Gross * _headerData.ExchangeRate, 0, 0, 0, _headerData.Currency.Id, _headerData.ExchangeRate,0);
+                XElement stockValuationDataXEleForFrom = vdh.GetStockValuationDataXElement(_menuItemId, _transId, i, data.DateAsString, _headerData.StorageBin.Id, data.Product.Id, 0, 0, 0, data.QtyInBase, data.Gross, data.Gross * _headerData.ExchangeRate, _headerData.Currency.Id, _headerData.ExchangeRate,0);
+                XElement stockValuationDataXEleForTo = vdh.GetStockValuationDataXElement(_menuItemId, _transId, i, data.DateAsString, _headerData.ToStorageBin.Id, data.Product.Id, data.QtyInBase, data.Gross, data.Gross * _headerData.ExchangeRate, 0, 0, 0, _headerData.Currency.Id, _headerData.ExchangeRate,0);
                 stockValutionXEle.Add(stockValuationDataXEleForFrom, stockValuationDataXEleForTo);
             }
             return stockValutionXEle;

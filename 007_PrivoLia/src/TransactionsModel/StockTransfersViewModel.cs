@@ -1386,8 +1386,8 @@ namespace PrivoLia.TransactionsModel
             return ledgerXEle;
         }
         /// <summary>
-        /// Import valuation uses the header date and exchange rate for every row, not a per-row
-        /// date.
+        /// Import valuation takes its date from each row, as the import ledger does, and the
+        /// header exchange rate for every row.
         /// </summary>
         public XElement GetStockValuationDataXElementRowWiseForImportSave(List<StockTransfersBodyData> filterList)
         {
@@ -1396,9 +1396,9 @@ namespace PrivoLia.TransactionsModel
             foreach (var item in filterList)
             {
                 rowCount = rowCount + 1;
-                XElement node1 = new VoucherDataHelper().GetStockValuationDataXElement(_menuItemId, _transId, rowCount, _headerData.DateAsString, _headerData.StorageBin.Id, item.Product.Id,
+                XElement node1 = new VoucherDataHelper().GetStockValuationDataXElement(_menuItemId, _transId, rowCount, item.DateAsString, _headerData.StorageBin.Id, item.Product.Id,
                                                                                           0, 0, 0, item.QtyInBase, item.Gross, (item.Gross * _headerData.ExchangeRate), _headerData.Currency.Id, _headerData.ExchangeRate, 0);
-                XElement node2 = new VoucherDataHelper().GetStockValuationDataXElement(_menuItemId, _transId, rowCount, _headerData.DateAsString, _headerData.ToStorageBin.Id, item.Product.Id,
+                XElement node2 = new VoucherDataHelper().GetStockValuationDataXElement(_menuItemId, _transId, rowCount, item.DateAsString, _headerData.ToStorageBin.Id, item.Product.Id,
                                                                                           item.QtyInBase, item.Gross, (item.Gross * _headerData.ExchangeRate), 0, 0, 0, _headerData.Currency.Id, _headerData.ExchangeRate, 0);
                 StockValuationXEle.Add(node1, node2);
             }
@@ -1451,12 +1451,12 @@ namespace PrivoLia.TransactionsModel
                             productsList = _bodyDataSource.Where(x => x.Product.Id.Equals(product.Id) && x.Unit.Id.Equals(unit.Id) && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())
                             && x.MRP.Equals(Convert.ToDecimal(xele.Attribute("MRP").Value)) && x.PRate.Equals(Convert.ToDecimal(xele.Attribute("PRate").Value)) && x.SalesRate.Equals(Convert.ToDecimal(xele.Attribute("SalesRate").Value))
                             && x.ExpiryDate.Date.Equals(Convert.ToDateTime(xele.Attribute("ExpiryDate").Value).Date) && x.MarginPercentage.Equals(Convert.ToDecimal(xele.Attribute("MarginRate").Value)) && x.SaleDiscPercentage.Equals(Convert.ToDecimal(xele.Attribute("SDiscRate").Value))
-                            && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)).ToList();
+                            && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value))).ToList();
                         }
                         else
                         {
                             productsList = _bodyDataSource.Where(x => x.Product.Id.Equals(product.Id) && x.Unit.Id.Equals(unit.Id) && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())
-                            && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)).ToList();
+                            && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value))).ToList();
                         }
                         if (productsList != null && productsList.Count > 0)
                         {
@@ -1639,18 +1639,18 @@ namespace PrivoLia.TransactionsModel
                         List<StockTransfersBodyData> productsList = new List<StockTransfersBodyData>();                      
                         if ((LoginUserOptions.EnableSM || LoginUserOptions.EnableGarments || LoginUserOptions.EnableFootwear) && bvh.ValidationForAllBarcodeTypes(mstBaseUnitData.IsSerialNoProduct))
                         {
-                            // RackId, StyleNo and UPLUG are read without a null check, so the scan
-                            // XML must carry them for any match to be tried.
+                            // A ColorId, SizeId, RackId, StyleNo or UPLUG missing from the scan XML
+                            // matches any row.
                             productsList = _bodyDataSource.Where(x => x.Product.Id.Equals(product.Id) && x.Unit.Id.Equals(unit.Id) && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())
                             && x.MRP.Equals(Convert.ToDecimal(xele.Attribute("MRP").Value)) && x.PRate.Equals(Convert.ToDecimal(xele.Attribute("PRate").Value)) && x.SalesRate.Equals(Convert.ToDecimal(xele.Attribute("SalesRate").Value))
                             && x.ExpiryDate.Date.Equals(Convert.ToDateTime(xele.Attribute("ExpiryDate").Value).Date) && x.MarginPercentage.Equals(Convert.ToDecimal(xele.Attribute("MarginRate").Value)) && x.SaleDiscPercentage.Equals(Convert.ToDecimal(xele.Attribute("SDiscRate").Value))
-                            && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value) && x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value) && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()) && Convert.ToInt32(xele.Attribute("UPLUG").Value).Equals(x.UPLUG)).ToList();
+                            && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)) && (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)) && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())) && (xele.Attribute("UPLUG") == null || Convert.ToInt32(xele.Attribute("UPLUG").Value).Equals(x.UPLUG))).ToList();
                         }
                         else
                         {
                             productsList = _bodyDataSource.Where(x => x.Product.Id.Equals(product.Id) && x.Unit.Id.Equals(unit.Id) && x.LineInfo.ToLower().Equals(xele.Attribute("Barcode").Value.ToLower())
-                            && x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value) && x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value)
-                            && x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value) && x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()) && Convert.ToInt32(xele.Attribute("UPLUG").Value).Equals(x.UPLUG)).ToList();
+                            && (xele.Attribute("ColorId") == null || x.Color.Id.ToString().Equals(xele.Attribute("ColorId").Value)) && (xele.Attribute("SizeId") == null || x.Size.Id.ToString().Equals(xele.Attribute("SizeId").Value))
+                            && (xele.Attribute("RackId") == null || x.Rack.Id.ToString().Equals(xele.Attribute("RackId").Value)) && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower())) && (xele.Attribute("UPLUG") == null || Convert.ToInt32(xele.Attribute("UPLUG").Value).Equals(x.UPLUG))).ToList();
                         }
                         if (productsList != null && productsList.Count > 0)
                         {
