@@ -37,7 +37,7 @@ namespace PrivoLia.TransactionsModel
                     PurchaseVouchersBodyData pvpbdata = new PurchaseVouchersBodyData(this);
 
                     pvpbdata.Product = lh.GetMasterDataFromDataBaseUsingMstId(xe.Attribute("ProductId").Value);
-                    if (pvpbdata.ProductsGroupMstType != null)
+                    if (pvpbdata.ProductsGroupMstType == null)
                     {
                         MstType mstTypeData = new MstType();
                         mstTypeData.Id = pvpbdata.Product.ParentId;
@@ -56,6 +56,7 @@ namespace PrivoLia.TransactionsModel
                     pvpbdata.StorageBin = lh.GetCommonMstData(xe.Attribute("BinId").Value);
                     pvpbdata.RNo = Convert.ToInt32(xe.Attribute("RNo").Value);
                     pvpbdata.TransferedLocation = lh.GetCommonMstData(xe.Attribute("LocationId").Value);
+                    pvpbdata.Location = lh.GetCommonMstData(xe.Attribute("LocationId").Value);
                     // A line without its own location inherits the header location.
                     if(pvpbdata.Location.Id == 0)
                     {
