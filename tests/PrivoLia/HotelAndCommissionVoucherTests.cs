@@ -87,5 +87,23 @@ namespace Tests.PrivoLia
             Assert.Equal(2500m, h.Cash);
             Assert.Equal(0m, h.Refund);
         }
+
+        [Fact]
+        public void RoomReceiptCardThatSettlesThePendingAmountExactlyLeavesNoBalance()
+        {
+            var r = (RoomReceiptsData)FormatterServices.GetUninitializedObject(typeof(RoomReceiptsData));
+            r.PropertyChanged += delegate { };
+            var party = new PartyMstData();
+            party.BaseData.Id = 9;
+            r.Party = party;
+
+            r.PendingAmount = 1000m;
+            r.Cash = 400m;
+            r.Card = 600m;
+
+            Assert.Equal(0m, r.Balance);
+            Assert.Equal(0m, r.Refund);
+            Assert.Equal(1000m, r.Payment);
+        }
     }
 }

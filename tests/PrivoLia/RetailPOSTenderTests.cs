@@ -48,5 +48,21 @@ namespace Tests.PrivoLia
             Assert.Equal(0m, summary.Card);
             Assert.Equal(200m, summary.Refund);
         }
+
+        [Fact]
+        public void POSRefundKeepsTheCreditExcessWhenCashOrCardIsAddedOnTop()
+        {
+            var vm = (RetailPOSViewModel)FormatterServices.GetUninitializedObject(typeof(RetailPOSViewModel));
+            var summary = new RetailPOSSummaryData(vm);
+
+            summary.BillValue = 500m;
+            summary.CreditVoucherAmount = 600m;
+            Assert.Equal(100m, summary.Refund);
+
+            // Cash handed over on top of credits that already exceed the bill comes back too.
+            summary.Cash = 50m;
+            Assert.Equal(150m, summary.Refund);
+            Assert.Equal(0m, summary.BalanceTotal);
+        }
     }
 }

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
+using PrivoLia;
 using PrivoLia.DynamicReportsModel;
 using RalbeFen;
 using Xunit;
@@ -63,6 +65,26 @@ namespace Tests.PrivoLia
             Assert.Equal(new[] { 1, 2, 3 }, list.Select(x => x.RNo));
             Assert.Equal(new[] { 10m, 6m, 11m }, list.Select(x => x.BalanceQty));
             Assert.Equal("GR2", list[1].VoucherNo);
+        }
+
+        [Fact]
+        public void FifoValuationKeepsStockBeyondTheInwardEntriesAndInBinsWithoutInwardEntries()
+        {
+            var inputs = new List<StockValuationReportData>
+            {
+                new StockValuationReportData { Product = "Rice", StorageBin = "A1", InputQty = 20m, Price = 2m },
+            };
+            var balances = new List<StockValuationReportData>
+            {
+                new StockValuationReportData { Product = "Rice", StorageBin = "A1", Qty = 30m, Price = 2m },
+                new StockValuationReportData { Product = "Rice", StorageBin = "B2", Qty = 5m, Price = 2m },
+            };
+
+            var binWise = new StockValuationFIFOHelper().GetFinalListDataByBalance(inputs, balances);
+
+            // 20 from the inward entry, 10 more on hand in A1, and 5 in B2.
+            Assert.Equal(35m, binWise.Sum(x => x.InputQty));
+            Assert.Equal(5m, binWise.Where(x => x.StorageBin == "B2").Sum(x => x.InputQty));
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
 using System.Runtime.Serialization;
+using System.Xml.Linq;
 using PrivoLia;
 using Xunit;
 
@@ -66,6 +67,21 @@ namespace Tests.PrivoLia
             }
             var pending = vm.GetPendingBalanceDataXElementForImportSave(rows).Elements("PendingData");
             Assert.Equal(1500m, pending.Sum(x => decimal.Parse(x.Attribute("PendingValue").Value, CultureInfo.InvariantCulture)));
+        }
+
+        [Fact]
+        public void TwoImportRowsForOneNewCustomerCreateThatCustomerOnce()
+        {
+            var vm = (VehicleViewModel)FormatterServices.GetUninitializedObject(typeof(VehicleViewModel));
+            vm._vehicleMstData = new VehicleMstData { MstId = 100 };
+            vm._vehicleMstData.VehicleMstDataSource.Add(new VehicleMstData { Name = "KA01AB1234", Customer = "Ravi Kumar" });
+            vm._vehicleMstData.VehicleMstDataSource.Add(new VehicleMstData { Name = "KA01AB5678", Customer = "Ravi Kumar " });
+            var existing = new XElement("Mst", new XElement("MstData", new XAttribute("Name", string.Empty)));
+
+            var customers = vm.GetCustomerXElement_ImportingDataGrid(existing).Elements("MstData").ToList();
+
+            Assert.Single(customers);
+            Assert.Equal("100", customers[0].Attribute("MstId").Value);
         }
     }
 }

@@ -1,9 +1,14 @@
+using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Globalization;
+using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using PrivoLia;
 using PrivoLia.HospitalManagementModel;
 using PrivoLia.ReportsModel;
+using PrivoLia.TransactionsModel;
 using TalleTor.Constants;
 using Xunit;
 
@@ -176,6 +181,76 @@ namespace Tests.PrivoLia
             // 1000 less the 100 exchange and the 300 paid leaves 600; nothing is refunded.
             Assert.Equal(600m, footer.Cash);
             Assert.Equal(0m, footer.Refund);
+        }
+
+        [Fact]
+        public void TheVatOfARetailPurchaseLineIsPostedToItsVatAccountWithItsAmount()
+        {
+            var vm = (RetailPurchaseVouchersAdvViewModel)FormatterServices.GetUninitializedObject(typeof(RetailPurchaseVouchersAdvViewModel));
+            vm._headerData = (RetailPurchaseVouchersAdvHeaderData)FormatterServices.GetUninitializedObject(typeof(RetailPurchaseVouchersAdvHeaderData));
+            vm._headerData.Branch = new PartyMstData(1, "Main");
+            vm._headerData.Party = new PartyMstData(5, "Supplier");
+            vm._headerData.ContraAccount = new PartyMstData(20, "Purchases");
+            var line = (RetailPurchaseVouchersAdvBodyData)FormatterServices.GetUninitializedObject(typeof(RetailPurchaseVouchersAdvBodyData));
+            line.AssVal = 1000m;
+            line.VAT = 50m;
+            line.VATAccountId = 30;
+            line.LineInfo = string.Empty;
+            vm._bodyDataSource = new ObservableCollection<RetailPurchaseVouchersAdvBodyData> { line };
+
+            var vatRows = vm.GetLedgerDataXElementRowWise().Elements("LedgerData").Where(x => x.Attribute("AccountId").Value == "30").ToList();
+
+            Assert.NotEmpty(vatRows);
+            Assert.Equal(50m, vatRows.Sum(x => decimal.Parse(x.Attribute("Debit").Value, CultureInfo.InvariantCulture) + decimal.Parse(x.Attribute("Credit").Value, CultureInfo.InvariantCulture)));
+        }
+
+        [Fact]
+        public void AnInclusiveExchangeLineWithCessKeepsTheCessInItsNet()
+        {
+            var line = new SMPOSExchangeData();
+            line.Inclusive = 1;
+            line.Qty = 1m;
+            line.Rate = 110m;
+            line.CessRate = 10m;
+
+            // 110 inclusive of 10% cess: 100 assessable, 10 cess, and the line still totals 110.
+            Assert.Equal(100m, line.AssVal);
+            Assert.Equal(10m, line.Cess);
+            Assert.Equal(110m, line.Net);
+        }
+
+        [Fact]
+        public void AChargeLineLosesTheServiceTaxShareWhenNoTaxClassApplies()
+        {
+            var line = new ChargesDeductionData(new DateTime(2024, 4, 1), 1m, new CommonMstData(), "1");
+            line.Charges = 1000m;
+            line.STRate = 9m;
+            Assert.Equal(1090m, line.TotalCharges);
+
+            line.Account = new CommonMstData { Id = 7 };
+
+            Assert.Equal(0m, line.ST);
+            Assert.Equal(1000m, line.TotalCharges);
+        }
+
+        [Fact]
+        public void SetoffRowsOfAMultipleSaveCarryTheirOwnLineNumbers()
+        {
+            var vm = (SalesInvoicesViewModel)FormatterServices.GetUninitializedObject(typeof(SalesInvoicesViewModel));
+            vm._menuItemId = 1;
+            vm._transId = 7;
+            var rows = new List<SalesInvoicesBodyData>();
+            foreach (var (pendingId, qty) in new[] { (11L, 2m), (0L, 1m), (12L, 3m) })
+            {
+                var row = (SalesInvoicesBodyData)FormatterServices.GetUninitializedObject(typeof(SalesInvoicesBodyData));
+                row.PendingId = pendingId;
+                row.QtyInBase = qty;
+                rows.Add(row);
+            }
+
+            var setoffs = vm.GetPendingSetoffDataXElementMultiple(rows).Elements("PendingSetoffData").ToList();
+
+            Assert.Equal(new[] { "1", "3" }, setoffs.Select(x => x.Attribute("RNo").Value));
         }
     }
 }
