@@ -580,27 +580,30 @@ namespace GarlaRex.ControlFactory
                         // The step to undo is taken from conditionCoding, not from the shown text.
                         // The last shown word would be wrong for a value that contains spaces.
                         cdltStr = cdng1[cdng1.Length - 1];
-                        // LastIndexOf followed by Remove(index) cuts that token and everything
-                        // after it, so one click undoes exactly one Add step.
-                        var newLstCodingIds = stringwCoding.LastIndexOf(cdltStr);
-                        conditionCoding = stringwCoding.Remove(newLstCodingIds).TrimEnd();
 
                         var stringwithoutCoding = string.Empty;
                         stringwithoutCoding = txtCondition.Text.TrimEnd();
                         if(cdltStr.Contains("Value="))
                         {
-                            cdltStr = cdltStr.Replace("##", " ");
                             // Drops the 6-character "Value=" prefix, after "##" has been turned
-                            // back into spaces. That gives the value exactly as it appears in
-                            // txtCondition, even when the value spans several shown words.
-                            cdltStr1 = cdltStr.Remove(0, 6);
+                            // back into spaces. That gives the value as it appears in the trimmed
+                            // txtCondition, even when the value spans several shown words. If the
+                            // shown text does not end with it, the "##" was part of the value.
+                            cdltStr1 = cdltStr.Replace("##", " ").Remove(0, 6).TrimEnd();
+                            if (!stringwithoutCoding.EndsWith(cdltStr1))
+                                cdltStr1 = cdltStr.Remove(0, 6).TrimEnd();
                         }
                         else
                             cdltStr1 = cdng[cdng.Length - 1];
                         // The shown text is cut at the last occurrence of the same step, keeping
                         // txtCondition aligned with conditionCoding.
-                        var newLstChar = stringwithoutCoding.LastIndexOf(cdltStr1);
+                        var newLstChar = cdltStr1.Length == 0 ? stringwithoutCoding.Length : stringwithoutCoding.LastIndexOf(cdltStr1);
                         txtCondition.Text = stringwithoutCoding.Remove(newLstChar).TrimEnd();
+
+                        // LastIndexOf followed by Remove(index) cuts that token and everything
+                        // after it, so one click undoes exactly one Add step.
+                        var newLstCodingIds = stringwCoding.LastIndexOf(cdltStr);
+                        conditionCoding = stringwCoding.Remove(newLstCodingIds).TrimEnd();
 
                         // The bracket counters are undone as well, so the ')' check in
                         // btOperators_Click still compares the brackets actually present.
@@ -634,6 +637,8 @@ namespace GarlaRex.ControlFactory
             _conditionData.Criteria = null;
             _conditionData.Operators = null;
             conditionCoding = string.Empty;
+            noofopen = 0;
+            noofClose = 0;
         }
     }
 }
