@@ -20,7 +20,7 @@ namespace GarlaRex.ControlFactory
         }
         /// <summary>
         /// DataGridOwner is only set once the column is added to a grid, so with hasTotal true it
-        /// is read while still unset at construction.
+        /// is still unset at construction and no row is read.
         /// </summary>
         public EntryDataGridColumn(bool hasTotal)
         {
@@ -28,7 +28,7 @@ namespace GarlaRex.ControlFactory
             {
                 DataGrid grid = this.DataGridOwner;
 
-                for (int i = 0; i < grid.Items.Count; i++)
+                for (int i = 0; grid != null && i < grid.Items.Count; i++)
                 {
                     DataGridRow row = (DataGridRow)grid.ItemContainerGenerator.ContainerFromIndex(i);
                     var presenter = Helpers.DataGridHelper.GetVisualChild<DataGridCellsPresenter>(row);
