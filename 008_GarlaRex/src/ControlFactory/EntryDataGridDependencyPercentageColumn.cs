@@ -25,8 +25,9 @@ namespace GarlaRex.ControlFactory
             bool result = tb.Text.All(Char.IsNumber);
             string s = tb.Text;
             // Above 100, for example "150", the text resets to "0.00". Exactly 100 is kept.
-            // Non-numeric text throws FormatException.
-            if (!string.IsNullOrEmpty(s) && Convert.ToDecimal(s) > 100)
+            // Non-numeric text is left as it is.
+            decimal value;
+            if (!string.IsNullOrEmpty(s) && decimal.TryParse(s, out value) && value > 100)
             {
                 tb.Text = "0.00";
             }

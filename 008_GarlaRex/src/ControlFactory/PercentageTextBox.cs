@@ -20,8 +20,9 @@ namespace GarlaRex.ControlFactory
             TextBox ptb = (TextBox)sender;
             bool isOnlyDigits = ptb.Text.All(char.IsNumber);
             string s = ptb.Text;
-            // Convert.ToDecimal throws on text that is not a number, and on an empty string.
-            if (Convert.ToDecimal(s) > 100)
+            // Text that is not a number, or an empty string, is left as it is.
+            decimal value;
+            if (decimal.TryParse(s, out value) && value > 100)
             {
                 ptb.Text = "0.00";
             }
