@@ -220,6 +220,7 @@ namespace GarlaRex.ControlFactory
         {
             try
             {
+                decimal currentValue;
                 // An empty box is filled with 0.00 and fully selected so typing overwrites the
                 // placeholder.
                 if (string.IsNullOrEmpty(tb.Text))
@@ -227,7 +228,7 @@ namespace GarlaRex.ControlFactory
                     tb.Text = "0.00";
                     tb.SelectAll();
                 }
-                else if (Convert.ToDecimal(tb.Text) == 0 && e.Key != Key.Left && e.Key != Key.Right)
+                else if (decimal.TryParse(tb.Text, out currentValue) && currentValue == 0 && e.Key != Key.Left && e.Key != Key.Right)
                 {
                     if (e.Key == Key.Decimal || e.Key == Key.OemPeriod)
                     {
@@ -288,11 +289,12 @@ namespace GarlaRex.ControlFactory
                         double tbValue;
                         bool isParsedSuccess = double.TryParse(tb.Text, out tbValue);
                         int caret = tb.SelectionStart;
-                        bool allSelected = tb.SelectionLength == tb.Text.Length;
+                        int length = tb.SelectionLength;
+                        bool allSelected = length == tb.Text.Length;
                         // The text is reformatted to six decimals; if parsing fails tbValue is
                         // zero, so unparsable text becomes 0.000000, and 12.5 becomes 12.500000.
                         tb.Text = tbValue.ToString("0.000000");
-                        if (allSelected) tb.SelectAll(); else tb.SelectionStart = Math.Min(caret, tb.Text.Length);
+                        if (allSelected) tb.SelectAll(); else tb.Select(caret, length);
                     }
                 }
             }
