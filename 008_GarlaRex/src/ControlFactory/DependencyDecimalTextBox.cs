@@ -35,6 +35,7 @@ namespace GarlaRex.ControlFactory
         {
             try
             {
+                decimal currentValue;
                 // An empty box is turned into "0.00" and selected before the key is processed, so
                 // the key then overwrites the whole value.
                 if (string.IsNullOrEmpty(this.Text))
@@ -42,7 +43,7 @@ namespace GarlaRex.ControlFactory
                     this.Text = "0.00";
                     this.SelectAll();
                 }
-                else if (Convert.ToDecimal(this.Text) == 0M && e.Key != Key.Left && e.Key != Key.Right)
+                else if (decimal.TryParse(this.Text, out currentValue) && currentValue == 0M && e.Key != Key.Left && e.Key != Key.Right)
                 {
                     // Pressing the decimal key on a zero value puts the caret just after the
                     // point, so "0.00" with the caret at index 2 lets the user type the fractional
@@ -107,10 +108,11 @@ namespace GarlaRex.ControlFactory
                         double value;
                         bool isDouble = Double.TryParse(this.Text, out value);
                         int caret = this.SelectionStart;
-                        bool allSelected = this.SelectionLength == this.Text.Length;
+                        int length = this.SelectionLength;
+                        bool allSelected = length == this.Text.Length;
 
                         this.Text = value.ToString("0.000000");
-                        if (allSelected) this.SelectAll(); else this.SelectionStart = Math.Min(caret, this.Text.Length);
+                        if (allSelected) this.SelectAll(); else this.Select(caret, length);
                     }
                 }
             }

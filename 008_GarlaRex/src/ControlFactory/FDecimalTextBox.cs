@@ -44,12 +44,13 @@ namespace GarlaRex.ControlFactory
         {
             try
             {
+                decimal currentValue;
                 if (string.IsNullOrEmpty(this.Text))
                 {
                     this.Text = "0.00";
                     this.SelectAll();
                 }
-                else if (Convert.ToDecimal(this.Text) == 0M && e.Key != Key.Left && e.Key != Key.Right)
+                else if (decimal.TryParse(this.Text, out currentValue) && currentValue == 0M && e.Key != Key.Left && e.Key != Key.Right)
                 {
                     if (e.Key == Key.Decimal || e.Key == Key.OemPeriod)
                     {
@@ -118,10 +119,11 @@ namespace GarlaRex.ControlFactory
                         double value;
                         bool isDouble = Double.TryParse(this.Text, out value);
                         int caret = this.SelectionStart;
-                        bool allSelected = this.SelectionLength == this.Text.Length;
+                        int length = this.SelectionLength;
+                        bool allSelected = length == this.Text.Length;
 
                         this.Text = value.ToString("0.000000");
-                        if (allSelected) this.SelectAll(); else this.SelectionStart = Math.Min(caret, this.Text.Length);
+                        if (allSelected) this.SelectAll(); else this.Select(caret, length);
                     }
                 }
             }

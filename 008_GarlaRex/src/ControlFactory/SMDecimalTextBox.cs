@@ -33,6 +33,7 @@ namespace GarlaRex.ControlFactory
         {
             try
             {
+                decimal currentValue;
                 // An empty box is refilled with "0.00" before the key is processed, so it never
                 // stays empty.
                 if (string.IsNullOrEmpty(Text))
@@ -40,7 +41,7 @@ namespace GarlaRex.ControlFactory
                     Text = "0.00";
                     this.SelectAll();
                 }
-                else if (Convert.ToDecimal(Text) == 0 && e.Key != Key.Left && e.Key != Key.Right)
+                else if (decimal.TryParse(Text, out currentValue) && currentValue == 0 && e.Key != Key.Left && e.Key != Key.Right)
                 {
                     if (e.Key == Key.Decimal || e.Key == Key.OemPeriod)
                     {
@@ -108,9 +109,10 @@ namespace GarlaRex.ControlFactory
 
                         bool isDouble = double.TryParse(Text, out amount);
                         int caret = SelectionStart;
-                        bool allSelected = SelectionLength == Text.Length;
+                        int length = SelectionLength;
+                        bool allSelected = length == Text.Length;
                         Text = amount.ToString("0.000000");
-                        if (allSelected) SelectAll(); else SelectionStart = Math.Min(caret, Text.Length);
+                        if (allSelected) SelectAll(); else Select(caret, length);
                     }
                 }
             }

@@ -26,6 +26,7 @@ namespace DorriRio.CustomControls
         {
             try
             {
+                decimal currentValue;
                 // An empty box is refilled with 0.00 and selected, so the next keystroke replaces
                 // the whole value.
                 if (string.IsNullOrEmpty(this.Text))
@@ -33,7 +34,7 @@ namespace DorriRio.CustomControls
                     this.Text = "0.00";
                     this.SelectAll();
                 }
-                else if (Convert.ToDecimal(this.Text) == (decimal)0 && e.Key != Key.Left && e.Key != Key.Right)
+                else if (decimal.TryParse(this.Text, out currentValue) && currentValue == (decimal)0 && e.Key != Key.Left && e.Key != Key.Right)
                 {
                     if (e.Key == Key.Decimal || e.Key == Key.OemPeriod)
                     {
@@ -101,11 +102,12 @@ namespace DorriRio.CustomControls
                         double d;
                         bool isNumeric = double.TryParse(this.Text, out d);
                         int caret = this.SelectionStart;
-                        bool allSelected = this.SelectionLength == this.Text.Length;
+                        int length = this.SelectionLength;
+                        bool allSelected = length == this.Text.Length;
                         // Rewrites the text with six decimals before the key is applied, e.g.
                         // "12.5" becomes "12.500000"; text that does not parse becomes "0.000000".
                         this.Text = d.ToString("0.000000");
-                        if (allSelected) this.SelectAll(); else this.SelectionStart = Math.Min(caret, this.Text.Length);
+                        if (allSelected) this.SelectAll(); else this.Select(caret, length);
 
                     }
                 }
