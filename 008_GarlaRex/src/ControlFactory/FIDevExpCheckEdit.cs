@@ -71,7 +71,8 @@ namespace GarlaRex.ControlFactory
                                     // The column's Tag is expected to be
                                     // TransColumnPropertiesData; any other Tag leaves the
                                     // properties null here.
-                                    colName = _TransColumnProperties.ColumnName;
+                                    if (_TransColumnProperties != null)
+                                        colName = _TransColumnProperties.ColumnName;
                                 }
                             }
                             
