@@ -18,12 +18,11 @@ namespace GarlaRex.ControlFactory
         public FIGridAmountColumn()
             : base()
         {
-            // Input is masked with the quantity decimal places while the display uses the amount
-            // places, for example "N3" when typing and "N2" when shown.
+            // Input and display both use the amount decimal places, for example "N2".
             this.MaskType = MaskType.Numeric;
             this.MaskUseAsDisplayFormat = true;
-            this.Mask = "N" + TalleTor.Constants.LoginUserSession._qtyDecimalPlaces.ToString();
-            this.DisplayTextConverter = new ReportQtyConverter();
+            this.Mask = "N" + TalleTor.Constants.LoginUserSession._amountDecimalPlaces.ToString();
+            this.DisplayTextConverter = new ReportAmountConverter();
             this.DisplayFormat = "N" + TalleTor.Constants.LoginUserSession._amountDecimalPlaces.ToString();
             // Group separators are removed so that amounts show with no thousand separators, for
             // example 150000.00.
