@@ -14,12 +14,12 @@ namespace GarlaRex.ControlFactory
         public FIGridRateColumn()
             : base()
         {
-            // Input is masked with the quantity decimal places while the display uses the rate
+            // Input is masked with the rate decimal places and the display uses the rate
             // places.
             this.MaskType = MaskType.Numeric;
             this.MaskUseAsDisplayFormat = true;
-            this.Mask = "N" + LoginUserSession._qtyDecimalPlaces.ToString();
-            this.DisplayTextConverter = new ReportQtyConverter();
+            this.Mask = "N" + LoginUserSession._rateDecimalPlaces.ToString();
+            this.DisplayTextConverter = new ReportRateConverter();
             this.DisplayFormat = "N" + LoginUserSession._rateDecimalPlaces.ToString();
             // Group separators are removed so that rates show with no thousand separators.
             CultureInfo cultureinfo = new CultureInfo("hi-IN");
