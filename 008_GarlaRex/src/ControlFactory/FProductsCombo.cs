@@ -113,6 +113,7 @@ namespace GarlaRex.ControlFactory
                     // The list is refreshed only when the keystroke changed the text.
                     if (Text != oldFilter)
                     {
+                        currentFilter = Text;
                         RefreshFilter();
                         IsDropDownOpen = true;
                     }
@@ -156,7 +157,7 @@ namespace GarlaRex.ControlFactory
                 return false;
 
             // Empty text shows every item.
-            if (Text.Length == 0)
+            if (currentFilter.Length == 0)
                 return true;
 
             if (value is CommonMstData)
@@ -164,13 +165,13 @@ namespace GarlaRex.ControlFactory
                 // Case-insensitive. With the option on, "ab" matches "Cabbage"; with it off, the
                 // name must start with "ab".
                 if (LoginUserOptions.AdvMasterFiltering)
-                    return ((CommonMstData)value).Name.ToString().ToLower().Contains(Text.ToLower());
+                    return ((CommonMstData)value).Name.ToString().ToLower().Contains(currentFilter.ToLower());
                 else
-                    return ((CommonMstData)value).Name.ToString().ToLower().StartsWith(Text.ToLower());
+                    return ((CommonMstData)value).Name.ToString().ToLower().StartsWith(currentFilter.ToLower());
  
             }
             else
-                return value.ToString().ToLower().Contains(Text.ToLower());
+                return value.ToString().ToLower().Contains(currentFilter.ToLower());
 
         }
     }
