@@ -195,9 +195,9 @@ namespace GarlaRex.ControlFactory
             {
 
                 // Escape asks before closing only when the parent panel holds children and
-                // full-screen mode is off. The cast assumes the parent is a Panel; if the control
-                // is hosted by a CustomWindow, this cast throws.
-                if (((Panel)this.Parent).Children.Count > 0 && !LoginUserSession._WindowFullScreenOn)
+                // full-screen mode is off. When the control is hosted by a CustomWindow, the panel
+                // check is skipped.
+                if ((this.Parent is CustomWindow || ((Panel)this.Parent).Children.Count > 0) && !LoginUserSession._WindowFullScreenOn)
                 {
                     if (msh.MessageBox(MessageType.Question, "Do You want to Close this Window", "Yes", "No"))
                     {
