@@ -319,6 +319,7 @@ namespace GarlaRex.ControlFactory
 
         private void GeneratedOTPSMSSentProcessInTableTransferSavingForOptionBased()
         {
+            GetCompanyMobileNo();
            
 			   if (!String.IsNullOrEmpty(mobile))
                 {
