@@ -618,7 +618,7 @@ namespace GarlaRex.ControlFactory
                             NwText = tb.Text.ToString().Remove(tb.SelectionStart - 1, 1);
                             tb.Text = NwText;
                             tb.Focus();
-                            if (origcursorpos >= tb.Text.Length)
+                            if ((origcursorpos - 1) >= tb.Text.Length)
                                 tb.SelectionStart = tb.Text.Length;
                             else if ((origcursorpos - 1) >= 0)
                                 tb.SelectionStart = origcursorpos - 1;
