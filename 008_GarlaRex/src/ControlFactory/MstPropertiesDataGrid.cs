@@ -71,6 +71,9 @@ namespace GarlaRex.ControlFactory
             // behaves as always-in-edit-mode.
             this.SelectedCellsChanged += EntryDataGrid_SelectedCellsChanged;
             this.LoadingRow += EntryDataGrid_LoadingRow;
+            // Hooked on Loaded, after the screen's own PreviewKeyDown handlers, so a screen that
+            // deletes rows itself on Delete runs first and keeps its own rules.
+            this.Loaded += (s, e) => { this.PreviewKeyDown -= EntryDataGrid_PreviewKeyDown; this.PreviewKeyDown += EntryDataGrid_PreviewKeyDown; };
         }
 
         /// <summary>
@@ -109,6 +112,10 @@ namespace GarlaRex.ControlFactory
                             // does not remove the row anyway.
                             e.Handled = true;
                         }
+                    }
+                    else
+                    {
+                        e.Handled = true;
                     }
                 }
             }
