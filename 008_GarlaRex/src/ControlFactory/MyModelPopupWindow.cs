@@ -637,6 +637,7 @@ namespace GarlaRex.ControlFactory
         public void ClosePopup()
         {
             tempBlur.Visibility = Visibility.Collapsed;
+            isFirst = false;
             DoAnimation(windowHeight, windowWidth, 0, 0, 1, 0);
         }
 
