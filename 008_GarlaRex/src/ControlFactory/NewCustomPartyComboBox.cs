@@ -43,9 +43,8 @@ namespace GarlaRex.ControlFactory
 
         void NewCustomPartyComboBox_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            // Any typed character forces the second item to be selected; with fewer than two items
-            // this leaves no selection.
-            this.SelectedIndex = 1;
+            // Typed characters are left to the built-in text search, which selects a matching item.
+            e.Handled = false;
         }
 
         void NewCustomPartyComboBox_KeyDown(object sender, KeyEventArgs e)
