@@ -140,14 +140,15 @@ namespace GarlaRex.ControlFactory
             if (this.SelectedItem != null && this.SelectedIndex > -1)
             {
                 long selectedId = 0;
-                // typeId stays 0 for ItemMstData items, so the menu lookup below uses type 0 in
-                // that case.
+                // typeId is the product type for ItemMstData items and the item's own type
+                // otherwise.
                 int typeId = 0;
                 ItemMstData oItem = this.SelectedItem as ItemMstData;
                 CommonMstData commonMstData = new CommonMstData();
                 if (oItem != null)
                 {
                     selectedId = oItem.BaseData.Id;
+                    typeId = Convert.ToInt32(MstTypeId.Product1119);
                 }
                 else
                 {
