@@ -27,8 +27,8 @@ namespace GarlaRex.ControlFactory
             if (value != null)
             {
                 string amt = value.ToString();
-                // Start with the user's numeric format string; if the value is not a number, that
-                // format string itself is what gets returned or regrouped below.
+                // Start with the user's numeric format string; if the value is not a number, its
+                // own text is what gets returned or regrouped below.
                 strValue = new VoucherDataHelper().GetUserPreferedNumericFormatString(LoginUserSession._rateDecimalPlaces);
 
                 double num = 0;
@@ -38,6 +38,10 @@ namespace GarlaRex.ControlFactory
                     // Rounds to the preferred pattern first, so the grouping steps below work on
                     // the already rounded text.
                     strValue = num.ToString(strValue);
+                }
+                else
+                {
+                    strValue = amt;
                 }
                 System.Globalization.NumberFormatInfo numberFormatWithDecrement = new System.Globalization.NumberFormatInfo();
                 numberFormatWithDecrement.CurrencyGroupSeparator = ",";
@@ -127,9 +131,8 @@ namespace GarlaRex.ControlFactory
                 return num;
 
             }
-            // Text that does not parse as a number returns the preferred numeric format string,
-            // not the input.
-            return strValue;
+            // Text that does not parse as a number returns the input.
+            return amt;
         }
 
     }

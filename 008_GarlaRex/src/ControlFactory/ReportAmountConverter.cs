@@ -21,7 +21,7 @@ namespace GarlaRex.ControlFactory
             if (value != null)
             {
                 string strAmt = value.ToString();
-                // If the value does not parse as a number, this format string itself is what gets
+                // If the value does not parse as a number, its own text is what gets
                 // regrouped or returned.
                 strAmountFormat = new VoucherDataHelper().GetUserPreferedNumericFormatString(LoginUserSession._amountDecimalPlaces);
 
@@ -33,6 +33,10 @@ namespace GarlaRex.ControlFactory
                     // The first pass rounds to the user's decimal places; the regrouping below
                     // parses this text back as a decimal.
                     strAmountFormat = dAmount.ToString(strAmountFormat);
+                }
+                else
+                {
+                    strAmountFormat = strAmt;
                 }
 
                 System.Globalization.NumberFormatInfo nfi = new System.Globalization.NumberFormatInfo();
@@ -77,7 +81,7 @@ namespace GarlaRex.ControlFactory
 
         /// <summary>
         /// Takes edited text back from the cell and returns formatted text for US or India, a
-        /// double for any other format, or the format string when the text does not parse.
+        /// double for any other format, or the text itself when it does not parse.
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
@@ -116,7 +120,7 @@ namespace GarlaRex.ControlFactory
                 }
                 else return dAmount;
             }
-            return strAmountFormat;
+            return strAmt;
         }
     }
 }

@@ -34,6 +34,10 @@ namespace GarlaRex.ControlFactory
                 {
                     str = x.ToString(str);
                 }
+                else
+                {
+                    str = valueStr;
+                }
 
                     // With CurrencySymbol empty and "," as group separator, "N" output has no
                     // currency sign; for example 1234567.5 with two amount places gives
@@ -121,9 +125,8 @@ namespace GarlaRex.ControlFactory
             }
 
 
-            // Text that does not parse as a number gives back the format string, not the entered
-            // text.
-            return valueStr;
+            // Text that does not parse as a number gives back the entered text.
+            return str;
         } 
     }
     
