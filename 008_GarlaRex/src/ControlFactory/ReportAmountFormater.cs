@@ -20,8 +20,8 @@ namespace GarlaRex.ControlFactory
             decimal d = 0;
             string amt = string.Empty;
 
-            // A null value throws here; text that is not a number gives an empty string.
-            if (decimal.TryParse(value.ToString(), out d))
+            // A null value or text that is not a number gives an empty string.
+            if (decimal.TryParse(System.Convert.ToString(value), out d))
             {
                 System.Globalization.NumberFormatInfo nfi = new System.Globalization.NumberFormatInfo();
                 nfi.CurrencyGroupSeparator = ",";
@@ -35,8 +35,10 @@ namespace GarlaRex.ControlFactory
                     }
                     else if (LoginUserSession._amountFormat.Equals("India"))
                     {
-                        // The "c0" format uses this invariant-based info with its symbol cleared,
-                        // so it groups in threes like US, not in lakhs.
+                        // The "c0" format uses this info with its symbol cleared, grouped in lakhs
+                        // (three, then twos) with a leading minus sign.
+                        nfi.CurrencyGroupSizes = new int[] { 3, 2 };
+                        nfi.CurrencyNegativePattern = 1;
                         amt = d.ToString("c0", nfi);
                     }
                     else
@@ -71,6 +73,8 @@ namespace GarlaRex.ControlFactory
                     }
                     else if (LoginUserSession._amountFormat.Equals("India"))
                     {
+                        nfi.CurrencyGroupSizes = new int[] { 3, 2 };
+                        nfi.CurrencyNegativePattern = 1;
                         amt = d.ToString("c0", nfi);
                     }
                     else
