@@ -15,8 +15,7 @@ namespace GarlaRex.ControlFactory
     {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo cultuer)
         {
-            // Null gives an empty string; text that is not a number gives the format string
-            // itself.
+            // Null gives an empty string; text that is not a number gives its own text.
             string strAmountFormat = string.Empty;
             if (value != null)
             {
@@ -29,6 +28,7 @@ namespace GarlaRex.ControlFactory
                     // With a format of, say, two places, 3.456 shows as "3.46".
                     return strAmt = dAmount.ToString(strAmountFormat);
                 }
+                return strAmt;
             }
             return strAmountFormat;
         }
@@ -50,8 +50,8 @@ namespace GarlaRex.ControlFactory
                 return strAmountFormat = dAmount.ToString(strAmountFormat);
 
             }
-            // Text that is not a number returns the format string, not the text that was typed.
-            return strAmountFormat;
+            // Text that is not a number returns the text that was typed.
+            return strAmt;
         }
     }
 }
