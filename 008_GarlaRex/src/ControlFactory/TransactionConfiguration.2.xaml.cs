@@ -22,8 +22,7 @@ namespace GarlaRex.ControlFactory
    {
       /// <summary>
       /// Runs per row as its template loads. It stores the row's controls in the autoBox and txtbox
-      /// fields, and the LostFocus handlers read those fields rather than their sender, so they act
-      /// on the row that loaded most recently.
+      /// fields, and the LostFocus handlers work out their row from their sender.
       /// </summary>
       private void dgCACBDefaultValue_Loaded(object sender, RoutedEventArgs e)
       {
@@ -126,6 +125,7 @@ namespace GarlaRex.ControlFactory
       /// </summary>
       private void txtbox_LostFocus(object sender, RoutedEventArgs e)
       {
+        TextBox txtbox = (TextBox)sender;
         TransactionConfigurationBodyData sd = txtbox.DataContext as TransactionConfigurationBodyData;
         if (sd != null)
         {
@@ -143,6 +143,9 @@ namespace GarlaRex.ControlFactory
       /// </summary>
       private void txtMainTextBox_LostFocus(object sender, RoutedEventArgs e)
       {
+        MyAutocompleteBox autoBox = FindAutoBox(sender as DependencyObject);
+        if (autoBox == null)
+          return;
         TransactionConfigurationBodyData sd = autoBox.DataContext as TransactionConfigurationBodyData;
         if (sd != null)
         {
@@ -153,6 +156,13 @@ namespace GarlaRex.ControlFactory
           }
         }
 
+      }
+
+      private static MyAutocompleteBox FindAutoBox(DependencyObject d)
+      {
+        while (d != null && !(d is MyAutocompleteBox))
+          d = System.Windows.Media.VisualTreeHelper.GetParent(d);
+        return d as MyAutocompleteBox;
       }
 
       /// <summary>

@@ -608,8 +608,7 @@ namespace RalbeFen.Tools
                 if (st != null)
                 {
                     // txtbox and txtDate are fields overwritten by each row's Loaded event. The
-                    // shared LostFocus handlers read txtbox/txtDate rather than sender, so they
-                    // act on the last row loaded, not necessarily the one edited.
+                    // shared LostFocus handlers work out their row from the sender.
                     txtbox = st.FindName("newtxtConfig") as CustomTextBox;
                     // Handlers are added on every Loaded. A row reloaded by virtualization gets
                     // the handler added again.
@@ -663,6 +662,7 @@ namespace RalbeFen.Tools
         }
         private void txtDate_LostFocus(object sender, RoutedEventArgs e)
         {
+            TransDatePicker txtDate = (TransDatePicker)sender;
             var box = txtDate.DataContext as DevExpReportConfigurationData;
             if (box != null)
             {
@@ -674,6 +674,7 @@ namespace RalbeFen.Tools
 
         private void txtbox_LostFocus(object sender, RoutedEventArgs e)
         {
+            TextBox txtbox = (TextBox)sender;
             var box = txtbox.DataContext as DevExpReportConfigurationData;
             if (box != null)
             {

@@ -386,7 +386,7 @@ namespace RalbeFen.Tools
         private void dgCACBDefaultValue_Loaded(object sender, RoutedEventArgs e)
         {
             // autoBox and txtbox are fields, and each row's Loaded event overwrites them. The
-            // LostFocus handlers read these fields and do not use the sender.
+            // LostFocus handlers work out their row from the sender.
             autoBox = sender as MyAutocompleteBox;
             autoBox.txtMainTextBox.LostFocus += new RoutedEventHandler(txtMainTextBox_LostFocus);
 
@@ -506,7 +506,7 @@ namespace RalbeFen.Tools
 
         private void txtbox_LostFocus(object sender, RoutedEventArgs e)
         {
-            // This uses the text box from the most recently loaded row, not the sender.
+            TextBox txtbox = (TextBox)sender;
             TransactionConfigurationBodyData listItem = txtbox.DataContext as TransactionConfigurationBodyData;
             if (listItem != null)
             {
@@ -521,7 +521,9 @@ namespace RalbeFen.Tools
 
         private void txtMainTextBox_LostFocus(object sender, RoutedEventArgs e)
         {
-            // This reads the auto-complete box from the most recently loaded row, not the sender.
+            MyAutocompleteBox autoBox = FindAutoBox(sender as DependencyObject);
+            if (autoBox == null)
+                return;
             TransactionConfigurationBodyData listItem = autoBox.DataContext as TransactionConfigurationBodyData;
             if (listItem != null)
             {
@@ -533,6 +535,13 @@ namespace RalbeFen.Tools
                     listItem.CommonMst = itemSource;
                 }
             }
+        }
+
+        private static MyAutocompleteBox FindAutoBox(DependencyObject d)
+        {
+            while (d != null && !(d is MyAutocompleteBox))
+                d = System.Windows.Media.VisualTreeHelper.GetParent(d);
+            return d as MyAutocompleteBox;
         }
     }
     #endregion Class - TransConfigForMultiDataGrids

@@ -229,8 +229,7 @@ namespace RalbeFen.Tools
         private void dgCACBDefaultValue_Loaded(object sender, RoutedEventArgs e)
         {
             // autoBox and txtbox are fields that are overwritten by every row that loads. The
-            // LostFocus handlers read these fields rather than the sender, so they act on the most
-            // recently loaded row.
+            // LostFocus handlers work out their row from the sender.
             autoBox = sender as MyAutocompleteBox;
             if (autoBox != null)
             {
@@ -328,6 +327,7 @@ namespace RalbeFen.Tools
         /// </summary>
         private void txtbox_LostFocus(object sender, RoutedEventArgs e)
         {
+            TextBox txtbox = (TextBox)sender;
             TransactionConfigurationBodyData data = txtbox.DataContext as TransactionConfigurationBodyData;
             if (data != null)
             {
@@ -341,6 +341,9 @@ namespace RalbeFen.Tools
 
         private void txtMainTextBox_LostFocus(object sender, RoutedEventArgs e)
         {
+            MyAutocompleteBox autoBox = FindAutoBox(sender as DependencyObject);
+            if (autoBox == null)
+                return;
             TransactionConfigurationBodyData data = autoBox.DataContext as TransactionConfigurationBodyData;
 
             if (data != null)
@@ -353,6 +356,13 @@ namespace RalbeFen.Tools
                     data.CommonMst = cData;
                 }
             }
+        }
+
+        private static MyAutocompleteBox FindAutoBox(DependencyObject d)
+        {
+            while (d != null && !(d is MyAutocompleteBox))
+                d = System.Windows.Media.VisualTreeHelper.GetParent(d);
+            return d as MyAutocompleteBox;
         }
 
         /// <summary>

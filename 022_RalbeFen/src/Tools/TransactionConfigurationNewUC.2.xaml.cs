@@ -293,7 +293,7 @@ namespace RalbeFen.Tools
         /// <summary>
         /// This runs each time a row's default-value cell is loaded, and that can happen again when
         /// rows are virtualised. Each run adds another LostFocus handler and replaces the shared
-        /// autoBox and txtbox fields, so the later handlers act on the most recently loaded cell.
+        /// autoBox and txtbox fields; the handlers work out their cell from the sender.
         /// </summary>
         private void dgCACBDefaultValue_Loaded(object sender, RoutedEventArgs e)
         {
@@ -388,12 +388,9 @@ namespace RalbeFen.Tools
             }
         }
 
-        /// <summary>
-        /// This reads the shared txtbox field rather than the sender, so it updates whichever row's
-        /// text box was loaded last.
-        /// </summary>
         private void txtbox_LostFocus(object sender, RoutedEventArgs e)
         {
+            TextBox txtbox = (TextBox)sender;
             TransactionConfigurationBodyData bData = txtbox.DataContext as TransactionConfigurationBodyData;
             if (bData != null)
             {
@@ -405,6 +402,9 @@ namespace RalbeFen.Tools
 
         private void txtMainTextBox_LostFocus(object sender, RoutedEventArgs e)
         {
+            MyAutocompleteBox autoBox = FindAutoBox(sender as DependencyObject);
+            if (autoBox == null)
+                return;
             TransactionConfigurationBodyData bData = autoBox.DataContext as TransactionConfigurationBodyData;
             if (bData != null)
             {
@@ -416,6 +416,13 @@ namespace RalbeFen.Tools
                     bData.CommonMst = cData;
                 }
             }
+        }
+
+        private static MyAutocompleteBox FindAutoBox(DependencyObject d)
+        {
+            while (d != null && !(d is MyAutocompleteBox))
+                d = System.Windows.Media.VisualTreeHelper.GetParent(d);
+            return d as MyAutocompleteBox;
         }
         #endregion
 
