@@ -96,7 +96,7 @@ namespace GarlaRex.ControlFactory
                             // onto the label, so it can be carried into the configuration rows.
                             // Visible labels of these types are skipped entirely, and their
                             // IsConfigurable value is not checked.
-                            if (lbl.ConfigTypeId == 6 || lbl.ConfigTypeId == 7)
+                            if (lbl != null && (lbl.ConfigTypeId == 6 || lbl.ConfigTypeId == 7))
                             {
                                 if (ele.Visibility == Visibility.Collapsed ) 
                                 {
@@ -135,7 +135,7 @@ namespace GarlaRex.ControlFactory
                 if (ele is StackPanel)
                 {
                     CustomLabel lbl = DataGridHelper.GetVisualChild<CustomLabel>(ele as StackPanel);
-                    if (lbl.ConfigTypeId == 6 || lbl.ConfigTypeId == 7)
+                    if (lbl != null && (lbl.ConfigTypeId == 6 || lbl.ConfigTypeId == 7))
                     {
                         if (ele.Visibility == Visibility.Collapsed)
                         {
@@ -161,7 +161,7 @@ namespace GarlaRex.ControlFactory
                         {
                             CustomLabel lbl = DataGridHelper.GetVisualChild<CustomLabel>(item as StackPanel);
 
-                            if (lbl.ConfigTypeId == 6 || lbl.ConfigTypeId == 7)
+                            if (lbl != null && (lbl.ConfigTypeId == 6 || lbl.ConfigTypeId == 7))
                             {
                                 if (((UIElement)item).Visibility == Visibility.Collapsed)
                                 {
@@ -268,7 +268,7 @@ namespace GarlaRex.ControlFactory
                                 {
                                     CustomLabel lbl = DataGridHelper.GetVisualChild<CustomLabel>(item1 as StackPanel);
 
-                                    if (lbl.ConfigTypeId == 6 || lbl.ConfigTypeId == 7 || lbl.ConfigTypeId == 11)
+                                    if (lbl != null && (lbl.ConfigTypeId == 6 || lbl.ConfigTypeId == 7 || lbl.ConfigTypeId == 11))
                                     {
                                         if (((UIElement)item1).Visibility == Visibility.Collapsed)
                                         {
@@ -435,7 +435,7 @@ namespace GarlaRex.ControlFactory
                                     {
                                         CustomLabel lbl = DataGridHelper.GetVisualChild<CustomLabel>(item1 as StackPanel);
 
-                                        if (lbl.ConfigTypeId == 6 || lbl.ConfigTypeId == 7)
+                                        if (lbl != null && (lbl.ConfigTypeId == 6 || lbl.ConfigTypeId == 7))
                                         {
                                             if (((UIElement)item1).Visibility == Visibility.Collapsed)
                                             {
@@ -498,7 +498,7 @@ namespace GarlaRex.ControlFactory
                                         {
                                             CustomLabel lbl = DataGridHelper.GetVisualChild<CustomLabel>(item1 as StackPanel);
 
-                                            if (lbl.ConfigTypeId == 6 || lbl.ConfigTypeId == 7)
+                                            if (lbl != null && (lbl.ConfigTypeId == 6 || lbl.ConfigTypeId == 7))
                                             {
                                                 if (((UIElement)item1).Visibility == Visibility.Collapsed)
                                                 {
@@ -524,7 +524,7 @@ namespace GarlaRex.ControlFactory
                                                 {
                                                     CustomLabel lbl = DataGridHelper.GetVisualChild<CustomLabel>(item2 as StackPanel);
 
-                                                    if (lbl.ConfigTypeId == 6 || lbl.ConfigTypeId == 7)
+                                                    if (lbl != null && (lbl.ConfigTypeId == 6 || lbl.ConfigTypeId == 7))
                                                     {
                                                         if (((UIElement)item2).Visibility == Visibility.Collapsed)
                                                         {

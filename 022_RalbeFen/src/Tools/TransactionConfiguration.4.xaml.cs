@@ -198,7 +198,7 @@ namespace RalbeFen.Tools
                         // Hideable fields (types 6 and 7) are listed only while their container is
                         // collapsed. Visible ones are skipped here. All other fields are listed
                         // only when IsConfigurable is set.
-                        if (cl.ConfigTypeId == 6 || cl.ConfigTypeId == 7)
+                        if (cl != null && (cl.ConfigTypeId == 6 || cl.ConfigTypeId == 7))
                         {
                             if (ele.Visibility == Visibility.Collapsed)
                             {
@@ -241,7 +241,7 @@ namespace RalbeFen.Tools
                     if (ele is StackPanel)
                     {
                         CustomLabel cl = DataGridHelper.GetVisualChild<CustomLabel>(ele as StackPanel);
-                        if (cl.ConfigTypeId == 6 || cl.ConfigTypeId == 7)
+                        if (cl != null && (cl.ConfigTypeId == 6 || cl.ConfigTypeId == 7))
                         {
                             if (ele.Visibility == Visibility.Collapsed)
                             {
@@ -266,7 +266,7 @@ namespace RalbeFen.Tools
                             if (ele2 is StackPanel)
                             {
                                 CustomLabel cl = DataGridHelper.GetVisualChild<CustomLabel>(ele2 as StackPanel);
-                                if (cl.ConfigTypeId == 6 || cl.ConfigTypeId == 7)
+                                if (cl != null && (cl.ConfigTypeId == 6 || cl.ConfigTypeId == 7))
                                 {
                                     if (ele2.Visibility == Visibility.Collapsed)
                                     {
@@ -369,7 +369,7 @@ namespace RalbeFen.Tools
                                 if (ele2 is StackPanel)
                                 {
                                     CustomLabel cl = DataGridHelper.GetVisualChild<CustomLabel>(ele2 as StackPanel);
-                                    if (cl.ConfigTypeId == 6 || cl.ConfigTypeId == 7 || cl.ConfigTypeId == 11)
+                                    if (cl != null && (cl.ConfigTypeId == 6 || cl.ConfigTypeId == 7 || cl.ConfigTypeId == 11))
                                     {
                                         if (ele2.Visibility == Visibility.Collapsed)
                                         {
@@ -524,7 +524,7 @@ namespace RalbeFen.Tools
                                 if (ele2 is StackPanel)
                                 {
                                     CustomLabel cl = DataGridHelper.GetVisualChild<CustomLabel>(ele2 as StackPanel);
-                                    if (cl.ConfigTypeId == 6 || cl.ConfigTypeId == 7)
+                                    if (cl != null && (cl.ConfigTypeId == 6 || cl.ConfigTypeId == 7))
                                     {
                                         if (ele2.Visibility == Visibility.Collapsed)
                                         {
@@ -586,7 +586,7 @@ namespace RalbeFen.Tools
                                     if (ele is StackPanel)
                                     {
                                         CustomLabel cl = DataGridHelper.GetVisualChild<CustomLabel>(ele as StackPanel);
-                                        if (cl.ConfigTypeId == 6 || cl.ConfigTypeId == 7)
+                                        if (cl != null && (cl.ConfigTypeId == 6 || cl.ConfigTypeId == 7))
                                         {
                                             if (ele.Visibility == Visibility.Collapsed)
                                             {
@@ -611,7 +611,7 @@ namespace RalbeFen.Tools
                                             if (ele2 is StackPanel)
                                             {
                                                 CustomLabel cl = DataGridHelper.GetVisualChild<CustomLabel>(ele2 as StackPanel);
-                                                if (cl.ConfigTypeId == 6 || cl.ConfigTypeId == 7)
+                                                if (cl != null && (cl.ConfigTypeId == 6 || cl.ConfigTypeId == 7))
                                                 {
                                                     if (ele2.Visibility == Visibility.Collapsed)
                                                     {

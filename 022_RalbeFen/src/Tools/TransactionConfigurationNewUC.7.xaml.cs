@@ -36,15 +36,14 @@ namespace RalbeFen.Tools
              {
                  if (uie is StackPanel)
                  {
-                     // GetVisualChild can return null when a StackPanel holds no CustomLabel; the
-                     // ConfigTypeId test runs before the null test, so such a panel throws
-                     // NullReferenceException.
+                     // GetVisualChild can return null when a StackPanel holds no CustomLabel; such
+                     // a panel is skipped.
                      CustomLabel ucl = DataGridHelper.GetVisualChild<CustomLabel>(uie as StackPanel);
 
                      // ConfigType 6 and 7 labels are collected only when their container is
                      // collapsed, and their Visibility is copied from it; every other label is
                      // collected only when IsConfigurable is true.
-                     if (ucl.ConfigTypeId == 6 || ucl.ConfigTypeId == 7)
+                     if (ucl != null && (ucl.ConfigTypeId == 6 || ucl.ConfigTypeId == 7))
                      {
                          if (uie.Visibility == Visibility.Collapsed)
                          {
@@ -78,7 +77,7 @@ namespace RalbeFen.Tools
                          if (core is StackPanel)
                          {
                              CustomLabel ucl = DataGridHelper.GetVisualChild<CustomLabel>(core as StackPanel);
-                             if (ucl.ConfigTypeId == 6 || ucl.ConfigTypeId == 7)
+                             if (ucl != null && (ucl.ConfigTypeId == 6 || ucl.ConfigTypeId == 7))
                              {
                                  if (core.Visibility == Visibility.Collapsed)
                                  {
@@ -184,7 +183,7 @@ namespace RalbeFen.Tools
                                  {
                                      CustomLabel ucl = DataGridHelper.GetVisualChild<CustomLabel>(core as StackPanel);
 
-                                     if (ucl.ConfigTypeId == 6 || ucl.ConfigTypeId == 7)
+                                     if (ucl != null && (ucl.ConfigTypeId == 6 || ucl.ConfigTypeId == 7))
                                      {
                                          if (core.Visibility == Visibility.Collapsed)
                                          {
@@ -293,7 +292,7 @@ namespace RalbeFen.Tools
                                      {
                                          CustomLabel ucl = DataGridHelper.GetVisualChild<CustomLabel>(uie as StackPanel);
 
-                                         if (ucl.ConfigTypeId == 6 || ucl.ConfigTypeId == 7)
+                                         if (ucl != null && (ucl.ConfigTypeId == 6 || ucl.ConfigTypeId == 7))
                                          {
                                              if (uie.Visibility == Visibility.Collapsed)
                                              {
@@ -328,7 +327,7 @@ namespace RalbeFen.Tools
                                              {
                                                  CustomLabel ucl = DataGridHelper.GetVisualChild<CustomLabel>(core as StackPanel);
 
-                                                 if (ucl.ConfigTypeId == 6 || ucl.ConfigTypeId == 7)
+                                                 if (ucl != null && (ucl.ConfigTypeId == 6 || ucl.ConfigTypeId == 7))
                                                  {
                                                      if (core.Visibility == Visibility.Collapsed)
                                                      {

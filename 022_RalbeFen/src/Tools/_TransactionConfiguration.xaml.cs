@@ -34,7 +34,7 @@ namespace RalbeFen.Tools
             {
                 CustomLabel lbl = DataGridHelper.GetVisualChild<CustomLabel>(item);
 
-                if (lbl.ConfigTypeId == 6 || lbl.ConfigTypeId == 7) //Hidden
+                if (lbl != null && (lbl.ConfigTypeId == 6 || lbl.ConfigTypeId == 7)) //Hidden
                 {
                     if (item.Visibility == Visibility.Collapsed)
                     {
