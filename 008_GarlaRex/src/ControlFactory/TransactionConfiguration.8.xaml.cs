@@ -394,16 +394,18 @@ namespace GarlaRex.ControlFactory
                 // The same case-sensitive ".xml" test applies on import.
                 if (!String.IsNullOrEmpty(ofd.FileName) && ext.Equals(".xml"))
                 {
-                    // XElement.Load throws on a file that is not well-formed XML. Nothing catches
-                    // it here, so the grids are not cleared in that case.
+                    // XElement.Load throws on a file that is not well-formed XML. That case shows a
+                    // message and the grids are not cleared.
+                    try
+                    {
                     XElement rootXE = XElement.Load(ofd.FileName);
                     if (rootXE != null)
                     {
                         if (rootXE.Attribute("MenuItemId") != null)
                         {
-                            // A non-numeric MenuItemId throws FormatException. A numeric one for
-                            // another transaction is rejected with a message and leaves the
-                            // current settings as they are.
+                            // A non-numeric MenuItemId, or a numeric one for another
+                            // transaction, is rejected with a message and leaves the current
+                            // settings as they are.
                             if (Convert.ToInt32(rootXE.Attribute("MenuItemId").Value).Equals(hData.Transaction.MenuItemId))
                             {
                                 // Both sources are emptied and the grids detached before
@@ -438,6 +440,19 @@ namespace GarlaRex.ControlFactory
                                 msh.MessageBox(MessageType.Success, "Invalid Report Configuration.");
                             }
                         }
+                    }
+                    }
+                    catch (System.Xml.XmlException)
+                    {
+                        msh.MessageBox(MessageType.Success, "Invalid Report Configuration.");
+                    }
+                    catch (FormatException)
+                    {
+                        msh.MessageBox(MessageType.Success, "Invalid Report Configuration.");
+                    }
+                    catch (OverflowException)
+                    {
+                        msh.MessageBox(MessageType.Success, "Invalid Report Configuration.");
                     }
                 }
             }

@@ -415,8 +415,10 @@ namespace RalbeFen.Tools
 
                 if (!string.IsNullOrEmpty(ofd.FileName) && fileExtension.Equals(".xml"))
                 {
-                    // XElement.Load throws on malformed XML, and that exception is not caught
-                    // here.
+                    // XElement.Load throws on malformed XML; that case shows a message and the
+                    // grids are not cleared.
+                    try
+                    {
                     XElement xConfiguration = XElement.Load(ofd.FileName);
 
                     if (xConfiguration != null)
@@ -424,8 +426,8 @@ namespace RalbeFen.Tools
                         if (xConfiguration.Attribute("MenuItemId") != null)
                         {
                             // Only a file exported for the same menu item is accepted. A
-                            // MenuItemId attribute that is not numeric makes Convert.ToInt32
-                            // throw. A file without the attribute is ignored without any message.
+                            // MenuItemId attribute that is not numeric shows a message. A file
+                            // without the attribute is ignored without any message.
                             if (Convert.ToInt32(xConfiguration.Attribute("MenuItemId").Value).Equals(hData.Transaction.MenuItemId))
                             {
                                 // Both grids are emptied and detached before rebinding, so
@@ -465,6 +467,19 @@ namespace RalbeFen.Tools
                                 msh.MessageBox(MessageType.Normal, "Invalid Report Configuration.");
                             }
                         }
+                    }
+                    }
+                    catch (System.Xml.XmlException)
+                    {
+                        msh.MessageBox(MessageType.Normal, "Invalid Report Configuration.");
+                    }
+                    catch (FormatException)
+                    {
+                        msh.MessageBox(MessageType.Normal, "Invalid Report Configuration.");
+                    }
+                    catch (OverflowException)
+                    {
+                        msh.MessageBox(MessageType.Normal, "Invalid Report Configuration.");
                     }
                 }
             }
