@@ -100,14 +100,14 @@ namespace GarlaRex.ControlFactory
                         {
                             // Process OF Save As
                             LandevelMenuItemData fmDataSaveAs = LoginUserSession._LandevelMenuItemDataList
-                                .Where(x => x.MenuItemTypeId.Equals((int)LandevelMenuItemType.User) && x.MenuItemName.Equals(saveAsUC.comboPosition.Text) && x.MenuItemId.Equals(this.hData.Transaction.MenuItemId))
+                                .Where(x => x.MenuItemTypeId.Equals((int)LandevelMenuItemType.User) && x.MenuItemName.Equals(saveAsUC.comboPosition.Text))
                                 .ToList()[0];
 
                             int positionId = fmDataSaveAs.MenuItemParentId;
                             // A new UMenuItemId must be generated before the XML is built, because
                             // GetXElementForSave reads this.UMenuItemId.
                             UserDefinedMenuItemGeneration();
-                            XElement xeleSendSaveAs = GetXElementForSave(fmDataSaveAs.MenuItemId, positionId, menuName, vSeries);
+                            XElement xeleSendSaveAs = GetXElementForSave(this.hData.Transaction.MenuItemId, positionId, menuName, vSeries);
                             if (xeleSendSaveAs != null)
                             {
                                 // Step one creates the new menu item. The returned id is then used
@@ -131,6 +131,10 @@ namespace GarlaRex.ControlFactory
                                             this.dgHeaderConfig.ItemsSource = null;
                                             this.dgBodyConfig.ItemsSource = null;
                                             this.saveClicked = true;
+                                        }
+                                        else
+                                        {
+                                            msh.MessageBox(MessageType.STOP, res);
                                         }
                                     }
                                 }
@@ -236,6 +240,10 @@ namespace GarlaRex.ControlFactory
                                         this.dgHeaderConfig.ItemsSource = null;
                                         this.dgBodyConfig.ItemsSource = null;
                                         saveClicked = true;
+                                    }
+                                    else
+                                    {
+                                        msh.MessageBox(MessageType.STOP, res);
                                     }
                                 }
                             }
