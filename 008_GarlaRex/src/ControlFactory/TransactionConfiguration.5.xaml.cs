@@ -464,8 +464,8 @@ namespace GarlaRex.ControlFactory
         }
         /// <summary>
         /// Reads the header grid of the embedded user control named "_headerUC" inside the outer
-        /// "headerGrid". The outer grid's children must all be UserControls and the inner grid's
-        /// children all CustomGroupBoxes, because the foreach loops cast each item.
+        /// "headerGrid". Outer children that are not UserControls are skipped; the inner grid's
+        /// children must all be CustomGroupBoxes, because that foreach casts each item.
         /// </summary>
         private List<CustomLabel> GetPOSHeaderCustomLabelListForHeader(int selectedTransId)
         {
@@ -474,7 +474,7 @@ namespace GarlaRex.ControlFactory
             Grid headerGrid = _uc.FindName("headerGrid") as Grid;
             if (headerGrid != null)
             {
-                foreach (UserControl item in headerGrid.Children)
+                foreach (UserControl item in headerGrid.Children.OfType<UserControl>())
                 {
                     if (item.Name.Equals("_headerUC"))
                     {

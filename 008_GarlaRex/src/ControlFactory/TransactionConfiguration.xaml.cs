@@ -231,7 +231,7 @@ namespace GarlaRex.ControlFactory
                 foreach (var item in parentgrid.Children)
                 {
                     // Only the child named _itemsUC is searched for the body grid.
-                    if (((UserControl)item).Name.Equals("_itemsUC"))
+                    if (item is UserControl && ((UserControl)item).Name.Equals("_itemsUC"))
                     {
                         DataGrid dg = ((UserControl)item).FindName("dgBody") as DataGrid;
                         int i = 0;

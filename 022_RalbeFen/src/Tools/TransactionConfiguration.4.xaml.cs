@@ -565,9 +565,9 @@ namespace RalbeFen.Tools
             var headerGrid = userControl.FindName("headerGrid") as Grid;
             if (headerGrid != null)
             {
-                // Each child of the outer grid is cast to UserControl by the foreach, and only the
+                // Children of the outer grid that are not UserControls are skipped, and only the
                 // one named "_headerUC" is read.
-                foreach (UserControl item in headerGrid.Children)
+                foreach (UserControl item in headerGrid.Children.OfType<UserControl>())
                 {
                     if (item.Name.Equals("_headerUC"))
                     {

@@ -265,8 +265,7 @@ namespace RalbeFen.Tools
 
         /// <summary>
         /// Used for screens whose line items sit in a child control named "_itemsUC" inside
-        /// headerGrid. The foreach casts every child of headerGrid to UserControl, so any other
-        /// child type throws InvalidCastException.
+        /// headerGrid. Children of headerGrid that are not user controls are skipped.
         /// </summary>
         private List<DataGridColumn> GetPOSBodyDataGridHeaderList(int selectedTransId)
         {
@@ -275,7 +274,7 @@ namespace RalbeFen.Tools
             Grid grdHeader = selectedUC.FindName("headerGrid") as Grid;
             if (grdHeader != null)
             {
-                foreach (UserControl uc in grdHeader.Children)
+                foreach (UserControl uc in grdHeader.Children.OfType<UserControl>())
                 {
                     if (uc.Name.Equals("_itemsUC"))
                     {

@@ -271,10 +271,10 @@ namespace RalbeFen.Tools
              Grid hg = _currentTransactionHeaderWithBodyUC.FindName("headerGrid") as Grid;
              if (hg != null)
              {
-                 // Every child of headerGrid is cast to UserControl and every child of the inner
-                 // grid to CustomGroupBox; any other element type there throws
+                 // Children of headerGrid that are not UserControls are skipped; every child of
+                 // the inner grid is cast to CustomGroupBox, so any other element type there throws
                  // InvalidCastException.
-                 foreach (UserControl u in hg.Children)
+                 foreach (UserControl u in hg.Children.OfType<UserControl>())
                  {
                      if (u.Name.Equals("_headerUC"))
                      {

@@ -520,7 +520,7 @@ namespace RalbeFen.Tools
             Grid headerGrid = selectedTrans.FindName("headerGrid") as Grid;
             if (headerGrid != null)
             {
-                foreach (UserControl userControl in headerGrid.Children)
+                foreach (UserControl userControl in headerGrid.Children.OfType<UserControl>())
                 {
                     if (userControl.Name.Equals("_itemsUC"))
                     {
