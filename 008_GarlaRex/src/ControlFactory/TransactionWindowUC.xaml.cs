@@ -171,9 +171,9 @@ namespace GarlaRex.ControlFactory
             }
             else if (e.Key == Key.Escape)
             {
-                // Escape asks before closing only when the control sits inside a Panel with
-                // children and full-screen mode is off. The cast assumes Parent is a Panel.
-                if ((this.Parent as Panel).Children.Count > 0 && !LoginUserSession._WindowFullScreenOn)
+                // Escape asks before closing when the control sits in a CustomWindow or inside a
+                // Panel with children, and full-screen mode is off.
+                if ((this.Parent is CustomWindow || (this.Parent is Panel && (this.Parent as Panel).Children.Count > 0)) && !LoginUserSession._WindowFullScreenOn)
                 {
                     if (msh.MessageBox(MessageType.Question, "Do You want to Close this Window", "Yes", "No"))
                     {
