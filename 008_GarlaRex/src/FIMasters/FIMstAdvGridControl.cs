@@ -207,7 +207,7 @@ namespace GarlaRex.FIMasters
             if (e.Column != null && e.Column.Tag != null && e.Column.Tag is FMstColumnPropertiesData)
             {
                 FMstColumnPropertiesData cg = e.Column.Tag as FMstColumnPropertiesData;
-                if (cg.DataType.Equals(FDataTypes.DateTime.ToString()))
+                if (cg.DataType.Equals(FDataTypes.DropDown.ToString()))
                 {
                     if (cg.Element != null)
                     {
