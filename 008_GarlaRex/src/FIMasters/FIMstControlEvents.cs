@@ -8,6 +8,8 @@ using GarlaRex.Helpers;
 using TalleTor;
 using System.Windows.Input;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using System.Text;
 using System.Windows.Controls;
 using TalleTor.Helpers;
 using TalleTor.DataModel;
@@ -145,7 +147,7 @@ namespace GarlaRex.FIMasters
                                         switch (columnData.DataType)
                                         {
                                             case "Combo":
-                                                comboList = new GetMstListHelper().GetComboBoxesList(columnData.MstTypeGroup.Id, columnData, 0, 0);
+                                                comboList = new GetMstListHelper().GetComboBoxesList(columnData.MstTypeGroup.Id, columnData, brId, locId);
                                                 break;
                                         }
                                     }
@@ -237,7 +239,7 @@ namespace GarlaRex.FIMasters
                                 switch (columnData.DataType)
                                 {
                                     case "Combo":
-                                        comboList = new GetMstListHelper().GetComboBoxesList(columnData.MstTypeGroup.Id, columnData, 0, 0);
+                                        comboList = new GetMstListHelper().GetComboBoxesList(columnData.MstTypeGroup.Id, columnData, brId, locId);
                                         break;
                                 }
                             }
@@ -445,16 +447,17 @@ namespace GarlaRex.FIMasters
                     if (cb.Tag != null && cb.Tag is FMstColumnPropertiesData)
                         columnData = cb.Tag as FMstColumnPropertiesData;
 
-                    if (e.Key.ToString() != "\r")
+                    string keyText = GetKeyText(e.Key);
+                    if (keyText != "\r")
                     {
                         bool isdelete = false;
                         string enteredText = string.Empty;
-                        enteredText += e.Key.ToString();
+                        enteredText += keyText;
 
                         TextBox txt = DataGridHelper.GetVisualChild<TextBox>(cb);
                         if (txt != null)
                         {
-                            if (!string.IsNullOrEmpty(e.Key.ToString()))
+                            if (!string.IsNullOrEmpty(keyText))
                             {
                                 string prevtxt = txt.Text;
                                 string prev = enteredText.Remove(enteredText.Length - 1).ToString();
@@ -487,14 +490,14 @@ namespace GarlaRex.FIMasters
                                     if (index < prevtxt.Length)
                                     {
                                         string result = prevtxt.Remove(index);
-                                        List<CommonMstData> newTxt = GetMstListByName(columnData, result + e.Key.ToString());
+                                        List<CommonMstData> newTxt = GetMstListByName(columnData, result + keyText);
                                         cb.ItemsSource = newTxt;
                                         if (newTxt.Count > 0)
                                         {
                                             cb.SelectedIndex = 0;
                                             if (LoginUserOptions.AdvMasterFiltering)
                                             {
-                                                txt.Text = result + e.Key.ToString().Trim();
+                                                txt.Text = result + keyText;
                                             }
                                             else
                                             {
@@ -504,7 +507,7 @@ namespace GarlaRex.FIMasters
                                             txt.Select(index + 1, txt.Text.Length);
                                             txt.SelectionStart = index + 1;
                                             e.Handled = true;
-                                            if ((result + e.Key.ToString()).Length == 1)
+                                            if ((result + keyText).Length == 1)
                                             {
                                                 isdelete = true;
                                             }
@@ -512,11 +515,11 @@ namespace GarlaRex.FIMasters
                                         else if ((index + 1) == prevtxt.Length)
                                         {
                                             string prevchar = prevtxt[prevtxt.Length - 1].ToString();
-                                            if (e.Key.ToString() != prevchar)
+                                            if (keyText != prevchar)
                                             {
                                                 if (LoginUserOptions.AdvMasterFiltering)
                                                 {
-                                                    txt.Text = result + e.Key.ToString();
+                                                    txt.Text = result + keyText;
                                                 }
                                                 else
                                                 {
@@ -530,11 +533,11 @@ namespace GarlaRex.FIMasters
                                         {
                                             string _ = prevtxt.Remove(index + 1);
                                             string prevchar = _[_.Length - 1].ToString();
-                                            if (prevchar != e.Key.ToString())
+                                            if (prevchar != keyText)
                                             {
                                                 if (LoginUserOptions.AdvMasterFiltering)
                                                 {
-                                                    txt.Text = result + e.Key.ToString();
+                                                    txt.Text = result + keyText;
                                                 }
                                                 else
                                                 {
@@ -547,7 +550,7 @@ namespace GarlaRex.FIMasters
                                     }
                                     else
                                     {
-                                        List<CommonMstData> res = GetMstListByName(columnData, prevtxt + e.Key.ToString());
+                                        List<CommonMstData> res = GetMstListByName(columnData, prevtxt + keyText);
                                         cb.ItemsSource = res;
                                         if (res.Count > 0)
                                         {
@@ -555,7 +558,7 @@ namespace GarlaRex.FIMasters
                                             cb.SelectedIndex = 0;
                                             if (LoginUserOptions.AdvMasterFiltering)
                                             {
-                                                txt.Text = prevtxt + e.Key.ToString().Trim();
+                                                txt.Text = prevtxt + keyText;
                                             }
                                             else
                                             {
@@ -570,7 +573,7 @@ namespace GarlaRex.FIMasters
                                         {
                                             if (LoginUserOptions.AdvMasterFiltering)
                                             {
-                                                txt.Text = prevtxt + e.Key.ToString().Trim();
+                                                txt.Text = prevtxt + keyText;
                                             }
                                             else
                                             {
@@ -596,6 +599,27 @@ namespace GarlaRex.FIMasters
             catch
             {
             }
+        }
+
+        [DllImport("user32.dll", CharSet = CharSet.Unicode)]
+        private static extern int ToUnicode(uint wVirtKey, uint wScanCode, byte[] lpKeyState, StringBuilder pwszBuff, int cchBuff, uint wFlags);
+
+        [DllImport("user32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool GetKeyboardState(byte[] lpKeyState);
+
+        [DllImport("user32.dll")]
+        private static extern uint MapVirtualKey(uint uCode, uint uMapType);
+
+        private static string GetKeyText(Key key)
+        {
+            int vk = KeyInterop.VirtualKeyFromKey(key);
+            byte[] state = new byte[256];
+            GetKeyboardState(state);
+            uint scan = MapVirtualKey((uint)vk, 0);
+            StringBuilder sb = new StringBuilder(8);
+            int n = ToUnicode((uint)vk, scan, state, sb, sb.Capacity, 4); // 4: leave the dead-key state for the typed text
+            return n > 0 ? sb.ToString(0, Math.Min(n, sb.Length)) : string.Empty;
         }
 
         public void DevExpCustomComboPreviewTextInput(object sender, TextCompositionEventArgs e)
@@ -658,7 +682,7 @@ namespace GarlaRex.FIMasters
                                             cb.SelectedIndex = 0;
                                             if (LoginUserOptions.AdvMasterFiltering)
                                             {
-                                                txt.Text = result + e.Text.Trim();
+                                                txt.Text = result + e.Text;
                                             }
                                             else
                                             {
@@ -719,7 +743,7 @@ namespace GarlaRex.FIMasters
                                             cb.SelectedIndex = 0;
                                             if (LoginUserOptions.AdvMasterFiltering)
                                             {
-                                                txt.Text = prevtxt + e.Text.Trim();
+                                                txt.Text = prevtxt + e.Text;
                                             }
                                             else
                                             {
@@ -734,7 +758,7 @@ namespace GarlaRex.FIMasters
                                         {
                                             if (LoginUserOptions.AdvMasterFiltering)
                                             {
-                                                txt.Text = prevtxt + e.Text.Trim();
+                                                txt.Text = prevtxt + e.Text;
                                             }
                                             else
                                             {
@@ -790,10 +814,12 @@ namespace GarlaRex.FIMasters
                                 else
                                     source = string.Empty;
                             }
-                            else
+                            else if (index > 0)
                             {
-                                source = source.Remove(source.Length - 1).ToString();
+                                source = source.Remove(index - 1, 1).ToString();
                             }
+                            else
+                                return;
                             List<PrivoLia.CommonMstData> _res = GetMstListByName(columnData, source);
                             if (_res != null)
                                 cb.ItemsSource = _res;
