@@ -130,7 +130,7 @@ namespace GarlaRex.FIMasters
                             var valueObj = rowData.GetValue(word);
                             if (valueObj != null && valueObj.TValue != null)
                             {
-                                replaceValue = new FV2DesignerHelper().GetValueForFilling(valueObj.DataType, valueObj.TValue).ToString();
+                                replaceValue = new FV2DesignerHelper().GetValueForFilling(valueObj.DataType, valueObj.TValue).ToString().Replace("'", "''");
                             }
 
                         }

@@ -192,7 +192,7 @@ namespace ZendaVan.FusilDesigner
                                 if (cv != null && cv.TValue != null)
                                 {
                                     FV2DesignerHelper _hp = new FV2DesignerHelper();
-                                    actualValue = _hp.GetValueForFilling(cv.DataType, cv.TValue).ToString();
+                                    actualValue = _hp.GetValueForFilling(cv.DataType, cv.TValue).ToString().Replace("'", "''");
                                 }
                             }
                             _bAData.Query = _bAData.Query.Replace("@@#" + st + "@@#", actualValue).Trim();

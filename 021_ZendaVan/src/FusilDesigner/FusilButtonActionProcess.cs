@@ -118,7 +118,7 @@ namespace ZendaVan.FusilDesigner
                                                 if (fData.TValue != null)
                                                 {
                                                     FV2DesignerHelper fdh = new FV2DesignerHelper();
-                                                    value = fdh.GetValueForFilling(fData.DataType, fData.TValue).ToString();
+                                                    value = fdh.GetValueForFilling(fData.DataType, fData.TValue).ToString().Replace("'", "''");
                                                 }
                                             }
                                             if (!string.IsNullOrEmpty(value))

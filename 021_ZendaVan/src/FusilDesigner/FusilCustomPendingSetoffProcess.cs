@@ -79,7 +79,7 @@ namespace ZendaVan.FusilDesigner
                                         if (data.TValue != null)
                                         {
                                             FV2DesignerHelper fdh = new FV2DesignerHelper();
-                                            value = fdh.GetValueForFilling(data.DataType, data.TValue).ToString();
+                                            value = fdh.GetValueForFilling(data.DataType, data.TValue).ToString().Replace("'", "''");
                                         }
                                     }
                                 }
@@ -202,7 +202,7 @@ namespace ZendaVan.FusilDesigner
                                                 if (data.TValue != null)
                                                 {
                                                     FV2DesignerHelper fdh = new FV2DesignerHelper();
-                                                    value = fdh.GetValueForFilling(data.DataType, data.TValue).ToString();
+                                                    value = fdh.GetValueForFilling(data.DataType, data.TValue).ToString().Replace("'", "''");
                                                 }
                                             }
                                         }

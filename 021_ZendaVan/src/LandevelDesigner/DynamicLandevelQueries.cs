@@ -76,7 +76,7 @@ namespace ZendaVan.LandevelDesigner
                             }
                             if (fdata != null)
                             {
-                                rValue = new FV2DesignerHelper().GetValueForFilling(fdata.DataType, fdata.TValue).ToString();
+                                rValue = new FV2DesignerHelper().GetValueForFilling(fdata.DataType, fdata.TValue).ToString().Replace("'", "''");
                             }
                             if (rValue != null)
                             {

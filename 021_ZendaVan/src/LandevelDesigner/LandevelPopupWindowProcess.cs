@@ -176,7 +176,7 @@ namespace ZendaVan.LandevelDesigner
                                     if(tData==null) tData = btnconfigData._headerData.GetValue(o);
                                     if (tData != null && tData.TValue != null)
                                     {
-                                        strResult = new FV2DesignerHelper().GetValueForFilling(tData.DataType, tData.TValue).ToString();
+                                        strResult = new FV2DesignerHelper().GetValueForFilling(tData.DataType, tData.TValue).ToString().Replace("'", "''");
                                     }
                                     if (!string.IsNullOrEmpty(strResult))
                                     {
