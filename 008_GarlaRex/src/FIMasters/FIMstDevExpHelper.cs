@@ -694,7 +694,7 @@ namespace GarlaRex.FIMasters
                             // one row exists, so the last remaining default row cannot be removed.
                             if (bfd.DontRequiredDefaultRow == 1)
                                 alwaysDel = true;
-                            else if (bfd.dgBody._bodyDataSource.Count() > 1)
+                            else if (devExpGC._viewModel.Source.Count() > 1)
                                 alwaysDel = true;
                             if (alwaysDel)
                             {
@@ -850,7 +850,7 @@ namespace GarlaRex.FIMasters
                         bool alwaysDel = false;
                         if (bfd.DontRequiredDefaultRow == 1)
                             alwaysDel = true;
-                        else if (bfd.dgBody._bodyDataSource.Count() > 1)
+                        else if (devExpGC._viewModel.Source.Count() > 1)
                             alwaysDel = true;
                         if (alwaysDel)
                         {

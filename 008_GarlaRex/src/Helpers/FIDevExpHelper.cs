@@ -680,11 +680,9 @@ namespace GarlaRex.Helpers
                         if (obj1.ValidationCheckAtEditmodetoDeleterow(rowData, editCategory))
                         {
                             bool condition = false;
-                            // The row count comes from dgBody even on the DevExpress path, so
-                            // dgBody must be set when DontRequiredDefaultRow is not 1.
                             if (bfd.DontRequiredDefaultRow == 1)
                                 condition = true;
-                            else if (bfd.dgBody._bodyDataSource.Count() > 1)
+                            else if (gc._viewModel.Source.Count() > 1)
                                 condition = true;
                             if (condition)
                             {
@@ -832,7 +830,7 @@ namespace GarlaRex.Helpers
                         bool condition = false;
                         if (bfd.DontRequiredDefaultRow == 1)
                             condition = true;
-                        else if (bfd.dgBody._bodyDataSource.Count() > 1)
+                        else if (gc._viewModel.Source.Count() > 1)
                             condition = true;
                         if (condition)
                         {
