@@ -287,7 +287,7 @@ namespace GarlaRex.FIMasters
             var value = this._helper.GetValue(colName, this._MyDict);
             if (value != null)
             {
-                return value.TValue.ToString();
+                return value.TValue != null ? value.TValue.ToString() : string.Empty;
             }
 
             return string.Empty;
