@@ -19,6 +19,9 @@ namespace GarlaRex.FIMasters
     {
         private string message;
 
+        // Fields whose dependents are being followed in the current chain.
+        private HashSet<string> inProgress;
+
         /// <summary>
         /// Entry point when a field changes. If the field has its own inbound function, its value
         /// is recomputed first and then dependents are processed; otherwise only dependents are
@@ -139,9 +142,9 @@ namespace GarlaRex.FIMasters
                                 _params[i] = (new GetMstValuesOfDict()).GetIntResultOfMember(y.TValue);
                                 break;
                             default:
-                                // Any other data type is passed as text, so TValue must be
-                                // non-null here.
-                                _params[i] = y.TValue.ToString();
+                                // Any other data type is passed as text; an empty value
+                                // leaves the argument null.
+                                _params[i] = y.TValue != null ? y.TValue.ToString() : null;
                                 break;
                         }
                     }
@@ -179,7 +182,19 @@ namespace GarlaRex.FIMasters
                     else
                     {
                         AssignValueToMember(pair.Key, res, rowData._MyDict, rowData);
-                        FInboundProcess(rowData, pair.Key);
+                        if (inProgress == null)
+                            inProgress = new HashSet<string>();
+                        if (inProgress.Add(pair.Key))
+                        {
+                            try
+                            {
+                                InboundProcess(rowData, pair.Key);
+                            }
+                            finally
+                            {
+                                inProgress.Remove(pair.Key);
+                            }
+                        }
                     }                    
                 }
             }
