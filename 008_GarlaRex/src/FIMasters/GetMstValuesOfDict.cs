@@ -56,11 +56,11 @@ namespace GarlaRex.FIMasters
                     case "Date":
                         return GetDateTimeValue(data.TValue);
                     case "CheckBox":
-                        if (data.TValue.ToString().Equals("1"))
+                        if (Convert.ToString(data.TValue).Equals("1"))
                             return true;
-                        if (data.TValue.ToString().Equals("0"))
+                        if (Convert.ToString(data.TValue).Equals("0"))
                             return false;
-                        else return data.TValue.ToString();
+                        else return Convert.ToString(data.TValue);
                     case "Qty":
                     case "Amount":
                     case "Rate":
@@ -138,7 +138,7 @@ namespace GarlaRex.FIMasters
                             return true;
                     break;
                 case "String":
-                    if (!string.IsNullOrEmpty(value.ToString()))
+                    if (value != null && !string.IsNullOrEmpty(value.ToString()))
                         return true;
                     break;
                 case "Date":
@@ -293,7 +293,9 @@ namespace GarlaRex.FIMasters
             DateTime dt = DateTime.Now;
             if (value != null)
             {
-                DateTime.TryParse(value.ToString(), out dt);
+                DateTime parsed;
+                if (DateTime.TryParse(value.ToString(), out parsed))
+                    dt = parsed;
             }
             return dt;
         }
@@ -319,7 +321,9 @@ namespace GarlaRex.FIMasters
             DateTime dt = DateTime.Now;
             if (value != null)
             {
-                DateTime.TryParse(value.ToString(), out dt);
+                DateTime parsed;
+                if (DateTime.TryParse(value.ToString(), out parsed))
+                    dt = parsed;
                 return dt.ToString("yyyy-MM-dd");
             }
             else
@@ -369,6 +373,7 @@ namespace GarlaRex.FIMasters
                                     if (mstData.Id > 0)
                                         Itemsrc.Add(mstData);
                                     cb.ItemsSource = Itemsrc;
+                                    cb.Items.Refresh();
                                     return mstData;
                                 }
                                 else
@@ -387,6 +392,7 @@ namespace GarlaRex.FIMasters
                                         mstData.Name = GetMstNameById(cmdId.ToString());
                                         Itemsrc.Add(mstData);
                                         cb.ItemsSource = Itemsrc;
+                                        cb.Items.Refresh();
                                         return mstData;
                                     }
                                 }
@@ -840,7 +846,8 @@ namespace GarlaRex.FIMasters
                                     arrayvalues[i] = new GetValuesOfDict().GetIntResultOfMember(data.TValue);
                                     break;
                                 default:
-                                    arrayvalues[i] = data.TValue.ToString();
+                                    if (data.TValue != null)
+                                        arrayvalues[i] = data.TValue.ToString();
                                     break;
                             }
                         }
