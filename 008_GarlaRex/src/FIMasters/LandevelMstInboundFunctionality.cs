@@ -23,6 +23,8 @@ namespace GarlaRex.FIMasters
             
             string message;
 
+            HashSet<string> activeMembers;
+
         #endregion
 
         #region Methods
@@ -87,16 +89,28 @@ namespace GarlaRex.FIMasters
 
                             if (newFilteredDict != null && newFilteredDict.Count() > 0)
                             {
-                                // The count is taken from the filtered snapshot, so assignments
-                                // made during the loop do not change which fields are visited.
-                                for (int i = 0; i < newFilteredDict.Count(); i++)
-                                {
-                                    var pair = newFilteredDict.ElementAt(i);
+                                if (activeMembers == null) activeMembers = new HashSet<string>();
 
-                                    // Each dependent field may start its own chain through
-                                    // FInboundProcess; a cycle among input columns has no guard
-                                    // here and keeps recursing.
-                                    GetInboundValueByMember(pair, rowData);
+                                // A member already being processed higher up the chain is not
+                                // processed again, so a cycle among input columns ends here.
+                                if (!activeMembers.Add(member)) return;
+
+                                try
+                                {
+                                    // The count is taken from the filtered snapshot, so assignments
+                                    // made during the loop do not change which fields are visited.
+                                    for (int i = 0; i < newFilteredDict.Count(); i++)
+                                    {
+                                        var pair = newFilteredDict.ElementAt(i);
+
+                                        // Each dependent field may start its own chain through
+                                        // FInboundProcess.
+                                        GetInboundValueByMember(pair, rowData);
+                                    }
+                                }
+                                finally
+                                {
+                                    activeMembers.Remove(member);
                                 }
                             }
                         }
@@ -158,9 +172,8 @@ namespace GarlaRex.FIMasters
                                         break;
                                     }
                                 default:
-                                    // Here a null TValue throws, and the exception reaches the
-                                    // message box in FInboundProcess with the column name.
-                                    parameters[i] = nextData.TValue.ToString();
+                                    // A null TValue leaves the slot null.
+                                    parameters[i] = nextData.TValue != null ? nextData.TValue.ToString() : null;
                                     break;
                             }
                         }
