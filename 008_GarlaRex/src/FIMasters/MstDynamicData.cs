@@ -245,11 +245,11 @@ namespace GarlaRex.FIMasters
         {
             object data = 0;
             this._MyDict.TryGetValue(binding, out data);
-            // A missing or null member gives the current time. Unparseable text gives
-            // DateTime.MinValue, because TryParse overwrites result when it fails.
+            // A missing or null member, or unparseable text, gives the current time.
             DateTime result = DateTime.Now;
-            if (data != null)
-                DateTime.TryParse(data.ToString(), out result);
+            DateTime parsed;
+            if (data != null && DateTime.TryParse(data.ToString(), out parsed))
+                result = parsed;
             return result;
         }
 
@@ -260,8 +260,10 @@ namespace GarlaRex.FIMasters
             DateTime result = DateTime.Now;
             if (data != null)
             {
-                // Unparseable text therefore formats as "0001-01-01".
-                DateTime.TryParse(data.ToString(), out result);
+                // Unparseable text keeps the current date.
+                DateTime parsed;
+                if (DateTime.TryParse(data.ToString(), out parsed))
+                    result = parsed;
                 return result.ToString("yyyy-MM-dd");
             }
 
@@ -341,12 +343,14 @@ namespace GarlaRex.FIMasters
 
         /// <summary>
         /// A CommonMstData value returns its Name, and a DateTime value returns its ToString text.
-        /// Any other value is returned as it is.
+        /// Any other value is returned as it is; a missing or null member gives an empty string.
         /// </summary>
         public object GetResultByType(string binding)
         {
             object data = null;
             this._MyDict.TryGetValue(binding, out data);
+            if (data == null)
+                return string.Empty;
             Type type=data.GetType();
             if (type.Name.ToString().Equals("CommonMstData"))
             {
