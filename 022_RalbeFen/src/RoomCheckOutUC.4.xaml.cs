@@ -564,8 +564,8 @@ namespace RalbeFen
                             msgValue = msgValue.Trim();
                             // The template URL carries fixed placeholder tokens that are replaced
                             // by the message text and the mobile number.
-                            url = url.Replace("xxxfusilmsgxxx", msgValue);
-                            url = url.Replace("xxxfusilmobilexxx", mobileValue);
+                            url = url.Replace("xxxfusilmsgxxx", Uri.EscapeDataString(msgValue));
+                            url = url.Replace("xxxfusilmobilexxx", Uri.EscapeDataString(mobileValue ?? string.Empty));
                             SendSMSUsingUrl(url);
 
                         }

@@ -421,13 +421,13 @@ namespace RalbeFen
                     // Placeholder tokens in the URI template are replaced by the built message and
                     // the store mobile; the code text is appended after the whole URI, not put
                     // inside the message placeholder.
-                    uri = uri.Replace("xxxfusilmsgxxx", message);
+                    uri = uri.Replace("xxxfusilmsgxxx", Uri.EscapeDataString(message));
                     if (isPos == 0)
-                        uri = uri.Replace("xxxfusilmobilexxx", mobile) + " OTP is " + _headerData.OTP.ToString();
+                        uri = uri.Replace("xxxfusilmobilexxx", Uri.EscapeDataString(mobile)) + " OTP is " + _headerData.OTP.ToString();
                     else if (isPos == 1)
-                        uri = uri.Replace("xxxfusilmobilexxx", mobile) + " OTP is " + _posHeaderData.OTP.ToString();
+                        uri = uri.Replace("xxxfusilmobilexxx", Uri.EscapeDataString(mobile)) + " OTP is " + _posHeaderData.OTP.ToString();
                     else if (isPos == 2)
-                        uri = uri.Replace("xxxfusilmobilexxx", mobile) + " OTP is " + _smposHeaderData.OTP.ToString();
+                        uri = uri.Replace("xxxfusilmobilexxx", Uri.EscapeDataString(mobile)) + " OTP is " + _smposHeaderData.OTP.ToString();
 
                     // Every matching entry sends its own SMS, so two entries with the same
                     // MenuItemId send two messages.

@@ -151,8 +151,8 @@ namespace GarlaRex.Helpers
                             //replacing the smsGateway URL message and mobile
                             string smsUriString = smsUri;
 
-                            smsUriString = smsUriString.Replace("xxxfusilmsgxxx", msgForConfigData);
-                            smsUriString = smsUriString.Replace("xxxfusilmobilexxx", mobileno);
+                            smsUriString = smsUriString.Replace("xxxfusilmsgxxx", Uri.EscapeDataString(msgForConfigData));
+                            smsUriString = smsUriString.Replace("xxxfusilmobilexxx", Uri.EscapeDataString(mobileno ?? string.Empty));
 
                             //sending the message
                             if (!string.IsNullOrEmpty(mobileno))
@@ -334,9 +334,9 @@ namespace GarlaRex.Helpers
                     string smsUri = SMSURI(smsUriId);
 
                     // The template carries fixed placeholders for the message and the mobile
-                    // number. They are substituted as raw text, with no URL encoding.
-                    smsUri = smsUri.Replace("xxxfusilmsgxxx", file);
-                    smsUri = smsUri.Replace("xxxfusilmobilexxx", mobileedit);
+                    // number. The values are URL-encoded before they are substituted.
+                    smsUri = smsUri.Replace("xxxfusilmsgxxx", Uri.EscapeDataString(file));
+                    smsUri = smsUri.Replace("xxxfusilmobilexxx", Uri.EscapeDataString(mobileedit));
 
                     if (!string.IsNullOrEmpty(mobileedit))
                     {                     

@@ -321,8 +321,8 @@ using TransType = TalleTor.LandevelEnums.TransType;
                             // The message placeholder is replaced before the mobile placeholder.
                             // If the message text itself contains the mobile placeholder, that
                             // text is replaced by the number too.
-                            smsUri = smsUri.Replace("xxxfusilmsgxxx", smsText);
-                            smsUri = smsUri.Replace("xxxfusilmobilexxx", mobileNo);
+                            smsUri = smsUri.Replace("xxxfusilmsgxxx", Uri.EscapeDataString(smsText));
+                            smsUri = smsUri.Replace("xxxfusilmobilexxx", Uri.EscapeDataString(mobileNo ?? string.Empty));
 
                             SendSMSUsingUrl(smsUri);
                         }
