@@ -128,7 +128,7 @@ namespace GarlaRex.Helpers
                 // A message is sent only when the recipient, server, sender and password are
                 // non-empty and the port is positive. Otherwise the template is skipped silently.
                 if (!string.IsNullOrEmpty(emailId) && !string.IsNullOrEmpty(smptAddr) && !string.IsNullOrEmpty(fromMail) && !string.IsNullOrEmpty(pwd) && portNo > 0)
-                    new EmailHelper().SendingMail(smptAddr, portNo, fromMail, pwd, emailId, cc, bcc, subject, body,new List<string>());
+                    return new EmailHelper().SendingMail(smptAddr, portNo, fromMail, pwd, emailId, cc, bcc, subject, body,new List<string>());
             }
             catch (Exception ex)
             {
