@@ -229,11 +229,19 @@ namespace GarlaRex.Helpers
                             {
                                 value = pInf.GetValue(obj, null).ToString();
                                 // Integers are zero-padded on the left: 42 at width 5 gives
-                                // "00042". A negative value gets its zeros in front of the minus
-                                // sign.
+                                // "00042". A negative value keeps its minus sign in front of the
+                                // zeros.
                                 for (int i = value.Length; i < valueSize; i++)
                                 {
-                                    value = "0" + value;
+                                    if (value.StartsWith("-"))
+                                    {
+                                        value = value.Remove(0, 1);
+                                        value = "-0" + value;
+                                    }
+                                    else
+                                    {
+                                        value = "0" + value;
+                                    }
                                 }
                             }
                             else
