@@ -428,7 +428,8 @@ namespace RalbeFen
                         if (txt != null)
                         {
                             // If text is selected, everything from the caret onward is dropped.
-                            // Otherwise only the last character is dropped: "ABC" becomes "AB".
+                            // Otherwise the character before the caret is dropped: "ABC" with the
+                            // caret at the end becomes "AB".
                             if (!string.IsNullOrEmpty(txt.SelectedText))
                             {
                                 if (_indx > 0)
@@ -441,7 +442,7 @@ namespace RalbeFen
                             }
                             else
                             {
-                                _text = _text.Remove(_text.Length - 1).ToString();
+                                _text = _text.Remove(_indx - 1, 1).ToString();
                             }
                             // CMDserialNoList is reassigned here, so later typing filters this
                             // narrowed list.

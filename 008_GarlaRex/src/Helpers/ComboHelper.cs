@@ -451,7 +451,7 @@ namespace GarlaRex.Helpers
                 // The request XML looks like <Mst Name="ab%"><MstData TypeId="..."/></Mst>. The
                 // "%" marks a prefix match on the name.
                 XElement xelement = new XElement("Mst", new XAttribute("Name", text + "%"));
-                XElement content = new XElement("MstData", new XAttribute("TypeId", typeId));
+                XElement content = new XElement("MstData", new XAttribute("TypeId", Convert.ToInt32(typeId)));
                 xelement.Add(content);
 
                 DataConnHelper dataConnHelper = new DataConnHelper();
@@ -538,7 +538,7 @@ namespace GarlaRex.Helpers
                             str = "";
                     }
                     else
-                        str = str.Remove(str.Length - 1).ToString();
+                        str = str.Remove(selectionStart - 1, 1).ToString();
                     if (objList is List<PartyMstData>)
                     {
                         // An empty str gives the pattern "%", which matches every row; the list is
@@ -619,7 +619,7 @@ namespace GarlaRex.Helpers
                             str = "";
                     }
                     else
-                        str = str.Remove(str.Length - 1).ToString();
+                        str = str.Remove(selectionStart - 1, 1).ToString();
                     if (objList is List<PartyMstData>)
                     {
                         List<PartyMstData> MstDataList = this.lh.GetPartyMstListWithProperties(typeIdList, masterType, str + "%");

@@ -502,9 +502,8 @@ namespace GarlaRex.Helpers
                         }
                         else
                         {
-                            // Without a selection, the last character is dropped wherever the
-                            // caret is.
-                            text = text.Remove(text.Length - 1).ToString();
+                            // Without a selection, the character before the caret is dropped.
+                            text = text.Remove(startIndex - 1, 1).ToString();
                         }
 
 

@@ -569,8 +569,8 @@ namespace GarlaRex.Helpers
                     {
                         // With a selection, typically an autocompleted suffix, backspace drops
                         // everything from the caret on, e.g. "Ramesh" with caret 3 and "esh"
-                        // selected leaves "Ram". Without a selection, the last character is
-                        // removed wherever the caret is.
+                        // selected leaves "Ram". Without a selection, the character before the
+                        // caret is removed.
                         if (!string.IsNullOrEmpty(txtCB.SelectedText))
                         {
                             if (startIndex > 0)
@@ -582,10 +582,10 @@ namespace GarlaRex.Helpers
                         }
                         else
                         {
-                            // On empty text Remove(-1) throws ArgumentOutOfRangeException. The
-                            // empty catch below swallows it, e.Handled stays false, and the
+                            // With the caret at 0 Remove(-1, 1) throws ArgumentOutOfRangeException.
+                            // The empty catch below swallows it, e.Handled stays false, and the
                             // default backspace runs.
-                            text = text.Remove(text.Length - 1).ToString();
+                            text = text.Remove(startIndex - 1, 1).ToString();
                         }
 
                         List<PartyMstData> pdatalist = null;
