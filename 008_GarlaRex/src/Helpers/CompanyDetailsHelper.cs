@@ -113,12 +113,13 @@ namespace GarlaRex.Helpers
                 else
                 {
                     // Only an empty result gives 1. Any exception, such as a missing or
-                    // non-numeric ExchangeRate attribute, is swallowed and returns 0.
+                    // non-numeric ExchangeRate attribute, is passed on to the caller.
                     exchageRate = 1;
                 }
             }
             catch
             {
+                throw;
             }
             return exchageRate;
 
