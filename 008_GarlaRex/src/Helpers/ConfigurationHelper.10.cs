@@ -119,7 +119,7 @@ namespace GarlaRex.Helpers
             GarlaRex.ControlFactory.TransactionConfiguration tc = new GarlaRex.ControlFactory.TransactionConfiguration(uc);
             var transactionValues = tc.headerTransactionsList.Where(x => x.MenuItemId == fmData.MenuItemId).ToList();
             // When no transaction matches the menu item, Transaction stays unset and the
-            // MenuItemId access further down will throw.
+            // dialog is not opened.
             if (transactionValues != null)
             {
                 if (transactionValues.Count > 0)
@@ -143,6 +143,10 @@ namespace GarlaRex.Helpers
             tc.btnSaveAs.Visibility = System.Windows.Visibility.Collapsed;
             tc.dgHeaderConfig.MinHeight = 150;
             tc.dgBodyConfig.MinHeight = 180;
+            if (tc.hData.Transaction == null)
+            {
+                return;
+            }
             tc.GettingConfigurationValuesOfSelectedTransactionNew(tc.hData.Transaction.MenuItemId, tc.hData.UserRole.Id);
             GarlaRex.ControlFactory.CustomWindow cw = new GarlaRex.ControlFactory.CustomWindow(tc, String.Empty, "Close", "Transaction Configuration");
             cw.Title = "Transaction Configuration";
@@ -186,6 +190,10 @@ namespace GarlaRex.Helpers
             tc.btnClear.Visibility = System.Windows.Visibility.Collapsed;
             tc.dgHeaderConfig.MinHeight = 150;
             tc.dgBodyConfig.MinHeight = 180;
+            if (tc.hData.Transaction == null)
+            {
+                return;
+            }
             tc.GettingConfigurationValuesOfSelectedTransactionNew(tc.hData.Transaction.MenuItemId, tc.hData.UserRole.Id);
             GarlaRex.ControlFactory.CustomWindow cw = new GarlaRex.ControlFactory.CustomWindow(tc, String.Empty, "Close", "Transaction Configuration");
             cw.Title = "Transaction Configuration";
