@@ -332,7 +332,7 @@ namespace GarlaRex.Helpers
                 // An empty ToMail stops the send and shows a warning instead.
                 if (!string.IsNullOrEmpty(TOMAIL))
                 {
-                    new EmailHelper().SendingMail(SMTP, PORTNO, FROMMAIL, PASSWORD, TOMAIL, CC, BCC, SUBJECT, BODY, filePathList);
+                    return new EmailHelper().SendingMail(SMTP, PORTNO, FROMMAIL, PASSWORD, TOMAIL, CC, BCC, SUBJECT, BODY, filePathList);
                 }
                 else
                 {
