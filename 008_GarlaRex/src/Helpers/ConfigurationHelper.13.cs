@@ -123,6 +123,9 @@ namespace GarlaRex.Helpers
                                                 break;
                                             }
                                         }
+
+                                        if (focusApplied)
+                                            break;
                                     }                                    
                                 }
 
@@ -550,12 +553,15 @@ namespace GarlaRex.Helpers
 
                     dgBody.Focus();
 
-                    // The cell is not null-checked here, unlike in GotFocusToBodyDataGrid. The row
-                    // has to be realized in the grid.
+                    // As in GotFocusToBodyDataGrid, editing begins only when the cell of the row
+                    // can be found in the grid.
                     DataGridCell cell = DataGridHelper.GetCell(dgBody, row, 0);
-                    DataGridCellInfo cellInfo = new DataGridCellInfo(cell);
-                    dgBody.CurrentCell = cellInfo;
-                    dgBody.BeginEdit();
+                    if (cell != null)
+                    {
+                        DataGridCellInfo cellInfo = new DataGridCellInfo(cell);
+                        dgBody.CurrentCell = cellInfo;
+                        dgBody.BeginEdit();
+                    }
                 }
 
                 ProductComboBox.accoountWindowOpened = false;
