@@ -464,9 +464,12 @@ public void ApplyingAdvancedBodyConfigurationNew(DataGrid dgBody, DataGrid dgFoo
 
                             if (userRequiredDict != null)
                             {
-                                // Add throws if columnName is already a key, so each required
-                                // column name must reach this point only once per dictionary.
-                                userRequiredDict.Add(columnName, columnType);
+                                // The key check lets the same column name reach this point more
+                                // than once per dictionary.
+                                if (!userRequiredDict.ContainsKey(columnName))
+                                {
+                                    userRequiredDict.Add(columnName, columnType);
+                                }
                             }
                         }
                     }
