@@ -320,9 +320,9 @@ namespace GarlaRex.Helpers
                                             }
                                             // The selected item binds two-way to the row property
                                             // with the same name as the header's binding path, and
-                                            // updates on every change.
+                                            // updates on every change. An empty path binds one-way.
                                             Binding bindingPartyCombo = new Binding(headerControl_SourcePropertyName);
-                                            bindingPartyCombo.Mode = BindingMode.TwoWay;
+                                            bindingPartyCombo.Mode = string.IsNullOrEmpty(headerControl_SourcePropertyName) ? BindingMode.OneWay : BindingMode.TwoWay;
                                             bindingPartyCombo.UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged;
                                             dataGridPartyColumn.SelectedItemBinding = bindingPartyCombo;
                                             bodyColumns.Add(dataGridPartyColumn);
@@ -357,7 +357,7 @@ namespace GarlaRex.Helpers
                                             dataGridTextColumn.Header = hcontrol.Text;
                                             dataGridTextColumn.Width = 150;
                                             Binding bindingText = new Binding(headerControl_SourcePropertyName);
-                                            bindingText.Mode = BindingMode.TwoWay;
+                                            bindingText.Mode = string.IsNullOrEmpty(headerControl_SourcePropertyName) ? BindingMode.OneWay : BindingMode.TwoWay;
                                             bindingText.UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged;
                                             dataGridTextColumn.Binding = bindingText;
 
