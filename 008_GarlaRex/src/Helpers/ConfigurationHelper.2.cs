@@ -235,12 +235,12 @@ namespace GarlaRex.Helpers
                                                 column.ItemsSource = lh.GetCommonMstDataList(MstTypeId.VoucherType);
                                                 column.TypeId = typeId;
                                             }
-                                            if (path.Equals("VehicleGroup"))
+                                            else if (path.Equals("VehicleGroup"))
                                             {
                                                 column.ItemsSource = lh.GetGroupList(MstTypeId.GroupType_Vehicle);
                                                 column.TypeId = typeId;
                                             }
-                                            if (path.Equals("CustomerGroup"))
+                                            else if (path.Equals("CustomerGroup"))
                                             {
                                                 column.ItemsSource = lh.GetGroupList(MstTypeId.GroupType_Customer);
                                                 column.TypeId = typeId;
