@@ -43,10 +43,10 @@ namespace GarlaRex.Helpers
                         }
                         else
                         {
-                            // With no selection, the last character is removed wherever the caret
-                            // sits. For example, "Alpha" becomes "Alph". On empty text, Remove(-1)
-                            // throws, and the catch below swallows it.
-                            txts = txts.Remove(txts.Length - 1).ToString();
+                            // With no selection, the character before the caret is removed. For
+                            // example, "Alpha" with the caret at the end becomes "Alph". With the
+                            // caret at 0, Remove(-1, 1) throws, and the catch below swallows it.
+                            txts = txts.Remove(id - 1, 1).ToString();
                         }
                         // The runtime type of the current items list decides which data query
                         // runs. Party lists are tried first, then MstType, then CommonMstData.
@@ -148,7 +148,7 @@ namespace GarlaRex.Helpers
                         }
                         else
                         {
-                            txts = txts.Remove(txts.Length - 1).ToString();
+                            txts = txts.Remove(id - 1, 1).ToString();
                         }
                         List<ItemMstData> plist = objList as List<ItemMstData>;
                         if (plist != null)
@@ -243,7 +243,7 @@ namespace GarlaRex.Helpers
                         }
                         else
                         {
-                            txts = txts.Remove(txts.Length - 1).ToString();
+                            txts = txts.Remove(id - 1, 1).ToString();
                         }
                         List<ItemMstData> plist = objList as List<ItemMstData>;
                         List<MstType> mlist = objList as List<MstType>;
@@ -313,7 +313,7 @@ namespace GarlaRex.Helpers
                         }
                         else
                         {
-                            txts = txts.Remove(txts.Length - 1).ToString();
+                            txts = txts.Remove(id - 1, 1).ToString();
                         }
 
                         List<CommonMstData> dlist = objList as List<CommonMstData>;
@@ -321,6 +321,7 @@ namespace GarlaRex.Helpers
                         {
                             List<CommonMstData> dDatalist = GetItemMstDataListByCommonMstDataFormatBasedOnBrand(typeId, masterType, txts + "%", brandId);
                             dlist = dDatalist;
+                            senderCB.ItemsSource = (from x in dlist where (x.Name.StartsWith(txts, StringComparison.CurrentCultureIgnoreCase)) select x).ToList().Take(50);
                         }
 
                         if (senderCB.HasItems)
@@ -357,17 +358,16 @@ namespace GarlaRex.Helpers
             {
                 List<PartyMstData> selectedPartyList = new List<PartyMstData>();
                 selectedPartyList = PartiesList.Where(x=>x.BaseData.Id.Equals(party.BaseData.Id)).ToList();
-                // If the party is not in the list, it is appended to the caller's list object, so
-                // that list grows by one. If it is already present, a new one-element list holding
-                // only this party is used.
+                // If the party is not in the list, it is inserted at the front of the caller's list
+                // object, so that list grows by one. If it is already present, a copy of the list
+                // is used.
                 if (selectedPartyList != null && selectedPartyList.Count == 0)
                 {
-                    PartiesList.Add(party);
+                    PartiesList.Insert(0, party);
                 }
                 else
                 {
-                    PartiesList = new List<PartyMstData>();
-                    PartiesList.Add(party);
+                    PartiesList = new List<PartyMstData>(PartiesList);
                 }
                 // indexValue is the first position whose Id matches. It stays 0 if none is found.
                 int indexValue = 0;
@@ -379,8 +379,8 @@ namespace GarlaRex.Helpers
                 int tot = 1;
                 int totItems = PartiesList.Count;
                 // The window runs from indexValue to at most 50 rows. For example, 120 rows with
-                // the index at 100 gives 20 rows, and with the index at 10 gives 50. When the
-                // party was already present, the list holds one row, so exactly one row is shown.
+                // the index at 100 gives 20 rows, and with the index at 10 gives 50. A party that
+                // was not present sits at index 0.
                 if (totItems - indexValue > 50)
                     tot = 50;
                 else
@@ -412,12 +412,11 @@ namespace GarlaRex.Helpers
                 selectedProductList = ProductList.Where(x=>x.BaseData.Id.Equals(product.BaseData.Id)).ToList();
                 if (selectedProductList != null && selectedProductList.Count == 0)
                 {
-                    ProductList.Add(product);
+                    ProductList.Insert(0, product);
                 }
                 else
                 {
-                    ProductList = new List<ItemMstData>();
-                    ProductList.Add(product);
+                    ProductList = new List<ItemMstData>(ProductList);
                 }
                 int indexValue = 0;
                 List<ItemMstData> selectedproductlist2 = ProductList.Where(x=>x.BaseData.Id.Equals(product.BaseData.Id)).ToList();
@@ -459,12 +458,11 @@ namespace GarlaRex.Helpers
                 selectedpartylist = PartyList.Where(x=>x.BaseData.Id.Equals(party.BaseData.Id)).ToList();
                 if (selectedpartylist != null && selectedpartylist.Count == 0)
                 {
-                    PartyList.Add(party);
+                    PartyList.Insert(0, party);
                 }
                 else
                 {
-                    PartyList = new List<PartyMstData>();
-                    PartyList.Add(party);
+                    PartyList = new List<PartyMstData>(PartyList);
                 }
                 int indexValue = 0;
                 List<PartyMstData> selectedpartylist2 = PartyList.Where(x=>x.BaseData.Id.Equals(party.BaseData.Id)).ToList();
@@ -503,12 +501,11 @@ namespace GarlaRex.Helpers
                 selectedpartylist = PartyList.Where(x => x.BaseData.Id.Equals(party.BaseData.Id)).ToList();
                 if (selectedpartylist != null && selectedpartylist.Count == 0)
                 {
-                    PartyList.Add(party);
+                    PartyList.Insert(0, party);
                 }
                 else
                 {
-                    PartyList = new List<PartyMstData>();
-                    PartyList.Add(party);
+                    PartyList = new List<PartyMstData>(PartyList);
                 }
                 int indexValue = 0;
                 List<PartyMstData> selectedpartylist2 = PartyList.Where(x => x.BaseData.Id.Equals(party.BaseData.Id)).ToList();
@@ -546,12 +543,11 @@ namespace GarlaRex.Helpers
                 selectedGroupList = GroupList.Where(x=>x.Id.Equals(group.Id)).ToList();
                 if (selectedGroupList!= null && selectedGroupList.Count == 0)
                 {
-                    GroupList.Add(group);
+                    GroupList.Insert(0, group);
                 }
                 else
                 {
-                    GroupList = new List<MstType>();
-                    GroupList.Add(group);
+                    GroupList = new List<MstType>(GroupList);
                 }
                 int indexValue = 0;
                 List<MstType> selectedgrouplist2 = GroupList.Where(x=>x.Id.Equals(group.Id)).ToList();
@@ -591,12 +587,11 @@ namespace GarlaRex.Helpers
                 selectedGroupList = GroupList.Where(x=>x.Id.Equals(group.Id)).ToList();
                 if (selectedGroupList != null && selectedGroupList.Count == 0)
                 {
-                    GroupList.Add(group);
+                    GroupList.Insert(0, group);
                 }
                 else
                 {
-                    GroupList = new List<MstType>();
-                    GroupList.Add(group);
+                    GroupList = new List<MstType>(GroupList);
                 }
                 int indexValue = 0;
                 List<MstType> selectedgrouplist2 = GroupList.Where(x=>x.Id.Equals(group.Id)).ToList();
