@@ -28,25 +28,24 @@ namespace GarlaRex.Helpers
                         // This looks the selected record up by Id rather than by reference, so a
                         // different instance with the same Id still counts as already present.
                         List<ItemMstData> productsToReset = (from x in (objList as List<ItemMstData>) where x.BaseData.Id.Equals(itemData.BaseData.Id) select x).ToList();
-                        // When the selected record is absent, it is appended to the caller's own
-                        // list instance, so the caller sees the extra entry afterwards.
+                        // When the selected record is absent, it is inserted at the front of the
+                        // caller's own list instance, so the caller sees the extra entry
+                        // afterwards.
                         if (productsToReset != null && productsToReset.Count == 0)
                         {
-                            (objList as List<ItemMstData>).Add(itemData);
+                            (objList as List<ItemMstData>).Insert(0, itemData);
                         }
                         else
                         {
                             // When the record is already present, only the local variable is
-                            // replaced by a one-element list. The caller's list stays unchanged.
-                            objList = new List<ItemMstData>();
-                            (objList as List<ItemMstData>).Add(itemData);
+                            // replaced by a copy of the list. The caller's list stays unchanged.
+                            objList = new List<ItemMstData>(objList as List<ItemMstData>);
                         }
                         List<PrivoLia.ItemMstData> tempList = (from x in (objList as List<ItemMstData>) where x.BaseData.Id.Equals(itemData.BaseData.Id) select x).ToList();
                         if (tempList != null && tempList.Count > 0)
                         {
-                            // In both cases above, the match is the appended or sole element. For
-                            // example, with 120 items and the selection missing, it is appended at
-                            // index 120 and startAt becomes 120.
+                            // A missing selection was inserted at index 0, so startAt is 0; a
+                            // present one keeps its own index.
                             startAt = (objList as List<PrivoLia.ItemMstData>).IndexOf(tempList[0]);
                         }
 
@@ -89,12 +88,11 @@ namespace GarlaRex.Helpers
                         List<CommonMstData> productsToReset = (from x in (objList as List<CommonMstData>) where x.Id.Equals(commonData.Id) select x).ToList();
                         if (productsToReset != null && productsToReset.Count == 0)
                         {
-                            (objList as List<CommonMstData>).Add(commonData);
+                            (objList as List<CommonMstData>).Insert(0, commonData);
                         }
                         else
                         {
-                            objList = new List<CommonMstData>();
-                            (objList as List<CommonMstData>).Add(commonData);
+                            objList = new List<CommonMstData>(objList as List<CommonMstData>);
                         }
                         List<CommonMstData> tempList = (from x in (objList as List<CommonMstData>) where x.Id.Equals(commonData.Id) select x).ToList();
                         if (tempList != null && tempList.Count > 0)
@@ -147,12 +145,11 @@ namespace GarlaRex.Helpers
                             List<PartyMstData> productsToReset = (from x in (objList as List<PartyMstData>) where x.BaseData.Id.Equals(partyData.BaseData.Id) select x).ToList();
                             if (productsToReset != null && productsToReset.Count == 0)
                             {
-                                (objList as List<PartyMstData>).Add(partyData);
+                                (objList as List<PartyMstData>).Insert(0, partyData);
                             }
                             else
                             {
-                                objList = new List<PartyMstData>();
-                                (objList as List<PartyMstData>).Add(partyData);
+                                objList = new List<PartyMstData>(objList as List<PartyMstData>);
                             }
                             List<PartyMstData> tempList = (from x in (objList as List<PartyMstData>) where x.BaseData.Id.Equals(partyData.BaseData.Id) select x).ToList();
                             if (tempList != null && tempList.Count > 0)
@@ -202,12 +199,11 @@ namespace GarlaRex.Helpers
                             List<MstType> productsToReset = (from x in (objList as List<MstType>) where x.Id.Equals(mstTypeData.Id) select x).ToList();
                             if (productsToReset != null && productsToReset.Count == 0)
                             {
-                                (objList as List<MstType>).Add(mstTypeData);
+                                (objList as List<MstType>).Insert(0, mstTypeData);
                             }
                             else
                             {
-                                objList = new List<MstType>();
-                                (objList as List<MstType>).Add(mstTypeData);
+                                objList = new List<MstType>(objList as List<MstType>);
                             }
                             List<MstType> tempList = (from x in (objList as List<MstType>) where x.Id.Equals(mstTypeData.Id) select x).ToList();
                             if (tempList != null && tempList.Count > 0)
@@ -418,10 +414,10 @@ namespace GarlaRex.Helpers
                         }
                         else
                         {
-                            // Without a selection, the last character is dropped. On empty text
-                            // Remove(-1) throws, and the catch below swallows it, so nothing
-                            // changes.
-                            SearchingText = SearchingText.Remove(SearchingText.Length - 1).ToString();
+                            // Without a selection, the character before the caret is dropped. At
+                            // caret 0 Remove(-1, 1) throws, and the catch below swallows it, so
+                            // nothing changes.
+                            SearchingText = SearchingText.Remove(PostionIndex - 1, 1).ToString();
                         }
 
                         if (objList as List<PartyMstData> != null)
