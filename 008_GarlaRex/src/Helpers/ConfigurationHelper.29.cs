@@ -228,7 +228,7 @@ namespace GarlaRex.Helpers
                                     senderCB.SelectedIndex = 0;
                                     if (LoginUserOptions.AdvMasterFiltering)
                                     {
-                                        tb.Text = filterText.Trim() + e.Text.Trim();
+                                        tb.Text = filterText + e.Text;
                                     }
                                     else
                                     {
@@ -362,7 +362,7 @@ namespace GarlaRex.Helpers
                                     senderCB.SelectedIndex = 0;
                                     if (LoginUserOptions.AdvMasterFiltering)
                                     {
-                                        tb.Text = existText.Trim() + e.Text.Trim();
+                                        tb.Text = existText + e.Text;
                                     }
                                     else
                                     {
@@ -503,8 +503,6 @@ namespace GarlaRex.Helpers
                                     senderCB.SelectedIndex = 0;
                                     if (LoginUserOptions.AdvMasterFiltering)
                                     {
-                                        // Unlike the branch-wise handler, the text is not trimmed
-                                        // here.
                                         tb.Text = filterText + e.Text;
                                     }
                                     else

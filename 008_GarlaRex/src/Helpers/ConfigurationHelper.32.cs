@@ -435,9 +435,9 @@ namespace GarlaRex.Helpers
                                     senderCB.SelectedIndex = 0;
                                     if (LoginUserOptions.AdvMasterFiltering)
                                     {
-                                        // Only the typed character is trimmed here. The kept
-                                        // prefix keeps its spaces.
-                                        tb.Text = filterText + e.Text.Trim();
+                                        // The typed character, a space included, is kept as it
+                                        // was used in the lookup above.
+                                        tb.Text = filterText + e.Text;
                                     }
                                     else
                                     {
@@ -554,9 +554,9 @@ namespace GarlaRex.Helpers
                                     senderCB.SelectedIndex = 0;
                                     if (LoginUserOptions.AdvMasterFiltering)
                                     {
-                                        // Trimming e.Text means a typed space adds nothing to the
-                                        // text. The lookup above still searched with the space.
-                                        tb.Text = existText + e.Text.Trim();
+                                        // The typed character, a space included, is kept as it
+                                        // was used in the lookup above.
+                                        tb.Text = existText + e.Text;
                                     }
                                     else
                                     {
@@ -571,7 +571,7 @@ namespace GarlaRex.Helpers
                                 {
                                     if (LoginUserOptions.AdvMasterFiltering)
                                     {
-                                        tb.Text = existText + e.Text.Trim();
+                                        tb.Text = existText + e.Text;
                                     }
                                     else
                                     {
@@ -631,10 +631,10 @@ namespace GarlaRex.Helpers
                         }
                         else
                         {
-                            // With no selection, the last character is dropped wherever the caret
-                            // is. On an empty box, Remove(-1) throws, and the catch leaves the box
+                            // With no selection, the character before the caret is dropped. With
+                            // the caret at 0, Remove(-1, 1) throws, and the catch leaves the box
                             // as it was.
-                            str = str.Remove(str.Length - 1).ToString();
+                            str = str.Remove(cursorPosition - 1, 1).ToString();
                         }
                         List<CommonMstData> objList = new List<CommonMstData>();
                         // A freshly created list is never null, so this block always runs.
