@@ -51,10 +51,10 @@ namespace GarlaRex.Helpers
                         }
                         else
                         {
-                            // With no selection, the last character is removed rather than the one
-                            // before the caret, so "Acme" becomes "Acm". An empty box throws here,
-                            // and the outer catch leaves the combo untouched.
-                            Text = Text.Remove(Text.Length - 1).ToString();
+                            // With no selection, the character before the caret is removed, so "Acme"
+                            // with the caret after "c" becomes "Ame". A caret at the start or an empty
+                            // box throws here, and the outer catch leaves the combo untouched.
+                            Text = Text.Remove(selectndx - 1, 1).ToString();
                         }
 
                         var partyObj = objList as List<PrivoLia.PartyMstData>;
@@ -210,7 +210,7 @@ namespace GarlaRex.Helpers
                         }
                         else
                         {
-                            Text = Text.Remove(Text.Length - 1).ToString();
+                            Text = Text.Remove(selectndx - 1, 1).ToString();
                         }
 
                         var Obj = objList as List<PrivoLia.CommonMstData>;
@@ -294,7 +294,7 @@ namespace GarlaRex.Helpers
                         }
                         else
                         {
-                            Text = Text.Remove(Text.Length - 1).ToString();
+                            Text = Text.Remove(selectndx - 1, 1).ToString();
                         }
 
                         var partyObj = objList as List<PrivoLia.PartyMstData>;
@@ -410,7 +410,7 @@ namespace GarlaRex.Helpers
                         }
                         else
                         {
-                            Text = Text.Remove(Text.Length - 1).ToString();
+                            Text = Text.Remove(selectndx - 1, 1).ToString();
                         }
 
                         var commonMstDataObj = objList as List<PrivoLia.CommonMstData>;
@@ -485,7 +485,7 @@ namespace GarlaRex.Helpers
                         }
                         else
                         {
-                            Text = Text.Remove(Text.Length - 1).ToString();
+                            Text = Text.Remove(selectndx - 1, 1).ToString();
                         }
 
                         var partyObj = objList as List<PrivoLia.PartyMstData>;
@@ -629,7 +629,7 @@ namespace GarlaRex.Helpers
                         }
                         else
                         {
-                            Text = Text.Remove(Text.Length - 1).ToString();
+                            Text = Text.Remove(selectndx - 1, 1).ToString();
                         }
 
                         var partyObj = objList as List<PrivoLia.CommonMstData>;
