@@ -51,8 +51,8 @@ namespace GarlaRex.Helpers
         }
 
         /// <summary>
-        /// When branch-wise accounts are enabled, both the branch-wise and the plain filter run in
-        /// turn, and the plain one runs last.
+        /// When branch-wise accounts are enabled, only the branch-wise filter runs. Otherwise the
+        /// plain filter runs.
         /// </summary>
         public void comboCommonMstPreviewKeyDownForAuto(List<int> typeIdList, System.Windows.Controls.ComboBox senderCB, System.Windows.Input.KeyEventArgs e, IEnumerable<object> objList, MasterType masterType, CommonMstData branch)
         {
@@ -60,7 +60,7 @@ namespace GarlaRex.Helpers
             {
                 ComboMastersPreviewKeyDownForBranchWiseForAuto(typeIdList, senderCB, e, objList, masterType, 0, branch);
             }
-            ComboMastersPreviewKeyDownForAuto(typeIdList, senderCB, e, objList, masterType, 0);
+            else ComboMastersPreviewKeyDownForAuto(typeIdList, senderCB, e, objList, masterType, 0);
         }
 
         public void ComboMastersPreviewKeyDownForProductByPriceList(MstTypeId mstType, System.Windows.Controls.ComboBox senderCB, System.Windows.Input.KeyEventArgs e, IEnumerable<Object> objList, MasterType masterType, long parentId, List<long> parentIdList)
@@ -368,9 +368,9 @@ namespace GarlaRex.Helpers
                             else
                             {
                                 // In this path the typed text is edited mid-string or out of step
-                                // with the box. The tracked text is cleared, so the database
-                                // fetches below run with an empty filter, and matching relies on
-                                // filterText or existText instead.
+                                // with the box. The tracked text is cleared, and the database
+                                // fetches and matching below use filterText or existText
+                                // instead.
                                 text = string.Empty;
                                 if (caretIndex < existText.Length)
                                 {
@@ -379,7 +379,7 @@ namespace GarlaRex.Helpers
                                     // typing "r" filters on "apr".
                                     string filterText = existText.Remove(caretIndex);
 
-                                    List<ItemMstData> filteredList = lh.GetTop50ProductsMastersFromDataBaseBasedonParentId(Convert.ToInt16(MstTypeId.Item), GroupIdList, text);
+                                    List<ItemMstData> filteredList = lh.GetTop50ProductsMastersFromDataBaseBasedonParentId(Convert.ToInt16(MstTypeId.Item), GroupIdList, filterText + e.Text);
 
                                     if (filteredList != null && filteredList.Count > 0)
                                     {
@@ -466,7 +466,7 @@ namespace GarlaRex.Helpers
                                 }
                                 else
                                 {
-                                    List<ItemMstData> filteredList = lh.GetTop50ProductsMastersFromDataBaseBasedonParentId(Convert.ToInt16(MstTypeId.Item), GroupIdList, text);
+                                    List<ItemMstData> filteredList = lh.GetTop50ProductsMastersFromDataBaseBasedonParentId(Convert.ToInt16(MstTypeId.Item), GroupIdList, existText + e.Text);
 
                                     if (filteredList != null && filteredList.Count > 0)
                                     {
@@ -598,10 +598,10 @@ namespace GarlaRex.Helpers
                         }
                         else
                         {
-                            // With no selection, only the last character is dropped, whatever the
-                            // caret position. On an empty box Remove(-1) throws, which the catch
-                            // below swallows, leaving the key unhandled.
-                            text = text.Remove(text.Length - 1).ToString();
+                            // With no selection, the character before the caret is dropped. With
+                            // the caret at 0, Remove(-1, 1) throws, which the catch below swallows,
+                            // leaving the key unhandled.
+                            text = text.Remove(caret - 1, 1).ToString();
                         }
 
                         #region masterFiltering
@@ -674,11 +674,11 @@ namespace GarlaRex.Helpers
 
                             if (LoginUserOptions.AdvMasterFiltering)
                             {
-                                // The group ids are applied only in advanced filtering. The prefix
-                                // query ignores GroupIdList.
+                                // The group ids are applied in both the advanced and the prefix
+                                // query.
                                 itemList = lh.GetCommonMasterListInItemMstDataFormatAfterGroupFiltering(typeIdList, GroupIdList, masterType, '%' + text + '%');
                             }
-                            else itemList = lh.GetCommonMasterListInItemMstDataFormat(typeIdList, masterType, text + '%');
+                            else itemList = lh.GetCommonMasterListInItemMstDataFormatAfterGroupFiltering(typeIdList, GroupIdList, masterType, text + '%');
 
                             objItemList = itemList;
                             senderCB.ItemsSource = objItemList;
