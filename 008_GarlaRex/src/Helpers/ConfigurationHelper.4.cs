@@ -513,10 +513,12 @@ namespace GarlaRex.Helpers
                             combolablesList[0].Text = caption;
                             GetCommonProperties(combolablesList[0], sp, columnsXEleList[0]);
                         }
-                        // This runs after the lookup above, so the label always ends with the menu
-                        // caption, even when a ColumnName match was found. The match only keeps
-                        // its visibility and read-only effects from GetCommonProperties.
-                        combolablesList[0].Text = fmData.MenuItemCaption;
+                        // This runs after the lookup above, so the label ends with the menu
+                        // caption when no ColumnName match was found or its Caption is empty.
+                        if (columnsXEleList == null || columnsXEleList.Count == 0 || string.IsNullOrEmpty(columnsXEleList[0].Attribute("Caption").Value))
+                        {
+                            combolablesList[0].Text = fmData.MenuItemCaption;
+                        }
                     }
                     
                 }
