@@ -233,10 +233,10 @@ namespace GarlaRex.Helpers
                     if (Convert.ToInt32(bodyElement.Attribute("IsRequired").Value) == 1)
                     {
                         lbl.Visibility = Visibility.Visible;
-                        if (userRequiredDict != null)
+                        if (userRequiredDict != null && !userRequiredDict.ContainsKey(columnName))
                         {
-                            // Unlike the 9/10 path, this Add has no key check, so configuring the
-                            // same column name twice into one dictionary throws ArgumentException.
+                            // As on the 9/10 path, the key check lets the same column name be
+                            // configured twice into one dictionary without Add throwing.
                             userRequiredDict.Add(columnName, columnType);
                         }
                     }

@@ -1093,12 +1093,11 @@ namespace RalbeFen.Helpers
                 if (Convert.ToInt32(bodyElement.Attribute("IsRequired").Value) == 1)
                 {
                     lbl.Visibility = Visibility.Visible;
-                    if (userRequiredDict != null)
+                    if (userRequiredDict != null && !userRequiredDict.ContainsKey(columnName))
                     {
-                        // Dictionary.Add throws when the same binding path is added twice, for
-                        // example when two grids share a column path in one
-                        // ApplyMasterConfiguration call, or when this runs twice on one
-                        // dictionary.
+                        // The key check lets the same binding path be added twice, for example
+                        // when two grids share a column path in one ApplyMasterConfiguration
+                        // call, or when this runs twice on one dictionary.
                         userRequiredDict.Add(columnName, columnType);
                     }
                 }
