@@ -571,10 +571,9 @@ namespace GarlaRex.Helpers
 
                );
 
-                // The type enum is written as the attribute value directly, so the request carries
-                // the enum's name and not its number, unlike the other lookups here which convert
-                // it to an integer.
-                XElement xElementMs = new XElement("MstData", new XAttribute(TalleTor.LandevelEnums.DbAttributes.TypeId, typeId));
+                // The type enum is converted to an integer, so the request carries the enum's
+                // number, like the other lookups here.
+                XElement xElementMs = new XElement("MstData", new XAttribute(TalleTor.LandevelEnums.DbAttributes.TypeId, Convert.ToInt32(typeId)));
 
                 xMstSaveGet.Add(xElementMs);
 
