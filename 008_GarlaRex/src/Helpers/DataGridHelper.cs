@@ -148,8 +148,12 @@ namespace GarlaRex.Helpers
                 new System.Windows.Threading.DispatcherOperationCallback(param =>
                 {
                     var curCell = GetCell(dataGrid, rowIndex, colIndex);
-                    // GetCell can return null, in which case this throws inside the dispatcher
-                    // callback.
+                    // GetCell can return null when the containers are not generated, in which
+                    // case focusing is skipped.
+                    if (curCell == null)
+                    {
+                        return null;
+                    }
                     curCell.Focus();
                     dataGrid.BeginEdit();
 
