@@ -418,7 +418,7 @@ namespace RalbeFen
 
                     // The range check includes both end dates; with the option off any date
                     // passes, and a missing company info element fails.
-                    if (fromDate <= _viewModel._headerData.Date && _viewModel._headerData.Date <= toDate)
+                    if (fromDate.Date <= _viewModel._headerData.Date.Date && _viewModel._headerData.Date.Date <= toDate.Date)
                         return true;
                 }
             }

@@ -455,7 +455,7 @@ namespace RalbeFen
                         }
                     }
 
-                    if (accountingYearFromDate <= _viewModel._headerData.Date && _viewModel._headerData.Date <= accountingYearToDate)
+                    if (accountingYearFromDate.Date <= _viewModel._headerData.Date.Date && _viewModel._headerData.Date.Date <= accountingYearToDate.Date)
                     {
                         return true;
                     }

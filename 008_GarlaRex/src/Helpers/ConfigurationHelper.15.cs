@@ -36,7 +36,7 @@ namespace GarlaRex.Helpers
                 {
                     // Both bounds start at the current local time. If the company info lacks an
                     // attribute, that bound stays at now, and the allowed range can shrink to a
-                    // single instant.
+                    // single day.
                     DateTime fromDate = DateTime.Now;
                     DateTime toDate = DateTime.Now;
                     
@@ -56,9 +56,9 @@ namespace GarlaRex.Helpers
                             toDate = Convert.ToDateTime(dateVal);
                         }
                     }
-                    // The comparison includes the time of day, so a date equal to the year's last
-                    // day but with a later time falls outside the range.
-                    if (fromDate > date || date > toDate)
+                    // Only the calendar day is compared, so any time on the year's last day
+                    // falls inside the range.
+                    if (fromDate.Date > date.Date || date.Date > toDate.Date)
                     {
                         msh.MessageBox(MessageType.Error, "Please select the date between accounting period only.");
                         return false;

@@ -107,9 +107,9 @@ namespace GarlaRex.Helpers
                         }
                     }
                     // Both ends are inclusive. With a year of 01-04 to 31-03, a date of 31-03
-                    // passes and 01-04 of the next year is rejected. The comparison keeps the time
-                    // part.
-                    if (fdt > date || date > tdt)
+                    // passes and 01-04 of the next year is rejected. Only the calendar day is
+                    // compared.
+                    if (fdt.Date > date.Date || date.Date > tdt.Date)
                     {
                         msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Please select the date between accounting period only.");
                         return false;
