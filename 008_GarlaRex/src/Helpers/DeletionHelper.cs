@@ -148,10 +148,10 @@ namespace GarlaRex.Helpers
         public bool GenerateOTPForDeletionOrEditionProcess(string _deleteVoucherSeries, int _deleteVoucherNo, LandevelMenuItemData _fmData, bool type, object headerObj, object footerObj)
         {
             // type is true for delete and false for edit. When the option is on, the outcome of
-            // the OTP dialog is not used and the method returns false.
+            // the OTP dialog is returned.
             if ((type == true && LoginUserOptions.OTPWhileDeleting == true) || (type == false && LoginUserOptions.OTPWhileEditing == true))
             {
-                GenerataOTPForDeleteAndEditProcess(_deleteVoucherSeries, _deleteVoucherNo, _fmData, type);
+                return GenerataOTPForDeleteAndEditProcess(_deleteVoucherSeries, _deleteVoucherNo, _fmData, type);
             }
             else if (_fmData.EditAuth == 1 || _fmData.DeleteAuth == 1)
             {
