@@ -53,9 +53,17 @@ namespace GarlaRex.Helpers
             }
             // A null list throws here, before any send is tried. A missing file throws from the
             // Attachment constructor.
-            foreach (string path in filePathList)
+            try
             {
-                mail.Attachments.Add(new System.Net.Mail.Attachment(path));
+                foreach (string path in filePathList)
+                {
+                    mail.Attachments.Add(new System.Net.Mail.Attachment(path));
+                }
+            }
+            catch
+            {
+                mail.Dispose();
+                throw;
             }
             NetworkCredential loginInfo;
             SmtpClient smtpClient;
@@ -108,6 +116,10 @@ namespace GarlaRex.Helpers
             catch
             {
                 msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Internet Connection is not available,we can't send a mail.");
+            }
+            finally
+            {
+                mail.Dispose();
             }
             // Every failure path ends here after its message has been shown.
             return false;
