@@ -126,7 +126,7 @@ namespace GarlaRex.Helpers
                                         {
                                             case "Combo":
                                                 GetMstListHelper mstObjCombo = default(GetMstListHelper);
-                                                comboList = mstObjCombo.GetComboBoxesList(columnData.MstTypeGroup.Id, columnData, 0L, 0L);
+                                                comboList = mstObjCombo.GetComboBoxesList(columnData.MstTypeGroup.Id, columnData, BranchId, LocationId);
                                                 break;
                                         }
                                     }
@@ -213,7 +213,7 @@ namespace GarlaRex.Helpers
                                 {
                                     case "Combo":
                                         GetMstListHelper mstObjCombo = default(GetMstListHelper);
-                                        comboList = mstObjCombo.GetComboBoxesList(columnData.MstTypeGroup.Id, columnData, 0L, 0L);
+                                        comboList = mstObjCombo.GetComboBoxesList(columnData.MstTypeGroup.Id, columnData, BranchId, LocationId);
                                         break;
                                 }
                             }
@@ -605,7 +605,7 @@ namespace GarlaRex.Helpers
 
                                         if (LoginUserOptions.AdvMasterFiltering)
                                         {
-                                            tb.Text = newText + e.Text.Trim();
+                                            tb.Text = newText + e.Text;
                                         }
                                         else
                                             tb.Text = cb.Text.Trim();
@@ -664,7 +664,7 @@ namespace GarlaRex.Helpers
 
                                         if (LoginUserOptions.AdvMasterFiltering)
                                         {
-                                            tb.Text = text + e.Text.Trim();
+                                            tb.Text = text + e.Text;
                                         }
                                         else
                                             tb.Text = cb.Text.Trim();
@@ -678,7 +678,7 @@ namespace GarlaRex.Helpers
                                     {
                                         if (LoginUserOptions.AdvMasterFiltering)
                                         {
-                                            tb.Text = text + e.Text.Trim();
+                                            tb.Text = text + e.Text;
                                         }
                                         else
                                             tb.Text = cb.Text.Trim();
@@ -729,10 +729,12 @@ namespace GarlaRex.Helpers
                                 else
                                     text = string.Empty;
                             }
-                            else
+                            else if (selectionStart > 0)
                             {
-                                text = text.Remove(text.Length - 1).ToString();
+                                text = text.Remove(selectionStart - 1, 1).ToString();
                             }
+                            else
+                                return;
                             List<CommonMstData> list = GetMstListByName(columnData, text);
                             if (list != null)
                                 cb.ItemsSource = list;
