@@ -155,7 +155,7 @@ namespace GarlaRex.Helpers
                             if (getvalue != null && getvalue.TValue != null)
                             {
                                 FV2DesignerHelper helper = new FV2DesignerHelper();
-                                id = helper.GetValueForFilling(getvalue.DataType, getvalue.TValue).ToString();
+                                id = helper.GetValueForFilling(getvalue.DataType, getvalue.TValue).ToString().Replace("'", "''");
 
                             }
                         }
