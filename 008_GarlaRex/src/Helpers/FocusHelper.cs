@@ -105,10 +105,14 @@ namespace GarlaRex.Helpers
                                                 break;
                                             }
                                         }
+                                        if (focusApplied)
+                                        {
+                                            break;
+                                        }
                                     }
                                 }
-                                // This check runs once per WrapPanel, after all of its inner
-                                // panels have been scanned.
+                                // This check runs once per WrapPanel, after its inner panels
+                                // have been scanned or one of them has taken focus.
                                 if (focusApplied)
                                 {
                                     focusApplied = false;
