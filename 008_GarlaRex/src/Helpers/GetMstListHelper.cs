@@ -90,10 +90,10 @@ namespace GarlaRex.Helpers
                         if (dt.Columns.Contains("Alias"))
                             tempData.Alias = dt.Rows[iCount]["Alias"].ToString();
 
-                        if (dt.Rows[iCount]["TypeId"] != null)
+                        if (dt.Rows[iCount]["TypeId"] != DBNull.Value)
                             tempData.TypeId = Convert.ToInt32(dt.Rows[iCount]["TypeId"]);
 
-                        if (dt.Rows[iCount]["ParentId"] != null)
+                        if (dt.Rows[iCount]["ParentId"] != DBNull.Value)
                             tempData.ParentId = Convert.ToInt64(dt.Rows[iCount]["ParentId"]);
                         if (dt.Columns.Contains("Code"))
                             tempData.Code = dt.Rows[iCount]["Code"].ToString();
@@ -303,10 +303,10 @@ namespace GarlaRex.Helpers
                     if (dt.Columns.Contains("Alias"))
                         tempData.Alias = dt.Rows[iCount]["Alias"].ToString();
 
-                    if (dt.Rows[iCount]["TypeId"] != null)
+                    if (dt.Rows[iCount]["TypeId"] != DBNull.Value)
                         tempData.TypeId = Convert.ToInt32(dt.Rows[iCount]["TypeId"]);
 
-                    if (dt.Rows[iCount]["ParentId"] != null)
+                    if (dt.Rows[iCount]["ParentId"] != DBNull.Value)
                         tempData.ParentId = Convert.ToInt64(dt.Rows[iCount]["ParentId"]);
                     if (dt.Columns.Contains("Code"))
                         tempData.Code = dt.Rows[iCount]["Code"].ToString();
