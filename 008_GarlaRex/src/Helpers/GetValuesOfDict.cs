@@ -353,9 +353,9 @@ namespace GarlaRex.Helpers
             DateTime DTValue = DateTime.Now;
             if (value != null)
             {
-                // When TryParse fails it sets DTValue to DateTime.MinValue, so unparsable text
-                // gives MinValue, not the current time.
-                DateTime.TryParse(value.ToString(), out DTValue);
+                DateTime parsed;
+                if (DateTime.TryParse(value.ToString(), out parsed))
+                    DTValue = parsed;
             }
 
             return DTValue;
@@ -377,8 +377,7 @@ namespace GarlaRex.Helpers
         }
 
         /// <summary>
-        /// Formats a date as yyyy-MM-dd. A null value gives today. Unparsable text gives
-        /// 0001-01-01, because TryParse clears the output when it fails.
+        /// Formats a date as yyyy-MM-dd. A null value or unparsable text gives today.
         /// </summary>
         public string GetDateyyyyMMddOfMember(object value)
         {
@@ -391,7 +390,9 @@ namespace GarlaRex.Helpers
                 }
                 else
                 {
-                    DateTime.TryParse(value.ToString(), out DTValue);
+                    DateTime parsed;
+                    if (DateTime.TryParse(value.ToString(), out parsed))
+                        DTValue = parsed;
                     return DTValue.ToString("yyyy-MM-dd");
                 }
             }
@@ -448,6 +449,7 @@ namespace GarlaRex.Helpers
                                             list.Add(objData);
 
                                         cmb.ItemsSource = list;
+                                        cmb.Items.Refresh();
                                         return objData;
                                     }
                                 }
@@ -469,9 +471,10 @@ namespace GarlaRex.Helpers
                                         {
                                             cmd.Name = GetMstNameById(cmdId.ToString());
                                             list.Add(cmd);
-                                            // Assigning the list again makes the control show the
-                                            // item that was just added.
+                                            // Assigning the list and refreshing the items makes the
+                                            // control show the item that was just added.
                                             cmb.ItemsSource = list;
+                                            cmb.Items.Refresh();
                                             return cmd;
                                         }
                                     }
@@ -1040,9 +1043,9 @@ namespace GarlaRex.Helpers
                                     paraArray[i] = new GetValuesOfDict().GetIntResultOfMember(tv.TValue);
                                     break;
                                 default:
-                                    // Other data types are passed as their string form, so a null
-                                    // TValue throws here.
-                                    paraArray[i] = tv.TValue.ToString();
+                                    // Other data types are passed as their string form; a null
+                                    // TValue leaves the slot null.
+                                    paraArray[i] = tv.TValue != null ? tv.TValue.ToString() : null;
                                     break;
                             
                             }
