@@ -1541,7 +1541,7 @@ namespace RalbeFen
                     // searchCount cycles through the matches: with three names containing the
                     // text, pressing Enter repeatedly selects match 0, 1, 2, then wraps back to 0
                     // once the count reaches searchResultList.Count.
-                    if (searchCount == searchResultList.Count)
+                    if (searchCount >= searchResultList.Count)
                     {
                         searchCount = 0;
                     }

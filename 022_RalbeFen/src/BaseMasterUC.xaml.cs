@@ -1797,7 +1797,7 @@ namespace RalbeFen
                     // Repeating the same search steps through the matches one by one and wraps to
                     // the first match after the last. For example, with 3 matches, pressing Search
                     // four times selects matches 0, 1, 2 and then 0 again.
-                    if (searchCount == searchItemList.Count)
+                    if (searchCount >= searchItemList.Count)
                     {
                         searchCount = 0;
                     }

@@ -1695,7 +1695,7 @@ namespace RalbeFen
                     }
                     // After the last match the search wraps back to the first. Example: with 3
                     // matches, searchCount goes 0, 1, 2, 0.
-                    if (searchCount == searchList.Count)
+                    if (searchCount >= searchList.Count)
                     {
                         searchCount = 0;
                     }

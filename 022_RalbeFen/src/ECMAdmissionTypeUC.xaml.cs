@@ -1541,7 +1541,7 @@ namespace RalbeFen
                     {
                         searchCount = 0;
                     }
-                    if (searchCount == list.Count)
+                    if (searchCount >= list.Count)
                     {
                         searchCount = 0;
                     }

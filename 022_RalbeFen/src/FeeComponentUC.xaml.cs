@@ -1705,7 +1705,7 @@ namespace RalbeFen
                     }
 
                     // Wraps back to the first match once the counter passes the last index.
-                    if (searchCount == searchItemList.Count)
+                    if (searchCount >= searchItemList.Count)
                     {
                         searchCount = 0;
                     }

@@ -1722,7 +1722,7 @@ namespace RalbeFen
                         // New text starts again at the first match.
                         searchCount = 0;
                     }
-                    if (searchCount == searchItems.Count)
+                    if (searchCount >= searchItems.Count)
                     {
                         searchCount = 0;
                     }

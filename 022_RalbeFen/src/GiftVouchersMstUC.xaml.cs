@@ -1602,7 +1602,7 @@ namespace RalbeFen
                         searchCount = 0;
                     }
 
-                    if (searchCount == fleetList.Count)
+                    if (searchCount >= fleetList.Count)
                     {
                         searchCount = 0;
                     }

@@ -2264,7 +2264,7 @@ namespace RalbeFen
                         searchCount = 0;
                     }
 
-                    if (searchCount == searchList.Count)
+                    if (searchCount >= searchList.Count)
                     {
                         searchCount = 0;
                     }

@@ -1437,10 +1437,9 @@ namespace RalbeFen
                     }
 
                     // This wraps the counter back to the first match once it has passed the last
-                    // one. If the match count shrinks between two searches with the same text, the
-                    // counter can already be past the end, and this equality test does not catch
-                    // that.
-                    if (this.searchCount == list.Count)
+                    // one, also when the match count has shrunk between two searches with the same
+                    // text.
+                    if (this.searchCount >= list.Count)
                     {
                         this.searchCount = 0;
                     }

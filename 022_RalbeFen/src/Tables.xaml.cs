@@ -1316,7 +1316,7 @@ namespace RalbeFen
 
                     // The counter wraps to the first match once it passes the last one, so it
                     // always stays a valid index into searchedItemList.
-                    if (searchCount == searchedItemList.Count)
+                    if (searchCount >= searchedItemList.Count)
                     {
                         searchCount = 0;
                     }

@@ -2843,7 +2843,7 @@ namespace RalbeFen
                     }
 
                     // Resets before indexing, so searchCount never reaches filteredMstItems.Count.
-                    if (searchCount == filteredMstItems.Count)
+                    if (searchCount >= filteredMstItems.Count)
                     {
                         searchCount = 0;
                     }

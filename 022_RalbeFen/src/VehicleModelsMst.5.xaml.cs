@@ -92,7 +92,7 @@ namespace RalbeFen
 
                     // Wraps to the first match after the last one. With 3 matches, repeated
                     // searches for the same text select indexes 0, 1, 2, then 0 again.
-                    if (searchCount == matchingItems.Count)
+                    if (searchCount >= matchingItems.Count)
                     {
                         searchCount = 0;
                     }

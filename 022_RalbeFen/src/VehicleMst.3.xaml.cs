@@ -569,7 +569,7 @@ namespace RalbeFen
                     // Once every local match has been visited, the database is searched before
                     // wrapping. With 3 matches, the fourth press reaches searchCount 3, which
                     // triggers SearchFromDataBase.
-                    if (searchCount == searItem.Count)
+                    if (searchCount >= searItem.Count)
                     {
                         SearchFromDataBase();
                         // The database search can add items to _treeList, so the matches are
@@ -580,7 +580,7 @@ namespace RalbeFen
                         {
                             // If the database added nothing, the index wraps to 0 so that
                             // searItem[searchCount] stays in range.
-                            if (searchCount == searItem.Count)
+                            if (searchCount >= searItem.Count)
                             {
                                 searchCount = 0;
                             }
@@ -607,7 +607,7 @@ namespace RalbeFen
                         }
                         // The index wraps here because no further database search is made on this
                         // path.
-                        if (searchCount == searchItem.Count)
+                        if (searchCount >= searchItem.Count)
                         {
                             searchCount = 0;
                         }

@@ -391,14 +391,15 @@ namespace GarlaRex.Helpers
                 {
                     if (searchText.ToLower() == txtSearch.Text.ToLower().Trim())
                     {
-                        searchCount = searchCount + 1;
+                        var currentIndex = itemList.IndexOf(uc.masterTreeView.SelectedItem as FMstTreeViewItem);
+                        searchCount = (currentIndex >= 0 ? currentIndex : searchCount) + 1;
                     }
                     else
                     {
                         searchCount = 0;
                     }
                     // Wraps back to the first match once the index reaches the end of the list.
-                    if (searchCount == itemList.Count)
+                    if (searchCount >= itemList.Count)
                     {
                         searchCount = 0;
                     }

@@ -200,7 +200,7 @@ namespace GarlaRex.Helpers
             if (!string.IsNullOrEmpty(text) && itemList.Count > 0)
             {
                 searchCount = searchText.ToLower() == text.ToLower() ? searchCount + 1 : 0;
-                if (searchCount == itemList.Count)
+                if (searchCount >= itemList.Count)
                     searchCount = 0;
                 var searchItem = itemList[searchCount];
                 searchItem.IsSelected = true;

@@ -453,8 +453,8 @@ namespace RalbeFen.Masters
                         searchCount = 0;
                     }
                     // Wraps the index. This also guards the case where the number of matches
-                    // shrank since the last search, though only when the count equals it exactly.
-                    if (searchCount == searchList.Count)
+                    // shrank since the last search.
+                    if (searchCount >= searchList.Count)
                     {
                         searchCount = 0;
                     }

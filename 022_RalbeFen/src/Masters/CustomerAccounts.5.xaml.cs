@@ -493,7 +493,7 @@ namespace RalbeFen.Masters
                         searchCount = 0;
                     }
                     // Wraps to the first match once the count reaches the end of the list.
-                    if (searchCount == searchList.Count)
+                    if (searchCount >= searchList.Count)
                     {
                         searchCount = 0;
                     }

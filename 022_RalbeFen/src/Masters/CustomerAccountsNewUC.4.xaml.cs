@@ -467,7 +467,7 @@ namespace RalbeFen.Masters
                         {
                             searchCount = 0;
                         }
-                        if (searchCount == data.Count)
+                        if (searchCount >= data.Count)
                         {
                             // Wraps the index back to the first match once it passes the last one.
                             // With 3 matches the presses go 0, 1, 2, then back to 0.

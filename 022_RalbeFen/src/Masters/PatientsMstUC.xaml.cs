@@ -1461,7 +1461,7 @@ namespace RalbeFen.Masters
                     // The cursor wraps to zero once it reaches the match count. For example, with
                     // three matches, pressing search four times on the same text selects items 0,
                     // 1, 2 and then 0 again.
-                    if (searchCount == items.Count)
+                    if (searchCount >= items.Count)
                     {
                         searchCount = 0;
                     }

@@ -50,7 +50,7 @@ namespace RalbeFen.Masters
                     // Every loaded match has been visited once, so pull further matches from the
                     // database before moving on. If the reload adds nothing new, the index wraps
                     // to the first match.
-                    if (searchCount == searchList.Count)
+                    if (searchCount >= searchList.Count)
                     {
                         SearchFromDataBase();
                         // Recompute matches because SearchFromDataBase may have added items to
@@ -58,7 +58,7 @@ namespace RalbeFen.Masters
                         searchList = _treeList.Where(x => x.BaseData.Name.ToLower().Contains(this.txtSearch.Text.ToLower().Trim())).ToList();
                         if (searchList != null && searchList.Count > 0)
                         {
-                            if (searchCount == searchList.Count)
+                            if (searchCount >= searchList.Count)
                             {
                                 searchCount = 0;
                             }
@@ -90,7 +90,7 @@ namespace RalbeFen.Masters
                         }
                         // A repeated search can go past the end of the list here, so wrap back to
                         // the first match. For example, with 2 matches the indexes run 0, 1, 0.
-                        if (searchCount == productList.Count)
+                        if (searchCount >= productList.Count)
                         {
                             searchCount = 0;
                         }

@@ -38,7 +38,7 @@ namespace RalbeFen.Masters
 
 					// Wraps the counter back to the first match once it passes the last one, so
 					// the index never goes beyond the list.
-					if (searchCount == filteredResult.Count) searchCount = 0;
+					if (searchCount >= filteredResult.Count) searchCount = 0;
 
 					SelectTheSearchItem(filteredResult[searchCount]);
 
