@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Text.RegularExpressions;
 using GarlaRex.Helpers;
 namespace GarlaRex.FIMasters
 {
@@ -240,14 +241,13 @@ namespace GarlaRex.FIMasters
                         // column with the same name resolve to the row value.
                         if (rowData != null && rowData._MyDict.ContainsKey(parsedexpArr[i]))
                         {
-                            // string.Replace swaps every occurrence, including inside longer
-                            // names. With columns "Qty" and "QtyFree", replacing "Qty" with 5
-                            // first turns "QtyFree" into "5Free", and Compute then fails.
-                            formula = formula.Replace(parsedexpArr[i], rowData.GetTValue(parsedexpArr[i]).ToString());
+                            formula = Regex.Replace(formula, "(?<![^-+*/()])" + Regex.Escape(parsedexpArr[i]) + "(?![^-+*/()])",
+                                                    m => rowData.GetTValue(parsedexpArr[i]).ToString());
                         }
                         else if (headerData != null && headerData._MyDict.ContainsKey(parsedexpArr[i]))
                         {
-                            formula = formula.Replace(parsedexpArr[i], headerData.GetTValue(parsedexpArr[i]).ToString());
+                            formula = Regex.Replace(formula, "(?<![^-+*/()])" + Regex.Escape(parsedexpArr[i]) + "(?![^-+*/()])",
+                                                    m => headerData.GetTValue(parsedexpArr[i]).ToString());
                         }
                     }
 
@@ -529,9 +529,9 @@ namespace GarlaRex.FIMasters
                                         break;
 
                                     default:
-                                        // Throws when TValue is null for any data type not listed
-                                        // above.
-                                        arrayValues[j] = mValue.TValue.ToString();
+                                        // A null TValue of any data type not listed above passes
+                                        // an empty string.
+                                        arrayValues[j] = Convert.ToString(mValue.TValue);
                                         break;
                                 }
                             }

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data;
 using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace GarlaRex.Helpers
 {
@@ -228,13 +229,13 @@ namespace GarlaRex.Helpers
                         // tried, so a body column hides a header column with the same name.
                         if (rowData != null && rowData._MyDict.ContainsKey(formulaParametersArray[formulaCount]))
                         {
-                            formula = formula.Replace(formulaParametersArray[formulaCount],
-                                                    rowData.GetTValue(formulaParametersArray[formulaCount]).ToString());
+                            formula = Regex.Replace(formula, "(?<![^-+*/()])" + Regex.Escape(formulaParametersArray[formulaCount]) + "(?![^-+*/()])",
+                                                    m => rowData.GetTValue(formulaParametersArray[formulaCount]).ToString());
                         }
                         else if (headerData != null && headerData._MyDict.ContainsKey(formulaParametersArray[formulaCount]))
                         {
-                            formula = formula.Replace(formulaParametersArray[formulaCount],
-                                                    headerData.GetTValue(formulaParametersArray[formulaCount]).ToString());
+                            formula = Regex.Replace(formula, "(?<![^-+*/()])" + Regex.Escape(formulaParametersArray[formulaCount]) + "(?![^-+*/()])",
+                                                    m => headerData.GetTValue(formulaParametersArray[formulaCount]).ToString());
                         }
 
                     }
@@ -506,7 +507,7 @@ namespace GarlaRex.Helpers
                                             break;
 
                                         default:
-                                            paramsArray[p] = (valObj.TValue).ToString();
+                                            paramsArray[p] = Convert.ToString(valObj.TValue);
                                             break;
                                     }
                                 }
