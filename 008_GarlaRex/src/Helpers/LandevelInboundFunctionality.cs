@@ -66,7 +66,7 @@ namespace GarlaRex.Helpers
 
         /// <summary>
         /// Finds every field whose parameter list names the member and recalculates each of them. A
-        /// field that lists itself would be picked up again on its own change.
+        /// field that lists itself is not picked up again on its own change.
         /// </summary>
         private void InboundProcess(FTransDynamicData rowData, string member)
         {
@@ -78,7 +78,7 @@ namespace GarlaRex.Helpers
                     {
                         if (!String.IsNullOrEmpty(member))
                         {
-                            var _Dict = rowData._MyDict.Where(pair => pair.Value != null && pair.Value.InboundColFunParameters != null && pair.Value.InboundColFunParameters.Count() > 0 && pair.Value.InboundColFunParameters.Contains(member));
+                            var _Dict = rowData._MyDict.Where(pair => pair.Key != member && pair.Value != null && pair.Value.InboundColFunParameters != null && pair.Value.InboundColFunParameters.Count() > 0 && pair.Value.InboundColFunParameters.Contains(member));
                             if (_Dict != null)
                             {
                                 // Materialised into a dictionary so the loop below works on a
@@ -126,7 +126,7 @@ namespace GarlaRex.Helpers
                 {
                     // Combo-type fields pass the selected Id as a string, numeric types pass
                     // decimal or int results, and anything else passes its text. A default-typed
-                    // field with a null value throws here.
+                    // field with a null value leaves the slot null.
                     switch (isValueExists.DataType)
                     {
                         case "Combo":
@@ -155,7 +155,7 @@ namespace GarlaRex.Helpers
                             values[i] = new GetValuesOfDict().GetIntResultOfMember(isValueExists.TValue);
                             break;
                         default:
-                            values[i] = isValueExists.TValue.ToString();
+                            values[i] = isValueExists.TValue != null ? isValueExists.TValue.ToString() : null;
                             break;
                     }
                 }
