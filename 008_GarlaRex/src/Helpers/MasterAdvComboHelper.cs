@@ -124,7 +124,7 @@ namespace GarlaRex.Helpers
 
                                     if (LoginUserOptions.AdvMasterFiltering)
                                     {
-                                        currentCBTextBox.Text = selectedText + e.Text.Trim();
+                                        currentCBTextBox.Text = selectedText + e.Text;
                                     }
                                     else
                                     {
@@ -217,7 +217,7 @@ namespace GarlaRex.Helpers
 
                                     if (LoginUserOptions.AdvMasterFiltering)
                                     {
-                                        currentCBTextBox.Text = text + e.Text.Trim();
+                                        currentCBTextBox.Text = text + e.Text;
                                     }
                                     else
                                     {
@@ -235,7 +235,7 @@ namespace GarlaRex.Helpers
                                 {
                                      if (LoginUserOptions.AdvMasterFiltering)
                                     {
-                                        currentCBTextBox.Text = text + e.Text.Trim();
+                                        currentCBTextBox.Text = text + e.Text;
                                     }
                                     else
                                     {
@@ -293,7 +293,7 @@ namespace GarlaRex.Helpers
                         }
                         else
                         {
-                            newText = newText.Remove(newText.Length - 1).ToString();
+                            newText = newText.Remove(selectedLength - 1, 1).ToString();
                         }
 
                         List<PartyMstData> pList = new List<PartyMstData>();
@@ -372,6 +372,10 @@ namespace GarlaRex.Helpers
                         {
                             senderCB.ItemsSource = pList;
                         }
+                        else
+                        {
+                            senderCB.ItemsSource = new List<PartyMstData>();
+                        }
 
                         if (senderCB.HasItems)
                         {
@@ -388,6 +392,7 @@ namespace GarlaRex.Helpers
 
                             currentCBTextBox.SelectAll();
 
+                            e.CancelCommand();
                             e.Handled = true;
                         }
                         else
@@ -395,6 +400,7 @@ namespace GarlaRex.Helpers
                             if (LoginUserOptions.AdvMasterFiltering)
                             {
                                 currentCBTextBox.Text = text.Trim();
+                                e.CancelCommand();
                             }
                             else
                             {
