@@ -631,9 +631,8 @@ namespace RalbeFen
                         }
                         else
                         {
-                            // With no selection, one character before the end is dropped. An empty
-                            // text makes Remove throw, which the catch swallows.
-                            searchString = (searchString.Remove(searchString.Length - 1)).ToString();
+                            // With no selection, the character before the caret is dropped.
+                            searchString = charat > 0 ? searchString.Remove(charat - 1, 1) : searchString;
                         }
 
                         List<MstType> revisedMstTypelist = objList as List<MstType>;

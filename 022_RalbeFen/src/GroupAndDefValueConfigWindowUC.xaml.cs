@@ -458,9 +458,8 @@ namespace RalbeFen
                         }
                         else
                         {
-                            // With no selection the last character is removed, whatever the caret
-                            // position.
-                            textstr = textstr.Remove(textstr.Length - 1).ToString();
+                            // With no selection the character before the caret is removed.
+                            textstr = SelectionStart > 0 ? textstr.Remove(SelectionStart - 1, 1) : textstr;
                         }
                         // The list is searched again with the shortened prefix so it widens as
                         // characters are removed.

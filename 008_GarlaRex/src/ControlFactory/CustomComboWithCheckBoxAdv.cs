@@ -262,7 +262,7 @@ public class CustomComboWithCheckBoxAdv : ComboBox
                                     }
                                     if (ccb.HasItems)
                                     {
-                                        txt.Text = newTextIndex + e.Text.Trim();
+                                        txt.Text = newTextIndex + e.Text;
                                         txt.SelectAll();
                                         txt.Select(selectionIndex + 1, txt.Text.Length);
                                         txt.SelectionStart = selectionIndex + 1;
@@ -344,7 +344,7 @@ public class CustomComboWithCheckBoxAdv : ComboBox
                                     }
                                     if (ccb.HasItems)
                                     {
-                                        txt.Text = textString + e.Text.Trim();
+                                        txt.Text = textString + e.Text;
                                         txt.SelectAll();
                                         txt.Select(selectionIndex + 1, txt.Text.Length);
                                         txt.SelectionStart = selectionIndex + 1;
@@ -354,7 +354,7 @@ public class CustomComboWithCheckBoxAdv : ComboBox
                                     {
                                         // Even with no matches the typed text is kept and the
                                         // caret moved past it, so the user can go on editing.
-                                        txt.Text = textString + e.Text.Trim();
+                                        txt.Text = textString + e.Text;
                                         txt.SelectionStart = selectionIndex + 1;
                                         e.Handled = true;
                                     }
@@ -385,8 +385,8 @@ public class CustomComboWithCheckBoxAdv : ComboBox
         }
 
         /// <summary>
-        /// Back and Delete are handled alike. Both shorten the text from the end or from the
-        /// selection, never at the caret's right-hand side.
+        /// Back and Delete both cut the text at the selection start when text is selected. Without
+        /// a selection Back removes the character before the caret and Delete the one after it.
         /// </summary>
         private void comboCheckBox_PreviewKeyDown(object sender, KeyEventArgs e)
         {
@@ -417,9 +417,10 @@ public class CustomComboWithCheckBoxAdv : ComboBox
                             }
                             else
                             {
-                                // Without a selection the last character is removed whatever the
-                                // caret position, so "abc" becomes "ab".
-                                finalString = finalString.Remove(finalString.Length - 1).ToString();
+                                // Without a selection Backspace removes the character before the
+                                // caret and Delete the one after it.
+                                int at = e.Key == Key.Delete ? selectionIndex : selectionIndex - 1;
+                                finalString = at >= 0 && at < finalString.Length ? finalString.Remove(at, 1) : finalString;
                             }
                             List<ReportSelectionCommonMstData> checkboxList = ccb.ItemsSource as List<ReportSelectionCommonMstData>;
                             if (checkboxList != null)

@@ -685,7 +685,7 @@ namespace GarlaRex.Helpers
             catch { }
         }
         /// <summary>
-        /// On Backspace, drops the selected tail or the last character and refilters the product
+        /// On Backspace, drops the selected tail or the character before the caret and refilters the product
         /// list the same way as typing does.
         /// </summary>
         public void ComboMastersPreviewKeyDownForProductsByParty(LandevelEnums.MstTypeId typeId, ComboBox senderCB, KeyEventArgs e,
@@ -718,9 +718,9 @@ namespace GarlaRex.Helpers
                         }
                         else
                         {
-                            // An empty box makes Remove(-1) throw, which the catch swallows, so
-                            // Backspace in an empty box does nothing here.
-                            text = text.Remove(text.Length - 1).ToString();
+                            // The character before the caret is removed; at the start of the box
+                            // the text stays as it is.
+                            text = selectionStartIndex > 0 ? text.Remove(selectionStartIndex - 1, 1) : text;
                         }
                         List<CommonMstData> voucherSeriesList = objList as List<CommonMstData>;
                         if (voucherSeriesList != null)

@@ -53,9 +53,9 @@ namespace GarlaRex.Helpers
                         }
                         else
                         {
-                            // With no selection, the last character is removed whatever the caret
-                            // position is. For example, "Cash" becomes "Cas".
-                            text = text.Remove(text.Length - 1).ToString();
+                            // With no selection, the character before the caret is removed. For
+                            // example, "Cash" with the caret at 2 becomes "Csh".
+                            text = pos > 0 ? text.Remove(pos - 1, 1) : text;
                         }
                         object itemsSource = senderCB.ItemsSource;
                         if (itemsSource is List<PartyMstData>)
@@ -270,7 +270,7 @@ namespace GarlaRex.Helpers
                         }
                         else
                         {
-                            text = text.Remove(text.Length - 1).ToString();
+                            text = pos > 0 ? text.Remove(pos - 1, 1) : text;
                         }
                         object itemsSource = senderCB.ItemsSource;
                         if (itemsSource is List<PartyMstData>)
@@ -708,8 +708,7 @@ namespace GarlaRex.Helpers
                                     senderCB.SelectedIndex = 0;
                                     if (LoginUserOptions.AdvMasterFiltering)
                                     {
-                                        // Trim applies only to e.Text, not to filterText.
-                                        combotext.Text = filterText + e.Text.Trim();
+                                        combotext.Text = filterText + e.Text;
                                     }
                                     else
                                     {
@@ -902,7 +901,7 @@ namespace GarlaRex.Helpers
                                     senderCB.SelectedIndex = 0;
                                     if (LoginUserOptions.AdvMasterFiltering)
                                     {
-                                        combotext.Text = existText + e.Text.Trim();
+                                        combotext.Text = existText + e.Text;
                                     }
                                     else
                                     {
@@ -926,7 +925,7 @@ namespace GarlaRex.Helpers
                                         // With no matches and AdvMasterFiltering on, the box still
                                         // shows the full typed text. Otherwise it falls back to
                                         // ComboBox.Text.
-                                        combotext.Text = existText + e.Text.Trim();
+                                        combotext.Text = existText + e.Text;
                                     }
                                     else
                                     {
@@ -1220,7 +1219,7 @@ namespace GarlaRex.Helpers
                                     senderCB.SelectedIndex = 0;
                                     if (LoginUserOptions.AdvMasterFiltering)
                                     {
-                                        combotext.Text = filterText + e.Text.Trim();
+                                        combotext.Text = filterText + e.Text;
                                     }
                                     else
                                     {
@@ -1399,7 +1398,7 @@ namespace GarlaRex.Helpers
                                     senderCB.SelectedIndex = 0;
                                     if (LoginUserOptions.AdvMasterFiltering)
                                     {
-                                        combotext.Text = existText + e.Text.Trim();
+                                        combotext.Text = existText + e.Text;
                                     }
                                     else
                                     {
@@ -1420,7 +1419,7 @@ namespace GarlaRex.Helpers
                                 {
                                     if (LoginUserOptions.AdvMasterFiltering)
                                     {
-                                        combotext.Text = existText + e.Text.Trim();
+                                        combotext.Text = existText + e.Text;
                                     }
                                     else
                                     {
@@ -1598,8 +1597,8 @@ namespace GarlaRex.Helpers
         }
 
         /// <summary>
-        /// Paste handling. ItemsSource is replaced only when the lookup returns rows, so a paste
-        /// with no matches keeps the previous list. Item and report-selection lists are never
+        /// Paste handling. ItemsSource is replaced by the lookup's rows, so a paste with no matches
+        /// leaves the list empty. Item and report-selection lists are never
         /// reloaded here. Common masters are looked up only when a branch with an Id greater than 0
         /// is given. Party lookups use the non-finance call.
         /// </summary>
@@ -1625,7 +1624,7 @@ namespace GarlaRex.Helpers
                         {
                             List<PartyMstData> lstData = new List<PartyMstData>();
                             List<PartyMstData> sourceData = lh.GetPartyMstListWithProperties(typeIdList, masterType, text);
-                            if (sourceData != null && sourceData.Count > 0)
+                            if (sourceData != null)
                             {
                                 lstData = sourceData;
                                 senderCB.ItemsSource = lstData;
@@ -1634,7 +1633,7 @@ namespace GarlaRex.Helpers
                         else if (itemsSource is List<MstType>)
                         {
                             List<MstType> lstData = GetItemMstDataListByMstTypeDataFormat(typeIdList, masterType, text, 0);
-                            if (lstData != null && lstData.Count > 0)
+                            if (lstData != null)
                             {
                                 senderCB.ItemsSource = lstData;
                             }
@@ -1644,7 +1643,7 @@ namespace GarlaRex.Helpers
                             if (branch != null && branch.Id > 0)
                             {
                                 List<CommonMstData> lstData = GetItemMstDataListByCommonMstDataFormatForBranchWise(typeIdList, masterType, text, 0, branch.Id);
-                                if (lstData != null && lstData.Count > 0)
+                                if (lstData != null)
                                 {
                                     // The voucher-series prefix check uses the raw pasted text,
                                     // without the "%" signs.
@@ -1669,8 +1668,9 @@ namespace GarlaRex.Helpers
                             }
 
                             combotext.SelectAll();
-                            // Marking the event handled cancels the default paste, because the box
+                            // Cancelling the command stops the default paste, because the box
                             // text has already been set here.
+                            e.CancelCommand();
                             e.Handled = true;
                         }
                         else
@@ -1678,6 +1678,7 @@ namespace GarlaRex.Helpers
                             // With no items, ComboBox.Text becomes the pasted text untrimmed. This
                             // differs from PartyComboBoxPastingTextInput.
                             senderCB.Text = pasteText;
+                            e.CancelCommand();
                             e.Handled = true;
                         }
                         senderCB.IsDropDownOpen = true;
@@ -1730,7 +1731,7 @@ namespace GarlaRex.Helpers
                         {
                             List<PartyMstData> lstData = new List<PartyMstData>();
                             List<PartyMstData> sourceData = lh.GetPartyMstListWithProperties(typeIdList, masterType, text);
-                            if (sourceData != null && sourceData.Count > 0)
+                            if (sourceData != null)
                             {
                                 lstData = sourceData;
                                 senderCB.ItemsSource = lstData;
@@ -1739,7 +1740,7 @@ namespace GarlaRex.Helpers
                         else if (itemsSource is List<MstType>)
                         {
                             List<MstType> lstData = GetItemMstDataListByMstTypeDataFormat(typeIdList, masterType, text, 0);
-                            if (lstData != null && lstData.Count > 0)
+                            if (lstData != null)
                             {
                                 senderCB.ItemsSource = lstData;
                             }
@@ -1747,7 +1748,7 @@ namespace GarlaRex.Helpers
                         else if (itemsSource is List<CommonMstData>)
                         {
                             List<CommonMstData> lstData = GetItemMstDataListByCommonMstDataFormat(typeIdList, masterType, text, 0);
-                            if (lstData != null && lstData.Count > 0)
+                            if (lstData != null)
                             {
                                 if (masterType.Equals(MasterType.VoucherSeries))
                                     senderCB.ItemsSource = lstData.Where(x => x.VoucherSeriesText.StartsWith(pasteText, StringComparison.CurrentCultureIgnoreCase)).ToList().Take(50).ToList();
@@ -1769,15 +1770,18 @@ namespace GarlaRex.Helpers
                             }
 
                             combotext.SelectAll();
+                            e.CancelCommand();
                             e.Handled = true;
                         }
                         else
                         {
                             // The box shows the trimmed pasted text only with AdvMasterFiltering
-                            // on. Otherwise it shows ComboBox.Text.
+                            // on, and the default paste is cancelled. Otherwise it shows
+                            // ComboBox.Text and the default paste inserts the pasted text.
                             if (LoginUserOptions.AdvMasterFiltering)
                             {
                                 combotext.Text = pasteText.Trim();
+                                e.CancelCommand();
                             }
                             else
                             {

@@ -256,9 +256,8 @@ namespace RalbeFen.PayRoll
                         }
                         else
                         {
-                            // With no selection the last character is removed whatever the caret
-                            // position; an empty box throws here and the catch swallows it.
-                            finalText = finalText.Remove(finalText.Length - 1).ToString();
+                            // With no selection the character before the caret is removed.
+                            finalText = selStrt > 0 ? finalText.Remove(selStrt - 1, 1) : finalText;
                         }
                         List<CommonMstData> employeeList = objList as List<CommonMstData>;
                         if (employeeList != null)

@@ -311,7 +311,7 @@ namespace ZendaVan.BriroRen.TransHelper
                                         combo.SelectedIndex = 0;
                                         if (LoginUserOptions.AdvMasterFiltering)
                                         {
-                                            textbox.Text = fulltext + e.Text.Trim();
+                                            textbox.Text = fulltext + e.Text;
                                         }
                                         else
                                         {
@@ -389,7 +389,7 @@ namespace ZendaVan.BriroRen.TransHelper
                                         combo.SelectedIndex = 0;
                                         if (LoginUserOptions.AdvMasterFiltering)
                                         {
-                                            textbox.Text = fullText + e.Text.Trim();
+                                            textbox.Text = fullText + e.Text;
                                         }
                                         else
                                         {
@@ -404,7 +404,7 @@ namespace ZendaVan.BriroRen.TransHelper
                                     {
                                         if (LoginUserOptions.AdvMasterFiltering)
                                         {
-                                            textbox.Text = fullText + e.Text.Trim();
+                                            textbox.Text = fullText + e.Text;
                                         }
                                         else
                                         {
@@ -471,9 +471,8 @@ namespace ZendaVan.BriroRen.TransHelper
                             }
                             else
                             {
-                                // Without a selection, the last character is removed wherever the
-                                // caret is.
-                                combotext = combotext.Remove(combotext.Length - 1).ToString();
+                                // Without a selection, the character before the caret is removed.
+                                combotext = cursorPosition > 0 ? combotext.Remove(cursorPosition - 1, 1) : combotext;
                             }
                             var searchCategories = GetComboboxListByTypeId(colData, combotext);
                             // ItemsSource is replaced only when the search returned a list. A null

@@ -310,7 +310,7 @@ namespace ZendaVan.FIMasters.Helpers
                                         mstCombo.SelectedIndex = 0;
                                         if (LoginUserOptions.AdvMasterFiltering)
                                         {
-                                            mColText.Text = manualTypedText + e.Text.Trim();
+                                            mColText.Text = manualTypedText + e.Text;
                                         }
                                         else
                                         {
@@ -374,7 +374,7 @@ namespace ZendaVan.FIMasters.Helpers
                                         mstCombo.SelectedIndex = 0;
                                         if (LoginUserOptions.AdvMasterFiltering)
                                         {
-                                            mColText.Text = oldText + e.Text.Trim();
+                                            mColText.Text = oldText + e.Text;
                                         }
                                         else
                                         {
@@ -389,7 +389,7 @@ namespace ZendaVan.FIMasters.Helpers
                                     {
                                         if (LoginUserOptions.AdvMasterFiltering)
                                         {
-                                            mColText.Text = oldText + e.Text.Trim();
+                                            mColText.Text = oldText + e.Text;
                                         }
                                         else
                                         {
@@ -426,7 +426,7 @@ namespace ZendaVan.FIMasters.Helpers
 
         /// <summary>
         /// Backspace recomputes the filter. With a selection, the text is cut at the caret, which
-        /// is usually the auto-completed tail. Without one, the last character is dropped.
+        /// is usually the auto-completed tail. Without one, the character before the caret is dropped.
         /// </summary>
         public void CustomComboPreviewKeyDown(object sender, KeyEventArgs e)
         {
@@ -459,9 +459,9 @@ namespace ZendaVan.FIMasters.Helpers
                             }
                             else
                             {
-                                // Removing from an empty text throws; the exception is swallowed
-                                // by the empty catch, so backspace then does nothing.
-                                oldText = oldText.Remove(oldText.Length - 1).ToString();
+                                // The character before the caret is removed; at the start the
+                                // text stays as it is.
+                                oldText = curIndex > 0 ? oldText.Remove(curIndex - 1, 1) : oldText;
                             }
 
                            
