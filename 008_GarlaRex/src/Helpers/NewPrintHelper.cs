@@ -1163,9 +1163,8 @@ namespace GarlaRex.Helpers
                                                     companyTextBlock.SetValue(StackPanel.MarginProperty,
                                                         new System.Windows.Thickness(horiMargin, 0, 0, 0));
 
-                                                    // Width must be present whenever Left is, or the
-                                                    // right-edge update throws.
-                                                    _left = Convert.ToDouble(dataXele.Attribute("Left").Value) + Convert.ToDouble(dataXele.Attribute("Width").Value);
+                                                    // A missing Width counts as 0.
+                                                    _left = Convert.ToDouble(dataXele.Attribute("Left").Value) + (dataXele.Attribute("Width") != null ? Convert.ToDouble(dataXele.Attribute("Width").Value) : 0);
                                                 }
 
                                                 childpanel.AppendChild(companyTextBlock);
@@ -1199,7 +1198,7 @@ namespace GarlaRex.Helpers
                                                     double _horiMargin = Convert.ToDouble(dataXele.Attribute("Left").Value) - _left;
                                                     textBlock.SetValue(TextBlock.MarginProperty,
                                                         new System.Windows.Thickness(_horiMargin, 0, 0, 0));
-                                                    _left = Convert.ToDouble(dataXele.Attribute("Left").Value) + Convert.ToDouble(dataXele.Attribute("Width").Value);
+                                                    _left = Convert.ToDouble(dataXele.Attribute("Left").Value) + (dataXele.Attribute("Width") != null ? Convert.ToDouble(dataXele.Attribute("Width").Value) : 0);
                                                 }
                                             }
 
@@ -1255,7 +1254,7 @@ namespace GarlaRex.Helpers
                                                 textBlock.SetValue(TextBlock.MarginProperty,
                                                     new System.Windows.Thickness(_horiMargin, 0, 0, 0));
 
-                                                _left = Convert.ToDouble(dataXele.Attribute("Left").Value) + Convert.ToDouble(dataXele.Attribute("Width").Value);
+                                                _left = Convert.ToDouble(dataXele.Attribute("Left").Value) + (dataXele.Attribute("Width") != null ? Convert.ToDouble(dataXele.Attribute("Width").Value) : 0);
                                             }
 
                                             childpanel.AppendChild(textBlock);
@@ -2111,7 +2110,7 @@ namespace GarlaRex.Helpers
                 if (w._data.Landscape == 0)
                 {
                     printFormatSyntaxStr = " <PrintFormatData>  <PrintFomat EntityId='1' MenuItemId='2130' MenuItemName='2130' PrintFormatName='SI 1' PrintMode='LaserPrint'" +
-                    " DefaultPrinter='" + printer + "' NoOfCopies='1' IsDefault='1' UserId='1'>  <PrintFormat>  <PrintFormatData MenuItemId='2516' MenuItemName='2516'" +
+                    " DefaultPrinter='" + System.Security.SecurityElement.Escape(printer) + "' NoOfCopies='1' IsDefault='1' UserId='1'>  <PrintFormat>  <PrintFormatData MenuItemId='2516' MenuItemName='2516'" +
                     " PrintFormatName='design1' PrintMode='LaserPrint' DefaultPrinter='Microsoft XPS Document Writer' NoOfCopies='1' IsDefault='1' UserId='1' FixedBody='0'" +
                     " PrintTwoCopiesInTheSamePage='0' ShouldNotPrintHeaderOnEveryPage='0' FooterShouldPrintOnEveryPage='0' PrintFooterOnLastPageWhereFooterDesigned='0'" +
                     " PageHeight='1056' PageWidth='816' Left='0' Top='0' Right='0'" +
@@ -2128,7 +2127,7 @@ namespace GarlaRex.Helpers
                     // Landscape swaps the page height and width of the portrait skeleton and adds
                     // Landscape='1'.
                     printFormatSyntaxStr = " <PrintFormatData>  <PrintFomat EntityId='1' MenuItemId='2130' MenuItemName='2130' PrintFormatName='SI 1' PrintMode='LaserPrint'" +
-                  " DefaultPrinter='" + printer + "' NoOfCopies='1' IsDefault='1' UserId='1'>  <PrintFormat>  <PrintFormatData MenuItemId='2516' MenuItemName='2516'" +
+                  " DefaultPrinter='" + System.Security.SecurityElement.Escape(printer) + "' NoOfCopies='1' IsDefault='1' UserId='1'>  <PrintFormat>  <PrintFormatData MenuItemId='2516' MenuItemName='2516'" +
                   " PrintFormatName='design1' PrintMode='LaserPrint' DefaultPrinter='Microsoft XPS Document Writer' NoOfCopies='1' IsDefault='1' UserId='1' FixedBody='0'" +
                   " PrintTwoCopiesInTheSamePage='0' ShouldNotPrintHeaderOnEveryPage='0' FooterShouldPrintOnEveryPage='0' PrintFooterOnLastPageWhereFooterDesigned='0' Landscape='1'" +
                   " PageHeight='816' PageWidth='1056' Left='0' Top='0' Right='0'" +
