@@ -367,9 +367,11 @@ namespace GarlaRex.Helpers
                 }
                 else
                 {
+                    PrintWorker pw = new PrintWorker();
                     foreach (string designName in pow.SelectedDesignNameList)
                     {
                         XElement printFormXEle = poList.ToList().Where(x => x.PrintFormatName.Equals(designName)).ToList()[0].PrintFormatDataXEle;
+                        var headerXEle = pw.UpdatePrintXML(headerDataObj, bodyDataObj, footerDataObj, printFormXEle, poList.First(x => x.PrintFormatName.Equals(designName)).DefaultPrinter);
                     }
                 }
             }
