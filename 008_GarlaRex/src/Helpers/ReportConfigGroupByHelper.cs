@@ -244,7 +244,7 @@ namespace GarlaRex.Helpers
                     // relies on the current culture reading its own date text.
                     return Convert.ToDateTime(prop.GetValue(obj, null).ToString()).ToString("dd-MM-yyyy");
                 }
-                return prop.GetValue(obj, null).ToString();
+                return Convert.ToString(prop.GetValue(obj, null));
             }
             else
                 return String.Empty;
@@ -295,7 +295,7 @@ namespace GarlaRex.Helpers
                 {
                     return Convert.ToDateTime(prop.GetValue(obj, null).ToString()).ToString("dd-MM-yyyy");
                 }
-                return prop.GetValue(obj, null).ToString();
+                return Convert.ToString(prop.GetValue(obj, null));
             }
             else
                 return String.Empty;
@@ -1696,10 +1696,20 @@ namespace GarlaRex.Helpers
             {
                 if (filterationstr != null && filterationstr.Count() > 0)
                 {
+                    // Counts "(" tokens with no operator before them, whose groups are read in
+                    // this pass; any other ")" closes the group this pass was called for.
+                    int openGroups = 0;
                     for (; i < filterationstr.Length; i++)
                     {
                         if (!string.IsNullOrEmpty(filterationstr[i]))
                         {
+                            if (filterationstr[i].Contains("Operator=)"))
+                            {
+                                if (openGroups == 0)
+                                    break;
+                                openGroups--;
+                                continue;
+                            }
                             string bindingMemberStr = string.Empty;
                             string criteriaStr = string.Empty;
                             string valueStr = string.Empty;
@@ -1758,10 +1768,10 @@ namespace GarlaRex.Helpers
                                     else
                                     {
                                         i++;
-                                        // After an "And", the "or" group is evaluated on the rows
-                                        // already accepted. Rows that are also in andFilteredList
+                                        // After an "And", the "or" group is evaluated on the "or"
+                                        // pool. Rows that are also in andFilteredList
                                         // are then dropped from its result before it is appended.
-                                        var orFilteredListMemeber = GetAdvanceFilterList(innerMemberStr, andFilteredList, i, out i);
+                                        var orFilteredListMemeber = GetAdvanceFilterList(innerMemberStr, orFilteredList, i, out i);
                                         if (andFilteredList != null && andFilteredList.Count() > 0)
                                         {
                                             if (orFilteredListMemeber != null && orFilteredListMemeber.Count() > 0)
@@ -1775,6 +1785,8 @@ namespace GarlaRex.Helpers
                                         andFilteredList.AddRange(orFilteredListMemeber);
                                     }
                                 }
+                                else
+                                    openGroups++;
                             }
                             else
                             {
@@ -1953,10 +1965,9 @@ namespace GarlaRex.Helpers
             }
             else if (criteria.Equals("Doesn'tcontains"))
             {
-                // This compares the whole property value against the string with object.Equals. It
-                // is not a substring test and is not case-insensitive, so only rows whose value is
-                // exactly the given string are dropped.
-                filteredList = reportDataXeleList.Where(x => !x.GetType().GetProperty(bindingMember).GetValue(x, null).Equals(value)).ToList();
+                // Lower-cased substring test, so rows whose value contains the given text are
+                // dropped.
+                filteredList = reportDataXeleList.Where(x => !x.GetType().GetProperty(bindingMember).GetValue(x, null).ToString().ToLower().Contains(value.ToLower())).ToList();
             }
             return filteredList;
         }
@@ -2056,9 +2067,8 @@ namespace GarlaRex.Helpers
             }
             else if (data.Criteria.Equals("Doesn't contains"))
             {
-                // Same whole-value Equals comparison as the advanced "Doesn'tcontains", not a
-                // substring test.
-                filteredList = reportDataXeleList.Where(x => !x.GetType().GetProperty(data.BindingMember).GetValue(x, null).Equals(data.Value)).ToList();
+                // Same lower-cased substring test as the advanced "Doesn'tcontains".
+                filteredList = reportDataXeleList.Where(x => !x.GetType().GetProperty(data.BindingMember).GetValue(x, null).ToString().ToLower().Contains(data.Value.ToLower())).ToList();
             }
             return filteredList;
         }
