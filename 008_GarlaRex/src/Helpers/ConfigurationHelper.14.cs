@@ -403,10 +403,9 @@ namespace GarlaRex.Helpers
             decimal sum = 0;
             foreach (var item in list)
             {
-                // Empty strings are skipped. A null property value throws on ToString. For
-                // example, "12.5", "" and "3" give "15.5". Text that does not parse as a number
-                // throws FormatException.
-                string s = item.GetType().GetProperty(str).GetValue(item, null).ToString();
+                // Empty strings and null values are skipped. For example, "12.5", "" and "3"
+                // give "15.5". Text that does not parse as a number throws FormatException.
+                string s = Convert.ToString(item.GetType().GetProperty(str).GetValue(item, null));
                 if (!string.IsNullOrEmpty(s))
                     sum = Convert.ToDecimal(s) + sum;
             }

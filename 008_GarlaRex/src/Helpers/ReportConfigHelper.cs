@@ -106,10 +106,11 @@ namespace GarlaRex.Helpers
             // matches what the user sees.
             for (int i = 0; i < gc.dgReport.VisibleRowCount; i++)
             {
-                var rowdata = gc.dgReport.GetRow(i) as dynamic;
-                if (rowdata != null)
+                int rowHandle = gc.dgReport.GetRowHandleByVisibleIndex(i);
+                var rowdata = gc.dgReport.GetRow(rowHandle) as dynamic;
+                if (rowdata != null && !gc.dgReport.IsGroupRowHandle(rowHandle))
                 {
-                    filteredData.Add(gc.dgReport.GetRow(i));
+                    filteredData.Add(rowdata);
                 }
             }
             // Only the first footer object is filled with totals; any further footer objects are
@@ -304,8 +305,7 @@ namespace GarlaRex.Helpers
         }
 
         /// <summary>
-        /// Adds string cell values as decimals; empty strings are skipped but a null cell throws on
-        /// ToString.
+        /// Adds string cell values as decimals; empty strings and null cells are skipped.
         /// </summary>
         private string GetMemberSumOfValue(List<object> list, string str)
         {
@@ -314,7 +314,7 @@ namespace GarlaRex.Helpers
             {
                 // Convert.ToDecimal uses the current culture, so the decimal separator in the
                 // stored text must match it.
-                string val = x.GetType().GetProperty(str).GetValue(x, null).ToString();
+                string val = Convert.ToString(x.GetType().GetProperty(str).GetValue(x, null));
                 if (!string.IsNullOrEmpty(val))
                     sum = Convert.ToDecimal(val) + sum;
             }
@@ -473,10 +473,11 @@ namespace GarlaRex.Helpers
             List<object> filteredList = new List<object>();
             for (int i = 0; i < dxgrid.VisibleRowCount; i++)
             {
-                var rowdata = dxgrid.GetRow(i) as dynamic;
-                if (rowdata != null)
+                int rowHandle = dxgrid.GetRowHandleByVisibleIndex(i);
+                var rowdata = dxgrid.GetRow(rowHandle) as dynamic;
+                if (rowdata != null && !dxgrid.IsGroupRowHandle(rowHandle))
                 {
-                    filteredList.Add(dxgrid.GetRow(i));
+                    filteredList.Add(rowdata);
                 }
             }
             SummaryData(filteredList, summaryData, bodyXEle, formulaXEle);
@@ -598,8 +599,9 @@ namespace GarlaRex.Helpers
                     if (config != null && config.Count() > 0)
                     {
                         // The first matching config entry sets the total flag; a match without a
-                        // Total attribute throws.
-                        reportColumn.RequiredTotal = Convert.ToInt32(config[0].Attribute("Total").Value);
+                        // Total attribute leaves it unset.
+                        if (config[0].Attribute("Total") != null)
+                            reportColumn.RequiredTotal = Convert.ToInt32(config[0].Attribute("Total").Value);
                     }
                     visibleColumnList.Add(reportColumn);
                 }
