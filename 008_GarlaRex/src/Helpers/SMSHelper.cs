@@ -214,7 +214,7 @@ namespace GarlaRex.Helpers
                             // The message is substituted before the mobile number. A message that
                             // itself contains the mobile placeholder text would therefore also
                             // have it replaced by the number.
-                            smsUrl = smsUrl.Replace("xxxfusilmsgxxx", smsMsg);
+                            smsUrl = smsUrl.Replace("xxxfusilmsgxxx", Uri.EscapeDataString(smsMsg));
                             smsUrl = smsUrl.Replace("xxxfusilmobilexxx", smsMobileColumName);
                             // The URL is built before this check, but nothing is sent when the
                             // mobile number is empty.
@@ -525,7 +525,7 @@ namespace GarlaRex.Helpers
         {
             string sendingSMSUri = smsUri;
             sendingSMSUri = sendingSMSUri.Replace("xxxfusilmobilexxx", mobileNo);
-            sendingSMSUri = sendingSMSUri.Replace("xxxfusilmsgxxx", message);
+            sendingSMSUri = sendingSMSUri.Replace("xxxfusilmsgxxx", Uri.EscapeDataString(message));
             return SendSMSUsingUrl(sendingSMSUri);
         }
 
@@ -787,7 +787,7 @@ namespace GarlaRex.Helpers
                     }
                     smsMsg = smsMsg.Trim();
                     string smsUrl = SMSURI(smsUriId);
-                    smsUrl = smsUrl.Replace("xxxfusilmsgxxx", smsMsg);
+                    smsUrl = smsUrl.Replace("xxxfusilmsgxxx", Uri.EscapeDataString(smsMsg));
                     smsUrl = smsUrl.Replace("xxxfusilmobilexxx", smsMobile);
                     // smsMobile was already checked as non-empty above, so this else branch is not
                     // reached through this path.
@@ -1051,9 +1051,9 @@ namespace GarlaRex.Helpers
                     // database call per recipient entry.
                     string smsUrl = SMSURI(smsUriId);
                     // The message is substituted first, so mobile-placeholder text inside the
-                    // message is also replaced. The message and number are inserted as they are,
-                    // with no URL encoding.
-                    smsUrl = smsUrl.Replace("xxxfusilmsgxxx", smsMsg);
+                    // message is also replaced. The message is URL-encoded and the number is
+                    // inserted as it is.
+                    smsUrl = smsUrl.Replace("xxxfusilmsgxxx", Uri.EscapeDataString(smsMsg));
                     smsUrl = smsUrl.Replace("xxxfusilmobilexxx", smsMobile);
                     // smsMobile was already checked as non-empty above, so this else branch is not
                     // reached through this path.
