@@ -147,8 +147,8 @@ namespace GarlaRex.Helpers
             }
             catch (Exception ex)
             {
-                // msh is never assigned in this class, so this handler, and every other call to
-                // msh here, would itself throw a NullReferenceException.
+                // MSGHelper is a struct, so the unassigned msh can still show the message here
+                // and in every other call to msh.
                 msh.MessageBox(MessageType.Information, ex.Message.ToString());
             }
         }
@@ -359,7 +359,7 @@ namespace GarlaRex.Helpers
         /// </summary>
         public Dictionary<string, string> GetDictionaryList()
         {
-            Dictionary<string, string> dictionaryList = new Dictionary<string, string>();
+            dictionaryList = new Dictionary<string, string>();
 
             string filePath = GetLanguageFile((int)LandevelEnums.ApplicationLanguages.Arabic);
             if (!string.IsNullOrEmpty(filePath))
@@ -392,8 +392,8 @@ namespace GarlaRex.Helpers
         }
 
         /// <summary>
-        /// This reads the instance field dictionaryList, which GetDictionaryList never fills.
-        /// GetDictionaryList returns a separate local dictionary. The match ignores case. A value
+        /// This reads the instance field dictionaryList, which GetDictionaryList fills and
+        /// returns. The match ignores case. A value
         /// that is not found, or is empty, is returned unchanged.
         /// </summary>
         public string GetTranslatedData(string value)
