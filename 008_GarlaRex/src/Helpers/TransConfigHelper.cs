@@ -30,7 +30,7 @@ namespace GarlaRex.Helpers
             List<LandevelMenuItemData> headerTransactionsList = fc.headerTransactionsList.Where(x => x.MenuItemId.Equals(fmData.MenuItemId)).ToList();
 
             // If no header transaction matches the menu item id, Transaction keeps whatever the
-            // control set, and the later MenuItemId access assumes it is not null.
+            // control set, and if that is null the dialog is not opened.
             if (headerTransactionsList != null && headerTransactionsList.Count > 0)
             {
                 fc.hData.Transaction = headerTransactionsList[0];
@@ -52,6 +52,10 @@ namespace GarlaRex.Helpers
             fc.dgBodyConfig.MinHeight = 180;
             // Runs after Transaction and UserRole are set, because it loads values for exactly
             // that menu item and role id.
+            if (fc.hData.Transaction == null)
+            {
+                return false;
+            }
             fc.GettingConfigurationValuesOfSelectedTransactionNew(fc.hData.Transaction.MenuItemId, fc.hData.UserRole.Id);
 
             CustomWindow transConfig = new CustomWindow(fc, string.Empty, "Close", "Transaction Configuration");
@@ -93,6 +97,10 @@ namespace GarlaRex.Helpers
             fc.btnClear.Visibility = Visibility.Collapsed;
             fc.dgHeaderConfig.MinHeight = 150;
             fc.dgBodyConfig.MinHeight = 180;
+            if (fc.hData.Transaction == null)
+            {
+                return false;
+            }
             fc.GettingConfigurationValuesOfSelectedTransactionNew(fc.hData.Transaction.MenuItemId, fc.hData.UserRole.Id);
             CustomWindow transConfig = new CustomWindow(fc, string.Empty, "Close", "Transaction Configuration");
             transConfig.Title = "Transaction Configuration";

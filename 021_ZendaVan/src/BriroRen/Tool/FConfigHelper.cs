@@ -146,7 +146,7 @@ namespace ZendaVan.BriroRen.Tool
         {
             GarlaRex.ControlFactory.TransactionConfiguration fTransConfigUc = new GarlaRex.ControlFactory.TransactionConfiguration(ifusilConfig as System.Windows.Controls.UserControl);
             // The transaction must be in the control's header list; if it is not and
-            // hData.Transaction stays null, the load below throws.
+            // hData.Transaction stays null, the window is not opened.
             List<FusilMenuItemData> headerTransactions = fTransConfigUc.headerTransactionsList.Where(x => x.MenuItemId.Equals(fmData.MenuItemId)).ToList();
             if(headerTransactions != null && headerTransactions.Count > 0)
             {
@@ -183,6 +183,10 @@ namespace ZendaVan.BriroRen.Tool
             fTransConfigUc.dgBodyConfig.MinHeight = 180;
             // Needs both Transaction and UserRole set above; a login role missing from
             // headerUserslist leaves UserRole unset and throws here.
+            if (fTransConfigUc.hData.Transaction == null)
+            {
+                return;
+            }
             fTransConfigUc.GettingConfigurationValuesOfSelectedTransactionNew(fTransConfigUc.hData.Transaction.MenuItemId,
                     fTransConfigUc.hData.UserRole.Id);
 
