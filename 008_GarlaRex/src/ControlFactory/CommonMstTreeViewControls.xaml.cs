@@ -256,8 +256,8 @@ namespace GarlaRex.ControlFactory
             newGroupMenuItem.Visibility = Visibility.Collapsed;
             newMasterMenuItem.Visibility = Visibility.Collapsed;
             editMenuItem.Visibility = Visibility.Visible;
-            // Shown for admin users only; for others the previous visibility stays.
-            if (UserValidationHelper.ValidationForAdminUser())
+            // Shown for admin users and role id 2; for others the previous visibility stays.
+            if (UserValidationHelper.ValidationForAdminUser() || LoginUserSession._userRoleId == 2)
             {
                 inactiveMenuItem.Visibility = Visibility.Visible;
             }
@@ -397,7 +397,7 @@ namespace GarlaRex.ControlFactory
 
                     // Wraps the step counter back to the first match once it passes the last, so
                     // the index used below stays in range.
-                    if (searchCount == searchList.Count)
+                    if (searchCount >= searchList.Count)
                     {
                         searchCount = 0;
                     }
@@ -466,9 +466,9 @@ namespace GarlaRex.ControlFactory
         {
             if (_iMasterTreeViewProp != null)
             {
-                if (masterTreeView.SelectedItem != null)
+                if (masterTreeView.SelectedItem != null && e.Key == Key.F2)
                 {
-                    // Any key pressed while an item is selected starts the rename process.
+                    // Pressing F2 while an item is selected starts the rename process.
                     mch.MasterRenameMenuItemProcess(this, _groupList);
                     int result = _iMasterTreeViewProp.RenameMaster();
                 }

@@ -296,9 +296,9 @@ namespace GarlaRex.Rules
             newMasterMenuItem.Visibility = Visibility.Collapsed;
             editMenuItem.Visibility = Visibility.Visible;
 
-            // Only admins get Inactive shown here. For others the visibility is left as it was,
+            // Admins and role id 2 get Inactive shown here. For others the visibility is left as it was,
             // which may be collapsed from the constructor or from an earlier right-click.
-            if (UserValidationHelper.ValidationForAdminUser())
+            if (UserValidationHelper.ValidationForAdminUser() || LoginUserSession._userRoleId == 2)
             {
                 inactiveMenuItem.Visibility = Visibility.Visible;
             }
@@ -457,10 +457,10 @@ namespace GarlaRex.Rules
                         searchCount = 0;
                     }
 
-                    // When the counter reaches the number of matches it wraps to zero, so repeated
-                    // searches for the same text cycle through every match and start over. With
-                    // three matches, the fourth search selects the first match again.
-                    if (searchCount == items.Count)
+                    // When the counter reaches or passes the number of matches it wraps to zero, so
+                    // repeated searches for the same text cycle through every match and start over.
+                    // With three matches, the fourth search selects the first match again.
+                    if (searchCount >= items.Count)
                     {
                         searchCount = 0;
                     }
@@ -531,10 +531,9 @@ namespace GarlaRex.Rules
         {
             if (_iMasterTreeViewProp != null)
             {
-                if (masterTreeView.SelectedItem != null)
+                if (masterTreeView.SelectedItem != null && e.Key == Key.F2)
                 {
-                    // Any key pressed while an item is selected starts the rename process, not
-                    // only a particular key.
+                    // Pressing F2 while an item is selected starts the rename process.
                     mch.MasterRenameMenuItemProcess(this, _groupList);
                     int result = _iMasterTreeViewProp.RenameMaster();
                 }
