@@ -347,7 +347,7 @@ namespace GarlaRex.Rules
             var val = _helper.GetValue(colName, _MyDict);
             if (val != null)
             {
-                return ((object)val.TValue).ToString();
+                return val.TValue == null ? String.Empty : ((object)val.TValue).ToString();
             }
             else
                 return String.Empty;
