@@ -246,9 +246,9 @@ namespace GarlaRex.Rules
             }
             else if (e.Key == Key.Escape)
             {
-                // This assumes the parent is a Panel. A parent of any other type makes this cast
-                // throw.
-                int count = ((Panel)this.Parent).Children.Count;
+                // A CustomWindow host counts as holding this control. Any other parent is assumed
+                // to be a Panel.
+                int count = this.Parent is GarlaRex.ControlFactory.CustomWindow ? 1 : ((Panel)this.Parent).Children.Count;
                 // While the window is full screen, Escape does nothing and no close prompt
                 // appears.
                 if (count > 0 && !LoginUserSession._WindowFullScreenOn)
@@ -746,6 +746,8 @@ namespace GarlaRex.Rules
                         if (fmData.CanEmail == 1) btnManualVoucher.Visibility = Visibility.Visible;
                         if (fmData.CanView == 1) btnView.Visibility = Visibility.Visible;
                         if (fmData.CanReprint == 1) btnReprint.Visibility = Visibility.Visible;
+                        if (btnUpdate.Visibility == Visibility.Visible) btnUpdate.Visibility = Visibility.Hidden;
+                        if (btnUpdatePrint.Visibility == Visibility.Visible) btnUpdatePrint.Visibility = Visibility.Hidden;
                     }
                 }
             }
