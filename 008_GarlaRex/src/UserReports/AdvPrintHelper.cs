@@ -143,22 +143,22 @@ namespace GarlaRex.UserReports
                     // DoNotShowPromptWhilePrinting set to 1. A single design with any other value
                     // makes the dialog appear whenever there is more than one design.
                     List<PrintOptionsData> donotshowpromptwhileprinting = printOptionsDataSource.Where(x => x.DoNotShowPromptWhilePrinting.Equals(1)).ToList();
-                    // Only the first design is printed here, using its own NoOfCopies. Other
-                    // designs in the list are ignored on this path.
+                    // Every design is printed here, each using its own NoOfCopies.
                     if (donotshowpromptwhileprinting.Count == printOptionsDataSource.Count)
                     {
                         //printing the all printformats
-                        for (int i = 0; i < Convert.ToInt32(printOptionsDataSource[0].NoOfCopies); i++)
+                        foreach (PrintOptionsData printOptionsData in printOptionsDataSource)
+                        for (int i = 0; i < Convert.ToInt32(printOptionsData.NoOfCopies); i++)
                         {
                             // The loop index is passed as the copy number, so copies are numbered
                             // 0, 1, 2 and so on. Body data here is not wrapped into
                             // PrintingDataObjects, unlike the dialog path below.
                             PrintWorkerNewForSyraTo printWorker1 = new PrintWorkerNewForSyraTo(headerDataObj, bodyDataObj, printVariation, i);
-                            printWorker1.FillingProcess(printOptionsDataSource[0]);
+                            printWorker1.FillingProcess(printOptionsData);
                             // Resets the IsPrinted flags after each copy, so the next copy or
                             // design prints the header, body rows and footer again. It does
                             // nothing for a single copy of a single design.
-                            GetNoOfCopiesIsPrintedData(Convert.ToInt32(printOptionsDataSource[0].NoOfCopies), printOptionsDataSource[0].PrintFormatDataXEle, printOptionsDataSource.Count);
+                            GetNoOfCopiesIsPrintedData(Convert.ToInt32(printOptionsData.NoOfCopies), printOptionsData.PrintFormatDataXEle, printOptionsDataSource.Count);
                         }
 
                     }
@@ -706,11 +706,10 @@ namespace GarlaRex.UserReports
                                                     // the gap after the previous item's right edge. For
                                                     // example, the previous item at Left 0, Width 100
                                                     // and this one at Left 150 gives a margin of 50.
-                                                    // Width must be present here, or the next line
-                                                    // throws.
+                                                    // A missing Width counts as 0.
                                                     double _left = Convert.ToDouble(dataXele.Attribute("Left").Value) - prevLeft;
                                                     textBlockFactory.SetValue(System.Windows.FrameworkElement.MarginProperty, new System.Windows.Thickness(_left, 0, 0, 0));
-                                                    prevLeft = Convert.ToDouble(dataXele.Attribute("Left").Value) + Convert.ToDouble(dataXele.Attribute("Width").Value);
+                                                    prevLeft = Convert.ToDouble(dataXele.Attribute("Left").Value) + (dataXele.Attribute("Width") != null ? Convert.ToDouble(dataXele.Attribute("Width").Value) : 0);
                                                 }
                                                 sp.AppendChild(textBlockFactory);
 
@@ -738,7 +737,7 @@ namespace GarlaRex.UserReports
                                                 {
                                                     double _left1 = Convert.ToDouble(dataXele.Attribute("Left").Value) - prevLeft;
                                                     lblFactory.SetValue(System.Windows.FrameworkElement.MarginProperty, new System.Windows.Thickness(_left1, 0, 0, 0));
-                                                    prevLeft = Convert.ToDouble(dataXele.Attribute("Left").Value) + Convert.ToDouble(dataXele.Attribute("Width").Value);
+                                                    prevLeft = Convert.ToDouble(dataXele.Attribute("Left").Value) + (dataXele.Attribute("Width") != null ? Convert.ToDouble(dataXele.Attribute("Width").Value) : 0);
 
                                                 }
                                             }
@@ -775,7 +774,7 @@ namespace GarlaRex.UserReports
                                                 {
                                                     double _left1 = Convert.ToDouble(dataXele.Attribute("Left").Value) - prevLeft;
                                                     txtBoxFactory.SetValue(System.Windows.FrameworkElement.MarginProperty, new System.Windows.Thickness(_left1, 0, 0, 0));
-                                                    prevLeft = Convert.ToDouble(dataXele.Attribute("Left").Value) + Convert.ToDouble(dataXele.Attribute("Width").Value);
+                                                    prevLeft = Convert.ToDouble(dataXele.Attribute("Left").Value) + (dataXele.Attribute("Width") != null ? Convert.ToDouble(dataXele.Attribute("Width").Value) : 0);
                                                 }
                                                 sp.AppendChild(txtBoxFactory);
                                             }
