@@ -156,9 +156,9 @@ namespace GarlaRex.UserReports
                             {
                                 decimal columnValue = 0;
                                 decimal.TryParse(dict[columnName].ToString(), out columnValue);
-                                // String.Replace swaps every occurrence of the token text, so
-                                // substituted values can also be matched by later tokens.
-                                formula = formula.Replace(formulastrings[i], dict[columnName].ToString());
+                                // String.Replace swaps every occurrence of the token text; the
+                                // substituted plain numbers hold no token letters.
+                                formula = formula.Replace(formulastrings[i], columnValue.ToString(System.Globalization.CultureInfo.InvariantCulture));
                             }
                         }
                     }
@@ -227,7 +227,9 @@ namespace GarlaRex.UserReports
                             string columnName = colParameters[colIndex];
                             if (dict.ContainsKey(columnName))
                             {
-                                formula = formula.Replace(formulastrings[i], dict[columnName].ToString());
+                                decimal columnValue = 0;
+                                decimal.TryParse(dict[columnName].ToString(), out columnValue);
+                                formula = formula.Replace(formulastrings[i], columnValue.ToString(System.Globalization.CultureInfo.InvariantCulture));
                             }
                         }
                     }
