@@ -100,10 +100,10 @@ namespace GarlaRex.UserReports
             // so dgData holds real data objects only.
             for (int i = 0; i < dgReport.VisibleRowCount; i++)
             {
-                DynamicReportDataObject data = (DynamicReportDataObject)dgReport.GetRow(i);
+                DynamicReportDataObject data = (DynamicReportDataObject)dgReport.GetRow(dgReport.GetRowHandleByVisibleIndex(i));
                 if (data != null)
                 {
-                    dgData.Add((DynamicReportDataObject)dgReport.GetRow(i));
+                    dgData.Add(data);
                 }            
             }
 
@@ -230,6 +230,7 @@ namespace GarlaRex.UserReports
                 catch
                 {
                     new CustomMessageBox(MessageType.Error, "Error while generating Excel report").ShowDialog();
+                    return string.Empty;
                 }
                 finally
                 {
@@ -547,7 +548,7 @@ namespace GarlaRex.UserReports
             }
             catch
             {
-
+                throw;
             }
 
             //for total decimal column
