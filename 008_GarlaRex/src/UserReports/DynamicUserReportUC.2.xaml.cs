@@ -8,10 +8,11 @@ namespace GarlaRex.UserReports
 	public partial class DynamicUserReportUC : UserControl
 	{
 		/// <summary>
-		/// The constructor never calls InitializeComponent, so the XAML content is not loaded.
+		/// The constructor calls InitializeComponent, so the XAML content is loaded.
 		/// </summary>
 		public DynamicUserReportUC()
 		{
+			InitializeComponent();
 		}
 	}
 }
