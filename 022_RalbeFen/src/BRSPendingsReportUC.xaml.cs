@@ -122,7 +122,9 @@ namespace RalbeFen
             list = new List<BRSReportData>();
             for (int i = 0; i < dgReport.VisibleRowCount; i++)
             {
-                list.Add(dgReport.GetRow(i) as BRSReportData);
+                int rowHandle = dgReport.GetRowHandleByVisibleIndex(i);
+                if (!dgReport.IsGroupRowHandle(rowHandle))
+                    list.Add(dgReport.GetRow(rowHandle) as BRSReportData);
             }
             this.UpdateBalances(list);
             dicList.Clear();

@@ -140,7 +140,9 @@ namespace RalbeFen
             list = new List<BillWisePartyStatementData>();
             for (int i = 0; i < dgReport.VisibleRowCount; i++)
             {
-                list.Add(dgReport.GetRow(i) as BillWisePartyStatementData);
+                int rowHandle = dgReport.GetRowHandleByVisibleIndex(i);
+                if (!dgReport.IsGroupRowHandle(rowHandle))
+                    list.Add(dgReport.GetRow(rowHandle) as BillWisePartyStatementData);
             }
             // Running balances are recomputed over only the rows still visible after filtering, in
             // grid display order, so the last visible row carries the closing balance for the

@@ -162,7 +162,9 @@ namespace RalbeFen
             list = new List<DayBookReportData>();
             for (int i = 0; i < dgReport.VisibleRowCount; i++)
             {
-                list.Add(dgReport.GetRow(i) as DayBookReportData);
+                int rowHandle = dgReport.GetRowHandleByVisibleIndex(i);
+                if (!dgReport.IsGroupRowHandle(rowHandle))
+                    list.Add(dgReport.GetRow(rowHandle) as DayBookReportData);
             }
 
             // Balances are recomputed over the visible rows only, so a filter gives running

@@ -418,11 +418,12 @@ namespace RalbeFen
                 // back null are skipped too.
                 for (int i = 0; i < dynamicReport.dgReport.VisibleRowCount; i++)
                 {
-                    var obj = dynamicReport.dgReport.GetRow(i);
-                    if (obj != null)
+                    int rowHandle = dynamicReport.dgReport.GetRowHandleByVisibleIndex(i);
+                    var obj = dynamicReport.dgReport.GetRow(rowHandle);
+                    if (obj != null && !dynamicReport.dgReport.IsGroupRowHandle(rowHandle))
                     {
 
-                        lstObj.Add(dynamicReport.dgReport.GetRow(i));
+                        lstObj.Add(obj);
 
                     }
                 }

@@ -447,7 +447,9 @@ namespace RalbeFen
             list = new List<VehicleInventoryReportData>();
             for (int i = 0; i < dgReport.VisibleRowCount; i++)
             {
-                list.Add(dgReport.GetRow(i) as VehicleInventoryReportData);
+                int rowHandle = dgReport.GetRowHandleByVisibleIndex(i);
+                if (!dgReport.IsGroupRowHandle(rowHandle))
+                    list.Add(dgReport.GetRow(rowHandle) as VehicleInventoryReportData);
             }
 
             _viewModel.UpdateBalances(list);

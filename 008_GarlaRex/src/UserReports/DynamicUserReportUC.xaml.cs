@@ -88,7 +88,10 @@ namespace GarlaRex.UserReports
 
             for (int i = 0; i < dynamicReport.dgReport.VisibleRowCount; i++)
             {
-                DynamicReportDataObject data = (DynamicReportDataObject)dynamicReport.dgReport.GetRow(i);
+                int rowHandle = dynamicReport.dgReport.GetRowHandleByVisibleIndex(i);
+                if (dynamicReport.dgReport.IsGroupRowHandle(rowHandle))
+                    continue;
+                DynamicReportDataObject data = (DynamicReportDataObject)dynamicReport.dgReport.GetRow(rowHandle);
                 if (data != null)
                 {
                     dataList.Add(data);

@@ -141,11 +141,12 @@ namespace RalbeFen.FusilDynamicReports
             list = new List<EmployeeInfoListingData>();
 
             // VisibleRowCount counts the rows that survive filtering. Where the grid is grouped,
-            // GetRow for a group-row handle may return an object that is not
-            // EmployeeInfoListingData, so "as" can add null entries to the list.
+            // group rows are skipped, so only the shown data rows are taken.
             for (int i = 0; i < dgReport.VisibleRowCount; i++)
             {
-                list.Add(dgReport.GetRow(i) as EmployeeInfoListingData);
+                int rowHandle = dgReport.GetRowHandleByVisibleIndex(i);
+                if (!dgReport.IsGroupRowHandle(rowHandle))
+                    list.Add(dgReport.GetRow(rowHandle) as EmployeeInfoListingData);
             }
 
             UpdateBalances(list);

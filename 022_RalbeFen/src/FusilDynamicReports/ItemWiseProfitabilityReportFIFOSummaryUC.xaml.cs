@@ -161,7 +161,9 @@ namespace RalbeFen.FusilDynamicReports
             // taken here is the last row on screen.
             for (int i = 0; i < dgReport.VisibleRowCount; i++)
             {
-                list.Add(dgReport.GetRow(i) as DynamicItemWiseProfitabilityReportData);
+                int rowHandle = dgReport.GetRowHandleByVisibleIndex(i);
+                if (!dgReport.IsGroupRowHandle(rowHandle))
+                    list.Add(dgReport.GetRow(rowHandle) as DynamicItemWiseProfitabilityReportData);
                 _viewModel.SummaryData(list);
             }
             // Cleared before rebuilding so a column that no longer matches anything does not keep

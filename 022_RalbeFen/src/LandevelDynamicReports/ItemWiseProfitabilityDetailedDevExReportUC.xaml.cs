@@ -152,7 +152,9 @@ namespace RalbeFen.LandevelDynamicReports
             // visible rows it runs N times and the last call, with all rows, decides the result.
             for (int i = 0; i < dgReport.VisibleRowCount; i++)
             {
-                list.Add(dgReport.GetRow(i) as DynamicItemWiseProfitabilityReportData);
+                int rowHandle = dgReport.GetRowHandleByVisibleIndex(i);
+                if (!dgReport.IsGroupRowHandle(rowHandle))
+                    list.Add(dgReport.GetRow(rowHandle) as DynamicItemWiseProfitabilityReportData);
                 this._viewModel.SummaryData(list);
             }
             // Cleared before refilling so a column no longer present in the visible rows leaves no

@@ -180,7 +180,9 @@ namespace RalbeFen.LandevelDynamicReports
             list = new List<DynamicItemWiseProfitabilityReportData>();
             for (int i = 0; i < dgReport.VisibleRowCount; i++)
             {
-                list.Add(dgReport.GetRow(i) as DynamicItemWiseProfitabilityReportData);
+                int rowHandle = dgReport.GetRowHandleByVisibleIndex(i);
+                if (!dgReport.IsGroupRowHandle(rowHandle))
+                    list.Add(dgReport.GetRow(rowHandle) as DynamicItemWiseProfitabilityReportData);
                 // The view model's summary data is refreshed once for each row added, so after the
                 // loop it has been given the complete visible list.
                 _viewModel.SummaryData(list);

@@ -361,10 +361,11 @@ namespace RalbeFen.LandevelDynamicReports
             List<object> resultantValues = new List<object>();
             for (int i = 0; i < dynamicReport.dgReport.VisibleRowCount; i++)
             {
-                object row = dynamicReport.dgReport.GetRow(i);
-                if (row != null)
+                int rowHandle = dynamicReport.dgReport.GetRowHandleByVisibleIndex(i);
+                object row = dynamicReport.dgReport.GetRow(rowHandle);
+                if (row != null && !dynamicReport.dgReport.IsGroupRowHandle(rowHandle))
                 {
-                    resultantValues.Add(dynamicReport.dgReport.GetRow(i));
+                    resultantValues.Add(row);
                 }
             }
             foreach (RetailSalesInvoicesReportData data in resultantValues)
@@ -381,10 +382,11 @@ namespace RalbeFen.LandevelDynamicReports
             List<object> resultantValues = new List<object>();
             for (int i = 0; i < dynamicReport.dgReport.VisibleRowCount; i++)
             {
-                object row = dynamicReport.dgReport.GetRow(i);
-                if (row != null)
+                int rowHandle = dynamicReport.dgReport.GetRowHandleByVisibleIndex(i);
+                object row = dynamicReport.dgReport.GetRow(rowHandle);
+                if (row != null && !dynamicReport.dgReport.IsGroupRowHandle(rowHandle))
                 {
-                    resultantValues.Add(dynamicReport.dgReport.GetRow(i));
+                    resultantValues.Add(row);
                 }
             }
             foreach (RetailSalesInvoicesReportData data in resultantValues)

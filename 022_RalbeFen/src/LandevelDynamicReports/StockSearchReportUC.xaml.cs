@@ -1530,15 +1530,16 @@ namespace RalbeFen.LandevelDynamicReports
         private List<object> filterRowsList()
         {
             List<object> localList = new List<object>();
-            // GetRow is called for each visible handle. Null results are skipped; for example,
-            // these can be group rows.
+            // GetRow is called for each visible row's handle. Group rows and null results are
+            // skipped.
             for (int i = 0; i < dynamicReport.dgReport.VisibleRowCount; i++)
             {
-                object obj = dynamicReport.dgReport.GetRow(i);
-                if (obj != null)
+                int rowHandle = dynamicReport.dgReport.GetRowHandleByVisibleIndex(i);
+                object obj = dynamicReport.dgReport.GetRow(rowHandle);
+                if (obj != null && !dynamicReport.dgReport.IsGroupRowHandle(rowHandle))
                 {
 
-                    localList.Add(dynamicReport.dgReport.GetRow(i));
+                    localList.Add(obj);
                 }
             }
             return localList;

@@ -304,7 +304,9 @@ namespace RalbeFen.Reports
             // gets an empty list and dicList stays empty.
             for (int i = 0; i < dgReport.VisibleRowCount; i++)
             {
-                list.Add(dgReport.GetRow(i) as BalancesAllReportData);
+                int rowHandle = dgReport.GetRowHandleByVisibleIndex(i);
+                if (!dgReport.IsGroupRowHandle(rowHandle))
+                    list.Add(dgReport.GetRow(rowHandle) as BalancesAllReportData);
             }
             // Filtered Items summary
             _viewModel.UpdateFooterData(list);

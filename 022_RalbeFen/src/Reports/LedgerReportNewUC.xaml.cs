@@ -141,7 +141,9 @@ namespace RalbeFen.Reports
             list = new List<LedgerReportData>();
             for (int i = 0; i < dgReport.VisibleRowCount; i++)
             {
-                list.Add(dgReport.GetRow(i) as LedgerReportData);
+                int rowHandle = dgReport.GetRowHandleByVisibleIndex(i);
+                if (!dgReport.IsGroupRowHandle(rowHandle))
+                    list.Add(dgReport.GetRow(rowHandle) as LedgerReportData);
             }
             // Running balances are recomputed over the visible rows only. If a filter hides the
             // second of three rows, the third row's balance is carried on from the first.

@@ -133,7 +133,9 @@ namespace RalbeFen.Reports
             // user can still see.
             for (int i = 0; i < dgReport.VisibleRowCount; i++)
             {
-                list.Add(dgReport.GetRow(i) as LedgerReportData);
+                int rowHandle = dgReport.GetRowHandleByVisibleIndex(i);
+                if (!dgReport.IsGroupRowHandle(rowHandle))
+                    list.Add(dgReport.GetRow(rowHandle) as LedgerReportData);
             }
             // Balances are recomputed over the filtered rows so the running balance restarts from
             // the first visible row instead of keeping values from hidden ones.

@@ -305,7 +305,9 @@ namespace RalbeFen.Reports
             list = new List<BalancesAllReportData>();
             for (int i = 0; i < dgReport.VisibleRowCount; i++)
             {
-                list.Add(dgReport.GetRow(i) as BalancesAllReportData);
+                int rowHandle = dgReport.GetRowHandleByVisibleIndex(i);
+                if (!dgReport.IsGroupRowHandle(rowHandle))
+                    list.Add(dgReport.GetRow(rowHandle) as BalancesAllReportData);
             }
             _viewModel.UpdateFooterData(list);
 

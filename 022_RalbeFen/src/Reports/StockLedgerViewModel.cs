@@ -342,7 +342,9 @@ namespace RalbeFen.Reports
                 list = new List<StockLedgerData>();
                 for (int i = 0; i < dgReport.VisibleRowCount; i++)
                 {
-                    list.Add(dgReport.GetRow(i) as StockLedgerData);
+                    int rowHandle = dgReport.GetRowHandleByVisibleIndex(i);
+                    if (!dgReport.IsGroupRowHandle(rowHandle))
+                        list.Add(dgReport.GetRow(rowHandle) as StockLedgerData);
                 }
 
                 // This recalculates BalanceQty on the row objects the grid shows.

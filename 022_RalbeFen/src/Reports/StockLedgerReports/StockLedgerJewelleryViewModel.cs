@@ -267,7 +267,9 @@ namespace RalbeFen.Reports.StockLedgerReports
 
             for (int i = 0; i < dgReport.VisibleRowCount; i++)
             {
-                list.Add(dgReport.GetRow(i) as StockLedgerJewelleryData);
+                int rowHandle = dgReport.GetRowHandleByVisibleIndex(i);
+                if (!dgReport.IsGroupRowHandle(rowHandle))
+                    list.Add(dgReport.GetRow(rowHandle) as StockLedgerJewelleryData);
             }
             // The rows are the grid's own objects, so the grid shows the recomputed balances.
             UpdateBalances(list);
