@@ -626,6 +626,9 @@ namespace GarlaRex.UserReports
                     {
                         for (int i = 0; i < refDecColData.Count(); i++)
                         {
+                            if (refDecColData[i].ColumnName != item.FieldName)
+                                continue;
+
                             CumulativeColumnData ccData;
                             CumulativeColumnHelper _cch = new CumulativeColumnHelper();
                             ccData = _cch.GetCumulativeColData(refDecColData[i].ColumnName);
@@ -655,7 +658,7 @@ namespace GarlaRex.UserReports
             // only what the user sees. This is why FilterChanged forces a recalculation.
             for (int i = 0; i < this._design.dynamicReport.dgReport.VisibleRowCount; i++)
             {
-                DynamicReportDataObject row = (DynamicReportDataObject)this._design.dynamicReport.dgReport.GetRow(i);
+                DynamicReportDataObject row = (DynamicReportDataObject)this._design.dynamicReport.dgReport.GetRow(this._design.dynamicReport.dgReport.GetRowHandleByVisibleIndex(i));
 
                 if (row != null)
                 {
@@ -685,7 +688,7 @@ namespace GarlaRex.UserReports
 
             for (int i = 0; i < this._design.dynamicReport.dgReport.VisibleRowCount; i++)
             {
-                DynamicReportDataObject row = (DynamicReportDataObject)this._design.dynamicReport.dgReport.GetRow(i);
+                DynamicReportDataObject row = (DynamicReportDataObject)this._design.dynamicReport.dgReport.GetRow(this._design.dynamicReport.dgReport.GetRowHandleByVisibleIndex(i));
 
                 if (row != null)
                 {
@@ -888,6 +891,9 @@ namespace GarlaRex.UserReports
                             case "nvarchar(max)":
                             case "xml":
                             case "datetime":
+                            case "varchar":
+                            case "char":
+                            case "date":
 
                                 parameterNameWithoutAtTheRate = parameterName.Replace("@", "");
 
@@ -1085,7 +1091,7 @@ namespace GarlaRex.UserReports
 
             for (int i = 0; i < this._design.dynamicReport.dgReport.VisibleRowCount; i++)
             {
-                DynamicReportDataObject row = (DynamicReportDataObject)this._design.dynamicReport.dgReport.GetRow(i);
+                DynamicReportDataObject row = (DynamicReportDataObject)this._design.dynamicReport.dgReport.GetRow(this._design.dynamicReport.dgReport.GetRowHandleByVisibleIndex(i));
 
                 if (row != null)
                 {
@@ -1120,7 +1126,7 @@ namespace GarlaRex.UserReports
 
             for (int i = 0; i < this._design.dynamicReport.dgReport.VisibleRowCount; i++)
             {
-                DynamicReportDataObject row = (DynamicReportDataObject)this._design.dynamicReport.dgReport.GetRow(i);
+                DynamicReportDataObject row = (DynamicReportDataObject)this._design.dynamicReport.dgReport.GetRow(this._design.dynamicReport.dgReport.GetRowHandleByVisibleIndex(i));
 
                 if (row != null)
                 {
@@ -1297,7 +1303,7 @@ namespace GarlaRex.UserReports
 
             for (int i = 0; i < this._design.dynamicReport.dgReport.VisibleRowCount; i++)
             {
-                DynamicReportDataObject row = (DynamicReportDataObject)this._design.dynamicReport.dgReport.GetRow(i);
+                DynamicReportDataObject row = (DynamicReportDataObject)this._design.dynamicReport.dgReport.GetRow(this._design.dynamicReport.dgReport.GetRowHandleByVisibleIndex(i));
 
                 if (row != null)
                 {
