@@ -42,10 +42,10 @@ namespace GarlaRex.Helpers
             List<object> TempList = new List<object>();
             for (int i = 0; i < dgReport.VisibleRowCount; i++)
             {
-                object item = dgReport.GetRow(i);
+                object item = dgReport.GetRow(dgReport.GetRowHandleByVisibleIndex(i));
                 if (item != null)
                 {
-                    TempList.Add((object)dgReport.GetRow(i));
+                    TempList.Add(item);
                 }
             }
             // Only the first footer item gets summary values, because the loop breaks after one
@@ -108,10 +108,10 @@ namespace GarlaRex.Helpers
             List<object> TempList = new List<object>();
             for (int i = 0; i < dgReport.VisibleRowCount; i++)
             {
-                object item = dgReport.GetRow(i);
+                object item = dgReport.GetRow(dgReport.GetRowHandleByVisibleIndex(i));
                 if (item != null)
                 {
-                    TempList.Add((object)dgReport.GetRow(i));
+                    TempList.Add(item);
                 }
             }
             // Only the first footer item is filled in. The break stops after one pass.
@@ -262,10 +262,10 @@ namespace GarlaRex.Helpers
             // example for group rows, and those are skipped.
             for (int i = 0; i < dxgrid.VisibleRowCount; i++)
             {
-                object item = dxgrid.GetRow(i);
+                object item = dxgrid.GetRow(dxgrid.GetRowHandleByVisibleIndex(i));
                 if (item != null)
                 {
-                    list.Add((object)dxgrid.GetRow(i));
+                    list.Add(item);
                 }
             }
             // SummaryData runs even when the list is empty. In that case sums become zero and the

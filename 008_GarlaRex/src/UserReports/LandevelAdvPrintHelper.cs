@@ -89,12 +89,13 @@ namespace GarlaRex.UserReports
             // not printed and the grid's current sort order is kept.
             for (int i = 0; i < dxgrid.VisibleRowCount; i++)
             {
-                object obj = dxgrid.GetRow(i);
+                int rowHandle = dxgrid.GetRowHandleByVisibleIndex(i);
+                object obj = dxgrid.GetRow(rowHandle);
                 // Null rows are skipped, so the result may be shorter than VisibleRowCount; an
                 // empty grid gives an empty list, not null.
                 if (obj != null)
                 {
-                    newList.Add(dxgrid.GetRow(i));
+                    newList.Add(obj);
                 }
             }
             return newList;
