@@ -31,8 +31,8 @@ namespace GarlaRex.UserReports
             wpheader1.DataContext = _viewModel.headerData;
             ComboItemSources();
 
-            // Each grid always starts with one blank row, for editing; the validations and the XML
-            // builder treat the last row as that entry row.
+            // Each grid always starts with one blank row, for editing; the validations treat the
+            // last row as that entry row, and the XML builder skips it while it is blank.
             if (_viewModel.dgSheetDetailsList.Count == 0)
             {
                 _viewModel.dgSheetDetailsList.Add(new LandevelFormattingReportsData());
@@ -276,9 +276,9 @@ namespace GarlaRex.UserReports
             foreach (LandevelFormattingReportsData data in _viewModel.dgSheetDetailsList)
             {
 
-                // The last grid row is always the blank entry row that RowEditEnding keeps
-                // appending, so it is left out of the XML; with one row, nothing is written.
-                if (index2 < _viewModel.dgSheetDetailsList.Count - 1)
+                // The last grid row is normally the blank entry row that RowEditEnding keeps
+                // appending, so it is left out of the XML unless it holds a sheet name.
+                if (index2 < _viewModel.dgSheetDetailsList.Count - 1 || !String.IsNullOrEmpty(data.SheetName))
                 {
                     XElement trans = new XElement("SheetDetailsData",
                         new XAttribute("SheetName", data.SheetName),
@@ -297,7 +297,7 @@ namespace GarlaRex.UserReports
             {
                 // Same rule as the sheet rows: the trailing blank row is skipped, so a grid
                 // holding only that row yields an empty FormattedReportColumns element.
-                if (index3 < _viewModel.dgReportColumnslist.Count - 1)
+                if (index3 < _viewModel.dgReportColumnslist.Count - 1 || (!String.IsNullOrEmpty(data.ColumnName) && !String.IsNullOrEmpty(data.DataType) && !String.IsNullOrEmpty(data.SheetName)))
                 {
                     XElement trans = new XElement("FormattedReportColumnsData",
                         new XAttribute("ColumnName", data.ColumnName),
