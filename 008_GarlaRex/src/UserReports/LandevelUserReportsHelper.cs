@@ -43,7 +43,7 @@ namespace GarlaRex.UserReports
                     if (ele.Name.ToString().Equals("StandardColumns") && ele.HasElements)
                     {
                         XElement[] colsXEleArr = ele.Elements().ToArray();
-                        XElement allColorCols = new XElement("ColumnsData");
+                        XElement allColorCols = new XElement("ColumnsData", colsXEleArr.Where(x => (x.Element("ColumnColor") != null || x.Element("RowColor") != null) && x.HasElements));
                         LandevelReportColumnsData[] colsDataArr = FillingReportColumnsList(ele);
                         reportFeaturesData.configColumnsList = colsDataArr;
                         reportFeaturesData.configColumnsList = colsDataArr;
