@@ -453,7 +453,7 @@ namespace GarlaRex.UserReports
                                                     reportColumnsXEle,
                                                     TransType.Save.ToString());
                 // An empty or null result from the stored procedure is treated as success. Any
-                // other text means the save did not complete, and nothing is shown.
+                // other text means the save did not complete, and that text is shown.
                 if (string.IsNullOrEmpty(result))
                 {
                     new CustomMessageBox(MessageType.Error, "Configuration saved successfully.").ShowDialog();
@@ -466,6 +466,10 @@ namespace GarlaRex.UserReports
                         bodyDataSource = new ObservableCollection<TalleTor.DataModel.LandevelReportColumnsData>();
                     }
                     saveClicked = true;
+                }
+                else
+                {
+                    new CustomMessageBox(MessageType.Error, result).ShowDialog();
                 }
             }
         }
@@ -480,15 +484,17 @@ namespace GarlaRex.UserReports
                                     new XAttribute("EnableMsgBox", headerData.EnableMsgBox));
             XElement columnsListXEle = new XElement("StandardColumns");
             int count = 0;
+            reportConfigData.keysList = new List<string>();
+            reportConfigData.valuesList = new List<string>();
             foreach (TalleTor.DataModel.LandevelReportColumnsData fRepoConfigCols in bodyDataSource)
             {
                 LandevelMenuItemData _tmpReportParentData = LoginUserSession._LandevelMenuItemDataList.Where(x => x.MenuItemId.Equals(headerData.Report.MenuItemId)).ToList()[0];
                 if (_tmpReportParentData != null && _tmpReportParentData.BaseMenuItemId > 0)
                 {
                     // The key and value lists are rebuilt from every row of the grid on each pass
-                    // of this loop. They are not stored or updated for reports without a
-                    // BaseMenuItemId, so GetGroupByColXEle at the end gets whatever
-                    // reportConfigData already held.
+                    // of this loop. They are not updated for reports without a
+                    // BaseMenuItemId, so GetGroupByColXEle at the end gets the empty lists
+                    // set before the loop.
                     reportConfigData.keysList = GetKeysList(bodyDataSource);
                     reportConfigData.valuesList = GetValuesList(bodyDataSource);
                     List<string> tmpKVList = new List<string>();
@@ -698,10 +704,10 @@ namespace GarlaRex.UserReports
                     if (_cWin._cwin.OKClicked)
                     {
                         List<XElement> tmpList = new List<XElement>();
-                        // When the list holds more than one entry, the RowColor entries are
+                        // When the list holds any entry, the RowColor entries are
                         // carried over. All ColumnColor entries are then rebuilt from the dialog
                         // rows.
-                        if (reportColumnsData.colorsColumnXEle.Count > 1)
+                        if (reportColumnsData.colorsColumnXEle.Count > 0)
                         {
                             foreach (XElement xEle in reportColumnsData.colorsColumnXEle)
                             {
@@ -749,7 +755,7 @@ namespace GarlaRex.UserReports
                         List<XElement> tmpList = new List<XElement>();
                         // This mirrors miColor_Click with the roles swapped: ColumnColor entries
                         // are carried over and RowColor entries are rebuilt from the dialog.
-                        if (reportColumnsData.colorsColumnXEle.Count > 1)
+                        if (reportColumnsData.colorsColumnXEle.Count > 0)
                         {
                             foreach (XElement xEle in reportColumnsData.colorsColumnXEle)
                             {
