@@ -36,20 +36,26 @@ namespace GarlaRex.UserReports.Models
         }
         /// <summary>
         /// Listing INotifyPropertyChanged again maps the interface to this event, so bindings hear
-        /// only "Selected" here. Id, MstId and Name changes are raised on ReportCMD's event.
+        /// "Selected" here. Handlers are also added to ReportCMD's event, which raises Id, MstId and Name changes.
         /// </summary>
-        public new event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+        public new event System.ComponentModel.PropertyChangedEventHandler PropertyChanged
+        {
+            add { propertyChanged += value; base.PropertyChanged += value; }
+            remove { propertyChanged -= value; base.PropertyChanged -= value; }
+        }
+
+        private System.ComponentModel.PropertyChangedEventHandler propertyChanged;
 
         /// <summary>
         /// Separate from the base method; the inherited setters keep calling ReportCMD's version.
         /// </summary>
         void FirePropertyChanged(string propertyName)
         {
-            if (PropertyChanged != null)
+            if (propertyChanged != null)
             {
                 if (!String.IsNullOrEmpty(propertyName))
                 {
-                    PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+                    propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
                 }
             }
         }
