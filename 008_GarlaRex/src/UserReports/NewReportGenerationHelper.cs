@@ -85,7 +85,7 @@ namespace GarlaRex.UserReports
                     + "  And a.UserRoleId = " + LoginUserSession._userRoleId.ToString() + " \r\n"
                     + "  and b.SubModule in (Select MenuItemId From dbo.Menu)   \r\n"
                     + "  Union all\r\n"
-                    + "  select  c.MenuItemId as MenuItemId, b.MenuItemName as MenuItemName, SubModule as SubModule, \r\n"
+                    + "  select  c.MenuItemId as MenuItemId, c.PivotName as MenuItemName, SubModule as SubModule, \r\n"
                     + "  dbo.MenuItemName(SubModule) as SubModuleName, dbo.GetModule(SubModule) as ModuleId, \r\n"
                     + "  dbo.MenuItemName(dbo.GetModule(SubModule)) as ModuleName,  Position as Position,  \r\n"
                     + "  a.CanView as  CanView,   a.CanPrint as CanPrint ,  a.CanPrintDesign as CanPrintDesign,  \r\n"
@@ -112,7 +112,7 @@ namespace GarlaRex.UserReports
                     + "  And a.UserRoleId = " + LoginUserSession._userRoleId.ToString() + " \r\n"
                     + "  and b.SubModule in (Select MenuItemId From dbo.Menu)   \r\n"
                     + "  Union all\r\n"
-                    + "  select  c.MenuItemId as MenuItemId, b.MenuItemName as MenuItemName, SubModule as SubModule, \r\n"
+                    + "  select  c.MenuItemId as MenuItemId, c.PivotName as MenuItemName, SubModule as SubModule, \r\n"
                     + "  dbo.MenuItemName(SubModule) as SubModuleName, dbo.GetModule(SubModule) as ModuleId, \r\n"
                     + "  dbo.MenuItemName(dbo.GetModule(SubModule)) as ModuleName,  Position as Position,  \r\n"
                     + "  a.CanView as  CanView,   a.CanPrint as CanPrint ,  a.CanPrintDesign as CanPrintDesign,  \r\n"
@@ -153,28 +153,28 @@ namespace GarlaRex.UserReports
                         reportData.Module.Id = reportData.SubModule.Id;
                         reportData.Module.Name = reportData.SubModule.Name;
                     }
-                    if (dtr.Rows[i]["Position"] != null)
+                    if (dtr.Rows[i]["Position"] != DBNull.Value)
                         reportData.Position = Convert.ToInt32(dtr.Rows[i]["Position"]);
 
                     reportData.ReportData.MenuItemId = Convert.ToInt32(reportData.MenuItem.Id);
                     reportData.ReportData.MenuItemName = reportData.MenuItem.Name;
                     // Each rights column is checked first because the admin query does not return
                     // them.
-                    if (dtr.Columns.Contains("CanView") && dtr.Rows[i]["CanView"] != null)
+                    if (dtr.Columns.Contains("CanView") && dtr.Rows[i]["CanView"] != DBNull.Value)
                         reportData.ReportData.CanView = Convert.ToInt32(dtr.Rows[i]["CanView"]);
-                    if (dtr.Columns.Contains("CanPrint") && dtr.Rows[i]["CanPrint"] != null)
+                    if (dtr.Columns.Contains("CanPrint") && dtr.Rows[i]["CanPrint"] != DBNull.Value)
                         reportData.ReportData.CanPrint = Convert.ToInt32(dtr.Rows[i]["CanPrint"]);
-                    if (dtr.Columns.Contains("CanPrintDesign") && dtr.Rows[i]["CanPrintDesign"] != null)
+                    if (dtr.Columns.Contains("CanPrintDesign") && dtr.Rows[i]["CanPrintDesign"] != DBNull.Value)
                         reportData.ReportData.CanPrintDesign = Convert.ToInt32(dtr.Rows[i]["CanPrintDesign"]);
-                    if (dtr.Columns.Contains("CanExport") && dtr.Rows[i]["CanExport"] != null)
+                    if (dtr.Columns.Contains("CanExport") && dtr.Rows[i]["CanExport"] != DBNull.Value)
                         reportData.ReportData.CanExport = Convert.ToInt32(dtr.Rows[i]["CanExport"]);
-                    if (dtr.Columns.Contains("CanEmail") && dtr.Rows[i]["CanEmail"] != null)
+                    if (dtr.Columns.Contains("CanEmail") && dtr.Rows[i]["CanEmail"] != DBNull.Value)
                         reportData.ReportData.CanEmail = Convert.ToInt32(dtr.Rows[i]["CanEmail"]);
-                    if (dtr.Columns.Contains("CanCancel") && dtr.Rows[i]["CanCancel"] != null)
+                    if (dtr.Columns.Contains("CanCancel") && dtr.Rows[i]["CanCancel"] != DBNull.Value)
                         reportData.ReportData.CanCancel = Convert.ToInt32(dtr.Rows[i]["CanCancel"]);
-                    if (dtr.Columns.Contains("CanConfiguration") && dtr.Rows[i]["CanConfiguration"] != null)
+                    if (dtr.Columns.Contains("CanConfiguration") && dtr.Rows[i]["CanConfiguration"] != DBNull.Value)
                         reportData.ReportData.CanConfiguration = Convert.ToInt32(dtr.Rows[i]["CanConfiguration"]);
-                    if (dtr.Rows[i]["ExistingReportMenuItemId"] != null)
+                    if (dtr.Rows[i]["ExistingReportMenuItemId"] != DBNull.Value)
                         reportData.ReportData.UserReportId = Convert.ToInt32(dtr.Rows[i]["ExistingReportMenuItemId"]);
 
                     if (dtr.Columns.Contains("ExistingTransactionId") && dtr.Rows[i]["ExistingTransactionId"] != null)
