@@ -329,6 +329,9 @@ namespace GarlaRex.UserReports
                             case "nvarchar(max)":
                             case "xml":
                             case "datetime":
+                            case "varchar":
+                            case "char":
+                            case "date":
                                 colname = paraName.Replace("@", "");
                                 val = "'" + EscapeSqlLiteral(GetValueByType(colname, reportData)) + "'";
                                 type_Name = paraName + " nvarchar(max)";
