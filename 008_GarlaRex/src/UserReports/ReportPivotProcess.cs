@@ -134,7 +134,7 @@ namespace GarlaRex.UserReports
                                                     // 170 gets a margin of 20.
                                                     double dbl = Convert.ToDouble(dataXele.Attribute("Left").Value) - dbLeft;
                                                     textFactory.SetValue(TextBox.MarginProperty, new Thickness(dbl, 0, 0, 0));
-                                                    dbLeft = Convert.ToDouble(dataXele.Attribute("Left").Value) + Convert.ToDouble(dataXele.Attribute("Width").Value);
+                                                    dbLeft = Convert.ToDouble(dataXele.Attribute("Left").Value) + (dataXele.Attribute("Width") != null ? Convert.ToDouble(dataXele.Attribute("Width").Value) : 0);
                                                 }
 
                                                 spPanelChildFactory.AppendChild(textFactory);
@@ -159,7 +159,7 @@ namespace GarlaRex.UserReports
                                                 {
                                                     double dbl = Convert.ToDouble(dataXele.Attribute("Left").Value) - dbLeft;
                                                     textFactory.SetValue(TextBox.MarginProperty, new Thickness(dbl, 0, 0, 0));
-                                                    dbLeft = Convert.ToDouble(dataXele.Attribute("Left").Value) + Convert.ToDouble(dataXele.Attribute("Width").Value);
+                                                    dbLeft = Convert.ToDouble(dataXele.Attribute("Left").Value) + (dataXele.Attribute("Width") != null ? Convert.ToDouble(dataXele.Attribute("Width").Value) : 0);
                                                 }
                                             }
 
@@ -197,7 +197,7 @@ namespace GarlaRex.UserReports
                                                 double dbl = Convert.ToDouble(dataXele.Attribute("Left").Value) - dbLeft;
                                                 textFactory.SetValue(TextBox.MarginProperty, new Thickness(dbl, 0, 0, 0));
 
-                                                dbLeft = Convert.ToDouble(dataXele.Attribute("Left").Value) + Convert.ToDouble(dataXele.Attribute("Width").Value);
+                                                dbLeft = Convert.ToDouble(dataXele.Attribute("Left").Value) + (dataXele.Attribute("Width") != null ? Convert.ToDouble(dataXele.Attribute("Width").Value) : 0);
                                             }
                                             spPanelChildFactory.AppendChild(textFactory);
 
