@@ -110,7 +110,7 @@ namespace GarlaRex.UserReports
                 // when its value is empty.
                 for (int i = 0; i < testDict.Count; i++)
                 {
-                    object testValue = new object();
+                    object testValue = string.Empty;
                     var keyValuePair = testDict.ElementAt(i);
                     var columnDetails = keyValuePair.Value;
                     if (columnDetails != null && columnDetails.TValue != null)
@@ -301,8 +301,8 @@ namespace GarlaRex.UserReports
                             // The gateway URI is a template. The message and mobile number are
                             // substituted into its placeholder tokens, message first.
                             string newUri = smsUri;
-                            newUri = newUri.Replace("xxxfusilmsgxxx", msg);
-                            newUri = newUri.Replace("xxxfusilmobilexxx", mobileNo);
+                            newUri = newUri.Replace("xxxfusilmsgxxx", Uri.EscapeDataString(msg));
+                            newUri = newUri.Replace("xxxfusilmobilexxx", Uri.EscapeDataString(mobileNo));
 
                             if (!string.IsNullOrEmpty(mobileNo))
                             {
@@ -512,8 +512,8 @@ namespace GarlaRex.UserReports
 
                     // The gateway URI is looked up again by its id for each message sent.
                     string newUri = this.SMSURI(smsUriId);
-                    newUri = newUri.Replace("xxxfusilmsgxxx", landevelMsg);
-                    newUri = newUri.Replace("xxxfusilmobilexxx", mobileNo);
+                    newUri = newUri.Replace("xxxfusilmsgxxx", Uri.EscapeDataString(landevelMsg));
+                    newUri = newUri.Replace("xxxfusilmobilexxx", Uri.EscapeDataString(mobileNo));
 
                     if (!string.IsNullOrEmpty(mobileNo))
                     {
