@@ -496,7 +496,12 @@ namespace BrivaVio
                 }
                 con.Close();
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                WriteServiceLog(spName, ex.Message);
+                DataLibCustomMessageBox messageBox = new DataLibCustomMessageBox(MessageType.Message, ex.Message);
+                messageBox.ShowDialog();
+            }
 
             return dt;
         }
