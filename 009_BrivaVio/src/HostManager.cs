@@ -24,14 +24,13 @@ namespace BrivaVio
             // unreachable; the direct SQL branches never touch _client.
             try
             {
+                // Mode is read before the client is built, so a failure to build or open the
+                // client does not leave _appConfigFileMode at 0. A missing "Mode" key gives 0,
+                // since Convert.ToInt32 of null is 0.
+                _appConfigFileMode = Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["Mode"]);
+
                 _client = new ServerServicesClient();
                 _client.Open();
-               
-                // Mode is read only after the client opens. If building or opening the client
-                // throws, this read is skipped and _appConfigFileMode stays 0, which sends every
-                // call down the service branch. A missing "Mode" key also gives 0, since
-                // Convert.ToInt32 of null is 0.
-                _appConfigFileMode = Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["Mode"]);
             }
             catch
             {
