@@ -211,7 +211,7 @@ namespace PelsaRex.Transactions
         /// <summary>
         /// The header PendingBalance becomes the sum of CSPendingBalance over rows marked Settled,
         /// plus the current row's balance. For example, settled rows of 100 and 50 with a current
-        /// row of 30 give 180. If the current row is already marked Settled, it is counted twice.
+        /// row of 30 give 180. If the current row is already marked Settled, it is counted once.
         /// </summary>
         public override void BodyValuesFilling(BFD bfd, FTransDynamicData rowData, long transId, int tabId, string transactionType, FTransFeaturesData btnConfigData)
         {
@@ -221,7 +221,7 @@ namespace PelsaRex.Transactions
             if (bodyDs != null)
             {
                 decimal pendingAmt = bodyDs.Where(x => x.GetBooleanTValue(DALDEFENColNames.Settled.ToString())).Sum(x => x.GetDecimalTValue(DALDEFENColNames.CSPendingBalance.ToString()));
-                decimal amount = rowData.GetDecimalTValue(DALDEFENColNames.CSPendingBalance.ToString());
+                decimal amount = rowData.GetBooleanTValue(DALDEFENColNames.Settled.ToString()) && bodyDs.Contains(rowData) ? 0 : rowData.GetDecimalTValue(DALDEFENColNames.CSPendingBalance.ToString());
                 _configData._headerData.AssignKeyValue(DALDEFENColNames.PendingBalance.ToString(), pendingAmt + amount);
             }
         }
