@@ -433,6 +433,20 @@ namespace PelsaRex.Transactions
                     NarrationTabName = FTabs.Products.ToString()
                 };
                 productScreenFeatures._screenLevelLedgerList.Add(sgstLedgerTrans);
+                //============================
+                var igstLedgerTrans = new FTransLedgerData(0)
+                {
+                    Key = FCols.IGST.ToString(),
+                    Date = FCols.Date.ToString(),
+                    BranchId = FCols.BranchId.ToString(),
+                    AccountId = FCols.AccountId.ToString(),
+                    ContraAccountId = FCols.IGSTAccId.ToString(),
+                    Debit = FCols.IGST.ToString(),
+                    DebitTabName = FTabs.Products.ToString(),
+                    Narration = FCols.Narration.ToString(),
+                    NarrationTabName = FTabs.Products.ToString()
+                };
+                productScreenFeatures._screenLevelLedgerList.Add(igstLedgerTrans);
                 //=============================
                 var woi = new TransPendingsData(0)
                 {
