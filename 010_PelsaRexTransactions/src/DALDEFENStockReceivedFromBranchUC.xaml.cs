@@ -508,15 +508,14 @@ namespace PelsaRex.Transactions
 
                 for (int i = 0; i < barcodeList.Count(); i++)
                 {
-                    // Only the first barcode is checked. The loop returns on its first pass,
-                    // whether the id is positive or not.
+                    // Every barcode with a positive id is checked; ids of zero or less are skipped.
                     if (barcodeList[i].Id > 0)
                     {
                         // If the status check returns false, the barcode counts as sold and the
                         // row is kept.
                         if (this._fdh.CheckBarcodeStatus(barcodeList[i].Id))
                         {
-                            return true;
+                            continue;
                         }
                         else
                         {
@@ -526,7 +525,7 @@ namespace PelsaRex.Transactions
                         }
                     }
                     else
-                        return true;
+                        continue;
                 }
             }
 
