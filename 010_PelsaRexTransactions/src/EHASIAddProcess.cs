@@ -569,16 +569,20 @@ namespace PelsaRex.Transactions
                                                 bodyDataSource1[i].AssignKeyValue(FCols.BARCODES.ToString(), tempBarcode);
                                             }
                                         }
-                                        else
-                                        {
-                                            design._daldefenBodyDataSource[i].AddMemberToDict(DALDEFENColNames.PRNo.ToString(), FDataTypes.Integer.ToString(), rowindex);
-                                            _dexph.AddItemsToSource(_iDRBFDS, design._daldefenBodyDataSource[i]);
-                                        }
                                         _dexph.UpdateBodySummaryData(_iDRBFDS);
                                         if (!string.IsNullOrEmpty(conBarcodes))
                                             conBarcodes = conBarcodes + "," + bodyDataSource1[i].GetStringTValue(FCols.BarcodeText.ToString());
                                         else
                                             conBarcodes += bodyDataSource1[i].GetStringTValue(FCols.BarcodeText.ToString());
+                                    }
+                                    for (int k = 0; k < design._daldefenBodyDataSource.Count(); k++)
+                                    {
+                                        if (!bodyDataSource1.Any(x => x.GetCMDTValue(DALDEFENColNames.CompositeProductId.ToString()).Id
+                                            .Equals(design._daldefenBodyDataSource[k].GetCMDTValue(DALDEFENColNames.CompositeProductId.ToString()).Id)))
+                                        {
+                                            design._daldefenBodyDataSource[k].AddMemberToDict(DALDEFENColNames.PRNo.ToString(), FDataTypes.Integer.ToString(), rowindex);
+                                            _dexph.AddItemsToSource(_iDRBFDS, design._daldefenBodyDataSource[k]);
+                                        }
                                     }
                                 }
                                 _dexph.UpdateBodySummaryData(_iDRBFDS);

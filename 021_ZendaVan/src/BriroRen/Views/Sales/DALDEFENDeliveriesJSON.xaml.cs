@@ -533,10 +533,8 @@ namespace ZendaVan.BriroRen.Views.Sales
                             {
                                 // Parts returned by the popup are matched to existing second grid
                                 // rows by CompositeProduct Id. A match copies the main row Qty and
-                                // the new barcodes onto the existing row; otherwise the popup row
-                                // at the same index i is appended. That index comes from the
-                                // second grid, so the popup list is assumed to be at least as
-                                // long.
+                                // the new barcodes onto the existing row; popup rows that match no
+                                // row are appended after this loop.
                                 List<TransDynamicData> existingRows = ehacpWin._daldefenBodyDataSource.Where(x => x.GetCommonMstDataResultOfMember(FColumnNames.CompositeProduct.ToString()).Id.Equals(bfd.dgBody._bodyDataSource[i].GetCommonMstDataResultOfMember(FColumnNames.CompositeProduct.ToString()).Id)).ToList();
                                 if (existingRows != null && existingRows.Count() > 0)
                                 {
@@ -549,15 +547,16 @@ namespace ZendaVan.BriroRen.Views.Sales
                                     }
 
                                 }
-                                else
-                                {
-                                    ehacpWin._daldefenBodyDataSource[i].AddMemberToDict(FColumnNames.RefRNo.ToString(), rowindex);
-                                    // Adding to the collection being looped raises Count, so the
-                                    // loop also visits rows appended here.
-                                    bfd.dgBody._bodyDataSource.Add(ehacpWin._daldefenBodyDataSource[i]);
-                                }
 
                                 _viewModel._dh.UpdateSummaryData(cpBodyData);
+                            }
+                            for (int k = 0; k < ehacpWin._daldefenBodyDataSource.Count(); k++)
+                            {
+                                if (!bfd.dgBody._bodyDataSource.Any(x => x.GetCommonMstDataResultOfMember(FColumnNames.CompositeProduct.ToString()).Id.Equals(ehacpWin._daldefenBodyDataSource[k].GetCommonMstDataResultOfMember(FColumnNames.CompositeProduct.ToString()).Id)))
+                                {
+                                    ehacpWin._daldefenBodyDataSource[k].AddMemberToDict(FColumnNames.RefRNo.ToString(), rowindex);
+                                    bfd.dgBody._bodyDataSource.Add(ehacpWin._daldefenBodyDataSource[k]);
+                                }
                             }
 
                             _viewModel._dh.UpdateSummaryData(bfd);
