@@ -202,10 +202,10 @@ namespace FensaLia
                             viewModel._headerData.EWbNo = TxnResp.RespObj.ewayBillNo;
                             viewModel._headerData.EWbDt = TxnResp.RespObj.ewayBillDate;
                             viewModel._headerData.EWbValidTill = TxnResp.RespObj.validUpto;
-                            // The reply dates are reparsed with Convert.ToDateTime using the
-                            // current culture and stored as "yyyy-MM-dd HH:mm:ss".
-                            _gspH.SaveGSPTransEwbDataWithoutIRN(viewModel._transId.ToString(), TxnResp.RespObj.ewayBillNo, Convert.ToDateTime(TxnResp.RespObj.ewayBillDate).ToString("yyyy-MM-dd HH:mm:ss"),
-                                Convert.ToDateTime(TxnResp.RespObj.validUpto).ToString("yyyy-MM-dd HH:mm:ss"));
+                            // The reply dates are reparsed with Convert.ToDateTime using a
+                            // day-first culture and stored as "yyyy-MM-dd HH:mm:ss".
+                            _gspH.SaveGSPTransEwbDataWithoutIRN(viewModel._transId.ToString(), TxnResp.RespObj.ewayBillNo, Convert.ToDateTime(TxnResp.RespObj.ewayBillDate, System.Globalization.CultureInfo.GetCultureInfo("en-IN")).ToString("yyyy-MM-dd HH:mm:ss"),
+                                Convert.ToDateTime(TxnResp.RespObj.validUpto, System.Globalization.CultureInfo.GetCultureInfo("en-IN")).ToString("yyyy-MM-dd HH:mm:ss"));
                         }
 
                         _gspH.SaveGSPTransDataForWithoutIRN(viewModel._transId, viewModel._headerData.EInvDocNo);
@@ -468,8 +468,8 @@ namespace FensaLia
                             viewModel._headerData.EWbNo = TxnResp.RespObj.ewayBillNo;
                             viewModel._headerData.EWbDt = TxnResp.RespObj.ewayBillDate;
                             viewModel._headerData.EWbValidTill = TxnResp.RespObj.validUpto;
-                            _gspH.SaveGSPTransEwbDataWithoutIRN(viewModel._transId.ToString(), TxnResp.RespObj.ewayBillNo, Convert.ToDateTime(TxnResp.RespObj.ewayBillDate).ToString("yyyy-MM-dd HH:mm:ss"),
-                                Convert.ToDateTime(TxnResp.RespObj.validUpto).ToString("yyyy-MM-dd HH:mm:ss"));
+                            _gspH.SaveGSPTransEwbDataWithoutIRN(viewModel._transId.ToString(), TxnResp.RespObj.ewayBillNo, Convert.ToDateTime(TxnResp.RespObj.ewayBillDate, System.Globalization.CultureInfo.GetCultureInfo("en-IN")).ToString("yyyy-MM-dd HH:mm:ss"),
+                                Convert.ToDateTime(TxnResp.RespObj.validUpto, System.Globalization.CultureInfo.GetCultureInfo("en-IN")).ToString("yyyy-MM-dd HH:mm:ss"));
                         }
 
                         _gspH.SaveGSPTransDataForWithoutIRN(viewModel._transId, viewModel._headerData.EInvDocNo);
@@ -633,8 +633,8 @@ namespace FensaLia
                             viewModel._headerData.EWbNo = TxnResp.RespObj.ewayBillNo;
                             viewModel._headerData.EWbDt = TxnResp.RespObj.ewayBillDate;
                             viewModel._headerData.EWbValidTill = TxnResp.RespObj.validUpto;
-                            _gspH.SaveGSPTransEwbDataWithoutIRN(viewModel._transId.ToString(), TxnResp.RespObj.ewayBillNo, Convert.ToDateTime(TxnResp.RespObj.ewayBillDate).ToString("yyyy-MM-dd HH:mm:ss"),
-                                Convert.ToDateTime(TxnResp.RespObj.validUpto).ToString("yyyy-MM-dd HH:mm:ss"));
+                            _gspH.SaveGSPTransEwbDataWithoutIRN(viewModel._transId.ToString(), TxnResp.RespObj.ewayBillNo, Convert.ToDateTime(TxnResp.RespObj.ewayBillDate, System.Globalization.CultureInfo.GetCultureInfo("en-IN")).ToString("yyyy-MM-dd HH:mm:ss"),
+                                Convert.ToDateTime(TxnResp.RespObj.validUpto, System.Globalization.CultureInfo.GetCultureInfo("en-IN")).ToString("yyyy-MM-dd HH:mm:ss"));
                         }
 
                         _gspH.SaveGSPTransDataForWithoutIRN(viewModel._transId, viewModel._headerData.EInvDocNo);
@@ -808,8 +808,8 @@ namespace FensaLia
                             viewModel._headerData.EWbNo = TxnResp.RespObj.ewayBillNo;
                             viewModel._headerData.EWbDt = TxnResp.RespObj.ewayBillDate;
                             viewModel._headerData.EWbValidTill = TxnResp.RespObj.validUpto;
-                            _gspH.SaveGSPTransEwbDataWithoutIRN(viewModel._transId.ToString(), TxnResp.RespObj.ewayBillNo, Convert.ToDateTime(TxnResp.RespObj.ewayBillDate).ToString("yyyy-MM-dd HH:mm:ss"),
-                                Convert.ToDateTime(TxnResp.RespObj.validUpto).ToString("yyyy-MM-dd HH:mm:ss"));
+                            _gspH.SaveGSPTransEwbDataWithoutIRN(viewModel._transId.ToString(), TxnResp.RespObj.ewayBillNo, Convert.ToDateTime(TxnResp.RespObj.ewayBillDate, System.Globalization.CultureInfo.GetCultureInfo("en-IN")).ToString("yyyy-MM-dd HH:mm:ss"),
+                                Convert.ToDateTime(TxnResp.RespObj.validUpto, System.Globalization.CultureInfo.GetCultureInfo("en-IN")).ToString("yyyy-MM-dd HH:mm:ss"));
                         }
 
                         _gspH.SaveGSPTransDataForWithoutIRN(viewModel._transId, viewModel._headerData.EInvDocNo);
