@@ -110,8 +110,8 @@ namespace TalleTor.Helpers
         /// <returns></returns>
         public List<DynamicReportDataObject> GetResultFromDBForReportsProcess(string query, List<FusilReportColumnsData> reportColsList)
         {
-            // Any exception during connect or read is swallowed. Rows already read are still
-            // returned, so a failure part way through gives a partial list rather than an error.
+            // Any exception during connect or read is shown to the user, so a failure part way
+            // through is not taken for a complete report.
             var ro = new List<DynamicReportDataObject>();
             try
             {
@@ -198,9 +198,9 @@ namespace TalleTor.Helpers
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                new DataLibCustomMessageBox(BrivaVio.MessageType.Error, ex.Message).ShowDialog();
             }
 
             return ro;
