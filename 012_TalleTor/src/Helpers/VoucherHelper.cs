@@ -469,6 +469,7 @@ namespace TalleTor.Helpers
             // Each child element's parts are appended in turn to the same result string.
             foreach (XElement nEle in voucherConfigurationXEle.Elements())
             {
+                vsTextSeqVsTextRules.Clear();
                 // Each Include flag is read with Attribute(...).Value. A missing attribute throws
                 // NullReferenceException, and non-numeric text makes Convert.ToInt32 throw
                 // FormatException. Any value above zero counts as included, and zero or a negative
