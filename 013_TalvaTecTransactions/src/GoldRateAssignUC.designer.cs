@@ -60,6 +60,7 @@ namespace TalvaTec.Transactions
             configData.HeaderColsList.Add(new JwlLastGoldRateDate(position3 + 2, hfd3.address).colData);
             configData.HeaderColsList.Add(new JwlLastAssignedGoldRate(position3 + 3, hfd3.address).colData);
 
+            configData.HfdList.Add(hfd1);
             configData.HfdList.Add(hfd2);
             configData.HfdList.Add(hfd3);
 
