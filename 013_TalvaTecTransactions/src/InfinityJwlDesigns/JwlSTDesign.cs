@@ -251,10 +251,9 @@ namespace TalvaTec.Transactions.InfinityJwlDesigns
                 inputRackSL.TransBarcodeType = new JwlMenuHelper().GetTransBarcodeTypes(_fmData);
                 inputRackSL.Key = FCols.Quantity.ToString();
                 inputRackSL.BarcodeId = FCols.ProductId.ToString();
-                // The bin is NewRackId, but its tab name is set to Header even though that column
-                // is added to the Products grid.
+                // The bin is NewRackId, read from the Products grid where that column is added.
                 inputRackSL.BinId = FCols.NewRackId.ToString();
-                inputRackSL.BinIdTabName = FTabs.Header.ToString();
+                inputRackSL.BinIdTabName = FTabs.Siniticks_T_Products.ToString();
                 inputRackSL.BarcodeIdTabName = FTabs.Siniticks_T_Products.ToString();
                 // InputQty marks this entry as the stock-in side. For example, a row with Quantity
                 // 3 takes 3 from the header bin and adds 3 to the new rack.
