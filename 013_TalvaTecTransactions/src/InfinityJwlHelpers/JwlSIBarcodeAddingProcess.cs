@@ -104,9 +104,9 @@ namespace TalvaTec.Transactions.InfinityJwlHelpers
                             // otherwise each scan goes to a pending line or a line of its own.
                             if (!LoginUserOptions.DoNotAppendQtyWhileScanning)
                             {
-                                // The new quantity is one more than the summed quantity of every
-                                // matching line, written to the first of them only.
-                                updationCheckList[0].AssignKeyValue(FCols.Qty.ToString(), totalQty + 1);
+                                // The new quantity is one more than the first matching line's own
+                                // quantity, written to that line only.
+                                updationCheckList[0].AssignKeyValue(FCols.Qty.ToString(), updationCheckList[0].GetDecimalTValue(FCols.Qty.ToString()) + 1);
                                 // Totals for the changed line are recalculated straight away so
                                 // its amounts follow the new quantity.
                                 new JwlCalculationHelper().JwlCalculations(updationCheckList[0], configData._headerData, true, true);
