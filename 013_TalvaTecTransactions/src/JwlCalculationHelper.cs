@@ -22,8 +22,8 @@ namespace TalvaTec.Transactions
         public decimal GetGrossWeight(FTransDynamicData rowData)
         {
             // GrossWeight is quantity times unit weight, less StonesWeight. StonesWeight is the
-            // value already on the row, because CalculateAmounts recomputes it from Carat only
-            // afterwards. For example, 2 * 5.000 - 0.400 = 9.600.
+            // value on the row, which CalculateAmounts recomputes from Carat before calling this.
+            // For example, 2 * 5.000 - 0.400 = 9.600.
             return ((rowData.GetDecimalTValue(FCols.Quantity.ToString())) * (rowData.GetDecimalTValue(JwlColNames.Weight.ToString())) - (rowData.GetDecimalTValue(JwlColNames.StonesWeight.ToString())));
         }
         public decimal GetActualWeight(FTransDynamicData rowData)
@@ -35,6 +35,10 @@ namespace TalvaTec.Transactions
 
         public void CalculateAmounts(FTransDynamicData rowData, FTransDynamicData headerData)
         {
+            // One carat is 0.2 grams, so 2 carats give 0.4 g. The stored value is read by
+            // GetGrossWeight below.
+            decimal stonesWeight = GetStonesWeight(rowData.GetDecimalTValue(JwlColNames.Carat.ToString()));
+            rowData.AssignKeyValue(JwlColNames.StonesWeight.ToString(), stonesWeight);
             // The gross weight must be stored before GetActualWeight runs, because that method
             // reads GrossWeight back from the row and not from this local.
             decimal grossWeight = GetGrossWeight(rowData);
@@ -69,10 +73,6 @@ namespace TalvaTec.Transactions
                 mkChrgs = rowData.GetDecimalTValue(JwlColNames.MakingCharges.ToString());
             rowData.AssignKeyValue(JwlColNames.TotalMakingCharges.ToString(), mkChrgs);
             decimal stonecharges = rowData.GetDecimalTValue(JwlColNames.StonesCharges.ToString());
-            // One carat is 0.2 grams, so 2 carats give 0.4 g. The stored value is read by
-            // GetGrossWeight on the next pass.
-            decimal stonesWeight = GetStonesWeight(rowData.GetDecimalTValue(JwlColNames.Carat.ToString()));
-            rowData.AssignKeyValue(JwlColNames.StonesWeight.ToString(), stonesWeight);
 
             // TotalWeight adds the stones weight back onto a gross weight that had stones
             // subtracted, and includes the wastage grams.
@@ -145,7 +145,12 @@ namespace TalvaTec.Transactions
                 _fth.SetProductProperties(rowData, FCols.ProductId.ToString());
             CalculateAmounts(rowData, headerData);
             if (taxRates)
+            {
                 AssignTaxes(rowData, headerData, FCols.ProductId.ToString(), FCols.HSGSTRate.ToString(), FCols.HCGSTRate.ToString(), FCols.HIGSTRate.ToString());
+                rowData.AssignKeyValue(FCols.SGSTRate.ToString(), rowData.GetDecimalTValue(FCols.HSGSTRate.ToString()));
+                rowData.AssignKeyValue(FCols.CGSTRate.ToString(), rowData.GetDecimalTValue(FCols.HCGSTRate.ToString()));
+                rowData.AssignKeyValue(FCols.IGSTRate.ToString(), rowData.GetDecimalTValue(FCols.HIGSTRate.ToString()));
+            }
             CalculateAfterGMDValues(rowData, headerData);
         }
         /// <summary>
@@ -194,9 +199,9 @@ namespace TalvaTec.Transactions
             {
                 if (goldRatesDictList != null && goldRatesDictList.Count > 0)
                 {
-                    // The dictionary indexer throws KeyNotFoundException if the row's metal type
-                    // has no rate for the day.
-                    decimal goldRate = goldRatesDictList[rowData.GetCMDTValue(JwlColNames.MetalTypeId.ToString()).Id];
+                    // A metal type with no rate for the day gets a rate of zero.
+                    decimal goldRate;
+                    goldRatesDictList.TryGetValue(rowData.GetCMDTValue(JwlColNames.MetalTypeId.ToString()).Id, out goldRate);
                     rowData.AssignKeyValue(FCols.Rate.ToString(), goldRate);
                 }
                 else
@@ -653,9 +658,9 @@ namespace TalvaTec.Transactions
                 {
                     if (goldRatesDictList != null && goldRatesDictList.Count > 0)
                     {
-                        // The indexer throws KeyNotFoundException if the selected metal type has
-                        // no rate loaded.
-                        decimal goldRate = goldRatesDictList[configData._headerData.GetCMDTValue(JwlColNames.HMetalTypeId.ToString()).Id];
+                        // A metal type with no rate loaded gets a rate of zero.
+                        decimal goldRate;
+                        goldRatesDictList.TryGetValue(configData._headerData.GetCMDTValue(JwlColNames.HMetalTypeId.ToString()).Id, out goldRate);
                         // If the header has a LastAssignedGoldRate entry, only that entry is
                         // updated and GoldRate is left unchanged.
                         if(configData._headerData._MyDict.ContainsKey(JwlColNames.LastAssignedGoldRate.ToString()))
