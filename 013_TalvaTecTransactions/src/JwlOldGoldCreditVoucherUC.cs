@@ -164,6 +164,7 @@ namespace TalvaTec.Transactions
                 // an edit id is stored.
                 if (CheckPendingsExecuted(editTransId) == 0)
                 {
+                    long previousEditTransId = _configData._editTransDetails._EditTransId;
                     _configData._editTransDetails._EditTransId = editTransId;
                     if (_configData._editTransDetails._EditTransId > 0)
                     {
@@ -175,7 +176,11 @@ namespace TalvaTec.Transactions
                                 e.DoEdit(FMData, _configData, this, _configData._editTransDetails._EditTransId, win.VoucherSeries, win.VoucherNo);
                                 _configData._editTransDetails.EditCatogery = e.editPosibilities;
                             }
+                            else
+                                _configData._editTransDetails._EditTransId = previousEditTransId;
                         }
+                        else
+                            _configData._editTransDetails._EditTransId = previousEditTransId;
                     }
                 }
 
