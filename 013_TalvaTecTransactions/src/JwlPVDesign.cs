@@ -99,7 +99,7 @@ namespace TalvaTec.Transactions
             configData.HeaderColsList.Add(new FIRoundoffAccount(++hT, hrow0col1.address).colData);
             configData.HeaderColsList.Add(new FITaxClass(++hT, hrow0col1.address).colData);
             configData.HeaderColsList.Add(new JwlPriceList(++hT, hrow0col1.address).colData);
-            configData.HeaderColsList.Add(new JwlBarcodePolicy(++cT, hrow0col1.address).colData);
+            configData.HeaderColsList.Add(new JwlBarcodePolicy(++hT, hrow0col1.address).colData);
             configData.HeaderColsList.Add(new FIVoucherType(++hT, hrow0col1.address).colData);
 
             configData.HeaderColsList.Add(new FIExecutive(++hT, hrow0col1.address).colData);
