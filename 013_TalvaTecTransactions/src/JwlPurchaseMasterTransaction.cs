@@ -977,7 +977,7 @@ namespace TalvaTec.Transactions
             {
                 // Edit mode is detected from the interface type string, and that flag decides how
                 // the barcodes are assigned.
-                bool editClicked = false; if (transactionType.Equals(TypeOfInterface.LoadEditTransaction.ToString())) editClicked = true;
+                bool editClicked = false; if (TypeOfInterface.LoadEditTransaction.ToString().Equals(transactionType)) editClicked = true;
 
                 if (!string.IsNullOrEmpty(transactionType))
                 {

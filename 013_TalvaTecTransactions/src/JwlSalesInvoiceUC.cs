@@ -957,7 +957,7 @@ namespace TalvaTec.Transactions
             {
                 bool editClicked = false;
                 // Edit mode changes how barcodes are assigned to the row further down.
-                if (transactionType.Equals(TypeOfInterface.Edit.ToString())) editClicked = true;
+                if (TypeOfInterface.Edit.ToString().Equals(transactionType)) editClicked = true;
                 if (!string.IsNullOrEmpty(transactionType))
                 {
                     _jwlCalHelper.CalculateAmounts(rowData, _configData._headerData);

@@ -809,7 +809,7 @@ namespace TalvaTec.Transactions
                 bool editClicked = false;
                 // editClicked is true only for the EditTransaction interface type. It is passed on
                 // to the barcode assignment.
-                if (transactionType.Equals(TypeOfInterface.EditTransaction.ToString()))
+                if (TypeOfInterface.EditTransaction.ToString().Equals(transactionType))
                     editClicked = true;
                 if (!string.IsNullOrEmpty(transactionType))
                 {

@@ -830,7 +830,7 @@ namespace ZensaTro.Transactions
             else
             {
                 // For POS, held barcodes are loaded whatever the ActType.
-                if (transactionType.Equals(TypeOfInterface.POS.ToString()))
+                if (TypeOfInterface.POS.ToString().Equals(transactionType))
                 {
                     GetBarcodesInfo gbpi = new GetBarcodesInfo(); ;
                     dtBarcodes = gbpi.GetSMHoldBarcodes(transId, rno, 0, tabId, pendingId, binId);

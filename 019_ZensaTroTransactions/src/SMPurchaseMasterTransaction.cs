@@ -924,7 +924,7 @@ namespace ZensaTro.Transactions
             if (tabId == 0 && bfd.address.Equals(FTabs.B1.ToString()))
             { 
                 bool editClicked = false;
-                if (transactionType.Equals(TypeOfInterface.FTransEdit.ToString())) editClicked = true;
+                if (TypeOfInterface.FTransEdit.ToString().Equals(transactionType)) editClicked = true;
                 // For edit or view (a non-empty type), rates and taxes are not recalculated, so
                 // stored values are kept.
                 if (!string.IsNullOrEmpty(transactionType))

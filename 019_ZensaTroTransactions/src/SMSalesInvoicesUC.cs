@@ -1280,7 +1280,7 @@ namespace ZensaTro.Transactions
         {
             bool editClicked = false;
             // Only the Edit interface type counts as editing here; unhold and view do not.
-            if (transactionType.Equals(TypeOfInterface.Edit.ToString())) editClicked = true;
+            if (TypeOfInterface.Edit.ToString().Equals(transactionType)) editClicked = true;
             BodyRowValuesCalculationProcess(bfd, rowData, transId, tabId, editClicked, btnConfigData, transactionType);
         }
         private void BodyRowValuesCalculationProcess(BFD bfd, FTransDynamicData rowData, long transId,

@@ -883,7 +883,7 @@ namespace ZensaTro.Transactions
         {
             bool isEdit = false;
 
-            if (transactionType.Equals(TypeOfInterface.Edit.ToString()))
+            if (TypeOfInterface.Edit.ToString().Equals(transactionType))
                 isEdit = true;
 
             BodyRowValuesCalculationProcess(bfd,

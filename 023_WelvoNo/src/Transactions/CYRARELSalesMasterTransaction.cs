@@ -1009,7 +1009,7 @@ namespace WelvoNo.Transactions
         public override void BodyValuesFilling(BFD bfd, FTransDynamicData rowData, long transId, int tabId, string transactionType, FTransFeaturesData btnConfigData)
         {
             bool _editClicked = false;
-            if (transactionType.Equals(TypeOfInterface.Delivery.ToString()))
+            if (TypeOfInterface.Delivery.ToString().Equals(transactionType))
                 _editClicked = true;
 
             BodyRowValuesCalculationProcess(bfd, rowData, transId, tabId, _editClicked, btnConfigData, transactionType);

@@ -1256,7 +1256,7 @@ namespace WelvoNo.Transactions
             if (tabId == 0 && bfd.address.Equals(FTabs.B1.ToString()))
             {
                 bool AssignProperties = false;
-                if (transactionType.Equals(TypeOfInterface.Add.ToString()))
+                if (TypeOfInterface.Add.ToString().Equals(transactionType))
                     AssignProperties = true;
                 // With a transaction type (add, edit, unhold), fewer calculation flags are set
                 // than for an untyped fill.
