@@ -21,7 +21,7 @@ namespace TalvaTec.Transactions
         public void AssignJwlBarcodes(long transId, int rno, FTransDynamicData rowData, int tabId, long pendingId,string columnName, bool editClicked, long binId,string transactionType)
         {
             DataTable barcodesInfo = null;
-            if (transactionType.Equals(TypeOfInterface.RawBalFixing.ToString()))
+            if (TypeOfInterface.RawBalFixing.ToString().Equals(transactionType))
             {
                 ZendaVan.BriroRen.TransHelper.GetBarcodesInfo barcodes = new ZendaVan.BriroRen.TransHelper.GetBarcodesInfo();
                 barcodesInfo = barcodes.GetCYRARELHoldBarcodes(transId, rno, 0, tabId, pendingId, binId);
@@ -93,7 +93,7 @@ namespace TalvaTec.Transactions
             string queryStr = @" select BarcodeId as Barcode, SUM(InputQty) as InputQty, SUM(OutputQty) as OutputQty " + Environment.NewLine
                              + @" into #temp From dbo.FStockLedger where TransId =" + transId.ToString() + " group by BarcodeId " + Environment.NewLine
                              + @" if exists(select BarcodeId from dbo.FStockLedger where OutputQty > 0 " + Environment.NewLine
-                             + @" and BarcodeId in (Select Barcode from dbo.#temp left join dbo.MstBaseUnit ON MstId = BarcodeId and IsSerialNoProduct!=0)) " + Environment.NewLine
+                             + @" and BarcodeId in (Select Barcode from dbo.#temp join dbo.MstBaseUnit ON MstId = BarcodeId and IsSerialNoProduct!=0)) " + Environment.NewLine
                              + @" select 1 else select 0 drop table #temp ";
 
             string res = new GetDataBaseResultHelper().GetResultFromDB(queryStr);
@@ -110,7 +110,7 @@ namespace TalvaTec.Transactions
                             + @" into #temp From dbo.FStockLedger where TransId =" + transId.ToString() + " group by BarcodeId " + Environment.NewLine
                             + @" declare @toBinId bigint set @toBinId = (select LinkedId from dbo.FLinkedData where TransId = " + transId.ToString() + ")"+Environment.NewLine
                             + @" if exists(select BarcodeId from dbo.FStockLedger where OutputQty > 0 and BinId = @toBinId" + Environment.NewLine
-                            + @" and BarcodeId in (Select Barcode from dbo.#temp left join dbo.MstBaseUnit ON MstId = BarcodeId and IsSerialNoProduct!=0)) " + Environment.NewLine
+                            + @" and BarcodeId in (Select Barcode from dbo.#temp join dbo.MstBaseUnit ON MstId = BarcodeId and IsSerialNoProduct!=0)) " + Environment.NewLine
                             + @" select 1 else select 0 drop table #temp ";
 
             string res = new GetDataBaseResultHelper().GetResultFromDB(queryStr);
@@ -179,6 +179,7 @@ namespace TalvaTec.Transactions
             List<CommonMstData> barcMstDataList = new FIDevExpHelper().GetBarcodeList(rowData);
             if(barcMstDataList.Count > 0)
             {
+                decimal totalCurrentQty = decimal.Zero;
                 for(int i=0;i<barcMstDataList.Count;i++)
                 {
                     string queryStr = @" select Qty as Qty from dbo." + JwlTables.JwlCurrentStock.ToString() + " a  Where a.BarcodeId IN("+barcMstDataList[i].Id.ToString()+")";
@@ -187,19 +188,19 @@ namespace TalvaTec.Transactions
                     DataTable dt = helper.GetDataTableByQuery(queryStr);
                     if(dt != null && dt.Rows.Count > 0)
                     {
-                        decimal editedQty = rowData.GetDecimalTValue(FCols.TQty.ToString());
                         decimal currentQty = Convert.ToDecimal(dt.Rows[0]["Qty"]);
-
-                        if (currentQty >= editedQty)
-                            result = true;
-                        else
-                            return false;
+                        totalCurrentQty += currentQty;
                     }
                     else
                     {
                         return false;
                     }
                 }
+                decimal editedQty = rowData.GetDecimalTValue(FCols.TQty.ToString());
+                if (totalCurrentQty >= editedQty)
+                    result = true;
+                else
+                    return false;
             }
             else
                 result = true;

@@ -143,13 +143,14 @@ namespace ZensaTro.Transactions
         {
             #region Query
 
-            // Checks whether any barcode on this voucher has a ledger row with output quantity
-            // above zero. If it does, the query returns 1 and the delete is refused.
+            // Checks whether any barcode on this voucher whose product has a nonzero IsSerialNoProduct
+            // has a ledger row with output quantity above zero. If it does, the query returns 1
+            // and the delete is refused.
             string query = " select BarcodeId as Barcode, SUM(InputQty) as InputQty, SUM(OutputQty) as OutputQty " + Environment.NewLine +
                            " into #temp From dbo.FStockLedger where TransId =" + transId +
                            " group by BarcodeId " + Environment.NewLine +
                            " if exists(select BarcodeId from dbo.FStockLedger where OutputQty > 0 " + Environment.NewLine +
-                           " and BarcodeId in (Select Barcode from dbo.#temp left join dbo.MstBaseUnit ON MstId = BarcodeId and IsSerialNoProduct!=0)) " + Environment.NewLine +
+                           " and BarcodeId in (Select Barcode from dbo.#temp join dbo.MstBaseUnit ON MstId = BarcodeId and IsSerialNoProduct!=0)) " + Environment.NewLine +
                            " select 1 else select 0 drop table #temp ";
 
             #endregion
@@ -171,7 +172,7 @@ namespace ZensaTro.Transactions
                            " group by BarcodeId " + Environment.NewLine +
                             " declare @toBinId bigint set @toBinId = (select LinkedId from dbo.FLinkedData where TransId = " + transId + ")" + Environment.NewLine +
                            " if exists(select BarcodeId from dbo.FStockLedger where OutputQty > 0 and BinId = @toBinId" + Environment.NewLine +
-                           " and BarcodeId in (Select Barcode from dbo.#temp left join dbo.MstBaseUnit ON MstId = BarcodeId and IsSerialNoProduct!=0)) " + Environment.NewLine +
+                           " and BarcodeId in (Select Barcode from dbo.#temp join dbo.MstBaseUnit ON MstId = BarcodeId and IsSerialNoProduct!=0)) " + Environment.NewLine +
                            " select 1 else select 0 drop table #temp ";
 
             #endregion
@@ -957,8 +958,9 @@ namespace ZensaTro.Transactions
 
             if (barcodesList.Count > 0)
             {
-                // Every serial barcode must have a stock row whose balance covers the whole row
-                // quantity. The first failure refuses the delete.
+                // Every serial barcode must have a stock row, and their balances together must
+                // cover the row quantity. A missing stock row refuses the delete.
+                decimal totalBalQty = decimal.Zero;
                 for (int k = 0; k < barcodesList.Count; k++)
                 {
                     #region Query
@@ -972,20 +974,19 @@ namespace ZensaTro.Transactions
 
                     if (dt != null && dt.Rows.Count > 0)
                     {
-                        decimal productQty = rowData.GetDecimalTValue(((FCols)66).ToString()); // ProductQuantity
-
                         decimal balQty = Convert.ToDecimal(dt.Rows[0]["Qty"]);
-
-                        if (balQty >= productQty) _value = true;
-                        else
-                        {
-                            return false;
-                        }
+                        totalBalQty += balQty;
                     }
                     else
                     {
                         return false;
                     }
+                }
+                decimal productQty = rowData.GetDecimalTValue(((FCols)66).ToString()); // ProductQuantity
+                if (totalBalQty >= productQty) _value = true;
+                else
+                {
+                    return false;
                 }
             }
             else _value = true;
