@@ -74,7 +74,7 @@ namespace TalvaTec.Transactions.Purchase
         public override string SavingTransaction()
         {
             var query = this._viewModel.GetFTransCommonQuery(_configData, FMData, screenFunctionalityList);
-            // When the transaction id check fails, no query is executed and null is returned.
+            // When the transaction id check fails, no query is executed and a non-empty result is returned.
             if (_fdh.CheckTransId(this._viewModel._transId))
             {
                 System.Text.StringBuilder sb = new System.Text.StringBuilder();
@@ -85,7 +85,7 @@ namespace TalvaTec.Transactions.Purchase
                 string result = new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
                 return result;
             }
-            return null;
+            return "Transaction id check failed.";
         }
 
         public bool SaveProcess()
