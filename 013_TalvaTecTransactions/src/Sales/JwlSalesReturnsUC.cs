@@ -66,7 +66,7 @@ namespace TalvaTec.Transactions.Sales
         }
         public override bool ValidTransaction()
         {
-            if (base.ValidTransaction())
+            if (base.ValidTransaction() && ValidateTransactionRequiredFields(_configData))
                 return true;
             else
                 return false;
