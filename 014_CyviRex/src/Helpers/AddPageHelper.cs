@@ -21,27 +21,25 @@ namespace CyviRex.Helpers
         }
 
         /// <summary>
-        /// Wraps a new report generation control in a master frame, but the frame is returned and
-        /// dropped here, so nothing is shown on screen.
+        /// Wraps a new report generation control in a master frame and places it in the work area.
         /// </summary>
         public void AddMasterPage(FusilMenuItemData userMenuItemData)
         {
             NewReportGenerationUC _NewReportGenerationUC = new NewReportGenerationUC();
-            AddUserMaster(_NewReportGenerationUC, userMenuItemData);
+            AddScreenUIToContentPanel(AddUserMaster(_NewReportGenerationUC, userMenuItemData));
         }
 
         /// <summary>
-        /// Like AddMasterPage, the built transaction frame is not added to the main window.
+        /// Like AddMasterPage, the built transaction frame is added to the main window.
         /// </summary>
         public void AddTransactionPage(FusilMenuItemData userMenuItemData)
         {
             NewReportGenerationUC _NewReportGenerationUC = new NewReportGenerationUC();
-            AddUserTransactionScreen(_NewReportGenerationUC, userMenuItemData);
+            AddScreenUIToContentPanel(AddUserTransactionScreen(_NewReportGenerationUC, userMenuItemData));
         }
 
         /// <summary>
-        /// Tools and import pages are the only ones this class both builds and places in the work
-        /// area.
+        /// Tools and import pages are also built and placed in the work area.
         /// </summary>
         public void AddToolsPage(FusilMenuItemData userMenuItemData)
         {
