@@ -140,8 +140,8 @@ namespace CyviRex
 
         /// <summary>
         /// Returns true when no child has type id 0. Otherwise it walks the children with
-        /// sub-items, and only the last such child decides the result. False means none of them had
-        /// sub-items.
+        /// sub-items, and any such child with a valid subtree makes the result true. False means
+        /// none of them had a valid subtree.
         /// </summary>
         private bool ValidateMenuItem(List<LandevelMenuItem> childList)
         {
@@ -162,7 +162,7 @@ namespace CyviRex
 
                     if (childtypelist != null && childtypelist.Count > 0)
                     {
-                        result = ValidateMenuItem(childsublist);
+                        result = ValidateMenuItem(childsublist) || result;
                     }
                     else
                         result = true;

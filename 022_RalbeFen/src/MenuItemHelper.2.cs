@@ -277,9 +277,9 @@ namespace RalbeFen
         }
 
         /// <summary>
-        /// Returns true when no child is a container. Otherwise each child with children of its own
-        /// sets the result, so the last such child decides and earlier results are overwritten. The
-        /// result is false if no child has children.
+        /// Returns true when no child is a container. Otherwise any child with children of its own
+        /// and a valid subtree makes the result true. The result is false if no child has such a
+        /// subtree.
         /// </summary>
         private bool ValidateMenuItem(List<LandevelMenuItem> childList)
         {
@@ -300,7 +300,7 @@ namespace RalbeFen
                         List<LandevelMenuItem> subItems = childItemList.Where(x => x._Data.MenuItemTypeId.Equals(0)).ToList();
                         if (subItems != null && subItems.Count > 0)
                         {
-                            result = ValidateMenuItem(childItemList);
+                            result = ValidateMenuItem(childItemList) || result;
                         }
                         else
                         {
