@@ -94,8 +94,9 @@ namespace GarlaRex.ControlFactory
 
         /// <summary>
         /// Inserts the pressed digit at the caret: text before the caret is kept, the digit
-        /// appended and, if no dot is present yet, ".00" added; text after the caret is dropped.
-        /// Example: "12" with the caret at 2 and key 5 gives "125.00" with the caret at 3.
+        /// appended, any selection replaced, the text after it kept and, if no dot is present yet,
+        /// ".00" added. Example: "12" with the caret at 2 and key 5 gives "125.00" with the caret
+        /// at 3.
         /// </summary>
         private void DecimalTextBoxNumericButtonClick(object sender, RoutedEventArgs e,TextBox tb)
         {
@@ -120,16 +121,16 @@ namespace GarlaRex.ControlFactory
                         x++;
                     }
                 }
-                string partTwo = tb.Text.Remove(0, tb.SelectionStart);
+                string partTwo = tb.Text.Remove(0, tb.SelectionStart + tb.SelectionLength);
                 // Button content must be a digit string, otherwise Convert.ToInt32 throws.
                 firstPart = partOne + Convert.ToInt32((sender as Button).Content).ToString();
-                if (!partOne.Contains('.'))
+                if (!partOne.Contains('.') && !partTwo.Contains('.'))
                     partOne = partOne +
                     Convert.ToInt32((sender as Button).Content).ToString()
-                    + ".00";
+                    + partTwo + ".00";
                 else
                 {
-                    partOne = partOne + Convert.ToInt32((sender as Button).Content).ToString();
+                    partOne = partOne + Convert.ToInt32((sender as Button).Content).ToString() + partTwo;
                 }
                 tb.Text = partOne;
                 // The caret is placed just after the inserted digit, before any added ".00".

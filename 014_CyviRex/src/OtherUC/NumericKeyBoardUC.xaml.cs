@@ -127,16 +127,16 @@ namespace CyviRex.OtherUC
                         charIndex++;
                     }
                 }
-                frist = tb.Text.Remove(0, tb.SelectionStart);
+                frist = tb.Text.Remove(0, tb.SelectionStart + tb.SelectionLength);
                 // newValue is only used to place the caret right after the typed digit, before any
                 // ".00" tail.
                 newValue = currentString + Convert.ToInt32((sender as Button).Content).ToString();
-                // Everything right of the caret is dropped; with no dot yet the result gets ".00",
-                // so "12" plus 5 becomes "125.00" with the caret at 3.
-                if (!currentString.Contains('.'))
-                    currentString = currentString + Convert.ToInt32((sender as Button).Content).ToString() + ".00";
+                // Any selection is replaced and the text right of it is kept; with no dot yet the
+                // result gets ".00", so "12" plus 5 at the end becomes "125.00" with the caret at 3.
+                if (!currentString.Contains('.') && !frist.Contains('.'))
+                    currentString = currentString + Convert.ToInt32((sender as Button).Content).ToString() + frist + ".00";
                 else
-                    currentString = currentString + (Convert.ToInt32((sender as Button).Content)).ToString();
+                    currentString = currentString + (Convert.ToInt32((sender as Button).Content)).ToString() + frist;
 
                 tb.Text = currentString;
                 tb.SelectionStart = newValue.Length;
