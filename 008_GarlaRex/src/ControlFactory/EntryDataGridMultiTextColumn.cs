@@ -135,7 +135,7 @@ namespace GarlaRex.ControlFactory
             }
             else if (BndMemDataTypeId == (int)mstColumnDataTypes.int32)
             {
-                tdata.Text = "0";
+                tdata.SetCurrentValue(TextBlock.TextProperty, "0");
                 tdata.TextAlignment = TextAlignment.Right;
                 tdata.VerticalAlignment = VerticalAlignment.Stretch;
                 tdata.Padding = new Thickness(0, 2, 0, 0);
@@ -144,7 +144,7 @@ namespace GarlaRex.ControlFactory
                 || BndMemDataTypeId == (int)mstColumnDataTypes.decimaltwo
                 || BndMemDataTypeId == (int)mstColumnDataTypes.decimalthree)
             {
-                tdata.Text = "0.00";
+                tdata.SetCurrentValue(TextBlock.TextProperty, "0.00");
                 tdata.TextAlignment = TextAlignment.Right;
                 tdata.VerticalAlignment = VerticalAlignment.Stretch;
                 tdata.Padding = new Thickness(0, 2, 0, 0);
