@@ -78,12 +78,13 @@ namespace GarlaRex.ControlFactory
             {
                 try
                 {
+                    decimal currentValue;
                     if (string.IsNullOrEmpty(this.Text))
                     {
                         this.Text = "0.00";
                         SelectAll();
                     }
-                    else if (Convert.ToDecimal(this.Text) == 0 && e.Key != Key.Left && e.Key != Key.Right)
+                    else if (decimal.TryParse(this.Text, out currentValue) && currentValue == 0 && e.Key != Key.Left && e.Key != Key.Right)
                     {
                         if (e.Key == Key.Decimal || e.Key == Key.OemPeriod)
                         {
@@ -148,11 +149,12 @@ namespace GarlaRex.ControlFactory
                             double doublevalue;
                             bool converted = double.TryParse(this.Text, out doublevalue);
                             int caret = this.SelectionStart;
-                            bool allSelected = this.SelectionLength == this.Text.Length;
+                            int length = this.SelectionLength;
+                            bool allSelected = length == this.Text.Length;
                             // The value is rewritten with six decimals, e.g. "12.5" becomes
                             // "12.500000"; text that does not parse becomes "0.000000".
                             this.Text = doublevalue.ToString("0.000000");
-                            if (allSelected) this.SelectAll(); else this.SelectionStart = Math.Min(caret, this.Text.Length);
+                            if (allSelected) this.SelectAll(); else this.Select(caret, length);
                         }
                     }
                 }
@@ -173,7 +175,13 @@ namespace GarlaRex.ControlFactory
 
                 if (string.IsNullOrEmpty(this.Text))
                 {
-                    this.Text = "0.00";
+                    if (BndMemDataTypeId == 2)
+                    {
+                        this.Text = "0";
+                        SelectAll();
+                    }
+                    else
+                        this.Text = "0.00";
                 }
             }
         }
