@@ -635,6 +635,10 @@ namespace IxneTor
                                 break;
                         }
                     }
+                    else
+                    {
+                        finalResult = value1;
+                    }
                     #endregion
                     // The result replaces the closing ")". The "(" and the operands, whose indices
                     // were all recorded in indexvalue, are removed below.

@@ -338,28 +338,28 @@ namespace PrivoLia.Helpers
                 {
                     Type targetType = oProperty.PropertyType;
                     // Master-data properties are compared by their display name rather than by the
-                    // object. A null value here, or a null value of any other type below, throws.
+                    // object. A null value reads as empty.
                     if (targetType.Name == "CommonMstData")
                     {
                         System.Reflection.PropertyInfo prop = obj.GetType().GetProperty(pname);
                         CommonMstData proData = (CommonMstData)prop.GetValue(obj);
-                        return proData.Name;
+                        return proData != null ? proData.Name : string.Empty;
                     }
                     else if (targetType.Name == "PartyMstData")
                     {
                         System.Reflection.PropertyInfo prop = obj.GetType().GetProperty(pname);
                         PartyMstData proData = (PartyMstData)prop.GetValue(obj);
                         // A party's name sits on its BaseData rather than on the party itself.
-                        return proData.BaseData.Name;
+                        return (proData != null && proData.BaseData != null) ? proData.BaseData.Name : string.Empty;
                     }
                     else if (targetType.Name == "ItemMstData")
                     {
                         System.Reflection.PropertyInfo prop = obj.GetType().GetProperty(pname);
                         ItemMstData proData = (ItemMstData)prop.GetValue(obj);
-                        return proData.Name;
+                        return proData != null ? proData.Name : string.Empty;
                     }
                     else
-                        return oProperty.GetValue(obj).ToString();
+                        return oProperty.GetValue(obj) != null ? oProperty.GetValue(obj).ToString() : string.Empty;
                 }
             }
             // An unknown property reads as empty, which the callers treat as "no value".

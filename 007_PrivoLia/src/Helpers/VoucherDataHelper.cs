@@ -970,10 +970,9 @@ namespace PrivoLia.Helpers
                             }
                             else if (decimal.TryParse(st, out decVal))
                             {
-                                // Literal numbers are normalised to two decimals, so "5" becomes
-                                // "5.00". Tokens that are neither property nor number are dropped
-                                // from the list.
-                                fromulaList.Add(decVal.ToString("0.00"));
+                                // Literal numbers keep all their decimals. Tokens that are
+                                // neither property nor number are dropped from the list.
+                                fromulaList.Add(decVal.ToString());
                             }
                         }
                     }
@@ -1098,6 +1097,10 @@ namespace PrivoLia.Helpers
                                     ReqTemp = Temp / Temp1;
                                 break;
                         }
+                    }
+                    else
+                    {
+                        ReqTemp = Temp;
                     }
                     // The result overwrites the ")" slot. That index is the first entry after the
                     // reverse below, so it is the one entry kept.
@@ -1639,27 +1642,26 @@ namespace PrivoLia.Helpers
                     {
                         PropertyInfo prop = obj.GetType().GetProperty(pname);
                         CommonMstData val = (CommonMstData)prop.GetValue(obj, null);
-                        return val.Name;
+                        return val != null ? val.Name : string.Empty;
                     }
                     else
                         if (propType.Name == "PartyMstData")
                         {
                             PropertyInfo prop = obj.GetType().GetProperty(pname);
                             PartyMstData val = (PartyMstData)prop.GetValue(obj, null);
-                            return val.BaseData.Name;
+                            return (val != null && val.BaseData != null) ? val.BaseData.Name : string.Empty;
                         }
                         else
                             if (propType.Name == "ItemMstData")
                             {
                                 PropertyInfo prop = obj.GetType().GetProperty(pname);
                                 ItemMstData val = (ItemMstData)prop.GetValue(obj, null);
-                                return val.Name;
+                                return val != null ? val.Name : string.Empty;
                             }
                             else
                             {
-                                // GetValue returning null would throw here. A property that exists
-                                // but holds null does not return an empty string.
-                                return p.GetValue(obj, null).ToString();
+                                object propValue = p.GetValue(obj, null);
+                                return propValue != null ? propValue.ToString() : string.Empty;
                             }
                 }
             }

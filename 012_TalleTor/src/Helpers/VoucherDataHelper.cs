@@ -855,7 +855,7 @@ namespace TalleTor.Helpers
                             }
                             else if (decimal.TryParse(strVal, out value))
                             {
-                                resList.Add(value.ToString("0.00"));
+                                resList.Add(value.ToString());
                             }
                         }
                     }
@@ -974,6 +974,10 @@ namespace TalleTor.Helpers
                                     break;
                                 }
                         }
+                    }
+                    else
+                    {
+                        finalResult = a;
                     }
                     // The result replaces the ")" slot. The other indices recorded in ls are
                     // removed below, last index first, so earlier positions stay valid.
@@ -1499,21 +1503,22 @@ namespace TalleTor.Helpers
                     {
                         PropertyInfo prpty = obj.GetType().GetProperty(pname);
                         CommonMstData cmnMst = (CommonMstData)prpty.GetValue(obj, null);
-                        return cmnMst.Name;
+                        return cmnMst != null ? cmnMst.Name : string.Empty;
                     }
                     if (tp.Name == "PartyMstData")
                     {
                         PropertyInfo prpty = obj.GetType().GetProperty(pname);
                         PartyMstData cmnMst = (PartyMstData)prpty.GetValue(obj, null);
-                        return cmnMst.BaseData.Name;
+                        return (cmnMst != null && cmnMst.BaseData != null) ? cmnMst.BaseData.Name : string.Empty;
                     }
                     if (tp.Name == "ItemMstData")
                     {
                         PropertyInfo prpty = obj.GetType().GetProperty(pname);
                         ItemMstData cmnMst = (ItemMstData)prpty.GetValue(obj, null);
-                        return cmnMst.Name;
+                        return cmnMst != null ? cmnMst.Name : string.Empty;
                     }
-                    return property.GetValue(obj, null).ToString();
+                    object propValue = property.GetValue(obj, null);
+                    return propValue != null ? propValue.ToString() : string.Empty;
                 }
             }
             return string.Empty;
