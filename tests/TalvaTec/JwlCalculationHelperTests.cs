@@ -16,5 +16,19 @@ namespace Tests.TalvaTec
             Assert.Equal(9.6m, new JwlCalculationHelper().GetGrossWeight(row));
             Assert.Equal(8.7936m, new JwlCalculationHelper().GetActualWeight(row));
         }
+
+        // A day's rates that leave out the row's metal type price the row at nothing instead of
+        // stopping the calculation.
+        [Fact]
+        public void AMetalTypeWithNoRateForTheDayDoesNotStopTheRowCalculation()
+        {
+            var row = TransRows.Of("MetalTypeId", "CMDT", new global::PrivoLia.CommonMstData(7, "Silver"));
+            var rates = new System.Collections.Generic.Dictionary<long, decimal> { { 5L, 6000m } };
+
+            var ex = Record.Exception(() => new JwlCalculationHelper()
+                .JwlCalculationsForProductBarcodeAdding(row, TransRows.Of(), rates, false, false, true));
+
+            Assert.Null(ex);
+        }
     }
 }
