@@ -42,10 +42,10 @@ namespace GarlaRex.Helpers
             List<object> TempList = new List<object>();
             for (int i = 0; i < dgReport.VisibleRowCount; i++)
             {
-                object item = dgReport.GetRow(i);
+                object item = dgReport.GetRow(dgReport.GetRowHandleByVisibleIndex(i));
                 if (item != null)
                 {
-                    TempList.Add((object)dgReport.GetRow(i));
+                    TempList.Add(item);
                 }
             }
             // Only the first footer item gets summary values, because the loop breaks after one
@@ -108,10 +108,10 @@ namespace GarlaRex.Helpers
             List<object> TempList = new List<object>();
             for (int i = 0; i < dgReport.VisibleRowCount; i++)
             {
-                object item = dgReport.GetRow(i);
+                object item = dgReport.GetRow(dgReport.GetRowHandleByVisibleIndex(i));
                 if (item != null)
                 {
-                    TempList.Add((object)dgReport.GetRow(i));
+                    TempList.Add(item);
                 }
             }
             // Only the first footer item is filled in. The break stops after one pass.
@@ -262,10 +262,10 @@ namespace GarlaRex.Helpers
             // example for group rows, and those are skipped.
             for (int i = 0; i < dxgrid.VisibleRowCount; i++)
             {
-                object item = dxgrid.GetRow(i);
+                object item = dxgrid.GetRow(dxgrid.GetRowHandleByVisibleIndex(i));
                 if (item != null)
                 {
-                    list.Add((object)dxgrid.GetRow(i));
+                    list.Add(item);
                 }
             }
             // SummaryData runs even when the list is empty. In that case sums become zero and the
@@ -403,10 +403,9 @@ namespace GarlaRex.Helpers
             decimal sum = 0;
             foreach (var item in list)
             {
-                // Empty strings are skipped. A null property value throws on ToString. For
-                // example, "12.5", "" and "3" give "15.5". Text that does not parse as a number
-                // throws FormatException.
-                string s = item.GetType().GetProperty(str).GetValue(item, null).ToString();
+                // Empty strings and null values are skipped. For example, "12.5", "" and "3"
+                // give "15.5". Text that does not parse as a number throws FormatException.
+                string s = Convert.ToString(item.GetType().GetProperty(str).GetValue(item, null));
                 if (!string.IsNullOrEmpty(s))
                     sum = Convert.ToDecimal(s) + sum;
             }

@@ -198,7 +198,7 @@ namespace RalbeFen.Tools
                         // Hideable fields (types 6 and 7) are listed only while their container is
                         // collapsed. Visible ones are skipped here. All other fields are listed
                         // only when IsConfigurable is set.
-                        if (cl.ConfigTypeId == 6 || cl.ConfigTypeId == 7)
+                        if (cl != null && (cl.ConfigTypeId == 6 || cl.ConfigTypeId == 7))
                         {
                             if (ele.Visibility == Visibility.Collapsed)
                             {
@@ -241,7 +241,7 @@ namespace RalbeFen.Tools
                     if (ele is StackPanel)
                     {
                         CustomLabel cl = DataGridHelper.GetVisualChild<CustomLabel>(ele as StackPanel);
-                        if (cl.ConfigTypeId == 6 || cl.ConfigTypeId == 7)
+                        if (cl != null && (cl.ConfigTypeId == 6 || cl.ConfigTypeId == 7))
                         {
                             if (ele.Visibility == Visibility.Collapsed)
                             {
@@ -266,7 +266,7 @@ namespace RalbeFen.Tools
                             if (ele2 is StackPanel)
                             {
                                 CustomLabel cl = DataGridHelper.GetVisualChild<CustomLabel>(ele2 as StackPanel);
-                                if (cl.ConfigTypeId == 6 || cl.ConfigTypeId == 7)
+                                if (cl != null && (cl.ConfigTypeId == 6 || cl.ConfigTypeId == 7))
                                 {
                                     if (ele2.Visibility == Visibility.Collapsed)
                                     {
@@ -369,7 +369,7 @@ namespace RalbeFen.Tools
                                 if (ele2 is StackPanel)
                                 {
                                     CustomLabel cl = DataGridHelper.GetVisualChild<CustomLabel>(ele2 as StackPanel);
-                                    if (cl.ConfigTypeId == 6 || cl.ConfigTypeId == 7 || cl.ConfigTypeId == 11)
+                                    if (cl != null && (cl.ConfigTypeId == 6 || cl.ConfigTypeId == 7 || cl.ConfigTypeId == 11))
                                     {
                                         if (ele2.Visibility == Visibility.Collapsed)
                                         {
@@ -524,7 +524,7 @@ namespace RalbeFen.Tools
                                 if (ele2 is StackPanel)
                                 {
                                     CustomLabel cl = DataGridHelper.GetVisualChild<CustomLabel>(ele2 as StackPanel);
-                                    if (cl.ConfigTypeId == 6 || cl.ConfigTypeId == 7)
+                                    if (cl != null && (cl.ConfigTypeId == 6 || cl.ConfigTypeId == 7))
                                     {
                                         if (ele2.Visibility == Visibility.Collapsed)
                                         {
@@ -565,9 +565,9 @@ namespace RalbeFen.Tools
             var headerGrid = userControl.FindName("headerGrid") as Grid;
             if (headerGrid != null)
             {
-                // Each child of the outer grid is cast to UserControl by the foreach, and only the
+                // Children of the outer grid that are not UserControls are skipped, and only the
                 // one named "_headerUC" is read.
-                foreach (UserControl item in headerGrid.Children)
+                foreach (UserControl item in headerGrid.Children.OfType<UserControl>())
                 {
                     if (item.Name.Equals("_headerUC"))
                     {
@@ -586,7 +586,7 @@ namespace RalbeFen.Tools
                                     if (ele is StackPanel)
                                     {
                                         CustomLabel cl = DataGridHelper.GetVisualChild<CustomLabel>(ele as StackPanel);
-                                        if (cl.ConfigTypeId == 6 || cl.ConfigTypeId == 7)
+                                        if (cl != null && (cl.ConfigTypeId == 6 || cl.ConfigTypeId == 7))
                                         {
                                             if (ele.Visibility == Visibility.Collapsed)
                                             {
@@ -611,7 +611,7 @@ namespace RalbeFen.Tools
                                             if (ele2 is StackPanel)
                                             {
                                                 CustomLabel cl = DataGridHelper.GetVisualChild<CustomLabel>(ele2 as StackPanel);
-                                                if (cl.ConfigTypeId == 6 || cl.ConfigTypeId == 7)
+                                                if (cl != null && (cl.ConfigTypeId == 6 || cl.ConfigTypeId == 7))
                                                 {
                                                     if (ele2.Visibility == Visibility.Collapsed)
                                                     {
