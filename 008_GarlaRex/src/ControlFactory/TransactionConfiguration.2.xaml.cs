@@ -143,7 +143,7 @@ namespace GarlaRex.ControlFactory
       /// </summary>
       private void txtMainTextBox_LostFocus(object sender, RoutedEventArgs e)
       {
-        MyAutocompleteBox autoBox = FindAutoBox(sender as DependencyObject);
+        MyAutocompleteBox autoBox = GarlaRex.Helpers.DataGridHelper.TryFindParent<MyAutocompleteBox>(sender as DependencyObject);
         if (autoBox == null)
           return;
         TransactionConfigurationBodyData sd = autoBox.DataContext as TransactionConfigurationBodyData;
@@ -156,13 +156,6 @@ namespace GarlaRex.ControlFactory
           }
         }
 
-      }
-
-      private static MyAutocompleteBox FindAutoBox(DependencyObject d)
-      {
-        while (d != null && !(d is MyAutocompleteBox))
-          d = System.Windows.Media.VisualTreeHelper.GetParent(d);
-        return d as MyAutocompleteBox;
       }
 
       /// <summary>

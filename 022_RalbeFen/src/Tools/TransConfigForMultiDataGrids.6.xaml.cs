@@ -521,7 +521,7 @@ namespace RalbeFen.Tools
 
         private void txtMainTextBox_LostFocus(object sender, RoutedEventArgs e)
         {
-            MyAutocompleteBox autoBox = FindAutoBox(sender as DependencyObject);
+            MyAutocompleteBox autoBox = GarlaRex.Helpers.DataGridHelper.TryFindParent<MyAutocompleteBox>(sender as DependencyObject);
             if (autoBox == null)
                 return;
             TransactionConfigurationBodyData listItem = autoBox.DataContext as TransactionConfigurationBodyData;
@@ -535,13 +535,6 @@ namespace RalbeFen.Tools
                     listItem.CommonMst = itemSource;
                 }
             }
-        }
-
-        private static MyAutocompleteBox FindAutoBox(DependencyObject d)
-        {
-            while (d != null && !(d is MyAutocompleteBox))
-                d = System.Windows.Media.VisualTreeHelper.GetParent(d);
-            return d as MyAutocompleteBox;
         }
     }
     #endregion Class - TransConfigForMultiDataGrids

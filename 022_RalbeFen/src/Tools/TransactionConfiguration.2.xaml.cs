@@ -341,7 +341,7 @@ namespace RalbeFen.Tools
 
         private void txtMainTextBox_LostFocus(object sender, RoutedEventArgs e)
         {
-            MyAutocompleteBox autoBox = FindAutoBox(sender as DependencyObject);
+            MyAutocompleteBox autoBox = GarlaRex.Helpers.DataGridHelper.TryFindParent<MyAutocompleteBox>(sender as DependencyObject);
             if (autoBox == null)
                 return;
             TransactionConfigurationBodyData data = autoBox.DataContext as TransactionConfigurationBodyData;
@@ -356,13 +356,6 @@ namespace RalbeFen.Tools
                     data.CommonMst = cData;
                 }
             }
-        }
-
-        private static MyAutocompleteBox FindAutoBox(DependencyObject d)
-        {
-            while (d != null && !(d is MyAutocompleteBox))
-                d = System.Windows.Media.VisualTreeHelper.GetParent(d);
-            return d as MyAutocompleteBox;
         }
 
         /// <summary>

@@ -402,7 +402,7 @@ namespace RalbeFen.Tools
 
         private void txtMainTextBox_LostFocus(object sender, RoutedEventArgs e)
         {
-            MyAutocompleteBox autoBox = FindAutoBox(sender as DependencyObject);
+            MyAutocompleteBox autoBox = GarlaRex.Helpers.DataGridHelper.TryFindParent<MyAutocompleteBox>(sender as DependencyObject);
             if (autoBox == null)
                 return;
             TransactionConfigurationBodyData bData = autoBox.DataContext as TransactionConfigurationBodyData;
@@ -416,13 +416,6 @@ namespace RalbeFen.Tools
                     bData.CommonMst = cData;
                 }
             }
-        }
-
-        private static MyAutocompleteBox FindAutoBox(DependencyObject d)
-        {
-            while (d != null && !(d is MyAutocompleteBox))
-                d = System.Windows.Media.VisualTreeHelper.GetParent(d);
-            return d as MyAutocompleteBox;
         }
         #endregion
 
