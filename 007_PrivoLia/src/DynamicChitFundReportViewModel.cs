@@ -125,7 +125,7 @@ namespace PrivoLia
                 foreach (DynamicChitFundReportData d in ticketList)
                 {
 
-                    if (d.TicketNo == data.TicketNo)
+                    if (d.TicketNo == data.TicketNo && d.ChitName == data.ChitName)
                     {
 
                         if (data.NoOfMonths == d.NoOfMonths + 1)

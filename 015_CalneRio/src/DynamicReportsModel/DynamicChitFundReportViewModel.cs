@@ -125,7 +125,7 @@ namespace CalneRio.DynamicReportsModel
             {
                 foreach (var t in ticketList)
                 {
-                    if (t.TicketNo == _reportData.TicketNo)
+                    if (t.TicketNo == _reportData.TicketNo && t.ChitName == _reportData.ChitName)
                     {
                         // The carry only works if each ticket's rows arrive in ascending auction
                         // order with no gaps. A credit whose next auction never appears stays in
