@@ -299,10 +299,10 @@ namespace CalneRio.FinMgmtModel
 
                     // Every row before the last must have an account, an amount and an installment
                     // number, so a zero-amount row blocks saving even though the XML writer would
-                    // skip it. A row with no Account throws here.
+                    // skip it. A row with no Account fails validation.
                     if (_countIndex < _bodyDataSource.Count)
                     {
-                        if( _bd.Account.BaseData.Id > 0 && _bd.Amount > 0 && _bd.InstallmentNo > 0)
+                        if( _bd.Account != null && _bd.Account.BaseData.Id > 0 && _bd.Amount > 0 && _bd.InstallmentNo > 0)
                         {
                             _result = true;
                         }
