@@ -689,7 +689,7 @@ namespace CalneRio.FinMgmtModel
 
                 if (vItem.HasElements)
                 {
-                    foreach (XElement vItem1 in vItem.Elements().Elements().Elements().Elements())
+                    foreach (XElement vItem1 in vItem.Elements().Elements().Elements())
                     {
                         if (vItem1.Name.ToString() == "VehicleDetailsData")
                         {
