@@ -795,14 +795,14 @@ namespace PrivoLia.FinMgmtModel
 
         AutoFinanceReceiptsViewModel _viewModel;
         /// <summary>
-        /// Leaves _viewModel null. Setting AP or APOnAgNo on an instance built this way
-        /// dereferences null.
+        /// Leaves _viewModel null, so setting AP or APOnAgNo on an instance built this way
+        /// refreshes no lines.
         /// </summary>
         public AutoFinanceAgrementData() { }
 
         /// <summary>
-        /// Use this constructor when AP or APOnAgNo will be set, because those rules reach into the
-        /// view model's line collections.
+        /// Use this constructor when AP or APOnAgNo should refresh lines, because those rules reach
+        /// into the view model's line collections.
         /// </summary>
         public AutoFinanceAgrementData(AutoFinanceReceiptsViewModel viewModel)
         {
@@ -898,16 +898,16 @@ namespace PrivoLia.FinMgmtModel
                     {
 
                         // Both operands must be positive. If Interest is still 0, changing the
-                        // rate does not compute interest here. Order matters: HirerReceivable is
-                        // taken from the interest value held before this line, and Interest is
-                        // recalculated afterwards. Setting Interest raises only a notification and
-                        // does not re-enter this branch.
+                        // rate does not compute interest here. Order matters: Interest is
+                        // recalculated first, and HirerReceivable is then taken from the new
+                        // value. Setting Interest raises only a notification and does not
+                        // re-enter this branch.
                         if (Interest > 0 && AmountGiven > 0)
                         {
-                            HirerReceivable = amountGiven - interest;
                             // The rate is a percentage of the amount given. For example, 10000 at
                             // a rate of 2 gives 10000 * 2 / 100 = 200.
                             Interest = interestRate * amountGiven / 100;
+                            HirerReceivable = amountGiven - interest;
                         }
                         else if (InterestRate == 0)
                         {
@@ -917,11 +917,11 @@ namespace PrivoLia.FinMgmtModel
                             HirerReceivable = AmountGiven;
                         }
                     }
-                    else if (propertyName == "APOnAgNo")
+                    else if (propertyName == "APOnAgNo" && _viewModel != null)
                     {
                         // A value of 1 selects the allocate-penalty calculation for each receipt
                         // line, and any other value selects the plain amount calculation. This
-                        // reads _viewModel, so it needs the constructor that takes the view model.
+                        // reads _viewModel, so it runs only with the constructor that takes one.
                         if (APOnAgNo == 1)
                         {
                             if (_viewModel._financeReceiptsOnAgNoBodyDataSource != null && _viewModel._financeReceiptsOnAgNoBodyDataSource.Count > 0)
@@ -941,10 +941,10 @@ namespace PrivoLia.FinMgmtModel
                             }
                         }
                     }
-                    else if (propertyName == "AP")
+                    else if (propertyName == "AP" && _viewModel != null)
                     {
                         // Same switch as APOnAgNo, but it acts on the main body lines instead of
-                        // the lines for the agreement number. It also needs a non-null _viewModel.
+                        // the lines for the agreement number. It also runs only with a _viewModel.
                         if (AP == 1)
                         {
                             if (_viewModel._bodyDataSource != null && _viewModel._bodyDataSource.Count > 0)
@@ -965,14 +965,14 @@ namespace PrivoLia.FinMgmtModel
                     }
                     else if (propertyName == "AmountGiven")
                     {
-                        // Same order as the InterestRate branch: HirerReceivable uses the interest
-                        // value held before Interest is recalculated from the new amount. For
-                        // example, with interest 200 held and a new amount of 12000 at 2%,
-                        // HirerReceivable becomes 11800 and then Interest becomes 240.
+                        // Same order as the InterestRate branch: Interest is recalculated from the
+                        // new amount, and HirerReceivable then uses it. For example, with a new
+                        // amount of 12000 at 2%, Interest becomes 240 and then HirerReceivable
+                        // becomes 11760.
                         if (Interest > 0 && AmountGiven > 0)
                         {
-                            HirerReceivable = amountGiven - interest;
                             Interest = interestRate * amountGiven / 100;
+                            HirerReceivable = amountGiven - interest;
                         }
                         else
                         {

@@ -90,8 +90,8 @@ namespace CalneRio.FinMgmtModel
         public event PropertyChangedEventHandler PropertyChanged = (i, x) => { };
         private AutoFinanceReceiptsViewModel _viewModel;
         /// <summary>
-        /// Setting AP or APOnAgNo needs a view model, and with this constructor _viewModel stays
-        /// null.
+        /// With this constructor _viewModel stays null, so setting AP or APOnAgNo refreshes no
+        /// rows.
         /// </summary>
         public AutoFinanceAgrementData() { }
 
@@ -432,7 +432,7 @@ namespace CalneRio.FinMgmtModel
         public decimal TotalInterest
         {
             get { return totalInterest; }
-            set { totalInterest = value; FirePropertyChanged("totalInterest"); }
+            set { totalInterest = value; FirePropertyChanged("TotalInterest"); }
         }
 
         public decimal Interest
@@ -587,13 +587,12 @@ namespace CalneRio.FinMgmtModel
                     // lent. With Interest at 0 and a non-zero rate, neither value changes here.
                     if (Interest > 0&&AmountGiven>0)
                     {
-                        // HirerReceivable uses the interest held before the next line recomputes
-                        // it, so swapping these two lines changes the result. Example: AmountGiven
-                        // 10000, old Interest 1000 and rate 12 give HirerReceivable 9000, then
-                        // Interest 1200. Interest has no rule of its own, so setting it does not
-                        // recurse.
-                        HirerReceivable = amountGiven - interest;
+                        // Interest is recomputed first and HirerReceivable then uses the new value,
+                        // so swapping these two lines changes the result. Example: AmountGiven 10000
+                        // and rate 12 give Interest 1200, then HirerReceivable 8800. Interest has no
+                        // rule of its own, so setting it does not recurse.
                         Interest = interestRate * amountGiven / 100;
+                        HirerReceivable = amountGiven - interest;
                     }
                     else if (InterestRate == 0)
                     {
@@ -601,7 +600,7 @@ namespace CalneRio.FinMgmtModel
                         HirerReceivable = AmountGiven;
                     }
                 }
-                else if (propertyName == "APOnAgNo")
+                else if (propertyName == "APOnAgNo" && _viewModel != null)
                 {
                     // A value of 1 runs CalculateAllocatePropanality on every row of
                     // _financeReceiptsOnAgNoBodyDataSource, and any other value runs
@@ -631,7 +630,7 @@ namespace CalneRio.FinMgmtModel
                         }
                     }
                 }
-                else if (propertyName == "AP")
+                else if (propertyName == "AP" && _viewModel != null)
                 {
                     // Follows the same rule as APOnAgNo, but over _bodyDataSource.
                     if (AP == 1)
@@ -661,12 +660,11 @@ namespace CalneRio.FinMgmtModel
                 {
                    
                     // Uses the same guard and order as the InterestRate rule. Example: AmountGiven
-                    // 20000, old Interest 1000 and rate 10 give HirerReceivable 19000, then
-                    // Interest 2000.
+                    // 20000 and rate 10 give Interest 2000, then HirerReceivable 18000.
                     if (Interest > 0 && AmountGiven>0)
                     {
-                        HirerReceivable =amountGiven- interest;
                         Interest = interestRate*amountGiven / 100;
+                        HirerReceivable =amountGiven- interest;
                     } else
                     {
                         // Both values are cleared when AmountGiven is 0 or less, or Interest is
