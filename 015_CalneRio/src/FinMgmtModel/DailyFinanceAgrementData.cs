@@ -214,7 +214,7 @@ namespace CalneRio.FinMgmtModel
             set
             {
                 executive = value;
-                FirePropertyChanged("Exceutive");
+                FirePropertyChanged("Executive");
             }
         }
         public string AgreementNo
@@ -543,7 +543,7 @@ namespace CalneRio.FinMgmtModel
             set
             {
                 totalInterest = value;
-                FirePropertyChanged("totalInterest");
+                FirePropertyChanged("TotalInterest");
             }
         }
         public decimal Interest
