@@ -321,6 +321,11 @@ namespace PrivoLia
                     }
                     else if (propertyName == "InstData")
                     {
+                        if (InstData == null)
+                        {
+                            InstData = new InstallmentsData();
+                            return;
+                        }
                         // Order matters here. The amounts are copied before AmountPaid, so the
                         // split triggered by the last line already sees this installment's
                         // principal, interest and total.

@@ -199,6 +199,11 @@ namespace CalneRio.FinMgmtModel
                             }
                         case "InstData":
                             {
+                                if (InstData == null)
+                                {
+                                    InstData = new InstallmentsData();
+                                    break;
+                                }
                                 // AmountPaid is set last on purpose: its case splits the payment
                                 // using the principal, interest and installment amounts copied
                                 // just above.
