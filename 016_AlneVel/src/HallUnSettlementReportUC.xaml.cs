@@ -392,10 +392,14 @@ namespace AlneVel
                             string msg = dch.GetResultFromDataBase(SPName.CommonReportManagerProc.ToString(), xeleFilter, TransType.HallSettlement.ToString());
                             // An empty result means the settlement succeeded. The report is then
                             // reloaded from the database so the settled rows drop out of the list.
-                            // Any other message leaves the grid as it was.
+                            // Any other message is shown and leaves the grid as it was.
                             if (string.IsNullOrEmpty(msg))
                             {
                                 GetReportValuesWhenViewClickForDevExpress();
+                            }
+                            else
+                            {
+                                msh.MessageBox(MessageType.Error, msg);
                             }
                         }
                     }
