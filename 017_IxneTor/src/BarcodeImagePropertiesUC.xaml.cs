@@ -22,6 +22,9 @@ namespace IxneTor
         List<string> lableAlignmentList;
         List<string> encodingTypeList;
 
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         /// <summary>
         /// Fills every combo's items before ApplyDefaultValues, because the defaults index into
         /// those lists and would fail on a null list.
@@ -345,6 +348,10 @@ namespace IxneTor
 
                     barcodeImage.Source = WpfBitmap;
                     barcodeImage.Stretch = System.Windows.Media.Stretch.Fill;
+
+                    DeleteObject(hBitmap);
+                    bitmap.Dispose();
+                    img.Dispose();
 
                 }
 
