@@ -28,6 +28,10 @@ namespace IxneTor
         /// SetAdditionalPropertiesOfBodyPrintableLabelByList call on this instance.
         /// </summary>
         int _rowMargin = 0;
+
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         public BodyPropertiesHelper() { }
 
         public bool AddFIColumnValidation(AddFIColumnsWindow uc)
@@ -248,7 +252,7 @@ namespace IxneTor
                 System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo("hi-IN");
                 System.Globalization.NumberFormatInfo n = ci.NumberFormat;
                 n.CurrencySymbol = "";
-                finalValue = number.ToString("c" + decimalPlaces.ToString(), ci);
+                finalValue = number.ToString("c" + decimalPlaces, ci);
             }
             return finalValue;
         }
@@ -266,7 +270,7 @@ namespace IxneTor
             numberFormatInfo.CurrencySymbol = "";
             if (decimal.TryParse(finalValue, out number))
             {
-                finalValue = number.ToString("N" + decimalPlaces.ToString(), numberFormatInfo);
+                finalValue = number.ToString("N" + decimalPlaces, numberFormatInfo);
             }
             return finalValue;
         }
@@ -513,6 +517,9 @@ namespace IxneTor
                 System.Drawing.Bitmap bm = new System.Drawing.Bitmap(img);
                 IntPtr hBitmap = bm.GetHbitmap();
                 System.Windows.Media.ImageSource bitmapSource = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                DeleteObject(hBitmap);
+                bm.Dispose();
+                img.Dispose();
                 i.Source = bitmapSource;
                 i.Stretch = System.Windows.Media.Stretch.Fill;
                 return i;
