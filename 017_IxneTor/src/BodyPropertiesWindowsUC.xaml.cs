@@ -355,6 +355,7 @@ namespace IxneTor
             // "(Qty)#(Amount)". SetSubTotals ticks the matching checkboxes in valuesList, which
             // GetNumericValuesList has already filled in the constructor before this runs.
             string[] checkedDelList = _data.Values.Split('#');
+            txtValues.Text = string.Empty;
             foreach (string value in checkedDelList)
             {
                 if (!string.IsNullOrEmpty(value))
@@ -365,7 +366,7 @@ namespace IxneTor
                     string nvalue = value.Remove(0, 1).Remove(value.Length - 2, 1);
                     foreach (ListBoxItem item in valuesList.Items)
                     {
-                        if (item.Name == nvalue)
+                        if ((string)item.Tag == nvalue)
                         {
                             CheckBox cb = item.Content as CheckBox;
                             // Setting IsChecked raises chbx_Checked, which appends the same column
@@ -387,10 +388,10 @@ namespace IxneTor
                 chbx = new CheckBox();
                 chbx.Checked += chbx_Checked;
                 chbx.Unchecked += chbx_Unchecked;
-                chbx.Name = index;
+                chbx.Tag = index;
                 chbx.Content = index;
                 lstitem.Content = chbx;
-                lstitem.Name = index;
+                lstitem.Tag = index;
                 valuesList.Items.Add(lstitem);
             }
         }
@@ -399,19 +400,19 @@ namespace IxneTor
             CheckBox cb = sender as CheckBox;
             foreach (ListBoxItem item in valuesList.Items)
             {
-                // Checkbox and list item share the column name as Name, which is how a box is
+                // Checkbox and list item share the column name as Tag, which is how a box is
                 // matched to its row.
-                if (cb.Name == item.Name.ToString())
+                if ((string)cb.Tag == (string)item.Tag)
                 {
                     // The first value gets no leading '#', so the text keeps the "(A)#(B)" shape
                     // that the parsing code expects.
                     if (string.IsNullOrEmpty(txtValues.Text))
                     {
-                        txtValues.Text = txtValues.Text + "(" + cb.Name + ")";
+                        txtValues.Text = txtValues.Text + "(" + (string)cb.Tag + ")";
                     }
                     else
                     {
-                        txtValues.Text = txtValues.Text + "#(" + cb.Name + ")";
+                        txtValues.Text = txtValues.Text + "#(" + (string)cb.Tag + ")";
                     }
 
                 }
@@ -422,23 +423,23 @@ namespace IxneTor
             CheckBox cb = sender as CheckBox;
             foreach (ListBoxItem item in valuesList.Items)
             {
-                if (cb.Name == item.Name.ToString())
+                if ((string)cb.Tag == (string)item.Tag)
                 {
                     // Removes the entry together with one neighbouring '#' so that the separators
                     // stay single. A following '#' is taken when present, otherwise the preceding
                     // one for the last entry, and for a sole entry just "(name)" is removed.
-                    if (txtValues.Text.Contains("(" + cb.Name + ")#"))
+                    if (txtValues.Text.Contains("(" + (string)cb.Tag + ")#"))
                     {
-                        txtValues.Text = txtValues.Text.Replace("(" + cb.Name + ")#", string.Empty);
+                        txtValues.Text = txtValues.Text.Replace("(" + (string)cb.Tag + ")#", string.Empty);
 
                     }
-                    else if (txtValues.Text.EndsWith("#(" + cb.Name + ")"))
+                    else if (txtValues.Text.EndsWith("#(" + (string)cb.Tag + ")"))
                     {
-                        txtValues.Text = txtValues.Text.Replace("#(" + cb.Name + ")", string.Empty);
+                        txtValues.Text = txtValues.Text.Replace("#(" + (string)cb.Tag + ")", string.Empty);
                     }
                     else
                     {
-                        txtValues.Text = txtValues.Text.Replace("(" + cb.Name + ")", string.Empty);
+                        txtValues.Text = txtValues.Text.Replace("(" + (string)cb.Tag + ")", string.Empty);
                     }
                 }
             }
