@@ -57,6 +57,7 @@ namespace IxneTor
             // mutual-exclusion and disabling logic.
             ApplyDefaultValues();
             ApplySavedPropertitesData(data);
+            comboPrintMode.ItemsSource = GetPrintModeList();
             EventsForDesignPropertites();
 
             // MH is hidden here after its handlers are wired, so it still reflects a saved value
@@ -108,9 +109,9 @@ namespace IxneTor
             chbxPrintTwoCopiesInTheSamePage.Checked += chbxPrintTwoCopiesInTheSamePage_Checked;
             chbxPrintTwoCopiesInTheSamePage.Unchecked += chbxPrintTwoCopiesInTheSamePage_Unchecked;
 
-            // The rows-and-columns choice starts hidden even if a saved design had two copies per
-            // page; it only appears when that box is next checked.
-            spRowsAndColumns.Visibility = Visibility.Collapsed;
+            // The rows-and-columns choice is shown only while the two-copies box is checked; a
+            // saved checked state loaded earlier shows it too.
+            spRowsAndColumns.Visibility = chbxPrintTwoCopiesInTheSamePage.IsChecked == true ? Visibility.Visible : Visibility.Collapsed;
             
             chbxMBF.Checked += chbxMBF_Checked;
             chbxMBF.Unchecked += chbxMBF_Unchecked;
