@@ -397,7 +397,7 @@ namespace IxneTor
                                                 tLabel.MyProperties.PrintMode = printMode;
                                                 tLabel.MyProperties.DraftLeft = tLabel.MyProperties.DraftLeft + detLeft;
                                                 tLabel.MyProperties.Left = tLabel.MyProperties.Left + (detLeft / 7.2);                                              
-                                                DraftLeft = tLabel.MyProperties.Left * 7.2;
+                                                tLabel.MyProperties.DraftLeft = tLabel.MyProperties.Left * 7.2;
                                                 previousGBLeft = _left;
                                                 
                                                 // Top moves by the unscaled delta in both modes.
@@ -409,7 +409,7 @@ namespace IxneTor
                                             else
                                             {
                                                 tLabel.MyProperties.Left = tLabel.MyProperties.Left + detLeft;
-                                                DraftLeft = tLabel.MyProperties.Left;
+                                                tLabel.MyProperties.DraftLeft = tLabel.MyProperties.Left;
                                                 previousGBLeft = _left;
 
                                                 tLabel.MyProperties.Top = tLabel.MyProperties.Top + (detTop);
@@ -426,7 +426,7 @@ namespace IxneTor
                                                 tLabel.MyProperties.PrintMode = printMode;
                                                 tLabel.MyProperties.DraftLeft = tLabel.MyProperties.DraftLeft + detLeft;
                                                 tLabel.MyProperties.Left = tLabel.MyProperties.Left + (detLeft / 7.2);
-                                                DraftLeft = tLabel.MyProperties.Left * 7.2;
+                                                tLabel.MyProperties.DraftLeft = tLabel.MyProperties.Left * 7.2;
                                                 previousGBLeft = _left;
 
                                                 tLabel.MyProperties.Top = tLabel.MyProperties.Top + (detTop);
@@ -435,7 +435,7 @@ namespace IxneTor
                                             else
                                             {
                                                 tLabel.MyProperties.Left = tLabel.MyProperties.Left + detLeft;
-                                                DraftLeft = tLabel.MyProperties.Left;
+                                                tLabel.MyProperties.DraftLeft = tLabel.MyProperties.Left;
                                                 previousGBLeft = _left;
 
                                                 tLabel.MyProperties.Top = tLabel.MyProperties.Top + (detTop);
