@@ -681,7 +681,7 @@ namespace IxneTor
                         FieldLabel lField = null;
                         // A FormulaColumn value takes precedence over ColumnType. In that case a
                         // formula field is built only when FormulaColumn is "Formula".
-                        if (!string.IsNullOrEmpty(FormulaColumn) || ColumnType.Equals(("Formula")))
+                        if (!string.IsNullOrEmpty(FormulaColumn))
                         {
                             if (FormulaColumn == "Formula")
                             {
@@ -858,8 +858,10 @@ namespace IxneTor
 
                         if (item.Attribute("Prefix") != null || item.Attribute("Suffix") != null)
                         {
-                            lField.MyProperties.Prefix = item.Attribute("Prefix").Value;
-                            lField.MyProperties.Suffix = item.Attribute("Suffix").Value;
+                            if (item.Attribute("Prefix") != null)
+                                lField.MyProperties.Prefix = item.Attribute("Prefix").Value;
+                            if (item.Attribute("Suffix") != null)
+                                lField.MyProperties.Suffix = item.Attribute("Suffix").Value;
                         }
 
                         int IsWordWrap = 0;
