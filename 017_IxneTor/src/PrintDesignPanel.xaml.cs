@@ -319,7 +319,8 @@ namespace IxneTor
                 saveFileDialogObj.FileName = this._propertiesPanel.txtInvoiceName.Text;
             }
 
-            saveFileDialogObj.ShowDialog();
+            if (saveFileDialogObj.ShowDialog() != true)
+                return;
 
             if (!string.IsNullOrEmpty(saveFileDialogObj.FileName) && saveFileDialogObj.DefaultExt == "xml")
             {
@@ -373,11 +374,22 @@ namespace IxneTor
 
             if (!string.IsNullOrEmpty(openFileDialog.FileName) && openFileDialog.DefaultExt == "xml")
             {
+                XElement designBrowsedXEle;
+
+                try
+                {
+                    designBrowsedXEle = XElement.Load(openFileDialog.FileName);
+                }
+                catch (System.Xml.XmlException ex)
+                {
+                    MessageBox.Show(ex.Message, "Error");
+                    return;
+                }
+
                 this._designProWinData.BtnBrowseClick = true;
 
                 this.DefaultValuesUpdatingToThePanel();
 
-                XElement designBrowsedXEle = XElement.Load(openFileDialog.FileName);
                 NewExistingFormatLoadHelper newDesignsXmlHelper = new NewExistingFormatLoadHelper(this);
                 newDesignsXmlHelper.SetSelectedExistingFormatValuesUsingBrowseButton(designBrowsedXEle);
             }
@@ -1495,15 +1507,21 @@ namespace IxneTor
 
             PrintableBodyColumnPropertiesData colData;
 
-            // A Tag holding column properties (FI columns) is reused so the values entered in the
-            // dialog survive; any other Tag, or none, starts from empty properties.
+            // A Tag holding column properties (FI columns), or an FI column built earlier, is
+            // reused so the values entered in the dialog survive; any other Tag, or none, starts
+            // from empty properties.
             if (ch.Tag != null)
             {
                 colData = ch.Tag as PrintableBodyColumnPropertiesData;
 
                 if (colData == null)
                 {
-                    colData = new PrintableBodyColumnPropertiesData();
+                    PrintableDataGridTextColumn previousColumn = ch.Tag as PrintableDataGridTextColumn;
+
+                    if (previousColumn != null && ch.ContentStringFormat == "FIColumn")
+                        colData = previousColumn._columnPropertiesData;
+                    else
+                        colData = new PrintableBodyColumnPropertiesData();
                 }
             }
             else
@@ -1759,7 +1777,14 @@ namespace IxneTor
                 if (temporaryList != null && temporaryList.Count > 0)
                 {
                     this._dgCollection.Remove(temporaryList[0]);
-                    this._dgPanel.Children.Remove(templateName);
+
+                    MyDraggablePanel bodyPanel = templateName.Parent as MyDraggablePanel;
+
+                    if (bodyPanel != null)
+                    {
+                        bodyPanel.Children.Remove(templateName);
+                        this.mypanel.PrintPanel.Children.Remove(bodyPanel);
+                    }
                 }
             }
         }
