@@ -403,8 +403,8 @@ namespace IxneTor
                     if (mst != null) return mst.Name;
                 }
                 // This is reached for other types and for known types whose value is null. A null
-                // value of a non-decimal type throws here.
-                return prObj.GetValue(obj, null).ToString();
+                // value of a non-decimal type yields an empty string here.
+                return Convert.ToString(prObj.GetValue(obj, null));
             }
             else
                 return string.Empty;
@@ -606,6 +606,8 @@ namespace IxneTor
                     }
                     else if (s == "+" || s == "-" || s == "/" || s == "*")
                     {
+                        if (j > 1)
+                            value1 = ApplyOperation(value1, value2, operation);
                         operation = s;
                     }
                     j++;
@@ -678,6 +680,18 @@ namespace IxneTor
             }
 
             return dataList;
+        }
+
+        private decimal ApplyOperation(decimal value1, decimal value2, string operation)
+        {
+            switch (operation)
+            {
+                case "+": return value1 + value2;
+                case "-": return value1 - value2;
+                case "*": return value1 * value2;
+                case "/": return value2 != 0 ? value1 / value2 : 0;
+            }
+            return value1;
         }
 
         /// <summary>
@@ -774,10 +788,9 @@ namespace IxneTor
                 m++;
             }
 
-            // A negative intermediate result such as "-3" contains "-", so it triggers another
-            // pass. With a single element that pass re-parses the same value and the recursion
-            // ends.
-            if (dataList.Contains("*") || dataList.Contains("/") || dataList.Contains("+") || dataList.Contains("-"))
+            // Another pass runs only when this one reduced a pair, so a list that ends in an
+            // operator stops here instead of recursing forever.
+            if (flag && (dataList.Contains("*") || dataList.Contains("/") || dataList.Contains("+") || dataList.Contains("-")))
             {
                 GetNormalValue(dataList, out finalList);
             }
@@ -835,11 +848,12 @@ namespace IxneTor
             if (value1result)
             {
                 // A zero from the first source is retried against the footer object. If the footer
-                // lacks the property, the zero becomes an empty string, and the caller then treats
-                // the token as a literal or drops it.
+                // lacks the property, the zero is kept.
                 if (value1 == 0)
                 {
-                    value = GetPropertyValue(footerobj, name);
+                    string footerValue = GetPropertyValue(footerobj, name);
+                    if (!string.IsNullOrEmpty(footerValue))
+                        value = footerValue;
                 }
             }
 
@@ -1199,7 +1213,7 @@ namespace IxneTor
                     MstType mst = (MstType)prObj.GetValue(obj, null);
                     if (mst != null) return mst.Name; 
                 }
-                return prObj.GetValue(obj, null).ToString();
+                return Convert.ToString(prObj.GetValue(obj, null));
             }
             else
                 return string.Empty;
@@ -1286,10 +1300,11 @@ namespace IxneTor
                         }
                         else if (conditionStr.Equals("Not Equals"))
                         {
-                            // "Not Equals" always converts ConditionValue to decimal, so
-                            // non-numeric text throws here. Against a non-decimal member every row
-                            // matches.
-                            lstReqData = selectBodyMember.Where(x => !(x.GetType().GetProperty(tagMember).GetValue(x, null).Equals(Convert.ToDecimal(conditionValue)))).ToList();
+                            // A numeric ConditionValue is compared as a decimal, other text as a
+                            // string. Against a non-decimal member a numeric value matches every row.
+                            decimal d = 0;
+                            object conditionObj = decimal.TryParse(conditionValue, out d) ? (object)d : conditionValue;
+                            lstReqData = selectBodyMember.Where(x => !(x.GetType().GetProperty(tagMember).GetValue(x, null).Equals(conditionObj))).ToList();
                         }
                         else if (conditionStr.Equals("Doesn't Contains"))
                         {
@@ -1328,30 +1343,30 @@ namespace IxneTor
                         // reverse of the body branch, and it is case-sensitive.
                         if (conditionValue.Contains(PropertyValue))
                         {
-                            // The printable value is always read from the header object, even when
-                            // the condition was tested on the footer.
-                            amount = GetPropertyValue(headerobj, printableValue);
+                            // The printable value is read from the same object the condition was
+                            // tested on.
+                            amount = GetPropertyValue(tagMemberValue.Equals("Footer") ? footerobj : headerobj, printableValue);
                         }
                     }
                     else if (conditionStr.Equals("Equals"))
                     {
                         if (conditionValue.Equals(PropertyValue))
                         {
-                            amount = GetPropertyValue(headerobj, printableValue);
+                            amount = GetPropertyValue(tagMemberValue.Equals("Footer") ? footerobj : headerobj, printableValue);
                         }
                     }
                     else if (conditionStr.Equals("Not Equals"))
                     {
                         if (!conditionValue.Equals(PropertyValue))
                         {
-                            amount = GetPropertyValue(headerobj, printableValue);
+                            amount = GetPropertyValue(tagMemberValue.Equals("Footer") ? footerobj : headerobj, printableValue);
                         }
                     }
                     else if (conditionStr.Equals("Doesn't Contains"))
                     {
                         if (!conditionValue.Contains(PropertyValue))
                         {
-                            amount = GetPropertyValue(headerobj, printableValue);
+                            amount = GetPropertyValue(tagMemberValue.Equals("Footer") ? footerobj : headerobj, printableValue);
                         }
                     }
                 }
