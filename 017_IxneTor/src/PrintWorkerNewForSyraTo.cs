@@ -50,11 +50,12 @@ namespace IxneTor
         private string GetFormula(string formula, Object headerObj)
         {
             var operators = new char[] { '+', '-', '*', '/', '(', ')' };
-            // Splitting on the operators leaves empty strings between adjacent operators, as in
-            // "(A+B)". Those entries are looked up as well and read as 0.
-            var array = formula.Split(operators);
+            // Splitting on the operators drops the empty strings between adjacent operators, as in
+            // "(A+B)", so only real operands are looked up.
+            var array = formula.Split(operators, StringSplitOptions.RemoveEmptyEntries);
             if (array != null && array.Count() > 0)
             {
+                int pos = 0;
                 for (int i = 0; i < array.Count(); i++)
                 {
                     decimal dvalue = 0;
@@ -62,11 +63,11 @@ namespace IxneTor
                     if (decimal.TryParse(val, out dvalue))
                     {
                     }
-                    // Replace works on plain text and touches every occurrence. For example, with
-                    // fields "Qty" and "Qty2", replacing "Qty" first also changes part of "Qty2".
-                    // A number produced by an earlier pass can also be hit by a later operand that
-                    // matches its digits.
-                    formula = formula.Replace(array[i], dvalue.ToString());
+                    // Each operand is replaced only at its own place, searched from the end of the
+                    // previous replacement, so other operands and inserted numbers stay untouched.
+                    var at = formula.IndexOf(array[i], pos, StringComparison.Ordinal);
+                    formula = formula.Remove(at, array[i].Length).Insert(at, dvalue.ToString());
+                    pos = at + dvalue.ToString().Length;
                 }
                 return formula;
             }
@@ -85,9 +86,10 @@ namespace IxneTor
             // Same operand splitting as GetFormula. Here each operand is replaced by an aggregate
             // taken over the named body's rows.
             var operators = new char[] { '+', '-', '*', '/', '(', ')' };
-            var array = formula.Split(operators);
+            var array = formula.Split(operators, StringSplitOptions.RemoveEmptyEntries);
             if (array != null && array.Count() > 0)
             {
+                int pos = 0;
                 for (int i = 0; i < array.Count(); i++)
                 {
                     decimal d = 0;
@@ -144,8 +146,10 @@ namespace IxneTor
                     catch (Exception)
                     {
                     }
-                    // The same plain-text Replace caveat as in GetFormula applies here.
-                    formula = formula.Replace(array[i], d.ToString());
+                    // Each operand is replaced only at its own place, as in GetFormula.
+                    var at = formula.IndexOf(array[i], pos, StringComparison.Ordinal);
+                    formula = formula.Remove(at, array[i].Length).Insert(at, d.ToString());
+                    pos = at + d.ToString().Length;
                 }
                 return formula;
             }
