@@ -174,7 +174,7 @@ namespace ValdaVio
         /// </summary>
         private void SetDateAndTime()
         {
-            if (chBxDate.IsChecked == false)
+            if (chBxDate.IsChecked == false && chBxTime.IsChecked == false)
             {
                 txtDFFormat.Text = Convert.ToString(comboDay.SelectedValue) + Convert.ToString(comboSeprator.SelectedValue) + Convert.ToString(comboMonth.SelectedValue) + Convert.ToString(comboSeprator.SelectedValue) + Convert.ToString(comboYear.SelectedValue);
                 // DateTime.ToString with an empty format would fall back to the default pattern,
