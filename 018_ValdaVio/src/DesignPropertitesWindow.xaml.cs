@@ -48,6 +48,7 @@ namespace ValdaVio
             comboPrintMethod.SelectionChanged += comboPrintMethod_SelectionChanged;
             ApplyDefaultValues();
             ApplySavedPropertitesData(data);
+            comboPrintMode.ItemsSource = GetPrintModeList();
             EventsForDesignPropertites();
             chbxMH.Visibility = Visibility.Hidden;
         }
@@ -85,9 +86,9 @@ namespace ValdaVio
             chbxPrintFooterOnLastPageWhereFooterDesigned.Checked += chbxPrintFooterOnLastPageWhereFooterDesigned_Checked;
             chbxPrintTwoCopiesInTheSamePage.Checked += chbxPrintTwoCopiesInTheSamePage_Checked;
             chbxPrintTwoCopiesInTheSamePage.Unchecked += chbxPrintTwoCopiesInTheSamePage_Unchecked;
-            // The rows and columns choice starts hidden and is shown only when the two-copies box
-            // is checked; a saved checked state loaded earlier does not show it.
-            spRowsAndColumns.Visibility = Visibility.Hidden;
+            // The rows and columns choice is shown only while the two-copies box is checked; a
+            // saved checked state loaded earlier shows it too.
+            spRowsAndColumns.Visibility = chbxPrintTwoCopiesInTheSamePage.IsChecked == true ? Visibility.Visible : Visibility.Hidden;
             chbxMBF.Checked += chbxMBF_Checked;
             chbxMBF.Unchecked += chbxMBF_Unchecked;
 
