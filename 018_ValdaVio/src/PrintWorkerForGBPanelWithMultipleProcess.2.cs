@@ -167,6 +167,10 @@ namespace ValdaVio
 
                                                 dbRowHeight = dbBodyTop;
 
+                                                // Rows left from an earlier fill of this design are
+                                                // removed before the new rows are built.
+                                                x.Elements("Rows").Remove();
+
                                                 XElement xRows = new XElement("Rows");
                                                 XElement xData = new XElement("Data");
 

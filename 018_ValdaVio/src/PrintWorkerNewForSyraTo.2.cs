@@ -77,6 +77,9 @@ namespace ValdaVio
                                 }
                                 else if (pageCompItems.Name.LocalName == "Body")
                                 {
+                                    // Rows left from an earlier fill are removed so a reused design
+                                    // does not print rows twice.
+                                    pageCompItems.Elements("Rows").Remove();
                                     // Every data object is scanned; objects that are not
                                     // PrintingDataObjects are skipped silently.
                                     foreach (var body in bodyobj)
