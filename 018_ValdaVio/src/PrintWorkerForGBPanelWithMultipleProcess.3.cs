@@ -132,7 +132,7 @@ namespace ValdaVio
                                             {
                                                 if (pageNo != 1)
                                                 {
-                                                    if (fixedBody > 0)
+                                                    if (fixedBody == 0)
                                                     {
                                                         bodyInfoData.NextBodyPlace = string.Empty;
                                                     }

@@ -141,7 +141,7 @@ namespace ValdaVio
                                             else {
                                                 if (!(pageNo == 1))
                                                 {
-                                                    if (fixedBody > 0)
+                                                    if (fixedBody == 0)
                                                     {
                                                         bodyData.NextBodyPlace = string.Empty;
                                                     }

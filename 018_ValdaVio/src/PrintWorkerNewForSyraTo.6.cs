@@ -159,9 +159,9 @@ namespace ValdaVio
                                             {
                                                 if (pageNo != 1)
                                                 {
-                                                    // This condition is never true here, because the
-                                                    // enclosing block runs only when fixedBody == 0.
-                                                    if (fixedBody > 0)
+                                                    // On a later page the previous section's end
+                                                    // point is stale, so it is cleared.
+                                                    if (fixedBody == 0)
                                                     {
                                                         prevbodyData.NextBodyPlace = string.Empty;
                                                     }
