@@ -704,7 +704,8 @@ namespace ValdaVio
                                         // one defers to the next page.
                                         if (tempGBTop + height < pageHeight)
                                         {
-                                            this.PrintableFooterLabels(label, panel);
+                                            if (label.Attribute("IsPrinted").Value == "0")
+                                                this.PrintableFooterLabels(label, panel);
                                             label.Attribute("IsPrinted").Value = "1";
                                         }
                                         else
