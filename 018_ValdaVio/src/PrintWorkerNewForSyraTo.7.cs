@@ -299,10 +299,7 @@ namespace ValdaVio
                                     {
                                         if (_pagePropertiesData.FixedBody == 0)
                                         {
-                                            // This test checks that Top exists but reads HeaderNo
-                                            // without a check, so chained headers must carry
-                                            // HeaderNo.
-                                            if ((xele.Attribute("Top") != null && Convert.ToInt32(xele.Attribute("HeaderNo").Value) > 1 && finalNextPostion != 0) || pageNo != 1)
+                                            if ((xele.Attribute("HeaderNo") != null && Convert.ToInt32(xele.Attribute("HeaderNo").Value) > 1 && finalNextPostion != 0) || pageNo != 1)
                                             {
                                                 double lesserTop = 0;
                                                 if (xele.Attribute("Top") != null)
@@ -339,7 +336,7 @@ namespace ValdaVio
                                 // This applies the same relocation as for barcodes, and it is
                                 // applied before the once-only check below. The label is built
                                 // after the move so it uses the new Top.
-                                if ((xele.Attribute("Top") != null && Convert.ToInt32(xele.Attribute("HeaderNo").Value) > 1 && finalNextPostion != 0) || pageNo != 1)
+                                if ((xele.Attribute("HeaderNo") != null && Convert.ToInt32(xele.Attribute("HeaderNo").Value) > 1 && finalNextPostion != 0) || pageNo != 1)
                                 {
                                     double lesserTop = 0;
                                     if (xele.Attribute("Top") != null)
