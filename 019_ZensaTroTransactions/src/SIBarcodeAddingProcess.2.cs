@@ -29,9 +29,9 @@ namespace ZensaTro.Transactions
             SMSchemesTypes _sms, FTransFeaturesData configData)
         {
             reason = string.Empty;
-            // schemeProType is overwritten by every product-wise entry that passes the attribute
-            // check, even one for another product, so after the loop it can read Product while
-            // reqXEleList holds brand or category entries.
+            // schemeProType is set only when an entry matches the scanned product, brand or
+            // category, so after the loop it names the kind of the entries that reqXEleList
+            // holds.
             schemeProType = 0;
             // schemType keeps the SchemeType of the last scheme element that carries one, not of
             // the scheme that matched; it reaches the brand and category popup as is.
@@ -113,7 +113,6 @@ namespace ZensaTro.Transactions
                                     (xele.Attribute("SchemeProType") == null ||
                                     (xele.Attribute("SchemeProType") != null && Convert.ToInt32(xele.Attribute("SchemeProType").Value).Equals(Convert.ToInt32(SchemeOffersPropertyTypes.Product)))))
                                 {
-                                    schemeProType = Convert.ToInt32(SchemeOffersPropertyTypes.Product);
                                     // Barcode-wise entries count only the lines with this product
                                     // and barcode, compared without case; other entries count
                                     // every line of the product.
@@ -124,6 +123,7 @@ namespace ZensaTro.Transactions
                                             if (count == 0 || count == 1)
                                             {
                                                 count = 1;
+                                                schemeProType = Convert.ToInt32(SchemeOffersPropertyTypes.Product);
                                                 givenQty = _bodyDataSource.Where(x => x.GetCMDTValue(FCols.Item.ToString()).Id.Equals(productId) &&
                                                     x.GetStringTValue(FCols.Barcode.ToString()).ToLower().Equals(barcode.ToLower())).Sum(x => x.GetDecimalTValue(FCols.Quantity.ToString()));
                                                 // The threshold counts the quantity already in the
@@ -144,6 +144,7 @@ namespace ZensaTro.Transactions
                                             if (count == 0 || count == 1)
                                             {
                                                 count = 1;
+                                                schemeProType = Convert.ToInt32(SchemeOffersPropertyTypes.Product);
                                                 givenQty = _bodyDataSource.Where(x => x.GetCMDTValue(FCols.Item.ToString()).Id.Equals(productId)).Sum(x => x.GetDecimalTValue(FCols.Quantity.ToString()));
                                                 avilQty = qty + givenQty;
                                                 if (avilQty >= Convert.ToDecimal(x1ele.Attribute("Qty").Value))

@@ -258,12 +258,6 @@ namespace RalbeFen
                                     && element.Attribute("Qty") != null && (xele.Attribute("SchemeProType") == null || (xele.Attribute("SchemeProType") != null
                                     && Convert.ToInt32(xele.Attribute("SchemeProType").Value).Equals(Convert.ToInt32(SchemeOffersPropertyTypes.Product)))))
                                 {
-                                    // Set as soon as an element carries the product-kind
-                                    // attributes, before the product id or quantity is compared.
-                                    // The dispatch below can therefore take the product path with
-                                    // an empty list, which returns true with isFree false.
-                                    schemeProType = Convert.ToInt32(SchemeOffersPropertyTypes.Product);
-
                                     if (element.Attribute("IsBarcodeWise") != null && element.Attribute("IsBarcodeWise").Value == "1" && element.Attribute("EANCode") != null)
                                     {
                                         if ((Convert.ToInt64(element.Attribute("ProductId").Value).Equals(productId)) && (element.Attribute("EANCode").Value.ToLower().Equals(barcode.ToLower())))
@@ -276,6 +270,7 @@ namespace RalbeFen
                                             if (schemeproType == 0 || schemeproType == 1)
                                             {
                                                 schemeproType = 1;
+                                                schemeProType = Convert.ToInt32(SchemeOffersPropertyTypes.Product);
                                                 // The threshold counts the quantity being entered
                                                 // plus paid lines already in the body with the same
                                                 // product and barcode (case-insensitive). Free lines
@@ -297,6 +292,7 @@ namespace RalbeFen
                                             if (schemeproType == 0 || schemeproType == 1)
                                             {
                                                 schemeproType = 1;
+                                                schemeProType = Convert.ToInt32(SchemeOffersPropertyTypes.Product);
                                                 // Same threshold without the barcode filter, summed
                                                 // across all paid lines of the product.
                                                 qtyProId = _viewModel._bodyDataSource.Where(x => x.Product.Id.Equals(productId) && !x.FreeQtyGiven).Sum(x => x.Qty);
