@@ -27,7 +27,7 @@ namespace ZensaTro.Transactions
                 if (item._MyDict.ContainsKey("IslMRPProductWiseApply")) item.AssignKeyValue("IslMRPProductWiseApply", true);
                 else item.AddMemberToDict("IslMRPProductWiseApply", LandevelEnums.FDataTypes.Boolean.ToString(), true);
                 // ToList() forces the lazy Select to run. Without it no line would be flagged.
-                if (isBarcodeWise) _bodyDataSource.Where(x => x.GetCMDTValue(LandevelEnums.FCols.ProductId.ToString()).Id.Equals(item.GetCMDTValue(LandevelEnums.FCols.ProductId.ToString()).Id) && x.GetStringTValue(LandevelEnums.FCols.BarcodeNo.ToString()).ToLower().Equals(item.GetStringTValue(LandevelEnums.FCols.BarcodeNo.ToString()).ToLower())).Select(x => { x.AssignKeyValue("IslMRPProduct6WiseApply", true); return x; }).ToList();
+                if (isBarcodeWise) _bodyDataSource.Where(x => x.GetCMDTValue(LandevelEnums.FCols.ProductId.ToString()).Id.Equals(item.GetCMDTValue(LandevelEnums.FCols.ProductId.ToString()).Id) && x.GetStringTValue(LandevelEnums.FCols.BarcodeNo.ToString()).ToLower().Equals(item.GetStringTValue(LandevelEnums.FCols.BarcodeNo.ToString()).ToLower())).Select(x => { x.AssignKeyValue("IslMRPProductWiseApply", true); return x; }).ToList();
                 else _bodyDataSource.Where(x => x.GetCMDTValue(LandevelEnums.FCols.ProductId.ToString()).Id.Equals(item.GetCMDTValue(LandevelEnums.FCols.ProductId.ToString()).Id)).Select(x => { x.AssignKeyValue("IslMRPBrandWiseApply", true); return x; }).ToList();
             }
             else if (schemeProType == Convert.ToInt32(LandevelEnums.SchemeOffersPropertyTypes.Brand))
@@ -177,6 +177,7 @@ namespace ZensaTro.Transactions
             // empty.
             if (xele.Attribute("IsBarcodeWise") != null && xele.Attribute("IsBarcodeWise").Value == "1")
             {
+                isBarcode = true;
                 if (xele.Attribute("EANCode") != null) barcodeNo = xele.Attribute("EANCode").Value;
             }
             // Missing bounds default to 0. Convert.ToDecimal parses with the current culture.
