@@ -94,9 +94,9 @@ namespace ZensaTro.Transactions
                 // before this.
                 decimal net = fih.GetSumValue(bfd, FCols.ItemNet.ToString());
 
-                // This subtracts the BillDisc stored before CalculateBillDisc runs on the next
-                // line.
-                decimal billValue = CalculateNetWithCD(net, configData);
+                // The stored BillDisc is added back, so the value is net plus packing only and the
+                // bill discount is subtracted once below.
+                decimal billValue = CalculateNetWithCD(net, configData) + configData._headerData.GetDecimalTValue(FCols.BillDisc.ToString());
 
                 // The rate is applied to the value already adjusted for packing. When BillDiscRate
                 // is 0 the stored BillDisc is not overwritten.
