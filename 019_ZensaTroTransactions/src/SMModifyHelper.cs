@@ -267,9 +267,9 @@ namespace ZensaTro.Transactions
                     decimal stockInwardQty = winBodyDataSource[0].GetDecimalTValue(FCols.AvailableBatchQty.ToString());
 
                     // Example: 10 in stock in the batch and 4 on the row before editing gives a
-                    // limit of 6; the new quantity must not exceed it. Math.Abs keeps the limit
-                    // non-negative when the row held more than the recorded stock.
-                    decimal validateqty = Math.Abs(stockInwardQty - editQtyValue);
+                    // limit of 14; the new quantity must not exceed it. The row's own quantity
+                    // counts as available again while it is being edited.
+                    decimal validateqty = stockInwardQty + editQtyValue;
 
                     if (validateqty >= qty)
 
