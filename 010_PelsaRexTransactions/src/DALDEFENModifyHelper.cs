@@ -503,17 +503,20 @@ namespace PelsaRex.Transactions
         }
         public override FTransFeaturesData GetTransConfigBtnClick(object sender)
         {
+            // The open window keeps its filled config data; a fresh default config is returned.
+            FTransFeaturesData openConfigData = _configData;
             FTransFeaturesData ftfd = GetConfigData();
+            _configData = openConfigData;
             // Rebuilding uses the main body columns as the header columns for the new window.
             _colsList = _mainbfd.bodyColsList;
-            new DALDEFENModifyRowWindow(_otEnum, _colsList, _rowData, _ifBaseControls, _currentCellValue, _mainbfd,_configData._editTransDetails.EditCatogery);
             return ftfd;
         }
         public override FTransFeaturesData GetTransConfigRestoreClick(object sender)
         {
+            FTransFeaturesData openConfigData = _configData;
             FTransFeaturesData ftfd = GetConfigData();
+            _configData = openConfigData;
             _colsList = _mainbfd.bodyColsList;
-            new DALDEFENModifyRowWindow(_otEnum, _colsList, _rowData, _ifBaseControls, _currentCellValue, _mainbfd,_configData._editTransDetails.EditCatogery);
 
             // Restore can leave the size at zero, so the defaults are applied to the returned
             // configuration.

@@ -178,18 +178,21 @@ namespace ZensaTro.Transactions
         }
         public override FTransFeaturesData GetTransConfigBtnClick(object sender)
         {
+            // The open dialog keeps its filled config data; a fresh default config is returned.
+            FTransFeaturesData openConfigData = _configData;
             FTransFeaturesData configData = GetConfigData();
+            _configData = openConfigData;
             // The rebuilt dialog uses the main body columns instead of the columns first passed
             // in.
             _colsList = _mainbfd.bodyColsList;
-            new SMModifyRowWindow(_otEnum, _colsList, _rowData, _ifBaseControls, _currentCellValue, _mainbfd, _configData._editTransDetails.EditCatogery);
             return configData;
         }
         public override FTransFeaturesData GetTransConfigRestoreClick(object sender)
         {
+            FTransFeaturesData openConfigData = _configData;
             FTransFeaturesData configData = GetConfigData();
+            _configData = openConfigData;
             _colsList = _mainbfd.bodyColsList;
-            new SMModifyRowWindow(_otEnum, _colsList, _rowData, _ifBaseControls, _currentCellValue, _mainbfd, _configData._editTransDetails.EditCatogery);
             configData = SetWindowHeightWidth(configData);
             return configData;
         }

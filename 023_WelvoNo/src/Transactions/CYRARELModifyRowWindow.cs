@@ -205,27 +205,30 @@ namespace WelvoNo.Transactions
             }
         }
         /// <summary>
-        /// Rebuilds the window from the parent grid's current body columns instead of the columns
-        /// it was first opened with.
+        /// Returns a fresh default configuration while the open window keeps its filled one. The
+        /// window rebuilt after a saved configuration takes the parent grid's current body columns
+        /// instead of the columns it was first opened with.
         /// </summary>
         public override FTransFeaturesData GetTransConfigBtnClick(object sender)
         {
+            var openConfigData = _configData;
             var configData = GetConfigData();
+            _configData = openConfigData;
 
             _colsList = _mainbfd.bodyColsList;
-            new CYRARELModifyRowWindow(_otEnum, _colsList, _rowData, _ifBaseControls, _currentCellValue, _mainbfd, _configData._editTransDetails.EditCatogery);
             return configData;
         }
         /// <summary>
-        /// Same rebuild as the configuration button, with the default window size filled in on the
+        /// Same as the configuration button, with the default window size filled in on the
         /// returned configuration.
         /// </summary>
         public override FTransFeaturesData GetTransConfigRestoreClick(object sender)
         {
+            var openConfigData = _configData;
             var configData = GetConfigData();
+            _configData = openConfigData;
 
             _colsList = _mainbfd.bodyColsList;
-            new CYRARELModifyRowWindow(_otEnum, _colsList, _rowData, _ifBaseControls, _currentCellValue, _mainbfd, _configData._editTransDetails.EditCatogery);
 
             configData = SetWindowHeightWidth(configData);
             return configData;
