@@ -131,7 +131,7 @@ namespace ZensaTro.Transactions
                 return saveResult;
             }
 
-            return null;
+            return "Invalid transaction id.";
         }
 
         /// <summary>

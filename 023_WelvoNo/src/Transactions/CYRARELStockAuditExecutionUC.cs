@@ -221,7 +221,7 @@ namespace WelvoNo.Transactions
 
         /// <summary>
         /// The transaction save and the current-stock update are sent as one script. An empty
-        /// result means success; null means CheckTransId rejected the id and nothing was executed.
+        /// result means success; an id rejected by CheckTransId returns a message and runs nothing.
         /// </summary>
         public override string SavingTransaction()
         {
@@ -234,7 +234,7 @@ namespace WelvoNo.Transactions
                 string result = new GetDataBaseResultHelper().ExecuteQueryFromDB(_querBuilder.ToString());
                 return result;
             }
-            return null;
+            return "Invalid transaction id.";
         }
 
         public virtual void TransClearProcess()

@@ -74,8 +74,8 @@ namespace WelvoNo.Transactions
         }
 
         /// <summary>
-        /// Returns null when the transaction id check fails, and otherwise returns the database
-        /// result text. SaveProcess counts both null and empty as a successful save.
+        /// Returns an error text when the transaction id check fails, and otherwise returns the
+        /// database result text. SaveProcess counts a null or empty result as a successful save.
         /// </summary>
         public override string SavingTransaction()
         {
@@ -92,7 +92,7 @@ namespace WelvoNo.Transactions
                 string result = new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
                 return result;
             }
-            return null;
+            return "Invalid transaction id.";
         }
         /// <summary>
         /// Builds a single insert holding the planning header and the selected product, brand and
