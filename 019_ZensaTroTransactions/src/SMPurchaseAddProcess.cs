@@ -645,7 +645,8 @@ namespace ZensaTro.Transactions
                                 dif[0].AssignKeyValue(FCols.Barcodes.ToString(), GetConatinationBarodes(sebarcodelist));
                             }
                         }
-                        // Only the summary is refreshed; the merged line is not recalculated here.
+                        // The merged line is recalculated, then the summary is refreshed.
+                        new SMCalculationHelper().SMCalculations(dif[0], configData._headerData, false, true, false, true);
                         _dexph.UpdateBodySummaryData(bfd);
                         return dif[0];
                     }
