@@ -72,7 +72,7 @@ namespace ZensaTro.Transactions
         public override string SavingTransaction()
         {
             string master = _viewModel.GetFTransCommonQuery(_configData, FMData, screenFunctionalityList);
-            // A rejected id returns null, which SaveProcess treats as a successful save.
+            // A rejected id returns a message, which SaveProcess treats as a failed save.
             if (_fdh.CheckTransId(_viewModel._transId))
             {
                 StringBuilder sb = new StringBuilder();
@@ -81,7 +81,7 @@ namespace ZensaTro.Transactions
                 string message = new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
                 return message;
             }
-            return null;
+            return "Invalid transaction id.";
         }
 
         public bool SaveProcess()
