@@ -116,9 +116,9 @@ namespace ZensaTro.Transactions
             if (ValidTransaction())
             {
                 string daWres = SavingTransaction();
-                // Null and empty are both treated as success here. A failed id check therefore
-                // also shows the after-save message and clears the screen.
-                if (string.IsNullOrEmpty(daWres))
+                // Only an empty result is treated as success. A failed id check returns null and
+                // keeps the entered data on the screen.
+                if (daWres != null && daWres.Length == 0)
                 {
                     _viewModel.GetMsgAfterSave(_configData, FMData);
                     return true;
@@ -322,7 +322,7 @@ namespace ZensaTro.Transactions
                     _dexph.ClearBodyDataSource(bfdTransTypes);
                     for (int k = 0; k < rowDtList.Count; k++)
                     {
-                        dupBarcodeTransIdList.Add(rowDtList[0].GetLongTValue("TransId"));
+                        dupBarcodeTransIdList.Add(rowDtList[k].GetLongTValue("TransId"));
                         // Each new row starts from the default dictionary of the window's body
                         // layout. Only columns present there are copied, plus SchemeName, which is
                         // added as a string.
@@ -344,7 +344,7 @@ namespace ZensaTro.Transactions
                         // Writes BarcodeQuantity back as a decimal, so the value has the decimal
                         // type before the scan calculation runs.
                         rowData.AssignKeyValue(FCols.BarcodeQuantity.ToString(), rowData.GetDecimalTValue(FCols.BarcodeQuantity.ToString()));
-                        rowData.AddMemberToDict("DBTransId", FDataTypes.TLong.ToString(), rowDtList[0].GetLongTValue("TransId"));
+                        rowData.AddMemberToDict("DBTransId", FDataTypes.TLong.ToString(), rowDtList[k].GetLongTValue("TransId"));
                         // The row is calculated before it is added, and bill totals are
                         // recalculated after every added row, so the totals always match the body
                         // built so far.

@@ -156,7 +156,7 @@ namespace ZensaTro.Transactions
                 if (RefBillNoValidation())
                 {
                     string daWres = SavingTransaction();
-                    // Unlike the return screen, a null result, from a failed transaction id check,
+                    // As on the return screen, a null result, from a failed transaction id check,
                     // counts as failure here and shows the error.
                     if (daWres != null && string.IsNullOrEmpty(daWres))
                     {
