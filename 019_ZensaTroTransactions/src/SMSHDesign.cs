@@ -154,7 +154,7 @@ namespace ZensaTro.Transactions
                     Key = FCols.UUID.ToString(),
                     BarcodeId = FCols.BarcodeId.ToString(),
                     BarcodeIdTabName = FTabs.TabBodyProducts.ToString(),
-                    OutputQty = FCols.UUID.ToString(),
+                    OutputQty = FCols.Qty.ToString(),
                     OutputQtyTabName =  FTabs.TabBodyProducts.ToString()
                 };
                 // One ledger definition per screen-level entry, keyed to the products grid
