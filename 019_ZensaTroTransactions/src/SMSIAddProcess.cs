@@ -213,9 +213,8 @@ namespace ZensaTro.Transactions
             bodyData.AssignKeyValue(FCols.BodyCGSTPer.ToString(), rowData.GetDecimalTValue(FCols.CGSTPer.ToString()));
             bodyData.AssignKeyValue(FCols.BodyCGSTValue.ToString(), rowData.GetDecimalTValue(FCols.CGSTValue.ToString()));
             bodyData.AssignKeyValue(FCols.BodySGSTPer.ToString(), rowData.GetDecimalTValue(FCols.SGSTPer.ToString()));
-            // The SGST value is written under the SGST percent key, which overwrites the percent
-            // set on the line above. The SGST value key itself is never set here.
-            bodyData.AssignKeyValue(FCols.BodySGSTPer.ToString(), rowData.GetDecimalTValue(FCols.SGSTValue.ToString()));
+            // The SGST value is written under its own key.
+            bodyData.AssignKeyValue(FCols.BodySGSTValue.ToString(), rowData.GetDecimalTValue(FCols.SGSTValue.ToString()));
             List<CommonMstData> barcodesList = new List<CommonMstData>();
             CommonMstData cm = new CommonMstData();
             cm.Id = Convert.ToInt64(productId);
@@ -273,9 +272,9 @@ namespace ZensaTro.Transactions
                     List<FTransDynamicData> xlist = bList.Where(x => x.GetCMDTValue(FCols.BodyProductId.ToString()).Id == rowData.GetCMDTValue(FCols.ProductId.ToString()).Id && x.GetDecimalTValue(FCols.BodyQuantity.ToString()) > 0).ToList();
                     if (xlist != null && xlist.Count() > 0)
                     {
-                        // A merge always adds exactly 1, whatever quantity was entered. For
-                        // example, an existing 4 becomes 5 even if 3 was typed.
-                        xlist[0].AssignKeyValue(FCols.BodyQuantity.ToString(), xlist[0].GetDecimalTValue(FCols.BodyQuantity.ToString()) + Convert.ToDecimal(1));
+                        // A merge adds the entered quantity, or 1 when no quantity is present. For
+                        // example, an existing 4 becomes 7 if 3 was typed.
+                        xlist[0].AssignKeyValue(FCols.BodyQuantity.ToString(), xlist[0].GetDecimalTValue(FCols.BodyQuantity.ToString()) + (rowData._MyDict.ContainsKey(FCols.Quantity.ToString()) ? rowData.GetDecimalTValue(FCols.Quantity.ToString()) : Convert.ToDecimal(1)));
                         // For alias and static barcode lines, the stored list is extended in place
                         // and the Code column is rebuilt from it as a comma-separated string.
                         if(xlist[0].GetIntTValue(FCols.BarcodeTypeId.ToString()).Equals(Convert.ToInt32(BarcodeTypeId.AliasCode))||
@@ -358,9 +357,8 @@ namespace ZensaTro.Transactions
             bodyData.AssignKeyValue(FCols.BodyCGSTPer.ToString(), rowData.GetDecimalTValue(FCols.CGSTPer.ToString()));
             bodyData.AssignKeyValue(FCols.BodyCGSTValue.ToString(), rowData.GetDecimalTValue(FCols.CGSTValue.ToString()));
             bodyData.AssignKeyValue(FCols.BodySGSTPer.ToString(), rowData.GetDecimalTValue(FCols.SGSTPer.ToString()));
-            // The SGST value overwrites the SGST percent key here as well, the same as in the
-            // static barcode path.
-            bodyData.AssignKeyValue(FCols.BodySGSTPer.ToString(), rowData.GetDecimalTValue(FCols.SGSTValue.ToString()));
+            // The SGST value is written under its own key.
+            bodyData.AssignKeyValue(FCols.BodySGSTValue.ToString(), rowData.GetDecimalTValue(FCols.SGSTValue.ToString()));
             if (rowData.GetDecimalTValue(FCols.Discount.ToString()) > 0)
             {
                 SMCalculationHelper sc = new SMCalculationHelper();

@@ -1061,6 +1061,7 @@ namespace TalleTor.LandevelEnums
         serial_no,
         tobinid,
         transEntryDate,
-        voucherdatetime
+        voucherdatetime,
+        BodySGSTValue
     }
 }
