@@ -322,7 +322,7 @@ namespace ZensaTro.Transactions
                 ledger.Date = FCols.VDate.ToString();
                 ledger.BranchId = FCols.BranchId.ToString();
                 ledger.AccountId = FCols.AccountId.ToString();
-                ledger.ContraAccountId = SMColsNames.ContraAccId.ToString();
+                ledger.ContraAccountId = FCols.CGSTAccId.ToString();
                 ledger.Credit = FCols.CGST.ToString();
                 ledger.CreditTabName = FTabs.ProductsList.ToString();
                 ledger.Narration = FCols.Narration.ToString();
