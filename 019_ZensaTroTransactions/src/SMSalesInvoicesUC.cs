@@ -395,6 +395,7 @@ namespace ZensaTro.Transactions
         {
             _fdh.HeaderClearProcess(_configData);
             _fdh.BodyClearProcess(_configData);
+            exchangeTransIdsList.Clear();
         }
         public override void EditTransaction(bool showWindow)
         {
@@ -841,6 +842,7 @@ namespace ZensaTro.Transactions
                 {
                     bodyDataSource[0].AssignKeyValue(FCols.Disc.ToString(), _configData._headerData.GetDecimalTValue(FCols.BillDisc.ToString()));
                     bodyDataSource[0].AssignKeyValue(FCols.GrossValue.ToString(), 0m);
+                    _smCalHelper.SMCalculations(bodyDataSource[0], _configData._headerData, false, true, false, false);
                 }
                 else {
                     //Below fix in order to resolve divided by zero error.
