@@ -258,6 +258,7 @@ namespace ZensaTro.Transactions
         {
             _fdh.HeaderClearProcess( _configData);
             _fdh.BodyClearProcess( _configData);
+            dupBarcodeTransIdList?.Clear();
         }
 
 
@@ -807,9 +808,9 @@ namespace ZensaTro.Transactions
 
             _smCalHelper.CalculateBVBfrRoundoff(bfd, _configData);
             _smCalHelper.CalculateBV(_configData);
+            _smCalHelper.CalculateBillValueAndBalance(_configData);
 
-            // Bill value and balance are not recomputed here, unlike most other paths, only the
-            // value before roundoff and the bill value.
+            // The value before roundoff, the bill value and the balance are recomputed here.
             _configData._headerData.AssignKeyValue(FCols.HDiscPersent.ToString(), decimal.Zero);
         }
 
@@ -837,6 +838,7 @@ namespace ZensaTro.Transactions
 
             _smCalHelper.CalculateBVBfrRoundoff(bfd, _configData);
             _smCalHelper.CalculateBV(_configData);
+            _smCalHelper.CalculateBillValueAndBalance(_configData);
 
             _configData._headerData.AssignKeyValue(FCols.HDiscAmt.ToString(), decimal.Zero);
         }
