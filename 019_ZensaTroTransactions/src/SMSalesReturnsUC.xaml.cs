@@ -353,9 +353,10 @@ namespace ZensaTro.Transactions
                         // The body is cleared first, so each Fill replaces the return lines
                         // instead of appending to them.
                         _dexph.ClearBodyDataSource(bodyFD);
+                        dupBarcodeTransIdList.Clear();
                         for (int i = 0; i < selectedDicData.Count; i++)
                         {
-                            dupBarcodeTransIdList.Add(selectedDicData[0].GetLongTValue("TransId"));
+                            dupBarcodeTransIdList.Add(selectedDicData[i].GetLongTValue("TransId"));
                             FTransDynamicData newRowData;
                             FV2DesignerHelper FV2DesignerHelper;
                             FV2DesignerHelper = new FV2DesignerHelper();
@@ -381,7 +382,7 @@ namespace ZensaTro.Transactions
                             // with that type.
                             newRowData.AssignKeyValue(FCols.Quantity.ToString(), newRowData.GetDecimalTValue(FCols.Quantity.ToString()));
                             // DBTransId keeps the source invoice transaction on the line.
-                            newRowData.AddMemberToDict("DBTransId", FDataTypes.LongValue.ToString(), selectedDicData[0].GetLongTValue("TransId"));
+                            newRowData.AddMemberToDict("DBTransId", FDataTypes.LongValue.ToString(), selectedDicData[i].GetLongTValue("TransId"));
 
                             SMCalculationHelper SMCalculationHelper;
                             SMCalculationHelper = new SMCalculationHelper();
