@@ -114,8 +114,8 @@ namespace ZensaTro.Transactions
             // which the check below needs.
             string preparedQry = _viewModel.GetFTransCommonQuery(_configData, FMData, screenFunctionalityList);
 
-            // When no valid transaction id was produced, null is returned. SaveProcess treats null
-            // the same as success.
+            // When no valid transaction id was produced, an error message is returned, so
+            // SaveProcess does not treat it as success.
             if (_fdh.CheckTransId(_viewModel._transId))
             {
                 StringBuilder queryStr = new StringBuilder();
@@ -132,7 +132,7 @@ namespace ZensaTro.Transactions
                 return saveResult;
             }
 
-            return null;
+            return "Invalid transaction id.";
         }
 
         /// <summary>
