@@ -99,7 +99,7 @@ namespace ZensaTro.Transactions
 
                     switch (columnData.ColumnName)
                     {
-                        case "Qty":
+                        case "po_Qty":
                             QtyFillEnterClickProcess();
                             break;
                     }
