@@ -95,8 +95,8 @@ namespace ZensaTro.Transactions
         }
 
         /// <summary>
-        /// Returns null when CheckTransId rejects the id, and an empty or null result counts as
-        /// success in SaveProcess, so that case clears the screen without running any query.
+        /// Returns a message when CheckTransId rejects the id, so SaveProcess treats it as a failure
+        /// and keeps the entries; an empty or null result counts as success in SaveProcess.
         /// </summary>
         public override string SavingTransaction()
         {
@@ -111,7 +111,7 @@ namespace ZensaTro.Transactions
                 string message = new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
                 return message;
             }
-            return null;
+            return "Invalid transaction id.";
         }
 
         public bool SaveProcess()

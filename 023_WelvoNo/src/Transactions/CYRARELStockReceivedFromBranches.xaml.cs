@@ -102,7 +102,7 @@ namespace WelvoNo.Transactions
                 string result = new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
                 return result;
             }
-            return null;
+            return "Invalid transaction id.";
         }
         /// <summary>
         /// The save uses the base ValidTransaction, which does not include the quantity and barcode
