@@ -109,8 +109,8 @@ namespace ZensaTro.Transactions
         public override string SavingTransaction()
         {
             string master = _viewModel.GetFTransCommonQuery(_configData, FMData, screenFunctionalityList);
-            // Returns null without a query when the id is rejected, and SaveProcess counts that as
-            // success.
+            // Returns a message without running a query when the id is rejected, so SaveProcess
+            // reports an error.
             if (_fdh.CheckTransId(_viewModel._transId))
             {
                 StringBuilder sb = new StringBuilder();
@@ -119,7 +119,7 @@ namespace ZensaTro.Transactions
                 string message = new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
                 return message;
             }
-            return null;
+            return "Invalid transaction id.";
         }
 
         public bool SaveProcess()
