@@ -97,8 +97,8 @@ namespace ZensaTro.Transactions
         public override string SavingTransaction()
         {
             string master = _viewModel.GetFTransCommonQuery(_configData, FMData, screenFunctionalityList);
-            // A rejected transaction id returns null, which SaveProcess treats the same as a
-            // successful save.
+            // A rejected transaction id returns a non-empty message, which SaveProcess treats as
+            // a failed save.
             if (_fdh.CheckTransId(_viewModel._transId))
             {
                 StringBuilder sb = new StringBuilder();
@@ -109,7 +109,7 @@ namespace ZensaTro.Transactions
                 string message = new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
                 return message;
             }
-            return null;
+            return "Invalid transaction id.";
         }
 
         public bool SaveProcess()

@@ -113,7 +113,7 @@ namespace WelvoNo.Transactions
                 string result = new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
                 return result;
             }
-            return null;
+            return "Invalid transaction id.";
         }
         public bool SaveProcess()
         {
