@@ -1075,13 +1075,13 @@ namespace ZensaTro.Transactions
         public void CalculatePCost(FTransDynamicData rowData, decimal prate, decimal pDiscPerQty, FTransFeaturesData configData)
         {
             // When header flag (FCols)0 is set, the cost per unit is column (FCols)77 divided by
-            // quantity. A zero quantity throws DivideByZeroException.
+            // quantity. A zero quantity stores a cost of 0.
             if(configData._headerData.GetBooleanTValue(((TalleTor.LandevelEnums.FCols)0).ToString()))
             {
                 decimal discount = rowData.GetDecimalTValue(((TalleTor.LandevelEnums.FCols)77).ToString());
                 decimal qty = rowData.GetDecimalTValue(((TalleTor.LandevelEnums.FCols)66).ToString());
 
-                rowData.AssignKeyValue(SMColsNames.PCost.ToString(), discount/qty);
+                rowData.AssignKeyValue(SMColsNames.PCost.ToString(), qty != decimal.Zero ? discount/qty : decimal.Zero);
             } 
 
             else rowData.AssignKeyValue(SMColsNames.PCost.ToString(), prate - pDiscPerQty);
