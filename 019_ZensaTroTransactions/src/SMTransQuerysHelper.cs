@@ -397,7 +397,7 @@ namespace ZensaTro.Transactions
 
         public string GetSplitableBarcodebyCodeQuery(string barcode, decimal splitQty)
         {
-            string query = " select ISNULL(m.Code,'') as Code,ISNULL(rr.Name,'') as EAN,ISNULL(rr.Pin,'') as PLU,m.MstId as ProductId,rr.Address1 as ConsignmentNo," + splitQty.ToString() + " as Qty,rr.VAT as Rate, " + Environment.NewLine +
+            string query = " select ISNULL(m.Code,'') as Code,ISNULL(rr.Name,'') as EAN,ISNULL(rr.Pin,'') as PLU,m.MstId as ProductId,rr.Address1 as ConsignmentNo," + splitQty.ToString(System.Globalization.CultureInfo.InvariantCulture) + " as Qty,rr.VAT as Rate, " + Environment.NewLine +
                             " 0 as BrandId,0 as CategoryId,0 as SubcategoryId,0 as TypeId,0 as ColourId,0 as SizeId,'' as PartNo,'' as StyleNo,'' as DesignNo,bu.IsSerialNoProduct as IsSerialNoProduct, " + Environment.NewLine +
                             " rr.RoomRent as PRate,rr.VAT as RSP,rr.ReservationDate as ExpiryDate,rr.VATRate as MRP,rr.Address2 as StyleNo,ISNULL(rr.Name,'') as Barcodes  " + Environment.NewLine +
                             " from dbo.Mst m  " + Environment.NewLine +
