@@ -45,8 +45,12 @@ namespace FenlaTra.Designs
 
             if (button != null)
             {
-                // ClosingApplication runs after this whatever was selected; for screen types other
+                // ClosingApplication runs only when ids were selected; for screen types other
                 // than 1 or 2 the message stays empty.
+                if (string.IsNullOrEmpty(GetSelectedIds(button)))
+                {
+                    return;
+                }
                 SyncProcessForTools(button);
 
                 string msg = string.Empty;
@@ -87,8 +91,8 @@ namespace FenlaTra.Designs
             #region Variables
             string strQuery = string.Empty;
             #endregion
-            // Exceptions here are swallowed. The grid area then stays empty and btnSync.Tag stays
-            // null, so Sync finds no ids.
+            // Exceptions here are written to the error log. The grid area then stays empty and
+            // btnSync.Tag stays null, so Sync finds no ids.
             try
             {
                 if (_isScreenType == 1)
@@ -107,8 +111,9 @@ namespace FenlaTra.Designs
                     GetDataGridDesingByColumns(dt);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                SyncSchedulerLog.WriteErrorLog(ex.Message);
             }
         }
 
