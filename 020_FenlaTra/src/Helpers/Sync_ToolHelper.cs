@@ -5,6 +5,7 @@ using System.Xml.Linq;
 using BrivaVio;
 using FenlaTra.DataModel;
 using System.Data;
+using System.Globalization;
 
 namespace FenlaTra.Helpers
 {
@@ -78,7 +79,7 @@ namespace FenlaTra.Helpers
 
       /// <summary>
       /// Replaces every listed client table with the full sync copy. Each table is deleted and then
-      /// refilled by one statement. An empty sync table is skipped, so its client rows are kept.
+      /// refilled in one transaction. An empty sync table is skipped, so its client rows are kept.
       /// </summary>
       private void SyncForSelectedProcess(string inputQuery)
       {
@@ -94,7 +95,8 @@ namespace FenlaTra.Helpers
                       string deleteQuery = String.Empty;
                       // The delete and the insert are sent as one batch, so the table is emptied
                       // only when the insert is sent with it.
-                      deleteQuery = "delete from dbo." + data.TableName + Environment.NewLine;
+                      deleteQuery = "set xact_abort on" + Environment.NewLine + "begin tran" + Environment.NewLine;
+                      deleteQuery += "delete from dbo." + data.TableName + Environment.NewLine;
                       deleteQuery += "insert into dbo." + data.TableName + " Values" + Environment.NewLine;
                       // EntityId is an identity column on the client and must not be given a
                       // value. It is dropped only when it is the first column, because the
@@ -108,16 +110,20 @@ namespace FenlaTra.Helpers
                           for (int j = 0; j < resultTable.Columns.Count; j++)
                           {
                               // Every value is sent as a quoted string, so SQL Server converts it
-                              // to the column type. A DBNull becomes '' and not NULL.
-                              deleteQuery += this.GetStringValueForPostingNew(resultTable.Rows[i][j].ToString());
+                              // to the column type. A DBNull is sent as NULL.
+                              object cellValue = resultTable.Rows[i][j];
+                              deleteQuery += cellValue == DBNull.Value ? "NULL" : this.GetStringValueForPostingNew(cellValue is DateTime ? ((DateTime)cellValue).ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture) : Convert.ToString(cellValue, CultureInfo.InvariantCulture));
                               if (j != (resultTable.Columns.Count - 1))
                                   deleteQuery += ", ";
                           }
                           if (i == (resultTable.Rows.Count - 1))
                               deleteQuery += ")";
+                          else if ((i + 1) % 1000 == 0)
+                              deleteQuery += ")" + Environment.NewLine + "insert into dbo." + data.TableName + " Values" + Environment.NewLine;
                           else
                               deleteQuery += ")," + Environment.NewLine;
                       }
+                      deleteQuery += Environment.NewLine + "commit tran";
                       new GetDataBaseResult().ExecuteQueryFromDBForClient(deleteQuery);
                   }
               }
