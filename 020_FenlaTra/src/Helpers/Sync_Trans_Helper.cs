@@ -5,6 +5,7 @@ using FenlaTra.DataModel;
 using BrivaVio;
 using System.Xml.Linq;
 using System.Data;
+using System.Globalization;
 
 namespace FenlaTra.Helpers
 {
@@ -48,18 +49,20 @@ namespace FenlaTra.Helpers
                                 for (int j = 0; j < resultTable.Columns.Count; j++)
                                 {
                                     String value = String.Empty;
+                                    if (resultTable.Rows[i][j] == DBNull.Value)
+                                        value = "NULL";
                                     // DateTime values are cut down to yyyy-MM-dd, which avoids
                                     // culture-dependent ToString output. Any time of day is lost.
-                                    if (resultTable.Columns[j].DataType.ToString().Equals("System.DateTime"))
+                                    else if (resultTable.Columns[j].DataType.ToString().Equals("System.DateTime"))
                                     {
-                                        // A DBNull in a DateTime column gives an empty string
-                                        // here, and DateTime.Parse throws on it.
+                                        // A DBNull is written as NULL above and does not
+                                        // reach DateTime.Parse.
                                         DateTime dt = DateTime.Parse(resultTable.Rows[i][j].ToString());
                                         value = this.GetStringValueForPostingNew(dt.ToString("yyyy-MM-dd"));
                                     }
                                     else
                                     {
-                                        value = this.GetStringValueForPostingNew(resultTable.Rows[i][j].ToString());
+                                        value = this.GetStringValueForPostingNew(Convert.ToString(resultTable.Rows[i][j], CultureInfo.InvariantCulture));
                                     }
 
                                     insertQuery += value;
@@ -69,6 +72,8 @@ namespace FenlaTra.Helpers
                                 }
                                 if (i == (resultTable.Rows.Count - 1))
                                     insertQuery += ")";
+                                else if ((i + 1) % 1000 == 0)
+                                    insertQuery += ")" + Environment.NewLine + "insert into dbo." + data.TableName + " Values" + Environment.NewLine;
                                 else
                                     insertQuery += ")," + Environment.NewLine;
                             }
@@ -82,8 +87,7 @@ namespace FenlaTra.Helpers
 
         /// <summary>
         /// Handles edited vouchers by deleting their rows and re-inserting the current sync rows in
-        /// one batch. Dates are not reformatted here, so they go through the culture-dependent
-        /// ToString.
+        /// one batch. Dates are written in an invariant ISO 8601 form.
         /// </summary>
         public void Sync_DownForEditedTransactions(XElement transXele)
         {
@@ -98,13 +102,16 @@ namespace FenlaTra.Helpers
                         string queryForGetting = PrepareGettingQuery(data.TableName, transIdsString);
 
                         DataTable resultTable = new GetDataBaseResult().GetDataTableByQueryForSync(queryForGetting);
+                        if (resultTable != null && resultTable.Rows.Count == 0)
+                            new GetDataBaseResult().ExecuteQueryFromDBForClient("Delete from dbo." + data.TableName + " Where TransId in (" + transIdsString + ")");
                         if (resultTable != null && resultTable.Rows.Count > 0)
                         {
                             string postQuery = string.Empty;
                             // Deletes all rows of these TransIds, so rows removed from a voucher
                             // on the sync side also disappear on the client. A table with no rows
-                            // for the ids is skipped entirely, so its old client rows remain.
-                            postQuery = "Delete from dbo." + data.TableName + " Where TransId in (" + transIdsString + ")" + Environment.NewLine;
+                            // for the ids gets only the delete above.
+                            postQuery = "set xact_abort on" + Environment.NewLine + "begin tran" + Environment.NewLine;
+                            postQuery += "Delete from dbo." + data.TableName + " Where TransId in (" + transIdsString + ")" + Environment.NewLine;
                             postQuery += "insert into dbo." + data.TableName + " Values" + Environment.NewLine;
 
                             if (resultTable.Columns[0].ToString().Equals("EntityId"))
@@ -115,16 +122,24 @@ namespace FenlaTra.Helpers
                                 postQuery += "(";
                                 for (int j = 0; j < resultTable.Columns.Count; j++)
                                 {
-                                    postQuery += this.GetStringValueForPostingNew(resultTable.Rows[i][j].ToString());
+                                    if (resultTable.Rows[i][j] == DBNull.Value)
+                                        postQuery += "NULL";
+                                    else if (resultTable.Rows[i][j] is DateTime)
+                                        postQuery += this.GetStringValueForPostingNew(((DateTime)resultTable.Rows[i][j]).ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
+                                    else
+                                        postQuery += this.GetStringValueForPostingNew(Convert.ToString(resultTable.Rows[i][j], CultureInfo.InvariantCulture));
 
                                     if (j != (resultTable.Columns.Count - 1))
                                         postQuery += ", ";
                                 }
                                 if (i == (resultTable.Rows.Count - 1))
                                     postQuery += ")";
+                                else if ((i + 1) % 1000 == 0)
+                                    postQuery += ")" + Environment.NewLine + "insert into dbo." + data.TableName + " Values" + Environment.NewLine;
                                 else
                                     postQuery += ")," + Environment.NewLine;
                             }
+                            postQuery += Environment.NewLine + "commit tran";
                             //It is in ClientAdpater DB
                             new GetDataBaseResult().ExecuteQueryFromDBForClient(postQuery);
                         }
@@ -164,14 +179,16 @@ namespace FenlaTra.Helpers
                                 for (int j = 0; j < resultTable.Columns.Count; j++)
                                 {
                                     String value = String.Empty;
-                                    if (resultTable.Columns[j].DataType.ToString().Equals("System.DateTime"))
+                                    if (resultTable.Rows[i][j] == DBNull.Value)
+                                        value = "NULL";
+                                    else if (resultTable.Columns[j].DataType.ToString().Equals("System.DateTime"))
                                     {
                                         DateTime dt = DateTime.Parse(resultTable.Rows[i][j].ToString());
                                         value = this.GetStringValueForPostingNew(dt.ToString("yyyy-MM-dd"));
                                     }
                                     else
                                     {
-                                        value = this.GetStringValueForPostingNew(resultTable.Rows[i][j].ToString());
+                                        value = this.GetStringValueForPostingNew(Convert.ToString(resultTable.Rows[i][j], CultureInfo.InvariantCulture));
                                     }
                                     insertQuery += value;
 
@@ -180,6 +197,8 @@ namespace FenlaTra.Helpers
                                 }
                                 if (i == (resultTable.Rows.Count - 1))
                                     insertQuery += ")";
+                                else if ((i + 1) % 1000 == 0)
+                                    insertQuery += ")" + Environment.NewLine + "insert into dbo." + data.TableName + " Values" + Environment.NewLine;
                                 else
                                     insertQuery += ")," + Environment.NewLine;
                             }
@@ -208,10 +227,13 @@ namespace FenlaTra.Helpers
                         string queryForGetting = PrepareGettingQuery(data.TableName, transIdsString);
 
                         DataTable resultTable = new GetDataBaseResult().GetDataTableByQueryForClient(queryForGetting);
+                        if (resultTable != null && resultTable.Rows.Count == 0)
+                            new GetDataBaseResult().GetResultFromDBForSync("Delete from dbo." + data.TableName + " Where TransId in (" + transIdsString + ")");
                         if (resultTable != null && resultTable.Rows.Count > 0)
                         {
                             string postQuery = string.Empty;
-                            postQuery = "Delete from dbo." + data.TableName + " Where TransId in (" + transIdsString + ")" + Environment.NewLine;
+                            postQuery = "set xact_abort on" + Environment.NewLine + "begin tran" + Environment.NewLine;
+                            postQuery += "Delete from dbo." + data.TableName + " Where TransId in (" + transIdsString + ")" + Environment.NewLine;
                             postQuery += "insert into dbo." + data.TableName + " Values" + Environment.NewLine;
 
                             if (resultTable.Columns[0].ToString().Equals("EntityId"))
@@ -222,16 +244,24 @@ namespace FenlaTra.Helpers
                                 postQuery += "(";
                                 for (int j = 0; j < resultTable.Columns.Count; j++)
                                 {
-                                    postQuery += this.GetStringValueForPostingNew(resultTable.Rows[i][j].ToString());
+                                    if (resultTable.Rows[i][j] == DBNull.Value)
+                                        postQuery += "NULL";
+                                    else if (resultTable.Rows[i][j] is DateTime)
+                                        postQuery += this.GetStringValueForPostingNew(((DateTime)resultTable.Rows[i][j]).ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
+                                    else
+                                        postQuery += this.GetStringValueForPostingNew(Convert.ToString(resultTable.Rows[i][j], CultureInfo.InvariantCulture));
 
                                     if (j != (resultTable.Columns.Count - 1))
                                         postQuery += ", ";
                                 }
                                 if (i == (resultTable.Rows.Count - 1))
                                     postQuery += ")";
+                                else if ((i + 1) % 1000 == 0)
+                                    postQuery += ")" + Environment.NewLine + "insert into dbo." + data.TableName + " Values" + Environment.NewLine;
                                 else
                                     postQuery += ")," + Environment.NewLine;
                             }
+                            postQuery += Environment.NewLine + "commit tran";
                             //It is in TableAdapter
                             new GetDataBaseResult().GetResultFromDBForSync(postQuery);
                         }
