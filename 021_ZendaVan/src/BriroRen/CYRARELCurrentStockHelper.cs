@@ -63,9 +63,9 @@ namespace ZendaVan.BriroRen
                            " begin    " + System.Environment.NewLine +
                            " update dbo.FCurrentStock set BinId = @BinBinId " + System.Environment.NewLine +
                            " Where BarcodeId =@BinBarcodeId and BinId = @BinoldBinId  " + System.Environment.NewLine +
+                           " end  " + System.Environment.NewLine +
                            " set @BindeleteRowNo =@BindeleteRowNo+1;  " + System.Environment.NewLine +
                            " drop table #tempBinCurrentStock  " + System.Environment.NewLine +
-                           " end  " + System.Environment.NewLine +
                            " end " + System.Environment.NewLine +
                            " end " + System.Environment.NewLine +
                            " else " + System.Environment.NewLine +
@@ -301,10 +301,10 @@ namespace ZendaVan.BriroRen
                            " declare @UDPBinId bigint set @UDPBinId = (select BinId from #UDPtemp where TempRNo = @UDPdeleteRowNo)   " + System.Environment.NewLine +
                            " declare @UDPinputQty decimal(12,6) set @UDPinputQty = (select InputQty from #UDPtemp where TempRNo = @UDPdeleteRowNo)  " + System.Environment.NewLine +
                            " declare @UDPoutputQty decimal(12,6) set @UDPoutputQty = (select OutputQty from #UDPtemp where TempRNo = @UDPdeleteRowNo)   " + System.Environment.NewLine +
-                           " declare @UDPNewinputQty decimal(12,6) set @UDPNewinputQty = (select InputQty from dbo.FStockLedger where TransId = @EditTransid  " + System.Environment.NewLine +
-                           " and BarcodeId = @UDPBarcodeId and RNo = @UDRNo and PRNo = @UDPPRNo and BinId = @UDPBinId)  " + System.Environment.NewLine +
-                           " declare @UDPNewoutputQty decimal(12,6) set @UDPNewoutputQty = (select OutputQty from dbo.FStockLedger where TransId = @EditTransid " + System.Environment.NewLine +
-                           " and BarcodeId = @UDPBarcodeId and RNo = @UDRNo and PRNo = @UDPPRNo and BinId = @UDPBinId)  " + System.Environment.NewLine +
+                           " declare @UDPNewinputQty decimal(12,6) set @UDPNewinputQty = ISNULL((select InputQty from dbo.FStockLedger where TransId = @EditTransid  " + System.Environment.NewLine +
+                           " and BarcodeId = @UDPBarcodeId and RNo = @UDRNo and PRNo = @UDPPRNo and BinId = @UDPBinId),@UDPinputQty)  " + System.Environment.NewLine +
+                           " declare @UDPNewoutputQty decimal(12,6) set @UDPNewoutputQty = ISNULL((select OutputQty from dbo.FStockLedger where TransId = @EditTransid " + System.Environment.NewLine +
+                           " and BarcodeId = @UDPBarcodeId and RNo = @UDRNo and PRNo = @UDPPRNo and BinId = @UDPBinId),@UDPoutputQty)  " + System.Environment.NewLine +
                            " SElect Qty into #tempUDPCurrentStock from dbo.FCurrentStock Where BarcodeId =@UDPBarcodeId and BinId = @UDPBinId  " + System.Environment.NewLine +
                            " if exists(select * from #tempUDPCurrentStock)  " + System.Environment.NewLine +
                            " begin    " + System.Environment.NewLine +
@@ -355,7 +355,7 @@ namespace ZendaVan.BriroRen
         {
             // #temp1 holds the new ledger rows whose RNo and PRNo are both in the backup. #temp5
             // combines two sets. The first is the backup rows still present, with NewRow = 0. The
-            // second is the new rows whose BinId is not in the backup, with NewRow = 1. For NewRow
+            // second is the new rows whose BinId differs from their backup row, with NewRow = 1. For NewRow
             // = 0, the new quantities default to 0 through ISNULL when the row is gone. The delta
             // rule is the same as in the kept-row stage. When the bin has no FCurrentStock row, a
             // nonzero delta is inserted as a new row. For NewRow = 1, an empty FCurrentStock row
@@ -575,12 +575,12 @@ namespace ZendaVan.BriroRen
                            " -------- Existed rows normal product update qty in fcurrentstock------------- " + System.Environment.NewLine +
                            " select * into #temp1 from dbo.FStockLedger where TransId =@EditTransid and RNo in (select RNo from #tempStockLedger where TransId = @EditTransid) "+ System.Environment.NewLine +
                            " and PRNo in(select PRNo from #tempStockLedger where TransId = @EditTransid) " + System.Environment.NewLine +
-                           " select *,0 as NewRow into #temp5 from dbo.#tempStockLedger "+
+                           " select *,0 as NewRow into #temp5 from dbo.#tempStockLedger a "+
                            " where RNo in (select RNo from dbo.FStockLedger where TransId = @EditTransid) "+ System.Environment.NewLine +
-                           " and PRNo in(select PRNo from dbo.FStockLedger where TransId = @EditTransid) " + System.Environment.NewLine +
+                           " and PRNo in(select PRNo from dbo.FStockLedger c where c.TransId = @EditTransid and c.RNo = a.RNo) " + System.Environment.NewLine +
 
                            " union all  " + System.Environment.NewLine +
-                           " select *,1 as NewRow from dbo.#temp1 where BinId not in (select BinId from dbo.#tempStockLedger ) "+ System.Environment.NewLine +
+                           " select *,1 as NewRow from dbo.#temp1 t where BinId not in (select BinId from dbo.#tempStockLedger b where b.RNo = t.RNo and b.PRNo = t.PRNo) and exists(select * from dbo.#tempStockLedger b where b.RNo = t.RNo and b.PRNo = t.PRNo) "+ System.Environment.NewLine +
                            " select * into #tempUpdateDPRowData from #temp5 where NewRow = 0 "+System.Environment.NewLine+
 
                            " if exists(select * from #tempUpdateDPRowData)  "+ System.Environment.NewLine +
