@@ -109,7 +109,7 @@ namespace ZendaVan.BriroRen
                                                        string.Empty,
                                                        string.Empty,
                                                        configData._headerData.GetCMDTValue("Currency").Name,
-                                                       exRate.ToString("0.00"),
+                                                       exRate.ToString("0.00", CultureInfo.InvariantCulture),
                                                        configData._headerData.GetStringTValue(FColumnNames.Remarks.ToString()));
 
             #endregion
@@ -215,7 +215,7 @@ namespace ZendaVan.BriroRen
                                                        configData._headerData.GetStringTValue("OriginalInvoiceCode"),
                                                        configData._headerData.GetStringTValue("OriginalInvoiceNo"),
                                                        configData._headerData.GetCMDTValue("Currency").Name,
-                                                       exRate.ToString("0.00"),
+                                                       exRate.ToString("0.00", CultureInfo.InvariantCulture),
                                                        configData._headerData.GetStringTValue(FColumnNames.Remarks.ToString()));
 
 

@@ -8,6 +8,7 @@ using ZendaVan.BriroRen.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 
 namespace ZendaVan.VEFD
 {
@@ -55,8 +56,8 @@ namespace ZendaVan.VEFD
 
             decimal exchangerate = configData._headerData.GetDecimalTValue("ExchangeRate");
 
-            // A zero rate is treated as 1. The rate is sent with two decimals in the current
-            // culture, e.g. 1.2345 gives "1.23".
+            // A zero rate is treated as 1. The rate is sent with two decimals and a decimal
+            // point, e.g. 1.2345 gives "1.23".
             if (exchangerate == 0)
                 exchangerate = 1;
 
@@ -77,7 +78,7 @@ namespace ZendaVan.VEFD
                 string.Empty, //originalInvoiceCode
                 string.Empty, //originalInvoiceNumber
                 configData._headerData.GetCMDTValue("Currency").Name,
-                exchangerate.ToString("0.00"),
+                exchangerate.ToString("0.00", CultureInfo.InvariantCulture),
                 configData._headerData.GetStringTValue(FColumnNames.Remarks.ToString())
             );
 
@@ -178,7 +179,7 @@ namespace ZendaVan.VEFD
                 configData._headerData.GetStringTValue("OriginalInvoiceCode"),
                 configData._headerData.GetStringTValue("OriginalInvoiceNo"), //originalInvoiceNumber
                 configData._headerData.GetCMDTValue("Currency").Name,
-                exchangerate.ToString("0.00"),
+                exchangerate.ToString("0.00", CultureInfo.InvariantCulture),
                 configData._headerData.GetStringTValue(FColumnNames.Remarks.ToString())
             );
 
@@ -337,7 +338,7 @@ namespace ZendaVan.VEFD
                         attribute != "no" &&
                         attribute != "invoicing-time" &&
                         attribute != "Conversion-Rate")
-                        return "\"" + attribute + "\":" + i.ToString("0.00");
+                        return "\"" + attribute + "\":" + i.ToString("0.00", CultureInfo.InvariantCulture);
                     else
                         return "\"" + attribute + "\":" + value;
                 }
