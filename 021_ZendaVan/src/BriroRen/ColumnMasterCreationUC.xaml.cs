@@ -307,8 +307,8 @@ namespace ZendaVan.BriroRen
             dic.Add("ColumnId", _headerData.ColumnId);
             dic.Add("DataType", _pqh.GetStringValueForPosting(_headerData.DataType));
             dic.Add("ColumnType", _pqh.GetStringValueForPosting(_headerData.ColumnType));
-            dic.Add("FunctionId", _headerData.Function.FunctionId);
-            dic.Add("MstTypeId", _headerData.MstType.Id);
+            dic.Add("FunctionId", _headerData.Function != null ? _headerData.Function.FunctionId : 0);
+            dic.Add("MstTypeId", _headerData.MstType != null ? _headerData.MstType.Id : 0);
             dic.Add("Formula", _pqh.GetStringValueForPosting(_headerData.Formula));
             dic.Add("TableName", _pqh.GetStringValueForPosting(_headerData.TableName));
             // TableColumnName is written only when the column is physically created. Non-posting
@@ -372,10 +372,10 @@ namespace ZendaVan.BriroRen
             {
                 if (tablesList != null && tablesList.Count() > 0)
                 {
-                    // This reads the number after the first four characters of each listed name.
+                    // This reads the number after the tbl prefix of each listed name.
                     // Every name in tablesList must have a purely numeric remainder there, or
                     // Convert.ToInt32 throws.
-                    int[] tableCountArr = tablesList.Select(x => Convert.ToInt32(x.Remove(0, 4))).ToArray();
+                    int[] tableCountArr = tablesList.Select(x => Convert.ToInt32(x.Remove(0, DynamicTables.tbl.ToString().Length))).ToArray();
                     if (tableCountArr != null && tableCountArr.Count() > 0)
                     {
                         // Next number = highest + 1. For example, tables numbered 3, 7 and 5 give
@@ -554,9 +554,9 @@ namespace ZendaVan.BriroRen
             System.Collections.Generic.Dictionary<string, object> dic = new System.Collections.Generic.Dictionary<string, object>();
             dic.Add("DataType", _pqh.GetStringValueForPosting(_headerData.DataType));
             dic.Add("ColumnType", _pqh.GetStringValueForPosting(_headerData.ColumnType));
-            dic.Add("MstTypeId", _headerData.MstType.Id);
+            dic.Add("MstTypeId", _headerData.MstType != null ? _headerData.MstType.Id : 0);
             dic.Add("Formula", _pqh.GetStringValueForPosting(_headerData.Formula));
-            dic.Add("FunctionId", _headerData.Function.FunctionId);
+            dic.Add("FunctionId", _headerData.Function != null ? _headerData.Function.FunctionId : 0);
             dic.Add("EventType", _pqh.GetStringValueForPosting(_headerData.EventType));
             // Rows are matched by ColumnId only. Name, table and posting state are not part of the
             // update.
@@ -598,7 +598,7 @@ namespace ZendaVan.BriroRen
                  if (_headerData.ColumnType.Equals(FusilColumnTypes.Function.ToString()))
                  {
                      // A Function column needs a function with an id above 0.
-                     if (_headerData.Function.FunctionId > 0)
+                     if (_headerData.Function != null && _headerData.Function.FunctionId > 0)
                      {
                          validFlag = true;
                      }
@@ -644,7 +644,7 @@ namespace ZendaVan.BriroRen
                 // data types skip this check.
                 if (_headerData.DataType.Equals(FusilTransDataTypes.Combo.ToString()) || _headerData.DataType.Equals(FusilTransDataTypes.CustomCombo.ToString()))
                 {
-                    if (_headerData.MstType.Id > 0)
+                    if (_headerData.MstType != null && _headerData.MstType.Id > 0)
                     {
                         return true;
                     }
@@ -848,14 +848,16 @@ namespace ZendaVan.BriroRen
                 spFormula.Visibility = Visibility.Visible;
                 spFunction.Visibility = Visibility.Hidden;
                 spFunParameters.Visibility = Visibility.Hidden;
-                _headerData.Function.FunctionParameter = string.Empty;
+                if (_headerData.Function != null)
+                    _headerData.Function.FunctionParameter = string.Empty;
                 _headerData.Function = null;
             }
             else
             {               
                 spFunction.Visibility = Visibility.Hidden;
                 spFunParameters.Visibility = Visibility.Hidden;
-                _headerData.Function.FunctionParameter = string.Empty;
+                if (_headerData.Function != null)
+                    _headerData.Function.FunctionParameter = string.Empty;
                 _headerData.Function = null;
                 spFormula.Visibility = Visibility.Hidden;
                 _headerData.Formula = string.Empty;
