@@ -127,7 +127,8 @@ namespace ZendaVan.BriroRen
                     else btnUpdate.Visibility = Visibility.Visible;
                 }
             }
-            // Save is hidden after any double-click, so only btnClear_Click brings it back.
+            // Save is hidden after any double-click; the Clear button or a successful update
+            // brings it back.
             btnSave.Visibility = Visibility.Collapsed;
         }
         #endregion
@@ -137,7 +138,7 @@ namespace ZendaVan.BriroRen
         {
             // There is one row per parameter, and the left join still yields one row when the
             // procedure has none. The definition is repeated on every row, so only row 0 is read.
-            string query = " SELECT m.definition as SPQuery,'Inputs' = ISNULL(name+' '+type_name(user_type_id),'')  FROM sys.sql_modules AS m " + Environment.NewLine
+            string query = " SELECT m.definition as SPQuery,'Inputs' = ISNULL(name+' '+type_name(user_type_id),''), p.precision as Prec, p.scale as Scl  FROM sys.sql_modules AS m " + Environment.NewLine
                          + " left join sys.parameters p on m.object_id = p.object_id " + Environment.NewLine
                          + " where m.object_id = object_id('" + EscapeSqlLiteral(SPName) + "') order by parameter_id";
 
@@ -155,10 +156,10 @@ namespace ZendaVan.BriroRen
                 {
                     string input = ds.Rows[colIndex]["Inputs"].ToString();
                     // sys.parameters gives the bare type name, so the lengths are put back to
-                    // match the types the combo offers. For example, "@a nvarchar" becomes "@a
-                    // nvarchar(max)".
-                    if (input.Contains("nvarchar")) input += "(max)";
-                    else if (input.Contains("decimal")) input += "(18,6)";
+                    // match the types the combo offers, and decimal takes its stored precision and
+                    // scale. For example, "@a nvarchar" becomes "@a nvarchar(max)".
+                    if (input.EndsWith(" nvarchar")) input += "(max)";
+                    else if (input.EndsWith(" decimal")) input += "(" + ds.Rows[colIndex]["Prec"].ToString() + "," + ds.Rows[colIndex]["Scl"].ToString() + ")";
                     if (!string.IsNullOrEmpty(_headerData.ProcedureParameter))
                         _headerData.ProcedureParameter = _headerData.ProcedureParameter + "," + input;
                     else _headerData.ProcedureParameter = input;
@@ -332,6 +333,8 @@ namespace ZendaVan.BriroRen
                     _msgh.MessageBox(MessageType.ERROR, "Stored Procedure Updated Succesfully.");
                     UpdateListViewData();
                     Clear();
+                    btnUpdate.Visibility = Visibility.Collapsed;
+                    btnSave.Visibility = Visibility.Visible;
                 }
            }
         }
