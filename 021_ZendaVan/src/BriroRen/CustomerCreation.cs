@@ -101,10 +101,11 @@ namespace ZendaVan.BriroRen
                 }
                 else
                 {
-                    new CustomMessageBox(MessageType.Success, "Please enter required fields.").ShowDialog();
+                    new CustomMessageBox(MessageType.Error, result).ShowDialog();
+                    return;
                 }
-                // Once header validation passes, the window closes with OKClicked set whatever the
-                // insert result. A failed validation keeps it open.
+                // Once header validation passes and the insert succeeds, the window closes with
+                // OKClicked set. A failed validation or insert keeps it open.
                 cwin.OKClicked = true;
                 cwin.Close();
             }

@@ -239,6 +239,11 @@ namespace ZendaVan.LandevelDesigner
                         }
                         _fdh.HeaderClearProcess(_configData);
                     }
+                    else
+                    {
+                        new CustomMessageBox(LandevelEnums.MessageType.Error, insert).ShowDialog();
+                        return;
+                    }
                     cwin.OKClicked = true;
                     cwin.Close();
                 }
