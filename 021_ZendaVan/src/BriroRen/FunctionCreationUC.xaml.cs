@@ -202,6 +202,8 @@ namespace ZendaVan.BriroRen
                             win.ShowDialog();
                             UpdateListViewData();
                             Clear();
+                            btnUpdate.Visibility = Visibility.Collapsed;
+                            btnSave.Visibility = Visibility.Visible;
                         }
                     }
                 }
@@ -243,7 +245,6 @@ namespace ZendaVan.BriroRen
             _headerData.FunctionParameter = string.Empty;
             _headerData.FunctionCode = string.Empty;
             txtSearch.Clear();
-            treelist.Clear();
             txtFunctionName.Focus();
         }
         private void btnFind_Click(object sender, RoutedEventArgs e)
