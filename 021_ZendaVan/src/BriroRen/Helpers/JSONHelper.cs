@@ -79,9 +79,9 @@ namespace ZendaVan.BriroRen.Helpers
         {
             var edirec = new { EditRec = maindict };
             string newRecord = JsonConvert.SerializeObject(edirec);
-            // JArray.Parse of this text always throws, since serializing the anonymous wrapper
-            // yields an object, not an array.
-            return JArray.Parse(newRecord);
+            // Serializing the anonymous wrapper yields an object, so it is parsed as one and
+            // returned as the single element of the array.
+            return new JArray(JObject.Parse(newRecord));
         }
 
 
