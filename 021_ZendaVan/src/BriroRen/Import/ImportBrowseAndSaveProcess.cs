@@ -335,8 +335,9 @@ namespace ZendaVan.BriroRen.Import
 
         private DateTime GetDataTimeValue(string value)
         {
-            DateTime result = DateTime.Now;
-            DateTime.TryParse(value, out result);
+            DateTime result;
+            if (!DateTime.TryParse(value, out result))
+                result = DateTime.Now;
             return result;
         }
 
