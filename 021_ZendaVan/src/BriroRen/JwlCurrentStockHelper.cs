@@ -42,10 +42,10 @@ namespace ZendaVan.BriroRen
             // Out) - (old In + Out), negated when the old Out > 0. For example, an output raised
             // from 3 to 5 gives 2, then -2. The per-row temp tables are dropped at the end of
             // every pass, because SELECT INTO cannot recreate an existing table. Rows flagged
-            // NewRow = 1, whose BinId is not in the backup, add a zero Qty row first. If their
-            // difference is 0, they fall back to -old Out, or +old In. For example, moving an
-            // output of 4 to a new bin takes 4 off that bin. Only #tempStockLedger is dropped at
-            // the end.
+            // NewRow = 1, whose BinId is not in the backup for the same RNo and PRNo, add a zero
+            // Qty row first. If their difference is 0, they fall back to -old Out, or +old In. For
+            // example, moving an output of 4 to a new bin takes 4 off that bin. Only
+            // #tempStockLedger is dropped at the end.
             string storedProcedure = @"
   -----Stock Updation in current stock table for Deleted Rows -------- 
   select a.*,b.RackId into #tempDeleteRowData from #tempStockLedger a 
@@ -272,9 +272,9 @@ namespace ZendaVan.BriroRen
   and PRNo in(select PRNo from #tempStockLedger where TransId = @EditTransid)  
   select a.*,b.RackId as RackId,0 as NewRow into #temp5 from dbo.#tempStockLedger a 
   join #tempJwlProducts b on a.TransId = b.TransId and a.RNo = b.RNo where a.RNo in (select RNo from dbo.FStockLedger where TransId = @EditTransid)  
-  and PRNo in(select PRNo from dbo.FStockLedger where TransId = @EditTransid)   
+  and PRNo in(select PRNo from dbo.FStockLedger c where c.TransId = @EditTransid and c.RNo = a.RNo)   
   union all   
-  select *,1 as NewRow from dbo.#temp1 where BinId not in (select BinId from dbo.#tempStockLedger ) 
+  select t.*,1 as NewRow from dbo.#temp1 t where t.BinId not in (select c.BinId from dbo.#tempStockLedger c where c.RNo = t.RNo and c.PRNo = t.PRNo) and exists(select * from dbo.#tempStockLedger c where c.RNo = t.RNo and c.PRNo = t.PRNo) 
   select * into #tempUpdateDPRowData from #temp5 where NewRow = 0  
   if exists(select * from #tempUpdateDPRowData)   
   begin   
@@ -718,7 +718,7 @@ namespace ZendaVan.BriroRen
      join dbo.#tempJwlRackTransfers b on a.TransId = b.TransId and a.RNo = b.RNo  where a.RNo in (select RNo from dbo.FStockLedger where TransId = @EditTransid) 
      and PRNo in(select PRNo from dbo.FStockLedger where TransId = @EditTransid) and a.InputQty > 0
      union all   
-     select *,1 as NewRow from dbo.#temp1 where BinId not in (select BinId from dbo.#tempStockLedger ) 
+     select t.*,1 as NewRow from dbo.#temp1 t where t.BinId not in (select c.BinId from dbo.#tempStockLedger c where c.RNo = t.RNo and c.PRNo = t.PRNo) 
      select * into #tempUpdateDPRowData from #temp5 where NewRow = 0  
      if exists(select * from #tempUpdateDPRowData)   
      begin   

@@ -245,10 +245,10 @@ namespace ZendaVan.BriroRen
                 " -------- Existed rows normal product update qty in fcurrentstock------------- "+Environment.NewLine+
                 " select * into #temp1 from dbo.FStockLedger where TransId =@EditTransid and RNo in (select RNo from #tempStockLedger where TransId = @EditTransid) "+Environment.NewLine+
                 " and PRNo in(select PRNo from #tempStockLedger where TransId = @EditTransid) "+Environment.NewLine+
-                " select *,0 as NewRow into #temp5 from dbo.#tempStockLedger  where RNo in (select RNo from dbo.FStockLedger where TransId = @EditTransid) "+Environment.NewLine+
-                " and PRNo in(select PRNo from dbo.FStockLedger where TransId = @EditTransid) "+Environment.NewLine+
+                " select *,0 as NewRow into #temp5 from dbo.#tempStockLedger a where RNo in (select RNo from dbo.FStockLedger where TransId = @EditTransid) "+Environment.NewLine+
+                " and PRNo in(select PRNo from dbo.FStockLedger c where c.TransId = @EditTransid and c.RNo = a.RNo) "+Environment.NewLine+
                 " union all "+Environment.NewLine+
-                " select *,1 as NewRow from dbo.#temp1 where BinId not in (select BinId from dbo.#tempStockLedger ) "+Environment.NewLine+
+                " select t.*,1 as NewRow from dbo.#temp1 t where t.BinId not in (select c.BinId from dbo.#tempStockLedger c where c.RNo = t.RNo and c.PRNo = t.PRNo) and exists(select * from dbo.#tempStockLedger c where c.RNo = t.RNo and c.PRNo = t.PRNo) "+Environment.NewLine+
                 " select * into #tempUpdateDPRowData from #temp5 where NewRow = 0 "+Environment.NewLine+
                 " if exists(select * from #tempUpdateDPRowData) "+Environment.NewLine+
                 " begin "+Environment.NewLine+
