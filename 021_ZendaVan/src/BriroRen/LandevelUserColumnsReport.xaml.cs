@@ -35,6 +35,7 @@ namespace ZendaVan.BriroRen
 
             dgbodyDataSource = new List<UserAssigningColumnsData>();
 
+            _th = new UserTransHelper();
             modulesList = _th.GetModulesList();
 
             comboModule.ItemsSource = modulesList;
@@ -105,6 +106,7 @@ namespace ZendaVan.BriroRen
                 
             }
 
+            wpheader.DataContext = _headerData;
             dgReport.ItemsSource = dgbodyDataSource;
         }
         private void miModify_Click(object sender, RoutedEventArgs e)
