@@ -100,7 +100,7 @@ namespace ZendaVan.FusilDesigner
         {
             //Checking grid contains atleast certain number of data
             BFD _bfd = _fdh.GetBFD(Helpers.FTabs.B1.ToString(), _configData);
-            if (_bfd.dgBody._bodyDataSource.Count() >1)
+            if (_bfd.dgBody._bodyDataSource.Count() >0)
             {
                 FusilTransValidationHelper fvh = new FusilTransValidationHelper();
                 if(fvh.HeaderValidation(_configData,_configData._headerData))

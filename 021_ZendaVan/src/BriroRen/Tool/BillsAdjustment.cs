@@ -118,9 +118,9 @@ namespace ZendaVan.BriroRen.Tool
         {
             TransBodyFeaturesData subBodyConfigData = _dh.GetTransBodyFeaturesData(FTabs.B1.ToString(), _configData);
 
-            // Header validation runs only when the grid has more than one row. With zero or one
-            // row, OK saves and carries the totals forward with no validation.
-            if (subBodyConfigData.dgBody._bodyDataSource.Count() > 1)
+            // Header validation runs whenever the grid has at least one row. With zero rows,
+            // OK saves and carries the totals forward with no validation.
+            if (subBodyConfigData.dgBody._bodyDataSource.Count() > 0)
             {
                 if (new TransBasicValidations().HeaderValidation(_configData, _configData._headerData))
 
