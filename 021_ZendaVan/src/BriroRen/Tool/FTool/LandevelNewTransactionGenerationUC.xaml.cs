@@ -104,7 +104,7 @@ namespace ZendaVan.BriroRen.Tool.FTool
         {
             if (_headerData.Transaction != null && _headerData.Transaction.MenuItemId > 0)
             {
-                if (_headerData.SubModule != null && _headerData.SubModule.Id > 0)
+                if (_headerData.SubModule != null && _headerData.SubModule.Id >= 0)
                 {
                     if (!string.IsNullOrEmpty(_headerData.MenuItemName))
                     {
