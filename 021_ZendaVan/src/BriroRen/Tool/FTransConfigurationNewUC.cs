@@ -1065,10 +1065,10 @@ namespace ZendaVan.BriroRen.Tool
                 switch (_rowColName)
                 {
                     case "LocationId":
-                        cName = FCols.BinId.ToString();
+                        cName = FCols.LocationId.ToString();
                         break;
                     case "BinId":
-                        cName = FCols.StorageBinId.ToString();
+                        cName = FCols.BinId.ToString();
                         break;
                     default:
                         cName = FConfigCols.DefaultValue.ToString();
