@@ -108,9 +108,9 @@ namespace ZendaVan.BriroRen.Tool
 
         private bool FieldsValidation()
         {
-            if (_headerData.Transaction.MenuItemId > 0)
+            if (_headerData.Transaction != null && _headerData.Transaction.MenuItemId > 0)
             {
-                if (_headerData.Column.Id > 0)
+                if (_headerData.Column != null && _headerData.Column.Id > 0)
                 {
                     return true;
                 }
@@ -171,7 +171,7 @@ namespace ZendaVan.BriroRen.Tool
 
         private void btnGet_Click(object sender, RoutedEventArgs e)
         {
-            if (_headerData.Transaction.MenuItemId > 0)
+            if (_headerData.Transaction != null && _headerData.Transaction.MenuItemId > 0)
             {
                 GetLandevelDependencyColumnViewData();
             }
