@@ -55,7 +55,7 @@ namespace ZendaVan.BriroRen.Tool
                 {
                     if (data.Columns.Contains("PendingType"))
                     {
-                        if (data.Rows[i]["PendingType"] != null)
+                        if (!data.Rows[i].IsNull("PendingTypeId"))
                         {
                             string pendingTypeName = GetEnumDescriptionByGivenId(Convert.ToInt32(data.Rows[i]["PendingTypeId"]));
                             if (!string.IsNullOrEmpty(pendingTypeName))
