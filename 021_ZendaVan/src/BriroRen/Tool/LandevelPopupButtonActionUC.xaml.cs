@@ -64,6 +64,7 @@ namespace ZendaVan.BriroRen.Tool
             this.wpBodyDesign.DataContext = bodyDesignData;
 
             _headerData = new UserAssigningColumnsData();
+            _th = new UserTransHelper();
             popupButtonList = _th.GetFToolMstList((int)FToolMstTypes.PopupButtonNames);
             this.comboPopupButton.ItemsSource = popupButtonList;
             this.wpheader.DataContext = _headerData;
