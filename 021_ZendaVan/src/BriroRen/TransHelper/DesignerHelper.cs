@@ -387,7 +387,7 @@ namespace ZendaVan.BriroRen.TransHelper
         {
             FCustomLabel lbl = GetCustomLabel(data);
             if (lbl != null) sp.Children.Add(lbl);
-            lbl.Width = (data.Width > 0 ? data.Width : 80);
+            if (lbl != null) lbl.Width = (data.Width > 0 ? data.Width : 80);
             data.Element = lbl;
         }
         private void GetDateProcess(TransColumnPropertiesData data, StackPanel sp, Dictionary<string, object> headerDict)
@@ -662,6 +662,7 @@ namespace ZendaVan.BriroRen.TransHelper
             }
             else
                 AddMemberToDictionary(data, new CommonMstData(), headerDict);
+            txtDTC.Tag = data;
             if (!data.DisableEnterKey) txtDTC.KeyDown += new KeyEventHandler(txt_KeyDown);
             sp.Children.Add(txtDTC);
         }
@@ -1703,10 +1704,10 @@ namespace ZendaVan.BriroRen.TransHelper
                         }
                         break;
                     case "ComboString":
-                        // A preset master with Id above 0 is restored. Otherwise the value is set
-                        // to null.
+                        // A preset master with Id above 0 is restored. Otherwise an empty master
+                        // is stored.
                         if (headerColumnsList[i].CommonMst.Id > 0) headerData.AssignKeyValue(headerColumnsList[i].ColumnName, headerColumnsList[i].CommonMst);
-                        else headerData.AssignKeyValue(headerColumnsList[i].ColumnName, null);
+                        else headerData.AssignKeyValue(headerColumnsList[i].ColumnName, new CommonMstData());
                         break;
                     case "Combo":
                     case "CustomCombo":
@@ -1719,7 +1720,7 @@ namespace ZendaVan.BriroRen.TransHelper
                             headerData.AssignKeyValue(headerColumnsList[i].ColumnName, null);
                         break;
                     case "CheckBox":
-                        if (headerColumnsList[i].CommonMst.Name.Equals("1"))
+                        if ("1".Equals(headerColumnsList[i].CommonMst?.Name))
                             headerData.AssignKeyValue(headerColumnsList[i].ColumnName, true);
                         else
                             headerData.AssignKeyValue(headerColumnsList[i].ColumnName, false);
