@@ -465,6 +465,12 @@ namespace ZendaVan.BriroRen.TransHelper
                         rowData.AssignKeyValue(FColumnNames.IGSTRate.ToString(), decimal.Zero);
                     }
                 }
+                else
+                {
+                    rowData.AssignKeyValue(FColumnNames.SGSTRate.ToString(), decimal.Zero);
+                    rowData.AssignKeyValue(FColumnNames.CGSTRate.ToString(), decimal.Zero);
+                    rowData.AssignKeyValue(FColumnNames.IGSTRate.ToString(), decimal.Zero);
+                }
             }
             else
             {
@@ -971,12 +977,18 @@ namespace ZendaVan.BriroRen.TransHelper
             }
             decimal roundoffDr = headerData.GetDecimalResultOfMember(finalAmountMenmber) - beforeRoundOffValue;
 
-            // Unlike SetRounoff, only one of RoundoffDr or RoundoffCr is written here. The other
-            // keeps any earlier value.
+            // As in SetRounoff, one of RoundoffDr or RoundoffCr gets the difference and the other
+            // is set to zero.
             if (roundoffDr > 0)
+            {
                 headerData.AddMemberToDict(FColumnNames.RoundoffDr.ToString(), roundoffDr);
+                headerData.AddMemberToDict(FColumnNames.RoundoffCr.ToString(), decimal.Zero);
+            }
             else
+            {
                 headerData.AddMemberToDict(FColumnNames.RoundoffCr.ToString(), Math.Abs(roundoffDr));
+                headerData.AddMemberToDict(FColumnNames.RoundoffDr.ToString(), decimal.Zero);
+            }
             headerData.AssignKeyValue(FColumnNames.Roundoff.ToString(), roundoffDr);
         }
 
@@ -1155,9 +1167,10 @@ namespace ZendaVan.BriroRen.TransHelper
                         }
                         else
                         {
-                            // The non-GST branch sets SGST and IGST only. CDCGSTRate keeps
-                            // whatever value it already had.
+                            // The non-GST branch sets VAT into SGST, service tax into CGST and
+                            // CST into IGST.
                             rowData.AssignKeyValue(FColumnNames.CDSGSTRate.ToString(), ratesData.VATRate);
+                            rowData.AssignKeyValue(FColumnNames.CDCGSTRate.ToString(), ratesData.STRate);
                             rowData.AssignKeyValue(FColumnNames.CDIGSTRate.ToString(), ratesData.CSTRate);
                         }
 
@@ -1219,6 +1232,12 @@ namespace ZendaVan.BriroRen.TransHelper
                         rowData.AssignKeyValue(FColumnNames.CDCGSTRate.ToString(), decimal.Zero);
                         rowData.AssignKeyValue(FColumnNames.CDIGSTRate.ToString(), decimal.Zero);
                     }
+                }
+                else
+                {
+                    rowData.AssignKeyValue(FColumnNames.CDSGSTRate.ToString(), decimal.Zero);
+                    rowData.AssignKeyValue(FColumnNames.CDCGSTRate.ToString(), decimal.Zero);
+                    rowData.AssignKeyValue(FColumnNames.CDIGSTRate.ToString(), decimal.Zero);
                 }
             }
         }
