@@ -46,7 +46,8 @@ namespace ZendaVan.BriroRen.TransHelper
             {
                 case TransColTypes.Date:
                     DateTime d = DateTime.Now;
-                    DateTime.TryParse(value, out d);
+                    if (!DateTime.TryParse(value, out d))
+                        d = DateTime.Now;
 
                     headerData.AssignKeyValue(colData.ColumnName, d);
                     break;
