@@ -352,7 +352,7 @@ namespace ZendaVan.BriroRen.TransHelper
 
             // Rows are ordered by EntityId. The joins keep columns that have no function or
             // property row, and those columns simply lack the matching attributes.
-            string query = "Select MenuItemId as MenuItemId, ColumnName as ColumnName, Caption as Caption, Address as Address, DataType as DataType, ColumnType as ColumnType, Position as Position, dbo.MstTypeName(TypeId) As TypeName, ColumnCategory as ColumnCategory, TableColumnName as TableColumnName, TableName as TableName, a.FunctionId as FunctionId, b.FunctionName as FunctionName, b.FunctionParameter as FunctionParameter, b.FunctionCode as FunctionCode, c.Property as Property,  c.ParentColumnName as  ParentColumnName,  a.Width as Width " +
+            string query = "Select MenuItemId as MenuItemId, ColumnName as ColumnName, Caption as Caption, Address as Address, DataType as DataType, ColumnType as ColumnType, Position as Position, dbo.MstTypeName(TypeId) As TypeName, TypeId as MstType, ColumnCategory as ColumnCategory, TableColumnName as TableColumnName, TableName as TableName, a.FunctionId as FunctionId, b.FunctionName as FunctionName, b.FunctionParameter as FunctionParameter, b.FunctionCode as FunctionCode, c.Property as Property,  c.ParentColumnName as  ParentColumnName,  a.Width as Width " +
                                 " from dbo.UserDataStructure a " +
                                 " Left Join  dbo.FusilFunctions b on a.FunctionId = b.FunctionId " +
                                 " Left Join dbo.FusilPropertiesColumns c On a.ColumnId = c.ColumnId " +
@@ -368,9 +368,9 @@ namespace ZendaVan.BriroRen.TransHelper
                 foreach (XElement eachColXEle in userDefinedCols.Elements())
                 {
                     TransColumnPropertiesData coldata = new TransColumnPropertiesData();
-                    // ColumnName, Caption, DataType, ColumnType, Address, Position, TableName,
-                    // TableColumnName and NonPostingColumn must be present on every row. Any
-                    // missing one throws NullReferenceException.
+                    // ColumnName, Caption, DataType, ColumnType, Address, Position, TableName and
+                    // TableColumnName must be present on every row. Any missing one throws
+                    // NullReferenceException.
                     coldata.ColumnName = eachColXEle.Attribute("ColumnName").Value;
                     coldata.Caption = eachColXEle.Attribute("Caption").Value;
                     coldata.DataType = eachColXEle.Attribute("DataType").Value;
@@ -445,7 +445,8 @@ namespace ZendaVan.BriroRen.TransHelper
                     coldata.Position = Convert.ToInt32(eachColXEle.Attribute("Position").Value);
                     coldata.TableName = eachColXEle.Attribute("TableName").Value;
                     coldata.TableColumnName = eachColXEle.Attribute("TableColumnName").Value;
-                    coldata.NonPostingColumn = Convert.ToInt32(eachColXEle.Attribute("NonPostingColumn").Value);
+                    if (eachColXEle.Attribute("NonPostingColumn") != null)
+                        coldata.NonPostingColumn = Convert.ToInt32(eachColXEle.Attribute("NonPostingColumn").Value);
 
                     if (eachColXEle.Attribute("Width") != null)
                         coldata.Width = Convert.ToDouble(eachColXEle.Attribute("Width").Value);
