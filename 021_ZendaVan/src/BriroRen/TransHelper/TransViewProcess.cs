@@ -36,7 +36,7 @@ namespace ZendaVan.BriroRen.TransHelper
                 else
                 {
                     new CustomMessageBox(MessageType.Information, "Please enter valid Voucher No.").ShowDialog();
-                    ViewTransactionProcess(fmData, configData);
+                    return ViewTransactionProcess(fmData, configData);
                 }
             }
             else
