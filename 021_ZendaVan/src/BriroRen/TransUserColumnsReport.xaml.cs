@@ -38,6 +38,7 @@ namespace ZendaVan.BriroRen
             // Transaction follow the user's picks.
             this.wpheader.DataContext = this._headerData;
 
+            this._th = new UserTransHelper();
             this.modulesList = this._th.GetModulesList();
             this.comboModule.ItemsSource = this.modulesList;
 
@@ -85,10 +86,14 @@ namespace ZendaVan.BriroRen
          
             result = dbh.GetJSONResult(sqlColumns);
 
-            // On an empty result the grid is given the list from the previous load again.
+            // On an empty result the grid is given an empty list.
             if (!string.IsNullOrEmpty(result))
             {
                 this.dgbodyDataSource = this._th.GetUserDataStuctureList(result, this._headerData.Transaction.MenuItemId);
+            }
+            else
+            {
+                this.dgbodyDataSource = new List<TransColumnPropertiesReportData>();
             }
 
             this.dgReport.ItemsSource = this.dgbodyDataSource;
@@ -329,7 +334,7 @@ namespace ZendaVan.BriroRen
 
             if (!string.IsNullOrEmpty(result))
             {
-                dgbodyData = this._th.GetUserDataStuctureList(result, this._headerData.Transaction.MenuItemId);
+                dgbodyData = this._th.GetUserDataStuctureList(result, (this._headerData.Transaction ?? TransColData.Transaction).MenuItemId);
             }
 
             dgbodyData = dgbodyData.Where(x => x.colCat.Equals(TransData.NonPostingColumn)).ToList();
