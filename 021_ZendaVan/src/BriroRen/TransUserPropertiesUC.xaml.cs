@@ -841,15 +841,15 @@ namespace ZendaVan.BriroRen
         }
 
         /// <summary>
-        /// Records currentElement and shows Previous even though it is opened from the top menu. If
-        /// previousElement refers to an earlier sub-menu, Previous can bring that sub-menu back.
+        /// Records currentElement but keeps Previous hidden, since it is opened from the top menu;
+        /// Back is the only way out of this screen.
         /// </summary>
         private void btnFusilBA_Click(object sender, RoutedEventArgs e)
         {
             BackButtonProcess(sender);
             if (previousElement != null)
                 previousElement.Visibility = Visibility.Collapsed;
-            btnLastBack.Visibility = Visibility.Visible;
+            btnLastBack.Visibility = Visibility.Collapsed;
             FusilBAUC fusilBAUC = new FusilBAUC();
             currentElement = fusilBAUC;
             userReportGrid.Children.Add(fusilBAUC);
