@@ -588,11 +588,11 @@ namespace ZendaVan.BriroRen
                     string barCodes = string.Empty;
                     for (int i = 0; i < bfdb2.dgBody._bodyDataSource.Count(); i++)
                     {
-                        // Part rows are matched to the edited part lines by CompositeProduct id.
-                        // Matched rows take the parent's Qty and the new barcodes.
+                        // A part row of this product is matched to the edited part lines by
+                        // CompositeProduct id and takes the parent's Qty and the new barcodes.
                         List<TransDynamicData> results1 = daldeFenSalesCompositeProductsDesign._daldefenBodyDataSource.Where(x => x.GetCommonMstDataResultOfMember(FColumnNames.CompositeProduct.ToString()).Id.Equals(bfdb2.dgBody._bodyDataSource[i].GetCommonMstDataResultOfMember(FColumnNames.CompositeProduct.ToString()).Id)).ToList();
 
-                        if (results1 != null && results1.Count() > 0)
+                        if (results1 != null && results1.Count() > 0 && bfdb2.dgBody._bodyDataSource[i].GetCommonMstDataResultOfMember(FColumnNames.Product.ToString()).Id.Equals(rowData.GetCommonMstDataResultOfMember(FColumnNames.Product.ToString()).Id))
                         {
                             bfdb2.dgBody._bodyDataSource[i].AssignKeyValue(FColumnNames.Qty.ToString(), rowData.GetDecimalResultOfMember(FColumnNames.Qty.ToString()));
                             bfdb2.dgBody._bodyDataSource[i].AssignKeyValue(FColumnNames.Barcodes.ToString(), results1[0].GetStringResultOfMember(FColumnNames.Barcodes.ToString()));

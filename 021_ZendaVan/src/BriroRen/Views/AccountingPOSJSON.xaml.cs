@@ -188,6 +188,20 @@ namespace ZendaVan.BriroRen.Views
                         }
                     }
                 }
+
+                // Rows after a deleted one move up one position, and their parts follow them. A row
+                // that keeps its position, as when the delete is not confirmed, is left as it is.
+                TransBodyFeaturesData bfdBody1 = _viewModel._dh.GetTransBodyFeaturesData(FTabs.B1.ToString(), _configData);
+                for (int m = 0; m < bfdBody1.dgBody._bodyDataSource.Count(); m++)
+                {
+                    int rowRefRno = bfdBody1.dgBody._bodyDataSource[m].GetIntResultOfMember(FColumnNames.RefRNo.ToString());
+                    if (rowRefRno != m + 1)
+                    {
+                        foreach (TransDynamicData part in bfdBody2.dgBody._bodyDataSource.Where(x => x.GetIntResultOfMember(FColumnNames.RefRNo.ToString()).Equals(rowRefRno)).ToList())
+                            part.AddMemberToDict(FColumnNames.RefRNo.ToString(), m + 1);
+                        bfdBody1.dgBody._bodyDataSource[m].AddMemberToDict(FColumnNames.RefRNo.ToString(), m + 1);
+                    }
+                }
             }
         }
 
@@ -331,9 +345,9 @@ namespace ZendaVan.BriroRen.Views
         {
             StringBuilder query = new StringBuilder();
             TransBodyFeaturesData bfdBody1 = _viewModel._dh.GetTransBodyFeaturesData(FTabs.B2.ToString(), _configData);
-            // Distinct runs on the product objects, but rows are then matched by Id. If two rows
-            // hold different objects with the same Id, that product's rows are written twice.
-            List<CommonMstData> ProdtList = bfdBody1.dgBody._bodyDataSource.Select(x => x.GetCommonMstDataResultOfMember(FColumnNames.Product.ToString())).Distinct().ToList();
+            // Products are made distinct by Id, and rows are then matched by Id, so each
+            // product's rows are written once.
+            List<CommonMstData> ProdtList = bfdBody1.dgBody._bodyDataSource.Select(x => x.GetCommonMstDataResultOfMember(FColumnNames.Product.ToString())).GroupBy(x => x.Id).Select(g => g.First()).ToList();
 
 
             if (ProdtList != null && ProdtList.Count > 0)
@@ -369,7 +383,7 @@ namespace ZendaVan.BriroRen.Views
                 TransBodyFeaturesData bfdBody1 = _viewModel._dh.GetTransBodyFeaturesData(FTabs.B2.ToString(), exTransFtData);
 
 
-                List<CommonMstData> ProdtList = bfdBody1.dgBody._bodyDataSource.Select(x => x.GetCommonMstDataResultOfMember(FColumnNames.Product.ToString())).Distinct().ToList();
+                List<CommonMstData> ProdtList = bfdBody1.dgBody._bodyDataSource.Select(x => x.GetCommonMstDataResultOfMember(FColumnNames.Product.ToString())).GroupBy(x => x.Id).Select(g => g.First()).ToList();
 
                 if (ProdtList != null && ProdtList.Count > 0)
                 {
@@ -1905,11 +1919,14 @@ namespace ZendaVan.BriroRen.Views
                         _viewModel._fsh.GetAfterDiscCalculation(excitedList1[0], _configData._headerData.GetBoolResultOfMember(FColumnNames.Inclusive.ToString()));
                         _viewModel._fsh.GetTaxesCalculation(excitedList1[0], _configData._headerData.GetBoolResultOfMember(FColumnNames.Inclusive.ToString()));
                         _viewModel._dh.UpdateSummaryData(daldefenBodyFeatures);
+                        CalculateBillValue(daldefenBodyFeatures);
                     }
                     else
                     {
                         AddProductsToBody(daldefenBodyFeatures, rowData, win.barcodesList);
                     }
+
+                    int parentRNo = (excitedList1 != null && excitedList1.Count > 0) ? daldefenBodyFeatures.dgBody._bodyDataSource.IndexOf(excitedList1[0]) + 1 : daldefenBodyFeatures.dgBody._bodyDataSource.Count();
 
                     // To Handle the Body Barcode and QTY
                     int rDCount = bfd.dgBody._bodyDataSource.Count();
@@ -1947,10 +1964,9 @@ namespace ZendaVan.BriroRen.Views
                             }
                             else
                             {
-                                // A new part's RefRNo is the current row count of the first body,
-                                // which is the position of the parent row just added. This holds
-                                // only when the parent was appended last.
-                                win._daldefenBodyDataSource[i].AddMemberToDict(FColumnNames.RefRNo.ToString(), daldefenBodyFeatures.dgBody._bodyDataSource.Count()); // Added for Composite Trans
+                                // A new part's RefRNo is the position of its parent row in the
+                                // first body, whether just added or already present.
+                                win._daldefenBodyDataSource[i].AddMemberToDict(FColumnNames.RefRNo.ToString(), parentRNo); // Added for Composite Trans
                                 bfd.dgBody._bodyDataSource.Add(win._daldefenBodyDataSource[i]);
                             }
                         }
@@ -1964,7 +1980,7 @@ namespace ZendaVan.BriroRen.Views
                         // Added for Composite Products
                         for (int i = 0; i < bfd.dgBody._bodyDataSource.Count(); i++)
                         {
-                            bfd.dgBody._bodyDataSource[i].AddMemberToDict(FColumnNames.RefRNo.ToString(), daldefenBodyFeatures.dgBody._bodyDataSource.Count()); // Added for Composite Trans
+                            bfd.dgBody._bodyDataSource[i].AddMemberToDict(FColumnNames.RefRNo.ToString(), parentRNo); // Added for Composite Trans
                         }
 
                         bfd.dgBody.ItemsSource = bfd.dgBody._bodyDataSource;
@@ -2021,10 +2037,10 @@ namespace ZendaVan.BriroRen.Views
                     for (int i = 0; i < daldefenBodyFeatures.dgBody._bodyDataSource.Count(); i++)
                     {
                         List<TransDynamicData> list1 = win._daldefenBodyDataSource.Where(x => x.GetCommonMstDataResultOfMember(FColumnNames.CompositeProduct.ToString()).Id.Equals(daldefenBodyFeatures.dgBody._bodyDataSource[i].GetCommonMstDataResultOfMember(FColumnNames.CompositeProduct.ToString()).Id)).ToList();
-                        if (list1 != null && list1.Count > 0)
+                        if (list1 != null && list1.Count > 0 && daldefenBodyFeatures.dgBody._bodyDataSource[i].GetCommonMstDataResultOfMember(FColumnNames.Product.ToString()).Id.Equals(rowData.GetCommonMstDataResultOfMember(FColumnNames.Product.ToString()).Id))
                         {
-                            // Every matched part takes the parent row's quantity and the dialog's
-                            // barcodes, replacing its old values.
+                            // Every matched part of this bundle takes the parent row's quantity and
+                            // the dialog's barcodes, replacing its old values.
                             daldefenBodyFeatures.dgBody._bodyDataSource[i].AssignKeyValue(FColumnNames.Qty.ToString(), rowData.GetDecimalResultOfMember(FColumnNames.Qty.ToString()));
                             daldefenBodyFeatures.dgBody._bodyDataSource[i].AssignKeyValue(FColumnNames.Barcodes.ToString(), list1[0].GetStringResultOfMember(FColumnNames.Barcodes.ToString()));
 
