@@ -104,9 +104,8 @@ namespace PelsaRex.Transactions
                         _configData._headerData.AssignKeyValue(FCols.Qty.ToString(), rowData.GetDecimalTValue(qtyColName));
                         for (int j = 0; j < comProducts.Count(); j++)
                         {
-                            // Only the first two bill of materials parts become rows; any further
-                            // parts are read but left out.
-                            if (j < 2)
+                            // Every bill of materials part becomes a row.
+                            if (j < comProducts.Count())
                             {
                                 FTransDynamicData newRow = new FTransDynamicData(new FV2DesignerHelper().GetDefaultDictionary(_dexph.GetBodyDict(b)));
                                 newRow.AssignKeyValue(DALDEFENColNames.CompositeProductId.ToString(), comProducts[j]);

@@ -94,10 +94,9 @@ namespace ZendaVan.BriroRen.Views
                     {
                         for (int i = 0; i < bomProducts.Count(); i++)
                         {
-                            // Only the first two bill-of-materials components become rows; a
-                            // product with five components still shows two rows, and the rest are
-                            // never offered for barcode selection.
-                            if (i < 2)
+                            // Every bill-of-materials component becomes a row, so each one is
+                            // offered for barcode selection.
+                            if (i < bomProducts.Count())
                             {
                                 TransDynamicData data = new TransDynamicData(bodyData.dgBody._bodyDict);
                                 data.AssignKeyValue(FColumnNames.CompositeProduct.ToString(), bomProducts[i]);
