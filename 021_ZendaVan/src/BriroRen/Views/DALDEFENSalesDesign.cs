@@ -406,9 +406,12 @@ namespace ZendaVan.BriroRen.Views
                 {
                     if (mi.Header.Equals("Delete"))
                     {
-                        // After a delete the label and combo are refreshed. The deleted serial is
-                        // not put back into combobarcodeslist here.
+                        // After a delete the label and combo are refreshed, and the serial of a row
+                        // that really left the grid goes back into combobarcodeslist.
                         TransDynamicData rowData = _dh.RowDeleteProcess(mi, _configData);
+                        CommonMstData deletedBarcode = rowData.GetCommonMstDataResultOfMember(FColumnNames.Barcode.ToString());
+                        if (deletedBarcode.Id > 0 && !_dh.GetTransBodyFeaturesData(FTabs.B1.ToString(), _configData).dgBody._bodyDataSource.Contains(rowData) && !combobarcodeslist.Any(x => x.Id.Equals(deletedBarcode.Id)))
+                            combobarcodeslist.Add(deletedBarcode);
                         if (serialNolbl != null)
                             GetNoOfItemsQty(serialNolbl);
                         GetSerialNoFocus();
