@@ -266,7 +266,7 @@ namespace ZendaVan.BriroRen.Views.Designs
                 IsReadOnly = true,
                 Width = 150,
                 Position = bodyData.bodyColsList.Count() + 1,
-                Address = headerData1.address
+                Address = bodyData.address
             });
             bodyData.bodyColsList.Add(new TransColumnPropertiesData()//1
             {
