@@ -176,8 +176,8 @@ namespace ZendaVan.BriroRen.Views.Designs
                 DataType = FDataTypes.Decimal.ToString(),
                 IsReadOnly = true,
                 IsHidden = false,
-                Position = headerFeatures2.headerColsList.Count() + 1,
-                Address = headerFeatures2.address
+                Position = headerFeatures4.headerColsList.Count() + 1,
+                Address = headerFeatures4.address
             });
 
             headerFeatures4.headerColsList.Add(new TransColumnPropertiesData()
@@ -186,8 +186,8 @@ namespace ZendaVan.BriroRen.Views.Designs
                 DataType = FDataTypes.Decimal.ToString(),
                 IsReadOnly = true,
                 IsHidden = false,
-                Position = headerFeatures2.headerColsList.Count() + 1,
-                Address = headerFeatures2.address
+                Position = headerFeatures4.headerColsList.Count() + 1,
+                Address = headerFeatures4.address
             });
 
 
