@@ -774,8 +774,8 @@ namespace ZendaVan.BriroRen.Views
                 IsReadOnly = true,
                 TableName = FTables.DALDEFENSalesHeader.ToString(),
                 TableColumnName = FTableColumns.ExchangeAmt.ToString(),
-                Position = _header.headerColsList.Count() + 1,
-                Address = _header.address
+                Position = _header2.headerColsList.Count() + 1,
+                Address = _header2.address
             });
             // The buyback summary is expected to supply BBAmt and BBAcc, which the two buyback
             // ledger entries below refer to by name.
@@ -881,7 +881,7 @@ namespace ZendaVan.BriroRen.Views
                 IsReadOnly = true,
                 TableName = FTables.DALDEFENSalesHeader.ToString(),
                 TableColumnName = FTableColumns.Refund.ToString(),
-                Position = _header.headerColsList.Count() + 1,
+                Position = _header2.headerColsList.Count() + 1,
                 Address = _header2.address
 
             });
