@@ -63,10 +63,10 @@ namespace ZendaVan.BriroRen.Views
                         string barcodes = bfd.dgBody._bodyDataSource[j].GetStringResultOfMember(FColumnNames.Barcodes.ToString());
                         if (!string.IsNullOrEmpty(barcodes))
                         {
-                            // Entries are not trimmed here, so " A1" and "A1" become different
-                            // barcodes on insert even though the lookup below trims before
+                            // Entries are trimmed here, so " A1" and "A1" are the same barcode
+                            // on insert, matching the lookup below, which trims before
                             // comparing.
-                            string[] barcodeArray = barcodes.Split(',');
+                            string[] barcodeArray = barcodes.Split(',').Select(b => b.Trim()).ToArray();
                             string strBarcodeMstList = string.Empty;
                             string strStockLedgerList = string.Empty;
                             string transDate = headerData.GetDateTimeResultOfMember(FColumnNames.Date.ToString()).ToString("yyyy-MM-dd");
