@@ -359,7 +359,7 @@ namespace ZendaVan.BriroRen.Views.Inventory
             // whose header query was just built.
             sb.AppendLine(BarcodeUpdationInFromBin());
             // This builder skips the last body row unless DontRequiredDefaultRow is 1.
-            // BarcodeUpdationInFromBin walks every body row.
+            // BarcodeUpdationInFromBin walks the same rows.
             string tostorageBinQueries = GetBarcodeMstAndCurrentStockQueryPreparationForToBin(transBfd, _configData._headerData, _viewModel._transId);
             sb.AppendLine(tostorageBinQueries);
 
@@ -504,7 +504,7 @@ namespace ZendaVan.BriroRen.Views.Inventory
         private string BarcodeUpdationInFromBin()
         {
             // Writes the outgoing ledger rows for the FromBin. Serial-number rows give one ledger
-            // row per scanned barcode through UpdateSerialNoQtyInDataBase. Every other row gives a
+            // row per scanned barcode through UpdateSerialNoQtyInDataBase. Every other inventory row gives a
             // single row with RNo 1, the product id as BarcodeId and the body Qty as OutputQty.
             // PRNo is the 1-based body row position. It links each ledger row back to its body
             // line, so body order must not change between building this and saving.
@@ -513,9 +513,12 @@ namespace ZendaVan.BriroRen.Views.Inventory
 
             if (bfd.dgBody._bodyDataSource.Count() > 0)
             {
-                for (int i = 0; i < bfd.dgBody._bodyDataSource.Count(); i++)
+                int length = bfd.DontRequiredDefaultRow == 1 ? bfd.dgBody._bodyDataSource.Count() : bfd.dgBody._bodyDataSource.Count() - 1;
+                for (int i = 0; i < length; i++)
                 {
                     int refRno = i + 1;
+                    if (!bfd.dgBody._bodyDataSource[i].GetIntResultOfMember(FColumnNames.IsNonInventory.ToString()).Equals(0))
+                        continue;
                     // Only BarcodeTypeId.SerialNo is split per barcode here. Split-barcode rows
                     // fall to the quantity-based branch.
                     if (bfd.dgBody._bodyDataSource[i].GetIntResultOfMember(FColumnNames.IsSerialNoProduct.ToString()).Equals((int)BarcodeTypeId.SerialNo))
