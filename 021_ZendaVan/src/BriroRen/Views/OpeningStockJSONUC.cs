@@ -391,6 +391,7 @@ namespace ZendaVan.BriroRen.Views
                 this._viewModel._fsh.GetTaxesCalculation(bfd.dgBody._bodyDataSource[i], this._configData._headerData.GetBoolResultOfMember(FColumnNames.Inclusive.ToString()));
             }
             this._viewModel._dh.UpdateSummaryData(bfd);
+            this.CalculateBillValue(bfd);
         }
         #region Lost Keyboard Focus event
         public int LostKeyboardFocus(object sender, TransColumnPropertiesData columnData)
@@ -870,7 +871,7 @@ namespace ZendaVan.BriroRen.Views
         }
         /// <summary>
         /// Validates the header once, then splits the imported body into vouchers and saves them
-        /// one by one; any exception ends the run with no message.
+        /// one by one; any exception ends the run and its message is shown.
         /// </summary>
         private void ImportSaveProcess()
         {
@@ -938,10 +939,9 @@ namespace ZendaVan.BriroRen.Views
                                 // before its save query is built, so each voucher carries its own
                                 // total.
                                 this._viewModel._fsh.CalculateRoundoff(FColumnNames.BillValue.ToString(), rowData.Sum(x => x.GetDecimalResultOfMember(FColumnNames.Net.ToString())), this._configData._headerData);
-                                // Each pass overwrites msg, so the success check after the loop
-                                // sees only the last voucher's result; an earlier failure followed
-                                // by a later success still reports success.
-                                msg = this.SavingTransaction();
+                                // Each pass appends its result to msg, so the success check after
+                                // the loop fails if any voucher failed.
+                                msg += this.SavingTransaction();
                             }
                         }
                         // When the data has no voucher rows at all, msg stays empty and the
@@ -952,12 +952,16 @@ namespace ZendaVan.BriroRen.Views
                             cm.ShowDialog();
                             this.RefreshTransaction();
                         }
+                        else
+                        {
+                            new CustomMessageBox(MessageType.Error, msg).ShowDialog();
+                        }
                     }
                 }
             }
             catch (Exception ex)
             {
-
+                new CustomMessageBox(MessageType.Error, ex.Message).ShowDialog();
             }
         }
         #endregion
