@@ -584,6 +584,7 @@ namespace ZendaVan.BriroRen.Views
             }
 
             _viewModel._dh.UpdateSummaryData(bfd);
+            CalculateBillValue(bfd);
         }
 
         #endregion
@@ -654,7 +655,7 @@ namespace ZendaVan.BriroRen.Views
             int requiredValue = 0;
 
             // The query yields 1 when any FLinkedData row has this id as LinkedId, otherwise 0.
-            string sqlQry = " Select ISNULL((Select 1 from " + FTables.FLinkedData.ToString() +
+            string sqlQry = " Select ISNULL((Select top 1 1 from " + FTables.FLinkedData.ToString() +
                             " Where " + FTableColumns.LinkedId.ToString() + " = " + transId.ToString() + "),0) as Value";
 
             string result = new GetDataBaseResultHelper().GetResultFromDB(sqlQry);
@@ -936,7 +937,8 @@ join dbo.MstBaseUnit bu on c.ProductId = bu.MstId and  bu.IsNonInventory = 0 whe
             {
                 for (int i = 0; i < bfd.dgBody._bodyDataSource.Count(); i++)
                 {
-                    // Stock-ledger PRNo is the row's 1-based position in B1, not its stored RNo.
+                    // Stock-ledger PRNo is the row's 1-based position in B1, not its stored RNo,
+                    // except for composite rows, which use the stored RNo their B2 parts refer to.
                     // Reordering or deleting rows before save shifts which parent a ledger row
                     // points to. For example, the third grid row writes PRNo 3.
                     int refRno = i + 1;
@@ -946,7 +948,7 @@ join dbo.MstBaseUnit bu on c.ProductId = bu.MstId and  bu.IsNonInventory = 0 whe
                     }
                     else if (bfd.dgBody._bodyDataSource[i].GetIntResultOfMember(FColumnNames.IsSerialNoProduct.ToString()).Equals(4))
                     {
-                        stockLedDBQryStr.Append(UpdateCompositeQtyInDataBase(bfd.dgBody._bodyDataSource[i], refRno, _viewModel._transId));
+                        stockLedDBQryStr.Append(UpdateCompositeQtyInDataBase(bfd.dgBody._bodyDataSource[i], bfd.dgBody._bodyDataSource[i].GetIntResultOfMember(FColumnNames.RNo.ToString()), _viewModel._transId));
                     }
                     else
                     {
@@ -1125,9 +1127,9 @@ join dbo.MstBaseUnit bu on c.ProductId = bu.MstId and  bu.IsNonInventory = 0 whe
 
             List<CommonMstData> productList;
 
-            // Distinct runs on CommonMstData instances. Rows are then matched by Id, so every row
-            // of a product is written under each distinct entry returned here.
-            productList = bfd.dgBody._bodyDataSource.Select(x => x.GetCommonMstDataResultOfMember(FColumnNames.Product.ToString())).Distinct().ToList();
+            // Products are made distinct by Id. Rows are then matched by Id, so every row of a
+            // product is written once under its entry returned here.
+            productList = bfd.dgBody._bodyDataSource.Select(x => x.GetCommonMstDataResultOfMember(FColumnNames.Product.ToString())).GroupBy(x => x.Id).Select(g => g.First()).ToList();
 
             if (productList != null && productList.Count > 0)
             {
@@ -1299,9 +1301,9 @@ join dbo.MstBaseUnit bu on c.ProductId = bu.MstId and  bu.IsNonInventory = 0 whe
 
                         _tempBfd = _salesComDesgin._daldefenBodyDataSource.Where(x => x.GetCommonMstDataResultOfMember(FColumnNames.CompositeProduct.ToString()).Id.Equals(bfd.dgBody._bodyDataSource[i].GetCommonMstDataResultOfMember(FColumnNames.CompositeProduct.ToString()).Id)).ToList();
 
-                        if (_tempBfd != null && _tempBfd.Count() > 0)
+                        if (_tempBfd != null && _tempBfd.Count() > 0 && bfd.dgBody._bodyDataSource[i].GetCommonMstDataResultOfMember(FColumnNames.Product.ToString()).Id.Equals(rowData.GetCommonMstDataResultOfMember(FColumnNames.Product.ToString()).Id))
                         {
-                            // Each composite part takes the parent row's Qty.
+                            // Each composite part of this bundle takes the parent row's Qty.
                             bfd.dgBody._bodyDataSource[i].AssignKeyValue(FColumnNames.Qty.ToString(), rowData.GetDecimalResultOfMember(FColumnNames.Qty.ToString()));
 
                             bfd.dgBody._bodyDataSource[i].AssignKeyValue(FColumnNames.Barcodes.ToString(), _tempBfd[0].GetStringResultOfMember(FColumnNames.Barcodes.ToString()));
