@@ -1009,7 +1009,7 @@ namespace ZendaVan.BriroRen.Views
                         {
                             string cellValue = uniqueVoucherDt.Rows[k][voucherCriteria[i]].ToString();
                             if (temp != null)
-                                temp = temp.Where(x => x.GetResultByType(voucherCriteria[i]).Equals(cellValue)).ToArray();
+                                temp = temp.Where(x => x.GetResultByType(voucherCriteria[i]).ToString().Equals(cellValue)).ToArray();
                             else
                                 temp = bodyDataListInit.Where(x => x.GetResultByType(voucherCriteria[i]).ToString().Equals(cellValue)).ToArray();
                         }
@@ -1069,6 +1069,10 @@ namespace ZendaVan.BriroRen.Views
                     {
                         new CustomMessageBox(MessageType.Info, "Transactions Saved successfully.").ShowDialog();
                         RefreshTransaction();
+                    }
+                    else
+                    {
+                        new CustomMessageBox(MessageType.Error, errorMsg).ShowDialog();
                     }
                 }
             }
