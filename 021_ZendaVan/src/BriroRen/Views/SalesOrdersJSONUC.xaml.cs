@@ -492,6 +492,7 @@ namespace ZendaVan.BriroRen.Views
                 _viewModel._fsh.GetTaxesCalculation(bfData.dgBody._bodyDataSource[i], _configData._headerData.GetBoolResultOfMember(FColumnNames.Inclusive.ToString()));
             }
             _viewModel._dh.UpdateSummaryData(bfData);
+            CalculateBillValue(bfData);
         }
 
         /// <summary>

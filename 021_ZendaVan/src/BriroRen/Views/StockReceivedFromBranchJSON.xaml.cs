@@ -540,12 +540,10 @@ namespace ZendaVan.BriroRen.Views
                         for (int vcnt = 0; vcnt < voucherCriteria.Count(); vcnt++)
                         {
                             string value = uniquedt.Rows[rcnt][voucherCriteria[vcnt]].ToString();
-                            // Each criteria column narrows the rows matched so far. The first pass
-                            // compares after ToString, later passes compare the raw value against
-                            // the string, so non-string columns may match only on the first
-                            // criterion.
+                            // Each criteria column narrows the rows matched so far. Every pass
+                            // compares after ToString.
                             if (expArr != null)
-                                expArr = expArr.Where(x => x.GetResultByType(voucherCriteria[vcnt]).Equals(value)).ToArray();
+                                expArr = expArr.Where(x => x.GetResultByType(voucherCriteria[vcnt]).ToString().Equals(value)).ToArray();
                             else
                                 expArr = transBodyRes.Where(x => x.GetResultByType(voucherCriteria[vcnt]).ToString().Equals(value)).ToArray();
                         }
@@ -580,15 +578,19 @@ namespace ZendaVan.BriroRen.Views
                             // by CalculateRoundoff. Net values 10.40 and 5.35 give 15.75 before
                             // rounding.
                             _viewModel._fsh.CalculateRoundoff(FColumnNames.BillValue.ToString(), expArr.Sum(x => x.GetDecimalResultOfMember(FColumnNames.Net.ToString())), this._configData._headerData);
-                            resSave = SavingTransaction();
+                            resSave += SavingTransaction();
                         }
                     }
-                    // Only the result of the last voucher is checked. An earlier failure followed
-                    // by a later success still reports success.
+                    // The results of all vouchers are joined, so success is reported only when
+                    // every save succeeded.
                     if (String.IsNullOrEmpty(resSave))
                     {
                         new CustomMessageBox(MessageType.Error, "Transactions Saved successfully.").ShowDialog();
                         RefreshTransaction();
+                    }
+                    else
+                    {
+                        new CustomMessageBox(MessageType.Error, resSave).ShowDialog();
                     }
                 }
             }
@@ -719,6 +721,7 @@ namespace ZendaVan.BriroRen.Views
                 _viewModel._fsh.GetTaxesCalculation(bfd.dgBody._bodyDataSource[curRowIdx], _configData._headerData.GetBoolResultOfMember(FColumnNames.Inclusive.ToString()));
             }
             _viewModel._dh.UpdateSummaryData(bfd);
+            CalculateBillValue(bfd);
         }
 
         public int ButtonProcess(object sender, TransColumnPropertiesData columnData)

@@ -621,6 +621,7 @@ namespace ZendaVan.BriroRen.Views.Sales
                     _configData._headerData.GetBoolResultOfMember(FColumnNames.Inclusive.ToString()));
             }
             _viewModel._dh.UpdateSummaryData(tbfd);
+            CalculateBillValue(tbfd);
         }
 
         /// <summary>
