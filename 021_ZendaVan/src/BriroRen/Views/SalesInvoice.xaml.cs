@@ -753,7 +753,7 @@ namespace ZendaVan.BriroRen.Views
 
         /// <summary>
         /// Header buttons add a line, bulk-add products, or fill the discount rates into all rows.
-        /// Note that the Boolean check below reads columnData without a null guard.
+        /// The Boolean check below also skips a null columnData.
         /// </summary>
         public int ButtonProcess(object sender, TransColumnPropertiesData columnData)
         {
@@ -792,7 +792,7 @@ namespace ZendaVan.BriroRen.Views
                 }
             }
 
-            if (columnData.DataType.Equals(FDataTypes.Boolean.ToString()))
+            if (columnData != null && columnData.DataType.Equals(FDataTypes.Boolean.ToString()))
             {
                 CalculateRefund();
             }
@@ -866,8 +866,10 @@ namespace ZendaVan.BriroRen.Views
                 _viewModel._fsh.GetTaxesCalculation(bfd.dgBody._bodyDataSource[i], _configData._headerData.GetBoolResultOfMember(FColumnNames.Inclusive.ToString()));
             }
 
-            // The footer and bill value are not refreshed here.
             _configData._headerData.AssignKeyValue(FColumnNames.DiscPercentage.ToString(), 0m);
+            // The footer and bill value are then refreshed from the reworked rows.
+            _viewModel._dh.UpdateSummaryData(bfd);
+            CalculateBillValue(bfd);
         }
 
         private void AddlDiscPercentageFillButtonProcess()
@@ -885,6 +887,8 @@ namespace ZendaVan.BriroRen.Views
                 _viewModel._fsh.GetTaxesCalculation(bfd.dgBody._bodyDataSource[i], _configData._headerData.GetBoolResultOfMember(FColumnNames.Inclusive.ToString()));
             }
             _configData._headerData.AssignKeyValue(FDMSColumnNames.AddlDiscRate.ToString(), 0m);
+            _viewModel._dh.UpdateSummaryData(bfd);
+            CalculateBillValue(bfd);
         }
 
         /// <summary>
@@ -1181,10 +1185,10 @@ namespace ZendaVan.BriroRen.Views
 
                             CalculateRoundOffForSI(net);
 
-                            // Only the result of the last saved voucher is kept, so the success
-                            // message below depends on the final save alone. It also shows when no
-                            // voucher matched, because result stays empty.
-                            result = SavingTransaction();
+                            // The results of all saved vouchers are joined, so the success
+                            // message below shows only when every save succeeded. It also shows
+                            // when no voucher matched, because result stays empty.
+                            result = result + SavingTransaction();
                             // Runs after each save so the next voucher gets the next series and
                             // number.
                             _viewModel.SetVSNOToFMData(_configData);
@@ -1195,6 +1199,10 @@ namespace ZendaVan.BriroRen.Views
                     {
                         new CustomMessageBox(MessageType.Information, "Transactions Saved successfully.").ShowDialog();
                         RefreshTransaction();
+                    }
+                    else
+                    {
+                        new CustomMessageBox(MessageType.Error, result).ShowDialog();
                     }
                 }
             }
