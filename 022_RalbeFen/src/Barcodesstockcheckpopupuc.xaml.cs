@@ -510,8 +510,8 @@ namespace RalbeFen
 
         /// <summary>
         /// Enter marks the current row and moves focus to Ok, but does not close the window. The
-        /// user still has to press Ok. The key event is not marked handled, so the grid also
-        /// processes it.
+        /// user still has to press Ok. The key event is marked handled, so the grid does not also
+        /// move to the next row.
         /// </summary>
         private void dgBody_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
@@ -526,6 +526,7 @@ namespace RalbeFen
                         DeSelectRows();
 
                         data.Select = true;
+                        e.Handled = true;
                         cwin.OKClicked = true;
                         cwin.btnOk.Focus();
                     }

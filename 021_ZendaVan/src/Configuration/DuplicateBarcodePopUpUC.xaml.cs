@@ -153,6 +153,7 @@ namespace ZendaVan.Configuration
                     {
                         DeSelectRows();
                         ddata.Select = true;
+                        e.Handled = true;
                         cwin.OKClicked = true;
                         if (LoginUserOptions.EnableRMA)
                         {
