@@ -124,7 +124,7 @@ namespace ZendaVan.EInvoiceReports
                 // Active.
                 XElement clientXE = new XElement(DataBaseEnums.GSPData.ToString(),
                             new XAttribute(EInvoiceEnums.CompanyName.ToString(), _dbName),
-                            new XAttribute(EInvoiceEnums.AuthorizedKey.ToString(), _authkey),
+                            new XAttribute(EInvoiceEnums.AuthorizedKey.ToString(), _authkey ?? string.Empty),
                             new XAttribute(EInvoiceEnums.GSTIN.ToString(), _configData._headerData.GetStringTValue(EInvoiceEnums.GSTIN.ToString())),
                             new XAttribute(EInvoiceEnums.MachineId.ToString(), LoginUserSession._serverMachineId),
                             new XAttribute(EInvoiceEnums.UserName.ToString(), _configData._headerData.GetStringTValue(EInvoiceEnums.UserName.ToString())),
@@ -202,7 +202,7 @@ namespace ZendaVan.EInvoiceReports
 
         private async Task GetDataFromLandevel()
         {
-            XElement clientXE = new XElement(DataBaseEnums.GSPData.ToString(), new XAttribute(EInvoiceEnums.AuthorizedKey.ToString(), this._authkey));
+            XElement clientXE = new XElement(DataBaseEnums.GSPData.ToString(), new XAttribute(EInvoiceEnums.AuthorizedKey.ToString(), this._authkey ?? string.Empty));
             // Uses the same stored procedure as saving. The trans type fusiongspget selects the
             // read instead of the write.
             string clientresult = await _dch.GetXMLResultFromClientAuthDB(SPName.saveGSPAccDetails.ToString(), clientXE, TransType.fusiongspget.ToString());
