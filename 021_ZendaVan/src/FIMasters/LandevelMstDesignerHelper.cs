@@ -528,8 +528,10 @@ namespace ZendaVan.FIMasters
                                 }
                                 else
                                 {
+                                    if (lst == null) lst = cbox.ItemsSource != null ? cbox.ItemsSource.OfType<CommonMstData>().ToList() : new List<CommonMstData>();
                                     CommonMstData temp = new CommonMstData(palias.Id, pname);
                                     lst.Add(temp);
+                                    if (cbox.ItemsSource != lst) cbox.ItemsSource = lst;
                                     configData._headerData.AssignKeyValue(FColumnNames.HProduct.ToString(), temp);
                                 }
                             }

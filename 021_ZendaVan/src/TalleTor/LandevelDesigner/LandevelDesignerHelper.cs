@@ -653,8 +653,6 @@ namespace TalleTor.LandevelDesigner
                             ComboBox cb = hp.Element as ComboBox;
                             if (cb != null)
                             {
-                                // If ItemsSource is not a List of CommonMstData, cmdtList is null
-                                // and this branch calls Add on it.
                                 List<CommonMstData> cmdtList = cb.ItemsSource as List<CommonMstData>;
                                 if (cmdtList != null && cmdtList.Count() > 0)
                                 {
@@ -675,8 +673,10 @@ namespace TalleTor.LandevelDesigner
                                 }
                                 else
                                 {
+                                    if (cmdtList == null) cmdtList = cb.ItemsSource != null ? cb.ItemsSource.OfType<CommonMstData>().ToList() : new List<CommonMstData>();
                                     CommonMstData cm = new CommonMstData(palias.Id, result);
                                     cmdtList.Add(cm);
+                                    if (cb.ItemsSource != cmdtList) cb.ItemsSource = cmdtList;
                                     configData._headerData.AssignKeyValue(FColumnNames.HProduct.ToString(), cm);
                                 }
                             }
