@@ -198,8 +198,8 @@ namespace ZendaVan.FusilDesigner
             };
         }
         /// <summary>
-        /// The isReadonly argument is not read. This overload always produces a read-only column
-        /// whatever value is passed.
+        /// The isReadonly argument sets IsReadOnly, so the caller chooses whether the column can be
+        /// edited.
         /// </summary>
         public FINLC(int position, string address, bool isReadonly)
         {
@@ -212,7 +212,7 @@ namespace ZendaVan.FusilDesigner
                 Position = position,
                 Address = address,
                 Width = 100,
-                IsReadOnly = true,
+                IsReadOnly = isReadonly,
             };
         }
     }
@@ -239,7 +239,7 @@ namespace ZendaVan.FusilDesigner
             };
         }
         /// <summary>
-        /// Here, unlike FINLC, the read-only flag does follow the argument.
+        /// As in FINLC, the read-only flag follows the argument.
         /// </summary>
         public FIMRP(int position, string address, bool isReadonly)
         {
