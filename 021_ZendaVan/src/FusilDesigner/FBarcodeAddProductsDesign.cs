@@ -64,10 +64,9 @@ namespace ZendaVan.FusilDesigner
 
                 }
 
-                // The size block goes in only when the loop reaches the eighth caller column,
-                // whether or not that column was kept. With eight or fewer caller columns no size
-                // or quantity column is added at all.
-                if (i == 7)
+                // The size block goes in when the loop reaches the eighth caller column, or the
+                // last caller column when there are fewer, whether or not that column was kept.
+                if (i == 7 || (i < 7 && i == bodyColsList.Count() - 1))
                 {
                     _bfd.bodyColsList.AddRange(AddSizesToDesign(_bfd.bodyColsList.Count(), _bfd.address, sizesList));
                 }

@@ -78,9 +78,9 @@ namespace WelvoNo.Transactions
                 {
                     bfd2.bodyColsList.Add(col);
                 }
-                // The size columns are inserted after the column at source index 7 is processed.
-                // This happens only when the source list has at least eight entries.
-                if (i == 7)
+                // The size columns are inserted after the column at source index 7 is processed,
+                // or after the last one when the source list has fewer than eight entries.
+                if (i == 7 || (i < 7 && i == bodyColsList.Count() - 1))
                 {
                     bfd2.bodyColsList.AddRange(AddSizesToDesign(bfd2.bodyColsList.Count(), bfd2.address,sizesList));
                 }
