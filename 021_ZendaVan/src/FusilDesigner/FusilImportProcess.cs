@@ -406,13 +406,15 @@ namespace ZendaVan.FusilDesigner
 
                             //Summary Calculation and TransactionSave Process.
                             baseTrans.ImportCalculateSummaryValues(ftTransDynList.ToList());
-                            // The result is overwritten for every voucher, so only the last saved
-                            // voucher's result decides whether the success message is shown.
-                            result = baseTrans.SavingTransaction();
+                            // The first non-empty result is kept, so any failed voucher stops the
+                            // success message.
+                            string saveResult = baseTrans.SavingTransaction();
+                            if (string.IsNullOrEmpty(result))
+                                result = saveResult;
                         }
                     }
 
-                    // The message, series refresh and screen refresh run only when the last save
+                    // The message, series refresh and screen refresh run only when every save
                     // returned an empty result.
                     if (string.IsNullOrEmpty(result))
                     {
@@ -531,9 +533,11 @@ namespace ZendaVan.FusilDesigner
 
                             //Summary Calculation and TransactionSave Process.
                             baseTrans.ImportCalculateSummaryValues(ftTransDynList.ToList());
-                            // The result is overwritten for every voucher, so the returned value
-                            // reflects only the last voucher saved.
-                            result = baseTrans.SavingTransaction();
+                            // The first non-empty result is kept, so the returned value reports
+                            // any failed voucher.
+                            string saveResult = baseTrans.SavingTransaction();
+                            if (string.IsNullOrEmpty(result))
+                                result = saveResult;
                         }
                     }
                     return result;
