@@ -70,9 +70,8 @@ namespace ZendaVan.FusilDesigner
                 List<TransColumnPropertiesData> tempLinkedList = new List<TransColumnPropertiesData>();
                 for (int i = 0; i < linkedList.Count; i++)
                 {
-                    // Each pass replaces the list, so only the last linked column's matches are
-                    // used below.
-                    tempLinkedList = linkedList[i].LinkedColumnsList.Where(x => x.TableName.Equals(tableName)).ToList();
+                    // Each pass adds that linked column's matches to the list used below.
+                    tempLinkedList.AddRange(linkedList[i].LinkedColumnsList.Where(x => x.TableName.Equals(tableName)));
                 }
                 if (tempLinkedList != null && tempLinkedList.Count() > 0)
                 {
@@ -81,7 +80,7 @@ namespace ZendaVan.FusilDesigner
                         if (!string.IsNullOrEmpty(tempLinkedList[i].TableName) && !string.IsNullOrEmpty(tempLinkedList[i].TableColumnName))
                         {
                             FTransValuesData val = configData._headerData.GetValue(tempLinkedList[i].ColumnName);
-                            if (val.TValue != null)
+                            if (val != null && val.TValue != null)
                             {
                                 object dValue = _gvd.GetValueForPosting(val.DataType, val.TValue);
                                 if (!vals.ContainsKey(tempLinkedList[i].TableColumnName))
