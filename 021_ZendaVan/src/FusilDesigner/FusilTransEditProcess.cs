@@ -154,7 +154,8 @@ namespace ZendaVan.FusilDesigner
                 {
                     //Pendings executed
                     //Get pending nature by pendingtypeid
-                    editPosibilities=GetPendingNatureByPendingTypeId(pendingTypeId, menuItemId);
+                    if (editPosibilities != TalleTor.LandevelEnums.EditCatogery.InventoryFinancial.ToString())
+                        editPosibilities=GetPendingNatureByPendingTypeId(pendingTypeId, menuItemId);
 
                     switch (editPosibilities)
                     {
@@ -308,6 +309,7 @@ namespace ZendaVan.FusilDesigner
             {
                 TransLogHelper log = new TransLogHelper();
                 log.WriteServiceLog(build.ToString(), "In Trans Edit " + ex.Message);
+                build.Clear();
             }
             return build.ToString();
         }
