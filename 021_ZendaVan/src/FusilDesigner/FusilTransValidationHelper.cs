@@ -206,7 +206,7 @@ namespace ZendaVan.FusilDesigner
                                 break;
                             default:
                                 // Every other data type is passed as the text of its value.
-                                parmValues[i] = vals.TValue.ToString();
+                                parmValues[i] = vals.TValue?.ToString();
                                 break;
                         }
                         continue;
@@ -257,7 +257,7 @@ namespace ZendaVan.FusilDesigner
         public bool BodyValidation(FTransFeaturesData configData)
         {
 
-            bool bFlag = false;
+            bool bFlag = true;
             foreach (var item in configData.BfdList)
             {
                 if (KeyCondition(item, configData))
@@ -410,7 +410,7 @@ namespace ZendaVan.FusilDesigner
             if (!string.IsNullOrEmpty(bfd.Key))
             {
                 var so = configData._headerData.GetValue(bfd.Key);
-                if (so != null && !string.IsNullOrEmpty(so.TValue.ToString()))
+                if (so != null && so.TValue != null && !string.IsNullOrEmpty(so.TValue.ToString()))
                 {
                     if (configData._headerData.CheckTValue(so))
                     {
