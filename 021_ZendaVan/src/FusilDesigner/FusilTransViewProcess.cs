@@ -62,7 +62,7 @@ namespace ZendaVan.FusilDesigner
                     else
                     {
                         new CustomMessageBox(MessageType.Info, "Please enter valid Voucher No.").ShowDialog();
-                        ViewTransactionProcess(fmData, configData, baseTrans, showWindow);
+                        return ViewTransactionProcess(fmData, configData, baseTrans, showWindow);
                     }
                 }
             }
@@ -432,12 +432,18 @@ namespace ZendaVan.FusilDesigner
                                             if (dtMatched != null && dtMatched.Rows.Count > 0)
                                             {
                                                 config = new FTransFeaturesData(0);
-                                                if (_baseTrans != null) config = _baseTrans.GetSubWindowsConfigData(_baseTrans, propLookUp[i].OtherTabId);
-                                                new FIDevExpHelper().RecreateDevExpBodyForButtons(config.BfdList[j], this as IFControls);
-                                                new FIDevExpHelper().ClearBodyDataSource(config.BfdList[j]);
-                                                Dictionary<string, FTransValuesData> dict2 = new FIDevExpHelper().GetBodyDict(config.BfdList[j]);
-                                                if (dict2.Count < 2)
-                                                    AddColumnsToDictionary(config.BfdList[j], dict2);
+                                                FTransValuesData existingConfig = k > 0 ? rowsList[m].GetValue(propLookUp[i].ColumnName) : null;
+                                                if (existingConfig != null && existingConfig.TValue is FTransFeaturesData)
+                                                    config = (FTransFeaturesData)existingConfig.TValue;
+                                                else
+                                                {
+                                                    if (_baseTrans != null) config = _baseTrans.GetSubWindowsConfigData(_baseTrans, propLookUp[i].OtherTabId);
+                                                    new FIDevExpHelper().RecreateDevExpBodyForButtons(config.BfdList[j], this as IFControls);
+                                                    new FIDevExpHelper().ClearBodyDataSource(config.BfdList[j]);
+                                                    Dictionary<string, FTransValuesData> dict2 = new FIDevExpHelper().GetBodyDict(config.BfdList[j]);
+                                                    if (dict2.Count < 2)
+                                                        AddColumnsToDictionary(config.BfdList[j], dict2);
+                                                }
                                                 if (k == 0)
                                                 {
                                                     BodyFilling(dtMatched, config.BfdList[j], 0, transId);
