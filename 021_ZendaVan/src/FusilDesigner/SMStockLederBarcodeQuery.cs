@@ -480,6 +480,8 @@ namespace ZendaVan.FusilDesigner
                             // separator rules.
                             default:
                                 {
+                                    if (colvalue.TValue == null)
+                                        break;
                                     if (colvalue.TValue.ToString().Length > bpList[i].OptionLength)
                                     {
                                         if (bpList[i].Separator == "None")

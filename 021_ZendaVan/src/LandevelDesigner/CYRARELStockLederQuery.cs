@@ -401,8 +401,8 @@ namespace ZendaVan.LandevelDesigner
                                 }
                                 break;
                             default:
-                                // In this branch a null TValue throws, unlike the combo branch
-                                // above.
+                                if (data.TValue == null)
+                                    break;
                                 if (data.TValue.ToString().Length > bpList[i].OptionLength)
                                 {
                                     if (bpList[i].Separator == "None")

@@ -444,6 +444,8 @@ namespace ZendaVan.LandevelDesigner
                                 break;
                             // Other types use the raw value's text.
                             default:
+                                if (fval.TValue == null)
+                                    break;
                                 if ((fval.TValue).ToString().Length > bpList[i].OptionLength)
                                 {
                                     if (bpList[i].Separator == "None")
