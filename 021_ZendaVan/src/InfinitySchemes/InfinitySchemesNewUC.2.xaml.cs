@@ -185,8 +185,8 @@ namespace ZendaVan.InfinitySchemes
             // This must be set before any voucher is inserted. Both the voucher and every scheme
             // XML read _menuItemId.
             _menuItemId = Convert.ToInt32(TalleTor.LandevelEnums.MenuItemId.Add_Scheme);
-            // This becomes true if any scheme's voucher insert returns an empty result. The
-            // success message depends only on this flag.
+            // This becomes true if any scheme's voucher insert and details call both return an
+            // empty result. The success message depends only on this flag.
             bool isSaved = false;
             if (_viewModel._normalSchemesData.SchemeType.Id == (Convert.ToInt32(SchemeOffersTypes.QTy)))
             {
@@ -203,11 +203,15 @@ namespace ZendaVan.InfinitySchemes
                     if (string.IsNullOrEmpty(inVouRes))
                     {
                         XElement spDetailsXelement = GetNSQtyXelement();
-                        // The result of the details call is not read. isSaved is set no matter
-                        // what it returns.
-                        dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Manage_Schemes.ToString(), spDetailsXelement, TalleTor.LandevelEnums.TransType.Add.ToString());
-                        isSaved = true;
+                        // isSaved is set only when the details call returns a null or empty result.
+                        string detRes = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Manage_Schemes.ToString(), spDetailsXelement, TalleTor.LandevelEnums.TransType.Add.ToString());
+                        if (string.IsNullOrEmpty(detRes))
+                            isSaved = true;
+                        else
+                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, detRes);
                     }
+                    else
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, inVouRes);
                 }
             }
             else if (_viewModel._normalSchemesData.SchemeType.Id == (Convert.ToInt32(SchemeOffersTypes.Discount)))
@@ -219,9 +223,14 @@ namespace ZendaVan.InfinitySchemes
                     if (string.IsNullOrEmpty(inVouRes))
                     {
                         XElement spDetailsXelement = GetNSDiscountXelement();
-                        dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Manage_Schemes.ToString(), spDetailsXelement, TalleTor.LandevelEnums.TransType.Add.ToString());
-                        isSaved = true;
+                        string detRes = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Manage_Schemes.ToString(), spDetailsXelement, TalleTor.LandevelEnums.TransType.Add.ToString());
+                        if (string.IsNullOrEmpty(detRes))
+                            isSaved = true;
+                        else
+                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, detRes);
                     }
+                    else
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, inVouRes);
                 }
             }
             else if (_viewModel._normalSchemesData.SchemeType.Id == (Convert.ToInt32(SchemeOffersTypes.QtyBaseDiscount)))
@@ -233,9 +242,14 @@ namespace ZendaVan.InfinitySchemes
                     if (string.IsNullOrEmpty(inVouRes))
                     {
                         XElement spDetailsXelement = GetNSQtyBaseDiscountXelement();
-                        dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Manage_Schemes.ToString(), spDetailsXelement, TalleTor.LandevelEnums.TransType.Add.ToString());
-                        isSaved = true;
+                        string detRes = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Manage_Schemes.ToString(), spDetailsXelement, TalleTor.LandevelEnums.TransType.Add.ToString());
+                        if (string.IsNullOrEmpty(detRes))
+                            isSaved = true;
+                        else
+                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, detRes);
                     }
+                    else
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, inVouRes);
                 }
             }
             else if (_viewModel._normalSchemesData.SchemeType.Id == (Convert.ToInt32(SchemeOffersTypes.LeastMRPDiscount)))
@@ -247,9 +261,14 @@ namespace ZendaVan.InfinitySchemes
                     if (string.IsNullOrEmpty(inVouRes))
                     {
                         XElement spDetailsXelement = GetNSLMRPXelement();
-                        dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Manage_Schemes.ToString(), spDetailsXelement, TalleTor.LandevelEnums.TransType.Add.ToString());
-                        isSaved = true;
+                        string detRes = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Manage_Schemes.ToString(), spDetailsXelement, TalleTor.LandevelEnums.TransType.Add.ToString());
+                        if (string.IsNullOrEmpty(detRes))
+                            isSaved = true;
+                        else
+                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, detRes);
                     }
+                    else
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, inVouRes);
                 }
             }
             else if (_viewModel._normalSchemesData.SchemeType.Id == (Convert.ToInt32(SchemeOffersTypes.FixedRate)))
@@ -261,9 +280,14 @@ namespace ZendaVan.InfinitySchemes
                     if (string.IsNullOrEmpty(inVouRes))
                     {
                         XElement spDetailsXelement = GetNSFRXelement();
-                        dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Manage_Schemes.ToString(), spDetailsXelement, TalleTor.LandevelEnums.TransType.Add.ToString());
-                        isSaved = true;
+                        string detRes = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Manage_Schemes.ToString(), spDetailsXelement, TalleTor.LandevelEnums.TransType.Add.ToString());
+                        if (string.IsNullOrEmpty(detRes))
+                            isSaved = true;
+                        else
+                            msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, detRes);
                     }
+                    else
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, inVouRes);
                 }
             }
             // This runs whatever the normal scheme outcome was. It draws a fresh trans id, so it
@@ -275,9 +299,14 @@ namespace ZendaVan.InfinitySchemes
                 if (string.IsNullOrEmpty(inVouRes))
                 {
                     XElement spDetailsXelement = GetCSXelement();
-                    dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Manage_Schemes.ToString(), spDetailsXelement, TalleTor.LandevelEnums.TransType.Add.ToString());
-                    isSaved = true;
+                    string detRes = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Manage_Schemes.ToString(), spDetailsXelement, TalleTor.LandevelEnums.TransType.Add.ToString());
+                    if (string.IsNullOrEmpty(detRes))
+                        isSaved = true;
+                    else
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, detRes);
                 }
+                else
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, inVouRes);
             }
             // The bill scheme follows the combo scheme and draws yet another trans id if it is
             // saved.
@@ -288,14 +317,21 @@ namespace ZendaVan.InfinitySchemes
                 if (string.IsNullOrEmpty(inVouRes))
                 {
                     XElement spDetailsXelement = GetBSXelement();
-                    dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Manage_Schemes.ToString(), spDetailsXelement, TalleTor.LandevelEnums.TransType.Add.ToString());
-                    isSaved = true;
+                    string detRes = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.Manage_Schemes.ToString(), spDetailsXelement, TalleTor.LandevelEnums.TransType.Add.ToString());
+                    if (string.IsNullOrEmpty(detRes))
+                        isSaved = true;
+                    else
+                        msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, detRes);
                 }
+                else
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, inVouRes);
             }
-            // The screen is cleared whether anything was saved or not.
-            ClearProcess();
+            // The screen is cleared only when something was saved.
             if (isSaved)
+            {
+                ClearProcess();
                 msh.MessageBox(TalleTor.LandevelEnums.MessageType.Warning, "Saved successfully.");
+            }
         }
  
         /// <summary>
