@@ -75,16 +75,19 @@ namespace ZendaVan.InfinitySchemes
         #region comboNSProduct_Loaded
 
         /// <summary>
-        /// Every Qty row's product combo runs this when it loads. Each run resets the shared
-        /// _normalSchemesData.Product to the first list entry. NSQtyProductList must hold at least
-        /// one item by then.
+        /// Every Qty row's product combo runs this when it loads. Each run sets the shared
+        /// _normalSchemesData.Product to the row's product, or to the first list entry when the row
+        /// holds none from the list. NSQtyProductList must hold at least one item by then.
         /// </summary>
         private void comboNSProduct_Loaded(object sender, RoutedEventArgs e)
         {
             var combo = (ControlFactory.ProductComboBox)sender;
             if (combo.DataContext != null)
             {
-                viewModel._normalSchemesData.Product = viewModel.NSQtyProductList[0];
+                var row = combo.DataContext as InfinitySchemesData;
+                viewModel._normalSchemesData.Product = (row != null && row.Product != null && viewModel.NSQtyProductList.Any(t => t.Id == row.Product.Id))
+                    ? viewModel.NSQtyProductList.First(t => t.Id == row.Product.Id)
+                    : viewModel.NSQtyProductList[0];
                 combo.ItemsSource = viewModel.NSQtyProductList;
                 // Selects by Id, the same key the selection handler compares as Int64.
                 combo.SelectedValue = viewModel._normalSchemesData.Product.Id;
@@ -614,10 +617,12 @@ namespace ZendaVan.InfinitySchemes
                     // Shows one warning for each row whose nonzero SlNo is at least the entered
                     // number. Rows with SlNo 0 are skipped, and the warnings do not stop the code
                     // below.
+                    long enteredSlNo;
+                    bool hasSlNo = long.TryParse(control.Text, out enteredSlNo);
                     foreach (var item in viewModel._normalSchemesQtyDataSource)
                     {
                         if (item.Discount.SlNo != 0)
-                            if (Convert.ToInt64(control.Text) <= item.Discount.SlNo)
+                            if (hasSlNo && enteredSlNo <= item.Discount.SlNo)
                                 Validation.Instance.ShowMessageBox("Current entered Slno is less than or equal to previous slNo");
                     }
                     // The next serial comes from the row count, not from the entered value. With 2
