@@ -219,10 +219,10 @@ namespace ZendaVan.InfinitySchemes
             {
                 // A row counts as complete when it has a product, Qty and FreeQty above zero, and
                 // either IsSameProduct equal to 1 or a FreeProduct with Id above zero. FreeProduct
-                // is only read when IsSameProduct is not 1, and unlike Product it is not checked
+                // is only read when IsSameProduct is not 1, and like Product it is checked
                 // for null first.
                 if (item.Product != null && item.Product.Id > 0 &&
-                    item.Qty > 0 && item.FreeQty > 0 && (item.IsSameProduct.Equals(1) || item.FreeProduct.Id > 0))
+                    item.Qty > 0 && item.FreeQty > 0 && (item.IsSameProduct.Equals(1) || (item.FreeProduct != null && item.FreeProduct.Id > 0)))
                 {
                     canAdd = true;
                 }
@@ -420,7 +420,7 @@ namespace ZendaVan.InfinitySchemes
                 if (_viewModel._normalSchemesQtyDataSource.Count > index)
                 {
                     if (item.Product != null && item.Product.Id > 0 &&
-                                            item.Qty > 0 && item.FreeQty > 0 && (item.IsSameProduct.Equals(1) || item.FreeProduct.Id > 0))
+                                            item.Qty > 0 && item.FreeQty > 0 && (item.IsSameProduct.Equals(1) || (item.FreeProduct != null && item.FreeProduct.Id > 0)))
                     {
                         isValid = true;
                     }
