@@ -391,9 +391,8 @@ namespace PrivoLia
                 if (AmountPaid > (InstallmentAmount + OldPenaltiesAndCharges + PenaltiesAndCharges - PaidAmount))
                 {
                     amountPaid = 0;
-
+                    PropertyChanged(this, new PropertyChangedEventArgs("AmountPaid"));
                 }
-                else
                 {
 
                     // Runs only while principal is still due. That keeps the divisor above zero

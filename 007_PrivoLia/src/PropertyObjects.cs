@@ -515,8 +515,8 @@ namespace PrivoLia
                 if (AmountPaid > (InstallmentAmount + OldPenaltiesAndCharges + PenaltiesAndCharges - PaidAmount))
                 {
                     amountPaid = 0;
+                    PropertyChanged(this, new PropertyChangedEventArgs("AmountPaid"));
                 }
-                else
                 {
                     // The split runs only while some principal is still owed. That also keeps the
                     // shared denominator above 0 as long as interest and penalties are not

@@ -262,8 +262,8 @@ namespace CalneRio.FinMgmtModel
                 if (AmountPaid > (InstallmentAmount + OldPenaltiesAndCharges + PenaltiesAndCharges) - PaidAmount)
                 {
                     amountPaid = 0;
+                    PropertyChanged(this, new PropertyChangedEventArgs("AmountPaid"));
                 }
-                else
                 {
                     // Without outstanding principal, nothing is split and the balance is not
                     // recomputed.

@@ -255,8 +255,8 @@ namespace CalneRio.FinMgmtModel
                 if (AmountPaid > (InstallmentAmount + OldPenaltiesAndCharges + PenaltiesAndCharges) - PaidAmount)
                 {
                     amountPaid = 0;
+                    PropertyChanged(this, new PropertyChangedEventArgs("AmountPaid"));
                 }
-                else
                 {
                     // When no principal is outstanding, nothing is split and the balance stays as
                     // it was.
