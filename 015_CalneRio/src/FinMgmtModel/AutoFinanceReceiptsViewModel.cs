@@ -438,9 +438,9 @@ namespace CalneRio.FinMgmtModel
         }
 
         /// <summary>
-        /// Skips the last row, which is the empty entry row kept at the end of the grid. The value
-        /// returned is the result of the last row checked. With only the empty row, the answer is
-        /// false.
+        /// Skips the last row, which is the empty entry row kept at the end of the grid. A checked
+        /// row with a positive amount that is incomplete returns false at once; rows paying nothing
+        /// are skipped. With only the empty row, the answer is false.
         /// </summary>
         public bool BodyValidation()
         {
