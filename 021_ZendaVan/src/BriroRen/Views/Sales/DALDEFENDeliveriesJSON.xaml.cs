@@ -531,12 +531,12 @@ namespace ZendaVan.BriroRen.Views.Sales
                         {
                             for (int i = 0; i < bfd.dgBody._bodyDataSource.Count(); i++)
                             {
-                                // Parts returned by the popup are matched to existing second grid
-                                // rows by CompositeProduct Id. A match copies the main row Qty and
-                                // the new barcodes onto the existing row; popup rows that match no
-                                // row are appended after this loop.
+                                // Parts returned by the popup are matched to the second grid rows
+                                // of this main row (same RefRNo) by CompositeProduct Id. A match
+                                // copies the main row Qty and the new barcodes onto the existing
+                                // row; popup rows that match no row are appended after this loop.
                                 List<TransDynamicData> existingRows = ehacpWin._daldefenBodyDataSource.Where(x => x.GetCommonMstDataResultOfMember(FColumnNames.CompositeProduct.ToString()).Id.Equals(bfd.dgBody._bodyDataSource[i].GetCommonMstDataResultOfMember(FColumnNames.CompositeProduct.ToString()).Id)).ToList();
-                                if (existingRows != null && existingRows.Count() > 0)
+                                if (bfd.dgBody._bodyDataSource[i].GetIntResultOfMember(FColumnNames.RefRNo.ToString()).Equals(rowindex) && existingRows != null && existingRows.Count() > 0)
                                 {
                                     bfd.dgBody._bodyDataSource[i].AssignKeyValue(FColumnNames.Qty.ToString(), rowData.GetDecimalResultOfMember(FColumnNames.Qty.ToString()));
                                     bfd.dgBody._bodyDataSource[i].AssignKeyValue(FColumnNames.Barcodes.ToString(), existingRows[0].GetStringResultOfMember(FColumnNames.Barcodes.ToString()));
@@ -552,7 +552,7 @@ namespace ZendaVan.BriroRen.Views.Sales
                             }
                             for (int k = 0; k < ehacpWin._daldefenBodyDataSource.Count(); k++)
                             {
-                                if (!bfd.dgBody._bodyDataSource.Any(x => x.GetCommonMstDataResultOfMember(FColumnNames.CompositeProduct.ToString()).Id.Equals(ehacpWin._daldefenBodyDataSource[k].GetCommonMstDataResultOfMember(FColumnNames.CompositeProduct.ToString()).Id)))
+                                if (!bfd.dgBody._bodyDataSource.Any(x => x.GetIntResultOfMember(FColumnNames.RefRNo.ToString()).Equals(rowindex) && x.GetCommonMstDataResultOfMember(FColumnNames.CompositeProduct.ToString()).Id.Equals(ehacpWin._daldefenBodyDataSource[k].GetCommonMstDataResultOfMember(FColumnNames.CompositeProduct.ToString()).Id)))
                                 {
                                     ehacpWin._daldefenBodyDataSource[k].AddMemberToDict(FColumnNames.RefRNo.ToString(), rowindex);
                                     bfd.dgBody._bodyDataSource.Add(ehacpWin._daldefenBodyDataSource[k]);
@@ -668,9 +668,8 @@ namespace ZendaVan.BriroRen.Views.Sales
         {
             StringBuilder sb = new StringBuilder();
             GarlaRex.Helpers.TransBodyFeaturesData cpbodyData = _viewModel._dh.GetTransBodyFeaturesData(FTabs.B2.ToString(), _configData);
-            // Distinct on CommonMstData uses its own equality, so when it compares by reference
-            // the same product can appear more than once and its rows would then be written again.
-            List<CommonMstData> items = cpbodyData.dgBody._bodyDataSource.Select(x => x.GetCommonMstDataResultOfMember(FColumnNames.Product.ToString())).Distinct<CommonMstData>().ToList<CommonMstData>();
+            // Products are made distinct by Id, so each product's rows are written once.
+            List<CommonMstData> items = cpbodyData.dgBody._bodyDataSource.Select(x => x.GetCommonMstDataResultOfMember(FColumnNames.Product.ToString())).GroupBy(x => x.Id).Select(g => g.First()).ToList();
             if (items != null && items.Count > 0)
             {
                 for (int i = 0; i < items.Count(); i++)
