@@ -46,5 +46,17 @@ namespace Tests.CalneRio
             Assert.Equal(2000m, d.InterestPayment);
             Assert.Equal(10000m, d.PrincipalPayment);
         }
+
+        [Fact]
+        public void ANewInterestRateLeavesTheHirerTheAmountGivenLessTheNewInterest()
+        {
+            var d = new global::PrivoLia.FinMgmtModel.AutoFinanceAgrementData();
+            d.AmountGiven = 10000m;
+            d.Interest = 1000m;
+            d.InterestRate = 12m;
+
+            Assert.Equal(1200m, d.Interest);
+            Assert.Equal(8800m, d.HirerReceivable);
+        }
     }
 }

@@ -76,5 +76,16 @@ namespace Tests.IxneTor
             string[] values = design.Elements().Select(x => x.Attribute("Value").Value).ToArray();
             Assert.Equal(new[] { "5", "5", string.Empty }, values);
         }
+
+        [Fact]
+        public void AnEmptyTextFieldPrintsEmpty()
+        {
+            XElement design = XElement.Parse("<Header><F Title='PartyName' Value='x' /><F Title='NetAmount' Value='' /></Header>");
+
+            new PrintWorker().GetHeaderPrintDesignValues(design, new InvoiceHeader { NetAmount = 1250.5m }, new object[0], new InvoiceFooter());
+
+            string[] values = design.Elements().Select(x => x.Attribute("Value").Value).ToArray();
+            Assert.Equal(new[] { string.Empty, "1250.5000" }, values);
+        }
     }
 }
