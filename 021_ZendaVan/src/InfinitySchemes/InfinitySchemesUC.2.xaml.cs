@@ -98,14 +98,14 @@ namespace ZendaVan.InfinitySchemes
                         DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgNSQty, _viewModel._normalSchemesQtyDataSource.Count);
                     }
 
-                    // After removal the collection is assumed non-empty; deleting the only row
-                    // leaves it empty and this index becomes -1, which throws.
-                    var item = _viewModel._normalSchemesQtyDataSource[_viewModel._normalSchemesQtyDataSource.Count - 1];
+                    // Deleting the only row leaves the collection empty; item is then null and the
+                    // grid gets its blank entry row back below.
+                    var item = _viewModel._normalSchemesQtyDataSource.LastOrDefault();
 
-                    // Re-adds a blank entry row only when the new last row is complete (product
-                    // name, Qty and FreeQty all set), so the grid keeps one empty row at the
-                    // bottom for typing.
-                    if (!string.IsNullOrEmpty(item.Product.Name) && item.Qty > 0 && item.FreeQty > 0)
+                    // Re-adds a blank entry row when the grid is empty or the new last row is
+                    // complete (product name, Qty and FreeQty all set), so the grid keeps one
+                    // empty row at the bottom for typing.
+                    if (item == null || (!string.IsNullOrEmpty(item.Product.Name) && item.Qty > 0 && item.FreeQty > 0))
                     {
                         _viewModel._normalSchemesQtyDataSource.Add(new InfinitySchemesData(_viewModel));
                     }
@@ -175,13 +175,13 @@ namespace ZendaVan.InfinitySchemes
                         DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgNSDiscount, _viewModel._normalSchemesDiscountDataSource.Count);
                     }
 
-                    // Same failure as the other grids when the last remaining row is deleted. The
+                    // As in the other grids, an emptied grid gets one blank row back. Otherwise the
                     // blank row is re-added here only when Qty and DiscPercentage are both greater
                     // than zero.
-                    var item = _viewModel._normalSchemesDiscountDataSource[_viewModel._normalSchemesDiscountDataSource.Count - 1];
+                    var item = _viewModel._normalSchemesDiscountDataSource.LastOrDefault();
 
                     // The discount grid treats a row as complete by DiscPercentage, not FreeQty.
-                    if (!string.IsNullOrEmpty(item.Product.Name) && item.Qty > 0 && item.DiscPercentage > 0)
+                    if (item == null || (!string.IsNullOrEmpty(item.Product.Name) && item.Qty > 0 && item.DiscPercentage > 0))
                     {
                         _viewModel._normalSchemesDiscountDataSource.Add(new InfinitySchemesData(_viewModel));
                     }
@@ -248,11 +248,11 @@ namespace ZendaVan.InfinitySchemes
                         DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgNSQtyBase, _viewModel._normalSchemesQtyBaseDataSource.Count);
                     }
 
-                    // The index becomes -1 if the grid was emptied by the delete.
-                    var item = _viewModel._normalSchemesQtyBaseDataSource[_viewModel._normalSchemesQtyBaseDataSource.Count - 1];
+                    // A grid emptied by the delete gets one blank row back below.
+                    var item = _viewModel._normalSchemesQtyBaseDataSource.LastOrDefault();
 
                     // This grid also judges the last row complete by DiscPercentage.
-                    if (!string.IsNullOrEmpty(item.Product.Name) && item.Qty > 0 && item.DiscPercentage > 0)
+                    if (item == null || (!string.IsNullOrEmpty(item.Product.Name) && item.Qty > 0 && item.DiscPercentage > 0))
                     {
                         _viewModel._normalSchemesQtyBaseDataSource.Add(new InfinitySchemesData(_viewModel));
                     }
@@ -319,11 +319,11 @@ namespace ZendaVan.InfinitySchemes
                         DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBSDiscount, _viewModel._billSchemesDataSource.Count);
                     }
 
-                    // The index becomes -1 if the grid was emptied by the delete.
-                    var item = _viewModel._billSchemesDataSource[_viewModel._billSchemesDataSource.Count - 1];
+                    // A grid emptied by the delete gets one blank row back below.
+                    var item = _viewModel._billSchemesDataSource.LastOrDefault();
 
                     // Bill and combo grids judge the last row complete by Discount.
-                    if (!string.IsNullOrEmpty(item.Product.Name) && item.Qty > 0 && item.Discount > 0)
+                    if (item == null || (!string.IsNullOrEmpty(item.Product.Name) && item.Qty > 0 && item.Discount > 0))
                     {
                         _viewModel._billSchemesDataSource.Add(new InfinitySchemesData(_viewModel));
                     }
@@ -389,12 +389,12 @@ namespace ZendaVan.InfinitySchemes
                         DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgCSDiscount, _viewModel._comboSchemesDataSource.Count);
                     }
 
-                    // The index becomes -1 if the grid was emptied by the delete.
-                    var item = _viewModel._comboSchemesDataSource[_viewModel._comboSchemesDataSource.Count - 1];
+                    // A grid emptied by the delete gets one blank row back below.
+                    var item = _viewModel._comboSchemesDataSource.LastOrDefault();
 
                     // As in the bill grid, Discount together with product name and Qty marks the
                     // last row as complete.
-                    if (!string.IsNullOrEmpty(item.Product.Name) && item.Qty > 0 && item.Discount > 0)
+                    if (item == null || (!string.IsNullOrEmpty(item.Product.Name) && item.Qty > 0 && item.Discount > 0))
                     {
                         _viewModel._comboSchemesDataSource.Add(new InfinitySchemesData(_viewModel));
                     }
@@ -462,11 +462,11 @@ namespace ZendaVan.InfinitySchemes
                         DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgNSLMRPD, _viewModel._normalSchemesLMRPDataSource.Count);
                     }
 
-                    // The index becomes -1 if the grid was emptied by the delete.
-                    var item = _viewModel._normalSchemesLMRPDataSource[_viewModel._normalSchemesLMRPDataSource.Count - 1];
+                    // A grid emptied by the delete gets one blank row back below.
+                    var item = _viewModel._normalSchemesLMRPDataSource.LastOrDefault();
 
                     // The LMRP and FR grids use FreeQty, like the quantity grid.
-                    if (!string.IsNullOrEmpty(item.Product.Name) && item.Qty > 0 && item.FreeQty > 0)
+                    if (item == null || (!string.IsNullOrEmpty(item.Product.Name) && item.Qty > 0 && item.FreeQty > 0))
                     {
                         _viewModel._normalSchemesLMRPDataSource.Add(new InfinitySchemesData(_viewModel));
                     }
@@ -534,11 +534,11 @@ namespace ZendaVan.InfinitySchemes
                         DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgNSFRD, _viewModel._normalSchemesFRDataSource.Count);
                     }
 
-                    // The index becomes -1 if the grid was emptied by the delete.
-                    var item = _viewModel._normalSchemesFRDataSource[_viewModel._normalSchemesFRDataSource.Count - 1];
+                    // A grid emptied by the delete gets one blank row back below.
+                    var item = _viewModel._normalSchemesFRDataSource.LastOrDefault();
 
                     // Same FreeQty completeness rule as the LMRP grid.
-                    if (!string.IsNullOrEmpty(item.Product.Name) && item.Qty > 0 && item.FreeQty > 0)
+                    if (item == null || (!string.IsNullOrEmpty(item.Product.Name) && item.Qty > 0 && item.FreeQty > 0))
                     {
                         _viewModel._normalSchemesFRDataSource.Add(new InfinitySchemesData(_viewModel));
                     }
