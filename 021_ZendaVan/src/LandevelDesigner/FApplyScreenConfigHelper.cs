@@ -224,7 +224,7 @@ namespace ZendaVan.LandevelDesigner
                     // CategoryId is compared as text with the enum's integer value.
                     if (categoryId.Equals(Convert.ToInt32(FPendingCategories.FinancialPendings).ToString()))
                     {
-                        string pendingTab = (string)dtPendings.Rows[i]["TabName"];
+                        string pendingTab = dtPendings.Rows[i]["TabName"].ToString();
 
                         TransPendingsData pendings = new TransPendingsData(0);
                         pendings.PendingType = (int)dtPendings.Rows[i]["PendingTypeId"];
