@@ -49,15 +49,11 @@ namespace ZendaVan.LandevelDesigner
             mainGrid = _dh.BodyDesignProcess(_configData, mainGrid);
 
             BFD bsBfd = _fdh.GetBFD(FTabs.B1.ToString(), _configData);
-            // Only when the grid starts with exactly one row is that row seeded with a party
-            // value; with zero or several rows nothing is preset. The value comes from the
-            // caller's Amount entry when the caller has one, otherwise from its Party entry.
+            // Only when the grid starts with exactly one row is that row seeded with the caller's
+            // Party value; with zero or several rows nothing is preset.
             if (bsBfd.dgBody._bodyDataSource.Count == 1)
             {
-                if (_rowData._MyDict.ContainsKey(FCols.Amount.ToString()))
-                    bsBfd.dgBody._bodyDataSource[0].AssignKeyValue(FColumnNames.Party.ToString(), this._rowData.GetCMDTValue(FCols.Amount.ToString()));
-                else
-                    bsBfd.dgBody._bodyDataSource[0].AssignKeyValue(FColumnNames.Party.ToString(), this._rowData.GetCMDTValue(FColumnNames.Party.ToString()));
+                bsBfd.dgBody._bodyDataSource[0].AssignKeyValue(FColumnNames.Party.ToString(), this._rowData.GetCMDTValue(FColumnNames.Party.ToString()));
 
             }
 
