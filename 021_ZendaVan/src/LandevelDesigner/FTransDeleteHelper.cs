@@ -222,7 +222,7 @@ namespace ZendaVan.LandevelDesigner
                     tablesArr = tablesArr.Concat(new string[] { FTables.Voucher.ToString() }).ToArray();
 
                     // A transId of 0 means no voucher was resolved. The user is warned and the
-                    // selection is shown again instead of deleting.
+                    // selection is shown again, and the newly chosen voucher is then deleted.
                     if (transId > 0)
                     {
                         string vsno = trHelper.GetVoucherSeriesNoWithCharacter(voucherSeries, voucherNo);
@@ -254,7 +254,9 @@ namespace ZendaVan.LandevelDesigner
                     {
                         CustomMessageBox msgBox = new CustomMessageBox(MessageType.Warning, "Please enter valid voucher no.");
                         msgBox.ShowDialog();
-                        DeleteTransactionProcess(headerDate, fmData, out transId, showWindow);
+                        V2DeleteTransWindow deleteWindow = DeleteTransactionProcess(headerDate, fmData, out transId, showWindow);
+
+                        if (transId > 0) isDeleted = DeleteProcess(baseTrans, tableNamesArray, configData, transId, deleteWindow.VoucherSeries, deleteWindow.VoucherNo, fmData, headerDate, screenFunctionalityList, otherQueries, showWindow);
                     }
                 }
 
