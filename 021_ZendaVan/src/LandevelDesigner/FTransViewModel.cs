@@ -86,8 +86,8 @@ namespace ZendaVan.LandevelDesigner
         private void TransSaveFailLogProcess(long transId, string vs, int vn, string type)
         {
             // One log file per day, named after the short date in the current culture, so the name
-            // changes with regional settings.
-            var ServicelogFile = AppDomain.CurrentDomain.BaseDirectory + "FIVoucher" + DateTime.Now.ToShortDateString() + ".txt";
+            // changes with regional settings; characters not allowed in file names become dashes.
+            var ServicelogFile = AppDomain.CurrentDomain.BaseDirectory + "FIVoucher" + string.Join("-", DateTime.Now.ToShortDateString().Split(Path.GetInvalidFileNameChars())) + ".txt";
             if (!File.Exists(ServicelogFile))
             {
                 File.Create(ServicelogFile).Close();
@@ -357,7 +357,7 @@ namespace ZendaVan.LandevelDesigner
                    " Set @Rno=ISNULL((Select Max(RNo) from dbo.MstRates Where MstId=" + data.GetCMDTValue(FColumnNames.Product.ToString()).Id.ToString() + "),1) " + Environment.NewLine +
                    " If Not Exists(Select 1 from dbo.MstRates Where MstId=" + data.GetCMDTValue(FColumnNames.Product.ToString()).Id.ToString() + " and PriceListId=" + configData._headerData.GetCMDTValue(FColumnNames.RRPPriceList.ToString()).Id.ToString() + " and EffectiveFrom='" + configData._headerData.GetDateyyyyMMddTValue(FColumnNames.Date.ToString()) + "') " + Environment.NewLine +
                    " Begin " + Environment.NewLine +
-                   " Insert into dbo.MstRates Values(1119,1119,@Rno," + data.GetCMDTValue(FColumnNames.Product.ToString()).Id.ToString() + "," + configData._headerData.GetCMDTValue(FColumnNames.RRPPriceList.ToString()).Id.ToString() + ",'" + data.GetDateyyyyMMddTValue(FColumnNames.Date.ToString()) + "', " + data.GetDecimalTValue(FColumnNames.SRate.ToString()).ToString() + ",0,0,0," + baseUnit.ToString() + ",0, " + data.GetDecimalTValue(FColumnNames.RRP.ToString()).ToString() + ",0) " + Environment.NewLine +
+                   " Insert into dbo.MstRates Values(1119,1119,@Rno," + data.GetCMDTValue(FColumnNames.Product.ToString()).Id.ToString() + "," + configData._headerData.GetCMDTValue(FColumnNames.RRPPriceList.ToString()).Id.ToString() + ",'" + configData._headerData.GetDateyyyyMMddTValue(FColumnNames.Date.ToString()) + "', " + data.GetDecimalTValue(FColumnNames.SRate.ToString()).ToString() + ",0,0,0," + baseUnit.ToString() + ",0, " + data.GetDecimalTValue(FColumnNames.RRP.ToString()).ToString() + ",0) " + Environment.NewLine +
                    " End " + Environment.NewLine +
                    " Else If Exists(Select 1 from dbo.MstRates Where MstId=" + data.GetCMDTValue(FColumnNames.Product.ToString()).Id.ToString() + " and PriceListId=" + configData._headerData.GetCMDTValue(FColumnNames.RRPPriceList.ToString()).Id.ToString() + " and EffectiveFrom='" + configData._headerData.GetDateyyyyMMddTValue(FColumnNames.Date.ToString()) + "') " + Environment.NewLine +
                    " Begin " + Environment.NewLine +
