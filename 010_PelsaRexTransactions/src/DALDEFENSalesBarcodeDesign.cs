@@ -495,7 +495,10 @@ namespace PelsaRex.Transactions
                 cwin.Close();
                 // Applying new settings closes this window and opens a fresh one with the same
                 // arguments, so the new layout is built from scratch.
-                new DALDEFENSalesBarcodeDesign(_rowData, _productId, _existedBarcodesList, _binId, _qtyName,_isHeaderVisible);
+                DALDEFENSalesBarcodeDesign reopened = new DALDEFENSalesBarcodeDesign(_rowData, _productId, _existedBarcodesList, _binId, _qtyName,_isHeaderVisible);
+                this._configData = reopened._configData;
+                this.cwin = reopened.cwin;
+                this.barcodesList = reopened.barcodesList;
             }
         }
 

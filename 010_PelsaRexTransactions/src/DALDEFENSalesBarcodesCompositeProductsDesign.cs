@@ -375,8 +375,11 @@ namespace PelsaRex.Transactions
             if (cfh.AssignSubWindowConfiguration(FOtherTabs.FScreenDesign, _configData, this))
             {
                 cwin.Close();
-                new DALDEFENSalesBarcodesCompositeProductsDesign(_rowData, _daldefenBodyDataSource, _existedBarcodeList, _binId, _isHeaderVisible,
+                DALDEFENSalesBarcodesCompositeProductsDesign reopened = new DALDEFENSalesBarcodesCompositeProductsDesign(_rowData, _daldefenBodyDataSource, _existedBarcodeList, _binId, _isHeaderVisible,
                     _productcolName, _compProductColName, _qtyColName);
+                this._configData = reopened._configData;
+                this.cwin = reopened.cwin;
+                this.barcodesList = reopened.barcodesList;
             }
         }
 

@@ -215,7 +215,9 @@ namespace ZensaTro.Transactions
             if (new FConfigHelper().AssignSubWindowConfiguration(FOtherTabs.SptblAndPortHoldingWeightGetting, _configData, this))
             {
                 cwin.Close();
-                new SMSplitableProductWeightWindow(_rowData);
+                SMSplitableProductWeightWindow reopened = new SMSplitableProductWeightWindow(_rowData);
+                this._configData = reopened._configData;
+                this.cwin = reopened.cwin;
             }
         }
 

@@ -387,7 +387,10 @@ namespace WelvoNo.Transactions
             // layout takes effect; the old one is closed first.
             if (new FConfigTool.FConfigHelper().AssignSubWindowConfiguration(FE.FOtherTabs.TransBarcodeDesign, _configData, this)) {
                 cwin.Close();
-                new CYRARELSalesBarcodeDesign(_rowData, _productId, _existedBarcodesList, _binId, _qtyName);
+                CYRARELSalesBarcodeDesign reopened = new CYRARELSalesBarcodeDesign(_rowData, _productId, _existedBarcodesList, _binId, _qtyName);
+                this._configData = reopened._configData;
+                this.cwin = reopened.cwin;
+                this.barcodesList = reopened.barcodesList;
             }
         }
         public override GarlaRex.Rules.FTransFeaturesData GetTransConfigBtnClick(object sender) {

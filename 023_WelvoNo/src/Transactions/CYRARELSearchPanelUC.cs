@@ -154,7 +154,9 @@ namespace WelvoNo.Transactions
             if (configHelper.AssignSubWindowConfiguration(FOtherTabs.SearchPanel, this._configData, this))
             {
                 cwin.Close();
-                new CYRARELSearchPanelUC(_binId, _menuItemId, _date);
+                CYRARELSearchPanelUC reopened = new CYRARELSearchPanelUC(_binId, _menuItemId, _date);
+                this._configData = reopened._configData;
+                this.cwin = reopened.cwin;
             }
         }
         #endregion

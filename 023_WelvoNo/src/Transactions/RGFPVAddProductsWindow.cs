@@ -395,7 +395,9 @@ namespace WelvoNo.Transactions
             if (ch.AssignSubWindowConfiguration(FOtherTabs.PV_AddProducts, _configData, this))
             {
                 cwin.Close();
-                new RGFPVAddProductsWindow(_rowData, _qty, _sizesList, _bodyColsList);
+                RGFPVAddProductsWindow reopened = new RGFPVAddProductsWindow(_rowData, _qty, _sizesList, _bodyColsList);
+                this._configData = reopened._configData;
+                this.cwin = reopened.cwin;
             }
         }
 

@@ -120,7 +120,9 @@ namespace ZendaVan.LandevelDesigner.LandevelOtherTabs
                 cwin.Close();
                 // Reopens with the same prefill dictionary so earlier values survive a
                 // configuration change.
-                new FEWaybillUC(_dictList);
+                FEWaybillUC reopened = new FEWaybillUC(_dictList);
+                this._configData = reopened._configData;
+                this.cwin = reopened.cwin;
             }
         }
 
