@@ -54,6 +54,10 @@ namespace ZendaVan.Masters
         private void miModify_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             var editMstHeaderData = MasterReport.CurrentCell.Item as MstColumnPropertiesData;
+            if (editMstHeaderData == null)
+            {
+                return;
+            }
             // MenuItem fields are copied one by one into the caller's existing MenuItem. SubModule
             // and Module are assigned as shared references instead.
             _headerData.MenuItem.Id = editMstHeaderData.MenuItem.Id;
