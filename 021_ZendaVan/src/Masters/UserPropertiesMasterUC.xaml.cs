@@ -85,9 +85,8 @@ namespace ZendaVan.Masters
         {
             if (fieldsValidation())
             {
-                // Save also runs the single-column check, so the column entry fields must hold
-                // values even when the grid already has rows.
-                if (FieldsValidationInAdd())
+                // Save runs the single-column check only when the grid has no rows yet.
+                if (dgMastersColDataSource.Count() > 0 || FieldsValidationInAdd())
                 {
                     // The table list is fetched fresh on every save so new table numbers are
                     // worked out from what exists now.
@@ -301,7 +300,7 @@ namespace ZendaVan.Masters
                 for (int i = 0; i < hList.Count(); i++)
                 {
                     Dictionary<string, object> hdAddMergData = new Dictionary<string, object>();
-                    hdAddMergData.Add("Address", hList[i]);
+                    hdAddMergData.Add("Address", SqlText(hList[i]));
                     var hdAddData = new
                     {
                         HeaderColumns = hdAddMergData,
@@ -371,7 +370,7 @@ namespace ZendaVan.Masters
                 for (int i = 0; i < bAddresList.Count(); i++)
                 {
                     Dictionary<string, object> hdAddMergData = new Dictionary<string, object>();
-                    hdAddMergData.Add("Address", bAddresList[i]);
+                    hdAddMergData.Add("Address", SqlText(bAddresList[i]));
                     MstColumnPropertiesData[] tabMstData = dgTabNamesDataSource.Where(x => x.Address.Equals(bAddresList[i])).ToArray();
                     if (tabMstData.Count() > 0)
                         hdAddMergData.Add("TabName", SqlText(tabMstData[0].TabName));
@@ -518,8 +517,8 @@ namespace ZendaVan.Masters
             {
                 // Body table numbers carry on from the header table just named, so header
                 // LandevelMaster8 gives body tables 9, 10 and so on; with no header columns
-                // maxTableVal is empty and numbering starts at 0.
-                int tableCount = GetTableNameMaxNoByTableName(maxTableVal);
+                // numbering starts at the next free table number.
+                int tableCount = string.IsNullOrEmpty(maxTableVal) ? GetTableNameMaxNoByTableName(GetMaxTableName()) - 1 : GetTableNameMaxNoByTableName(maxTableVal);
 
                 foreach (string b in bAddresList)
                 {
@@ -564,9 +563,9 @@ namespace ZendaVan.Masters
             int maxNo = 0;
             if (!string.IsNullOrEmpty(tableName))
             {
-                // Assumes the name starts with an 11-character prefix and takes the rest as the
-                // number; if that rest does not parse, maxNo stays 0 and the result is 1.
-                int.TryParse(tableName.Remove(0, 11), out maxNo);
+                // Takes what follows the LandevelMaster prefix as the number; if that rest does
+                // not parse, maxNo stays 0 and the result is 1.
+                int.TryParse(tableName.Remove(0, "LandevelMaster".Length), out maxNo);
                 return (maxNo + 1);
             }
             else
@@ -577,9 +576,9 @@ namespace ZendaVan.Masters
             string maxTableName = string.Empty;
             if (tablesList != null && tablesList.Count() > 0)
             {
-                // Every entry in tablesList must carry an 11-character prefix followed by a whole
-                // number, or Convert.ToInt32 throws and the save stops before any SQL is sent.
-                int[] tableNos = tablesList.Select(x => Convert.ToInt32(x.Remove(0, 11))).ToArray();
+                // Every entry in tablesList must be LandevelMaster followed by a whole number, or
+                // Convert.ToInt32 throws and the save stops before any SQL is sent.
+                int[] tableNos = tablesList.Select(x => Convert.ToInt32(x.Remove(0, "LandevelMaster".Length))).ToArray();
                 if (tableNos != null && tableNos.Count() > 0)
                 {
                     // The next table number is one past the highest in use, so with tables
@@ -958,7 +957,7 @@ namespace ZendaVan.Masters
             if (hList != null && hList.Count() > 0)
             {
                 // New header columns go into the first table already used by saved header columns;
-                // if there is none, no ALTER is built and the new rows keep an empty TableName.
+                // if there is none, a new table is created for them.
                 List<string> tableName = dgMastersColDataSource.Where(x => x.Address.StartsWith("H") && !string.IsNullOrEmpty(x.TableName)).Select(y => y.TableName).Distinct().ToList();
                 if (tableName.Count() > 0)
                 {
@@ -976,6 +975,23 @@ namespace ZendaVan.Masters
 
                         hd.TableName = tableName[0];
                     }
+                }
+                else
+                {
+                    string maxTableVal = GetMaxTableName();
+                    colVal = "Create table dbo." + maxTableVal + " (EntityId int Identity(1,1) Not Null, MstId bigint default(0) not null,";
+                    int c = 0;
+                    foreach (MstColumnPropertiesData hd in hList)
+                    {
+                        c++;
+                        if (c == hList.Count())
+                            colVal = colVal + SqlName(hd.ColumnName) + DefaultValueOfColumn(hd.DataType) + " ) ";
+                        else
+                            colVal = colVal + SqlName(hd.ColumnName) + DefaultValueOfColumn(hd.DataType) + " ,";
+                        hd.TableName = maxTableVal;
+                    }
+                    colVal = colVal + "Insert Into dbo.LandevelMstTables(MenuItemId,TableName) Values(" + _headerData.MenuItem.Id.ToString() + ",'" + maxTableVal + "') ";
+                    tablesList = (tablesList ?? new string[0]).Concat(new[] { maxTableVal }).ToArray();
                 }
             }
 
@@ -1049,6 +1065,7 @@ namespace ZendaVan.Masters
                                 hd.TableName = maxTableVal;
                             }
                             bodyColBuilder.AppendLine("Insert Into dbo.LandevelMstTables(MenuItemId,TableName) Values(" + _headerData.MenuItem.Id.ToString() + ",'" + maxTableVal + "')");
+                            tablesList = (tablesList ?? new string[0]).Concat(new[] { maxTableVal }).ToArray();
                         }
                     }
                     string query = tableStr + bodyColBuilder.ToString();
