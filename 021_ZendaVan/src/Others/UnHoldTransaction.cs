@@ -170,7 +170,7 @@ namespace ZendaVan.Others
                 " join dbo.FCustomerMst c on d.CustomerId = c.CustomerId " + Environment.NewLine +
                 " where c.Name like ('" + _configData._headerData.GetStringTValue(UnHoldEnum.CustomerName.ToString()).Replace("'", "''") + "') " + Environment.NewLine +
                 " and b.BranchId = " + _branchId + Environment.NewLine +
-                " and dbo.GetTransMenuId(a.TransId) = " + Convert.ToInt32(MenuItemId.SalesRetail) + Environment.NewLine +
+                " and dbo.GetTransMenuId(a.TransId) = " + Convert.ToInt32(_menuItemId) + Environment.NewLine +
                 " and a.TransId Not IN(Select LinkedId from dbo.FLinkedData) " +
                 additionalQuery;
 
