@@ -37,6 +37,7 @@ namespace ZendaVan.Security
             configData.HeaderColsList.Add(new ESDSave(configData.HeaderColsList.Count(), hfd1.address).colData);
             configData.HeaderColsList.Add(new ESDClear(configData.HeaderColsList.Count(), hfd1.address).colData);
             configData.HeaderColsList.Add(new ESDGet(configData.HeaderColsList.Count(), hfd1.address).colData);
+            configData.HfdList.Add(hfd1);
             HFD hfd2 = new HFD();
             hfd2.MaxHeaderHeight = 400;
             hfd2.GridLength = 40;
