@@ -89,7 +89,11 @@ namespace ZendaVan.Security
                 MyWorker.RunWorkerAsync(); 
                
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                btnIndexRebuild.IsEnabled = true;
+                MessageBox.Show(ex.Message);
+            }
         }
         private void UpdateMyDelegateLabel(string tablename)
         {
