@@ -97,7 +97,10 @@ namespace ZendaVan.Security
         private void btnGetMasters_Click(object sender, RoutedEventArgs e)
         {
             if (ValidTransaction())
+            {
                 LoadRights((int)MenuItemTypeId.mniMasterMenu, dgMastersDataSource);
+                dgMasters.ItemsSource = dgMastersDataSource;
+            }
             tabControlUserRights.SelectedIndex = 0;
         }
 
@@ -106,6 +109,7 @@ namespace ZendaVan.Security
             if (ValidTransaction())
             {
                 LoadRights((int)MenuItemTypeId.Transaction, dgTransactionsDataSource);
+                dgTransactions.ItemsSource = dgTransactionsDataSource;
                 GetDynamicReportsOrTransactionsData((int)MenuItemTypeId.Transaction, dgTransactionsDataSource);
             }
             tabControlUserRights.SelectedIndex = 1;

@@ -35,6 +35,7 @@ namespace ZendaVan.Security
                 {
                     XElement xmlResponse = XElement.Parse(response);
                     dgReportsDataSource.Clear();
+                    dgReports.ItemsSource = dgReportsDataSource;
 
                     foreach (XElement xele in xmlResponse.Elements())
                     {
@@ -144,6 +145,7 @@ namespace ZendaVan.Security
                 {
                     XElement xmlResponse = XElement.Parse(response);
                     dgSettingsDataSource.Clear();
+                    dgSettings.ItemsSource = dgSettingsDataSource;
 
                     foreach (XElement xele in xmlResponse.Elements())
                     {
@@ -190,6 +192,7 @@ namespace ZendaVan.Security
                 {
                     XElement xmlResponse = XElement.Parse(response);
                     dgToolsDataSource.Clear();
+                    dgTools.ItemsSource = dgToolsDataSource;
 
                     foreach (XElement xele in xmlResponse.Elements())
                     {
@@ -454,11 +457,10 @@ namespace ZendaVan.Security
                 {
                     string controlName = key.ToString();
 
-                    // Module filters strip the text box prefix to get the name shared by the
-                    // header and the property. For example, "txtTModule" with four characters
-                    // removed gives "Module", so the lookup is "headerModule" and the filter uses
-                    // the Module property. "txtModule" reaches the same name by removing three
-                    // characters.
+                    // Module filters drop "txt" to get the header name and the whole prefix to
+                    // get the property. For example, "txtTModule" looks up "headerTModule" and
+                    // filters on Module; "txtModule" gives both by removing three characters. The
+                    // tools box removes four and reads "headerModule", the column its list sets.
                     if (controlName == "txtModule" && var == "Reports")
                     {
                         // ButtonContent holds the comparison mode chosen in the header's list, and
@@ -470,19 +472,19 @@ namespace ZendaVan.Security
                     }
                     else if (controlName == "txtTModule" && var == "Transactions")
                     {
-                        headerText = ((dgTransactions.FindName("header" + controlName.Remove(0, 4))) as EntryDataGridTextColumn).ButtonContent;
+                        headerText = ((dgTransactions.FindName("header" + controlName.Remove(0, 3))) as EntryDataGridTextColumn).ButtonContent;
                         filterList = reportFilterHelper.GetStringFilterList(headerText, filterList, controlName.Remove(0, 4), filterDict[controlName]).
                                         Cast<UserRightsTransactionsData>().ToList();
                     }
                     else if (controlName == "txtMModule" && var == "Masters")
                     {
-                        headerText = ((dgMasters.FindName("header" + controlName.Remove(0, 4))) as EntryDataGridTextColumn).ButtonContent;
+                        headerText = ((dgMasters.FindName("header" + controlName.Remove(0, 3))) as EntryDataGridTextColumn).ButtonContent;
                         filterList = reportFilterHelper.GetStringFilterList(headerText, filterList, controlName.Remove(0, 4), filterDict[controlName]).
                                         Cast<UserRightsTransactionsData>().ToList();
                     }
                     else if (controlName == "txtSModule" && var == "Settings")
                     {
-                        headerText = ((dgSettings.FindName("header" + controlName.Remove(0, 4))) as EntryDataGridTextColumn).ButtonContent;
+                        headerText = ((dgSettings.FindName("header" + controlName.Remove(0, 3))) as EntryDataGridTextColumn).ButtonContent;
                         filterList = reportFilterHelper.GetStringFilterList(headerText, filterList, controlName.Remove(0, 4), filterDict[controlName]).
                                         Cast<UserRightsTransactionsData>().ToList();
                     }
