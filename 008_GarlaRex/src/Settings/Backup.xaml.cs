@@ -208,7 +208,7 @@ namespace GarlaRex.Settings
                     }
                 }
             }
-            catch (Exception) { }
+            catch (Exception ex) { msh.MessageBox(MessageType.Error, ex.Message); }
         }
 
         private void BackpacProcess()

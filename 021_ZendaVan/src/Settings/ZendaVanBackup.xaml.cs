@@ -215,8 +215,9 @@ namespace ZendaVan.Settings
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                msh.MessageBox(MessageType.Error, ex.Message);
             }
         }
 
