@@ -188,10 +188,12 @@ namespace ZendaVan.Tools
                 foreach (XElement element in values)
                 {
                     // Each row is sent to the stored procedure in its own call, marked with Value
-                    // 1. Every call overwrites result, so only the last row's outcome decides
-                    // whether the success message appears.
+                    // 1. The first failing row's result is kept, so any failure stops the success
+                    // message from appearing.
                     element.Add(new XAttribute("Value", 1));
-                    result = dch.GetResultFromDataBase(SPName.sp_Execute_Menu.ToString(), element, TransType.HideMenu.ToString());
+                    string rowResult = dch.GetResultFromDataBase(SPName.sp_Execute_Menu.ToString(), element, TransType.HideMenu.ToString());
+                    if (String.IsNullOrEmpty(result))
+                        result = rowResult;
                 }
             }
             else
@@ -622,12 +624,12 @@ namespace ZendaVan.Tools
                     }
                     if (filterColName == "txtTModule" && var == "Transactions")
                     {
-                        header = (dgTransactions.FindName("header" + filterColName.Remove(0, 4)) as EntryDataGridTextColumn).ButtonContent;
+                        header = (dgTransactions.FindName("header" + filterColName.Remove(0, 3)) as EntryDataGridTextColumn).ButtonContent;
                         list = reportFilterHelper.GetStringFilterList(header, list, filterColName.Remove(0, 4), filterDict[filterColName]).Cast<MenuConfigurationData>().ToList();
                     }
                     if (filterColName == "txtMModule" && var == "Masters")
                     {
-                        header = (dgMasters.FindName("header" + filterColName.Remove(0, 4)) as EntryDataGridTextColumn).ButtonContent;
+                        header = (dgMasters.FindName("header" + filterColName.Remove(0, 3)) as EntryDataGridTextColumn).ButtonContent;
                         list = reportFilterHelper.GetStringFilterList(header, list, filterColName.Remove(0, 4), filterDict[filterColName]).Cast<MenuConfigurationData>().ToList();
                     }
                     if (filterColName == "txtRName" && var == "Reports")
