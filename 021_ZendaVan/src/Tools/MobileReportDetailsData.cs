@@ -29,6 +29,10 @@ namespace ZendaVan.Tools
             {
                 userRole = value;
                 OnPropertyChanged("UserRole");
+                if (userRole == null)
+                {
+                    userRole = new CommonMstData();
+                }
             }
         }
 
@@ -95,7 +99,7 @@ namespace ZendaVan.Tools
                         {
                             // This assignment re-enters this method. The second pass finds a
                             // non-null role and stops, so handlers get two UserRole notifications.
-                            // With no handler attached, the null is kept.
+                            // With no handler attached, the UserRole setter puts back the default.
                             UserRole = new CommonMstData();
                         }
                     }
