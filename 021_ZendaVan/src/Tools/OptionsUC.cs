@@ -52,7 +52,7 @@ namespace ZendaVan.Tools
 
             OptionsList = new List<MstType>();
             // The option list must be ready before Namesfillingprocess, which copies it into the
-            // B1 grid; FillingProcess can only tick rows that are already there.
+            // B1 to B9 grids; FillingProcess can only tick rows that are already there.
             OptionsList = GetOptionsList();
 
             Namesfillingprocess();
@@ -90,9 +90,17 @@ namespace ZendaVan.Tools
         {
             
 
-            // Only body B1 gets rows here, so the other module tabs stay empty and
-            // TabFillingProcess finds nothing to tick in them.
+            // Every module tab, B1 to B9, gets the same option rows so TabFillingProcess can
+            // tick them per module.
             GeneralFillingProcess("Options", FTabs.B1.ToString());
+            GeneralFillingProcess("Options", FTabs.B2.ToString());
+            GeneralFillingProcess("Options", FTabs.B3.ToString());
+            GeneralFillingProcess("Options", FTabs.B4.ToString());
+            GeneralFillingProcess("Options", FTabs.B5.ToString());
+            GeneralFillingProcess("Options", FTabs.B6.ToString());
+            GeneralFillingProcess("Options", FTabs.B7.ToString());
+            GeneralFillingProcess("Options", FTabs.B8.ToString());
+            GeneralFillingProcess("Options", FTabs.B9.ToString());
            
 
 
@@ -112,7 +120,7 @@ namespace ZendaVan.Tools
                 {
                     TransDynamicData newRow = new TransDynamicData(bfd.dgBody._bodyDict);
                     newRow.AssignKeyValue("OptionName", options[i].Name);
-                    newRow.AssignKeyValue("OptionId", options[i].Id);
+                    newRow.AddMemberToDict("OptionId", options[i].Id);
 
                     bfd.dgBody._bodyDataSource.Add(newRow);
                 }
