@@ -44,23 +44,27 @@ namespace ZendaVan.VEFD
                 {
                     // GetResponse throws WebException for error statuses, so bodies of rejected
                     // requests are read in the catch below.
-                    var response = httpWebRequest.GetResponse();
-                    var httpResponse = (HttpWebResponse)response;
-
-                    Stream responseStream = httpResponse.GetResponseStream();
-                    StreamReader sr2 = new StreamReader(responseStream);
-                    string responseData = sr2.ReadToEnd();
-
-                    //Extended Response Message
-                    respData.InvResponseCode = (int)httpResponse.StatusCode;
-                    respData.InvResponseDesc = httpResponse.StatusDescription;
-                    respData.InvResponse = responseData;
-
-                    // Any 2xx status other than 200 falls through to return false, with the code,
-                    // description and body already filled.
-                    if (httpResponse.StatusCode == HttpStatusCode.OK)
+                    using (var response = httpWebRequest.GetResponse())
                     {
-                        return true;
+                        var httpResponse = (HttpWebResponse)response;
+
+                        using (Stream responseStream = httpResponse.GetResponseStream())
+                        using (StreamReader sr2 = new StreamReader(responseStream))
+                        {
+                            string responseData = sr2.ReadToEnd();
+
+                            //Extended Response Message
+                            respData.InvResponseCode = (int)httpResponse.StatusCode;
+                            respData.InvResponseDesc = httpResponse.StatusDescription;
+                            respData.InvResponse = responseData;
+                        }
+
+                        // Any 2xx status other than 200 falls through to return false, with the code,
+                        // description and body already filled.
+                        if (httpResponse.StatusCode == HttpStatusCode.OK)
+                        {
+                            return true;
+                        }
                     }
                 }
                 catch (WebException we)
