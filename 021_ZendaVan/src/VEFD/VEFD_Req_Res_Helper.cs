@@ -151,7 +151,10 @@ namespace ZendaVan.VEFD
                         }
                     }
                 }
-                catch { }
+                catch (Exception e)
+                {
+                    MessageBox.Show(e.Message);
+                }
             }
         }
     }
