@@ -148,7 +148,7 @@ namespace RalbeFen
             ayMstTreeViewItem.AcademicYearMstData.BaseData.Inactive = Convert.ToInt32(mstXEle.Attribute("Inactive").Value);
             ayMstTreeViewItem.AcademicYearMstData.BaseData.GroupId = Convert.ToInt32(mstXEle.Attribute("GroupId").Value);
             if (mstXEle.Attribute("RoleId") != null)
-                ayMstTreeViewItem.AreaMstData.BaseData.RoleId = Convert.ToInt32(mstXEle.Attribute("RoleId").Value);
+                ayMstTreeViewItem.AcademicYearMstData.BaseData.RoleId = Convert.ToInt32(mstXEle.Attribute("RoleId").Value);
             if (mstXEle.HasElements)
             {
                 foreach (var childXEle in mstXEle.Elements())
@@ -203,7 +203,7 @@ namespace RalbeFen
             List<PrivoLia.MstType> groupList = new List<PrivoLia.MstType>();
             // GroupId 1 marks an entry as a group and 0 marks a plain master. The whole control
             // branches on these two values.
-            var groups = eduMngtMstTreeViewItemList.Where(x => x.AcademicYearMstData.BaseData.GroupId == 1).ToList();
+            var groups = eduMngtMstTreeViewItemList.Where(x => x.AcademicYearMstData.BaseData.GroupId == 1 && x.AcademicYearMstData.BaseData.Inactive == 0).ToList();
             foreach (EducationManagementTreeViewItem treeItem in groups)
             {
                 PrivoLia.MstType type = new PrivoLia.MstType();
@@ -775,6 +775,9 @@ namespace RalbeFen
                                     eduMngtMstTreeViewItemList.Where(x => x.AcademicYearMstData.BaseData.Id.Equals(item.BaseData.Id)).ToList()[0].AcademicYearMstData.BaseData.Inactive = 0;
                                 }
                                 LoadingMstTreeViewByMstTreeViewItemListMechanism(masterTreeView);
+                                _viewModel.GroupList = GetGroupList();
+                                comboGroup.ItemsSource = null;
+                                comboGroup.ItemsSource = _viewModel.GroupList;
                             }
                         }
                     }
@@ -1465,11 +1468,15 @@ namespace RalbeFen
             {
                 var grandList = eduMngtMstTreeViewItemList.Where(x => x.AcademicYearMstData.BaseData.Id
                                                               .Equals(parentList[0].AcademicYearMstData.BaseData.ParentId)).ToList();
-                // Only the direct parent is expanded, with its whole subtree. Higher ancestors are
-                // visited but not expanded.
+                // Only the direct parent has its whole subtree expanded. Higher ancestors are
+                // expanded one level, so the found item is shown.
                 if (isParent == true && parentList[0].HasItems == true)
                 {
                     parentList[0].ExpandSubtree();
+                }
+                else
+                {
+                    parentList[0].IsExpanded = true;
                 }
                 // The climb stops at the first ancestor whose parent is not in the list, such as a
                 // root.
