@@ -390,6 +390,7 @@ namespace RalbeFen
                             // Remove of a missing item just returns false.
                             _viewModel._bodyDataSource.Remove(data);
                             DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._bodyDataSource.Count);
+                            _viewModel.beforeEditingList.Add(data);
                             msh.MessageBox(MessageType.Success, "Row deleted successfully");
                             _viewModel.UpdateSummaryData();
                         }
