@@ -162,14 +162,18 @@ namespace RalbeFen
 
 			object[] valueForAccPosBody = { _viewModel };
 			var data = new List<AccPOSNewBodyData>();
-			// Sale lines are read from the file only when ShowOnlyCustomersInSales is on.
-			// Otherwise data stays empty and the body stays cleared.
+			// Sale lines are read branch-wise with customer types when ShowOnlyCustomersInSales is
+			// on, and read directly from the sheet otherwise.
 			if (LoginUserOptions.ShowOnlyCustomersInSales)
 			{
 				data = ih.GetDataFromExcelBranchWise(fileName, range, dgBody, new AccPOSNewBodyData(_viewModel), (object[])valueForAccPosBody, sheetName,
 			   _viewModel._headerData.Branch,
 			   Convert.ToInt32(MstTypeId.Customers),
 			   Convert.ToInt32(MstTypeId.POSCustomers)).Cast<AccPOSNewBodyData>().ToList();
+			}
+			else
+			{
+				data = ih.GetDataFromExcel(fileName, range, dgBody, new AccPOSNewBodyData(_viewModel), (object[])valueForAccPosBody, sheetName).Cast<AccPOSNewBodyData>().ToList();
 			}
 
 			if (data != null && data.Count > 0)
@@ -364,6 +368,11 @@ namespace RalbeFen
 		{
 			// A series is worked out from branch, party, executive and voucher type before the
 			// hold dialog opens. The dialog may return a different one.
+			if (_viewModel._headerData.Party == null)
+			{
+				msh.MessageBox(MessageType.Imformation, "Please enter the required Fields in Header.");
+				return;
+			}
 			_viewModel._headerData.VoucherSeries = new VoucherHelper().GetAdvancedVoucherSeries(Convert.ToInt32(MenuItemId.AccountingPOSNew), _viewModel._headerData.Date,
 			  _viewModel._headerData.Branch.VoucherSeriesText, _viewModel._headerData.Party.VoucherSeriesText, _viewModel._headerData.Executive.VoucherSeriesText,
 			  _viewModel._headerData.VoucherType.VoucherSeriesText, string.Empty, string.Empty, _viewModel._headerData.ManualVoucher, this._voucherSeries);
@@ -411,7 +420,7 @@ namespace RalbeFen
 
 				// The parsed number goes into the voucherNo field. The message shows the header's
 				// series and number, not the parsed value.
-				result = int.TryParse(voucherNoString, out voucherNo);
+				result = int.TryParse(voucherNoString, out voucherNo) && voucherNo > 0;
 
 				if (result && voucherNo > 0)
 				{
@@ -460,10 +469,10 @@ namespace RalbeFen
 							if (ch.DoUserRequiredBodyValidation(dgBody, _viewModel._bodyDataSource, _viewModel._bodyDataSource.Count + 1, userRequiredBodyDict))
 							{
 								// A sale can be held only with no credit voucher amount, no
-								// exchange amount and no exchange rows.
+								// exchange amount and no exchange rows with a barcode.
 								if (_viewModel._summaryData.CreditVoucherAmount == 0 && _viewModel._summaryData.ExchangeAmount == 0)
 								{
-									if (_viewModel._exchangebodyDataSource.Count == 0)
+									if (!_viewModel._exchangebodyDataSource.Any(x => !string.IsNullOrEmpty(x.Barcode)))
 										return true;
 									msh.MessageBox(MessageType.Imformation, "Please Remove Exchanged Items.");
 									return false;
