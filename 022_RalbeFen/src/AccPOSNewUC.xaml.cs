@@ -144,12 +144,13 @@ namespace RalbeFen
         private void POSScreenKeyUpEvent(KeyEventArgs e)
         {
             // F3, F4 and F8 each find the selected row by scanning the visible grid rows. The loop
-            // index is bumped by one before the break, so a non-zero result is a 1-based row
-            // number and zero means no row is selected. Each handler then reads the list at
-            // position minus one.
+            // index is bumped by one before the break and rowFound is set, so a found row gives a
+            // 1-based row number and rowFound false means no row is selected. Each handler then
+            // reads the list at position minus one.
             if (e.Key == Key.F3 && !TalleTor.Constants.LoginUserOptions.DisableQtyModificationForF3Button)
             {
                 int _currentRowIndex1 = 0;
+                bool rowFound = false;
                 // DataGridHelper.GetRow can return null for rows that have no container, for
                 // example rows scrolled out of a virtualized grid. Those rows are skipped, so a
                 // selected row that is off screen is treated as no selection and the key does
@@ -162,11 +163,12 @@ namespace RalbeFen
                         if (rowItem.IsSelected)
                         {
                             _currentRowIndex1 += 1;
+                            rowFound = true;
                             break;
                         }
                     }
                 }
-                if (_currentRowIndex1 > 0)
+                if (rowFound && _currentRowIndex1 > 0)
                 {
                     // The 1-based number must not exceed Count. For example, with 3 lines and the
                     // last one selected, the number is 3, 3 <= 3 holds, and the line at index 2 is
@@ -186,6 +188,7 @@ namespace RalbeFen
                 // F4 removes the selected line with no permission prompt and has no option that
                 // disables it, unlike F3 and F8.
                 int _currentRowIndex1 = 0;
+                bool rowFound = false;
                 for (_currentRowIndex1 = 0; _currentRowIndex1 < _viewModel._bodyDataSource.Count(); _currentRowIndex1++)
                 {
                     DataGridRow rowItem = DataGridHelper.GetRow(dgBody, _currentRowIndex1);
@@ -194,11 +197,12 @@ namespace RalbeFen
                         if (rowItem.IsSelected)
                         {
                             _currentRowIndex1 += 1;
+                            rowFound = true;
                             break;
                         }
                     }
                 }
-                if (_currentRowIndex1 > 0)
+                if (rowFound && _currentRowIndex1 > 0)
                 {
                     if (_viewModel._bodyDataSource != null && _viewModel._bodyDataSource.Count >= _currentRowIndex1)
                     {
@@ -227,6 +231,7 @@ namespace RalbeFen
             else if (e.Key == Key.F8 && !TalleTor.Constants.LoginUserOptions.DisableRateModificationForF8Button)
             {
                 int _currentRowIndex1 = 0;
+                bool rowFound = false;
                 for (_currentRowIndex1 = 0; _currentRowIndex1 < _viewModel._bodyDataSource.Count(); _currentRowIndex1++)
                 {
                     DataGridRow rowItem = DataGridHelper.GetRow(dgBody, _currentRowIndex1);
@@ -235,11 +240,12 @@ namespace RalbeFen
                         if (rowItem.IsSelected)
                         {
                             _currentRowIndex1 += 1;
+                            rowFound = true;
                             break;
                         }
                     }
                 }
-                if (_currentRowIndex1 > 0)
+                if (rowFound && _currentRowIndex1 > 0)
                 {
                     if (_viewModel._bodyDataSource != null && _viewModel._bodyDataSource.Count >= _currentRowIndex1)
                     {

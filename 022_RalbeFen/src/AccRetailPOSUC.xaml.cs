@@ -197,9 +197,9 @@ namespace RalbeFen
 
         /// <summary>
         /// Every row action below works out a 1-based position by scanning the grid for the
-        /// selected row and then incrementing d. If no row is selected, the loop ends with d equal
-        /// to Count, so the last row is used. Example: with 3 rows and the second row selected, d
-        /// is 2 and the item used is index 1.
+        /// selected row and then incrementing d. If no row is selected, rowFound stays false and
+        /// the key does nothing. Example: with 3 rows and the second row selected, d is 2 and the
+        /// item used is index 1.
         /// </summary>
         private void AccRetailPOSUC_KeyUp(object sender, KeyEventArgs e)
         {
@@ -235,6 +235,7 @@ namespace RalbeFen
                     {
                         //To Know the Selected Index in Body
                         int d = 0;
+                        bool rowFound = false;
                         for (d = 0; d < _viewModel._bodyDataSource.Count(); d++)
                         {
                             DataGridRow dr = DataGridHelper.GetRow(dgBody, d);
@@ -243,11 +244,12 @@ namespace RalbeFen
                                 if (dr.IsSelected)
                                 {
                                     d++;
+                                    rowFound = true;
                                     break;
                                 }
                             }
                         }
-                        if (d > 0)
+                        if (rowFound && d > 0)
                         {
                             if (_viewModel._bodyDataSource != null && _viewModel._bodyDataSource.Count >= d)
                             {
@@ -264,6 +266,7 @@ namespace RalbeFen
                 {
                     //To Know the Selected Index in Body
                     int d = 0;
+                    bool rowFound = false;
                     for (d = 0; d < _viewModel._bodyDataSource.Count(); d++)
                     {
                         DataGridRow dr = DataGridHelper.GetRow(dgBody, d);
@@ -273,11 +276,12 @@ namespace RalbeFen
                             {
                                 // d becomes the 1-based position of the row to delete.
                                 d++;
+                                rowFound = true;
                                 break;
                             }
                         }
                     }
-                    if (d > 0)
+                    if (rowFound && d > 0)
                     {
                         if (_viewModel._bodyDataSource != null && _viewModel._bodyDataSource.Count >= d)
                         {
@@ -341,6 +345,7 @@ namespace RalbeFen
                     {
                         //To Know the Selected Index in Body
                         int d = 0;
+                        bool rowFound = false;
                         for (d = 0; d < _viewModel._bodyDataSource.Count(); d++)
                         {
                             DataGridRow dr = DataGridHelper.GetRow(dgBody, d);
@@ -349,11 +354,12 @@ namespace RalbeFen
                                 if (dr.IsSelected)
                                 {
                                     d++;
+                                    rowFound = true;
                                     break;
                                 }
                             }
                         }
-                        if (d > 0)
+                        if (rowFound && d > 0)
                         {
                             if (_viewModel._bodyDataSource != null && _viewModel._bodyDataSource.Count >= d)
                             {
