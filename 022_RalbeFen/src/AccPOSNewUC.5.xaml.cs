@@ -385,10 +385,10 @@ namespace RalbeFen
                 }
                 else
                 {
-                    // An unknown voucher shows an error and restarts the print flow. The method
-                    // still returns false.
+                    // An unknown voucher shows an error and reopens the reprint dialog. The
+                    // method still returns false.
                     msh.MessageBox(MessageType.ERROR, "Please enter valid Voucher No");
-                    PrintTransaction();
+                    ReprintTransaction();
                 }
             }
             catch (Exception ex)

@@ -513,7 +513,7 @@ namespace RalbeFen
                 else
                 {
                     msh.MessageBox(MessageType.Message, "Please enter valid Voucher No");
-                    PrintTransaction();
+                    ReprintTransaction();
                 }
             }
             catch (Exception ex)

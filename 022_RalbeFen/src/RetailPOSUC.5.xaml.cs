@@ -596,8 +596,8 @@ namespace RalbeFen
                 else
                 {
                     msh.MessageBox(MessageType.Message, "Please enter valid Voucher No");
-                    // An empty result opens the print prompt rather than the reprint prompt.
-                    PrintTransaction();
+                    // An empty result opens the reprint prompt again.
+                    ReprintTransaction();
                 }
             }
             catch (Exception ex)

@@ -542,7 +542,7 @@ namespace RalbeFen
                 else
                 {
                     msh.MessageBox(MessageType.Information, "Please enter valid Voucher No");
-                    PrintTransaction();
+                    ReprintTransaction();
                 }
             }
             catch (Exception ex)

@@ -873,16 +873,17 @@ namespace RalbeFen
 
                     _viewModel.FillValuesOfTheTransactionForTheEditedVoucherNo(_xeleDataFromDB, true, editMode);
 
-                    _voucherSeries = _fmData.LastVoucherSeries;
-
                     // Variation 2 is passed for a reprint; a fresh print after save or update
                     // passes 1.
-                    return PrintMechanism(2);
+                    bool printed = PrintMechanism(2);
+                    _voucherSeries = _fmData.LastVoucherSeries;
+
+                    return printed;
                 }
                 else
                 {
                     msh.MessageBox(MessageType.Information, "Please enter valid Voucher No.");
-                    PrintTransaction();
+                    ReprintTransaction();
                 }
             }
             catch (Exception ex)

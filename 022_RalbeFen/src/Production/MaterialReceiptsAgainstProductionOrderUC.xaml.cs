@@ -405,23 +405,23 @@ namespace RalbeFen.Production
 
                     string voucherSeriesNo = tvh.GetEditedVoucherVS(editTrans);
                     string[] vsSplit = voucherSeriesNo.Split(' ');
-                    // The loaded voucher's series is applied for the fill and then replaced by the
-                    // last saved series. The print header therefore uses
-                    // _fmData.LastVoucherSeries, not this voucher's own series.
+                    // The loaded voucher's series is applied for the fill and the print, and then
+                    // replaced by the last saved series.
                     _voucherSeries = vsSplit[0];
 
                     _viewModel.FillValuesOfTheTransactionForTheEditedVoucherNo(editTrans, true, true);
 
                     SetPendingDataForEdit();
 
+                    bool printed = PrintMechanism(2);
                     _voucherSeries = _fmData.LastVoucherSeries;
 
-                    return PrintMechanism(2);
+                    return printed;
                 }
                 else
                 {
                     msh.MessageBox(MessageType.Msg, "Please enter valid Voucher No.");
-                    PrintTransaction();
+                    ReprintTransaction();
                 }
             }
             catch (System.Exception ex)

@@ -724,16 +724,15 @@ namespace RalbeFen.Production
                     _viewModel.FillValuesOfTheTransactionForTheEditedVoucherNo(resElem, true, true);
 
                     // This replaces the series parsed from the stored voucher with the last saved
-                    // series before printing.
-                    _voucherSeries = _fmData.LastVoucherSeries;
+                    // series after printing.
                     result = PrintMechanism(2);
+                    _voucherSeries = _fmData.LastVoucherSeries;
                 }
                 else
                 {
                     msh.MessageBox(MessageType.Information, "Please enter valid Voucher No.");
-                    // When the voucher is not found, PrintTransaction runs, which saves or updates
-                    // and then prints whatever is on the screen.
-                    PrintTransaction();
+                    // When the voucher is not found, the reprint dialog opens again.
+                    ReprintTransaction();
                 }
             }
             catch (Exception ex)

@@ -680,9 +680,8 @@ namespace RalbeFen.Production
                 else
                 {
                     msh.MessageBox(MessageType.Information, "Please enter valid Voucher No.");
-                    // On an unknown voucher this falls back to PrintTransaction, which saves and
-                    // prints the current screen instead of reopening the reprint dialog.
-                    PrintTransaction();
+                    // On an unknown voucher the reprint dialog opens again.
+                    ReprintTransaction();
                 }
             }
             catch (Exception ex)

@@ -422,9 +422,8 @@ namespace RalbeFen.Production
                 else
                 {
                     this.msh.MessageBox(MessageType.Info, "Please enter valid Voucher No.");
-                    // When the voucher is not found, the current entry goes through the
-                    // save-and-print path again.
-                    PrintTransaction();
+                    // When the voucher is not found, the reprint dialog opens again.
+                    ReprintTransaction();
                 }
 
             }

@@ -107,18 +107,19 @@ namespace RalbeFen.Transactions
                     XElement xResult = XElement.Parse(result);
                     string voucherSeries_Print = tvH.GetEditedVoucherVS(xResult);
                     string[] splitResults = vsd.GetVoucherSeriesAndVoucherNoBySpliting(voucherSeries_Print);
-                    // The voucher series of the reprinted voucher is used only while its values
-                    // are loaded. It is then set back to the last series, so the next new voucher
-                    // is numbered from the current series.
+                    // The voucher series of the reprinted voucher is used while its values are
+                    // loaded and printed. It is then set back to the last series, so the next new
+                    // voucher is numbered from the current series.
                     _voucherSeries = splitResults[0];
                     _viewModel.FillValuesOfTheTransactionForTheEditedVoucherNoForSTB(xResult, true, true);
+                    bool printed = PrintMechanism();
                     _voucherSeries = _fmData.LastVoucherSeries;
-                    return PrintMechanism();
+                    return printed;
                 }
-                // An empty result means no voucher matched, and the normal print flow is opened
+                // An empty result means no voucher matched, and the reprint dialog is opened
                 // again.
                 msh.MessageBox(MessageType.Warning, "Please enter valid Voucher No.");
-                PrintTransaction();
+                ReprintTransaction();
             }
             catch (Exception ex)
             {
