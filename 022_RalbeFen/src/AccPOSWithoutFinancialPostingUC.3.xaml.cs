@@ -72,7 +72,7 @@ namespace RalbeFen
                                     // own line.
                                     existingData = _viewModel._bodyDataSource.Where(x => x.Product.Id.Equals(item.Product.Id) && x.Barcode.ToLower().Equals(item.LineInfo.ToLower()) && x.Color.Id.Equals(item.Color.Id) && x.Size.Id.Equals(item.Size.Id) &&
                                         item.MRP.Equals(x.MRP) && item.PRate.Equals(x.PRate) && item.SalesRate.Equals(x.SalesRate) && item.ExpiryDate.Date.Equals(x.ExpiryDate.Date) && x.MarginPercentage.Equals(item.MarginPercentage) && x.SaleDiscPercentage.Equals(item.SaleDiscPercentage) &&
-                                        item.Rack.Id.Equals(x.Rack.Id) && item.StyleNo.Equals(x.StyleNo.ToLower()) && item.UPLUG.Equals(x.UPLUG)).ToList();
+                                        item.Rack.Id.Equals(x.Rack.Id) && item.StyleNo.ToLower().Equals(x.StyleNo.ToLower()) && item.UPLUG.Equals(x.UPLUG)).ToList();
                                 }
                                 else
                                 {
@@ -80,7 +80,7 @@ namespace RalbeFen
                                     // barcode, colour, size, rack, style number and UPLUG alone,
                                     // so different rates on the same barcode add into one line.
                                     existingData = _viewModel._bodyDataSource.Where(x => x.Product.Id.Equals(item.Product.Id) && x.Barcode.ToLower().Equals(item.LineInfo.ToLower()) && x.Color.Id.Equals(item.Color.Id) && x.Size.Id.Equals(item.Size.Id) &&
-                                     item.Rack.Id.Equals(x.Rack.Id) && item.StyleNo.Equals(x.StyleNo.ToLower()) && item.UPLUG.Equals(x.UPLUG)).ToList();
+                                     item.Rack.Id.Equals(x.Rack.Id) && item.StyleNo.ToLower().Equals(x.StyleNo.ToLower()) && item.UPLUG.Equals(x.UPLUG)).ToList();
                                 }
 
                                 if (existingData != null && existingData.Count > 0)
@@ -415,7 +415,7 @@ namespace RalbeFen
 
                                 if (existing != null && existing.Count > 0)
                                 {
-                                    if (!value.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.WithoutSerialNoWithoutExpDate)) || !value.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.WithExpDateWithoutSerialNo)))
+                                    if (!value.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.WithoutSerialNoWithoutExpDate)) && !value.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.WithExpDateWithoutSerialNo)))
                                     {
                                         if (existing[0].Qty >= _viewModel._articlesData.AvailableQty)
                                         {
