@@ -141,7 +141,7 @@ namespace RalbeFen
         {
             if (_viewModel._headerData.Branch.Id > 0)
             {
-                if (_viewModel._headerData.Party.Id > 0)
+                if (_viewModel._headerData.Party != null && _viewModel._headerData.Party.Id > 0)
                 {
                     if (_viewModel._headerData.Currency.Id > 0)
                     {
