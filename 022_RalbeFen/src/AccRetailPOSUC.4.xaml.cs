@@ -27,13 +27,13 @@ namespace RalbeFen
         private bool ImportSaveProcess(bool printMode)
         {
             bool retVal = false;
-            // Groups the grid rows into one bill per (date string, party id) pair. Each group only
+            // Groups the grid rows into one bill per (calendar date, party id) pair. Each group only
             // yields a date and a party reloaded from the database; the group's rows are picked
             // again below.
-            IEnumerable<AccountingPOSBodyDataNew> v = _viewModel._bodyDataSource.GroupBy(t => new { t.DateAsString, t.Party.Id }).Select(grp =>
+            IEnumerable<AccountingPOSBodyDataNew> v = _viewModel._bodyDataSource.GroupBy(t => new { Day = Convert.ToDateTime(t.Date).Date, t.Party.Id }).Select(grp =>
               new AccountingPOSBodyDataNew(_viewModel)
               {
-                  Date = Convert.ToDateTime(grp.Key.DateAsString),
+                  Date = grp.Key.Day,
                   Party = lh.GetMasterDataFromDataBaseUsingMstId(grp.Key.Id.ToString()),
               });
 
@@ -693,7 +693,7 @@ namespace RalbeFen
                         #region Rate Smaller Than or Equal to MRP
                         if (LoginUserOptions.DoNotAllowIfRateGreaterThanMRP)
                         {
-                            if (item.Rate <= item.MRP)
+                            if (item.MRP == 0 || item.Rate <= item.MRP)
                             {
                                 retVal = true;
                             }
