@@ -229,7 +229,7 @@ namespace RalbeFen
                                 // headers are matched by text from the ColumnName values in the
                                 // column configuration, so renaming a column there breaks this
                                 // navigation.
-                                if (tableView.FocusedColumn.Header.ToString() != "C S R" && tableView.FocusedColumn.Header.ToString() != "QNew Sales Rate")
+                                if (tableView.FocusedColumn.Header.ToString() != "C S R" && tableView.FocusedColumn.Header.ToString() != "New Sales Rate")
                                 {
                                     // "Balance Qty" gets its own routing: forward focus from it
                                     // goes to "New Sales Rate".
@@ -635,7 +635,7 @@ namespace RalbeFen
         {
             foreach (DevExpGridTextColumn item in dynamicReport.dgReport.Columns)
             {
-                if (item.FieldName == "NewSalesRate")
+                if (item.FieldName == "NewSaleRate")
                 {
                     item.ReadOnly = false;
                 }
@@ -815,8 +815,8 @@ namespace RalbeFen
             // showing the old summary object.
             spOptions.DataContext = _viewModel._summaryData;
             dynamicReport.dgReport.ItemsSource = null;
-            dynamicReport.dgReport.ItemsSource = classList; ;
             classList.Clear();
+            dynamicReport.dgReport.ItemsSource = classList; ;
         }
         private void ClearandAddNewRowForReportDataGrid()
         {

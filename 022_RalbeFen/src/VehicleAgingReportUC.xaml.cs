@@ -502,14 +502,14 @@ using TransType = TalleTor.LandevelEnums.TransType;
         }
 
         /// <summary>
-        /// The grid is bound to classList, and that same list is then emptied.
+        /// classList is emptied before the grid is bound to it again.
         /// </summary>
         private void ClearReportData()
         {
             spOptions.DataContext = _summaryData;
             dynamicReport.dgReport.ItemsSource = null;
-            dynamicReport.dgReport.ItemsSource = classList;
             classList.Clear();
+            dynamicReport.dgReport.ItemsSource = classList;
         }
 
         private void ClearandAddNewRowForReportDataGrid()
