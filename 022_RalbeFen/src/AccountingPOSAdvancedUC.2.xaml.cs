@@ -135,7 +135,7 @@ namespace RalbeFen
                                                         // A later scheme for the same product then sees only
                                                         // the units this one did not use.
                                                         originalFreeProdQty = originalFreeProdQty - freeQty;
-                                                        qty = qty - (freeQty * Convert.ToDecimal(xEle1.Attribute("Qty").Value));
+                                                        qty = qty - (freeQty * Convert.ToDecimal(xEle1.Attribute("Qty").Value) / Convert.ToDecimal(xEle1.Attribute("FreeQty").Value));
                                                         availableFreeProdQty = availableFreeProdQty + freeQty;
                                                     }
 
@@ -174,8 +174,8 @@ namespace RalbeFen
                                                             freeQty = 1;
                                                         if (qty < freeQty)
                                                             freeQty = Convert.ToInt32(qty);
-                                                        qty = qty - freeQty - (freeQty * Convert.ToDecimal(xEle1.Attribute("Qty").Value));
-                                                        availableFreeProdQty = availableFreeProdQty + freeQty;
+                                                        qty = qty - (freeQty * Convert.ToDecimal(xEle1.Attribute("FreeQty").Value)) - (freeQty * Convert.ToDecimal(xEle1.Attribute("Qty").Value));
+                                                        availableFreeProdQty = availableFreeProdQty + (freeQty * Convert.ToDecimal(xEle1.Attribute("FreeQty").Value));
                                                     }
 
                                                     dict.Remove(Convert.ToInt64(xEle1.Attribute("ProductId").Value));
@@ -313,7 +313,7 @@ namespace RalbeFen
 
                     // For a barcode-wise scheme, the SKU, PLU and EAN must all match, ignoring
                     // case. A code missing from the scheme is compared as an empty string.
-                    if (sku.ToLower().Equals(data.SKUCode?.ToLower()) && plu.ToLower().Equals(data.PLUCode?.ToLower()) && ean.ToLower().Equals(data.EANCode.ToLower()))
+                    if (sku.ToLower().Equals(data.SKUCode?.ToLower()) && plu.ToLower().Equals(data.PLUCode?.ToLower()) && ean.ToLower().Equals(data.EANCode?.ToLower()))
                     {
                         data.ApplyNormalSchemes = true;
                         return true;
@@ -370,6 +370,7 @@ namespace RalbeFen
                 {
                     XElement xEle = XElement.Parse(comboSchemeData);
                     bool validated = false;
+                    bool comboFailed = false;
                     Dictionary<long, decimal> dict = new Dictionary<long, decimal>();
                     foreach (XElement xele in xEle.Elements())
                     {
@@ -387,32 +388,35 @@ namespace RalbeFen
                                 if (xEle2.Attribute("ProductId") != null && xEle2.Attribute("Qty") != null && xEle2.Attribute("Discount") != null)
                                 {
                                     int transactionId = 0;
-                                    // transactionId is filled by the call. A non-positive id with
+                                    // transactionId is filled by the call. A non-positive id or
                                     // too little quantity fails the combo. The break leaves the
                                     // remaining products of this element unchecked.
                                     decimal availableQty = GetAvailbleQtyForComboSchemes(xEle2, out transactionId);
-                                    if (transactionId <= 0 && availableQty < Convert.ToDecimal(xEle2.Attribute("Qty").Value))
+                                    if (transactionId <= 0 || availableQty < Convert.ToDecimal(xEle2.Attribute("Qty").Value))
                                     {
                                         validated = false;
+                                        comboFailed = true;
                                         break;
                                     }
                                     else
                                     {
                                         validated = true;
-                                        // Add throws if the same ProductId appears twice. The
-                                        // empty catch then ends all combo processing for the bill.
-                                        dict.Add(Convert.ToInt64(xEle2.Attribute("ProductId").Value), availableQty);
+                                        // A ProductId listed twice keeps a single entry with its
+                                        // available quantity.
+                                        dict[Convert.ToInt64(xEle2.Attribute("ProductId").Value)] = availableQty;
                                     }
                                 }
                             }
                         }
-                        if (validated && dict != null && dict.Count() > 0)
+                        if (validated && !comboFailed && dict != null && dict.Count() > 0)
                         {
                             Dictionary<long, decimal> comboSchemeQtyDict = new Dictionary<long, decimal>();
                             // Each pass takes one set's Qty off every product. The loop stops once
-                            // any product reaches zero, that is, when no further full set is left.
+                            // any product reaches zero, that is, when no further full set is left, or
+                            // once a pass takes nothing off.
                             while (!dict.Values.Contains(0))
                             {
+                                decimal sumBefore = dict.Values.Sum();
                                 foreach (XElement comboEle in xEle.Elements().Elements())
                                 {
                                     int selectAll = 0; bool isAvailable = false;
@@ -466,6 +470,8 @@ namespace RalbeFen
                                         }
                                     }
                                 }
+                                if (dict.Values.Sum() >= sumBefore)
+                                    break;
                             }
                             if (comboSchemeQtyDict.Sum(x => x.Value) != 0)
                             {
@@ -473,12 +479,12 @@ namespace RalbeFen
                                 {
                                     decimal qty = comboSchemeQtyDict.Where(x => x.Key.Equals(data.Product.Id)).Sum(x => x.Value); 
                                     decimal discount = 0;
-                                    foreach (var xEle1 in xEle.Elements().Elements())
+                                    foreach (var xEle1 in xEle.Elements().Elements().Elements())
                                     {
                                         // The discount comes from the first element that names
                                         // this product. If two combos list the same product, the
                                         // earlier one's Discount is used.
-                                        if (xEle1.Attribute("ProductId").Value.Equals(data.Product.Id.ToString()))
+                                        if ((string)xEle1.Attribute("ProductId") == data.Product.Id.ToString())
                                         {
                                             discount = Convert.ToDecimal(xEle1.Attribute("Discount").Value);
                                             break;
