@@ -55,11 +55,11 @@ namespace RalbeFen
                 // code.
                 qty = _viewModel._bodyDataSource.Where(x => x.Product.Id.Equals(productId) &&
                     x.SKUCode.ToLower().Equals(skuCode.ToLower()) &&
-                    x.EANCode.ToLower().Equals(eanCode.ToLower()) &&
+                    eanCode.ToLower().Equals(x.EANCode?.ToLower()) &&
                     x.PLUCode.ToLower().Equals(pluCode.ToLower()) && x.FreeQtyGiven == false).Sum(x => x.Qty);
                 freeQty = _viewModel._bodyDataSource.Where(x => x.Product.Id.Equals(productId) &&
                     x.SKUCode.ToLower().Equals(skuCode.ToLower()) &&
-                    x.EANCode.ToLower().Equals(eanCode.ToLower()) &&
+                    eanCode.ToLower().Equals(x.EANCode?.ToLower()) &&
                     x.PLUCode.ToLower().Equals(pluCode.ToLower()) && x.FreeQtyGiven == true).Sum(x => x.TempFreeQty);
                 availableQty = qty + freeQty;
                 // The Select assigns ApplyComboSchemes = true on every matching line. ToList
@@ -67,7 +67,7 @@ namespace RalbeFen
                 // with a plain Count() would stop the flags being set.
                 count = _viewModel._bodyDataSource.Where(x => x.Product.Id.Equals(productId) &&
                     x.SKUCode.ToLower().Equals(skuCode.ToLower()) &&
-                    x.EANCode.ToLower().Equals(eanCode.ToLower()) &&
+                    eanCode.ToLower().Equals(x.EANCode?.ToLower()) &&
                     x.PLUCode.ToLower().Equals(pluCode.ToLower())).Select(x => x.ApplyComboSchemes = true).ToList().Count();
             }
             else
@@ -358,14 +358,14 @@ namespace RalbeFen
                                                                     if (DiscPercentage > decimal.Zero)
                                                                     {
                                                                         // The discount is worked out on the leftover
-                                                                        // quantity alone and replaces the line's earlier
+                                                                        // quantity alone and is added to the line's earlier
                                                                         // Disc.
-                                                                        data.Disc = Math.Round(data.TempFreeQty * data.Rate * (Convert.ToDecimal(xele2.Attribute("DiscPercentage").Value) / 100), 2);
+                                                                        data.Disc = data.Disc + Math.Round(data.TempFreeQty * data.Rate * (Convert.ToDecimal(xele2.Attribute("DiscPercentage").Value) / 100), 2);
                                                                     }
                                                                     else
                                                                     {
                                                                         decimal reqRatio = data.TempFreeQty / reqQty;
-                                                                        data.Disc = reqRatio * Disc;
+                                                                        data.Disc += reqRatio * Disc;
                                                                     }
                                                                     currentValue -= data.TempFreeQty;
                                                                     // TempFreeQty is cleared after it is subtracted from
@@ -439,10 +439,8 @@ namespace RalbeFen
                     eanCode = xele.Attribute("EANCode").Value;
                 if (xele.Attribute("PLUCode") != null)
                     pluCode = xele.Attribute("PLUCode").Value;
-                // Only the rule's codes are lower-cased for SKU and PLU, while the EAN comparison
-                // lower-cases both sides. A line whose SKU or PLU holds upper-case letters
-                // therefore does not match.
-                if (skuCode.ToLower().Equals(data.SKUCode) && pluCode.ToLower().Equals(data.PLUCode) && eanCode.ToLower().Equals(data.EANCode.ToLower()))
+                // SKU, PLU and EAN comparisons lower-case both sides, so case is ignored.
+                if (skuCode.ToLower().Equals(data.SKUCode?.ToLower()) && pluCode.ToLower().Equals(data.PLUCode?.ToLower()) && eanCode.ToLower().Equals(data.EANCode?.ToLower()))
                 {
                     data.ApplyDiscSchemes = true;
                     return true;
