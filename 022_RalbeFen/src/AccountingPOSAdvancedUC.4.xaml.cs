@@ -519,7 +519,7 @@ namespace RalbeFen
                     string dchResult = dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.SP_UI_CS_TRANSACTION_DATASET_SELECT.ToString(), xel, TalleTor.LandevelEnums.TransType.TRNSTYP_ACCT_POS_ADV_HOLD_TRANSACTION.ToString());
                     // The field voucherNo is overwritten with the parsed response. A non-numeric
                     // response or a value of zero counts as failure.
-                    result = Int32.TryParse(dchResult, out voucherNo);
+                    result = Int32.TryParse(dchResult, out voucherNo) && voucherNo > 0;
                     if (result && voucherNo > 0)
                     {
                         string voucherSeriesNoWithChar = vdh.GetVoucherSeriesNoWithCharacter(_viewModel._headerData.VoucherSeries, _viewModel._headerData.VoucherNo);
