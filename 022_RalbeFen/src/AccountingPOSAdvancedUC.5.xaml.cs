@@ -293,7 +293,7 @@ namespace RalbeFen
                         ShowingFocusOnRecentlyAddedProduct(_viewModel._bodyDataSource.IndexOf(temp[0]));
 
                     }
-                    else if ((temp[0].Qty + data.QtyIssued) <= data.AvailableQty)
+                    else if ((temp[0].Qty + 1) <= data.AvailableQty)
                     {
                         temp[0].Qty = temp[0].Qty + 1;
 
@@ -491,13 +491,16 @@ namespace RalbeFen
         /// </summary>
         private void ImportFromExcelProcess()
         {
+            Microsoft.Office.Interop.Excel.Application excel = null;
+            Microsoft.Office.Interop.Excel.Workbook workbook = null;
+            bool closed = false;
             try
             {
                 string path = ih.OpenDialogBox();
                 if (!string.IsNullOrEmpty(path))
                 {
-                    Microsoft.Office.Interop.Excel.Application excel = new Microsoft.Office.Interop.Excel.Application();
-                    Microsoft.Office.Interop.Excel.Workbook workbook = excel.Workbooks.Open(path);
+                    excel = new Microsoft.Office.Interop.Excel.Application();
+                    workbook = excel.Workbooks.Open(path);
                     foreach (Microsoft.Office.Interop.Excel.Worksheet worksheet in workbook.Worksheets)
                     {
                         if (worksheet.Name == dgBody.Name.ToString())
@@ -522,6 +525,7 @@ namespace RalbeFen
                         {
                             workbook.Close(true, Type.Missing, Type.Missing);
                             excel.Quit();
+                            closed = true;
                             break;
                         }
                     }
@@ -530,6 +534,15 @@ namespace RalbeFen
             catch (Exception ex)
             {
                 msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, ex.Message);
+            }
+            finally
+            {
+                if (!closed && excel != null)
+                {
+                    if (workbook != null)
+                        workbook.Close(false, Type.Missing, Type.Missing);
+                    excel.Quit();
+                }
             }
         }
 
