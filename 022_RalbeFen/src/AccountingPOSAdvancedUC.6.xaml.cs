@@ -541,7 +541,7 @@ namespace RalbeFen
             if (!e.IsUp && !e.IsRepeat && (e.Key == Key.Return || e.Key == Key.Tab) &&
                 !(e.KeyboardDevice.Modifiers == ModifierKeys.Shift))
             {
-                if (_viewModel._headerData.ShortDesc.Id > 0 && _viewModel._headerData.StorageBin != null && _viewModel._headerData.StorageBin.Id > 0)
+                if (_viewModel._headerData.ShortDesc != null && _viewModel._headerData.ShortDesc.Id > 0 && _viewModel._headerData.StorageBin != null && _viewModel._headerData.StorageBin.Id > 0)
                 {
                     XElement BarcodeXele = sth.BarcodeDataAddedtoBodyByEnteringProductName(this._viewModel._headerData.ShortDesc.Name, _viewModel._headerData.StorageBin, _fmData.MenuItemId);
 
