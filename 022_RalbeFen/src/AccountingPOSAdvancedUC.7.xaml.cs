@@ -68,6 +68,7 @@ namespace RalbeFen
                 if (!string.IsNullOrEmpty(schemeData) && _viewModel._bodyDataSource.Count() > 0)
                 {
                     var productqty = new Dictionary<long, decimal>();
+                    var crossProducts = new HashSet<long>();
                     var xDocument = XElement.Parse(schemeData);
                     foreach (var xele in xDocument.Elements())
                     {
@@ -79,6 +80,11 @@ namespace RalbeFen
                             int issameProduct = Convert.ToInt32(xele.Attribute("IsSameProduct").Value);
                             long freeProduct = Convert.ToInt64(xele.Attribute("FreeProduct").Value);
                             decimal freeQty = Convert.ToDecimal(xele.Attribute("FreeQty").Value);
+                            if (issameProduct == 0)
+                            {
+                                crossProducts.Add(productId);
+                                crossProducts.Add(freeProduct);
+                            }
                             foreach (var data in _viewModel._bodyDataSource)
                             {
                                 // Lines holding a combo discount are left alone. This protects
@@ -101,6 +107,15 @@ namespace RalbeFen
                                     }
                                 }
                             }
+                        }
+                    }
+                    foreach (var data in _viewModel._bodyDataSource)
+                    {
+                        if (!data.Iscomboapplied && !data.IsNCApplied && crossProducts.Contains(data.Product.Id))
+                        {
+                            decimal value;
+                            productqty.TryGetValue(data.Product.Id, out value);
+                            productqty[data.Product.Id] = value + data.Qty;
                         }
                     }
                     if (productqty != null && productqty.Count() > 0)
@@ -127,7 +142,7 @@ namespace RalbeFen
                                             if (freeproductQty < computedqty)
                                                 computedqty = Convert.ToInt32(freeproductQty);
                                             freeproductQty = freeproductQty - computedqty;
-                                            productQty = productQty - (computedqty * Convert.ToDecimal(xele.Attribute("Qty").Value));
+                                            productQty = productQty - (computedqty * Convert.ToDecimal(xele.Attribute("Qty").Value) / Convert.ToDecimal(xele.Attribute("FreeQty").Value));
                                             freeproductQty1 = freeproductQty1 + computedqty;
                                         }
                                         productqty.Remove(Convert.ToInt64(xele.Attribute("FreeProduct").Value));
@@ -152,8 +167,8 @@ namespace RalbeFen
                                                 computedqty = 1;
                                             if (productQty < computedqty)
                                                 computedqty = Convert.ToInt32(productQty);
-                                            productQty = productQty - (computedqty) - (computedqty * Convert.ToDecimal(xele.Attribute("Qty").Value));
-                                            freeproductQty1 = freeproductQty1 + computedqty;
+                                            productQty = productQty - (computedqty * Convert.ToDecimal(xele.Attribute("FreeQty").Value)) - (computedqty * Convert.ToDecimal(xele.Attribute("Qty").Value));
+                                            freeproductQty1 = freeproductQty1 + (computedqty * Convert.ToDecimal(xele.Attribute("FreeQty").Value));
                                         }
                                         productqty.Remove(Convert.ToInt64(xele.Attribute("ProductId").Value));
                                         productqty.Add(Convert.ToInt64(xele.Attribute("ProductId").Value), productQty);
