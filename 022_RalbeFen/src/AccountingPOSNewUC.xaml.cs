@@ -135,10 +135,10 @@ namespace RalbeFen
                 // update refreshes it.
                 if (!isReposting && !isAdhocSales)
                     RefreshTransaction();
-                // These flags apply to one update only. After a successful update, isReposting is
-                // cleared and isAdhocSales is set to true for the next call.
+                // These flags apply to one update only. After a successful update, isReposting and
+                // isAdhocSales are both cleared for the next call.
                 isReposting = false;
-                isAdhocSales = true;
+                isAdhocSales = false;
             }
             return id;
         }    
@@ -436,7 +436,7 @@ namespace RalbeFen
                 XElement xelmTrans = new XElement("Voucher");
                 XElement xelmVoucherData = new XElement("VoucherData", new XAttribute("POSReturnMenuItemId", Convert.ToInt32(MenuItemId.AccPOSReturn)),
                     new XAttribute("VS", voucherSeries_Edit), new XAttribute("VN", voucherNo_Edit));
-                xelmVoucherData.Add(new XAttribute("MenuItemId", Convert.ToInt32(MenuItemId.AccPOS)));
+                xelmVoucherData.Add(new XAttribute("MenuItemId", isBaseMenu ? _fmData.BaseMenuItemId : Convert.ToInt32(MenuItemId.AccPOS)));
                 xelmTrans.Add(xelmVoucherData);
                 string status = _viewModel.dch.GetResultFromDataBase(SPName.USP_SEL_Fusil_AccPOS_Edit.ToString(), xelmTrans, TransType.Dispatch_Text.ToString());
                 if (!string.IsNullOrEmpty(status))
