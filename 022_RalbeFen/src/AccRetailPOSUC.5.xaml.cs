@@ -90,7 +90,7 @@ namespace RalbeFen
 
                 // The database result is parsed into the voucherNo field. The hold counts as saved
                 // only for a positive number.
-                isValid = int.TryParse(result, out voucherNo);
+                isValid = int.TryParse(result, out voucherNo) && voucherNo > 0;
                 if (isValid && voucherNo > 0)
                 {
                     // The message shows the header series and number that were picked in the hold
@@ -753,9 +753,9 @@ namespace RalbeFen
                 else
                 {
                     msh.MessageBox(MessageType.Success, "Please enter valid Voucher No");
-                    // When no voucher is found, PrintTransaction is called and the method returns
-                    // false.
-                    PrintTransaction();
+                    // When no voucher is found, the reprint dialog opens again and the method
+                    // returns false.
+                    ReprintTransaction();
                 }
             }
             catch (Exception ex)

@@ -96,12 +96,11 @@ namespace RalbeFen
                 if (couponsUC._couponsDataSource.Sum(x => x.Total) <= (_viewModel._summaryData.BillValue - _viewModel._summaryData.RedimValue -
                     _viewModel._summaryData.CreditVoucherAmount - _viewModel._summaryData.ExchangeAmount))
                 {
-                    // The bill's coupon list is emptied before the dialog's own validation runs,
-                    // so if that validation fails the bill is left with no coupons rather than its
-                    // earlier set.
-                    _viewModel._couponsDataSource.Clear();
+                    // The bill's coupon list is emptied only after the dialog's own validation
+                    // passes, so a failed validation keeps its earlier set.
                     if (couponsUC.Validation())
                     {
+                        _viewModel._couponsDataSource.Clear();
                         foreach (CouponsBodyData bodyData in couponsUC._couponsDataSource)
                         {
                             // Each row is copied into a new object so later edits in the dialog's
@@ -115,10 +114,10 @@ namespace RalbeFen
                             data.CouponAccount = bodyData.CouponAccount;
                             _viewModel._couponsDataSource.Add(data);
                         }
+                        // Totals are refreshed and the window closed once validation has passed.
+                        _viewModel.UpdateCouponsData();
+                        couponsUC.win.Close();
                     }
-                    // Totals are refreshed and the window closed whether or not validation passed.
-                    _viewModel.UpdateCouponsData();
-                    couponsUC.win.Close();
                 }
                 else
                 {
@@ -171,6 +170,11 @@ namespace RalbeFen
         {
             // The voucher series is built from branch, party, executive and voucher type, so all
             // four must be set before holding.
+            if (_viewModel._headerData.Party == null)
+            {
+                msh.MessageBox(MessageType.Information, "Please enter the required Fields in Header.");
+                return;
+            }
             _viewModel._headerData.VoucherSeries = new VoucherHelper().GetAdvancedVoucherSeries(_fmData.MenuItemId, _viewModel._headerData.Date,
               _viewModel._headerData.Branch.VoucherSeriesText, _viewModel._headerData.Party.VoucherSeriesText, _viewModel._headerData.Executive.VoucherSeriesText,
               _viewModel._headerData.VoucherType.VoucherSeriesText, string.Empty, string.Empty, _viewModel._headerData.ManualVoucher, _voucherSeries);
@@ -231,8 +235,8 @@ namespace RalbeFen
                 string sresult = dch.GetResultFromDataBase(SPName.SpSaveTransactions.ToString(), dataXml, TransType.Save.ToString());
                 // The stored procedure's result is read as the saved voucher number; a non-numeric
                 // or non-positive result counts as failure.
-                result = int.TryParse(sresult, out voucherNo);
-                if (result && voucherNo > 0)
+                result = int.TryParse(sresult, out voucherNo) && voucherNo > 0;
+                if (result)
                 {
                     string salesBillNo = vsd.GetVoucherSeriesNoWithCharacter(_viewModel._headerData.VoucherSeries, _viewModel._headerData.VoucherNo);
                     msh.MessageBox(MessageType.Information, "Transaction saved successfully with VoucherNo " + salesBillNo);

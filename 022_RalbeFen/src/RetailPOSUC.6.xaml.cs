@@ -26,7 +26,7 @@ namespace RalbeFen
     {
         /// <summary>
         /// Saves the current sale as a held transaction under the hold menu item; returns true only
-        /// when the database call returns a number, even if that number is zero or negative.
+        /// when the database call returns a positive number.
         /// </summary>
         private bool SaveHoldedTransaction()
         {
@@ -44,7 +44,7 @@ namespace RalbeFen
 
                 // voucherNo is a field, so a failed parse leaves it at zero and a non-numeric
                 // result counts as not saved.
-                saved = int.TryParse(resultStr, out voucherNo);
+                saved = int.TryParse(resultStr, out voucherNo) && voucherNo > 0;
 
                 if (saved && voucherNo > 0)
                 {
