@@ -114,9 +114,8 @@ namespace RalbeFen
                     {
                         Dictionary<long, decimal> schemeData = new Dictionary<long, decimal>();
                         // Every matched product key is removed in the first pass over the entries.
-                        // If bodyData holds a product with no entry that has both ProductId and
-                        // Qty, or only under an entry whose branch fails, the key is never removed
-                        // and this loop never ends.
+                        // Keys left after that pass have no usable entry and are dropped, so the
+                        // loop ends after one pass.
                         while (bodyData.Count() > 0)
                         {
                             foreach (XElement xmele in discElement.Elements().Elements())
@@ -161,6 +160,7 @@ namespace RalbeFen
                                     }
                                 }
                             }
+                            bodyData.Clear();
                         }
 
                         if (schemeData != null && schemeData.Count() > 0)
@@ -245,10 +245,9 @@ namespace RalbeFen
                                                                 {
                                                                     if (data.DiscRate > 0)
                                                                         data.TemporaryDiscRate = data.DiscRate;
-                                                                    // This assignment replaces the line's earlier Disc
-                                                                    // with the amount for the uncovered units only,
-                                                                    // while the branch below adds to Disc.
-                                                                    data.Disc = Math.Round(((data.TempFreeQty * data.Rate) * Convert.ToDecimal(xele.Attribute("DiscPercentage").Value)) / 100, 2);
+                                                                    // This adds the amount for the uncovered units to
+                                                                    // the line's earlier Disc, as the branch below does.
+                                                                    data.Disc = data.Disc + (Math.Round(((data.TempFreeQty * data.Rate) * Convert.ToDecimal(xele.Attribute("DiscPercentage").Value)) / 100, 2));
                                                                     qry = qry - data.TempFreeQty;
                                                                     data.TempFreeQty = 0;
                                                                     schemeData.Remove(data.Product.Id);
