@@ -239,7 +239,7 @@ namespace RalbeFen
                                         // unit, whatever quantity was actually added.
                                         if (sameData != null && sameData.Count > 0)
                                         {
-                                            if (!((!mstBaseUnit.IsSerialNoProduct.Equals(Convert.ToInt64(BarcodeTypeId.Serial)) || !mstBaseUnit.IsSerialNoProduct.Equals(Convert.ToInt64(BarcodeTypeId.IMEI))) && sameData[0].Qty >= _viewModel._articlesData.AvailableQty))
+                                            if (!((!mstBaseUnit.IsSerialNoProduct.Equals(Convert.ToInt64(BarcodeTypeId.Serial)) && !mstBaseUnit.IsSerialNoProduct.Equals(Convert.ToInt64(BarcodeTypeId.IMEI))) && sameData[0].Qty >= _viewModel._articlesData.AvailableQty))
                                             {
                                                 sameData[0].Qty = sameData[0].Qty - 1;
                                             }
@@ -284,7 +284,7 @@ namespace RalbeFen
 
                                     if (sameData != null && sameData.Count > 0)
                                     {
-                                        if (!((!mstBaseUnit.IsSerialNoProduct.Equals(Convert.ToInt64(BarcodeTypeId.Serial)) || !mstBaseUnit.IsSerialNoProduct.Equals(Convert.ToInt64(BarcodeTypeId.IMEI))) && sameData[0].Qty >= _viewModel._articlesData.AvailableQty))
+                                        if (!((!mstBaseUnit.IsSerialNoProduct.Equals(Convert.ToInt64(BarcodeTypeId.Serial)) && !mstBaseUnit.IsSerialNoProduct.Equals(Convert.ToInt64(BarcodeTypeId.IMEI))) && sameData[0].Qty >= _viewModel._articlesData.AvailableQty))
                                         {
                                             sameData[0].Qty = sameData[0].Qty - 1;
                                         }
