@@ -202,9 +202,8 @@ namespace RalbeFen
         private void ClearValuesOfLoyalityPoints(bool fromCard)
         {
             comboParty.IsEnabled = true;
-            // The points are reset only when all three values are nonzero; if any one is zero, all
-            // three keep their values.
-            if (_viewModel._summaryData.AvailableLoyalityPoints != 0 && _viewModel._summaryData.RedimLoyalityPoints != 0 && _viewModel._summaryData.RedimValue != 0)
+            // The points are reset when any of the three values is nonzero.
+            if (_viewModel._summaryData.AvailableLoyalityPoints != 0 || _viewModel._summaryData.RedimLoyalityPoints != 0 || _viewModel._summaryData.RedimValue != 0)
             {
                 _viewModel._summaryData.AvailableLoyalityPoints = 0;
                 _viewModel._summaryData.RedimLoyalityPoints = 0;
@@ -489,8 +488,22 @@ namespace RalbeFen
                                     _viewModel._bodyDataSource.Remove(pData);
                                     // Renumbers the row headers after removal.
                                     DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._bodyDataSource.Count);
+                                    _viewModel.beforeEditingList.Add(pData);
                                     msh.MessageBox(MessageType.Warning, "Row deleted successfully");
                                     _viewModel.UpdateSummaryData();
+                                    _viewModel.DoNotAllowDuplicateProductsInSales();
+                                    _viewModel._headerData.GetDiscRateUsingDiscStructureProperties();
+                                    if (LoginUserOptions.EnableProductWiseSchemes)
+                                    {
+                                        foreach (AccountingPOSBodyData data in _viewModel._bodyDataSource)
+                                        {
+                                            _viewModel.ApplyDiscSchemes(data);
+                                            _viewModel.ApplyQtyBaseDiscSchemes(data);
+                                            _viewModel.ApplyComboSchemes(data);
+                                            _viewModel.ApplyLeastMRPDiscSchemes(data);
+                                            _viewModel.ApplyFixedRateDiscSchemes(data);
+                                        }
+                                    }
                                 }
 
                             }

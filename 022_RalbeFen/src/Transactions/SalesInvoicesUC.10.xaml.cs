@@ -69,9 +69,8 @@ namespace RalbeFen.Transactions
             // Re-enables the party combo so a customer can be picked by hand once the loyalty
             // details are cleared.
             comboParty.IsEnabled = true;
-            // Points are zeroed only when available, redeemed and redeemed value are all non-zero;
-            // if any one of them is already zero, the other two keep their values.
-            if (_viewModel._footerData.AvailableLoyalityPoints != 0.00M && _viewModel._footerData.RedimLoyalityPoints != 0.00M && _viewModel._footerData.RedimValue != 0.00M)
+            // Points are zeroed when any of available, redeemed and redeemed value is non-zero.
+            if (_viewModel._footerData.AvailableLoyalityPoints != 0.00M || _viewModel._footerData.RedimLoyalityPoints != 0.00M || _viewModel._footerData.RedimValue != 0.00M)
             {
                 _viewModel._footerData.AvailableLoyalityPoints = 0.00M;
                 _viewModel._footerData.RedimLoyalityPoints = 0.00M;
