@@ -139,13 +139,13 @@ namespace RalbeFen
 
             bool schemeExists = false;
 
-            List<AccountingPOSBodyData> bodyDataList = _viewModel._bodyDataSource.Where(x => x.Brand.Id.Equals(data.Brand.Id) && x.Scheme != null && x.Scheme.Id > 0).ToList();
+            List<AccountingPOSBodyData> bodyDataList = _viewModel._bodyDataSource.Where(x => x.Brand.Id.Equals(data.Brand.Id) && x.Scheme != null && x.Scheme.Id > 0 && x.Scheme.Id == data.Scheme.Id).ToList();
 
             if (bodyDataList != null && bodyDataList.Count > 0)
             {
-                // The quantity is summed over every grid row of the same brand that has any scheme
-                // selected, not only rows with this scheme. Adding or removing such a row can
-                // therefore move every row of the brand into a different tier.
+                // The quantity is summed over every grid row of the same brand that has this
+                // scheme selected. Adding or removing such a row can therefore move every such
+                // row of the brand into a different tier.
                 decimal totalQty = bodyDataList.Sum(x => x.Qty);
 
                 if (totalQty > 0)
@@ -197,11 +197,11 @@ namespace RalbeFen
                 }
 
                 // The result is written to every matching row, not just the row that changed, so
-                // all rows of the brand always share one rate. When the rate is positive, Disc is
-                // left as it was.
+                // all rows of the brand with this scheme always share one rate. When the rate is
+                // positive, Disc is left as it was.
                 foreach (AccountingPOSBodyData bodyData in _viewModel._bodyDataSource)
                 {
-                    if (bodyData.Brand.Id.Equals(data.Brand.Id) && bodyData.Scheme != null && bodyData.Scheme.Id > 0)
+                    if (bodyData.Brand.Id.Equals(data.Brand.Id) && bodyData.Scheme != null && bodyData.Scheme.Id > 0 && bodyData.Scheme.Id == data.Scheme.Id)
                     {
                         bodyData.DiscRate = schemeRate;
 
@@ -226,11 +226,11 @@ namespace RalbeFen
 
             bool schemeExists = false;
 
-            List<AccountingPOSBodyData> bodyDataList = _viewModel._bodyDataSource.Where(x => x.Category.Id.Equals(data.Category.Id) && x.Scheme != null && x.Scheme.Id > 0).ToList();
+            List<AccountingPOSBodyData> bodyDataList = _viewModel._bodyDataSource.Where(x => x.Category.Id.Equals(data.Category.Id) && x.Scheme != null && x.Scheme.Id > 0 && x.Scheme.Id == data.Scheme.Id).ToList();
 
             if (bodyDataList != null && bodyDataList.Count > 0)
             {
-                // The quantity is summed over every grid row of the same category that has any
+                // The quantity is summed over every grid row of the same category that has this
                 // scheme selected. The tier is then chosen from the highest threshold down, in the
                 // same way as the brand-wise method.
                 decimal totalQty = bodyDataList.Sum(x => x.Qty);
@@ -275,12 +275,12 @@ namespace RalbeFen
                     }
                 }
 
-                // Every row of the category gets the same rate, or the fixed value when the rate
-                // is zero or below. When no tier is met, both are zero and the category's scheme
+                // Every row of the category with this scheme gets the same rate, or the fixed value
+                // when the rate is zero or below. When no tier is met, both are zero and the scheme
                 // discount is cleared.
                 foreach (AccountingPOSBodyData bodyData in _viewModel._bodyDataSource)
                 {
-                    if (bodyData.Category.Id.Equals(data.Category.Id) && bodyData.Scheme != null && bodyData.Scheme.Id > 0)
+                    if (bodyData.Category.Id.Equals(data.Category.Id) && bodyData.Scheme != null && bodyData.Scheme.Id > 0 && bodyData.Scheme.Id == data.Scheme.Id)
                     {
                         bodyData.DiscRate = schemeRate;
 

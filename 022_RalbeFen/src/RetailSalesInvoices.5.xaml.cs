@@ -197,10 +197,10 @@ namespace RalbeFen
             decimal dRate = new decimal();
             decimal dVal = new decimal();
             bool rateExists = false;
-            // Lines are grouped by category id, counting only lines with a scheme chosen. Their
+            // Lines are grouped by category id, counting only lines with this scheme chosen. Their
             // quantities are summed, so the tier depends on the whole invoice and not only on the
             // line that changed.
-            var productItemsList = _viewModel._bodyDataSource.Where(x => x.ProductCategory.Id.Equals(data.ProductCategory.Id) && x.Scheme.Id > 0).ToList();
+            var productItemsList = _viewModel._bodyDataSource.Where(x => x.ProductCategory.Id.Equals(data.ProductCategory.Id) && x.Scheme.Id > 0 && x.Scheme.Id == data.Scheme.Id).ToList();
             if (productItemsList != null && productItemsList.Count > 0)
             {
                 var totQty = productItemsList.Sum(x => x.Qty);
@@ -253,7 +253,7 @@ namespace RalbeFen
                 //apply
                 foreach (var item in _viewModel._bodyDataSource)
                 {
-                    if (item.ProductCategory.Id.Equals(data.ProductCategory.Id) && item.Scheme.Id > 0)
+                    if (item.ProductCategory.Id.Equals(data.ProductCategory.Id) && item.Scheme.Id > 0 && item.Scheme.Id == data.Scheme.Id)
                     {
                         // Disc is assigned only when the rate is zero or less. With a positive
                         // rate, the line's Disc is not set here.
@@ -275,7 +275,7 @@ namespace RalbeFen
             bool rateExists = false;
             // This follows the same tier rules as the category version, with lines grouped by
             // product base id.
-            var productItemsList = _viewModel._bodyDataSource.Where(x => x.Product.BaseData.Id.Equals(data.Product.BaseData.Id) && x.Scheme.Id > 0).ToList();
+            var productItemsList = _viewModel._bodyDataSource.Where(x => x.Product.BaseData.Id.Equals(data.Product.BaseData.Id) && x.Scheme.Id > 0 && x.Scheme.Id == data.Scheme.Id).ToList();
             if (productItemsList != null && productItemsList.Count > 0)
             {
                 var totQty = productItemsList.Sum(x => x.Qty);
@@ -314,7 +314,7 @@ namespace RalbeFen
                 //apply
                 foreach (var item in _viewModel._bodyDataSource)
                 {
-                    if (item.Product.BaseData.Id.Equals(data.Product.BaseData.Id) && item.Scheme.Id > 0)
+                    if (item.Product.BaseData.Id.Equals(data.Product.BaseData.Id) && item.Scheme.Id > 0 && item.Scheme.Id == data.Scheme.Id)
                     {
                         item.DiscRate = dRate;
                         if (dRate <= 0)
@@ -334,7 +334,7 @@ namespace RalbeFen
             bool rateExists = false;
             // This follows the same tier rules as the category version, with lines grouped by
             // brand id.
-            var productItemsList = _viewModel._bodyDataSource.Where(x => x.ProductBrand.Id.Equals(data.ProductBrand.Id) && x.Scheme.Id > 0).ToList();
+            var productItemsList = _viewModel._bodyDataSource.Where(x => x.ProductBrand.Id.Equals(data.ProductBrand.Id) && x.Scheme.Id > 0 && x.Scheme.Id == data.Scheme.Id).ToList();
             if (productItemsList != null && productItemsList.Count > 0)
             {
                 var totQty = productItemsList.Sum(x => x.Qty);
@@ -373,7 +373,7 @@ namespace RalbeFen
                 //apply
                 foreach (var item in _viewModel._bodyDataSource)
                 {
-                    if (item.ProductBrand.Id.Equals(data.ProductBrand.Id) && item.Scheme.Id > 0)
+                    if (item.ProductBrand.Id.Equals(data.ProductBrand.Id) && item.Scheme.Id > 0 && item.Scheme.Id == data.Scheme.Id)
                     {
                         item.DiscRate = dRate;
                         if (dRate <= 0)
