@@ -628,15 +628,14 @@ namespace RalbeFen
                                                      }
                                                      else
                                                      {
-                                                         // Unlike the percentage branch, this multiple is not
-                                                         // truncated, so a fixed DiscAmount is scaled by a
-                                                         // fractional ratio. Example: lqty 3, 7 units,
-                                                         // DiscAmount 20 adds 20 * 7 / 3 to Disc. Because it
-                                                         // adds to data.Disc, every call increases the
-                                                         // discount again.
-                                                         decimal multipleCount = (enteredqty / lqty);
+                                                         // As in the percentage branch, this multiple is
+                                                         // truncated to complete threshold multiples.
+                                                         // Example: lqty 3, 7 units, DiscAmount 20 adds
+                                                         // 20 * 2 to _viewModel._articlesData.Disc, so
+                                                         // repeated calls give the same discount.
+                                                         decimal multipleCount = Math.Truncate(enteredqty / lqty);
 
-                                                         data.Disc = data.Disc + Convert.ToDecimal(xele1.Attribute("DiscAmount").Value) * multipleCount;
+                                                         data.Disc = _viewModel._articlesData.Disc + Convert.ToDecimal(xele1.Attribute("DiscAmount").Value) * multipleCount;
                                                      }
                                                  }
                                              }
