@@ -72,10 +72,10 @@ namespace RalbeFen
                                             {
                                                 if (element.Name.ToString() == "FreeProduct")
                                                 {
-                                                    // Sums every line of the product, including lines
-                                                    // already marked FreeQtyGiven and lines of any
+                                                    // Sums every paid line of the product, excluding lines
+                                                    // already marked FreeQtyGiven, across lines of any
                                                     // barcode.
-                                                    var freeQty = _viewModel._bodyDataSource.Where(x => x.Product.Id.Equals(lastProduct.Id)).Sum(x => x.Qty);
+                                                    var freeQty = _viewModel._bodyDataSource.Where(x => x.Product.Id.Equals(lastProduct.Id) && !x.FreeQtyGiven).Sum(x => x.Qty);
 
                                                     if (freeQty >= Convert.ToDecimal(xele.Attribute("Qty").Value))
                                                     {
@@ -118,7 +118,8 @@ namespace RalbeFen
 
                                     if (lstExistGfItms != null && lstExistGfItms.Count > 0)
                                     {
-                                        lstExistGfItms[0].Qty = lstExistGfItms[0].Qty + gfData.Qty;                                                                              
+                                        lstExistGfItms[0].Qty = lstExistGfItms[0].Qty + gfData.Qty;
+                                        lstExistGfItms[0].Disc = lstExistGfItms[0].Qty * lstExistGfItms[0].Rate;
                                     }
                                     else
                                     {
