@@ -347,7 +347,8 @@ namespace RalbeFen
         /// </summary>
         private void dgComboExecutive_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            var dataView = (((DataTable)((ItemsControl)sender).ItemsSource).DefaultView);
+            var itemsSource = ((ItemsControl)sender).ItemsSource;
+            var dataView = (itemsSource as DataView) ?? ((DataTable)itemsSource).DefaultView;
             // The value goes inside '%...%', so the match is a "contains" match; without
             // EscapeLikeValue a typed quote would break the filter expression.
             dataView.RowFilter = string.Format("ExecutiveName LIKE '%{0}%'", EscapeLikeValue(e.Text));
