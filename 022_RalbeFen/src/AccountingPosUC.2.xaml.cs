@@ -880,13 +880,12 @@ namespace RalbeFen
             if (result > 0)
             {
                 SetColorToTheLastVoucherNo();
-                // isAdhocSales is set back to true, not false, after every successful update.
-                // After the first update, later updates on this screen no longer refresh or show
-                // the success message until something else clears it.
+                // isAdhocSales is set back to false after every successful update, so later
+                // updates on this screen refresh and show the success message again.
                 if (!isReposting && !isAdhocSales)
                     RefreshTransaction();
                 isReposting = false;
-                isAdhocSales = true;
+                isAdhocSales = false;
             }
 
             return result;
