@@ -592,10 +592,10 @@ namespace RalbeFen
                 string retDT = dch.GetResultFromDataBase(SPName.spInvGenDetailsReportData.ToString(), vouc_ele, TransType.spInvGenDataForMCPVNo.ToString());
                 if (!string.IsNullOrEmpty(retDT))
                 {
-                    // This clears the copy-voucher list, while the rows are added to
-                    // _multipleDeliveriesDataSource, which is not cleared here. Repeated calls
-                    // therefore add to the earlier delivery rows.
-                    _viewModel._mCPVNObodyDataSource.Clear();
+                    // This clears the delivery list before the rows are added to
+                    // _multipleDeliveriesDataSource, so repeated calls replace the earlier
+                    // delivery rows.
+                    _viewModel._multipleDeliveriesDataSource.Clear();
                     XElement userDetails = XElement.Parse(retDT);
 
                     foreach (XElement xItem in userDetails.Elements())
