@@ -86,7 +86,7 @@ namespace RalbeFen
                     msh.MessageBox(MessageType.Error, "Please enter valid Voucher No");
                     // After an invalid number the reprint entry is reopened. This method itself
                     // still returns false.
-                    PrintTransaction();
+                    ReprintTransaction();
                 }
             }
             catch (Exception ex)
@@ -461,10 +461,9 @@ namespace RalbeFen
 
                         if (LoginUserOptions.DoNotAllowIfRateGreaterThanMRP)
                         {
-                            // This compares Rate to MRP with no test for MRP being 0. A row with
-                            // MRP 0 and any positive Rate is therefore rejected while this option
-                            // is on.
-                            if (body.Rate <= body.MRP)
+                            // An MRP of 0 means no MRP is set, so such a row skips this
+                            // comparison.
+                            if (body.MRP == 0 || body.Rate <= body.MRP)
                             {
                                 result = true;
                             }

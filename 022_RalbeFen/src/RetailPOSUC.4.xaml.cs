@@ -549,7 +549,7 @@ namespace RalbeFen
                         }
                         if (LoginUserOptions.DoNotAllowIfRateGreaterThanMRP)
                         {
-                            if (item.Rate <= item.MRP)
+                            if (item.MRP == 0 || item.Rate <= item.MRP)
                             {
                                 status = true;
                             }
