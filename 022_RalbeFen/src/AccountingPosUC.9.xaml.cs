@@ -423,11 +423,11 @@ namespace RalbeFen
             CustomWindow cwin = new CustomWindow(_chargesDeductionsUC, "Ok", "Close", "Charges Deductions");
             cwin.Width = 900;
             cwin.Height = 400;
-            // Existing charges are passed into the dialog as the same collection, not a copy.
-            // Edits made there change the bill's list even if validation later fails.
+            // Existing charges are passed into the dialog as a copy. The bill's list only takes
+            // the edits when OK is clicked and validation passes.
             if (_viewModel._chargesDeductionDataSource.Count > 0)
             {
-                _chargesDeductionsUC._chargesDeductionDataSource = _viewModel._chargesDeductionDataSource;
+                _chargesDeductionsUC._chargesDeductionDataSource = CopyCharges(_viewModel._chargesDeductionDataSource);
                 _chargesDeductionsUC.dgBody.ItemsSource = _chargesDeductionsUC._chargesDeductionDataSource;
             }
 
@@ -438,10 +438,17 @@ namespace RalbeFen
                 if (_chargesDeductionsUC.Validation())
                 {
                     _viewModel._chargesDeductionDataSource = _chargesDeductionsUC._chargesDeductionDataSource;
+                    // Totals are recalculated only when the edits are accepted.
+                    _viewModel.UpdateChargesDeductionsData();
                 }
-                // Totals are recalculated on OK even when validation fails.
-                _viewModel.UpdateChargesDeductionsData();
             }
+        }
+
+        private static System.Collections.ObjectModel.ObservableCollection<ChargesDeductionData> CopyCharges(System.Collections.ObjectModel.ObservableCollection<ChargesDeductionData> source)
+        {
+            // Rows are rebuilt as the bill's loader builds them, so taxes and totals follow.
+            return new System.Collections.ObjectModel.ObservableCollection<ChargesDeductionData>(source.Select(x => new ChargesDeductionData(x.Date, x.ExchangeRate, x.TaxClass, x.TransactionType, x.TotalQty, x.COTQ)
+            { Account = x.Account, ByValue = x.ByValue, ByQty = x.ByQty, Percentage = x.Percentage, Charges = x.Charges, Deductions = x.Deductions, Executive = x.Executive, LineInfo = x.LineInfo, RefBillNo = x.RefBillNo }));
         }
 
 
