@@ -111,11 +111,11 @@ namespace RalbeFen
                                 tempData = this._viewModel._bodyDataSource.Where(x => x.Product.Id.Equals(product.Id)
                                     && x.Unit.Id.Equals(unit.Id)
                                     && x.Barcode.ToLower().Equals(this._viewModel._headerData.Barcode.ToLower())
-                                    && x.Color.Id.Equals(Convert.ToInt64(dataXEle.Attribute("ColorId").Value))
-                                    && x.Size.Id.Equals(Convert.ToInt64(dataXEle.Attribute("SizeId").Value))
-                                    && x.Rack.Id.Equals(Convert.ToInt64(dataXEle.Attribute("RackId").Value))
-                                    && x.StyleNo.ToLower().Equals(dataXEle.Attribute("StyleNo").Value.ToLower())
-                                    && x.UPLUG.Equals(Convert.ToInt32(dataXEle.Attribute("UPLUG").Value))).ToList();
+                                    && x.Color.Id.Equals(Convert.ToInt64((string)dataXEle.Attribute("ColorId")))
+                                    && x.Size.Id.Equals(Convert.ToInt64((string)dataXEle.Attribute("SizeId")))
+                                    && x.Rack.Id.Equals(Convert.ToInt64((string)dataXEle.Attribute("RackId")))
+                                    && (x.StyleNo ?? string.Empty).ToLower().Equals(((string)dataXEle.Attribute("StyleNo") ?? string.Empty).ToLower())
+                                    && x.UPLUG.Equals(Convert.ToInt32((string)dataXEle.Attribute("UPLUG")))).ToList();
                             }
                         }
                         else

@@ -117,9 +117,10 @@ namespace RalbeFen
                             // expiry, rack, style and so on), so a scan with any differing value
                             // starts a new line. Serial-number style products (SM and size) and
                             // split scans match only on product, unit, barcode, colour and size.
-                            // These lambdas read ColorId, SizeId and the other attributes without
-                            // null checks, so each must be present on the element whenever the
-                            // body already has lines.
+                            // The first and last lambdas read ColorId, SizeId and the other
+                            // attributes without null checks, so each must be present on the
+                            // element whenever the body already has lines. The plain-setup lambda
+                            // treats a missing one as 0 or empty.
                             if (!mstBase.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.BarcodeTypeForSMProd)) && !mstBase.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.BarcodeTypeForSizeProd)) && !isSplit)
                             {
                                 // With SM, garments or footwear enabled, rates, expiry, margin and
@@ -137,9 +138,9 @@ namespace RalbeFen
                                 else
                                 {
                                     data = _viewModel._bodyDataSource.Where(x => x.Product.Id.Equals(product.Id) && x.Unit.Id.Equals(unit.Id) && x.Barcode.ToLower().Equals(_viewModel._articlesData.Barcode.ToLower())
-                                     && x.Color.Id.Equals(Convert.ToInt64(dataXEle.Attribute("ColorId").Value))
-                                     && x.Size.Id.Equals(Convert.ToInt64(dataXEle.Attribute("SizeId").Value))
-                                      && x.Rack.Id.Equals(Convert.ToInt64(dataXEle.Attribute("RackId").Value)) && x.StyleNo.ToLower().Equals(dataXEle.Attribute("StyleNo").Value.ToLower()) && x.UPLUG.Equals(Convert.ToInt32(dataXEle.Attribute("UPLUG").Value))).ToList();
+                                     && x.Color.Id.Equals(Convert.ToInt64((string)dataXEle.Attribute("ColorId")))
+                                     && x.Size.Id.Equals(Convert.ToInt64((string)dataXEle.Attribute("SizeId")))
+                                      && x.Rack.Id.Equals(Convert.ToInt64((string)dataXEle.Attribute("RackId"))) && (x.StyleNo ?? string.Empty).ToLower().Equals(((string)dataXEle.Attribute("StyleNo") ?? string.Empty).ToLower()) && x.UPLUG.Equals(Convert.ToInt32((string)dataXEle.Attribute("UPLUG")))).ToList();
                                 }
                             }
                             else
@@ -156,7 +157,7 @@ namespace RalbeFen
                             if (LoginUserOptions.EnableSchemes)
                             {
                                 if (data != null&&data.Count>0&& !mstBase.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.BarcodeTypeForSMProd)) && !mstBase.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.BarcodeTypeForSizeProd))
-                                    && data[0].Qty >= Convert.ToDecimal(dataXEle.Attribute("Qty").Value)  && LoginUserOptions.DoNotAllowNegativeStock)
+                                    && dataXEle.Attribute("Qty") != null && data[0].Qty >= Convert.ToDecimal(dataXEle.Attribute("Qty").Value)  && LoginUserOptions.DoNotAllowNegativeStock)
                                 {
                                     msh.MessageBox(MessageType.Error, "Already Scanned or Qty exceeded.");
                                     return;
@@ -544,8 +545,8 @@ namespace RalbeFen
         /// <summary>
         /// Shows the quantity popup until it gets a value above 0 that is within balance, or any
         /// value above 0 when negative stock is allowed. Each invalid entry reopens the popup
-        /// recursively. Cancel returns 0, which callers treat as abort. A non-numeric entry makes
-        /// Convert.ToDecimal throw.
+        /// recursively. Cancel returns 0, which callers treat as abort. A non-numeric entry also
+        /// reopens the popup.
         /// </summary>
         private decimal QtyWindowForTonBarcodes(decimal balance, decimal qty)
         {
@@ -553,7 +554,8 @@ namespace RalbeFen
             if (_q._cwin.OKClicked)
             {
 
-                if (Convert.ToDecimal(_q.txtQty.Text) > 0 && (Convert.ToDecimal(_q.txtQty.Text) <= balance || LoginUserOptions.DoNotAllowNegativeStock == false))
+                decimal enteredQty;
+                if (decimal.TryParse(_q.txtQty.Text, out enteredQty) && enteredQty > 0 && (enteredQty <= balance || LoginUserOptions.DoNotAllowNegativeStock == false))
                 {
                     return Convert.ToDecimal(_q.txtQty.Text);
                 }
