@@ -78,7 +78,7 @@ namespace RalbeFen {
                                                             balance = Convert.ToInt32(FreeQty);
                                                         }
                                                         FreeQty = FreeQty - balance;
-                                                        ProductQty = ProductQty - (balance * Convert.ToDecimal(xele1.Attribute("Qty").Value));
+                                                        ProductQty = ProductQty - (balance * Convert.ToDecimal(xele1.Attribute("Qty").Value) / Convert.ToDecimal(xele1.Attribute("FreeQty").Value));
                                                         totalfreeQty = totalfreeQty + balance;
                                                     }
                                                     productDetails.Remove(Convert.ToInt64(xele1.Attribute("FreeProduct").Value));
@@ -102,8 +102,8 @@ namespace RalbeFen {
                                                         if (!(ProductQty >= balance)) {
                                                             balance = Convert.ToInt32(ProductQty);
                                                         }
-                                                        ProductQty = ProductQty - balance - (balance * Convert.ToDecimal(xele1.Attribute("Qty").Value));
-                                                        totalfreeQty = totalfreeQty + balance;
+                                                        ProductQty = ProductQty - (balance * Convert.ToDecimal(xele1.Attribute("FreeQty").Value)) - (balance * Convert.ToDecimal(xele1.Attribute("Qty").Value));
+                                                        totalfreeQty = totalfreeQty + (balance * Convert.ToDecimal(xele1.Attribute("FreeQty").Value));
                                                     }
                                                     productDetails.Remove(Convert.ToInt64(xele1.Attribute("ProductId").Value));
                                                     productDetails.Add(Convert.ToInt64(xele1.Attribute("ProductId").Value), ProductQty);
@@ -166,6 +166,7 @@ namespace RalbeFen {
                 if (!string.IsNullOrEmpty(comboSchemeData) && _viewModel._bodyDataSource.Count() > 0) {
                     var xele = XElement.Parse(comboSchemeData);
                     bool productlistValidate = false;
+                    bool comboFailed = false;
                     Dictionary<Int64, decimal> productlist = new Dictionary<Int64, decimal>();
                     foreach (var row in xele.Elements().Elements()) {
                         int selectall = 0;
@@ -182,19 +183,20 @@ namespace RalbeFen {
                             if (flag) {
                                 if (row1.Attribute("ProductId") != null && row1.Attribute("Qty") != null && row1.Attribute("Discount") != null) {
                                     var validQty = _viewModel._bodyDataSource.Where(x => x.Product.Id.Equals((Convert.ToInt64(row1.Attribute("ProductId").Value))) && !x.FreeQtyGiven).Sum(x => x.Qty) + _viewModel._bodyDataSource.Where(x => x.Product.Id.Equals((Convert.ToInt64(row1.Attribute("ProductId").Value))) && x.FreeQtyGiven).Sum(x => x.TempFreeQty);
-                                    if (!(_viewModel._bodyDataSource.Count(x => x.Product.Id.Equals((Convert.ToInt64(row1.Attribute("ProductId").Value)))) <= 0) || !(validQty < Convert.ToDecimal(row1.Attribute("Qty").Value))) {
+                                    if (!(_viewModel._bodyDataSource.Count(x => x.Product.Id.Equals((Convert.ToInt64(row1.Attribute("ProductId").Value)))) <= 0) && !(validQty < Convert.ToDecimal(row1.Attribute("Qty").Value))) {
                                         productlistValidate = true;
                                         productlist.Add(Convert.ToInt64(row1.Attribute("ProductId").Value), validQty);
                                     }
                                     else {
                                         productlistValidate = false;
+                                        comboFailed = true;
                                         break;
                                     }
                                 }
                             }
                         }
                     }
-                    if (productlistValidate && productlist != null && productlist.Count() > 0) {
+                    if (productlistValidate && !comboFailed && productlist != null && productlist.Count() > 0) {
                         Dictionary<Int64, decimal> fixedProducts = new Dictionary<Int64, decimal>();
                         while (!productlist.Values.Contains(0)) {
                             foreach (var row in xele.Elements().Elements()) {
