@@ -43,7 +43,7 @@ namespace RalbeFen
             _dataSource = new ObservableCollection<AddProductionNewProducts>();
             win = new CustomWindow(this, "Ok", "Cancel", "Products");
             win.Height = 500;
-            win.Width = 20;
+            win.Width = double.NaN;
 
             // The grid starts with one blank row for the first product.
             _dataSource.Add(_data);
