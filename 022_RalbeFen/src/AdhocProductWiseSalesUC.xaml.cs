@@ -435,7 +435,9 @@ namespace RalbeFen
                 }
             }
             catch (Exception)
-            { }
+            {
+                msh.MessageBox(MessageType.Error, "Unable to delete the products from the bills.");
+            }
         }
 
         private AccountingPOSBodyData FillingBodyData(AccountingPOSBodyData bodyData, AccountingPOSViewModel _viewModel, decimal qty)
@@ -523,6 +525,7 @@ namespace RalbeFen
                 }
                 catch (Exception)
                 {
+                    throw;
                 }
             }
         }
