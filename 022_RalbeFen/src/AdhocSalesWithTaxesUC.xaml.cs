@@ -53,6 +53,7 @@ public partial class AdhocSalesWithTaxesUC : UserControl, IReport
 	DataConnHelper dch;
 	MSGHelper msh;
 	int baseMenuItemId = 0;
+	int deletedCount = 0;
     public List<ReportSelectionCommonMstData> ComboCheckBoxTaxClassList;
 
 	public AdhocSalesWithTaxesUC(LandevelMenuItemData fmData)
@@ -417,6 +418,7 @@ public partial class AdhocSalesWithTaxesUC : UserControl, IReport
             List<AdhocSalesData> deleteList = this.classList.Where(x => x.Select == 1).ToList();
             if (deleteList != null && deleteList.Count > NumericConstants.ZERO)
             {
+                deletedCount = 0;
                 if (baseMenuItemId.Equals(Convert.ToInt32(LandevelEnums.MenuItemId.OrderSale)))
                 {
                     DeletionProcessForPOS(deleteList);
@@ -425,7 +427,10 @@ public partial class AdhocSalesWithTaxesUC : UserControl, IReport
                 {
                     DeletionProcessForSI(deleteList);
                 }
-                this.msh.MessageBox(LandevelEnums.MessageType.Warning, "Vouchers Deleted Successfully.");
+                if (deletedCount == deleteList.Count)
+                    this.msh.MessageBox(LandevelEnums.MessageType.Warning, "Vouchers Deleted Successfully.");
+                else
+                    this.msh.MessageBox(LandevelEnums.MessageType.Warning, deletedCount + " of " + deleteList.Count + " vouchers deleted.");
                 ClearReport();
             }
             else
@@ -552,6 +557,7 @@ public partial class AdhocSalesWithTaxesUC : UserControl, IReport
         catch
         {
         }
+        deletedCount += result;
         return result;
     }
 
