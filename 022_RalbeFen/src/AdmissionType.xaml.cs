@@ -216,7 +216,7 @@ namespace RalbeFen
 
 
             List<EducationManagementTreeViewItem> groupItemList = admissionTypeMstTreeViewItemList
-                .Where(x => x._admissionTypesMstData.BaseData.GroupId == 1).ToList();
+                .Where(x => x._admissionTypesMstData.BaseData.GroupId == 1 && x._admissionTypesMstData.BaseData.Inactive == 0).ToList();
 
             foreach (var item in groupItemList)
             {
@@ -1479,6 +1479,9 @@ namespace RalbeFen
                                     admissionTypeMstTreeViewItemList.Where(x => x._admissionTypesMstData.BaseData.Id.Equals(item.BaseData.Id)).ToList()[0]._admissionTypesMstData.BaseData.Inactive = 0;
                                 }
                                 LoadingMstTreeViewByMstTreeViewItemListMechanism(masterTreeView, admissionTypeMstTreeViewItemList);
+                                _viewModel.GroupList = GetGroupList();
+                                comboGroup.ItemsSource = null;
+                                comboGroup.ItemsSource = _viewModel.GroupList;
                             }
                         }
                     }
@@ -1807,12 +1810,12 @@ namespace RalbeFen
                         if (groupMaster._commonMstData.Group.Id > 0)
                         {
                             var groupCollection = admissionTypeMstTreeViewItemList
-                             .Where(x => x._admissionTypesMstData.BaseData.Id.Equals(_viewModel._admissionTypesData.GroupData.Id)).ToList();
+                             .Where(x => x._admissionTypesMstData.BaseData.Id.Equals(groupMaster._commonMstData.Group.Id)).ToList();
 
                             if (groupCollection != null && groupCollection.Count > 0)
                             {
                                 EducationManagementTreeViewItem masterItem = admissionTypeMstTreeViewItemList
-                                    .Where(x => x._admissionTypesMstData.BaseData.Id.Equals(_viewModel._admissionTypesData.GroupData.Id)).ToList()[0];
+                                    .Where(x => x._admissionTypesMstData.BaseData.Id.Equals(groupMaster._commonMstData.Group.Id)).ToList()[0];
                                 masterItem.Items.Add(treeItem);
                             }
                         }
