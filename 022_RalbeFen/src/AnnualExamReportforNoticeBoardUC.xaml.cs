@@ -237,14 +237,14 @@ namespace RalbeFen
                             {
                                 // The configured conditions filter the rows when any are saved in
                                 // the layout.
-                                datasourcelst = gbh.GetConditionsDataList(filterList, conditionsList).Cast<EduMgmtExamManagementReportData>().ToList();
+                                datasourcelst = gbh.GetConditionsDataList(datasourcelst, conditionsList).Cast<EduMgmtExamManagementReportData>().ToList();
                             }
                             //GroupBy Keys and Values
                             if (keysList != null && valuesList != null && valuesList.Count > 0)
                             {
                                 // Grouping runs when saved group-by values exist, and it replaces
                                 // the earlier result.
-                                datasourcelst = gbh.GroupingTheGivenListByUsingKeysAndValues(filterList, keysList, valuesList,
+                                datasourcelst = gbh.GroupingTheGivenListByUsingKeysAndValues(datasourcelst, keysList, valuesList,
                                     new EduMgmtExamManagementReportData()).Cast<EduMgmtExamManagementReportData>().ToList();
                             }
 
