@@ -646,8 +646,8 @@ namespace RalbeFen
                         CommonMstData sec = lh.GetCommonMstDataByGivenNameandList(mstStr[1], _viewModel.SectionList);
                         CommonMstData sub = lh.GetCommonMstDataByGivenNameandList(mstStr[2], _viewModel.SubjectsList);
                         // Names are looked up again in the master lists, so a name missing from
-                        // ClassList or SectionList produces no element for that period.
-                        if (cls != null && sec != null)
+                        // ClassList, SectionList or SubjectsList produces no element for that period.
+                        if (cls != null && sec != null && sub != null)
                         {
                             XElement ele = new XElement("TeacherWiseTTBodyData",
                                    new XAttribute("MenuItemId", _fmData.MenuItemId),
@@ -1059,15 +1059,19 @@ namespace RalbeFen
                     _viewModel.HeaderFillingValues(headerEle, editMode);
                     XElement eduMgmtHeaderXele = XElement.Parse(resStr).Element("EduMgmtHeader");
                     _viewModel.EduMgmtHeaderFillingValues(eduMgmtHeaderXele, editMode);
-                    // The series is replaced with the last saved series from the menu data before
-                    // printing.
+                    AddWeekDaysBody();
+                    _viewModel.ClassSectionBodyFilling(XElement.Parse(resStr).Element("ClassSectionBody"));
+                    FillingBodyAtEditMode(XElement.Parse(resStr).Element("TeacherTimeTable"));
+                    // The reprinted voucher's series, set by the caller, is printed. The series is
+                    // then set back to the last saved series from the menu data.
+                    bool printed = PrintMechanism();
                     _voucherSeries = _fmData.LastVoucherSeries;
-                    return PrintMechanism();
+                    return printed;
                 }
                 else
                 {
                     msh.MessageBox(MessageType.Information, "Please enter valid Voucher No.");
-                    PrintTransaction();
+                    ReprintTransaction();
                 }
                 return false;
             }
