@@ -90,7 +90,7 @@ namespace RalbeFen
         {
             if (mstTreeViewList != null && mstTreeViewList.Count > 0)
             {
-                AddingMstTreeViewItemsToTreeView(treeView, mstTreeViewItemList);
+                AddingMstTreeViewItemsToTreeView(treeView, mstTreeViewList);
             }
         }
         private void AddingMstTreeViewItemsToTreeView(TreeView treeView, List<PayRollYearMstTreeViewItem> mstTreeViewList)
@@ -166,10 +166,9 @@ namespace RalbeFen
         private List<MstType> GetGroupList()
         {
             List<MstType> result = new List<MstType>();
-            // Every item with GroupId 1 becomes a combo entry, whether active or not, because
-            // Inactive is not checked here. Reactivation calls this again to rebuild the list from
-            // scratch.
-            List<PayRollYearMstTreeViewItem> groupList = mstTreeViewItemList.Where(x => x.AttendanceTypesMstData.BaseData.GroupId == 1).ToList();
+            // Every active item with GroupId 1 becomes a combo entry. Reactivation calls this
+            // again to rebuild the list from scratch.
+            List<PayRollYearMstTreeViewItem> groupList = mstTreeViewItemList.Where(x => x.AttendanceTypesMstData.BaseData.GroupId == 1 && x.AttendanceTypesMstData.BaseData.Inactive == 0).ToList();
             MstType group;
             foreach (var item in groupList)
             {

@@ -209,7 +209,7 @@ namespace RalbeFen
         {
             List<MstType> groupList = new List<MstType>();
             // Only records with GroupId 1 (groups) become choices in the Group combo.
-            List<BaseMstTreeViewItem> treeViewItemList = mstTreeViewItemList.Where(x => x.BaseData.GroupId == 1).ToList();
+            List<BaseMstTreeViewItem> treeViewItemList = mstTreeViewItemList.Where(x => x.BaseData.GroupId == 1 && x.BaseData.Inactive == 0).ToList();
             MstType grp;
             foreach (BaseMstTreeViewItem treeViewItem in treeViewItemList)
             {
@@ -1507,6 +1507,9 @@ namespace RalbeFen
                     mstTreeViewItemList.Where(x => x.BaseData.Id.Equals(item.BaseData.Id)).ToList()[0].BaseData.Inactive = 0;
                 }
                 LoadingMstTreeViewByMstTreeViewItemListMechanism(masterTreeView, mstTreeViewItemList);
+                _viewModel.GroupList = GetGroupList();
+                GroupComboBoxListRefreshProcess();
+                ApplyingScreenConfiguration(masterTypeId);
             }
         }
 

@@ -152,9 +152,8 @@ namespace RalbeFen
         private List<MstType> GetGroupList()
         {
             List<MstType> list = new List<MstType>();
-            // Only items whose GroupId is 1 are offered as groups in the combo. Inactive groups
-            // are included at load as well, because this filter does not check Inactive.
-            List<EducationManagementTreeViewItem> treeViewItem = admissionTypeMstTreeViewItemList.Where(x => x._admissionTypesMstData.BaseData.GroupId == 1).ToList();
+            // Only active items whose GroupId is 1 are offered as groups in the combo.
+            List<EducationManagementTreeViewItem> treeViewItem = admissionTypeMstTreeViewItemList.Where(x => x._admissionTypesMstData.BaseData.GroupId == 1 && x._admissionTypesMstData.BaseData.Inactive == 0).ToList();
             foreach (EducationManagementTreeViewItem item in treeViewItem)
             {
                 MstType obj = new MstType();
@@ -1207,6 +1206,9 @@ namespace RalbeFen
                                     list1[0]._admissionTypesMstData.BaseData.Inactive = 0;
                                 }
                                 LoadingMstTreeViewByMstTreeViewItemListMechanism(masterTreeView, admissionTypeMstTreeViewItemList);
+                                _viewModel.GroupList = GetGroupList();
+                                comboGroup.ItemsSource = null;
+                                comboGroup.ItemsSource = _viewModel.GroupList;
                             }
                         }
                     }

@@ -746,7 +746,7 @@ namespace RalbeFen
         {
             List<PrivoLia.MstType> items = new List<PrivoLia.MstType>();
             // Only items with GroupId 1 are offered as groups.
-            List<PayRollYearMstTreeViewItem> groupItemList = mstTreeViewItemList.Where(x => x.EmployeeMstData.BaseData.GroupId == 1).ToList();
+            List<PayRollYearMstTreeViewItem> groupItemList = mstTreeViewItemList.Where(x => x.EmployeeMstData.BaseData.GroupId == 1 && x.EmployeeMstData.BaseData.Inactive == 0).ToList();
             foreach (PayRollYearMstTreeViewItem item in groupItemList)
             {
                 PrivoLia.MstType obj = new PrivoLia.MstType();

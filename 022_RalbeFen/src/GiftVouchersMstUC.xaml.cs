@@ -119,7 +119,7 @@ namespace RalbeFen
 
             // Rows with GroupId 1 are groups and fill the group combo; GroupId 0 rows are
             // vouchers.
-            List<GiftVouchersMstTreeViewItem> groupMstTreeItemList = _giftVouchersMstTreeViewItemList.Where(x => x.GiftVouchersData.BaseData.GroupId == 1).ToList();
+            List<GiftVouchersMstTreeViewItem> groupMstTreeItemList = _giftVouchersMstTreeViewItemList.Where(x => x.GiftVouchersData.BaseData.GroupId == 1 && x.GiftVouchersData.BaseData.Inactive == 0).ToList();
 
             foreach (GiftVouchersMstTreeViewItem item in groupMstTreeItemList)
             {

@@ -264,7 +264,7 @@ namespace RalbeFen
             List<PrivoLia.MstType> tempLIst = new List<PrivoLia.MstType>();
 
             // GroupId 1 marks group records. Only these appear as choices in the Group combo.
-            List<HotelSectionTreeViewItem> tempList = mstTreeViewItemList.Where(x => x.BaseData.GroupId == 1).ToList();
+            List<HotelSectionTreeViewItem> tempList = mstTreeViewItemList.Where(x => x.BaseData.GroupId == 1 && x.BaseData.Inactive == 0).ToList();
             PrivoLia.MstType type;
             foreach (HotelSectionTreeViewItem attr in tempList)
             {
@@ -391,7 +391,7 @@ namespace RalbeFen
             // Checking whether the Master Tree View Item List is Null or not.
             if ((mstTreeViewList != null) && mstTreeViewList.Count > 0)
             {
-                AddingMstTreeViewItemsToTreeView(treeView, mstTreeViewItemList);
+                AddingMstTreeViewItemsToTreeView(treeView, mstTreeViewList);
             }
 
         }

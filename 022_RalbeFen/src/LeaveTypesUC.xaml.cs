@@ -194,8 +194,8 @@ namespace RalbeFen
         private List<MstType> GetGroupList()
         {
             List<MstType> groupList = new List<MstType>();
-            // Every entry with GroupId 1 becomes a combo choice, whatever its Inactive value.
-            List<PayRollYearMstTreeViewItem> groupItemList = this.mstTreeViewItemList.Where(x => x.LeaveTypesMstData.BaseData.GroupId == 1).ToList();
+            // Every active entry with GroupId 1 becomes a combo choice.
+            List<PayRollYearMstTreeViewItem> groupItemList = this.mstTreeViewItemList.Where(x => x.LeaveTypesMstData.BaseData.GroupId == 1 && x.LeaveTypesMstData.BaseData.Inactive == 0).ToList();
             foreach (PayRollYearMstTreeViewItem groupItem in groupItemList)
             {
                 MstType group = new MstType();

@@ -179,13 +179,13 @@ namespace RalbeFen
         }
 
         /// <summary>
-        /// Groups are the entries with GroupId 1. The list includes inactive ones and is used as
-        /// the source for the Group combo.
+        /// Groups are the active entries with GroupId 1. The list is used as the source for the
+        /// Group combo.
         /// </summary>
         private List<MstType> GetGroupList()
         {
             List<MstType> result = new List<MstType>();
-            List<PayRollYearMstTreeViewItem> treeViewGroupItems = mstTreeViewItemList.Where(x => x.PayComponentTypeMstData.BaseData.GroupId == 1).ToList();
+            List<PayRollYearMstTreeViewItem> treeViewGroupItems = mstTreeViewItemList.Where(x => x.PayComponentTypeMstData.BaseData.GroupId == 1 && x.PayComponentTypeMstData.BaseData.Inactive == 0).ToList();
             foreach (PayRollYearMstTreeViewItem item in treeViewGroupItems)
             {
                 MstType mt = new MstType();
@@ -779,9 +779,7 @@ namespace RalbeFen
                                 }
                                 LoadingMstTreeViewByMstTreeViewItemListMechanism(masterTreeView, mstTreeViewItemList);
                                 // GroupList is rebuilt from the cached list so reactivated groups
-                                // return to the combo. This rebuild also brings back any groups
-                                // that are still inactive, because GetGroupList does not filter on
-                                // Inactive.
+                                // return to the combo.
                                 _viewModel.GroupList = GetGroupList();
                                 comboGroup.ItemsSource = null;
                                 comboGroup.ItemsSource = _viewModel.GroupList;

@@ -157,7 +157,7 @@ namespace RalbeFen
         {
             if (mstTreeViewList != null && mstTreeViewList.Count > 0)
             {
-                AddingMstTreeViewItemsToTreeView(treeView, mstTreeViewItemList);
+                AddingMstTreeViewItemsToTreeView(treeView, mstTreeViewList);
             }
         }
 
@@ -239,9 +239,8 @@ namespace RalbeFen
         private List<MstType> GetGroupList()
         {
             List<MstType> groupList = new List<MstType>();
-            // The group list holds every entry with GroupId 1, including inactive ones in the
-            // loaded list.
-            List<PayRollYearMstTreeViewItem> lst = mstTreeViewItemList.Where(x => x.PayPeriodMstData.BaseData.GroupId == 1).ToList();
+            // The group list holds every active entry with GroupId 1 in the loaded list.
+            List<PayRollYearMstTreeViewItem> lst = mstTreeViewItemList.Where(x => x.PayPeriodMstData.BaseData.GroupId == 1 && x.PayPeriodMstData.BaseData.Inactive == 0).ToList();
             foreach (PayRollYearMstTreeViewItem item in lst)
             {
                 MstType mst = new MstType();

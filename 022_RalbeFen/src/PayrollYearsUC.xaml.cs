@@ -117,9 +117,9 @@ namespace RalbeFen
         private List<MstType> GetGroupList()
         {
             List<MstType> groupList = new List<MstType>();
-            // Groups are the entries whose GroupId is 1. Every such entry feeds the Group combo
-            // box, whether or not it is inactive.
-            List<PayRollYearMstTreeViewItem> grouplistByMstTreeViewItemList = mstTreeViewItemList.Where(x => x.PayRollYearMstData.BaseData.GroupId == 1).ToList();
+            // Groups are the entries whose GroupId is 1. Every active such entry feeds the Group
+            // combo box.
+            List<PayRollYearMstTreeViewItem> grouplistByMstTreeViewItemList = mstTreeViewItemList.Where(x => x.PayRollYearMstData.BaseData.GroupId == 1 && x.PayRollYearMstData.BaseData.Inactive == 0).ToList();
 
             foreach (PayRollYearMstTreeViewItem item in grouplistByMstTreeViewItemList)
             {
@@ -1319,6 +1319,9 @@ namespace RalbeFen
                                 }
 
                                 LoadingMstTreeViewByMstTreeViewItemListMechanism(masterTreeView);
+                                _viewModel.GroupList = GetGroupList();
+                                comboGroup.ItemsSource = null;
+                                comboGroup.ItemsSource = _viewModel.GroupList;
                             }
                         }
                     }

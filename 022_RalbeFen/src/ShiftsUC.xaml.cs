@@ -222,9 +222,9 @@ namespace RalbeFen
         List<MstType> GetGroupList()
         {
             List<MstType> groupList = new List<MstType>();
-            // Only entries flagged as groups (GroupId 1) become choices in the group combo box,
-            // inactive ones included.
-            List<PayRollYearMstTreeViewItem> groupedMstList = mstTreeViewItemList.Where(x => x.ShiftsMstData.BaseData.GroupId == 1).ToList();
+            // Only active entries flagged as groups (GroupId 1) become choices in the group combo
+            // box.
+            List<PayRollYearMstTreeViewItem> groupedMstList = mstTreeViewItemList.Where(x => x.ShiftsMstData.BaseData.GroupId == 1 && x.ShiftsMstData.BaseData.Inactive == 0).ToList();
             foreach (PayRollYearMstTreeViewItem grpItem in groupedMstList)
             {
                 MstType mstType = new MstType();

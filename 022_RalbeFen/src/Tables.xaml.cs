@@ -109,9 +109,8 @@ namespace RalbeFen
         {
             List<MstType> groupListDataGroupBy = new List<MstType>();
 
-            // Only groups (GroupId 1) feed the group combo. Inactive is not tested here, so
-            // deactivated groups are listed too.
-            List<TableMstTreeViewItem> groupsList = mstTreeViewItemList.Where(x => x.TablesMstData.BaseData.GroupId == 1).ToList();
+            // Only active groups (GroupId 1) feed the group combo.
+            List<TableMstTreeViewItem> groupsList = mstTreeViewItemList.Where(x => x.TablesMstData.BaseData.GroupId == 1 && x.TablesMstData.BaseData.Inactive == 0).ToList();
 
             foreach (TableMstTreeViewItem item in groupsList)
             {
@@ -161,7 +160,7 @@ namespace RalbeFen
         {
             if (mstTreeViewList != null && mstTreeViewList.Count > 0)
             {
-                AddingMstTreeViewItemsToTreeView(treeView, mstTreeViewItemList);
+                AddingMstTreeViewItemsToTreeView(treeView, mstTreeViewList);
             }
         }
         #endregion

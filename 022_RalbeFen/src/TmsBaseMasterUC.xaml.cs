@@ -229,12 +229,12 @@ namespace RalbeFen
 
         /// <summary>
         /// Groups are the entries with GroupId 1. Their Id and Name become the choices in the group
-        /// combo. Inactive groups are included here as well.
+        /// combo. Inactive groups are left out.
         /// </summary>
         private List<MstType> GetGroupList()
         {
             List<MstType> rateList = new List<MstType>();
-            List<ItemsMstTreeViewItem> searchedParentItems = _branchMstTreeViewItemList.Where(x => x.BaseData.BaseData.GroupId == 1).ToList();
+            List<ItemsMstTreeViewItem> searchedParentItems = _branchMstTreeViewItemList.Where(x => x.BaseData.BaseData.GroupId == 1 && x.BaseData.BaseData.Inactive == 0).ToList();
             foreach (ItemsMstTreeViewItem treeItem in searchedParentItems)
             {
                 MstType itemTypeMst = new MstType();

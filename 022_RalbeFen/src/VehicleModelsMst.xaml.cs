@@ -228,7 +228,7 @@ namespace RalbeFen
             List<MstType> lstMstType = new List<MstType>();
             // Only records whose GroupId is 1 are offered as groups. Each one contributes just its
             // Id and Name to the picker.
-            List<VehicleMstTreeViewItem> lstMstTreeViewItem = vehicleModelMstTreeViewItemList.Where(x => x.VehicleModelMstData.BaseData.GroupId == 1).ToList();
+            List<VehicleMstTreeViewItem> lstMstTreeViewItem = vehicleModelMstTreeViewItemList.Where(x => x.VehicleModelMstData.BaseData.GroupId == 1 && x.VehicleModelMstData.BaseData.Inactive == 0).ToList();
             foreach (VehicleMstTreeViewItem _vehicle in lstMstTreeViewItem)
             {
                 var mstType = new MstType();

@@ -413,7 +413,7 @@ namespace RalbeFen
             List<PrivoLia.MstType> parentList = new List<PrivoLia.MstType>();
             // Only GroupId 1 counts as a group here, while the tree makes any nonzero GroupId
             // bold.
-            List<ControlFactory.MstTreeViewItems.VehicleMstTreeViewItem> treeViewItemsList = (from x in _vehicleMstTreeViewItemList where x.VehicleMstData.BaseData.GroupId == 1 select x).ToList();
+            List<ControlFactory.MstTreeViewItems.VehicleMstTreeViewItem> treeViewItemsList = (from x in _vehicleMstTreeViewItemList where x.VehicleMstData.BaseData.GroupId == 1 && x.VehicleMstData.BaseData.Inactive == 0 select x).ToList();
 
             parentList.AddRange(
                 from x in treeViewItemsList

@@ -504,7 +504,7 @@ namespace RalbeFen.Masters
             List<MstType> lmt = new List<MstType>();
             // Only tree items whose GroupId is 1 become group choices. The group entry takes each
             // item's Id and Name.
-            List<AccountMstTreeViewItem> filteredGroups = _accountMstTreeViewItemList.Where(x => x.PartyMstData.BaseData.GroupId == 1).ToList();
+            List<AccountMstTreeViewItem> filteredGroups = _accountMstTreeViewItemList.Where(x => x.PartyMstData.BaseData.GroupId == 1 && x.PartyMstData.BaseData.Inactive == 0).ToList();
             foreach (var item in filteredGroups)
             {
                 MstType mstType = new MstType();

@@ -109,7 +109,7 @@ namespace RalbeFen.Masters
             List<MstType> mstTypeList = new List<MstType>();
             // The group list is built from items whose GroupId is 1. GroupId 1 marks a group and 0
             // marks an ordinary patient record throughout this control.
-            List<PatientsMstTreeViewItem> items = patientsMstTreeViewItemList.Where(x => x.PatientsMstData.BaseData.GroupId == 1).ToList();
+            List<PatientsMstTreeViewItem> items = patientsMstTreeViewItemList.Where(x => x.PatientsMstData.BaseData.GroupId == 1 && x.PatientsMstData.BaseData.Inactive == 0).ToList();
             foreach (PatientsMstTreeViewItem item in items)
             {
                 MstType type = new MstType();
@@ -840,6 +840,9 @@ namespace RalbeFen.Masters
                                     patientsMstTreeViewItemList.Where(x => x.PatientsMstData.BaseData.Id.Equals(item.BaseData.Id)).ToList()[0].PatientsMstData.BaseData.Inactive = 0;
                                 }
                                 LoadingMstTreeViewByMstTreeViewItemListMechanism(masterTreeView, patientsMstTreeViewItemList);
+                                _viewModel.GroupList = GetGroupList();
+                                comboGroup.ItemsSource = null;
+                                comboGroup.ItemsSource = _viewModel.GroupList;
                             }
                         }
                     }

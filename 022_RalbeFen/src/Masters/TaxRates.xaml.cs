@@ -198,7 +198,7 @@ namespace RalbeFen.Masters
             List<MstType> mstTypeList = new List<MstType>();
             // Only tree items whose BaseData.GroupId is 1 become entries in the Group combo, using
             // their Id and Name.
-            List<ControlFactory.MstTreeViewItems.TaxClassMstTreeViewItem> mstTreeList = mstTreeViewItemList.Where(x => x.TaxClassMstData.BaseData.GroupId == 1).ToList();
+            List<ControlFactory.MstTreeViewItems.TaxClassMstTreeViewItem> mstTreeList = mstTreeViewItemList.Where(x => x.TaxClassMstData.BaseData.GroupId == 1 && x.TaxClassMstData.BaseData.Inactive == 0).ToList();
             foreach (ControlFactory.MstTreeViewItems.TaxClassMstTreeViewItem item in mstTreeList)
             {
                 var mstType = new MstType();
