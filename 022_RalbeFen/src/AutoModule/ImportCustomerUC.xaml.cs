@@ -414,6 +414,8 @@ namespace RalbeFen.AutoModule
                     Dictionary<string, string> ents = csvh.GetHelperDataForAuto(_fmData.MenuItemId.ToString() + "MappingFile".ToString());
                     Microsoft.Office.Interop.Excel.Application _excelApp = new Microsoft.Office.Interop.Excel.Application();
                     Workbook _x2kWorkbook = _excelApp.Workbooks.Open(fillmbrwse, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
+                    try
+                    {
                     foreach (Worksheet _x2kSheet in _x2kWorkbook.Worksheets)
                     {
                         // The sheet must be named exactly like the grid, dgBody. The loop stops at
@@ -430,10 +432,14 @@ namespace RalbeFen.AutoModule
                             break;
                         }
                     }
-                    // The workbook is closed and Excel quits only on the success path. An
-                    // exception jumps straight to the message box.
-                    _x2kWorkbook.Close(true, Missing.Value, Missing.Value);
-                    _excelApp.Quit();
+                    }
+                    finally
+                    {
+                        // The workbook is closed and Excel quits on every path, including when an
+                        // exception goes on to the message box.
+                        _x2kWorkbook.Close(true, Missing.Value, Missing.Value);
+                        _excelApp.Quit();
+                    }
                 }
             }
             catch (Exception ex)
@@ -642,8 +648,8 @@ namespace RalbeFen.AutoModule
         private string GetValue(string bindingMenber, object data)
         {
             // Returns the display name for master-type properties. For plain-typed properties,
-            // only a string value is returned; other types, null values and unknown property names
-            // give an empty string.
+            // the value's text is returned; null values and unknown property names give an empty
+            // string.
             PropertyInfo propertyDetails = data.GetType().GetProperty(bindingMenber);
             if (propertyDetails != null)
             {
@@ -680,12 +686,12 @@ namespace RalbeFen.AutoModule
                         return (value as MstType).Name;
                     }
                 }
-                else if (name == "Int32" || name == "Int64" || name == "String" || name == "Decimal" || name == "bool" || name == "DateTime")
+                else if (name == "Int32" || name == "Int64" || name == "String" || name == "Decimal" || name == "Boolean" || name == "DateTime")
                 {
                     object value = data.GetType().GetProperty(bindingMenber).GetValue(data, null);
-                    if (value is string)
+                    if (value != null)
                     {
-                        return (value as string);
+                        return value.ToString();
                     }
                 }
             }
