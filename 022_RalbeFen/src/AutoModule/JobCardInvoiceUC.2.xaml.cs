@@ -167,8 +167,8 @@ namespace RalbeFen.AutoModule
                 else
                 {
                     msh.MessageBox(MessageType.Information, "Please enter valid Voucher No.");
-                    // An empty result sends the user to the print path instead of reprinting.
-                    PrintTransaction();
+                    // An empty result opens the reprint dialog again.
+                    ReprintTransaction();
                 }
             }
             catch (Exception ex)
@@ -483,6 +483,7 @@ namespace RalbeFen.AutoModule
         public void DoProductsFillingValuesForPJI(XElement productsDataXEle, PendingType pendingTypeId)
         {
             _viewModel._invoiceBodyDataSource.Clear();
+            bool labourLoaded = false;
             foreach (XElement xEle in productsDataXEle.Elements())
             {
                 foreach (XElement xEle2 in xEle.Elements())
@@ -546,9 +547,13 @@ namespace RalbeFen.AutoModule
                     }
                     else if (xEle2.Name.ToString() == "ChargesDeductions")
                     {
-                        // The labour grid is rebuilt for each ChargesDeductions element and ends
-                        // with a blank entry row.
-                        _viewModel._labourBodyDataSource.Clear();
+                        // The labour grid is cleared at the first ChargesDeductions element, gathers
+                        // the lines of all of them and ends with a blank entry row.
+                        if (!labourLoaded)
+                        {
+                            _viewModel._labourBodyDataSource.Clear();
+                            labourLoaded = true;
+                        }
                         foreach (XElement xEle3 in xEle2.Elements())
                         {
                             if (xEle3.Name.ToString() == "ChargesDeductionsData")
@@ -564,13 +569,13 @@ namespace RalbeFen.AutoModule
                                 _viewModel._labourBodyDataSource.Add(jibd);
                             }
                         }
-                        _viewModel._labourBodyDataSource.Add(new JobcardInvoiceNonInventoryProductsBodyData(_viewModel));
                     }
                 }
-                // This runs once for each top element, so it is assumed to add a blank row only
-                // when one is missing.
-                _viewModel.AddNewRowToTheDataGridWithHeaderMstValuesForJI();
             }
+            if (labourLoaded)
+                _viewModel._labourBodyDataSource.Add(new JobcardInvoiceNonInventoryProductsBodyData(_viewModel));
+            // This runs once after all top elements, so a single blank row ends the grid.
+            _viewModel.AddNewRowToTheDataGridWithHeaderMstValuesForJI();
         }
 
         #region Other Tasks
