@@ -853,9 +853,10 @@ namespace RalbeFen
 
             // Switching to full-row selection makes the context-menu target the whole row.
             dgBody.SelectionUnit = DataGridSelectionUnit.FullRow;
-            if (_dataSource.Count > 0)
+            if (_dataSource.Count > 0 && dgBody.CurrentCell.Item is RMAData)
             {
-                // The row is taken from the current cell. It is null when no cell is current.
+                // The row is taken from the current cell; nothing is deleted when no row's cell
+                // is current.
                 RMAData rma = dgBody.CurrentCell.Item as RMAData;
                 if (_editMode)
                 {

@@ -384,10 +384,10 @@ namespace RalbeFen.Helpers
         {
             dgBody.SelectionUnit = DataGridSelectionUnit.FullRow;
             
-            if (_dataSource.Count > 0)
+            if (_dataSource.Count > 0 && dgBody.CurrentCell.Item is RMAData)
             {                
                 // The target is the row under the current cell, which may not be the row that was
-                // right-clicked.
+                // right-clicked; nothing is deleted when no row's cell is current.
                 RMAData rma = (dgBody.CurrentCell.Item as RMAData);
                 if (_editMode)
                 {
