@@ -94,7 +94,10 @@ namespace RalbeFen
                     msh.MessageBox(MessageType.Info, "Please Select Branch.");
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                msh.MessageBox(MessageType.Info, ex.Message);
+            }
         }
 
         public void GetStkValue(long branchId)

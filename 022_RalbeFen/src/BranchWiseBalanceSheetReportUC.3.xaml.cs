@@ -257,9 +257,9 @@ namespace RalbeFen
                 }
 
             }
-            catch
+            catch (Exception ex)
             {
-
+                msh.MessageBox(MessageType.Error, ex.Message);
             }
 
         }
