@@ -439,7 +439,7 @@ namespace RalbeFen
             return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(_menuItemId), dynamicReport.dgReport,
                 _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle,
             _fmData.MenuItemName,
-            _viewModel._summaryDataSource, spOptions);
+            _viewModel._summaryData, spOptions);
 
         }
 
