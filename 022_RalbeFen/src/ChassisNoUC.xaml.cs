@@ -470,7 +470,7 @@ namespace RalbeFen
                     Int32 EndingNo = _chassisIncrementData.StartingNo + (_chassisIncrementData.NoOfChassis * _chassisIncrementData.IncrementRate);
                     ChassisNo = _chassisIncrementData.StartingNo;
 
-                    while (autoIncCount != _chassisIncrementData.NoOfChassis)
+                    while (autoIncCount != _chassisIncrementData.NoOfChassis && ChassisNo != EndingNo)
                     {
                         data.ChassisNo = _chassisIncrementData.ChassisSeries + ChassisNo.ToString();
 

@@ -589,14 +589,15 @@ namespace RalbeFen
                     // Reset here because ChassisNoAddedToDataGrid also increments this counter on
                     // every manual add.
                     autoIncCount = 0;
-                    // etr is computed but not read; for example StartingNo 100, NoOfChassis 3 and
-                    // IncrementRate 5 give 115, while the numbers generated are 100, 105 and 110.
+                    // etr is the first number past the batch; for example StartingNo 100,
+                    // NoOfChassis 3 and IncrementRate 5 give 115, while the numbers tried are 100,
+                    // 105 and 110.
                     int etr = _chassisIncrementData.StartingNo + (_chassisIncrementData.NoOfChassis * _chassisIncrementData.IncrementRate);
                     serNo = _chassisIncrementData.StartingNo;
-                    // The loop stops only when autoIncCount, bumped by each successful add,
-                    // reaches NoOfChassis; a number rejected as a duplicate does not count, so the
-                    // series advances past it and tries the next one instead.
-                    while (!(autoIncCount == _chassisIncrementData.NoOfChassis))
+                    // The loop stops when autoIncCount, bumped by each successful add, reaches
+                    // NoOfChassis, or when the series reaches etr; a number rejected as a
+                    // duplicate does not count, so fewer rows are added.
+                    while (!(autoIncCount == _chassisIncrementData.NoOfChassis) && serNo != etr)
                     {
                         // The series text is joined directly to the number with no padding, so
                         // series "AB" with number 7 gives "AB7", not "AB007".
