@@ -227,17 +227,17 @@ namespace RalbeFen
                 // just the rows.
                 if (generatedSubjects != null && generatedSubjects.Count > 0)
                 {
-                    // When conditions or group-by values are configured, their output replaces the
-                    // pivoted list that would otherwise be shown.
+                    // When conditions or group-by values are configured, they are applied to the
+                    // pivoted list, conditions first.
                     if (conditionsList.Count > 0)
                     {
-                        generatedSubjects = gbh.GetConditionsDataList(getByGivenList, conditionsList).Cast<EduMgmtExamManagementReportData>().ToList();
+                        generatedSubjects = gbh.GetConditionsDataList(generatedSubjects, conditionsList).Cast<EduMgmtExamManagementReportData>().ToList();
                     }
                     if (keysList != null && valuesList != null)
                     {
                         if (valuesList.Count > 0)
                         {
-                            generatedSubjects = gbh.GroupingTheGivenListByUsingKeysAndValues(getByGivenList, keysList, valuesList, new EduMgmtExamManagementReportData()).Cast<EduMgmtExamManagementReportData>().ToList();
+                            generatedSubjects = gbh.GroupingTheGivenListByUsingKeysAndValues(generatedSubjects, keysList, valuesList, new EduMgmtExamManagementReportData()).Cast<EduMgmtExamManagementReportData>().ToList();
                         }
                     }
 
