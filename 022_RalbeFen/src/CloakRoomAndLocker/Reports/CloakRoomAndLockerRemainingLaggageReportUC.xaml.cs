@@ -167,6 +167,11 @@ namespace RalbeFen.CloakRoomAndLocker.Reports
                         conditionsList = gbh.GetConditionsDataList(element);
                     }
                 }
+
+                if (ReportConfigData.Element("StandardColumns") == null)
+                {
+                    dynamicReport.AddDataGridColumns(ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList()));
+                }
             }
             else
             {
