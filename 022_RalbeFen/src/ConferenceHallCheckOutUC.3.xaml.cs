@@ -154,6 +154,7 @@ namespace RalbeFen
         {
             XElement roomXElement = new XElement("Room");
             string xmlResult = string.Empty;
+            List<string> xmlResults = new List<string>();
 
             foreach (var roomCheckOutData in _viewModel._roomCheckOutModifyDataSource)
             {
@@ -162,36 +163,40 @@ namespace RalbeFen
                         new XAttribute("RoomId", roomCheckOutData.Room.Id),
                         new XAttribute("CheckInVNo", _viewModel._headerData.RCIVoucherNo)));
 
-                // Each call overwrites xmlResult, so only the reply for the last row in the grid
-                // is parsed below.
+                // Each row's reply is kept, and every reply is parsed below.
                 xmlResult = dch.GetResultFromDataBase(
                     SPName.FsnGetDataIntoXElement.ToString(),
                     roomXElement,
                     TransType.Fetching_XML_IntermediateDetails_For_CheckOut.ToString());
+                xmlResults.Add(xmlResult);
             }
 
-            if (!string.IsNullOrEmpty(xmlResult))
+            foreach (string reply in xmlResults)
             {
-                XElement xe = XElement.Parse(xmlResult);
-
-                // When the reply has several elements, each one overwrites the same header fields,
-                // so the last element wins.
-                foreach (XElement rm in xe.Elements())
+                xmlResult = reply;
+                if (!string.IsNullOrEmpty(xmlResult))
                 {
-                    _viewModel._headerData.IntermediateDate = Convert.ToDateTime(rm.Attribute("IntermediateDate").Value);
-                    _viewModel._headerData.IntermediateTime = rm.Attribute("IntermediateTime").Value;
+                    XElement xe = XElement.Parse(xmlResult);
 
-                    _viewModel._transferNewCheckInTransId = Convert.ToInt64(rm.Attribute("NewCheckInTransId").Value);
-                    _viewModel._transferNewCheckOutTransId = Convert.ToInt64(rm.Attribute("NewCheckOutTransId").Value);
+                    // When the reply has several elements, each one overwrites the same header
+                    // fields, so the last element wins.
+                    foreach (XElement rm in xe.Elements())
+                    {
+                        _viewModel._headerData.IntermediateDate = Convert.ToDateTime(rm.Attribute("IntermediateDate").Value);
+                        _viewModel._headerData.IntermediateTime = rm.Attribute("IntermediateTime").Value;
 
-                    _viewModel._headerData.CheckinTransId = Convert.ToInt64(rm.Attribute("CheckinTransId").Value);
-                    _viewModel._headerData.CurrentRoomId = Convert.ToInt64(rm.Attribute("CurrentRoomId").Value);
-                    _viewModel._headerData.TransferRoomId = Convert.ToInt64(rm.Attribute("TransferRoomId").Value);
+                        _viewModel._transferNewCheckInTransId = Convert.ToInt64(rm.Attribute("NewCheckInTransId").Value);
+                        _viewModel._transferNewCheckOutTransId = Convert.ToInt64(rm.Attribute("NewCheckOutTransId").Value);
+
+                        _viewModel._headerData.CheckinTransId = Convert.ToInt64(rm.Attribute("CheckinTransId").Value);
+                        _viewModel._headerData.CurrentRoomId = Convert.ToInt64(rm.Attribute("CurrentRoomId").Value);
+                        _viewModel._headerData.TransferRoomId = Convert.ToInt64(rm.Attribute("TransferRoomId").Value);
+                    }
+
+                    // Called only when transfer data came back, because it looks up rows by the
+                    // transfer check-out id set just above.
+                    GetFromRoomDetails();
                 }
-
-                // Called only when transfer data came back, because it looks up rows by the
-                // transfer check-out id set just above.
-                GetFromRoomDetails();
             }
         }
         /// <summary>
