@@ -181,9 +181,9 @@ namespace RalbeFen
                         }
                         if (dgRowsPresenter != null)
                         {
-                            if (dgRowsPresenter.Children.Count > i)
+                            if (dgRowContainer != null)
                             {
-                                DataGridRow row = dgRowsPresenter.Children[i] as DataGridRow;
+                                DataGridRow row = dgRowContainer;
                                 if (row != null)
                                 {
                                     // During a room transfer, the current room's row is disabled
