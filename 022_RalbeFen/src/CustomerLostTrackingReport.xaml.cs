@@ -340,14 +340,14 @@ namespace RalbeFen
                 {
                     // Age 3 spans from Age1 + Age2 + Age3 days back to Age1 + Age2 days back. With
                     // 30/30/30 that is 90 to 60 days before As at Date, and the 60th day itself is
-                    // excluded while Age 1 is set.
+                    // excluded while Age 1 or Age 2 is set.
                     DateTime fromDate = _viewModel._summaryData.FromDate.AddDays(-(_viewModel._summaryData.HeaderAge2 + _viewModel._summaryData.HeaderAge1 + _viewModel._summaryData.HeaderAge3));
 
                     DateTime toDate = _viewModel._summaryData.FromDate.AddDays(-(_viewModel._summaryData.HeaderAge2 + _viewModel._summaryData.HeaderAge1));
 
-                    // Only Age 1 decides whether the upper end is inclusive, even when Age 2 is
-                    // zero.
-                    if (_viewModel._summaryData.HeaderAge1 < 1)
+                    // The upper end is inclusive only when neither Age 1 nor Age 2 is used, since
+                    // otherwise an earlier bucket already claims the boundary day.
+                    if (_viewModel._summaryData.HeaderAge1 < 1 && _viewModel._summaryData.HeaderAge2 < 1)
                     {
                         if (Convert.ToDateTime(XEle.Attribute("Date").Value).Date >= fromDate.Date && Convert.ToDateTime(XEle.Attribute("Date").Value).Date <= toDate.Date)
                         {
