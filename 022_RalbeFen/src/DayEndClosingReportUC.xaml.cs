@@ -1586,10 +1586,9 @@ namespace RalbeFen
         {
             decimal solProductCountAtDollar1 = filterList.Where(x => x.Particulars.Equals("Total Cash Incl.Order Booking") && x.UserId.Equals(userId)).Sum(x => x.Amount);
             decimal toalRefundAmtAtDollar = filterList.Where(x => x.Particulars.Equals("Total Cash Paid") && x.UserId.Equals(userId)).Sum(x => x.Amount);
-            // Party receipts and payments are not filtered by user here. Rows from every earlier
-            // user already in filterList are included.
-            decimal partyReceipts = filterList.Where(x => x.Particulars.Equals("Party Receipts")).Sum(x => x.Amount);
-            decimal partyPayment = filterList.Where(x => x.Particulars.Equals("Party Payments")).Sum(x => x.Amount);
+            // Party receipts and payments are filtered by user here, like the other terms.
+            decimal partyReceipts = filterList.Where(x => x.Particulars.Equals("Party Receipts") && x.UserId.Equals(userId)).Sum(x => x.Amount);
+            decimal partyPayment = filterList.Where(x => x.Particulars.Equals("Party Payments") && x.UserId.Equals(userId)).Sum(x => x.Amount);
             DayEndClosingReportData data = new DayEndClosingReportData();
             data.Particulars = "Total Cash To be Submitted By Outlets";
             data.Amount = solProductCountAtDollar1 - toalRefundAmtAtDollar + partyReceipts - partyPayment;

@@ -822,8 +822,8 @@ namespace RalbeFen.LandevelDynamicReports
         {
             decimal totalCashAmt = filterList.Where(x => x.Particulars.Equals("Total Cash Amount") && x.UserId.Equals(userId)).Sum(x => x.Amount);
             decimal totalCashPaid = filterList.Where(x => x.Particulars.Equals("Total Cash Paid") && x.UserId.Equals(userId)).Sum(x => x.Amount);
-            // Unlike the other sums in this overload, party receipts are not filtered by user.
-            decimal partyReceiptAmt = filterList.Where(x => x.Particulars.Equals("Party Receipts")).Sum(x => x.Amount);
+            // Party receipts are filtered by user here, like the other sums in this overload.
+            decimal partyReceiptAmt = filterList.Where(x => x.Particulars.Equals("Party Receipts") && x.UserId.Equals(userId)).Sum(x => x.Amount);
             DayEndReportData newData = new DayEndReportData
             {
                 Particulars = "Total Cash To Be Collected From Outlet",
