@@ -181,6 +181,11 @@ namespace RalbeFen
                     }
 
                 }
+                if (xele.Element("StandardColumns") == null)
+                {
+                    dynamicReport.AddDataGridColumns(ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList,
+                        GetColumnXElementList().Elements().Elements().ToList()));
+                }
 
             }
             else
