@@ -207,6 +207,10 @@ namespace RalbeFen
                         conditionsList = gbh.GetConditionsDataList(xele);
                     }
                 }
+                if (configData.Element("StandardColumns") == null)
+                {
+                    dynamicReport.AddDataGridColumns(ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList()));
+                }
             }
             else
             {
