@@ -525,6 +525,9 @@ namespace RalbeFen
             _viewModel.BranchList = ch.GetUserWiseBranchesListInCommonMstDataFormat();
             spOptions.DataContext = _viewModel._summaryData;
             classList.Clear();
+            this.dynamicReport.dgReport.ItemsSource = null;
+            this.dynamicReport.dgReport.ItemsSource = classList;
+            dynamicReport.dgReport.UpdateTotalSummary();
         }
         private void btnPivot_Click(object sender, RoutedEventArgs e)
         {
