@@ -195,6 +195,7 @@ namespace RalbeFen
                 
             }
             
+            classList = cList;
             if (cList != null && cList.Count > 0)
             {
                 // Select is lazy, so the ToList at the end of this chain is what actually runs the
