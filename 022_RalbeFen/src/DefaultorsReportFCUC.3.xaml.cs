@@ -35,6 +35,7 @@ namespace RalbeFen
                 (dch.GetReportDataList(SPName.USP_MBRGetEduMgmtFeeManagementReport.ToString(),
                     ReportXelement, TransType.Select.ToString(), new EduMgmtFeeManagementReportData())).Cast
                     <EduMgmtFeeManagementReportData>().ToList();
+            classList = defaultorsConfigData;
             if (defaultorsConfigData != null && defaultorsConfigData.Count>0)
             {
                 // The trailing ToList is what makes this run: Select is lazy, so without it no
@@ -67,8 +68,8 @@ namespace RalbeFen
                                 <EduMgmtFeeManagementReportData>().ToList();
                 }
 
-                // classList keeps its previous contents whenever the query returns no rows. In
-                // that case the check below works on the earlier data.
+                // classList already holds the query result when the query returns no rows. Here
+                // it takes the filtered and grouped rows.
                 classList = defaultorsConfigData;
 
                 // The grid gets a fresh blank row when filters or grouping remove every row.
@@ -335,14 +336,14 @@ namespace RalbeFen
                     data.F1LateFee = filtList.Where(x => x.IsTransportationFee.Equals(0)).Sum(x => x.LateFeeAmount);
                     data.F1ReceivedAmount = filtList.Where(x => x.IsTransportationFee.Equals(0)).Sum(x => x.ReceivedAmount);
                     data.F1Disc = filtList.Where(x => x.IsTransportationFee.Equals(0)).Sum(x => x.Disc);
-                    data.F1CancelledAmount = filtList.Where(x => x.IsTransportationFee.Equals(0)).Sum(x => x.F1CancelledAmount);
+                    data.F1CancelledAmount = filtList.Where(x => x.IsTransportationFee.Equals(0)).Sum(x => x.CancelledAmount);
                     data.F1Balance =
                         filtList.Where(x => x.IsTransportationFee.Equals(0)).Sum(x => x.Balance);
                    data.F2FeeAmount = filtList.Where(x => x.IsTransportationFee.Equals(1)).Sum(x => x.FeeAmount);
                     data.F2LateFee = filtList.Where(x => x.IsTransportationFee.Equals(1)).Sum(x => x.LateFeeAmount);
                     data.F2ReceivedAmount =filtList.Where(x => x.IsTransportationFee.Equals(1)).Sum(x => x.ReceivedAmount);
                     data.F2Disc = filtList.Where(x => x.IsTransportationFee.Equals(1)).Sum(x => x.Disc);
-                    data.F2CancelledAmount = filtList.Where(x => x.IsTransportationFee.Equals(1)).Sum(x => x.F2CancelledAmount);
+                    data.F2CancelledAmount = filtList.Where(x => x.IsTransportationFee.Equals(1)).Sum(x => x.CancelledAmount);
                     data.F2Balance =
                       filtList.Where(x => x.IsTransportationFee.Equals(1)).Sum(x => x.Balance);
                     data.FeeAmount = filtList.Sum(x => x.FeeAmount);
