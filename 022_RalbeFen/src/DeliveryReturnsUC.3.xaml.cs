@@ -68,7 +68,7 @@ using MasterType = TalleTor.LandevelEnums.MasterType;
             // Bins load only when both the branch and the location have an Id above 0. The query
             // itself is keyed by location alone. In every other case the bin combo is given an
             // empty list.
-            if (_viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
+            if (_viewModel._headerData.Branch != null && _viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
             {
                 _viewModel.StorageBinList = ch.GetStorageBinsListToARequiredBranchAndLocation(_viewModel._headerData.Location.Id);
             }
@@ -180,9 +180,9 @@ using MasterType = TalleTor.LandevelEnums.MasterType;
 
         private void comboContraAccount_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            // This key-down search uses SalesAccountsGroup, while the other contra account lookups
-            // use SalesReturnAccountsGroup.
-            ch.comboCommonMstPreviewKeyDownForAuto(new MstTypeGroup().SalesAccountsGroup, sender as ComboBox, e,
+            // This key-down search uses SalesReturnAccountsGroup, like the other contra account
+            // lookups.
+            ch.comboCommonMstPreviewKeyDownForAuto(new List<int> { Convert.ToInt32(MstTypeId.SalesReturnAccountsGroup) }, sender as ComboBox, e,
             _viewModel.ContraAccountList, MasterType.Account, _viewModel._headerData.Branch);
         }
 
@@ -496,7 +496,7 @@ using MasterType = TalleTor.LandevelEnums.MasterType;
             if (_viewModel._bodyDataSource.Count > 1)
             {
                 SalesInvoicesBodyData currentRow = dgBody.CurrentCell.Item as SalesInvoicesBodyData;
-                if (msh.MessageBox(MessageType.Confirmation, "Are you sure, Want To Insert the Row?",
+                if (_viewModel._bodyDataSource.Contains(currentRow) && msh.MessageBox(MessageType.Confirmation, "Are you sure, Want To Insert the Row?",
                    "Yes", "No"))
                 {
                     SalesInvoicesBodyData insertBodyRowData = new SalesInvoicesBodyData(_viewModel);

@@ -93,7 +93,7 @@ namespace RalbeFen
         {
             // Storage bins are loaded only once both a branch and a location are chosen; otherwise
             // the list is emptied so old bins do not stay offered.
-            if (_viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
+            if (_viewModel._headerData.Branch != null && _viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
             {
                 _viewModel.StorageBinList = ch.GetStorageBinsListToARequiredBranchAndLocation(_viewModel._headerData.Location.Id);
             }
@@ -404,7 +404,7 @@ namespace RalbeFen
                 if (_viewModel._bodyDataSource.Count > 1)
                 {
                     HSPMedicinesReturnsNewBodyData body = dgBody.CurrentCell.Item as HSPMedicinesReturnsNewBodyData;
-                    if (msh.MessageBox(MessageType.Ask, "Are you sure, Want To Insert the Row?", "Yes", "No"))
+                    if (_viewModel._bodyDataSource.Contains(body) && msh.MessageBox(MessageType.Ask, "Are you sure, Want To Insert the Row?", "Yes", "No"))
                     {
                         HSPMedicinesReturnsNewBodyData newBody = new HSPMedicinesReturnsNewBodyData(_viewModel);
                         // The new row takes the header's contra account and executive, as rows

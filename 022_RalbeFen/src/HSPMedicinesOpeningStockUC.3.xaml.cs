@@ -322,7 +322,7 @@ namespace RalbeFen
         {
             // Branch and Location are read without a null check here, unlike Branch in the method
             // above, so both are expected to be non-null.
-            if (_viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
+            if (_viewModel._headerData.Branch != null && _viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
             {
                 _viewModel.StorageBinList = ch.GetStorageBinsListToARequiredBranchAndLocation(_viewModel._headerData.Location.Id);
             }

@@ -218,7 +218,7 @@ namespace RalbeFen
             {
                 MedicinesOpeningStockBodyData itemBody = dgBody.CurrentCell.Item as MedicinesOpeningStockBodyData;
 
-                if (msh.MessageBox(MessageType.Information, "Are you sure, Want To Insert the Row?", "Yes", "No"))
+                if (_viewModel._bodyDataSource.Contains(itemBody) && msh.MessageBox(MessageType.Information, "Are you sure, Want To Insert the Row?", "Yes", "No"))
                 {
                     // The blank row goes in at the current row's index, which pushes the current
                     // row down, so the new row lands above it.

@@ -236,7 +236,7 @@ namespace RalbeFen
             if (_viewModel._bodyDataSource.Count > 1)
             {
                 MedicinesPurchaseVouchersBodyData bodyData = dgBody.CurrentCell.Item as MedicinesPurchaseVouchersBodyData;
-                if (msh.MessageBox(MessageType.Warning, "Are you sure, Want To Insert the Row?", "Yes", "No"))
+                if (_viewModel._bodyDataSource.Contains(bodyData) && msh.MessageBox(MessageType.Warning, "Are you sure, Want To Insert the Row?", "Yes", "No"))
                 {
                     // The new row takes its contra account, executive and location from the header
                     // so it matches existing rows.

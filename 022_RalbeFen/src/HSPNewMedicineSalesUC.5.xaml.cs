@@ -440,7 +440,7 @@ namespace RalbeFen
             if (_viewModel._bodyDataSource.Count > 1)
             {
                 HSPMedicinesSalesBodyData bd = dgBody.CurrentCell.Item as HSPMedicinesSalesBodyData;
-                if (msh.MessageBox(MessageType.Information, "Are you sure, Want To Insert the Row?", "Yes", "No")) //Insert the Row
+                if (_viewModel._bodyDataSource.Contains(bd) && msh.MessageBox(MessageType.Information, "Are you sure, Want To Insert the Row?", "Yes", "No")) //Insert the Row
                 {
                     HSPMedicinesSalesBodyData newdata = new HSPMedicinesSalesBodyData(_viewModel);
                     newdata.ContraAccount = _viewModel._headerData.ContraAccount;

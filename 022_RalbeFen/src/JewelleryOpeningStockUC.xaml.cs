@@ -557,7 +557,7 @@ namespace RalbeFen
             if (count > 1)
             {
                 JewelleryOpeningStockBodyData bodydata = dgBody.CurrentCell.Item as JewelleryOpeningStockBodyData;
-                if (msh.MessageBox(MessageType.Message, "Are you sure, Want To Insert the Row?", "Yes", "No"))
+                if (_viewModel._bodyDataSource.Contains(bodydata) && msh.MessageBox(MessageType.Message, "Are you sure, Want To Insert the Row?", "Yes", "No"))
                 {
                     JewelleryOpeningStockBodyData row1 = new JewelleryOpeningStockBodyData(_viewModel);
                     // The contra account is reloaded by id rather than taking the header object

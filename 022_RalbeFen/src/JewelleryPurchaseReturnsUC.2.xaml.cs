@@ -100,7 +100,7 @@ namespace RalbeFen
         {
             // This dereferences Branch and Location without a null check, so both are expected to
             // be non-null. An Id of 0 means nothing is selected, and the bin list is then emptied.
-            if (_viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
+            if (_viewModel._headerData.Branch != null && _viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
             {
                 _viewModel.StorageBinList = ch.GetStorageBinsListToARequiredBranchAndLocation(_viewModel._headerData.Location.Id);
             }

@@ -142,7 +142,7 @@ namespace RalbeFen
             if (_viewModel._bodyDataSource.Count > 1)
             {
                 JewelleryOpeningStockBodyData data = dgBody.CurrentCell.Item as JewelleryOpeningStockBodyData;
-                if (msh.MessageBox(MessageType.Information, "Are you sure, Want To Insert the Row?", "Yes", "No"))
+                if (_viewModel._bodyDataSource.Contains(data) && msh.MessageBox(MessageType.Information, "Are you sure, Want To Insert the Row?", "Yes", "No"))
                 {
                     JewelleryOpeningStockBodyData d = new JewelleryOpeningStockBodyData(_viewModel);
 

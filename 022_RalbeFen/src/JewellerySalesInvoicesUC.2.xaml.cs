@@ -269,7 +269,7 @@ namespace RalbeFen
         {
             // Storage bins depend on both branch and location, so either id being zero gives an
             // empty bin list.
-            if (_viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
+            if (_viewModel._headerData.Branch != null && _viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
             {
                 _viewModel.StorageBinList = ch.GetStorageBinsExceptDamagedBins(_viewModel._headerData.Location.Id);
             }
@@ -529,7 +529,7 @@ namespace RalbeFen
             {
                 JewellerySalesInvoicesBodyData item = dgBody.CurrentCell.Item as JewellerySalesInvoicesBodyData;
 
-                if (msh.MessageBox(MessageType.Confirmation, "Are you sure, Want To Insert the Row?", "Yes", "No"))
+                if (_viewModel._bodyDataSource.Contains(item) && msh.MessageBox(MessageType.Confirmation, "Are you sure, Want To Insert the Row?", "Yes", "No"))
                 {
                     JewellerySalesInvoicesBodyData obj = new JewellerySalesInvoicesBodyData(_viewModel);
                     obj.ContraAccount = _viewModel._headerData.ContraAccount;

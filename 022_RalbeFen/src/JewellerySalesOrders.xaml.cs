@@ -229,7 +229,7 @@ namespace RalbeFen
             {
                 JewellerySalesInvoicesBodyData currentRow = (dgBody.CurrentCell.Item as JewellerySalesInvoicesBodyData);
 
-                if (msh.MessageBox(MessageType.Information, "Are you sure, Want To Insert the Row?", "Yes", "No") == true)
+                if (_viewModel._bodyDataSource.Contains(currentRow) && msh.MessageBox(MessageType.Information, "Are you sure, Want To Insert the Row?", "Yes", "No") == true)
                 {
                     // The new row takes its contra account and executive from the header, so it
                     // starts with the same defaults as the header.

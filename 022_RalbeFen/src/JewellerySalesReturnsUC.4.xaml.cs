@@ -459,7 +459,7 @@ namespace RalbeFen
             if (_viewModel._bodyDataSource.Count > 1)
             {
                 var currentRow = (dgBody.CurrentCell.Item as JewellerySalesInvoicesBodyData);
-                if (msh.MessageBox(LandevelEnums.MessageType.Question, "Are you sure, Want To Insert the Row?", "Yes", "No"))
+                if (_viewModel._bodyDataSource.Contains(currentRow) && msh.MessageBox(LandevelEnums.MessageType.Question, "Are you sure, Want To Insert the Row?", "Yes", "No"))
                 {
                     // The new row takes the header's contra account and executive, the same
                     // defaults the header supplies.

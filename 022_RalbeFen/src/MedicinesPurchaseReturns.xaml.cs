@@ -237,7 +237,7 @@ namespace RalbeFen
         {
             // Bins are fetched only when both branch and location have ids; otherwise the list is
             // emptied so a bin from the old location cannot be picked.
-            if (_viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
+            if (_viewModel._headerData.Branch != null && _viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
                 _viewModel.StorageBinList = ch.GetStorageBinsListToARequiredBranchAndLocation(_viewModel._headerData.Location.Id);
             else
                 _viewModel.StorageBinList = new List<CommonMstData>();

@@ -289,7 +289,7 @@ namespace RalbeFen
                 {
                     OldGoldDetailsBodyData oldGoldDetailsBodyData = dgBody.CurrentCell.Item as OldGoldDetailsBodyData;
 
-                    if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.Question, "Are you sure, Want To Insert the Row?", "Yes", "No"))
+                    if (_viewModel._oldGoldDataSource.Contains(oldGoldDetailsBodyData) && msh.MessageBox(TalleTor.LandevelEnums.MessageType.Question, "Are you sure, Want To Insert the Row?", "Yes", "No"))
                     {
 
                         OldGoldDetailsBodyData oldGoldDataSource = new OldGoldDetailsBodyData(_viewModel);

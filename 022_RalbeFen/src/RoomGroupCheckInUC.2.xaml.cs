@@ -625,7 +625,7 @@ namespace RalbeFen
                 if (_viewModel._bodyDataSource.Count > 1)
                 {
                     var body = dgBody.CurrentCell.Item as RoomGroupCheckInBodydata;
-                    if (msh.MessageBox(MessageType.Information, "Are you sure, Want To Insert the Row?", "Yes", "No"))
+                    if (_viewModel._bodyDataSource.Contains(body) && msh.MessageBox(MessageType.Information, "Are you sure, Want To Insert the Row?", "Yes", "No"))
                     {
                         // The new row is built with the view model, so it starts from that model's
                         // defaults.

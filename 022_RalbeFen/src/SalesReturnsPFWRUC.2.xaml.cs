@@ -393,7 +393,7 @@ namespace RalbeFen
                 if (_viewModel._bodyDataSource.Count > 1)
                 {
                     ProductionFENTAZASalesBodyData _Current = dgBody.CurrentCell.Item as ProductionFENTAZASalesBodyData;
-                    if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.Message, "Are you sure, Want To Insert the Row?", "Yes", "No"))
+                    if (_viewModel._bodyDataSource.Contains(_Current) && msh.MessageBox(TalleTor.LandevelEnums.MessageType.Message, "Are you sure, Want To Insert the Row?", "Yes", "No"))
                     {
                         ProductionFENTAZASalesBodyData _tempBodyData = new ProductionFENTAZASalesBodyData(_viewModel);
                         // The new row inherits the contra account and executive from the header,

@@ -441,11 +441,11 @@ namespace RalbeFen.Production
         private void miInsertRow_Click(object sender, RoutedEventArgs e)
         {
             // Inserting needs more than the blank entry row. The new row goes before the current
-            // cell's row, and if that row is not found, IndexOf returns -1 and Insert throws.
+            // cell's row, and nothing is inserted when that row is not in the list.
             if (_viewModel._bodyDataSource.Count > 1)
             {
                 var row = dgBody.CurrentCell.Item as ProductionSalesBodyData;
-                if (msh.MessageBox(MessageType.Information, "Are you sure, Want To Insert the Row?", "Yes", "No"))
+                if (_viewModel._bodyDataSource.Contains(row) && msh.MessageBox(MessageType.Information, "Are you sure, Want To Insert the Row?", "Yes", "No"))
                 {
                     ProductionSalesBodyData insertRow = new ProductionSalesBodyData(_viewModel);
                     insertRow.ContraAccount = _viewModel._headerData.ContraAccount;

@@ -483,7 +483,7 @@ namespace RalbeFen.Transactions
             if (_viewModel._bodyDataSource.Count > 1)
             {
                 SalesInvoicesBodyData data = dgBody.CurrentCell.Item as SalesInvoicesBodyData;
-                if (msh.MessageBox(MessageType.Information, "Are you sure, Want To Insert the Row?", "Yes", "No"))
+                if (_viewModel._bodyDataSource.Contains(data) && msh.MessageBox(MessageType.Information, "Are you sure, Want To Insert the Row?", "Yes", "No"))
                 {
                     // The new row takes the header's contra account and executive.
                     SalesInvoicesBodyData data1 = new SalesInvoicesBodyData(_viewModel) { ContraAccount = _viewModel._headerData.ContraAccount, Executive = _viewModel._headerData.Executive };

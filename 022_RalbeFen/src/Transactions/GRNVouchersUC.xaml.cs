@@ -303,7 +303,7 @@ namespace RalbeFen.Transactions
         {
             // Storage bins are loaded only when both a branch and a location have a positive Id.
             // Otherwise the combo gets an empty list, so no bins remain from an earlier location.
-            if (_viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
+            if (_viewModel._headerData.Branch != null && _viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
             {
                 _viewModel.StorageBinList = ch.GetStorageBinsExceptDamagedBins(_viewModel._headerData.Location.Id);
             }

@@ -392,7 +392,7 @@ namespace RalbeFen.Transactions
             {
                 PurchaseVouchersBodyData data = (dgBody.CurrentCell.Item as PurchaseVouchersBodyData);
 
-                if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.Question, "Are you sure, Want To Insert the Row?", "Yes", "No"))
+                if (_viewModel._bodyDataSource.Contains(data) && msh.MessageBox(TalleTor.LandevelEnums.MessageType.Question, "Are you sure, Want To Insert the Row?", "Yes", "No"))
                 {
                     PurchaseVouchersBodyData insertItemData = new PurchaseVouchersBodyData(_viewModel);
                     insertItemData.ContraAccount = _viewModel._headerData.ContraAccount;

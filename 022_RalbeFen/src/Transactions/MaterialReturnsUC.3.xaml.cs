@@ -248,7 +248,7 @@ namespace RalbeFen.Transactions
         {
             // Branch and Location are read without null checks. Both ids must be positive before
             // bins are looked up, otherwise the list is emptied.
-            if (_viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
+            if (_viewModel._headerData.Branch != null && _viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
             {
                 _viewModel.StorageBinList = ch.GetStorageBinsListToARequiredBranchAndLocation(_viewModel._headerData.Location.Id);
             }

@@ -525,7 +525,7 @@ namespace RalbeFen.Transactions
             // Branch and Location are dereferenced without a null check, so both must be set (Id 0
             // when empty) before this runs. Bins are fetched by location only, although the branch
             // must also be chosen.
-            if (_viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
+            if (_viewModel._headerData.Branch != null && _viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
             {
                 _viewModel.StorageBinList = ch.GetStorageBinsListToARequiredBranchAndLocation(_viewModel._headerData.Location.Id);
             }

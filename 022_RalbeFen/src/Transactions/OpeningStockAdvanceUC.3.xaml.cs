@@ -458,7 +458,7 @@ namespace RalbeFen.Transactions
             if (_viewModel._bodyDataSource.Count > 1)
             {
                 OpeningStockAdvanceBodyData row = (dgBody.CurrentCell.Item as OpeningStockAdvanceBodyData);
-                if (msh.MessageBox(MessageType.Alert, "Are you sure, Want To Insert the Row?", "Yes", "No"))
+                if (_viewModel._bodyDataSource.Contains(row) && msh.MessageBox(MessageType.Alert, "Are you sure, Want To Insert the Row?", "Yes", "No"))
                 {
                     // The blank row goes in above the current row; the row header numbers are then
                     // renumbered to the new count.

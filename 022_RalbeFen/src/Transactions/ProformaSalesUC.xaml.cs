@@ -292,7 +292,7 @@ namespace RalbeFen.Transactions
 			if (_viewModel._bodyDataSource.Count > 1)
 			{
 				SalesInvoicesBodyData data = dgBody.CurrentCell.Item as SalesInvoicesBodyData;
-				if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.Question, "Are you sure, Want To Insert the Row?", "Yes", "No"))
+				if (_viewModel._bodyDataSource.Contains(data) && msh.MessageBox(TalleTor.LandevelEnums.MessageType.Question, "Are you sure, Want To Insert the Row?", "Yes", "No"))
 				{
 					// The new empty row goes in above the current row.
 					_viewModel._bodyDataSource.Insert(_viewModel._bodyDataSource.IndexOf(data), new SalesInvoicesBodyData(_viewModel));

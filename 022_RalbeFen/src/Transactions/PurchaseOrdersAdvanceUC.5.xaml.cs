@@ -532,7 +532,7 @@ namespace RalbeFen.Transactions
         {
             // Bins are loaded only when both branch and location are chosen; otherwise the list is
             // emptied so no stale bins from an earlier location can be picked.
-            if (_viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
+            if (_viewModel._headerData.Branch != null && _viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
             {
                 _viewModel.StorageBinList = ch.GetStorageBinsExceptDamagedBins(_viewModel._headerData.Location.Id);
             }
@@ -567,7 +567,7 @@ namespace RalbeFen.Transactions
         {
             List<CommonMstData> _getValues = new List<CommonMstData>();
 
-            if (_viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
+            if (_viewModel._headerData.Branch != null && _viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
             {
                 XElement location = new XElement("Location",
                        new XElement("LocationData",

@@ -372,7 +372,7 @@ namespace RalbeFen.Transactions
             if (_viewModel._bodyDataSource.Count > 1)
             {
                 PurchaseVouchersBodyData purchaseVouchersBodyData = dgBody.CurrentCell.Item as PurchaseVouchersBodyData;
-                if (msh.MessageBox(MessageType.Confirmation, @"Are you sure, Want To Insert the Row?", "Yes", "No"))
+                if (_viewModel._bodyDataSource.Contains(purchaseVouchersBodyData) && msh.MessageBox(MessageType.Confirmation, @"Are you sure, Want To Insert the Row?", "Yes", "No"))
                 {
                     PurchaseVouchersBodyData newPurchaseVouchersBodyData = new PurchaseVouchersBodyData(_viewModel);
 

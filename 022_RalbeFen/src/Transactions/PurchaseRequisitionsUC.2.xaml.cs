@@ -333,7 +333,7 @@ namespace RalbeFen.Transactions
         {
             // This assumes Branch and Location are not null; only their Ids are tested. Damaged
             // bins are left out of the list.
-            if (_viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
+            if (_viewModel._headerData.Branch != null && _viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
             {
                 _viewModel.StorageBinList = ch.GetStorageBinsExceptDamagedBins(_viewModel._headerData.Location.Id);
             }

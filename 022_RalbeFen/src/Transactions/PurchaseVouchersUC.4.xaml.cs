@@ -576,7 +576,7 @@ namespace RalbeFen.Transactions
         {
             // Bins need both a branch and a location; otherwise the list is emptied so no stale
             // bins stay selectable.
-            if (_viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
+            if (_viewModel._headerData.Branch != null && _viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
             {
                 _viewModel.StorageBinList = ch.GetStorageBinsExceptDamagedBins(_viewModel._headerData.Location.Id);
             }

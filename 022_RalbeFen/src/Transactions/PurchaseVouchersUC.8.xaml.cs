@@ -488,7 +488,7 @@ namespace RalbeFen.Transactions
             if (_viewModel._bodyDataSource.Count > 1)
             {
                 var row = (dgBody.CurrentCell.Item as PurchaseVouchersBodyData);
-                if (msh.MessageBox(MessageType.Information, "Are you sure, Want To Insert the Row?", "Yes", "No"))
+                if (_viewModel._bodyDataSource.Contains(row) && msh.MessageBox(MessageType.Information, "Are you sure, Want To Insert the Row?", "Yes", "No"))
                 {
                     PurchaseVouchersBodyData _BodyDataTemp = new PurchaseVouchersBodyData(_viewModel);
                     // The contra account is reloaded from the database by id instead of sharing
@@ -496,8 +496,6 @@ namespace RalbeFen.Transactions
                     _BodyDataTemp.ContraAccount = _viewModel.lh.GetMasterDataFromDataBaseUsingMstId(_viewModel._headerData.ContraAccount.Id.ToString());
                     _BodyDataTemp.Executive = _viewModel._headerData.Executive;
                     _BodyDataTemp.Location = _viewModel._headerData.Location;
-                    // If the current cell is not a voucher line, IndexOf returns -1 and Insert
-                    // throws.
                     _viewModel._bodyDataSource.Insert(_viewModel._bodyDataSource.IndexOf(row), _BodyDataTemp);
                     // This helper is reused after an insert to renumber the row headers.
                     GarlaRex.Helpers.DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._bodyDataSource.Count);

@@ -534,7 +534,7 @@ namespace RalbeFen.Transactions
         {
             // Bins load only when both branch and location have positive ids. Damaged bins are
             // left out. Branch and Location must not be null.
-            if (_viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
+            if (_viewModel._headerData.Branch != null && _viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
             {
                 _viewModel.StorageBinList = ch.GetStorageBinsExceptDamagedBins(_viewModel._headerData.Location.Id);
             }

@@ -186,7 +186,7 @@ namespace RalbeFen.Transactions
             {
                 AccountingSalesBodyData currentRowdata = dgBody.CurrentCell.Item as AccountingSalesBodyData;
 
-                if (msh.MessageBox(MessageType.Information, "Are you sure, Want To Insert the Row?", "Yes", "No"))
+                if (_viewModel._bodyDataSource.Contains(currentRowdata) && msh.MessageBox(MessageType.Information, "Are you sure, Want To Insert the Row?", "Yes", "No"))
                 {
                     AccountingSalesBodyData newdata = new AccountingSalesBodyData(_viewModel);
                     newdata.ContraAccount = _viewModel._headerData.ContraAccount;

@@ -376,7 +376,7 @@ namespace RalbeFen.Transactions
             if (_viewModel._bodyDataSource.Count > 1)
             {
                 var Model = dgBody.CurrentCell.Item as SalesInvoicesBodyData;
-                var res = msh.MessageBox(MessageType.Information, "Are you sure, Want To Insert the Row?", "Yes", "No");
+                var res = _viewModel._bodyDataSource.Contains(Model) && msh.MessageBox(MessageType.Information, "Are you sure, Want To Insert the Row?", "Yes", "No");
                 if (res == true)
                 {
                     SalesInvoicesBodyData NewModel = new SalesInvoicesBodyData(_viewModel);

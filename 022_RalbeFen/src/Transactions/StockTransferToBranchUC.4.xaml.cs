@@ -341,7 +341,7 @@ namespace RalbeFen.Transactions
         /// </summary>
         private void GetStorageBinsList()
         {
-            if (_viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
+            if (_viewModel._headerData.Branch != null && _viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
             {
                 _viewModel.StorageBinList = ch.GetStorageBinsListToARequiredBranchAndLocation(_viewModel._headerData.Location.Id);
             }
@@ -357,7 +357,7 @@ namespace RalbeFen.Transactions
             List<CommonMstData> transitBinList = new List<CommonMstData>();
             // Transit bins are refreshed only when both branch and location are set. Otherwise the
             // combo keeps its previous list.
-            if (_viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
+            if (_viewModel._headerData.Branch != null && _viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
             {
                 XElement xele1 = new XElement("Location", new XElement("LocationData", new XAttribute("LocationId", _viewModel._headerData.Location.Id)));
 
