@@ -802,9 +802,8 @@ namespace RalbeFen
         private List<MstType> GetGroupList()
         {
             var g = new List<MstType>();
-            // The combo list holds every group in the flat list, inactive ones included, in list
-            // order.
-            var groupList = (from x in mstTreeViewItemList where x.DesignationsMstBranchZonesData.BaseData.GroupId == 1 select x).ToList();
+            // The combo list holds every active group in the flat list, in list order.
+            var groupList = (from x in mstTreeViewItemList where x.DesignationsMstBranchZonesData.BaseData.GroupId == 1 && x.DesignationsMstBranchZonesData.BaseData.Inactive == 0 select x).ToList();
             MstType _mstTypeData;
 
             foreach (var item in groupList)
