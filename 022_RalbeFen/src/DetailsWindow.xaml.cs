@@ -151,8 +151,8 @@ namespace RalbeFen
                 var duplicate = _detailsDataSource.Where(x => x.TaskType.Id.Equals(taskTypeData.TaskType.Id)).ToList();
                 if (taskTypeData.TaskType.Id > 0 && taskTypeData.TaskRange > 0 && duplicate.Count <= 1)
                 {
-                    // iserror is overwritten on every pass, so the return value reflects only the
-                    // last row checked. For a per-row total, read taskTypeerrorcount, which is
+                    // iserror is overwritten on every pass, so it reflects only the last row
+                    // checked. The return value is taken from taskTypeerrorcount, which is
                     // rebuilt from the "*" markers.
                     iserror = false;
                     taskTypeData.ErrorLabel = "";
@@ -190,6 +190,8 @@ namespace RalbeFen
                 else
                 {
                     iserror = true;
+                    taskTypeData.ErrorLabel = "*";
+                    taskTypeData.ToolTip = "TaskRange Should be greater than zero";
                 }
                 loopcount++;
                 if (loopcount == _detailsDataSource.Count)
@@ -209,7 +211,7 @@ namespace RalbeFen
                     taskTypeerrorcount++;
                 }
             }
-            return iserror;
+            return taskTypeerrorcount > 0;
         }
 
         private void comboTaskType_Loaded(object sender, RoutedEventArgs e)
@@ -470,13 +472,13 @@ namespace RalbeFen
                 if (msh.MessageBox(MessageType.Confirm_message, "Are you sure, want to delete the Row?", "Yes", "No"))
                 {
                     // When the last row, the spare input row, is deleted, a fresh blank one
-                    // replaces it so the grid keeps an entry row. That replacement row carries no
-                    // designation or branch.
+                    // replaces it so the grid keeps an entry row. That replacement row carries the
+                    // window's designation and branch.
                     MonthlyIncentivesDetailsData lastRow = _detailsDataSource[_detailsDataSource.Count - 1];
                     if (rowData == lastRow)
                     {
                         _detailsDataSource.Remove(rowData);
-                        _detailsDataSource.Add(new MonthlyIncentivesDetailsData());
+                        _detailsDataSource.Add(new MonthlyIncentivesDetailsData(_designationId, _branchId));
                     }
                     else
                     {
@@ -489,7 +491,7 @@ namespace RalbeFen
                     MonthlyIncentivesDetailsData rowItem = _detailsDataSource[_detailsDataSource.Count - 1];
                     if (rowItem.TaskType.Id > 0 && rowItem.TaskRange > 0)
                     {
-                        _detailsDataSource.Add(new MonthlyIncentivesDetailsData());
+                        _detailsDataSource.Add(new MonthlyIncentivesDetailsData(_designationId, _branchId));
                     }
                     msh.MessageBox(MessageType.Confirm_message, "Row deleted successfully");
                 }
