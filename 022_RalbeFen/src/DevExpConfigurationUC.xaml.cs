@@ -160,11 +160,11 @@ namespace RalbeFen
         {
             if (!string.IsNullOrEmpty(e.Text))
             {
-                char ch1 = Convert.ToChar(e.Text);
+                Func<char, bool> isAllowed = ch1 => char.IsDigit(ch1) || char.IsLetter(ch1) || ".()*+-/".IndexOf(ch1) >= 0;
                 // Letters, digits, the decimal point, parentheses and + - * / are the only
                 // characters let through. Any other single character is swallowed by setting
                 // Handled to true, and empty input is not filtered.
-                if (char.IsDigit(ch1) || char.IsLetter(ch1) || (e.Text == ".") || (e.Text == "(") || (e.Text == ")") || (e.Text == "*") || (e.Text == "+") || (e.Text == "-") || (e.Text == "/"))
+                if (e.Text.All(isAllowed))
                 {
                     e.Handled = false;
                 }

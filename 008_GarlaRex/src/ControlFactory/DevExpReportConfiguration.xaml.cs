@@ -1797,16 +1797,8 @@ namespace GarlaRex.ControlFactory
         {
             if (!string.IsNullOrEmpty(e.Text))
             {
-                char lastChar = Convert.ToChar(e.Text);
-                if (char.IsDigit(lastChar)
-                    || char.IsLetter(lastChar)
-                    || e.Text == "."
-                    || e.Text == "("
-                    || e.Text == ")"
-                    || e.Text == "*"
-                    || e.Text == "-"
-                    || e.Text == "+"
-                    || e.Text == "/")
+                Func<char, bool> isAllowed = lastChar => char.IsDigit(lastChar) || char.IsLetter(lastChar) || ".()*-+/".IndexOf(lastChar) >= 0;
+                if (e.Text.All(isAllowed))
                 {
                     e.Handled = false;
                 }
