@@ -622,14 +622,13 @@ namespace RalbeFen
         }
 
         /// <summary>
-        /// The group combo lists only groups (GroupId 1), inactive ones included, because it is
-        /// built straight from the cache.
+        /// The group combo lists only active groups (GroupId 1), built straight from the cache.
         /// </summary>
         private List<MstType> GetGroupList()
         {
             List<MstType> groupsList = new List<MstType>();
 
-            List<DiscStructureTreeViewItem> list = mstTreeViewItemList.Where(x => x.DiscStructureMstHeaderData.BaseData.GroupId == 1).ToList();
+            List<DiscStructureTreeViewItem> list = mstTreeViewItemList.Where(x => x.DiscStructureMstHeaderData.BaseData.GroupId == 1 && x.DiscStructureMstHeaderData.BaseData.Inactive == 0).ToList();
 
             foreach (DiscStructureTreeViewItem item in list)
             {
@@ -2101,7 +2100,7 @@ namespace RalbeFen
         /// </summary>
         private void comboProduct_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            ch.comboCommonMstPreviewTextInput(typeIdList, sender as ComboBox, e, _viewModel.DiscStructureItemList, MasterType.County);
+            ch.comboCommonMstPreviewTextInput(typeIdList, sender as ComboBox, e, _viewModel.DiscStructureItemList, MasterType.ConfigMaster);
         }
 
         private void comboProduct_KeyDown(object sender, KeyEventArgs e)
