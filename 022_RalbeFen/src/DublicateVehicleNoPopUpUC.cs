@@ -256,7 +256,7 @@ namespace RalbeFen
                 {
                     // Finds the source element by comparing every shown field. Text fields ignore
                     // case, and the first match wins when several are equal.
-                    List<XElement> list = _xEleList.Where(x => x.Attribute("VehicleNo").Value.ToLower().Equals(selectedDataList[0].VehicleNo.ToLower()) && x.Attribute("VoucherNo").Value.ToLower().Equals(selectedDataList[0].VoucherSeriesNo.ToLower()) && x.Attribute("CheckInTime").Value.ToLower().Equals(selectedDataList[0].CheckInTime.ToLower()) && Convert.ToInt32(x.Attribute("VType").Value).Equals(selectedDataList[0].VehicleType) && Convert.ToInt64(x.Attribute("CInTransId").Value).Equals(selectedDataList[0].CInTransId) && Convert.ToDateTime(x.Attribute("CheckInDate").Value).Equals(selectedDataList[0].CheckInDate)).ToList();
+                    List<XElement> list = _xEleList.Where(x => x.Attribute("VehicleNo").Value.ToLower().Equals(selectedDataList[0].VehicleNo.ToLower()) && x.Attribute("VoucherNo").Value.ToLower().Equals(selectedDataList[0].VoucherSeriesNo.ToLower()) && x.Attribute("CheckInTime").Value.ToLower().Equals(selectedDataList[0].CheckInTime.ToLower()) && Convert.ToInt32(x.Attribute("VType").Value).Equals(selectedDataList[0].VehicleType) && Convert.ToInt64(x.Attribute("CInTransId").Value).Equals(selectedDataList[0].CInTransId) && Convert.ToDateTime(x.Attribute("Date").Value).Equals(selectedDataList[0].CheckInDate)).ToList();
                     if (list != null && list.Count > 0)
                     {
                         xEle = list[0];
