@@ -183,12 +183,12 @@ namespace RalbeFen
                     // MRP and expiry must be exactly equal. The first match wins, and xEle stays
                     // as it was when nothing matches.
                     var checkXeleList = _xEleList.Where(x => x.Attribute("ProductId").Value.Equals(selectedDataList[0].Product.BaseData.Id.ToString()) &&
-                    x.Attribute("Barcode").Value.ToLower().Equals(selectedDataList[0].Barcode.ToLower()) &&
-                    x.Attribute("ENCode").Value.ToLower().Equals(selectedDataList[0].ENCode.ToLower()) &&
+                    string.Equals((string)(x.Attribute("SKUCode") ?? x.Attribute("Barcode")), selectedDataList[0].Barcode, StringComparison.CurrentCultureIgnoreCase) &&
+                    string.Equals((string)(x.Attribute("EANCode") ?? x.Attribute("ENCode")), selectedDataList[0].ENCode, StringComparison.CurrentCultureIgnoreCase) &&
                     x.Attribute("PLUCode").Value.ToLower().Equals(selectedDataList[0].PLUCode.ToLower()) &&
                     Convert.ToDecimal(x.Attribute("SalesRate").Value).Equals(selectedDataList[0].SalesRate) &&
                     Convert.ToDecimal(x.Attribute("SDiscRate").Value).Equals(selectedDataList[0].SalesDiscount) &&
-                    Convert.ToDateTime(x.Attribute("ExpiryDate").Value).Equals(selectedDataList[0].ExpiryDate) &&
+                    (string.IsNullOrEmpty((string)x.Attribute("ExpiryDate")) ? new DuplicateSMBarcodeData().ExpiryDate : Convert.ToDateTime(x.Attribute("ExpiryDate").Value)).Equals(selectedDataList[0].ExpiryDate) &&
                     Convert.ToDecimal(x.Attribute("MRP").Value).Equals(selectedDataList[0].MRP)).ToList();
                     if(checkXeleList != null && checkXeleList.Count > 0)
                     {
@@ -202,7 +202,10 @@ namespace RalbeFen
                     msh.MessageBox(TalleTor.LandevelEnums.MessageType.Info, "Please select atleast one row.");
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Info, ex.Message);
+            }
         }
 
         private void btnOk_Click1(object sender, RoutedEventArgs e)
