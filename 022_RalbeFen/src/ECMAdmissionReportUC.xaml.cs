@@ -166,7 +166,7 @@ namespace RalbeFen
                         }
                         else
                         {
-                            dynamicReport.AddDataGridColumns(ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, standCGMXEle.Elements().Elements().ToList()));
+                            dynamicReport.AddDataGridColumns(ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList()));
                         }
                     }
                     else if (item.Name.ToString().Equals("FormulaColumn"))
@@ -196,6 +196,10 @@ namespace RalbeFen
                     {
                         conditionsList = gbh.GetConditionsDataList(item);
                     }
+                }
+                if (repConfigXEle.Element("StandardColumns") == null)
+                {
+                    dynamicReport.AddDataGridColumns(ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList()));
                 }
             }
             else
