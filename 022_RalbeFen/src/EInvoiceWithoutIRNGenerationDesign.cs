@@ -49,7 +49,7 @@ namespace RalbeFen
             // e-invoice out of the list.
             string query = " Select h.TransId,v.MenuItemId,v.VS,v.VN,dbo.VoucherSeriesNo(h.TransId) as VoucherNo, " +
             System.Environment.NewLine +
-            @" Convert(varchar,h.Date,105) as HDate,ISNULL(dbo.MstName(h.AccountId),'') as Customer,ISNULL(mr.GST,'') as GST, ISNULL(dbo.MstName(h.ContraAccountId),'') as SalesAccount,ISNULL(s.BillValue,0) " +
+            @" Convert(varchar,h.Date,105) as HDate,ISNULL(dbo.MstName(h.AccountId),'') as Customer,ISNULL(mr.GST,'') as GST, ISNULL(dbo.MstName(h.ContraAccountId),'') as SalesAccount,ISNULL(s.BillValue,0) as BillValue " +
             System.Environment.NewLine +
             @" from dbo.Header h " +
             System.Environment.NewLine +
@@ -95,8 +95,7 @@ namespace RalbeFen
             reportOptionsList.Add(new FusilReportColumnsData { ColumnName = "Customer", Caption = "Customer", DataType = FusilDataTypes.no.ToString(), Position = reportOptionsList.Count, Width = 100 });
             reportOptionsList.Add(new FusilReportColumnsData { ColumnName = "GST", Caption = "GST", DataType = FusilDataTypes.no.ToString(), Position = reportOptionsList.Count, Width = 100 });
             reportOptionsList.Add(new FusilReportColumnsData { ColumnName = "SalesAccount", Caption = "Sales Account", DataType = FusilDataTypes.no.ToString(), Position = reportOptionsList.Count, Width = 100 });
-            // BillValue has no alias in the query and depends on the source column name surviving
-            // the ISNULL call; it falls back to 0 when no dbo.Summary row exists.
+            // BillValue is aliased in the query; it falls back to 0 when no dbo.Summary row exists.
             reportOptionsList.Add(new FusilReportColumnsData { ColumnName = "BillValue", Caption = "Bill Amt", DataType = FusilDataTypes.amount.ToString(), Position = reportOptionsList.Count, Width = 100 });
             reportOptionsList.Add(new FusilReportColumnsData { ColumnName = "Generate", Caption = "Generate", DataType = "Button", Position = reportOptionsList.Count, Width = 100 });
 
