@@ -1122,11 +1122,12 @@ namespace RalbeFen
 
                     _viewModel.FillValuesOfTheTransactionForTheEditedVoucherNo(resultXEle, editMode, TempEditList);
 
-                    // The fill runs with the voucher's own series. Afterwards _voucherSeries is
-                    // set to the menu's last series, and that value is what PrintMechanism stamps.
+                    // The fill and PrintMechanism run with the voucher's own series. Afterwards
+                    // _voucherSeries is set to the menu's last series.
+                    bool printed = PrintMechanism();
                     _voucherSeries = _fmData.LastVoucherSeries;
 
-                    return PrintMechanism();
+                    return printed;
                 }
                 else
                 {

@@ -615,16 +615,17 @@ namespace RalbeFen
                     ClearingTheTransactionValues();
                     XElement tempXele = XElement.Parse(TransData);
                     string vNo = tempXele.Element("HeaderData").Attribute("VoucherNo").Value.ToString();
-                    // The series is split out of the stored combined number. It is then replaced
-                    // by the menu's last voucher series before printing, so only that last value
-                    // reaches PrintMechanism.
+                    // The series is split out of the stored combined number. It is replaced by the
+                    // menu's last voucher series after printing, so PrintMechanism gets the
+                    // voucher's own series.
                     string[] result = vsd.GetVoucherSeriesAndVoucherNoBySpliting(vNo);
                     _voucherSeries = result[0];
                     // The editMode field is passed on as it stands. If it is false, the TransId is
                     // reset to 0 instead of being read.
                     FillValuesOfTheTransactionForTheEditedVoucherNo(tempXele, true, editMode);
+                    bool printed = PrintMechanism();
                     _voucherSeries = _fmData.LastVoucherSeries;
-                    return PrintMechanism();
+                    return printed;
                 }
                 else
                 {

@@ -1098,16 +1098,15 @@ namespace RalbeFen
         private EduMgmtFeeCollectionSummaryData UpdateSummaryDataForRowWiseSplit(List<EduMgmtFeeCollectionBodyData> bodyList)
         {
             EduMgmtFeeCollectionSummaryData summaryData = new EduMgmtFeeCollectionSummaryData();
-            // The footer figures come from the group's first row only, not from totals over the
-            // group.
-            summaryData.FeeAmount = bodyList[0].FeeAmount;
-            summaryData.LateFeeAmount = bodyList[0].LateFeeAmount;
-            summaryData.AlreadyGivenDisc = bodyList[0].AlreadyGivenDisc;
-            summaryData.PayableAmount = bodyList[0].PayableAmount;
-            summaryData.AmountPaid = bodyList[0].AmountPaid;
-            summaryData.Discount = bodyList[0].Discount;
-            summaryData.BalanceDue = bodyList[0].BalanceDue;
-            summaryData.ReceivedAmount = bodyList[0].ReceivedAmount;
+            // The footer figures are totals over the group.
+            summaryData.FeeAmount = bodyList.Sum(x => x.FeeAmount);
+            summaryData.LateFeeAmount = bodyList.Sum(x => x.LateFeeAmount);
+            summaryData.AlreadyGivenDisc = bodyList.Sum(x => x.AlreadyGivenDisc);
+            summaryData.PayableAmount = bodyList.Sum(x => x.PayableAmount);
+            summaryData.AmountPaid = bodyList.Sum(x => x.AmountPaid);
+            summaryData.Discount = bodyList.Sum(x => x.Discount);
+            summaryData.BalanceDue = bodyList.Sum(x => x.BalanceDue);
+            summaryData.ReceivedAmount = bodyList.Sum(x => x.ReceivedAmount);
             _viewModel._headerData.FeeDue = summaryData.PayableAmount - (summaryData.AmountPaid + summaryData.Discount);
             return summaryData;
         }
@@ -1161,8 +1160,9 @@ namespace RalbeFen
                     // reprint shows the total of the stored rows.
                     UpdateAmountPaidInBodyForFeeCollectionForReprint();
                     _viewModel._headerData.Cash = _viewModel._headerData.AmountPaid - _viewModel._headerData.Card;
+                    bool printed = PrintMechanism();
                     _voucherSeries = _fmData.LastVoucherSeries;
-                    return PrintMechanism();
+                    return printed;
 
                 }
                 else
@@ -1523,6 +1523,11 @@ namespace RalbeFen
 
         private void GetTotalReceivedAmountoftheStudent()
         {
+            if (_viewModel._headerData.AcademicYear == null)
+            {
+                _viewModel._headerData.AlreadyReceivedAmount = 0;
+                return;
+            }
             XElement xele = new XElement("FeeComponent",
                     new XElement("FeeComponentData",
                         new XAttribute("AcademicYearId", _viewModel._headerData.AcademicYear.Id),

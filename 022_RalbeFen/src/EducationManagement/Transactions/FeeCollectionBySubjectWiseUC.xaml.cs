@@ -877,7 +877,10 @@ namespace RalbeFen.EducationManagement.Transactions
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                msh.MessageBox(MessageType.Error, ex.Message);
+            }
             return result;
         }
 
@@ -1421,16 +1424,16 @@ namespace RalbeFen.EducationManagement.Transactions
         private EduMgmtFeeCollectionSummaryData UpdateSummaryDataForRowWiseSplit(List<EduMgmtFeeCollectionBodyData> bodyList)
         {
             EduMgmtFeeCollectionSummaryData footerData = new EduMgmtFeeCollectionSummaryData();
-            // The receipt footer is taken from the first row of the group, not summed over it.
-            footerData.FeeAmount = bodyList[0].FeeAmount;
-            footerData.LateFeeAmount = bodyList[0].LateFeeAmount;
-            footerData.AlreadyGivenDisc = bodyList[0].AlreadyGivenDisc;
-            footerData.PayableAmount = bodyList[0].PayableAmount;
-            footerData.AmountPaid = bodyList[0].AmountPaid;
-            footerData.Discount = bodyList[0].Discount;
-            footerData.BalanceDue = bodyList[0].BalanceDue;
-            footerData.ReceivedAmount = bodyList[0].ReceivedAmount;
-            // Same rule as the single-row overload, applied to the first row's values.
+            // The receipt footer is summed over all rows of the group.
+            footerData.FeeAmount = bodyList.Sum(x => x.FeeAmount);
+            footerData.LateFeeAmount = bodyList.Sum(x => x.LateFeeAmount);
+            footerData.AlreadyGivenDisc = bodyList.Sum(x => x.AlreadyGivenDisc);
+            footerData.PayableAmount = bodyList.Sum(x => x.PayableAmount);
+            footerData.AmountPaid = bodyList.Sum(x => x.AmountPaid);
+            footerData.Discount = bodyList.Sum(x => x.Discount);
+            footerData.BalanceDue = bodyList.Sum(x => x.BalanceDue);
+            footerData.ReceivedAmount = bodyList.Sum(x => x.ReceivedAmount);
+            // Same rule as the single-row overload, applied to the group totals.
             _viewModel._headerData.FeeDue = footerData.PayableAmount - (footerData.AmountPaid + footerData.Discount);
             return footerData;
         }
@@ -1487,10 +1490,11 @@ namespace RalbeFen.EducationManagement.Transactions
                     // Same derivation as in edit, so the reprinted header shows cash as amount
                     // paid minus card.
                     _viewModel._headerData.Cash = _viewModel._headerData.AmountPaid - _viewModel._headerData.Card;
-                    // The series is reset to the menu's last series before printing, and
-                    // PrintMechanism copies it into the header.
+                    // PrintMechanism copies the voucher's own series into the header. The series
+                    // is reset to the menu's last series after printing.
+                    bool printed = PrintMechanism();
                     _voucherSeries = _fmData.LastVoucherSeries;
-                    return PrintMechanism();
+                    return printed;
                 }
                 else
                 {
@@ -2180,6 +2184,11 @@ namespace RalbeFen.EducationManagement.Transactions
 
         private void GetTotalReceivedAmountoftheStudent()
         {
+            if (_viewModel._headerData.AcademicYear == null)
+            {
+                _viewModel._headerData.AlreadyReceivedAmount = 0;
+                return;
+            }
             XElement student = new XElement("FeeComponent",
                                        new XElement("FeeComponentData",
                                            new XAttribute("AcademicYearId", _viewModel._headerData.AcademicYear.Id),
