@@ -159,6 +159,10 @@ namespace RalbeFen
                         conditionsList = gbh.GetConditionsDataList(ele);
                     }
                 }
+                if (configXele.Element("StandardColumns") == null)
+                {
+                    dynamicReport.AddDataGridColumns(ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList()));
+                }
             }
             else
             {
@@ -221,11 +225,15 @@ namespace RalbeFen
                     // applied to the raw day rows.
                     List<EmployeeInfoListingData> filterList = GetFilterList(classList);
 
-                    // The bound list is replaced only when the pivot yields rows. Otherwise
-                    // this.classList keeps whatever it held before.
+                    // The bound list is replaced when the pivot yields rows. Otherwise
+                    // this.classList is emptied.
                     if (filterList != null && filterList.Count > 0)
                     {
                         this.classList = filterList;
+                    }
+                    else
+                    {
+                        this.classList = new List<EmployeeInfoListingData>();
                     }
                     // Setting null first makes the grid rebind even when the same list instance is
                     // assigned again.
@@ -303,7 +311,7 @@ namespace RalbeFen
                             // by every employee that reaches this slot. The last employee with a
                             // j-th record sets the date shown above DayN.
                             eReportData.Day1 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day1")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day1")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -312,7 +320,7 @@ namespace RalbeFen
                         else if (j == 2)
                         {
                             eReportData.Day2 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day2")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day2")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -321,7 +329,7 @@ namespace RalbeFen
                         else if (j == 3)
                         {
                             eReportData.Day3 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day3")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day3")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -330,7 +338,7 @@ namespace RalbeFen
                         else if (j == 4)
                         {
                             eReportData.Day4 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day4")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day4")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -339,7 +347,7 @@ namespace RalbeFen
                         else if (j == 5)
                         {
                             eReportData.Day5 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day5")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day5")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -348,7 +356,7 @@ namespace RalbeFen
                         else if (j == 6)
                         {
                             eReportData.Day6 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day6")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day6")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -357,7 +365,7 @@ namespace RalbeFen
                         else if (j == 7)
                         {
                             eReportData.Day7 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day7")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day7")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -366,7 +374,7 @@ namespace RalbeFen
                         else if (j == 8)
                         {
                             eReportData.Day8 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day8")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day8")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -375,7 +383,7 @@ namespace RalbeFen
                         else if (j == 9)
                         {
                             eReportData.Day9 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day9")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day9")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -384,7 +392,7 @@ namespace RalbeFen
                         else if (j == 10)
                         {
                             eReportData.Day10 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day10")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day10")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -393,7 +401,7 @@ namespace RalbeFen
                         else if (j == 11)
                         {
                             eReportData.Day11 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day11")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day11")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -402,7 +410,7 @@ namespace RalbeFen
                         else if (j == 12)
                         {
                             eReportData.Day12 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day12")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day12")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -411,7 +419,7 @@ namespace RalbeFen
                         else if (j == 13)
                         {
                             eReportData.Day13 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day13")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day13")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -420,7 +428,7 @@ namespace RalbeFen
                         else if (j == 14)
                         {
                             eReportData.Day14 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day14")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day14")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -429,7 +437,7 @@ namespace RalbeFen
                         else if (j == 15)
                         {
                             eReportData.Day15 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day15")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day15")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -438,7 +446,7 @@ namespace RalbeFen
                         else if (j == 16)
                         {
                             eReportData.Day16 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day16")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day16")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -447,7 +455,7 @@ namespace RalbeFen
                         else if (j == 17)
                         {
                             eReportData.Day17 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day17")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day17")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -456,7 +464,7 @@ namespace RalbeFen
                         else if (j == 18)
                         {
                             eReportData.Day18 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day18")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day18")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -465,7 +473,7 @@ namespace RalbeFen
                         else if (j == 19)
                         {
                             eReportData.Day19 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day19")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day19")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -474,7 +482,7 @@ namespace RalbeFen
                         else if (j == 20)
                         {
                             eReportData.Day20 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day20")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day20")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -483,7 +491,7 @@ namespace RalbeFen
                         else if (j == 21)
                         {
                             eReportData.Day21 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day21")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day21")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -492,7 +500,7 @@ namespace RalbeFen
                         else if (j == 22)
                         {
                             eReportData.Day22 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day22")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day22")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -501,7 +509,7 @@ namespace RalbeFen
                         else if (j == 23)
                         {
                             eReportData.Day23 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day23")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day23")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -510,7 +518,7 @@ namespace RalbeFen
                         else if (j == 24)
                         {
                             eReportData.Day24 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day24")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day24")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -519,7 +527,7 @@ namespace RalbeFen
                         else if (j == 25)
                         {
                             eReportData.Day25 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day25")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day25")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -528,7 +536,7 @@ namespace RalbeFen
                         else if (j == 26)
                         {
                             eReportData.Day26 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day26")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day26")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -537,7 +545,7 @@ namespace RalbeFen
                         else if (j == 27)
                         {
                             eReportData.Day27 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day27")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day27")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -546,7 +554,7 @@ namespace RalbeFen
                         else if (j == 28)
                         {
                             eReportData.Day28 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day28")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day28")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -555,7 +563,7 @@ namespace RalbeFen
                         else if (j == 29)
                         {
                             eReportData.Day29 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day29")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day29")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -564,7 +572,7 @@ namespace RalbeFen
                         else if (j == 30)
                         {
                             eReportData.Day30 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day30")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day30")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
@@ -573,7 +581,7 @@ namespace RalbeFen
                         else if (j == 31)
                         {
                             eReportData.Day31 = e.Attendance;
-                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day31")).ToList()[0];
+                            GridColumn column = dynamicReport.dgReport.Columns.Where(x => x.FieldName.Equals("Day31")).FirstOrDefault();
                             if (column != null)
                             {
                                 column.Header = e.AttendanceDate;
