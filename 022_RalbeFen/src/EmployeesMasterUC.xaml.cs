@@ -192,7 +192,7 @@ namespace RalbeFen
         {
             if (mstTreeViewList != null && mstTreeViewList.Count > 0)
             {
-                this.AddingMstTreeViewItemsToTreeView(treeView, mstTreeViewItemList);
+                this.AddingMstTreeViewItemsToTreeView(treeView, mstTreeViewList);
             }
         }
 
@@ -490,7 +490,7 @@ namespace RalbeFen
             long parent = 0;
             // A group chosen in the combo box becomes the parent of the new record. With no group
             // chosen, ParentId stays 0 and the record is saved as a root.
-            if (_viewModel._employeeMasterData.GroupData.Id > 0)
+            if (_viewModel._employeeMasterData.GroupData != null && _viewModel._employeeMasterData.GroupData.Id > 0)
             {
                 parent = (long)_viewModel._employeeMasterData.BaseData.Group.Id;
             }
@@ -526,6 +526,7 @@ namespace RalbeFen
             tvh.SaveGivenXElementDataByGivenTableName("NewPersonalInfo.xml", per);
 
             PayRollYearMstTreeViewItem newMaster = new PayRollYearMstTreeViewItem();
+            newMaster.employeeMasterData.BaseData.Id = _viewModel._employeeMasterData.BaseData.Id;
             newMaster.employeeMasterData.BaseData.Name = _viewModel._employeeMasterData.BaseData.Name;
             newMaster.employeeMasterData.BaseData.Group.Id = _viewModel._employeeMasterData.BaseData.Group.Id;
             newMaster.employeeMasterData.BaseData.TypeId = _viewModel._employeeMasterData.BaseData.TypeId;
@@ -559,7 +560,7 @@ namespace RalbeFen
 
             // Keeps the session's list of master data in step with the record just saved.
             LoginUserSession._LoginMstDataList.Add(newMaster.employeeMasterData.BaseData);
-            if (_viewModel._employeeMasterData.GroupData.Id > 0)
+            if (_viewModel._employeeMasterData.GroupData != null && _viewModel._employeeMasterData.GroupData.Id > 0)
             {
                 // Finds the tree item of the chosen group by Id and attaches the new record under
                 // it in the visible tree.

@@ -24,7 +24,7 @@ using TransType = TalleTor.LandevelEnums.TransType;
         private void SaveProcessForTheNewlyCreatedMst() {
             // A group id of 0 means a top-level node with no parent group.
             long _groupId = 0;
-            if (_viewModel._employeeMstData.GroupData.Id > 0) {
+            if (_viewModel._employeeMstData.GroupData != null && _viewModel._employeeMstData.GroupData.Id > 0) {
                 _groupId = _viewModel._employeeMstData.GroupData.Id;
             }
             // A fresh master id is taken from ch before the record is serialized, so it travels in
@@ -106,7 +106,7 @@ using TransType = TalleTor.LandevelEnums.TransType;
                     // including later edits and its use as a parent group.
                     mstTreeViewItemList.Add(item);
 
-                    if (_viewModel._employeeMstData.GroupData.Id > 0) {
+                    if (_viewModel._employeeMstData.GroupData != null && _viewModel._employeeMstData.GroupData.Id > 0) {
                         // The parent group is looked up by id in the flat list. ToList()[0] throws
                         // if no node has that id, so the group must already have been added to
                         // mstTreeViewItemList.

@@ -72,7 +72,7 @@ namespace RalbeFen
                 // checks.
                 if (_viewModel._employeeMstData.BaseData.GroupId == 0)
                 {
-                    if (_viewModel._employeeMstData.GroupData.Id > 0)
+                    if (_viewModel._employeeMstData.GroupData != null && _viewModel._employeeMstData.GroupData.Id > 0)
                     {
                         if (!string.IsNullOrEmpty(_viewModel._employeeMstData.EmpPersonalInfoData.Email))
                         {
@@ -266,7 +266,7 @@ namespace RalbeFen
         {
             // A parent id of 0 means the new entry goes at the root of the tree.
             long foundParentMstId = 0;
-            if (_viewModel._employeeMstData.GroupData.Id > 0)
+            if (_viewModel._employeeMstData.GroupData != null && _viewModel._employeeMstData.GroupData.Id > 0)
             {
                 foundParentMstId = _viewModel._employeeMstData.GroupData.Id;
             }
@@ -395,7 +395,7 @@ namespace RalbeFen
                 // The node goes into the flat list first, so later duplicate checks and parent
                 // lookups can find it.
                 mstTreeViewItemList.Add(singleMstTree);
-                if (_viewModel._employeeMstData.GroupData.Id > 0)
+                if (_viewModel._employeeMstData.GroupData != null && _viewModel._employeeMstData.GroupData.Id > 0)
                 {
                     // The selected group must already be in mstTreeViewItemList. If no match is
                     // found, the [0] index below throws.
