@@ -47,7 +47,7 @@ namespace RalbeFen
                         // education and pay location checks.
                         if (_viewModel._employeeMstData.BaseData.GroupId == 0)
                         {
-                            if (_viewModel._employeeMstData.GroupData.Id > 0)
+                            if (_viewModel._employeeMstData.GroupData != null && _viewModel._employeeMstData.GroupData.Id > 0)
                             {
                                 // MasterExists shows its own message, so only focus is set here.
                                 if (MasterExists())
@@ -98,7 +98,7 @@ namespace RalbeFen
                                     return false;
                                 }
                             }
-                            else if(_viewModel._employeeMstData.GroupData.Id <= 0)
+                            else if(_viewModel._employeeMstData.GroupData == null || _viewModel._employeeMstData.GroupData.Id <= 0)
                             {
                                 msh.MessageBox(MessageType.Message, "Select Group");
                                 comboGroup.Focus();
@@ -698,7 +698,7 @@ namespace RalbeFen
                         _viewModel._employeeMstData.EmpEducationalInfoDataSource.Clear();
                         foreach (EmployeeEducationalInfoData data in selectedItem.EmployeeMstData.EmpEducationalInfoDataSource)
                         {
-                            _viewModel._employeeMstData.EmpEducationalInfoDataSource.Add(data);
+                            _viewModel._employeeMstData.EmpEducationalInfoDataSource.Add(CopyRow(data));
                         }
                         _viewModel._employeeMstData.EmpEducationalInfoDataSource.Add(new EmployeeEducationalInfoData());
                         _viewModel._employeeMstData.EmpShiftsInfoDataSource.Clear();
@@ -708,14 +708,14 @@ namespace RalbeFen
                             // the stored record. They are dropped so only one trailing blank row
                             // remains.
                             if(!string.IsNullOrEmpty(data.Shifts.Name))
-                            _viewModel._employeeMstData.EmpShiftsInfoDataSource.Add(data);
+                            _viewModel._employeeMstData.EmpShiftsInfoDataSource.Add(CopyRow(data));
                         }
                         _viewModel._employeeMstData.EmpShiftsInfoDataSource.Add(new EmployeeEducationalInfoData());
                         _viewModel._employeeMstData.EmpPayLocationDataSource.Clear();
                         foreach(EmployeePayLocationData data in selectedItem.EmployeeMstData.EmpPayLocationDataSource)
                         {
                             if(!string.IsNullOrEmpty(data.PayLocation.Name))
-                            _viewModel._employeeMstData.EmpPayLocationDataSource.Add(data);
+                            _viewModel._employeeMstData.EmpPayLocationDataSource.Add(CopyRow(data));
                         }
                         _viewModel._employeeMstData.EmpPayLocationDataSource.Add(new EmployeePayLocationData());
                     }
@@ -736,6 +736,17 @@ namespace RalbeFen
         private void moveMenuItem_Click(object sender, RoutedEventArgs e)
         {
             MoveMasterProcess();
+        }
+
+        private static T CopyRow<T>(T source) where T : new()
+        {
+            T copy = new T();
+            foreach (System.Reflection.PropertyInfo property in typeof(T).GetProperties())
+            {
+                if (property.CanRead && property.CanWrite && property.GetIndexParameters().Length == 0)
+                    property.SetValue(copy, property.GetValue(source, null), null);
+            }
+            return copy;
         }
     }
 }
