@@ -257,7 +257,7 @@ namespace RalbeFen
         {
             if (mstTreeViewList != null && mstTreeViewList.Count > 0)
             {
-                AddingMstTreeViewItemsToTreeView(treeView, mstTreeViewItemList);
+                AddingMstTreeViewItemsToTreeView(treeView, mstTreeViewList);
             }
         }
 
@@ -368,7 +368,7 @@ namespace RalbeFen
         {
             // An empty tree list gives an empty group list, not null.
             List<MstType> SGmstList = new List<MstType>();
-            List<PayRollYearMstTreeViewItem> groups = mstTreeViewItemList.Where(x => x.EmployeeMstData.BaseData.GroupId == 1).ToList();
+            List<PayRollYearMstTreeViewItem> groups = mstTreeViewItemList.Where(x => x.EmployeeMstData.BaseData.GroupId == 1 && x.EmployeeMstData.BaseData.Inactive == 0).ToList();
             foreach (PayRollYearMstTreeViewItem item in groups)
             {
                 MstType smd = new MstType();
