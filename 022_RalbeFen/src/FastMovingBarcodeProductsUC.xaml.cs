@@ -50,6 +50,7 @@ namespace RalbeFen
             InitializeComponent();
 
             _fmData = fmData;
+            _menuItemId = Convert.ToInt32(_fmData.MenuItemId);
 
             dch = new DataConnHelper();
             _viewModel = new ItemWiseExecutiveWiseSalesReportViewModel();
@@ -333,8 +334,8 @@ namespace RalbeFen
         public void PrintDesign()
         {
 
-            // _menuItemId is initialised to 0 and is not assigned anywhere in this class, so
-            // print, export and email calls pass 0 here rather than _fmData.MenuItemId.
+            // _menuItemId is assigned from _fmData.MenuItemId in the constructor, so print,
+            // export and email calls pass this report's menu item ID.
             NewPrintDesignHelper desh = new NewPrintDesignHelper(_menuItemId, PrintMode.Adv.ToString());
             desh.PrintDesignProcess(new ItemWiseExecutiveWiseSalesReportData(), new ItemWiseExecutiveWiseSalesReportData(), new ItemWiseExecutiveWiseSalesReportData(), PrintMode.Adv.ToString());
         }

@@ -42,6 +42,7 @@ namespace RalbeFen
         {
             InitializeComponent();
             _fmData = fmData;
+            _menuItemId = _fmData.MenuItemId;
             dch = new DataConnHelper();
             _viewModel = new ItemWiseExecutiveWiseSalesReportViewModel();
             classList = new List<ItemWiseExecutiveWiseSalesReportData>();

@@ -59,6 +59,7 @@ namespace RalbeFen
         {
             InitializeComponent();
             _fmData = fmData;
+            _menuItemId = _fmData.MenuItemId;
             _viewModel = new NewDynamicRoomserviceViewModel();
             dch = new DataConnHelper();
             ch = new ConfigurationHelper();
@@ -267,8 +268,8 @@ namespace RalbeFen
 
         public void PrintDesign()
         {
-            // _menuItemId is never assigned in this class, so print design, print and e-mail
-            // always use 0 rather than _fmData.MenuItemId.
+            // _menuItemId is set from _fmData.MenuItemId in the constructor, so print design,
+            // print and e-mail use this report's menu item id.
             NewPrintDesignHelper pdh = new NewPrintDesignHelper(_menuItemId, PrintMode.ListingReport.ToString());
             pdh.PrintDesignProcess(new NewDynamicRoomServiceData(), new NewDynamicRoomServiceData(), new NewDynamicRoomServiceData(), PrintMode.ListingReport.ToString());
         }

@@ -45,6 +45,7 @@ namespace RalbeFen
         {
             InitializeComponent();
             _fmData = fmData;
+            _menuItemId = _fmData.MenuItemId;
             dch = new DataConnHelper();
             _viewModel = new DynamicRetailPurchaseVouchersReportViewModel();
             ch = new ConfigurationHelper();

@@ -54,6 +54,7 @@ namespace RalbeFen.LandevelDynamicReports
         {
             InitializeComponent();
             this._fmData = fmData;
+            this._menuItemId = fmData.MenuItemId;
             _viewModel = new DynamicRetailPurchaseVouchersReportViewModel();
 
             ch = new ConfigurationHelper();
@@ -241,8 +242,8 @@ namespace RalbeFen.LandevelDynamicReports
 
         public void PrintDesign()
         {
-            // _menuItemId is initialised to 0 and never reassigned, so the print design, print,
-            // email and advanced print calls always receive 0.
+            // _menuItemId is set from _fmData.MenuItemId in the constructor, so the print design,
+            // print, email and advanced print calls receive this report's menu item id.
             var productPrintHelper = new NewPrintDesignHelper(_menuItemId, PrintMode.Designer.ToString());
             productPrintHelper.PrintDesignProcess(new DynamicRetailPurchaseVouchersReportData(), new DynamicRetailPurchaseVouchersReportData(), new DynamicRetailPurchaseVouchersReportData(), PrintMode.Designer.ToString());
         }

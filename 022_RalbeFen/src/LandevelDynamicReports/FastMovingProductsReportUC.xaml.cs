@@ -52,6 +52,7 @@ namespace RalbeFen.LandevelDynamicReports
         {
             InitializeComponent();
             _fmData = fmData;
+            _menuItemId = _fmData.MenuItemId;
             dch = new DataConnHelper();
             _viewModel = new ItemWiseExecutiveWiseSalesReportViewModel();
             classList = new List<ItemWiseExecutiveWiseSalesReportData>();
