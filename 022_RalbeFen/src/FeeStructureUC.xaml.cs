@@ -194,8 +194,8 @@ namespace RalbeFen
         private List<MstType> GetGroupList()
         {
             List<MstType> groupMsts = new List<MstType>();
-            // Only items with GroupId 1 are groups. Their ids and names fill the group combo.
-            List<EducationManagementTreeViewItem> eduMngtMstTreeViewgroupsstItemGroups = eduMngtMstTreeViewItemList.Where(x => x.FeeStructureMstData.BaseData.GroupId == 1).ToList();
+            // Only items with GroupId 1 are groups. The active ones fill the group combo.
+            List<EducationManagementTreeViewItem> eduMngtMstTreeViewgroupsstItemGroups = eduMngtMstTreeViewItemList.Where(x => x.FeeStructureMstData.BaseData.GroupId == 1 && x.FeeStructureMstData.BaseData.Inactive == 0).ToList();
             foreach (EducationManagementTreeViewItem group in eduMngtMstTreeViewgroupsstItemGroups)
             {
                 MstType mstType = new MstType();
@@ -959,6 +959,9 @@ namespace RalbeFen
                                 }
 
                                 LoadingMstTreeViewByMstTreeViewItemListMechanism(masterTreeView);
+                                _viewModel.GroupList = GetGroupList();
+                                comboGroup.ItemsSource = null;
+                                comboGroup.ItemsSource = _viewModel.GroupList;
                             }
                         }
                     }
@@ -1637,7 +1640,7 @@ namespace RalbeFen
                 if (masterTreeView.SelectedItem != null)
                 {
                     EducationManagementTreeViewItem mstTreeViewItem = (EducationManagementTreeViewItem)masterTreeView.SelectedItem;
-                    mstDta.Group = new ListHelper().GetMstTypeDataByGivenList(mstTreeViewItem.FeeComponentMstData.BaseData.Id, _viewModel.GroupList);
+                    mstDta.Group = new ListHelper().GetMstTypeDataByGivenList(mstTreeViewItem.FeeStructureMstData.BaseData.Id, _viewModel.GroupList);
                 }
 
 
@@ -1765,11 +1768,16 @@ namespace RalbeFen
             if (parentList.Count > 0)
             {
                 List<EducationManagementTreeViewItem> grandParentList = eduMngtMstTreeViewItemList.Where(x => x.FeeStructureMstData.BaseData.Id.Equals(parentList[0].FeeStructureMstData.BaseData.ParentId)).ToList();
-                // Only the direct parent is expanded, because isParent is true only on the first
-                // call. The recursion continues while a grandparent exists.
+                // Only the direct parent has its whole subtree expanded, because isParent is true
+                // only on the first call. Higher ancestors are expanded one level, so the found
+                // item is shown. The recursion continues while a grandparent exists.
                 if (isParent && parentList[0].HasItems)
                 {
                     parentList[0].ExpandSubtree();
+                }
+                else
+                {
+                    parentList[0].IsExpanded = true;
                 }
 
                 if (grandParentList.Count > 0)
