@@ -599,7 +599,7 @@ namespace RalbeFen
                         // Each duty is rounded to 3 decimals. For example, a BasicPrice of 200 at
                         // a BEDRate of 12 gives a BED of 24.000.
                         finalData.BED = Math.Round(finalData.BasicPrice * finalData.BEDRate / 100, 3);
-                        finalData.EDM = Math.Round(finalData.BEDRate * finalData.EDMRate / 100, 3);
+                        finalData.EDM = Math.Round(finalData.BED * finalData.EDMRate / 100, 3);
                         // Both cesses are worked out on BED plus EDM, not on the basic price. For
                         // example, (24 + 0) × 2 / 100 gives an EdCess of 0.480.
                         finalData.EdCess = Math.Round((finalData.BED + finalData.EDM) * finalData.EdCessRate / 100, 3);

@@ -1166,8 +1166,7 @@ namespace PrivoLia.ProductionModels
                     // BED+EDM, then VAT on value plus all excise. For example, 1000 at 10% BED
                     // gives 100, 2% cess gives 2, and 5% VAT on 1102 gives 55.1.
                     data.BED = Math.Round(data.TotValue * data.BEDRate / 100, 3);
-                    // EDM here is a rate times a rate, not an amount from value.
-                    data.EDM = Math.Round(data.BEDRate * data.EDMRate / 100, 3);
+                    data.EDM = Math.Round(data.BED * data.EDMRate / 100, 3);
                     data.EdCess = Math.Round((data.BED + data.EDM) * data.EdCessRate / 100, 3);
                     data.SHEdCess = Math.Round((data.BED + data.EDM) * data.SHEdCessRate / 100, 3);
                     data.TotalTaxes = data.BED + data.EDM + data.EdCess + data.SHEdCess;
@@ -1824,7 +1823,7 @@ namespace PrivoLia.ProductionModels
                     data.DiffRate = data.BasicPrice - data.OutSideRate;
                     SetTaxRates(data);
                     data.BED = Math.Round(data.BasicPrice * data.BEDRate / 100, 3);
-                    data.EDM = Math.Round(data.BEDRate * data.EDMRate / 100, 3);
+                    data.EDM = Math.Round(data.BED * data.EDMRate / 100, 3);
                     data.EdCess = Math.Round((data.BED + data.EDM) * data.EdCessRate / 100, 3);
                     data.SHEdCess = Math.Round((data.BED + data.EDM) * data.SHEdCessRate / 100, 3);
                     data.TotalTaxes = data.BED + data.EDM + data.EdCess + data.SHEdCess;
