@@ -354,9 +354,10 @@ namespace RalbeFen
 
         private void ClearReportData()
         {
-            // A fresh view model drops the summary and filter state. The pickers stay bound to the
-            // earlier instance's summary data, because DataContext is not reassigned here.
+            // A fresh view model drops the summary and filter state, and the options panel is
+            // rebound to its summary data.
             _viewModel = new PrivoLia.EduMgmtAcademicViewModel();
+            this.spOptions.DataContext = _viewModel._summaryData;
             dynamicReport.dgReport.ItemsSource = null;
             // This empties the list that the grid was bound to. The grid was already detached on
             // the line above, so it does not react.

@@ -507,9 +507,10 @@ namespace RalbeFen.FusilDynamicReports
 
         private void ClearReportData()
         {
-            // A fresh view model is created here, but the option panel stays bound to the summary
-            // object set in the constructor.
+            // A fresh view model is created here, and the option panel is rebound to its summary
+            // object.
             this._viewModel = new DynamicAutoReportViewModel();
+            spOptions.DataContext = this._viewModel._summaryData;
             this.dynamicReport.dgReport.ItemsSource = null;
             // The list is cleared in place, so anything else holding this same list instance sees
             // it empty too.

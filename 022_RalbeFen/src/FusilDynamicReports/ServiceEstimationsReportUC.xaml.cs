@@ -375,9 +375,9 @@ namespace RalbeFen.FusilDynamicReports
 
         private void ClearReportData()
         {
-            // A new view model is created here, but spOptions keeps the summary data it was bound
-            // to in the constructor.
+            // A new view model is created here, and spOptions is rebound to its summary data.
             _viewModel = new DynamicAutoReportViewModel();
+            spOptions.DataContext = _viewModel._summaryData;
             dynamicReport.dgReport.ItemsSource = null;
             classList.Clear();
 

@@ -371,9 +371,9 @@ namespace RalbeFen.LandevelDynamicReports
 
         private void ClearReportData()
         {
-            // A new view model is created, but spOptions.DataContext still points to the summary
-            // data of the old view model, which was bound in the constructor.
+            // A new view model is created, and spOptions is rebound to its summary data.
             _viewModel = new DynamicAutoReportViewModel();
+            spOptions.DataContext = _viewModel._summaryData;
             (dynamicReport.dgReport).ItemsSource = null;
             // The list is cleared in place after the grid is unbound. Because it may be the same
             // list the grid last showed, ItemsSource has to be set to null first.

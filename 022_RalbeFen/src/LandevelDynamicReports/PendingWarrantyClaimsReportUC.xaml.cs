@@ -350,6 +350,7 @@ namespace RalbeFen.LandevelDynamicReports
         {
             // A new view model discards the summary and filter values held by the old one.
             _viewModel = new DynamicAutoReportViewModel();
+            spOptions.DataContext = _viewModel._summaryData;
             dynamicReport.dgReport.ItemsSource = null;
             classList.Clear();
         }

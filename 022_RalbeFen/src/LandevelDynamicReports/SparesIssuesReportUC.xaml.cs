@@ -474,9 +474,9 @@ namespace RalbeFen.LandevelDynamicReports
 
         private void ClearReportData()
         {
-            // A new view model is created, but the options panel keeps its binding to the summary
-            // object set in the constructor.
+            // A new view model is created, and the options panel is rebound to its summary object.
             _viewModel = new DynamicAutoReportViewModel();
+            spOptions.DataContext = _viewModel._summaryData;
             dynamicReport.dgReport.ItemsSource = null;
             classList.Clear();
         }

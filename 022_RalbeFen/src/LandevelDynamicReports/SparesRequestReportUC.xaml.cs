@@ -533,9 +533,10 @@ namespace RalbeFen.LandevelDynamicReports
 
         private void ClearReportData()
         {
-            // A fresh view model drops old summary values. spOptions keeps its DataContext on the
-            // old summary object, because it is not rebound here.
+            // A fresh view model drops old summary values, and spOptions is rebound to its summary
+            // object.
             _viewModel = new DynamicAutoReportViewModel();
+            spOptions.DataContext = _viewModel._summaryData;
             dynamicReport.dgReport.ItemsSource = null;
             classList.Clear();
         }

@@ -404,6 +404,7 @@ namespace RalbeFen.LandevelDynamicReports
         {
             // A fresh view model drops the summary values of the previous run.
             _viewModel = new DynamicAutoReportViewModel();
+            spOptions.DataContext = _viewModel._summaryData;
             dynamicReport.dgReport.ItemsSource = null;
             classList.Clear();
         }

@@ -381,9 +381,10 @@ namespace RalbeFen.LandevelDynamicReports
 
         private void ClearReportData()
         {
-            // Uses a fresh view model, so summary data from the last load is dropped. The panel's
-            // DataContext set in the constructor is not changed here.
+            // Uses a fresh view model, so summary data from the last load is dropped, and rebinds
+            // the panel to its summary data.
             this._viewModel = new DynamicAutoReportViewModel();
+            spOptions.DataContext = this._viewModel._summaryData;
             this.dynamicReport.dgReport.ItemsSource = null;
             this.classList.Clear();
         }
