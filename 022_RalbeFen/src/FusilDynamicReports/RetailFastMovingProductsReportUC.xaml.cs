@@ -42,6 +42,7 @@ namespace RalbeFen.FusilDynamicReports
         {
             InitializeComponent();
             _fmData = fmData;
+            _menuItemId = fmData.MenuItemId;
             dch = new DataConnHelper();
             _viewModel = new ItemWiseExecutiveWiseSalesReportViewModel();
             classList = new List<ItemWiseExecutiveWiseSalesReportData>();
