@@ -188,6 +188,10 @@ namespace RalbeFen.FusilDynamicReports
                         conditionsList = gbh.GetConditionsDataList(configData);
                     }
                 }
+                if (configDataList.Element("StandardColumns") == null)
+                {
+                    dynamicReport.AddDataGridColumns(ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList()));
+                }
             }
             else
             {
