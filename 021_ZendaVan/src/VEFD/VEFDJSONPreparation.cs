@@ -13,8 +13,8 @@ using System.Globalization;
 namespace ZendaVan.VEFD
 {
     /// <summary>
-    /// Builds the request JSON by string concatenation. Text values are placed between quotes as
-    /// they are, so the result is valid JSON only when they contain no quote or backslash.
+    /// Builds the request JSON by string concatenation. Text values are placed between quotes with
+    /// their quotes and backslashes escaped.
     /// </summary>
     public class VEFDJSONPreparation
     {
@@ -363,7 +363,7 @@ namespace ZendaVan.VEFD
                 else
                 {
                     // A null value concatenates as empty, giving "".
-                    return "\"" + attribute + "\":\"" + value + "\"";
+                    return "\"" + attribute + "\":\"" + (value ?? string.Empty).Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
                 }
             }
         }
