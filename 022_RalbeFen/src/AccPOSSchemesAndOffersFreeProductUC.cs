@@ -707,7 +707,7 @@ using MasterType = TalleTor.LandevelEnums.MasterType;
                 long productId = 0;
                 string productBarcode = string.Empty;
                 if (dataXEle.Attribute("ProductId") != null) productId = Convert.ToInt64(dataXEle.Attribute("ProductId").Value);
-                if (dataXEle.Attribute("Product") != null) productId = Convert.ToInt64(dataXEle.Attribute("ProductId").Value);
+                if (dataXEle.Attribute("Product") != null) productId = lh.GetMasterDataFromDataBaseUsingName(dataXEle.Attribute("Product").Value, Convert.ToInt32(MstTypeId.Products)).Id;
                 if (dataXEle.Attribute("Barcode") != null) productBarcode = dataXEle.Attribute("Barcode").Value;
 
                 // Rows with nothing eligible are left out, so a scan never adds to a row that is

@@ -831,7 +831,7 @@ namespace RalbeFen
                 if (dataXEle.Attribute("ProductId") != null)
                     productId = Convert.ToInt64(dataXEle.Attribute("ProductId").Value);
                 if (dataXEle.Attribute("Product") != null)
-                    productId = Convert.ToInt64(dataXEle.Attribute("ProductId").Value);
+                    productId = lh.GetMasterDataFromDataBaseUsingName(dataXEle.Attribute("Product").Value, Convert.ToInt32(MstTypeId.Products)).Id;
                 if (dataXEle.Attribute("Barcode") != null)
                     barcode = dataXEle.Attribute("Barcode").Value;
                 if (dataXEle.Attribute("BrandId") != null)

@@ -355,7 +355,7 @@ namespace RalbeFen
                 if (dataXEle.Attribute("ProductId") != null)
                     proId = Convert.ToInt64(dataXEle.Attribute("ProductId").Value);
                 if (dataXEle.Attribute("Product") != null)
-                    proId = Convert.ToInt64(dataXEle.Attribute("ProductId").Value);
+                    proId = lh.GetMasterDataFromDataBaseUsingName(dataXEle.Attribute("Product").Value, Convert.ToInt32(TalleTor.LandevelEnums.MstTypeId.Products)).Id;
 
                 if (dataXEle.Attribute("Barcode") != null)
                     barcode = dataXEle.Attribute("Barcode").Value;
