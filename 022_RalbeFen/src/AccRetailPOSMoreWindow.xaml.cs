@@ -447,7 +447,7 @@ namespace RalbeFen
                                                         if (_billitemfreeqty < _freeqty)
                                                             _freeqty = Convert.ToInt32(_billitemfreeqty);
                                                         _billitemfreeqty -= _freeqty;
-                                                        _billitemqty -= _freeqty * Convert.ToDecimal(xele.Attribute("Qty").Value);
+                                                        _billitemqty -= _freeqty * Convert.ToDecimal(xele.Attribute("Qty").Value) / Convert.ToDecimal(xele.Attribute("FreeQty").Value);
                                                         _freeitemqtyalreadygiven += _freeqty;
                                                     }
                                                     // The remaining quantities are written back, so a
@@ -473,16 +473,18 @@ namespace RalbeFen
                                                 {
                                                     _freeitemqtyalreadygiven = alreadyfreeitemqtydict.Where(x => x.Key.Equals(Convert.ToInt64(xele.Attribute("ProductId").Value))).Sum(x => x.Value);
                                                     int _freeqty = 0;
+                                                    int _sets = 0;
                                                     string[] _spredqty = (_billitemqty / (Convert.ToDecimal(xele.Attribute("Qty").Value) + Convert.ToDecimal(xele.Attribute("FreeQty").Value))).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                                                     if (_spredqty != null && _spredqty.Count() > 0)
                                                     {
-                                                        int.TryParse(_spredqty[0], out _freeqty);
+                                                        int.TryParse(_spredqty[0], out _sets);
+                                                        _freeqty = Convert.ToInt32(Math.Truncate(_sets * Convert.ToDecimal(xele.Attribute("FreeQty").Value)));
                                                         if (_freeqty == 0)
                                                             _freeqty = 1;
 
                                                         if (_billitemqty < _freeqty)
                                                             _freeqty = Convert.ToInt32(_billitemqty);
-                                                        _billitemqty = _billitemqty - _freeqty - (_freeqty * Convert.ToDecimal(xele.Attribute("Qty").Value));
+                                                        _billitemqty = _billitemqty - _freeqty - (_sets * Convert.ToDecimal(xele.Attribute("Qty").Value));
                                                         _freeitemqtyalreadygiven += _freeqty;
                                                     }
                                                     normalSchemesDic.Remove(Convert.ToInt64(xele.Attribute("ProductId").Value));
@@ -595,11 +597,10 @@ namespace RalbeFen
                                     // already had free items.
                                     decimal _billitemcomboschemeqty = _viewModel._bodyDataSource.Where(x => x.Product.Id.Equals(Convert.ToInt64(xele.Attribute("ProductId").Value)) && x.FreeQtyGiven == false).Sum(x => x.Qty) + _viewModel._bodyDataSource.Where(x => x.Product.Id.Equals(Convert.ToInt64(xele.Attribute("ProductId").Value)) && x.FreeQtyGiven == true).Sum(x => x.TempFreeQty);
 
-                                    // The loop stops only when a product is absent from the bill
-                                    // and also short of Qty. A product that is present is added to
-                                    // the combo whatever its quantity. A product listed twice
-                                    // throws on Add, and the catch below ends the combo pass.
-                                    if (_viewModel._bodyDataSource.Where(x => x.Product.Id.Equals(Convert.ToInt64(xele.Attribute("ProductId").Value))).Count() <= 0 && _billitemcomboschemeqty < Convert.ToDecimal(xele.Attribute("Qty").Value))
+                                    // The loop stops when a product is absent from the bill or
+                                    // short of Qty. A product listed in more than one combo keeps
+                                    // a single entry with its available quantity.
+                                    if (_viewModel._bodyDataSource.Where(x => x.Product.Id.Equals(Convert.ToInt64(xele.Attribute("ProductId").Value))).Count() <= 0 || _billitemcomboschemeqty < Convert.ToDecimal(xele.Attribute("Qty").Value))
                                     {
                                         comboSchemeApplicable = false;
                                         break;
@@ -607,7 +608,7 @@ namespace RalbeFen
                                     else
                                     {
                                         comboSchemeApplicable = true;
-                                        ApplicableCombodic.Add(Convert.ToInt64(xele.Attribute("ProductId").Value), _billitemcomboschemeqty);
+                                        ApplicableCombodic[Convert.ToInt64(xele.Attribute("ProductId").Value)] = _billitemcomboschemeqty;
                                     }
                                 }
                             }
@@ -729,8 +730,8 @@ namespace RalbeFen
                                                 {
                                                     data.Disc = data.Disc + (data.Qty * _schemediscper);
                                                     _comboSchemeMinimualQty -= data.Qty;
-                                                    ApplicableCombodic.Remove(data.Product.Id);
-                                                    ApplicableCombodic.Add(data.Product.Id, _comboSchemeMinimualQty);
+                                                    ApplicableComboItems.Remove(data.Product.Id);
+                                                    ApplicableComboItems.Add(data.Product.Id, _comboSchemeMinimualQty);
                                                     data.TempFreeQty = 0;
                                                     data.FreeQtyGiven = true;
                                                 }
@@ -742,8 +743,8 @@ namespace RalbeFen
                                                     data.Disc = data.Disc + (_comboSchemeMinimualQty * _schemediscper);
                                                     data.TempFreeQty = data.Qty - _comboSchemeMinimualQty;
                                                     _comboSchemeMinimualQty -= _comboSchemeMinimualQty;
-                                                    ApplicableCombodic.Remove(data.Product.Id);
-                                                    ApplicableCombodic.Add(data.Product.Id, _comboSchemeMinimualQty);
+                                                    ApplicableComboItems.Remove(data.Product.Id);
+                                                    ApplicableComboItems.Add(data.Product.Id, _comboSchemeMinimualQty);
                                                     data.FreeQtyGiven = true;
                                                 }
                                             }
@@ -757,8 +758,8 @@ namespace RalbeFen
                                                     data.Disc = data.Disc + (data.TempFreeQty * _schemediscper);
                                                     _comboSchemeMinimualQty -= data.TempFreeQty;
                                                     data.TempFreeQty = 0;
-                                                    ApplicableCombodic.Remove(data.Product.Id);
-                                                    ApplicableCombodic.Add(data.Product.Id, _comboSchemeMinimualQty);
+                                                    ApplicableComboItems.Remove(data.Product.Id);
+                                                    ApplicableComboItems.Add(data.Product.Id, _comboSchemeMinimualQty);
                                                     data.FreeQtyGiven = true;
 
                                                 }
@@ -770,8 +771,8 @@ namespace RalbeFen
                                                     data.Disc = data.Disc + (_comboSchemeMinimualQty * _schemediscper);
                                                     data.TempFreeQty = data.TempFreeQty - _comboSchemeMinimualQty;
                                                     _comboSchemeMinimualQty -= _comboSchemeMinimualQty;
-                                                    ApplicableCombodic.Remove(data.Product.Id);
-                                                    ApplicableCombodic.Add(data.Product.Id, _comboSchemeMinimualQty);
+                                                    ApplicableComboItems.Remove(data.Product.Id);
+                                                    ApplicableComboItems.Add(data.Product.Id, _comboSchemeMinimualQty);
                                                     data.FreeQtyGiven = true;
                                                 }
                                             }
@@ -858,9 +859,9 @@ namespace RalbeFen
                     if (itemQtyForDisc != null && itemQtyForDisc.Count() > 0)
                     {
                         Dictionary<long, decimal> _freeItemqtyalreadydisc = new Dictionary<long, decimal>();
-                        // This loop ends only when every counted product has been matched to a
-                        // scheme row with a Qty. Each pass removes the matched products from the
-                        // dictionary.
+                        // Each pass removes the products matched to a scheme row with a Qty.
+                        // Products left after that pass have no such row and are dropped, so the
+                        // loop ends after one pass.
                         while (itemQtyForDisc.Count > 0)
                         {
 
@@ -901,6 +902,7 @@ namespace RalbeFen
                                     }
                                 }
                             }
+                            itemQtyForDisc.Clear();
                         }
                         if (_freeItemqtyalreadydisc != null && _freeItemqtyalreadydisc.Count() > 0)
                         {
@@ -973,7 +975,7 @@ namespace RalbeFen
                                                                 {
                                                                     if (data.DiscRate > 0)
                                                                         data.TemporaryDiscRate = data.DiscRate;
-                                                                    data.Disc = Math.Round(((data.TempFreeQty * data.Rate * Convert.ToDecimal(xele.Attribute("DiscPercentage").Value)) / 100), 2);
+                                                                    data.Disc = data.Disc + Math.Round(((data.TempFreeQty * data.Rate * Convert.ToDecimal(xele.Attribute("DiscPercentage").Value)) / 100), 2);
 
                                                                     itemQty -= data.TempFreeQty;
                                                                     data.TempFreeQty = 0;
