@@ -190,7 +190,7 @@ namespace RalbeFen
                         if (bodyDataList != null && bodyDataList.Count > 0)
                         {
                             bodyDataList[0].Qty = bodyDataList[0].Qty + item.Qty;
-                            bodyDataList[0].Disc = bodyDataList[0].Disc + bodyDataList[0].Disc;
+                            bodyDataList[0].Disc = bodyDataList[0].Disc + (item.Qty * bodyDataList[0].Rate);
                             bodyDataList[0].Balance = bodyDataList[0].GetBarcodeProductBalanceByBranchAndLocation(_viewModel._headerData.Branch.Id, _viewModel._headerData.Location.Id, _viewModel._headerData.StorageBin.Id, bodyDataList[0].Product); // getting product balance by branch, location and bin
                         }
                         else
