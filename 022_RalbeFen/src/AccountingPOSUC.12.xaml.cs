@@ -329,11 +329,10 @@ namespace RalbeFen
                                                     }
                                                     else
                                                     {
-                                                        // The fixed-amount branch uses the full quotient,
-                                                        // not whole blocks. DiscAmount 10 with MinQty 7 and
-                                                        // scheme Qty 3 adds about 23.33, where the
-                                                        // percentage branch would count only 6 units.
-                                                        decimal multipleValue = MinQty / schemeQty;
+                                                        // As in the percentage branch, only whole blocks
+                                                        // count. DiscAmount 10 with MinQty 7 and scheme
+                                                        // Qty 3 adds 20.
+                                                        decimal multipleValue = Math.Truncate(MinQty / schemeQty);
                                                         this._viewModel._articlesData.Disc = this._viewModel._articlesData.Disc + Convert.ToDecimal(ixele.Attribute("DiscAmount").Value) * multipleValue;
                                                     }
                                                 }
@@ -395,10 +394,11 @@ namespace RalbeFen
                                                     if (sxele.Name.ToString() == "FreeProduct")
                                                     {
                                                         // The quantity already in the bill is summed over
-                                                        // every row with lastProduct's own Id, whatever its
+                                                        // every paid row (free rows, FreeQtyGiven, are left
+                                                        // out) with lastProduct's own Id, whatever its
                                                         // unit, color, size or rate. Rows for the parent
                                                         // product are not counted here.
-                                                        var existedProduct = _viewModel._bodyDataSource.Where(x => x.Product.Id.Equals(lastProduct.Id)).Sum(x => x.Qty);
+                                                        var existedProduct = _viewModel._bodyDataSource.Where(x => x.Product.Id.Equals(lastProduct.Id) && !x.FreeQtyGiven).Sum(x => x.Qty);
                                                         // A free-product scheme qualifies once the bill
                                                         // quantity reaches the scheme Qty. Each qualifying
                                                         // BodyData is added once for every FreeProduct child
