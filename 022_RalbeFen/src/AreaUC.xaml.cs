@@ -195,7 +195,7 @@ namespace RalbeFen
 
             // Entries with GroupId 1 are groups and make up the Group combo's choices. Every other
             // entry is a plain master and cannot be a parent here.
-            List<EducationManagementTreeViewItem> filteredTreeViewItemList = mstTreeViewItemList.Where(x => x.AreaMstData.BaseData.GroupId == 1).ToList();
+            List<EducationManagementTreeViewItem> filteredTreeViewItemList = mstTreeViewItemList.Where(x => x.AreaMstData.BaseData.GroupId == 1 && x.AreaMstData.BaseData.Inactive == 0).ToList();
             foreach (EducationManagementTreeViewItem item in filteredTreeViewItemList)
             {
                 MstType mstTreeViewItem = new MstType();
@@ -224,7 +224,7 @@ namespace RalbeFen
         {
             if (mstTreeViewList != null && mstTreeViewList.Count > 0)
             {
-                AddingMstTreeViewItemsToTreeView(treeView, mstTreeViewItemList);
+                AddingMstTreeViewItemsToTreeView(treeView, mstTreeViewList);
             }
         }
 
@@ -1609,10 +1609,15 @@ namespace RalbeFen
             {
                 List<EducationManagementTreeViewItem> grandParentList = mstTreeViewItemList.Where(x => x.AreaMstData.BaseData.Id.Equals(parentList[0].AreaMstData.BaseData.ParentId)).ToList();
                 // Only the direct parent, on the first call where isParent is true, has its whole
-                // subtree expanded. Higher ancestors are reached again with isParent false.
+                // subtree expanded. Higher ancestors are reached again with isParent false and
+                // are expanded one level, so the found item is shown.
                 if (isParent && parentList[0].HasItems)
                 {
                     parentList[0].ExpandSubtree();
+                }
+                else
+                {
+                    parentList[0].IsExpanded = true;
                 }
 
                 // Recursion continues only while a grandparent exists, so a parent at the root

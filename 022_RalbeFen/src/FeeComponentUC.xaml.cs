@@ -451,13 +451,12 @@ namespace RalbeFen
 
         #region GET GROUP LIST
         /// <summary>
-        /// Groups are the entries whose GroupId equals the Yes value. Inactive groups are included
-        /// here as well.
+        /// Groups are the active entries whose GroupId equals the Yes value.
         /// </summary>
         private List<MstType> GetGroupList()
         {
             List<MstType> mstGroupList = new List<MstType>();
-            List<EducationManagementTreeViewItem> groupList = mstTreeViewItemList.Where(x => x.FeeComponentMstData.BaseData.GroupId == Convert.ToInt32(LandevelEnums.EnumYesOrNo.Yes)).ToList();
+            List<EducationManagementTreeViewItem> groupList = mstTreeViewItemList.Where(x => x.FeeComponentMstData.BaseData.GroupId == Convert.ToInt32(LandevelEnums.EnumYesOrNo.Yes) && x.FeeComponentMstData.BaseData.Inactive == 0).ToList();
 
             foreach (EducationManagementTreeViewItem item in groupList)
             {
@@ -1741,9 +1740,9 @@ namespace RalbeFen
             txtSearch.Focus();
         }
         /// <summary>
-        /// Expands only the direct parent of the found item, together with that parent's subtree.
-        /// The recursion up the chain passes isParent as false, so higher ancestors are walked but
-        /// not expanded by this call.
+        /// Expands the direct parent of the found item, together with that parent's subtree.
+        /// The recursion up the chain passes isParent as false, so higher ancestors are expanded
+        /// one level, and the found item shows.
         /// </summary>
         public void SelectedItemParent(EducationManagementTreeViewItem item, bool isParent)
         {
@@ -1755,6 +1754,10 @@ namespace RalbeFen
                 if (isParent && parentList[0].HasItems)
                 {
                     parentList[0].ExpandSubtree();
+                }
+                else
+                {
+                    parentList[0].IsExpanded = true;
                 }
                 if (anyParent.Count > 0)
                 {

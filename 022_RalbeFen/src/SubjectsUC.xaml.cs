@@ -274,8 +274,8 @@ namespace RalbeFen
         {
             List<MstType> _lst = new List<MstType>();
 
-            // Groups are the items whose GroupId is 1, and inactive groups are included as well.
-            List<EducationManagementTreeViewItem> _groupList = this.mstTreeViewItemList.Where(x => x.SubjectsMstData.BaseData.GroupId == 1).ToList();
+            // Groups are the active items whose GroupId is 1.
+            List<EducationManagementTreeViewItem> _groupList = this.mstTreeViewItemList.Where(x => x.SubjectsMstData.BaseData.GroupId == 1 && x.SubjectsMstData.BaseData.Inactive == 0).ToList();
 
             foreach (EducationManagementTreeViewItem _item in _groupList)
             {
@@ -1485,8 +1485,8 @@ namespace RalbeFen
         public void SelectedItemParent(EducationManagementTreeViewItem item, bool isParent)
         {
             // This walks up the tree through ParentId lookups in the flat list rather than through
-            // the visual Parent. Only the direct parent is expanded, because isParent is set to
-            // false before recursing to higher ancestors.
+            // the visual Parent. Only the direct parent has its whole subtree expanded; higher
+            // ancestors, reached with isParent false, are expanded one level.
             List<EducationManagementTreeViewItem> parentList = mstTreeViewItemList.Where(x => x.SubjectsMstData.BaseData.Id.Equals(item.SubjectsMstData.BaseData.ParentId)).ToList();
             if (parentList.Count > 0)
             {
@@ -1496,6 +1496,10 @@ namespace RalbeFen
                 if (isParent && parentList[0].HasItems)
                 {
                     parentList[0].ExpandSubtree();
+                }
+                else
+                {
+                    parentList[0].IsExpanded = true;
                 }
 
                 if (newList.Count > 0)

@@ -542,9 +542,9 @@ namespace RalbeFen
         private List<MstType> GetGroupList()
         {
             List<MstType> mstList = new List<MstType>();
-            // Groups are exactly the loaded items whose GroupId is 1. The combo lists them by id
+            // Groups are the active loaded items whose GroupId is 1. The combo lists them by id
             // and name.
-            List<EducationManagementTreeViewItem> mst = teachersMstTreeViewItemList.Where(x => x._teachersMstData.BaseData.GroupId == 1).ToList();
+            List<EducationManagementTreeViewItem> mst = teachersMstTreeViewItemList.Where(x => x._teachersMstData.BaseData.GroupId == 1 && x._teachersMstData.BaseData.Inactive == 0).ToList();
             foreach (EducationManagementTreeViewItem viewItem in mst)
             {
                 MstType data = new MstType();
@@ -1801,6 +1801,9 @@ namespace RalbeFen
                                     updateMst[0]._teachersMstData.BaseData.Inactive = 0;
                                 }
                                 LoadingMstTreeViewByMstTreeViewItemListMechanism(masterTreeView, teachersMstTreeViewItemList);
+                                _viewModel.GroupList = GetGroupList();
+                                comboGroup.ItemsSource = null;
+                                comboGroup.ItemsSource = _viewModel.GroupList;
                             }
                         }
 
@@ -2883,8 +2886,9 @@ namespace RalbeFen
         }
 
         /// <summary>
-        /// Expands the matched item's direct parent, then walks up through the ancestors. isParent
-        /// is false after the first level, so only that first parent is expanded.
+        /// Expands the matched item's direct parent with its subtree, then walks up through the
+        /// ancestors. isParent is false after the first level, so higher ancestors are expanded
+        /// one level, and the item shows.
         /// </summary>
         public void SelectedItemParent(EducationManagementTreeViewItem item, bool isParent)
         {
@@ -2896,6 +2900,10 @@ namespace RalbeFen
                 if (isParent && parentList[0].HasItems)
                 {
                     parentList[0].ExpandSubtree();
+                }
+                else
+                {
+                    parentList[0].IsExpanded = true;
                 }
                 if (list.Count > 0)
                 {
