@@ -247,10 +247,11 @@ namespace RalbeFen
                 // The entered quantity defaults to 1 per row. It is not summed when rows merge.
                 data.PQty = 1;
 
-                // The balance is looked up per element before merging, so a merged row's Stock is
-                // the sum of its sources' balances.
+                // The balance is looked up per element before merging. A merged row's Stock is the
+                // sum of its sources' barcode-specific balances; a product-wide balance counts once.
                 MstBaseUnitData mstbasedata = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(data.Product.BaseData.Id);
                 data.Qty = GetBarcodeProductBalanceByBranchAndLocation(mstbasedata.IsSerialNoProduct, branchId, locationId, binId, data);
+                bool isBarcodeBalance = LoginUserOptions.EnableRMA && bvh.ValidationForAllBarcodeTypes(mstbasedata.IsSerialNoProduct);
 
                 // When these options are on and the barcode type passes validation, rows are told
                 // apart by rates, MRP, expiry date, discount and margin as well. Otherwise only
@@ -275,7 +276,8 @@ namespace RalbeFen
                     {
                         // The first matching row keeps its own field values and only grows in Qty.
                         // For example, stocks of 5 and 3 give one row showing 8.
-                        _xdata[0].Qty = _xdata[0].Qty + data.Qty;
+                        if (isBarcodeBalance)
+                            _xdata[0].Qty = _xdata[0].Qty + data.Qty;
                     }
                     else
                     {
@@ -293,7 +295,8 @@ namespace RalbeFen
 
                     if (_xdata != null && _xdata.Count > 0)
                     {
-                        _xdata[0].Qty = _xdata[0].Qty + data.Qty;
+                        if (isBarcodeBalance)
+                            _xdata[0].Qty = _xdata[0].Qty + data.Qty;
                     }
                     else
                     {
