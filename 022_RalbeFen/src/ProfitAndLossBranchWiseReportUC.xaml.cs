@@ -445,7 +445,9 @@ namespace RalbeFen
             for (int i = 0; i < dgReport.VisibleRowCount; i++)
             {
 
-                list.Add(dgReport.GetRow(i) as ProfitAndLossReportData);
+                int rowHandle = dgReport.GetRowHandleByVisibleIndex(i);
+                if (!dgReport.IsGroupRowHandle(rowHandle))
+                    list.Add(dgReport.GetRow(rowHandle) as ProfitAndLossReportData);
 
             }
             UpdateSummaryData();

@@ -149,7 +149,9 @@ namespace RalbeFen.Reports
             list = new List<LedgerReportData>();
             for (int row = 0; row < dgReport.VisibleRowCount; row++)
             {
-                list.Add(dgReport.GetRow(row) as LedgerReportData);
+                int rowHandle = dgReport.GetRowHandleByVisibleIndex(row);
+                if (!dgReport.IsGroupRowHandle(rowHandle))
+                    list.Add(dgReport.GetRow(rowHandle) as LedgerReportData);
                 // Balances are recomputed over the visible rows gathered so far, not over the full
                 // result.
                 _viewModel.UpdateBalances(list);
