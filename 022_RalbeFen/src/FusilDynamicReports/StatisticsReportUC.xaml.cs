@@ -319,7 +319,9 @@ namespace RalbeFen.FusilDynamicReports
                 masterString = dch.GetResultFromDataBase(SPName.SP_GetReportDataWithFilter.ToString(), reportFilterXele, TransType.MasterWiseCount.ToString());
                 transString = dch.GetResultFromDataBase(SPName.SP_GetReportDataWithFilter.ToString(), reportFilterXele, TransType.TransactionWiseCount.ToString());
 
-                // An empty result leaves the list from the previous View in place.
+                // An empty result leaves the list empty for this View.
+                menusList = new List<StatisticsReportData>();
+                accountsList = new List<StatisticsReportData>();
                 if (!string.IsNullOrEmpty(masterString))
                 {
                     XElement ele = XElement.Parse(masterString);
@@ -373,6 +375,7 @@ namespace RalbeFen.FusilDynamicReports
                 dynamicReport.dgReport.ItemsSource = null;
                 dynamicReport.dgReport.ItemsSource = _reportDataSource;
             }
+            classList = _reportDataSource.ToList();
             ch.TotalRowCountUpdation(dynamicReport, _reportDataSource.Count);
         }
 
@@ -538,8 +541,8 @@ namespace RalbeFen.FusilDynamicReports
         {
             bool isPrinted = false;
             NewPrintHelper ph = new NewPrintHelper(_menuItemId);
-            // Only the rows held in classList are printed, and DoSearch and the filter clear are
-            // what set it. Printing with no rows shows an error message and returns false.
+            // Only the rows held in classList are printed, and View, DoSearch and the filter clear
+            // are what set it. Printing with no rows shows an error message and returns false.
             if (classList != null && classList.Count > 0)
             {
                 // Visible columns come from the saved StandardColumns when present, with the
