@@ -109,10 +109,9 @@ namespace RalbeFen
                     string unique = string.Format(FileName + extn);
                     if (!string.IsNullOrEmpty(unique))
                     {
-                        // The save call below is given only a file name, so DefaultFilePath is set
-                        // first so that the ExportFiles folder is the intended target.
-                        excelApp.DefaultFilePath = ex;
-                        workbook.SaveAs(unique, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Excel.XlSaveAsAccessMode.xlExclusive, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
+                        // The save call below is given the full path, so the ExportFiles folder
+                        // is the target.
+                        workbook.SaveAs(ex + unique, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Excel.XlSaveAsAccessMode.xlExclusive, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
                         msh.MessageBox(MessageType.Success, "Report Exported Successfully.");
                         ClearReportData();
                     }
