@@ -974,7 +974,7 @@ namespace RalbeFen
         {
             XElement mainXEle = new XElement("EmployeeInfo", new XAttribute("MenuItemId", _viewModel._menuItemId),
                 new XAttribute("TransId", _viewModel._transId),
-                new XAttribute("EmployeeId", data.EmployeeName.Id), new XAttribute("Month", _viewModel._generatePaySlipData.Month),
+                new XAttribute("EmployeeId", data.EmployeeName.Id), new XAttribute("Month", _viewModel._generatePaySlipData.Month.Id),
                 new XAttribute("Year", _viewModel._generatePaySlipData.Year.Id));
             string xeleRes = new DataConnHelper().GetResultFromDataBase(SPName.VALIDATIONFORGENERATEPAYSLIP.ToString(), mainXEle, TransType.PAYROLLVALIDATIONFORGENERATEDPAYSLIP.ToString());
             if (!string.IsNullOrEmpty(xeleRes))
@@ -1984,7 +1984,7 @@ namespace RalbeFen
                     comboBranch.Focus();
                     return false;
                 }
-                if (_viewModel._generatePaySlipData.Month.Id == 0)
+                if (_viewModel._generatePaySlipData.Month == null || _viewModel._generatePaySlipData.Month.Id == 0)
                 {
                     msh.MessageBox(MessageType.Error, "please select Month");
                     comboMonth.Focus();
@@ -2143,8 +2143,8 @@ namespace RalbeFen
             _viewModel._generatePaySlipData.JoinDate = LoginUserSession._defaultDate;
             _viewModel._generatePaySlipData.Date = System.DateTime.Now;
             _viewModel._generatePaySlipData.Month = null;
-            _viewModel._generatePaySlipData.AdvanceAccount = null;
-            _viewModel._generatePaySlipData.Executive = null;
+            _viewModel._generatePaySlipData.AdvanceAccount = new CommonMstData();
+            _viewModel._generatePaySlipData.Executive = new CommonMstData();
             _viewModel._generatePaySlipData.Remarks = string.Empty;
             _viewModel._generatePaySlipData.PayStructure = null;
             // After clearing, the pay structure goes back to the one set by screen configuration,
