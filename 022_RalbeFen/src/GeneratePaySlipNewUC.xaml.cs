@@ -367,7 +367,7 @@ namespace RalbeFen
                             noofDays = 31;
                             break;
                         case 2:
-                            if (_viewModel._generatePaySlipData.Date.Year % 4 == 0)
+                            if (DateTime.IsLeapYear(_viewModel._generatePaySlipData.Year != null && _viewModel._generatePaySlipData.Year.Id > 0 ? Convert.ToInt32(_viewModel._generatePaySlipData.Year.Id) : _viewModel._generatePaySlipData.Date.Year))
                                 noofDays = 29;
                             else noofDays = 28;
                             break;

@@ -362,10 +362,9 @@ namespace RalbeFen
                             daysinmonth = 31;
                             break;
                         case 2:
-                            // The leap test uses the year of the Date field, not the selected
-                            // Year, and only checks divisibility by 4. For example, a Date in 2024
-                            // gives 29 days even when the selected Year is different.
-                            if ((_viewModel._generatePaySlipData.Date.Year) % 4 == 0)
+                            // The leap test uses the selected Year, falling back to the year of
+                            // the Date field when no Year is selected.
+                            if (DateTime.IsLeapYear(_viewModel._generatePaySlipData.Year != null && _viewModel._generatePaySlipData.Year.Id > 0 ? Convert.ToInt32(_viewModel._generatePaySlipData.Year.Id) : _viewModel._generatePaySlipData.Date.Year))
                             {
                                 daysinmonth = 29;
                             }
