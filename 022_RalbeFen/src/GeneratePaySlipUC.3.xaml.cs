@@ -295,15 +295,14 @@ namespace RalbeFen
 
         private void GetEmployeeWorkingDaysByJoinDate()
         {
-            var month = 0;
+            var month = _viewModel._generatePaySlipData.Month != null ? Convert.ToInt32(_viewModel._generatePaySlipData.Month.Id) : 0;
            
             // WorkingDays comes from the uploaded attendance only when the pay slip date falls in
-            // the join year and month equals the join month; every other case uses the month's
-            // total day count.
+            // the join year and the selected month equals the join month; every other case uses
+            // the month's total day count.
             if (_viewModel._generatePaySlipData.Date.Year == _viewModel._generatePaySlipData.JoinDate.Year)
             {
-                // month is always 0 here while JoinDate.Month ranges 1 to 12, so as written this
-                // branch is never taken and the else path always runs.
+                // month holds the selected month id (1 to 12), or 0 when no month is selected.
                 if (month == _viewModel._generatePaySlipData.JoinDate.Month)
                 {
 
