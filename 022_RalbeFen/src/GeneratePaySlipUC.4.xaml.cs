@@ -277,10 +277,11 @@ namespace RalbeFen
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                // Any exception while validating or loading is swallowed and the screen is left as
-                // it is.
+                // Any exception while validating or loading is reported to the user and the screen
+                // is left as it is.
+                msh.MessageBox(MessageType.Information, ex.Message);
                 return;
             }
         }
