@@ -483,9 +483,8 @@ namespace RalbeFen
 
                 string str = dch.GetResultFromDataBase(SPName.sp_NewTrans.ToString(), transEle, TransType.Save.ToString());
 
-                // The save returns a voucher number as text. Text that does not parse is reported
-                // as an input error. A parsed value of 0 or less returns true, but no message is
-                // shown and no last-voucher update happens.
+                // The save returns a voucher number as text. Text that does not parse, or a parsed
+                // value of 0 or less, is reported as an error and returns false.
                 result = Int32.TryParse(str, out voucherNo);
 
                 if (result && (voucherNo > 0))
@@ -498,8 +497,9 @@ namespace RalbeFen
                     _fmData.LastVoucherSeries = _voucherSeries;
                     _fmData.LastVoucherNo = voucherNo;
                 }
-                else if (!result)
+                else
                 {
+                    result = false;
                     msh.MessageBox(MessageType.Error, "Please check the entered values.");
                 }
             }
