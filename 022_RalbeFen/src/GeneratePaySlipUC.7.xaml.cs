@@ -356,19 +356,19 @@ namespace RalbeFen
             }
             else
             {
-                if (_viewModel._generatePaySlipData.Branch.Id == 0)
+                if (_viewModel._generatePaySlipData.Branch == null || _viewModel._generatePaySlipData.Branch.Id == 0)
                 {
                     msh.MessageBox(MessageType.Error, "please select Branch");
                     comboBranch.Focus();
                     return false;
                 }
-                else if (_viewModel._generatePaySlipData.Month.Id == 0)
+                else if (_viewModel._generatePaySlipData.Month == null || _viewModel._generatePaySlipData.Month.Id == 0)
                 {
                     msh.MessageBox(MessageType.Error, "please select Month");
                     comboMonth.Focus();
                     return false;
                 }
-                else if (_viewModel._generatePaySlipData.EmployeeName.Id == 0)
+                else if (_viewModel._generatePaySlipData.EmployeeName == null || _viewModel._generatePaySlipData.EmployeeName.Id == 0)
                 {
                     msh.MessageBox(MessageType.Error, "please select EmployeeName");
                     comboEmployeeName.Focus();
