@@ -422,10 +422,10 @@ namespace RalbeFen
                 foreach (GiftProductsBodyData pdtbodydata in _giftDataSource)
                 {
                     // Duplicate checking is limited to IgnoreSerialNo products. A row with a null
-                    // Barcode throws on Equals.
+                    // Barcode never matches.
                     if (pdtbodydata.Product.IsSerialNoProduct.Equals((long)Convert.ToInt32(BarcodeTypeId.IgnoreSerialNo)))
                     {
-                        if (pdtbodydata.Barcode.Equals(barCode))
+                        if (string.Equals(pdtbodydata.Barcode, barCode))
                         {
                             return false;
                         }
