@@ -211,6 +211,10 @@ namespace RalbeFen
                         conditionsList = gbh.GetConditionsDataList(innerElement);
                     }
                 }
+                if (configColumnsListXEle == null)
+                {
+                    dynamicReport.AddDataGridColumns(ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList()));
+                }
             }
             else
             {
