@@ -121,10 +121,9 @@ namespace RalbeFen
           ws.Cells[iRow, 7] = seletedItem.MiscCharge;
           iRow++;
         }
-        // These merge addresses are fixed, while the sections move with the list lengths, so they
-        // line up only for certain row counts. With no room rows, iRow is 16 and the investigation
-        // title falls on row 18, not row 25.
-        ws.Range["D23", "G23"].Merge(Type.Missing);
+        // These merge addresses follow iRow, so they move with the sections as the list lengths
+        // change. With no room rows, iRow is 16 and the investigation title falls on row 18.
+        ws.Range["D" + iRow, "G" + iRow].Merge(Type.Missing);
 
         #endregion
 
@@ -134,7 +133,7 @@ namespace RalbeFen
         ws.Cells[iRow + 2, 1].Font.Bold = true;
         ws.Cells[iRow + 3, 1] = "NET INVESTIGATION CHARGE :" + _viewModel.txtNetInvCharge.Text;
         ws.Cells[iRow + 3, 1].Font.Bold = true;
-        ws.Range["A25", "A26"].Merge(Type.Missing);
+        ws.Range["A" + (iRow + 2), "A" + (iRow + 3)].Merge(Type.Missing);
 
         ws.Cells[iRow + 5, 1] = ("INVESTIGATION DATE");
         ws.Cells[iRow + 5, 2] = ("TEST TYPE");
@@ -179,7 +178,7 @@ namespace RalbeFen
         ws.Cells[iRow1 + 2, 1].Font.Bold = true;
         ws.Cells[iRow1 + 3, 1] = "NET OTHER SERVICE CHARGE :" + _viewModel.txtNetSrvCharge.Text;
         ws.Cells[iRow1 + 3, 1].Font.Bold = true;
-        ws.Range["A38", "A39"].Merge(Type.Missing);
+        ws.Range["A" + (iRow1 + 2), "A" + (iRow1 + 3)].Merge(Type.Missing);
 
         ws.Cells[iRow1 + 5, 1] = ("SERVICES DATE");
         ws.Cells[iRow1 + 5, 2] = ("SERVICES TYPE");
@@ -219,7 +218,7 @@ namespace RalbeFen
         ws.Cells[iRow2 + 2, 1].Font.Bold = true;
         ws.Cells[iRow2 + 3, 1] = "NET PHARMACY CHARGE :" + _viewModel.txtNetPharm.Text;
         ws.Cells[iRow2 + 3, 1].Font.Bold = true;
-        ws.Range["A51", "A52"].Merge(Type.Missing);
+        ws.Range["A" + (iRow2 + 2), "A" + (iRow2 + 3)].Merge(Type.Missing);
 
         ws.Cells[iRow2 + 5, 1] = ("INVOICE DATE");
         ws.Cells[iRow2 + 5, 2] = ("INVOICE NO");
