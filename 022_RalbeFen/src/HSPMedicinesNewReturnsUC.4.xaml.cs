@@ -236,7 +236,7 @@ namespace RalbeFen
                                 if (scannedBodyDataList != null && scannedBodyDataList.Count > 0)
                                 {
                                     if (!mstBase.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.ProductBarcode)) &&
-                                        scannedBodyDataList[0].Qty >= decimalobje)
+                                        scannedBodyDataList[0].Qty >= scannedBodyDataList[0].ReturnBalance)
                                     {
                                         msh.MessageBox(MessageType.Warning, "Already scanned or Qty exceeded.");
 
