@@ -109,8 +109,8 @@ namespace RalbeFen
         /// </summary>
         public bool PreventRunSummaryUpdate = false;
         /// <summary>
-        /// Mirrors the inverse of cbAgainstInvNo; its checked and unchecked handlers are the only
-        /// places that update it.
+        /// Mirrors the inverse of cbAgainstInvNo; its checked and unchecked handlers and the
+        /// voucher load update it.
         /// </summary>
         public bool AgainstInvoice = false;
         /// <summary>
@@ -222,16 +222,19 @@ namespace RalbeFen
                 if (DBNull.Value != dtMaster.Rows[0][DBTables.TrnMain.SalesTransTable.BinId])
                     ObjQlikview.FillStorageCombo(comboStorageBin, comboLocation.SelectedValue.ToString(), dtMaster.Rows[0][DBTables.TrnMain.SalesTransTable.BinId].ToString());
             }
-            // The checkbox shows the inverse of InvoiceNumberAuto. Setting IsChecked fires the
-            // Checked or Unchecked handler, so AgainstInvoice ends up equal to the stored flag.
+            // The checkbox shows the inverse of InvoiceNumberAuto. AgainstInvoice is set from the
+            // checkbox afterwards, so it ends up equal to the stored flag.
             if (DBNull.Value != dtMaster.Rows[0][DBTables.TrnMain.SalesTransTable.InvoiceNumberAuto])
+            {
                 cbAgainstInvNo.IsChecked = ControlFactory.ReturnBool(dtMaster.Rows[0][DBTables.TrnMain.SalesTransTable.InvoiceNumberAuto].ToString()) == true ? false : true;
+                AgainstInvoice = !ControlFactory.ReturnBool(cbAgainstInvNo.IsChecked);
+            }
             if (DBNull.Value != dtMaster.Rows[0][DBTables.TrnMain.SalesTransTable.InvoiceNumber])
                 txtInvNo.Text = dtMaster.Rows[0][DBTables.TrnMain.SalesTransTable.InvoiceNumber].ToString();
             // If both dates are present, the PartyBillDate assignment below overwrites this value,
             // because the later write wins.
             if (DBNull.Value != dtMaster.Rows[0][DBTables.TrnMain.SalesTransTable.InvoiceDate])
-                txtInvDate.Text = FormResultsDate.logDate;
+                txtInvDate.Text = string.Format("{0:yyyy/MM/dd}", Convert.ToDateTime(dtMaster.Rows[0][DBTables.TrnMain.SalesTransTable.InvoiceDate]));
             if (DBNull.Value != dtMaster.Rows[0][DBTables.TrnMain.SalesTransTable.PartyBillDate])
                 txtInvDate.Text = string.Format("{0:yyyy/MM/dd}", Convert.ToDateTime(dtMaster.Rows[0][DBTables.TrnMain.SalesTransTable.PartyBillDate]));
 
