@@ -225,9 +225,9 @@ namespace RalbeFen
                 cbAgainstInvNo.IsChecked = ControlFactory.ReturnBool(dtMaster.Rows[0][DBTables.TrnMain.SalesTransTable.InvoiceNumberAuto].ToString()) == true ? false : true;
             if (DBNull.Value != dtMaster.Rows[0][DBTables.TrnMain.SalesTransTable.InvoiceNumber])
                 txtInvNo.Text = dtMaster.Rows[0][DBTables.TrnMain.SalesTransTable.InvoiceNumber].ToString();
-            // When PartyBillDate is present, it overwrites this log date on the next statement.
+            // When PartyBillDate is present, it overwrites this invoice date on the next statement.
             if (DBNull.Value != dtMaster.Rows[0][DBTables.TrnMain.SalesTransTable.InvoiceDate])
-                txtInvDate.Text = FormResultsDate.logDate;
+                txtInvDate.Text = string.Format("{0:yyyy/MM/dd}", Convert.ToDateTime(dtMaster.Rows[0][DBTables.TrnMain.SalesTransTable.InvoiceDate]));
             if (DBNull.Value != dtMaster.Rows[0][DBTables.TrnMain.SalesTransTable.PartyBillDate])
                 txtInvDate.Text = string.Format("{0:yyyy/MM/dd}", Convert.ToDateTime(dtMaster.Rows[0][DBTables.TrnMain.SalesTransTable.PartyBillDate]));
 
@@ -442,7 +442,7 @@ namespace RalbeFen
                             // over all rows, because the filter "True" matches every row. For
                             // example, lines of 300 and 200 give a net of 500, and with payments
                             // of 120 the difference is 380.
-                            net = Convert.ToDecimal(dtTransactions.Compute(DBTables.TrnMain.SalesTransTable.DatabaseTableName + "NetAmt", "True").ToString());
+                            net = Convert.ToDecimal(dtTransactions.Compute("Sum(" + DBTables.TrnMain.SalesTransTable.DatabaseTableName + "NetAmt)", "True").ToString());
                         }
                         decimal fin = net - bal;
                         // Commits pending payment edits so every row is marked unchanged, then
