@@ -202,6 +202,11 @@ namespace RalbeFen
                     // successful print gives the focus back to the body grid.
                     editMode = false;
                     validTransaction = PrintMechanism(Convert.ToInt32(PrintVariations.DoTransactionPrint));   //Print Mechanism.
+                    if (!validTransaction)
+                    {
+                        ClearingTheTransactionValues();
+                        _viewModel.UpdateFooterData();
+                    }
                 }
             }
             return validTransaction;
