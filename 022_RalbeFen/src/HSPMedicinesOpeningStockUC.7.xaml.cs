@@ -389,6 +389,7 @@ namespace RalbeFen
         internal EntryDataGridTextColumn dgtcFtrSalesRate = new EntryDataGridTextColumn();
         internal EntryDataGridRateColumn dgtcFtrSalesRateInCC = new EntryDataGridRateColumn();
         internal EntryDataGridTextColumn dgtcFtrSaleDiscPercentage = new EntryDataGridTextColumn();
+        internal EntryDataGridTextColumn dgtcFtrSaleDiscAmount = new EntryDataGridTextColumn();
         internal EntryDataGridQtyColumn dgtcFtrNetsaleRate = new EntryDataGridQtyColumn();
         internal EntryDataGridQtyColumn dgtcFtrSchemeQty = new EntryDataGridQtyColumn();
         internal EntryDataGridTextColumn dgtcFtrSchemeDisc = new EntryDataGridTextColumn();
@@ -774,6 +775,7 @@ namespace RalbeFen
             dgFooter.Columns.Add(dgtcFtrSalesRate);
             dgFooter.Columns.Add(dgtcFtrSalesRateInCC);
             dgFooter.Columns.Add(dgtcFtrSaleDiscPercentage);
+            dgFooter.Columns.Add(dgtcFtrSaleDiscAmount);
             dgFooter.Columns.Add(dgtcFtrNetsaleRate);
             dgFooter.Columns.Add(dgtcFtrSchemeQty);
             dgFooter.Columns.Add(dgtcFtrSchemeDisc);
