@@ -154,6 +154,8 @@ namespace RalbeFen
 
                                     DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._bodyDataSource.Count);
 
+                                    _viewModel.UpdateFooterData();
+
                                     msh.MessageBox(MessageType.Information, "Row deleted successfully.");
                                 }
                             }
@@ -178,6 +180,8 @@ namespace RalbeFen
 
                                 DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._bodyDataSource.Count);
 
+                                _viewModel.UpdateFooterData();
+
                                 msh.MessageBox(MessageType.Information, "Row deleted successfully.");
                             }
                         }
@@ -197,8 +201,7 @@ namespace RalbeFen
 
                         DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._bodyDataSource.Count);
 
-                        // The footer totals are only recalculated here. The guarded delete paths
-                        // above do not call it.
+                        // The footer totals are recalculated after the row is removed.
                         _viewModel.UpdateFooterData();
 
                         msh.MessageBox(MessageType.Information, "Row deleted successfully.");
