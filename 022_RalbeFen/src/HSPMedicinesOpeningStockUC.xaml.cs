@@ -579,12 +579,12 @@ namespace RalbeFen
 
             // The last body row is dropped before grouping, just as ImportBodyValidation skips it.
             // If this line is removed, that row becomes its own voucher.
-            _viewModel._bodyDataSource.RemoveAt(_viewModel._bodyDataSource.Count - 1);
+            List<MedicinesOpeningStockBodyData> importRows = _viewModel._bodyDataSource.Take(_viewModel._bodyDataSource.Count - 1).ToList();
 
             // Import rows are grouped on date, party, bill number, remarks, voucher type, bill
             // date and executive. Each distinct combination is saved as a separate voucher. For
             // example, 10 rows with two dates and one party give two vouchers.
-            var groupedList = from t in _viewModel._bodyDataSource
+            var groupedList = from t in importRows
                               group t by new { t.DateAsString, PartyId = t.Account.Id, t.RefBillNo, t.Remarks, VoucherTypeId = t.VoucherType.Id, t.RefBillDateAsString, ExecutiveId = t.Executive.Id };
 
             // Each group key becomes one prototype row that carries only the header fields. The
@@ -601,7 +601,7 @@ namespace RalbeFen
                     // Rows are matched to their group again by the same seven fields, comparing
                     // dates only by their Date part. If a field is added to the grouping above, it
                     // has to be added here too, or rows will leak into the wrong voucher.
-                    List<MedicinesOpeningStockBodyData> filterList = (from x in _viewModel._bodyDataSource where (x.Date).Date.Equals((Convert.ToDateTime(data.Date)).Date) && x.Account.Id.Equals(data.Party.Id) && x.RefBillNo.Equals(data.RefBillNo) && x.Remarks.Equals(data.Remarks) && x.VoucherType.Id.Equals(data.VoucherType.Id) && (x.RefBillDate).Date.Equals((Convert.ToDateTime(data.RefBillDate)).Date) && x.Executive.Id.Equals(data.Executive.Id) select x).ToList();
+                    List<MedicinesOpeningStockBodyData> filterList = (from x in importRows where (x.Date).Date.Equals((Convert.ToDateTime(data.Date)).Date) && x.Account.Id.Equals(data.Party.Id) && x.RefBillNo.Equals(data.RefBillNo) && x.Remarks.Equals(data.Remarks) && x.VoucherType.Id.Equals(data.VoucherType.Id) && (x.RefBillDate).Date.Equals((Convert.ToDateTime(data.RefBillDate)).Date) && x.Executive.Id.Equals(data.Executive.Id) select x).ToList();
 
                     if (filterList != null && filterList.Count > 0)
                     {
