@@ -79,10 +79,9 @@ namespace RalbeFen
             }
             else
             {
-                // With no tagged payments, the tagging view opens instead. The table name is read
-                // here even when the table reference is null, so it must be set before this button
-                // can be used.
-                TransactionExtensions.viewTaggingTables(string.Empty, taggedPaymentVoucherTable.TableName, false, transactionType);
+                // With no tagged payments, the tagging view opens instead. An empty table name is
+                // passed when the table reference is null.
+                TransactionExtensions.viewTaggingTables(string.Empty, taggedPaymentVoucherTable != null ? taggedPaymentVoucherTable.TableName : string.Empty, false, transactionType);
             }
         }
 
@@ -702,7 +701,8 @@ namespace RalbeFen
             CustomComboBox comboSize = (CustomComboBox)sender;
             ListBoxItem item = (ListBoxItem)comboSize.ItemContainerGenerator.ContainerFromItem(comboSize.SelectedItem);
 
-            DataRowView dataRowView = ((DataRowView)(item.Content));
+            DataRowView dataRowView = comboSize.SelectedItem as DataRowView;
+            if (dataRowView == null) return;
             DataRow row = dataRowView.Row;
 
             // The size column header is stored while the size combos are rebuilt, and reset to 0
@@ -764,7 +764,8 @@ namespace RalbeFen
 
             CustomComboBox comboSize = (CustomComboBox)sender;
             ListBoxItem item = (ListBoxItem)comboSize.ItemContainerGenerator.ContainerFromItem(comboSize.SelectedItem);
-            DataRowView dataRowView = ((DataRowView)(item.Content));
+            DataRowView dataRowView = comboSize.SelectedItem as DataRowView;
+            if (dataRowView == null) return;
             DataRow row = dataRowView.Row;
 
             sizeInDgHeader = Convert.ToInt32(dgtcSizeID.Header);
