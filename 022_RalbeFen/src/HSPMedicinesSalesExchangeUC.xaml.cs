@@ -406,8 +406,8 @@ namespace RalbeFen
                                                  new XElement("Options",
                                                      new XAttribute("BarcodeString", txtBarcode.Text),
                                                      new XAttribute("BinId", storageBinId),
-                                                     new XAttribute("POSMenuItemId", Convert.ToInt32(MenuItemId.HospitalPharmacyPOS)),
-                                                     new XAttribute("POSReturnMenuItemId", Convert.ToInt32(MenuItemId.HospitalPharmacyReturn))
+                                                     new XAttribute("POSMenuItemId", Convert.ToInt32(isPOSWithFinancialPosting ? MenuItemId.HospitalPharmacyPOS : MenuItemId.MedicalPOS)),
+                                                     new XAttribute("POSReturnMenuItemId", Convert.ToInt32(isPOSWithFinancialPosting ? MenuItemId.HospitalPharmacyReturn : MenuItemId.MedicalPOSReturn))
                                                  )
                                             );
                     string result = string.Empty;
@@ -655,7 +655,11 @@ namespace RalbeFen
                 {
                     if (_editMode)
                     {
-                        if ((EditModeExchangingBarcodeVlidation(_deleteData)))
+                        var currentQty = _deleteData.Qty;
+                        _deleteData.Qty = 0;
+                        bool canDelete = EditModeExchangingBarcodeVlidation(_deleteData);
+                        _deleteData.Qty = currentQty;
+                        if (canDelete)
                         {
                             if (msh.MessageBox(MessageType.Error, "Are you sure, want to delete the Row?", "Yes", "No"))
                             {
