@@ -475,6 +475,7 @@ namespace RalbeFen
                                                     )
                                        );
 
+            _authPendingData = new PendingAuthorizationData();
             string result = dch.GetResultFromDataBase(SPName.GetPendingDataByPendingIdForAuth.ToString(), xeleSend, TransType.Pendings.ToString());
 
             if (!String.IsNullOrEmpty(result))
@@ -496,7 +497,7 @@ namespace RalbeFen
                 }
             }
             // A voucher counts as valid only when a pending id and a positive pending value were
-            // found. _authPendingData is not reset first, so data from an earlier lookup can still
+            // found. _authPendingData is reset first, so data from an earlier lookup cannot
             // satisfy this check when the new result is empty.
             if (_authPendingData != null && _authPendingData.PendingId > 0 && _authPendingData.Amount > 0)
                 return true;
