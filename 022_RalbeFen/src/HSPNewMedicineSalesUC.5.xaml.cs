@@ -502,7 +502,7 @@ namespace RalbeFen
             {
                 if (msh.MessageBox(MessageType.Information, "Are you sure, want to delete the Invalid Rows?", "Yes", "No")) //Delete the Row
                 {
-                    List<HSPMedicinesSalesBodyData> data = _viewModel._bodyDataSource.Where(x => x.Qty <= 0 || x.Rate <= 0).ToList();
+                    List<HSPMedicinesSalesBodyData> data = _viewModel._bodyDataSource.Where(x => (x.Qty <= 0 && !(x.IsFQ == 1 && x.FreeQty > 0)) || x.Rate <= 0).ToList();
                     if (data.Count > 0)
                     {
                         foreach (var item in data)
