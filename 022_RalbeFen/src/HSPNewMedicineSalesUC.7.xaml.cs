@@ -186,9 +186,9 @@ namespace RalbeFen
                                                           && (xele.Attribute("StyleNo") == null || x.StyleNo.ToLower().Equals(xele.Attribute("StyleNo").Value.ToLower()))
                                                           ).ToList();
                                         }
-                                        // Each merge adds one unit to the check. For example, with
-                                        // an existing Qty of 5 and a bal of 5, the sum 6 exceeds
-                                        // bal and the merge is refused.
+                                        // Each merge adds the quantity it would raise to the check.
+                                        // For example, with an existing Qty of 5, a CF of 1 and a
+                                        // bal of 5, the sum 6 exceeds bal and the merge is refused.
                                         decimal batchwithqty = 1;
                                         if (list != null && list.Count > 0)
                                         {
@@ -198,6 +198,10 @@ namespace RalbeFen
                                             // grow.
                                             if (editMode)
                                                 bal = bal + list[0].PendingRaisedQty;
+                                            if (convrate > 0)
+                                                batchwithqty = (list[0].ConversionQty + 1) * list[0].CF - list[0].Qty;
+                                            else if (cf > 0)
+                                                batchwithqty = (list[0].ConversionQty + Convert.ToDecimal(xele.Attribute("ConversionQty").Value)) * list[0].CF - list[0].Qty;
 
                                             // attributes changed as Barcode on xml itself
                                             if (!bunit.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.ProductSerialNoBarCode)) &&
@@ -236,10 +240,9 @@ namespace RalbeFen
                                                 // from being applied again.
                                                 _viewModel._headerData.MProduct = null;
                                             }
-                                            // This return leaves the method as well as the loop,
-                                            // so any selected lines after a merged or refused one
-                                            // are not processed.
-                                            return;
+                                            // Processing moves on to the next selected line after
+                                            // a merged or refused one.
+                                            continue;
                                         }
                                         else
                                         {
@@ -431,6 +434,10 @@ namespace RalbeFen
                                         {
                                             if (editMode)
                                                 bal = bal + list[0].PendingRaisedQty;
+                                            if (convrate > 0)
+                                                batchwithqty = (list[0].ConversionQty + 1) * list[0].CF - list[0].Qty;
+                                            else if (cf > 0)
+                                                batchwithqty = (list[0].ConversionQty + Convert.ToDecimal(xele.Attribute("ConversionQty").Value)) * list[0].CF - list[0].Qty;
                                             // attributes changed as Barcode on xml itself
                                             if (!bunit.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.ProductSerialNoBarCode)) &&
                                                 !bunit.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.ProductSerialNoBarCodeorBatchwithSerialNoBarCode)) && list[0].Qty + batchwithqty > bal && LoginUserOptions.DoNotAllowNegativeStock)
@@ -458,9 +465,9 @@ namespace RalbeFen
 
                                                 _viewModel._headerData.MProduct = null;
                                             }
-                                            // This return leaves the method too, so any remaining
-                                            // selected lines are dropped.
-                                            return;
+                                            // Processing moves on to the next remaining selected
+                                            // line.
+                                            continue;
                                         }
                                         else
                                         {
