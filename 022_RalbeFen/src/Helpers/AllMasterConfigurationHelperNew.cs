@@ -262,7 +262,7 @@ namespace RalbeFen.Helpers
         #region Master Configuration
         /// <summary>
         /// Returns false on the first required cell that is zero or blank. It returns true when
-        /// nothing is required, when the grid is valid, or when any exception is raised.
+        /// nothing is required or when the grid is valid, and false when any exception is raised.
         /// </summary>
         public bool DoUserRequiredBodyValidationMst(
             IEnumerable<object> bodyDataSource,
@@ -317,8 +317,7 @@ namespace RalbeFen.Helpers
                                     {
                                         // For CommonMstData, PartyMstData and ItemMstData the
                                         // value is the item's Name, taken from GetPropertyValue. A
-                                        // null item throws, the catch swallows it, and the result
-                                        // is true.
+                                        // null item throws, and the catch returns false.
                                         string pvalue = GetPropertyValue(eachObj, l[0].Key);
                                         if (string.IsNullOrEmpty(pvalue.Trim()))
                                         {
@@ -333,7 +332,7 @@ namespace RalbeFen.Helpers
             }
             catch
             {
-
+                return false;
             }
             return true;
         }
@@ -751,15 +750,20 @@ namespace RalbeFen.Helpers
                         foreach (PropertyInfo info in props)
                         {
                             object value = info.GetValue(headerData, null);
-                            // Only the part after the first dot is used, so "A.B" becomes "B".
-                            // bindingMember is overwritten, so later passes of the loop split the
-                            // already shortened name.
+                            // For a dotted path such as "A.B", only property A is used and B is
+                            // looked up on its value.
                             string[] s = bindingMember.Split('.');
+                            string memberName = bindingMember;
                             if (s != null && s.Count() > 1)
-                                bindingMember = s[1];
-                            // A property whose value is null throws here. Every property of
-                            // headerData must be non-null when this branch runs.
-                            var secondPropInfo = value.GetType().GetProperty(bindingMember);
+                            {
+                                if (!info.Name.Equals(s[0]))
+                                    continue;
+                                memberName = s[1];
+                            }
+                            // A property whose value is null is skipped.
+                            if (value == null)
+                                continue;
+                            var secondPropInfo = value.GetType().GetProperty(memberName);
                             if (secondPropInfo != null)
                             {
                                 string v = secondPropInfo.PropertyType.Name.ToString();
