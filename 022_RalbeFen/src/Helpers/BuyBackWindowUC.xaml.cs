@@ -93,9 +93,9 @@ namespace RalbeFen.Helpers
         }
 
         /// <summary>
-        /// Only the first row is judged, and only when more than one row exists: with rows A and a
-        /// trailing blank, A decides the result; with a single row the loop never checks it and the
-        /// result is false.
+        /// Every row but the last is judged, and only when more than one row exists: with rows A, B
+        /// and a trailing blank, A and B decide the result; with a single row the loop never checks
+        /// it and the result is false.
         /// </summary>
         public bool bbValidation()
         {
@@ -108,14 +108,14 @@ namespace RalbeFen.Helpers
                     if (item.Product.Id > 0 && item.Qty > decimal.Zero && item.Rate > decimal.Zero)
                     {
 
-                        return true;
+                        continue;
                     }
                     else
                         return false;
 
                 }
             }
-            return false;
+            return i > 1;
         }
 
         void dgBuyBack_LoadingRow(object sender, DataGridRowEventArgs e)
