@@ -49,10 +49,10 @@ namespace RalbeFen.Helpers
                 }
                 else if (urData.View == false && urData.Save == false && urData.Edit == false)
                 {
-                    productUC.btnUpdate.Visibility = Visibility.Visible;
-                    productUC.btnNew.Visibility = Visibility.Visible;
-                    productUC.btnSave.Visibility = Visibility.Visible;
-                    productUC.btnClear.Visibility = Visibility.Visible;
+                    productUC.btnUpdate.Visibility = Visibility.Collapsed;
+                    productUC.btnNew.Visibility = Visibility.Collapsed;
+                    productUC.btnSave.Visibility = Visibility.Collapsed;
+                    productUC.btnClear.Visibility = Visibility.Collapsed;
                 }
                 else if (urData.View == true && urData.Save == false && urData.Edit == false)
                 {
