@@ -249,8 +249,8 @@ namespace RalbeFen
                     _viewModel._bodyDataSource.Where(x => x.Product.Id > 0 && string.IsNullOrEmpty(x.ConsignmentNo) && !string.IsNullOrEmpty(_viewModel._headerData.ConsignmentNo)).Select(x => { x.ConsignmentNo = _viewModel._headerData.ConsignmentNo; return x; }).ToList();
                     _viewModel._bodyDataSource.Where(x => x.Product.Id > 0 && x.RatioWithVAT == 0 && _viewModel._headerData.RatioWithVAT > 0).Select(x => { x.EditRatioWithVAT = _viewModel._headerData.RatioWithVAT; return x; }).ToList();
                     _viewModel._bodyDataSource.Where(x => x.Product.Id > 0 && x.RatioWithoutVAT == 0 && _viewModel._headerData.RatioWithoutVAT > 0).Select(x => { x.EditRatioWithoutVAT = _viewModel._headerData.RatioWithoutVAT; return x; }).ToList();
-                    // This dereferences Rack on both the header and each row. The outer check
-                    // allows a null header Rack when another field triggered the fill.
+                    // This dereferences Rack on both the header and each row. The header Rack is
+                    // never null, since its setter swaps null for an empty object.
                     _viewModel._bodyDataSource.Where(x => x.Product.Id > 0 && x.Rack.Id == 0 && _viewModel._headerData.Rack.Id > 0).Select(x => { x.Rack = _viewModel._headerData.Rack; return x; }).ToList();
                     _viewModel._bodyDataSource.Where(x => x.Product.Id > 0 && string.IsNullOrEmpty(x.StyleNo) && !string.IsNullOrEmpty(_viewModel._headerData.StyleNo)).Select(x => { x.StyleNo = _viewModel._headerData.StyleNo; return x; }).ToList();
                     // MarginPercentage and SaleDiscPercentage use ">= 0" rather than "== 0", so an
@@ -269,10 +269,10 @@ namespace RalbeFen
                         {
                             x.Disc = _viewModel._headerData.DiscAmount;
                         }
-                        else if (_viewModel._headerData.FQWDA == true)
+                        else if (_viewModel._headerData.FQWDA == true && _viewModel._bodyDataSource.Sum(y => y.Qty) != 0)
                         {
-                            // If every row has zero Qty this divides by zero. The result then
-                            // depends on the numeric type of DiscAmount and Qty.
+                            // If every row has zero Qty the split is skipped, so nothing is
+                            // divided by zero.
                             x.Disc = (_viewModel._headerData.DiscAmount / _viewModel._bodyDataSource.Sum(y => y.Qty)) * x.Qty;
                         }
                         return x;
