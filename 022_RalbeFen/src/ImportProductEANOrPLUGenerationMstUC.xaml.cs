@@ -189,11 +189,10 @@ namespace RalbeFen
                         }
                         DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(this.dgMaster, _viewModel._importMasterDataSource.Count);
                         hasProductErrorsCount = 0;
-                        // If the new last row holds a named product, a blank row is appended to
-                        // restore the trailing entry row. This assumes at least one row is left
-                        // after the deletion.
-                        ItemMstSMData obj = _viewModel._importMasterDataSource[_viewModel._importMasterDataSource.Count - 1];
-                        if (!string.IsNullOrEmpty(obj.BaseData.Name) && !string.IsNullOrEmpty(obj.BaseData.TypeName))
+                        // If no row is left, or the new last row holds a named product, a blank
+                        // row is appended to restore the trailing entry row.
+                        ItemMstSMData obj = _viewModel._importMasterDataSource.LastOrDefault();
+                        if (obj == null || (!string.IsNullOrEmpty(obj.BaseData.Name) && !string.IsNullOrEmpty(obj.BaseData.TypeName)))
                         {
                             _viewModel._importMasterDataSource.Add(new ItemMstSMData());
                         }
@@ -250,12 +249,11 @@ namespace RalbeFen
                         }
                     }
                     msh.MessageBox(MessageType.Warning, "EAN/PLU Code Created Successfully.");
-                    // The grid is cleared before labels are printed. The label list is then read
-                    // from the source as it stands after clearing.
+                    // The label list is read from the source before the grid is cleared.
+                    var datas = _viewModel._importMasterDataSource.Where(x => x.Qty > 0).ToList<ItemMstSMData>();
                     ClearAllControls();
                     if (this.isBarcodeGenerate)
                     {
-                        var datas = _viewModel._importMasterDataSource.Where(x => x.Qty > 0).ToList<ItemMstSMData>();
                         if (datas != null && datas.Count() > 0)
                             new PrintHelper().BarcodeFileGenerationAndPrintProcessForRMAReports(null, datas, false);
                     }
