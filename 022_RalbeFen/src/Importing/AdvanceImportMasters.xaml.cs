@@ -154,20 +154,17 @@ using TransType = TalleTor.LandevelEnums.TransType;
                         data.ErrorLabel = "*";
                         data.ToolTip = "Already master Exists With this Name";
                     }
-                    else if(data.Type !=null)
-                    {
-                        // The group must match a group name of the chosen type exactly, including
-                        // case.
-                        if (data.Type.GroupList.Where(x => x.Name.Equals(data.Group)).Count() == 0)
-                        {
-                            data.ErrorLabel = "*";
-                            data.ToolTip = "Type & Group should be equal";
-                        }
-                    }
                     else if (duplicate.Count > 1)
                     {
                         data.ErrorLabel = "*";
                         data.ToolTip = "Duplicate master Exists With this Name";
+                    }
+                    // The group must match a group name of the chosen type exactly, including
+                    // case.
+                    else if (data.Type != null && data.Type.GroupList.Where(x => x.Name.Equals(data.Group)).Count() == 0)
+                    {
+                        data.ErrorLabel = "*";
+                        data.ToolTip = "Type & Group should be equal";
                     }
 
                     else
