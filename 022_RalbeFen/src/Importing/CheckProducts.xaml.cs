@@ -207,7 +207,8 @@ namespace RalbeFen.Importing
                 {
                     // Keeping the rows drops only the trailing blank row. The import then appends
                     // the sheet rows and a new blank row after them.
-                    _viewModel._checkProductDataSource.RemoveAt(_viewModel._checkProductDataSource.Count - 1);
+                    if (_viewModel._checkProductDataSource.Count > 0)
+                        _viewModel._checkProductDataSource.RemoveAt(_viewModel._checkProductDataSource.Count - 1);
                     ImportFromExcelProcess();
                 }
             }
