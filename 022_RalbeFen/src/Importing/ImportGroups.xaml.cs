@@ -564,12 +564,11 @@ namespace RalbeFen.Importing
                         DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgGroups, _viewModel._importGroupDataSource.Count);
                         // Cleared because all rows marked with an error were removed.
                         hasErrorsCount = 0;
-                        // Assumes at least one row remains; if every row was invalid, indexing the
-                        // last element throws.
-                        ImportMastersData ls = _viewModel._importGroupDataSource[_viewModel._importGroupDataSource.Count - 1];
-                        // A blank row is added only if the new last row has both a name and a
-                        // type, so an existing empty last row is not doubled.
-                        if (!(string.IsNullOrEmpty(ls.Name) || string.IsNullOrEmpty(ls.Type.Name)))
+                        // If every row was invalid, no last row remains and ls is null.
+                        ImportMastersData ls = _viewModel._importGroupDataSource.Count > 0 ? _viewModel._importGroupDataSource[_viewModel._importGroupDataSource.Count - 1] : null;
+                        // A blank row is added only if no row remains or the new last row has both
+                        // a name and a type, so an existing empty last row is not doubled.
+                        if (ls == null || !(string.IsNullOrEmpty(ls.Name) || string.IsNullOrEmpty(ls.Type.Name)))
                         {
                             _viewModel._importGroupDataSource.Add(new ImportMastersData());
                         }
