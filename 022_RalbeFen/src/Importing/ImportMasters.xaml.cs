@@ -193,20 +193,30 @@ namespace RalbeFen.Importing
                 {
                     ClearAllControls();
                     Microsoft.Office.Interop.Excel.Application excelApp = new Microsoft.Office.Interop.Excel.Application();
-                    Workbook wb = excelApp.Workbooks.Open(excelFilePath);
-                    foreach (Worksheet _Worksheet in wb.Worksheets)
+                    Workbook wb = null;
+                    try
                     {
-                        // Only the first worksheet named exactly "Masters" is read. The workbook
-                        // is closed and Excel is quit only inside this branch.
-                        if (_Worksheet.Name == "Masters")
+                        wb = excelApp.Workbooks.Open(excelFilePath);
+                        foreach (Worksheet _Worksheet in wb.Worksheets)
                         {
-                            Worksheet ws = wb.Sheets["Masters"] as Worksheet;
-                            Microsoft.Office.Interop.Excel.Range range = ws.UsedRange;
-                            GetMasterData(range);
-                            wb.Close(true);
-                            excelApp.Quit();
-                            break;
+                            // Only the first worksheet named exactly "Masters" is read. The workbook
+                            // is closed and Excel is quit once reading is over.
+                            if (_Worksheet.Name == "Masters")
+                            {
+                                Worksheet ws = wb.Sheets["Masters"] as Worksheet;
+                                Microsoft.Office.Interop.Excel.Range range = ws.UsedRange;
+                                GetMasterData(range);
+                                break;
+                            }
                         }
+                    }
+                    finally
+                    {
+                        if (wb != null)
+                        {
+                            wb.Close(true);
+                        }
+                        excelApp.Quit();
                     }
                 }
             }
@@ -521,6 +531,7 @@ namespace RalbeFen.Importing
                         _viewModel._importMasterDataSource.Remove(objMasterData);
                         DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgMaster, _viewModel._importMasterDataSource.Count);
                     }
+                    VerifytheMaster();
                     msh.MessageBox(MessageType.Warning, "Row deleted successfully");
                 }
             }
