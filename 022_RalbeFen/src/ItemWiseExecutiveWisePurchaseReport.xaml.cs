@@ -273,6 +273,8 @@ namespace RalbeFen
                         {
                             x.GrossInCC = x.Gross * x.ExchangeRate;
                             x.VATInCC = x.VAT * x.ExchangeRate;
+                            x.STInCC = x.ST * x.ExchangeRate;
+                            x.CSTInCC = x.CST * x.ExchangeRate;
                             x.DiscInCC = x.Disc * x.ExchangeRate;
                             x.NetInCC = x.Net * x.ExchangeRate;
                             return x;

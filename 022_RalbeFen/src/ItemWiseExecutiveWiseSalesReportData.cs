@@ -20,6 +20,10 @@ namespace RalbeFen
         private decimal discInCC = decimal.Zero;
         private decimal vAT = decimal.Zero;
         private decimal vATInCC = decimal.Zero;
+        private decimal sT = decimal.Zero;
+        private decimal sTInCC = decimal.Zero;
+        private decimal cST = decimal.Zero;
+        private decimal cSTInCC = decimal.Zero;
         private decimal net = decimal.Zero;
         private decimal netInCC = decimal.Zero;
 
@@ -91,6 +95,30 @@ namespace RalbeFen
         {
             get { return vATInCC; }
             set { vATInCC = value; FirePropertyChanged("VATInCC"); }
+        }
+
+        public decimal ST
+        {
+            get { return sT; }
+            set { sT = value; FirePropertyChanged("ST"); }
+        }
+
+        public decimal STInCC
+        {
+            get { return sTInCC; }
+            set { sTInCC = value; FirePropertyChanged("STInCC"); }
+        }
+
+        public decimal CST
+        {
+            get { return cST; }
+            set { cST = value; FirePropertyChanged("CST"); }
+        }
+
+        public decimal CSTInCC
+        {
+            get { return cSTInCC; }
+            set { cSTInCC = value; FirePropertyChanged("CSTInCC"); }
         }
 
         public decimal Net
