@@ -382,21 +382,16 @@ namespace RalbeFen
 
             wuc.cwin.ShowDialog();
 
-            if (wuc.cwin.OKClicked)
+            if (wuc.cwin.OKClicked && wuc.Validation())
             {
-                // The row's stones are cleared once OK is clicked, before validation runs. If
-                // validation fails the row is left with no stones and its totals below become
-                // zero.
+                // The row's stones are replaced only once OK is clicked and validation passes.
                 jd.StonesDataSource.Clear();
-                if (wuc.Validation())
+                if (wuc._viewModel._stonesDataSource != null && wuc._viewModel._stonesDataSource.Count > 0)
                 {
-                    if (wuc._viewModel._stonesDataSource != null && wuc._viewModel._stonesDataSource.Count > 0)
+                    foreach (RalbeFen.Jewellery.StoneDeatilsData data in wuc._viewModel._stonesDataSource)
                     {
-                        foreach (RalbeFen.Jewellery.StoneDeatilsData data in wuc._viewModel._stonesDataSource)
-                        {
-                            RalbeFen.Jewellery.StoneDeatilsData viewData = StoneDetailsDataFilling(data, wuc);
-                            jd.StonesDataSource.Add(viewData);
-                        }
+                        RalbeFen.Jewellery.StoneDeatilsData viewData = StoneDetailsDataFilling(data, wuc);
+                        jd.StonesDataSource.Add(viewData);
                     }
                 }
 
