@@ -223,7 +223,7 @@ namespace RalbeFen
                     string billNo = txtBillNo.Text;
                     // If this bill already has rows in the grid, all rows are cleared before
                     // reloading, so its lines are not listed twice.
-                    List<JewelleryExchangeData> result = _bodyDataSource.Where(x => x.VoucherNo.Equals(billNo.ToUpper())).ToList();
+                    List<JewelleryExchangeData> result = _bodyDataSource.Where(x => string.Equals(x.VoucherNo, billNo, StringComparison.OrdinalIgnoreCase)).ToList();
                     if (result != null && result.Count > 0)
                     {
                         _bodyDataSource.Clear();
