@@ -475,6 +475,7 @@ namespace RalbeFen
                                     {
                                         _viewModel._bodyDataSource.Remove(bodydata);
                                         DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._bodyDataSource.Count);
+                                        _viewModel.UpdateFooterData();
                                         msh.MessageBox(MessageType.Message, "Row deleted successfully.");
                                     }
                                 }
@@ -494,6 +495,7 @@ namespace RalbeFen
                             {
                                 _viewModel._bodyDataSource.Remove(bodydata);
                                 DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._bodyDataSource.Count);
+                                _viewModel.UpdateFooterData();
                                 msh.MessageBox(MessageType.Message, "Row deleted successfully.");
                             }
                         }
