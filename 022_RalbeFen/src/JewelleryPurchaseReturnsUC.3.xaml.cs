@@ -348,8 +348,8 @@ namespace RalbeFen
                             if (productChildElement.Attribute("RackId") != null)
                                 bd.Rack = lh.GetCommonMstData(productChildElement.Attribute("RackId").Value);
                         }
-                        // This block runs once for each grandchild visited. Clearing the stone
-                        // list first stops the stones from being added once per pass.
+                    }
+                        // This block runs once per product line, after the grandchild loop.
                         if (productsElement.HasElements)
                         {
                             bd.StonesDataSource.Clear();
@@ -377,7 +377,6 @@ namespace RalbeFen
                                 bd.StonesDataSource.Add(new StoneDeatilsData());
                             }
                         }
-                    }
                     // The return balance uses the same header branch, location and bin as the
                     // stock balance above.
                     bd.ReturnBalance = bd.GetBarcodeProductBalanceByBranchAndLocation(_viewModel._headerData.Branch.Id, _viewModel._headerData.Location.Id, _viewModel._headerData.StorageBin.Id, bd.Product);
