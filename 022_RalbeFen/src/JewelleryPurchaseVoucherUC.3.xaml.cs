@@ -30,14 +30,16 @@ namespace RalbeFen
         /// </summary>
         private void ImportFromExcelProcess()
         {
+            Microsoft.Office.Interop.Excel.Application xlApp = null;
+            Microsoft.Office.Interop.Excel.Workbook xlWorkbook = null;
             try
             {
                 var filename = ih.OpenDialogBox();
 
                 if (!string.IsNullOrEmpty(filename))
                 {
-                    Microsoft.Office.Interop.Excel.Application xlApp = new Microsoft.Office.Interop.Excel.Application();
-                    Microsoft.Office.Interop.Excel.Workbook xlWorkbook = xlApp.Workbooks.Open(filename);
+                    xlApp = new Microsoft.Office.Interop.Excel.Application();
+                    xlWorkbook = xlApp.Workbooks.Open(filename);
 
                     foreach (Microsoft.Office.Interop.Excel.Worksheet sheet in xlWorkbook.Worksheets)
                     {
@@ -67,6 +69,8 @@ namespace RalbeFen
                             // while closing it.
                             xlWorkbook.Close(true, Type.Missing, Type.Missing);
                             xlApp.Quit();
+                            xlWorkbook = null;
+                            xlApp = null;
                             break;
                         }
                     }
@@ -75,6 +79,19 @@ namespace RalbeFen
             catch (Exception ex)
             {
                 msh.MessageBox(MessageType.Error, ex.Message);
+            }
+            finally
+            {
+                try
+                {
+                    if (xlWorkbook != null)
+                        xlWorkbook.Close(false, Type.Missing, Type.Missing);
+                }
+                finally
+                {
+                    if (xlApp != null)
+                        xlApp.Quit();
+                }
             }
 
         }
