@@ -207,14 +207,14 @@ namespace RalbeFen
             {
                 document.Add(new[] { headerDataXEle, productDataXEle, pendingDataXEle,pendingSetoffDataXEle,
                                      ledgerDataXEle, stockLedgerDataXEle, stockValuationDataXEle, bodyTaxAccountsDataXEle,
-                                     summaryDataXEle, chargesDeductionDataXEle
+                                     summaryDataXEle, chargesDeductionDataXEle, paymentsDataXEle
                                     });
             }
             else
             {
                 document.Add(new[] { voucherDataXEle, headerDataXEle, productDataXEle, pendingDataXEle,pendingSetoffDataXEle,
                                         ledgerDataXEle, stockLedgerDataXEle, stockValuationDataXEle, bodyTaxAccountsDataXEle,
-                                        summaryDataXEle, chargesDeductionDataXEle
+                                        summaryDataXEle, chargesDeductionDataXEle, paymentsDataXEle
                                     });
             }
 
