@@ -45,7 +45,10 @@ namespace RalbeFen
                 {
                     _Excel.Application xlApp = new _Excel.Application();
                     _Excel.Workbook xlWorkBook = xlApp.Workbooks.Open(fileName);
+                    bool closed = false;
 
+                    try
+                    {
                     foreach (_Excel.Worksheet sheet in xlWorkBook.Worksheets)
                     {
                         if (sheet.Name == dgBody.Name.ToString())
@@ -73,10 +76,20 @@ namespace RalbeFen
                         {
                             // The close call passes true, so the workbook is saved on close. If
                             // every sheet matches a known name, this branch never runs, and the
-                            // workbook and Excel instance are left open.
+                            // workbook and Excel instance are closed after the loop instead.
                             xlWorkBook.Close(true, Type.Missing, Type.Missing);
                             xlApp.Quit();
+                            closed = true;
                             break;
+                        }
+                    }
+                    }
+                    finally
+                    {
+                        if (!closed)
+                        {
+                            xlWorkBook.Close(false, Type.Missing, Type.Missing);
+                            xlApp.Quit();
                         }
                     }
                 }
@@ -374,8 +387,8 @@ namespace RalbeFen
                             if (_viewModel._bodyDataSource.Count > 0)
                             {
                                 // The trailing blank row is removed before any items are added, so
-                                // new lines do not land after it. Nothing shown in this method
-                                // adds it back.
+                                // new lines do not land after it. It is added back after the
+                                // items are merged.
                                 _viewModel._bodyDataSource.Remove(_viewModel._bodyDataSource[_viewModel._bodyDataSource.Count - 1]);
                             }
 
@@ -516,6 +529,7 @@ namespace RalbeFen
                                     msh.MessageBox(MessageType.Warning, "Expired products should not be allowed.");
                                 }
                             }
+                            _viewModel._bodyDataSource.Add(new JewellerySalesInvoicesBodyData(_viewModel));
                             _viewModel.DoNotAllowDuplicateProductsInSales();
                             // The panel reopens on itself recursively. Each pick that is confirmed
                             // with items adds one more level to the stack, until Close is pressed
