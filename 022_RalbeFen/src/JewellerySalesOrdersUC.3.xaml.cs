@@ -69,9 +69,9 @@ namespace RalbeFen
             if (dgCell != null)
             {
                 TableView view = (TableView)dgProduct.View;
-                // The row is looked up from the current column's visible index, so the selected
-                // row follows the column position rather than the header that was clicked.
-                view.DataControl.SelectItem(view.DataControl.GetRowHandleByListIndex(dgProduct.CurrentColumn.VisibleIndex));
+                // The row is looked up from the clicked header element, so the selected row is
+                // the one whose header was clicked.
+                view.DataControl.SelectItem(view.GetRowHandleByTreeElement(dgCell));
             }
 
         }
@@ -230,9 +230,9 @@ namespace RalbeFen
                 return false;
             }
 
-            // The delivery picker's displayed date is the value checked here, although the message
+            // The delivery picker's selected date is the value checked here, although the message
             // asks for a transaction date.
-            if (!clsCommon.IsValidDate(dpDeliveryDate.DisplayDate))
+            if (dpDeliveryDate.SelectedDate == null || !clsCommon.IsValidDate(dpDeliveryDate.SelectedDate.Value))
             {
                 ControlFactory.MessageBoxControl("Preview", "Please select Transaction Date.", EnumMessageBoxButton.OK, EnumMessageBoxIcon.Information);
                 dpDeliveryDate.Focus();
@@ -263,7 +263,7 @@ namespace RalbeFen
             {
                 // The typed character is spliced in at the caret, so the candidate text is what
                 // the box would read after this keystroke, not the text currently shown.
-                input = combo.EditorTextBox.Text.Insert(combo.EditorTextBox.SelectionStart, e.Text);
+                input = combo.EditorTextBox.Text.Remove(combo.EditorTextBox.SelectionStart, combo.EditorTextBox.SelectionLength).Insert(combo.EditorTextBox.SelectionStart, e.Text);
                 // An exact item match is taken only when the shown item also starts with the typed
                 // text; otherwise the first product whose name starts with the input is chosen,
                 // which may be none and leave the selection empty.
@@ -285,7 +285,7 @@ namespace RalbeFen
                 combo.EditorTextBox.SelectionStart = input.Length;
                 // Selection length is the suggested name's length minus the typed prefix; for a
                 // typed "Ri" and suggestion "Ring" this selects 2 characters.
-                combo.EditorTextBox.SelectionLength = combo.SelectionBoxItem.ToString().Length - input.Length;
+                combo.EditorTextBox.SelectionLength = Math.Max(0, combo.SelectionBoxItem.ToString().Length - input.Length);
                 // Marking the input handled stops the editor from also inserting the character,
                 // which would otherwise double it.
                 e.Handled = true;
