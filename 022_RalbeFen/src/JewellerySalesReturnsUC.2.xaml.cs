@@ -47,10 +47,14 @@ namespace RalbeFen
 
                 if (!string.IsNullOrEmpty(filename))
                 {
-                    // Each import starts a new Excel process through Interop. It is closed only in
-                    // the branch for a sheet with an unrecognised name.
+                    // Each import starts a new Excel process through Interop. It is closed when the
+                    // import of the workbook ends, whether or not it succeeds.
                     Excel.Application oXL = new Excel.Application();
-                    Excel.Workbook oWB = oXL.Workbooks.Open(filename, Type.Missing,
+                    Excel.Workbook oWB = null;
+                    bool closed = false;
+                    try
+                    {
+                    oWB = oXL.Workbooks.Open(filename, Type.Missing,
                         Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
                         Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
                     // Sheets are matched by name. The product sheet must carry the name of the
@@ -80,7 +84,20 @@ namespace RalbeFen
                         {
                             oWB.Close(true, Type.Missing, Type.Missing);
                             oXL.Quit();
+                            closed = true;
                             break;
+                        }
+                    }
+                    }
+                    finally
+                    {
+                        if (!closed)
+                        {
+                            if (oWB != null)
+                            {
+                                oWB.Close(false, Type.Missing, Type.Missing);
+                            }
+                            oXL.Quit();
                         }
                     }
                 }
