@@ -468,11 +468,14 @@ namespace RalbeFen
 
                     jsiData.ReturnBalance = jsiData.GetBarcodeProductReturnBalanceByBranchAndLocation(_viewModel._headerData.StorageBin.Id, jsiData.Product);
 
-                    // The quantity offered for return is what was invoiced minus what was already
+                    // A positive pending balance keeps the Qty set from it above. Otherwise the
+                    // quantity offered for return is what was invoiced minus what was already
                     // returned, and only when FillBalance is 1. For example, InvQty 5 and
                     // ReturnQty 2 give Qty 3. Otherwise it starts at 0, including when everything
                     // was already returned.
-                    if (jsiData.InvQty > jsiData.ReturnQty && _viewModel._headerData.FillBalance == 1)
+                    if (jsiData.PendingBalanceQty > 0)
+                        jsiData.Qty = jsiData.PendingBalanceQty;
+                    else if (jsiData.InvQty > jsiData.ReturnQty && _viewModel._headerData.FillBalance == 1)
                         jsiData.Qty = jsiData.InvQty - jsiData.ReturnQty;
                     else
                         jsiData.Qty = 0;
