@@ -255,10 +255,10 @@ namespace RalbeFen
                                 {
                                     // Single-barcode products are never stopped by this check and
                                     // always get another unit. Other products are refused once the
-                                    // existing Qty plus 1 reaches the scanned Qty. Example:
-                                    // scanned Qty 3, row Qty 2, then 2 + 1 >= 3 and the scan is
-                                    // refused, so at most 2 can be scanned against a Qty of 3.
-                                    if (!(baseUnitData.IsSerialNoProduct.Equals((long)BarcodeTypeId.SingleBarcode)) && bodyData[0].Qty + balQty >= balancequatity)
+                                    // existing Qty plus 1 exceeds the scanned Qty. Example:
+                                    // scanned Qty 3, row Qty 3, then 3 + 1 > 3 and the scan is
+                                    // refused, so at most 3 can be scanned against a Qty of 3.
+                                    if (!(baseUnitData.IsSerialNoProduct.Equals((long)BarcodeTypeId.SingleBarcode)) && bodyData[0].Qty + balQty > balancequatity)
                                     {
                                         msh.MessageBox(MessageType.Warning, "Already scanned or Qty exceeded.");
                                     }
