@@ -75,7 +75,7 @@ namespace RalbeFen
 
 						JobcardInvoicesSettingsData sd = new JobcardInvoicesSettingsData();
 						sd.ServiceExecutiveComboName = xele.Attribute("ServiceExecutiveComboName").Value;
-						sd.ServiceExecutiveComboCaption = xele.Attribute("ServiceExecutiveComboName").Value;
+						sd.ServiceExecutiveComboCaption = GetLabelCaption("lbl" + sd.ServiceExecutiveComboName, serviceExecutiveLabelList);
 
 						// Only active category-master entries outside group 1 can be chosen. The
 						// same filter is used wherever the category list is built.
