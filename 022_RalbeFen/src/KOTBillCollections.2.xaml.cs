@@ -334,6 +334,11 @@ namespace RalbeFen
 
                       }
 
+                      // AssignBillToRoom is carried in the Email attribute and decides below where
+                      // each bill's check-in id is stored. A missing or empty value leaves it as is.
+                      if (XEle.Attribute("Email") != null && !string.IsNullOrEmpty(XEle.Attribute("Email").Value))
+                          _viewModel._KOTBillCollectionSummaryData.AssignBillToRoom = Convert.ToInt32(XEle.Attribute("Email").Value);
+
                       // Elements are two levels below HeaderData: a group element, then the
                       // BillsData, CashData, CardData and ChequeData rows. The group names are not
                       // checked.
@@ -419,8 +424,7 @@ namespace RalbeFen
                                   // the bill is assigned to a room it becomes the view model's
                                   // check-in transaction id; otherwise it is stored on the row as
                                   // ByCard. AssignBillToRoom is read from the summary data here,
-                                  // before the header's Email attribute overwrites it further
-                                  // down.
+                                  // after the header's Email attribute has set it above.
                                   if (_viewModel._KOTBillCollectionSummaryData.AssignBillToRoom == 1)
                                   {
                                       _viewModel._roomCheckInTransId = Convert.ToInt64(ele.Attribute("RoomCheckInTransId").Value);
