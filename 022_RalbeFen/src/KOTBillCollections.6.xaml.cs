@@ -24,16 +24,8 @@ namespace RalbeFen
                 rowParent = viewEvents.IsGroupRowHandle(rowHandle);
                 if (rowParent)
                 {
-                    // Start at the group's first child and walk forward through visible rows until
-                    // the handle is no longer valid.
-                    rowHandle = viewEvents.GetChildRowHandle(rowHandle, 0);
-                    while (viewEvents.IsValidRowHandle(rowHandle))
-                    {
-                        // Rows of any other type are skipped rather than failing the loop.
-                        var row = viewEvents.GetRow(rowHandle) as POSEventsTableModel;
-                        if (row != null) row.Select = true;
-                        rowHandle = viewEvents.GetNextVisibleRow(rowHandle);
-                    }
+                    // Walk the group's own children, descending into nested groups.
+                    SetGroupRowsSelect(rowHandle, true);
                 }
             }
             catch (Exception ex)
@@ -56,17 +48,24 @@ namespace RalbeFen
                 rowParent = viewEvents.IsGroupRowHandle(rowHandle);
                 if (rowParent)
                 {
-                    rowHandle = viewEvents.GetChildRowHandle(rowHandle, 0);
-                    while (viewEvents.IsValidRowHandle(rowHandle))
-                    {
-                        var row = viewEvents.GetRow(rowHandle) as POSEventsTableModel;
-                        if (row != null) row.Select = false;
-                        rowHandle = viewEvents.GetNextVisibleRow(rowHandle);
-                    }
+                    SetGroupRowsSelect(rowHandle, false);
                 }
             }
             catch (Exception ex)
             {
+            }
+        }
+
+        private void SetGroupRowsSelect(int groupRowHandle, bool value)
+        {
+            for (var i = 0; ; i++)
+            {
+                var child = viewEvents.GetChildRowHandle(groupRowHandle, i);
+                if (!viewEvents.IsValidRowHandle(child)) break;
+                if (viewEvents.IsGroupRowHandle(child)) { SetGroupRowsSelect(child, value); continue; }
+                // Rows of any other type are skipped rather than failing the loop.
+                var row = viewEvents.GetRow(child) as POSEventsTableModel;
+                if (row != null) row.Select = value;
             }
         }
 
