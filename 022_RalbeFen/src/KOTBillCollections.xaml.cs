@@ -583,7 +583,7 @@ namespace RalbeFen
                             // A new save counts as a success only when the procedure returns a
                             // positive whole number, which is the voucher number. Text that is not
                             // a number leaves result false and shows an error.
-                            result = Int32.TryParse(str, out voucherNo);
+                            result = Int32.TryParse(str, out voucherNo) && voucherNo > 0;
 
                             if (result && voucherNo > 0)
                             {
