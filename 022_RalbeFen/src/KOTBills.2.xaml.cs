@@ -231,7 +231,7 @@ namespace RalbeFen
                         if (XEle.Attribute("BeatId") != null)
                         {
                             int roomChecked = 0;
-                            int.TryParse(XEle.Attribute("Waybill").Value, out roomChecked);
+                            int.TryParse(XEle.Attribute("BeatId").Value, out roomChecked);
 
                             _viewModel._headerData.IsRoom = roomChecked;
                         }
@@ -683,7 +683,7 @@ namespace RalbeFen
             {
                 msh.MessageBox(MessageType.Error, "Please check the entered values.");
             }
-            return isSuccessed;
+            return isSuccessed && voucherNo > 0;
         }
     }
 }
