@@ -1020,20 +1020,25 @@ namespace RalbeFen.LandevelDynamicReports
                                              new XAttribute("SalesRate", element.SalesRate),
                                              new XAttribute("RatioWithVAT", element.RatioWithVAT),
                                              new XAttribute("RatioWithoutVAT", element.RatioWithoutVAT));
-                        // result is overwritten on each pass, so after the loop it holds only the
-                        // reply to the last ticked row.
-                        result = dch.GetResultFromDataBase(SPName.FGSP_ACC_POS.ToString(), searchEle, TransType.TT_BARCODE_UPDATION.ToString());
+                        // result keeps the last non-empty reply, so an error on any ticked row
+                        // is still seen after the loop.
+                        string rowResult = dch.GetResultFromDataBase(SPName.FGSP_ACC_POS.ToString(), searchEle, TransType.TT_BARCODE_UPDATION.ToString());
+                        if (!string.IsNullOrEmpty(rowResult)) result = rowResult;
                     }
                 }
 
-                // The message is shown only when at least one row was ticked and the last call
-                // returned nothing. With no ticked rows, nothing is sent and nothing is shown.
+                // The success message is shown only when at least one row was ticked and no call
+                // returned anything. With no ticked rows, nothing is sent and nothing is shown.
                 if (string.IsNullOrEmpty(result) && count > 0)
                 {
                     msh.MessageBox(MessageType.Warning, "Barcodes Updated Sucessfully.");
                     // Only the grid's source is cleared here. _searchPanelList keeps the rows and
                     // their ticks until the next Find.
                     dgBody.ItemsSource = null;
+                }
+                else if (count > 0)
+                {
+                    msh.MessageBox(MessageType.Warning, "Some barcodes were not updated.");
                 }
             }
         }
