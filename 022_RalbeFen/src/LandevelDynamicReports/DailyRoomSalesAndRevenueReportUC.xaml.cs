@@ -268,8 +268,8 @@ namespace RalbeFen.LandevelDynamicReports
         /// one day because the caller requires From Date and To Date to be equal. Rows whose status
         /// is neither "Checked In" nor "Checked Out" are always dropped. The window bounds are
         /// built by concatenating the dd/MM/yyyy date strings with the time text, so they depend on
-        /// Convert.ToDateTime parsing that form under the current culture; an unparsable time such
-        /// as "25:00" throws.
+        /// DateTime.TryParse parsing that form under the current culture; an unparsable time such
+        /// as "25:00" shows an error message and no rows are returned.
         /// </summary>
         private List<NewDynamicRoomServiceData> GettingNodays(List<NewDynamicRoomServiceData> filterList)
         {
@@ -277,8 +277,14 @@ namespace RalbeFen.LandevelDynamicReports
 
             foreach (var item in filterList)
             {
-                DateTime FirstBillChkInVNoDate = Convert.ToDateTime(viewModel._summaryData.FromDateAsddMMyyyy + " " + viewModel._summaryData.FromTime);
-                DateTime ToDate = Convert.ToDateTime(viewModel._summaryData.ToDateAsddMMyyyy + " " + viewModel._summaryData.ToTime);
+                DateTime FirstBillChkInVNoDate;
+                DateTime ToDate;
+                if (!DateTime.TryParse(viewModel._summaryData.FromDateAsddMMyyyy + " " + viewModel._summaryData.FromTime, out FirstBillChkInVNoDate)
+                    || !DateTime.TryParse(viewModel._summaryData.ToDateAsddMMyyyy + " " + viewModel._summaryData.ToTime, out ToDate))
+                {
+                    msh.MessageBox(LandevelEnums.MessageType.Error, "Please Enter Valid From Time and To Time.");
+                    return newFilterList;
+                }
                 DateTime CheckInDate = Convert.ToDateTime(item.ChkInVNoDate + " " + item.CheckInTime);
                 // Moves the guest's check-in clock time onto the report day. For example, a
                 // check-in at 14:30 two days before a report day of 10/03 gives 10/03 14:30, so a
