@@ -351,6 +351,7 @@ namespace RalbeFen.LandevelDynamicReports
                 }
                 else
                 {
+                    _reportDataSource = new List<EditTransactionsReportData>();
                     ClearReportData();
                 }
                 ch.TotalRowCountUpdation(dynamicReport, classList.Count);
