@@ -154,6 +154,10 @@ namespace RalbeFen.LandevelDynamicReports
                         conditionsList = gbh.GetConditionsDataList(ele);
                     }
                 }
+                if (configData.Element("StandardColumns") == null)
+                {
+                    dynamicReport.AddDataGridColumns(ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList()));
+                }
             }
             else
             {
