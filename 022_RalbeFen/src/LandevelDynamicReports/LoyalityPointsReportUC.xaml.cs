@@ -138,6 +138,10 @@ namespace RalbeFen.LandevelDynamicReports
                         conditionsList = new ReportConfigGroupByHelper().GetConditionsDataList(item);
                     }
                 }
+                if (xele.Element("StandardColumns") == null)
+                {
+                    dynamicReport.AddDataGridColumns(ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList()));
+                }
             }
             else
             {
