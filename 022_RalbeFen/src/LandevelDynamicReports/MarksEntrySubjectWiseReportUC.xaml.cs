@@ -339,6 +339,8 @@ namespace RalbeFen.LandevelDynamicReports
 				// instance is assigned again.
 				dynamicReport.dgReport.ItemsSource = null;
 				dynamicReport.dgReport.ItemsSource = classList;
+				_viewModel.SummaryData(classList, GetColumnXElementList(), FormulaEle);
+				dynamicReport.dgFooter.ItemsSource = _viewModel._summaryDataSource;
 				if (classList.Count == 0)
 				{
 					ClearandAddNewRowForReportDataGrid();
@@ -352,7 +354,7 @@ namespace RalbeFen.LandevelDynamicReports
 				if (empIdList1 != null && empIdList1.Count > 0)
 				{
 					_viewModel._reportDataSource1 = empIdList1;
-					classList1 = GetFilterList1();
+					classList1 = _viewModel._reportDataSource1;
 				}
 
 				// Ranks are kept as raw XML elements for printing. An empty response leaves the
@@ -472,8 +474,8 @@ namespace RalbeFen.LandevelDynamicReports
 				// Each distinct student becomes one report-card header. Only these four fields
 				// come from the rows, and the rest of the header is filled in below from the
 				// current selections.
-				var query = classList.GroupBy(t => new { t.Student, t.AdmissionNo, t.RollNo, t.Remarks })
-							   .Select(grp => new EduMgmtExamManagementReportData { Student = grp.Key.Student, AdmissionNo = grp.Key.AdmissionNo, RollNo = grp.Key.RollNo, Remarks = grp.Key.Remarks });
+				var query = classList.GroupBy(t => new { t.Student, t.AdmissionNo, t.RollNo })
+							   .Select(grp => new EduMgmtExamManagementReportData { Student = grp.Key.Student, AdmissionNo = grp.Key.AdmissionNo, RollNo = grp.Key.RollNo, Remarks = grp.First().Remarks });
 
 				var empIdList = query.ToList();
 				 
@@ -485,9 +487,7 @@ namespace RalbeFen.LandevelDynamicReports
 					data.Exams  = _viewModel._summaryData.StudentExam.Name;
 
 					// Rows are matched on Student alone, while the grouping above also keys on
-					// AdmissionNo, RollNo and Remarks. If one student's rows differ in Remarks,
-					// that student gets two report cards, and each card holds all of the student's
-					// subject rows.
+					// AdmissionNo and RollNo.
 					List<EduMgmtExamManagementReportData> filterList = classList.Where(x => x.Student.Equals(data.Student)).ToList();
 
 					_viewModel.SummaryData(filterList, GetColumnXElementList(), FormulaEle);
