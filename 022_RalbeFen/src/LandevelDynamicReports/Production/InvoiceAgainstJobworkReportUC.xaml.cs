@@ -254,6 +254,7 @@ namespace RalbeFen.LandevelDynamicReports.Production
                             x.EdCessInCC = x.EdCess * x.ExchangeRate;
                             x.SHEdCessInCC = x.SHEdCess * x.ExchangeRate;
                             x.STInCC = x.ST * x.ExchangeRate;
+                            x.CSTInCC = x.CST * x.ExchangeRate;
                             return x;
                         }).ToList();
                     }
