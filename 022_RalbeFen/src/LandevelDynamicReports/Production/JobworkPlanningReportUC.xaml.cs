@@ -437,9 +437,8 @@ namespace RalbeFen.LandevelDynamicReports.Production
 
         private void btnChart_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            // The chart is passed a ProductionInventoryReportData instance as its row type, not
-            // ProductionJobworkReportData.
-            this.ch.ChartProcess(this._fmData, this.ch.GetUserRequiredColumnsWithDefaultColumns(this.userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList()), this.dynamicReport.dgReport, this._viewModel._summaryData, GetColumnXElementList(), this.FormulaEle, new ProductionInventoryReportData());
+            // The chart is passed a ProductionJobworkReportData instance as its row type.
+            this.ch.ChartProcess(this._fmData, this.ch.GetUserRequiredColumnsWithDefaultColumns(this.userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList()), this.dynamicReport.dgReport, this._viewModel._summaryData, GetColumnXElementList(), this.FormulaEle, new ProductionJobworkReportData());
         }
 
         public bool AdvPrintReport()
