@@ -173,6 +173,11 @@ namespace RalbeFen.LandevelDynamicReports
                         conditionsList = gbh.GetConditionsDataList(xele);
                     }
                 }
+                if (ConfigXele.Element("StandardColumns") == null)
+                {
+                    //Defualt Columns
+                    dynamicReport.AddDataGridColumns(ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList()));
+                }
             }
             else
             {
