@@ -160,6 +160,10 @@ namespace RalbeFen.LandevelDynamicReports
                         conditionsList = gbh.GetConditionsDataList(item);
                     }
                 }
+                if (xele.Element("StandardColumns") == null)
+                {
+                    dynamicReport.AddDataGridColumns(ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList()));
+                }
             }
             else
             {
