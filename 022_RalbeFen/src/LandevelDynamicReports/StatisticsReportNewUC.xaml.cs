@@ -257,6 +257,8 @@ namespace RalbeFen.LandevelDynamicReports
                 xmlstring = dch.GetResultFromDataBase(SPName.sp_GetDynamicReport.ToString(), filterData, TransType.StatisticsReport_Menus.ToString());
                 xmlStringAccounts = dch.GetResultFromDataBase(SPName.sp_GetDynamicReport.ToString(), filterData, TransType.StatisticsReport_Accounts.ToString());
 
+                menusList = new List<StatisticsReportData>();
+                accountsList = new List<StatisticsReportData>();
                 if (!String.IsNullOrEmpty(xmlstring))
                 {
                     XElement dataEle = XElement.Parse(xmlstring);
