@@ -1498,15 +1498,19 @@ namespace RalbeFen.LandevelDynamicReports
                     }
                     return x;
                 }).ToList();
+                // SDiscRate is put back after printing, because Update sends a row's new
+                // discount only while SDiscRate still differs from NewSDiscRate.
+                List<decimal> sDiscRates = classList.Select(x => x.SDiscRate).ToList();
                 classList.Select(x =>
                 {
                     if (x.NewSDiscRate > 0)
                     {
-                        x.NewSDiscRate = x.NewSDiscRate;                      
+                        x.SDiscRate = x.NewSDiscRate;
                     }
                     return x;
                 }).ToList();
                 new PrintHelper().BarcodeFileGenerationAndPrintProcessForRMAReports(null, classList, false);
+                for (int i = 0; i < classList.Count; i++) classList[i].SDiscRate = sDiscRates[i];
             }
         }
 
