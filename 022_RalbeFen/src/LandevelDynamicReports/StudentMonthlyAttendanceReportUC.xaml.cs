@@ -78,7 +78,7 @@ namespace RalbeFen.LandevelDynamicReports
             dynamicReport.Tag = _fmData;
             Tag = colorsColumnXEle;
 
-            // The class list is loaded once, when the control is created.
+            // The class list is loaded when the control is created, and again by ClearReportData.
             _viewModel.ComboCheckBoxClassList = _viewModel.GetComboCheckBoxClassList();
             comboClass.ItemsSource = _viewModel.ComboCheckBoxClassList;
 
@@ -254,9 +254,8 @@ namespace RalbeFen.LandevelDynamicReports
                             {
                                 // This is integer arithmetic when both counts are integers, so the
                                 // fraction is cut off: 17 of 20 gives 1700 / 20 = 85, and 2 of 3
-                                // gives 66, not 66.67. A row whose WorkingDays is zero would throw
-                                // a divide-by-zero and stop the whole view.
-                                x.PresentPercentage = (x.PresentDays * 100) / x.WorkingDays;
+                                // gives 66, not 66.67. A row whose WorkingDays is zero gets 0.
+                                x.PresentPercentage = x.WorkingDays == 0 ? 0 : (x.PresentDays * 100) / x.WorkingDays;
                                 return x;
                             }).ToList();
 
@@ -389,9 +388,11 @@ namespace RalbeFen.LandevelDynamicReports
         }
         private void ClearReportData()
         {
-            // A new view model means the combo box still points at the old class list, while View
-            // reads ComboCheckBoxClassList from the new view model.
+            // A new view model is created, so its class list is loaded and bound to the combo box
+            // again, because View reads ComboCheckBoxClassList from the new view model.
             _viewModel = new EduMgmtAttendanceReportViewModel();
+            _viewModel.ComboCheckBoxClassList = _viewModel.GetComboCheckBoxClassList();
+            comboClass.ItemsSource = _viewModel.ComboCheckBoxClassList;
             spOptions.DataContext = null;
             spOptions.DataContext = _viewModel._summaryData;
             dynamicReport.dgReport.ItemsSource = null;
