@@ -71,7 +71,6 @@ namespace RalbeFen
                 // get "*" and a tooltip.
                 if (!string.IsNullOrEmpty(way.Months))
                 {
-                    result = true;
                     way.ErrorLabel = "";
                     way.ToolTip = "";
                 }
