@@ -329,6 +329,7 @@ namespace RalbeFen.Masters
                         _viewModel._partyMstData.ConsiderforMRP = selectedItem.PartyMstData.ConsiderforMRP;
                         _viewModel._partyMstData.BranchCodeId = selectedItem.PartyMstData.BranchCodeId;
                         _viewModel._partyMstData.BranchZone = selectedItem.PartyMstData.BranchZone;
+                        _viewModel._partyMstData.GroupData = new ListHelper().GetMstTypeDataByGivenList(selectedItem.PartyMstData.BaseData.ParentId, _viewModel.GroupList);
                        
                         _viewModel.EditMasterAddressDataListToControls(selectedItem.PartyMstData.AddressData);
                         _viewModel.EditMasterDeliveryAddressDataListToControls(selectedItem.partyMstData.DeliveryAddressData);
