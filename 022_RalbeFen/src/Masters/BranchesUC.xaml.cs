@@ -630,6 +630,16 @@ namespace RalbeFen.Masters
                         // masterTreeView.
                         parentItem.FontWeight = FontWeights.Normal;
                         masterTreeView.Items.Add(parentItem);
+                        if (parentItem.PartyMstData.BaseData.GroupId == 1)
+                        {
+                            parentItem.FontWeight = FontWeights.Bold;
+                            MstType type = new MstType();
+                            type.Id = mstId;
+                            type.Name = parentItem.PartyMstData.BaseData.Name;
+                            _viewModel.GroupList.Add(type);
+                            comboGroup.ItemsSource = null;
+                            comboGroup.ItemsSource = _viewModel.GroupList;
+                        }
                     }
 
                     msh.MessageBox(MessageType.Information, "Master Created Successfully.");
