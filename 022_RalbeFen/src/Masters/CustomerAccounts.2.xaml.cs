@@ -412,13 +412,14 @@ namespace RalbeFen.Masters
         {
             
             // In branch modes 4 and 5 a new account always gets the login branch id as BranchId
-            // and appended to its name after a space, e.g. "Ravi" with branch "B01" is saved as
-            // "Ravi B01". This runs before validation, so the duplicate-name check sees the
-            // suffixed name.
+            // and, unless the name already ends with it, appended to its name after a space, e.g.
+            // "Ravi" with branch "B01" is saved as "Ravi B01". This runs before validation, so the
+            // duplicate-name check sees the suffixed name.
             if((LoginUserSession._appConfigFileMode == 5 || LoginUserSession._appConfigFileMode == 4) && !editMode)
             {
                 _viewModel._partyMstData.PreferencesData.BranchId = LoginUserSession._branchCodeId;
-                _viewModel._partyMstData.BaseData.Name = _viewModel._partyMstData.BaseData.Name + " "+_viewModel._partyMstData.PreferencesData.BranchId ;
+                if (!(_viewModel._partyMstData.BaseData.Name ?? string.Empty).EndsWith(" " + _viewModel._partyMstData.PreferencesData.BranchId))
+                    _viewModel._partyMstData.BaseData.Name = _viewModel._partyMstData.BaseData.Name + " "+_viewModel._partyMstData.PreferencesData.BranchId ;
             }
             else if(editMode && !string.IsNullOrEmpty(_viewModel._partyMstData.BaseData.Name) && (LoginUserSession._appConfigFileMode == 5 || LoginUserSession._appConfigFileMode == 4 ))
             {
