@@ -455,7 +455,8 @@ namespace RalbeFen.Masters
                 if ((LoginUserSession._appConfigFileMode == (int)LandevelEnums.AppConfigFileMode.Accounts || LoginUserSession._appConfigFileMode == (int)LandevelEnums.AppConfigFileMode.Inventory) && !editMode)
                 {
                     _viewModel._partyMstData.PreferencesData.BranchId = LoginUserSession._branchCodeId;
-                    _viewModel._partyMstData.BaseData.Name = _viewModel._partyMstData.BaseData.Name + " " + _viewModel._partyMstData.PreferencesData.BranchId;
+                    if (_viewModel._partyMstData.BaseData.Name == null || !_viewModel._partyMstData.BaseData.Name.EndsWith(" " + _viewModel._partyMstData.PreferencesData.BranchId))
+                        _viewModel._partyMstData.BaseData.Name = _viewModel._partyMstData.BaseData.Name + " " + _viewModel._partyMstData.PreferencesData.BranchId;
                 }
                 else if (editMode && !string.IsNullOrEmpty(_viewModel._partyMstData.BaseData.Name) && (LoginUserSession._appConfigFileMode == (int)LandevelEnums.AppConfigFileMode.Accounts || LoginUserSession._appConfigFileMode == (int)LandevelEnums.AppConfigFileMode.Inventory))
                 {
