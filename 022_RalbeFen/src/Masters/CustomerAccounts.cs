@@ -255,17 +255,15 @@ namespace RalbeFen.Masters
         {
             if (_viewModel._partyMstData.ProductTypeDataSource.Count > 0)
             {
-                // A new collection holding the same items is assigned as ItemsSource so the grid
-                // redraws the changed Select values.
-                ObservableCollection<CustomerAccountsProductTypeData> _productTypeList = new ObservableCollection<CustomerAccountsProductTypeData>();
+                // The grid stays bound to the data source; Select raises PropertyChanged, so the
+                // grid redraws the changed values.
                 foreach (var item in _viewModel._partyMstData.ProductTypeDataSource)
                 {
                     if (item.Select == 0) { item.Select = 1; }
-                    _productTypeList.Add(item);
 
                 }
 
-                dgProductType.ItemsSource = _productTypeList;
+                dgProductType.ItemsSource = _viewModel._partyMstData.ProductTypeDataSource;
             }
         }
 
@@ -273,14 +271,12 @@ namespace RalbeFen.Masters
         {
             if (_viewModel._partyMstData.ProductTypeDataSource.Count > 0)
             {
-                // Same rebuild as Check All, so the grid shows the cleared Select values.
-                ObservableCollection<CustomerAccountsProductTypeData> _productTypeList = new ObservableCollection<CustomerAccountsProductTypeData>();
+                // Same as Check All, so the grid shows the cleared Select values.
                 foreach (var item in _viewModel._partyMstData.ProductTypeDataSource)
                 {
                     if (item.Select == 1) { item.Select = 0; }
-                    _productTypeList.Add(item);
                 }
-                dgProductType.ItemsSource = _productTypeList;
+                dgProductType.ItemsSource = _viewModel._partyMstData.ProductTypeDataSource;
             }
 
         }

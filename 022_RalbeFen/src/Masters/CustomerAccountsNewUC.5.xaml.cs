@@ -197,20 +197,18 @@ namespace RalbeFen.Masters
         {
             if (_viewModel._partyMstData.ProductTypeDataSource.Count > 0)
             {
-                ObservableCollection<CustomerAccountsProductTypeData> productTypeDataSource = new ObservableCollection<CustomerAccountsProductTypeData>();
-
                 foreach (CustomerAccountsProductTypeData productTypeData in this._viewModel._partyMstData.ProductTypeDataSource)
                 {
                     
-                    // Rows that are already checked are left alone. A new collection is then set
-                    // as ItemsSource, so the grid rebinds and shows the changed Select values.
+                    // Rows that are already checked are left alone. The grid is then bound to the
+                    // data source and refreshed, so it shows the changed Select values.
                     if (productTypeData.Select == 0)
                     {
                         productTypeData.Select = 1;
                     }
-                    productTypeDataSource.Add(productTypeData);
                 }
-                dgProductType.ItemsSource = productTypeDataSource;
+                dgProductType.ItemsSource = this._viewModel._partyMstData.ProductTypeDataSource;
+                dgProductType.Items.Refresh();
             }
         }
 
@@ -218,20 +216,18 @@ namespace RalbeFen.Masters
         {
             if (_viewModel._partyMstData.ProductTypeDataSource.Count > 0)
             {
-                ObservableCollection<CustomerAccountsProductTypeData> productTypeDataSource = new ObservableCollection<CustomerAccountsProductTypeData>();
-
                 foreach (CustomerAccountsProductTypeData productTypeData in this._viewModel._partyMstData.ProductTypeDataSource)
                 {
                    
-                    // Only rows that are currently checked are changed. The grid is then rebound
-                    // to a new collection that holds the same row objects.
+                    // Only rows that are currently checked are changed. The grid is then bound
+                    // to the data source and refreshed.
                     if (productTypeData.Select == 1)
                     {
                         productTypeData.Select = 0;
                     }
-                    productTypeDataSource.Add(productTypeData);
                 }
-                dgProductType.ItemsSource = productTypeDataSource;
+                dgProductType.ItemsSource = this._viewModel._partyMstData.ProductTypeDataSource;
+                dgProductType.Items.Refresh();
             }
         }
         #endregion PartyMast ProductType DataGrid Events
