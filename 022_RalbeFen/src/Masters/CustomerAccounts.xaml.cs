@@ -95,9 +95,8 @@ namespace RalbeFen.Masters
 
             List<object> templatetabs = new List<object>();
 
-            // This list follows the same order as TabsList, with the contact person and personal
-            // info panels added. If a tab is added or reordered here, TabsList must change to
-            // match.
+            // This list follows the same order as TabsList. If a tab is added or reordered here,
+            // TabsList must change to match.
             List<WrapPanel> wpbody = new List<WrapPanel>();
             wpbody.Add(wpGeneral);
             if (preferencesTabItem.Visibility == Visibility.Visible)
@@ -150,6 +149,8 @@ namespace RalbeFen.Masters
             if (deliveryAddressTabItem.Visibility == Visibility.Visible) tabslist.Add(deliveryAddressTabItem);
             if (registrationInfoTabItem.Visibility == Visibility.Visible) tabslist.Add(registrationInfoTabItem);
             if (webLoginInfoTabItem.Visibility == Visibility.Visible) tabslist.Add(webLoginInfoTabItem);
+            if (personalInfoTabItem.Visibility == Visibility.Visible) tabslist.Add(personalInfoTabItem);
+            if (contactPersonInfoTabItem.Visibility == Visibility.Visible) tabslist.Add(contactPersonInfoTabItem);
             if (hotelCustomerCRMInfoTabItem.Visibility == Visibility.Visible) tabslist.Add(hotelCustomerCRMInfoTabItem);
             if (vehicleTabItem.Visibility == Visibility.Visible) tabslist.Add(vehicleTabItem);
             if (imageTabItem.Visibility == Visibility.Visible) tabslist.Add(imageTabItem);

@@ -131,6 +131,8 @@ namespace RalbeFen.Masters
             if (deliveryAddressTabItem.Visibility == Visibility.Visible) listOfTab.Add(deliveryAddressTabItem);
             if (registrationInfoTabItem.Visibility == Visibility.Visible) listOfTab.Add(registrationInfoTabItem);
             if (webLoginInfoTabItem.Visibility == Visibility.Visible) listOfTab.Add(webLoginInfoTabItem);
+            if (personalInfoTabItem.Visibility == Visibility.Visible) listOfTab.Add(personalInfoTabItem);
+            if (contactPersonInfoTabItem.Visibility == Visibility.Visible) listOfTab.Add(contactPersonInfoTabItem);
             if (hotelCustomerCRMInfoTabItem.Visibility == Visibility.Visible) listOfTab.Add(hotelCustomerCRMInfoTabItem);
             if (vehicleTabItem.Visibility == Visibility.Visible) listOfTab.Add(vehicleTabItem);
             if (imageTabItem.Visibility == Visibility.Visible) listOfTab.Add(imageTabItem);
