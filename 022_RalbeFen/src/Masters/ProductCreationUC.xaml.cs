@@ -481,9 +481,9 @@ namespace RalbeFen.Masters
                         // that was marked has just been removed.
                         ratesErrorCount = 0;
 
-                        // This fails if every row was invalid and the collection is now empty.
-                        var lastData = _viewModel._itemMstData.RatesDataSource[_viewModel._itemMstData.RatesDataSource.Count - 1];
-                        if (!string.IsNullOrEmpty(lastData.PriceList.Name) && lastData.Rate > 0)
+                        // If every row was invalid, the collection is now empty and a fresh entry row is added.
+                        var lastData = _viewModel._itemMstData.RatesDataSource.LastOrDefault();
+                        if (lastData == null || (!string.IsNullOrEmpty(lastData.PriceList.Name) && lastData.Rate > 0))
                         {
                             _viewModel._itemMstData.RatesDataSource.Add(new ProductRatesData());
                         }
@@ -764,9 +764,9 @@ namespace RalbeFen.Masters
 
         private bool ValidateRatesData()
         {
-            // Passes as soon as any non-trailing rate row uses the base unit or a listed
-            // alternative unit. It is not a check that every row is valid. With one row, meaning
-            // only the entry row, the check always passes.
+            // Passes only when every non-trailing rate row uses the base unit or a listed
+            // alternative unit. With one row, meaning only the entry row, the check always
+            // passes.
             if (_viewModel._itemMstData.RatesDataSource.Count > 1)
             {
                 int j = 0;
@@ -778,10 +778,11 @@ namespace RalbeFen.Masters
                     {
                         if (_viewModel._itemMstData.BaseUnit.Id == i.Unit.Id)
                         {
-                            return true;
+                            continue;
                         }
                         else
                         {
+                            bool unitFound = false;
                             if (_viewModel._itemMstData.AlternativeUnitsDataSource.Count > 1)
                             {
                                 int k = 0;
@@ -794,16 +795,20 @@ namespace RalbeFen.Masters
                                     {
                                         if (l.AlternativeUnit.Id == i.Unit.Id)
                                         {
-                                            return true;
+                                            unitFound = true;
                                         }
                                     }
                                 }
                             }
+                            if (!unitFound)
+                            {
+                                msh.MessageBox(MessageType.Message, "Invalid Unit in Rates");
+                                return false;
+                            }
                         }
                     }
                 }
-                msh.MessageBox(MessageType.Message, "Invalid Unit in Rates");
-                return false;
+                return true;
             }
             return true;
         }
