@@ -745,9 +745,8 @@ namespace RalbeFen.Masters
         {
             try
             {
-                // Only size sets already flagged with errors are rechecked. Rows not yet flagged
-                // are accepted without running the rules.
-                foreach (ProductSizeSet sizeset in ((MstProducts)gridMstData.CurrentItem).ProductSizeSets.Where(x => x.HasErrors == true))
+                // Every size set is checked against the rules before Accept.
+                foreach (ProductSizeSet sizeset in ((MstProducts)gridMstData.CurrentItem).ProductSizeSets)
                 {
                     {
 
