@@ -477,12 +477,19 @@ namespace RalbeFen.Masters
                     }
                     //Do Validation Here.
 
-                    VerifytheProductRates();
+                    if (Constants.LoginUserOptions.EnableProductWiseLCFunctionalityInJI)
+                    {
+                        VerifytheProductRatesForAutoWhenLCFunctionalityInJIEnabled();
+                    }
+                    else
+                    {
+                        VerifytheProductRates();
+                    }
 
                     ProductRatesData _lastRecord = _viewModel._itemMstData.RatesDataSource[_viewModel._itemMstData.RatesDataSource.Count - 1];
                     // When the last row is now filled and valid, a blank entry row is added after
                     // it.
-                    if (!string.IsNullOrEmpty(_lastRecord.PriceList.Name) && _lastRecord.Rate > 0.000M && _lastRecord.ErrorLabel != "*")
+                    if (!string.IsNullOrEmpty(_lastRecord.PriceList.Name) && (_lastRecord.Rate > 0.000M || (Constants.LoginUserOptions.EnableProductWiseLCFunctionalityInJI && _lastRecord.NLC > 0.000M)) && _lastRecord.ErrorLabel != "*")
                     {
                         _viewModel._itemMstData.RatesDataSource.Add(new ProductRatesData());
                     }
@@ -521,10 +528,10 @@ namespace RalbeFen.Masters
                         // Every "*" row has just been removed, so the count starts again at zero
                         // without another validation pass.
                         ratesErrorCount = 0;
-                        var _lastRecord = _viewModel._itemMstData.RatesDataSource[_viewModel._itemMstData.RatesDataSource.Count - 1];
-                        // When the last remaining row is filled, a blank entry row is added so
-                        // that the user can keep typing.
-                        if (!string.IsNullOrEmpty(_lastRecord.PriceList.Name) && _lastRecord.Rate > 0.000M)
+                        var _lastRecord = _viewModel._itemMstData.RatesDataSource.LastOrDefault();
+                        // When no row remains, or the last remaining row is filled, a blank entry
+                        // row is added so that the user can keep typing.
+                        if (_lastRecord == null || (!string.IsNullOrEmpty(_lastRecord.PriceList.Name) && (_lastRecord.Rate > 0.000M || (Constants.LoginUserOptions.EnableProductWiseLCFunctionalityInJI && _lastRecord.NLC > 0.000M))))
                         {
                             _viewModel._itemMstData.RatesDataSource.Add(new ProductRatesData());
                         }
