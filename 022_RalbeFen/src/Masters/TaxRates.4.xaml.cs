@@ -217,6 +217,8 @@ namespace RalbeFen.Masters
 
         #region Attribute Visibility Manipulations
 
+        private List<System.Windows.Documents.Inline> bedRateDefaultInlines;
+
         /// <summary>
         /// The flag order must stay identical across all three visibility methods and
         /// ApplyTaxTypeAllSettings, because every call site passes the flags positionally.
@@ -232,11 +234,18 @@ namespace RalbeFen.Masters
                 spBEDRate.Visibility = Visibility.Visible;
                 if(levy)
                 {
+                    if (bedRateDefaultInlines == null)
+                        bedRateDefaultInlines = lblBEDRate.Inlines.ToList();
                     // Setting Text replaces all Inlines of the TextBlock, so the mandatory marker
                     // must be added after the text. This repeats on every call, which keeps
                     // exactly one marker per relabel.
                     lblBEDRate.Text = "COVID LEVY";
                     lblBEDRate.Inlines.Add(lblBEDRateMandatory);
+                }
+                else if (bedRateDefaultInlines != null)
+                {
+                    lblBEDRate.Inlines.Clear();
+                    lblBEDRate.Inlines.AddRange(bedRateDefaultInlines);
                 }
             }
             else
