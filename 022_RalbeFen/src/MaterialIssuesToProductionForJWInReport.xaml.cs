@@ -71,7 +71,7 @@ namespace RalbeFen
             // the values the view click checks.
             spOptions.DataContext = _viewModel._summaryData;
 
-            dynamicReport.dgReport.TransactionId = MenuItemId.IJ_StockTransferOutReport;
+            dynamicReport.dgReport.TransactionId = MenuItemId.MaterialIssuesToProductionForJWInReport;
             dynamicReport.Tag = _fmData;
         }
 
