@@ -81,17 +81,17 @@ namespace RalbeFen
                                     // example 12 issued with a CF of 6 gives 2; a CF of zero would
                                     // make this division throw.
                                     newRow.ConversionQty = newRow.Qty / newRow.CF;
-                                    // ConversionRate here is SalesRate multiplied by the quantity,
-                                    // whereas the invoice fill at line 406 sets it to CF times
+                                    // ConversionRate here is SalesRate multiplied by CF, just as
+                                    // the invoice fill in BodyFillingValues sets it to CF times
                                     // Rate.
-                                    newRow.ConversionRate = x.SalesRate * newRow.Qty;
+                                    newRow.ConversionRate = x.SalesRate * newRow.CF;
                                     newRow.Size = x.Size;
                                     newRow.Color = x.Color;
                                     newRow.Rack = x.Rack;
                                     newRow.StyleNo = x.StyleNo;
                                     newRow.UPLUG = x.UPLUG;
                                     newRow.LineInfo = x.LineInfo;
-                                    newRow.ConversionSalesRate = x.SRate * newRow.Qty;
+                                    newRow.ConversionSalesRate = x.SRate * newRow.CF;
                                     newRow.CurrencyId = x.CurrencyId;
                                     newRow.ExchangeRate = x.ExchangeRate;
                                     newRow.MRP = x.MRP;
