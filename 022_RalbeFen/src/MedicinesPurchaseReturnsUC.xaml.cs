@@ -675,11 +675,12 @@ namespace RalbeFen
                                                     {
                                                         // The duplicate-product check runs only on this
                                                         // path. If it fails, its message is shown and
-                                                        // control still falls through to return true below.
+                                                        // validation returns false.
                                                         if (_viewModel.DoNotAllowDuplicateProducts()) { return true; }
                                                         else
                                                         {
                                                             msh.MessageBox(MessageType.Information, "Duplicate Products exists in Body, please give another Products.");
+                                                            return false;
                                                         }
                                                     }
                                                 }
