@@ -111,8 +111,10 @@ namespace RalbeFen
         private void miModifyAttributesProcess()
         {
             // Takes the row under the current cell. If no row is current, _data is null and
-            // assigning to it below throws.
+            // nothing is opened.
             BarcodeModificationWindowData _data = dgBody.CurrentCell.Item as BarcodeModificationWindowData;
+            if (_data == null)
+                return;
             ModifyProductofBarcodeWindowUC _windowdetails = new ModifyProductofBarcodeWindowUC(_viewModel, _data);
             CustomWindow _editwindow = new CustomWindow(_windowdetails, "Modify", "Cancel", "Product Modification Window");
             _editwindow.Width = 800;
