@@ -323,7 +323,7 @@ namespace RalbeFen
                         item.Gold > 0 
                         )
                     {
-                        return true;
+                        continue;
                     }
                     else
                     {
@@ -331,7 +331,7 @@ namespace RalbeFen
                     }
                 }
             }
-            return false;
+            return count > 1;
         }
 
         #endregion
