@@ -437,6 +437,7 @@ namespace RalbeFen
         {
             try
             {
+                finalList = filterList();
                 return ch.ExportReportWithHeaderandSummaryForListingReportForDefaultorsReport(dynamicReport, (from item in finalList
                                                                                                               select item).ToList(), (from item in _viewModel._summaryDataSource
                                                                                                                                       select item).ToList(), _fmData.MenuItemName, _viewModel._summaryData, spOptions, _menuItemId);
