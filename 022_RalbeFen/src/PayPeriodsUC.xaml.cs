@@ -388,6 +388,7 @@ namespace RalbeFen
                 item.PayPeriodMstData.ResetBaseDays = _viewModel._payPeriodMstData.ResetBaseDays;
                 item.PayPeriodMstData.BaseDays = _viewModel._payPeriodMstData.BaseDays;
                 mstTreeViewItemList.Add(item);
+                LoginUserSession._LoginMstDataList.Add(item.PayPeriodMstData.BaseData);
                 if (_viewModel._payPeriodMstData.GroupData.Id > 0)
                 {
                     // The selected group must already be in mstTreeViewItemList; [0] throws if it
