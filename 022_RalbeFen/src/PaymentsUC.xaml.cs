@@ -221,24 +221,20 @@ namespace RalbeFen
             int count = 0;
             foreach (PaymentsData data in _paymentsDataSource)
             {
-                count++;
-                if (count < _paymentsDataSource.Count)
+                if (data.Account.Id == 0 && data.Amount == 0)
                 {
-                    if (data.Account.Id > 0 && data.Amount > 0)
-                    {
-                        return true;
-                    }
-                    else
-                    {
-                        return false;
-                    }
+                    continue;
+                }
+                if (data.Account.Id > 0 && data.Amount > 0)
+                {
+                    count++;
                 }
                 else
                 {
                     return false;
                 }
             }
-            return false;
+            return count > 0;
         }
         public void RowAddingProcess()
         {
@@ -252,6 +248,7 @@ namespace RalbeFen
                     if (data.Count == 0)
                     {
                         PaymentsData _data = new PaymentsData();
+                        _data.ExchangeRate = _exchangeRate;
                         _paymentsDataSource.Add(_data);
                     }
                 }
