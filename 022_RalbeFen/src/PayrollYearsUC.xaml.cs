@@ -421,9 +421,8 @@ namespace RalbeFen
                 }
                 else
                 {
-                    // The edit flag is cleared before the update runs, so any later save counts as
-                    // a new entry unless an entry is opened for editing again.
-                    editMode = false;
+                    // The edit flag is cleared by the update only when it succeeds, so a failed
+                    // update can be saved again as an edit.
                     UpdateProcessForTheEditedMst();
                 }
             }
