@@ -6,6 +6,7 @@ using TalleTor.LandevelEnums;
 using TalleTor.Helpers;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -127,11 +128,10 @@ namespace RalbeFen
                 data.Waiter = lh.GetCommonMstData(item.Attribute("WaiterId").Value).Name;
                 data.KOTNo = item.Attribute("KOTNo").Value;
                 data.Unit = lh.GetCommonMstData(item.Attribute("UnitId").Value).Name;
-                // Convert.ToDecimal follows the current culture, so "12.50" parses differently
-                // under a comma-decimal culture.
-                data.Qty = Convert.ToDecimal(item.Attribute("Qty").Value);
+                // Parsed with the invariant culture, so "12.50" reads the same under any culture.
+                data.Qty = Convert.ToDecimal(item.Attribute("Qty").Value, CultureInfo.InvariantCulture);
                 // The row's Amount is filled from the Gross attribute, not from a net figure.
-                data.Amount = Convert.ToDecimal(item.Attribute("Gross").Value);
+                data.Amount = Convert.ToDecimal(item.Attribute("Gross").Value, CultureInfo.InvariantCulture);
 
                 previousKOTList.Add(data);
             }
