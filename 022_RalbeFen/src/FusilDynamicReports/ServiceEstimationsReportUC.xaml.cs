@@ -161,6 +161,10 @@ namespace RalbeFen.FusilDynamicReports
                         conditionsList = gbh.GetConditionsDataList(eles);
                     }
                 }
+                if (xele.Element("StandardColumns") == null)
+                {
+                    dynamicReport.AddDataGridColumns(ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList()));
+                }
             }
             else
             {
