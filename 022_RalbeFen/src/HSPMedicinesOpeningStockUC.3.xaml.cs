@@ -103,9 +103,8 @@ namespace RalbeFen
 
                     #region Common Events Enable After Importing
 
-                    // The saved FetchMRP and FillSR values are put back only when at least one row
-                    // survives the filter. If the import yields no usable rows, both flags stay
-                    // false afterwards.
+                    // The saved FetchMRP and FillSR values are put back here, before the type lookup,
+                    // when at least one row survives the filter; otherwise they are put back below.
                     _viewModel._headerData.FetchMRP = tempFetchMRP;
                     _viewModel._headerData.FillSR = tempFillSR;
 
@@ -114,6 +113,8 @@ namespace RalbeFen
                     GetProductTypeData();
                 }
             }
+            _viewModel._headerData.FetchMRP = tempFetchMRP;
+            _viewModel._headerData.FillSR = tempFillSR;
             // A blank row always goes at the end, also when nothing was imported, so the grid
             // keeps an empty entry row for further input.
             _viewModel._bodyDataSource.Add(dummyData);
@@ -320,8 +321,7 @@ namespace RalbeFen
 
         private void GetStorageBinsList()
         {
-            // Branch and Location are read without a null check here, unlike Branch in the method
-            // above, so both are expected to be non-null.
+            // Location is read without a null check here, so it is expected to be non-null.
             if (_viewModel._headerData.Branch != null && _viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
             {
                 _viewModel.StorageBinList = ch.GetStorageBinsListToARequiredBranchAndLocation(_viewModel._headerData.Location.Id);
