@@ -171,6 +171,7 @@ namespace RalbeFen
                                 {
                                     _viewModel._bodyDataSource.Remove(bodyData);
                                     DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._bodyDataSource.Count);
+                                    _viewModel.UpdateFooterData();
                                     msh.MessageBox(MessageType.Warning, "Row deleted successfully.");
                                 }
                             }
@@ -195,6 +196,7 @@ namespace RalbeFen
                             {
                                 _viewModel._bodyDataSource.Remove(bodyData);
                                 DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._bodyDataSource.Count);
+                                _viewModel.UpdateFooterData();
                                 msh.MessageBox(MessageType.Warning, "Row deleted successfully.");
                             }
                         }
@@ -212,7 +214,7 @@ namespace RalbeFen
                     {
                         _viewModel._bodyDataSource.Remove(bodyData);
                         DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._bodyDataSource.Count);
-                        // Only this plain path refreshes the footer totals after removal.
+                        // This path also refreshes the footer totals after removal.
                         _viewModel.UpdateFooterData();
                         msh.MessageBox(MessageType.Warning, "Row deleted successfully.");
                     }
@@ -632,11 +634,10 @@ namespace RalbeFen
         {
             var current = dgBody.CurrentCell;
             MedicinesPurchaseVouchersBodyData currentRow = dgBody.CurrentCell.Item as MedicinesPurchaseVouchersBodyData;
-            // The product's base unit data is fetched before currentRow is null-checked, so a row
-            // that is not body data fails here.
-            MstBaseUnitData MstProductBaseUnitData = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(currentRow.Product.Id);
+            // The product's base unit data is fetched once currentRow is known to be body data.
             if (currentRow != null)
             {
+                MstBaseUnitData MstProductBaseUnitData = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(currentRow.Product.Id);
                 // The barcode window opens only for a manual-barcode row whose type is serial or
                 // manual, or batch when the row is not unique.
                 if (currentRow.Product != null && (_viewModel.bvh.ValidationForSerialAndManualBarcodeTypes(MstProductBaseUnitData.IsSerialNoProduct) ||
