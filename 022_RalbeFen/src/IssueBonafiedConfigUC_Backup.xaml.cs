@@ -110,7 +110,7 @@ namespace RalbeFen
                         if (tempColumnXele != null && tempColumnXele.HasElements)
                         {
                             // The saved column list decides the grid layout. The built-in defaults
-                            // are used only when StandardColumns is present but empty.
+                            // are used when StandardColumns is empty or missing.
                             dynamicReport.AddDataGridColumns(ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, tempColumnXele.Elements().ToList()));
                             foreach (var childItem in tempColumnXele.Elements())
                             {
@@ -163,6 +163,10 @@ namespace RalbeFen
                         // them to the fetched rows before any grouping.
                         conditionsList = gbh.GetConditionsDataList(item);
                     }
+                }
+                if (tempXEle.Element("StandardColumns") == null)
+                {
+                    dynamicReport.AddDataGridColumns(ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().SelectMany(x => x.Elements()).ToList()));
                 }
             }
             else
