@@ -156,6 +156,10 @@ namespace RalbeFen
                         conditionsList = gbh.GetConditionsDataList(xChild);
                     }
                 }
+                if (configEle.Element("StandardColumns") == null)
+                {
+                    dynamicReport.AddDataGridColumns(ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList()));
+                }
             }
             else
             {
