@@ -453,8 +453,8 @@ namespace RalbeFen
         void GetStorageBinsList()
         {
              // Bins are loaded only when both branch and location have positive ids; otherwise an
-             // empty list is bound. Branch and Location are read without a null check, so both
-             // must be set before this runs.
+             // empty list is bound. Location is read without a null check, so it must be set
+             // before this runs.
              if (_viewModel._headerData.Branch != null && _viewModel._headerData.Branch.Id > 0 && _viewModel._headerData.Location.Id > 0)
             {
                 _viewModel.StorageBinList = ch.GetStorageBinsListToARequiredBranchAndLocation(_viewModel._headerData.Location.Id);
