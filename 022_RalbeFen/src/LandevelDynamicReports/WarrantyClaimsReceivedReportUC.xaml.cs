@@ -145,6 +145,10 @@ namespace RalbeFen.LandevelDynamicReports
                         conditionsList = gbh.GetConditionsDataList(xc);
                     }
                 }
+                if (configData.Element("StandardColumns") == null)
+                {
+                    dynamicReport.AddDataGridColumns(ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList()));
+                }
             }
             else
             {
@@ -271,8 +275,8 @@ namespace RalbeFen.LandevelDynamicReports
             {
                 XElement filterXele = _viewModel.GetReportFilterXElement(Convert.ToInt32(MenuItemId.WarrantyClaimsReceivedReport), _viewModel._summaryData.FromDateAsyyyyMMdd, _viewModel._summaryData.ToDateAsyyyyMMdd);
                 var list = dch.GetReportDataList(SPName.uspFillDynamicAutoReport.ToString(), filterXele, TransType.EntityDateRange.ToString(), new DynamicAutoReportData()).Cast<DynamicAutoReportData>().ToList();
-                // An empty or null result leaves the previously shown rows in place.
-                if (list != null && list.Count > 0)
+                // A null result leaves the previously shown rows in place.
+                if (list != null)
                 {
                     if (list != null)
                     {
@@ -333,8 +337,7 @@ namespace RalbeFen.LandevelDynamicReports
                     // new list from scratch.
                     dynamicReport.dgReport.ItemsSource = null;
                     dynamicReport.dgReport.ItemsSource = classList;
-                    // This cannot be reached with an empty result, since an empty fetch never gets
-                    // inside the outer block.
+                    // An empty result clears the grid here.
                     if (classList.Count == 0)
                     {
                         ClearandAddNewRowForReportDataGrid();
