@@ -61,8 +61,8 @@ namespace RalbeFen.LandevelDynamicReports
             // The options panel binds to the view model's summary data, which
             // GetReportValuesWhenViewClick reads for the date range.
             spOptions.DataContext = this._viewModel._summaryData;
-            ApplyingConfiguration();
             userRequiredColumnsList = this.ch.GetUserRequiredColumnsList(_fmData);
+            ApplyingConfiguration();
             dynamicReport.Tag = _fmData;
             // Assigned after ApplyingConfiguration, which replaces colorsColumnXEle, so Tag points
             // to the "Columns" element built there and not to the field's initial "ColumnsData"
