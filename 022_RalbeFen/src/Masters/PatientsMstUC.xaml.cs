@@ -107,7 +107,7 @@ namespace RalbeFen.Masters
         private List<MstType> GetGroupList()
         {
             List<MstType> mstTypeList = new List<MstType>();
-            // The group list is built from items whose GroupId is 1. GroupId 1 marks a group and 0
+            // The group list is built from active items whose GroupId is 1. GroupId 1 marks a group and 0
             // marks an ordinary patient record throughout this control.
             List<PatientsMstTreeViewItem> items = patientsMstTreeViewItemList.Where(x => x.PatientsMstData.BaseData.GroupId == 1 && x.PatientsMstData.BaseData.Inactive == 0).ToList();
             foreach (PatientsMstTreeViewItem item in items)
@@ -393,8 +393,8 @@ namespace RalbeFen.Masters
                     }
                     else
                     {
-                        // editMode is cleared before the update runs, so a failed update does not
-                        // leave the form in edit mode.
+                        // editMode is cleared before the update runs; a failed update sets it again
+                        // so the corrected form is saved as an update.
                         editMode = false;
                         UpdateProcessForTheEditedMst();
                     }
@@ -589,6 +589,15 @@ namespace RalbeFen.Masters
                         _mstId = Convert.ToInt32(xe.Attribute("MstId").Value);
                     }
                 }
+                if (_mstId > 0)
+                {
+                    msh.MessageBox(MessageType.Information, "Master with this Name exists as Inactive.");
+                }
+                else
+                {
+                    msh.MessageBox(MessageType.Information, "Enter Data Is Invalid.");
+                }
+                txtName.Focus();
             }
             else
             {
@@ -608,8 +617,8 @@ namespace RalbeFen.Masters
         }
 
         /// <summary>
-        /// Only patients (GroupId 0) are loaded into the form. Selecting a group here leaves
-        /// editMode set without loading data. With nothing selected, the group dialog opens
+        /// Only patients (GroupId 0) are loaded into the form. Selecting a group opens the group
+        /// dialog to edit it. With nothing selected, the group dialog opens
         /// instead.
         /// </summary>
         private void EditMasterProcess()
@@ -636,6 +645,10 @@ namespace RalbeFen.Masters
                         _viewModel._patientsMstData.BaseData.Description = item.PatientsMstData.BaseData.Description;
                         _viewModel._patientsMstData.BaseData.GroupId = item.PatientsMstData.BaseData.GroupId;
                         GetPatientsMstAndPersonalInfoAndContactInfoData(item);
+                    }
+                    else
+                    {
+                        GroupCreationORUpdationProcess();
                     }
                 }
                 else
@@ -742,6 +755,7 @@ namespace RalbeFen.Masters
                 }
                 else
                 {
+                     editMode = true;
                      txtName.Focus();
                 }
             }
