@@ -21,6 +21,10 @@ namespace RalbeFen
             List<LandevelMenuItem> MenuFMIByMenuItemParentID;
             foreach (XElement menuXEle in menuDataXEle.Elements())
             {
+                if (landevelMenuItemList.Any(x => x._Data.MenuItemId.ToString().Equals(menuXEle.Attribute("MenuItemId").Value)))
+                {
+                    continue;
+                }
                 // A menu element whose Module is in the licensed list is kept outright. Matching
                 // lowercases and trims the configured name but only lowercases the attribute, so
                 // stray spaces in the XML attribute prevent a match. A missing Module or SubModule

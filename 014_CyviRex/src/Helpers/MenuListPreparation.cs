@@ -613,6 +613,10 @@ namespace CyviRex.Helpers
         {
             foreach (XElement menuXEle in menuDataXEle.Elements())
             {
+                if (fusilMenuItemList.Any(x => x._Data.MenuItemId.ToString().Equals(menuXEle.Attribute("MenuItemId").Value)))
+                {
+                    continue;
+                }
                 // The configured module names are trimmed and lowercased, but the attribute is
                 // only lowercased, so an attribute with surrounding spaces never matches. A
                 // missing Module attribute throws NullReferenceException.
