@@ -24,6 +24,8 @@ namespace Tests.RalbeFen
             Assert.True(mch.DoUserRequiredBodyValidationMst(rows, required));
             rows[0].Description = " ";
             Assert.False(mch.DoUserRequiredBodyValidationMst(rows, required));
+            rows[0].Description = null;
+            Assert.False(mch.DoUserRequiredBodyValidationMst(rows, required));
             Assert.True(mch.DoUserRequiredBodyValidationMst(rows, new Dictionary<string, string>()));
         }
     }
