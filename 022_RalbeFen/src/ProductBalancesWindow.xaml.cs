@@ -35,6 +35,7 @@ namespace RalbeFen
         private ListHelper lh = new ListHelper();
         private MSGHelper msh = new MSGHelper();
         private ProductionFENTAZABarcodesWindowUC barcodeUC;
+        private ProductionFENTAZAProductsBalancesData barcodeRowData;
 
         #endregion
 
@@ -285,6 +286,7 @@ namespace RalbeFen
                         // The dialog is given the row's own barcode list and its Qty, not its
                         // allocated quantity; edits are copied back only in the Ok handler.
                         barcodeUC = new ProductionFENTAZABarcodesWindowUC(data.BarcodesDataList, data.Qty) { };
+                        barcodeRowData = data;
                         // A fresh dialog is built on every click, so this handler is attached once
                         // per dialog and reads that dialog's data through the barcodeUC field.
                         barcodeUC.win.btnOk.Click += btnOk_Click;
@@ -296,10 +298,8 @@ namespace RalbeFen
 
         private void btnOk_Click(object sender, RoutedEventArgs e)
         {
-            // The row is taken from the grid's current cell, not from the button that opened the
-            // dialog, so this relies on the clicked row still being current while the modal dialog
-            // is shown.
-            var RowData = dgBody.CurrentCell.Item as ProductionFENTAZAProductsBalancesData;
+            // The row is the one whose button opened the dialog, not the grid's current cell.
+            var RowData = barcodeRowData;
             if (RowData != null)
             {
                 // Every barcode line is checked against its balance before the total is compared,

@@ -205,6 +205,7 @@ namespace RalbeFen
                         if (data.Qty > 0)
                         {
                             barcodeUC = new ProductionFENTAZABarcodesWindowUC(data.BarcodesDataList, data.Qty);
+                            barcodeRowData = data;
                             // A new dialog and handler are created on each click. The handler
                             // validates the dialog's rows before anything is stored on the line.
                             barcodeUC.win.btnOk.Click += new RoutedEventHandler(btnOk_Click);
@@ -218,9 +219,8 @@ namespace RalbeFen
 
         private void btnOk_Click(object sender, RoutedEventArgs e)
         {
-            // The target line is taken from the grid's current cell, not from the button that
-            // opened the dialog. The current cell must still be on that line when OK is pressed.
-            ProductionFENTAZAInterBranchBodyDataNew data = dgBody.CurrentCell.Item as ProductionFENTAZAInterBranchBodyDataNew;
+            // The target line is the one whose button opened the dialog.
+            ProductionFENTAZAInterBranchBodyDataNew data = barcodeRowData;
             if (data != null)
             {
                 foreach (ProductionFENTAZABarcodesData barcode in barcodeUC.bodyDataSource)

@@ -368,6 +368,7 @@ namespace RalbeFen
         private List<SplitableBarcodeConfigurationData> sbConfigList;
 
         private ProductionFENTAZABarcodesWindowUC barcodeUC;
+        private ProductionFENTAZAInterBranchBodyDataNew barcodeRowData;
         private bool constructorOpen = false;
         private ProductsSizeWiseQtyWindow uc;
         private bool isProductLoaded = false;
