@@ -180,13 +180,13 @@ namespace RalbeFen.Production
 
                 foreach (ProductionProductionBodyData data in _viewModel._bodyDataSource)
                 {
-                    // Rows with no product chosen are skipped and do not advance againstRNo. That
-                    // means AgainestRNo can drift from RNo when a blank row sits between filled
+                    // Rows with no product chosen are skipped but still advance againstRNo, so
+                    // AgainestRNo stays aligned with RNo when a blank row sits between filled
                     // rows.
+                    againstRNo++;
                     if (data.Product.Id > 0)
                     {
                         ProductionProductionBodyData bodydata = new ProductionProductionBodyData(_viewModel);
-                        againstRNo++;
                         bodydata.FinishedProduct = data.Product.Name;
                         bodydata.Scrap = data.Scrap;
                         bodydata.AgainestRNo = againstRNo;
@@ -335,9 +335,9 @@ namespace RalbeFen.Production
                             {
                                 if (headerdata.Product.Name == adhocbodydata.FinishedProduct && headerdata.RNo == adhocbodydata.AgainestRNo)
                                 {
-                                    // When ConsumedWeight is 0, PrdctQty is not reset and keeps
-                                    // the value from the previous match, which is then added again
-                                    // further down.
+                                    // PrdctQty is reset for each match, so a row whose
+                                    // ConsumedWeight is 0 adds nothing further down.
+                                    PrdctQty = 0;
                                     if (adhocbodydata.ConsumedWeight != 0)
                                     {
                                         MstBaseUnitData baseUnitData = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(headerdata.Product.Id);
@@ -624,21 +624,21 @@ namespace RalbeFen.Production
 
         private void ImportFromExcelProcess()
         {
+            Microsoft.Office.Interop.Excel.Application xlApp = null;
+            Workbook xlWorkBook = null;
             try
             {
 
                 string fileName = ih.OpenDialogBox();
                 if (!string.IsNullOrEmpty(fileName))
                 {
-                    Microsoft.Office.Interop.Excel.Application xlApp;
                     xlApp = new Microsoft.Office.Interop.Excel.Application();
-                    Workbook xlWorkBook = xlApp.Workbooks.Open(fileName); ;
+                    xlWorkBook = xlApp.Workbooks.Open(fileName); ;
 
-                    // Only "PowerConsumption" and "LogSheet1" are read. The first sheet with any
-                    // other name closes the workbook, quits Excel and stops the loop, so sheets
-                    // placed after it are never read. When every sheet matches, the workbook and
-                    // Excel are left open. The sample file names its log sheet tab "LogSheet", not
-                    // "LogSheet1".
+                    // Only "PowerConsumption" and "LogSheet1" (or "LogSheet", as the sample file
+                    // names it) are read. The first sheet with any other name closes the workbook,
+                    // quits Excel and stops the loop, so sheets placed after it are never read.
+                    // In every other case the workbook and Excel are closed afterwards.
                     foreach (Worksheet sheet in xlWorkBook.Worksheets)
                     {
                         if (sheet.Name == "PowerConsumption")
@@ -649,9 +649,9 @@ namespace RalbeFen.Production
                             FillingValuesToBody5(xlRangePowerConsumption, fileName, sheet.Name);
 
                         }
-                        else if (sheet.Name == "LogSheet1")
+                        else if (sheet.Name == "LogSheet1" || sheet.Name == "LogSheet")
                         {
-                            Worksheet xlWorkSheetLogSheet = (Worksheet)xlWorkBook.Sheets["LogSheet1"];
+                            Worksheet xlWorkSheetLogSheet = (Worksheet)xlWorkBook.Sheets[sheet.Name];
                             Range xlRangeLogSheet = xlWorkSheetLogSheet.UsedRange;
 
                             FillingValuesToBody6(xlRangeLogSheet, fileName, sheet.Name);
@@ -660,7 +660,9 @@ namespace RalbeFen.Production
                         else
                         {
                             xlWorkBook.Close(true, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
+                            xlWorkBook = null;
                             xlApp.Quit();
+                            xlApp = null;
                             break;
                         }
                     }
@@ -669,6 +671,17 @@ namespace RalbeFen.Production
             catch (Exception ex)
             {
                 msh.MessageBox(TalleTor.LandevelEnums.MessageType.ErrorMessage, ex.Message);
+            }
+            finally
+            {
+                if (xlWorkBook != null)
+                {
+                    xlWorkBook.Close(false, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
+                }
+                if (xlApp != null)
+                {
+                    xlApp.Quit();
+                }
             }
         }
 
