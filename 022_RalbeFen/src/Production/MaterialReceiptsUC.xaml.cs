@@ -338,6 +338,7 @@ namespace RalbeFen.Production
                                 if (productBodyData.Product.Name == bOMbodydata.FinishedProduct && productBodyData.RNo == bOMbodydata.AgainestRNo)
                                 {
                                     var mstBaseUnit = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(productBodyData.Product.Id);
+                                    rawMatQty = 0;
                                     if (bOMbodydata.BOMQty != 0)
                                     {
                                         // Raw material needed = (Qty * Weight + DamagedQty *
@@ -345,21 +346,27 @@ namespace RalbeFen.Production
                                         // added unscaled, so it is taken as already in weight
                                         // units. Example: Qty 10, DamagedQty 1, ScrapQty 2, Weight
                                         // 5, EffectiveQty 0.4 gives (50 + 5 + 2) * 0.4 / 5 = 4.56.
-                                        // A zero Weight throws DivideByZeroException here.
-                                        rawMatQty = Convert.ToDecimal((productBodyData.Qty * mstBaseUnit.Weight +
-                                        productBodyData.DamagedQty * mstBaseUnit.Weight +
-                                        productBodyData.ScrapQty) * bOMbodydata.EffectiveQty / mstBaseUnit.Weight);
-                                        // Rounds to six decimals through a string so later
-                                        // comparisons against Balance use the same precision in
-                                        // every path.
-                                        rawMatQty = Convert.ToDecimal(rawMatQty.ToString("0.000000"));
+                                        // A zero Weight leaves the requirement at zero here.
+                                        if (mstBaseUnit.Weight > 0)
+                                        {
+                                            rawMatQty = Convert.ToDecimal((productBodyData.Qty * mstBaseUnit.Weight +
+                                            productBodyData.DamagedQty * mstBaseUnit.Weight +
+                                            productBodyData.ScrapQty) * bOMbodydata.EffectiveQty / mstBaseUnit.Weight);
+                                            // Rounds to six decimals through a string so later
+                                            // comparisons against Balance use the same precision in
+                                            // every path.
+                                            rawMatQty = Convert.ToDecimal(rawMatQty.ToString("0.000000"));
+                                        }
                                     }
                                     else
                                     {
-                                        rawMatQty = (productBodyData.Qty * mstBaseUnit.Weight +
-                                                                  productBodyData.DamagedQty * mstBaseUnit.Weight +
-                                                                  productBodyData.ScrapQty) * bOMbodydata.EffectiveQty / mstBaseUnit.Weight;
-                                        rawMatQty = Convert.ToDecimal(rawMatQty.ToString("0.000000"));
+                                        if (mstBaseUnit.Weight > 0)
+                                        {
+                                            rawMatQty = (productBodyData.Qty * mstBaseUnit.Weight +
+                                                                      productBodyData.DamagedQty * mstBaseUnit.Weight +
+                                                                      productBodyData.ScrapQty) * bOMbodydata.EffectiveQty / mstBaseUnit.Weight;
+                                            rawMatQty = Convert.ToDecimal(rawMatQty.ToString("0.000000"));
+                                        }
                                     }
                                     if (bOMbodydata.Product.Id > 0)
                                     {
@@ -488,8 +495,9 @@ namespace RalbeFen.Production
                                 {
                                     if (productBodyData.Product.Name == adhocbodydata.FinishedProduct && productBodyData.RNo == adhocbodydata.AgainestRNo)
                                     {
-                                        // When WeightLoss is zero, rawMatQty keeps the value from
-                                        // the previous component, or zero on the first one.
+                                        // When WeightLoss is zero, rawMatQty stays zero for this
+                                        // component.
+                                        rawMatQty = 0;
                                         if (adhocbodydata.WeightLoss != 0)
                                         {
                                             var mstBaseUnit = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(productBodyData.Product.Id);
@@ -602,6 +610,7 @@ namespace RalbeFen.Production
                                     // product, not just the current one.
                                     var ingpercentage = _viewModel._bodyDataSourceForBOMProducts.Sum(x => x.BOMPercentage);
                                     var mstBaseUnit = new MasterPropertiesHelper().GetMstBaseUnitDataByGivenId(productBodyData.Product.Id);
+                                    rawMatQty = 0;
                                     if (bOMbodydata.BOMQty != 0)
                                     {
                                         if (mstBaseUnit.Weight > 0)
