@@ -293,10 +293,8 @@ namespace RalbeFen.Production
 
                 XElement data = GetXElementForSave();
                 string voucherString = dch.GetResultFromDataBase(SPName.ProductionPurchasesMasterIAE.ToString(), data, TransType.Insert.ToString());
-                // When the stored procedure returns a non-numeric string, result is false and a
-                // check-values message appears. A parsed 0 or a negative number returns true with
-                // no message, so SaveTransaction sees no save (> 0 fails after Convert of true?
-                // no: true converts to 1) and still clears the screen.
+                // When the stored procedure returns a non-numeric string, 0 or a negative number,
+                // result is false and a check-values message appears.
                 result = Int32.TryParse(voucherString, out voucherNo);
                 if (result && voucherNo > 0)
                 {
@@ -306,8 +304,9 @@ namespace RalbeFen.Production
                     _fmData.LastVoucherSeries = _voucherSeries;
                     _fmData.LastVoucherNo = voucherNo;
                 }
-                else if (!result)
+                else
                 {
+                    result = false;
                     msh.MessageBox(MessageType.MessagesWithDoubleButtons, "Please check the entered values.");
                 }
             }
