@@ -268,12 +268,12 @@ namespace RalbeFen.Production
                 var xml = GetXElementForSave();
                 var voucherNumber = dch.GetResultFromDataBase(SPName.Advanced_Voucher_Enquire_Save.ToString(), xml, TransType.Save.ToString());
                 // voucherNo is overwritten by the number the database returns. flag is true only
-                // when that result parses as an integer, and it is the value passed back to
+                // when that result parses as a positive integer, and it is the value passed back to
                 // SaveTransaction.
                 flag = int.TryParse(voucherNumber, out voucherNo);
 
-                // A zero or negative number with a successful parse shows no message, yet flag
-                // stays true and SaveTransaction still clears the screen.
+                // A zero or negative number with a successful parse shows an alert and sets flag
+                // to false, so SaveTransaction keeps the entered values on screen.
                 if (flag && voucherNo > 0)
                 {
                     msh.MessageBox(MessageType.Success, "Transaction saved successfully with VoucherNo " + _voucherSeries + " " + voucherNo);
@@ -285,6 +285,8 @@ namespace RalbeFen.Production
                 }
                 else if (flag && voucherNo <= 0)
                 {
+                    flag = false;
+                    msh.MessageBox(MessageType.Alert, "Please check the entered values.");
                 }
                 else
                 {
