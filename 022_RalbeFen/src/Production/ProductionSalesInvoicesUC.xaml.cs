@@ -393,7 +393,8 @@ namespace RalbeFen.Production
             bool result = false;
 
             // The trailing blank entry row is removed first, so it forms no group of its own. The
-            // row is not put back, even if the save fails.
+            // row is put back if the save fails.
+            var blankEntryRow = _viewModel._bodyDataSource[_viewModel._bodyDataSource.Count - 1];
             _viewModel._bodyDataSource.RemoveAt(_viewModel._bodyDataSource.Count - 1);
 
             // Rows sharing date, party, reference bill number and date, remarks, voucher type and
@@ -430,10 +431,13 @@ namespace RalbeFen.Production
                         // Saving stops at the first group that fails. Groups already saved stay
                         // saved, and the method returns false.
                         if (result == false)
-                            return false;
+                            break;
                     }
                 }
             }
+
+            if (result == false)
+                _viewModel._bodyDataSource.Add(blankEntryRow);
 
             return result;
         }
