@@ -325,17 +325,17 @@ namespace RalbeFen.Production
             {
                 cnt = cnt + 1;
                 // The last row is skipped, since it is the trailing entry row added after each
-                // completed edit. The return inside the loop means only the first row decides the
-                // result. With one row, or none, this returns false.
+                // completed edit. Every earlier row must be complete for the result to be
+                // true. With one row, or none, this returns false.
                 if (cnt < _taxableChargesDataSource.Count)
                 {
                     if (item.Account.Id > 0 && (item.Charges > 0 || item.Deductions > 0))
-                        return true;
+                        continue;
                     else
                         return false;
                 }
             }
-            return false;
+            return cnt > 1;
         }
 
         private void dgComboAccount_Loaded(object sender, System.Windows.RoutedEventArgs e)
