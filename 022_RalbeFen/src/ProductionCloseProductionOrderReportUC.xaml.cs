@@ -178,6 +178,10 @@ namespace RalbeFen
                         conditionsList = gbh.GetConditionsDataList(xele);
                     }
                 }
+                if (configColumnsListXEle == null)
+                {
+                    dynamicReport.AddDataGridColumns(ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList()));
+                }
             }
             else
             {
