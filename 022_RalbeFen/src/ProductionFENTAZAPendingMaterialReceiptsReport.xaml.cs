@@ -145,6 +145,10 @@ namespace RalbeFen
                         conditionsList = gbh.GetConditionsDataList(xele);
                     }
                 }
+                if (ele.Element("StandardColumns") == null)
+                {
+                    dynamicReport.AddDataGridColumns(ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList()));
+                }
             } 
             else
             {
