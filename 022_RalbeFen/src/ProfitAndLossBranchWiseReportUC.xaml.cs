@@ -1070,6 +1070,16 @@ namespace RalbeFen
         {
             List<ReportSelectionCommonMstData> lst = _viewModel.ComboCheckBoxBranchList.Where(x => x.Selected).ToList();
             int i = 0;
+            Branch1.Visibility = Visibility.Collapsed;
+            Branch2.Visibility = Visibility.Collapsed;
+            Branch3.Visibility = Visibility.Collapsed;
+            Branch4.Visibility = Visibility.Collapsed;
+            Branch5.Visibility = Visibility.Collapsed;
+            Branch6.Visibility = Visibility.Collapsed;
+            Branch7.Visibility = Visibility.Collapsed;
+            Branch8.Visibility = Visibility.Collapsed;
+            Branch9.Visibility = Visibility.Collapsed;
+            Branch10.Visibility = Visibility.Collapsed;
             foreach (ReportSelectionCommonMstData item in lst)
             {
                 i = i + 1;
