@@ -165,6 +165,10 @@ namespace RalbeFen
                         conditionsList = gbh.GetConditionsDataList(xele);
                     }
                 }
+                if (configurationSettingsXEle.Element("StandardColumns") == null)
+                {
+                    dynamicReport.AddDataGridColumns(ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList()));
+                }
             }
             else
             {
