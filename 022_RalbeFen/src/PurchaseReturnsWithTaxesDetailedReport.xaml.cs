@@ -99,6 +99,7 @@ namespace RalbeFen
             XElement taxElement = _viewModel.GetTaxXElementData();
             string taxStr = new DataConnHelper().GetResultFromDataBase(SPName.GetTaxListSettingsPopupList.ToString(), taxElement, TransType.Query.ToString());
             decimal taxRate = 0;
+            int vatCount = 0, cstCount = 0;
             if (!string.IsNullOrEmpty(taxStr))
             {
                 // Each child element is one tax entry. It must carry a numeric TaxTypeId and a
@@ -108,26 +109,26 @@ namespace RalbeFen
                 foreach (var item in taxXele.Elements())
                 {
                     // The code treats type 1 as a VAT entry and type 2 as a CST entry. Any other
-                    // value renames no header but still sets a rate.
+                    // value renames no header and sets no rate.
                     int taxTypeId = Convert.ToInt16(item.Attribute("TaxTypeId").Value);
-                    // This loop stops at the first column, in grid order, whose field is VAT1,
-                    // VAT2, CST1 or CST2. Each tax entry therefore touches at most one of those
-                    // four columns, and later entries overwrite the same rate.
+                    string taxField = taxTypeId == 1 ? "VAT" + (++vatCount) : taxTypeId == 2 ? "CST" + (++cstCount) : "";
+                    // This loop stops at the column matching the entry's slot: the first and
+                    // second VAT entries fill VAT1 and VAT2, the CST entries CST1 and CST2.
                     foreach (var gridColumn in dynamicReport.dgReport.Columns)
                     {
                         string fieldName = gridColumn.FieldName.ToString();
-                        if (fieldName == "VAT1")
+                        if (fieldName == "VAT1" && taxField == "VAT1")
                         {
                             if (taxTypeId == 1)
                                 gridColumn.Header = item.Attribute("Name").Value;
 
-                            // The rate is stored whether or not the tax type matched, so a CST
-                            // entry reaching a VAT column reads its VATRate attribute.
+                            // The rate is stored only for the entry's own column, so only a VAT
+                            // entry reads its VATRate attribute.
                             taxRate = Convert.ToDecimal(item.Attribute("VATRate").Value);
                             _viewModel._summaryData.VATRate1 = taxRate;
                             break;
                         }
-                        else if (fieldName == "VAT2")
+                        else if (fieldName == "VAT2" && taxField == "VAT2")
                         {
                             if (taxTypeId == 1)
                                 gridColumn.Header = item.Attribute("Name").Value;
@@ -136,7 +137,7 @@ namespace RalbeFen
                             _viewModel._summaryData.VATRate2 = taxRate;
                             break;
                         }
-                        else if (fieldName == "CST1")
+                        else if (fieldName == "CST1" && taxField == "CST1")
                         {
                             if (taxTypeId == 2)
                                 gridColumn.Header = item.Attribute("Name").Value;
@@ -145,7 +146,7 @@ namespace RalbeFen
                             _viewModel._summaryData.CSTRate1 = taxRate;
                             break;
                         }
-                        else if (fieldName == "CST2")
+                        else if (fieldName == "CST2" && taxField == "CST2")
                         {
                             if (taxTypeId == 2)
                                 gridColumn.Header = item.Attribute("Name").Value;
@@ -158,31 +159,30 @@ namespace RalbeFen
                     }
 
                     // This is a second pass over the columns for the matching Taxable headers. It
-                    // uses the same first-match-then-break rule, so only one Taxable column is
-                    // relabelled per tax entry.
+                    // uses the same slot, so only the entry's own Taxable column is relabelled.
                     foreach (var gridColumn in dynamicReport.dgReport.Columns)
                     {
 
                         string fieldName = gridColumn.FieldName.ToString();
-                        if (fieldName == "TaxableVAT1")
+                        if (fieldName == "TaxableVAT1" && taxField == "VAT1")
                         {
                             if (taxTypeId == 1)
                                 gridColumn.Header = "Taxable " + item.Attribute("Name").Value;
                             break;
                         }
-                        else if (fieldName == "TaxableVAT2")
+                        else if (fieldName == "TaxableVAT2" && taxField == "VAT2")
                         {
                             if (taxTypeId == 1)
                                 gridColumn.Header = "Taxable " + item.Attribute("Name").Value;
                             break;
                         }
-                        else if (fieldName == "TaxableCST1")
+                        else if (fieldName == "TaxableCST1" && taxField == "CST1")
                         {
                             if (taxTypeId == 2)
                                 gridColumn.Header = "Taxable " + item.Attribute("Name").Value;
                             break;
                         }
-                        else if (fieldName == "TaxableCST2")
+                        else if (fieldName == "TaxableCST2" && taxField == "CST2")
                         {
                             if (taxTypeId == 2)
                                 gridColumn.Header = "Taxable " + item.Attribute("Name").Value;
@@ -246,6 +246,7 @@ namespace RalbeFen
                         if (formulaXEle != null && formulaXEle.HasElements)
                         {
                             this.FormulaXEle = formulaXEle;
+                            this.FormulaEle = formulaXEle;
                         }
                     }
                     else if (item.Name.ToString().Equals("GroupByData"))
