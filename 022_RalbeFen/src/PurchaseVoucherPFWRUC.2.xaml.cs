@@ -119,9 +119,9 @@ namespace RalbeFen
             NewPrintHelper printHelper = new NewPrintHelper(this._menuItemId);
 
             // The body grid keeps a trailing blank entry row, and it is dropped here so it is
-            // neither printed nor counted in RowCount. This runs before printing, so the source is
-            // cut by one row on every call.
-            if (this._viewModel._bodyDataSource.Count > 0) this._viewModel._bodyDataSource.RemoveAt(this._viewModel._bodyDataSource.Count - 1);
+            // neither printed nor counted in RowCount. This runs before printing, and the last row
+            // is dropped only while it has no product chosen.
+            if (this._viewModel._bodyDataSource.Count > 0 && (this._viewModel._bodyDataSource[this._viewModel._bodyDataSource.Count - 1].Product == null || this._viewModel._bodyDataSource[this._viewModel._bodyDataSource.Count - 1].Product.Id == 0)) this._viewModel._bodyDataSource.RemoveAt(this._viewModel._bodyDataSource.Count - 1);
             this._viewModel._footerData.RowCount = this._viewModel._bodyDataSource.Count;
 
             if (sendEmail)
