@@ -505,6 +505,7 @@ namespace RalbeFen
                 {
                     //Checking the values Message
                     msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Please Check The Entered Values.");
+                    tryBool = false;
                 }
             }
 
