@@ -60,7 +60,7 @@ namespace RalbeFen
             // buttons are the only way to confirm.
             cwin = new CustomWindow(mainGrid, "", "Cancel", "Cash or Card Window");
             cwin.Height = 150;
-            cwin.Width = 150;
+            cwin.Width = 300;
             cwin.btnOk.Click += new RoutedEventHandler(btnOk_Click);
             cwin.btnCancel.Click += new RoutedEventHandler(btnCancel_Click);
         }
