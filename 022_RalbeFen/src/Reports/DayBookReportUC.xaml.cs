@@ -165,6 +165,10 @@ namespace RalbeFen.Reports
                         conditionsList = gbh.GetConditionsDataList(xe);
                     }
                 }
+                if (XElement.Element("StandardColumns") == null)
+                {
+                    dynamicReport.AddDataGridColumns(ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList()));
+                }
             }
             else
             {
