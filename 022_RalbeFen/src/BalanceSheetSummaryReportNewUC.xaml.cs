@@ -1760,7 +1760,7 @@ namespace RalbeFen
                         item.AssetsBalanceInCC = 0;
                     }
                 } 
-                else
+                else if (tempList != null && tempList.Count() > 0)
                 {
                     item.AssetsBalance = tempList.Sum(x => x.AssetsBalance);
                     item.AssetsBalanceInCC = tempList.Sum(x => x.AssetsBalanceInCC);

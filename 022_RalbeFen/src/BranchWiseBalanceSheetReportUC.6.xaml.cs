@@ -118,10 +118,10 @@ namespace RalbeFen
                             item.AssetsBalanceInCC = 0;
                         }
                     }
-                    else
+                    else if (applicableChildList != null && applicableChildList.Count > 0)
                     {
                         // Deeper levels overwrite their balance with the children's sum. A leaf
-                        // here has an empty child list and so becomes 0.
+                        // keeps its own balance.
                         item.AssetsBalance = applicableChildList.Sum(x => x.AssetsBalance);
                         item.AssetsBalanceInCC = applicableChildList.Sum(x => x.AssetsBalanceInCC);
                     }

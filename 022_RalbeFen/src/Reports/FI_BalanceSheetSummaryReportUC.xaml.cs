@@ -1936,10 +1936,13 @@ using TransType = TalleTor.LandevelEnums.TransType;
                 }
                 else
                 {
-                    // Unlike the liabilities side, there is no count check here. An asset below
-                    // the top level with no children has its balance set to 0.
-                    item.AssetsBalance = filterList.Sum(x => x.AssetsBalance);
-                    item.AssetsBalanceInCC = filterList.Sum(x => x.AssetsBalanceInCC);
+                    // As on the liabilities side, deeper rows take their Balance as the sum of
+                    // their children's balances. Leaves keep their own balance.
+                    if (filterList != null && filterList.Count() > 0)
+                    {
+                        item.AssetsBalance = filterList.Sum(x => x.AssetsBalance);
+                        item.AssetsBalanceInCC = filterList.Sum(x => x.AssetsBalanceInCC);
+                    }
                 }
 
                 item.AssetsDebit = filterList.Sum(x => x.AssetsDebit);
