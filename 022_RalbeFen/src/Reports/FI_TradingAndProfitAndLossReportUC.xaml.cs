@@ -281,11 +281,11 @@ namespace RalbeFen.Reports
 
                         InputMenuXEle.Add(OptionsXEle);
                         // Index 0 is the "All" entry added by GetComboCheckBoxBranchList. When it
-                        // is checked, every branch from the branch master is sent, not only the
+                        // is checked, every branch in the user's branch list is sent, not only the
                         // checked ones.
                         if (_viewModel.ComboCheckBoxBranchList[0].Selected)
                         {
-                            List<CommonMstData> brList = lh.GetCommonMasterListInCommonMstDataFormat(MstTypeId.Branch_MstType, MasterType.Branch_Master);
+                            var brList = _viewModel.BranchList;
 
                             foreach (var item in brList)
                             {
@@ -342,18 +342,20 @@ namespace RalbeFen.Reports
                                 // into part 2, then part 2 is filled and balanced. Totals are
                                 // added last so they include the balancing rows.
                                 FillReport(ITandELList, IncomesList, ExpensesList);
+                                int partOneRowCount = ITandELList.Count;
                                 GetNetProfitorLoss(ITandELList, 1);
+                                ProfitAndLossReportData grossData = ITandELList.Count > partOneRowCount ? ITandELList[ITandELList.Count - 1] : new ProfitAndLossReportData();
                                 // This relies on the C/f row from GetNetProfitorLoss being the
                                 // last row of part 1. A gross profit sits in its ExpensesAmount
                                 // and is brought forward as a credit on the income side. A gross
                                 // loss sits in IncomesAmount and is brought forward as a debit on
                                 // the expense side. Both B/f rows are inserted, and the side that
                                 // does not apply carries zero.
-                                AddNetProfitOrLossDataOfIncomesAndExpensesToOIandOE(DirectIncomesvalueList, ITandELList[ITandELList.Count() - 1]);
+                                AddNetProfitOrLossDataOfIncomesAndExpensesToOIandOE(DirectIncomesvalueList, grossData);
                                 // Must run before the FillReport call below, because FillReport
                                 // pairs rows by index and the B/f rows have to be at index 0 of
                                 // each side.
-                                AddNetProfitOrLossDataOfIncomesAndExpensesToOIandOExpenses(DirectExpensesvalueList, ITandELList[ITandELList.Count() - 1]);
+                                AddNetProfitOrLossDataOfIncomesAndExpensesToOIandOExpenses(DirectExpensesvalueList, grossData);
                                 FillReport(ENPList, DirectIncomesvalueList, DirectExpensesvalueList);
                                 GetNetProfitorLoss(ENPList, 2);
                                 AddTotalDebitsAndTotalCreditsLine(ITandELList);
@@ -420,8 +422,10 @@ namespace RalbeFen.Reports
                     else msh.MessageBox(MessageType.Information, "Please Select From Date.");
                 }
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                msh.MessageBox(MessageType.Information, ex.Message);
+            }
         }
 
         /// <summary>
@@ -451,8 +455,8 @@ namespace RalbeFen.Reports
                 OptionsXEle.Add(new XAttribute("DateChecking", Convert.ToInt32(openingStockValue)));
                 StockValuationFIFOHelper fIFOHelper = new StockValuationFIFOHelper();
                 fIFOHelper.InputMenuXELementPreparation(OptionsXEle);
-                // When "All" is checked, the user's branch list is used here. The ledger query
-                // uses the full branch master instead.
+                // When "All" is checked, the user's branch list is used here, as in the ledger
+                // query.
                 if (_viewModel.ComboCheckBoxBranchList[0].Selected)
                 {
                     foreach (var item in _viewModel.BranchList)
