@@ -8,6 +8,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Xml.Linq;
+using System.Globalization;
 using DevExpress.Xpf.Grid;
 using PrivoLia.ReportsModel;
 using GarlaRex.Helpers;
@@ -686,9 +687,9 @@ namespace RalbeFen.Reports
                 if (xele.Attribute("AccountId") != null)
                     tbdata.BaseData = new ListHelper().GetMasterDataFromDataBaseUsingMstId(xele.Attribute("AccountId").Value);
                 if (xele.Attribute("OB") != null)
-                    tbdata.OpeningBal = Convert.ToDecimal(xele.Attribute("OB").Value);
+                    tbdata.OpeningBal = Convert.ToDecimal(xele.Attribute("OB").Value, CultureInfo.InvariantCulture);
                 if (xele.Attribute("OBInCC") != null)
-                    tbdata.OpeningBalInCC = Convert.ToDecimal(xele.Attribute("OBInCC").Value);
+                    tbdata.OpeningBalInCC = Convert.ToDecimal(xele.Attribute("OBInCC").Value, CultureInfo.InvariantCulture);
                 // A zero opening balance leaves OpeningBalStr unset here. This string also uses
                 // the plain decimal format, not the user's preferred one.
                 if (tbdata.OpeningBal > 0)
@@ -701,13 +702,13 @@ namespace RalbeFen.Reports
                     tbdata.OpeningBalStr = Math.Abs(tbdata.OpeningBal).ToString() + " Cr";
                 }
                 if (xele.Attribute("Debit") != null)
-                    tbdata.Dr = Convert.ToDecimal(xele.Attribute("Debit").Value);
+                    tbdata.Dr = Convert.ToDecimal(xele.Attribute("Debit").Value, CultureInfo.InvariantCulture);
                 if (xele.Attribute("DebitInCC") != null)
-                    tbdata.DebitInCC = Convert.ToDecimal(xele.Attribute("DebitInCC").Value);
+                    tbdata.DebitInCC = Convert.ToDecimal(xele.Attribute("DebitInCC").Value, CultureInfo.InvariantCulture);
                 if (xele.Attribute("Credit") != null)
-                    tbdata.Cr = Convert.ToDecimal(xele.Attribute("Credit").Value);
+                    tbdata.Cr = Convert.ToDecimal(xele.Attribute("Credit").Value, CultureInfo.InvariantCulture);
                 if (xele.Attribute("CreditInCC") != null)
-                    tbdata.CreditInCC = Convert.ToDecimal(xele.Attribute("CreditInCC").Value);
+                    tbdata.CreditInCC = Convert.ToDecimal(xele.Attribute("CreditInCC").Value, CultureInfo.InvariantCulture);
                 // Debit and credit are netted to one side. For example, Dr 500 and Cr 200 become
                 // Dr 300 and Cr 0, and equal amounts become zero on both sides.
                 if (tbdata.Dr > tbdata.Cr)
