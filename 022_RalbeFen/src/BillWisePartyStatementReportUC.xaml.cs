@@ -118,6 +118,7 @@ namespace RalbeFen
             {
                 this.classList.Add(new BillWisePartyStatementData());
                 this.dynamicReport.dgReport.ItemsSource = null;
+                dicList.Clear();
                 this.dynamicReport.dgReport.UpdateTotalSummary();
             }
 

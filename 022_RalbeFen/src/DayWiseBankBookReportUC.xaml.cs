@@ -215,6 +215,7 @@ namespace RalbeFen
             {
                 classList.Add(new DayBookReportData());
                 dynamicReport.dgReport.ItemsSource = null;
+                dicList.Clear();
                 dynamicReport.dgReport.UpdateTotalSummary();
             }
         }

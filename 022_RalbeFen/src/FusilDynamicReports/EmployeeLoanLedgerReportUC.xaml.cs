@@ -232,6 +232,7 @@ namespace RalbeFen.FusilDynamicReports
             {
                 classList.Add(new EmployeeInfoListingData());
                 dynamicReport.dgReport.ItemsSource = null;
+                dicList.Clear();
                 dynamicReport.dgReport.UpdateTotalSummary();
             }
         }

@@ -179,6 +179,7 @@ namespace RalbeFen.Reports
             // shown for the wrong account before View is pressed.
             dynamicReport.dgReport.ItemsSource = null;
             this.classList = new List<LedgerReportData>();
+            this.dicList.Clear();
             if (this.classList.Count == 0)
             {
                 // The list left behind holds one blank row, while the grid itself is left unbound.

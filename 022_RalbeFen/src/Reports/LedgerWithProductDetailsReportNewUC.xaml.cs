@@ -196,6 +196,7 @@ namespace RalbeFen.Reports
             {
                 classList.Add(new LedgerReportData());
                 dynamicReport.dgReport.ItemsSource = null;
+                dicList.Clear();
                 dynamicReport.dgReport.UpdateTotalSummary();
             }
         }
