@@ -183,6 +183,7 @@ namespace RalbeFen.Reports
             {
                 classList.Add(new LedgerReportData());
                 dynamicReport.dgReport.ItemsSource = null;
+                dicList.Clear();
                 dynamicReport.dgReport.UpdateTotalSummary();
             }
         }
