@@ -295,6 +295,7 @@ namespace RalbeFen
 
 
                         int count = classList.Count;
+                        totalsum = 0;
                         
                         // The closing balance is taken from the last row's display text in the
                         // summary column chosen in the constructor. With no such column, balance

@@ -534,6 +534,8 @@ namespace RalbeFen.Reports
 
                                 int count = classList.Count;
 
+                                totalsum = 0;
+
                                 // The footer balance is the running balance shown in the last row.
                                 // For example, if the last row reads 40 in the balance column, the
                                 // footer shows 40 until a filter changes it.
