@@ -184,6 +184,7 @@ namespace RalbeFen
             // The row comes from the grid's current cell. A row must have focus before the menu is
             // used.
             var today = (dgBody.CurrentCell.Item as BarcodeModificationWindowData);
+            if (today == null) return;
             ModifyBarcodeUC uc = new RalbeFen.Tools.ModifyBarcodeUC(_viewModel, today);
             // Nothing is sent to the database unless OK was clicked.
             if (uc.win.OKClicked)
@@ -300,6 +301,7 @@ namespace RalbeFen
         private void miModifyAttributes_Click(object sender, RoutedEventArgs e)
         {
             var today = (dgBody.CurrentCell.Item as BarcodeModificationWindowData);
+            if (today == null) return;
             RalbeFen.Tools.ModifyProductofBarcodeWindowUC uc = new RalbeFen.Tools.ModifyProductofBarcodeWindowUC(_viewModel, today);
             CustomWindow win = new CustomWindow(uc, "Add", "Close", "Barcode Modification Window");
             win.Width = 800;
