@@ -83,11 +83,10 @@ namespace RalbeFen
                     if (bodyData != null && bodyData.Count > 0)
                     {
                         bodyData[0].Qty += gfData.Qty;
-                        // When a matching free row already exists, this line doubles that row's
-                        // Disc instead of adding the discount for the new quantity. For example, a
-                        // row with Disc 20 becomes 40 whatever gfData.Qty was. New rows below set
-                        // Disc to Qty * Rate instead.
-                        bodyData[0].Disc += bodyData[0].Disc;
+                        // When a matching free row already exists, the discount for the new
+                        // quantity is added to that row's Disc, in the same way as new rows below
+                        // set Disc to Qty * Rate.
+                        bodyData[0].Disc += gfData.Qty * bodyData[0].Rate;
                         bodyData[0].Balance = bodyData[0].GetBarcodeProductBalanceByBranchAndLocation(_viewModel._headerData.Branch.Id, _viewModel._headerData.Location.Id, _viewModel._headerData.StorageBin.Id, bodyData[0].Product);
                     }
                     else
