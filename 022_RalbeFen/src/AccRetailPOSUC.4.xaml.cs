@@ -874,6 +874,7 @@ namespace RalbeFen
             dataList.Add(new PrintingDataObjects { Name = "Coupons", ObjList = _viewModel._couponsDataSource });
             dataList.Add(new PrintingDataObjects { Name = "Credit Vouchers", ObjList = _viewModel._creditVoucherDataSource });
             dataList.Add(new PrintingDataObjects { Name = "Copy Vouchers", ObjList = _viewModel._copyVNoDataSource });
+            dataList.Add(new PrintingDataObjects { Name = "Copy Voucher Details", ObjList = _viewModel._mCPVNObodyDataSource });
 
             bool retVal = false;
             _viewModel._headerData.VoucherSeries = _voucherSeries;

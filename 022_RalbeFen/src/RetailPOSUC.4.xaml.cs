@@ -682,6 +682,7 @@ namespace RalbeFen
             _printingDataObjects.Add(new PrintingDataObjects { Name = "Coupons", ObjList = _viewModel._couponsDataSource });
             _printingDataObjects.Add(new PrintingDataObjects { Name = "Credit Vouchers", ObjList = _viewModel._creditVoucherDataSource });
             _printingDataObjects.Add(new PrintingDataObjects { Name = "Copy Vouchers", ObjList = _viewModel._copyVNoDataSource });
+            _printingDataObjects.Add(new PrintingDataObjects { Name = "Copy Voucher Details", ObjList = _viewModel._mCPVNObodyDataSource });
 
             bool printResult = false;
             // The header is given the current series and number so the printout carries the
