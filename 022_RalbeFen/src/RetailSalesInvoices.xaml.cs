@@ -483,7 +483,7 @@ namespace RalbeFen
                 // The procedure returns the new voucher number as text. Anything that does not
                 // parse as an integer, or parses to zero or less, counts as a failed save, and
                 // nothing after this step runs.
-                isPassed = int.TryParse(resData, out voucherNo);
+                isPassed = int.TryParse(resData, out voucherNo) && voucherNo > 0;
                 if (isPassed && voucherNo > 0)
                 {
                     // Barcode sold status is only updated after the voucher has been saved, so a
