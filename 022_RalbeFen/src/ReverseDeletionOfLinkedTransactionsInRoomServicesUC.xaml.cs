@@ -540,7 +540,10 @@ namespace RalbeFen
                     msh.MessageBox(MessageType.Error, "CheckOut VoucherNos " + vNos + " can't be deleted.Since their pendings were executed or they are available for direct deletion.");
                     // The grid is cleared and then loaded again, so vouchers that were deleted
                     // drop out while rejected ones stay visible.
+                    var viewModel = _viewModel;
                     ClearReportData();
+                    _viewModel = viewModel;
+                    spOptions.DataContext = _viewModel._summaryData;
                     ViewButtonClick();
                 }
                 else
