@@ -62,10 +62,9 @@ namespace RalbeFen
             _viewModel._headerData.CheckInDate = chkInDate.ToShortDateString();
             _viewModel._headerData.CheckInTime = roomDataXEle.Attribute("CheckInTime").Value;
 
-            // Days are check-in minus check-out, so a check-out after check-in gives zero or a
-            // negative count; only an exact zero is forced up, because a same-day stay still bills
-            // one day.
-            data.CheckIndays = (chkInDate.Date - _viewModel._headerData.CheckOutDate.Date).Days;
+            // Days are check-out minus check-in; only an exact zero is forced up, because a
+            // same-day stay still bills one day.
+            data.CheckIndays = (_viewModel._headerData.CheckOutDate.Date - chkInDate.Date).Days;
             // Same-day check-in and check-out counts as one billable day rather than zero, so
             // per-day amounts are never multiplied out to nothing.
             if (data.CheckIndays == 0)
@@ -486,12 +485,11 @@ namespace RalbeFen
 
                         if (presenter != null)
                         {
-                            // The presenter's Children hold only realized rows, so with
-                            // virtualization this index may not point at the same item as the data
-                            // row.
-                            if (presenter.Children.Count > index)
+                            // The row container is taken from the generator by data index, so it
+                            // matches the data row even with virtualization.
+                            if (dgBody.ItemContainerGenerator.IndexFromContainer(row) == index)
                             {
-                                var datagridrow = presenter.Children[index] as DataGridRow;
+                                var datagridrow = row;
 
                                 if (datagridrow != null)
                                 {
