@@ -416,7 +416,7 @@ namespace RalbeFen
                 SetColorToTheLastVoucherNo();
                 _viewModel._headerData.CheckOutTime = string.Format("{0:HH:mm}", DateTime.Now);
             }
-            return 1;
+            return success;
         }
 
         /// <summary>
