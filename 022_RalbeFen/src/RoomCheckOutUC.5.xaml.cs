@@ -528,7 +528,7 @@ namespace RalbeFen
                                                     // on which branch is taken.
                                                     decimal Advance = ((Gcharge - i.GuestCharge) / Days);
 
-                                                    if (Advance != 0)
+                                                    if (Advance != 0 && !LoginUserOptions.CalcTaxClassInRoomCheckOut)
                                                     {
                                                         if (Advance > 0)
                                                         {
@@ -578,7 +578,7 @@ namespace RalbeFen
                                                     else
                                                     {
                                                         // With the flag on, the guest charge is part of the
-                                                        // cash credit in this branch. It is also still
+                                                        // cash credit in this branch, so it is not
                                                         // posted as Advance above.
                                                         vCashCredit = vRoomRent - vDisc - vFinalDisc + vGcharge;
                                                         vCashCredit = vCashCredit - ((i.RoomRent - i.Disc - i.FinalDisc + i.GuestCharge) / i.CheckIndays) + (i.VAT / i.CheckIndays) + (i.ST / i.CheckIndays) + (i.LuxuryTax / i.CheckIndays);
