@@ -104,13 +104,13 @@ namespace RalbeFen
                                 if (_viewModel._roomCheckOutDataSource != null && _viewModel._roomCheckOutDataSource.Count() > 0)
                                 {
                                     // Each returned row is copied for days 1 to CheckIndays - 1
-                                    // after the first check-in row's date. With CheckIndays = 3
+                                    // after the current check-in row's date. With CheckIndays = 3
                                     // and check-in on 10-05, rows for 11-05 and 12-05 are added,
                                     // giving three rows. Copies carry the first day's rent,
                                     // discount, taxes and DayTotal.
-                                    for (int i = 1; i < _viewModel._roomCheckOutDataSource[0].CheckIndays; i++)
+                                    for (int i = 1; i < data.CheckIndays; i++)
                                     {
-                                        DateTime chkInDatePlus1 = Convert.ToDateTime(_viewModel._roomCheckOutDataSource[0].CheckInDate).AddDays(i);
+                                        DateTime chkInDatePlus1 = Convert.ToDateTime(data.CheckInDate).AddDays(i);
 
                                         RoomCheckOutBillFormatBodyData rcoForReportsViewer = new RoomCheckOutBillFormatBodyData();
                                         rcoForReportsViewer.Date = chkInDatePlus1.ToString("dd-MM-yyyy");
