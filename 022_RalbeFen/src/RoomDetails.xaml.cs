@@ -350,6 +350,7 @@ namespace RalbeFen
                                             _query.RoomReservation = attrib.Name.ToString();
                                             _query.RoomReservationValues = attrib.Value;
                                             _viewModel._roomDetailsDataSource.Add(_query);
+                                            i++;
                                         }
                                     }
 
