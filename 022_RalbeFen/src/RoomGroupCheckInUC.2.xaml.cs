@@ -108,11 +108,13 @@ namespace RalbeFen
                                 // reset element. The row number also goes into the check-in
                                 // element.
                                 XElement msgBodyXEle = GetXElementForUpdate(item, Rno);
-                                result = dch.GetResultFromDataBase(SPName.USP_OnlyMenuDispalyDataRetreaval.ToString(), msgBodyXEle, TransType.OnSavingRoomForGroupCheckIn.ToString());
+                                string rowResult = dch.GetResultFromDataBase(SPName.USP_OnlyMenuDispalyDataRetreaval.ToString(), msgBodyXEle, TransType.OnSavingRoomForGroupCheckIn.ToString());
+                                if (string.IsNullOrEmpty(result))
+                                    result = rowResult;
                             }
                         }
-                        // Each call overwrites result, so success is judged from the reply to the
-                        // last call only. An empty reply counts as success.
+                        // result keeps the first non-empty reply, so any row's error marks the
+                        // update as failed. An empty reply counts as success.
                         if (string.IsNullOrEmpty(result))
                         {
                             if (printMode)
@@ -475,8 +477,7 @@ namespace RalbeFen
 
         /// <summary>
         /// The result is false when there are no filled rows, that is when Count is 1 or less.
-        /// Otherwise it returns true as soon as it finds a filled row whose DiscRate is 100 or
-        /// less.
+        /// Otherwise it returns true only when every filled row has a DiscRate of 100 or less.
         /// </summary>
         private bool DiscValid()
         {
@@ -491,11 +492,12 @@ namespace RalbeFen
                         Rno = Rno + 1;
                         if (Rno < _viewModel._bodyDataSource.Count)
                         {
-                            if (temp.DiscRate <= 100)
+                            if (temp.DiscRate > 100)
                             {
-                                result = true;
+                                result = false;
                                 return result;
                             }
+                            result = true;
                         }
                     }
                 }
