@@ -231,7 +231,7 @@ namespace RalbeFen
             List<NewDynamicRoomServiceData> tempList = dch.GetReportDataList(TalleTor.LandevelEnums.SPName.GetListingDynamicRoomserviceNewStructure.ToString(),
                                 filterElement, TalleTor.LandevelEnums.TransType.DynamicRoomService.ToString(), new NewDynamicRoomServiceData()).Cast<NewDynamicRoomServiceData>().ToList();
 
-            // When no rows come back, the grid keeps whatever it showed before.
+            // When no rows come back, the grid is cleared.
             if (tempList != null && tempList.Count > 0)
             {
                 // Order matters: days first, then totals, then configured conditions, grouping and
@@ -296,6 +296,10 @@ namespace RalbeFen
                 {
                     ClearandAddNewRowForReportDataGrid();
                 }
+            }
+            else
+            {
+                ClearandAddNewRowForReportDataGrid();
             }
         }
 
