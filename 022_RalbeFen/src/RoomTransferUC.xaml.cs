@@ -535,7 +535,7 @@ namespace RalbeFen
 
 
                 string response = dch.GetResultFromDataBase(SPName.SaveRoomTransfer
-                          .ToString(), spParam, TransType.LaundryCharge.ToString());
+                          .ToString(), spParam, TransType.RoomTransfer.ToString());
 
                 if (!string.IsNullOrEmpty(response))
                 {
