@@ -153,6 +153,8 @@ namespace RalbeFen
             _viewModel.StorageBinList = lh.GetCommonMstDataList(MstTypeId.SectionListMstTypeId);
 
             comboBranch.ItemsSource = _viewModel.BranchList;
+            comboLocation.ItemsSource = _viewModel.LocationList;
+            comboStorageBin.ItemsSource = _viewModel.StorageBinList;
 
             _viewModel.BarcodePolicyList = new MstHelper().GetBarcodePolicyList();
             comboBarcodePolicy.ItemsSource = _viewModel.BarcodePolicyList;
@@ -315,7 +317,7 @@ namespace RalbeFen
 
                         XElement maxInstNoEle = new XElement("Data");
                         // The MaxInstNoData element is appended only when codes were generated in
-                        // this save, which means the count is above zero.
+                        // this save or an earlier failed one, which means the count is above zero.
                         if (barcodeInstNo > 0)
                         {
                             maxInstNoEle = new XElement("MaxInstNoData", new XAttribute("MaxInstNo", barcodeInstNo));
@@ -329,6 +331,7 @@ namespace RalbeFen
                         if (string.IsNullOrEmpty(resultStr))
                         {
                             msh.MessageBox(MessageType.Information, "Barcodes updated successfully.");
+                            barcodeInstNo = 0;
                             return true;
                         }
                         else return false;
@@ -436,7 +439,7 @@ namespace RalbeFen
         {
             if (_viewModel._bodyDataSource != null && _viewModel._bodyDataSource.Count > 0)
             {
-                int i = 0;
+                int i = barcodeInstNo;
                 foreach (SMBarcodeModificationData item in _viewModel._bodyDataSource)
                 {
                     if (item.BtnNewClicked && string.IsNullOrEmpty(item.PLUCode))
