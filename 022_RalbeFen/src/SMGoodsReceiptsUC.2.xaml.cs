@@ -226,7 +226,7 @@ namespace RalbeFen
                     {
                         foreach (SMPurchaseBodyData eanCodedata in _viewModel._bodyDataSource)
                         {
-                            if (!string.IsNullOrEmpty(eanCodedata.ENCode) && !string.IsNullOrEmpty(eanCodedata.ToolTip))
+                            if (!string.IsNullOrEmpty(eanCodedata.ENCode) && string.IsNullOrEmpty(eanCodedata.ToolTip))
                             {
                                 // Rows count as duplicates when they share a trimmed EAN code but
                                 // differ in product, MRP, sales price, discount or expiry. Rows
