@@ -173,6 +173,10 @@ namespace RalbeFen
                         conditionsList = gbh.GetConditionsDataList(child);
                     }
                 }
+                if (configXele.Element("StandardColumns") == null)
+                {
+                    dynamicReport.AddDataGridColumns(ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList()));
+                }
             }
             else
             {
