@@ -741,8 +741,8 @@ namespace RalbeFen
                 {
                     _viewModel._chargesDeductionDataSource = _SMChargesAndDeductionsUC._SMChargesAndDeductionsDataSource;
                 }
-                _viewModel.UpdateChargedDeductionsSummary();
             }
+            _viewModel.UpdateChargedDeductionsSummary();
             SetFocusToBarcode();
         }
 

@@ -385,8 +385,8 @@ namespace RalbeFen
             if (win.OKClicked && uc.Validation())
             {
                 _viewModel._chargesDeductionDataSource = uc._SMChargesAndDeductionsDataSource;
-                _viewModel.UpdateChargedDeductionsSummary();
             }
+            _viewModel.UpdateChargedDeductionsSummary();
         }
 
         private SMChargesAndDeductionsUC GetSMChargesAndDeductionsUC()

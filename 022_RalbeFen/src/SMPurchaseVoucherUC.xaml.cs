@@ -94,13 +94,13 @@ namespace RalbeFen
             if (customWindow.OKClicked)
             {
                 // The dialog's collection is adopted only if it passes Validation. The summary is
-                // recalculated on OK either way.
+                // recalculated whenever the dialog closes, since edits reach the shared list even on Cancel.
                 if (sMChargesAndDeductionsUC.Validation())
                 {
                     _viewModel._chargesDeductionDataSource = sMChargesAndDeductionsUC._SMChargesAndDeductionsDataSource;
                 }
-                _viewModel.UpdateChargedDeductionsSummary();
             }
+            _viewModel.UpdateChargedDeductionsSummary();
         }
 
         private void btnNew_Click(object sender, RoutedEventArgs e)
@@ -360,7 +360,7 @@ namespace RalbeFen
                 // not parse, or a value of zero or less, is treated as a failed save.
                 string result = dch.GetResultFromDataBase(SPName.InsertPurchaseVouchers.ToString(), xelem, TransType.PurchaseVouchers.ToString());
 
-                isDone = Int32.TryParse(result, out voucherNo);
+                isDone = Int32.TryParse(result, out voucherNo) && voucherNo > 0;
 
                 if (isDone && voucherNo>0)
                 {
@@ -774,11 +774,11 @@ namespace RalbeFen
                     {
                         foreach (SMPurchaseVouchersBodyData eanCodedata in _viewModel._bodyDataSource)
                         {
-                            if (!string.IsNullOrEmpty(eanCodedata.ENCode) && !string.IsNullOrEmpty(eanCodedata.ToolTip))
+                            if (!string.IsNullOrEmpty(eanCodedata.ENCode) && string.IsNullOrEmpty(eanCodedata.ToolTip))
                             {
                                 // Rows that share an EAN code but differ in product, MRP, sales
                                 // price, sales discount or expiry date are flagged together. The
-                                // outer loop only starts from rows that already carry a ToolTip.
+                                // outer loop only starts from rows that do not yet carry a ToolTip.
                                 List<SMPurchaseVouchersBodyData> validList = _viewModel._bodyDataSource.Where(x => x.ENCode.Trim().Equals(eanCodedata.ENCode.Trim())
                                                                                     && (!(x.Product.Id.Equals(eanCodedata.Product.Id) && x.MRP.Equals(eanCodedata.MRP) && x.SalesPrice.Equals(eanCodedata.SalesPrice)
                                                                                             && x.SalesDiscount.Equals(eanCodedata.SalesDiscount)) || !x.ExpiryDate.Equals(eanCodedata.ExpiryDate))

@@ -200,9 +200,8 @@ namespace RalbeFen
             // The stored procedure returns the new voucher number as text. Anything that is not an
             // integer counts as failure, and the number is kept in voucherNo for the series
             // display and for the next save.
-            saveSuccessfull = int.TryParse(res, out voucherNo);
-            // A parsed number of zero or below is not treated as a failure and shows no message,
-            // but the item price update and last voucher number are skipped.
+            saveSuccessfull = int.TryParse(res, out voucherNo) && voucherNo > 0;
+            // A parsed number of zero or below counts as a failure.
             if (saveSuccessfull && voucherNo > 0)
             {
                 if (LoginUserOptions.UpdateItemPriceInPurchaseForStaticBarcode)
