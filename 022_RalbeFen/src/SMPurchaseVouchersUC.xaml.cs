@@ -614,7 +614,7 @@ namespace RalbeFen
             CalculatorUC cg = new CalculatorUC(selectedRow, _viewModel._headerData.Inclusive, true);
             // The returned rate is written to BasicCost only when the calculator closes with OK.
             // Totals are recalculated in either case.
-            if (cg.win.OKClicked)
+            if (cg.win.OKClicked && selectedRow != null)
             {
                 selectedRow.BasicCost = cg._calculatordata.Rate;
             }
