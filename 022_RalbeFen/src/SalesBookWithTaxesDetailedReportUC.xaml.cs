@@ -342,9 +342,9 @@ namespace RalbeFen
 
                         if (configXele2 != null && configXele2.HasElements)
                         {
-                            // FormulaXEle holds the saved formula columns. The report methods
-                            // below pass FormulaEle, which is a separate element.
-                            FormulaXEle = configXele2;                       
+                            // FormulaEle holds the saved formula columns, which the report methods
+                            // below pass on.
+                            FormulaEle = configXele2;
                         }
 
                     }

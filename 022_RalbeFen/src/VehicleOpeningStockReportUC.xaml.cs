@@ -147,11 +147,11 @@ namespace RalbeFen
                     else if (ele.Name.ToString().Equals("FormulaColumn"))
                     {
                         var formulaXele = configXele.Element("FormulaColumn");
-                        // An empty FormulaColumn is ignored and FormulaXEle keeps its previous
+                        // An empty FormulaColumn is ignored and FormulaEle keeps its previous
                         // value.
                         if (formulaXele != null && formulaXele.HasElements)
                         {
-                            FormulaXEle = formulaXele;
+                            FormulaEle = formulaXele;
                         }
                     }
                      else if (ele.Name.ToString().Equals("GroupByData"))
