@@ -121,10 +121,11 @@ namespace RalbeFen
                     {
                         // The pack count doubles as the allocated quantity for the pack row.
                         data.AllocatedQty = Convert.ToDecimal(data.Qty);
-                        // Size details are picked by order line and bin only, from the raw input
+                        // Size details are picked by order line, bin and matching pack count, from the raw input
                         // rather than the summed rows, so a size appearing in several input
                         // elements adds several size rows.
-                        List<XElement> packSizesDtls = outPutXele.Where(x => x.Attribute("SalesOrderTransId").Value.Equals(data.SalesOrderTransId.ToString()) && x.Attribute("BinId").Value.Equals(data.StorageBin.Id.ToString())).ToList();
+                        List<XElement> packSizesDtls = outPutXele.Where(x => x.Attribute("SalesOrderTransId").Value.Equals(data.SalesOrderTransId.ToString()) && x.Attribute("BinId").Value.Equals(data.StorageBin.Id.ToString())
+                            && xOutput.Elements().Any(s => s.Attribute("SalesOrderTransId").Value == x.Attribute("SalesOrderTransId").Value && s.Attribute("BinId").Value == x.Attribute("BinId").Value && s.Attribute("SizeId").Value == x.Attribute("SizeId").Value && GetSizePackCount(s) == Convert.ToDecimal(data.Qty))).ToList();
                         if (packSizesDtls != null && packSizesDtls.Count > 0)
                         {
                             foreach (XElement xItem in packSizesDtls)
@@ -163,6 +164,12 @@ namespace RalbeFen
                 }
             }
             return packsData;
+        }
+
+        private decimal GetSizePackCount(XElement sizeRow)
+        {
+            KeyValuePair<long, decimal> f = sizeAndQtysList.FirstOrDefault(s => s.Key == (long)sizeRow.Attribute("SizeId"));
+            return f.Value > 0 ? Convert.ToDecimal(sizeRow.Attribute("Qty").Value) / f.Value : 0;
         }
 
         /// <summary>
