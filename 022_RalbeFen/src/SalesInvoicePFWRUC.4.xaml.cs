@@ -264,7 +264,7 @@ namespace RalbeFen
         /// </summary>
         private void BarcodeAddingProcess()
         {
-            string TempBarCode = string.Empty;
+            string TempBarCode = abh.BarcodeDataAddedtoBodyByEnteringSerialNo(_viewModel._headerData.SerialNo, _viewModel._headerData.StorageBin, txtBarcode, comboBranch, null);
 
             List<XElement> checkSerialNoExists = abh.GetXelementListByGivenString(TempBarCode);
 

@@ -60,6 +60,7 @@ namespace RalbeFen
             _viewModel = new ProductionFENTAZASalesViewModel(_fmData.MenuItemId, 0);
 
             wpHeader.DataContext = _viewModel._headerData;
+            txtBarcode.DataContext = _viewModel._headerData;
             wpSummary.DataContext = _viewModel._footerData;
             dgBody.ItemsSource = _viewModel._bodyDataSource;
             dgFooter.ItemsSource = _viewModel._footerDataSource;
