@@ -71,7 +71,7 @@ namespace RalbeFen
                                 // Validity is first judged by comparing counts. If the user sends
                                 // the same barcode twice and the result lists it once, the counts
                                 // differ even though nothing is invalid. In that case no invalid
-                                // barcode is found and nothing is loaded.
+                                // barcode is found and the voucher loads as it is.
                                 if (newReceivedBarcodesList.Count != _viewModel.validBarcodesList.Count)
                                 {
                                     List<string> invalidBarcodeStrList = new List<string>();
@@ -87,10 +87,9 @@ namespace RalbeFen
                                     }
 
                                     string invalidBarcodeStr = string.Empty;
-                                    // The prompt, and any loading, happen only when at least one
-                                    // barcode is missing from the result. If the counts differ but
-                                    // every barcode matches, the method ends with nothing loaded
-                                    // and no message.
+                                    // The prompt appears only when at least one barcode is missing
+                                    // from the result. If the counts differ but every barcode
+                                    // matches, the voucher loads with no message.
                                     if (invalidBarcodeStrList != null && invalidBarcodeStrList.Count > 0)
                                     {
                                         foreach (string barcodeStr in invalidBarcodeStrList)
@@ -113,6 +112,10 @@ namespace RalbeFen
                                             // still in editedVoucherNoDataXEle at this point.
                                             _viewModel.FillValuesOfTheTransactionForTheEditedVoucherNo(editedVoucherNoDataXEle, bodyClearingRequired, false);
                                         }
+                                    }
+                                    else
+                                    {
+                                        _viewModel.FillValuesOfTheTransactionForTheEditedVoucherNo(editedVoucherNoDataXEle, bodyClearingRequired, false);
                                     }
                                 }
                                 else
