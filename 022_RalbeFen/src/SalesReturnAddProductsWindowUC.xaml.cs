@@ -283,8 +283,8 @@ namespace RalbeFen
         {
             MasterPropertiesHelper mph = new MasterPropertiesHelper();
             MstBaseUnitData mbd = mph.GetMstBaseUnitDataByGivenId(_headerdata.Product.Id);
-            if (_headerdata != null && _headerdata.Product != null && (mbd.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.Both)) || (mbd.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.Serial)) || (mbd.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.Normal))
-                && mbd.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.Weighing)) && _headerdata.IsUnique.Equals(0)))) && _headerdata.ManualBarcode.Equals(1))
+            if (_headerdata != null && _headerdata.Product != null && (mbd.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.Both)) || (mbd.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.Serial)) || ((mbd.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.Normal))
+                || mbd.IsSerialNoProduct.Equals(Convert.ToInt32(BarcodeTypeId.Weighing))) && _headerdata.IsUnique.Equals(0)))) && _headerdata.ManualBarcode.Equals(1))
             {
                 // Qty must be at least 1 because the window expects one serial row per unit.
                 if (_headerdata.Product != null && _headerdata.Product.Id > 0 && _headerdata.Qty >= 1)
