@@ -523,7 +523,10 @@ namespace RalbeFen
                     if (!string.IsNullOrEmpty(FileName))
                     {
                         Microsoft.Office.Interop.Excel.Application excelapp = new Microsoft.Office.Interop.Excel.Application();
-                        Microsoft.Office.Interop.Excel.Workbook workBook = excelapp.Workbooks.Open(FileName, Missing.Value, Missing.Value, Missing.Value,
+                        Microsoft.Office.Interop.Excel.Workbook workBook = null;
+                        try
+                        {
+                        workBook = excelapp.Workbooks.Open(FileName, Missing.Value, Missing.Value, Missing.Value,
                                                                           Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value,
                                                                           Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value);
                         foreach (Microsoft.Office.Interop.Excel.Worksheet sheet in workBook.Worksheets)
@@ -535,10 +538,15 @@ namespace RalbeFen
 
                                 FillingValuesToBody(module);
 
-                                workBook.Close(true, Missing.Value, Missing.Value);
-                                excelapp.Quit();
                                 break;
                             }
+                        }
+                        }
+                        finally
+                        {
+                            if (workBook != null)
+                                workBook.Close(true, Missing.Value, Missing.Value);
+                            excelapp.Quit();
                         }
                     }
                 }
