@@ -46,7 +46,7 @@ namespace RalbeFen
 
                 // The insert returns the new voucher number as text; anything that does not parse
                 // to a positive integer counts as a failed save.
-                isSaveSuccess = int.TryParse(result, out voucherNo);
+                isSaveSuccess = int.TryParse(result, out voucherNo) && voucherNo > 0;
 
                 if (isSaveSuccess && voucherNo > 0)
                 {
