@@ -104,6 +104,7 @@ namespace RalbeFen
             XElement viewPrintXEle = _viewModel.GetTaxXElementData();
             string result = new DataConnHelper().GetResultFromDataBase(SPName.UsP_Rpt_GetTaxSettings.ToString(), viewPrintXEle, TransType.ReportSettings.ToString());
             decimal headerRateValue = 0;
+            int vatCount = 0, cstCount = 0;
             if (!string.IsNullOrEmpty(result))
             {
                 XElement headerXele = XElement.Parse(result);
@@ -113,23 +114,22 @@ namespace RalbeFen
                     // VAT columns and type 2 for the CST columns. Convert.ToInt16 throws if the
                     // attribute is missing or not numeric.
                     int taxTypeId = Convert.ToInt16(taxtxele.Attribute("TaxTypeId").Value);
-                    // Columns are scanned in grid order and the loop breaks at the first VAT1,
-                    // VAT2, CST1 or CST2 column it meets. So for each tax element only that one
-                    // column has its header and rate considered.
+                    string taxField = taxTypeId == 1 ? "VAT" + (++vatCount) : taxTypeId == 2 ? "CST" + (++cstCount) : "";
+                    // Columns are scanned in grid order and the loop breaks at the column of the
+                    // element's slot: the first and second VAT elements fill VAT1 and VAT2, the
+                    // CST elements CST1 and CST2.
                     foreach (DevExpGridTextColumn col in dynamicReport.dgReport.Columns)
                     {
                         string columnName = col.FieldName.ToString();
-                        if (columnName == "VAT1")
+                        if (columnName == "VAT1" && taxField == "VAT1")
                         {
                             if (taxTypeId == 1)
                                 col.Header = taxtxele.Attribute("Name").Value;
-                            // The rate is stored whatever the TaxTypeId, so the tax element
-                            // processed last decides the rate kept in the summary data.
                             headerRateValue = Convert.ToDecimal(taxtxele.Attribute("VATRate").Value);
                             _viewModel._summaryData.VATRate1 = headerRateValue;
                             break;
                         }
-                        else if (columnName == "VAT2")
+                        else if (columnName == "VAT2" && taxField == "VAT2")
                         {
                             if (taxTypeId == 1)
                                 col.Header = taxtxele.Attribute("Name").Value;
@@ -137,7 +137,7 @@ namespace RalbeFen
                             _viewModel._summaryData.VATRate2 = headerRateValue;
                             break;
                         }
-                        else if (columnName == "CST1")
+                        else if (columnName == "CST1" && taxField == "CST1")
                         {
                             if (taxTypeId == 2)
                                 col.Header = taxtxele.Attribute("Name").Value;
@@ -145,7 +145,7 @@ namespace RalbeFen
                             _viewModel._summaryData.CSTRate1 = headerRateValue;
                             break;
                         }
-                        else if (columnName == "CST2")
+                        else if (columnName == "CST2" && taxField == "CST2")
                         {
                             if (taxTypeId == 2)
                                 col.Header = taxtxele.Attribute("Name").Value;
@@ -160,25 +160,25 @@ namespace RalbeFen
                     foreach (DevExpGridTextColumn col in dynamicReport.dgReport.Columns)
                     {
                         string columnName = col.FieldName.ToString();
-                        if (columnName == "TaxableVAT1")
+                        if (columnName == "TaxableVAT1" && taxField == "VAT1")
                         {
                             if (taxTypeId == 1)
                                 col.Header = "Taxable " + taxtxele.Attribute("Name").Value;
                             break;
                         }
-                        else if (columnName == "TaxableVAT2")
+                        else if (columnName == "TaxableVAT2" && taxField == "VAT2")
                         {
                             if (taxTypeId == 1)
                                 col.Header = "Taxable " + taxtxele.Attribute("Name").Value;
                             break;
                         }
-                        else if (columnName == "TaxableCST1")
+                        else if (columnName == "TaxableCST1" && taxField == "CST1")
                         {
                             if (taxTypeId == 2)
                                 col.Header = "Taxable " + taxtxele.Attribute("Name").Value;
                             break;
                         }
-                        else if (columnName == "TaxableCST2")
+                        else if (columnName == "TaxableCST2" && taxField == "CST2")
                         {
                             if (taxTypeId == 2)
                                 col.Header = "Taxable " + taxtxele.Attribute("Name").Value;
@@ -237,8 +237,9 @@ namespace RalbeFen
                         if (formulaEle != null && formulaEle.HasElements)
                         {
                             // A FormulaColumn element with no children is ignored and FormulaXEle
-                            // keeps its previous value.
+                            // and FormulaEle keep their previous values.
                             FormulaXEle = formulaEle;
+                            FormulaEle = formulaEle;
                         }
                     }
                     //GroupBy
