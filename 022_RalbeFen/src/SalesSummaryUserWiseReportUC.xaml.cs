@@ -160,6 +160,12 @@ namespace RalbeFen
                         #endregion
 
                     }
+                    if (configXele.Element("StandardColumns") == null)
+                    {
+                        //Apply UserWise Columns
+                        dynamicReport.AddDataGridColumns(ch.GetUserRequiredColumnsWithDefaultColumns(
+                            userRequiredColumnsList, GetColumnXElementList().Elements().Elements().ToList()));
+                    }
                 }
                 else
                 {
@@ -302,9 +308,8 @@ namespace RalbeFen
                                 return x;
                             }).ToList();
 
-                            // Total discount is recomputed here. AddlDisc is not summed in
-                            // GenerateCategoryWiseColumns, so it keeps its default on the combined
-                            // rows.
+                            // Total discount is recomputed here from the Disc and AddlDisc summed
+                            // in GenerateCategoryWiseColumns for the combined rows.
                             finalList.Select(x => x.TotalDisc = x.Disc + x.AddlDisc).ToList();
                         }
 
@@ -509,6 +514,7 @@ namespace RalbeFen
                     // lines with Gross 100 and 50 give a bill Gross of 150.
                     drrdData.Gross = totalgroupList.Sum(x => x.Gross);
                     drrdData.Disc = totalgroupList.Sum(x => x.Disc);
+                    drrdData.AddlDisc = totalgroupList.Sum(x => x.AddlDisc);
                     drrdData.GrossMDisc = totalgroupList.Sum(x => x.GrossMDisc);
                     drrdData.VAT = totalgroupList.Sum(x => x.VAT);
                     drrdData.EdCess = totalgroupList.Sum(x => x.EdCess);
