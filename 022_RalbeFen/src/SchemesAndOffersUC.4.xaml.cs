@@ -426,11 +426,13 @@ namespace RalbeFen
                     isSaved = true;
                 }
             }
-            // The screen is cleared whether or not anything saved, so a failed validation still
-            // discards the entered rows after its warning.
-            ClearProcess();
+            // The screen is cleared only when something saved, so a failed validation keeps
+            // the entered rows after its warning.
             if (isSaved)
+            {
+                ClearProcess();
                 msh.MessageBox(MessageType.Warning, "Saved successfully.");
+            }
         }
         /// <summary>
         /// Writes the voucher for the current _transId and _menuItemId, so both must be set before
