@@ -281,6 +281,7 @@ namespace RalbeFen
                 if (!string.IsNullOrEmpty(xEle))
                 {
                     _viewModel._billSchemesDataSource.Clear();
+                    _viewModel._billSchemesData.selectedBSBranchList.Clear();
                     XElement editXEle = XElement.Parse(xEle);
                     FillingValuesToBillSchems(editXEle);
                     // After the saved rows are loaded, one empty row is added at the end of the
@@ -408,8 +409,8 @@ namespace RalbeFen
         }
         private void GetBranchesWindow(List<SchemesAndOffersData> windowList)
         {
-            // The window receives a copy of the list, so the list the caller passed in is not
-            // changed by anything done in the window.
+            // The window receives a copy of the list, so the list the caller passed in is
+            // changed only when OK is pressed.
             SchAndIncenBranchesWin branchWindow = new SchAndIncenBranchesWin(windowList.ToList());
             GarlaRex.ControlFactory.CustomWindow customBranchWindow = new GarlaRex.ControlFactory.CustomWindow(branchWindow, "Ok", "Cancel", "Applicable Branches");
             customBranchWindow.Height = 350;
@@ -417,7 +418,9 @@ namespace RalbeFen
             customBranchWindow.ShowDialog();
             if (customBranchWindow.OKClicked)
             {
-                windowList = branchWindow._schemesandoffersbranchDataSource.Where(x => x.Select.Equals(true)).ToList();
+                List<SchemesAndOffersData> selected = branchWindow._schemesandoffersbranchDataSource.Where(x => x.Select.Equals(true)).ToList();
+                windowList.Clear();
+                windowList.AddRange(selected);
             }
         }
         private void btnBranches_Click(object sender, RoutedEventArgs e)
