@@ -32,6 +32,8 @@ namespace RalbeFen
         /// </summary>
         private async void ConstructorProcess(string logFilePath)
         {
+            try
+            {
             tvH = new TrailVersionHelper();
             dch = new DataConnHelper();
 
@@ -110,6 +112,11 @@ namespace RalbeFen
             }
             else
                 SyncSchedulerLog.WriteErrorLog("Synchronization.xml file does not exist.");
+            }
+            catch (Exception ex)
+            {
+                SyncSchedulerLog.WriteErrorLog(ex.Message);
+            }
         }
 
         private async Task LoginUserSessionSetting(XElement configXEle)
@@ -126,8 +133,9 @@ namespace RalbeFen
             {
                 foreach (XElement dataXe in appSettingsXel.Elements())
                 {
-                    // Every appSettings child must carry a key attribute; one without it, such as
-                    // a clear element, throws here.
+                    // An appSettings child without a key attribute, such as a clear element, is
+                    // skipped.
+                    if (dataXe.Attribute("key") == null) continue;
                     string key = dataXe.Attribute("key").Value;
                     if (key.Equals("Mode"))
                     {
@@ -150,7 +158,8 @@ namespace RalbeFen
             {
                 foreach (XElement connXel in connStringXel.Elements())
                 {
-                    // Every connectionStrings child needs a name attribute, or this throws.
+                    // A connectionStrings child without a name attribute is skipped.
+                    if (connXel.Attribute("name") == null) continue;
                     string name = connXel.Attribute("name").Value;
                     if (name.Equals("DBConnection"))
                     {
