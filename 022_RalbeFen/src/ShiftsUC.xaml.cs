@@ -451,6 +451,7 @@ namespace RalbeFen
                 // The item is added to the in-memory list before its parent is looked up, so later
                 // duplicate checks and group lookups see it.
                 mstTreeViewItemList.Add(item);
+                LoginUserSession._LoginMstDataList.Add(item.ShiftsMstData.BaseData);
                 if (_viewModel._shiftsMstData.GroupData.Id > 0)
                 {
                     // This assumes the chosen group is in the in-memory list; if it is not,
