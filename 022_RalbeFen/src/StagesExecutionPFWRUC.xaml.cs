@@ -273,6 +273,7 @@ namespace RalbeFen
                 // The body is cleared only when the query returns data. An empty result leaves the
                 // previous rows and shows a message.
                 _viewModel._bodyDataSource.Clear();
+                rejectedStageIndex = string.Empty;
                 XElement stagesParseXele = XElement.Parse(outputXml);
                 foreach (XElement xele in stagesParseXele.Elements())
                 {
