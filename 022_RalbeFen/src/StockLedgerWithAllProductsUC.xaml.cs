@@ -377,10 +377,9 @@ namespace RalbeFen
                             }).ToList();
                         }
 
-                        // The grid shows FinalList, the balance-calculated rows. The condition,
-                        // group-by and formula results assigned to filterList above are not what
-                        // gets displayed.
-                        classList = FinalList;
+                        // The grid shows FinalList, the balance-calculated rows, unless conditions
+                        // or group-by were applied; then the filterList results are displayed.
+                        classList = (conditionsList.Count > 0 || (keysList != null && valuesList != null && valuesList.Count > 0)) ? filterList : FinalList;
 
                         // ItemsSource is cleared first so the grid rebinds even when the same list
                         // instance is assigned again.
