@@ -240,10 +240,9 @@ namespace RalbeFen
                                     if (foundPrd[0].Qty + data.QtyIssued <= data.AvailableQty)
                                     {
                                         foundPrd[0].Qty = foundPrd[0].Qty + data.QtyIssued;
-                                        // A merged row takes SRate as Rate, while a new row takes
-                                        // SalesRate as Rate, so a row's Rate depends on how it was
-                                        // first added.
-                                        foundPrd[0].Rate = data.SRate;
+                                        // A merged row takes SalesRate as Rate, the same as a new
+                                        // row.
+                                        foundPrd[0].Rate = data.SalesRate;
                                     }
                                     else msh.MessageBox(MessageType.Error, "Already Scanned or Qty exceeded.");
                                 }
