@@ -301,6 +301,7 @@ namespace RalbeFen
                             }).ToList();
                         }
                         this.classList = values;
+                        _viewModel.SummaryData(classList, FormulaEle);
                         // Setting ItemsSource to null first makes the grid rebind even when the
                         // new list is the same reference as before.
                         dynamicReport.dgReport.ItemsSource = null;
