@@ -503,6 +503,7 @@ namespace RalbeFen
                 newItem._studentMstData.WebLoginInfoData.LoginName = _viewModel._studentMstData.WebLoginInfoData.LoginName;
                 newItem._studentMstData.WebLoginInfoData.LoginPassword = _viewModel._studentMstData.WebLoginInfoData.LoginPassword;
                 newItem._studentMstData.ImagePath = _viewModel._studentMstData.ImagePath;
+                newItem._studentMstData.FatherImagePath = _viewModel._studentMstData.FatherImagePath;
                 newItem._studentMstData.SignaturePath = _viewModel._studentMstData.SignaturePath;
                 if(addedCommonInfo)
                 {

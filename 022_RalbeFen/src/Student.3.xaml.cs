@@ -50,6 +50,7 @@ namespace RalbeFen
                     item._studentMstData.WebLoginInfoData.LoginName = _viewModel._studentMstData.WebLoginInfoData.LoginName;
                     item._studentMstData.WebLoginInfoData.LoginPassword = _viewModel._studentMstData.WebLoginInfoData.LoginPassword;
                     item._studentMstData.ImagePath = _viewModel._studentMstData.ImagePath;
+                    item._studentMstData.FatherImagePath = _viewModel._studentMstData.FatherImagePath;
                     item._studentMstData.SignaturePath = _viewModel._studentMstData.SignaturePath;
                     // The three lists are cleared first and then refilled from the view model
                     // below, so the item ends up holding only the rows entered in the form.
