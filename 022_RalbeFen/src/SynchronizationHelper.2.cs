@@ -196,7 +196,7 @@ namespace RalbeFen
                         // query returns nothing, the result is an empty "Data" element, never
                         // null. All downloaded masters are then inserted as they are.
                         var existedMstDataXEle = GetMasterDataValidationBeforeSync(mstDataXEle);
-                        var maxEntityIds = GetMaxEntityIdsData();
+                        var maxEntityIds = GetMaxEntityIdsDataFromClientDB();
 
                         if (existedMstDataXEle != null)
                         {
@@ -533,7 +533,7 @@ namespace RalbeFen
                     {
                         var dataXEle1 = new XElement("Mst");
                         dataXEle1.Add(item);
-                        dch.GetResultFromDataBaseForSyncForClient(SPName.SP_GetValuesForUploadSync.ToString(), item, TransType.U_UpdateUpdatedMasterData.ToString());
+                        dch.GetResultFromDataBaseForSyncForClient(SPName.SP_GetValuesForUploadSync.ToString(), dataXEle1, TransType.U_UpdateUpdatedMasterData.ToString());
                     }
                     // The updated-master mark is set from the source maximum only after all
                     // updates are applied.
