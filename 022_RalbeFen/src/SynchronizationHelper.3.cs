@@ -449,9 +449,9 @@ namespace RalbeFen
             {
                 SyncErrorLog(trackerName, 1);
                 XElement upldVouXele = new XElement("Data");
-                // Each pass fetches the next pending batch from the client; the loop ends only
-                // when the client returns an empty string or a root with no child elements, so a
-                // batch whose sync flag is never updated is fetched again on the next pass.
+                // Each pass fetches the next pending batch from the client; the loop ends when
+                // the client returns an empty string or a root with no child elements, or when a
+                // batch cannot be validated or uploaded.
                 while (true)
                 {
                     string result = dch.GetResultFromDataBaseForSyncForClient(SPName.GetResultFromDataBaseForSyncForClient.ToString(), upldVouXele, TransType.GetUserDataForUploadFromClient.ToString());
@@ -461,9 +461,10 @@ namespace RalbeFen
                         if (verifyUploadXele != null && verifyUploadXele.HasElements)
                         {
                             XElement verifyResultMainXele = GetVoucherDataValidationInMainServerBeforeSync(verifyUploadXele);
-                            // A null validation result skips the upload and flag updates for this
-                            // pass, yet the loop still continues and asks the client for data
-                            // again.
+                            // A null validation result ends the loop without uploading or
+                            // flagging this batch.
+                            if (verifyResultMainXele == null)
+                                break;
                             if (verifyResultMainXele != null)
                             {
                                 string result1 = string.Empty;
@@ -534,6 +535,8 @@ namespace RalbeFen
                                         dch.GetResultFromDataBaseForSyncForClient(SPName.GetResultFromDataBaseForSyncForClient.ToString(), upldVouMainXele, TransType.UpdateSynFlag.ToString());
                                     }
                                 }
+                                if (!bExist && verifyResultMainXele.Elements("VoucherData").Count() == 0)
+                                    break;
                                 // This runs after either branch and relies on result1 and bExist
                                 // from whichever branch ran; an empty result1 skips all flag
                                 // updates.
@@ -636,11 +639,15 @@ namespace RalbeFen
                              result = dch.GetResultFromDataBaseForSync(SPName.GetResultFromDataBaseForSyncForClient.ToString(), verifyUploadXele, TransType.VerifyEditedUserDataInMainServer.ToString());
                              // Only an empty verification result lets the barcode movements be
                              // sent and the client flag be set; otherwise the batch is not flagged
-                             // and is fetched again on the next pass.
+                             // and the loop ends.
                              if (string.IsNullOrEmpty(result))
                              {
                                  UpdateUniqueProductBarcodeEditedDataToServer(verifyUploadXele);
                                  dch.GetResultFromDataBaseForSyncForClient(SPName.GetResultFromDataBaseForSyncForClient.ToString(), verifyUploadXele, TransType.UpdateEditedSynFlag.ToString());
+                             }
+                             else
+                             {
+                                 break;
                              }
                          }
                          else
