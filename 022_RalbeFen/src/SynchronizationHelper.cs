@@ -642,6 +642,14 @@ namespace RalbeFen
                                 break;
                             }
                         }
+                        else
+                        {
+                            break;
+                        }
+                    }
+                    else
+                    {
+                        break;
                     }
 
                     //Getting Transcation Max Tran Ids of all the linked tables to reset the max tran id value for the next download iteration.
@@ -763,6 +771,10 @@ namespace RalbeFen
 
                             break;
                         }
+                    }
+                    else
+                    {
+                        break;
                     }
 
                     //Getting Transcation Max Tran Ids of all the linked tables to reset the count as max tran id value for the next download iteration.
