@@ -206,6 +206,8 @@ namespace RalbeFen
                     XElement xEle = XElement.Parse(Result);
                     foreach (XElement xeleT in xEle.Elements())
                     {
+                        try
+                        {
                         if (xeleT.Attribute("Pending") != null && xeleT.Attribute("PendingValue") != null)
                         {
                             // Only Pending values 0, 1 and 2 produce a tile and a count; any other
@@ -226,6 +228,10 @@ namespace RalbeFen
                                 GetButtonsCommonData(xeleT, xEle);
                                 billedCount = billedCount + 1;
                             }
+                        }
+                        }
+                        catch
+                        {
                         }
                     }
                 }
@@ -298,11 +304,11 @@ namespace RalbeFen
                 List<XElement> xeleList = XEle.Elements().ToList();
                 if (xeleList != null && xeleList.Count > 0)
                 {
-                    // Every row in the whole result must carry TableName and SplitId here, or the
-                    // lookup throws and the caller's catch stops building the remaining tiles.
+                    // Rows without TableName or SplitId are ignored in this lookup; a malformed
+                    // SplitId throws, and the caller then skips only this tile.
                     // More than one row with this table name and split id marks the free table as
                     // split, and its tile is then not shown.
-                    xeleL = xeleList.Where(x => x.Attribute("TableName").Value.Equals(tb.Text) && Convert.ToInt32(x.Attribute("SplitId").Value).Equals(splitId)).ToList();
+                    xeleL = xeleList.Where(x => x.Attribute("TableName") != null && x.Attribute("SplitId") != null && x.Attribute("TableName").Value.Equals(tb.Text) && Convert.ToInt32(x.Attribute("SplitId").Value).Equals(splitId)).ToList();
                 }
                 if (xeleL != null && xeleL.Count > 1)
                 {
@@ -553,10 +559,10 @@ namespace RalbeFen
                 fmdata.Tag = cbtn.ButtonMstType;
             }
             // When no rights row has both MenuItemId and CanView, opening is allowed without a
-            // check. Otherwise bill collection opens only if the Bill row has CanView "1".
+            // check. Otherwise bill collection opens only if the Bill Collection row has CanView "1".
             List<XElement> xEList = assignUserRightsList.Where(x => x.Attribute("MenuItemId") != null && x.Attribute("CanView") != null).ToList();
             List<XElement> xEleBill = assignUserRightsList.Where(x =>
-                (x.Attribute("MenuItemId") != null && x.Attribute("CanView") != null && Convert.ToInt32(x.Attribute("MenuItemId").Value).Equals(Convert.ToInt32(MenuItemId.Bill))) ? x.Attribute("CanView").Value.Equals("1") : false).ToList();
+                (x.Attribute("MenuItemId") != null && x.Attribute("CanView") != null && Convert.ToInt32(x.Attribute("MenuItemId").Value).Equals(Convert.ToInt32(MenuItemId.BillCollection))) ? x.Attribute("CanView").Value.Equals("1") : false).ToList();
 
             if (xEList != null && xEList.Count.Equals(0))
                 ch.GenerateStatementOfRequiredTransaction(MenuItemId.BillCollection, fmdata);
