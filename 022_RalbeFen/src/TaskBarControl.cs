@@ -266,8 +266,8 @@ namespace RalbeFen
         }
 
         /// <summary>
-        /// Both transaction constructors subscribe this handler, but it always passes
-        /// transactionContentCtrl. For a tile built from ITransactionPanelNew, that field is null.
+        /// Both transaction constructors subscribe this handler. It passes transactionContentCtrl,
+        /// or transactionContentNewCtrl for a tile built from ITransactionPanelNew.
         /// </summary>
         private  void TaskBarControl_Transaction_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
@@ -275,7 +275,7 @@ namespace RalbeFen
             this.MouseLeftButtonDown -= new MouseButtonEventHandler(TaskBarControl_Transaction_MouseLeftButtonDown);
 
             if (MaximizedClicked != null)
-                MaximizedClicked(transactionContentCtrl, e);
+                MaximizedClicked((object)transactionContentCtrl ?? transactionContentNewCtrl, e);
 
             ((Panel)this.Parent).Children.Remove(this);
         }
