@@ -2549,7 +2549,10 @@ namespace RalbeFen
                 // The path goes to the row holding the current cell, which is expected to be the
                 // row whose Attach button was clicked.
                 StudentAdmissionRequiredDocumentsBodyData data = dgRequiredDocumentsBody.CurrentCell.Item as StudentAdmissionRequiredDocumentsBodyData;
-                data.ImagePath = op.FileName;
+                if (data != null)
+                {
+                    data.ImagePath = op.FileName;
+                }
             }
         }
 
