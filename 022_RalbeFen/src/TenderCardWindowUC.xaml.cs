@@ -124,16 +124,16 @@ namespace RalbeFen
         }
         private void GetExchangeRateData()
         {
-            // ExchangeRateType is dereferenced without a null check here, and ClearHeaderData sets
-            // it to null before resetting Currency, so the order of those two assignments matters.
-            if (!ReferenceEquals(_cardWindowData.Currency,null) && _cardWindowData.Currency.Id>0)
+            // ClearHeaderData sets ExchangeRateType to null before resetting Currency, so the rate
+            // is only looked up when a rate type is present.
+            if (!ReferenceEquals(_cardWindowData.Currency,null) && _cardWindowData.Currency.Id>0 && !ReferenceEquals(_cardWindowData.ExchangeRateType, null))
             {
                 _cardWindowData.ExchangeRate = GetExchangeRate(_cardWindowData.Currency.Id, _cardWindowData.ExchangeRateType.Id, _cardWindowData.Date);
             }
             else
             {
-                // With no usable currency the rate falls back to 1, meaning amounts are taken one
-                // to one.
+                // With no usable currency or rate type the rate falls back to 1, meaning amounts
+                // are taken one to one.
                 _cardWindowData.ExchangeRate =decimal.One;
             }
         }
