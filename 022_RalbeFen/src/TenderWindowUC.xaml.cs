@@ -34,6 +34,7 @@ namespace RalbeFen
 
         CustomWindow cwin1;
         LoyalityPointsUC uc1;
+        LoyalityPointsUC _acceptedRedemption;
 
         private ConfigurationHelper ch = new ConfigurationHelper();
         private DataConnHelper dch = new DataConnHelper();
@@ -210,9 +211,8 @@ namespace RalbeFen
                         {
                             if (uc1._pointsRedemptionData.RedimPoints <= _viewModel._KOTBillCollectionSummaryData.AvailableLoyalityPoints)
                             {
-                                _viewModel._KOTBillCollectionSummaryData.RedimLoyalityPoints = uc1._pointsRedemptionData.RedimPoints;
-                                _viewModel._KOTBillCollectionSummaryData.RedimValue = uc1._pointsRedemptionData.TotalValue;
-                                _tenderData.RedimValue = _viewModel._KOTBillCollectionSummaryData.RedimValue;
+                                _acceptedRedemption = uc1;
+                                _tenderData.RedimValue = uc1._pointsRedemptionData.TotalValue;
                                 // After a redemption, the remaining bill is put entirely on cash
                                 // and card is cleared. With a bill of 1000 and a redemption of
                                 // 150, cash becomes 850 and card 0.
@@ -279,9 +279,9 @@ namespace RalbeFen
         }
         private void CalcCashAndCard()
         {
-            // This takes both amounts from the summary rather than _tenderData, and any cash or
-            // card already entered is discarded.
-            _tenderData.Cash = _viewModel._KOTBillCollectionSummaryData.BillValue - _viewModel._KOTBillCollectionSummaryData.RedimValue;
+            // This takes the bill value from the summary and the redemption from _tenderData, and
+            // any cash or card already entered is discarded.
+            _tenderData.Cash = _viewModel._KOTBillCollectionSummaryData.BillValue - _tenderData.RedimValue;
             _tenderData.Card = 0;
         }
         private void AssignTenderWindowValues()
@@ -379,6 +379,8 @@ namespace RalbeFen
         private void UpdateFinalTenderWindow()
         {
             _viewModel._KOTBillCollectionSummaryData.RedimValue = _tenderData.RedimValue;
+            if (_acceptedRedemption != null)
+                _viewModel._KOTBillCollectionSummaryData.RedimLoyalityPoints = _acceptedRedemption._pointsRedemptionData.RedimPoints;
             _viewModel._KOTBillCollectionSummaryData.Cheque = _tenderData.Cheque;
             _viewModel._KOTBillCollectionSummaryData.Refund = _tenderData.Refund;
             _viewModel._KOTBillCollectionSummaryData.Cash = _tenderData.Cash;
