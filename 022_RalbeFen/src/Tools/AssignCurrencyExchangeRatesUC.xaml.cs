@@ -266,7 +266,10 @@ namespace RalbeFen.Tools
                 AssignExchangeRatesData expenseEntryData = dgBody.CurrentCell.Item as AssignExchangeRatesData;
                 if (msh.MessageBox(MessageType.Information, "Are you sure, want to delete the Row?", "Yes", "No"))
                 {
+                    bool isLastRow = _bodyDataSource.IndexOf(expenseEntryData) == _bodyDataSource.Count - 1;
                     _bodyDataSource.Remove(expenseEntryData);
+                    if (isLastRow)
+                        _bodyDataSource.Add(new AssignExchangeRatesData());
                     DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _bodyDataSource.Count);
                     msh.MessageBox(MessageType.Information, "Row deleted successfully.");
                 }
