@@ -136,6 +136,10 @@ namespace RalbeFen.Tools
                     if (imagePath.ToString().Contains("\\"))
                     {
                         bytes = GetImageArray(imagePath.ToString());
+                        if (bytes == null)
+                        {
+                            throw new IOException("Unable to read file " + imagePath.ToString());
+                        }
                         // BitConverter gives "41-42"; removing the dashes yields "4142", two
                         // upper-case hex digits per byte.
                         picResult = BitConverter.ToString(bytes).Replace("-", "");
@@ -180,7 +184,16 @@ namespace RalbeFen.Tools
                     {
                         if (NameValidation())
                         {
-                            XElement resultRowbyRow = GetBarcodeConfigDataXElementRowWise();
+                            XElement resultRowbyRow;
+                            try
+                            {
+                                resultRowbyRow = GetBarcodeConfigDataXElementRowWise();
+                            }
+                            catch (IOException ex)
+                            {
+                                msh.MessageBox(MessageType.Error, ex.Message);
+                                return;
+                            }
                             string resultSave = dch.GetResultFromDataBase(SPName.spInsertBarcodeConfiguration.ToString(), resultRowbyRow, TransType.BarcodeConfiguration.ToString());
                             // An empty result is read as success; any other text is ignored with
                             // no message, and the screen is refreshed either way.
@@ -394,11 +407,16 @@ namespace RalbeFen.Tools
                 BarcodeConfigurationData _data = this.dgBody.CurrentCell.Item as BarcodeConfigurationData;
                 if (_data != null)
                 {
-                    // The trailing blank row can be deleted too; after that, nothing adds a blank
-                    // row until a row edit ends or Clear is used.
+                    // The trailing blank row can be deleted too; a fresh blank row then takes its
+                    // place at the end.
                     if (msh.MessageBox(MessageType.Success, "Are you sure, want to delete the Row?", true))
                     {
+                        bool wasLastRow = this._bodyDataSource.IndexOf(_data) == this._bodyDataSource.Count - 1;
                         this._bodyDataSource.Remove(_data);
+                        if (wasLastRow)
+                        {
+                            this._bodyDataSource.Add(new BarcodeConfigurationData());
+                        }
                         DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(this.dgBody, this._bodyDataSource.Count);
                         msh.MessageBox(MessageType.Success, "Row deleted successfully");
                     }
