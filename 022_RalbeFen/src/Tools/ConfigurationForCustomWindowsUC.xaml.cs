@@ -142,9 +142,7 @@ namespace RalbeFen.Tools
             TabList.Add("Product Size Details of Garments");
             TabList.Add("SM Search Panel");
             TabList.Add("SM Duplicate Barcode Popup Window");
-            // This entry ends with a dash, while the case in GetUserControl has no dash. Picking
-            // it builds no specific window.
-            TabList.Add("Available Barcode Popup Window-");
+            TabList.Add("Available Barcode Popup Window");
             TabList.Add("Stock Search Report");
             TabList.Add("Accounting POS Exchange");
             TabList.Add("SM POS Tender Window");
