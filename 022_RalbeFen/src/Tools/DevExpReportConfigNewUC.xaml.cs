@@ -649,7 +649,7 @@ namespace RalbeFen.Tools
         private ObservableCollection<DevExpReportConfigurationData> DataGridLayoutSavingProcess(DataGrid dg)
         {
             list = new ObservableCollection<DevExpReportConfigurationData>();
-            foreach (EntryDataGridTextColumn c in dg.Columns)
+            foreach (EntryDataGridTextColumn c in dg.Columns.OfType<EntryDataGridTextColumn>())
             {
                 if (c.Width != 0)
                 {
