@@ -577,12 +577,12 @@ namespace GarlaRex.ControlFactory
                                 totalXEleCount = xele.Element("ReportData").Elements().Count();
                             }
                             List<DataGridColumn> dgList = GetReportDataGridColumnsList();
-                            // When the saved rows equal the number of grid columns, they are bound
-                            // as stored. Otherwise they are merged with the grid columns so that
-                            // columns added since are included.
+                            // The saved rows are merged with the grid columns, so that their
+                            // numeric, key and value flags are applied and columns added since are
+                            // included.
                             if (dgList.Count == totalXEleCount)
                             {
-                                dgConfiguration.ItemsSource = GetReportDataGridConfigValues(xele);
+                                dgConfiguration.ItemsSource = SetTheRetrivedXElementData(xele, dgList);
                             }
                             else
                             {
@@ -656,7 +656,7 @@ namespace GarlaRex.ControlFactory
                     {
                         DevExpReportConfigurationData data = GetReportConfigurationData(childXEle);
 
-                        var dgCols = list.Where(x => x.Header.Equals(data.ColumnName)).ToList();
+                        var dgCols = list.Where(x => x.Header != null && x.Header.Equals(data.ColumnName)).ToList();
                         if (dgCols != null && dgCols.Count > 0)
                         {
                             foreach (EntryDataGridTextColumn textColumn in dgCols)

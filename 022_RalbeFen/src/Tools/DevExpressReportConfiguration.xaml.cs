@@ -100,14 +100,15 @@ namespace RalbeFen.Tools
                             }
                             List<DataGridColumn> originalcolList = GetReportDataGridColumnsList();
                             // Equal counts are taken to mean the stored rows still line up
-                            // one-to-one with the report's grid columns, so they are bound as
-                            // stored. Any difference, for example 12 stored rows against 13 grid
+                            // one-to-one with the report's grid columns; they still go through the
+                            // merge so their numeric, key and value flags are applied. Any
+                            // difference, for example 12 stored rows against 13 grid
                             // columns, goes through the merge so that new or renamed columns still
                             // get a row.
                             if (originalcolList.Count == count)
                             {
                                 // no column names changed.
-                                dgConfiguration.ItemsSource = GetReportDataGridConfigValues(xele);
+                                dgConfiguration.ItemsSource = SetTheRetrivedXElementData(xele, originalcolList);
                             }
                             else
                             {
@@ -180,7 +181,7 @@ namespace RalbeFen.Tools
                         // A stored row is linked to a grid column by header text. It is only
                         // marked numeric when the BindingMember also matches, so a reused caption
                         // on a different field does not carry the flag.
-                        List<DataGridColumn> res = list.Where(x => x.Header.Equals(data.ColumnName)).ToList();
+                        List<DataGridColumn> res = list.Where(x => x.Header != null && x.Header.Equals(data.ColumnName)).ToList();
                         if(res!=null && res.Count>0)
                         {
                             foreach (EntryDataGridTextColumn dgtc in res)
