@@ -565,7 +565,7 @@ namespace RalbeFen.Tools
                 // at run time, so it must carry a default; when the drop-down still has nothing
                 // selected, the selection is reset and the user is told to clear one of those
                 // flags.
-                if (data.IsRequired && (data.IsHidden || data.IsReadOnly) && (sender as ComboBox).SelectedIndex == -1)
+                if (data != null && data.IsRequired && (data.IsHidden || data.IsReadOnly) && (sender as ComboBox).SelectedIndex == -1)
                 {
                     (sender as ComboBox).SelectedIndex = index;
                     msh.MessageBox(MessageType.Information, "Please Uncheck Required or Hidden / Read Only.");
