@@ -200,7 +200,7 @@ namespace RalbeFen.Tools
                         DevExpReportConfigurationData data = GetReportConfigurationData(xele);
                         // A saved row is tied to a live column by header text, and its numeric
                         // flag needs the binding member to match as well.
-                        List<DataGridColumn> existingControl = list.Where(x => x.Header.Equals(data.ColumnName)).ToList();
+                        List<DataGridColumn> existingControl = list.Where(x => x.Header != null && x.Header.Equals(data.ColumnName)).ToList();
                         if (existingControl != null && existingControl.Count > 0)
                         {
                             foreach (EntryDataGridTextColumn gridColumn in existingControl)
