@@ -731,6 +731,11 @@ namespace RalbeFen.Tools
                                     {
                                         if (countRemove.Count > 0)
                                         {
+                                            // A group holding a single operand keeps that operand in place for the enclosing group.
+                                            if (removeData.Count == 3)
+                                            {
+                                                countRemove.RemoveAt(1);
+                                            }
                                             countRemove.Reverse();
                                             foreach (int data in countRemove)
                                             {
