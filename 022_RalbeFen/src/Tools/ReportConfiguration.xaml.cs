@@ -743,10 +743,9 @@ namespace RalbeFen.Tools
         {
             if (!string.IsNullOrEmpty(e.Text))
             {
-                // Convert.ToChar throws when the input is more than one character, for example
-                // composed input.
-                char key = Convert.ToChar(e.Text);
-                if (char.IsDigit(key) || char.IsLetter(key) || e.Text == "." || e.Text == "(" || e.Text == ")" || e.Text == "*" || e.Text == "-" || e.Text == "+" || e.Text == "/")
+                // Every character is checked, since the input can hold more than one character,
+                // for example composed input.
+                if (e.Text.All(key => char.IsDigit(key) || char.IsLetter(key) || key == '.' || key == '(' || key == ')' || key == '*' || key == '-' || key == '+' || key == '/'))
                 {
                     e.Handled = false;
                 }
