@@ -75,9 +75,9 @@ namespace RalbeFen.Tools
 
             AssignBodyDataSource(bodyDataXEleList);
 
-            // Total stays disabled until a type with Id > 0 is chosen. Once enabled, nothing
+            // Total stays disabled until a type with Id > 0 is loaded or chosen. Once enabled, nothing
             // disables it again.
-            chklTotal.IsEnabled = false;
+            chklTotal.IsEnabled = _headerData.BndMemDataType != null && _headerData.BndMemDataType.Id > 0;
 
             // The handler is attached after the saved data is loaded.
             comboColumnType.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(comboColumnType_SelectionChanged);
