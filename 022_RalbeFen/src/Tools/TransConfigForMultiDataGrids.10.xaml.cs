@@ -107,7 +107,8 @@ namespace RalbeFen.Tools
                                     {
                                         foreach (var headerSelAccountGroup in selectedrow.HeaderSelectedAccountGroupsList)
                                         {
-                                            checkedGroupList.Add(headerSelAccountGroup.Id);
+                                            if (!checkedGroupList.Contains(headerSelAccountGroup.Id))
+                                                checkedGroupList.Add(headerSelAccountGroup.Id);
                                         }
 
                                         // Each TypeId picks a group set loaded with ACLOVbased. If
@@ -303,7 +304,8 @@ namespace RalbeFen.Tools
                             foreach (CommonMstData cmdata in result)
                             {
                                 SectionSelectionCommonMstData accountGroups = new SectionSelectionCommonMstData(cmdata.Id, cmdata.Name);
-                                masterData.HeaderAccountGroupsList.Add(accountGroups);
+                                if (!masterData.HeaderAccountGroupsList.Any(x => x.Id.Equals(cmdata.Id)))
+                                    masterData.HeaderAccountGroupsList.Add(accountGroups);
                             }
                         }
                         comboBox.ItemsSource = masterData.HeaderAccountGroupsList;
@@ -325,7 +327,8 @@ namespace RalbeFen.Tools
                             foreach (CommonMstData cmdata in result)
                             {
                                 SectionSelectionCommonMstData accountGroups = new SectionSelectionCommonMstData(cmdata.Id, cmdata.Name);
-                                masterData.HeaderAccountGroupsList.Add(accountGroups);
+                                if (!masterData.HeaderAccountGroupsList.Any(x => x.Id.Equals(cmdata.Id)))
+                                    masterData.HeaderAccountGroupsList.Add(accountGroups);
                             }
                         }
                         comboBox.ItemsSource = masterData.HeaderAccountGroupsList;
@@ -345,7 +348,8 @@ namespace RalbeFen.Tools
                             foreach (CommonMstData cmdata in result)
                             {
                                 SectionSelectionCommonMstData accountGroups = new SectionSelectionCommonMstData(cmdata.Id, cmdata.Name);
-                                masterData.HeaderAccountGroupsList.Add(accountGroups);
+                                if (!masterData.HeaderAccountGroupsList.Any(x => x.Id.Equals(cmdata.Id)))
+                                    masterData.HeaderAccountGroupsList.Add(accountGroups);
                             }
                         }
                         comboBox.ItemsSource = masterData.HeaderAccountGroupsList;
@@ -354,7 +358,7 @@ namespace RalbeFen.Tools
                 }
                 // A required field may not be hidden or read-only with no group chosen. The index
                 // captured on MouseEnter is restored and the user is told to change the flags.
-                if (masterData.IsRequired && (masterData.IsHidden || masterData.IsReadOnly))
+                if (masterData != null && masterData.IsRequired && (masterData.IsHidden || masterData.IsReadOnly))
                 {
                     if ((sender as ComboBox).SelectedIndex == -1)
                     {
@@ -553,9 +557,9 @@ namespace RalbeFen.Tools
             if (checkBox != null)
             {
                 SectionSelectionCommonMstData bodyData = checkBox.DataContext as SectionSelectionCommonMstData;
-                // List.Remove drops only the first matching id. With [5, 5, 8], one uncheck of 5
-                // leaves [5, 8], and group 5 still filters the masters.
-                checkedGroupList.Remove(bodyData.Id);
+                // RemoveAll drops every matching id. With [5, 5, 8], one uncheck of 5 leaves [8],
+                // and group 5 no longer filters the masters.
+                checkedGroupList.RemoveAll(x => x == bodyData.Id);
 
                 List<long> distinctGroupIdsList = checkedGroupList.Distinct().ToList();
                 if (distinctGroupIdsList != null && distinctGroupIdsList.Count > 0)
