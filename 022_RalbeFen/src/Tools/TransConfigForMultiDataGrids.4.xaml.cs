@@ -482,9 +482,9 @@ namespace RalbeFen.Tools
                 }
             }
 
-            // Live columns are compared by their Text, but a new row takes its name from the
-            // Header. Columns without a header get no row.
-            IEnumerable<ControlFactory.DevExpGridTextColumn> remainingList = list.Where(colName => !existingList.Contains(colName.Text));
+            // Live columns are compared by their Header, which a new row also takes as its name.
+            // Columns without a header get no row.
+            IEnumerable<ControlFactory.DevExpGridTextColumn> remainingList = list.Where(colName => !existingList.Contains(Convert.ToString(colName.Header)));
             foreach (ControlFactory.DevExpGridTextColumn cb in remainingList)
             {
                 if (cb != null)
