@@ -432,7 +432,7 @@ namespace GarlaRex.ControlFactory
         #region TextBox Events
         /// <summary>
         /// Applies the same required-versus-hidden/read-only rule to free-text defaults. On failure
-        /// it restores the text captured on mouse enter.
+        /// it restores the text captured on mouse enter or focus.
         /// </summary>
         private void newtxtConfig_LostFocus(object sender, RoutedEventArgs e)
         {
@@ -462,8 +462,7 @@ namespace GarlaRex.ControlFactory
                             }
                         }
                         // The text is rolled back to defaultString, the value captured by
-                        // newtxtConfig_MouseEnter. The two handlers rely on mouse entry happening
-                        // before focus is lost.
+                        // newtxtConfig_MouseEnter or newtxtConfig_GotFocus.
                         if (string.IsNullOrEmpty(value))
                         {
                             (sender as CustomTextBox).Text = defaultString;
@@ -475,11 +474,15 @@ namespace GarlaRex.ControlFactory
         }
 
         /// <summary>
-        /// Records the box's text before editing so newtxtConfig_LostFocus can restore it. A
-        /// keyboard-only edit never passes through here, so defaultString keeps whatever was
-        /// captured last.
+        /// Records the box's text before editing so newtxtConfig_LostFocus can restore it;
+        /// newtxtConfig_GotFocus does the same for a keyboard-only edit.
         /// </summary>
         private void newtxtConfig_MouseEnter(object sender, MouseEventArgs e)
+        {
+            defaultString = (sender as CustomTextBox).Text;
+        }
+
+        private void newtxtConfig_GotFocus(object sender, RoutedEventArgs e)
         {
             defaultString = (sender as CustomTextBox).Text;
         }

@@ -396,7 +396,7 @@ namespace RalbeFen.Tools
 
         /// <summary>
         /// When a required field is also hidden or read-only and its default value is cleared, the
-        /// text is put back to the value captured on mouse enter, and the user is told.
+        /// text is put back to the value captured on mouse enter or focus, and the user is told.
         /// </summary>
         private void newtxtConfig_LostFocus(object sender, RoutedEventArgs e)
         {
@@ -441,6 +441,11 @@ namespace RalbeFen.Tools
         {
             defaultString = (sender as CustomTextBox).Text;
         }
+
+        private void newtxtConfig_GotFocus(object sender, RoutedEventArgs e)
+        {
+            defaultString = (sender as CustomTextBox).Text;
+        }
         #endregion
 
         #region "ComboBox For DataGrid"
@@ -461,6 +466,7 @@ namespace RalbeFen.Tools
                     // so both must share that parent in the cell template.
                     txtbox = sp.FindName("newtxtConfig") as CustomTextBox;
                     txtbox.LostFocus += txtbox_LostFocus;
+                    txtbox.GotFocus += newtxtConfig_GotFocus;
                     TransactionConfigurationBodyData _ScrId = cb.DataContext as TransactionConfigurationBodyData;
                     if (_ScrId != null)
                     {
