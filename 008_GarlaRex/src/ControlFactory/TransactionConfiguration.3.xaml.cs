@@ -419,7 +419,7 @@ namespace GarlaRex.ControlFactory
                 // A required field that is hidden or read-only must have a default, or the form
                 // could never be filled. If nothing is selected, the selection goes back to the
                 // stored index and a warning is shown.
-                if (tolerance.IsRequired && (tolerance.IsHidden || tolerance.IsReadOnly) && (sender as ComboBox).SelectedIndex == -1)
+                if (tolerance != null && tolerance.IsRequired && (tolerance.IsHidden || tolerance.IsReadOnly) && (sender as ComboBox).SelectedIndex == -1)
                 {
                     (sender as ComboBox).SelectedIndex = index;
                     msh.MessageBox(MessageType.Warning, "Please Uncheck Required or Hidden / Read Only.");

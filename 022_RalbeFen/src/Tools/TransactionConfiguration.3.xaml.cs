@@ -457,7 +457,7 @@ namespace RalbeFen.Tools
                 // or read-only and nothing is selected, the selection goes back to the index kept
                 // in the index field, so the row never saves without a default. The message tells
                 // the user to clear either Required or Hidden/Read Only instead.
-                if (selectedItem.IsRequired && (selectedItem.IsHidden || selectedItem.IsReadOnly) && (sender as ComboBox).SelectedIndex == -1)
+                if (selectedItem != null && selectedItem.IsRequired && (selectedItem.IsHidden || selectedItem.IsReadOnly) && (sender as ComboBox).SelectedIndex == -1)
                 {
                     (sender as ComboBox).SelectedIndex = index;
                     msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Please Uncheck Required or Hidden / Read Only.");
