@@ -60,9 +60,8 @@ namespace RalbeFen.Tools
 
             Grid headerGrid2 = selectedUC.FindName("headerGrid2") as Grid;
 
-            // headerGrid2 is scanned only when headerGrid gave at least one configurable label. If
-            // headerGrid2 is the only grid with labels, the list stays empty.
-            if (headerGrid2 != null && lblList.Count > 0)
+            // headerGrid2 is scanned after headerGrid, and its labels continue the same list.
+            if (headerGrid2 != null)
             {
                 GetHeaderDataForCustomLabelList(headerGrid2, lblList);
             }
@@ -364,10 +363,8 @@ namespace RalbeFen.Tools
                         if (!string.IsNullOrEmpty(dxee.Attribute("DefaultValue").Value))
                         {
                             // These types keep a master id, resolved through a database lookup.
-                            // This list has no ShoppingCart, unlike the merge method below, so
-                            // saved ShoppingCart defaults are looked up in the session list
-                            // instead.
-                            if (new MstTypeGroup().AccountsGroup.Contains(headerData.TypeId) || headerData.TypeId == Convert.ToInt32(MstTypeId.PrefixSuffix_CreditTerms_ID) || headerData.TypeId == (int)MstTypeIdEditable.MasterTypeIDField || headerData.TypeId == (int)MstTypeIdEditable.DefaultTranBranch || headerData.TypeId == (int)MstTypeIdEditable.ProductAvailabilityDays)
+                            // This list matches the one in the merge method below.
+                            if (new MstTypeGroup().AccountsGroup.Contains(headerData.TypeId) || headerData.TypeId == Convert.ToInt32(MstTypeId.PrefixSuffix_CreditTerms_ID) || headerData.TypeId == (int)MstTypeIdEditable.MasterTypeIDField || headerData.TypeId == (int)MstTypeIdEditable.DefaultTranBranch || headerData.TypeId == (int)MstTypeIdEditable.ProductAvailabilityDays || headerData.TypeId == (int)MstTypeIdEditable.ShoppingCart)
                             {
                                 headerData.CommonMst = lh.GetMasterDataFromDataBaseUsingMstId(dxee.Attribute("DefaultValue").Value);
                             }
