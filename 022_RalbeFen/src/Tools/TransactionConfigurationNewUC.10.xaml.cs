@@ -165,7 +165,7 @@ namespace RalbeFen.Tools
 
                                         // The list is cleared before it is refilled, so loading
                                         // the row again does not duplicate choices. The LostFocus
-                                        // handler below adds without clearing.
+                                        // handler below also clears before adding.
                                         data.HeaderAccountGroupsList.Clear();
                                         foreach (var cmdata in groupTypelist)
                                         {
@@ -306,14 +306,14 @@ namespace RalbeFen.Tools
                     if (data.TypeId == Convert.ToInt32(MstTypeId.CashAccountsGroup))
                     {
                         var dummyList = new List<CommonMstData>();
-                        // An existing group is kept as the only entry. Otherwise the top 50 cash
-                        // account groups are appended to the header list without clearing it
-                        // first.
+                        // An existing group is kept as the only entry. Otherwise the header list
+                        // is cleared and refilled with the top 50 cash account groups.
                         if (data.GroupMst.Id > 0)
                             dummyList.Add(data.GroupMst);
                         else
                         {
                             dummyList = lh.GetTop50MastersFromDataBase(new MstTypeGroup().CashAccountsGroup, MasterType.DataGrids);
+                            data.HeaderAccountGroupsList.Clear();
                             foreach (var cmdata in dummyList)
                             {
                                 var grpData = new SectionSelectionCommonMstData(cmdata.Id, cmdata.Name);
@@ -334,6 +334,7 @@ namespace RalbeFen.Tools
                         else
                         {
                             dummyList = lh.GetTop50MastersFromDataBase(new MstTypeGroup().PartiesGroup, MasterType.DataGrids);
+                            data.HeaderAccountGroupsList.Clear();
                             foreach (var cmdata in dummyList)
                             {
                                 var grpData = new SectionSelectionCommonMstData(cmdata.Id, cmdata.Name);
@@ -352,6 +353,7 @@ namespace RalbeFen.Tools
                         else
                         {
                             dummyList = lh.GetTop50MastersFromDataBase(new MstTypeGroup().IncomesAccountsGroup, MasterType.DataGrids);
+                            data.HeaderAccountGroupsList.Clear();
                             foreach (var cmdata in dummyList)
                             {
                                 var grpData = new SectionSelectionCommonMstData(cmdata.Id, cmdata.Name);
@@ -450,9 +452,12 @@ namespace RalbeFen.Tools
                         data.CommonMstList = allMastersList;
                     }
                 }
-                // For row types other than cash accounts, allMastersList is not refreshed here.
-                // The Default Value combo below then receives whatever list was left from the
-                // previous call.
+                else
+                {
+                    allMastersList = data.CommonMstList;
+                }
+                // For row types other than cash accounts, the Default Value combo below receives
+                // the row's own CommonMstList.
                 int i = screenConfigHeaderDataSource.IndexOf(data);
                 var row = (DataGridRow)dgHeaderConfig.ItemContainerGenerator.ContainerFromIndex(i);
                 // A virtualized grid may not have created the row yet. Forcing layout and
