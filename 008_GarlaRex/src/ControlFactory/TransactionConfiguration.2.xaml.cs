@@ -212,7 +212,7 @@ namespace GarlaRex.ControlFactory
                   lstCommonMstData.Add(sd.CommonMst);
 
                 comboBox.ItemsSource = lstCommonMstData;
-                sd.CommonMstList.AddRange(lstCommonMstData);
+                sd.CommonMstList = lstCommonMstData;
 
                 // For these configuration types the chosen master is fixed and cannot be changed.
                 if (sd.ConfigTypeId == Convert.ToInt32(LandevelEnums.TransactionConfigType.Caption) || sd.ConfigTypeId == Convert.ToInt32(LandevelEnums.TransactionConfigType.UserRole) || sd.ConfigTypeId == Convert.ToInt32(LandevelEnums.TransactionConfigType.CA_SalesmanCaption) || sd.ConfigTypeId == Convert.ToInt32(LandevelEnums.TransactionConfigType.CA_StaffReference) || sd.ConfigTypeId == Convert.ToInt32(LandevelEnums.TransactionConfigType.ReferenceTransactionTypeName))

@@ -43,10 +43,9 @@ namespace GarlaRex.ControlFactory
                             listmst.Add(tolerance.CommonMst);
                         else
                             listmst = lh.GetTop50MastersFromDataBase(new MstTypeGroup().AccountsGroup, MasterType.Master);
-                        // CommonMstList is appended to here, not replaced. The TypeId 7, 17, 18
-                        // and 19 branches and the fallback branches assign the list instead.
+                        // CommonMstList is given the same list as ItemsSource, as in every branch.
                         cb.ItemsSource = listmst;
-                        tolerance.CommonMstList.AddRange(listmst);
+                        tolerance.CommonMstList = listmst;
                     }
                     else if (tolerance.TypeId == 2)
                     {
@@ -59,7 +58,7 @@ namespace GarlaRex.ControlFactory
                             listmst = lh.GetTop50MastersFromDataBase(new MstTypeGroup().PartiesGroup, MasterType.Master);
 
                         cb.ItemsSource = listmst;
-                        tolerance.CommonMstList.AddRange(listmst);
+                        tolerance.CommonMstList = listmst;
                     }
                     else if (tolerance.TypeId == 3)
                     {
@@ -72,7 +71,7 @@ namespace GarlaRex.ControlFactory
                             listmst = lh.GetTop50MastersFromDataBase(new MstTypeGroup().NonPartiesAccountsGroup, MasterType.Master);
 
                         cb.ItemsSource = listmst;
-                        tolerance.CommonMstList.AddRange(listmst);
+                        tolerance.CommonMstList = listmst;
                     }
                     else if (tolerance.TypeId == 4)
                     {
@@ -85,7 +84,7 @@ namespace GarlaRex.ControlFactory
                             listmst = lh.GetTop50MastersFromDataBase(new MstTypeGroup().TaxAccountsGroup, MasterType.Master);
 
                         cb.ItemsSource = listmst;
-                        tolerance.CommonMstList.AddRange(listmst);
+                        tolerance.CommonMstList = listmst;
                     }
                     else if (tolerance.TypeId == 5)
                     {
@@ -98,7 +97,7 @@ namespace GarlaRex.ControlFactory
                             listmst = lh.GetTop50MastersFromDataBase(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, MasterType.Master);
 
                         cb.ItemsSource = listmst;
-                        tolerance.CommonMstList.AddRange(listmst);
+                        tolerance.CommonMstList = listmst;
                     }
                     else if (tolerance.TypeId == 6)
                     {
@@ -111,7 +110,7 @@ namespace GarlaRex.ControlFactory
                             listmst = lh.GetTop50MastersFromDataBase(new MstTypeGroup().CashBankODAccountsGroup, MasterType.Master);
 
                         cb.ItemsSource = listmst;
-                        tolerance.CommonMstList.AddRange(listmst);
+                        tolerance.CommonMstList = listmst;
                     }
                     else if (tolerance.TypeId == 7)
                     {
@@ -219,7 +218,7 @@ namespace GarlaRex.ControlFactory
                         else
                             listmst = lh.GetTop50MastersFromDataBase(new MstTypeGroup().IncomesAccountsGroup, MasterType.Master);
                         cb.ItemsSource = listmst;
-                        tolerance.CommonMstList.AddRange(listmst);
+                        tolerance.CommonMstList = listmst;
                     }
                     else if (tolerance.TypeId == 12) // Service Type
                     {
@@ -297,7 +296,7 @@ namespace GarlaRex.ControlFactory
                             listmst = lh.GetTop50MastersFromDataBase(new MstTypeGroup().CustomerAccountsWithCashBankODAccounts, MasterType.Master);
 
                         cb.ItemsSource = listmst;
-                        tolerance.CommonMstList.AddRange(listmst);
+                        tolerance.CommonMstList = listmst;
                     }
                     else if (tolerance.TypeId == 23)
                     {
@@ -310,7 +309,7 @@ namespace GarlaRex.ControlFactory
                             listmst = lh.GetTop50MastersFromDataBase(new MstTypeGroup().SupplierAccountsWithCashBankODAccounts, MasterType.Master);
 
                         cb.ItemsSource = listmst;
-                        tolerance.CommonMstList.AddRange(listmst);
+                        tolerance.CommonMstList = listmst;
                     }
                     else if (tolerance.TypeId == 24)
                     {
@@ -323,7 +322,7 @@ namespace GarlaRex.ControlFactory
                             listmst = lh.GetTop50MastersFromDataBase(new MstTypeGroup().BankODAssetsAccountsGroup, MasterType.Master);
 
                         cb.ItemsSource = listmst;
-                        tolerance.CommonMstList.AddRange(listmst);
+                        tolerance.CommonMstList = listmst;
                     }
                     else if (tolerance.TypeId == 25)
                     {
@@ -336,7 +335,7 @@ namespace GarlaRex.ControlFactory
                             listmst = lh.GetTop50MastersFromDataBase(new MstTypeGroup().ControlAccountsGroup, MasterType.Master);
 
                         cb.ItemsSource = listmst;
-                        tolerance.CommonMstList.AddRange(listmst);
+                        tolerance.CommonMstList = listmst;
                     }
                     else if (tolerance.TypeId == 26)
                     {
@@ -349,7 +348,7 @@ namespace GarlaRex.ControlFactory
                             listmst = lh.GetTop50MastersFromDataBase(new MstTypeGroup().PurchaseAccountsWithInventoryGroup, MasterType.Master);
 
                         cb.ItemsSource = listmst;
-                        tolerance.CommonMstList.AddRange(listmst);
+                        tolerance.CommonMstList = listmst;
                     }
                     else if (tolerance.TypeId == 41)
                     {
@@ -362,7 +361,7 @@ namespace GarlaRex.ControlFactory
                             listmst = lh.GetTop50MastersFromDataBase(new MstTypeGroup().StudentsGroup, MasterType.InventoryMaster);
 
                         cb.ItemsSource = listmst;
-                        tolerance.CommonMstList.AddRange(listmst);
+                        tolerance.CommonMstList = listmst;
                     }
                     else if (tolerance.TypeId == 60)
                     {
@@ -374,7 +373,7 @@ namespace GarlaRex.ControlFactory
                             listmst = lh.GetTop50MastersFromDataBase(MstTypeId.StudentCategory, MasterType.InventoryMaster);
 
                         cb.ItemsSource = listmst;
-                        tolerance.CommonMstList.AddRange(listmst);
+                        tolerance.CommonMstList = listmst;
                     }
                     else
                     {

@@ -85,11 +85,9 @@ namespace RalbeFen.Tools
 
                             autoBox.ItemsSource = allMastersList1;
 
-                            // This branch appends to the existing CommonMstList instead of
-                            // replacing it. Types 1, 2, 3, 4, 6, 11 and 25 and
-                            // SetComboItemSourceByGivenGroupValue append, while the other branches
-                            // assign a new list.
-                            data.CommonMstList.AddRange(allMastersList1);
+                            // This branch assigns the same list to CommonMstList, as the other
+                            // branches do.
+                            data.CommonMstList = allMastersList1;
 
                         }
 
@@ -104,7 +102,7 @@ namespace RalbeFen.Tools
                                 allMastersList2 = lh.GetTop50MastersFromDataBase(new MstTypeGroup().PartiesGroup, MasterType.MasterAccountsData);
 
                             autoBox.ItemsSource = allMastersList2;
-                            data.CommonMstList.AddRange(allMastersList2);
+                            data.CommonMstList = allMastersList2;
                         }
                         else if (data.TypeId == 3)
                         {
@@ -117,7 +115,7 @@ namespace RalbeFen.Tools
                                 allMastersList3 = lh.GetTop50MastersFromDataBase(new MstTypeGroup().NonPartiesAccountsGroup, MasterType.MasterAccountsData);
 
                             autoBox.ItemsSource = allMastersList3;
-                            data.CommonMstList.AddRange(allMastersList3);
+                            data.CommonMstList = allMastersList3;
                         }
                         else if (data.TypeId == 4)
                         {
@@ -130,7 +128,7 @@ namespace RalbeFen.Tools
                                 allMastersList4 = lh.GetTop50MastersFromDataBase(new MstTypeGroup().TaxAccountsGroup, MasterType.MasterAccountsData);
 
                             autoBox.ItemsSource = allMastersList4;
-                            data.CommonMstList.AddRange(allMastersList4);
+                            data.CommonMstList = allMastersList4;
                         }
                         else if (data.TypeId == 5)
                         {
@@ -149,7 +147,7 @@ namespace RalbeFen.Tools
                                 allMastersList6 = lh.GetTop50MastersFromDataBase(new MstTypeGroup().CashBankODAccountsGroup, MasterType.MasterAccountsData);
 
                             autoBox.ItemsSource = allMastersList6;
-                            data.CommonMstList.AddRange(allMastersList6);
+                            data.CommonMstList = allMastersList6;
                         }
                         else if (data.TypeId == 7)// Brands
                         {
@@ -334,7 +332,7 @@ namespace RalbeFen.Tools
                                 allMastersList1 = lh.GetTop50MastersFromDataBase(new MstTypeGroup().IncomesAccountsGroup, MasterType.MasterAccountsData);
 
                             autoBox.ItemsSource = allMastersList1;
-                            data.CommonMstList.AddRange(allMastersList1);
+                            data.CommonMstList = allMastersList1;
                         }
                         else if (data.TypeId == 12)//AR Service Types
                         {
@@ -459,7 +457,7 @@ namespace RalbeFen.Tools
                                 allMastersList5 = lh.GetTop50MastersFromDataBase(new MstTypeGroup().ControlAccountsGroup, MasterType.MasterAccountsData);
 
                             autoBox.ItemsSource = allMastersList5;
-                            data.CommonMstList.AddRange(allMastersList5);
+                            data.CommonMstList = allMastersList5;
                         }
                         else if (data.TypeId == 32)//P Account
                         {
@@ -690,9 +688,9 @@ namespace RalbeFen.Tools
 
             autoBox.ItemsSource = mastersList;
 
-            // Appends rather than replaces, matching the account branches in the caller, while
-            // ItemsSource gets only this call's list.
-            data.CommonMstList.AddRange(mastersList);
+            // Replaces the row list with the same list given to ItemsSource, matching the
+            // account branches in the caller.
+            data.CommonMstList = mastersList;
         }
     }
 }
