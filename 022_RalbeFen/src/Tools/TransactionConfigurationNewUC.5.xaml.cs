@@ -491,10 +491,13 @@ namespace RalbeFen.Tools
                                 }
                                 else
                                 {
-                                    // TypeIds are merged with a substring test. A value already
-                                    // contained in the text built so far is not appended again.
-                                    if (!typeIds.Contains(sAGroupData.TypeIds))
-                                        typeIds = typeIds + "," + sAGroupData.TypeIds;
+                                    // TypeIds are merged id by id. An id already in the list
+                                    // built so far is not appended again.
+                                    foreach (string tId in sAGroupData.TypeIds.Split(','))
+                                    {
+                                        if (!String.IsNullOrEmpty(tId) && !typeIds.Split(',').Contains(tId))
+                                            typeIds = typeIds + "," + tId;
+                                    }
                                 }
                                 AccountGroupsList.Add(sAGroupData.Id);
                             }
