@@ -290,7 +290,7 @@ namespace RalbeFen
                         //Branch based
                         if (_viewModel.ComboCheckBoxBranchList[0].Selected == true)
                         {
-                            List<CommonMstData> tempBranchList = lh.GetCommonMasterListInCommonMstDataFormat(MstTypeId.Branch, MasterType.NonTrans, "", 0);
+                            List<CommonMstData> tempBranchList = _viewModel.BranchList.Cast<CommonMstData>().ToList();
                             foreach (CommonMstData tempData in tempBranchList)
                             {
                                 XElement tempXEle = new XElement("BranchData", new XAttribute("BranchId", tempData.Id));
@@ -347,17 +347,19 @@ namespace RalbeFen
 
                                 // Part one: the two lists are set side by side, and then a Gross
                                 // C/f balancing row is added as the last row.
-                                FillReport(listWithOIandOE, filterListWithExpenses, filterListWithIncomes);
+                                FillReport(listWithOIandOE, filterListWithIncomes, filterListWithExpenses);
+                                int partOneRowCount = listWithOIandOE.Count;
                                 GetNetProfitorLoss(listWithOIandOE, 1);
-                                // The last row of part one is treated as the gross C/f row. Its
+                                ProfitAndLossReportData grossData = listWithOIandOE.Count > partOneRowCount ? listWithOIandOE[listWithOIandOE.Count - 1] : new ProfitAndLossReportData();
+                                // The gross C/f row of part one is carried forward. Its
                                 // expense-side amount becomes a credit B/f row at the top of the
                                 // direct list, and its income-side amount becomes a debit B/f row
                                 // at the top of the indirect list. When both differences are zero,
-                                // no C/f row is added, and the last data row is carried forward
+                                // no C/f row is added, and zero amounts are carried forward
                                 // instead.
-                                AddNetProfitOrLossDataOfIncomesAndExpensesToOIandOE(filterListWithDirectExpenses, listWithOIandOE[listWithOIandOE.Count - 1]);
+                                AddNetProfitOrLossDataOfIncomesAndExpensesToOIandOE(filterListWithDirectExpenses, grossData);
 
-                                AddNetProfitOrLossDataOfIncomesAndExpensesToOIandOExpenses(filterListWithIndirectExpenses, listWithOIandOE[listWithOIandOE.Count - 1]);
+                                AddNetProfitOrLossDataOfIncomesAndExpensesToOIandOExpenses(filterListWithIndirectExpenses, grossData);
 
                                 // Part two is filled only after the B/f rows are inserted, so they
                                 // turn into side-by-side amounts in the first row.
@@ -446,8 +448,9 @@ namespace RalbeFen
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                msh.MessageBox(MessageType.Warning, ex.Message);
             }
         }
 
@@ -479,8 +482,7 @@ namespace RalbeFen
                 // same date and branches.
                 new StockValuationFIFOHelper().InputMenuXELementPreparation(tempEle);
 
-                // Under "All", stock uses the user's branch list, while the main report query uses
-                // the full branch master.
+                // Under "All", stock uses the user's branch list, as the main report query does.
                 if (_viewModel.ComboCheckBoxBranchList[0].Selected == true)
                 {
                     foreach (CommonMstData data in _viewModel.BranchList)
