@@ -313,9 +313,10 @@ namespace RalbeFen.Transactions
             }
             else
             {
-                // A scan that matches an existing line adds one unit to that line instead of
-                // creating a second row.
-                lstResults[0].Qty = lstResults[0].Qty + decimal.One;
+                // A scan that matches an existing line adds one unit to that line, up to the
+                // quantity still open for return, instead of creating a second row.
+                if (lstResults[0].InvQty - lstResults[0].ReturnQty > lstResults[0].Qty)
+                    lstResults[0].Qty = lstResults[0].Qty + decimal.One;
                 if (lstResults[0].Rate.Equals(decimal.Zero))
                     lstResults[0].Rate = accountingExchangeData.Rate;
                 // Repeat scans recompute a flat discount from the stored DiscPerQty, so it grows
