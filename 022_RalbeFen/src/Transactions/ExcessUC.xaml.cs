@@ -434,10 +434,15 @@ namespace RalbeFen.Transactions
                     if (_viewModel._bodyDataSource.Count > 1)
                     {
                         OpeningStockBodyData currentBodyData = dgBody.CurrentCell.Item as OpeningStockBodyData;
-                        if (msh.MessageBox(MessageType.Information, "Are you sure, want to delete the Row?", "Yes", "No"))
+                        if (editMode && (LoginUserOptions.EnableRMA || LoginUserOptions.DoNotAllowNegativeStock) && currentBodyData.ValidAvailableQty < currentBodyData.PreviousQty)
+                        {
+                            msh.MessageBox(MessageType.Information, LoginUserOptions.EnableRMA ? "You can't delete this row as the barcode sold out." : "You can't delete this row as the some of the qty already sold out.");
+                        }
+                        else if (msh.MessageBox(MessageType.Information, "Are you sure, want to delete the Row?", "Yes", "No"))
                         {
                             _viewModel._bodyDataSource.Remove(currentBodyData);
                             DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._bodyDataSource.Count);
+                            _viewModel.beforeEditingList.Add(currentBodyData);
                             _viewModel.UpdateFooterData();
                             msh.MessageBox(MessageType.Information, "Row deleted successfully.");
                         }
@@ -602,6 +607,8 @@ namespace RalbeFen.Transactions
                         {
                             _viewModel._bodyDataSource.Remove(currentBodyData);
                             DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._bodyDataSource.Count);
+                            _viewModel.beforeEditingList.Add(currentBodyData);
+                            _viewModel.UpdateFooterData();
                             msh.MessageBox(MessageType.Information, "Row deleted successfully.");
                         }
                     }
@@ -690,9 +697,8 @@ namespace RalbeFen.Transactions
 
         private void dgComboType_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            // Typed text in the Type combo is matched against the SubCategory list and master
-            // type, not TypeList.
-            ch.MasterComboBoxPreviewTextInputNew(MstTypeId.SubCategory, sender as ComboBox, e, _viewModel.SubCategoryList, MasterType.AccountLedger, 0);
+            // Typed text in the Type combo is matched against the Type list and master type.
+            ch.MasterComboBoxPreviewTextInputNew(MstTypeId.Type, sender as ComboBox, e, _viewModel.TypeList, MasterType.AccountLedger, 0);
         }
 
 
