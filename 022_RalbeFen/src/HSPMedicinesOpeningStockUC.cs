@@ -143,10 +143,9 @@ namespace RalbeFen
                                 }
                             }
 
-                            // Sold quantity is PreviousQty minus ValidAvailableQty. With
-                            // PreviousQty 10 and ValidAvailableQty 4, 6 are sold, so a Qty of 6 or
-                            // more passes and a Qty of 5 is refused.
-                            if (itemBody.Qty >= itemBody.PreviousQty - itemBody.ValidAvailableQty)
+                            // Sold quantity is PreviousQty minus ValidAvailableQty; the row may go
+                            // only when none is sold.
+                            if (itemBody.ValidAvailableQty >= itemBody.PreviousQty)
                             {
                                 if (msh.MessageBox(MessageType.Information, "Are you sure, want to delete the Row?", "Yes", "No"))
                                 {
@@ -172,7 +171,7 @@ namespace RalbeFen
                     else if (LoginUserOptions.DoNotAllowNegativeStock)
                     {
                         // Same sold-quantity rule as the RMA branch, without the per-serial check.
-                        if (itemBody.Qty >= itemBody.PreviousQty - itemBody.ValidAvailableQty)
+                        if (itemBody.ValidAvailableQty >= itemBody.PreviousQty)
                         {
                             if (msh.MessageBox(MessageType.Information, "Are you sure, want to delete the Row?", "Yes", "No"))
                             {
@@ -292,8 +291,8 @@ namespace RalbeFen
                 if(data != null)
                 {
                     // Rows match only if every listed field is equal. LineInfo is compared
-                    // ignoring case. Size, Unit, MRP and PRate are not part of the match but are
-                    // overwritten below.
+                    // ignoring case. Size, Unit, MRP and PRate are not part of the match; all but
+                    // Size, which only the current row takes, are overwritten below.
                     List<MedicinesOpeningStockBodyData> lst = _viewModel._bodyDataSource.Where(x => x.ConsignmentNo.Equals(data.ConsignmentNo)
                                                                                           && x.Product.Id.Equals(data.Product.Id)
                                                                                           && x.PartNo2.Equals(data.PartNo2)
@@ -349,7 +348,8 @@ namespace RalbeFen
                                         item.Style = editUC._data.Style;
                                         item.Variant = editUC._data.Variant;
                                         item.Color = editUC._data.Color;
-                                        item.Size = editUC._data.Size;
+                                        if (item == data)
+                                            item.Size = editUC._data.Size;
                                         item.ConsignmentNo = editUC._data.ConsignmentNo;
                                         item.PartNo2 = editUC._data.PartNo2;
                                         item.Rate = editUC._data.Rate;

@@ -162,10 +162,9 @@ namespace RalbeFen
                                 }
                             }
 
-                            // Qty must cover what has been sold since saving, e.g. PreviousQty 10
-                            // with ValidAvailableQty 4 means 6 were sold, so Qty must be at least
-                            // 6.
-                            if (bodyData.Qty >= bodyData.PreviousQty - bodyData.ValidAvailableQty)
+                            // Nothing may have been sold since saving, that is ValidAvailableQty
+                            // is still at least PreviousQty.
+                            if (bodyData.ValidAvailableQty >= bodyData.PreviousQty)
                             {
                                 if (msh.MessageBox(MessageType.Warning, "Are you sure, want to delete the Row?", "Yes", "No"))
                                 {
@@ -190,7 +189,7 @@ namespace RalbeFen
                     {
                         // Same sold-quantity check as the RMA branch, without the per-barcode
                         // test.
-                        if (bodyData.Qty >= bodyData.PreviousQty - bodyData.ValidAvailableQty)
+                        if (bodyData.ValidAvailableQty >= bodyData.PreviousQty)
                         {
                             if (msh.MessageBox(MessageType.Warning, "Are you sure, want to delete the Row?", "Yes", "No"))
                             {
@@ -375,7 +374,8 @@ namespace RalbeFen
                                         mrData.Style = win._data.Style;
                                         mrData.Variant = win._data.Variant;
                                         mrData.Color = win._data.Color;
-                                        mrData.Size = win._data.Size;
+                                        if (mrData == bodyData)
+                                            mrData.Size = win._data.Size;
                                         mrData.ConsignmentNo = win._data.ConsignmentNo;
                                         mrData.PartNo2 = win._data.PartNo2;
                                         mrData.Rate = win._data.Rate;

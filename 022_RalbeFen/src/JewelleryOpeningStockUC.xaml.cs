@@ -466,10 +466,9 @@ namespace RalbeFen
                                     }
                                 }
 
-                                // The row can be deleted only if its quantity covers what was
-                                // already consumed. Example: PreviousQty 10, ValidAvailableQty 4
-                                // means 6 have been used, so Qty must be at least 6.
-                                if (bodydata.Qty >= bodydata.PreviousQty - bodydata.ValidAvailableQty)
+                                // The row can be deleted only if none of it was already consumed,
+                                // that is ValidAvailableQty is still at least PreviousQty.
+                                if (bodydata.ValidAvailableQty >= bodydata.PreviousQty)
                                 {
                                     if (msh.MessageBox(MessageType.Message, "Are you sure, want to delete the Row?", "Yes", "No"))
                                     {
@@ -489,7 +488,7 @@ namespace RalbeFen
                     }
                     else if(LoginUserOptions.DoNotAllowNegativeStock)
                     {
-                        if (bodydata.Qty >= bodydata.PreviousQty - bodydata.ValidAvailableQty)
+                        if (bodydata.ValidAvailableQty >= bodydata.PreviousQty)
                         {
                             if (msh.MessageBox(MessageType.Message, "Are you sure, want to delete the Row?", "Yes", "No"))
                             {

@@ -436,13 +436,14 @@ namespace RalbeFen.Transactions
 
                             // PreviousQty - ValidAvailableQty is the quantity already used. For
                             // example, with 10 received and 6 still available, 4 have been used,
-                            // and the row qty must be at least 4 for the delete to be allowed.
-                            if (data.Qty >= data.PreviousQty - data.ValidAvailableQty)
+                            // and the delete is allowed only when none has been used.
+                            if (data.ValidAvailableQty >= data.PreviousQty)
                             {
                                 if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.Question, "Are you sure, want to delete the Row?", "Yes", "No"))
                                 {
                                     _viewModel._bodyDataSource.Remove(data);
                                     DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._bodyDataSource.Count);
+                                    _viewModel.UpdateFooterData();
                                     msh.MessageBox(TalleTor.LandevelEnums.MessageType.Success, "Row deleted successfully.");
                                 }
                             }
@@ -457,12 +458,13 @@ namespace RalbeFen.Transactions
                     }
                     else if (LoginUserOptions.DoNotAllowNegativeStock)
                     {
-                        if (data.Qty >= data.PreviousQty - data.ValidAvailableQty)
+                        if (data.ValidAvailableQty >= data.PreviousQty)
                         {
                             if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.Question, "Are you sure, want to delete the Row?", "Yes", "No"))
                             {
                                 _viewModel._bodyDataSource.Remove(data);
                                 DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._bodyDataSource.Count);
+                                _viewModel.UpdateFooterData();
                                 msh.MessageBox(TalleTor.LandevelEnums.MessageType.Success, "Row deleted successfully.");
                             }
                         }
@@ -475,8 +477,8 @@ namespace RalbeFen.Transactions
                 else
                 {
                     // On new entries, or with neither option enabled, rows are deleted freely and
-                    // the footer is recalculated. The edit-mode branches do not recalculate the
-                    // footer.
+                    // the footer is recalculated. The edit-mode branches recalculate the footer
+                    // as well.
                     PurchaseVouchersBodyData data = (dgBody.CurrentCell.Item as PurchaseVouchersBodyData);
                     if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.Question, "Are you sure, want to delete the Row?", "Yes", "No"))
                     {
@@ -672,7 +674,8 @@ namespace RalbeFen.Transactions
                                             item.Variant = _osaUc._data.Variant;
                                             item.Color = _osaUc._data.Color;
 
-                                            item.Size = _osaUc._data.Size;
+                                            if (item == data)
+                                                item.Size = _osaUc._data.Size;
                                             item.ConsignmentNo = _osaUc._data.ConsignmentNo;
                                             item.PartNo2 = _osaUc._data.PartNo2;
                                             item.Rate = _osaUc._data.Rate;

@@ -400,9 +400,9 @@ namespace RalbeFen.Transactions
                                 }
                             }
 
-                            // Example: PreviousQty 10 and ValidAvailableQty 4 mean 6 were sold, so
-                            // a row with Qty of 6 or more may be deleted.
-                            if (row.Qty >= (row.PreviousQty - row.ValidAvailableQty))
+                            // A row may be deleted only while none of it was sold, that is
+                            // ValidAvailableQty is still at least PreviousQty.
+                            if (row.ValidAvailableQty >= row.PreviousQty)
                             {
                                 if (msh.MessageBox(MessageType.Alert, "Are you sure, want to delete the Row?", "Yes", "No"))
                                 {
@@ -422,7 +422,7 @@ namespace RalbeFen.Transactions
                     }
                     else if (LoginUserOptions.DoNotAllowNegativeStock)
                     {
-                        if (row.Qty >= (row.PreviousQty - row.ValidAvailableQty))
+                        if (row.ValidAvailableQty >= row.PreviousQty)
                         {
                             if (msh.MessageBox(MessageType.Alert, "Are you sure, want to delete the Row?", "Yes", "No"))
                             {
@@ -673,7 +673,8 @@ namespace RalbeFen.Transactions
                                         rows.Style = mbsUC._data.Style;
                                         rows.Variant = mbsUC._data.Variant;
                                         rows.Color = mbsUC._data.Color;
-                                        rows.Size = mbsUC._data.Size;
+                                        if (rows == data)
+                                            rows.Size = mbsUC._data.Size;
                                         rows.ConsignmentNo = mbsUC._data.ConsignmentNo;
                                         rows.PartNo2 = mbsUC._data.PartNo2;
                                         rows.Rate = mbsUC._data.Rate;

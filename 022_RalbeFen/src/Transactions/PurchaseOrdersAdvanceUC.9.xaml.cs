@@ -312,10 +312,9 @@ namespace RalbeFen.Transactions
                                 }
                             }
 
-                            // PreviousQty minus ValidAvailableQty is the quantity already sold.
-                            // For example, previous 10 and available 6 mean 4 were sold, so the
-                            // row can go only when its Qty is at least 4.
-                            if (purchaseVouchersBodyData.Qty >= purchaseVouchersBodyData.PreviousQty - purchaseVouchersBodyData.ValidAvailableQty)
+                            // PreviousQty minus ValidAvailableQty is the quantity already sold;
+                            // the row can go only when none is sold.
+                            if (purchaseVouchersBodyData.ValidAvailableQty >= purchaseVouchersBodyData.PreviousQty)
                             {
                                 if (msh.MessageBox(MessageType.Confirmation, @"Are you sure, want to delete the Row?", "Yes", "No"))
                                 {
@@ -335,7 +334,7 @@ namespace RalbeFen.Transactions
                     }
                     else if (LoginUserOptions.DoNotAllowNegativeStock)
                     {
-                        if (purchaseVouchersBodyData.Qty >= purchaseVouchersBodyData.PreviousQty - purchaseVouchersBodyData.ValidAvailableQty)
+                        if (purchaseVouchersBodyData.ValidAvailableQty >= purchaseVouchersBodyData.PreviousQty)
                         {
                             if (msh.MessageBox(MessageType.Confirmation, @"Are you sure, want to delete the Row?", "Yes", "No"))
                             {

@@ -417,10 +417,9 @@ namespace RalbeFen.Transactions
                                     }
                                 }
                             }
-                            // The row may go only if its quantity covers everything already
-                            // consumed from it. For example, PreviousQty 10 and ValidAvailableQty
-                            // 7 mean 3 were used, so Qty must be at least 3.
-                            if (row.Qty >= row.PreviousQty - row.ValidAvailableQty)
+                            // The row may go only if nothing has been consumed from it, that is
+                            // ValidAvailableQty is still at least PreviousQty.
+                            if (row.ValidAvailableQty >= row.PreviousQty)
                             {
                                 if (msh.MessageBox(MessageType.Information, "Are you sure, want to delete the Row?", "Yes", "No"))
                                 {
@@ -440,7 +439,7 @@ namespace RalbeFen.Transactions
                     }
                     else if (LoginUserOptions.DoNotAllowNegativeStock && row != null)
                     {
-                        if (row.Qty >= row.PreviousQty - row.ValidAvailableQty)
+                        if (row.ValidAvailableQty >= row.PreviousQty)
                         {
                             if (msh.MessageBox(MessageType.Information, "Are you sure, want to delete the Row?", "Yes", "No"))
                             {

@@ -85,7 +85,8 @@ namespace RalbeFen.Transactions
                                             item.Style = obj._data.Style;
                                             item.Variant = obj._data.Variant;
                                             item.Color = obj._data.Color;
-                                            item.Size = obj._data.Size;
+                                            if (item == data)
+                                                item.Size = obj._data.Size;
                                             item.ConsignmentNo = obj._data.ConsignmentNo;
                                             item.PartNo2 = obj._data.PartNo2;
                                             item.Rate = obj._data.Rate;
