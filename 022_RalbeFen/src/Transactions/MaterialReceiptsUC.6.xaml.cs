@@ -374,7 +374,7 @@ namespace RalbeFen.Transactions
                                SGms = row.StoneLessWeight,
                                DiaCts = row.NetWeig,
                                NetGms = row.NetWeig,
-                               GrossGms = row.NetWeig,
+                               GrossGms = row.GrossWeig,
                                Karigar = row.Karigar.ValueHy,
                                Store = row.Branch.ValueHy,
                                Remarks = row.Description,
@@ -385,7 +385,7 @@ namespace RalbeFen.Transactions
                 {
                     // Column A is set to text format before the product code is written, so codes
                     // with leading zeros or long digit runs keep their exact form.
-                    mWorksheet.Range["A" + i2].NumberFormat = "STRING";
+                    mWorksheet.Range["A" + i2].NumberFormat = "@";
                     mWorksheet.Cells[i2, 1] = rowsData.ProductCode;
                     mWorksheet.Cells[i2, 2] = rowsData.StyleNo;
                     mWorksheet.Cells[i2, 3] = rowsData.WPGm;
@@ -404,9 +404,10 @@ namespace RalbeFen.Transactions
                     i2++;
                 }
 
-                mWsheet.get_Range("I:J").Copy(mWorksheet.get_Range("I:Q"));
+                if (mWsheet != null)
+                    mWsheet.get_Range("I:J").Copy(mWorksheet.get_Range("I:Q"));
 
-                mOExcel.Visible = true;
+                mExcel.Visible = true;
             }
             catch { }
         }
