@@ -338,10 +338,9 @@ namespace RalbeFen.Transactions
         }
         private void SetIsUniqueasReadonly()
         {
-            // The position in the Columns collection is used as a display index. The two only
-            // match while the columns have not been reordered; when they differ, a different
-            // column can be made read-only.
-            int index = dgBody.Columns.IndexOf(dgckbIsUnique);
+            // The display index is read from the IsUnique column itself, so the same column is
+            // found even after the columns have been reordered.
+            int index = dgckbIsUnique.DisplayIndex;
             DataGridColumn column = dgBody.ColumnFromDisplayIndex(index);
             if (column != null)
             {

@@ -451,15 +451,13 @@ namespace RalbeFen.Transactions
             }
         }
         /// <summary>
-        /// The column's position in the Columns collection is reused as a display index. This picks
-        /// the IsUnique column only while the display order matches the declared order. If the
-        /// IsUnique column is not found, the index is -1, no column comes back, and nothing
-        /// changes.
+        /// The display index is read from the IsUnique column itself, so the same column is found
+        /// even after the columns have been reordered.
         /// </summary>
         private void SetIsUniqueasReadonly()
         {
 
-            int currentTextBoxIndex = dgBody.Columns.IndexOf(dgckbIsUnique);
+            int currentTextBoxIndex = dgckbIsUnique.DisplayIndex;
             var column = dgBody.ColumnFromDisplayIndex(currentTextBoxIndex);
             if (column != null)
             {

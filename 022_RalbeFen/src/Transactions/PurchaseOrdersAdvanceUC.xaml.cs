@@ -386,7 +386,7 @@ namespace RalbeFen.Transactions
         #region SetIsUniqueasReadonly
         private void SetIsUniqueasReadonly()
         {
-            var index = dgBody.Columns.IndexOf(dgckbIsUnique);
+            var index = dgckbIsUnique.DisplayIndex;
             var column = dgBody.ColumnFromDisplayIndex(index);
             // ColumnFromDisplayIndex can return null, so the read-only flag is set only when a
             // column is found.

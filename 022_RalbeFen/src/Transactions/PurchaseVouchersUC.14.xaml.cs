@@ -112,7 +112,7 @@ namespace RalbeFen.Transactions
 
         private void SetIsUniqueasReadonly()
         {
-            DataGridColumn column = dgBody.ColumnFromDisplayIndex(dgBody.Columns.IndexOf(dgckbIsUnique));
+            DataGridColumn column = dgBody.ColumnFromDisplayIndex(dgckbIsUnique.DisplayIndex);
             if (column != null)
                 column.IsReadOnly = true;
         }

@@ -275,9 +275,7 @@ namespace RalbeFen.Transactions
         #region Do Not Allow Duplicate Barcodes
         private void SetIsUniqueasReadonly()
         {
-            // The column's collection index is treated as its display position. This holds only
-            // while the columns have not been reordered.
-            int index = dgBody1.Columns.IndexOf(dgckbIsUnique);
+            int index = dgckbIsUnique.DisplayIndex;
             DataGridColumn column = dgBody1.ColumnFromDisplayIndex(index);
             if (column != null)
             {
@@ -286,7 +284,7 @@ namespace RalbeFen.Transactions
         }
         private void SetIsUniquesReadonly()
         {
-            int index = dgBody.Columns.IndexOf(dgckbIsUniques);
+            int index = dgckbIsUniques.DisplayIndex;
             DataGridColumn column = dgBody.ColumnFromDisplayIndex(index);
             if (column != null)
             {
