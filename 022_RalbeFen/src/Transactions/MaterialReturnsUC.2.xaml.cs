@@ -253,6 +253,11 @@ namespace RalbeFen.Transactions
                                     }
                                 }
                             }
+                            else
+                            {
+                                msh.MessageBox(MessageType.Warning, "Given all barcodes are sold or qty exceeded.");
+                                return false;
+                            }
                         }
                         else
                         {
