@@ -218,6 +218,8 @@ namespace RalbeFen.Transactions
 
         private void ImportFromExcelProcess()
         {
+            Excel.Application xlApp = null;
+            Excel.Workbook xlWorkbook = null;
             try
             {
                 
@@ -226,8 +228,8 @@ namespace RalbeFen.Transactions
                 {
                     // Any exception raised while opening or reading the file is shown as an error
                     // message and does not propagate.
-                    Excel.Application xlApp = new Excel.Application();
-                    Excel.Workbook xlWorkbook = xlApp.Workbooks.Open(fileName);
+                    xlApp = new Excel.Application();
+                    xlWorkbook = xlApp.Workbooks.Open(fileName);
                     foreach(Excel.Worksheet sheet in xlWorkbook.Worksheets)
                     {
                         // Only a worksheet whose name equals the grid's name (dgBody) is imported.
@@ -240,7 +242,9 @@ namespace RalbeFen.Transactions
 
                             FillingValuesToBody(xlRange, fileName, sheet.Name);
                             ((Excel._Workbook)xlWorkbook).Close(true);
+                            xlWorkbook = null;
                             xlApp.Quit();
+                            xlApp = null;
                             break;
                         }
                     }
@@ -249,6 +253,13 @@ namespace RalbeFen.Transactions
             catch (Exception ex)
             {
                 msh.MessageBox(MessageType.Error, ex.Message);
+            }
+            finally
+            {
+                if (xlWorkbook != null)
+                    ((Excel._Workbook)xlWorkbook).Close(false);
+                if (xlApp != null)
+                    xlApp.Quit();
             }
         }
 
