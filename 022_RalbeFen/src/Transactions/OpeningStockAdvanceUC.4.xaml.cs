@@ -155,9 +155,11 @@ namespace RalbeFen.Transactions
                                     }
                                 }
                             }
-                            // The editor's serials are added as new RMAData objects to the row's
-                            // existing collection.
-                            foreach (var rmaData in editModifyUC._headerData.RMADataSource)
+                            // The editor's serials replace the row's existing collection as new
+                            // RMAData objects.
+                            var editorRMAList = editModifyUC._headerData.RMADataSource.ToList();
+                            editcellData.RMADataSource.Clear();
+                            foreach (var rmaData in editorRMAList)
                             {
                                 var data = new RMAData();
                                 data.SerialNo = rmaData.SerialNo;
