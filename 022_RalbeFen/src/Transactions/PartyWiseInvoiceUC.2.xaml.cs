@@ -414,13 +414,13 @@ namespace RalbeFen.Transactions
                 }
                 dataWithoutChar.PendingTypeId = Convert.ToInt32(PendingType.SalesOrder);
                 dataWithoutChar.PendingVNo = pendingData.VoucherNo;
-                if (productsXEle.Attribute("PendingQty") != null)
+                if (productEle.Attribute("PendingQty") != null)
                 {
-                    dataWithoutChar.PendingQty = Convert.ToDecimal(productsXEle.Attribute("PendingQty").Value);
+                    dataWithoutChar.PendingQty = Convert.ToDecimal(productEle.Attribute("PendingQty").Value);
                 }
-                if (productsXEle.Attribute("PendingBalanceQty") != null)
+                if (productEle.Attribute("PendingBalanceQty") != null)
                 {
-                    dataWithoutChar.PendingBalanceQty = Convert.ToDecimal(productsXEle.Attribute("PendingBalanceQty").Value);
+                    dataWithoutChar.PendingBalanceQty = Convert.ToDecimal(productEle.Attribute("PendingBalanceQty").Value);
                 }
                 dataWithoutChar.PendingId = pendingData.PendingId;
                 if (productEle.Attribute("RouteId") != null)
