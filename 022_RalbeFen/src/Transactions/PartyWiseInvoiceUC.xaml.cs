@@ -113,17 +113,18 @@ namespace RalbeFen.Transactions
                                 // groups before it stay saved, and the loop stops at the first
                                 // failure.
                                 atResult = SalesInvoicesMultipleSaveProcess(foundedList);
-                                if (printMode)
-                                {
-                                    // Printing runs right after the save and before the result is
-                                    // checked. It uses the voucherNo left by the save that just
-                                    // ran, even when that save failed.
-                                    PrintMechanism(_sifmData.MenuItemId, 0, foundedList);
-                                }
 
                                 if (!atResult)
                                 {
+                                    _viewModel._bodyDataSource.Add(new SalesInvoicesBodyData(_viewModel));
                                     return false;
+                                }
+
+                                if (printMode)
+                                {
+                                    // Printing runs only after the save succeeded. It uses the
+                                    // voucherNo left by the save that just ran.
+                                    PrintMechanism(_sifmData.MenuItemId, 0, foundedList);
                                 }
                             }
                         }
