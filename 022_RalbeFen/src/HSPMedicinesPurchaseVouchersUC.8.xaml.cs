@@ -315,7 +315,7 @@ namespace RalbeFen
             MedicinesPurchaseVouchersBodyData bodyData = dgBody.CurrentCell.Item as MedicinesPurchaseVouchersBodyData;
             CalculatorUC uc = new CalculatorUC(bodyData, _viewModel._headerData.Inclusive);
             // The rate is copied back only when the calculator was closed with OK.
-            if (uc.win.OKClicked)
+            if (uc.win.OKClicked && bodyData != null)
             {
                 bodyData.Rate = uc._calculatordata.Rate;
             }

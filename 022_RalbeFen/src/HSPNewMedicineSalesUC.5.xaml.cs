@@ -460,7 +460,7 @@ namespace RalbeFen
                 HSPMedicinesSalesBodyData bd = dgBody.CurrentCell.Item as HSPMedicinesSalesBodyData;
                 CalculatorUC win = new CalculatorUC(bd, _viewModel._headerData.Inclusive);
 
-                if (win.win.OKClicked)
+                if (win.win.OKClicked && bd != null)
                 {
                     bd.Rate = win._calculatordata.Rate;
                 }

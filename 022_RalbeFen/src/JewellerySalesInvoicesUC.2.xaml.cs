@@ -550,7 +550,7 @@ namespace RalbeFen
             {
                 JewellerySalesInvoicesBodyData item = dgBody.CurrentCell.Item as JewellerySalesInvoicesBodyData;
                 CalculatorUC calculator = new CalculatorUC(item as object, _viewModel._headerData.Inclusive);
-                if (calculator.win.OKClicked)
+                if (calculator.win.OKClicked && item != null)
                 {
                     // Only the rate from the calculator is copied to the row's Gold value, and
                     // only when OK is clicked.

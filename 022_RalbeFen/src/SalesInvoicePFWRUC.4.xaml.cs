@@ -542,7 +542,7 @@ namespace RalbeFen
             {
                 ProductionFENTAZASalesBodyData _data = dgBody.CurrentCell.Item as ProductionFENTAZASalesBodyData;
                 CalculatorUC calc = new CalculatorUC(_data, _viewModel._headerData.Inclusive);
-                if (calc.win.OKClicked)
+                if (calc.win.OKClicked && _data != null)
                 {
                     _data.Rate = calc._calculatordata.Rate;
                 }

@@ -600,7 +600,7 @@ namespace RalbeFen.Transactions
             CalculatorUC calculator = new CalculatorUC(data, _viewModel._headerData.Inclusive);
             // Only the rate of the current row is replaced, and only when the calculator was
             // confirmed.
-            if (calculator.win.OKClicked)
+            if (calculator.win.OKClicked && data != null)
             {
                 data.Rate = calculator._calculatordata.Rate;
             }

@@ -159,7 +159,7 @@ namespace RalbeFen.Transactions
 
             CalculatorUC cuc = new CalculatorUC(pData, _viewModel._headerData.Inclusive);
 
-            if (cuc.win.OKClicked)
+            if (cuc.win.OKClicked && pData != null)
             {
                 pData.Rate = cuc._calculatordata.Rate;
             }

@@ -550,7 +550,7 @@ namespace RalbeFen.Transactions
             // The constructor is expected to show the calculator modally, since OKClicked is read
             // right after it returns.
             RalbeFen.Tools.CalculatorUC cl = new CalculatorUC(row, _viewModel._headerData.Inclusive);
-            if (cl.win.OKClicked)
+            if (cl.win.OKClicked && row != null)
             {
                 row.Rate = cl._calculatordata.Rate;
             }
