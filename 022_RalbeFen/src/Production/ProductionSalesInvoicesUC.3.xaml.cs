@@ -82,9 +82,9 @@ namespace RalbeFen.Production
             // The blank entry row is appended after the pending rows and before the footer totals
             // are recalculated.
             _viewModel.AddNewRowToTheDataGridWithHeaderMstValues();
-            // Resets every row, including the rows just filled from pendings, to FromPendings 0
-            // and Qty 0. The ToList call is only there to force the lazy Select to run.
-            _viewModel._bodyDataSource.Select(x => { x.FromPendings = 0; x.Qty = 0M; return x; }).ToList();
+            // Resets the rows just filled from pendings to FromPendings 0 and Qty 0. The ToList
+            // call is only there to force the lazy Select to run.
+            _viewModel._bodyDataSource.Where(x => x.FromPendings == 1).Select(x => { x.FromPendings = 0; x.Qty = 0M; return x; }).ToList();
             _viewModel.UpdateFooterData();
         }
         /// <summary>
