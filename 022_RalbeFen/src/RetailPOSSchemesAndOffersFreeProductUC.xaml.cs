@@ -191,7 +191,7 @@ namespace RalbeFen
                     // Free quantity scales with the purchase as FreeQty * eligQty / Qty. The text
                     // before the decimal point is kept, which drops the fraction. For example,
                     // FreeQty 1, Qty 2 and eligQty 5 give 2.5, which becomes 2.
-                    string[] strSplits = ((Convert.ToDecimal(ele.Attribute("FreeQty").Value) * eligQty / Convert.ToDecimal(ele.Attribute("Qty").Value)).ToString()).Split('.');                    
+                    string[] strSplits = ((Convert.ToDecimal(ele.Attribute("FreeQty").Value) * eligQty / Convert.ToDecimal(ele.Attribute("Qty").Value)).ToString(System.Globalization.CultureInfo.InvariantCulture)).Split('.');                    
                     int qtyIntValue = 0;
                     if (strSplits != null && strSplits.Count() > 0)
                     {
@@ -239,9 +239,8 @@ namespace RalbeFen
                     {
                         data.Qty += 1;
                         data.Select = 1;
-                        // This path assigns a given quantity of 1, while barcode scans add to the
-                        // existing count.
-                        data.GivenFreeQty = 1;
+                        // The given count grows by one per pick, as it does for barcode scans.
+                        data.GivenFreeQty += 1;
                         data.FreeProduct = _giftData.Product;
                         // After each hand-out, this checks whether the row is complete and closes
                         // the dialog if it is.
