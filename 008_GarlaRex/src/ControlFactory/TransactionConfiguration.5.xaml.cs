@@ -603,8 +603,8 @@ namespace GarlaRex.ControlFactory
                         // How the saved DefaultValue is resolved depends on TypeId. Account-group
                         // types, Role and types 1 to 4 are looked up in the master data from the
                         // database. Type 0 keeps the raw text as the name. Any other type must
-                        // match the Id of an entry in the logged-in user's master list, so a value
-                        // with no match throws an exception.
+                        // match the Id of an entry in the logged-in user's master list; a value
+                        // with no match leaves CommonMst as it is.
                         if (!string.IsNullOrEmpty(dxee.Attribute("DefaultValue").Value))
                         {
                             if (new MstTypeGroup().AccountsGroup.Contains(headerData.TypeId) || headerData.TypeId == Convert.ToInt32(LandevelEnums.MstTypeId.Role) || headerData.TypeId == 1 || headerData.TypeId == 2 || headerData.TypeId == 3 || headerData.TypeId == 4)
@@ -617,7 +617,7 @@ namespace GarlaRex.ControlFactory
                             }
                             else
                             {
-                                headerData.CommonMst = LoginUserSession._LoginMstDataList.Where(x => x.Id.Equals(Convert.ToInt32(dxee.Attribute("DefaultValue").Value))).ToList()[0];
+                                headerData.CommonMst = LoginUserSession._LoginMstDataList.Where(x => x.Id.Equals(Convert.ToInt32(dxee.Attribute("DefaultValue").Value))).FirstOrDefault() ?? headerData.CommonMst;
                             }
                         }
 

@@ -596,8 +596,8 @@ namespace RalbeFen.Tools
                                 // All other types take the first entry in the login master list
                                 // whose id matches. The text is parsed as Int32 and then widened,
                                 // so ids above Int32 range throw OverflowException. With no match,
-                                // indexing [0] throws.
-                                headerData.CommonMst = LoginUserSession._LoginMstDataList.Where(x => x.Id.Equals((long)Convert.ToInt32(dxee.Attribute("DefaultValue").Value))).ToList()[0];
+                                // CommonMst is left as it is.
+                                headerData.CommonMst = LoginUserSession._LoginMstDataList.Where(x => x.Id.Equals((long)Convert.ToInt32(dxee.Attribute("DefaultValue").Value))).FirstOrDefault() ?? headerData.CommonMst;
                             }
                         }
                         // Flags are stored as integer text. "0" gives false, any other integer

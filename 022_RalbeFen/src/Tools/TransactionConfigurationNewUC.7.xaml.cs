@@ -431,7 +431,7 @@ namespace RalbeFen.Tools
                              else // to get users selected master data when user login....
                              {
                                  // to pass user selected master into default value
-                                 headerData.CommonMst = LoginUserSession._LoginMstDataList.Where(x => x.Id.Equals(Convert.ToInt32(dxee.Attribute("DefaultValue").Value))).ToList()[0];
+                                 headerData.CommonMst = LoginUserSession._LoginMstDataList.Where(x => x.Id.Equals(Convert.ToInt32(dxee.Attribute("DefaultValue").Value))).FirstOrDefault() ?? headerData.CommonMst;
                              }                             
                          }
                          // Flags are stored as "0"/"1" and go through Convert.ToInt32 first,
