@@ -495,8 +495,15 @@ namespace RalbeFen.Transactions
             tempCWin.Show();
 
             // The OK handler is attached after Show. A new window and handler are created on each
-            // click, and tempCWin always refers to the latest one.
-            tempCWin.btnOk.Click += new RoutedEventHandler(btnOk_Click);
+            // click, and each handler acts on its own window.
+            GRNItemsUC itemsUC = grntmpUC;
+            CustomWindow itemsWin = tempCWin;
+            tempCWin.btnOk.Click += (s, args) =>
+            {
+                grntmpUC = itemsUC;
+                tempCWin = itemsWin;
+                btnOk_Click(s, args);
+            };
         }
 
         private void btnOk_Click(object sender, RoutedEventArgs e)
@@ -543,7 +550,7 @@ namespace RalbeFen.Transactions
                     grnVBsItem.NetSRate = item.NetSRate;
                     grnVBsItem.MRPMargin = item.MRPMargin;
                     grnVBsItem.MRPAmount = item.MRPAmount;
-                    grnVBsItem.WSPMargin = item.WSPAmount;
+                    grnVBsItem.WSPMargin = item.WSPMargin;
                     grnVBsItem.WSPAmount = item.WSPAmount;
                     grnVBsItem.TokenRate = grnVBsItem.TokenRate;
                     grnVBsItem.TokenAmount = grnVBsItem.TokenAmount;
