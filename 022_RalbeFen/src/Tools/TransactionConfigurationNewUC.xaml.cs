@@ -434,6 +434,30 @@ namespace RalbeFen.Tools
                     bodyData.RNoPosition = (dgc as EntryDataGridComboBoxColumn).RNoPosition;
                     bodyData.ConfigTypeId = (dgc as EntryDataGridComboBoxColumn).ConfigTypeId;
                 }
+                else if (dgc is EntryDataGridCheckBoxColumn)
+                {
+                    bodyData.ColumnName = dgc.Header.ToString();
+                    bodyData.DesignWidth = Convert.ToInt32(dgc.Width.Value);
+                    bodyData.Width = Convert.ToInt32(dgc.Width.Value);
+                    bodyData.RNoPosition = (dgc as EntryDataGridCheckBoxColumn).RNoPosition;
+                    bodyData.ConfigTypeId = (dgc as EntryDataGridCheckBoxColumn).ConfigTypeId;
+                }
+                else if (dgc is EntryDataGridMultiTextColumn)
+                {
+                    bodyData.ColumnName = dgc.Header.ToString();
+                    bodyData.DesignWidth = Convert.ToInt32(dgc.Width.Value);
+                    bodyData.Width = Convert.ToInt32(dgc.Width.Value);
+                    bodyData.RNoPosition = (dgc as EntryDataGridMultiTextColumn).RNoPosition;
+                    bodyData.ConfigTypeId = (dgc as EntryDataGridMultiTextColumn).ConfigTypeId;
+                }
+                else if (dgc is EntryDataGridMultiTemplateColumn)
+                {
+                    bodyData.ColumnName = dgc.Header.ToString();
+                    bodyData.DesignWidth = Convert.ToInt32(dgc.Width.Value);
+                    bodyData.Width = Convert.ToInt32(dgc.Width.Value);
+                    bodyData.RNoPosition = (dgc as EntryDataGridMultiTemplateColumn).RNoPosition;
+                    bodyData.ConfigTypeId = (dgc as EntryDataGridMultiTemplateColumn).ConfigTypeId;
+                }
                 this.screenConfigBodyDataSource.Add(bodyData);
             }
             dgBodyConfig.ItemsSource = screenConfigBodyDataSource;
