@@ -43,10 +43,9 @@ namespace GarlaRex.ControlFactory
                             listmst.Add(tolerance.CommonMst);
                         else
                             listmst = lh.GetTop50MastersFromDataBase(new MstTypeGroup().AccountsGroup, MasterType.Master);
-                        // CommonMstList is appended to here, not replaced. The TypeId 7, 17, 18
-                        // and 19 branches and the fallback branches assign the list instead.
+                        // CommonMstList is given the same list as ItemsSource, as in every branch.
                         cb.ItemsSource = listmst;
-                        tolerance.CommonMstList.AddRange(listmst);
+                        tolerance.CommonMstList = listmst;
                     }
                     else if (tolerance.TypeId == 2)
                     {
@@ -59,7 +58,7 @@ namespace GarlaRex.ControlFactory
                             listmst = lh.GetTop50MastersFromDataBase(new MstTypeGroup().PartiesGroup, MasterType.Master);
 
                         cb.ItemsSource = listmst;
-                        tolerance.CommonMstList.AddRange(listmst);
+                        tolerance.CommonMstList = listmst;
                     }
                     else if (tolerance.TypeId == 3)
                     {
@@ -72,7 +71,7 @@ namespace GarlaRex.ControlFactory
                             listmst = lh.GetTop50MastersFromDataBase(new MstTypeGroup().NonPartiesAccountsGroup, MasterType.Master);
 
                         cb.ItemsSource = listmst;
-                        tolerance.CommonMstList.AddRange(listmst);
+                        tolerance.CommonMstList = listmst;
                     }
                     else if (tolerance.TypeId == 4)
                     {
@@ -85,7 +84,7 @@ namespace GarlaRex.ControlFactory
                             listmst = lh.GetTop50MastersFromDataBase(new MstTypeGroup().TaxAccountsGroup, MasterType.Master);
 
                         cb.ItemsSource = listmst;
-                        tolerance.CommonMstList.AddRange(listmst);
+                        tolerance.CommonMstList = listmst;
                     }
                     else if (tolerance.TypeId == 5)
                     {
@@ -98,7 +97,7 @@ namespace GarlaRex.ControlFactory
                             listmst = lh.GetTop50MastersFromDataBase(new MstTypeGroup().PartiesGroupWithCashBankODAccounts, MasterType.Master);
 
                         cb.ItemsSource = listmst;
-                        tolerance.CommonMstList.AddRange(listmst);
+                        tolerance.CommonMstList = listmst;
                     }
                     else if (tolerance.TypeId == 6)
                     {
@@ -111,7 +110,7 @@ namespace GarlaRex.ControlFactory
                             listmst = lh.GetTop50MastersFromDataBase(new MstTypeGroup().CashBankODAccountsGroup, MasterType.Master);
 
                         cb.ItemsSource = listmst;
-                        tolerance.CommonMstList.AddRange(listmst);
+                        tolerance.CommonMstList = listmst;
                     }
                     else if (tolerance.TypeId == 7)
                     {
@@ -219,7 +218,7 @@ namespace GarlaRex.ControlFactory
                         else
                             listmst = lh.GetTop50MastersFromDataBase(new MstTypeGroup().IncomesAccountsGroup, MasterType.Master);
                         cb.ItemsSource = listmst;
-                        tolerance.CommonMstList.AddRange(listmst);
+                        tolerance.CommonMstList = listmst;
                     }
                     else if (tolerance.TypeId == 12) // Service Type
                     {
@@ -297,7 +296,7 @@ namespace GarlaRex.ControlFactory
                             listmst = lh.GetTop50MastersFromDataBase(new MstTypeGroup().CustomerAccountsWithCashBankODAccounts, MasterType.Master);
 
                         cb.ItemsSource = listmst;
-                        tolerance.CommonMstList.AddRange(listmst);
+                        tolerance.CommonMstList = listmst;
                     }
                     else if (tolerance.TypeId == 23)
                     {
@@ -310,7 +309,7 @@ namespace GarlaRex.ControlFactory
                             listmst = lh.GetTop50MastersFromDataBase(new MstTypeGroup().SupplierAccountsWithCashBankODAccounts, MasterType.Master);
 
                         cb.ItemsSource = listmst;
-                        tolerance.CommonMstList.AddRange(listmst);
+                        tolerance.CommonMstList = listmst;
                     }
                     else if (tolerance.TypeId == 24)
                     {
@@ -323,7 +322,7 @@ namespace GarlaRex.ControlFactory
                             listmst = lh.GetTop50MastersFromDataBase(new MstTypeGroup().BankODAssetsAccountsGroup, MasterType.Master);
 
                         cb.ItemsSource = listmst;
-                        tolerance.CommonMstList.AddRange(listmst);
+                        tolerance.CommonMstList = listmst;
                     }
                     else if (tolerance.TypeId == 25)
                     {
@@ -336,7 +335,7 @@ namespace GarlaRex.ControlFactory
                             listmst = lh.GetTop50MastersFromDataBase(new MstTypeGroup().ControlAccountsGroup, MasterType.Master);
 
                         cb.ItemsSource = listmst;
-                        tolerance.CommonMstList.AddRange(listmst);
+                        tolerance.CommonMstList = listmst;
                     }
                     else if (tolerance.TypeId == 26)
                     {
@@ -349,7 +348,7 @@ namespace GarlaRex.ControlFactory
                             listmst = lh.GetTop50MastersFromDataBase(new MstTypeGroup().PurchaseAccountsWithInventoryGroup, MasterType.Master);
 
                         cb.ItemsSource = listmst;
-                        tolerance.CommonMstList.AddRange(listmst);
+                        tolerance.CommonMstList = listmst;
                     }
                     else if (tolerance.TypeId == 41)
                     {
@@ -362,7 +361,7 @@ namespace GarlaRex.ControlFactory
                             listmst = lh.GetTop50MastersFromDataBase(new MstTypeGroup().StudentsGroup, MasterType.InventoryMaster);
 
                         cb.ItemsSource = listmst;
-                        tolerance.CommonMstList.AddRange(listmst);
+                        tolerance.CommonMstList = listmst;
                     }
                     else if (tolerance.TypeId == 60)
                     {
@@ -374,7 +373,7 @@ namespace GarlaRex.ControlFactory
                             listmst = lh.GetTop50MastersFromDataBase(MstTypeId.StudentCategory, MasterType.InventoryMaster);
 
                         cb.ItemsSource = listmst;
-                        tolerance.CommonMstList.AddRange(listmst);
+                        tolerance.CommonMstList = listmst;
                     }
                     else
                     {
@@ -419,7 +418,7 @@ namespace GarlaRex.ControlFactory
                 // A required field that is hidden or read-only must have a default, or the form
                 // could never be filled. If nothing is selected, the selection goes back to the
                 // stored index and a warning is shown.
-                if (tolerance.IsRequired && (tolerance.IsHidden || tolerance.IsReadOnly) && (sender as ComboBox).SelectedIndex == -1)
+                if (tolerance != null && tolerance.IsRequired && (tolerance.IsHidden || tolerance.IsReadOnly) && (sender as ComboBox).SelectedIndex == -1)
                 {
                     (sender as ComboBox).SelectedIndex = index;
                     msh.MessageBox(MessageType.Warning, "Please Uncheck Required or Hidden / Read Only.");
@@ -432,7 +431,7 @@ namespace GarlaRex.ControlFactory
         #region TextBox Events
         /// <summary>
         /// Applies the same required-versus-hidden/read-only rule to free-text defaults. On failure
-        /// it restores the text captured on mouse enter.
+        /// it restores the text captured on mouse enter or focus.
         /// </summary>
         private void newtxtConfig_LostFocus(object sender, RoutedEventArgs e)
         {
@@ -462,8 +461,7 @@ namespace GarlaRex.ControlFactory
                             }
                         }
                         // The text is rolled back to defaultString, the value captured by
-                        // newtxtConfig_MouseEnter. The two handlers rely on mouse entry happening
-                        // before focus is lost.
+                        // newtxtConfig_MouseEnter or newtxtConfig_GotFocus.
                         if (string.IsNullOrEmpty(value))
                         {
                             (sender as CustomTextBox).Text = defaultString;
@@ -475,11 +473,15 @@ namespace GarlaRex.ControlFactory
         }
 
         /// <summary>
-        /// Records the box's text before editing so newtxtConfig_LostFocus can restore it. A
-        /// keyboard-only edit never passes through here, so defaultString keeps whatever was
-        /// captured last.
+        /// Records the box's text before editing so newtxtConfig_LostFocus can restore it;
+        /// newtxtConfig_GotFocus does the same for a keyboard-only edit.
         /// </summary>
         private void newtxtConfig_MouseEnter(object sender, MouseEventArgs e)
+        {
+            defaultString = (sender as CustomTextBox).Text;
+        }
+
+        private void newtxtConfig_GotFocus(object sender, RoutedEventArgs e)
         {
             defaultString = (sender as CustomTextBox).Text;
         }
