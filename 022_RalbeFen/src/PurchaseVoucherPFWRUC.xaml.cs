@@ -678,11 +678,11 @@ namespace RalbeFen
             {
                 // An edit omits AdvancedVoucherData because the voucher keeps its existing series
                 // and number.
-                Trans.Add(HeaderData, ProductsData, PendingBalanceData, PendingSetoffData, LedgerData, StockLedgerData, BodyTaxAccountsData, SummaryData, ChargesDeductionData);
+                Trans.Add(HeaderData, ProductsData, PendingBalanceData, PendingSetoffData, LedgerData, StockLedgerData, BodyTaxAccountsData, SummaryData, ChargesDeductionData, PaymentsData);
             }
             else
             {
-                Trans.Add(AdvancedVoucherData, HeaderData, ProductsData, PendingBalanceData, PendingSetoffData, LedgerData, StockLedgerData, BodyTaxAccountsData, SummaryData, ChargesDeductionData);
+                Trans.Add(AdvancedVoucherData, HeaderData, ProductsData, PendingBalanceData, PendingSetoffData, LedgerData, StockLedgerData, BodyTaxAccountsData, SummaryData, ChargesDeductionData, PaymentsData);
             }
 
             return Trans;

@@ -199,6 +199,7 @@ namespace RalbeFen.Transactions {
                     }
                     else
                     {
+                        result = false;
                         msh.MessageBox(MessageType.Error, "Please Check The Entered Values.");
                     }
                 }
@@ -423,8 +424,9 @@ namespace RalbeFen.Transactions {
                         }).ToList();
                     }
                 }
-                else if (!result)
+                else
                 {
+                    result = false;
                     msh.MessageBox(MessageType.Error, "Please check the entered values.");
                 }
             }
@@ -469,14 +471,14 @@ namespace RalbeFen.Transactions {
                 // In edit mode the advanced voucher element is left out, so the existing voucher
                 // number is kept rather than a new one being allocated.
                 xEle.Add(headerDataXEle, infoDataXEle, productsDataXEle, pendingDataXEle, pendingBalDataXEle, pendingSetoffDataXEle, 
-                         stockValDataXEle, bodyTAXEle, summaryDataXEle, chargesDedDataXEle);
+                         inputDataXEle, stockValDataXEle, bodyTAXEle, summaryDataXEle, chargesDedDataXEle, paymentsDataXEle);
                 #endregion
             }
             else
             {
                 #region Add Data To xele on Save Mode
                 xEle.Add(advVoucherXEle, headerDataXEle, infoDataXEle, productsDataXEle, pendingDataXEle, pendingBalDataXEle, pendingSetoffDataXEle, 
-                         stockValDataXEle, bodyTAXEle, summaryDataXEle, chargesDedDataXEle);
+                         inputDataXEle, stockValDataXEle, bodyTAXEle, summaryDataXEle, chargesDedDataXEle, paymentsDataXEle);
                 #endregion
             }
             if (LoginUserOptions.EnableRMA)
