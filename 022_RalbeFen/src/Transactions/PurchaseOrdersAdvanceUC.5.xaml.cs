@@ -283,6 +283,8 @@ namespace RalbeFen.Transactions
 
         private void ImportFromExcelProcess()
         {
+            Microsoft.Office.Interop.Excel.Application excel = null;
+            Microsoft.Office.Interop.Excel.Workbook workbook = null;
             try
             {
                 string fileName = ih.OpenDialogBox();
@@ -292,13 +294,12 @@ namespace RalbeFen.Transactions
 
                 if (!string.IsNullOrEmpty(fileName))
                 {
-                    Microsoft.Office.Interop.Excel.Application excel = new Microsoft.Office.Interop.Excel.Application();
+                    excel = new Microsoft.Office.Interop.Excel.Application();
 
-                    Microsoft.Office.Interop.Excel.Workbook workbook = excel.Workbooks.Open(fileName);
+                    workbook = excel.Workbooks.Open(fileName);
 
-                    // Only a sheet named exactly like the body grid is imported. The first sheet
-                    // with any other name closes the workbook, saving it, quits Excel and stops
-                    // the loop, so the matching sheet must come first in the workbook.
+                    // Only a sheet named exactly like the body grid is imported; sheets with any
+                    // other name are skipped. The finally block closes the workbook and quits Excel.
                     foreach (Microsoft.Office.Interop.Excel.Worksheet worksheet in workbook.Worksheets)
                     {
                         if (worksheet.Name == this.dgBody.Name.ToString())
@@ -310,13 +311,6 @@ namespace RalbeFen.Transactions
                             FillingValuesToBody(range, fileName, worksheet.Name);
 
                         }
-
-                        else
-                        {
-                            workbook.Close(true);
-                            excel.Quit();
-                            break;
-                        }
                     }
                 }
 
@@ -324,6 +318,13 @@ namespace RalbeFen.Transactions
             catch (Exception ex)
             {
                 msh.MessageBox(MessageType.Error, ex.Message);
+            }
+            finally
+            {
+                if (workbook != null)
+                    workbook.Close(false);
+                if (excel != null)
+                    excel.Quit();
             }
         }
 
