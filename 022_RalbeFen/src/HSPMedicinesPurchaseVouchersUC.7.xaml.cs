@@ -90,7 +90,11 @@ namespace RalbeFen
                     // The last remaining row is never deleted, so the grid always keeps at least
                     // one entry row. In that case the keypress still resets the selection mode
                     // below.
-                    if (_viewModel._bodyDataSource.Count > 1)
+                    if (editMode && (LoginUserOptions.EnableRMA || LoginUserOptions.DoNotAllowNegativeStock))
+                    {
+                        miDelete_Click(sender, e);
+                    }
+                    else if (_viewModel._bodyDataSource.Count > 1)
                     {
                         MedicinesPurchaseVouchersBodyData data = dgBody.CurrentCell.Item as MedicinesPurchaseVouchersBodyData;
                         if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.ASK_QUESTION, "Are you sure, want to delete the Row?", Yes: "Yes", No: "No"))

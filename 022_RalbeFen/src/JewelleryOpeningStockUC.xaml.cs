@@ -230,9 +230,13 @@ namespace RalbeFen
                 {
                     var editItem = dgBody.CurrentCell;
                     int count = _viewModel._bodyDataSource.Count;
-                    // Keyboard delete also keeps at least one row. Unlike the menu delete, it does
-                    // not run the sold-out checks.
-                    if (count > 1)
+                    // Keyboard delete also keeps at least one row. When editing with RMA or negative-stock
+                    // checks on, it goes through the menu delete and its sold-out checks.
+                    if (editMode && (LoginUserOptions.EnableRMA || LoginUserOptions.DoNotAllowNegativeStock))
+                    {
+                        miDelete_Click(sender, e);
+                    }
+                    else if (count > 1)
                     {
                         JewelleryOpeningStockBodyData bodydata = dgBody.CurrentCell.Item as JewelleryOpeningStockBodyData;
                         if (msh.MessageBox(MessageType.Message, "Are you sure, want to delete the Row?", "Yes", "No"))

@@ -163,7 +163,11 @@ namespace RalbeFen.Transactions
                 {
                     var currentCell = dgBody.CurrentCell;
                     // At least one row always remains. With a single row, Delete does nothing.
-                    if (_viewModel._bodyDataSource.Count > 1)
+                    if (editMode && (LoginUserOptions.EnableRMA || LoginUserOptions.DoNotAllowNegativeStock))
+                    {
+                        miDelete_Click(sender, e);
+                    }
+                    else if (_viewModel._bodyDataSource.Count > 1)
                     {
                         PurchaseVouchersBodyData data = (dgBody.CurrentCell.Item as PurchaseVouchersBodyData);
                         if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.Question, "Are you sure, want to delete the Row?", "Yes", "No"))

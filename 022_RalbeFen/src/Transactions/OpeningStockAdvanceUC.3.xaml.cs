@@ -168,7 +168,11 @@ namespace RalbeFen.Transactions
                 var cr = dgBody.CurrentCell;
                 // The last row is never deleted, so the grid always keeps at least one row for
                 // entry.
-                if (_viewModel._bodyDataSource.Count > 1)
+                if (editMode && (LoginUserOptions.EnableRMA || LoginUserOptions.DoNotAllowNegativeStock))
+                {
+                    miDelete_Click(sender, e);
+                }
+                else if (_viewModel._bodyDataSource.Count > 1)
                 {
                     OpeningStockAdvanceBodyData row = (dgBody.CurrentCell.Item as OpeningStockAdvanceBodyData);
                     if (msh.MessageBox(MessageType.Alert, "Are you sure, want to delete the Row?", "Yes", "No"))
@@ -408,6 +412,7 @@ namespace RalbeFen.Transactions
                                 {
                                     _viewModel._bodyDataSource.Remove(row);
                                     DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._bodyDataSource.Count);
+                                    _viewModel.UpdateFooterData();
                                     msh.MessageBox(MessageType.Alert, "Row deleted successfully.");
                                 }
                             }
@@ -428,6 +433,7 @@ namespace RalbeFen.Transactions
                             {
                                 _viewModel._bodyDataSource.Remove(row);
                                 DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._bodyDataSource.Count);
+                                _viewModel.UpdateFooterData();
                                 msh.MessageBox(MessageType.Alert, "Row deleted successfully.");
                             }
                         }

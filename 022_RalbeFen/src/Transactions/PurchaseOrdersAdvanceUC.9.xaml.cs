@@ -140,7 +140,11 @@ namespace RalbeFen.Transactions
 
                     // At least one row always stays in the grid. Delete is ignored when only one
                     // row remains.
-                    if (_viewModel._bodyDataSource.Count > 1)
+                    if (editMode && (LoginUserOptions.EnableRMA || LoginUserOptions.DoNotAllowNegativeStock))
+                    {
+                        miDelete_Click(sender, e);
+                    }
+                    else if (_viewModel._bodyDataSource.Count > 1)
                     {
                         PurchaseVouchersBodyData purchaseVouchersBodyData = dgBody.CurrentCell.Item as PurchaseVouchersBodyData;
                         if (msh.MessageBox(MessageType.Confirmation, @"Are you sure, want to delete the Row?", "Yes", "No"))
@@ -320,6 +324,7 @@ namespace RalbeFen.Transactions
                                 {
                                     _viewModel._bodyDataSource.Remove(purchaseVouchersBodyData);
                                     DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._bodyDataSource.Count);
+                                    _viewModel.UpdateFooterData();
                                     msh.MessageBox(MessageType.Information, "Row deleted successfully.");
                                 }
                             }
@@ -340,6 +345,7 @@ namespace RalbeFen.Transactions
                             {
                                 _viewModel._bodyDataSource.Remove(purchaseVouchersBodyData);
                                 DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._bodyDataSource.Count);
+                                _viewModel.UpdateFooterData();
                                 msh.MessageBox(MessageType.Information, "Row deleted successfully.");
                             }
                         }

@@ -588,7 +588,11 @@ namespace RalbeFen.Transactions
                 {
                     // The last remaining row cannot be deleted, because the grid always keeps its
                     // entry row.
-                    if (_viewModel._bodyDataSource.Count > 1)
+                    if (editMode && (LoginUserOptions.EnableRMA || LoginUserOptions.DoNotAllowNegativeStock))
+                    {
+                        miDelete_Click(sender, e);
+                    }
+                    else if (_viewModel._bodyDataSource.Count > 1)
                     {
                         PurchaseVouchersBodyData data = dgBody.CurrentCell.Item as PurchaseVouchersBodyData;
                         if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Are you sure, want to delete the Row?", "Yes", "No"))

@@ -425,6 +425,7 @@ namespace RalbeFen.Transactions
                                 {
                                     _viewModel._bodyDataSource.Remove(row);
                                     GarlaRex.Helpers.DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._bodyDataSource.Count);
+                                    _viewModel.UpdateFooterData();
                                     msh.MessageBox(MessageType.Information, "Row deleted successfully.");
                                 }
                             }
@@ -445,6 +446,7 @@ namespace RalbeFen.Transactions
                             {
                                 _viewModel._bodyDataSource.Remove(row);
                                 GarlaRex.Helpers.DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._bodyDataSource.Count);
+                                _viewModel.UpdateFooterData();
                                 msh.MessageBox(MessageType.Information, "Row deleted successfully.");
                             }
                         }
@@ -463,8 +465,8 @@ namespace RalbeFen.Transactions
                     {
                         _viewModel._bodyDataSource.Remove(row);
                         GarlaRex.Helpers.DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _viewModel._bodyDataSource.Count);
-                        // Footer totals are refreshed here after a plain deletion. The guarded
-                        // deletion paths above leave them to be recalculated later.
+                        // Footer totals are refreshed here after a plain deletion, as on the
+                        // guarded deletion paths above.
                         _viewModel.UpdateFooterData();
                         msh.MessageBox(MessageType.Information, "Row deleted successfully.");
                     }
