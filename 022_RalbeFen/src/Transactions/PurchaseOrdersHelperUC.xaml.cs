@@ -177,6 +177,7 @@ namespace RalbeFen.Transactions
         {
             int actionStatus = 0;
             bool res = false;
+            bool anyFailed = false;
 
             // One purchase order is saved per distinct branch and vendor pair found in the grid.
             // Distinct relies on the equality CommonMstData defines, so two rows only share a
@@ -209,11 +210,16 @@ namespace RalbeFen.Transactions
                         // that field when it builds the next order's voucher element.
                         res = Int32.TryParse(resultFromDB, out voucherNo);
 
-                        // actionStatus becomes 1 as soon as any single order returns a positive
-                        // voucher number. Orders that fail after that do not reset it to 0.
+                        // actionStatus is 1 only when every order returns a positive voucher
+                        // number. Any failed order sets it to 0 for good.
                         if (res && voucherNo > 0)
                         {
-                            actionStatus = 1;
+                            if (!anyFailed) actionStatus = 1;
+                        }
+                        else
+                        {
+                            anyFailed = true;
+                            actionStatus = 0;
                         }
                     }
                 }
@@ -631,6 +637,10 @@ namespace RalbeFen.Transactions
                 if (actionStatus == 1)
                 {
                     msh.MessageBox(MessageType.Information, "Purchase Orders Generated Successfully.");
+                }
+                else
+                {
+                    msh.MessageBox(MessageType.Error, "Please check the entered values.");
                 }
 
                 _viewModel._bodyDataSource.Clear();
