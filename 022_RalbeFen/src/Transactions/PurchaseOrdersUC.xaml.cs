@@ -193,9 +193,9 @@ namespace RalbeFen.Transactions
             // Delete removes a whole row only after the row number was clicked, which switches the
             // grid to FullRow selection. In cell selection mode the key goes to the shared
             // tab/last-cell handling instead.
-            if (e.Key == Key.Delete)
+            if (e.Key == Key.Delete || dgBody.SelectionUnit != DataGridSelectionUnit.FullRow)
             {
-                if (dgBody.SelectionUnit == DataGridSelectionUnit.FullRow)
+                if (e.Key == Key.Delete && dgBody.SelectionUnit == DataGridSelectionUnit.FullRow)
                 {
                     // With only one row left, nothing is deleted. The grid always keeps at least
                     // one row for input.
