@@ -411,7 +411,7 @@ namespace RalbeFen
                             TextObjects.Add(new PrintingDataObjects()
                             {
                                 Name = "Charges Deductions",
-                                ObjList = _viewModel._chargesDeductionDataSource
+                                ObjList = _viewModel._chargesDeductionDataSource.Where(x => x.RefBillNo.Equals(details[0].RefBillNo)).ToList()
                             });
 
                             TextObjects.Add(new PrintingDataObjects()

@@ -423,13 +423,13 @@ namespace RalbeFen.Transactions
                             List<PrintingDataObjects> pdols = new List<PrintingDataObjects>();
                             pdols.Add(new PrintingDataObjects() { Name = "Purchase Orders Advance", ObjList = items });
                             pdols.Add(new PrintingDataObjects() { Name = "Body1", ObjList = items });
-                            pdols.Add(new PrintingDataObjects() { Name = "Charges Deductions", ObjList = _viewModel._chargesDeductionDataSource });
+                            pdols.Add(new PrintingDataObjects() { Name = "Charges Deductions", ObjList = _viewModel._chargesDeductionDataSource.Where(x => x.RefBillNo.Equals(items[0].RefBillNo)).ToList() });
                             pdols.Add(new PrintingDataObjects() { Name = "Payments", ObjList = _viewModel._paymentsDataSource });
                             pdols.Add(new PrintingDataObjects() { Name = "Import Costs", ObjList = _viewModel._importCostsDataSource });
                             pdols.Add(new PrintingDataObjects() { Name = "Allocated Costs", ObjList = _viewModel._allocatedCostsDataSource });
 
-                            // Each voucher gets its own footer totals from its rows. The charges,
-                            // payments and cost grids are passed whole to every import voucher.
+                            // Each voucher gets its own footer totals from its rows. Charges are limited
+                            // to the voucher's ref bill; the payments and cost grids are passed whole.
                             PurchaseVouchersSummaryData pvSummaryData = UpdateImportFooterData(items);
 
                             // The design list and print options are fetched only on the first

@@ -486,7 +486,7 @@ namespace RalbeFen.Transactions
                             printObjList.Add(new PrintingDataObjects
                             {
                                 Name = "Charges Deductions",
-                                ObjList = _viewModel._chargesDeductionDataSource,
+                                ObjList = _viewModel._chargesDeductionDataSource.Where(x => x.RefBillNo.Equals(List[0].RefBillNo)).ToList(),
                             });
                             var _footerData = UpdateImportFooterData(List);
 

@@ -96,9 +96,9 @@ namespace RalbeFen.Transactions
                             List<PrintingDataObjects> dataList = new List<PrintingDataObjects>();
                             dataList.Add(new PrintingDataObjects() { Name = "Purchase Voucher", ObjList = list });
                             dataList.Add(new PrintingDataObjects() { Name = "Body1", ObjList = list });
-                            // Unlike the body, these collections are passed whole, so every
-                            // imported voucher gets the same charges, payments and costs.
-                            dataList.Add(new PrintingDataObjects() { Name = "Charges Deductions", ObjList = _viewModel._chargesDeductionDataSource });
+                            // Charges are limited to the voucher's ref bill. Payments and costs are
+                            // passed whole, so every imported voucher gets the same ones.
+                            dataList.Add(new PrintingDataObjects() { Name = "Charges Deductions", ObjList = _viewModel._chargesDeductionDataSource.Where(x => x.RefBillNo.Equals(list[0].RefBillNo)).ToList() });
                             dataList.Add(new PrintingDataObjects() { Name = "Payments", ObjList = _viewModel._paymentsDataSource });
                             dataList.Add(new PrintingDataObjects() { Name = "Import Costs", ObjList = _viewModel._importCostsDataSource });
                             dataList.Add(new PrintingDataObjects() { Name = "Allocated Costs", ObjList = _viewModel._allocatedCostsDataSource });

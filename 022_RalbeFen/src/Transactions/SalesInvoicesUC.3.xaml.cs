@@ -118,7 +118,7 @@ namespace RalbeFen.Transactions
                             List<PrintingDataObjects> printingDataList = new List<PrintingDataObjects>();
                             printingDataList.Add(new PrintingDataObjects() { Name = "Sales Invoices", ObjList = data });
                             printingDataList.Add(new PrintingDataObjects() { Name = "Body1", ObjList = data });
-                            printingDataList.Add(new PrintingDataObjects() { Name = "Charges Deductions", ObjList = _viewModel._chargesDeductionDataSource });
+                            printingDataList.Add(new PrintingDataObjects() { Name = "Charges Deductions", ObjList = _viewModel._chargesDeductionDataSource.Where(x => x.RefBillNo.Equals(data[0].RefBillNo)).ToList() });
                             printingDataList.Add(new PrintingDataObjects() { Name = "Payments", ObjList = _viewModel._paymentsDataSource });
                             printingDataList.Add(new PrintingDataObjects() { Name = "Bills Adjustments", ObjList = _viewModel._billsAdjustmentsDataSource });
                             printingDataList.Add(new PrintingDataObjects() { Name = "Copy Vouchers", ObjList = _viewModel._copyVNoDataSource });
