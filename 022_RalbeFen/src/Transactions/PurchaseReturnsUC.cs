@@ -643,6 +643,7 @@ namespace RalbeFen.Transactions
                                                     if (_viewModel.DoNotAllowDuplicateProducts()) return true;
                                                     else
                                                         msh.MessageBox(MessageType.Window, "Duplicate Products exists in Body, please give another Products.");
+                                                    return false;
                                                 }
                                                 else if (LoginUserOptions.EnableNegativeStockWarnings)
                                                 {
