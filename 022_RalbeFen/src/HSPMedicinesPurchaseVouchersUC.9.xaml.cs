@@ -194,6 +194,7 @@ using MessageType = TalleTor.LandevelEnums.MessageType;
                                 data.LineInfo = LineInfo;
                             }
 
+                            data.RMADataSource.Clear();
                             foreach (RMAData item in editModifyUC._headerData.RMADataSource)
                             {
                                 RMAData rmaData = new RMAData();

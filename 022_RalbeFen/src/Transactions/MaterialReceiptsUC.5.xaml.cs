@@ -197,8 +197,8 @@ namespace RalbeFen.Transactions
                             }
 
 
-                            // The window's serials are appended to the line's existing
-                            // RMADataSource.
+                            // The line's serials are replaced by the window's.
+                            dataContext.RMADataSource.Clear();
                             foreach (var item in editModifyUC._headerData.RMADataSource)
                             {
                                 RMAData rData = new RMAData();

@@ -465,8 +465,7 @@ namespace RalbeFen.Transactions
                                 {
                                     string tempLineInfo = editModifyUC._headerData.LineInfo;
                                     // Same property copy as the split path, but onto the existing
-                                    // row; the serials from the window are added to what the row
-                                    // already holds.
+                                    // row; the row's serials are replaced by the window's.
                                     data.Product = editModifyUC._headerData.Product;
                                     var listOfProperties = properties.OrderBy(x => x.MetadataToken).ToList();
                                     foreach (var item in listOfProperties)
@@ -476,6 +475,7 @@ namespace RalbeFen.Transactions
                                     }
                                     data.LineInfo = tempLineInfo;
                                 }
+                                data.RMADataSource.Clear();
                                 foreach (var item in editModifyUC._headerData.RMADataSource)
                                 {
                                     RMAData rMAData = new RMAData();

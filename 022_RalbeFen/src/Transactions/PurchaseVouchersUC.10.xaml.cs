@@ -162,6 +162,7 @@ namespace RalbeFen.Transactions
                             }
                             // In this branch entries are cloned without adjusting PreviousQty,
                             // because no quantity is split off.
+                            currentBodyItem.RMADataSource.Clear();
                             foreach (RMAData rma in editModifyUC._headerData.RMADataSource)
                             {
                                 RMAData newRMada = new RMAData();

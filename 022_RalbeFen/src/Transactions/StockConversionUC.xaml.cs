@@ -2585,6 +2585,7 @@ namespace RalbeFen.Transactions
                                 }
                                 data.LineInfo = lineInfo;
                             }
+                            data.RMADataSource.Clear();
                             foreach (RMAData item1 in editModifyUC._headerData.RMADataSource)
                             {
                                 RMAData rm = new RMAData();
