@@ -119,11 +119,12 @@ namespace RalbeFen.Transactions
                     string result = dch.GetResultFromDataBase(SPName.PurchaseVoucherSave.ToString(), outerelement, TransType.Transactions.ToString());
                     // The procedure returns the new voucher number as text. Anything that doesn't
                     // parse, or parses to zero or less, counts as a failure.
-                    savingSuccess = int.TryParse(result, out voucherNo);
+                    savingSuccess = int.TryParse(result, out voucherNo) && voucherNo > 0;
                     if (savingSuccess && voucherNo > 0)
                     {
                         // Branch transfers are saved only after the purchase succeeds, and they
                         // reuse its _transId as their source link.
+                        var pvTransId = _viewModel._transId;
                         if (_viewModel._headerData.IsBSD == 1) SaveProcessForBranchStockDistribution();
 
                         _viewModel._headerData.LastVNo = vsnd.GetVoucherSeriesNoWithCharacter(_voucherSeries, voucherNo);
@@ -135,7 +136,7 @@ namespace RalbeFen.Transactions
                         TransAuthHelper tao = new TransAuthHelper();
                         // Authorization is recorded against the transaction id used for this save,
                         // with the footer's value and quantity.
-                        tao.SetAuthorizationStatus(_fmData.MenuItemId, _viewModel._transId, _viewModel._footerData.BillValue, _viewModel._footerData.Qty);
+                        tao.SetAuthorizationStatus(_fmData.MenuItemId, pvTransId, _viewModel._footerData.BillValue, _viewModel._footerData.Qty);
 
                         vsnd.VoucherSeriesDisplay(_viewModel._headerData.LastVNo);
 
