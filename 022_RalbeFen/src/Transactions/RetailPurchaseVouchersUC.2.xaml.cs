@@ -47,7 +47,7 @@ namespace RalbeFen.Transactions
                     string data = this.dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.InsertOrUpdateOrDeletePurchaseVouchersData.ToString(), XEData, TalleTor.LandevelEnums.TransType.Add.ToString());
                     // Success depends on a positive number coming back. A non-numeric or zero
                     // result shows the error message and returns false.
-                    retVal = int.TryParse(data, out voucherNo);
+                    retVal = int.TryParse(data, out voucherNo) && voucherNo > 0;
                     if (retVal && voucherNo > 0)
                     {
                         _viewModel._headerData.LastVNo = this.vsnd.GetVoucherSeriesNoWithCharacter(this._voucherSeries, voucherNo);
