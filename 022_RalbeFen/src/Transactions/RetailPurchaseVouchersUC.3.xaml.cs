@@ -111,9 +111,9 @@ namespace RalbeFen.Transactions
         private void btnAdd_Click(object sender, RoutedEventArgs e)
         {
             // Received and free quantity are checked as a sum, so a line made only of free goods
-            // (Qty 0, FreeQty 5) is still accepted. This condition reads Product.Id without a null
-            // check, so the panel must hold a product object before Add is pressed.
-            if ((!string.IsNullOrEmpty(_viewModel._barcodePrpertiesData.Code)) && ((_viewModel._barcodePrpertiesData.Qty + _viewModel._barcodePrpertiesData.FreeQty) > 0) && (_viewModel._barcodePrpertiesData.Product.Id > 0))
+            // (Qty 0, FreeQty 5) is still accepted. A missing product is treated like any other
+            // missing mandatory field.
+            if ((!string.IsNullOrEmpty(_viewModel._barcodePrpertiesData.Code)) && ((_viewModel._barcodePrpertiesData.Qty + _viewModel._barcodePrpertiesData.FreeQty) > 0) && (_viewModel._barcodePrpertiesData.Product != null && _viewModel._barcodePrpertiesData.Product.Id > 0))
             {
                 if (ValidateSaleRateWithMRPForAdd(_viewModel._barcodePrpertiesData.SalesRate, _viewModel._barcodePrpertiesData.MRP))
                 {
@@ -411,8 +411,7 @@ namespace RalbeFen.Transactions
         {
             _viewModel._barcodePrpertiesData.Code = string.Empty;
             _viewModel._barcodePrpertiesData.PartNo2 = string.Empty;
-            // Product becomes null here, and checks that read Product.Id directly will throw until
-            // a product is chosen again.
+            // Product becomes null here, so the checks on it test for null before reading its Id.
             _viewModel._barcodePrpertiesData.Product = null;
             _viewModel._barcodePrpertiesData.HSN = string.Empty;
             // Expiry is reset to 1800-01-01 rather than to null, and this value takes part in the
