@@ -702,9 +702,6 @@ namespace RalbeFen
                             else
                             {
                                 isAnyTransactionDone = ph.PrintProcess(_viewModel._headerData, printingDataObjects_Editno, summaryData, true, printVariation);
-                                // Once a voucher has been printed in the import path, it counts as
-                                // done whatever PrintProcess returns.
-                                isAnyTransactionDone = true;
                             }
                         }
                     }

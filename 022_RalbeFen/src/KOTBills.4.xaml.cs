@@ -547,8 +547,7 @@ namespace RalbeFen
                                 }
                             }
                             // With a selected design, each split prints through it. Without one,
-                            // the default print path is used. In both cases isPrinted ends up
-                            // true, whatever the helper returns.
+                            // the default print path is used and its result is kept.
                             if (pod.Count > 0)
                             {
                                 nph.PrintProcessForSelectedDesign(pod, pds, _viewModel._headerData, pdo, tFooterData, printVariation);
@@ -557,7 +556,6 @@ namespace RalbeFen
                             else
                             {
                                 isPrinted = nph.PrintProcess(_viewModel._headerData, pdo, tFooterData, true, printVariation);
-                                isPrinted = true;
                             }
                         }
 

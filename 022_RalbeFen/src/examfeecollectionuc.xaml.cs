@@ -995,7 +995,6 @@ namespace RalbeFen
                     {
 
                         pcCheck = ph.PrintProcess(_viewModel._headerData, list, summaryData, true, 1);
-                        pcCheck = true;
                     }
 
                 }
@@ -1046,7 +1045,6 @@ namespace RalbeFen
                             else
                             {
                                 pcCheck = ph.PrintProcess(_viewModel._headerData, list, summaryData, true, 1);
-                                pcCheck = true;
                             }
                         }
                     }

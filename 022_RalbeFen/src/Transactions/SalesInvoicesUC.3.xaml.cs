@@ -150,7 +150,6 @@ namespace RalbeFen.Transactions
                             else
                             {
                                 isSuccess = ph.PrintProcess(_viewModel._headerData, printingDataList, summaryData, true, printVariation);
-                                isSuccess = true; //update the last one;
                             }
                             
                         }

@@ -1307,8 +1307,8 @@ namespace RalbeFen.EducationManagement.Transactions
                             printOptionsDataSource = ph.GetPrintOptionsDataSource();
                         }
                     }
-                    // With no design chosen, each receipt falls back to the default print. The
-                    // receipt counts as printed either way.
+                    // With no design chosen, each receipt falls back to the default print, whose
+                    // result is kept.
                     if (selectedList.Count > 0)
                     {
                         ph.PrintProcessForSelectedDesign(selectedList, printOptionsDataSource, _viewModel._headerData, bodyList, footerData, 1);
@@ -1317,7 +1317,6 @@ namespace RalbeFen.EducationManagement.Transactions
                     else
                     {
                         retVal = ph.PrintProcess(_viewModel._headerData, bodyList, footerData, true, 1);
-                        retVal = true;
                     }
                 }
             }
@@ -1371,7 +1370,6 @@ namespace RalbeFen.EducationManagement.Transactions
                             else
                             {
                                 retVal = ph.PrintProcess(_viewModel._headerData, paidList, footerData, true, 1);
-                                retVal = true;
                             }
                         }
                     }
