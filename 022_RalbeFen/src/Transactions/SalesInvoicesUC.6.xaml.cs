@@ -43,8 +43,8 @@ namespace RalbeFen.Transactions
                     )
                 );
 
-            // An empty result leaves _authPendingData as it was, so data from an earlier lookup
-            // can still make this return true.
+            // _authPendingData is cleared first, so an empty result makes this return false.
+            _authPendingData = new PendingAuthorizationData();
             string result = dch.GetResultFromDataBase(LandevelEnums.SPName.AccTrnPendingAuthorizationGetData.ToString(), updatePendingAuthorization, LandevelEnums.TransType.Common.ToString());
             if (!string.IsNullOrEmpty(result))
             {
