@@ -285,7 +285,7 @@ namespace RalbeFen.Transactions
                 {
                     // The rows are first copied to a list so the body collection is not changed
                     // while it is being enumerated.
-                    List<AccountingSalesBodyData> lstdatas = _viewModel._bodyDataSource.Where(x => x.Qty <= 0 || x.Rate <= 0).ToList();
+                    List<AccountingSalesBodyData> lstdatas = _viewModel._bodyDataSource.Where(x => (x.IsFQ == 1 ? x.FreeQty <= 0 : x.Qty <= 0) || x.Rate <= 0).ToList();
                     if (lstdatas.Count > 0)
                     {
                         foreach (AccountingSalesBodyData data in lstdatas)
