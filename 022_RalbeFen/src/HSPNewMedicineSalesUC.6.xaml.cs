@@ -362,7 +362,7 @@ namespace RalbeFen
                         msh.MessageBox(MessageType.Key, "Please select manual barcode.");
                     }
                 }
-                else if (bodydata.Product.Id == 0 && bodydata.Qty < 1)
+                else if (bodydata == null || bodydata.Product == null || (bodydata.Product.Id == 0 && bodydata.Qty < 1))
                 {
                     msh.MessageBox(MessageType.Key, "Product should not be Empty and Qty should not be less than One.");
                 }
@@ -599,9 +599,7 @@ namespace RalbeFen
             }
             else
             {
-                // This path also runs when bodydata is null, and reading bodydata.Product then
-                // throws.
-                if ((bodydata.Product == null || bodydata.Product.Id == 0) && (_viewModel._headerData.Party == null || _viewModel._headerData.Party.Id == 0))
+                if ((bodydata == null || bodydata.Product == null || bodydata.Product.Id == 0) && (_viewModel._headerData.Party == null || _viewModel._headerData.Party.Id == 0))
                 {
                     msh.MessageBox(MessageType.Key, "Please select the Party and Product.");
                 }

@@ -376,7 +376,7 @@ namespace RalbeFen
                         msh.MessageBox(MessageType.Information, "Please select manual barcode.");
                     }
                 }
-                else if (data == null || (data.Product.Id == 0 && data.Qty < 1))
+                else if (data == null || data.Product == null || (data.Product.Id == 0 && data.Qty < 1))
                 {
                     msh.MessageBox(MessageType.Information, "Product should not be Empty and Qty should not be less than One.");
                 }

@@ -341,7 +341,7 @@ namespace RalbeFen.Transactions
         private void btnRMA_Click(object sender, RoutedEventArgs e)
         {
             PurchaseVouchersBodyData data = dgBody.CurrentCell.Item as PurchaseVouchersBodyData;
-            if (data == null || data.Product.Id == 0 || data.Qty < 1)
+            if (data == null || data.Product == null || data.Product.Id == 0 || data.Qty < 1)
             {
                 msh.MessageBox(MessageType.Error, "Product should not be Empty and Qty should not be less than One.");
                 return;

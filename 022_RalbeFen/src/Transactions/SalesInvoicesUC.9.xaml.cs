@@ -110,7 +110,11 @@ namespace RalbeFen.Transactions
                 {
                     // When only FreeQty is missing from an otherwise valid row, none of these
                     // branches applies and no message is shown.
-                    if (data.Product.Id == 0 && data.Qty < 1)
+                    if (data == null || data.Product == null)
+                    {
+                        msh.MessageBox(MessageType.Error, "Product should not be Empty.");
+                    }
+                    else if (data.Product.Id == 0 && data.Qty < 1)
                     {
                         msh.MessageBox(MessageType.Error, "Product should not be Empty and Qty should not be less than One.");
                     }
@@ -348,7 +352,7 @@ namespace RalbeFen.Transactions
             }
             else
             {
-                if ((data.Product == null || data.Product.Id == 0) && (_viewModel._headerData.Party == null || _viewModel._headerData.Party.Id == 0))
+                if ((data == null || data.Product == null || data.Product.Id == 0) && (_viewModel._headerData.Party == null || _viewModel._headerData.Party.Id == 0))
                 {
                     msh.MessageBox(MessageType.Error, "Please select the Party and Product.");
                 }
