@@ -14,8 +14,8 @@ namespace RalbeFen
     public partial class JewellerySalesOrdersUC : UserControl, ITransaction
     {
         /// <summary>
-        /// Builds the whole screen in code. There are two rows: row 0 holds the header and summary,
-        /// and row 1 holds the scrolling line grid with its totals grid. Panels are filled in the
+        /// Builds the whole screen in code. Row 0 holds the buttons, row 1 the header and summary,
+        /// and row 2 holds the scrolling line grid with its totals grid. Panels are filled in the
         /// order fields should appear, because the wrap panels lay children out in insertion order.
         /// </summary>
         private void InitializeLayout()
@@ -25,6 +25,7 @@ namespace RalbeFen
             // available height equally unless a height is set elsewhere.
             hrd = new RowDefinition();
             brd = new RowDefinition();
+            mainGridPanel.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
             mainGridPanel.RowDefinitions.Add(hrd);
             mainGridPanel.RowDefinitions.Add(brd);
 
@@ -57,15 +58,13 @@ namespace RalbeFen
             chbxEstimationBill = new CheckBox();
             wpVoucherDisplay.Children.Add(chbxEstimationBill);
 
-            // No Grid.Row is set on this panel, so it defaults to row 0 and shares that cell with
+            // No Grid.Row is set on this panel, so it defaults to row 0, the Auto row above
             // headerGrid.
             mainGridPanel.Children.Add(wpVoucherDisplay);
 
             // Header
             headerGrid = new CustomGrid();
-            // Row 0 is also the default. It is set explicitly to match the body, which is placed
-            // in row 1.
-            Grid.SetRow(headerGrid, 0);
+            Grid.SetRow(headerGrid, 1);
 
             gbSales = new CustomGroupBox();
             svheaderJewelleryTransaction = new CustomScrollViewer();
@@ -406,9 +405,9 @@ namespace RalbeFen
 
             // Body
             svDataGrid = new CustomScrollViewer();
-            // The scroll viewer, not bodyGrid, is placed in row 1. The line grid and its totals
+            // The scroll viewer, not bodyGrid, is placed in row 2. The line grid and its totals
             // therefore scroll together inside that row.
-            Grid.SetRow(svDataGrid, 1);
+            Grid.SetRow(svDataGrid, 2);
             bodyGrid = new CustomGrid();
             svDataGrid.Content = bodyGrid;
 
@@ -646,7 +645,7 @@ namespace RalbeFen
             // grids end with the same column count.
             dgFooter.Columns.Add(dgtcFtrDA);
 
-            // The data area is attached after the header, but its position comes from Grid.Row 1,
+            // The data area is attached after the header, but its position comes from Grid.Row 2,
             // not from the order of attachment.
             mainGridPanel.Children.Add(svDataGrid);
 
@@ -676,7 +675,8 @@ namespace RalbeFen
             wpCustomRunBinding.Children.Add(starNarration1);
             starNarration5 = new Label();
             wpCustomRunBinding.Children.Add(starNarration5);
-            // This panel is added last, so among the row 0 children it is drawn on top.
+            // This panel is added last, so among the row 1 children it is drawn on top.
+            Grid.SetRow(wpCustomRunBinding, 1);
             mainGridPanel.Children.Add(wpCustomRunBinding);
 
             // The tree is assigned to Content only once it is fully built, so the control shows

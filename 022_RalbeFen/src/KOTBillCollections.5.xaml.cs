@@ -320,7 +320,7 @@ namespace RalbeFen
         internal CustomLabel lblInstrumentDetails;
         internal CustomTextBox txtInstrumentDetails;
         /// <summary>
-        /// The footer buttons are placed in row 2, the same row index given to the payment details
+        /// The footer buttons are placed in row 3, the same row index given to the payment details
         /// grid headerGrid2.
         /// </summary>
         internal CustomGrid buttonsGrid;
@@ -342,9 +342,9 @@ namespace RalbeFen
         /// <summary>
         /// Builds the whole screen in code, not from markup, so every field below is null until
         /// this method runs. It must run before any handler, including the Loaded handler it wires,
-        /// touches a control. The root grid gets three rows. Each RowDefinition keeps the default
-        /// star height, so the rows split the height equally. Panels are placed with Grid.SetRow
-        /// indexes 0 to 2, so adding or removing a row definition shifts where they land.
+        /// touches a control. The root grid gets four rows: an Auto row for the toolbar, then three
+        /// default star rows that split the rest equally. Panels are placed with Grid.SetRow
+        /// indexes 0 to 3, so adding or removing a row definition shifts where they land.
         /// </summary>
         public void InitializeComponent()
         {
@@ -355,6 +355,7 @@ namespace RalbeFen
             hrd = new System.Windows.Controls.RowDefinition();
             brd = new System.Windows.Controls.RowDefinition();
             frd = new System.Windows.Controls.RowDefinition();
+            mainGridPanel.RowDefinitions.Add(new System.Windows.Controls.RowDefinition { Height = GridLength.Auto });
             mainGridPanel.RowDefinitions.Add(hrd);
             mainGridPanel.RowDefinitions.Add(brd);
             mainGridPanel.RowDefinitions.Add(frd);
@@ -397,7 +398,7 @@ namespace RalbeFen
             svHeaderKOTBillCollection.Content = wpHeader;
             gbHeader.Content = svHeaderKOTBillCollection;
             headerGrid.Children.Add(gbHeader);
-            Grid.SetRow(headerGrid, 0);
+            Grid.SetRow(headerGrid, 1);
             mainGridPanel.Children.Add(headerGrid);
 
             spSections = new HorizontalStackPanel();
@@ -723,7 +724,7 @@ namespace RalbeFen
             bodyGrid = new CustomGrid();
             svDataGrid.Content = bodyGrid;
             totalBodygrid.Children.Add(svDataGrid);
-            Grid.SetRow(totalBodygrid, 1);
+            Grid.SetRow(totalBodygrid, 2);
             mainGridPanel.Children.Add(totalBodygrid);
 
             dgBody = new EntryDataGrid();
@@ -833,7 +834,7 @@ namespace RalbeFen
             svBodyKOTBillCollection.Content = wpBody;
             gbBody.Content = svBodyKOTBillCollection;
             headerGrid2.Children.Add(gbBody);
-            Grid.SetRow(headerGrid2, 2);
+            Grid.SetRow(headerGrid2, 3);
             mainGridPanel.Children.Add(headerGrid2);
 
             spAssignBillToRoom = new HorizontalStackPanel();
@@ -928,7 +929,7 @@ namespace RalbeFen
             wpFtrButtons = new HorizontalWrapPanel();
             svFtrButtons.Content = wpFtrButtons;
             buttonsGrid.Children.Add(svFtrButtons);
-            Grid.SetRow(buttonsGrid, 2);
+            Grid.SetRow(buttonsGrid, 3);
             mainGridPanel.Children.Add(buttonsGrid);
 
             spTableStatus = new HorizontalStackPanel();

@@ -14,9 +14,9 @@ namespace RalbeFen
     public partial class RoomGroupCheckInUC : UserControl, ITransaction
     {
         /// <summary>
-        /// Row 0 (Auto) holds both wpVoucherDisplay and headerGrid, which overlap in the same cell;
-        /// row 1 (Star) holds the scrolling body and footer. wpCustomRunBinding is added with no
-        /// row set, so it defaults to row 0 as well.
+        /// Row 0 (Auto) holds wpVoucherDisplay, row 1 (Auto) holds headerGrid, and row 2 (Star)
+        /// holds the scrolling body and footer. wpCustomRunBinding is set to row 1, so it shares
+        /// the header's cell.
         /// </summary>
         internal CustomGrid mainGridPanel;
         internal RowDefinition hrd;
@@ -270,7 +270,7 @@ namespace RalbeFen
         internal Label starFinalDiscPerDay;
 
         /// <summary>
-        /// Builds the whole control tree in code: a two-row main grid with the header group box and
+        /// Builds the control tree in code: a three-row main grid with the header group box and
         /// the scrolling body/footer grids. Every field declared above is assigned here, so any new
         /// field must be created here before event wiring or layout code touches it.
         /// </summary>
@@ -279,6 +279,7 @@ namespace RalbeFen
             mainGridPanel = new CustomGrid();
             hrd = new RowDefinition { Height = GridLength.Auto };
             brd = new RowDefinition { Height = new GridLength(1, GridUnitType.Star) };
+            mainGridPanel.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
             mainGridPanel.RowDefinitions.Add(hrd);
             mainGridPanel.RowDefinitions.Add(brd);
 
@@ -526,7 +527,7 @@ namespace RalbeFen
             svRoomCheckIN.Content = wpHeader;
             gbRoomCheckIN.Content = svRoomCheckIN;
             headerGrid.Children.Add(gbRoomCheckIN);
-            Grid.SetRow(headerGrid, 0);
+            Grid.SetRow(headerGrid, 1);
             mainGridPanel.Children.Add(headerGrid);
 
             svDataGrid = new CustomScrollViewer();
@@ -649,7 +650,7 @@ namespace RalbeFen
             bodyGrid.Children.Add(dgFooter);
 
             svDataGrid.Content = bodyGrid;
-            Grid.SetRow(svDataGrid, 1);
+            Grid.SetRow(svDataGrid, 2);
             mainGridPanel.Children.Add(svDataGrid);
 
             wpCustomRunBinding = new WrapPanel();
@@ -673,6 +674,7 @@ namespace RalbeFen
             {
                 wpCustomRunBinding.Children.Add(star);
             }
+            Grid.SetRow(wpCustomRunBinding, 1);
             mainGridPanel.Children.Add(wpCustomRunBinding);
 
             Content = mainGridPanel;

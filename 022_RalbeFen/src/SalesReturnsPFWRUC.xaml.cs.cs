@@ -25,7 +25,7 @@ namespace RalbeFen
         /// </summary>
         internal CustomGrid mainGridPanel;
         /// <summary>
-        /// Row 0 of the main grid holds the header and summary, and row 1 holds the scrollable item
+        /// Row 1 of the main grid holds the header and summary, and row 2 holds the scrollable item
         /// grid.
         /// </summary>
         internal RowDefinition hrd;
@@ -325,6 +325,7 @@ namespace RalbeFen
             mainGridPanel = Register(new CustomGrid(), "mainGridPanel");
             hrd = Register(new RowDefinition(), "hrd");
             brd = Register(new RowDefinition(), "brd");
+            mainGridPanel.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
             mainGridPanel.RowDefinitions.Add(hrd);
             mainGridPanel.RowDefinitions.Add(brd);
 
@@ -634,7 +635,7 @@ namespace RalbeFen
             Grid.SetColumn(gbSummary, 1);
             headerGrid.Children.Add(gbSummary);
 
-            Grid.SetRow(headerGrid, 0);
+            Grid.SetRow(headerGrid, 1);
             mainGridPanel.Children.Add(headerGrid);
 
             // Body
@@ -756,7 +757,7 @@ namespace RalbeFen
             Grid.SetRow(wpCustomRunBinding, 2);
             bodyGrid.Children.Add(wpCustomRunBinding);
 
-            Grid.SetRow(svDataGrid, 1);
+            Grid.SetRow(svDataGrid, 2);
             mainGridPanel.Children.Add(svDataGrid);
 
             Content = mainGridPanel;

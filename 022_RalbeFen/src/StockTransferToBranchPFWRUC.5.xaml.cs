@@ -191,6 +191,7 @@ namespace RalbeFen
             mainGridPanel = new CustomGrid();
             hrd = new RowDefinition();
             brd = new RowDefinition();
+            mainGridPanel.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
             mainGridPanel.RowDefinitions.Add(hrd);
             mainGridPanel.RowDefinitions.Add(brd);
 
@@ -209,7 +210,7 @@ namespace RalbeFen
             svStockTransferToBranch.Content = wpHeader;
             gbInterBranch.Content = svStockTransferToBranch;
             headerGrid.Children.Add(gbInterBranch);
-            Grid.SetRow(headerGrid, 0);
+            Grid.SetRow(headerGrid, 1);
             mainGridPanel.Children.Add(headerGrid);
 
             BuildHeaderFields();
@@ -220,7 +221,7 @@ namespace RalbeFen
             bodyGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
             bodyGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
             svDataGrid.Content = bodyGrid;
-            Grid.SetRow(svDataGrid, 1);
+            Grid.SetRow(svDataGrid, 2);
             mainGridPanel.Children.Add(svDataGrid);
 
             BuildBodyGrid();

@@ -380,7 +380,7 @@ namespace RalbeFen.AutoModule
 
         /// <summary>
         /// Builds the whole visual tree from the field controls created above and must run only
-        /// once per instance. A second call would add two more row definitions and two more column
+        /// once per instance. A second call would add three more row definitions and two more column
         /// definitions. It would also subscribe every handler again, so each event would fire its
         /// handler twice. Re-adding an element that already has a parent, such as wpVoucherDisplay,
         /// throws an InvalidOperationException in WPF. The tree is assembled completely and only
@@ -390,8 +390,9 @@ namespace RalbeFen.AutoModule
         {
             #region MAIN GRID
 
-            // Only two rows are defined: row 0 (hrd) and row 1 (brd). Any child without
+            // Three rows are defined: row 0 (Auto), row 1 (hrd) and row 2 (brd). Any child without
             // Grid.SetRow falls into row 0.
+            mainGridPanel.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
             mainGridPanel.RowDefinitions.Add(hrd);
             mainGridPanel.RowDefinitions.Add(brd);
 
@@ -420,8 +421,8 @@ namespace RalbeFen.AutoModule
             // refers to.
             headerGrid.ColumnDefinitions.Add(HeaderColumn);
             headerGrid.ColumnDefinitions.Add(SummryColumn);
-            // No Grid.SetRow is called for headerGrid either, so it also defaults to row 0, the
-            // same row as wpVoucherDisplay. Only svDataGrid is moved to row 1.
+            // headerGrid goes in row 1, below the wpVoucherDisplay strip, and svDataGrid in row 2.
+            Grid.SetRow(headerGrid, 1);
             mainGridPanel.Children.Add(headerGrid);
 
             #endregion MAIN GRID
@@ -742,9 +743,9 @@ namespace RalbeFen.AutoModule
             #endregion PRODUCTS
 
             // The whole tab control sits inside a scroll viewer. Grid.SetRow then puts that scroll
-            // viewer in row 1 (brd), below the row-0 content.
+            // viewer in row 2 (brd), below the row-1 content.
             svDataGrid.Content = propertiesTabControl;
-            Grid.SetRow(svDataGrid, 1);
+            Grid.SetRow(svDataGrid, 2);
             mainGridPanel.Children.Add(svDataGrid);
 
             // Setting Content replaces anything set earlier. This happens last, after every child

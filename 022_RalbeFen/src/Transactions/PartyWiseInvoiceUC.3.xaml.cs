@@ -355,6 +355,7 @@ namespace RalbeFen.Transactions
             mainGridPanel = Named(new CustomGrid(), "mainGridPanel");
             hrd = Named(new RowDefinition { Height = GridLength.Auto }, "hrd");
             brd = Named(new RowDefinition(), "brd");
+            mainGridPanel.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
             mainGridPanel.RowDefinitions.Add(hrd);
             mainGridPanel.RowDefinitions.Add(brd);
 
@@ -367,14 +368,14 @@ namespace RalbeFen.Transactions
             headerGrid = Named(new CustomGrid(), "headerGrid");
             headerGrid.ColumnDefinitions.Add(new ColumnDefinition());
             headerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
-            Grid.SetRow(headerGrid, 0);
+            Grid.SetRow(headerGrid, 1);
             mainGridPanel.Children.Add(headerGrid);
 
             BuildHeader();
             BuildSummaryHeader();
 
             svDataGrid = Named(new CustomScrollViewer(), "svDataGrid");
-            Grid.SetRow(svDataGrid, 1);
+            Grid.SetRow(svDataGrid, 2);
             mainGridPanel.Children.Add(svDataGrid);
 
             propertiesTabControl = Named(new CustomTabControl(), "propertiesTabControl");

@@ -103,6 +103,7 @@ namespace RalbeFen.Transactions
         void InitializeComponent()
         {
             mainGridPanel = new CustomGrid();
+            mainGridPanel.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
             mainGridPanel.RowDefinitions.Add(hrd = new RowDefinition());
             mainGridPanel.RowDefinitions.Add(brd = new RowDefinition());
             Content = mainGridPanel;
@@ -139,6 +140,7 @@ namespace RalbeFen.Transactions
             headerGrid = new CustomGrid();
             headerGrid.ColumnDefinitions.Add(new ColumnDefinition());
             headerGrid.ColumnDefinitions.Add(new ColumnDefinition());
+            Grid.SetRow(headerGrid, 1);
             mainGridPanel.Children.Add(headerGrid);
 
             gbSales = new CustomGroupBox();
@@ -248,7 +250,7 @@ namespace RalbeFen.Transactions
             #region Body
 
             svDataGrid = new CustomScrollViewer();
-            Grid.SetRow(svDataGrid, 1);
+            Grid.SetRow(svDataGrid, 2);
             mainGridPanel.Children.Add(svDataGrid);
 
             bodyGrid = new CustomGrid();
