@@ -362,16 +362,17 @@ namespace RalbeFen.Transactions
         /// </summary>
         private void ImportFromExcelProcess()
         {
+            Microsoft.Office.Interop.Excel.Application application = null;
+            Workbook workbook = null;
             try
             {
                 string fileName = ih.OpenDialogBox();
                 if (!string.IsNullOrEmpty(fileName))
                 {
-                    // The Excel instance and workbook are closed only when a sheet with the same
-                    // name as the body grid is found. The sheet must be named after the grid to be
-                    // imported.
-                    Microsoft.Office.Interop.Excel.Application application = new Microsoft.Office.Interop.Excel.Application();
-                    Workbook workbook = application.Workbooks.Open(fileName,
+                    // The Excel instance and workbook are closed once the import ends. The sheet
+                    // must be named after the grid to be imported.
+                    application = new Microsoft.Office.Interop.Excel.Application();
+                    workbook = application.Workbooks.Open(fileName,
                                                                     Missing.Value,
                                                                     Missing.Value,
                                                                     Missing.Value,
@@ -395,8 +396,6 @@ namespace RalbeFen.Transactions
                             // The sheet name is passed along so that rows are read from the
                             // matching sheet.
                             FillingValuesToBody(range, fileName, sheetdata.Name);
-                            workbook.Close(true, Missing.Value, Missing.Value);
-                            application.Quit();
                             break;
                         }
                     }
@@ -407,6 +406,11 @@ namespace RalbeFen.Transactions
                 // Any failure, from opening Excel to reading rows, is reported as a message and
                 // leaves the body as the import left it.
                 msh.MessageBox(MessageType.Error, ex.Message);
+            }
+            finally
+            {
+                if (workbook != null) workbook.Close(true, Missing.Value, Missing.Value);
+                if (application != null) application.Quit();
             }
         }
 
@@ -910,11 +914,11 @@ namespace RalbeFen.Transactions
             puc.cwin.ShowDialog();
             if (puc.cwin.OKClicked)
             {
-                // On OK the existing payments are cleared before validation. If validation fails,
-                // the payments list stays empty and the summary is recalculated from that.
-                _viewModel._paymentsDataSource.Clear();
+                // On OK the existing payments are replaced only when validation passes. If
+                // validation fails, the payments list stays as it was.
                 if (puc.Validation())
                 {
+                    _viewModel._paymentsDataSource.Clear();
                     if (puc._paymentsDataSource != null && puc._paymentsDataSource.Count > 0)
                     {
                         foreach (PaymentsData data in puc._paymentsDataSource)
