@@ -222,9 +222,8 @@ namespace RalbeFen.Transactions
 
         private void GetBodyByExchangeRate()
         {
-            // The four rows built earlier are removed first; with fewer than four children
-            // RemoveRange throws.
-            wpBody.Children.RemoveRange(0, 4);
+            // The four rows built earlier, if any, are removed first.
+            wpBody.Children.RemoveRange(0, Math.Min(4, wpBody.Children.Count));
             for (int j = 0; j < 4; j++)
             {
                 StackPanel sp = new StackPanel();
