@@ -39,7 +39,10 @@ namespace RalbeFen.Transactions
                 if (!string.IsNullOrEmpty(fileName))
                 {
                     Excel.Application appExcel = new Excel.Application();
-                    Microsoft.Office.Interop.Excel.Workbook xlWorkBook = appExcel.Workbooks.Open(fileName, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
+                    Microsoft.Office.Interop.Excel.Workbook xlWorkBook = null;
+                    try
+                    {
+                    xlWorkBook = appExcel.Workbooks.Open(fileName, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
                     // Each worksheet is sent to its grid by name. The body sheet carries the body
                     // grid's name, while "dgBody1" and "dgBody2" hold charges/deductions and
                     // payments, matching the tab order of the generated sample file.
@@ -63,11 +66,12 @@ namespace RalbeFen.Transactions
                             Excel.Range range = xlWorkSheet.UsedRange;
                             FillingValuesToPaymentsBody(range, fileName, item.Name);
                         }
-                        else
-                        {
-                            xlWorkBook.Close(true, Type.Missing, Type.Missing);
-                            appExcel.Quit(); break;
-                        }
+                    }
+                    }
+                    finally
+                    {
+                        if (xlWorkBook != null) xlWorkBook.Close(false, Type.Missing, Type.Missing);
+                        if (appExcel != null) appExcel.Quit();
                     }
                 }
             }
