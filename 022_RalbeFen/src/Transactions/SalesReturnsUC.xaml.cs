@@ -130,7 +130,7 @@ namespace RalbeFen.Transactions
                                     // The stored procedure returns the final voucher number as
                                     // text, and this replaces the provisional voucherNo. A
                                     // non-numeric result leaves saveResult false.
-                                    saveResult = int.TryParse(result, out voucherNo);
+                                    saveResult = int.TryParse(result, out voucherNo) && voucherNo > 0;
                                     if (saveResult && voucherNo > 0)
                                     {
                                         _viewModel._headerData.LastVNo = vsd.GetVoucherSeriesNoWithCharacter(_voucherSeries, voucherNo);
@@ -473,7 +473,7 @@ namespace RalbeFen.Transactions
                                     string result = dch.GetResultFromDataBase(SPName.atSRetSave.ToString(), inputXEle, TransType.SalRet.ToString());
                                     // The returned text replaces the provisional voucher number.
                                     // Non-numeric text leaves saveResult false.
-                                    saveResult = int.TryParse(result, out voucherNo);
+                                    saveResult = int.TryParse(result, out voucherNo) && voucherNo > 0;
                                     if (saveResult && voucherNo > 0)
                                     {
                                         _viewModel._headerData.LastVNo = vsd.GetVoucherSeriesNoWithCharacter(_voucherSeries, voucherNo);
