@@ -692,9 +692,9 @@ namespace RalbeFen.Transactions
                         string dbResult = dch.GetResultFromDataBase(SPName.StockTransferToBranchSave.ToString(), saveXElement, TransType.Insert.ToString());
                         // The stored procedure returns the new voucher number as text; anything
                         // that does not parse as an integer is treated as a failed save.
-                        isSaved = int.TryParse(dbResult, out voucherNo);
-                        // A parsed value of zero or less counts as not saved, but no warning is
-                        // shown for it, since the warning below only runs when parsing failed.
+                        isSaved = int.TryParse(dbResult, out voucherNo) && voucherNo > 0;
+                        // A parsed value of zero or less also counts as not saved and gets the
+                        // warning below.
                         if (isSaved && voucherNo > 0)
                         {
                             _viewModel._headerData.LastVNo = vsd.GetVoucherSeriesNoWithCharacter(_voucherSeries, voucherNo);
