@@ -103,9 +103,8 @@ namespace RalbeFen
 					Workbook workbook = excel.Workbooks.Open(path);
 					var excelClosed = false;
 
-					// Sheets are handled in workbook order. The first sheet whose name is neither
-					// the main grid's name nor "dgBody1" nor "dgBody2" ends the import, so any
-					// sheets after it are never read.
+					// Sheets are handled in workbook order. Every sheet is visited; one whose name is
+					// neither the main grid's name nor "dgBody1" nor "dgBody2" is skipped.
 					foreach (Microsoft.Office.Interop.Excel.Worksheet sheet in workbook.Worksheets)
 					{
 						// A sheet is taken as sale lines only when its name equals the main grid's
@@ -130,15 +129,6 @@ namespace RalbeFen
 							Microsoft.Office.Interop.Excel.Range dgBodyRange = dgBodyExcelWorksheet.UsedRange;
 
 							FillingValuesToPaymentsBody(dgBodyRange, path, sheet.Name);
-						}
-						else
-						{
-							// Close(true) saves the workbook before Excel quits. The flag stops
-							// the code below from closing it a second time.
-							workbook.Close(true, Type.Missing, Type.Missing);
-							excel.Quit();
-							excelClosed = true;
-							break;
 						}
 					}
 					if (!excelClosed)

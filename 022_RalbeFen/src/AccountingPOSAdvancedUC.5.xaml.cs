@@ -486,8 +486,8 @@ namespace RalbeFen
 
         /// <summary>
         /// Sheets are routed by name: the body grid's name, dgBody1 for charges and deductions,
-        /// dgBody2 for exchanged items. The first sheet with any other name closes the workbook and
-        /// quits Excel, so sheets after it are skipped.
+        /// dgBody2 for exchanged items. Sheets with any other name are skipped; the finally block
+        /// closes the workbook and quits Excel.
         /// </summary>
         private void ImportFromExcelProcess()
         {
@@ -520,13 +520,6 @@ namespace RalbeFen
                             Microsoft.Office.Interop.Excel.Worksheet excelWorkSheet = (Microsoft.Office.Interop.Excel.Worksheet)workbook.Sheets["dgBody2"];
                             Microsoft.Office.Interop.Excel.Range range = excelWorkSheet.UsedRange;
                             FillingValuesToExchangeBody(range, path, worksheet.Name);
-                        }
-                        else
-                        {
-                            workbook.Close(true, Type.Missing, Type.Missing);
-                            excel.Quit();
-                            closed = true;
-                            break;
                         }
                     }
                 }

@@ -257,9 +257,9 @@ namespace RalbeFen
                                         Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
                                         Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
                     // Each sheet is matched by name: the body grid's name for product rows, and
-                    // "dgBody1" for charges and deductions, as written by the sample file. The
-                    // first sheet with any other name closes the workbook and quits Excel, and
-                    // later sheets are not read.
+                    // "dgBody1" for charges and deductions, as written by the sample file. Sheets
+                    // with any other name are skipped; after the loop the workbook is closed and
+                    // Excel quit.
                     foreach (Worksheet ws in newWorkbook.Sheets)
                     {
                         if (ws.Name == dgBody.Name.ToString())
@@ -274,13 +274,9 @@ namespace RalbeFen
                             Range csRange = csExcelSheet.UsedRange;
                             FillingValuesToChargesDeductionsBody(csRange, selpath, ws.Name);
                         }
-                        else
-                        {
-                            newWorkbook.Close(true);
-                            excelApp.Quit();
-                            break;
-                        }
                     }
+                    newWorkbook.Close(true);
+                    excelApp.Quit();
                 }
             }
             catch (Exception ex)

@@ -311,9 +311,8 @@ namespace RalbeFen
 
         /// <summary>
         /// Imports each recognised sheet in workbook order and runs its verify step right after
-        /// filling that grid. The first sheet with any other name closes the workbook, quits Excel
-        /// and stops the loop, so sheets after it are never read. If every sheet is recognised, or
-        /// an exception is thrown, the Excel instance is left open.
+        /// filling that grid. Sheets with any other name are skipped. After the loop the workbook is
+        /// closed and Excel quit; if an exception is thrown, the Excel instance is left open.
         /// </summary>
         private void ImportFromExcelProcess()
         {
@@ -365,16 +364,12 @@ namespace RalbeFen
                             FillingValuesToPayLocBody(xlRange, filename, item.Name);
                             VerifyPayLocationsDataForImport();
                         }
-                        else
-                        {
-                            // Close(true, ...) saves the workbook before closing, so the imported
-                            // file itself can be written back.
-                            wkbk.Close(true, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
-                            xlApp.Quit();
-                            break;
-                        }
 
                     }
+                    // Close(true, ...) saves the workbook before closing, so the imported
+                    // file itself can be written back.
+                    wkbk.Close(true, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
+                    xlApp.Quit();
                 }
             }
             catch (Exception f) { msh.MessageBox(MessageType.Error, f.Message); }

@@ -1354,9 +1354,8 @@ namespace RalbeFen
         }
 
         /// <summary>
-        /// Only the worksheet named as the grid (dgBody.Name) is read. The first sheet with any
-        /// other name closes the workbook and ends the loop, so the grid's sheet must come before
-        /// all others.
+        /// Only the worksheet named as the grid (dgBody.Name) is read; sheets with any other name
+        /// are skipped. The workbook is closed and Excel quit after the loop.
         /// </summary>
         private void ImportFromExcelProcess()
         {
@@ -1384,15 +1383,9 @@ namespace RalbeFen
 
                             FillingValuesToBody(range, fileName, worksheet.Name);
                         }
-                        else
-                        {
-                            ((_Workbook)workbook).Close(true, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
-
-                            excel.Quit();
-
-                            break;
-                        }
                     }
+                    ((_Workbook)workbook).Close(true, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
+                    excel.Quit();
                 }
             }
             catch (Exception ex)

@@ -220,9 +220,8 @@ namespace RalbeFen
 
         /// <summary>
         /// Each sheet is routed by name. The sheet named after the body grid fills the products,
-        /// "dgBody1" fills charges and deductions, and "dgBody2" fills payments. The first sheet
-        /// with any other name closes the workbook, quits Excel and stops the loop, so sheets after
-        /// it are never read.
+        /// "dgBody1" fills charges and deductions, and "dgBody2" fills payments. Sheets with any
+        /// other name are skipped. After the loop the workbook is closed and Excel quit.
         /// </summary>
         void ImportFromExcelProcess()
         {
@@ -253,13 +252,9 @@ namespace RalbeFen
                             Microsoft.Office.Interop.Excel.Range range2 = worksheet3.UsedRange;
                             FillingValuesToPaymentsBody(range2, fileName, sheet.Name);
                         }
-                        else
-                        {
-                            wBook.Close(true, Type.Missing, Type.Missing);
-                            excelApp.Quit();
-                            break;
-                        }
                     }
+                    wBook.Close(true, Type.Missing, Type.Missing);
+                    excelApp.Quit();
                 }
             }
             catch (Exception ex)

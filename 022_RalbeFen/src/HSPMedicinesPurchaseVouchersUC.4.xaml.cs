@@ -402,8 +402,8 @@ namespace RalbeFen
 
         /// <summary>
         /// Reads each worksheet by name. The sheet named after the body grid fills items, "dgBody1"
-        /// fills charges and deductions, and "dgBody2" fills payments. The first sheet with any
-        /// other name closes the workbook and stops the loop, so sheets after it are never read.
+        /// fills charges and deductions, and "dgBody2" fills payments. Sheets with any other name
+        /// are skipped; after the loop the workbook is closed and Excel quit.
         /// Any exception is shown as a warning.
         /// </summary>
         private void ImportFromExcelProcess()
@@ -436,13 +436,9 @@ namespace RalbeFen
                             Microsoft.Office.Interop.Excel.Range xlRange = xlWorksheet.UsedRange;
                             FillingValuesToPaymentsBody(xlRange, filePath, sheet.Name);
                         }
-                        else
-                        {
-                            xlWorkbook.Close(true, Type.Missing, Type.Missing);
-                            xlApp.Quit();
-                            break;
-                        }
                     }
+                    xlWorkbook.Close(true, Type.Missing, Type.Missing);
+                    xlApp.Quit();
                 }
             }
             catch (Exception exc)

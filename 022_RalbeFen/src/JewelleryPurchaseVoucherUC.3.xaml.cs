@@ -24,9 +24,8 @@ namespace RalbeFen
     {
         /// <summary>
         /// Each worksheet is routed by its name: the sheet named like the item grid fills the item
-        /// lines, "dgBody1" fills the charges and deductions, and "dgBody2" fills the payments. The
-        /// first sheet with any other name closes the workbook, quits Excel and ends the loop, so
-        /// any sheets after it are never read.
+        /// lines, "dgBody1" fills the charges and deductions, and "dgBody2" fills the payments. A
+        /// sheet with any other name is skipped; the workbook is closed in the finally block.
         /// </summary>
         private void ImportFromExcelProcess()
         {
@@ -62,16 +61,6 @@ namespace RalbeFen
                             var Sheetdata = (Microsoft.Office.Interop.Excel.Worksheet)xlWorkbook.Sheets["dgBody2"];
                             var range = Sheetdata.UsedRange;
                             FillingValuesToPaymentsBody(range, filename, sheet.Name);
-                        }
-                        else
-                        {
-                            // Passing true as the first argument saves changes to the workbook
-                            // while closing it.
-                            xlWorkbook.Close(true, Type.Missing, Type.Missing);
-                            xlApp.Quit();
-                            xlWorkbook = null;
-                            xlApp = null;
-                            break;
                         }
                     }
                 }

@@ -33,8 +33,8 @@ namespace RalbeFen
 
         /// <summary>
         /// Opens the chosen workbook and routes each sheet by its name: dgBody for lines, "dgBody1"
-        /// for charges/deductions and "dgBody2" for payments. The first sheet with any other name
-        /// closes the workbook and quits Excel, and the loop stops there.
+        /// for charges/deductions and "dgBody2" for payments. Sheets with any other name are
+        /// skipped; the finally block closes the workbook and quits Excel.
         /// </summary>
         private void ImportFromExcelProcess()
         {
@@ -71,16 +71,6 @@ namespace RalbeFen
                             var sheetrange = xlSheet.UsedRange;
 
                             FillingValuesToPaymentsBody(sheetrange, fileName, sheet.Name);
-                        }
-                        else
-                        {
-                            // The close call passes true, so the workbook is saved on close. If
-                            // every sheet matches a known name, this branch never runs, and the
-                            // workbook and Excel instance are closed after the loop instead.
-                            xlWorkBook.Close(true, Type.Missing, Type.Missing);
-                            xlApp.Quit();
-                            closed = true;
-                            break;
                         }
                     }
                     }

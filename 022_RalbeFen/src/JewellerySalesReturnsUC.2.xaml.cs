@@ -80,13 +80,6 @@ namespace RalbeFen
                             Excel.Range range = oSheet.UsedRange;
                             FillingValuesToPaymentsBody(range, filename, ow.Name);
                         }
-                        else
-                        {
-                            oWB.Close(true, Type.Missing, Type.Missing);
-                            oXL.Quit();
-                            closed = true;
-                            break;
-                        }
                     }
                     }
                     finally

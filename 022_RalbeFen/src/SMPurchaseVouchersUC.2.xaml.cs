@@ -566,8 +566,7 @@ namespace RalbeFen
                     foreach (Microsoft.Office.Interop.Excel._Worksheet ws in workBook.Worksheets)
                     {
                         // Sheets are matched by name: the body sheet must be named like the body
-                        // grid and the charges sheet "dgBody1". Any other sheet closes the
-                        // workbook and stops reading, so later sheets are skipped.
+                        // grid and the charges sheet "dgBody1". Any other sheet is skipped.
                         if (ws.Name == dgBody.Name.ToString()) //opening the worksheet with the same name as our dataGrid
                         {
                             Microsoft.Office.Interop.Excel._Worksheet workSheet = workBook.Sheets[dgBody.Name.ToString()];
@@ -583,15 +582,9 @@ namespace RalbeFen
                             Microsoft.Office.Interop.Excel.Range xlRgSales = workSheet.UsedRange;
                             FillingValuesToChargesDeductionsBody(xlRgSales, fileName, ws.Name);
                         }
-                        else
-                        {
-                            // Excel is closed only when a sheet with another name is found. If
-                            // every sheet matches, the workbook and Excel process stay open.
-                            workBook.Close(true, Type.Missing, Type.Missing);
-                            excelApp.Quit();
-                            break;
-                        }
                     }
+                    workBook.Close(true, Type.Missing, Type.Missing);
+                    excelApp.Quit();
                 }
             }
             catch (Exception e)

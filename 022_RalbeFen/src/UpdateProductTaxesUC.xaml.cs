@@ -294,21 +294,16 @@ namespace RalbeFen
                         // import must both use the tab name "dgTaxes".
                         var workSheet = (Microsoft.Office.Interop.Excel.Worksheet)wb.Sheets[dgTaxes.Name.ToString()];
                         Range range = workSheet.UsedRange;
-                        // Only a sheet named "dgTaxes" is read. Reaching any other sheet closes
-                        // the workbook, quits Excel and ends the loop.
+                        // Only a sheet named "dgTaxes" is read; any other sheet is skipped.
                         if (sheet.Name == "dgTaxes")
                         {
                             workSheet = (Microsoft.Office.Interop.Excel.Worksheet)wb.Sheets["dgTaxes"];
                             range = workSheet.UsedRange;
                             GetProductTaxesData(range, fileName, sheet.Name);
                         }
-                        else
-                        {
-                            wb.Close(true, Type.Missing, Type.Missing);
-                            excelApp.Quit();
-                            break;
-                        }
                     }
+                    wb.Close(true, Type.Missing, Type.Missing);
+                    excelApp.Quit();
                 }
             }
             catch (Exception e)

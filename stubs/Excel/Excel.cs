@@ -122,6 +122,8 @@ namespace Microsoft.Office.Interop.Excel
 
         internal Sheets(_Workbook book) { this.book = book; }
 
+        public int Count { get { return book.Book.Worksheets.Count; } }
+
         /// <summary>A sheet by its position (from 1) or its name.</summary>
         [System.Runtime.CompilerServices.IndexerName("Sheet")]
         public Worksheet this[object index]

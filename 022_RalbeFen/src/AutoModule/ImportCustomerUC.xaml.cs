@@ -418,18 +418,13 @@ namespace RalbeFen.AutoModule
                     {
                     foreach (Worksheet _x2kSheet in _x2kWorkbook.Worksheets)
                     {
-                        // The sheet must be named exactly like the grid, dgBody. The loop stops at
-                        // the first sheet whose name differs, so the data sheet has to come first
-                        // in the workbook.
+                        // The sheet must be named exactly like the grid, dgBody. Sheets with any
+                        // other name are skipped.
                         if (_x2kSheet.Name == this.dgBody.Name.ToString())
                         {
                             _Worksheet myworkSheet = (Worksheet)_x2kWorkbook.Sheets[this.dgBody.Name.ToString()];
                             Range rg = myworkSheet.UsedRange;
                             FillingValuesToBody(rg, fillmbrwse, _x2kSheet.Name, ents);
-                        }
-                        else
-                        {
-                            break;
                         }
                     }
                     }

@@ -636,9 +636,8 @@ namespace RalbeFen.Production
                     xlWorkBook = xlApp.Workbooks.Open(fileName); ;
 
                     // Only "PowerConsumption" and "LogSheet1" (or "LogSheet", as the sample file
-                    // names it) are read. The first sheet with any other name closes the workbook,
-                    // quits Excel and stops the loop, so sheets placed after it are never read.
-                    // In every other case the workbook and Excel are closed afterwards.
+                    // names it) are read; sheets with any other name are skipped. The workbook and
+                    // Excel are closed afterwards, in the finally block.
                     foreach (Worksheet sheet in xlWorkBook.Worksheets)
                     {
                         if (sheet.Name == "PowerConsumption")
@@ -656,14 +655,6 @@ namespace RalbeFen.Production
 
                             FillingValuesToBody6(xlRangeLogSheet, fileName, sheet.Name);
 
-                        }
-                        else
-                        {
-                            xlWorkBook.Close(true, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
-                            xlWorkBook = null;
-                            xlApp.Quit();
-                            xlApp = null;
-                            break;
                         }
                     }
                 }

@@ -414,9 +414,8 @@ namespace RalbeFen.Transactions
                     Microsoft.Office.Interop.Excel.Application excelWB = new Microsoft.Office.Interop.Excel.Application();
                     Workbook wb = excelWB.Workbooks.Open(fileName);
                     // Sheets are matched by name: the body grid's name fills the body, and
-                    // "dgBody1" fills charges and deductions. The first sheet with any other name
-                    // closes the workbook and quits Excel, and later sheets are not read. When
-                    // every sheet matches, the workbook and Excel are not closed here.
+                    // "dgBody1" fills charges and deductions. Sheets with any other name are
+                    // skipped; after the loop the workbook is closed and Excel quit.
                     foreach (Worksheet ws in wb.Worksheets)
                     {
                         if (ws.Name == dgBody.Name.ToString())
@@ -431,13 +430,9 @@ namespace RalbeFen.Transactions
                             Microsoft.Office.Interop.Excel.Range xlRange = ws1.UsedRange;
                             FillingValuesToChargesDeductionsBody(xlRange, fileName, ws.Name);
                         }
-                        else
-                        {
-                            wb.Close(true, Type.Missing, Type.Missing);
-                            excelWB.Quit();
-                            break;
-                        }
                     }
+                    wb.Close(true, Type.Missing, Type.Missing);
+                    excelWB.Quit();
                 }
             }
             catch (Exception ex)

@@ -331,17 +331,10 @@ namespace RalbeFen.Transactions
                             Range rg = ws.UsedRange;
                             FillingValuesToPaymentsBody(rg, filename, sheet.Name);
                         }
-                        else
-                        {
-                            // The first sheet with any other name closes the workbook and quits
-                            // Excel, and the loop stops there, so sheets after it are never read.
-                            // Excel is only closed down on this path.
-                            wb.Close(true);
-                            excel.Quit();
-                            break;
-                        }
                         
                     }
+                    wb.Close(true);
+                    excel.Quit();
                    
                 }
 

@@ -40,23 +40,22 @@ namespace RalbeFen.Transactions
                 {
                     Microsoft.Office.Interop.Excel.Application ExcelApp = new Microsoft.Office.Interop.Excel.Application();
                     Microsoft.Office.Interop.Excel.Workbook ExcelWorkbook = ExcelApp.Workbooks.Open(strFilePath, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value);
+                    int sheetsLeft = ExcelWorkbook.Worksheets.Count;
                     foreach (Microsoft.Office.Interop.Excel.Worksheet WSheet in ExcelWorkbook.Worksheets)
                     {
                         // Only a worksheet whose name matches the grid's Name (dgBody) is
-                        // imported. Worksheets are walked in order, and the first one with any
-                        // other name closes the workbook and quits Excel. So the matching sheet
-                        // has to come before every other sheet, or nothing is read.
+                        // imported. Worksheets are walked in order; the workbook is closed and
+                        // Excel quit once the matching sheet is read, or after the last sheet.
                         if (WSheet.Name == dgBody.Name.ToString())
                         {
                             Microsoft.Office.Interop.Excel.Worksheet NwSheet = (Microsoft.Office.Interop.Excel.Worksheet)ExcelWorkbook.Sheets[dgBody.Name.ToString()];
                             Microsoft.Office.Interop.Excel.Range Range = NwSheet.UsedRange;
                             FillingValuesToBody(Range, strFilePath, WSheet.Name);
                         }
-                        else
+                        if (WSheet.Name == dgBody.Name.ToString() || --sheetsLeft == 0)
                         {
-                            // Excel is closed and quit only on this branch. If every sheet
-                            // matches, or an exception is thrown, the Excel process is left
-                            // running.
+                            // Excel is closed and quit only on this branch. If an exception is
+                            // thrown, the Excel process is left running.
                             ExcelWorkbook.Close(true, Missing.Value, Missing.Value);
                             ExcelApp.Quit();
                             break;

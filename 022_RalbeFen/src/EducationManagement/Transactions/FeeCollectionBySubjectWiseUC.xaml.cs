@@ -1966,13 +1966,9 @@ namespace RalbeFen.EducationManagement.Transactions
                             Excel.Range range = sheet1.UsedRange;
                             FillingValuesToBody(range, fileName, sheet.Name);
                         }
-                        else
-                        {
-                            wb.Close(true);
-                            app.Quit();
-                            break;
-                        }
                     }
+                    wb.Close(true);
+                    app.Quit();
                 }
             }
             catch (Exception er)
