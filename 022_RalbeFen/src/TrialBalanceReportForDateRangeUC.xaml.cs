@@ -110,7 +110,7 @@ namespace RalbeFen
             if (!isSummary)
             {
                 dynamicReport.dgReport.ItemsSource = null;
-                dynamicReport.dgReport.ItemsSource = finalList;
+                dynamicReport.dgReport.ItemsSource = _viewModel._summaryData.SF == 1 ? finalList.Where(x => x.BaseData.GroupId.Equals(0)).OrderBy(x => GetAcccoutName(x.AccountName)).ToList() : finalList;
                 if (finalList.Count() > 0) SetColors(finalList);
                 isSummary = true;
             }
@@ -121,7 +121,7 @@ namespace RalbeFen
             if (!isSummary)
             {
                 dynamicReport.dgReport.ItemsSource = null;
-                dynamicReport.dgReport.ItemsSource = finalList;
+                dynamicReport.dgReport.ItemsSource = _viewModel._summaryData.SF == 1 ? finalList.Where(x => x.BaseData.GroupId.Equals(0)).OrderBy(x => GetAcccoutName(x.AccountName)).ToList() : finalList;
                 if (finalList.Count() > 0) SetColors(finalList);
                 isSummary = true;
             }
@@ -628,6 +628,7 @@ namespace RalbeFen
             }
             catch
             {
+                msh.MessageBox(MessageType.Information, "Unable to load the report data.");
             }
 
         }

@@ -533,8 +533,7 @@ namespace RalbeFen
 
         /// <summary>
         /// Builds the request, runs it, parses the rows into accountList, then rolls up group
-        /// totals and lays out the tree. Any exception is swallowed, so a failed call or a
-        /// malformed reply leaves the grid as it was.
+        /// totals and lays out the tree. Any exception is reported with a message.
         /// </summary>
         public void GetAsAtDateValues()
         {
@@ -612,6 +611,7 @@ namespace RalbeFen
             }
             catch 
             {
+                msh.MessageBox(MessageType.Information, "Unable to load the report data.");
             }
         }
 

@@ -487,8 +487,7 @@ namespace RalbeFen.Reports
 
         /// <summary>
         /// Runs the trial balance for the chosen date and branches, then rebuilds the grouped rows,
-        /// totals and bold styling. Any exception is caught here, so a failed load leaves the
-        /// screen as it was.
+        /// totals and bold styling. Any exception is caught here and reported with a message.
         /// </summary>
         public void GetAsAtDateValues()
         {
@@ -557,6 +556,7 @@ namespace RalbeFen.Reports
             }
             catch
             {
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Information, "Unable to load the report data.");
             }
 
         }
