@@ -829,6 +829,7 @@ namespace RalbeFen
                 // Cr 0 gives 400, shown as "400 Dr". A negative result shows as its absolute value
                 // with " Cr", and exactly zero also falls to the " Cr" branch.
                 decimal csDecimal = (data.OpeningBal) + (data.Dr) - (data.Cr);
+                data.CloseingBal = csDecimal;
 
                 if (csDecimal > 0)
                 {

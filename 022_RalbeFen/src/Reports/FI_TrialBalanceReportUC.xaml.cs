@@ -747,6 +747,7 @@ namespace RalbeFen.Reports
                 // of 100 with Dr 300 gives a closing of 400 Dr. A closing of exactly zero falls to
                 // the else branch and shows as "Cr".
                 decimal closeingBal = tbdata.OpeningBal + tbdata.Dr - tbdata.Cr;
+                tbdata.CloseingBal = closeingBal;
                 if (closeingBal > 0)
                 {
                     tbdata.CloseingBalStr = closeingBal.ToString(preferedAmountFormat) + " Dr";
