@@ -235,8 +235,8 @@ namespace RalbeFen
 
         /// <summary>
         /// Checks every row and stamps each one with ErrorLabel "*" and a ToolTip, or clears both
-        /// when the row is complete. The returned value comes only from the last row checked, so
-        /// the caller learns whether that final row passed. An empty grid returns false.
+        /// when the row is complete. The returned value is true only when every row passed. An
+        /// empty grid returns false.
         /// hasRatesErrorsCount ends up as the number of rows marked "*".
         /// </summary>
         private bool VerifytheRates()
@@ -353,7 +353,7 @@ namespace RalbeFen
                 }
                 count = count + 1;
             }
-            return result;
+            return result && hasRatesErrorsCount == 0;
         }
 
         /// <summary>
@@ -363,6 +363,8 @@ namespace RalbeFen
         /// </summary>
         private void ImportFromExcelProcess()
         {
+            Microsoft.Office.Interop.Excel.Application app = null;
+            Workbook excelBook = null;
             try
             {
                 string getFile = ih.OpenDialogBox();
@@ -371,8 +373,8 @@ namespace RalbeFen
                     // The grid is cleared as soon as a file is chosen, so a failed read leaves the
                     // grid empty rather than showing the previous data.
                     ClearAllControls();
-                    Microsoft.Office.Interop.Excel.Application app = new Microsoft.Office.Interop.Excel.Application();
-                    Workbook excelBook = app.Workbooks.Open(getFile);
+                    app = new Microsoft.Office.Interop.Excel.Application();
+                    excelBook = app.Workbooks.Open(getFile);
                     foreach (Worksheet excelWorkSheet in excelBook.Worksheets)
                     {
                         if (excelWorkSheet.Name == "dgRates")
@@ -390,8 +392,9 @@ namespace RalbeFen
                             da.Fill(ds, "ExcelInfo");
                             _viewModel._importProductRatesDataSource.Clear();
                             cn.Close();
-                            // Field<double> throws when a numeric cell is empty (DBNull) or holds
-                            // text. The catch below shows that as a message, and any rows added
+                            // Field<double> throws when the Rate cell is empty (DBNull) or a numeric
+                            // cell holds text; other empty numeric cells are read as 0. The catch
+                            // below shows that as a message, and any rows added
                             // before the failure stay in the grid.
                             var results = from r in ds.Tables["ExcelInfo"].AsEnumerable()
                                           select new
@@ -400,12 +403,12 @@ namespace RalbeFen
                                               effectiveFrom = r.Field<string>("Effective From"),
                                               priceList = (r.Field<string>("Price List")),
                                               unit = (r.Field<string>("Unit")),
-                                              nlc = r.Field<double>("NLC"),
-                                              MinRate = r.Field<double>("Min Rate"),
-                                              MaxRate = r.Field<double>("Max Rate"),
+                                              nlc = r.Field<double?>("NLC"),
+                                              MinRate = r.Field<double?>("Min Rate"),
+                                              MaxRate = r.Field<double?>("Max Rate"),
                                               Rate = r.Field<double>("Rate"),
-                                              MRP = r.Field<double>("MRP"),
-                                              DiscRate = r.Field<double>("Discount Rate"),
+                                              MRP = r.Field<double?>("MRP"),
+                                              DiscRate = r.Field<double?>("Discount Rate"),
 
                                           };
                             foreach (var item in results)
@@ -433,6 +436,8 @@ namespace RalbeFen
                         {
                             excelBook.Close(true, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
                             app.Quit();
+                            excelBook = null;
+                            app = null;
                         }
 
                         break;
@@ -442,6 +447,17 @@ namespace RalbeFen
             catch (Exception ex)
             {
                 msh.MessageBox(MessageType.Error, ex.Message);
+            }
+            finally
+            {
+                if (excelBook != null)
+                {
+                    excelBook.Close(false, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
+                }
+                if (app != null)
+                {
+                    app.Quit();
+                }
             }
         }
 
@@ -489,7 +505,7 @@ namespace RalbeFen
                 }
             }
             // A blank row is always appended at the end, even when the required columns are
-            // missing. SavingDataProcess counts this row in its "more than one row" test.
+            // missing.
             _viewModel._importProductRatesDataSource.Add(new ImportProductRatesData());
         }
 
@@ -541,9 +557,8 @@ namespace RalbeFen
             // The master id is fetched from ConfigurationHelper before the XML is built, so the
             // saved data carries it.
             _viewModel._importProductMstData.MstId = new ConfigurationHelper().GetMasterId();
-            // More than one row is required because the import path leaves a trailing blank row.
-            // With only that row there is nothing to save.
-            if (_viewModel._importProductRatesDataSource.Count > 1)
+            // At least one row is required. With no rows there is nothing to save.
+            if (_viewModel._importProductRatesDataSource.Count > 0)
             {
                 // The Replace checkbox is passed as 1 when checked and 0 when unchecked or null.
                 var productRatesXmlData = _viewModel.GetImportingProductsRatesData(Convert.ToInt32(chbxReplace.IsChecked));
