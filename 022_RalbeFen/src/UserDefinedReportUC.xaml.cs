@@ -337,7 +337,7 @@ namespace RalbeFen
 
         /// <summary>
         /// Reloads the rows for the current menu item. When the query returns nothing, the grid
-        /// keeps whatever it showed before, but the total count is still refreshed.
+        /// is cleared and the total count is refreshed.
         /// </summary>
         private void GetReportValuesWhenViewClick()
         {
@@ -345,7 +345,7 @@ namespace RalbeFen
 
             List<UserDefinedData> rList = dch.GetReportDataList(SPName.ReportGetView.ToString(), reportFilterXEle, TransType.Select.ToString(), new UserDefinedData()).Cast<UserDefinedData>().ToList();
 
-            if (rList != null && rList.Count > 0)
+            if (rList != null)
             {
                 _reportDataSource = rList;
                 classList = rList;
