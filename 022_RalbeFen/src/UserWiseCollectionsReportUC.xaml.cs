@@ -146,7 +146,7 @@ namespace RalbeFen
             colorsColumnXEle = new XElement("Columns");
             // With no saved configuration, or an empty one, the grid falls back to the built-in
             // column layout from GetColumnXElementList.
-            if (ConfigEle != null) if (ConfigEle.HasElements)
+            if (ConfigEle != null && ConfigEle.HasElements)
                 {
                     // Each known section is handled by name and unknown elements are skipped. A
                     // configuration without StandardColumns adds no columns at all.
