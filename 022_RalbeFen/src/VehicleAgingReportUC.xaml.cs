@@ -385,20 +385,20 @@ using TransType = TalleTor.LandevelEnums.TransType;
         }
 
         /// <summary>
-        /// Export uses the three-age column list in both modes. summaryDataSource holds the single
+        /// Export uses the column list that matches the current mode. summaryDataSource holds the single
         /// _summaryData object used for the header and summary values.
         /// </summary>
         public string ExportReport()
         {
-            return ch.ExportReportWithHeaderandSummaryForListingReportForDevExpress(dynamicReport.dgReport, summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _summaryData, spOptions);
+            return ch.ExportReportWithHeaderandSummaryForListingReportForDevExpress(dynamicReport.dgReport, summaryDataSource, _summaryData.ThreeAges == 1 ? GetColumnXElementList() : GetColumnXElementListForFiveAges(), FormulaEle, _fmData.MenuItemName, _summaryData, spOptions);
         }
 
         /// <summary>
-        /// The xele argument is not used. Emailing uses the three-age column list in both modes.
+        /// The xele argument is not used. Emailing uses the column list that matches the current mode.
         /// </summary>
         public bool EmailReport(XElement xele)
         {
-            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _summaryData, spOptions);
+            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, summaryDataSource, _summaryData.ThreeAges == 1 ? GetColumnXElementList() : GetColumnXElementListForFiveAges(), FormulaEle, _fmData.MenuItemName, _summaryData, spOptions);
         }
 
 
@@ -562,8 +562,8 @@ using TransType = TalleTor.LandevelEnums.TransType;
             MainWindowPanel mwp = contentPanelHelper.GetMainWindow();
             if (mwp != null)
             {
-                contentPanelHelper.AssignScreenToContentPanel(mwp, _fmData.MenuItemId);
                 _fmData.Tag = value;
+                contentPanelHelper.AssignScreenToContentPanel(mwp, _fmData.MenuItemId);
 
             }
             LoginUserSession.refreshClicked = false;
