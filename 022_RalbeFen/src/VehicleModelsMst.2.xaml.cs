@@ -348,6 +348,12 @@ namespace RalbeFen
 
                         taxesData.ToolTip = "There is Same Taxes";
                     }
+                    else
+                    {
+                        sizeRequired = false;
+                        taxesData.ErrorLabel = "";
+                        taxesData.ToolTip = "";
+                    }
                 }
                 else
                 {

@@ -575,6 +575,12 @@ namespace RalbeFen.Masters
                         taxesData.ErrorLabel = "*";
                         taxesData.ToolTip = "There is Same Taxes";
                     }
+                    else
+                    {
+                        hasError = false;
+                        taxesData.ErrorLabel = "";
+                        taxesData.ToolTip = "";
+                    }
                 }
                 else
                     hasError = true;

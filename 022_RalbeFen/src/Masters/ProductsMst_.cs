@@ -641,7 +641,7 @@ namespace RalbeFen.Masters
                 else if (taxesDataTempList.Count > 1)
                 {
                     // Only the second and later rows of a duplicate group are marked. The first
-                    // keeps its current label.
+                    // is cleared.
                     int count = 0, i = 0;
                     foreach (ProductTaxesData taxesDataTemp in taxesDataTempList)
                     {
@@ -656,6 +656,12 @@ namespace RalbeFen.Masters
                         flag = true;
                         taxesData.ErrorLabel = "*";
                         taxesData.ToolTip = "There is Same Taxes";
+                    }
+                    else
+                    {
+                        flag = false;
+                        taxesData.ErrorLabel = "";
+                        taxesData.ToolTip = "";
                     }
                 }
                 else
