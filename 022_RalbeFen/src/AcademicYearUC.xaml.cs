@@ -532,9 +532,11 @@ namespace RalbeFen
                     XElement XEleFromString = XElement.Parse(receivedXml);
                     foreach (var mstXEle in XEleFromString.Elements())
                     {
-                        // The Id read here is only stored in a local variable and nothing else
-                        // uses it.
                         lastInsertedMstId = Convert.ToInt32(mstXEle.Attribute("MstId").Value);
+                    }
+                    if (lastInsertedMstId > 0)
+                    {
+                        msh.MessageBox(MessageType.Information, "Master Already Exists.");
                     }
                 }
             }

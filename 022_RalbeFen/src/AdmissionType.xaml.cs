@@ -657,6 +657,10 @@ namespace RalbeFen
                     {
                         msgMstId = Convert.ToInt32(sMstXEle.Attribute("MstId").Value);
                     }
+                    if (msgMstId > 0)
+                    {
+                        msh.MessageBox(LandevelEnums.MessageType.Information, "Master Already Exists.");
+                    }
                 }
             }
             else

@@ -914,6 +914,10 @@ namespace RalbeFen
                     {
                         mstId = System.Convert.ToInt32(item.Attribute("MstId").Value);
                     }
+                    if (mstId > 0)
+                    {
+                        msh.MessageBox(MessageType.Information, "Master Already Exists.");
+                    }
                 }
                 else
                 {

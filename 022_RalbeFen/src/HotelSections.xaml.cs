@@ -1490,6 +1490,10 @@ namespace RalbeFen
                     {
                         mstId = Convert.ToInt32(attr.Attribute("MstId").Value);
                     }
+                    if (mstId > 0)
+                    {
+                        msh.MessageBox(LandevelEnums.MessageType.Information, "Master Already Exists.");
+                    }
                 }
                 else
                 {

@@ -608,6 +608,10 @@ namespace RalbeFen
                         // range.
                         mstId = Convert.ToInt32(xEle.Attribute("MstId").Value);
                     }
+                    if (mstId > 0)
+                    {
+                        msh.MessageBox(MessageType.Information, "Master Already Exists.");
+                    }
                 }
             }
             else

@@ -518,6 +518,10 @@ namespace RalbeFen
                         {
                             mstId = Convert.ToInt32(element.Attribute("MstId").Value);
                         }
+                        if (mstId > 0)
+                        {
+                            msh.MessageBox(LandevelEnums.MessageType.Information, "Master Already Exists.");
+                        }
                     }
                     else
                     {

@@ -153,6 +153,11 @@ namespace RalbeFen
                         mstId = Convert.ToInt64(xE1.Attribute("MstId").Value);
                     }
                 }
+                if (mstId > 0)
+                {
+                    msh.MessageBox(MessageType.Information, "Master Already Exists.");
+                }
+                txtName.Focus();
             }
             else
             {
