@@ -237,6 +237,11 @@ namespace RalbeFen
                             ratesData.ErrorLabel = "*";
                             ratesData.ToolTip = "Rate should not be Zero";
                         }
+                        else
+                        {
+                            ratesData.ErrorLabel = "";
+                            ratesData.ToolTip = "";
+                        }
                         // The loop runs only Count - 1 times, so count never reaches Count and
                         // this block does not run.
                         count++;
@@ -250,8 +255,6 @@ namespace RalbeFen
                                 temp.ToolTip = "";
                             }
                         }
-                        // The error count includes rows whose label was set by an earlier call and
-                        // not changed in this one.
                         if (ratesData.ErrorLabel == "*")
                         {
                             ratesErrorCount++;
@@ -357,6 +360,16 @@ namespace RalbeFen
                                 taxesData.ErrorLabel = "*";
                                 taxesData.ToolTip = "There is Same Taxes";
                             }
+                            else
+                            {
+                                taxesData.ErrorLabel = "";
+                                taxesData.ToolTip = "";
+                            }
+                        }
+                        else
+                        {
+                            taxesData.ErrorLabel = "";
+                            taxesData.ToolTip = "";
                         }
                         count++;
                         if (count == _viewModel._vehicleModelMstData.TaxesDataSource.Count)
@@ -468,6 +481,16 @@ namespace RalbeFen
                                 colorsData.ErrorLabel = "*";
                                 colorsData.ToolTip = "There is Same Colors";
                             }
+                            else
+                            {
+                                colorsData.ErrorLabel = "";
+                                colorsData.ToolTip = "";
+                            }
+                        }
+                        else
+                        {
+                            colorsData.ErrorLabel = "";
+                            colorsData.ToolTip = "";
                         }
                         count++;
                         if (count == _viewModel._vehicleModelMstData.ColorsDataSource.Count)
