@@ -440,9 +440,9 @@ namespace RalbeFen
             }
         }
         /// <summary>
-        /// Replaces the item's current children, including any placeholder, with the entries from
-        /// the given list whose ParentId matches this item. Nothing is cleared when there is no
-        /// match.
+        /// Reloads the item's children from the database, replacing any placeholder, and follows
+        /// the entries from the given list whose ParentId matches this item. Nothing is cleared
+        /// when there is no match.
         /// </summary>
         private void AddingChildsToTreeViewItem(List<VehicleMstTreeViewItem> mstTreeViewItemList, VehicleMstTreeViewItem item)
         {
@@ -450,8 +450,15 @@ namespace RalbeFen
             if (childOfparentRoleTypeMasterTreeViewItem != null && childOfparentRoleTypeMasterTreeViewItem.Count > 0)
             {
                 item.Items.Clear();
+                GetItemChidrenFromDBAndAddingToTreeView(item);
                 foreach (VehicleMstTreeViewItem treeViewItem in childOfparentRoleTypeMasterTreeViewItem)
                 {
+                    VehicleMstTreeViewItem loadedItem = item.Items.OfType<VehicleMstTreeViewItem>().FirstOrDefault(x => x.VehicleMstData.BaseData.Id == treeViewItem.VehicleMstData.BaseData.Id);
+                    if (loadedItem != null)
+                    {
+                        AddingChildsToTreeViewItem(searchTreeViewList, loadedItem);
+                        continue;
+                    }
                     // Inactive entries are not attached to the tree, but their font weight is
                     // still set.
                     if (treeViewItem.VehicleMstData.BaseData.Inactive == 0)
