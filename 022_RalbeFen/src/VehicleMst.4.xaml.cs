@@ -346,7 +346,10 @@ namespace RalbeFen
                 if (!string.IsNullOrEmpty(excelFilePath))
                 {
                     Microsoft.Office.Interop.Excel.Application excelApplication = new Microsoft.Office.Interop.Excel.Application();
-                    Microsoft.Office.Interop.Excel.Workbook workBook = excelApplication.Workbooks.Open(excelFilePath);
+                    Microsoft.Office.Interop.Excel.Workbook workBook = null;
+                    try
+                    {
+                    workBook = excelApplication.Workbooks.Open(excelFilePath);
                     foreach (Microsoft.Office.Interop.Excel.Worksheet workSheet in workBook.Worksheets)
                     {
                         // Sheets are matched by exact, case-sensitive name. The General and CRM
@@ -378,17 +381,13 @@ namespace RalbeFen
                             Microsoft.Office.Interop.Excel.Range excelRange = excelWorkSheet.UsedRange;
                             FillingValuesToImageBody(excelRange, excelFilePath, workSheet.Name);
                         }
-                        else
-                        {
-                            // A sheet whose name matches none of the branches above closes the
-                            // workbook, quits Excel and ends the loop, so any sheets that come
-                            // after it in the workbook are not read.
-                            workBook.Close(true, Missing.Value, Missing.Value);
-                            excelApplication.Quit();
-                            break;
 
-                        }
-
+                    }
+                    }
+                    finally
+                    {
+                        if (workBook != null) workBook.Close(false, Missing.Value, Missing.Value);
+                        if (excelApplication != null) excelApplication.Quit();
                     }
                 }
                 #endregion
