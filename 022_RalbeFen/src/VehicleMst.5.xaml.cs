@@ -160,7 +160,7 @@ namespace RalbeFen
                     if (!string.IsNullOrEmpty(vehrow.MasterName))
                     {
                         // Customers of the general-tab rows whose Name matches this MasterName; an
-                        // empty list is reported below as a missing customer.
+                        // empty list is reported below as a missing customer unless the master is already saved.
                         List<string> custmstlist = _viewModel._vehicleMstData.VehicleMstDataSource.Where(x => x.Name.ToLower().Trim().Equals(vehrow.MasterName.ToLower().Trim())).Select(x => x.Customer).ToList();
                         var mstlist = _viewModel._vehicleMstData.VehicleMstDataSource.Where(x => x.Name.ToLower().Trim().Equals(vehrow.MasterName.ToLower().Trim())).ToList();
                         bool duplicaterow = new MstHelper().DuplicateMasterExistsForImporting(vehrow.MasterName.Trim(), Convert.ToInt32(MstTypeId.XEM_MODEL), false);
@@ -197,7 +197,7 @@ namespace RalbeFen
                                 vehrow.ErrorLabel = "*";
                                 vehrow.ToolTip = "Already ChassisNo Exists";
                             }
-                            else if (custmstlist != null && custmstlist.Count == 0)
+                            else if (custmstlist != null && custmstlist.Count == 0 && !duplicaterow)
                             {
                                 bRet = false;
                                 vehrow.ErrorLabel = "*";
@@ -209,7 +209,7 @@ namespace RalbeFen
                                 vehrow.ToolTip = "";
                             }
                         }
-                        else if (custmstlist != null && custmstlist.Count == 0)
+                        else if (custmstlist != null && custmstlist.Count == 0 && !duplicaterow)
                         {
                             bRet = false;
                             vehrow.ErrorLabel = "*";
@@ -223,8 +223,8 @@ namespace RalbeFen
                     }
                     // Rows on the vehicle tab get a second check only while cnt is below the row
                     // count, so the last row is skipped; this pass can overwrite the result set
-                    // above, and its else branch clears flags only when MasterName is set and
-                    // ChassisNo is empty.
+                    // above, and its else branch clears flags only when MasterName is set,
+                    // ChassisNo is empty and no error was flagged above.
                     if (cnt < _viewModel._vehicleMstData.VehicleDataSource.Count)
                     {
                         if (string.IsNullOrEmpty(vehrow.MasterName))
@@ -246,7 +246,7 @@ namespace RalbeFen
                                 vehrow.ToolTip = "Already ChassisNo Exists";
                             }
                         }
-                        else
+                        else if (vehrow.ErrorLabel != "*")
                         {
                             vehrow.ErrorLabel = "";
                             vehrow.ToolTip = "";
@@ -291,8 +291,8 @@ namespace RalbeFen
 
 
                     }
-                    // The service tab also skips its last row here, and this pass can clear an
-                    // error flagged in the block above whenever MasterName is set.
+                    // The service tab also skips its last row here, and this pass clears flags
+                    // only for rows not flagged in the block above.
                     if (cnt < _viewModel._vehicleMstData.CRMDataSource.Count)
                     {
                         if (string.IsNullOrEmpty(vehrow.MasterName))
@@ -301,7 +301,7 @@ namespace RalbeFen
                             vehrow.ErrorLabel = "*";
                             vehrow.ToolTip = "Name should not be Empty";
                         }
-                        else
+                        else if (vehrow.ErrorLabel != "*")
                         {
                             vehrow.ErrorLabel = "";
                             vehrow.ToolTip = "";
