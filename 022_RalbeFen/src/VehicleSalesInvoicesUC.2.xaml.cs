@@ -40,7 +40,10 @@ namespace RalbeFen
                     // "MappingFile". It is passed only to the invoice-line import.
                     var li = csvh.GetHelperDataForAuto(_fmData.MenuItemId.ToString() + "MappingFile".ToString());
                     Microsoft.Office.Interop.Excel.Application excelApp = new Microsoft.Office.Interop.Excel.Application();
-                    Microsoft.Office.Interop.Excel._Workbook wkb = excelApp.Workbooks.Open(fileName);
+                    Microsoft.Office.Interop.Excel._Workbook wkb = null;
+                    try
+                    {
+                    wkb = excelApp.Workbooks.Open(fileName);
                     foreach (Worksheet wrs in wkb.Worksheets)
                     {
                         if (wrs.Name == dgBody.Name.ToString())
@@ -61,15 +64,15 @@ namespace RalbeFen
                             Microsoft.Office.Interop.Excel.Range range = workSheet.UsedRange;
                             FillingValuesToPaymentsBody(range, fileName, wrs.Name);
                         }
-                        else
+                    }
+                    }
+                    finally
+                    {
+                        if (wkb != null)
                         {
-                            // The first sheet with any other name closes the workbook, quits Excel
-                            // and stops the loop. Sheets after it are not imported, so the known
-                            // sheets must come first in the workbook.
                             wkb.Close(true);
-                            excelApp.Quit();
-                            break;
                         }
+                        excelApp.Quit();
                     }
                 }
             }
@@ -119,6 +122,7 @@ namespace RalbeFen
                                               new ChassisData(),
                                               null,
                                               sheetName).Cast<ChassisData>().ToList();
+                data1 = data1.Where((c, idx) => idx < data.Count && data[idx].VehicleModel.Id > 0 && data[idx].Qty == 1).ToList();
 
                 List<ChassisData> dtList = new List<ChassisData>();
                 dtList = GetVehicleChassisNosList();
@@ -126,8 +130,7 @@ namespace RalbeFen
                 foreach (var binder in _viewModel._bodyDataSource)
                 {
                     // The trailing blank row never receives chassis data. Lines are paired with
-                    // data1 by index, so a row dropped by the filter above shifts the pairing for
-                    // every line after it.
+                    // data1 by index, after data1 is filtered the same way as the lines.
                     if (i < _viewModel._bodyDataSource.Count - 1)
                     {
                         if (data1 != null && data1.Count > 0)
