@@ -267,11 +267,14 @@ namespace RalbeFen
                 if (!String.IsNullOrEmpty(_filePath))
                 {
                     Excel._Application excelObj = new Excel.Application();
-                    Excel.Workbook excelWorkBook = excelObj.Workbooks.Open(_filePath);
+                    Excel.Workbook excelWorkBook = null;
+                    try
+                    {
+                    excelWorkBook = excelObj.Workbooks.Open(_filePath);
 
-                    // A sheet is matched by name only. The first sheet whose name is not one of
-                    // the three grid names closes the workbook, saving changes, quits Excel and
-                    // ends the loop, so later sheets are not read.
+                    // A sheet is matched by name only. A sheet whose name is not one of the three
+                    // grid names is skipped. After the loop the workbook is closed, saving
+                    // changes, and Excel is quit.
                     foreach (Excel.Worksheet worksheet in excelWorkBook.Worksheets)
                     {
                         // The body sheet is named after the body grid, so renaming dgBody changes
@@ -297,12 +300,13 @@ namespace RalbeFen
 
                             FillingValuesToPaymentsBody(xlRange, _filePath, worksheet.Name);
                         }
-                        else
-                        {
+                    }
+                    }
+                    finally
+                    {
+                        if (excelWorkBook != null)
                             excelWorkBook.Close(true, Type.Missing, Type.Missing);
-                            excelObj.Quit();
-                            break;
-                        }
+                        excelObj.Quit();
                     }
                 }
             }
@@ -387,6 +391,7 @@ namespace RalbeFen
             // Chassis details are read from the same range as the body rows, using the chassis
             // grid's columns.
             cnsList = ((List<object>)ih.GetDataFromExcel(fileName, range, cnsUC.dgBody, new PrivoLia.ChassisData(), null, sheetName)).Cast<PrivoLia.ChassisData>().ToList();
+            cnsList = cnsList.Where((c, i) => i < bodyList.Count && bodyList[i].VehicleModel.Id > 0 && bodyList[i].Qty == 1).ToList();
 
             List<PrivoLia.ChassisData> vehicleChassisNosList = new List<PrivoLia.ChassisData>();
             vehicleChassisNosList = GetVehicleChassisNosList();
