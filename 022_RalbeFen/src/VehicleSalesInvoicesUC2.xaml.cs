@@ -617,7 +617,7 @@ namespace RalbeFen
         private void dgComboColor_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             AutoSalesBodyData currentData = (dgBody.CurrentCell.Item as AutoSalesBodyData);
-            if (currentData.ChassisDataSource != null && currentData.ChassisDataSource.Count > 0)
+            if (currentData != null && currentData.ChassisDataSource != null && currentData.ChassisDataSource.Count > 0)
             {
                 foreach (ChassisData data in currentData.ChassisDataSource)
                 {
