@@ -233,7 +233,7 @@ namespace RalbeFen
                         // The guard skips the division when the quantity is zero, so that row
                         // keeps whatever rate it already carried.
                         if (assVehInvData.OpeningInputQty != 0)
-                            assVehInvData.OpeningRate = assVehInvData.OpeningInputQty / assVehInvData.OpeningInputQty;
+                            assVehInvData.OpeningRate = assVehInvData.OpeningInputValue / assVehInvData.OpeningInputQty;
 
                         assVehInvData.OpeningValue = assVehInvData.OpeningRate * assVehInvData.OpeningBalance;
 
