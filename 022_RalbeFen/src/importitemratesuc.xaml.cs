@@ -140,7 +140,10 @@ namespace RalbeFen
                     // with the previous grid contents.
                     ClearAllControls();
                     Microsoft.Office.Interop.Excel.Application excelObj = new Microsoft.Office.Interop.Excel.Application();
-                    Microsoft.Office.Interop.Excel.Workbook currentWorkbook = excelObj.Workbooks.Open(Filepath, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value);
+                    Microsoft.Office.Interop.Excel.Workbook currentWorkbook = null;
+                    try
+                    {
+                    currentWorkbook = excelObj.Workbooks.Open(Filepath, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value);
                     foreach (Microsoft.Office.Interop.Excel.Worksheet sheet in currentWorkbook.Worksheets)
                     {                        
                         // Only the sheet named "Item Rates" is read. The loop stops after the
@@ -153,11 +156,17 @@ namespace RalbeFen
                             break;
                         }
                     }
+                    }
+                    finally
+                    {
                     // Close(true) saves the workbook and Quit ends the Excel process started
-                    // above. Neither runs if reading throws, because the catch only shows the
-                    // message.
-                    currentWorkbook.Close(true);
+                    // above. Both run even if reading throws.
+                    if (currentWorkbook != null)
+                    {
+                        currentWorkbook.Close(true);
+                    }
                     excelObj.Quit();
+                    }
                }
             }
             catch (Exception ex)
@@ -424,12 +433,17 @@ namespace RalbeFen
                         // The count is reset because every flagged row was removed. It is
                         // recomputed on the next check.
                         hasProductErrorsCount = 0;                        
+                        if (_viewModel._importMasterDataSource.Count == 0)
+                            _viewModel._importMasterDataSource.Add(new ItemMstSMData());
+                        else
+                        {
                         ItemMstSMData lastRow = _viewModel._importMasterDataSource[_viewModel._importMasterDataSource.Count - 1];
                         // A blank entry row is appended again when the remaining last row holds
                         // data, so the grid still ends with an empty row.
                         if (!string.IsNullOrEmpty(lastRow.BaseData.Name) && !string.IsNullOrEmpty(lastRow.BaseData.TypeName))
                         {
                             _viewModel._importMasterDataSource.Add(new ItemMstSMData());
+                        }
                         }
                         msh.MessageBox(MessageType.Information, "Invalid rows deleted successfully.");
                     }
