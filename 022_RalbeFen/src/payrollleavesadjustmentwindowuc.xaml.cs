@@ -106,8 +106,7 @@ using ListHelper = TalleTor.Helpers.ListHelper;
                 else
                 {
                     // A row with a type and no duplicate but with zero or negative Leaves Taken
-                    // falls through both branches, so it is not marked and keeps whatever error
-                    // label it had before.
+                    // is marked by the last branch.
                     if (data.LeavesType.Id == 0)
                     {
                         isValid = false;
@@ -119,6 +118,12 @@ using ListHelper = TalleTor.Helpers.ListHelper;
                         isValid = false;
                         data.ErrorLabel = "*";
                         data.ToolTip = "Leaves Type should not be repeat";
+                    }
+                    else
+                    {
+                        isValid = false;
+                        data.ErrorLabel = "*";
+                        data.ToolTip = "please Enter the Leaves Taken";
                     }
                 }
                 counter++;
