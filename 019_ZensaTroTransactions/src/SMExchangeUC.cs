@@ -580,11 +580,14 @@ namespace ZensaTro.Transactions
         {
             FConfigHelper fConfigDataHelper = new FConfigHelper();
             // When the sub-window config is saved, this window is closed and a new one is built
-            // for the same branch.
+            // and shown for the same branch; its OK passes through this window's.
             if (fConfigDataHelper.AssignSubWindowConfiguration(FOtherTabs.SMExchange, _configData, this))
             {
                 cwin.Close();
-                new SMExchangeUC(_branchId);
+                SMExchangeUC reopened = new SMExchangeUC(_branchId);
+                FICustomWindow closed = cwin;
+                reopened.cwin._ButtonOkClickEvent += (s, args) => { _configData = reopened._configData; _exTransId = reopened._exTransId; cwin = reopened.cwin; closed.btnOkkkK_Click(s, args); };
+                reopened.cwin.ShowDialog();
             }
         }
 

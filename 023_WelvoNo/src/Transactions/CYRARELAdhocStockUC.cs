@@ -95,11 +95,14 @@ namespace WelvoNo.Transactions
         {
             FConfigHelper configHelper = new FConfigHelper();
             // The window only closes when the sub-window configuration is assigned successfully.
-            if (configHelper.AssignSubWindowConfiguration(FOtherTabs.ViewSupplierListForPORequest, _configData, this))
+            if (configHelper.AssignSubWindowConfiguration(FOtherTabs.AdhockStockWin, _configData, this))
             {
                 cwin.Close();
 
                 CYRARELAdhocStockUC customerWin = new CYRARELAdhocStockUC();
+                FICustomWindow closed = cwin;
+                customerWin.cwin._ButtonOkClickEvent += (s, args) => { _configData = customerWin._configData; cwin = customerWin.cwin; closed.btnOkkkK_Click(s, args); };
+                customerWin.cwin.ShowDialog();
             }
         }
 
