@@ -143,20 +143,28 @@ namespace WelvoNo.Transactions
             if (string.IsNullOrEmpty(msg))
             {
                 new CustomMessageBox(MessageType.INFORMATION, "Barcode Attributes updated successfully.").ShowDialog();
-                // Every row is overwritten with the header values, including blank ones that were
-                // skipped in the UPDATE, so the grid can show blanks where the database still
-                // holds the old value.
+                // Each row gets only the header values that were included in the UPDATE, so the
+                // grid matches what the database holds.
                 for (int i = 0; i < _source.Count; i++)
                 {
-                    _source[i].AssignKeyValue(FCols.BRAND.ToString(), brand.Name);
-                    _source[i].AssignKeyValue(FCols.CATEGORY.ToString(), category.Name);
-                    _source[i].AssignKeyValue(FCols.SUBCATEGORY.ToString(), subCategory.Name);
-                    _source[i].AssignKeyValue(FCols.TYPE.ToString(), type.Name);
-                    _source[i].AssignKeyValue(FCols.COLOUR.ToString(), colour.Name);
-                    _source[i].AssignKeyValue(FCols.SIZE.ToString(), size.Name);
-                    _source[i].AssignKeyValue(FCols.PART_NO.ToString(), partNo);
-                    _source[i].AssignKeyValue(FCols.DESIGN_NO.ToString(), designNo);
-                    _source[i].AssignKeyValue(FCols.STYLE_NO.ToString(), styleNo);
+                    if (brand.Id > 0)
+                        _source[i].AssignKeyValue(FCols.BRAND.ToString(), brand.Name);
+                    if (category.Id > 0)
+                        _source[i].AssignKeyValue(FCols.CATEGORY.ToString(), category.Name);
+                    if (subCategory.Id > 0)
+                        _source[i].AssignKeyValue(FCols.SUBCATEGORY.ToString(), subCategory.Name);
+                    if (type.Id > 0)
+                        _source[i].AssignKeyValue(FCols.TYPE.ToString(), type.Name);
+                    if (colour.Id > 0)
+                        _source[i].AssignKeyValue(FCols.COLOUR.ToString(), colour.Name);
+                    if (size.Id > 0)
+                        _source[i].AssignKeyValue(FCols.SIZE.ToString(), size.Name);
+                    if (!string.IsNullOrEmpty(partNo))
+                        _source[i].AssignKeyValue(FCols.PART_NO.ToString(), partNo);
+                    if (!string.IsNullOrEmpty(designNo))
+                        _source[i].AssignKeyValue(FCols.DESIGN_NO.ToString(), designNo);
+                    if (!string.IsNullOrEmpty(styleNo))
+                        _source[i].AssignKeyValue(FCols.STYLE_NO.ToString(), styleNo);
                 }
                 cwin.Close();
             }
@@ -179,14 +187,13 @@ namespace WelvoNo.Transactions
             // numbers are shown.
             if(dataResult != null && dataResult.Rows.Count > 0)
             {
-                // The columns are read by the FCols names, so those names must match the selected
-                // columns for the indexer to find them.
-                _configData._headerData.AssignKeyValue(FCols.BRAND.ToString(), dataResult.Rows[0][FCols.BRAND.ToString()]);
-                _configData._headerData.AssignKeyValue(FCols.CATEGORY.ToString(), dataResult.Rows[0][FCols.CATEGORY.ToString()]);
-                _configData._headerData.AssignKeyValue(FCols.SUBCATEGORY.ToString(), dataResult.Rows[0][FCols.SUBCATEGORY.ToString()]);
-                _configData._headerData.AssignKeyValue(FCols.TYPE.ToString(), dataResult.Rows[0][FCols.TYPE.ToString()]);
-                _configData._headerData.AssignKeyValue(FCols.COLOUR.ToString(), dataResult.Rows[0][FCols.COLOUR.ToString()]);
-                _configData._headerData.AssignKeyValue(FCols.SIZE.ToString(), dataResult.Rows[0][FCols.SIZE.ToString()]);
+                // The columns are read by the selected column names, so the indexer finds them.
+                _configData._headerData.AssignKeyValue(FCols.BRAND.ToString(), dataResult.Rows[0]["BrandId"]);
+                _configData._headerData.AssignKeyValue(FCols.CATEGORY.ToString(), dataResult.Rows[0]["CategoryId"]);
+                _configData._headerData.AssignKeyValue(FCols.SUBCATEGORY.ToString(), dataResult.Rows[0]["SubCategoryId"]);
+                _configData._headerData.AssignKeyValue(FCols.TYPE.ToString(), dataResult.Rows[0]["TypeId"]);
+                _configData._headerData.AssignKeyValue(FCols.COLOUR.ToString(), dataResult.Rows[0]["ColourId"]);
+                _configData._headerData.AssignKeyValue(FCols.SIZE.ToString(), dataResult.Rows[0]["SizeId"]);
             }
             _configData._headerData.AssignKeyValue(FCols.PART_NO.ToString(), _rowData.GetStringResultOfMember(FCols.PART_NO.ToString()));
             _configData._headerData.AssignKeyValue(FCols.DESIGN_NO.ToString(), _rowData.GetStringResultOfMember(FCols.DESIGN_NO.ToString()));
