@@ -201,11 +201,9 @@ namespace WelvoNo.Transactions
             ledger14.AccountIdTabName = FTabs.ChargesDeductions.ToString();
             ledger14.ContraAccountId = FColumnNames.ContraAccount.ToString();
             ledger14.ContraAccountIdTabName = FTabs.ChargesDeductions.ToString();
-            ledger14.Debit = FColumnNames.CGSTConst.ToString();
+            ledger14.Debit = FColumnNames.CGST.ToString();
             ledger14.DebitTabName = FTabs.ChargesDeductions.ToString();
-            ledger14.Credit = FColumnNames.Credit.ToString();
-            ledger14.CreditTabName = FTabs.ChargesDeductions.ToString();
-            ledger14.Narration = FColumnNames.NarrationConst.ToString();
+            ledger14.Narration = FColumnNames.Narration.ToString();
             ledger14.NarrationTabName = FTabs.ChargesDeductions.ToString();
             ledger14.TabId = LedgerTabIds.ChargesDeductions.ToString();
             screenLevelFunctionality._screenLevelLedgerList.Add(ledger14);
@@ -280,11 +278,9 @@ namespace WelvoNo.Transactions
             ledger14.AccountIdTabName = FTabs.ChargesDeductions.ToString();
             ledger14.ContraAccountId = FColumnNames.ContraAccount.ToString();
             ledger14.ContraAccountIdTabName = FTabs.ChargesDeductions.ToString();
-            ledger14.Debit = FColumnNames.Credit.ToString();
-            ledger14.DebitTabName = FTabs.ChargesDeductions.ToString();
-            ledger14.Credit = FColumnNames.CGSTConst.ToString();
+            ledger14.Credit = FColumnNames.CGST.ToString();
             ledger14.CreditTabName = FTabs.ChargesDeductions.ToString();
-            ledger14.Narration = FColumnNames.NarrationConst.ToString();
+            ledger14.Narration = FColumnNames.Narration.ToString();
             ledger14.NarrationTabName = FTabs.ChargesDeductions.ToString();
             ledger14.TabId = LedgerTabIds.ChargesDeductions.ToString();
             screenLevelFunctionality._screenLevelLedgerList.Add(ledger14);
