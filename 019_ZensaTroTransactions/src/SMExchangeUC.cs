@@ -541,10 +541,11 @@ namespace ZensaTro.Transactions
             TimeSpan ts = toDate - fromDate;
             double daysDiff = ts.TotalDays;
 
-            // Passes only when the span fits inside the configured exchange days. TotalDays is
-            // fractional, so with ExchangeDays = 7, a span of 7.0 days passes and 7.5 days fails.
+            // Passes only when the span fits inside the configured exchange days and the From date
+            // is no older than that. TotalDays is fractional, so with ExchangeDays = 7, a span of
+            // 7.0 days passes and 7.5 days fails.
             // A To date earlier than the From date gives a negative span, which always passes.
-            if (exchangeDays >= daysDiff) return true;
+            if (exchangeDays >= daysDiff && exchangeDays >= (DateTime.Today - _configData._headerData.GetDateTimeTValue(UnHoldEnum.FromDate.ToString()).Date).TotalDays) return true;
             else new CustomMessageBox(MessageType.Info, "From Date Exceeded.").ShowDialog();
             return false;
         }

@@ -440,7 +440,7 @@ namespace WelvoNo.Transactions
             DateTime todate = _configData._headerData.GetDateTimeTValue(UnHoldEnum.Todate.ToString());
             TimeSpan date = todate - fromdate;
             double totcount = date.TotalDays;
-            if (exchangeday >= totcount)
+            if (exchangeday >= totcount && exchangeday >= (DateTime.Today - fromdate.Date).TotalDays)
                 return true;
             else
             {
