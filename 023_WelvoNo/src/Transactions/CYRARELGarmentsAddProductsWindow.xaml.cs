@@ -1159,7 +1159,7 @@ namespace WelvoNo.Transactions
 
                                 break;
                             case "Disc":
-                                decimal discRate1 = _cyrarelHelper.RSPDiscRateCalculation(_configData._headerData.GetDecimalTValue(FCols.Disc.ToString()), _configData._headerData.GetDecimalTValue(FCols.PCost.ToString()));
+                                decimal discRate1 = _cyrarelHelper.RSPDiscRateCalculation(_configData._headerData.GetDecimalTValue(FCols.Disc.ToString()), _configData._headerData.GetDecimalTValue(FCols.Rate.ToString()));
                                 _configData._headerData.AssignKeyValue(FCols.DiscRate.ToString(), discRate1);
                                 if (discRate1 == 0)
                                     _configData._headerData.AssignKeyValue(FCols.Disc.ToString(), 0m);
@@ -1241,7 +1241,9 @@ namespace WelvoNo.Transactions
             if (new FConfigHelper().AssignSubWindowConfiguration(FOtherTabs.CYRARELBarcodeAddProductWindow, _configData, this))
             {
                 cwin.Close();
-                new CYRARELGarmentsAddProductsWindow(_rowData);
+                CYRARELGarmentsAddProductsWindow reopened = new CYRARELGarmentsAddProductsWindow(_rowData);
+                this._configData = reopened._configData;
+                this.cwin = reopened.cwin;
             }
         }
         public override FTransFeaturesData GetTransConfigBtnClick(Object sender)
