@@ -231,6 +231,8 @@ namespace WelvoNo.Transactions
                         }
                     }
 
+                    freePData.AssignKeyValue(CYRARELColNames.FreeProduct.ToString(), true);
+
                     // The source row keeps a reference to its free line under SchemeExists.
                     // SchemeProcessForExistingProduct uses this link later to reopen the dialog in
                     // update mode instead of adding a second free line.
