@@ -73,8 +73,8 @@ namespace WelvoNo.Transactions
                     }
                 }
                 // PCost and NetRSP are added even when read-only, so the computed costs stay
-                // visible. A column that is both editable and one of these is added twice.
-                if (bodyColsList[i].ColumnName.Equals(CYRARELColNames.PCost.ToString()) || bodyColsList[i].ColumnName.Equals(CYRARELColNames.NetRSP.ToString()))
+                // visible. A column that is both editable and one of these is added once.
+                if (bodyColsList[i].IsReadOnly && (bodyColsList[i].ColumnName.Equals(CYRARELColNames.PCost.ToString()) || bodyColsList[i].ColumnName.Equals(CYRARELColNames.NetRSP.ToString())))
                 {
                     bfd2.bodyColsList.Add(col);
                 }
