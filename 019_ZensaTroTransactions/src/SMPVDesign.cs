@@ -90,7 +90,7 @@ public class SMPVDesign
         configData.HeaderColsList.Add(new FIRSPMarginFill(++n, hfd_PrimaryTab.address).colData);
         configData.HeaderColsList.Add(new FIRSPDiscPercentage(++n, hfd_PrimaryTab.address).colData);
         configData.HeaderColsList.Add(new FIRSPDiscRateFill(++n, hfd_PrimaryTab.address).colData);
-        configData.HeaderColsList.Add(new SMBarcodePolicy(++m, hfd_PrimaryTab.address).colData);
+        configData.HeaderColsList.Add(new SMBarcodePolicy(++n, hfd_PrimaryTab.address).colData);
         configData.HeaderColsList.Add(new FIVoucherType(++n, hfd_PrimaryTab.address).colData);
         configData.HeaderColsList.Add(new FIExecutive(++n, hfd_PrimaryTab.address).colData);
         configData.HeaderColsList.Add(new FIRefBillNo(++n, hfd_PrimaryTab.address).colData);

@@ -89,7 +89,7 @@ namespace WelvoNo.Transactions
             configData.HeaderColsList.Add(new FIRSPMarginFill(++j, hfd.address).colData);
             configData.HeaderColsList.Add(new FIRSPDiscPercentage(++j, hfd.address).colData);
             configData.HeaderColsList.Add(new FIRSPDiscRateFill(++j, hfd.address).colData);
-            configData.HeaderColsList.Add(new CYRARELBarcodePolicy(++i, hfd.address).colData);
+            configData.HeaderColsList.Add(new CYRARELBarcodePolicy(++j, hfd.address).colData);
             configData.HeaderColsList.Add(new FIVoucherType(++j, hfd.address).colData);
             configData.HeaderColsList.Add(new FIExecutive(++j, hfd.address).colData);
             configData.HeaderColsList.Add(new FIRefBillNo(++j, hfd.address).colData);
