@@ -127,14 +127,14 @@ namespace WelvoNo.Transactions
                                             // The length entered in the roll popup is added to the
                                             // existing quantity. The popup is also given
                                             // existingQty as the current total.
-                                            existingRowData[0].AssignKeyValue(FCols.Qty.ToString(), existingQty + thanPopup._configData._headerData.GetDecimalTValue(FCols.Qty.ToString()));
+                                            existingRowData[0].AssignKeyValue(FCols.Qty.ToString(), existingRowData[0].GetDecimalTValue(FCols.Qty.ToString()) + thanPopup._configData._headerData.GetDecimalTValue(FCols.Qty.ToString()));
                                         }
                                     }
                                 }
                                 else
                                 {
                                     // A non-roll item goes up by exactly one unit for each scan.
-                                    existingRowData[0].AssignKeyValue(FCols.Qty.ToString(), existingQty + 1);
+                                    existingRowData[0].AssignKeyValue(FCols.Qty.ToString(), existingRowData[0].GetDecimalTValue(FCols.Qty.ToString()) + 1);
                                 }
 
 
@@ -447,11 +447,11 @@ namespace WelvoNo.Transactions
                             }
                             else
                             {
-                                // On a return, the quantity on the matched line changes without a
-                                // line calculation call. Only the summary update further down
-                                // follows.
+                                // On a return, a non-roll item goes up by one unit for each scan.
                                 existingRowData[0].AssignKeyValue(FCols.Qty.ToString(), existingQty + 1);
                             }
+                            new CYRARELCalculationHelper().
+                            CYRARELBarcodeScanCalculations(existingRowData[0], configData._headerData, false, true, false, false);
                         }
                         else
                             new CustomMessageBox(MessageType.Error, "Already scanned or Qty exceeded.").ShowDialog();
@@ -534,7 +534,7 @@ namespace WelvoNo.Transactions
 
                     //For Sr settings, CustomerId
 
-                    if (dt.Rows[0][CYRARELColNames.CustomerId.ToString()] != null)
+                    if (!dt.Rows[0].IsNull(CYRARELColNames.CustomerId.ToString()))
                     {
                         // The customer fields are copied from the first result row into the header
                         // on every loop pass. This overwrites whatever customer was already on the
