@@ -12,6 +12,8 @@ namespace Tests.FusilWcfService
         [InlineData(LoggerEnum.ERROR, "ERROR", true)]
         [InlineData(LoggerEnum.INFO, "ERROR", false)]
         [InlineData(LoggerEnum.ERROR, null, false)]
+        [InlineData(LoggerEnum.ERROR, "DISABLED", false)]
+        [InlineData(LoggerEnum.DEBUG, "INFO", false)]
         public void WritesOnlyAtOrAboveTheConfiguredLevel(LoggerEnum level, string setting, bool written)
         {
             string message = Guid.NewGuid().ToString();

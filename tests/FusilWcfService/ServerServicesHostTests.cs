@@ -47,7 +47,7 @@ namespace Tests.FusilWcfService
                 logged = new StreamReader(stream).ReadToEnd();
             }
             Assert.Contains("INFO:CommonMst", logged);
-            Assert.Contains("SP Name:USP_Items", logged);
+            Assert.DoesNotContain("SP Name:USP_Items", logged);
         }
     }
 }

@@ -2,9 +2,9 @@ namespace FusilWcfService.DataBaseHelpers
 {
     public enum LoggerEnum
     {
+        ERROR,
         INFO,
         DEBUG,
-        ERROR,
         DISABLED = -1
     }
 }

@@ -15,7 +15,7 @@ namespace FusilWcfService.DataBaseHelpers
             try
             {
                 bool requestedLoggingLevel = ((LoggerEnum)Enum.Parse(typeof(LoggerEnum), enumValue.ToString(), true)
-                                                >= (LoggerEnum)Enum.Parse(typeof(LoggerEnum), value.ToString(), true));
+                                                <= (LoggerEnum)Enum.Parse(typeof(LoggerEnum), value.ToString(), true));
 
                 if (requestedLoggingLevel)
                 {
