@@ -28,6 +28,7 @@ namespace FusilWcfService
             catch (Exception ex)
             {
                 ServerLogging.WriteToLog(LoggerEnum.ERROR, ex.Message, LogginEnum);
+                result = ex.Message;
             }
             return result;
         }
