@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Windows;
 using System.Windows.Data;
 
 namespace DorriRio.CustomControls
@@ -44,9 +45,11 @@ namespace DorriRio.CustomControls
 
         public object Convert(object value, System.Type targetType, object parameter, CultureInfo culture)
         {
+            if (value == null || value == DependencyProperty.UnsetValue)
+                return DependencyProperty.UnsetValue;
             var Amount = value.ToString();
             var quantityConvert = GetUserPreferedNumericFormatString(2);
-            // Throws on null or on text that does not parse, and parses with the current thread
+            // Throws on text that does not parse, and parses with the current thread
             // culture rather than the culture argument.
             return double.Parse(Amount).ToString(quantityConvert);
         }
