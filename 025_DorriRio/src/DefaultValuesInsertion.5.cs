@@ -40,7 +40,7 @@ namespace DorriRio
                     " (2574,'Shortages',2,214,'Super Market','Super Market','',0,0), " + Environment.NewLine +
                     " (2576,'Stock Transfer Out',2,214,'Super Market','Super Market','',0,0), " + Environment.NewLine +
                     " (2577,'Stock Transfer In',2,214,'Super Market','Super Market','',0,0), " + Environment.NewLine +
-                    " (2580,'Hold Transaction Cancellation',3,214,'Super Market','Super Market','',0,1), " + Environment.NewLine +
+                    " (2580,'Hold Transaction Cancellation',2,214,'Super Market','Super Market','',0,1), " + Environment.NewLine +
 
 
                     //Reports
@@ -77,7 +77,7 @@ namespace DorriRio
                     " (4868,'Hold Transaction Cancellation Report',3,328,'Super Market','Super Market','',0,1), " + Environment.NewLine +
 
                     //Tools
-                    " (9852,'SM Print Barcodes',3,114,'Super Market','Super Market','',0,0)," + Environment.NewLine +
+                    " (9852,'SM Print Barcodes',1,114,'Super Market','Super Market','',0,0)," + Environment.NewLine +
                     " (9966,'Barcode Modification',1,114,'Super Market','Super Market','',0,0),";
 
             // The string holds tuples only and no statement keyword, so it must be concatenated
@@ -172,21 +172,21 @@ namespace DorriRio
          " (346,'Statements',0,299,'FI Finance','FI Finance','',0,0)," + Environment.NewLine +
 
          //2.Transactions
-         " (8002, 'Party Receipts',2,191,'FI Finance','FI Finanace','',0,0)," + Environment.NewLine +
-            " (8003, 'Party Payments',2,191,'FI Finance','FI Finanace','',0,0)," + Environment.NewLine +
-            " (8004, 'Cash Receipts',2,191,'FI Finance','FI Finanace','',0,0)," + Environment.NewLine +
-            " (8005, 'Cash Payments',2,191,'FI Finance','FI Finanace','',0,0)," + Environment.NewLine +
-            " (8008, 'Bank Receipts',2,191,'FI Finance','FI Finanace','',0,0)," + Environment.NewLine +
-            " (8009, 'Bank Payments',2,191,'FI Finance','FI Finanace','',0,0)," + Environment.NewLine +
-            " (8012, 'Book Expenses',2,191,'FI Finance','FI Finanace','',0,0)," + Environment.NewLine +
-            " (8014, 'Book Incomes',2,191,'FI Finance','FI Finanace','',0,0)," + Environment.NewLine +
-            " (8016, 'Journal Entries',2,191,'FI Finance','FI Finanace','',0,0)," + Environment.NewLine +
-            " (8018, 'Contra Entries',2,191,'FI Finance','FI Finanace','',0,0)," + Environment.NewLine +
-            " (8022, 'Debit Notes',2,191,'FI Finance','FI Finanace','',0,0)," + Environment.NewLine +
-            " (8024, 'Credit Notes',2,191,'FI Finance','FI Finanace','',0,0)," + Environment.NewLine +
-            " (8028, 'Opening Balances',2,191,'FI Finance','FI Finanace','',0,0)," + Environment.NewLine +
-            " (8030, 'BRS',2,191,'FI Finance','FI Finanace','',0,0)," + Environment.NewLine +
-            " (8034, 'Book Exchange Fluctuation',2,191,'FI Finance','FI Finanace','',0,0)," + Environment.NewLine +
+         " (8002, 'Party Receipts',2,191,'FI Finance','FI Finance','',0,0)," + Environment.NewLine +
+            " (8003, 'Party Payments',2,191,'FI Finance','FI Finance','',0,0)," + Environment.NewLine +
+            " (8004, 'Cash Receipts',2,191,'FI Finance','FI Finance','',0,0)," + Environment.NewLine +
+            " (8005, 'Cash Payments',2,191,'FI Finance','FI Finance','',0,0)," + Environment.NewLine +
+            " (8008, 'Bank Receipts',2,191,'FI Finance','FI Finance','',0,0)," + Environment.NewLine +
+            " (8009, 'Bank Payments',2,191,'FI Finance','FI Finance','',0,0)," + Environment.NewLine +
+            " (8012, 'Book Expenses',2,191,'FI Finance','FI Finance','',0,0)," + Environment.NewLine +
+            " (8014, 'Book Incomes',2,191,'FI Finance','FI Finance','',0,0)," + Environment.NewLine +
+            " (8016, 'Journal Entries',2,191,'FI Finance','FI Finance','',0,0)," + Environment.NewLine +
+            " (8018, 'Contra Entries',2,191,'FI Finance','FI Finance','',0,0)," + Environment.NewLine +
+            " (8022, 'Debit Notes',2,191,'FI Finance','FI Finance','',0,0)," + Environment.NewLine +
+            " (8024, 'Credit Notes',2,191,'FI Finance','FI Finance','',0,0)," + Environment.NewLine +
+            " (8028, 'Opening Balances',2,191,'FI Finance','FI Finance','',0,0)," + Environment.NewLine +
+            " (8030, 'BRS',2,191,'FI Finance','FI Finance','',0,0)," + Environment.NewLine +
+            " (8034, 'Book Exchange Fluctuation',2,191,'FI Finance','FI Finance','',0,0)," + Environment.NewLine +
 
            //Inventory
            " (8041,'Opening Stock',2,192,'FI Accounting','Inventory','',0,0)," + Environment.NewLine +

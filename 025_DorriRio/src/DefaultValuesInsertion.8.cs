@@ -672,7 +672,7 @@ namespace DorriRio
                 @" (3407,'Random Stock Search Report',3,304,'Accounting','Sales','',0,0), " + Environment.NewLine +
                 @" (3167,'GST Report',3,316,'Finance','Finance','',0,0), " + Environment.NewLine +
                 @" (4675,'SMS Sent Details For Attendence Report',3,484,'Education','Education','',0,1), " + Environment.NewLine +
-                @" (2143,'Hold Transaction Cancellation',3,204,'Accounting','Sales','',0,1), " + Environment.NewLine +
+                @" (2143,'Hold Transaction Cancellation',2,204,'Accounting','Sales','',0,1), " + Environment.NewLine +
                 @" (3469,'Sales Invoices UPLUG Report',3,304,'Accounting','Sales','',0,1), " + Environment.NewLine +
                 @" (3350,'Hold Transaction Cancellation Report',3,304,'Accounting','Sales','',0,1), " + Environment.NewLine +
                 @" (3258,'Stock Transfer PickList Report',3,302,'Accounting','Inventory','',0,1), " + Environment.NewLine +
