@@ -61,9 +61,8 @@ namespace DorriRio.Helper
                 }
                 if (!string.IsNullOrEmpty(strSPName_Failed_list.ToString().Trim()))
                 {
-                    // The box is constructed but never shown here, so the failure list reaches the
-                    // user only if the constructor displays it.
                     CustomMessageBox p1 = new CustomMessageBox(MessageType.Message, strSPName_Failed_list.ToString().Trim());
+                    p1.ShowDialog();
                 }
             }
         }
@@ -118,6 +117,7 @@ namespace DorriRio.Helper
             if (!string.IsNullOrEmpty(strReportName_Failed_list.ToString().Trim()))
             {
                 CustomMessageBox p1 = new CustomMessageBox(MessageType.Message, strReportName_Failed_list.ToString().Trim());
+                p1.ShowDialog();
             }
         }
 
@@ -226,7 +226,7 @@ begin
 
         #region User Reports Insert/Update in Per report process
         /// <summary>
-        /// All exceptions, including parse failures and missing resources, are silently ignored.
+        /// Exceptions while loading the file, including parse failures and missing resources, are silently ignored.
         /// </summary>
         public void UserReportsInsertOrUpdateFromFileNameAndReportName(string fileName, string reportName, string con)
         {
@@ -266,11 +266,16 @@ begin
                     if (reportData != null && reportData.Name.ToString().Equals("ReportData"))
                     {
                         string sqlResult = GetNonServiceResult(SPName.USP_UserReports.ToString(), reportData, TransType.UserReportInsertAndUpdate.ToString(), con);
+                        if (!string.IsNullOrEmpty(sqlResult))
+                        {
+                            System.Windows.MessageBox.Show(reportName + " not updated." + System.Environment.NewLine + sqlResult);
+                        }
                     }
                 }
             }
             catch (Exception ex)
             {
+                System.Windows.MessageBox.Show(reportName + " not updated." + System.Environment.NewLine + ex.ToString());
             }
         }
         #endregion User Reports Insert/Update in Per report process
