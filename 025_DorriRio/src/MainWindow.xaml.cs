@@ -27,9 +27,6 @@ namespace DorriRio
                 Version version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
                 lblReleaseNo.Text = " " + version.Major.ToString() + "." + version.Minor.ToString();
                 buttonThemedav.Source = new Uri("pack://application:,,,/DorriRio;component/Resources/ButtonStyleRD.xaml", UriKind.RelativeOrAbsolute);
-                // A second ReleasesUC is added to the same grid cell; both instances sit stacked
-                // in row 1.
-                mainGrid.Children.Add(new ReleasesUC(this));
 
                 // Each lookup throws if the dictionary lacks "btnStyle", and the empty catch then
                 // leaves the remaining buttons unstyled.
