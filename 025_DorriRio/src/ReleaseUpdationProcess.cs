@@ -513,15 +513,17 @@ namespace DorriRio
         private string GetSPName(string commandString)
         {
             string functionName = "CREATE Procedure";
-            // The name is taken from the text before the first "@". It must begin "CREATE
-            // Procedure [dbo].[". For example, "CREATE Procedure [dbo].[GetX] @a int" gives
-            // "GetX". A procedure with no parameters keeps its whole body in that text.
+            // The name is taken from the text before the first "@", up to the closing "]". It must
+            // begin "CREATE Procedure [dbo].[". For example, "CREATE Procedure [dbo].[GetX] @a int"
+            // gives "GetX", as does "CREATE Procedure [dbo].[GetX] AS ...".
             string[] SourceName = commandString.Trim().Split('@');
             if (SourceName.Count() > 0)
             {
                 string seconStr = SourceName[0].Remove(0, functionName.Length).Trim();
                 string dboStart = "[dbo].[";
                 string func_name = seconStr.Remove(0, dboStart.Length).Trim();
+                int nameEnd = func_name.IndexOf(']');
+                if (nameEnd >= 0) func_name = func_name.Substring(0, nameEnd);
                 func_name = Regex.Replace(func_name, "[^a-zA-Z0-9% ._]", string.Empty).ToString().Trim();
                 return func_name;
             }
@@ -902,7 +904,7 @@ namespace DorriRio
             // The temporary table is dropped before the merge. If creation failed because the
             // table was left over, the stale copy is read instead.
             DeletionOfTempMstTypeTable();
-            if (oldMstTypeXEle != null)
+            if (oldMstTypeXEle != null && newMstTypeXEle != null)
                 UpdatingMstTypeValues(oldMstTypeXEle, newMstTypeXEle);
         }
 

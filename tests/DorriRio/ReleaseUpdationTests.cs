@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using DorriRio;
 using Xunit;
 
@@ -46,5 +47,15 @@ namespace Tests.DorriRio
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public void AProcedureWithoutParametersIsFoundByItsOwnName()
+        {
+            MethodInfo getSPName = typeof(ReleaseUpdationHelper).GetMethod("GetSPName", BindingFlags.NonPublic | BindingFlags.Instance);
+            string nl = Environment.NewLine;
+
+            Assert.Equal("GetX", getSPName.Invoke(new ReleaseUpdationHelper(), new object[] { "CREATE Procedure [dbo].[GetX]" + nl + "AS" + nl + "SELECT 1" }));
+        }
+
     }
 }
