@@ -1078,7 +1078,7 @@ namespace BrivaVio
         }
 
         /// <summary>
-        /// Only elements exactly two levels below the root are examined, and if several endpoint
+        /// All elements below the root are examined, and if several endpoint
         /// elements carry an address, the last one wins. If none is found the result is an empty
         /// string with no dialog; a dialog appears only when reading or parsing the file fails.
         /// </summary>
@@ -1091,7 +1091,7 @@ namespace BrivaVio
                 string text = fileInfo.OpenText().ReadToEnd();
                 XElement config = XElement.Parse(text);
 
-                foreach (XElement x in config.Elements().Elements())
+                foreach (XElement x in config.Descendants())
                 {
                     if (x.Name.ToString().Equals("endpoint"))
                     {

@@ -71,9 +71,9 @@ namespace DorriRio
                 string text1 = fInfo.OpenText().ReadToEnd();
                 XElement xele = XElement.Parse(text1);
                 string ElementString = string.Empty;
-                // Only grandchildren of the config root are checked, and the last "endpoint" with
+                // All descendants of the config root are checked, and the last "endpoint" with
                 // an address wins.
-                foreach (XElement element in xele.Elements().Elements())
+                foreach (XElement element in xele.Descendants())
                 {
                     if (element.Name.ToString().Equals("endpoint"))
                     {

@@ -57,5 +57,22 @@ namespace Tests.DorriRio
             Assert.Equal("GetX", getSPName.Invoke(new ReleaseUpdationHelper(), new object[] { "CREATE Procedure [dbo].[GetX]" + nl + "AS" + nl + "SELECT 1" }));
         }
 
+        [Fact]
+        public void TheServiceAddressIsReadFromTheClientEndpointInTheProgramsConfig()
+        {
+            string path = AppDomain.CurrentDomain.BaseDirectory + "DorriRio.exe.config";
+            string saved = File.Exists(path) ? File.ReadAllText(path) : null;
+            try
+            {
+                File.WriteAllText(path, "<configuration><system.serviceModel><client><endpoint address=\"http://127.0.0.1:59875/ServerServices.svc\" />" +
+                    "</client></system.serviceModel></configuration>");
+
+                Assert.Equal("http://127.0.0.1:59875/ServerServices.svc", AddressesSession.GetEndPointAddress());
+            }
+            finally
+            {
+                if (saved != null) File.WriteAllText(path, saved); else File.Delete(path);
+            }
+        }
     }
 }
