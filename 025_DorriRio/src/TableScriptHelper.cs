@@ -401,10 +401,10 @@ namespace DorriRio
             #region DropTable FusilDBConfig
             // FusilDBConfig is dropped here and recreated further down with a new layout. The drop
             // must come first; otherwise the create guard sees the old table and skips it. Rows in
-            // the old table are lost each time this script runs.
+            // the old table are lost when it is dropped; a table that already has the new layout is kept.
             script = " Drop table [dbo].[FusilDBConfig]";
 
-            upgradeScript = upgradeScript + TableDropValidation("[dbo].[FusilDBConfig]", script) + Environment.NewLine;
+            upgradeScript = upgradeScript + TableDropValidation("[dbo].[FusilDBConfig]", ColumnConstraintValidation("[dbo].[FusilDBConfig]", "ColDef", script)) + Environment.NewLine;
             #endregion
 
             #region FusilStoredProcedures
