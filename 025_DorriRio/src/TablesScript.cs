@@ -487,7 +487,7 @@ namespace DorriRio
         private string Get151VersionTableConstraintsUpdationScript(string script, int versionNo)
         {
             string sqlvarchar151 = @" declare @input  as int " + Environment.NewLine +
-                              @" set @input =ISNULL((Select Count(Name) from dbo.Mst  " + Environment.NewLine +
+                              @" set @input =ISNULL((Select top(1) Count(Name) from dbo.Mst  " + Environment.NewLine +
                               @" Group by Name  " + Environment.NewLine +
                               @" Having Count(Name) > 1) ,0) " + Environment.NewLine +
                               @" if(@input = 0) " + Environment.NewLine +
