@@ -37,11 +37,12 @@ namespace BelteRio.API
                 txnLogArgs = SetAPITxnLogArgs(APIAction, false, response.StatusDescription ?? response.ErrorMessage, httpResponseStatus.ToString(), "");                
             }
 
-            // An empty body is recorded as a failure, but execution continues. A null Content
-            // would throw at the Contains call below.
+            // An empty body is recorded as a failure and returned at once, since there is no
+            // body to scan below.
             if (string.IsNullOrEmpty(response.Content))
             {
                 txnLogArgs = SetAPITxnLogArgs(APIAction, false, response.ErrorMessage ?? "Failed to get Response. Check connectivity or API settings.", "", "");
+                return txnLogArgs;
             }
 
             // Service-provider-level errors use lowercase "status_cd" as the string "0". They
