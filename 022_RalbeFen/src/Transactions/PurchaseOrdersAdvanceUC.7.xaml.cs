@@ -24,7 +24,7 @@ namespace RalbeFen.Transactions
     {
         /// <summary>
         /// Rebuilds grid rows from pending product XML. Only "ProductsData" children become rows,
-        /// and a blank header-defaulted row is added after each child element. Missing attributes
+        /// and one blank header-defaulted row is added after the last child element. Missing attributes
         /// are read with .Value directly, so "ProductId", "BinId", "RNo", "LocationId",
         /// "ContraAccountId", "UnitId", "DueDate", "CF", "MRP", "Rate", "DiscRate", "Disc",
         /// "AddlDiscRate", "AddlDisc", "ExecutiveId" and "LineInfo" must be present or the call
@@ -43,8 +43,7 @@ namespace RalbeFen.Transactions
             else
                 _viewModel._bodyDataSource.RemoveAt(_viewModel._bodyDataSource.Count - 1);
 
-            // The blank-row call sits inside the loop, so a list with n child elements gains n
-            // blank rows, not one at the end.
+            // The blank-row call follows the loop, so a list gains one blank row at the end.
             foreach (var dataXele in productsXEle.Elements())
             {
                 if (dataXele.Name.ToString() == "ProductsData")
@@ -109,8 +108,8 @@ namespace RalbeFen.Transactions
                     CommonMstData commonmstData = lh.GetMasterDataFromDataBaseUsingMstId(dataXele.Attribute("ContraAccountId").Value);
                     data.ContraAccount = lh.ValidateWithGivenIdAndList(commonmstData, _viewModel.ContraAccountList);
 
-                    // Every line is added to the grid only inside this EnableRMA block. When the
-                    // option is off, rows are parsed but never shown.
+                    // Every line is added to the grid after the EnableRMA blocks, whether or not
+                    // the option is on.
                     if (LoginUserOptions.EnableRMA)
                     {
                         if (LoginUserOptions.AdditionalMarginCalculationPerSalesRate && LoginUserOptions.EnableRatioWiseCalculations == false)
@@ -130,9 +129,8 @@ namespace RalbeFen.Transactions
                             data.Style = lh.GetCommonMstData(dataXele.Attribute("StyleId").Value);
                         if (dataXele.Attribute("VariantId") != null)
                             data.Variant = lh.GetCommonMstData(dataXele.Attribute("VariantId").Value);
-                        // This assignment runs under EnableRMA whatever the option checks above
-                        // decided, so any "MarginRate" present ends up in MarginPercentage.
-                        if (dataXele.Attribute("MarginRate") != null)
+                        // Garments or footwear read the margin here, as the saved-voucher load does.
+                        if (dataXele.Attribute("MarginRate") != null && (LoginUserOptions.EnableGarments || LoginUserOptions.EnableFootwear))
                             data.MarginPercentage = Convert.ToDecimal(dataXele.Attribute("MarginRate").Value);
                         if (dataXele.Attribute("SDiscRate") != null)
                             data.SaleDiscPercentage = Convert.ToDecimal(dataXele.Attribute("SDiscRate").Value);
@@ -443,12 +441,12 @@ namespace RalbeFen.Transactions
                             if (data.CF > 0)
                                 data.ValidAvailableQty = Convert.ToDecimal(dataXele.Attribute("AvailableQty").Value) / data.CF;
                         }
-
-                        _viewModel._bodyDataSource.Add(data);
                     }
+
+                    _viewModel._bodyDataSource.Add(data);
                 }
-                _viewModel.AddNewRowToTheDataGridWithHeaderMstValues();
             }
+            _viewModel.AddNewRowToTheDataGridWithHeaderMstValues();
         }
 
         /// <summary>
