@@ -147,19 +147,20 @@ namespace RalbeFen.Transactions
         }
         /// <summary>
         /// Sheets are matched by name: the body grid's name, "dgBody1" for charges and deductions,
-        /// and "dgBody2" for payments. The first sheet with any other name closes the workbook,
-        /// quits Excel and stops the loop. If every sheet matches, the loop finishes without
-        /// closing the workbook.
+        /// and "dgBody2" for payments. Sheets with any other name are skipped. The
+        /// workbook is closed and Excel quit once the import ends, also after an error.
         /// </summary>
         private void ImportFromExcelProcess()
         {
+            Excel.Application application = null;
+            Excel.Workbook workbook = null;
             try
             {
                 string filename = ih.OpenDialogBox();
                 if (!string.IsNullOrEmpty(filename))
                 {
-                    Excel.Application application = new Excel.Application();
-                    Excel.Workbook workbook = application.Workbooks.Open(filename);
+                    application = new Excel.Application();
+                    workbook = application.Workbooks.Open(filename);
                     foreach (Excel.Worksheet wsheet in workbook.Worksheets)
                     {
                         if (wsheet.Name == dgBody.Name.ToString())
@@ -180,18 +181,17 @@ namespace RalbeFen.Transactions
                             Excel.Range range = worksheet.UsedRange;
                             FillingValuesToPaymentsBody(range, filename, wsheet.Name);
                         }
-                        else
-                        {
-                            workbook.Close(true, Type.Missing, Type.Missing);
-                            application.Quit();
-                            break;
-                        }
                     }
                 }
             }
             catch (Exception e)
             {
                 msh.MessageBox(MessageType.Error, e.Message);
+            }
+            finally
+            {
+                if (workbook != null) workbook.Close(true, Type.Missing, Type.Missing);
+                if (application != null) application.Quit();
             }
         }
         private void FillingValuesToPaymentsBody(Excel.Range range, string fileName, string sheetName)
