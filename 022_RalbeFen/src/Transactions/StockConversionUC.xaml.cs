@@ -381,7 +381,8 @@ namespace RalbeFen.Transactions
                 }
                 else if (resultParams[2] == "Delete")
                 {
-                    DeleteMechanism(resultParams[0], Convert.ToInt32(resultParams[1]));
+                    if (ValidationForAccountingInputQtyEditAndDelete(resultParams[0], Convert.ToInt32(resultParams[1]), "delete"))
+                        DeleteMechanism(resultParams[0], Convert.ToInt32(resultParams[1]));
                 }
             }
         }
@@ -634,7 +635,8 @@ namespace RalbeFen.Transactions
                     vsd.VoucherSeriesDisplay(_viewModel._headerData.LastVNo, 0);
                     _fmData.LastVoucherSeries = _voucherSeries;
                     _fmData.LastVoucherNo = voucherNo;
-                    ClearHeaderAndBodyForSaveAndUpdate();
+                    if (!printMode)
+                        ClearHeaderAndBodyForSaveAndUpdate();
                 }
                 else if (!result)
                 {
