@@ -87,6 +87,9 @@ namespace RalbeFen
                             dgtcKeyNo.IsReadOnly = true;
                             dgtcWheelType.IsReadOnly = true;
                             dgtmpMfgDate.IsReadOnly = true;
+                            dgtmpMfgDate.CellStyle = new Style(typeof(DataGridCell), dgtmpMfgDate.CellStyle) { Setters = { new Setter(UIElement.IsEnabledProperty, false) } };
+                            dgtcAutoStart.CellStyle = new Style(typeof(DataGridCell), dgtcAutoStart.CellStyle) { Setters = { new Setter(UIElement.IsEnabledProperty, false) } };
+                            dgtcDisc.CellStyle = new Style(typeof(DataGridCell), dgtcDisc.CellStyle) { Setters = { new Setter(UIElement.IsEnabledProperty, false) } };
                             if (dgtmpMfgDate.CellTemplate != null)
                             {
                                 DatePicker dataPicker = dgtmpMfgDate.CellTemplate.LoadContent() as DatePicker;
@@ -239,7 +242,7 @@ namespace RalbeFen
                 obj.BatteryMake = item.BatteryMake;
                 obj.Narration = item.Narration;
                 obj.AgainstTransId = item.AgainstTransId;
-                obj.Rate = data.Rate;
+                obj.Rate = item.Rate;
                 _dataSource.Add(obj);
                 _tempDataSource.Add(obj);
             }
@@ -470,7 +473,7 @@ namespace RalbeFen
                     Int32 EndingNo = _chassisIncrementData.StartingNo + (_chassisIncrementData.NoOfChassis * _chassisIncrementData.IncrementRate);
                     ChassisNo = _chassisIncrementData.StartingNo;
 
-                    while (autoIncCount != _chassisIncrementData.NoOfChassis && ChassisNo != EndingNo)
+                    while (autoIncCount < _chassisIncrementData.NoOfChassis && ChassisNo != EndingNo)
                     {
                         data.ChassisNo = _chassisIncrementData.ChassisSeries + ChassisNo.ToString();
 

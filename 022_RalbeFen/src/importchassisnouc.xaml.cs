@@ -120,6 +120,9 @@ namespace RalbeFen
                                 dgtcKeyNo.IsReadOnly = true;
                                 dgtcWheelType.IsReadOnly = true;
                                 dgtmpMfgDate.IsReadOnly = true;
+                                dgtmpMfgDate.CellStyle = new Style(typeof(DataGridCell), dgtmpMfgDate.CellStyle) { Setters = { new Setter(UIElement.IsEnabledProperty, false) } };
+                                dgtcAutoStart.CellStyle = new Style(typeof(DataGridCell), dgtcAutoStart.CellStyle) { Setters = { new Setter(UIElement.IsEnabledProperty, false) } };
+                                dgtcDisc.CellStyle = new Style(typeof(DataGridCell), dgtcDisc.CellStyle) { Setters = { new Setter(UIElement.IsEnabledProperty, false) } };
                                 if (dgtmpMfgDate.CellTemplate != null)
                                 {
                                     // LoadContent creates a new instance from the template, so the
@@ -291,7 +294,7 @@ namespace RalbeFen
                 cData.BatteryMake = item.BatteryMake;
                 cData.Narration = item.Narration;
                 cData.AgainstTransId = item.AgainstTransId;
-                cData.Rate = data.Rate;
+                cData.Rate = item.Rate;
 
                 _dataSource.Add(cData);
                 // The same row objects are placed in both collections, so changing a field on one
@@ -467,10 +470,11 @@ namespace RalbeFen
                 errorCheckForExistingChassisData = false;
             }
 
-            // Duplicate check within this popup compares trimmed, lower-cased values before any
-            // model prefix is added.
+            // Duplicate check within this popup compares trimmed, lower-cased values, both as typed
+            // and with the model prefix added.
+            string prefixedChassisNo = (data.GetChassisPrefixBasedonModel(vehicleModelId).Trim() + data.ChassisNo.Trim()).ToLower();
             chassisData = _dataSource
-                       .Where(x => x.ChassisNo.Trim().ToLower().Equals(data.ChassisNo.Trim().ToLower()))
+                       .Where(x => x.ChassisNo.Trim().ToLower().Equals(data.ChassisNo.Trim().ToLower()) || x.ChassisNo.Trim().ToLower().Equals(prefixedChassisNo))
                        .ToList();
             bool validationBool = false;
             // In edit mode the database check is given the edited transaction id so the
@@ -597,7 +601,7 @@ namespace RalbeFen
                     // The loop stops when autoIncCount, bumped by each successful add, reaches
                     // NoOfChassis, or when the series reaches etr; a number rejected as a
                     // duplicate does not count, so fewer rows are added.
-                    while (!(autoIncCount == _chassisIncrementData.NoOfChassis) && serNo != etr)
+                    while (autoIncCount < _chassisIncrementData.NoOfChassis && serNo != etr)
                     {
                         // The series text is joined directly to the number with no padding, so
                         // series "AB" with number 7 gives "AB7", not "AB007".
