@@ -241,10 +241,10 @@ namespace WelvoNo.Transactions
                                 DiscRateCalculation(rowData, pRate);
                                 break;
                             case "Disc":
-                                // The discount rate is derived against ItemMRP. A zero result
+                                // The discount rate is derived against PurRate. A zero result
                                 // clears the discount before PCost and the margin-based amounts
                                 // are recomputed from it.
-                                decimal discRate = _cyrarelHelper.RSPDiscRateCalculation(rowData.GetDecimalTValue(FCols.Disc.ToString()), rowData.GetDecimalTValue(FCols.ItemMRP.ToString()));
+                                decimal discRate = _cyrarelHelper.RSPDiscRateCalculation(rowData.GetDecimalTValue(FCols.Disc.ToString()), rowData.GetDecimalTValue(FCols.PurRate.ToString()));
                                 rowData.AssignKeyValue(FCols.DiscRate.ToString(), discRate);
                                 if (discRate == 0) rowData.AssignKeyValue(FCols.Disc.ToString(), 0);
                                 _cyrarelHelper.CalculatePCost(rowData, rowData.GetDecimalTValue(FCols.PurRate.ToString()), rowData.GetDecimalTValue(FCols.Disc.ToString()), _configData);
