@@ -376,6 +376,7 @@ namespace PelsaRex.Transactions
         FOtherTabs _otEnum;
         LandevelTransDesigner _dh;
         BFD _mainbfd;
+        string _editCategory;
         public DALDEFENModifyRowWindow(FOtherTabs otEnum, List<TransColumnPropertiesData> colsList,
             FTransDynamicData rowData, IFControls ifBaseControls, string currentCellValue, BFD mainBfd,string editcategory)
         {
@@ -386,6 +387,7 @@ namespace PelsaRex.Transactions
             _rowData = rowData;
             _ifBaseControls = ifBaseControls;
             _currentCellValue = currentCellValue;
+            _editCategory = editcategory;
             mainGrid = new CustomGrid();
             mainGridPanel = new ZendaVan.LandevelDesigner.LandevelTransProcess().MainGridProcess(mainGrid);
 
@@ -496,7 +498,7 @@ namespace PelsaRex.Transactions
             if (new FConfigHelper().AssignSubWindowConfiguration(_otEnum, _configData, this))
             {
                 _cwin.Close();
-                new DALDEFENModifyRowWindow(_otEnum, _colsList, _rowData, _ifBaseControls, _currentCellValue, _mainbfd,_configData._editTransDetails.EditCatogery);
+                new DALDEFENModifyRowWindow(_otEnum, _colsList, _rowData, _ifBaseControls, _currentCellValue, _mainbfd,_editCategory);
             }
 
 

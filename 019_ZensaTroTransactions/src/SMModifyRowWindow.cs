@@ -29,6 +29,7 @@ namespace ZensaTro.Transactions
         private FOtherTabs _otEnum;
         private FusilTransDesigner _dh;
         private BFD _mainbfd;
+        private string _editCategory;
 
         /// <summary>
         /// Builds and shows its own window, so constructing it is enough; callers that reconfigure
@@ -42,6 +43,7 @@ namespace ZensaTro.Transactions
             _rowData = rowData;
             _ifBaseControls = ifBaseControls;
             _currentCellValue = currentCellValue;
+            _editCategory = editcategory;
 
             // mainGridPanel wraps mainGrid, so mainGrid must exist before the panel is made and
             // designed afterwards.
@@ -169,11 +171,11 @@ namespace ZensaTro.Transactions
         public void GetConfigData(object sender)
         {
             // When the sub-window configuration is applied, the dialog is closed and reopened with
-            // the new edit category, so the changes take effect.
+            // the same edit category, so the changes take effect.
             if (new FConfigHelper().AssignSubWindowConfiguration(_otEnum, _configData, this))
             {
                 _cwin.Close();
-                new SMModifyRowWindow(_otEnum, _colsList, _rowData, _ifBaseControls, _currentCellValue, _mainbfd, _configData._editTransDetails.EditCatogery);
+                new SMModifyRowWindow(_otEnum, _colsList, _rowData, _ifBaseControls, _currentCellValue, _mainbfd, _editCategory);
             }
         }
         public override FTransFeaturesData GetTransConfigBtnClick(object sender)

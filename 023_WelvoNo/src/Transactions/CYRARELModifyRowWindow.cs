@@ -33,6 +33,7 @@ namespace WelvoNo.Transactions
         TalleTor.LandevelEnums.FOtherTabs _otEnum;
         FusilTransDesigner _dh;
         private BFD _mainbfd;
+        string _editCategory;
 
         #endregion variables
 
@@ -50,6 +51,7 @@ namespace WelvoNo.Transactions
             _rowData = rowData;
             _ifBaseControls = ifBaseControls;
             _currentCellValue = currentCellValue;
+            _editCategory = editcategory;
             mainGrid = new CustomGrid();
             mainGridPanel = new FusilTransProcess().MainGridProcess(mainGrid);
             GetConfigData();
@@ -201,7 +203,7 @@ namespace WelvoNo.Transactions
             if (new FConfigHelper().AssignSubWindowConfiguration(_otEnum, _configData, this))
             {
                 _cwin.Close();
-                new CYRARELModifyRowWindow(_otEnum, _colsList, _rowData, _ifBaseControls, _currentCellValue, _mainbfd, _configData._editTransDetails.EditCatogery);
+                new CYRARELModifyRowWindow(_otEnum, _colsList, _rowData, _ifBaseControls, _currentCellValue, _mainbfd, _editCategory);
             }
         }
         /// <summary>
