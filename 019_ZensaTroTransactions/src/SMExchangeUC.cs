@@ -541,10 +541,11 @@ namespace ZensaTro.Transactions
             TimeSpan ts = toDate - fromDate;
             double daysDiff = ts.TotalDays;
 
-            // Passes only when the span fits inside the configured exchange days. TotalDays is
-            // fractional, so with ExchangeDays = 7, a span of 7.0 days passes and 7.5 days fails.
+            // Passes only when the span fits inside the configured exchange days and the From date
+            // is no older than that. TotalDays is fractional, so with ExchangeDays = 7, a span of
+            // 7.0 days passes and 7.5 days fails.
             // A To date earlier than the From date gives a negative span, which always passes.
-            if (exchangeDays >= daysDiff) return true;
+            if (exchangeDays >= daysDiff && exchangeDays >= (DateTime.Today - _configData._headerData.GetDateTimeTValue(UnHoldEnum.FromDate.ToString()).Date).TotalDays) return true;
             else new CustomMessageBox(MessageType.Info, "From Date Exceeded.").ShowDialog();
             return false;
         }
@@ -580,11 +581,14 @@ namespace ZensaTro.Transactions
         {
             FConfigHelper fConfigDataHelper = new FConfigHelper();
             // When the sub-window config is saved, this window is closed and a new one is built
-            // for the same branch.
+            // and shown for the same branch; its OK passes through this window's.
             if (fConfigDataHelper.AssignSubWindowConfiguration(FOtherTabs.SMExchange, _configData, this))
             {
                 cwin.Close();
-                new SMExchangeUC(_branchId);
+                SMExchangeUC reopened = new SMExchangeUC(_branchId);
+                FICustomWindow closed = cwin;
+                reopened.cwin._ButtonOkClickEvent += (s, args) => { _configData = reopened._configData; _exTransId = reopened._exTransId; cwin = reopened.cwin; closed.btnOkkkK_Click(s, args); };
+                reopened.cwin.ShowDialog();
             }
         }
 
