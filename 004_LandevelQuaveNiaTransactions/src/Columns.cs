@@ -171,7 +171,6 @@ namespace Landevel.QuaveNia.Transactions
         DNAQWS,
         UPIAccId,
         UPI,
-        // Members the code uses that the first commit does not declare.
         IC,
         CopyVNoFill
     }

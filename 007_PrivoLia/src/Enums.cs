@@ -26,7 +26,6 @@ namespace PrivoLia
         IGST = 13,
         [Description("VAT + WHT")]
         VATAndWHT = 14,
-        // Members the code uses that the first commit does not declare.
         CST_10_P_D2DIV_1_AT_L5_E_D2DIV_2YEARSAC,
         CST_10_P_D2DIV_1,
         Integrated,
@@ -196,7 +195,6 @@ namespace PrivoLia
         QtyBasedScheme = 1,
         [Description("Value Based Scheme")]
         ValueBasedScheme = 2,
-        // Members the code uses that the first commit does not declare.
         QtyBased,
         BodyWiseScheme
     }
@@ -221,7 +219,6 @@ namespace PrivoLia
         NormalLMRPDiscountScheme = 6,
         [Description("Fixed Rate")]
         NormalFixedRateDiscountScheme = 7,
-        // Members the code uses that the first commit does not declare.
         ComboSchemes,
         NormalShemesLMRP,
         NormalSchemesFixedRate,
@@ -237,7 +234,6 @@ namespace PrivoLia
         ProductBrand = 2,
         [Description("Category")]
         ProductCategory = 3,
-        // Members the code uses that the first commit does not declare.
         Category,
         Brand,
         OnqtyProductWise,

@@ -113,7 +113,6 @@ namespace PrivoLia
         JewellerySalesOrder = 2399305,
         JewelleryOldGold = 2399314,
         PhysicalStockEntry = 2499305,
-        // Members the code uses that the first commit does not declare.
         ACCEPTED,
         Account,
         AccountPayable,

@@ -59,7 +59,6 @@ namespace PrivoLia
         Locker = 2,
         [Description("Luggage")]
         Luggage = 3,
-        // Members the code uses that the first commit does not declare.
         Clock,
         ReceiveReturnSundries
     }
@@ -525,7 +524,6 @@ namespace PrivoLia
         // ProductsByNonSerializedNoWithParentId in the same switch).
         COAList = 35,
         ProductsBySerializedNosWithParentId = 60,
-        // Members the code uses that the first commit does not declare.
         Account,
         Party,
         Product,
@@ -705,7 +703,6 @@ namespace PrivoLia
         MonthDayYear = 1,
         [Description("yyyy-MM-dd")]
         YearMonthDay = 2,
-        // Members the code uses that the first commit does not declare.
         YYYY_MM_DD,
         DateWithOutTime,
         DMY
@@ -796,7 +793,6 @@ namespace PrivoLia
         /// </summary>
         [Description("LOP")]
         LOP = 1,
-        // Members the code uses that the first commit does not declare.
         LossOfPay,
         LeaveWithoutPay
     }
@@ -821,7 +817,6 @@ namespace PrivoLia
         OT = 6,
         [Description("TDS")]
         TDS = 7,
-        // Members the code uses that the first commit does not declare.
         AdhocEarnings,
         EmployeeIT,
         EMPBasic,

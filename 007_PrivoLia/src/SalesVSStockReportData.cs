@@ -2,7 +2,6 @@ namespace PrivoLia
 {
     /// <summary>
     /// One row of the sales versus stock report.
-    /// The code names none of its members (its screen is not in the first commit).
     /// </summary>
     public class SalesVSStockReportData
     {

@@ -2644,7 +2644,6 @@ namespace PrivoLia
         /// appended after it get 2544 onward without disturbing any existing value.
         /// </summary>
         ArticleGetting,
-        // Members the code uses that the first commit does not declare.
         ADHOCEARNINGSANDDEDUCTIONS,
         AccBillAdjustments,
         AccPOS,

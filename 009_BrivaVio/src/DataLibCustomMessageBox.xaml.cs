@@ -102,7 +102,6 @@ namespace BrivaVio
        Error,
         Warning,
         Information,
-        // Members the code uses that the first commit does not declare.
         Info,
         ERROR,
         Confirmation,

@@ -49,7 +49,6 @@ namespace ValdaVio
         Study,
         Two,
         A,
-        // Members the code uses that the first commit does not declare.
         A4,
         A4Print,
         A4VerticalMode,

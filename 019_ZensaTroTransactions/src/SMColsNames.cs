@@ -126,7 +126,6 @@ namespace ZensaTro.Transactions
         Fill,
         PRAdd,
         GetWeight,
-        // Members the code uses that the first commit does not declare.
         SchemeType,
         Scheme,
         ProductCode

@@ -222,7 +222,6 @@ namespace DevExpress.Xpf.PivotGrid
     public enum FieldArea { RowArea, ColumnArea, FilterArea, DataArea }
 
     public enum FieldRowTotalsLocation { Near, Far,
-        // Members the code uses that the first commit does not declare.
         Tree
     }
 }

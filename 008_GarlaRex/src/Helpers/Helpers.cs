@@ -85,7 +85,6 @@ namespace GarlaRex.Helpers
     {
         [Description("Exchange")]
         Exchange = 3,
-        // Members the code uses that the first commit does not declare.
         Body
     }
     /// <summary>
@@ -104,7 +103,6 @@ namespace GarlaRex.Helpers
         ImportCosts = 4,
         // Tab names that the designers read by name only (ToString), never as a stored number.
         Body, HF, BfdList, DetailLevel, TLZeroThree, MasterLedger1, MasterLedger1_Tax2, ScreenAdHocTabId1, ScreenAdHocTabId2,
-        // Members the code uses that the first commit does not declare.
         SalesInvoice,
         PartyBalance,
         _PChargesAndDeductionsTab,

@@ -39,7 +39,6 @@ namespace TalleTor.LandevelEnums
         VATRate = 32,
         VN = 33,
         VS = 34,
-        // Members the code uses that the first commit does not declare.
         Value
     }
 }

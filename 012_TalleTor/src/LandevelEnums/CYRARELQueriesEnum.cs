@@ -26,7 +26,6 @@ namespace TalleTor.LandevelEnums
         SMPRGetBCData,
         SMGetEXBCData,
         SMGetBCData,
-        // Members the code uses that the first commit does not declare.
         BarcodeInReverseReceipts,
         CYRAREL_Barcode,
         ExchangeGetByOldBillTransId,

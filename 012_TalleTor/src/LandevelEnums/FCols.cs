@@ -175,7 +175,6 @@ namespace TalleTor.LandevelEnums
         /// too.
         /// </summary>
         ICAmount,
-        // Members the code uses that the first commit does not declare.
         AL,
         AS,
         AcId,

@@ -22,7 +22,6 @@ namespace TalleTor.LandevelEnums
         Object,
         ValidationColumn,
         WarningColumn,
-        // Members the code uses that the first commit does not declare.
         ACCOUNT,
         ADVANCED_COMBO,
         AMOUNT,

@@ -9,7 +9,6 @@ namespace TalleTor.LandevelEnums
         RowAdd,
         CarryForwardHeaderValueToBody,
         Checked,
-        // Members the code uses that the first commit does not declare.
         sa,
         ba,
         None,

@@ -22,7 +22,6 @@ namespace TalleTor.LandevelEnums
         ModeOfTransportation = 912,
         [Description("Vehicle Type")]
         VehicleType = 913,
-        // Members the code uses that the first commit does not declare.
         RoundoffTypes,
         HsnTaxType,
         TransRoundoffType,

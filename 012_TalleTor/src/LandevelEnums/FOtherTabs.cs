@@ -102,7 +102,6 @@ namespace TalleTor.LandevelEnums
         SMUnHold = 86,
         [Description("SM SplitableProduct")]
         SMSplitableProduct = 87,
-        // Members the code uses that the first commit does not declare.
         Exchange,
         CYRARELDuplicateBarcodes,
         SearchPanel,

@@ -8,7 +8,6 @@ namespace TalleTor.LandevelEnums
         OnlineMode,
         OfflineMode,
         SemiOfflineMode,
-        // Members the code uses that the first commit does not declare.
         imSemiOfflineMode,
         imOnlineMode
     }

@@ -13,7 +13,6 @@ namespace TalleTor.LandevelEnums
         PrivilegedPersonsMode = 2,
         [Description("Export Mode")]
         ExportMode = 3,
-        // Members the code uses that the first commit does not declare.
         Purchase_Order,
         B2B
     }

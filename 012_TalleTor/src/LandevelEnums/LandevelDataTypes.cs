@@ -16,7 +16,6 @@ namespace TalleTor.LandevelEnums
         Button,
         CustomReportOption,
         ComboGroup,
-        // Members the code uses that the first commit does not declare.
         CommonMstData,
         CommonMstGroupData,
         DateTime,

@@ -15,7 +15,6 @@ namespace TalleTor.LandevelEnums
         CreditNote = 1,
         [Description("Debit Note")]
         DebitNote = 2,
-        // Members the code uses that the first commit does not declare.
         Insert,
         DeliveryReturn
     }

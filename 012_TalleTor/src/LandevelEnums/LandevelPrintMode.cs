@@ -15,7 +15,6 @@ namespace TalleTor.LandevelEnums
         Orientation,
         Print,
         Export,
-        // Members the code uses that the first commit does not declare.
         Checking,
         Design,
         DesignOnly,

@@ -15,7 +15,6 @@ namespace TalleTor.LandevelEnums
         Issued = 3,
         [Description("NA/RP")]
         NA_RP = 4,
-        // Members the code uses that the first commit does not declare.
         MaterialMissing
     }
 }

@@ -126,7 +126,6 @@ namespace TalleTor.LandevelEnums
         Top50ProductsBasedOnParty = 64,
         Top50ProductsByParentIdByCode = 65,
         TransportationComponents = 66,
-        // Members the code uses that the first commit does not declare.
         Account,
         Master,
         MASTER,

@@ -24,7 +24,6 @@ namespace TalleTor.LandevelEnums
         Write,
         OK,
         Msg,
-        // Members the code uses that the first commit does not declare.
         ASK_QUESTION,
         Acknowledgment,
         AlertMessage,

@@ -139,7 +139,6 @@ namespace TalleTor.LandevelEnums
         /// </summary>
         [Description("FI Finance")]
         FIFinance = 99,
-        // Members the code uses that the first commit does not declare.
         Testing_ERP_Batch_Centrifuge_Clarifier_Pasteurizer_CIP_Auto_Valves,
         OPMONEY,
         LandevelWebHotel,

@@ -6,7 +6,6 @@ namespace TalleTor.LandevelEnums
     public enum Mst
     {
         TypeId = 1,
-        // Members the code uses that the first commit does not declare.
         MstData,
         Mst
     }

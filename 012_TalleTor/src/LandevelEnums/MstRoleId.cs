@@ -10,7 +10,6 @@ namespace TalleTor.LandevelEnums
     {
         [Description("All Accounts")]
         AllAccounts = 101,
-        // Members the code uses that the first commit does not declare.
         Master,
         Employee,
         rIdPatient,

@@ -457,7 +457,6 @@ namespace TalleTor.LandevelEnums
         /// </summary>
         [Description("GST TaxPayer Type")]
         GSTRegType = 1967,
-        // Members the code uses that the first commit does not declare.
         Product,
         Accounts,
         Branch,

@@ -2010,7 +2010,6 @@ namespace TalleTor.LandevelEnums
         uniUniversities = 1001659,
         voucherType = 1105,
         voucher_type = 1105,
-        // Members the code uses that the first commit does not declare.
         WAITERINCHARGE = 1001660,
         TBLSECTION = 1001661,
         PriceLevel = 1001662,

@@ -11,7 +11,6 @@ namespace TalleTor.LandevelEnums
         BN=1,
         [Description("MTO")]
         MTO=2,
-        // Members the code uses that the first commit does not declare.
         Service,
         Product
     }

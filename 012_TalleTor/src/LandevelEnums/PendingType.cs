@@ -285,7 +285,6 @@ namespace TalleTor.LandevelEnums
 
         AdmissionAdvance = 2322623,
         #endregion,
-        // Members the code uses that the first commit does not declare.
         AP,
         AR,
         AccountsSales,

@@ -18,7 +18,6 @@ namespace TalleTor.LandevelEnums
         CurrentWeek=4,
         [Description("Current Year")]
         CurrentYear = 5,
-        // Members the code uses that the first commit does not declare.
         Yearly,
         Weekly,
         Monthly,

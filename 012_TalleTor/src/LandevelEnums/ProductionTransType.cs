@@ -15,7 +15,6 @@ namespace TalleTor.LandevelEnums
         ExportUnderBond=3,
         [Description("Ware Houses Under Bond")]
         WareHousesUnderBond=4,
-        // Members the code uses that the first commit does not declare.
         SalesInvoice,
         PurchaseDisc,
         Purchase,

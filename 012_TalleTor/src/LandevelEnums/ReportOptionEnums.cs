@@ -60,7 +60,6 @@ namespace TalleTor.LandevelEnums
         PrintDesignAndSaveconfig,
         PrintReport,
         FromDate,
-        // Members the code uses that the first commit does not declare.
         Standard_Condition
     }
 

@@ -11,7 +11,6 @@ namespace TalleTor.LandevelEnums
         CashSale,
         [Description("Credit Sale")]
         CreditSale,
-        // Members the code uses that the first commit does not declare.
         GST,
         CreditSales,
         VAT,

@@ -13,7 +13,6 @@ namespace TalleTor.LandevelEnums
         ProductBrand =2,
         [Description("Category")]
         ProductCategory= 3,
-        // Members the code uses that the first commit does not declare.
         Brand,
         Category,
         Specific,

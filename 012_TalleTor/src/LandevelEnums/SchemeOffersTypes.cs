@@ -25,7 +25,6 @@ namespace TalleTor.LandevelEnums
         NormalLMRPDiscountScheme = 6,
         [Description("Fixed Rate")]
         NormalFixedRateDiscountScheme = 7,
-        // Members the code uses that the first commit does not declare.
         Discount,
         QtyBaseDiscount,
         QTy,

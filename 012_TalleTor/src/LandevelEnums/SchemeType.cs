@@ -11,9 +11,8 @@ namespace TalleTor.LandevelEnums
         QtyBasedScheme=1,
         [Description("Value Based Scheme")]
         ValueBasedScheme=2,
-        // Members the code uses that the first commit does not declare. FreeProduct, Discount
-        // and ComboProducts take the scheme types 1, 2 and 3 that AccPOSUC's copy of the same
-        // scheme reads sends; QtyBased moves off 3 to 12.
+        // FreeProduct, Discount and ComboProducts take the scheme types 1, 2 and 3 that
+        // AccPOSUC's copy of the same scheme reads sends; QtyBased moves off 3 to 12.
         QtyBased = 12,
         BodyWiseScheme = 4,
         QtyBaseDiscount,

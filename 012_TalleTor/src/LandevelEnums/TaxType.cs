@@ -21,7 +21,6 @@ namespace TalleTor.LandevelEnums
         VATAndWHT = 14,
         [Description("Levy + VAT")]
         LevyAndVAT = 15,
-        // Members the code uses that the first commit does not declare.
         Cess,
         Vat,
         UtTax,

@@ -2702,7 +2702,6 @@ namespace TalleTor.LandevelEnums
         /// the exact spelling decides which one a name resolves to.
         /// </summary>
         CheckIsLandevelSystem,
-        // Members the code uses that the first commit does not declare.
         ACTIVE,
         AMCDUEDATE,
         ANC_GET,

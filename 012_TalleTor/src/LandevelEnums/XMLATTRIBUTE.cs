@@ -28,7 +28,6 @@ namespace TalleTor.LandevelEnums
         SendEmail = 21,
         SendSMS = 22,
         VoucherNo = 23,
-        // Members the code uses that the first commit does not declare.
         AccountId,
         AccountingBarcodes,
         AddlDisc,

@@ -5,7 +5,6 @@ namespace ZendaVan.EInvoiceReports
     /// numbered by position, so inserting one in the middle shifts every later value.
     /// </summary>
     public enum EInvoiceEnums { ClientSecret, ClientId, GSPUserId, GSPName, ASPUserId, ASPPassword, AuthURL, BaseURL, EWBURL, CancelEWBURL, GSTIN, UserName, Password, AppKey, AuthToken, TokenExp, SEK, SaveSettings, SaveLoginDetails, DefaultProduction, DefaultSandBoxSetting, Update, Refresh, GetAuthToken, Status,
-        // Members the code uses that the first commit does not declare.
         AuthorizedKey,
         Save,
         MachineId,

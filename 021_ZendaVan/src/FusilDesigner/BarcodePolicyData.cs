@@ -29,7 +29,6 @@ namespace ZendaVan.FusilDesigner
     /// Order matters wherever these values are stored or compared as integers.
     /// </summary>
     public enum TypeOfInterface { Edit,View,Reprint,UnHold, ButtonAction, CustomPendingsFilling,
-        // Members the code uses that the first commit does not declare.
         Unhold,
         TransactionEdit,
         RawBalFixing,

@@ -5,7 +5,6 @@ namespace ZendaVan.Others
     /// members at the end.
     /// </summary>
     public enum UnHoldEnum {AllUsers, Select, VoucherDate, FromDate, ToDate, Get , BillNo , GetBillNo , TransId , CustomerId , CustomerName , GetCID , Or , Clear , BillValue , MobileNo , Barcode, CustName , CustMobileNo,
-        // Members the code uses that the first commit does not declare.
         BANK,
         BillNoBtn,
         Btn,

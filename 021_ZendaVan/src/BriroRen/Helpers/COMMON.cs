@@ -65,7 +65,6 @@ namespace ZendaVan.BriroRen.Helpers
         ESDHName, ESDHIPAddress, ESDPortNo, ESDHPortNo, ESDHTerminalId, ESDHPOSSerialNo, ESDHPOSVender, ESDHPOSModel, ESDHPOSSoftVersion,
         PaymentMode, InvoiceMode, PartyTIN,
         RRP, RRPPriceList, UpdateRRP, LinkedId, CVAmount,
-        // Members the code uses that the first commit does not declare.
         AccountID,
         AddlDis,
         AdrressTag,
@@ -211,7 +210,6 @@ namespace ZendaVan.BriroRen.Helpers
     public enum ButtonNamesEnums
     {
         Pay,CD,SP,BA,IC,
-        // Members the code uses that the first commit does not declare.
         Transaction,
         Payments,
         Delete

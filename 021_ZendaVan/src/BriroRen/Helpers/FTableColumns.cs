@@ -18,7 +18,6 @@ namespace ZendaVan.BriroRen.Helpers
         /// </summary>
         ESDName, IPAdress, PortNo, TerminalId, POSSerialNo, POSVender, POSModel, POSSoftVersion,ESDId,
         Status,
-        // Members the code uses that the first commit does not declare.
         AgainstTranId,
         AgainstTransId,
         Barcodes,

@@ -17,7 +17,6 @@ namespace ZendaVan.BriroRen.Helpers
         FBAttributes, FBRates, FBToken, FBWSP, MA_ReportsMenu, MA_ReportsConfig,
         FVoucherDelete,FVoucherEdit,ESDRegistrationInfo,
         FBarcodeSeries, CYRARELHoldStock, SMHoldStock, FusilStoredProcedures,FusilCustomReportOptions,
-        // Members the code uses that the first commit does not declare.
         BarcodeMst,
         BarcodeRates,
         BarcodeStock,
