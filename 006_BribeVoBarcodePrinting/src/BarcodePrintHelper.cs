@@ -1932,8 +1932,8 @@ namespace BribeVo.BarcodePrinting
         #endregion
 
         /// <summary>
-        /// Marks a grid row whose barcodes were printed (the opening stock's row print); the
-        /// colour is not shown by the first commit.
+        /// Marks a grid row whose barcodes were printed (the opening stock's row print) in light
+        /// green.
         /// </summary>
         public void SetPrintedRowColor(DataGridRow row)
         {

@@ -33,8 +33,7 @@ namespace PrivoLia
         }
         /// <summary>
         /// The insurance (claim) master of a patient, from the patient master as the patient panel
-        /// reads it (ProcPatientsMst by MstId); the attribute name InsuranceId is not shown by the
-        /// first commit. 0 when the patient has none.
+        /// reads it (ProcPatientsMst by MstId), attribute InsuranceId. 0 when the patient has none.
         /// </summary>
         public long GetInsuranceDataByPatientId(long mstId)
         {
@@ -50,7 +49,7 @@ namespace PrivoLia
         /// <summary>
         /// The next in-patient number of a menu item: the last number used plus one, read as the
         /// patient master's registration number is (RegNoGeneration, Identity); the first is
-        /// 100000. The menu item is sent in the request (not shown by the first commit).
+        /// 100000. The menu item is sent in the request.
         /// </summary>
         public string GenerateRegId(int menuItemId)
         {

@@ -8,8 +8,7 @@ namespace PrivoLia
     /// <summary>
     /// View model of the hotel day-end collection report: the summary row (dates and cash
     /// account), the branch and cash account lists, and the report filters, which carry the dates,
-    /// the ticked branches ("All": every branch) and the chosen cash account. The IsCheckOut flag
-    /// of the collection filter is not shown by the first commit.
+    /// the ticked branches ("All": every branch) and the chosen cash account.
     /// </summary>
     public class HotelDayEndCollectionReportViewModel
     {

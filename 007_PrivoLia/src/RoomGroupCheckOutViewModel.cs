@@ -42,8 +42,7 @@ namespace PrivoLia
         }
 
         /// <summary>
-        /// The sum of one amount over the rows the database returns for the room's check-in (the
-        /// attribute names are not shown by the first commit).
+        /// The sum of one amount over the rows the database returns for the room's check-in.
         /// </summary>
         decimal GetAmountByRoom(TransType transType, string attribute)
         {

@@ -7,9 +7,8 @@ namespace AlneVel
 {
     /// <summary>
     /// The hall tool: shows the hall charge formula in use (GetTotalChargeAmt of dbo.FusilFunctions,
-    /// else HallInAndOutViewModel's built-in one) and the charge it gives for persons and days. The
-    /// first commit shows nothing else that the hall configuration holds, and no call that saves
-    /// the formula, so the tool only shows it.
+    /// else HallInAndOutViewModel's built-in one) and the charge it gives for persons and days. No
+    /// call saves the formula, so the tool only shows it.
     /// </summary>
     public partial class HallConfigurationUC : UserControl
     {

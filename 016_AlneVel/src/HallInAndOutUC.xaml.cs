@@ -17,8 +17,7 @@ namespace AlneVel
     /// persons and days of a PNR, charged by HallInAndOutViewModel's hall charge formula. Hall out
     /// finds the check-in among the day's hall-in records (the procedure of the hall-in report);
     /// several check-ins of one PNR or mobile number are picked in MultipleHallBookingWindowUC.
-    /// The first commit shows no procedure or transaction type that saves a hall in or out, so
-    /// this screen saves nothing.
+    /// No procedure or transaction type saves a hall in or out, so this screen saves nothing.
     /// </summary>
     public partial class HallInAndOutUC : UserControl
     {

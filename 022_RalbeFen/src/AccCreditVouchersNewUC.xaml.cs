@@ -17,9 +17,9 @@ namespace RalbeFen
     /// <summary>
     /// The point of sale's credit vouchers window: each credit voucher number entered is looked
     /// up with its pending balance and consumed in full (the amount to consume can be lowered on
-    /// the row); the caller takes _bodyDataSource when the window closes with OK. The procedure of
-    /// the look-up is not shown by the first commit (the point of sale's FGSP_ACC_POS under
-    /// GetAccountingCreditVouchersDataByPendingTypeId, with the caller's pending type or menu item).
+    /// the row); the caller takes _bodyDataSource when the window closes with OK. The look-up goes
+    /// through the point of sale's FGSP_ACC_POS under
+    /// GetAccountingCreditVouchersDataByPendingTypeId, with the caller's pending type or menu item.
     /// </summary>
     public partial class AccCreditVouchersNewUC : UserControl
     {

@@ -24,8 +24,8 @@ namespace RalbeFen
 {
     /// <summary>
     /// The employee master's fields, its layout and the tree, image, search and import steps the
-    /// other pieces call. The first commit holds the connector of the view's named elements
-    /// (EmployeesUCNew.6) but no view: InitializeComponent builds each element in code, in the
+    /// other pieces call. The view has a connector of its named elements (EmployeesUCNew.6) but
+    /// no XAML: InitializeComponent builds each element in code, in the
     /// connector's order, and hands it to that connector, which sets the field and wires its
     /// events (as EmployeesUC.7 builds the employee screen's layout in code).
     /// </summary>

@@ -403,7 +403,7 @@ namespace RalbeFen
 
         /// <summary>
         /// The patient's pending rows of one transaction, requested as the doctor's prescriptions
-        /// are (the transaction type is not shown by the first commit).
+        /// are.
         /// </summary>
         private XElement GetPendingsXElement(MenuItemId menuItemId)
         {

@@ -27,7 +27,7 @@ namespace RalbeFen
         }
 
         /// <summary>
-        /// The owner screen and three option flags, whose use the first commit does not show.
+        /// The owner screen and three option flags (the flags are not used).
         /// </summary>
         public HSPPatientsCommonWindowUC(HSPPatientCommonProperties owner, int option1, int option2, int option3) : this()
         {

@@ -60,7 +60,6 @@ namespace RalbeFen
                 msh.MessageBox(MessageType.Warning, "Card No already exists.");
                 return;
             }
-            // The procedure and transaction name of this save are not shown by the first commit.
             new DataConnHelper().GetResultFromDataBase(SPName.SP_ADD_LOYALITY_CARD_ISSUES.ToString(), _viewModel.GetXElementForSave(), TransType.CreateLoyalityCardNos.ToString());
             msh.MessageBox(MessageType.Message, "Card issued successfully.");
             lciwin.OKClicked = true;

@@ -202,8 +202,8 @@ namespace RalbeFen
         }
 
         /// <summary>
-        /// The quantity scheme's gift products that the line earns (read as the first commit's
-        /// retail gift window reads them: the scheme's rows for the line's product, brand or
+        /// The quantity scheme's gift products that the line earns (read as the retail gift
+        /// window reads them: the scheme's rows for the line's product, brand or
         /// category, then their parent, whose ApplicableQty the line's quantity reaches, one gift
         /// row per unit), shown in a window; on OK they become the line's gifts.
         /// </summary>

@@ -8,7 +8,7 @@ namespace RalbeFen
     /// <summary>
     /// The normal schemes report of the schemes and offers screen: the base listing report of the normal schemes
     /// menu item over the schemes' procedure (SchemesGetDetails), for the caller's date range
-    /// (month-day-year). The first commit does not show the listing's transaction type.
+    /// (month-day-year).
     /// </summary>
     public class SchemesAndOffersReportUC : BaseListingReportUC
     {

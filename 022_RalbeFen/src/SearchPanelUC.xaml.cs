@@ -113,7 +113,7 @@ namespace RalbeFen
 
         /// <summary>
         /// The transaction screens clear the result grid as dynamicReport.dgReport, the name of the
-        /// report grid control of the first commit's view; here the result grid is dgBody.
+        /// report grid control of the report view; here the result grid is dgBody.
         /// </summary>
         public SearchPanelUC dynamicReport { get { return this; } }
         public DataGrid dgReport { get { return dgBody; } }

@@ -2,8 +2,7 @@ namespace RalbeFen
 {
     /// <summary>
     /// A stage's issue status in the stages execution report (the id looked up in the issue
-    /// status list). The first commit shows no values: numbered in order, they may not match the
-    /// stored ids.
+    /// status list), numbered in order; they may not match the stored ids.
     /// </summary>
     public enum StockIssueStatus
     {

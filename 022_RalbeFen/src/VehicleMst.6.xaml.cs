@@ -16,8 +16,7 @@ namespace RalbeFen
     /// built vehicle models master (VehicleModelsMst): a vehicle is saved through
     /// sp_MstAndInitialBalanceSave with the view model's save XML (new: Insert answering the new
     /// id; edit: UpdateMaster answering nothing), and the chassis checks ask
-    /// CheckChassisExistsOrnotAtEditMode as the chassis windows do ("0" when the chassis is free;
-    /// the master id sent with it is not shown by the first commit).
+    /// CheckChassisExistsOrnotAtEditMode as the chassis windows do ("0" when the chassis is free).
     /// </summary>
     public partial class VehicleMst
     {

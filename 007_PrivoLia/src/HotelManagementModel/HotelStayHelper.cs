@@ -10,7 +10,7 @@ namespace PrivoLia.HotelManagementModel
 {
     /// <summary>
     /// The stay's day count and the tax slab look-up that the hotel view models written from
-    /// their callers share, done as the first commit's RoomGroupReservationViewModel does them.
+    /// their callers share, done as RoomGroupReservationViewModel does them.
     /// </summary>
     public static class HotelStayHelper
     {

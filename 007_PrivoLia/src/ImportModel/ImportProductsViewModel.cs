@@ -14,8 +14,8 @@ namespace PrivoLia.ImportModel
     /// of their combo boxes, as ItemMstViewModel loads them for the product master; written from
     /// its callers (ImportProducts, UpdateProductRatesNewUC). The import XML holds one element per
     /// grid with a row element per filled row (the blank last row is left out), as
-    /// ImportAccountsViewModel writes the accounts import; its element and attribute names are not
-    /// shown by the first commit and are the rows' own member names.
+    /// ImportAccountsViewModel writes the accounts import; its element and attribute names are
+    /// the rows' own member names.
     /// </summary>
     public class ImportProductsViewModel
     {

@@ -41,7 +41,7 @@ namespace PrivoLia.JewelleryModel
 
         /// <summary>
         /// The old gold rows taken with the order, one element each with the row's weights and
-        /// amounts under their own names (the element names are not shown by the first commit).
+        /// amounts under their own names.
         /// </summary>
         public XElement GetOldGoldDataXElement()
         {

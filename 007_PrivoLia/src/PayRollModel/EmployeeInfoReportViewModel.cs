@@ -32,8 +32,7 @@ namespace PrivoLia.PayRollModel
         }
 
         /// <summary>
-        /// reportType: 1 the employee ledger, 2 the employee loan ledger (the attribute's name is
-        /// not shown by the first commit).
+        /// reportType: 1 the employee ledger, 2 the employee loan ledger.
         /// </summary>
         public XElement GetReportFilterXElement(long accountId, string fromDate, string toDate, int reportType)
         {

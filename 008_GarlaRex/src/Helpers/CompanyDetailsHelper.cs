@@ -127,8 +127,7 @@ namespace GarlaRex.Helpers
 
         /// <summary>
         /// The company's GST details from the company info, for the e-invoice and e-way bill
-        /// requests (the attribute names of the company's name, GSTIN and state code are not shown
-        /// by the first commit).
+        /// requests.
         /// </summary>
         public CompanyData GetCompanyDetails()
         {

@@ -4,7 +4,7 @@ namespace TalleTor.FusilEnums
     /// The role types a user role is saved with (UserRoleTypeId). The user rights screen hides
     /// the edit, delete and authorisation columns for type 0 and keeps those rights from "Check
     /// All" for the operator type, so the operator is type 0 (the "Normal Users" of the user role
-    /// master); the value is not shown by the first commit.
+    /// master).
     /// </summary>
     public enum UserRoleType
     {

@@ -221,8 +221,8 @@ namespace TalleTor.Helpers
 
         /// <summary>
         /// The party's pending vouchers that the purchase voucher draws on (orders, material
-        /// receipts): read as GetPendingsDataCollection reads them; the first commit shows no
-        /// other filter for authorized ones.
+        /// receipts): read as GetPendingsDataCollection reads them, with no other filter for
+        /// authorized ones.
         /// </summary>
         public ObservableCollection<PendingsData> GetPendingsDataCollectionForAuthorization(long partyId, long branchId, int menuItemId, long currencyId, string dateAsString)
         {

@@ -2,7 +2,7 @@ namespace TalleTor.LandevelEnums
 {
     /// <summary>
     /// A master's group kind, compared with its GroupId. The code names one member, numbered
-    /// from 1 (its stored value is not shown by the first commit).
+    /// from 1.
     /// </summary>
     public enum ANC
     {

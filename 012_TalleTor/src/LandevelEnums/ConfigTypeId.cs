@@ -2,7 +2,7 @@ namespace TalleTor.LandevelEnums
 {
     /// <summary>
     /// Configuration types that a configuration row is stored under (the code sends a member's
-    /// integer value). The numbers are those of the first commit's numeric copies of the same
+    /// integer value). The numbers are those of the numeric copies of the same
     /// rules: 1 and 2 never required and 3 never read-only (TransactionConfiguration.cs), 5, 6 and
     /// 7 the body columns shown when IsHidden is 0 (ConfigurationHelper.18), 6, 7 and 11 the
     /// labels taken from a collapsed panel (TransactionConfiguration.5), 8 required, 9 and 10 the

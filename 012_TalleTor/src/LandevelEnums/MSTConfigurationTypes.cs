@@ -2,7 +2,7 @@ namespace TalleTor.LandevelEnums
 {
     /// <summary>
     /// Configuration types (ConfigTypeId) of a master screen's header element, shown when IsHidden
-    /// is 0. The first commit's numeric copy of the rule (ConfigurationHelper.12) makes 6 visible
+    /// is 0. The numeric copy of the rule (ConfigurationHelper.12) makes 6 visible
     /// and enabled and 7 visible; 5 is the remaining type that ConfigurationHelper.18 shows.
     /// </summary>
     public enum MSTConfigurationTypes

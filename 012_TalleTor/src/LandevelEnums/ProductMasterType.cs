@@ -2,11 +2,11 @@ namespace TalleTor.LandevelEnums
 {
     /// <summary>
     /// Account categories that a lookup column lists (its TypeId; 0 or less lists none). Where the
-    /// first commit gives a label TypeId for the same group list (TransactionConfiguration.3 and
+    /// code gives a label TypeId for the same group list (TransactionConfiguration.3 and
     /// .7: 1 accounts, 2 parties, 3 non-parties, 4 tax, 5 parties with cash and bank, 6 cash and
     /// bank, 11 incomes, 22 customers, 23 suppliers, 24 bank/OD, 25 control, 26 purchase with
     /// inventory) the member takes it; the others keep their place in order, and those whose
-    /// place another member now holds take 27 to 31, numbers no first-commit TypeId uses.
+    /// place another member now holds take 27 to 31, numbers no label TypeId uses.
     /// </summary>
     public enum ProductMasterType
     {

@@ -44,8 +44,8 @@ namespace TalvaTec.Transactions
     }
 
     /// <summary>
-    /// Master type group of the metal types. The first commit shows no stored id for it, so the
-    /// value is numbered from 1 and may not match the database.
+    /// Master type group of the metal types, numbered from 1 (the value may not match the
+    /// database).
     /// </summary>
     public enum JwlMstTypeGroups
     {
@@ -64,7 +64,7 @@ namespace TalvaTec.Transactions
 
     /// <summary>
     /// Print variation of the old-gold receipt. LandevelTransPrintProcess reads 1 as a print and
-    /// 2 as a reprint; the first commit shows no number for this layout, so it takes the next one.
+    /// 2 as a reprint; this layout takes the next number.
     /// </summary>
     public enum LandevelPrintType
     {

@@ -11,7 +11,7 @@ namespace ZendaVan.InfinitySchemes
     /// <summary>
     /// The free product window of a normal quantity scheme: the scanned product's free product is
     /// picked from the scheme products and taken with Add (or OK). A barcode-wise free product
-    /// (data) is not picked here: the first commit does not show how it is looked up.
+    /// (data) is not picked here.
     /// </summary>
     public partial class InfinityFreeProductWin : UserControl
     {

@@ -4,8 +4,8 @@ namespace RalbeFen.LandevelDynamicReports
 {
     /// <summary>
     /// The barcode history the point-of-sale screens open beside the bill: the accounting listing
-    /// report with the given menu item's layout. Its procedure (the point of sale's FGSP_ACC_POS)
-    /// and transaction type are not shown by the first commit.
+    /// report with the given menu item's layout, over the point of sale's FGSP_ACC_POS with
+    /// GetBarcodeHistoryByBarcodeNumber.
     /// </summary>
     public class BarcodeHistoryReportUC : AccountingBaseListingReportUC
     {

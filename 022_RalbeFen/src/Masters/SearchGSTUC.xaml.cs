@@ -8,8 +8,8 @@ namespace RalbeFen.Masters
     /// <summary>
     /// Shows the taxpayer that a GSTIN search returned and lets the user take it over (OK) into
     /// the account being edited. The response is the GST taxpayer search JSON (lgnm, tradeNam,
-    /// gstin, ctb, dty and the principal address pradr.addr; the first commit does not show
-    /// these keys), either plain or inside a "data" element.
+    /// gstin, ctb, dty and the principal address pradr.addr), either plain or inside a "data"
+    /// element.
     /// </summary>
     public partial class SearchGSTUC : UserControl
     {

@@ -28,8 +28,8 @@ namespace RalbeFen.Production
 {
     /// <summary>
     /// The production sales invoice screen's fields, constructor, its view (built in code, as the
-    /// production purchase voucher's is: the first commit declares the controls in
-    /// ProductionSalesInvoicesUC.xaml.cs and creates none) and the members no other piece holds.
+    /// production purchase voucher's is: ProductionSalesInvoicesUC.xaml.cs declares the controls
+    /// and creates none) and the members no other piece holds.
     /// The data lives in ProductionSalesViewModel; pendings, cancel and the manual voucher work as
     /// on the other production transaction screens.
     /// </summary>

@@ -270,12 +270,10 @@ namespace RalbeFen.Transactions
                 new MainWindowPanelHelper().AssignScreenToContentPanel(Convert.ToInt32(MenuItemId.SalesInvoice));
         }
 
-        /// <summary>The first commit shows neither this combo's list nor what its choice drives.</summary>
         private void comboVoucherSeries_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
         }
 
-        /// <summary>The first commit shows neither this combo's list nor what its choice drives.</summary>
         private void comboModeOperandOpeStock_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
         }

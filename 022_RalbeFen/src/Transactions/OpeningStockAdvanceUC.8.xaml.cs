@@ -30,8 +30,8 @@ namespace RalbeFen.Transactions
     /// The opening stock screen's fields, loading, save and transaction commands that no other
     /// piece holds. The data lives in OpeningStockAdvanceViewModel; a voucher goes to
     /// SaveTransactionValuesIntoDataBase as the update (OpeningStockAdvanceUC.cs) sends it, a new
-    /// one with TransType.I (a choice: the first commit shows only the update's D and the read's
-    /// S), its answer being empty or the voucher number.
+    /// one with TransType.I (the update sends D and the read S), its answer being empty or the
+    /// voucher number.
     /// </summary>
     public partial class OpeningStockAdvanceUC
     {

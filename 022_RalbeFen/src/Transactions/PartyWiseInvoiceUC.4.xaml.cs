@@ -25,8 +25,8 @@ namespace RalbeFen.Transactions
     /// holds. The data lives in SalesInvoicesViewModel; the rows are saved as one sales invoice
     /// per party and reference bill (the other pieces group them), each through
     /// SP_GetPartyWiseSavedDatas with the XML the sales invoice import writes for one of its
-    /// vouchers, under this screen's voucher series (the XML the procedure reads is not shown by
-    /// the first commit). A party-wise invoice is not edited here: its invoices are edited in the
+    /// vouchers, under this screen's voucher series. A party-wise invoice is not edited here: its
+    /// invoices are edited in the
     /// sales invoice screen.
     /// </summary>
     public partial class PartyWiseInvoiceUC : UserControl, ITransaction

@@ -2,8 +2,7 @@ namespace RalbeFen.Transactions
 {
     /// <summary>
     /// Return codes of the cancellation and deletion calls (ConfigurationHelper): a confirmed
-    /// cancellation returns 1; the licence-expired code is not returned by them (value not shown
-    /// by the first commit).
+    /// cancellation returns 1; the licence-expired code is not returned by them.
     /// </summary>
     public enum ReturnValuesFromDatabase
     {

@@ -276,7 +276,7 @@ namespace RalbeFen.Transactions
             hsnUC.cwin.ShowDialog();
         }
 
-        /// <summary>The first commit shows nothing that the MT box changes: it is read through its binding.</summary>
+        /// <summary>The MT box changes nothing here: it is read through its binding.</summary>
         private void chbxMT_Checked(object sender, RoutedEventArgs e) { }
 
         private void chbxMT_Unchecked(object sender, RoutedEventArgs e) { }

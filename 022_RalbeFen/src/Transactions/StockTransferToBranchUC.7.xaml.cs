@@ -25,8 +25,7 @@ namespace RalbeFen.Transactions
     /// The stock transfer to branch screen's edit, update, print and product-adding members that no
     /// other piece holds, written as the deliveries screen does them. A voucher is read back for
     /// editing as the reprint reads it (t_Sel_GetPrintDataForReprint), and an update goes through
-    /// the save procedure with the Update type, answering empty when it succeeds (a choice: the
-    /// first commit shows neither).
+    /// the save procedure with the Update type, answering empty when it succeeds.
     /// </summary>
     public partial class StockTransferToBranchUC
     {

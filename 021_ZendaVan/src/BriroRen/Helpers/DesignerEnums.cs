@@ -1,8 +1,8 @@
 namespace ZendaVan.BriroRen.Helpers
 {
-    // Names the designer and screen files use that the first commit does not declare. The code
-    // gives no values for them: they are numbered in order (from 1 where the number is an id),
-    // and the names are the keys the code writes and reads.
+    // Names the designer and screen files use. The code gives no values for them: they are
+    // numbered in order (from 1 where the number is an id), and the names are the keys the code
+    // writes and reads.
     public enum ButtonFeatureEnums { Address, Body, BodyColumns, BodyColumnsData, Caption, ColumnName, ColumnType, DataType, DontRequiredDefaultRow, Formula, Function, GBName, Header, HeaderColumns, HeaderColumnsData, IsHidden, IsReadOnly, IsRequired, MstType, Position, RequiredFooter, TabName, TableColumnName, TableName, Width, WindowHeight, WindowWidth }
     public enum FTransConfigurationConstants { Address, Background, BodyData, ButtonId, Caption, ColumnName, DefaultValue, EventType, FontFamily, FontSize, FontWeight, Foreground, GroupValue, HeaderData, Height, IsHidden, IsReadOnly, IsRequired, MstTypeGroup, Position, SendSMS, Unload, Width }
     /// <summary>

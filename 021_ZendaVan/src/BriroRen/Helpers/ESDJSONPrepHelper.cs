@@ -10,8 +10,7 @@ namespace ZendaVan.BriroRen.Helpers
     /// caller: the header opens the object and ends with a comma, the caller adds the "Items"
     /// array and the closing brace. Members as the VEFD request's (VEFDJSONPreparation), with the
     /// device's model and software version and the invoice date (yyyyMMddHHmmss, the device's
-    /// time format) in place of the terminal id, which the device only answers. The key names
-    /// of those three are not shown by the first commit.
+    /// time format) in place of the terminal id, which the device only answers.
     /// </summary>
     public class ESDJSONPrepHelper
     {

@@ -74,7 +74,7 @@ namespace ZendaVan.BriroRen.Helpers
         }
 
         /// <summary>
-        /// Deletes the voucher as the first commit's StockTransfersJSON does: one batch, in one
+        /// Deletes the voucher as StockTransfersJSON does: one batch, in one
         /// database transaction, that first runs the caller's other queries (the stock reversals
         /// read the voucher's ledger rows), then deletes the transaction's rows from each table in
         /// order (Voucher last). The transaction id goes in as a parameter; an empty result means

@@ -11,8 +11,8 @@ namespace RalbeFen.EducationManagement.Transactions
 {
     /// <summary>
     /// The header student's fee history for the academic year, read through the education
-    /// procedure with GetFeeHistoryoftheStudent (the input, as the screen's other student
-    /// look-ups send it, is not shown by the first commit). The window opens at once; after OK the
+    /// procedure with GetFeeHistoryoftheStudent (the input as the screen's other student
+    /// look-ups send it). The window opens at once; after OK the
     /// caller prints classList, the rows shown.
     /// </summary>
     public partial class FeeHistoryoftheStudentUC : UserControl
