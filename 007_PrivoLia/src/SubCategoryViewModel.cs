@@ -32,7 +32,7 @@ namespace PrivoLia
             GroupList = new List<MstType>();
             lh = new ListHelper();
             // The category list is loaded by casting 1123 to MstTypeId.
-            CategoryList = lh.GetTotalPartyMstDataList((MstTypeId)1123);
+            CategoryList = lh.GetTotalPartyMstDataList(MstTypeId.ProductCategory);
         }
 
         public XElement SubCategoriesMstXElementData()

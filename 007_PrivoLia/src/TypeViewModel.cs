@@ -34,7 +34,7 @@ namespace PrivoLia
             lh = new ListHelper();
             dch = new DataConnHelper();
             // The subcategory list is loaded by casting 1124 to MstTypeId.
-            SubCategoryList = lh.GetTotalPartyMstDataList((MstTypeId)1124);
+            SubCategoryList = lh.GetTotalPartyMstDataList(MstTypeId.ProductSubCategory);
         }
 
         public XElement SubCategoriesMstXElementData()

@@ -27,16 +27,16 @@ namespace ZensaTro.Transactions
         #region Focus
         public void ProductOrAliasFocus(FTransFeaturesData configData)
         {
-            // Focus goes to the field (FCols)39 when it is a visible ComboBox. In every other case
-            // it falls back to the product field (FCols)62.
+            // Focus goes to the field FCols.ProductAlias when it is a visible ComboBox. In every other case
+            // it falls back to the product field FCols.ProductId.
             TransColumnPropertiesData cpd = _fdh.GetColumnDataByNameAndList(configData.HeaderColsList,
-                ((FCols)39).ToString());
+                FCols.ProductAlias.ToString());
 
             if (cpd != null)
             {
                 if (!cpd.IsHidden)
                 {
-                    FTransValuesData fd = configData._headerData.GetValue(((FCols)39).ToString());
+                    FTransValuesData fd = configData._headerData.GetValue(FCols.ProductAlias.ToString());
 
                     if (fd != null)
                     {
@@ -75,7 +75,7 @@ namespace ZensaTro.Transactions
         private void ProductComboFocus(FTransFeaturesData configData)
         {
             TransColumnPropertiesData cpd = _fdh.GetColumnDataByNameAndList(configData.HeaderColsList,
-                ((FCols)62).ToString());
+                FCols.ProductId.ToString());
 
             if (cpd != null)
             {
@@ -83,7 +83,7 @@ namespace ZensaTro.Transactions
                 {
                     // If the product field is hidden, missing or not a ComboBox, focus is left
                     // where it is.
-                    FTransValuesData fd = configData._headerData.GetValue(((FCols)62).ToString());
+                    FTransValuesData fd = configData._headerData.GetValue(FCols.ProductId.ToString());
 
                     if (fd != null)
                     {
@@ -220,10 +220,10 @@ namespace ZensaTro.Transactions
             {
                 if (valuesDataList.Count > 0)
                 {
-                    // Builds the distinct product ids from rows whose column (FCols)44 is above
+                    // Builds the distinct product ids from rows whose column FCols.IsSerialNoProduct is above
                     // zero. Rows with zero there are never checked against the bin.
-                    var productsList = valuesDataList.Where(x => x.GetIntTValue(((TalleTor.LandevelEnums.FCols)44).ToString()) > 0).
-                        Select(x => x.GetCMDTValue(((TalleTor.LandevelEnums.FCols)62).ToString()).Id).
+                    var productsList = valuesDataList.Where(x => x.GetIntTValue(TalleTor.LandevelEnums.FCols.IsSerialNoProduct.ToString()) > 0).
+                        Select(x => x.GetCMDTValue(TalleTor.LandevelEnums.FCols.ProductId.ToString()).Id).
                         Distinct().ToList<long>();
 
                     if (productsList != null)
@@ -233,11 +233,11 @@ namespace ZensaTro.Transactions
                             for (int i = 0; i < productsList.Count; i++)
                             {
                                 // Within one product, rows are grouped by their barcode string
-                                // from column (FCols)97. Each group's quantity is summed before it
+                                // from column FCols.Barcodes. Each group's quantity is summed before it
                                 // is compared with the bin balance.
                                 var barcodesStringList = valuesDataList.Where(x =>
-                                x.GetCMDTValue(((TalleTor.LandevelEnums.FCols)62).ToString()).Id.Equals(productsList[i])).
-                                Select(x => x.GetStringTValue(((TalleTor.LandevelEnums.FCols)97).ToString())).
+                                x.GetCMDTValue(TalleTor.LandevelEnums.FCols.ProductId.ToString()).Id.Equals(productsList[i])).
+                                Select(x => x.GetStringTValue(TalleTor.LandevelEnums.FCols.Barcodes.ToString())).
                                 Distinct().ToList<String>();
 
                                 if (barcodesStringList != null)
@@ -247,8 +247,8 @@ namespace ZensaTro.Transactions
                                         for (int j = 0; j < barcodesStringList.Count; j++)
                                         {
                                             List<FTransDynamicData> mySameValuesList = valuesDataList.
-                                                Where(x => x.GetCMDTValue(((TalleTor.LandevelEnums.FCols)62).ToString()).Id.Equals(productsList[i])
-                                                && x.GetStringTValue(((TalleTor.LandevelEnums.FCols)97).ToString()).Equals(barcodesStringList[j])).
+                                                Where(x => x.GetCMDTValue(TalleTor.LandevelEnums.FCols.ProductId.ToString()).Id.Equals(productsList[i])
+                                                && x.GetStringTValue(TalleTor.LandevelEnums.FCols.Barcodes.ToString()).Equals(barcodesStringList[j])).
                                                 ToList<FTransDynamicData>();
                                             if (mySameValuesList != null)
                                             {
@@ -257,8 +257,8 @@ namespace ZensaTro.Transactions
                                                     // qty sums the quantities saved when the voucher was
                                                     // loaded, and totalQty sums the current quantities.
                                                     // Only the net increase is checked against stock.
-                                                    decimal qty = mySameValuesList.Sum(x => Convert.ToDecimal(x.GetEditTValue(((TalleTor.LandevelEnums.FCols)66).ToString())));
-                                                    decimal totalQty = (mySameValuesList.Sum(x => x.GetDecimalTValue(((TalleTor.LandevelEnums.FCols)66).ToString())));
+                                                    decimal qty = mySameValuesList.Sum(x => Convert.ToDecimal(x.GetEditTValue(TalleTor.LandevelEnums.FCols.Qty.ToString())));
+                                                    decimal totalQty = (mySameValuesList.Sum(x => x.GetDecimalTValue(TalleTor.LandevelEnums.FCols.Qty.ToString())));
                                                     // A group with zero or negative total quantity is
                                                     // accepted without a stock lookup.
                                                     if (totalQty > 0)
@@ -314,7 +314,7 @@ namespace ZensaTro.Transactions
             }
             #endregion
 
-            // If the body list is empty, or no row passes the (FCols)44 filter and so no product
+            // If the body list is empty, or no row passes the FCols.IsSerialNoProduct filter and so no product
             // id is found, value stays false and the save is refused.
             return value;
         }
@@ -373,7 +373,7 @@ namespace ZensaTro.Transactions
             // later rows are not checked. An empty body returns false.
             for (int i = 0; i < valuesDataList.Count; i++)
             {
-                int isSerialNoProduct = valuesDataList[i].GetIntTValue(((TalleTor.LandevelEnums.FCols)44).ToString());// isSerialNoProduct
+                int isSerialNoProduct = valuesDataList[i].GetIntTValue(TalleTor.LandevelEnums.FCols.IsSerialNoProduct.ToString());// isSerialNoProduct
 
                 // Kind 1 is checked per serial barcode, and kinds 6 and 13 per batch. Every other
                 // kind passes without a stock check.
@@ -404,9 +404,9 @@ namespace ZensaTro.Transactions
 
         private bool BarcodeValidationCheck(FTransDynamicData rowData, long binId, long editTransId)
         {
-            if (!string.IsNullOrEmpty(rowData.GetTValue(((TalleTor.LandevelEnums.FCols)97).ToString()).ToString()))// "BarcodeId"
+            if (!string.IsNullOrEmpty(rowData.GetTValue(TalleTor.LandevelEnums.FCols.Barcodes.ToString()).ToString()))// "BarcodeId"
             {
-                string barcodeStringList = rowData.GetTValue(((TalleTor.LandevelEnums.FCols)97).ToString()).ToString();// "BarcodeId"
+                string barcodeStringList = rowData.GetTValue(TalleTor.LandevelEnums.FCols.Barcodes.ToString()).ToString();// "BarcodeId"
                 string[] barcodeArray = barcodeStringList.Split(',');
 
                 if (barcodeArray != null)
@@ -417,7 +417,7 @@ namespace ZensaTro.Transactions
 
                         if (barcodeList.Count > 0)
                         {
-                            decimal qty = rowData.GetDecimalTValue(((TalleTor.LandevelEnums.FCols)66).ToString());                       
+                            decimal qty = rowData.GetDecimalTValue(TalleTor.LandevelEnums.FCols.Qty.ToString());                       
                         
 
                             #region Check within Temp_barcode Stock
@@ -425,8 +425,8 @@ namespace ZensaTro.Transactions
                             // Only the first resolved barcode's bin balance is read, even when the
                             // row holds a comma-separated list.
                             decimal balQty = GetBalQtyBarcodeBalQtyByBin(barcodeList[0].Id, binId);
-                            decimal editQty = Math.Abs(Convert.ToDecimal(rowData.GetEditTValue(((TalleTor.LandevelEnums.FCols)66).ToString())));
-                            decimal totalQty = Math.Abs(rowData.GetDecimalTValue(((TalleTor.LandevelEnums.FCols)66).ToString()));
+                            decimal editQty = Math.Abs(Convert.ToDecimal(rowData.GetEditTValue(TalleTor.LandevelEnums.FCols.Qty.ToString())));
+                            decimal totalQty = Math.Abs(rowData.GetDecimalTValue(TalleTor.LandevelEnums.FCols.Qty.ToString()));
 
                             bool balNewRow = false;
                             // A zero balance is allowed when a saved voucher is being edited or
@@ -475,23 +475,23 @@ namespace ZensaTro.Transactions
 
         private bool BarcodeValidationCheckForBatch(FTransDynamicData rowData, long binId, long editTransId)
         {
-            // Batch rows carry their barcodes as a List<CommonMstData> in column (FCols)100. Any
+            // Batch rows carry their barcodes as a List<CommonMstData> in column FCols.BarcodesList. Any
             // other value, or null, fails the row.
-            if (rowData.GetTValue(((TalleTor.LandevelEnums.FCols)100).ToString()) != null && rowData.GetTValue(((TalleTor.LandevelEnums.FCols)100).ToString()) is List<CommonMstData>)
+            if (rowData.GetTValue(TalleTor.LandevelEnums.FCols.BarcodesList.ToString()) != null && rowData.GetTValue(TalleTor.LandevelEnums.FCols.BarcodesList.ToString()) is List<CommonMstData>)
             {
-                List<CommonMstData> barcodeList = rowData.GetTValue(((TalleTor.LandevelEnums.FCols)100).ToString()) as List<CommonMstData>;
+                List<CommonMstData> barcodeList = rowData.GetTValue(TalleTor.LandevelEnums.FCols.BarcodesList.ToString()) as List<CommonMstData>;
 
                 if (barcodeList != null)
                 {
                     if (barcodeList.Count > 0)
                     {
-                        decimal qty = rowData.GetDecimalTValue(((TalleTor.LandevelEnums.FCols)66).ToString());//ProductQuantity
+                        decimal qty = rowData.GetDecimalTValue(TalleTor.LandevelEnums.FCols.Qty.ToString());//ProductQuantity
 
                         #region Check within Temp_barcode Stock
 
                         decimal balQty = GetBalQtyBarcodeBalQtyByBin(barcodeList[0].Id, binId);
-                        decimal editQty = Math.Abs(Convert.ToDecimal(rowData.GetEditTValue(((TalleTor.LandevelEnums.FCols)66).ToString())));
-                        decimal totalQty = Math.Abs(rowData.GetDecimalTValue(((TalleTor.LandevelEnums.FCols)66).ToString()));
+                        decimal editQty = Math.Abs(Convert.ToDecimal(rowData.GetEditTValue(TalleTor.LandevelEnums.FCols.Qty.ToString())));
+                        decimal totalQty = Math.Abs(rowData.GetDecimalTValue(TalleTor.LandevelEnums.FCols.Qty.ToString()));
 
                         bool balNewRow = false;
                         if (balQty == 0)
@@ -520,7 +520,7 @@ namespace ZensaTro.Transactions
                         }
                         else
                         {
-                            int roundOff = rowData.GetIntTValue(((TalleTor.LandevelEnums.FCols)64).ToString());//RowIndex
+                            int roundOff = rowData.GetIntTValue(TalleTor.LandevelEnums.FCols.RNo.ToString());//RowIndex
                             // The available quantity shown is the balance plus the saved quantity,
                             // the same amount that the test above compares with the new total. The
                             // column read into roundOff is the row index shown to the user.
@@ -568,7 +568,7 @@ namespace ZensaTro.Transactions
                new FIDevExpHelper().GetBodyDataSource(bfd).ToList<FTransDynamicData>();
             for (int i = 0; i < valuesDataList.Count; i++)
             {
-                int isSerialNoProduct = valuesDataList[i].GetIntTValue(((TalleTor.LandevelEnums.FCols)44).ToString());
+                int isSerialNoProduct = valuesDataList[i].GetIntTValue(TalleTor.LandevelEnums.FCols.IsSerialNoProduct.ToString());
 
                 if (isSerialNoProduct.Equals(1))
                 {
@@ -597,21 +597,21 @@ namespace ZensaTro.Transactions
 
         private bool PurchaseBarcodeValidationCheck(FTransDynamicData rowData)
         {
-            if (!string.IsNullOrEmpty(rowData.GetTValue(((TalleTor.LandevelEnums.FCols)97).ToString()).ToString()))//"BarcodeId"
+            if (!string.IsNullOrEmpty(rowData.GetTValue(TalleTor.LandevelEnums.FCols.Barcodes.ToString()).ToString()))//"BarcodeId"
             {
-                string barcodeStringList = rowData.GetTValue(((TalleTor.LandevelEnums.FCols)97).ToString()).ToString();//"BarcodeId"
+                string barcodeStringList = rowData.GetTValue(TalleTor.LandevelEnums.FCols.Barcodes.ToString()).ToString();//"BarcodeId"
                 string[] barcodeArray = barcodeStringList.Split(',');
 
                 if (barcodeArray != null)
                 {
                     if (barcodeArray.Count() > 0)
                     {
-                        if(rowData.GetBooleanTValue(((TalleTor.LandevelEnums.FCols)136).ToString()))                        
+                        if(rowData.GetBooleanTValue(TalleTor.LandevelEnums.FCols.IsUnique.ToString()))                        
                         {
-                            // When the flag in column (FCols)136 is set, the number of
+                            // When the flag in column FCols.IsUnique is set, the number of
                             // comma-separated barcodes must equal the row quantity exactly.
                             // Example: "A,B,C" with quantity 3 passes.
-                            if (barcodeArray.Count() == rowData.GetDecimalTValue(((TalleTor.LandevelEnums.FCols)66).ToString()))//ProductQuantity
+                            if (barcodeArray.Count() == rowData.GetDecimalTValue(TalleTor.LandevelEnums.FCols.Qty.ToString()))//ProductQuantity
                             {
                                 #region Check within Temp_barcode Stock
 
@@ -636,9 +636,9 @@ namespace ZensaTro.Transactions
 
         private bool PurchaseBarcodeValidationCheckForBatch(FTransDynamicData rowData, long binId)
         {
-            if (rowData.GetTValue(((TalleTor.LandevelEnums.FCols)100).ToString()) != null && rowData.GetTValue(((TalleTor.LandevelEnums.FCols)100).ToString()) is List<CommonMstData>)
+            if (rowData.GetTValue(TalleTor.LandevelEnums.FCols.BarcodesList.ToString()) != null && rowData.GetTValue(TalleTor.LandevelEnums.FCols.BarcodesList.ToString()) is List<CommonMstData>)
             {
-                List<CommonMstData> barcodeList = rowData.GetTValue(((TalleTor.LandevelEnums.FCols)100).ToString()) as List<CommonMstData>;
+                List<CommonMstData> barcodeList = rowData.GetTValue(TalleTor.LandevelEnums.FCols.BarcodesList.ToString()) as List<CommonMstData>;
 
                 if (barcodeList != null)
                 {
@@ -647,8 +647,8 @@ namespace ZensaTro.Transactions
                         #region Check within Stock and Qty
 
                         decimal balQty = GetBalQtyBarcodeBalQtyByBin(barcodeList[0].Id, binId);
-                        decimal editQty = Convert.ToDecimal(rowData.GetEditTValue(((TalleTor.LandevelEnums.FCols)66).ToString()));
-                        decimal totalQty = rowData.GetDecimalTValue(((TalleTor.LandevelEnums.FCols)66).ToString());//ProductQuantity
+                        decimal editQty = Convert.ToDecimal(rowData.GetEditTValue(TalleTor.LandevelEnums.FCols.Qty.ToString()));
+                        decimal totalQty = rowData.GetDecimalTValue(TalleTor.LandevelEnums.FCols.Qty.ToString());//ProductQuantity
 
                         // Purchase rows use signed values. The new quantity must cover the saved
                         // quantity minus the bin balance, so that cutting a receipt cannot drive
@@ -661,7 +661,7 @@ namespace ZensaTro.Transactions
                         }
                         else
                         {
-                            int roundOff = rowData.GetIntTValue(((TalleTor.LandevelEnums.FCols)64).ToString());//RowIndex
+                            int roundOff = rowData.GetIntTValue(TalleTor.LandevelEnums.FCols.RNo.ToString());//RowIndex
                             new CustomMessageBox(MessageType.WARNING,"Qty should be greater than or equals to " + (editQty - balQty).ToString("0.00")).ShowDialog();
                             return false;
                         }
@@ -884,7 +884,7 @@ namespace ZensaTro.Transactions
         public bool CheckBarcodesExecutedWhileDeleteRow(FTransDynamicData rowData)
         {
             bool _value = false;
-            int isSerialNoProduct = rowData.GetIntTValue(((TalleTor.LandevelEnums.FCols)44).ToString());// isSerialNoProduct
+            int isSerialNoProduct = rowData.GetIntTValue(TalleTor.LandevelEnums.FCols.IsSerialNoProduct.ToString());// isSerialNoProduct
 
             if (isSerialNoProduct.Equals(1))
             {
@@ -927,7 +927,7 @@ namespace ZensaTro.Transactions
                 {
                     if (dt.Rows.Count > 0)
                     {
-                        decimal productQty = rowData.GetDecimalTValue(((TalleTor.LandevelEnums.FCols)66).ToString()); // ProductQuantity
+                        decimal productQty = rowData.GetDecimalTValue(TalleTor.LandevelEnums.FCols.Qty.ToString()); // ProductQuantity
 
                         decimal balQty = Convert.ToDecimal(dt.Rows[0]["Qty"]);
 
@@ -982,7 +982,7 @@ namespace ZensaTro.Transactions
                         return false;
                     }
                 }
-                decimal productQty = rowData.GetDecimalTValue(((FCols)66).ToString()); // ProductQuantity
+                decimal productQty = rowData.GetDecimalTValue(FCols.Qty.ToString()); // ProductQuantity
                 if (totalBalQty >= productQty) _value = true;
                 else
                 {
@@ -1003,11 +1003,11 @@ namespace ZensaTro.Transactions
 
 
             // Margins are computed against PCost, not the purchase rate.
-            decimal mrpMargin = MRPMarginCalculation(pCost, rowData.GetDecimalTValue(((TalleTor.LandevelEnums.FCols)70).ToString())); // MRP
+            decimal mrpMargin = MRPMarginCalculation(pCost, rowData.GetDecimalTValue(TalleTor.LandevelEnums.FCols.MRP.ToString())); // MRP
 
             rowData.AssignKeyValue(SMColsNames.MRPMargin.ToString(), mrpMargin);
 
-            decimal rspMargin = RSPMarginCalculation(pCost, rowData.GetDecimalTValue(((TalleTor.LandevelEnums.FCols)95).ToString())); // RSP
+            decimal rspMargin = RSPMarginCalculation(pCost, rowData.GetDecimalTValue(TalleTor.LandevelEnums.FCols.RSP.ToString())); // RSP
 
             rowData.AssignKeyValue(SMColsNames.RSPMargin.ToString(), rspMargin);
 
@@ -1036,19 +1036,19 @@ namespace ZensaTro.Transactions
             if (mrpMargin > decimal.Zero)
             {
                 decimal mrp = MRPCalculationByMargin(mrpMargin, pCost);
-                rowData.AssignKeyValue(((TalleTor.LandevelEnums.FCols)70).ToString(), mrp);
+                rowData.AssignKeyValue(TalleTor.LandevelEnums.FCols.MRP.ToString(), mrp);
             }
             decimal rspMargin = rowData.GetDecimalTValue(SMColsNames.RSPMargin.ToString());
 
             if (rspMargin > decimal.Zero)
             {
                 decimal rsp = RSPCalculationByMargin(rspMargin, pCost);
-                rowData.AssignKeyValue(((TalleTor.LandevelEnums.FCols)95).ToString(), rsp);
+                rowData.AssignKeyValue(TalleTor.LandevelEnums.FCols.RSP.ToString(), rsp);
             }
 
             // The discount is recomputed after RSP may have changed, so it tracks the new RSP at
             // the stored rate.
-            decimal disc = RSPDiscCalculation(rowData.GetDecimalTValue(((TalleTor.LandevelEnums.FCols)95).ToString()), rowData.GetDecimalTValue(SMColsNames.RSPDiscRate.ToString()));
+            decimal disc = RSPDiscCalculation(rowData.GetDecimalTValue(TalleTor.LandevelEnums.FCols.RSP.ToString()), rowData.GetDecimalTValue(SMColsNames.RSPDiscRate.ToString()));
             rowData.AssignKeyValue(SMColsNames.RSPDisc.ToString(), disc);
 
             decimal wspMargin = rowData.GetDecimalTValue(SMColsNames.WSPMargin.ToString());
@@ -1074,12 +1074,12 @@ namespace ZensaTro.Transactions
 
         public void CalculatePCost(FTransDynamicData rowData, decimal prate, decimal pDiscPerQty, FTransFeaturesData configData)
         {
-            // When header flag (FCols)0 is set, the cost per unit is column (FCols)77 divided by
+            // When header flag FCols.Inclusive is set, the cost per unit is column FCols.AV divided by
             // quantity. A zero quantity stores a cost of 0.
-            if(configData._headerData.GetBooleanTValue(((TalleTor.LandevelEnums.FCols)0).ToString()))
+            if(configData._headerData.GetBooleanTValue(TalleTor.LandevelEnums.FCols.Inclusive.ToString()))
             {
-                decimal discount = rowData.GetDecimalTValue(((TalleTor.LandevelEnums.FCols)77).ToString());
-                decimal qty = rowData.GetDecimalTValue(((TalleTor.LandevelEnums.FCols)66).ToString());
+                decimal discount = rowData.GetDecimalTValue(TalleTor.LandevelEnums.FCols.AV.ToString());
+                decimal qty = rowData.GetDecimalTValue(TalleTor.LandevelEnums.FCols.Qty.ToString());
 
                 rowData.AssignKeyValue(SMColsNames.PCost.ToString(), qty != decimal.Zero ? discount/qty : decimal.Zero);
             } 

@@ -177,20 +177,20 @@ namespace RalbeFen.Transactions
 
         private void SetMstTypeIdsToCustomComboBoxForMasterWindowOpen()
         {
-            comboBranch.TypeId = Convert.ToInt32((MstTypeId)1101);
-            comboParty.TypeId = Convert.ToInt32((MstTypeId)1003);
+            comboBranch.TypeId = Convert.ToInt32(MstTypeId.Branch);
+            comboParty.TypeId = Convert.ToInt32(MstTypeId.Customer);
 
-            comboTaxClass.TypeId = Convert.ToInt32((MstTypeId)1107);
-            comboCashAccount.TypeId = Convert.ToInt32((MstTypeId)1005);
-            comboSalesAccount.TypeId = Convert.ToInt32((MstTypeId)1007);
-            comboPriceList.TypeId = Convert.ToInt32((MstTypeId)1104);
-            comboLocation.TypeId = Convert.ToInt32((MstTypeId)1102);
-            comboExecutive.TypeId = Convert.ToInt32((MstTypeId)1106);
-            comboHeaderExecutive.TypeId = Convert.ToInt32((MstTypeId)1106);
-            comboDiscStructure.TypeId = Convert.ToInt32((MstTypeId)1196);
+            comboTaxClass.TypeId = Convert.ToInt32(MstTypeId.TaxClass);
+            comboCashAccount.TypeId = Convert.ToInt32(MstTypeId.CashAccount);
+            comboSalesAccount.TypeId = Convert.ToInt32(MstTypeId.SalesAccount);
+            comboPriceList.TypeId = Convert.ToInt32(MstTypeId.PriceList);
+            comboLocation.TypeId = Convert.ToInt32(MstTypeId.Location);
+            comboExecutive.TypeId = Convert.ToInt32(MstTypeId.Executive);
+            comboHeaderExecutive.TypeId = Convert.ToInt32(MstTypeId.Executive);
+            comboDiscStructure.TypeId = Convert.ToInt32(MstTypeId.DiscStructure);
             comboRoundoffType.TypeId = Convert.ToInt32((int)Common1038.RoundoffTypes);
-            comboCurrency.TypeId = Convert.ToInt32((MstTypeId)1187);
-            comboExchangeRateType.TypeId = Convert.ToInt32((MstTypeId)1188);
+            comboCurrency.TypeId = Convert.ToInt32(MstTypeId.Currency);
+            comboExchangeRateType.TypeId = Convert.ToInt32(MstTypeId.ExchangeRateType);
 
         }
 
@@ -287,26 +287,26 @@ namespace RalbeFen.Transactions
             lblBranch.TypeId = (int)MstTypeIdForForms.Branch;
             lblLocation.TypeId = (int)MstTypeIdForForms.Location;
             lblStorageBin.TypeId = (int)MstTypeIdForForms.StorageBin;
-            lblHeaderExecutive.TypeId = Convert.ToInt32((MstTypeId)1106);
-            lblExecutive.TypeId = Convert.ToInt32((MstTypeId)1106);
-            lblColor.TypeId = Convert.ToInt32((MstTypeId)1133);
-            lblSize.TypeId = Convert.ToInt32((MstTypeId)1136);
+            lblHeaderExecutive.TypeId = Convert.ToInt32(MstTypeId.Executive);
+            lblExecutive.TypeId = Convert.ToInt32(MstTypeId.Executive);
+            lblColor.TypeId = Convert.ToInt32(MstTypeId.ProductColor);
+            lblSize.TypeId = Convert.ToInt32(MstTypeId.ProductSize);
             // The party label follows the customers-only option so configuration opens the
             // matching master type.
             if (LoginUserOptions.ShowOnlyCustomersInSales)
                 lblParty.TypeId = (int)MstTypeIdForForms.Customer;
             else
                 lblParty.TypeId = (int)MstTypeIdForForms.Party;
-            lblSalesAccount.TypeId = Convert.ToInt32((MstTypeId)1007);
-            lblCashAccount.TypeId = Convert.ToInt32((MstTypeId)1005);
+            lblSalesAccount.TypeId = Convert.ToInt32(MstTypeId.SalesAccount);
+            lblCashAccount.TypeId = Convert.ToInt32(MstTypeId.CashAccount);
             // These two labels use plain numeric type ids instead of MstTypeId values.
             lblLoyalityAccount.TypeId = 1;
-            lblTaxClass.TypeId = Convert.ToInt32((MstTypeId)1107);
-            lblPriceList.TypeId = Convert.ToInt32((MstTypeId)1104);
-            lblDiscStructure.TypeId = Convert.ToInt32((MstTypeId)1196);
+            lblTaxClass.TypeId = Convert.ToInt32(MstTypeId.TaxClass);
+            lblPriceList.TypeId = Convert.ToInt32(MstTypeId.PriceList);
+            lblDiscStructure.TypeId = Convert.ToInt32(MstTypeId.DiscStructure);
             lblRoundoffType.TypeId = 10;
-            lblCurrency.TypeId = Convert.ToInt32((MstTypeId)1187);
-            lblExchangeRateType.TypeId = Convert.ToInt32((MstTypeId)1188);
+            lblCurrency.TypeId = Convert.ToInt32(MstTypeId.Currency);
+            lblExchangeRateType.TypeId = Convert.ToInt32(MstTypeId.ExchangeRateType);
             lblBarcodePolicy.TypeId = Convert.ToInt32(MstTypeId.BarcodePolicy);
         }
 
