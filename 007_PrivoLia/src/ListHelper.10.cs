@@ -70,8 +70,7 @@ namespace PrivoLia
         {
             List<int> mstTypeList = new List<int>();
             mstTypeList.Add(Convert.ToInt32(mstType));
-            List<PartyMstData> partyMstList = GetTop50AccountsMastersFromDataBase(mstTypeList, productsType);
-            return partyMstList;
+            return GetTop50AccountsMastersFromDataBase(mstTypeList, productsType);
         }
 
         //PartyMstSearch
@@ -79,8 +78,7 @@ namespace PrivoLia
         {
             List<int> mstTypeList = new List<int>();
             mstTypeList.Add(Convert.ToInt32(mstType));
-            List<PartyMstData> partyMstList = GetTop50AccountsMastersFromDataBaseForFinance(mstTypeList, productsType);
-            return partyMstList;
+            return GetTop50AccountsMastersFromDataBaseForFinance(mstTypeList, productsType);
         }
 
         //AccMstSearchWithProperties
@@ -448,8 +446,7 @@ namespace PrivoLia
         {
             List<int> mstTypeList = new List<int>();
             mstTypeList.Add(Convert.ToInt32(mstType));
-            List<PartyMstData> partyMstList = GetPartyMstListWithProperties(mstTypeList, productsType, name);
-            return partyMstList;
+            return GetPartyMstListWithProperties(mstTypeList, productsType, name);
         }
 
         //AccountMstSearchWithProperties

@@ -156,8 +156,7 @@ namespace PrivoLia
         }
         public MstType GetGroupItemMstData(XElement mstXEle)
         {
-            MstType data = new MstType(Convert.ToInt64(mstXEle.Attribute("MstId").Value), mstXEle.Attribute("Name").Value);
-            return data;
+            return new MstType(Convert.ToInt64(mstXEle.Attribute("MstId").Value), mstXEle.Attribute("Name").Value);
         }
 
         /// <summary>

@@ -313,8 +313,7 @@ namespace PrivoLia
         {
             List<int> mstTypeList = new List<int>();
             mstTypeList.Add(Convert.ToInt32(mstType));
-            List<ItemMstData> mstDataLst = GetCommonMasterListInItemMstDataFormat(mstTypeList, productsType, name);
-            return mstDataLst;
+            return GetCommonMasterListInItemMstDataFormat(mstTypeList, productsType, name);
         }
 
         /// <summary>
@@ -349,8 +348,7 @@ namespace PrivoLia
         {
             List<int> mstTypeList = new List<int>();
             mstTypeList.Add(Convert.ToInt32(mstType));
-            List<MstType> mstDataLst = GetCommonMasterListInMstTypeDataFormat(mstTypeList, productsType, name);
-            return mstDataLst;
+            return GetCommonMasterListInMstTypeDataFormat(mstTypeList, productsType, name);
         }
 
         /// <summary>

@@ -89,8 +89,7 @@ namespace PrivoLia
         {
             List<Int32> mstTypeList = new List<int>();
             mstTypeList.Add(Convert.ToInt32(mstType));
-            List<MstType> arrayList = GetTop50MstTypeMastersFromDataBase(mstTypeList, productsType);
-            return arrayList;
+            return GetTop50MstTypeMastersFromDataBase(mstTypeList, productsType);
         }
 
         public List<MstType> GetTop50MstTypeMastersFromDataBase(List<int> mstTypeList, MasterType productsType)
@@ -180,24 +179,21 @@ namespace PrivoLia
         {
             List<Int32> mstTypeList = new List<int>();
             mstTypeList.Add(mstType);
-            List<CommonMstData> arrayList = GetTop50MastersFromDataBase(mstTypeList, productsType);
-            return arrayList;
+            return GetTop50MastersFromDataBase(mstTypeList, productsType);
         }
 
         public List<CommonMstData> GetTop50MastersFromDataBase(MstTypeId mstType, MasterType productsType)
         {
             List<Int32> mstTypeList = new List<int>();
             mstTypeList.Add(Convert.ToInt32(mstType));
-            List<CommonMstData> arrayList = GetTop50MastersFromDataBase(mstTypeList, productsType);
-            return arrayList;
+            return GetTop50MastersFromDataBase(mstTypeList, productsType);
         }
 
         public List<CommonMstData> GetTop50MastersFromDataBaseBasedOnParty(MstTypeId mstType, MasterType productsType, CommonMstData party)
         {
             List<Int32> mstTypeList = new List<int>();
             mstTypeList.Add(Convert.ToInt32(mstType));
-            List<CommonMstData> arrayList = GetTop50MastersFromDataBaseOnParty(mstTypeList, productsType, party);
-            return arrayList;
+            return GetTop50MastersFromDataBaseOnParty(mstTypeList, productsType, party);
         }
 
         /// <summary>
@@ -605,8 +601,7 @@ namespace PrivoLia
         {
             List<Int32> mstTypeList = new List<int>();
             mstTypeList.Add(Convert.ToInt32(mstType));
-            List<CommonMstData> arrayList = GetPartyListWithCashAndBankAccountsBasedOnBranch(mstTypeList, productsType, branch);
-            return arrayList;
+            return GetPartyListWithCashAndBankAccountsBasedOnBranch(mstTypeList, productsType, branch);
         }
 
         public List<CommonMstData> GetPartyListWithCashAndBankAccountsBasedOnBranch(List<int> mstTypeList, MasterType productsType, CommonMstData branch)

@@ -663,8 +663,7 @@ namespace PelsaRex.Transactions
         /// </summary>
         public override FTransFeaturesData GetTransConfigBtnClick(object sender)
         {
-            FTransFeaturesData configData = this.GetSystemDefinedColumns();
-            return configData;
+            return this.GetSystemDefinedColumns();
         }
 
         /// <summary>

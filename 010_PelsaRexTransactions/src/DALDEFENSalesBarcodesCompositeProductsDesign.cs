@@ -385,8 +385,7 @@ namespace PelsaRex.Transactions
 
         public override FTransFeaturesData GetTransConfigBtnClick(object sender)
         {
-            FTransFeaturesData configdata = GetSystemDefinedColumns();
-            return configdata;
+            return GetSystemDefinedColumns();
         }
 
         public override FTransFeaturesData GetTransConfigRestoreClick(object sender)

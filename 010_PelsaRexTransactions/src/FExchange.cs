@@ -93,8 +93,7 @@ namespace PelsaRex.Transactions
         #region RowEditEndingProcess
         public override FTransDynamicData DataGridRowEditEnding(FTransEntryDataGrid dg, DataGridRowEditEndingEventArgs e, BFD bfd)
         {
-            FTransDynamicData rowData = _dh.RowEditEndingProcess(dg, e, bfd);
-            return rowData;
+            return _dh.RowEditEndingProcess(dg, e, bfd);
         }
         #endregion RowEditEndingProcess
 
@@ -724,8 +723,7 @@ namespace PelsaRex.Transactions
 
         public override FTransFeaturesData GetTransConfigBtnClick(object sender)
         {
-            FTransFeaturesData ConfigData = new FExchangeDesign(this).GetExchangeCols();
-            return ConfigData;
+            return new FExchangeDesign(this).GetExchangeCols();
         }
 
         public override FTransFeaturesData GetTransConfigRestoreClick(object sender)

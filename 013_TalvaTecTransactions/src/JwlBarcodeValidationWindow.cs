@@ -79,8 +79,7 @@ namespace TalvaTec.Transactions
 
         public override FTransFeaturesData GetTransConfigBtnClick(object sender)
         {
-            FTransFeaturesData fTransConfigFeaturesData = new TalvaTec.Transactions.JwlBarcodeValidationWindowDesign().GetSystemDefinedColumns();
-            return fTransConfigFeaturesData;
+            return new TalvaTec.Transactions.JwlBarcodeValidationWindowDesign().GetSystemDefinedColumns();
         }
 
         public override FTransFeaturesData GetTransConfigRestoreClick(object sender)

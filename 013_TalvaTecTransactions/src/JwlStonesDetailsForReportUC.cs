@@ -194,8 +194,7 @@ namespace TalvaTec.Transactions
 
         public override FTransFeaturesData GetTransConfigBtnClick(object sender)
         {
-            FTransFeaturesData fTransConfigFeaturesData = new JwlStonesDetailsDesign().GetSystemDefinedColumns(true);
-            return fTransConfigFeaturesData;
+            return new JwlStonesDetailsDesign().GetSystemDefinedColumns(true);
         }
 
         public override FTransFeaturesData GetTransConfigRestoreClick(object sender)

@@ -114,8 +114,7 @@ namespace TalvaTec.Transactions
 
         public override FTransDynamicData DataGridRowEditEnding(FTransEntryDataGrid dg, DataGridRowEditEndingEventArgs e, BFD bfd)
         {
-            FTransDynamicData rowData = _dh.RowEditEndingProcess(dg, e, bfd);
-            return rowData;
+            return _dh.RowEditEndingProcess(dg, e, bfd);
         }
 
         /// <summary>
@@ -273,8 +272,7 @@ namespace TalvaTec.Transactions
         {
             // Returns the built-in default columns; the design is created without a menu target
             // because it is used only for configuration.
-            FTransFeaturesData configData = new JwlStonesDetailsDesign().GetSystemDefinedColumns(false);
-            return configData;
+            return new JwlStonesDetailsDesign().GetSystemDefinedColumns(false);
         }
 
         public override FTransFeaturesData GetTransConfigRestoreClick(object sender)

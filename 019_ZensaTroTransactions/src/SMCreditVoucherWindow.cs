@@ -318,8 +318,7 @@ namespace ZensaTro.Transactions
 
         public override FTransFeaturesData GetTransConfigBtnClick(object sender)
         {
-            FTransFeaturesData cfgData = new SMCreditVoucherDesign().GetSystemDefinedColumns();
-            return cfgData;
+            return new SMCreditVoucherDesign().GetSystemDefinedColumns();
         }
 
         /// <summary>

@@ -118,8 +118,7 @@ namespace ZensaTro.Transactions
     {
         public FTransFeaturesData GetCYRARELDuplicateBarcodeCols()
         {
-            FTransFeaturesData _bodyData = new FTransFeaturesData(0);
-            return _bodyData;
+            return new FTransFeaturesData(0);
         }
 
         /// <summary>

@@ -223,8 +223,7 @@ namespace ZensaTro.Transactions
 
         public override FTransFeaturesData GetTransConfigBtnClick(object sender)
         {
-            FTransFeaturesData _configData = new SplitableProductTransDesign().GetSptblProductCols();
-            return _configData;
+            return new SplitableProductTransDesign().GetSptblProductCols();
         }
 
         public override FTransFeaturesData GetTransConfigRestoreClick(object sender)

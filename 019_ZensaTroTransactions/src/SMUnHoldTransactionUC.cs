@@ -261,8 +261,7 @@ namespace ZensaTro.Transactions
 
         public override FTransFeaturesData GetTransConfigBtnClick(object sender)
         {
-            FTransFeaturesData _configData = new SMUnHoldTransactionDesign().GetUnHolTransactionCols();
-            return _configData;
+            return new SMUnHoldTransactionDesign().GetUnHolTransactionCols();
         }
 
         public override FTransFeaturesData GetTransConfigRestoreClick(object sender)

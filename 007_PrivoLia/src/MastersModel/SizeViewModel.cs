@@ -28,8 +28,7 @@ namespace PrivoLia.MastersModel
 
         public XElement GetMasterXElementData()
         {
-            XElement MstData = new ListHelper().GetMasterDataXElement(_sizeMstData.BaseData);
-            return MstData;
+            return new ListHelper().GetMasterDataXElement(_sizeMstData.BaseData);
         }
         /// <summary>
         /// Wraps the base master element and a Sequence child in a Mst root; the sequence is nested

@@ -25,8 +25,7 @@ namespace GarlaRex.FIMasters
         {
             if (dict.ContainsKey(colName))
             {
-                FMstValuesData data = dict[colName];
-                return data;
+                return dict[colName];
             }
             return null;
         }

@@ -42,8 +42,7 @@ namespace GarlaRex.Helpers
         {
             if (dict.ContainsKey(colName))
             {
-                FTransValuesData td = dict[colName];
-                return td;
+                return dict[colName];
             }
             return null;
         }

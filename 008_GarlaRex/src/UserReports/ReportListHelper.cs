@@ -224,8 +224,7 @@ namespace GarlaRex.UserReports
         {
 
             string query = "if exists(select * from dbo." + QuoteSqlIdentifier(tableName) + " where BarcodeId='" + EscapeSqlLiteral(barcodeId) + "' and EFD ='" + EscapeSqlLiteral(date) + "') " + "select 1 else select 0";
-            string xml = new GetDataBaseResultHelper().GetResultFromDB(query);
-            return xml;
+            return new GetDataBaseResultHelper().GetResultFromDB(query);
         }
 
         public Dictionary<string, object> GetUserReportsSaveScript(int menuitemId, string menuitemName, int subModule, int position, int existingReportMenuItemId, string existingTransactionId)

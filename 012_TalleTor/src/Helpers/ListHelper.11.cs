@@ -691,8 +691,7 @@ namespace TalleTor.Helpers
         public string GetGradeId(long productId)
         {
             XElement xEle = new XElement("Product", new XElement("ProductData", new XAttribute("ProductId", productId)));
-            string result = dch.GetResultFromDataBase(SPName.USP_ProductionProduction.ToString(), xEle, TransType.GetGradeIdBasedOnProductId.ToString());
-            return result;
+            return dch.GetResultFromDataBase(SPName.USP_ProductionProduction.ToString(), xEle, TransType.GetGradeIdBasedOnProductId.ToString());
         }
 
         /// <summary>

@@ -485,8 +485,7 @@ namespace TalleTor.Helpers
         {
             List<int> tmpInt = new List<int>();
             tmpInt.Add(Convert.ToInt32(mstType));
-            List<ItemMstData> listAllAccPartyData = GetCommonMasterListInItemMstDataFormat(tmpInt, productsType, name);
-            return listAllAccPartyData;
+            return GetCommonMasterListInItemMstDataFormat(tmpInt, productsType, name);
         }
 
         public List<ItemMstData> GetCommonMasterListInItemMstDataFormat(List<int> mstTypeList, MasterType productsType, string name)

@@ -471,8 +471,7 @@ namespace TalleTor.Helpers
         {
             List<int> mstTypeList = new List<int>();
             mstTypeList.Add(System.Convert.ToInt32(mstType));
-            List<MstType> resList = GetTop50MstTypeMastersFromDataBase(mstTypeList, productsType);
-            return resList;
+            return GetTop50MstTypeMastersFromDataBase(mstTypeList, productsType);
         }
 
         /// <summary>
@@ -572,8 +571,7 @@ namespace TalleTor.Helpers
         {
             var typeIdList = new List<int>();
             typeIdList.Add(mstType);
-            List<CommonMstData> resList = GetTop50MastersFromDataBase(typeIdList, productsType);
-            return resList;
+            return GetTop50MastersFromDataBase(typeIdList, productsType);
         }
 
         /// <summary>
@@ -583,8 +581,7 @@ namespace TalleTor.Helpers
         {
             var typeIdList = new List<int>();
             typeIdList.Add(Convert.ToInt32(mstType));
-            List<CommonMstData> resList = GetTop50MastersFromDataBase(typeIdList, productsType);
-            return resList;
+            return GetTop50MastersFromDataBase(typeIdList, productsType);
         }
 
 
@@ -595,8 +592,7 @@ namespace TalleTor.Helpers
         {
             var typeIdList = new List<int>();
             typeIdList.Add(Convert.ToInt32(mstType));
-            List<CommonMstData> resList = GetTop50MastersFromDataBaseOnParty(typeIdList, productsType, party);
-            return resList;
+            return GetTop50MastersFromDataBaseOnParty(typeIdList, productsType, party);
         }
 
         /// <summary>

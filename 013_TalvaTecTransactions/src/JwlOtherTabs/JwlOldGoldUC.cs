@@ -118,8 +118,7 @@ namespace TalvaTec.Transactions.JwlOtherTabs
 
        public override FTransDynamicData DataGridRowEditEnding(FTransEntryDataGrid dg, DataGridRowEditEndingEventArgs e, BFD bfd)
        {
-           FTransDynamicData newRow = _dh.RowEditEndingProcess(dg, e, bfd);
-           return newRow;
+           return _dh.RowEditEndingProcess(dg, e, bfd);
        }
        /// <summary>
        /// The sale row is only updated when body validation passes. Otherwise the window stays

@@ -441,8 +441,7 @@ namespace ZendaVan.FusilDesigner
         {
             List<TransColumnPropertiesData> list = new FScreenConfigData().BANewDesingAndFillingProcess();
             FBADesign ctrlHelperForBA = new FBADesign(this);
-            FTransFeaturesData configdata = ctrlHelperForBA.GetBACols(list);
-            return configdata;
+            return ctrlHelperForBA.GetBACols(list);
         }
         public override FTransFeaturesData GetTransConfigRestoreClick(object sender)
         {

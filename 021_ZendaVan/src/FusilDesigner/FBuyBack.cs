@@ -61,8 +61,7 @@ namespace ZendaVan.FusilDesigner
 
         public override FTransDynamicData DataGridRowEditEnding(FTransEntryDataGrid dg, DataGridRowEditEndingEventArgs e, BFD bfd)
         {
-            FTransDynamicData result= _dh.RowEditEndingProcess(dg, e, bfd);
-            return result;
+            return _dh.RowEditEndingProcess(dg, e, bfd);
         }
 
         /// <summary>
@@ -167,8 +166,7 @@ namespace ZendaVan.FusilDesigner
         public override FTransFeaturesData GetTransConfigBtnClick(object sender)
         {
             FBuyBackDesign b = new FBuyBackDesign(this);
-            FTransFeaturesData configdata = b.GetBuyBackCols();
-            return configdata;
+            return b.GetBuyBackCols();
         }
         public override FTransFeaturesData GetTransConfigRestoreClick(object sender)
         {

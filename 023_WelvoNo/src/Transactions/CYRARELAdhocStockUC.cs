@@ -108,8 +108,7 @@ namespace WelvoNo.Transactions
 
         public override FTransFeaturesData GetTransConfigBtnClick(object sender)
         {
-            FTransFeaturesData config = new CYRARELAdocStockDesign().GetCYRARELAdockStockCols();
-            return config;
+            return new CYRARELAdocStockDesign().GetCYRARELAdockStockCols();
         }
 
         public override FTransFeaturesData GetTransConfigRestoreClick(object sender)

@@ -1248,8 +1248,7 @@ namespace WelvoNo.Transactions
         }
         public override FTransFeaturesData GetTransConfigBtnClick(Object sender)
         {
-            FTransFeaturesData data = new CYRARELGarmentsBarcodeAddProductsDesign(this).GetBCAddProductsColumns();
-            return data;
+            return new CYRARELGarmentsBarcodeAddProductsDesign(this).GetBCAddProductsColumns();
         }
         public override FTransFeaturesData GetTransConfigRestoreClick(Object sender)
         {

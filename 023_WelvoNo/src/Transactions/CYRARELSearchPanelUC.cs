@@ -462,8 +462,7 @@ namespace WelvoNo.Transactions
         //Sending default data to the developer mode.  Configuration implementation - Developer can see the properties through this method in the widow.
         public override FTransFeaturesData GetTransConfigBtnClick(object sender)
         {
-            FTransFeaturesData configdata = new CYRARELSearchPanelDesign(this).GetSearchPanelCols();
-            return configdata;
+            return new CYRARELSearchPanelDesign(this).GetSearchPanelCols();
         }
 
         //Restoring configured property to default property

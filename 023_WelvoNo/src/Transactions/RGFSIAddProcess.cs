@@ -128,8 +128,7 @@ namespace WelvoNo.Transactions
         public FTransDynamicData NormalProductsAdding(FTransDynamicData rowData, FTransFeaturesData configData)
         {
             List<CommonMstData> barcodeList = new List<CommonMstData>();
-            FTransDynamicData AddedProduct = AddAllProductsToBody(rowData, new List<CommonMstData>(), configData);
-            return AddedProduct;
+            return AddAllProductsToBody(rowData, new List<CommonMstData>(), configData);
         }
 
         private void ClearProductsFieldsInHeader(FTransFeaturesData configData)

@@ -115,13 +115,11 @@ namespace WelvoNo.Transactions
         /// </summary>
         public override FTransFeaturesData GetTransConfigBtnClick(object sender)
         {
-            FTransFeaturesData configData = new CYRARELDuplicateBarcodeDesign().GetCYRARELDuplicateBarcodeCols();
-            return configData;
+            return new CYRARELDuplicateBarcodeDesign().GetCYRARELDuplicateBarcodeCols();
         }
         public override FTransFeaturesData GetTransConfigRestoreClick(object sender)
         {
-            FTransFeaturesData configData = new CYRARELDuplicateBarcodeDesign().GetCYRARELDuplicateBarcodeCols();
-            return configData;
+            return new CYRARELDuplicateBarcodeDesign().GetCYRARELDuplicateBarcodeCols();
         }
     }
 

@@ -29,8 +29,7 @@ namespace ZendaVan.BriroRen.TransHelper
         public string GetFBarcodeIdsString(long transId, int rno, int crNo, int tabId, long pendingId)
         {
             string query = " select  dbo.FBarcodeIdsString(" + transId.ToString() + ", " + rno.ToString() + " , " + crNo.ToString() + ", " + tabId.ToString() + ", " + pendingId.ToString() + ")";
-            string result = new GetDataBaseResultHelper().GetResultFromDB(query);
-            return result;
+            return new GetDataBaseResultHelper().GetResultFromDB(query);
         }
         /// <summary>
         /// Table-valued function, so this selects all its columns into a DataTable rather than
@@ -39,8 +38,7 @@ namespace ZendaVan.BriroRen.TransHelper
         public System.Data.DataTable GetDALDEFENBarcodes(long transId, int rno, int crNo, int tabId, long pendingId)
         {
             string query = " select * from dbo.DALDEFENBarcodes(" + transId.ToString() + ", " + rno.ToString() + " , " + crNo.ToString() + ", " + tabId.ToString() + ", " + pendingId.ToString() + ")";
-            System.Data.DataTable result = new GetDataBaseResultHelper().GetDataTableByQuery(query);
-            return result;
+            return new GetDataBaseResultHelper().GetDataTableByQuery(query);
         }
 
         /// <summary>
@@ -50,20 +48,17 @@ namespace ZendaVan.BriroRen.TransHelper
         public System.Data.DataTable GetCYRARELBarcodes(long transId, int rno, int crNo, int tabId, long pendingId,long binId)
         {
             string query = " select * from dbo.CYRARELBarcodes(" + transId.ToString() + ", " + rno.ToString() + " , " + crNo.ToString() + ", " + tabId.ToString() + ", " + pendingId.ToString() + ", " + binId.ToString() + ")";
-            System.Data.DataTable result = new GetDataBaseResultHelper().GetDataTableByQuery(query);
-            return result;
+            return new GetDataBaseResultHelper().GetDataTableByQuery(query);
         }
         public System.Data.DataTable GetCYRARELHoldBarcodes(long transId, int rno, int crNo, int tabId, long pendingId, long binId)
         {
             string query = " select * from dbo.CYRARELHoldBarcodes(" + transId.ToString() + ", " + rno.ToString() + " , " + crNo.ToString() + ", " + tabId.ToString() + ", " + pendingId.ToString() + ", " + binId.ToString() + ")";
-            System.Data.DataTable result = new GetDataBaseResultHelper().GetDataTableByQuery(query);
-            return result;
+            return new GetDataBaseResultHelper().GetDataTableByQuery(query);
         }
         public System.Data.DataTable GetSMHoldBarcodes(long transId, int rno, int crNo, int tabId, long pendingId, long binId)
         {
             string query = " select * from dbo.SMHoldBarcodes(" + transId.ToString() + ", " + rno.ToString() + " , " + crNo.ToString() + ", " + tabId.ToString() + ", " + pendingId.ToString() + ", " + binId.ToString() + ")";
-            System.Data.DataTable result = new GetDataBaseResultHelper().GetDataTableByQuery(query);
-            return result;
+            return new GetDataBaseResultHelper().GetDataTableByQuery(query);
         }
 
         /// <summary>
@@ -73,8 +68,7 @@ namespace ZendaVan.BriroRen.TransHelper
         public string GetBarcodesString(long transId, int rno, int tabId)
         {
             string query = " select  dbo.GetBarcodesString(" + transId.ToString() + ", " + rno.ToString() + ", " + tabId.ToString() + ")";
-            string result = new GetDataBaseResultHelper().GetResultFromDB(query);
-            return result;
+            return new GetDataBaseResultHelper().GetResultFromDB(query);
         }
 
         /// <summary>
@@ -83,20 +77,17 @@ namespace ZendaVan.BriroRen.TransHelper
         public string GetCompositBarcodesString(long transId, int refRno, int rno, int tabId)
         {
             string query = " select dbo.GetCompositeBarcodesString(" + transId.ToString() + "," + refRno.ToString() + "," + rno.ToString() + ", " + tabId.ToString() + ")";
-            string result = new GetDataBaseResultHelper().GetResultFromDB(query);
-            return result;
+            return new GetDataBaseResultHelper().GetResultFromDB(query);
         }
         public string GetCompositBarcodesIdsString(long transId, int refRno, int rno, int tabId)
         {
             string query = " select dbo.GetCompositeBarcodeIdsString(" + transId.ToString() + "," + refRno.ToString() + "," + rno.ToString() + ", " + tabId.ToString() + ")";
-            string result = new GetDataBaseResultHelper().GetResultFromDB(query);
-            return result;
+            return new GetDataBaseResultHelper().GetResultFromDB(query);
         }
         public string GetBarcodeIdsString(long transId, int rno, int tabId)
         {
             string query = " select  dbo.GetBarcodeIdsString(" + transId.ToString() + ", " + rno.ToString() + ", " + tabId.ToString() + ")";
-            string result = new GetDataBaseResultHelper().GetResultFromDB(query);
-            return result;
+            return new GetDataBaseResultHelper().GetResultFromDB(query);
         }
 
     }

@@ -309,8 +309,7 @@ namespace ZendaVan.LandevelDesigner.LandevelOtherTabs
 
         public override FTransFeaturesData GetTransConfigBtnClick(object sender)
         {
-            FTransFeaturesData configData = new FCCDesign(this).GetCustomerSearchCols();
-            return configData;
+            return new FCCDesign(this).GetCustomerSearchCols();
         }
 
         public override FTransFeaturesData GetTransConfigRestoreClick(object sender)

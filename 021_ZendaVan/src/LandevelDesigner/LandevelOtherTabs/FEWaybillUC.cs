@@ -128,8 +128,7 @@ namespace ZendaVan.LandevelDesigner.LandevelOtherTabs
 
         public override FTransFeaturesData GetTransConfigBtnClick(object sender)
         {
-            FTransFeaturesData configData = new FEWaybillDesign(this).GetEWayBbillCols();
-            return configData;
+            return new FEWaybillDesign(this).GetEWayBbillCols();
         }
 
         public override FTransFeaturesData GetTransConfigRestoreClick(object sender)
