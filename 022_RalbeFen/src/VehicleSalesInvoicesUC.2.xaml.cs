@@ -38,7 +38,7 @@ namespace RalbeFen
                 {
                     // The mapping dictionary is looked up by the menu item id followed by
                     // "MappingFile". It is passed only to the invoice-line import.
-                    var li = csvh.GetHelperDataForAuto(_fmData.MenuItemId.ToString() + "MappingFile".ToString());
+                    var li = csvh.GetHelperDataForAuto(_fmData.MenuItemId.ToString() + "MappingFile");
                     Microsoft.Office.Interop.Excel.Application excelApp = new Microsoft.Office.Interop.Excel.Application();
                     Microsoft.Office.Interop.Excel._Workbook wkb = null;
                     try

@@ -1354,7 +1354,7 @@ namespace PrivoLia.Helpers
                         }
                         else
                         {
-                            str = "0".ToString();
+                            str = "0";
                         }
                     }
                     
@@ -1397,7 +1397,7 @@ namespace PrivoLia.Helpers
                         }
                         else
                         {
-                            str = "0".ToString();
+                            str = "0";
                         }
                     }
                 }
@@ -1438,7 +1438,7 @@ namespace PrivoLia.Helpers
                         }
                         else
                         {
-                            str = "0".ToString();
+                            str = "0";
                         }
                     }
                 }
@@ -1593,7 +1593,7 @@ namespace PrivoLia.Helpers
                                     }
                                     else
                                     {
-                                        str = "0".ToString();
+                                        str = "0";
                                     }
                                 }
                             }

@@ -518,7 +518,7 @@ namespace GarlaRex.UserReports
                         {
                             if (columnDetails.DataType.Equals(FusilDataTypes.String.ToString()))
                             {
-                                arr[rw, cl] = data.GetStringResultOfMember(columnDetails.ColumnName).ToString().ToString(); ;
+                                arr[rw, cl] = data.GetStringResultOfMember(columnDetails.ColumnName).ToString(); ;
                             }
                             else if (columnDetails.DataType.Equals(FusilDataTypes.Date.ToString()))
                             {
@@ -537,7 +537,7 @@ namespace GarlaRex.UserReports
                             }
                             else
                             {
-                                arr[rw, cl] = data.GetStringResultOfMember(columnDetails.ColumnName).ToString().ToString(); ;
+                                arr[rw, cl] = data.GetStringResultOfMember(columnDetails.ColumnName).ToString(); ;
                             }
                         }                        
                         cl++;

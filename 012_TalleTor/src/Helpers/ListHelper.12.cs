@@ -33,7 +33,7 @@ namespace TalleTor.Helpers
                 barcodesele.Add(new XAttribute("BarcodeTypeId", Convert.ToInt32(BarcodeTypeId.RawMaterial)));
                 inputXele.Add(barcodesele);
 
-                string resultFromDB = dch.GetResultFromDataBase(SPName.USP_Top50ProduMstByLocationForCmnMst.ToString().ToString(), inputXele, TransType.GetTop50ProductMstListForProductsAndLocationWiseRawMaterialsByNameByCommonMstFormat.ToString());
+                string resultFromDB = dch.GetResultFromDataBase(SPName.USP_Top50ProduMstByLocationForCmnMst.ToString(), inputXele, TransType.GetTop50ProductMstListForProductsAndLocationWiseRawMaterialsByNameByCommonMstFormat.ToString());
                 if (!string.IsNullOrEmpty(resultFromDB))
                 {
                     XElement outputXele = XElement.Parse(resultFromDB);
@@ -82,17 +82,17 @@ namespace TalleTor.Helpers
             if (productsType.Equals(MasterType.AllMasters) || productsType.Equals(MasterType.AllMasterGroups) || productsType.Equals(MasterType.BothAllMasterGroupsAndMasters))
             {
                 XElement inputXele = GetInputXElementForTop50MastersBasedOnBranch(mstTypeList, Convert.ToInt32(productsType), id);
-                resultFromDB = dch.GetResultFromDataBase(SPName.USP_AccMstListByGivenTypeIds.ToString().ToString(), inputXele, TransType.GetAllMastersListByGivenTypeIds.ToString());
+                resultFromDB = dch.GetResultFromDataBase(SPName.USP_AccMstListByGivenTypeIds.ToString(), inputXele, TransType.GetAllMastersListByGivenTypeIds.ToString());
             }
             else if (productsType.Equals(MasterType.MasterAlias))
             {
                 XElement inputXele = GetInputXElementForTop50MastersBasedOnBranch(mstTypeList, Convert.ToInt32(productsType), id);
-                resultFromDB = dch.GetResultFromDataBase(SPName.USP_Top50MasterAliasCommonMst.ToString().ToString(), inputXele, TransType.GetTop50MasterAliasCommonMstDataListBasedOnBranch.ToString());
+                resultFromDB = dch.GetResultFromDataBase(SPName.USP_Top50MasterAliasCommonMst.ToString(), inputXele, TransType.GetTop50MasterAliasCommonMstDataListBasedOnBranch.ToString());
             }
             else
             {
                 XElement inputXele = GetInputXElementForTop50MastersBasedOnBranch(mstTypeList, Convert.ToInt32(productsType), id);
-                resultFromDB = dch.GetResultFromDataBase(SPName.USP_IC_Top50CmnMstDataBasedOnBranch.ToString().ToString(), inputXele, TransType.GetTop50CommonMstDataListBasedOnBranch.ToString());
+                resultFromDB = dch.GetResultFromDataBase(SPName.USP_IC_Top50CmnMstDataBasedOnBranch.ToString(), inputXele, TransType.GetTop50CommonMstDataListBasedOnBranch.ToString());
             }
             if (!string.IsNullOrEmpty(resultFromDB))
             {

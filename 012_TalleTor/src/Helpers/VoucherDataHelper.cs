@@ -1223,7 +1223,7 @@ namespace TalleTor.Helpers
                         }
                         else
                         {
-                            strInput = "0".ToString();
+                            strInput = "0";
                         }
                     }
                 }
@@ -1265,7 +1265,7 @@ namespace TalleTor.Helpers
                         }
                         else
                         {
-                            strInput = "0".ToString();
+                            strInput = "0";
                         }
                     }
                 }
@@ -1306,7 +1306,7 @@ namespace TalleTor.Helpers
                         }
                         else
                         {
-                            strInput = "0".ToString();
+                            strInput = "0";
                         }
                     }
                 }
@@ -1454,7 +1454,7 @@ namespace TalleTor.Helpers
                             }
                             else
                             {
-                                strInput = "0".ToString();
+                                strInput = "0";
                             }
                         }
                     }

@@ -83,7 +83,7 @@ namespace ZendaVan.BriroRen
             }
             else{
                 cwin.OKClicked = true;
-                _rowData.AssignKeyValue(FColumnNames.BB.ToString().ToString(), _configData);
+                _rowData.AssignKeyValue(FColumnNames.BB.ToString(), _configData);
                 OtherFunHelper oh = new OtherFunHelper();
                 oh.CarryForwordTotals(_configData.TransBodyColsList.ToArray(), _rowData); 
                 cwin.Close();

@@ -189,7 +189,7 @@ namespace RalbeFen.AutoModule
             int cusCount = 0;
             // Required fields are the mapping entries whose value is "(R)". When there are none,
             // every row passes and hasErrorsCount stays 0.
-            Dictionary<string, string> ents = csvh.GetHelperDataForAutoForRequired(_fmData.MenuItemId.ToString() + "MappingFile".ToString());
+            Dictionary<string, string> ents = csvh.GetHelperDataForAutoForRequired(_fmData.MenuItemId.ToString() + "MappingFile");
             List<KeyValuePair<string, string>> DicList = ents.Where(x => (!string.IsNullOrEmpty(x.Value) && x.Value.Trim().Equals("(R)"))).ToList();
             if (DicList != null && DicList.Count > 0)
             {
@@ -411,7 +411,7 @@ namespace RalbeFen.AutoModule
                 string fillmbrwse = ih.OpenDialogBox();
                 if (!string.IsNullOrEmpty(fillmbrwse))
                 {
-                    Dictionary<string, string> ents = csvh.GetHelperDataForAuto(_fmData.MenuItemId.ToString() + "MappingFile".ToString());
+                    Dictionary<string, string> ents = csvh.GetHelperDataForAuto(_fmData.MenuItemId.ToString() + "MappingFile");
                     Microsoft.Office.Interop.Excel.Application _excelApp = new Microsoft.Office.Interop.Excel.Application();
                     Workbook _x2kWorkbook = _excelApp.Workbooks.Open(fillmbrwse, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
                     try
@@ -553,7 +553,7 @@ namespace RalbeFen.AutoModule
         /// </summary>
         private void AssignMasterNameByGivenFormaulaInHelperFile(Dictionary<string, string> dicList)
         {
-            Dictionary<string, string> ents = csvh.GetHelperDataForAutoForRequired(_fmData.MenuItemId.ToString() + "MappingFile".ToString());
+            Dictionary<string, string> ents = csvh.GetHelperDataForAutoForRequired(_fmData.MenuItemId.ToString() + "MappingFile");
             List<KeyValuePair<string, string>> DicList = ents.Where(x => (!string.IsNullOrEmpty(x.Value) && (x.Value.Trim().Equals("(R)") || x.Value.Trim().Equals("(CR)")))).ToList();
             if (DicList != null && DicList.Count > 0)
             {

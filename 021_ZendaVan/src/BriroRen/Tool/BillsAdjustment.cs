@@ -145,7 +145,7 @@ namespace ZendaVan.BriroRen.Tool
 
                 cwin.OKClicked = true;
 
-                _rowData.AssignKeyValue(FColumnNames.BA.ToString().ToString(), _configData);
+                _rowData.AssignKeyValue(FColumnNames.BA.ToString(), _configData);
 
                 new OtherFunHelper().CarryForwordTotals(_configData.TransBodyColsList.ToArray(), _rowData);
 
