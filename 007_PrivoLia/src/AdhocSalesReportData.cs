@@ -253,7 +253,7 @@ namespace PrivoLia
                             this.Gross = GetGross();
                             // Each InCC amount is the base amount times ExchangeRate. For example,
                             // Gross 500 at rate 0.012 gives 6.
-                            GrossInCC = Convert.ToDecimal(gross) * Convert.ToDecimal(ExchangeRate);
+                            GrossInCC = gross * ExchangeRate;
                             // The order matters here. Gross must be set before Disc, because the
                             // Disc handler this assignment triggers sets AddlDiscBase = gross -
                             // disc, and AddlDisc below reads that base. This path takes discRate
@@ -471,8 +471,8 @@ namespace PrivoLia
                             }
                             else
                             {
-                                VAT = Math.Round(Convert.ToDecimal(ass_Val) * vatRate / 100, 2);
-                                CST = Math.Round(Convert.ToDecimal(ass_Val) * cstRate / 100, 2);
+                                VAT = Math.Round(ass_Val * vatRate / 100, 2);
+                                CST = Math.Round(ass_Val * cstRate / 100, 2);
                             }
                             // On inclusive rows the taxes are already inside the price, so Net is
                             // the discounted gross and is not rounded here.

@@ -345,7 +345,7 @@ namespace PrivoLia
         {
             XElement header = new XElement("Header");
             XElement headerData = new XElement("HeaderData",
-                new XAttribute("MenuItemId", Convert.ToInt32(_menuItemId)),
+                new XAttribute("MenuItemId", _menuItemId),
                 new XAttribute("TransId", _transId),
                 new XAttribute("Date", _headerData.DateAsyyyyMMdd),
                 new XAttribute("DueDate", _headerData.DateAsyyyyMMdd),
@@ -498,7 +498,7 @@ namespace PrivoLia
         {
             XElement header = new XElement("ServiceHeader");
             XElement headerData = new XElement("ServiceHeaderData",
-                new XAttribute("MenuItemId", Convert.ToInt32(_menuItemId)),
+                new XAttribute("MenuItemId", _menuItemId),
                 new XAttribute("TransId", _transId),
                 new XAttribute("Date", _headerData.DateAsyyyyMMdd),
                 new XAttribute("BranchId", _headerData.Branch.BaseData.Id),
@@ -559,7 +559,7 @@ namespace PrivoLia
                 {
                     i++;
                     XElement productsData = new XElement("ComplaintData",
-                        new XAttribute("MenuItemId", Convert.ToInt32(_menuItemId)),
+                        new XAttribute("MenuItemId", _menuItemId),
                         new XAttribute("TransId", _transId),
                         new XAttribute("RNo", i),
                         new XAttribute("ComplaintId", data.Complaint.Id),
@@ -604,7 +604,7 @@ namespace PrivoLia
                 {
                     i++;
                     XElement productsData = new XElement("BodyData",
-                    new XAttribute("MenuItemId", Convert.ToInt32(_menuItemId)),
+                    new XAttribute("MenuItemId", _menuItemId),
                     new XAttribute("TransId", _transId),
                     new XAttribute("RNo", i),
                     new XAttribute("ProductId", data.Product.BaseData.Id),
@@ -801,7 +801,7 @@ namespace PrivoLia
                     {
                         i++;
                         XElement productsData = new XElement("BodyData",
-                            new XAttribute("MenuItemId", Convert.ToInt32(_menuItemId)),
+                            new XAttribute("MenuItemId", _menuItemId),
                             new XAttribute("TransId", _transId),
                             new XAttribute("RNo", i),
                             new XAttribute("ProductId", data.Product.BaseData.Id),
@@ -903,7 +903,7 @@ namespace PrivoLia
                     {
                         i++;
                         XElement productsData = new XElement("BodyData",
-                            new XAttribute("MenuItemId", Convert.ToInt32(_menuItemId)),
+                            new XAttribute("MenuItemId", _menuItemId),
                             new XAttribute("TransId", _transId),
                             new XAttribute("RNo", i),
                             new XAttribute("ProductId", data.Product.BaseData.Id),

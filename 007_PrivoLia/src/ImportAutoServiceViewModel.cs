@@ -331,7 +331,7 @@ namespace PrivoLia
         {
             XElement serviceheaderXEle = new XElement("ServiceHeader");
             XElement serviceheaderDataXEle = new XElement("ServiceHeaderData",
-                                            new XAttribute("MenuItemId", Convert.ToInt32(_menuItemId)),
+                                            new XAttribute("MenuItemId", _menuItemId),
                                             new XAttribute("TransId", _transId),
                                             new XAttribute("Date", _headerData.InsuranceDueDateAsyyyyMMdd),
                                             new XAttribute("BranchId", 0),
@@ -395,7 +395,7 @@ namespace PrivoLia
                     // filter so the numbers match.
                     bodyData.RNo = index;
                     XElement dataXEle = new XElement("BodyData",
-                                        new XAttribute("MenuItemId", Convert.ToInt32(_menuItemId)),
+                                        new XAttribute("MenuItemId", _menuItemId),
                                         new XAttribute("TransId", _transId),
                                         new XAttribute("RNo", index),
                                         new XAttribute("ProductId", bodyData.Product.Id),
@@ -497,7 +497,7 @@ namespace PrivoLia
                     index++;
                     bodyData.RNo = index;
                     XElement dataXEle = new XElement("SparesIssueTypeInfoData",
-                                        new XAttribute("MenuItemId", Convert.ToInt32(_menuItemId)),
+                                        new XAttribute("MenuItemId", _menuItemId),
                                         new XAttribute("TransId", _transId),
                                         new XAttribute("RNo", index),
                                         new XAttribute("IssueTypeId", bodyData.IssueType.Id),

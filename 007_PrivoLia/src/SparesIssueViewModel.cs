@@ -429,7 +429,7 @@ namespace PrivoLia
         {
             XElement XEle = new XElement("ServiceHeader");
             XElement XElChild = new XElement("ServiceHeaderData",
-                                                   new XAttribute("MenuItemId", Convert.ToInt32(_menuItemId)),
+                                                   new XAttribute("MenuItemId", _menuItemId),
                                                     new XAttribute("TransId", _transId),
                                                     new XAttribute("Date", _headerData.DateAsyyyyMMdd),
                                                     new XAttribute("BranchId", 0),
@@ -484,7 +484,7 @@ namespace PrivoLia
         {
             XElement XEle = new XElement("ServiceHeader");
             XElement XElChild = new XElement("ServiceHeaderData",
-                                                   new XAttribute("MenuItemId", Convert.ToInt32(_menuItemId)),
+                                                   new XAttribute("MenuItemId", _menuItemId),
                                                     new XAttribute("TransId", _transId),
                                                     new XAttribute("Date", _headerData.DateAsyyyyMMdd),
                                                     new XAttribute("BranchId", 0),
@@ -552,7 +552,7 @@ namespace PrivoLia
                     serialNo++;
                     bodyData.RNo = serialNo;
                     XElement XElChild = new XElement("BodyData",
-                                                   new XAttribute("MenuItemId", Convert.ToInt32(_menuItemId)),
+                                                   new XAttribute("MenuItemId", _menuItemId),
                                                     new XAttribute("TransId", _transId),
                                                    new XAttribute("RNo", serialNo),
 
@@ -657,7 +657,7 @@ namespace PrivoLia
                     serialNo++;
                     bodyData.RNo = serialNo;
                     XElement XElChild = new XElement("SparesIssueTypeInfoData",
-                                                   new XAttribute("MenuItemId", Convert.ToInt32(_menuItemId)),
+                                                   new XAttribute("MenuItemId", _menuItemId),
                                                     new XAttribute("TransId", _transId),
                                                    new XAttribute("RNo", serialNo),
 

@@ -325,7 +325,7 @@ namespace GarlaRex
             int status = 0;
             XElement headerXEle = new XElement("Voucher",
                             new XElement("VoucherData",
-                                new XAttribute("MenuItemId", Convert.ToInt32(_menuItemId)),
+                                new XAttribute("MenuItemId", _menuItemId),
                                 new XAttribute("VS", vs),
                                 new XAttribute("VN",vn)
                                 ));

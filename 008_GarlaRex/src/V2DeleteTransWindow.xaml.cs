@@ -363,7 +363,7 @@ namespace GarlaRex
             int status = 0;
             XElement xEleForAllRecNo = new XElement("Voucher",
                                     new XElement("VoucherData",
-                                        new XAttribute("MenuItemId", Convert.ToInt32(_menuItemId)),
+                                        new XAttribute("MenuItemId", _menuItemId),
                                         new XAttribute("VS", vs),
                                         new XAttribute("VN", vn)));
             string result = dch.GetResultFromDataBase(SPName.SP_Trans_Sel_PendingStatus.ToString(),

@@ -240,7 +240,7 @@ namespace TalvaTec.Transactions
                 int typeId = Convert.ToInt32(datatable.Rows[0]["PendingTypeId"]);
                 var msg = new CustomMessageBox(MessageType.Question, "Given voucher Pendings Executed \n you can not delete the transaction.");
                 msg.ShowDialog();
-                return Convert.ToInt32(typeId);
+                return typeId;
             }
             else
             {

@@ -457,7 +457,7 @@ namespace AlneVel
         /// <returns></returns>
         public bool EmailReport(XElement xele)
         {
-            return this._rch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(_menuItemId), dynamicReport, _summaryDataSource, GetColumnXElementList(),FormulaEle, this._fmData.MenuItemName, _summaryData, spOptions);
+            return this._rch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(_menuItemId, dynamicReport, _summaryDataSource, GetColumnXElementList(),FormulaEle, this._fmData.MenuItemName, _summaryData, spOptions);
         }
 
         /// <summary>

@@ -261,7 +261,7 @@ namespace AlneVel
         public bool EmailReport(XElement xele)
         {
             return _rch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(
-                Convert.ToInt32(_menuItemId), dynamicReport, _summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _summaryData, spOptions);
+                _menuItemId, dynamicReport, _summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _summaryData, spOptions);
         }
 
         public bool SaveConfigSettings()

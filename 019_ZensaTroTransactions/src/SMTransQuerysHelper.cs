@@ -304,7 +304,7 @@ namespace ZensaTro.Transactions
                            " b.TransId as TransId " + Environment.NewLine +
                            " from dbo.Voucher a" + Environment.NewLine +
                            " join dbo.FHeader b on a.TransId = b.TransId" + Environment.NewLine +
-                           " Where a.MenuItemId = " + Convert.ToInt32(menuItemId).ToString() + Environment.NewLine +
+                           " Where a.MenuItemId = " + menuItemId.ToString() + Environment.NewLine +
                            " and a.TransId Not IN(Select LinkedId from dbo.FLinkedData)" + Environment.NewLine +
                            " and b.BranchId = " + branchId.ToString() + Environment.NewLine +
                            " and b.Date between '" + configData._headerData.GetDateTimeTValue(SMUnHoldEnum.FromDate.ToString()).ToString("yyyy-MM-dd") +
@@ -324,7 +324,7 @@ namespace ZensaTro.Transactions
                            " b.TransId as TransId " + Environment.NewLine +
                            " from dbo.Voucher a" + Environment.NewLine +
                            " join dbo.FHeader b on a.TransId = b.TransId" + Environment.NewLine +
-                           " Where a.MenuItemId = " + Convert.ToInt32(menuItemId).ToString() + Environment.NewLine +
+                           " Where a.MenuItemId = " + menuItemId.ToString() + Environment.NewLine +
                            " and b.BranchId = " + branchId.ToString() + Environment.NewLine +
                            " and a.TransId Not IN(Select LinkedId from dbo.FLinkedData)" + Environment.NewLine +
                            " and dbo.VoucherSeriesNo(a.TransId) = '" + EscapeSqlValue(configData._headerData.GetStringTValue(SMUnHoldEnum.BillNo.ToString())) + "'" + condition;
@@ -346,7 +346,7 @@ namespace ZensaTro.Transactions
                            " join dbo.FHeader b on a.TransId = b.TransId  " + Environment.NewLine +
                            " where CustomerId IN(" + configData._headerData.GetIntTValue(SMUnHoldEnum.CustomerId.ToString()).ToString() + ")  " + Environment.NewLine +
                            " and b.BranchId =  " + branchId.ToString() + Environment.NewLine +
-                           " and  dbo.GetTransMenuId(a.TransId) = " + Convert.ToInt32(menuItemId).ToString() + Environment.NewLine +
+                           " and  dbo.GetTransMenuId(a.TransId) = " + menuItemId.ToString() + Environment.NewLine +
                            " and a.TransId Not IN(Select LinkedId from dbo.FLinkedData) " + condition;
             return query;
         }
@@ -367,7 +367,7 @@ namespace ZensaTro.Transactions
                            " join dbo.FCustomerMst c on d.CustomerId = c.CustomerId " + Environment.NewLine +
                            " where c.Name like ('" + EscapeSqlValue(configData._headerData.GetStringTValue(SMUnHoldEnum.CustomerName.ToString())) + "') " + Environment.NewLine +
                            " and b.BranchId = " + branchId.ToString() + Environment.NewLine +
-                           " and dbo.GetTransMenuId(a.TransId) = " + Convert.ToInt32(menuItemId).ToString() + Environment.NewLine +
+                           " and dbo.GetTransMenuId(a.TransId) = " + menuItemId.ToString() + Environment.NewLine +
                            " and a.TransId Not IN(Select LinkedId from dbo.FLinkedData) " + condition;
             return query;
 

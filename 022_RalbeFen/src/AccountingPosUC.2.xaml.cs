@@ -75,11 +75,11 @@ namespace RalbeFen
             lblCardAccount.TypeId = 24;
             lblUPIAccount.TypeId = 24;
             lblTaxClass.TypeId = Convert.ToInt32(MstTypeId.TaxClassification);
-            lblLoyalityAccount.TypeId = Convert.ToInt32(1);
+            lblLoyalityAccount.TypeId = 1;
             lblPriceList.TypeId = Convert.ToInt32(MstTypeId.PriceList);
-            lblRoundoffType.TypeId = Convert.ToInt32(10);
-            lblInvoiceMode.TypeId = Convert.ToInt32(35);
-            lblPaymentMode.TypeId = Convert.ToInt32(36);
+            lblRoundoffType.TypeId = 10;
+            lblInvoiceMode.TypeId = 35;
+            lblPaymentMode.TypeId = 36;
             lblDiscStructure.TypeId = Convert.ToInt32(MstTypeId.DiscountStructure);
             lblCurrency.TypeId = Convert.ToInt32(MstTypeId.Currency);
             lblExchangeRateType.TypeId = Convert.ToInt32(MstTypeId.ExchangeType);

@@ -464,7 +464,7 @@ namespace RalbeFen
                 int days = timeSpan.Days;
                 int dateDiffDays = Convert.ToInt32(days);
 
-                DateTime dtChkOut = Convert.ToDateTime(chkInDate).Date;
+                DateTime dtChkOut = chkInDate.Date;
 
                 int ingraceperiodMinutes = GetTimeinMins(_viewModel._headerData.CheckInTime);
                 int outgraceperiodMinutes = GetTimeinMins(_viewModel._headerData.CheckOutTime);

@@ -267,7 +267,7 @@ namespace PrivoLia.HospitalManagementModel
                     BasicInfoMstData.InPatientTransId = Convert.ToInt64(pEle.Attribute("InPatientTransId").Value);
                     BasicInfoMstData.ConsultantDoctor = lh.GetCommonMstData(pEle.Attribute("Doctor").Value);
                     BasicInfoMstData.RefDoctor = pEle.Attribute("RefDoctor").Value;
-                    BasicInfoMstData.AdmittedStatus = Convert.ToString("Admitted");
+                    BasicInfoMstData.AdmittedStatus = "Admitted";
                 }
             }
         }

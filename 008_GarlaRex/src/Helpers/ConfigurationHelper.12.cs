@@ -137,7 +137,7 @@ namespace GarlaRex.Helpers
             {
                 if (File.Exists(exportedFilePath))
                 {
-                    return SendingtheExportedFile(exportedFilePath, Convert.ToInt32(_menuItemId));
+                    return SendingtheExportedFile(exportedFilePath, _menuItemId);
                 }
             }
             return false;
@@ -149,7 +149,7 @@ namespace GarlaRex.Helpers
             {
                 if (File.Exists(exportedFilePath))
                 {
-                    return SendingtheExportedFile(exportedFilePath, Convert.ToInt32(_menuItemId));
+                    return SendingtheExportedFile(exportedFilePath, _menuItemId);
                 }
             }
             return false;

@@ -1903,7 +1903,7 @@ namespace GarlaRex.Helpers
                         break;
 
                     default:
-                        TypeList.Add(Convert.ToInt32(TypeId));
+                        TypeList.Add(TypeId);
                         break;
                 }
 

@@ -1891,7 +1891,7 @@ namespace GarlaRex.Helpers
                 // passes. Rows whose property cannot be converted to decimal raise an exception.
                 if (resVal)
                 {
-                    filteredList = reportDataXeleList.Where(x => Convert.ToDecimal(x.GetType().GetProperty(bindingMember).GetValue(x, null)) > Convert.ToDecimal(values)).ToList();
+                    filteredList = reportDataXeleList.Where(x => Convert.ToDecimal(x.GetType().GetProperty(bindingMember).GetValue(x, null)) > values).ToList();
                 }
             }
             else if (criteria.Equals("Smallerthan"))
@@ -1901,7 +1901,7 @@ namespace GarlaRex.Helpers
 
                 if (resVal)
                 {
-                    filteredList = reportDataXeleList.Where(x => Convert.ToDecimal(x.GetType().GetProperty(bindingMember).GetValue(x, null)) < Convert.ToDecimal(values)).ToList();
+                    filteredList = reportDataXeleList.Where(x => Convert.ToDecimal(x.GetType().GetProperty(bindingMember).GetValue(x, null)) < values).ToList();
                 }
             }
             else if (criteria.Equals("Equalsto"))
@@ -1913,7 +1913,7 @@ namespace GarlaRex.Helpers
                 // other value compares as lower-cased text.
                 if (resVal)
                 {
-                    filteredList = reportDataXeleList.Where(x => Convert.ToDecimal(x.GetType().GetProperty(bindingMember).GetValue(x, null)).Equals(Convert.ToDecimal(values))).ToList();
+                    filteredList = reportDataXeleList.Where(x => Convert.ToDecimal(x.GetType().GetProperty(bindingMember).GetValue(x, null)).Equals(values)).ToList();
                 }
                 else
                 {
@@ -1927,7 +1927,7 @@ namespace GarlaRex.Helpers
 
                 if (resVal)
                 {
-                    filteredList = reportDataXeleList.Where(x => !Convert.ToDecimal(x.GetType().GetProperty(bindingMember).GetValue(x, null)).Equals(Convert.ToDecimal(values))).ToList();
+                    filteredList = reportDataXeleList.Where(x => !Convert.ToDecimal(x.GetType().GetProperty(bindingMember).GetValue(x, null)).Equals(values)).ToList();
                 }
                 else
                 {

@@ -286,10 +286,10 @@ namespace GarlaRex.UserReports
                 {
                     link.PaperKind = PaperKind.A4;
                     System.Drawing.Printing.Margins c = new System.Drawing.Printing.Margins();
-                    c.Left = Convert.ToInt32(20);
-                    c.Right = Convert.ToInt32(20);
-                    c.Top = Convert.ToInt32(20);
-                    c.Bottom = Convert.ToInt32(20);
+                    c.Left = 20;
+                    c.Right = 20;
+                    c.Top = 20;
+                    c.Bottom = 20;
                     link.Margins = c;
                     link.ReportHeaderTemplate = headerDataTemplate;
                     link.ReportHeaderData = headerDataObj;

@@ -934,7 +934,7 @@ namespace ZendaVan.FusilDesigner
                                 maxRefRNo = GetMaxBarcodeRefRNo(bfd, commonCommonMstData, maxRefRNo, rowData);
                                 // A barcode text that already exists in the master is not inserted
                                 // again. Its batch number is still consumed.
-                                int barCodeExits = _fqh.BarcodeExists(Convert.ToString(barcodeSeriesBarcodeData + batchNumber.ToString()));
+                                int barCodeExits = _fqh.BarcodeExists(barcodeSeriesBarcodeData + batchNumber.ToString());
                                 if (barCodeExits == 0)
                                 {
                                     string generatedBarcodeData = barcodeSeriesBarcodeData + batchNumber.ToString();

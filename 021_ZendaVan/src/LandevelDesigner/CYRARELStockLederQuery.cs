@@ -818,7 +818,7 @@ namespace ZendaVan.LandevelDesigner
                                 // A name that already exists is skipped without inserts. The
                                 // number is still advanced and the entry added to the list, so the
                                 // loop moves past it.
-                                var result = _fqh.BarcodeExists(Convert.ToString(bs + bn.ToString()));
+                                var result = _fqh.BarcodeExists(bs + bn.ToString());
                                 if (result == 0)
                                 {
                                     var bno = bs + bn.ToString();

@@ -119,7 +119,7 @@ namespace ZendaVan.LandevelDesigner
                 CustomMessageBox msgBox = new CustomMessageBox(MessageType.Warning, "Given voucher Pendings Executed \n you can not delete the transaction.");
                 msgBox.ShowDialog();
 
-                return Convert.ToInt32(PendingTypeId);
+                return PendingTypeId;
             }
 
             return 0;

@@ -903,7 +903,7 @@ namespace ZendaVan.LandevelDesigner
                                 // A value already in the master is not inserted again. The series
                                 // number still advances below, so the next attempt tries the
                                 // following number.
-                                int isBarcodeExists = _fqh.BarcodeExists(Convert.ToString(BarcodeData + maxBN.ToString()));
+                                int isBarcodeExists = _fqh.BarcodeExists(BarcodeData + maxBN.ToString());
                                 if (isBarcodeExists == 0)
                                 {
                                     string barcodeMstValue = BarcodeData + maxBN.ToString();

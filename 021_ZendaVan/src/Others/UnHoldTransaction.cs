@@ -141,7 +141,7 @@ namespace ZendaVan.Others
                     " join dbo.FHeader b on a.TransId = b.TransId  " + Environment.NewLine +
                     " where CustomerId IN(" + customerId + ")  " + Environment.NewLine +
                     " and b.BranchId =  " + _branchId + Environment.NewLine +
-                    " and  dbo.GetTransMenuId(a.TransId) = " + Convert.ToInt32(_menuItemId) + Environment.NewLine +
+                    " and  dbo.GetTransMenuId(a.TransId) = " + _menuItemId + Environment.NewLine +
                     " and a.TransId Not IN(Select LinkedId from dbo.FLinkedData) " +
                     additionalQuery;
                 DataTable dt = new GetDataBaseResultHelper().GetDataTableByQuery(query);
@@ -170,7 +170,7 @@ namespace ZendaVan.Others
                 " join dbo.FCustomerMst c on d.CustomerId = c.CustomerId " + Environment.NewLine +
                 " where c.Name like ('" + _configData._headerData.GetStringTValue(UnHoldEnum.CustomerName.ToString()).Replace("'", "''") + "') " + Environment.NewLine +
                 " and b.BranchId = " + _branchId + Environment.NewLine +
-                " and dbo.GetTransMenuId(a.TransId) = " + Convert.ToInt32(_menuItemId) + Environment.NewLine +
+                " and dbo.GetTransMenuId(a.TransId) = " + _menuItemId + Environment.NewLine +
                 " and a.TransId Not IN(Select LinkedId from dbo.FLinkedData) " +
                 additionalQuery;
 
@@ -209,7 +209,7 @@ namespace ZendaVan.Others
                 " b.TransId as TransId " + Environment.NewLine +
                 " from dbo.Voucher a" + Environment.NewLine +
                 " join dbo.FHeader b on a.TransId = b.TransId" + Environment.NewLine +
-                " Where a.MenuItemId = " + Convert.ToInt32(_menuItemId) + Environment.NewLine +
+                " Where a.MenuItemId = " + _menuItemId + Environment.NewLine +
                 " and b.BranchId = " + _branchId + Environment.NewLine +
                 " and a.TransId Not IN(Select LinkedId from dbo.FLinkedData)" + Environment.NewLine +
                 " and dbo.VoucherSeriesNo(a.TransId) = '" + (billNo == null ? null : billNo.Replace("'", "''")) + "'" +
@@ -253,7 +253,7 @@ namespace ZendaVan.Others
                 " b.TransId as TransId " + Environment.NewLine +
                 " from dbo.Voucher a" + Environment.NewLine +
                 " join dbo.FHeader b on a.TransId = b.TransId" + Environment.NewLine +
-                " Where a.MenuItemId = " + Convert.ToInt32(_menuItemId) + Environment.NewLine +
+                " Where a.MenuItemId = " + _menuItemId + Environment.NewLine +
                 " and a.TransId Not IN(Select LinkedId from dbo.FLinkedData)" + Environment.NewLine +
                 " and b.BranchId = " + _branchId + Environment.NewLine +
                 " and b.Date between '" + _configData._headerData.GetDateTimeTValue(UnHoldEnum.FromDate.ToString()).ToString("yyyy-MM-dd") + "' and '" + _configData._headerData.GetDateTimeTValue(UnHoldEnum.ToDate.ToString()).ToString("yyyy-MM-dd") + "'" +
