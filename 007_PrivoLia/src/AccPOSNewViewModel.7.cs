@@ -507,7 +507,7 @@ namespace PrivoLia
                 {
                     // Only BILLS and CUSTOMERADVANCE pending types count. If several rows match,
                     // the last one sets FooterPendingId.
-                    if (Convert.ToInt32(PendingType.BILLS).Equals(Convert.ToInt32(Convert.ToInt32(pendingXEle.Attribute("PendingTypeId").Value))) || Convert.ToInt32(PendingType.CUSTOMERADVANCE).Equals(Convert.ToInt32(Convert.ToInt32(pendingXEle.Attribute("PendingTypeId").Value))))
+                    if (Convert.ToInt32(PendingType.BILLS).Equals(Convert.ToInt32(pendingXEle.Attribute("PendingTypeId").Value)) || Convert.ToInt32(PendingType.CUSTOMERADVANCE).Equals(Convert.ToInt32(pendingXEle.Attribute("PendingTypeId").Value)))
                     {
                         _summaryData.FooterPendingId = Convert.ToInt64(pendingXEle.Attribute("PendingId").Value);
                     }

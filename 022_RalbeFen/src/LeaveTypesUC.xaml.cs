@@ -38,7 +38,7 @@ namespace RalbeFen
         public LeaveTypesUC()
         {
             InitializeComponent();
-            masterTypeId = Convert.ToInt32(Convert.ToInt32(MstTypeId.LeaveTypesForPayroll));
+            masterTypeId = Convert.ToInt32(MstTypeId.LeaveTypesForPayroll);
             this._viewModel = new LeaveTypesMstViewModel();
             this.mstTreeViewItemList = new List<PayRollYearMstTreeViewItem>();
             ch = new ConfigurationHelper();

@@ -94,7 +94,7 @@ namespace RalbeFen
                         if (bodyList[0].Attribute("RouteId") != null)
                             sisData.SizeSet = lh.GetCommonMstData(bodyList[0].Attribute("RouteId").Value);
                         /*Getting Pending Balance Qty*/
-                        List<long> lstSizes = bodyList.Where(x => (XAttribute)x.Attribute("SizeId") != null).Select(x => (long)Convert.ToInt64(x.Attribute("SizeId").Value)).Distinct().ToList();
+                        List<long> lstSizes = bodyList.Where(x => (XAttribute)x.Attribute("SizeId") != null).Select(x => Convert.ToInt64(x.Attribute("SizeId").Value)).Distinct().ToList();
                         if (lstSizes != null && lstSizes.Count > 0)
                         {
                             sisData.PendingQty = decimal.Zero;    

@@ -626,7 +626,7 @@ namespace GarlaRex.ControlFactory
                         headerData.IsHidden = Convert.ToBoolean(Convert.ToInt32(dxee.Attribute("IsHidden").Value));
                         headerData.IsReadOnly = Convert.ToBoolean(Convert.ToInt32(dxee.Attribute("IsReadOnly").Value));
                         headerData.IsRequired = Convert.ToBoolean(Convert.ToInt32(dxee.Attribute("IsRequired").Value));
-                        headerData.RNoPosition = Convert.ToInt32(Convert.ToInt32(dxee.Attribute("RNoPosition").Value));
+                        headerData.RNoPosition = Convert.ToInt32(dxee.Attribute("RNoPosition").Value);
                         // ConfigTypeId and IsLable are optional attributes. When they are absent,
                         // the properties keep the defaults of a new row.
                         if (dxee.Attribute("ConfigTypeId") != null)

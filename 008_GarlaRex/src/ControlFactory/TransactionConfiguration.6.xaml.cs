@@ -294,7 +294,7 @@ namespace GarlaRex.ControlFactory
                         // set by the constructor.
                         if (dxee.Attribute("CheckWithDB") != null)
                             headerData.CheckWithDB = Convert.ToBoolean(Convert.ToInt32(dxee.Attribute("CheckWithDB").Value));
-                        headerData.RNoPosition = Convert.ToInt32(Convert.ToInt32(dxee.Attribute("RNoPosition").Value));
+                        headerData.RNoPosition = Convert.ToInt32(dxee.Attribute("RNoPosition").Value);
 
                         if (dxee.Attribute("IsLable") != null)
                             headerData.IsLable = Convert.ToBoolean(Convert.ToInt32(dxee.Attribute("IsLable").Value));

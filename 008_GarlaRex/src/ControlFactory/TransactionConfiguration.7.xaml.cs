@@ -50,7 +50,7 @@ namespace GarlaRex.ControlFactory
                         bodyData.IsHidden = Convert.ToBoolean(Convert.ToInt32(ele.Attribute(LandevelEnums.ColumnAttri.IsHidden.ToString()).Value));
                         bodyData.IsReadOnly = Convert.ToBoolean(Convert.ToInt32(ele.Attribute(LandevelEnums.ColumnAttri.IsReadOnly.ToString()).Value));
                         bodyData.IsRequired = Convert.ToBoolean(Convert.ToInt32(ele.Attribute(LandevelEnums.ColumnAttri.IsRequired.ToString()).Value));
-                        bodyData.RNoPosition = Convert.ToInt32(Convert.ToInt32(ele.Attribute(LandevelEnums.ColumnAttri.RNoPosition.ToString()).Value));
+                        bodyData.RNoPosition = Convert.ToInt32(ele.Attribute(LandevelEnums.ColumnAttri.RNoPosition.ToString()).Value);
                         // ConfigTypeId is optional in the stored XML; when it is absent the row
                         // keeps its default ConfigTypeId.
                         if (ele.Attribute("ConfigTypeId") != null)

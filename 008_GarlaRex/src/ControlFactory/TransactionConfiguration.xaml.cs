@@ -413,7 +413,7 @@ namespace GarlaRex.ControlFactory
                         headerData.IsRequired = Convert.ToBoolean(Convert.ToInt32(xee.Attribute("IsRequired").Value));
                         // RNoPosition is required in saved header rows, because the merge sorts by
                         // it.
-                        headerData.RNoPosition = Convert.ToInt32(Convert.ToInt32(xee.Attribute("RNoPosition").Value));
+                        headerData.RNoPosition = Convert.ToInt32(xee.Attribute("RNoPosition").Value);
                         // ConfigTypeId is optional in saved rows. When it is absent, the property
                         // keeps its default value.
                         if (xee.Attribute("ConfigTypeId") != null)
@@ -465,7 +465,7 @@ namespace GarlaRex.ControlFactory
                         bodyData.IsRequired = Convert.ToBoolean(Convert.ToInt32(xee.Attribute("IsRequired").Value));
                         // RNoPosition is required in saved body rows, because the merge sorts by
                         // it.
-                        bodyData.RNoPosition = Convert.ToInt32(Convert.ToInt32(xee.Attribute("RNoPosition").Value));
+                        bodyData.RNoPosition = Convert.ToInt32(xee.Attribute("RNoPosition").Value);
                         if (xee.Attribute("ConfigTypeId") != null)
                         {
                             bodyData.ConfigTypeId = Convert.ToInt32(xee.Attribute("ConfigTypeId").Value);

@@ -637,7 +637,7 @@ end ";
                             if (optionColEle[0].Attribute("Width") != null)
                                 repOptColData.Width = Convert.ToDouble(optionColEle[0].Attribute("Width").Value);
                             if (optionColEle[0].Attribute("IsHidden") != null)
-                                repOptColData.IsHidden = Convert.ToInt32(Convert.ToInt32(optionColEle[0].Attribute("IsHidden").Value));
+                                repOptColData.IsHidden = Convert.ToInt32(optionColEle[0].Attribute("IsHidden").Value);
                             colsDataArr.Add(repOptColData);
                         }
                         else

@@ -104,7 +104,7 @@ namespace ZendaVan.BriroRen
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     PrivoLia.MstType data = new PrivoLia.MstType();
-                    data.Id = Convert.ToInt32(Convert.ToInt32(dt.Rows[i]["MstTypeGroupId"]));
+                    data.Id = Convert.ToInt32(dt.Rows[i]["MstTypeGroupId"]);
                     data.Name = dt.Rows[i]["MstTypeGroupName"].ToString();
                     list.Add(data);                    
                 }

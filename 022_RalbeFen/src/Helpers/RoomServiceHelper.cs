@@ -34,7 +34,7 @@ namespace RalbeFen.Helpers
             List<HotelRoomTypesMstData> roomTypeLst = new List<HotelRoomTypesMstData>();
             XElement srcXEle = new XElement("Mst",
                                     new XElement("MstData",
-                                    new XAttribute("TypeId", Convert.ToInt32(Convert.ToInt32(MstTypeId.Room_Type)))
+                                    new XAttribute("TypeId", Convert.ToInt32(MstTypeId.Room_Type))
                                  ));
             // The room-type master rows, together with their nested rates and taxes, come back
             // from FETCHMST with the GETMSTDATA transaction.
@@ -142,7 +142,7 @@ namespace RalbeFen.Helpers
             List<CommonMstData> roomLst = new List<CommonMstData>();
             XElement srcXEle = new XElement("Mst",
                                     new XElement("MstData",
-                                    new XAttribute("TypeId", Convert.ToInt32(Convert.ToInt32(MstTypeId.Room_Items)))
+                                    new XAttribute("TypeId", Convert.ToInt32(MstTypeId.Room_Items))
                                  ));
             // GetFilteredRooms sends this same request to fetch the full room set. Both methods
             // depend on GETALLCHECKINVOUCHER returning master rows that include MstId, Inactive
@@ -185,7 +185,7 @@ namespace RalbeFen.Helpers
             List<string> voucherList = new List<string>();
             XElement srcXEle = new XElement("Mst",
                                     new XElement("MstData",
-                                    new XAttribute("MenuItemId", Convert.ToInt32(Convert.ToInt32(MenuItemId.RoomCheckin)))
+                                    new XAttribute("MenuItemId", Convert.ToInt32(MenuItemId.RoomCheckin))
                                  ));
             var result = dch.GetResultFromDataBase(SPName.FETCHVOUCHER.ToString(), srcXEle, TransType.GETCHECKINVOUCHERNOS.ToString());
             if (!string.IsNullOrEmpty(result))
@@ -213,8 +213,8 @@ namespace RalbeFen.Helpers
             List<string> voucherList = new List<string>();
             XElement srcXEle = new XElement("Room",
                                     new XElement("RoomData",
-                                    new XAttribute("MenuItemId", Convert.ToInt32(Convert.ToInt32(MenuItemId.Pending_ReceivableBills))),
-                                    new XAttribute("PendingTypeId", Convert.ToInt32(Convert.ToInt32(PendingType.Checkin))))
+                                    new XAttribute("MenuItemId", Convert.ToInt32(MenuItemId.Pending_ReceivableBills)),
+                                    new XAttribute("PendingTypeId", Convert.ToInt32(PendingType.Checkin)))
                                  );
             // The request root here is Room/RoomData, not Mst/MstData, and it carries both the
             // menu item and the pending type, so the stored procedure reads a different element
@@ -244,7 +244,7 @@ namespace RalbeFen.Helpers
             List<CommonMstData> dataLst = new List<CommonMstData>();
             XElement srcXEle = new XElement("Mst",
                                     new XElement("MstData",
-                                    new XAttribute("TypeId", Convert.ToInt32(Convert.ToInt32(MstTypeId.Room_Items)))
+                                    new XAttribute("TypeId", Convert.ToInt32(MstTypeId.Room_Items))
                                  ));
             var result = dch.GetResultFromDataBase(SPName.FETCHVOUCHER.ToString(), srcXEle, TransType.GETALLCHECKINVOUCHER.ToString());
             if (!string.IsNullOrEmpty(result))

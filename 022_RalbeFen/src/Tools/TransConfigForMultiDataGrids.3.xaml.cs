@@ -161,7 +161,7 @@ namespace RalbeFen.Tools
                         headerData.IsHidden = Convert.ToBoolean(Convert.ToInt32(dxee.Attribute("IsHidden").Value));
                         headerData.IsReadOnly = Convert.ToBoolean(Convert.ToInt32(dxee.Attribute("IsReadOnly").Value));
                         headerData.IsRequired = Convert.ToBoolean(Convert.ToInt32(dxee.Attribute("IsRequired").Value));
-                        headerData.RNoPosition = Convert.ToInt32(Convert.ToInt32(dxee.Attribute("RNoPosition").Value));
+                        headerData.RNoPosition = Convert.ToInt32(dxee.Attribute("RNoPosition").Value);
                         // ConfigTypeId and IsLable are optional and keep the object's defaults
                         // when absent.
                         if (dxee.Attribute("ConfigTypeId") != null)

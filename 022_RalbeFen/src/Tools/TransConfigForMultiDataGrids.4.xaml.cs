@@ -293,7 +293,7 @@ namespace RalbeFen.Tools
                                 headerData.IsLable = Convert.ToBoolean(Convert.ToInt32(dxee.Attribute("IsLable").Value));
                             if (dxee.Attribute("CheckWithDB") != null)
                                 headerData.CheckWithDB = Convert.ToBoolean(Convert.ToInt32(dxee.Attribute("CheckWithDB").Value));
-                            headerData.RNoPosition = Convert.ToInt32(Convert.ToInt32(dxee.Attribute("RNoPosition").Value));
+                            headerData.RNoPosition = Convert.ToInt32(dxee.Attribute("RNoPosition").Value);
                             // Labels are matched by their text against the saved column name. The
                             // first match's position replaces the saved one. Its config type
                             // replaces the saved one only when the layout has a ConfigTypeId
@@ -466,7 +466,7 @@ namespace RalbeFen.Tools
                         bodyData.IsHidden = Convert.ToBoolean(Convert.ToInt32(dxee.Attribute("IsHidden").Value));
                         bodyData.IsReadOnly = Convert.ToBoolean(Convert.ToInt32(dxee.Attribute("IsReadOnly").Value));
                         bodyData.IsRequired = Convert.ToBoolean(Convert.ToInt32(dxee.Attribute("IsRequired").Value));
-                        bodyData.RNoPosition = Convert.ToInt32(Convert.ToInt32(dxee.Attribute("RNoPosition").Value));
+                        bodyData.RNoPosition = Convert.ToInt32(dxee.Attribute("RNoPosition").Value);
 
                         if (dxee.Attribute("ConfigTypeId") != null)
                         {

@@ -68,7 +68,7 @@ namespace RalbeFen.Tools
                         bodyData.IsHidden = Convert.ToBoolean(Convert.ToInt32(element.Attribute("IsHidden").Value));
                         bodyData.IsReadOnly = Convert.ToBoolean(Convert.ToInt32(element.Attribute("IsReadOnly").Value));
                         bodyData.IsRequired = Convert.ToBoolean(Convert.ToInt32(element.Attribute("IsRequired").Value));
-                        bodyData.RNoPosition = Convert.ToInt32(Convert.ToInt32(element.Attribute("RNoPosition").Value));
+                        bodyData.RNoPosition = Convert.ToInt32(element.Attribute("RNoPosition").Value);
                         // ConfigTypeId is optional in saved XML. When it is absent, the row keeps
                         // the default value from TransactionConfigurationBodyData.
                         if (element.Attribute("ConfigTypeId") != null)
@@ -155,7 +155,7 @@ namespace RalbeFen.Tools
                         bodyData.IsHidden = Convert.ToBoolean(Convert.ToInt32(element.Attribute("IsHidden").Value));
                         bodyData.IsReadOnly = Convert.ToBoolean(Convert.ToInt32(element.Attribute("IsReadOnly").Value));
                         bodyData.IsRequired = Convert.ToBoolean(Convert.ToInt32(element.Attribute("IsRequired").Value));
-                        bodyData.RNoPosition = Convert.ToInt32(Convert.ToInt32(element.Attribute("RNoPosition").Value));
+                        bodyData.RNoPosition = Convert.ToInt32(element.Attribute("RNoPosition").Value);
                         if (element.Attribute("ConfigTypeId") != null)
                         {
                             bodyData.ConfigTypeId = Convert.ToInt32(element.Attribute("ConfigTypeId").Value);
@@ -227,7 +227,7 @@ namespace RalbeFen.Tools
                         bodyData.IsHidden = Convert.ToBoolean(Convert.ToInt32(element.Attribute("IsHidden").Value));
                         bodyData.IsReadOnly = Convert.ToBoolean(Convert.ToInt32(element.Attribute("IsReadOnly").Value));
                         bodyData.IsRequired = Convert.ToBoolean(Convert.ToInt32(element.Attribute("IsRequired").Value));
-                        bodyData.RNoPosition = Convert.ToInt32(Convert.ToInt32(element.Attribute("RNoPosition").Value));
+                        bodyData.RNoPosition = Convert.ToInt32(element.Attribute("RNoPosition").Value);
                         if (element.Attribute("ConfigTypeId") != null)
                         {
                             bodyData.ConfigTypeId = Convert.ToInt32(element.Attribute("ConfigTypeId").Value);

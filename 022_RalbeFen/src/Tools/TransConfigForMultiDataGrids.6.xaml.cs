@@ -66,7 +66,7 @@ namespace RalbeFen.Tools
                         bodyData.IsHidden = Convert.ToBoolean(Convert.ToInt32(BodyDataEle.Attribute("IsHidden").Value));
                         bodyData.IsReadOnly = Convert.ToBoolean(Convert.ToInt32(BodyDataEle.Attribute("IsReadOnly").Value));
                         bodyData.IsRequired = Convert.ToBoolean(Convert.ToInt32(BodyDataEle.Attribute("IsRequired").Value));
-                        bodyData.RNoPosition = Convert.ToInt32(Convert.ToInt32(BodyDataEle.Attribute("RNoPosition").Value));
+                        bodyData.RNoPosition = Convert.ToInt32(BodyDataEle.Attribute("RNoPosition").Value);
                         // When ConfigTypeId is absent, the row keeps the default value of the data
                         // class.
                         if (BodyDataEle.Attribute("ConfigTypeId") != null)
@@ -201,7 +201,7 @@ namespace RalbeFen.Tools
                         bodyData.IsHidden = Convert.ToBoolean(Convert.ToInt32(BodyDataEle.Attribute("IsHidden").Value));
                         bodyData.IsReadOnly = Convert.ToBoolean(Convert.ToInt32(BodyDataEle.Attribute("IsReadOnly").Value));
                         bodyData.IsRequired = Convert.ToBoolean(Convert.ToInt32(BodyDataEle.Attribute("IsRequired").Value));
-                        bodyData.RNoPosition = Convert.ToInt32(Convert.ToInt32(BodyDataEle.Attribute("RNoPosition").Value));
+                        bodyData.RNoPosition = Convert.ToInt32(BodyDataEle.Attribute("RNoPosition").Value);
                         // When ConfigTypeId is absent, the row keeps the default value of the data
                         // class.
                         if (BodyDataEle.Attribute("ConfigTypeId") != null)

@@ -180,7 +180,7 @@ namespace ZendaVan.BriroRen.Tool
                 for (Int32 r = 0; r < dt.Rows.Count; r++)
                 {
                     MstType m = new MstType();
-                    m.Id = (Int64)Convert.ToInt32(Convert.ToInt32(dt.Rows[r]["MstTypeGroupId"]));
+                    m.Id = (Int64)Convert.ToInt32(dt.Rows[r]["MstTypeGroupId"]);
                     m.Name = dt.Rows[r]["MstTypeGroupName"].ToString();
 
                     mstGroupList.Add(m);
