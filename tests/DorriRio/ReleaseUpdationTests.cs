@@ -38,7 +38,7 @@ namespace Tests.DorriRio
             try
             {
                 // as DorriRio's build puts it beside DorriRio.exe
-                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "003_FUSIL", "bin", "Debug", "net48", "LandevelDataInsert.sql"), path, true);
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "FUSIL", "bin", "Debug", "net48", "LandevelDataInsert.sql"), path, true);
 
                 Assert.True(new ReleaseUpdationHelper().VerifyRelNoInBothDataBaseAndInsertFile());
             }
