@@ -1,4 +1,4 @@
-// Stand-in for TaxProEWB (the e-way bill API client that 011_FensaLia calls), which no registry
+// Stand-in for TaxProEWB (the e-way bill API client that FensaLia calls), which no registry
 // serves: a small working replacement written from 011's calls. It signs in to the e-way bill
 // endpoint whose address comes from the session's settings (RSA-encrypted password and AES key),
 // then sends the generation request encrypted with the session key and decrypts the reply. The

@@ -1,4 +1,4 @@
-// Stand-in for TaxProEWB: the e-way bill payloads, with the members that 011_FensaLia uses.
+// Stand-in for TaxProEWB: the e-way bill payloads, with the members that FensaLia uses.
 using System.Collections.Generic;
 
 namespace TaxProEWB.API
