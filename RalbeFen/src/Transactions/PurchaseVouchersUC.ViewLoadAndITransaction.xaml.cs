@@ -71,7 +71,7 @@ namespace RalbeFen.Transactions
         /// </summary>
         public void InitializeComponent()
         {
-            FrameworkElement view = (FrameworkElement)Application.LoadComponent(new Uri("/FUSIL;component/022_ralbefen/transactions/purchasevouchersuc.xaml", UriKind.Relative));
+            FrameworkElement view = (FrameworkElement)Application.LoadComponent(new Uri("/FUSIL;component/ralbefen/transactions/purchasevouchersuc.xaml", UriKind.Relative));
             NameScope.SetNameScope(this, NameScope.GetNameScope(view));
             Content = view;
             BindNamedElements();

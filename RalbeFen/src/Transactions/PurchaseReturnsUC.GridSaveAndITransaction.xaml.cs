@@ -64,7 +64,7 @@ namespace RalbeFen.Transactions
         /// </summary>
         public void InitializeComponent()
         {
-            FrameworkElement view = (FrameworkElement)System.Windows.Application.LoadComponent(new Uri("/FUSIL;component/022_ralbefen/transactions/purchasereturnsuc.xaml", UriKind.Relative));
+            FrameworkElement view = (FrameworkElement)System.Windows.Application.LoadComponent(new Uri("/FUSIL;component/ralbefen/transactions/purchasereturnsuc.xaml", UriKind.Relative));
             NameScope.SetNameScope(this, NameScope.GetNameScope(view));
             Content = view;
         }
