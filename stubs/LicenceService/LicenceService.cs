@@ -1,5 +1,5 @@
 // Stand-in for the maker's central licence web service (IWebServices of the set-up program,
-// 025_DorriRio), which can't be had. It answers on this machine, at the address that DorriRio's
+// DorriRio), which can't be had. It answers on this machine, at the address that DorriRio's
 // config names, and refuses every request: it gives no licence key, no address and no report,
 // and answers each procedure with a refusal, which the set-up's screens take as "not done".
 using System;
