@@ -79,7 +79,7 @@ namespace PrivoLia
         public const string WarehouseId = "WarehouseId";
         public const string Waybill = "Waybill";
 
-        // The names the medicine return's body and header fill reads (HSPMedicinesNewReturnsUC.2).
+        // The names the medicine return's body and header fill reads (HSPMedicinesNewReturnsUC.InvoiceAndCopyFill).
         public const string AddlDisc = "AddlDisc";
         public const string AddlDiscRate = "AddlDiscRate";
         public const string BED = "BED";

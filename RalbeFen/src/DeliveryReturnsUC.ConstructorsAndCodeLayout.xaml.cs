@@ -28,7 +28,7 @@ namespace RalbeFen
     /// <summary>
     /// The delivery returns screen's fields, constructors, loading, save and transaction commands
     /// that no piece holds, as the deliveries screen does them (the same view model), and the
-    /// arrangement of the controls DeliveryReturnsUC.2.cs creates: each header, serial-number and
+    /// arrangement of the controls DeliveryReturnsUC.LayoutControlsAndEvents.cs creates: each header, serial-number and
     /// summary field in its panel, the body and footer columns bound to the row and summary
     /// members of the same name. A new voucher is saved as the import saves each of its vouchers
     /// (spXMLVoucherSaveRawVersion), with the header of the screen.
@@ -359,7 +359,7 @@ namespace RalbeFen
 
         #region Layout
 
-        /// <summary>Places the controls DeliveryReturnsUC.2.cs creates: voucher line, header, serial number, summary, body and footer.</summary>
+        /// <summary>Places the controls DeliveryReturnsUC.LayoutControlsAndEvents.cs creates: voucher line, header, serial number, summary, body and footer.</summary>
         public void InitializeComponent()
         {
             mainGridPanel.RowDefinitions.Add(hrd);

@@ -24,10 +24,10 @@ namespace RalbeFen
 {
     /// <summary>
     /// The employee master's fields, its layout and the tree, image, search and import steps the
-    /// other pieces call. The view has a connector of its named elements (EmployeesUCNew.6) but
+    /// other pieces call. The view has a connector of its named elements (EmployeesUCNew.ConstructorAndConnector) but
     /// no XAML: InitializeComponent builds each element in code, in the
     /// connector's order, and hands it to that connector, which sets the field and wires its
-    /// events (as EmployeesUC.7 builds the employee screen's layout in code).
+    /// events (as EmployeesUC.CodeBuiltLayout builds the employee screen's layout in code).
     /// </summary>
     public partial class EmployeesUCNew : UserControl, IMaster
     {

@@ -24,7 +24,7 @@ namespace RalbeFen
     /// Fields, constructors and the transaction members of the in-patient final bill that the
     /// other pieces use and none holds, written from their callers and the sibling hospital and
     /// hotel screens (operation bookings, room check-out, KOT bill). The view is built in code by
-    /// HSPFinalBillUC.3; the patient panel goes in the header's first row.
+    /// HSPFinalBillUC.CodeBuiltLayout; the patient panel goes in the header's first row.
     /// </summary>
     public partial class HSPFinalBillUC
     {

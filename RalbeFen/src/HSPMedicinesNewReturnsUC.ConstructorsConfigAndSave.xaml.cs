@@ -31,7 +31,7 @@ namespace RalbeFen
 {
     /// <summary>
     /// The hospital medicine return's fields, constructor, bindings and the transaction members
-    /// that its other pieces call and none holds, done as the sales return (SalesReturnsUC.6) does
+    /// that its other pieces call and none holds, done as the sales return (SalesReturnsUC.SavePrintAndEInvoice) does
     /// them on the view model of the same sections: a return saves through atSRetSave, an edit
     /// updates through spXMLVoucherUpdateRawVersion. The patient panel (HSPPatientsCommonWindowUC)
     /// stands above the header, as on the final bill.

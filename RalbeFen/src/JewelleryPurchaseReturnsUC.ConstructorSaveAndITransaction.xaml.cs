@@ -33,7 +33,7 @@ namespace RalbeFen
 {
     /// <summary>
     /// The jewellery purchase return's fields, constructor and the members its other pieces call:
-    /// the view is built in code (JewelleryPurchaseReturnsUC.6), the data lives in
+    /// the view is built in code (JewelleryPurchaseReturnsUC.CodeBuiltLayout), the data lives in
     /// JewelleryOpeningStockViewModel, and a voucher is saved through InsertIntoPurchaseReturns as
     /// the purchase return screen (PurchaseReturnsUC) saves it.
     /// </summary>

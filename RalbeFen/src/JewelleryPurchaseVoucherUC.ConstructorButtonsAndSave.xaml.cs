@@ -29,7 +29,7 @@ namespace RalbeFen
 {
     /// <summary>
     /// The jewellery purchase voucher's fields, its view built in code from the controls that
-    /// JewelleryPurchaseVoucherUC.4 declares (in the layout of the jewellery purchase return's
+    /// JewelleryPurchaseVoucherUC.LayoutControlsAndEvents declares (in the layout of the jewellery purchase return's
     /// view), its construction and the members its other pieces call and no piece holds, done as
     /// the jewellery purchase return and the purchase voucher do them. The data lives in
     /// JewelleryOpeningStockViewModel.

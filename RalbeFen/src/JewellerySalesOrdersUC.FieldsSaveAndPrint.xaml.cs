@@ -29,7 +29,7 @@ namespace RalbeFen
 {
     /// <summary>
     /// The jewellery sales order's fields (the controls its code-built view, InitializeLayout in
-    /// JewellerySalesOrdersUC.2, creates), its constructor and the members its other pieces call
+    /// JewellerySalesOrdersUC.CodeBuiltLayout, creates), its constructor and the members its other pieces call
     /// and no piece holds. The data lives in JewellerySalesInvoicesViewModel.
     /// </summary>
     public partial class JewellerySalesOrdersUC

@@ -28,7 +28,7 @@ using DevExpress.Xpf.Core;
 namespace RalbeFen
 {
     /// <summary>
-    /// Interaction logic for JobCardInvoiceWithDetailedReportUC.xaml
+    /// Interaction logic for JobCardInvoiceWithGSTDetailedReportUC.xaml
     /// </summary>
     public partial class JobCardInvoiceWithGSTDetailedReportUC : UserControl, IReport 
     {

@@ -26,8 +26,8 @@ namespace RalbeFen
     /// The production material receipt (PFWR) screen's fields, constructor, view and the members no
     /// other piece holds. Its pieces are the production purchase voucher's (PurchaseVoucherPFWRUC)
     /// over again under another menu entry and other procedures: the same 375 controls
-    /// (MaterialReceiptsPFWRUC.2, which nothing created), the same ProductionFENTAZAPurchaseViewModel,
-    /// so the view and these members are the purchase voucher's (PurchaseVoucherPFWRUC.3 and .5).
+    /// (MaterialReceiptsPFWRUC.LayoutElements, which nothing created), the same ProductionFENTAZAPurchaseViewModel,
+    /// so the view and these members are the purchase voucher's (PurchaseVoucherPFWRUC.Layout and .FieldsAndConstructor).
     /// </summary>
     public partial class MaterialReceiptsPFWRUC
     {

@@ -24,7 +24,7 @@ namespace RalbeFen
     /// <summary>
     /// The production purchase voucher (PFWR) screen's fields, constructor and the members no
     /// other piece holds, written from their callers and the production sales return's field
-    /// piece: the view is built in code (PurchaseVoucherPFWRUC.3.xaml.cs) and binds nothing, so
+    /// piece: the view is built in code (PurchaseVoucherPFWRUC.Layout.xaml.cs) and binds nothing, so
     /// the header, summary and grids get their data context here; the data lives in
     /// ProductionFENTAZAPurchaseViewModel. Payments, bills adjustment and the header discount
     /// buttons do as the purchase voucher screen (PurchaseVouchersUC) does.

@@ -25,7 +25,7 @@ namespace RalbeFen
     /// <summary>
     /// The production sales return (PFWR) screen's fields, constructor and the members no other
     /// piece holds, written from their callers and the purchase order screen's field piece: the
-    /// view is built in code (SalesReturnsPFWRUC.xaml.cs.cs) and binds nothing, so the header,
+    /// view is built in code (SalesReturnsPFWRUC.Layout.xaml.cs) and binds nothing, so the header,
     /// summary and grids get their data context here; the data lives in
     /// ProductionFENTAZASalesViewModel. A voucher is saved through SPTrans with the view model's
     /// sales return sections (against an invoice, its against-invoice sections), which the first

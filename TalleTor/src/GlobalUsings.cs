@@ -34,4 +34,4 @@ global using TransColumnPropertiesData = TalleTor.DataModel.TransColumnPropertie
 global using UnitRateTypeModifierList = TalleTor.LandevelEnums.UnitRateTypeModifierList;
 global using FusilEnums = TalleTor.FusilEnums;
 global using LandevelEnums = TalleTor.LandevelEnums;
-global using VoucherHelper = TalleTor.Helpers.VoucherHelper; // 012_TalleTor/src/Helpers/VoucherHelper.cs
+global using VoucherHelper = TalleTor.Helpers.VoucherHelper; // TalleTor/src/Helpers/VoucherHelper.cs

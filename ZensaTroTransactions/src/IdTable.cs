@@ -2,7 +2,7 @@ namespace ZensaTro.Transactions
 {
     /// <summary>
     /// Ids of the ZensaTro transaction screens that SMMenuHelper opens: the supermarket menu rows
-    /// of the set-up data (025's DefaultValuesInsertion.5; VoucherHelper gives the
+    /// of the set-up data (025's DefaultValuesInsertion.SuperMarketHospitalParkingMenus; VoucherHelper gives the
     /// same ids their voucher series). No row is a transfer within the branch, so
     /// StockTransferWithinBranch keeps its place in order.
     /// </summary>

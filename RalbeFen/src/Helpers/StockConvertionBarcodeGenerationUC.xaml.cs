@@ -16,7 +16,7 @@ using System.Windows.Input;
 namespace RalbeFen.Helpers
 {
     /// <summary>
-    /// Interaction logic for StockConvertionBarcodeGenerasionUC.xaml
+    /// Interaction logic for StockConvertionBarcodeGenerationUC.xaml
     /// </summary>
     public partial class StockConvertionBarcodeGenerationUC : UserControl
     {

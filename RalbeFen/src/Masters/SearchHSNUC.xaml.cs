@@ -17,7 +17,7 @@ using TransType = TalleTor.LandevelEnums.TransType;
 namespace RalbeFen.Masters
 {
     /// <summary>
-    /// Interaction logic for searchhsnUC.xaml
+    /// Interaction logic for SearchHSNUC.xaml
     /// </summary>
     public partial class SearchHSNUC : UserControl
     {

@@ -33,7 +33,7 @@ namespace RalbeFen.Transactions
 {
     /// <summary>
     /// The material returns screen's fields, constructor, view and the members its other pieces
-    /// call: the controls MaterialReturnsUC.5 declares are created and placed here (handlers wired
+    /// call: the controls MaterialReturnsUC.LayoutDeclarationsAndEvents declares are created and placed here (handlers wired
     /// by ConnectLayoutEvents), the data lives in PurchaseVouchersViewModel, and grid, edit, print,
     /// cancel and delete work as on the purchase return and material receipt screens.
     /// </summary>
@@ -741,7 +741,7 @@ namespace RalbeFen.Transactions
 
         #region Layout
 
-        /// <summary>Creates the controls MaterialReturnsUC.5 declares and places them: voucher line, header,
+        /// <summary>Creates the controls MaterialReturnsUC.LayoutDeclarationsAndEvents declares and places them: voucher line, header,
         /// summary and serial number panels, body and footer columns bound to the row and summary members of
         /// the same name; the handlers are wired by ConnectLayoutEvents.</summary>
         public void InitializeComponent()

@@ -26,8 +26,8 @@ namespace RalbeFen.Transactions
 {
     /// <summary>
     /// The advance purchase order's fields and the members its other pieces call, as the purchase
-    /// voucher (PurchaseVouchersUC.14) holds them: a voucher is saved through spAdvancedVoucherHDR
-    /// (PurchaseOrdersAdvanceUC.2) and updated through the same procedure with the edited number.
+    /// voucher (PurchaseVouchersUC.ViewLoadAndITransaction) holds them: a voucher is saved through spAdvancedVoucherHDR
+    /// (PurchaseOrdersAdvanceUC.SavingAndImportProcess) and updated through the same procedure with the edited number.
     /// </summary>
     public partial class PurchaseOrdersAdvanceUC
     {

@@ -35,7 +35,7 @@ namespace RalbeFen.Transactions
     /// The purchase return screen's fields, its view loading and the members its other pieces
     /// call: the view is the markup PurchaseReturnsUC.xaml, whose named elements
     /// BindNamedElements looks up; the data lives in PurchaseVouchersViewModel, and a voucher is
-    /// saved through the screen's own save and update (PurchaseReturnsUC.2).
+    /// saved through the screen's own save and update (PurchaseReturnsUC.ImportSaveAndEWaybill).
     /// </summary>
     public partial class PurchaseReturnsUC : UserControl, ITransaction, ITransEInv, IComponentConnector, IStyleConnector
     {

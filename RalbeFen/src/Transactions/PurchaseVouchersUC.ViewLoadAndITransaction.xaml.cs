@@ -31,8 +31,8 @@ namespace RalbeFen.Transactions
     /// <summary>
     /// The purchase voucher's fields, its view's loading and the members its other pieces call:
     /// the view (PurchaseVouchersUC.xaml) is markup without a class, whose named elements fill the
-    /// fields of PurchaseVouchersUC.12 by name; a voucher is saved through PurchaseVoucherSave
-    /// (PurchaseVouchersUC.2) with the whole voucher XML built here, as the medicines purchase
+    /// fields of PurchaseVouchersUC.NamedElementsAndEventWiring by name; a voucher is saved through PurchaseVoucherSave
+    /// (PurchaseVouchersUC.SaveAndBranchStockDistribution) with the whole voucher XML built here, as the medicines purchase
     /// voucher builds it.
     /// </summary>
     public partial class PurchaseVouchersUC

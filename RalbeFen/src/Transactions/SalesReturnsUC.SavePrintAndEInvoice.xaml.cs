@@ -56,7 +56,7 @@ namespace RalbeFen.Transactions
         List<SplitableBarcodeConfigurationData> sBConfigList;
         Dictionary<string, string> userRequiredBodyDict;
 
-        // The view is built in code (SalesReturnsUC.4), so nothing connects through these.
+        // The view is built in code (SalesReturnsUC.Layout), so nothing connects through these.
         void IComponentConnector.Connect(int connectionId, object target) { }
 
         void IStyleConnector.Connect(int connectionId, object target) { }

@@ -5,7 +5,7 @@ namespace TalleTor.FusilEnums
     /// menu). 1, 2 and 3 are the masters, transactions and reports (UserStartUpScreen, HideMenuUC),
     /// 9 the user-designed reports; these four are the container types that the login keeps in the
     /// session's menu data list (the same four that RalbeFen's MenuItemHelper keeps). The set-up
-    /// menu rows (025's DefaultValuesInsertion.8) give the items under Settings type 98 and those
+    /// menu rows (025's DefaultValuesInsertion.MenuNewInsertionScript) give the items under Settings type 98 and those
     /// under Tools type 99.
     /// </summary>
     public enum MenuItemTypeId

@@ -4,7 +4,7 @@ namespace TalleTor.LandevelEnums
     /// Configuration types that a configuration row is stored under (the code sends a member's
     /// integer value). DefaultDate, BackColorForGrid, Formula and Row, Bank, Commission are the
     /// body columns added hidden, 5, 6 and 7 in the numeric copies of those rules
-    /// (TransConfigForMultiDataGrids.5). The others keep their place in order; GENERATE, whose
+    /// (TransConfigForMultiDataGrids.BodyUnmatchedDefaults). The others keep their place in order; GENERATE, whose
     /// place 7 is Formula's, takes 15, a number no code compares a ConfigTypeId with.
     /// </summary>
     public enum ConfigType

@@ -2,8 +2,8 @@ namespace TalleTor.LandevelEnums
 {
     /// <summary>
     /// Configuration types (ConfigTypeId) of a master screen's header element, shown when IsHidden
-    /// is 0. The numeric copy of the rule (ConfigurationHelper.12) makes 6 visible
-    /// and enabled and 7 visible; 5 is the remaining type that ConfigurationHelper.18 shows.
+    /// is 0. The numeric copy of the rule (ConfigurationHelper.ReportEmailAndScreenConfig) makes 6 visible
+    /// and enabled and 7 visible; 5 is the remaining type that ConfigurationHelper.BodyFieldConfigurationNew shows.
     /// </summary>
     public enum MSTConfigurationTypes
     {

@@ -298,7 +298,7 @@ namespace TalleTor.LandevelEnums
         AppleIPhone,
         ArticleWisePending,
         BAEOI,
-        // The numbers that SalesInvoicesViewModel.3 writes beside these.
+        // The numbers that SalesInvoicesViewModel.HeaderAndPendingXElements writes beside these.
         BALANCE_CREDIT = 2012012,
         BALANCE_DEBIT = 2012011,
         BATCH = 2322639,
