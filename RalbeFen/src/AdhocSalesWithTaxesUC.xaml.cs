@@ -663,7 +663,7 @@ public partial class AdhocSalesWithTaxesUC : UserControl, IReport
 
 	public bool EmailReport(XElement xele)
 	{
-		return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(_menuItemId),
+		return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(_menuItemId,
 			this.dynamicReport.dgReport, this._summaryDataSource, this.GetColumnXElementList(), this.FormulaEle, this._fmData.MenuItemName, this._summaryData, this.spOptions);
 	}
 

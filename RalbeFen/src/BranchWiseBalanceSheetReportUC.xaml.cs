@@ -422,7 +422,7 @@ namespace RalbeFen
   }
         bool PrintMechanism()
         {
-            return ch.PrintMechanismForDevExpressReports(Convert.ToInt32(_menuItemId), this, dynamicReport, GetColumnXElementList(), FormulaEle, configColumnsListXEle,
+            return ch.PrintMechanismForDevExpressReports(_menuItemId, this, dynamicReport, GetColumnXElementList(), FormulaEle, configColumnsListXEle,
                      _viewModel._summaryData,
                      spOptions);
         }
@@ -436,7 +436,7 @@ namespace RalbeFen
         }
         public bool EmailReport(XElement xele)
         {
-            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(_menuItemId), dynamicReport.dgReport,
+            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(_menuItemId, dynamicReport.dgReport,
                 _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle,
             _fmData.MenuItemName,
             _viewModel._summaryData, spOptions);

@@ -380,7 +380,7 @@ namespace RalbeFen
 			// When there are no rows, nothing is sent and true is still returned.
 			if (classList != null && classList.Count > 0)
 			{
-				return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReports(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, classList, _viewModel._summaryDataSource, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
+				return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReports(_menuItemId, dynamicReport.dgReport, classList, _viewModel._summaryDataSource, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
 			}
 			else
 				return true;

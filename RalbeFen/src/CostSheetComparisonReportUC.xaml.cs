@@ -882,7 +882,7 @@ namespace RalbeFen
             // With nothing to send, this returns true without sending anything.
             if (classList != null && classList.Count > 0)
             {
-                return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle
+                return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(_menuItemId, dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle
                 , _fmData.MenuItemName, _viewModel._summaryData, spOptions);
             }
             else return true;

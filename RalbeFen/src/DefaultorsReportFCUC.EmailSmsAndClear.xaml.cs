@@ -21,7 +21,7 @@ namespace RalbeFen
         {
             // Sends the full summary data source rather than only the visible summary, together
             // with the option panel values that are shown in the header.
-            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
+            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(_menuItemId, dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
         }
         //Save Report
         public bool SaveConfigSettings()
@@ -139,7 +139,7 @@ namespace RalbeFen
             BulkEmailHelper emailHelper = new BulkEmailHelper();
             // Uses the class list gathered by the last report run, which a reset clears, so
             // sending after a reset has no classes to send to.
-            emailHelper.SendBulkEmailsForReports(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, _viewModel._summaryDataSource, classList, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
+            emailHelper.SendBulkEmailsForReports(_menuItemId, dynamicReport.dgReport, _viewModel._summaryDataSource, classList, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
 
             //End of Email Report for Students
         }

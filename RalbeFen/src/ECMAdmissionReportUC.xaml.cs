@@ -368,7 +368,7 @@ namespace RalbeFen
 
         public bool EmailReport(XElement xele)
         {
-            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, _summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _summaryData, spOptions);
+            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(_menuItemId, dynamicReport.dgReport, _summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _summaryData, spOptions);
         }
 
         public bool SaveConfigSettings()
@@ -471,7 +471,7 @@ namespace RalbeFen
             BulkEmailHelper emailHelper = new BulkEmailHelper();
             // Bulk e-mail works on classList, the last list bound by View, and uses the grid to
             // decide which rows are shown.
-            emailHelper.SendBulkEmailsForReports(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, _summaryDataSource, classList, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _summaryData, spOptions);
+            emailHelper.SendBulkEmailsForReports(_menuItemId, dynamicReport.dgReport, _summaryDataSource, classList, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _summaryData, spOptions);
         }
 
         #endregion IReportWithSMS Members

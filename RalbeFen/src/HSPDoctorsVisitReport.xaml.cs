@@ -395,7 +395,7 @@ namespace RalbeFen
         /// <returns></returns>
         public bool EmailReport(XElement xele)
         {
-            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
+            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(_menuItemId, dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
            }
 
         /// <summary>
@@ -463,7 +463,7 @@ namespace RalbeFen
             BulkEmailHelper bulkEmail = new BulkEmailHelper();
             // Bulk e-mail takes its rows from classList, the list bound at the last load, after
             // conditions, grouping and formulas.
-            bulkEmail.SendBulkEmailsForReports(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, _viewModel._summaryDataSource, classList, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
+            bulkEmail.SendBulkEmailsForReports(_menuItemId, dynamicReport.dgReport, _viewModel._summaryDataSource, classList, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
         }
 
         #endregion

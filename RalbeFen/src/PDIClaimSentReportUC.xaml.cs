@@ -406,7 +406,7 @@ namespace RalbeFen
 
             if (classList != null && classList.Count > 0)
             {
-                return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReports(Convert.ToInt32(_menuItemId),dynamicReport.dgReport, classList, _viewModel._summaryDataSource, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
+                return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReports(_menuItemId,dynamicReport.dgReport, classList, _viewModel._summaryDataSource, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
 
             }
             // Returns true even when there is no data, so an empty email request is reported as

@@ -345,7 +345,7 @@ namespace RalbeFen
         {
             if (classList != null && classList.Count > 0)
             {
-                return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(this._menuItemId), this.dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, this._fmData.MenuItemName, _viewModel._summaryData, spOptions);
+                return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(this._menuItemId, this.dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, this._fmData.MenuItemName, _viewModel._summaryData, spOptions);
             }
             // With no rows, nothing is sent, yet the method still returns true.
             return true;

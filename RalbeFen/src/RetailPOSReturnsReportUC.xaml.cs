@@ -224,7 +224,7 @@ namespace RalbeFen
         // Sending mail with attachments
         public bool EmailReport(XElement xele)
         {
-            return this.ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(this._menuItemId), dynamicReport.dgReport, _viewModel._summaryDataSource, this.GetColumnXElementList(), FormulaXEle, this._fmData.MenuItemName, this._viewModel._summaryData, this.spOptions);
+            return this.ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(this._menuItemId, dynamicReport.dgReport, _viewModel._summaryDataSource, this.GetColumnXElementList(), FormulaXEle, this._fmData.MenuItemName, this._viewModel._summaryData, this.spOptions);
         }
 
         // Save Columns changes done in devexpress grid

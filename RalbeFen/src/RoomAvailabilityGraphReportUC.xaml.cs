@@ -827,7 +827,7 @@ namespace RalbeFen
 
         public bool EmailReport(XElement xele)
         {
-            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, _viewModel._summaryDataSourceNew, GetColumnXElementList(), FormulaXEle, _fmData.MenuItemName, _viewModel._summaryDataNew, this.spOptions);
+            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(_menuItemId, dynamicReport.dgReport, _viewModel._summaryDataSourceNew, GetColumnXElementList(), FormulaXEle, _fmData.MenuItemName, _viewModel._summaryDataNew, this.spOptions);
         }
 
         public bool SaveConfigSettings()

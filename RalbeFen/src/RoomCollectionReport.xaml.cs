@@ -310,7 +310,7 @@ string a = " <ReportConfigurationData> <StandardColumns><Column RNo='0' Binding=
 
         public bool EmailReport(XElement xele)
         {
-            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, _viewModel._summaryDataSourceColl, GetColumnXElementList(), FormulaXEle,
+            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(_menuItemId, dynamicReport.dgReport, _viewModel._summaryDataSourceColl, GetColumnXElementList(), FormulaXEle,
                     _fmData.MenuItemName, _viewModel._summaryDataColl, spOptions);
         }
 

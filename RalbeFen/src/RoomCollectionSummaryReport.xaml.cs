@@ -330,7 +330,7 @@ namespace RalbeFen
 
         public bool EmailReport(XElement xele)
         {
-            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, _viewModel._summaryDataSourceColl.ToList<object>(), GetColumnXElementList(), FormulaXEle, _fmData.MenuItemName, _viewModel._summaryDataColl, spOptions);
+            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(_menuItemId, dynamicReport.dgReport, _viewModel._summaryDataSourceColl.ToList<object>(), GetColumnXElementList(), FormulaXEle, _fmData.MenuItemName, _viewModel._summaryDataColl, spOptions);
         
         }
 

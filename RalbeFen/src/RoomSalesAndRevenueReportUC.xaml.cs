@@ -449,7 +449,7 @@ namespace RalbeFen
         }
         public bool EmailReport(XElement xele)
         {
-            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(_menuItemId), this.dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaXEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
+            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(_menuItemId, this.dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaXEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
         }
         public bool SaveConfigSettings()
         {

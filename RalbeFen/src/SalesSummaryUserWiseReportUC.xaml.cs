@@ -573,7 +573,7 @@ namespace RalbeFen
         }
         public bool EmailReport(XElement xele)
         {
-            bool status = ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(System.Convert.ToInt32(_menuItemId), dynamicReport.dgReport,
+            bool status = ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(_menuItemId, dynamicReport.dgReport,
                 _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
             return status;
         }

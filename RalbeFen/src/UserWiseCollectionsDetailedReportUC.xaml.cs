@@ -580,7 +580,7 @@ namespace RalbeFen
         public bool EmailReport(XElement xele)
         {
             return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(
-                 Convert.ToInt32(_menuItemId),
+                 _menuItemId,
                  dynamicReport.dgReport,
                  _viewModel._summaryDataSource,
                  GetColumnXElementList(),

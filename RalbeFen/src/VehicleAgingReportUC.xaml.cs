@@ -398,7 +398,7 @@ using TransType = TalleTor.LandevelEnums.TransType;
         /// </summary>
         public bool EmailReport(XElement xele)
         {
-            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, summaryDataSource, _summaryData.ThreeAges == 1 ? GetColumnXElementList() : GetColumnXElementListForFiveAges(), FormulaEle, _fmData.MenuItemName, _summaryData, spOptions);
+            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(_menuItemId, dynamicReport.dgReport, summaryDataSource, _summaryData.ThreeAges == 1 ? GetColumnXElementList() : GetColumnXElementListForFiveAges(), FormulaEle, _fmData.MenuItemName, _summaryData, spOptions);
         }
 
 

@@ -470,7 +470,7 @@ namespace RalbeFen.FusilDynamicReports
         public bool EmailReport(XElement xele)
         {
             return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(
-                Convert.ToInt32(_menuItemId), this.dynamicReport.dgReport,
+                _menuItemId, this.dynamicReport.dgReport,
                 _viewModel._summaryDataSource,
                 GetColumnXElementList(),
                 this.FormulaEle, this._fmData.MenuItemName, this._viewModel._summaryData,this.spOptions);

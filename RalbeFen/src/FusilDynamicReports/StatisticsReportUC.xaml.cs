@@ -574,7 +574,7 @@ namespace RalbeFen.FusilDynamicReports
         #region Email Report
         public bool EmailReport(XElement xele)
         {
-            bool isMailSend = ch.ExportedFileSendToEmailForListingReports(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, classList, _reportDataSource, _fmData.MenuItemName);
+            bool isMailSend = ch.ExportedFileSendToEmailForListingReports(_menuItemId, dynamicReport.dgReport, classList, _reportDataSource, _fmData.MenuItemName);
 
             return isMailSend;
         }

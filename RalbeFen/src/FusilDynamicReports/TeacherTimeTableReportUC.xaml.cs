@@ -373,7 +373,7 @@ namespace RalbeFen.FusilDynamicReports
 
         public bool EmailReport(XElement xele)
         {
-            return ch.ExportedFileSendToEmailForStaticReports(Convert.ToInt32(_menuItemId), dynamicTTReport, classList, null, _fmData.MenuItemName);
+            return ch.ExportedFileSendToEmailForStaticReports(_menuItemId, dynamicTTReport, classList, null, _fmData.MenuItemName);
         }
         public bool SaveConfigSettings()
         {

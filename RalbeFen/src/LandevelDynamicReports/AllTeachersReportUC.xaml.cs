@@ -387,7 +387,7 @@ namespace RalbeFen.LandevelDynamicReports
         public bool EmailReport(XElement xele)
         {
             // The menu item id is already an int, and the conversion keeps that value unchanged.
-            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(_menuItemId), this.dynamicReport.dgReport, this._viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, this._fmData.MenuItemName, this._viewModel._summaryData, this.spOptions);
+            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(_menuItemId, this.dynamicReport.dgReport, this._viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, this._fmData.MenuItemName, this._viewModel._summaryData, this.spOptions);
         }
 
         /// <summary>
@@ -496,7 +496,7 @@ namespace RalbeFen.LandevelDynamicReports
             BulkEmailHelper beh = new BulkEmailHelper();
             // Bulk e-mail uses classList, which holds the rows from the last View after
             // conditions, grouping and formulas.
-            beh.SendBulkEmailsForReports(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, this._viewModel._summaryDataSource, classList, GetColumnXElementList(), FormulaEle, this._fmData.MenuItemName, this._viewModel._summaryData, this.spOptions);
+            beh.SendBulkEmailsForReports(_menuItemId, dynamicReport.dgReport, this._viewModel._summaryDataSource, classList, GetColumnXElementList(), FormulaEle, this._fmData.MenuItemName, this._viewModel._summaryData, this.spOptions);
         }
     }
 }

@@ -401,7 +401,7 @@ namespace RalbeFen.LandevelDynamicReports
 
         public bool EmailReport(XElement xele)
         {
-            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, viewModel._summaryDataSource, GetColumnXElementList(), FormulaXEle, _fmData.MenuItemName, viewModel._summaryData, spOptions);
+            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(_menuItemId, dynamicReport.dgReport, viewModel._summaryDataSource, GetColumnXElementList(), FormulaXEle, _fmData.MenuItemName, viewModel._summaryData, spOptions);
         }
 
         public bool SaveConfigSettings()

@@ -515,7 +515,7 @@ namespace RalbeFen.LandevelDynamicReports
 
         public bool EmailReport(XElement xele)
         {
-            return ch.ExportedFileSendToEmailForListingReports(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, classList, _summaryDataSource, _fmData.MenuItemName);
+            return ch.ExportedFileSendToEmailForListingReports(_menuItemId, dynamicReport.dgReport, classList, _summaryDataSource, _fmData.MenuItemName);
         }
 
         public bool SaveConfigSettings()

@@ -382,7 +382,7 @@ namespace RalbeFen.LandevelDynamicReports
         public bool EmailReport(XElement xele)
         {
             return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress
-                (Convert.ToInt32(_menuItemId), dynamicReport.dgReport, _viewModel._summaryDataSource, this.GetColumnXElementList(),
+                (_menuItemId, dynamicReport.dgReport, _viewModel._summaryDataSource, this.GetColumnXElementList(),
                 FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
         }
         public bool SaveConfigSettings()

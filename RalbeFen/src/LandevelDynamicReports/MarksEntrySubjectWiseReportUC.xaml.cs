@@ -625,7 +625,7 @@ namespace RalbeFen.LandevelDynamicReports
 		}
 		public bool EmailReport(XElement xele)
 		{
-			return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReports(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, classList, _viewModel._summaryDataSource, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
+			return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReports(_menuItemId, dynamicReport.dgReport, classList, _viewModel._summaryDataSource, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
 		}
 		public bool SaveConfigSettings()
 		{

@@ -213,7 +213,7 @@ namespace RalbeFen.LandevelDynamicReports
             {
                 // The filter is built from the menu item id passed here together with both dates,
                 // and the result is then fetched through the opening-balances procedure.
-                var filterXEle = _viewModel.GetReportFilterXElement(Convert.ToInt32(_menuItemId), _viewModel._summaryData.FromDateAsyyyyMMdd, _viewModel._summaryData.ToDateAsyyyyMMdd);
+                var filterXEle = _viewModel.GetReportFilterXElement(_menuItemId, _viewModel._summaryData.FromDateAsyyyyMMdd, _viewModel._summaryData.ToDateAsyyyyMMdd);
                 var getResultList = dch.GetReportDataList(TalleTor.LandevelEnums.SPName.paOpeningBalancesReport.ToString(), filterXEle, TalleTor.LandevelEnums.TransType.FinanceInDynamicReports.ToString(), new DynamicFinanceReportData()).Cast<DynamicFinanceReportData>().ToList();
                 // An empty query result resets the whole view model, including the date fields
                 // bound to spOptions. An empty list produced later by conditions only clears the
@@ -366,7 +366,7 @@ namespace RalbeFen.LandevelDynamicReports
 
         public bool EmailReport(XElement xele)
         {
-            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
+            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(_menuItemId, dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
         }
 
         public bool SaveConfigSettings()

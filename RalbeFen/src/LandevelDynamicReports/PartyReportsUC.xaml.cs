@@ -368,7 +368,7 @@ namespace RalbeFen.LandevelDynamicReports
         {
             // The xele argument is not used. Recipients and content come from the helper, the grid
             // and the summary data.
-            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
+            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(_menuItemId, dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
         }
 
         /// <summary>
@@ -429,7 +429,7 @@ namespace RalbeFen.LandevelDynamicReports
             BulkEmailHelper bulkHelper = new BulkEmailHelper();
             // Sends the rows in classList, the last list bound to the grid. After ClearReport that
             // list is empty.
-            bulkHelper.SendBulkEmailsForReports(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, _viewModel._summaryDataSource, classList, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
+            bulkHelper.SendBulkEmailsForReports(_menuItemId, dynamicReport.dgReport, _viewModel._summaryDataSource, classList, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
         }
     }
 }

@@ -351,7 +351,7 @@ namespace RalbeFen.LandevelDynamicReports
         public bool EmailReport(XElement xele)
         {
             return this.ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress
-                (Convert.ToInt32(this._menuItemId), this.dynamicReport.dgReport, this._viewModel._summaryDataSource,
+                (this._menuItemId, this.dynamicReport.dgReport, this._viewModel._summaryDataSource,
                 this.GetColumnXElementList(), this.FormulaEle, this._fmData.MenuItemName, this._viewModel._summaryData, this.spOptions);
         }
 

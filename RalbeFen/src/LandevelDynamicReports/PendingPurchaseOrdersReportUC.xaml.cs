@@ -372,7 +372,7 @@ namespace RalbeFen.LandevelDynamicReports
         public bool EmailReport(XElement xele)
         {
             // menuItemId is already an int; the conversion returns it unchanged.
-            int menuItemId = Convert.ToInt32(_menuItemId);
+            int menuItemId = _menuItemId;
             return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(menuItemId, dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
         }
 

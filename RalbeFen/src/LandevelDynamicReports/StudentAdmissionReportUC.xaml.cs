@@ -354,7 +354,7 @@ namespace RalbeFen.LandevelDynamicReports
         public bool EmailReport(XElement xele)
         {
             return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(
-                                                    Convert.ToInt32(_menuItemId),
+                                                    _menuItemId,
                                                     this.dynamicReport.dgReport,
                                                     _viewModel._summaryDataSource,
                                                     GetColumnXElementList(),

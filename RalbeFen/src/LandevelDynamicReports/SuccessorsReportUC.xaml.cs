@@ -442,7 +442,7 @@ namespace RalbeFen.LandevelDynamicReports
 
         public bool EmailReport(XElement xele)
         {
-            return this.ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(this._menuItemId), this.dynamicReport.dgReport, this._viewModel._summaryDataSource, GetColumnXElementList(), this.FormulaEle, this._fmData.MenuItemName, this._viewModel._summaryData, spOptions);
+            return this.ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(this._menuItemId, this.dynamicReport.dgReport, this._viewModel._summaryDataSource, GetColumnXElementList(), this.FormulaEle, this._fmData.MenuItemName, this._viewModel._summaryData, spOptions);
         }
 
         public bool SaveConfigSettings()
@@ -524,7 +524,7 @@ namespace RalbeFen.LandevelDynamicReports
 
         public void BulkEmailReport()
         {
-            new BulkEmailHelper().SendBulkEmailsForReports( Convert.ToInt32( this._menuItemId ), this.dynamicReport.dgReport, this._viewModel._summaryDataSource,this.classList, GetColumnXElementList( ), this.FormulaEle, this._fmData.MenuItemName, this._viewModel._summaryData, spOptions );
+            new BulkEmailHelper().SendBulkEmailsForReports( this._menuItemId, this.dynamicReport.dgReport, this._viewModel._summaryDataSource,this.classList, GetColumnXElementList( ), this.FormulaEle, this._fmData.MenuItemName, this._viewModel._summaryData, spOptions );
         }
 
         #endregion IReportWithSMS Members

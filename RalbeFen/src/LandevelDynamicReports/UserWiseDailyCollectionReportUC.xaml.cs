@@ -347,7 +347,7 @@ namespace RalbeFen.LandevelDynamicReports
         /// <returns></returns>
         public bool EmailReport(XElement xele)
         {
-            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, _summaryDataSource, GetColumnXElementList()
+            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(_menuItemId, dynamicReport.dgReport, _summaryDataSource, GetColumnXElementList()
                 , FormulaEle, _fmData.MenuItemName, _summaryData, spOptions);
         }
 

@@ -432,7 +432,7 @@ namespace RalbeFen.LandevelDynamicReports
 
         public bool EmailReport(XElement xele)
         {
-            return this.ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(this._menuItemId), this.dynamicReport.dgReport, //--Compulsory
+            return this.ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(this._menuItemId, this.dynamicReport.dgReport, //--Compulsory
                                                                                                              this._viewModel._summaryDataSource, //--Compulsory
                                                                                                              this.GetColumnXElementList(), //--Optional
                                                                                                              this.FormulaXEle,  //--Optional

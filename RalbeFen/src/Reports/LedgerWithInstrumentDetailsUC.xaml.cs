@@ -518,7 +518,7 @@ namespace RalbeFen.Reports
 
         public bool EmailReport(XElement xele)
         {
-            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(_menuItemId),
+            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(_menuItemId,
                                                                                  dynamicReport.dgReport,
                                                                                  _viewModel._summaryDataSource, GetColumnXElementList(),
                                                                                  FormulaEle, _fmData.MenuItemName,

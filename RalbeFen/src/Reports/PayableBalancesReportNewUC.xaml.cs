@@ -338,7 +338,7 @@ namespace RalbeFen.Reports
 
         public bool EmailReport(XElement xele)
         {
-            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(),
+            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(_menuItemId, dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(),
                 FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
         }
 
@@ -393,7 +393,7 @@ namespace RalbeFen.Reports
             BulkEmailHelper beh = new BulkEmailHelper();
             // Bulk e-mail receives classList, the rows after filtering and grouping, not the raw
             // fetch.
-            beh.SendBulkEmailsForReports(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, _viewModel._summaryDataSource, classList,
+            beh.SendBulkEmailsForReports(_menuItemId, dynamicReport.dgReport, _viewModel._summaryDataSource, classList,
                 GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
         }
     }

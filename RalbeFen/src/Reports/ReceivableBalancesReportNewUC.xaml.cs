@@ -388,7 +388,7 @@ namespace RalbeFen.Reports
         {
             // The xele argument is not passed on. Only the grid, summary and column layouts are
             // sent.
-            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
+            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(_menuItemId, dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
         }
 
         public bool SaveConfigSettings()
@@ -441,7 +441,7 @@ namespace RalbeFen.Reports
         {
             // Uses classList, so recipients come from the rows loaded by the last View, after
             // conditions and grouping.
-            new BulkEmailHelper().SendBulkEmailsForReports(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, _viewModel._summaryDataSource, classList, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
+            new BulkEmailHelper().SendBulkEmailsForReports(_menuItemId, dynamicReport.dgReport, _viewModel._summaryDataSource, classList, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
         }
     }
 }

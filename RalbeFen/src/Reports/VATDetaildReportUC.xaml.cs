@@ -472,7 +472,7 @@ namespace RalbeFen.Reports
 
         public bool EmailReport(XElement xele)
         {
-            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(this._menuItemId), this.dynamicReport.dgReport, _viewModel._summartDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._data, spOptions);
+            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(this._menuItemId, this.dynamicReport.dgReport, _viewModel._summartDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._data, spOptions);
         }
 
         public bool SaveConfigSettings()

@@ -412,7 +412,7 @@ namespace RalbeFen.Reports
 
         public bool EmailReport(XElement xele)
         {
-            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, _viewModel._summartDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._data, spOptions);
+            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(_menuItemId, dynamicReport.dgReport, _viewModel._summartDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._data, spOptions);
         }
 
         public bool SaveConfigSettings()

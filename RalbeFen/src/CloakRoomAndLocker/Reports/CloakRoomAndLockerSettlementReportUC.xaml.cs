@@ -292,7 +292,7 @@ namespace RalbeFen.CloakRoomAndLocker.Reports
         public bool EmailReport(XElement xele)
         {
             var updatedXele = GetColumnXElementList();
-            bool _res = ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, _summaryDataSource, updatedXele, FormulaEle, _fmData.MenuItemName,_summaryData,spOptions);
+            bool _res = ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(_menuItemId, dynamicReport.dgReport, _summaryDataSource, updatedXele, FormulaEle, _fmData.MenuItemName,_summaryData,spOptions);
             return _res;
         }
 

@@ -331,7 +331,7 @@ namespace RalbeFen.LandevelDynamicReports.EducationManagementReports
 
         public bool EmailReport(System.Xml.Linq.XElement xele)
         {
-            return _ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(_menuItemId), dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), _formulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
+            return _ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(_menuItemId, dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), _formulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
         }
 
         public bool SaveConfigSettings()

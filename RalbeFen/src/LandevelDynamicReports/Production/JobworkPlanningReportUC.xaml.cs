@@ -344,7 +344,7 @@ namespace RalbeFen.LandevelDynamicReports.Production
         public bool EmailReport(XElement xele)
         {
             // The xele argument is not used; the mail is built from the current grid and summary.
-            bool IsSent = ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(Convert.ToInt32(this._menuItemId), this.dynamicReport.dgReport, this._viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, this._fmData.MenuItemName, this._viewModel._summaryData, this.spOptions);
+            bool IsSent = ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(this._menuItemId, this.dynamicReport.dgReport, this._viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, this._fmData.MenuItemName, this._viewModel._summaryData, this.spOptions);
 
             return IsSent;
         }
