@@ -144,7 +144,7 @@ namespace PrivoLia
             // The service job header shares MenuItemId and TransId with the other sections, so all
             // the parts of one save refer to the same transaction.
             var ServiceHeaderDataXEle = new XElement("ServiceHeaderData",
-                new XAttribute("MenuItemId", Convert.ToInt32( _menuItemId)),
+                new XAttribute("MenuItemId", _menuItemId),
                 new XAttribute("TransId", _transId),
                 new XAttribute("Date", _headerData.DateAsyyyyMMdd),
                 new XAttribute("BranchId", _headerData.Branch.BaseData.Id),

@@ -64,7 +64,7 @@ namespace PrivoLia
                         // RNo 1.
                         if (kotd.AssVal > 0)
                         {
-                            new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, Convert.ToInt32(_menuItemId), _transId, RNo, _headerData.DateAsyyyyMMdd,
+                            new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, _menuItemId, _transId, RNo, _headerData.DateAsyyyyMMdd,
                             _headerData.Branch.Id, _headerData.SalesAccount.Id, _headerData.Party.Id,
                             0, kotd.AssVal, string.Empty, 0,
                             0, kotd.AssVal * 1);
@@ -72,7 +72,7 @@ namespace PrivoLia
 
                         if (kotd.VAT > 0)
                         {
-                            new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, Convert.ToInt32(_menuItemId), _transId, RNo, _headerData.DateAsyyyyMMdd,
+                            new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, _menuItemId, _transId, RNo, _headerData.DateAsyyyyMMdd,
                             _headerData.Branch.Id, _headerData.VATAccount.Id, _headerData.Party.Id,
                             0, kotd.VAT, string.Empty, 0,
                             0, kotd.VAT * 1);
@@ -80,7 +80,7 @@ namespace PrivoLia
 
                         if (kotd.ST > 0)
                         {
-                            new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, Convert.ToInt32(_menuItemId), _transId, RNo, _headerData.DateAsyyyyMMdd,
+                            new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, _menuItemId, _transId, RNo, _headerData.DateAsyyyyMMdd,
                             _headerData.Branch.Id, _headerData.STAccount.Id, _headerData.Party.Id,
                             0, kotd.ST, string.Empty, 0,
                             0, kotd.ST * 1);
@@ -88,7 +88,7 @@ namespace PrivoLia
 
                         if (kotd.EdCess > 0)
                         {
-                            new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, Convert.ToInt32(_menuItemId), _transId, RNo, _headerData.DateAsyyyyMMdd,
+                            new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, _menuItemId, _transId, RNo, _headerData.DateAsyyyyMMdd,
                             _headerData.Branch.Id, _headerData.EdCessAccount.Id, _headerData.Party.Id,
                             0, kotd.EdCess, string.Empty, 0,
                             0, kotd.EdCess * 1);
@@ -96,7 +96,7 @@ namespace PrivoLia
 
                         if (kotd.SHEdCess > 0)
                         {
-                            new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, Convert.ToInt32(_menuItemId), _transId, RNo, _headerData.DateAsyyyyMMdd,
+                            new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, _menuItemId, _transId, RNo, _headerData.DateAsyyyyMMdd,
                             _headerData.Branch.Id, _headerData.SHEdCessAccount.Id, _headerData.Party.Id,
                             0, kotd.SHEdCess, string.Empty, 0,
                             0, kotd.SHEdCess * 1);
@@ -106,7 +106,7 @@ namespace PrivoLia
                         // so one line can give two records against that account.
                         if (kotd.ServiceCharges > 0)
                         {
-                            new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, Convert.ToInt32(_menuItemId), _transId, RNo, _headerData.DateAsyyyyMMdd,
+                            new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, _menuItemId, _transId, RNo, _headerData.DateAsyyyyMMdd,
                             _headerData.Branch.Id, _headerData.SalesAccount.Id, _headerData.Party.Id,
                             0, kotd.ServiceCharges, string.Empty, 0,
                             0, kotd.ServiceCharges * 1);
@@ -133,7 +133,7 @@ namespace PrivoLia
                                 crAmt = Convert.ToDecimal(kotd.Roundoff);
                             }
 
-                            new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, Convert.ToInt32(_menuItemId), _transId, RNo, _headerData.DateAsyyyyMMdd,
+                            new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, _menuItemId, _transId, RNo, _headerData.DateAsyyyyMMdd,
                             _headerData.Branch.Id, _headerData.Party.Id, _headerData.RoundoffAccount.Id,
                             crAmt, dbAmt, string.Empty, 0,
                             crAmt * 1, dbAmt * 1);
@@ -149,7 +149,7 @@ namespace PrivoLia
                 // Tender rows reuse RNo as the line loop left it, so they share the number of the
                 // last selected line. If no line was selected, that number is 0. The cash amount
                 // comes from the summary, and AmountInCC carries the currency-converted figure.
-                new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, Convert.ToInt32(_menuItemId), _transId, RNo, _headerData.DateAsyyyyMMdd,
+                new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, _menuItemId, _transId, RNo, _headerData.DateAsyyyyMMdd,
                                 _headerData.Branch.Id, _headerData.CashAccount.Id, _headerData.Party.Id,
                                 Convert.ToDecimal(_KOTBillCollectionSummaryData.Cash), 0, string.Empty, 0,
                                 Convert.ToDecimal(_KOTBillCollectionSummaryData.CashInCC), 0);
@@ -160,7 +160,7 @@ namespace PrivoLia
             {
                 // Loyalty redemption passes RedimValue in both the amount and the converted-amount
                 // positions, because it has no separate foreign figure.
-                new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, Convert.ToInt32(_menuItemId), _transId, RNo, _headerData.DateAsyyyyMMdd,
+                new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, _menuItemId, _transId, RNo, _headerData.DateAsyyyyMMdd,
                     _headerData.Branch.Id, _headerData.LoyalityAccount.Id, _headerData.Party.Id,
                     Convert.ToDecimal(_KOTBillCollectionSummaryData.RedimValue), 0, string.Empty, 0,
                     Convert.ToDecimal(_KOTBillCollectionSummaryData.RedimValue), 0);
@@ -169,7 +169,7 @@ namespace PrivoLia
             // Card Amount
             if (_KOTBillCollectionSummaryData.Card > 0)
             {
-                new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, Convert.ToInt32(_menuItemId), _transId, RNo, _headerData.DateAsyyyyMMdd,
+                new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, _menuItemId, _transId, RNo, _headerData.DateAsyyyyMMdd,
                  _headerData.Branch.Id, _headerData.CardAccount.Id, _headerData.Party.Id,
                  Convert.ToDecimal(_KOTBillCollectionSummaryData.Card), 0, string.Empty, 0,
                  Convert.ToDecimal(_KOTBillCollectionSummaryData.CardInCC), 0);
@@ -180,7 +180,7 @@ namespace PrivoLia
             {
                 // A refund posts to the cash account, but in the opposite amount positions to the
                 // cash receipt above.
-                new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, Convert.ToInt32(_menuItemId), _transId, RNo, _headerData.DateAsyyyyMMdd,
+                new VoucherDataHelper().AddLedgerDataXElement(xEleLedger, _menuItemId, _transId, RNo, _headerData.DateAsyyyyMMdd,
                                 _headerData.Branch.Id, _headerData.CashAccount.Id, _headerData.Party.Id,
                                 0, Convert.ToDecimal(_KOTBillCollectionSummaryData.Refund), string.Empty, 0,
                                 0, Convert.ToDecimal(_KOTBillCollectionSummaryData.Refund) * 1);
@@ -231,7 +231,7 @@ namespace PrivoLia
                         // rate-type id in DepartmentId. Whatever reads these rows has to use the
                         // same mapping.
                         XElement xEleData = new XElement("CashData",
-                         new XAttribute("MenuItemId", Convert.ToInt32(_menuItemId)),
+                         new XAttribute("MenuItemId", _menuItemId),
                          new XAttribute("TransId", _transId),
                          new XAttribute("RNo", RNo1),
                          new XAttribute("AccountId", _headerData.CashAccount.Id),
@@ -299,7 +299,7 @@ namespace PrivoLia
                         // Currency details use DiscRate, ExecutiveId and DepartmentId the same way
                         // as for cash.
                         XElement xEleData = new XElement("CardData",
-                         new XAttribute("MenuItemId", Convert.ToInt32(_menuItemId)),
+                         new XAttribute("MenuItemId", _menuItemId),
                          new XAttribute("TransId", _transId),
                          new XAttribute("RNo", RNo1),
                          new XAttribute("AccountId", _headerData.CardAccount.Id),
@@ -364,7 +364,7 @@ namespace PrivoLia
                         // own account, which is the reverse of the cash and card rows. The
                         // instrument number and date come from the cheque entry.
                         XElement xEleData = new XElement("ChequeData",
-                         new XAttribute("MenuItemId", Convert.ToInt32(_menuItemId)),
+                         new XAttribute("MenuItemId", _menuItemId),
                          new XAttribute("TransId", _transId),
                          new XAttribute("RNo", RNo1),
                          new XAttribute("AccountId", _headerData.SalesAccount.Id),

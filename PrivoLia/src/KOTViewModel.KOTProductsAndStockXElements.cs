@@ -360,7 +360,7 @@ namespace PrivoLia
                     // slots used by the output ledger stay zero. Swapping them would post the
                     // cancellation on the same side as the original output.
                     XElement stockLedgerData = voucherHelper.GetStockLedgerDataXElement(
-                       Convert.ToInt32(this._menuItemId),
+                       this._menuItemId,
                        this._transId,
                        CHRNo,
                        this._headerData.DateAsyyyyMMdd,
