@@ -249,7 +249,7 @@ namespace PrivoLia
                         #region Rate
                         else if (propertyName == "Rate")
                         {
-                            MRPAmount = Convert.ToDecimal(this.qty) * Convert.ToDecimal(this.mrp);
+                            MRPAmount = this.qty * this.mrp;
                             this.Gross = GetGross();
                             // Each InCC amount is the base amount times ExchangeRate. For example,
                             // Gross 500 at rate 0.012 gives 6.
@@ -260,7 +260,7 @@ namespace PrivoLia
                             // as it is; the user's discount limits are checked only when DiscRate
                             // itself is assigned.
                             Disc = gross * discRate / 100;
-                            DiscInCC = Convert.ToDecimal(disc) * Convert.ToDecimal(ExchangeRate);
+                            DiscInCC = disc * ExchangeRate;
                             
                             RateMinusDiscPerQty = rate;
 
@@ -270,7 +270,7 @@ namespace PrivoLia
                             AddlDisc = addlDiscBase * addlDiscRate / 100;
                             TotalDisc = disc + addlDisc + billDisc;
                             GrossMinusDisc = gross - totalDisc;
-                            GMDInCC = Convert.ToDecimal(grossMinusDisc) * Convert.ToDecimal(ExchangeRate);
+                            GMDInCC = Convert.ToDecimal(grossMinusDisc) * ExchangeRate;
 
                             decimal ass_Val = GetAssessableValue();
 
@@ -279,7 +279,7 @@ namespace PrivoLia
                             // triggers the tax, Net and foreign-currency recalculation in the
                             // AssVal handler.
                             this.AssVal = Math.Round(ass_Val, 2);
-                            AssValInCC = Convert.ToDecimal(assVal) * Convert.ToDecimal(ExchangeRate);
+                            AssValInCC = Convert.ToDecimal(assVal) * ExchangeRate;
 
                             // Weight always follows the base quantity, whatever the option in
                             // GetGross.
@@ -298,14 +298,14 @@ namespace PrivoLia
                         else if (propertyName.Equals("MRP"))
                         {
                             MRPMinusRate = mrp - rate;
-                            MRPAmount = Convert.ToDecimal(this.qty) * Convert.ToDecimal(this.mrp);
+                            MRPAmount = this.qty * this.mrp;
                             MRPAmountMinusGross = MRPAmount - Gross;
 
                             // A change of MRP alters the assessable value and the taxes only on
                             // OnMRP rows. Other rows still pass through the AssVal handler.
                             decimal ass_Val = GetAssessableValue();
                             this.AssVal = Math.Round(ass_Val, 2);
-                            AssValInCC = Convert.ToDecimal(assVal) * Convert.ToDecimal(ExchangeRate);
+                            AssValInCC = Convert.ToDecimal(assVal) * ExchangeRate;
                         }
                         #endregion MRP
 
@@ -330,17 +330,17 @@ namespace PrivoLia
                             // rate then gives 45. AddlDisc itself is recalculated only by the Rate
                             // handler or SetAddlDisc, not by this change of base.
                             AddlDiscBase = gross - disc;
-                            DiscInCC = Convert.ToDecimal(disc) * Convert.ToDecimal(ExchangeRate);
+                            DiscInCC = disc * ExchangeRate;
                             
                             TotalDisc = disc + addlDisc + billDisc;
                             GrossMinusDisc = gross - totalDisc;
-                            GMDInCC = Convert.ToDecimal(grossMinusDisc) * Convert.ToDecimal(ExchangeRate);
+                            GMDInCC = Convert.ToDecimal(grossMinusDisc) * ExchangeRate;
                             
                             
 
                             decimal ass_Val = GetAssessableValue();
                             this.AssVal = Math.Round(ass_Val, 2);
-                            AssValInCC = Convert.ToDecimal(assVal) * Convert.ToDecimal(ExchangeRate);
+                            AssValInCC = Convert.ToDecimal(assVal) * ExchangeRate;
                             SetInclFields();
                             // This check runs after the dependent totals have been computed.
                             // Setting Disc to 0 re-enters this handler and recomputes them without
@@ -361,12 +361,12 @@ namespace PrivoLia
                         {
                             TotalDisc = disc + addlDisc + billDisc;
                             GrossMinusDisc = gross - totalDisc;
-                            GMDInCC = Convert.ToDecimal(grossMinusDisc) * Convert.ToDecimal(ExchangeRate);
+                            GMDInCC = Convert.ToDecimal(grossMinusDisc) * ExchangeRate;
                             
 
                             decimal ass_Val = GetAssessableValue();
                             this.AssVal = Math.Round(ass_Val, 2);
-                            AssValInCC = Convert.ToDecimal(assVal) * Convert.ToDecimal(ExchangeRate);
+                            AssValInCC = Convert.ToDecimal(assVal) * ExchangeRate;
                             SetInclFields();
                         }
                         #endregion AddlDisc
@@ -374,12 +374,12 @@ namespace PrivoLia
                         {
                             TotalDisc = disc + addlDisc + billDisc;
                             GrossMinusDisc = gross - totalDisc;
-                            GMDInCC = Convert.ToDecimal(grossMinusDisc) * Convert.ToDecimal(ExchangeRate);
+                            GMDInCC = Convert.ToDecimal(grossMinusDisc) * ExchangeRate;
 
 
                             decimal ass_Val = GetAssessableValue();
                             this.AssVal = Math.Round(ass_Val, 2);
-                            AssValInCC = Convert.ToDecimal(assVal) * Convert.ToDecimal(ExchangeRate);
+                            AssValInCC = Convert.ToDecimal(assVal) * ExchangeRate;
                             SetInclFields();
                         }
                         #region VATRate
@@ -389,7 +389,7 @@ namespace PrivoLia
                             
                             decimal ass_Val = GetAssessableValue();
                             this.AssVal = Math.Round(ass_Val, 2);
-                            AssValInCC = Convert.ToDecimal(assVal) * Convert.ToDecimal(ExchangeRate);
+                            AssValInCC = Convert.ToDecimal(assVal) * ExchangeRate;
                         }
 
                         #endregion VATRate
@@ -400,7 +400,7 @@ namespace PrivoLia
                         {
                             decimal ass_Val = GetAssessableValue();
                             this.AssVal = Math.Round(ass_Val, 2);
-                            AssValInCC = Convert.ToDecimal(assVal) * Convert.ToDecimal(ExchangeRate);
+                            AssValInCC = Convert.ToDecimal(assVal) * ExchangeRate;
                         }
 
                         #endregion CSTRate
@@ -411,7 +411,7 @@ namespace PrivoLia
                         {
                             decimal ass_Val = GetAssessableValue();
                             this.AssVal = Math.Round(ass_Val, 2);
-                            AssValInCC = Convert.ToDecimal(assVal) * Convert.ToDecimal(ExchangeRate);
+                            AssValInCC = Convert.ToDecimal(assVal) * ExchangeRate;
                         }
 
                         #endregion STRate
@@ -421,7 +421,7 @@ namespace PrivoLia
                         {
                             decimal ass_Val = GetAssessableValue();
                             this.AssVal = Math.Round(ass_Val, 2);
-                            AssValInCC = Convert.ToDecimal(assVal) * Convert.ToDecimal(ExchangeRate);
+                            AssValInCC = Convert.ToDecimal(assVal) * ExchangeRate;
                         }
                         #endregion EdCessRate
 
@@ -430,7 +430,7 @@ namespace PrivoLia
                         {
                             decimal ass_Val = GetAssessableValue();
                             this.AssVal = Math.Round(ass_Val, 2);
-                            AssValInCC = Convert.ToDecimal(assVal) * Convert.ToDecimal(ExchangeRate);
+                            AssValInCC = Convert.ToDecimal(assVal) * ExchangeRate;
                         }
                         #endregion SHEdCessRate
 
@@ -479,10 +479,10 @@ namespace PrivoLia
                             if (inclusive) Net = GrossMinusDisc;
                             else Net = Math.Round(ass_Val + st + edCess + shEdCess + vat + cst, 2);
 
-                            VATInCC = Convert.ToDecimal(vat) * Convert.ToDecimal(ExchangeRate);
-                            CSTInCC = Convert.ToDecimal(cst) * Convert.ToDecimal(ExchangeRate);
-                            STInCC = Convert.ToDecimal(st) * Convert.ToDecimal(ExchangeRate);
-                            NetInCC = Convert.ToDecimal(net) * Convert.ToDecimal(ExchangeRate);
+                            VATInCC = vat * ExchangeRate;
+                            CSTInCC = cst * ExchangeRate;
+                            STInCC = Convert.ToDecimal(st) * ExchangeRate;
+                            NetInCC = net * ExchangeRate;
                         }
                         #endregion AssVal
                         else if (propertyName.Equals("ST") || propertyName.Equals("EdCess") || propertyName.Equals("SHEdCess"))
@@ -510,7 +510,7 @@ namespace PrivoLia
                     if (PercentageHelper.DiscPercValidation(discRate))
                     {
                         Disc = gross * discRate / 100;
-                        DiscInCC = Convert.ToDecimal(disc) * Convert.ToDecimal(ExchangeRate);
+                        DiscInCC = disc * ExchangeRate;
                     }
                     else
                     {
@@ -524,7 +524,7 @@ namespace PrivoLia
                     if (DiscRate <= LoginUserSession._userMaxDiscRate)
                     {
                         Disc = gross * discRate / 100;
-                        DiscInCC = Convert.ToDecimal(disc) * Convert.ToDecimal(ExchangeRate);
+                        DiscInCC = disc * ExchangeRate;
                     }
                     else
                     {
@@ -633,7 +633,7 @@ namespace PrivoLia
                 return QtyInBase * rate;
             }
             else
-                return Convert.ToDecimal(qty) * rate;
+                return qty * rate;
         }
 
         private decimal GetAssessableValue()

@@ -462,7 +462,7 @@ namespace RalbeFen
                 // any time part on CheckOutDate counts only once it makes up a full day.
                 TimeSpan timeSpan = _viewModel._headerData.CheckOutDate - chkInDate;  // Conversion is not reqd incase of TimeSpan be careful
                 int days = timeSpan.Days;
-                int dateDiffDays = Convert.ToInt32(days);
+                int dateDiffDays = days;
 
                 DateTime dtChkOut = chkInDate.Date;
 

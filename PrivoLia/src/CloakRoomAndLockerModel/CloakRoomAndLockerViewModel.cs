@@ -125,7 +125,7 @@ namespace PrivoLia.CloakRoomAndLockerModel
 
             foreach (int value in Enum.GetValues(typeof(CloakRoomAndLock)))
             {
-                int id = Convert.ToInt32(value);
+                int id = value;
                 string name = LoginUserSession.GetEnumDescription(((CloakRoomAndLock)value));
                 CommonMstData mstData = new CommonMstData(id, name);
                 mstData.Id = id;

@@ -242,7 +242,7 @@ namespace ZendaVan.FusilDesigner
             {
                 vsno = dt.Rows[0]["VSNo"].ToString();
                 Int32 pendingTypeId = Convert.ToInt32(dt.Rows[0]["PendingTypeId"]);
-                return Convert.ToInt32(pendingTypeId);
+                return pendingTypeId;
             }
             else
             {
