@@ -95,8 +95,7 @@ public partial class AdhocSalesWithTaxesUC : UserControl, IReport
     {
         // Only sale invoice and order sale menus, or menus based on them, are offered, because the
         // report and deletion paths handle only those two.
-        List<LandevelMenuItemData> menuItemsList = LoginUserSession._LandevelMenuItemDataList.Where(x => (x.MenuItemId.Equals(Convert.ToInt32(LandevelEnums.MenuItemId.SaleInvoice)) || x.BaseMenuItemId.Equals(Convert.ToInt32(LandevelEnums.MenuItemId.SaleInvoice)) || x.MenuItemId.Equals(Convert.ToInt32(LandevelEnums.MenuItemId.OrderSale)) || x.BaseMenuItemId.Equals(Convert.ToInt32(LandevelEnums.MenuItemId.OrderSale)))).ToList();
-        return menuItemsList;
+        return LoginUserSession._LandevelMenuItemDataList.Where(x => (x.MenuItemId.Equals(Convert.ToInt32(LandevelEnums.MenuItemId.SaleInvoice)) || x.BaseMenuItemId.Equals(Convert.ToInt32(LandevelEnums.MenuItemId.SaleInvoice)) || x.MenuItemId.Equals(Convert.ToInt32(LandevelEnums.MenuItemId.OrderSale)) || x.BaseMenuItemId.Equals(Convert.ToInt32(LandevelEnums.MenuItemId.OrderSale)))).ToList();
     }
 
     private List<ReportSelectionCommonMstData> GetComboCheckBoxTaxClassList()

@@ -354,8 +354,7 @@ namespace RalbeFen
         {
             if (classList != null && classList.Count > 0)
             {
-                string exportedPath = ch.NewExportReport(dynamicReport.dgReport, classList, classList.Count, _fmData.MenuItemName);
-                return exportedPath;
+                return ch.NewExportReport(dynamicReport.dgReport, classList, classList.Count, _fmData.MenuItemName);
             }
             else
             {

@@ -178,8 +178,7 @@ namespace RalbeFen
         public CommonMstData GetCommonMstData(XElement mstXEle)
         {
             // Each returned element must have SubjectId and Subject attributes.
-            CommonMstData mstData = new CommonMstData(Convert.ToInt64(mstXEle.Attribute("SubjectId").Value), mstXEle.Attribute("Subject").Value);
-            return mstData;
+            return new CommonMstData(Convert.ToInt64(mstXEle.Attribute("SubjectId").Value), mstXEle.Attribute("Subject").Value);
         }
 
         private void GetBodywithClassPeriodButtonsWithTimes()
@@ -285,8 +284,7 @@ namespace RalbeFen
 
         private CustomContextMenu ContextMenu()
         {
-            CustomContextMenu cptMenu = new CustomContextMenu();
-            return cptMenu;
+            return new CustomContextMenu();
         }
 
         private void btn_Click(object sender, RoutedEventArgs e)
@@ -393,8 +391,7 @@ namespace RalbeFen
 
         private FrameworkElementFactory GetFrameWorkFactory()
         {
-            FrameworkElementFactory buttonFactory = new FrameworkElementFactory(typeof(Button));
-            return buttonFactory;
+            return new FrameworkElementFactory(typeof(Button));
         }
 
         /// <summary>

@@ -721,8 +721,7 @@ namespace RalbeFen
             string result = dch.GetResultFromDataBase(SPName.MasterObjects.ToString(), inputXml, TransType.GetCompanyInfo.ToString());
             if (!string.IsNullOrEmpty(result))
             {
-                XElement resultXele = XElement.Parse(result);
-                return resultXele;
+                return XElement.Parse(result);
             }
             return inputXml;
         }

@@ -319,8 +319,7 @@ namespace RalbeFen
         /// </summary>
         public int SaveMaster()
         {
-            int result = 1;
-            return result;
+            return 1;
         }
 
         public void Browse()

@@ -203,8 +203,7 @@ namespace RalbeFen
             // found and the method stays 0.
             if (!string.IsNullOrEmpty(outXml))
             {
-                XElement cmpInfo = XElement.Parse(outXml);
-                return cmpInfo;
+                return XElement.Parse(outXml);
             }
             return inXml;
         }

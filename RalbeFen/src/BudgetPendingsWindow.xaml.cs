@@ -265,8 +265,7 @@ namespace RalbeFen
 
         private FrameworkElementFactory GetFrameWorkFactory()
         {
-            FrameworkElementFactory factory = new FrameworkElementFactory(typeof(CheckBox));
-            return factory;
+            return new FrameworkElementFactory(typeof(CheckBox));
         }
 
         /// <summary>

@@ -173,8 +173,7 @@ namespace RalbeFen
 
         private FrameworkElementFactory GetFrameWorkFactory()
         {
-            FrameworkElementFactory checkBoxFactory = new FrameworkElementFactory(typeof(CheckBox));
-            return checkBoxFactory;
+            return new FrameworkElementFactory(typeof(CheckBox));
         }
 
         /// <summary>

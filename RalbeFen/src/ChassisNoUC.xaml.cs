@@ -523,8 +523,7 @@ namespace RalbeFen
                     chassiList.AddRange(item.Select(x => x.ChassisNo.ToLower()).ToList());
                 }
             }
-            List<string> distictchassiNoList = chassiList;
-            return distictchassiNoList;
+            return chassiList;
         }
         private void miDelete_Click(object sender, RoutedEventArgs e)
         {            

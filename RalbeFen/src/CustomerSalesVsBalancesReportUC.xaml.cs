@@ -305,8 +305,7 @@ namespace RalbeFen
         /// </summary>
         public int ReportOptions()
         {
-            int returnValue = 1;
-            return returnValue;
+            return 1;
         }
 
         public bool ViewReport()

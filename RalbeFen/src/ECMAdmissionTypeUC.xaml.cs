@@ -1314,8 +1314,7 @@ namespace RalbeFen
         {
             XElement mstXEle = new XElement(LandevelEnums.MasterXEle.Mst.ToString(), new XElement(LandevelEnums.MasterXEle.MstData.ToString(), new XAttribute(LandevelEnums.MasterXAtt.MstId.ToString(), mstId), new XAttribute(LandevelEnums.MasterXAtt.Name.ToString(), newName)));
 
-            string retStr = dch.GetResultFromDataBase(LandevelEnums.SPName.spLookUpProcess.ToString(), mstXEle, LandevelEnums.TransType.Rename.ToString());
-            return retStr;
+            return dch.GetResultFromDataBase(LandevelEnums.SPName.spLookUpProcess.ToString(), mstXEle, LandevelEnums.TransType.Rename.ToString());
         }
         /*New Group Content Preparation*/
 

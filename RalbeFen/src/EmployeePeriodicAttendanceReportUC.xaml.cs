@@ -825,8 +825,7 @@ namespace RalbeFen
                                  "</StandardColumns> </ReportConfigurationData> ";
 
             // The XML is parsed again on every call, so each caller gets its own tree.
-            XElement xEle = XElement.Parse(xml);
-            return xEle;
+            return XElement.Parse(xml);
         }
 
         private void HideColumns()

@@ -283,8 +283,7 @@ namespace RalbeFen
         /// <returns></returns>
         public int ReportOptions()
         {
-            int Option = 1;
-            return Option;
+            return 1;
         }
 
         /// <summary>

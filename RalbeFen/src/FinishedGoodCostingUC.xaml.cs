@@ -754,14 +754,12 @@ namespace RalbeFen
 
         private bool SaveProcess()
         {
-            bool result = false;            
-            return result;
+            return false;
         }
 
         private bool SavingTransactionsProcess(List<ProductionSalesReportData> filterList)
         {
-            bool result = false;
-            return result;
+            return false;
         }
 
         public bool ValidTransaction()
@@ -780,8 +778,7 @@ namespace RalbeFen
 
         private XElement GetXElementForSave(List<ProductionSalesReportData> filterList)
         {
-            XElement xEle = new XElement("Trans");           
-            return xEle;
+            return new XElement("Trans");
         }
 
         private void comboBranch_PreviewTextInput(object sender, TextCompositionEventArgs e)

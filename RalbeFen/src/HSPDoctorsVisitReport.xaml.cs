@@ -138,8 +138,7 @@ namespace RalbeFen
                    " ";
             // The string is parsed on every call, so each caller gets a fresh element tree and
             // changes made to it by a caller never reach the next one.
-            XElement element = XElement.Parse(columnsXml);
-            return element;
+            return XElement.Parse(columnsXml);
          
         }
         /// <summary>

@@ -255,8 +255,7 @@ namespace RalbeFen
                            @"<Column RNo='28' Binding='ImagePath' ColumnName='Image Path' Caption='' DataType='Text' Width='150' IsHidden='1'  Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0'  PivotType='2'/>" +
                   " </StandardColumns>" +
               " </ReportConfigurationData> ";
-            XElement xele = XElement.Parse(xElementString);
-            return xele;
+            return XElement.Parse(xElementString);
         }
         private void btnView_Click(object sender, RoutedEventArgs e)
         {

@@ -401,8 +401,7 @@ namespace RalbeFen
             string result = this.dch.GetResultFromDataBase(SPName.sp_CompanyInfo.ToString(), infoXele, TransType.POS.ToString());
             if (!string.IsNullOrEmpty(result))
             {
-                XElement Xele = XElement.Parse(result);
-                return Xele;
+                return XElement.Parse(result);
             }
             else
                 return infoXele;

@@ -766,8 +766,7 @@ namespace RalbeFen
         public XElement GetStoneDeatilsDataXElement(int menuItemId, long transId, int rNo)
         {
             // The request carries the menu item, transaction, row number and logged-in user id.
-            XElement stoneDataXEle = new XElement("StonetData", new XAttribute("MenuItemId", menuItemId), new XAttribute("TransId", transId), new XAttribute("RNo", rNo), new XAttribute("UserId", LoginUserSession._userId));
-            return stoneDataXEle;
+            return new XElement("StonetData", new XAttribute("MenuItemId", menuItemId), new XAttribute("TransId", transId), new XAttribute("RNo", rNo), new XAttribute("UserId", LoginUserSession._userId));
         }
 
     }

@@ -243,8 +243,7 @@ namespace RalbeFen
                 "  ";
             // XElement.Parse throws XmlException if the string is not well-formed, so any edit to
             // the layout above must keep the XML valid.
-            XElement configXele = XElement.Parse(xelestring);
-            return configXele;
+            return XElement.Parse(xelestring);
         }
         #endregion
         private void btnView_Click(object sender, RoutedEventArgs e)

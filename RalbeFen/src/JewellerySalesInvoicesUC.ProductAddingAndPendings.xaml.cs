@@ -559,8 +559,7 @@ namespace RalbeFen
 
         public string GetPendingVoucherData(XElement filterXElement)
         {
-            string resultStr = dch.GetResultFromDataBase(SPName.LandevelPendingsGetPendingVoucher.ToString(), filterXElement, TransType.GetPendingVouchers.ToString());
-            return resultStr;
+            return dch.GetResultFromDataBase(SPName.LandevelPendingsGetPendingVoucher.ToString(), filterXElement, TransType.GetPendingVouchers.ToString());
         }
     }
 }

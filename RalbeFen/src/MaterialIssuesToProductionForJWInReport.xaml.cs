@@ -263,14 +263,12 @@ namespace RalbeFen
         public int ReportOptions()
         {
             // This report always reports type level 1.
-            int reportTypeLevel = 1;
-            return reportTypeLevel;
+            return 1;
         }
 
         public bool ViewReport()
         {
-            bool res = true;
-            return res;
+            return true;
         }
         public void PrintDesign()
         {

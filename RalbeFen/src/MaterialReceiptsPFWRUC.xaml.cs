@@ -357,8 +357,7 @@ namespace RalbeFen
 
         private bool ImportBodyValidation()
         {
-            bool validResult = false;
-            return validResult;
+            return false;
         }
 
         private bool ImportHeaderValidation()

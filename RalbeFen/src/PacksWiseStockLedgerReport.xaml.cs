@@ -332,8 +332,7 @@ namespace RalbeFen
 </StandardColumns></ReportConfigurationData> ";
             // A new XElement is parsed on every call, so callers can change the returned tree
             // without affecting later calls.
-            XElement newXeles = XElement.Parse(colXElementLis);
-            return newXeles;
+            return XElement.Parse(colXElementLis);
         }
         #endregion
 

@@ -1321,8 +1321,7 @@ namespace RalbeFen
                     new XElement("MstData",
                     new XAttribute("MstId", mstId),
                     new XAttribute("Name", newName)));
-                string output = dch.GetResultFromDataBase(SPName.UpdateMstData.ToString(), mstEle, TransType.Rename.ToString());
-                return output;
+                return dch.GetResultFromDataBase(SPName.UpdateMstData.ToString(), mstEle, TransType.Rename.ToString());
             }
             catch (Exception ex)
             {

@@ -290,8 +290,7 @@ namespace RalbeFen
 
         public int ReportOptions()
         {
-            int result = 1;
-            return result;
+            return 1;
         }
 
         public bool ViewReport()

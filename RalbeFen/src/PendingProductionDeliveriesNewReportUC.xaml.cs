@@ -262,8 +262,7 @@ namespace RalbeFen
 
         public bool PrintReport()
         {
-            bool isprinted =  PrintMechanism();
-            return isprinted;
+            return PrintMechanism();
         }
         /// <summary>
         /// Prints only the loaded rows; with no rows it shows a message and returns false.
@@ -377,8 +376,7 @@ namespace RalbeFen
                             <Column RNo='14' Binding='Remarks' ColumnName='Remarks' Caption='' DataType='Text' Width='100' IsHidden='0' Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0'  PivotType='2'/>
                         </StandardColumns>
                         </ReportConfigurationData>  ";
-            XElement gettingAllColumnsXEle = XElement.Parse(strXele);
-            return gettingAllColumnsXEle;
+            return XElement.Parse(strXele);
         }
 
         /// <summary>

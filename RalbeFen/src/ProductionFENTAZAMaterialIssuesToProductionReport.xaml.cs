@@ -311,8 +311,7 @@ namespace RalbeFen
         public int ReportOptions()
         {
             // This report only supports the from and to date option.
-            int optionChkBox = (int)ReportOption.OptionCheck;
-            return optionChkBox;
+            return (int)ReportOption.OptionCheck;
         }
 
         #endregion

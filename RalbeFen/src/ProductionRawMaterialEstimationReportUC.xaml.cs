@@ -418,8 +418,7 @@ Convert.ToInt32(MstTypeId.Unit).ToString() + @"'/><Column RNo='9' Binding='RawCF
         }
         public string ExportReport()
         {
-            string exportFileName = ch.ExportReportWithHeaderandSummaryForListingReportForDevExpress(this.dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
-            return exportFileName;
+            return ch.ExportReportWithHeaderandSummaryForListingReportForDevExpress(this.dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
         }
         public bool EmailReport(XElement xele)
         {

@@ -332,8 +332,7 @@ namespace RalbeFen
                             "<Column RNo=\"39\" Binding=\"BillValue\" ColumnName=\"Bill Value\" Caption=\"\" DataType=\"Amount\" Width=\"100\" IsHidden=\"0\" Total=\"1\" GroupSum=\"1\" GroupCount=\"0\" TotalSum=\"1\" TotalCount=\"0\" PivotType=\"2\"/>" +
                             "</StandardColumns> </ReportConfigurationData> ";
 
-            XElement xEle = XElement.Parse(strXEle);
-            return xEle;
+            return XElement.Parse(strXEle);
         }
 
         /// <summary>
@@ -497,14 +496,12 @@ namespace RalbeFen
 
         public string ExportReport()
         {
-            string result = ch.ExportReportWithHeaderandSummaryForListingReportForDevExpress(dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
-            return result;
+            return ch.ExportReportWithHeaderandSummaryForListingReportForDevExpress(dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
         }
 
         public bool EmailReport(XElement xele)
         {
-            bool isDone = ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(_menuItemId, dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
-            return isDone;
+            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(_menuItemId, dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
         }
 
         /// <summary>

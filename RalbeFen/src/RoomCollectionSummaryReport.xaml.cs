@@ -196,8 +196,7 @@ namespace RalbeFen
                                     " <Column RNo='9' Binding='NetCash' ColumnName='NetCash' Caption='' DataType='Amount' Width='150' IsHidden='0' Total='1' GroupSum='1' GroupCount='0' TotalSum='1' TotalCount='0' PivotType='3' />" +
                                     " </StandardColumns>" +
                                     " </ReportConfigurationData> ";
-            XElement columnListXEle = XElement.Parse(columnsXeleString);
-            return columnListXEle;
+            return XElement.Parse(columnsXeleString);
         }
 
         private void btnSummary_Click(object sender, RoutedEventArgs e)

@@ -361,8 +361,7 @@ namespace RalbeFen
         public int ReportOptions()
         {
             // Always returns 1, whatever the state of the report.
-            int options = 1;
-            return options;
+            return 1;
         }
 
         public bool ViewReport()

@@ -350,8 +350,7 @@ namespace RalbeFen
 
         public int ReportOptions()
         {
-            int res = 1;
-            return res;
+            return 1;
         }
 
         public bool ViewReport()

@@ -235,8 +235,7 @@ namespace RalbeFen
                 "</StandardColumns> " +
                 "</ReportConfigurationData> ";
 
-            XElement configXele = XElement.Parse(GridViewColumnItemsData);
-            return configXele;
+            return XElement.Parse(GridViewColumnItemsData);
         }
 
         private void btnView_Click(object sender, RoutedEventArgs e)
@@ -563,13 +562,11 @@ namespace RalbeFen
         }
         public bool PrintReport()
         {
-            bool status = ch.PrintMechanismForDevExpressReports(_menuItemId, this, dynamicReport, GetColumnXElementList(), FormulaEle, configColumnsListXEle, _viewModel._summaryData, spOptions);
-            return status;
+            return ch.PrintMechanismForDevExpressReports(_menuItemId, this, dynamicReport, GetColumnXElementList(), FormulaEle, configColumnsListXEle, _viewModel._summaryData, spOptions);
         }
         public string ExportReport()
         {
-            string mailstatus = ch.ExportReportWithHeaderandSummaryForListingReportForDevExpress(dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
-            return mailstatus;
+            return ch.ExportReportWithHeaderandSummaryForListingReportForDevExpress(dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
         }
         public bool EmailReport(XElement xele)
         {

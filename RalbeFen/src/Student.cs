@@ -119,8 +119,7 @@ namespace RalbeFen
                                             new XAttribute("MstId", mstId),
                                             new XAttribute("Name", newName)
                                          ));
-            string errorMsg = dch.GetResultFromDataBase(LandevelEnums.SPName.SaveOrUpdateOrDeleteMasterData.ToString(), Mst, LandevelEnums.TransType.Update.ToString());
-            return errorMsg;
+            return dch.GetResultFromDataBase(LandevelEnums.SPName.SaveOrUpdateOrDeleteMasterData.ToString(), Mst, LandevelEnums.TransType.Update.ToString());
         }
 
         /// <summary>

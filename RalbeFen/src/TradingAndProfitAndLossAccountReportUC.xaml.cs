@@ -830,8 +830,7 @@ namespace RalbeFen
             string temp = dch.GetResultFromDataBase(SPName.spCompMst.ToString(), elem, TransType.Select.ToString());
             if (!string.IsNullOrEmpty(temp))
             {
-                XElement tempXele = XElement.Parse(temp);
-                return tempXele;
+                return XElement.Parse(temp);
             }
             else
                 return elem;

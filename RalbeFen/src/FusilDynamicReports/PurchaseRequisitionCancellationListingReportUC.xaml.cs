@@ -205,8 +205,7 @@ namespace RalbeFen.FusilDynamicReports
                             "</StandardColumns>" +
                         "</ReportConfigurationData>";
 
-            System.Xml.Linq.XElement columndata = System.Xml.Linq.XElement.Parse(xml);
-            return columndata;
+            return System.Xml.Linq.XElement.Parse(xml);
         }
         private void btnView_Click(object sender, RoutedEventArgs e)
         {

@@ -331,8 +331,7 @@ namespace RalbeFen.FusilDynamicReports
         /// </summary>
         public int ReportOptions()
         {
-            int totalNoOfImages = 1;
-            return totalNoOfImages;
+            return 1;
         }
 
         #region Preview

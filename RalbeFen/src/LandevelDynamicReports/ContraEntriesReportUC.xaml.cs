@@ -217,8 +217,7 @@ namespace RalbeFen.LandevelDynamicReports
 
                                 " </StandardColumns>" +
                             " </ReportConfigurationData> ";
-            XElement xele = XElement.Parse(columnStr);
-            return xele;
+            return XElement.Parse(columnStr);
         }
 
         private void btnView_Click(object sender, RoutedEventArgs e)

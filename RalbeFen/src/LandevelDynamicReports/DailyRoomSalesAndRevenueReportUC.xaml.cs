@@ -177,8 +177,7 @@ namespace RalbeFen.LandevelDynamicReports
             "<Column RNo='26' Binding='Status' ColumnName='Status' Caption='' DataType='Text' Width='150' IsHidden='0'  Total='0' GroupSum='0' GroupCount='0' TotalSum='0' TotalCount='0'  PivotType='2' />" +
             "</StandardColumns>" +
             "</ReportConfigurationData>";
-            XElement xele = XElement.Parse(xmlReportRequestedFilter);
-            return xele;
+            return XElement.Parse(xmlReportRequestedFilter);
         }
         private void btnView_Click(object sender, RoutedEventArgs e)
         {

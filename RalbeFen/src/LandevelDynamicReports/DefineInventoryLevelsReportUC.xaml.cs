@@ -366,8 +366,7 @@ namespace RalbeFen.LandevelDynamicReports
             strBldr.Append("</ReportConfigurationData>  ");
             // Parsing throws if any appended fragment is malformed, so every attribute must stay
             // quoted and every element closed.
-            XElement ReportConfigurationDataXEle = XElement.Parse(strBldr.ToString());
-            return ReportConfigurationDataXEle;
+            return XElement.Parse(strBldr.ToString());
         }
 
         #endregion

@@ -267,8 +267,7 @@ namespace RalbeFen.LandevelDynamicReports
                                   "</ReportConfigurationData>  ";
             // The trailing spaces after the root end tag are whitespace, so XElement.Parse accepts
             // them.
-            XElement elements = XElement.Parse(str);
-            return elements;
+            return XElement.Parse(str);
         }
 
         #endregion

@@ -440,8 +440,7 @@ namespace RalbeFen.LandevelDynamicReports
         public int ReportOptions()
         {
             //View
-            int options = (int)ReportOption.View;
-            return options;
+            return (int)ReportOption.View;
         }
 
         public bool ViewReport()

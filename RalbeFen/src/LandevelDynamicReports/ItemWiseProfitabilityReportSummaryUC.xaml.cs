@@ -518,14 +518,12 @@ namespace RalbeFen.LandevelDynamicReports
         {
             // Printing is given the built-in columns, the saved column layout and the formula
             // columns, so that printed output can include formula and configured columns.
-            bool success = ch.PrintMechanismForDevExpressReports(_menuItemId, this, dynamicReport, GetColumnXElementList(), FormulaEle, configColumnsListXEle, _viewModel._summaryData, spOptions);
-            return success;
+            return ch.PrintMechanismForDevExpressReports(_menuItemId, this, dynamicReport, GetColumnXElementList(), FormulaEle, configColumnsListXEle, _viewModel._summaryData, spOptions);
         }
 
         public bool AdvPrintReport()
         {
-            bool success = ch.AdvancedPrintMechanismForDevExpressReports(_menuItemId, dynamicReport, GetColumnXElementList(), configColumnsListXEle, _viewModel._summaryData, spOptions);
-            return success;
+            return ch.AdvancedPrintMechanismForDevExpressReports(_menuItemId, dynamicReport, GetColumnXElementList(), configColumnsListXEle, _viewModel._summaryData, spOptions);
         }
 
         public string ExportReport()

@@ -396,8 +396,7 @@ namespace RalbeFen.LandevelDynamicReports
         {
             // The returned path comes from the export helper; the cast assumes it returns a
             // string.
-            string path = (string)ch.ExportReportWithHeaderandSummaryForListingReportForDevExpress(dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
-            return path;
+            return (string)ch.ExportReportWithHeaderandSummaryForListingReportForDevExpress(dynamicReport.dgReport, _viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
         }
 
         public bool EmailReport(XElement xele)

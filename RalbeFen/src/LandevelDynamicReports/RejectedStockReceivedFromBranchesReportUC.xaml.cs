@@ -267,8 +267,7 @@ namespace RalbeFen.LandevelDynamicReports
 "</ReportConfigurationData>";
             // Every call returns a freshly parsed element, so callers can change it without
             // affecting one another.
-            XElement XEle = XElement.Parse(str);
-            return XEle;
+            return XElement.Parse(str);
 
         }
 

@@ -372,8 +372,7 @@ namespace RalbeFen.Masters
         private string RenameDataProcess(Int64 mstId, string newName)
         {
             XElement xele = new XElement("Mst", new XElement("MstData", new XAttribute("MstId", mstId), new XAttribute("Name", newName)));
-            string result = dch.GetResultFromDataBase(SPName.VEGA_INACTIVE_MST.ToString(), xele, TransType.MSTRename.ToString());
-            return result;
+            return dch.GetResultFromDataBase(SPName.VEGA_INACTIVE_MST.ToString(), xele, TransType.MSTRename.ToString());
         }
         #endregion
 

@@ -799,8 +799,7 @@ using TransType = TalleTor.LandevelEnums.TransType;
             // caller then finds no StkValuation and skips valuation.
             if (!string.IsNullOrEmpty(result))
             {
-                XElement comInfo = XElement.Parse(result);
-                return comInfo;
+                return XElement.Parse(result);
             }
             else
                 return xele;

@@ -375,8 +375,7 @@ namespace RalbeFen.Reports
                         "</StandardColumns> " +
                         "</ReportConfigurationData> ";
 
-            XElement xele = XElement.Parse(reportName);
-            return xele;
+            return XElement.Parse(reportName);
         }
 
         private void DoSearch(ReportDataGridTextColumnNew col)

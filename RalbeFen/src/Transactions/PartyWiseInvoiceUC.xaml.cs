@@ -70,8 +70,7 @@ namespace RalbeFen.Transactions
         private bool SalesInvoiceSaveProcess(bool printMode)
         {
 
-            bool result = GetDistinctSourcesToSaveTransactions(printMode);
-            return result;
+            return GetDistinctSourcesToSaveTransactions(printMode);
         }
 
         private bool GetDistinctSourcesToSaveTransactions(bool printMode)
@@ -180,8 +179,7 @@ namespace RalbeFen.Transactions
 
         private int TransUpdateProcess()
         {
-            int atResult = 0;
-            return atResult;
+            return 0;
         }
 
         /// <summary>

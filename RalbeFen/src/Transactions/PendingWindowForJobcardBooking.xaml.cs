@@ -224,8 +224,7 @@ namespace RalbeFen.Transactions
 
         private FrameworkElementFactory GetFrameWorkFactory()
         {
-            FrameworkElementFactory factory = new FrameworkElementFactory(typeof(CheckBox));
-            return factory;
+            return new FrameworkElementFactory(typeof(CheckBox));
         }
 
         private void selectCol_Checked(object sender, RoutedEventArgs e)

@@ -671,8 +671,7 @@ namespace RalbeFen.Transactions
             // Ending the current row edit first commits any pending grid input, so the last typed
             // row is included in validation and in the save XML.
             dgBodyRowEditEndingProcess(dgBody, null);
-            int result = Convert.ToInt32(SaveMechanism());
-            return result;
+            return Convert.ToInt32(SaveMechanism());
         }
 
         private bool SaveMechanism()

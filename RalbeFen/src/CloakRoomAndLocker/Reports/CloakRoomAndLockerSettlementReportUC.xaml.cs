@@ -188,8 +188,7 @@ namespace RalbeFen.CloakRoomAndLocker.Reports
         /// </summary>
         public XElement GetReportFilterXElement()
         {
-            XElement xele = new XElement("ReportData", new XAttribute("MenuItemId", Convert.ToInt32(LandevelEnums.MenuItemId.CloakRoomAndLockerSettlementReport)), new XAttribute("FromDate", _summaryData.FromDateAsyyyyMMdd), new XAttribute("ToDate", _summaryData.ToDateAsyyyyMMdd), new XAttribute("UserId", Constants.LoginUserSession._userId));
-            return xele;
+            return new XElement("ReportData", new XAttribute("MenuItemId", Convert.ToInt32(LandevelEnums.MenuItemId.CloakRoomAndLockerSettlementReport)), new XAttribute("FromDate", _summaryData.FromDateAsyyyyMMdd), new XAttribute("ToDate", _summaryData.ToDateAsyyyyMMdd), new XAttribute("UserId", Constants.LoginUserSession._userId));
         }
 
         private void GetReportValuesWhenViewClickForDevExpress()
@@ -292,8 +291,7 @@ namespace RalbeFen.CloakRoomAndLocker.Reports
         public bool EmailReport(XElement xele)
         {
             var updatedXele = GetColumnXElementList();
-            bool _res = ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(_menuItemId, dynamicReport.dgReport, _summaryDataSource, updatedXele, FormulaEle, _fmData.MenuItemName,_summaryData,spOptions);
-            return _res;
+            return ch.ExportedFileWithHeaderandSummaryValuesSendToEmailForListingReportsForDevexpress(_menuItemId, dynamicReport.dgReport, _summaryDataSource, updatedXele, FormulaEle, _fmData.MenuItemName,_summaryData,spOptions);
         }
 
         public bool SaveConfigSettings()

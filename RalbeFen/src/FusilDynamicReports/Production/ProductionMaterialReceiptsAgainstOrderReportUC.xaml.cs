@@ -422,8 +422,7 @@ namespace RalbeFen.FusilDynamicReports.Production
                     "</StandardColumns></ReportConfigurationData> ";
             // Parsed on each call, so every caller gets its own XElement tree and can change it
             // without touching the others.
-            XElement xele = XElement.Parse(xmlStr);
-            return xele;
+            return XElement.Parse(xmlStr);
         }
 
         #region Clearing_ReportDataGrid_and_AddingNewRow

@@ -316,8 +316,7 @@ namespace RalbeFen.LandevelDynamicReports.HospitalManagementReports
         public string ExportReport()
         {
             // Export and email use _summaryDataSource, while the panel and grid use _summaryData.
-            string path = ch.ExportReportWithHeaderandSummaryForListingReportForDevExpress(dynamicReport.dgReport, this._viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
-            return path;
+            return ch.ExportReportWithHeaderandSummaryForListingReportForDevExpress(dynamicReport.dgReport, this._viewModel._summaryDataSource, GetColumnXElementList(), FormulaEle, _fmData.MenuItemName, _viewModel._summaryData, spOptions);
         }
         public bool EmailReport(XElement xele)
         {

@@ -444,8 +444,7 @@ namespace RalbeFen.LandevelDynamicReports.Production
         public bool AdvPrintReport()
         {
             // Advanced print runs even when classList is empty; no row check is made here.
-            bool IsPreview = ch.AdvancedPrintMechanismForDevExpressReports(this._menuItemId, this.dynamicReport, GetColumnXElementList(), this.configColumnsListXEle, this._viewModel._summaryData, this.spOptions);
-            return IsPreview;
+            return ch.AdvancedPrintMechanismForDevExpressReports(this._menuItemId, this.dynamicReport, GetColumnXElementList(), this.configColumnsListXEle, this._viewModel._summaryData, this.spOptions);
         }
         #endregion
     }

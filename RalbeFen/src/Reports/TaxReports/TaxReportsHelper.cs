@@ -10,8 +10,7 @@ namespace RalbeFen.Reports.TaxReports
     {
         public Microsoft.Office.Interop.Excel.Application GetExcelApplication()
         {
-            Microsoft.Office.Interop.Excel.Application excel = new Microsoft.Office.Interop.Excel.Application();
-            return excel;
+            return new Microsoft.Office.Interop.Excel.Application();
         }
         public void OpenFileSavedFolder(String defaultPath)
         {
