@@ -788,8 +788,7 @@ namespace PrivoLia
         /// </summary>
         private decimal GetAssessableValue()
         {
-            decimal assVal = gross;
-            return assVal;
+            return gross;
         }
 
         /// <summary>

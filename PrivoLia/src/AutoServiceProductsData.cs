@@ -429,8 +429,7 @@ namespace PrivoLia
         }
         public decimal GetGross()
         {
-            decimal gross = qty * rate;
-            return gross;
+            return qty * rate;
         }
         public decimal PendingQty
         {

@@ -159,8 +159,7 @@ namespace PrivoLia
 
 		private XElement MasterXElementData()
 		{
-			XElement xValueString = new XElement("MstData", new XAttribute("MstId", _classMstData.BaseData.Id), new XAttribute("Name", _classMstData.BaseData.Name.Trim()), new XAttribute("TypeId", _classMstData.BaseData.TypeId), new XAttribute("ParentId", _classMstData.BaseData.ParentId), new XAttribute("Code", _classMstData.BaseData.Code.Trim()), new XAttribute("Description", _classMstData.BaseData.Description.Trim()), new XAttribute("Inactive", _classMstData.BaseData.Inactive), new XAttribute("GroupId", _classMstData.BaseData.GroupId));
-			return xValueString;
+			return new XElement("MstData", new XAttribute("MstId", _classMstData.BaseData.Id), new XAttribute("Name", _classMstData.BaseData.Name.Trim()), new XAttribute("TypeId", _classMstData.BaseData.TypeId), new XAttribute("ParentId", _classMstData.BaseData.ParentId), new XAttribute("Code", _classMstData.BaseData.Code.Trim()), new XAttribute("Description", _classMstData.BaseData.Description.Trim()), new XAttribute("Inactive", _classMstData.BaseData.Inactive), new XAttribute("GroupId", _classMstData.BaseData.GroupId));
 		}
 
 		/// <summary>

@@ -29,8 +29,7 @@ namespace PrivoLia
 
         public XElement GetReportFilterXElement(int menuItemId)
         {
-            XElement reportFilterXEle = new XElement("ReportData");
-            return reportFilterXEle;
+            return new XElement("ReportData");
         }
         public List<DynamicPartyReportData> GetReportDataList(XElement dataXEle, XElement formulaXEle)
         {

@@ -218,8 +218,7 @@ namespace PrivoLia
         /// </summary>
         public bool EnteredPreferencesDataIsValid(ImportAutoSalesBodyData data)
         {
-            bool valid = !(data.MstCreditLimit <= 0 && data.MstDueDays <= 0 && data.MstLeadDays <= 0) ? true : false;
-            return valid;
+            return !(data.MstCreditLimit <= 0 && data.MstDueDays <= 0 && data.MstLeadDays <= 0) ? true : false;
         }
 
         private XElement PreparePreferencesDataXElement(ImportAutoSalesBodyData data)

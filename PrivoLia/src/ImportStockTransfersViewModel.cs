@@ -510,8 +510,7 @@ namespace PrivoLia
         /// </summary>
         public XElement GetDocumentAttachmentsDataXElement()
         {
-            XElement branchXEle = new XElement("VoucherDocuments");
-            return branchXEle;
+            return new XElement("VoucherDocuments");
         }
         /// <summary>
         /// Uses count++ before the check, so rows 1 to Count-1 are written and the trailing blank

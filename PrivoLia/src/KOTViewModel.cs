@@ -486,8 +486,7 @@ namespace PrivoLia
                     remarks = remarks + "," + str;
                 }                
             }
-            string result = remarks;
-            return result;
+            return remarks;
         }
     }
 }

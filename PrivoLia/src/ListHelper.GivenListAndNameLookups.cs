@@ -303,8 +303,7 @@ namespace PrivoLia
                                 // procedure lists first.
                                 foreach (XElement xcmnd in xresult2.Elements())
                                 {
-                                    CommonMstData cmnmst = GetCommonMstDataByGivenXElement(xcmnd);
-                                    return cmnmst;
+                                    return GetCommonMstDataByGivenXElement(xcmnd);
                                 }
                             }
                         }
@@ -370,8 +369,7 @@ namespace PrivoLia
                             {
                                 foreach (XElement xcmnd in xresult2.Elements())
                                 {
-                                    CommonMstData cmnmst = GetCommonMstDataByGivenXElement(xcmnd);
-                                    return cmnmst;
+                                    return GetCommonMstDataByGivenXElement(xcmnd);
                                 }
                             }
                         }

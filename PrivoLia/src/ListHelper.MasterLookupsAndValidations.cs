@@ -620,8 +620,7 @@ namespace PrivoLia
         public string GetGradeId(long productId)
         {
             XElement xele = new XElement("Product", new XElement("ProductData", new XAttribute("ProductId", productId)));
-            String gradeId = dch.GetResultFromDataBase(SPName.USP_ProductionProduction.ToString(), xele, TransType.GetGradeIdBasedOnProductId.ToString());
-            return gradeId;
+            return dch.GetResultFromDataBase(SPName.USP_ProductionProduction.ToString(), xele, TransType.GetGradeIdBasedOnProductId.ToString());
         }
 
         /// <summary>

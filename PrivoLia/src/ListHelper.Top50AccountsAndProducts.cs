@@ -579,8 +579,7 @@ namespace PrivoLia
                   new XElement("MstData", new XAttribute("TypeId", Convert.ToInt32(MstTypeId.Branches)),
                                          new XAttribute("UserId", LoginUserSession._userId),
                                          new XAttribute("Name", name)));
-            string data = dch.GetResultFromDataBase(SPName.USP_AccountMst.ToString(), xele, TransType.GetUserWiseBranchesListForSearch.ToString());
-            return data;
+            return dch.GetResultFromDataBase(SPName.USP_AccountMst.ToString(), xele, TransType.GetUserWiseBranchesListForSearch.ToString());
         }
 
         private string GetUserWiseBranchesWithPropertiesResultForFinance(string name)
@@ -589,8 +588,7 @@ namespace PrivoLia
                   new XElement("MstData", new XAttribute("TypeId", Convert.ToInt32(MstTypeId.Branches)),
                                          new XAttribute("UserId", LoginUserSession._userId),
                                          new XAttribute("Name", name)));
-            string data = dch.GetResultFromDataBase(SPName.USP_TR_Fin_GetBranchListData.ToString(), xele, TransType.GetUserWiseBranchesListForSearch.ToString());
-            return data;
+            return dch.GetResultFromDataBase(SPName.USP_TR_Fin_GetBranchListData.ToString(), xele, TransType.GetUserWiseBranchesListForSearch.ToString());
         }
 
         /// <summary>

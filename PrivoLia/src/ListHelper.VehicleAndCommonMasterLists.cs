@@ -311,8 +311,7 @@ namespace PrivoLia
             List<int> mstTypeList = new List<int>();
 
             mstTypeList.Add(Convert.ToInt32(mstType));
-            List<CommonMstData> commonMstDataList = GetCommonMasterListInCommonMstDataFormat(mstTypeList, productsType, name, parentId);
-            return commonMstDataList;
+            return GetCommonMasterListInCommonMstDataFormat(mstTypeList, productsType, name, parentId);
         }
         /// <summary>
         /// Gets the common master list in common MST data format.

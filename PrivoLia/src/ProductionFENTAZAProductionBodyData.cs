@@ -663,13 +663,11 @@ namespace PrivoLia
         private decimal GetTotalQtyOfDataSource()
         {
             // Only rows with a product Id above 0 count toward the divisor.
-            decimal sumVal = _viewModel._bodyDataSource.Where(x => x.Product.Id > 0).Sum(x => x.Qty);
-            return sumVal;
+            return _viewModel._bodyDataSource.Where(x => x.Product.Id > 0).Sum(x => x.Qty);
         }
         private decimal GetTotalGrossOfDataSource()
         {
-            decimal sumVal = _viewModel._bodyDataSource.Where(x => x.Product.Id > 0).Sum(x => x.Gross);
-            return sumVal;
+            return _viewModel._bodyDataSource.Where(x => x.Product.Id > 0).Sum(x => x.Gross);
         }
         #region GetBalanceByBranchAndLocation
         /// <summary>

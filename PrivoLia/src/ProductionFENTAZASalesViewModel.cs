@@ -312,8 +312,7 @@ namespace PrivoLia
         /// </summary>
         public List<CommonMstData> GetPartyGroupDataList()
         {
-            List<CommonMstData> partyGroupDataList = new List<CommonMstData>();
-            return partyGroupDataList;
+            return new List<CommonMstData>();
         }
         #endregion
         #region Fill Header Master Data By Login Session

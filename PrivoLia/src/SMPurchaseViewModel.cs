@@ -1040,8 +1040,7 @@ namespace PrivoLia
 
         public XElement GetProductsBarcodeDataXElementRowWiseForOutputImport(List<SMPurchaseBodyData> filterlist)
         {
-            XElement AccountingBarcodesTwoXEle = new XElement("AccountingBarcodes");
-            return AccountingBarcodesTwoXEle;
+            return new XElement("AccountingBarcodes");
         }
 
         public XElement GetProductsBarcodeDataXElementRowWiseForOutputForSTO()

@@ -923,8 +923,7 @@ namespace PrivoLia
 
         public XElement GetProductsBarcodeDataXElementRowWiseForOutputImport(List<SMStockTransfersBodyData> filterlist)
         {
-            XElement barcodeXEle = new XElement("AccountingBarcodes");
-            return barcodeXEle;
+            return new XElement("AccountingBarcodes");
         }
 
         /// <summary>

@@ -18,8 +18,7 @@ namespace PrivoLia.Helpers
         {
             try
             {
-                XElement _xEle = XElement.Parse(result);
-                return _xEle;
+                return XElement.Parse(result);
             }
             catch
             {

@@ -44,8 +44,7 @@ namespace PrivoLia.MastersModel
         {
             MstTypeGroup typeGroup = new MstTypeGroup();
 
-            List<PartyMstData> _accountList = lh.GetTop50PartyMstDataList(typeGroup.TaxAccountsGroup);
-            return _accountList;
+            return lh.GetTop50PartyMstDataList(typeGroup.TaxAccountsGroup);
         }
         
         /// <summary>
@@ -116,8 +115,7 @@ namespace PrivoLia.MastersModel
 
         public XElement GetMasterXElementData()
         {
-            XElement MstData = lh.GetMasterDataXElement(_taxClassMstData.BaseData);
-            return MstData;
+            return lh.GetMasterDataXElement(_taxClassMstData.BaseData);
         }
 
         /// <summary>

@@ -165,52 +165,40 @@ namespace PrivoLia.PayRollModel {
         public string GetMonthName(int month) {
             switch (month) {
                 case 1: {
-                        string jan = "January";
-                        return jan;
+                        return "January";
                     }
                 case 2: {
-                        string feb = "February";
-                        return feb;
+                        return "February";
                     }
                 case 3: {
-                        string mar = "March";
-                        return mar;
+                        return "March";
                     }
                 case 4: {
-                        string apr = "April";
-                        return apr;
+                        return "April";
                     }
                 case 5: {
-                        string may = "May";
-                        return may;
+                        return "May";
                     }
                 case 6: {
-                        string jun = "June";
-                        return jun;
+                        return "June";
                     }
                 case 7: {
-                        string jul = "July";
-                        return jul;
+                        return "July";
                     }
                 case 8: {
-                        string aug = "August";
-                        return aug;
+                        return "August";
                     }
                 case 9: {
-                        string sep = "September";
-                        return sep;
+                        return "September";
                     }
                 case 10: {
-                        string oct = "October";
-                        return oct;
+                        return "October";
                     }
                 case 11: {
-                        string nov = "November";
-                        return nov;
+                        return "November";
                     }
                 case 12: {
-                        string dec = "December";
-                        return dec;
+                        return "December";
                     }
                 default: {
                         return string.Empty;

@@ -2360,13 +2360,11 @@ namespace PrivoLia.ProductionModels
         private decimal GetTotalQtyOfDataSource()
         {
             // Only rows whose product Id is above zero count toward the divisor.
-            decimal fecTotQty = _viewModel._bodyDataSource.Where(x => x.Product.Id > 0).Sum(x => x.Qty);
-            return fecTotQty;
+            return _viewModel._bodyDataSource.Where(x => x.Product.Id > 0).Sum(x => x.Qty);
         }
         private decimal GetTotalGrossOfDataSource()
         {
-            decimal fecTotAmt = _viewModel._bodyDataSource.Where(x => x.Product.Id > 0).Sum(x => x.Gross);
-            return fecTotAmt;
+            return _viewModel._bodyDataSource.Where(x => x.Product.Id > 0).Sum(x => x.Gross);
         }
         public decimal GetBalanceByBranchAndLocation(long branchId, long locationId, long storageBinId, CommonMstData givenProduct)
         {

@@ -1888,14 +1888,12 @@ namespace PrivoLia.ProductionModels
         {
             // Lines without a product are left out of the total, matching the lines that receive a
             // share.
-            decimal totalQty = _viewModel._bodyDataSource.Where(x => x.Product.Id > 0).Sum(x => x.Qty);
-            return totalQty;
+            return _viewModel._bodyDataSource.Where(x => x.Product.Id > 0).Sum(x => x.Qty);
         }
 
         private decimal GetTotalGrossOfDataSource()
         {
-            decimal totalGross = _viewModel._bodyDataSource.Where(x => x.Product.Id > 0).Sum(x => x.Gross);
-            return totalGross;
+            return _viewModel._bodyDataSource.Where(x => x.Product.Id > 0).Sum(x => x.Gross);
         }
         #endregion
 

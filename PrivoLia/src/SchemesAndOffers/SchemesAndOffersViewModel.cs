@@ -111,8 +111,7 @@ namespace PrivoLia.SchemesAndOffers
         public List<CommonMstData> GetMastersFromDataBase(MstTypeId mstTypeId, long SchemePropertyType, long mstId)
         {
             Int32 menu = Convert.ToInt32(mstTypeId);
-            List<CommonMstData> mstDataList = GetMastersFromDataBase(menu, SchemePropertyType, mstId);
-            return mstDataList;
+            return GetMastersFromDataBase(menu, SchemePropertyType, mstId);
         }
 
 

@@ -209,8 +209,7 @@ namespace PrivoLia.TransactionsModel
             }
 
 
-            XElement xelement = ledgerXelement;
-            return xelement;
+            return ledgerXelement;
         }
 
        /// <summary>

@@ -498,8 +498,7 @@ namespace PrivoLia.TransactionsModel
             }
             else
             {
-                XElement nonInventoryXele = new XElement("NonInventoryData");
-                return nonInventoryXele;
+                return new XElement("NonInventoryData");
             }
         }
         /// <summary>
