@@ -193,8 +193,7 @@ namespace GarlaRex.ControlFactory
         {
             object a = "";
             object b = "";
-            object[] strings = new object[] { a, b };
-            return strings;
+            return new object[] { a, b };
         }
 
     }
@@ -262,8 +261,7 @@ namespace GarlaRex.ControlFactory
         {
             object a = "";
             object b = "";
-            object[] strings = new object[] { a, b };
-            return strings;
+            return new object[] { a, b };
         }
 
     }

@@ -168,8 +168,7 @@ namespace GarlaRex.ControlFactory
         }
         private FrameworkElementFactory GetFrameWorkFactoryForComboBox()
         {
-            FrameworkElementFactory spFactory = new FrameworkElementFactory(typeof(CheckBox));
-            return spFactory;
+            return new FrameworkElementFactory(typeof(CheckBox));
         }
     }
 }

@@ -149,8 +149,7 @@ namespace GarlaRex.ControlFactory
 
         private FrameworkElementFactory GetFrameWorkFactoryForComboBox()
         {
-            FrameworkElementFactory fac = new FrameworkElementFactory(typeof(CheckBox));
-            return fac;
+            return new FrameworkElementFactory(typeof(CheckBox));
         }
 
     }

@@ -124,8 +124,7 @@ namespace GarlaRex.ControlFactory
 
         private FrameworkElementFactory GetFrameWorkFactoryForComboBox()
         {
-            FrameworkElementFactory fac = new FrameworkElementFactory(typeof(CheckBox));
-            return fac;
+            return new FrameworkElementFactory(typeof(CheckBox));
         }
 
         /// <summary>

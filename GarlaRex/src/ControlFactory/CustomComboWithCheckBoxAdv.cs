@@ -621,8 +621,7 @@ public class CustomComboWithCheckBoxAdv : ComboBox
         // Method to create a framework factory for the combobox template
         private FrameworkElementFactory GetFrameWorkFactoryForComboBox()
         {
-            FrameworkElementFactory factory = new FrameworkElementFactory(typeof(CheckBox));
-            return factory;
+            return new FrameworkElementFactory(typeof(CheckBox));
         }
         /// <summary>
         /// Plain stored values for callers. Nothing in this class reads them.

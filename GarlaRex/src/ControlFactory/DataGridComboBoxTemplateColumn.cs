@@ -260,8 +260,7 @@ namespace GarlaRex.ControlFactory
         /// </summary>
         public FrameworkElementFactory GetFrameWorkFactoryForTextBlock()
         {
-            FrameworkElementFactory dPicker = new FrameworkElementFactory(typeof(TextBlock));
-            return dPicker;
+            return new FrameworkElementFactory(typeof(TextBlock));
         }
         
         /// <summary>
@@ -270,8 +269,7 @@ namespace GarlaRex.ControlFactory
         /// </summary>
         public FrameworkElementFactory GetFrameWorkFactoryForComboBox()
         {
-            FrameworkElementFactory dPicker = new FrameworkElementFactory(typeof(BodyCustomComboBox));
-            return dPicker;
+            return new FrameworkElementFactory(typeof(BodyCustomComboBox));
         }
         /// <summary>
         /// Builds a new style per call: right-aligned black text on a vertical gray to light-blue

@@ -105,13 +105,11 @@ namespace GarlaRex.ControlFactory
         /// </summary>
         public FrameworkElementFactory GetFrameWorkFactoryForTextBlock()
         {
-            FrameworkElementFactory dPicker = new FrameworkElementFactory(typeof(TransDatePicker));
-            return dPicker;
+            return new FrameworkElementFactory(typeof(TransDatePicker));
         }
         public FrameworkElementFactory GetFrameWorkFactoryForDate()
         {
-            FrameworkElementFactory dPicker = new FrameworkElementFactory(typeof(TransDatePicker));
-            return dPicker;
+            return new FrameworkElementFactory(typeof(TransDatePicker));
         }
 
         /// <summary>

@@ -239,8 +239,7 @@ namespace GarlaRex.ControlFactory
         /// </summary>
         public List<FusilMenuItemData> GetReportsList()
         {
-            List<FusilMenuItemData> list = LoginUserSession._FusilMenuItemDataList.Where(x => x.MenuItemTypeId.Equals(3) || x.MenuItemTypeId.Equals(9)).ToList();
-            return list;
+            return LoginUserSession._FusilMenuItemDataList.Where(x => x.MenuItemTypeId.Equals(3) || x.MenuItemTypeId.Equals(9)).ToList();
         }
 
         /// <summary>
@@ -2801,8 +2800,7 @@ namespace GarlaRex.ControlFactory
                     }
                 }
             }
-            XElement stdCols = new XElement("StandardColumns", tempList);
-            return stdCols;
+            return new XElement("StandardColumns", tempList);
         }
 
         private void DynamicReportDefaultValuesBinding(int reportId)

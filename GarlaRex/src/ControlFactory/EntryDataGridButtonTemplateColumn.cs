@@ -75,8 +75,7 @@ namespace GarlaRex.ControlFactory
 
         private FrameworkElementFactory GetFrameWorkFactory()
         {
-            FrameworkElementFactory btnCcy = new FrameworkElementFactory(typeof(CustomButton));
-            return btnCcy;
+            return new FrameworkElementFactory(typeof(CustomButton));
         }
     }
 }

@@ -170,8 +170,7 @@ namespace GarlaRex.ControlFactory
 
         private FrameworkElementFactory GetFrameWorkFactoryForComboBox()
         {
-            FrameworkElementFactory spFactoryMenu = new FrameworkElementFactory(typeof(CheckBox));
-            return spFactoryMenu;
+            return new FrameworkElementFactory(typeof(CheckBox));
         }
     }
 }

@@ -171,8 +171,7 @@ namespace GarlaRex.ControlFactory
         {
             object firstValue = "";
             object secondValue = "";
-            object[] retVal = new object[] { firstValue, secondValue };
-            return retVal;
+            return new object[] { firstValue, secondValue };
         }
     }
 }
@@ -205,8 +204,7 @@ namespace GarlaRex.ControlFactory
         {
             object firstValue = "";
             object secondValue = "";
-            object[] retVal = new object[] { firstValue, secondValue };
-            return retVal;
+            return new object[] { firstValue, secondValue };
         }
     }
 }

@@ -130,8 +130,7 @@ namespace GarlaRex.ControlFactory
             // The resource key is the enum name plus "ColumnTemplate", e.g. "QtyColumnTemplate";
             // renaming an FISettingsType member needs a matching key in the dictionary or the
             // lookup yields null.
-            DataTemplate _template = (DataTemplate)dictionary[column.Settings.ToString() + "ColumnTemplate"];
-            return _template;
+            return (DataTemplate)dictionary[column.Settings.ToString() + "ColumnTemplate"];
         }
     }
 

@@ -552,8 +552,7 @@ namespace GarlaRex.FIMasters
                 }
                 else
                 {
-                    CommonMstData cmData = GetMstIdByName(value.ToString(), typeId);
-                    return cmData;
+                    return GetMstIdByName(value.ToString(), typeId);
                 }
             }
         }
@@ -594,8 +593,7 @@ namespace GarlaRex.FIMasters
                 }
                 else
                 {
-                    CommonMstData cmData = GetMstIdByName(value.ToString(), typeId);
-                    return cmData;
+                    return GetMstIdByName(value.ToString(), typeId);
                 }
             }
         }

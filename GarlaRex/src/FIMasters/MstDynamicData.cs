@@ -144,8 +144,7 @@ namespace GarlaRex.FIMasters
                     // An empty filter lets Compute evaluate a plain expression on a table with no
                     // rows or columns.
                     DataTable colTable = new DataTable();
-                    object _valNew = colTable.Compute(inboundColformula, "");
-                    return _valNew;
+                    return colTable.Compute(inboundColformula, "");
                 }
             }
             catch (Exception)
@@ -379,8 +378,7 @@ namespace GarlaRex.FIMasters
                 result = data as PrivoLia.CommonMstData;
             if (result == null)
             {
-                PrivoLia.CommonMstData dummyResult = new PrivoLia.CommonMstData();
-                return dummyResult;
+                return new PrivoLia.CommonMstData();
             }
             else
                 return result;

@@ -284,8 +284,7 @@ namespace GarlaRex.Helpers
           string text,
           long parentId)
         {
-            List<MstType> mstTypeList2 = this.lh.GetCommonMasterListInMstTypeDataFormat(mstTypeList, productType, text);
-            return mstTypeList2;
+            return this.lh.GetCommonMasterListInMstTypeDataFormat(mstTypeList, productType, text);
         }
 
         /// <summary>
@@ -297,8 +296,7 @@ namespace GarlaRex.Helpers
           string text,
           long parentId)
         {
-            List<CommonMstData> commonMstDataList2 = this.lh.GetCommonMasterListInCommonMstDataFormat(mstTypeList, productType, text, parentId);
-            return commonMstDataList2;
+            return this.lh.GetCommonMasterListInCommonMstDataFormat(mstTypeList, productType, text, parentId);
         }
 
         /// <summary>

@@ -323,8 +323,7 @@ namespace GarlaRex.Helpers
                     configXele, TransType.Landevel_Search.ToString());
                 if (!string.IsNullOrEmpty(resultStr))
                 {
-                    XElement resXele = XElement.Parse(resultStr);
-                    return resXele;
+                    return XElement.Parse(resultStr);
                 }
             }
             catch { }

@@ -834,8 +834,7 @@ namespace GarlaRex.Helpers
         {
             if (visibleIndex - 1 >= 0)
             {
-                GridColumn data = view.VisibleColumns[visibleIndex - 1];
-                return data;
+                return view.VisibleColumns[visibleIndex - 1];
             }
             return null;
         }
@@ -844,8 +843,7 @@ namespace GarlaRex.Helpers
         {
             if (visibleIndex >= 0 && view.VisibleColumns.Count > visibleIndex + 1)
             {
-                GridColumn data = view.VisibleColumns[visibleIndex + 1];
-                return data;
+                return view.VisibleColumns[visibleIndex + 1];
             }
             return null;
         }

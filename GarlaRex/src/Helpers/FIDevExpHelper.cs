@@ -596,8 +596,7 @@ namespace GarlaRex.Helpers
             var bv = rowData.GetValue(FCols.Barcode.ToString());
             if (bv != null && bv.TEditValue != null && bv.TEditValue is List<CommonMstData>)
             {
-                List<CommonMstData> barDataList = bv.TEditValue as List<CommonMstData>;
-                return barDataList;
+                return bv.TEditValue as List<CommonMstData>;
             }
             else return new List<CommonMstData>();
         }
@@ -740,8 +739,7 @@ namespace GarlaRex.Helpers
             {
                 if (gc != null && gc.CurrentItem is FTransDynamicData)
                 {
-                    FTransDynamicData rowData = gc.CurrentItem as FTransDynamicData;
-                    return rowData;
+                    return gc.CurrentItem as FTransDynamicData;
                 }
             }
 

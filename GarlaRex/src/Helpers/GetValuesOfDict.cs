@@ -262,8 +262,7 @@ namespace GarlaRex.Helpers
             string str = value.ToString();
             if (str.Contains(","))
             {
-                string newString = System.Text.RegularExpressions.Regex.Replace(str, ",", "");
-                return newString;
+                return System.Text.RegularExpressions.Regex.Replace(str, ",", "");
             }
             else
                 return str;
@@ -911,8 +910,7 @@ namespace GarlaRex.Helpers
                 // The one-entry dictionary exists only to build the KeyValuePair that
                 // GetInboundValueByMember expects.
                 var pair = dict.ElementAt(0);
-                object o = GetInboundValueByMember(pair, rowData, false);
-                return o;
+                return GetInboundValueByMember(pair, rowData, false);
             }
             else
             {

@@ -480,8 +480,7 @@ namespace GarlaRex.Helpers
 
         private XElement PrepareParentXelement(int typeId, string str)
         {
-            XElement data = new XElement("Mst", new XAttribute("Name", str), new XAttribute("TypeId", typeId));
-            return data;
+            return new XElement("Mst", new XAttribute("Name", str), new XAttribute("TypeId", typeId));
         }
 
         public List<CommonMstData> GetMstListByGivenGroups(object parentsId, string str, int typeId)

@@ -245,16 +245,14 @@ namespace GarlaRex.Helpers
             // The XML helper is always built with PrintMode.Print, whatever selectedPrintMode
             // holds.
             NewPrintDesignXMLHelper help = new NewPrintDesignXMLHelper(panel, _menuItemId, PrintMode.Print);
-            XElement acsUserLogin = help.GetXElementForSave();
-            return acsUserLogin;
+            return help.GetXElementForSave();
         }
 
         private XElement GetUpdateXElement(NewPrintDesignPanel panel, string formatName)
         {
 
             NewPrintDesignXMLHelper help = new NewPrintDesignXMLHelper(panel, _menuItemId, PrintMode.Print);
-            XElement acsUserLogin = help.GetXElementForUpdate(formatName);
-            return acsUserLogin;
+            return help.GetXElementForUpdate(formatName);
         }
 
         public void PrintFormatSaveProcess(XElement formatXEle)

@@ -207,8 +207,7 @@ namespace GarlaRex.Helpers
                 }
 
                 //------Getting Print Design Options List-----//
-                bool isSuccessful = true;
-                return isSuccessful;
+                return true;
         }
 
         /// <summary>
@@ -377,8 +376,7 @@ namespace GarlaRex.Helpers
             }
 
             //------Getting Print Design Options List-----//
-            bool isSuccessful = true;
-            return isSuccessful;
+            return true;
         }
 
         /// <summary>
@@ -473,8 +471,7 @@ namespace GarlaRex.Helpers
                 msh.MessageBox(MessageType.Information, "There are No PrintDesigns to Print Transaction.");
             }
             //------Showing Print Options Window-----//
-            bool isSuccessful = true;
-            return isSuccessful;
+            return true;
         }
 
         /// <summary>

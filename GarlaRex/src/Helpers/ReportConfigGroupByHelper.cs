@@ -204,8 +204,7 @@ namespace GarlaRex.Helpers
                 }
                 rootElementsList.Add(rootEle);
             }
-            XElement ele = new XElement("ReportData", rootElementsList);
-            return ele;
+            return new XElement("ReportData", rootElementsList);
         }
 
         /// <summary>

@@ -26,14 +26,12 @@ namespace GarlaRex.Helpers
             columnsList = defaultColumnsList;
 
             XElement contentChild = new XElement("StandardColumns", columnsList);
-            XElement content = new XElement("ReportConfigurationData", contentChild);
-            return content;
+            return new XElement("ReportConfigurationData", contentChild);
         }
 
         public List<XElement> GetUserRequiredColumnsList(LandevelMenuItemData fmData)
         {
-            List<XElement> userRequiredColumnsList = new List<XElement>();
-            return userRequiredColumnsList;
+            return new List<XElement>();
         }
         #endregion
 

@@ -196,8 +196,7 @@ namespace GarlaRex.Helpers
 
         private FrameworkElementFactory GetFrameWorkFactory()
         {
-            FrameworkElementFactory fefData = new FrameworkElementFactory(typeof(CheckBox));
-            return fefData;
+            return new FrameworkElementFactory(typeof(CheckBox));
         }
 
         void dg_LoadingRow(object sender, DataGridRowEventArgs e)

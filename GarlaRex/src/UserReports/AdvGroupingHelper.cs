@@ -92,8 +92,7 @@ namespace GarlaRex.UserReports
             // the same names: no prefix for ordinary columns, group value plus column name for
             // each group band, and "Total" plus column name for the total band. For example, group
             // "North" with column "Qty" gives the field "NorthQty".
-            List<DynamicReportDataObject> resultList = GroupingTheGivenListByUsingKeysAndValues(NormalColumnsList, AllTheReportGroupColumnsList, _reportData.reportAdvGroupKeyData.ColumnName, groupHeaderDataList);
-            return resultList;
+            return GroupingTheGivenListByUsingKeysAndValues(NormalColumnsList, AllTheReportGroupColumnsList, _reportData.reportAdvGroupKeyData.ColumnName, groupHeaderDataList);
         }
 
         private void AddBandGroupColumnFields(string bandName, string bandColumnName, string bandColumnCaption, List<LandevelReportColumnsData> groupColumnsList)

@@ -162,8 +162,7 @@ namespace GarlaRex.UserReports
                             }
                         }
                     }
-                    object result = new DataTable().Compute(formula, "");
-                    return result;
+                    return new DataTable().Compute(formula, "");
                 }
             }
             catch (Exception)
@@ -233,8 +232,7 @@ namespace GarlaRex.UserReports
                             }
                         }
                     }
-                    object result = new DataTable().Compute(formula, "");
-                    return result;
+                    return new DataTable().Compute(formula, "");
                 }
             }
             catch (Exception)

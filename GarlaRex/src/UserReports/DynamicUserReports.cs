@@ -1115,8 +1115,7 @@ namespace GarlaRex.UserReports
 
             adv.PrintProcessForAll(reportData._reportOptData._MyDict, dynBodyDataSource, dicSum,0);
             
-            bool flag = true;
-            return flag;
+            return true;
         }
 
         public bool AdvPrintReport()
@@ -1161,8 +1160,7 @@ namespace GarlaRex.UserReports
                 adv.PrintProcessForAll(reportData._reportOptData._MyDict, dynBodyDataSource, dicSum, reportData.reportColumnsList, _design.dynamicReport);
             }
 
-            bool flag = true;
-            return flag;
+            return true;
         }
 
 

@@ -531,8 +531,7 @@ end ";
         }
         private bool EmailReportData(XElement xele)
         {
-            bool status = SendingMail(xele);
-            return status;
+            return SendingMail(xele);
         }
         /// <summary>
         /// Every attribute listed here must be present, because a missing one throws a null

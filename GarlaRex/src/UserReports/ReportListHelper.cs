@@ -370,8 +370,7 @@ namespace GarlaRex.UserReports
             string s = " select 'Parameter_name' = name, 'Type'   = type_name(user_type_id), 'Param_order'  = parameter_id  "
                         + Environment.NewLine
                         + " from sys.parameters where object_id = object_id('" + EscapeSqlLiteral(spName) + "') order by parameter_id";
-            DataTable dtInputDetails = new GetDataBaseResultHelper().GetDataTableByQuery(s);
-            return dtInputDetails;
+            return new GetDataBaseResultHelper().GetDataTableByQuery(s);
         }
         public string GetValueByType(string str, LandevelUserReportData reportData)
         {
