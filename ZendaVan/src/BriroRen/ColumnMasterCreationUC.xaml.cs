@@ -324,8 +324,7 @@ namespace ZendaVan.BriroRen
         {
             // Single quotes in the table name are doubled so the literal stays closed. For
             // example, a'b becomes 'a''b'.
-            string query = @"Insert into dbo."+FTables.FusilTransTables.ToString()+"  Values(" + _headerData.ColumnId + ",'" + (_headerData.TableName ?? string.Empty).Replace("'", "''") +"', 0)";
-            return query;
+            return @"Insert into dbo."+FTables.FusilTransTables.ToString()+"  Values(" + _headerData.ColumnId + ",'" + (_headerData.TableName ?? string.Empty).Replace("'", "''") +"', 0)";
         }
 
         /// <summary>

@@ -142,8 +142,7 @@ namespace ZendaVan.BriroRen
             var _data = new { e = data };
             var aa = new { a = _data };
             var _js = JsonConvert.SerializeObject(aa);
-            string jsonString = _js.ToString();
-            return jsonString;
+            return _js.ToString();
         }
         private bool FieldsValidation()
         {

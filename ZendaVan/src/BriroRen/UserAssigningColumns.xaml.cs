@@ -48,8 +48,7 @@ namespace ZendaVan.BriroRen
             var x = new GetDataBaseResultHelper().GetResultFromDB(str);
             if (!string.IsNullOrEmpty(x))
             {
-                int maxid = Convert.ToInt32(x) + 1;
-                return maxid;
+                return Convert.ToInt32(x) + 1;
             }
             else { return 100; }
         }

@@ -48,8 +48,7 @@ namespace ZendaVan.EInvoiceReports
             // Lists acknowledged invoices with status ACT from the last 24 hours, because
             // GETDATE()-1 subtracts one day. A run at 10:00 shows acknowledgements after 10:00 the
             // previous day. Style 105 renders the date as dd-mm-yyyy.
-            string query = @"select DocNo as VoucherNo,AckNo,Convert(varchar,AckDt,105) as AckDate,IRN,Status from dbo.GSP_TransData where AckDt > GETDATE()-1 and status = 'ACT'";
-            return query;
+            return @"select DocNo as VoucherNo,AckNo,Convert(varchar,AckDt,105) as AckDate,IRN,Status from dbo.GSP_TransData where AckDt > GETDATE()-1 and status = 'ACT'";
         }
 
         public List<LandevelReportColumnsData> GetReportOptionsList()

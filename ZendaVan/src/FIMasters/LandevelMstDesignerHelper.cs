@@ -573,8 +573,7 @@ namespace ZendaVan.FIMasters
             // Closing brackets in the table name are doubled, so the name stays inside its [ ]
             // delimiters.
             string query = " select * from dbo.[" + (tableName ?? string.Empty).Replace("]", "]]") + "] where TransId = " + transId;
-            DataTable dt = new GetDataBaseResultHelper().GetDataTableByQuery(query);
-            return dt;
+            return new GetDataBaseResultHelper().GetDataTableByQuery(query);
         }
         #endregion
 

@@ -133,8 +133,7 @@ namespace ZendaVan.FusilDesigner
         }
         internal List<ScreenLevelFunctionalityData> Functionality(FTransFeaturesData configData)
         {
-            List<ScreenLevelFunctionalityData> screenFunctionalityList = new List<ScreenLevelFunctionalityData>();
-            return screenFunctionalityList;
+            return new List<ScreenLevelFunctionalityData>();
         }
     }
 }

@@ -130,8 +130,7 @@ namespace ZendaVan.FusilDesigner
 
         public override int LostKeyboardFocus(object sender, TransColumnPropertiesData columnData, FTransDynamicData rowdata)
         {
-            int result = base.LostKeyboardFocus(sender, columnData, rowdata);
-            return result;
+            return base.LostKeyboardFocus(sender, columnData, rowdata);
         }
 
         #region Override

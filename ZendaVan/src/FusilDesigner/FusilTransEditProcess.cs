@@ -241,8 +241,7 @@ namespace ZendaVan.FusilDesigner
             if(dt!=null && dt.Rows.Count>0)
             {
                 vsno = dt.Rows[0]["VSNo"].ToString();
-                Int32 pendingTypeId = Convert.ToInt32(dt.Rows[0]["PendingTypeId"]);
-                return pendingTypeId;
+                return Convert.ToInt32(dt.Rows[0]["PendingTypeId"]);
             }
             else
             {

@@ -87,8 +87,7 @@ namespace ZendaVan.LandevelDesigner
                 }
                 if (!string.IsNullOrEmpty(query))
                 {
-                    DataTable dt = new GetDataBaseResultHelper().GetDataTableByQuery(query);
-                    return dt;
+                    return new GetDataBaseResultHelper().GetDataTableByQuery(query);
                 }
             }
             catch(Exception ex)

@@ -457,8 +457,7 @@ namespace ZendaVan.Masters
             }
             );
 
-            string jsonValue = columnObj.ToString();
-            return jsonValue;
+            return columnObj.ToString();
         }
 
         /// <summary>
@@ -531,8 +530,7 @@ namespace ZendaVan.Masters
             }
             // The CREATE statements come before the LandevelMstTables inserts so each table exists
             // before it is recorded.
-            string query = colVal + bodyColBuilder.ToString() + tableStr.ToString();
-            return query;
+            return colVal + bodyColBuilder.ToString() + tableStr.ToString();
         }
         private string BodyColumnsQueryPreparation(string address, string tableName)
         {
@@ -1005,8 +1003,7 @@ namespace ZendaVan.Masters
                     bodyColBuilder.AppendLine(UpdateBodyColumnsQueryPreparation(b));
                 }
             }
-            string query = colVal + bodyColBuilder.ToString();
-            return query;
+            return colVal + bodyColBuilder.ToString();
         }
 
         private string UpdateBodyColumnsQueryPreparation(string address)

@@ -255,8 +255,7 @@ namespace ZendaVan.Tools
             long transId;
             long.TryParse(optionid, out transId);
             string Query = "Select OptionName from dbo.Options where Transid=" + transId + " and Module='" + (module ?? string.Empty).Replace("'", "''") + "'";
-            string answer = new Dac.GetDataBaseResultHelper().GetResultFromDB(Query);
-            return answer;
+            return new Dac.GetDataBaseResultHelper().GetResultFromDB(Query);
 
 
         }
@@ -348,8 +347,7 @@ namespace ZendaVan.Tools
             // Closing brackets are doubled to keep the table name inside its brackets, and quotes
             // in the module are doubled. Only rows with Enable = 1 come back.
             string Query = " select TransId, Enable from dbo.[" + (tableName ?? string.Empty).Replace("]", "]]") + "] where Module='" + (module ?? string.Empty).Replace("'", "''") + "' and Enable = 1 ";
-            DataTable dt = new Dac.GetDataBaseResultHelper().GetDataTableByQuery(Query);
-            return dt;
+            return new Dac.GetDataBaseResultHelper().GetDataTableByQuery(Query);
         }
       
   

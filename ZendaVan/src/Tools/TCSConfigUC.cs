@@ -401,8 +401,7 @@ namespace ZendaVan.Tools
             // class.
             string sql = $@" select * from dbo.{tableName}";
 
-            DataTable dt = new GetDataBaseResultHelper().GetDataTableByQuery(sql);
-            return dt;
+            return new GetDataBaseResultHelper().GetDataTableByQuery(sql);
         }
 
         void ClearProcess()

@@ -52,8 +52,7 @@ namespace ZendaVan.BriroRen.Tool
                 whereComdition = " Where MenuItemId = " + menuItemId;
             }
             string query = "select dbo.MenuItemName(MenuItemId) as MenuItemName, dbo.FusilToolMstName(PendingTypeId) as PendingType, * from dbo." + FTables.FusilCustomPendingsSetoff.ToString() + whereComdition;
-            DataTable dtView = new GetDataBaseResultHelper().GetDataTableByQuery(query);
-            return dtView;
+            return new GetDataBaseResultHelper().GetDataTableByQuery(query);
         }
 
         private void miModify_Click(object sender, RoutedEventArgs e)

@@ -656,8 +656,7 @@ namespace ZendaVan.BriroRen.Tool
             string query = "delete from dbo.TransConfiguration Where" +
                             " MenuItemId = " + menuItemId.ToString() + " and UserRoleId = " + userRoleId.ToString() +
                             " Insert into dbo.TransConfiguration values (" + menuItemId.ToString() + "," + userRoleId.ToString() + ",'" + inputstr + "',0)";
-            string result = new GetDataBaseResultHelper().GetResultFromDB(query);
-            return result;
+            return new GetDataBaseResultHelper().GetResultFromDB(query);
         }
 
         private string GetXElementForScreenConfigurationDataNew(int menuItemId)
@@ -797,8 +796,7 @@ namespace ZendaVan.BriroRen.Tool
             {
                 MergeArrayHandling = MergeArrayHandling.Union
             });
-            string finalString = dataJson.ToString();
-            return finalString;
+            return dataJson.ToString();
         }
 
         private bool CheckRowModiedStatus(FTransDynamicData rowData)

@@ -58,8 +58,7 @@ namespace ZendaVan.BriroRen.Tool
             // come from the table itself.
             string query = "select dbo.LandevelToolMstName(ButtonActionId) as ButtonAction, * from dbo." + FTables.LandevelAssignButtonActionData.ToString() + whereClause;
             GetDataBaseResultHelper gdbr = new GetDataBaseResultHelper();
-            DataTable dtReport = gdbr.GetDataTableByQuery(query);
-            return dtReport;
+            return gdbr.GetDataTableByQuery(query);
         }
         private void miModify_Click(object sender, RoutedEventArgs e)
         {

@@ -58,8 +58,7 @@ namespace ZendaVan.BriroRen.Tool
             // matched by name in LandevelAssignButtonPopupDataUC, so both must change together.
             string query = "select dbo.LandevelToolMstName(ButtonActionId) as PopupButton, * from dbo." + FTables.LandevelAssignButtonActionData.ToString() + whereClause;
             GetDataBaseResultHelper gdbr = new GetDataBaseResultHelper();
-            DataTable dtReport = gdbr.GetDataTableByQuery(query);
-            return dtReport;
+            return gdbr.GetDataTableByQuery(query);
         }
         private void miModify_Click(object sender, RoutedEventArgs e)
         {

@@ -71,8 +71,7 @@ namespace ZendaVan.BriroRen.Tool
                 menuCondition = " Where MenuItemId = " + menuItemId.ToString();
             }
             string query = "select * from dbo." + FTables.LandevelAssignInboundColumns.ToString() + menuCondition;
-            DataTable data = new GetDataBaseResultHelper().GetDataTableByQuery(query);
-            return data;
+            return new GetDataBaseResultHelper().GetDataTableByQuery(query);
         }
         #endregion
 

@@ -52,8 +52,7 @@ namespace ZendaVan.BriroRen.Tool
             string query = " select dbo.LandevelToolMstName(ButtonActionId) as ButtonAction, TabName as TabName,  EntityId as EntityId, dbo.LandevelToolMstName(FillingQueryId) as FillingQuery , FillingTabName as FillingTabName " +
                 " from dbo." + FTables.LandevelButtonActionData.ToString() + whereClause;
             GetDataBaseResultHelper gdbr = new GetDataBaseResultHelper();
-            DataTable dtReport = gdbr.GetDataTableByQuery(query);
-            return dtReport;
+            return gdbr.GetDataTableByQuery(query);
         }
         private void miModify_Click(object sender, RoutedEventArgs e)
         {

@@ -18,8 +18,7 @@ namespace ZendaVan.BriroRen.TransHelper
             // The arguments are all numeric and formatted with ToString, so no quote escaping is
             // needed when splicing them into the SQL text.
             string query = " select  dbo.FBarcodesString(" + transId.ToString() + ", " + rno.ToString() + " , " + crNo.ToString() + ", " + tabId.ToString() + ", " + pendingId.ToString() + ")";
-            string result = new GetDataBaseResultHelper().GetResultFromDB(query);
-            return result;
+            return new GetDataBaseResultHelper().GetResultFromDB(query);
         }
 
         /// <summary>

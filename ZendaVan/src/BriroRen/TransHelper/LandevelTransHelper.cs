@@ -393,8 +393,7 @@ namespace ZendaVan.BriroRen.TransHelper
             // This returns the newest tax row for the class and product effective on or before the
             // date. The date is compared as text in yyyyMMdd form.
             string query = @"  Select top(1) * from dbo.MstTaxes a Where a.TaxClassId = " + taxClassId.ToString() + " and a.MstId = " + productId.ToString() + " and a.EffectiveFrom <='" + (date ?? string.Empty).Replace("'", "''") + "'order by a.EffectiveFrom desc";
-            DataTable dtTaxes = new GetDataBaseResultHelper().GetDataTableByQuery(query);
-            return dtTaxes;
+            return new GetDataBaseResultHelper().GetDataTableByQuery(query);
         }
 
         public void GetPurchaseProductTaxes(TransDynamicData rowData, TransDynamicData headerData)
@@ -859,8 +858,7 @@ namespace ZendaVan.BriroRen.TransHelper
             System.Windows.Controls.DataGridRow myDataGridRow = DataGridHelper.GetRow(dg, rowIndex);
             if (myDataGridRow != null)
             {
-                System.Windows.Controls.DataGridCell cell = DataGridHelper.GetCell(dg, myDataGridRow, colIndex);
-                return cell;
+                return DataGridHelper.GetCell(dg, myDataGridRow, colIndex);
             }
             return null;
         }
@@ -1039,8 +1037,7 @@ namespace ZendaVan.BriroRen.TransHelper
             if (productId > 0)
             {
                 string query = @" select SubTypeId as MetalTyepeId,dbo.MstName(SubTypeId) as MetalTyepeName From dbo.MstAttributes where MstId =" + productId.ToString() + "";
-                DataTable dtMetalTypes = new GetDataBaseResultHelper().GetDataTableByQuery(query);
-                return dtMetalTypes;
+                return new GetDataBaseResultHelper().GetDataTableByQuery(query);
             }
             return null;
         }
@@ -1760,15 +1757,13 @@ namespace ZendaVan.BriroRen.TransHelper
         public string GetMSTPLUCode(long productId)
         {
             string query = @"select Pin as PLUCode from dbo.RoomReservation where BranchId = " + productId.ToString();
-            string pluCode = new GetDataBaseResultHelper().GetResultFromDB(query);
-            return pluCode;
+            return new GetDataBaseResultHelper().GetResultFromDB(query);
         }
 
         public string GetBarcodeIdOfPLUCode(string barcode)
         {
             string query = @"select BarcodeId From dbo.FBarcodeMst where Barcode = '" + (barcode ?? string.Empty).Replace("'", "''") + "'";
-            string barcodeId = new GetDataBaseResultHelper().GetResultFromDB(query);
-            return barcodeId;
+            return new GetDataBaseResultHelper().GetResultFromDB(query);
         }
     }
 }

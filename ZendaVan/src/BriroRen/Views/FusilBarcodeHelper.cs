@@ -155,8 +155,7 @@ namespace ZendaVan.BriroRen.Views
         /// </summary>
         private string InsertFusilBarcodeMst(long barcodeId, string barcode, long productId)
         {
-            string strQuery = ("Insert into dbo." + FTables.FBarcodeMst.ToString() + " (" + FTableColumns.BarcodeId.ToString() + "," + FTableColumns.Barcode.ToString() + "," + FTableColumns.ProductId.ToString() + ") values (" + barcodeId.ToString() + ",'" + (barcode ?? string.Empty).Replace("'", "''") + "'," + productId.ToString() + " )");
-            return strQuery;
+            return ("Insert into dbo." + FTables.FBarcodeMst.ToString() + " (" + FTableColumns.BarcodeId.ToString() + "," + FTableColumns.Barcode.ToString() + "," + FTableColumns.ProductId.ToString() + ") values (" + barcodeId.ToString() + ",'" + (barcode ?? string.Empty).Replace("'", "''") + "'," + productId.ToString() + " )");
         }
 
         /// <summary>

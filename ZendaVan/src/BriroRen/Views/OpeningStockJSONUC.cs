@@ -140,8 +140,7 @@ namespace ZendaVan.BriroRen.Views
             resultStr.AppendLine(stQuery);
             resultStr.AppendLine(bqQueryString);
 
-            string msg = new GetDataBaseResultHelper().ExecuteQueryFromDB(resultStr.ToString());
-            return msg;
+            return new GetDataBaseResultHelper().ExecuteQueryFromDB(resultStr.ToString());
         }
         private void ClearProcess()
         {

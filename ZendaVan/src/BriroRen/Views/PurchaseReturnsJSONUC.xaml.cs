@@ -251,8 +251,7 @@ namespace ZendaVan.BriroRen.Views
 
             // An empty result is treated as success by SaveProcess; any returned text counts as a
             // failure.
-            string _result = new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
-            return _result;
+            return new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
         }
 
         /// <summary>

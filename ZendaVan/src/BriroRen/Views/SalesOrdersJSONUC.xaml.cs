@@ -139,8 +139,7 @@ namespace ZendaVan.BriroRen.Views
             StringBuilder sb = new StringBuilder();
             string sqlResult = _viewModel.GetTransCommonQuery(_configData, FMData);
             sb.AppendLine(sqlResult);
-            string result = new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
-            return result;
+            return new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
         }
 
         private void ClearProcess()

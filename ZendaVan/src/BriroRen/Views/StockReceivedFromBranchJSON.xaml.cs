@@ -306,8 +306,7 @@ namespace ZendaVan.BriroRen.Views
             
             // The whole voucher goes to the database as one text batch. An empty result means
             // success, and SaveProcess treats any other text as a failure.
-            string result = new GetDataBaseResultHelper().ExecuteQueryFromDB(queryBuilder.ToString());
-            return result;
+            return new GetDataBaseResultHelper().ExecuteQueryFromDB(queryBuilder.ToString());
         }
 
         public string GetBarcodeMstAndCurrentStockQueryPreparation(TransBodyFeaturesData bfd, TransDynamicData headerData, long transId)

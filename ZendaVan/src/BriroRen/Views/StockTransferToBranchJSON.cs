@@ -153,8 +153,7 @@ namespace ZendaVan.BriroRen.Views
             output.AppendLine(tansResult);
             output.AppendLine(BarcodeUpdationInDB());
 
-            string exeResult = new GetDataBaseResultHelper().ExecuteQueryFromDB(output.ToString());
-            return exeResult;
+            return new GetDataBaseResultHelper().ExecuteQueryFromDB(output.ToString());
         }
 
         private bool SaveProcess()

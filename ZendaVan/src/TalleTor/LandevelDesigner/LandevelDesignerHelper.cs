@@ -723,8 +723,7 @@ namespace TalleTor.LandevelDesigner
             string sqlQuery = " select * from dbo." +
                               tableName +
                               " where TransId = " + transId.ToString();
-            DataTable resultDT = new GetDataBaseResultHelper().GetDataTableByQuery(sqlQuery);
-            return resultDT;
+            return new GetDataBaseResultHelper().GetDataTableByQuery(sqlQuery);
         }
 
         /// <summary>

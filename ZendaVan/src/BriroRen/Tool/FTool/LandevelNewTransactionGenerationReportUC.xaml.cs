@@ -51,8 +51,7 @@ namespace ZendaVan.BriroRen.Tool.FTool
                 whereCls = " Where BaseMenuItemId = " + menuItemId.ToString();
             }
             string query = "select * from dbo." + FTables.LandevelUserTransactions.ToString() + whereCls;
-            DataTable dt = new GetDataBaseResultHelper().GetDataTableByQuery(query);
-            return dt;
+            return new GetDataBaseResultHelper().GetDataTableByQuery(query);
         }
 
         private void miModify_Click(object sender, RoutedEventArgs e)

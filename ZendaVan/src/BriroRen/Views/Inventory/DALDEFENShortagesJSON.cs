@@ -229,8 +229,7 @@ namespace ZendaVan.BriroRen.Views.Inventory {
       // The header and the ledger entries go out together in a single ExecuteQueryFromDB call.
       sb.AppendLine(BarcodeUpdationInDB());
 
-      string errorMsg = new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
-      return errorMsg;
+      return new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
     }
 
     /// <summary>

@@ -963,8 +963,7 @@ namespace ZendaVan.BriroRen.Views.Inventory
         private bool PrintMechanism(int printVariation)
         {
             NewPrintHelper ph = new NewPrintHelper(FMData.MenuItemId);
-            bool result = true;
-            return result;
+            return true;
         }
         #endregion
 

@@ -214,8 +214,7 @@ namespace ZendaVan.BriroRen.Views.Sales
 
             // An empty or null result means success. Any other text is taken as a failure by
             // SaveProcess.
-            String resultFromDB = new GetDataBaseResultHelper().ExecuteQueryFromDB(StrBld.ToString());
-            return resultFromDB;
+            return new GetDataBaseResultHelper().ExecuteQueryFromDB(StrBld.ToString());
         }
 
         private string PendingBranchQuery()

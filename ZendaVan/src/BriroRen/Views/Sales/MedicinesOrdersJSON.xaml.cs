@@ -534,8 +534,7 @@ namespace ZendaVan.BriroRen.Views.Sales
             // The whole transaction is sent as one query built by the view model.
             string mainTransQuery = _viewModel.GetTransCommonQuery(_configData, FMData);
             sbQuery.AppendLine(mainTransQuery);
-            string getResult = new GetDataBaseResultHelper().ExecuteQueryFromDB(sbQuery.ToString());
-            return getResult;
+            return new GetDataBaseResultHelper().ExecuteQueryFromDB(sbQuery.ToString());
         }
 
         #endregion Save Process
