@@ -183,8 +183,7 @@ namespace AlneVel
             " TotalSum='1' TotalCount='0' PivotType='2' />" +
             "</StandardColumns>" +
             "</ReportConfigurationData>";
-            XElement xele = XElement.Parse(ColumnList);
-            return xele;
+            return XElement.Parse(ColumnList);
         }
 
         private void btnView_Click(object sender, RoutedEventArgs e)
@@ -196,8 +195,7 @@ namespace AlneVel
         {
             // Dates go to the stored procedure as yyyyMMdd strings taken from _summaryData, along
             // with the logged-in user's id.
-            XElement xml = new XElement("ReportData", new XAttribute("MenuItemId", Convert.ToInt32(MenuItemId.HallDailyCollectionReport)), new XAttribute("FromDate", _summaryData.FromDateAsyyyyMMdd), new XAttribute("ToDate", _summaryData.ToDateAsyyyyMMdd), new XAttribute("UserId", LoginUserSession._userId));
-            return xml;
+            return new XElement("ReportData", new XAttribute("MenuItemId", Convert.ToInt32(MenuItemId.HallDailyCollectionReport)), new XAttribute("FromDate", _summaryData.FromDateAsyyyyMMdd), new XAttribute("ToDate", _summaryData.ToDateAsyyyyMMdd), new XAttribute("UserId", LoginUserSession._userId));
         }
 
         private void GetReportValuesWhenViewClickForDevExpress()

@@ -560,8 +560,7 @@ namespace BribeVo.BarcodePrinting
             object value = GetObjValue(rowData, FCols.BarcodeList.ToString());
             if (value != null && value is List<CommonMstData>)
             {
-                List<CommonMstData> dlist = value as List<CommonMstData>;
-                return dlist;
+                return value as List<CommonMstData>;
             }
             else
             {
@@ -1531,8 +1530,7 @@ namespace BribeVo.BarcodePrinting
                 DateTime.Now.Second.ToString() + "." +
                 DateTime.Now.Millisecond.ToString() + ").txt";
 
-            string filenameWithPath = directorypath + fileName;
-            return filenameWithPath;
+            return directorypath + fileName;
         }
 
         /// <summary>

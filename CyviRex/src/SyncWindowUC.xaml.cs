@@ -287,8 +287,7 @@ namespace CyviRex
         private string CheckBranchIsExistedOrNot(long branchId, int branchCodeId)
         {
             XElement xe = GetXElement(branchId, branchCodeId);
-            string result = dch.GetResultFromDataBaseForSync(SPName.USP_TRX.ToString(), xe, TransType.SelectInOLSyncHistory.ToString());
-            return result;
+            return dch.GetResultFromDataBaseForSync(SPName.USP_TRX.ToString(), xe, TransType.SelectInOLSyncHistory.ToString());
         }
 
         /// <summary>

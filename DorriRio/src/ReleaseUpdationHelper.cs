@@ -872,8 +872,7 @@ namespace DorriRio
             string result = sh.GetResult(connectionString, script);
             if (!string.IsNullOrEmpty(result))
             {
-                XElement sqlxEleData = XElement.Parse(result);
-                return sqlxEleData;
+                return XElement.Parse(result);
             }
             return null;
         }
@@ -1003,8 +1002,7 @@ namespace DorriRio
             string result = sh.GetResult(connectionString, script);
             if (!string.IsNullOrEmpty(result))
             {
-                XElement sqlxEleData = XElement.Parse(result);
-                return sqlxEleData;
+                return XElement.Parse(result);
             }
             return null;
         }
@@ -1016,8 +1014,7 @@ namespace DorriRio
             string result = sh.GetResult(connectionString, script);
             if (!string.IsNullOrEmpty(result))
             {
-                XElement sqlxEleData = XElement.Parse(result);
-                return sqlxEleData;
+                return XElement.Parse(result);
             }
             return null;
         }

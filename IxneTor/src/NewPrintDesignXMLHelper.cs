@@ -579,8 +579,7 @@ namespace IxneTor
         {
             // Sorts by Top, then by Left for labels on the same line. For example, (Top 10, Left
             // 50) comes before (Top 10, Left 80), which comes before (Top 20, Left 0).
-            List<TitleLabel> labelsList = list.OrderBy(x => x._myProperties.Top).ThenBy(x => x._myProperties.Left).ToList();
-            return labelsList;
+            return list.OrderBy(x => x._myProperties.Top).ThenBy(x => x._myProperties.Left).ToList();
         }
 
         /// <summary>

@@ -173,8 +173,7 @@ namespace Landevel.FinERP.Transactions
             StringBuilder transCommonQueryBuilder = new StringBuilder();
             string transQueryForSaving = _viewModel.GetFTransCommonQuery(_configData, FMData, _configData.screenFunctionalityList);                    
             transCommonQueryBuilder.AppendLine(transQueryForSaving);
-            string recStatus = new GetDataBaseResultHelper().ExecuteQueryFromDB(transCommonQueryBuilder.ToString());
-            return recStatus;
+            return new GetDataBaseResultHelper().ExecuteQueryFromDB(transCommonQueryBuilder.ToString());
         }
         public virtual void TransClearProcess()
         {

@@ -587,8 +587,7 @@ namespace Landevel.QuaveNia.Transactions
             decimal rplanvalue = configData._headerData.GetDecimalTValue(FColumnNames.RevPlanValue.ToString());
             // Other charge is subtracted and RevPlanValue is added. Example: net 1000,
             // RevPlanValue 50, OtherCharge 20 gives 1030.
-            decimal netBV = net + rplanvalue - otherCharge;
-            return netBV;
+            return net + rplanvalue - otherCharge;
         }
 
         public void CalculateRefund(FTransDynamicData headerData)

@@ -191,8 +191,7 @@ namespace Landevel.QuaveNia.Transactions
             string cq = _viewModel.GetFTransCommonQuery(_configData, FMData, _configData.screenFunctionalityList);
             sb.AppendLine(cq);
 
-            string s = new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
-            return s;
+            return new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
         }
 
         /// <summary>

@@ -217,8 +217,7 @@ namespace PelsaRex.Transactions
             //Current Stock Updation
             sb.AppendLine(new CurrentStockHelper().EHAFCurrentStockUpdationQuery(_viewModel._transId));
 
-            string _data = new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
-            return _data;
+            return new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
          }
 
          return null;

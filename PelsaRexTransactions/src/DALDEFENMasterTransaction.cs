@@ -253,8 +253,7 @@ namespace PelsaRex.Transactions
             string strHeader = _viewModel.GetFTransCommonQuery(this._configData, FMData,
                 this._configData.screenFunctionalityList);
             sb.AppendLine(strHeader);
-            string str = new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
-            return str;
+            return new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
         }
         /// <summary>
         /// The transaction id, voucher number and series are reset, so the next save creates a new

@@ -160,8 +160,7 @@ namespace PelsaRex.Transactions
         System.Text.StringBuilder stk = new System.Text.StringBuilder();
         stk.AppendLine(sqlFTrans);
         stk.AppendLine(new CurrentStockHelper().EHAFCurrentStockUpdationQuery(_viewModel._transId));
-        string result = new GetDataBaseResultHelper().ExecuteQueryFromDB(stk.ToString());
-        return result;
+        return new GetDataBaseResultHelper().ExecuteQueryFromDB(stk.ToString());
       }
       else
         return null;

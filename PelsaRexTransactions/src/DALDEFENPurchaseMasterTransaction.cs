@@ -190,8 +190,7 @@ namespace PelsaRex.Transactions
             StringBuilder builder = new StringBuilder();
             string transAlias = _viewModel.GetFTransCommonQuery(_configData, FMData, _configData.screenFunctionalityList);
             builder.AppendLine(transAlias);
-            string strResult = new GetDataBaseResultHelper().ExecuteQueryFromDB(builder.ToString());
-            return strResult;
+            return new GetDataBaseResultHelper().ExecuteQueryFromDB(builder.ToString());
         }
         //Clear all transaction values
         public virtual void TransClearProcess()

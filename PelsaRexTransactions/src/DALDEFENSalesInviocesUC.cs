@@ -313,8 +313,7 @@ namespace PelsaRex.Transactions
                 StringBuilder sb = new StringBuilder();
                 sb.AppendLine(query);
                 sb.AppendLine(new CurrentStockHelper().EHAFCurrentStockUpdationQuery(_viewModel._transId));
-                string result = new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
-                return result;
+                return new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
             }
             return null;
         }

@@ -247,8 +247,7 @@ namespace PelsaRex.Transactions
                 StringBuilder currentStockQry = new StringBuilder();
                 currentStockQry.AppendLine(query);
                 currentStockQry.AppendLine(new CurrentStockHelper().EHAFCurrentStockUpdationQuery(_viewModel._transId));
-                string result = new GetDataBaseResultHelper().ExecuteQueryFromDB(currentStockQry.ToString());
-                return result;
+                return new GetDataBaseResultHelper().ExecuteQueryFromDB(currentStockQry.ToString());
             }
             return null;
 

@@ -141,8 +141,7 @@ namespace PelsaRex.Transactions
                 // transaction rows are written in the same batch and can read them for this id.
                 stkLedgerStockBalQuery.AppendLine(_csh.EHAFCurrentStockUpdationQuery(_viewModel._transId));
 
-                string resultAfterSave = new GetDataBaseResultHelper().ExecuteQueryFromDB(stkLedgerStockBalQuery.ToString());
-                return resultAfterSave;
+                return new GetDataBaseResultHelper().ExecuteQueryFromDB(stkLedgerStockBalQuery.ToString());
             }
             else
                 return null;

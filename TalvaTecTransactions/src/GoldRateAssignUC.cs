@@ -180,8 +180,7 @@ namespace TalvaTec.Transactions
             {
                 StringBuilder stringBuilder = new StringBuilder();
                 stringBuilder.AppendLine(transCommonQuery);
-                string str = new GetDataBaseResultHelper().ExecuteQueryFromDB(stringBuilder.ToString());
-                return str;
+                return new GetDataBaseResultHelper().ExecuteQueryFromDB(stringBuilder.ToString());
             }
             // Null tells SaveProcess that nothing was executed because the transaction id did not
             // pass CheckTransId.

@@ -100,8 +100,7 @@ namespace TalvaTec.Transactions
             {
                 var s = new System.Text.StringBuilder();
                 s.AppendLine(qry);
-                string Msg = new GetDataBaseResultHelper().ExecuteQueryFromDB(s.ToString());
-                return Msg;
+                return new GetDataBaseResultHelper().ExecuteQueryFromDB(s.ToString());
             }
             // A null return tells SaveProcess that no query ran, which is different from the empty
             // message of a successful run.

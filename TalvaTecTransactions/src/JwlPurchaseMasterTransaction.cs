@@ -384,8 +384,7 @@ namespace TalvaTec.Transactions
                 // and is handed to the delete mechanism to run along with it.
                 string jwlUpdateFcurrentStockQueryInDelete = new JwlCurrentStockHelper().JwlUpdateFcurrentStockQueryInDelete(_viewModel._transId);
 
-                int result = fd.DeleteMechanism(this, deleteTablesArray, _configData, _viewModel._transId, dWin.VoucherSeries, dWin.VoucherNo, FMData, _configData._headerData.GetStringTValue(FCols.TransDate.ToString()).ToString(), screenFunctionalityList, jwlUpdateFcurrentStockQueryInDelete, showWindow);
-                return result;
+                return fd.DeleteMechanism(this, deleteTablesArray, _configData, _viewModel._transId, dWin.VoucherSeries, dWin.VoucherNo, FMData, _configData._headerData.GetStringTValue(FCols.TransDate.ToString()).ToString(), screenFunctionalityList, jwlUpdateFcurrentStockQueryInDelete, showWindow);
             }
             else return 0;
         }

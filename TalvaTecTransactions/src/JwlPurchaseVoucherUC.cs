@@ -141,8 +141,7 @@ namespace TalvaTec.Transactions
                 StringBuilder stb = new StringBuilder();
                 stb.AppendLine(query);
                 stb.AppendLine(new JwlCurrentStockHelper().JwlCurrentStockUpdationQuery(_viewModel._transId));
-                string resultQry = new GetDataBaseResultHelper().ExecuteQueryFromDB(stb.ToString());
-                return resultQry;
+                return new GetDataBaseResultHelper().ExecuteQueryFromDB(stb.ToString());
             }
             else
                 return null;

@@ -104,8 +104,7 @@ namespace TalvaTec.Transactions
                 {
                     if (item.Header.Equals("Delete"))
                     {
-                        FTransDynamicData rowData = _dh.RowDeleteProcess(item, _configData, this);
-                        return rowData;
+                        return _dh.RowDeleteProcess(item, _configData, this);
                     }
                 }
             }

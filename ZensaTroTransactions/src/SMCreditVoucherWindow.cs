@@ -82,8 +82,7 @@ namespace ZensaTro.Transactions
                 {
                     if (item.Header.Equals("Delete"))
                     {
-                        FTransDynamicData headerData = _dh.RowDeleteProcess(item, _configData, this);
-                        return headerData;
+                        return _dh.RowDeleteProcess(item, _configData, this);
                     }
                 }
             }

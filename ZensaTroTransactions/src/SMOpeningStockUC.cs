@@ -127,8 +127,7 @@ namespace ZensaTro.Transactions
                 SMCurrentStockHelper cs = new SMCurrentStockHelper();
                 queryStr.AppendLine(cs.SMFCurrentStockUpdationQuery(_viewModel._transId));
 
-                string saveResult = new GetDataBaseResultHelper().ExecuteQueryFromDB(queryStr.ToString());
-                return saveResult;
+                return new GetDataBaseResultHelper().ExecuteQueryFromDB(queryStr.ToString());
             }
 
             return "Invalid transaction id.";

@@ -173,8 +173,7 @@ namespace ZensaTro.Transactions
             StringBuilder insertQuery = new StringBuilder();
             string FTransQuery = _viewModel.GetFTransCommonQuery(_configData, FMData, _configData.screenFunctionalityList);
             insertQuery.AppendLine(FTransQuery);
-            string msg = new GetDataBaseResultHelper().ExecuteQueryFromDB(insertQuery.ToString());
-            return msg;
+            return new GetDataBaseResultHelper().ExecuteQueryFromDB(insertQuery.ToString());
         }
         public virtual void TransClearProcess()
         {

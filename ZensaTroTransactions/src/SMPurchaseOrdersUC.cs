@@ -78,8 +78,7 @@ namespace ZensaTro.Transactions
                 StringBuilder sb = new StringBuilder();
                 // Only the master query runs; purchase orders do not change current stock.
                 sb.AppendLine(master);
-                string message = new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
-                return message;
+                return new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
             }
             return "Invalid transaction id.";
         }

@@ -105,8 +105,7 @@ namespace ZensaTro.Transactions
                 // both run in one call. It depends on the transaction id produced by the common
                 // query above.
                 sbQry.AppendLine(new SMCurrentStockHelper().SMFCurrentStockUpdationQuery(_viewModel._transId));
-                string res = new GetDataBaseResultHelper().ExecuteQueryFromDB(sbQry.ToString());
-                return res;
+                return new GetDataBaseResultHelper().ExecuteQueryFromDB(sbQry.ToString());
             }
             return null;
         }

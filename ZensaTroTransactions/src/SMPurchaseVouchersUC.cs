@@ -141,8 +141,7 @@ namespace ZensaTro.Transactions
                 // Item-wise purchase rates are updated only when the item-wise rate option is on
                 // and the header GP flag is set. This joins the same batch after the stock update.
                 if (LoginUserOptions.EnableItemWiseRateInSM && _configData._headerData.GetBooleanTValue(SMColsNames.GP.ToString())) sbQry.AppendLine(new SMCurrentStockHelper().PurchaseRatesWisePLUUpdationInPV(_viewModel._transId, FMData.MenuItemId, LoginUserSession._userId, _configData._headerData));
-                string res = new GetDataBaseResultHelper().ExecuteQueryFromDB(sbQry.ToString());
-                return res;
+                return new GetDataBaseResultHelper().ExecuteQueryFromDB(sbQry.ToString());
             }
             return null;
         }

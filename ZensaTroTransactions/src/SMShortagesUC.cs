@@ -128,8 +128,7 @@ namespace ZensaTro.Transactions
                 queryStr.AppendLine(cs.SMFCurrentStockUpdationQuery(_viewModel._transId));
 
                 // An empty result means the batch ran. Any other text is read as an error message.
-                string saveResult = new GetDataBaseResultHelper().ExecuteQueryFromDB(queryStr.ToString());                
-                return saveResult;
+                return new GetDataBaseResultHelper().ExecuteQueryFromDB(queryStr.ToString());
             }
 
             return "Invalid transaction id.";

@@ -263,22 +263,19 @@ namespace ZensaTro.Transactions
 
         TransColumnPropertiesData SplitableProduct(int position, string address)
         {
-            TransColumnPropertiesData colData = new TransColumnPropertiesData { ColumnName = FCols.po_ProductId.ToString(), DataType = FDataTypes.SptblProduct.ToString(), MstTypeGroup = new PrivoLia.MstType { Id = Convert.ToInt64(MstTypeGroups.Products) }, Width = 200, Position = position, Address = address, IsReadOnly = true, Caption = "Product" };
-            return colData;
+            return new TransColumnPropertiesData { ColumnName = FCols.po_ProductId.ToString(), DataType = FDataTypes.SptblProduct.ToString(), MstTypeGroup = new PrivoLia.MstType { Id = Convert.ToInt64(MstTypeGroups.Products) }, Width = 200, Position = position, Address = address, IsReadOnly = true, Caption = "Product" };
         }
 
         TransColumnPropertiesData SplitableQty(int position, string address)
         {
             // The weight is stored under po_Qty, which GetProductWeight checks to decide whether
             // to read the scale again.
-            TransColumnPropertiesData colData = new TransColumnPropertiesData { ColumnName = FCols.po_Qty.ToString(), DataType = FDataTypes.Qty.ToString(), Position = position, Address = address, Width = 100, Caption = "Weight" };
-            return colData;
+            return new TransColumnPropertiesData { ColumnName = FCols.po_Qty.ToString(), DataType = FDataTypes.Qty.ToString(), Position = position, Address = address, Width = 100, Caption = "Weight" };
         }
 
         TransColumnPropertiesData GetWeight(int position, string address)
         {
-            TransColumnPropertiesData colData = new TransColumnPropertiesData { ColumnName = SMColsNames.GetWeight.ToString(), DataType = FDataTypes.Button.ToString(), Position = position, Address = address, Width = 100, Caption = "Get Weight" };
-            return colData;
+            return new TransColumnPropertiesData { ColumnName = SMColsNames.GetWeight.ToString(), DataType = FDataTypes.Button.ToString(), Position = position, Address = address, Width = 100, Caption = "Get Weight" };
         }
 
 

@@ -108,8 +108,7 @@ namespace ZensaTro.Transactions
                 // The stock update runs in the same batch right after the master query, keyed by
                 // the same transaction id, so it works on the rows just written.
                 sb.AppendLine(new SMCurrentStockHelper().SMFCurrentStockUpdationQuery(_viewModel._transId));
-                string message = new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
-                return message;
+                return new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
             }
             return "Invalid transaction id.";
         }

@@ -116,8 +116,7 @@ namespace ZensaTro.Transactions
                 StringBuilder sb = new StringBuilder();
                 sb.AppendLine(master);
                 sb.AppendLine(new SMCurrentStockHelper().SMFCurrentStockUpdationQuery(_viewModel._transId));
-                string message = new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
-                return message;
+                return new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
             }
             return "Invalid transaction id.";
         }

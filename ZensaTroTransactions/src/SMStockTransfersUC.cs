@@ -106,8 +106,7 @@ namespace ZensaTro.Transactions
                 // The stock update joins the master query in one batch for the same transaction
                 // id.
                 sb.AppendLine(new SMCurrentStockHelper().SMFCurrentStockUpdationQuery(_viewModel._transId));
-                string message = new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
-                return message;
+                return new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
             }
             return "Invalid transaction id.";
         }

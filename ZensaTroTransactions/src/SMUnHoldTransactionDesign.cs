@@ -71,34 +71,29 @@ namespace ZensaTro.Transactions
         {
             // Customer name and customer id are both marked required, yet they stand as
             // alternatives on either side of the "Or" label.
-            TransColumnPropertiesData customerName = new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.CustomerName.ToString(), DataType = FDataTypes.AutoComplete.ToString(), Position = position, Address = address, IsRequired = true, Caption = "Cust Name" };
-            return customerName;
+            return new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.CustomerName.ToString(), DataType = FDataTypes.AutoComplete.ToString(), Position = position, Address = address, IsRequired = true, Caption = "Cust Name" };
         }
 
         private TransColumnPropertiesData GetCustomerId(int position, string address)
         {
-            TransColumnPropertiesData customerId = new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.CustomerId.ToString(), DataType = FDataTypes.Int.ToString(), Position = position, Address = address, IsRequired = true, Caption = "Cust Id" };
-            return customerId;
+            return new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.CustomerId.ToString(), DataType = FDataTypes.Int.ToString(), Position = position, Address = address, IsRequired = true, Caption = "Cust Id" };
         }
 
         private TransColumnPropertiesData GetOrLabel(int position, string address)
         {
-            TransColumnPropertiesData orLY = new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.Or.ToString(), DataType = FDataTypes.Label.ToString(), Position = position, Address = address, Caption = "Or" };
-            return orLY;
+            return new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.Or.ToString(), DataType = FDataTypes.Label.ToString(), Position = position, Address = address, Caption = "Or" };
         }
 
         private TransColumnPropertiesData GetNote(int position, string address)
         {
             // Width 450 gives room for the hint text, which tells users to wrap a partial name as
             // %name% for a like-style match.
-            TransColumnPropertiesData noteData = new TransColumnPropertiesData { ColumnName = "Note", DataType = FDataTypes.Label.ToString(), Position = position, Address = address, Width = 450, Caption = "If customer name does not know exactly then give name like %name%." };
-            return noteData;
+            return new TransColumnPropertiesData { ColumnName = "Note", DataType = FDataTypes.Label.ToString(), Position = position, Address = address, Width = 450, Caption = "If customer name does not know exactly then give name like %name%." };
         }
 
         private TransColumnPropertiesData GetCustomerIdBtn(int position, string address)
         {
-            TransColumnPropertiesData custFind = new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.GetCID.ToString(), DataType = FDataTypes.Button.ToString(), Position = position, Address = address, Caption = "Get" };
-            return custFind;
+            return new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.GetCID.ToString(), DataType = FDataTypes.Button.ToString(), Position = position, Address = address, Caption = "Get" };
         }
 
         /// <summary>
@@ -129,78 +124,66 @@ namespace ZensaTro.Transactions
         /// </summary>
         private TransColumnPropertiesData GetAllUsers(int position, string address)
         {
-            TransColumnPropertiesData allUserData = new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.AllUsers.ToString(), DataType = FDataTypes.Check.ToString(), Position = position, Address = address, IsRequired = true, Caption = "All Users" };
-            return allUserData;
+            return new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.AllUsers.ToString(), DataType = FDataTypes.Check.ToString(), Position = position, Address = address, IsRequired = true, Caption = "All Users" };
         }
 
         private TransColumnPropertiesData GetFromDate(int position, string address)
         {
-            TransColumnPropertiesData fromDateData = new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.FromDate.ToString(), DataType = FDataTypes.Date.ToString(), Position = position, Address = address, IsRequired = true, Caption = "From Date" };
-            return fromDateData;
+            return new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.FromDate.ToString(), DataType = FDataTypes.Date.ToString(), Position = position, Address = address, IsRequired = true, Caption = "From Date" };
         }
 
         private TransColumnPropertiesData GetApplyAllUsers(int position, string address)
         {
-            TransColumnPropertiesData allUserData = new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.AllUsers.ToString(), DataType = FDataTypes.Check.ToString(), Position = position, Address = address, Caption = "All Users" };
-            return allUserData;
+            return new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.AllUsers.ToString(), DataType = FDataTypes.Check.ToString(), Position = position, Address = address, Caption = "All Users" };
         }
 
         private TransColumnPropertiesData GetToDate(int position, string address)
         {
-            TransColumnPropertiesData toDateData = new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.ToDate.ToString(), DataType = FDataTypes.Date.ToString(), Position = position, Address = address, IsRequired = true, Caption = "To Date" };
-            return toDateData;
+            return new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.ToDate.ToString(), DataType = FDataTypes.Date.ToString(), Position = position, Address = address, IsRequired = true, Caption = "To Date" };
         }
 
         private TransColumnPropertiesData GetBtn(int position, string address)
         {
-            TransColumnPropertiesData dateRangeBtn = new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.Get.ToString(), DataType = FDataTypes.Button.ToString(), Position = position, Address = address };
-            return dateRangeBtn;
+            return new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.Get.ToString(), DataType = FDataTypes.Button.ToString(), Position = position, Address = address };
         }
 
         private TransColumnPropertiesData GetClearHeaderBtn(int position, string address)
         {
-            TransColumnPropertiesData dateRangeBtn = new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.Clear.ToString(), DataType = FDataTypes.Button.ToString(), Position = position, Address = address, Caption = "Clear Fields" };
-            return dateRangeBtn;
+            return new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.Clear.ToString(), DataType = FDataTypes.Button.ToString(), Position = position, Address = address, Caption = "Clear Fields" };
         }
 
         private TransColumnPropertiesData GetBillNoBtn(int position, string address)
         {
-            TransColumnPropertiesData getByBillNo = new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.GetBillNo.ToString(), DataType = FDataTypes.Button.ToString(), Position = position, Address = address, Caption = "Get" };
-            return getByBillNo;
+            return new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.GetBillNo.ToString(), DataType = FDataTypes.Button.ToString(), Position = position, Address = address, Caption = "Get" };
         }
 
         private TransColumnPropertiesData GetBillNo(int position, string address)
         {
-            TransColumnPropertiesData getByBillNo = new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.BillNo.ToString(), DataType = FDataTypes.AutoComplete.ToString(), Position = position, Address = address, Caption = "Voucher No",  IsRequired= true };
-            return getByBillNo;
+            return new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.BillNo.ToString(), DataType = FDataTypes.AutoComplete.ToString(), Position = position, Address = address, Caption = "Voucher No",  IsRequired= true };
         }
 
         private TransColumnPropertiesData GetSelect(int position, string address)
         {
             // DoNotEnableHeaderCheckBox turns off the header tick-all box, so bills must be ticked
             // one by one.
-            TransColumnPropertiesData selectData = new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.Select.ToString(), DataType = FDataTypes.Check.ToString(), Position = position, Address = address, Caption = "Select", DoNotEnableHeaderCheckBox = true };
-            return selectData;
+            return new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.Select.ToString(), DataType = FDataTypes.Check.ToString(), Position = position, Address = address, Caption = "Select", DoNotEnableHeaderCheckBox = true };
         }
 
         private TransColumnPropertiesData GetVoucherNo(int position, string address)
         {
             // The voucher number uses FCols.BillNo rather than SMUnHoldEnum.BillNo. This keeps the
             // grid column name apart from the header search field of the same enum name.
-            TransColumnPropertiesData voucherNoData = new TransColumnPropertiesData { ColumnName = FCols.BillNo.ToString(), DataType = FDataTypes.AutoComplete.ToString(), Position = position, Address = address, Caption = "Voucher No", IsReadOnly = true };
-            return voucherNoData;
+            return new TransColumnPropertiesData { ColumnName = FCols.BillNo.ToString(), DataType = FDataTypes.AutoComplete.ToString(), Position = position, Address = address, Caption = "Voucher No", IsReadOnly = true };
         }
 
         private TransColumnPropertiesData GetVoucherDate(int position, string address)
         {
-            TransColumnPropertiesData voucherDateData = new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.VoucherDate.ToString(), DataType = FDataTypes.AutoComplete.ToString(), Position = position, Address = address, Caption = "Voucher Date", IsReadOnly = true };
-            return voucherDateData;
+            return new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.VoucherDate.ToString(), DataType = FDataTypes.AutoComplete.ToString(), Position = position, Address = address, Caption = "Voucher Date", IsReadOnly = true };
         }
 
         private TransColumnPropertiesData GetTransId(int position, string address)
         {
-            TransColumnPropertiesData voucherDateData = new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.TransId.ToString(), DataType = FDataTypes.AutoComplete.ToString(), Position = position, Address = address, Caption = "TransId", IsReadOnly = true, IsHidden = true };
-            return voucherDateData;
+            return new TransColumnPropertiesData { ColumnName = SMUnHoldEnum.TransId.ToString(), DataType = FDataTypes.AutoComplete.ToString(), Position = position, Address = address, Caption = "TransId", IsReadOnly = true, IsHidden = true };
         }
     }
 }

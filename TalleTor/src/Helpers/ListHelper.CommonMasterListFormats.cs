@@ -517,8 +517,7 @@ namespace TalleTor.Helpers
             // Wraps the single type in a one-element list before delegating to the list overload.
             List<int> tmpInt = new List<int>();
             tmpInt.Add(Convert.ToInt32(mstType));
-            List<MstType> listAllAccPartyData = GetCommonMasterListInMstTypeDataFormat(tmpInt, productsType, name);
-            return listAllAccPartyData;
+            return GetCommonMasterListInMstTypeDataFormat(tmpInt, productsType, name);
         }
     }
 }

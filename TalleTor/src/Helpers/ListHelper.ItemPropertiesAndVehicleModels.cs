@@ -588,8 +588,7 @@ namespace TalleTor.Helpers
         {
             List<int> mstTypeList = new List<int>();
             mstTypeList.Add(Convert.ToInt32(mstType));
-            List<CommonMstData> filteredMstData = GetCommonMasterListInCommonMstDataFormat(mstTypeList, productsType, name, parentId);
-            return filteredMstData;
+            return GetCommonMasterListInCommonMstDataFormat(mstTypeList, productsType, name, parentId);
         }
 
         /// <summary>

@@ -407,8 +407,7 @@ namespace TalleTor.Helpers
             // Wraps a single type in a list so that both overloads share one code path.
             List<int> mstTypeList = new List<int>();
             mstTypeList.Add(Convert.ToInt32(mstType));
-            List<CommonMstData> mstResult = GetPartyListWithCashAndBankAccountsBasedOnBranch(mstTypeList, productsType, branch);
-            return mstResult;
+            return GetPartyListWithCashAndBankAccountsBasedOnBranch(mstTypeList, productsType, branch);
         }
         /// <summary>
         /// GetPartyListWithCashAndBankAccountsBasedOnBranch
@@ -556,8 +555,7 @@ namespace TalleTor.Helpers
             // Wraps a single type in a list so that both overloads share one code path.
             List<int> mstTypeList = new List<int>();
             mstTypeList.Add(Convert.ToInt32(mstType));
-            List<PartyMstData> mstResult = GetTop50AccountsMastersFromDataBase(mstTypeList, productsType);
-            return mstResult;
+            return GetTop50AccountsMastersFromDataBase(mstTypeList, productsType);
         }
         /// <summary>
         /// GetTop50PartyAccountsMstFromDataBaseForFinance
@@ -570,8 +568,7 @@ namespace TalleTor.Helpers
             // Wraps a single type in a list so that both overloads share one code path.
             List<int> mstTypeList = new List<int>();
             mstTypeList.Add(Convert.ToInt32(mstType));
-            List<PartyMstData> mstResult = GetTop50AccountsMastersFromDataBaseForFinance(mstTypeList, productsType);
-            return mstResult;
+            return GetTop50AccountsMastersFromDataBaseForFinance(mstTypeList, productsType);
         }
         /// <summary>
         /// GetTop50AccountsMastersFromDataBase

@@ -83,8 +83,7 @@ namespace TalvaTec.Transactions.JwlOtherTabs
                {
                    if (meniItem.Header.Equals("Delete"))
                    {
-                       FTransDynamicData row = _dh.RowDeleteProcess(meniItem, _configData, this);
-                       return row;
+                       return _dh.RowDeleteProcess(meniItem, _configData, this);
                    }
                }
            }

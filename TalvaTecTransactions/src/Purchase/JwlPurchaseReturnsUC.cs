@@ -82,8 +82,7 @@ namespace TalvaTec.Transactions.Purchase
                 // The stock update uses the _transId assigned while the common query was built,
                 // and runs in the same batch as the voucher.
                 sb.AppendLine(new JwlCurrentStockHelper().JwlCurrentStockUpdationQuery(this._viewModel._transId));
-                string result = new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
-                return result;
+                return new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
             }
             return "Transaction id check failed.";
         }

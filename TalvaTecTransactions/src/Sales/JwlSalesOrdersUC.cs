@@ -110,8 +110,7 @@ namespace TalvaTec.Transactions.Sales
                 // The stock update is keyed on the same new _transId. It is sent in the same batch
                 // as the voucher insert, so stock only changes when the voucher query runs.
                 sb.AppendLine(new JwlCurrentStockHelper().JwlCurrentStockUpdationQuery(this._viewModel._transId));
-                string result = new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
-                return result;
+                return new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
             }
             return null;
         }

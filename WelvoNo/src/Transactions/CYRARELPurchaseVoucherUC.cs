@@ -139,8 +139,7 @@ namespace WelvoNo.Transactions
                 // The stock update goes in the same batch as the voucher insert, so both are sent
                 // to the database in one call.
                 sbquery.AppendLine(new CYRARELCurrentStockHelper().RGFFCurrentStockUpdationQuery(_viewModel._transId));
-                string queryStatus = new GetDataBaseResultHelper().ExecuteQueryFromDB(sbquery.ToString());
-                return queryStatus;
+                return new GetDataBaseResultHelper().ExecuteQueryFromDB(sbquery.ToString());
             }
             return null;
         }

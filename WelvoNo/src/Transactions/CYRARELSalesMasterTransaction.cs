@@ -422,8 +422,7 @@ namespace WelvoNo.Transactions
                 // The stock reversal query is built before the delete runs so current stock is
                 // restored in the same delete.
                 string sequenceQuery = new CYRARELCurrentStockHelper().CYRARELUpdateFcurrentStockQueryInDelete(_viewModel._transId);
-                int ostatus = _dp.DeleteMechanism(this, _tableNames, _configData, _viewModel._transId, _dw.VoucherSeries, _dw.VoucherNo, FMData, _configData._headerData.GetStringTValue(FCols.TransDate.ToString()).ToString(), screenFunctionalityList, sequenceQuery, showWindow);
-                return ostatus;
+                return _dp.DeleteMechanism(this, _tableNames, _configData, _viewModel._transId, _dw.VoucherSeries, _dw.VoucherNo, FMData, _configData._headerData.GetStringTValue(FCols.TransDate.ToString()).ToString(), screenFunctionalityList, sequenceQuery, showWindow);
             }
             return 0;
         }

@@ -231,8 +231,7 @@ namespace WelvoNo.Transactions
                 StringBuilder _querBuilder = new StringBuilder();
                 _querBuilder.AppendLine(fsquery);
                 _querBuilder.AppendLine(new CYRARELCurrentStockHelper().RGFFCurrentStockUpdationQuery(this._viewModel._transId));
-                string result = new GetDataBaseResultHelper().ExecuteQueryFromDB(_querBuilder.ToString());
-                return result;
+                return new GetDataBaseResultHelper().ExecuteQueryFromDB(_querBuilder.ToString());
             }
             return "Invalid transaction id.";
         }
@@ -699,8 +698,7 @@ namespace WelvoNo.Transactions
                 StringBuilder _querBuilder = new StringBuilder();
                 _querBuilder.AppendLine(fsquery);
                 _querBuilder.AppendLine(new CYRARELCurrentStockHelper().RGFFCurrentStockUpdationInHoldTransQuery(this._viewModel._transId));
-                string result = new GetDataBaseResultHelper().ExecuteQueryFromDB(_querBuilder.ToString());
-                return result;
+                return new GetDataBaseResultHelper().ExecuteQueryFromDB(_querBuilder.ToString());
             }
             return null;
         }

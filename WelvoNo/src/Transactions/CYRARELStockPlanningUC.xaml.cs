@@ -89,8 +89,7 @@ namespace WelvoNo.Transactions
                 sb.AppendLine(transCommonQuery);
                 sb.AppendLine(PreparingQueryForStockPlanning(_viewModel._transId));
               
-                string result = new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
-                return result;
+                return new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
             }
             return "Invalid transaction id.";
         }

@@ -99,8 +99,7 @@ namespace WelvoNo.Transactions
                 // executed together.
                 sb.AppendLine(new CYRARELCurrentStockHelper().RGFFCurrentStockUpdationQuery(_viewModel._transId));
                                                
-                string result = new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
-                return result;
+                return new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
             }
             return "Invalid transaction id.";
         }

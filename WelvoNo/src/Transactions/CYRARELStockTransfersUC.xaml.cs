@@ -110,8 +110,7 @@ namespace WelvoNo.Transactions
                 // Current stock moves in the same batch as the voucher insert.
                 sb.AppendLine(new CYRARELCurrentStockHelper().RGFFCurrentStockUpdationQuery(_viewModel._transId));
 
-                string result = new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
-                return result;
+                return new GetDataBaseResultHelper().ExecuteQueryFromDB(sb.ToString());
             }
             return "Invalid transaction id.";
         }

@@ -136,8 +136,7 @@ namespace WelvoNo.Transactions
         }
         internal List<ScreenLevelFunctionalityData> Functionality(FTransFeaturesData configData)
         {
-            List<ScreenLevelFunctionalityData> screenSessionList = new List<ScreenLevelFunctionalityData>();
-            return screenSessionList;
+            return new List<ScreenLevelFunctionalityData>();
         }
     }
 }

@@ -83,8 +83,7 @@ namespace WelvoNo.Transactions
                     CYRARELSalesBarcodeDesign barcodeScn = new CYRARELSalesBarcodeDesign(rowData, rowData.GetCMDTValue(FCols.Product.ToString()).Id, barcodeList, configData._headerData.GetCMDTValue(FCols.StockBin.ToString()).Id, FCols.Quantity.ToString());
                     if (barcodeScn.cwin.OKClicked)
                     {
-                        FTransDynamicData AddedProduct = AddAllProductsToBody(rowData, barcodeScn.barcodesList, configData);
-                        return AddedProduct;
+                        return AddAllProductsToBody(rowData, barcodeScn.barcodesList, configData);
                     }
                 }
             }
