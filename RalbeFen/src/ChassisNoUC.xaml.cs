@@ -287,7 +287,7 @@ namespace RalbeFen
                 }
                 else
                 {
-                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, (string)"Invalid Chassis Number.");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Invalid Chassis Number.");
                     txtChassisNo.Focus();
                     txtChassisNo.SelectAll();
                 }
@@ -346,13 +346,13 @@ namespace RalbeFen
             }
             else if (string.IsNullOrEmpty(data.ChassisNo) && _chassisIncrementData.ChassisNoAutoIncrmentation == 0)
             {
-                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, (string)"Chassis Number should not be Empty.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Chassis Number should not be Empty.");
                 txtChassisNo.Focus();
                 txtChassisNo.SelectAll();
             }
             else if (!(_dataSource.Count < vehicleModelQty))
             {
-                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, (string)"All Chassis Numbers are Added");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "All Chassis Numbers are Added");
                 txtChassisNo.Focus();
                 txtChassisNo.SelectAll();
             }            
@@ -367,13 +367,13 @@ namespace RalbeFen
             }
             else if (string.IsNullOrEmpty(data.ChassisNo))
             {
-                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, (string)"Chassis Number should not be Empty.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Chassis Number should not be Empty.");
                 txtChassisNo.Focus();
                 txtChassisNo.SelectAll();
             }
             else if (!(_dataSource.Count < vehicleModelQty))
             {
-                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, (string)"All Serial Numbers are Added");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "All Serial Numbers are Added");
                 txtChassisNo.Focus();
                 txtChassisNo.SelectAll();
             }
@@ -428,7 +428,7 @@ namespace RalbeFen
             }
             else
             {
-                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, (string)"Serial Number Already Exists");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Serial Number Already Exists");
                 txtChassisNo.Focus();
                 txtChassisNo.SelectAll();
             }
@@ -442,7 +442,7 @@ namespace RalbeFen
             String result = this.dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.CheckChassisExistsOrnot.ToString(), Xelement, TalleTor.LandevelEnums.TransType.Inventory.ToString());
             if (!string.IsNullOrEmpty(result))
             {
-                if ((String)result == "0")
+                if (result == "0")
                 {
                     return false;
                 }
@@ -455,7 +455,7 @@ namespace RalbeFen
             String result = this.dch.GetResultFromDataBase(TalleTor.LandevelEnums.SPName.CheckChassisExistsOrnotAtEditMode.ToString(), Xelement, TalleTor.LandevelEnums.TransType.InventoryAtEdit.ToString());
             if (!string.IsNullOrEmpty(result))
             {
-                if ((String)result == "0")
+                if (result == "0")
                 {
                     return false;
                 }
@@ -486,12 +486,12 @@ namespace RalbeFen
                 }
                 else
                 {
-                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, (string)"Please Enter Valid NoofChassis");
+                    msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Please Enter Valid NoofChassis");
                 }
             }
             else
             {
-                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, (string)"Please Enter ChassisSeries And ChassisIncrementRate");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Please Enter ChassisSeries And ChassisIncrementRate");
             }
             return false;
         }
@@ -540,12 +540,12 @@ namespace RalbeFen
 
         private void DeleteProcess(ChassisData chassis)
         {
-            if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, (string)"Are you sure, want to delete the Row?", "Yes", "No"))
+            if (msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Are you sure, want to delete the Row?", "Yes", "No"))
             {
                 this._dataSource.Remove(chassis);
                 DeleteChassisDataSource(GetObservableCollectionChassisDataList(), chassis);
                 DataGridHelper.RefreshingDataGridRowHeaderByRowDeletion(dgBody, _dataSource.Count);
-                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, (string)"Row deleted successfully.");
+                msh.MessageBox(TalleTor.LandevelEnums.MessageType.Error, "Row deleted successfully.");
                 GetNoOfItemsQty();
                 txtChassisNo.Focus();
                 txtChassisNo.SelectAll();

@@ -733,8 +733,8 @@ namespace RalbeFen
                 new XElement("VoucherData",
                         new XAttribute("MenuItemId", (int)MenuItemId.AccountingPOS),
                         new XAttribute("SRMenuItemId", (int)MenuItemId.AccountingPOSSalesReturn),
-                        new XAttribute("VS", (string)vs),
-                        new XAttribute("VN", (int)vno)));
+                        new XAttribute("VS", vs),
+                        new XAttribute("VN", vno)));
 
             return dch.GetResultFromDataBase(SPName.SP_GET_COPY_V_NO_DATA.ToString(), data, TransType.Copy.ToString());
         }

@@ -94,7 +94,7 @@ namespace RalbeFen
 
             // Rooms are loaded only when the header marks the screen as a room bill (IsRoom equals
             // 1). Otherwise RoomsList keeps whatever value it already had.
-            if (this._viewModel._headerData.IsRoom.Equals((int)1))
+            if (this._viewModel._headerData.IsRoom.Equals(1))
             {
                 this._viewModel.RoomsList = this.RoomsListLoading();
             }

@@ -299,7 +299,7 @@ namespace RalbeFen
 
         public void PrintDesign()
         {
-            NewPrintDesignHelper printDesignProcessHelper = new NewPrintDesignHelper((int)this._menuItemId, PrintMode.PrintDesignPrint.ToString());
+            NewPrintDesignHelper printDesignProcessHelper = new NewPrintDesignHelper(this._menuItemId, PrintMode.PrintDesignPrint.ToString());
             printDesignProcessHelper.PrintDesignProcess(new ProductionProductionReportData(), new ProductionProductionReportData(),new ProductionProductionReportData(), PrintMode.PrintDesignPrint.ToString());
         }
 
@@ -311,7 +311,7 @@ namespace RalbeFen
         {
             bool printFlag = false;
 
-            NewPrintHelper printProcess = new NewPrintHelper((int)this._menuItemId);
+            NewPrintHelper printProcess = new NewPrintHelper(this._menuItemId);
             // Printing needs rows from the last View; otherwise it only warns and returns false.
             if (classList != null && classList.Count > 0)
             {

@@ -301,27 +301,27 @@ namespace GarlaRex.ControlFactory
                         ch.comboCommonMstPreviewTextInput(new MstTypeGroup().CashBankODAccountsGroup, (sender as ComboBox), e, _bodyData.CommonMstList, LandevelEnums.MasterType.Account);
                     else if (_bodyData.TypeId == 7)
                         ch.comboCommonMstPreviewTextInput(LandevelEnums.MstTypeId.HSN, (sender as ComboBox), e, _bodyData.CommonMstList, LandevelEnums.MasterType.Stock);
-                    else if ((int)_bodyData.TypeId == (int)11)
+                    else if ((int)_bodyData.TypeId == 11)
                         ch.comboCommonMstPreviewTextInput(new MstTypeGroup().IncomesAccountsGroup, (sender as ComboBox), e, _bodyData.CommonMstList, LandevelEnums.MasterType.Account);
-                    else if ((int)_bodyData.TypeId == (int)17)
+                    else if ((int)_bodyData.TypeId == 17)
                         ch.comboCommonMstPreviewTextInput(LandevelEnums.MstTypeId.OtherTransactions, (sender as ComboBox), e, _bodyData.CommonMstList, LandevelEnums.MasterType.None);
-                    else if ((int)_bodyData.TypeId == (int)18)
+                    else if ((int)_bodyData.TypeId == 18)
                         ch.comboCommonMstPreviewTextInput(LandevelEnums.MstTypeId.Brand, (sender as ComboBox), e, _bodyData.CommonMstList, LandevelEnums.MasterType.None);
-                    else if ((int)_bodyData.TypeId == (int)19)//SubUnit
+                    else if ((int)_bodyData.TypeId == 19)//SubUnit
                         ch.comboCommonMstPreviewTextInput(LandevelEnums.MstTypeId.HSN, (sender as ComboBox), e, _bodyData.CommonMstList, LandevelEnums.MasterType.Other);
-                    else if ((int)_bodyData.TypeId == (int)22)//customer
+                    else if ((int)_bodyData.TypeId == 22)//customer
                         ch.comboCommonMstPreviewTextInput(new MstTypeGroup().CustomerAccountsWithCashBankODAccounts, (sender as ComboBox), e, _bodyData.CommonMstList, LandevelEnums.MasterType.Account);
-                    else if ((int)_bodyData.TypeId == (int)23)//supplier
+                    else if ((int)_bodyData.TypeId == 23)//supplier
                         ch.comboCommonMstPreviewTextInput(new MstTypeGroup().SupplierAccountsWithCashBankODAccounts, (sender as ComboBox), e, _bodyData.CommonMstList, LandevelEnums.MasterType.Account);
-                    else if ((int)_bodyData.TypeId == (int)24)//BankODAsset
+                    else if ((int)_bodyData.TypeId == 24)//BankODAsset
                         ch.comboCommonMstPreviewTextInput(new MstTypeGroup().BankODAssetsAccountsGroup, (sender as ComboBox), e, _bodyData.CommonMstList, LandevelEnums.MasterType.Account);
-                    else if ((int)_bodyData.TypeId == (int)25)//ControlAccounts
+                    else if ((int)_bodyData.TypeId == 25)//ControlAccounts
                         ch.comboCommonMstPreviewTextInput(new MstTypeGroup().ControlAccountsGroup, (sender as ComboBox), e, _bodyData.CommonMstList, LandevelEnums.MasterType.Account);
-                    else if ((int)_bodyData.TypeId == (int)26)//PurchaseWithInventory
+                    else if ((int)_bodyData.TypeId == 26)//PurchaseWithInventory
                         ch.comboCommonMstPreviewTextInput(new MstTypeGroup().PurchaseAccountsWithInventoryGroup, (sender as ComboBox), e, _bodyData.CommonMstList, LandevelEnums.MasterType.Account);
-                    else if ((int)_bodyData.TypeId == (int)41)
+                    else if ((int)_bodyData.TypeId == 41)
                         ch.comboCommonMstPreviewTextInput(new MstTypeGroup().StudentsGroup, (sender as ComboBox), e, _bodyData.CommonMstList, LandevelEnums.MasterType.Student);
-                    else if ((int)_bodyData.TypeId == (int)60)//Achievement
+                    else if ((int)_bodyData.TypeId == 60)//Achievement
                         ch.comboCommonMstPreviewTextInput(LandevelEnums.MstTypeId.Achievement, (sender as ComboBox), e, _bodyData.CommonMstList, LandevelEnums.MasterType.Student);
                     else if (_bodyData.TypeId < Convert.ToInt32(LandevelEnums.MstTypeId.AmountMaster))
                     {

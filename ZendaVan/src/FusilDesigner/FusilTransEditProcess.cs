@@ -429,7 +429,7 @@ namespace ZendaVan.FusilDesigner
                                             {
                                                 dynamicrno = new FIDevExpHelper().GetMaxRNoForDevExpBody(bfd, dynamicrno);
                                                 build.AppendLine(PrepareBodyQuery(bfd.address, TableColumnsList, transId, rowData, configData._headerData,
-                                                         screenFunctionalitBReceiptList[i]._screenLevelOtherTablesPostingsList[k].TableName, (Int32)dynamicrno));
+                                                         screenFunctionalitBReceiptList[i]._screenLevelOtherTablesPostingsList[k].TableName, dynamicrno));
                                             }
                                         }
                                     }

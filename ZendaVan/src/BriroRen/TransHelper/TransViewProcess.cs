@@ -244,8 +244,8 @@ namespace ZendaVan.BriroRen.TransHelper
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     var rowData = new TransDynamicData(bfd.dgBody._bodyDict);
-                    rowData.AddMemberToDict(FColumnNames.RefRNo.ToString(), (int)0);
-                    rowData.AddMemberToDict(FColumnNames.RNo.ToString(), (int)0);
+                    rowData.AddMemberToDict(FColumnNames.RefRNo.ToString(), 0);
+                    rowData.AddMemberToDict(FColumnNames.RNo.ToString(), 0);
                     for (int j = 0; j < dt.Columns.Count; j++)
                     {
                         var col = dt.Columns[j];
@@ -286,8 +286,8 @@ namespace ZendaVan.BriroRen.TransHelper
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     var rowData = new TransDynamicData(bfd.dgBody._bodyDict);
-                    rowData.AddMemberToDict(FColumnNames.RefRNo.ToString(), (int)0);
-                    rowData.AddMemberToDict(FColumnNames.RNo.ToString(), (int)0);
+                    rowData.AddMemberToDict(FColumnNames.RefRNo.ToString(), 0);
+                    rowData.AddMemberToDict(FColumnNames.RNo.ToString(), 0);
                     for (int j = 0; j < dt.Columns.Count; j++)
                     {
                         var col = dt.Columns[j];
