@@ -31,11 +31,11 @@ namespace Landevel.QuaveNia.Transactions
         FusilTransValidationHelper _valHel;
         public CustomGrid mainGrid;
         public CustomGrid mainGridPanel;
-        QuaveNiaCalculationHelper _quaveNiaCalHelper;
-        public FusilTransProcess _oth;
+        QuaveNiaCalculationHelper _quaveNiaCalHelper = new QuaveNiaCalculationHelper();
+        public FusilTransProcess _oth = new FusilTransProcess();
         FusilTransDesigner _dh;
         internal FTransViewModel _viewModel;
-        internal FusilDesignerHelper _fdh;
+        internal FusilDesignerHelper _fdh = new FusilDesignerHelper();
         #region main
         List<ScreenLevelFunctionalityData> screenFunctionalityList;
         public QuaveNiaBarcodeSalesInvoicesUC(FusilMenuItemData fmData)

@@ -40,14 +40,14 @@ namespace Landevel.QuaveNia.Transactions
         public CustomGrid mainGrid;
         public CustomGrid mainGridPanel;
 
-        QuaveNiaCalculationHelper _quaveNiaCalHelper;
+        QuaveNiaCalculationHelper _quaveNiaCalHelper = new QuaveNiaCalculationHelper();
 
-        public LandevelTransProcess _oth;
+        public LandevelTransProcess _oth = new LandevelTransProcess();
         LandevelTransDesigner _dh;
 
         internal FTransViewModel _viewModel;
 
-        internal LandevelDesignerHelper _fdh;
+        internal LandevelDesignerHelper _fdh = new LandevelDesignerHelper();
 
         bool isESD = false;
         List<ScreenLevelFunctionalityData> screenFunctionalityList;
@@ -88,7 +88,6 @@ namespace Landevel.QuaveNia.Transactions
             if (_configData.screenFunctionalityList != null)
                     screenFunctionalityList.AddRange(_configData.screenFunctionalityList);
             
-            // _oth is used here, but it is never assigned anywhere in this class.
             mainGridPanel = _oth.MainGridProcess(mainGrid);
 
             Design();

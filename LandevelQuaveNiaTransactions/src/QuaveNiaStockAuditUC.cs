@@ -28,12 +28,12 @@ namespace Landevel.QuaveNia.Transactions
         LandevelTransValidationHelper _valHel;
         public CustomGrid mainGrid;
         public CustomGrid mainGridPanel;
-        QuaveNiaCalculationHelper _quaveNiaCalHelper;
+        QuaveNiaCalculationHelper _quaveNiaCalHelper = new QuaveNiaCalculationHelper();
 
-        public LandevelTransProcess _oth;
+        public LandevelTransProcess _oth = new LandevelTransProcess();
         LandevelTransDesigner _dh;
         internal FTransViewModel _viewModel;
-        internal LandevelDesignerHelper _fdh;
+        internal LandevelDesignerHelper _fdh = new LandevelDesignerHelper();
 
         #region Constructor
 

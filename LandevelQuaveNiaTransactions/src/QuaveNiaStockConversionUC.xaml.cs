@@ -30,11 +30,11 @@ namespace Landevel.QuaveNia.Transactions
 
         public CustomGrid mainGrid;
         public CustomGrid mainGridPanel;
-        private QuaveNiaCalculationHelper _quaveNiaCalHelper;
-        public LandevelTransProcess _oth;
+        private QuaveNiaCalculationHelper _quaveNiaCalHelper = new QuaveNiaCalculationHelper();
+        public LandevelTransProcess _oth = new LandevelTransProcess();
         private LandevelTransDesigner _dh;
         internal FTransViewModel _viewModel;
-        internal LandevelDesignerHelper _fdh;
+        internal LandevelDesignerHelper _fdh = new LandevelDesignerHelper();
 
         public QuaveNiaStockConversionUC(LandevelMenuItemData fmData)
             : base(fmData)
