@@ -130,9 +130,9 @@ namespace Landevel.QuaveNia.Transactions
                                                         general.address).colData);
             configData.HeaderColsList.Add(new FStorageBin(configData.HeaderColsList.Count(),
                                                         general.address).colData);
-            // The party lookup is passed the Expenses group from MstTypeGroups.
+            // The party lookup is passed the Customer Accounts group from MstTypeGroups.
             configData.HeaderColsList.Add(new FParty(configData.HeaderColsList.Count(),
-                                                        general.address, true, Convert.ToInt32(MstTypeGroups.Expenses)).colData);
+                                                        general.address, true, Convert.ToInt32(MstTypeGroups.CustomerAccounts)).colData);
             // SalesAccount, the CGST, SGST and IGST accounts, RoundoffAccount, CashAccount and
             // CardAccount are named as ContraAccountId in Functionality. Removing one of these
             // columns leaves the matching posting rule with no column to read its contra account
