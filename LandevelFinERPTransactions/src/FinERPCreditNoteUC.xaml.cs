@@ -89,12 +89,12 @@ namespace Landevel.FinERP.Transactions {
 
                 #region "Transaction Authorization"
 
-                // Authorization is requested only after the insert succeeds, using the Accounting
+                // Authorization is requested only after the insert succeeds, using the body grid's
                 // footer Amount total, and is skipped when the menu item is without postings.
                 if (string.IsNullOrEmpty(strMsg))
                 {
                     if (FMData.WithoutPostings == 0) { 
-                        BFD _tempBfd = _fdh.GetBFD(FTabs.Accounting.ToString(), _configData);
+                        BFD _tempBfd = _fdh.GetBFD(FTabs.TabBody.ToString(), _configData);
                         decimal amount = _tempBfd.dgFooter._footerData.GetDecimalTValue(FColumnNames.Amount.ToString());
                         var _transAuth = new TransAuthHelper();
                         _transAuth.SetAuthorizationStatus(FMData.MenuItemId, _viewModel._transId, amount);
@@ -189,7 +189,7 @@ namespace Landevel.FinERP.Transactions {
 
         public override int ButtonProcess(object sender, TransColumnPropertiesData columnData, FTransDynamicData rowData) {
             if (columnData != null) {
-                var _tempBfd = new LandevelDesignerHelper().GetBFD(FTabs.Accounting.ToString(), _configData);
+                var _tempBfd = new LandevelDesignerHelper().GetBFD(FTabs.TabBody.ToString(), _configData);
 
                 // Only header columns, whose address starts with H, are handled here; the base
                 // handler is still called for every button.

@@ -39,7 +39,7 @@ namespace Landevel.FinERP.Transactions
             #region Headers
             HFD hfd = new HFD(0);
                 hfd.MaxHeaderHeight = 25;
-                hfd.address = FTabs.RootHeader.ToString();
+                hfd.address = FTabs.HeaderControls.ToString();
                 // Each column's index is the list count at the moment it is added, so the order of
                 // these Add calls fixes the column indexes. Inserting or reordering a line shifts
                 // every later index in the same list.

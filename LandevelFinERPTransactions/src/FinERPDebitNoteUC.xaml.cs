@@ -94,12 +94,12 @@ namespace Landevel.FinERP.Transactions {
 
                 #region "Transaction Authorization"
 
-                // Authorization by the Accounting footer Amount total follows only a successful
+                // Authorization by the body grid's footer Amount total follows only a successful
                 // insert, and only for menu items with postings.
                 if (string.IsNullOrEmpty(strMsg))
                 {
                     if (FMData.WithoutPostings == 0) { 
-                        BFD _tempBfd = _fdh.GetBFD(FTabs.Accounting.ToString(), _configData);
+                        BFD _tempBfd = _fdh.GetBFD(FTabs.BodyControls.ToString(), _configData);
                         decimal amount = _tempBfd.dgFooter._footerData.GetDecimalTValue(FColumnNames.Amount.ToString());
                         var _transAuth = new TransAuthHelper();
                         _transAuth.SetAuthorizationStatus(FMData.MenuItemId, _viewModel._transId, amount);
@@ -186,14 +186,14 @@ namespace Landevel.FinERP.Transactions {
 
         public override int ButtonProcess(object sender, TransColumnPropertiesData columnData, FTransDynamicData rowData) {
             if (columnData != null) {
-                var _tempBfd = new LandevelDesignerHelper().GetBFD(FTabs.Accounting.ToString(), _configData);
+                var _tempBfd = new LandevelDesignerHelper().GetBFD(FTabs.BodyControls.ToString(), _configData);
 
                 // Only header columns, whose address starts with H, are handled; the base handler
                 // is always called afterwards.
                 if (columnData.Address.StartsWith("H")) {
                     switch (columnData.ColumnName) {
                         case "BA":
-                            // The bill value is recalculated from the Accounting grid after the
+                            // The bill value is recalculated from the body grid after the
                             // adjustment dialog closes.
                             BAButtonProcess();
                             var _finHelper = new FinCalculationHelper();
