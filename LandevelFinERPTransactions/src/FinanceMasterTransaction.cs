@@ -477,10 +477,12 @@ namespace Landevel.FinERP.Transactions
                                         }
                                     }
                                     // DrCrSum holds the signed line value, with debits positive
-                                    // and credits negative. A zero or negative debit leaves it
-                                    // unchanged.
+                                    // and credits negative. A zero or negative debit leaves the
+                                    // row's credit, if any, as its value.
                                     if (debit > 0)
                                         rowData.AssignKeyValue(FinColNames.DrCrSum.ToString(), debit);
+                                    else
+                                        rowData.AssignKeyValue(FinColNames.DrCrSum.ToString(), -rowData.GetDecimalTValue(FinColNames.Credit.ToString()));
                                     // Bill totals are recalculated even when the debit is zero, so
                                     // clearing a debit still updates the balance.
                                     _finCalHelper.CalculateBillValue(bfd, _configData);                                    
@@ -501,6 +503,8 @@ namespace Landevel.FinERP.Transactions
                                 // -300 and the bill total nets debits against credits.
                                 if (credit > 0)
                                     rowData.AssignKeyValue(FinColNames.DrCrSum.ToString(), -credit);
+                                else
+                                    rowData.AssignKeyValue(FinColNames.DrCrSum.ToString(), rowData.GetDecimalTValue(FinColNames.Debit.ToString()));
                                 _finCalHelper.CalculateBillValue(bfd, _configData);
                                 break;
                             default:
