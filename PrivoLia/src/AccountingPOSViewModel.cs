@@ -266,9 +266,6 @@ namespace PrivoLia
                                         _bodyData.Rate = rate[0].Rate;
                                     }
                                 }
-                            // In this branch a fresh row is added alongside the incremented
-                            // existing row.
-                            _bodyDataSource.Add(_bodyData);
                             _articlesData.Barcode = string.Empty; }
                         }
                         else
