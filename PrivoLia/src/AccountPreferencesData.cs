@@ -286,18 +286,15 @@ namespace PrivoLia
         /// </summary>
         private void FirePropertyChanged(string propertyName)
         {
-            if (PropertyChanged == null)
-                return;
-
             if (!String.IsNullOrEmpty(propertyName))
             {
                 // The event goes out before the null check, so listeners may briefly see null.
-                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+                if (PropertyChanged != null)
+                    PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 
                 #region DrillDown
-                // The null replacement only runs while a handler is attached; without one, a null
-                // stays null. Adding a new reference property needs a branch here to get the same
-                // behaviour.
+                // The null replacement runs whether or not a handler is attached. Adding a new
+                // reference property needs a branch here to get the same behaviour.
                 if (propertyName == "PriceList")
                 {
                     if (PriceList == null)

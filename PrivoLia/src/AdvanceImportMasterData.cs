@@ -26,19 +26,17 @@ namespace PrivoLia
         public event PropertyChangedEventHandler PropertyChanged;
         void FirePropertyChanged(string propertyName)
         {
-            if (PropertyChanged != null)
+            if (!String.IsNullOrEmpty(propertyName))
             {
-                if (!String.IsNullOrEmpty(propertyName))
-                {
+                if (PropertyChanged != null)
                     PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
-                    // When Type is set to null and a handler is attached, it is replaced with a
-                    // new instance, which raises "Type" a second time.
-                    if (propertyName == "Type")
+                // When Type is set to null, it is replaced with a new instance, which raises
+                // "Type" a second time.
+                if (propertyName == "Type")
+                {
+                    if (Type == null)
                     {
-                        if (Type == null)
-                        {
-                            Type = new MstTypeWithGroupListData();
-                        }
+                        Type = new MstTypeWithGroupListData();
                     }
                 }
             }
