@@ -686,12 +686,9 @@ namespace PrivoLia
                     }
                     else if(propertyName.Equals("Charges") || propertyName.Equals("Deductions"))
                     {
-                        // Recalculates only while at least one of charges or deductions is
-                        // positive.
-                        if(charges > 0 || deductions > 0)
-                        {
-                            RoundoffCalculationUsingRoundoffType();
-                        }
+                        // Any change of charges or deductions, including back to zero,
+                        // recomputes BillValue.
+                        RoundoffCalculationUsingRoundoffType();
                     }
                     else if(propertyName == "Inclusive")
                     {
