@@ -47,6 +47,7 @@ namespace PrivoLia
             VoucherTypeList = lh.GetCommonMstDataList(MstTypeId.PT_VoucherType);
             ExecutiveList = lh.GetCommonMstDataList(MstTypeId.PT_Executive);
             VehicleModelList = lh.GetCommonMstDataList(MstTypeId.PT_VehicleModel);
+            ColorList = lh.GetCommonMstDataList(MstTypeId.Color);
             ReasonList = lh.GetCommonMstDataList(MstTypeId.PT_Reason);
             EnquiryLevelList = lh.GetCommonMstDataList(MstTypeId.PT_EnquiryLevels);
             // Vehicles and job card numbers start empty here and are not loaded with the other
