@@ -20,7 +20,7 @@ namespace PrivoLia.AutoModel
             lh = new ListHelper();
             _reportDataSource = new List<DynamicAutoReportData>();
 
-            ServiceTypeList = new List<CommonMstData>();
+            ServiceTypeList = new TalleTor.Helpers.ListHelper().GetServiceTypeData();
             VoucherTypeList = new List<CommonMstData>();
 
             // Voucher types are loaded once, when the view model is constructed.
