@@ -137,12 +137,12 @@ namespace FilesUpdater
                 string ResourceURL = "ftp://" + ftpIP + ":2016" + "/";
 
                 FtpWebRequest reqFTP = (FtpWebRequest)WebRequest.Create("ftp://" + ftpIP + ":2016");
-                reqFTP.Credentials = new NetworkCredential("<ftp-user>", "<ftp-password>");
+                reqFTP.Credentials = new NetworkCredential(System.Configuration.ConfigurationManager.AppSettings["FTPUser"], System.Configuration.ConfigurationManager.AppSettings["FTPPWD"]);
                 reqFTP.Method = WebRequestMethods.Ftp.ListDirectory;
                 FtpWebResponse rsp = (FtpWebResponse)reqFTP.GetResponse();
                 using (WebClient wc = new WebClient())
                 {
-                    wc.Credentials = new NetworkCredential("<ftp-user>", "<ftp-password>");
+                    wc.Credentials = new NetworkCredential(System.Configuration.ConfigurationManager.AppSettings["FTPUser"], System.Configuration.ConfigurationManager.AppSettings["FTPPWD"]);
 
                     string zipFileName = "Release" + serverMajorRelNo + "." + serverMinorRelNo;
                     string source = ResourceURL + "Releases" + "/" + zipFileName + ".zip";

@@ -16,14 +16,14 @@ namespace ZalmeVik
             set { ftpProtNo = value; }
         }
 
-        private string ftpUser = "FTP_USER_PLACEHOLDER";
+        private string ftpUser = string.Empty;
         public string FTPUser
         {
             get { return ftpUser; }
             set { ftpUser = value; }
         }
 
-        private string ftpPWD = "FTP_PASSWORD_PLACEHOLDER";
+        private string ftpPWD = string.Empty;
         public string FTPPWD
         {
             get { return ftpPWD; }

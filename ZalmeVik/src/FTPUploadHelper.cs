@@ -36,8 +36,8 @@ namespace ZalmeVik
             {
                  ftpSettingsData.FTPIP = System.Configuration.ConfigurationManager.AppSettings["FTPIP"] ?? "203.0.113.10";
                  ftpSettingsData.FTPProtNo = 2000;
-                 ftpSettingsData.FTPUser = "FTP_USER_PLACEHOLDER";
-                 ftpSettingsData.FTPPWD = "FTP_PASSWORD_PLACEHOLDER";
+                 ftpSettingsData.FTPUser = System.Configuration.ConfigurationManager.AppSettings["FTPUser"];
+                 ftpSettingsData.FTPPWD = System.Configuration.ConfigurationManager.AppSettings["FTPPWD"];
                  ftpSettingsData.BackupFolderName = "Backups";
             }
             catch (Exception ex)

@@ -9,8 +9,8 @@ using ZalmeVik;
 namespace Tests.ZalmeVik
 {
     // Uploads through FTPUploadHelper to an FTP server (Debian's python3-pyftpdlib) that the test
-    // starts on loopback, at the port and with the user that FillFTPSettingsData gives; the
-    // address comes from the FTPIP setting in tests/App.config.
+    // starts on loopback, at the port that FillFTPSettingsData gives; the address and the user
+    // come from the FTPIP, FTPUser and FTPPWD settings in tests/App.config.
     public class FTPUploadHelperTests
     {
         [Fact]
