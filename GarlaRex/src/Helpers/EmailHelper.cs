@@ -71,8 +71,8 @@ namespace GarlaRex.Helpers
             smtpClient = new SmtpClient(smtp, portNo);
             try
             {
-                // SSL is enabled only for these three host names. Any other host is sent to in
-                // plain text.
+                // SSL is always enabled for these three host names. Any other host gets it
+                // whenever a password is sent, so the login never goes in plain text.
                 if (smtp == "smtp.gmail.com" || smtp == "smtp.live.com" || smtp == "smtp.mail.yahoo.com")
                 {
                     smtpClient.EnableSsl = true;
@@ -80,7 +80,7 @@ namespace GarlaRex.Helpers
                 }
                 else
                 {
-                    smtpClient.EnableSsl = false;
+                    smtpClient.EnableSsl = !string.IsNullOrEmpty(password);
                     // UseDefaultCredentials = true clears Credentials, but loginInfo is assigned
                     // afterwards, so the given login is still used.
                     smtpClient.UseDefaultCredentials = true;
