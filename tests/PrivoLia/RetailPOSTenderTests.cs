@@ -64,5 +64,20 @@ namespace Tests.PrivoLia
             Assert.Equal(150m, summary.Refund);
             Assert.Equal(0m, summary.BalanceTotal);
         }
+
+        [Fact]
+        public void AdvancedPOSChargesSetBackToZeroLeaveTheBillAtItsNet()
+        {
+            var vm = (AdvancedPOSViewModel)FormatterServices.GetUninitializedObject(typeof(AdvancedPOSViewModel));
+            var summary = new AdvancedPOSSummaryData(vm);
+            summary.PropertyChanged += (s, e) => { };
+            summary.RoundoffType = new MstType { Name = "None" };
+
+            summary.Net = 1000m;
+            summary.Charges = 50m;
+            Assert.Equal(1050m, summary.BillValue);
+            summary.Charges = 0m;
+            Assert.Equal(1000m, summary.BillValue);
+        }
     }
 }

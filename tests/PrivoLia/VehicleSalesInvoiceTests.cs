@@ -83,5 +83,16 @@ namespace Tests.PrivoLia
             Assert.Single(customers);
             Assert.Equal("100", customers[0].Attribute("MstId").Value);
         }
+
+        [Fact]
+        public void VehicleHistoryNamesTheServiceTypeOfEachJobCard()
+        {
+            var vm = new global::PrivoLia.AutoModel.VehicleHistoryViewModel();
+            var data = new XElement("Report", new XElement("Data", new XAttribute("Date", "01-04-2024"),
+                new XAttribute("JobcardNo", "JC/1"), new XAttribute("ServiceType", "2"), new XAttribute("InvoiceNo", "SI/1"),
+                new XAttribute("InvoiceDate", "02-04-2024"), new XAttribute("BillValue", "1500"), new XAttribute("VoucherType", "Service")));
+
+            Assert.Equal("Paid", vm.GetVehicleHistoryReportDataList(data)[0].ServiceType);
+        }
     }
 }

@@ -252,5 +252,21 @@ namespace Tests.PrivoLia
 
             Assert.Equal(new[] { "1", "3" }, setoffs.Select(x => x.Attribute("RNo").Value));
         }
+
+        [Fact]
+        public void ClearedLookupsOfAnUnboundEntryReadAsEmptyInsteadOfNull()
+        {
+            // The accounts master's constructor loads its lists from the database; clearing and
+            // the preferences check need only the party data.
+            var vm = (AccountsMstViewModel)FormatterServices.GetUninitializedObject(typeof(AccountsMstViewModel));
+            vm._partyMstData = new PartyMstData();
+            vm.ClearingValues();
+            Assert.False(vm.EnteredPreferencesDataIsValid());
+
+            var entry = new AdvanceImportMasterData();
+            entry.Type = null;
+            Assert.NotNull(entry.Type);
+            Assert.Equal("*", entry.ErrorLabel);
+        }
     }
 }
