@@ -31,8 +31,9 @@ namespace Tests.FusilWcfService
                     string address = XElement.Load(Path.Combine(dir, "FusilWcfServiceHost.exe.config"))
                         .Descendants("endpoint").First().Attribute("address").Value;
 
-                    // No SQL Server here: what shows that the call reached the service is its log.
-                    new HostManager().GetResultFromLandevelServer("USP_Items", new XElement("Root"), "GET", address);
+                    // No SQL Server here: what shows that the call reached the service is its log, and
+                    // the database that can't be opened comes back as its message, not as an empty result.
+                    Assert.NotEqual(string.Empty, new HostManager().GetResultFromLandevelServer("USP_Items", new XElement("Root"), "GET", address));
                 }
                 finally
                 {

@@ -178,7 +178,8 @@ namespace FusilWcfService.DataBaseHelpers
 
             try
             {
-                if (conOpen() == "1")
+                string conStatus = conOpen();
+                if (conStatus == "1")
                 {
                     objCmd.Connection = sqlcn;
                     using (SqlDataReader objDr = objCmd.ExecuteReader(CommandBehavior.CloseConnection))
@@ -189,6 +190,8 @@ namespace FusilWcfService.DataBaseHelpers
                         }
                     }
                 }
+                else
+                    throw new Exception(conStatus);
               
                 return returnValue;
             }
