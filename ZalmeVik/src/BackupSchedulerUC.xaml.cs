@@ -524,7 +524,7 @@ Insert into dbo.ZalmeVikStatus (TaskName,ScheduleTime,BackupDate,BackupStatus) v
                   // insert to client db
                     try
                     {
-                        InsertDataToClientDB(newZipLocation1, backupFolder, taskName).GetAwaiter().GetResult();
+                        System.Threading.Tasks.Task.Run(() => InsertDataToClientDB(newZipLocation1, backupFolder, taskName)).GetAwaiter().GetResult();
                     }
                     catch (Exception ex)
                     {
