@@ -17,7 +17,7 @@ namespace Landevel.QuaveNia.Transactions
     {
         /// <summary>
         /// Returns the added or updated body row, or null when validation fails after a warning has
-        /// been shown. cpBodyDataSource is not read; the body rows come from the tbBody grid.
+        /// been shown. cpBodyDataSource is not read; the body rows come from the Body grid.
         /// </summary>
         internal FTransDynamicData AddButtonClickProcess(FTransDynamicData rowData, List<FTransDynamicData> cpBodyDataSource, FTransFeaturesData configData)
         {
@@ -55,12 +55,12 @@ namespace Landevel.QuaveNia.Transactions
         private void ClearProductsFieldsInHeader(FTransFeaturesData configData)
         {
             LandevelDesignerHelper fdh = new LandevelDesignerHelper();
-            fdh.HeaderClearProcessByAddress(configData, FTabs.tbHeader.ToString());
+            fdh.HeaderClearProcessByAddress(configData, FTabs.HeaderProducts.ToString());
         }
 
         private FTransDynamicData AddAllProductsToBody(FTransDynamicData rowData, List<CommonMstData> barcodeList, FTransFeaturesData configData)
         {
-            BFD bfd = new LandevelDesignerHelper().GetBFD(FTabs.tbBody.ToString(), configData);
+            BFD bfd = new LandevelDesignerHelper().GetBFD(FTabs.Body.ToString(), configData);
             // With the user option off, a product already in the grid gets the scanned quantity
             // added to its first matching line instead of a second line.
             if (!LoginUserOptions.DoNotAppendQtyWhileScanning)

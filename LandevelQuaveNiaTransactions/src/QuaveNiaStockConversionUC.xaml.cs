@@ -143,7 +143,7 @@ namespace Landevel.QuaveNia.Transactions
         /// </summary>
         private bool ValidateRMQtyFGQty()
         {
-            var bfd = _fdh.GetBFD(FTabs.Ledger.ToString(), _configData);
+            var bfd = _fdh.GetBFD(FTabs.Body.ToString(), _configData);
             Decimal Rqty = bfd.dgFooter._footerData.GetDecimalTValue(QuaveNiaColNames.RMQty.ToString());
             Decimal Fqty = bfd.dgFooter._footerData.GetDecimalTValue(QuaveNiaColNames.FGQty.ToString());
 
@@ -225,7 +225,7 @@ namespace Landevel.QuaveNia.Transactions
             {
                 if (FMData.WithoutPostings == 0)
                 {
-                    BFD bfd = _fdh.GetBFD(FTabs.Ledger.ToString(), _configData);
+                    BFD bfd = _fdh.GetBFD(FTabs.Body.ToString(), _configData);
                     Decimal value = bfd.dgFooter._footerData.GetDecimalTValue(FColumnNames.BillValue.ToString());
                     TransAuthHelper tah = new TransAuthHelper();
                     tah.SetAuthorizationStatus(FMData.MenuItemId, _viewModel._transId, value);
@@ -396,7 +396,7 @@ namespace Landevel.QuaveNia.Transactions
             // body grid column.
             if (columnData != null && columnData.Address.StartsWith("H"))
             {
-                var bfd = _fdh.GetBFD(FTabs.Ledger.ToString(), _configData);
+                var bfd = _fdh.GetBFD(FTabs.Body.ToString(), _configData);
                 switch (columnData.ColumnName)
                 {
                     // A date change recalculates every ledger row first, then the pre-roundoff
@@ -453,7 +453,7 @@ namespace Landevel.QuaveNia.Transactions
             {
                 // The ledger tab is used for the totals regardless of which column fired the
                 // button.
-                BFD currentBfd = new LandevelDesignerHelper().GetBFD(FTabs.Ledger.ToString(), _configData);
+                BFD currentBfd = new LandevelDesignerHelper().GetBFD(FTabs.Body.ToString(), _configData);
 
                 if (columnData.Address.StartsWith("H"))
                 {
@@ -557,9 +557,9 @@ namespace Landevel.QuaveNia.Transactions
         }
         public override void BodyValuesFilling(BFD bfd, FTransDynamicData rowData, long transId, int tabId, string transactionType, FTransFeaturesData btnConfigData)
         {
-            // Ledger rows are recalculated when values are filled. The costing tab is matched by
+            // Body rows are recalculated when values are filled. The costing tab is matched by
             // its tab id instead of its address.
-            if (bfd.address.Equals(FTabs.Ledger.ToString()))
+            if (bfd.address.Equals(FTabs.Body.ToString()))
             {
                 _quaveNiaCalHelper.QuaveNiaCalculations(rowData, _configData._headerData, false, false, true, false);
             }
@@ -594,7 +594,7 @@ namespace Landevel.QuaveNia.Transactions
 
         private void ImportCalculationProcess()
         {
-            BFD currentBfd = _fdh.GetBFD(FTabs.Ledger.ToString(), _configData);
+            BFD currentBfd = _fdh.GetBFD(FTabs.Body.ToString(), _configData);
             new LandevelImportProcess().GetBodyMstDataToSource(_configData.BfdList.ToArray(), _viewModel._ifd);
             // Each imported row is recalculated against the header after the master data is
             // attached. The ItemsSource is then reassigned so the grid shows the new values.
@@ -624,7 +624,7 @@ namespace Landevel.QuaveNia.Transactions
                     // _viewModel and would drop an earlier value. ImportCalculationProcess and
                     // ImportSaveTransaction read it later.
                     _viewModel._ifd = dt;
-                    BFD cBfd = _fdh.GetBFD(FTabs.Ledger.ToString(), _configData);
+                    BFD cBfd = _fdh.GetBFD(FTabs.Body.ToString(), _configData);
                     // Binds the ledger grid to the table the import filled, not to the usual body
                     // source.
                     cBfd.dgBody.ItemsSource = cBfd.dgBody.dt.DefaultView;
