@@ -345,9 +345,9 @@ namespace PrivoLia
                         {
                             this.PriceList = new CommonMstData();
                         }
-                        // This needs _viewModel to be set, and only the constructor taking a view
-                        // model sets it.
-                        if (this.PriceList != null && this._viewModel._medicinesbodyDataSource.Count > 0)
+                        // Re-pricing needs _viewModel, and only the constructor taking a view model
+                        // sets it; without one there are no medicine lines to re-price.
+                        if (this.PriceList != null && this._viewModel != null && this._viewModel._medicinesbodyDataSource.Count > 0)
                         {
                             // Select is lazy, so ToList is what forces every medicine line to be
                             // re-priced. The projection returns the same items, and the list built

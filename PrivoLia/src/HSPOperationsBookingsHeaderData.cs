@@ -749,12 +749,12 @@ namespace PrivoLia
                         }
 
                         // This holds after the swap above, so every PriceList assignment reprices
-                        // the lines.
+                        // the lines of a header made with the view model.
                         if (PriceList != null)
                         {
                             // Each line reads the price list and date from the view model's
                             // _headerData, not from this instance.
-                            if (_viewModel._operationsbodyDataSource != null)
+                            if (_viewModel != null && _viewModel._operationsbodyDataSource != null)
                             {
                                 if (_viewModel._operationsbodyDataSource.Count > 0)
                                 {
@@ -800,22 +800,25 @@ namespace PrivoLia
                     else if (propertyName == "Doctor")
                     {
                         // Clearing the doctor zeroes the footer total first. The empty replacement
-                        // then re-enters this handler and looks up the address for its Id.
+                        // then re-enters this handler and looks up the address for its Id. Only a
+                        // header made with the view model has a footer to set.
                         if (Doctor == null)
                         {
-                            _viewModel._operationsfooterData.TotalAmount = 0;
+                            if (_viewModel != null)
+                                _viewModel._operationsfooterData.TotalAmount = 0;
                             Doctor = new CommonMstData();
                         }
 
-                        if (Doctor != null)
+                        if (Doctor != null && _viewModel != null)
                         {
+                            // If there is no address record or AltEmail is empty, the footer
+                            // total stays at 0 rather than keeping the previous doctor's amount.
+                            _viewModel._operationsfooterData.TotalAmount = 0;
                             // A new helper is created for each change, and the lookup runs on
                             // every Doctor assignment, including the empty replacement.
                             var ad = new PrivoLia.MasterPropertiesHelper().GetMstAddressDataByGivenId(Doctor.Id);
                             if (ad != null)
                             {
-                                // If there is no address record or AltEmail is empty, the footer
-                                // total keeps whatever value it already had.
                                 if (!string.IsNullOrEmpty(ad.AltEmail))
                                 {
                                     decimal amount = 0;

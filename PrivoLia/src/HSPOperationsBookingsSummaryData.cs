@@ -45,32 +45,30 @@ namespace PrivoLia
 
         private void FirePropertyChanged(string propertyName)
         {
-            // Totals, balance, refund and rounding are recalculated only inside this check, so
-            // they stay stale unless at least one handler is subscribed.
-            if (PropertyChanged != null)
+            // Totals, balance, refund and rounding are recalculated whether or not a handler is
+            // subscribed.
+            if (!string.IsNullOrEmpty(propertyName))
             {
-                if (!string.IsNullOrEmpty(propertyName))
-                {
+                if (PropertyChanged != null)
                     PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
-                    if (propertyName.Equals("Cash") || propertyName.Equals("Card") || propertyName.Equals("BillValue")) {                        
-                        // TotalAmount, Balance and Refund are not trigger names, so setting them
-                        // here does not start the calculation again.
-                        TotalAmount = Cash + Card;
-                        if (TotalAmount > BillValue)
-                        {
-                            Balance = 0;
-                            Refund = TotalAmount - BillValue;
-                        }
-                        else {
-                            Balance = BillValue - TotalAmount;
-                            Refund = 0;
-                        }
+                if (propertyName.Equals("Cash") || propertyName.Equals("Card") || propertyName.Equals("BillValue")) {                        
+                    // TotalAmount, Balance and Refund are not trigger names, so setting them
+                    // here does not start the calculation again.
+                    TotalAmount = Cash + Card;
+                    if (TotalAmount > BillValue)
+                    {
+                        Balance = 0;
+                        Refund = TotalAmount - BillValue;
                     }
-                    else if (propertyName == "Net") {
-                        // Setting BillValue here fires "BillValue" again, which recalculates
-                        // TotalAmount, Balance and Refund from the new bill value.
-                        RoundoffCalculationUsingRoundoffType();
+                    else {
+                        Balance = BillValue - TotalAmount;
+                        Refund = 0;
                     }
+                }
+                else if (propertyName == "Net") {
+                    // Setting BillValue here fires "BillValue" again, which recalculates
+                    // TotalAmount, Balance and Refund from the new bill value.
+                    RoundoffCalculationUsingRoundoffType();
                 }
             }
         }

@@ -641,8 +641,10 @@ namespace PrivoLia
         /// <summary>
         /// Builds the ledger lines from the summary. Each amount produces a line only when it is
         /// positive. The exception is round-off, which produces a line whenever it is not zero, so
-        /// a negative round-off is posted too. Every line posts against the patient account, with
-        /// the sales, cash or card account as the other side, and uses the first grid row's
+        /// a negative round-off is posted too. The bill value and round-off post against the
+        /// insurance account when an insurance and its account are chosen, otherwise against the
+        /// patient account; cash, card and refund post against the patient account. The sales,
+        /// cash or card account is the other side, and every line uses the first grid row's
         /// narration.
         /// </summary>
         public System.Xml.Linq.XElement GetLedgerDataXElementRowWise()
@@ -657,12 +659,12 @@ namespace PrivoLia
                     lid = _headerData.InsuranceAccount.Id;
                 }
             }
-            // Bill value line: patient account against the sales account, with the bill value
-            // passed both as the amount and as the final argument.
+            // Bill value line: patient (or insurance) account debited against the sales account,
+            // with the bill value passed both as the debit and as the debit in company currency.
             if (_operationsfooterData.BillValue > 0)
             {
                 TalleTor.Helpers.VoucherDataHelper VDH = new TalleTor.Helpers.VoucherDataHelper();
-                VDH.AddLedgerDataXElement(bXEle, _menuItemId, _transId, 0, _headerData.Date.ToString("yyyy-MM-dd"), _headerData.Branch.Id,_headerData.PatientAccount.Id, _headerData.SalesAccount.Id, 0, _operationsfooterData.BillValue, _operationsbodyData.Narration, 0,0, _operationsfooterData.BillValue);
+                VDH.AddLedgerDataXElement(bXEle, _menuItemId, _transId, 0, _headerData.Date.ToString("yyyy-MM-dd"), _headerData.Branch.Id,lid, _headerData.SalesAccount.Id, _operationsfooterData.BillValue, 0, _operationsbodyData.Narration, 0,_operationsfooterData.BillValue, 0);
             }
             if (_operationsfooterData.Cash > 0)
             {
@@ -675,13 +677,12 @@ namespace PrivoLia
                 TalleTor.Helpers.VoucherDataHelper VDH = new TalleTor.Helpers.VoucherDataHelper();
                 VDH.AddLedgerDataXElement(bXEle, _menuItemId, _transId, 0, _headerData.Date.ToString("yyyy-MM-dd"), _headerData.Branch.Id, _headerData.PatientAccount.Id, _headerData.CardAccount.Id, 0, _operationsfooterData.Card, _operationsbodyData.Narration, 0, 0, _operationsfooterData.Card);
             }
-            // Round-off is passed in the two positions that the other lines fill with 0, and 0 is
-            // passed where they pass their amount. This puts it on the opposite side from the bill
-            // line.
+            // Round-off is passed on the same side and against the same account pair as the bill
+            // line, as the other hospital screens post it.
             if (_operationsfooterData.Roundoff!=0)
             {
                 TalleTor.Helpers.VoucherDataHelper VDH = new TalleTor.Helpers.VoucherDataHelper();
-                VDH.AddLedgerDataXElement(bXEle, _menuItemId, _transId, 0, _headerData.Date.ToString("yyyy-MM-dd"),_headerData.Branch.Id,  _headerData.PatientAccount.Id, _headerData.SalesAccount.Id,_operationsfooterData.Roundoff, 0, _operationsbodyData.Narration, 0, _operationsfooterData.Roundoff, 0);
+                VDH.AddLedgerDataXElement(bXEle, _menuItemId, _transId, 0, _headerData.Date.ToString("yyyy-MM-dd"),_headerData.Branch.Id,  lid, _headerData.SalesAccount.Id,_operationsfooterData.Roundoff, 0, _operationsbodyData.Narration, 0, _operationsfooterData.Roundoff, 0);
             }
             // Refund posts patient against the cash account, on the debit side (the reverse of a cash receipt).
             if (_operationsfooterData.Refund>0)

@@ -179,7 +179,7 @@ namespace PrivoLia.HospitalManagementModel
             // lh.GetMartialStatusList with the same fallback as State.
             if (dataXele.Attribute("ContactPerson") != null && !string.IsNullOrEmpty(dataXele.Attribute("ContactPerson").Value))
             {
-                if (BasicInfoMstData.MaritalStatus == null) BasicInfoMstData.MaritalStatus = new MstType();
+                BasicInfoMstData.MaritalStatus = new MstType();
                 BasicInfoMstData.MaritalStatus.Id = Convert.ToInt64(dataXele.Attribute("ContactPerson").Value);
                 foreach (MstType martial in lh.GetMartialStatusList())
                 {
