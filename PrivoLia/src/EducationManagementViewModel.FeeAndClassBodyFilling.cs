@@ -95,9 +95,10 @@ namespace PrivoLia
 
                 var dataXEleLst = assHeaderXEle.Elements().ToList();
 
-                // This sits inside the per-element loop, so editedFSList gets one full set of
-                // FeeStructure entries for every header element. Across all elements, a structure
-                // is marked Selected when any element names its id.
+                // This sits inside the per-element loop but runs only for the last header element,
+                // so editedFSList gets one entry per filtered fee structure. A structure is marked
+                // Selected when any element names its id.
+                if (quantity == dataXEleLst[dataXEleLst.Count - 1])
                 foreach (CommonMstData data in FilteredFeeStructuresList)
                 {
                     // Every element must carry a FeeStructureId that parses as Int64, or

@@ -382,11 +382,10 @@ namespace PrivoLia
         }
 
         /// <summary>
-        /// Same mapping as the parameterless overload, but rows are taken from eduDataSource while
-        /// the stop limit still comes from _bodyDataSource.Count - 1. The number of records written
-        /// is the smaller of eduDataSource.Count and _bodyDataSource.Count - 1. For example, 10
-        /// rows passed in with a 4-row grid give 3 records. The rows passed in are read but their
-        /// RNo is not changed.
+        /// Same mapping as the parameterless overload, but rows are taken from eduDataSource, and
+        /// every row passed in is written, as the other list-taking exports do. For example, 10
+        /// rows passed in give 10 records whatever the grid holds. The rows passed in are read but
+        /// their RNo is not changed.
         /// </summary>
         public XElement GetMarksEntryStudentWiseBodyDataWithExtraMarksXele(List<EducationManagementBodyData> eduDataSource)
         {
@@ -394,9 +393,9 @@ namespace PrivoLia
             int n = 0;
             foreach (var item in eduDataSource)
             {
-                // The limit is taken from the grid, not from eduDataSource. When the grid has 0 or
-                // 1 row, nothing is written, however many rows are passed in.
-                if (n < _bodyDataSource.Count - 1)
+                // The limit is taken from eduDataSource, not from the grid, so no passed row is
+                // dropped.
+                if (n < eduDataSource.Count)
                 {
                     n = n + 1;
                     XElement ele = new XElement("IRHeaderData",
