@@ -553,15 +553,14 @@ namespace PrivoLia
         {
             XElement saXele = new XElement("SLAttributes");
             int count = 0;
-            // This loop mutates the shared row. Every negative Qty in _debodyDataSource is flipped
-            // to positive in place, so any later reader of the difference rows sees only
-            // magnitudes. Call order relative to the ledger, barcode and summary builders changes
-            // their output.
+            // Qty is written as a magnitude. The shared row keeps its signed difference, so the
+            // ledger, barcode and summary builders read the same rows whatever the call order.
             foreach (PhysicalStockCheckBodyData pdata in _debodyDataSource)
             {
+                decimal qty = pdata.Qty;
                 if (pdata.Qty < 0.0M)
                 {
-                    pdata.Qty = -pdata.Qty;
+                    qty = -pdata.Qty;
                 }
                 count++;
 
@@ -583,7 +582,7 @@ namespace PrivoLia
                      new XAttribute("SubTypeId", 0),
                      new XAttribute("StyleId", 0),
                      new XAttribute("VariantId", 0),
-                     new XAttribute("Qty", pdata.Qty),
+                     new XAttribute("Qty", qty),
                      new XAttribute("Rate", 0),
                      new XAttribute("Margin", 0.0),
                      new XAttribute("StyleNo",string.Empty),
@@ -602,13 +601,11 @@ namespace PrivoLia
             int count = 0;
             foreach (PhysicalStockCheckBodyData pdata in _debodyDataSource)
             {
-                // Only negative (outward) difference rows are emitted as barcode sales. The
-                // quantity is flipped positive in place here as well. If
-                // GetStockLedgerAttributesXElementRowWiseForPSC ran first, no row is still
-                // negative and this returns an empty element.
+                // Only negative (outward) difference rows are emitted as barcode sales, with the
+                // quantity written positive. The row itself keeps its negative difference.
                 if (pdata.Qty < 0.0M)
                 {
-                    pdata.Qty = -pdata.Qty;
+                    decimal qty = -pdata.Qty;
 
                     count++;
                     XElement productBarcodeSalesXele = new XElement("PBSalesData",
@@ -629,7 +626,7 @@ namespace PrivoLia
                         new XAttribute("SubTypeId", 0),
                         new XAttribute("StyleId", 0),
                         new XAttribute("VariantId", 0),
-                        new XAttribute("Qty", pdata.Qty),
+                        new XAttribute("Qty", qty),
                         new XAttribute("Rate", 0),
                         new XAttribute("DiscRate", 0),
                         new XAttribute("Margin", 0.0),
@@ -652,9 +649,7 @@ namespace PrivoLia
             int count = 0;
             foreach (PhysicalStockCheckBodyData pdata in _debodyDataSource)
             {
-                // Only positive (inward) difference rows become barcode records. Rows already
-                // flipped positive by the two methods above are also included, so the result
-                // depends on which builder ran first.
+                // Only positive (inward) difference rows become barcode records.
                 if (pdata.Qty > 0.0M)
                 {
                     count++;
@@ -766,7 +761,7 @@ namespace PrivoLia
         public void UpdatePhysicalStockCheckSummaryData()
         {
             // Each footer total is recomputed from its own list. The difference total sums the
-            // current Qty values, which the PSC builders may already have flipped to positive.
+            // signed Qty values of the difference rows.
             _systemFooterData.Qty = _systemStockDataSource.Sum(x => x.Qty);
             _physicalFooterData.Qty = _physicalStockDataSource.Sum(x => x.Qty);
             _differenceFooterData.Qty = _debodyDataSource.Sum(x => x.Qty);

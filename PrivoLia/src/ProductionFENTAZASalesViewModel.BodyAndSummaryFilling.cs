@@ -229,9 +229,9 @@ namespace PrivoLia
                         _bodyDataSource.Add(BodyData);
                     }
                 }
-                // empty data 
-                AddNewRowToTheDataGridWithHeaderMstValues();
             }
+            // empty data 
+            AddNewRowToTheDataGridWithHeaderMstValues();
         }
         private void ChargesDeductionsFillingValues(XElement headerXEle)
         {
