@@ -855,7 +855,7 @@ namespace PrivoLia
                             CustomerAccount = new PartyMstData();
                         }
                     }
-                    else if (propertyName == "Qty")
+                    else if (propertyName == "Qty" || propertyName == "Rate")
                     {
                         RoomRentPerDay = Qty * Rate;
                     }

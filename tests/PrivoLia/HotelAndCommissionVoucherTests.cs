@@ -105,5 +105,23 @@ namespace Tests.PrivoLia
             Assert.Equal(0m, r.Refund);
             Assert.Equal(1000m, r.Payment);
         }
+
+        [Fact]
+        public void ConferenceHallRentFollowsARateChangedAfterTheQuantity()
+        {
+            var vm = (ConHallCheckOutViewModel)FormatterServices.GetUninitializedObject(typeof(ConHallCheckOutViewModel));
+            vm._headerData = new ConHallCheckOutData(vm);
+            vm._roomCheckOutDataSource = new System.Collections.ObjectModel.ObservableCollection<ConHallCheckOutBodyData>();
+            var line = new ConHallCheckOutBodyData(vm);
+            vm._roomCheckOutDataSource.Add(line);
+            line.CheckIndays = 2;
+            line.Rate = 1000m;
+            line.Qty = 3m;
+
+            line.Rate = 1500m;
+
+            Assert.Equal(4500m, line.RoomRentPerDay);
+            Assert.Equal(9000m, line.TotalAmount);
+        }
     }
 }
