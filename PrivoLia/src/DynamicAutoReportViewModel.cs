@@ -68,49 +68,46 @@ namespace PrivoLia
 
         public void SetInclFields(DynamicAutoReportData data)
         {
-            // When Inclusive is 1 but Qty is zero or negative, none of the Incl fields are set, so
-            // they keep whatever the record already held.
+            // With Inclusive 1 and Qty zero or negative, the rate falls back to the raw Rate and
+            // LCRate.
             if (data.Inclusive == 1)
             {
+                // Strips tax from a tax-inclusive gross. The divisor is 100 + ST + ST ×
+                // (EdCess + SHEdCess) / 100 + VAT, so cess is charged on the service tax, not
+                // on the gross. Example: Gross 1180, STRate 0, VatRate 18 gives 1180 × 100 /
+                // 118 = 1000. With STRate 10, EdCess 2 and SHEdCess 1, the divisor is 110.3.
+                data.InclGross = ((data.Gross * 100) / (100 + data.STRate + (data.STRate * (data.EdCessRate + data.SHEdCessRate)) / 100 + data.VatRate));
+                // The local-currency gross takes off only LCSTRate. Cess and VAT are not part
+                // of this divisor.
+                data.InclLCGross = data.LCGross * 100 / (100 + data.LCSTRate);
                 if (data.Qty > 0)
                 {
-                    // Strips tax from a tax-inclusive gross. The divisor is 100 + ST + ST ×
-                    // (EdCess + SHEdCess) / 100 + VAT, so cess is charged on the service tax, not
-                    // on the gross. Example: Gross 1180, STRate 0, VatRate 18 gives 1180 × 100 /
-                    // 118 = 1000. With STRate 10, EdCess 2 and SHEdCess 1, the divisor is 110.3.
-                    data.InclGross = ((data.Gross * 100) / (100 + data.STRate + (data.STRate * (data.EdCessRate + data.SHEdCessRate)) / 100 + data.VatRate));
-                    // The local-currency gross takes off only LCSTRate. Cess and VAT are not part
-                    // of this divisor.
-                    data.InclLCGross = data.LCGross * 100 / (100 + data.LCSTRate);
-                    if (data.Qty > 0)
-                    {
-                        data.InclRate = data.InclGross / data.Qty;
-                        data.InclLCRate = data.InclLCGross / data.Qty;
-                    }
-                    else
-                    {
-                        data.InclRate = data.Rate;
-                        data.InclLCRate = data.LCRate;
-                    }
-                    if (data.Gross > 0)
-                    {
-                        // The discount shrinks by the same ratio as the gross. Example: Disc 118
-                        // on Gross 1180 with InclGross 1000 gives 100. The Gross > 0 test avoids a
-                        // division by zero and keeps the raw discount.
-                        data.InclDisc = data.InclGross * data.Disc / data.Gross;
-                    }
-                    else
-                    {
-                        data.InclDisc = data.Disc;
-                    }
-                    if (data.LCGross > 0)
-                    {
-                        data.InclLCDisc = data.InclLCGross * data.LCDisc / data.LCGross;
-                    }
-                    else
-                    {
-                        data.InclLCDisc = data.LCDisc;
-                    }
+                    data.InclRate = data.InclGross / data.Qty;
+                    data.InclLCRate = data.InclLCGross / data.Qty;
+                }
+                else
+                {
+                    data.InclRate = data.Rate;
+                    data.InclLCRate = data.LCRate;
+                }
+                if (data.Gross > 0)
+                {
+                    // The discount shrinks by the same ratio as the gross. Example: Disc 118
+                    // on Gross 1180 with InclGross 1000 gives 100. The Gross > 0 test avoids a
+                    // division by zero and keeps the raw discount.
+                    data.InclDisc = data.InclGross * data.Disc / data.Gross;
+                }
+                else
+                {
+                    data.InclDisc = data.Disc;
+                }
+                if (data.LCGross > 0)
+                {
+                    data.InclLCDisc = data.InclLCGross * data.LCDisc / data.LCGross;
+                }
+                else
+                {
+                    data.InclLCDisc = data.LCDisc;
                 }
             }
             else

@@ -140,7 +140,7 @@ namespace PrivoLia
                 if (rNo < _importInputProductDataSource.Count)
                 {
                     XElement products = new XElement("FromProductsData",
-                        new XAttribute("MenuItemId", _masterTypeId),
+                        new XAttribute("MenuItemId", _menuItemId),
                         new XAttribute("TransId", _masterTypeId),
                         new XAttribute("RNo", rNo),
                         new XAttribute("Name", item.Name),
@@ -166,7 +166,7 @@ namespace PrivoLia
                 if (rNo < _importOutputProductDataSource.Count)
                 {
                     XElement products = new XElement("ToProductsData",
-                        new XAttribute("MenuItemId", _masterTypeId),
+                        new XAttribute("MenuItemId", _menuItemId),
                         new XAttribute("TransId", _masterTypeId),
                         new XAttribute("RNo", rNo),
                         new XAttribute("Name", item.Name),

@@ -21,7 +21,7 @@ namespace PrivoLia
 
         /// <summary>
         /// No view model and a rate of 0. Converted values stay 0, footer totals are not refreshed,
-        /// and a positive PayMode reaches the view model lookup.
+        /// and a positive PayMode skips the view model lookup.
         /// </summary>
         public ImportPartyReceiptsBodyData()
         {
@@ -1575,15 +1575,17 @@ namespace PrivoLia
                         if (PayMode.Id > 0)
                         {
                             // The receipt account is looked up from the pay mode and the branch in
-                            // the view model's header data, not from this row's Branch. This path
-                            // reads _viewModel, so it needs a row built with a view model whose
-                            // header has a branch.
-                            long mstId = lh.GetMasterMstIdUsingBranchAndPayModeForAuto(PayMode.Id, _viewModel._headerData.Branch.BaseData.Id);
-                            CommonMstData mstData = lh.GetMasterDataFromDataBaseUsingMstId("" + mstId);
-                            // Account is assigned through its setter, so if the lookup gives null,
-                            // the Account handling above replaces it with an empty CommonMstData.
-                            // Any value picked here replaces one typed into Account earlier.
-                            Account = lh.ValidateWithGivenIdAndList(mstData, _viewModel.ContraAccountList);
+                            // the view model's header data, not from this row's Branch. Rows built
+                            // without a view model skip the lookup and keep their Account.
+                            if (_viewModel != null)
+                            {
+                                long mstId = lh.GetMasterMstIdUsingBranchAndPayModeForAuto(PayMode.Id, _viewModel._headerData.Branch.BaseData.Id);
+                                CommonMstData mstData = lh.GetMasterDataFromDataBaseUsingMstId("" + mstId);
+                                // Account is assigned through its setter, so if the lookup gives null,
+                                // the Account handling above replaces it with an empty CommonMstData.
+                                // Any value picked here replaces one typed into Account earlier.
+                                Account = lh.ValidateWithGivenIdAndList(mstData, _viewModel.ContraAccountList);
+                            }
                         }
                         else
                         {

@@ -67,53 +67,50 @@ namespace PrivoLia
         public void SetInclFields(JobcardInvoiceReportData data)
         {
             // Only Inclusive == 1 means the entered figures include tax. Any other value copies
-            // the figures straight into the Incl fields. Inclusive rows are recomputed only when
-            // Qty is positive.
+            // the figures straight into the Incl fields. An inclusive row with Qty zero or below
+            // takes the plain rate.
             if (data.Inclusive == 1)
             {
               
+                // Strips the taxes from an inclusive gross. Education cesses are charged on
+                // the service tax, so they enter as a share of STRate. Example: Gross 110.3,
+                // STRate 10, EdCessRate 2, SHEdCessRate 1, no VAT or CST gives a divisor of
+                // 100 + 10 + 0.3 = 110.3 and InclGross 100.
+                data.InclGross = data.Gross * 100 / (100 + data.STRate + data.STRate * (data.EdCessRate+data.SHEdCessRate) / 100 + data.VatRate + data.CSTRate);
+
+                data.InclLCGross = data.LCGross * 100 / (100 + data.LCSTRate + data.LCVATRate);
+
                 if (data.Qty > 0)
                 {
-                    // Strips the taxes from an inclusive gross. Education cesses are charged on
-                    // the service tax, so they enter as a share of STRate. Example: Gross 110.3,
-                    // STRate 10, EdCessRate 2, SHEdCessRate 1, no VAT or CST gives a divisor of
-                    // 100 + 10 + 0.3 = 110.3 and InclGross 100.
-                    data.InclGross = data.Gross * 100 / (100 + data.STRate + data.STRate * (data.EdCessRate+data.SHEdCessRate) / 100 + data.VatRate + data.CSTRate);
+                    data.InclRate = data.InclGross / data.Qty;
+                    data.InclLCRate = data.InclLCGross / data.Qty;
+                }
+                else
+                {
+                    data.InclRate = data.Rate;
+                    data.InclLCRate = data.LCRate;
+                }
+                // The zero-gross guard avoids dividing by zero. The discount is then copied
+                // unchanged.
+                if (data.Gross > 0)
+                {
+                    // Scales the discount by the same ratio as the gross, so it keeps its
+                    // share. Example: Disc 10, Gross 118, InclGross 100 gives InclDisc of
+                    // about 8.47.
+                    data.InclDisc = data.InclGross * data.Disc / data.Gross;
+                }
+                else
+                {
+                    data.InclDisc = data.Disc;
+                }
 
-                    data.InclLCGross = data.LCGross * 100 / (100 + data.LCSTRate + data.LCVATRate);
-
-                    if (data.Qty > 0)
-                    {
-                        data.InclRate = data.InclGross / data.Qty;
-                        data.InclLCRate = data.InclLCGross / data.Qty;
-                    }
-                    else
-                    {
-                        data.InclRate = data.Rate;
-                        data.InclLCRate = data.LCRate;
-                    }
-                    // The zero-gross guard avoids dividing by zero. The discount is then copied
-                    // unchanged.
-                    if (data.Gross > 0)
-                    {
-                        // Scales the discount by the same ratio as the gross, so it keeps its
-                        // share. Example: Disc 10, Gross 118, InclGross 100 gives InclDisc of
-                        // about 8.47.
-                        data.InclDisc = data.InclGross * data.Disc / data.Gross;
-                    }
-                    else
-                    {
-                        data.InclDisc = data.Disc;
-                    }
-
-                    if (data.LCGross > 0)
-                    {
-                        data.InclLCDisc = data.InclLCGross * data.LCDisc / data.LCGross;
-                    }
-                    else
-                    {
-                        data.InclLCDisc = data.LCDisc;
-                    }
+                if (data.LCGross > 0)
+                {
+                    data.InclLCDisc = data.InclLCGross * data.LCDisc / data.LCGross;
+                }
+                else
+                {
+                    data.InclLCDisc = data.LCDisc;
                 }
             }
             else

@@ -97,13 +97,13 @@ namespace PrivoLia
         /// <summary>
         /// Unlike the other product loaders this ignores GetProductsOnDemand and always queries.
         /// Each id in ProductGroupsList becomes one GroupData element, so the list must not be
-        /// null; an empty list sends only the type.
+        /// null; an empty list sends only the type and section.
         /// </summary>
         public List<CommonMstData> GetTop50ItemMstDataListBasedonSectionId(MstTypeId type, long SectionId, List<long> ProductGroupsList, int IsNonRawMaterial)
         {
             List<CommonMstData> mstDataList = new List<CommonMstData>();
             XElement ItemElement = new XElement("Mst",
-              new XElement("MstData", new XAttribute("TypeId", Convert.ToInt32(type))));
+              new XElement("MstData", new XAttribute("TypeId", Convert.ToInt32(type)), new XAttribute("SectionId", SectionId)));
             foreach (var item in ProductGroupsList)
             {
                 XElement groupXelement = new XElement("GroupData", new XAttribute("GroupId", item));

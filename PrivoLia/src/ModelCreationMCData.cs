@@ -4,8 +4,8 @@ using System.ComponentModel;
 namespace PrivoLia
 {
     /// <summary>
-    /// Model master record. Its setters only assign and raise no change notice, so a bound view
-    /// shows a value only when it next reads the property.
+    /// Model master record. Each setter raises PropertyChanged, so a bound view shows the new
+    /// value.
     /// </summary>
     public class ModelCreationMCData : INotifyPropertyChanged
     {
@@ -30,6 +30,7 @@ namespace PrivoLia
             set
             {
                 id = value;
+                FirePropertyChanged("Id");
             }
         }
         public long TypeId
@@ -41,6 +42,7 @@ namespace PrivoLia
             set
             {
                 typeId = value;
+                FirePropertyChanged("TypeId");
             }
         }
         public string Name
@@ -52,6 +54,7 @@ namespace PrivoLia
             set
             {
                 name = value;
+                FirePropertyChanged("Name");
             }
         }
         public CommonMstData GroupData
@@ -63,6 +66,7 @@ namespace PrivoLia
             set
             {
                 groupData = value;
+                FirePropertyChanged("GroupData");
             }
         }
         public string Code
@@ -74,6 +78,7 @@ namespace PrivoLia
             set
             {
                 code = value;
+                FirePropertyChanged("Code");
             }
         }
         public string Description
@@ -85,6 +90,7 @@ namespace PrivoLia
             set
             {
                 description = value;
+                FirePropertyChanged("Description");
             }
         }
 

@@ -61,18 +61,17 @@ namespace PrivoLia
         }
        
         /// <summary>
-        /// The Yes/No flags reset to 0, and ComponentType and RoundOffType reset to null.
-        /// PrepareXelementData reads RoundOffType.Id, so a round-off type must be set before
-        /// saving.
+        /// The Yes/No flags reset to 0, and ComponentType and RoundOffType reset to the empty
+        /// defaults of a new record, since PrepareXelementData reads both.
         /// </summary>
         public void ClearingValues()
         {
             _payComponentTypeMstData.BaseData.Name = string.Empty;
             _payComponentTypeMstData.BaseData.Code = string.Empty;
             _payComponentTypeMstData.BaseData.Description = string.Empty;
-            _payComponentTypeMstData.ComponentType = null;
+            _payComponentTypeMstData.ComponentType = string.Empty;
             _payComponentTypeMstData.IsTimeDependant = 0;
-            _payComponentTypeMstData.RoundOffType = null;
+            _payComponentTypeMstData.RoundOffType = new MstType();
             _payComponentTypeMstData.Monetary = string.Empty;
             _payComponentTypeMstData.IsTDSApplicable = 0;
             _payComponentTypeMstData.IsExemptionFromIncome = 0;

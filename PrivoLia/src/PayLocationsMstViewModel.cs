@@ -40,24 +40,22 @@ namespace PrivoLia
 			// selected from this list.
 			this._branchList = this.lh.GetTop50PartyMstDataList(TalleTor.LandevelEnums.MstTypeId.Parties);
 			this._payLocationTypeList = this.lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.PayLocationType);
-			// Replaces the initialised list with a new empty one; nothing fills business types
-			// here.
-			this._businessTypeList = new List<CommonMstData>();
+			this._businessTypeList = this.lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.BusinessType);
 			this._holidaysList = this.lh.GetCommonMstDataList(TalleTor.LandevelEnums.MstTypeId.Holiday);
 		}
 		#region [ClearingValues]
 		/// <summary>
-		/// Resets the form fields; the selections become null rather than empty objects, so callers
-		/// must refill them before saving.
+		/// Resets the form fields; the selections become the empty objects of a new record, as
+		/// PrepareXelementData reads their ids.
 		/// </summary>
 		public void ClearingValues()
 		{
 			this._payLocationMstData.BaseData.Name = string.Empty;
 			this._payLocationMstData.BaseData.Code = string.Empty;
 			this._payLocationMstData.BaseData.Description = string.Empty;
-			this._payLocationMstData.Branch = default(PartyMstData);
-			this._payLocationMstData.PayLocationType = default(CommonMstData);
-			this._payLocationMstData.HolidaysList = default(CommonMstData);
+			this._payLocationMstData.Branch = new PartyMstData();
+			this._payLocationMstData.PayLocationType = new CommonMstData();
+			this._payLocationMstData.HolidaysList = new CommonMstData();
 		}
 		#endregion
 
@@ -73,8 +71,7 @@ namespace PrivoLia
 
 			XElement BaseData = new ListHelper().GetMasterDataXElement(this._payLocationMstData.BaseData);
 
-			// Branch, PayLocationType and BussinessType are dereferenced here, so after
-			// ClearingValues sets them to null this throws until the user picks each again.
+			// Branch, PayLocationType and BussinessType are dereferenced here, so none may be null.
 			XElement PayLocationData = new XElement(new XElement("PayLocation",
 							(new XElement("PayLocationData",
 							new XAttribute("MenuItemId", this._payLocationMstData.BaseData.TypeId),

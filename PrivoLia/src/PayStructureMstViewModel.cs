@@ -207,7 +207,7 @@ namespace PrivoLia
                     new XAttribute("TransId", _payStructureMstData.BaseData.TypeId),
                     new XAttribute("MstId", _payStructureMstData.BaseData.Id),
                     new XAttribute("PayComponentId", componentsData.PayComponent.Id),
-                    new XAttribute("PayComponentTypeId", componentsData.DisableCalc),
+                    new XAttribute("PayComponentTypeId", componentsData.PayComponentType.Id),
                     new XAttribute("Sequence", componentsData.Sequence),
                     new XAttribute("Formula", componentsData.Formula),
                     new XAttribute("AbsoluteAmount", componentsData.AbsoluteAmount),

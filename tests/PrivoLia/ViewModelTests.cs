@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using PrivoLia;
@@ -267,6 +268,94 @@ namespace Tests.PrivoLia
             entry.Type = null;
             Assert.NotNull(entry.Type);
             Assert.Equal("*", entry.ErrorLabel);
+        }
+
+        [Fact]
+        public void InclusiveReturnLinesOfTheReportsStillGetTheirTaxFreeGrossRateAndDiscount()
+        {
+            var vm = new DynamicAutoReportViewModel();
+            var line = new DynamicAutoReportData { Inclusive = 1, Qty = -2m, Rate = 590m, Gross = -1180m, VatRate = 18m, Disc = -118m };
+
+            vm.SetInclFields(line);
+
+            Assert.Equal(-1000m, line.InclGross);
+            Assert.Equal(590m, line.InclRate);
+            Assert.Equal(-118m, line.InclDisc);
+
+            // The listing reports' constructors load lookups from the database; SetInclFields needs none.
+            var sale = new SalesListingReportData { Inclusive = 1, Qty = -2m, Rate = 590m, Gross = -1180m, VATRate = 18m };
+            ((SalesListingReportViewModel)FormatterServices.GetUninitializedObject(typeof(SalesListingReportViewModel))).SetInclFields(sale);
+            var purchase = new PurchaseListingReportData { Inclusive = 1, Qty = -2m, Rate = 590m, Gross = -1180m, VATRate = 18m };
+            ((PurchaseListingReportViewModel)FormatterServices.GetUninitializedObject(typeof(PurchaseListingReportViewModel))).SetInclFields(purchase);
+            var basePurchase = new PurchaseBaseListingReportData { Inclusive = 1, Qty = -2m, Rate = 590m, Gross = -1180m, VATRate = 18m };
+            ((PurchaseBaseListingReportViewModel)FormatterServices.GetUninitializedObject(typeof(PurchaseBaseListingReportViewModel))).SetInclFields(basePurchase);
+            var held = new global::PrivoLia.ReportsModel.Derived_ReportsModel.HoldHospitalData { Inclusive = 1, Qty = -2m, Rate = 590m, Gross = -1180m, VATRate = 18m };
+            ((global::PrivoLia.ReportsModel.Derived_ReportsModel.HoldedReportViewModel)FormatterServices.GetUninitializedObject(typeof(global::PrivoLia.ReportsModel.Derived_ReportsModel.HoldedReportViewModel))).SetInclFields(held);
+            var jobcard = new JobcardInvoiceReportData { Inclusive = 1, Qty = -2m, Rate = 590m, Gross = -1180m, VatRate = 18m };
+            ((JobcardInvoiceReportViewModel)FormatterServices.GetUninitializedObject(typeof(JobcardInvoiceReportViewModel))).SetInclFields(jobcard);
+            Assert.Equal(new[] { -1000m, -1000m, -1000m, -1000m, -1000m }, new[] { sale.InclGross, purchase.InclGross, basePurchase.InclGross, held.InclGross, jobcard.InclGross });
+            Assert.Equal(new[] { 590m, 590m, 590m, 590m, 590m }, new[] { sale.InclRate, purchase.InclRate, basePurchase.InclRate, held.InclRate, jobcard.InclRate });
+        }
+
+        [Fact]
+        public void ConversionImportProductRowsCarryTheMenuItemId()
+        {
+            var vm = (ImportCPViewModel)FormatterServices.GetUninitializedObject(typeof(ImportCPViewModel));
+            var flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            typeof(ImportCPViewModel).GetField("_menuItemId", flags).SetValue(vm, 3000469);
+            typeof(ImportCPViewModel).GetField("_masterTypeId", flags).SetValue(vm, 1000477);
+            vm._importInputProductDataSource = new ObservableCollection<ImportCPProductsData> { new ImportCPProductsData { Name = "Mix", Qty = 2 }, new ImportCPProductsData() };
+            vm._importOutputProductDataSource = new ObservableCollection<ImportCPProductsData> { new ImportCPProductsData { Name = "Mix", Qty = 1 }, new ImportCPProductsData() };
+
+            XElement from = vm.GetInputProductsXElement().Element("FromProductsData");
+            XElement to = vm.GetOutputProductsXElement().Element("ToProductsData");
+
+            Assert.Equal("3000469", from.Attribute("MenuItemId").Value);
+            Assert.Equal("3000469", to.Attribute("MenuItemId").Value);
+            Assert.Equal("1000477", from.Attribute("TransId").Value);
+        }
+
+        [Fact]
+        public void AReceiptRowWithoutItsScreenKeepsItsAccountWhenAPayModeIsChosen()
+        {
+            var row = new ImportPartyReceiptsBodyData();
+            var account = new CommonMstData(9, "Cash");
+            row.Account = account;
+
+            row.PayMode = new CommonMstData(4, "Cheque");
+
+            Assert.Same(account, row.Account);
+        }
+
+        [Fact]
+        public void ClearedMastersSaveWithTheEmptyDefaultsOfANewRecord()
+        {
+            var role = new global::PrivoLia.MastersModel.UserRoleMstViewModel();
+            role._userRoleMstData.BaseData.Name = "Cashiers";
+            role.ClearingValues();
+            XElement roleXml = role.UserRoleMstXElementData();
+            Assert.Equal("0", roleXml.Element("MstData").Element("UserRoleType").Element("UserRoleTypeData").Attribute("UserRoleTypeId").Value);
+
+            var component = new PayComponentTypeMstViewModel();
+            component.ClearingValues();
+            XElement componentXml = component.PrepareXelementData().Element("MstData").Element("PayComponentType").Element("PayComponentTypeData");
+            Assert.Equal(string.Empty, componentXml.Attribute("ComponentType").Value);
+            Assert.Equal("0", componentXml.Attribute("RoundOffTypeId").Value);
+        }
+
+        [Fact]
+        public void APayStructureRowSavesItsComponentTypeId()
+        {
+            // The constructor loads lookups from the database; saving rows needs only the structure data.
+            var vm = (PayStructureMstViewModel)FormatterServices.GetUninitializedObject(typeof(PayStructureMstViewModel));
+            vm._payStructureMstData = new PayStructureMstData();
+            vm._payStructureMstData.PayStructureComponentsDataSource.Add(
+                new PayStructureComponentsData { PayComponentType = new CommonMstData(7, "Earnings"), DisableCalc = 1 });
+            vm._payStructureMstData.PayStructureComponentsDataSource.Add(new PayStructureComponentsData());
+
+            XElement rows = vm.SaveComponentsXElement();
+
+            Assert.Equal("7", rows.Element("PayStructureComponentsData").Attribute("PayComponentTypeId").Value);
         }
     }
 }

@@ -98,9 +98,9 @@ namespace PrivoLia.MastersModel
             _userRoleMstData.BaseData.Code = string.Empty;
             _userRoleMstData.BaseData.Description = string.Empty;
             
-            // RoleTypeData is cleared to null, so a role type must be picked again before
-            // UserRoleMstXElementData is called.
-            _userRoleMstData.RoleTypeData = null;
+            // RoleTypeData goes back to the empty default of a new record, as
+            // UserRoleMstXElementData reads its Id.
+            _userRoleMstData.RoleTypeData = new CommonMstData();
         }
     }
 }

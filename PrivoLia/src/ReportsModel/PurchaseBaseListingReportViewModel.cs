@@ -49,28 +49,25 @@ namespace PrivoLia.ReportsModel
         {
             if (data.Inclusive == 1)
             {
-                // Inclusive lines with Qty zero or below keep their existing Incl values.
+                // Inclusive lines with Qty zero or below take the plain rate.
+                // Strips tax out of Gross: service tax, cess charged on service tax, VAT and
+                // CST. E.g. Gross 112, STRate 12, other rates 0 gives 112*100/112 = 100.
+                data.InclGross = data.Gross * 100 /
+                    (100 + data.STRate +
+                    ((data.STRate * (data.EdCessRate + data.SHEdCessRate)) / 100) +
+                    data.VATRate + data.CSTRate);
+
                 if (data.Qty > 0)
-                {
-                    // Strips tax out of Gross: service tax, cess charged on service tax, VAT and
-                    // CST. E.g. Gross 112, STRate 12, other rates 0 gives 112*100/112 = 100.
-                    data.InclGross = data.Gross * 100 /
-                        (100 + data.STRate +
-                        ((data.STRate * (data.EdCessRate + data.SHEdCessRate)) / 100) +
-                        data.VATRate + data.CSTRate);
+                    data.InclRate = data.InclGross / data.Qty;
+                else
+                    data.InclRate = data.Rate;
 
-                    if (data.Qty > 0)
-                        data.InclRate = data.InclGross / data.Qty;
-                    else
-                        data.InclRate = data.Rate;
-
-                    // Scales the discount by the same InclGross/Gross ratio; a zero Gross keeps
-                    // Disc.
-                    if (data.Gross > 0)
-                        data.InclDisc = data.InclGross * data.Disc / data.Gross;
-                    else
-                        data.InclDisc = data.Disc;
-                }
+                // Scales the discount by the same InclGross/Gross ratio; a zero Gross keeps
+                // Disc.
+                if (data.Gross > 0)
+                    data.InclDisc = data.InclGross * data.Disc / data.Gross;
+                else
+                    data.InclDisc = data.Disc;
             }
             else
             {

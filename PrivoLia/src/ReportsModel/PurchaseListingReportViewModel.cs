@@ -192,36 +192,33 @@ namespace PrivoLia.ReportsModel
 
         /// <summary>
         /// Strips tax from an inclusive gross amount; when Qty is 0 or less an inclusive row's Incl
-        /// fields are left unchanged.
+        /// rate is its plain Rate.
         /// </summary>
         public void SetInclFields(PurchaseListingReportData data)
         {
             if (data.Inclusive == 1)
             {
+                // Service tax carries cess charged on itself. Example: STRate 10, cess rates 2
+                // and 1, VAT 5, CST 0 gives a divisor of 100+10+0.3+5 = 115.3, so Gross 1153
+                // becomes 1000.
+                data.InclGross = data.Gross * 100 / (100 + data.STRate + ((data.STRate * (data.EdCessRate + data.SHEdCessRate)) / 100) + data.VATRate + data.CSTRate);
                 if (data.Qty > 0)
                 {
-                    // Service tax carries cess charged on itself. Example: STRate 10, cess rates 2
-                    // and 1, VAT 5, CST 0 gives a divisor of 100+10+0.3+5 = 115.3, so Gross 1153
-                    // becomes 1000.
-                    data.InclGross = data.Gross * 100 / (100 + data.STRate + ((data.STRate * (data.EdCessRate + data.SHEdCessRate)) / 100) + data.VATRate + data.CSTRate);
-                    if (data.Qty > 0)
-                    {
-                        data.InclRate = data.InclGross / data.Qty;
-                    }
-                    else
-                    {
-                        data.InclRate = data.Rate;
-                    }
-                    if (data.Gross > 0)
-                    {
-                        // Scales the discount by the same ratio as gross; the Gross check avoids
-                        // dividing by zero.
-                        data.InclDisc = (data.InclGross * data.Disc) / data.Gross;
-                    }
-                    else
-                    {
-                        data.InclDisc = data.Disc;
-                    }
+                    data.InclRate = data.InclGross / data.Qty;
+                }
+                else
+                {
+                    data.InclRate = data.Rate;
+                }
+                if (data.Gross > 0)
+                {
+                    // Scales the discount by the same ratio as gross; the Gross check avoids
+                    // dividing by zero.
+                    data.InclDisc = (data.InclGross * data.Disc) / data.Gross;
+                }
+                else
+                {
+                    data.InclDisc = data.Disc;
                 }
             }
             else

@@ -188,40 +188,35 @@ namespace PrivoLia.ReportsModel
         }
         public void SetInclFields(SalesListingReportData data)
         {
-            // Inclusive lines with zero or negative quantity leave the Incl fields untouched.
+            // Inclusive lines with zero or negative quantity take the plain rate.
             // Every non-inclusive line copies the plain values across unchanged.
             if (data.Inclusive == 1)
             {
+                // Removes the combined tax percentage from a tax-inclusive gross. Cess is
+                // charged on service tax, so it is scaled by STRate/100 rather than added
+                // directly. Example: Gross 1124, STRate 10, cess 2+1, VAT 12.5, CST 0 gives
+                // divisor 122.8, so InclGross is about 915.31.
+                data.InclGross = (data.Gross * 100) / (100 + data.STRate + ((data.STRate * (data.EdCessRate + data.SHEdCessRate)) / 100) + data.VATRate + data.CSTRate);
+
                 if (data.Qty > 0)
                 {
-                    // Removes the combined tax percentage from a tax-inclusive gross. Cess is
-                    // charged on service tax, so it is scaled by STRate/100 rather than added
-                    // directly. Example: Gross 1124, STRate 10, cess 2+1, VAT 12.5, CST 0 gives
-                    // divisor 122.8, so InclGross is about 915.31.
-                    data.InclGross = (data.Gross * 100) / (100 + data.STRate + ((data.STRate * (data.EdCessRate + data.SHEdCessRate)) / 100) + data.VATRate + data.CSTRate);
+                    data.InclRate = data.InclGross / data.Qty;
+                }
+                else
+                {
+                    data.InclRate = data.Rate;
+                }
 
-                    // This check always passes because the enclosing block already requires Qty >
-                    // 0, so the Rate fallback below is not reached from here.
-                    if (data.Qty > 0)
-                    {
-                        data.InclRate = data.InclGross / data.Qty;
-                    }
-                    else
-                    {
-                        data.InclRate = data.Rate;
-                    }
-
-                    if (data.Gross > 0)
-                    {
-                        // Scales the discount by the same ratio as the gross. Example: Gross 1124,
-                        // Disc 112.4, InclGross 915.31 gives InclDisc 91.53. A zero gross keeps
-                        // the original discount so the division is avoided.
-                        data.InclDisc = (data.InclGross * data.Disc) / data.Gross;
-                    }
-                    else
-                    {
-                        data.InclDisc = data.Disc;
-                    }
+                if (data.Gross > 0)
+                {
+                    // Scales the discount by the same ratio as the gross. Example: Gross 1124,
+                    // Disc 112.4, InclGross 915.31 gives InclDisc 91.53. A zero gross keeps
+                    // the original discount so the division is avoided.
+                    data.InclDisc = (data.InclGross * data.Disc) / data.Gross;
+                }
+                else
+                {
+                    data.InclDisc = data.Disc;
                 }
             }
             else

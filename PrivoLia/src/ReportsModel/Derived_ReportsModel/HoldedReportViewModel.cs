@@ -198,41 +198,38 @@ namespace PrivoLia.ReportsModel.Derived_ReportsModel
         public void SetInclFields(HoldHospitalData data)
         {
             // Only Inclusive == 1 is recomputed; any other value copies Gross, Rate and Disc
-            // unchanged. When Inclusive is 1 but Qty is zero or negative, the Incl fields are left
-            // as they were.
+            // unchanged. When Inclusive is 1 but Qty is zero or negative, the Incl rate is the
+            // plain Rate.
             if (data.Inclusive == 1)
             {
+                // Backs tax out of a tax-inclusive gross: divisor is 100 + ST + ST's share of
+                // the two cess rates + VAT + CST. Example: Gross 118, STRate 0, VATRate 18,
+                // CSTRate 0 gives 118*100/118 = 100.
+                data.InclGross = (data.Gross * 100) / (100 + data.STRate + ((data.STRate * (data.EdCessRate + data.SHEdCessRate)) / 100)
+                    + data.VATRate + data.CSTRate);
+
                 if (data.Qty > 0)
                 {
-                    // Backs tax out of a tax-inclusive gross: divisor is 100 + ST + ST's share of
-                    // the two cess rates + VAT + CST. Example: Gross 118, STRate 0, VATRate 18,
-                    // CSTRate 0 gives 118*100/118 = 100.
-                    data.InclGross = (data.Gross * 100) / (100 + data.STRate + ((data.STRate * (data.EdCessRate + data.SHEdCessRate)) / 100)
-                        + data.VATRate + data.CSTRate);
+                    // Per-unit rate after tax is removed. Example: InclGross 100 over Qty 4
+                    // gives InclRate 25.
+                    data.InclRate = data.InclGross / data.Qty;
+                }
+                else
+                {
+                    data.InclRate = data.Rate;
+                }
 
-                    if (data.Qty > 0)
-                    {
-                        // Per-unit rate after tax is removed. Example: InclGross 100 over Qty 4
-                        // gives InclRate 25.
-                        data.InclRate = data.InclGross / data.Qty;
-                    }
-                    else
-                    {
-                        data.InclRate = data.Rate;
-                    }
+                if (data.Gross > 0)
+                {
+                    // Scales the discount by the same ratio as gross. Example: Gross 118,
+                    // InclGross 100, Disc 11.8 gives InclDisc 10.
+                    data.InclDisc = (data.InclGross * data.Disc) / data.Gross;
 
-                    if (data.Gross > 0)
-                    {
-                        // Scales the discount by the same ratio as gross. Example: Gross 118,
-                        // InclGross 100, Disc 11.8 gives InclDisc 10.
-                        data.InclDisc = (data.InclGross * data.Disc) / data.Gross;
+                }
+                else
+                {
+                    data.InclDisc = data.Disc;
 
-                    }
-                    else
-                    {
-                        data.InclDisc = data.Disc;
-
-                    }
                 }
             }
             else
