@@ -3,6 +3,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using PrivoLia;
+using PrivoLia.ProductionModels;
 using Xunit;
 
 namespace Tests.PrivoLia
@@ -37,6 +38,22 @@ namespace Tests.PrivoLia
             Assert.Equal("3", Assert.Single(sales).Attribute("Qty").Value);
             Assert.Equal("2", Assert.Single(inward).Attribute("Qty").Value);
             Assert.Equal(-1m, vm._debodyDataSource.Sum(x => x.Qty));
+        }
+
+        [Fact]
+        public void EditedJobworkVouchersKeepTheirPendingRows()
+        {
+            var pendings = new XElement("Pendings", new XElement("PendingData", new XAttribute("PendingVNo", "JW/7"), new XAttribute("PendingId", "3")));
+            var jobworkIn = (ProductionJobworkInViewModel)FormatterServices.GetUninitializedObject(typeof(ProductionJobworkInViewModel));
+            jobworkIn._bodyDataSourceForInvoicePending = new ObservableCollection<ProductionJobworkInBodyData>();
+            var jobwork = (ProductionJobworkViewModel)FormatterServices.GetUninitializedObject(typeof(ProductionJobworkViewModel));
+            jobwork._bodyDataSourceForInvoicePending = new ObservableCollection<ProductionJobworkBodyData>();
+
+            jobworkIn.InvoicePendingBodyFillingValues(pendings, true, 0, false);
+            jobwork.InvoicePendingBodyFillingValues(pendings, true, 0, false);
+
+            Assert.Equal(new long[] { 3, 0 }, jobworkIn._bodyDataSourceForInvoicePending.Select(x => x.PendingId));
+            Assert.Equal(new long[] { 3, 0 }, jobwork._bodyDataSourceForInvoicePending.Select(x => x.PendingId));
         }
 
         [Fact]

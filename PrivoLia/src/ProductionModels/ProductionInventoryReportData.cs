@@ -460,74 +460,71 @@ namespace PrivoLia.ProductionModels
         }
         public event PropertyChangedEventHandler PropertyChanged;
         /// <summary>
-        /// Raises PropertyChanged, then applies follow-up rules to a few properties. Everything
-        /// after the first check runs only while a handler is attached. With no subscriber, a null
-        /// selection stays null and Gross is not recomputed from EditRate.
+        /// Raises PropertyChanged when a handler is attached, then applies follow-up rules to a
+        /// few properties. The rules run whether or not anything is subscribed.
         /// </summary>
         private void FireProperyChanged(String propertyName)
         {
-            // Returning early here also skips the null replacement and the Gross update below, not
-            // just the event.
-            if (PropertyChanged != null)
+            // Only the event needs a handler; the null replacement and the Gross update below run
+            // without one.
+            if (!String.IsNullOrEmpty(propertyName))
             {
-                if (!String.IsNullOrEmpty(propertyName))
-                {
-                    // Handlers run before the follow-up rules, so a listener on CBranch and the
-                    // other selections can still see a null value.
+                // Handlers run before the follow-up rules, so a listener on CBranch and the
+                // other selections can still see a null value.
+                if (PropertyChanged != null)
                     PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
-                    // Setting a selection to null raises two events. The first carries null, then
-                    // the replacement assignment goes back through this method and raises a second
-                    // one with an empty CommonMstData. The second pass stops because the value is
-                    // no longer null.
-                    if (propertyName == "CBranch")
+                // Setting a selection to null raises two events. The first carries null, then
+                // the replacement assignment goes back through this method and raises a second
+                // one with an empty CommonMstData. The second pass stops because the value is
+                // no longer null.
+                if (propertyName == "CBranch")
+                {
+                    if (CBranch == null)
                     {
-                        if (CBranch == null)
-                        {
-                            CBranch = new CommonMstData();
-                        }
+                        CBranch = new CommonMstData();
                     }
-                    else
-                        if (propertyName == "CPriceList")
+                }
+                else
+                    if (propertyName == "CPriceList")
+                {
+                    if (CPriceList == null)
                     {
-                        if (CPriceList == null)
-                        {
-                            CPriceList = new CommonMstData();
-                        }
+                        CPriceList = new CommonMstData();
                     }
-                    else
-                        if (propertyName == "CProductGroup")
+                }
+                else
+                    if (propertyName == "CProductGroup")
+                {
+                    if (CProductGroup == null)
                     {
-                        if (CProductGroup == null)
-                        {
-                            CProductGroup = new CommonMstData();
-                        }
+                        CProductGroup = new CommonMstData();
                     }
-                    else
-                        if (propertyName == "FinishedGood")
+                }
+                else
+                    if (propertyName == "FinishedGood")
+                {
+                    if (FinishedGood == null)
                     {
-                        if (FinishedGood == null)
-                        {
-                            FinishedGood = new CommonMstData();
-                        }
+                        FinishedGood = new CommonMstData();
+                    }
 
-                    }
-                    else
-                        if (propertyName == "CProduct")
+                }
+                else
+                    if (propertyName == "CProduct")
+                {
+                    if (CProduct == null)
                     {
-                        if (CProduct == null)
-                        {
-                            CProduct = new CommonMstData();
-                        }
+                        CProduct = new CommonMstData();
                     }
-                    else
-                        if (propertyName == "EditRate")
-                    {
-                        // Gross follows EditRate, not Rate. For example, Qty 12.5 and EditRate 40
-                        // give Gross 500. Changing Qty alone leaves Gross as it was, so EditRate
-                        // has to be set after Qty for the product to be current. Assigning Gross
-                        // raises its own "Gross" notification.
-                        Gross = Qty * EditRate;
-                    }
+                }
+                else
+                    if (propertyName == "EditRate")
+                {
+                    // Gross follows EditRate, not Rate. For example, Qty 12.5 and EditRate 40
+                    // give Gross 500. Changing Qty alone leaves Gross as it was, so EditRate
+                    // has to be set after Qty for the product to be current. Assigning Gross
+                    // raises its own "Gross" notification.
+                    Gross = Qty * EditRate;
                 }
             }
         }

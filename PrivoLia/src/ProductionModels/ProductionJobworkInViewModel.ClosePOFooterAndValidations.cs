@@ -74,12 +74,9 @@ namespace PrivoLia.ProductionModels
                     {
                         row.Qty = Convert.ToDecimal(productEle.Attribute("Qty").Value);
                     }
-                    // A row is appended only when the call comes from the pendings button;
-                    // otherwise the parsed row is not added to the list.
-                    if (fromPendingsbtn == true)
-                    {
-                        _bodyDataSourceForInvoicePending.Add(row);
-                    }
+                    // Every parsed row is appended, whether the call comes from the pendings
+                    // button or from loading an edited voucher.
+                    _bodyDataSourceForInvoicePending.Add(row);
                 }
             }
             AddNewRowToTheInvoicePendingDataGridWithHeaderMstValues();
@@ -526,8 +523,8 @@ namespace PrivoLia.ProductionModels
                     }
                     else if (paramEle.Name.ToString() == "Pendings")
                     {
-                        // Pending type zero is passed and the pendings-button flag is false, so
-                        // this path does not append the parsed rows.
+                        // Pending type zero is passed and the pendings-button flag is false; the
+                        // parsed rows are still appended.
                         InvoicePendingBodyFillingValues(paramEle, requiredClear, 0, false);
                         UpdateFooterData();
                     }

@@ -508,8 +508,8 @@ namespace PrivoLia.ProductionModels
             {
                 foreach (XElement productsDataXEle in productsXEle.Elements())
                 {
-                    // Elements are not filtered by name here, and item rows are only added when
-                    // coming from the pendings button; a blank entry row is always appended after.
+                    // Elements are not filtered by name here, and every item row is added; a
+                    // blank entry row is always appended after.
                     ProductionJobworkBodyData data = new ProductionJobworkBodyData(this);
 
                     if (productsDataXEle.Attribute(AttributeHelper.PendingItemId) != null)
@@ -539,10 +539,7 @@ namespace PrivoLia.ProductionModels
                         data.Qty = Convert.ToDecimal(productsDataXEle.Attribute(AttributeHelper.Qty).Value);
                     }
 
-                    if (fromPendingsbtn)
-                    {
-                        _bodyDataSourceForInvoicePending.Add(data);
-                    }
+                    _bodyDataSourceForInvoicePending.Add(data);
                 }
             }
             AddNewRowToTheInvoicePendingDataGridWithHeaderMstValues();

@@ -101,33 +101,31 @@ namespace RalbeFen.Jewellery
         public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
-        /// Recalculation of weight and total runs only when something is subscribed to
-        /// PropertyChanged, so an unbound instance keeps stale StoneWeight and TotalValue.
+        /// Recalculation of weight and total runs whether or not something is subscribed to
+        /// PropertyChanged; only the event itself needs a subscriber.
         /// </summary>
         private void FirePropertyChanged(string propertyName)
         {
-            if (PropertyChanged != null)
+            if (!String.IsNullOrEmpty(propertyName))
             {
-                if (!String.IsNullOrEmpty(propertyName))
-                {
+                if (PropertyChanged != null)
                     PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
-                    // Setting Stone to null puts a fresh CommonMstData in its place, which raises
-                    // "Stone" once more and then stops because it is no longer null.
-                    if (propertyName == "Stone" && Stone == null)
-                    {
-                        Stone = new CommonMstData();
-                    }
-                    else if (propertyName == "StoneCarat")
-                    {
-                        // Carat 5 with the default factor 0.2 gives weight 1.0; changing StoneCF
-                        // alone does not recompute weight until carat changes again.
-                        StoneWeight = stoneCarat * stoneCF;
-                        GetTotalAmount();
-                    }
-                    else if (propertyName == "StoneCharge")
-                    {
-                        GetTotalAmount();
-                    }
+                // Setting Stone to null puts a fresh CommonMstData in its place, which raises
+                // "Stone" once more and then stops because it is no longer null.
+                if (propertyName == "Stone" && Stone == null)
+                {
+                    Stone = new CommonMstData();
+                }
+                else if (propertyName == "StoneCarat")
+                {
+                    // Carat 5 with the default factor 0.2 gives weight 1.0; changing StoneCF
+                    // alone does not recompute weight until carat changes again.
+                    StoneWeight = stoneCarat * stoneCF;
+                    GetTotalAmount();
+                }
+                else if (propertyName == "StoneCharge")
+                {
+                    GetTotalAmount();
                 }
             }
         }
