@@ -133,11 +133,11 @@ namespace PrivoLia
             _roomPlanningMstData.BaseData.Code = string.Empty;
             _roomPlanningMstData.BaseData.Description = string.Empty;
             _roomPlanningMstData.ComplementaryAmount = decimal.Zero;
-            // After a reset the Default, Breakfast and Lunch selections are null, so
-            // SaveMasterFacilitiesDataXElement cannot run until the user picks them again.
-            _roomPlanningMstData.Default = null;
-            _roomPlanningMstData.Breakfast = null;
-            _roomPlanningMstData.Lunch = null;
+            // Default, Breakfast and Lunch go back to the empty defaults of a new record, as
+            // SaveMasterFacilitiesDataXElement reads their Ids.
+            _roomPlanningMstData.Default = new CommonMstData();
+            _roomPlanningMstData.Breakfast = new CommonMstData();
+            _roomPlanningMstData.Lunch = new CommonMstData();
         }
         #endregion
 

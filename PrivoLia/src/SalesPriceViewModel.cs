@@ -148,7 +148,7 @@ namespace PrivoLia
             {
                 // Only rows counted here advance both counters. Skipped rows leave no gaps in the
                 // numbering.
-                if ((data.PriceList.Id > 0))
+                if ((data.PriceList != null && data.PriceList.Id > 0))
                 {
                     i++;
                     data.RNo = i;

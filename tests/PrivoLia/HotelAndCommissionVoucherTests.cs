@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Runtime.Serialization;
 using PrivoLia;
 using Xunit;
@@ -104,6 +105,20 @@ namespace Tests.PrivoLia
             Assert.Equal(0m, r.Balance);
             Assert.Equal(0m, r.Refund);
             Assert.Equal(1000m, r.Payment);
+        }
+
+        [Fact]
+        public void GroupReservationSavesTheGuestChargePerDayNotTheServiceTax()
+        {
+            var vm = (RoomGroupReservationViewModel)FormatterServices.GetUninitializedObject(typeof(RoomGroupReservationViewModel));
+            vm._headerData = new RoomGroupReservationHeaderData(vm);
+            var row = new RoomGroupReservationBodyData(vm) { GuestChargePerDay = 150m, STPerDay = 18m };
+
+            foreach (var saved in new[] { vm.GetRoomReservationDataXElementForDB(row), vm.GetRoomReservationDataXElementForUpdateDB(row) })
+            {
+                Assert.Equal("150", saved.Elements().First().Attribute("GuestChargePerDay").Value);
+                Assert.Equal("18", saved.Elements().First().Attribute("STPerDay").Value);
+            }
         }
 
         [Fact]
