@@ -736,12 +736,9 @@ namespace PrivoLia
                     }
                     else if (propertyName.Equals("Charges") || propertyName.Equals("Deductions"))
                     {
-                        // In row-wise mode, changes to Charges or Deductions do not refresh
-                        // BillValue. It refreshes only when Net or RoundoffType changes next.
-                        if (!LoginUserOptions.CalculateRowWiseBillDiscRateInSales)
-                        {
-                            RoundoffCalculationUsingRoundoffType();
-                        }
+                        // The bill value adds Charges and takes off Deductions in both modes, so
+                        // a change to either refreshes it.
+                        RoundoffCalculationUsingRoundoffType();
                     }
                     else if (propertyName == "RoundoffType")
                     {

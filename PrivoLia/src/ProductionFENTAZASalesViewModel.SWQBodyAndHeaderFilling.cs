@@ -323,9 +323,7 @@ namespace PrivoLia
                 if (item.Attribute("RoundoffAccountId") != null)
                 {
                     CommonMstData cmdRoundoffData = lh.GetMasterDataFromDataBaseUsingMstId(item.Attribute("RoundoffAccountId").Value);
-                    // The round-off account is assigned to CSTAccount, replacing any value set
-                    // from CSTAccountId just above.
-                    _headerData.CSTAccount = lh.ValidateWithGivenIdAndList(cmdRoundoffData, TaxClassList);
+                    _headerData.RoundoffAccount = lh.ValidateWithGivenIdAndList(cmdRoundoffData, TaxClassList);
                 }
                 if (item.Attribute("TaxClassId") != null)
                 {

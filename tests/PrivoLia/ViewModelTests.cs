@@ -341,6 +341,57 @@ namespace Tests.PrivoLia
             XElement componentXml = component.PrepareXelementData().Element("MstData").Element("PayComponentType").Element("PayComponentTypeData");
             Assert.Equal(string.Empty, componentXml.Attribute("ComponentType").Value);
             Assert.Equal("0", componentXml.Attribute("RoundOffTypeId").Value);
+
+            var planning = new RoomPlanningMstViewModel();
+            planning._roomPlanningMstData.Breakfast = new CommonMstData(2, "Breakfast");
+            planning.ClearingValues();
+            XElement planningXml = planning.SaveMasterFacilitiesDataXElement().Element("MstRoomPlanningData");
+            Assert.Equal("0", planningXml.Attribute("MemberId").Value);
+        }
+
+        [Fact]
+        public void RowWiseSalesBillsFollowChargesAndDeductions()
+        {
+            bool rowWise = LoginUserOptions.CalculateRowWiseBillDiscRateInSales;
+            LoginUserOptions.CalculateRowWiseBillDiscRateInSales = true;
+            try
+            {
+                var invoice = new SalesInvoicesSummaryData(null);
+                var returns = new HSPMedicinesReturnsSummaryData(null);
+                var accounting = new AccountingSalesSummaryData((AccountingSalesViewModel)FormatterServices.GetUninitializedObject(typeof(AccountingSalesViewModel)));
+                var production = new global::PrivoLia.ProductionModels.ProductionSalesSummaryData(null);
+                var fentaza = new ProductionFENTAZASalesSummaryData(null);
+                invoice.PropertyChanged += delegate { };
+                returns.PropertyChanged += delegate { };
+                accounting.PropertyChanged += delegate { };
+                production.PropertyChanged += delegate { };
+                fentaza.PropertyChanged += delegate { };
+                invoice.Net = returns.Net = accounting.Net = production.Net = fentaza.Net = 1000m;
+                fentaza.TotalCharges = 40m;
+                invoice.Charges = returns.Charges = accounting.TotalCharges = production.Charges = fentaza.Charges = 40m;
+                invoice.Deductions = returns.Deductions = accounting.Deductions = production.Deductions = fentaza.Deductions = 10m;
+
+                Assert.Equal(new[] { 1030m, 1030m, 1030m, 1030m, 1030m },
+                    new[] { invoice.BillValue, returns.BillValue, accounting.BillValue, production.BillValue, fentaza.BillValue });
+            }
+            finally
+            {
+                LoginUserOptions.CalculateRowWiseBillDiscRateInSales = rowWise;
+            }
+        }
+
+        [Fact]
+        public void RowsBuiltWithoutAListenerStillRecomputeTheirValues()
+        {
+            var report = new global::PrivoLia.ProductionModels.ProductionInventoryReportData { Qty = 12.5m };
+            report.EditRate = 40m;
+            Assert.Equal(500m, report.Gross);
+
+            var stone = new global::RalbeFen.Jewellery.StoneDeatilsData();
+            stone.StoneCarat = 5m;
+            stone.StoneCharge = 1000m;
+            Assert.Equal(1.0m, stone.StoneWeight);
+            Assert.Equal(5000m, stone.TotalValue);
         }
 
         [Fact]

@@ -117,9 +117,7 @@ namespace PrivoLia.HospitalManagementModel
                 }
                 if (headerDataXEle.Attribute("RoundoffAccountId") != null)
                 {
-                    // This assigns CSTAccount as well, so when RoundoffAccountId is present its
-                    // account replaces the one set from CSTAccountId just above.
-                    _headerData.CSTAccount = lh.ValidateWithGivenIdAndList(lh.GetMasterDataFromDataBaseUsingMstId(headerDataXEle.Attribute("RoundoffAccountId").Value), TaxClassList);
+                    _headerData.RoundoffAccount = lh.ValidateWithGivenIdAndList(lh.GetMasterDataFromDataBaseUsingMstId(headerDataXEle.Attribute("RoundoffAccountId").Value), TaxClassList);
                 }
                 
                 if (headerDataXEle.Attribute("TaxClassId") != null)

@@ -317,7 +317,7 @@ namespace PrivoLia.ProductionModels
             }
             else if (propertyName == "BillDiscRate")
                 BillDisc = (net + charges - deductions) * billDiscRate / 100;
-            else if (propertyName == "Net" || propertyName == "RoundoffType" || (!LoginUserOptions.CalculateRowWiseBillDiscRateInSales && (propertyName == "Charges" || propertyName == "Deductions" || propertyName == "BillDisc")))
+            else if (propertyName == "Net" || propertyName == "RoundoffType" || propertyName == "Charges" || propertyName == "Deductions" || (!LoginUserOptions.CalculateRowWiseBillDiscRateInSales && propertyName == "BillDisc"))
                 RoundoffCalculationUsingRoundoffType();
             else if (propertyName == "BillValue" || propertyName == "Payments" || propertyName == "Adjusted")
                 Balance = billValue - adjusted - payments;

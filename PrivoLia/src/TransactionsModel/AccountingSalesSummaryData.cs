@@ -584,12 +584,9 @@ namespace PrivoLia.TransactionsModel
                     }
                     else if (propertyName.Equals("TotalCharges") || propertyName.Equals("Deductions"))
                     {
-                        // In row-wise mode, a change to charges or deductions does not refresh
-                        // BillValue from here.
-                        if (!LoginUserOptions.CalculateRowWiseBillDiscRateInSales)
-                        {
-                            RoundoffCalculationUsingRoundoffType();
-                        }
+                        // The bill value adds charges and takes off deductions in both modes, so
+                        // a change to either refreshes it.
+                        RoundoffCalculationUsingRoundoffType();
                     }
                     else if (propertyName == "RoundoffType")
                     {

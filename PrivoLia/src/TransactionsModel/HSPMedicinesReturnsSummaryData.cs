@@ -643,7 +643,7 @@ namespace PrivoLia.TransactionsModel
                 {
                     PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 
-                    // Net drives the rounding in both modes. Charges, Deductions and BillDisc do
+                    // Net, Charges and Deductions drive the rounding in both modes. BillDisc does
                     // so only when row-wise mode is off.
                     if (propertyName == "Net")
                     {
@@ -651,13 +651,9 @@ namespace PrivoLia.TransactionsModel
                     }
                     else if (propertyName.Equals(nameof(Charges)) || propertyName.Equals(nameof(Deductions)))
                     {
-                        // With row-wise mode on, a Charges or Deductions change does not recompute
-                        // BillValue. The next Net or roundoff type change picks it up.
-                        if (!LoginUserOptions.CalculateRowWiseBillDiscRateInSales)
-                        {
-                            RoundoffCalculationUsingRoundoffType();
-                        }
-                            
+                        // Both modes add Charges and subtract Deductions in the rounding, so a
+                        // change to either recomputes BillValue whether or not row-wise mode is on.
+                        RoundoffCalculationUsingRoundoffType();
                     }
                     else if (propertyName == "RoundoffType")
                     {

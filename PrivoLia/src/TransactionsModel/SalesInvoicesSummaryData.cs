@@ -618,12 +618,9 @@ namespace PrivoLia.TransactionsModel
                     }
                     else if (propertyName.Equals("Charges") || propertyName.Equals("Deductions"))
                     {
-                        // In row-wise mode, changes to Charges or Deductions do not refresh
-                        // BillValue here. Only a change to Net or RoundoffType does.
-                        if (!TalleTor.Constants.LoginUserOptions.CalculateRowWiseBillDiscRateInSales)
-                        {
-                            RoundoffCalculationUsingRoundoffType();
-                        }
+                        // The bill value includes Charges and Deductions in both modes, so a
+                        // change to either refreshes it whether or not row-wise mode is on.
+                        RoundoffCalculationUsingRoundoffType();
                     }
                     else if (propertyName == "RoundoffType")
                     {

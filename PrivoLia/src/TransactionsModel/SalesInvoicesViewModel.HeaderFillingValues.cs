@@ -164,9 +164,7 @@ namespace PrivoLia.TransactionsModel
                 if (headerDataXEle.Attribute("RoundoffAccountId") != null)
                 {
                     CommonMstData itemToUpdateRoundOff  = lh.GetMasterDataFromDataBaseUsingMstId(headerDataXEle.Attribute("RoundoffAccountId").Value);
-                    // This branch assigns CSTAccount, so when both attributes exist, the
-                    // RoundoffAccountId result replaces the one from CSTAccountId.
-                    _headerData.CSTAccount = lh.ValidateWithGivenIdAndList(itemToUpdateRoundOff, TaxClassList);
+                    _headerData.RoundoffAccount = lh.ValidateWithGivenIdAndList(itemToUpdateRoundOff, TaxClassList);
                 }
                 // Tax Class
                 if (headerDataXEle.Attribute("TaxClassId") != null)
@@ -437,9 +435,7 @@ namespace PrivoLia.TransactionsModel
                 if (headerDataXEle.Attribute("RoundoffAccountId") != null)
                 {
                     CommonMstData itemToUpdateRoundOff = lh.GetMasterDataFromDataBaseUsingMstId(headerDataXEle.Attribute("RoundoffAccountId").Value);
-                    // Like the CSTAccountId branch above it, this assigns CSTAccount, so the
-                    // round-off result wins when both attributes are present.
-                    _headerData.CSTAccount = lh.ValidateWithGivenIdAndList(itemToUpdateRoundOff, TaxClassList);
+                    _headerData.RoundoffAccount = lh.ValidateWithGivenIdAndList(itemToUpdateRoundOff, TaxClassList);
                 }
                 // Tax Class
                 if (headerDataXEle.Attribute("TaxClassId") != null)
