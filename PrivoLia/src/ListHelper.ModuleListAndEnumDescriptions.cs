@@ -354,6 +354,10 @@ namespace PrivoLia
                     // below re-parse a string that is already rounded.
                     newString = val.ToString(newString);
                 }
+                else
+                {
+                    newString = amount;
+                }
                 NumberFormatInfo numberFormat = new NumberFormatInfo();
                 numberFormat.CurrencyGroupSeparator = ",";
                 // The currency symbol is blanked so the "N" format output carries separators only.

@@ -47,6 +47,8 @@ namespace Tests.PrivoLia
                 Assert.Equal("1,234,567.50", new ListHelper().ApplyCurrencyConverter("1234567.5"));
                 LoginUserSession._amountFormat = string.Empty;
                 Assert.Equal("1234567.46", new ListHelper().ApplyCurrencyConverter("1234567.456"));
+                Assert.Equal("N/A", new ListHelper().ApplyCurrencyConverter("N/A"));
+                Assert.Equal("N/A", new global::TalleTor.Helpers.ListHelper().ApplyCurrencyConverter("N/A"));
             }
             finally
             {

@@ -11,7 +11,7 @@ namespace GarlaRex.ControlFactory
 {
     /// <summary>
     /// Right-aligned quantity column. Unlike the other number columns, it also resets text that
-    /// contains "0.00" or "0.01" whenever the text changes.
+    /// is exactly "0.00" or "0.01" whenever the text changes.
     /// </summary>
     public class EntryDataGridDependencyQtyColumn : EntryDataGridTextColumn
     {
@@ -56,9 +56,9 @@ namespace GarlaRex.ControlFactory
             TextBox tb = (TextBox)sender;
             if (tb != null)
             {
-                // Any text containing "0.00" or "0.01" matches, for example "10.00" or "20.01",
-                // and is replaced with "0.00".
-                if ((tb.Text.Contains("0.00") || tb.Text.Contains("0.01")) && tb.SelectedText == string.Empty && (tb.Tag == null))
+                // Only text that is exactly "0.00" or "0.01" matches and is replaced with "0.00";
+                // a quantity such as "10.00" or "20.01" is kept.
+                if ((tb.Text == "0.00" || tb.Text == "0.01") && tb.SelectedText == string.Empty && (tb.Tag == null))
                 {
                     // Tag marks a reset in progress. Setting Text inside this handler raises
                     // TextChanged again, and a non-null Tag stops that nested call from resetting
@@ -70,7 +70,7 @@ namespace GarlaRex.ControlFactory
                     // TextBox.
                     tb.Tag = null;
                 }
-                else if ((tb.Text.Contains("0.00") || tb.Text.Contains("0.01")) && tb.SelectedText != string.Empty && (tb.Tag == null))
+                else if ((tb.Text == "0.00" || tb.Text == "0.01") && tb.SelectedText != string.Empty && (tb.Tag == null))
                 {
                     tb.Tag = new object();
                     tb.Text = "0.01";

@@ -81,8 +81,14 @@ namespace GarlaRex.Helpers
                                                     }
                                                 }
 
-                                                // Applying binding
-                                                textBox.SetBinding(TextBox.TextProperty, bnd);
+                                                // Applying binding. The loaded TextBox is only a
+                                                // copy, so the binding goes into a new editing
+                                                // template that every editing cell loads from.
+                                                FrameworkElementFactory textBoxFactory = new FrameworkElementFactory(textBox.GetType());
+                                                textBoxFactory.SetBinding(TextBox.TextProperty, bnd);
+                                                DataTemplate editingTemplate = new DataTemplate();
+                                                editingTemplate.VisualTree = textBoxFactory;
+                                                templateCol.CellEditingTemplate = editingTemplate;
 
                                                 // Setting footer/Total here
 

@@ -162,27 +162,26 @@ namespace GarlaRex.Helpers
                                     else
                                         senderCB.ItemsSource = (from x in ((List<CommonMstData>)objList).Where(x => (x.Name.StartsWith(existText + e.Text, StringComparison.CurrentCultureIgnoreCase))).ToList() select x).Take(50);
                                 }
-                            }
-                            // This autocomplete runs after both the caret-inside and caret-at-end
-                            // branches, so a match found in either replaces the box text again
-                            // here.
-                            if (senderCB.HasItems)
-                            {
-                                senderCB.SelectedIndex = 0;
-                                myTextBox.Text = senderCB.Text.Trim();
-                                myTextBox.SelectAll();
-                                myTextBox.Select(index + 1, myTextBox.Text.Length);
-                                myTextBox.SelectionStart = index + 1;
-                                e.Handled = true;
-                            }
-                            else
-                            {
-                                // No match: the typed character is appended by hand and the caret
-                                // placed after it, so the text the user typed is kept even without
-                                // a suggestion.
-                                senderCB.Text = existText + e.Text;
-                                myTextBox.SelectionStart = index + 1;
-                                e.Handled = true;
+                                // This autocomplete belongs to the caret-at-end branch only; the
+                                // caret-inside branch above has already set the box text.
+                                if (senderCB.HasItems)
+                                {
+                                    senderCB.SelectedIndex = 0;
+                                    myTextBox.Text = senderCB.Text.Trim();
+                                    myTextBox.SelectAll();
+                                    myTextBox.Select(index + 1, myTextBox.Text.Length);
+                                    myTextBox.SelectionStart = index + 1;
+                                    e.Handled = true;
+                                }
+                                else
+                                {
+                                    // No match: the typed character is appended by hand and the caret
+                                    // placed after it, so the text the user typed is kept even without
+                                    // a suggestion.
+                                    senderCB.Text = existText + e.Text;
+                                    myTextBox.SelectionStart = index + 1;
+                                    e.Handled = true;
+                                }
                             }
                         }
                     }

@@ -58,10 +58,9 @@ namespace GarlaRex.Rules
         /// <param name="e"></param>
         private void MasterWindow_KeyUp(object sender, KeyEventArgs e)
         {
-            // Shortcuts fire on the key-up of the letter, not the key-down, and only while the
-            // Ctrl flag set in MasterWindow_KeyDown is still true. The flag is cleared after the
-            // first key-up seen while it is set, whether or not that key matched a shortcut.
-            if (IsCtrlKeyDown)
+            // Shortcuts fire on the key-up of the letter, not the key-down, and only while Ctrl is
+            // actually held, as read from Keyboard.Modifiers at that moment.
+            if ((Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control)
             {
                 if (e.Key == Key.S)
                 {
@@ -117,8 +116,7 @@ namespace GarlaRex.Rules
                 else if (e.Key == Key.F1)
                 {
                     // Ctrl+F1 opens help, while F1 pressed without Ctrl saves (see
-                    // MasterWindow_KeyDown). The meaning of F1 depends on whether the Ctrl flag is
-                    // set.
+                    // MasterWindow_KeyDown). The meaning of F1 depends on whether Ctrl is held.
                     if (btnHelp.Visibility == System.Windows.Visibility.Visible)
                     {
                         btnHelp_Click(null, null);
@@ -131,8 +129,7 @@ namespace GarlaRex.Rules
                         btnMin_Click(null, null);
                     }
                 }
-                // This clears the flag even when the released key was Ctrl itself or matched no
-                // shortcut.
+                // This clears the flag even when the released key matched no shortcut.
                 IsCtrlKeyDown = false;
             }
         }
@@ -148,7 +145,7 @@ namespace GarlaRex.Rules
             {
                 IsCtrlKeyDown = true;
             }
-            else if (e.Key == Key.F1 && (!IsCtrlKeyDown))
+            else if (e.Key == Key.F1 && (Keyboard.Modifiers & ModifierKeys.Control) == 0)
             {
                 if (btnSave.Visibility == System.Windows.Visibility.Visible)
                 {

@@ -442,8 +442,7 @@ namespace TalleTor.Helpers
 
         /// <summary>
         /// Formats an amount for display. A null input returns string.Empty. Input that is not a
-        /// number comes back as the preferred format string itself, because the first parse fails
-        /// and no later step changes it.
+        /// number comes back as its own text.
         /// </summary>
         public string ApplyCurrencyConverter(string value)
         {
@@ -462,6 +461,10 @@ namespace TalleTor.Helpers
                     // Rounds to the user's decimal places first; the result is parsed again below
                     // to apply grouping.
                     strCurrencyFormat = dValue.ToString(strCurrencyFormat);
+                }
+                else
+                {
+                    strCurrencyFormat = strValue;
                 }
 
                 NumberFormatInfo numberFormat = new NumberFormatInfo();

@@ -37,8 +37,8 @@ namespace TalvaTec.Transactions.JwlOtherTabs
             mainGrid = new CustomGrid();
             _dh = new LandevelTransDesigner(this);
             this._configData = new JwlDuplicateBarcodeDesign().GetCYRARELDuplicateBarcodeCols();
-            // _oth is never assigned in this class, so this call depends on it being set somewhere
-            // else before now.
+            // _oth is never assigned in this class; LandevelTransProcess is a stateless struct, so
+            // its default value serves.
             mainGridPanel = _oth.MainGridProcess(mainGrid);
             mainGrid = _dh.BodyDesignProcess(_configData, mainGrid);
             _configData = new FApplyScreenConfigHelper().ApplyConfiguration(Convert.ToInt32(FOtherTabs.CYRARELDuplicateBarcodes), LoginUserSession._userRoleId, _configData);

@@ -29,8 +29,8 @@ namespace TalleTor.Helpers
             {
                 string memberPath = string.Empty;
                 // Placeholder so the later checks have an object to read when no column matches.
-                // Its UserRequiredColumn and SortMemberPath then decide whether the input comes
-                // back unchanged or an exception is raised.
+                // Its UserRequiredColumn of 0 and the empty colList then send the input back
+                // unchanged.
                 ReportDataGridTextColumnNew column = new ReportDataGridTextColumnNew();
                 List<ReportDataGridTextColumnNew> colList = columns.Where(x=>x.DesignName.Equals(searchColmnString)).ToList();
                 string onlyBindingMember = string.Empty;
@@ -101,7 +101,7 @@ namespace TalleTor.Helpers
                         return GetAdvancedStringFilterList(column.ButtonContent, list, memberPath, filterDict[searchColmnString]);
                     }
                 }
-                else
+                else if (colList.Count > 0)
                 {
                     string oldValue = string.Empty;
                     // Split always returns at least one element, so the else branch below never
