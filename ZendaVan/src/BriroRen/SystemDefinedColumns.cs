@@ -271,7 +271,7 @@ namespace ZendaVan.BriroRen
         /// Sales posting rules, one per amount column: SGST, CGST, IGST and the charges/deductions
         /// head. Value holds the forward side and ReverseValue the opposite side. The forward side
         /// posts to Party with CDAccount as contra. The reverse side posts to CDAccount with Party
-        /// as contra.
+        /// as contra. The forward sides are added to bfd's screen-level ledger list.
         /// </summary>
         private TransBodyFeaturesData GetSalesLedger(TransBodyFeaturesData bfd)
         {
@@ -528,7 +528,35 @@ namespace ZendaVan.BriroRen
                 ReverseValue = "1"
             });
 
+            // The rules reach the posting through bfd's screen-level ledger list, in this order.
+            foreach (TransLedgerData tld in new[] { tldSGST, tldCGST, tldIGST, tldHead })
+                bfd._screenLevelLedgerList.Add(GetScreenLedger(tld));
+
             return bfd;
+        }
+        /// <summary>
+        /// The forward side of a sales rule as the screen-level ledger list holds it; the posting
+        /// writes the opposite entry itself. Cancel has no place there.
+        /// </summary>
+        private FTransLedgerData GetScreenLedger(TransLedgerData tld)
+        {
+            Func<LedgerTableColumns, TransLedgerAttData> att = name => tld.LedgerList.First(x => x.Name == name.ToString());
+            return new FTransLedgerData(0)
+            {
+                Key = tld.Key,
+                Date = att(LedgerTableColumns.EntryDate).Value,
+                BranchId = att(LedgerTableColumns.BranchId).Value,
+                AccountId = att(LedgerTableColumns.AccountId).Value,
+                ContraAccountId = att(LedgerTableColumns.ContraAccountId).Value,
+                ContraAccountIdTabName = att(LedgerTableColumns.ContraAccountId).Address,
+                Debit = att(LedgerTableColumns.Debit).Value,
+                DebitTabName = att(LedgerTableColumns.Debit).Address,
+                Credit = att(LedgerTableColumns.Credit).Value,
+                CreditTabName = att(LedgerTableColumns.Credit).Address,
+                Narration = att(LedgerTableColumns.Narration).Value,
+                NarrationTabName = att(LedgerTableColumns.Narration).Address,
+                TabId = LedgerTabIds.ScreenAdHocTabId1.ToString(),
+            };
         }
         /// <summary>
         /// Purchase posting rules added to bfd's screen-level ledger list. Each rule posts to Party

@@ -1125,7 +1125,7 @@ namespace ZendaVan.LandevelDesigner
                         }
                         else
                         {
-                            sb.Append(_fqh.PrepareStockLedgerUpdateQuery(transId, rno, result[0].GroupId, 0, barcodeList[b].Id, inputQty, outputQty, tabId, GodownId, oldGodownId));
+                            sb.Append(_fqh.PrepareStockLedgerUpdateQuery(transId, rno, result[0].GroupId, 0, barcodesList[b].Id, inputQty, outputQty, tabId, GodownId, oldGodownId));
                         }
                     }
                 }

@@ -796,7 +796,7 @@ namespace ZendaVan.LandevelDesigner
             {
                 ColumnName = TalleTor.LandevelEnums.FCols.iPartyCreation.ToString(),
                 DataType = FDataTypes.FButton.ToString(),
-                OtherTabId = Convert.ToInt32(FOtherTabs.EmailService),
+                OtherTabId = Convert.ToInt32(FOtherTabs.PartyCreation),
                 Position = position,
                 Address = address,
                 ToolTip = "Party Creation"

@@ -1240,7 +1240,7 @@ namespace ZendaVan.LandevelDesigner
                     }
                     else
                     {
-                        sb.Append(_fqh.PrepareStockLedgerUpdateQuery(transId, rno, itemExists[0].GroupId, 0, barcodeList[i].Id, inputQty, outputQty, stockLedgerTabId, binId, refBinId));
+                        sb.Append(_fqh.PrepareStockLedgerUpdateQuery(transId, rno, itemExists[0].GroupId, 0, newBarcodes[i].Id, inputQty, outputQty, stockLedgerTabId, binId, refBinId));
                     }
                 }
             }

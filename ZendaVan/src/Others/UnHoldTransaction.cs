@@ -43,8 +43,7 @@ namespace ZendaVan.Others
             // and body are built from them.
             _configData = new FApplyScreenConfigHelper().ApplyConfiguration(Convert.ToInt32(FOtherTabs.UnHoldTransaction), LoginUserSession._userRoleId, _configData);
             _dh.GetHeaderDesignProcess(_configData, mainGrid);
-            // _oth is never assigned in this class, so this call depends on FusilBaseTrans having
-            // set it.
+            // _oth is never assigned; it is a stateless struct, so its default value serves.
             mainGridPanel = _oth.MainGridProcess(mainGrid);
             mainGrid = _dh.BodyDesignProcess(_configData, mainGrid);
             cwin = new FICustomWindow(mainGridPanel, "OK", "Close", "Un Hold Transaction" + "change", false, this);

@@ -22,10 +22,10 @@ namespace ZendaVan.BriroRen.Tool
             InitializeComponent();
             _data = new ManualVoucherData();
             _fmData = fmData;
-            wpHeader.DataContext = _data;
             // Prefill with the last series used for this menu item, or its default series when
-            // there is none.
+            // there is none. This is done before binding, as the data raises no change notice.
             _data.VoucherSeries = GetVoucherSeriesForEdit(fmData);
+            wpHeader.DataContext = _data;
             // The window's own OK and Cancel get zero width, so Save, Print and Cancel are the
             // visible ways out. BtnOk_Click still runs the same checks if OK fires.
             cwin = new CustomWindow(this, "", "", title, true);

@@ -64,12 +64,10 @@ namespace ZendaVan.BriroRen.TransHelper
                     List<DiscStructureMstData> lst = fliterByDate.ToList();
                     if (lst != null && lst.Count > 0)
                     {
-                        // A zero rate on the chosen entry is not written, so the row keeps its
-                        // previous value for that rate.
-                        if (lst[0].DiscRate > 0)
-                            rowdata.AssignKeyValue(FColumnNames.DiscRate.ToString(), lst[0].DiscRate);
-                        if (lst[0].AddlDiscRate > 0)
-                            rowdata.AssignKeyValue(FDMSColumnNames.AddlDiscRate.ToString(), lst[0].AddlDiscRate);
+                        // Both rates of the chosen slab are written, zero included, so a rate
+                        // from an earlier slab does not linger on the row.
+                        rowdata.AssignKeyValue(FColumnNames.DiscRate.ToString(), lst[0].DiscRate);
+                        rowdata.AssignKeyValue(FDMSColumnNames.AddlDiscRate.ToString(), lst[0].AddlDiscRate);
                     }
                     else
                     {
@@ -98,10 +96,8 @@ namespace ZendaVan.BriroRen.TransHelper
                     List<DiscStructureMstData> lst = fliterByDate.ToList();
                     if (lst != null && lst.Count > 0)
                     {
-                        if (lst[0].DiscRate > 0)
-                            rowdata.AssignKeyValue(FColumnNames.DiscRate.ToString(), lst[0].DiscRate);
-                        if (lst[0].AddlDiscRate > 0)
-                            rowdata.AssignKeyValue(FDMSColumnNames.AddlDiscRate.ToString(), lst[0].AddlDiscRate);
+                        rowdata.AssignKeyValue(FColumnNames.DiscRate.ToString(), lst[0].DiscRate);
+                        rowdata.AssignKeyValue(FDMSColumnNames.AddlDiscRate.ToString(), lst[0].AddlDiscRate);
                     }
                     else
                     {

@@ -105,8 +105,11 @@ namespace ZendaVan.BriroRen.TransHelper
                     string tabName = dt.Rows[i]["TabName"].ToString();
                     string colName = dt.Rows[i]["ColumnName"].ToString();
                     string[] inParam = null;
-                    string code = string.Empty;
-                    string inPara = string.Empty;
+                    long functionId = 0;
+                    Int64.TryParse(dt.Rows[i]["FunctionId"].ToString(), out functionId);
+                    FunctionData fd = imp.GetFunctionDataById(functionId);
+                    string code = fd.FunctionCode;
+                    string inPara = fd.FunctionParameter;
 
                     // Each comma-separated item has its first three characters dropped, so
                     // "ab:Qty" becomes "Qty". Empty items leave a null slot, which keeps the later

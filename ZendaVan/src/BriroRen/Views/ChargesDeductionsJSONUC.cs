@@ -111,9 +111,9 @@ namespace ZendaVan.BriroRen.Views
                     if (existConfigData.TransBodyColsList[i].dgBody._bodyDataSource.Count() > 0)
                     {
                         TransBodyFeaturesData bData = _dh.GetTransBodyFeaturesData(existConfigData.TransBodyColsList[i].address, _configData);
-                        // The rows are copied into a new collection so that grid edits change
-                        // membership of this list only; the row objects themselves are shared.
-                        bData.dgBody._bodyDataSource = new System.Collections.ObjectModel.ObservableCollection<TransDynamicData>(existConfigData.TransBodyColsList[i].dgBody._bodyDataSource);
+                        // The rows are copied into new row objects so that edits reach the saved
+                        // data only when OK stores this configuration.
+                        bData.dgBody._bodyDataSource = new System.Collections.ObjectModel.ObservableCollection<TransDynamicData>(existConfigData.TransBodyColsList[i].dgBody._bodyDataSource.Select(x => new TransDynamicData(x._MyDict)));
                         bData.dgBody.ItemsSource = bData.dgBody._bodyDataSource;
                         // Footer totals are recomputed because the grid now shows the loaded rows.
                         _dh.UpdateSummaryData(bData);
