@@ -57,12 +57,12 @@ namespace AlneVel
 
             _cwin.Width = 800;
 
+            _cwin.btnOk.Click += new RoutedEventHandler(btnOk_Click);
             // With an empty list the dialog is never shown and xEle stays null.
             if (_duplicateBookingDataSource.Count > 0)
             {
                 _cwin.ShowDialog();
             }
-            _cwin.btnOk.Click += new RoutedEventHandler(btnOk_Click);
         }
 
         #endregion

@@ -36,7 +36,7 @@ namespace RalbeFen
 
                 // Only rows added through the excess-advance window can be edited. Other rows are
                 // ignored.
-                if (datafromGrid.FromExcessAdvWindow)
+                if (datafromGrid != null && datafromGrid.FromExcessAdvWindow)
                 {
                     var cw = new Transactions.ExcessAdvAddProductsWindowUC(_viewModel);
                     cw._headerdata.Currency = datafromGrid.Currency;

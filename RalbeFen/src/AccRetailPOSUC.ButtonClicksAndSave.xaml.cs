@@ -62,7 +62,7 @@ namespace RalbeFen
             // before the row is added; the dialog is skipped when none exist.
             if (LoginUserOptions.EnableSchemes)
             {
-                if (_viewModel._headerData.Branch.Id > 0 && Product != null && Product.Id > 0)
+                if (_viewModel._headerData.Branch != null && _viewModel._headerData.Branch.Id > 0 && Product != null && Product.Id > 0)
                 {
                     List<string> schemeTypes = new List<string>();
                     schemeTypes.Add("QtyBased");

@@ -423,15 +423,15 @@ namespace RalbeFen
                 string result = string.Empty;
 
 
-                // Each branch passes its own TransType to the same procedure; keep the pairing
-                // between the delete or edit path and its TransType as it stands.
+                // Each branch passes its own TransType to the same procedure: the delete path
+                // the delete check and the edit path the edit check.
                 if (delOredit == "delete")
                 {
-                    result = dch.GetResultFromDataBase(SPName.ValidatePOSTransactionForEditAndDelete.ToString(), x, TransType.ValidateAccSalesPOSExchangeEdit.ToString());
+                    result = dch.GetResultFromDataBase(SPName.ValidatePOSTransactionForEditAndDelete.ToString(), x, TransType.ValidateAccPOSExchangeDelete.ToString());
                 }
                 else
                 {
-                    result = dch.GetResultFromDataBase(SPName.ValidatePOSTransactionForEditAndDelete.ToString(), x, TransType.ValidateAccPOSExchangeDelete.ToString());
+                    result = dch.GetResultFromDataBase(SPName.ValidatePOSTransactionForEditAndDelete.ToString(), x, TransType.ValidateAccSalesPOSExchangeEdit.ToString());
 
                 }
 

@@ -86,13 +86,11 @@ using TransType = TalleTor.LandevelEnums.TransType;
             {
                 if (combo.Tag != null)
                 {
-                    // The card combo looks up UPI account masters and the UPI account list; both
-                    // payment combos share one master type.
-                    ch.MasterComboBoxPreviewTextInputNewForAuto(MstTypeId.Type_UpiAccounts, combo, e, MasterType.AutoMaster, tch.PrepareConfiguredGroupList(combo));//To set automatic configured parties in AccWise page registration configuration
+                    ch.MasterComboBoxPreviewTextInputNewForAuto(MstTypeId.CardAccounts, combo, e, MasterType.AutoMaster, tch.PrepareConfiguredGroupList(combo));//To set automatic configured parties in AccWise page registration configuration
                 }
                 else
                 {
-                    ch.comboCommonMstPreviewTextInput(MstTypeId.Type_UpiAccounts, sender as ComboBox, e, _viewModel.UPIAccountList, MasterType.Popup);// For normal mode.
+                    ch.comboCommonMstPreviewTextInput(MstTypeId.CardAccounts, sender as ComboBox, e, _viewModel.CardAccountList, MasterType.Popup);// For normal mode.
                 }
             }
         }
@@ -108,13 +106,13 @@ using TransType = TalleTor.LandevelEnums.TransType;
             {
                 if (combo.Tag != null)
                 {
-                    ch.ComboMastersPreviewKeyDownForAuto(MstTypeId.Type_UpiAccounts, combo, e, MasterType.AutoMaster, tch.PrepareConfiguredGroupList(combo));
+                    ch.ComboMastersPreviewKeyDownForAuto(MstTypeId.CardAccounts, combo, e, MasterType.AutoMaster, tch.PrepareConfiguredGroupList(combo));
                 }
                 else
                 {
-                    // The as-cast yields null when UPIAccountList is not a List<CommonMstData>,
+                    // The as-cast yields null when CardAccountList is not a List<CommonMstData>,
                     // and the helper then gets no list.
-                    ch.ComboMastersPreviewKeyDown(MstTypeId.Type_UpiAccounts, sender as ComboBox, e, _viewModel.UPIAccountList as List<CommonMstData>, MasterType.Popup, 0);
+                    ch.ComboMastersPreviewKeyDown(MstTypeId.CardAccounts, sender as ComboBox, e, _viewModel.CardAccountList as List<CommonMstData>, MasterType.Popup, 0);
 
                 }
             }

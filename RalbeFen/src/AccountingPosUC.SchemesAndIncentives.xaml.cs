@@ -191,7 +191,7 @@ namespace RalbeFen
             {
                 // Available schemes are looked up only when both a branch and a product are
                 // chosen, since the lookup is keyed on them and on the header date.
-                if (_viewModel._headerData.Branch.Id > 0 && _viewModel._articlesData.Product != null && _viewModel._articlesData.Product.Id > 0)
+                if (_viewModel._headerData.Branch != null && _viewModel._headerData.Branch.Id > 0 && _viewModel._articlesData.Product != null && _viewModel._articlesData.Product.Id > 0)
                 {
                     // Only quantity-based and value-based schemes are listed here. Free-gift
                     // schemes are handled after the row is added.

@@ -281,13 +281,16 @@ namespace RalbeFen
                             results = ((List<object>)gbh.GetConditionsDataList(results, conditionsList)).Cast<CustomerGroupWiseSalesAgeingReportData>().ToList();
                         }
 
+                        // Ages are taken per bill before grouping, so the group rows sum the
+                        // buckets of their bills.
+                        GetFinalList(results);
+
                         // applying Group by logic based on given keys, values and conditions 
                         if (keysList != null && valuesList != null && valuesList.Count > 0)
                         {
                             results = ((List<object>)gbh.GroupingTheGivenListByUsingKeysAndValues(results, keysList, valuesList, new CustomerGroupWiseSalesAgeingReportData())).Cast<CustomerGroupWiseSalesAgeingReportData>().ToList();
                         }
 
-                        GetFinalList(results);
                         //filling filterlist to class list and report datagrid
                         classList = results;
                         // The ItemsSource is cleared before it is set again, so the grid rebinds
@@ -328,8 +331,8 @@ namespace RalbeFen
             }
         }
         /// <summary>
-        /// Runs after the formula, condition and group-by steps, so buckets are worked out on the
-        /// final rows shown in the grid. Grouped rows are bucketed by their own Date and Balance.
+        /// Runs after the formula and condition steps and before group-by, so buckets are worked
+        /// out per bill and grouping sums them.
         /// The return value of GetAgingBalanceValue is not used here.
         /// </summary>
         public void GetFinalList(List<CustomerGroupWiseSalesAgeingReportData> filterList)

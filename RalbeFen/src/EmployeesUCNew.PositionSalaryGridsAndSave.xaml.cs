@@ -235,8 +235,8 @@ namespace RalbeFen
 
         /// <summary>
         /// Returns true when any salary row has an error; false means every row passed and the grid
-        /// may append a fresh blank row. The flag takes the value of the last row checked, so a
-        /// later valid row sets it back to false after an earlier error.
+        /// may append a fresh blank row. A valid row leaves the flag as it is, so an earlier error
+        /// is kept.
         /// </summary>
         public bool VerifytheSalaryData()
         {
@@ -253,7 +253,6 @@ namespace RalbeFen
                 // then report the first failing rule in this order.
                 if (posData.Salary > 0 && _viewModel._employeeMstData.JoiningData.JoinedOn.Date <= posData.SalEffectiveFrom.Date && samePosList.Count <= 1)
                 {
-                    validation = false;
                     posData.ErrorLabel = "";
                     posData.ToolTip = "";
                 }
@@ -330,8 +329,8 @@ namespace RalbeFen
         }
 
         /// <summary>
-        /// Returns true when a position row has an error, following the same last-row-wins rule as
-        /// the salary check. A duplicate means CategoryType, Category, EffectiveFrom and
+        /// Returns true when a position row has an error; the flag takes the value of the last row
+        /// checked. A duplicate means CategoryType, Category, EffectiveFrom and
         /// EffectiveTo all fall on the same ids and dates.
         /// </summary>
         public bool VerifythePositionData()

@@ -71,8 +71,8 @@ namespace ZensaTro.Transactions
             _configData = new FApplyScreenConfigHelper().ApplyConfiguration(fmData.MenuItemId,
                 LoginUserSession._userRoleId, _configData);
 
-            // _oth is never assigned in this class. This line depends on the base constructor or
-            // another member having set it before this point.
+            // _oth is never assigned in this class; LandevelTransProcess is a stateless struct, so
+            // its default value serves.
             mainGridPanel = _oth.MainGridProcess(mainGrid);
             this.Design();
 

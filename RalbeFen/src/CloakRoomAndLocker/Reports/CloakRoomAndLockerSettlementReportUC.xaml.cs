@@ -336,15 +336,15 @@ namespace RalbeFen.CloakRoomAndLocker.Reports
         private void btnChart_Click(object sender, RoutedEventArgs e)
         {
             var updatedXele = GetColumnXElementList();
-            ch.PivotProcess(_fmData, ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, updatedXele.Elements().Elements().ToList()),
-            dynamicReport.dgReport, _summaryData,updatedXele,FormulaEle);
+            ch.ChartProcess(_fmData, ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, updatedXele.Elements().Elements().ToList()),
+            dynamicReport.dgReport, _summaryData,updatedXele, FormulaEle, new CloakRoomAndLockerModel.CRAndLRReportData());
         }
 
         private void btnPivot_Click(object sender, RoutedEventArgs e)
         {
             var updatedXele = GetColumnXElementList();
-            ch.ChartProcess(_fmData, ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, updatedXele.Elements().Elements().ToList()),
-            dynamicReport.dgReport, _summaryData,updatedXele, FormulaEle, new CloakRoomAndLockerModel.CRAndLRReportData());
+            ch.PivotProcess(_fmData, ch.GetUserRequiredColumnsWithDefaultColumns(userRequiredColumnsList, updatedXele.Elements().Elements().ToList()),
+            dynamicReport.dgReport, _summaryData,updatedXele,FormulaEle);
         }
     }
 }
